@@ -1,0 +1,33 @@
+using App.Net.Events;
+using Game.Requirements;
+
+namespace Activity.Records
+{
+	/// <summary>
+	/// One activity record.
+	/// </summary>
+	public class ActivityRecord
+	{
+		public TimedEvent Config;
+		public int Id;
+		public int Number;
+		public int Limit;
+		public int Threshold;
+		public int Type;
+		public int Progress;
+
+		/// <summary>
+		/// Limit takes the requirement's threshold and Threshold takes its limit; code elsewhere
+		/// relies on this field mapping.
+		/// </summary>
+		public ActivityRecord(Requirement requirement)
+		{
+			Id = requirement.GetId();
+			Number = requirement.number;
+			Limit = requirement.GetThreshold();
+			Threshold = requirement.GetLimit();
+			Progress = requirement.GetCap();
+			Type = requirement.type;
+		}
+	}
+}

@@ -1,0 +1,209 @@
+using System.Collections.Generic;
+using Activity.Records;
+using App;
+using App.Messages.Equipment;
+using Arena;
+using Client.Utilities;
+using Game.Client;
+using GameDefinitions;
+using Logging;
+
+namespace Activity.Unlocks
+{
+	/// <summary>
+	/// The player's activity records, keyed by activity id.
+	/// </summary>
+	public class ActivityManager
+	{
+		public Dictionary<int, ActivityRecord> Activities;
+		public bool IsLocked;
+
+		/// <summary>
+		/// Returns false while locked, when the id is unknown, when Progress has reached Limit, or
+		/// when Progress is -1.
+		/// </summary>
+		public bool CanProgress(int activityId)
+		{
+			if (IsLocked)
+			{
+				return false;
+			}
+			if (Activities.ContainsKey(activityId))
+			{
+				if (Activities[activityId].Progress >= Activities[activityId].Limit)
+				{
+					return false;
+				}
+				return (Activities[activityId].Progress != -1);
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Returns null for an unknown id instead of throwing.
+		/// </summary>
+		public ActivityRecord GetActivity(int activityId)
+		{
+			if (Activities.ContainsKey(activityId))
+			{
+				return Activities[activityId];
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The count is 1 for ApplyByOne, otherwise the remaining Limit minus Progress. Example:
+		/// Limit 5, Progress 2, base 10, a player value of 3, offset 4 and factor 1.5 give
+		/// (30+4)*3*1.5 = 153. The count can be zero or negative, and a non-ApplyByOne id missing
+		/// from Activities throws.
+		/// </summary>
+		public int CalculateReward(int activityId, int baseValue, int offset, int unused, float factor)
+		{
+			int count = 1;
+			GameConstants2.FunctionUnlockType unlockType = GameHelpers.GetFunctionUnlockType(activityId);
+			if (unlockType == GameConstants2.FunctionUnlockType.ApplyByOne)
+			{
+				count = 1;
+			}
+			else
+			{
+				count = Activities[activityId].Limit - Activities[activityId].Progress;
+			}
+			// The cast truncates toward zero; the multiplication is done in int before it becomes
+			// a float.
+			return (int)((baseValue * GameGlobals.GetMainPlayer().ztb().zxp + offset) * count * factor);
+		}
+
+		/// <summary>
+		/// Maps each activity id to a scene change, a screen or a request. Unknown ids are only
+		/// logged.
+		/// </summary>
+		public void ExecuteActivity(int activityId)
+		{
+			switch (activityId)
+			{
+				case 2001:
+					RequestSender.GetInstance().SendChangeScene(80001);
+					break;
+				case 2002:
+					RequestSender.GetInstance().SendChangeScene(80002);
+					break;
+				case 3001:
+					RequestSender.GetInstance().SendChangeScene(80003);
+					break;
+				case 1002:
+					GameGlobals.abht().GetGuiManager().acuk();
+					break;
+				case 1001:
+					GameGlobals.abht().GetGuiManager().acun();
+					break;
+				case 6006:
+					GameGlobals.abht().GetGuiManager().acsi(typeof(ArenaTab));
+					break;
+				case 6007:
+					GameGlobals.abht().GetGuiManager().acup();
+					break;
+				case 6004:
+					GameGlobals.abht().GetGuiManager().actx();
+					break;
+				case 4001:
+					GameGlobals.abht().GetGuiManager().acud();
+					break;
+				case 6010:
+					RequestSender.GetInstance().SendChangeScene(3000);
+					break;
+				case 7006:
+					GameGlobals.abht().GetGuiManager().acuh();
+					break;
+				case 7007:
+					GameGlobals.abht().GetGuiManager().acug();
+					break;
+				case 7008:
+					GameGlobals.abht().GetGuiManager().acrk();
+					break;
+				case 6018:
+					GameGlobals.abht().GetGuiManager().acrf();
+					break;
+				// These two ids send a request with the activity id and -1 instead of opening a
+				// screen.
+				case 6016:
+				case 6017:
+					RequestSender.GetInstance().SendPairRequestL(activityId, -1);
+					break;
+				case 6022:
+					GameGlobals.abht().GetGuiManager().acta();
+					break;
+				default:
+					DebugLog.LogError("activity id error : " + activityId);
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Ids 6016 and 6017 also need a record with Number below Limit; others need only the day
+		/// and time window.
+		/// </summary>
+		public bool CanEnter(int activityId, int day, int time)
+		{
+			// The return value of this lookup is discarded; IsOpenAt repeats it.
+			GameGlobals.abht().GetLocalPlayerState().waz.hjn(activityId);
+			bool open = this.IsOpenAt(activityId, day, time);
+			if (!open)
+			{
+				return false;
+			}
+			if (activityId == 6016 || activityId == 6017)
+			{
+				ActivityRecord record = GameGlobals.abht().GetLocalPlayerState().waj.GetActivity(activityId);
+				if (record != null && record.Limit - record.Number > 0)
+				{
+					return true;
+				}
+				return false;
+			}
+			return open;
+		}
+
+		/// <summary>
+		/// Uses the current day and time from the local logic.
+		/// </summary>
+		public bool CanEnterToday(int activityId)
+		{
+			return this.CanEnter(activityId, GameGlobals.abht().GetLocalLogic().abks(), GameGlobals.abht().GetLocalLogic().abkr());
+		}
+
+		public bool IsAvailableToday(int activityId)
+		{
+			int nowDay = GameGlobals.abht().GetLocalLogic().abks();
+			int nowTime = GameGlobals.abht().GetLocalLogic().abkr();
+			return this.IsOpenAt(activityId, nowDay, nowTime);
+		}
+
+		/// <summary>
+		/// GetBonus packs the allowed days as digits. The time window includes GetSlot and excludes
+		/// GetGrade.
+		/// </summary>
+		private bool IsOpenAt(int activityId, int day, int time)
+		{
+			EquipmentMessage config = GameGlobals.abht().GetLocalPlayerState().waz.hjn(activityId);
+			List<int> days = GameHelpers.SplitDigits(config.GetBonus());
+			if (days.FindIndex((int value) => value == day) == -1)
+			{
+				return false;
+			}
+			if (time < config.GetSlot() || time >= config.GetGrade())
+			{
+				return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Starts with an empty map, so lookups return false or null until records are added.
+		/// </summary>
+		public ActivityManager()
+		{
+			Activities = new Dictionary<int, ActivityRecord>();
+		}
+	}
+}

@@ -1,0 +1,183 @@
+using ActivityBanner;
+using App;
+using App.Bindings2;
+using App.Collections;
+using App.Config.Functions;
+using App.Events.Groups;
+using ArmyEvents;
+using GameDefinitions;
+using System;
+using System.Collections.Generic;
+
+namespace ActivityList
+{
+	/// <summary>
+	/// Lists daily or limited-time activities. The static UnlockType is shared by all instances and
+	/// puts the matching function first.
+	/// </summary>
+	internal class ActivityListModel : eh.ViewModelBase, IDisposable
+	{
+		public enum ActivityType
+		{
+			Everyday,
+			LimitedTime
+		}
+		public static BindableProperty Items;
+		public static BindableProperty Title;
+		public static GameConstants2.FunctionUnlockType UnlockType;
+		private ActivityListModel.ActivityType activityType;
+		private ObservableList<ActivityEntry> entries;
+		private SubscriptionGroup subscriptions;
+		public ActivityListModel(ActivityListModel.ActivityType type)
+		{
+			this.activityType = type;
+		}
+		public void Dispose()
+		{
+			if (this.subscriptions != null)
+			{
+				this.subscriptions.UnsubscribeAll();
+			}
+			if (this.entries != null)
+			{
+				foreach (ActivityEntry current in this.entries)
+				{
+					current.CancelTask();
+				}
+			}
+		}
+		public void Refresh()
+		{
+			this.UpdateTitle();
+			// This replaces the group without unsubscribing the old one, so repeated Refresh calls
+			// leave earlier "activity:info" handlers attached.
+			this.subscriptions = new SubscriptionGroup();
+			this.subscriptions.SubscribeDefault("activity:info", new Action<ArmyEvent>(this.OnActivityInfo));
+			GameGlobals.abht().GetCurrentUserData();
+			switch (this.activityType)
+			{
+			case ActivityListModel.ActivityType.Everyday:
+				this.LoadEveryday();
+				return;
+			case ActivityListModel.ActivityType.LimitedTime:
+				this.LoadLimitedTime();
+				return;
+			default:
+				return;
+			}
+		}
+		private void LoadEveryday()
+		{
+			GameGlobals.abht().GetCurrentUserData();
+			ObservableList<ActivityEntry> list2 = new ObservableList<ActivityEntry>();
+			List<FunctionInfo> list = GameGlobals.abht().GetDataManager().vkv().vap();
+			// In the daily list the UnlockType entry is searched even when UnlockType is
+			// FUNCTION_NONE, unlike in LoadLimitedTime.
+			FunctionInfo info = list.Find((FunctionInfo f) => f.GetUnlockType() == ActivityListModel.UnlockType);
+			if (info != null)
+			{
+				list2.Add(new ActivityEntry(info, true));
+			}
+			for (int i = 0; i < list.Count; i++)
+			{
+				if (GameGlobals.abht().GetLocalPlayerState().wdl(list[i].FunctionId) && list[i].GetUnlockType() != ActivityListModel.UnlockType)
+				{
+					list2.Add(new ActivityEntry(list[i], true));
+				}
+			}
+			this.geb(ActivityListModel.Items, list2);
+			this.entries = list2;
+		}
+		private void LoadLimitedTime()
+		{
+			GameGlobals.abht().GetCurrentUserData();
+			ObservableList<ActivityEntry> list3 = new ObservableList<ActivityEntry>();
+			List<FunctionInfo> list = GameGlobals.abht().GetDataManager().vkv().vaq();
+			if (ActivityListModel.UnlockType != GameConstants2.FunctionUnlockType.FUNCTION_NONE)
+			{
+				FunctionInfo info = list.Find((FunctionInfo f) => f.GetUnlockType() == ActivityListModel.UnlockType);
+				if (info != null)
+				{
+					list3.Add(new ActivityEntry(info, true));
+				}
+			}
+			List<FunctionInfo> list2 = new List<FunctionInfo>();
+			for (int i = 0; i < list.Count; i++)
+			{
+				if (GameGlobals.abht().GetLocalPlayerState().wdl(list[i].FunctionId) && list[i].GetUnlockType() != ActivityListModel.UnlockType)
+				{
+					// Function 4001 is always listed as active once unlocked, skipping the fzq
+					// check.
+					if (list[i].FunctionId == 4001)
+					{
+						list3.Add(new ActivityEntry(list[i], true));
+					}
+					else if (GameGlobals.abht().GetLocalPlayerState().waj.fzq(list[i].FunctionId))
+					{
+						if (list[i].FunctionId == 6016 || list[i].FunctionId == 6017)
+						{
+							// Active 6016 and 6017 go to the front; several inserts at 0 reverse
+							// their relative order.
+							list3.Insert(0, new ActivityEntry(list[i], true));
+						}
+						else
+						{
+							list3.Add(new ActivityEntry(list[i], true));
+						}
+					}
+					else
+					{
+						list2.Add(list[i]);
+					}
+				}
+			}
+			// Inactive entries are added after all active ones and are listed as inactive (false).
+			int level = GameGlobals.abht().GetLocalLogic().abkr();
+			for (int j = 0; j < list2.Count; j++)
+			{
+				// Level 28 splits 6016 and 6017: 6016 is shown only below 28, and 6017 only at 28
+				// or above.
+				if ((list2[j].FunctionId != 6016 || level < 28) && (list2[j].FunctionId != 6017 || level >= 28))
+				{
+					if (list2[j].FunctionId == 6017 || list2[j].FunctionId == 6016)
+					{
+						list3.Insert(0, new ActivityEntry(list2[j], false));
+					}
+					else
+					{
+						list3.Add(new ActivityEntry(list2[j], false));
+					}
+				}
+			}
+			this.geb(ActivityListModel.Items, list3);
+			this.entries = list3;
+		}
+		private void UpdateTitle()
+		{
+			ActivityListModel.ActivityType type = this.activityType;
+			if (type == ActivityListModel.ActivityType.Everyday)
+			{
+				this.geb(ActivityListModel.Title, "meirirenwu-wenzi");
+				return;
+			}
+			if (type != ActivityListModel.ActivityType.LimitedTime)
+			{
+				return;
+			}
+			this.geb(ActivityListModel.Title, "xianshihuodong-wenzi");
+		}
+		/// <summary>
+		/// Every activity info event reloads the limited-time list, even on the daily model.
+		/// </summary>
+		private void OnActivityInfo(ArmyEvent args)
+		{
+			this.LoadLimitedTime();
+		}
+		static ActivityListModel()
+		{
+			ActivityListModel.Items = BindableProperty.Register("Items", typeof(ObservableList<ActivityEntry>), typeof(ActivityListModel), new aqf.PropertyMetadata(null));
+			ActivityListModel.Title = BindableProperty.Register("Title", typeof(string), typeof(ActivityListModel), new aqf.PropertyMetadata("meirirenwu-wenzi"));
+			ActivityListModel.UnlockType = GameConstants2.FunctionUnlockType.FUNCTION_NONE;
+		}
+	}
+}

@@ -1,0 +1,132 @@
+using System.Collections.Generic;
+using Game.BotBehavior;
+using App;
+using App.Battle;
+using App2.Game;
+using Actor;
+using alf;
+using alg;
+using alj;
+using BattleActions;
+using Messages2;
+
+namespace Ai
+{
+    /// <summary>
+    /// Local-mode bot; when no battle is running it builds and starts a fixed test battle.
+    /// </summary>
+    class LocalModeAi : BotBattleWatcher
+    {
+        /// <summary>
+        ///     函数构造
+        /// </summary>
+        public LocalModeAi()
+        {
+            UnityEngine.Debug.Log("Create AI1");
+        }
+
+        /// <summary>
+        ///     函数初始化
+        /// </summary>
+        public override void Attach(ActorController target)
+        {
+            base.Attach(target);
+        }
+
+        public override void Tick()
+        {
+            base.Tick();
+        }
+
+        /// <summary>
+        ///     - Update
+        /// </summary>
+        protected override void OnUpdate()
+        {
+            // Only one battle at a time: skips while any battle is current.
+            if (BattleManager.Instance().CurrentBattle() != null)
+                return;
+
+			UnityEngine.Debug.Log("touched: "+Actor.ToString());
+			
+            BattleContext battle = new BattleContext();
+			battle.Type=BattleType.LocalMode;
+			// Three fixed units are added after the actor manager's attackers; Role is set only on
+			// the first.
+			battle.Attackers.AddRange(GameGlobals.GetInstance().GetActorManager().GetAttackers());
+
+            BattleUnitConfig go=new BattleUnitConfig();
+            go.FighterId= 2000;
+            go.TypeId= 1001;
+            go.ConfigId= "lym_sc_lingyu10";
+            go.Star= 1;
+            go.State= 10001;
+            go.Role= Actor2.Role.PARTNER;
+            go.Side= App2.Game.BattleField.Side.Attacker;
+            go.Position= App2.Game.BattleField.Position.M1;
+            battle.Attackers.Add(go);
+            
+            go=new BattleUnitConfig();
+            go.FighterId= 2000;
+            go.TypeId= 1002;
+            go.ConfigId= "lym_sc_lingyu10";
+            go.Star= 1;
+            go.State= 10001;
+            go.Side= App2.Game.BattleField.Side.Attacker;
+            go.Position= App2.Game.BattleField.Position.L2;
+            battle.Attackers.Add(go);
+            
+            go=new BattleUnitConfig();
+            go.FighterId= 2000;
+            go.TypeId= 1003;
+            go.ConfigId= "lym_sc_lingyu10";
+            go.Star= 1;
+            go.State= 10001;
+            go.Side= App2.Game.BattleField.Side.Attacker;
+            go.Position= App2.Game.BattleField.Position.L3;
+            battle.Attackers.Add(go);
+
+            List<BattleAction> list=new List<BattleAction>();
+            battle.Scenes = list;
+
+            // 50 iterations with two entries each give 100 scenes, alternating sortOrder 3 and
+            // 1001.
+            for (int j = 0;j < 50;j++)
+            {
+                BattleActorData s = new BattleActorData();
+                s.sortOrder= 3;
+                s.SceneId =   1000;
+                s.Enermy_TypeId=new int[]{1001,1002,1003};
+                s.Enermy_MapId=new int[]{-10,-10,-10};
+                s.Enermy_Attrs=new int[3];
+                s.Enermy_State = new BattleActorState[3];
+                s.Enermy_IsOrigin = new bool[3];
+                s.Enermy_FighterId = new int[3];
+                s.Enermy_HeroId = new int[3];
+                // ConfigId shares the same array instance as HeroId, so writing one changes both.
+                s.Enermy_ConfigId = s.Enermy_HeroId;
+                list.Add(s);
+                
+                s = new BattleActorData();
+                s.sortOrder= 1001;
+                s.SceneId =   1000;
+                s.Enermy_TypeId=new int[]{1,2,3};
+                s.Enermy_MapId=new int[]{-10,-10,-10};
+                s.Enermy_Attrs=new int[3];
+                s.Enermy_State = new BattleActorState[3];
+                s.Enermy_IsOrigin = new bool[3];
+                s.Enermy_FighterId = new int[3];
+                s.Enermy_HeroId = new int[3];
+                s.Enermy_ConfigId = s.Enermy_HeroId;
+                list.Add(s);
+            }
+
+            battle.AttackTeam =
+                GameGlobals.GetInstance().GetGameFlow().GetAttackTeam(Actor.GetTransform().position);
+
+            GameGlobals.GetInstance().GetActorManager().MainPlayer.StopMove();
+            
+            GameGlobals.GetInstance().GetBattleManager().RunBattle(battle);
+        }
+    }
+}

@@ -1,0 +1,121 @@
+namespace App.Army.UnlockItems
+{
+    using App.Bindings2;
+    using App.Messages.Equipment;
+    using App.Text2;
+    using aqf;
+    using Client.Utilities;
+    using eh;
+    using ProfileMessages;
+    using System;
+    using Visibility = App2.GuiCore.Visibility;
+
+    /// <summary>
+    /// One activity row: opening days and times, plus a button or lock label depending on player
+    /// level.
+    /// </summary>
+    public class ArmyUnlockItem : ViewModelBase
+    {
+        public static readonly BindableProperty ItemIcon;
+        public static readonly BindableProperty ItemName;
+        public static readonly BindableProperty Activity;
+        public static BindableProperty btn;
+        public static BindableProperty lab;
+        public static BindableProperty time;
+        public static readonly BindableProperty text;
+        public static readonly BindableProperty btnText;
+        public static BindableProperty BtnEnabled;
+        public static BindableProperty kaifang;
+        public int armyId;
+
+        static ArmyUnlockItem()
+        {
+            ItemIcon = BindableProperty.Register("ItemIcon", typeof(string), typeof(ArmyUnlockItem), new PropertyMetadata(""));
+            ItemName = BindableProperty.Register("ItemName", typeof(string), typeof(ArmyUnlockItem), new PropertyMetadata(""));
+            Activity = BindableProperty.Register("Activity", typeof(string), typeof(ArmyUnlockItem), new PropertyMetadata(""));
+            btn = BindableProperty.Register("btn", typeof(Visibility), typeof(ArmyUnlockItem), new PropertyMetadata(Visibility.Visible, null));
+            lab = BindableProperty.Register("lab", typeof(Visibility), typeof(ArmyUnlockItem), new PropertyMetadata(Visibility.Visible, null));
+            time = BindableProperty.Register("time", typeof(string), typeof(ArmyUnlockItem), new PropertyMetadata(""));
+            text = BindableProperty.Register("text", typeof(string), typeof(ArmyUnlockItem), new PropertyMetadata(""));
+            btnText = BindableProperty.Register("btnText", typeof(string), typeof(ArmyUnlockItem), new PropertyMetadata(""));
+            BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(ArmyUnlockItem), new PropertyMetadata(true));
+            kaifang = BindableProperty.Register("kaifang", typeof(Visibility), typeof(ArmyUnlockItem), new PropertyMetadata(Visibility.Visible, null));
+        }
+
+        /// <summary>
+        /// b is the activity id: it becomes armyId and selects the icon, name and description rows.
+        /// </summary>
+        public ArmyUnlockItem(ProfileRecord a, int b)
+        {
+            this.armyId = b;
+            this.geb(ItemIcon, GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.icon);
+            this.geb(ItemName, ColorPalette.OrangeColor + GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.name);
+            EquipmentMessage exn = GameGlobals.abht().GetLocalPlayerState().waz.hjn(b);
+            if (exn != null)
+            {
+                string str;
+                int num = exn.GetBonus();
+                // GetBonus is read as a run of decimal digits, one weekday per digit, from the
+                // most significant digit down. Example: 135 gives the names for 1, 3 and 5, comma
+                // separated, then a newline. Seven digits or more leave the day list empty.
+                int length = num.ToString().Length;
+                string text1 = null;
+                if (length < 7)
+                {
+                    for (int i = length; i > 0; i--)
+                    {
+                        if (i > 1)
+                        {
+                            text1 = string.Concat(text1, GameHelpers.GetWeekdayName((exn.GetBonus() / ((int) Math.Pow(10.0, (double) (i - 1)))) % 10), ",");
+                        }
+                        else
+                        {
+                            text1 = string.Concat(text1, GameHelpers.GetWeekdayName(exn.GetBonus() % 10), "\n");
+                        }
+                    }
+                }
+                // Slot and grade count half-hour steps: 18 × 1800 = 32400 s, which is 09:00.
+                int num3 = exn.GetSlot() * 1800;
+                int num4 = exn.GetGrade() * 1800;
+                str = string.Concat(text1, GameHelpers.FormatMinuteClock(num3), "-", GameHelpers.FormatMinuteClock(num4));
+                this.geb(time, GameGlobals.abht().GetCurrentUserData().Localize("juntuan-kaifangshijian") + "\n" + str);
+            }
+            else
+            {
+                this.geb(time, "");
+            }
+            // Unlocked once the profile level reaches GetField3; below it, a "Lv" label with the
+            // required level replaces the button.
+            if (GameGlobals.abht().GetLocalPlayerState().wah.GetTarget().Level >= a.GetField3())
+            {
+                // Activity 0xfa1 always gets an enabled button and never shows the open marker.
+                if (b == 0xfa1)
+                {
+                    this.geb(BtnEnabled, true);
+                    this.geb(kaifang, Visibility.Hidden);
+                }
+                else if (((b != 0xfa1) && (exn == null)) || GameGlobals.abht().GetLocalPlayerState().waj.fzq(b))
+                {
+                    this.geb(BtnEnabled, true);
+                    this.geb(btn, Visibility.Visible);
+                    this.geb(kaifang, Visibility.Hidden);
+                }
+                else
+                {
+                    this.geb(btn, Visibility.Hidden);
+                    this.geb(kaifang, Visibility.Visible);
+                }
+                this.geb(lab, Visibility.Hidden);
+                this.geb(Activity, ColorPalette.DefaultColor + GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.des);
+            }
+            else
+            {
+                this.geb(kaifang, Visibility.Hidden);
+                this.geb(btn, Visibility.Hidden);
+                this.geb(lab, Visibility.Visible);
+                this.geb(text, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("juntuan-jiesuodengji", new object[] { "Lv", a.GetField3() }));
+                this.geb(Activity, ColorPalette.DefaultColor + GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.des);
+            }
+        }
+    }
+}

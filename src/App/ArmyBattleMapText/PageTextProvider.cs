@@ -1,0 +1,20 @@
+using Annotations;
+using App.Templates;
+using App.TurntableModel;
+using eh;
+using Login.Templates;
+namespace App.ArmyBattleMapText
+{
+	[RegisteredName("ArmyBattleMapTS")]
+	internal class PageTextProvider : TemplateSelectorBase
+	{
+		/// <summary>
+		/// item must be a TurntablePage. Any other item leaves the cast null and the call throws.
+		/// </summary>
+		public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase parentItem)
+		{
+			string pageName = (item as TurntablePage).BuildPageName();
+			return this.FindTemplate(pageName);
+		}
+	}
+}

@@ -1,0 +1,135 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace App.Battle3
+{
+	/// <summary>
+	/// Battle unit state filled from server reports; hit points, max hit points and inspire are
+	/// read through getters only.
+	/// </summary>
+	public class UnitStatus:bc.ModelBase
+	{
+		public Game.Geometry.Point2D          Avatar;
+		private int    __hp;
+		private int    __maxHp;
+
+		public List<int> skillIds;
+		
+		public int Energy;
+		public bool IsVisible;
+		public bool IsLocked;
+		private bool _isDead;
+		
+		public int Level;
+		public int Rank;
+		public int Cost;
+		
+		public GameObject				ViewObject;
+		public List<App.Messages.Profile.ProfileRecord> Effects;
+		private int _inspire;
+
+		public List<Game.Items4.ItemStack> cards;
+		
+		private int _startTime;
+		public int Score;
+		public int Reserve;
+
+		public UnitStatus()
+		{
+			// Starts at 1 rather than 0, so a ratio of current to max hit points cannot divide by
+			// zero before the first report.
+			__maxHp = 1;
+			skillIds = new List<int>();
+		}
+
+		public void Initialize()
+		{
+			
+		}
+
+		public void ApplyHp(IdOnlyProto.SingleValue data)
+		{
+			__hp = data.Value();
+			// Zero or negative hit points mark the unit dead; any positive value clears the flag
+			// again.
+			if (__hp <= 0)
+			{
+				_isDead    = true;
+				return;
+			}
+			_isDead = false;
+		}
+
+		public void AssignCards(List<Game.Items4.ItemStack> list)
+		{
+			cards = list;
+		}
+
+		public void SetCards(List<Game.Items4.ItemStack> value)
+		{
+			cards = value;
+		}
+
+		public List<Game.Items4.ItemStack> GetCards()
+		{
+			return cards;
+		}
+
+		public void LoadFrom(ProgressProto.ProgressReport data)
+		{
+			// Energy is capped at the value abko returns; for example, 12 pending with a cap of 10
+			// stores 10.
+			if (data.Pending() < GameGlobals.abht().GetLocalLogic().abko()) {
+				Energy = data.Pending();
+			} else {
+				Energy = GameGlobals.abht().GetLocalLogic().abko();
+			}
+			__hp     = data.Processed();
+			__maxHp  = data.Total();
+			_inspire = data.Skipped();
+			// When vut is true the update stops after the stats, so skills, start time and score
+			// keep their earlier values.
+			if (GameGlobals.abht().GetBattleManager().vut()) {
+				return;
+			}
+			skillIds = data.Codes();
+			_startTime = data.starttime;
+			Score = data.Failed();
+		}
+		
+		public bool IsTimedOut() {
+			// True once 180 or more units of the abko value have passed since the start time.
+			return GameGlobals.abht().GetLocalLogic().abko() - _startTime >= 180;
+		}
+		public void HandleEvent(ArmyEvents.ArmyEvent msg)
+        {
+			
+        }
+
+		public int GetStartTime(){
+			return _startTime;
+		}
+
+		public bool GetIsDead(){
+			return _isDead;
+		}
+
+		public void SetIsDead(bool value){
+			_isDead = value;
+		}
+        
+        public int MaxHp
+        {
+            get { return __maxHp; }
+        }
+
+		public int GetCurrentHp(){
+			return __hp;
+		}
+        
+        public int Inspire
+        {
+            get { return _inspire; }
+        }
+	}
+}

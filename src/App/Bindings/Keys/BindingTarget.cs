@@ -1,0 +1,60 @@
+using App.BindingCore;
+using App.Bindings2;
+using bc;
+using Dependency;
+
+namespace App.Bindings.Keys
+{
+	public class BindingTarget : ModelBase
+	{
+		public BindingTarget(ViewModelBase host, BindableProperty property, BindingEntry binding)
+		{
+			target = host;
+			this.property = property;
+			this.binding = binding;
+		}
+
+		public ViewModelBase GetTarget()
+		{
+			return target;
+		}
+
+		public BindableProperty GetProperty()
+		{
+			return property;
+		}
+
+		public BindingEntry GetBinding()
+		{
+			return binding;
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (this == obj)
+			{
+				return true;
+			}
+			if (obj is BindingTarget)
+			{
+				BindingTarget other = obj as BindingTarget;
+				if ((object)target == (object)other.target)
+				{
+					return (object)property == (object)other.property;
+				}
+			}
+			return false;
+		}
+
+		public override int GetHashCode()
+		{
+			return target.GetHashCode() ^ property.GetHashCode();
+		}
+
+		private ViewModelBase target;
+
+		private BindableProperty property;
+
+		private BindingEntry binding;
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using agz;
+using App.Attributes;
+using Visibility = x.GuiCore.Visibility;
+
+namespace App.Converters
+{
+	[Name("ConvertToBool")]
+	internal class ConvertToBoolConverter : ValueConverter
+	{
+		/// <summary>
+		/// Yields true only for Visibility.Visible; any other visibility, a null or a
+		/// non-Visibility value gives false.
+		/// </summary>
+		public object ConvertValue(object value, Type type, object param)
+		{
+			if (value is Visibility)
+			{
+				Visibility visibility = (Visibility)value;
+				return visibility == Visibility.Visible;
+			}
+			return false;
+		}
+	}
+}

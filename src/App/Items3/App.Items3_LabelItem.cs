@@ -1,0 +1,17 @@
+using App.Bindings2;
+using aqf;
+using eh;
+
+namespace App.Items3
+{
+    class LabelItem : ViewModelBase
+    {
+        public static readonly BindableProperty SProperty = BindableProperty.Register("S", typeof(string), typeof(LabelItem), new PropertyMetadata(null));
+        public static void Dummy() { }
+
+        public LabelItem(string s)
+        {
+            geb(SProperty, s);
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+
+namespace App.Localization
+{
+    public class TextLocalizer : App.DataTables.DataTable<App.Data.Text.LocalizedText>
+    {
+        /// <summary>
+        /// Static, so one language applies to every instance and is read on each Translate call.
+        /// </summary>
+        public static x.Game.GUI.MultiLanguageType currentLanguage;
+
+        private Dictionary<string, App.Localization.Entries.LocalizedEntry> entries;
+
+        public override void OnInit(System.Collections.Generic.List<App.Data.Text.LocalizedText> items)
+        {
+            for (int i = 0; i < items.Count; i++)
+            {
+                // The first row with a given Id wins; later duplicates are silently skipped.
+                if (!entries.ContainsKey(items[i].Id))
+                {
+                    entries.Add(items[i].Id, new App.Localization.Entries.LocalizedEntry(items[i]));
+                }
+            }
+        }
+
+        public string Localize(string ID)
+        {
+            return Translate(ID, true);
+        }
+
+        /// <summary>
+        /// Each `KEY` token becomes its palette code; unknown tokens stay as written.
+        /// </summary>
+        private string ChangedText(string english)
+        {
+            Dictionary<string, string> colorCodes = App.Text2.ColorPalette.ColorCodes;
+            foreach (KeyValuePair<string, string> pair in colorCodes)
+            {
+                english = english.Replace("`" + pair.Key + "`", pair.Value);
+            }
+            return english;
+        }
+
+        private string PlayerNameReplace(string str)
+        {
+            string text = "`_PLAYERNAME`";
+            // Fails if there is no main player yet, so texts with this token must not be
+            // translated before one exists.
+            str = str.Replace(text, App.GameGlobals.GetMainPlayer().ztb().Name);
+            return str;
+        }
+
+        public string LocalizeFormat(string ID, params object[] args)
+        {
+            return LocalizeFormatWith(true, ID, args);
+        }
+
+        /// <summary>
+        /// ID is translated before formatting, so placeholders come from the table text, not the
+        /// ID.
+        /// </summary>
+        public string LocalizeFormatWith(bool bol, string ID, params object[] args)
+        {
+            if (string.IsNullOrEmpty(ID))
+            {
+                return "";
+            }
+            string text = Translate(ID, bol);
+            return global::Localization.LocaleHelper.FormatPlaceholders(text, args);
+        }
+
+        public string Translate(string ID, bool bol)
+        {
+            if (string.IsNullOrEmpty(ID))
+            {
+                return "";
+            }
+            // When bol is true the default color code prefixes every result, including fallbacks
+            // for unknown IDs.
+            string text = bol ? App.Text2.ColorPalette.DefaultColor : "";
+            if (!entries.ContainsKey(ID))
+            {
+                // An unknown ID is shown as itself after color substitution, but without
+                // player-name substitution.
+                string text2 = ChangedText(ID);
+                return text + text2;
+            }
+            App.Localization.Entries.LocalizedEntry entry = entries[ID];
+            // Colors are substituted before the name, so a player name containing `KEY` text is
+            // left as is.
+            string text3 = ChangedText(entry.GetTextForLanguage(currentLanguage));
+            text3 = PlayerNameReplace(text3);
+            return text + text3;
+        }
+
+        public TextLocalizer() : base()
+        {
+            entries = new Dictionary<string, App.Localization.Entries.LocalizedEntry>();
+        }
+    }
+}

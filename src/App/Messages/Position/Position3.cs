@@ -1,0 +1,124 @@
+using System.IO;
+namespace App.Messages.Position
+{
+    /// <summary>
+    /// Message with two always-written varint fields, tags 1 and 2.
+    /// </summary>
+    public class Position3 : awr.MessageBase
+    {
+        private int serializedSize = 0;
+
+        private int primaryValue = __default_primaryValue;
+
+        private const int __default_primaryValue = 0;
+
+        public int GetPrimaryValue()
+        {
+            return this.primaryValue;
+        }
+
+        public void SetPrimaryValue(int value)
+        {
+            this.primaryValue = value;
+            serializedSize = 0;
+        }
+
+        private int secondaryValue = __default_secondaryValue;
+
+        private const int __default_secondaryValue = 0;
+
+        public int GetSecondaryValue()
+        {
+            return this.secondaryValue;
+        }
+
+        public void SetSecondaryValue(int value)
+        {
+            this.secondaryValue = value;
+            serializedSize = 0;
+        }
+        /// <summary>构造函数</summary>
+        public Position3()
+        {
+            Bootstrapper.Bootstrap3.atbt();
+        }
+
+        /// <summary>构造函数</summary>
+        /// <param name="__buffer__">需要解包的字节数组</param>
+        public Position3(byte[] __buffer__)
+        {
+            Bootstrapper.Bootstrap3.atbt();
+            MergeFrom(__buffer__);
+        }
+
+        /// <summary>计算该数据包大小</summary>
+        public int GetSerializedSize()
+        {
+            // Both fields are always counted; two zero values give 4 bytes.
+            if (serializedSize == 0)
+            {
+                serializedSize += 1 + Encoding.WireFormat.ComputeVarint32Size(GetPrimaryValue());
+                serializedSize += 1 + Encoding.WireFormat.ComputeVarint32Size(GetSecondaryValue());
+            }
+
+            return serializedSize;
+        }
+
+        /// <summary>序列化</summary>
+        public byte[] ToByteArray()
+        {
+            var __ms__ = new MemoryStream();
+            var __writer__ = new BinaryWriter(__ms__);
+            Serialize(__writer__);
+            return __ms__.ToArray();
+        }
+
+        /// <summary>序列化</summary>
+        /// <param name="__writer__">BinaryWriter</param>
+        public void Serialize(BinaryWriter __writer__)
+        {
+            // Tags 8 and 16 are fields 1 and 2 with wire type 0.
+            Encoding.WireFormat.WriteVarint32(__writer__, 8);
+            Encoding.WireFormat.WriteVarint32(__writer__, GetPrimaryValue());
+            Encoding.WireFormat.WriteVarint32(__writer__, 16);
+            Encoding.WireFormat.WriteVarint32(__writer__, GetSecondaryValue());
+        }
+
+        /// <summary>反序列化数据包</summary>
+        public void MergeFrom(byte[] __buffer__)
+        {
+            var __reader__ = new BinaryReader(new MemoryStream(__buffer__));
+            MergeFrom(__reader__, __buffer__.Length);
+        }
+
+        /// <summary>反序列化数据包</summary>
+        public void MergeFrom(BinaryReader __reader__, int __len__)
+        {
+            // Reads pairs until the byte budget is used; missing fields keep their current values.
+            while (__len__ > 0)
+            {
+                int tag;
+                __len__ -= Encoding.WireFormat.ReadVarint32(__reader__, out tag);
+                // Only fields 1 and 2 are recognized; any other field number is skipped without
+                // reading its value.
+                switch ((byte)(tag >> 3))
+                {
+                    case 1:
+                        {
+                            __len__ -= Encoding.WireFormat.ReadVarint32(__reader__, out this.primaryValue);
+                            break;
+                        }
+
+                    case 2:
+                        {
+                            __len__ -= Encoding.WireFormat.ReadVarint32(__reader__, out this.secondaryValue);
+                            break;
+                        }
+
+                }
+            }
+
+        }
+
+    }
+}

@@ -1,0 +1,1698 @@
+namespace App.Net.Handlers {
+	/// <summary>
+	/// Singleton that turns each decoded server message into local player state changes and event
+	/// bus broadcasts. Every Handle method handles one message kind; the shared state is reached
+	/// through App.GameGlobals.abht().
+	/// </summary>
+	internal class ServerMessageHandler {
+		private static System.Predicate<Game.Modifiers.Modifier> baseLevelMatch;
+		private static System.Predicate<Game.Requirements.Requirement> ratingMatch;
+		private static System.Predicate<App.Messages.Event.EventMessage> warningMatch;
+		private static System.Action refundConfirmHandler;
+		public static readonly ServerMessageHandler Instance;
+		private alt.TaskHandle friendsTask;
+		private float lastFriendsRefreshTime;
+		/// <summary>
+		/// The single instance is built once, when the type is first touched, and the private
+		/// constructor keeps it the only one.
+		/// </summary>
+		static ServerMessageHandler() {
+			Instance = new ServerMessageHandler();
+		}
+		private ServerMessageHandler() { }
+		[System.Runtime.CompilerServices.SpecialName]
+		public static ServerMessageHandler GetInstance() {
+			return Instance;
+		}
+		public void HandleLoginReturn(App.Protocol.Versions.ClientVersion version) {
+			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("server OnLoginReturn: ").Append(version.GetVersionMajor()).ToString());
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetLoginReturn, new Jobs.PrimaryTask { PrimaryExecutor = version });
+		}
+		public void HandleUnlockedIds(App.Messages.IntLists.IntList message) {
+			App.GameGlobals.abht().GetLocalPlayerState().NewItemIds = message.GetValues();
+			System.Collections.Generic.IEnumerator<int> ids = message.GetValues().GetEnumerator();
+			try {
+				while (ids.MoveNext()) {
+					int id = ids.Current;
+					Logging.DebugLog.LogWarning(id);
+				}
+			} finally {
+				ids.Dispose();
+			}
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.VipFirstCharge);
+		}
+		/// <summary>
+		/// The detail fields are stored crosswise: job goes into Attack, lv into Defence, uid into
+		/// Level and exp into Speed. The rest of this class depends on that layout. It reads
+		/// Defence as the player level, compares Level against move uids and uses Attack as the job
+		/// id.
+		/// </summary>
+		public void HandlePlayerInfo(App.Items8.ItemRecord message) {
+			App.Players.ActorInfo info = App.GameGlobals.abht().GetActorManager().MainPlayer.GetActorInfo();
+			info.Name = message.GetDetail().name;
+			info.Attack = message.GetDetail().job;
+			info.Defence = message.GetDetail().lv;
+			info.Level = message.GetDetail().uid;
+			info.Speed = message.GetDetail().exp;
+			info.Gold = message.GetDetail().apno();
+			App.GameGlobals.abht().GetLocalPlayerState().ReserveA = message.GetDetail().apnm();
+			App.GameGlobals.abht().GetPlatformManager().xvf(message.GetDetail().uid);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.LoginCharInfo);
+		}
+		/// <summary>
+		/// Turning AutoSyncEnabled on here is what lets the mount and battle power handlers post
+		/// chat notices. Before login ends, those changes are applied without any notice.
+		/// </summary>
+		public void HandleLoadComplete(App.Tallies.Tally2 message) {
+			RefreshMainPlayerModel();
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetLoginEnd);
+			App.GameGlobals.abht().GetPlatformManager().xvj();
+			App.GameGlobals.abht().GetLocalPlayerState().AutoSyncEnabled = true;
+			App.GameGlobals.abht().GetLocalPlayerState().Fortune.jle();
+			if (App.GameGlobals.abht().GetLocalPlayerState().Fortune.jlc()) {
+				App.GameGlobals.abht().GetGuiManager().OpenLotteryActivity();
+			}
+		}
+		/// <summary>
+		/// Rebuilds the main player's look from equipped slot 3 (body) and slot 1 (weapon) in group
+		/// 0. With no body item the body stat is 0, and with no weapon the weapon type is Empty.
+		/// </summary>
+		private void RefreshMainPlayerModel() {
+			App.Equipment.Templates.EquipmentTemplate bodyEquip = App.GameGlobals.abht().GetLocalPlayerState().FindEquippedLevelData(0, 3);
+			App.Equipment.Templates.EquipmentTemplate weaponEquip = App.GameGlobals.abht().GetLocalPlayerState().FindEquippedLevelData(0, 1);
+			int bodyStat = 0;
+			if (bodyEquip != null) {
+				bodyStat = bodyEquip.GetStat1();
+			}
+			Actor.ActorController player = App.GameGlobals.abht().GetActorManager().MainPlayer;
+			string name = global::Players.PlayerManager.GetInstance().BuildWeaponName(player.GetActorInfo().Attack, player.GetActorInfo().Gold, bodyStat, (weaponEquip == null ? GameDefinitions.GameConstants2.WeaponType.Empty : weaponEquip.GetWeaponType()));
+			App.GameGlobals.abht().GetActorManager().MainPlayer.ChangeModel(name, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
+			// The name is reused for the weapon. It is the weapon label adjusted by Gold, or, with
+			// no weapon equipped, the BuildMonsterName result with a last argument of 0.
+			name = "";
+			if (weaponEquip != null) {
+				name = weaponEquip.GetLabel();
+				name = Config.GameConstants2.ApplySex(name, player.GetActorInfo().Gold);
+			} else {
+				name = global::Players.PlayerManager.GetInstance().BuildMonsterName(player.GetActorInfo().Attack, player.GetActorInfo().Gold, 0);
+			}
+			player.ChangeWeapon(name);
+		}
+		public void HandleBattleResult(App.Bindings3.Binding message) {
+			alm.BattleStartEvent battle = new alm.BattleStartEvent();
+			battle.aafm = message.GetTarget();
+			battle.aafn = x.Game.BattleType.Normal;
+			UnityEngine.Debug.LogError(message.GetTarget().result);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
+		}
+		public void HandleDungeonInfo(App.Progress2.Progress3 message) {
+			App.GameGlobals.abht().Dungeon.rwm(message);
+			Models.Formation.FormationRecord record = new Models.Formation.FormationRecord();
+			record.abfy = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.aays, record);
+		}
+		public void HandleSlotUpdate(global::Messages.Gallery.Gallery2 message) {
+			App.GameGlobals.abht().GetLocalPlayerController().abmt.ApplyCommValues(message.GetImages());
+		}
+		public void HandleSceneChange(global::Protocol.Terrain.TerrainInfo message) {
+			UnityEngine.Debug.Log("change scene: " + message.GetMapCell().sceneId);
+			if (App.GameGlobals.abht().GetGameFlow().IsSpecialSceneId(message.GetMapCell().sceneId)) {
+				App.GameGlobals.abht().WorldBoss.wtg = message.GetMapCell().apkr();
+			}
+			SceneEvents.SceneEventArgs args = new SceneEvents.SceneEventArgs();
+			args.SceneInstance = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.EnterScene, args);
+		}
+		public void HandleStageUpdate(App.Scores.Score4 message) {
+			Models.Equipment.EquipmentRecord record = new Models.Equipment.EquipmentRecord();
+			record.Equipment = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.DungeonReward, record);
+		}
+		public void HandleQuestList(App.Messages.Shapes.ShapeInfo message) {
+			Models.Pet.PetRecord record = new Models.Pet.PetRecord();
+			record.abga = message;
+			if (message.GetStyle().apqd() == 0) {
+				Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("quetion.count: ").Append(message.GetStyle().apqh().item.Count).ToString());
+			}
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.DungeonQuestion, record);
+		}
+		public void HandleItemAcquired(App.Messages.Layers2.LayerList message) {
+			App.Quests.Messages.QuestUpdateMessage update = new App.Quests.Messages.QuestUpdateMessage();
+			update.QuestData = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.QuestList, update);
+			System.Collections.Generic.IEnumerator<int> indices = message.GetIndices().GetEnumerator();
+			try {
+				while (indices.MoveNext()) {
+					int index = indices.Current;
+					ItemWrappers.ItemRef<App.Missions.MissionRecord> mission = App.GameGlobals.abht().GetDataManager().vil().GetItem(index);
+					if (mission.Value.GetReward() == 1) {
+						Models.Properties.PropertiesRecord notice = new Models.Properties.PropertiesRecord();
+						notice.abez = 1003;
+						App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
+					}
+				}
+			} finally {
+				indices.Dispose();
+			}
+		}
+		public void HandleMissionResult(App.Messages.Bounds.BoundsInfo message) {
+			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("mission return: ").Append(message.result).ToString());
+			// Results 0 and 1 are silent. Any other code shows its description text, or the bare
+			// number when there is no description or it is empty.
+			if (message.result == 1 || message.result == 0) {
+				return;
+			}
+			ItemWrappers.ItemRef<App.Descriptions.DescriptionData> description = App.GameGlobals.abht().GetDataManager().vjn().GetItem(message.result);
+			string text = "";
+			if (description != null) {
+				text = description.Value.des;
+			}
+			if (string.IsNullOrEmpty(text)) {
+				text = message.result.ToString();
+			}
+			App.GameGlobals.abht().GetGuiManager().OpenMessageBox(text, Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
+		}
+		public void HandleExpInfo(global::Messages.Inventory2.Inventory3 message) {
+			ShopMessages2.BuyResultMessage result = new ShopMessages2.BuyResultMessage();
+			result.Data = message;
+			App.GameGlobals.abht().GetLocalPlayerState().LoadStage = message.GetLastCode();
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ShopInfo, result);
+		}
+		/// <summary>
+		/// GetEnd() == 1 marks a full list: the records are cleared and rebuilt in message order.
+		/// Any other value merges the listed heroes into the existing records and posts level-up or
+		/// unlock chat notices.
+		/// </summary>
+		public void HandlePartnerList(App.Messages.Tracks.TrackList message) {
+			App.Localization.TextLocalizer localizer = App.GameGlobals.abht().GetCurrentUserData();
+			if (message.GetEnd() == 1) {
+				App.GameGlobals.abht().GetLocalPlayerController().abmt.DailyRecords.Clear();
+				int index = 0;
+				System.Collections.Generic.IEnumerator<App.Player.Stats.HeroStats> heroes = message.GetTracks().GetEnumerator();
+				try {
+					while (heroes.MoveNext()) {
+						App.Player.Stats.HeroStats hero = heroes.Current;
+						// The index is the hero's position in this message, not in the stored
+						// list.
+						App.Mounts.MountPanel panel = new App.Mounts.MountPanel(hero.GetHeroId(), index, hero.Level, hero.faith);
+						App.GameGlobals.abht().GetLocalPlayerController().abmt.DailyRecords.Add(panel);
+						index++;
+					}
+				} finally {
+					heroes.Dispose();
+				}
+			} else if (message.GetTracks() != null && message.GetTracks().Count > 0) {
+				int index = 0;
+				System.Collections.Generic.IEnumerator<App.Player.Stats.HeroStats> updates = message.GetTracks().GetEnumerator();
+				try {
+					while (updates.MoveNext()) {
+						App.Player.Stats.HeroStats hero = updates.Current;
+						if (App.GameGlobals.abht().GetLocalPlayerController().abmt.DailyRecords != null && App.GameGlobals.abht().GetLocalPlayerController().abmt.DailyRecords.Count > 0) {
+							// The loop re-reads Count each pass. When an entry is appended at the
+							// last index, the next pass reaches that new entry, its id matches,
+							// and the loop breaks without a level-up notice because the tiers are
+							// equal.
+							for (int j = 0; j < App.GameGlobals.abht().GetLocalPlayerState().DailyRecords.Count; j++) {
+								if (hero.GetHeroId() == App.GameGlobals.abht().GetLocalPlayerState().DailyRecords[j].MountId) {
+									// A notice is posted only when the stored tier differs. Tier
+									// and slot are overwritten either way.
+									if (App.GameGlobals.abht().GetLocalPlayerState().DailyRecords[j].Tier != hero.Level) {
+										App.GameGlobals.abht().GetGuiManager().SendChatMessage(global::Localization.LocaleHelper.FormatPlaceholders(localizer.Localize("xitongxiaoxi-shenshoushengji"), new string[] { "name", App.GameGlobals.abht().GetDataManager().viw().GetItem(hero.GetHeroId()).Value.name, "lv", hero.Level.ToString() }), "");
+										App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.AnimalLvup);
+									}
+									App.GameGlobals.abht().GetLocalPlayerState().DailyRecords[j].Tier = hero.Level;
+									App.GameGlobals.abht().GetLocalPlayerState().DailyRecords[j].Slot = hero.faith;
+									break;
+								}
+								if (j == App.GameGlobals.abht().GetLocalPlayerState().DailyRecords.Count - 1) {
+									App.Mounts.MountPanel added = new App.Mounts.MountPanel(hero.GetHeroId(), index, hero.Level, hero.faith);
+									App.GameGlobals.abht().GetLocalPlayerState().DailyRecords.Add(added);
+									App.GameGlobals.abht().GetGuiManager().SendChatMessage(global::Localization.LocaleHelper.FormatPlaceholders(localizer.Localize("xitongxiaoxi-shenshoujiesuo"), new string[] { "name", added.MountData.Value.name }), "");
+									Models.Properties.PropertiesRecord notice = new Models.Properties.PropertiesRecord();
+									notice.abez = 1006;
+									App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
+								}
+							}
+						} else {
+							App.Mounts.MountPanel added = new App.Mounts.MountPanel(hero.GetHeroId(), index, hero.Level, hero.faith);
+							App.GameGlobals.abht().GetLocalPlayerState().DailyRecords.Add(added);
+							App.GameGlobals.abht().GetGuiManager().SendChatMessage(global::Localization.LocaleHelper.FormatPlaceholders(localizer.Localize("xitongxiaoxi-shenshoujiesuo"), new string[] { "name", added.MountData.Value.name }), "");
+							Models.Properties.PropertiesRecord notice = new Models.Properties.PropertiesRecord();
+							notice.abez = 1006;
+							App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
+						}
+						index++;
+					}
+				} finally {
+					updates.Dispose();
+				}
+			}
+			// The current id and the change broadcast are applied for every message, including an
+			// empty one.
+			App.GameGlobals.abht().GetLocalPlayerController().abmt.CurrentDailyId = message.GetStart();
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.AnimalChange);
+		}
+		/// <summary>
+		/// GetRevision() == 1 rebuilds the skill lists from scratch. Any other revision merges each
+		/// entry by its (kind, group skill id) key through MergeSkill.
+		/// </summary>
+		public void HandleSkillList(App.Inventory.Inventory3 message, int requestType) {
+			int job = App.GameGlobals.abht().GetActorManager().MainPlayer.GetActorInfo().Attack;
+			System.Collections.Generic.List<ItemWrappers.ItemRef<Game.Progress.LevelRecord>> levels = App.GameGlobals.abht().GetDataManager().vjc().uwf(job);
+			if (message.GetRevision() == 1) {
+				App.GameGlobals.abht().GetLocalPlayerController().abmt.EquippedSkills.Clear();
+				int index = 0;
+				System.Collections.Generic.IEnumerator<App.Player.Skills.SkillList> groups = message.GetItems().GetEnumerator();
+				try {
+					while (groups.MoveNext()) {
+						App.Player.Skills.SkillList group = groups.Current;
+						System.Collections.Generic.IEnumerator<App.Skills.Entries.SkillEntry> entries = group.skill.GetEnumerator();
+						try {
+							while (entries.MoveNext()) {
+								App.Skills.Entries.SkillEntry entry = entries.Current;
+								Rewards.RewardEntry skill = new Rewards.RewardEntry(entry.GetKind(), index, entry.GetValue(), entry.GetExtra());
+								skill.SetCooldown(group.GetSkillId());
+								// Drop ids 10000 to 20000 inclusive are card skills and go to
+								// EquippedSkills. Every other id is looked up as a unit and goes
+								// to ActiveSkillSlots.
+								if (skill.dropId >= 10000 && skill.dropId <= 20000) {
+									Game.Cards.CardData card = App.GameGlobals.abht().GetDataManager().vja().GetItem(skill.dropId).Value;
+									// Roll result is (a * n + d) * n, truncated to int, where n is
+									// minCount. For example a = 2, d = 3, n = 4 gives (8 + 3) * 4
+									// = 44.
+									skill.SetRollResult((int)((card.GetAttack().adns() * skill.minCount + card.GetDefense().adns()) * skill.minCount));
+									skill.SetLifetime(skill.minCount);
+									App.GameGlobals.abht().GetLocalPlayerController().abmt.EquippedSkills.Add(skill);
+								} else {
+									Game.Units.UnitConfig unit = App.GameGlobals.abht().GetDataManager().vjb().GetItem(skill.dropId).Value;
+									skill.SetRollResult((int)((unit.GetDetailBlock1().adns() * skill.minCount + unit.GetDetailBlock2().adns()) * skill.minCount));
+									skill.SetLifetime(skill.minCount);
+									App.GameGlobals.abht().GetLocalPlayerController().abmt.ActiveSkillSlots.Add(skill);
+								}
+							}
+						} finally {
+							entries.Dispose();
+						}
+					}
+				} finally {
+					groups.Dispose();
+				}
+			} else if (message.GetItems() != null && message.GetItems().Count > 0) {
+				System.Collections.Generic.IEnumerator<App.Player.Skills.SkillList> groups = message.GetItems().GetEnumerator();
+				try {
+					while (groups.MoveNext()) {
+						App.Player.Skills.SkillList group = groups.Current;
+						System.Collections.Generic.IEnumerator<App.Skills.Entries.SkillEntry> entries = group.skill.GetEnumerator();
+						try {
+							while (entries.MoveNext()) {
+								App.Skills.Entries.SkillEntry entry = entries.Current;
+								if (entry.GetKind() >= 10000 && entry.GetKind() <= 20000) {
+									Game.Cards.CardData card = App.GameGlobals.abht().GetDataManager().vja().GetItem(entry.GetKind()).Value;
+									MergeSkill(ref App.GameGlobals.abht().GetLocalPlayerController().abmt.EquippedSkills, entry, levels, group.GetSkillId(), card.GetAttack().adns(), card.GetDefense().adns());
+								} else {
+									Game.Units.UnitConfig unit = App.GameGlobals.abht().GetDataManager().vjb().GetItem(entry.GetKind()).Value;
+									MergeSkill(ref App.GameGlobals.abht().GetLocalPlayerController().abmt.ActiveSkillSlots, entry, levels, group.GetSkillId(), unit.GetDetailBlock1().adns(), unit.GetDetailBlock2().adns());
+								}
+							}
+						} finally {
+							entries.Dispose();
+						}
+					}
+				} finally {
+					groups.Dispose();
+				}
+			}
+			// Only ActiveSkillSlots is re-sorted after each update.
+			App.GameGlobals.abht().GetLocalPlayerController().abmt.ActiveSkillSlots.Sort(CompareSkills);
+			App.Events.EventBus.BroadcastEmpty("skill:change");
+		}
+		/// <summary>
+		/// Orders by dropId from highest to lowest. Equal ids are ordered by the difference of
+		/// their hash codes.
+		/// </summary>
+		private int CompareSkills(Rewards.RewardEntry left, Rewards.RewardEntry right) {
+			if (left.dropId > right.dropId) {
+				return -1;
+			}
+			if (left.dropId < right.dropId) {
+				return 1;
+			}
+			return left.GetHashCode() - right.GetHashCode();
+		}
+		/// <summary>
+		/// Each entry removes at most one match from each list. The match is on cooldown == X and
+		/// dropId == Y, which is the same key MergeSkill uses.
+		/// </summary>
+		public void HandleSkillRemove(App.Roster.Roster3 message) {
+			System.Collections.Generic.IEnumerator<App.Player.Position.Position3> entries = message.GetEntries().GetEnumerator();
+			try {
+				while (entries.MoveNext()) {
+					App.Player.Position.Position3 entry = entries.Current;
+					for (int i = 0; i < App.GameGlobals.abht().GetLocalPlayerState().ActiveSkillSlots.Count; i++) {
+						if (entry.GetX() == App.GameGlobals.abht().GetLocalPlayerState().ActiveSkillSlots[i].GetCooldown() && entry.GetY() == App.GameGlobals.abht().GetLocalPlayerState().ActiveSkillSlots[i].dropId) {
+							App.GameGlobals.abht().GetLocalPlayerState().ActiveSkillSlots.Remove(App.GameGlobals.abht().GetLocalPlayerState().ActiveSkillSlots[i]);
+							break;
+						}
+					}
+					for (int j = 0; j < App.GameGlobals.abht().GetLocalPlayerState().EquippedSkills.Count; j++) {
+						if (entry.GetX() == App.GameGlobals.abht().GetLocalPlayerState().EquippedSkills[j].GetCooldown() && entry.GetY() == App.GameGlobals.abht().GetLocalPlayerState().EquippedSkills[j].dropId) {
+							App.GameGlobals.abht().GetLocalPlayerState().EquippedSkills.Remove(App.GameGlobals.abht().GetLocalPlayerState().EquippedSkills[j]);
+							break;
+						}
+					}
+				}
+			} finally {
+				entries.Dispose();
+			}
+			App.Events.EventBus.BroadcastEmpty("skill:change");
+		}
+		/// <summary>
+		/// Revision 1 replaces the bindings with the message list. Otherwise every binding with the
+		/// same X takes the new Y, and an entry matching none is appended.
+		/// </summary>
+		public void HandleSkillSlots(App.Ledger.Ledger3 message) {
+			if (message.GetRevision() == 1) {
+				App.GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings.Clear();
+				App.GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings = message.GetEntries();
+			} else {
+				for (int i = 0; i < message.GetEntries().Count; i++) {
+					bool found = false;
+					for (int j = 0; j < App.GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings.Count; j++) {
+						if (message.GetEntries()[i].GetX() == App.GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings[j].GetX()) {
+							App.GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings[j].SetY(message.GetEntries()[i].GetY());
+							found = true;
+						}
+					}
+					if (!found) {
+						App.GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings.Add(message.GetEntries()[i]);
+					}
+				}
+			}
+			App.Events.EventBus.BroadcastEmpty("skill:change");
+		}
+		/// <summary>
+		/// Updates the skill keyed by (kind, roleId) or appends a new one. When appending, skills
+		/// must not be null, because Count is read.
+		/// </summary>
+		private void MergeSkill(ref System.Collections.Generic.List<Rewards.RewardEntry> skills, App.Skills.Entries.SkillEntry entry, System.Collections.Generic.List<ItemWrappers.ItemRef<Game.Progress.LevelRecord>> levels, int roleId, float attack, float defense) {
+			bool isNew = true;
+			if (skills != null && skills.Count > 0) {
+				for (int i = 0; i < skills.Count; i++) {
+					if (entry.GetKind() == skills[i].dropId && roleId == skills[i].GetCooldown()) {
+						skills[i].minCount = entry.GetValue();
+						skills[i].maxCount = entry.GetExtra();
+						// Any merged update clears isGuaranteed.
+						skills[i].isGuaranteed = false;
+						skills[i].SetRollResult((int)((attack * skills[i].minCount + defense) * skills[i].minCount));
+						skills[i].SetLifetime(skills[i].minCount);
+						isNew = false;
+						break;
+					}
+				}
+			}
+			if (isNew) {
+				// A new entry's index is one past the current count, so for example the fourth
+				// entry gets 4.
+				Rewards.RewardEntry skill = new Rewards.RewardEntry(entry.GetKind(), skills.Count + 1, entry.GetValue(), entry.GetExtra());
+				skill.SetCooldown(roleId);
+				skill.SetRollResult((int)((attack * skill.minCount + defense) * skill.minCount));
+				skill.SetLifetime(skill.minCount);
+				skills.Add(skill);
+				// Only new skills for MinRoleId are queued: card ids go to PendingIds and the rest
+				// to QueuedIds.
+				if (roleId == GameConstants.GameConstants2.MinRoleId) {
+					if (entry.GetKind() >= 10000 && entry.GetKind() <= 20000) {
+						App.GameGlobals.abht().GetLocalPlayerState().PendingIds.Add(entry.GetKind());
+					} else {
+						App.GameGlobals.abht().GetLocalPlayerState().QueuedIds.Add(entry.GetKind());
+					}
+				}
+			}
+		}
+		/// <summary>
+		/// Revision 1 replaces the list. Otherwise slots are replaced by equipIndex, and a slot not
+		/// found is appended, becomes SelectedEquipment and is added to EquipmentCache.
+		/// </summary>
+		public void HandleEquipList(App.Batch.Batch2 message) {
+			if (message.GetRevision() == 1) {
+				App.GameGlobals.abht().GetLocalPlayerState().EquipmentList.Clear();
+				App.GameGlobals.abht().GetLocalPlayerState().EquipmentList = message.GetItems();
+			} else {
+				System.Collections.Generic.IEnumerator<App.Equipment.Slots.EquipSlot2> slots = message.GetItems().GetEnumerator();
+				try {
+					while (slots.MoveNext()) {
+						App.Equipment.Slots.EquipSlot2 slot = slots.Current;
+						bool found = false;
+						for (int i = 0; i < App.GameGlobals.abht().GetLocalPlayerState().EquipmentList.Count; i++) {
+							if (App.GameGlobals.abht().GetLocalPlayerState().EquipmentList[i].equipIndex == slot.equipIndex) {
+								found = true;
+								App.GameGlobals.abht().GetLocalPlayerState().EquipmentList[i] = slot;
+							}
+						}
+						if (!found) {
+							App.GameGlobals.abht().GetLocalPlayerState().EquipmentList.Add(slot);
+							App.GameGlobals.abht().GetLocalPlayerState().SelectedEquipment = slot;
+							App.GameGlobals.abht().GetLocalPlayerState().EquipmentCache.Add(slot);
+						}
+					}
+				} finally {
+					slots.Dispose();
+				}
+			}
+			// Bag links are re-synced after both kinds of update, so bag views follow the new
+			// list.
+			App.GameGlobals.abht().GetLocalPlayerState().SyncBagEquipmentLinks();
+			App.Events.EventBus.BroadcastEmpty("equip:enchantChange");
+		}
+		/// <summary>
+		/// Revision 1 replaces the role list. Otherwise loadouts are matched by GetVersion() and
+		/// their entries by slot. An existing entry only takes the new equipIndex, and unmatched
+		/// loadouts or entries are appended.
+		/// </summary>
+		public void HandleEquipmentUpdate(App.Bundle.Bundle2 message) {
+			if (message.GetRevision() == 1) {
+				App.GameGlobals.abht().GetLocalPlayerState().RoleList.Clear();
+				App.GameGlobals.abht().GetLocalPlayerState().RoleList = message.GetItems();
+			} else {
+				System.Collections.Generic.List<Game.Loadouts.Loadout2> roles = App.GameGlobals.abht().GetLocalPlayerState().RoleList;
+				System.Collections.Generic.IEnumerator<Game.Loadouts.Loadout2> loadouts = message.GetItems().GetEnumerator();
+				try {
+					while (loadouts.MoveNext()) {
+						ServerMessageHandler.PartnerMatcher matcher = new ServerMessageHandler.PartnerMatcher();
+						matcher.info = loadouts.Current;
+						int index = roles.FindIndex(new System.Predicate<Game.Loadouts.Loadout2>(matcher.MatchesInfo));
+						if (index == -1) {
+							roles.Add(matcher.info);
+							continue;
+						}
+						System.Collections.Generic.List<Game.LoadoutEntries.LoadoutEntry> current = roles[index].GetEntries();
+						System.Collections.Generic.List<Game.LoadoutEntries.LoadoutEntry> updates = matcher.info.GetEntries();
+						System.Collections.Generic.IEnumerator<Game.LoadoutEntries.LoadoutEntry> entries = updates.GetEnumerator();
+						try {
+							while (entries.MoveNext()) {
+								ServerMessageHandler.EquipSlotMatcher slotMatcher = new ServerMessageHandler.EquipSlotMatcher();
+								slotMatcher.Matcher = matcher;
+								slotMatcher.Equip = entries.Current;
+								int slotIndex = current.FindIndex(new System.Predicate<Game.LoadoutEntries.LoadoutEntry>(slotMatcher.MatchesSlot));
+								if (slotIndex == -1) {
+									current.Add(slotMatcher.Equip);
+									continue;
+								}
+								current[slotIndex].equipIndex = slotMatcher.Equip.equipIndex;
+							}
+						} finally {
+							entries.Dispose();
+						}
+						roles[index].SetEntries(current);
+					}
+				} finally {
+					loadouts.Dispose();
+				}
+			}
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.EquipChange);
+		}
+		public void HandleEnhanceUpdate(Sales.Orders.OrderMessage message) {
+			// Region 1 replaces the slot list. Otherwise each line replaces stored slots with the
+			// same Min. A line with no match is not added.
+			if (message.GetRegion() == 1) {
+				App.GameGlobals.abht().GetLocalPlayerState().EquipSlots.Clear();
+				App.GameGlobals.abht().GetLocalPlayerState().EquipSlots = message.GetLines();
+			} else {
+				System.Collections.Generic.IEnumerator<Game.Ranges.ValueRange> lines = message.GetLines().GetEnumerator();
+				try {
+					while (lines.MoveNext()) {
+						Game.Ranges.ValueRange line = lines.Current;
+						for (int i = 0; i < App.GameGlobals.abht().GetLocalPlayerState().EquipSlots.Count; i++) {
+							if (line.GetMin() == App.GameGlobals.abht().GetLocalPlayerState().EquipSlots[i].GetMin()) {
+								App.GameGlobals.abht().GetLocalPlayerState().EquipSlots[i] = line;
+							}
+						}
+					}
+				} finally {
+					lines.Dispose();
+				}
+			}
+			App.GameGlobals.abht().GetLocalPlayerState().RefreshTick = message.GetPriority();
+			App.GameGlobals.abht().GetLocalPlayerState().ChapterId = message.GetStatus();
+			App.GameGlobals.abht().GetLocalPlayerState().LastSyncTick = message.GetCode();
+			// This reads the ChapterId set just above, so it must stay after that assignment.
+			App.GameGlobals.abht().GetLocalPlayerState().StatusValueB = App.GameGlobals.abht().GetLocalLogic().abkj(App.GameGlobals.abht().GetLocalPlayerState().ChapterId);
+			if (message.GetStatus() > 0) {
+				App.GameGlobals.abht().GetLocalPlayerState().PendingPeakNotice = true;
+			} else {
+				App.GameGlobals.abht().GetLocalPlayerState().PendingPeakNotice = false;
+			}
+			App.Events.EventBus.BroadcastEmpty("equip:enhanceChange");
+		}
+		public void HandleEquipCollectionUpdate(Sales.Shipments.ShipmentMessage message) {
+			// Weight 1 replaces the list. Otherwise parcels are matched on slot count, and an
+			// empty list simply takes the parcel.
+			if (message.GetWeight() == 1) {
+				App.GameGlobals.abht().GetLocalPlayerState().EnchantList.Clear();
+				App.GameGlobals.abht().GetLocalPlayerState().EnchantList = message.GetParcels();
+			} else {
+				System.Collections.Generic.IEnumerator<App.Inventory.Containers.ItemContainer> parcels = message.GetParcels().GetEnumerator();
+				try {
+					while (parcels.MoveNext()) {
+						App.Inventory.Containers.ItemContainer parcel = parcels.Current;
+						if (App.GameGlobals.abht().GetLocalPlayerState().EnchantList.Count > 0) {
+							for (int i = 0; i < App.GameGlobals.abht().GetLocalPlayerState().EnchantList.Count; i++) {
+								if (parcel.GetSlotCount() == App.GameGlobals.abht().GetLocalPlayerState().EnchantList[i].GetSlotCount()) {
+									App.GameGlobals.abht().GetLocalPlayerState().EnchantList[i] = parcel;
+									continue;
+								}
+								if (i == App.GameGlobals.abht().GetLocalPlayerState().EnchantList.Count - 1) {
+									App.GameGlobals.abht().GetLocalPlayerState().EnchantList.Add(parcel);
+								}
+							}
+							continue;
+						}
+						App.GameGlobals.abht().GetLocalPlayerState().EnchantList.Add(parcel);
+					}
+				} finally {
+					parcels.Dispose();
+				}
+			}
+			App.GameGlobals.abht().GetLocalPlayerState().SyncBagEquipmentLinks();
+		}
+		/// <summary>
+		/// Flags 1 is a full snapshot: bag and wallets are cleared before the updates are applied,
+		/// and no reward notice is shown. Other messages in mode qem show a reward notice.
+		/// </summary>
+		public void HandleResourceInfo(App.Messages.Scenes.SceneGraph message, int requestType) {
+			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("OnResourceInfo: ").Append(((agd.GameMessage.PacketTypeC2S) requestType)).ToString());
+			Gameplay.PlayerState state = App.GameGlobals.abht().GetLocalPlayerState();
+			// Defence holds the level (see HandlePlayerInfo). It is captured before being
+			// overwritten so a level change can be detected.
+			int oldLevel = App.GameGlobals.GetMainPlayer().GetActorInfo().Defence;
+			if (message.GetFlags() == 1) {
+				state.BagItems.Clear();
+				state.Wallets.Clear();
+			} else
+			if (message.GetMode() == GameConstants.GameConstants2.qem) {
+				Client.Utilities.GameHelpers.NotifyRewards(message);
+			}
+			state.ApplyWalletUpdates(message.GetFrames());
+			state.ApplyBagChanges(message.GetNodes());
+			App.GameGlobals.GetMainPlayer().GetActorInfo().Defence = message.Level;
+			App.GameGlobals.GetMainPlayer().GetActorInfo().Speed = message.Experience;
+			if (oldLevel != message.Level) {
+				App.GameGlobals.abht().Quest.wgw();
+				// The level-up effect is skipped when the new level is 1.
+				if (message.Level > 1) {
+					PlayLevelUpEffect();
+				}
+				App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abda);
+				// The talisman effect is only checked for incremental updates, and only when more
+				// talismans are available at the new level than at the old one.
+				if (message.GetFlags() != 1 && App.GameGlobals.abht().GetLocalPlayerState().IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALISMAN)) {
+					int oldCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpo(oldLevel);
+					int newCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpo(message.Level);
+					if (oldCount < newCount) {
+						App.GameGlobals.abht().GetLocalPlayerState().Campaign.AddEffect(EffectsUI.EffectController.EffectType.Talisman);
+					}
+				}
+				if (App.GameGlobals.abht().GetDataManager().vii().uvp(message.Level)) {
+					Models.Properties.PropertiesRecord notice = new Models.Properties.PropertiesRecord();
+					notice.abez = 1002;
+					App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
+				}
+				// Notice 1005 is sent for levels 11 to 20 inclusive.
+				if (message.Level <= 20 && message.Level >= 11) {
+					Models.Properties.PropertiesRecord notice = new Models.Properties.PropertiesRecord();
+					notice.abez = 1005;
+					App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
+				}
+				// Notice 1007 is sent for even levels from 22 upward, such as 22, 24 and 26.
+				if (message.Level >= 22 && message.Level % 2 == 0) {
+					Models.Properties.PropertiesRecord notice = new Models.Properties.PropertiesRecord();
+					notice.abez = 1007;
+					App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
+				}
+			}
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ResourceChange);
+		}
+		/// <summary>
+		/// Plays a two-second world effect that follows the main player, then a UI effect on the
+		/// main panel when that panel is open. The UI effect sits at half of each GuiManager
+		/// dimension, with the second value lowered by 100.
+		/// </summary>
+		private void PlayLevelUpEffect() {
+			UnityEngine.GameObject prefab = App.GameGlobals.abht().GetResourceManager().abvr<UnityEngine.GameObject>("Comm/Levelup");
+			App.Effects.EffectSpawnInfo effect = new App.Effects.EffectSpawnInfo();
+			effect.aaun = prefab;
+			effect.followParent = true;
+			effect.parent = App.GameGlobals.GetMainPlayer().GetTransform();
+			effect.lifetime = 2f;
+			effect.layer = x.Game.Layers.Effect;
+			App.GameGlobals.abht().GetEffectManager().aavb(effect);
+			App.GameGlobals.abht().GetInteractionManager().wjn("levelup", App.GameGlobals.GetMainPlayer().GetPosition());
+			MainUi.MainUiPanel panel = App.GameGlobals.abht().GetGuiManager().GetPopup<MainUi.MainUiPanel>();
+			if (panel != null) {
+				UiFactories.WidgetFactory.CreateEffect("Comm/UI_Levelup01", panel, new UnityEngine.Vector2(apj.GuiManager.acob / 2, (apj.GuiManager.acoa / 2 - 100)));
+			}
+		}
+		public void HandlePartnerInfo(App.Catalog2.Catalog3 message) {
+			Logging.DebugLog.LogInfo("NetReceiver PartnerInfo");
+			System.Collections.Generic.Dictionary<int, App.Player.Profile.PlayerProfile2> partners = App.GameGlobals.abht().GetLocalPlayerState().Partners;
+			// Channel qem is a full list: the dictionary is rebuilt. A partner id that repeats
+			// within the message makes Dictionary.Add throw.
+			if (message.GetChannel() == GameConstants.GameConstants2.qem) {
+				partners.Clear();
+				for (int i = 0; i < message.GetEntries().Count; i++) {
+					App.Player.Profile.PlayerProfile2 partner = message.GetEntries()[i];
+					partners.Add(partner.partnerId, partner);
+				}
+			} else {
+				for (int j = 0; j < message.GetEntries().Count; j++) {
+					App.Player.Profile.PlayerProfile2 partner = message.GetEntries()[j];
+					bool isNew = false;
+					if (partners.ContainsKey(partner.partnerId)) {
+						App.Player.Profile.PlayerProfile2 existing = partners[partner.partnerId];
+						// A partner counts as new when its currency value changes to 1, or when it
+						// first appears with currency 1.
+						if (existing.GetCurrency() != 1 && partner.GetCurrency() == 1) {
+							isNew = true;
+						}
+						partners[partner.partnerId] = partner;
+					} else {
+						partners.Add(partner.partnerId, partner);
+						App.GameGlobals.abht().GetLocalPlayerState().AddActivePartner(partner);
+						if (partner.GetCurrency() == 1) {
+							isNew = true;
+						}
+					}
+					if (isNew) {
+						App.GameGlobals.abht().GetUiManager().vok("partner:new", partner.partnerId);
+						// When a partner is new, any open recruit window is released. The
+						// get-partners view opens only if the treasure page is not showing.
+						Ui.BaseWindow recruitWindow = App.GameGlobals.abht().GetGuiManager().FindPopup(typeof (App.Partner.Recruit.PartnerRecruitWindow));
+						if (recruitWindow != null) {
+							recruitWindow.Release();
+						}
+						Ui.BaseWindow treasurePage = App.GameGlobals.abht().GetGuiManager().FindPopup(typeof (App.Treasure.TreasurePage));
+						if (treasurePage == null) {
+							App.GameGlobals.abht().GetGuiManager().OpenGetPartners();
+						}
+					}
+				}
+			}
+			Models.Items.ItemsRecord record = new Models.Items.ItemsRecord();
+			record.Items = message.GetEntries();
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.PartnerUpdate, record);
+		}
+		public void HandleFormationInfo(App.Manifest.Manifest2 message) {
+			Logging.DebugLog.LogInfo("NetReceiver FormationInfo");
+			App.GameGlobals.abht().GetLocalPlayerState().Tasks = message.GetEntries();
+			App.Events.EventBus.BroadcastEmpty("partner:formation");
+		}
+		public void HandleRmbInfo(Sales.Warehouses.WarehouseMessage message) {
+			Logging.DebugLog.LogInfo("NetReceiver RmbInfo ");
+			Gameplay.PlayerState state = App.GameGlobals.abht().GetLocalPlayerState();
+			System.Collections.Generic.List<Game.Modifiers.Modifier> modifiers = message.GetBins();
+			if (baseLevelMatch == null) baseLevelMatch = new System.Predicate<Game.Modifiers.Modifier>(IsBaseLevelModifier);
+			// A modifier of type 6 carries BaseLevel.
+			Game.Modifiers.Modifier baseLevel = modifiers.Find(baseLevelMatch);
+			if (baseLevel != null) {
+				App.GameGlobals.abht().GetLocalPlayerState().BaseLevel = baseLevel.value;
+			}
+			// Capacity 1 resets bag capacity and current stamina to their base values before the
+			// per-type loop below adds offsets on top.
+			if (message.GetCapacity() == 1) {
+				state.BagCapacity = App.GameGlobals.abht().GetLocalPlayerState().Progress.wsm();
+				state.StaminaCurrent = GameConstants.GameConstants2.qdp;
+				for (int i = 0; i < message.GetBins().Count; i++) {
+					if (message.GetBins()[i].type == 3) {
+						state.Reservation.lor(message.GetBins()[i].value);
+					}
+				}
+			}
+			for (int j = 0; j < message.GetBins().Count; j++) {
+				Game.Modifiers.Modifier modifier = message.GetBins()[j];
+				switch (modifier.type) {
+				// Types 1 and 2 are offsets added to the base values, not absolute values.
+				case 1:
+					state.BagCapacity = modifier.value + App.GameGlobals.abht().GetLocalPlayerState().Progress.wsm();
+					break;
+				case 2:
+					state.StaminaCurrent = modifier.value + GameConstants.GameConstants2.qdp;
+					break;
+				case 3:
+					state.Reservation.lor(modifier.value);
+					break;
+				case 4:
+					state.StaminaMax = modifier.value;
+					break;
+				case 5:
+					state.UnlockStage = modifier.value;
+					break;
+				}
+			}
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.RmbExtend);
+		}
+		public void HandleStatusType(App.Messages.Tickets.Ticket message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Revision = message.type;
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.FirstRecharge);
+		}
+		public void HandleMountInfo(Sales.Invoices.SampleMessage message) {
+			Gameplay.PlayerState state = App.GameGlobals.abht().GetLocalPlayerState();
+			// The chat notice is shown only after login has finished, and only when the level
+			// rises above both the stored level and 1.
+			if (App.GameGlobals.abht().GetLocalPlayerState().AutoSyncEnabled && message.Level > state.Collection.wes && message.Level > 1) {
+				App.GameGlobals.abht().GetGuiManager().SendChatMessage(App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("xitongxiaoxi-zuoqishengji", new object[] { "lv", message.Level}), "");
+			}
+			bool expChanged = false;
+			if (state.Collection.wer != message.Expiry) {
+				expChanged = true;
+			}
+			state.Collection.wes = message.Level;
+			state.Collection.wer = message.Expiry;
+			for (int i = 0; i < message.GetValues().Count; i++) {
+				// Collection entries are numbered from 1, so value i belongs to entry i + 1.
+				App.Emotes.EmoteSlot slot = state.FindCollectionEntry(i + 1);
+				if (slot == null) {
+					slot = new App.Emotes.EmoteSlot(i + 1);
+					slot.UseCount = message.GetValues()[i];
+				} else {
+					slot.UseCount = message.GetValues()[i];
+				}
+				state.Collection.wet.Add(slot);
+			}
+			App.Events.EventBus.BroadcastEmpty("updatemounts:info");
+			if (expChanged) {
+				App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.UpdateMountsExp);
+			}
+		}
+		public void HandleRideInfo(Sales.Customers.CustomerConfigMessage message) {
+			Gameplay.PlayerState state = App.GameGlobals.abht().GetLocalPlayerState();
+			bool changed = false;
+			if (state.Mounts.wen != message.GetLimit()) {
+				changed = true;
+			}
+			state.Mounts.wen = message.GetLimit();
+			state.Mounts.weo = message.GetFlags();
+			// wep is 1 when the limit is non-zero and 0 otherwise.
+			if (message.GetLimit() != 0) {
+				state.Mounts.wep = 1;
+			} else {
+				state.Mounts.wep = 0;
+			}
+			// The intro is shown only when flags are 0 and the limit actually changed.
+			if (state.Mounts.weo == 0) {
+				if (changed) {
+					state.ShowMountIntro(state.Mounts.wep);
+				}
+			}
+			for (int i = 0; i < message.GetTags().Count; i++) {
+				App.Mails.MailEntry mount = state.FindMount(message.GetTags()[i]);
+				if (mount != null) {
+					mount.IsRead = true;
+				}
+			}
+			if (changed) {
+				App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.UpdateMounts);
+			}
+		}
+		public void HandleUnlockList(App.Paging2.PageRange message) {
+			System.Collections.Generic.List<int> unlocked = App.GameGlobals.abht().GetLocalPlayerState().UnlockedFunctionIds;
+			// End qem is the full list: it replaces the stored ids silently. Any other value
+			// appends ids and starts one unlock coroutine for each of them.
+			if (message.GetEnd() == GameConstants.GameConstants2.qem) {
+				unlocked.Clear();
+			}
+			unlocked.AddRange(message.GetPages());
+			if (message.GetEnd() != GameConstants.GameConstants2.qem) {
+				System.Collections.Generic.IEnumerator<int> pages = message.GetPages().GetEnumerator();
+				try {
+					while (pages.MoveNext()) {
+						int id = pages.Current;
+						api.TaskManager.Instance().StartCoroutine(this.UnlockFunction(id), 0u);
+					}
+				} finally {
+					pages.Dispose();
+				}
+			}
+		}
+		/// <summary>
+		/// Waits until a dungeon scene is active. Each pass subscribes once, waits for SceneLoaded,
+		/// then checks again.
+		/// </summary>
+		private System.Collections.IEnumerator UnlockFunction(int unlock) {
+			while (!App.GameGlobals.abht().GetGameFlow().IsDungeonScene()) {
+				ServerMessageHandler.SceneLoadWaiter sceneWaiter = new ServerMessageHandler.SceneLoadWaiter();
+				sceneWaiter.sceneLoaded = false;
+				sceneWaiter.sub = App.Events.EventBus.Subscribe(global::Messages.MessageKeys.SceneLoaded);
+				sceneWaiter.sub.Handler = new System.Action<ArmyEvents.ArmyEvent>(sceneWaiter.OnSceneLoaded);
+				while (!sceneWaiter.sceneLoaded) {
+					yield return null;
+				}
+			}
+			ItemWrappers.ItemRef<GameData.FunctionUnlock.FunctionUnlockInfo> unlockInfo = App.GameGlobals.abht().GetDataManager().vjo().GetItem(unlock);
+			Models.Cost.CostRecord unlockEvent = new Models.Cost.CostRecord();
+			unlockEvent.abep = unlock;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.UnlockAllUpdate, unlockEvent);
+			// The unlock flag is set after the all-update broadcast. Order 1 opens the unlock
+			// popup; anything else only broadcasts UnlockUpdate.
+			App.GameGlobals.abht().GetLocalPlayerState().AddUnlockFlag(unlock);
+			if (unlockInfo != null && unlockInfo.Value.GetOrder() == 1) {
+				App.GameGlobals.abht().GetGuiManager().OpenFunctionToUnlock(unlock);
+			} else {
+				Models.Cost.CostRecord update = new Models.Cost.CostRecord();
+				update.abep = unlock;
+				App.Events.EventBus.Broadcast(global::Messages.MessageKeys.UnlockUpdate, update);
+			}
+		}
+		public void HandleSceneInfo(global::Protocol.Squads.SquadList message) {
+			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("sceneInfo:  ").Append(message.GetTroops().Count).ToString());
+			System.Collections.Generic.IEnumerator<Game.Session.Snapshot> troops = message.GetTroops().GetEnumerator();
+			try {
+				while (troops.MoveNext()) {
+					Game.Session.Snapshot troop = troops.Current;
+					this.CreatePlayer(troop);
+				}
+			} finally {
+				troops.Dispose();
+			}
+		}
+		private void CreatePlayer(Game.Session.Snapshot snapshot) {
+			App.GameGlobals.abht().GetActorManager().CreateClientPlayer(snapshot);
+		}
+		public void HandlePlayerMove(global::Protocol.Movement.MoveCommand message) {
+			// Level holds the main player's uid, so the player's own moves are ignored.
+			if (message.uid == App.GameGlobals.GetMainPlayer().GetActorInfo().Level) {
+				return;
+			}
+			Actor.ActorController player = App.GameGlobals.abht().GetActorManager().FindClientPlayer(message.uid);
+			if (player != null) {
+				// A teleport places the player instantly. Any other move type walks the player to
+				// the ground point.
+				if (message.type == global::Protocol.Movement.MoveCommand.MoveType.TELEPORT) {
+					player.SetPosition(SceneManagement.SceneManager.ToWorldPosition(message.GetPath()));
+				} else {
+					player.MoveToGround(SceneManagement.SceneManager.ToWorldPosition(message.GetPath()), null);
+				}
+			}
+		}
+		public void HandlePlayerEnter(global::Protocol.Leaders.LeaderSlot message) {
+			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("player enter: ").Append(message.GetLeader().uid).ToString());
+			this.CreatePlayer(message.GetLeader());
+		}
+		public void HandlePlayerExit(global::Protocol.Players.PlayerInfo2 message) {
+			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("player exit: ").Append(message.uid).ToString());
+			App.GameGlobals.abht().GetActorManager().RemoveClientPlayer(message.uid);
+		}
+		public void HandleActivityInfo(App.Canvas.Layout2 message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Activities.fzk = message.GetLevel() == 1;
+			System.Collections.Generic.List<Game.Requirements.Requirement> requirements = message.GetItems();
+			// Requirement 6019 carries the rating.
+			if (ratingMatch == null) ratingMatch = new System.Predicate<Game.Requirements.Requirement>(IsRatingRequirement);
+			Game.Requirements.Requirement rating = requirements.Find(ratingMatch);
+			if (rating != null) {
+				App.GameGlobals.abht().GetLocalPlayerState().Rating = rating.GetLimit();
+			}
+			System.Collections.Generic.Dictionary<int, Activity.Records.ActivityRecord> activities = App.GameGlobals.abht().GetLocalPlayerState().Activities.fzj;
+			// Height qem is a full list, so stored activities are dropped first.
+			if (message.GetHeight() == GameConstants.GameConstants2.qem) {
+				activities.Clear();
+			}
+			System.Collections.Generic.List<int> ids = new System.Collections.Generic.List<int>();
+			int openDays = App.GameGlobals.abht().GetLocalLogic().abkr();
+			for (int i = 0; i < message.GetItems().Count; i++) {
+				Game.Requirements.Requirement requirement = message.GetItems()[i];
+				// 6017 is kept only from open day 28 onward, and 6016 only before that. For
+				// example, on day 27 only 6016 is listed.
+				if (requirement.GetId() == 6017) {
+					if (openDays < 28) {
+						continue;
+					}
+				} else if (requirement.GetId() == 6016) {
+					if (openDays >= 28) {
+						continue;
+					}
+				}
+				ids.Add(requirement.GetId());
+				Activity.Records.ActivityRecord activity = null;
+				if (!activities.ContainsKey(requirement.GetId())) {
+					activity = new Activity.Records.ActivityRecord(requirement);
+					activities.Add(activity.Id, activity);
+				} else {
+					activity = activities[requirement.GetId()];
+					// Existing activities are updated in place. Limit takes GetThreshold() and
+					// Threshold takes GetLimit().
+					activity.Number = requirement.number;
+					activity.Progress = requirement.GetCap();
+					activity.Limit = requirement.GetThreshold();
+					activity.Threshold = requirement.GetLimit();
+				}
+			}
+			Models.Ids.IdsRecord record = new Models.Ids.IdsRecord();
+			record.abet = ids;
+			App.GameGlobals.abht().GetLocalPlayerState().Reservation.lou(record);
+			App.GameGlobals.abht().GetLocalPlayerState().Signin.jkw();
+			App.Events.EventBus.Broadcast("activity:info", record);
+			App.Events.EventBus.BroadcastEmpty("getReward:btnLock");
+		}
+		public void HandleDungeonSettings(global::Messages.Header.RecordHeader message) {
+			App.GameGlobals.abht().Dungeon.rxt().ruk = message.normal;
+			App.GameGlobals.abht().Dungeon.rxt().ruj = message.GetBuild();
+			App.GameGlobals.abht().Dungeon.rxt().rui = message.GetPatch();
+		}
+		public void HandleErrorInfo(App.Dimensions.Dimensions3 error, int requestType) {
+			// Request type 241 is a deposit: code 0 broadcasts payment success.
+			if (requestType == 241) {
+				if (error.GetHeight() == 0) {
+					App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.DepositPayOk);
+				} else {
+					UnityEngine.Debug.LogError("Deposit error: " + error.GetHeight());
+				}
+			}
+			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("server ErrorInfo, ErrorCode : ").Append(error.GetHeight()).Append(", requestType: ").Append(((agd.GameMessage.PacketTypeC2S) requestType)).ToString());
+			// Code 0 for request type 0 is not broadcast.
+			if (error.GetHeight() == 0 && requestType == 0) {
+				return;
+			}
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abab, new Models.Range.RangeRecord { abfg = error.GetHeight(), Max = requestType });
+		}
+		public void HandleRewardInfo(App.Queries.Query message) {
+			Models.Reward.RewardRecord record = new Models.Reward.RewardRecord();
+			record.abeo = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.FighterInfo, record);
+		}
+		public void HandleGmCommandResult(App.Points.Point2 message) {
+			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("gm cmd ret: ").Append(message.GetY()).ToString());
+		}
+		public void HandleVitalityClock(App.Headers.Header2 message) {
+			Logging.DebugLog.LogInfo(string.Format("vitality clock: {0}, extra: {1}", message.GetFlags(), message.GetTimestamp()));
+			App.GameGlobals.abht().GetLocalPlayerState().SubmitSyncPacket(message);
+		}
+		public void HandleTimeIndex(App.Segments.Segment message) {
+			Logging.DebugLog.LogInfo(string.Format("time index: {0} starttime: {1} week: {2}", message.index, message.starttime, message.GetId()));
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetTimeIndex, new Tasks.SecondaryTask { SecondaryExecutor = message });
+		}
+		public void HandleTalismanInfo(global::Messages.Catalog2.Catalog3 message) {
+			// Sequence qem is a full snapshot: no change, get or chat events are raised for it.
+			if (message.GetSequence() != GameConstants.GameConstants2.qem && message.GetEntries().Count > 0) {
+				Models.Units.UnitsRecord changed = new Models.Units.UnitsRecord();
+				changed.abge = message.GetEntries();
+				App.Events.EventBus.Broadcast("talisman:change", changed);
+			}
+			System.Collections.Generic.List<App.ItemRecords.ItemRecord> previous = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi();
+			int previousCount = 0;
+			if (message.GetSequence() != GameConstants.GameConstants2.qem) {
+				previousCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi().Count;
+			}
+			App.GameGlobals.abht().GetLocalPlayerState().Craft.wpa(message);
+			App.Events.EventBus.BroadcastEmpty("talisman:info");
+			if (message.GetSequence() != GameConstants.GameConstants2.qem) {
+				int currentCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi().Count;
+				if (currentCount > previousCount) {
+					App.Events.EventBus.BroadcastEmpty("talisman:get");
+				}
+				System.Collections.Generic.List<App.ItemRecords.ItemRecord> current = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi();
+				System.Collections.Generic.IEnumerator<App.ItemRecords.ItemRecord> talismans = current.GetEnumerator();
+				try {
+					while (talismans.MoveNext()) {
+						ServerMessageHandler.TalismanMatcher matcher = new ServerMessageHandler.TalismanMatcher();
+						matcher.Talisman = talismans.Current;
+						// Talismans are matched by Rank. A rank that was not in the previous list
+						// gets a chat notice.
+						App.ItemRecords.ItemRecord existing = previous.Find(new System.Predicate<App.ItemRecords.ItemRecord>(matcher.MatchesTalisman));
+						if (existing == null) {
+							GameData.Items.ItemInfo item = App.GameGlobals.abht().GetDataManager().vjp().GetItem(matcher.Talisman.ConfigId).Value;
+							App.GameGlobals.abht().GetGuiManager().SendChatMessage(App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("xitongxiaoxi71", new object[] { "RewardId", App.Text2.ColorPalette.GetLevelColor(item.GetAttr1()) + item.name, "Num", 1}), "");
+						}
+					}
+				} finally {
+					talismans.Dispose();
+				}
+			}
+		}
+		public void HandleChargeInfo(global::Messages.Counters2.Counters3 message) {
+			uu.csu args = new uu.csu();
+			args.psc = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abad, args);
+		}
+		public void HandleTaskInfo(global::Messages.Folder.Folder2 message) {
+			ut.cst args = new ut.cst();
+			args.psb = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abac, args);
+		}
+		public void HandleBoxInfo(global::Wire.Roster.RosterBatch message) {
+			App.Social.Contacts.FriendListMessage args = new App.Social.Contacts.FriendListMessage();
+			args.ListData = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abah, args);
+		}
+		public void HandleBoxReward(global::Wire.Profile.ProfileRecord message) {
+			App.Social.Chat.ChatMessageEvent args = new App.Social.Chat.ChatMessageEvent();
+			args.ChatData = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abaj, args);
+		}
+		public void HandleFriendInfo(App.Layouts.Layout2 message) {
+			ArmyRefreshEvents.ArmyRefreshEvent args = new ArmyRefreshEvents.ArmyRefreshEvent();
+			args.AssistantResponse = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abao, args);
+		}
+		public void HandleMessageInfo(App.Groups.GroupList message) {
+			App.Social.Recommend.RecommendListMessage args = new App.Social.Recommend.RecommendListMessage();
+			args.RecommendData = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abai, args);
+		}
+		public void HandleArenaInfo(App.Numbers.NumberList message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Notices.hdy(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abas);
+		}
+		public void HandleBattleEnter(App.Saves.SaveData message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Notices.IsBattle = true;
+			App.GameGlobals.abht().GetLocalPlayerState().Notices.hea(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abat);
+		}
+		public void HandleBattleExit() {
+			App.GameGlobals.abht().GetLocalPlayerState().Notices.IsBattle = false;
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abau);
+		}
+		public void HandleBagInfo(global::Wire.Mailbox.MailboxBatch message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Quests.pmp(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abaw);
+		}
+		public void HandleBagItemUpdate(global::Wire.Mailbox.MailboxBatch message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Quests.pmq(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abaw);
+		}
+		public void HandleNoopAckOne(global::Wire.Schedule.ScheduleBatch message) {
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abax);
+		}
+		public void HandleNoopAckTwo(global::Wire.Schedule.ScheduleBatch message) {
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abax);
+		}
+		public void HandleHeroUpdate(global::Wire.Ledger2.LedgerBook message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Energy.gzz(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abay);
+		}
+		public void HandleHeroRemove(App.Profiles2.PlayerProfile2 message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Energy.haa(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abaz);
+		}
+		public void HandleHeroAck(App.Timestamps.Timestamps2 message) {
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abba);
+		}
+		public void HandleHeroStatus(global::Wire.Catalog2.CatalogIndex message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Energy.hab(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbb);
+		}
+		public void HandleHeroLevel(global::Wire.Roster2.RosterSheet message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Energy.hac(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbc);
+		}
+		public void HandleHeroSkin(global::Wire.Profile2.ProfileRecord message) {
+			App.GameGlobals.GetMainPlayer().GetActorInfo().Title = message.GetLabel();
+			App.GameGlobals.abht().GetLocalPlayerState().Energy.hae(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbd);
+		}
+		public void HandleFunctionAck() {
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyCreate);
+		}
+		public void HandleHeroTrain(global::Wire.Stamp.StampRecord message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Energy.haf(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbe);
+		}
+		public void HandleHeroEquip(global::Wire.Cart.CartState message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Energy.had(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbf);
+		}
+		public void HandleGiftInfo(global::Wire.Tally.TallyList message) {
+			Models.Gem.GemRecord record = new Models.Gem.GemRecord();
+			record.abev = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abbg, record);
+		}
+		public void HandleTalentInfo(Sales.Products.InvoiceMessage message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Tower.wnr(message);
+			App.Events.EventBus.BroadcastEmpty("talent:info");
+		}
+		public void HandleTalentLevel(global::Wire.Ledger.LedgerBatch message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Shop.lqc(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abag);
+		}
+		public void HandleCurrencyInfo(global::Protocol.Stats.StatBlock2 message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Progress.wsb(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbm);
+		}
+		public void HandleCurrencyUpdate(global::Protocol.Items.ItemList2 message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Progress.wsc(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbn);
+		}
+		public void HandleRankInfo(App.Manifests.Manifest2 message) {
+			Models.Quest.QuestRecord record = new Models.Quest.QuestRecord();
+			record.abeu = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abbo, record);
+		}
+		public void HandleQuestUpdate(global::Protocol.StatLists.StatList message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Timers.pqj(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.RegistInfo);
+		}
+		public void HandleQuestProgress(global::Protocol.Ranges.IntPair2 message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Timers.pqi(message);
+		}
+		public void HandleQuestReward(bar.ItemGroup message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Timers.pqk(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abch);
+			App.Events.EventBus.BroadcastEmpty("getReward:btnLock");
+		}
+		public void HandleAchievementInfo(global::Protocol.Rankings.RankList2 message) {
+			Models.Equip.EquipRecord record = new Models.Equip.EquipRecord();
+			record.abew = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.RankInfo, record);
+		}
+		public void HandleWorldBossBattle(SceneProto.SceneEntry message) {
+			alm.BattleStartEvent battle = new alm.BattleStartEvent();
+			battle.aafm = message.SceneData();
+			battle.aafn = x.Game.BattleType.WorldBoss;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
+			if (message.SceneData().akht() != null && message.SceneData().akht().item != null && message.SceneData().akht().item.Count > 0) {
+				App.GameGlobals.abht().WorldBoss.wub(message.SceneData().akht().item);
+			}
+		}
+		public void HandleWorldBossDamage(ProgressProto.ProgressReport message) {
+			App.GameGlobals.abht().WorldBoss.wud(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbs);
+		}
+		public void HandleWorldBossRank(IdOnlyProto.SingleValue message) {
+			App.GameGlobals.abht().WorldBoss.wtz(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbt);
+		}
+		public void HandleWorldBossTime(ListedItemProto.ItemList2 message) {
+			App.GameGlobals.abht().WorldBoss.wts = message.Items();
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbu);
+		}
+		public void HandleSealInfo(Leaderboards.Ranking3 message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Debt.gag(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArenaInfo);
+		}
+		public void HandleSealUpdate(TaggedItemProto.TaggedItemBatch message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Debt.gai(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArenaRecordInfo);
+		}
+		public void HandleSealLevel(ItemBatchProto.ItemBatch message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Debt.gak(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abby);
+		}
+		public void HandleSealSkill(Playlists.Playlist2 message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Debt.gal(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArenaFirstBattleInfo);
+		}
+		public void HandlePvpBattle(App.RankedBindings.RankedBinding message) {
+			aln.duk battle = new aln.duk();
+			battle.aafm = message.GetTarget();
+			battle.aafp = message.rank;
+			battle.aafn = x.Game.BattleType.PVP;
+			battle.aafo = false;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abca, battle);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
+		}
+		public void HandleSealReward(ItemSetProto.ItemSet message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Debt.gam(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ActivityCoolInfo);
+		}
+		public void HandleCardInfo(Orders.Order message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Reservation.lom(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abce);
+		}
+		public void HandleCardUpdate(global::Protocol.Inventories.Inventory3 message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Reservation.lon(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcc);
+		}
+		public void HandleCardLevel(global::Protocol.Events.EventLog message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Reservation.loq(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.RefineSoulRecordInfo);
+		}
+		public void HandleSoulBattle(App.Bindings3.Binding message) {
+			alm.BattleStartEvent battle = new alm.BattleStartEvent();
+			battle.aafm = message.GetTarget();
+			battle.aafn = x.Game.BattleType.Soul;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
+		}
+		public void HandleCardStar(Catalog.Product message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Reservation.loo(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcd);
+		}
+		public void HandleCardSkill(global::Social.Profile3 message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Reservation.lop(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.FriendServantInfo);
+		}
+		public void HandleMailInfo(global::Wire.Inventory.InventoryBatch message) {
+			Models.Properties.PropertiesRecord mail = new Models.Properties.PropertiesRecord();
+			mail.abez = message.Id;
+			Logging.DebugLog.LogError(new System.Text.StringBuilder().Append("mailInfo  id: ").Append(mail.abez).Append("  lv:").Append(App.GameGlobals.GetMainPlayer().GetActorInfo().Defence).ToString());
+			System.Collections.Generic.IEnumerator<global::Protocol.Text.NamedText> items = message.GetItems().GetEnumerator();
+			try {
+				while (items.MoveNext()) {
+					global::Protocol.Text.NamedText item = items.Current;
+					mail.abfa[item.GetTitle()] = item.value;
+				}
+			} finally {
+				items.Dispose();
+			}
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, mail);
+			App.GameGlobals.abht().GetLocalPlayerState().PendingMessages.Add(mail);
+		}
+		public void HandleNoticeInfo(global::Protocol.Trades.TradeOffer message) {
+			EquipmentMessages.EquipmentMessage args = new EquipmentMessages.EquipmentMessage();
+			args.itemData = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.EquipInfo, args);
+		}
+		public void HandleMailUpdate(global::Wire.Inventory.InventoryBatch message) {
+			Models.Properties.PropertiesRecord mail = new Models.Properties.PropertiesRecord();
+			mail.abez = message.Id;
+			System.Collections.Generic.IEnumerator<global::Protocol.Text.NamedText> items = message.GetItems().GetEnumerator();
+			try {
+				while (items.MoveNext()) {
+					global::Protocol.Text.NamedText item = items.Current;
+					mail.abfa[item.GetTitle()] = item.value;
+				}
+			} finally {
+				items.Dispose();
+			}
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetSystemMessage, mail);
+		}
+		public void HandleShopInfo(global::Protocol.Records.RecordBatch message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Guild.hbt(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abck);
+		}
+		public void HandleShopBuy(global::Protocol.Stats2.StatsReport message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Guild.hbu(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcl);
+		}
+		public void HandleShopRefresh(global::Protocol.Profiles.ProfileUpdate message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Guild.hbv(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyBattleRealtime);
+		}
+		public void HandleShopLimit(global::Protocol.Lists.ResultPage message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Guild.hbx(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abco);
+		}
+		public void HandleShopPrice(global::Protocol.Rewards.RewardBundle message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Guild.hbw(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyBattleTeamData);
+		}
+		public void HandleGuildStatus(App.Dimensions2.Size2 message) {
+			App.GameGlobals.abht().GetLocalPlayerState().EventId = message.GetHeight();
+		}
+		/// <summary>
+		/// Skipped when the last refresh was under 300 seconds ago and endpoint data is already
+		/// held. friendsTask is cleared on every exit so a later refresh can start.
+		/// </summary>
+		private System.Collections.IEnumerator RefreshFriends() {
+			ServerMessageHandler.FriendsRequest friendsRequest = new ServerMessageHandler.FriendsRequest();
+			if ((UnityEngine.Time.realtimeSinceStartup - this.lastFriendsRefreshTime) < 300f && App.GameGlobals.abht().SocialAndWhisper.wis != null) {
+				this.friendsTask = null;
+				yield break;
+			}
+			friendsRequest.wait = true;
+			friendsRequest.requestFriends = false;
+			App.GameGlobals.abht().SocialAndWhisper.wip.Clear();
+			App.GameGlobals.abht().GetPlatformManager().xvk(new System.Action<App.Endpoints.EndpointSet>(friendsRequest.OnFriendsInfo));
+			// Waits for the endpoint callback. If a request was sent, it then waits until the
+			// friends list is not empty.
+			while (friendsRequest.wait) {
+				yield return null;
+			}
+			if (friendsRequest.requestFriends) {
+				System.Collections.Generic.List<App.Messages.Mail.MailMessage> friendsList = App.GameGlobals.abht().SocialAndWhisper.wip;
+				while (friendsList.Count <= 0) {
+					yield return null;
+				}
+			}
+			this.lastFriendsRefreshTime = UnityEngine.Time.realtimeSinceStartup;
+			this.friendsTask = null;
+		}
+		public void HandleBattlePowerInfo(App.Intervals.Interval message) {
+			// Changes are shown only after login has finished and once a previous value exists.
+			// For example, 1200 to 1350 shows "+150", and a drop shows the amount in red.
+			if (App.GameGlobals.abht().GetLocalPlayerState().AutoSyncEnabled && App.GameGlobals.abht().GetLocalPlayerState().PlayRounds != 0) {
+				if (message.GetEnd() > App.GameGlobals.abht().GetLocalPlayerState().PlayRounds) {
+					// Only an increase starts a friends refresh, and at most one refresh runs at a
+					// time.
+					if (this.friendsTask == null) {
+						this.friendsTask = App.GameGlobals.abht().TaskManager.StartCoroutine(this.RefreshFriends(), 0);
+					}
+					App.GameGlobals.abht().GetGuiManager().SendChatMessage(new System.Text.StringBuilder().Append(App.Text2.ColorPalette.WhiteColor).Append("+").Append(App.Text2.ColorPalette.GreenColor).Append((message.GetEnd() - App.GameGlobals.abht().GetLocalPlayerState().PlayRounds)).ToString(), "zhandouli");
+				} else if (message.GetEnd() < App.GameGlobals.abht().GetLocalPlayerState().PlayRounds) {
+					App.GameGlobals.abht().GetGuiManager().SendChatMessage(new System.Text.StringBuilder().Append(App.Text2.ColorPalette.WhiteColor).Append("-").Append(App.Text2.ColorPalette.RedColor).Append((App.GameGlobals.abht().GetLocalPlayerState().PlayRounds - message.GetEnd())).ToString(), "zhandouli");
+				}
+			}
+			// The new value is always stored, so the next message is compared against it.
+			App.GameGlobals.abht().GetLocalPlayerState().PlayRounds = message.GetEnd();
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcu);
+		}
+		public void HandleDungeonBoss(App.IntSequences.IntSequence message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqb(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutBuffInfo);
+		}
+		public void HandleDungeonBossUpdate(App.Layouts2.Layout2 message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqc(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutRecordInfo);
+		}
+		public void HandleDungeonBossReward(App.ItemCollections.ItemCollection message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqd(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutOppInfo);
+		}
+		public void HandleDungeonClear(App.NamedGroups.NamedGroup message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqe(message);
+			Models.Choice.ChoiceRecord record = new Models.Choice.ChoiceRecord();
+			record.Choice = message;
+			record.IsActive = false;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abcy, record);
+		}
+		public void HandleDungeonRank(App.Catalogs.Catalog3 message) {
+			Models.Task.TaskRecord record = new Models.Task.TaskRecord();
+			record.abfd = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.CombatInfo, record);
+		}
+		public void HandleActivityStatus(App.Recipes.RecipeBook message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Achievements = message;
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.InstanceEnterNum);
+		}
+		public void HandleArenaRank(App.Stats5.PlayerStats message) {
+			PlayerEvents.PlayerDataArgs args = new PlayerEvents.PlayerDataArgs();
+			args.PlayerData = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abde, args);
+		}
+		public void HandleRushBattle(App.Equipment2.EquipmentItem message) {
+			alm.BattleStartEvent battle = new alm.BattleStartEvent();
+			battle.aafn = x.Game.BattleType.Rush;
+			battle.aafm = message.GetPayload();
+			App.GameGlobals.abht().GetUiManager().vok("RushBattleType", battle.aafm);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
+		}
+		public void HandleRushInfo(App.Inventory2.InventoryList message) {
+			RankEvents.RankDataArgs args = new RankEvents.RankDataArgs();
+			args.RankData = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abdg, args);
+		}
+		public void HandleRushReward(Energy.EnergyBundle message) {
+			EnergyEvents.EnergyDataArgs args = new EnergyEvents.EnergyDataArgs();
+			args.EnergyData = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abdi, args);
+		}
+		public void HandleTowerInfo(App.Scripts.ScriptBlock message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Cards.hdj(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.AuctionInfo);
+		}
+		public void HandleTowerUpdate(App.Protocol.Room.RoomListMessage message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Pets.jnb(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.PubInfo);
+		}
+		public void HandlePveStart(Progress.IndexedPayload message) {
+			UnityEngine.Debug.Log(new System.Text.StringBuilder().Append("pvestart: ").Append(message.GetAmount()).ToString());
+			Models.Battle.BattleEntryRecord entry = new Models.Battle.BattleEntryRecord();
+			entry.Battle = message.GetPayload();
+			entry.abfl = x.Game.BattleType.Normal;
+			// Amount 6 marks a rush battle. Any other amount is a normal battle.
+			if (message.GetAmount() == 6) {
+				entry.abfl = x.Game.BattleType.Rush;
+				App.GameGlobals.abht().GetUiManager().vok("RushBattleType", entry.abfl);
+			}
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattlePveStart, entry);
+		}
+		public void HandlePveEnd() {
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.BattlePveEnd);
+		}
+		public void HandleBattleStartNotice(App.Protocol.Scene.SceneStateMessage message) {
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleReward, new Models.Countdown.CountdownRecord { MaxHp = message.battleId, Turn = message.battleId, abfo = message.sceneId, Unit = message.get_Info() });
+		}
+		public void HandleExploreInfo(App.Colors.ColorRgba message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Rewards.llp(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.MisteriosoExploreInfo);
+		}
+		public void HandleExploreUpdate(App.Transforms.Transform3D message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Rewards.llq(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.MisteriosoExploreIdInfo);
+		}
+		public void HandleGuildInfo(global::Inventory.ItemSet message) {
+			App.Social.Blacklist.BlacklistMessage args = new App.Social.Blacklist.BlacklistMessage();
+			args.BlacklistData = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abam, args);
+		}
+		public void HandleGuildMember(App.Protocol.Group.GroupMessage message) {
+			Models.Mark.MarkRecord record = new Models.Mark.MarkRecord();
+			record.abfr = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.IslandIslandInfo, record);
+		}
+		public void HandleTeamInfo(App.Protocol.Stats.StatsMessage message) {
+			App.Protocol.Stats.StatsMessage previous = App.GameGlobals.abht().GetLocalPlayerState().Skins;
+			int oldStat4 = 0;
+			int oldStat5 = 0;
+			if (previous != null) {
+				oldStat4 = previous.get_Stat4();
+				oldStat5 = previous.get_Stat5();
+			}
+			App.GameGlobals.abht().GetLocalPlayerState().Skins = message;
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abdo);
+			// The change event carries the old Stat4 and Stat5 values, which are 0 when there was
+			// no previous message.
+			if (oldStat4 != message.get_Stat4() || oldStat5 != message.get_Stat5()) {
+				Models.Position.PositionRecord change = new Models.Position.PositionRecord();
+				change.abft = oldStat4;
+				change.abfu = oldStat5;
+				App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abds, change);
+			}
+		}
+		public void HandleIslandBattle(App.Protocol.Profile.PlayerMessage message) {
+			alm.BattleStartEvent battle = new alm.BattleStartEvent();
+			battle.aafm = message.get_Profile();
+			battle.aafn = x.Game.BattleType.Island;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abca, battle);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
+		}
+		public void HandleIslandInfo(App.Protocol.Inventory.ItemListMessage message) {
+			// Value2 qem replaces the stored messages. Otherwise the items are appended.
+			if (message.get_Value2() == GameConstants.GameConstants2.qem) {
+				App.GameGlobals.abht().GetLocalPlayerState().Messages.Clear();
+			}
+			App.GameGlobals.abht().GetLocalPlayerState().Messages.AddRange(message.get_Items());
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.IslandRecord);
+		}
+		public void HandleIslandReward(Text.TextCollection message) {
+			Models.Badge.BadgeRecord record = new Models.Badge.BadgeRecord();
+			record.abfs = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abdr, record);
+		}
+		public void HandleConfigInfo(Records.RecordGroup message) {
+			System.Collections.Generic.IEnumerator<App.Wire.Tally.Tally2> records = message.GetRecords().GetEnumerator();
+			try {
+				while (records.MoveNext()) {
+					App.Wire.Tally.Tally2 record = records.Current;
+					// Upsert: a new index is added and an existing one is overwritten.
+					if (!App.GameGlobals.abht().GetLocalPlayerState().ExtraCounters.ContainsKey(record.GetIndex())) {
+						App.GameGlobals.abht().GetLocalPlayerState().ExtraCounters.Add(record.GetIndex(), record.value);
+					} else {
+						App.GameGlobals.abht().GetLocalPlayerState().ExtraCounters[record.GetIndex()] = record.value;
+					}
+				}
+			} finally {
+				records.Dispose();
+			}
+		}
+		public void HandleActivityDefine(global::Catalog2.BundleSet message) {
+			System.Collections.Generic.IEnumerator<App.Messages.Equipment.EquipmentMessage> items = message.GetPrimaryItems().GetEnumerator();
+			try {
+				while (items.MoveNext()) {
+					App.Messages.Equipment.EquipmentMessage item = items.Current;
+					Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("Define Activity: ").Append(item.GetKind()).Append(item.GetSlot()).Append("  -  ").Append(item.GetGrade()).Append("  --  ").Append(item.GetBonus()).ToString());
+				}
+			} finally {
+				items.Dispose();
+			}
+			App.GameGlobals.abht().GetLocalPlayerState().Invites.hjm(message);
+		}
+		public void HandleActivityReward(App.Messages.Dimensions.Size2 message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Signin.jku(message);
+		}
+		public void HandleWorldBossOpen(Scene.SceneRecord message) {
+			App.GameGlobals.abht().WorldBoss.wui(true);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.WorldBossEnd);
+		}
+		public void HandleSettingInfo(App.Messages.EntryLists.EntryList2 message) {
+			// All labels are upserted first. The second pass then feeds keys 10101 and 10102 to
+			// the dungeon state.
+			System.Collections.Generic.Dictionary<string, string> overrides = App.GameGlobals.abht().GetLocalPlayerState().TextOverrides;
+			System.Collections.Generic.IEnumerator<App.Wire.Label.Label2> labels = message.GetItems().GetEnumerator();
+			try {
+				while (labels.MoveNext()) {
+					App.Wire.Label.Label2 label = labels.Current;
+					if (overrides.ContainsKey(label.GetText())) {
+						overrides[label.GetText()] = label.value;
+						continue;
+					}
+					overrides.Add(label.GetText(), label.value);
+				}
+			} finally {
+				labels.Dispose();
+			}
+			System.Collections.Generic.IEnumerator<App.Wire.Label.Label2> settings = message.GetItems().GetEnumerator();
+			try {
+				while (settings.MoveNext()) {
+					App.Wire.Label.Label2 setting = settings.Current;
+					// Every key must parse as an integer, or int.Parse throws partway through the
+					// loop.
+					if (int.Parse(setting.GetText()) == 10101) {
+						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.woi(setting.value);
+					}
+					if (int.Parse(setting.GetText()) == 10102) {
+						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.woj(setting.value);
+					}
+				}
+			} finally {
+				settings.Dispose();
+			}
+		}
+		public void HandleBagUpdateExtra(global::Wire.Catalog.CatalogBatch message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Quests.pmr(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.HeroEnter);
+		}
+		public void HandlePayInfo(App.Messages.Records.Record2 message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Dungeon.woh(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.DrawInfo);
+		}
+		public void HandleOrderInfo(App.Messages.PartLists.PartList message) {
+			Models.Chat.ChatRecord record = new Models.Chat.ChatRecord();
+			record.abgh = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ArmyEventsInfo, record);
+		}
+		public void HandleAnnounce(App.Messages.StringLists.StringList message) {
+			if (message.GetNames().Count != 0) {
+				// Only the last string is shown.
+				string text = message.GetNames()[message.GetNames().Count - 1];
+				App.GameGlobals.abht().GetGuiManager().OpenMessageBox(text, Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
+			}
+		}
+		public void HandleAccountWarning(App.Messages.Containers.Container message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Events = message.GetOptions();
+			if (warningMatch == null) warningMatch = new System.Predicate<App.Messages.Event.EventMessage>(IsWarningEvent);
+			// Event type 3 is the account warning. The remaining time is truncated to whole
+			// seconds.
+			App.Messages.Event.EventMessage warning = message.GetOptions().Find(warningMatch);
+			if (warning != null) {
+				System.DateTime endTime = Client.Utilities.GameHelpers.ConvertTimestamp(warning.endtime);
+				System.TimeSpan remaining = endTime - Client.Utilities.GameHelpers.GetCurrentServerTime();
+				int seconds = (int) remaining.TotalSeconds;
+				string text = App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("idipwarning-lingshouyi", new object[] {
+							"reason",
+							warning.GetText(),
+							"endtime",
+							endTime.ToString("MM/dd HH:mm"),
+							"time",
+							Client.Utilities.GameHelpers.FormatSeconds(seconds)
+						});
+				App.GameGlobals.abht().GetGuiManager().OpenMessageBox(text, Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
+			}
+		}
+		public void HandleChatInfo(Friends2.FriendList message) {
+			App.Social.Sync.FriendsSyncMessage args = new App.Social.Sync.FriendsSyncMessage();
+			args.SyncData = message;
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.FriendInfo, args);
+		}
+		public void HandleStorageInfo(Party2.PartyRoster message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Wishes.jmg(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.OperateInfo);
+		}
+		public void HandleStorageUpdate(Chat2.ChatMessage message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Wishes.jmh(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.OperateMonthInfo);
+		}
+		public void HandleBattleSkillInfo(App.Positions.Position3 message) {
+			App.GameGlobals.abht().GetLocalPlayerState().Notices.hej(message.GetPosY());
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abed);
+		}
+		public void HandleAssistantInfo(Guild.GuildRoster message) {
+			App.GameGlobals.abht().Assistant.hcy(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abea);
+		}
+		public void HandleRmbRefund(App.Messages.Sizes.SizeInfo message) {
+			Logging.DebugLog.LogWarning(message.Minor);
+			// The dialog is shown only for a positive amount. Confirming sends the refund request.
+			if (message.Minor > 0) {
+				apj.GuiManager gui = App.GameGlobals.abht().GetGuiManager();
+				string text = App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("yuanbaofanhuan-1", new object[] {
+							"rmb",
+							message.Minor
+						});
+				string confirmText = App.GameGlobals.abht().GetCurrentUserData().Translate("btn-shiyong", false);
+				string cancelText = App.GameGlobals.abht().GetCurrentUserData().Translate("renwu-quxiao", false);
+				if (refundConfirmHandler == null) refundConfirmHandler = new System.Action(OnRefundConfirmed);
+				gui.OpenMessageBoxWithButtons(text, Game.MessageBox.MessageBox2.ButtonType.OKCancel, confirmText, cancelText, refundConfirmHandler, null, null);
+			}
+		}
+		public void HandleStaticInfo(App.Protocol.Profiles.ServerProfile message) {
+			App.GameGlobals.abht().GetPlatformManager().xvr(message.GetLabel());
+		}
+		private static bool IsBaseLevelModifier(Game.Modifiers.Modifier modifier) {
+			return modifier.type == 6;
+		}
+		private static bool IsRatingRequirement(Game.Requirements.Requirement requirement) {
+			return requirement.GetId() == 6019;
+		}
+		private static bool IsWarningEvent(App.Messages.Event.EventMessage message) {
+			return message.Type == 3;
+		}
+		private static void OnRefundConfirmed() {
+			Game.Client.RequestSender.GetInstance().SendNoArgRequestAH();
+		}
+		private sealed class PartnerMatcher {
+			public Game.Loadouts.Loadout2 info;
+			public bool MatchesInfo(Game.Loadouts.Loadout2 data) {
+				return data.GetVersion() == this.info.GetVersion();
+			}
+		}
+		private sealed class EquipSlotMatcher {
+			public ServerMessageHandler.PartnerMatcher Matcher;
+			public Game.LoadoutEntries.LoadoutEntry Equip;
+			public bool MatchesSlot(Game.LoadoutEntries.LoadoutEntry data) {
+				return data.slot == this.Equip.slot;
+			}
+		}
+		/// <summary>
+		/// Unsubscribes on the first SceneLoaded event so each waiter fires only once.
+		/// </summary>
+		private sealed class SceneLoadWaiter {
+			public bool sceneLoaded;
+			public amf.EventSubscription sub;
+			public void OnSceneLoaded(ArmyEvents.ArmyEvent args) {
+				this.sub.Unsubscribe();
+				this.sceneLoaded = true;
+			}
+		}
+		private sealed class TalismanMatcher {
+			public App.ItemRecords.ItemRecord Talisman;
+			public bool MatchesTalisman(App.ItemRecords.ItemRecord data) {
+				return data.Rank == this.Talisman.Rank;
+			}
+		}
+		/// <summary>
+		/// Carries the callback state for RefreshFriends between frames.
+		/// </summary>
+		private sealed class FriendsRequest {
+			public bool wait;
+			public bool requestFriends;
+			public void OnFriendsInfo(App.Endpoints.EndpointSet data) {
+				// The wait is released first, so the coroutine moves on even when no request is
+				// sent.
+				this.wait = false;
+				System.Collections.Generic.List<string> hosts = new System.Collections.Generic.List<string>();
+				// The primary host comes first. Fallbacks equal to the primary are skipped, and a
+				// request is sent only when both the primary and the fallbacks are present.
+				if (data.Primary != null && data.Fallbacks != null) {
+					hosts.Add(data.Primary.xue);
+					for (int i = 0; i < data.Fallbacks.Count; i++) {
+						if (!string.Equals(data.Primary.xue, data.Fallbacks[i].xue)) {
+							hosts.Add(data.Fallbacks[i].xue);
+						}
+					}
+					Game.Client.RequestSender.GetInstance().SendFriendsRequest(hosts);
+					this.requestFriends = true;
+				}
+				App.GameGlobals.abht().SocialAndWhisper.wis = data;
+				App.GameGlobals.abht().GetUiManager().vok("friends:info", data);
+			}
+		}
+	}
+}

@@ -1,0 +1,929 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace App.Net
+{
+    using PacketT = agd.GameMessage.PacketTypeS2C;
+
+    public class NetManager
+    {
+        private age.dmf socket;
+        private IEnumerator sendRoutine;
+        private IEnumerator recvRoutine;
+        private IEnumerator reconnectRoutine;
+        private int resultCode;
+        private Queue<agd.GameMessage> pendingPackets;
+        private Queue<agd.GameMessage> reconnectSendQueue;
+        private string host;
+        private int port;
+        private string reconnectToken;
+        private float lastRecvTime;
+        private float? lastSendTime;
+        private amf.EventSubscription resetSubscription;
+        private NetManager.ConnectionState state;
+        private static System.Action<string> logCallback;
+
+        private bool ShouldDelay(agd.GameMessage packet)
+        {
+            return (App.GameGlobals.abht().GetGameFlow().acaa || App.GameGlobals.abht().GetBattleManager().vut() || App.GameGlobals.abht().GetCutsceneManager().fsk() != null)
+                && packet.xku != 27;
+        }
+
+        private void OnDisconnect()
+        {
+            Logging.DebugLog.LogInfo("ondisconnect");
+            this.state = NetManager.ConnectionState.NotConnect;
+            this.socket.xsg();
+            App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetDisconnect);
+            this.reconnectRoutine = this.ReconnectLoop();
+        }
+
+        private IEnumerator ReconnectLoop()
+        {
+            if (!App.GameGlobals.abht().GetLocalPlayerState().wbb)
+            {
+                App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetRealDisconnect);
+                yield break;
+            }
+            this.reconnectSendQueue = this.socket.xsq();
+            this.socket.xsr(new Queue<agd.GameMessage>());
+            int attempt = 0;
+            GameObject loading = new GameObject();
+            loading.AddComponent<App2.Game.MonoBehavior.ReconnectLoading>();
+            while (this.state != NetManager.ConnectionState.Reconnected && attempt < 3)
+            {
+                Logging.DebugLog.LogInfo(string.Concat(new object[] { "reconnecting... host: ", this.host, ", port: ", this.port }));
+                this.Reconnect();
+                while (this.state == NetManager.ConnectionState.Reconnecting)
+                {
+                    yield return null;
+                }
+                if (this.state == NetManager.ConnectionState.Reconnected)
+                {
+                    NetManager.ReconnectCheck check = new NetManager.ReconnectCheck();
+                    string session = App.GameGlobals.abht().GetPlatformManager().xuv().session;
+                    string token = agk.PlatformInfo.xvz(session);
+                    agd.GameMessage reconnectPacket = agd.GameMessage.xmg(this.reconnectToken, token, App.GameGlobals.GetMainPlayer().ztb().zxl);
+                    this.socket.xsp(reconnectPacket);
+                    check.reconnectOk = false;
+                    check.wait = true;
+                    IEnumerator writeLoop = this.socket.xsn();
+                    IEnumerator readLoop = this.socket.xsm();
+                    check.checkOk = true;
+                    this.socket.xsk(check.HandleReconnectPacket);
+                    while (check.wait)
+                    {
+                        try
+                        {
+                            writeLoop.MoveNext();
+                            readLoop.MoveNext();
+                        }
+                        catch (System.Exception e)
+                        {
+                            Logging.DebugLog.LogError(e);
+                            break;
+                        }
+                        yield return null;
+                    }
+                    if (check.reconnectOk)
+                    {
+                        this.socket.xsr(this.reconnectSendQueue);
+                        this.reconnectSendQueue = null;
+                        this.recvRoutine = readLoop;
+                        this.sendRoutine = writeLoop;
+                        this.socket.xsk(this.OnReceive);
+                        this.state = NetManager.ConnectionState.Reconnected;
+                        break;
+                    }
+                    this.socket.xsg();
+                    this.state = NetManager.ConnectionState.NotConnect;
+                    if (!check.checkOk)
+                    {
+                        break;
+                    }
+                }
+                float waitTimer = 3f;
+                while (waitTimer > 0f)
+                {
+                    waitTimer -= Time.unscaledDeltaTime;
+                    yield return null;
+                }
+                attempt++;
+            }
+
+            if (this.state == NetManager.ConnectionState.Reconnected)
+            {
+                Logging.DebugLog.LogInfo("reconnect ok!");
+                this.reconnectRoutine = null;
+                this.state = NetManager.ConnectionState.Connected;
+            }
+            else
+            {
+                App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetRealDisconnect);
+            }
+            UnityEngine.Object.Destroy(loading);
+            yield break;
+
+        }
+        private void OnReceive(agd.GameMessage packet)
+        {
+            this.lastRecvTime = Time.realtimeSinceStartup;
+            this.lastSendTime = null;
+            try
+            {
+                if (this.ShouldDelay(packet))
+                {
+                    this.pendingPackets.Enqueue(packet);
+                    return;
+                }
+
+                using (Scopes.ScopeGuard scope = new Scopes.ScopeGuard(((PacketT)packet.xku).ToString()))
+                {
+                    switch (packet.xku)
+                    {
+                        case 237:
+                            {
+                                App.Messages.IntLists.IntList intList = packet.xkx as App.Messages.IntLists.IntList;
+                                this.resultCode = intList.GetVersion();
+                                Handlers.ServerMessageHandler.Instance.HandleUnlockedIds(intList);
+                                break;
+                            }
+                        case 2:
+                            {
+                                App.Protocol.Versions.ClientVersion clientVersion = packet.xkx as App.Protocol.Versions.ClientVersion;
+                                this.resultCode = clientVersion.GetVersionMinor();
+                                Handlers.ServerMessageHandler.Instance.HandleLoginReturn(clientVersion);
+                                break;
+                            }
+                        case 16:
+                            {
+                                App.Items8.ItemRecord itemRecord = packet.xkx as App.Items8.ItemRecord;
+                                Handlers.ServerMessageHandler.Instance.HandlePlayerInfo(itemRecord);
+                                break;
+                            }
+                        case 17:
+                            {
+                                App.Tallies.Tally2 tally = packet.xkx as App.Tallies.Tally2;
+                                Handlers.ServerMessageHandler.Instance.HandleLoadComplete(tally);
+                                break;
+                            }
+                        case 18:
+                            {
+                                App.Bindings3.Binding binding = packet.xkx as App.Bindings3.Binding;
+                                Handlers.ServerMessageHandler.Instance.HandleBattleResult(binding);
+                                break;
+                            }
+                        case 8:
+                            {
+                                App.Progress2.Progress3 progress = packet.xkx as App.Progress2.Progress3;
+                                this.resultCode = progress.GetTotal();
+                                Handlers.ServerMessageHandler.Instance.HandleDungeonInfo(progress);
+                                break;
+                            }
+                        case 4:
+                            {
+                                global::Protocol.Terrain.TerrainInfo terrain = packet.xkx as global::Protocol.Terrain.TerrainInfo;
+                                this.resultCode = terrain.GetTerrainKind();
+                                Handlers.ServerMessageHandler.Instance.HandleSceneChange(terrain);
+                                break;
+                            }
+                        case 20:
+                            {
+                                App.Scores.Score4 score = packet.xkx as App.Scores.Score4;
+                                this.resultCode = score.GetIdentifier();
+                                Handlers.ServerMessageHandler.Instance.HandleStageUpdate(score);
+                                break;
+                            }
+                        case 24:
+                            {
+                                App.Messages.Shapes.ShapeInfo shape = packet.xkx as App.Messages.Shapes.ShapeInfo;
+                                this.resultCode = shape.GetCode();
+                                Handlers.ServerMessageHandler.Instance.HandleQuestList(shape);
+                                break;
+                            }
+                        case 32:
+                            {
+                                App.Messages.Layers2.LayerList layers = packet.xkx as App.Messages.Layers2.LayerList;
+                                this.resultCode = layers.GetKind();
+                                Handlers.ServerMessageHandler.Instance.HandleItemAcquired(layers);
+                                break;
+                            }
+                        case 25:
+                            Handlers.ServerMessageHandler.Instance.HandleResourceInfo(packet.xkx as App.Messages.Scenes.SceneGraph, packet.xkv);
+                            break;
+                        case 80:
+                            Handlers.ServerMessageHandler.Instance.HandlePartnerList(packet.xkx as App.Messages.Tracks.TrackList);
+                            break;
+                        case 35:
+                            Handlers.ServerMessageHandler.Instance.HandleSkillList(packet.xkx as App.Inventory.Inventory3, packet.xku);
+                            break;
+                        case 38:
+                            Handlers.ServerMessageHandler.Instance.HandleSkillSlots(packet.xkx as App.Ledger.Ledger3);
+                            break;
+                        case 21:
+                            Handlers.ServerMessageHandler.Instance.HandleSkillRemove(packet.xkx as App.Roster.Roster3);
+                            break;
+                        case 39:
+                            Handlers.ServerMessageHandler.Instance.HandleEquipList(packet.xkx as App.Batch.Batch2);
+                            break;
+                        case 40:
+                            Handlers.ServerMessageHandler.Instance.HandleEquipmentUpdate(packet.xkx as App.Bundle.Bundle2);
+                            break;
+                        case 41:
+                            Handlers.ServerMessageHandler.Instance.HandleEnhanceUpdate(packet.xkx as Sales.Orders.OrderMessage);
+                            break;
+                        case 48:
+                            Handlers.ServerMessageHandler.Instance.HandleEquipCollectionUpdate(packet.xkx as Sales.Shipments.ShipmentMessage);
+                            break;
+                        case 81:
+                            Handlers.ServerMessageHandler.Instance.HandlePartnerInfo(packet.xkx as App.Catalog2.Catalog3);
+                            break;
+                        case 236:
+                            Handlers.ServerMessageHandler.Instance.HandleStatusType(packet.xkx as App.Messages.Tickets.Ticket);
+                            break;
+                        case 82:
+                            Handlers.ServerMessageHandler.Instance.HandleFormationInfo(packet.xkx as App.Manifest.Manifest2);
+                            break;
+                        case 83:
+                            Handlers.ServerMessageHandler.Instance.HandlePartnerInfo(packet.xkx as App.Catalog2.Catalog3);
+                            break;
+                        case 101:
+                            Handlers.ServerMessageHandler.Instance.HandleRmbInfo(packet.xkx as Sales.Warehouses.WarehouseMessage);
+                            break;
+                        case 86:
+                            Handlers.ServerMessageHandler.Instance.HandleMountInfo(packet.xkx as Sales.Invoices.SampleMessage);
+                            break;
+                        case 87:
+                            Handlers.ServerMessageHandler.Instance.HandleRideInfo(packet.xkx as Sales.Customers.CustomerConfigMessage);
+                            break;
+                        case 119:
+                            Handlers.ServerMessageHandler.Instance.HandleActivityInfo(packet.xkx as App.Canvas.Layout2);
+                            break;
+                        case 102:
+                            Handlers.ServerMessageHandler.Instance.HandleUnlockList(packet.xkx as App.Paging2.PageRange);
+                            break;
+                        case 1:
+                            Handlers.ServerMessageHandler.Instance.HandleErrorInfo(packet.xkx as App.Dimensions.Dimensions3, packet.xkv);
+                            break;
+                        case 7:
+                            Handlers.ServerMessageHandler.Instance.HandleSceneInfo(packet.xkx as global::Protocol.Squads.SquadList);
+                            break;
+                        case 9:
+                            Handlers.ServerMessageHandler.Instance.HandlePlayerMove(packet.xkx as global::Protocol.Movement.MoveCommand);
+                            break;
+                        case 5:
+                            Handlers.ServerMessageHandler.Instance.HandlePlayerEnter(packet.xkx as global::Protocol.Leaders.LeaderSlot);
+                            break;
+                        case 6:
+                            Handlers.ServerMessageHandler.Instance.HandlePlayerExit(packet.xkx as global::Protocol.Players.PlayerInfo2);
+                            break;
+                        case 112:
+                            Handlers.ServerMessageHandler.Instance.HandleDungeonSettings(packet.xkx as global::Messages.Header.RecordHeader);
+                            break;
+                        case 104:
+                            Handlers.ServerMessageHandler.Instance.HandleRewardInfo(packet.xkx as App.Queries.Query);
+                            break;
+                        case 229:
+                            Handlers.ServerMessageHandler.Instance.HandleGmCommandResult(packet.xkx as App.Points.Point2);
+                            break;
+                        case 53:
+                            Handlers.ServerMessageHandler.Instance.HandleVitalityClock(packet.xkx as App.Headers.Header2);
+                            break;
+                        case 120:
+                            Handlers.ServerMessageHandler.Instance.HandleTimeIndex(packet.xkx as App.Segments.Segment);
+                            break;
+                        case 227:
+                            Handlers.ServerMessageHandler.Instance.HandleSlotUpdate(packet.xkx as global::Messages.Gallery.Gallery2);
+                            break;
+                        case 33:
+                            Handlers.ServerMessageHandler.Instance.HandleMissionResult(packet.xkx as App.Messages.Bounds.BoundsInfo);
+                            break;
+                        case 56:
+                            Handlers.ServerMessageHandler.Instance.HandleExpInfo(packet.xkx as global::Messages.Inventory2.Inventory3);
+                            break;
+                        case 128:
+                            Handlers.ServerMessageHandler.Instance.HandleTalismanInfo(packet.xkx as global::Messages.Catalog2.Catalog3);
+                            break;
+                        case 131:
+                            Handlers.ServerMessageHandler.Instance.HandleTaskInfo(packet.xkx as global::Messages.Folder.Folder2);
+                            break;
+                        case 132:
+                            Handlers.ServerMessageHandler.Instance.HandleChargeInfo(packet.xkx as global::Messages.Counters2.Counters3);
+                            break;
+                        case 137:
+                            Handlers.ServerMessageHandler.Instance.HandleBoxInfo(packet.xkx as Wire.Roster.RosterBatch);
+                            break;
+                        case 146:
+                            Handlers.ServerMessageHandler.Instance.HandleBoxReward(packet.xkx as Wire.Profile.ProfileRecord);
+                            break;
+                        case 149:
+                            Handlers.ServerMessageHandler.Instance.HandleFriendInfo(packet.xkx as App.Layouts.Layout2);
+                            break;
+                        case 148:
+                            Handlers.ServerMessageHandler.Instance.HandleMessageInfo(packet.xkx as App.Groups.GroupList);
+                            break;
+                        case 70:
+                            Handlers.ServerMessageHandler.Instance.HandleArenaInfo(packet.xkx as App.Numbers.NumberList);
+                            break;
+                        case 71:
+                            Handlers.ServerMessageHandler.Instance.HandleBattleEnter(packet.xkx as App.Saves.SaveData);
+                            break;
+                        case 72:
+                            Handlers.ServerMessageHandler.Instance.HandleBattleExit();
+                            break;
+                        case 96:
+                            Handlers.ServerMessageHandler.Instance.HandleTalentInfo(packet.xkx as Sales.Products.InvoiceMessage);
+                            break;
+                        case 134:
+                            Handlers.ServerMessageHandler.Instance.HandleTalentLevel(packet.xkx as Wire.Ledger.LedgerBatch);
+                            break;
+                        case 65:
+                            Handlers.ServerMessageHandler.Instance.HandleBagInfo(packet.xkx as Wire.Mailbox.MailboxBatch);
+                            break;
+                        case 66:
+                            Handlers.ServerMessageHandler.Instance.HandleBagItemUpdate(packet.xkx as Wire.Mailbox.MailboxBatch);
+                            break;
+                        case 67:
+                            Handlers.ServerMessageHandler.Instance.HandleNoopAckOne(packet.xkx as Wire.Schedule.ScheduleBatch);
+                            break;
+                        case 68:
+                            Handlers.ServerMessageHandler.Instance.HandleNoopAckTwo(packet.xkx as Wire.Schedule.ScheduleBatch);
+                            break;
+                        case 209:
+                            Handlers.ServerMessageHandler.Instance.HandleHeroUpdate(packet.xkx as Wire.Ledger2.LedgerBook);
+                            break;
+                        case 208:
+                            Handlers.ServerMessageHandler.Instance.HandleHeroRemove(packet.xkx as App.Profiles2.PlayerProfile2);
+                            break;
+                        case 210:
+                            Handlers.ServerMessageHandler.Instance.HandleFunctionAck();
+                            break;
+                        case 211:
+                            Handlers.ServerMessageHandler.Instance.HandleHeroTrain(packet.xkx as Wire.Stamp.StampRecord);
+                            break;
+                        case 212:
+                            Handlers.ServerMessageHandler.Instance.HandleHeroAck(packet.xkx as App.Timestamps.Timestamps2);
+                            break;
+                        case 213:
+                            Handlers.ServerMessageHandler.Instance.HandleHeroStatus(packet.xkx as Wire.Catalog2.CatalogIndex);
+                            break;
+                        case 214:
+                            Handlers.ServerMessageHandler.Instance.HandleHeroLevel(packet.xkx as Wire.Roster2.RosterSheet);
+                            break;
+                        case 215:
+                            Handlers.ServerMessageHandler.Instance.HandleHeroSkin(packet.xkx as Wire.Profile2.ProfileRecord);
+                            break;
+                        case 216:
+                            Handlers.ServerMessageHandler.Instance.HandleHeroEquip(packet.xkx as Wire.Cart.CartState);
+                            break;
+                        case 217:
+                            Handlers.ServerMessageHandler.Instance.HandleGiftInfo(packet.xkx as Wire.Tally.TallyList);
+                            break;
+                        case 10:
+                            Handlers.ServerMessageHandler.Instance.HandleCurrencyInfo(packet.xkx as global::Protocol.Stats.StatBlock2);
+                            break;
+                        case 11:
+                            Handlers.ServerMessageHandler.Instance.HandleCurrencyUpdate(packet.xkx as global::Protocol.Items.ItemList2);
+                            break;
+                        case 144:
+                            Handlers.ServerMessageHandler.Instance.HandleRankInfo(packet.xkx as App.Manifests.Manifest2);
+                            break;
+                        case 151:
+                            Handlers.ServerMessageHandler.Instance.HandleQuestUpdate(packet.xkx as global::Protocol.StatLists.StatList);
+                            break;
+                        case 152:
+                            Handlers.ServerMessageHandler.Instance.HandleQuestProgress(packet.xkx as global::Protocol.Ranges.IntPair2);
+                            break;
+                        case 12:
+                            Handlers.ServerMessageHandler.Instance.HandleAchievementInfo(packet.xkx as global::Protocol.Rankings.RankList2);
+                            break;
+                        case 28:
+                            Handlers.ServerMessageHandler.GetInstance().HandleWorldBossBattle(packet.xkx as SceneProto.SceneEntry);
+                            break;
+                        case 27:
+                            Handlers.ServerMessageHandler.GetInstance().HandleWorldBossDamage(packet.xkx as ProgressProto.ProgressReport);
+                            break;
+                        case 26:
+                            Handlers.ServerMessageHandler.GetInstance().HandleWorldBossRank(packet.xkx as IdOnlyProto.SingleValue);
+                            break;
+                        case 29:
+                            Handlers.ServerMessageHandler.GetInstance().HandleWorldBossTime(packet.xkx as ListedItemProto.ItemList2);
+                            break;
+                        case 168:
+                            Handlers.ServerMessageHandler.Instance.HandleSealInfo(packet.xkx as Leaderboards.Ranking3);
+                            break;
+                        case 169:
+                            Handlers.ServerMessageHandler.Instance.HandleSealUpdate(packet.xkx as TaggedItemProto.TaggedItemBatch);
+                            break;
+                        case 170:
+                            Handlers.ServerMessageHandler.GetInstance().HandleSealLevel(packet.xkx as ItemBatchProto.ItemBatch);
+                            break;
+                        case 171:
+                            Handlers.ServerMessageHandler.GetInstance().HandleSealSkill(packet.xkx as Playlists.Playlist2);
+                            break;
+                        case 172:
+                            Handlers.ServerMessageHandler.GetInstance().HandlePvpBattle(packet.xkx as App.RankedBindings.RankedBinding);
+                            break;
+                        case 118:
+                            Handlers.ServerMessageHandler.GetInstance().HandleSealReward(packet.xkx as ItemSetProto.ItemSet);
+                            break;
+                        case 161:
+                            Handlers.ServerMessageHandler.GetInstance().HandleCardInfo(packet.xkx as Orders.Order);
+                            break;
+                        case 162:
+                            Handlers.ServerMessageHandler.GetInstance().HandleCardUpdate(packet.xkx as global::Protocol.Inventories.Inventory3);
+                            break;
+                        case 163:
+                            Handlers.ServerMessageHandler.GetInstance().HandleCardStar(packet.xkx as Catalog.Product);
+                            break;
+                        case 164:
+                            Handlers.ServerMessageHandler.GetInstance().HandleCardSkill(packet.xkx as Social.Profile3);
+                            break;
+                        case 114:
+                            Handlers.ServerMessageHandler.GetInstance().HandleQuestReward(packet.xkx as bar.ItemGroup);
+                            break;
+                        case 166:
+                            Handlers.ServerMessageHandler.GetInstance().HandleCardLevel(packet.xkx as global::Protocol.Events.EventLog);
+                            break;
+                        case 165:
+                            Handlers.ServerMessageHandler.Instance.HandleSoulBattle(packet.xkx as App.Bindings3.Binding);
+                            break;
+                        case 150:
+                            Handlers.ServerMessageHandler.Instance.HandleMailInfo(packet.xkx as Wire.Inventory.InventoryBatch);
+                            break;
+                        case 153:
+                            Handlers.ServerMessageHandler.GetInstance().HandleNoticeInfo(packet.xkx as global::Protocol.Trades.TradeOffer);
+                            break;
+                        case 147:
+                            Handlers.ServerMessageHandler.Instance.HandleMailUpdate(packet.xkx as Wire.Inventory.InventoryBatch);
+                            break;
+                        case 42:
+                            Handlers.ServerMessageHandler.Instance.HandleShopRefresh(packet.xkx as global::Protocol.Profiles.ProfileUpdate);
+                            break;
+                        case 43:
+                            Handlers.ServerMessageHandler.Instance.HandleShopPrice(packet.xkx as global::Protocol.Rewards.RewardBundle);
+                            break;
+                        case 44:
+                            Handlers.ServerMessageHandler.Instance.HandleShopBuy(packet.xkx as global::Protocol.Stats2.StatsReport);
+                            break;
+                        case 45:
+                            Handlers.ServerMessageHandler.Instance.HandleShopLimit(packet.xkx as global::Protocol.Lists.ResultPage);
+                            break;
+                        case 46:
+                            Handlers.ServerMessageHandler.Instance.HandleShopInfo(packet.xkx as global::Protocol.Records.RecordBatch);
+                            break;
+                        case 15:
+                            Handlers.ServerMessageHandler.Instance.HandleGuildStatus(packet.xkx as App.Dimensions2.Size2);
+                            break;
+                        case 155:
+                            Handlers.ServerMessageHandler.Instance.HandleBattlePowerInfo(packet.xkx as App.Intervals.Interval);
+                            break;
+                        case 109:
+                            Handlers.ServerMessageHandler.Instance.HandleDungeonClear(packet.xkx as App.NamedGroups.NamedGroup);
+                            break;
+                        case 106:
+                            Handlers.ServerMessageHandler.Instance.HandleDungeonBoss(packet.xkx as App.IntSequences.IntSequence);
+                            break;
+                        case 108:
+                            Handlers.ServerMessageHandler.Instance.HandleDungeonBossReward(packet.xkx as App.ItemCollections.ItemCollection);
+                            break;
+                        case 107:
+                            Handlers.ServerMessageHandler.Instance.HandleDungeonBossUpdate(packet.xkx as App.Layouts2.Layout2);
+                            break;
+                        case 139:
+                            Handlers.ServerMessageHandler.Instance.HandleDungeonRank(packet.xkx as App.Catalogs.Catalog3);
+                            break;
+                        case 177:
+                            Handlers.ServerMessageHandler.Instance.HandleArenaRank(packet.xkx as App.Stats5.PlayerStats);
+                            break;
+                        case 178:
+                            Handlers.ServerMessageHandler.Instance.HandleRushBattle(packet.xkx as App.Equipment2.EquipmentItem);
+                            break;
+                        case 181:
+                            Handlers.ServerMessageHandler.Instance.HandleRushInfo(packet.xkx as App.Inventory2.InventoryList);
+                            break;
+                        case 182:
+                            Handlers.ServerMessageHandler.Instance.HandleRushReward(packet.xkx as Energy.EnergyBundle);
+                            break;
+                        case 74:
+                            Handlers.ServerMessageHandler.Instance.HandleActivityStatus(packet.xkx as App.Recipes.RecipeBook);
+                            break;
+                        case 183:
+                            Handlers.ServerMessageHandler.Instance.HandleExploreUpdate(packet.xkx as App.Transforms.Transform3D);
+                            break;
+                        case 184:
+                            Handlers.ServerMessageHandler.Instance.HandleExploreInfo(packet.xkx as App.Colors.ColorRgba);
+                            break;
+                        case 62:
+                            Handlers.ServerMessageHandler.Instance.HandleTowerInfo(packet.xkx as App.Scripts.ScriptBlock);
+                            break;
+                        case 76:
+                            Handlers.ServerMessageHandler.Instance.HandleTowerUpdate(packet.xkx as App.Protocol.Room.RoomListMessage);
+                            break;
+                        case 145:
+                            Handlers.ServerMessageHandler.Instance.HandleGuildInfo(packet.xkx as global::Inventory.ItemSet);
+                            break;
+                        case 50:
+                            Handlers.ServerMessageHandler.Instance.HandlePveStart(packet.xkx as Progress.IndexedPayload);
+                            break;
+                        case 30:
+                            Handlers.ServerMessageHandler.Instance.HandlePveEnd();
+                            break;
+                        case 49:
+                            Handlers.ServerMessageHandler.Instance.HandleBattleStartNotice(packet.xkx as App.Protocol.Scene.SceneStateMessage);
+                            break;
+                        case 186:
+                            Handlers.ServerMessageHandler.Instance.HandleGuildMember(packet.xkx as App.Protocol.Group.GroupMessage);
+                            break;
+                        case 187:
+                            Handlers.ServerMessageHandler.Instance.HandleTeamInfo(packet.xkx as App.Protocol.Stats.StatsMessage);
+                            break;
+                        case 188:
+                            Handlers.ServerMessageHandler.Instance.HandleIslandBattle(packet.xkx as App.Protocol.Profile.PlayerMessage);
+                            break;
+                        case 185:
+                            Handlers.ServerMessageHandler.Instance.HandleIslandInfo(packet.xkx as App.Protocol.Inventory.ItemListMessage);
+                            break;
+                        case 189:
+                            Handlers.ServerMessageHandler.Instance.HandleIslandReward(packet.xkx as Text.TextCollection);
+                            break;
+                        case 61:
+                            Handlers.ServerMessageHandler.Instance.HandleConfigInfo(packet.xkx as Records.RecordGroup);
+                            break;
+                        case 63:
+                            Handlers.ServerMessageHandler.Instance.HandleActivityDefine(packet.xkx as global::Catalog2.BundleSet);
+                            break;
+                        case 218:
+                            Handlers.ServerMessageHandler.Instance.HandleActivityReward(packet.xkx as App.Messages.Dimensions.Size2);
+                            break;
+                        case 31:
+                            Handlers.ServerMessageHandler.Instance.HandleWorldBossOpen(packet.xkx as Scene.SceneRecord);
+                            break;
+                        case 228:
+                            Handlers.ServerMessageHandler.Instance.HandleSettingInfo(packet.xkx as App.Messages.EntryLists.EntryList2);
+                            break;
+                        case 105:
+                            Handlers.ServerMessageHandler.Instance.HandleBagUpdateExtra(packet.xkx as Wire.Catalog.CatalogBatch);
+                            break;
+                        case 234:
+                            Handlers.ServerMessageHandler.Instance.HandlePayInfo(packet.xkx as App.Messages.Records.Record2);
+                            break;
+                        case 220:
+                            Handlers.ServerMessageHandler.Instance.HandleOrderInfo(packet.xkx as App.Messages.PartLists.PartList);
+                            break;
+                        case 233:
+                            {
+                                App.Messages.Labels.Label2 label = packet.xkx as App.Messages.Labels.Label2;
+                                this.reconnectToken = label.GetText();
+                                break;
+                            }
+                        case 242:
+                            {
+                                bku.DataMessage dataMessage = packet.xkx as bku.DataMessage;
+                                App.Yaml.Mappings.YamlMapping mapping = new App.Yaml.Mappings.YamlMapping();
+                                mapping.AddScalar("data", dataMessage.data);
+                                App.GameGlobals.abht().GetPlatformManager().xvv("", mapping);
+                                break;
+                            }
+                        case 173:
+                            Handlers.ServerMessageHandler.Instance.HandleAnnounce(packet.xkx as App.Messages.StringLists.StringList);
+                            break;
+                        case 156:
+                            Handlers.ServerMessageHandler.Instance.HandleAccountWarning(packet.xkx as App.Messages.Containers.Container);
+                            break;
+                        case 138:
+                            Handlers.ServerMessageHandler.Instance.HandleChatInfo(packet.xkx as Friends2.FriendList);
+                            break;
+                        case 57:
+                            Handlers.ServerMessageHandler.Instance.HandleStorageInfo(packet.xkx as Party2.PartyRoster);
+                            break;
+                        case 157:
+                            Handlers.ServerMessageHandler.Instance.HandleStorageUpdate(packet.xkx as Chat2.ChatMessage);
+                            break;
+                        case 243:
+                            Handlers.ServerMessageHandler.Instance.HandleBattleSkillInfo(packet.xkx as App.Positions.Position3);
+                            break;
+                        case 175:
+                            Handlers.ServerMessageHandler.Instance.HandleAssistantInfo(packet.xkx as Guild.GuildRoster);
+                            break;
+                        case 13:
+                            Handlers.ServerMessageHandler.Instance.HandleRmbRefund(packet.xkx as App.Messages.Sizes.SizeInfo);
+                            break;
+                        case 241:
+                            Handlers.ServerMessageHandler.Instance.HandleStaticInfo(packet.xkx as App.Protocol.Profiles.ServerProfile);
+                            break;
+                    }
+                }
+
+                var dec = agd.GameMessage.xle(packet.xkw);
+                SendPacket(dec);
+            }
+            catch (System.Exception ex)
+            {
+                Logging.DebugLog.LogError(ex.ToString());
+            }
+        }
+
+        private IEnumerator ReconnectSocket()
+        {
+            string host = this.host;
+            int port = this.port;
+            Logging.DebugLog.LogInfo(string.Format("reconnect: {0} {1}", host, port));
+            IEnumerator connectLoop = this.socket.xsl(host, port);
+            float elapsed = 0f;
+            while (true)
+            {
+                try
+                {
+                    if (!connectLoop.MoveNext())
+                    {
+                        break;
+                    }
+                }
+                catch (System.Exception)
+                {
+                    Logging.DebugLog.LogError("connect exception!");
+                    break;
+                }
+                elapsed += Time.unscaledDeltaTime;
+                if (elapsed > 10f)
+                {
+                    this.state = NetManager.ConnectionState.NotConnect;
+                    yield break;
+                }
+                yield return 0;
+            }
+            if (this.socket.xst())
+            {
+                Logging.DebugLog.LogInfo("connect ok");
+                this.state = NetManager.ConnectionState.Reconnected;
+                this.lastRecvTime = Time.realtimeSinceStartup;
+            }
+            else
+            {
+                Logging.DebugLog.LogError("connect failed!");
+                this.state = NetManager.ConnectionState.NotConnect;
+            }
+            yield break;
+        }
+
+        private IEnumerator ConnectSocket(string host, int port)
+        {
+            Logging.DebugLog.LogInfo(string.Format("connect: {0} {1}", host, port));
+            IEnumerator connectLoop = this.socket.xsl(host, port);
+            float elapsed = 0f;
+            while (connectLoop.MoveNext())
+            {
+                elapsed += Time.unscaledDeltaTime;
+                if (elapsed > 30f)
+                {
+                    this.state = NetManager.ConnectionState.NotConnect;
+                    yield break;
+                }
+                yield return 0;
+            }
+            if (this.IsSocketConnected())
+            {
+                Logging.DebugLog.LogInfo("connect ok");
+                this.state = NetManager.ConnectionState.Connected;
+                this.sendRoutine = this.socket.xsn();
+                this.recvRoutine = this.socket.xsm();
+                this.socket.xsk(this.OnReceive);
+                this.lastRecvTime = Time.realtimeSinceStartup;
+            }
+            else
+            {
+                Logging.DebugLog.LogError("connect failed!");
+                this.state = NetManager.ConnectionState.NotConnect;
+            }
+            yield break;
+        }
+
+        public void Connect(string host, int port)
+        {
+            this.host = host;
+            this.port = port;
+            this.lastRecvTime = Time.realtimeSinceStartup;
+            if (this.state == NetManager.ConnectionState.NotConnect)
+            {
+                this.state = NetManager.ConnectionState.Connecting;
+                App.GameGlobals.abht().TaskManager.aclw(this.ConnectSocket(this.host, this.port), 0u);
+            }
+        }
+
+        public void Reconnect()
+        {
+            this.lastRecvTime = Time.realtimeSinceStartup;
+            if (this.state == NetManager.ConnectionState.NotConnect)
+            {
+                this.state = NetManager.ConnectionState.Reconnecting;
+                App.GameGlobals.abht().TaskManager.aclw(this.ReconnectSocket(), 0u);
+            }
+        }
+        // 获取主机
+        public string GetHost()
+        {
+            return this.host;
+        }
+        // 获取端口号
+        public int GetPort()
+        {
+            return this.port;
+        }
+        // 获取连接状态
+        public NetManager.ConnectionState GetState()
+        {
+            return this.state;
+        }
+        // 判断是否连接
+        public bool IsSocketConnected()
+        {
+            return this.socket.xst();
+        }
+
+        public int GetResultCode()
+        {
+            return this.resultCode;
+        }
+        // 向远程发送数据包
+        public void SendPacket(agd.GameMessage packet)
+        {
+            if (this.state != NetManager.ConnectionState.Connected && this.reconnectSendQueue != null)
+            {
+                this.reconnectSendQueue.Enqueue(packet);
+                return;
+            }
+            this.socket.xsp(packet);
+            if (this.lastSendTime == null && packet.xku != 235 && packet.xku != 241 && packet.xku != 242)
+            {
+                this.lastSendTime = new float?(Time.realtimeSinceStartup);
+                Logging.DebugLog.LogInfo("lastSendTime " + this.lastSendTime.Value + " type: " + (agd.GameMessage.PacketTypeC2S)packet.xku);
+            }
+        }
+        // 关闭连接
+        public void Reset()
+        {
+            this.socket.xsg();
+            this.socket = new age.dmf();
+            this.state = NetManager.ConnectionState.NotConnect;
+            this.sendRoutine = null;
+            this.recvRoutine = null;
+        }
+        // 构造函数
+        public NetManager()
+        {
+            this.pendingPackets = new Queue<agd.GameMessage>();
+        }
+
+        public void Init()
+        {
+            Debug.Log("Init NetManager");
+            this.resetSubscription = App.Events.EventBus.Subscribe(global::Messages.MessageKeys.SystemReset);
+            this.resetSubscription.Handler = new System.Action<ArmyEvents.ArmyEvent>(this.OnSystemReset);
+            if (NetManager.logCallback == null)
+            {
+                NetManager.logCallback = new System.Action<string>(LogSocketMessage);
+            }
+            age.dmf.xsb = NetManager.logCallback;
+            this.resultCode = 0;
+            this.socket = new age.dmf();
+            this.state = NetManager.ConnectionState.NotConnect;
+            this.lastRecvTime = Time.realtimeSinceStartup;
+        }
+        // 关闭连接
+        public void Close()
+        {
+            Logging.DebugLog.LogInfo("Close Connection!");
+            if (this.socket != null)
+            {
+                this.socket.xsg();
+            }
+        }
+
+        private void OnSystemReset(ArmyEvents.ArmyEvent evt)
+        {
+            this.Reset();
+        }
+
+        private void ProcessPendingPackets()
+        {
+            if (App.GameGlobals.abht().GetGameFlow().acaa || App.GameGlobals.abht().GetBattleManager().vut() || App.GameGlobals.abht().GetCutsceneManager().fsk() != null)
+            {
+                return;
+            }
+            int remaining = 1;
+            while (this.pendingPackets.Count > 0)
+            {
+                agd.GameMessage packet = this.pendingPackets.Dequeue();
+                Logging.DebugLog.LogInfo("delay: " + (PacketT)packet.xku);
+                this.OnReceive(packet);
+                remaining--;
+                if (remaining <= 0)
+                {
+                    break;
+                }
+            }
+        }
+
+        public void Update()
+        {
+            using (Scopes.ScopeGuard pendingScope = new Scopes.ScopeGuard("ProcessPendingPackets"))
+            {
+                if (this.pendingPackets.Count > 0)
+                {
+                    this.ProcessPendingPackets();
+                }
+            }
+            if (this.socket != null && this.state == NetManager.ConnectionState.Connected)
+            {
+                try
+                {
+                    if (!this.socket.xsi())
+                    {
+                        this.OnDisconnect();
+                    }
+                    else
+                    {
+                        using (Scopes.ScopeGuard recvScope = new Scopes.ScopeGuard("Recv"))
+                        {
+                            this.recvRoutine.MoveNext();
+                        }
+                        using (Scopes.ScopeGuard sendScope = new Scopes.ScopeGuard("Send"))
+                        {
+                            this.sendRoutine.MoveNext();
+                        }
+                        if (Time.realtimeSinceStartup - this.lastRecvTime > 200f)
+                        {
+                            Logging.DebugLog.LogInfo("connection lost: IN");
+                            this.OnDisconnect();
+                        }
+                        else if (this.lastSendTime != null && Time.realtimeSinceStartup - this.lastSendTime.Value > 30f)
+                        {
+                            Logging.DebugLog.LogInfo("connection lost: OUT " + Time.realtimeSinceStartup + "  " + lastSendTime.Value);
+                            this.lastSendTime = null;
+                            this.OnDisconnect();
+                        }
+                    }
+                }
+                catch (System.Net.Sockets.SocketException ex)
+                {
+                    Logging.DebugLog.LogError("socket error: " + ex.ErrorCode);
+                    Logging.DebugLog.LogError(ex);
+                    this.OnDisconnect();
+                }
+                catch (System.Exception ex)
+                {
+                    Debug.LogError(ex.ToString());
+                }
+            }
+            else if (this.reconnectRoutine != null)
+            {
+                this.reconnectRoutine.MoveNext();
+            }
+        }
+
+        private static void LogSocketMessage(string message)
+        {
+            Logging.DebugLog.LogInfo(message);
+        }
+
+        public enum ConnectionState
+        {
+            NotConnect,
+            Connecting,
+            Connected,
+            Reconnecting,
+            Reconnected
+        }
+
+        private sealed class ReconnectCheck
+        {
+            public bool reconnectOk;
+            public bool wait;
+            public bool checkOk;
+
+            public void HandleReconnectPacket(agd.GameMessage pak)
+            {
+                this.wait = false;
+                App.Dimensions.Dimensions3 result = pak.xkx as App.Dimensions.Dimensions3;
+                if (result == null)
+                {
+                    this.checkOk = false;
+                    Logging.DebugLog.LogInfo("invalid err pak: " + (PacketT)pak.xku);
+                }
+                else
+                {
+                    this.checkOk = (result.GetHeight() == 0);
+                    Logging.DebugLog.LogInfo("reconnect check: " + result.GetHeight());
+                }
+                if (result != null && result.GetHeight() == 0 && pak.xkv == 237)
+                {
+                    this.reconnectOk = true;
+                    this.checkOk = true;
+                    App.GameGlobals.abht().GetActorManager().absa();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using Annotations;
+using App.Items2;
+using App.Templates;
+using eh;
+using Login.Templates;
+
+namespace App.OtherArmy.Styles
+{
+    [RegisteredName("TabOtherArmyTS")]
+    internal class OtherArmyStyleSelector : TemplateSelectorBase
+    {
+        /// <summary>
+        /// Chooses "selected" only for the item reference-equal to the control's selected item; an
+        /// equal-valued copy gets "normal".
+        /// </summary>
+        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase selfCB)
+        {
+            ItemsControl sender = (object)selfCB as ItemsControl;
+            object selectedItem = sender.SelectedItem;
+            if (object.ReferenceEquals(item, selectedItem))
+            {
+                return FindTemplate("selected");
+            }
+            return FindTemplate("normal");
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace App.Partner.StylesW
+{
+	/// <summary>
+	/// Template selector for the warehouse list. The rule is the same: a reference match with
+	/// SelectedItem gets "selected".
+	/// </summary>
+	[global::Annotations.RegisteredName("PartnerWTS")]
+	internal class PartnerWTsStyleSelector : global::Login.Templates.TemplateSelectorBase
+	{
+		public override global::App.Templates.DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, global::eh.ViewModelBase container)
+		{
+			 global::App.Items2.ItemsControl itemsControl = ((global::App.Items2.ItemsControl)container);
+            object selected = itemsControl.SelectedItem;
+            if (object.ReferenceEquals(item, selected))
+            {
+                return this.FindTemplate("selected");
+            }
+            return this.FindTemplate("normal");
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using Annotations;
+using App.Items2;
+using App.Templates;
+using eh;
+using Login.Templates;
+
+namespace App.Partners.Selection
+{
+	[RegisteredName("PartnerRecruitSelector")]
+	internal class PartnerRecruitSelector : TemplateSelectorBase
+	{
+		public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase container)
+		{
+			// Uses reference equality, so only the exact selected instance gets the "selected"
+			// template, not an equal copy.
+			if (object.ReferenceEquals(item, ((ItemsControl)(object)container).SelectedItem))
+			{
+				return FindTemplate("selected");
+			}
+			return FindTemplate("normal");
+		}
+	}
+}

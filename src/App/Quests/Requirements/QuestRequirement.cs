@@ -1,0 +1,13 @@
+using System;
+
+namespace App.Quests.Requirements
+{
+    /// <summary>
+    /// One item requirement of a quest step, an item id and how many of it are needed.
+    /// </summary>
+    public class QuestRequirement : bc.ModelBase     
+    {
+        public System.Int32 RequiredItemId;
+        public System.Int32 RequiredItemCount;
+    }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace App.Social.Friends
+{
+    public partial class FriendManager : bc.ModelBase     
+    {
+        /// <summary>
+        /// Friend profiles. Replaced or merged by uid in OnFriendList.
+        /// </summary>
+        public System.Collections.Generic.List<global::Protocol.Profile.PlayerProfile2>  FriendList;
+    }
+}

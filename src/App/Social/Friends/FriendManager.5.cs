@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace App.Social.Friends
+{
+    public partial class FriendManager : bc.ModelBase     
+    {
+        /// <summary>
+        /// Recent chat, trimmed to the newest 100 entries.
+        /// </summary>
+        public System.Collections.Generic.List<global::App.Social.Records.ChatRecord>  ChatRecords;
+    }
+}

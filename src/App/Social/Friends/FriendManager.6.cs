@@ -1,0 +1,10 @@
+namespace App.Social.Friends
+{
+    public partial class FriendManager : bc.ModelBase     
+    {
+        /// <summary>
+        /// The most recent incoming chat message.
+        /// </summary>
+        public global::Wire.Profile.ProfileRecord ChatMessage;
+    }
+}

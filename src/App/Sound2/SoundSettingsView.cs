@@ -1,0 +1,28 @@
+namespace App.Sound2
+{
+    using App.Attributes;
+    using Ui;
+    using App.Sound.Models;
+
+    [Name("UI_SetSound")]
+    internal class SoundSettingsView : BaseWindow
+    {
+        public static void Dummy()
+        {
+        }
+
+        public SoundSettingsView()
+        {
+            this.DataContext = new SoundSettingsViewModel();
+        }
+
+        /// <summary>
+        /// Releases the window when the close button is pressed.
+        /// </summary>
+        private void Close(ahx.StateButton btn)
+        {
+            Release();
+        }
+        
+    }
+}

@@ -1,0 +1,19 @@
+using App.DataTables;
+using App.Equipment.Items;
+using ItemWrappers;
+
+namespace App.Tables.Labels
+{
+    /// <summary>
+    /// The name is passed through ToString before translation.
+    /// </summary>
+    public class NameTable : DataTable<EquipmentItem>
+    {
+        protected override ItemRef<EquipmentItem> CreateDataItem(EquipmentItem refItem)
+        {
+            ItemRef<EquipmentItem> dataItem = new ItemRef<EquipmentItem>(refItem);
+            dataItem.Value.Name = GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.Name.ToString(), false);
+            return dataItem;
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using App.DataTables;
+using Game.Passives;
+
+namespace App.Tables.Levels
+{
+    /// <summary>
+    /// Keeps the raw list; base.OnInit is not called, so dataById stays empty here.
+    /// </summary>
+    public class LevelTable : DataTable<AttributeEntry>
+    {
+        private List<AttributeEntry> entries;
+
+        public LevelTable()
+        {
+            entries = new List<AttributeEntry>();
+        }
+
+        public override void OnInit(List<AttributeEntry> items)
+        {
+            entries = items;
+        }
+
+        /// <summary>
+        /// First entry matching both id and level, or null when there is none.
+        /// </summary>
+        public AttributeEntry FindByIdAndLevel(int id, int level)
+        {
+            LevelTable.IdLevelFilter filter = new LevelTable.IdLevelFilter();
+            filter.id = id;
+            filter.lv = level;
+            AttributeEntry result = entries.Find(filter.Matches);
+            return result;
+        }
+
+        private sealed class IdLevelFilter
+        {
+            public int id;
+
+            public int lv;
+
+            public bool Matches(AttributeEntry ptc)
+            {
+                return ptc.id == id && ptc.lv == lv;
+            }
+        }
+    }
+}

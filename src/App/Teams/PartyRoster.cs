@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using ItemWrappers;
+
+namespace App.Teams
+{
+    public class PartyRoster
+    {
+        public UnitData.UnitRecord Formation;
+        public RewardData.RewardRecord TeamData;
+        public List<ItemWrappers.ItemRef<App.Skills2.PassiveSkillData>> Members;
+        public int TeamId;
+        public int SlotIndex;
+        public int MemberId;
+        public int Position;
+        public int Flags;
+        public int Score;
+        public int Power;
+        public bool IsFromBattle;
+        public int Tag;
+        public PartyRoster(int teamId, int memberId, int slotIndex, int position, int flags)
+        {
+            Bootstrapper.Bootstrap3.atbt();
+
+            TeamId = teamId;
+            if (teamId != 0)
+            {
+                Formation = App.GameGlobals.abht().GetDataManager().vif().GetItem(teamId).Value;
+            }
+            else
+            {
+                Formation = null;
+            }
+            MemberId = memberId;
+            Position = position;
+            TeamData = App.GameGlobals.abht().GetDataManager().vid().GetItem(memberId).Value;
+            if (teamId != 0)
+            {
+                Members = App.GameGlobals.abht().GetDataManager().vip().GetGroup(teamId);
+            }
+            if (Formation != null)
+            {
+                Power = Formation.GetRange();
+            }
+            IsFromBattle = false;
+            return;
+        }
+        public PartyRoster(Game.Enhancements.Enhancement enhancement)
+        {
+            Bootstrapper.Bootstrap3.atbt();
+
+            TeamId = enhancement.GetStage();
+            Formation = App.GameGlobals.abht().GetDataManager().vif().GetItem(enhancement.GetStage()).Value;
+            MemberId = enhancement.lv;
+            Position = enhancement.GetStar();
+            TeamData = App.GameGlobals.abht().GetDataManager().vid().GetItem(MemberId).Value;
+            Members = App.GameGlobals.abht().GetDataManager().vip().GetGroup(TeamId);
+            Power = Formation.GetRange();
+            IsFromBattle = true;
+            return;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using App.Bindings2;
+using aqf;
+using eh;
+
+namespace App.Text
+{
+    /// <summary>
+    /// Bindable model exposing one Text value, set once at construction.
+    /// </summary>
+    class TextView : ViewModelBase
+    {
+        public static BindableProperty TextProperty;
+
+        public TextView(string text)
+        {
+            this.geb(TextProperty, text);
+        }
+
+        static TextView()
+        {
+            TextProperty = BindableProperty.Register("Text", typeof(string), typeof(TextView), new PropertyMetadata(""));
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using ItemWrappers;
+
+namespace App.TextTables
+{
+    /// <summary>
+    /// Notice table whose content is localized once while loading.
+    /// </summary>
+    public class TextTable : App.DataTables.DataTable<App.Notices.NoticeMessage>
+    {
+        protected override ItemRef<App.Notices.NoticeMessage> CreateDataItem(App.Notices.NoticeMessage item)
+        {
+            ItemRef<App.Notices.NoticeMessage> dataItem = new ItemWrappers.ItemRef<App.Notices.NoticeMessage>(item);
+            dataItem.Value.content = App.GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.content, false);
+            return dataItem;
+        }
+        public TextTable()
+        {
+            Bootstrapper.Bootstrap3.atbt();
+
+            return;
+        }
+    }
+}

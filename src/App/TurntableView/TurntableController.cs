@@ -1,0 +1,167 @@
+using App.Bindings2;
+using App.Events.Groups;
+using App.Scenes;
+using App.TurntableModel;
+using aqf;
+using ArmyEvents;
+using eh;
+using Game.Client;
+using GameDefinitions;
+using ItemWrappers;
+using Messages;
+using System;
+using System.Collections.Generic;
+namespace App.TurntableView
+{
+	/// <summary>
+	/// View model for the paged hero picker. It listens for page-text updates from construction
+	/// until Dispose, so callers must call Dispose to drop the subscription.
+	/// </summary>
+	internal class TurntableController : ViewModelBase, IDisposable
+	{
+		public static BindableProperty TurnPagesSource;
+		public static BindableProperty CurrentPage;
+		public static BindableProperty Text1;
+		public static BindableProperty Text2;
+		public static BindableProperty Text3;
+		public static BindableProperty Text4;
+		public static BindableProperty Time;
+		public static BindableProperty NotStart;
+		public static BindableProperty NotEnd;
+		public static BindableProperty ShowEnter;
+		private const int FirstGroup = 1;
+		private const int GroupLimit = 5;
+		public int CurrentGroup;
+		public int SelectedHeroId;
+		private int pageCount;
+		private SubscriptionGroup subscriptions;
+		public TurntableController()
+		{
+			this.CurrentGroup = 1;
+			this.subscriptions = new SubscriptionGroup();
+			this.subscriptions.SubscribeDefault(MessageKeys.abck, new Action<ArmyEvent>(this.OnPageTextsChanged));
+		}
+		public void LoadTurnPages()
+		{
+			List<TurntablePage> list = new List<TurntablePage>();
+			// Only groups 1 to 4 are checked. Groups with no heroes are skipped, so page numbers
+			// need not run without gaps.
+			for (int i = 1; i < 5; i++)
+			{
+				List<ItemRef<SceneEntry>> list2 = GameGlobals.abht().GetDataManager().vjf().uwy(i, GameConstants2.InstanceType.Hero);
+				if (list2.Count > 0)
+				{
+					list.Add(new TurntablePage(i));
+				}
+			}
+			// NotEnd is hidden only on the page whose PageNumber equals this count. With groups 1,
+			// 2 and 3 present, page 3 is the last.
+			pageCount = list.Count;
+			this.geb(TurntableController.TurnPagesSource, list);
+			// This needs at least one group with heroes. If the list is empty, indexing it throws.
+			// Setting CurrentPage runs OnPropertyChanged, which picks the first hero.
+			this.geb(TurntableController.CurrentPage, list[0]);
+		}
+		/// <summary>
+		/// index is 1-based: index 1 selects list[0] of the current group.
+		/// </summary>
+		public void SelectHero(int index)
+		{
+			List<ItemRef<SceneEntry>> list = GameGlobals.abht().GetDataManager().vjf().uwy(this.CurrentGroup, GameConstants2.InstanceType.Hero);
+			// The request is sent before SelectedHeroId changes, so if the send throws, the old id
+			// is kept.
+			RequestSender.GetInstance().SendIdRequestAB(list[index - 1].ID);
+			this.SelectedHeroId = list[index - 1].ID;
+		}
+		protected override void OnPropertyChanged(BindableProperty descriptor, object before, object after)
+		{
+			base.OnPropertyChanged(descriptor, before, after);
+			// A page change updates the group, the hero selection, the texts and both arrow
+			// visibilities, in that order.
+			if (TurntableController.CurrentPage == descriptor)
+			{
+				TurntablePage page = after as TurntablePage;
+				if (page != null)
+				{
+					this.CurrentGroup = page.PageNumber;
+					if (page.IsAvailable)
+					{
+						this.SelectHero(1);
+						this.ClearPageTexts(false);
+					}
+					else
+					{
+						this.ClearPageTexts(true);
+					}
+					// The back arrow is shown on every page except page 1.
+					if (page.PageNumber != 1)
+					{
+						this.geb(TurntableController.NotStart, x.GuiCore.Visibility.Visible);
+					}
+					else
+					{
+						this.geb(TurntableController.NotStart, x.GuiCore.Visibility.Hidden);
+					}
+					if (page.PageNumber != this.pageCount)
+					{
+						this.geb(TurntableController.NotEnd, x.GuiCore.Visibility.Visible);
+					}
+					else
+					{
+						this.geb(TurntableController.NotEnd, x.GuiCore.Visibility.Hidden);
+					}
+				}
+			}
+		}
+		/// <summary>
+		/// true blanks all four texts and hides the enter button. false only shows the button, and
+		/// the texts keep whatever OnPageTextsChanged last set.
+		/// </summary>
+		public void ClearPageTexts(bool clear)
+		{
+			if (clear)
+			{
+				this.geb(TurntableController.Text1, "");
+				this.geb(TurntableController.Text2, "");
+				this.geb(TurntableController.Text3, "");
+				this.geb(TurntableController.Text4, "");
+				this.geb(TurntableController.ShowEnter, x.GuiCore.Visibility.Hidden);
+			}
+			else
+			{
+				this.geb(TurntableController.ShowEnter, x.GuiCore.Visibility.Visible);
+			}
+		}
+		public void Dispose()
+		{
+			this.subscriptions.UnsubscribeAll();
+		}
+		/// <summary>
+		/// Expects hby() to return at least four strings. A shorter array throws here.
+		/// </summary>
+		private void OnPageTextsChanged(ArmyEvent args)
+		{
+			string[] array = GameGlobals.abht().GetLocalPlayerState().wan.hby();
+			this.geb(TurntableController.Text1, array[0]);
+			this.geb(TurntableController.Text2, array[1]);
+			this.geb(TurntableController.Text3, array[2]);
+			this.geb(TurntableController.Text4, array[3]);
+		}
+		/// <summary>
+		/// Both arrows default to visible and the enter button to hidden until a page is chosen.
+		/// </summary>
+		static TurntableController()
+		{
+			TurntableController.TurnPagesSource = BindableProperty.Register("TurnPagesSource", typeof(List<TurntablePage>), typeof(TurntableController), new PropertyMetadata(null));
+			TurntableController.CurrentPage = BindableProperty.Register("CurrentPage", typeof(object), typeof(TurntableController), new PropertyMetadata(null));
+			TurntableController.Text1 = BindableProperty.Register("Text1", typeof(string), typeof(TurntableController), new PropertyMetadata(""));
+			TurntableController.Text2 = BindableProperty.Register("Text2", typeof(string), typeof(TurntableController), new PropertyMetadata(""));
+			TurntableController.Text3 = BindableProperty.Register("Text3", typeof(string), typeof(TurntableController), new PropertyMetadata(""));
+			TurntableController.Text4 = BindableProperty.Register("Text4", typeof(string), typeof(TurntableController), new PropertyMetadata(""));
+			TurntableController.Time = BindableProperty.Register("Time", typeof(string), typeof(TurntableController), new PropertyMetadata(""));
+			TurntableController.NotStart = BindableProperty.Register("NotStart", typeof(x.GuiCore.Visibility), typeof(TurntableController), new PropertyMetadata(x.GuiCore.Visibility.Visible));
+			TurntableController.NotEnd = BindableProperty.Register("NotEnd", typeof(x.GuiCore.Visibility), typeof(TurntableController), new PropertyMetadata(x.GuiCore.Visibility.Visible));
+			TurntableController.ShowEnter = BindableProperty.Register("ShowEnter", typeof(x.GuiCore.Visibility), typeof(TurntableController), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+		}
+	}
+}

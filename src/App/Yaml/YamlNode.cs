@@ -1,0 +1,13 @@
+using YamlDotNet.Core.Events;
+
+namespace App.Yaml 
+{
+	// 转化为格式化文件
+	public abstract class YamlNode : bc.ModelBase
+	{
+		/// <summary>
+		/// Each node writes its own YAML events into the emitter.
+		/// </summary>
+		public abstract void EmitTo (YamlDotNet.Core.Emitter emitter);
+	}
+}

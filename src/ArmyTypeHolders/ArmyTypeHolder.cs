@@ -1,0 +1,11 @@
+using System;
+namespace ArmyTypeHolders
+{
+    /// <summary>
+    /// Holds a Type value in its one public field.
+    /// </summary>
+    internal class ArmyTypeHolder
+    {
+        public Type ArmyType;
+    }
+}

@@ -1,0 +1,87 @@
+using UnityEngine;
+namespace AuctionModel
+{
+    /// <summary>
+    /// One row in the auction list, built from a Purchase. Its text, colour and icon are looked up
+    /// from the item table by itemId.
+    /// </summary>
+    public  class AuctionItemModel : eh.ViewModelBase
+    {
+        public static App.Bindings2.BindableProperty  IconPath; 
+        public static App.Bindings2.BindableProperty  ItemNameText; 
+        public static App.Bindings2.BindableProperty  PlayerName; 
+        public static App.Bindings2.BindableProperty  MoneyText; 
+        public static App.Bindings2.BindableProperty  NumText; 
+        public static App.Bindings2.BindableProperty  BuyEnabled; 
+        public static App.Bindings2.BindableProperty  MaxVisibility; 
+        public static App.Bindings2.BindableProperty  QualityValue; 
+        public static App.Bindings2.BindableProperty  SecondaryButtonEnabled; 
+        public static App.Bindings2.BindableProperty  ItemCountText; 
+        public int itemId;
+        public int price = 0; 
+        public bool selected ; 
+        public App.Purchases.Purchase  Entry;
+
+        static AuctionItemModel()
+        {
+            // The icon default is the literal string "null", not a null reference, to match the
+            // icon value used when an item has no icon.
+            IconPath = App.Bindings2.BindableProperty.Register("icon", typeof(string), typeof(AuctionItemModel), new aqf.PropertyMetadata("null"));
+            ItemNameText = App.Bindings2.BindableProperty.Register("ItemName", typeof(string), typeof(AuctionItemModel), new aqf.PropertyMetadata(""));
+            PlayerName = App.Bindings2.BindableProperty.Register("PlayerName", typeof(string), typeof(AuctionItemModel), new aqf.PropertyMetadata(""));
+            MoneyText = App.Bindings2.BindableProperty.Register("Money", typeof(string), typeof(AuctionItemModel), new aqf.PropertyMetadata(""));
+            NumText = App.Bindings2.BindableProperty.Register("num", typeof(string), typeof(AuctionItemModel), new aqf.PropertyMetadata(""));
+            BuyEnabled = App.Bindings2.BindableProperty.Register("BtnEnabled", typeof(bool), typeof(AuctionItemModel), new aqf.PropertyMetadata(false));
+            MaxVisibility = App.Bindings2.BindableProperty.Register("max", typeof(x.GuiCore.Visibility), typeof(AuctionItemModel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+            QualityValue = App.Bindings2.BindableProperty.Register("Quality", typeof(int), typeof(AuctionItemModel), new aqf.PropertyMetadata(1));
+            SecondaryButtonEnabled = App.Bindings2.BindableProperty.Register("BtnEnabled1", typeof(bool), typeof(AuctionItemModel), new aqf.PropertyMetadata(false));
+            ItemCountText = App.Bindings2.BindableProperty.Register("ItemNum", typeof(string), typeof(AuctionItemModel), new aqf.PropertyMetadata(""));
+        }
+
+        public AuctionItemModel( App.Purchases.Purchase   purchase) : base()
+        {
+        	App.Tables.Lookup.LocalizedLookupTable table  = App.GameGlobals.abht().GetDataManager().vjg();
+		Entry=purchase;
+        	
+        	itemId = purchase.itemId;
+        	price = purchase.price;
+        	// NumText holds the purchase price, not a quantity.
+        	geb ( NumText , purchase.price .ToString ());
+         	geb ( PlayerName , App.Text2.ColorPalette.GetLevelColor( table.GetItem( itemId ).Value.GetStat12()) + purchase .Name());//playername 
+            	geb ( IconPath , table.GetItem( purchase . itemId ).Value.icon );//icon
+         	geb ( ItemNameText , App.Text2.ColorPalette.GetLevelColor( table.GetItem( itemId ).Value.GetStat12()) + table.GetItem( purchase . itemId ).Value.name );//itemname
+            
+            	geb ( MoneyText , App.GameGlobals.abht().GetCurrentUserData().Localize("jingbao-dangqianjiage") + ":" );
+            		geb ( QualityValue , table.GetItem(itemId).Value.GetStat12());
+            		// ItemNum comes from the vle() table's aekg(), not from the purchase.
+            		geb ( ItemCountText , App.GameGlobals.abht().GetDataManager().vle().GetItem ( itemId ).Value.aekg ( ).ToString ());
+      // The initial button state follows hdo(). Refresh may override BuyEnabled afterwards through
+      // SetButtonsEnabled.
+      if ( App.GameGlobals.abht().GetLocalPlayerState().wau.hdo()==true)
+      {
+       	geb ( BuyEnabled , true);
+       	geb ( SecondaryButtonEnabled , true);
+      	} else
+      	{
+       	geb ( BuyEnabled , false);   
+       	geb ( SecondaryButtonEnabled , false); 
+      	}
+      	
+        }
+        /// <summary>
+        /// Sets only the primary button. The "max" marker is visible exactly when the button is
+        /// disabled, and SecondaryButtonEnabled is left unchanged.
+        /// </summary>
+        public void SetButtonsEnabled ( bool  enabled )
+        {
+        	geb ( BuyEnabled , enabled);   
+	        if ( enabled == false )
+	        {
+	         	geb ( MaxVisibility , x.GuiCore.Visibility .Visible); 
+	        } else
+	        {
+                geb ( MaxVisibility , x.GuiCore.Visibility .Hidden); 
+	        }
+        }
+    }
+}

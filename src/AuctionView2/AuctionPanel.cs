@@ -1,0 +1,302 @@
+using UnityEngine;
+using System;
+using System.Collections;
+namespace AuctionView2
+{
+    /// <summary>
+    /// View model for the auction screen. It is built once, requests auction data, and rebuilds its
+    /// item list on every AuctionInfo message until it is disposed.
+    /// </summary>
+    public class AuctionPanel : eh.ViewModelBase, IDisposable
+    {
+        /// <summary>
+        /// The field names differ from the registered binding names (for example Cost10Text is
+        /// registered as "Shi"). Markup binds by the registered string, so renaming a field here
+        /// changes nothing in the UI.
+        /// </summary>
+        public static App.Bindings2.BindableProperty  AuctionItems; 
+        public static readonly App.Bindings2.BindableProperty  SelectedItem ; 
+        public static readonly App.Bindings2.BindableProperty  TimeText ; 
+        public static App.Bindings2.BindableProperty  BuyVisibility; 
+        public static App.Bindings2.BindableProperty  GoodsVisibility; 
+        public static App.Bindings2.BindableProperty  ItemPriceText; 
+        public static App.Bindings2.BindableProperty  ItemNameText; 
+        public static App.Bindings2.BindableProperty  ItemIcon; 
+        public static App.Bindings2.BindableProperty  ItemDescription; 
+        public static App.Bindings2.BindableProperty  ItemMaxCountText; 
+        public static App.Bindings2.BindableProperty  ItemHonorText; 
+        public static App.Bindings2.BindableProperty  Cost10Text; 
+        public static App.Bindings2.BindableProperty  Cost100Text; 
+        public static App.Bindings2.BindableProperty  Cost500Text; 
+        public static App.Bindings2.BindableProperty  NextTimeText; 
+        public static App.Bindings2.BindableProperty  NoteText; 
+        public static App.Bindings2.BindableProperty  HeightValue; 
+        public static App.Bindings2.BindableProperty  DoubleVisibility; 
+        public static App.Bindings2.BindableProperty  QualityValue; 
+
+        private App.Collections.ObservableList<AuctionModel.AuctionItemModel> auctionItems;
+        private App.Events.Groups.SubscriptionGroup subscriptions;
+        private int remainingSeconds;
+        private int listHeight;
+        private float countdown;
+        private alt.TaskHandle countdownTask;
+        private System.Collections.Generic.List<App.Purchases.Purchase> purchases;
+
+        static AuctionPanel()
+        {
+            AuctionItems = App.Bindings2.BindableProperty.Register("AuctionItems", typeof(App.Collections.ObservableList<AuctionModel.AuctionItemModel>), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            // Registered as "SelecteItem". Bindings must use that exact spelling.
+            SelectedItem = App.Bindings2.BindableProperty.Register("SelecteItem", typeof(AuctionModel.AuctionItemModel), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            TimeText = App.Bindings2.BindableProperty.Register("Time", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            BuyVisibility = App.Bindings2.BindableProperty.Register("Buy", typeof(x.GuiCore.Visibility), typeof(AuctionPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+            GoodsVisibility = App.Bindings2.BindableProperty.Register("Goods", typeof(x.GuiCore.Visibility), typeof(AuctionPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible));
+            ItemPriceText = App.Bindings2.BindableProperty.Register("ItemPrice", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            ItemNameText = App.Bindings2.BindableProperty.Register("ItemName", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            ItemIcon = App.Bindings2.BindableProperty.Register("ItemIcon", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            ItemDescription = App.Bindings2.BindableProperty.Register("ItemDes", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            ItemMaxCountText = App.Bindings2.BindableProperty.Register("ItemMaxCount", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            ItemHonorText = App.Bindings2.BindableProperty.Register("ItemHonor", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            Cost10Text = App.Bindings2.BindableProperty.Register("Shi", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            Cost100Text = App.Bindings2.BindableProperty.Register("Bai", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            Cost500Text = App.Bindings2.BindableProperty.Register("Qian", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            NextTimeText = App.Bindings2.BindableProperty.Register("nexttime", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            NoteText = App.Bindings2.BindableProperty.Register("note", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            // Registered as "heigt". Bindings must use that exact spelling.
+            HeightValue = App.Bindings2.BindableProperty.Register("heigt", typeof(int), typeof(AuctionPanel), new aqf.PropertyMetadata(0));
+            DoubleVisibility = App.Bindings2.BindableProperty.Register("double", typeof(x.GuiCore.Visibility), typeof(AuctionPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible));
+            // Defaults to 1, so the quality colour has a value before any item has been selected.
+            QualityValue = App.Bindings2.BindableProperty.Register("Quality", typeof(int), typeof(AuctionPanel), new aqf.PropertyMetadata(1));
+        }
+
+        /// <summary>
+        /// The constructor sends the first request and then subscribes. The list fills only when
+        /// the AuctionInfo message arrives and Refresh runs from OnAuctionInfo.
+        /// </summary>
+        public AuctionPanel() : base()
+        {
+			auctionItems = new App.Collections.ObservableList<AuctionModel.AuctionItemModel>();
+			// Seconds to wait before Countdown sends the next request.
+			countdown = 10f;
+			purchases = new System.Collections.Generic.List<App.Purchases.Purchase>();
+        		
+		 Game.Client.RequestSender.GetInstance ( ) .SendNoArgRequestW ( ) ;
+        subscriptions = new App.Events.Groups.SubscriptionGroup ( ) ;
+        subscriptions.SubscribeDefault ( Messages.MessageKeys.AuctionInfo , new Action<ArmyEvents.ArmyEvent> ( OnAuctionInfo ) ) ;
+        }
+		
+		
+		/// <summary>
+		/// Rebuilds the whole list from the local player state. The result depends on wau.hdo(),
+		/// and each branch sets its own visibilities and time texts.
+		/// </summary>
+		public void Refresh ()
+			{
+				purchases.Clear() ;
+				// Replaces the list reference with the one from hdk(). The Clear on the previous
+				// line acts on the old list, not the new one.
+				purchases=App.GameGlobals.abht().GetLocalPlayerState().wau.hdk();
+				auctionItems.Clear() ;
+				for ( int i=0; i<purchases.Count ;i++)
+				{
+					auctionItems .Add ( new AuctionModel.AuctionItemModel ( purchases[i] ) ) ;
+				}
+				// When hdo() is false, the first lot is auto-selected if there is one. With an
+				// empty list, no selection is made and the item detail fields keep their previous
+				// values.
+				if ( App.GameGlobals.abht().GetLocalPlayerState().wau.hdo() == false)
+					{
+						if ( auctionItems.Count > 0 )
+						{
+							geb (SelectedItem, auctionItems[0]);
+						}
+						geb (BuyVisibility,x.GuiCore.Visibility.Hidden);
+						geb (GoodsVisibility,x.GuiCore.Visibility.Visible);
+						geb (NextTimeText, App.Text2.ColorPalette.YellowColor + App.GameGlobals.abht().GetCurrentUserData().Translate("jingbao-xiayilunlengqueshijian", false));
+						remainingSeconds= App.GameGlobals.abht().GetLocalPlayerState().wau.hdn();
+						// Whole minutes only, because integer division truncates. For example, 179
+						// seconds shows as 2.
+						geb ( TimeText, App.Text2.ColorPalette.GreenColor  + (remainingSeconds/60) + App.GameGlobals.abht().GetCurrentUserData().Translate("unit-fen", false));
+					}
+					else
+					{
+						geb (BuyVisibility, x.GuiCore.Visibility.Visible);
+						geb (GoodsVisibility,x.GuiCore.Visibility.Hidden);
+						// All three cost texts use the same localization key and differ only in
+						// the "Num" value: 10, 100 or 500.
+						geb ( Cost10Text, App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("jingbao-shiyuanbao", new object[] { "Num",10}) );
+						geb ( Cost100Text, App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("jingbao-shiyuanbao", new object[] { "Num",100}) );
+						geb ( Cost500Text, App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("jingbao-shiyuanbao", new object[] { "Num",500}) );
+						
+						geb (NextTimeText,App.Text2.ColorPalette.YellowColor+ App.GameGlobals.abht().GetCurrentUserData().Translate("jingbao-shengyushijian", false));//剩余时间
+						for ( int i=0 ;i < auctionItems.Count ;i++)
+						{
+							// In this branch, no lot in the list can be selected.
+							App.Items2.ItemsControl .SetCanSelect( auctionItems[i] , false );
+						}
+						remainingSeconds= App.GameGlobals.abht().GetLocalPlayerState().wau.hdm();
+						geb ( TimeText, App.Text2.ColorPalette.GreenColor + (remainingSeconds/60) + App.GameGlobals.abht().GetCurrentUserData().Translate("unit-fen", false));
+						UpdateListHeight () ;
+						geb ( HeightValue, listHeight) ;
+						// The countdown is started with the countdown field unchanged at this
+						// point. It is set to 10 on the next line before the coroutine's loop runs
+						// again.
+						countdownTask = App.GameGlobals.abht().TaskManager.aclw(Countdown(),0) ;
+            			
+						// Resets the wait so that each Refresh in this branch schedules the next
+						// request 10 seconds later.
+						countdown = 10;
+						for ( int i=0 ; i< auctionItems.Count ;i++)
+						{
+							// Buttons are disabled, and the "max" marker shown, for the lot whose
+							// Entry.uid matches the main player's ztb().zxl. Every other lot is
+							// enabled.
+							if ( auctionItems[i].Entry.uid==App.GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxl)
+							{
+								auctionItems[i].SetButtonsEnabled (false) ;
+							}
+							else
+							{
+								auctionItems[i].SetButtonsEnabled (true) ;
+							}
+						}
+					}
+					// The list is set after it has been filled in either branch, so bound views
+					// see the final contents.
+					geb (AuctionItems,auctionItems);
+					geb ( NoteText, Client.Utilities.GameHelpers.ToAbbreviatedNumber ( App.GameGlobals.abht().GetLocalPlayerController().abmt.wbz(x.Game.WalletType.NOTE) ));
+			
+				}
+		
+		/// <summary>
+		/// Changing SelectedItem refreshes the detail fields. Setting it to null or to a non-item
+		/// leaves the previous details on screen.
+		/// </summary>
+		protected override void OnPropertyChanged(App.Bindings2.BindableProperty property, object oldValue, object newValue)
+		{
+			base.OnPropertyChanged(property, oldValue, newValue);
+		     
+			if (property == SelectedItem)
+			{
+			    AuctionModel.AuctionItemModel item  = newValue as AuctionModel.AuctionItemModel  ;
+			    if (item != null)
+			    {
+				UpdateItemDisplay (item);
+			    }
+			}
+		}
+		/// <summary>
+		/// Maps hdl() to a list height in steps of 56: 0→224, 1→280, 2→336. A value of -1 hides the
+		/// "double" element and keeps the previous height. Any other value changes nothing.
+		/// </summary>
+		public void UpdateListHeight ()
+		{
+			int i = App.GameGlobals.abht().GetLocalPlayerState().wau.hdl();
+			switch ( i )
+				{
+					case 0:
+						listHeight = 224;
+					break ;
+					case 1:
+						listHeight = 280;
+					break ;
+					case 2:
+						listHeight = 336;
+					break ;
+					case -1:
+						geb (DoubleVisibility, x.GuiCore.Visibility.Hidden);
+					break ;
+				}
+            
+		}
+		/// <summary>
+		/// Flips item.selected. Selecting shows the goods panel and deselecting shows the buy
+		/// panel. Detail fields are refreshed either way.
+		/// </summary>
+		public void ToggleSelection ( AuctionModel.AuctionItemModel item)
+		{
+				if (item.selected==false)
+				{
+					item.selected=true;
+					geb (BuyVisibility,x.GuiCore.Visibility.Hidden);
+					geb (GoodsVisibility,x.GuiCore.Visibility.Visible);
+				}
+				else
+				{
+					item.selected =false;
+					geb (BuyVisibility, x.GuiCore.Visibility.Visible);
+					geb (GoodsVisibility,x.GuiCore.Visibility.Hidden);
+				}
+				UpdateItemDisplay (item);
+		}
+		/// <summary>
+		/// Fills the detail panel from the item table for item.itemId. Honour comes from the vle()
+		/// table, and quality comes from the same stat used for the name colour.
+		/// </summary>
+		public void  UpdateItemDisplay ( AuctionModel.AuctionItemModel item)
+		{
+			
+				 App.Tables.Lookup.LocalizedLookupTable table  = App.GameGlobals.abht().GetDataManager().vjg();
+				
+				
+				// The name is prefixed with a colour chosen by GetStat12, which is also the value
+				// sent to QualityValue.
+				geb ( ItemNameText, App.Text2.ColorPalette.GetLevelColor (table.GetItem ( item.itemId ).Value.GetStat12()) +  table.GetItem ( item.itemId).Value.name);
+				
+				
+				
+				geb ( ItemDescription, App.Text2.ColorPalette.WhiteColor  + table.GetItem ( item.itemId ).Value.des);
+				
+				
+				App.Localization.TextLocalizer localizer  = App.GameGlobals.abht().GetDataManager().vje();
+				
+				geb ( ItemMaxCountText, string.Format ( "{0}: {1}", localizer .Translate("beibao-duidieshuliang", false) ,  table.GetItem ( item.itemId ).Value.GetStat5()) ) ;
+				
+				
+				geb ( ItemPriceText, string.Format ( "{0}: {1}",localizer .Localize("beibao-chushoujiage") ,  table.GetItem ( item.itemId ).Value.GetStat8()) );
+				
+				geb ( ItemIcon, table.GetItem ( item.itemId ).Value.icon);//icon
+				
+				geb ( ItemHonorText,string.Format ( "{0}: {1}", localizer .Localize("jingbao-huoderongyu") , App.GameGlobals.abht().GetDataManager().vle().GetItem ( item.itemId ).Value.aekk ()));
+				geb ( QualityValue , table.GetItem ( item.itemId ).Value.GetStat12());
+					
+		}
+		/// <summary>
+		/// Frame-based timer. It subtracts Time.deltaTime each frame until countdown reaches 0 or
+		/// less, then sends one auction request. The reply triggers Refresh, which can start the
+		/// timer again.
+		/// </summary>
+		private System.Collections.IEnumerator Countdown ()
+		{
+			while ( countdown > 0f )
+			{
+				countdown -= UnityEngine .Time. deltaTime ;
+                yield return null;
+			}
+            // This is always true once the loop exits.
+            if ( countdown <= 0 )
+            {
+            	Game.Client.RequestSender.GetInstance ().SendNoArgRequestW();
+            }
+			yield return null;
+		}
+		
+		/// <summary>
+		/// Disposes the AuctionPanel.
+		/// </summary>
+		public void Dispose()
+		{   
+		    // Unsubscribing stops further Refresh calls from AuctionInfo messages.
+		    if ( subscriptions != null )		    {
+		    subscriptions .UnsubscribeAll ( ) ;}
+		   }
+
+		/// <summary>
+		/// Every AuctionInfo message triggers a full rebuild. The message content itself is not
+		/// read.
+		/// </summary>
+		private void OnAuctionInfo ( ArmyEvents.ArmyEvent message)
+		{
+	     Refresh ( ) ;
+		}
+	}
+}

@@ -1,0 +1,34 @@
+using BattleActions;
+
+/// <summary>
+/// One skill use by actorId. The per-target arrays are parallel to targetIds by index. It defaults
+/// to the Skill action type, and subclasses override the type.
+/// </summary>
+public class BattleActorData : BattleAction
+{
+    public int actorId;
+    public int[] targetIds;
+    public int[] damages;
+    public int[][] hitDamages;
+    public int[] hpValues;
+    public BuffEffect[][] addedBuffs;
+    public int skillId;
+    public x.Game.BattleActorState[] states;
+    public bool[] criticals;
+    public int[] energies;
+    public int[] heals;
+    public BuffEffect[][] removedBuffs;
+    public int[] shields;
+    public int casterEnergy;
+    public int[] rages;
+    public int casterHp;
+    public ActionResult[] results;
+    
+    public BattleActorData()
+    {
+        addedBuffs = new BuffEffect[0][];
+        removedBuffs = new BuffEffect[0][];
+        results = new ActionResult[0];
+        actionType = x.Game.BattleActionType.Skill;
+    }
+}

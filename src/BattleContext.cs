@@ -1,0 +1,70 @@
+using Phases.Base;
+using Protocol.Battle;
+using BattleActions;
+using Game.Party;
+using Battle3;
+using App.Battle.Listeners;
+using Models.RewardCounts;
+using Game.Positions;
+using x.Game;
+using System.Collections.Generic;
+
+/// <summary>
+/// Shared state for one battle. The lists and maps start empty, not null, skipping is allowed, no
+/// target is selected, and timeout is 10000.
+/// </summary>
+public class BattleContext
+{
+    public BattleReport report;
+    public BattleField battleField;
+    public List<BattleUnitConfig> units;
+    public BattleUnitConfig attackerLeader;
+    public BattleUnitConfig defenderLeader;
+    /// <summary>
+    /// Keyed by int, so any two units added with the same key collide.
+    /// </summary>
+    public Dictionary<int, BattleUnitConfig> attackers;
+    public Dictionary<int, BattleUnitConfig> defenders;
+    public IEnumerable<BattleAction> actions;
+    public List<RewardCounts2> rewards;
+    public List<int> deadIds;
+    public Party2 party;
+    public int round;
+    public int maxRound;
+    public bool isReplay;
+    public bool isWin;
+    public x.Game.BattleType battleType;
+    public bool canSkip;
+    public int speed;
+    public System.Action<int> onFinished;
+    public BattleEventListener listener;
+    public bool isPaused;
+    /// <summary>
+    /// Null means no target is chosen yet.
+    /// </summary>
+    public int? selectedTarget;
+    public int timeout;
+    public List<Position3> positions;
+    public BattleSimulator simulator;
+    public bool isGuide;
+    public bool isOver;
+    public object userData;
+    public int stage;
+    
+    public BattleContext()
+    {
+        units = new List<BattleUnitConfig>();
+        attackers = new Dictionary<int, BattleUnitConfig>();
+        defenders = new Dictionary<int, BattleUnitConfig>();
+        actions = new List<BattleAction>();
+        rewards = new List<RewardCounts2>();
+        deadIds = new List<int>();
+        canSkip = true;
+        listener = new BattleEventListener();
+        selectedTarget = new int?();
+        timeout = 10000;
+    }
+    ~BattleContext()
+    {
+    }
+}

@@ -1,0 +1,21 @@
+namespace BattleSelectors
+{
+	[Annotations.RegisteredName("BattleSkillSelector")]
+	internal class SkillSelectionConverter : Login.Templates.TemplateSelectorBase
+	{
+		/// <summary>
+		/// The item equal by reference to the control's current selection gets the "selected"
+		/// template; everything else gets "normal".
+		/// </summary>
+		public override App.Templates.DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, eh.ViewModelBase e)
+		{
+			App.Items2.ItemsControl dow = e as App.Items2.ItemsControl;
+			object selectedItem = dow.SelectedItem;
+			if (object.ReferenceEquals(item, selectedItem))
+			{
+				return this.FindTemplate("selected");
+			}
+			return this.FindTemplate("normal");
+		}
+	}
+}

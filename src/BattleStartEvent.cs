@@ -1,0 +1,18 @@
+using Protocol.Battle;
+using ArmyEvents;
+using x.Game;
+
+/// <summary>
+/// Starts a battle from a report; autoStart defaults to true.
+/// </summary>
+public class BattleStartEvent : ArmyEvent
+{
+    public BattleReport report;
+    public BattleType battleType;
+    public bool autoStart;
+    
+    public BattleStartEvent()
+    {
+        autoStart = true;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base type shared by buff state entries.
+/// </summary>
+public class BuffBase : ModelBase
+{
+}

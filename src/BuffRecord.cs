@@ -1,0 +1,7 @@
+/// <summary>
+/// Stores the buff's table id for the active-buff list.
+/// </summary>
+public class BuffRecord : ModelBase
+{
+    public int buffId;
+}

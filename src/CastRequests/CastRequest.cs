@@ -1,0 +1,20 @@
+using UnityEngine;
+using alf;
+using alg;
+using App.Effects.Handles;
+using bc;
+
+namespace CastRequests
+{
+    /// <summary>
+    /// Plain data holder for a cast request.
+    /// </summary>
+    public class CastRequest : ModelBase
+    {
+        public BattleUnitConfig Unit;
+        public BattleContext Battle;
+        public EffectHandle Caster;
+        public bool IsReady;
+        public Vector3 Position;
+    }
+}

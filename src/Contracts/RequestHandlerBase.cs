@@ -1,0 +1,12 @@
+using App.Bindings2;
+
+namespace Contracts
+{
+    /// <summary>
+    /// Base for handlers that build a binding entry for a view model property.
+    /// </summary>
+    public abstract class RequestHandlerBase : ModelBase
+    {
+        public abstract BindingEntry CreateResponse(ViewModelBase viewModel, BindableProperty property);
+    }
+}

@@ -1,0 +1,35 @@
+namespace Controls
+{
+	/// <summary>
+	/// Button that, after the normal click handling, passes the type of the window that contains it
+	/// to the game setup.
+	/// </summary>
+	[global::Annotations.RegisteredNameAttribute ( "ReturnButton" )]
+	public class ReturnButton : global::Controls.StateButton
+	{
+		public static void Dummy ()
+		{
+		}
+
+
+		static ReturnButton ()
+		{
+			global::eh.ViewModelBase.ClassRegistry.SetTypeMetadata ( typeof ( global::Controls.ReturnButton ), new global::aqf.PropertyMetadata ( "ReturnButton", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+		}
+
+
+		protected override void OnClick ()
+		{
+			base.OnClick();
+			// This assumes the button sits inside a BaseWindow; otherwise the window is null and
+			// GetType throws.
+			var window = FindAncestor<global::Ui.BaseWindow>();
+			global::App.GameGlobals.abht().GetGameSetup().wtd ( window.GetType() );
+		}
+
+
+		public ReturnButton ()
+		{
+		}
+	}
+}

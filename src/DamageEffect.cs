@@ -1,0 +1,28 @@
+using Phases.Base;
+using Actor;
+using System.Collections.Generic;
+
+/// <summary>
+/// Damage from one hit, bound to its controller. buffs starts empty and targetId starts unset.
+/// </summary>
+public class DamageEffect : ModelBase
+{
+    public Battle.BattleController controller;
+    public int skillId;
+    public ActorController attacker;
+    public SkillPhaseBase phase;
+    public int damage;
+    public int hitIndex;
+    public IList<BuffEffect> buffs;
+    public int? targetId;
+    
+    public DamageEffect(Battle.BattleController battleController)
+    {
+        buffs = new BuffEffect[0];
+        targetId = new int?();
+        controller = battleController;
+    }
+    ~DamageEffect()
+    {
+    }
+}

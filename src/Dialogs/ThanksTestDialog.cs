@@ -1,0 +1,14 @@
+using App.Attributes;
+using Ui;
+
+namespace Dialogs
+{
+    [Name("UI_ThanksTest")]
+    internal class ThanksTestDialog : BaseWindow
+    {
+        private void Confirm(ahx.StateButton btn)
+        {
+            Release();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace DropValidation
+{
+	public class DropValidator : eh.ViewModelBase
+	{
+		public static void Dummy()
+		{
+		}
+	}
+}

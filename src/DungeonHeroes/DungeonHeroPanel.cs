@@ -1,0 +1,82 @@
+using App;
+using App.Attributes;
+using App.Widgets.Radio;
+using ArmyBattleViewModel;
+using Game.Client;
+using HeroDungeons;
+using Ui;
+using ahx;
+using ur;
+
+namespace DungeonHeroes
+{
+    [Name("UIDungeonHero")]
+    public class DungeonHeroPanel : BaseWindow
+    {
+        public static void Dummy() { }
+
+        public DungeonHeroPanel()
+        {
+            DataContext = new HeroDungeonPanel(this);
+        }
+
+        void Close(StateButton btn)
+        {
+            Release();
+        }
+
+        /// <summary>
+        /// With no attempts left, offers a paid reset; otherwise checks stamina before entering.
+        /// Stamina short of the cost opens a stamina purchase instead of entering.
+        /// </summary>
+        void CheckTiaoZhan(StateButton btn)
+        {
+            if (GameGlobals.Instance().GetLocalPlayerState().DungeonRecords.GetRemainingTimes(HeroDungeonPanel.HeroDungeonId) <= 0)
+            {
+                var gui = GameGlobals.Instance().GetGuiManager();
+                int resetType = ActivityConfig.HeroDungeonResetId;
+                int resetCost = GameGlobals.Instance().GetDataManager().GetHeroDungeonTable().GetItem(HeroDungeonPanel.HeroDungeonId).Value.GetResetCost();
+                gui.OpenRewardMessageOnce(resetType, resetCost, () => RequestSender.GetInstance().SendIdRequest(HeroDungeonPanel.HeroDungeonId));
+                return;
+            }
+
+            int staminaCost = GameGlobals.Instance().GetDataManager().GetHeroDungeonTable().GetItem(HeroDungeonPanel.HeroDungeonId).Value.GetStaminaCost();
+            int stamina = GameGlobals.Instance().GetLocalPlayerState().GetStamina();
+            if (staminaCost > stamina)
+            {
+                GameGlobals.Instance().GetLocalPlayerState().BuyStamina();
+                return;
+            }
+
+            // The window closes only after the scene change request has been sent.
+            RequestSender.GetInstance().SendChangeScene(HeroDungeonPanel.HeroDungeonId);
+            Release();
+        }
+
+        void CheckTodayHero(RadioButton btn)
+        {
+            // The today-hero tab and the ranking tab each request their own data and toggle which
+            // panel is visible.
+            RequestSender.GetInstance().SendIdRequestI(HeroDungeonPanel.HeroDungeonId);
+            (DataContext as HeroDungeonPanel).SetPanelVisibility(true);
+        }
+
+        void CheckPaiHang(RadioButton btn)
+        {
+            RequestSender.GetInstance().SendIdRequestJ(HeroDungeonPanel.HeroDungeonId);
+            (DataContext as HeroDungeonPanel).SetPanelVisibility(false);
+        }
+
+        public void BugHp(StateButton btn)
+        {
+            GameGlobals.Instance().GetLocalPlayerState().BuyStamina();
+        }
+
+        public void EnterArmyBattle(StateButton btn)
+        {
+            ArmyBattleViewModel2.InstanceIndex = HeroDungeonPanel.HeroDungeonId;
+            GameGlobals.Instance().GetGuiManager().OpenArmyBattle();
+            Release();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using x.Game;
+using SkillEffects;
+
+namespace EffectContexts
+{
+    /// <summary>
+    /// Context attached to a spawned decoration effect, linking it to its config and owning effect.
+    /// </summary>
+    internal class EffectContext : bc.ModelBase
+    {
+        public SkillEffectData effectData;
+        public SkillEffectBase m_decoration;
+
+    }
+}

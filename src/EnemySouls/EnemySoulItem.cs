@@ -1,0 +1,98 @@
+using System.Collections;
+using UnityEngine;
+using eh;
+using aqf;
+using bis;
+using App;
+using App.Bindings2;
+using App.Text2;
+using Config;
+using Visibility = App2.GuiCore.Visibility;
+
+namespace EnemySouls
+{
+/// <summary>
+/// Row model for one enemy soul; it mirrors CapturedSoulItem but uses different talk ids and a
+/// different chance to speak.
+/// </summary>
+public class EnemySoulItem : ViewModelBase
+{
+	static EnemySoulItem()
+	{
+	}
+	public static BindableProperty Quality = BindableProperty.Register("Quality" , typeof (string), typeof (EnemySoulItem), new PropertyMetadata("null"));
+	public static BindableProperty Icon = BindableProperty.Register("icon" , typeof (string), typeof (EnemySoulItem), new PropertyMetadata("null"));
+	public static BindableProperty Name = BindableProperty.Register("name" , typeof (string), typeof (EnemySoulItem), new PropertyMetadata(null));
+	public static BindableProperty Lv = BindableProperty.Register("lv" , typeof (string), typeof (EnemySoulItem), new PropertyMetadata(null));
+	public static BindableProperty FightingCapacity = BindableProperty.Register("fightingcapacity" , typeof (string), typeof (EnemySoulItem), new PropertyMetadata(null));
+	public static BindableProperty Identity = BindableProperty.Register("Identity" , typeof (string), typeof (EnemySoulItem), new PropertyMetadata(null));
+	public static BindableProperty Talk = BindableProperty.Register("Talk" , typeof (Visibility), typeof (EnemySoulItem), new PropertyMetadata(Visibility.Hidden));
+	public static BindableProperty TalkDes = BindableProperty.Register("TalkDes" , typeof (string), typeof (EnemySoulItem), new PropertyMetadata(null));
+	public static BindableProperty GendarIcon = BindableProperty.Register("GendarIcon" , typeof (string), typeof (EnemySoulItem), new PropertyMetadata("null"));
+public int SoulId;
+private int TalkId;
+/// <summary>
+/// _data is read again after the null guard, so a null record throws when gender is checked.
+/// </summary>
+public EnemySoulItem(PlayerStats _data)
+       {
+		if (_data != null) 
+		{
+		this.SoulId = _data.uid;
+		geb(Name,ColorPalette.PurpleColor + _data.name);
+		geb(Lv,"LV  " + _data.lv);
+		geb(Quality, GameGlobals.abht().GetLocalPlayerState().wam.lpw(_data.GetHealth()));
+        geb(Icon,GameConstants2.ApplySex(GameGlobals.abht().GetDataManager().vjd().GetItem(_data.GetExperience()).urv.icon, _data.GetGold()));
+		geb(FightingCapacity, GameGlobals.abht().GetCurrentUserData().vcj("fightingcapacity") + " : " + _data.GetMana());
+		geb(Identity, GameGlobals.abht().GetCurrentUserData().vcj("lianhun-shenfen") + " : " + GameGlobals.abht().GetLocalPlayerState().wam.lpx(_data.GetStamina()));
+		}
+		if (_data.GetGold()==0) 
+			{
+			// Talk ids 1 and 2 select the enemy text set for the two genders.
+			TalkId = 1;
+			geb(GendarIcon,"xingbienan");
+			}
+		else
+			{
+			TalkId = 2;
+			geb(GendarIcon,"xingbienv");
+			}
+		// Random.Range(1,3) returns 1 or 2, so enemies speak on creation about half the time, more
+		// often than captured souls.
+		int k = UnityEngine.Random.Range(1,3);
+		if (k==1) 
+			{
+			ShowRandomTalk(TalkId);
+			}
+       }
+	/// <summary>
+	/// p ranges from 1 to 4, matching the four text keys per talk id.
+	/// </summary>
+	public void ShowRandomTalk(int ll)
+	{
+	float time=5f;
+	int p = UnityEngine.Random.Range(1,5);
+	string ss="lianhun-qipaoshuohua-"+ll+"-"+p;
+	geb(TalkDes,GameGlobals.abht().GetCurrentUserData().vcj(ss));
+	GameGlobals.abht().TaskManager.aclw(RunTalk(time), 0u);
+	}
+	/// <summary>
+	/// Hides the bubble after about 5 seconds of frame time and clears the shared pending flag.
+	/// </summary>
+	IEnumerator RunTalk(float time)
+	{
+	geb(Talk,Visibility.Visible);
+	while(time>0)
+		{
+		time -= Time.deltaTime;
+		yield return null;
+		}
+	if (time<=0) 
+		{
+		geb(Talk,Visibility.Hidden);
+		nu.ServantPanel.hasPendingAction=false;
+		}
+	yield return null;
+	}
+}
+}

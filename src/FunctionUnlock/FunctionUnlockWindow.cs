@@ -1,0 +1,37 @@
+using ahx;
+using App;
+using App.Attributes;
+using FunctionUnlockModels;
+using Ui;
+
+namespace FunctionUnlock
+{
+    [Name("UI_FunctionToUnlock")]
+    class FunctionUnlockWindow : BaseWindow
+    {
+        public FunctionUnlockWindow()
+        {
+            DataContext = new FunctionUnlockViewModel();
+        }
+
+        /// <summary>
+        /// Functions 37 and 38 each start one fixed task before the window closes; any other
+        /// function id just closes the window.
+        /// </summary>
+        void Close(StateButton btn)
+        {
+            FunctionUnlockViewModel dataContext = (FunctionUnlockViewModel)DataContext;
+
+            if (dataContext.FunctionId == 37)
+            {
+                GameGlobals.abht().TaskManager.aclw(GameGlobals.abht().GetLocalPlayerController().abny(4225), 0u);
+            }
+            else if (dataContext.FunctionId == 38)
+            {
+                GameGlobals.abht().TaskManager.aclw(GameGlobals.abht().GetLocalPlayerController().abny(4226), 0u);
+            }
+
+            Release();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using App.DataTables;
+using Game.Protocol.Rewards;
+namespace Game.Stores.Records
+{
+    /// <summary>
+    /// Keeps the loaded rows as given alongside the base index.
+    /// </summary>
+    public class RecordSetStore : DataTable<RewardEntry>
+    {
+        private List<RewardEntry> item;
+        public override void OnInit(List<RewardEntry> items)
+        {
+            base.OnInit(items);
+            item = items;
+        }
+        public List<RewardEntry> GetItems()
+        {
+            return item;
+        }
+        public RecordSetStore()
+        {
+            item = new List<RewardEntry>();
+        }
+    }
+}

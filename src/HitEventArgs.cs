@@ -1,0 +1,16 @@
+using Phases.Base;
+using Actor;
+using ArmyEvents;
+
+/// <summary>
+/// Hit notice for one phase covering several targets at once.
+/// </summary>
+public class HitEventArgs : ArmyEvent
+{
+    public int skillId;
+    public ActorController attacker;
+    public SkillPhaseBase phase;
+    public ActorController[] targets;
+    
+    public HitEventArgs() { }
+}

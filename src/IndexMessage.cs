@@ -1,0 +1,11 @@
+using ArmyEvents;
+
+/// <summary>
+/// Message carrying a single index value.
+/// </summary>
+public class IndexMessage : ArmyEvent
+{
+    public int index;
+    
+    public IndexMessage() { }
+}

@@ -1,0 +1,238 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace LevelSystem {
+/// <summary>
+/// Login-tier data; most accessors read the profile row for the current level.
+/// </summary>
+public class LevelProgress2: bc.ModelBase {
+	private const int MIN_LOGIN_STRIP_LV = 1;
+
+	private int _Lv;
+	private int _Exp;
+	
+	public List<Profiles.Layout2> RewardItems;
+	public Protocol.Stats.StatBlock2 Source;
+	public int Sequence;
+	
+	public int Level
+	{
+		get { return _Lv; }
+	}
+	
+	public int Exp
+	{
+		get { return _Exp; }
+	}
+	
+	public LevelProgress2()
+	{
+		RewardItems = new List<Profiles.Layout2>();
+	}
+
+	/// <summary>
+	/// Looks up by level, so LoadProgress must run first for the row to exist.
+	/// </summary>
+	private App.Config.Profiles.ProfileStats GetLoginStrip()
+	{
+		return App.GameGlobals.Instance().GetDataManager().GetProfileTable().GetItem(_Lv).Value;
+	}
+
+	public bool IsFirstFlagSet()
+	{
+		App.Config.Profiles.ProfileStats row = GetLoginStrip();
+		return row.GetStat03() == 1;
+	}
+
+	public bool IsSecondFlagSet()
+	{
+		App.Config.Profiles.ProfileStats row = GetLoginStrip();
+		return row.GetStat04() == 1;
+	}
+
+	public bool HasPositiveCount()
+	{
+		App.Config.Profiles.ProfileStats row = GetLoginStrip();
+		return row.GetStat13() >= 1;
+	}
+
+	public bool IsFourthFlagSet()
+	{
+		App.Config.Profiles.ProfileStats row = GetLoginStrip();
+		return row.GetStat08() == 1;
+	}
+	
+	public void LoadProgress(Protocol.Stats.StatBlock2 argv)
+	{
+		Source = argv;
+		_Exp = argv.Value2();
+		ItemWrappers.ItemRef<App.Config.Profiles.ProfileStats> currRow = App.GameGlobals.Instance().GetDataManager().GetProfileTable().FindByExp(_Exp);
+		// The level comes from the row matched by exp, not from the payload directly.
+		_Lv = currRow.Value.GetStat01();
+	}
+	
+	public void ApplyRewards(Protocol.Items.ItemList2 argv)
+	{
+		RewardItems = argv.Entries();
+	}
+	
+	public int GetThresholdA()
+	{
+		App.Config.Profiles.ProfileStats row = GetLoginStrip();
+		return row.GetStat09();
+	}
+	
+	/// <summary>
+	/// Defaults to 10; rows of group 6004 whose requirement the level meets overwrite it in table
+	/// order, so the last qualifying row wins.
+	/// </summary>
+	public int GetSpecialLimit()
+	{
+		int maxLv = 10;
+		List<ItemWrappers.ItemRef<App.Net.Pairs.RankedEntry>> rows = App.GameGlobals.Instance().GetDataManager().GetRankedEntryTable().GetItemsByGroup(6004);
+		for(int i=0; i<rows.Count; i++)
+		{
+			if(_Lv >= rows[i].Value.GetExtraInt2())
+			{
+				maxLv = rows[i].Value.GetExtraInt3();
+			}
+		}
+		return maxLv;
+	}
+	
+	public int GetBonusValue()
+	{
+		App.Config.Profiles.ProfileStats row = GetLoginStrip();
+		return row.GetStat11();
+	}
+
+	public bool IsFlagSeven()
+	{
+		App.Config.Profiles.ProfileStats row = GetLoginStrip();
+		return row.GetStat14() == 1;
+	}
+
+	public bool IsFlagEight()
+	{
+		App.Config.Profiles.ProfileStats row = GetLoginStrip();
+		return row.GetStat15() == 1;
+	}
+
+	/// <summary>
+	/// Scans levels up to 11 for the first with a higher threshold; -1 if none.
+	/// </summary>
+	public int FindNextLevel()
+	{
+		App.Config.Profiles.ProfileStats row = GetLoginStrip();
+		for (int i = Level + 1; i < 12; ++i)
+		{
+			ItemWrappers.ItemRef<App.Config.Profiles.ProfileStats> nextRow = App.GameGlobals.Instance().GetDataManager().GetProfileTable().GetItem(i);
+			if (nextRow != null)
+			{
+				if (nextRow.Value.GetStat09() > row.GetStat09())
+				{
+					return i;
+				}
+			}
+		}
+		return -1;
+	}
+
+	public bool IsFlagNine()
+	{
+		App.Config.Profiles.ProfileStats row = GetLoginStrip();
+		return row.GetStat16() == 1;
+	}
+
+	public bool IsFlagTen()
+	{
+		App.Config.Profiles.ProfileStats row = GetLoginStrip();
+		return row.GetStat12() == 1;
+	}
+	
+	public int GetCountValue()
+	{
+		App.Config.Profiles.ProfileStats row = GetLoginStrip();
+		return row.GetStat13();
+	}
+	
+	public int GetTotalValue()
+	{
+		App.Config.Profiles.ProfileStats row = GetLoginStrip();
+		return row.GetStat18();
+	}
+	
+	public int GetValueForCurrentLevel(int lv)
+	{
+		return GetValueForLevel(lv, Level);
+	}
+
+	public int GetMaxThreshold(int lv)
+	{
+		ItemWrappers.ItemRef<App.Net.Events.TimedEvent> rsp = App.GameGlobals.Instance().GetDataManager().GetTimedEventTable().GetItem(lv);
+		if(rsp == null)
+		{
+			return 0;
+		}
+		
+		List<ItemWrappers.ItemRef<App.Net.Pairs.RankedEntry>> rows = App.GameGlobals.Instance().GetDataManager().GetRankedEntryTable().GetItemsByGroup(lv);
+		int val = 0;
+		foreach( ItemWrappers.ItemRef<App.Net.Pairs.RankedEntry> row in rows )
+		{
+			// Ties also overwrite, leaving the largest requirement; 0 when the group is empty.
+			if(row.Value.GetExtraInt2() >= val)
+			{
+				val = row.Value.GetExtraInt2();
+			}
+		}
+		
+		return val;
+	}
+
+	/// <summary>
+	/// Exact match returns its value; otherwise the row before the first higher one; the base value
+	/// when the first row is already higher. Assumes rows ascend by requirement.
+	/// </summary>
+	public static int GetValueForLevel(int lv, int valueLv)
+	{
+		ItemWrappers.ItemRef<App.Net.Events.TimedEvent> rsp = App.GameGlobals.Instance().GetDataManager().GetTimedEventTable().GetItem(lv);
+		if(rsp == null)
+		{
+			return 0;
+		}
+		int exper = rsp.Value.GetExtraInt5();
+		
+		List<ItemWrappers.ItemRef<App.Net.Pairs.RankedEntry>> rows = App.GameGlobals.Instance().GetDataManager().GetRankedEntryTable().GetItemsByGroup(lv);
+		if(rows == null)
+		{
+			return exper;
+		}
+		
+		ItemWrappers.ItemRef<App.Net.Pairs.RankedEntry> upRow = null;
+		for(int i = 0; i < rows.Count(); ++i)
+		{
+			ItemWrappers.ItemRef<App.Net.Pairs.RankedEntry> row = rows[i];
+			if(row.Value.GetExtraInt2() == valueLv)
+			{
+				return row.Value.GetExtraInt3();
+			}
+			
+			if(row.Value.GetExtraInt2() > valueLv)
+			{
+				if(upRow != null)
+				{
+					return upRow.Value.GetExtraInt3();
+				}
+				
+				return exper;
+			}
+			
+			upRow = row;
+		}
+		
+		// Past every row the base value is returned, not the last row's value.
+		return exper;
+	}
+}
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+namespace Login.PageItems
+{
+	// PageSeletcItem
+	//server list pageitem
+	public class PageItem : eh.ViewModelBase
+    {
+        // Property definition
+        public static readonly App.Bindings2.BindableProperty ItemPage;
+        /// <summary>
+        /// Zero-based page index, used by SetServerPage to slice eight servers per page.
+        /// </summary>
+        public int pageIndex;
+
+        // Dummy方法
+        public static void Dummy()
+        {
+        }
+
+        // Constructors
+        public PageItem(int i) // PageSeletcItem
+            : base()
+        {
+            // The label shows a fixed range, e.g. page 1 reads "9 - 16", even when the last page
+            // holds fewer servers.
+            this.pageIndex = i;
+            // Content root construction
+            geb(ItemPage, (i * 8 + 1) + " - " + (i * 8 + 8) + App.GameGlobals.abht().GetCurrentUserData().vco("denglu-xiaoqu", false));
+        }
+
+        // Static Constructor
+        static PageItem()
+        {
+            ItemPage = App.Bindings2.BindableProperty.Register("ItemPage", typeof(string), typeof(PageItem), new aqf.PropertyMetadata(""));
+        }
+    }
+}

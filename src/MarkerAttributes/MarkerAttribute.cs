@@ -1,0 +1,12 @@
+using System;
+
+namespace MarkerAttributes
+{
+    public class MarkerAttribute : System.Attribute
+    {
+        public MarkerAttribute()
+            : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using eh;
+using Annotations;
+using App.Templates;
+using App.Items2;
+using Login.Templates;
+
+namespace MaterialTemplate
+{
+    [RegisteredName("CompoundMaterialTemplateSelector")]
+    class CompoundMaterialTemplateSelector : TemplateSelectorBase
+    {
+        #region 方法
+        /// <summary>
+        /// Picks the "selected" template only for the list's current selection, by reference; a
+        /// container that isn't an ItemsControl throws.
+        /// </summary>
+        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object
+            item, ViewModelBase container)
+        {
+            ItemsControl tmpList = container as ItemsControl;
+            object selectedItem = tmpList.SelectedItem;
+            if (object.ReferenceEquals(item, selectedItem))
+            {
+                return this.FindTemplate("selected");
+            }
+            return this.FindTemplate("normal");
+
+        }
+        #endregion
+    }
+}

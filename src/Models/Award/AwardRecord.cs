@@ -1,0 +1,13 @@
+using alf;
+using ArmyEvents;
+
+namespace Models.Award
+{
+    /// <summary>
+    /// Award event payload holding a battle unit config.
+    /// </summary>
+    public class AwardRecord : ArmyEvent
+    {
+        public BattleUnitConfig Award;
+    }
+}

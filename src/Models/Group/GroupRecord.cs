@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using alt;
+using ArmyEvents;
+using Battle;
+
+namespace Models.Group
+{
+    /// <summary>
+    /// Task list starts empty, not null, so handlers can add to it at once.
+    /// </summary>
+    public class GroupRecord : ArmyEvent
+    {
+        public BattleController Controller;
+        public List<TaskHandle> Tasks = new List<TaskHandle>();
+    }
+}

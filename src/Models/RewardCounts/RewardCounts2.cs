@@ -1,0 +1,20 @@
+namespace Models.RewardCounts
+{
+	/// <summary>
+	/// One reward line item.
+	/// </summary>
+	public class RewardCounts2
+	{
+		public int itemId;
+
+		public int quantity;
+
+		public int bonus;
+
+		public int limit;
+
+		public RewardCounts2()
+		{
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using Annotations;
+using App.Items2;
+using App.Templates;
+using eh;
+using Login.Templates;
+
+namespace OppsTemplates
+{
+	/// <summary>
+	/// Shows the "selected" template for the list's current selection and "normal" for every other
+	/// row.
+	/// </summary>
+	[RegisteredName("OppsTemplateSelector")]
+	internal class OppsTemplateSelector : TemplateSelectorBase
+	{
+		public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase container)
+		{
+			// The container must be an ItemsControl; any other type makes the cast null and the
+			// next line throws.
+			ItemsControl itemsControl = (object)container as ItemsControl;
+			object selectedItem = itemsControl.SelectedItem;
+			DataTemplate result;
+			// Compares by reference, so an equal but distinct item still gets the normal template.
+			if (object.ReferenceEquals(item, selectedItem))
+			{
+				result = FindTemplate("selected");
+			}
+			else
+			{
+				result = FindTemplate("normal");
+			}
+			return result;
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using Annotations;
+using App.Items2;
+using App.Templates;
+using eh;
+using Login.Templates;
+
+namespace PlayerMaterialSelectors
+{
+    [RegisteredName("PlayerMaterialTemplateSelector")]
+    class PlayerMaterialTemplateSelector : TemplateSelectorBase
+    {
+        /// <summary>
+        /// Picks "selected" only when item is the very same instance the owning list holds as
+        /// SelectedItem; an equal but separate object still gets "normal".
+        /// </summary>
+        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase element)
+        {
+            ItemsControl itemsControl = (object)element as ItemsControl;
+            object selectedItem = itemsControl.SelectedItem;
+
+            if (object.ReferenceEquals(item, selectedItem))
+            {
+                return FindTemplate("selected");
+            }
+            return FindTemplate("normal");
+        }
+    }
+}

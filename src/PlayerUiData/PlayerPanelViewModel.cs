@@ -1,0 +1,267 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using aqf;
+using alt;
+using App.AddStarTab;
+using App.Bindings2;
+using App.Events.Groups;
+using App.Partners.Ui;
+using App.Talents2;
+using ArmyEvents;
+using Formations;
+using Messages;
+using UnityEngine;
+using eh;
+using x;
+
+namespace PlayerUiData
+{
+    /// <summary>
+    /// Backing data for the character window: unlock visibility, selected tab, talent count and
+    /// bouncing "new" markers. Dispose must be called to drop subscriptions and stop the marker
+    /// animations.
+    /// </summary>
+    public class PlayerPanelViewModel : ViewModelBase, IDisposable
+    {
+        public static BindableProperty UnlockFormationProperty;
+        public static BindableProperty UnlockTalentProperty;
+        public static BindableProperty UnlockFosterProperty;
+        public static BindableProperty UnlockPartStarProperty;
+        public static BindableProperty CheckedPlayerProperty;
+        public static BindableProperty CheckFormationProperty;
+        public static BindableProperty CheckFosterProperty;
+        public static BindableProperty CheckTalentProperty;
+        public static BindableProperty CheckAddStarProperty;
+        public static BindableProperty TalentCountProperty;
+        public static BindableProperty HasTalentTipProperty;
+        public static BindableProperty HaveNewTalentProperty;
+        public static BindableProperty HaveNewStarProperty;
+
+        public static BindableProperty HaveNewFormationProperty;
+
+        private SubscriptionGroup subscriptions;
+
+        private PlayerUi2.PlayerPanel panel;
+
+        private List<TaskHandle> tasks;
+
+        static PlayerPanelViewModel()
+        {
+            UnlockFormationProperty = BindableProperty.Register("UnlockFormation", typeof(GuiCore.Visibility), typeof(PlayerPanelViewModel), new PropertyMetadata(GuiCore.Visibility.Hidden));
+            UnlockTalentProperty = BindableProperty.Register("UnlockTalent", typeof(GuiCore.Visibility), typeof(PlayerPanelViewModel), new PropertyMetadata(GuiCore.Visibility.Hidden));
+            UnlockFosterProperty = BindableProperty.Register("UnlockFoster", typeof(GuiCore.Visibility), typeof(PlayerPanelViewModel), new PropertyMetadata(GuiCore.Visibility.Hidden));
+            UnlockPartStarProperty = BindableProperty.Register("UnlockPartStar", typeof(GuiCore.Visibility), typeof(PlayerPanelViewModel), new PropertyMetadata(GuiCore.Visibility.Hidden));
+            CheckedPlayerProperty = BindableProperty.Register("CheckedPlayer", typeof(bool), typeof(PlayerPanelViewModel), new PropertyMetadata(true));
+            CheckFormationProperty = BindableProperty.Register("CheckFormation", typeof(bool), typeof(PlayerPanelViewModel), new PropertyMetadata(false));
+            CheckFosterProperty = BindableProperty.Register("CheckFoster", typeof(bool), typeof(PlayerPanelViewModel), new PropertyMetadata(false));
+            CheckTalentProperty = BindableProperty.Register("CheckTalent", typeof(bool), typeof(PlayerPanelViewModel), new PropertyMetadata(false));
+            CheckAddStarProperty = BindableProperty.Register("CheckAddStar", typeof(bool), typeof(PlayerPanelViewModel), new PropertyMetadata(false));
+            TalentCountProperty = BindableProperty.Register("TalentCount", typeof(string), typeof(PlayerPanelViewModel), new PropertyMetadata(""));
+            HasTalentTipProperty = BindableProperty.Register("HasTalentTip", typeof(GuiCore.Visibility), typeof(PlayerPanelViewModel), new PropertyMetadata(GuiCore.Visibility.Hidden));
+
+            HaveNewTalentProperty = BindableProperty.Register("HaveNewTalent", typeof(GuiCore.Visibility), typeof(PlayerPanelViewModel), new PropertyMetadata(GuiCore.Visibility.Hidden));
+            HaveNewStarProperty = BindableProperty.Register("HaveNewStar", typeof(GuiCore.Visibility), typeof(PlayerPanelViewModel), new PropertyMetadata(GuiCore.Visibility.Hidden));
+            HaveNewFormationProperty = BindableProperty.Register("HaveNewFormation", typeof(GuiCore.Visibility), typeof(PlayerPanelViewModel), new PropertyMetadata(GuiCore.Visibility.Hidden));
+        }
+
+        public PlayerPanelViewModel()
+        {
+            tasks = new List<TaskHandle>();
+
+            subscriptions = new SubscriptionGroup();
+
+            // Both events share one handler that refreshes the talent count.
+            subscriptions.SubscribeDefault(MessageKeys.RmbExtend, new Action<ArmyEvent>(OnDataPartnerUpgrade));
+            subscriptions.SubscribeDefault("talent:info", new Action<ArmyEvent>(OnDataPartnerUpgrade));
+        }
+
+        /// <summary>
+        /// The panel must be bound before RefreshUnlockState, because the marker animation looks up
+        /// child elements on it.
+        /// </summary>
+        public void BindPanel(PlayerUi2.PlayerPanel playerPanel)
+        {
+            panel = playerPanel;
+            OnDataPartnerUpgrade(null);
+
+            RefreshUnlockState();
+        }
+
+        /// <summary>
+        /// Starts a bounce animation for each flag still set. Each call adds new tasks without
+        /// stopping older ones, and all are stopped only in Dispose.
+        /// </summary>
+        public void RefreshUnlockState()
+        {
+            var tused = App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(13);
+            if (tused)
+            {
+                tasks.Add(App.GameGlobals.abht().TaskManager.aclw(showNew("NewTalent"), 0u));
+                geb(HaveNewTalentProperty, GuiCore.Visibility.Visible);
+            }
+            else
+            {
+                geb(HaveNewTalentProperty, GuiCore.Visibility.Hidden);
+            }
+            var sused = App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(34);
+            if (sused)
+            {
+                tasks.Add(App.GameGlobals.abht().TaskManager.aclw(showNew("NewStar"), 0u));
+                geb(HaveNewStarProperty, GuiCore.Visibility.Visible);
+            }
+            else
+            {
+                geb(HaveNewStarProperty, GuiCore.Visibility.Hidden);
+            }
+            var lused = App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(39);
+            if (lused)
+            {
+                tasks.Add(App.GameGlobals.abht().TaskManager.aclw(showNew("NewFormation"), 0u));
+                geb(HaveNewFormationProperty, GuiCore.Visibility.Visible);
+            }
+            else
+            {
+                geb(HaveNewFormationProperty, GuiCore.Visibility.Hidden);
+            }
+        }
+
+        private void OnDataPartnerUpgrade(ArmyEvent v3_)
+        {
+            var tm = App.GameGlobals.abht().GetLocalPlayerState();
+            // Before the talent function unlocks, the tip keeps its last value.
+            if (tm.IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALENT))
+            {
+                var count = tm.GetAvailableFormationSlots();
+                // A count of zero or less hides the tip but leaves the old count text.
+                if (count > 0)
+                {
+                    geb(HasTalentTipProperty, GuiCore.Visibility.Visible);
+                    geb(TalentCountProperty, count.ToString());
+                }
+                else
+                {
+                    geb(HasTalentTipProperty, GuiCore.Visibility.Hidden);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Exactly one tab check is true when the type is one of the four tabs; any other type
+        /// clears them all.
+        /// </summary>
+        public void UpdateCheckedState(Type view)
+        {
+            if (view == typeof(PartnerTab))
+            {
+                geb(CheckedPlayerProperty, true);
+            }
+            else
+            {
+                geb(CheckedPlayerProperty, false);
+            }
+            if (view == typeof(FormationPanel))
+            {
+                geb(CheckFormationProperty, true);
+            }
+            else
+            {
+                geb(CheckFormationProperty, false);
+            }
+            if (view == typeof(TalentTabPage))
+            {
+                geb(CheckTalentProperty, true);
+            }
+            else
+            {
+                geb(CheckTalentProperty, false);
+            }
+            if (view == typeof(AddStarView))
+            {
+                geb(CheckAddStarProperty, true);
+            }
+            else
+            {
+                geb(CheckAddStarProperty, false);
+            }
+        }
+
+        public void RefreshUnlockVisibility()
+        {
+            var tm = App.GameGlobals.abht().GetLocalPlayerState();
+            if (tm.IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_FORMATION))
+            {
+                geb(UnlockFormationProperty, GuiCore.Visibility.Visible);
+            }
+            else
+            {
+                geb(UnlockFormationProperty, GuiCore.Visibility.Hidden);
+            }
+            if (tm.IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALENT))
+            {
+                geb(UnlockTalentProperty, GuiCore.Visibility.Visible);
+            }
+            else
+            {
+                geb(UnlockTalentProperty, GuiCore.Visibility.Hidden);
+            }
+            if (tm.IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_CULTURE))
+            {
+                geb(UnlockFosterProperty, GuiCore.Visibility.Visible);
+            }
+            else
+            {
+                geb(UnlockFosterProperty, GuiCore.Visibility.Hidden);
+            }
+            if (tm.IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_PETSTAR))
+            {
+                geb(UnlockPartStarProperty, GuiCore.Visibility.Visible);
+            }
+            else
+            {
+                geb(UnlockPartStarProperty, GuiCore.Visibility.Hidden);
+            }
+        }
+
+        public void Dispose()
+        {
+            subscriptions.UnsubscribeAll();
+
+            foreach (var item in tasks)
+            {
+                App.GameGlobals.abht().TaskManager.aclx(item, null);
+            }
+        }
+
+        /// <summary>
+        /// Moves a marker up and down forever from its start height. At speed 20 per second over 10
+        /// units each half takes about half a second.
+        /// </summary>
+        private IEnumerator showNew(string name)
+        {
+            var go = panel.FindChildElement(name).GameObject;
+            var pos = go.transform.localPosition;
+            var oldy = pos.y;
+            var offset = 10f;
+            var y = 0f;
+            var speed = 20f;
+            while (true)
+            {
+                while (y <= offset)
+                {
+                    y += Time.deltaTime * speed;
+                    go.transform.localPosition = new Vector3(pos.x, oldy + y, pos.z);
+                    yield return null;
+                }
+                while (y >= 0)
+                {
+                    y -= Time.deltaTime * speed;
+                    go.transform.localPosition = new Vector3(pos.x, oldy + y, pos.z);
+                    yield return null;
+                }
+                // Extra frame pause at the bottom of each bounce.
+                yield return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Annotations;
+using App.Items2;
+using App.Templates;
+using eh;
+using Login.Templates;
+
+namespace RefiningSoulTemplates
+{
+	[RegisteredName("TabRefiningSoulTS")]
+	internal class RefiningSoulTabTemplateSelector : TemplateSelectorBase
+	{
+		public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase container)
+		{
+			ItemsControl itemsControl = (object)container as ItemsControl;
+			object selectedItem = itemsControl.SelectedItem;
+			DataTemplate result;
+			if (object.ReferenceEquals(item, selectedItem))
+			{
+				result = FindTemplate("selected");
+			}
+			else
+			{
+				result = FindTemplate("normal");
+			}
+			return result;
+		}
+	}
+}

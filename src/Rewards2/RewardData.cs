@@ -1,0 +1,32 @@
+using System;
+using bc;
+using GameDefinitions;
+
+namespace Rewards2 {
+    public class RewardData : ModelBase {
+        public int Id;
+
+        public int Count;
+
+        public int Quality;
+
+        public string Name;
+
+        public GameConstants2.RewardType Type;
+
+        public int MinCount;
+
+        public int MaxCount;
+
+        public int Weight;
+
+        /// <summary>
+        /// This constructor ignores its argument: every field keeps its default value.
+        /// </summary>
+        public RewardData(RewardData data)
+            :base()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,44 @@
+namespace RoleItems
+{
+    using App;
+    using App.Bindings2;
+    using App.Items2;
+    using App.Text2;
+    using aqf;
+    using eh;
+
+    /// <summary>
+    /// A hero tab entry. -1 marks a padding slot that cannot be selected, and MinRoleId marks the
+    /// main player, shown in purple.
+    /// </summary>
+    internal class RoleItem : ViewModelBase
+    {
+        public static BindableProperty Text;
+        public int RoleId;
+
+        public RoleItem(int roleId)
+        {
+            this.RoleId = -1;
+            this.RoleId = roleId;
+            if (roleId == -1)
+            {
+                this.geb(Text, "");
+                ItemsControl.SetCanSelect(this, false);
+            }
+            else if (roleId == GameConstants.GameConstants2.MinRoleId)
+            {
+                this.geb(Text, ColorPalette.PurpleColor + GameGlobals.GetMainPlayer().ztb().Name);
+            }
+            else
+            {
+                GameData.HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(roleId).Value;
+                this.geb(Text, ColorPalette.GetLevelColor(hero.GetWisdom()) + hero.name);
+            }
+        }
+
+        static RoleItem()
+        {
+            Text = BindableProperty.Register("Text", typeof(string), typeof(RoleItem), new PropertyMetadata(""));
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using ArmyEvents;
+
+/// <summary>
+/// Message carrying a round number.
+/// </summary>
+public class RoundMessage : ArmyEvent
+{
+    public int round;
+    
+    public RoundMessage() { }
+}

@@ -1,0 +1,866 @@
+using ItemWrappers;
+using App;
+using App.Bindings2;
+using App.Collections;
+using App.Events.Groups;
+using App.Localization;
+using App.Wire.Tally;
+using App.Stats4;
+using App.Skills3;
+using App.Players2;
+using App.Badges2;
+using App.Characters3;
+using App.Stages2;
+using App.Labels3;
+using App.StageNums;
+using App.Text2;
+using aqf;
+using ArmyEvents;
+using Client.Utilities;
+using eh;
+using Game.Client;
+using Game.Items3;
+using Game.MessageBox;
+using Localization;
+using Messages;
+using RankingPages;
+using RushUi;
+using WorldMapUi;
+using x.Game;
+using System;
+using System.Text;
+using System.Collections.Generic;
+using Visibility = x.GuiCore.Visibility;
+
+#pragma warning disable 67, 108, 114, 162, 219, 414
+
+namespace RushActivity
+{
+	/// <summary>
+	/// View model for the tower-challenge screen: the floor picker, the stage panel and the ranking
+	/// tab, each shown or hidden by SwitchTab.
+	/// </summary>
+	public class RushPageController : ViewModelBase, IDisposable
+	{
+		private const int RankPageSize = 10;
+		private const float HpTotal = 10000f;
+		public static BindableProperty TurnPagesSource;
+		public static BindableProperty CurrentPage;
+		public static BindableProperty RankPagesSource;
+		public static BindableProperty CurrentRankPage;
+		public static BindableProperty Pages1;
+		public static BindableProperty Page;
+		public static BindableProperty RushLayerVisibility;
+		public static BindableProperty RushStageVisibility;
+		public static BindableProperty RushRankVisibility;
+		public static BindableProperty StageCount;
+		public static BindableProperty MonsterLevel;
+		public static BindableProperty LayerReward;
+		public static BindableProperty BuffItems;
+		public static BindableProperty StageNum1;
+		public static BindableProperty StageRewards;
+		public static BindableProperty Num1;
+		public static BindableProperty Num2;
+		public static BindableProperty Num3;
+		public static BindableProperty StageNum2Visibility;
+		public static BindableProperty StageNum3Visibility;
+		public static BindableProperty StageNum1Clear;
+		public static BindableProperty StageNum2Clear;
+		public static BindableProperty StageNum3Clear;
+		public static BindableProperty LeftNomalVisibility;
+		public static BindableProperty LeftGrayVisibility;
+		public static BindableProperty RightNomalVisibility;
+		public static BindableProperty RightGrayVisibility;
+		public static BindableProperty LayerName;
+		public static BindableProperty StageName;
+		public static BindableProperty RushButtonText;
+		public static BindableProperty MaxHp;
+		public static BindableProperty CurHp;
+		public static BindableProperty HpPercent;
+		public static BindableProperty RushEnergy;
+		public static BindableProperty FreeCount;
+		public static BindableProperty MyRank;
+		public static BindableProperty SkipStage;
+		public static BindableProperty CanRush;
+		public static BindableProperty CannotGetReward;
+		public static BindableProperty CanGetReward;
+		public static BindableProperty IsGetReward;
+		public static BindableProperty Tip;
+		public RushPanel.TabType CurrentTab;
+		public RushPanel.ButtonType CurrentButton;
+		public int SelectedStage;
+		public int FreeReviveRemaining;
+		private SubscriptionGroup rushChangeSubscriptions;
+		private SubscriptionGroup rankUpdateSubscriptions;
+		private SubscriptionGroup rewardUpdateSubscriptions;
+		private ObservableList<StageItemViewModel> buffItems;
+		private ObservableList<object> stageNums;
+		private ObservableList<LabelViewModel> stageRewards;
+		private ObservableList<WorldMapView> turnPages;
+		private ObservableList<RankingPage> rankPages;
+		private WorldMapView currentTurnPage;
+		private RushPanel panel;
+		private bool rankRequested;
+		private int maxLayer;
+		private string selectedLayerKey;
+
+		public RushPageController(RushPanel panel)
+		{
+			this.rushChangeSubscriptions = new SubscriptionGroup();
+			this.rankUpdateSubscriptions = new SubscriptionGroup();
+			this.rewardUpdateSubscriptions = new SubscriptionGroup();
+			this.buffItems = new ObservableList<StageItemViewModel>();
+			this.stageNums = new ObservableList<object>();
+			this.stageRewards = new ObservableList<LabelViewModel>();
+			this.turnPages = new ObservableList<WorldMapView>();
+			this.rankPages = new ObservableList<RankingPage>();
+			// Page building in RefreshTurnPages and the right-arrow check in OnPropertyChanged
+			// both use this upper bound, so changing it changes both.
+			this.maxLayer = 5;
+			// Key format is "layer:stage", split on ':' by SelectStage; both parts must parse as
+			// int or SelectStage throws.
+			this.selectedLayerKey = "1:1";
+			this.panel = panel;
+			// The collections are bound once here and later cleared and refilled in place, so the
+			// view keeps the same list instances.
+			this.geb(StageNum1, this.stageNums);
+			this.geb(StageRewards, this.stageRewards);
+			this.geb(BuffItems, this.buffItems);
+			this.rushChangeSubscriptions.SubscribeDefault(MessageKeys.RushChange, new Action<ArmyEvent>(this.OnRushStateChanged));
+			this.rankUpdateSubscriptions.SubscribeDefault(MessageKeys.RushRankUpdate, new Action<ArmyEvent>(this.OnRankRefreshRequested));
+			this.rewardUpdateSubscriptions.SubscribeDefault(MessageKeys.RushRewardUpdate, new Action<ArmyEvent>(this.ShowRushRewardTip));
+			// Request is sent as soon as the controller is constructed, before any tab is shown.
+			RequestSender.GetInstance().SendPairRequestS(1, -1);
+		}
+		
+		/// <summary>
+		/// Builds one message listing every nonzero reward tally, then the separate lmz amount,
+		/// joined by full-width commas. The box opens only if some tally was nonzero; lmz alone
+		/// never opens it.
+		/// </summary>
+		public void ShowRushRewardTip(ArmyEvent evt)
+		{
+			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
+			string message = localizer.Localize("doushendian-huodejiangli");
+			bool flag = false;
+			foreach (Tally2 tally in GameGlobals.abht().Rush.lmx)
+			{
+				if (tally.value != 0)
+				{
+					flag = true;
+					// Indexes from 140000 to 169999 inclusive are looked up as items; any other
+					// index is read as a WalletType. An item index with no record is left out of
+					// the text but still sets flag.
+					if (tally.GetIndex() >= 140000 && tally.GetIndex() <= 169999)
+					{
+						ItemRef<ItemRecord> item = GameGlobals.abht().GetDataManager().vjg().GetItem(tally.GetIndex());
+						if (item != null)
+						{
+							message = string.Concat(new object[]
+							{
+								message,
+								item.Value.name,
+								"x",
+								tally.value,
+								"，"
+							});
+						}
+					}
+					else
+					{
+						message = string.Concat(new object[]
+						{
+							message,
+							GameHelpers.GetWalletText((WalletType)tally.GetIndex(), true),
+							"x",
+							tally.value,
+							"，"
+						});
+					}
+				}
+			}
+			if (GameGlobals.abht().Rush.lmz != 0)
+			{
+				message = message + localizer.Localize("chuangguan-morenxianqi") + "x" + GameGlobals.abht().Rush.lmz + "，";
+			}
+			// The trailing full-width comma is turned into a full-width full stop, so "A x2，B x1，"
+			// reads "A x2，B x1。".
+			if (message.Length > 0 && message[message.Length - 1] == '，')
+			{
+				StringBuilder stringBuilder = new StringBuilder(message);
+				stringBuilder.Replace('，', '。', message.Length - 1, 1);
+				message = stringBuilder.ToString();
+			}
+			if (flag)
+			{
+				GameGlobals.abht().GetGuiManager().OpenMessageBox(message, MessageBox2.ButtonType.OK, delegate()
+				{
+				}, delegate()
+				{
+				}, null);
+			}
+		}
+		
+		public void OnRankRefreshRequested(ArmyEvent evt)
+		{
+			this.RefreshRankPages();
+		}
+		
+		/// <summary>
+		/// Energy text is refreshed on every change, but the stage and floor views only while the
+		/// floor or stage tab is open.
+		/// </summary>
+		public void OnRushStateChanged(ArmyEvent evt)
+		{
+			this.geb(RushEnergy, GameGlobals.abht().Rush.lmo.ToString());
+			if (this.CurrentTab == RushPanel.TabType.RushTab || this.CurrentTab == RushPanel.TabType.RushStageTab)
+			{
+				// lmv is a one-shot flag: Dispose sets it, and the first change seen afterwards
+				// clears it, selects the stage for lmm and rebuilds the floor pages.
+				if (GameGlobals.abht().Rush.lmv)
+				{
+					GameGlobals.abht().Rush.lmv = false;
+					if (GameGlobals.abht().Rush.lmm != 0)
+					{
+						SkillInfo skill = GameGlobals.abht().GetDataManager().vht().vaa(GameGlobals.abht().Rush.lmm);
+						if (skill != null)
+						{
+							this.SelectStage(skill.GetValue01() + ":" + skill.GetValue02());
+						}
+					}
+					GameGlobals.abht().Rush.lmv = false;
+					this.RefreshTurnPages();
+				}
+				// A nonzero lmm shows the stage tab unless lmr is -3, which falls back to the
+				// floor tab.
+				if (GameGlobals.abht().Rush.lmm != 0 && GameGlobals.abht().Rush.lmr != -3)
+				{
+					this.SwitchTab(RushPanel.TabType.RushStageTab);
+				}
+				else
+				{
+					this.SwitchTab(RushPanel.TabType.RushTab);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Rebuilds the whole stage tab: the drop list, names, buffs, health, revive count, rank
+		/// and rewards.
+		/// </summary>
+		public void RefreshStagePanel()
+		{
+			List<CombatStats> list = GameGlobals.abht().GetDataManager().vhv().vag(GameGlobals.abht().Rush.lmm, GameGlobals.abht().Rush.lmn);
+			// stageNums mixes StageNumViewModel headers with LabelViewModel drop rows;
+			// RushBattleTitleSelector picks the row template by that type.
+			this.stageNums.Clear();
+			this.geb(StageNum2Visibility, Visibility.Hidden);
+			this.geb(StageNum3Visibility, Visibility.Hidden);
+			for (int i = 0; i < list.Count; i++)
+			{
+				int stageNum = i + 1;
+				this.stageNums.Add(new StageNumViewModel(stageNum));
+				this.AddStageDrop(stageNum, list[i]);
+			}
+			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
+			this.geb(LayerName, ColorPalette.OrangeColor + GameGlobals.abht().Rush.lna);
+			this.geb(StageName, ColorPalette.YellowColor + LocaleHelper.FormatPlaceholders(localizer.Translate("chuangguan-guanshu", false), new string[]
+			{
+				"Num",
+				GameGlobals.abht().Rush.lmn.ToString()
+			}));
+			List<PlayerProfile2> list2 = GameGlobals.abht().GetDataManager().vhu().vad(GameGlobals.abht().Rush.lmm);
+			foreach (PlayerProfile2 profile in list2)
+			{
+				// If several profiles match stage lmn, each calls SetBuffItems, which clears
+				// first, so only the last match stays shown.
+				if (profile.GetValue02() == GameGlobals.abht().Rush.lmn)
+				{
+					List<int> list3 = new List<int>();
+					list3.Add(profile.GetValue05());
+					list3.Add(profile.GetValue06());
+					list3.Add(profile.GetValue07());
+					list3.Add(profile.GetValue08());
+					list3.Add(profile.GetValue09());
+					list3.Add(profile.GetValue10());
+					this.SetBuffItems(list3);
+				}
+			}
+			this.geb(CurHp, (float)GameGlobals.abht().Rush.lmp);
+			// Health is taken out of 10000. Any nonzero value under 1% shows as 1% so a barely
+			// alive player never reads 0%; lmp of 50 gives 0.5, shown "1%", and lmp of 2550 gives
+			// "25%".
+			float num = (float)GameGlobals.abht().Rush.lmp / 10000f * 100f;
+			if (num > 0f && num < 1f)
+			{
+				num = 1f;
+			}
+			if (num <= 0f)
+			{
+				num = 0f;
+			}
+			this.geb(HpPercent, (int)num + "%");
+			int maxFreeCount = 0;
+			// The free revive allowance is the number of badge records whose tier is 0; lmq counts
+			// revives already used.
+			GameGlobals.abht().GetDataManager().vhr().ForEachWhile(delegate(int id, ItemRef<BadgeInfo> itm)
+			{
+				if (itm.Value.GetTier() == 0)
+				{
+					maxFreeCount++;
+				}
+				return true;
+			});
+			this.FreeReviveRemaining = maxFreeCount - GameGlobals.abht().Rush.lmq;
+			if (this.FreeReviveRemaining > 0)
+			{
+				this.geb(FreeCount, localizer.Localize("chuangguan-mianfeichongsheng") + ":" + ColorPalette.GreenColor + this.FreeReviveRemaining);
+			}
+			else
+			{
+				// Once free revives run out, the paid allowance comes from the record for the
+				// player's level minus lmq. Zero or fewer is shown in red, negative values
+				// included.
+				int num2 = GameGlobals.abht().GetDataManager().vkg().GetItem(GameGlobals.abht().GetLocalPlayerState().vzy.Lv).Value.ajmw() - GameGlobals.abht().Rush.lmq;
+				string text = num2.ToString();
+				if (num2 <= 0)
+				{
+					text = ColorPalette.RedColor + text;
+				}
+				this.geb(FreeCount, localizer.Localize("chuangguan-yuanbaochongsheng") + ":" + text);
+			}
+			string text2 = ColorPalette.GreenColor + GameGlobals.abht().Rush.lms.ToString();
+			// Rank 0 is shown as the not-ranked text instead of a number.
+			if (GameGlobals.abht().Rush.lms == 0)
+			{
+				text2 = localizer.Localize("paihangbang-weishangbang");
+			}
+			this.geb(MyRank, localizer.Localize("chuangguan-chuangguanpaiming") + ":" + text2);
+			this.RefreshStageRewards();
+		}
+		
+		/// <summary>
+		/// Lists the nonzero rewards of stage lmn on floor lmm; zero fields get no row.
+		/// </summary>
+		public void RefreshStageRewards()
+		{
+			int lmm = GameGlobals.abht().Rush.lmm;
+			int lmn = GameGlobals.abht().Rush.lmn;
+			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
+			List<PlayerProfile2> list = GameGlobals.abht().GetDataManager().vhu().vad(lmm);
+			this.stageRewards.Clear();
+			foreach (PlayerProfile2 profile in list)
+			{
+				if (profile.GetValue02() == lmn)
+				{
+					if (profile.exp != 0)
+					{
+						LabelViewModel item = new LabelViewModel(localizer.Localize("exp") + ":" + profile.exp, "", "exp");
+						this.stageRewards.Add(item);
+					}
+					if (profile.money != 0)
+					{
+						LabelViewModel item2 = new LabelViewModel(string.Concat(new object[]
+						{
+							localizer.Localize("money"),
+							":",
+							profile.money
+						}), "", GameHelpers.GetWalletIconName(WalletType.MONEY));
+						this.stageRewards.Add(item2);
+					}
+					if (profile.potential != 0)
+					{
+						LabelViewModel item3 = new LabelViewModel(string.Concat(new object[]
+						{
+							localizer.Localize("potential"),
+							":",
+							profile.potential
+						}), "", GameHelpers.GetWalletIconName(WalletType.POTENTIAL));
+						this.stageRewards.Add(item3);
+					}
+					if (profile.energy != 0)
+					{
+						LabelViewModel item4 = new LabelViewModel(localizer.Localize("chuangguan-morenxianqi") + ":" + profile.energy, "", "xianqi");
+						this.stageRewards.Add(item4);
+					}
+					if (profile.GetValue03() != 0)
+					{
+						ItemRef<ItemRecord> item5 = GameGlobals.abht().GetDataManager().vjg().GetItem(profile.GetValue03());
+						string text = ColorPalette.GetLevelColor(item5.Value.GetStat12()) + item5.Value.name;
+						int num = 0;
+						// When the player's level record returns 1 from ajny, the item count is
+						// raised by half, rounded up: 4 gives 6, 5 gives 8.
+						if (GameGlobals.abht().GetDataManager().vkg().GetItem(GameGlobals.abht().GetLocalPlayerState().vzy.Lv).Value.ajny() == 1)
+						{
+							if (profile.GetValue04() % 2 == 0)
+							{
+								num = profile.GetValue04() + profile.GetValue04() / 2;
+							}
+							else
+							{
+								num = profile.GetValue04() + profile.GetValue04() / 2 + 1;
+							}
+						}
+						else
+						{
+							num = profile.GetValue04();
+						}
+						LabelViewModel item6 = new LabelViewModel(text + ":" + num, "", "null");
+						this.stageRewards.Add(item6);
+					}
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Zero ids are empty buff slots and are skipped.
+		/// </summary>
+		public void SetBuffItems(List<int> buffIds)
+		{
+			this.buffItems.Clear();
+			foreach (int buffId in buffIds)
+			{
+				if (buffId != 0)
+				{
+					StageItemViewModel item = new StageItemViewModel(buffId);
+					this.buffItems.Add(item);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Counts repeats among the eight drop ids, so each id gets a single "Title xN" row. Zero
+		/// ids are empty. stageNum is not used.
+		/// </summary>
+		public void AddStageDrops(CombatStats stats, int stageNum)
+		{
+			List<int> list = new List<int>();
+			list.Add(stats.GetStat04());
+			list.Add(stats.GetStat05());
+			list.Add(stats.GetStat06());
+			list.Add(stats.GetStat07());
+			list.Add(stats.GetStat08());
+			list.Add(stats.GetStat09());
+			list.Add(stats.GetStat10());
+			list.Add(stats.GetStat11());
+			Dictionary<int, int> dictionary = new Dictionary<int, int>();
+			for (int j = 0; j < list.Count; j++)
+			{
+				if (list[j] != 0)
+				{
+					int num = 0;
+					// Counting starts at the first occurrence of each id, so it sees every later
+					// copy: ids 7,3,7 give 7 x2 and 3 x1.
+					if (!dictionary.ContainsKey(list[j]))
+					{
+						for (int k = j; k < list.Count; k++)
+						{
+							if (list[j] == list[k])
+							{
+								num++;
+							}
+						}
+						if (!dictionary.ContainsKey(list[j]))
+						{
+							dictionary.Add(list[j], num);
+						}
+					}
+				}
+			}
+			// Dictionary enumeration order is not guaranteed to follow first appearance, so row
+			// order may differ from slot order.
+			foreach (KeyValuePair<int, int> keyValuePair in dictionary)
+			{
+				ItemRef<Character> item = GameGlobals.abht().GetDataManager().viu().GetItem(keyValuePair.Key);
+				LabelViewModel item2 = new LabelViewModel(string.Concat(new object[]
+				{
+					ColorPalette.GetLevelColor(item.Value.GetRank()),
+					item.Value.GetTitle(),
+					"x",
+					keyValuePair.Value
+				}), item.Value.GetNickname(), "null");
+				this.stageNums.Add(item2);
+			}
+		}
+		
+		public void AddStageDrop(int stageNum, CombatStats stats)
+		{
+			this.AddStageDrops(stats, stageNum);
+		}
+		
+		/// <summary>
+		/// Updates the floor summary, the skip-ahead text and the buttons for the chosen
+		/// "layer:stage" key.
+		/// </summary>
+		public void SelectStage(string key)
+		{
+			this.selectedLayerKey = key;
+			string[] array = key.Split(new char[]
+			{
+				':'
+			});
+			int layer = int.Parse(array[0]);
+			int num = int.Parse(array[1]);
+			this.SelectedStage = num;
+			List<SkillInfo> list = GameGlobals.abht().GetDataManager().vht().vab(layer);
+			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
+			foreach (SkillInfo skill in list)
+			{
+				if (skill.GetValue02() == num)
+				{
+					// If no skill record matches the stage, the labels keep their previous text;
+					// if several match, the last one wins.
+					GameGlobals.abht().Rush.lna = skill.name;
+					this.geb(StageCount, localizer.Localize("chuangguan-guanqiashuliang") + ":" + skill.GetValue05());
+					this.geb(MonsterLevel, string.Concat(new object[]
+					{
+						localizer.Localize("chuangguan-guaiwudengji"),
+						":",
+						skill.GetValue06(),
+						"~",
+						skill.GetValue07()
+					}));
+					ItemRef<ItemRecord> item = GameGlobals.abht().GetDataManager().vjg().GetItem(skill.id);
+					this.geb(LayerReward, localizer.Localize("chuangguan-guanqiajiangli") + ":" + ColorPalette.GetLevelColor(item.Value.GetStat12()) + item.Value.name);
+				}
+			}
+			// Skip count is the reached sub-stage minus 4, never below 1: for the next unreached
+			// stage it uses lml, for cleared ones the current page's recorded index. lml of 10
+			// gives 6, lml of 3 gives 1.
+			int num2 = 1;
+			if (num == GameGlobals.abht().Rush.lmk + 1)
+			{
+				num2 = GameGlobals.abht().Rush.lml - 4;
+			}
+			else if (num < GameGlobals.abht().Rush.lmk + 1 && this.currentTurnPage != null && this.currentTurnPage.LayerIndexByStage.ContainsKey(num))
+			{
+				num2 = this.currentTurnPage.LayerIndexByStage[num] - 4;
+			}
+			if (num2 < 1)
+			{
+				num2 = 1;
+			}
+			this.geb(SkipStage, LocaleHelper.FormatPlaceholders(localizer.Localize("chuangguan-tiaoguoxiaoguan"), new string[]
+			{
+				"Num",
+				ColorPalette.GreenColor + num2.ToString() + ColorPalette.DefaultColor
+			}));
+			this.RefreshRushButtons();
+		}
+		
+		/// <summary>
+		/// All three panels are hidden first so exactly one is visible after the switch.
+		/// </summary>
+		public void SwitchTab(RushPanel.TabType tab)
+		{
+			this.CurrentTab = tab;
+			this.geb(RushStageVisibility, Visibility.Hidden);
+			this.geb(RushRankVisibility, Visibility.Hidden);
+			this.geb(RushLayerVisibility, Visibility.Hidden);
+			switch (this.CurrentTab)
+			{
+			case RushPanel.TabType.RushTab:
+				this.geb(Tip, Visibility.Visible);
+				this.geb(RushLayerVisibility, Visibility.Visible);
+				this.SelectStage(this.selectedLayerKey);
+				this.RefreshRushButtons();
+				break;
+			case RushPanel.TabType.RushStageTab:
+				this.geb(Tip, Visibility.Visible);
+				this.geb(RushStageVisibility, Visibility.Visible);
+				this.RefreshStagePanel();
+				// ShowUsedBuffs must follow RefreshStagePanel, which rebuilds the buff items it
+				// marks.
+				this.ShowUsedBuffs();
+				this.RefreshActionButton();
+				break;
+			case RushPanel.TabType.RushRankTab:
+				this.geb(Tip, Visibility.Hidden);
+				this.geb(RushRankVisibility, Visibility.Visible);
+				// The ranking is requested only once per controller; later visits show the pages
+				// already built.
+				if (!this.rankRequested)
+				{
+					this.rankRequested = true;
+					RequestSender.GetInstance().SendPairRequestS(4, 0);
+				}
+				break;
+			}
+		}
+		
+		/// <summary>
+		/// lmr -2 on the active stage shows the claim button and -3 shows claimed; both return
+		/// early. Otherwise the challenge button shows unless nothing is active and the selected
+		/// stage is at or below lmk+1.
+		/// </summary>
+		private void RefreshRushButtons()
+		{
+			if (GameGlobals.abht().Rush.lmm == this.SelectedStage && GameGlobals.abht().Rush.lmr == -2)
+			{
+				this.geb(CanRush, Visibility.Hidden);
+				this.geb(CannotGetReward, Visibility.Hidden);
+				this.geb(CanGetReward, Visibility.Visible);
+				this.geb(IsGetReward, Visibility.Hidden);
+				return;
+			}
+			if (GameGlobals.abht().Rush.lmm == this.SelectedStage && GameGlobals.abht().Rush.lmr == -3)
+			{
+				this.geb(CanRush, Visibility.Hidden);
+				this.geb(CannotGetReward, Visibility.Hidden);
+				this.geb(CanGetReward, Visibility.Hidden);
+				this.geb(IsGetReward, Visibility.Visible);
+				return;
+			}
+			if (GameGlobals.abht().Rush.lmm == 0)
+			{
+				if (this.SelectedStage > GameGlobals.abht().Rush.lmk + 1)
+				{
+					this.geb(CanRush, Visibility.Visible);
+					this.geb(CannotGetReward, Visibility.Hidden);
+				}
+				else
+				{
+					this.geb(CannotGetReward, Visibility.Visible);
+					this.geb(CanRush, Visibility.Hidden);
+				}
+			}
+			else
+			{
+				this.geb(CanRush, Visibility.Visible);
+				this.geb(CannotGetReward, Visibility.Hidden);
+			}
+			this.geb(CanGetReward, Visibility.Hidden);
+			this.geb(IsGetReward, Visibility.Hidden);
+		}
+		
+		/// <summary>
+		/// The button follows lmr: 0 means dead (revive), -1 claim reward, -2 go back, anything
+		/// else challenge. The death notice shows once, then lnb is cleared.
+		/// </summary>
+		private void RefreshActionButton()
+		{
+			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
+			if (GameGlobals.abht().Rush.lmr == 0)
+			{
+				foreach (StageItemViewModel buffItem in this.buffItems)
+				{
+					buffItem.SetClickVisibility(Visibility.Visible);
+				}
+				if (GameGlobals.abht().Rush.lnb)
+				{
+					GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetCurrentUserData().Localize("chuangguan-siwanggaozhi"), MessageBox2.ButtonType.OK, delegate()
+					{
+					}, delegate()
+					{
+					}, null);
+					GameGlobals.abht().Rush.lnb = false;
+				}
+				this.geb(RushButtonText, localizer.Localize("chuangguan-lijichongsheng"));
+				this.CurrentButton = RushPanel.ButtonType.Revive;
+				return;
+			}
+			if (GameGlobals.abht().Rush.lmr == -1)
+			{
+				foreach (StageItemViewModel buffItem2 in this.buffItems)
+				{
+					buffItem2.SetClickVisibility(Visibility.Visible);
+				}
+				this.geb(RushButtonText, localizer.Localize("xiaozhushou-lingqujiangli"));
+				this.CurrentButton = RushPanel.ButtonType.Reward;
+				return;
+			}
+			if (GameGlobals.abht().Rush.lmr == -2)
+			{
+				foreach (StageItemViewModel buffItem3 in this.buffItems)
+				{
+					buffItem3.SetClickVisibility(Visibility.Visible);
+				}
+				this.geb(RushButtonText, localizer.Localize("daoju-fanhui"));
+				this.CurrentButton = RushPanel.ButtonType.Back;
+				return;
+			}
+			this.geb(RushButtonText, localizer.Localize("yingxiongfuben-tiaozhananniu"));
+			this.CurrentButton = RushPanel.ButtonType.Rush;
+		}
+		
+		private void ShowUsedBuffs()
+		{
+			foreach (StageItemViewModel buffItem in this.buffItems)
+			{
+				foreach (int num in GameGlobals.abht().Rush.lmu)
+				{
+					// Buff ids 1 and 11 are never marked as used.
+					if (num == buffItem.StageId && num != 1 && num != 11)
+					{
+						buffItem.SetClickVisibility(Visibility.Visible);
+					}
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Floors 1 to maxLayer with a null stage list get no page.
+		/// </summary>
+		private void RefreshTurnPages()
+		{
+			WorldMapView page = null;
+			this.turnPages.Clear();
+			for (int i = 1; i <= this.maxLayer; i++)
+			{
+				List<SkillInfo> list = GameGlobals.abht().GetDataManager().vht().vab(i);
+				if (list != null)
+				{
+					WorldMapView item = new WorldMapView(i);
+					this.turnPages.Add(item);
+				}
+			}
+			// Throws if no floor had a list, since the list is indexed without a count check.
+			page = this.turnPages[0];
+			this.geb(TurnPagesSource, this.turnPages);
+			if (page != null)
+			{
+				this.geb(CurrentPage, page);
+			}
+		}
+		
+		/// <summary>
+		/// Pages are ceil(count / 10), so 0 entries give no pages and 21 give 3. The literal 10
+		/// matches RankPageSize.
+		/// </summary>
+		private void RefreshRankPages()
+		{
+			int num = 0;
+			if (GameGlobals.abht().Rush.lmw.Count % 10 != 0)
+			{
+				num = GameGlobals.abht().Rush.lmw.Count / 10 + 1;
+			}
+			else
+			{
+				num = GameGlobals.abht().Rush.lmw.Count / 10;
+			}
+			RankingPage rankPage = null;
+			this.rankPages.Clear();
+			for (int i = 1; i <= num; i++)
+			{
+				RankingPage item = new RankingPage(i);
+				this.rankPages.Add(item);
+			}
+			rankPage = this.rankPages.Count > 0 ? this.rankPages[0] : null;
+			this.geb(Pages1, this.rankPages.Count);
+			this.geb(RankPagesSource, this.rankPages);
+			// After the ranking has been requested this never moves the current page, so the view
+			// keeps its place across refreshes.
+			if (rankPage != null && !this.rankRequested)
+			{
+				this.geb(CurrentRankPage, rankPage);
+			}
+		}
+		
+		protected override void OnPropertyChanged(BindableProperty property, object oldValue, object newValue)
+		{
+			base.OnPropertyChanged(property, oldValue, newValue);
+			if (property == CurrentRankPage && newValue != null)
+			{
+				RankingPage rankPage = newValue as RankingPage;
+				int pageIndex = rankPage.PageIndex;
+				// Page is zero-based and PageIndex is one-based.
+				this.geb(Page, pageIndex - 1);
+			}
+			if (property == CurrentPage && newValue != null)
+			{
+				WorldMapView page = newValue as WorldMapView;
+				this.currentTurnPage = page;
+				int mapId = page.MapId;
+				// The left arrow greys out on floor 1 and the right arrow on maxLayer. Every other
+				// floor enables both.
+				if (mapId - 1 == 0)
+				{
+					this.geb(LeftNomalVisibility, Visibility.Hidden);
+					this.geb(LeftGrayVisibility, Visibility.Visible);
+					this.geb(RightNomalVisibility, Visibility.Visible);
+					this.geb(RightGrayVisibility, Visibility.Hidden);
+					return;
+				}
+				if (mapId == this.maxLayer)
+				{
+					this.geb(LeftNomalVisibility, Visibility.Visible);
+					this.geb(LeftGrayVisibility, Visibility.Hidden);
+					this.geb(RightNomalVisibility, Visibility.Hidden);
+					this.geb(RightGrayVisibility, Visibility.Visible);
+					return;
+				}
+				this.geb(LeftNomalVisibility, Visibility.Visible);
+				this.geb(LeftGrayVisibility, Visibility.Hidden);
+				this.geb(RightNomalVisibility, Visibility.Visible);
+				this.geb(RightGrayVisibility, Visibility.Hidden);
+			}
+		}
+		
+		/// <summary>
+		/// Setting lmv makes the next controller rebuild its floor pages and restore the active
+		/// stage on its first change event.
+		/// </summary>
+		public void Dispose()
+		{
+			GameGlobals.abht().Rush.lmv = true;
+			if (this.rushChangeSubscriptions != null)
+			{
+				this.rushChangeSubscriptions.UnsubscribeAll();
+			}
+			if (this.rankUpdateSubscriptions != null)
+			{
+				this.rankUpdateSubscriptions.UnsubscribeAll();
+			}
+			if (this.rewardUpdateSubscriptions != null)
+			{
+				this.rewardUpdateSubscriptions.UnsubscribeAll();
+			}
+		}
+		
+		static RushPageController()
+		{
+			TurnPagesSource = BindableProperty.Register("TurnPagesSource", typeof(ObservableList<WorldMapView>), typeof(RushPageController), new PropertyMetadata(null));
+			CurrentPage = BindableProperty.Register("CurrentPage", typeof(object), typeof(RushPageController), new PropertyMetadata(null));
+			RankPagesSource = BindableProperty.Register("RankPagesSource", typeof(ObservableList<RankingPage>), typeof(RushPageController), new PropertyMetadata(null));
+			CurrentRankPage = BindableProperty.Register("CurrentRankPage", typeof(object), typeof(RushPageController), new PropertyMetadata(null));
+			Pages1 = BindableProperty.Register("Pages1", typeof(int), typeof(RushPageController), new PropertyMetadata(0));
+			Page = BindableProperty.Register("Page", typeof(int), typeof(RushPageController), new PropertyMetadata(0));
+			RushLayerVisibility = BindableProperty.Register("RushLayerVisibility", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Hidden, null));
+			RushStageVisibility = BindableProperty.Register("RushStageVisibility", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Hidden, null));
+			RushRankVisibility = BindableProperty.Register("RushRankVisibility", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Hidden, null));
+			StageCount = BindableProperty.Register("StageCount", typeof(string), typeof(RushPageController), new PropertyMetadata("", null));
+			MonsterLevel = BindableProperty.Register("MonsterLevel", typeof(string), typeof(RushPageController), new PropertyMetadata("", null));
+			LayerReward = BindableProperty.Register("LayerReward", typeof(string), typeof(RushPageController), new PropertyMetadata("", null));
+			BuffItems = BindableProperty.Register("BuffItems", typeof(ObservableList<StageItemViewModel>), typeof(RushPageController), new PropertyMetadata(null));
+			StageNum1 = BindableProperty.Register("StageNum1", typeof(ObservableList<object>), typeof(RushPageController), new PropertyMetadata(null));
+			StageRewards = BindableProperty.Register("StageRewards", typeof(ObservableList<LabelViewModel>), typeof(RushPageController), new PropertyMetadata(null));
+			Num1 = BindableProperty.Register("Num1", typeof(string), typeof(RushPageController), new PropertyMetadata("", null));
+			Num2 = BindableProperty.Register("Num2", typeof(string), typeof(RushPageController), new PropertyMetadata("", null));
+			Num3 = BindableProperty.Register("Num3", typeof(string), typeof(RushPageController), new PropertyMetadata("", null));
+			StageNum2Visibility = BindableProperty.Register("StageNum2Visibility", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Hidden, null));
+			StageNum3Visibility = BindableProperty.Register("StageNum3Visibility", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Hidden, null));
+			StageNum1Clear = BindableProperty.Register("StageNum1Clear", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Hidden, null));
+			StageNum2Clear = BindableProperty.Register("StageNum2Clear", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Hidden, null));
+			StageNum3Clear = BindableProperty.Register("StageNum3Clear", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Hidden, null));
+			LeftNomalVisibility = BindableProperty.Register("LeftNomalVisibility", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Hidden, null));
+			LeftGrayVisibility = BindableProperty.Register("LeftGrayVisibility", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Hidden, null));
+			RightNomalVisibility = BindableProperty.Register("RightNomalVisibility", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Visible, null));
+			RightGrayVisibility = BindableProperty.Register("RightGrayVisibility", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Hidden, null));
+			LayerName = BindableProperty.Register("LayerName", typeof(string), typeof(RushPageController), new PropertyMetadata("", null));
+			StageName = BindableProperty.Register("StageName", typeof(string), typeof(RushPageController), new PropertyMetadata("", null));
+			RushButtonText = BindableProperty.Register("RushButtonText", typeof(string), typeof(RushPageController), new PropertyMetadata("", null));
+			MaxHp = BindableProperty.Register("MaxHp", typeof(float), typeof(RushPageController), new PropertyMetadata(10000f, null));
+			CurHp = BindableProperty.Register("CurHp", typeof(float), typeof(RushPageController), new PropertyMetadata(0f, null));
+			HpPercent = BindableProperty.Register("HpPercent", typeof(string), typeof(RushPageController), new PropertyMetadata("", null));
+			RushEnergy = BindableProperty.Register("RushEnergy", typeof(string), typeof(RushPageController), new PropertyMetadata("", null));
+			FreeCount = BindableProperty.Register("FreeCount", typeof(string), typeof(RushPageController), new PropertyMetadata("", null));
+			MyRank = BindableProperty.Register("MyRank", typeof(string), typeof(RushPageController), new PropertyMetadata("", null));
+			SkipStage = BindableProperty.Register("SkipStage", typeof(string), typeof(RushPageController), new PropertyMetadata("", null));
+			CanRush = BindableProperty.Register("CanRush", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Hidden, null));
+			CannotGetReward = BindableProperty.Register("CannotGetReward", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Visible, null));
+			CanGetReward = BindableProperty.Register("CanGetReward", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Hidden, null));
+			IsGetReward = BindableProperty.Register("IsGetReward", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Hidden, null));
+			Tip = BindableProperty.Register("Tip", typeof(Visibility), typeof(RushPageController), new PropertyMetadata(Visibility.Visible, null));
+		}
+	}
+}

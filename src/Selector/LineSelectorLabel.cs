@@ -1,0 +1,26 @@
+using Activity;
+using Annotations;
+using App.Templates;
+using eh;
+using Login.Templates;
+
+namespace Selector
+{
+	[RegisteredName("GrowingLineSelector")]
+	internal class LineSelectorLabel:TemplateSelectorBase
+	{ 
+
+	    /// <summary>
+	    /// Picks the layout "temp0" to "temp3" from the tile's unlock count. The data context must
+	    /// be an ActivityUnlockView.
+	    /// </summary>
+	    public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object dc, ViewModelBase dh)
+		{
+
+			ActivityUnlockView temp = dc as ActivityUnlockView;
+			return this.FindTemplate("temp" + temp.CountUnlocks());
+
+		}
+	} 
+
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using App.Bindings2;
+using aqf;
+using eh;
+
+namespace Session.Account
+{
+    /// <summary>
+    /// Holds the remembered login name, read from the player preferences key that LoginScreen also
+    /// writes.
+    /// </summary>
+    internal class AccountSession : ViewModelBase
+    {
+        //账号;
+        public static readonly BindableProperty SavedUsername;
+
+        public AccountSession()
+        {
+            string username = PlayerPrefs.GetString("xml/username", "");
+            geb(SavedUsername, username);
+        }
+
+        public string Username
+        {
+            get
+            {
+                return (string)gec(SavedUsername);
+            }
+        }
+
+        static AccountSession()
+        {
+            // The property is registered as "Username", not under the field name, so bindings must
+            // use "Username".
+            SavedUsername = BindableProperty.Register("Username", typeof(string), typeof(AccountSession), new PropertyMetadata("", null));
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using App.Bindings2;
+using aqf;
+using eh;
+
+namespace Shop.Record
+{
+    /// <summary>
+    /// One line of purchase history holding text that is already formatted.
+    /// </summary>
+    internal class PurchaseRecord : ViewModelBase
+    {
+        public static BindableProperty PurchaseRecordsItem;
+
+        public PurchaseRecord(string text)
+        {
+            geb(PurchaseRecordsItem, text);
+        }
+
+        static PurchaseRecord()
+        {
+            PurchaseRecordsItem = BindableProperty.Register("PurchaseRecordsItem", typeof(string), typeof(PurchaseRecord), new PropertyMetadata(null));
+        }
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Battle start that also carries the stage id.
+/// </summary>
+public class StageBattleStartEvent : BattleStartEvent
+{
+    public int stageId;
+    
+    public StageBattleStartEvent() { }
+}

@@ -1,0 +1,27 @@
+using App.Bindings2;
+using aqf;
+using eh;
+
+namespace Ui.Skills
+{
+	/// <summary>
+	/// View model holding one skill description string.
+	/// </summary>
+	public class SkillDescription : ViewModelBase
+	{
+		public static BindableProperty SkillDesProperty;
+
+		static SkillDescription()
+		{
+			Bootstrapper.Bootstrap3.atbt();
+			SkillDescription.SkillDesProperty = BindableProperty.Register("SkillDes", typeof(string), typeof(SkillDescription), new PropertyMetadata("", null));
+		}
+
+		public SkillDescription(string text)
+		{
+			Bootstrapper.Bootstrap3.atbt();
+			// The description is set once at construction; there is no setter afterward.
+			this.SetValue(SkillDescription.SkillDesProperty, text);
+		}
+	}
+}

@@ -1,0 +1,27 @@
+using App.Bindings2;
+using aqf;
+using eh;
+
+namespace Ui.Text
+{
+	/// <summary>
+	/// View model holding one text value, bound under the name "MyText".
+	/// </summary>
+	public class TextBinding : ViewModelBase
+	{
+		public static BindableProperty TextProperty;
+
+		static TextBinding()
+		{
+			Bootstrapper.Bootstrap3.atbt();
+			TextProperty = BindableProperty.Register("MyText", typeof(string), typeof(TextBinding), new PropertyMetadata("", null));
+		}
+
+		public TextBinding(string msg)
+		{
+			Bootstrapper.Bootstrap3.atbt();
+			// The message is set once at construction.
+			this.SetValue(TextBinding.TextProperty, msg);
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using App.Bindings2;
+
+namespace UiText
+{
+    /// <summary>
+    /// View model holding a single bindable text plus an optional payload that travels with it.
+    /// </summary>
+    public class TextLabel : eh.ViewModelBase
+    {
+        // 成员属性
+
+        public static BindableProperty TextProperty = BindableProperty.Register("Text", typeof(string), typeof(TextLabel), new aqf.PropertyMetadata(""));
+
+        /// <summary>
+        /// This is not bound to the view. Only the two-argument constructor sets it; otherwise it
+        /// stays null.
+        /// </summary>
+        public object extraData;
+
+        public TextLabel(string text)
+        {
+            // The value is pushed through the bindable property so the bound label updates.
+            geb(TextProperty, text);
+        }
+
+        public TextLabel(string text, object data)
+        {
+            extraData = data;
+            geb(TextProperty, text);
+        }
+    }
+}

@@ -1,0 +1,318 @@
+using System;
+using System.Collections.Generic;
+
+using App2.GuiCore;
+using App2;
+using Annotations;
+using App.Bindings2;
+using Panels;
+using Widgets;
+
+namespace aio
+{
+    /// <summary>
+    /// One grid row; RowTop is worked out again on every measure pass and is not a bound property.
+    /// </summary>
+    [RegisteredName("GridRowDefine")]
+    class GridRowDefinition : eh.ViewModelBase
+    {
+        public static readonly BindableProperty HeightProperty;
+
+        public static void Dummy()
+        {
+        }
+
+        /// <summary>
+        /// Defaults to zero, so a row with no Height set takes up no space.
+        /// </summary>
+        public int Height => (int)gec(GridRowDefinition.HeightProperty);
+        public int RowTop;
+
+        static GridRowDefinition()
+        {
+            GridRowDefinition.HeightProperty = BindableProperty.Register(nameof(Height), typeof(int), typeof(GridRowDefinition), new aqf.PropertyMetadata(0, null));
+        }
+    }
+}
+namespace aip
+{
+    [RegisteredName("GridColumnDefine")]
+    class GridColumnDefinition : eh.ViewModelBase
+    {
+        public static readonly BindableProperty WidthProperty;
+
+        public static void Dummy()
+        {
+        }
+
+        /// <summary>
+        /// Defaults to zero, so a column with no Width set takes up no space.
+        /// </summary>
+        public int Width => (int)gec(GridColumnDefinition.WidthProperty);
+        public int ColumnLeft;
+        static GridColumnDefinition()
+        {
+            GridColumnDefinition.WidthProperty = BindableProperty.Register(nameof(Width), typeof(int), typeof(GridColumnDefinition), new aqf.PropertyMetadata(0, null));
+        }
+    }
+}
+namespace aiq
+{
+    [RegisteredName("GridRowDefines")]
+    class GridRowDefinitionCollection : eh.ViewModelBase, ek.IChildContainer
+    {
+        List<aio.GridRowDefinition> rows;
+
+        public static void Dummy()
+        {
+        }
+
+        public GridRowDefinitionCollection()
+        {
+            rows = new List<aio.GridRowDefinition>();
+        }
+
+        /// <summary>
+        /// Accepts only row definitions; any other child throws rather than being skipped.
+        /// </summary>
+        public void AddChild(object child)
+        {
+            aio.GridRowDefinition row = child as aio.GridRowDefinition;
+            if(row == null)
+            {
+                throw new Exception("invalid row define!");
+            }
+            rows.Add(row);
+
+        }
+
+        public IList<aio.GridRowDefinition> RowItems()
+        {
+            return rows;
+        }
+    }
+}
+namespace air
+{
+    [RegisteredName("GridColumnDefines")]
+    class GridColumnDefinitionCollection : eh.ViewModelBase, ek.IChildContainer
+    {
+        List<aip.GridColumnDefinition> columns;
+
+        public static void Dummy()
+        {
+        }
+
+        public GridColumnDefinitionCollection()
+        {
+            columns = new List<aip.GridColumnDefinition>();
+        }
+
+        /// <summary>
+        /// Accepts only column definitions; any other child throws rather than being skipped.
+        /// </summary>
+        public void AddChild(object child)
+        {
+            aip.GridColumnDefinition column = child as aip.GridColumnDefinition;
+            if (column == null)
+            {
+                throw new Exception("invalid column define!");
+            }
+            columns.Add(column);
+
+        }
+        public IList<aip.GridColumnDefinition> ColumnItems()
+        {
+            return columns;
+        }
+    }
+}
+namespace App.Layout.GridPanel
+{
+    /// <summary>
+    /// Places children in fixed-size cells given by row heights and column widths. A child sets
+    /// Row, Column, RowSpan and ColumnSpan as attached values.
+    /// </summary>
+    [RegisteredName("Grid")]
+    class GridLayout : ElementPanel
+    {
+        private static aiq.GridRowDefinitionCollection DefaultRowDefines;
+        private static air.GridColumnDefinitionCollection DefaultColumnDefines;
+
+        public static readonly BindableProperty RowDefinesProperty;
+        public static readonly BindableProperty ColumnDefinesProperty;
+        public static readonly BindableProperty RowProperty;
+        public static readonly BindableProperty ColumnProperty;
+        public static readonly BindableProperty RowSpanProperty;
+        public static readonly BindableProperty ColumnSpanProperty;
+        public static void Dummy()
+        {
+        }
+
+        static GridLayout()
+        {
+            // These shared defaults hold one zero-sized row and one zero-sized column, so a grid
+            // with no definitions still has cell 0,0 to index.
+            GridLayout.DefaultRowDefines = new aiq.GridRowDefinitionCollection();
+            GridLayout.DefaultColumnDefines = new air.GridColumnDefinitionCollection();
+            GridLayout.RowDefinesProperty = BindableProperty.Register(nameof(RowDefines), typeof(aiq.GridRowDefinitionCollection), typeof(GridLayout), new aqf.PropertyMetadata(GridLayout.DefaultRowDefines, null));
+            GridLayout.ColumnDefinesProperty = BindableProperty.Register(nameof(ColumnDefines), typeof(air.GridColumnDefinitionCollection), typeof(GridLayout), new aqf.PropertyMetadata(GridLayout.DefaultColumnDefines));
+            GridLayout.RowProperty = BindableProperty.Register("Row", typeof(int), typeof(GridLayout), new aqf.PropertyMetadata(0, null));
+            GridLayout.ColumnProperty = BindableProperty.Register("Column", typeof(int), typeof(GridLayout), new aqf.PropertyMetadata(0));
+            GridLayout.RowSpanProperty = BindableProperty.Register("RowSpan", typeof(int), typeof(GridLayout), new aqf.PropertyMetadata(1));
+            GridLayout.ColumnSpanProperty = BindableProperty.Register("ColumnSpan", typeof(int), typeof(GridLayout), new aqf.PropertyMetadata(1));
+
+            aip.GridColumnDefinition defaultColumn = new aip.GridColumnDefinition();
+            aio.GridRowDefinition defaultRow = new aio.GridRowDefinition();
+            GridLayout.DefaultRowDefines.AddChild(defaultRow);
+            GridLayout.DefaultColumnDefines.AddChild(defaultColumn);
+            eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(GridLayout), new aqf.PropertyMetadata("Grid", null));
+        }
+        /// <summary>
+        /// The grid always asks for its own Width and Height; children do not change its size.
+        /// </summary>
+        public override aiu.LayoutSize MeasureOverride(aiu.LayoutSize availableSize)
+        {
+            aiu.LayoutSize result = new aiu.LayoutSize(Width, Height);
+
+            var rows = RowDefines;
+            var columns = ColumnDefines;
+            int height = 0;
+            // Running sums give each row its top: heights 20, 30, 10 give tops 0, 20, 50.
+            foreach(var row in rows.RowItems())
+            {
+                row.RowTop = height;
+                height += row.Height;
+            }
+            height = 0;
+            // The same running sum gives each column its left edge; the variable is reused for
+            // widths.
+            foreach (var column in columns.ColumnItems())
+            {
+                column.ColumnLeft = height;
+                height += column.Width;
+            }
+
+            // A Row, Column or span that runs past the defined rows or columns throws from the
+            // list indexer.
+            foreach(GuiElement child in EnumerateChildren())
+            {
+                int row = _getRow(child);
+                int col = _getColumn(child);
+                int rowspan = _getRowSpan(child);
+                int colspan = _getColumnSpan(child);
+                int size = _getColumnActualSize(col, colspan);
+                int hshift = _getRowActualSize(row, rowspan);
+
+                // Collapsed children are measured at zero. Hidden ones keep their cell size
+                // because they still hold their place.
+                if(child.Visibility == Visibility.Collapsed)
+                {
+                    child.ApplyMeasure(new aiu.LayoutSize(0, 0));
+                }
+                else
+                {
+                    child.ApplyMeasure(new aiu.LayoutSize(size, hshift));
+                }
+            }
+            return result;
+        }
+        public override void ArrangeOverride(aiv.ArrangeRect finalRect)
+        {
+            base.ArrangeOverride(finalRect);
+            var rows = RowDefines;
+            var columns = ColumnDefines;
+            foreach (GuiElement child in EnumerateChildren())
+            {
+                var v = child.Visibility;
+                // Collapsed and hidden children both have their game object set through
+                // SetActiveInverse(true). Only collapsed ones skip placement; hidden ones still
+                // run the bounds step but are not arranged.
+                if (v == Visibility.Collapsed || v == Visibility.Hidden)
+                {
+                    UiFactories.WidgetFactory.SetActiveInverse(child.GameObject, true);
+                    if (v == Visibility.Collapsed)
+                    {
+                        continue;
+                    }
+                }
+                else
+                {
+                    UiFactories.WidgetFactory.SetActiveInverse(child.GameObject, false);
+                }
+                int row = _getRow(child);
+                int col = _getColumn(child);
+                int rowspan = _getRowSpan(child);
+                int colspan = _getColumnSpan(child);
+                var grow = rows.RowItems()[row]; var gcol = columns.ColumnItems()[col];
+                int size = _getColumnActualSize(col, colspan);
+                int hshift = _getRowActualSize(row, rowspan);
+                
+                aiv.ArrangeRect bounds = new aiv.ArrangeRect(
+                    gcol.ColumnLeft, grow.RowTop,
+                    size, hshift
+                    );
+                if(v == Visibility.Visible)
+                {
+                    child.ArrangeOverride(bounds);
+                }
+            }
+        }
+        /// <summary>
+        /// Adds the heights of span rows from basePos: row 1 with span 2 over heights 20, 30, 10
+        /// gives 40.
+        /// </summary>
+        private int _getRowActualSize(int basePos, int span)
+        {
+            int size = 0;
+            var rows = RowDefines;
+            for (int i = 0; i < span; ++i)
+            {
+                var row = rows.RowItems()[basePos + i];
+                size += row.Height;
+            }
+            return size;
+        }
+        /// <summary>
+        /// Adds the widths of span columns from basePos, the same way as row sizes.
+        /// </summary>
+        private int _getColumnActualSize(int basePos, int span)
+        {
+            int size = 0;
+            var columns = ColumnDefines;
+            for (int i = 0; i < span; ++i)
+            {
+                var column = columns.ColumnItems()[basePos + i];
+                size += column.Width;
+            }
+
+            return size;
+        }
+        /// <summary>
+        /// Span is 1 unless the child sets it, so a child fills one cell by default.
+        /// </summary>
+        private int _getRowSpan(GuiElement element)
+        {
+            return element.gei(GridLayout.RowSpanProperty, typeof(GridLayout)) ? (int)element.gef(GridLayout.RowSpanProperty, typeof(GridLayout)) : 1;
+        }
+        private int _getColumnSpan(GuiElement element)
+        {
+            return element.gei(GridLayout.ColumnSpanProperty, typeof(GridLayout)) ? (int)element.gef(GridLayout.ColumnSpanProperty, typeof(GridLayout)) : 1;
+        }
+        /// <summary>
+        /// Row and column are 0 unless set, so children with no position all land in the first
+        /// cell.
+        /// </summary>
+        private int _getRow(GuiElement element)
+        {
+            return element.gei(GridLayout.RowProperty, typeof(GridLayout)) ? (int)element.gef(GridLayout.RowProperty, typeof(GridLayout)) : 0;
+        }
+        private int _getColumn(GuiElement element)
+        {
+            return element.gei(GridLayout.ColumnProperty, typeof(GridLayout)) ? (int)element.gef(GridLayout.ColumnProperty, typeof(GridLayout)) : 0;
+        }
+        public aiq.GridRowDefinitionCollection RowDefines => (aiq.GridRowDefinitionCollection)gec(GridLayout.RowDefinesProperty);
+
+        public air.GridColumnDefinitionCollection ColumnDefines => (air.GridColumnDefinitionCollection)gec(GridLayout.ColumnDefinesProperty);
+    }
+}

@@ -1,0 +1,134 @@
+using System;
+using System.Collections;
+using App;
+using App.Bindings2;
+using App.Text2;
+using Client.Utilities;
+using eh;
+using Game.Host;
+namespace ns
+{
+	public class SoulCardItem : ViewModelBase
+	{
+		#region 协议
+
+		public SoulCardItem(HostRecord item)
+		{
+			if (item != null)
+			{
+                Uid = item.uid;
+                int time = GameGlobals.abht().GetLocalLogic().abko() - item.GetWisdom();
+				geb(Quality, GameGlobals.abht().GetLocalPlayerState().wam.lpw(item.GetAgility()));
+				geb(icon, Config.GameConstants2.ApplySex(GameGlobals.abht().GetDataManager().vjd().GetItem(item.GetVitality()).urv.icon, item.GetLuck()));
+				geb(name, ColorPalette.YellowColor + item.name);
+				geb(lv, "LV : " + item.lv);
+				geb(cooling, GameGlobals.abht().GetCurrentUserData().vcj("lianhun-laoyishijian") + " : " + GameHelpers.FormatClock(time));
+				geb(hostlv, (GameGlobals.abht().GetCurrentUserData().vcj("lianhun-zhurendengji") + " : ") + item.hostlv);
+				if(item.GetAgility() == 2)
+				{
+					geb(hunpo, GameGlobals.abht().GetCurrentUserData().vcj("lianhun-jinhun") + ": " + (time/300));
+					geb(hun, "jinhun");
+				}
+				if(item.GetAgility() == 0)
+				{
+					geb(hunpo, GameGlobals.abht().GetCurrentUserData().vcj("lianhun-lanhun") + ": " + (time/300 * 5));
+					geb(hun, "lanhun");
+				}
+                if (item.GetAgility() == 1)
+                {
+					geb(hunpo, GameGlobals.abht().GetCurrentUserData().vcj("lianhun-zihun") + ": " + (time/300));
+					geb(hun, "zihun");
+				}
+			}
+			if(item.GetLuck() == 0)
+			{
+				beginType = 11;
+				geb(GendarIcon, "xingbienan");
+			}else
+			{
+				beginType = 12;
+				geb(GendarIcon, "xingbienv");
+			}
+			//是否触发对话
+			int rand = UnityEngine.Random.Range(1,3);
+            if (rand == 1)
+            {
+                ShowTalkBubble(beginType);
+            }
+		}
+
+		int beginType;
+		///随机改变老宜说话
+		public void ShowTalkBubble(int type)
+		{
+			float time = 5.0f;
+			int index = UnityEngine.Random.Range(1,5);
+			string language = "lianhun-qipaoshuohua-" + type + "-" + index;
+			geb(TalkDes, GameGlobals.abht().GetCurrentUserData().vcj(language));
+			GameGlobals.abht().TaskManager.aclw(TalkTime(time), 0u);
+		}
+		private IEnumerator TalkTime(float time)
+		{
+			geb(Talk, x.GuiCore.Visibility.Visible);
+			while(time > 0)
+			{
+				time -= UnityEngine.Time.deltaTime;
+				yield return null;
+			}
+            if (time <= 0)
+            {
+                geb(Talk, x.GuiCore.Visibility.Hidden);
+				nu.ServantPanel.hasPendingAction = false;
+            }
+			yield return null;
+        }
+
+        #endregion
+
+        #region 绑定属性
+
+        //水晶品质图标
+        public static BindableProperty Quality;
+        //物品图标
+        public static BindableProperty icon;
+        //物品名称
+        public static BindableProperty name;
+        //物品等级
+        public static BindableProperty lv;
+        //物品冷却时间
+        public static BindableProperty cooling;
+        //主人等级
+        public static BindableProperty hostlv;
+        //物品魂魄
+        public static BindableProperty hunpo;
+        //物品魂魄类型
+        public static BindableProperty hun;
+        //按钮状态
+        public static BindableProperty BtnEnabled;
+		//对话框状态
+		public static BindableProperty Talk;
+		public static BindableProperty TalkDes;
+		public static BindableProperty GendarIcon;
+
+		#endregion
+		#region 变量定义区
+		public int Uid;
+		#endregion
+
+		static SoulCardItem()
+		{
+			Quality = BindableProperty.Register("Quality", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata("null"));
+			icon = BindableProperty.Register("icon", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata("null"));
+			name = BindableProperty.Register("name", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata((object)null));
+			lv = BindableProperty.Register("lv", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata((object)null));
+			cooling = BindableProperty.Register("cooling", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata((object)null));
+			hostlv = BindableProperty.Register("hostlv", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata((object)null));
+			hunpo = BindableProperty.Register("hunpo", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata((object)null));
+			hun = BindableProperty.Register("hun", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata("null"));
+			BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(SoulCardItem), new aqf.PropertyMetadata(true));
+			Talk = BindableProperty.Register("Talk", typeof(x.GuiCore.Visibility), typeof(SoulCardItem), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			TalkDes = BindableProperty.Register("TalkDes", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata((object)null));
+			GendarIcon = BindableProperty.Register("GendarIcon", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata("null"));
+		}
+	}
+}

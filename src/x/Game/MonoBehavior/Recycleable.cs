@@ -1,0 +1,23 @@
+using UnityEngine;
+using x.Game;
+using App;
+using PoolKeys;
+
+namespace x.Game.MonoBehavior
+{
+    /// <summary>
+    /// Hands this object back to the pool under m_key instead of destroying it.
+    /// </summary>
+    class Recycleable : MonoBehaviour
+    {
+
+        public PoolKey m_key;
+
+        public void Recycle()
+        {
+            GameGlobals.abht().GetConfigManager().lma(m_key, gameObject);
+        }
+
+    }
+
+}
