@@ -5,10 +5,10 @@ using App.Net.Records;
 using App.Pets;
 using App.Talents;
 using App.Text2;
-using aqf;
+using global::App.Bindings.Sources;
 using BattleCounters;
 using Client.Utilities;
-using eh;
+using global::Dependency;
 using GuiCore = App2.GuiCore;
 
 namespace Activities

@@ -16,7 +16,7 @@ namespace Activities3
 		public Action OnActivity6007;
 		public Action OnCloseCallback;
 		public Action OnActivity6018;
-		private void Close(ahx.StateButton btn)
+		private void Close(global::Controls.StateButton btn)
 		{
 			if (this.OnCloseCallback != null)
 			{
@@ -25,7 +25,7 @@ namespace Activities3
 			}
 			this.Release();
 		}
-		private void EnterActivity(ahx.StateButton btn)
+		private void EnterActivity(global::Controls.StateButton btn)
 		{
 			// The button's DataContext must be an ActivityEntry; otherwise entry is null and the
 			// next line throws.

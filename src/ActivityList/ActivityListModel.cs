@@ -15,7 +15,7 @@ namespace ActivityList
 	/// Lists daily or limited-time activities. The static UnlockType is shared by all instances and
 	/// puts the matching function first.
 	/// </summary>
-	internal class ActivityListModel : eh.ViewModelBase, IDisposable
+	internal class ActivityListModel : global::Dependency.ViewModelBase, IDisposable
 	{
 		public enum ActivityType
 		{
@@ -175,8 +175,8 @@ namespace ActivityList
 		}
 		static ActivityListModel()
 		{
-			ActivityListModel.Items = BindableProperty.Register("Items", typeof(ObservableList<ActivityEntry>), typeof(ActivityListModel), new aqf.PropertyMetadata(null));
-			ActivityListModel.Title = BindableProperty.Register("Title", typeof(string), typeof(ActivityListModel), new aqf.PropertyMetadata("meirirenwu-wenzi"));
+			ActivityListModel.Items = BindableProperty.Register("Items", typeof(ObservableList<ActivityEntry>), typeof(ActivityListModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			ActivityListModel.Title = BindableProperty.Register("Title", typeof(string), typeof(ActivityListModel), new global::App.Bindings.Sources.PropertyMetadata("meirirenwu-wenzi"));
 			ActivityListModel.UnlockType = GameConstants2.FunctionUnlockType.FUNCTION_NONE;
 		}
 	}

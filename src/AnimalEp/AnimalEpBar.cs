@@ -15,13 +15,13 @@ namespace AnimalEp
 	/// View model for one battle unit's energy bar; it refreshes only on energy-change events for
 	/// that exact unit.
 	/// </summary>
-	internal class AnimalEpBar : eh.ViewModelBase, IDisposable
+	internal class AnimalEpBar : global::Dependency.ViewModelBase, IDisposable
 	{
 		static AnimalEpBar()
 		{
-			EpProperty = BindableProperty.Register("Ep", typeof(int), typeof(AnimalEpBar), new aqf.PropertyMetadata(0, (BindableProperty.ValueChangedHandler)null));
-			NumProperty = BindableProperty.Register("Num", typeof(int), typeof(AnimalEpBar), new aqf.PropertyMetadata(0));
-			ShowEpProperty = BindableProperty.Register("ShowEp", typeof(App2.GuiCore.Visibility), typeof(AnimalEpBar), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Visible));
+			EpProperty = BindableProperty.Register("Ep", typeof(int), typeof(AnimalEpBar), new global::App.Bindings.Sources.PropertyMetadata(0, (BindableProperty.ValueChangedHandler)null));
+			NumProperty = BindableProperty.Register("Num", typeof(int), typeof(AnimalEpBar), new global::App.Bindings.Sources.PropertyMetadata(0));
+			ShowEpProperty = BindableProperty.Register("ShowEp", typeof(App2.GuiCore.Visibility), typeof(AnimalEpBar), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		}
 
 		public AnimalEpBar(alf.BattleUnitConfig unit, GameObject view, BaseWindow window)

@@ -99,6 +99,12 @@ namespace App
             return s_instance;
         }
 
+        public static GameGlobals abht() { return s_instance; }
+
+        public static GameGlobals GetInstance() { return s_instance; }
+
+        public static GameGlobals Instance() { return s_instance; }
+
         /// <summary>
         /// Call once after construction. The order matters: the recycle root and config tables come
         /// before the services that may read them, and the mask cameras are made last.

@@ -26,7 +26,7 @@ namespace Arena
 			viewModel.LoadOpponents();
 			viewModel.LoadRecords();
 		}
-		void Challenge0(ahx.StateButton btn)
+		void Challenge0(global::Controls.StateButton btn)
 		{
 			if(PendingCallback != null)
 			{
@@ -35,15 +35,15 @@ namespace Arena
 			}
 			Challenge(0);
 		}
-		void Challenge1(ahx.StateButton btn)
+		void Challenge1(global::Controls.StateButton btn)
 		{
 			Challenge(1);
 		}
-		void Challenge2(ahx.StateButton btn)
+		void Challenge2(global::Controls.StateButton btn)
 		{
 			Challenge(2);
 		}
-		void Challenge3(ahx.StateButton btn)
+		void Challenge3(global::Controls.StateButton btn)
 		{
 			Challenge(3);
 		}
@@ -93,11 +93,11 @@ namespace Arena
 				Game.Client.RequestSender.GetInstance().SendTripleStateRequest(6006, (int)viewModel.OpponentIds[a], -1);
 			}
 		}
-		void ExChange(ahx.StateButton btn)
+		void ExChange(global::Controls.StateButton btn)
 		{
 			Game.Client.RequestSender.GetInstance().SendNoArgRequestN();
 		}
-		void ClearCooling(ahx.StateButton btn)
+		void ClearCooling(global::Controls.StateButton btn)
 		{
 			int a;
 			a = App.GameGlobals.GetInstance().GetDataManager().GetArenaConfig()
@@ -114,7 +114,7 @@ namespace Arena
 				Game.Client.RequestSender.GetInstance().SendIdRequestS(6006);
 			}
 		}
-		void LookOverVideo(ahx.StateButton btn)
+		void LookOverVideo(global::Controls.StateButton btn)
 		{
 			var a = App.GameGlobals.GetInstance().GetLocalLogic().RequestReplay(viewModel.LastBattle.Name);
 			// Opens the fight view only after the replay request finishes, so it never shows
@@ -134,7 +134,7 @@ namespace Arena
 		{
 			Game.Client.RequestSender.GetInstance().SendIdRequestS(6006);
 		}
-		void Display(ahx.StateButton btn)
+		void Display(global::Controls.StateButton btn)
 		{
 			var a = App.GameGlobals.GetInstance().GetDataManager().GetTextTable()
 				.GetText("zhanshitishi", false);

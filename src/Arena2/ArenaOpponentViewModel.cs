@@ -3,9 +3,9 @@ using App.Bindings2;
 using App.DataTables;
 using App.Localization;
 using App.Text2;
-using aqf;
+using global::App.Bindings.Sources;
 using Config;
-using eh;
+using global::Dependency;
 using Game.Rank;
 using Game.Weapons;
 

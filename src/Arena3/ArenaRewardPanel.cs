@@ -6,10 +6,10 @@ namespace Arena3
 	using App.Bindings2;
 	using App.Events;
 	using App.Localization;
-	using aqf;
+	using global::App.Bindings.Sources;
 	using ArmyEvents;
 	using Client.Utilities;
-	using eh;
+	using global::Dependency;
 	using Messages;
 	using Protocol.Battle;
 	using System;

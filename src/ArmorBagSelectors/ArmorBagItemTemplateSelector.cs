@@ -1,6 +1,6 @@
 using App.Items2;
 using App.Templates;
-using eh;
+using global::Dependency;
 using Login.Templates;
 
 namespace ArmorBagSelectors

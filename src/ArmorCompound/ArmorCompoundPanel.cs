@@ -4,7 +4,7 @@ namespace ArmorCompound
     using System.Collections;
     using System.Collections.Generic;
     using x;
-    using ahx;
+    using global::Controls;
     using api;
     using vl;
     using App;

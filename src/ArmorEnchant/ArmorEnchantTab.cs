@@ -29,7 +29,7 @@ namespace ArmorEnchant
 			this.DataContext = new EnchantPanel(this);
 		}
 
-		private void ClickEnchantArmor(ahx.StateButton btn)
+		private void ClickEnchantArmor(global::Controls.StateButton btn)
 		{
 			// Any pending callback runs once, before the new selection, and is then cleared.
 			if (this.PendingEnchantCallback != null)
@@ -60,7 +60,7 @@ namespace ArmorEnchant
 			}
 		}
 
-		private void ClickEnchantEquip(ahx.StateButton btn)
+		private void ClickEnchantEquip(global::Controls.StateButton btn)
 		{
 			// The context captures armor and enchant at click time, so a confirmation accepted
 			// later still sends the values chosen here.
@@ -97,7 +97,7 @@ namespace ArmorEnchant
 			(this.DataContext as EnchantPanel).pendingRefresh = true;
 		}
 
-		private void ClickSplitEnchant(ahx.StateButton btn)
+		private void ClickSplitEnchant(global::Controls.StateButton btn)
 		{
 			ArmorEnchantTab.SplitEnchantContext context = new ArmorEnchantTab.SplitEnchantContext();
 			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();

@@ -25,7 +25,7 @@ namespace ArmyBattles
             base.DataContext = this.mModel;
         }
 
-        private void Close(ahx.StateButton btn)
+        private void Close(global::Controls.StateButton btn)
         {
             base.Release();
         }
@@ -39,7 +39,7 @@ namespace ArmyBattles
             this.mModel.SelectHero(num);
         }
 
-        private void EnterHero(ahx.StateButton btn)
+        private void EnterHero(global::Controls.StateButton btn)
         {
             // The chosen id is stored in a static before the battle window opens, so that window
             // can read it.

@@ -5,11 +5,11 @@ using App.Events.Groups;
 using App.Localization;
 using App.Profiles2;
 using App.Text2;
-using aqf;
+using global::App.Bindings.Sources;
 using ArmyEvents;
 using ArmyManagement;
 using ArmyUi;
-using eh;
+using global::Dependency;
 using Game.Client;
 using Messages;
 

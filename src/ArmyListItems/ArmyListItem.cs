@@ -1,8 +1,8 @@
 using App;
 using App.Bindings2;
 using App.Text2;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using PlayerStatus;
 namespace ArmyListItems
 {

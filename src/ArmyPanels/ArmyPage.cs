@@ -1,6 +1,6 @@
 namespace ArmyPanels
 {
-	using ahx;
+	using global::Controls;
 	using App;
 	using App.Army.Apply;
 	using App.Army.Create;

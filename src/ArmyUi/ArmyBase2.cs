@@ -1,12 +1,12 @@
 using Annotations;
-using ahx;
-using aqf;
+using global::Controls;
+using global::App.Bindings.Sources;
 using ArmyInfoData;
 using ArmyPanels;
 using ArmyViewModels;
 using Controls;
 using CustomControls;
-using eh;
+using global::Dependency;
 
 namespace ArmyUi
 {

@@ -6,13 +6,13 @@ namespace ArmyViewModels
 	using App.Events.Groups;
 	using App.Localization;
 	using App.Text2;
-	using aqf;
+	using global::App.Bindings.Sources;
 	using ArmyEvents;
 	using ArmyManagement;
 	using ArmyPanels;
 	using ArmyTypeHolders;
 	using Client.Utilities;
-	using eh;
+	using global::Dependency;
 	using GameDefinitions;
 	using Messages;
 	using MyArmyView;

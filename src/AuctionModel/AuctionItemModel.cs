@@ -5,7 +5,7 @@ namespace AuctionModel
     /// One row in the auction list, built from a Purchase. Its text, colour and icon are looked up
     /// from the item table by itemId.
     /// </summary>
-    public  class AuctionItemModel : eh.ViewModelBase
+    public  class AuctionItemModel : global::Dependency.ViewModelBase
     {
         public static App.Bindings2.BindableProperty  IconPath; 
         public static App.Bindings2.BindableProperty  ItemNameText; 
@@ -26,16 +26,16 @@ namespace AuctionModel
         {
             // The icon default is the literal string "null", not a null reference, to match the
             // icon value used when an item has no icon.
-            IconPath = App.Bindings2.BindableProperty.Register("icon", typeof(string), typeof(AuctionItemModel), new aqf.PropertyMetadata("null"));
-            ItemNameText = App.Bindings2.BindableProperty.Register("ItemName", typeof(string), typeof(AuctionItemModel), new aqf.PropertyMetadata(""));
-            PlayerName = App.Bindings2.BindableProperty.Register("PlayerName", typeof(string), typeof(AuctionItemModel), new aqf.PropertyMetadata(""));
-            MoneyText = App.Bindings2.BindableProperty.Register("Money", typeof(string), typeof(AuctionItemModel), new aqf.PropertyMetadata(""));
-            NumText = App.Bindings2.BindableProperty.Register("num", typeof(string), typeof(AuctionItemModel), new aqf.PropertyMetadata(""));
-            BuyEnabled = App.Bindings2.BindableProperty.Register("BtnEnabled", typeof(bool), typeof(AuctionItemModel), new aqf.PropertyMetadata(false));
-            MaxVisibility = App.Bindings2.BindableProperty.Register("max", typeof(x.GuiCore.Visibility), typeof(AuctionItemModel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
-            QualityValue = App.Bindings2.BindableProperty.Register("Quality", typeof(int), typeof(AuctionItemModel), new aqf.PropertyMetadata(1));
-            SecondaryButtonEnabled = App.Bindings2.BindableProperty.Register("BtnEnabled1", typeof(bool), typeof(AuctionItemModel), new aqf.PropertyMetadata(false));
-            ItemCountText = App.Bindings2.BindableProperty.Register("ItemNum", typeof(string), typeof(AuctionItemModel), new aqf.PropertyMetadata(""));
+            IconPath = App.Bindings2.BindableProperty.Register("icon", typeof(string), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata("null"));
+            ItemNameText = App.Bindings2.BindableProperty.Register("ItemName", typeof(string), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            PlayerName = App.Bindings2.BindableProperty.Register("PlayerName", typeof(string), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            MoneyText = App.Bindings2.BindableProperty.Register("Money", typeof(string), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            NumText = App.Bindings2.BindableProperty.Register("num", typeof(string), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            BuyEnabled = App.Bindings2.BindableProperty.Register("BtnEnabled", typeof(bool), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(false));
+            MaxVisibility = App.Bindings2.BindableProperty.Register("max", typeof(x.GuiCore.Visibility), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+            QualityValue = App.Bindings2.BindableProperty.Register("Quality", typeof(int), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(1));
+            SecondaryButtonEnabled = App.Bindings2.BindableProperty.Register("BtnEnabled1", typeof(bool), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(false));
+            ItemCountText = App.Bindings2.BindableProperty.Register("ItemNum", typeof(string), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(""));
         }
 
         public AuctionItemModel( App.Purchases.Purchase   purchase) : base()

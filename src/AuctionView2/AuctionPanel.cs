@@ -7,7 +7,7 @@ namespace AuctionView2
     /// View model for the auction screen. It is built once, requests auction data, and rebuilds its
     /// item list on every AuctionInfo message until it is disposed.
     /// </summary>
-    public class AuctionPanel : eh.ViewModelBase, IDisposable
+    public class AuctionPanel : global::Dependency.ViewModelBase, IDisposable
     {
         /// <summary>
         /// The field names differ from the registered binding names (for example Cost10Text is
@@ -44,28 +44,28 @@ namespace AuctionView2
 
         static AuctionPanel()
         {
-            AuctionItems = App.Bindings2.BindableProperty.Register("AuctionItems", typeof(App.Collections.ObservableList<AuctionModel.AuctionItemModel>), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            AuctionItems = App.Bindings2.BindableProperty.Register("AuctionItems", typeof(App.Collections.ObservableList<AuctionModel.AuctionItemModel>), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
             // Registered as "SelecteItem". Bindings must use that exact spelling.
-            SelectedItem = App.Bindings2.BindableProperty.Register("SelecteItem", typeof(AuctionModel.AuctionItemModel), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
-            TimeText = App.Bindings2.BindableProperty.Register("Time", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
-            BuyVisibility = App.Bindings2.BindableProperty.Register("Buy", typeof(x.GuiCore.Visibility), typeof(AuctionPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
-            GoodsVisibility = App.Bindings2.BindableProperty.Register("Goods", typeof(x.GuiCore.Visibility), typeof(AuctionPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible));
-            ItemPriceText = App.Bindings2.BindableProperty.Register("ItemPrice", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
-            ItemNameText = App.Bindings2.BindableProperty.Register("ItemName", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
-            ItemIcon = App.Bindings2.BindableProperty.Register("ItemIcon", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
-            ItemDescription = App.Bindings2.BindableProperty.Register("ItemDes", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
-            ItemMaxCountText = App.Bindings2.BindableProperty.Register("ItemMaxCount", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
-            ItemHonorText = App.Bindings2.BindableProperty.Register("ItemHonor", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
-            Cost10Text = App.Bindings2.BindableProperty.Register("Shi", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
-            Cost100Text = App.Bindings2.BindableProperty.Register("Bai", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
-            Cost500Text = App.Bindings2.BindableProperty.Register("Qian", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
-            NextTimeText = App.Bindings2.BindableProperty.Register("nexttime", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
-            NoteText = App.Bindings2.BindableProperty.Register("note", typeof(string), typeof(AuctionPanel), new aqf.PropertyMetadata(null));
+            SelectedItem = App.Bindings2.BindableProperty.Register("SelecteItem", typeof(AuctionModel.AuctionItemModel), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            TimeText = App.Bindings2.BindableProperty.Register("Time", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            BuyVisibility = App.Bindings2.BindableProperty.Register("Buy", typeof(x.GuiCore.Visibility), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+            GoodsVisibility = App.Bindings2.BindableProperty.Register("Goods", typeof(x.GuiCore.Visibility), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));
+            ItemPriceText = App.Bindings2.BindableProperty.Register("ItemPrice", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            ItemNameText = App.Bindings2.BindableProperty.Register("ItemName", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            ItemIcon = App.Bindings2.BindableProperty.Register("ItemIcon", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            ItemDescription = App.Bindings2.BindableProperty.Register("ItemDes", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            ItemMaxCountText = App.Bindings2.BindableProperty.Register("ItemMaxCount", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            ItemHonorText = App.Bindings2.BindableProperty.Register("ItemHonor", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Cost10Text = App.Bindings2.BindableProperty.Register("Shi", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Cost100Text = App.Bindings2.BindableProperty.Register("Bai", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Cost500Text = App.Bindings2.BindableProperty.Register("Qian", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            NextTimeText = App.Bindings2.BindableProperty.Register("nexttime", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            NoteText = App.Bindings2.BindableProperty.Register("note", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
             // Registered as "heigt". Bindings must use that exact spelling.
-            HeightValue = App.Bindings2.BindableProperty.Register("heigt", typeof(int), typeof(AuctionPanel), new aqf.PropertyMetadata(0));
-            DoubleVisibility = App.Bindings2.BindableProperty.Register("double", typeof(x.GuiCore.Visibility), typeof(AuctionPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible));
+            HeightValue = App.Bindings2.BindableProperty.Register("heigt", typeof(int), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(0));
+            DoubleVisibility = App.Bindings2.BindableProperty.Register("double", typeof(x.GuiCore.Visibility), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));
             // Defaults to 1, so the quality colour has a value before any item has been selected.
-            QualityValue = App.Bindings2.BindableProperty.Register("Quality", typeof(int), typeof(AuctionPanel), new aqf.PropertyMetadata(1));
+            QualityValue = App.Bindings2.BindableProperty.Register("Quality", typeof(int), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(1));
         }
 
         /// <summary>

@@ -2,8 +2,8 @@ namespace BagItems
 {
     using App.Bindings2;
     using App.ItemRecords;
-    using aqf;
-    using eh;
+    using global::App.Bindings.Sources;
+    using global::Dependency;
     using Visibility = App2.GuiCore.Visibility;
 
     /// <summary>

@@ -1,5 +1,5 @@
 using System.Collections;
-using ahx;
+using global::Controls;
 using ala;
 using api;
 using App;

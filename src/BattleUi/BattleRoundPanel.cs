@@ -1,4 +1,4 @@
-using ahx;
+using global::Controls;
 using aiv;
 using App;
 using App.Attributes;
@@ -7,7 +7,7 @@ using App.Bindings2;
 using App.Scenes;
 using App.Text;
 using App.Ui.Labels;
-using aqf;
+using global::App.Bindings.Sources;
 using BattleViews;
 using Client.Utilities;
 using GameDefinitions;

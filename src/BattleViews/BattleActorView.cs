@@ -6,45 +6,45 @@ namespace BattleViews
 	/// View model for one fighter's portrait panel; it subscribes to battle events in its
 	/// constructor, and Release stops its tasks and destroys any skill effects still alive.
 	/// </summary>
-	public class BattleActorView : eh.ViewModelBase
+	public class BattleActorView : global::Dependency.ViewModelBase
 	{
 		private const int m_skillMaxNum = 100;
 
-		public static App.Bindings2.BindableProperty IconProperty = App.Bindings2.BindableProperty.Register("Icon", typeof(string), typeof(BattleActorView), new aqf.PropertyMetadata(""));
+		public static App.Bindings2.BindableProperty IconProperty = App.Bindings2.BindableProperty.Register("Icon", typeof(string), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(""));
 
-		public static App.Bindings2.BindableProperty QualityProperty = App.Bindings2.BindableProperty.Register("Quality", typeof(int), typeof(BattleActorView), new aqf.PropertyMetadata(0));
+		public static App.Bindings2.BindableProperty QualityProperty = App.Bindings2.BindableProperty.Register("Quality", typeof(int), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(0));
 
-		public static App.Bindings2.BindableProperty HpProperty = App.Bindings2.BindableProperty.Register("Hp", typeof(float), typeof(BattleActorView), new aqf.PropertyMetadata(0f));
+		public static App.Bindings2.BindableProperty HpProperty = App.Bindings2.BindableProperty.Register("Hp", typeof(float), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(0f));
 
-		public static App.Bindings2.BindableProperty EpProperty = App.Bindings2.BindableProperty.Register("Ep", typeof(float), typeof(BattleActorView), new aqf.PropertyMetadata(0f));
+		public static App.Bindings2.BindableProperty EpProperty = App.Bindings2.BindableProperty.Register("Ep", typeof(float), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(0f));
 
-		public static App.Bindings2.BindableProperty HeadAtlasProperty = App.Bindings2.BindableProperty.Register("HeadAtlas", typeof(string), typeof(BattleActorView), new aqf.PropertyMetadata("Head80"));
+		public static App.Bindings2.BindableProperty HeadAtlasProperty = App.Bindings2.BindableProperty.Register("HeadAtlas", typeof(string), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata("Head80"));
 
-		public static App.Bindings2.BindableProperty SkillNameProperty = App.Bindings2.BindableProperty.Register("SkillName", typeof(string), typeof(BattleActorView), new aqf.PropertyMetadata(""));
+		public static App.Bindings2.BindableProperty SkillNameProperty = App.Bindings2.BindableProperty.Register("SkillName", typeof(string), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(""));
 
-		public static App.Bindings2.BindableProperty HaveHpProperty = App.Bindings2.BindableProperty.Register("HaveHp", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible));
+		public static App.Bindings2.BindableProperty HaveHpProperty = App.Bindings2.BindableProperty.Register("HaveHp", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));
 
-		public static App.Bindings2.BindableProperty HaveEpProperty = App.Bindings2.BindableProperty.Register("HaveEp", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+		public static App.Bindings2.BindableProperty HaveEpProperty = App.Bindings2.BindableProperty.Register("HaveEp", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
 
-		public static App.Bindings2.BindableProperty RangeProperty = App.Bindings2.BindableProperty.Register("Range", typeof(string), typeof(BattleActorView), new aqf.PropertyMetadata(""));
+		public static App.Bindings2.BindableProperty RangeProperty = App.Bindings2.BindableProperty.Register("Range", typeof(string), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(""));
 
-		public static App.Bindings2.BindableProperty HaveSkillProperty = App.Bindings2.BindableProperty.Register("HaveSkill", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+		public static App.Bindings2.BindableProperty HaveSkillProperty = App.Bindings2.BindableProperty.Register("HaveSkill", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
 
-		public static App.Bindings2.BindableProperty ActorIndexProperty = App.Bindings2.BindableProperty.Register("ActorIndex", typeof(string), typeof(BattleActorView), new aqf.PropertyMetadata(""));
+		public static App.Bindings2.BindableProperty ActorIndexProperty = App.Bindings2.BindableProperty.Register("ActorIndex", typeof(string), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(""));
 
-		public static App.Bindings2.BindableProperty ActionProperty = App.Bindings2.BindableProperty.Register("Action", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+		public static App.Bindings2.BindableProperty ActionProperty = App.Bindings2.BindableProperty.Register("Action", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
 
-		public static App.Bindings2.BindableProperty DamageProperty = App.Bindings2.BindableProperty.Register("Damage", typeof(string), typeof(BattleActorView), new aqf.PropertyMetadata(""));
+		public static App.Bindings2.BindableProperty DamageProperty = App.Bindings2.BindableProperty.Register("Damage", typeof(string), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(""));
 
-		public static App.Bindings2.BindableProperty ShowKillDamageProperty = App.Bindings2.BindableProperty.Register("ShowKillDamage", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+		public static App.Bindings2.BindableProperty ShowKillDamageProperty = App.Bindings2.BindableProperty.Register("ShowKillDamage", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
 
-		public static App.Bindings2.BindableProperty NpcTextProperty = App.Bindings2.BindableProperty.Register("NpcText", typeof(string), typeof(BattleActorView), new aqf.PropertyMetadata(""));
+		public static App.Bindings2.BindableProperty NpcTextProperty = App.Bindings2.BindableProperty.Register("NpcText", typeof(string), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(""));
 
-		public static App.Bindings2.BindableProperty IsNpcProperty = App.Bindings2.BindableProperty.Register("IsNpc", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+		public static App.Bindings2.BindableProperty IsNpcProperty = App.Bindings2.BindableProperty.Register("IsNpc", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
 
-		public static App.Bindings2.BindableProperty StarIconProperty = App.Bindings2.BindableProperty.Register("StarIcon", typeof(string), typeof(BattleActorView), new aqf.PropertyMetadata(""));
+		public static App.Bindings2.BindableProperty StarIconProperty = App.Bindings2.BindableProperty.Register("StarIcon", typeof(string), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(""));
 
-		public static App.Bindings2.BindableProperty HaveStarIconProperty = App.Bindings2.BindableProperty.Register("HaveStarIcon", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+		public static App.Bindings2.BindableProperty HaveStarIconProperty = App.Bindings2.BindableProperty.Register("HaveStarIcon", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
 
 		public alf.BattleUnitConfig Actor;
 		private GameObject m_playerEffect;

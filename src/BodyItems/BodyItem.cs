@@ -5,8 +5,8 @@ namespace BodyItems
     using App.ItemRecords;
     using App.Items2;
     using App.Text2;
-    using aqf;
-    using eh;
+    using global::App.Bindings.Sources;
+    using global::Dependency;
     using GameData.Levels;
     using Talismans;
     using Visibility = App2.GuiCore.Visibility;

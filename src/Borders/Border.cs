@@ -1,7 +1,7 @@
-using aqf;
+using global::App.Bindings.Sources;
 using aiu;
 using aiv;
-using eh;
+using global::Dependency;
 using App.Bindings2;
 using Containers;
 using Widgets;

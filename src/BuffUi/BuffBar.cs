@@ -1,11 +1,11 @@
 using aiu;
 using aiv;
 using Annotations;
-using aqf;
+using global::App.Bindings.Sources;
 using BuffBarData;
 using Controls;
 using CustomControls;
-using eh;
+using global::Dependency;
 
 namespace BuffUi
 {

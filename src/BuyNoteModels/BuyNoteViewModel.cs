@@ -1,4 +1,4 @@
-using eh;
+using global::Dependency;
 using App.Bindings2;
 
 
@@ -13,7 +13,7 @@ namespace BuyNoteModels
 		/// <summary>
 		/// Bound changes to Message are copied into the plain message field for the dialog to read.
 		/// </summary>
-		public static BindableProperty MessageProperty = BindableProperty.Register("Message", typeof (string), typeof (BuyNoteViewModel), new aqf.PropertyMetadata(""));
+		public static BindableProperty MessageProperty = BindableProperty.Register("Message", typeof (string), typeof (BuyNoteViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
 
 		public string message;
 		#endregion

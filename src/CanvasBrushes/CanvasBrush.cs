@@ -1,5 +1,5 @@
 using ek;
-using aqf;
+using global::App.Bindings.Sources;
 using App.Bindings2;
 using App.Brushes;
 using App.Templates;

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using eh;
+using global::Dependency;
 using aqe;
-using aqf;
+using global::App.Bindings.Sources;
 using aiu;
 using aiv;
 using Annotations;

@@ -1,10 +1,10 @@
 using System;using System.Collections;using UnityEngine;
 using agv;
-using ahx;
+using global::Controls;
 using aiv;
 using alt;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using Annotations;
 using App;
 using App.Bindings2;

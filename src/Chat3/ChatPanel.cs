@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ahx;
+using global::Controls;
 using aiv;
 using aix;
 using App;

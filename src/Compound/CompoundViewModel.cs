@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using eh;
-using aqf;
+using global::Dependency;
+using global::App.Bindings.Sources;
 using Ui;
 using App;
 using App.Bindings2;

@@ -12,21 +12,21 @@ namespace ConfirmDialogs
     /// <summary>
     /// 合并处理对对话框上数据的检查和删除
     /// </summary>
-    public class ConfirmDialog : eh.ViewModelBase, System.IDisposable
+    public class ConfirmDialog : global::Dependency.ViewModelBase, System.IDisposable
     {
         // 成员属性
 
-        public static BindableProperty TextProperty = BindableProperty.Register("Text", typeof(string), typeof(ConfirmDialog), new aqf.PropertyMetadata(null));
+        public static BindableProperty TextProperty = BindableProperty.Register("Text", typeof(string), typeof(ConfirmDialog), new global::App.Bindings.Sources.PropertyMetadata(null));
         /// <summary>
         /// The registered names ("OKText", "BtnOK", and the others) are what view bindings look up.
         /// Renaming the C# field is fine, but changing the string breaks the binding.
         /// </summary>
-        public static BindableProperty OkTextProperty = BindableProperty.Register("OKText", typeof(string), typeof(ConfirmDialog), new aqf.PropertyMetadata(null));
-        public static BindableProperty CancelTextProperty = BindableProperty.Register("CancelText", typeof(string), typeof(ConfirmDialog), new aqf.PropertyMetadata(null));
-        public static BindableProperty HaveOptionProperty = BindableProperty.Register("HaveOption", typeof(App2.GuiCore.Visibility), typeof(ConfirmDialog), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
-        public static BindableProperty BtnOkProperty = BindableProperty.Register("BtnOK", typeof(App2.GuiCore.Visibility), typeof(ConfirmDialog), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
-        public static BindableProperty BtnOkCancelProperty = BindableProperty.Register("BtnOKCancel", typeof(App2.GuiCore.Visibility), typeof(ConfirmDialog), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Visible));
-        public static BindableProperty CheckedProperty = BindableProperty.Register("Checked", typeof(bool), typeof(ConfirmDialog), new aqf.PropertyMetadata(false));
+        public static BindableProperty OkTextProperty = BindableProperty.Register("OKText", typeof(string), typeof(ConfirmDialog), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty CancelTextProperty = BindableProperty.Register("CancelText", typeof(string), typeof(ConfirmDialog), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty HaveOptionProperty = BindableProperty.Register("HaveOption", typeof(App2.GuiCore.Visibility), typeof(ConfirmDialog), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty BtnOkProperty = BindableProperty.Register("BtnOK", typeof(App2.GuiCore.Visibility), typeof(ConfirmDialog), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty BtnOkCancelProperty = BindableProperty.Register("BtnOKCancel", typeof(App2.GuiCore.Visibility), typeof(ConfirmDialog), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
+        public static BindableProperty CheckedProperty = BindableProperty.Register("Checked", typeof(bool), typeof(ConfirmDialog), new global::App.Bindings.Sources.PropertyMetadata(false));
 
         /// <summary>
         /// Callbacks are stored here; the dialog never calls them itself, whoever drives the view

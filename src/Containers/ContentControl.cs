@@ -4,9 +4,9 @@ namespace Containers
     using aiv;
     using Annotations;
     using App.Bindings2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using Controls;
-    using eh;
+    using global::Dependency;
     using System;
     using System.Collections;
     using UiFactories;

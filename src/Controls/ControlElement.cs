@@ -8,11 +8,11 @@ namespace Controls
     using App.Brushes;
     using App.Sprites;
     using App.Templates;
-    using aqf;
+    using global::App.Bindings.Sources;
     using aqg;
     using CanvasBrushes;
     using Canvases;
-    using eh;
+    using global::Dependency;
     using GuiCore.MonoBehavior;
     using Panels;
     using SolidBrushes;

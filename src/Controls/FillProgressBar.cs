@@ -36,10 +36,10 @@ namespace Controls
 		/// </summary>
 		static FillProgressBar ()
 		{
-			SpriteNameProperty = global::App.Bindings2.BindableProperty.Register ( "SpriteName", typeof ( string ), typeof ( global::Controls.FillProgressBar ), new global::aqf.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			DirectionProperty = global::App.Bindings2.BindableProperty.Register ( "Direction", typeof ( global::Controls.FillProgressBar.Direction ), typeof ( global::Controls.FillProgressBar ), new global::aqf.PropertyMetadata ( global::Controls.FillProgressBar.Direction.Horizontal, (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			AmountProperty = global::App.Bindings2.BindableProperty.Register ( "Amount", typeof ( float ), typeof ( global::Controls.FillProgressBar ), new global::aqf.PropertyMetadata ( 1F ) );
-			InvertProperty = global::App.Bindings2.BindableProperty.Register ( "Invert", typeof ( bool ), typeof ( global::Controls.FillProgressBar ), new global::aqf.PropertyMetadata ( false ) );
+			SpriteNameProperty = global::App.Bindings2.BindableProperty.Register ( "SpriteName", typeof ( string ), typeof ( global::Controls.FillProgressBar ), new global::App.Bindings.Sources.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			DirectionProperty = global::App.Bindings2.BindableProperty.Register ( "Direction", typeof ( global::Controls.FillProgressBar.Direction ), typeof ( global::Controls.FillProgressBar ), new global::App.Bindings.Sources.PropertyMetadata ( global::Controls.FillProgressBar.Direction.Horizontal, (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			AmountProperty = global::App.Bindings2.BindableProperty.Register ( "Amount", typeof ( float ), typeof ( global::Controls.FillProgressBar ), new global::App.Bindings.Sources.PropertyMetadata ( 1F ) );
+			InvertProperty = global::App.Bindings2.BindableProperty.Register ( "Invert", typeof ( bool ), typeof ( global::Controls.FillProgressBar ), new global::App.Bindings.Sources.PropertyMetadata ( false ) );
 			global::UiMarkup.MarkupLoader.RegisterConverter ( new global::App.Converters.Enum.EnumConverter<global::Controls.FillProgressBar.Direction> () );
 		}
 

@@ -65,20 +65,20 @@ namespace Controls
 		/// </summary>
 		static StateButton ()
 		{
-			NormalStateProperty = global::App.Bindings2.BindableProperty.Register ( "NormalState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::aqf.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			HoverStateProperty = global::App.Bindings2.BindableProperty.Register ( "HoverState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::aqf.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			PressedStateProperty = global::App.Bindings2.BindableProperty.Register ( "PressedState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::aqf.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			DisabledStateProperty = global::App.Bindings2.BindableProperty.Register ( "DisabledState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::aqf.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			NormalStateProperty = global::App.Bindings2.BindableProperty.Register ( "NormalState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			HoverStateProperty = global::App.Bindings2.BindableProperty.Register ( "HoverState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			PressedStateProperty = global::App.Bindings2.BindableProperty.Register ( "PressedState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			DisabledStateProperty = global::App.Bindings2.BindableProperty.Register ( "DisabledState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
 			FontProperty = global::App.Ui.Labels.Label2.FontProperty.AddOwner ( typeof ( global::Controls.StateButton ) );
 			TextProperty = global::App.Ui.Labels.Label2.TextProperty.AddOwner ( typeof ( global::Controls.StateButton ) );
-			NormalColorProperty = global::App.Bindings2.BindableProperty.Register ( "NormalColor", typeof ( string ), typeof ( global::Controls.StateButton ), new global::aqf.PropertyMetadata ( "c1", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			DisabledColorProperty = global::App.Bindings2.BindableProperty.Register ( "DisabledColor", typeof ( string ), typeof ( global::Controls.StateButton ), new global::aqf.PropertyMetadata ( "c10", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			LineWidthProperty = global::App.Bindings2.BindableProperty.Register ( "LineWidth", typeof ( int ), typeof ( global::Controls.StateButton ), new global::aqf.PropertyMetadata ( 0, (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			ClickSoundProperty = global::App.Bindings2.BindableProperty.Register ( "ClickSound", typeof ( string ), typeof ( global::Controls.StateButton ), new global::aqf.PropertyMetadata ( "button01", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			FontSizeProperty = global::App.Bindings2.BindableProperty.Register ( "FontSize", typeof ( int ), typeof ( global::Controls.StateButton ), new global::aqf.PropertyMetadata ( 16, (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			NormalColorProperty = global::App.Bindings2.BindableProperty.Register ( "NormalColor", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "c1", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			DisabledColorProperty = global::App.Bindings2.BindableProperty.Register ( "DisabledColor", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "c10", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			LineWidthProperty = global::App.Bindings2.BindableProperty.Register ( "LineWidth", typeof ( int ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( 0, (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			ClickSoundProperty = global::App.Bindings2.BindableProperty.Register ( "ClickSound", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "button01", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			FontSizeProperty = global::App.Bindings2.BindableProperty.Register ( "FontSize", typeof ( int ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( 16, (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
 			ClickEvent = global::App.Eventing.EventRegistration.RegisterEvent ( "Click", typeof ( global::aij.dpu ), typeof ( global::Controls.StateButton ) );
 			PressedEvent = global::App.Eventing.EventRegistration.RegisterEvent ( "Pressed", typeof ( global::ail.dpw ), typeof ( global::Controls.StateButton ) );
-			global::eh.ViewModelBase.ClassRegistry.SetTypeMetadata ( typeof ( global::Controls.StateButton ), new global::aqf.PropertyMetadata ( "Button", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata ( typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "Button", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
 		}
 
 

@@ -5,7 +5,7 @@ using apz;
 using aqa;
 using aqb;
 using aqc;
-using aqf;
+using global::App.Bindings.Sources;
 using aqg;
 using App.Bindings2;
 using App.Eventing;

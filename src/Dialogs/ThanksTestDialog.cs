@@ -6,7 +6,7 @@ namespace Dialogs
     [Name("UI_ThanksTest")]
     internal class ThanksTestDialog : BaseWindow
     {
-        private void Confirm(ahx.StateButton btn)
+        private void Confirm(global::Controls.StateButton btn)
         {
             Release();
         }

@@ -10,7 +10,7 @@ using Panels;
 using UiFactories;
 using UiMarkup;
 using Widgets;
-using aqf;
+using global::App.Bindings.Sources;
 using ait;
 using aiu;
 using aiv;
@@ -45,7 +45,7 @@ namespace Docking
 		{
 			// Registers the enum converter so Orientation can be set from markup by name.
 			MarkupLoader.RegisterConverter(new App.Converters.Enum.EnumConverter<DockButtonsBar.BarOrientation>());
-			eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(DockButtonsBar), new PropertyMetadata("DockButtonsBar", null));
+			global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(DockButtonsBar), new PropertyMetadata("DockButtonsBar", null));
 		}
 		public DockButtonsBar.BarOrientation Orientation
 		{

@@ -13,7 +13,7 @@ using DropValidation;
 using UiFactories;
 using UiMarkup;
 using Widgets;
-using aqf;
+using global::App.Bindings.Sources;
 using aiv;
 
 namespace DragDrop
@@ -48,7 +48,7 @@ namespace DragDrop
 		}
 		static DragDropObject()
 		{
-			eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(DragDropObject), new PropertyMetadata("DragDropObject"));
+			global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(DragDropObject), new PropertyMetadata("DragDropObject"));
 		}
 		public bool DragContent
 		{

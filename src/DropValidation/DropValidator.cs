@@ -1,6 +1,6 @@
 namespace DropValidation
 {
-	public class DropValidator : eh.ViewModelBase
+	public class DropValidator : global::Dependency.ViewModelBase
 	{
 		public static void Dummy()
 		{

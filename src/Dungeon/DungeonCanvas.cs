@@ -27,7 +27,7 @@ namespace Dungeon
 		}
 		static DungeonCanvas()
 		{
-			eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(DungeonCanvas), new aqf.PropertyMetadata("DungeonCanvas"));
+			global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(DungeonCanvas), new global::App.Bindings.Sources.PropertyMetadata("DungeonCanvas"));
 		}
 		public override void ArrangeOverride(ArrangeRect rect)
 		{

@@ -5,7 +5,7 @@ using ArmyBattleViewModel;
 using Game.Client;
 using HeroDungeons;
 using Ui;
-using ahx;
+using global::Controls;
 using ur;
 
 namespace DungeonHeroes

@@ -23,7 +23,7 @@ namespace DungeonRaids
             DataContext = new App.Dungeons.DungeonSweepViewModel();
             viewModel = DataContext as App.Dungeons.DungeonSweepViewModel;
         }
-        private void Close(ahx.StateButton btn)
+        private void Close(global::Controls.StateButton btn)
         {
             Release();
         }
@@ -52,7 +52,7 @@ namespace DungeonRaids
                 }
             }
         }
-        public void BugHp(ahx.StateButton btn)
+        public void BugHp(global::Controls.StateButton btn)
         {
             App.GameGlobals.abht().GetLocalPlayerState().wds();
         }
@@ -62,7 +62,7 @@ namespace DungeonRaids
         /// count, a choice dialog is shown first: one button sends the request and the other opens
         /// VIP payment.
         /// </summary>
-        private void ClickStartRaids(ahx.StateButton btn)
+        private void ClickStartRaids(global::Controls.StateButton btn)
         {
             App.Localization.TextLocalizer localizer;
             int level, flag;
@@ -101,19 +101,19 @@ namespace DungeonRaids
             }
             viewModel.SetButtonsEnabled(true);
         }
-        private void ClickAdd(ahx.StateButton btn)
+        private void ClickAdd(global::Controls.StateButton btn)
         {
             viewModel.ChangePage(x.Game.GUI.AutoNumType.Add);
         }
-        private void ClickJian(ahx.StateButton btn)
+        private void ClickJian(global::Controls.StateButton btn)
         {
             viewModel.ChangePage(x.Game.GUI.AutoNumType.Sub);
         }
-        private void ClickMax(ahx.StateButton btn)
+        private void ClickMax(global::Controls.StateButton btn)
         {
             viewModel.ChangePage(x.Game.GUI.AutoNumType.Max);
         }
-        private void ClickAutoBattleCanel(ahx.StateButton btn)
+        private void ClickAutoBattleCanel(global::Controls.StateButton btn)
         {
             Game.Client.RequestSender.GetInstance().SendNoArgRequestC();
         }
@@ -121,7 +121,7 @@ namespace DungeonRaids
         /// The skip cost is 3 per started 180 units of remaining time, rounded up. For example, 360
         /// gives 6 and 361 gives 9.
         /// </summary>
-        private void ClickClearTime(ahx.StateButton btn)
+        private void ClickClearTime(global::Controls.StateButton btn)
         {
             int time;
             if ((int)viewModel.RemainingTime % 180 == 0)

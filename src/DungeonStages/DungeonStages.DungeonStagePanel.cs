@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using aqf;
+using global::App.Bindings.Sources;
 using App;
 using App.Bindings2;
 using App.Events.Groups;
 using App.Pairs2;
 using App.Scenes;
 using ArmyEvents;
-using eh;
+using global::Dependency;
 using ItemWrappers;
 using Messages;
 using StageRef = ItemWrappers.ItemRef<App.Scenes.SceneEntry>;

@@ -1,7 +1,7 @@
 using ItemWrappers;
 using Messages;
 using App;
-using aqf;
+using global::App.Bindings.Sources;
 using App.Bindings2;
 using App.Collections;
 using App.Config.Scenes;
@@ -14,7 +14,7 @@ using App.Text2;
 using ArmyEvents;
 using DungeonState;
 using GameDefinitions;
-using eh;
+using global::Dependency;
 using TabIconViews;
 using System;
 using System.Collections.Generic;

@@ -31,7 +31,7 @@ using Trades;
 using UiFactories;
 using Widgets;
 using amf;
-using aqf;
+using global::App.Bindings.Sources;
 using vk;
 using vl;
 
@@ -42,7 +42,7 @@ namespace Enchanting
 	/// armour slot radio buttons and the before/after attribute lists, and keeps them in step with
 	/// the local player state through two event subscriptions that must be released in Dispose.
 	/// </summary>
-	internal class EnchantPanel : eh.ViewModelBase, IDisposable
+	internal class EnchantPanel : global::Dependency.ViewModelBase, IDisposable
 	{
 		public static BindableProperty SelectEnchantBag;
 

@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
-using eh;
-using aqf;
+using global::Dependency;
+using global::App.Bindings.Sources;
 using bis;
 using App;
 using App.Bindings2;

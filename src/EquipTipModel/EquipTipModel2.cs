@@ -5,7 +5,7 @@ namespace EquipTipModel
     /// Tooltip data for the item id and bag held by the HUD manager when the model is constructed.
     /// Later changes there are not picked up.
     /// </summary>
-    internal  class EquipTipModel2 : eh.ViewModelBase
+    internal  class EquipTipModel2 : global::Dependency.ViewModelBase
     {
         public static App.Bindings2.BindableProperty  ArmorAttributes; 
         public static App.Bindings2.BindableProperty  WeaponLimit; 
@@ -23,16 +23,16 @@ namespace EquipTipModel
 
         static EquipTipModel2()
         {
-            ArmorAttributes = App.Bindings2.BindableProperty.Register("ArmorAttribute", typeof(App.Collections.ObservableList<vk.StatLabel>), typeof(EquipTipModel2), new aqf.PropertyMetadata(null));
-            WeaponLimit = App.Bindings2.BindableProperty.Register("WeaponLimit", typeof(string), typeof(EquipTipModel2), new aqf.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
-            WeaponName = App.Bindings2.BindableProperty.Register("WeaponName", typeof(string), typeof(EquipTipModel2), new aqf.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
-            JobLimit = App.Bindings2.BindableProperty.Register("JobLimit", typeof(string), typeof(EquipTipModel2), new aqf.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
-            LevelLimit = App.Bindings2.BindableProperty.Register("LevelLimit", typeof(string), typeof(EquipTipModel2), new aqf.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
-            CurIcon = App.Bindings2.BindableProperty.Register("CurIcon", typeof(string), typeof(EquipTipModel2), new aqf.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
-            CurQuality = App.Bindings2.BindableProperty.Register("CurQuality", typeof(int), typeof(EquipTipModel2), new aqf.PropertyMetadata(0, (App.Bindings2.BindableProperty.ValueChangedHandler)null));
+            ArmorAttributes = App.Bindings2.BindableProperty.Register("ArmorAttribute", typeof(App.Collections.ObservableList<vk.StatLabel>), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata(null));
+            WeaponLimit = App.Bindings2.BindableProperty.Register("WeaponLimit", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
+            WeaponName = App.Bindings2.BindableProperty.Register("WeaponName", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
+            JobLimit = App.Bindings2.BindableProperty.Register("JobLimit", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
+            LevelLimit = App.Bindings2.BindableProperty.Register("LevelLimit", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
+            CurIcon = App.Bindings2.BindableProperty.Register("CurIcon", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
+            CurQuality = App.Bindings2.BindableProperty.Register("CurQuality", typeof(int), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata(0, (App.Bindings2.BindableProperty.ValueChangedHandler)null));
             // Defaults to Collapsed. It becomes Visible only when the ChatRoom:WatchEquip width is
             // 638.
-            IsChatRoomVisibility = App.Bindings2.BindableProperty.Register("IsChatRoom", typeof(x.GuiCore.Visibility), typeof(EquipTipModel2), new aqf.PropertyMetadata(x.GuiCore.Visibility.Collapsed, (App.Bindings2.BindableProperty.ValueChangedHandler)null));
+            IsChatRoomVisibility = App.Bindings2.BindableProperty.Register("IsChatRoom", typeof(x.GuiCore.Visibility), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Collapsed, (App.Bindings2.BindableProperty.ValueChangedHandler)null));
         }
 
         public EquipTipModel2( EquipTipView.EquipTipPanel   panel) : base()

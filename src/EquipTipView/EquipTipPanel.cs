@@ -11,7 +11,7 @@ namespace EquipTipView
     {
         public Widgets.GuiElement EmptyButton;
 
-        public void Close(ahx.StateButton btn)
+        public void Close(global::Controls.StateButton btn)
 	    {
 		    Release();
 	    }

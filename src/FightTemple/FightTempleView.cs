@@ -1,5 +1,5 @@
 using System;
-using ahx;
+using global::Controls;
 using aix;
 using App;
 using App.Attributes;

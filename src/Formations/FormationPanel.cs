@@ -35,7 +35,7 @@ namespace Formations
         /// 按下卸下按钮
         /// </summary>
         /// <param name="btn"></param>
-        private void PutDown(ahx.StateButton btn)
+        private void PutDown(global::Controls.StateButton btn)
         {
             FormationViewModel fd = DataContext as FormationViewModel;
 

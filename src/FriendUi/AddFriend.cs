@@ -1,4 +1,4 @@
-using ahx;
+using global::Controls;
 using App.Attributes;
 using App.Ui.Inputs;
 using Client.Utilities;

@@ -1,8 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using eh;
-using aqf;
+using global::Dependency;
+using global::App.Bindings.Sources;
 using App;
 using App.Bindings2;
 using App.Collections;

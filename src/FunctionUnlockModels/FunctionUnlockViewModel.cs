@@ -1,8 +1,8 @@
 using App;
 using App.Bindings2;
 using App.Events;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using GameData.FunctionUnlock;
 using ItemWrappers;
 using Messages;

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using ahx;
+using global::Controls;
 using App;
 using App.Attributes;
 using App.DataTables;

@@ -1,5 +1,5 @@
-using eh;
-using aqf;
+using global::Dependency;
+using global::App.Bindings.Sources;
 using App.Bindings2;
 using App.Text2;
 using ItemSlots;

@@ -19,7 +19,7 @@ namespace GrowingLines
 		/// <summary>
 		/// The callback is cleared after one call so a repeated click cannot run it twice.
 		/// </summary>
-		public void Close(ahx.StateButton btn)
+		public void Close(global::Controls.StateButton btn)
 		{
 			if (this.CloseCallback != null)
 			{
@@ -29,7 +29,7 @@ namespace GrowingLines
 			this.Release();
 		}
 
-		public void GetReward(ahx.StateButton btn)
+		public void GetReward(global::Controls.StateButton btn)
 		{
 			if (this.GetRewardCallback != null)
 			{
@@ -190,7 +190,7 @@ namespace GrowingLines
 			this.pendingRefresh = true;
 		}
 
-		private void ShowTip(ahx.StateButton button, int nTyp)
+		private void ShowTip(global::Controls.StateButton button, int nTyp)
 		{
 			ActivityUnlockView tempSource = (button.DataContext as ActivityUnlockView);
 			string strDes = "";
@@ -213,17 +213,17 @@ namespace GrowingLines
 			}
 		}
 
-		private void ClickBtn1(ahx.StateButton btn)
+		private void ClickBtn1(global::Controls.StateButton btn)
 		{
 			this.ShowTip(btn, 1);
 		}
 
-		private void ClickBtn2(ahx.StateButton btn)
+		private void ClickBtn2(global::Controls.StateButton btn)
 		{
 			this.ShowTip(btn, 2);
 		}
 
-		private void ClickBtn3(ahx.StateButton btn)
+		private void ClickBtn3(global::Controls.StateButton btn)
 		{
 			this.ShowTip(btn, 3);
 		}

@@ -1,4 +1,4 @@
-using eh;
+using global::Dependency;
 using GrowthPages;
 using System;
 using System.Collections.Generic;
@@ -12,14 +12,14 @@ namespace GrowthPagers
 	internal class GrowthPagerViewModel : ViewModelBase, IDisposable
 	{
 		private const int PageSize = 10;
-		public static global::App.Bindings2.BindableProperty LvText = global::App.Bindings2.BindableProperty.Register("LvText", typeof(string), typeof(GrowthPagerViewModel), new global::aqf.PropertyMetadata(""));
-		public static global::App.Bindings2.BindableProperty TurnPagesSource = global::App.Bindings2.BindableProperty.Register("TurnPagesSource", typeof(global::System.Collections.Generic.List<GrowthPage>), typeof(GrowthPagerViewModel), new global::aqf.PropertyMetadata(null));
-		public static global::App.Bindings2.BindableProperty CurrentPage = global::App.Bindings2.BindableProperty.Register("CurrentPage", typeof(object), typeof(GrowthPagerViewModel), new global::aqf.PropertyMetadata(null));
+		public static global::App.Bindings2.BindableProperty LvText = global::App.Bindings2.BindableProperty.Register("LvText", typeof(string), typeof(GrowthPagerViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+		public static global::App.Bindings2.BindableProperty TurnPagesSource = global::App.Bindings2.BindableProperty.Register("TurnPagesSource", typeof(global::System.Collections.Generic.List<GrowthPage>), typeof(GrowthPagerViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+		public static global::App.Bindings2.BindableProperty CurrentPage = global::App.Bindings2.BindableProperty.Register("CurrentPage", typeof(object), typeof(GrowthPagerViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
 		/// <summary>
 		/// Registered under the binding name "Pages1", which is the name views must bind to.
 		/// </summary>
-		public static global::App.Bindings2.BindableProperty PageCount = global::App.Bindings2.BindableProperty.Register("Pages1", typeof(int), typeof(GrowthPagerViewModel), new global::aqf.PropertyMetadata(0));
-		public static global::App.Bindings2.BindableProperty Page = global::App.Bindings2.BindableProperty.Register("Page", typeof(int), typeof(GrowthPagerViewModel), new global::aqf.PropertyMetadata(0));
+		public static global::App.Bindings2.BindableProperty PageCount = global::App.Bindings2.BindableProperty.Register("Pages1", typeof(int), typeof(GrowthPagerViewModel), new global::App.Bindings.Sources.PropertyMetadata(0));
+		public static global::App.Bindings2.BindableProperty Page = global::App.Bindings2.BindableProperty.Register("Page", typeof(int), typeof(GrowthPagerViewModel), new global::App.Bindings.Sources.PropertyMetadata(0));
 		public static global::System.Collections.Generic.List<global::amf.EventSubscription> activitySubscriptions = new global::System.Collections.Generic.List<global::amf.EventSubscription>();
 		private global::App.Collections.ObservableList<global::TabIconViews.TabIconView> tabIcons;
 		private global::System.Collections.Generic.List<GrowthPage> pages;

@@ -1,4 +1,4 @@
-using eh;
+using global::Dependency;
 using Activity;
 
 namespace GrowthPages
@@ -6,7 +6,7 @@ namespace GrowthPages
 	public class GrowthPage : ViewModelBase
 	{
 		private const int PageSize = 10;
-		public static global::App.Bindings2.BindableProperty Items = global::App.Bindings2.BindableProperty.Register("Items", typeof(global::App.Collections.ObservableList<ActivityUnlockView>), typeof(GrowthPage), new global::aqf.PropertyMetadata(null));
+		public static global::App.Bindings2.BindableProperty Items = global::App.Bindings2.BindableProperty.Register("Items", typeof(global::App.Collections.ObservableList<ActivityUnlockView>), typeof(GrowthPage), new global::App.Bindings.Sources.PropertyMetadata(null));
 		private global::App.Collections.ObservableList<ActivityUnlockView> items;
 		public int PageNumber;
 

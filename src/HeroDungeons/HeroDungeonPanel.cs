@@ -7,81 +7,81 @@ namespace HeroDungeons
     /// reads that id, so it must be set before the panel is built. Dispose must be called to drop
     /// the event subscriptions made in the constructor.
     /// </summary>
-    public class HeroDungeonPanel : eh.ViewModelBase, System.IDisposable
+    public class HeroDungeonPanel : global::Dependency.ViewModelBase, System.IDisposable
     {
         /// <summary>
         /// Each static below registers one bindable property by name; the string passed to Register
         /// is the key the view binds to, so renaming the field alone does not change the binding.
         /// </summary>
-        public static App.Bindings2.BindableProperty HuoLi = App.Bindings2.BindableProperty.Register("HuoLi", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Tili = App.Bindings2.BindableProperty.Register("Tili", typeof(float), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(0f));
-        public static App.Bindings2.BindableProperty TextTiLi = App.Bindings2.BindableProperty.Register("TextTiLi", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty TiaoZhanCiShu = App.Bindings2.BindableProperty.Register("TiaoZhanCiShu", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty HuoLi = App.Bindings2.BindableProperty.Register("HuoLi", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Tili = App.Bindings2.BindableProperty.Register("Tili", typeof(float), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(0f));
+        public static App.Bindings2.BindableProperty TextTiLi = App.Bindings2.BindableProperty.Register("TextTiLi", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty TiaoZhanCiShu = App.Bindings2.BindableProperty.Register("TiaoZhanCiShu", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
         /// <summary>
         /// Icon properties default to the literal text "null" rather than a null reference, so a
         /// view bound before data arrives receives that string.
         /// </summary>
-        public static App.Bindings2.BindableProperty Icon1 = App.Bindings2.BindableProperty.Register("Icon1", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata("null"));
-        public static App.Bindings2.BindableProperty Icon2 = App.Bindings2.BindableProperty.Register("Icon2", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata("null"));
-        public static App.Bindings2.BindableProperty Icon3 = App.Bindings2.BindableProperty.Register("Icon3", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata("null"));
-        public static App.Bindings2.BindableProperty Text1 = App.Bindings2.BindableProperty.Register("Text1", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Text2 = App.Bindings2.BindableProperty.Register("Text2", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Text3 = App.Bindings2.BindableProperty.Register("Text3", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Time1 = App.Bindings2.BindableProperty.Register("Time1", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Time2 = App.Bindings2.BindableProperty.Register("Time2", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Time3 = App.Bindings2.BindableProperty.Register("Time3", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Lv1 = App.Bindings2.BindableProperty.Register("Lv1", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Lv2 = App.Bindings2.BindableProperty.Register("Lv2", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Lv3 = App.Bindings2.BindableProperty.Register("Lv3", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty ChengJi = App.Bindings2.BindableProperty.Register("ChengJi", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Icon1 = App.Bindings2.BindableProperty.Register("Icon1", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata("null"));
+        public static App.Bindings2.BindableProperty Icon2 = App.Bindings2.BindableProperty.Register("Icon2", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata("null"));
+        public static App.Bindings2.BindableProperty Icon3 = App.Bindings2.BindableProperty.Register("Icon3", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata("null"));
+        public static App.Bindings2.BindableProperty Text1 = App.Bindings2.BindableProperty.Register("Text1", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Text2 = App.Bindings2.BindableProperty.Register("Text2", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Text3 = App.Bindings2.BindableProperty.Register("Text3", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Time1 = App.Bindings2.BindableProperty.Register("Time1", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Time2 = App.Bindings2.BindableProperty.Register("Time2", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Time3 = App.Bindings2.BindableProperty.Register("Time3", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Lv1 = App.Bindings2.BindableProperty.Register("Lv1", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Lv2 = App.Bindings2.BindableProperty.Register("Lv2", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Lv3 = App.Bindings2.BindableProperty.Register("Lv3", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty ChengJi = App.Bindings2.BindableProperty.Register("ChengJi", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
         /// <summary>
         /// JinRi and YingXiong start in opposite states and SetPanelVisibility always keeps them
         /// opposite, so exactly one of the two areas shows.
         /// </summary>
-        public static App.Bindings2.BindableProperty JinRi = App.Bindings2.BindableProperty.Register("JinRi", typeof(x.GuiCore.Visibility), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible));
-        public static App.Bindings2.BindableProperty YingXiong = App.Bindings2.BindableProperty.Register("YingXiong", typeof(x.GuiCore.Visibility), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+        public static App.Bindings2.BindableProperty JinRi = App.Bindings2.BindableProperty.Register("JinRi", typeof(x.GuiCore.Visibility), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));
+        public static App.Bindings2.BindableProperty YingXiong = App.Bindings2.BindableProperty.Register("YingXiong", typeof(x.GuiCore.Visibility), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
         /// <summary>
         /// The registered key is spelled "firstHreoIcon" with a lowercase first letter and differs
         /// from the field name; the view must use that exact spelling.
         /// </summary>
-        public static App.Bindings2.BindableProperty FirstHreoIcon = App.Bindings2.BindableProperty.Register("firstHreoIcon", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata("null"));
-        public static App.Bindings2.BindableProperty NameText = App.Bindings2.BindableProperty.Register("NameText", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty LvText = App.Bindings2.BindableProperty.Register("LvText", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty ScoreText = App.Bindings2.BindableProperty.Register("ScoreText", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero1Name = App.Bindings2.BindableProperty.Register("Hero1Name", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero1Lv = App.Bindings2.BindableProperty.Register("Hero1Lv", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero1Score = App.Bindings2.BindableProperty.Register("Hero1Score", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero1Rank = App.Bindings2.BindableProperty.Register("Hero1Rank", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero2Name = App.Bindings2.BindableProperty.Register("Hero2Name", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero2Lv = App.Bindings2.BindableProperty.Register("Hero2Lv", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero2Score = App.Bindings2.BindableProperty.Register("Hero2Score", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero2Rank = App.Bindings2.BindableProperty.Register("Hero2Rank", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero3Name = App.Bindings2.BindableProperty.Register("Hero3Name", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero3Lv = App.Bindings2.BindableProperty.Register("Hero3Lv", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero3Score = App.Bindings2.BindableProperty.Register("Hero3Score", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero3Rank = App.Bindings2.BindableProperty.Register("Hero3Rank", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero4Name = App.Bindings2.BindableProperty.Register("Hero4Name", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero4Lv = App.Bindings2.BindableProperty.Register("Hero4Lv", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero4Score = App.Bindings2.BindableProperty.Register("Hero4Score", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero4Rank = App.Bindings2.BindableProperty.Register("Hero4Rank", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero5Name = App.Bindings2.BindableProperty.Register("Hero5Name", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero5Lv = App.Bindings2.BindableProperty.Register("Hero5Lv", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero5Score = App.Bindings2.BindableProperty.Register("Hero5Score", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero5Rank = App.Bindings2.BindableProperty.Register("Hero5Rank", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero6Name = App.Bindings2.BindableProperty.Register("Hero6Name", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero6Lv = App.Bindings2.BindableProperty.Register("Hero6Lv", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero6Score = App.Bindings2.BindableProperty.Register("Hero6Score", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Hero6Rank = App.Bindings2.BindableProperty.Register("Hero6Rank", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty HeroName = App.Bindings2.BindableProperty.Register("HeroName", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty FirstHreoIcon = App.Bindings2.BindableProperty.Register("firstHreoIcon", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata("null"));
+        public static App.Bindings2.BindableProperty NameText = App.Bindings2.BindableProperty.Register("NameText", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty LvText = App.Bindings2.BindableProperty.Register("LvText", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty ScoreText = App.Bindings2.BindableProperty.Register("ScoreText", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero1Name = App.Bindings2.BindableProperty.Register("Hero1Name", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero1Lv = App.Bindings2.BindableProperty.Register("Hero1Lv", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero1Score = App.Bindings2.BindableProperty.Register("Hero1Score", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero1Rank = App.Bindings2.BindableProperty.Register("Hero1Rank", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero2Name = App.Bindings2.BindableProperty.Register("Hero2Name", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero2Lv = App.Bindings2.BindableProperty.Register("Hero2Lv", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero2Score = App.Bindings2.BindableProperty.Register("Hero2Score", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero2Rank = App.Bindings2.BindableProperty.Register("Hero2Rank", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero3Name = App.Bindings2.BindableProperty.Register("Hero3Name", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero3Lv = App.Bindings2.BindableProperty.Register("Hero3Lv", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero3Score = App.Bindings2.BindableProperty.Register("Hero3Score", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero3Rank = App.Bindings2.BindableProperty.Register("Hero3Rank", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero4Name = App.Bindings2.BindableProperty.Register("Hero4Name", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero4Lv = App.Bindings2.BindableProperty.Register("Hero4Lv", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero4Score = App.Bindings2.BindableProperty.Register("Hero4Score", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero4Rank = App.Bindings2.BindableProperty.Register("Hero4Rank", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero5Name = App.Bindings2.BindableProperty.Register("Hero5Name", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero5Lv = App.Bindings2.BindableProperty.Register("Hero5Lv", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero5Score = App.Bindings2.BindableProperty.Register("Hero5Score", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero5Rank = App.Bindings2.BindableProperty.Register("Hero5Rank", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero6Name = App.Bindings2.BindableProperty.Register("Hero6Name", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero6Lv = App.Bindings2.BindableProperty.Register("Hero6Lv", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero6Score = App.Bindings2.BindableProperty.Register("Hero6Score", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Hero6Rank = App.Bindings2.BindableProperty.Register("Hero6Rank", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty HeroName = App.Bindings2.BindableProperty.Register("HeroName", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
         /// <summary>
         /// Defaults to an empty string, unlike most text properties here, which default to null.
         /// </summary>
-        public static App.Bindings2.BindableProperty BtnTiaoZhan = App.Bindings2.BindableProperty.Register("btnTiaoZhan", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(""));
-        public static App.Bindings2.BindableProperty SelfGrade = App.Bindings2.BindableProperty.Register("SelfGrade", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty DescribeText = App.Bindings2.BindableProperty.Register("DescribeText", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty RewardItems = App.Bindings2.BindableProperty.Register("RewardItems", typeof(App.Collections.ObservableList<HeroDungeonPanel.RewardItem>), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty BtnTiaoZhan = App.Bindings2.BindableProperty.Register("btnTiaoZhan", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static App.Bindings2.BindableProperty SelfGrade = App.Bindings2.BindableProperty.Register("SelfGrade", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty DescribeText = App.Bindings2.BindableProperty.Register("DescribeText", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty RewardItems = App.Bindings2.BindableProperty.Register("RewardItems", typeof(App.Collections.ObservableList<HeroDungeonPanel.RewardItem>), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
         private App.Collections.ObservableList<HeroDungeonPanel.RewardItem> rewardItemList;
-        public static App.Bindings2.BindableProperty ArmyBattleMsg = App.Bindings2.BindableProperty.Register("ArmyBattleMsg", typeof(string), typeof(HeroDungeonPanel), new aqf.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty ArmyBattleMsg = App.Bindings2.BindableProperty.Register("ArmyBattleMsg", typeof(string), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
         /// <summary>
         /// Shared across all instances; -1 means no dungeon has been chosen yet.
         /// </summary>
@@ -436,10 +436,10 @@ namespace HeroDungeons
                 new object[] { "count", heroDungeonModel.GetPowerText(HeroDungeonId) }));
             RefreshChallengeButton();
         }
-        public class RewardItem : eh.ViewModelBase
+        public class RewardItem : global::Dependency.ViewModelBase
         {
-            public static App.Bindings2.BindableProperty ItemIcon = App.Bindings2.BindableProperty.Register("ItemIcon", typeof(string), typeof(HeroDungeonPanel.RewardItem), new aqf.PropertyMetadata(null));
-            public static App.Bindings2.BindableProperty ItemName = App.Bindings2.BindableProperty.Register("ItemName", typeof(string), typeof(HeroDungeonPanel.RewardItem), new aqf.PropertyMetadata(null));
+            public static App.Bindings2.BindableProperty ItemIcon = App.Bindings2.BindableProperty.Register("ItemIcon", typeof(string), typeof(HeroDungeonPanel.RewardItem), new global::App.Bindings.Sources.PropertyMetadata(null));
+            public static App.Bindings2.BindableProperty ItemName = App.Bindings2.BindableProperty.Register("ItemName", typeof(string), typeof(HeroDungeonPanel.RewardItem), new global::App.Bindings.Sources.PropertyMetadata(null));
 
             public static void Dummy()
             {

@@ -25,7 +25,7 @@ using RankPages;
 using TabIconViews;
 using Ui;
 using VideoRecords;
-using aqf;
+using global::App.Bindings.Sources;
 
 namespace HeroRank
 {
@@ -56,7 +56,7 @@ namespace HeroRank
             this.mModel.LoadVideoRecords();
         }
 
-        private void LookOverVideo(ahx.StateButton btn)
+        private void LookOverVideo(global::Controls.StateButton btn)
         {
             // Uses the video selected at that moment. The model sets SelectedVideo only when there
             // is at least one record.
@@ -72,7 +72,7 @@ namespace HeroRank
 
 namespace HeroRankViews
 {
-    internal class HeroRankViewModel : eh.ViewModelBase, IDisposable
+    internal class HeroRankViewModel : global::Dependency.ViewModelBase, IDisposable
     {
         /// <summary>
         /// The page size is 8. CreateReward and RankPage use the literal 8 rather than this
@@ -266,7 +266,7 @@ namespace HeroRankViews
 }
 namespace RankPages
 {
-    internal class RankPage : eh.ViewModelBase
+    internal class RankPage : global::Dependency.ViewModelBase
     {
         private const int pageSize = 8;
         public static BindableProperty Items;
@@ -305,7 +305,7 @@ namespace RankPages
 }
 namespace RankItems
 {
-    internal class HeroRankItem : eh.ViewModelBase
+    internal class HeroRankItem : global::Dependency.ViewModelBase
     {
         public static BindableProperty HeroRank;
 
@@ -360,7 +360,7 @@ namespace RankItems
 }
 namespace VideoRecords
 {
-    internal class VideoRecordItem : eh.ViewModelBase
+    internal class VideoRecordItem : global::Dependency.ViewModelBase
     {
         public static BindableProperty VideoTime;
 
@@ -409,7 +409,7 @@ namespace VideoRecordSelectors
         /// Picks the "selected" template only for the item that is the same object as the control's
         /// SelectedItem. Every other item gets "normal".
         /// </summary>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object it, eh.ViewModelBase dc)
+        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object it, global::Dependency.ViewModelBase dc)
         {
             // dc is cast to ItemsControl without a null check.
             ItemsControl itemsControl = dc as ItemsControl;
@@ -456,7 +456,7 @@ namespace ArenaBoxes
         /// <summary>
         /// Runs the confirm callback, if one is set, before the window is released.
         /// </summary>
-        private void OK(ahx.StateButton btn)
+        private void OK(global::Controls.StateButton btn)
         {
             if (this.OnConfirm != null)
             {
@@ -473,7 +473,7 @@ namespace ArenaBoxes
 
 namespace ArenaResults
 {
-    internal class ArenaResultViewModel : eh.ViewModelBase
+    internal class ArenaResultViewModel : global::Dependency.ViewModelBase
     {
         public static BindableProperty BoxUpDown;
 

@@ -1,4 +1,4 @@
-using aqf;
+using global::App.Bindings.Sources;
 using App.Bindings2;
 using App.Brushes;
 using Annotations;

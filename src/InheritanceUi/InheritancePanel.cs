@@ -10,7 +10,7 @@ using App.Partners2;
 using App.Text2;
 using ArmyEvents;
 using Client.Utilities;
-using eh;
+using global::Dependency;
 using Messages;
 using Models.Task;
 using Rewards;
@@ -76,13 +76,13 @@ namespace InheritanceUi
                 "Items",
                 typeof(ObservableList<PartnerItemViewModel>),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata(null)
+                new global::App.Bindings.Sources.PropertyMetadata(null)
             );
             SelectItem = BindableProperty.Register(
                 "SelectItem",
                 typeof(PartnerItemViewModel),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata(null)
+                new global::App.Bindings.Sources.PropertyMetadata(null)
             );
             // The default icon is the literal text "null", the same value ResetSide writes to show
             // an empty slot.
@@ -90,91 +90,91 @@ namespace InheritanceUi
                 "LeftIcon",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("null", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("null", (BindableProperty.ValueChangedHandler)null)
             );
             RightIcon = BindableProperty.Register(
                 "RightIcon",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("null", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("null", (BindableProperty.ValueChangedHandler)null)
             );
             LeftName = BindableProperty.Register(
                 "LeftName",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
             );
             LeftStrength = BindableProperty.Register(
                 "LeftStre",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
             );
             LeftIntelligence = BindableProperty.Register(
                 "LeftInte",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
             );
             LeftDexterity = BindableProperty.Register(
                 "LeftDext",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
             );
             LeftConstitution = BindableProperty.Register(
                 "LeftCons",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
             );
             LeftExperience = BindableProperty.Register(
                 "LeftExp",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
             );
             RightName = BindableProperty.Register(
                 "RightName",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
             );
             RightStrength = BindableProperty.Register(
                 "RightStre",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
             );
             RightIntelligence = BindableProperty.Register(
                 "RightInte",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
             );
             RightDexterity = BindableProperty.Register(
                 "RightDext",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
             );
             RightConstitution = BindableProperty.Register(
                 "RightCons",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
             );
             RightExperience = BindableProperty.Register(
                 "RightExp",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
             );
             NeedMoney = BindableProperty.Register(
                 "NeedMoney",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
             );
             // CanInheritance starts Hidden and CanNotInheritance starts Visible, matching
             // SetInheritanceVisibility, which always keeps the two opposite.
@@ -182,37 +182,37 @@ namespace InheritanceUi
                 "CanInheritance",
                 typeof(x.GuiCore.Visibility),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden)
+                new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden)
             );
             CanNotInheritance = BindableProperty.Register(
                 "CanNotInheritance",
                 typeof(x.GuiCore.Visibility),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible)
+                new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible)
             );
             LeftCurStarPic = BindableProperty.Register(
                 "LeftCurStarPic",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("")
+                new global::App.Bindings.Sources.PropertyMetadata("")
             );
             LeftIsShowStarLv = BindableProperty.Register(
                 "LeftIsShowStarLv",
                 typeof(x.GuiCore.Visibility),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null)
             );
             RightCurStarPic = BindableProperty.Register(
                 "RightCurStarPic",
                 typeof(string),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata("")
+                new global::App.Bindings.Sources.PropertyMetadata("")
             );
             RightIsShowStarLv = BindableProperty.Register(
                 "RightIsShowStarLv",
                 typeof(x.GuiCore.Visibility),
                 typeof(InheritancePanel),
-                new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null)
             );
         }
 

@@ -12,11 +12,11 @@ namespace IslandBattle {
     using App.Protocol.Group;
     using App.Protocol.Stats;
     using App.Text2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using ArmyEvents;
     using Client.Utilities;
     using Config;
-    using eh;
+    using global::Dependency;
     using Game.Client;
     using Game.MessageBox;
     using Gameplay2;

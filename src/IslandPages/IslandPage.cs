@@ -1,6 +1,6 @@
 namespace IslandPages {
     using System;
-    using ahx;
+    using global::Controls;
     using App;
     using App.Attributes;
     using App.Widgets.Radio;

@@ -9,10 +9,10 @@ namespace IslandRewardModel {
     using App.Protocol.Stats;
     using App.Rankings;
     using App.Text2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using ArmyEvents;
     using Client.Utilities;
-    using eh;
+    using global::Dependency;
     using Game.Players2;
     using Game.Scores;
     using Messages;

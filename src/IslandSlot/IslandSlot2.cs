@@ -4,9 +4,9 @@ namespace IslandSlot {
     using App.Bindings2;
     using App.Profiles3;
     using App.Text2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using Config;
-    using eh;
+    using global::Dependency;
     using Visibility = App2.GuiCore.Visibility;
 
     /// <summary>

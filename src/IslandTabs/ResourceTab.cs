@@ -43,27 +43,27 @@ namespace IslandTabs
             RequestSender.GetInstance().SendOptionalPairRequest(2, 0);
         }
 
-        private void ClickMoneyDamage(ahx.StateButton btn)
+        private void ClickMoneyDamage(global::Controls.StateButton btn)
         {
             RequestSender.GetInstance().SendOptionalPairRequest(4, 0);
         }
 
-        private void ClickRmbDamage(ahx.StateButton btn)
+        private void ClickRmbDamage(global::Controls.StateButton btn)
         {
             RequestSender.GetInstance().SendOptionalPairRequest(4, 1);
         }
 
-        private void ClickMoneyHp(ahx.StateButton btn)
+        private void ClickMoneyHp(global::Controls.StateButton btn)
         {
             RequestSender.GetInstance().SendOptionalPairRequest(4, 2);
         }
 
-        private void ClickRmbHp(ahx.StateButton btn)
+        private void ClickRmbHp(global::Controls.StateButton btn)
         {
             RequestSender.GetInstance().SendOptionalPairRequest(4, 3);
         }
 
-        private void ClickClearTime(ahx.StateButton btn)
+        private void ClickClearTime(global::Controls.StateButton btn)
         {
             // The displayed cost grows by 10 per prior reset: a count of 0 gives 10 and a count of
             // 2 gives 30. The request is sent only after OK is pressed.

@@ -7,10 +7,10 @@ namespace ItemViews
 	using App.Localization;
 	using App.Text2;
 	using App.Ui.Labels;
-	using aqf;
+	using global::App.Bindings.Sources;
 	using Controls;
 	using CustomControls;
-	using eh;
+	using global::Dependency;
 	using Game.Items3;
 	using QualitySpriteWidgets;
 	using System;

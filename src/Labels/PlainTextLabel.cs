@@ -2,11 +2,11 @@ using App.Bindings2;
 
 namespace Labels
 {
-    class PlainTextLabel : eh.ViewModelBase
+    class PlainTextLabel : global::Dependency.ViewModelBase
     {
         // 成员属性
 
-        public static BindableProperty LabelTextProperty = BindableProperty.Register("Text", typeof(string), typeof(PlainTextLabel), new aqf.PropertyMetadata(null));
+        public static BindableProperty LabelTextProperty = BindableProperty.Register("Text", typeof(string), typeof(PlainTextLabel), new global::App.Bindings.Sources.PropertyMetadata(null));
 
         public PlainTextLabel(string text)
         {

@@ -1,6 +1,6 @@
 namespace LoginPlatformUI
 {
-    using ahx;
+    using global::Controls;
     using alt;
     using amf;
     using api;

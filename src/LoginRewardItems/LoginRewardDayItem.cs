@@ -4,8 +4,8 @@ namespace LoginRewardItems
     using App.Bindings2;
     using App.Localization;
     using App.Text2;
-    using aqf;
-    using eh;
+    using global::App.Bindings.Sources;
+    using global::Dependency;
     using Messages.Catalog;
     using UnityEngine;
 

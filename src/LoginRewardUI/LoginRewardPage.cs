@@ -1,6 +1,6 @@
 namespace LoginRewardUI
 {
-    using ahx;
+    using global::Controls;
     using App;
     using App.Attributes;
     using App.Items2;

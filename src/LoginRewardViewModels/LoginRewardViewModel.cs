@@ -9,9 +9,9 @@ namespace LoginRewardViewModels
     using App.Events;
     using App.Localization;
     using App.Text2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using ArmyEvents;
-    using eh;
+    using global::Dependency;
     using LoginRewardItems;
     using LoginRewardUI;
     using Messages.Catalog;

@@ -20,79 +20,79 @@ using QuizModel;
 namespace LuckyActivity
 {
     //秘境界面元素
-    class ActivityPanel3 : eh.ViewModelBase, IDisposable
+    class ActivityPanel3 : global::Dependency.ViewModelBase, IDisposable
     {
         /// <summary>
         /// Bindable properties for the exploration panel. Each is registered once per type and its
         /// value is pushed into the view with SetValue; string properties start as null until
         /// InitActivityInfo or RefreshCards fills them.
         /// </summary>
-        public static BindableProperty RuleDescription = BindableProperty.Register("RuleDescription", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty RuleDescription = BindableProperty.Register("RuleDescription", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //新幸运儿
-        public static BindableProperty ThisRoundLuckyMan = BindableProperty.Register("ThisRoundLuckyMan", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty ThisRoundLuckyMan = BindableProperty.Register("ThisRoundLuckyMan", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //秘境玩法描述
-        public static BindableProperty GameDescription = BindableProperty.Register("GameDescription", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty GameDescription = BindableProperty.Register("GameDescription", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //抽卡剩余时间提醒
-        public static BindableProperty RemindRemainedTime = BindableProperty.Register("RemindRemainedTime", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty RemindRemainedTime = BindableProperty.Register("RemindRemainedTime", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //R抽卡剩余时间提醒
-        public static BindableProperty RRemainedTime = BindableProperty.Register("RRemainedTime", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty RRemainedTime = BindableProperty.Register("RRemainedTime", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //区域提醒
-        public static BindableProperty RemindArea = BindableProperty.Register("RemindArea", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty RemindArea = BindableProperty.Register("RemindArea", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
 
-        public static BindableProperty QuestionDescription = BindableProperty.Register("QuestionDescription", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty QuestionDescription = BindableProperty.Register("QuestionDescription", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //秘境活动倒计时
-        public static BindableProperty ActivityCountDown = BindableProperty.Register("ActivityCountDown", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty RemaindedTime = BindableProperty.Register("RemaindedTime", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty PeopleMoreLess = BindableProperty.Register("PeopleMoreLess", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty ActivityCountDown = BindableProperty.Register("ActivityCountDown", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty RemaindedTime = BindableProperty.Register("RemaindedTime", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty PeopleMoreLess = BindableProperty.Register("PeopleMoreLess", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //活动图标
-        public static BindableProperty QuestionIcon = BindableProperty.Register("QuestionIcon", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty QuestionIcon = BindableProperty.Register("QuestionIcon", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //卡片1Icon
-        public static BindableProperty Icon1 = BindableProperty.Register("Icon1", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty Icon1 = BindableProperty.Register("Icon1", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //卡片1Icon名字
-        public static BindableProperty IconName1 = BindableProperty.Register("IconName1", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty SmallReward1 = BindableProperty.Register("SmallReward1", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty SmallRewardName1 = BindableProperty.Register("SmallRewardName1", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty IconName1 = BindableProperty.Register("IconName1", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty SmallReward1 = BindableProperty.Register("SmallReward1", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty SmallRewardName1 = BindableProperty.Register("SmallRewardName1", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //卡片2Icon
-        public static BindableProperty Icon2 = BindableProperty.Register("Icon2", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty IconName2 = BindableProperty.Register("IconName2", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty SmallReward2 = BindableProperty.Register("SmallReward2", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty SmallRewardName2 = BindableProperty.Register("SmallRewardName2", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty Icon2 = BindableProperty.Register("Icon2", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty IconName2 = BindableProperty.Register("IconName2", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty SmallReward2 = BindableProperty.Register("SmallReward2", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty SmallRewardName2 = BindableProperty.Register("SmallRewardName2", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //卡片3Icon
-        public static BindableProperty Icon3 = BindableProperty.Register("Icon3", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty IconName3 = BindableProperty.Register("IconName3", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty SmallReward3 = BindableProperty.Register("SmallReward3", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty SmallRewardName3 = BindableProperty.Register("SmallRewardName3", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty Icon3 = BindableProperty.Register("Icon3", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty IconName3 = BindableProperty.Register("IconName3", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty SmallReward3 = BindableProperty.Register("SmallReward3", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty SmallRewardName3 = BindableProperty.Register("SmallRewardName3", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //卡片Icon按钮状态
-        public static BindableProperty BtnDisabledState1 = BindableProperty.Register("BtnDisabledState1", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty BtnDisabledState2 = BindableProperty.Register("BtnDisabledState2", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty BtnDisabledState3 = BindableProperty.Register("BtnDisabledState3", typeof(string), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty BtnDisabledState1 = BindableProperty.Register("BtnDisabledState1", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty BtnDisabledState2 = BindableProperty.Register("BtnDisabledState2", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty BtnDisabledState3 = BindableProperty.Register("BtnDisabledState3", typeof(string), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //卡片Icon品质
-        public static BindableProperty Quality1 = BindableProperty.Register("Quality1", typeof(int), typeof(ActivityPanel3), new aqf.PropertyMetadata(1));
-        public static BindableProperty Quality2 = BindableProperty.Register("Quality2", typeof(int), typeof(ActivityPanel3), new aqf.PropertyMetadata(1));
-        public static BindableProperty Quality3 = BindableProperty.Register("Quality3", typeof(int), typeof(ActivityPanel3), new aqf.PropertyMetadata(1));
+        public static BindableProperty Quality1 = BindableProperty.Register("Quality1", typeof(int), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(1));
+        public static BindableProperty Quality2 = BindableProperty.Register("Quality2", typeof(int), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(1));
+        public static BindableProperty Quality3 = BindableProperty.Register("Quality3", typeof(int), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(1));
         //卡片Icon状态是否可点击
-        public static BindableProperty Disabled1 = BindableProperty.Register("Disabled1", typeof(bool), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty Disabled2 = BindableProperty.Register("Disabled2", typeof(bool), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty Disabled3 = BindableProperty.Register("Disabled3", typeof(bool), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty Disabled1 = BindableProperty.Register("Disabled1", typeof(bool), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty Disabled2 = BindableProperty.Register("Disabled2", typeof(bool), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty Disabled3 = BindableProperty.Register("Disabled3", typeof(bool), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //卡片Icon状态是否可点击
-        public static BindableProperty DisabledClick1 = BindableProperty.Register("DisabledClick1", typeof(bool), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty DisabledClick2 = BindableProperty.Register("DisabledClick2", typeof(bool), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
-        public static BindableProperty DisabledClick3 = BindableProperty.Register("DisabledClick3", typeof(bool), typeof(ActivityPanel3), new aqf.PropertyMetadata(null));
+        public static BindableProperty DisabledClick1 = BindableProperty.Register("DisabledClick1", typeof(bool), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty DisabledClick2 = BindableProperty.Register("DisabledClick2", typeof(bool), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty DisabledClick3 = BindableProperty.Register("DisabledClick3", typeof(bool), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(null));
         //是否显示点击后Icon状态
-        public static BindableProperty ShowIcon1Click = BindableProperty.Register("ShowIcon1Click", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new aqf.PropertyMetadata(GuiCore.Visibility.Hidden, null));
-        public static BindableProperty ShowIcon2Click = BindableProperty.Register("ShowIcon2Click", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new aqf.PropertyMetadata(GuiCore.Visibility.Hidden, null));
-        public static BindableProperty ShowIcon3Click = BindableProperty.Register("ShowIcon3Click", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new aqf.PropertyMetadata(GuiCore.Visibility.Hidden, null));
+        public static BindableProperty ShowIcon1Click = BindableProperty.Register("ShowIcon1Click", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(GuiCore.Visibility.Hidden, null));
+        public static BindableProperty ShowIcon2Click = BindableProperty.Register("ShowIcon2Click", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(GuiCore.Visibility.Hidden, null));
+        public static BindableProperty ShowIcon3Click = BindableProperty.Register("ShowIcon3Click", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(GuiCore.Visibility.Hidden, null));
         //卡片牌显示隐藏状态
-        public static BindableProperty ShowKapai1 = BindableProperty.Register("ShowKapai1", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new aqf.PropertyMetadata(GuiCore.Visibility.Hidden, null));
-        public static BindableProperty ShowKapai2 = BindableProperty.Register("ShowKapai2", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new aqf.PropertyMetadata(GuiCore.Visibility.Hidden, null));
+        public static BindableProperty ShowKapai1 = BindableProperty.Register("ShowKapai1", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(GuiCore.Visibility.Hidden, null));
+        public static BindableProperty ShowKapai2 = BindableProperty.Register("ShowKapai2", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(GuiCore.Visibility.Hidden, null));
         //卡片Icon置灰状态
-        public static BindableProperty ShowDisGray1 = BindableProperty.Register("ShowDisGray1", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new aqf.PropertyMetadata(GuiCore.Visibility.Hidden, null));
-        public static BindableProperty ShowDisGray2 = BindableProperty.Register("ShowDisGray2", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new aqf.PropertyMetadata(GuiCore.Visibility.Hidden, null));
-        public static BindableProperty ShowDisGray3 = BindableProperty.Register("ShowDisGray3", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new aqf.PropertyMetadata(GuiCore.Visibility.Hidden, null));
+        public static BindableProperty ShowDisGray1 = BindableProperty.Register("ShowDisGray1", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(GuiCore.Visibility.Hidden, null));
+        public static BindableProperty ShowDisGray2 = BindableProperty.Register("ShowDisGray2", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(GuiCore.Visibility.Hidden, null));
+        public static BindableProperty ShowDisGray3 = BindableProperty.Register("ShowDisGray3", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(GuiCore.Visibility.Hidden, null));
         //卡片Icon显示感叹号状态
-        public static BindableProperty ShowDisClick1 = BindableProperty.Register("ShowDisClick1", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new aqf.PropertyMetadata(GuiCore.Visibility.Hidden, null));
-        public static BindableProperty ShowDisClick2 = BindableProperty.Register("ShowDisClick2", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new aqf.PropertyMetadata(GuiCore.Visibility.Hidden, null));
-        public static BindableProperty ShowDisClick3 = BindableProperty.Register("ShowDisClick3", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new aqf.PropertyMetadata(GuiCore.Visibility.Hidden, null));
+        public static BindableProperty ShowDisClick1 = BindableProperty.Register("ShowDisClick1", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(GuiCore.Visibility.Hidden, null));
+        public static BindableProperty ShowDisClick2 = BindableProperty.Register("ShowDisClick2", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(GuiCore.Visibility.Hidden, null));
+        public static BindableProperty ShowDisClick3 = BindableProperty.Register("ShowDisClick3", typeof(GuiCore.Visibility), typeof(ActivityPanel3), new global::App.Bindings.Sources.PropertyMetadata(GuiCore.Visibility.Hidden, null));
 
         /// <summary>
         /// Localizer taken from the current user data at construction; every text on this panel

@@ -2,9 +2,9 @@ using App;
 using App.Bindings2;
 using App.Localization;
 using App.Text2;
-using aqf;
+using global::App.Bindings.Sources;
 using Config;
-using eh;
+using global::Dependency;
 using LuckyPartnerUi;
 using SceneMessages;
 

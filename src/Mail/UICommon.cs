@@ -16,14 +16,14 @@ using Mail;
 using MailEntries;
 using Messages;
 using Models.Properties;
-using aqf;
+using global::App.Bindings.Sources;
 
 namespace Mail
 {
     /// <summary>
     /// 邮箱对象
     /// </summary>
-    internal class MailManager : eh.ViewModelBase, IDisposable
+    internal class MailManager : global::Dependency.ViewModelBase, IDisposable
     {
         /// <summary>
         /// Binding key for the list of mail entries that the view displays; it is registered in the
@@ -225,7 +225,7 @@ namespace MailEntries
     /// <summary>
     /// 道具对应的窗口
     /// </summary>
-    internal class MailEntry : eh.ViewModelBase
+    internal class MailEntry : global::Dependency.ViewModelBase
     {
         private static readonly BindableProperty SpriteProp;
 

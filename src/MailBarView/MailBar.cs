@@ -13,10 +13,10 @@ namespace MailBarView
         /// <summary> 绑定Template资源文件名 </summary>
         static MailBar()
         {
-            eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(MailBar), new aqf.PropertyMetadata("MailBar", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(MailBar), new global::App.Bindings.Sources.PropertyMetadata("MailBar", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
             // The template is loaded through LoadTemplate from the "Template_MailBar" resource
             // when the property is read.
-            Controls.ControlElement.TemplateProperty.SetTypeMetadata(typeof(MailBar), new aqf.PropertyMetadata("Template_MailBar", (App.Bindings2.BindableProperty.ValueChangedHandler)null, new Func<object, object>(Controls.ControlElement.LoadTemplate)));
+            Controls.ControlElement.TemplateProperty.SetTypeMetadata(typeof(MailBar), new global::App.Bindings.Sources.PropertyMetadata("Template_MailBar", (App.Bindings2.BindableProperty.ValueChangedHandler)null, new Func<object, object>(Controls.ControlElement.LoadTemplate)));
         }
 
         public MailBar() : base()
@@ -42,7 +42,7 @@ namespace MailBarView
             return base.MeasureOverride(size);
         }
 
-        private void OnItemClick(ahx.StateButton btn)
+        private void OnItemClick(global::Controls.StateButton btn)
         {
             // Expects a button whose DataContext is a MailEntry. For any other DataContext, mi is
             // null and Show throws.

@@ -1,5 +1,5 @@
 using System;
-using ahx;
+using global::Controls;
 using amf;
 using App;
 using App.Attributes;

@@ -1,7 +1,7 @@
 using Annotations;
 using App.Items2;
 using App.Templates;
-using eh;
+using global::Dependency;
 using Login.Templates;
 namespace MyArmyStyles
 {

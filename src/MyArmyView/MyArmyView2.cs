@@ -1,4 +1,4 @@
-using ahx;
+using global::Controls;
 using App;
 using App.Attributes;
 using ArmyViewModels;

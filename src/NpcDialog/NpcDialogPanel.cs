@@ -1,5 +1,5 @@
 using System;
-using aqf;
+using global::App.Bindings.Sources;
 using App.Bindings2;
 using App.Collections;
 using App.Events;
@@ -8,7 +8,7 @@ using Game.Client;
 using Logging;
 using Messages;
 using QuestDialog;
-using eh;
+using global::Dependency;
 using x;
 
 namespace NpcDialog

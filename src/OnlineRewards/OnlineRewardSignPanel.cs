@@ -1,6 +1,6 @@
 namespace OnlineRewards
 {
-	using ahx;
+	using global::Controls;
 	using App;
 	using App.ActivityReward;
 	using App.Attributes;

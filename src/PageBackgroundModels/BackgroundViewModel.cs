@@ -2,8 +2,8 @@ namespace PageBackgroundModels
 {
     using apj;
     using App.Bindings2;
-    using aqf;
-    using eh;
+    using global::App.Bindings.Sources;
+    using global::Dependency;
     using UnityEngine;
 
     /// <summary>

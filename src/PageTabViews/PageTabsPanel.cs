@@ -4,9 +4,9 @@ namespace PageTabViews
 	using aiv;
 	using Annotations;
 	using App.Bindings2;
-	using aqf;
+	using global::App.Bindings.Sources;
 	using Controls;
-	using eh;
+	using global::Dependency;
 	using System.Collections.Generic;
 	using System.Collections;
 	using UiFactories;

@@ -33,7 +33,7 @@ namespace PartnerFoster {
   /// other entries are the carried companions. Each static BindableProperty below is registered
   /// once in the static constructor, and the UI binds to it by the name string given there.
   /// </summary>
-  class PartnerFosterView : eh.ViewModelBase, IDisposable {
+  class PartnerFosterView : global::Dependency.ViewModelBase, IDisposable {
     public static BindableProperty SelectItemProperty;
     public static BindableProperty ItemsProperty;
     public static BindableProperty CountProperty;
@@ -111,107 +111,107 @@ namespace PartnerFoster {
     /// </summary>
     static PartnerFosterView() {
       SelectItemProperty = BindableProperty.Register("SelectItem", typeof(object), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       ItemsProperty = BindableProperty.Register("Items", typeof(ObservableList<PartnerItemViewModel>), typeof(PartnerFosterView), 
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       CountProperty = BindableProperty.Register("Count", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       AttrsProperty = BindableProperty.Register("Attrs", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       IconProperty = BindableProperty.Register("Icon", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata("foto"));
+                              new global::App.Bindings.Sources.PropertyMetadata("foto"));
       PartnerNameProperty = BindableProperty.Register("PartnerName", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       RaceProperty = BindableProperty.Register("Race", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       TypeProperty = BindableProperty.Register("Type", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       WeaponProperty = BindableProperty.Register("Weapon", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       FightingProperty = BindableProperty.Register("Fighting", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       LvProperty = BindableProperty.Register("Lv", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       // The default of 10 is a bar width in pixels, not a percentage. ShowSelf and ShowPartner
       // overwrite it with a value from 0 to expBarWidth.
       ExpProperty = BindableProperty.Register("Exp", typeof(int), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(10));
+                              new global::App.Bindings.Sources.PropertyMetadata(10));
       ExpTextProperty = BindableProperty.Register("ExpText", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
-      ExpShowProperty = BindableProperty.Register("ExpShow", typeof(global::App2.GuiCore.Visibility), typeof(PartnerFosterView), new aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
+      ExpShowProperty = BindableProperty.Register("ExpShow", typeof(global::App2.GuiCore.Visibility), typeof(PartnerFosterView), new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
       Attr1Property = BindableProperty.Register("Attr1", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       Attr2Property = BindableProperty.Register("Attr2", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       Attr3Property = BindableProperty.Register("Attr3", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       Attr1ValueProperty = BindableProperty.Register("Attr1Value", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       Attr2ValueProperty = BindableProperty.Register("Attr2Value", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       ShowEquipProperty = BindableProperty.Register("ShowEquip", typeof(global::App2.GuiCore.Visibility), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
+                              new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
       ShowSkillProperty = BindableProperty.Register("ShowSkill", typeof(global::App2.GuiCore.Visibility), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
+                              new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
       ShowDissloveProperty = BindableProperty.Register("ShowDisslove", typeof(global::App2.GuiCore.Visibility), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
+                              new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
       PartnerTextProperty = BindableProperty.Register("PartnerText", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       PartnerValueProperty = BindableProperty.Register("PartnerValue", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       ShowPlayerProperty = BindableProperty.Register("ShowPlayer", typeof(global::App2.GuiCore.Visibility), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
+                              new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
       ShowPartnerProperty = BindableProperty.Register("ShowPartner", typeof(global::App2.GuiCore.Visibility), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Hidden));
+                              new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Hidden));
       ShowPartnerBtnProperty = BindableProperty.Register("ShowPartnerBtn", typeof(global::App2.GuiCore.Visibility), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Hidden));
+                              new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Hidden));
       PlayerModelProperty = BindableProperty.Register("PlayerModel", typeof(global::UnityEngine.GameObject), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       EnableDissloveProperty = BindableProperty.Register("EnableDisslove", typeof(bool), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(true));
+                              new global::App.Bindings.Sources.PropertyMetadata(true));
       //属性信息
       StrengthProperty = BindableProperty.Register("Strength", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       StrengthBaseProperty = BindableProperty.Register("StrengthBase", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       ChangeStrengthProperty = BindableProperty.Register("ChangeStrength", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       AgilityProperty = BindableProperty.Register("Agility", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       AgilityBaseProperty = BindableProperty.Register("AgilityBase", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       ChangeAgilityProperty = BindableProperty.Register("ChangeAgility", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       IntelligenceProperty = BindableProperty.Register("Intelligence", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       IntelligenceBaseProperty = BindableProperty.Register("IntelligenceBase", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       ChangeIntelligenceProperty = BindableProperty.Register("ChangeIntelligence", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       CorporeityBaseProperty = BindableProperty.Register("CorporeityBase", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
       CorporeityProperty = BindableProperty.Register("Corporeity", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       ChangeCorporeityProperty = BindableProperty.Register("ChangeCorporeity", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       MoneyProperty = BindableProperty.Register("Money", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       RmbProperty = BindableProperty.Register("RMB", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(null));
+                              new global::App.Bindings.Sources.PropertyMetadata(null));
       CanFosterProperty = BindableProperty.Register("CanFoster", typeof(bool), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(true));
+                              new global::App.Bindings.Sources.PropertyMetadata(true));
       IsShowSaveCancelProperty = BindableProperty.Register("IsShowSaveCancel", typeof(global::App2.GuiCore.Visibility), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Hidden));
+                              new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Hidden));
       IsShowFosterProperty = BindableProperty.Register("IsShowFoster", typeof(global::App2.GuiCore.Visibility), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
+                              new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
       NotFosterIngProperty = BindableProperty.Register("NotFosterIng", typeof(bool), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(true));
+                              new global::App.Bindings.Sources.PropertyMetadata(true));
       UnlockVipFosterProperty = BindableProperty.Register("UnlockVipFoster", typeof(global::App2.GuiCore.Visibility), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Hidden));
+                              new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Hidden));
       HaveStarProperty = BindableProperty.Register("HaveStar", typeof(global::App2.GuiCore.Visibility), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Hidden));
+                              new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Hidden));
       StarProperty = BindableProperty.Register("Star", typeof(string), typeof(PartnerFosterView),
-                              new aqf.PropertyMetadata(""));
+                              new global::App.Bindings.Sources.PropertyMetadata(""));
     }
 
     /// <summary>

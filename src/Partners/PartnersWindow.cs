@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using ahx;
+using global::Controls;
 using aiv;
 using alt;
 using App;

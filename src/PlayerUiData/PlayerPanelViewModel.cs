@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using aqf;
+using global::App.Bindings.Sources;
 using alt;
 using App.AddStarTab;
 using App.Bindings2;
@@ -12,7 +12,7 @@ using ArmyEvents;
 using Formations;
 using Messages;
 using UnityEngine;
-using eh;
+using global::Dependency;
 using x;
 
 namespace PlayerUiData

@@ -4,8 +4,8 @@ namespace PubModels
     using App.Bindings2;
     using App.Messages.Size;
     using App.Text2;
-    using aqf;
-    using eh;
+    using global::App.Bindings.Sources;
+    using global::Dependency;
     using GameData.Cards;
     using ItemWrappers;
 

@@ -2,7 +2,7 @@ namespace PubTemplates
 {
     using App.Items2;
     using App.Templates;
-    using eh;
+    using global::Dependency;
     using Login.Templates;
 
     /// <summary>

@@ -1,6 +1,6 @@
 namespace PubUI
 {
-    using ahx;
+    using global::Controls;
     using App;
     using App.Attributes;
     using Game.Client;

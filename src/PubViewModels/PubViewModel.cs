@@ -6,10 +6,10 @@ namespace PubViewModels
     using App.Events.Groups;
     using App.Items2;
     using App.Text2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using ArmyEvents;
     using Client.Utilities;
-    using eh;
+    using global::Dependency;
     using Game.Client;
     using Messages;
     using App.Protocol.Room;

@@ -1,10 +1,10 @@
 using System;
-using aqf;
+using global::App.Bindings.Sources;
 using App.Bindings2;
 using App.Quests.Entries;
 using App.Text2;
 using Localization;
-using eh;
+using global::Dependency;
 using x;
 
 namespace QuestDialog

@@ -1,6 +1,6 @@
 using System;
 using amf;
-using aqf;
+using global::App.Bindings.Sources;
 using App;
 using App.Bindings2;
 using App.Collections;
@@ -8,7 +8,7 @@ using App.Events;
 using App.Quests.Book;
 using App.Quests.Entries;
 using ArmyEvents;
-using eh;
+using global::Dependency;
 using Messages;
 using QuestPanels;
 using QuestTabData;

@@ -1,4 +1,4 @@
-using aqf;
+using global::App.Bindings.Sources;
 using App;
 using App.Bindings2;
 using App.Characters3;
@@ -6,7 +6,7 @@ using App.Localization;
 using App.Missions;
 using App.Quests.Entries;
 using App.Text2;
-using eh;
+using global::Dependency;
 using ItemWrappers;
 using Localization;
 using QuestPanels;

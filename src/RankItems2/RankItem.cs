@@ -1,5 +1,5 @@
 using App.Bindings2;
-using aqf;
+using global::App.Bindings.Sources;
 using ItemWrappers;
 using GameData.Levels;
 using GameData;
@@ -15,7 +15,7 @@ namespace RankItems2
     /// View model for one row of a ranking list; every bound value is pushed once from the
     /// constructor and not refreshed afterwards.
     /// </summary>
-    class RankItem : eh.ViewModelBase
+    class RankItem : global::Dependency.ViewModelBase
     {
         public static BindableProperty ItemRankdi;
         public static BindableProperty ItemRankNum;

@@ -4,7 +4,7 @@ namespace RankingEntries
     /// One leaderboard row. Every text carries a colour prefix, yellow for the player's own row and
     /// the default colour otherwise.
     /// </summary>
-    public class RankingEntry:eh.ViewModelBase
+    public class RankingEntry:global::Dependency.ViewModelBase
     {
         public static App.Bindings2.BindableProperty RankNum;
         public static App.Bindings2.BindableProperty RankName;
@@ -71,11 +71,11 @@ namespace RankingEntries
         static RankingEntry()
         {
             Bootstrapper.Bootstrap3.atbt();
-            RankNum = App.Bindings2.BindableProperty.Register("RankNum", typeof(string), typeof(RankingEntries.RankingEntry), new aqf.PropertyMetadata("", null));
-            RankName = App.Bindings2.BindableProperty.Register("RankName", typeof(string), typeof(RankingEntries.RankingEntry), new aqf.PropertyMetadata("", null));
-            RankLayerName = App.Bindings2.BindableProperty.Register("RankLayerName", typeof(string), typeof(RankingEntries.RankingEntry), new aqf.PropertyMetadata("", null));
-            RankStageNum = App.Bindings2.BindableProperty.Register("RankStageNum", typeof(string), typeof(RankingEntries.RankingEntry), new aqf.PropertyMetadata("", null));
-            RankTime = App.Bindings2.BindableProperty.Register("RankTime", typeof(string), typeof(RankingEntries.RankingEntry), new aqf.PropertyMetadata("", null));
+            RankNum = App.Bindings2.BindableProperty.Register("RankNum", typeof(string), typeof(RankingEntries.RankingEntry), new global::App.Bindings.Sources.PropertyMetadata("", null));
+            RankName = App.Bindings2.BindableProperty.Register("RankName", typeof(string), typeof(RankingEntries.RankingEntry), new global::App.Bindings.Sources.PropertyMetadata("", null));
+            RankLayerName = App.Bindings2.BindableProperty.Register("RankLayerName", typeof(string), typeof(RankingEntries.RankingEntry), new global::App.Bindings.Sources.PropertyMetadata("", null));
+            RankStageNum = App.Bindings2.BindableProperty.Register("RankStageNum", typeof(string), typeof(RankingEntries.RankingEntry), new global::App.Bindings.Sources.PropertyMetadata("", null));
+            RankTime = App.Bindings2.BindableProperty.Register("RankTime", typeof(string), typeof(RankingEntries.RankingEntry), new global::App.Bindings.Sources.PropertyMetadata("", null));
         }
     }
 }

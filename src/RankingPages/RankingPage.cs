@@ -3,7 +3,7 @@ namespace RankingPages
     /// <summary>
     /// One page of the leaderboard, built from the list Rush.lmw.
     /// </summary>
-    public class RankingPage:eh.ViewModelBase
+    public class RankingPage:global::Dependency.ViewModelBase
     {
         /// <summary>
         /// Rows per page. Page n covers list indices PageSize*(n-1) up to PageSize*n - 1.
@@ -46,7 +46,7 @@ namespace RankingPages
         static RankingPage()
         {
             Bootstrapper.Bootstrap3.atbt();
-            Items = App.Bindings2.BindableProperty.Register("Items", typeof(App.Collections.ObservableList<RankingEntries.RankingEntry>), typeof(RankingPages.RankingPage), new aqf.PropertyMetadata(null));
+            Items = App.Bindings2.BindableProperty.Register("Items", typeof(App.Collections.ObservableList<RankingEntries.RankingEntry>), typeof(RankingPages.RankingPage), new global::App.Bindings.Sources.PropertyMetadata(null));
         }
     }
 }

@@ -1,6 +1,6 @@
 using App;
 using App.Attributes;
-using ahx;
+using global::Controls;
 using apj;
 using Cards;
 using Game.Client;

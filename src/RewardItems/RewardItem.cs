@@ -3,8 +3,8 @@ namespace RewardItems {
     using App;
     using App.Bindings2;
     using App.Text2;
-    using aqf;
-    using eh;
+    using global::App.Bindings.Sources;
+    using global::Dependency;
     using Visibility = App2.GuiCore.Visibility;
 
     /// <summary>

@@ -20,7 +20,7 @@ namespace RewardPopups
         /// The callback is cleared before Release so it fires at most once even if Close is hit
         /// again.
         /// </summary>
-        private void Close(ahx.StateButton btn)
+        private void Close(global::Controls.StateButton btn)
         {
             //1新手不能在这个关闭，要等系统发协议反馈才行
             //2这有一个弹框，必须等服务器通知才行

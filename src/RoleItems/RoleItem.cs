@@ -4,8 +4,8 @@ namespace RoleItems
     using App.Bindings2;
     using App.Items2;
     using App.Text2;
-    using aqf;
-    using eh;
+    using global::App.Bindings.Sources;
+    using global::Dependency;
 
     /// <summary>
     /// A hero tab entry. -1 marks a padding slot that cannot be selected, and MinRoleId marks the

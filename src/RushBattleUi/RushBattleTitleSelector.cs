@@ -1,7 +1,7 @@
 using Annotations;
 using App.StageNums;
 using App.Templates;
-using eh;
+using global::Dependency;
 using Login.Templates;
 
 #pragma warning disable 67, 108, 114, 162, 219, 414

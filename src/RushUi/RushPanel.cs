@@ -49,13 +49,13 @@ namespace RushUi
 		/// <summary>
 		/// Marks the rush as closed before releasing the window.
 		/// </summary>
-		public void Close(ahx.StateButton btn)
+		public void Close(global::Controls.StateButton btn)
 		{
 			GameGlobals.GetInstance().Rush.Closed = true;
 			Release();
 		}
 
-		public void StartRush(ahx.StateButton btn)
+		public void StartRush(global::Controls.StateButton btn)
 		{
 			// A new stage is only requested when none is active or a different stage is selected;
 			// otherwise the stage tab already running is shown.
@@ -97,12 +97,12 @@ namespace RushUi
 			controller.SelectStage(btn.Name);
 		}
 
-		public void ClickBuff(ahx.StateButton btn)
+		public void ClickBuff(global::Controls.StateButton btn)
 		{
             RequestSender.GetInstance().SendPairRequestS((int)C2SType.RUSH_C2S_USE_BUFF, (btn.DataContext as StageItemViewModel).StageId);
 		}
 
-		public void ClickStageRush(ahx.StateButton btn)
+		public void ClickStageRush(global::Controls.StateButton btn)
 		{
 			ButtonType lmeCur = controller.CurrentButton;
 			switch (lmeCur)
@@ -172,7 +172,7 @@ namespace RushUi
 			}
 		}
 
-		public void GetLayerReward(ahx.StateButton btn)
+		public void GetLayerReward(global::Controls.StateButton btn)
 		{
             RequestSender.GetInstance().SendPairRequestS((int)C2SType.RUSH_C2S_REWARD, -1);
 		}

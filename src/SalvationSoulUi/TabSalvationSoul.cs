@@ -1,4 +1,4 @@
-using ahx;
+using global::Controls;
 using amf;
 using App;
 using App.Attributes;

@@ -8,7 +8,7 @@ using App.Reflection;
 using apy;
 using aqd;
 using agz;
-using eh;
+using global::Dependency;
 using Widgets;
 using DataContextBinding;
 using DeviceSizes;

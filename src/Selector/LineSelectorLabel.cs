@@ -1,7 +1,7 @@
 using Activity;
 using Annotations;
 using App.Templates;
-using eh;
+using global::Dependency;
 using Login.Templates;
 
 namespace Selector

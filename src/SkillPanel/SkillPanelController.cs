@@ -13,7 +13,7 @@ using App.Player.Profile;
 using App.Player.Vitals;
 using App.Skills4;
 using App.Text2;
-using aqf;
+using global::App.Bindings.Sources;
 using ArmyEvents;
 using Game.Cards;
 using Game.MessageBox;
@@ -40,7 +40,7 @@ using Visibility = x.GuiCore.Visibility;
 
 namespace SkillPanel
 {
-	public class SkillPanelController : eh.ViewModelBase, IDisposable
+	public class SkillPanelController : global::Dependency.ViewModelBase, IDisposable
 	{
 		public static BindableProperty Activity = BindableProperty.Register("Activity", typeof(string), typeof(SkillPanelController), new PropertyMetadata(null));
 

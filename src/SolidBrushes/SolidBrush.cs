@@ -1,5 +1,5 @@
 using UnityEngine;
-using aqf;
+using global::App.Bindings.Sources;
 using App.Bindings2;
 using App.Brushes;
 using Annotations;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using eh;
-using aqf;
+using global::Dependency;
+using global::App.Bindings.Sources;
 using bit;
 using App;
 using App.Bindings2;

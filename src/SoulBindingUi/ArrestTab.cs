@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using ahx;
+using global::Controls;
 using App;
 using App.Attributes;
 using App.Events;

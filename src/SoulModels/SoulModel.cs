@@ -4,10 +4,10 @@ namespace SoulModels
     using App.Events.Groups;
     using App.Localization;
     using App.Text2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using App.Bindings2;
     using ArmyEvents;
-    using eh;
+    using global::Dependency;
     using Messages;
     using System;
 

@@ -25,7 +25,7 @@ namespace SoulPages
             this.DataContext = this.model;
         }
 
-        public void BugHp(ahx.StateButton btn)
+        public void BugHp(global::Controls.StateButton btn)
         {
             GameGlobals.abht().GetLocalPlayerState().wds();
         }
@@ -33,7 +33,7 @@ namespace SoulPages
         /// <summary>
         /// Closing releases the page and then the tab that is open at that moment.
         /// </summary>
-        public void Close(ahx.StateButton btn)
+        public void Close(global::Controls.StateButton btn)
         {
             this.Release();
             this.currentTab.Release();

@@ -9,9 +9,9 @@ using App2.GuiCore;
 using UiFactories;
 using UiMarkup;
 using Logging;
-using aqf;
-using eh;
-using ahx;
+using global::App.Bindings.Sources;
+using global::Dependency;
+using global::Controls;
 using aiu;
 using aiv;
 

@@ -1,8 +1,8 @@
 namespace TabIconViews
 {
 	using App.Bindings2;
-	using aqf;
-	using eh;
+	using global::App.Bindings.Sources;
+	using global::Dependency;
 	
 	/// <summary>代表每一页的图标类</summary>
 	public class TabIconView : ViewModelBase

@@ -3,8 +3,8 @@ using Annotations;
 using Containers;
 using Widgets;
 using App.Bindings2;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using aiu;
 using aiv;
 

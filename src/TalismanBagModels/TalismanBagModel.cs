@@ -10,11 +10,11 @@ namespace TalismanBagModels
     using App.Localization;
     using App.Player.Profile;
     using App.Text2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using ArmyEvents;
     using BagItems;
     using BodyItems;
-    using eh;
+    using global::Dependency;
     using Game.Talismans;
     using GameData.Items;
     using ItemWrappers;

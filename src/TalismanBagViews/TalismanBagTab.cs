@@ -23,7 +23,7 @@ namespace TalismanBagViews
             this.DataContext = new TalismanBagModel(this);
         }
 
-        private void ClickSplit(ahx.StateButton btn)
+        private void ClickSplit(global::Controls.StateButton btn)
         {
             // A talisman that is currently equipped cannot be broken down. Instead a preset
             // message is shown.
@@ -57,7 +57,7 @@ namespace TalismanBagViews
             }
         }
 
-        private void ClickUpDown(ahx.StateButton btn)
+        private void ClickUpDown(global::Controls.StateButton btn)
         {
             // Any deferred action runs once and is cleared before the equip or unequip request
             // goes out.
@@ -76,7 +76,7 @@ namespace TalismanBagViews
             }
         }
 
-        private void ClickUpgrade(ahx.StateButton btn)
+        private void ClickUpgrade(global::Controls.StateButton btn)
         {
             ItemRecord item = (this.DataContext as TalismanBagModel).SelectedItem;
             if (item != null)

@@ -19,7 +19,7 @@ namespace TalismanBuyViews
             this.DataContext = new TalismanPanel();
         }
 
-        private void ClickBuy(ahx.StateButton btn)
+        private void ClickBuy(global::Controls.StateButton btn)
         {
             Action call = null;
             TalismanPanel panel = this.DataContext as TalismanPanel;

@@ -3,7 +3,7 @@ namespace TalismanStyles
     using Annotations;
     using App.Items2;
     using App.Templates;
-    using eh;
+    using global::Dependency;
     using Login.Templates;
 
     /// <summary>

@@ -14,13 +14,13 @@ namespace TestUserControls
         /// </summary>
         static TestUserControl()
         {
-            eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(TestUserControl), new aqf.PropertyMetadata("TestUserControl", null));// 注册类型
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(TestUserControl), new global::App.Bindings.Sources.PropertyMetadata("TestUserControl", null));// 注册类型
         }
 
         /// <summary>
         /// Only logs the button that was clicked.
         /// </summary>
-        private void OnStateButtonClick(ahx.StateButton button)
+        private void OnStateButtonClick(global::Controls.StateButton button)
         {
             Logging.DebugLog.LogError(button);
         }

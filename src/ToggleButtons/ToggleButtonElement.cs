@@ -1,6 +1,6 @@
 using UnityEngine;
-using eh;
-using aqf;
+using global::Dependency;
+using global::App.Bindings.Sources;
 using ait;
 using aiu;
 using aiv;

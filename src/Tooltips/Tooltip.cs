@@ -1,8 +1,8 @@
 using UnityEngine;
 using Annotations;
 using Ui;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using aiv;
 
 namespace Tooltips

@@ -27,7 +27,7 @@ namespace Trial
 	/// gains, attempts left and best-result rewards. Dispose must be called to drop the five event
 	/// subscriptions.
 	/// </summary>
-	internal class TrialPanel : eh.ViewModelBase, IDisposable
+	internal class TrialPanel : global::Dependency.ViewModelBase, IDisposable
 	{
 		/// <summary>
 		/// These ids are not referenced below; RefreshBuffs passes the same numbers as literals, so
@@ -506,36 +506,36 @@ namespace Trial
 		}
 		static TrialPanel()
 		{
-			TrialPanel.OppItems = BindableProperty.Register("OppItems", typeof(ObservableList<OpponentItem>), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.RecordItems = BindableProperty.Register("RecordItems", typeof(ObservableList<RecordItem>), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.AttackCount = BindableProperty.Register("AttackCount", typeof(int), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.DefenseCount = BindableProperty.Register("DefenseCount", typeof(int), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.LifeCount = BindableProperty.Register("LifeCount", typeof(int), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.RemaimedCount = BindableProperty.Register("RemaimedCount", typeof(string), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.ExplainText = BindableProperty.Register("ExplainText", typeof(string), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.TodayBestNum = BindableProperty.Register("TodayBestNum", typeof(string), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.CanChallengeNum = BindableProperty.Register("CanChallengeNum", typeof(string), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.RewardValue = BindableProperty.Register("RewardValue", typeof(string), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.AttackGain = BindableProperty.Register("AttackGain", typeof(string), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.DefenseGain = BindableProperty.Register("DefenseGain", typeof(string), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.LifeGain = BindableProperty.Register("LifeGain", typeof(string), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.GainTip = BindableProperty.Register("GainTip", typeof(string), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.Reward3 = BindableProperty.Register("Reward3", typeof(string), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.Reward2 = BindableProperty.Register("Reward2", typeof(string), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.Reward1 = BindableProperty.Register("Reward1", typeof(string), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.IconReward2 = BindableProperty.Register("IconReward2", typeof(string), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.IconReward1 = BindableProperty.Register("IconReward1", typeof(string), typeof(TrialPanel), new aqf.PropertyMetadata(null));
-			TrialPanel.ShowAttackQuan = BindableProperty.Register("ShowAttackQuan", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
-			TrialPanel.ShowDefenseQuan = BindableProperty.Register("ShowDefenseQuan", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
-			TrialPanel.ShowLifeQuan = BindableProperty.Register("ShowLifeQuan", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
-			TrialPanel.ShowMengCeng = BindableProperty.Register("ShowMengCeng", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
-			TrialPanel.ShowGetRewardTip = BindableProperty.Register("ShowGetRewardTip", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
-			TrialPanel.ShowReward3 = BindableProperty.Register("ShowReward3", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
-			TrialPanel.ShowReward2 = BindableProperty.Register("ShowReward2", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
-			TrialPanel.ShowReward1 = BindableProperty.Register("ShowReward1", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
-			TrialPanel.BuffIsUsed = BindableProperty.Register("BuffIsUsed", typeof(bool), typeof(TrialPanel), new aqf.PropertyMetadata(false, null));
-			TrialPanel.IsChallengeEnable = BindableProperty.Register("IsChallengeEnable", typeof(bool), typeof(TrialPanel), new aqf.PropertyMetadata(false, null));
-			TrialPanel.IsRefreshEnable = BindableProperty.Register("IsRefreshEnable", typeof(bool), typeof(TrialPanel), new aqf.PropertyMetadata(false, null));
+			TrialPanel.OppItems = BindableProperty.Register("OppItems", typeof(ObservableList<OpponentItem>), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.RecordItems = BindableProperty.Register("RecordItems", typeof(ObservableList<RecordItem>), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.AttackCount = BindableProperty.Register("AttackCount", typeof(int), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.DefenseCount = BindableProperty.Register("DefenseCount", typeof(int), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.LifeCount = BindableProperty.Register("LifeCount", typeof(int), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.RemaimedCount = BindableProperty.Register("RemaimedCount", typeof(string), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.ExplainText = BindableProperty.Register("ExplainText", typeof(string), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.TodayBestNum = BindableProperty.Register("TodayBestNum", typeof(string), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.CanChallengeNum = BindableProperty.Register("CanChallengeNum", typeof(string), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.RewardValue = BindableProperty.Register("RewardValue", typeof(string), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.AttackGain = BindableProperty.Register("AttackGain", typeof(string), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.DefenseGain = BindableProperty.Register("DefenseGain", typeof(string), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.LifeGain = BindableProperty.Register("LifeGain", typeof(string), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.GainTip = BindableProperty.Register("GainTip", typeof(string), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.Reward3 = BindableProperty.Register("Reward3", typeof(string), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.Reward2 = BindableProperty.Register("Reward2", typeof(string), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.Reward1 = BindableProperty.Register("Reward1", typeof(string), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.IconReward2 = BindableProperty.Register("IconReward2", typeof(string), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.IconReward1 = BindableProperty.Register("IconReward1", typeof(string), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			TrialPanel.ShowAttackQuan = BindableProperty.Register("ShowAttackQuan", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+			TrialPanel.ShowDefenseQuan = BindableProperty.Register("ShowDefenseQuan", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+			TrialPanel.ShowLifeQuan = BindableProperty.Register("ShowLifeQuan", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+			TrialPanel.ShowMengCeng = BindableProperty.Register("ShowMengCeng", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+			TrialPanel.ShowGetRewardTip = BindableProperty.Register("ShowGetRewardTip", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+			TrialPanel.ShowReward3 = BindableProperty.Register("ShowReward3", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+			TrialPanel.ShowReward2 = BindableProperty.Register("ShowReward2", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+			TrialPanel.ShowReward1 = BindableProperty.Register("ShowReward1", typeof(App2.GuiCore.Visibility), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+			TrialPanel.BuffIsUsed = BindableProperty.Register("BuffIsUsed", typeof(bool), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(false, null));
+			TrialPanel.IsChallengeEnable = BindableProperty.Register("IsChallengeEnable", typeof(bool), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(false, null));
+			TrialPanel.IsRefreshEnable = BindableProperty.Register("IsRefreshEnable", typeof(bool), typeof(TrialPanel), new global::App.Bindings.Sources.PropertyMetadata(false, null));
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace TrialOpponents
 	/// One opponent row. A defeated opponent shows in gray with gray assets; otherwise the combat
 	/// value is red when it is above the player's value and green when it is not.
 	/// </summary>
-	internal class OpponentItem : eh.ViewModelBase
+	internal class OpponentItem : global::Dependency.ViewModelBase
 	{
 		public static BindableProperty HeadPictureAtlas;
 		public static BindableProperty HeadPictureName;
@@ -63,11 +63,11 @@ namespace TrialOpponents
 		}
 		static OpponentItem()
 		{
-			OpponentItem.HeadPictureAtlas = BindableProperty.Register("HeadPictureAtlas", typeof(string), typeof(OpponentItem), new aqf.PropertyMetadata(null));
-			OpponentItem.HeadPictureName = BindableProperty.Register("HeadPictureName", typeof(string), typeof(OpponentItem), new aqf.PropertyMetadata(null));
-			OpponentItem.ShouDai = BindableProperty.Register("ShouDai", typeof(string), typeof(OpponentItem), new aqf.PropertyMetadata(null));
-			OpponentItem.OppName = BindableProperty.Register("OppName", typeof(string), typeof(OpponentItem), new aqf.PropertyMetadata(null));
-			OpponentItem.OppCombat = BindableProperty.Register("OppCombat", typeof(string), typeof(OpponentItem), new aqf.PropertyMetadata(null));
+			OpponentItem.HeadPictureAtlas = BindableProperty.Register("HeadPictureAtlas", typeof(string), typeof(OpponentItem), new global::App.Bindings.Sources.PropertyMetadata(null));
+			OpponentItem.HeadPictureName = BindableProperty.Register("HeadPictureName", typeof(string), typeof(OpponentItem), new global::App.Bindings.Sources.PropertyMetadata(null));
+			OpponentItem.ShouDai = BindableProperty.Register("ShouDai", typeof(string), typeof(OpponentItem), new global::App.Bindings.Sources.PropertyMetadata(null));
+			OpponentItem.OppName = BindableProperty.Register("OppName", typeof(string), typeof(OpponentItem), new global::App.Bindings.Sources.PropertyMetadata(null));
+			OpponentItem.OppCombat = BindableProperty.Register("OppCombat", typeof(string), typeof(OpponentItem), new global::App.Bindings.Sources.PropertyMetadata(null));
 		}
 	}
 }

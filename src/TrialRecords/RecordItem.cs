@@ -10,7 +10,7 @@ namespace TrialRecords
 	/// One battle record row: timestamp plus the streak count in red. RecordName keeps the raw
 	/// description.
 	/// </summary>
-	internal class RecordItem : eh.ViewModelBase
+	internal class RecordItem : global::Dependency.ViewModelBase
 	{
 		public static BindableProperty RecordDes;
 		public string RecordName;
@@ -34,7 +34,7 @@ namespace TrialRecords
 		}
 		static RecordItem()
 		{
-			RecordItem.RecordDes = BindableProperty.Register("RecordDes", typeof(string), typeof(RecordItem), new aqf.PropertyMetadata(null));
+			RecordItem.RecordDes = BindableProperty.Register("RecordDes", typeof(string), typeof(RecordItem), new global::App.Bindings.Sources.PropertyMetadata(null));
 		}
 	}
 }

@@ -5,11 +5,11 @@ namespace UiText
     /// <summary>
     /// View model holding a single bindable text plus an optional payload that travels with it.
     /// </summary>
-    public class TextLabel : eh.ViewModelBase
+    public class TextLabel : global::Dependency.ViewModelBase
     {
         // 成员属性
 
-        public static BindableProperty TextProperty = BindableProperty.Register("Text", typeof(string), typeof(TextLabel), new aqf.PropertyMetadata(""));
+        public static BindableProperty TextProperty = BindableProperty.Register("Text", typeof(string), typeof(TextLabel), new global::App.Bindings.Sources.PropertyMetadata(""));
 
         /// <summary>
         /// This is not bound to the view. Only the two-argument constructor sets it; otherwise it

@@ -7,9 +7,9 @@ namespace Widgets
     using App.Converters.Enum;
     using App.Settings;
     using App2.Game;
-    using aqf;
+    using global::App.Bindings.Sources;
     using aqg;
-    using eh;
+    using global::Dependency;
     using el;
     using ep;
     using GuiCore;

@@ -27,7 +27,7 @@ namespace WorldBoss {
 	/// View model for the world-boss screen. It owns the event subscriptions and the revive, slide,
 	/// start-wait and auto-battle tasks, and Dispose releases all of them.
 	/// </summary>
-	internal class BossPanel: eh.ViewModelBase, IDisposable {
+	internal class BossPanel: global::Dependency.ViewModelBase, IDisposable {
 		public static BindableProperty RankItems;
 		public static BindableProperty BossCurHp;
 		public static BindableProperty BossMaxHp;
@@ -445,21 +445,21 @@ namespace WorldBoss {
 			}
 		}
 		static BossPanel() {
-			RankItems = BindableProperty.Register("RankItems", typeof(ObservableList<BossRankEntry>), typeof(BossPanel), new aqf.PropertyMetadata((object)null));
-			BossCurHp = BindableProperty.Register("BossCurHp", typeof(float), typeof(BossPanel), new aqf.PropertyMetadata((object)0f, (BindableProperty.ValueChangedHandler)null));
+			RankItems = BindableProperty.Register("RankItems", typeof(ObservableList<BossRankEntry>), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			BossCurHp = BindableProperty.Register("BossCurHp", typeof(float), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)0f, (BindableProperty.ValueChangedHandler)null));
 			// The default of 1 keeps any bound HP ratio from dividing by zero before the first
 			// refresh.
-			BossMaxHp = BindableProperty.Register("BossMaxHp", typeof(float), typeof(BossPanel), new aqf.PropertyMetadata((object)1f, (BindableProperty.ValueChangedHandler)null));
-			PlayerDamRevise = BindableProperty.Register("PlayerDamRevise", typeof(string), typeof(BossPanel), new aqf.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			PlayerReviveTime = BindableProperty.Register("PlayerReviveTime", typeof(string), typeof(BossPanel), new aqf.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			HpText = BindableProperty.Register("HpText", typeof(string), typeof(BossPanel), new aqf.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			ReviveVisibility = BindableProperty.Register("ReviveVisibility", typeof(Visibility), typeof(BossPanel), new aqf.PropertyMetadata((object)Visibility.Hidden, (BindableProperty.ValueChangedHandler)null));
-			IsDockOpen = BindableProperty.Register("IsDockOpen", typeof(Visibility), typeof(BossPanel), new aqf.PropertyMetadata((object)Visibility.Visible, (BindableProperty.ValueChangedHandler)null));
-			AutoBattle = BindableProperty.Register("AutoBattle", typeof(bool), typeof(BossPanel), new aqf.PropertyMetadata((object)false));
-			ShowInspire = BindableProperty.Register("ShowInspire", typeof(Visibility), typeof(BossPanel), new aqf.PropertyMetadata((object)Visibility.Hidden, (BindableProperty.ValueChangedHandler)null));
-			ShowNotStart = BindableProperty.Register("ShowNotStart", typeof(Visibility), typeof(BossPanel), new aqf.PropertyMetadata((object)Visibility.Hidden, (BindableProperty.ValueChangedHandler)null));
-			StartTime = BindableProperty.Register("StartTime", typeof(string), typeof(BossPanel), new aqf.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			BossNotDead = BindableProperty.Register("BossNotDead", typeof(Visibility), typeof(BossPanel), new aqf.PropertyMetadata((object)Visibility.Visible, (BindableProperty.ValueChangedHandler)null));
+			BossMaxHp = BindableProperty.Register("BossMaxHp", typeof(float), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)1f, (BindableProperty.ValueChangedHandler)null));
+			PlayerDamRevise = BindableProperty.Register("PlayerDamRevise", typeof(string), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
+			PlayerReviveTime = BindableProperty.Register("PlayerReviveTime", typeof(string), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
+			HpText = BindableProperty.Register("HpText", typeof(string), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
+			ReviveVisibility = BindableProperty.Register("ReviveVisibility", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)Visibility.Hidden, (BindableProperty.ValueChangedHandler)null));
+			IsDockOpen = BindableProperty.Register("IsDockOpen", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)Visibility.Visible, (BindableProperty.ValueChangedHandler)null));
+			AutoBattle = BindableProperty.Register("AutoBattle", typeof(bool), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)false));
+			ShowInspire = BindableProperty.Register("ShowInspire", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)Visibility.Hidden, (BindableProperty.ValueChangedHandler)null));
+			ShowNotStart = BindableProperty.Register("ShowNotStart", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)Visibility.Hidden, (BindableProperty.ValueChangedHandler)null));
+			StartTime = BindableProperty.Register("StartTime", typeof(string), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
+			BossNotDead = BindableProperty.Register("BossNotDead", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)Visibility.Visible, (BindableProperty.ValueChangedHandler)null));
 		}
 	}
 }

@@ -4,7 +4,7 @@ namespace WorldMapUi
     /// View model for one world map screen. It exposes five fixed layer slots, each with atlas,
     /// offset, name, visibility, context and check bindings, filled by ShowLayer.
     /// </summary>
-    public class WorldMapView:eh.ViewModelBase
+    public class WorldMapView:global::Dependency.ViewModelBase
     {
         public static App.Bindings2.BindableProperty WorldMap;
         public static App.Bindings2.BindableProperty WorldMapSprite;
@@ -205,44 +205,44 @@ namespace WorldMapUi
         static WorldMapView()
         {
             Bootstrapper.Bootstrap3.atbt();
-            WorldMap = App.Bindings2.BindableProperty.Register("WorldMap", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata("WorldMap1", null));
-            WorldMapSprite = App.Bindings2.BindableProperty.Register("WorldMapSprite", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata("shijeiditu1", null));
-            LayerAtlas1 = App.Bindings2.BindableProperty.Register("LayerAtlas1", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata("WorldMap", null));
-            LayerAtlas2 = App.Bindings2.BindableProperty.Register("LayerAtlas2", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata("WorldMap", null));
-            LayerAtlas3 = App.Bindings2.BindableProperty.Register("LayerAtlas3", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata("WorldMap", null));
-            LayerAtlas4 = App.Bindings2.BindableProperty.Register("LayerAtlas4", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata("WorldMap", null));
-            LayerAtlas5 = App.Bindings2.BindableProperty.Register("LayerAtlas5", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata("WorldMap", null));
-            OffsetX1 = App.Bindings2.BindableProperty.Register("OffsetX1", typeof(int), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(0, null));
-            OffsetY1 = App.Bindings2.BindableProperty.Register("OffsetY1", typeof(int), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(0, null));
-            OffsetX2 = App.Bindings2.BindableProperty.Register("OffsetX2", typeof(int), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(0, null));
-            OffsetY2 = App.Bindings2.BindableProperty.Register("OffsetY2", typeof(int), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(0, null));
-            OffsetX3 = App.Bindings2.BindableProperty.Register("OffsetX3", typeof(int), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(0, null));
-            OffsetY3 = App.Bindings2.BindableProperty.Register("OffsetY3", typeof(int), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(0, null));
-            OffsetX4 = App.Bindings2.BindableProperty.Register("OffsetX4", typeof(int), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(0, null));
-            OffsetY4 = App.Bindings2.BindableProperty.Register("OffsetY4", typeof(int), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(0, null));
-            OffsetX5 = App.Bindings2.BindableProperty.Register("OffsetX5", typeof(int), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(0, null));
-            OffsetY5 = App.Bindings2.BindableProperty.Register("OffsetY5", typeof(int), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(0, null));
-            LayerName1 = App.Bindings2.BindableProperty.Register("LayerName1", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata("", null));
-            LayerName2 = App.Bindings2.BindableProperty.Register("LayerName2", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata("", null));
-            LayerName3 = App.Bindings2.BindableProperty.Register("LayerName3", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata("", null));
-            LayerName4 = App.Bindings2.BindableProperty.Register("LayerName4", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata("", null));
-            LayerName5 = App.Bindings2.BindableProperty.Register("LayerName5", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata("", null));
-            LayerVisbility1 = App.Bindings2.BindableProperty.Register("LayerVisbility1", typeof(App2.GuiCore.Visibility), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
-            LayerVisbility2 = App.Bindings2.BindableProperty.Register("LayerVisbility2", typeof(App2.GuiCore.Visibility), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
-            LayerVisbility3 = App.Bindings2.BindableProperty.Register("LayerVisbility3", typeof(App2.GuiCore.Visibility), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
-            LayerVisbility4 = App.Bindings2.BindableProperty.Register("LayerVisbility4", typeof(App2.GuiCore.Visibility), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
-            LayerVisbility5 = App.Bindings2.BindableProperty.Register("LayerVisbility5", typeof(App2.GuiCore.Visibility), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+            WorldMap = App.Bindings2.BindableProperty.Register("WorldMap", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("WorldMap1", null));
+            WorldMapSprite = App.Bindings2.BindableProperty.Register("WorldMapSprite", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("shijeiditu1", null));
+            LayerAtlas1 = App.Bindings2.BindableProperty.Register("LayerAtlas1", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("WorldMap", null));
+            LayerAtlas2 = App.Bindings2.BindableProperty.Register("LayerAtlas2", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("WorldMap", null));
+            LayerAtlas3 = App.Bindings2.BindableProperty.Register("LayerAtlas3", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("WorldMap", null));
+            LayerAtlas4 = App.Bindings2.BindableProperty.Register("LayerAtlas4", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("WorldMap", null));
+            LayerAtlas5 = App.Bindings2.BindableProperty.Register("LayerAtlas5", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("WorldMap", null));
+            OffsetX1 = App.Bindings2.BindableProperty.Register("OffsetX1", typeof(int), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(0, null));
+            OffsetY1 = App.Bindings2.BindableProperty.Register("OffsetY1", typeof(int), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(0, null));
+            OffsetX2 = App.Bindings2.BindableProperty.Register("OffsetX2", typeof(int), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(0, null));
+            OffsetY2 = App.Bindings2.BindableProperty.Register("OffsetY2", typeof(int), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(0, null));
+            OffsetX3 = App.Bindings2.BindableProperty.Register("OffsetX3", typeof(int), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(0, null));
+            OffsetY3 = App.Bindings2.BindableProperty.Register("OffsetY3", typeof(int), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(0, null));
+            OffsetX4 = App.Bindings2.BindableProperty.Register("OffsetX4", typeof(int), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(0, null));
+            OffsetY4 = App.Bindings2.BindableProperty.Register("OffsetY4", typeof(int), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(0, null));
+            OffsetX5 = App.Bindings2.BindableProperty.Register("OffsetX5", typeof(int), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(0, null));
+            OffsetY5 = App.Bindings2.BindableProperty.Register("OffsetY5", typeof(int), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(0, null));
+            LayerName1 = App.Bindings2.BindableProperty.Register("LayerName1", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("", null));
+            LayerName2 = App.Bindings2.BindableProperty.Register("LayerName2", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("", null));
+            LayerName3 = App.Bindings2.BindableProperty.Register("LayerName3", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("", null));
+            LayerName4 = App.Bindings2.BindableProperty.Register("LayerName4", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("", null));
+            LayerName5 = App.Bindings2.BindableProperty.Register("LayerName5", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("", null));
+            LayerVisbility1 = App.Bindings2.BindableProperty.Register("LayerVisbility1", typeof(App2.GuiCore.Visibility), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+            LayerVisbility2 = App.Bindings2.BindableProperty.Register("LayerVisbility2", typeof(App2.GuiCore.Visibility), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+            LayerVisbility3 = App.Bindings2.BindableProperty.Register("LayerVisbility3", typeof(App2.GuiCore.Visibility), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+            LayerVisbility4 = App.Bindings2.BindableProperty.Register("LayerVisbility4", typeof(App2.GuiCore.Visibility), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+            LayerVisbility5 = App.Bindings2.BindableProperty.Register("LayerVisbility5", typeof(App2.GuiCore.Visibility), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
             // Context has no default value given, unlike the other slot properties.
-            Context1 = App.Bindings2.BindableProperty.Register("Context1", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(null));
-            Context2 = App.Bindings2.BindableProperty.Register("Context2", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(null));
-            Context3 = App.Bindings2.BindableProperty.Register("Context3", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(null));
-            Context4 = App.Bindings2.BindableProperty.Register("Context4", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(null));
-            Context5 = App.Bindings2.BindableProperty.Register("Context5", typeof(string), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(null));
-            Check1 = App.Bindings2.BindableProperty.Register("Check1", typeof(bool), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(false, null));
-            Check2 = App.Bindings2.BindableProperty.Register("Check2", typeof(bool), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(false, null));
-            Check3 = App.Bindings2.BindableProperty.Register("Check3", typeof(bool), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(false, null));
-            Check4 = App.Bindings2.BindableProperty.Register("Check4", typeof(bool), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(false, null));
-            Check5 = App.Bindings2.BindableProperty.Register("Check5", typeof(bool), typeof(WorldMapUi.WorldMapView), new aqf.PropertyMetadata(false, null));
+            Context1 = App.Bindings2.BindableProperty.Register("Context1", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Context2 = App.Bindings2.BindableProperty.Register("Context2", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Context3 = App.Bindings2.BindableProperty.Register("Context3", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Context4 = App.Bindings2.BindableProperty.Register("Context4", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Context5 = App.Bindings2.BindableProperty.Register("Context5", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Check1 = App.Bindings2.BindableProperty.Register("Check1", typeof(bool), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(false, null));
+            Check2 = App.Bindings2.BindableProperty.Register("Check2", typeof(bool), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(false, null));
+            Check3 = App.Bindings2.BindableProperty.Register("Check3", typeof(bool), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(false, null));
+            Check4 = App.Bindings2.BindableProperty.Register("Check4", typeof(bool), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(false, null));
+            Check5 = App.Bindings2.BindableProperty.Register("Check5", typeof(bool), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata(false, null));
         }
     }
 }

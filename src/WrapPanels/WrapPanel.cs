@@ -15,7 +15,7 @@ namespace WrapPanels
         }
         static WrapPanel()
         {
-            eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(WrapPanel), new aqf.PropertyMetadata("WrapPanel", null));// 注册类型
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(WrapPanel), new global::App.Bindings.Sources.PropertyMetadata("WrapPanel", null));// 注册类型
         }
 
         public WrapPanel()

@@ -14,7 +14,7 @@ namespace aio
     /// One grid row; RowTop is worked out again on every measure pass and is not a bound property.
     /// </summary>
     [RegisteredName("GridRowDefine")]
-    class GridRowDefinition : eh.ViewModelBase
+    class GridRowDefinition : global::Dependency.ViewModelBase
     {
         public static readonly BindableProperty HeightProperty;
 
@@ -30,14 +30,14 @@ namespace aio
 
         static GridRowDefinition()
         {
-            GridRowDefinition.HeightProperty = BindableProperty.Register(nameof(Height), typeof(int), typeof(GridRowDefinition), new aqf.PropertyMetadata(0, null));
+            GridRowDefinition.HeightProperty = BindableProperty.Register(nameof(Height), typeof(int), typeof(GridRowDefinition), new global::App.Bindings.Sources.PropertyMetadata(0, null));
         }
     }
 }
 namespace aip
 {
     [RegisteredName("GridColumnDefine")]
-    class GridColumnDefinition : eh.ViewModelBase
+    class GridColumnDefinition : global::Dependency.ViewModelBase
     {
         public static readonly BindableProperty WidthProperty;
 
@@ -52,14 +52,14 @@ namespace aip
         public int ColumnLeft;
         static GridColumnDefinition()
         {
-            GridColumnDefinition.WidthProperty = BindableProperty.Register(nameof(Width), typeof(int), typeof(GridColumnDefinition), new aqf.PropertyMetadata(0, null));
+            GridColumnDefinition.WidthProperty = BindableProperty.Register(nameof(Width), typeof(int), typeof(GridColumnDefinition), new global::App.Bindings.Sources.PropertyMetadata(0, null));
         }
     }
 }
 namespace aiq
 {
     [RegisteredName("GridRowDefines")]
-    class GridRowDefinitionCollection : eh.ViewModelBase, ek.IChildContainer
+    class GridRowDefinitionCollection : global::Dependency.ViewModelBase, ek.IChildContainer
     {
         List<aio.GridRowDefinition> rows;
 
@@ -95,7 +95,7 @@ namespace aiq
 namespace air
 {
     [RegisteredName("GridColumnDefines")]
-    class GridColumnDefinitionCollection : eh.ViewModelBase, ek.IChildContainer
+    class GridColumnDefinitionCollection : global::Dependency.ViewModelBase, ek.IChildContainer
     {
         List<aip.GridColumnDefinition> columns;
 
@@ -155,18 +155,18 @@ namespace App.Layout.GridPanel
             // with no definitions still has cell 0,0 to index.
             GridLayout.DefaultRowDefines = new aiq.GridRowDefinitionCollection();
             GridLayout.DefaultColumnDefines = new air.GridColumnDefinitionCollection();
-            GridLayout.RowDefinesProperty = BindableProperty.Register(nameof(RowDefines), typeof(aiq.GridRowDefinitionCollection), typeof(GridLayout), new aqf.PropertyMetadata(GridLayout.DefaultRowDefines, null));
-            GridLayout.ColumnDefinesProperty = BindableProperty.Register(nameof(ColumnDefines), typeof(air.GridColumnDefinitionCollection), typeof(GridLayout), new aqf.PropertyMetadata(GridLayout.DefaultColumnDefines));
-            GridLayout.RowProperty = BindableProperty.Register("Row", typeof(int), typeof(GridLayout), new aqf.PropertyMetadata(0, null));
-            GridLayout.ColumnProperty = BindableProperty.Register("Column", typeof(int), typeof(GridLayout), new aqf.PropertyMetadata(0));
-            GridLayout.RowSpanProperty = BindableProperty.Register("RowSpan", typeof(int), typeof(GridLayout), new aqf.PropertyMetadata(1));
-            GridLayout.ColumnSpanProperty = BindableProperty.Register("ColumnSpan", typeof(int), typeof(GridLayout), new aqf.PropertyMetadata(1));
+            GridLayout.RowDefinesProperty = BindableProperty.Register(nameof(RowDefines), typeof(aiq.GridRowDefinitionCollection), typeof(GridLayout), new global::App.Bindings.Sources.PropertyMetadata(GridLayout.DefaultRowDefines, null));
+            GridLayout.ColumnDefinesProperty = BindableProperty.Register(nameof(ColumnDefines), typeof(air.GridColumnDefinitionCollection), typeof(GridLayout), new global::App.Bindings.Sources.PropertyMetadata(GridLayout.DefaultColumnDefines));
+            GridLayout.RowProperty = BindableProperty.Register("Row", typeof(int), typeof(GridLayout), new global::App.Bindings.Sources.PropertyMetadata(0, null));
+            GridLayout.ColumnProperty = BindableProperty.Register("Column", typeof(int), typeof(GridLayout), new global::App.Bindings.Sources.PropertyMetadata(0));
+            GridLayout.RowSpanProperty = BindableProperty.Register("RowSpan", typeof(int), typeof(GridLayout), new global::App.Bindings.Sources.PropertyMetadata(1));
+            GridLayout.ColumnSpanProperty = BindableProperty.Register("ColumnSpan", typeof(int), typeof(GridLayout), new global::App.Bindings.Sources.PropertyMetadata(1));
 
             aip.GridColumnDefinition defaultColumn = new aip.GridColumnDefinition();
             aio.GridRowDefinition defaultRow = new aio.GridRowDefinition();
             GridLayout.DefaultRowDefines.AddChild(defaultRow);
             GridLayout.DefaultColumnDefines.AddChild(defaultColumn);
-            eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(GridLayout), new aqf.PropertyMetadata("Grid", null));
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(GridLayout), new global::App.Bindings.Sources.PropertyMetadata("Grid", null));
         }
         /// <summary>
         /// The grid always asks for its own Width and Height; children do not change its size.

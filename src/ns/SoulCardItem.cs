@@ -4,7 +4,7 @@ using App;
 using App.Bindings2;
 using App.Text2;
 using Client.Utilities;
-using eh;
+using global::Dependency;
 using Game.Host;
 namespace ns
 {
@@ -117,18 +117,18 @@ namespace ns
 
 		static SoulCardItem()
 		{
-			Quality = BindableProperty.Register("Quality", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata("null"));
-			icon = BindableProperty.Register("icon", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata("null"));
-			name = BindableProperty.Register("name", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata((object)null));
-			lv = BindableProperty.Register("lv", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata((object)null));
-			cooling = BindableProperty.Register("cooling", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata((object)null));
-			hostlv = BindableProperty.Register("hostlv", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata((object)null));
-			hunpo = BindableProperty.Register("hunpo", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata((object)null));
-			hun = BindableProperty.Register("hun", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata("null"));
-			BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(SoulCardItem), new aqf.PropertyMetadata(true));
-			Talk = BindableProperty.Register("Talk", typeof(x.GuiCore.Visibility), typeof(SoulCardItem), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
-			TalkDes = BindableProperty.Register("TalkDes", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata((object)null));
-			GendarIcon = BindableProperty.Register("GendarIcon", typeof(string), typeof(SoulCardItem), new aqf.PropertyMetadata("null"));
+			Quality = BindableProperty.Register("Quality", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata("null"));
+			icon = BindableProperty.Register("icon", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata("null"));
+			name = BindableProperty.Register("name", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			lv = BindableProperty.Register("lv", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			cooling = BindableProperty.Register("cooling", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			hostlv = BindableProperty.Register("hostlv", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			hunpo = BindableProperty.Register("hunpo", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			hun = BindableProperty.Register("hun", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata("null"));
+			BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata(true));
+			Talk = BindableProperty.Register("Talk", typeof(x.GuiCore.Visibility), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			TalkDes = BindableProperty.Register("TalkDes", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			GendarIcon = BindableProperty.Register("GendarIcon", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata("null"));
 		}
 	}
 }

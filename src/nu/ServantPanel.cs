@@ -7,7 +7,7 @@ using App.Collections;
 using App.Events.Groups;
 using App.Text2;
 using Client.Utilities;
-using eh;
+using global::Dependency;
 using SoulBinding;
 namespace nu
 {
@@ -454,24 +454,24 @@ namespace nu
 
 		static ServantPanel()
 		{
-			ServantItems = BindableProperty.Register("ServantItems", typeof(ObservableList<SoulPanel>), typeof(ServantPanel), new aqf.PropertyMetadata((object)null));
-			SelecteItem = BindableProperty.Register("SelecteItem", typeof(SoulPanel), typeof(ServantPanel), new aqf.PropertyMetadata((object)null));
-			tile = BindableProperty.Register("tile", typeof(string), typeof(ServantPanel), new aqf.PropertyMetadata((object)null));
-			hudongjilu = BindableProperty.Register("hudongjilu", typeof(string), typeof(ServantPanel), new aqf.PropertyMetadata((object)null));
-			Text = BindableProperty.Register("Text", typeof(string), typeof(ServantPanel), new aqf.PropertyMetadata((object)null));
-			bianchi = BindableProperty.Register("bianchi", typeof(string), typeof(ServantPanel), new aqf.PropertyMetadata((object)null));
-			Servant = BindableProperty.Register("Servant", typeof(x.GuiCore.Visibility), typeof(ServantPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible));
-			Master = BindableProperty.Register("Master", typeof(x.GuiCore.Visibility), typeof(ServantPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
-			BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(ServantPanel), new aqf.PropertyMetadata(false));
-			Please = BindableProperty.Register("Please", typeof(string), typeof(ServantPanel), new aqf.PropertyMetadata((object)null));
-			Resistance = BindableProperty.Register("Resistance", typeof(string), typeof(ServantPanel), new aqf.PropertyMetadata((object)null));
-			Run = BindableProperty.Register("Run", typeof(string), typeof(ServantPanel), new aqf.PropertyMetadata((object)null));
-			BtnEnabled1 = BindableProperty.Register("BtnEnabled1", typeof(bool), typeof(ServantPanel), new aqf.PropertyMetadata(false));
-			BtnEnabled2 = BindableProperty.Register("BtnEnabled2", typeof(bool), typeof(ServantPanel), new aqf.PropertyMetadata(false));
-			BtnEnabled3 = BindableProperty.Register("BtnEnabled3", typeof(bool), typeof(ServantPanel), new aqf.PropertyMetadata(false));
-			BtnEnabled4 = BindableProperty.Register("BtnEnabled4", typeof(bool), typeof(ServantPanel), new aqf.PropertyMetadata(false));
-			NoLaoyi = BindableProperty.Register("NoLaoyi", typeof(x.GuiCore.Visibility), typeof(ServantPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
-			NoHuDong = BindableProperty.Register("NoHuDong", typeof(x.GuiCore.Visibility), typeof(ServantPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			ServantItems = BindableProperty.Register("ServantItems", typeof(ObservableList<SoulPanel>), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			SelecteItem = BindableProperty.Register("SelecteItem", typeof(SoulPanel), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			tile = BindableProperty.Register("tile", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			hudongjilu = BindableProperty.Register("hudongjilu", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			Text = BindableProperty.Register("Text", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			bianchi = BindableProperty.Register("bianchi", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			Servant = BindableProperty.Register("Servant", typeof(x.GuiCore.Visibility), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));
+			Master = BindableProperty.Register("Master", typeof(x.GuiCore.Visibility), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(false));
+			Please = BindableProperty.Register("Please", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			Resistance = BindableProperty.Register("Resistance", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			Run = BindableProperty.Register("Run", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			BtnEnabled1 = BindableProperty.Register("BtnEnabled1", typeof(bool), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(false));
+			BtnEnabled2 = BindableProperty.Register("BtnEnabled2", typeof(bool), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(false));
+			BtnEnabled3 = BindableProperty.Register("BtnEnabled3", typeof(bool), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(false));
+			BtnEnabled4 = BindableProperty.Register("BtnEnabled4", typeof(bool), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(false));
+			NoLaoyi = BindableProperty.Register("NoLaoyi", typeof(x.GuiCore.Visibility), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			NoHuDong = BindableProperty.Register("NoHuDong", typeof(x.GuiCore.Visibility), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
 			hasPendingAction = false;
 		}
 	}

@@ -16,11 +16,11 @@ using Arena2;
 using ArenaRecords;
 using Game.Protocol.Rewards;
 using Game.Battle2;
-using aqf;
+using global::App.Bindings.Sources;
 using arr;
 using amf;
 using alt;
-using eh;
+using global::Dependency;
 using dy;
 using GuiCore = App2.GuiCore;
 

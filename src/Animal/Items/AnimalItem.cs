@@ -2,8 +2,8 @@ using App;
 using App.Bindings2;
 using App.Mounts;
 using App.Text2;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using Localization;
 
 namespace Animal.Items

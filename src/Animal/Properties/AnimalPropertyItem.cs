@@ -1,7 +1,7 @@
 using App.Bindings2;
 using App.MountTooltips;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using Game.Protocol.Items;
 using ItemWrappers;
 

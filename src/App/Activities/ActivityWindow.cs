@@ -6,7 +6,7 @@ namespace App.Activities
     using Game.Client;
     using App.ArmyTech;
     using Arena;
-    using ahx;
+    using global::Controls;
     using App;
     using App.Attributes;
     using App.ActivityPanel2;

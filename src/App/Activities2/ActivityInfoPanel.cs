@@ -10,8 +10,8 @@ using App.Text2;
 using ArmyEvents;
 using Game.Stores.Grouped;
 using ItemWrappers;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 
 namespace App.Activities2
 {

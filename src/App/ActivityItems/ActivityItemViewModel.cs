@@ -2,10 +2,10 @@ namespace App.ActivityItems
 {
     using App;
     using Data.Activities;
-    using eh;
+    using global::Dependency;
     using UnityEngine;
     using App.Bindings2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using ArmyEvents;
     using App2.GuiCore;
 

@@ -6,10 +6,10 @@ using App.Bindings2;
 using App.Config.Functions;
 using App.Events;
 using App.PageItems;
-using aqf;
+using global::App.Bindings.Sources;
 using ArmyEvents;
 using BattleCounters;
-using eh;
+using global::Dependency;
 using Messages;
 namespace App.ActivityPages
 {

@@ -1,4 +1,4 @@
-using ahx;
+using global::Controls;
 using App.ActivityPages;
 using aqv;
 using Arena;

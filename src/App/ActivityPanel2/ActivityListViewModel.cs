@@ -4,11 +4,11 @@ namespace App.ActivityPanel2
     using App;
     using Data.Activities;
     using Data.Items;
-    using eh;
+    using global::Dependency;
     using ArmyEvents;
     using UnityEngine;
     using App.Bindings2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using App.Collections;
     using App.Messages.Score3;
     using App.Text2;

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using App.Bindings2;
-using aqf;
+using global::App.Bindings.Sources;
 using Object = UnityEngine.Object;
 using App.Text2;
 using App.Localization;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using ahx;
+using global::Controls;
 using App.StarUpgrade;
 using App.Widgets;
 using aqv;

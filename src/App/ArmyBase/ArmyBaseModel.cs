@@ -2,8 +2,8 @@ using System;
 using App;
 using App.Bindings2;
 using App.Profiles2;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 
 namespace App.ArmyBase
 {

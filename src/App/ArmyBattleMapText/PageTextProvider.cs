@@ -1,7 +1,7 @@
 using Annotations;
 using App.Templates;
 using App.TurntableModel;
-using eh;
+using global::Dependency;
 using Login.Templates;
 namespace App.ArmyBattleMapText
 {

@@ -1,7 +1,7 @@
 using App.Bindings2;
 using App.Text2;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using MyArmyModel;
 using PlayerProfile;
 

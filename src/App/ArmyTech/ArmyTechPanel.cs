@@ -1,4 +1,4 @@
-using ahx;
+using global::Controls;
 using App.Army.Home;
 using App.Army.Items;
 using App.Attributes;

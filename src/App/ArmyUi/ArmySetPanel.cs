@@ -1,4 +1,4 @@
-using ahx;
+using global::Controls;
 using App.ArmyBase;
 using App.Attributes;
 using ArmyPanels;

@@ -1,5 +1,5 @@
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using Logging;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 namespace App.Brushes
 {
-	using eh;
+	using global::Dependency;
 
 	/// <summary>
 	/// Common base so brush properties can take any brush kind.

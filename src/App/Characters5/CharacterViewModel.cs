@@ -1,8 +1,8 @@
 using App;
 using App.Bindings2;
 using App.Player.Profile;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using GameData;
 using Trades;
 using Client.Utilities;

@@ -4,7 +4,7 @@ namespace App.Compound
 	/// View model for one grid slot holding up to nine compound items, each exposed through its own
 	/// bindable property, Compound1 to Compound9.
 	/// </summary>
-	internal class CompoundSlotBinder : global::eh.ViewModelBase
+	internal class CompoundSlotBinder : global::Dependency.ViewModelBase
 	{
 		public static global::App.Bindings2.BindableProperty Compound1;
 
@@ -84,15 +84,15 @@ namespace App.Compound
 		/// </summary>
 		static CompoundSlotBinder()
 		{
-            Compound1 = global::App.Bindings2.BindableProperty.Register("Compound1", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::aqf.PropertyMetadata(null));
-            Compound2 = global::App.Bindings2.BindableProperty.Register("Compound2", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::aqf.PropertyMetadata(null));
-            Compound3 = global::App.Bindings2.BindableProperty.Register("Compound3", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::aqf.PropertyMetadata(null));
-            Compound4 = global::App.Bindings2.BindableProperty.Register("Compound4", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::aqf.PropertyMetadata(null));
-            Compound5 = global::App.Bindings2.BindableProperty.Register("Compound5", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::aqf.PropertyMetadata(null));
-            Compound6 = global::App.Bindings2.BindableProperty.Register("Compound6", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::aqf.PropertyMetadata(null));
-            Compound7 = global::App.Bindings2.BindableProperty.Register("Compound7", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::aqf.PropertyMetadata(null));
-            Compound8 = global::App.Bindings2.BindableProperty.Register("Compound8", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::aqf.PropertyMetadata(null));
-            Compound9 = global::App.Bindings2.BindableProperty.Register("Compound9", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::aqf.PropertyMetadata(null));
+            Compound1 = global::App.Bindings2.BindableProperty.Register("Compound1", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Compound2 = global::App.Bindings2.BindableProperty.Register("Compound2", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Compound3 = global::App.Bindings2.BindableProperty.Register("Compound3", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Compound4 = global::App.Bindings2.BindableProperty.Register("Compound4", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Compound5 = global::App.Bindings2.BindableProperty.Register("Compound5", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Compound6 = global::App.Bindings2.BindableProperty.Register("Compound6", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Compound7 = global::App.Bindings2.BindableProperty.Register("Compound7", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Compound8 = global::App.Bindings2.BindableProperty.Register("Compound8", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::App.Bindings.Sources.PropertyMetadata(null));
+            Compound9 = global::App.Bindings2.BindableProperty.Register("Compound9", typeof (global::App.Compound.Items.CompoundItemModel), typeof (global::App.Compound.CompoundSlotBinder), new global::App.Bindings.Sources.PropertyMetadata(null));
 		}
 	}
 }

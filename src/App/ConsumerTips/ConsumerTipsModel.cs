@@ -3,8 +3,8 @@ using App;
 using App.Bindings2;
 using App.Collections;
 using App.ConsumerTips.Models;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using Game.Unlocks;
 
 //抽卡UI管理

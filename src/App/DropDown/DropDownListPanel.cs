@@ -1,5 +1,5 @@
 using System.Collections;
-using ahx;
+using global::Controls;
 using App;
 using App.Attributes;
 using App.DropDown.Models;

@@ -23,7 +23,7 @@ namespace App.Dungeons
 	/// View model for the dungeon sweep screen. Difficulty and DungeonId are static, so they must
 	/// be set before construction and are shared by every instance.
 	/// </summary>
-	public class DungeonSweepViewModel : eh.ViewModelBase, IDisposable
+	public class DungeonSweepViewModel : global::Dependency.ViewModelBase, IDisposable
 	{
 		public static BindableProperty DungeonRecordsProperty;
 
@@ -500,25 +500,25 @@ namespace App.Dungeons
 		/// </summary>
 		static DungeonSweepViewModel()
 		{
-			DungeonSweepViewModel.DungeonRecordsProperty = BindableProperty.Register("DungeonList", typeof(ObservableList<SweepRecordItem>), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(default(ObservableList<SweepRecordItem>)));
-			DungeonSweepViewModel.DungeonItemsProperty = BindableProperty.Register("FuBenItem", typeof(ObservableList<TextView>), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(default(ObservableList<TextView>)));
-			DungeonSweepViewModel.SweepCountTextProperty = BindableProperty.Register("SaoDangCiShu", typeof(string), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(default(string)));
-			DungeonSweepViewModel.StaminaTextProperty = BindableProperty.Register("tili", typeof(string), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(default(string)));
-			DungeonSweepViewModel.NormalModeVisibilityProperty = BindableProperty.Register("IsNormal", typeof(App2.GuiCore.Visibility), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Visible));
-			DungeonSweepViewModel.ShowPanelVisibilityProperty = BindableProperty.Register("IsShow", typeof(App2.GuiCore.Visibility), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Visible));
-			DungeonSweepViewModel.AutoDungeonVisibilityProperty = BindableProperty.Register("IsAutoDungeon", typeof(App2.GuiCore.Visibility), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
-			DungeonSweepViewModel.BagSurplusCountProperty = BindableProperty.Register("BagSurplusCount", typeof(string), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(""));
-			DungeonSweepViewModel.ConsumeTextProperty = BindableProperty.Register("xiaohaohuoli", typeof(string), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(default(string)));
-			DungeonSweepViewModel.IsCheckedProperty = BindableProperty.Register("Checked", typeof(bool), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(false));
-			DungeonSweepViewModel.NotOptionVisibilityProperty = BindableProperty.Register("NotOption", typeof(App2.GuiCore.Visibility), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
-			DungeonSweepViewModel.TimeTextProperty = BindableProperty.Register("Time", typeof(string), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(default(string)));
-			DungeonSweepViewModel.UnlockVisibilityProperty = BindableProperty.Register("unlock", typeof(App2.GuiCore.Visibility), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
-			DungeonSweepViewModel.UnlockAltVisibilityProperty = BindableProperty.Register("unlock1", typeof(App2.GuiCore.Visibility), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
-			DungeonSweepViewModel.LockVisibilityProperty = BindableProperty.Register("lock", typeof(App2.GuiCore.Visibility), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Visible));
-			DungeonSweepViewModel.ButtonEnabledProperty = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(true));
-			DungeonSweepViewModel.ButtonEnabledAltProperty = BindableProperty.Register("BtnEnabled1", typeof(bool), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(true));
-			DungeonSweepViewModel.CurrentStaminaProperty = BindableProperty.Register("Curtili", typeof(float), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(0f));
-			DungeonSweepViewModel.RightOffFinishTextProperty = BindableProperty.Register("RightOffFinish", typeof(string), typeof(DungeonSweepViewModel), new aqf.PropertyMetadata(default(string)));
+			DungeonSweepViewModel.DungeonRecordsProperty = BindableProperty.Register("DungeonList", typeof(ObservableList<SweepRecordItem>), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(default(ObservableList<SweepRecordItem>)));
+			DungeonSweepViewModel.DungeonItemsProperty = BindableProperty.Register("FuBenItem", typeof(ObservableList<TextView>), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(default(ObservableList<TextView>)));
+			DungeonSweepViewModel.SweepCountTextProperty = BindableProperty.Register("SaoDangCiShu", typeof(string), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(default(string)));
+			DungeonSweepViewModel.StaminaTextProperty = BindableProperty.Register("tili", typeof(string), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(default(string)));
+			DungeonSweepViewModel.NormalModeVisibilityProperty = BindableProperty.Register("IsNormal", typeof(App2.GuiCore.Visibility), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
+			DungeonSweepViewModel.ShowPanelVisibilityProperty = BindableProperty.Register("IsShow", typeof(App2.GuiCore.Visibility), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
+			DungeonSweepViewModel.AutoDungeonVisibilityProperty = BindableProperty.Register("IsAutoDungeon", typeof(App2.GuiCore.Visibility), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+			DungeonSweepViewModel.BagSurplusCountProperty = BindableProperty.Register("BagSurplusCount", typeof(string), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+			DungeonSweepViewModel.ConsumeTextProperty = BindableProperty.Register("xiaohaohuoli", typeof(string), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(default(string)));
+			DungeonSweepViewModel.IsCheckedProperty = BindableProperty.Register("Checked", typeof(bool), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(false));
+			DungeonSweepViewModel.NotOptionVisibilityProperty = BindableProperty.Register("NotOption", typeof(App2.GuiCore.Visibility), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+			DungeonSweepViewModel.TimeTextProperty = BindableProperty.Register("Time", typeof(string), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(default(string)));
+			DungeonSweepViewModel.UnlockVisibilityProperty = BindableProperty.Register("unlock", typeof(App2.GuiCore.Visibility), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+			DungeonSweepViewModel.UnlockAltVisibilityProperty = BindableProperty.Register("unlock1", typeof(App2.GuiCore.Visibility), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+			DungeonSweepViewModel.LockVisibilityProperty = BindableProperty.Register("lock", typeof(App2.GuiCore.Visibility), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
+			DungeonSweepViewModel.ButtonEnabledProperty = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(true));
+			DungeonSweepViewModel.ButtonEnabledAltProperty = BindableProperty.Register("BtnEnabled1", typeof(bool), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(true));
+			DungeonSweepViewModel.CurrentStaminaProperty = BindableProperty.Register("Curtili", typeof(float), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(0f));
+			DungeonSweepViewModel.RightOffFinishTextProperty = BindableProperty.Register("RightOffFinish", typeof(string), typeof(DungeonSweepViewModel), new global::App.Bindings.Sources.PropertyMetadata(default(string)));
 			DungeonSweepViewModel.PendingIds = new List<int>();
 			DungeonSweepViewModel.Difficulty = DungeonSweepViewModel.DungeonType.Normal;
 		}

@@ -1,5 +1,5 @@
 using App.Bindings2;
-using eh;
+using global::Dependency;
 using System;
 using System.Collections.Generic;
 

@@ -41,7 +41,7 @@ namespace App.Explore
         /// otherwise the player confirms the fee first. The money check runs in the OK handler, so
         /// the balance is read when the player confirms.
         /// </summary>
-        private void EnterExplore1(ahx.StateButton btn)
+        private void EnterExplore1(global::Controls.StateButton btn)
         {
             if (this.panel.RushState.CurrentIndex != 0 && this.panel.RushState.CurrentIndex != this.panel.Reward1Index)
             {
@@ -76,7 +76,7 @@ namespace App.Explore
         /// <summary>
         /// Same flow as EnterExplore1 for the second scene.
         /// </summary>
-        private void EnterExplore2(ahx.StateButton btn)
+        private void EnterExplore2(global::Controls.StateButton btn)
         {
             if (this.panel.RushState.CurrentIndex != 0 && this.panel.RushState.CurrentIndex != this.panel.Reward2Index)
             {
@@ -109,7 +109,7 @@ namespace App.Explore
         /// <summary>
         /// Same flow as EnterExplore1 for the third scene.
         /// </summary>
-        private void EnterExplore3(ahx.StateButton btn)
+        private void EnterExplore3(global::Controls.StateButton btn)
         {
             if (this.panel.RushState.CurrentIndex != 0 && this.panel.RushState.CurrentIndex != this.panel.Reward3Index)
             {
@@ -139,7 +139,7 @@ namespace App.Explore
             }
         }
 
-        private void Close(ahx.StateButton btn)
+        private void Close(global::Controls.StateButton btn)
         {
             this.CloseView();
         }

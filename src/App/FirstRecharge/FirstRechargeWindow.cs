@@ -4,7 +4,7 @@ namespace App.FirstRecharge
     using App.Attributes;
     using Ui;
     using Game.Client;
-    using ahx;
+    using global::Controls;
     using App.FirstRechargePanel;
     using UnityEngine;
 

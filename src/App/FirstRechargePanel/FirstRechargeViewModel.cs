@@ -1,12 +1,12 @@
 namespace App.FirstRechargePanel {
     using ItemWrappers;
     using App;
-    using ahx;
+    using global::Controls;
     using GameData.Item;
-    using eh;
+    using global::Dependency;
     using UnityEngine;
     using App.Bindings2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using App.Collections;
     using App.Text;
     using Client.Utilities;

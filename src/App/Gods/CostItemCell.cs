@@ -1,9 +1,9 @@
 using App;
 using App.Bindings2;
 using App.Text2;
-using aqf;
+using global::App.Bindings.Sources;
 using Client.Utilities;
-using eh;
+using global::Dependency;
 using Game.Items2;
 using ItemWrappers;
 using x;

@@ -1,4 +1,4 @@
-using eh;
+using global::Dependency;
 using Widgets;
 using System;
 using System.Reflection;

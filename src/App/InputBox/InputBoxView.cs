@@ -1,4 +1,4 @@
-using ahx;
+using global::Controls;
 using App.MessageBox;
 using App.Ui.Inputs;
 using aqv;

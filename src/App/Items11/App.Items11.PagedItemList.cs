@@ -10,7 +10,7 @@ namespace App.Items11
 	/// Holds a single page of at most 8 cells taken from AllItems. The first cell starts out
 	/// selected.
 	/// </summary>
-	public class PagedItemList : eh.ViewModelBase
+	public class PagedItemList : global::Dependency.ViewModelBase
 	{
 		private const int ItemsPerPage = 8;
 
@@ -77,7 +77,7 @@ namespace App.Items11
 
 		static PagedItemList()
 		{
-			PagedItemList.ItemsProperty = BindableProperty.Register("Items", typeof(ObservableList<CostItemCell>), typeof(PagedItemList), new aqf.PropertyMetadata(default(ObservableList<CostItemCell>)));
+			PagedItemList.ItemsProperty = BindableProperty.Register("Items", typeof(ObservableList<CostItemCell>), typeof(PagedItemList), new global::App.Bindings.Sources.PropertyMetadata(default(ObservableList<CostItemCell>)));
 		}
 	}
 }

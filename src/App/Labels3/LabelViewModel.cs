@@ -2,8 +2,8 @@ namespace App.Labels3
 {
     using App.Bindings2;
     using App.Text2;
-    using aqf;
-    using eh;
+    using global::App.Bindings.Sources;
+    using global::Dependency;
 
     /// <summary>
     /// Every text value gets the default colour prefix; the icon is stored as given.

@@ -1,6 +1,6 @@
 using App.Bindings2;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using x;
 
 namespace App.Labels4

@@ -3,7 +3,7 @@ namespace App.Loading
     using System;
     using System.Collections;
     using alt;
-    using aqf;
+    using global::App.Bindings.Sources;
     using App.Attributes;
     using App.Bindings2;
     using App.Loading.Models;

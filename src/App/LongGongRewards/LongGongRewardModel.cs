@@ -11,17 +11,17 @@ using TreasureDraw;
 
 namespace App.LongGongRewards
 {
-    class LongGongRewardModel : eh.ViewModelBase
+    class LongGongRewardModel : global::Dependency.ViewModelBase
     {
-        public static BindableProperty Text = BindableProperty.Register("Text", typeof(string), typeof(LongGongRewardModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty JinshiText = BindableProperty.Register("JinshiText", typeof(string), typeof(LongGongRewardModel), new aqf.PropertyMetadata(""));
+        public static BindableProperty Text = BindableProperty.Register("Text", typeof(string), typeof(LongGongRewardModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty JinshiText = BindableProperty.Register("JinshiText", typeof(string), typeof(LongGongRewardModel), new global::App.Bindings.Sources.PropertyMetadata(""));
         public static readonly BindableProperty LongGongReward
-           = BindableProperty.Register("LongGongReward", typeof(ObservableList<RewardItemModel>), typeof(LongGongRewardModel), new aqf.PropertyMetadata(null));
+           = BindableProperty.Register("LongGongReward", typeof(ObservableList<RewardItemModel>), typeof(LongGongRewardModel), new global::App.Bindings.Sources.PropertyMetadata(null));
 
         public static BindableProperty One
-           = BindableProperty.Register("one", typeof(App2.GuiCore.Visibility), typeof(LongGongRewardModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Visible));
+           = BindableProperty.Register("one", typeof(App2.GuiCore.Visibility), typeof(LongGongRewardModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
         public static BindableProperty Three
-           = BindableProperty.Register("three", typeof(App2.GuiCore.Visibility), typeof(LongGongRewardModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+           = BindableProperty.Register("three", typeof(App2.GuiCore.Visibility), typeof(LongGongRewardModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
         GameObject myEffect;
         ObservableList<RewardItemModel> longGongReward;

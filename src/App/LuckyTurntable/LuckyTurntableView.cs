@@ -1,4 +1,4 @@
-using ahx;
+using global::Controls;
 using alt;
 using App.Attributes;
 using App.Descriptions;

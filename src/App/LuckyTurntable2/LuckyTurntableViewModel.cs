@@ -20,22 +20,22 @@ namespace App.LuckyTurntable2
     /// speed and the double-reward mode, and drives the pointer through two task routines. Dispose
     /// must run so those tasks stop and the event subscriptions are dropped.
     /// </summary>
-    internal class LuckyTurntableViewModel : eh.ViewModelBase, System.IDisposable
+    internal class LuckyTurntableViewModel : global::Dependency.ViewModelBase, System.IDisposable
     {
-        public static BindableProperty RotateNeedMoneyProperty = BindableProperty.Register("RotateNeedMoney", typeof(string), typeof(LuckyTurntableViewModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty RotateMaxNumberProperty = BindableProperty.Register("RotateMaxNumber", typeof(string), typeof(LuckyTurntableViewModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty StartRotateVisibilityProperty = BindableProperty.Register("StartRotateVisibility", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Visible));
-        public static BindableProperty StopRotateVisibilityProperty = BindableProperty.Register("StopRotateVisibility", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
-        public static BindableProperty DoubleRewardProperty = BindableProperty.Register("DoubleReward", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Visible));
-        public static BindableProperty CancelDoubleRewardProperty = BindableProperty.Register("CancelDoubleReward", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
-        public static BindableProperty IsRotateProperty = BindableProperty.Register("IsRotate", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
-        public static BindableProperty HasNoRotateCountProperty = BindableProperty.Register("HasNoRotateCount", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
-        public static BindableProperty Area1Property = BindableProperty.Register("Area1", typeof(TurntableSlot), typeof(LuckyTurntableViewModel), new aqf.PropertyMetadata(null));
-        public static BindableProperty Area2Property = BindableProperty.Register("Area2", typeof(TurntableSlot), typeof(LuckyTurntableViewModel), new aqf.PropertyMetadata(null));
-        public static BindableProperty Area3Property = BindableProperty.Register("Area3", typeof(TurntableSlot), typeof(LuckyTurntableViewModel), new aqf.PropertyMetadata(null));
-        public static BindableProperty Area0Property = BindableProperty.Register("Area0", typeof(TurntableSlot), typeof(LuckyTurntableViewModel), new aqf.PropertyMetadata(null));
-        public static BindableProperty DoubleRewardVisibleProperty = BindableProperty.Register("DoubleRewardVisible", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
-        public static BindableProperty CancelDoubleRewardVisibleProperty = BindableProperty.Register("CancelDoubleRewardVisible", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty RotateNeedMoneyProperty = BindableProperty.Register("RotateNeedMoney", typeof(string), typeof(LuckyTurntableViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty RotateMaxNumberProperty = BindableProperty.Register("RotateMaxNumber", typeof(string), typeof(LuckyTurntableViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty StartRotateVisibilityProperty = BindableProperty.Register("StartRotateVisibility", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
+        public static BindableProperty StopRotateVisibilityProperty = BindableProperty.Register("StopRotateVisibility", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty DoubleRewardProperty = BindableProperty.Register("DoubleReward", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
+        public static BindableProperty CancelDoubleRewardProperty = BindableProperty.Register("CancelDoubleReward", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty IsRotateProperty = BindableProperty.Register("IsRotate", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty HasNoRotateCountProperty = BindableProperty.Register("HasNoRotateCount", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty Area1Property = BindableProperty.Register("Area1", typeof(TurntableSlot), typeof(LuckyTurntableViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty Area2Property = BindableProperty.Register("Area2", typeof(TurntableSlot), typeof(LuckyTurntableViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty Area3Property = BindableProperty.Register("Area3", typeof(TurntableSlot), typeof(LuckyTurntableViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty Area0Property = BindableProperty.Register("Area0", typeof(TurntableSlot), typeof(LuckyTurntableViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static BindableProperty DoubleRewardVisibleProperty = BindableProperty.Register("DoubleRewardVisible", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty CancelDoubleRewardVisibleProperty = BindableProperty.Register("CancelDoubleRewardVisible", typeof(App2.GuiCore.Visibility), typeof(LuckyTurntableViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
         /// <summary>
         /// Speed is a fraction of a full turn per second taken away from the pointer: rotation per
         /// second is 360 * (1 - Speed), so 0 gives 360 degrees a second and 1 stops it.

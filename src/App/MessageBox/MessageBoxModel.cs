@@ -1,8 +1,8 @@
 using System;
 using App.Bindings2;
-using aqf;
+using global::App.Bindings.Sources;
 using Client.Utilities;
-using eh;
+using global::Dependency;
 namespace App.MessageBox
 {
 	public class MessageBoxModel : ViewModelBase

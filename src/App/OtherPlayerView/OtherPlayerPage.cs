@@ -1,7 +1,7 @@
 using UnityEngine;
 using App.Attributes;
 using Partner.Preview;
-using ahx;
+using global::Controls;
 using Ui;
 using Widgets;
 

@@ -1,8 +1,8 @@
 using App.Bindings2;
 using App.Collections;
 using App.TextItems;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 namespace App.PageItems
 {
 	public class PageItem : ViewModelBase

@@ -7,7 +7,7 @@ namespace App.Partners2 {
     /// One row in the partner list. Id MinRoleId stands for the main player, whose data comes from
     /// the actor rather than hero records.
     /// </summary>
-    public class PartnerItemViewModel : eh.ViewModelBase {
+    public class PartnerItemViewModel : global::Dependency.ViewModelBase {
 
         public static App.Bindings2.BindableProperty Icon;
         public static App.Bindings2.BindableProperty PartnerName;
@@ -153,14 +153,14 @@ namespace App.Partners2 {
 
         static PartnerItemViewModel()
         {
-            PartnerItemViewModel.Icon = App.Bindings2.BindableProperty.Register("Icon", typeof(string), typeof(PartnerItemViewModel), new aqf.PropertyMetadata((object)""));
-            PartnerItemViewModel.PartnerName = App.Bindings2.BindableProperty.Register("PartnerName", typeof(string), typeof(PartnerItemViewModel), new aqf.PropertyMetadata((object)""));
-            PartnerItemViewModel.Race = App.Bindings2.BindableProperty.Register("Race", typeof(string), typeof(PartnerItemViewModel), new aqf.PropertyMetadata((object)""));
-            PartnerItemViewModel.Skill = App.Bindings2.BindableProperty.Register("Skill", typeof(string), typeof(PartnerItemViewModel), new aqf.PropertyMetadata((object)""));
-            PartnerItemViewModel.Fight = App.Bindings2.BindableProperty.Register("Fight", typeof(string), typeof(PartnerItemViewModel), new aqf.PropertyMetadata((object)""));
-            PartnerItemViewModel.StateIcon = App.Bindings2.BindableProperty.Register("StateIcon", typeof(string), typeof(PartnerItemViewModel), new aqf.PropertyMetadata((object)""));
-            PartnerItemViewModel.StarIcon = App.Bindings2.BindableProperty.Register("StarIcon", typeof(string), typeof(PartnerItemViewModel), new aqf.PropertyMetadata((object)""));
-            PartnerItemViewModel.HaveStarIcon = App.Bindings2.BindableProperty.Register("HaveStarIcon", typeof(App2.GuiCore.Visibility), typeof(PartnerItemViewModel), new aqf.PropertyMetadata((object)App2.GuiCore.Visibility.Hidden));
+            PartnerItemViewModel.Icon = App.Bindings2.BindableProperty.Register("Icon", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
+            PartnerItemViewModel.PartnerName = App.Bindings2.BindableProperty.Register("PartnerName", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
+            PartnerItemViewModel.Race = App.Bindings2.BindableProperty.Register("Race", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
+            PartnerItemViewModel.Skill = App.Bindings2.BindableProperty.Register("Skill", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
+            PartnerItemViewModel.Fight = App.Bindings2.BindableProperty.Register("Fight", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
+            PartnerItemViewModel.StateIcon = App.Bindings2.BindableProperty.Register("StateIcon", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
+            PartnerItemViewModel.StarIcon = App.Bindings2.BindableProperty.Register("StarIcon", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
+            PartnerItemViewModel.HaveStarIcon = App.Bindings2.BindableProperty.Register("HaveStarIcon", typeof(App2.GuiCore.Visibility), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)App2.GuiCore.Visibility.Hidden));
         }
 
         /// <summary>

@@ -2,8 +2,8 @@ using System.Runtime.CompilerServices;
 using aiu;
 using aiv;
 using Annotations;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using Widgets;
 
 namespace App.Presenters

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using eh;
-using aqf;
+using global::Dependency;
+using global::App.Bindings.Sources;
 using xNetwork;
 using App.Bindings2;
 using App.Text2;

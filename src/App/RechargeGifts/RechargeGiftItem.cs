@@ -1,9 +1,9 @@
 namespace App.RechargeGifts
 {
-    using eh;
+    using global::Dependency;
     using UnityEngine;
     using App.Bindings2;
-    using aqf;
+    using global::App.Bindings.Sources;
 
     /// <summary>
     /// One first top-up gift entry. Only its icon is bound; the title is used in the tip, and

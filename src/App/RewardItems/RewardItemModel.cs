@@ -8,13 +8,13 @@ using GameData;
 
 namespace App.RewardItems
 {
-    public class RewardItemModel : eh.ViewModelBase
+    public class RewardItemModel : global::Dependency.ViewModelBase
     {
 
-        public static readonly BindableProperty ItemIcon = BindableProperty.Register("ItemIcon", typeof(string), typeof(RewardItemModel), new aqf.PropertyMetadata("null"));
-        public static readonly BindableProperty ItemName = BindableProperty.Register("ItemName", typeof(string), typeof(RewardItemModel), new aqf.PropertyMetadata(""));
-        public static readonly BindableProperty Quality = BindableProperty.Register("Quality", typeof(string), typeof(RewardItemModel), new aqf.PropertyMetadata("null"));
-        public static readonly BindableProperty IconAtlas = BindableProperty.Register("IconAtlars", typeof(string), typeof(RewardItemModel), new aqf.PropertyMetadata("null"));
+        public static readonly BindableProperty ItemIcon = BindableProperty.Register("ItemIcon", typeof(string), typeof(RewardItemModel), new global::App.Bindings.Sources.PropertyMetadata("null"));
+        public static readonly BindableProperty ItemName = BindableProperty.Register("ItemName", typeof(string), typeof(RewardItemModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static readonly BindableProperty Quality = BindableProperty.Register("Quality", typeof(string), typeof(RewardItemModel), new global::App.Bindings.Sources.PropertyMetadata("null"));
+        public static readonly BindableProperty IconAtlas = BindableProperty.Register("IconAtlars", typeof(string), typeof(RewardItemModel), new global::App.Bindings.Sources.PropertyMetadata("null"));
 
         public ItemRecord ItemConfig;
 

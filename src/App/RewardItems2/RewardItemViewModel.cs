@@ -6,11 +6,11 @@ namespace App.RewardItems2
     using Data.Activities;
     using Data.Items;
     using GameData;
-    using eh;
+    using global::Dependency;
     using ArmyEvents;
     using UnityEngine;
     using App.Bindings2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using App.Messages.Score3;
     using App.Text2;
     using Client.Utilities;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using App.Bindings2;
 using Object = UnityEngine.Object;
-using aqf;
+using global::App.Bindings.Sources;
 using App2;
 using Dependency;
 

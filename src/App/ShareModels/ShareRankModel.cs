@@ -12,49 +12,49 @@ namespace App.ShareModels
     /// <summary>
     /// 活动分享的界面的Model
     /// </summary>
-    class ShareRankModel : eh.ViewModelBase, IDisposable
+    class ShareRankModel : global::Dependency.ViewModelBase, IDisposable
     {
-        public static BindableProperty BattleNum = BindableProperty.Register("BattleNum", typeof(int), typeof(ShareRankModel), new aqf.PropertyMetadata(1));
-        public static BindableProperty IconDi = BindableProperty.Register("IconDi", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty RankNum = BindableProperty.Register("RankNum", typeof(int), typeof(ShareRankModel), new aqf.PropertyMetadata(1));
-        public static BindableProperty QQIcon = BindableProperty.Register("QQIcon", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty QQName = BindableProperty.Register("QQName", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty Lv = BindableProperty.Register("Lv", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty Job = BindableProperty.Register("Job", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty QQShare = BindableProperty.Register("QQShare", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Visible));
-        public static BindableProperty WeiXinShare = BindableProperty.Register("WeiXinShare", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
-        public static readonly BindableProperty BgHeight = BindableProperty.Register("BgHeight", typeof(int), typeof(ShareRankModel), new aqf.PropertyMetadata(1));
+        public static BindableProperty BattleNum = BindableProperty.Register("BattleNum", typeof(int), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(1));
+        public static BindableProperty IconDi = BindableProperty.Register("IconDi", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty RankNum = BindableProperty.Register("RankNum", typeof(int), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(1));
+        public static BindableProperty QQIcon = BindableProperty.Register("QQIcon", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty QQName = BindableProperty.Register("QQName", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty Lv = BindableProperty.Register("Lv", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty Job = BindableProperty.Register("Job", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty QQShare = BindableProperty.Register("QQShare", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
+        public static BindableProperty WeiXinShare = BindableProperty.Register("WeiXinShare", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static readonly BindableProperty BgHeight = BindableProperty.Register("BgHeight", typeof(int), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(1));
 
-        public static BindableProperty Panter1 = BindableProperty.Register("panter1", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
-        public static BindableProperty ItemIcon1 = BindableProperty.Register("ItemIcon1", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty StarIcon1 = BindableProperty.Register("StarIcon1", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty HaveStarIcon1 = BindableProperty.Register("HaveStarIcon1", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty Panter1 = BindableProperty.Register("panter1", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
+        public static BindableProperty ItemIcon1 = BindableProperty.Register("ItemIcon1", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty StarIcon1 = BindableProperty.Register("StarIcon1", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty HaveStarIcon1 = BindableProperty.Register("HaveStarIcon1", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
-        public static BindableProperty Panter2 = BindableProperty.Register("panter2", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
-        public static BindableProperty ItemIcon2 = BindableProperty.Register("ItemIcon2", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty StarIcon2 = BindableProperty.Register("StarIcon2", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty HaveStarIcon2 = BindableProperty.Register("HaveStarIcon2", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty Panter2 = BindableProperty.Register("panter2", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
+        public static BindableProperty ItemIcon2 = BindableProperty.Register("ItemIcon2", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty StarIcon2 = BindableProperty.Register("StarIcon2", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty HaveStarIcon2 = BindableProperty.Register("HaveStarIcon2", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
-        public static BindableProperty Panter3 = BindableProperty.Register("panter3", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
-        public static BindableProperty ItemIcon3 = BindableProperty.Register("ItemIcon3", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty StarIcon3 = BindableProperty.Register("StarIcon3", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty HaveStarIcon3 = BindableProperty.Register("HaveStarIcon3", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty Panter3 = BindableProperty.Register("panter3", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
+        public static BindableProperty ItemIcon3 = BindableProperty.Register("ItemIcon3", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty StarIcon3 = BindableProperty.Register("StarIcon3", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty HaveStarIcon3 = BindableProperty.Register("HaveStarIcon3", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
 
-        public static BindableProperty Panter4 = BindableProperty.Register("panter4", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
-        public static BindableProperty ItemIcon4 = BindableProperty.Register("ItemIcon4", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty StarIcon4 = BindableProperty.Register("StarIcon4", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty HaveStarIcon4 = BindableProperty.Register("HaveStarIcon4", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty Panter4 = BindableProperty.Register("panter4", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
+        public static BindableProperty ItemIcon4 = BindableProperty.Register("ItemIcon4", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty StarIcon4 = BindableProperty.Register("StarIcon4", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty HaveStarIcon4 = BindableProperty.Register("HaveStarIcon4", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
-        public static BindableProperty Panter5 = BindableProperty.Register("panter5", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
-        public static BindableProperty ItemIcon5 = BindableProperty.Register("ItemIcon5", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty StarIcon5 = BindableProperty.Register("StarIcon5", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty HaveStarIcon5 = BindableProperty.Register("HaveStarIcon5", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty Panter5 = BindableProperty.Register("panter5", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
+        public static BindableProperty ItemIcon5 = BindableProperty.Register("ItemIcon5", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty StarIcon5 = BindableProperty.Register("StarIcon5", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty HaveStarIcon5 = BindableProperty.Register("HaveStarIcon5", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
-        public static BindableProperty Panter6 = BindableProperty.Register("panter6", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
-        public static BindableProperty ItemIcon6 = BindableProperty.Register("ItemIcon6", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty StarIcon6 = BindableProperty.Register("StarIcon6", typeof(string), typeof(ShareRankModel), new aqf.PropertyMetadata(""));
-        public static BindableProperty HaveStarIcon6 = BindableProperty.Register("HaveStarIcon6", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty Panter6 = BindableProperty.Register("panter6", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
+        public static BindableProperty ItemIcon6 = BindableProperty.Register("ItemIcon6", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty StarIcon6 = BindableProperty.Register("StarIcon6", typeof(string), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty HaveStarIcon6 = BindableProperty.Register("HaveStarIcon6", typeof(App2.GuiCore.Visibility), typeof(ShareRankModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
 
         private EndpointSet pvpInfo;

@@ -20,12 +20,12 @@ namespace App.ShareShowOff
             DataContext = model;
         }
 
-        void Close(ahx.StateButton btn)
+        void Close(global::Controls.StateButton btn)
         {
             Release();
         }
 
-        void ClickShareFriends(ahx.StateButton btn)
+        void ClickShareFriends(global::Controls.StateButton btn)
         {
             // The coroutine is started before the request is sent, but the two do not depend on
             // each other's result.
@@ -33,7 +33,7 @@ namespace App.ShareShowOff
             Game.Client.RequestSender.GetInstance().SendSnsRequest(1, Messages.Activity.SnsActivityMessage.SnsType.SNSTYPE_SHOWOFF);
         }
 
-        void ClickShareSpace(ahx.StateButton btn)
+        void ClickShareSpace(global::Controls.StateButton btn)
         {
             GameGlobals.GetInstance().TaskManager.StartTask(delayClickShareFriends("1"), 0u);
             Game.Client.RequestSender.GetInstance().SendSnsRequest(1, Messages.Activity.SnsActivityMessage.SnsType.SNSTYPE_SHARE);

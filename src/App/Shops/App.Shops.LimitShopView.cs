@@ -23,7 +23,7 @@ namespace App.Shops
 		/// <summary>
 		/// Releases the window.
 		/// </summary>
-		private void Close(ahx.StateButton btn)
+		private void Close(global::Controls.StateButton btn)
 		{
 			this.Release();
 		}
@@ -39,7 +39,7 @@ namespace App.Shops
 		/// isPurchased is set once a purchase is confirmed and is never cleared here, so after that
 		/// this view takes no further buys. A cost of 50 shows as "&lt;currency&gt;x50".
 		/// </summary>
-		private void ClickBuy(ahx.StateButton btn)
+		private void ClickBuy(global::Controls.StateButton btn)
 		{
 			if (!this.isPurchased)
 			{
@@ -61,7 +61,7 @@ namespace App.Shops
 			}
 		}
 
-		private void ClickRefresh(ahx.StateButton btn)
+		private void ClickRefresh(global::Controls.StateButton btn)
 		{
 			RequestSender.GetInstance().SendPairRequestH(GameGlobals.GetInstance().GetNetManager().GetSessionId(), this.panel.shopId);
 		}

@@ -27,8 +27,8 @@ namespace App.SignIn
         }
 
       
-        public static BindableProperty ShowTodayBackground = BindableProperty.Register("ShowTodayBackground", typeof(string), typeof(SignItem), new aqf.PropertyMetadata(default(string)));
-        public static BindableProperty TextContent = BindableProperty.Register("TextContent", typeof(string), typeof(SignItem), new aqf.PropertyMetadata(default(string)));
+        public static BindableProperty ShowTodayBackground = BindableProperty.Register("ShowTodayBackground", typeof(string), typeof(SignItem), new global::App.Bindings.Sources.PropertyMetadata(default(string)));
+        public static BindableProperty TextContent = BindableProperty.Register("TextContent", typeof(string), typeof(SignItem), new global::App.Bindings.Sources.PropertyMetadata(default(string)));
 
         public SignItem(SignItemType type, string text, string backok)
         {

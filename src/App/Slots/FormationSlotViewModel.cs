@@ -3,7 +3,7 @@ namespace App.Slots {
     /// View model for one formation slot. PartnerId -2 means empty, MinRoleId the main player, any
     /// larger id a partner.
     /// </summary>
-    internal class FormationSlotViewModel : eh.ViewModelBase {
+    internal class FormationSlotViewModel : global::Dependency.ViewModelBase {
 
         public static App.Bindings2.BindableProperty Icon;
         public static App.Bindings2.BindableProperty Num;
@@ -239,14 +239,14 @@ namespace App.Slots {
 
         static FormationSlotViewModel()
         {
-            FormationSlotViewModel.Icon = App.Bindings2.BindableProperty.Register("Icon", typeof(string), typeof(FormationSlotViewModel), new aqf.PropertyMetadata((object)""));
-            FormationSlotViewModel.Num = App.Bindings2.BindableProperty.Register("Num", typeof(string), typeof(FormationSlotViewModel), new aqf.PropertyMetadata((object)""));
-            FormationSlotViewModel.Text = App.Bindings2.BindableProperty.Register("Text", typeof(string), typeof(FormationSlotViewModel), new aqf.PropertyMetadata((object)""));
-            FormationSlotViewModel.Description = App.Bindings2.BindableProperty.Register("Des", typeof(string), typeof(FormationSlotViewModel), new aqf.PropertyMetadata((object)""));
-            FormationSlotViewModel.HighLight = App.Bindings2.BindableProperty.Register("HighLight", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new aqf.PropertyMetadata((object)App2.GuiCore.Visibility.Hidden));
-            FormationSlotViewModel.NoIcon = App.Bindings2.BindableProperty.Register("NoIcon", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new aqf.PropertyMetadata((object)App2.GuiCore.Visibility.Hidden));
-            FormationSlotViewModel.Unlock = App.Bindings2.BindableProperty.Register("Unlock", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new aqf.PropertyMetadata((object)App2.GuiCore.Visibility.Visible));
-            FormationSlotViewModel.ShowPosDes = App.Bindings2.BindableProperty.Register("ShowPosDes", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new aqf.PropertyMetadata((object)App2.GuiCore.Visibility.Visible));
+            FormationSlotViewModel.Icon = App.Bindings2.BindableProperty.Register("Icon", typeof(string), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
+            FormationSlotViewModel.Num = App.Bindings2.BindableProperty.Register("Num", typeof(string), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
+            FormationSlotViewModel.Text = App.Bindings2.BindableProperty.Register("Text", typeof(string), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
+            FormationSlotViewModel.Description = App.Bindings2.BindableProperty.Register("Des", typeof(string), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
+            FormationSlotViewModel.HighLight = App.Bindings2.BindableProperty.Register("HighLight", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)App2.GuiCore.Visibility.Hidden));
+            FormationSlotViewModel.NoIcon = App.Bindings2.BindableProperty.Register("NoIcon", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)App2.GuiCore.Visibility.Hidden));
+            FormationSlotViewModel.Unlock = App.Bindings2.BindableProperty.Register("Unlock", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)App2.GuiCore.Visibility.Visible));
+            FormationSlotViewModel.ShowPosDes = App.Bindings2.BindableProperty.Register("ShowPosDes", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)App2.GuiCore.Visibility.Visible));
         }
 
         private sealed class SlotRefreshContext {

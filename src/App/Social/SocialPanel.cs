@@ -13,7 +13,7 @@ using App.Ui.Inputs;
 using App.Widgets.Radio;
 using App.Yaml.Mappings;
 using agk;
-using ahx;
+using global::Controls;
 using aiv;
 using apj;
 using ArmyViewModels;

@@ -19,7 +19,7 @@ namespace App.Sound2
         /// <summary>
         /// Releases the window when the close button is pressed.
         /// </summary>
-        private void Close(ahx.StateButton btn)
+        private void Close(global::Controls.StateButton btn)
         {
             Release();
         }

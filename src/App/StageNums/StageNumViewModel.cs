@@ -5,8 +5,8 @@ namespace App.StageNums
     using App.Localization;
     using App.Text2;
     using App2;
-    using aqf;
-    using eh;
+    using global::App.Bindings.Sources;
+    using global::Dependency;
     using global::Localization;
 
     public class StageNumViewModel : ViewModelBase

@@ -5,8 +5,8 @@ namespace App.Stages2
     using App.Items6;
     using App.Text2;
     using App2;
-    using aqf;
-    using eh;
+    using global::App.Bindings.Sources;
+    using global::Dependency;
     using global::Localization;
 
     /// <summary>

@@ -2,8 +2,8 @@
 
 namespace App.StarUpgrade
 {
-	using eh;
-	using aqf;
+	using global::Dependency;
+	using global::App.Bindings.Sources;
 	using App.Bindings2;
 	using App.AddStarTab;
 	using System.Collections.Generic;
@@ -555,7 +555,7 @@ namespace App.TestData
 }
 namespace App.TestingUi
 {
-	using ahx;
+	using global::Controls;
 	using Ui;
 	using Ui.Scrolling;
 	using App.Attributes;
@@ -627,8 +627,8 @@ namespace App.TestingUi
 }
 namespace App.TestingData
 {
-	using eh;
-	using aqf;
+	using global::Dependency;
+	using global::App.Bindings.Sources;
 	using App.Bindings2;
 	using App.Collections;
 	using App.TestingUi;
@@ -743,7 +743,7 @@ namespace App.TestingData
 }
 namespace App.TestingTemplates
 {
-	using eh;
+	using global::Dependency;
 	using Annotations;
 	using App.Templates;
 	using App.Items2;
@@ -773,8 +773,8 @@ namespace App.TestingTemplates
 }
 namespace App.TestItems
 {
-	using eh;
-	using aqf;
+	using global::Dependency;
+	using global::App.Bindings.Sources;
 	using App.Bindings2;
 	using App.TestData;
 	using Client.Utilities;
@@ -801,8 +801,8 @@ namespace App.TestItems
 }
 namespace App.TestDescriptions
 {
-	using eh;
-	using aqf;
+	using global::Dependency;
+	using global::App.Bindings.Sources;
 	using App.Bindings2;
 	using Client.Utilities;
 	

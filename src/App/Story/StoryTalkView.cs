@@ -2,7 +2,7 @@ namespace App.Story
 {
     using System.Collections;
     using UnityEngine;
-    using aqf;
+    using global::App.Bindings.Sources;
     using App.Attributes;
     using App.Bindings2;
     using App.Story.Models;
@@ -54,7 +54,7 @@ namespace App.Story
         /// <summary>
         /// With no condition set, a tap always closes the window.
         /// </summary>
-        private void NextTalk(ahx.StateButton btn)
+        private void NextTalk(global::Controls.StateButton btn)
         {
             bool flag = true;
             if (this.talkCondition != null)

@@ -1,6 +1,6 @@
 namespace App.Systems
 {
-    using ahx;
+    using global::Controls;
     using amf;
     using App;
     using App.Attributes;

@@ -1,5 +1,5 @@
 using System;
-using ahx;
+using global::Controls;
 using App;
 using App.Attributes;
 using App.Config.Levels;

@@ -1,5 +1,5 @@
 using System;
-using ahx;
+using global::Controls;
 using App.Attributes;
 using App.TalismanTombs;
 using Game.Client;

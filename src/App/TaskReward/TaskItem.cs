@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using App.Bindings2;
-using aqf;
+using global::App.Bindings.Sources;
 using Object = UnityEngine.Object;
 using App.Messages.Schedule;
 using Client.Utilities;

@@ -1,8 +1,8 @@
 using Annotations;
 using App.Bindings2;
 using App.Settings;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using MarkerAttributes;
 
 namespace App.Templates

@@ -1,7 +1,7 @@
 using App.Templates;
 using App.Items2;
 using Annotations;
-using eh;
+using global::Dependency;
 using Login.Templates;
 
 namespace App.Templates2

@@ -1,10 +1,10 @@
 using System.Collections;
 using Annotations;
 using App.Bindings2;
-using aqf;
+using global::App.Bindings.Sources;
 using aiv;
 using Controls;
-using eh;
+using global::Dependency;
 using UiMarkup;
 using App2.NGUI.MonoBehavior;
 using UnityEngine;

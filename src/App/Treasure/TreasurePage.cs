@@ -26,14 +26,14 @@ namespace App.Treasure
         }
 
         //关闭事件
-        public void Close(ahx.StateButton btn)
+        public void Close(global::Controls.StateButton btn)
         {
             Release();
             ParentPage.Release();
         }
 
         //单抽
-        public void ClickReceive(ahx.StateButton btn)
+        public void ClickReceive(global::Controls.StateButton btn)
         {
             // The single draw sends the VIP countdown flag and mode 1, with no balance check on
             // the client.
@@ -42,7 +42,7 @@ namespace App.Treasure
         }
 
         //10
-        public void ClickReceive2(ahx.StateButton btn)
+        public void ClickReceive2(global::Controls.StateButton btn)
         {
             if (OnClosed != null)
             {
@@ -92,7 +92,7 @@ namespace App.Treasure
             Model.UpdateTenDrawButtons();
         }
 
-        public void ClickBtn(ahx.StateButton btn)
+        public void ClickBtn(global::Controls.StateButton btn)
         {
             var model = btn.DataContext as ItemBriefs.ItemBrief;
             string tip = model.ItemSource;
@@ -104,7 +104,7 @@ namespace App.Treasure
         }
 
         //活动规则
-        public void ClickWeek(ahx.StateButton btn)
+        public void ClickWeek(global::Controls.StateButton btn)
         {
             string tip = Model.itemDescription;
             if (!string.IsNullOrEmpty(tip))
@@ -115,7 +115,7 @@ namespace App.Treasure
         }
 
         //10x
-        public void ClickReceive2Ten(ahx.StateButton btn)
+        public void ClickReceive2Ten(global::Controls.StateButton btn)
         {
             Model.DestroyBubbles();
 
@@ -135,7 +135,7 @@ namespace App.Treasure
         }
 
         //100单抽
-        public void ClickReceive3(ahx.StateButton btn)
+        public void ClickReceive3(global::Controls.StateButton btn)
         {
             Model.DestroyBubbles();
 
@@ -153,7 +153,7 @@ namespace App.Treasure
             Model.drawMode = 4;
         }
 
-        public void ClickOK(ahx.StateButton btn)
+        public void ClickOK(global::Controls.StateButton btn)
         {
             Model.UpdateTenDrawButtons();
         }

@@ -26,7 +26,7 @@ namespace App.TreasureBox
         /// <summary>
         /// OnClosed is cleared after it is invoked, so a second click does not run it again.
         /// </summary>
-        public void Over(ahx.StateButton btn)
+        public void Over(global::Controls.StateButton btn)
         {
             if (OnClosed != null)
             {

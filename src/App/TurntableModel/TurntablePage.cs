@@ -1,7 +1,7 @@
 using App.Bindings2;
 using App.Scenes;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using GameDefinitions;
 using ItemWrappers;
 using System.Collections.Generic;

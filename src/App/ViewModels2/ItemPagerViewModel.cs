@@ -5,8 +5,8 @@ using App.Panels.Stats;
 using App.Panels.Pager;
 using App.Player.Vitals;
 using Gameplay;
-using eh;
-using aqf;
+using global::Dependency;
+using global::App.Bindings.Sources;
 using FunctionUnlockType = GameDefinitions.GameConstants2.FunctionUnlockType;
 
 namespace App.ViewModels2

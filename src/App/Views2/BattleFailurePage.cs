@@ -1,5 +1,5 @@
 using UnityEngine;
-using ahx;
+using global::Controls;
 using App.Attributes;
 using Ui;
 using App.ViewModels2;

@@ -20,7 +20,7 @@ namespace App.Views3 {
             }
         }
 
-        private void ClickObject (ahx.StateButton btn)
+        private void ClickObject (global::Controls.StateButton btn)
         {
             App.Slots.FormationSlotViewModel a = this.DataContext as App.Slots.FormationSlotViewModel;
             if (a != null) {
@@ -83,7 +83,7 @@ namespace App.Views3 {
         static FormationView()
         {
             FormationView.Choice = App.Eventing.EventRegistration.RegisterEvent("Choice", typeof(vf.ctm), typeof(FormationView));
-            eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(FormationView), new aqf.PropertyMetadata((object)"UCFormation", (App.Bindings2.BindableProperty.ValueChangedHandler) null));
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(FormationView), new global::App.Bindings.Sources.PropertyMetadata((object)"UCFormation", (App.Bindings2.BindableProperty.ValueChangedHandler) null));
         }
     }
 }

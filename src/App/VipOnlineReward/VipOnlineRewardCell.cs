@@ -7,7 +7,7 @@ namespace App.VipOnlineReward
     /// View model for one VIP online-time reward row; it mirrors the VIP level row but reads an
     /// item record whose reward pairs start one getter earlier.
     /// </summary>
-    class VipOnlineRewardCell : eh.ViewModelBase
+    class VipOnlineRewardCell : global::Dependency.ViewModelBase
     {
         string rewardLabel;
         public string TooltipText;
@@ -130,15 +130,15 @@ namespace App.VipOnlineReward
         /// </summary>
         static VipOnlineRewardCell()
         {
-            OnlineRewardIconProperty = App.Bindings2.BindableProperty.Register("VIPOnlineRewardIcon", typeof(string), typeof(VipOnlineRewardCell), new aqf.PropertyMetadata(null));
-            OnlineLevelTitleProperty = App.Bindings2.BindableProperty.Register("VIPOnlineLevelTitle", typeof(string), typeof(VipOnlineRewardCell), new aqf.PropertyMetadata(null));
-            OnlineDesProperty = App.Bindings2.BindableProperty.Register("VIPOnlineDes", typeof(string), typeof(VipOnlineRewardCell), new aqf.PropertyMetadata(null));
-            OnlineRewardProperty = App.Bindings2.BindableProperty.Register("VIPOnlineReward", typeof(string), typeof(VipOnlineRewardCell), new aqf.PropertyMetadata(null));
-            AtlasItemProperty = App.Bindings2.BindableProperty.Register("AtlasItem", typeof(string), typeof(VipOnlineRewardCell), new aqf.PropertyMetadata(null));
-            OnlineQualityProperty = App.Bindings2.BindableProperty.Register("OnlineQuality", typeof(int), typeof(VipOnlineRewardCell), new aqf.PropertyMetadata(1));
-            IsOnlineLightProperty = App.Bindings2.BindableProperty.Register("IsOnlineLight", typeof(bool), typeof(VipOnlineRewardCell), new aqf.PropertyMetadata(true, null));
-            ShowOnlineGaoLiangProperty = App.Bindings2.BindableProperty.Register("ShowOnlineGaoLiang", typeof(App2.GuiCore.Visibility), typeof(VipOnlineRewardCell), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
-            ShowOnlineYiLingQuProperty = App.Bindings2.BindableProperty.Register("ShowOnlineYiLingQu", typeof(App2.GuiCore.Visibility), typeof(VipOnlineRewardCell), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+            OnlineRewardIconProperty = App.Bindings2.BindableProperty.Register("VIPOnlineRewardIcon", typeof(string), typeof(VipOnlineRewardCell), new global::App.Bindings.Sources.PropertyMetadata(null));
+            OnlineLevelTitleProperty = App.Bindings2.BindableProperty.Register("VIPOnlineLevelTitle", typeof(string), typeof(VipOnlineRewardCell), new global::App.Bindings.Sources.PropertyMetadata(null));
+            OnlineDesProperty = App.Bindings2.BindableProperty.Register("VIPOnlineDes", typeof(string), typeof(VipOnlineRewardCell), new global::App.Bindings.Sources.PropertyMetadata(null));
+            OnlineRewardProperty = App.Bindings2.BindableProperty.Register("VIPOnlineReward", typeof(string), typeof(VipOnlineRewardCell), new global::App.Bindings.Sources.PropertyMetadata(null));
+            AtlasItemProperty = App.Bindings2.BindableProperty.Register("AtlasItem", typeof(string), typeof(VipOnlineRewardCell), new global::App.Bindings.Sources.PropertyMetadata(null));
+            OnlineQualityProperty = App.Bindings2.BindableProperty.Register("OnlineQuality", typeof(int), typeof(VipOnlineRewardCell), new global::App.Bindings.Sources.PropertyMetadata(1));
+            IsOnlineLightProperty = App.Bindings2.BindableProperty.Register("IsOnlineLight", typeof(bool), typeof(VipOnlineRewardCell), new global::App.Bindings.Sources.PropertyMetadata(true, null));
+            ShowOnlineGaoLiangProperty = App.Bindings2.BindableProperty.Register("ShowOnlineGaoLiang", typeof(App2.GuiCore.Visibility), typeof(VipOnlineRewardCell), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+            ShowOnlineYiLingQuProperty = App.Bindings2.BindableProperty.Register("ShowOnlineYiLingQu", typeof(App2.GuiCore.Visibility), typeof(VipOnlineRewardCell), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
         }
     }
 }

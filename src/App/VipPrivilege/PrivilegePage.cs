@@ -5,8 +5,8 @@ using App.Config.Milestones;
 using App.Config.Profiles;
 using App.Text2;
 using App.VipPrivilegeItem;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using ItemWrappers;
 using System.Collections.Generic;
 

@@ -8,7 +8,7 @@ namespace App.VipReward
     /// constructor from a condition record, and only the atlas, highlight and claimed/visibility
     /// flags change afterwards.
     /// </summary>
-    class VipRewardCell : eh.ViewModelBase
+    class VipRewardCell : global::Dependency.ViewModelBase
     {
         string rewardLabel;
         public string TooltipText;
@@ -131,15 +131,15 @@ namespace App.VipReward
         /// </summary>
         static VipRewardCell()
         {
-            RewardIconProperty = App.Bindings2.BindableProperty.Register("VIPRewardIcon", typeof(string), typeof(VipRewardCell), new aqf.PropertyMetadata(null));
-            LevelTitleProperty = App.Bindings2.BindableProperty.Register("VIPLevelTitle", typeof(string), typeof(VipRewardCell), new aqf.PropertyMetadata(null));
-            DesProperty = App.Bindings2.BindableProperty.Register("VIPDes", typeof(string), typeof(VipRewardCell), new aqf.PropertyMetadata(null));
-            RewardProperty = App.Bindings2.BindableProperty.Register("VIPReward", typeof(string), typeof(VipRewardCell), new aqf.PropertyMetadata(null));
-            ItemAtlasProperty = App.Bindings2.BindableProperty.Register("ItemAtlas", typeof(string), typeof(VipRewardCell), new aqf.PropertyMetadata(null));
-            QualityProperty = App.Bindings2.BindableProperty.Register("Quality", typeof(int), typeof(VipRewardCell), new aqf.PropertyMetadata(1));
-            IsLightProperty = App.Bindings2.BindableProperty.Register("IsLight", typeof(bool), typeof(VipRewardCell), new aqf.PropertyMetadata(true, null));
-            ShowYiLingQuProperty = App.Bindings2.BindableProperty.Register("ShowYiLingQu", typeof(App2.GuiCore.Visibility), typeof(VipRewardCell), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
-            ShowGaoLiangProperty = App.Bindings2.BindableProperty.Register("ShowGaoLiang", typeof(App2.GuiCore.Visibility), typeof(VipRewardCell), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+            RewardIconProperty = App.Bindings2.BindableProperty.Register("VIPRewardIcon", typeof(string), typeof(VipRewardCell), new global::App.Bindings.Sources.PropertyMetadata(null));
+            LevelTitleProperty = App.Bindings2.BindableProperty.Register("VIPLevelTitle", typeof(string), typeof(VipRewardCell), new global::App.Bindings.Sources.PropertyMetadata(null));
+            DesProperty = App.Bindings2.BindableProperty.Register("VIPDes", typeof(string), typeof(VipRewardCell), new global::App.Bindings.Sources.PropertyMetadata(null));
+            RewardProperty = App.Bindings2.BindableProperty.Register("VIPReward", typeof(string), typeof(VipRewardCell), new global::App.Bindings.Sources.PropertyMetadata(null));
+            ItemAtlasProperty = App.Bindings2.BindableProperty.Register("ItemAtlas", typeof(string), typeof(VipRewardCell), new global::App.Bindings.Sources.PropertyMetadata(null));
+            QualityProperty = App.Bindings2.BindableProperty.Register("Quality", typeof(int), typeof(VipRewardCell), new global::App.Bindings.Sources.PropertyMetadata(1));
+            IsLightProperty = App.Bindings2.BindableProperty.Register("IsLight", typeof(bool), typeof(VipRewardCell), new global::App.Bindings.Sources.PropertyMetadata(true, null));
+            ShowYiLingQuProperty = App.Bindings2.BindableProperty.Register("ShowYiLingQu", typeof(App2.GuiCore.Visibility), typeof(VipRewardCell), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+            ShowGaoLiangProperty = App.Bindings2.BindableProperty.Register("ShowGaoLiang", typeof(App2.GuiCore.Visibility), typeof(VipRewardCell), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
         }
     }
 }

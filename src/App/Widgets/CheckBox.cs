@@ -27,10 +27,10 @@ namespace App.Widgets
         {
             // All three properties default to zero or false, so an unset check box starts
             // unchecked with zero button size.
-            ButtonWidthProperty = BindableProperty.Register(nameof(ButtonWidth), typeof(int), typeof(CheckBox), new aqf.PropertyMetadata(0, null));
-            ButtonHeightProperty = BindableProperty.Register(nameof(ButtonHeight), typeof(int), typeof(CheckBox), new aqf.PropertyMetadata(0, null));
-            CheckedProperty = BindableProperty.Register(nameof(Checked), typeof(bool), typeof(CheckBox), new aqf.PropertyMetadata(false, null));
-            eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(CheckBox), new aqf.PropertyMetadata("CheckBox", null));
+            ButtonWidthProperty = BindableProperty.Register(nameof(ButtonWidth), typeof(int), typeof(CheckBox), new global::App.Bindings.Sources.PropertyMetadata(0, null));
+            ButtonHeightProperty = BindableProperty.Register(nameof(ButtonHeight), typeof(int), typeof(CheckBox), new global::App.Bindings.Sources.PropertyMetadata(0, null));
+            CheckedProperty = BindableProperty.Register(nameof(Checked), typeof(bool), typeof(CheckBox), new global::App.Bindings.Sources.PropertyMetadata(false, null));
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(CheckBox), new global::App.Bindings.Sources.PropertyMetadata("CheckBox", null));
         }
 
         public int ButtonWidth

@@ -1,4 +1,4 @@
-using ahx;
+using global::Controls;
 using Logging;
 using App.ViewModels;
 using App.Attributes;

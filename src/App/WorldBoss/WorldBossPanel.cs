@@ -12,15 +12,15 @@ namespace App.WorldBoss
     class WorldBossPanel : Ui.BaseWindow
     {
         BossPanel bossPanel;
-        public void ClickLuckyPartner(ahx.StateButton btn)
+        public void ClickLuckyPartner(global::Controls.StateButton btn)
         {
             App.GameGlobals.GetInstance().GetGuiManager().OpenLuckyPartner();
         }
-        public void ClickInspire(ahx.StateButton btn)
+        public void ClickInspire(global::Controls.StateButton btn)
         {
             Game.Client.RequestSender.GetInstance().SendNoArgRequestJ();
         }
-        public void ClickRevive(ahx.StateButton btn)
+        public void ClickRevive(global::Controls.StateButton btn)
         {
             // bossPanel is only assigned in OnDisplay, so this click handler depends on the window
             // having been displayed first.
@@ -30,19 +30,19 @@ namespace App.WorldBoss
         {
             Game.Client.RequestSender.GetInstance().SendNoArgRequestL();
         }
-        public void ClickRightMove(ahx.StateButton btn)
+        public void ClickRightMove(global::Controls.StateButton btn)
         {
             // The direction is stored on the shared world boss state before the slide starts, and
             // the slide reads it from there.
             App.GameGlobals.GetInstance().WorldBoss.IsMovingRight = true;
             this.bossPanel.StartSlide(App.GameGlobals.GetInstance().WorldBoss.IsMovingRight);
         }
-        public void ClickLeftMove(ahx.StateButton btn)
+        public void ClickLeftMove(global::Controls.StateButton btn)
         {
             App.GameGlobals.GetInstance().WorldBoss.IsMovingRight = false;
             this.bossPanel.StartSlide(App.GameGlobals.GetInstance().WorldBoss.IsMovingRight);
         }
-        public void ClickLeave(ahx.StateButton btn)
+        public void ClickLeave(global::Controls.StateButton btn)
         {
             // The leave request is sent before the window is released.
             Game.Client.RequestSender.GetInstance().SendStateOnlyRequestD();

@@ -4,7 +4,7 @@ namespace App.WorshipPanel
     using App.Attributes;
     using Ui;
     using Game.Client;
-    using ahx;
+    using global::Controls;
     using App.Activities2;
     using UnityEngine;
     using System;

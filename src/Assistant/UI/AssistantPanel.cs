@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using ahx;
+using global::Controls;
 using Actor;
 using Activities;
 using App;

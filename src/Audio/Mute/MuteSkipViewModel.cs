@@ -3,8 +3,8 @@ using App.Bindings2;
 using App.Events.Groups;
 using ArmyEvents;
 using Messages;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 
 namespace Audio.Mute
 {

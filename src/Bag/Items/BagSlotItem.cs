@@ -1,6 +1,6 @@
 using System;
 using App.Bindings2;
-using aqf;
+using global::App.Bindings.Sources;
 
 namespace Bag.Items
 {
@@ -8,7 +8,7 @@ namespace Bag.Items
     /// <summary>
     /// One grid cell; Item is null for empty placeholder cells.
     /// </summary>
-    public class BagSlotItem : global::eh.ViewModelBase
+    public class BagSlotItem : global::Dependency.ViewModelBase
     {
         public static BindableProperty Icon = BindableProperty.Register("Icon", typeof(string), typeof(BagSlotItem), new PropertyMetadata(null));
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Bag.Views;
 using Bag.Items;
 using App.Bindings2;
-using aqf;
+using global::App.Bindings.Sources;
 
 namespace Bag.ViewModels
 {
@@ -11,7 +11,7 @@ namespace Bag.ViewModels
 	/// Backs the bag window: a fixed grid of slots filtered by tab, the details of the selected
 	/// item, the two action buttons and the bag count.
 	/// </summary>
-	public class BagViewModel : global::eh.ViewModelBase
+	public class BagViewModel : global::Dependency.ViewModelBase
 	{
 		/// <summary>
 		/// The grid always holds at least this many slots; the ones after the last item are filled

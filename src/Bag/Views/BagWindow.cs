@@ -49,7 +49,7 @@ namespace Bag.Views
 		/// Each one-shot callback runs at most once and is then cleared, so a second press does not
 		/// fire it again.
 		/// </summary>
-		private void Close(global::ahx.StateButton btn)
+		private void Close(global::Controls.StateButton btn)
 		{
 			if (this.CloseAction != null)
 			{
@@ -75,7 +75,7 @@ namespace Bag.Views
 		/// nothing, which matches the first button being hidden for kinds GetTypeButtonText returns
 		/// null for.
 		/// </summary>
-		private void Btn1Click(global::ahx.StateButton btn)
+		private void Btn1Click(global::Controls.StateButton btn)
 		{
 			if (this.SkillTabAction != null)
 			{
@@ -140,7 +140,7 @@ namespace Bag.Views
 		/// Secondary action: disassembles enchant and partner items, and sells anything else whose
 		/// GetStat6 is 1. Kinds matching none of these do nothing.
 		/// </summary>
-		private void Btn2Click(global::ahx.StateButton btn)
+		private void Btn2Click(global::Controls.StateButton btn)
 		{
 			global::ItemSlots.ItemSlot2 i;
 			i = (this.DataContext as global::Bag.ViewModels.BagViewModel).SelectedEntry;

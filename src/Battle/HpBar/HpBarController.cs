@@ -4,10 +4,10 @@ using alt;
 using App;
 using App.Bindings2;
 using App.Events.Groups;
-using aqf;
+using global::App.Bindings.Sources;
 using Actor;
 using ArmyEvents;
-using eh;
+using global::Dependency;
 using Messages;
 using Models.Base;
 

@@ -4,7 +4,7 @@ using App.Attributes;
 using Audio.Mute;
 using Ui;
 using UiMarkup;
-using ahx;
+using global::Controls;
 
 namespace Cutscene.Skip
 {

@@ -10,7 +10,7 @@ using Localization;
 using Ui;
 using Ui.Sprites;
 using Widgets;
-using ahx;
+using global::Controls;
 using vl;
 
 namespace Enchanting.Ui

@@ -4,8 +4,8 @@ using App.Collections;
 using App.Gods;
 using Game.Items2;
 using ItemWrappers;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 
 namespace Exchange.PageItems
 {

@@ -13,9 +13,9 @@ using ItemWrappers;
 using Messages;
 using Shops;
 using TabIconViews;
-using aqf;
+using global::App.Bindings.Sources;
 using amf;
-using eh;
+using global::Dependency;
 
 namespace Exchange.Pages
 {

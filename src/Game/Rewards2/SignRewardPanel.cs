@@ -4,8 +4,8 @@ namespace Game.Rewards2
     using System.Collections;
     using System.Collections.Generic;
     using UnityEngine;
-    using eh;
-    using aqf;
+    using global::Dependency;
+    using global::App.Bindings.Sources;
     using amf;
     using alt;
     using App;

@@ -4,7 +4,7 @@ namespace Login.Common
 {
     // 文本
     //Text
-    public class TextLabel : eh.ViewModelBase
+    public class TextLabel : global::Dependency.ViewModelBase
     {
         // Property定义
         public static readonly App.Bindings2.BindableProperty Text;
@@ -30,7 +30,7 @@ namespace Login.Common
 		{
 			// Registered with an empty-string default, so a label bound before construction shows
 			// nothing instead of null.
-			Text = App.Bindings2.BindableProperty.Register("Text", typeof(string), typeof(TextLabel), new aqf.PropertyMetadata(""));
+			Text = App.Bindings2.BindableProperty.Register("Text", typeof(string), typeof(TextLabel), new global::App.Bindings.Sources.PropertyMetadata(""));
 		}
 	}
 }

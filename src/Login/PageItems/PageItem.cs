@@ -4,7 +4,7 @@ namespace Login.PageItems
 {
 	// PageSeletcItem
 	//server list pageitem
-	public class PageItem : eh.ViewModelBase
+	public class PageItem : global::Dependency.ViewModelBase
     {
         // Property definition
         public static readonly App.Bindings2.BindableProperty ItemPage;
@@ -32,7 +32,7 @@ namespace Login.PageItems
         // Static Constructor
         static PageItem()
         {
-            ItemPage = App.Bindings2.BindableProperty.Register("ItemPage", typeof(string), typeof(PageItem), new aqf.PropertyMetadata(""));
+            ItemPage = App.Bindings2.BindableProperty.Register("ItemPage", typeof(string), typeof(PageItem), new global::App.Bindings.Sources.PropertyMetadata(""));
         }
     }
 }

@@ -8,7 +8,7 @@ using Logging;
 using Messages;
 using Session.Account;
 using Ui;
-using ahx;
+using global::Controls;
 using amf;
 
 namespace Login.Screen

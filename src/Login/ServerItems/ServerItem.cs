@@ -4,7 +4,7 @@ namespace Login.ServerItems
 {
     // ItemSelect
     //server list item
-    public class ServerItem : eh.ViewModelBase
+    public class ServerItem : global::Dependency.ViewModelBase
     {
 
 
@@ -69,8 +69,8 @@ namespace Login.ServerItems
         // Static Constructor
         static ServerItem()
         {
-            ItemName = App.Bindings2.BindableProperty.Register("ItemName", typeof(string), typeof(ServerItem), new aqf.PropertyMetadata(""));
-            ItemType = App.Bindings2.BindableProperty.Register("ItemType", typeof(string), typeof(ServerItem), new aqf.PropertyMetadata(""));
+            ItemName = App.Bindings2.BindableProperty.Register("ItemName", typeof(string), typeof(ServerItem), new global::App.Bindings.Sources.PropertyMetadata(""));
+            ItemType = App.Bindings2.BindableProperty.Register("ItemType", typeof(string), typeof(ServerItem), new global::App.Bindings.Sources.PropertyMetadata(""));
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Login.ServerList
 {
 
     // Choose Server
-    public class ServerListViewModel : eh.ViewModelBase, IDisposable
+    public class ServerListViewModel : global::Dependency.ViewModelBase, IDisposable
     {
 
         // Property定义
@@ -656,25 +656,25 @@ namespace Login.ServerList
         // Static Constructor
         static ServerListViewModel()
         {
-            ShowJoinGame = App.Bindings2.BindableProperty.Register("ShowJoinGame", typeof(x.GuiCore.Visibility), typeof(ServerListViewModel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible));
-            ShowChooseServer = App.Bindings2.BindableProperty.Register("ShowChooseServer", typeof(x.GuiCore.Visibility), typeof(ServerListViewModel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
-            ShowRecentlyLogin = App.Bindings2.BindableProperty.Register("ShowRecentlyLogin", typeof(x.GuiCore.Visibility), typeof(ServerListViewModel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+            ShowJoinGame = App.Bindings2.BindableProperty.Register("ShowJoinGame", typeof(x.GuiCore.Visibility), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));
+            ShowChooseServer = App.Bindings2.BindableProperty.Register("ShowChooseServer", typeof(x.GuiCore.Visibility), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+            ShowRecentlyLogin = App.Bindings2.BindableProperty.Register("ShowRecentlyLogin", typeof(x.GuiCore.Visibility), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
             // The registered name differs from the field name; bindings must use the string given
             // here.
-            ServerItems = App.Bindings2.BindableProperty.Register("ServerItem", typeof(App.Collections.ObservableList<Login.ServerItems.ServerItem>), typeof(ServerListViewModel), new aqf.PropertyMetadata(null));
-            SelectedItem = App.Bindings2.BindableProperty.Register("SelecteItem", typeof(Login.ServerItems.ServerItem), typeof(ServerListViewModel), new aqf.PropertyMetadata(null));
-            PageItems = App.Bindings2.BindableProperty.Register("PageItem", typeof(App.Collections.ObservableList<Login.PageItems.PageItem>), typeof(ServerListViewModel), new aqf.PropertyMetadata(null));
-            PageSelectedItem = App.Bindings2.BindableProperty.Register("PageSelecteItem", typeof(Login.PageItems.PageItem), typeof(ServerListViewModel), new aqf.PropertyMetadata(null));
-            NewServerName = App.Bindings2.BindableProperty.Register("NewServerName", typeof(string), typeof(ServerListViewModel), new aqf.PropertyMetadata(null));
-            LastLoginOneNum = App.Bindings2.BindableProperty.Register("LastLoginOneNum", typeof(string), typeof(ServerListViewModel), new aqf.PropertyMetadata(null));
+            ServerItems = App.Bindings2.BindableProperty.Register("ServerItem", typeof(App.Collections.ObservableList<Login.ServerItems.ServerItem>), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            SelectedItem = App.Bindings2.BindableProperty.Register("SelecteItem", typeof(Login.ServerItems.ServerItem), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            PageItems = App.Bindings2.BindableProperty.Register("PageItem", typeof(App.Collections.ObservableList<Login.PageItems.PageItem>), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            PageSelectedItem = App.Bindings2.BindableProperty.Register("PageSelecteItem", typeof(Login.PageItems.PageItem), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            NewServerName = App.Bindings2.BindableProperty.Register("NewServerName", typeof(string), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            LastLoginOneNum = App.Bindings2.BindableProperty.Register("LastLoginOneNum", typeof(string), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
             // These registered names are spelled differently from the field names and must match
             // the bindings exactly.
-            LastLoginOneName = App.Bindings2.BindableProperty.Register("LasetLoginOneName", typeof(string), typeof(ServerListViewModel), new aqf.PropertyMetadata(null));
-            LastLoginOneType = App.Bindings2.BindableProperty.Register("LasetLoginOneType", typeof(string), typeof(ServerListViewModel), new aqf.PropertyMetadata(null));
-            ScrollY = App.Bindings2.BindableProperty.Register("ScrollY", typeof(int), typeof(ServerListViewModel), new aqf.PropertyMetadata(0));
-            EnableJoinGame = App.Bindings2.BindableProperty.Register("EnableJoinGame", typeof(bool), typeof(ServerListViewModel), new aqf.PropertyMetadata(true));
-            PageHeight = App.Bindings2.BindableProperty.Register("pageHeight", typeof(int), typeof(ServerListViewModel), new aqf.PropertyMetadata(0));
-            PageY = App.Bindings2.BindableProperty.Register("PageY", typeof(int), typeof(ServerListViewModel), new aqf.PropertyMetadata(0));
+            LastLoginOneName = App.Bindings2.BindableProperty.Register("LasetLoginOneName", typeof(string), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            LastLoginOneType = App.Bindings2.BindableProperty.Register("LasetLoginOneType", typeof(string), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            ScrollY = App.Bindings2.BindableProperty.Register("ScrollY", typeof(int), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(0));
+            EnableJoinGame = App.Bindings2.BindableProperty.Register("EnableJoinGame", typeof(bool), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(true));
+            PageHeight = App.Bindings2.BindableProperty.Register("pageHeight", typeof(int), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(0));
+            PageY = App.Bindings2.BindableProperty.Register("PageY", typeof(int), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(0));
         }
     }
 }

@@ -44,7 +44,7 @@ namespace Login.UI
         {
         }
 
-        private void Logout(ahx.StateButton btn) // 退出
+        private void Logout(global::Controls.StateButton btn) // 退出
         {
             // Logout tears down the platform session first, then releases this window and resets
             // global systems.
@@ -53,7 +53,7 @@ namespace Login.UI
             App.GameGlobals.ResetSystem();
         }
         
-        private void JoinClick(ahx.StateButton btn) // 进入游戏
+        private void JoinClick(global::Controls.StateButton btn) // 进入游戏
         {
             // "null" is the literal sentinel set by the view model constructor; Join does nothing
             // until a server has been chosen.
@@ -95,13 +95,13 @@ namespace Login.UI
             }
         }
         
-        private void ChooseClick(ahx.StateButton btn) // 选择服务器
+        private void ChooseClick(global::Controls.StateButton btn) // 选择服务器
         {
             viewModel.SetChooseServerVisible(true);
         }
 
         //选择服务器选项1
-        private void ChooseOneClick(ahx.StateButton btn)
+        private void ChooseOneClick(global::Controls.StateButton btn)
         {          
             viewModel.SelectedServerId = viewModel.LastServerId;
             viewModel.ServerName = viewModel.LastServerName;
@@ -112,7 +112,7 @@ namespace Login.UI
         }
 
         //选择服务器选项2
-        private void ChooseTwoClick(ahx.StateButton btn)
+        private void ChooseTwoClick(global::Controls.StateButton btn)
         {
             viewModel.SetChooseServerVisible(false);
         }

@@ -14,7 +14,7 @@ using Messages;
 using Npc.Shop;
 using ShopMessages2;
 using Ui;
-using ahx;
+using global::Controls;
 
 namespace Npc.Businessman
 {

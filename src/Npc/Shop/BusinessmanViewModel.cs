@@ -25,8 +25,8 @@ using ShopMessages2;
 using Shops;
 using alt;
 using amf;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 
 namespace Npc.Shop
 {

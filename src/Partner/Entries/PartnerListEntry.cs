@@ -6,9 +6,9 @@ namespace Partner.Entries
     ///////////////////////////////////////////////////////////////////////////////
     //伙伴招募玩家名称列表数据
     ///////////////////////////////////////////////////////////////////////////////
-    class PartnerListEntry : eh.ViewModelBase
+    class PartnerListEntry : global::Dependency.ViewModelBase
     {
-        public static App.Bindings2.BindableProperty PlayerName = App.Bindings2.BindableProperty.Register("PlayerName", typeof(System.String), typeof(Partner.Entries.PartnerListEntry), new aqf.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty PlayerName = App.Bindings2.BindableProperty.Register("PlayerName", typeof(System.String), typeof(Partner.Entries.PartnerListEntry), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
         /// <summary>
         /// MinRoleId marks the player's own row, and -1 marks an empty placeholder row.
         /// </summary>

@@ -9,31 +9,31 @@ namespace Partner.Preview
     ///////////////////////////////////////////////////////////////////////////////
     //伙伴招募
     ///////////////////////////////////////////////////////////////////////////////
-    class PartnerPreviewPanel : eh.ViewModelBase, IDisposable
+    class PartnerPreviewPanel : global::Dependency.ViewModelBase, IDisposable
     {
-        public static App.Bindings2.BindableProperty SelectItem = App.Bindings2.BindableProperty.Register("SelectItem", typeof(object), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(null));//选中项
-        public static App.Bindings2.BindableProperty Items = App.Bindings2.BindableProperty.Register("Items", typeof(App.Collections.ObservableList<Partner.Entries.PartnerListEntry>), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(null));
-        public static App.Bindings2.BindableProperty Attrs = App.Bindings2.BindableProperty.Register("Attrs", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty SelectItem = App.Bindings2.BindableProperty.Register("SelectItem", typeof(object), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(null));//选中项
+        public static App.Bindings2.BindableProperty Items = App.Bindings2.BindableProperty.Register("Items", typeof(App.Collections.ObservableList<Partner.Entries.PartnerListEntry>), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+        public static App.Bindings2.BindableProperty Attrs = App.Bindings2.BindableProperty.Register("Attrs", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
 
-        public static App.Bindings2.BindableProperty Icon = App.Bindings2.BindableProperty.Register("Icon", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata("foto"));//属性
-        public static App.Bindings2.BindableProperty PartnerName = App.Bindings2.BindableProperty.Register("PartnerName", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(""));//属性
-        public static App.Bindings2.BindableProperty Race = App.Bindings2.BindableProperty.Register("Race", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(""));//属性
-        public static App.Bindings2.BindableProperty Type = App.Bindings2.BindableProperty.Register("Type", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(""));//属性
-        public static App.Bindings2.BindableProperty Weapon = App.Bindings2.BindableProperty.Register("Weapon", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(""));//属性
-        public static App.Bindings2.BindableProperty Fighting = App.Bindings2.BindableProperty.Register("Fighting", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(""));//属性
-        public static App.Bindings2.BindableProperty Lv = App.Bindings2.BindableProperty.Register("Lv", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(""));//属性
-        public static App.Bindings2.BindableProperty Job = App.Bindings2.BindableProperty.Register("Job", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty Icon = App.Bindings2.BindableProperty.Register("Icon", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata("foto"));//属性
+        public static App.Bindings2.BindableProperty PartnerName = App.Bindings2.BindableProperty.Register("PartnerName", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty Race = App.Bindings2.BindableProperty.Register("Race", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty Type = App.Bindings2.BindableProperty.Register("Type", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty Weapon = App.Bindings2.BindableProperty.Register("Weapon", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty Fighting = App.Bindings2.BindableProperty.Register("Fighting", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty Lv = App.Bindings2.BindableProperty.Register("Lv", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty Job = App.Bindings2.BindableProperty.Register("Job", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
 
-        public static App.Bindings2.BindableProperty Attr1 = App.Bindings2.BindableProperty.Register("Attr1", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(""));//属性
-        public static App.Bindings2.BindableProperty Attr2 = App.Bindings2.BindableProperty.Register("Attr2", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(""));//属性
-        public static App.Bindings2.BindableProperty Attr3 = App.Bindings2.BindableProperty.Register("Attr3", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(""));//属性
-        public static App.Bindings2.BindableProperty Attr1Value = App.Bindings2.BindableProperty.Register("Attr1Value", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(""));//属性
-        public static App.Bindings2.BindableProperty Attr2Value = App.Bindings2.BindableProperty.Register("Attr2Value", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(""));//属性
-        public static App.Bindings2.BindableProperty ShowPlayer = App.Bindings2.BindableProperty.Register("ShowPlayer", typeof(x.GuiCore.Visibility), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
-        public static App.Bindings2.BindableProperty ShowPartner = App.Bindings2.BindableProperty.Register("ShowPartner", typeof(x.GuiCore.Visibility), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));//属性
-        public static App.Bindings2.BindableProperty PlayerModel = App.Bindings2.BindableProperty.Register("PlayerModel", typeof(UnityEngine.GameObject), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(null));//属性
-        public static App.Bindings2.BindableProperty HaveStar = App.Bindings2.BindableProperty.Register("HaveStar", typeof(x.GuiCore.Visibility), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Hidden));//属性
-        public static App.Bindings2.BindableProperty Star = App.Bindings2.BindableProperty.Register("Star", typeof(System.String), typeof(PartnerPreviewPanel), new aqf.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty Attr1 = App.Bindings2.BindableProperty.Register("Attr1", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty Attr2 = App.Bindings2.BindableProperty.Register("Attr2", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty Attr3 = App.Bindings2.BindableProperty.Register("Attr3", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty Attr1Value = App.Bindings2.BindableProperty.Register("Attr1Value", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty Attr2Value = App.Bindings2.BindableProperty.Register("Attr2Value", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static App.Bindings2.BindableProperty ShowPlayer = App.Bindings2.BindableProperty.Register("ShowPlayer", typeof(x.GuiCore.Visibility), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
+        public static App.Bindings2.BindableProperty ShowPartner = App.Bindings2.BindableProperty.Register("ShowPartner", typeof(x.GuiCore.Visibility), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));//属性
+        public static App.Bindings2.BindableProperty PlayerModel = App.Bindings2.BindableProperty.Register("PlayerModel", typeof(UnityEngine.GameObject), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
+        public static App.Bindings2.BindableProperty HaveStar = App.Bindings2.BindableProperty.Register("HaveStar", typeof(x.GuiCore.Visibility), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));//属性
+        public static App.Bindings2.BindableProperty Star = App.Bindings2.BindableProperty.Register("Star", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
         /////////////////////////////////////////////////////////////////////////////////////
         private App.Collections.ObservableList<Partner.Entries.PartnerListEntry> partnerEntries;
         private x.Game.MonoBehavior.MountRender mountRender; //模型显示

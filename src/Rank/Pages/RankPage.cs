@@ -5,9 +5,9 @@ namespace Rank.Pages
     ///////////////////////////////////////////////////////////////////////////////
     //排行榜
     ///////////////////////////////////////////////////////////////////////////////
-    class RankPage : eh.ViewModelBase
+    class RankPage : global::Dependency.ViewModelBase
     {
-        public static readonly App.Bindings2.BindableProperty Items = App.Bindings2.BindableProperty.Register("Items", typeof(App.Collections.ObservableList<App.RankList.RankListPanel>), typeof(Rank.Pages.RankPage), new aqf.PropertyMetadata(null));//属性
+        public static readonly App.Bindings2.BindableProperty Items = App.Bindings2.BindableProperty.Register("Items", typeof(App.Collections.ObservableList<App.RankList.RankListPanel>), typeof(Rank.Pages.RankPage), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
 
         ///////////////////////////////////////////////////////////////////////////////
         public int PageIndex = 0;

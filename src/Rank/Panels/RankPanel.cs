@@ -21,7 +21,7 @@ namespace Rank.Panels
             this.DataContext = viewModel;
         }
 
-        private void Close(ahx.StateButton btn)
+        private void Close(global::Controls.StateButton btn)
         {
             Release();
         }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System;
-using eh;
+using global::Dependency;
 using Ui;
 using UiText;
 using Rank.Pages;
@@ -12,32 +12,32 @@ namespace Rank.ViewModels
     ///////////////////////////////////////////////////////////////////////////////
     //排行榜
     ///////////////////////////////////////////////////////////////////////////////
-    class RankListViewModel : eh.ViewModelBase, IDisposable
+    class RankListViewModel : global::Dependency.ViewModelBase, IDisposable
     {
-        public static readonly App.Bindings2.BindableProperty Text1 = App.Bindings2.BindableProperty.Register("Text1", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(""));//属性
-        public static readonly App.Bindings2.BindableProperty Text2 = App.Bindings2.BindableProperty.Register("Text2", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(""));//属性
-        public static readonly App.Bindings2.BindableProperty Text3 = App.Bindings2.BindableProperty.Register("Text3", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(""));//属性
-        public static readonly App.Bindings2.BindableProperty Text4 = App.Bindings2.BindableProperty.Register("Text4", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(""));//属性
-        public static readonly App.Bindings2.BindableProperty Text5 = App.Bindings2.BindableProperty.Register("Text5", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(""));//属性
-        public static readonly App.Bindings2.BindableProperty Text6 = App.Bindings2.BindableProperty.Register("Text6", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(""));//属性
-        public static readonly App.Bindings2.BindableProperty Text7 = App.Bindings2.BindableProperty.Register("Text7", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(""));//属性
-        public static readonly App.Bindings2.BindableProperty Text8 = App.Bindings2.BindableProperty.Register("Text8", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(""));//属性
-        public static readonly App.Bindings2.BindableProperty Items = App.Bindings2.BindableProperty.Register("Items", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(""));//属性
-        public static  App.Bindings2.BindableProperty MountPageSource = App.Bindings2.BindableProperty.Register("PageSource5", typeof(System.Collections.Generic.List<Rank.Pages.RankPage>), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(null));//属性
-        public static App.Bindings2.BindableProperty PlayerPageSource = App.Bindings2.BindableProperty.Register("PageSource6", typeof(System.Collections.Generic.List<Rank.Pages.RankPage>), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(null));//属性
-        public static App.Bindings2.BindableProperty PartnerPageSource = App.Bindings2.BindableProperty.Register("PageSource7", typeof(System.Collections.Generic.List<Rank.Pages.RankPage>), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(null));//属性
-        public static App.Bindings2.BindableProperty TeamPageSource = App.Bindings2.BindableProperty.Register("PageSource8", typeof(System.Collections.Generic.List<Rank.Pages.RankPage>), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(null));//属性
-        public static readonly App.Bindings2.BindableProperty RankList = App.Bindings2.BindableProperty.Register("List", typeof(App.Collections.ObservableList<UiText.TextLabel>), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(null));//属性
-        public static App.Bindings2.BindableProperty SelectedActivity = App.Bindings2.BindableProperty.Register("SelectedActivity", typeof(object), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(null));//属性
-        public static readonly App.Bindings2.BindableProperty ShowT5 = App.Bindings2.BindableProperty.Register("ShowT5", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
-        public static readonly App.Bindings2.BindableProperty ShowT6 = App.Bindings2.BindableProperty.Register("ShowT6", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
-        public static readonly App.Bindings2.BindableProperty ShowT7 = App.Bindings2.BindableProperty.Register("ShowT7", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
-        public static readonly App.Bindings2.BindableProperty ShowT8 = App.Bindings2.BindableProperty.Register("ShowT8", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
-        public static App.Bindings2.BindableProperty Page = App.Bindings2.BindableProperty.Register("Page", typeof(System.Int32), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(0));//属性
-        public static App.Bindings2.BindableProperty TotalPage = App.Bindings2.BindableProperty.Register("TotalPage", typeof(System.Int32), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(0));//属性
-        public static App.Bindings2.BindableProperty CurrentPage = App.Bindings2.BindableProperty.Register("CurrentPage", typeof(System.Object), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(null));//属性
-        public static App.Bindings2.BindableProperty MyPos = App.Bindings2.BindableProperty.Register("MyPos", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(null));//属性
-        public static App.Bindings2.BindableProperty ScrollPos = App.Bindings2.BindableProperty.Register("ScrollPos", typeof(System.Single), typeof(Rank.ViewModels.RankListViewModel), new aqf.PropertyMetadata(0.0f));//属性
+        public static readonly App.Bindings2.BindableProperty Text1 = App.Bindings2.BindableProperty.Register("Text1", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static readonly App.Bindings2.BindableProperty Text2 = App.Bindings2.BindableProperty.Register("Text2", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static readonly App.Bindings2.BindableProperty Text3 = App.Bindings2.BindableProperty.Register("Text3", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static readonly App.Bindings2.BindableProperty Text4 = App.Bindings2.BindableProperty.Register("Text4", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static readonly App.Bindings2.BindableProperty Text5 = App.Bindings2.BindableProperty.Register("Text5", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static readonly App.Bindings2.BindableProperty Text6 = App.Bindings2.BindableProperty.Register("Text6", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static readonly App.Bindings2.BindableProperty Text7 = App.Bindings2.BindableProperty.Register("Text7", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static readonly App.Bindings2.BindableProperty Text8 = App.Bindings2.BindableProperty.Register("Text8", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static readonly App.Bindings2.BindableProperty Items = App.Bindings2.BindableProperty.Register("Items", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
+        public static  App.Bindings2.BindableProperty MountPageSource = App.Bindings2.BindableProperty.Register("PageSource5", typeof(System.Collections.Generic.List<Rank.Pages.RankPage>), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
+        public static App.Bindings2.BindableProperty PlayerPageSource = App.Bindings2.BindableProperty.Register("PageSource6", typeof(System.Collections.Generic.List<Rank.Pages.RankPage>), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
+        public static App.Bindings2.BindableProperty PartnerPageSource = App.Bindings2.BindableProperty.Register("PageSource7", typeof(System.Collections.Generic.List<Rank.Pages.RankPage>), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
+        public static App.Bindings2.BindableProperty TeamPageSource = App.Bindings2.BindableProperty.Register("PageSource8", typeof(System.Collections.Generic.List<Rank.Pages.RankPage>), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
+        public static readonly App.Bindings2.BindableProperty RankList = App.Bindings2.BindableProperty.Register("List", typeof(App.Collections.ObservableList<UiText.TextLabel>), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
+        public static App.Bindings2.BindableProperty SelectedActivity = App.Bindings2.BindableProperty.Register("SelectedActivity", typeof(object), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
+        public static readonly App.Bindings2.BindableProperty ShowT5 = App.Bindings2.BindableProperty.Register("ShowT5", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
+        public static readonly App.Bindings2.BindableProperty ShowT6 = App.Bindings2.BindableProperty.Register("ShowT6", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
+        public static readonly App.Bindings2.BindableProperty ShowT7 = App.Bindings2.BindableProperty.Register("ShowT7", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
+        public static readonly App.Bindings2.BindableProperty ShowT8 = App.Bindings2.BindableProperty.Register("ShowT8", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
+        public static App.Bindings2.BindableProperty Page = App.Bindings2.BindableProperty.Register("Page", typeof(System.Int32), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(0));//属性
+        public static App.Bindings2.BindableProperty TotalPage = App.Bindings2.BindableProperty.Register("TotalPage", typeof(System.Int32), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(0));//属性
+        public static App.Bindings2.BindableProperty CurrentPage = App.Bindings2.BindableProperty.Register("CurrentPage", typeof(System.Object), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
+        public static App.Bindings2.BindableProperty MyPos = App.Bindings2.BindableProperty.Register("MyPos", typeof(System.String), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
+        public static App.Bindings2.BindableProperty ScrollPos = App.Bindings2.BindableProperty.Register("ScrollPos", typeof(System.Single), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(0.0f));//属性
 
 
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using App.Bindings2;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 
 namespace Session.Account
 {

@@ -31,10 +31,10 @@ namespace Shop.Exchange {
 			this.DataContext = new ExchangePage();
 			this.page = this.DataContext as ExchangePage;
 		}
-		private void Close(ahx.StateButton btn) {
+		private void Close(global::Controls.StateButton btn) {
 			this.Release();
 		}
-		private void Exchange(ahx.StateButton btn) {
+		private void Exchange(global::Controls.StateButton btn) {
 			TextLocalizer localizer = GameGlobals.GetInstance().GetDataManager().GetLocalizer();
 			LocalizedLookupTable itemTable = GameGlobals.GetInstance().GetDataManager().GetItemTable();
 			string costText = "";

@@ -7,8 +7,8 @@ using Client.Utilities;
 using Game.Items3;
 using ItemWrappers;
 using Messages.Inventory;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 
 namespace Shop.Material
 {

@@ -12,7 +12,7 @@ using Messages;
 using Talisman.CreatePlayerModels;
 using Ui;
 using UiMarkup;
-using ahx;
+using global::Controls;
 using amf;
 
 namespace Talisman.CreatePlayer

@@ -10,9 +10,9 @@ using Messages;
 using SceneManagement;
 using Talisman.CreatePlayer;
 using UiFactories;
-using aqf;
+using global::App.Bindings.Sources;
 using amf;
-using eh;
+using global::Dependency;
 using xNetwork;
 
 namespace Talisman.CreatePlayerModels

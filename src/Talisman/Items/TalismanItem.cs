@@ -2,8 +2,8 @@ using App;
 using App.Bindings2;
 using App.Text2;
 using GameData.Items;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 
 namespace Talisman.Items
 {

@@ -15,8 +15,8 @@ using ItemWrappers;
 using Talisman.Items;
 using TalismanBuyViews;
 using UiFactories;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 
 namespace Talisman.Panels
 {

@@ -3,8 +3,8 @@ using App.Bindings2;
 using App.Localization;
 using App.Teams;
 using App.Text2;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using x.Game;
 using Visibility = x.GuiCore.Visibility;
 

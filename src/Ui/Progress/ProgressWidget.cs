@@ -8,9 +8,9 @@ namespace Ui.Progress
     using aiv;
     using Annotations;
     using App.Bindings2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using Controls;
-    using eh;
+    using global::Dependency;
     using System;
     using System.Collections;
     using System.Collections.Generic;

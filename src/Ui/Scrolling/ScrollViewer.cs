@@ -9,9 +9,9 @@ namespace Ui.Scrolling
     using Annotations;
     using App.Bindings2;
     using App.Converters.Enum;
-    using aqf;
+    using global::App.Bindings.Sources;
     using Containers;
-    using eh;
+    using global::Dependency;
     using System.Collections;
     using System.Collections.Generic;
     using UiFactories;

@@ -8,8 +8,8 @@ namespace Ui.Sliders
     using aiv;
     using Annotations;
     using App.Bindings2;
-    using aqf;
-    using eh;
+    using global::App.Bindings.Sources;
+    using global::Dependency;
     using System.Collections;
     using System.Collections.Generic;
     using Ui.Progress;

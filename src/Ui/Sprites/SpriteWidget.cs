@@ -10,9 +10,9 @@ namespace Ui.Sprites
     using Annotations;
     using App.Bindings2;
     using App.Converters.Enum;
-    using aqf;
+    using global::App.Bindings.Sources;
     using Controls;
-    using eh;
+    using global::Dependency;
     using System;
     using System.Collections;
     using System.Collections.Generic;

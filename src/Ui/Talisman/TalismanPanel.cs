@@ -4,7 +4,7 @@ using App.Attributes;
 using App.Widgets.Radio;
 using EffectsUI;
 using Ui;
-using ahx;
+using global::Controls;
 
 namespace Ui.Talisman
 {

@@ -2,7 +2,7 @@ using Annotations;
 using App.Items2;
 using App.Templates;
 using Login.Templates;
-using eh;
+using global::Dependency;
 
 namespace Ui.Templates
 {

@@ -2,7 +2,7 @@ using App.Attributes;
 using App.Ui.Inputs;
 using Ui;
 using Ui.Counter;
-using ahx;
+using global::Controls;
 using alt;
 
 namespace Ui.Test

@@ -5,7 +5,7 @@ using App.VipRecharge;
 using App.Widgets.Radio;
 using Game.Client;
 using Ui;
-using ahx;
+using global::Controls;
 
 namespace Ui.VipPay
 {

@@ -7,7 +7,7 @@ namespace WorldBoss.Ranking {
 	/// <summary>
 	/// One row of the boss damage ranking. Every field is preformatted as a string for binding.
 	/// </summary>
-	internal class BossRankEntry: eh.ViewModelBase {
+	internal class BossRankEntry: global::Dependency.ViewModelBase {
 		public static BindableProperty Rank;
 		public static BindableProperty RankName;
 		public static BindableProperty Damage;
@@ -38,11 +38,11 @@ namespace WorldBoss.Ranking {
 			this.SetValue(Inspire, inspire.ToString());
 		}
 		static BossRankEntry() {
-			Rank = BindableProperty.Register("Rank", typeof(string), typeof(BossRankEntry), new aqf.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			RankName = BindableProperty.Register("RankName", typeof(string), typeof(BossRankEntry), new aqf.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			Damage = BindableProperty.Register("Damage", typeof(string), typeof(BossRankEntry), new aqf.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			DamagePercent = BindableProperty.Register("DamagePercent", typeof(string), typeof(BossRankEntry), new aqf.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			Inspire = BindableProperty.Register("Inspire", typeof(string), typeof(BossRankEntry), new aqf.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
+			Rank = BindableProperty.Register("Rank", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
+			RankName = BindableProperty.Register("RankName", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
+			Damage = BindableProperty.Register("Damage", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
+			DamagePercent = BindableProperty.Register("DamagePercent", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
+			Inspire = BindableProperty.Register("Inspire", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
 		}
 	}
 }

@@ -1,6 +1,6 @@
 namespace App.Army.Apply
 {
-    using ahx;
+    using global::Controls;
     using App.Army.ApplyList;
     using App.Attributes;
     using ArmyViewModels;

@@ -2,8 +2,8 @@ namespace App.Army.ApplyItems
 {
     using App.Bindings2;
     using App.Text2;
-    using aqf;
-    using eh;
+    using global::App.Bindings.Sources;
+    using global::Dependency;
     using PlayerInfo;
 
     /// <summary>

@@ -4,10 +4,10 @@ namespace App.Army.ApplyList
     using App.Bindings2;
     using App.Collections;
     using App.Events.Groups;
-    using aqf;
+    using global::App.Bindings.Sources;
     using ArmyEvents;
     using ArmyInfoData;
-    using eh;
+    using global::Dependency;
     using Game.Client;
     using global::Messages;
     using PlayerInfo;

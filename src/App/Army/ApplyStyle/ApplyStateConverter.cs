@@ -3,7 +3,7 @@ namespace App.Army.ApplyStyle
     using Annotations;
     using App.Items2;
     using App.Templates;
-    using eh;
+    using global::Dependency;
     using Login.Templates;
 
     /// <summary>

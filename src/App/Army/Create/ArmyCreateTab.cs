@@ -1,6 +1,6 @@
 namespace App.Army.Create
 {
-    using ahx;
+    using global::Controls;
     using App.Army.CreateForm;
     using App.Attributes;
     using Client.Utilities;

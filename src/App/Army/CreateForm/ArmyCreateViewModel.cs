@@ -3,9 +3,9 @@ namespace App.Army.CreateForm
     using App.Army.Create;
     using App.Bindings2;
     using App.Events.Groups;
-    using aqf;
+    using global::App.Bindings.Sources;
     using ArmyEvents;
-    using eh;
+    using global::Dependency;
     using global::Messages;
     using System;
 

@@ -7,11 +7,11 @@ namespace App.Army.Home
     using App.Events.Groups;
     using App.Profiles2;
     using App.Text2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using ArmyEvents;
     using ArmyInfoData;
     using ArmyManagement;
-    using eh;
+    using global::Dependency;
     using Game.Client;
     using Game.MessageBox;
     using global::Messages;

@@ -2,9 +2,9 @@ namespace App.Army.Items
 {
     using App.Bindings2;
     using App.Text2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using ArmyManagement;
-    using eh;
+    using global::Dependency;
     using Visibility = App2.GuiCore.Visibility;
 
     /// <summary>

@@ -1,6 +1,6 @@
 namespace App.Army.List
 {
-    using ahx;
+    using global::Controls;
     using App.Attributes;
     using ArmyPanel;
     using Game.Client;

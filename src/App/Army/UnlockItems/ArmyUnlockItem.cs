@@ -3,9 +3,9 @@ namespace App.Army.UnlockItems
     using App.Bindings2;
     using App.Messages.Equipment;
     using App.Text2;
-    using aqf;
+    using global::App.Bindings.Sources;
     using Client.Utilities;
-    using eh;
+    using global::Dependency;
     using ProfileMessages;
     using System;
     using Visibility = App2.GuiCore.Visibility;

@@ -1,6 +1,6 @@
 namespace App.Army.Views
 {
-    using ahx;
+    using global::Controls;
     using App.Army.Info;
     using App.Army.UnlockItems;
     using App.Attributes;

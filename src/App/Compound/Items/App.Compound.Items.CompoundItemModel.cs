@@ -4,7 +4,7 @@ namespace App.Compound.Items
 	/// Display model for one compound entry. It either wraps a mail entry or, through the
 	/// parameterless constructor, acts as a placeholder.
 	/// </summary>
-	public class CompoundItemModel : global::eh.ViewModelBase
+	public class CompoundItemModel : global::Dependency.ViewModelBase
 	{
 		public static global::App.Bindings2.BindableProperty Atlas;
 
@@ -83,15 +83,15 @@ namespace App.Compound.Items
 
 		static CompoundItemModel()
 		{
-            CompoundItemModel.Atlas = global::App.Bindings2.BindableProperty.Register("Atlas", typeof (string), typeof (CompoundItemModel), new global::aqf.PropertyMetadata(""));
-            CompoundItemModel.FantasticIcon = global::App.Bindings2.BindableProperty.Register("FantasticIcon", typeof (string), typeof (CompoundItemModel), new global::aqf.PropertyMetadata(""));
-            CompoundItemModel.FantasticName = global::App.Bindings2.BindableProperty.Register("FantasticName", typeof (string), typeof (CompoundItemModel), new global::aqf.PropertyMetadata(""));
-            CompoundItemModel.Visibility = global::App.Bindings2.BindableProperty.Register("Visibility", typeof (global::App2.GuiCore.Visibility), typeof (CompoundItemModel), new global::aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Visible, null));
-            CompoundItemModel.Unlock = global::App.Bindings2.BindableProperty.Register("Unlock", typeof (global::App2.GuiCore.Visibility), typeof (CompoundItemModel), new global::aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Visible, null));
-            CompoundItemModel.RequestLevel = global::App.Bindings2.BindableProperty.Register("RequestLevel", typeof (string), typeof (CompoundItemModel), new global::aqf.PropertyMetadata(null));
+            CompoundItemModel.Atlas = global::App.Bindings2.BindableProperty.Register("Atlas", typeof (string), typeof (CompoundItemModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            CompoundItemModel.FantasticIcon = global::App.Bindings2.BindableProperty.Register("FantasticIcon", typeof (string), typeof (CompoundItemModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            CompoundItemModel.FantasticName = global::App.Bindings2.BindableProperty.Register("FantasticName", typeof (string), typeof (CompoundItemModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            CompoundItemModel.Visibility = global::App.Bindings2.BindableProperty.Register("Visibility", typeof (global::App2.GuiCore.Visibility), typeof (CompoundItemModel), new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Visible, null));
+            CompoundItemModel.Unlock = global::App.Bindings2.BindableProperty.Register("Unlock", typeof (global::App2.GuiCore.Visibility), typeof (CompoundItemModel), new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Visible, null));
+            CompoundItemModel.RequestLevel = global::App.Bindings2.BindableProperty.Register("RequestLevel", typeof (string), typeof (CompoundItemModel), new global::App.Bindings.Sources.PropertyMetadata(null));
             // The registered name is lower-case "chooseIcon", and the default is the literal
             // string "null", not a null reference. Bindings must use that exact name.
-            CompoundItemModel.ChooseIcon = global::App.Bindings2.BindableProperty.Register("chooseIcon", typeof (string), typeof (CompoundItemModel), new global::aqf.PropertyMetadata("null"));
+            CompoundItemModel.ChooseIcon = global::App.Bindings2.BindableProperty.Register("chooseIcon", typeof (string), typeof (CompoundItemModel), new global::App.Bindings.Sources.PropertyMetadata("null"));
 		}
 	}
 }

@@ -4,8 +4,8 @@ using App.Bindings2;
 using App.Collections;
 using App.DropDown.Options;
 using App.Text2;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using Ui;
 
 namespace App.DropDown.Models

@@ -3,7 +3,7 @@ using App.Bindings2;
 
 namespace App.Dungeons.Records
 {
-	public class SweepRecordItem : eh.ViewModelBase
+	public class SweepRecordItem : global::Dependency.ViewModelBase
 	{
 		public static BindableProperty CountProperty;
 
@@ -32,8 +32,8 @@ namespace App.Dungeons.Records
 
 		static SweepRecordItem()
 		{
-			SweepRecordItem.CountProperty = BindableProperty.Register("Count", typeof(string), typeof(SweepRecordItem), new aqf.PropertyMetadata(""));
-			SweepRecordItem.DesProperty = BindableProperty.Register("Des", typeof(string), typeof(SweepRecordItem), new aqf.PropertyMetadata(""));
+			SweepRecordItem.CountProperty = BindableProperty.Register("Count", typeof(string), typeof(SweepRecordItem), new global::App.Bindings.Sources.PropertyMetadata(""));
+			SweepRecordItem.DesProperty = BindableProperty.Register("Des", typeof(string), typeof(SweepRecordItem), new global::App.Bindings.Sources.PropertyMetadata(""));
 		}
 	}
 }

@@ -22,10 +22,10 @@ namespace App.Layout.Panels
 
         static StackPanel()
         {
-            OrientationProperty = BindableProperty.Register("Orientation", typeof(PanelOrientation), typeof(StackPanel), new aqf.PropertyMetadata(PanelOrientation.Vertical, null));
+            OrientationProperty = BindableProperty.Register("Orientation", typeof(PanelOrientation), typeof(StackPanel), new global::App.Bindings.Sources.PropertyMetadata(PanelOrientation.Vertical, null));
             // The enum converter lets markup give Orientation by its name.
             MarkupLoader.RegisterConverter(new EnumConverter<PanelOrientation>());
-            eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(StackPanel), new aqf.PropertyMetadata("StackPanel", null));
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(StackPanel), new global::App.Bindings.Sources.PropertyMetadata("StackPanel", null));
         }
 
         public enum PanelOrientation

@@ -1,8 +1,8 @@
 namespace App.Loading.Models
 { 
-    using aqf;
+    using global::App.Bindings.Sources;
     using App.Bindings2;
-    using eh;
+    using global::Dependency;
 
     /// <summary>
     /// View model for the loading screen: progress text, progress ratio, the rotating picture name

@@ -8,15 +8,15 @@ namespace App.LuckyTurntable.Models
     /// The plain fields hold the values and RefreshLabels copies them into the bound properties, so
     /// edit the fields and then call it.
     /// </summary>
-    internal class TurntableSlot : eh.ViewModelBase
+    internal class TurntableSlot : global::Dependency.ViewModelBase
     {
-        public static BindableProperty SelectVisibilityProperty = BindableProperty.Register("SelectVisibility", typeof(App2.GuiCore.Visibility), typeof(TurntableSlot), new aqf.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
-        public static BindableProperty IconProperty = BindableProperty.Register("Icon", typeof(string), typeof(TurntableSlot), new aqf.PropertyMetadata(""));
-        public static BindableProperty Icon2Property = BindableProperty.Register("Icon2", typeof(string), typeof(TurntableSlot), new aqf.PropertyMetadata(""));
-        public static BindableProperty Icon3Property = BindableProperty.Register("Icon3", typeof(string), typeof(TurntableSlot), new aqf.PropertyMetadata(""));
-        public static BindableProperty NumberProperty = BindableProperty.Register("Number", typeof(string), typeof(TurntableSlot), new aqf.PropertyMetadata(""));
-        public static BindableProperty Number2Property = BindableProperty.Register("Number2", typeof(string), typeof(TurntableSlot), new aqf.PropertyMetadata(""));
-        public static BindableProperty Number3Property = BindableProperty.Register("Number3", typeof(string), typeof(TurntableSlot), new aqf.PropertyMetadata(""));
+        public static BindableProperty SelectVisibilityProperty = BindableProperty.Register("SelectVisibility", typeof(App2.GuiCore.Visibility), typeof(TurntableSlot), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+        public static BindableProperty IconProperty = BindableProperty.Register("Icon", typeof(string), typeof(TurntableSlot), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty Icon2Property = BindableProperty.Register("Icon2", typeof(string), typeof(TurntableSlot), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty Icon3Property = BindableProperty.Register("Icon3", typeof(string), typeof(TurntableSlot), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty NumberProperty = BindableProperty.Register("Number", typeof(string), typeof(TurntableSlot), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty Number2Property = BindableProperty.Register("Number2", typeof(string), typeof(TurntableSlot), new global::App.Bindings.Sources.PropertyMetadata(""));
+        public static BindableProperty Number3Property = BindableProperty.Register("Number3", typeof(string), typeof(TurntableSlot), new global::App.Bindings.Sources.PropertyMetadata(""));
         public string Icon;
         public string Icon2;
         public string Icon3;

@@ -3,7 +3,7 @@ namespace App.Mount.Skills
 	/// <summary>
 	/// Display model for a mount skill, backed by an emote slot.
 	/// </summary>
-	public class MountSkillModel : global::eh.ViewModelBase
+	public class MountSkillModel : global::Dependency.ViewModelBase
 	{
 		public static global::App.Bindings2.BindableProperty MountSkillIcon;
 
@@ -43,10 +43,10 @@ namespace App.Mount.Skills
 
 		static MountSkillModel()
 		{
-            MountSkillModel.MountSkillIcon = global::App.Bindings2.BindableProperty.Register("MountSkillIcon", typeof (string), typeof (MountSkillModel), new global::aqf.PropertyMetadata(""));
-            MountSkillModel.SkillLevel = global::App.Bindings2.BindableProperty.Register("SkillLevel", typeof (string), typeof (MountSkillModel), new global::aqf.PropertyMetadata(null));
-            MountSkillModel.SkillName = global::App.Bindings2.BindableProperty.Register("SkillName", typeof (string), typeof (MountSkillModel), new global::aqf.PropertyMetadata(null));
-            MountSkillModel.HaveIcon = global::App.Bindings2.BindableProperty.Register("HaveIcon", typeof (global::App2.GuiCore.Visibility), typeof (MountSkillModel), new global::aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Visible, null));
+            MountSkillModel.MountSkillIcon = global::App.Bindings2.BindableProperty.Register("MountSkillIcon", typeof (string), typeof (MountSkillModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            MountSkillModel.SkillLevel = global::App.Bindings2.BindableProperty.Register("SkillLevel", typeof (string), typeof (MountSkillModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            MountSkillModel.SkillName = global::App.Bindings2.BindableProperty.Register("SkillName", typeof (string), typeof (MountSkillModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            MountSkillModel.HaveIcon = global::App.Bindings2.BindableProperty.Register("HaveIcon", typeof (global::App2.GuiCore.Visibility), typeof (MountSkillModel), new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Visible, null));
 		}
 	}
 }

@@ -3,8 +3,8 @@ using App.Collections;
 using App.Panels.Stats;
 using App.Text2;
 using Login.Common;
-using eh;
-using aqf;
+using global::Dependency;
+using global::App.Bindings.Sources;
 
 namespace App.Panels.Pager
 {

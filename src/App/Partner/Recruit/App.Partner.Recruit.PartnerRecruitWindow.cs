@@ -25,7 +25,7 @@ namespace App.Partner.Recruit
 		/// The refresh callback runs before any request is sent. The callbackInvoked flag records
 		/// whether this press consumed it.
 		/// </summary>
-		private void Refresh(global::ahx.StateButton btn)
+		private void Refresh(global::Controls.StateButton btn)
 		{
 			 int id = ((global::App.Partners3.PartnerPanel)this.DataContext).SelectedPartnerId;
             global::ItemWrappers.ItemRef<global::GameData.HeroData> hero = global::App.GameGlobals.GetInstance().GetDataManager().GetHeroes().GetItem(id);
@@ -70,7 +70,7 @@ namespace App.Partner.Recruit
 		/// The recruit callback receives CanRecruit before the confirm box opens. The request is
 		/// sent only if the player confirms.
 		/// </summary>
-		private void Recruit(global::ahx.StateButton btn)
+		private void Recruit(global::Controls.StateButton btn)
 		{
 			 bool canRecruit = ((global::App.Partners3.PartnerPanel)this.DataContext).CanRecruit;
             if (this.RecruitCallback != null)
@@ -90,7 +90,7 @@ namespace App.Partner.Recruit
 		/// <summary>
 		/// The close callback is cleared before Release, so it never fires twice.
 		/// </summary>
-		private void Close(global::ahx.StateButton btn)
+		private void Close(global::Controls.StateButton btn)
 		{
 			if (this.CloseCallback != null)
 			{
@@ -104,7 +104,7 @@ namespace App.Partner.Recruit
 		/// The button name must parse as an integer. Slots 1 and 2 read ranged rewards, slot 3
 		/// reads the main reward, and slots 4 to 6 read fixed rewards. A non-numeric name throws.
 		/// </summary>
-		private void ClickSkill(global::ahx.StateButton btn)
+		private void ClickSkill(global::Controls.StateButton btn)
 		{
 			 int index = int.Parse(btn.Name);
             int skillsid = ((global::App.Partners3.PartnerPanel)this.DataContext).SelectedPartnerId;

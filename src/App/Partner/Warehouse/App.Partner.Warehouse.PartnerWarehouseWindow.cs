@@ -16,12 +16,12 @@ namespace App.Partner.Warehouse
             this.DataContext = new global::App.Partner.WarehouseViewModels.PartnerWarehouseViewModel();
 		}
 
-		private void Close(global::ahx.StateButton btn)
+		private void Close(global::Controls.StateButton btn)
 		{
 			this.Release();
 		}
 
-		private void BugCapacity(global::ahx.StateButton btn)
+		private void BugCapacity(global::Controls.StateButton btn)
 		{
 			 // extra is the number of expansions already bought. For example, a capacity of 12
 			 // against a base of 10 gives 2, so the next tier looked up is 3.
@@ -48,7 +48,7 @@ namespace App.Partner.Warehouse
 		/// Sends the selected partner's id together with whether its energy is 0. That flag matches
 		/// the store/take-out label chosen in ApplySelection.
 		/// </summary>
-		private void Active(global::ahx.StateButton btn)
+		private void Active(global::Controls.StateButton btn)
 		{
 			this.activePartner = ((global::App.Partner.WarehouseViewModels.PartnerWarehouseViewModel)this.DataContext).SelectedPartner;
             global::Game.Client.RequestSender.GetInstance().SendBoolStateRequest(this.activePartner.partnerId, this.activePartner.GetEnergy() == 0);

@@ -4,7 +4,7 @@ namespace App.Partner.WarehouseViewModels
 	/// View model holding two lists, carried partners and warehouse partners. At most one partner
 	/// is selected across both. It subscribes to update events and must be disposed to unsubscribe.
 	/// </summary>
-	internal class PartnerWarehouseViewModel : global::eh.ViewModelBase, global::System.IDisposable
+	internal class PartnerWarehouseViewModel : global::Dependency.ViewModelBase, global::System.IDisposable
 	{
 		public static global::App.Bindings2.BindableProperty Mine;
 
@@ -219,17 +219,17 @@ namespace App.Partner.WarehouseViewModels
 
 		static PartnerWarehouseViewModel()
 		{
-            PartnerWarehouseViewModel.Mine = global::App.Bindings2.BindableProperty.Register("Mine", typeof (global::App.Collections.ObservableList<global::App.Partners.Items.PartnerItem>), typeof (PartnerWarehouseViewModel), new global::aqf.PropertyMetadata(null));
-            PartnerWarehouseViewModel.MyCount = global::App.Bindings2.BindableProperty.Register("MyCount", typeof (string), typeof (PartnerWarehouseViewModel), new global::aqf.PropertyMetadata(""));
-            PartnerWarehouseViewModel.Warehouse = global::App.Bindings2.BindableProperty.Register("Warehouse", typeof (global::App.Collections.ObservableList<global::App.Partners.Items.PartnerItem>), typeof (PartnerWarehouseViewModel), new global::aqf.PropertyMetadata(null));
+            PartnerWarehouseViewModel.Mine = global::App.Bindings2.BindableProperty.Register("Mine", typeof (global::App.Collections.ObservableList<global::App.Partners.Items.PartnerItem>), typeof (PartnerWarehouseViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            PartnerWarehouseViewModel.MyCount = global::App.Bindings2.BindableProperty.Register("MyCount", typeof (string), typeof (PartnerWarehouseViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            PartnerWarehouseViewModel.Warehouse = global::App.Bindings2.BindableProperty.Register("Warehouse", typeof (global::App.Collections.ObservableList<global::App.Partners.Items.PartnerItem>), typeof (PartnerWarehouseViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
             // The WarehouseCount default is "0", unlike MyCount, which defaults to an empty
             // string.
-            PartnerWarehouseViewModel.WarehouseCount = global::App.Bindings2.BindableProperty.Register("WarehouseCount", typeof (string), typeof (PartnerWarehouseViewModel), new global::aqf.PropertyMetadata("0"));
-            PartnerWarehouseViewModel.ActiveText = global::App.Bindings2.BindableProperty.Register("ActiveText", typeof (string), typeof (PartnerWarehouseViewModel), new global::aqf.PropertyMetadata(""));
-            PartnerWarehouseViewModel.SelectPartner = global::App.Bindings2.BindableProperty.Register("SelectPartner", typeof (object), typeof (PartnerWarehouseViewModel), new global::aqf.PropertyMetadata(null));
-            PartnerWarehouseViewModel.SelectPartnerW = global::App.Bindings2.BindableProperty.Register("SelectPartnerW", typeof (object), typeof (PartnerWarehouseViewModel), new global::aqf.PropertyMetadata(null));
-            PartnerWarehouseViewModel.ShowBtn = global::App.Bindings2.BindableProperty.Register("ShowBtn", typeof (global::App2.GuiCore.Visibility), typeof (PartnerWarehouseViewModel), new global::aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
-            PartnerWarehouseViewModel.CanBuy = global::App.Bindings2.BindableProperty.Register("CanBuy", typeof (global::App2.GuiCore.Visibility), typeof (PartnerWarehouseViewModel), new global::aqf.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
+            PartnerWarehouseViewModel.WarehouseCount = global::App.Bindings2.BindableProperty.Register("WarehouseCount", typeof (string), typeof (PartnerWarehouseViewModel), new global::App.Bindings.Sources.PropertyMetadata("0"));
+            PartnerWarehouseViewModel.ActiveText = global::App.Bindings2.BindableProperty.Register("ActiveText", typeof (string), typeof (PartnerWarehouseViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            PartnerWarehouseViewModel.SelectPartner = global::App.Bindings2.BindableProperty.Register("SelectPartner", typeof (object), typeof (PartnerWarehouseViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            PartnerWarehouseViewModel.SelectPartnerW = global::App.Bindings2.BindableProperty.Register("SelectPartnerW", typeof (object), typeof (PartnerWarehouseViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            PartnerWarehouseViewModel.ShowBtn = global::App.Bindings2.BindableProperty.Register("ShowBtn", typeof (global::App2.GuiCore.Visibility), typeof (PartnerWarehouseViewModel), new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
+            PartnerWarehouseViewModel.CanBuy = global::App.Bindings2.BindableProperty.Register("CanBuy", typeof (global::App2.GuiCore.Visibility), typeof (PartnerWarehouseViewModel), new global::App.Bindings.Sources.PropertyMetadata(global::App2.GuiCore.Visibility.Visible));
 		}
 	}
 }

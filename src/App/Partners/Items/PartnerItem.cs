@@ -1,8 +1,8 @@
 using App.Bindings2;
 using App.Player.Profile;
 using App.Text2;
-using aqf;
-using eh;
+using global::App.Bindings.Sources;
+using global::Dependency;
 using GameConstants;
 using GameData;
 using ItemWrappers;

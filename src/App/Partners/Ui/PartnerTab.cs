@@ -12,7 +12,7 @@ using ArmyEvents;
 using Equipment;
 using PlayerUi2;
 using SkillPanel;
-using ahx;
+using global::Controls;
 using aiv;
 
 namespace App.Partners.Ui

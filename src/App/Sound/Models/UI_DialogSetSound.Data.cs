@@ -2,9 +2,9 @@ namespace App.Sound.Models
 {
     using System;
 
-    using aqf;
+    using global::App.Bindings.Sources;
     using App.Bindings2;
-    using eh;
+    using global::Dependency;
     using Logging;
     using UnityEngine;
 

@@ -1,9 +1,9 @@
 namespace App.Story.Models
 {
-    using aqf;
+    using global::App.Bindings.Sources;
     using App.Bindings2;
     using App.Text2;
-    using eh;
+    using global::Dependency;
 
     public class StoryTalkViewModel : ViewModelBase
     {

@@ -1,7 +1,7 @@
 using Annotations;
-using aqf;
+using global::App.Bindings.Sources;
 using CustomControls;
-using eh;
+using global::Dependency;
 
 namespace App.Ui.Background
 {

@@ -1,8 +1,8 @@
 using Annotations;
 using App.Bindings2;
-using aqf;
+using global::App.Bindings.Sources;
 using CustomControls;
-using eh;
+using global::Dependency;
 
 namespace App.Ui.BossHead
 {

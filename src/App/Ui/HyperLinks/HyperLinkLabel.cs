@@ -12,7 +12,7 @@ namespace App.Ui.HyperLinks
     {
         static HyperLinkLabel()
         {
-            eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(HyperLinkLabel), new aqf.PropertyMetadata("HyperLinkLabel"));
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(HyperLinkLabel), new global::App.Bindings.Sources.PropertyMetadata("HyperLinkLabel"));
         }
 
         public static readonly App.Eventing.EventRegistration ClickEvent = App.Eventing.EventRegistration.RegisterEvent("Click", typeof(App.Ui.ClickEvents.ClickHandler), typeof(HyperLinkLabel));

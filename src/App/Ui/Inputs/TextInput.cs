@@ -14,7 +14,7 @@ namespace App.Ui.Inputs
     {
         static TextInput()
         {
-            eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(TextInput), new aqf.PropertyMetadata("Input"));
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(TextInput), new global::App.Bindings.Sources.PropertyMetadata("Input"));
 
             UiMarkup.MarkupLoader.RegisterConverter(new App.Converters.Enum.EnumConverter<InputType>());
             UiMarkup.MarkupLoader.RegisterConverter(new App.Converters.Enum.EnumConverter<ValidationType>());
@@ -22,28 +22,28 @@ namespace App.Ui.Inputs
         }
 
         public static readonly App.Bindings2.BindableProperty InputTypeProperty = App.Bindings2.BindableProperty.Register("InputType", typeof(InputType), typeof(TextInput),
-                                                                 new aqf.PropertyMetadata(InputType.Standard));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(InputType.Standard));
 
         public static readonly App.Bindings2.BindableProperty ValidationProperty = App.Bindings2.BindableProperty.Register("Validation", typeof(ValidationType), typeof(TextInput),
-                                                                 new aqf.PropertyMetadata(ValidationType.None));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(ValidationType.None));
 
         public static readonly App.Bindings2.BindableProperty CharacterLimitProperty = App.Bindings2.BindableProperty.Register("CharacterLimit", typeof(int), typeof(TextInput),
-                                                                 new aqf.PropertyMetadata(0));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(0));
 
         public static readonly App.Bindings2.BindableProperty FontProperty = App.Bindings2.BindableProperty.Register("Font", typeof(string), typeof(TextInput),
-                                                                 new aqf.PropertyMetadata("font-normal"));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata("font-normal"));
 
         public static readonly App.Bindings2.BindableProperty TextProperty = App.Bindings2.BindableProperty.Register("Text", typeof(string), typeof(TextInput),
-                                                                 new aqf.PropertyMetadata(""));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(""));
 
         public static readonly App.Bindings2.BindableProperty FontSizeProperty = App.Bindings2.BindableProperty.Register("FontSize", typeof(int), typeof(TextInput),
-                                                                 new aqf.PropertyMetadata(16));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(16));
 
         public static readonly App.Bindings2.BindableProperty InputAlignProperty = App.Bindings2.BindableProperty.Register("InputAlign", typeof(InputAlignment), typeof(TextInput),
-                                                                 new aqf.PropertyMetadata(InputAlignment.TopLeft));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(InputAlignment.TopLeft));
 
         public static readonly App.Bindings2.BindableProperty PressClearProperty = App.Bindings2.BindableProperty.Register("PressClear", typeof(bool), typeof(TextInput),
-                                                                 new aqf.PropertyMetadata(false));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(false));
 
         public static readonly App.Eventing.EventRegistration SubmitEventKey = App.Eventing.EventRegistration.RegisterEvent("Submit",typeof(App.Ui.InputEvents.TextInputHandler),typeof(TextInput));
 

@@ -14,38 +14,38 @@ namespace App.Ui.Labels
     {
         static Label2()
         {
-            eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(Label2), new aqf.PropertyMetadata("Label"));
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(Label2), new global::App.Bindings.Sources.PropertyMetadata("Label"));
             UiMarkup.MarkupLoader.RegisterConverter(new App.Converters.Enum.EnumConverter<Effect>());
             UiMarkup.MarkupLoader.RegisterConverter(new App.Converters.Enum.EnumConverter<TextAlignment>());
             UiMarkup.MarkupLoader.RegisterConverter(new App.Converters.Enum.EnumConverter<FontStyle>());
         }
 
         public static readonly App.Bindings2.BindableProperty FontProperty = App.Bindings2.BindableProperty.Register("Font", typeof(string), typeof(Label2),
-                                                                 new aqf.PropertyMetadata("font-normal"));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata("font-normal"));
 
         public static readonly App.Bindings2.BindableProperty FontSizeProperty = App.Bindings2.BindableProperty.Register("FontSize", typeof(int), typeof(Label2),
-                                                                 new aqf.PropertyMetadata(16));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(16));
 
         public static readonly App.Bindings2.BindableProperty TextProperty = App.Bindings2.BindableProperty.Register("Text", typeof(string), typeof(Label2),
-                                                                 new aqf.PropertyMetadata(""));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(""));
 
         public static readonly App.Bindings2.BindableProperty EffectProperty = App.Bindings2.BindableProperty.Register("Effect", typeof(Effect), typeof(Label2),
-                                                                 new aqf.PropertyMetadata(Effect.Outline));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(Effect.Outline));
 
         public static readonly App.Bindings2.BindableProperty LineWidthProperty = App.Bindings2.BindableProperty.Register("LineWidth", typeof(int), typeof(Label2),
-                                                                 new aqf.PropertyMetadata(0));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(0));
 
         public static readonly App.Bindings2.BindableProperty TextAlignProperty = App.Bindings2.BindableProperty.Register("TextAlign", typeof(TextAlignment), typeof(Label2),
-                                                                 new aqf.PropertyMetadata(TextAlignment.TopLeft));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(TextAlignment.TopLeft));
 
         public static readonly App.Bindings2.BindableProperty SpacingXProperty = App.Bindings2.BindableProperty.Register("SpacingX", typeof(int), typeof(Label2),
-                                                                 new aqf.PropertyMetadata(0));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(0));
 
         public static readonly App.Bindings2.BindableProperty SpacingYProperty = App.Bindings2.BindableProperty.Register("SpacingY", typeof(int), typeof(Label2),
-                                                                 new aqf.PropertyMetadata(0));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(0));
 
         public static readonly App.Bindings2.BindableProperty FontStyleProperty = App.Bindings2.BindableProperty.Register("FontStyle", typeof(FontStyle), typeof(Label2),
-                                                                 new aqf.PropertyMetadata(FontStyle.Normal));
+                                                                 new global::App.Bindings.Sources.PropertyMetadata(FontStyle.Normal));
 
         protected UILabel uiLabel;
 

@@ -1,4 +1,4 @@
-using eh;
+using global::Dependency;
 using Annotations;
 using App.Items2;
 using App.Templates;

@@ -82,11 +82,11 @@ namespace App.Widgets.Radio
         static RadioButton()
         {
             // An empty GroupName is a valid key, so buttons with no name all share one group.
-            GroupNameProperty = BindableProperty.Register(nameof(GroupName), typeof(string), typeof(RadioButton), new aqf.PropertyMetadata("", null));
+            GroupNameProperty = BindableProperty.Register(nameof(GroupName), typeof(string), typeof(RadioButton), new global::App.Bindings.Sources.PropertyMetadata("", null));
             // Shares CheckBox's Checked property, so both types bind the same property.
             CheckedProperty = CheckBox.CheckedProperty.AddOwner(typeof(RadioButton));
             ClickEvent = App.Eventing.EventRegistration.RegisterEvent(nameof(Click), typeof(aiz.dqp), typeof(RadioButton));
-            eh.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(RadioButton), new aqf.PropertyMetadata("RadioButton", null));
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(RadioButton), new global::App.Bindings.Sources.PropertyMetadata("RadioButton", null));
         }
 
         public string GroupName

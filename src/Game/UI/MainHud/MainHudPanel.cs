@@ -20,7 +20,7 @@ using App.Social.Records;
 using App.Tables.Lookup;
 using App.Tables.Suits;
 using App.Text2;
-using aqf;
+using global::App.Bindings.Sources;
 using ArmyEvents;
 using ChatUi;
 using Client.Utilities;
@@ -44,7 +44,7 @@ using Widgets;
 
 namespace Game.UI.MainHud
 {
-	public class MainHudPanel : eh.ViewModelBase, IDisposable
+	public class MainHudPanel : global::Dependency.ViewModelBase, IDisposable
 	{
 	    public static void Dummy()
         {}
