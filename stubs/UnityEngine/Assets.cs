@@ -270,7 +270,7 @@ namespace UnityEngine
         {
             string ext = Path.GetExtension(file).ToLowerInvariant();
             string name = Path.GetFileNameWithoutExtension(file);
-            if (ext == ".prefab") return Prefabs.LoadPrefab(file);
+            if (ext == ".prefab" || (ext.Length == 0 && LooksLikePrefab(file))) return Prefabs.LoadPrefab(file);
             if (Array.IndexOf(s_textureExt, ext) >= 0) return TextureFrom(file);
             if (Array.IndexOf(s_audioExt, ext) >= 0) return new AudioClip { name = name };
             if (ext == ".mat") return new Material((Shader)null) { name = name };
@@ -278,6 +278,19 @@ namespace UnityEngine
             if (ext == ".ttf" || ext == ".otf") return new Font { name = name };
             if (ext == ".anim") return new AnimationClip { name = name };
             return new TextAsset(name, File.ReadAllBytes(file));
+        }
+
+        // a file without extension that holds a JSON object description is a prefab
+        static bool LooksLikePrefab(string file)
+        {
+            using (FileStream fs = File.OpenRead(file))
+            {
+                int b;
+                do { b = fs.ReadByte(); } while (b == ' ' || b == '\n' || b == '\r' || b == '\t' || b == 0xEF || b == 0xBB || b == 0xBF);
+                if (b != '{') return false;
+            }
+            string text = File.ReadAllText(file);
+            return text.Contains("\"components\"") || text.Contains("\"children\"");
         }
 
         static Texture2D TextureFrom(string file)

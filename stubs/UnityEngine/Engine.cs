@@ -227,7 +227,7 @@ namespace UnityEngine
         {
             if (go.m_isAsset) return;
             List<MonoBehaviour> list = new List<MonoBehaviour>();
-            CollectActiveSubtree(go, list);
+            CollectActiveSubtree(go, list, true);
             foreach (MonoBehaviour mb in list)
             {
                 if (mb.m_destroyed) continue;
@@ -243,13 +243,14 @@ namespace UnityEngine
             }
         }
 
-        static void CollectActiveSubtree(GameObject go, List<MonoBehaviour> list)
+        // the object whose state changed, and those below it that are active themselves
+        static void CollectActiveSubtree(GameObject go, List<MonoBehaviour> list, bool top)
         {
-            if (!go.m_activeSelf) return;
+            if (!top && !go.m_activeSelf) return;
             foreach (Component c in go.m_components)
                 if (c is MonoBehaviour mb) list.Add(mb);
             foreach (Transform child in go.transform.m_children.ToArray())
-                CollectActiveSubtree(child.gameObject, list);
+                CollectActiveSubtree(child.gameObject, list, false);
         }
 
         internal static void EnabledChanged(Behaviour b)
@@ -400,6 +401,9 @@ namespace UnityEngine
                 return;
             }
             Finish(co);
+            // those waiting on this coroutine go on at once, as in the engine
+            foreach (Coroutine waiter in s_coroutines.ToArray())
+                if (!waiter.m_done && ReferenceEquals(waiter.m_waitingOn, co) && !waiter.m_owner.m_destroyed) Step(waiter);
         }
 
         static void Finish(Coroutine co)
