@@ -258,7 +258,15 @@ namespace UnityEngine
             Object asset;
             if (!s_cache.TryGetValue(file, out asset) || asset.m_destroyed)
             {
-                asset = ReadFile(file);
+                try
+                {
+                    asset = ReadFile(file);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError("cannot read " + file + ": " + e.Message);
+                    return null;
+                }
                 s_cache[file] = asset;
             }
             if (type.IsInstanceOfType(asset)) return asset;
@@ -351,7 +359,17 @@ namespace UnityEngine
             }
             // a level without a description is an empty scene ("empty" is one by name)
             if (file == null) return name.Equals("empty", StringComparison.OrdinalIgnoreCase);
-            foreach (GameObject root in Prefabs.LoadScene(file)) Engine.Adopt(root);
+            List<GameObject> roots;
+            try
+            {
+                roots = Prefabs.LoadScene(file);
+            }
+            catch (Exception e)
+            {
+                Debug.LogError("cannot read " + file + ": " + e.Message);
+                return true;
+            }
+            foreach (GameObject root in roots) Engine.Adopt(root);
             return true;
         }
     }
