@@ -62,6 +62,9 @@ public class UILabel : UIWidget
     bool mEncoding = true;
     NGUIText.SymbolStyle mSymbols = NGUIText.SymbolStyle.Normal;
     Vector2 mPrintedSize;
+    // Text and font size are measured at once; other changes (size, overflow, spacing...) when the
+    // size is next read or at the next frame, so they can be set in any order.
+    bool mShouldBeProcessed = true;
 
     // Colour and style codes: [rrggbb], [rrggbbaa], [aa], [-], [b] [i] [u] [s] [c] [sub] [sup] [url=...] and their closers.
     static readonly Regex Symbols = new Regex(@"\[(?:[0-9a-fA-F]{8}|[0-9a-fA-F]{6}|[0-9a-fA-F]{2}|-|/?[biusc]|/?sub|/?sup|url=[^\]]*|/url)\]");
@@ -122,7 +125,7 @@ public class UILabel : UIWidget
         {
             if (mMultiline == value) return;
             mMultiline = value;
-            ProcessText();
+            mShouldBeProcessed = true;
         }
     }
 
@@ -134,7 +137,7 @@ public class UILabel : UIWidget
         {
             if (mOverflow == value) return;
             mOverflow = value;
-            ProcessText();
+            mShouldBeProcessed = true;
         }
     }
 
@@ -145,7 +148,7 @@ public class UILabel : UIWidget
         {
             if (mSpacingX == value) return;
             mSpacingX = value;
-            ProcessText();
+            mShouldBeProcessed = true;
         }
     }
 
@@ -156,7 +159,7 @@ public class UILabel : UIWidget
         {
             if (mSpacingY == value) return;
             mSpacingY = value;
-            ProcessText();
+            mShouldBeProcessed = true;
         }
     }
 
@@ -168,7 +171,7 @@ public class UILabel : UIWidget
         {
             if (mEncoding == value) return;
             mEncoding = value;
-            ProcessText();
+            mShouldBeProcessed = true;
         }
     }
 
@@ -179,12 +182,33 @@ public class UILabel : UIWidget
     }
 
     /// <summary>Size of the text as printed, in pixels.</summary>
-    public Vector2 printedSize { get { return mPrintedSize; } }
+    public Vector2 printedSize
+    {
+        get
+        {
+            if (mShouldBeProcessed) ProcessText();
+            return mPrintedSize;
+        }
+    }
+
+    public override Vector2 localSize
+    {
+        get
+        {
+            if (mShouldBeProcessed) ProcessText();
+            return base.localSize;
+        }
+    }
 
     protected override void OnSizeChanged()
     {
         base.OnSizeChanged();
-        ProcessText();
+        mShouldBeProcessed = true;
+    }
+
+    protected override void OnUpdate()
+    {
+        if (mShouldBeProcessed) ProcessText();
     }
 
     /// <summary>Rounds the position, resets the scale, and grows the widget to fit its text.</summary>
@@ -209,6 +233,7 @@ public class UILabel : UIWidget
 
     void ProcessText()
     {
+        mShouldBeProcessed = false;
         bool wrap = mOverflow != Overflow.ResizeFreely && mMultiline;
         mPrintedSize = Measure(wrap ? width : -1);
         if (mOverflow == Overflow.ResizeFreely)

@@ -158,7 +158,7 @@ public class UIWidget : UIRect
         }
     }
 
-    public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
+    public virtual Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 
     /// <summary>Rounds the position to whole units and resets the scale to one.</summary>
     public virtual void MakePixelPerfect()
