@@ -172,10 +172,10 @@ public class UIProgressBar : UIWidgetContainer
     public Transform thumb;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
-    UIWidget mBG;
-    UIWidget mFG;
-    float mValue = 1f;
-    FillDirection mFill = FillDirection.LeftToRight;
+    [SerializeField] UIWidget mBG;
+    [SerializeField] UIWidget mFG;
+    [SerializeField] float mValue = 1f;
+    [SerializeField] FillDirection mFill = FillDirection.LeftToRight;
 
     public UIWidget foregroundWidget
     {
@@ -317,7 +317,7 @@ public class UIInput : MonoBehaviour
     /// <summary>When set, pressing the field clears its value.</summary>
     public bool onPressClearValue;
 
-    string mValue = "";
+    [SerializeField] string mValue = "";
     string mDefaultText;
 
     /// <summary>Setting it validates each character, shows the result and runs onChange when it changed.</summary>

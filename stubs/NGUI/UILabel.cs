@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class UIFont : MonoBehaviour
 {
-    UIFont mReplacement;
-    int mDynamicFontSize = 16;
+    [SerializeField] UIFont mReplacement;
+    [SerializeField] int mDynamicFontSize = 16;
 
     /// <summary>A font used in place of this one (for other languages); a font never replaces itself.</summary>
     public UIFont replacement
@@ -49,18 +49,18 @@ public class UILabel : UIWidget
 
     public Crispness keepCrispWhenShrunk = Crispness.Always;
 
-    UIFont mFont;
-    string mText = "";
-    int mFontSize = 16;
-    FontStyle mFontStyle = FontStyle.Normal;
-    Effect mEffectStyle = Effect.None;
-    Color mEffectColor = Color.black;
-    bool mMultiline = true;
-    Overflow mOverflow = Overflow.ShrinkContent;
-    int mSpacingX;
-    int mSpacingY;
-    bool mEncoding = true;
-    NGUIText.SymbolStyle mSymbols = NGUIText.SymbolStyle.Normal;
+    [SerializeField] UIFont mFont;
+    [SerializeField] string mText = "";
+    [SerializeField] int mFontSize = 16;
+    [SerializeField] FontStyle mFontStyle = FontStyle.Normal;
+    [SerializeField] Effect mEffectStyle = Effect.None;
+    [SerializeField] Color mEffectColor = Color.black;
+    [SerializeField] bool mMultiline = true;
+    [SerializeField] Overflow mOverflow = Overflow.ShrinkContent;
+    [SerializeField] int mSpacingX;
+    [SerializeField] int mSpacingY;
+    [SerializeField] bool mEncoding = true;
+    [SerializeField] NGUIText.SymbolStyle mSymbols = NGUIText.SymbolStyle.Normal;
     Vector2 mPrintedSize;
     // Text and font size are measured at once; other changes (size, overflow, spacing...) when the
     // size is next read or at the next frame, so they can be set in any order.

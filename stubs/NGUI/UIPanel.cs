@@ -4,12 +4,12 @@ using UnityEngine;
 
 public class UIPanel : UIRect
 {
-    float mAlpha = 1f;
-    int mDepth;
-    UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
-    Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
-    Vector2 mClipOffset = Vector2.zero;
-    Vector2 mClipSoftness = new Vector2(4f, 4f);
+    [SerializeField] float mAlpha = 1f;
+    [SerializeField] int mDepth;
+    [SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
+    [SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
+    [SerializeField] Vector2 mClipOffset = Vector2.zero;
+    [SerializeField] Vector2 mClipSoftness = new Vector2(4f, 4f);
 
     public override float alpha
     {

@@ -5,8 +5,8 @@ using UnityEngine;
 public abstract class UIRect : MonoBehaviour
 {
     Transform mTrans;
-    Transform mAnchorTarget;
-    int mAnchorLeft, mAnchorBottom, mAnchorRight, mAnchorTop;
+    [SerializeField] Transform mAnchorTarget;
+    [SerializeField] int mAnchorLeft, mAnchorBottom, mAnchorRight, mAnchorTop;
 
     public Transform cachedTransform
     {
@@ -78,11 +78,11 @@ public class UIWidget : UIRect
     /// <summary>When set, a BoxCollider on the object follows the widget's size.</summary>
     public bool autoResizeBoxCollider;
 
-    Color mColor = Color.white;
-    Pivot mPivot = Pivot.Center;
-    int mWidth = 100;
-    int mHeight = 100;
-    int mDepth;
+    [SerializeField] Color mColor = Color.white;
+    [SerializeField] Pivot mPivot = Pivot.Center;
+    [SerializeField] int mWidth = 100;
+    [SerializeField] int mHeight = 100;
+    [SerializeField] int mDepth;
 
     public Color color
     {
@@ -250,9 +250,9 @@ public abstract class UIBasicSprite : UIWidget
         Radial360,
     }
 
-    Type mType = Type.Simple;
-    FillDirection mFillDirection = FillDirection.Radial360;
-    float mFillAmount = 1f;
+    [SerializeField] Type mType = Type.Simple;
+    [SerializeField] FillDirection mFillDirection = FillDirection.Radial360;
+    [SerializeField] float mFillAmount = 1f;
 
     public Type type
     {
@@ -285,8 +285,8 @@ public abstract class UIBasicSprite : UIWidget
 
 public class UISprite : UIBasicSprite
 {
-    UIAtlas mAtlas;
-    string mSpriteName;
+    [SerializeField] UIAtlas mAtlas;
+    [SerializeField] string mSpriteName;
 
     /// <summary>Setting an atlas on a sprite with no name picks the atlas's first sprite.</summary>
     public UIAtlas atlas
@@ -329,9 +329,9 @@ public class UISprite : UIBasicSprite
 
 public class UITexture : UIBasicSprite
 {
-    Texture mTexture;
-    Material mMat;
-    Shader mShader;
+    [SerializeField] Texture mTexture;
+    [SerializeField] Material mMat;
+    [SerializeField] Shader mShader;
 
     /// <summary>The texture set here, else the material's.</summary>
     public Texture mainTexture
@@ -388,7 +388,7 @@ public class UISpriteData
 
 public class UIAtlas : MonoBehaviour
 {
-    Material mMaterial;
+    [SerializeField] Material mMaterial;
 
     /// <summary>The sprites the atlas holds, looked up by name.</summary>
     public List<UISpriteData> spriteList = new List<UISpriteData>();
