@@ -13,7 +13,7 @@ public class EventDelegate
         mCallback = call;
     }
 
-    public bool Execute()
+    internal bool Execute()
     {
         if (mCallback == null) return false;
         mCallback();
@@ -43,7 +43,7 @@ public class EventDelegate
     }
 
     /// <summary>Runs every entry in order; an entry may remove itself or others while the list runs.</summary>
-    public static void Execute(List<EventDelegate> list)
+    internal static void Execute(List<EventDelegate> list)
     {
         if (list == null) return;
         for (int i = 0; i < list.Count; )

@@ -101,7 +101,7 @@ public class UIScrollView : MonoBehaviour
     }
 
     /// <summary>A press starts a drag (if there is anything to scroll); the release springs the content back inside the view.</summary>
-    public void Press(bool pressed)
+    internal void Press(bool pressed)
     {
         if (!enabled || !gameObject.activeInHierarchy) return;
         if (pressed)
@@ -116,7 +116,7 @@ public class UIScrollView : MonoBehaviour
     }
 
     /// <summary>Moves the content by a drag of delta screen pixels, along the movement only.</summary>
-    public void Drag(Vector2 delta)
+    internal void Drag(Vector2 delta)
     {
         if (!mPressed || !enabled) return;
         UIRoot root = NGUITools.FindInParents<UIRoot>(transform);
