@@ -36,10 +36,18 @@ public static class NGUITools
         UpdateWidgetCollider(box);
     }
 
+    /// <summary>Sizes box to the widget on its object, or else to the widgets under it.</summary>
     internal static void UpdateWidgetCollider(BoxCollider box)
     {
         Vector3 min, max;
-        if (!CalculateRelativeWidgetBounds(box.transform, box.transform, out min, out max))
+        UIWidget w = box.GetComponent<UIWidget>();
+        if (w != null)
+        {
+            Vector4 r = w.LocalRect();
+            min = new Vector3(r.x, r.y, 0f);
+            max = new Vector3(r.z, r.w, 0f);
+        }
+        else if (!CalculateRelativeWidgetBounds(box.transform, box.transform, out min, out max))
             min = max = Vector3.zero;
         box.center = (min + max) * 0.5f;
         box.size = new Vector3(max.x - min.x, max.y - min.y, 0f);

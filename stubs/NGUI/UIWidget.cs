@@ -273,7 +273,7 @@ public abstract class UIBasicSprite : UIWidget
         set { mFillAmount = Mathf.Clamp01(value); }
     }
 
-    /// <summary>Sizes the widget to w x h pixels, rounded up to even numbers, unless it tiles.</summary>
+    /// <summary>Sizes the widget to w x h pixels, rounded up to even numbers.</summary>
     protected void SetPixelSize(int w, int h)
     {
         if ((w & 1) == 1) ++w;
@@ -375,6 +375,7 @@ public class UITexture : UIBasicSprite
 }
 
 /// <summary>One sprite of an atlas: its size and the transparent padding around it, in pixels.</summary>
+[System.Serializable]
 public class UISpriteData
 {
     public string name = "Sprite";
