@@ -2,6 +2,8 @@ using Protocol.Battle;
 using x.Game;
 using System.Collections.Generic;
 
+namespace alr;
+
 /// <summary>
 /// Settings for running one or more reports; stageId of -1 means no stage, and autoStart defaults
 /// to true.

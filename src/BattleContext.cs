@@ -8,6 +8,9 @@ using Models.RewardCounts;
 using Game.Positions;
 using x.Game;
 using System.Collections.Generic;
+using alf;
+
+namespace alg;
 
 /// <summary>
 /// Shared state for one battle. The lists and maps start empty, not null, skipping is allowed, no

@@ -2,6 +2,8 @@ using Protocol.Battle;
 using ArmyEvents;
 using x.Game;
 
+namespace alm;
+
 /// <summary>
 /// Starts a battle from a report; autoStart defaults to true.
 /// </summary>

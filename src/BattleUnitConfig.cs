@@ -2,6 +2,8 @@ using Phases.Base;
 using System.Collections.Generic;
 using x.Game;
 
+namespace alf;
+
 /// <summary>
 /// Setup for one unit in a battle. The constructor gives empty skill and buff lists, a weaponId of
 /// -1, and a scale of 100 percent.

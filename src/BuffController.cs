@@ -9,6 +9,8 @@ using App.Assets;
 using App.Effects;
 using App.Effects.Handles;
 
+namespace ama;
+
 /// <summary>
 /// Tracks the buffs on one actor and their effects; only one persistent effect handle is held at a
 /// time.

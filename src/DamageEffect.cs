@@ -2,6 +2,8 @@ using Phases.Base;
 using Actor;
 using System.Collections.Generic;
 
+namespace alq;
+
 /// <summary>
 /// Damage from one hit, bound to its controller. buffs starts empty and targetId starts unset.
 /// </summary>

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 
+namespace bku;
+
 /// <summary>
 /// Message with a single length-prefixed string in field 1.
 /// </summary>

@@ -2,6 +2,8 @@ using Phases.Base;
 using Actor;
 using ArmyEvents;
 
+namespace alp;
+
 /// <summary>
 /// Hit notice for one phase covering several targets at once.
 /// </summary>

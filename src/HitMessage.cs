@@ -2,6 +2,8 @@ using Phases.Base;
 using Actor;
 using ArmyEvents;
 
+namespace alo;
+
 /// <summary>
 /// One hit from attacker to target. isLastHit marks the final hit of the phase; delay is the wait
 /// before it applies.

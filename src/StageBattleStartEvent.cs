@@ -1,3 +1,5 @@
+using alm;
+
 /// <summary>
 /// Battle start that also carries the stage id.
 /// </summary>

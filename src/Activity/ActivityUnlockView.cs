@@ -11,7 +11,7 @@ using ArmyEvents;
 using global::Dependency;
 using ItemWrappers;
 using Models.Ids;
-using vn;
+using global::GrowthPagers;
 using Visibility = App2.GuiCore.Visibility;
 
 namespace Activity

@@ -1247,7 +1247,7 @@ namespace Actor
                 // New weapons start hidden when either the actor or its weapons are hidden.
                 if (!AreWeaponsVisible()) 
                 {
-                    apr.RendererUtil.SetVisible(gameObject, false);
+                    global::App.Utilities.RendererUtil.SetVisible(gameObject, false);
                 }
             }
         }
@@ -1594,7 +1594,7 @@ namespace Actor
             weaponsVisible = value;
             foreach (GameObject gameObject in this.weapons)
             {
-                apr.RendererUtil.SetVisible(gameObject, weaponsVisible);
+                global::App.Utilities.RendererUtil.SetVisible(gameObject, weaponsVisible);
             }
         }
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Game.BotBehavior;
 using App;
 using App.Battle;
-using App2.Game;
+using global::x.Game;
 using Actor;
 using alf;
 using alg;
@@ -62,8 +62,8 @@ namespace Ai
             go.Star= 1;
             go.State= 10001;
             go.Role= Actor2.Role.PARTNER;
-            go.Side= App2.Game.BattleField.Side.Attacker;
-            go.Position= App2.Game.BattleField.Position.M1;
+            go.Side= global::x.Game.BattleField.Side.Attacker;
+            go.Position= global::x.Game.BattleField.Position.M1;
             battle.Attackers.Add(go);
             
             go=new BattleUnitConfig();
@@ -72,8 +72,8 @@ namespace Ai
             go.ConfigId= "lym_sc_lingyu10";
             go.Star= 1;
             go.State= 10001;
-            go.Side= App2.Game.BattleField.Side.Attacker;
-            go.Position= App2.Game.BattleField.Position.L2;
+            go.Side= global::x.Game.BattleField.Side.Attacker;
+            go.Position= global::x.Game.BattleField.Position.L2;
             battle.Attackers.Add(go);
             
             go=new BattleUnitConfig();
@@ -82,8 +82,8 @@ namespace Ai
             go.ConfigId= "lym_sc_lingyu10";
             go.Star= 1;
             go.State= 10001;
-            go.Side= App2.Game.BattleField.Side.Attacker;
-            go.Position= App2.Game.BattleField.Position.L3;
+            go.Side= global::x.Game.BattleField.Side.Attacker;
+            go.Position= global::x.Game.BattleField.Position.L3;
             battle.Attackers.Add(go);
 
             List<BattleAction> list=new List<BattleAction>();

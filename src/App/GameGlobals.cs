@@ -1,4 +1,4 @@
-using agk;
+using global::Client.Platform;
 using api;
 using apj;
 using adz;

@@ -6,7 +6,7 @@ namespace ArmorCompound
     using x;
     using global::Controls;
     using api;
-    using vl;
+    using global::ArmorCraft;
     using App;
     using App.Attributes;
     using App.Widgets.Radio;

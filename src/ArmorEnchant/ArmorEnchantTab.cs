@@ -38,13 +38,13 @@ namespace ArmorEnchant
 				this.PendingEnchantCallback = null;
 			}
 			EnchantPanel panel = this.DataContext as EnchantPanel;
-			this.selectedArmor = (btn.DataContext as vl.ArmorCraftViewModel);
+			this.selectedArmor = (btn.DataContext as global::ArmorCraft.ArmorCraftViewModel);
 			// An itemId of -1 means no usable armor; the click then changes no selection.
 			if (this.selectedArmor != null && this.selectedArmor.itemId != -1)
 			{
 				panel.selectedArmor = this.selectedArmor;
 				panel.RefreshSelectedArmorInfo();
-				foreach (vl.ArmorCraftViewModel current in panel.sortedItems)
+				foreach (global::ArmorCraft.ArmorCraftViewModel current in panel.sortedItems)
 				{
 					// Only items with the same required level as the selected armor are marked as
 					// checked; all others are hidden.
@@ -133,7 +133,7 @@ namespace ArmorEnchant
 
 		public GuiElement EnchantIcon = null;
 
-		private vl.ArmorCraftViewModel selectedArmor = null;
+		private global::ArmorCraft.ArmorCraftViewModel selectedArmor = null;
 
 		/// <summary>
 		/// Holds the state for a deferred enchant request started by the message box OK button.
@@ -146,9 +146,9 @@ namespace ArmorEnchant
 				(this.Owner.DataContext as EnchantPanel).pendingRefresh = true;
 			}
 
-			public vl.ArmorCraftViewModel armor;
+			public global::ArmorCraft.ArmorCraftViewModel armor;
 
-			public vl.ArmorCraftViewModel enchant;
+			public global::ArmorCraft.ArmorCraftViewModel enchant;
 
 			public ArmorEnchantTab Owner;
 		}
@@ -160,7 +160,7 @@ namespace ArmorEnchant
 				RequestSender.GetInstance().SendPairRequestK(GameGlobals.abht().GetNetManager().wwi(), this.enchant.GetSelectedIndex());
 			}
 
-			public vl.ArmorCraftViewModel enchant;
+			public global::ArmorCraft.ArmorCraftViewModel enchant;
 		}
 	}
 }

@@ -363,7 +363,7 @@ namespace BattleSkillAttack
 
             attackerAnimEffectLet.PlaySkill(skillAttackData.m_skillAnimId, new App.Animation.ActorAnimator.SkillCallback(OnSkillAnimEnd));
 
-            app.EaseTween actorMove = null;
+            global::App.VectorTweening.EaseTween actorMove = null;
             var actor = accd.GetContext().zor();
             if (skillAttackData.m_animMoveToTarget)
             {
@@ -375,7 +375,7 @@ namespace BattleSkillAttack
                 // models do not overlap.
                 Vector3 tarPos = target.GetPosition() - moveDir * (actor.GetModelConfig().m_radius + target.GetModelConfig().m_radius);
                 float moveDuration = 1.0f;
-                actorMove = new app.EaseTween(actor.GetPosition(), tarPos, moveDuration, x.Game.EasingType.Default);
+                actorMove = new global::App.VectorTweening.EaseTween(actor.GetPosition(), tarPos, moveDuration, x.Game.EasingType.Default);
             }
             ResetTime();
 
@@ -559,7 +559,7 @@ namespace BattleSkillAttack
                 info.layer = x.Game.Layers.BattleEffect;
                 // The visual is spawned only when xvs() is non-zero, but the sound plays either
                 // way.
-                if (agk.PlatformInfo.xvs() != 0)
+                if (global::Client.Platform.PlatformInfo.xvs() != 0)
                 {
                     App.Effects.Handles.EffectHandle effect = App.GameGlobals.abht().GetEffectManager().aavb(info);
                     activeEffects.Add(effect);
@@ -635,7 +635,7 @@ namespace BattleSkillAttack
                 info.aaun = hitSingleEffect.m_effectData.m_effectPrefab;
                 info.aaut = Quaternion.identity;
                 info.layer = x.Game.Layers.BattleEffect;
-                if (agk.PlatformInfo.xvs() != 0)
+                if (global::Client.Platform.PlatformInfo.xvs() != 0)
                 {
                     App.Effects.Handles.EffectHandle effect = App.GameGlobals.abht().GetEffectManager().aavb(info);
                     activeEffects.Add(effect);

@@ -36,7 +36,7 @@ namespace BattleUi2
 
 		public void ShowTip(App.StateButton btn)
 		{
-			xw.DungeonRewardPages.RewardItem cxr = btn.DataContext as xw.DungeonRewardPages.RewardItem;
+			global::DungeonRewardPages.DungeonRewardPages.RewardItem cxr = btn.DataContext as global::DungeonRewardPages.DungeonRewardPages.RewardItem;
 			if (cxr.SourceItem != null)
 			{
 				Game.Items3.ItemRecord urv = App.GameGlobals.abht().GetDataManager().vjg().GetItem(cxr.SourceItem.itemId).Value;

@@ -5,7 +5,7 @@ using Loaders;
 using Handles;
 using Logging;
 using System.IO;
-using App2.Game.MonoBehavior;
+using global::x.Game.MonoBehavior;
 using UnityEngine;
 
 namespace CharacterLoaders

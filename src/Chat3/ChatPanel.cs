@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using global::Controls;
 using aiv;
-using aix;
+using global::App.Widgets.Radio;
 using App;
 using App.Attributes;
 using App.DropDown;

@@ -9,7 +9,7 @@ namespace Controls
     using App.Sprites;
     using App.Templates;
     using global::App.Bindings.Sources;
-    using aqg;
+    using global::App.Bindings.Computed;
     using CanvasBrushes;
     using Canvases;
     using global::Dependency;

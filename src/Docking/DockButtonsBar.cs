@@ -15,7 +15,7 @@ using ait;
 using aiu;
 using aiv;
 using alt;
-using app;
+using global::App.VectorTweening;
 
 namespace Docking
 {

@@ -6,7 +6,7 @@ using App.Numbers;
 using App.Saves;
 using App.Scenes;
 using App.Text2;
-using aps;
+using global::App.Collections2;
 using AutoBattle;
 using Client.Utilities;
 using Game.Items3;

@@ -32,8 +32,8 @@ using UiFactories;
 using Widgets;
 using amf;
 using global::App.Bindings.Sources;
-using vk;
-using vl;
+using global::StatLabels;
+using global::ArmorCraft;
 
 namespace Enchanting
 {

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using global::Dependency;
 using global::App.Bindings.Sources;
-using bis;
+using global::Heroes;
 using App;
 using App.Bindings2;
 using App.Text2;

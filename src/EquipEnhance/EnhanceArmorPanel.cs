@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using alt;
-using amh;
+using global::App.Events.Groups;
 using api;
 using App;
 using App.Bindings2;
@@ -23,7 +23,7 @@ using Localization;
 using Messages;
 using UiFactories;
 using UnityEngine;
-using vl;
+using global::ArmorCraft;
 namespace EquipEnhance
 {
     internal class EnhanceArmorPanel : ViewModelBase, IDisposable

@@ -15,7 +15,7 @@ namespace EquipTipModel
         public static App.Bindings2.BindableProperty  CurIcon; 
         public static App.Bindings2.BindableProperty  CurQuality; 
         public static App.Bindings2.BindableProperty  IsChatRoomVisibility; 
-        private App.Collections.ObservableList<vk.StatLabel> attributes;
+        private App.Collections.ObservableList<global::StatLabels.StatLabel> attributes;
         private int itemId = 0;
         private App.Inventory.Bags.InventoryBag bag;
 
@@ -23,7 +23,7 @@ namespace EquipTipModel
 
         static EquipTipModel2()
         {
-            ArmorAttributes = App.Bindings2.BindableProperty.Register("ArmorAttribute", typeof(App.Collections.ObservableList<vk.StatLabel>), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata(null));
+            ArmorAttributes = App.Bindings2.BindableProperty.Register("ArmorAttribute", typeof(App.Collections.ObservableList<global::StatLabels.StatLabel>), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata(null));
             WeaponLimit = App.Bindings2.BindableProperty.Register("WeaponLimit", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
             WeaponName = App.Bindings2.BindableProperty.Register("WeaponName", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
             JobLimit = App.Bindings2.BindableProperty.Register("JobLimit", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
@@ -37,7 +37,7 @@ namespace EquipTipModel
 
         public EquipTipModel2( EquipTipView.EquipTipPanel   panel) : base()
         {
-            attributes = new App.Collections.ObservableList<vk.StatLabel>();
+            attributes = new App.Collections.ObservableList<global::StatLabels.StatLabel>();
             owner = panel;
             // jnf and jng are read once here. All later lookups use these copies.
             itemId = App.GameGlobals.abht().GetHudManager().jnf;
@@ -118,45 +118,45 @@ namespace EquipTipModel
 					string itemQualityColor = App.Text2.ColorPalette.GetColorCode("c" + ( temp.GetStat12() +1 ));
 					fumoTxt = itemQualityColor + itemName;
 				}
-				vk.StatLabel tempa = new vk.StatLabel ( App.GameGlobals.abht().GetDataManager().vje().Localize("zhuangbei-jichushuxing") , "");
+				global::StatLabels.StatLabel tempa = new global::StatLabels.StatLabel ( App.GameGlobals.abht().GetDataManager().vje().Localize("zhuangbei-jichushuxing") , "");
 				
 						attributes.Add(tempa);
 						// Attribute slots set to EXTATTR_NONE are skipped, so they produce no
 						// empty lines.
 						if (template.GetAttr1Type() != GameDefinitions.GameConstants2.AttrType.EXTATTR_NONE)
 						{
-							tempa = new vk.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize(template.GetAttr1Type().ToString()), template.attr1.ToString());
+							tempa = new global::StatLabels.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize(template.GetAttr1Type().ToString()), template.attr1.ToString());
 							attributes.Add(tempa);
 						}
 						if (template.GetAttr2Type() != GameDefinitions.GameConstants2.AttrType.EXTATTR_NONE)
 						{
-							tempa = new vk.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize(template.GetAttr2Type().ToString()), template.attr2.ToString());
+							tempa = new global::StatLabels.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize(template.GetAttr2Type().ToString()), template.attr2.ToString());
 							attributes.Add(tempa);
 						}
 					if ( template.GetEquipSlot () == GameDefinitions.GameConstants2.EquipSlot.Weapon)
 					{
 
-						tempa = new vk.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize("zhuangbei-wuqitexing"), "");
+						tempa = new global::StatLabels.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize("zhuangbei-wuqitexing"), "");
 						attributes.Add(tempa);
 							// Attr3 is shown for weapons without checking for EXTATTR_NONE.
-							tempa = new vk.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize(template.GetAttr3Type().ToString()), template.GetAttr3Value().ToString());
+							tempa = new global::StatLabels.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize(template.GetAttr3Type().ToString()), template.GetAttr3Value().ToString());
 							attributes.Add(tempa);
 					}
 					if (bag!= null )
 					{
-						tempa = new vk.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize("zhuangbei-fumoshuxing"), fumoTxt);
+						tempa = new global::StatLabels.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize("zhuangbei-fumoshuxing"), fumoTxt);
 							attributes.Add(tempa);
 					foreach ( Game.Attributes2.StatAttribute attribute in bag.GetEntries() )
 					{
 						// The raw attribute type is cast to AttrType, and its enum name is used as
 						// the localization key.
 						string name = (( GameDefinitions.GameConstants2.AttrType )attribute.GetAttrType ()).ToString();
-						tempa = new vk.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize(name), attribute.value.ToString());
+						tempa = new global::StatLabels.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize(name), attribute.value.ToString());
 						attributes.Add(tempa);
 					}
 					}
 				// The set header is always added, even when the item belongs to no set.
-				tempa = new vk.StatLabel(App.GameGlobals.abht().GetCurrentUserData().Localize("zhuangbei-taozhuangshuxing"), "");
+				tempa = new global::StatLabels.StatLabel(App.GameGlobals.abht().GetCurrentUserData().Localize("zhuangbei-taozhuangshuxing"), "");
 				attributes.Add(tempa);
 				{
 					System.Collections.Generic.List< ItemWrappers.ItemRef < App.Config.Units.UnitConfig > > suitEntries = App.GameGlobals.abht().GetDataManager().vin().uvj( template.GetStat1 ()  );
@@ -164,7 +164,7 @@ namespace EquipTipModel
 					{
 						// One gray line per set entry, with the entry level filling "number".
 						string s1 = Localization.LocaleHelper.FormatPlaceholders( App.GameGlobals.abht().GetDataManager().vje().Translate("zhuangbei-taozhuangjianshu", false), new [] {"number" ,  suitEntry.Value.GetLevel().ToString() } );
-						tempa = new vk.StatLabel(App.Text2.ColorPalette.GrayColor + s1, App.Text2.ColorPalette.GrayColor + App.GameGlobals.abht().GetHudManager().jnl(suitEntry.Value));
+						tempa = new global::StatLabels.StatLabel(App.Text2.ColorPalette.GrayColor + s1, App.Text2.ColorPalette.GrayColor + App.GameGlobals.abht().GetHudManager().jnl(suitEntry.Value));
 						attributes.Add(tempa);
 					}
 				}

@@ -84,7 +84,7 @@ namespace FadeToColorMasks
             if (target.g < 0) target.g = c.g;
             if (target.b < 0) target.b = c.b;
             if (target.a < 0) target.a = c.a;
-            apo.EasingTween tweener = new apo.EasingTween(c, target, m_currentTime, fadeToColorData.m_easingType);
+            global::App.ColorTweening.EasingTween tweener = new global::App.ColorTweening.EasingTween(c, target, m_currentTime, fadeToColorData.m_easingType);
             float currentTime = 0.0f;
             // The loop runs one frame past the duration; Mathf.Min clamps the sample so the tween
             // never overshoots.

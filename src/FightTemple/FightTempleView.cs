@@ -1,6 +1,6 @@
 using System;
 using global::Controls;
-using aix;
+using global::App.Widgets.Radio;
 using App;
 using App.Attributes;
 using Arena;

@@ -4,7 +4,7 @@ using UnityEngine;
 using System.IO;
 using Loaders;
 using Handles;
-using App2.Game.MonoBehavior;
+using global::x.Game.MonoBehavior;
 using App.Assets2;
 using Logging;
 

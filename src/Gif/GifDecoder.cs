@@ -33,7 +33,7 @@ namespace Gif
 			
 			isGif89a = (data [4] == 57);
 			MemoryStream stream = new MemoryStream (data);
-			BinaryReader reader = new apt.ByteReader (stream);
+			BinaryReader reader = new global::App.IO.ByteReader (stream);
 			stream.Position = 6;
 			ReadScreenDescriptor (reader);
 			extensions = new List<ed.GifExtension> ();

@@ -274,10 +274,10 @@ namespace ItemWrappers
                 {
                     return (this.Value as Game.Protocol.Conditions.Requirement).number;
                 }
-                if (typeof(T) == typeof(arr.AttributeSet))
+                if (typeof(T) == typeof(global::Game.Protocol.Attributes.AttributeSet))
                 {
                     // Keyed by Rank.
-                    return (this.Value as arr.AttributeSet).Rank;
+                    return (this.Value as global::Game.Protocol.Attributes.AttributeSet).Rank;
                 }
                 if (typeof(T) == typeof(Game.Protocol.Rewards.RewardEntry))
                 {
@@ -450,9 +450,9 @@ namespace ItemWrappers
                 {
                     return (this.Value as App.Data.Entry.LevelEntry).Level;
                 }
-                if (typeof(T) == typeof(arg.FunctionUnlockInfo))
+                if (typeof(T) == typeof(global::App.Net.Unlocks.FunctionUnlockInfo))
                 {
-                    return (this.Value as arg.FunctionUnlockInfo).id;
+                    return (this.Value as global::App.Net.Unlocks.FunctionUnlockInfo).id;
                 }
                 if (typeof(T) == typeof(Game.Profiles.NamedRecord))
                 {

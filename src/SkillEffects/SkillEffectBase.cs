@@ -8,7 +8,7 @@ using App.Effects.Handles;
 using Phases.Base;
 using Phases.Sequencing;
 using EffectContexts;
-using agk;
+using global::Client.Platform;
 
 namespace SkillEffects
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using App;
 using App.Assets;
-using App2.Game;
+using global::x.Game;
 using Actor;
 using bc;
 using Config;

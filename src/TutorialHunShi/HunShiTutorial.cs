@@ -11,7 +11,7 @@ using GameDefinitions;
 using MainUi;
 using RewardPopups;
 using Ui;
-using vm;
+using global::GrowingLines;
 
 namespace TutorialHunShi
 {

@@ -2,13 +2,13 @@ namespace Widgets
 {
     using aiu;
     using aiv;
-    using apz;
+    using global::App.BindingCore;
     using App.Bindings2;
     using App.Converters.Enum;
     using App.Settings;
-    using App2.Game;
+    using global::x.Game;
     using global::App.Bindings.Sources;
-    using aqg;
+    using global::App.Bindings.Computed;
     using global::Dependency;
     using el;
     using ep;

@@ -3010,7 +3010,7 @@ namespace apj
 
         private static string RequestSocial()
         {
-            agk.PlatformInfo platform = App.GameGlobals.Instance().GetPlatformManager();
+            global::Client.Platform.PlatformInfo platform = App.GameGlobals.Instance().GetPlatformManager();
             platform.QueryEndpoints(new System.Action<App.Endpoints.EndpointSet>(GuiManager.OnEndpointsReceived));
             return Messages.MessageKeys.FriendInfo;
         }

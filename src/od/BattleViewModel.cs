@@ -17,7 +17,7 @@ using ArenaRecords;
 using Game.Protocol.Rewards;
 using Game.Battle2;
 using global::App.Bindings.Sources;
-using arr;
+using global::Game.Protocol.Attributes;
 using amf;
 using alt;
 using global::Dependency;

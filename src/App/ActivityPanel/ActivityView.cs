@@ -1,6 +1,6 @@
 using global::Controls;
 using App.ActivityPages;
-using aqv;
+using global::App.Attributes;
 using Arena;
 using Game.Client;
 using TenCutPanels;

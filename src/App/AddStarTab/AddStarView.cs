@@ -3,7 +3,7 @@ using System.Collections;
 using global::Controls;
 using App.StarUpgrade;
 using App.Widgets;
-using aqv;
+using global::App.Attributes;
 using ArmyEvents;
 using Game.Client;
 using Models.Task;

@@ -16,7 +16,7 @@ using alu;
 using api;
 using apj;
 using bc;
-using eg;
+using global::Gif;
 using Logging;
 using Handles;
 using App.Assets2;

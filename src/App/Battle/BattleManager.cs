@@ -17,7 +17,7 @@ using ala;
 using alb;
 using alc;
 using api;
-using apr;
+using global::App.Utilities;
 using bky;
 using bla;
 using blf;

@@ -68,7 +68,7 @@ namespace App.Bindings2
             return property;
         }
         // 注册一个虚属性
-        public static BindableProperty RegisterReadOnly(string name, Type propertyType, Type ownerType, aqg.ComputedValueMetadata metadata)
+        public static BindableProperty RegisterReadOnly(string name, Type propertyType, Type ownerType, global::App.Bindings.Computed.ComputedValueMetadata metadata)
         {
             BindableProperty property = BindableProperty.RegisterWithFlags(name, propertyType, ownerType, metadata, PropertyFlags.None);
             property.isReadOnly = true;

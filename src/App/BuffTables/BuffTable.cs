@@ -82,7 +82,7 @@ namespace App.BuffTables
         {
             Bootstrapper.Bootstrap3.atbt();
 
-            groupsById = new Dictionary<int, List<ItemRef<App.Battles2.BattleSlot>>>(aps.IntComparer.Default);
+            groupsById = new Dictionary<int, List<ItemRef<App.Battles2.BattleSlot>>>(global::App.Collections2.IntComparer.Default);
             return;
         }
     }

@@ -6,12 +6,7 @@ using App.Camera.Control;
 using App.Events;
 using ArmyEvents;
 using Messages;
-using gn;
-using gp;
-using gq;
-using gr;
-using gs;
-using gt;
+using App.Camera.States;
 
 namespace App.Camera
 {
@@ -213,7 +208,7 @@ namespace App.Camera
 
             // The shadow camera is created only at SceneAndActor level or higher; on lower
             // settings any root-level ShadowMesh object is destroyed instead.
-            if (agk.PlatformInfo.GetApplyShadow() >= ApplyShadow.SceneAndActor)
+            if (global::Client.Platform.PlatformInfo.GetApplyShadow() >= ApplyShadow.SceneAndActor)
             {
                 //创建一个摄像机用来渲染显示阴影的那一部分
                 emptyObj = new GameObject("ShadowCamera");

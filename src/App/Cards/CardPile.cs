@@ -5,7 +5,7 @@ using ait;
 using aiv;
 using alt;
 using Annotations;
-using app;
+using global::App.VectorTweening;
 using App.Bindings2;
 using App.Collections;
 using global::App.Bindings.Sources;

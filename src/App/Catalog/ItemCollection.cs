@@ -1,5 +1,5 @@
-using arg;
-using aps;
+using global::App.Net.Unlocks;
+using global::App.Collections2;
 
 using System.Collections.Generic;
 namespace App.Catalog

@@ -1,5 +1,5 @@
 using Game.Profiles;
-using aps;
+using global::App.Collections2;
 
 
 namespace App.Characters

@@ -1,10 +1,10 @@
 using App;
-using apo;
+using global::App.ColorTweening;
 using UnityEngine;
 using api;
 using alt;
-using App2.Game;
-using App2.Game.MonoBehavior;
+using global::x.Game;
+using global::x.Game.MonoBehavior;
 using System.Collections;
 using System.Collections.Generic;
 

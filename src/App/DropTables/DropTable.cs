@@ -40,7 +40,7 @@ namespace App.DropTables
         {
             Bootstrapper.Bootstrap3.atbt();
 
-            groupsById = new Dictionary<int, List<ItemRef<Game.Protocol.Items.UpgradeRecord>>>(aps.IntComparer.Default);
+            groupsById = new Dictionary<int, List<ItemRef<Game.Protocol.Items.UpgradeRecord>>>(global::App.Collections2.IntComparer.Default);
             return;
         }
     }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using App.Ui.Labels;
 using App.Ui.Inputs;
-using ahw;
+using global::Controls;
 using Ui.Sprites;
 using Widgets;
 using UnityEngine;

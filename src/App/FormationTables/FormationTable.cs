@@ -41,7 +41,7 @@ namespace App.FormationTables
         {
             Bootstrapper.Bootstrap3.atbt();
 
-            groupsById = new Dictionary<int, List<ItemRef<App.Skills2.PassiveSkillData>>>(aps.IntComparer.Default);
+            groupsById = new Dictionary<int, List<ItemRef<App.Skills2.PassiveSkillData>>>(global::App.Collections2.IntComparer.Default);
             return;
         }
     }

@@ -1,7 +1,7 @@
 using global::Controls;
 using App.MessageBox;
 using App.Ui.Inputs;
-using aqv;
+using global::App.Attributes;
 using Ui;
 namespace App.InputBox
 {

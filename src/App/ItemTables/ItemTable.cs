@@ -60,7 +60,7 @@ namespace App.ItemTables
         {
             Bootstrapper.Bootstrap3.atbt();
 
-            groupsById = new Dictionary<int, List<ItemRef<App.Config.Units.UnitConfig>>>(aps.IntComparer.Default);
+            groupsById = new Dictionary<int, List<ItemRef<App.Config.Units.UnitConfig>>>(global::App.Collections2.IntComparer.Default);
             return;
         }
     }

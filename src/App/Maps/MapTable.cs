@@ -14,7 +14,7 @@ namespace App.Maps
 
         public MapTable()
         {
-            itemsByGroup = new Dictionary<int, List<ItemRef<ItemConfig>>>(aps.IntComparer.Default);
+            itemsByGroup = new Dictionary<int, List<ItemRef<ItemConfig>>>(global::App.Collections2.IntComparer.Default);
         }
 
         public override void OnInit(List<ItemConfig> items)

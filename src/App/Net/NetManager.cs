@@ -50,7 +50,7 @@ namespace App.Net
             this.socket.xsr(new Queue<agd.GameMessage>());
             int attempt = 0;
             GameObject loading = new GameObject();
-            loading.AddComponent<App2.Game.MonoBehavior.ReconnectLoading>();
+            loading.AddComponent<global::x.Game.MonoBehavior.ReconnectLoading>();
             while (this.state != NetManager.ConnectionState.Reconnected && attempt < 3)
             {
                 Logging.DebugLog.LogInfo(string.Concat(new object[] { "reconnecting... host: ", this.host, ", port: ", this.port }));
@@ -63,7 +63,7 @@ namespace App.Net
                 {
                     NetManager.ReconnectCheck check = new NetManager.ReconnectCheck();
                     string session = App.GameGlobals.abht().GetPlatformManager().xuv().session;
-                    string token = agk.PlatformInfo.xvz(session);
+                    string token = global::Client.Platform.PlatformInfo.xvz(session);
                     agd.GameMessage reconnectPacket = agd.GameMessage.xmg(this.reconnectToken, token, App.GameGlobals.GetMainPlayer().ztb().zxl);
                     this.socket.xsp(reconnectPacket);
                     check.reconnectOk = false;

@@ -76,8 +76,8 @@ namespace App.NpcTables
         {
             Bootstrapper.Bootstrap3.atbt();
 
-            npcsByTown = new Dictionary<int, List<ItemRef<App.Data.Npc.NpcData>>>(aps.IntComparer.Default);
-            npcById = new Dictionary<int, ItemRef<App.Data.Npc.NpcData>>(aps.IntComparer.Default);
+            npcsByTown = new Dictionary<int, List<ItemRef<App.Data.Npc.NpcData>>>(global::App.Collections2.IntComparer.Default);
+            npcById = new Dictionary<int, ItemRef<App.Data.Npc.NpcData>>(global::App.Collections2.IntComparer.Default);
             return;
         }
     }

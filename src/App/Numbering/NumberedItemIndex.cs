@@ -1,5 +1,5 @@
 using Data.Items;
-using aps;
+using global::App.Collections2;
 
 using System.Collections.Generic;
 namespace App.Numbering

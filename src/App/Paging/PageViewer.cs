@@ -47,7 +47,7 @@ namespace App.Paging
         private int m_pageIndex;
         private bool m_isPressDown;
         private Vector2 m_dragDelta;
-        private app.EaseTween m_easing;
+        private global::App.VectorTweening.EaseTween m_easing;
         private float m_animDuration;
         private float m_passTime;
         private int m_animDestIndex;
@@ -335,17 +335,17 @@ namespace App.Paging
             // forward or back; otherwise it snaps back. Left (negative x) goes to the next page.
             if (m_dragDelta.x < -100 || (m_dragDelta.x < -50 && m_pressDownElapse < 0.2f))
             {
-                m_easing = new app.EaseTween(new Vector3(m_dragDelta.x, 0, 0), new Vector3(-Width, 0, 0), m_animDuration, x.Game.EasingType.CubicOut);
+                m_easing = new global::App.VectorTweening.EaseTween(new Vector3(m_dragDelta.x, 0, 0), new Vector3(-Width, 0, 0), m_animDuration, x.Game.EasingType.CubicOut);
                 m_animDestIndex = m_pageIndex + 1;
             }
             else if (m_dragDelta.x > 100 || (m_dragDelta.x > 50 && m_pressDownElapse < 0.2f))
             {
-                m_easing = new app.EaseTween(new Vector3(m_dragDelta.x, 0, 0), new Vector3(Width, 0, 0), m_animDuration, x.Game.EasingType.CubicOut);
+                m_easing = new global::App.VectorTweening.EaseTween(new Vector3(m_dragDelta.x, 0, 0), new Vector3(Width, 0, 0), m_animDuration, x.Game.EasingType.CubicOut);
                 m_animDestIndex = m_pageIndex - 1;
             }
             else
             {
-                m_easing = new app.EaseTween(new Vector3(m_dragDelta.x, 0, 0), Vector3.zero, m_animDuration, x.Game.EasingType.CubicOut);
+                m_easing = new global::App.VectorTweening.EaseTween(new Vector3(m_dragDelta.x, 0, 0), Vector3.zero, m_animDuration, x.Game.EasingType.CubicOut);
                 m_animDestIndex = m_pageIndex;
             }
             m_passTime = 0;

@@ -44,8 +44,8 @@ namespace App.RankTables
         {
             Bootstrapper.Bootstrap3.atbt();
 
-            groupsByLevel = new Dictionary<int, List<ItemRef<App.Formation.FormationData>>>(aps.IntComparer.Default);
-            itemByLevel = new Dictionary<int, ItemRef<App.Formation.FormationData>>(aps.IntComparer.Default);
+            groupsByLevel = new Dictionary<int, List<ItemRef<App.Formation.FormationData>>>(global::App.Collections2.IntComparer.Default);
+            itemByLevel = new Dictionary<int, ItemRef<App.Formation.FormationData>>(global::App.Collections2.IntComparer.Default);
             return;
         }
     }

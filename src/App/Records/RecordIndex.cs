@@ -1,5 +1,5 @@
 using App.Net.Records;
-using aps;
+using global::App.Collections2;
 
 using System.Collections.Generic;
 namespace App.Records

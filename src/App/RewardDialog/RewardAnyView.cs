@@ -1,7 +1,7 @@
 using global::Controls;
 using App.ArmyReward.Models;
 using App.RewardModel;
-using aqv;
+using global::App.Attributes;
 using Game.Client;
 using Ui;
 namespace App.RewardDialog

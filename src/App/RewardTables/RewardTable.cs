@@ -35,7 +35,7 @@ namespace App.RewardTables
         {
             Bootstrapper.Bootstrap3.atbt();
 
-            groupsByExperience = new Dictionary<int, List<ItemRef<Game.Progress.LevelRecord>>>(aps.IntComparer.Default);
+            groupsByExperience = new Dictionary<int, List<ItemRef<Game.Progress.LevelRecord>>>(global::App.Collections2.IntComparer.Default);
             return;
         }
     }

@@ -1,5 +1,5 @@
 using Data.Activities;
-using aps;
+using global::App.Collections2;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -41,7 +41,7 @@ namespace App.Session
 				YamlMapping clientInfo = new YamlMapping();
 				clientInfo.AddScalar("SystemSoftware", SystemInfo.operatingSystem);
 				clientInfo.AddScalar("SystemHardware", SystemInfo.deviceModel);
-				clientInfo.AddScalar("TelecomOper", agk.PlatformInfo.xuy());
+				clientInfo.AddScalar("TelecomOper", global::Client.Platform.PlatformInfo.xuy());
 				// Every state other than LAN, including NotReachable, is reported as "3G".
 				clientInfo.AddScalar("Network", (Application.internetReachability != NetworkReachability.ReachableViaLocalAreaNetwork) ? "3G" : "WIFI");
 				clientInfo.AddScalar("ScreenWidth", Screen.width.ToString());

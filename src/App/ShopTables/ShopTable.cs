@@ -46,7 +46,7 @@ namespace App.ShopTables
         {
             Bootstrapper.Bootstrap3.atbt();
 
-            groupsByValue = new Dictionary<int, List<ItemRef<Shops.ShopEntry>>>(aps.IntComparer.Default);
+            groupsByValue = new Dictionary<int, List<ItemRef<Shops.ShopEntry>>>(global::App.Collections2.IntComparer.Default);
             return;
         }
     }

@@ -60,7 +60,7 @@ namespace App.SkillTables
         {
             Bootstrapper.Bootstrap3.atbt();
 
-            battlesById = new Dictionary<int, List<ItemRef<App.Battles.BattleRecord>>>(aps.IntComparer.Default);
+            battlesById = new Dictionary<int, List<ItemRef<App.Battles.BattleRecord>>>(global::App.Collections2.IntComparer.Default);
             return;
         }
     }

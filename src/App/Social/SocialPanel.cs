@@ -12,7 +12,7 @@ using App.Social.Friends;
 using App.Ui.Inputs;
 using App.Widgets.Radio;
 using App.Yaml.Mappings;
-using agk;
+using global::Client.Platform;
 using global::Controls;
 using aiv;
 using apj;

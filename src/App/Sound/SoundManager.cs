@@ -1,4 +1,4 @@
-using apn;
+using global::App.Tweening;
 using App.Assets;
 using bc;
 using Handles;

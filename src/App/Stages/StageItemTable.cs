@@ -16,7 +16,7 @@ namespace App.Stages
 
         public StageItemTable()
         {
-            itemsByGroup = new Dictionary<int, List<ItemRef<ItemRecord>>>(aps.IntComparer.Default);
+            itemsByGroup = new Dictionary<int, List<ItemRef<ItemRecord>>>(global::App.Collections2.IntComparer.Default);
             allItems = new List<ItemRecord>();
         }
 

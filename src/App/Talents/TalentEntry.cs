@@ -26,7 +26,7 @@ namespace App.Talents
             // The requirement is for the next level, so a maxed talent may yield null and leave
             // both flags false.
             Requirement = App.GameGlobals.abht().GetDataManager().vmb().vce(talentId, level + 1);
-            arg.FunctionUnlockInfo unlockInfo = App.GameGlobals.abht().GetDataManager().vma().GetItem(TalentId).Value;
+            global::App.Net.Unlocks.FunctionUnlockInfo unlockInfo = App.GameGlobals.abht().GetDataManager().vma().GetItem(TalentId).Value;
             TalentType = unlockInfo.GetSortIndex();
             if (Requirement != null)
             {

@@ -136,7 +136,7 @@ namespace App.Windows
 				GameGlobals.abht().GetGuiManager().acrq();
 				return;
 			}
-			if (type == typeof(vm.GrowingLineView)) {
+			if (type == typeof(global::GrowingLines.GrowingLineView)) {
 				GameGlobals.abht().GetGuiManager().actm();
 				return;
 			}

@@ -27,8 +27,8 @@ using App.Yaml.Documents;
 using App.Yaml.Mappings;
 using App.Yaml.Scalars;
 
-using App2.Game;
-using App2.Game.GUI;
+using global::x.Game;
+using global::x.Game.GUI;
 using App2.Platform;
 
 using ArmyEvents;

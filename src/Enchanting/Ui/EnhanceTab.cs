@@ -11,7 +11,7 @@ using Ui;
 using Ui.Sprites;
 using Widgets;
 using global::Controls;
-using vl;
+using global::ArmorCraft;
 
 namespace Enchanting.Ui
 {

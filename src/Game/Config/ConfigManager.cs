@@ -254,7 +254,7 @@ namespace Game.Config
         /// The element type comes from the "arg" namespace, spelled out in full here and in
         /// Achievement.
         /// </summary>
-        private DataTable<arg.FunctionUnlockInfo> achievementTable;
+        private DataTable<global::App.Net.Unlocks.FunctionUnlockInfo> achievementTable;
         private RecordIndex achievementRewardTable;
         /// <summary>
         /// This field is filled only by StartPlayer, which loads it lazily like every other table.
@@ -1593,12 +1593,12 @@ namespace Game.Config
         }
 
         //成就
-        public DataTable<arg.FunctionUnlockInfo> Achievement()
+        public DataTable<global::App.Net.Unlocks.FunctionUnlockInfo> Achievement()
         {
             // Same lazy-load pattern; the result is cached for the life of this manager.
             if (achievementTable != null) return achievementTable;
             UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/AchievementConfig.protodata");
-            achievementTable = new DataTable<arg.FunctionUnlockInfo>();
+            achievementTable = new DataTable<global::App.Net.Unlocks.FunctionUnlockInfo>();
             achievementTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
             return achievementTable;

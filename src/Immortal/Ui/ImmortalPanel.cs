@@ -1,12 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using adw;
+using global::App.Localization;
 using alt;
 using amf;
 using global::App.Bindings.Sources;
 using global::Dependency;
-using vk;
+using global::StatLabels;
 using x;
 using App;
 using App.Bindings2;

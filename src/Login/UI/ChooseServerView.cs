@@ -119,7 +119,7 @@ namespace Login.UI
 
         public static string ProcessSessionKey(string source)
         {
-            return agk.PlatformInfo.xvz(source);
+            return global::Client.Platform.PlatformInfo.xvz(source);
         }
 
 

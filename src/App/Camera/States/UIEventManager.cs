@@ -279,7 +279,7 @@ namespace App.Camera.States
         float remainingTime;            //剩余时间
         public Transform lookTarget;
         public Transform currentTarget;
-        public app.EaseTween positionEasing;
+        public global::App.VectorTweening.EaseTween positionEasing;
         public apq.ece rotationEasing;
         public UnityEngine.Vector3 fixedPosition;
         public bool useFixedPosition;
@@ -315,9 +315,9 @@ namespace App.Camera.States
         }
 
         //获取插值信息
-        public app.EaseTween CreatePositionEasing(Vector3 targetPos) 
+        public global::App.VectorTweening.EaseTween CreatePositionEasing(Vector3 targetPos) 
         {
-            return new app.EaseTween(GameGlobals.abht().GetCameraController().MainCamera.transform.position, targetPos, duration, EasingType.Linear);
+            return new global::App.VectorTweening.EaseTween(GameGlobals.abht().GetCameraController().MainCamera.transform.position, targetPos, duration, EasingType.Linear);
         }
 
         public apq.ece CreateRotationEasing(Quaternion targetRot)

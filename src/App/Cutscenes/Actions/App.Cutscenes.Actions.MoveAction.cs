@@ -31,7 +31,7 @@ namespace App.Cutscenes.Actions {
                 // Waits for the completion callback whatever the move result is; if it never
                 // fires, this step and the rest of the object's steps never end.
                 subject.MoveToGround(targetPoint,
-                   new System.Action<App2.Game.MoveResult>(result => { end = true; }));
+                   new System.Action<global::x.Game.MoveResult>(result => { end = true; }));
                 while (!end) {
                     yield return null;
                 }

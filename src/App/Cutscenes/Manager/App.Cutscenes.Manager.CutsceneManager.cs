@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using alt;
 using api;
-using aps;
+using global::App.Collections2;
 using App.Cutscenes.Notices;
 using App.Cutscenes.Options;
 using App.Cutscenes.Ranges;

@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using App2.Game;
+using global::x.Game;
 using Actor;
 using App.Animation;
 using CastRequests;

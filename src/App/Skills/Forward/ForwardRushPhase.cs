@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using App2.Game;
+using global::x.Game;
 using Actor;
 using App.Animation;
 using CastRequests;

@@ -15,7 +15,7 @@ namespace App.Tables.LevelGroups
 
         public LevelGroupTable()
         {
-            itemsByLevel = new Dictionary<int, List<ItemRef<Milestone>>>(aps.IntComparer.Default);
+            itemsByLevel = new Dictionary<int, List<ItemRef<Milestone>>>(global::App.Collections2.IntComparer.Default);
             levels = new List<int>();
         }
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using App.DataTables;
-using aps;
+using global::App.Collections2;
 using ItemMessages;
 
 namespace Game.Stores.EntryTypes

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using App.DataTables;
 using App.Net.Pairs;
-using aps;
+using global::App.Collections2;
 using ItemWrappers;
 
 namespace Game.Stores.Grouped

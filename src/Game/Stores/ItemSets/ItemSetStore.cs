@@ -6,21 +6,21 @@ namespace Game.Stores.ItemSets
     /// <summary>
     /// Keeps the loaded rows as given alongside the base index.
     /// </summary>
-    public class ItemSetStore : DataTable<arr.AttributeSet>
+    public class ItemSetStore : DataTable<global::Game.Protocol.Attributes.AttributeSet>
     {
-        private List<arr.AttributeSet> item;
-        public override void OnInit(List<arr.AttributeSet> items)
+        private List<global::Game.Protocol.Attributes.AttributeSet> item;
+        public override void OnInit(List<global::Game.Protocol.Attributes.AttributeSet> items)
         {
             base.OnInit(items);
             item = items;
         }
-        public List<arr.AttributeSet> GetItems()
+        public List<global::Game.Protocol.Attributes.AttributeSet> GetItems()
         {
             return item;
         }
         public ItemSetStore()
         {
-            item = new List<arr.AttributeSet>();
+            item = new List<global::Game.Protocol.Attributes.AttributeSet>();
         }
     }
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using App.DataTables;
 using App.Players2;
-using aps;
+using global::App.Collections2;
 
 namespace Game.Stores.Keys
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using App.DataTables;
 using App.Stats4;
-using aps;
+using global::App.Collections2;
 
 namespace Game.Stores.Subtypes
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using x.Game;
 using App.Native;
-using agk;
+using global::Client.Platform;
 
 /// <summary>
 /// 资源提取工具，负责将游戏本体中内置的bundles.rar提取到设备的持久化目录,
