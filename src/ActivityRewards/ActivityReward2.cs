@@ -8,7 +8,7 @@ using Client.Utilities;
 using Data.Activities;
 using Data.Items;
 using Messages;
-using Party2;
+using PartyRosters;
 
 namespace ActivityRewards
 {

@@ -148,7 +148,7 @@ namespace DebugTools
         {
             int GB_H, GB_L;
             string hanzi = "";
-            Encoding GB = Encoding.GetEncoding("UTF-8");
+            System.Text.Encoding GB = System.Text.Encoding.GetEncoding("UTF-8");
             System.Random ran = new System.Random(seed);
             for (int i = 0; i < number; i++)
             {

@@ -1,7 +1,7 @@
 using Encoding;
 using System.Linq;
 using System.IO;
-namespace Inventory3
+namespace InventorySlots
 {
 /// <summary>
 /// Inventory slot holding an index and one nested item, which is written length-delimited as field

@@ -191,15 +191,15 @@ namespace ItemWrappers
                 {
                     return (this.Value as App.Config.Items.ItemConfig).id;
                 }
-                if (typeof(T) == typeof(UnitData.UnitRecord))
+                if (typeof(T) == typeof(UnitRecords.UnitRecord))
                 {
-                    return (this.Value as UnitData.UnitRecord).id;
+                    return (this.Value as UnitRecords.UnitRecord).id;
                 }
-                if (typeof(T) == typeof(RewardData.RewardRecord))
+                if (typeof(T) == typeof(RewardRecords.RewardRecord))
                 {
                     // Rewards are keyed by level (lv), so one key is shared by all rewards of the
                     // same level.
-                    return (this.Value as RewardData.RewardRecord).lv;
+                    return (this.Value as RewardRecords.RewardRecord).lv;
                 }
                 if (typeof(T) == typeof(App.Skills2.PassiveSkillData))
                 {

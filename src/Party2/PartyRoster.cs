@@ -2,7 +2,7 @@ using Encoding;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-namespace Party2
+namespace PartyRosters
 {
 /// <summary>
 /// Message holding a party id, a capacity and a repeated list of member entries. Setters clear the

@@ -1,7 +1,7 @@
 using Encoding;
 using System.Linq;
 using System.IO;
-namespace PlayerProfile2
+namespace PlayerProfile
 {
 /// <summary>
 /// Player profile made of a level, a job, a nickname and a title id. All four fields are always

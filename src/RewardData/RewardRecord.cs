@@ -1,6 +1,6 @@
 using App.Net.Codec;
 
-namespace RewardData
+namespace RewardRecords
 {
     /// <summary>
     /// Row of the campaign level reward table. It has four varint fields, numbered 1 to 4. The

@@ -1,6 +1,6 @@
 using App.Net.Codec;
 
-namespace UnitData
+namespace UnitRecords
 {
     /// <summary>
     /// Row of the unit table. It mixes varint, string and two nested DurationMessage fields.

@@ -483,7 +483,7 @@ namespace apj
                 if (103 == type && "Name" == id)
                 {
                     int num3 = int.Parse(s);
-                    ItemWrappers.ItemRef<UnitData.UnitRecord> itemRef2 = App.GameGlobals.Instance().GetDataManager().GetUnitTable().GetItem(num3);
+                    ItemWrappers.ItemRef<UnitRecords.UnitRecord> itemRef2 = App.GameGlobals.Instance().GetDataManager().GetUnitTable().GetItem(num3);
                     if (itemRef2 != null)
                     {
                         return itemRef2.Value.name;

@@ -11,7 +11,7 @@ namespace App.Activities
     using App.Attributes;
     using App.ActivityPanel2;
     using App.RewardItems2;
-    using Data.Activities;
+    using global::Data.Activities;
     using UnityEngine;
 
     /// <summary>

@@ -1,7 +1,7 @@
 namespace App.ActivityItems
 {
     using App;
-    using Data.Activities;
+    using global::Data.Activities;
     using global::Dependency;
     using UnityEngine;
     using App.Bindings2;

@@ -2,8 +2,8 @@ namespace App.ActivityPanel2
 {
     using App.Events.Groups;
     using App;
-    using Data.Activities;
-    using Data.Items;
+    using global::Data.Activities;
+    using global::Data.Items;
     using global::Dependency;
     using ArmyEvents;
     using UnityEngine;

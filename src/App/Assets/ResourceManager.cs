@@ -44,7 +44,7 @@ namespace App.Assets
             CacheHandle.ResetRegistry();
             loaderHub = new AssetLoaderHub();
 
-            string[] seriesNames = Resources.Load<TextAsset>("MapSeries").text.Split('\n');
+            string[] seriesNames = UnityEngine.Resources.Load<TextAsset>("MapSeries").text.Split('\n');
             mapBundles = new Dictionary<string, AssetBundle>();
             foreach (string seriesName in seriesNames) {
                 if (seriesName.Contains("|")) {
@@ -285,7 +285,7 @@ namespace App.Assets
                 }                
             }
 
-            Resources.UnloadUnusedAssets();
+            UnityEngine.Resources.UnloadUnusedAssets();
             System.GC.Collect();
         }
 

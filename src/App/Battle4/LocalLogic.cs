@@ -32,14 +32,14 @@ namespace App.Battle4
         {
             UnityEngine.Debug.Log("Init LocalLogic");
           
-            m_handler.SubscribeDefault(Messages.MessageKeys.NetLoginReturn, OnOpenGameRecord);
+            m_handler.SubscribeDefault(global::Messages.MessageKeys.NetLoginReturn, OnOpenGameRecord);
 
 
             // Seeds the frame timer here so the first Tick measures from initialization rather
             // than from zero.
             startTimer = Time.realtimeSinceStartup;
 
-            m_handler.SubscribeDefault(Messages.MessageKeys.NetTimeIndex, OnPveBattleRecord);
+            m_handler.SubscribeDefault(global::Messages.MessageKeys.NetTimeIndex, OnPveBattleRecord);
              
 
         }
@@ -217,7 +217,7 @@ namespace App.Battle4
             } 
 
             // 加载
-            var record = new Protocol.Battle.BattleReport();
+            var record = new global::Protocol.Battle.BattleReport();
             record.Deserialize(www.bytes);
 
             alg.BattleContext info = App.Battle.BattleManager.FromBattleRecord(record);
@@ -251,7 +251,7 @@ namespace App.Battle4
         // 卡组争霸
         private IEnumerator _downloadArmyPvPRecord(List<string> battleNames, App.Wire.Header.Header2 armyData, int round = -1)
         {
-            List<Protocol.Battle.BattleReport> infos = new List<Protocol.Battle.BattleReport>();
+            List<global::Protocol.Battle.BattleReport> infos = new List<global::Protocol.Battle.BattleReport>();
 
             int index = 0;
             // Records are fetched one at a time in list order, and a single failure drops the

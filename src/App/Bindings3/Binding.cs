@@ -12,7 +12,7 @@ namespace App.Bindings3
 
 		private int slot;
 
-		private Protocol.Battle.BattleReport target;
+		private global::Protocol.Battle.BattleReport target;
 
 		[System.Runtime.CompilerServices.SpecialName]
 		public int GetSlot()
@@ -28,13 +28,13 @@ namespace App.Bindings3
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public Protocol.Battle.BattleReport GetTarget()
+		public global::Protocol.Battle.BattleReport GetTarget()
 		{
 			return this.target;
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public void SetTarget(Protocol.Battle.BattleReport value)
+		public void SetTarget(global::Protocol.Battle.BattleReport value)
 		{
 			this.target = value;
 			this.cachedSize = 0;
@@ -110,7 +110,7 @@ namespace App.Bindings3
 						var length = 0;
 						remaining -= Encoding.WireFormat.ReadVarint32(reader, out length);
 						// Replaces the target; only the last field-2 record is kept.
-						this.target = new Protocol.Battle.BattleReport();
+						this.target = new global::Protocol.Battle.BattleReport();
 						this.target.Deserialize(reader, length);
 						// Deducts the declared length, on the assumption that Deserialize consumed
 						// exactly that many bytes.

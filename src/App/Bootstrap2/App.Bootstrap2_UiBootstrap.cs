@@ -58,7 +58,7 @@ namespace App.Bootstrap2
             // resolution.
             uiRoot.scalingStyle = UIRoot.Scaling.FixedSize;
             uiRoot.manualHeight = GuiManager.MaxWindowSize;
-            Camera tCamera = tUIRootObj.AddComponent<Camera>();
+            UnityEngine.Camera tCamera = tUIRootObj.AddComponent<UnityEngine.Camera>();
             // Clears depth only, so the GUI draws on top of the scenes rendered by lower-depth
             // cameras.
             tCamera.clearFlags = CameraClearFlags.Depth;

@@ -28,7 +28,7 @@ namespace App.Camera
         private UnityEngine.Camera m_ShadowCamera;
         private Quaternion m_MainCameraInitialRotation;
         public CameraStateMachine states;
-        private Animation m_Anim;
+        private UnityEngine.Animation m_Anim;
         private IEnumerator m_ShakeEnumerator;
         private bool m_IsOn = true;
         private Vector3? m_ShakeInitialPos;
@@ -132,12 +132,12 @@ namespace App.Camera
                 // Switching to idle here assumes the main player already exists at scene load;
                 // MainPlayer is dereferenced without a null check.
                 SetIdleTarget(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform());
-                m_Anim = cameraGO.GetComponent<Animation>();
+                m_Anim = cameraGO.GetComponent<UnityEngine.Animation>();
                 if (m_Anim == null)
                 {
                     // An Animation component is added when missing so ApplyAnimationClip always
                     // has somewhere to attach clips.
-                    m_Anim = cameraGO.AddComponent<Animation>();
+                    m_Anim = cameraGO.AddComponent<UnityEngine.Animation>();
                 }
             }
         }

@@ -47,7 +47,7 @@ namespace App.Characters5
 			if( heroId == 0 )
 			{
 				string icon = GameGlobals.GetInstance().GetDataManager().GetRoleTable().GetItem( GameGlobals.GetInstance().GetActorManager().MainPlayer.GetProperties().Job ).Data.icon;
-				icon = Config.GameConstants2.ApplySex( icon, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetProperties().Sex );
+				icon = global::Config.GameConstants2.ApplySex( icon, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetProperties().Sex );
 				SetValue( IconProperty, icon );
 				SetValue( CharacterJobProperty, GameGlobals.GetInstance().GetCurrentUserData().GetText( "huoban-zhujue" ) + " " + GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem( GameGlobals.GetInstance().GetActorManager().MainPlayer.GetProperties().Job ).Data.GetName() );
 			}

@@ -846,7 +846,7 @@ namespace App.Dungeon
             chestObject.layer = Layers.PointerTrigger;
             chestObject.transform.position = GameGlobals.abht().GetActorManager().MainPlayer.GetTransform().position + new Vector3(-2f, 0f, 0f);
             EventBus.BroadcastEmpty(MessageKeys.HideButton);
-            Animation anim = chestObject.GetComponentInChildren<Animation>();
+            UnityEngine.Animation anim = chestObject.GetComponentInChildren<UnityEngine.Animation>();
             anim.Play("treasurechestdrop");
             Chest chest = chestObject.AddComponent<Chest>();
             bool opened = false;
@@ -872,7 +872,7 @@ namespace App.Dungeon
         public IEnumerator SpawnChestRoutine(int slot)
         {
             Vector3 pos = Vector3.zero;
-            Animation anim = null;
+            UnityEngine.Animation anim = null;
             Chest chest = null;
             bool opened = false;
             SceneManager instanceController = GameGlobals.abht().GetGameFlow();
@@ -898,7 +898,7 @@ namespace App.Dungeon
             // The chest is turned 180 degrees around Y on top of the slot rotation and its own
             // prefab rotation.
             chestObject.transform.rotation = Quaternion.Euler(0f, 180f, 0f) * rotation * chestObject.transform.rotation;
-            anim = chestObject.GetComponentInChildren<Animation>();
+            anim = chestObject.GetComponentInChildren<UnityEngine.Animation>();
             anim.Play("treasurechestdrop");
             chest = chestObject.AddComponent<Chest>();
             opened = false;

@@ -16,7 +16,7 @@ namespace App.Equipment2
 
         private int index;
         private int flags;
-        private Protocol.Battle.BattleReport payload;
+        private global::Protocol.Battle.BattleReport payload;
 
         public int GetIndex()
         {
@@ -44,12 +44,12 @@ namespace App.Equipment2
         /// Returns the stored object itself. Changes made to it do not reset this message's cached
         /// size.
         /// </summary>
-        public Protocol.Battle.BattleReport GetPayload()
+        public global::Protocol.Battle.BattleReport GetPayload()
         {
             return this.payload;
         }
 
-        public void SetPayload(Protocol.Battle.BattleReport value)
+        public void SetPayload(global::Protocol.Battle.BattleReport value)
         {
             this.payload = value;
             this.__ProtoBuf_inbhash = 0;
@@ -143,7 +143,7 @@ namespace App.Equipment2
                         break;
                     case 3:
                         length -= Encoding.WireFormat.ReadVarint32(reader, out inbTemp_);
-                        this.payload = new Protocol.Battle.BattleReport();
+                        this.payload = new global::Protocol.Battle.BattleReport();
                         this.payload.Deserialize(reader, inbTemp_);
                         length -= inbTemp_;
                         break;

@@ -10,7 +10,7 @@ namespace App.Explore
     /// a fee.
     /// </summary>
     [App.Attributes.Name("UIMisteriosoExplore")]
-    internal class ExploreEntryView : Ui.BaseWindow
+    internal class ExploreEntryView : global::Ui.BaseWindow
     {
         /// <summary>
         /// The handlers below repeat this fee as the literal 200000, so changing it here alone does

@@ -62,7 +62,7 @@ namespace App.Formation2 {
             }
             c.SubscribeDefault(d, a);
             App.Events.Groups.SubscriptionGroup e = this.subscriptions;
-            string f = Messages.MessageKeys.FormationClearList;
+            string f = global::Messages.MessageKeys.FormationClearList;
             if ((object)b == null) {
                 b = new System.Action<ArmyEvents.ArmyEvent>(this.OnFormationClearList);
             }
@@ -73,7 +73,7 @@ namespace App.Formation2 {
         {
             // Throws if the event is not a TaskRecord, because the as-cast result is dereferenced
             // directly.
-            this.catalog = ((object)a as Models.Task.TaskRecord).abfd;
+            this.catalog = ((object)a as global::Models.Task.TaskRecord).abfd;
             // The main player always comes first in the list, under MinRoleId, ahead of the owned
             // partners.
             App.Partners2.PartnerItemViewModel b = new App.Partners2.PartnerItemViewModel(GameConstants.GameConstants2.MinRoleId, this.subscriptions, this.catalog);
@@ -276,7 +276,7 @@ namespace App.Formation2 {
                 this.SelectedPartnerId = d.PartnerId;
                 this.SelectionState = GameConstants.GameConstants2.DefaultPosType;
                 // Clears every slot highlight so only the list selection stays marked.
-                App.Events.EventBus.BroadcastEmpty(Messages.MessageKeys.FormationClear);
+                App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.FormationClear);
                 this.geb (FormationViewModel.PutDown, App2.GuiCore.Visibility.Hidden);
             }
         }

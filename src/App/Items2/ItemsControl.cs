@@ -19,7 +19,7 @@ namespace App.Items2
 {
     using UnityEngine;
 
-    [Annotations.RegisteredName("ItemsControl")]
+    [global::Annotations.RegisteredName("ItemsControl")]
     class ItemsControl : ControlElement, el.IChildContainer
     {
         public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Register(

@@ -15,7 +15,7 @@ namespace App.Lessons3
     using GameDefinitions;
     using MainUi;
     using Messages;
-    using Models.Flag;
+    using global::Models.Flag;
     using PlayerUi2;
     using System;
     using System.Collections;

@@ -6,7 +6,7 @@ namespace App.LevelTables
     /// <summary>
     /// Reward records indexed by id.
     /// </summary>
-    public class LevelTable : App.DataTables.DataTable<RewardData.RewardRecord>
+    public class LevelTable : App.DataTables.DataTable<RewardRecords.RewardRecord>
     {
         /// <summary>
         /// Highest lv across all records; 0 when the table is empty.
@@ -16,7 +16,7 @@ namespace App.LevelTables
             int maxLevel = 0;
             foreach (DictionaryEntry entry in dataById)
             {
-                ItemRef<RewardData.RewardRecord> dataItem = entry.Value as ItemWrappers.ItemRef<RewardData.RewardRecord>;
+                ItemRef<RewardRecords.RewardRecord> dataItem = entry.Value as ItemWrappers.ItemRef<RewardRecords.RewardRecord>;
                 if (maxLevel < dataItem.Value.lv)
                 {
                     maxLevel = dataItem.Value.lv;

@@ -63,7 +63,7 @@ namespace App.MountTooltips
                 ItemRef<Game.Cards.CardData> card = App.GameGlobals.abht().GetDataManager().vja().GetItem(record.GetCost());
                 string name = card.Value.name;
                 string template = App.GameGlobals.abht().GetDataManager().vje().vco("shenshou-jineng", false);
-                string skillText = Localization.LocaleHelper.FormatPlaceholders(template, new string[]
+                string skillText = global::Localization.LocaleHelper.FormatPlaceholders(template, new string[]
                 {
                 "skill",
                 name

@@ -1,7 +1,7 @@
 namespace App.NamedGroups
 {
     using awr;
-    using Protocol.Battle;
+    using global::Protocol.Battle;
     using Encoding;
     using System.Collections.Generic;
     using System.IO;

@@ -312,10 +312,10 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleChargeInfo(packet.xkx as global::Messages.Counters2.Counters3);
                             break;
                         case 137:
-                            Handlers.ServerMessageHandler.Instance.HandleBoxInfo(packet.xkx as Wire.Roster.RosterBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleBoxInfo(packet.xkx as global::Wire.Roster.RosterBatch);
                             break;
                         case 146:
-                            Handlers.ServerMessageHandler.Instance.HandleBoxReward(packet.xkx as Wire.Profile.ProfileRecord);
+                            Handlers.ServerMessageHandler.Instance.HandleBoxReward(packet.xkx as global::Wire.Profile.ProfileRecord);
                             break;
                         case 149:
                             Handlers.ServerMessageHandler.Instance.HandleFriendInfo(packet.xkx as App.Layouts.Layout2);
@@ -336,22 +336,22 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleTalentInfo(packet.xkx as Sales.Products.InvoiceMessage);
                             break;
                         case 134:
-                            Handlers.ServerMessageHandler.Instance.HandleTalentLevel(packet.xkx as Wire.Ledger.LedgerBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleTalentLevel(packet.xkx as global::Wire.Ledger.LedgerBatch);
                             break;
                         case 65:
-                            Handlers.ServerMessageHandler.Instance.HandleBagInfo(packet.xkx as Wire.Mailbox.MailboxBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleBagInfo(packet.xkx as global::Wire.Mailbox.MailboxBatch);
                             break;
                         case 66:
-                            Handlers.ServerMessageHandler.Instance.HandleBagItemUpdate(packet.xkx as Wire.Mailbox.MailboxBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleBagItemUpdate(packet.xkx as global::Wire.Mailbox.MailboxBatch);
                             break;
                         case 67:
-                            Handlers.ServerMessageHandler.Instance.HandleNoopAckOne(packet.xkx as Wire.Schedule.ScheduleBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleNoopAckOne(packet.xkx as global::Wire.Schedule.ScheduleBatch);
                             break;
                         case 68:
-                            Handlers.ServerMessageHandler.Instance.HandleNoopAckTwo(packet.xkx as Wire.Schedule.ScheduleBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleNoopAckTwo(packet.xkx as global::Wire.Schedule.ScheduleBatch);
                             break;
                         case 209:
-                            Handlers.ServerMessageHandler.Instance.HandleHeroUpdate(packet.xkx as Wire.Ledger2.LedgerBook);
+                            Handlers.ServerMessageHandler.Instance.HandleHeroUpdate(packet.xkx as global::Wire.Ledger2.LedgerBook);
                             break;
                         case 208:
                             Handlers.ServerMessageHandler.Instance.HandleHeroRemove(packet.xkx as App.Profiles2.PlayerProfile2);
@@ -360,22 +360,22 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleFunctionAck();
                             break;
                         case 211:
-                            Handlers.ServerMessageHandler.Instance.HandleHeroTrain(packet.xkx as Wire.Stamp.StampRecord);
+                            Handlers.ServerMessageHandler.Instance.HandleHeroTrain(packet.xkx as global::Wire.Stamp.StampRecord);
                             break;
                         case 212:
                             Handlers.ServerMessageHandler.Instance.HandleHeroAck(packet.xkx as App.Timestamps.Timestamps2);
                             break;
                         case 213:
-                            Handlers.ServerMessageHandler.Instance.HandleHeroStatus(packet.xkx as Wire.Catalog2.CatalogIndex);
+                            Handlers.ServerMessageHandler.Instance.HandleHeroStatus(packet.xkx as global::Wire.Catalog2.CatalogIndex);
                             break;
                         case 214:
-                            Handlers.ServerMessageHandler.Instance.HandleHeroLevel(packet.xkx as Wire.Roster2.RosterSheet);
+                            Handlers.ServerMessageHandler.Instance.HandleHeroLevel(packet.xkx as global::Wire.Roster2.RosterSheet);
                             break;
                         case 215:
-                            Handlers.ServerMessageHandler.Instance.HandleHeroSkin(packet.xkx as Wire.Profile2.ProfileRecord);
+                            Handlers.ServerMessageHandler.Instance.HandleHeroSkin(packet.xkx as global::Wire.Profile2.ProfileRecord);
                             break;
                         case 216:
-                            Handlers.ServerMessageHandler.Instance.HandleHeroEquip(packet.xkx as Wire.Cart.CartState);
+                            Handlers.ServerMessageHandler.Instance.HandleHeroEquip(packet.xkx as global::Wire.Cart.CartState);
                             break;
                         case 217:
                             Handlers.ServerMessageHandler.Instance.HandleGiftInfo(packet.xkx as Wire.Tally.TallyList);
@@ -435,10 +435,10 @@ namespace App.Net
                             Handlers.ServerMessageHandler.GetInstance().HandleCardUpdate(packet.xkx as global::Protocol.Inventories.Inventory3);
                             break;
                         case 163:
-                            Handlers.ServerMessageHandler.GetInstance().HandleCardStar(packet.xkx as Catalog.Product);
+                            Handlers.ServerMessageHandler.GetInstance().HandleCardStar(packet.xkx as global::Catalog.Product);
                             break;
                         case 164:
-                            Handlers.ServerMessageHandler.GetInstance().HandleCardSkill(packet.xkx as Social.Profile3);
+                            Handlers.ServerMessageHandler.GetInstance().HandleCardSkill(packet.xkx as global::Social.Profile3);
                             break;
                         case 114:
                             Handlers.ServerMessageHandler.GetInstance().HandleQuestReward(packet.xkx as bar.ItemGroup);
@@ -450,13 +450,13 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleSoulBattle(packet.xkx as App.Bindings3.Binding);
                             break;
                         case 150:
-                            Handlers.ServerMessageHandler.Instance.HandleMailInfo(packet.xkx as Wire.Inventory.InventoryBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleMailInfo(packet.xkx as global::Wire.Inventory.InventoryBatch);
                             break;
                         case 153:
                             Handlers.ServerMessageHandler.GetInstance().HandleNoticeInfo(packet.xkx as global::Protocol.Trades.TradeOffer);
                             break;
                         case 147:
-                            Handlers.ServerMessageHandler.Instance.HandleMailUpdate(packet.xkx as Wire.Inventory.InventoryBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleMailUpdate(packet.xkx as global::Wire.Inventory.InventoryBatch);
                             break;
                         case 42:
                             Handlers.ServerMessageHandler.Instance.HandleShopRefresh(packet.xkx as global::Protocol.Profiles.ProfileUpdate);
@@ -525,7 +525,7 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleGuildInfo(packet.xkx as global::Inventory.ItemSet);
                             break;
                         case 50:
-                            Handlers.ServerMessageHandler.Instance.HandlePveStart(packet.xkx as Progress.IndexedPayload);
+                            Handlers.ServerMessageHandler.Instance.HandlePveStart(packet.xkx as global::Progress.IndexedPayload);
                             break;
                         case 30:
                             Handlers.ServerMessageHandler.Instance.HandlePveEnd();
@@ -546,10 +546,10 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleIslandInfo(packet.xkx as App.Protocol.Inventory.ItemListMessage);
                             break;
                         case 189:
-                            Handlers.ServerMessageHandler.Instance.HandleIslandReward(packet.xkx as Text.TextCollection);
+                            Handlers.ServerMessageHandler.Instance.HandleIslandReward(packet.xkx as global::Text.TextCollection);
                             break;
                         case 61:
-                            Handlers.ServerMessageHandler.Instance.HandleConfigInfo(packet.xkx as Records.RecordGroup);
+                            Handlers.ServerMessageHandler.Instance.HandleConfigInfo(packet.xkx as global::Records.RecordGroup);
                             break;
                         case 63:
                             Handlers.ServerMessageHandler.Instance.HandleActivityDefine(packet.xkx as global::Catalog2.BundleSet);
@@ -564,7 +564,7 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleSettingInfo(packet.xkx as App.Messages.EntryLists.EntryList2);
                             break;
                         case 105:
-                            Handlers.ServerMessageHandler.Instance.HandleBagUpdateExtra(packet.xkx as Wire.Catalog.CatalogBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleBagUpdateExtra(packet.xkx as global::Wire.Catalog.CatalogBatch);
                             break;
                         case 234:
                             Handlers.ServerMessageHandler.Instance.HandlePayInfo(packet.xkx as App.Messages.Records.Record2);
@@ -596,7 +596,7 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleChatInfo(packet.xkx as Friends2.FriendList);
                             break;
                         case 57:
-                            Handlers.ServerMessageHandler.Instance.HandleStorageInfo(packet.xkx as Party2.PartyRoster);
+                            Handlers.ServerMessageHandler.Instance.HandleStorageInfo(packet.xkx as PartyRosters.PartyRoster);
                             break;
                         case 157:
                             Handlers.ServerMessageHandler.Instance.HandleStorageUpdate(packet.xkx as Chat2.ChatMessage);

@@ -14,7 +14,7 @@ namespace App.Paging
 {
     using UnityEngine;
 
-    [Annotations.RegisteredName("PageViewer")]
+    [global::Annotations.RegisteredName("PageViewer")]
     class PageViewer : ControlElement, el.IChildContainer
     {
         public static readonly BindableProperty PagesSourceProperty = BindableProperty.Register(

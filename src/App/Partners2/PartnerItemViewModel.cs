@@ -40,7 +40,7 @@ namespace App.Partners2 {
             }
             f.SubscribeDefault(g, d);
             App.Events.Groups.SubscriptionGroup h = b;
-            string i = Messages.MessageKeys.CombatInfo;
+            string i = global::Messages.MessageKeys.CombatInfo;
             if ((object)e == null) {
                 e = new System.Action<ArmyEvents.ArmyEvent>(this.OnCombatInfo);
             }
@@ -72,7 +72,7 @@ namespace App.Partners2 {
                 this.geb (PartnerItemViewModel.Fight, a.Localize ("fightingcapacity") + " : " + this.GetFightValue (GameConstants.GameConstants2.MinRoleId));
                 Actor.ActorController c = App.GameGlobals.abht().GetActorManager().MainPlayer;
                 ItemWrappers.ItemRef<Game.Weapons.WeaponData> d = App.GameGlobals.abht().GetDataManager().vjd().GetItem(c.GetActorInfo().zxo);
-                string e = Config.GameConstants2.ApplySex(d.Value.icon, c.GetActorInfo().zxs);
+                string e = global::Config.GameConstants2.ApplySex(d.Value.icon, c.GetActorInfo().zxs);
                 this.geb (PartnerItemViewModel.Icon, e);
             } else {
                 ItemWrappers.ItemRef<GameData.HeroData> f = App.GameGlobals.abht().GetDataManager().vjh().GetItem(this.PartnerId);
@@ -134,7 +134,7 @@ namespace App.Partners2 {
         /// </summary>
         private void OnCombatInfo (ArmyEvents.ArmyEvent a)
         {
-            App.Catalogs.Catalog3 b = ((object)a as Models.Task.TaskRecord).abfd;
+            App.Catalogs.Catalog3 b = ((object)a as global::Models.Task.TaskRecord).abfd;
             App.Ranges2.Range2 c = b.GetProducts().Find (new System.Predicate<App.Ranges2.Range2>(this.IsOwnCombatRange));
             if (c != null) {
                 this.geb (PartnerItemViewModel.Fight, App.GameGlobals.abht().GetCurrentUserData().Localize ("fightingcapacity") + " : " + c.End());

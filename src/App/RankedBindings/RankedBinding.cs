@@ -12,7 +12,7 @@ namespace App.RankedBindings
 
 		private int slot;
 
-		private Protocol.Battle.BattleReport target;
+		private global::Protocol.Battle.BattleReport target;
 
 		private int rankValue;
 
@@ -30,13 +30,13 @@ namespace App.RankedBindings
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public Protocol.Battle.BattleReport GetTarget()
+		public global::Protocol.Battle.BattleReport GetTarget()
 		{
 			return this.target;
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public void SetTarget(Protocol.Battle.BattleReport value)
+		public void SetTarget(global::Protocol.Battle.BattleReport value)
 		{
 			this.target = value;
 			this.cachedSize = 0;
@@ -132,7 +132,7 @@ namespace App.RankedBindings
 					{
 						var length = 0;
 						remaining -= Encoding.WireFormat.ReadVarint32(reader, out length);
-						this.target = new Protocol.Battle.BattleReport();
+						this.target = new global::Protocol.Battle.BattleReport();
 						this.target.Deserialize(reader, length);
 						remaining -= length;
 					}

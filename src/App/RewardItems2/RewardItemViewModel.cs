@@ -3,8 +3,8 @@ namespace App.RewardItems2
     using App;
     using App.Events.Groups;
     using Game.Items3;
-    using Data.Activities;
-    using Data.Items;
+    using global::Data.Activities;
+    using global::Data.Items;
     using GameData;
     using global::Dependency;
     using ArmyEvents;

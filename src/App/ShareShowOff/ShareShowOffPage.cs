@@ -30,13 +30,13 @@ namespace App.ShareShowOff
             // The coroutine is started before the request is sent, but the two do not depend on
             // each other's result.
             GameGlobals.GetInstance().TaskManager.StartTask(delayClickShareFriends("2"), 0u);
-            Game.Client.RequestSender.GetInstance().SendSnsRequest(1, Messages.Activity.SnsActivityMessage.SnsType.SNSTYPE_SHOWOFF);
+            Game.Client.RequestSender.GetInstance().SendSnsRequest(1, global::Messages.Activity.SnsActivityMessage.SnsType.SNSTYPE_SHOWOFF);
         }
 
         void ClickShareSpace(global::Controls.StateButton btn)
         {
             GameGlobals.GetInstance().TaskManager.StartTask(delayClickShareFriends("1"), 0u);
-            Game.Client.RequestSender.GetInstance().SendSnsRequest(1, Messages.Activity.SnsActivityMessage.SnsType.SNSTYPE_SHARE);
+            Game.Client.RequestSender.GetInstance().SendSnsRequest(1, global::Messages.Activity.SnsActivityMessage.SnsType.SNSTYPE_SHARE);
         }
 
         /// <summary>

@@ -41,13 +41,13 @@ namespace App.Slots {
             }
             l.SubscribeDefault(m, f);
             App.Events.Groups.SubscriptionGroup o = d;
-            string p = Messages.MessageKeys.FormationSelect;
+            string p = global::Messages.MessageKeys.FormationSelect;
             if ((object)g == null) {
                 g = new System.Action<ArmyEvents.ArmyEvent>(this.OnFormationSelect);
             }
             o.SubscribeDefault(p, g);
             App.Events.Groups.SubscriptionGroup r = d;
-            string s = Messages.MessageKeys.FormationClear;
+            string s = global::Messages.MessageKeys.FormationClear;
             if ((object)h == null) {
                 h = new System.Action<ArmyEvents.ArmyEvent>(this.OnFormationClear);
             }
@@ -73,7 +73,7 @@ namespace App.Slots {
                 this.geb (FormationSlotViewModel.NoIcon, App2.GuiCore.Visibility.Visible);
                 this.geb (FormationSlotViewModel.Num, "");
                 f = App.GameGlobals.abht().GetActorManager().MainPlayer;
-                g = Config.GameConstants2.ApplySex(e.Value.icon, f.GetActorInfo().zxs);
+                g = global::Config.GameConstants2.ApplySex(e.Value.icon, f.GetActorInfo().zxs);
                 this.geb (FormationSlotViewModel.Icon, g);
                 this.geb (FormationSlotViewModel.Description, this.GetPositionDescription());
                 this.geb (FormationSlotViewModel.ShowPosDes, App2.GuiCore.Visibility.Visible);
@@ -218,7 +218,7 @@ namespace App.Slots {
 
         private void OnFormationSelect (ArmyEvents.ArmyEvent a)
         {
-            Models.Slot.SlotRecord b = (object)a as Models.Slot.SlotRecord;
+            global::Models.Slot.SlotRecord b = (object)a as global::Models.Slot.SlotRecord;
             // Empty slots are never highlighted, even when the broadcast id is -2.
             if (this.PartnerId != -2 && b != null && b.abeq == this.PartnerId) {
                 this.geb (FormationSlotViewModel.HighLight, App2.GuiCore.Visibility.Visible);

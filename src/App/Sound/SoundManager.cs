@@ -240,7 +240,7 @@ namespace App.Sound
 			// so positional falloff never lowers the music.
 			while(src != null)
 			{
-				Camera mainCamera = GameGlobals.abht().GetCameraController().MainCamera;
+				UnityEngine.Camera mainCamera = GameGlobals.abht().GetCameraController().MainCamera;
 				if(mainCamera != null)
 				{
 					src.transform.position = mainCamera.transform.position + mainCamera.transform.forward * 5f;

@@ -29,7 +29,7 @@ namespace App.StarUpgrade
 	using UnityEngine;
 	using UiFactories;
 	using Widgets;
-	using Models.Task;
+	using global::Models.Task;
 	using global::Localization;
 	using System;
 	
@@ -557,7 +557,7 @@ namespace App.TestingUi
 {
 	using global::Controls;
 	using Ui;
-	using Ui.Scrolling;
+	using global::Ui.Scrolling;
 	using App.Attributes;
 	using App.TestingData;
 	using UnityEngine;

@@ -8,7 +8,7 @@ namespace App.Systems
     using ArmyEvents;
     using global::Game.Client;
     using Messages;
-    using Models.Range;
+    using global::Models.Range;
     using System;
     using System.Collections;
     using Ui;

@@ -6,8 +6,8 @@ namespace App.Teams
 {
     public class PartyRoster
     {
-        public UnitData.UnitRecord Formation;
-        public RewardData.RewardRecord TeamData;
+        public UnitRecords.UnitRecord Formation;
+        public RewardRecords.RewardRecord TeamData;
         public List<ItemWrappers.ItemRef<App.Skills2.PassiveSkillData>> Members;
         public int TeamId;
         public int SlotIndex;

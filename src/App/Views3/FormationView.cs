@@ -7,7 +7,7 @@ namespace App.Views3 {
     /// Slot control: a click raises Choice and highlights matching slots; dropping another slot on
     /// it sends a swap request.
     /// </summary>
-    [Annotations.RegisteredName("UCFormation")]
+    [global::Annotations.RegisteredName("UCFormation")]
     internal class FormationView : CustomControls.CustomUserControl {
         public static readonly App.Eventing.EventRegistration Choice;
 
@@ -26,9 +26,9 @@ namespace App.Views3 {
             if (a != null) {
                 // Choice is raised before the highlight broadcast, so handlers see the pick first.
                 this.RaiseChoice(a.PartnerId, a.SlotNumber, a.PositionType);
-                Models.Slot.SlotRecord b = new Models.Slot.SlotRecord();
+                global::Models.Slot.SlotRecord b = new global::Models.Slot.SlotRecord();
                 b.abeq = a.PartnerId;
-                App.Events.EventBus.Broadcast(Messages.MessageKeys.FormationSelect, b);
+                App.Events.EventBus.Broadcast(global::Messages.MessageKeys.FormationSelect, b);
             }
         }
 
@@ -51,8 +51,8 @@ namespace App.Views3 {
             App.Slots.FormationSlotViewModel b = this.DataContext as App.Slots.FormationSlotViewModel;
             if (a != null && b != null) {
                 // Both list selection and slot highlights are cleared before the request is sent.
-                App.Events.EventBus.BroadcastEmpty(Messages.MessageKeys.FormationClearList);
-                App.Events.EventBus.BroadcastEmpty(Messages.MessageKeys.FormationClear);
+                App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.FormationClearList);
+                App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.FormationClear);
                 // Dragging an empty slot sends nothing.
                 if (a.PartnerId >= GameConstants.GameConstants2.MinRoleId) {
                     App.Player.Vitals.Vitals2 c = new App.Player.Vitals.Vitals2();

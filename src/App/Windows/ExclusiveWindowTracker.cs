@@ -21,15 +21,15 @@ namespace App.Windows
 			mMesslistenerSetter = new App.Events.Groups.SubscriptionGroup();
 			// Window-open events push onto the stack and scene loads empty it, so stale windows
 			// never reopen in a new scene.
-			mMesslistenerSetter.SubscribeDefault(Messages.MessageKeys.WindowOpen, OnLoginRoundFstUI);
-			mMesslistenerSetter.SubscribeDefault(Messages.MessageKeys.SceneLoaded, OnLoginOutTian);
+			mMesslistenerSetter.SubscribeDefault(global::Messages.MessageKeys.WindowOpen, OnLoginRoundFstUI);
+			mMesslistenerSetter.SubscribeDefault(global::Messages.MessageKeys.SceneLoaded, OnLoginOutTian);
 		}
 		private void OnLoginRoundFstUI(ArmyEvents.ArmyEvent msg)
 		{
 			// The cast is unchecked, so a window-open message of any other type gives null and the
 			// next line throws.
-			var roundmsg = msg as Models.Skill.SkillRecord ;
-			Ui.BaseWindow dmsF = roundmsg.aber;
+			var roundmsg = msg as global::Models.Skill.SkillRecord ;
+			global::Ui.BaseWindow dmsF = roundmsg.aber;
 			if (dmsF.IsExclusive)
 			{
 				// A type already on the stack keeps its old position, so reopening a window does
@@ -118,7 +118,7 @@ namespace App.Windows
 				GameGlobals.abht().GetGuiManager().acuh();
 				return;
 			}
-			if (type == typeof(Bag.Views.BagWindow)) {
+			if (type == typeof(global::Bag.Views.BagWindow)) {
 				GameGlobals.abht().GetGuiManager().acrc();
 				return;
 			}
@@ -228,11 +228,11 @@ namespace App.Windows
 				GameGlobals.abht().GetGuiManager().acsf();
 				return;
 			}
-			if (type == typeof(Ui.Talisman.TalismanPanel)) {
+			if (type == typeof(global::Ui.Talisman.TalismanPanel)) {
 				GameGlobals.abht().GetGuiManager().acto();
 				return;
 			}
-			if (type == typeof(Ui.VipPay.VipPayPanel)) {
+			if (type == typeof(global::Ui.VipPay.VipPayPanel)) {
 				GameGlobals.abht().GetGuiManager().actt();
 				return;
 			}
@@ -244,7 +244,7 @@ namespace App.Windows
 				GameGlobals.abht().GetGuiManager().acqw();
 				return;
 			}
-			if (type == typeof(ConsumerTips.ConsumerTipsPanel)) {
+			if (type == typeof(global::ConsumerTips.ConsumerTipsPanel)) {
 				GameGlobals.abht().GetGuiManager().actw();
 				return;
 			}

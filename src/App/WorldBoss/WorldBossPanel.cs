@@ -9,7 +9,7 @@ namespace App.WorldBoss
     /// displayed.
     /// </summary>
     [App.Attributes.Name("UIWorldBoss")]
-    class WorldBossPanel : Ui.BaseWindow
+    class WorldBossPanel : global::Ui.BaseWindow
     {
         BossPanel bossPanel;
         public void ClickLuckyPartner(global::Controls.StateButton btn)

@@ -475,7 +475,7 @@ namespace Client.Platform {
         /// </summary>
         public static string CompressToBase64(string metaData)
         {
-            byte[] src = Encoding.ASCII.GetBytes(metaData);
+            byte[] src = System.Text.Encoding.ASCII.GetBytes(metaData);
             byte[] dst = new byte[1024];
 
             int len = NativeMethods.ComputeBufferResult(src, src.Length, dst);

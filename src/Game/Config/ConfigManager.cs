@@ -154,7 +154,7 @@ namespace Game.Config
         private DataTable<LevelPriceRecord> mountsTable;
         private DataTable<App.Data.Item.ItemData> mountsSkillTable;
         private AvailableItemStore payRemindTable;
-        private DataTable<UnitData.UnitRecord> immortalTable;
+        private DataTable<UnitRecords.UnitRecord> immortalTable;
         private App.LevelTables.LevelTable immortalLvTable;
         private DataTable<Messages.Inventory.ItemData> secretShopTable;
         private ItemDatabase otherPairTable;
@@ -503,11 +503,11 @@ namespace Game.Config
         }
 
 
-        public DataTable<UnitData.UnitRecord> Immortal()
+        public DataTable<UnitRecords.UnitRecord> Immortal()
         {
             if (immortalTable != null) return immortalTable;
             UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ImmortalConfig.protodata");
-            immortalTable = new DataTable<UnitData.UnitRecord>();
+            immortalTable = new DataTable<UnitRecords.UnitRecord>();
             immortalTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
             return immortalTable;

@@ -133,13 +133,13 @@ namespace Game.Entities
 			cachedSize = 0;
 		}
 
-		private List<Protocol.Units.UnitState> effects;
-		public List<Protocol.Units.UnitState> GetEffects()
+		private List<global::Protocol.Units.UnitState> effects;
+		public List<global::Protocol.Units.UnitState> GetEffects()
 		{
 			return Enumerable.ToList(effects);
 		}
 
-		public void SetEffects(List<Protocol.Units.UnitState> value)
+		public void SetEffects(List<global::Protocol.Units.UnitState> value)
 		{
 			effects = value;
 			cachedSize = 0;
@@ -150,12 +150,12 @@ namespace Game.Entities
 			return effects.Count;
 		}
 
-		public Protocol.Units.UnitState GetEffectAt(int index)
+		public global::Protocol.Units.UnitState GetEffectAt(int index)
 		{
 			return effects[index];
 		}
 
-		public void SetEffectAt(int index, Protocol.Units.UnitState value)
+		public void SetEffectAt(int index, global::Protocol.Units.UnitState value)
 		{
 			effects[index] = value;
 			cachedSize = 0;
@@ -167,7 +167,7 @@ namespace Game.Entities
 			cachedSize = 0;
 		}
 
-		public void AddEffect(Protocol.Units.UnitState value)
+		public void AddEffect(global::Protocol.Units.UnitState value)
 		{
 			effects.Add(value);
 			cachedSize = 0;
@@ -177,14 +177,14 @@ namespace Game.Entities
 		{
 			Bootstrapper.Bootstrap3.atbt();
 			flags = new List<int>();
-			effects = new List<Protocol.Units.UnitState>();
+			effects = new List<global::Protocol.Units.UnitState>();
 		}
 
 		public Entity(System.Byte[] bytes_)
 		{
 			Bootstrapper.Bootstrap3.atbt();
 			flags = new List<int>();
-			effects = new List<Protocol.Units.UnitState>();
+			effects = new List<global::Protocol.Units.UnitState>();
 			Deserialize(bytes_);
 		}
 
@@ -352,7 +352,7 @@ namespace Game.Entities
 							// Each effect is decoded with its own length limit and then counted
 							// off len_ in full.
 							len_ -= Encoding.WireFormat.ReadVarint32(br, out int length);
-							var item = new Protocol.Units.UnitState();
+							var item = new global::Protocol.Units.UnitState();
 							item.Deserialize(br, length);
 							len_ -= length;
 							effects.Add(item);

@@ -88,13 +88,13 @@ namespace Game.Formations
 			cachedSize = 0;
 		}
 
-		private List<Protocol.Units.UnitState> effects;
-		public List<Protocol.Units.UnitState> GetEffects()
+		private List<global::Protocol.Units.UnitState> effects;
+		public List<global::Protocol.Units.UnitState> GetEffects()
 		{
 			return Enumerable.ToList(effects);
 		}
 
-		public void SetEffects(List<Protocol.Units.UnitState> value)
+		public void SetEffects(List<global::Protocol.Units.UnitState> value)
 		{
 			effects = value;
 			cachedSize = 0;
@@ -105,12 +105,12 @@ namespace Game.Formations
 			return effects.Count;
 		}
 
-		public Protocol.Units.UnitState GetEffectAt(int index)
+		public global::Protocol.Units.UnitState GetEffectAt(int index)
 		{
 			return effects[index];
 		}
 
-		public void SetEffectAt(int index, Protocol.Units.UnitState value)
+		public void SetEffectAt(int index, global::Protocol.Units.UnitState value)
 		{
 			effects[index] = value;
 			cachedSize = 0;
@@ -122,7 +122,7 @@ namespace Game.Formations
 			cachedSize = 0;
 		}
 
-		public void AddEffect(Protocol.Units.UnitState value)
+		public void AddEffect(global::Protocol.Units.UnitState value)
 		{
 			effects.Add(value);
 			cachedSize = 0;
@@ -131,13 +131,13 @@ namespace Game.Formations
 		public Formation3()
 		{
 			Bootstrapper.Bootstrap3.atbt();
-			effects = new List<Protocol.Units.UnitState>();
+			effects = new List<global::Protocol.Units.UnitState>();
 		}
 
 		public Formation3(System.Byte[] bytes_)
 		{
 			Bootstrapper.Bootstrap3.atbt();
-			effects = new List<Protocol.Units.UnitState>();
+			effects = new List<global::Protocol.Units.UnitState>();
 			Deserialize(bytes_);
 		}
 
@@ -246,7 +246,7 @@ namespace Game.Formations
 						{
 							int length;
 							len_ -= Encoding.WireFormat.ReadVarint32(br, out length);
-							var item = new Protocol.Units.UnitState();
+							var item = new global::Protocol.Units.UnitState();
 							item.Deserialize(br, length);
 							len_ -= length;
 							effects.Add(item);

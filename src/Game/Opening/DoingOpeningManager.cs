@@ -14,7 +14,7 @@ namespace Game.Opening
     using App.Battle.OpeningScene;
     using App.Cutscenes;
     using Cutscene.Skip;
-    using Effects.Transitions;
+    using global::Effects.Transitions;
     using Phases.Waits;
     using UiFactories;
 

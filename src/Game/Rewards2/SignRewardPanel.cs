@@ -20,7 +20,7 @@ namespace Game.Rewards2
     using App.ActivityReward;
     using App.TaskReward;
     using ArmyEvents;
-    using Client.Utilities;
+    using global::Client.Utilities;
     using Data.Conditions;
     using Game.Stats;
     using GameData.Condition;

@@ -541,7 +541,7 @@ namespace Immortal.Ui
 		/// </summary>
 		private void AddUnownedCharacters(bool a)
 		{
-			GameGlobals.abht().GetDataManager().vif().ForEachWhile(delegate(int id, ItemRef<UnitData.UnitRecord> itm)
+			GameGlobals.abht().GetDataManager().vif().ForEachWhile(delegate(int id, ItemRef<UnitRecords.UnitRecord> itm)
 			{
 				bool flag = false;
 				foreach (Enhancement goditem in this.gods)
@@ -875,7 +875,7 @@ namespace Immortal.Ui
 				"/",
 				num5
 			}));
-			ItemRef<RewardData.RewardRecord> item2 = GameGlobals.abht().GetDataManager().vid().GetItem(this.CurrentCharacter.CharacterInfo.Position);
+			ItemRef<RewardRecords.RewardRecord> item2 = GameGlobals.abht().GetDataManager().vid().GetItem(this.CurrentCharacter.CharacterInfo.Position);
 			this.geb(ImmortalPanel.ProLvUpNeedMoney, (item2.Value.GetAmount() * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().adns()).ToString());
 			this.geb(ImmortalPanel.IsLightLimit, false);
 			this.RefreshCharacterDetails();
@@ -909,7 +909,7 @@ namespace Immortal.Ui
 			{
 				num = 1;
 			}
-			ItemRef<RewardData.RewardRecord> item = GameGlobals.abht().GetDataManager().vid().GetItem(num);
+			ItemRef<RewardRecords.RewardRecord> item = GameGlobals.abht().GetDataManager().vid().GetItem(num);
 			int num2 = (int)(item.Value.GetAmount() * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().adns());
 			int num3 = GameGlobals.abht().GetLocalPlayerState().wbz(x.Game.WalletType.POTENTIAL);
 			if (num3 < num2)
@@ -917,7 +917,7 @@ namespace Immortal.Ui
 				text = ColorPalette.RedColor;
 			}
 			this.geb(ImmortalPanel.ProLvUpNeedMoney, string.Concat(text, num2));
-			ItemRef<RewardData.RewardRecord> item2 = GameGlobals.abht().GetDataManager().vid().GetItem(this.CurrentCharacter.CharacterInfo.MemberId);
+			ItemRef<RewardRecords.RewardRecord> item2 = GameGlobals.abht().GetDataManager().vid().GetItem(this.CurrentCharacter.CharacterInfo.MemberId);
 			int num4 = (int)(item2.Value.rmb * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().adns());
 			int num5 = GameGlobals.abht().GetLocalPlayerState().wbz(x.Game.WalletType.RMB);
 			// This is the same item id shown in GodToken. Each token held takes 2 off the currency

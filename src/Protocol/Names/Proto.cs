@@ -765,7 +765,7 @@ namespace Protocol.Items
 	{
 		private int cachedSize;
 		private int code;
-		private System.Collections.Generic.List<Profiles.Layout2> entries;
+		private System.Collections.Generic.List<global::Profiles.Layout2> entries;
 
 		public int Code()
 		{
@@ -778,12 +778,12 @@ namespace Protocol.Items
 			cachedSize = 0;
 		}
 		
-		public System.Collections.Generic.List<Profiles.Layout2> Entries()
+		public System.Collections.Generic.List<global::Profiles.Layout2> Entries()
 		{
-			return new System.Collections.Generic.List<Profiles.Layout2>(entries);
+			return new System.Collections.Generic.List<global::Profiles.Layout2>(entries);
 		}
 		
-		public void SetEntries(System.Collections.Generic.List<Profiles.Layout2> value)
+		public void SetEntries(System.Collections.Generic.List<global::Profiles.Layout2> value)
 		{
 			entries = value;
 			cachedSize = 0;
@@ -794,12 +794,12 @@ namespace Protocol.Items
 			return entries.Count;
 		}
 		
-		public Profiles.Layout2 GetEntry(int i)
+		public global::Profiles.Layout2 GetEntry(int i)
 		{
 			return entries[i];
 		}
 		
-		public void SetEntry(int i, Profiles.Layout2 a)
+		public void SetEntry(int i, global::Profiles.Layout2 a)
 		{
 			entries[i] = a;
 			cachedSize = 0;
@@ -811,7 +811,7 @@ namespace Protocol.Items
 			cachedSize = 0;
 		}
 		
-		public void AddEntry(Profiles.Layout2 a)
+		public void AddEntry(global::Profiles.Layout2 a)
 		{
 			entries.Add(a);
 			cachedSize = 0;
@@ -820,13 +820,13 @@ namespace Protocol.Items
 		public ItemList2()
 		{
 			Bootstrapper.Bootstrap3.atbt();
-			entries = new System.Collections.Generic.List<Profiles.Layout2>();
+			entries = new System.Collections.Generic.List<global::Profiles.Layout2>();
 		}
 
 		public ItemList2(byte[] data) 
 		{
 			Bootstrapper.Bootstrap3.atbt();
-			entries = new System.Collections.Generic.List<Profiles.Layout2>();
+			entries = new System.Collections.Generic.List<global::Profiles.Layout2>();
 			Deserialize(data);
 		}
 
@@ -838,7 +838,7 @@ namespace Protocol.Items
 				cachedSize += Encoding.WireFormat.ComputeVarint32Size(Code());
 				// Same layout as the rank list: each Layout2 is a field 2 entry with tag 18, a
 				// length prefix, and then its bytes.
-				foreach (Profiles.Layout2 item in entries)
+				foreach (global::Profiles.Layout2 item in entries)
 				{
 					cachedSize += Encoding.WireFormat.ComputeVarint32Size(18);
 					cachedSize += Encoding.WireFormat.ComputeVarint32Size(item.GetSerializedSize());
@@ -860,7 +860,7 @@ namespace Protocol.Items
 		{
 			Encoding.WireFormat.WriteVarint32(_binaryWriter, 8);
 			Encoding.WireFormat.WriteVarint32(_binaryWriter, Code());
-			foreach (Profiles.Layout2 item in entries)
+			foreach (global::Profiles.Layout2 item in entries)
 			{
 				Encoding.WireFormat.WriteVarint32(_binaryWriter, 18);
 				Encoding.WireFormat.WriteVarint32(_binaryWriter, item.GetSerializedSize());
@@ -882,7 +882,7 @@ namespace Protocol.Items
 				_length -= Encoding.WireFormat.ReadVarint32(_binaryReader, out _tag);
 				byte _field = (byte)(_tag >> 3);
 				int _plugin;
-				Profiles.Layout2 _pluginObj;
+				global::Profiles.Layout2 _pluginObj;
 
 				switch (_field)
 				{
@@ -893,7 +893,7 @@ namespace Protocol.Items
 						// The length prefix bounds how much MergeFrom reads for this entry. It is
 						// then removed from the outer count.
 						_length -= Encoding.WireFormat.ReadVarint32(_binaryReader, out _plugin);
-						_pluginObj = new Profiles.Layout2();
+						_pluginObj = new global::Profiles.Layout2();
 						_pluginObj.MergeFrom(_binaryReader, _plugin);
 						_length -= _plugin;
 						entries.Add(_pluginObj);	

@@ -15,7 +15,7 @@ namespace App.Army.Home
     using Game.Client;
     using Game.MessageBox;
     using global::Messages;
-    using Models.Range;
+    using global::Models.Range;
     using System;
     using System.Collections;
     using System.Collections.Generic;

@@ -338,7 +338,7 @@ namespace App.Battle.Totems {
                 }
             }
             ResourceManager.GetInstance().UnloadBundleByName("Battle");
-            Resources.UnloadUnusedAssets();
+            UnityEngine.Resources.UnloadUnusedAssets();
             GC.Collect();
             // The controller is released only after the unload, and the routine then waits for it
             // to finish.

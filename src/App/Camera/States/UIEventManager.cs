@@ -162,7 +162,7 @@ namespace App.Camera.States
 
     public class AnimationCameraState : CameraStateBase
     {
-        public Animation animation;
+        public UnityEngine.Animation animation;
         public string clipName;
 
         public AnimationCameraState()

@@ -3,7 +3,7 @@ using App.Templates;
 
 namespace App.Dungeons.Styles
 {
-	[Annotations.RegisteredName("DungeonSelector")]
+	[global::Annotations.RegisteredName("DungeonSelector")]
 	internal class SelectionStyleSelector : Login.Templates.TemplateSelectorBase
 	{
 		/// <summary>

@@ -159,7 +159,7 @@ namespace App.Net.Codec
         /// </summary>
         public static int StringSize(string value)
         {
-            int byteCount = Encoding.UTF8.GetByteCount(value);
+            int byteCount = System.Text.Encoding.UTF8.GetByteCount(value);
             return VarintCodec.VarintSize32(byteCount) + byteCount;
         }
         
@@ -170,7 +170,7 @@ namespace App.Net.Codec
         
         public static void WriteString(BinaryWriter writer, string value)
         {
-            byte[] bytes = Encoding.UTF8.GetBytes(value);
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(value);
             VarintCodec.WriteBytes(writer, bytes);
         }
         
@@ -210,7 +210,7 @@ namespace App.Net.Codec
         {
             byte[] array;
             int result = VarintCodec.ReadBytes(reader, out array);
-            value = Encoding.UTF8.GetString(array);
+            value = System.Text.Encoding.UTF8.GetString(array);
             return result;
         }
     }

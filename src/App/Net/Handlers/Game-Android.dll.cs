@@ -92,7 +92,7 @@ namespace App.Net.Handlers {
 			name = "";
 			if (weaponEquip != null) {
 				name = weaponEquip.GetLabel();
-				name = Config.GameConstants2.ApplySex(name, player.GetActorInfo().Gold);
+				name = global::Config.GameConstants2.ApplySex(name, player.GetActorInfo().Gold);
 			} else {
 				name = global::Players.PlayerManager.GetInstance().BuildMonsterName(player.GetActorInfo().Attack, player.GetActorInfo().Gold, 0);
 			}
@@ -107,7 +107,7 @@ namespace App.Net.Handlers {
 		}
 		public void HandleDungeonInfo(App.Progress2.Progress3 message) {
 			App.GameGlobals.abht().Dungeon.rwm(message);
-			Models.Formation.FormationRecord record = new Models.Formation.FormationRecord();
+			global::Models.Formation.FormationRecord record = new global::Models.Formation.FormationRecord();
 			record.abfy = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.aays, record);
 		}
@@ -124,12 +124,12 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.EnterScene, args);
 		}
 		public void HandleStageUpdate(App.Scores.Score4 message) {
-			Models.Equipment.EquipmentRecord record = new Models.Equipment.EquipmentRecord();
+			global::Models.Equipment.EquipmentRecord record = new global::Models.Equipment.EquipmentRecord();
 			record.Equipment = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.DungeonReward, record);
 		}
 		public void HandleQuestList(App.Messages.Shapes.ShapeInfo message) {
-			Models.Pet.PetRecord record = new Models.Pet.PetRecord();
+			global::Models.Pet.PetRecord record = new global::Models.Pet.PetRecord();
 			record.abga = message;
 			if (message.GetStyle().apqd() == 0) {
 				Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("quetion.count: ").Append(message.GetStyle().apqh().item.Count).ToString());
@@ -146,7 +146,7 @@ namespace App.Net.Handlers {
 					int index = indices.Current;
 					ItemWrappers.ItemRef<App.Missions.MissionRecord> mission = App.GameGlobals.abht().GetDataManager().vil().GetItem(index);
 					if (mission.Value.GetReward() == 1) {
-						Models.Properties.PropertiesRecord notice = new Models.Properties.PropertiesRecord();
+						global::Models.Properties.PropertiesRecord notice = new global::Models.Properties.PropertiesRecord();
 						notice.abez = 1003;
 						App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
 					}
@@ -228,7 +228,7 @@ namespace App.Net.Handlers {
 									App.Mounts.MountPanel added = new App.Mounts.MountPanel(hero.GetHeroId(), index, hero.Level, hero.faith);
 									App.GameGlobals.abht().GetLocalPlayerState().DailyRecords.Add(added);
 									App.GameGlobals.abht().GetGuiManager().SendChatMessage(global::Localization.LocaleHelper.FormatPlaceholders(localizer.Localize("xitongxiaoxi-shenshoujiesuo"), new string[] { "name", added.MountData.Value.name }), "");
-									Models.Properties.PropertiesRecord notice = new Models.Properties.PropertiesRecord();
+									global::Models.Properties.PropertiesRecord notice = new global::Models.Properties.PropertiesRecord();
 									notice.abez = 1006;
 									App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
 								}
@@ -237,7 +237,7 @@ namespace App.Net.Handlers {
 							App.Mounts.MountPanel added = new App.Mounts.MountPanel(hero.GetHeroId(), index, hero.Level, hero.faith);
 							App.GameGlobals.abht().GetLocalPlayerState().DailyRecords.Add(added);
 							App.GameGlobals.abht().GetGuiManager().SendChatMessage(global::Localization.LocaleHelper.FormatPlaceholders(localizer.Localize("xitongxiaoxi-shenshoujiesuo"), new string[] { "name", added.MountData.Value.name }), "");
-							Models.Properties.PropertiesRecord notice = new Models.Properties.PropertiesRecord();
+							global::Models.Properties.PropertiesRecord notice = new global::Models.Properties.PropertiesRecord();
 							notice.abez = 1006;
 							App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
 						}
@@ -270,7 +270,7 @@ namespace App.Net.Handlers {
 						try {
 							while (entries.MoveNext()) {
 								App.Skills.Entries.SkillEntry entry = entries.Current;
-								Rewards.RewardEntry skill = new Rewards.RewardEntry(entry.GetKind(), index, entry.GetValue(), entry.GetExtra());
+								global::Rewards.RewardEntry skill = new global::Rewards.RewardEntry(entry.GetKind(), index, entry.GetValue(), entry.GetExtra());
 								skill.SetCooldown(group.GetSkillId());
 								// Drop ids 10000 to 20000 inclusive are card skills and go to
 								// EquippedSkills. Every other id is looked up as a unit and goes
@@ -330,7 +330,7 @@ namespace App.Net.Handlers {
 		/// Orders by dropId from highest to lowest. Equal ids are ordered by the difference of
 		/// their hash codes.
 		/// </summary>
-		private int CompareSkills(Rewards.RewardEntry left, Rewards.RewardEntry right) {
+		private int CompareSkills(global::Rewards.RewardEntry left, global::Rewards.RewardEntry right) {
 			if (left.dropId > right.dropId) {
 				return -1;
 			}
@@ -394,7 +394,7 @@ namespace App.Net.Handlers {
 		/// Updates the skill keyed by (kind, roleId) or appends a new one. When appending, skills
 		/// must not be null, because Count is read.
 		/// </summary>
-		private void MergeSkill(ref System.Collections.Generic.List<Rewards.RewardEntry> skills, App.Skills.Entries.SkillEntry entry, System.Collections.Generic.List<ItemWrappers.ItemRef<Game.Progress.LevelRecord>> levels, int roleId, float attack, float defense) {
+		private void MergeSkill(ref System.Collections.Generic.List<global::Rewards.RewardEntry> skills, App.Skills.Entries.SkillEntry entry, System.Collections.Generic.List<ItemWrappers.ItemRef<Game.Progress.LevelRecord>> levels, int roleId, float attack, float defense) {
 			bool isNew = true;
 			if (skills != null && skills.Count > 0) {
 				for (int i = 0; i < skills.Count; i++) {
@@ -413,7 +413,7 @@ namespace App.Net.Handlers {
 			if (isNew) {
 				// A new entry's index is one past the current count, so for example the fourth
 				// entry gets 4.
-				Rewards.RewardEntry skill = new Rewards.RewardEntry(entry.GetKind(), skills.Count + 1, entry.GetValue(), entry.GetExtra());
+				global::Rewards.RewardEntry skill = new global::Rewards.RewardEntry(entry.GetKind(), skills.Count + 1, entry.GetValue(), entry.GetExtra());
 				skill.SetCooldown(roleId);
 				skill.SetRollResult((int)((attack * skill.minCount + defense) * skill.minCount));
 				skill.SetLifetime(skill.minCount);
@@ -613,19 +613,19 @@ namespace App.Net.Handlers {
 					}
 				}
 				if (App.GameGlobals.abht().GetDataManager().vii().uvp(message.Level)) {
-					Models.Properties.PropertiesRecord notice = new Models.Properties.PropertiesRecord();
+					global::Models.Properties.PropertiesRecord notice = new global::Models.Properties.PropertiesRecord();
 					notice.abez = 1002;
 					App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
 				}
 				// Notice 1005 is sent for levels 11 to 20 inclusive.
 				if (message.Level <= 20 && message.Level >= 11) {
-					Models.Properties.PropertiesRecord notice = new Models.Properties.PropertiesRecord();
+					global::Models.Properties.PropertiesRecord notice = new global::Models.Properties.PropertiesRecord();
 					notice.abez = 1005;
 					App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
 				}
 				// Notice 1007 is sent for even levels from 22 upward, such as 22, 24 and 26.
 				if (message.Level >= 22 && message.Level % 2 == 0) {
-					Models.Properties.PropertiesRecord notice = new Models.Properties.PropertiesRecord();
+					global::Models.Properties.PropertiesRecord notice = new global::Models.Properties.PropertiesRecord();
 					notice.abez = 1007;
 					App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
 				}
@@ -686,18 +686,18 @@ namespace App.Net.Handlers {
 						App.GameGlobals.abht().GetUiManager().vok("partner:new", partner.partnerId);
 						// When a partner is new, any open recruit window is released. The
 						// get-partners view opens only if the treasure page is not showing.
-						Ui.BaseWindow recruitWindow = App.GameGlobals.abht().GetGuiManager().FindPopup(typeof (App.Partner.Recruit.PartnerRecruitWindow));
+						global::Ui.BaseWindow recruitWindow = App.GameGlobals.abht().GetGuiManager().FindPopup(typeof (App.Partner.Recruit.PartnerRecruitWindow));
 						if (recruitWindow != null) {
 							recruitWindow.Release();
 						}
-						Ui.BaseWindow treasurePage = App.GameGlobals.abht().GetGuiManager().FindPopup(typeof (App.Treasure.TreasurePage));
+						global::Ui.BaseWindow treasurePage = App.GameGlobals.abht().GetGuiManager().FindPopup(typeof (App.Treasure.TreasurePage));
 						if (treasurePage == null) {
 							App.GameGlobals.abht().GetGuiManager().OpenGetPartners();
 						}
 					}
 				}
 			}
-			Models.Items.ItemsRecord record = new Models.Items.ItemsRecord();
+			global::Models.Items.ItemsRecord record = new global::Models.Items.ItemsRecord();
 			record.Items = message.GetEntries();
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.PartnerUpdate, record);
 		}
@@ -848,7 +848,7 @@ namespace App.Net.Handlers {
 				}
 			}
 			ItemWrappers.ItemRef<GameData.FunctionUnlock.FunctionUnlockInfo> unlockInfo = App.GameGlobals.abht().GetDataManager().vjo().GetItem(unlock);
-			Models.Cost.CostRecord unlockEvent = new Models.Cost.CostRecord();
+			global::Models.Cost.CostRecord unlockEvent = new global::Models.Cost.CostRecord();
 			unlockEvent.abep = unlock;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.UnlockAllUpdate, unlockEvent);
 			// The unlock flag is set after the all-update broadcast. Order 1 opens the unlock
@@ -857,7 +857,7 @@ namespace App.Net.Handlers {
 			if (unlockInfo != null && unlockInfo.Value.GetOrder() == 1) {
 				App.GameGlobals.abht().GetGuiManager().OpenFunctionToUnlock(unlock);
 			} else {
-				Models.Cost.CostRecord update = new Models.Cost.CostRecord();
+				global::Models.Cost.CostRecord update = new global::Models.Cost.CostRecord();
 				update.abep = unlock;
 				App.Events.EventBus.Broadcast(global::Messages.MessageKeys.UnlockUpdate, update);
 			}
@@ -945,7 +945,7 @@ namespace App.Net.Handlers {
 					activity.Threshold = requirement.GetLimit();
 				}
 			}
-			Models.Ids.IdsRecord record = new Models.Ids.IdsRecord();
+			global::Models.Ids.IdsRecord record = new global::Models.Ids.IdsRecord();
 			record.abet = ids;
 			App.GameGlobals.abht().GetLocalPlayerState().Reservation.lou(record);
 			App.GameGlobals.abht().GetLocalPlayerState().Signin.jkw();
@@ -971,10 +971,10 @@ namespace App.Net.Handlers {
 			if (error.GetHeight() == 0 && requestType == 0) {
 				return;
 			}
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abab, new Models.Range.RangeRecord { abfg = error.GetHeight(), Max = requestType });
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abab, new global::Models.Range.RangeRecord { abfg = error.GetHeight(), Max = requestType });
 		}
 		public void HandleRewardInfo(App.Queries.Query message) {
-			Models.Reward.RewardRecord record = new Models.Reward.RewardRecord();
+			global::Models.Reward.RewardRecord record = new global::Models.Reward.RewardRecord();
 			record.abeo = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.FighterInfo, record);
 		}
@@ -992,7 +992,7 @@ namespace App.Net.Handlers {
 		public void HandleTalismanInfo(global::Messages.Catalog2.Catalog3 message) {
 			// Sequence qem is a full snapshot: no change, get or chat events are raised for it.
 			if (message.GetSequence() != GameConstants.GameConstants2.qem && message.GetEntries().Count > 0) {
-				Models.Units.UnitsRecord changed = new Models.Units.UnitsRecord();
+				global::Models.Units.UnitsRecord changed = new global::Models.Units.UnitsRecord();
 				changed.abge = message.GetEntries();
 				App.Events.EventBus.Broadcast("talisman:change", changed);
 			}
@@ -1120,7 +1120,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbf);
 		}
 		public void HandleGiftInfo(global::Wire.Tally.TallyList message) {
-			Models.Gem.GemRecord record = new Models.Gem.GemRecord();
+			global::Models.Gem.GemRecord record = new global::Models.Gem.GemRecord();
 			record.abev = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abbg, record);
 		}
@@ -1141,7 +1141,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbn);
 		}
 		public void HandleRankInfo(App.Manifests.Manifest2 message) {
-			Models.Quest.QuestRecord record = new Models.Quest.QuestRecord();
+			global::Models.Quest.QuestRecord record = new global::Models.Quest.QuestRecord();
 			record.abeu = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abbo, record);
 		}
@@ -1158,7 +1158,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty("getReward:btnLock");
 		}
 		public void HandleAchievementInfo(global::Protocol.Rankings.RankList2 message) {
-			Models.Equip.EquipRecord record = new Models.Equip.EquipRecord();
+			global::Models.Equip.EquipRecord record = new global::Models.Equip.EquipRecord();
 			record.abew = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.RankInfo, record);
 		}
@@ -1230,7 +1230,7 @@ namespace App.Net.Handlers {
 			battle.aafn = x.Game.BattleType.Soul;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
-		public void HandleCardStar(Catalog.Product message) {
+		public void HandleCardStar(global::Catalog.Product message) {
 			App.GameGlobals.abht().GetLocalPlayerState().Reservation.loo(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcd);
 		}
@@ -1239,7 +1239,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.FriendServantInfo);
 		}
 		public void HandleMailInfo(global::Wire.Inventory.InventoryBatch message) {
-			Models.Properties.PropertiesRecord mail = new Models.Properties.PropertiesRecord();
+			global::Models.Properties.PropertiesRecord mail = new global::Models.Properties.PropertiesRecord();
 			mail.abez = message.Id;
 			Logging.DebugLog.LogError(new System.Text.StringBuilder().Append("mailInfo  id: ").Append(mail.abez).Append("  lv:").Append(App.GameGlobals.GetMainPlayer().GetActorInfo().Defence).ToString());
 			System.Collections.Generic.IEnumerator<global::Protocol.Text.NamedText> items = message.GetItems().GetEnumerator();
@@ -1260,7 +1260,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.EquipInfo, args);
 		}
 		public void HandleMailUpdate(global::Wire.Inventory.InventoryBatch message) {
-			Models.Properties.PropertiesRecord mail = new Models.Properties.PropertiesRecord();
+			global::Models.Properties.PropertiesRecord mail = new global::Models.Properties.PropertiesRecord();
 			mail.abez = message.Id;
 			System.Collections.Generic.IEnumerator<global::Protocol.Text.NamedText> items = message.GetItems().GetEnumerator();
 			try {
@@ -1357,13 +1357,13 @@ namespace App.Net.Handlers {
 		}
 		public void HandleDungeonClear(App.NamedGroups.NamedGroup message) {
 			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqe(message);
-			Models.Choice.ChoiceRecord record = new Models.Choice.ChoiceRecord();
+			global::Models.Choice.ChoiceRecord record = new global::Models.Choice.ChoiceRecord();
 			record.Choice = message;
 			record.IsActive = false;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abcy, record);
 		}
 		public void HandleDungeonRank(App.Catalogs.Catalog3 message) {
-			Models.Task.TaskRecord record = new Models.Task.TaskRecord();
+			global::Models.Task.TaskRecord record = new global::Models.Task.TaskRecord();
 			record.abfd = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.CombatInfo, record);
 		}
@@ -1401,9 +1401,9 @@ namespace App.Net.Handlers {
 			App.GameGlobals.abht().GetLocalPlayerState().Pets.jnb(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.PubInfo);
 		}
-		public void HandlePveStart(Progress.IndexedPayload message) {
+		public void HandlePveStart(global::Progress.IndexedPayload message) {
 			UnityEngine.Debug.Log(new System.Text.StringBuilder().Append("pvestart: ").Append(message.GetAmount()).ToString());
-			Models.Battle.BattleEntryRecord entry = new Models.Battle.BattleEntryRecord();
+			global::Models.Battle.BattleEntryRecord entry = new global::Models.Battle.BattleEntryRecord();
 			entry.Battle = message.GetPayload();
 			entry.abfl = x.Game.BattleType.Normal;
 			// Amount 6 marks a rush battle. Any other amount is a normal battle.
@@ -1417,7 +1417,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.BattlePveEnd);
 		}
 		public void HandleBattleStartNotice(App.Protocol.Scene.SceneStateMessage message) {
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleReward, new Models.Countdown.CountdownRecord { MaxHp = message.battleId, Turn = message.battleId, abfo = message.sceneId, Unit = message.get_Info() });
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleReward, new global::Models.Countdown.CountdownRecord { MaxHp = message.battleId, Turn = message.battleId, abfo = message.sceneId, Unit = message.get_Info() });
 		}
 		public void HandleExploreInfo(App.Colors.ColorRgba message) {
 			App.GameGlobals.abht().GetLocalPlayerState().Rewards.llp(message);
@@ -1433,7 +1433,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abam, args);
 		}
 		public void HandleGuildMember(App.Protocol.Group.GroupMessage message) {
-			Models.Mark.MarkRecord record = new Models.Mark.MarkRecord();
+			global::Models.Mark.MarkRecord record = new global::Models.Mark.MarkRecord();
 			record.abfr = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.IslandIslandInfo, record);
 		}
@@ -1450,7 +1450,7 @@ namespace App.Net.Handlers {
 			// The change event carries the old Stat4 and Stat5 values, which are 0 when there was
 			// no previous message.
 			if (oldStat4 != message.get_Stat4() || oldStat5 != message.get_Stat5()) {
-				Models.Position.PositionRecord change = new Models.Position.PositionRecord();
+				global::Models.Position.PositionRecord change = new global::Models.Position.PositionRecord();
 				change.abft = oldStat4;
 				change.abfu = oldStat5;
 				App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abds, change);
@@ -1471,12 +1471,12 @@ namespace App.Net.Handlers {
 			App.GameGlobals.abht().GetLocalPlayerState().Messages.AddRange(message.get_Items());
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.IslandRecord);
 		}
-		public void HandleIslandReward(Text.TextCollection message) {
-			Models.Badge.BadgeRecord record = new Models.Badge.BadgeRecord();
+		public void HandleIslandReward(global::Text.TextCollection message) {
+			global::Models.Badge.BadgeRecord record = new global::Models.Badge.BadgeRecord();
 			record.abfs = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abdr, record);
 		}
-		public void HandleConfigInfo(Records.RecordGroup message) {
+		public void HandleConfigInfo(global::Records.RecordGroup message) {
 			System.Collections.Generic.IEnumerator<App.Wire.Tally.Tally2> records = message.GetRecords().GetEnumerator();
 			try {
 				while (records.MoveNext()) {
@@ -1554,7 +1554,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.DrawInfo);
 		}
 		public void HandleOrderInfo(App.Messages.PartLists.PartList message) {
-			Models.Chat.ChatRecord record = new Models.Chat.ChatRecord();
+			global::Models.Chat.ChatRecord record = new global::Models.Chat.ChatRecord();
 			record.abgh = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ArmyEventsInfo, record);
 		}
@@ -1591,7 +1591,7 @@ namespace App.Net.Handlers {
 			args.SyncData = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.FriendInfo, args);
 		}
-		public void HandleStorageInfo(Party2.PartyRoster message) {
+		public void HandleStorageInfo(PartyRosters.PartyRoster message) {
 			App.GameGlobals.abht().GetLocalPlayerState().Wishes.jmg(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.OperateInfo);
 		}

@@ -7,7 +7,7 @@ namespace App.Ui.HyperLinks
     /// <summary>
     /// Extends Label2 with a trigger collider and touch handler that raise Click.
     /// </summary>
-    [Annotations.RegisteredName("HyperLinkLabel")]
+    [global::Annotations.RegisteredName("HyperLinkLabel")]
     public class HyperLinkLabel : App.Ui.Labels.Label2
     {
         static HyperLinkLabel()

@@ -9,8 +9,8 @@ namespace App.Ui.Inputs
     /// A text entry field registered under the markup name "Input". It raises Submit, Change and,
     /// when a handler is attached at creation, Validate.
     /// </summary>
-    [Annotations.RegisteredName("Input")]
-    public class TextInput : Panels.ElementPanel
+    [global::Annotations.RegisteredName("Input")]
+    public class TextInput : global::Panels.ElementPanel
     {
         static TextInput()
         {

@@ -9,8 +9,8 @@ namespace App.Ui.Labels
     /// the enum converters so markup attribute strings can be parsed into Effect, TextAlignment and
     /// FontStyle.
     /// </summary>
-    [Annotations.RegisteredName("Label")]
-    public class Label2 : Controls.ControlElement
+    [global::Annotations.RegisteredName("Label")]
+    public class Label2 : global::Controls.ControlElement
     {
         static Label2()
         {

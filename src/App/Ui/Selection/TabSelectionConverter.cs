@@ -4,7 +4,7 @@ namespace App.Ui.Selection
     /// Picks the "selected" or "normal" template for a tab item, depending on whether the item is
     /// the list's current selection.
     /// </summary>
-    [Annotations.RegisteredName("TabPlayerTS")]
+    [global::Annotations.RegisteredName("TabPlayerTS")]
     class TabSelectionConverter : Login.Templates.TemplateSelectorBase
     {
         public static void Dummy() { }

@@ -272,7 +272,7 @@ namespace Game.UI.MainHud
 			geb(LevelProperty, ColorPalette.YellowColor + GameGlobals.abht().GetActorManager().MainPlayer.ztb().Defence); // Lv.
 
 			ItemRef<WeaponData> weapon = GameGlobals.abht().GetDataManager().vjd().GetItem(player.Attack);
-			string 头像 = Config.GameConstants2.ApplySex(weapon.Value.icon, player.Gold);
+			string 头像 = global::Config.GameConstants2.ApplySex(weapon.Value.icon, player.Gold);
 			geb(HeadIconProperty, 头像); // 头像.
 
 			geb(SceneVisibilityProperty, x.GuiCore.Visibility.Visible); // 场景.
@@ -417,7 +417,7 @@ namespace Game.UI.MainHud
                             GameGlobals.abht().GetActorManager().MainPlayer.zsc(path, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
 							if (slot1Equip != null)
 							{
-								GameGlobals.abht().GetActorManager().MainPlayer.ztw(Config.GameConstants2.ApplySex(slot1Equip.GetLabel(), GameGlobals.GetMainPlayer().ztb().Gold));
+								GameGlobals.abht().GetActorManager().MainPlayer.ztw(global::Config.GameConstants2.ApplySex(slot1Equip.GetLabel(), GameGlobals.GetMainPlayer().ztb().Gold));
 							}
                         }
 						else if (equip.GetEquipSlot() == GameDefinitions.GameConstants2.EquipSlot.Weapon)
@@ -428,7 +428,7 @@ namespace Game.UI.MainHud
                             GameGlobals.abht().GetActorManager().MainPlayer.zsc(ModleKey, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
 							if (equip != null)
 							{
-								GameGlobals.abht().GetActorManager().MainPlayer.ztw(Config.GameConstants2.ApplySex(equip.GetLabel(), GameGlobals.GetMainPlayer().ztb().Gold));
+								GameGlobals.abht().GetActorManager().MainPlayer.ztw(global::Config.GameConstants2.ApplySex(equip.GetLabel(), GameGlobals.GetMainPlayer().ztb().Gold));
 							}
                         }
                     }

@@ -42,15 +42,15 @@ namespace x.Game.MonoBehavior
 				float h2w = (float)h / (float)Screen.height;
 
 				// draw background logo
-				GUI.DrawTexture(new Rect(x, y, w, h), m_BgTexture);
+				UnityEngine.GUI.DrawTexture(new Rect(x, y, w, h), m_BgTexture);
 
 				// draw progress bar
-				GUI.color = new Color(0.31f, 0.64f, 0.75f);
+				UnityEngine.GUI.color = new Color(0.31f, 0.64f, 0.75f);
 				int yBottom = h + y;
 				int progressH = (int)(5 * h2w);
 				// The bar width follows total extract progress (y), from 0 to 1, across the whole
 				// screen width.
-				GUI.DrawTexture(new Rect(0, yBottom - progressH, m_progress.y * Screen.width, progressH), m_whiteTexture);
+				UnityEngine.GUI.DrawTexture(new Rect(0, yBottom - progressH, m_progress.y * Screen.width, progressH), m_whiteTexture);
 			}
 		}
 

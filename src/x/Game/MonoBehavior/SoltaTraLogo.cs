@@ -53,8 +53,8 @@ namespace x.Game.MonoBehavior
 			// Centres the texture at its native pixel size.
 			int x = (Screen.width - width) / 2;
 			int y = (Screen.height - height) / 2;
-			GUI.color = new Color(1f, 1f, 1f, this.m_alpha);
-			GUI.DrawTexture(new Rect((float)x, (float)y, (float)width, (float)height), this.m_tex);
+			UnityEngine.GUI.color = new Color(1f, 1f, 1f, this.m_alpha);
+			UnityEngine.GUI.DrawTexture(new Rect((float)x, (float)y, (float)width, (float)height), this.m_tex);
 			if (this.m_bgFadeOut)
 			{
 				// The background goes from white toward black as alpha falls.

@@ -45,8 +45,8 @@ namespace x.Game.MonoBehavior
 			int x = 0;
 			int y = (Screen.height - h) / 2;
 
-			GUI.color = new Color(1.0f, 1.0f, 1.0f, m_alpha);
-			GUI.DrawTexture(new Rect(x, y, w, h), m_tex);
+			UnityEngine.GUI.color = new Color(1.0f, 1.0f, 1.0f, m_alpha);
+			UnityEngine.GUI.DrawTexture(new Rect(x, y, w, h), m_tex);
 		}
 	}
 
