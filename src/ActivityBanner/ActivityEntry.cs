@@ -13,6 +13,8 @@ using Client.Utilities;
 using UnityEngine;
 using ViewModels;
 using Widgets;
+using App.Bindings.Sources;
+using Dependency;
 
 namespace ActivityBanner
 {

@@ -7,6 +7,8 @@ using App2.GuiCore;
 using Client.Utilities;
 using System.Collections;
 using ViewModels;
+using App.Bindings.Sources;
+using Dependency;
 
 namespace ArmyBattleRecord
 {

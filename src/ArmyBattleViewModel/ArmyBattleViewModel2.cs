@@ -18,6 +18,8 @@ using System;
 using System.Collections.Generic;
 using TeamBattleItem;
 using ViewModels;
+using App.Bindings.Sources;
+using Dependency;
 using static Messages.MessageKeys;
 
 namespace ArmyBattleViewModel

@@ -6,6 +6,7 @@ using Game.Client;
 using Ui;
 using UnityEngine;
 using App2.GuiCore;
+using Controls;
 namespace AuctionView
 {
 	//W拍卖

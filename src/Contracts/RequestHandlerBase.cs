@@ -1,4 +1,6 @@
 using App.Bindings2;
+using App.BindingCore;
+using Dependency;
 
 namespace Contracts
 {

@@ -1,3 +1,5 @@
+using ImageBrushes;
+using x.xGUI.MonoBehavior;
 namespace Controls
 {
     using aiu;

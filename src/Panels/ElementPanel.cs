@@ -13,6 +13,7 @@ using UiFactories;
 using UiMarkup;
 using Logging;
 using Widgets;
+using ImageBrushes;
 
 namespace Panels
 {

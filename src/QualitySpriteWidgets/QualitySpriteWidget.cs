@@ -5,6 +5,10 @@ using Canvases;
 using UiFactories;
 using UiMarkup;
 using Widgets;
+using aiu;
+using aiv;
+using App.Bindings.Sources;
+using Dependency;
 
 namespace QualitySpriteWidgets
 {

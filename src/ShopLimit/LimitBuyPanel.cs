@@ -23,6 +23,8 @@ using ShopMessages2;
 using Shops;
 using x;
 using x.Game;
+using App.Bindings.Sources;
+using Dependency;
 
 namespace ShopLimit
 {

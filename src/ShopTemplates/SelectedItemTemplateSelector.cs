@@ -2,6 +2,7 @@ using Annotations;
 using App.Items2;
 using App.Templates;
 using Login.Templates;
+using Dependency;
 
 namespace ShopTemplates
 {

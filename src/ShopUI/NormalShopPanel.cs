@@ -13,6 +13,7 @@ using ShopViewModels;
 using Ui;
 using UiMarkup;
 using x.Game;
+using Controls;
 
 namespace ShopUI
 {

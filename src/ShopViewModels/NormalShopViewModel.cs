@@ -20,6 +20,10 @@ using Messages;
 using ShopMessages2;
 using ShopUI;
 using x;
+using Shops;
+using App.Bindings.Sources;
+using StatLabels;
+using Dependency;
 
 namespace ShopViewModels
 {

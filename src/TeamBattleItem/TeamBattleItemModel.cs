@@ -4,6 +4,8 @@ using App.Bindings2;
 using App.Text2;
 using App.Wire.Record;
 using ViewModels;
+using App.Bindings.Sources;
+using Dependency;
 
 namespace TeamBattleItem
 {

@@ -8,6 +8,8 @@ using Gameplay2;
 using Trial;
 using TrialRecords;
 using Ui;
+using apj;
+using Controls;
 
 namespace TenCutPanels
 {

@@ -36,6 +36,8 @@ using Scripting;
 using ViewModels;
 using Widgets;
 using Windowing;
+using App.Binding2;
+using Dependency;
 
 namespace UiMarkup
 {

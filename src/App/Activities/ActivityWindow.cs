@@ -1,6 +1,6 @@
 namespace App.Activities
 {
-    using Ui;
+    using global::Ui;
     using ArmyTypeHolders;
     using Game.MessageBox;
     using Game.Client;

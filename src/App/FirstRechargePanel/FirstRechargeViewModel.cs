@@ -11,7 +11,7 @@ namespace App.FirstRechargePanel {
     using App.Text;
     using Client.Utilities;
     using UiFactories;
-    using Widgets;
+    using global::Widgets;
     using System;
     using System.Collections.Generic;
     using App.RechargeGifts;

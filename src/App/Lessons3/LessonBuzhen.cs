@@ -14,14 +14,14 @@ namespace App.Lessons3
     using global::Game.UI.MainHud;
     using GameDefinitions;
     using MainUi;
-    using Messages;
+    using global::Messages;
     using global::Models.Flag;
     using PlayerUi2;
     using System;
     using System.Collections;
-    using Ui;
+    using global::Ui;
     using UnityEngine;
-    using Widgets;
+    using global::Widgets;
 
     /// <summary>
     /// Two-step tutorial: open the dock and partner list, then open formation, pick the second

@@ -13,10 +13,10 @@ namespace App.Lessons4
     using GameDefinitions;
     using Game.UI.MainHud;
     using MainUi;
-    using Messages;
+    using global::Messages;
     using SkillPanels;
-    using Ui;
-    using Widgets;
+    using global::Ui;
+    using global::Widgets;
 
 
     [Name("Lesson_JINENG")]

@@ -8,8 +8,8 @@ namespace App.Loading
     using App.Bindings2;
     using App.Loading.Models;
     using UiMarkup;
-    using Ui;
-    using Widgets;
+    using global::Ui;
+    using global::Widgets;
     using UnityEngine;
     using x.Game.MonoBehavior;
 

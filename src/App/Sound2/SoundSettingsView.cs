@@ -1,7 +1,7 @@
 namespace App.Sound2
 {
     using App.Attributes;
-    using Ui;
+    using global::Ui;
     using App.Sound.Models;
 
     [Name("UI_SetSound")]

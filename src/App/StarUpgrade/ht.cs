@@ -21,14 +21,14 @@ namespace App.StarUpgrade
 	using ArmyEvents;
 	using x;
 	using x.Game;
-	using Messages;
+	using global::Messages;
 	using App.Player.Profile;
 	using apj;
 	using Game.MessageBox;
 	using App.StarSlots;
 	using UnityEngine;
 	using UiFactories;
-	using Widgets;
+	using global::Widgets;
 	using global::Models.Task;
 	using global::Localization;
 	using System;
@@ -556,7 +556,7 @@ namespace App.TestData
 namespace App.TestingUi
 {
 	using global::Controls;
-	using Ui;
+	using global::Ui;
 	using global::Ui.Scrolling;
 	using App.Attributes;
 	using App.TestingData;
@@ -744,7 +744,7 @@ namespace App.TestingData
 namespace App.TestingTemplates
 {
 	using global::Dependency;
-	using Annotations;
+	using global::Annotations;
 	using App.Templates;
 	using App.Items2;
 	using Login.Templates;

@@ -8,8 +8,8 @@ namespace App.Story
     using App.Story.Models;
     using UiFactories;
     using UiMarkup;
-    using Ui;
-    using Widgets;
+    using global::Ui;
+    using global::Widgets;
 
     [Name("UI_StoryTalk")]
     internal class StoryTalkView : BaseWindow

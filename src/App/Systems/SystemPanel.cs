@@ -7,11 +7,11 @@ namespace App.Systems
     using App.Events;
     using ArmyEvents;
     using global::Game.Client;
-    using Messages;
+    using global::Messages;
     using global::Models.Range;
     using System;
     using System.Collections;
-    using Ui;
+    using global::Ui;
     using UnityEngine;
 
     [Name("UISystem")]

@@ -8,6 +8,7 @@ using global::Dependency;
 using Logging;
 using System.Collections;
 using System.Collections.Generic;
+using ImageBrushes;
 
 namespace App.ViewModels 
 {

@@ -2,7 +2,7 @@ namespace App.WorshipPanel
 {
     using App;
     using App.Attributes;
-    using Ui;
+    using global::Ui;
     using Game.Client;
     using global::Controls;
     using App.Activities2;

@@ -4,7 +4,7 @@ using System;
 using Activities;
 using global::Dependency;
 using global::App.Bindings.Sources;
-using arg;
+using global::App.Net.Unlocks;
 using App;
 using App.Bindings2;
 using App.Collections;

@@ -1,6 +1,7 @@
 using App.Ui.Base;
 using Effects.Context;
 using UnityEngine;
+using App.Easing2;
 
 namespace Effects.ColorTween
 {

@@ -2,6 +2,7 @@ using App.Ui.Base;
 using Effects.Context;
 using UnityEngine;
 using x.Game;
+using apj;
 
 namespace Effects.Offset
 {

@@ -4,6 +4,7 @@ using App.Ui.Base;
 using Effects.Context;
 using UnityEngine;
 using x.Game.MonoBehavior;
+using apj;
 
 namespace Effects.Visibility
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Models.ActorRecord;
 using UnityEngine;
+using App.Collections2;
 
 namespace Models.BoardState
 {

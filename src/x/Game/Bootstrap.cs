@@ -14,6 +14,7 @@ using App.Yaml.Mappings;
 using ArmyEvents;
 using Logging;
 using Messages;
+using Client.Platform;
 
 namespace x.Game
 {

@@ -8,7 +8,7 @@ namespace App.Army.Apply
     using Game.Client;
     using Game.MessageBox;
     using System;
-    using Ui;
+    using global::Ui;
 
     /// <summary>
     /// Tab listing applicants, with accept, ignore, ignore-all and inspect actions.

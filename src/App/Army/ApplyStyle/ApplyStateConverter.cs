@@ -1,6 +1,6 @@
 namespace App.Army.ApplyStyle
 {
-    using Annotations;
+    using global::Annotations;
     using App.Items2;
     using App.Templates;
     using global::Dependency;

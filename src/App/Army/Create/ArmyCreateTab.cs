@@ -6,7 +6,7 @@ namespace App.Army.Create
     using Client.Utilities;
     using Game.Client;
     using Game.MessageBox;
-    using Ui;
+    using global::Ui;
 
     /// <summary>
     /// Army creation tab: name input, cost text and create button.

@@ -19,7 +19,7 @@ namespace App.Army.Home
     using System;
     using System.Collections;
     using System.Collections.Generic;
-    using Ui;
+    using global::Ui;
 
     /// <summary>
     /// View model for the army home page: a bindable list of army buildings plus the donation info

@@ -4,7 +4,7 @@ namespace App.Army.List
     using App.Attributes;
     using ArmyPanel;
     using Game.Client;
-    using Ui;
+    using global::Ui;
 
     /// <summary>
     /// Tab for browsing armies, applying to one or viewing it.

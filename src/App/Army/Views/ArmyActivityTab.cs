@@ -4,7 +4,7 @@ namespace App.Army.Views
     using App.Army.Info;
     using App.Army.UnlockItems;
     using App.Attributes;
-    using Ui;
+    using global::Ui;
 
     /// <summary>
     /// Tab listing the army activities that can be unlocked.
