@@ -22,19 +22,19 @@ namespace BattleUi2
 			}
 		}
 
-		public void Close(App.StateButton btn)
+		public void Close(global::Controls.StateButton btn)
 		{
 			this.LeaveDungeon();
 			base.Release();
 		}
 
-		public void Over(App.StateButton btn)
+		public void Over(global::Controls.StateButton btn)
 		{
 			this.LeaveDungeon();
 			base.Release();
 		}
 
-		public void ShowTip(App.StateButton btn)
+		public void ShowTip(global::Controls.StateButton btn)
 		{
 			global::DungeonRewardPages.DungeonRewardPages.RewardItem cxr = btn.DataContext as global::DungeonRewardPages.DungeonRewardPages.RewardItem;
 			if (cxr.SourceItem != null)

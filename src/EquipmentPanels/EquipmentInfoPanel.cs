@@ -6,7 +6,7 @@ using App.Inventory.Bags;
 using ArmyEvents;
 using EquipmentMessages;
 using Messages;
-using WeaponType = Economy.GameConstants2.WeaponType;
+using WeaponType = GameDefinitions.GameConstants2.WeaponType;
 
 namespace EquipmentPanels
 {

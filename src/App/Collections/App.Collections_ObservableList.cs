@@ -4,7 +4,7 @@ using aqp;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using x.xSystem;
+using System.Collections.Specialized;
 
 namespace App.Collections
 {

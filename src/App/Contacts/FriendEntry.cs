@@ -26,7 +26,7 @@ namespace App.Contacts
             Blacklist,
             Stranger
         }
-        public FriendEntry(Protocol.Profile.PlayerProfile2 profile)
+        public FriendEntry(global::Protocol.Profile.PlayerProfile2 profile)
         {
             Bootstrapper.Bootstrap3.atbt();
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using x.xSystem;
+using System.Collections.Specialized;
 
 namespace App.Events3
 {

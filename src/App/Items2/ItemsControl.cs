@@ -384,7 +384,7 @@ namespace App.Items2
         void ItemsSource_CollectionChanged(object sender, CollectionChangedArgs e)
         {
             // Added items are appended to the end, whatever their index in the source.
-            if (e.Action == x.xSystem.NotifyCollectionChangedAction.Add)
+            if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
             {
                 foreach (var container in (IEnumerable)e.newItems)
                 {
@@ -394,7 +394,7 @@ namespace App.Items2
                     AddItem(GetItemTemplate(container).Template.GetChildren()[0], container);
                 }
             }
-            else if (e.Action == x.xSystem.NotifyCollectionChangedAction.Remove)
+            else if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Remove)
             {
                 foreach (var container in (IEnumerable)e.oldItems)
                 {
@@ -413,7 +413,7 @@ namespace App.Items2
                     }
                 }
             }
-            else if (e.Action == x.xSystem.NotifyCollectionChangedAction.Reset)
+            else if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
             {
                 // Reset only clears; the entries are not rebuilt from the source.
                 ClearItem();

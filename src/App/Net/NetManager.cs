@@ -378,7 +378,7 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleHeroEquip(packet.xkx as global::Wire.Cart.CartState);
                             break;
                         case 217:
-                            Handlers.ServerMessageHandler.Instance.HandleGiftInfo(packet.xkx as Wire.Tally.TallyList);
+                            Handlers.ServerMessageHandler.Instance.HandleGiftInfo(packet.xkx as global::Wire.Tally.TallyList);
                             break;
                         case 10:
                             Handlers.ServerMessageHandler.Instance.HandleCurrencyInfo(packet.xkx as global::Protocol.Stats.StatBlock2);

@@ -6,24 +6,24 @@ namespace App.ShopTables
     /// <summary>
     /// Shop entries indexed by id and grouped by their first value.
     /// </summary>
-    public class ShopTable : App.DataTables.DataTable<Shops.ShopEntry>
+    public class ShopTable : App.DataTables.DataTable<global::Shops.ShopEntry>
     {
-        private Dictionary<int, List<ItemWrappers.ItemRef<Shops.ShopEntry>>> groupsByValue;
-        protected override ItemRef<Shops.ShopEntry> CreateDataItem(Shops.ShopEntry item)
+        private Dictionary<int, List<ItemWrappers.ItemRef<global::Shops.ShopEntry>>> groupsByValue;
+        protected override ItemRef<global::Shops.ShopEntry> CreateDataItem(global::Shops.ShopEntry item)
         {
-            return new ItemWrappers.ItemRef<Shops.ShopEntry>(item);
+            return new ItemWrappers.ItemRef<global::Shops.ShopEntry>(item);
         }
-        public override void OnInit(List<Shops.ShopEntry> items)
+        public override void OnInit(List<global::Shops.ShopEntry> items)
         {
             // Base OnInit fills the id index; the group wrappers are separate objects.
             base.OnInit(items);
-            foreach (Shops.ShopEntry item in items)
+            foreach (global::Shops.ShopEntry item in items)
             {
-                ItemRef<Shops.ShopEntry> dataItem = CreateDataItem(item);
-                List<ItemRef<Shops.ShopEntry>> group = null;
+                ItemRef<global::Shops.ShopEntry> dataItem = CreateDataItem(item);
+                List<ItemRef<global::Shops.ShopEntry>> group = null;
                 if (groupsByValue.TryGetValue(item.GetFirstValue(), out group) == false)
                 {
-                    group = new List<ItemRef<Shops.ShopEntry>>();
+                    group = new List<ItemRef<global::Shops.ShopEntry>>();
                     groupsByValue.Add(item.GetFirstValue(), group);
                 }
                 groupsByValue[dataItem.Value.GetFirstValue()].Add(dataItem);
@@ -33,9 +33,9 @@ namespace App.ShopTables
         /// <summary>
         /// Null rather than an empty list when no entry has this first value.
         /// </summary>
-        public List<ItemRef<Shops.ShopEntry>> TryGetGroup(int value)
+        public List<ItemRef<global::Shops.ShopEntry>> TryGetGroup(int value)
         {
-            List<ItemRef<Shops.ShopEntry>> group = null;
+            List<ItemRef<global::Shops.ShopEntry>> group = null;
             if (groupsByValue.TryGetValue(value, out group))
             {
                 return group;
@@ -46,7 +46,7 @@ namespace App.ShopTables
         {
             Bootstrapper.Bootstrap3.atbt();
 
-            groupsByValue = new Dictionary<int, List<ItemRef<Shops.ShopEntry>>>(global::App.Collections2.IntComparer.Default);
+            groupsByValue = new Dictionary<int, List<ItemRef<global::Shops.ShopEntry>>>(global::App.Collections2.IntComparer.Default);
             return;
         }
     }
