@@ -225,7 +225,7 @@ namespace Ui
             {
                 // Other windows are asked to close before this one announces itself open, so the
                 // open event never meets a stale exclusive window.
-                var closeAllRecord = new BuffRecord();
+                var closeAllRecord = new Models.Buff.BuffRecord();
                 closeAllRecord.Window = this;
                 EventBus.Broadcast(MessageKeys.GuiCloseAllWindow, closeAllRecord);
                 var openRecord = new SkillRecord();
@@ -330,7 +330,7 @@ namespace Ui
             //把自己增加到可用窗口中
             if (IsExclusive)
             {
-                var closeAllRecord = new BuffRecord();
+                var closeAllRecord = new Models.Buff.BuffRecord();
                 closeAllRecord.Window = this;
                 EventBus.Broadcast(MessageKeys.GuiCloseAllWindow, closeAllRecord);
                 var openRecord = new SkillRecord();
