@@ -11,10 +11,9 @@ using App.Text2;
 using App2.GuiCore;
 using Client.Utilities;
 using UnityEngine;
-using ViewModels;
+using Dependency;
 using Widgets;
 using App.Bindings.Sources;
-using Dependency;
 
 namespace ActivityBanner
 {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using x.Game;
-using x.Game.BattleField;
+using static x.Game.BattleField;
 using x.Game.MonoBehavior;
 
 namespace Actor

@@ -6,9 +6,8 @@ using App.Wire.Envelope;
 using App2.GuiCore;
 using Client.Utilities;
 using System.Collections;
-using ViewModels;
-using App.Bindings.Sources;
 using Dependency;
+using App.Bindings.Sources;
 
 namespace ArmyBattleRecord
 {

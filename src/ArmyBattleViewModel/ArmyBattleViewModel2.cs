@@ -17,9 +17,8 @@ using ItemWrappers;
 using System;
 using System.Collections.Generic;
 using TeamBattleItem;
-using ViewModels;
-using App.Bindings.Sources;
 using Dependency;
+using App.Bindings.Sources;
 using static Messages.MessageKeys;
 
 namespace ArmyBattleViewModel

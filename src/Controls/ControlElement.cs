@@ -1,5 +1,3 @@
-using ImageBrushes;
-using x.xGUI.MonoBehavior;
 namespace Controls
 {
     using aiu;
@@ -8,14 +6,14 @@ namespace Controls
     using App;
     using App.Bindings2;
     using App.Brushes;
-    using App.Sprites;
+    using ImageBrushes;
     using App.Templates;
     using global::App.Bindings.Sources;
     using global::App.Bindings.Computed;
     using CanvasBrushes;
     using Canvases;
     using global::Dependency;
-    using GuiCore.MonoBehavior;
+    using global::x.xGUI.MonoBehavior;
     using Panels;
     using SolidBrushes;
     using System;

@@ -7,13 +7,12 @@ using global::App.Bindings.Sources;
 using aiv;
 using App.Bindings2;
 using App.Brushes;
-using App.Sprites;
+using ImageBrushes;
 using SolidBrushes;
 using UiFactories;
 using UiMarkup;
 using Logging;
 using Widgets;
-using ImageBrushes;
 
 namespace Panels
 {

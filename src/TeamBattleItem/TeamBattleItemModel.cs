@@ -3,9 +3,8 @@ using App.Bindings;
 using App.Bindings2;
 using App.Text2;
 using App.Wire.Record;
-using ViewModels;
-using App.Bindings.Sources;
 using Dependency;
+using App.Bindings.Sources;
 
 namespace TeamBattleItem
 {

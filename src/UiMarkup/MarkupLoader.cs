@@ -33,11 +33,10 @@ using DataBindings;
 using Logging;
 using MarkerAttributes;
 using Scripting;
-using ViewModels;
+using Dependency;
 using Widgets;
 using Windowing;
 using App.Binding2;
-using Dependency;
 
 namespace UiMarkup
 {

@@ -1,5 +1,5 @@
 using App.Brushes;
-using App.Sprites;
+using ImageBrushes;
 using App.Bindings2;
 using App.Items3;
 using App.Collections;
@@ -8,7 +8,6 @@ using global::Dependency;
 using Logging;
 using System.Collections;
 using System.Collections.Generic;
-using ImageBrushes;
 
 namespace App.ViewModels 
 {

@@ -2,7 +2,6 @@ using App.Attributes;
 using App.Cutscenes.Actions;
 using App.Cutscenes.Runtime;
 using App.Yaml.Mappings;
-using bw;
 using Cutscene.Action.Base;
 
 namespace Cutscene.Action.HideMonsters

@@ -3,7 +3,6 @@ using App.Attributes;
 using App.Cutscenes.Actions;
 using App.Cutscenes.Runtime;
 using App.Yaml.Mappings;
-using bu;
 using Cutscene.Action.Base;
 
 namespace Cutscene.Action.Wait

@@ -1,7 +1,6 @@
 using App.Attributes;
 using App.Cutscenes.Actors;
 using App.Yaml.Mappings;
-using bp;
 using Cutscene.Object.Base;
 
 namespace Cutscene.Object.Camera

@@ -1,7 +1,6 @@
 using App.Attributes;
 using App.Cutscenes.Actors;
 using App.Yaml.Mappings;
-using bo;
 using Cutscene.Object.Base;
 
 namespace Cutscene.Object.Director

@@ -2,7 +2,6 @@ using App.Annotations;
 using App.Attributes;
 using App.Cutscenes.Actors;
 using App.Yaml.Mappings;
-using bn;
 using Cutscene.Object.Base;
 
 namespace Cutscene.Object.Npc
