@@ -1,12 +1,11 @@
 using App;
-using App.Widgets.Buttons;
+using Controls;
 using AuctionModel;
 using AuctionView2;
 using Game.Client;
 using Ui;
 using UnityEngine;
 using App2.GuiCore;
-using Controls;
 namespace AuctionView
 {
 	//W拍卖
