@@ -191,15 +191,15 @@ namespace ItemWrappers
                 {
                     return (this.Value as App.Config.Items.ItemConfig).id;
                 }
-                if (typeof(T) == typeof(UnitData.UnitRecord))
+                if (typeof(T) == typeof(UnitRecords.UnitRecord))
                 {
-                    return (this.Value as UnitData.UnitRecord).id;
+                    return (this.Value as UnitRecords.UnitRecord).id;
                 }
-                if (typeof(T) == typeof(RewardData.RewardRecord))
+                if (typeof(T) == typeof(RewardRecords.RewardRecord))
                 {
                     // Rewards are keyed by level (lv), so one key is shared by all rewards of the
                     // same level.
-                    return (this.Value as RewardData.RewardRecord).lv;
+                    return (this.Value as RewardRecords.RewardRecord).lv;
                 }
                 if (typeof(T) == typeof(App.Skills2.PassiveSkillData))
                 {
@@ -274,10 +274,10 @@ namespace ItemWrappers
                 {
                     return (this.Value as Game.Protocol.Conditions.Requirement).number;
                 }
-                if (typeof(T) == typeof(arr.AttributeSet))
+                if (typeof(T) == typeof(global::Game.Protocol.Attributes.AttributeSet))
                 {
                     // Keyed by Rank.
-                    return (this.Value as arr.AttributeSet).Rank;
+                    return (this.Value as global::Game.Protocol.Attributes.AttributeSet).Rank;
                 }
                 if (typeof(T) == typeof(Game.Protocol.Rewards.RewardEntry))
                 {
@@ -450,9 +450,9 @@ namespace ItemWrappers
                 {
                     return (this.Value as App.Data.Entry.LevelEntry).Level;
                 }
-                if (typeof(T) == typeof(arg.FunctionUnlockInfo))
+                if (typeof(T) == typeof(global::App.Net.Unlocks.FunctionUnlockInfo))
                 {
-                    return (this.Value as arg.FunctionUnlockInfo).id;
+                    return (this.Value as global::App.Net.Unlocks.FunctionUnlockInfo).id;
                 }
                 if (typeof(T) == typeof(Game.Profiles.NamedRecord))
                 {

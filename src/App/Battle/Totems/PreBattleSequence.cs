@@ -15,8 +15,8 @@ using App;
 using App.Assets;
 using App.Battle;
 using App.Events;
-using App2.Game;
-using App2.Game.MonoBehavior;
+using global::x.Game;
+using global::x.Game.MonoBehavior;
 using Battle;
 using Effects.Transitions;
 using Logging;
@@ -338,7 +338,7 @@ namespace App.Battle.Totems {
                 }
             }
             ResourceManager.GetInstance().UnloadBundleByName("Battle");
-            Resources.UnloadUnusedAssets();
+            UnityEngine.Resources.UnloadUnusedAssets();
             GC.Collect();
             // The controller is released only after the unload, and the routine then waits for it
             // to finish.
