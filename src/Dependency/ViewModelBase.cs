@@ -207,12 +207,12 @@ namespace Dependency
 
 		public void Bind (BindableProperty property, DataBinding binding)
 		{
-			BindingOperations.SetBinding (this, property, binding);
+			BindingOperations.Bind (this, property, binding);
 		}
 
 		public void BindTyped (BindableProperty property, Type attachType, DataBinding binding)
 		{
-			BindingOperations.SetAttachedBinding (this, property, attachType, binding);
+			BindingOperations.BindToType (this, property, attachType, binding);
 		}
 
 		public void SetValue (BindableProperty property, object value)
@@ -288,7 +288,7 @@ namespace Dependency
 			if (property.GetIsReadOnly ())
 			{
 				ComputedValueMetadata computed = (ComputedValueMetadata)metadata;
-				return computed.GetValueGetter ().Invoke (this);
+				return computed.GetValueProvider ().Invoke (this);
 			}
 			
 			BindingInfo info = GetBindingInfo (property);
@@ -491,6 +491,207 @@ namespace Dependency
 			RaiseValueChanged (this, property, attachType, oldValue, newValue);
 		}
 
+		// The members above under the other names their callers use.
+
+		// Each class registers its own default Name (its markup name) through this property.
+		public static BindableProperty ClassRegistry
+		{
+			get
+			{
+				return NameProperty;
+			}
+		}
+
+		public event PropertyChangedHandler PropertyChanged
+		{
+			add
+			{
+				ValueChanged += value;
+			}
+			remove
+			{
+				ValueChanged -= value;
+			}
+		}
+
+		protected Dictionary<BindableProperty, BindingInfo> bindings
+		{
+			get
+			{
+				return PropertyStates;
+			}
+		}
+
+		public void geb (BindableProperty property, object value)
+		{
+			SetValue (property, value);
+		}
+
+		public void Set (BindableProperty property, object value)
+		{
+			SetValue (property, value);
+		}
+
+		public void SetProperty (BindableProperty property, object value)
+		{
+			SetValue (property, value);
+		}
+
+		public void SetData (BindableProperty property, object value)
+		{
+			SetValue (property, value);
+		}
+
+		public void SetPVal (BindableProperty property, object value)
+		{
+			SetValue (property, value);
+		}
+
+		public void SetPropertyValue (BindableProperty property, object value)
+		{
+			SetValue (property, value);
+		}
+
+		public void SetAttribute (BindableProperty property, object value)
+		{
+			SetValue (property, value);
+		}
+
+		public void SetAttribute (BindableProperty property, Type attachType, object value)
+		{
+			SetAttachedValue (property, attachType, value);
+		}
+
+		public void SetAttribute (BindableProperty property, Type attachType, DataBinding binding)
+		{
+			BindTyped (property, attachType, binding);
+		}
+
+		public void SetAttachedPropertyValue (BindableProperty property, Type attachType, object value)
+		{
+			SetAttachedValue (property, attachType, value);
+		}
+
+		public void SetBinding (BindableProperty property, DataBinding binding)
+		{
+			Bind (property, binding);
+		}
+
+		public void SetBinding (BindableProperty property, BindingEntry expression)
+		{
+			SetValueExpression (property, expression);
+		}
+
+		public void SetTypedBinding (BindableProperty property, Type attachType, BindingEntry expression)
+		{
+			SetTypedValueExpression (property, attachType, expression);
+		}
+
+		public BindingEntry GetBinding (BindableProperty property)
+		{
+			return GetValueExpression (property);
+		}
+
+		public BindingEntry GetBindingEntry (BindableProperty property)
+		{
+			return GetValueExpression (property);
+		}
+
+		public object gec (BindableProperty property)
+		{
+			return GetValue (property);
+		}
+
+		public object GetPropertyValue (BindableProperty property)
+		{
+			return GetValue (property);
+		}
+
+		public bool geh (BindableProperty property)
+		{
+			return HasLocalValue (property);
+		}
+
+		public bool IsValueSet (BindableProperty property)
+		{
+			return HasLocalValue (property);
+		}
+
+		public bool HasValue (BindableProperty property)
+		{
+			return HasLocalValue (property);
+		}
+
+		public bool IsSet (BindableProperty property)
+		{
+			return HasLocalValue (property);
+		}
+
+		public bool HasSet (BindableProperty property)
+		{
+			return HasLocalValue (property);
+		}
+
+		public bool gei (BindableProperty property, Type attachType)
+		{
+			return HasAttachedValue (property, attachType);
+		}
+
+		public bool HasValueForType (BindableProperty property, Type attachType)
+		{
+			return HasAttachedValue (property, attachType);
+		}
+
+		public object gef (BindableProperty property, Type attachType)
+		{
+			return GetAttachedValue (property, attachType);
+		}
+
+		public object GetValueForType (BindableProperty property, Type attachType)
+		{
+			return GetAttachedValue (property, attachType);
+		}
+
+		protected object gdy (EventRegistration registration, params object[] args)
+		{
+			return RaiseEvent (registration, args);
+		}
+
+		public void SetEvent (EventRegistration registration, Delegate handler)
+		{
+			AddEventHandler (registration, handler);
+		}
+
+		public void SetStringEvent (EventRegistration registration, string methodName)
+		{
+			AddNamedEventHandler (registration, methodName);
+		}
+
+		public void gdw (EventRegistration registration, Delegate handler)
+		{
+			AddEventHandler (registration, handler);
+		}
+
+		public void gdx (EventRegistration registration, Delegate handler)
+		{
+			RemoveEventHandler (registration, handler);
+		}
+
+		public void AddHandler (EventRegistration registration, Delegate handler)
+		{
+			AddEventHandler (registration, handler);
+		}
+
+		public void RemoveHandler (EventRegistration registration, Delegate handler)
+		{
+			RemoveEventHandler (registration, handler);
+		}
+
+		public bool HasHandler (EventRegistration registration)
+		{
+			return HasEvent (registration);
+		}
+
 		public string Name
 		{
 			get
@@ -521,6 +722,22 @@ namespace Dependency
 			public Dictionary<Type, object> attachedValues;
 
 			public Dictionary<Type, BindingEntry> typedValueExpressions;
+
+			public BindingEntry Binding
+			{
+				get
+				{
+					return valueExpression;
+				}
+			}
+
+			public Dictionary<Type, BindingEntry> TypedBindings
+			{
+				get
+				{
+					return typedValueExpressions;
+				}
+			}
 		}
 
 		protected class EventState

@@ -16,7 +16,7 @@ namespace App.Bindings2
         /// Shared sentinel that marks a property with no value; compare by reference, since it is
         /// distinct from null.
         /// </summary>
-        public static object Unset = new UnsetValue();
+        public static object UnsetValue = new UnsetMarker();
         /// <summary>
         /// Keyed by name plus owner type. FindRegistered also adds derived-type aliases here, so
         /// one property can sit under several keys.
@@ -184,7 +184,7 @@ namespace App.Bindings2
         {
             return ownerType.FullName + "." + name;
         }
-        private class UnsetValue
+        private class UnsetMarker
         {
             public override string ToString()
             {

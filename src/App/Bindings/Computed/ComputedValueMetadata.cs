@@ -7,7 +7,7 @@ namespace App.Bindings.Computed
 	public class ComputedValueMetadata : PropertyMetadata
 	{
 		/// <summary>
-		/// The base default and change handler are always null, so GetValueOrDefault returns null
+		/// The base default and change handler are always null, so GetDefaultValue returns null
 		/// for this metadata.
 		/// </summary>
 		public ComputedValueMetadata(ComputedValueGetter valueProvider) : base((object)null, (BindableProperty.ValueChangedHandler)null)

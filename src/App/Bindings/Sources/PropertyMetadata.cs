@@ -20,12 +20,12 @@ namespace App.Bindings.Sources
 			defaultValueGetter = defValueGetter;
 		}
 
-		public BindableProperty.ValueChangedHandler GetConverter()
+		public BindableProperty.ValueChangedHandler GetChangedHandler()
 		{
 			return changedHandler;
 		}
 
-		public object GetValueOrDefault()
+		public object GetDefaultValue()
 		{
 			// When a getter is set, it receives the stored default and its result is returned
 			// instead. It runs on every call, so nothing is cached.
