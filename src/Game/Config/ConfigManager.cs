@@ -1639,5 +1639,86 @@ namespace Game.Config
         {
             Bootstrapper.Bootstrap3.atbt();
         }
+
+        // The accessors above under the short names their callers use (in declaration order,
+        // InitializeTables first).
+        public TextTable vhl() { return LocalPush(); }
+        public MaxIdStore vhm() { return SecretShopRmb(); }
+        public DataTable<SceneData> vhp() { return Boss(); }
+        public DataTable<App.Items6.ItemInfo> vhr() { return RushBuff(); }
+        public DataTable<BadgeInfo> vhs() { return RushCost(); }
+        public RecordListStore vht() { return Helper(); }
+        public GroupedItemStore vhu() { return RushLayer(); }
+        public KeyedItemStore vhv() { return RushStage(); }
+        public SubtypeItemStore vhw() { return RushBattle(); }
+        public NameTable vhy() { return Enchant(); }
+        public ShopTable vhz() { return Shop(); }
+        public StageItemTable via() { return CommonShop(); }
+        public DataTable<App.Data.Item.ItemData> vib() { return MountsSkill(); }
+        public ItemDatabase vid() { return OtherPair(); }
+        public App.LevelTables.LevelTable vie() { return ImmortalLv(); }
+        public AvailableItemStore vif() { return PayRemind(); }
+        public DataTable<PlayerStats> vih() { return Question(); }
+        public NpcTable vii() { return NpcTalk(); }
+        public RankTable vil() { return EquipSlotLv(); }
+        public MultiFieldTable vim() { return Mission(); }
+        public BuffTable vin() { return MonsterAgent(); }
+        public ItemTable vio() { return Suit(); }
+        public SkillTable vip() { return InstanceMonster(); }
+        public FormationTable viq() { return ImmortalProtect(); }
+        public SuitTable vir() { return Equip(); }
+        public DataTable<Character> viu() { return Monster(); }
+        public LocalizedItemStore viv() { return Buff(); }
+        public DataTable<App.Net.Items.ItemInfo> viw() { return Animal(); }
+        public DataTable<Game.Protocol.Skills.PassiveSkill> viy() { return AnimalPassiveSkill(); }
+        public DropTable viz() { return AnimalSkill(); }
+        public SkillCatalog2 vja() { return Skill(); }
+        public DataTable<UnitConfig> vjb() { return PassiveSkill(); }
+        public RewardTable vjc() { return SkillPlate(); }
+        public DescriptionTable vjd() { return Player(); }
+        public TextLocalizer vje() { return MultiLanguage(); }
+        public TownInstanceTable vjf() { return InstanceScene(); }
+        public LocalizedLookupTable vjg() { return Item(); }
+        public PrefixedNameTable vjh() { return Partner(); }
+        public ValueTable vji() { return Profession(); }
+        public DataTable<LevelData> vjj() { return Exp(); }
+        public MultiTextTable vjl() { return GrowingLine(); }
+        public BattleStore vjm() { return GrowingBoss(); }
+        public LocalizedDescTable vjn() { return FailTip(); }
+        public DescriptionOnlyTable vjo() { return FunctionUnlock(); }
+        public FilteredTable vjp() { return Talisman(); }
+        public SortedTable vjq() { return TalismanLocation(); }
+        public DataTable<LevelInfo> vjr() { return TalismanNumber(); }
+        public MapTable vjs() { return Talent(); }
+        public DataTable<ProgressRecord> vjv() { return Level(); }
+        public FullTextTable vjx() { return HeroInstance(); }
+        public DataTable<StatsRecord> vjy() { return Army(); }
+        public ActivityStore vjz() { return ArmyActivity(); }
+        public DataTable<LevelRecord> vka() { return ArmyLv(); }
+        public EntryTypeStore vkc() { return ArmyShop(); }
+        public NamedItemStore vkd() { return ArmyTech(); }
+        public LevelRangeTable vkg() { return Vip(); }
+        public ItemGroupStore vki() { return ActivityVip(); }
+        public LocalizedInfoStore vkn() { return Rank(); }
+        public DataTable<TimedEvent> vko() { return Activity(); }
+        public StatSetStore vkp() { return Arena(); }
+        public DataTable<AchievementInfo> vks() { return MailReward(); }
+        public RankedItemStore vkv() { return TotalActivity(); }
+        public DataTable<StageInfo> vla() { return TenEvenCutReward(); }
+        public DataTable<ChapterNote> vlb() { return BattleFailure(); }
+        public DataTable<ItemRecord> vle() { return BuctionItem(); }
+        public LadderStore vli() { return VipOnlineReward(); }
+        public DataTable<CardInfo> vlj() { return Tavern(); }
+        public DataTable<ConditionEntry> vln() { return ShuffleCard(); }
+        public ExtendedItemStore vlo() { return SevenLoginReward(); }
+        public DataTable<IdAmountRecord> vlq() { return ServantExtend(); }
+        public ReplacementStore vlr() { return SensitiveWord(); }
+        public DataTable<App.Data.Price.PriceRecord> vls() { return MountsReset(); }
+        public DataTable<RechargeInfo> vlt() { return TavernRmb(); }
+        public ScheduleList vlx() { return Operate(); }
+        public NumberedItemIndex vly() { return OperateReward(); }
+        public DataTable<LevelEntry> vlz() { return MountsSkillPoint(); }
+        public DataTable<arg.FunctionUnlockInfo> vma() { return Achievement(); }
+        public RecordIndex vmb() { return AchievementReward(); }
     }
 }
