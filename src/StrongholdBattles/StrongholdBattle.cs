@@ -148,9 +148,9 @@ namespace StrongholdBattles
 					// Buff 29904 is the battle effect and 29903 is the assist effect; the value
 					// times 0.2 is shown as a percent, e.g. 50 gives "10%".
 					if (buff.GetStart() == 29904) {
-						battleText = text.LocalizeFormat("juntuanzhan-zhanyixiaoguo", new object[]{"Num", config.GetSpells().GetValue() * 0.2 + "%"});
+						battleText = text.LocalizeFormat("juntuanzhan-zhanyixiaoguo", new object[]{"Num", config.GetSpells().ToInt() * 0.2 + "%"});
 					} else if (buff.GetStart() == 29903) {
-						assistText = text.LocalizeFormat("juntuanzhan-yuanzhuxiaoguo", new object[]{"Num", config.GetDebuffs().GetValue() * 0.2 + "%"});
+						assistText = text.LocalizeFormat("juntuanzhan-yuanzhuxiaoguo", new object[]{"Num", config.GetDebuffs().ToInt() * 0.2 + "%"});
 					} else {
 						DebugLog.LogWarning("army battle buff error id:" + buff.GetStart());
 					}

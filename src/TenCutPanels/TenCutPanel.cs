@@ -43,7 +43,7 @@ internal class TenCutPanel : BaseWindow
         // The percentage is (table[0] + table[1]) * item value * 100, rounded half up. For
         // example, (1 + 0.5) * 0.1 * 100 + 0.5 = 15.5, which truncates to "15%".
         var tips = TenCutTextTable.LocalizeFormat("shilianzhan-querenkuang", new object[] { "Num", GetDayRank(), "Name", item.Name,
-            "Count", string.Concat((int)((Config.GameConstants2.TuningTable22[0] * 1f + Config.GameConstants2.TuningTable22[1]) * item.GetSpells().GetValue() * 100f + 0.5), "%") });
+            "Count", string.Concat((int)((Config.GameConstants2.TuningTable22[0] * 1f + Config.GameConstants2.TuningTable22[1]) * item.GetSpells().ToInt() * 100f + 0.5), "%") });
         GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(tips, MessageBox2.ButtonType.YesNo, OnPromoteAttack, null, null);
     }
 
@@ -51,7 +51,7 @@ internal class TenCutPanel : BaseWindow
     {
         PlayerState item = GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(TenDefenceItemId).Entry;
         var tips = TenCutTextTable.LocalizeFormat("shilianzhan-querenkuang", new object[] { "Num", GetDayRank(), "Name", item.Name,
-            "Count", string.Concat((int)((Config.GameConstants2.TuningTable24[0] * 1f + Config.GameConstants2.TuningTable24[1]) * item.GetDebuffs().GetValue() * 100f + 0.5), "%") });
+            "Count", string.Concat((int)((Config.GameConstants2.TuningTable24[0] * 1f + Config.GameConstants2.TuningTable24[1]) * item.GetDebuffs().ToInt() * 100f + 0.5), "%") });
         GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(tips, MessageBox2.ButtonType.YesNo, OnPromoteDefense, null, null);
     }
 
@@ -59,7 +59,7 @@ internal class TenCutPanel : BaseWindow
     {
         PlayerState item = GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(TenLifeItemId).Entry;
         var tips = TenCutTextTable.LocalizeFormat("shilianzhan-querenkuang", new object[] { "Num", GetDayRank(), "Name", item.Name,
-            "Count", string.Concat((int)((Config.GameConstants2.TuningTable02[0] * 1f + Config.GameConstants2.TuningTable02[1]) * item.GetTrades().GetValue() * 100f + 0.5), "%") });
+            "Count", string.Concat((int)((Config.GameConstants2.TuningTable02[0] * 1f + Config.GameConstants2.TuningTable02[1]) * item.GetTrades().ToInt() * 100f + 0.5), "%") });
         GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(tips, MessageBox2.ButtonType.YesNo, OnPromoteLife, null, null);
     }
 

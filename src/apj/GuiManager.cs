@@ -3109,5 +3109,617 @@ namespace apj
         {
             App.GameGlobals.Instance().GetGuiManager().OpenBag();
         }
+
+        // The members above under the names their callers use (the short names follow the
+        // declaration order).
+
+        public static int acoa
+        {
+            get { return GuiManager.UiHeight; }
+        }
+
+        public static int acob
+        {
+            get { return GuiManager.UiWidth; }
+        }
+
+        public static UnityEngine.Vector2 acoc
+        {
+            get { return GuiManager.UiScale; }
+        }
+
+        // The screen size in UI units, which the markup sizes are given in.
+        public static int ClientWidth
+        {
+            get { return GuiManager.UiWidth; }
+        }
+
+        public static int ClientHeight
+        {
+            get { return GuiManager.UiHeight; }
+        }
+
+        // The UI root's fixed virtual height.
+        public static int MaxWindowSize
+        {
+            get { return GuiManager.UiHeight; }
+        }
+
+        public UICamera GetUICamera()
+        {
+            return this.uiCamera;
+        }
+
+        public UIRoot GetUiRoot()
+        {
+            return this.uiRoot;
+        }
+
+        public TemplateRegistries.TemplateRegistry GetTemplateRegistry()
+        {
+            return this.templateRegistry;
+        }
+
+        public T FindWindow<T>() where T : Ui.BaseWindow
+        {
+            return this.GetPopup<T>();
+        }
+
+        public T GetWindow<T>() where T : Ui.BaseWindow
+        {
+            return this.GetPopup<T>();
+        }
+
+        public T GetView<T>() where T : Ui.BaseWindow
+        {
+            return this.GetPopup<T>();
+        }
+
+        public T GetElement<T>() where T : Ui.BaseWindow
+        {
+            return this.GetPopup<T>();
+        }
+
+        public T GetGui<T>() where T : Ui.BaseWindow
+        {
+            return this.GetPopup<T>();
+        }
+
+        public T GetOpenedPanel<T>() where T : Ui.BaseWindow
+        {
+            return this.GetPopup<T>();
+        }
+
+        public T FindComponent<T>() where T : Ui.BaseWindow
+        {
+            return this.GetPopup<T>();
+        }
+
+        public System.Collections.Generic.Dictionary<System.Type, Ui.BaseWindow> GetOpenWindows()
+        {
+            return this.GetPopupsByType();
+        }
+
+        public int GetWindowCount()
+        {
+            return this.GetPopupCount();
+        }
+
+        public Ui.BaseWindow LoadWindow(string name)
+        {
+            return this.LoadPopup(name);
+        }
+
+        public void RemovePreloadWindow(Ui.BaseWindow window)
+        {
+            this.UnregisterPopup(window);
+        }
+
+        public void CloseDropDown()
+        {
+            this.CloseDropDownList();
+        }
+
+        public Ui.BaseWindow ShowStoryTalk(bool right)
+        {
+            return this.OpenStoryTalk(right);
+        }
+
+        public Ui.BaseWindow ShowTalkView(bool right)
+        {
+            return this.OpenStoryTalk(right);
+        }
+
+        public Tooltips.Tooltip ShowTip(string name, object data, UnityEngine.Vector3 position)
+        {
+            return this.ShowTooltip(name, data, position);
+        }
+
+        public Tooltips.Tooltip ShowWindow(string name, object data, UnityEngine.Vector3 position)
+        {
+            return this.ShowTooltip(name, data, position);
+        }
+
+        public Ui.BaseWindow ShowMessageBox(string message, Game.MessageBox.MessageBox2.ButtonType buttonType, System.Action onYes, System.Action onNo = null, System.Action onClose = null)
+        {
+            return this.OpenMessageBox(message, buttonType, onYes, onNo, onClose);
+        }
+
+        public Ui.BaseWindow OpenWindow(System.Type type)
+        {
+            return this.OpenFightTemple(type);
+        }
+
+        public Ui.BaseWindow ShowTab(System.Type type)
+        {
+            return this.OpenFightTemple(type);
+        }
+
+        // A named wait holds the unlock manager's lock of that name; an unnamed one shows the tiny
+        // loading indicator.
+        public void ShowWaiting(string name)
+        {
+            this.SaveAccountSetting(name);
+        }
+
+        public x.Game.MonoBehavior.TinyLoading ShowWaiting(System.Nullable<float> delay, string text)
+        {
+            return this.ShowTinyLoading(delay, text);
+        }
+
+        public void HideWaiting(string name)
+        {
+            this.RemoveAccountSetting(name);
+        }
+
+        public void HideWaiting()
+        {
+            this.HideTinyLoading();
+        }
+
+        public void AddBlock(string name)
+        {
+            this.SaveAccountSetting(name);
+        }
+
+        public bool IsBlocked(string name)
+        {
+            return this.HasAccountSetting(name);
+        }
+
+        public void acpf()
+        {
+            CloseNpcTalkIfPending();
+        }
+
+        public x.Game.MonoBehavior.TinyLoading acpw(System.Nullable<float> delay = default(System.Nullable<float>), string text = null)
+        {
+            return ShowTinyLoading(delay, text);
+        }
+
+        public void acpy()
+        {
+            HideTinyLoading();
+        }
+
+        public Ui.BaseWindow acqd(Game.Party.Party2 party, int value)
+        {
+            return OpenBattleWin(party, value);
+        }
+
+        public Ui.BaseWindow acqf(bool right)
+        {
+            return OpenStoryTalk(right);
+        }
+
+        public Ui.BaseWindow acqg(bool shortLoading)
+        {
+            return OpenLoading(shortLoading);
+        }
+
+        public Ui.BaseWindow acqh()
+        {
+            return OpenGoodsCompound();
+        }
+
+        public Ui.BaseWindow acqo()
+        {
+            return OpenDungeonHero();
+        }
+
+        public Ui.BaseWindow acqp()
+        {
+            return OpenNormalShop();
+        }
+
+        public Ui.BaseWindow acqr()
+        {
+            return OpenLimitShop();
+        }
+
+        public Ui.BaseWindow acqs()
+        {
+            return OpenSearchGod();
+        }
+
+        public void acqt()
+        {
+            OpenSocialAndWhisper();
+        }
+
+        public Ui.BaseWindow acqv()
+        {
+            return OpenTestingActivity();
+        }
+
+        public Ui.BaseWindow acqw()
+        {
+            return OpenChatRoom();
+        }
+
+        public Ui.BaseWindow acqy()
+        {
+            return OpenWorldBoss();
+        }
+
+        public Ui.BaseWindow acqz()
+        {
+            return OpenLuckyPartner();
+        }
+
+        public Ui.BaseWindow acra()
+        {
+            return OpenAssistant();
+        }
+
+        public Ui.BaseWindow acrc()
+        {
+            return OpenBag();
+        }
+
+        public Ui.BaseWindow acrd()
+        {
+            return OpenChoose();
+        }
+
+        public void acre()
+        {
+            OpenArmy();
+        }
+
+        public void acrf()
+        {
+            OpenTreasure();
+        }
+
+        public Ui.BaseWindow acrj()
+        {
+            return OpenRank();
+        }
+
+        public Ui.BaseWindow acrk()
+        {
+            return OpenPub();
+        }
+
+        public void acrm()
+        {
+            OpenInheritance();
+        }
+
+        public Ui.BaseWindow acro()
+        {
+            return OpenDungeon();
+        }
+
+        public Ui.BaseWindow acrp()
+        {
+            return OpenSkill();
+        }
+
+        public Ui.BaseWindow acrq()
+        {
+            return OpenDungeonRaids();
+        }
+
+        public Ui.BaseWindow acsb()
+        {
+            return OpenAnimal();
+        }
+
+        public Ui.BaseWindow acsc()
+        {
+            return OpenNpcTalk();
+        }
+
+        public Ui.BaseWindow acsd()
+        {
+            return OpenQuest();
+        }
+
+        public Ui.BaseWindow acsf()
+        {
+            return OpenSystem();
+        }
+
+        public Ui.BaseWindow acsg()
+        {
+            return OpenMount();
+        }
+
+        public Ui.BaseWindow acsi(System.Type type)
+        {
+            return OpenFightTemple(type);
+        }
+
+        public void acsj()
+        {
+            OpenArena();
+        }
+
+        public void acsk()
+        {
+            OpenHeroRank();
+        }
+
+        public Ui.BaseWindow acsl()
+        {
+            return OpenTabTenCut();
+        }
+
+        public Ui.BaseWindow acsm()
+        {
+            return OpenTabFightShop();
+        }
+
+        public Ui.BaseWindow acsp(int posX, int posY, string firstText, string secondText, string thirdText, System.Collections.Generic.List<string> textsList, bool flag, System.Action callback)
+        {
+            return OpenDropDownList(posX, posY, firstText, secondText, thirdText, textsList, flag, callback);
+        }
+
+        public Ui.BaseWindow acss(string message, Game.MessageBox.MessageBox2.ButtonType buttonType, System.Action onYes, System.Action onNo = null, System.Action onClose = null)
+        {
+            return OpenMessageBox(message, buttonType, onYes, onNo, onClose);
+        }
+
+        public void acsx(int messageId, int value, System.Action callback)
+        {
+            OpenRewardMessageOnce(messageId, value, callback);
+        }
+
+        public Ui.BaseWindow acsy(string text)
+        {
+            return OpenRewardBox(text);
+        }
+
+        public Ui.BaseWindow acsz(int first, int second)
+        {
+            return OpenCompoundBox(first, second);
+        }
+
+        public Ui.BaseWindow acta()
+        {
+            return OpenWorldMap();
+        }
+
+        public Ui.BaseWindow actb()
+        {
+            return OpenPartnerRecruit();
+        }
+
+        public Ui.BaseWindow actc()
+        {
+            return OpenPartnerWarehouse();
+        }
+
+        public Ui.BaseWindow actd(System.Type type = null)
+        {
+            return OpenPlayer(type);
+        }
+
+        public Ui.BaseWindow acte()
+        {
+            return OpenArmor();
+        }
+
+        public Ui.BaseWindow actf()
+        {
+            return OpenEquipTip();
+        }
+
+        public void actg()
+        {
+            OpenTabPlayer();
+        }
+
+        public void acth()
+        {
+            OpenTabFormation();
+        }
+
+        public void acti()
+        {
+            OpenTabAddStar();
+        }
+
+        public Ui.BaseWindow actj()
+        {
+            return OpenTabTalent();
+        }
+
+        public Ui.BaseWindow actk()
+        {
+            return OpenArmorEnhanceTab();
+        }
+
+        public Ui.BaseWindow actl()
+        {
+            return OpenArmorEnchantTab();
+        }
+
+        public Ui.BaseWindow actm()
+        {
+            return OpenGrowingLine();
+        }
+
+        public Ui.BaseWindow acto()
+        {
+            return OpenTalisman();
+        }
+
+        public Ui.BaseWindow actp()
+        {
+            return OpenTabFindTalisman();
+        }
+
+        public Ui.BaseWindow actq()
+        {
+            return OpenTabTalismanBag();
+        }
+
+        public Ui.BaseWindow actr()
+        {
+            return OpenTabTalismanBuy();
+        }
+
+        public Ui.BaseWindow actt()
+        {
+            return OpenVipPay();
+        }
+
+        public Ui.BaseWindow actu()
+        {
+            return OpenOnlineRewardSign();
+        }
+
+        public Ui.BaseWindow actv()
+        {
+            return OpenOtherPlayer();
+        }
+
+        public Ui.BaseWindow actw()
+        {
+            return OpenConsumerTips();
+        }
+
+        public Ui.BaseWindow actx()
+        {
+            return OpenSoul();
+        }
+
+        public Ui.BaseWindow acud()
+        {
+            return OpenArmyBattleMap();
+        }
+
+        public Ui.BaseWindow acue()
+        {
+            return OpenArmyBattle();
+        }
+
+        public void acuf()
+        {
+            OpenEverydayActivity();
+        }
+
+        public Ui.BaseWindow acug()
+        {
+            return OpenRush();
+        }
+
+        public Ui.BaseWindow acuh()
+        {
+            return OpenAuction();
+        }
+
+        public void acui()
+        {
+            OpenLimitedTimeActivity();
+        }
+
+        public Ui.BaseWindow acuj()
+        {
+            return OpenBattleFailure();
+        }
+
+        public void acuk()
+        {
+            OpenMisteriosoExplore();
+        }
+
+        public void acun()
+        {
+            OpenIsland();
+        }
+
+        public void acuo()
+        {
+            OpenLoginReward();
+        }
+
+        public void acup()
+        {
+            OpenWorshipGod();
+        }
+
+        public Ui.BaseWindow acuu()
+        {
+            return OpenRankUp();
+        }
+
+        public Ui.BaseWindow acuv()
+        {
+            return OpenOperate();
+        }
+
+        public Tooltips.Tooltip acve(string name, object data, UnityEngine.Vector3 position)
+        {
+            return ShowTooltip(name, data, position);
+        }
+
+        public T acvh<T>() where T : Ui.BaseWindow
+        {
+            return GetPopup<T>();
+        }
+
+        public Ui.BaseWindow acvi(System.Type type)
+        {
+            return FindPopup(type);
+        }
+
+        public int acvk()
+        {
+            return GetPopupCount();
+        }
+
+        public int acvl()
+        {
+            return CountExclusivePopups();
+        }
+
+        public void acvt(string message, string extra)
+        {
+            SendChatMessage(message, extra);
+        }
+
+        public void acvu(string message)
+        {
+            ShowMailNotice(message);
+        }
+
+        public Effects.Context.EffectContext acvw(App.Ui.Models.ModelViewData param, UnityEngine.GameObject target, App.Ui.Base.PartnerEventHandlerBase task)
+        {
+            return AddFloatingText(param, target, task);
+        }
+
+        public void acvz(Effects.Context.EffectContext context)
+        {
+            RemoveFloatingText(context);
+        }
+
+        public void acwm(string id)
+        {
+            SaveAccountSetting(id);
+        }
     }
 }

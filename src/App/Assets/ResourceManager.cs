@@ -159,6 +159,52 @@ namespace App.Assets
             return obj;
         }
 
+        // LoadObject and LoadObjectOut typed by T, under the names their callers use.
+        public T LoadObject<T>(string name) where T : class
+        {
+            return LoadObject(name, typeof(T)) as T;
+        }
+
+        public T abvr<T>(string name) where T : class
+        {
+            return LoadObject<T>(name);
+        }
+
+        public T Load<T>(string name) where T : class
+        {
+            return LoadObject<T>(name);
+        }
+
+        public T LoadAsset<T>(string name) where T : class
+        {
+            return LoadObject<T>(name);
+        }
+
+        public T LoadGui<T>(string name) where T : class
+        {
+            return LoadObject<T>(name);
+        }
+
+        public T Get<T>(string name) where T : class
+        {
+            return LoadObject<T>(name);
+        }
+
+        public T abvs<T>(string name, out CacheHandle handle) where T : class
+        {
+            return LoadObjectOut(name, typeof(T), out handle) as T;
+        }
+
+        public T LoadAsset<T>(string name, out CacheHandle handle) where T : class
+        {
+            return abvs<T>(name, out handle);
+        }
+
+        public T LoadWithHandle<T>(string name, out CacheHandle handle) where T : class
+        {
+            return abvs<T>(name, out handle);
+        }
+
         public T GetComponentFromAsset<T>(string name) where T : Component
         {
             GameObject go = LoadObject<GameObject>(name);

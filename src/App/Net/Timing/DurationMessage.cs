@@ -33,6 +33,50 @@ namespace App.Net.Timing
             encodedSize = 0;
         }
         
+        // DurationSeconds and GetDurationMs under the names their callers use.
+        public float ToFloat()
+        {
+            return DurationSeconds();
+        }
+        
+        public float adns()
+        {
+            return DurationSeconds();
+        }
+        
+        public float GetFloatValue()
+        {
+            return DurationSeconds();
+        }
+        
+        public float GetValue()
+        {
+            return DurationSeconds();
+        }
+        
+        public int ToInt()
+        {
+            return GetDurationMs();
+        }
+        
+        public int GetIntValue()
+        {
+            return GetDurationMs();
+        }
+        
+        public int GetAmount()
+        {
+            return GetDurationMs();
+        }
+        
+        /// <summary>
+        /// The value in seconds as text, e.g. 1500 ms gives "1.5".
+        /// </summary>
+        public string GetText()
+        {
+            return DurationSeconds().ToString();
+        }
+        
         public DurationMessage()
         {
         }
