@@ -24,6 +24,28 @@ public class BattleActorData : BattleAction
     public int casterHp;
     public ActionResult[] results;
     
+    // The fields above under the names their callers use.
+    public int skillUsed
+    {
+        get { return skillId; }
+        set { skillId = value; }
+    }
+    public int[] targets
+    {
+        get { return targetIds; }
+        set { targetIds = value; }
+    }
+    public int[] damage
+    {
+        get { return damages; }
+        set { damages = value; }
+    }
+    public int[] energy
+    {
+        get { return energies; }
+        set { energies = value; }
+    }
+    
     public BattleActorData()
     {
         addedBuffs = new BuffEffect[0][];

@@ -51,6 +51,63 @@ public class BattleContext
     public object userData;
     public int stage;
     
+    // The fields above under the names their callers use.
+    public List<BattleUnitConfig> Actors
+    {
+        get { return units; }
+        set { units = value; }
+    }
+    public List<BattleUnitConfig> Units
+    {
+        get { return units; }
+        set { units = value; }
+    }
+    public BattleField Field
+    {
+        get { return battleField; }
+        set { battleField = value; }
+    }
+    public BattleField BattleField
+    {
+        get { return battleField; }
+        set { battleField = value; }
+    }
+    public x.Game.BattleType Type
+    {
+        get { return battleType; }
+        set { battleType = value; }
+    }
+    public x.Game.BattleType Mode
+    {
+        get { return battleType; }
+        set { battleType = value; }
+    }
+    public x.Game.BattleType BattleType
+    {
+        get { return battleType; }
+        set { battleType = value; }
+    }
+    public BattleEventListener Listener
+    {
+        get { return listener; }
+        set { listener = value; }
+    }
+    public BattleReport Report
+    {
+        get { return report; }
+        set { report = value; }
+    }
+    public BattleSimulator Simulator
+    {
+        get { return simulator; }
+        set { simulator = value; }
+    }
+    public IEnumerable<BattleAction> Actions
+    {
+        get { return actions; }
+        set { actions = value; }
+    }
+    
     public BattleContext()
     {
         units = new List<BattleUnitConfig>();

@@ -8,6 +8,11 @@ using x.Game;
 public class BattleStartEvent : ArmyEvent
 {
     public BattleReport report;
+    public BattleReport Report
+    {
+        get { return report; }
+        set { report = value; }
+    }
     public BattleType battleType;
     public bool autoStart;
     

@@ -54,6 +54,131 @@ public class BattleUnitConfig
     public int scalePercent;
     public string extraInfo;
     
+    // The fields above under the names their callers use.
+    public Game.Squads.Squad fighterData
+    {
+        get { return squad; }
+        set { squad = value; }
+    }
+    public Game.Squads.Squad Squad
+    {
+        get { return squad; }
+        set { squad = value; }
+    }
+    public int ActorId
+    {
+        get { return id; }
+        set { id = value; }
+    }
+    public int Id
+    {
+        get { return id; }
+        set { id = value; }
+    }
+    public int MaxHp
+    {
+        get { return maxHp; }
+        set { maxHp = value; }
+    }
+    public int Hp
+    {
+        get { return hp; }
+        set { hp = value; }
+    }
+    public int energy_Max
+    {
+        get { return maxEnergy; }
+        set { maxEnergy = value; }
+    }
+    public int MaxEnergy
+    {
+        get { return maxEnergy; }
+        set { maxEnergy = value; }
+    }
+    public int Energy
+    {
+        get { return energy; }
+        set { energy = value; }
+    }
+    public int h_weaponId
+    {
+        get { return weaponId; }
+        set { weaponId = value; }
+    }
+    public BattleField.Position pos
+    {
+        get { return position; }
+        set { position = value; }
+    }
+    public BattleField.Position Position
+    {
+        get { return position; }
+        set { position = value; }
+    }
+    public BattleField.Position gridPosition
+    {
+        get { return position; }
+        set { position = value; }
+    }
+    public Messages2.Actor2.Role Role
+    {
+        get { return role; }
+        set { role = value; }
+    }
+    public BattleField.Side Side
+    {
+        get { return side; }
+        set { side = value; }
+    }
+    public BattleField.Side currentSide
+    {
+        get { return side; }
+        set { side = value; }
+    }
+    public string ModelName
+    {
+        get { return modelName; }
+        set { modelName = value; }
+    }
+    public string DisplayName
+    {
+        get { return name; }
+        set { name = value; }
+    }
+    public string Name
+    {
+        get { return name; }
+        set { name = value; }
+    }
+    public PositionType pos_type
+    {
+        get { return positionType; }
+        set { positionType = value; }
+    }
+    public BattleActorState State
+    {
+        get { return state; }
+        set { state = value; }
+    }
+    public int Star
+    {
+        get { return star; }
+        set { star = value; }
+    }
+    public bool isUserPlayer
+    {
+        get { return isPlayer; }
+        set { isPlayer = value; }
+    }
+    /// <summary>
+    /// The unit's first skill; setting it makes that the only skill.
+    /// </summary>
+    public int SkillId
+    {
+        get { return skillIds.Length > 0 ? skillIds[0] : 0; }
+        set { skillIds = new int[] { value }; }
+    }
+    
     public BattleUnitConfig()
     {
         positionType = PositionType.POTY_JOIN;

@@ -94,6 +94,48 @@ namespace App.Localization
             return text + text3;
         }
 
+        // The methods above under the names their callers use (the short names follow the
+        // declaration order).
+        public string vcj(string ID)
+        {
+            return Localize(ID);
+        }
+
+        public string vcm(string ID, params object[] args)
+        {
+            return LocalizeFormat(ID, args);
+        }
+
+        public string vcn(bool bol, string ID, params object[] args)
+        {
+            return LocalizeFormatWith(bol, ID, args);
+        }
+
+        public string vco(string ID, bool bol)
+        {
+            return Translate(ID, bol);
+        }
+
+        public string GetText(string ID)
+        {
+            return Localize(ID);
+        }
+
+        public string GetString(string ID)
+        {
+            return Localize(ID);
+        }
+
+        public string GetLocalizeText(string ID)
+        {
+            return Localize(ID);
+        }
+
+        public string GetColorLocalizeText(string ID, bool bol)
+        {
+            return Translate(ID, bol);
+        }
+
         public TextLocalizer() : base()
         {
             entries = new Dictionary<string, App.Localization.Entries.LocalizedEntry>();
