@@ -34,6 +34,42 @@ namespace SkillEffects
 				return m_skill;
 			}
 		}
+		// The skill and the current phase under the names the effects use.
+		protected SkillPhaseBase accc
+		{
+			get
+			{
+				return m_skill;
+			}
+		}
+		protected SkillPhaseBase accd
+		{
+			get
+			{
+				return m_skill;
+			}
+		}
+		protected SkillPhaseBase cr_commonData
+		{
+			get
+			{
+				return m_skill;
+			}
+		}
+		protected SkillPhaseData acce
+		{
+			get
+			{
+				return m_curPhase;
+			}
+		}
+		protected SkillPhaseData cr_phaseData
+		{
+			get
+			{
+				return m_curPhase;
+			}
+		}
 		protected List<EffectHandle> activeEffects;
 		private float m_curAnimSpeedScale;
 	    private float m_curspeedScale;

@@ -1720,5 +1720,62 @@ namespace Game.Config
         public DataTable<LevelEntry> vlz() { return MountsSkillPoint(); }
         public DataTable<arg.FunctionUnlockInfo> vma() { return Achievement(); }
         public RecordIndex vmb() { return AchievementReward(); }
+
+        // The accessors above under the readable names their callers use.
+        public DataTable<AchievementInfo> GetAchievementTable() { return MailReward(); }
+        public DataTable<TimedEvent> GetActivityTable() { return Activity(); }
+        public ItemSetStore GetArenaRankRewardTable() { return ArenaRankReward(); }
+        public LocalizedItemStore GetBuffTable() { return Buff(); }
+        public SkillCatalog2 GetCardTable() { return Skill(); }
+        public DataTable<AvatarInfo> GetChargeItemTable() { return TopUp(); }
+        public DataTable<CurrencyLevel> GetCurrencyLevelTable() { return Culture(); }
+        public LocalizedDescTable GetDescriptionTable() { return FailTip(); }
+        public abs.StageTable GetDungeonTable() { return Town(); }
+        public ExperienceTable GetEffectTable() { return EffectTalent(); }
+        public RankTable GetEnhanceTable() { return EquipSlotLv(); }
+        public NameTable GetEquipItemTable() { return Enchant(); }
+        public SuitTable GetEquipTemplateTable() { return Equip(); }
+        public SuitTable GetEquipmentTable() { return Equip(); }
+        public RankTable GetFormationTable() { return EquipSlotLv(); }
+        public RecordListStore GetGameFunctionTable() { return Helper(); }
+        public PrefixedNameTable GetHeroConfig() { return Partner(); }
+        public PrefixedNameTable GetHeroTable() { return Partner(); }
+        public LocalizedLookupTable GetItemTable() { return Item(); }
+        public TextLocalizer GetLanguage() { return MultiLanguage(); }
+        public InstanceStore GetLegionInstanceTable() { return ArmyBattle(); }
+        public DataTable<LevelEntry> GetLevelEntryTable() { return MountsSkillPoint(); }
+        public DataTable<LevelInfo> GetLevelTable() { return TalismanNumber(); }
+        public TextLocalizer GetLocalization() { return MultiLanguage(); }
+        public TextLocalizer GetLocalizer() { return MultiLanguage(); }
+        public LocalizedInfoStore GetMissionTable() { return Rank(); }
+        public DataTable<Character> GetMonsterTable() { return Monster(); }
+        public NamedTable GetMountTable() { return MountsShow(); }
+        public TextTable GetNoticeTable() { return LocalPush(); }
+        public NpcTable GetNpcTable() { return NpcTalk(); }
+        public LocalizedLookupTable GetPackTable() { return Item(); }
+        public LevelRangeTable GetProfileStatsTable() { return Vip(); }
+        public LevelRangeTable GetProfileTable() { return Vip(); }
+        public LocalizedInfoStore GetRankTable() { return Rank(); }
+        public TownInstanceTable GetSceneEntryTable() { return InstanceScene(); }
+        public abs.StageTable GetSceneInfoTable() { return Town(); }
+        public TownInstanceTable GetSceneTable() { return InstanceScene(); }
+        public ShopTable GetShopTable() { return Shop(); }
+        public SkillCatalog2 GetSkillTable() { return Skill(); }
+        public LevelSelector GetStatBlockTable() { return Regist(); }
+        public LocalizedItemStore GetStateTable() { return Buff(); }
+        public SuitTable GetSuitTable() { return Equip(); }
+        public EffectTable GetTalentLevelTable() { return TalentBuyInfo(); }
+        public TextLocalizer GetTextLocalizer() { return MultiLanguage(); }
+        public TextLocalizer GetTextTable() { return MultiLanguage(); }
+        public DataTable<ConditionalReward> GetTicketPriceTable() { return BuyVitality(); }
+        public DataTable<TimedEvent> GetTimedEventTable() { return Activity(); }
+        public TownInstanceTable GetTownInstanceTable() { return InstanceScene(); }
+        public MaxNumberStore GetTurntableTable() { return Wheel(); }
+        public DataTable<UnitData.UnitRecord> GetUnitTable() { return Immortal(); }
+        public LevelRangeTable GetVipExpTable() { return Vip(); }
+        public LevelRangeTable GetVipTable() { return Vip(); }
+        public DescriptionTable GetWeaponTable() { return Player(); }
+        public DataTable<SceneData> GetWorldBossTable() { return Boss(); }
+
     }
 }
