@@ -10,6 +10,11 @@ namespace alm;
 public class BattleStartEvent : ArmyEvent
 {
     public BattleReport report;
+    public BattleReport Report
+    {
+        get { return report; }
+        set { report = value; }
+    }
     public BattleType battleType;
     public bool autoStart;
     
