@@ -946,6 +946,51 @@ namespace Actor
             return actorInfo;
         }
 
+        // Other names callers use for GetActorInfo.
+        public App.Players.ActorInfo ztb()
+        {
+            return actorInfo;
+        }
+
+        public App.Players.ActorInfo GetInfo()
+        {
+            return actorInfo;
+        }
+
+        public App.Players.ActorInfo GetProfile()
+        {
+            return actorInfo;
+        }
+
+        public App.Players.ActorInfo GetStats()
+        {
+            return actorInfo;
+        }
+
+        /// <summary>
+        /// Brings the actor back to its plain state before a battle runs: no buffs or state
+        /// effects, not frozen and not dead.
+        /// </summary>
+        public void ResetState()
+        {
+            ClearBuffs();
+            SetAttackMode(0);
+            animator.SetDie(0);
+        }
+
+        public void Heal()
+        {
+            ResetState();
+        }
+
+        /// <summary>
+        /// The title shown with the actor's name (NameLabelEffect); an empty string clears it.
+        /// </summary>
+        public void SetTitle(string title)
+        {
+            actorInfo.Title = title;
+        }
+
         public Vector3 GetPosition()
         {
             return root.transform.position;

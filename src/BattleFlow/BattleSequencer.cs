@@ -142,7 +142,7 @@ namespace BattleFlow
 
             GameGlobals.GetInstance().GetCameraController().SetZoomOffset(0f);
             GameGlobals.GetInstance().GetCameraController().MainCamera.transform.rotation = savedCameraRotation;
-            GameGlobals.GetInstance().GetCameraController().SetFollowTarget(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetCameraAnchor());
+            GameGlobals.GetInstance().GetCameraController().SetFollowTarget(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform());
             GameGlobals.GetInstance().GetCameraController().SetControlEnabled(true);
 
             // Outside single mode, the player is moved back to the stored return point only when a

@@ -133,7 +133,7 @@ namespace BattleViews
 		private void HandleSelectEnemy(ArmyEvents.ArmyEvent a)
 		{
 			any.OwnerRecord record = a as any.OwnerRecord;
-			if (record.Owner.zud().zot == this.Actor)
+			if (record.Owner.GetBattleData().zot == this.Actor)
 			{
 				base.geb(BattleActorView.ActionProperty, x.GuiCore.Visibility.Visible);
 			}
@@ -142,7 +142,7 @@ namespace BattleViews
 		private void HandleCancelEnemy(ArmyEvents.ArmyEvent a)
 		{
 			any.OwnerRecord record = a as any.OwnerRecord;
-			if (record.Owner.zud().zot == this.Actor)
+			if (record.Owner.GetBattleData().zot == this.Actor)
 			{
 				base.geb(BattleActorView.ActionProperty, x.GuiCore.Visibility.Hidden);
 			}

@@ -1057,9 +1057,9 @@ namespace Equipment
                     EquipmentTemplate backEquip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 3);
                     string prefabName = actors.absd(actors.MainPlayer.ztb().zxo, actors.MainPlayer.ztb().zxs,
                         backEquip == null ? -1 : backEquip.Id, 0);
-                    actors.MainPlayer.zsc(prefabName, ActorConfigInitInfo.CreateMainPlayer());
+                    actors.MainPlayer.ChangeModel(prefabName, ActorConfigInitInfo.CreateMainPlayer());
                     string matPath = actors.abse(actors.MainPlayer.ztb().zxo, actors.MainPlayer.ztb().zxs, 1);
-                    actors.MainPlayer.ztw(matPath);
+                    actors.MainPlayer.ChangeWeapon(matPath);
                     return;
                 }
 
@@ -1068,7 +1068,7 @@ namespace Equipment
                 EquipmentTemplate bodyEquip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 1);
                 string defaultPrefabName = actors.absd(actors.MainPlayer.ztb().zxo, actors.MainPlayer.ztb().zxs,
                     -1, bodyEquip == null ? 0 : bodyEquip.Id);
-                actors.MainPlayer.zsc(defaultPrefabName, ActorConfigInitInfo.CreateMainPlayer());
+                actors.MainPlayer.ChangeModel(defaultPrefabName, ActorConfigInitInfo.CreateMainPlayer());
             }
         }
 
@@ -1085,10 +1085,10 @@ namespace Equipment
                 EquipmentTemplate bodyEquip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 1);
                 string prefabName = actors.absd(actors.MainPlayer.ztb().zxo, actors.MainPlayer.ztb().zxs,
                     equipId, bodyEquip == null ? 0 : bodyEquip.Id);
-                actors.MainPlayer.zsc(prefabName, ActorConfigInitInfo.CreateMainPlayer());
+                actors.MainPlayer.ChangeModel(prefabName, ActorConfigInitInfo.CreateMainPlayer());
                 if (bodyEquip != null)
                 {
-                    actors.MainPlayer.ztw(SexConfig.ApplySex(bodyEquip.GetLabel(), GameGlobals.GetMainPlayer().ztb().zxs));
+                    actors.MainPlayer.ChangeWeapon(SexConfig.ApplySex(bodyEquip.GetLabel(), GameGlobals.GetMainPlayer().ztb().zxs));
                 }
             }
             else if (template.GetEquipSlot() == Defs.EquipSlot.Weapon)
@@ -1099,10 +1099,10 @@ namespace Equipment
                 EquipmentTemplate backEquip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 3);
                 string prefabName = actors.absd(actors.MainPlayer.ztb().zxo, actors.MainPlayer.ztb().zxs,
                     backEquip == null ? -1 : backEquip.Id, bodyEquip == null ? 0 : bodyEquip.Id);
-                actors.MainPlayer.zsc(prefabName, ActorConfigInitInfo.CreateMainPlayer());
+                actors.MainPlayer.ChangeModel(prefabName, ActorConfigInitInfo.CreateMainPlayer());
                 if (template != null)
                 {
-                    actors.MainPlayer.ztw(SexConfig.ApplySex(template.GetLabel(), GameGlobals.GetMainPlayer().ztb().zxs));
+                    actors.MainPlayer.ChangeWeapon(SexConfig.ApplySex(template.GetLabel(), GameGlobals.GetMainPlayer().ztb().zxs));
                 }
             }
         }

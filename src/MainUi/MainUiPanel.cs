@@ -284,7 +284,7 @@ namespace MainUi
             for (int i = 0; i < dc.EquippedItems.Count; i++)
             {
                 var tmpEquipInfo = itemTypeMgr.GetItem(itemMgr.GetItem(dc.EquippedItems[i].itemId).Value.GetEquipId()).Value;
-                if (tmpEquipInfo.Job == GameGlobals.GetMainPlayer().GetPlayerInfo().JobId || tmpEquipInfo.Job == anyJob)
+                if (tmpEquipInfo.Job == GameGlobals.GetMainPlayer().GetActorInfo().Job || tmpEquipInfo.Job == anyJob)
                 {
                     //装备此位置有装备
                     if (tempPlayerEquipDict.ContainsKey(dc.EquippedItems[i].equipIndex))

@@ -458,8 +458,8 @@ namespace PartnerFoster {
       this.SetValue(ShowPlayerProperty, global::App2.GuiCore.Visibility.Visible);
       this.SetValue(HaveStarProperty, global::App2.GuiCore.Visibility.Hidden);
 
-      var wData = GameGlobals.GetInstance().GetDataManager().GetWeaponTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().RoleId);
-      var zData = GameGlobals.GetInstance().GetDataManager().GetProfileTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().RoleId);
+      var wData = GameGlobals.GetInstance().GetDataManager().GetWeaponTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Job);
+      var zData = GameGlobals.GetInstance().GetDataManager().GetProfileTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Job);
       var loadLan = GameGlobals.GetInstance().GetCurrentUserData();
 
       this.SetValue(PartnerNameProperty, ColorPalette.PurpleColor + GameGlobals.GetMainPlayer().GetActorInfo().Name);

@@ -77,7 +77,7 @@ namespace Progression
             {
                 // A match needs the key to equal both the player id and 0, so TotalValue is set
                 // only when the player id is 0. Otherwise it keeps its previous value.
-                if (_item.GetHealth() == GameGlobals.GetMainPlayer().GetInfo().Id && _item.GetHealth() == 0)
+                if (_item.GetHealth() == GameGlobals.GetMainPlayer().GetInfo().Uid && _item.GetHealth() == 0)
                 {
                     TotalValue = _item.GetStamina() + _item.GetEvasion() + _item.GetLuck() + _item.GetCritical();
                     break;

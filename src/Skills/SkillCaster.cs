@@ -67,7 +67,7 @@ namespace Skills
 			string skillIcon=GameGlobals.GetInstance().GetDataManager().GetSkillUpgradeConfig().GetItem(skillId).icon.GetName();
             // The asset name is the upgrade config icon passed through ApplySex with the actor's
             // pos; a missing asset returns null and logs, without adding a skill.
-            SkillData data = ResourceManager.GetInstance().GetComponentFromAsset<SkillData>("SkillPrefabs/" + GameConstants2.ApplySex(skillIcon, controller.GetActorInfo().pos));
+            SkillData data = ResourceManager.GetInstance().GetComponentFromAsset<SkillData>("SkillPrefabs/" + GameConstants2.ApplySex(skillIcon, controller.GetActorInfo().Sex));
             if (data == null)
             {
                 DebugLog.LogError("invalid skill id: "+skillId);

@@ -190,7 +190,7 @@ public class TalismanManager:bc.ModelBase {
 		
 		// Integer division inside: at level 25, (25-10)/10 is 1 and 25/2-9 is 3, so one member
 		// gives 1*4*sqrt(3) ≈ 6.93. Below level 20 the factor is 0, making the divisor 0.
-		float up = (float)(totalFaBaoCount * ((App.GameGlobals.GetMainPlayer().GetAttributes().Level - 10) / 10) * 4 * System.Math.Pow((float)((App.GameGlobals.GetMainPlayer().GetAttributes().Level / 2) - 9), 0.5));
+		float up = (float)(totalFaBaoCount * ((App.GameGlobals.GetMainPlayer().GetActorInfo().Level - 10) / 10) * 4 * System.Math.Pow((float)((App.GameGlobals.GetMainPlayer().GetActorInfo().Level / 2) - 9), 0.5));
 		// Float division by a zero divisor yields infinity or NaN before the int cast.
 		return (int)(totalCount / up * lv);
 	}
@@ -234,7 +234,7 @@ public class TalismanManager:bc.ModelBase {
 		ItemWrappers.ItemRef<GameData.Levels.LevelInfo> row = App.GameGlobals.Instance().GetDataManager().GetLevelTable().GetItem(id);
 		if(row != null)
 		{
-			int intimacy = App.GameGlobals.GetMainPlayer().GetAttributes().Level;
+			int intimacy = App.GameGlobals.GetMainPlayer().GetActorInfo().Level;
 			if(intimacy >= row.Value.lv) return true;
 		}
 		return false;

@@ -184,7 +184,7 @@ namespace TutorialLessons
 			else if(_take_gift.ContainsKey(dakailipinId))
 			{
 				var xinli = GameGlobals.GetInstance().GetDataManager().GetGiftTable().GetItem(dakailipinId);
-				var level = GameGlobals.GetMainPlayer().GetData().level;
+				var level = GameGlobals.GetMainPlayer().GetActorInfo().zxp;
 				var canlingqu = xinli.source.lv;
 				if(canlingqu <= level)
 					flag = true;

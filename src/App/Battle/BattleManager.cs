@@ -812,10 +812,10 @@ namespace App.Battle
             else
             {
                 ItemRef<EquipmentTemplate> weapon = GameGlobals.Get().GetDataManager().GetEquipmentTable().GetItem(skill.Value.GetWeaponId());
-                playerConfig.modelName = GameGlobals.Get().GetActorManager().BuildWeaponName(GameGlobals.Get().GetActorManager().MainPlayer.GetProfile().Job, GameGlobals.Get().GetActorManager().MainPlayer.GetProfile().Gender, weapon.Value.GetStat1(), weapon.Value.GetWeaponType());
+                playerConfig.modelName = GameGlobals.Get().GetActorManager().BuildWeaponName(GameGlobals.Get().GetActorManager().MainPlayer.GetProfile().Job, GameGlobals.Get().GetActorManager().MainPlayer.GetProfile().Sex, weapon.Value.GetStat1(), weapon.Value.GetWeaponType());
                 playerConfig.isUserPlayer = true;
                 playerConfig.userPlayerId = skill.Value.GetWeaponId();
-                playerConfig.genderId = GameGlobals.GetMainPlayer().GetProfile().Gender;
+                playerConfig.genderId = GameGlobals.GetMainPlayer().GetProfile().Sex;
             }
             playerConfig.side = BattleField.Side.Attacker;
             playerConfig.pos = BattleField.Position.M2R;

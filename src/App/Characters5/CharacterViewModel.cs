@@ -46,10 +46,10 @@ namespace App.Characters5
 			// tables by the player's job, with the icon adjusted for sex.
 			if( heroId == 0 )
 			{
-				string icon = GameGlobals.GetInstance().GetDataManager().GetRoleTable().GetItem( GameGlobals.GetInstance().GetActorManager().MainPlayer.GetProperties().Job ).Data.icon;
-				icon = Config.GameConstants2.ApplySex( icon, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetProperties().Sex );
+				string icon = GameGlobals.GetInstance().GetDataManager().GetRoleTable().GetItem( GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Job ).Data.icon;
+				icon = Config.GameConstants2.ApplySex( icon, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Sex );
 				SetValue( IconProperty, icon );
-				SetValue( CharacterJobProperty, GameGlobals.GetInstance().GetCurrentUserData().GetText( "huoban-zhujue" ) + " " + GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem( GameGlobals.GetInstance().GetActorManager().MainPlayer.GetProperties().Job ).Data.GetName() );
+				SetValue( CharacterJobProperty, GameGlobals.GetInstance().GetCurrentUserData().GetText( "huoban-zhujue" ) + " " + GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem( GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Job ).Data.GetName() );
 			}
 			else
 			{

@@ -285,7 +285,7 @@ namespace App.LuckyTurntable2
             }));
             // level and the GetValue3..GetValue11 reads feed nothing here; AreaPool is cleared and
             // left empty by this method.
-            int level = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetAttributes().Level;
+            int level = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level;
             MetricsRecord row = GameGlobals.GetInstance().GetDataManager().GetTurntableTable().GetItem(this.GetRowId(this.SpinsUsed)).Metrics;
             this.AreaPool.Clear();
             row.GetValue3();

@@ -24,6 +24,45 @@ namespace App.Players
         public string Title;
 
         /// <summary>
+        /// Id the actor is cached under in PlayerManager (the player uid or the NPC, monster or
+        /// battle id it was created with).
+        /// </summary>
+        public int TryUID;
+        /// <summary>
+        /// Data-table id the actor was built from (e.g. the monster id of a boss).
+        /// </summary>
+        public int ConfigId;
+        public int ModelId;
+        public int ArmourLv;
+        public int ClassId;
+        /// <summary>
+        /// Stage id a bot is in; 0 when none is recorded.
+        /// </summary>
+        public int m_curPlayerStateId;
+
+        // The names below are the ones callers use; each reads the field that
+        // Game-Android.dll.cs HandlePlayerInfo stores that value in (job in Attack, lv in
+        // Defence, uid in Level, exp in Speed, sex in Gold).
+        public int zxp { get { return Defence; } set { Defence = value; } }
+        public int zxl { get { return Level; } set { Level = value; } }
+        public int Uid { get { return Level; } set { Level = value; } }
+        public int ActorId { get { return Level; } }
+        public int zxo { get { return Attack; } set { Attack = value; } }
+        public int Job { get { return Attack; } set { Attack = value; } }
+        public int zxq { get { return Speed; } set { Speed = value; } }
+        public int Exp { get { return Speed; } set { Speed = value; } }
+        public int zxs { get { return Gold; } set { Gold = value; } }
+        public int Sex { get { return Gold; } set { Gold = value; } }
+        public string zxu { get { return Title; } set { Title = value; } }
+        public int zxm { get { return MapId; } set { MapId = value; } }
+        public int TemplateId { get { return ConfigId; } }
+
+        /// <summary>
+        /// Speed scale of the actor this info belongs to.
+        /// </summary>
+        public float SpeedScale { get { return m_actor.GetSpeedScale(); } }
+
+        /// <summary>
         /// 名字
         /// </summary>
         public string Name

@@ -47,7 +47,7 @@ namespace App.RankList
             // The own entry is coloured: army lists compare GetPoints with the player's army id,
             // other lists compare it with the profile id, and partner lists also match when the
             // tag equals the player's name.
-            if ((listType == RankListType.RLT_ARMY && (entry.GetPoints() == GameGlobals.GetInstance().GetLocalPlayerState().Army.GetArmyId())) || ((entry.GetPoints() == GameGlobals.GetMainPlayer().GetProfile().Id && listType != RankListType.RLT_ARMY) || (listType == RankListType.RLT_PARTNER && entry.GetTag() == GameGlobals.GetMainPlayer().GetProfile().Name)))
+            if ((listType == RankListType.RLT_ARMY && (entry.GetPoints() == GameGlobals.GetInstance().GetLocalPlayerState().Army.GetArmyId())) || ((entry.GetPoints() == GameGlobals.GetMainPlayer().GetProfile().Uid && listType != RankListType.RLT_ARMY) || (listType == RankListType.RLT_PARTNER && entry.GetTag() == GameGlobals.GetMainPlayer().GetProfile().Name)))
             {
                 color = ColorPalette.YellowColor;
             }

@@ -276,7 +276,7 @@ namespace App.Talents3
 		/// </summary>
 		private void RefreshInfo()
 		{
-			this.metierID = GameGlobals.GetMainPlayer().GetInfo().ProfessionId;
+			this.metierID = GameGlobals.GetMainPlayer().GetInfo().Job;
 			this.modelID = this.GetCurrentMetierId(this.CurrentTabType);
 			this.InvestedPoints = GameGlobals.GetInstance().GetLocalPlayerState().TalentData.Ranks;
 			this.RefreshPoint();

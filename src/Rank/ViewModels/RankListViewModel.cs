@@ -238,7 +238,7 @@ namespace Rank.ViewModels
                 }
                 else
                 {
-                    id = App.GameGlobals.GetMainPlayer().GetActorInfo().RoleId;
+                    id = App.GameGlobals.GetMainPlayer().GetActorInfo().Uid;
                 }
                 System.Collections.Generic.List<Ranking.RankEntry> entries = rankList.Entries();
                 System.Predicate<Ranking.RankEntry> match =delegate (Ranking.RankEntry data)

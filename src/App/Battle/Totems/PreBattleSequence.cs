@@ -141,7 +141,7 @@ namespace App.Battle.Totems {
             // rotation saved in SetupScene is written back.
             GameGlobals.abht().GetCameraController().aatd(0f);
             GameGlobals.abht().GetCameraController().MainCamera.transform.rotation = this.savedCameraRotation;
-            GameGlobals.abht().GetCameraController().aati(GameGlobals.abht().GetActorManager().MainPlayer.zuv());
+            GameGlobals.abht().GetCameraController().aati(GameGlobals.abht().GetActorManager().MainPlayer.GetTransform());
             GameGlobals.abht().GetCameraController().aatv(true);
         }
 

@@ -357,7 +357,7 @@ namespace App.Cutscene.DialogueActions
                     }
                 else
                 {
-                    var itemConf = App.GameGlobals.GetInstance().GetDataManager().GetWeaponTable().GetItem(App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetInfo().WeaponId);
+                    var itemConf = App.GameGlobals.GetInstance().GetDataManager().GetWeaponTable().GetItem(App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetInfo().Job);
                     var sex = App.GameGlobals.GetMainPlayer().GetInfo().Sex;
 
                     // The weapon icon name is adjusted for the player's sex before it becomes a

@@ -16,7 +16,7 @@ namespace Cutscene.Runtime.IdleMode
 
 		public override IEnumerator Run() {
             IdleModeActionData data = actionData as IdleModeActionData;
-            Actor().Target().zta().aaao(data.BattleMode);
+            Actor().Target().GetAnimation().SetBattleMode(data.BattleMode);
             yield break;
 		}
 	}

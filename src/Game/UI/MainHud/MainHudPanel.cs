@@ -414,10 +414,10 @@ namespace Game.UI.MainHud
                         {
 							EquipmentTemplate slot1Equip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 1);
 							string path = GameGlobals.abht().GetActorManager().absd(GameGlobals.abht().GetActorManager().MainPlayer.ztb().Attack, GameGlobals.abht().GetActorManager().MainPlayer.ztb().Gold, 装类型, slot1Equip == null ? 0 : slot1Equip.Id);
-                            GameGlobals.abht().GetActorManager().MainPlayer.zsc(path, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
+                            GameGlobals.abht().GetActorManager().MainPlayer.ChangeModel(path, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
 							if (slot1Equip != null)
 							{
-								GameGlobals.abht().GetActorManager().MainPlayer.ztw(Config.GameConstants2.ApplySex(slot1Equip.GetLabel(), GameGlobals.GetMainPlayer().ztb().Gold));
+								GameGlobals.abht().GetActorManager().MainPlayer.ChangeWeapon(Config.GameConstants2.ApplySex(slot1Equip.GetLabel(), GameGlobals.GetMainPlayer().ztb().Gold));
 							}
                         }
 						else if (equip.GetEquipSlot() == GameDefinitions.GameConstants2.EquipSlot.Weapon)
@@ -425,10 +425,10 @@ namespace Game.UI.MainHud
 							EquipmentTemplate slot1Equip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 1);
 							EquipmentTemplate slot3Equip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 3);
 							string ModleKey = GameGlobals.abht().GetActorManager().absd(GameGlobals.abht().GetActorManager().MainPlayer.ztb().Attack, GameGlobals.abht().GetActorManager().MainPlayer.ztb().Gold, slot3Equip == null ? -1 : slot3Equip.Id, slot1Equip == null ? 0 : slot1Equip.Id);
-                            GameGlobals.abht().GetActorManager().MainPlayer.zsc(ModleKey, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
+                            GameGlobals.abht().GetActorManager().MainPlayer.ChangeModel(ModleKey, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
 							if (equip != null)
 							{
-								GameGlobals.abht().GetActorManager().MainPlayer.ztw(Config.GameConstants2.ApplySex(equip.GetLabel(), GameGlobals.GetMainPlayer().ztb().Gold));
+								GameGlobals.abht().GetActorManager().MainPlayer.ChangeWeapon(Config.GameConstants2.ApplySex(equip.GetLabel(), GameGlobals.GetMainPlayer().ztb().Gold));
 							}
                         }
                     }
