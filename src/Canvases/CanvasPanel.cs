@@ -179,7 +179,7 @@ namespace Canvases
         {
             base.AddChild(child);
             GuiElement element = (GuiElement)child;
-            element.PropertyChanged += new PropertyChangedHandler(OnChildPropertyChanged);
+            element.ValueChanged += new PropertyChangedHandler(OnChildPropertyChanged);
         }
 
         private void OnChildPropertyChanged(ViewModelBase sender, BindableProperty property, Type ownerType, object oldValue, object newValue)

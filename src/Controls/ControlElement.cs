@@ -109,7 +109,7 @@ namespace Controls
             }
             // A lock notifier is attached only when a lock name is set or bound. A change made
             // before generation has no GameObject to attach to, so this step catches it up.
-            if (this.HasLocalValue(UILockProperty) || (this.GetBinding(UILockProperty) != null))
+            if (this.HasLocalValue(UILockProperty) || (this.GetValueExpression(UILockProperty) != null))
             {
                 this.EnsureLockNotifier();
             }

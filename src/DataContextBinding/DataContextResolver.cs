@@ -16,7 +16,7 @@ namespace DataContextBinding
         {
             // When the owner's own DataContext is bound to this resolver, reading it back would
             // loop, so the parent's context is returned instead.
-            apz.BindingEntry binding = owner.GetBindingEntry(Widgets.GuiElement.DataContextProperty);
+            apz.BindingEntry binding = owner.GetValueExpression(Widgets.GuiElement.DataContextProperty);
             if (binding != null && binding.GetSource() == this)
             {
                 return owner.GetParent().DataContext;

@@ -125,9 +125,9 @@ namespace Docking
 			GridCell dockPoint = this.ComputeDockPoint();
 			foreach (GuiElement current in this.EnumerateChildren())
 			{
-				if (current.gei(DockButtonsBar.DockButtonPosProperty, typeof(DockButtonsBar)))
+				if (current.HasAttachedValue(DockButtonsBar.DockButtonPosProperty, typeof(DockButtonsBar)))
 				{
-					Vector3 vector = (Vector3)current.gef(DockButtonsBar.DockButtonPosProperty, typeof(DockButtonsBar));
+					Vector3 vector = (Vector3)current.GetAttachedValue(DockButtonsBar.DockButtonPosProperty, typeof(DockButtonsBar));
 					rect.X = (int)vector.x;
 					// The stored position is in Unity space where y grows upward; layout y grows
 					// downward, hence the sign flip.
@@ -224,7 +224,7 @@ namespace Docking
 					DockButton button = this.buttons[i];
 					Vector3 position = tweens[i].adck(elapsed);
 					button.GameObject.transform.localPosition = position;
-					button.gee(DockButtonsBar.DockButtonPosProperty, typeof(DockButtonsBar), position);
+					button.SetAttachedValue(DockButtonsBar.DockButtonPosProperty, typeof(DockButtonsBar), position);
 				}
 				yield return null;
 			}
@@ -297,7 +297,7 @@ namespace Docking
 					DockButton button = visibleButtons[i];
 					Vector3 position = tweens[i].adck(elapsed);
 					button.GameObject.transform.localPosition = position;
-					button.gee(DockButtonsBar.DockButtonPosProperty, typeof(DockButtonsBar), position);
+					button.SetAttachedValue(DockButtonsBar.DockButtonPosProperty, typeof(DockButtonsBar), position);
 				}
 				yield return null;
 			}

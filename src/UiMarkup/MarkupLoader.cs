@@ -257,13 +257,13 @@ namespace UiMarkup
                                         else
                                         {
                                             var handler = Delegate.CreateDelegate(eventProp.GetHandlerType(), realElementObj, method);
-                                            elementObj.SetEvent(eventProp, handler);
+                                            elementObj.AddEventHandler(eventProp, handler);
                                         }
                                     }
                                     else
                                     {
                                         // 绑定到view context上。
-                                        elementObj.SetStringEvent(eventProp, item.Value);
+                                        elementObj.AddNamedEventHandler(eventProp, item.Value);
                                     }
                                 }
                             }
@@ -279,7 +279,7 @@ namespace UiMarkup
                                     var binding = ParseBinding(elementObj, attribute);
                                     if (binding is DataBinding)
                                     {
-                                        elementObj.SetBinding(prop, (DataBinding)binding);
+                                        elementObj.Bind(prop, (DataBinding)binding);
                                     }
                                 }
                                 else if (item.Value.StartsWith("{MultiLan"))
@@ -536,13 +536,13 @@ namespace UiMarkup
                                         else
                                         {
                                             var handler = Delegate.CreateDelegate(eventProp.GetHandlerType(), realElementObj, method);
-                                            elementObj.SetEvent(eventProp, handler);
+                                            elementObj.AddEventHandler(eventProp, handler);
                                         }
                                     }
                                     else
                                     {
                                         // 绑定到view context上。
-                                        elementObj.SetStringEvent(eventProp, item.Value);
+                                        elementObj.AddNamedEventHandler(eventProp, item.Value);
                                     }
                                 }
                             }
@@ -555,7 +555,7 @@ namespace UiMarkup
                                     var binding = ParseBinding(elementObj, attribute);
                                     if (binding is DataBinding)
                                     {
-                                        elementObj.SetBinding(prop, (DataBinding)binding);
+                                        elementObj.Bind(prop, (DataBinding)binding);
                                     }
                                 }
                                 else if (item.Value.StartsWith("{MultiLan"))

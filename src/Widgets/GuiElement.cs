@@ -436,6 +436,23 @@ namespace Widgets
             this.arrangeDirty = false;
         }
 
+        // The markup loader sets attributes under this name: a plain value, a value attached by
+        // an owner type, or a binding attached by an owner type.
+        public void SetAttribute(BindableProperty property, object value)
+        {
+            SetValue(property, value);
+        }
+
+        public void SetAttribute(BindableProperty property, Type attachType, object value)
+        {
+            SetAttachedValue(property, attachType, value);
+        }
+
+        public void SetAttribute(BindableProperty property, Type attachType, DataBinding binding)
+        {
+            BindTyped(property, attachType, binding);
+        }
+
         /// <summary>
         /// Lookup order: the local value, then the nearest ancestor holding a value aimed at this
         /// element's runtime type, then (for parent-inheritable properties only) the nearest
@@ -452,9 +469,9 @@ namespace Widgets
             bool useParentValue = (property.GetFlags() & BindableProperty.PropertyFlags.AllowUseParentValue) != 0;
             for (GuiElement element = this.parent; element != null; element = element.parent)
             {
-                if (element.HasValueForType(property, type))
+                if (element.HasAttachedValue(property, type))
                 {
-                    return element.GetValueForType(property, type);
+                    return element.GetAttachedValue(property, type);
                 }
                 if (useParentValue && element.HasLocalValue(property))
                 {
@@ -495,19 +512,19 @@ namespace Widgets
             this.refreshingBindings = true;
             // Snapshots are taken because SetBinding and SetTypedBinding may alter the bindings
             // while they are being enumerated.
-            Dictionary<BindableProperty, BindingInfo> dictionary = new Dictionary<BindableProperty, BindingInfo>(this.bindings);
+            Dictionary<BindableProperty, BindingInfo> dictionary = new Dictionary<BindableProperty, BindingInfo>(this.PropertyStates);
             foreach (KeyValuePair<BindableProperty, BindingInfo> pair in dictionary)
             {
-                if (pair.Value.Binding != null)
+                if (pair.Value.valueExpression != null)
                 {
-                    this.SetBinding(pair.Key, pair.Value.Binding);
+                    this.SetValueExpression(pair.Key, pair.Value.valueExpression);
                 }
-                if (pair.Value.TypedBindings != null)
+                if (pair.Value.typedValueExpressions != null)
                 {
-                    Dictionary<Type, BindingEntry> dictionary2 = new Dictionary<Type, BindingEntry>(pair.Value.TypedBindings);
+                    Dictionary<Type, BindingEntry> dictionary2 = new Dictionary<Type, BindingEntry>(pair.Value.typedValueExpressions);
                     foreach (KeyValuePair<Type, BindingEntry> pair2 in dictionary2)
                     {
-                        this.SetTypedBinding(pair.Key, pair2.Key, pair2.Value);
+                        this.SetTypedValueExpression(pair.Key, pair2.Key, pair2.Value);
                     }
                 }
             }

@@ -293,11 +293,11 @@ namespace App.Layout.GridPanel
         /// </summary>
         private int _getRowSpan(GuiElement element)
         {
-            return element.gei(GridLayout.RowSpanProperty, typeof(GridLayout)) ? (int)element.gef(GridLayout.RowSpanProperty, typeof(GridLayout)) : 1;
+            return element.HasAttachedValue(GridLayout.RowSpanProperty, typeof(GridLayout)) ? (int)element.GetAttachedValue(GridLayout.RowSpanProperty, typeof(GridLayout)) : 1;
         }
         private int _getColumnSpan(GuiElement element)
         {
-            return element.gei(GridLayout.ColumnSpanProperty, typeof(GridLayout)) ? (int)element.gef(GridLayout.ColumnSpanProperty, typeof(GridLayout)) : 1;
+            return element.HasAttachedValue(GridLayout.ColumnSpanProperty, typeof(GridLayout)) ? (int)element.GetAttachedValue(GridLayout.ColumnSpanProperty, typeof(GridLayout)) : 1;
         }
         /// <summary>
         /// Row and column are 0 unless set, so children with no position all land in the first
@@ -305,11 +305,11 @@ namespace App.Layout.GridPanel
         /// </summary>
         private int _getRow(GuiElement element)
         {
-            return element.gei(GridLayout.RowProperty, typeof(GridLayout)) ? (int)element.gef(GridLayout.RowProperty, typeof(GridLayout)) : 0;
+            return element.HasAttachedValue(GridLayout.RowProperty, typeof(GridLayout)) ? (int)element.GetAttachedValue(GridLayout.RowProperty, typeof(GridLayout)) : 0;
         }
         private int _getColumn(GuiElement element)
         {
-            return element.gei(GridLayout.ColumnProperty, typeof(GridLayout)) ? (int)element.gef(GridLayout.ColumnProperty, typeof(GridLayout)) : 0;
+            return element.HasAttachedValue(GridLayout.ColumnProperty, typeof(GridLayout)) ? (int)element.GetAttachedValue(GridLayout.ColumnProperty, typeof(GridLayout)) : 0;
         }
         public aiq.GridRowDefinitionCollection RowDefines => (aiq.GridRowDefinitionCollection)gec(GridLayout.RowDefinesProperty);
 

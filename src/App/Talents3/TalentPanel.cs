@@ -30,6 +30,12 @@ namespace App.Talents3
 {
 	internal class TalentPanel : ViewModelBase, IDisposable
 	{
+		// Callers in this class name SetValue SetData.
+		private void SetData(BindableProperty property, object value)
+		{
+			SetValue(property, value);
+		}
+
 		//技能ItemIconName1
 		public static BindableProperty ItemIconName1 = BindableProperty.Register("ItemIconName1", typeof(string), typeof(TalentPanel), new PropertyMetadata(null));
 		//ItemIcon_Atlas1
