@@ -101,11 +101,11 @@ namespace Docking
 		public override LayoutSize MeasureOverride(LayoutSize available)
 		{
 			LayoutSize size = available;
-			if (base.geh(GuiElement.WidthProperty))
+			if (base.HasLocalValue(GuiElement.WidthProperty))
 			{
 				size.Width = this.Width;
 			}
-			if (base.geh(GuiElement.HeightProperty))
+			if (base.HasLocalValue(GuiElement.HeightProperty))
 			{
 				size.Height = this.Height;
 			}

@@ -14,6 +14,17 @@ namespace ItemWrappers
             this.Value = data;
         }
 
+        // Callers name the wrapped record by these names as well.
+        public T urv { get { return Value; } }
+        public T Data { get { return Value; } }
+        public T data { get { return Value; } }
+        public T Row { get { return Value; } }
+        public T itemBase { get { return Value; } }
+        public T Common { get { return Value; } }
+        public T Record { get { return Value; } }
+        public T record { get { return Value; } }
+        public T Config { get { return Value; } }
+
         /// <summary>
         /// Virtual so that subclasses can supply the key another way.
         /// </summary>

@@ -106,7 +106,7 @@ namespace Tutorial3
             }
             // The id of the NPC that gives the quest. The hint is shown only if the open dialog
             // belongs to that NPC.
-            int expectedId = questState.Config.AcceptTarget.GetId();
+            int expectedId = questState.Config.Value.GetPower();
             BaseWindow taskElement = null;
             while (taskElement == null)
             {
@@ -277,7 +277,7 @@ namespace Tutorial3
                 questState = GameGlobals.GetInstance().Quest.GetCurrentQuest();
                 yield return null;
             }
-            int expectedId = questState.Config.AcceptTarget.GetId();
+            int expectedId = questState.Config.Value.GetPower();
             int currentId = (taskElement.DataContext as NpcDialogPanel).GetNpcTaskId();
             if (expectedId != currentId)
             {

@@ -433,6 +433,7 @@ namespace Game.Items3
         /// </summary>
         private GameDefinitions.GameConstants2.ItemType _kind;
         public GameDefinitions.GameConstants2.ItemType GetKind() { return _kind; }
+        public GameDefinitions.GameConstants2.ItemType GetItemType() { return _kind; }
         public void SetKind(GameDefinitions.GameConstants2.ItemType value) { _kind = value; _serializedSize = 0; }
 
         private int _stat5;
@@ -468,6 +469,10 @@ namespace Game.Items3
             get { return _lv; }
             set { _lv = value; _serializedSize = 0; }
         }
+
+        // Callers name the id and the level in this form as well.
+        public int Id { get { return id; } }
+        public int Level { get { return lv; } }
 
         private int _stat12;
         public int GetStat12() { return _stat12; }
