@@ -54,13 +54,13 @@ namespace BattleSkillAttack
             }
             base.Initialize(battleSkill, skillData);
 
-            var casterCell2 = battleSkill.GetContext().zor().GetBattleData().Unit;
+            var casterCell2 = battleSkill.GetContext().Owner.GetBattleData().Unit;
             var targetCell2 = accd.GetTargets()[0].GetBattleData().Unit;
             // The caster turns to face the first target only when aacb differs between the two
             // units.
             if (casterCell2.aacb != targetCell2.aacb)
             {
-                battleSkill.GetContext().zor().SetRotation(Quaternion.LookRotation(accd.GetTargets()[0].GetPosition() - battleSkill.GetContext().zor().GetPosition()));
+                battleSkill.GetContext().Owner.SetRotation(Quaternion.LookRotation(accd.GetTargets()[0].GetPosition() - battleSkill.GetContext().Owner.GetPosition()));
             }
             if (skillData.m_Attack.m_projectileHits.Length > 0)
             {

@@ -23,7 +23,7 @@ namespace Inheritance
         /// </summary>
         private void ClickLeftButton(StateButton btn)
         {
-            if (viewModel.CurrentItem != null && viewModel.RightItem != null && viewModel.CurrentItem.Id == viewModel.RightItem.Id)
+            if (viewModel.CurrentItem != null && viewModel.RightItem != null && viewModel.CurrentItem.PartnerId == viewModel.RightItem.PartnerId)
             {
                 viewModel.ResetSide(false);
                 viewModel.RightItem = null;
@@ -51,7 +51,7 @@ namespace Inheritance
         /// </summary>
         private void ClickRightButton(StateButton btn)
         {
-            if (viewModel.CurrentItem != null && viewModel.LeftItem != null && viewModel.CurrentItem.Id == viewModel.LeftItem.Id)
+            if (viewModel.CurrentItem != null && viewModel.LeftItem != null && viewModel.CurrentItem.PartnerId == viewModel.LeftItem.PartnerId)
             {
                 viewModel.ResetSide(true);
                 viewModel.LeftItem = null;

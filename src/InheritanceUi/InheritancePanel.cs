@@ -48,6 +48,8 @@ namespace InheritanceUi
         public static BindableProperty RightCurStarPic;
         public static BindableProperty RightIsShowStarLv;
         public PartnerItemViewModel SelectedPartner;
+        // The window names the selected partner CurrentItem.
+        public PartnerItemViewModel CurrentItem { get { return SelectedPartner; } set { SelectedPartner = value; } }
         public PartnerItemViewModel LeftItem;
         public PartnerItemViewModel RightItem;
         public bool ShowWarning;

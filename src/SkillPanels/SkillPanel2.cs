@@ -199,7 +199,7 @@ namespace SkillPanels
 		{
 			this.StudyRequested = true;
 			SkillPanelController controller = base.DataContext as SkillPanelController;
-			RequestSender.GetInstance().SendTripleRequestC(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedSkill.tpr, controller.SelectedCharacter.tox.usg);
+			RequestSender.GetInstance().SendTripleRequestC(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedSkill.itemIndex, controller.SelectedCharacter.tox.usg);
 		}
 		
 		/// <summary>

@@ -89,6 +89,11 @@ namespace Skills
             get { return controller; }
         }
 
+        public ActorController GetCaster()
+        {
+            return controller;
+        }
+
         #region private
 
         private static bool __Isvalid(SkillPhaseBase skill)

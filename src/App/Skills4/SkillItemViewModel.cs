@@ -33,6 +33,8 @@ namespace App.Skills4
 		public TabType tabType;
 		public int itemIndex;
 		public int stackCount;
+		// Callers name skillData tpp as well.
+		public RewardEntry tpp { get { return skillData; } }
 
 		/// <summary>
 		/// Throws when no skill is bound, because skillData is then null.

@@ -54,11 +54,11 @@ namespace Phases.Base {
         }
 
         public Transform GetSpawnTransform(EffectSpawnPoint point) {
-            return ResolveSpawnTransform (point, null, GetContext ().Owner ());
+            return ResolveSpawnTransform (point, null, GetContext ().Owner);
         }
 
         public Transform GetSpawnTransform(EffectSpawnPoint point, string customPoint) {
-            return ResolveSpawnTransform (point, customPoint, GetContext ().Owner ());
+            return ResolveSpawnTransform (point, customPoint, GetContext ().Owner);
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace Phases.Base {
         /// Wraps the single actor in a one-element array so the static resolver can index it.
         /// </summary>
         public Transform ResolveSpawnTransform(EffectSpawnPoint point, string customPoint, ActorController targetActor) {
-            return ResolveSpawnTransform (point, GetContext ().Owner (), new ActorController[] { targetActor }, customPoint);
+            return ResolveSpawnTransform (point, GetContext ().Owner, new ActorController[] { targetActor }, customPoint);
         }
 
         public Transform ResolveEffectTransform(SkillEffectData info, ActorController targetActor) {
