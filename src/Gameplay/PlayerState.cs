@@ -56,6 +56,12 @@ public class PlayerState
 		public int SelectedCollectionId;
 		public List<App.Emotes.EmoteSlot> CollectionItems;
 
+		// Callers name the fields in declaration order wer, wes, wet: wes is the collection
+		// level, wer its experience.
+		public int wer { get { return CollectionSlots; } set { CollectionSlots = value; } }
+		public int wes { get { return SelectedCollectionId; } set { SelectedCollectionId = value; } }
+		public List<App.Emotes.EmoteSlot> wet { get { return CollectionItems; } }
+
 		public CollectionState()
 		{
 			CollectionItems = new List<App.Emotes.EmoteSlot>();
@@ -69,6 +75,13 @@ public class PlayerState
 		public int MountCount;
 		public int MountSlots;
 		public List<App.Mails.MailEntry> MountList;
+
+		// Callers name the fields in declaration order wen, weo, wep, weq: wen is the ridden
+		// mount id, weo the ride flags and wep 1 while a mount is ridden.
+		public int wen { get { return SelectedMountId; } set { SelectedMountId = value; } }
+		public int weo { get { return MountCount; } set { MountCount = value; } }
+		public int wep { get { return MountSlots; } set { MountSlots = value; } }
+		public List<App.Mails.MailEntry> weq { get { return MountList; } }
 
 		public MountState()
 		{

@@ -83,7 +83,7 @@ namespace App.GodUi
             if (lv == 0)
                 lv = 1;
             var skillCosts = GameGlobals.abht().GetDataManager().vid().GetItem(lv);
-            int cost = (int)(skillCosts.Value.GetAmount() * model.CurrentCharacter.CharacterInfo.utm.afvd().adns());
+            int cost = (int)(skillCosts.Value.GetAmount() * model.CurrentCharacter.CharacterInfo.utm.GetEffect().adns());
             int money = GameGlobals.abht().GetLocalPlayerState().wbz(WalletType.POTENTIAL);
             string text = GameGlobals.abht().GetDataManager().vje().vcj("ziyuanbuzu-xingyundazhuanpan");
 

@@ -18,6 +18,12 @@ namespace App.Teams
         public int Power;
         public bool IsFromBattle;
         public int Tag;
+
+        // Callers name fields by their obfuscated names, given in declaration order from utm.
+        public UnitData.UnitRecord utm { get { return Formation; } }
+        public int utp { get { return TeamId; } }
+        public int uts { get { return Position; } }
+        public int utx { get { return Tag; } }
         public PartyRoster(int teamId, int memberId, int slotIndex, int position, int flags)
         {
             Bootstrapper.Bootstrap3.atbt();
