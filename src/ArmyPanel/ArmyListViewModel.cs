@@ -57,10 +57,10 @@ namespace ArmyPanel
             SubscriptionGroup obj = subscriptions;
             string armyListInfoRes = MessageKeys.abay;
             // Both handlers stay subscribed until Dispose calls UnsubscribeAll.
-            obj.aawg(armyListInfoRes, new Action<ArmyEvent>(this.OnArmyListInfo));
+            obj.SubscribeDefault(armyListInfoRes, new Action<ArmyEvent>(this.OnArmyListInfo));
             SubscriptionGroup obj2 = subscriptions;
             string armyListChangeRank = MessageKeys.abbe;
-            obj2.aawg(armyListChangeRank, new Action<ArmyEvent>(this.OnArmyRankChanged));
+            obj2.SubscribeDefault(armyListChangeRank, new Action<ArmyEvent>(this.OnArmyRankChanged));
         }
 
         public void Reset()

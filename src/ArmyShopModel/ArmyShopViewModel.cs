@@ -71,7 +71,7 @@ namespace ArmyShopModel
             this.subscriptions = new SubscriptionGroup();
             SubscriptionGroup obj = this.subscriptions;
             string idd = MessageKeys.abaz;
-            obj.aawg(idd, new Action<ArmyEvent>(this.OnArmyBaseInfo));
+            obj.SubscribeDefault(idd, new Action<ArmyEvent>(this.OnArmyBaseInfo));
         }
 
         public void Reset()

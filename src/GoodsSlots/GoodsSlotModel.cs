@@ -22,6 +22,8 @@ namespace GoodsSlots
         public static BindableProperty Quality;
         public ItemSlot2 Item;  //铭石
         public int RequiredCount;
+        // Callers name Item uaw (its obfuscated name, by declaration order from uar).
+        public ItemSlot2 uaw { get { return Item; } }
         #endregion
 
         #region 构造函数

@@ -238,8 +238,8 @@ namespace InheritanceUi
             this.model  = model;
             partnerEvents = new SubscriptionGroup();
             // Both subscriptions live for the panel's lifetime and are released only in Dispose.
-            partnerEvents.aawg(MessageKeys.CombatInfo, new Action<ArmyEvent>(OnCombatInfo));
-            partnerEvents.aawg(MessageKeys.PartnerUpdate, new Action<ArmyEvent>(OnSelectionChanged));
+            partnerEvents.SubscribeDefault(MessageKeys.CombatInfo, new Action<ArmyEvent>(OnCombatInfo));
+            partnerEvents.SubscribeDefault(MessageKeys.PartnerUpdate, new Action<ArmyEvent>(OnSelectionChanged));
         }
 
         public void LoadInheritance(ArmyEvent eventArgs)
@@ -252,7 +252,7 @@ namespace InheritanceUi
             // starts from blank slots.
             ResetSide(true);
             ResetSide(false);
-            selectionEvents.aawg(MessageKeys.abag, new Action<ArmyEvent>(OnSelectionChanged));
+            selectionEvents.SubscribeDefault(MessageKeys.abag, new Action<ArmyEvent>(OnSelectionChanged));
         }
 
         /// <summary>

@@ -66,7 +66,7 @@ namespace MyArmyModel
             this.subscriptions = new SubscriptionGroup();
             SubscriptionGroup obj = this.subscriptions;
             string armyMemberInfoRes = MessageKeys.abbc;
-            obj.aawg(armyMemberInfoRes, new Action<ArmyEvent>(this.OnArmyMemberInfo));
+            obj.SubscribeDefault(armyMemberInfoRes, new Action<ArmyEvent>(this.OnArmyMemberInfo));
         }
 
         /// <summary>

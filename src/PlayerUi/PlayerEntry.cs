@@ -19,6 +19,8 @@ namespace PlayerUi
         public static BindableProperty HaveChat = BindableProperty.Register("HaveChat", typeof(GuiCore.Visibility), typeof(PlayerEntry), new PropertyMetadata(GuiCore.Visibility.Hidden));
         public static BindableProperty ChatCountText = BindableProperty.Register("ChatCount", typeof(string), typeof(PlayerEntry), new PropertyMetadata(""));
         public FriendEntry Info;
+        // Callers name Info Entry as well.
+        public FriendEntry Entry { get { return Info; } }
         public int ChatCount = 0;
         public bool HasRead = false;
 

@@ -31,8 +31,8 @@ namespace SoulModels
             this.subscriptions = new SubscriptionGroup();
             // The gauge is redrawn on each network time tick and on every change to the main
             // player's vitality.
-            this.subscriptions.aawg(MessageKeys.NetTimeIndex, new Action<ArmyEvent>(this.OnVitalityChanged));
-            this.subscriptions.aawg(MessageKeys.MainPlayerVitChanged, new Action<ArmyEvent>(this.OnVitalityChanged));
+            this.subscriptions.SubscribeDefault(MessageKeys.NetTimeIndex, new Action<ArmyEvent>(this.OnVitalityChanged));
+            this.subscriptions.SubscribeDefault(MessageKeys.MainPlayerVitChanged, new Action<ArmyEvent>(this.OnVitalityChanged));
             // Fills the gauge once right away instead of waiting for the first event; the handler
             // ignores its argument, so null is fine.
             this.OnVitalityChanged(null);

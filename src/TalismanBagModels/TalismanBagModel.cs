@@ -79,14 +79,14 @@ namespace TalismanBagModels
             {
                 call = new Action<ArmyEvent>(this.OnTalismanInfo);
             }
-            group.aawg(eventName, call);
+            group.SubscribeDefault(eventName, call);
             SubscriptionGroup group2 = this.subscriptions;
             string str2 = "talisman:change";
             if (action2 == null)
             {
                 action2 = new Action<ArmyEvent>(this.OnTalismanChange);
             }
-            group2.aawg(str2, action2);
+            group2.SubscribeDefault(str2, action2);
         }
 
         public void Dispose()

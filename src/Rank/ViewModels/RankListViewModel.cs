@@ -164,7 +164,7 @@ namespace Rank.ViewModels
                 return;
             }
             string text = "";
-            System.Int32 num = this.FindMyRank(record.RankList);
+            System.Int32 num = this.FindMyRank(record.Ranks);
             if (num <= 0)
             {
                 text = App.GameGlobals.GetInstance().GetCurrentUserData().Localize("paihangbang-weishangbang");
@@ -177,7 +177,7 @@ namespace Rank.ViewModels
             System.Collections.Generic.List<Rank.Pages.RankPage> list = new System.Collections.Generic.List<Rank.Pages.RankPage>();
             // Rounds up to whole pages of 10: 25 entries give 3 pages (10, 10, 5), 20 give 2, and
             // 0 give 0, so no page is selected.
-            int num2 = (record.RankList.Entries().Count % 10 == 0) ? (record.RankList.Entries().Count / 10) : (record.RankList.Entries().Count / 10 + 1);
+            int num2 = (record.Ranks.Entries().Count % 10 == 0) ? (record.Ranks.Entries().Count / 10) : (record.Ranks.Entries().Count / 10 + 1);
             this.SetValue(Rank.ViewModels.RankListViewModel.TotalPage, num2);
             int num3 = 0;
             for (int i = 0; i < num2; i++)
@@ -185,20 +185,20 @@ namespace Rank.ViewModels
                 System.Collections.Generic.List<Ranking.RankEntry> list2 = new System.Collections.Generic.List<Ranking.RankEntry>();
                 for (int j = 0; j < 10; j++)
                 {
-                    if (num3 >= record.RankList.Entries().Count)
+                    if (num3 >= record.Ranks.Entries().Count)
                     {
                         break;
                     }
-                    list2.Add(record.RankList.Entries()[num3]);
+                    list2.Add(record.Ranks.Entries()[num3]);
                     num3++;
                 }
                 if (list2.Count <= 0)
                 {
                     break;
                 }
-                list.Add(new Rank.Pages.RankPage(list2, record.RankList.RankType(), i));
+                list.Add(new Rank.Pages.RankPage(list2, record.Ranks.RankType(), i));
             }
-            this.SetValue(this.GetPageSourceProperty(record.RankList.RankType()), list);
+            this.SetValue(this.GetPageSourceProperty(record.Ranks.RankType()), list);
             if (list.Count > 0)
             {
                 this.SetValue(Rank.ViewModels.RankListViewModel.CurrentPage, list[0]);
