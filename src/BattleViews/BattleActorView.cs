@@ -53,6 +53,11 @@ namespace BattleViews
 		private GameObject m_skillEffect;
 		public bool isPlayerControlled;
 		public bool isFinished;
+		/// <summary>
+		/// Set by tutorials: while true, OnSkillUsed ignores the skill button.
+		/// </summary>
+		public bool IsLocked;
+		private bool interactable = true;
 		private int m_oldSkillValue;
 
 		private SkillProgressType m_skillProgressType;
@@ -656,11 +661,23 @@ namespace BattleViews
 		}
 
 		/// <summary>
+		/// Tutorials turn the skill button off and on again; while off, OnSkillUsed does nothing.
+		/// </summary>
+		public void SetInteractable(bool value)
+		{
+			this.interactable = value;
+		}
+
+		/// <summary>
 		/// Only fires when energy is full, health is positive and the ready effect was started, so
 		/// a second use before energy refills is ignored.
 		/// </summary>
 		public void OnSkillUsed()
 		{
+			if (this.IsLocked || !this.interactable)
+			{
+				return;
+			}
 			if (!this.isPlayerControlled || this.isFinished)
 			{
 				return;

@@ -100,6 +100,8 @@ namespace PartnerFoster {
     public bool IsDirty;
     //当前展示的就是选中的
     public bool IsCurrentSelected;
+    // True from a training request until its result is saved or cancelled (set by PartnerTab).
+    public bool IsLockBtn;
     private bool refreshBase;
 
     public static void Dummy() {

@@ -30,5 +30,11 @@ namespace App.Effects
         public bool ignoreParentRotation;          ///< 为 true 时特效节点的方向不叠加绑定节点的旋转
         public int layer = Layers.Effect;                   ///< 特效节点控制的渲染层
         public System.Object context;             ///< 特效上下文，用于对本特效节点发送消息
+
+        // Callers name some fields by their obfuscated names (declaration order from aaun).
+        public GameObject aaun { get { return prefab; } set { prefab = value; } }
+        public Vector3 aaur { get { return localOffset; } set { localOffset = value; } }
+        public Vector3 aaus { get { return worldOffset; } set { worldOffset = value; } }
+        public Quaternion aaut { get { return rotation; } set { rotation = value; } }
     }
 }

@@ -57,14 +57,14 @@ namespace App.Partners.Ui
 
         void EnterEquip(StateButton btn)
         {
-            EquipEnchantPanel.CharacterIdToSelect = (DataContext as PartnerFosterView).NowSelectPartnerID;
+            EquipEnchantPanel.CharacterIdToSelect = (DataContext as PartnerFosterView).SelectedId;
             GameGlobals.abht().GetGuiManager().OpenArmor();
             HidePlayerTab();
         }
 
         void EnterSkill(StateButton btn)
         {
-            SkillPanelController.PreviewSkillId = (DataContext as PartnerFosterView).NowSelectPartnerID;
+            SkillPanelController.PreviewSkillId = (DataContext as PartnerFosterView).SelectedId;
             GameGlobals.abht().GetGuiManager().OpenSkill();
             HidePlayerTab();
         }
@@ -77,7 +77,7 @@ namespace App.Partners.Ui
 
         void NormalFoster(StateButton btn)
         {
-            DoFoster(PlayerTabDataContext.NowSelectPartnerID, 1);
+            DoFoster(PlayerTabDataContext.SelectedId, 1);
         }
 
         void VipFoster(StateButton btn)
@@ -90,7 +90,7 @@ namespace App.Partners.Ui
             }
             else
             {
-                DoFoster(PlayerTabDataContext.NowSelectPartnerID, 2);
+                DoFoster(PlayerTabDataContext.SelectedId, 2);
             }
         }
 
@@ -98,7 +98,7 @@ namespace App.Partners.Ui
         {
             // The request uses NowSelectPartnerID, not the id argument; callers pass the same
             // value.
-            RequestSender.GetInstance().SendPairRequestM(PlayerTabDataContext.NowSelectPartnerID, tpye);
+            RequestSender.GetInstance().SendPairRequestM(PlayerTabDataContext.SelectedId, tpye);
             // Buttons stay locked until the result is saved or cancelled, which are the only
             // places here that unlock them.
             this.PlayerTabDataContext.IsLockBtn = true;
@@ -115,7 +115,7 @@ namespace App.Partners.Ui
 
         void Save(StateButton btn)
         {
-            RequestSender.GetInstance().SendIdRequestL(PlayerTabDataContext.NowSelectPartnerID);
+            RequestSender.GetInstance().SendIdRequestL(PlayerTabDataContext.SelectedId);
             PlayerTabDataContext.SetSaveCancelVisible(false);
             PlayerTabDataContext.IsLockBtn = false;
 
@@ -138,12 +138,12 @@ namespace App.Partners.Ui
         {
             var dataProxy = GameGlobals.abht().GetCurrentUserData();
             var _context = (PartnerFosterView)DataContext;
-            var currentPartner = GameGlobals.abht().GetDataManager().vjh().GetItem(_context.NowSelectPartnerID);
+            var currentPartner = GameGlobals.abht().GetDataManager().vjh().GetItem(_context.SelectedId);
 
             // Release happens only after OK in the confirmation; Cancel sends nothing.
             GameGlobals.abht().GetGuiManager().OpenMessageBox(dataProxy.LocalizeFormat("confirm-discardpartner", new object[] { "petname", currentPartner.Value.name }), MessageBox2.ButtonType.OKCancel, () =>
             {
-                RequestSender.GetInstance().SendPartnerDisband(_context.NowSelectPartnerID);
+                RequestSender.GetInstance().SendPartnerDisband(_context.SelectedId);
             }, null, null);
         }
 
