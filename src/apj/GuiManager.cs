@@ -2735,7 +2735,7 @@ namespace apj
                     {
                         // Numbers drift horizontally away from the attacking side: -100 for
                         // attackers, +100 otherwise.
-                        int direction = (record.Actor.GetBattleData().Team.Side == x.Game.BattleField.Side.Attacker) ? -1 : 1;
+                        int direction = (record.Actor.GetBattleData().Unit.Side == x.Game.BattleField.Side.Attacker) ? -1 : 1;
                         Effects.Offset.OffsetEffect offset = new Effects.Offset.OffsetEffect(new UnityEngine.Vector2(1f, 1f), new UnityEngine.Vector2((float)(direction * 100), 250f), new UnityEngine.Vector2(0f, -350f), new UnityEngine.Vector2(150f, 250f));
                         Effects.ColorTween.TweenColorEffect fade = new Effects.ColorTween.TweenColorEffect(color, new UnityEngine.Color(color.r, color.g, color.b, 0f), 0.8f, 0f, x.Game.EasingType.CubicIn);
                         Effects.ScaleTween.TweenScaleEffect scale = new Effects.ScaleTween.TweenScaleEffect(1f, 2f, 0.5f, 0f, x.Game.EasingType.ElasticOut);
