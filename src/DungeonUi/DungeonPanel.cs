@@ -202,9 +202,9 @@ namespace DungeonUi
                 if (obj != null)
                 {
                     SavedDungeonState saved = (SavedDungeonState)obj;
-                    mode = saved.InstanceType;
-                    elitePageNumber = saved.ElitePageNumber;
-                    normalPageNumber = saved.NormalPageNumber;
+                    mode = saved.Mode;
+                    elitePageNumber = saved.ElitePage;
+                    normalPageNumber = saved.NormalPage;
                     SetValue(NormalCurrPage, (object)normalPages[normalPageNumber - 1]);
                     SetValue(NormalPage, (object)(normalPageNumber - 1));
                     // The saved elite page is applied only if elite pages exist. The saved normal

@@ -45,11 +45,11 @@ namespace ItemTooltips
 				imgName ="ICON-huobi-"+GameHelpers.GetWalletIconKey((int)GameHelpers.ToWalletType(equipId));
 				itemName = ColorPalette.CyanColor+GameHelpers.GetWalletLabel((int)GameHelpers.ToWalletType(equipId), false) + ColorPalette.DefaultColor+" x "+num;
 			}
-			this.SetPVal (IconAtlars,iconAtlars);
-			this.SetPVal (ItemIcon,imgName);
-			this.SetPVal (ItemName,itemName);
+			this.SetValue (IconAtlars,iconAtlars);
+			this.SetValue (ItemIcon,imgName);
+			this.SetValue (ItemName,itemName);
 			// Quality is bound as a colour string from the player tools, not as the raw number.
-			this.SetPVal (Quality,GameGlobals.GetInstance().GetLocalPlayerState().Tools.GetQualityColor(quality));
+			this.SetValue (Quality,GameGlobals.GetInstance().GetLocalPlayerState().Tools.GetQualityColor(quality));
 		}
 
 		static ItemDisplay(){

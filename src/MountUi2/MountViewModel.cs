@@ -984,8 +984,8 @@ namespace MountUi2
 			// Stores the slot index so OnMountInfoUpdated can reselect the same skill after a
 			// refresh.
 			this.selectedSkillIndex = GameGlobals.abht().GetLocalPlayerController().abmt.IndexOfCollectionEntry(skill.SourceSkill.EmoteId);
-			this.geb(MountViewModel.CurSkillIcon, skill.SourceSkill.EmoteData.Value.icon);
-			this.geb(MountViewModel.CurSkillDesc, ColorPalette.OrangeColor + skill.SourceSkill.EmoteData.Value.desc);
+			this.geb(MountViewModel.CurSkillIcon, skill.SourceSkill.EmoteData.Value.Icon);
+			this.geb(MountViewModel.CurSkillDesc, ColorPalette.OrangeColor + skill.SourceSkill.EmoteData.Value.Description);
 			int value = skill.SourceSkill.EmoteData.Value.value;
 			// The effect value is use count times the per-point value. For example, 3 points at 5
 			// each show 15.
@@ -997,7 +997,7 @@ namespace MountUi2
 			this.geb(MountViewModel.CurSkillEffect, text);
 			text = skill.SourceSkill.UseCount.ToString();
 			text += "/";
-			text += skill.SourceSkill.EmoteData.Value.lv.ToString();
+			text += skill.SourceSkill.EmoteData.Value.Level.ToString();
 			this.geb(MountViewModel.CurSkillLevel, text);
 			string text2 = GameGlobals.abht().GetDataManager().vje().Localize("zuoqi-chengzhangzhi");
 			LevelEntry entry = GameGlobals.abht().GetDataManager().vlz().GetItem(GameGlobals.abht().GetLocalPlayerController().abmt.Collection.wes).Value;

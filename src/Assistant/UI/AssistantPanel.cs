@@ -253,7 +253,7 @@ namespace Assistant.UI
                         if (_mapId != 1001 && _mapId != 1002)
                         {
                             SavedDungeonState _uiInstanceTypeInfoTemp = new SavedDungeonState();
-                            _uiInstanceTypeInfoTemp.dungeonType = GameConstants2.InstanceType.Elite;
+                            _uiInstanceTypeInfoTemp.Mode = GameConstants2.InstanceType.Elite;
                             GameGlobals.GetInstance().GetUiManager().ActivateSubWindow("init:UIDungeon", _uiInstanceTypeInfoTemp);
                         }
                         GameGlobals.GetInstance().GetGuiManager().OpenEliteDungeonList();

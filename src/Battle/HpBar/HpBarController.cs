@@ -41,11 +41,11 @@ namespace Battle.HpBar
             // hp, or from the current hp when the saved value is zero.
             hpItem.SubscribeDefault(MessageKeys.BattleActorReady, new Action<ArmyEvent>((e) => {
                 RecordBase record = (RecordBase)(object)e;
-                if (this.actor != record.actor)
+                if (this.actor != record.Actor)
                 {
                     return;
                 }
-                this.actor = record.actor;
+                this.actor = record.Actor;
                 this.hp = this.actor.GetBattleData().Attribute.saveCurHp;
                 if (this.actor.GetBattleData().Attribute.saveCurHp == 0)
                 {

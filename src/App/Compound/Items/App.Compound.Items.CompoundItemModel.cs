@@ -76,8 +76,8 @@ namespace App.Compound.Items
             {
                 this.SetValue(CompoundItemModel.Atlas, "Boss_Gray");
             }
-            this.SetValue(CompoundItemModel.FantasticIcon, this.SourceItem.MailData.Value.icon);
-            this.SetValue(CompoundItemModel.FantasticName, global::App.Text2.ColorPalette.YellowColor + this.SourceItem.MailData.Value.name);
+            this.SetValue(CompoundItemModel.FantasticIcon, this.SourceItem.MailData.Value.Icon);
+            this.SetValue(CompoundItemModel.FantasticName, global::App.Text2.ColorPalette.YellowColor + this.SourceItem.MailData.Value.Name);
             this.SetValue(CompoundItemModel.Unlock, global::App2.GuiCore.Visibility.Visible);
 		}
 

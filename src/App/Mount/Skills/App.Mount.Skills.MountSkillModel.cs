@@ -27,18 +27,18 @@ namespace App.Mount.Skills
 		/// </summary>
 		public void RefreshSkill()
 		{
-			SetValue(MountSkillIcon, SourceSkill.EmoteData.Value.icon);
+			SetValue(MountSkillIcon, SourceSkill.EmoteData.Value.Icon);
 
 			// The level text is the use count over the data level. For example, a UseCount of 3
 			// and an lv of 5 give "3/5".
 			string level = SourceSkill.UseCount.ToString();
 			level += "/";
 
-			level += SourceSkill.EmoteData.Value.lv.ToString();
+			level += SourceSkill.EmoteData.Value.Level.ToString();
 			SetValue(SkillLevel, level);
 
 			// The skill name label shows the data's desc field, not a name field.
-			SetValue(SkillName, SourceSkill.EmoteData.Value.desc);
+			SetValue(SkillName, SourceSkill.EmoteData.Value.Description);
 		}
 
 		static MountSkillModel()
