@@ -53,6 +53,8 @@ namespace SceneManagement
 		public static readonly int LastSceneIdBase = 3999;
 		public Vector3? PendingSpawnPosition;
 		public bool m_isSceneLoading;
+		// Callers name m_isSceneLoading acaa (its obfuscated name).
+		public bool acaa { get { return m_isSceneLoading; } }
 		private Spawner m_curSceneSpawner;
 		private Spawner m_curSeamlessSpawner;
 		private Dictionary<string, TriggerArea> m_areaComDic;
@@ -74,7 +76,7 @@ namespace SceneManagement
 			{
 				m_latestTownSceneId = m_nextSceneId;
 			}
-			ResolveAndLoad(data.SceneInstance.GetMapCell().sceneId, data.SceneInstance.GetMapCell().GetTargetPosition(), data.SceneInstance.GetMapCell().GetState());
+			ResolveAndLoad(data.SceneInstance.GetMapCell().sceneId, data.SceneInstance.GetMapCell().GetPosition(), data.SceneInstance.GetMapCell().GetKind());
 
 		}
 

@@ -26,7 +26,7 @@ namespace WorldMap
         /// </summary>
         public void PositionInThereElement()
         {
-            int currMapID = GameGlobals.Get().GetGameFlow().GetCurrMapID();
+            int currMapID = GameGlobals.Get().GetGameFlow().GetCurrentSceneId();
             GuiElement mapNode = this.FindChildElement(currMapID.ToString());
             GuiElement bianShen = this.FindChildElement("InThere");
 

@@ -43,7 +43,7 @@ namespace App.Explore
         /// </summary>
         private void EnterExplore1(global::Controls.StateButton btn)
         {
-            if (this.panel.RushState.CurrentIndex != 0 && this.panel.RushState.CurrentIndex != this.panel.Reward1Index)
+            if (this.panel.RushState.AnswerId != 0 && this.panel.RushState.AnswerId != this.panel.Reward1Index)
             {
                 GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(this.localizer.LocalizeFormat("mijing-changjingqiehuan", new object[]
                 {
@@ -78,7 +78,7 @@ namespace App.Explore
         /// </summary>
         private void EnterExplore2(global::Controls.StateButton btn)
         {
-            if (this.panel.RushState.CurrentIndex != 0 && this.panel.RushState.CurrentIndex != this.panel.Reward2Index)
+            if (this.panel.RushState.AnswerId != 0 && this.panel.RushState.AnswerId != this.panel.Reward2Index)
             {
                 GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(this.localizer.LocalizeFormat("mijing-changjingqiehuan", new object[]
                 {
@@ -111,7 +111,7 @@ namespace App.Explore
         /// </summary>
         private void EnterExplore3(global::Controls.StateButton btn)
         {
-            if (this.panel.RushState.CurrentIndex != 0 && this.panel.RushState.CurrentIndex != this.panel.Reward3Index)
+            if (this.panel.RushState.AnswerId != 0 && this.panel.RushState.AnswerId != this.panel.Reward3Index)
             {
                 GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(this.localizer.LocalizeFormat("mijing-changjingqiehuan", new object[]
                {

@@ -122,9 +122,9 @@ namespace App.Cutscene.NpcTargetActions
                 global::Cutscene.Action.SetVisible.SetVisibleActionData data = this.actionData as global::Cutscene.Action.SetVisible.SetVisibleActionData;
 
                 // Without a model, this step does nothing.
-                if( this.Actor().GetModel() != null )
+                if( this.Actor().Target() != null )
                 {
-                    this.Actor().GetModel().SetVisible(data.Visible);
+                    this.Actor().Target().SetVisible(data.Visible);
                 }
 
                 yield break;
@@ -164,17 +164,17 @@ namespace App.Cutscene.EffectActions
                     param.worldOffset = config.m_effect.m_worldOffset;
 
                     // With no model, parent is left unset on the spawn info.
-                    if( this.Actor().GetModel() != null )
+                    if( this.Actor().Target() != null )
                     {
                         // Both custom spawn points attach to a named slot on this actor's model.
                         // Other spawn points attach to the model root.
                         if( config.m_effect.m_effectSpawnPoint == x.Game.EffectSpawnPoint.SelfCustom ||  config.m_effect.m_effectSpawnPoint == x.Game.EffectSpawnPoint.TargetCustom )  
                         {
-                            param.parent = this.Actor().GetModel().FindSlot(config.m_effect.m_customSpawnPoint).transform;
+                            param.parent = this.Actor().Target().FindSocket(config.m_effect.m_customSpawnPoint).transform;
                         }
                         else
                         {
-                            param.parent = this.Actor().GetModel().GetTransform();
+                            param.parent = this.Actor().Target().GetTransform();
                         }
                     }
 
@@ -479,7 +479,7 @@ namespace App.Cutscene.HideUiActions
         public override IEnumerator Run()
         {
                 // This calls GetModel without a null check, unlike the other actor steps here.
-                this.Actor().GetModel().Die();
+                this.Actor().Target().Die();
 
                 yield break;
             }
