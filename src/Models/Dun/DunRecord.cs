@@ -9,5 +9,9 @@ namespace Models.Dun
     public class DunRecord : RecordBase
     {
         public DamageEffect DamageEffect;
+
+        // Callers name DamageEffect Damage as well, and abef (its obfuscated name).
+        public DamageEffect Damage { get { return DamageEffect; } set { DamageEffect = value; } }
+        public DamageEffect abef { get { return DamageEffect; } set { DamageEffect = value; } }
     }
 }

@@ -88,26 +88,26 @@ namespace App.Quests.Manager
                     // An id not yet in the book builds a new entry from its config row; a known id
                     // only gets its state and step values overwritten.
                     QuestEntry oneChatrQuestData = null;
-                    oneChatrQuestData = this.FindQuest(responseData.GetItems()[i].apre());
+                    oneChatrQuestData = this.FindQuest(responseData.GetItems()[i].GetId());
                     if (oneChatrQuestData == null)
                     {
                         oneChatrQuestData = new QuestEntry();
-                        oneChatrQuestData.QuestId = responseData.GetItems()[i].apre();
+                        oneChatrQuestData.QuestId = responseData.GetItems()[i].GetId();
                         // IsHighLevel is true for ids at or above YellowQuestLimit, so 200000
                         // itself counts as high level.
                         oneChatrQuestData.IsHighLevel = oneChatrQuestData.QuestId >= YellowQuestLimit;
                         oneChatrQuestData.State = ToQuestState(responseData.GetItems()[i].state);                        //任务显示状态
-                        oneChatrQuestData.Config = GameGlobals.abht().GetDataManager().vil().GetItem(responseData.GetItems()[i].apre());                          //任务道具相关
+                        oneChatrQuestData.Config = GameGlobals.abht().GetDataManager().vil().GetItem(responseData.GetItems()[i].GetId());                          //任务道具相关
                         oneChatrQuestData.AcceptTargetId = oneChatrQuestData.Config.Value.GetPower();
                         oneChatrQuestData.CompleteTargetId = oneChatrQuestData.Config.Value.GetCost();
                         oneChatrQuestData.Type = this.ToQuestType(oneChatrQuestData.Config.Value.GetKind());
-                        if (responseData.GetItems()[i].apri() != null)
+                        if (responseData.GetItems()[i].GetPositions() != null)
                         {
-                            for (int j = 0; j < responseData.GetItems()[i].apri().Count; j++)
+                            for (int j = 0; j < responseData.GetItems()[i].GetPositions().Count; j++)
                             {
                                 QuestRequirement oneRecord = new QuestRequirement();
-                                oneRecord.RequiredItemId = responseData.GetItems()[i].apri()[j].apqv();
-                                oneRecord.RequiredItemCount = responseData.GetItems()[i].apri()[j].apqx();
+                                oneRecord.RequiredItemId = responseData.GetItems()[i].GetPositions()[j].GetX();
+                                oneRecord.RequiredItemCount = responseData.GetItems()[i].GetPositions()[j].GetY();
                                 oneChatrQuestData.Steps.Add(oneRecord);
                             }
                         }
@@ -118,12 +118,12 @@ namespace App.Quests.Manager
                         oneChatrQuestData.State = ToQuestState(responseData.GetItems()[i].state);
                         // Existing steps are overwritten by index, so this update assumes the
                         // server never sends more steps than the entry already holds.
-                        if (responseData.GetItems()[i].apri() != null)
+                        if (responseData.GetItems()[i].GetPositions() != null)
                         {
-                            for (int j = 0; j < responseData.GetItems()[i].apri().Count; j++)
+                            for (int j = 0; j < responseData.GetItems()[i].GetPositions().Count; j++)
                             {
-                                oneChatrQuestData.Steps[j].RequiredItemId = responseData.GetItems()[i].apri()[j].apqv();
-                                oneChatrQuestData.Steps[j].RequiredItemCount = responseData.GetItems()[i].apri()[j].apqx();
+                                oneChatrQuestData.Steps[j].RequiredItemId = responseData.GetItems()[i].GetPositions()[j].GetX();
+                                oneChatrQuestData.Steps[j].RequiredItemCount = responseData.GetItems()[i].GetPositions()[j].GetY();
                             }
                         }
                     }
