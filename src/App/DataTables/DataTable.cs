@@ -21,7 +21,7 @@ namespace App.DataTables
             {
                 int size = binaryReader.ReadInt32();
                 T item = new T();
-                ((object)item as Runtime2.MessageBase).__na389bba635cf807a0275be8a(binaryReader, size);
+                ((object)item as global::MessageBase).__na389bba635cf807a0275be8a(binaryReader, size);
                 items.Add(item);
             }
             dataList = items;
