@@ -238,7 +238,7 @@ namespace Actor
             Logging.DebugLog.LogInfo("change model: " + name);
             // Only the newest model change is allowed to run. An unfinished previous change is
             // stopped before a new one starts.
-            if (changeModelTask != null && !changeModelTask.IsFinished())
+            if (changeModelTask != null && !changeModelTask.IsDone())
             {
                 api.TaskManager.Instance().StopTask(changeModelTask, null);
             }
@@ -381,7 +381,7 @@ namespace Actor
                 yield break;
             }
 
-            while (!modelTask.IsFinished())
+            while (!modelTask.IsDone())
             {
                 yield return null;
             }
@@ -510,7 +510,7 @@ namespace Actor
             // model even if the load later fails.
             modelName = name;
 
-            while (!modelTask.IsFinished())
+            while (!modelTask.IsDone())
             {
                 yield return null;
             }
@@ -968,7 +968,7 @@ namespace Actor
         public bool IsModelReady()
         {
             // A stopped or completed model change counts as ready.
-            return changeModelTask == null || changeModelTask.IsFinished();
+            return changeModelTask == null || changeModelTask.IsDone();
         }
  
 
@@ -1176,7 +1176,7 @@ namespace Actor
             // Stored only so Dispose can stop it.
             weaponLoadTask = weaponTask;
 
-            while (!weaponTask.IsFinished())
+            while (!weaponTask.IsDone())
             {
                 yield return null;
             }

@@ -557,5 +557,45 @@ namespace BattleFlow
                 return 0f;
             }
         }
+
+        // The task interfaces' names: the sequencer starts the battle, has nothing to do per tick,
+        // is finished once the battle is unloaded, then exits the battle; a stop only releases
+        // the reward subscription.
+        public void OnStart()
+        {
+            Start();
+        }
+
+        public void Tick()
+        {
+            Resume();
+        }
+
+        public void Finish()
+        {
+            ExitBattle();
+        }
+
+        public void Stop(object reason)
+        {
+            OnExitEvent(reason);
+        }
+
+        public bool IsFinished
+        {
+            get {
+                return isUnloaded;
+            }
+        }
+
+        public object GetResult()
+        {
+            return CurrentResult;
+        }
+
+        float TaskHandle.__nbb88d4b141933c896edcaca5()
+        {
+            return Progress;
+        }
     }
 }

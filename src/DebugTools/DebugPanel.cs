@@ -203,7 +203,7 @@ namespace DebugTools
 			for (int j = 0; j < 10; j++)
 			{
 				var cesp = GameGlobals.GetInstance().GetBattleManager().RunBattle(record);
-				while (!cesp.IsFinished())
+				while (!cesp.IsDone())
 					yield return null;
 				yield return null;
 			}

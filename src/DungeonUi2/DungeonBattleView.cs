@@ -1,3 +1,5 @@
+using alt;
+using alu;
 using App;
 using App.Events;
 using ArmyEvents;
@@ -120,6 +122,38 @@ namespace DungeonUi2
         public string Name
         {
             get { return windowName; }
+        }
+
+        // The task interfaces' names: the view sends its request when started, is finished once
+        // the window is loaded, then hides the waiting indicator; a stop drops the subscription.
+        public void OnStart()
+        {
+            Show();
+        }
+
+        public void Tick()
+        {
+            Initialize();
+        }
+
+        public void Finish()
+        {
+            Hide();
+        }
+
+        public void Stop(object reason)
+        {
+            OnDisable(reason);
+        }
+
+        public bool IsFinished
+        {
+            get { return IsLoaded; }
+        }
+
+        public object GetResult()
+        {
+            return Name;
         }
     }
 }

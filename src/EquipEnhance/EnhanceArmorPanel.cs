@@ -197,7 +197,7 @@ namespace EquipEnhance
                                 SetValue(HasAddEnhanceCD, App2.GuiCore.Visibility.Visible);
                                 // Any running countdown is stopped before a new one starts, so two
                                 // coroutines never write CurCoolDown at once.
-                                if (CooldownHandle != null && !CooldownHandle.IsFinished())
+                                if (CooldownHandle != null && !CooldownHandle.IsDone())
                                 {
                                     TaskManager.Instance().StopTask(CooldownHandle, null);
                                 }
@@ -218,7 +218,7 @@ namespace EquipEnhance
                                 CurrentCooldown = addEnhanceNeedDiamanetLeftTime;
                                 SetValue(CurCoolDown, (float)CurrentCooldown);
                                 SetValue(MaxCoolDown, (float)CurrentCooldown);
-                                if (CooldownHandle != null && !CooldownHandle.IsFinished())
+                                if (CooldownHandle != null && !CooldownHandle.IsDone())
                                 {
                                     TaskManager.Instance().StopTask(CooldownHandle, null);
                                 }
@@ -309,7 +309,7 @@ namespace EquipEnhance
                 });
                 SetValue(CoolDown, str);
                 SetValue(HasAddEnhanceCD, App2.GuiCore.Visibility.Visible);
-                if (CooldownHandle != null && !CooldownHandle.IsFinished())
+                if (CooldownHandle != null && !CooldownHandle.IsDone())
                 {
                     TaskManager.Instance().StopTask(CooldownHandle, null);
                 }
@@ -325,7 +325,7 @@ namespace EquipEnhance
             SetValue(MaxCoolDown, (float)GameGlobals.Instance().GetLocalPlayerState().MaxEnhanceCooldownTime);
             this.CurrentCooldown = addEnhanceNeedDiamanetLeftTime;
             SetValue(CurCoolDown, (float)this.CurrentCooldown);
-            if (CooldownHandle != null && !CooldownHandle.IsFinished())
+            if (CooldownHandle != null && !CooldownHandle.IsDone())
             {
                 TaskManager.Instance().StopTask(CooldownHandle, null);
             }

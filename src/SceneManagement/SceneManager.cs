@@ -382,6 +382,37 @@ namespace SceneManagement
 				return null;
 			}
 
+			// The task interfaces' names for the members above.
+			public void OnStart()
+			{
+				__nceadf0fb36b1038d9f53138f();
+			}
+
+			public void Tick()
+			{
+				__n3d58f071e4e71428382a6e9b();
+			}
+
+			public void Finish()
+			{
+				__n7d16d7445de8e830c669fd98();
+			}
+
+			public bool IsFinished
+			{
+				get { return __n37f32c1df4678b7211424bea(); }
+			}
+
+			public void Stop(object reason)
+			{
+				__n248715e4ce50365bb1937b6f(reason);
+			}
+
+			public object GetResult()
+			{
+				return __n81952ffc9e83ffe5f6f8ac3e();
+			}
+
 			IEnumerator _TaskLevelLoadIEnumerator()
 			{
 				//等一会儿

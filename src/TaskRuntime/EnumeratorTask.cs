@@ -102,6 +102,11 @@ namespace TaskRuntime
             }
         }
 
+        public object GetResult()
+        {
+            return current;
+        }
+
         public float AcceptableTimeDelta
         {
             get

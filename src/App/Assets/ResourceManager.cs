@@ -212,6 +212,37 @@ namespace App.Assets
                 return result;
             }
 
+            // The task interfaces' names for the members above.
+            public void OnStart()
+            {
+                __nceadf0fb36b1038d9f53138f();
+            }
+
+            public void Tick()
+            {
+                AdvanceLoad();
+            }
+
+            public void Finish()
+            {
+                OnReset();
+            }
+
+            public void Stop(object reason)
+            {
+                OnYield(reason);
+            }
+
+            public bool IsFinished
+            {
+                get { return IsDone(); }
+            }
+
+            public object GetResult()
+            {
+                return Result();
+            }
+
             private IEnumerator LoadRoutine()
             {
                 string path = this.assetName.ToLower();

@@ -1361,7 +1361,7 @@ namespace App.Battle
         /// </summary>
         public void ClearFinishedBattle()
         {
-            if (currentBattle != null && currentBattle.IsFinished())
+            if (currentBattle != null && currentBattle.IsDone())
             {
                 currentBattle = null;
             }
@@ -1856,7 +1856,7 @@ namespace App.Battle
         /// </summary>
         public TaskHandle RunBattle(BattleContext info)
         {
-            if (currentBattle != null && !currentBattle.IsFinished())
+            if (currentBattle != null && !currentBattle.IsDone())
             {
                 UnityEngine.Debug.LogError("battle already running!");
                 return null;
@@ -1911,7 +1911,7 @@ namespace App.Battle
         {
             get
             {
-                if (currentBattle == null || currentBattle.IsFinished())
+                if (currentBattle == null || currentBattle.IsDone())
                 {
                     return false;
                 }
@@ -1926,7 +1926,7 @@ namespace App.Battle
         /// </summary>
         public void SubmitCommand(BattleEvent command = null)
         {
-            if (currentBattle == null || currentBattle.IsFinished())
+            if (currentBattle == null || currentBattle.IsDone())
             {
                 return;
             }
@@ -1947,7 +1947,7 @@ namespace App.Battle
         /// </summary>
         public void SetPaused(bool paused)
         {
-            if (currentBattle == null || currentBattle.IsFinished())
+            if (currentBattle == null || currentBattle.IsDone())
             {
                 return;
             }

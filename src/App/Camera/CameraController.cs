@@ -615,7 +615,7 @@ namespace App.Camera
                 yield break;
             }
 
-            while (!task.IsFinished())
+            while (!task.IsDone())
             {
                 yield return null;
             }

@@ -8,7 +8,7 @@ namespace App.Net
 
     public class NetManager
     {
-        private age.dmf socket;
+        private age.SocketClient socket;
         private IEnumerator sendRoutine;
         private IEnumerator recvRoutine;
         private IEnumerator reconnectRoutine;
@@ -34,7 +34,7 @@ namespace App.Net
         {
             Logging.DebugLog.LogInfo("ondisconnect");
             this.state = NetManager.ConnectionState.NotConnect;
-            this.socket.xsg();
+            this.socket.Disconnect();
             App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetDisconnect);
             this.reconnectRoutine = this.ReconnectLoop();
         }
@@ -46,8 +46,8 @@ namespace App.Net
                 App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetRealDisconnect);
                 yield break;
             }
-            this.reconnectSendQueue = this.socket.xsq();
-            this.socket.xsr(new Queue<agd.GameMessage>());
+            this.reconnectSendQueue = this.socket.OutgoingPackets;
+            this.socket.OutgoingPackets = new Queue<agd.GameMessage>();
             int attempt = 0;
             GameObject loading = new GameObject();
             loading.AddComponent<App2.Game.MonoBehavior.ReconnectLoading>();
@@ -65,13 +65,13 @@ namespace App.Net
                     string session = App.GameGlobals.abht().GetPlatformManager().xuv().session;
                     string token = agk.PlatformInfo.xvz(session);
                     agd.GameMessage reconnectPacket = agd.GameMessage.xmg(this.reconnectToken, token, App.GameGlobals.GetMainPlayer().ztb().zxl);
-                    this.socket.xsp(reconnectPacket);
+                    this.socket.SendPacket(reconnectPacket);
                     check.reconnectOk = false;
                     check.wait = true;
-                    IEnumerator writeLoop = this.socket.xsn();
-                    IEnumerator readLoop = this.socket.xsm();
+                    IEnumerator writeLoop = this.socket.SendLoop();
+                    IEnumerator readLoop = this.socket.ReceiveLoop();
                     check.checkOk = true;
-                    this.socket.xsk(check.HandleReconnectPacket);
+                    this.socket.OnPacket = check.HandleReconnectPacket;
                     while (check.wait)
                     {
                         try
@@ -88,15 +88,15 @@ namespace App.Net
                     }
                     if (check.reconnectOk)
                     {
-                        this.socket.xsr(this.reconnectSendQueue);
+                        this.socket.OutgoingPackets = this.reconnectSendQueue;
                         this.reconnectSendQueue = null;
                         this.recvRoutine = readLoop;
                         this.sendRoutine = writeLoop;
-                        this.socket.xsk(this.OnReceive);
+                        this.socket.OnPacket = this.OnReceive;
                         this.state = NetManager.ConnectionState.Reconnected;
                         break;
                     }
-                    this.socket.xsg();
+                    this.socket.Disconnect();
                     this.state = NetManager.ConnectionState.NotConnect;
                     if (!check.checkOk)
                     {
@@ -630,7 +630,7 @@ namespace App.Net
             string host = this.host;
             int port = this.port;
             Logging.DebugLog.LogInfo(string.Format("reconnect: {0} {1}", host, port));
-            IEnumerator connectLoop = this.socket.xsl(host, port);
+            IEnumerator connectLoop = this.socket.Connect(host, port);
             float elapsed = 0f;
             while (true)
             {
@@ -654,7 +654,7 @@ namespace App.Net
                 }
                 yield return 0;
             }
-            if (this.socket.xst())
+            if (this.socket.IsConnected())
             {
                 Logging.DebugLog.LogInfo("connect ok");
                 this.state = NetManager.ConnectionState.Reconnected;
@@ -671,7 +671,7 @@ namespace App.Net
         private IEnumerator ConnectSocket(string host, int port)
         {
             Logging.DebugLog.LogInfo(string.Format("connect: {0} {1}", host, port));
-            IEnumerator connectLoop = this.socket.xsl(host, port);
+            IEnumerator connectLoop = this.socket.Connect(host, port);
             float elapsed = 0f;
             while (connectLoop.MoveNext())
             {
@@ -687,9 +687,9 @@ namespace App.Net
             {
                 Logging.DebugLog.LogInfo("connect ok");
                 this.state = NetManager.ConnectionState.Connected;
-                this.sendRoutine = this.socket.xsn();
-                this.recvRoutine = this.socket.xsm();
-                this.socket.xsk(this.OnReceive);
+                this.sendRoutine = this.socket.SendLoop();
+                this.recvRoutine = this.socket.ReceiveLoop();
+                this.socket.OnPacket = this.OnReceive;
                 this.lastRecvTime = Time.realtimeSinceStartup;
             }
             else
@@ -739,7 +739,7 @@ namespace App.Net
         // 判断是否连接
         public bool IsSocketConnected()
         {
-            return this.socket.xst();
+            return this.socket.IsConnected();
         }
 
         public int GetResultCode()
@@ -754,7 +754,7 @@ namespace App.Net
                 this.reconnectSendQueue.Enqueue(packet);
                 return;
             }
-            this.socket.xsp(packet);
+            this.socket.SendPacket(packet);
             if (this.lastSendTime == null && packet.xku != 235 && packet.xku != 241 && packet.xku != 242)
             {
                 this.lastSendTime = new float?(Time.realtimeSinceStartup);
@@ -764,8 +764,8 @@ namespace App.Net
         // 关闭连接
         public void Reset()
         {
-            this.socket.xsg();
-            this.socket = new age.dmf();
+            this.socket.Disconnect();
+            this.socket = new age.SocketClient();
             this.state = NetManager.ConnectionState.NotConnect;
             this.sendRoutine = null;
             this.recvRoutine = null;
@@ -785,9 +785,9 @@ namespace App.Net
             {
                 NetManager.logCallback = new System.Action<string>(LogSocketMessage);
             }
-            age.dmf.xsb = NetManager.logCallback;
+            age.SocketClient.OnLog = NetManager.logCallback;
             this.resultCode = 0;
-            this.socket = new age.dmf();
+            this.socket = new age.SocketClient();
             this.state = NetManager.ConnectionState.NotConnect;
             this.lastRecvTime = Time.realtimeSinceStartup;
         }
@@ -797,7 +797,7 @@ namespace App.Net
             Logging.DebugLog.LogInfo("Close Connection!");
             if (this.socket != null)
             {
-                this.socket.xsg();
+                this.socket.Disconnect();
             }
         }
 
@@ -839,7 +839,7 @@ namespace App.Net
             {
                 try
                 {
-                    if (!this.socket.xsi())
+                    if (!this.socket.Connected())
                     {
                         this.OnDisconnect();
                     }

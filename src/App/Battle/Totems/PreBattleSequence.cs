@@ -151,6 +151,30 @@ namespace App.Battle.Totems {
             }
         }
 
+        // The task interfaces' names: the sequence starts by clearing its finished flag and
+        // advances one step of its routine per tick.
+        public void OnStart() {
+            this.ResetSequence();
+        }
+
+        public void Tick() {
+            this.UpdateSequence();
+        }
+
+        /// <summary>Nothing is left to do once the routine has set finished.</summary>
+        public void Finish() {
+        }
+
+        /// <summary>Stopping drops the routine, so no further step runs.</summary>
+        public void Stop(object reason) {
+            this.routine = null;
+        }
+
+        /// <summary>The sequence yields no result.</summary>
+        public object GetResult() {
+            return null;
+        }
+
         void IEventListener.OnEvent(BattleEvent a) {
             // Events whose aabt flag is set are not handled by this listener and throw.
             if (a.aabt) {
