@@ -610,7 +610,7 @@ namespace App.Camera
                 yield break;
             }
 
-            while (!task.IsFinished())
+            while (!task.IsDone())
             {
                 yield return null;
             }
