@@ -9,7 +9,6 @@ using global::App.Bindings.Sources;
 using BattleCounters;
 using Client.Utilities;
 using global::Dependency;
-using GuiCore = App2.GuiCore;
 
 namespace Activities
 {

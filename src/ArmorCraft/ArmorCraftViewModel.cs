@@ -1,7 +1,6 @@
 using Game.Items3;
 using ItemSlots;
 using global::Dependency;
-using GuiCore = App2.GuiCore;
 
 namespace ArmorCraft
 {

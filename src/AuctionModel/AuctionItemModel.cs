@@ -32,7 +32,7 @@ namespace AuctionModel
             MoneyText = App.Bindings2.BindableProperty.Register("Money", typeof(string), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(""));
             NumText = App.Bindings2.BindableProperty.Register("num", typeof(string), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(""));
             BuyEnabled = App.Bindings2.BindableProperty.Register("BtnEnabled", typeof(bool), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(false));
-            MaxVisibility = App.Bindings2.BindableProperty.Register("max", typeof(x.GuiCore.Visibility), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+            MaxVisibility = App.Bindings2.BindableProperty.Register("max", typeof(App2.GuiCore.Visibility), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
             QualityValue = App.Bindings2.BindableProperty.Register("Quality", typeof(int), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(1));
             SecondaryButtonEnabled = App.Bindings2.BindableProperty.Register("BtnEnabled1", typeof(bool), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(false));
             ItemCountText = App.Bindings2.BindableProperty.Register("ItemNum", typeof(string), typeof(AuctionItemModel), new global::App.Bindings.Sources.PropertyMetadata(""));
@@ -77,10 +77,10 @@ namespace AuctionModel
         	geb ( BuyEnabled , enabled);   
 	        if ( enabled == false )
 	        {
-	         	geb ( MaxVisibility , x.GuiCore.Visibility .Visible); 
+	         	geb ( MaxVisibility , App2.GuiCore.Visibility .Visible); 
 	        } else
 	        {
-                geb ( MaxVisibility , x.GuiCore.Visibility .Hidden); 
+                geb ( MaxVisibility , App2.GuiCore.Visibility .Hidden); 
 	        }
         }
     }

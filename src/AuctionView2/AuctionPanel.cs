@@ -48,8 +48,8 @@ namespace AuctionView2
             // Registered as "SelecteItem". Bindings must use that exact spelling.
             SelectedItem = App.Bindings2.BindableProperty.Register("SelecteItem", typeof(AuctionModel.AuctionItemModel), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
             TimeText = App.Bindings2.BindableProperty.Register("Time", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
-            BuyVisibility = App.Bindings2.BindableProperty.Register("Buy", typeof(x.GuiCore.Visibility), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
-            GoodsVisibility = App.Bindings2.BindableProperty.Register("Goods", typeof(x.GuiCore.Visibility), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));
+            BuyVisibility = App.Bindings2.BindableProperty.Register("Buy", typeof(App2.GuiCore.Visibility), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+            GoodsVisibility = App.Bindings2.BindableProperty.Register("Goods", typeof(App2.GuiCore.Visibility), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
             ItemPriceText = App.Bindings2.BindableProperty.Register("ItemPrice", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
             ItemNameText = App.Bindings2.BindableProperty.Register("ItemName", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
             ItemIcon = App.Bindings2.BindableProperty.Register("ItemIcon", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
@@ -63,7 +63,7 @@ namespace AuctionView2
             NoteText = App.Bindings2.BindableProperty.Register("note", typeof(string), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
             // Registered as "heigt". Bindings must use that exact spelling.
             HeightValue = App.Bindings2.BindableProperty.Register("heigt", typeof(int), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(0));
-            DoubleVisibility = App.Bindings2.BindableProperty.Register("double", typeof(x.GuiCore.Visibility), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));
+            DoubleVisibility = App.Bindings2.BindableProperty.Register("double", typeof(App2.GuiCore.Visibility), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
             // Defaults to 1, so the quality colour has a value before any item has been selected.
             QualityValue = App.Bindings2.BindableProperty.Register("Quality", typeof(int), typeof(AuctionPanel), new global::App.Bindings.Sources.PropertyMetadata(1));
         }
@@ -109,8 +109,8 @@ namespace AuctionView2
 						{
 							geb (SelectedItem, auctionItems[0]);
 						}
-						geb (BuyVisibility,x.GuiCore.Visibility.Hidden);
-						geb (GoodsVisibility,x.GuiCore.Visibility.Visible);
+						geb (BuyVisibility,App2.GuiCore.Visibility.Hidden);
+						geb (GoodsVisibility,App2.GuiCore.Visibility.Visible);
 						geb (NextTimeText, App.Text2.ColorPalette.YellowColor + App.GameGlobals.abht().GetCurrentUserData().Translate("jingbao-xiayilunlengqueshijian", false));
 						remainingSeconds= App.GameGlobals.abht().GetLocalPlayerState().wau.hdn();
 						// Whole minutes only, because integer division truncates. For example, 179
@@ -119,8 +119,8 @@ namespace AuctionView2
 					}
 					else
 					{
-						geb (BuyVisibility, x.GuiCore.Visibility.Visible);
-						geb (GoodsVisibility,x.GuiCore.Visibility.Hidden);
+						geb (BuyVisibility, App2.GuiCore.Visibility.Visible);
+						geb (GoodsVisibility,App2.GuiCore.Visibility.Hidden);
 						// All three cost texts use the same localization key and differ only in
 						// the "Num" value: 10, 100 or 500.
 						geb ( Cost10Text, App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("jingbao-shiyuanbao", new object[] { "Num",10}) );
@@ -203,7 +203,7 @@ namespace AuctionView2
 						listHeight = 336;
 					break ;
 					case -1:
-						geb (DoubleVisibility, x.GuiCore.Visibility.Hidden);
+						geb (DoubleVisibility, App2.GuiCore.Visibility.Hidden);
 					break ;
 				}
             
@@ -217,14 +217,14 @@ namespace AuctionView2
 				if (item.selected==false)
 				{
 					item.selected=true;
-					geb (BuyVisibility,x.GuiCore.Visibility.Hidden);
-					geb (GoodsVisibility,x.GuiCore.Visibility.Visible);
+					geb (BuyVisibility,App2.GuiCore.Visibility.Hidden);
+					geb (GoodsVisibility,App2.GuiCore.Visibility.Visible);
 				}
 				else
 				{
 					item.selected =false;
-					geb (BuyVisibility, x.GuiCore.Visibility.Visible);
-					geb (GoodsVisibility,x.GuiCore.Visibility.Hidden);
+					geb (BuyVisibility, App2.GuiCore.Visibility.Visible);
+					geb (GoodsVisibility,App2.GuiCore.Visibility.Hidden);
 				}
 				UpdateItemDisplay (item);
 		}

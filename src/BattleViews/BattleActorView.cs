@@ -22,29 +22,29 @@ namespace BattleViews
 
 		public static App.Bindings2.BindableProperty SkillNameProperty = App.Bindings2.BindableProperty.Register("SkillName", typeof(string), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(""));
 
-		public static App.Bindings2.BindableProperty HaveHpProperty = App.Bindings2.BindableProperty.Register("HaveHp", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));
+		public static App.Bindings2.BindableProperty HaveHpProperty = App.Bindings2.BindableProperty.Register("HaveHp", typeof(App2.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
 
-		public static App.Bindings2.BindableProperty HaveEpProperty = App.Bindings2.BindableProperty.Register("HaveEp", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+		public static App.Bindings2.BindableProperty HaveEpProperty = App.Bindings2.BindableProperty.Register("HaveEp", typeof(App2.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
 		public static App.Bindings2.BindableProperty RangeProperty = App.Bindings2.BindableProperty.Register("Range", typeof(string), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(""));
 
-		public static App.Bindings2.BindableProperty HaveSkillProperty = App.Bindings2.BindableProperty.Register("HaveSkill", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+		public static App.Bindings2.BindableProperty HaveSkillProperty = App.Bindings2.BindableProperty.Register("HaveSkill", typeof(App2.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
 		public static App.Bindings2.BindableProperty ActorIndexProperty = App.Bindings2.BindableProperty.Register("ActorIndex", typeof(string), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(""));
 
-		public static App.Bindings2.BindableProperty ActionProperty = App.Bindings2.BindableProperty.Register("Action", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+		public static App.Bindings2.BindableProperty ActionProperty = App.Bindings2.BindableProperty.Register("Action", typeof(App2.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
 		public static App.Bindings2.BindableProperty DamageProperty = App.Bindings2.BindableProperty.Register("Damage", typeof(string), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(""));
 
-		public static App.Bindings2.BindableProperty ShowKillDamageProperty = App.Bindings2.BindableProperty.Register("ShowKillDamage", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+		public static App.Bindings2.BindableProperty ShowKillDamageProperty = App.Bindings2.BindableProperty.Register("ShowKillDamage", typeof(App2.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
 		public static App.Bindings2.BindableProperty NpcTextProperty = App.Bindings2.BindableProperty.Register("NpcText", typeof(string), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(""));
 
-		public static App.Bindings2.BindableProperty IsNpcProperty = App.Bindings2.BindableProperty.Register("IsNpc", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+		public static App.Bindings2.BindableProperty IsNpcProperty = App.Bindings2.BindableProperty.Register("IsNpc", typeof(App2.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
 		public static App.Bindings2.BindableProperty StarIconProperty = App.Bindings2.BindableProperty.Register("StarIcon", typeof(string), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(""));
 
-		public static App.Bindings2.BindableProperty HaveStarIconProperty = App.Bindings2.BindableProperty.Register("HaveStarIcon", typeof(x.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+		public static App.Bindings2.BindableProperty HaveStarIconProperty = App.Bindings2.BindableProperty.Register("HaveStarIcon", typeof(App2.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
 		public alf.BattleUnitConfig Actor;
 		private GameObject m_playerEffect;
@@ -98,18 +98,18 @@ namespace BattleViews
 			}
 			else
 			{
-				base.geb(BattleActorView.HaveEpProperty, x.GuiCore.Visibility.Hidden);
+				base.geb(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
 			}
 			// Shown index is one-based, so unitIndex 0 displays as 1.
 			base.geb(BattleActorView.ActorIndexProperty, string.Concat(App.Text2.ColorPalette.CyanColor, (unitIndex + 1)));
 			if (this.Actor.aade == Messages2.Actor2.Role.MONSTER)
 			{
 				base.geb(BattleActorView.NpcTextProperty, string.Concat(App.Text2.ColorPalette.GreenColor, "NPC"));
-				base.geb(BattleActorView.IsNpcProperty, x.GuiCore.Visibility.Visible);
+				base.geb(BattleActorView.IsNpcProperty, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				base.geb(BattleActorView.IsNpcProperty, x.GuiCore.Visibility.Hidden);
+				base.geb(BattleActorView.IsNpcProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -135,7 +135,7 @@ namespace BattleViews
 			any.OwnerRecord record = a as any.OwnerRecord;
 			if (record.Owner.zud().zot == this.Actor)
 			{
-				base.geb(BattleActorView.ActionProperty, x.GuiCore.Visibility.Visible);
+				base.geb(BattleActorView.ActionProperty, App2.GuiCore.Visibility.Visible);
 			}
 		}
 
@@ -144,7 +144,7 @@ namespace BattleViews
 			any.OwnerRecord record = a as any.OwnerRecord;
 			if (record.Owner.zud().zot == this.Actor)
 			{
-				base.geb(BattleActorView.ActionProperty, x.GuiCore.Visibility.Hidden);
+				base.geb(BattleActorView.ActionProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -195,7 +195,7 @@ namespace BattleViews
 			this.geb(BattleActorView.DamageProperty, string.Concat(App.Text2.ColorPalette.CyanColor, "+300"));
 			GameObject killDamageObject = killDamageElement.FindChildElement("KillDamage").GameObject;
 			UnityEngine.Vector3 originalPosition = killDamageObject.transform.localPosition;
-			this.geb(BattleActorView.ShowKillDamageProperty, x.GuiCore.Visibility.Visible);
+			this.geb(BattleActorView.ShowKillDamageProperty, App2.GuiCore.Visibility.Visible);
 			killDamageObject.transform.localPosition = new UnityEngine.Vector3(0f, -150f, originalPosition.z);
 			float remainingTime = 1f;
 			// Speed is distance over duration: 100 / 1 = 100 units per second.
@@ -208,7 +208,7 @@ namespace BattleViews
 				remainingTime -= Time.deltaTime;
 				yield return null;
 			}
-			this.geb(BattleActorView.ShowKillDamageProperty, x.GuiCore.Visibility.Hidden);
+			this.geb(BattleActorView.ShowKillDamageProperty, App2.GuiCore.Visibility.Hidden);
 		}
 
 		/// <summary>
@@ -328,11 +328,11 @@ namespace BattleViews
 					string icon = item.Value.icon;
 					base.geb(BattleActorView.IconProperty, Config.GameConstants2.ApplySex(icon, this.Actor.aabz));
 					base.geb(BattleActorView.QualityProperty, 5);
-					base.geb(BattleActorView.HaveStarIconProperty, x.GuiCore.Visibility.Hidden);
+					base.geb(BattleActorView.HaveStarIconProperty, App2.GuiCore.Visibility.Hidden);
 				}
 				else if (this.Actor.aade == Messages2.Actor2.Role.MONSTER)
 				{
-					base.geb(BattleActorView.HaveStarIconProperty, x.GuiCore.Visibility.Hidden);
+					base.geb(BattleActorView.HaveStarIconProperty, App2.GuiCore.Visibility.Hidden);
 					ItemWrappers.ItemRef<App.Characters3.Character> item2 = App.GameGlobals.abht().GetDataManager().viu().GetItem(this.Actor.aada);
 					if (item2 != null)
 					{
@@ -355,11 +355,11 @@ namespace BattleViews
 							if (profile.GetLevel() > 0)
 							{
 								base.geb(BattleActorView.StarIconProperty, Client.Utilities.GameHelpers.GetStarText(profile.GetLevel()));
-								base.geb(BattleActorView.HaveStarIconProperty, x.GuiCore.Visibility.Visible);
+								base.geb(BattleActorView.HaveStarIconProperty, App2.GuiCore.Visibility.Visible);
 							}
 							else
 							{
-								base.geb(BattleActorView.HaveStarIconProperty, x.GuiCore.Visibility.Hidden);
+								base.geb(BattleActorView.HaveStarIconProperty, App2.GuiCore.Visibility.Hidden);
 							}
 						}
 					}
@@ -370,14 +370,14 @@ namespace BattleViews
 			{
 				base.geb(BattleActorView.SkillNameProperty, item4.Value.name);
 				base.geb(BattleActorView.RangeProperty, Client.Utilities.GameHelpers.GetSkillRangeText(item4.Value.GetSkillRange()));
-				base.geb(BattleActorView.HaveSkillProperty, x.GuiCore.Visibility.Visible);
+				base.geb(BattleActorView.HaveSkillProperty, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
 				// With no skill data the skill name falls back to the localized text for that key
 				// and the skill row is hidden.
 				base.geb(BattleActorView.SkillNameProperty, App.GameGlobals.abht().GetCurrentUserData().vcj("zhandouui-wujineng"));
-				base.geb(BattleActorView.HaveSkillProperty, x.GuiCore.Visibility.Hidden);
+				base.geb(BattleActorView.HaveSkillProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -449,7 +449,7 @@ namespace BattleViews
 			{
 				if (this.m_hpShowValue != this.m_hpTargetValue)
 				{
-					this.geb(BattleActorView.HaveHpProperty, x.GuiCore.Visibility.Visible);
+					this.geb(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Visible);
 					float value = this.m_hpShowValue;
 					if (this.m_hpShowValue > this.m_hpTargetValue)
 					{
@@ -467,7 +467,7 @@ namespace BattleViews
 					{
 						this.m_hpShowValue = 0;
 						this.m_hpTargetValue = 0;
-						this.geb(BattleActorView.HaveHpProperty, x.GuiCore.Visibility.Hidden);
+						this.geb(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Hidden);
 					}
 					else
 					{
@@ -477,7 +477,7 @@ namespace BattleViews
 				}
 				else if (this.m_hpShowValue == this.m_hpTargetValue && this.m_hpTargetValue <= 0)
 				{
-					this.geb(BattleActorView.HaveHpProperty, x.GuiCore.Visibility.Hidden);
+					this.geb(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Hidden);
 				}
 				yield return null;
 			}
@@ -500,12 +500,12 @@ namespace BattleViews
 				}
 				if (this.Actor.aace <= 0)
 				{
-					this.geb(BattleActorView.HaveEpProperty, x.GuiCore.Visibility.Hidden);
+					this.geb(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
 				}
 				else
 				{
 					float value = this.m_skillShowValue;
-					this.geb(BattleActorView.HaveEpProperty, x.GuiCore.Visibility.Visible);
+					this.geb(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Visible);
 					if (this.m_skillShowValue != this.Actor.aacw)
 					{
 						if (this.m_skillShowValue > this.Actor.aacw)
@@ -521,7 +521,7 @@ namespace BattleViews
 						if (this.Actor.aacw <= 0 && this.m_skillShowValue <= 0)
 						{
 							this.m_skillShowValue = this.Actor.aacw;
-							this.geb(BattleActorView.HaveEpProperty, x.GuiCore.Visibility.Hidden);
+							this.geb(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
 						}
 						else
 						{
@@ -531,7 +531,7 @@ namespace BattleViews
 					}
 					else if (this.Actor.aacw <= 0)
 					{
-						this.geb(BattleActorView.HaveEpProperty, x.GuiCore.Visibility.Hidden);
+						this.geb(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
 					}
 				}
 				yield return null;
@@ -624,7 +624,7 @@ namespace BattleViews
 			this.m_hpTargetValue = this.Actor.aacf;
 			this.m_hpShowValue = this.m_hpTargetValue;
 			this.m_skillShowValue = this.Actor.aacw;
-			base.geb(BattleActorView.HaveHpProperty, x.GuiCore.Visibility.Visible);
+			base.geb(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Visible);
 			base.geb(BattleActorView.HpProperty, 1f);
 			if (this.HaveMagicData())
 			{
@@ -636,7 +636,7 @@ namespace BattleViews
 			}
 			else
 			{
-				base.geb(BattleActorView.HaveEpProperty, x.GuiCore.Visibility.Hidden);
+				base.geb(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -649,8 +649,8 @@ namespace BattleViews
 				base.geb(BattleActorView.HeadAtlasProperty, "Head80_Gray");
 				base.geb(BattleActorView.QualityProperty, 1);
 				this.SetEffectsActive(false);
-				base.geb(BattleActorView.HaveHpProperty, x.GuiCore.Visibility.Hidden);
-				base.geb(BattleActorView.HaveEpProperty, x.GuiCore.Visibility.Hidden);
+				base.geb(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Hidden);
+				base.geb(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
 			}
 			this.m_hpTargetValue = this.Actor.aace;
 		}

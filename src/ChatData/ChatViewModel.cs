@@ -14,7 +14,6 @@ using ChatUi;
 using global::Dependency;
 using Messages;
 using Wire.Profile;
-using GuiCore = App2.GuiCore;
 
 namespace ChatData
 {

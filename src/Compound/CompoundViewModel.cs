@@ -25,7 +25,6 @@ using Models.Range;
 using Client.Utilities;
 using GoodsSlots;
 using CompoundChoice;
-using GuiCore = App2.GuiCore;
 
 namespace Compound
 {

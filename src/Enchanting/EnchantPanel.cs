@@ -157,18 +157,18 @@ namespace Enchanting
 			EnchantPanel.EnchantAttribute = BindableProperty.Register("EnchantAttribute", typeof(ObservableList<StatLabel>), typeof(EnchantPanel), new PropertyMetadata((object)null));
 			EnchantPanel.EnchantedAttribute = BindableProperty.Register("EnchantedAttribute", typeof(ObservableList<StatLabel>), typeof(EnchantPanel), new PropertyMetadata((object)null));
 			EnchantPanel.EnchantBagItems = BindableProperty.Register("EnchantBagItems", typeof(ObservableList<ArmorCraftViewModel>), typeof(EnchantPanel), new PropertyMetadata((object)null));
-			EnchantPanel.EnchantArmorTab = BindableProperty.Register("EnchantArmorTab", typeof(x.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)x.GuiCore.Visibility.Hidden, null));
+			EnchantPanel.EnchantArmorTab = BindableProperty.Register("EnchantArmorTab", typeof(App2.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)App2.GuiCore.Visibility.Hidden, null));
 			EnchantPanel.EnchantAttrPre = BindableProperty.Register("EnchantAttrPre", typeof(string), typeof(EnchantPanel), new PropertyMetadata((object)null));
 			EnchantPanel.EnchantedAttrPre = BindableProperty.Register("EnchantedAttrPre", typeof(string), typeof(EnchantPanel), new PropertyMetadata((object)null));
-			EnchantPanel.HasEnchant = BindableProperty.Register("HasEnchant", typeof(x.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)x.GuiCore.Visibility.Visible, null));
-			EnchantPanel.HasNoEnchant = BindableProperty.Register("HasNoEnchant", typeof(x.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)x.GuiCore.Visibility.Visible, null));
-			EnchantPanel.HasNoEnchantItem = BindableProperty.Register("HasNoEnchantItem", typeof(x.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)x.GuiCore.Visibility.Hidden, null));
-			EnchantPanel.HasEnchantItem = BindableProperty.Register("HasEnchantItem", typeof(x.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)x.GuiCore.Visibility.Visible, null));
+			EnchantPanel.HasEnchant = BindableProperty.Register("HasEnchant", typeof(App2.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)App2.GuiCore.Visibility.Visible, null));
+			EnchantPanel.HasNoEnchant = BindableProperty.Register("HasNoEnchant", typeof(App2.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)App2.GuiCore.Visibility.Visible, null));
+			EnchantPanel.HasNoEnchantItem = BindableProperty.Register("HasNoEnchantItem", typeof(App2.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)App2.GuiCore.Visibility.Hidden, null));
+			EnchantPanel.HasEnchantItem = BindableProperty.Register("HasEnchantItem", typeof(App2.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)App2.GuiCore.Visibility.Visible, null));
 			EnchantPanel.EnchantSplit = BindableProperty.Register("EnchantSplit", typeof(string), typeof(EnchantPanel), new PropertyMetadata((object)"", null));
 			EnchantPanel.EnchantNeed = BindableProperty.Register("EnchantNeed", typeof(string), typeof(EnchantPanel), new PropertyMetadata((object)"", null));
 			EnchantPanel.EnchantNeedType = BindableProperty.Register("EnchantNeedType", typeof(string), typeof(EnchantPanel), new PropertyMetadata((object)"empty", null));
-			EnchantPanel.HasNoArmor = BindableProperty.Register("HasNoArmor", typeof(x.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)x.GuiCore.Visibility.Visible, null));
-			EnchantPanel.HasArmor = BindableProperty.Register("HasArmor", typeof(x.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)x.GuiCore.Visibility.Visible, null));
+			EnchantPanel.HasNoArmor = BindableProperty.Register("HasNoArmor", typeof(App2.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)App2.GuiCore.Visibility.Visible, null));
+			EnchantPanel.HasArmor = BindableProperty.Register("HasArmor", typeof(App2.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)App2.GuiCore.Visibility.Visible, null));
 			EnchantPanel.Armor1RadioBtn = BindableProperty.Register("Armor1RadioBtn", typeof(ArmorCraftViewModel), typeof(EnchantPanel), new PropertyMetadata((object)null));
 			EnchantPanel.Armor2RadioBtn = BindableProperty.Register("Armor2RadioBtn", typeof(ArmorCraftViewModel), typeof(EnchantPanel), new PropertyMetadata((object)null));
 			EnchantPanel.Armor7RadioBtn = BindableProperty.Register("Armor7RadioBtn", typeof(ArmorCraftViewModel), typeof(EnchantPanel), new PropertyMetadata((object)null));
@@ -179,13 +179,13 @@ namespace Enchanting
 			EnchantPanel.Armor5RadioBtn = BindableProperty.Register("Armor5RadioBtn", typeof(ArmorCraftViewModel), typeof(EnchantPanel), new PropertyMetadata((object)null));
 			EnchantPanel.Armor9RadioBtn = BindableProperty.Register("Armor9RadioBtn", typeof(ArmorCraftViewModel), typeof(EnchantPanel), new PropertyMetadata((object)null));
 			EnchantPanel.CurIcon = BindableProperty.Register("CurIcon", typeof(string), typeof(EnchantPanel), new PropertyMetadata((object)"", null));
-			EnchantPanel.HaveCurIcon = BindableProperty.Register("HaveCurIcon", typeof(x.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)x.GuiCore.Visibility.Visible, null));
+			EnchantPanel.HaveCurIcon = BindableProperty.Register("HaveCurIcon", typeof(App2.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)App2.GuiCore.Visibility.Visible, null));
 			EnchantPanel.CurQuality = BindableProperty.Register("CurQuality", typeof(int), typeof(EnchantPanel), new PropertyMetadata((object)0, null));
 			EnchantPanel.WeaponLimit = BindableProperty.Register("WeaponLimit", typeof(string), typeof(EnchantPanel), new PropertyMetadata((object)"", null));
 			EnchantPanel.WeaponName = BindableProperty.Register("WeaponName", typeof(string), typeof(EnchantPanel), new PropertyMetadata((object)"", null));
 			EnchantPanel.JobLimit = BindableProperty.Register("JobLimit", typeof(string), typeof(EnchantPanel), new PropertyMetadata((object)"", null));
 			EnchantPanel.LevelLimit = BindableProperty.Register("LevelLimit", typeof(string), typeof(EnchantPanel), new PropertyMetadata((object)"", null));
-			EnchantPanel.MergeEquip = BindableProperty.Register("MergeEquip", typeof(x.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)x.GuiCore.Visibility.Hidden, null));
+			EnchantPanel.MergeEquip = BindableProperty.Register("MergeEquip", typeof(App2.GuiCore.Visibility), typeof(EnchantPanel), new PropertyMetadata((object)App2.GuiCore.Visibility.Hidden, null));
 			EnchantPanel.CharacterItems = BindableProperty.Register("CharacterItems", typeof(ObservableList<CharacterViewModel>), typeof(EnchantPanel), new PropertyMetadata((object)null));
 			EnchantPanel.SelectCharacter = BindableProperty.Register("SelectCharacter", typeof(object), typeof(EnchantPanel), new PropertyMetadata((object)null));
 			EnchantPanel.ArmorBagItems = BindableProperty.Register("ArmorBagItems", typeof(ObservableList<ArmorCraftViewModel>), typeof(EnchantPanel), new PropertyMetadata((object)null));
@@ -407,8 +407,8 @@ namespace Enchanting
 			// An empty enchant bag switches the view to its "no enchant item" state.
 			if (num == 0 && a == GameDefinitions.GameConstants2.ItemType.IT_Enchant)
 			{
-				base.SetValue(EnchantPanel.HasNoEnchantItem, x.GuiCore.Visibility.Visible);
-				base.SetValue(EnchantPanel.HasNoEnchant, x.GuiCore.Visibility.Hidden);
+				base.SetValue(EnchantPanel.HasNoEnchantItem, App2.GuiCore.Visibility.Visible);
+				base.SetValue(EnchantPanel.HasNoEnchant, App2.GuiCore.Visibility.Hidden);
 			}
 			for (int i = num; i < 24; i++)
 			{
@@ -426,13 +426,13 @@ namespace Enchanting
 			}
 			if (this.selectedArmor != null && this.selectedArmor.itemId == -1)
 			{
-				base.SetValue(EnchantPanel.HasArmor, x.GuiCore.Visibility.Hidden);
-				base.SetValue(EnchantPanel.HasNoArmor, x.GuiCore.Visibility.Visible);
+				base.SetValue(EnchantPanel.HasArmor, App2.GuiCore.Visibility.Hidden);
+				base.SetValue(EnchantPanel.HasNoArmor, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				base.SetValue(EnchantPanel.HasArmor, x.GuiCore.Visibility.Visible);
-				base.SetValue(EnchantPanel.HasNoArmor, x.GuiCore.Visibility.Hidden);
+				base.SetValue(EnchantPanel.HasArmor, App2.GuiCore.Visibility.Visible);
+				base.SetValue(EnchantPanel.HasNoArmor, App2.GuiCore.Visibility.Hidden);
 			}
 			// While the "ArmorEnchant" UI parameter is set, entries with item id 149013 are moved
 			// to the front, and all other entries keep their relative order.
@@ -571,14 +571,14 @@ namespace Enchanting
 			// padded, the list is never empty here.
 			if (this.selectedArmor.itemId == -1)
 			{
-				this.sortedItems[0].SetChecked(x.GuiCore.Visibility.Hidden);
-				base.SetValue(EnchantPanel.HasArmor, x.GuiCore.Visibility.Hidden);
-				base.SetValue(EnchantPanel.HasNoArmor, x.GuiCore.Visibility.Visible);
+				this.sortedItems[0].SetChecked(App2.GuiCore.Visibility.Hidden);
+				base.SetValue(EnchantPanel.HasArmor, App2.GuiCore.Visibility.Hidden);
+				base.SetValue(EnchantPanel.HasNoArmor, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				base.SetValue(EnchantPanel.HasArmor, x.GuiCore.Visibility.Visible);
-				base.SetValue(EnchantPanel.HasNoArmor, x.GuiCore.Visibility.Hidden);
+				base.SetValue(EnchantPanel.HasArmor, App2.GuiCore.Visibility.Visible);
+				base.SetValue(EnchantPanel.HasNoArmor, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -639,11 +639,11 @@ namespace Enchanting
 				{
 					if (current.requiredLevel != this.selectedArmor.requiredLevel)
 					{
-						current.SetChecked(x.GuiCore.Visibility.Hidden);
+						current.SetChecked(App2.GuiCore.Visibility.Hidden);
 					}
 					else
 					{
-						current.SetChecked(x.GuiCore.Visibility.Visible);
+						current.SetChecked(App2.GuiCore.Visibility.Visible);
 					}
 				}
 			}
@@ -664,13 +664,13 @@ namespace Enchanting
 				{
 					string text = GameGlobals.GetInstance().GetHudManager().GetWeaponLimitText(template.Value.GetWeaponType(), (int)template.Value.GetEquipSlot());
 					base.SetValue(EnchantPanel.CurIcon, GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(this.selectedArmor.itemId).Value.icon);
-					base.SetValue(EnchantPanel.HaveCurIcon, x.GuiCore.Visibility.Visible);
+					base.SetValue(EnchantPanel.HaveCurIcon, App2.GuiCore.Visibility.Visible);
 					// An empty icon name hides the icon and leaves CurQuality at its previous
 					// value.
 					if (GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(this.selectedArmor.itemId).Value.icon == "")
 					{
 						base.SetValue(EnchantPanel.CurIcon, "null");
-						base.SetValue(EnchantPanel.HaveCurIcon, x.GuiCore.Visibility.Hidden);
+						base.SetValue(EnchantPanel.HaveCurIcon, App2.GuiCore.Visibility.Hidden);
 					}
 					else
 					{
@@ -706,7 +706,7 @@ namespace Enchanting
 				// class.
 				if (item.Value.GetStat14() != 0)
 				{
-					base.SetValue(EnchantPanel.MergeEquip, x.GuiCore.Visibility.Visible);
+					base.SetValue(EnchantPanel.MergeEquip, App2.GuiCore.Visibility.Visible);
 				}
 			}
 			this.RefreshEnchantInfo();
@@ -722,8 +722,8 @@ namespace Enchanting
 			this.enchantAttributes.Clear();
 			this.enchantedAttributes.Clear();
 			base.SetValue(EnchantPanel.EnchantAttrPre, GameGlobals.GetInstance().GetCurrentUserData().GetText("zhuangbei-fumoqian"));
-			base.SetValue(EnchantPanel.HasNoEnchant, x.GuiCore.Visibility.Visible);
-			base.SetValue(EnchantPanel.HasEnchant, x.GuiCore.Visibility.Hidden);
+			base.SetValue(EnchantPanel.HasNoEnchant, App2.GuiCore.Visibility.Visible);
+			base.SetValue(EnchantPanel.HasEnchant, App2.GuiCore.Visibility.Hidden);
 			if (GameGlobals.GetInstance().GetLocalPlayerState().enchantContainers.Count > 0)
 			{
 				foreach (ItemContainer current in GameGlobals.GetInstance().GetLocalPlayerState().enchantContainers)
@@ -733,8 +733,8 @@ namespace Enchanting
 					if (current.GetSlotCount() == this.selectedArmor.GetSelectedIndex())
 					{
 						this.FillAttributes(current, "zhuangbei-fumoqian", EnchantPanel.EnchantAttrPre, ref this.enchantAttributes);
-						base.SetValue(EnchantPanel.HasNoEnchant, x.GuiCore.Visibility.Hidden);
-						base.SetValue(EnchantPanel.HasEnchant, x.GuiCore.Visibility.Visible);
+						base.SetValue(EnchantPanel.HasNoEnchant, App2.GuiCore.Visibility.Hidden);
+						base.SetValue(EnchantPanel.HasEnchant, App2.GuiCore.Visibility.Visible);
 					}
 				}
 				bool flag = false;
@@ -776,8 +776,8 @@ namespace Enchanting
 								"num",
 								text2
 							}));
-							base.SetValue(EnchantPanel.HasEnchantItem, x.GuiCore.Visibility.Visible);
-							base.SetValue(EnchantPanel.HasNoEnchantItem, x.GuiCore.Visibility.Hidden);
+							base.SetValue(EnchantPanel.HasEnchantItem, App2.GuiCore.Visibility.Visible);
+							base.SetValue(EnchantPanel.HasNoEnchantItem, App2.GuiCore.Visibility.Hidden);
 							flag = true;
 							break;
 						}
@@ -791,8 +791,8 @@ namespace Enchanting
 					base.SetValue(EnchantPanel.EnchantSplit, "");
 					base.SetValue(EnchantPanel.EnchantNeed, "");
 					base.SetValue(EnchantPanel.EnchantNeedType, "empty");
-					base.SetValue(EnchantPanel.HasEnchantItem, x.GuiCore.Visibility.Hidden);
-					base.SetValue(EnchantPanel.HasNoEnchantItem, x.GuiCore.Visibility.Visible);
+					base.SetValue(EnchantPanel.HasEnchantItem, App2.GuiCore.Visibility.Hidden);
+					base.SetValue(EnchantPanel.HasNoEnchantItem, App2.GuiCore.Visibility.Visible);
 				}
 			}
 		}

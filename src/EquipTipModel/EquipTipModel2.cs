@@ -32,7 +32,7 @@ namespace EquipTipModel
             CurQuality = App.Bindings2.BindableProperty.Register("CurQuality", typeof(int), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata(0, (App.Bindings2.BindableProperty.ValueChangedHandler)null));
             // Defaults to Collapsed. It becomes Visible only when the ChatRoom:WatchEquip width is
             // 638.
-            IsChatRoomVisibility = App.Bindings2.BindableProperty.Register("IsChatRoom", typeof(x.GuiCore.Visibility), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Collapsed, (App.Bindings2.BindableProperty.ValueChangedHandler)null));
+            IsChatRoomVisibility = App.Bindings2.BindableProperty.Register("IsChatRoom", typeof(App2.GuiCore.Visibility), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Collapsed, (App.Bindings2.BindableProperty.ValueChangedHandler)null));
         }
 
         public EquipTipModel2( EquipTipView.EquipTipPanel   panel) : base()
@@ -54,11 +54,11 @@ namespace EquipTipModel
 					owner.EmptyButton.Width = temp;
 					if ( temp == 638 )
 					{
-						geb ( IsChatRoomVisibility , x.GuiCore .Visibility.Visible);
+						geb ( IsChatRoomVisibility , App2.GuiCore .Visibility.Visible);
 					}
 					else
 					{
-						geb ( IsChatRoomVisibility , x.GuiCore .Visibility.Collapsed);
+						geb ( IsChatRoomVisibility , App2.GuiCore .Visibility.Collapsed);
 					}
 				}
 			}

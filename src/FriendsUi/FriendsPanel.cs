@@ -30,7 +30,6 @@ using PlayerUi;
 using Protocol.Profile;
 using RankItems2;
 using Wire.Profile;
-using GuiCore = App2.GuiCore;
 
 namespace FriendsUi
 {

@@ -4,7 +4,6 @@ using App.Bindings2;
 using App.Text2;
 using ItemSlots;
 using Client.Utilities;
-using GuiCore = App2.GuiCore;
 
 namespace GoodsSlots
 {

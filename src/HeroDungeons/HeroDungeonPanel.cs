@@ -38,8 +38,8 @@ namespace HeroDungeons
         /// JinRi and YingXiong start in opposite states and SetPanelVisibility always keeps them
         /// opposite, so exactly one of the two areas shows.
         /// </summary>
-        public static App.Bindings2.BindableProperty JinRi = App.Bindings2.BindableProperty.Register("JinRi", typeof(x.GuiCore.Visibility), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));
-        public static App.Bindings2.BindableProperty YingXiong = App.Bindings2.BindableProperty.Register("YingXiong", typeof(x.GuiCore.Visibility), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+        public static App.Bindings2.BindableProperty JinRi = App.Bindings2.BindableProperty.Register("JinRi", typeof(App2.GuiCore.Visibility), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
+        public static App.Bindings2.BindableProperty YingXiong = App.Bindings2.BindableProperty.Register("YingXiong", typeof(App2.GuiCore.Visibility), typeof(HeroDungeonPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
         /// <summary>
         /// The registered key is spelled "firstHreoIcon" with a lowercase first letter and differs
         /// from the field name; the view must use that exact spelling.
@@ -242,13 +242,13 @@ namespace HeroDungeons
         {
             if (showToday)
             {
-                geb(JinRi, x.GuiCore.Visibility.Visible);
-                geb(YingXiong, x.GuiCore.Visibility.Hidden);
+                geb(JinRi, App2.GuiCore.Visibility.Visible);
+                geb(YingXiong, App2.GuiCore.Visibility.Hidden);
             }
             else
             {
-                geb(JinRi, x.GuiCore.Visibility.Hidden);
-                geb(YingXiong, x.GuiCore.Visibility.Visible);
+                geb(JinRi, App2.GuiCore.Visibility.Hidden);
+                geb(YingXiong, App2.GuiCore.Visibility.Visible);
             }
         }
         /// <summary>

@@ -498,13 +498,13 @@ namespace ArenaResults
             // set Visible.
             if ((bool)GameGlobals.abht().GetUiManager().voo("PvP:IsWin"))
             {
-                this.geb(ArenaResultViewModel.ShowFail, x.GuiCore.Visibility.Hidden);
-                this.geb(ArenaResultViewModel.ShowWin, x.GuiCore.Visibility.Visible);
+                this.geb(ArenaResultViewModel.ShowFail, App2.GuiCore.Visibility.Hidden);
+                this.geb(ArenaResultViewModel.ShowWin, App2.GuiCore.Visibility.Visible);
             }
             else
             {
-                this.geb(ArenaResultViewModel.ShowFail, x.GuiCore.Visibility.Visible);
-                this.geb(ArenaResultViewModel.ShowWin, x.GuiCore.Visibility.Hidden);
+                this.geb(ArenaResultViewModel.ShowFail, App2.GuiCore.Visibility.Visible);
+                this.geb(ArenaResultViewModel.ShowWin, App2.GuiCore.Visibility.Hidden);
             }
             this.geb(ArenaResultViewModel.CanGetTip, string.Concat(ColorPalette.OrangeColor,
                 GameGlobals.abht().GetDataManager().vje().Translate("doushendian-huodejiangli", false)));
@@ -520,8 +520,8 @@ namespace ArenaResults
             ArenaResultViewModel.CurReward1 = BindableProperty.Register("CurReward1", typeof(string), typeof(ArenaResultViewModel), new PropertyMetadata(null));
             ArenaResultViewModel.CurReward2 = BindableProperty.Register("CurReward2", typeof(string), typeof(ArenaResultViewModel), new PropertyMetadata(null));
             // Both parts default to Hidden, so nothing shows until the constructor sets them.
-            ArenaResultViewModel.ShowWin = BindableProperty.Register("ShowWin", typeof(x.GuiCore.Visibility), typeof(ArenaResultViewModel), new PropertyMetadata(x.GuiCore.Visibility.Hidden, null));
-            ArenaResultViewModel.ShowFail = BindableProperty.Register("ShowFail", typeof(x.GuiCore.Visibility), typeof(ArenaResultViewModel), new PropertyMetadata(x.GuiCore.Visibility.Hidden, null));
+            ArenaResultViewModel.ShowWin = BindableProperty.Register("ShowWin", typeof(App2.GuiCore.Visibility), typeof(ArenaResultViewModel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+            ArenaResultViewModel.ShowFail = BindableProperty.Register("ShowFail", typeof(App2.GuiCore.Visibility), typeof(ArenaResultViewModel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
         }
     }
 }

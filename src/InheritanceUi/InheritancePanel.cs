@@ -180,15 +180,15 @@ namespace InheritanceUi
             // SetInheritanceVisibility, which always keeps the two opposite.
             CanInheritance = BindableProperty.Register(
                 "CanInheritance",
-                typeof(x.GuiCore.Visibility),
+                typeof(App2.GuiCore.Visibility),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden)
+                new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden)
             );
             CanNotInheritance = BindableProperty.Register(
                 "CanNotInheritance",
-                typeof(x.GuiCore.Visibility),
+                typeof(App2.GuiCore.Visibility),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible)
+                new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible)
             );
             LeftCurStarPic = BindableProperty.Register(
                 "LeftCurStarPic",
@@ -198,9 +198,9 @@ namespace InheritanceUi
             );
             LeftIsShowStarLv = BindableProperty.Register(
                 "LeftIsShowStarLv",
-                typeof(x.GuiCore.Visibility),
+                typeof(App2.GuiCore.Visibility),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null)
             );
             RightCurStarPic = BindableProperty.Register(
                 "RightCurStarPic",
@@ -210,9 +210,9 @@ namespace InheritanceUi
             );
             RightIsShowStarLv = BindableProperty.Register(
                 "RightIsShowStarLv",
-                typeof(x.GuiCore.Visibility),
+                typeof(App2.GuiCore.Visibility),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null)
             );
         }
 
@@ -520,16 +520,16 @@ namespace InheritanceUi
             return expNum;
         }
 
-        public void SetInheritanceVisibility(x.GuiCore.Visibility vi)
+        public void SetInheritanceVisibility(App2.GuiCore.Visibility vi)
         {
             Set(CanInheritance, vi);
-            if (vi == x.GuiCore.Visibility.Visible)
+            if (vi == App2.GuiCore.Visibility.Visible)
             {
-                Set(CanNotInheritance, x.GuiCore.Visibility.Hidden);
+                Set(CanNotInheritance, App2.GuiCore.Visibility.Hidden);
             }
             else
             {
-                Set(CanNotInheritance, x.GuiCore.Visibility.Visible);
+                Set(CanNotInheritance, App2.GuiCore.Visibility.Visible);
             }
         }
 
@@ -774,15 +774,15 @@ namespace InheritanceUi
             if (isLeft)
             {
                 Set(LeftIcon, "null");
-                Set(LeftIsShowStarLv, x.GuiCore.Visibility.Hidden);
+                Set(LeftIsShowStarLv, App2.GuiCore.Visibility.Hidden);
             }
             else
             {
                 Set(RightIcon, "null");
-                Set(RightIsShowStarLv, x.GuiCore.Visibility.Hidden);
+                Set(RightIsShowStarLv, App2.GuiCore.Visibility.Hidden);
             }
 
-            SetInheritanceVisibility(x.GuiCore.Visibility.Hidden);
+            SetInheritanceVisibility(App2.GuiCore.Visibility.Hidden);
             // The cost label always keeps the ":" prefix, so an empty state reads ":0".
             Set(NeedMoney, ":" + 0);
             return;
@@ -798,12 +798,12 @@ namespace InheritanceUi
                 if (isLeft)
                 {
                     Set(LeftIcon, iconName);
-                    Set(LeftIsShowStarLv, x.GuiCore.Visibility.Hidden);
+                    Set(LeftIsShowStarLv, App2.GuiCore.Visibility.Hidden);
                 }
                 else
                 {
                     Set(RightIcon, iconName);
-                    Set(RightIsShowStarLv, x.GuiCore.Visibility.Hidden);
+                    Set(RightIsShowStarLv, App2.GuiCore.Visibility.Hidden);
                 }
             }
             else
@@ -818,11 +818,11 @@ namespace InheritanceUi
                     {
                         var starCurIcon = GameHelpers.GetStarText(starCount);
                         Set(LeftCurStarPic, starCurIcon);
-                        Set(LeftIsShowStarLv, x.GuiCore.Visibility.Visible);
+                        Set(LeftIsShowStarLv, App2.GuiCore.Visibility.Visible);
                     }
                     else
                     {
-                        Set(LeftIsShowStarLv, x.GuiCore.Visibility.Hidden);
+                        Set(LeftIsShowStarLv, App2.GuiCore.Visibility.Hidden);
                     }
                 }
                 else
@@ -831,11 +831,11 @@ namespace InheritanceUi
                     {
                         var starCurIcon = GameHelpers.GetStarText(starCount);
                         Set(RightCurStarPic, starCurIcon);
-                        Set(RightIsShowStarLv, x.GuiCore.Visibility.Visible);
+                        Set(RightIsShowStarLv, App2.GuiCore.Visibility.Visible);
                     }
                     else
                     {
-                        Set(RightIsShowStarLv, x.GuiCore.Visibility.Hidden);
+                        Set(RightIsShowStarLv, App2.GuiCore.Visibility.Hidden);
                     }
 
                     Set(RightIcon, a.Value.icon);
@@ -850,7 +850,7 @@ namespace InheritanceUi
 
             if (this.LeftItem != null && this.RightItem != null)
             {
-                SetInheritanceVisibility(x.GuiCore.Visibility.Visible);
+                SetInheritanceVisibility(App2.GuiCore.Visibility.Visible);
                 // Both calls are repeated in the formula below; the first GetCappedLevel call
                 // refreshes the warning fields as well.
                 GetAttributeSum();
@@ -864,12 +864,12 @@ namespace InheritanceUi
                 // the cost stays visible.
                 if (RequiredMoney > GameGlobals.abht().GetLocalPlayerController().abmt.vyi[x.Game.WalletType.RMB])
                 {
-                    SetInheritanceVisibility(x.GuiCore.Visibility.Hidden);
+                    SetInheritanceVisibility(App2.GuiCore.Visibility.Hidden);
                 }
             }
             else
             {
-                SetInheritanceVisibility(x.GuiCore.Visibility.Hidden);
+                SetInheritanceVisibility(App2.GuiCore.Visibility.Hidden);
                 Set(NeedMoney, ":" + 0);
             }
 

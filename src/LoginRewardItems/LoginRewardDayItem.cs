@@ -52,14 +52,14 @@ namespace LoginRewardItems
                 this.geb(LoginRewardDayItem.ItemAtlasProperty, "Item_gray");
                 dayText = ColorPalette.GrayColor + this.GetDayText();
                 nameText = ColorPalette.GrayColor + this.rewardItem.name;
-                this.geb(LoginRewardDayItem.YiLingQuVisibilityProperty, x.GuiCore.Visibility.Visible);
+                this.geb(LoginRewardDayItem.YiLingQuVisibilityProperty, App2.GuiCore.Visibility.Visible);
             }
             else
             {
                 this.geb(LoginRewardDayItem.ItemAtlasProperty, "Item");
                 dayText = ColorPalette.YellowColor + this.GetDayText();
                 nameText = ColorPalette.WhiteColor + this.rewardItem.name;
-                this.geb(LoginRewardDayItem.YiLingQuVisibilityProperty, x.GuiCore.Visibility.Hidden);
+                this.geb(LoginRewardDayItem.YiLingQuVisibilityProperty, App2.GuiCore.Visibility.Hidden);
             }
 
             string countText = string.Empty;
@@ -164,8 +164,8 @@ namespace LoginRewardItems
             CountProperty = BindableProperty.Register("LoginRewardCount", typeof(string), typeof(LoginRewardDayItem), new PropertyMetadata(null));
             BackgroundProperty = BindableProperty.Register("IconBackGround", typeof(string), typeof(LoginRewardDayItem), new PropertyMetadata(null));
             // Hidden is the default so the claimed marker stays off until ApplyState sets it.
-            YiLingQuVisibilityProperty = BindableProperty.Register("ShowYiLingQu", typeof(x.GuiCore.Visibility), 
-                typeof(LoginRewardDayItem), new PropertyMetadata(x.GuiCore.Visibility.Hidden, null));
+            YiLingQuVisibilityProperty = BindableProperty.Register("ShowYiLingQu", typeof(App2.GuiCore.Visibility), 
+                typeof(LoginRewardDayItem), new PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
         }
     }
 }

@@ -268,10 +268,10 @@ namespace MailEntries
         {
             if (GameGlobals.abht().GetGameFlow().acaq())
             {
-                this.geb(MailEntry.InTownProp, x.GuiCore.Visibility.Visible);
+                this.geb(MailEntry.InTownProp, App2.GuiCore.Visibility.Visible);
                 return;
             }
-            this.geb(MailEntry.InTownProp, x.GuiCore.Visibility.Hidden);
+            this.geb(MailEntry.InTownProp, App2.GuiCore.Visibility.Hidden);
         }
 
         /// <summary>
@@ -457,7 +457,7 @@ namespace MailEntries
         {
             bme.Bootstrap3.atbt();
             MailEntry.SpriteProp = BindableProperty.Register("Sprite", typeof(string), typeof(MailEntry), new PropertyMetadata("tongyong"));
-            MailEntry.InTownProp = BindableProperty.Register("InTown", typeof(x.GuiCore.Visibility), typeof(MailEntry), new PropertyMetadata(x.GuiCore.Visibility.Visible));
+            MailEntry.InTownProp = BindableProperty.Register("InTown", typeof(App2.GuiCore.Visibility), typeof(MailEntry), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
         }
 
         /// <summary>

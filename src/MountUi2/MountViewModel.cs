@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using x.Game;
-using GuiCore;
+using App2.GuiCore;
 using x.Game.MonoBehavior;
 using Localization;
 using global::Dependency;

@@ -5,7 +5,6 @@ using App.Text2;
 using global::App.Bindings.Sources;
 using Config;
 using global::Dependency;
-using GuiCore = App2.GuiCore;
 
 
 namespace PlayerUi

@@ -30,7 +30,7 @@ using x.Game;
 using System;
 using System.Text;
 using System.Collections.Generic;
-using Visibility = x.GuiCore.Visibility;
+using Visibility = App2.GuiCore.Visibility;
 
 #pragma warning disable 67, 108, 114, 162, 219, 414
 

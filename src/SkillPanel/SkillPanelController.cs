@@ -36,7 +36,7 @@ using Trades;
 using UiFactories;
 using UnityEngine;
 using x.Game;
-using Visibility = x.GuiCore.Visibility;
+using Visibility = App2.GuiCore.Visibility;
 
 namespace SkillPanel
 {

@@ -69,7 +69,7 @@ namespace ns
 		}
 		private IEnumerator TalkTime(float time)
 		{
-			geb(Talk, x.GuiCore.Visibility.Visible);
+			geb(Talk, App2.GuiCore.Visibility.Visible);
 			while(time > 0)
 			{
 				time -= UnityEngine.Time.deltaTime;
@@ -77,7 +77,7 @@ namespace ns
 			}
             if (time <= 0)
             {
-                geb(Talk, x.GuiCore.Visibility.Hidden);
+                geb(Talk, App2.GuiCore.Visibility.Hidden);
 				nu.ServantPanel.hasPendingAction = false;
             }
 			yield return null;
@@ -126,7 +126,7 @@ namespace ns
 			hunpo = BindableProperty.Register("hunpo", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata((object)null));
 			hun = BindableProperty.Register("hun", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata("null"));
 			BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata(true));
-			Talk = BindableProperty.Register("Talk", typeof(x.GuiCore.Visibility), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			Talk = BindableProperty.Register("Talk", typeof(App2.GuiCore.Visibility), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 			TalkDes = BindableProperty.Register("TalkDes", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata((object)null));
 			GendarIcon = BindableProperty.Register("GendarIcon", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata("null"));
 		}

@@ -201,12 +201,12 @@ namespace nu
 			}
 			if(this.soulItems.Count<=0)
             {
-				geb(NoLaoyi,x.GuiCore.Visibility.Visible);
+				geb(NoLaoyi,App2.GuiCore.Visibility.Visible);
 				ShowEmptyState();
             }
 			else
 			{
-				geb(NoLaoyi,x.GuiCore.Visibility.Hidden);
+				geb(NoLaoyi,App2.GuiCore.Visibility.Hidden);
 				geb(BtnEnabled, false);
 			}
             geb(ServantItems, this.soulItems);
@@ -260,11 +260,11 @@ namespace nu
 			}
 			if(records.Count<=0)
 			{
-				geb(NoHuDong,x.GuiCore.Visibility.Visible);
+				geb(NoHuDong,App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				geb(NoHuDong,x.GuiCore.Visibility.Hidden);
+				geb(NoHuDong,App2.GuiCore.Visibility.Hidden);
 			}
 			geb(Text, InteractionLog);
 		}
@@ -273,15 +273,15 @@ namespace nu
             if (GameGlobals.abht().GetLocalPlayerState().wam.lpo() != -1)
             {
 				isMaster = true;
-				geb(Servant, x.GuiCore.Visibility.Hidden);
-				geb(Master, x.GuiCore.Visibility.Visible);
+				geb(Servant, App2.GuiCore.Visibility.Hidden);
+				geb(Master, App2.GuiCore.Visibility.Visible);
 				geb(tile, ColorPalette.OrangeColor + GameGlobals.abht().GetCurrentUserData().vco("lianhun-wodeqizhu", false));
             }
 			else
 			{
 				isMaster = false;
-				geb(Servant, x.GuiCore.Visibility.Visible);
-				geb(Master, x.GuiCore.Visibility.Hidden);
+				geb(Servant, App2.GuiCore.Visibility.Visible);
+				geb(Master, App2.GuiCore.Visibility.Hidden);
 				geb(tile, ColorPalette.OrangeColor + GameGlobals.abht().GetCurrentUserData().vco("lianhun-laoyiliebiao", false));
 			}
 		}
@@ -460,8 +460,8 @@ namespace nu
 			hudongjilu = BindableProperty.Register("hudongjilu", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
 			Text = BindableProperty.Register("Text", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
 			bianchi = BindableProperty.Register("bianchi", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-			Servant = BindableProperty.Register("Servant", typeof(x.GuiCore.Visibility), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));
-			Master = BindableProperty.Register("Master", typeof(x.GuiCore.Visibility), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			Servant = BindableProperty.Register("Servant", typeof(App2.GuiCore.Visibility), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
+			Master = BindableProperty.Register("Master", typeof(App2.GuiCore.Visibility), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 			BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(false));
 			Please = BindableProperty.Register("Please", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
 			Resistance = BindableProperty.Register("Resistance", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
@@ -470,8 +470,8 @@ namespace nu
 			BtnEnabled2 = BindableProperty.Register("BtnEnabled2", typeof(bool), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(false));
 			BtnEnabled3 = BindableProperty.Register("BtnEnabled3", typeof(bool), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(false));
 			BtnEnabled4 = BindableProperty.Register("BtnEnabled4", typeof(bool), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(false));
-			NoLaoyi = BindableProperty.Register("NoLaoyi", typeof(x.GuiCore.Visibility), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
-			NoHuDong = BindableProperty.Register("NoHuDong", typeof(x.GuiCore.Visibility), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			NoLaoyi = BindableProperty.Register("NoLaoyi", typeof(App2.GuiCore.Visibility), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+			NoHuDong = BindableProperty.Register("NoHuDong", typeof(App2.GuiCore.Visibility), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 			hasPendingAction = false;
 		}
 	}

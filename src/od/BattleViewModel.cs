@@ -22,7 +22,6 @@ using amf;
 using alt;
 using global::Dependency;
 using dy;
-using GuiCore = App2.GuiCore;
 
 namespace od
 {

@@ -17,7 +17,7 @@ using Ui.Sprites;
 using UiFactories;
 using UiMarkup;
 using UnityEngine;
-using Visibility = x.GuiCore.Visibility;
+using Visibility = App2.GuiCore.Visibility;
 
 namespace App.Controls
 {

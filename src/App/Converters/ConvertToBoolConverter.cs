@@ -1,7 +1,7 @@
 using System;
 using agz;
 using App.Attributes;
-using Visibility = x.GuiCore.Visibility;
+using Visibility = App2.GuiCore.Visibility;
 
 namespace App.Converters
 {

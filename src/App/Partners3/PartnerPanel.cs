@@ -2,6 +2,7 @@ using Actor;
 using App;
 using App.Assets;
 using App.Bindings2;
+using App2.GuiCore;
 using App.Collections;
 using App.Events.Groups;
 using App.Labels4;

@@ -57,11 +57,11 @@ namespace App.TurntableModel
 					{
 						this.IsAvailable = true;
 					}
-					this.geb(array2[i], x.GuiCore.Visibility.Visible);
+					this.geb(array2[i], App2.GuiCore.Visibility.Visible);
 				}
 				else
 				{
-					this.geb(array2[i], x.GuiCore.Visibility.Hidden);
+					this.geb(array2[i], App2.GuiCore.Visibility.Hidden);
 				}
 			}
 		}
@@ -84,10 +84,10 @@ namespace App.TurntableModel
 			TurntablePage.Text4 = BindableProperty.Register("Text4", typeof(string), typeof(TurntablePage), new PropertyMetadata(""));
 			// Only the first slot is visible by default. The constructor sets a slot only when a
 			// hero fills it.
-			TurntablePage.Show1 = BindableProperty.Register("Show1", typeof(x.GuiCore.Visibility), typeof(TurntablePage), new PropertyMetadata(x.GuiCore.Visibility.Visible));
-			TurntablePage.Show2 = BindableProperty.Register("Show2", typeof(x.GuiCore.Visibility), typeof(TurntablePage), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
-			TurntablePage.Show3 = BindableProperty.Register("Show3", typeof(x.GuiCore.Visibility), typeof(TurntablePage), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
-			TurntablePage.Show4 = BindableProperty.Register("Show4", typeof(x.GuiCore.Visibility), typeof(TurntablePage), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			TurntablePage.Show1 = BindableProperty.Register("Show1", typeof(App2.GuiCore.Visibility), typeof(TurntablePage), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
+			TurntablePage.Show2 = BindableProperty.Register("Show2", typeof(App2.GuiCore.Visibility), typeof(TurntablePage), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+			TurntablePage.Show3 = BindableProperty.Register("Show3", typeof(App2.GuiCore.Visibility), typeof(TurntablePage), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+			TurntablePage.Show4 = BindableProperty.Register("Show4", typeof(App2.GuiCore.Visibility), typeof(TurntablePage), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		}
 	}
 }

@@ -96,19 +96,19 @@ namespace App.TurntableView
 					// The back arrow is shown on every page except page 1.
 					if (page.PageNumber != 1)
 					{
-						this.geb(TurntableController.NotStart, x.GuiCore.Visibility.Visible);
+						this.geb(TurntableController.NotStart, App2.GuiCore.Visibility.Visible);
 					}
 					else
 					{
-						this.geb(TurntableController.NotStart, x.GuiCore.Visibility.Hidden);
+						this.geb(TurntableController.NotStart, App2.GuiCore.Visibility.Hidden);
 					}
 					if (page.PageNumber != this.pageCount)
 					{
-						this.geb(TurntableController.NotEnd, x.GuiCore.Visibility.Visible);
+						this.geb(TurntableController.NotEnd, App2.GuiCore.Visibility.Visible);
 					}
 					else
 					{
-						this.geb(TurntableController.NotEnd, x.GuiCore.Visibility.Hidden);
+						this.geb(TurntableController.NotEnd, App2.GuiCore.Visibility.Hidden);
 					}
 				}
 			}
@@ -125,11 +125,11 @@ namespace App.TurntableView
 				this.geb(TurntableController.Text2, "");
 				this.geb(TurntableController.Text3, "");
 				this.geb(TurntableController.Text4, "");
-				this.geb(TurntableController.ShowEnter, x.GuiCore.Visibility.Hidden);
+				this.geb(TurntableController.ShowEnter, App2.GuiCore.Visibility.Hidden);
 			}
 			else
 			{
-				this.geb(TurntableController.ShowEnter, x.GuiCore.Visibility.Visible);
+				this.geb(TurntableController.ShowEnter, App2.GuiCore.Visibility.Visible);
 			}
 		}
 		public void Dispose()
@@ -159,9 +159,9 @@ namespace App.TurntableView
 			TurntableController.Text3 = BindableProperty.Register("Text3", typeof(string), typeof(TurntableController), new PropertyMetadata(""));
 			TurntableController.Text4 = BindableProperty.Register("Text4", typeof(string), typeof(TurntableController), new PropertyMetadata(""));
 			TurntableController.Time = BindableProperty.Register("Time", typeof(string), typeof(TurntableController), new PropertyMetadata(""));
-			TurntableController.NotStart = BindableProperty.Register("NotStart", typeof(x.GuiCore.Visibility), typeof(TurntableController), new PropertyMetadata(x.GuiCore.Visibility.Visible));
-			TurntableController.NotEnd = BindableProperty.Register("NotEnd", typeof(x.GuiCore.Visibility), typeof(TurntableController), new PropertyMetadata(x.GuiCore.Visibility.Visible));
-			TurntableController.ShowEnter = BindableProperty.Register("ShowEnter", typeof(x.GuiCore.Visibility), typeof(TurntableController), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			TurntableController.NotStart = BindableProperty.Register("NotStart", typeof(App2.GuiCore.Visibility), typeof(TurntableController), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
+			TurntableController.NotEnd = BindableProperty.Register("NotEnd", typeof(App2.GuiCore.Visibility), typeof(TurntableController), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
+			TurntableController.ShowEnter = BindableProperty.Register("ShowEnter", typeof(App2.GuiCore.Visibility), typeof(TurntableController), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace App.ViewModels2
 		public static BindableProperty PageSourceProperty = BindableProperty.Register("PageSource", typeof(List<PageItemViewModel>), typeof(ItemPagerViewModel), new PropertyMetadata(null));
 		public static BindableProperty PageProperty = BindableProperty.Register("Page", typeof(int), typeof(ItemPagerViewModel), new PropertyMetadata(0));
 		public static BindableProperty TotalPageProperty = BindableProperty.Register("TotalPage", typeof(int), typeof(ItemPagerViewModel), new PropertyMetadata(0));
-		public static BindableProperty IsSkillProperty = BindableProperty.Register("IsSkill", typeof(x.GuiCore.Visibility), typeof(ItemPagerViewModel), new PropertyMetadata(x.GuiCore.Visibility.Visible));
+		public static BindableProperty IsSkillProperty = BindableProperty.Register("IsSkill", typeof(App2.GuiCore.Visibility), typeof(ItemPagerViewModel), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		public static BindableProperty CloseXProperty = BindableProperty.Register("CloseX", typeof(int), typeof(ItemPagerViewModel), new PropertyMetadata(230));
 
         private List<ItemInfo> items;
@@ -61,7 +61,7 @@ namespace App.ViewModels2
 			if(pages.Count <= 0)
 			{
 				pages.Add(new PageItemViewModel(items[12], 0));
-                geb(IsSkillProperty, x.GuiCore.Visibility.Hidden);
+                geb(IsSkillProperty, App2.GuiCore.Visibility.Hidden);
                 geb(CloseXProperty, 150);
 			}
 			geb(PageSourceProperty, pages);

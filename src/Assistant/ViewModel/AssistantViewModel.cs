@@ -18,7 +18,7 @@ using BattleCounters;
 using ItemWrappers;
 using Logging;
 using Messages;
-using Visibility = GuiCore.Visibility;
+using Visibility = App2.GuiCore.Visibility;
 
 namespace Assistant.ViewModel
 {

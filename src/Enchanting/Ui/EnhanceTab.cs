@@ -72,11 +72,11 @@ namespace Enchanting.Ui
 			// max-level view is shown.
 			if (this.selectedArmor.addValue == GameGlobals.GetMainPlayer().GetEquipData().maxEnhanceLevel)
 			{
-				(this.DataContext as EnhanceArmorPanel).SetMaxLvVisibility(x.GuiCore.Visibility.Collapsed, x.GuiCore.Visibility.Visible);
+				(this.DataContext as EnhanceArmorPanel).SetMaxLvVisibility(App2.GuiCore.Visibility.Collapsed, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				(this.DataContext as EnhanceArmorPanel).SetMaxLvVisibility(x.GuiCore.Visibility.Visible, x.GuiCore.Visibility.Collapsed);
+				(this.DataContext as EnhanceArmorPanel).SetMaxLvVisibility(App2.GuiCore.Visibility.Visible, App2.GuiCore.Visibility.Collapsed);
 			}
 			(this.DataContext as EnhanceArmorPanel).SelectedOption = this.selectedArmor;
 			(this.DataContext as EnhanceArmorPanel).RefreshUpgradeInfo(this.selectedArmor.requiredLevel, this.selectedArmor.addValue);

@@ -466,7 +466,7 @@ namespace Login.ServerList
 
                 if (HasLastServer)
                 {
-                    geb(ShowRecentlyLogin, x.GuiCore.Visibility.Visible);
+                    geb(ShowRecentlyLogin, App2.GuiCore.Visibility.Visible);
                     // The taller layout makes room for the recent-login row; the sizes are paired
                     // with the flag below.
                     geb(ScrollY, 200);
@@ -475,7 +475,7 @@ namespace Login.ServerList
                 }
                 else
                 {
-                    geb(ShowRecentlyLogin, x.GuiCore.Visibility.Hidden);
+                    geb(ShowRecentlyLogin, App2.GuiCore.Visibility.Hidden);
                     geb(ScrollY, 94);
                     geb(PageHeight, 300);
                     geb(PageY, 94);
@@ -583,15 +583,15 @@ namespace Login.ServerList
             {
                 // Clearing the selection makes reselecting the same server raise a change again.
                 geb(SelectedItem, null);
-                geb(ShowJoinGame, x.GuiCore.Visibility.Hidden);
-                geb(ShowChooseServer, x.GuiCore.Visibility.Visible);
+                geb(ShowJoinGame, App2.GuiCore.Visibility.Hidden);
+                geb(ShowChooseServer, App2.GuiCore.Visibility.Visible);
                 // Opening the chooser refetches the server list every time.
                 App.GameGlobals.abht().TaskManager.aclw(GetServerList(), 0);
             }
             else
             {
-                geb(ShowJoinGame, x.GuiCore.Visibility.Visible);
-                geb(ShowChooseServer, x.GuiCore.Visibility.Hidden);
+                geb(ShowJoinGame, App2.GuiCore.Visibility.Visible);
+                geb(ShowChooseServer, App2.GuiCore.Visibility.Hidden);
             }
         }
 
@@ -656,9 +656,9 @@ namespace Login.ServerList
         // Static Constructor
         static ServerListViewModel()
         {
-            ShowJoinGame = App.Bindings2.BindableProperty.Register("ShowJoinGame", typeof(x.GuiCore.Visibility), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));
-            ShowChooseServer = App.Bindings2.BindableProperty.Register("ShowChooseServer", typeof(x.GuiCore.Visibility), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
-            ShowRecentlyLogin = App.Bindings2.BindableProperty.Register("ShowRecentlyLogin", typeof(x.GuiCore.Visibility), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));
+            ShowJoinGame = App.Bindings2.BindableProperty.Register("ShowJoinGame", typeof(App2.GuiCore.Visibility), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
+            ShowChooseServer = App.Bindings2.BindableProperty.Register("ShowChooseServer", typeof(App2.GuiCore.Visibility), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+            ShowRecentlyLogin = App.Bindings2.BindableProperty.Register("ShowRecentlyLogin", typeof(App2.GuiCore.Visibility), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
             // The registered name differs from the field name; bindings must use the string given
             // here.
             ServerItems = App.Bindings2.BindableProperty.Register("ServerItem", typeof(App.Collections.ObservableList<Login.ServerItems.ServerItem>), typeof(ServerListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));

@@ -29,10 +29,10 @@ namespace Partner.Preview
         public static App.Bindings2.BindableProperty Attr3 = App.Bindings2.BindableProperty.Register("Attr3", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
         public static App.Bindings2.BindableProperty Attr1Value = App.Bindings2.BindableProperty.Register("Attr1Value", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
         public static App.Bindings2.BindableProperty Attr2Value = App.Bindings2.BindableProperty.Register("Attr2Value", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
-        public static App.Bindings2.BindableProperty ShowPlayer = App.Bindings2.BindableProperty.Register("ShowPlayer", typeof(x.GuiCore.Visibility), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
-        public static App.Bindings2.BindableProperty ShowPartner = App.Bindings2.BindableProperty.Register("ShowPartner", typeof(x.GuiCore.Visibility), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));//属性
+        public static App.Bindings2.BindableProperty ShowPlayer = App.Bindings2.BindableProperty.Register("ShowPlayer", typeof(App2.GuiCore.Visibility), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));//属性
+        public static App.Bindings2.BindableProperty ShowPartner = App.Bindings2.BindableProperty.Register("ShowPartner", typeof(App2.GuiCore.Visibility), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));//属性
         public static App.Bindings2.BindableProperty PlayerModel = App.Bindings2.BindableProperty.Register("PlayerModel", typeof(UnityEngine.GameObject), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
-        public static App.Bindings2.BindableProperty HaveStar = App.Bindings2.BindableProperty.Register("HaveStar", typeof(x.GuiCore.Visibility), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Hidden));//属性
+        public static App.Bindings2.BindableProperty HaveStar = App.Bindings2.BindableProperty.Register("HaveStar", typeof(App2.GuiCore.Visibility), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));//属性
         public static App.Bindings2.BindableProperty Star = App.Bindings2.BindableProperty.Register("Star", typeof(System.String), typeof(PartnerPreviewPanel), new global::App.Bindings.Sources.PropertyMetadata(""));//属性
         /////////////////////////////////////////////////////////////////////////////////////
         private App.Collections.ObservableList<Partner.Entries.PartnerListEntry> partnerEntries;
@@ -211,9 +211,9 @@ namespace Partner.Preview
             // there is nothing to show.
             if (manifest == null) return;
 
-            this.SetValue(ShowPartner, x.GuiCore.Visibility.Hidden);
-            this.SetValue(ShowPlayer, x.GuiCore.Visibility.Visible);
-            this.SetValue(HaveStar, x.GuiCore.Visibility.Hidden);
+            this.SetValue(ShowPartner, App2.GuiCore.Visibility.Hidden);
+            this.SetValue(ShowPlayer, App2.GuiCore.Visibility.Visible);
+            this.SetValue(HaveStar, App2.GuiCore.Visibility.Hidden);
             ItemWrappers.ItemRef<Game.Weapons.WeaponData> item = App.GameGlobals.GetInstance().GetDataManager().GetWeaponTable().GetItem(manifest.GetSize());
             ItemWrappers.ItemRef<App.Profiles.PlayerProfile2> item2 = App.GameGlobals.GetInstance().GetDataManager().GetProfileTable().GetItem(manifest.GetSize());
             App.Localization.TextLocalizer localizer = App.GameGlobals.GetInstance().GetCurrentUserData();
@@ -382,17 +382,17 @@ namespace Partner.Preview
                 this.actor.ClearWeapons();
                 this.actor.SetRotation(global::UnityEngine.Quaternion.Euler(0f, 180f, 0f));
             }
-            this.SetValue(PartnerPreviewPanel.ShowPartner, x.GuiCore.Visibility.Visible);
-            this.SetValue(PartnerPreviewPanel.ShowPlayer, x.GuiCore.Visibility.Hidden);
+            this.SetValue(PartnerPreviewPanel.ShowPartner, App2.GuiCore.Visibility.Visible);
+            this.SetValue(PartnerPreviewPanel.ShowPlayer, App2.GuiCore.Visibility.Hidden);
             int num = this.GetStarLevel(item.ID);
             if (num > 0)
             {
                 this.SetValue(PartnerPreviewPanel.Star, Client.Utilities.GameHelpers.GetStarText(num));
-                this.SetValue(PartnerPreviewPanel.HaveStar, x.GuiCore.Visibility.Visible);
+                this.SetValue(PartnerPreviewPanel.HaveStar, App2.GuiCore.Visibility.Visible);
             }
             else
             {
-                this.SetValue(PartnerPreviewPanel.HaveStar, x.GuiCore.Visibility.Hidden);
+                this.SetValue(PartnerPreviewPanel.HaveStar, App2.GuiCore.Visibility.Hidden);
             }
         }
         /// <summary>

@@ -29,10 +29,10 @@ namespace Rank.ViewModels
         public static App.Bindings2.BindableProperty TeamPageSource = App.Bindings2.BindableProperty.Register("PageSource8", typeof(System.Collections.Generic.List<Rank.Pages.RankPage>), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
         public static readonly App.Bindings2.BindableProperty RankList = App.Bindings2.BindableProperty.Register("List", typeof(App.Collections.ObservableList<UiText.TextLabel>), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
         public static App.Bindings2.BindableProperty SelectedActivity = App.Bindings2.BindableProperty.Register("SelectedActivity", typeof(object), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
-        public static readonly App.Bindings2.BindableProperty ShowT5 = App.Bindings2.BindableProperty.Register("ShowT5", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
-        public static readonly App.Bindings2.BindableProperty ShowT6 = App.Bindings2.BindableProperty.Register("ShowT6", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
-        public static readonly App.Bindings2.BindableProperty ShowT7 = App.Bindings2.BindableProperty.Register("ShowT7", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
-        public static readonly App.Bindings2.BindableProperty ShowT8 = App.Bindings2.BindableProperty.Register("ShowT8", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
+        public static readonly App.Bindings2.BindableProperty ShowT5 = App.Bindings2.BindableProperty.Register("ShowT5", typeof(App2.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));//属性
+        public static readonly App.Bindings2.BindableProperty ShowT6 = App.Bindings2.BindableProperty.Register("ShowT6", typeof(App2.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));//属性
+        public static readonly App.Bindings2.BindableProperty ShowT7 = App.Bindings2.BindableProperty.Register("ShowT7", typeof(App2.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));//属性
+        public static readonly App.Bindings2.BindableProperty ShowT8 = App.Bindings2.BindableProperty.Register("ShowT8", typeof(App2.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));//属性
         public static App.Bindings2.BindableProperty Page = App.Bindings2.BindableProperty.Register("Page", typeof(System.Int32), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(0));//属性
         public static App.Bindings2.BindableProperty TotalPage = App.Bindings2.BindableProperty.Register("TotalPage", typeof(System.Int32), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(0));//属性
         public static App.Bindings2.BindableProperty CurrentPage = App.Bindings2.BindableProperty.Register("CurrentPage", typeof(System.Object), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
@@ -292,11 +292,11 @@ namespace Rank.ViewModels
             {
                 if (i == tab - 5)
                 {
-                    this.SetValue(this.tabVisibilityProperties[i], x.GuiCore.Visibility.Visible);
+                    this.SetValue(this.tabVisibilityProperties[i], App2.GuiCore.Visibility.Visible);
                 }
                 else
                 {
-                    this.SetValue(this.tabVisibilityProperties[i], x.GuiCore.Visibility.Hidden);
+                    this.SetValue(this.tabVisibilityProperties[i], App2.GuiCore.Visibility.Hidden);
                 }
             }
         }

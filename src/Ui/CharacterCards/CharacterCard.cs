@@ -6,7 +6,7 @@ using App.Text2;
 using global::App.Bindings.Sources;
 using global::Dependency;
 using x.Game;
-using Visibility = x.GuiCore.Visibility;
+using Visibility = App2.GuiCore.Visibility;
 
 namespace Ui.CharacterCards
 {

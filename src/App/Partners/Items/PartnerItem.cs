@@ -1,4 +1,5 @@
 using App.Bindings2;
+using App2.GuiCore;
 using App.Player.Profile;
 using App.Text2;
 using global::App.Bindings.Sources;

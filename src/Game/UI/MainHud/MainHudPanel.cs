@@ -66,13 +66,13 @@ namespace Game.UI.MainHud
 		public static readonly BindableProperty TiliProperty =
 			BindableProperty.Register("Tili", typeof(float), typeof(MainHudPanel), new PropertyMetadata(0f));
 		public static readonly BindableProperty SceneVisibilityProperty =
-			BindableProperty.Register("SceneVisibility", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null));
+			BindableProperty.Register("SceneVisibility", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null));
 		public static readonly BindableProperty DungeonVisibilityProperty =
-			BindableProperty.Register("DungeonVisibility", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata((object)null));
+			BindableProperty.Register("DungeonVisibility", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata((object)null));
 		public static readonly BindableProperty ShowPathFindingHighlightProperty =
 			BindableProperty.Register("ShowPathFindingHighlight", typeof(bool), typeof(MainHudPanel), new PropertyMetadata(false));
 		public static readonly BindableProperty ShowHeadBtnProperty =
-			BindableProperty.Register("ShowHeadBtn", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Visible));
+			BindableProperty.Register("ShowHeadBtn", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		public static readonly BindableProperty SelectedTextProperty =
 			BindableProperty.Register("SelectedText", typeof(string), typeof(MainHudPanel), new PropertyMetadata(""));
 		public static readonly BindableProperty MessageProperty =
@@ -85,11 +85,11 @@ namespace Game.UI.MainHud
 		public static BindableProperty ChatItemsProperty =
 			BindableProperty.Register("ChatItems", typeof(ObservableList<ChatEntry>), typeof(MainHudPanel), new PropertyMetadata((object)null));
 		private static BindableProperty AutoBattleVisibilityProperty =
-			BindableProperty.Register("AutoBattleVisibility", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Visible));
+			BindableProperty.Register("AutoBattleVisibility", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		private static BindableProperty LockAutoBattleVisibilityProperty =
-			BindableProperty.Register("LockAutoBattleVisibility", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Visible));
+			BindableProperty.Register("LockAutoBattleVisibility", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		private static BindableProperty ChatBoxVisibilityProperty =
-			BindableProperty.Register("ChatBoxVisibility", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Visible));
+			BindableProperty.Register("ChatBoxVisibility", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		private static BindableProperty JiangLiNumProperty =
 			BindableProperty.Register("JiangLiNum", typeof(int), typeof(MainHudPanel), new PropertyMetadata(0));
 		private static BindableProperty OperateNumProperty =
@@ -101,13 +101,13 @@ namespace Game.UI.MainHud
 		private static BindableProperty VipLevelProperty =
 			BindableProperty.Register("VIPLV", typeof(string), typeof(MainHudPanel), new PropertyMetadata(""));
 		public static BindableProperty ShowEverydayActivityProperty =
-			BindableProperty.Register("ShowEverydayAcitivty", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Visible));
+			BindableProperty.Register("ShowEverydayAcitivty", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		public static BindableProperty ShowHelperProperty =
-			BindableProperty.Register("ShowHelper", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Visible));
+			BindableProperty.Register("ShowHelper", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		public static BindableProperty ShowLimitTimeActivityProperty =
-			BindableProperty.Register("ShowLimitTimeAcitivty", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Visible));
+			BindableProperty.Register("ShowLimitTimeAcitivty", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		public static BindableProperty ShowRankProperty =
-			BindableProperty.Register("ShowRank", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Visible));
+			BindableProperty.Register("ShowRank", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		public static BindableProperty TiliTextProperty =
 			BindableProperty.Register("TiliText", typeof(string), typeof(MainHudPanel), new PropertyMetadata(""));
 		private static BindableProperty LimitedTimeNumProperty =
@@ -115,13 +115,13 @@ namespace Game.UI.MainHud
 		public static BindableProperty DungeonMessageProperty =
 			BindableProperty.Register("DungeonMessage", typeof(string), typeof(MainHudPanel), new PropertyMetadata(""));
 		public static BindableProperty ShowDungeonMessageProperty =
-			BindableProperty.Register("ShowDungeonMessage", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("ShowDungeonMessage", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static BindableProperty LoginRewardQuanLabelProperty =
 			BindableProperty.Register("LoginRewardQuanLabel", typeof(string), typeof(MainHudPanel), new PropertyMetadata(""));
 		public static BindableProperty ShowLoginRewardQuanProperty =
-			BindableProperty.Register("ShowLoginRewardQuan", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("ShowLoginRewardQuan", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static BindableProperty ShowLoginRewardProperty =
-			BindableProperty.Register("ShowLoginReward", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Collapsed));
+			BindableProperty.Register("ShowLoginReward", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
 		public static BindableProperty ChatScrollPosProperty =
 			BindableProperty.Register("ChatScrollPos", typeof(float), typeof(MainHudPanel), new PropertyMetadata(0f));
 		public static BindableProperty ChatBigScrollPosProperty =
@@ -131,41 +131,41 @@ namespace Game.UI.MainHud
 		public static BindableProperty ChatScrollHeightProperty =
 			BindableProperty.Register("ChatScrollHeight", typeof(int), typeof(MainHudPanel), new PropertyMetadata(68));
 		public static BindableProperty IsSmallChatWinProperty =
-			BindableProperty.Register("IsSmallChatWin", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Visible));
+			BindableProperty.Register("IsSmallChatWin", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		public static BindableProperty IsBigChatWinProperty =
-			BindableProperty.Register("IsBigChatWin", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("IsBigChatWin", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static BindableProperty BagHaveTipProperty =
-			BindableProperty.Register("BagHaveTip", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("BagHaveTip", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static BindableProperty ChatHaveTipProperty =
-			BindableProperty.Register("ChatHaveTip", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("ChatHaveTip", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static BindableProperty ArmyHaveTipProperty =
-			BindableProperty.Register("ArmyHaveTip", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("ArmyHaveTip", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static BindableProperty MountHaveTipProperty =
-			BindableProperty.Register("MountHaveTip", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("MountHaveTip", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static BindableProperty PlayerHaveTipProperty =
-			BindableProperty.Register("PlayerHaveTip", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("PlayerHaveTip", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static BindableProperty ArmorHaveTipProperty =
-			BindableProperty.Register("ArmorHaveTip", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("ArmorHaveTip", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static BindableProperty IsFirstRechargedProperty =
-			BindableProperty.Register("IsFirstRecharged", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Collapsed));
+			BindableProperty.Register("IsFirstRecharged", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
 		public static BindableProperty DungeonCoolTimeProperty =
 			BindableProperty.Register("DungeonCoolTime", typeof(string), typeof(MainHudPanel), new PropertyMetadata(""));
 		public static BindableProperty DungeonNeedCoolDownProperty =
-			BindableProperty.Register("DungeonNeedCoolDown", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("DungeonNeedCoolDown", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static BindableProperty SmallChatSceneProperty =
-			BindableProperty.Register("SmallChatScene", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Visible));
+			BindableProperty.Register("SmallChatScene", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		public static BindableProperty BigChatSceneProperty =
-			BindableProperty.Register("BigChatScene", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Collapsed));
+			BindableProperty.Register("BigChatScene", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Collapsed));
 		public static BindableProperty ShowTreasureProperty =
-			BindableProperty.Register("ShowTreasure", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("ShowTreasure", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static BindableProperty NewEquipReminderProperty =
-			BindableProperty.Register("newEquipReminder", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("newEquipReminder", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static readonly BindableProperty EquipIconProperty =
 			BindableProperty.Register("EquipIcon", typeof(string), typeof(MainHudPanel), new PropertyMetadata(""));
 		public static BindableProperty TreasureCountProperty =
 			BindableProperty.Register("TreasureCount", typeof(int), typeof(MainHudPanel), new PropertyMetadata(0));
 		public static BindableProperty ShowTreasureQuanProperty =
-			BindableProperty.Register("ShowTreasureQuan", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("ShowTreasureQuan", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static BindableProperty HaveAnimalEffectProperty =
 			BindableProperty.Register("HaveAnimalEffect", typeof(bool), typeof(MainHudPanel), new PropertyMetadata(false));
 		public static BindableProperty HaveMountsEffectProperty =
@@ -189,9 +189,9 @@ namespace Game.UI.MainHud
 		public static BindableProperty HaveAssistantEffectProperty =
 			BindableProperty.Register("HaveAssistantEffect", typeof(bool), typeof(MainHudPanel), new PropertyMetadata(false));
 		public static BindableProperty HaveRankEffectProperty =
-			BindableProperty.Register("HaveRankEffect", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("HaveRankEffect", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static BindableProperty HaveOperateTipProperty =
-			BindableProperty.Register("HaveOperateTip", typeof(x.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(x.GuiCore.Visibility.Hidden));
+			BindableProperty.Register("HaveOperateTip", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 		public static BindableProperty OperateTipProperty =
 			BindableProperty.Register("OperateTip", typeof(string), typeof(MainHudPanel), new PropertyMetadata(""));
 
@@ -275,8 +275,8 @@ namespace Game.UI.MainHud
 			string 头像 = Config.GameConstants2.ApplySex(weapon.Value.icon, player.Gold);
 			geb(HeadIconProperty, 头像); // 头像.
 
-			geb(SceneVisibilityProperty, x.GuiCore.Visibility.Visible); // 场景.
-			geb(DungeonVisibilityProperty, x.GuiCore.Visibility.Hidden); // 副本.
+			geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Visible); // 场景.
+			geb(DungeonVisibilityProperty, App2.GuiCore.Visibility.Hidden); // 副本.
 
 			// Called by hand with null before subscribing, so the first values do not wait for an
 			// event. Handlers used this way must accept a null argument.
@@ -350,13 +350,13 @@ namespace Game.UI.MainHud
 			if (GameGlobals.abht().GetGameFlow().acau() ||
 				GameGlobals.abht().GetLocalPlayerState().waf.pmo()) // 特殊副本依然隐藏.
 			{
-				geb(AutoBattleVisibilityProperty, x.GuiCore.Visibility.Hidden);
-				geb(LockAutoBattleVisibilityProperty, x.GuiCore.Visibility.Hidden);
+				geb(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+				geb(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 			}
 			else if (!GameGlobals.abht().GetLocalPlayerState().wdk(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_AUTOFIGHT))
 			{
-				geb(AutoBattleVisibilityProperty, x.GuiCore.Visibility.Hidden);
-				geb(LockAutoBattleVisibilityProperty, x.GuiCore.Visibility.Visible);
+				geb(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+				geb(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Visible);
 			}
 
 			UpdateTreasureCount();
@@ -380,7 +380,7 @@ namespace Game.UI.MainHud
 			}
 			else
 			{
-				geb(DungeonNeedCoolDownProperty, x.GuiCore.Visibility.Hidden);
+				geb(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Hidden);
 			}
 
 			// Players with a Defence value below 10 get the welcome prompt at once.
@@ -441,11 +441,11 @@ namespace Game.UI.MainHud
 
 			if (宝物 > 0)
             {
-				geb(MountHaveTipProperty, x.GuiCore.Visibility.Visible);
+				geb(MountHaveTipProperty, App2.GuiCore.Visibility.Visible);
             }
             else
             {
-				geb(MountHaveTipProperty, x.GuiCore.Visibility.Hidden);
+				geb(MountHaveTipProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 		private void UpdatePlayerTip(ArmyEvent notify)
@@ -456,21 +456,21 @@ namespace Game.UI.MainHud
 			{
 				if (天赋 > 0)
 				{
-					geb(PlayerHaveTipProperty, x.GuiCore.Visibility.Visible);
+					geb(PlayerHaveTipProperty, App2.GuiCore.Visibility.Visible);
 				}
 				else
 				{
-					geb(PlayerHaveTipProperty, x.GuiCore.Visibility.Hidden);
+					geb(PlayerHaveTipProperty, App2.GuiCore.Visibility.Hidden);
 				}
 			}
 			else
 			{
-				geb(PlayerHaveTipProperty, x.GuiCore.Visibility.Hidden);
+				geb(PlayerHaveTipProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 		public void HideRankEffect()
         {
-			geb(HaveRankEffectProperty, x.GuiCore.Visibility.Hidden);
+			geb(HaveRankEffectProperty, App2.GuiCore.Visibility.Hidden);
 		}
 		/// <summary>
 		/// The effect on the limited-time button exists while jmp() is false, and is created only
@@ -497,17 +497,17 @@ namespace Game.UI.MainHud
 			var 开放或者结束 = GameGlobals.abht().GetLocalPlayerState().wbi.jmu();
 			if (开放或者结束 == true)
 			{
-				geb(HaveOperateTipProperty, x.GuiCore.Visibility.Visible);
+				geb(HaveOperateTipProperty, App2.GuiCore.Visibility.Visible);
 				geb(OperateTipProperty, "new");
 			}
 			else if (GameGlobals.abht().GetLocalPlayerState().wbi.jmp() == false)
 			{
-				geb(HaveOperateTipProperty, x.GuiCore.Visibility.Visible);
+				geb(HaveOperateTipProperty, App2.GuiCore.Visibility.Visible);
 				geb(OperateTipProperty, "hot");
 			}
 			else
             {
-				geb(HaveOperateTipProperty, x.GuiCore.Visibility.Hidden);
+				geb(HaveOperateTipProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 		private void ShowQuestArrow(Transform parent)
@@ -636,12 +636,12 @@ namespace Game.UI.MainHud
 				if (冷却时间秒 > 0)
 				{
 					geb(DungeonCoolTimeProperty, GameHelpers.FormatSeconds(冷却时间秒));
-					geb(DungeonNeedCoolDownProperty, x.GuiCore.Visibility.Visible);
+					geb(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Visible);
 				}
 				else
 				{
 					geb(DungeonCoolTimeProperty, "");
-					geb(DungeonNeedCoolDownProperty, x.GuiCore.Visibility.Hidden);
+					geb(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Hidden);
 				}
 
 				yield return null;
@@ -689,12 +689,12 @@ namespace Game.UI.MainHud
                     {
 						GameGlobals.abht().GetLocalPlayerState().wap.AddEffect(EffectController.EffectType.FirstCharge);
 					}
-					geb(IsFirstRechargedProperty, x.GuiCore.Visibility.Visible);
+					geb(IsFirstRechargedProperty, App2.GuiCore.Visibility.Visible);
 					return;
 				}
 			}
 			GameGlobals.abht().GetLocalPlayerState().wap.DestroyEffect(EffectController.EffectType.FirstCharge);
-			geb(IsFirstRechargedProperty, x.GuiCore.Visibility.Collapsed);
+			geb(IsFirstRechargedProperty, App2.GuiCore.Visibility.Collapsed);
         }
 
 		public void SetChatWindowMode(int h, bool isSmall)
@@ -705,10 +705,10 @@ namespace Game.UI.MainHud
 			// small one. Both heights get the same value h.
 			if (isSmall)
 			{
-				geb(IsSmallChatWinProperty, x.GuiCore.Visibility.Hidden);
-				geb(IsBigChatWinProperty, x.GuiCore.Visibility.Visible);
-				geb(BigChatSceneProperty, x.GuiCore.Visibility.Visible);
-				geb(SmallChatSceneProperty, x.GuiCore.Visibility.Collapsed);
+				geb(IsSmallChatWinProperty, App2.GuiCore.Visibility.Hidden);
+				geb(IsBigChatWinProperty, App2.GuiCore.Visibility.Visible);
+				geb(BigChatSceneProperty, App2.GuiCore.Visibility.Visible);
+				geb(SmallChatSceneProperty, App2.GuiCore.Visibility.Collapsed);
 				// Setting 0.99 before 1.0 makes the final 1.0 a real change even when the value
 				// was already 1.0, so the bound scroll view jumps to the newest line again. This
 				// only applies when there are more rows than the window shows: over 15 for the big
@@ -721,10 +721,10 @@ namespace Game.UI.MainHud
 			}
 			else
 			{
-				geb(IsSmallChatWinProperty, x.GuiCore.Visibility.Visible);
-				geb(IsBigChatWinProperty, x.GuiCore.Visibility.Hidden);
-				geb(BigChatSceneProperty, x.GuiCore.Visibility.Collapsed);
-				geb(SmallChatSceneProperty, x.GuiCore.Visibility.Visible);
+				geb(IsSmallChatWinProperty, App2.GuiCore.Visibility.Visible);
+				geb(IsBigChatWinProperty, App2.GuiCore.Visibility.Hidden);
+				geb(BigChatSceneProperty, App2.GuiCore.Visibility.Collapsed);
+				geb(SmallChatSceneProperty, App2.GuiCore.Visibility.Visible);
 				if (chatItems.Count > 2)
 				{
 					geb(ChatScrollPosProperty, 0.99f);
@@ -751,19 +751,19 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateActivityButtons()
 		{
-			var activityVisible = x.GuiCore.Visibility.Hidden;
+			var activityVisible = App2.GuiCore.Visibility.Hidden;
 			List<FunctionInfo> everyDayAcitivty = GameGlobals.abht().GetDataManager().vkv().vap();
 			if (HasOpenFunction(everyDayAcitivty))
 			{
-				activityVisible = x.GuiCore.Visibility.Visible;
+				activityVisible = App2.GuiCore.Visibility.Visible;
 			}
 			geb(ShowEverydayActivityProperty, activityVisible);
 
-			var limitedAcitivtyVisible = x.GuiCore.Visibility.Hidden;
+			var limitedAcitivtyVisible = App2.GuiCore.Visibility.Hidden;
 			List<FunctionInfo> limitedAcitivty = GameGlobals.abht().GetDataManager().vkv().vaq();
 			if (HasOpenFunction(limitedAcitivty))
 			{
-				limitedAcitivtyVisible = x.GuiCore.Visibility.Visible;
+				limitedAcitivtyVisible = App2.GuiCore.Visibility.Visible;
 			}
 			geb(ShowLimitTimeActivityProperty, limitedAcitivtyVisible);
 		}
@@ -897,7 +897,7 @@ namespace Game.UI.MainHud
 			geb(VipLevelProperty, ColorPalette.YellowColor + "V" + GameGlobals.abht().GetLocalPlayerState().vzy.Lv.ToString()); // VIP.
 			if (GameGlobals.abht().GetLocalPlayerState().vzy.wsg())
 			{
-				geb(DungeonNeedCoolDownProperty, x.GuiCore.Visibility.Hidden);
+				geb(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Hidden);
 				if (dungeonCooldownTask != null)
 				{
 					GameGlobals.abht().TaskManager.aclx(dungeonCooldownTask, null);
@@ -1035,7 +1035,7 @@ namespace Game.UI.MainHud
 
 		private void OnHideButton(ArmyEvent notify)
 		{
-			geb(DungeonVisibilityProperty, x.GuiCore.Visibility.Hidden);
+			geb(DungeonVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 			if (QuestArrowSprite != null)
 			{
 				UnityEngine.Object.Destroy(QuestArrowSprite);
@@ -1100,8 +1100,8 @@ namespace Game.UI.MainHud
 				EventBus.Broadcast(MessageKeys.LessonDockOpen, ev);
 				if (ev.abex)
 				{
-					geb(LockAutoBattleVisibilityProperty, x.GuiCore.Visibility.Hidden);
-					geb(ChatBoxVisibilityProperty, x.GuiCore.Visibility.Hidden);
+					geb(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+					geb(ChatBoxVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 
 					GameGlobals.abht().GetLocalPlayerState().wap.HideMainDock();
 					GameGlobals.abht().GetLocalPlayerState().wap.CreateTalismanObjects();
@@ -1113,21 +1113,21 @@ namespace Game.UI.MainHud
 					if (GameGlobals.abht().GetGameFlow().acau() ||
 					GameGlobals.abht().GetLocalPlayerState().waf.pmo()) // 特殊副本依然隐藏.
 					{
-						geb(AutoBattleVisibilityProperty, x.GuiCore.Visibility.Hidden);
-						geb(LockAutoBattleVisibilityProperty, x.GuiCore.Visibility.Hidden);
+						geb(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+						geb(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 					}
 					else if (GameGlobals.abht().GetLocalPlayerState().wdk(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_AUTOFIGHT))
 					{
-						geb(AutoBattleVisibilityProperty, x.GuiCore.Visibility.Visible);
-						geb(LockAutoBattleVisibilityProperty, x.GuiCore.Visibility.Hidden);
+						geb(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Visible);
+						geb(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 					}
 					else
 					{
-						geb(AutoBattleVisibilityProperty, x.GuiCore.Visibility.Hidden);
-						geb(LockAutoBattleVisibilityProperty, x.GuiCore.Visibility.Visible);
+						geb(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+						geb(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Visible);
 					}
 
-					geb(ChatBoxVisibilityProperty, x.GuiCore.Visibility.Visible);
+					geb(ChatBoxVisibilityProperty, App2.GuiCore.Visibility.Visible);
 
 					GameGlobals.abht().GetLocalPlayerState().wap.ClearTalismanObjects();
 					if (GameGlobals.abht().GetGuiManager().acvk() <= 1)
@@ -1221,11 +1221,11 @@ namespace Game.UI.MainHud
 			Dictionary<int, ActivityRecord> task = GameGlobals.abht().GetLocalPlayerState().waj.fzj;
 			if (task.ContainsKey(6001))
             {
-				geb(ShowHeadBtnProperty, x.GuiCore.Visibility.Visible);
+				geb(ShowHeadBtnProperty, App2.GuiCore.Visibility.Visible);
             }
             else
             {
-				geb(ShowHeadBtnProperty, x.GuiCore.Visibility.Hidden);
+				geb(ShowHeadBtnProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -1247,11 +1247,11 @@ namespace Game.UI.MainHud
 				{
 					GameGlobals.abht().GetLocalPlayerState().wap.DestroyEffect(EffectController.EffectType.GrowingLine);
 				}
-				geb(ShowHeadBtnProperty, x.GuiCore.Visibility.Visible);
+				geb(ShowHeadBtnProperty, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				geb(ShowHeadBtnProperty, x.GuiCore.Visibility.Hidden);
+				geb(ShowHeadBtnProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -1267,11 +1267,11 @@ namespace Game.UI.MainHud
         {
 			if (GameGlobals.abht().GetGameFlow().acaq())
             {
-				geb(ShowTreasureProperty, x.GuiCore.Visibility.Visible);
+				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Visible);
             }
             else
             {
-				geb(ShowTreasureProperty, x.GuiCore.Visibility.Hidden);
+				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
 			}
         }
 
@@ -1295,16 +1295,16 @@ namespace Game.UI.MainHud
 					// effect.
 					if (可签到天数 == 7)
 					{
-						geb(ShowLoginRewardProperty, x.GuiCore.Visibility.Collapsed);
+						geb(ShowLoginRewardProperty, App2.GuiCore.Visibility.Collapsed);
 					}
 					else
 					{
 						if (GameGlobals.abht().GetGameFlow().acaq())
 						{
-							geb(ShowLoginRewardProperty, x.GuiCore.Visibility.Visible);
+							geb(ShowLoginRewardProperty, App2.GuiCore.Visibility.Visible);
 						}
 					}
-					geb(ShowLoginRewardQuanProperty, x.GuiCore.Visibility.Hidden);
+					geb(ShowLoginRewardQuanProperty, App2.GuiCore.Visibility.Hidden);
 
 					GameGlobals.abht().GetLocalPlayerState().wap.DestroyEffect(EffectController.EffectType.LoginReward);
 				}
@@ -1312,8 +1312,8 @@ namespace Game.UI.MainHud
 				{
 					if (GameGlobals.abht().GetGameFlow().acaq())
 					{
-						geb(ShowLoginRewardProperty, x.GuiCore.Visibility.Visible);
-						geb(ShowLoginRewardQuanProperty, x.GuiCore.Visibility.Visible);
+						geb(ShowLoginRewardProperty, App2.GuiCore.Visibility.Visible);
+						geb(ShowLoginRewardQuanProperty, App2.GuiCore.Visibility.Visible);
 						GameGlobals.abht().GetLocalPlayerState().wap.AddEffect(EffectController.EffectType.LoginReward);
 					}
 				}
@@ -1343,11 +1343,11 @@ namespace Game.UI.MainHud
 			int count = GameGlobals.abht().GetLocalPlayerState().wec();
             if (count > 0)
             {
-				geb(BagHaveTipProperty, x.GuiCore.Visibility.Visible);
+				geb(BagHaveTipProperty, App2.GuiCore.Visibility.Visible);
             }
             else
             {
-				geb(BagHaveTipProperty, x.GuiCore.Visibility.Hidden);
+				geb(BagHaveTipProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -1363,14 +1363,14 @@ namespace Game.UI.MainHud
 				{
 					if (chatInfo.MessageType == 1)
 					{
-						geb(ChatHaveTipProperty, x.GuiCore.Visibility.Visible);
+						geb(ChatHaveTipProperty, App2.GuiCore.Visibility.Visible);
 						break;
 					}
 				}
 			}
 			else
 			{
-				geb(ChatHaveTipProperty, x.GuiCore.Visibility.Hidden);
+				geb(ChatHaveTipProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -1383,11 +1383,11 @@ namespace Game.UI.MainHud
 		{
 			if (GameGlobals.abht().GetLocalPlayerState().wah.ham().alyz() == 1)
 			{
-				geb(ArmyHaveTipProperty, x.GuiCore.Visibility.Visible);
+				geb(ArmyHaveTipProperty, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				geb(ArmyHaveTipProperty, x.GuiCore.Visibility.Hidden);
+				geb(ArmyHaveTipProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 		/// <summary>
@@ -1441,11 +1441,11 @@ namespace Game.UI.MainHud
 
 			if (num != 0)
 			{
-				geb(ArmorHaveTipProperty, x.GuiCore.Visibility.Visible);
+				geb(ArmorHaveTipProperty, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				geb(ArmorHaveTipProperty, x.GuiCore.Visibility.Hidden);
+				geb(ArmorHaveTipProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -1526,7 +1526,7 @@ namespace Game.UI.MainHud
                         && (placeType == oldPlaceType || oldPlaceType == rankCount)
 						&& GameGlobals.abht().GetGameFlow().acaq())
                     {
-						geb(NewEquipReminderProperty, x.GuiCore.Visibility.Visible);
+						geb(NewEquipReminderProperty, App2.GuiCore.Visibility.Visible);
 						// The icon and EquipItemId come from GetBestNewEquipItemId, not from vyv.
 						// The reminder can therefore show a different pending item than the one
 						// that triggered it.
@@ -1550,7 +1550,7 @@ namespace Game.UI.MainHud
 					{
 						if (GetBestNewEquipItemId() == 0)
 						{
-							geb(NewEquipReminderProperty, x.GuiCore.Visibility.Hidden);
+							geb(NewEquipReminderProperty, App2.GuiCore.Visibility.Hidden);
 						}
 						else
 						{
@@ -1622,7 +1622,7 @@ namespace Game.UI.MainHud
 			if (NeedClearEquipReminder)
 			{
 				GameGlobals.abht().GetLocalPlayerState().vyu.Clear();
-				geb(NewEquipReminderProperty, x.GuiCore.Visibility.Hidden);
+				geb(NewEquipReminderProperty, App2.GuiCore.Visibility.Hidden);
 				NeedClearEquipReminder = false;
 			}
 
@@ -1639,11 +1639,11 @@ namespace Game.UI.MainHud
         {
 			if (GameGlobals.abht().GetGameFlow().acaq() || GameGlobals.abht().GetGameFlow().acav())
             {
-				geb(ShowDungeonMessageProperty, x.GuiCore.Visibility.Hidden);
+				geb(ShowDungeonMessageProperty, App2.GuiCore.Visibility.Hidden);
 			}
 			else
             {
-				geb(ShowDungeonMessageProperty, x.GuiCore.Visibility.Visible);
+				geb(ShowDungeonMessageProperty, App2.GuiCore.Visibility.Visible);
 			}
 
 			if (GameGlobals.abht().GetGameFlow().acau()) // 梦境.
@@ -1702,29 +1702,29 @@ namespace Game.UI.MainHud
 			GameGlobals.abht().GetUiManager().voo("dungeon:leaving");
 			if (GameGlobals.abht().GetGameFlow().acav()) // 离开副本.
 			{
-				geb(ShowTreasureProperty, x.GuiCore.Visibility.Hidden);
-				geb(SceneVisibilityProperty, x.GuiCore.Visibility.Hidden);
-				geb(DungeonVisibilityProperty, x.GuiCore.Visibility.Hidden);
+				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
+				geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+				geb(DungeonVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 
 				GameGlobals.abht().GetGuiManager().acqy();
 			}
 			else if (GameGlobals.abht().GetGameFlow().acat())
 			{
-				geb(ShowTreasureProperty, x.GuiCore.Visibility.Hidden);
-				geb(SceneVisibilityProperty, x.GuiCore.Visibility.Hidden);
+				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
+				geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 				if (GameGlobals.abht().Dungeon.rvz())
 				{
-					geb(DungeonVisibilityProperty, x.GuiCore.Visibility.Visible);
+					geb(DungeonVisibilityProperty, App2.GuiCore.Visibility.Visible);
 				}
 			}
 			else
 			{
-				geb(ShowTreasureProperty, x.GuiCore.Visibility.Visible);
+				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Visible);
 				// 打开任务的时候开启路线提示.
 				geb(ShowPathFindingHighlightProperty, true);
 
-				geb(SceneVisibilityProperty, x.GuiCore.Visibility.Visible);
-				geb(DungeonVisibilityProperty, x.GuiCore.Visibility.Hidden);
+				geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Visible);
+				geb(DungeonVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 
 				// A stored welcome value makes OnWelcomeInfo set the boss icon. Without it, the
 				// quest text is written here.
@@ -1794,11 +1794,11 @@ namespace Game.UI.MainHud
 			int num = GameGlobals.abht().GetLocalPlayerState().wag.won();
 			if (num > 0)
 			{
-				geb(ShowTreasureQuanProperty, x.GuiCore.Visibility.Visible);
+				geb(ShowTreasureQuanProperty, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				geb(ShowTreasureQuanProperty, x.GuiCore.Visibility.Hidden);
+				geb(ShowTreasureQuanProperty, App2.GuiCore.Visibility.Hidden);
 			}
 
 			geb(TreasureCountProperty, num);
@@ -1834,20 +1834,20 @@ namespace Game.UI.MainHud
         {
 			if (GameGlobals.abht().GetLocalPlayerState().wdk(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_RANKING))
             {
-				geb(ShowRankProperty, x.GuiCore.Visibility.Visible);
+				geb(ShowRankProperty, App2.GuiCore.Visibility.Visible);
 			}
             else
             {
-				geb(ShowRankProperty, x.GuiCore.Visibility.Hidden);
+				geb(ShowRankProperty, App2.GuiCore.Visibility.Hidden);
 			}
 
 			if (GameGlobals.abht().GetLocalPlayerState().wdk(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_HELPER))
 			{
-				geb(ShowHelperProperty, x.GuiCore.Visibility.Visible);
+				geb(ShowHelperProperty, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				geb(ShowHelperProperty, x.GuiCore.Visibility.Hidden);
+				geb(ShowHelperProperty, App2.GuiCore.Visibility.Hidden);
 			}
 
 			UpdateActivityButtons(); // 每日活动和限时活动功能.
@@ -1916,7 +1916,7 @@ namespace Game.UI.MainHud
 					geb(HaveAssistantEffectProperty, true);
 					break;
 				case 25:
-					geb(HaveRankEffectProperty, x.GuiCore.Visibility.Visible);
+					geb(HaveRankEffectProperty, App2.GuiCore.Visibility.Visible);
 					break;
 				default:
 					break;
