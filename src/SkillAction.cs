@@ -7,7 +7,7 @@ using System.Collections.Generic;
 public class SkillAction
 {
   public int Order;
-  public xBattle.BattleActionType ActionType;
+  public x.Game.BattleActionType ActionType;
   public int ActorId;
   public int SkillId;
   public int SelfBuff;
@@ -25,7 +25,7 @@ public class SkillAction
   {
     switch(this.ActionType)
 		{
-			case xBattle.BattleActionType.Skill:
+			case x.Game.BattleActionType.Skill:
 				return String.Format("Skill\nactor: {0}, skillId: {1}, targets: {2}, selfBuff: {3}",
 					                     ActorId, SkillId, JoinToString(Targets), SelfBuff);
 			default:

@@ -739,7 +739,7 @@ namespace BattleSkillAttack
             }
             //多段效果
             var projInfo = attackData.m_sputterProjectile;
-            if (projInfo.m_sputterType == x.Game.SputteringType.Nearby)
+            if (projInfo.m_sputterType == x.Game.SputterType.Nearby)
             {
                 if (attackIntervalTime > 0.0f)
                 {

@@ -2064,18 +2064,18 @@ namespace App.Battle
         private BattleAction ConvertAction(SkillAction battleAction)
         {
             BattleAction result = null;
-            if (battleAction.ActionType == xBattle.BattleActionType.Skill || battleAction.ActionType == xBattle.BattleActionType.AnimalSkill || battleAction.ActionType == xBattle.BattleActionType.WeaponSkill)
+            if (battleAction.ActionType == x.Game.BattleActionType.Skill || battleAction.ActionType == x.Game.BattleActionType.AnimalSkill || battleAction.ActionType == x.Game.BattleActionType.WeaponSkill)
             {
                 BattleActorData skill = null;
-                if (battleAction.ActionType == xBattle.BattleActionType.Skill)
+                if (battleAction.ActionType == x.Game.BattleActionType.Skill)
                 {
                     skill = new BattleActorData();
                 }
-                else if (battleAction.ActionType == xBattle.BattleActionType.AnimalSkill)
+                else if (battleAction.ActionType == x.Game.BattleActionType.AnimalSkill)
                 {
                     skill = new AnimalSkillEvent();
                 }
-                else if (battleAction.ActionType == xBattle.BattleActionType.WeaponSkill)
+                else if (battleAction.ActionType == x.Game.BattleActionType.WeaponSkill)
                 {
                     skill = new WeaponRequest();
                 }
