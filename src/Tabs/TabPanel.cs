@@ -1,5 +1,5 @@
 using System.Collections;
-using App2.NGUI.MonoBehavior;
+using x.NGUI.MonoBehavior;
 using UnityEngine;
 using Annotations;
 using Controls;

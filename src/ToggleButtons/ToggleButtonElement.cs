@@ -12,7 +12,7 @@ using Controls;
 using UiMarkup;
 using UiFactories;
 using Annotations;
-using App2.NGUI.MonoBehavior;
+using x.NGUI.MonoBehavior;
 using System.Collections;
 
 namespace ToggleButtons

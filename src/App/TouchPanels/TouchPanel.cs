@@ -6,7 +6,7 @@ using aiv;
 using Controls;
 using global::Dependency;
 using UiMarkup;
-using App2.NGUI.MonoBehavior;
+using x.NGUI.MonoBehavior;
 using UnityEngine;
 
 namespace App.TouchPanels

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using App2.GuiCore;
 using Annotations;
 using App.Bindings2;
-using App2.NGUI.MonoBehavior;
+using x.NGUI.MonoBehavior;
 using UiMarkup;
 
 namespace App.Widgets

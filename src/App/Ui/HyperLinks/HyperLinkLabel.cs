@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using App2.NGUI.MonoBehavior;
+using x.NGUI.MonoBehavior;
 
 namespace App.Ui.HyperLinks
 {

@@ -1,7 +1,7 @@
 using Annotations;
 using App.Bindings2;
 using System.Collections.Generic;
-using App2.NGUI.MonoBehavior;
+using x.NGUI.MonoBehavior;
 using App2.GuiCore;
 using App2.GuiCore.MonoBehavior;
 

@@ -1,0 +1,15 @@
+using System;
+namespace x.Game.GUI
+{
+	/// <summary>
+	/// The names of the interface locks: a control whose UILock names one of these is blocked from
+	/// the moment it is pressed until the lock is ended (GuiManager.RemoveAccountSetting, or one of
+	/// the automatic ends a UILockSettingAttribute on the field lists). UnlockManager reads every
+	/// public field; a lock name that is not here cannot be taken.
+	/// </summary>
+	public static class UILock
+	{
+		// The skill change button: SkillPanel2 ends it when the player declines the change.
+		public const string UIAuto_Skill_Change = "UIAuto_Skill_Change";
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace x.NGUI.MonoBehavior
+{
+    /// <summary>
+    /// Marks a collider inside an item of an ItemsControl: a click on it also selects the item it
+    /// belongs to.
+    /// </summary>
+    public class UIItemsControlContent : MonoBehaviour
+    {
+        private void OnClick()
+        {
+            UIItemsControlItem item = NGUITools.FindInParents<UIItemsControlItem>(transform.parent != null ? transform.parent.gameObject : null);
+            if (item != null)
+            {
+                item.Select();
+            }
+        }
+    }
+}
