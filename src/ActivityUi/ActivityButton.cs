@@ -112,7 +112,7 @@ namespace ActivityUi
                 // later while this handle is still held.
                 if (m_task != null)
                 {
-                    GameGlobals.GetInstance().TaskManager.End(m_task, null);
+                    GameGlobals.GetInstance().TaskManager.StopTask(m_task, null);
                 }
             }
         }
@@ -166,7 +166,7 @@ namespace ActivityUi
 	    base.OnDestroy ( ) ;
 	    if ( m_task != null )
 	    {
-		GameGlobals.GetInstance().TaskManager.End ( m_task , null ) ;
+		GameGlobals.GetInstance().TaskManager.StopTask ( m_task , null ) ;
 	    }
 	}
         /// <summary>
@@ -180,7 +180,7 @@ namespace ActivityUi
                 m_NewSprite.Visibility = App2.GuiCore.Visibility.Visible;
                 if (m_task == null)
                 {
-                    m_task = GameGlobals.GetInstance().TaskManager.Begin(_Effect(m_NewSprite.GameObject), 0);
+                    m_task = GameGlobals.GetInstance().TaskManager.StartCoroutine(_Effect(m_NewSprite.GameObject), 0);
                 }
             }
         }

@@ -110,11 +110,11 @@ namespace ArmorCompound
                     // Elite instances are entered with false and all others with true.
                     if (item != null && item.Value.GetInstanceType() == GameConstants2.InstanceType.Elite)
                     {
-                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().EnterInstance(instanceId, false), 0u);
+                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateEnterSceneRoutine(instanceId, false), 0u);
                     }
                     else
                     {
-                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().EnterInstance(instanceId, true), 0u);
+                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateEnterSceneRoutine(instanceId, true), 0u);
                     }
                 }
             }
@@ -241,7 +241,7 @@ namespace ArmorCompound
                 if (instanceId != GameGlobals.GetInstance().GetGameFlow().GetCurrentInstanceId())
                 {
                     this.Release();
-                    GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().EnterInstance(instanceId, true), 0u);
+                    GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateEnterSceneRoutine(instanceId, true), 0u);
                 }
             }
             else
@@ -576,7 +576,7 @@ namespace ArmorCompound
             }
             (this.DataContext as EquipEnchantPanel).PreviousSelection = selected;
             (this.DataContext as EquipEnchantPanel).KeepSelectionOnRefresh = true;
-            RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetRoleId(), character.characterData.characterId, selected.GetSelectedLevel(), 1);
+            RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), character.characterData.characterId, selected.GetSelectedLevel(), 1);
         }
 
         /// <summary>
@@ -598,7 +598,7 @@ namespace ArmorCompound
             CharacterViewModel character = (this.DataContext as EquipEnchantPanel).SelectedCharacter;
             (this.DataContext as EquipEnchantPanel).PreviousSelection = selected;
             (this.DataContext as EquipEnchantPanel).KeepSelectionOnRefresh = false;
-            RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetRoleId(), character.characterData.characterId, selected.GetSelectedLevel(), 0);
+            RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), character.characterData.characterId, selected.GetSelectedLevel(), 0);
         }
 
         private void ClickArmor(StateButton btn)

@@ -240,7 +240,7 @@ namespace Compound
 
                                 RoleIds = GetRoleIds();
 
-                                bagEquips = GameGlobals.abht().GetLocalPlayerState().wdp(SelfJob);
+                                bagEquips = GameGlobals.abht().GetLocalPlayerState().GetEquipmentsById(SelfJob);
 
                                 BuildChooseEquipList();
 

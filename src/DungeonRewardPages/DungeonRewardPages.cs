@@ -142,7 +142,7 @@ namespace DungeonRewardPages
 			if (GameGlobals.abht().GetGameFlow().acau())
 			{
 				// The shown level is one above the stored value at key 1001.
-				geb(Text, LocaleHelper.FormatPlaceholders(d.Localize("chengzhangboss-shengjishuoming"), new object[] { "Lv", (GameGlobals.abht().GetLocalPlayerState().vyj[1001] + 1).ToString() }));
+				geb(Text, LocaleHelper.FormatPlaceholders(d.Localize("chengzhangboss-shengjishuoming"), new object[] { "Lv", (GameGlobals.abht().GetLocalPlayerState().ExtraCounters[1001] + 1).ToString() }));
 				return;
 			}
 			if (GameGlobals.abht().GetLocalPlayerState().waf.pmo())

@@ -214,7 +214,7 @@ namespace Enchanting
 				{
 					return;
 				}
-				GameGlobals.GetInstance().TaskManager.AddTask(this.PlayPromoteEffect(), 0u);
+				GameGlobals.GetInstance().TaskManager.StartCoroutine(this.PlayPromoteEffect(), 0u);
 				this.pendingRefresh = false;
 			};
 			this.resourceChangeSubscription = EventBus.Subscribe(MessageKeys.ResourceChange);

@@ -537,7 +537,7 @@ namespace EquipEnhance
             string format = GameGlobals.Instance().GetCurrentUserData().Translate("zhuangbei-xiaohao", false);
             // The cost text is colored green when the crystal balance covers it, red otherwise;
             // the check does not block the upgrade itself.
-            if (enhanceNeedCoin <= GameGlobals.Instance().GetLocalPlayerController().Wallet.GetBalance(x.Game.WalletType.CRYSTAL))
+            if (enhanceNeedCoin <= GameGlobals.Instance().GetLocalPlayerController().moveSystem.GetWalletBalance(x.Game.WalletType.CRYSTAL))
             {
                 format = ColorPalette.GreenColor + format;
             }

@@ -179,7 +179,7 @@ namespace LuckyActivity
             TimeSpan ts = moonStartTime - dt;
             ActivityCountdownSeconds = ts.Hours * 3600 + ts.Minutes * 60 + ts.Seconds;
             SetValue(ActivityCountDown, localizer.Localize("mijing-huodongdaojishi"));
-            GameGlobals.GetInstance().TaskManager.AddTask(RunActivityCountdown(ActivityCountdownSeconds), 0);
+            GameGlobals.GetInstance().TaskManager.StartCoroutine(RunActivityCountdown(ActivityCountdownSeconds), 0);
             DebugLog.LogInfo("m_activityCountDownTime " + ActivityCountdownSeconds);
             DateTime moonEndTime;
             if (moonInfoTem.GetSlot() % 2 == 0) {
@@ -203,7 +203,7 @@ namespace LuckyActivity
                     kpp = 1800 - RemainedSeconds;
                 }
                 SetValue(RemindRemainedTime, localizer.Localize("mijing-tishishengyushijian"));
-                GameGlobals.GetInstance().TaskManager.AddTask(RunRemindCountdown(kpp), 0);
+                GameGlobals.GetInstance().TaskManager.StartCoroutine(RunRemindCountdown(kpp), 0);
             }
         }
 

@@ -291,7 +291,7 @@ namespace MainUi
                     {
                         // The bag index is always sent as 0. The final 1 is passed unchanged on
                         // every request.
-                        RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetRoleId(), bagIndex, dc.EquippedItems[i].equipIndex, 1);
+                        RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), bagIndex, dc.EquippedItems[i].equipIndex, 1);
                     }
                 }
             }
@@ -311,7 +311,7 @@ namespace MainUi
             base.OnDestroy();
             if (tipBounceTask != null)
             {
-                GameGlobals.GetInstance().TaskManager.Stop(tipBounceTask, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(tipBounceTask, null);
             }
         }
 
@@ -397,7 +397,7 @@ namespace MainUi
             }
             backCollider.enabled = false;
 
-            GameGlobals.GetInstance().TaskManager.Start(UpdatePositionLoop(), 0u);
+            GameGlobals.GetInstance().TaskManager.StartCoroutine(UpdatePositionLoop(), 0u);
             var autoTaskElement = FindChildElement("autoTask");
             autoTask = WidgetFactory.CreateEffect("Comm/Comm_SmartTask", autoTaskElement, new Vector2(77f, 77f));
             // The effect starts in the current property value, because a change raised before this
@@ -567,7 +567,7 @@ namespace MainUi
             // path-finding.
             if (welcom != null && (int)welcom == 1)
             {
-                GameGlobals.GetInstance().TaskManager.Start(GameGlobals.GetInstance().GetLocalPlayerController().StartGuide(2101, true), 0u);
+                GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateEnterSceneRoutine(2101, true), 0u);
                 return;
             }
             if (GameGlobals.GetInstance().Quest.CanAutoFindPath())
@@ -744,7 +744,7 @@ namespace MainUi
             dc.UpdateHeadButtonVisibility();
             EventBus.BroadcastEmpty(MessageKeys.MainUiShown);
             // The task handle is kept so OnDestroy can stop the loop, which never ends by itself.
-            tipBounceTask = GameGlobals.GetInstance().TaskManager.Start(BounceTip(tipElement.GameObject), 0u);
+            tipBounceTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(BounceTip(tipElement.GameObject), 0u);
         }
 
         private IEnumerator BounceTip(GameObject go)

@@ -71,7 +71,7 @@ namespace NpcTalk
         private void CloseTalk()
         {
             // Clearing the talking NPC id makes a later ClickOpenUI return early.
-            GameGlobals.GetInstance().GetLocalPlayerController().TalkingNpcId = 0;
+            GameGlobals.GetInstance().GetLocalPlayerController().pendingNpcId = 0;
 
             Release();
         }
@@ -79,7 +79,7 @@ namespace NpcTalk
         private void ClickOpenUI(StateButton btn)
         {
             // Id 0 means no NPC is being talked to, so nothing opens.
-            int npcID = GameGlobals.GetInstance().GetLocalPlayerController().TalkingNpcId;
+            int npcID = GameGlobals.GetInstance().GetLocalPlayerController().pendingNpcId;
             if (npcID == 0)
             {
                 return;

@@ -145,7 +145,7 @@ namespace SceneManagement
             m_isSceneLoading = true;
 			var task = new SceneLoadRequest(sceneId, sceneName, tarPos);
 			TaskManager.Instance().StartTask(task, 0);
-			return GameGlobals.GetInstance().GetLocalPlayerController().TrackTask(task);
+			return GameGlobals.GetInstance().GetLocalPlayerController().StartTask(task);
 		}
 
 

@@ -390,7 +390,7 @@ namespace ShopLimit
                 GameGlobals.GetInstance().TaskManager.StopTask(refreshTask, null);
             }
             //启动一个协程计时器
-            refreshTask = GameGlobals.GetInstance().TaskManager.StartSimpleTask(CreateRefreshRoutine(), 0u);
+            refreshTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(CreateRefreshRoutine(), 0u);
 
             //设置物品数据
             SetRecordItems();
@@ -411,7 +411,7 @@ namespace ShopLimit
                     GameGlobals.GetInstance().TaskManager.StopTask(cooldownTask, null);
                 }
                 //启动一个协程计时器
-                cooldownTask = GameGlobals.GetInstance().TaskManager.StartSimpleTask(CreateBuyCooldownRoutine(), 0u);                           
+                cooldownTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(CreateBuyCooldownRoutine(), 0u);                           
             }
             else
             {

@@ -381,7 +381,7 @@ namespace SkillPanel
 			geb(Money, GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.MONEY].ToString());
 			geb(RMB, GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.RMB].ToString());
 			geb(PotentialMoney, GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.POTENTIAL].ToString());
-			geb(AdvanceRune, GameGlobals.abht().GetLocalPlayerState().wby().ToString());
+			geb(AdvanceRune, GameGlobals.abht().GetLocalPlayerState().GetSpecialCurrencyAmount().ToString());
 		}
 
 		/// <summary>
@@ -886,7 +886,7 @@ namespace SkillPanel
 			}
 			else
 			{
-				geb(SkillEffect, LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetDataManager().vje().vcj("jineng-shengjixiaoguo"), "xiaoguo", GameGlobals.abht().GetLocalPlayerState().wdg(SelectedSkill.skillData.dropId, SelectedSkill.skillData.minCount)));
+				geb(SkillEffect, LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetDataManager().vje().vcj("jineng-shengjixiaoguo"), "xiaoguo", GameGlobals.abht().GetLocalPlayerState().BuildSkillDescription(SelectedSkill.skillData.dropId, SelectedSkill.skillData.minCount)));
 			}
 			if (CurrentTab == SkillPanel2.TabType.Activity)
 			{

@@ -108,7 +108,7 @@ internal class TenCutPanel : BaseWindow
         var item = btn.DataContext as RecordItem;
         // The view opens only after the replay task reports done, polled once per frame.
         TaskHandle task = GameGlobals.GetInstance().GetLocalLogic().StartReplay(item.RecordName);
-        GameGlobals.GetInstance().TaskManager.AddTask(RecodeVideo(task), 0U);
+        GameGlobals.GetInstance().TaskManager.StartCoroutine(RecodeVideo(task), 0U);
 
         // This runs right after the replay starts, before it finishes, so an already open temple
         // popup is released before the coroutine reopens it.

@@ -58,15 +58,14 @@ namespace api
         {
         }
 
-        public static TaskManager Instance
+        public static TaskManager Instance()
         {
-            get
             {
                 // Falls back to the UI bootstrap's manager whenever the game globals are not set
                 // up.
-                if (GameGlobals.Instance != null)
+                if (GameGlobals.Instance() != null)
                 {
-                    return GameGlobals.Instance.TaskManager;
+                    return GameGlobals.Instance().TaskManager;
                 }
                 else
                 {
@@ -140,6 +139,8 @@ namespace api
             return runable;
         }
 
+        public TaskHandle aclw(System.Collections.IEnumerator task, uint flags = 0) { return StartCoroutine(task, flags); }
+
         /// <summary>
         /// Removes the task from whichever list holds it and calls Stop, but not Finish or Dispose;
         /// a task not found is ignored.
@@ -166,6 +167,8 @@ namespace api
                 }
             }
         }
+
+        public void aclx(TaskHandle task, object reason) { StopTask(task, reason); }
 
         //tri表示task running info
         private void RunTick(Passes type)

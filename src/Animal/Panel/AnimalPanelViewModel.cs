@@ -97,13 +97,13 @@ namespace Animal.Panel
             this.SetValue(AnimalPropertyItems, animalPropertyItems);
 
             RefreshWallet();
-            foreach (MountPanel animalData in GameGlobals.GetInstance().GetLocalPlayerController().Player.actorLst)
+            foreach (MountPanel animalData in GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.DailyRecords)
             {
                 AnimalItem animalInfo = new AnimalItem(animalData);
                 animalInfos.Add(animalInfo);
                 animalData.LoadUniqueSkills();
             }
-            int count = GameGlobals.GetInstance().GetLocalPlayerController().Player.actorLst.Count;
+            int count = GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.DailyRecords.Count;
             // Locked entries are added only when the player owns some beasts but not all of them.
             // They are always appended after the owned ones.
             if (count > 0 && count < GameGlobals.GetInstance().GetDataManager().GetActorTable().Count)
@@ -112,7 +112,7 @@ namespace Animal.Panel
             }
 
             //保存当前的出战信息
-            curActorKey = GameGlobals.GetInstance().GetLocalPlayerController().Player.BattleActor;
+            curActorKey = GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.CurrentDailyId;
             SetValue(Items, animalInfos);
             // When a battle beast is set, the item with the same MountId is selected and marked as
             // in use. Otherwise the first list entry is selected.
@@ -213,9 +213,9 @@ namespace Animal.Panel
 
         private void RefreshWallet()
         {
-            SetValue(Money, GameGlobals.GetInstance().GetLocalPlayerController().Player.Wallet[WalletType.MONEY].ToString());
-            SetValue(RMB, GameGlobals.GetInstance().GetLocalPlayerController().Player.Wallet[WalletType.RMB].ToString());
-            SetValue(Faith, GameGlobals.GetInstance().GetLocalPlayerController().Player.Wallet[WalletType.FAITH].ToString());
+            SetValue(Money, GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.Wallets[WalletType.MONEY].ToString());
+            SetValue(RMB, GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.Wallets[WalletType.RMB].ToString());
+            SetValue(Faith, GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.Wallets[WalletType.FAITH].ToString());
         }
 
         /// <summary>
@@ -225,7 +225,7 @@ namespace Animal.Panel
         private void SetAnimalInformation(bool hasUp)
         {
             MountPanel curAnimalInfo = null;
-            foreach (MountPanel animal in GameGlobals.GetInstance().GetLocalPlayerController().Player.actorLst)
+            foreach (MountPanel animal in GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.DailyRecords)
             {
                 if (GetSelectedItem().Data.MountId == animal.MountId)
                 {
@@ -282,7 +282,7 @@ namespace Animal.Panel
                 if (actorItem != null && !hasUp)
                 {
                     string modelName = actorItem.Value.GetExtraText3();
-                    GameGlobals.GetInstance().TaskManager.Start(InitModel(modelName), 0u);
+                    GameGlobals.GetInstance().TaskManager.StartCoroutine(InitModel(modelName), 0u);
                 }
             }
             // The in-use marker is reset on every entry, so only the battle beast keeps it.
@@ -389,7 +389,7 @@ namespace Animal.Panel
         /// </summary>
         private void OnAnimalChange(ArmyEvent e)
         {
-            curActorKey = GameGlobals.GetInstance().GetLocalPlayerController().Player.BattleActor;
+            curActorKey = GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.CurrentDailyId;
             SetAnimalInformation(true);
         }
 

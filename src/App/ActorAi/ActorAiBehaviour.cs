@@ -57,7 +57,7 @@ namespace App.ActorAi {
 			base.Attach (actor);
 			// No talk bubbles in replay mode, so m_task stays null there.
 			if (!GameGlobals.GetInstance ().GetGameFlow ().IsReplayMode ()) {
-				m_task = GameGlobals.GetInstance ().TaskManager.AddTask (TalkBubbleLoop (), 2u);
+				m_task = GameGlobals.GetInstance ().TaskManager.StartCoroutine (TalkBubbleLoop (), 2u);
 			}
 			// Start pose is captured here and restored by Reset.
 			m_oriPos = actor.GetPosition ();
@@ -90,7 +90,7 @@ namespace App.ActorAi {
 				m_effect.Stop ();
 			}
 			if (m_task != null) {
-				GameGlobals.GetInstance ().TaskManager.RemoveTask (m_task, null);
+				GameGlobals.GetInstance ().TaskManager.StopTask (m_task, null);
 			}
 			if (m_talkBubble != null) {
 				UnityEngine.Object.Destroy (m_talkBubble.gameObject);
@@ -120,7 +120,7 @@ namespace App.ActorAi {
 				UnityEngine.Object.Destroy (m_warningHint.gameObject);
 			}
 			if (m_task != null) {
-				GameGlobals.GetInstance ().TaskManager.RemoveTask (m_task, null);
+				GameGlobals.GetInstance ().TaskManager.StopTask (m_task, null);
 			}
 		}
 
@@ -146,7 +146,7 @@ namespace App.ActorAi {
 				{
 					DebugLog.LogInfo("trigger battle: " + battleid);
 					GameGlobals.GetInstance().GetUiManager().SetValue("dungeon:battling", "dungeon:battling");
-					RequestSender.GetInstance().SendTripleIdRequest(GameGlobals.GetInstance().GetNetManager().GetSceneId(), GameGlobals.GetInstance().GetGameFlow().GetChannelId(), battleid);
+					RequestSender.GetInstance().SendTripleIdRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), GameGlobals.GetInstance().GetGameFlow().GetChannelId(), battleid);
 					GameGlobals.GetInstance().GetBattleManager().StageId = battleid;
 					// Tells every AI which battle started, so the matching one shows its fighting
 					// effect.

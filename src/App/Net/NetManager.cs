@@ -41,7 +41,7 @@ namespace App.Net
 
         private IEnumerator ReconnectLoop()
         {
-            if (!App.GameGlobals.abht().GetLocalPlayerState().wbb)
+            if (!App.GameGlobals.abht().GetLocalPlayerState().AutoSyncEnabled)
             {
                 App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetRealDisconnect);
                 yield break;
@@ -746,6 +746,17 @@ namespace App.Net
         {
             return this.resultCode;
         }
+
+        // The value the server last handed back (the state id the requests echo); callers name it four ways.
+        public int wwi() { return this.GetResultCode(); }
+
+        public int GetConnectionId() { return this.GetResultCode(); }
+
+        public int GetPlayerId() { return this.GetResultCode(); }
+
+        public int GetSessionId() { return this.GetResultCode(); }
+
+        public void Send(agd.GameMessage packet) { this.SendPacket(packet); }
         // 向远程发送数据包
         public void SendPacket(agd.GameMessage packet)
         {

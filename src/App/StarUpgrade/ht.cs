@@ -205,7 +205,7 @@ namespace App.StarUpgrade
 				GameGlobals.GetInstance ().GetGuiManager ().SendChatMessage (info, "");
 			}
 			if (this.currentStars - this.lastStars > 0) {
-				GameGlobals.GetInstance ().TaskManager.AddTask (this.PlayStarEffect (), 0u);
+				GameGlobals.GetInstance ().TaskManager.StartCoroutine (this.PlayStarEffect (), 0u);
 				info = LocaleHelper.FormatPlaceholders (localizer.Localize ("huobanshengxing13"), new string[] {
 					"PET",
 					this.heroRef.Value.name,
@@ -242,8 +242,8 @@ namespace App.StarUpgrade
 			TextLocalizer localizer = GameGlobals.GetInstance ().GetDataManager ().GetTextLocalizer ();
 			if (this.PartnerItems.Count > 0) {
 				PlayerProfile2 partner = GameGlobals.GetInstance ().GetLocalPlayerState ().Partners [this.selectedIndex];
-				int num = GameGlobals.GetInstance ().GetLocalPlayerController ().Wallet.GetBalance (WalletType.BLUE_SOUL);
-				int num2 = GameGlobals.GetInstance ().GetLocalPlayerController ().Wallet.GetBalance (WalletType.PRESTIGE);
+				int num = GameGlobals.GetInstance ().GetLocalPlayerController ().moveSystem.GetWalletBalance (WalletType.BLUE_SOUL);
+				int num2 = GameGlobals.GetInstance ().GetLocalPlayerController ().moveSystem.GetWalletBalance (WalletType.PRESTIGE);
 				int grade = GameGlobals.GetMainPlayer ().GetVipInfo ().Grade;
 				string text = ColorPalette.GreenColor;
 				string text2 = ColorPalette.RedColor;

@@ -921,7 +921,7 @@ namespace App.Talents3
 				}
 				// "Learned" appears only when the skill book holds the card and the talent has a
 				// rank entry. Otherwise the label keeps whatever state it had before.
-				if (GameGlobals.GetInstance().GetLocalPlayerController().SkillBook.HasSkill(0, this.SelectedTalent.Tile.GetStat8()))
+				if (GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.HasSkillSlot(0, this.SelectedTalent.Tile.GetStat8()))
 				{
 					if (flag)
 					{

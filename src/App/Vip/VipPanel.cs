@@ -108,7 +108,7 @@ namespace App.Vip
 			base.SetValue(VipPanel.PayTab, ColorPalette.WhiteColor + this.mLanguage.Translate("vip-chongzhi", false));
 			base.SetValue(VipPanel.VIPGiftBagTab, ColorPalette.WhiteColor + this.mLanguage.Translate("vip-viplibao", false));
 			base.SetValue(VipPanel.EverydayWelfareTab, ColorPalette.WhiteColor + this.mLanguage.Translate("vip-meirifuli", false));
-			base.SetValue(VipPanel.CurYuanBao, ColorPalette.DefaultColor + this.mLanguage.Translate("rmb", false) + ": " + ColorPalette.YellowColor + GameGlobals.GetInstance().GetLocalPlayerController().UserInfo.Wallet[WalletType.RMB].ToString());
+			base.SetValue(VipPanel.CurYuanBao, ColorPalette.DefaultColor + this.mLanguage.Translate("rmb", false) + ": " + ColorPalette.YellowColor + GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.Wallets[WalletType.RMB].ToString());
 			this.SetTabChecked(false, true, false, false);
 			// The bound list is handed over before it is filled; the fill then goes through the
 			// observable list the view already holds.
@@ -512,7 +512,7 @@ namespace App.Vip
 
 		private void _OnValueChanged(ArmyEvent a)
 		{
-			base.SetValue(VipPanel.CurYuanBao, ColorPalette.DefaultColor + this.mLanguage.Translate("rmb", false) + ": " + ColorPalette.YellowColor + GameGlobals.GetInstance().GetLocalPlayerController().UserInfo.Wallet[WalletType.RMB].ToString());
+			base.SetValue(VipPanel.CurYuanBao, ColorPalette.DefaultColor + this.mLanguage.Translate("rmb", false) + ": " + ColorPalette.YellowColor + GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.Wallets[WalletType.RMB].ToString());
 		}
 
 		/// <summary>

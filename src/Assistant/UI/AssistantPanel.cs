@@ -240,7 +240,7 @@ namespace Assistant.UI
                     }
                     if (_curNpcID != 0)
                     {
-                        GameGlobals.GetInstance().TaskManager.EnterNpcSubmitTask(GameGlobals.GetInstance().GetLocalPlayerController().GetMapNpcByID(_curNpcID), 0u);
+                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateNpcInteractRoutine(_curNpcID), 0u);
                     }
                     break;
                 case 20://精英副本

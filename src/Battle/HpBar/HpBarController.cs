@@ -35,7 +35,7 @@ namespace Battle.HpBar
         public HpBarController(ActorController actor)
         {
             this.actor = actor;
-            this.task = GameGlobals.GetInstance().TaskManager.Start(Update(), 0u);
+            this.task = GameGlobals.GetInstance().TaskManager.StartCoroutine(Update(), 0u);
             hpItem = new SubscriptionGroup();
             // Only a ready event for this same actor resets the shown hp. It starts from the saved
             // hp, or from the current hp when the saved value is zero.
@@ -57,7 +57,7 @@ namespace Battle.HpBar
 
         public void Dispose()
         {
-            GameGlobals.GetInstance().TaskManager.Cancel(task, null);
+            GameGlobals.GetInstance().TaskManager.StopTask(task, null);
             hpItem.UnsubscribeAll();
         }
 

@@ -1269,7 +1269,7 @@ namespace Client.Utilities
                     }
                     else if (reward.itemId >= GameConstants2.qeq)
                     {
-                        List<ItemContainer> immortals = GameGlobals.abht().GetLocalPlayerState().vyy;
+                        List<ItemContainer> immortals = GameGlobals.abht().GetLocalPlayerState().EnchantList;
                         var immortal = immortals.Find(data => data.GetSlotCount() == reward.itemId);
                         if (immortal != null)
                         {

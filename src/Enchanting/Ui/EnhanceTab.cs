@@ -62,7 +62,7 @@ namespace Enchanting.Ui
 				this.EnhanceDone();
 				this.EnhanceDone = null;
 			}
-			RequestSender.GetInstance().SendPairRequestJ(GameGlobals.GetInstance().GetNetManager().GetUserId(), (this.DataContext as EnhanceArmorPanel).SelectedOption.requiredLevel);
+			RequestSender.GetInstance().SendPairRequestJ(GameGlobals.GetInstance().GetNetManager().GetResultCode(), (this.DataContext as EnhanceArmorPanel).SelectedOption.requiredLevel);
 		}
 
 		private void ClickEnhanceArmor(RadioButton btn)

@@ -3,6 +3,8 @@ namespace Gameplay.LocalPlayer
     public class LocalPlayerController : bc.ModelBase
     {
         public Gameplay.PlayerState moveSystem;
+        // The name other files call moveSystem by.
+        public Gameplay.PlayerState abmt { get { return moveSystem; } }
         public System.Collections.IEnumerator pendingRoutine;
         public int pendingNpcId;
         public int pendingClickId;
@@ -493,6 +495,8 @@ namespace Gameplay.LocalPlayer
             UnityEngine.Vector3 position = GetApproachPosition(npc);
             pendingRoutine = CreateApproachRoutine(position, npc, "click");
         }
+
+        public System.Collections.IEnumerator abny(int npcId) { return CreateNpcInteractRoutine(npcId); }
 
         public System.Collections.IEnumerator CreateEnterSceneRoutine(int sceneId, bool showArrow = true)
         {

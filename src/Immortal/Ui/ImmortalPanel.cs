@@ -862,7 +862,7 @@ namespace Immortal.Ui
 			ItemRecord item = GameGlobals.abht().GetDataManager().vjg().GetItem(num4).Value;
 			this.geb(ImmortalPanel.NeedName, ColorPalette.GetLevelColor(item.GetStat12()) + item.name);
 			int num5 = this.CurrentCharacter.CharacterInfo.Formation.GetCooldown();
-			int num6 = GameGlobals.abht().GetLocalPlayerState().wde(this.CurrentCharacter.CharacterInfo.Formation.GetCost());
+			int num6 = GameGlobals.abht().GetLocalPlayerState().CountBagItemsOfType(this.CurrentCharacter.CharacterInfo.Formation.GetCost());
 			text = ColorPalette.GreenColor;
 			if (num6 < num5)
 			{
@@ -926,7 +926,7 @@ namespace Immortal.Ui
 			// and 20 tokens are shown.
 			int num6 = 140014;
 			int num7 = num4 / 2;
-			int num8 = GameGlobals.abht().GetLocalPlayerState().wde(num6);
+			int num8 = GameGlobals.abht().GetLocalPlayerState().CountBagItemsOfType(num6);
 			num4 -= num8 * 2;
 			text = ColorPalette.GreenColor;
 			if (num8 > 0)

@@ -139,7 +139,7 @@ namespace Shop.Exchange {
 			int amount = 1;
 			try {
 				amount = int.Parse(text);
-				RequestSender.GetInstance().SendQuadOptionalRequest(GameGlobals.GetInstance().GetNetManager().GetUserId(), itemId, this.page.ShopItemId, amount);
+				RequestSender.GetInstance().SendQuadOptionalRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), itemId, this.page.ShopItemId, amount);
 			} catch (Exception) {
 			}
 		}
@@ -148,7 +148,7 @@ namespace Shop.Exchange {
 		/// </summary>
 		private void OnConfirmSingle() {
 			int itemId = this.page.SelectedItem.ItemId;
-			RequestSender.GetInstance().SendQuadOptionalRequest(GameGlobals.GetInstance().GetNetManager().GetUserId(), itemId, this.page.ShopItemId, 1);
+			RequestSender.GetInstance().SendQuadOptionalRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), itemId, this.page.ShopItemId, 1);
 		}
 	}
 }

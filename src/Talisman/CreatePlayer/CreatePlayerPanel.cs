@@ -33,13 +33,13 @@ namespace Talisman.CreatePlayer
 
             charInfoSubscription = EventBus.Subscribe(MessageKeys.LoginCharInfo);
             charInfoSubscription.Handler = OnLoginCharInfo;
-            GameGlobals.Instance().GetLocalPlayerController().SetInputEnabled(false);
+            GameGlobals.Instance().GetLocalPlayerController().SetInputReady(false);
         }
 
         protected override void OnDestroy()
         {
             base.OnDestroy();
-            GameGlobals.Instance().GetLocalPlayerController().SetInputEnabled(true);
+            GameGlobals.Instance().GetLocalPlayerController().SetInputReady(true);
         }
 
         /// <summary>

@@ -60,7 +60,7 @@ namespace Tutorial.Summon
 
             // A chosen animal, or faith below 100, makes the lesson pointless or unaffordable, so
             // it is marked finished.
-            if (GameGlobals.GetInstance().GetLocalPlayerController().Wallet.ChosenAnimalId != 0 || GameGlobals.GetInstance().GetLocalPlayerController().Wallet.Balances[WalletType.FAITH] < 100)
+            if (GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.CurrentDailyId != 0 || GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.Wallets[WalletType.FAITH] < 100)
             {
                 SaveLessonStep(-1);
                 SetCurrentStep(-1);
@@ -148,7 +148,7 @@ namespace Tutorial.Summon
             }
 
             //判断当前忠诚度大于等于100 才进入教学步骤2
-            if (GameGlobals.GetInstance().GetLocalPlayerController().Wallet.Balances[WalletType.FAITH] >= 100)
+            if (GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.Wallets[WalletType.FAITH] >= 100)
             {
                 SaveLessonStep(1);
                 SetCurrentStep(GetCurrentStep() + 1);

@@ -437,7 +437,7 @@ namespace Game.UI.MainHud
 		}
 		private void UpdateMountTip(ArmyEvent notify)
         {
-			int 宝物 = GameGlobals.abht().GetLocalPlayerState().wed();
+			int 宝物 = GameGlobals.abht().GetLocalPlayerState().GetRemainingMountCapacity();
 
 			if (宝物 > 0)
             {
@@ -450,7 +450,7 @@ namespace Game.UI.MainHud
 		}
 		private void UpdatePlayerTip(ArmyEvent notify)
 		{
-			int 天赋 = GameGlobals.abht().GetLocalPlayerState().wcb();
+			int 天赋 = GameGlobals.abht().GetLocalPlayerState().GetAvailableFormationSlots();
 
 			if (GameGlobals.abht().GetLocalPlayerState().wdk(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALENT))
 			{
@@ -630,7 +630,7 @@ namespace Game.UI.MainHud
 		{
 			while (true)
 			{
-				int 冷却时间秒 = GameGlobals.abht().GetLocalPlayerState().wae.hee();
+				int 冷却时间秒 = GameGlobals.abht().GetLocalPlayerState().Notices.hee();
 				// Zero or less clears the text and hides the cooldown, so a negative value also
 				// counts as "no cooldown".
 				if (冷却时间秒 > 0)
@@ -680,7 +680,7 @@ namespace Game.UI.MainHud
 		/// </summary>
 		public void UpdateFirstCharge(ArmyEvent notify)
         {
-			int times = GameGlobals.abht().GetLocalPlayerState().wbe;
+			int times = GameGlobals.abht().GetLocalPlayerState().Revision;
 			if (times == -1 || times == 0) // 操作返回错误或者没有充值过.
 			{
 				if (GameGlobals.abht().GetGameFlow().acaq())
@@ -924,7 +924,7 @@ namespace Game.UI.MainHud
 
 		private void UpdateRewardNum()
 		{
-			var 倍数 = GameGlobals.abht().GetLocalPlayerState().wad.pqe();
+			var 倍数 = GameGlobals.abht().GetLocalPlayerState().Timers.pqe();
 			geb(JiangLiNumProperty, 倍数);
 		}
 		/// <summary>
@@ -1340,7 +1340,7 @@ namespace Game.UI.MainHud
 
 		private void UpdateBagTip()
 		{
-			int count = GameGlobals.abht().GetLocalPlayerState().wec();
+			int count = GameGlobals.abht().GetLocalPlayerState().CountClaimableItems();
             if (count > 0)
             {
 				geb(BagHaveTipProperty, App2.GuiCore.Visibility.Visible);
@@ -1432,7 +1432,7 @@ namespace Game.UI.MainHud
 
 			foreach (int id in ids)
 			{
-				bool 是否有 = GameGlobals.abht().GetLocalPlayerState().wee(id);
+				bool 是否有 = GameGlobals.abht().GetLocalPlayerState().IsWeaponUpgradeable(id);
 				if (是否有 == true)
 				{
 					num++;
@@ -1648,7 +1648,7 @@ namespace Game.UI.MainHud
 
 			if (GameGlobals.abht().GetGameFlow().acau()) // 梦境.
 			{
-				int lv = GameGlobals.abht().GetLocalPlayerState().vyj[1001];
+				int lv = GameGlobals.abht().GetLocalPlayerState().ExtraCounters[1001];
 				var str = string.Format("{2}{0}    LV:{1}", GameGlobals.abht().GetCurrentUserData().vcj("shilianmengjing-shilianmengjing"),
 					lv, ColorPalette.YellowColor);
 				geb(DungeonMessageProperty, str);
@@ -1791,7 +1791,7 @@ namespace Game.UI.MainHud
 
 		private void UpdateTreasureCount()
         {
-			int num = GameGlobals.abht().GetLocalPlayerState().wag.won();
+			int num = GameGlobals.abht().GetLocalPlayerState().Dungeon.won();
 			if (num > 0)
 			{
 				geb(ShowTreasureQuanProperty, App2.GuiCore.Visibility.Visible);
