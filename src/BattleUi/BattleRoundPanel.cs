@@ -57,16 +57,16 @@ namespace BattleUi
             {
                 if (speedChoice == 1)
                 {
-                    player.ChooseOption(2001, prevSpeed, true);
+                    player.SetCommValue(2001, prevSpeed, true);
                 }
                 else
                 {
-                    player.ChooseOption(2001, 1, true);
+                    player.SetCommValue(2001, 1, true);
                 }
             }
             else
             {
-                player.ChooseOption(2001, prevSpeed, true);
+                player.SetCommValue(2001, prevSpeed, true);
             }
             // The view model re-reads the stored choice, so it must run after ChooseOption.
             battleVm.RefreshSpeed();

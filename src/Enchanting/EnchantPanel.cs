@@ -386,9 +386,9 @@ namespace Enchanting
 		{
 			b.Clear();
 			int num = 0;
-			if (GameGlobals.GetInstance().GetLocalPlayerState().itemSlots != null)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().BagItems != null)
 			{
-				foreach (KeyValuePair<int, ItemSlot2> current in GameGlobals.GetInstance().GetLocalPlayerState().itemSlots)
+				foreach (KeyValuePair<int, ItemSlot2> current in GameGlobals.GetInstance().GetLocalPlayerState().BagItems)
 				{
 					ItemSlot2 value = current.Value;
 					if (value.itemRef.Value.GetKind() == a)
@@ -479,7 +479,7 @@ namespace Enchanting
 			int num = 0;
 			// num ends as the index of the loadout whose version matches the character id, or as
 			// loadouts.Count when none matches, which leaves every slot empty.
-			foreach (Loadout2 current in GameGlobals.GetInstance().GetLocalPlayerState().loadouts)
+			foreach (Loadout2 current in GameGlobals.GetInstance().GetLocalPlayerState().RoleList)
 			{
 				if (current.GetVersion() == this.selectedCharacter.characterData.itemId)
 				{
@@ -501,9 +501,9 @@ namespace Enchanting
 				8,
 				9
 			};
-			if (GameGlobals.GetInstance().GetLocalPlayerState().loadouts.Count > num)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().RoleList.Count > num)
 			{
-				foreach (LoadoutEntry current2 in GameGlobals.GetInstance().GetLocalPlayerState().loadouts[num].GetEntries())
+				foreach (LoadoutEntry current2 in GameGlobals.GetInstance().GetLocalPlayerState().RoleList[num].GetEntries())
 				{
 					foreach (EquipSlot2 current3 in GameGlobals.GetInstance().GetLocalPlayerState().equipSlots)
 					{
@@ -724,9 +724,9 @@ namespace Enchanting
 			base.SetValue(EnchantPanel.EnchantAttrPre, GameGlobals.GetInstance().GetCurrentUserData().GetText("zhuangbei-fumoqian"));
 			base.SetValue(EnchantPanel.HasNoEnchant, App2.GuiCore.Visibility.Visible);
 			base.SetValue(EnchantPanel.HasEnchant, App2.GuiCore.Visibility.Hidden);
-			if (GameGlobals.GetInstance().GetLocalPlayerState().enchantContainers.Count > 0)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().EnchantList.Count > 0)
 			{
-				foreach (ItemContainer current in GameGlobals.GetInstance().GetLocalPlayerState().enchantContainers)
+				foreach (ItemContainer current in GameGlobals.GetInstance().GetLocalPlayerState().EnchantList)
 				{
 					// Containers are matched by comparing GetSlotCount() with the view model's
 					// selected index, which for bag scrolls is the bag slot set in LoadEnchantBag.
@@ -738,7 +738,7 @@ namespace Enchanting
 					}
 				}
 				bool flag = false;
-				using (List<ItemContainer>.Enumerator enumerator2 = GameGlobals.GetInstance().GetLocalPlayerState().enchantContainers.GetEnumerator())
+				using (List<ItemContainer>.Enumerator enumerator2 = GameGlobals.GetInstance().GetLocalPlayerState().EnchantList.GetEnumerator())
 				{
 					while (enumerator2.MoveNext())
 					{

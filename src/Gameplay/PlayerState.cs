@@ -2426,7 +2426,13 @@ public class PlayerState
 		return true;
 	}
 
-	// The names other files call these members by (declaration order); each forwards to the member it names.
+	// The names other files call these members by (declaration order, or a readable name); each forwards to the member it names.
+	public ArmyManagement.ArmyManager Army { get { return Energy; } }
+	public LevelSystem.LevelProgress2 VIPInfo { get { return Progress; } }
+	public LevelSystem.LevelProgress2 VipInfo { get { return Progress; } }
+	public LevelSystem.LevelProgress2 Profile { get { return Progress; } }
+	public List<global::Rewards.RewardEntry> vyo { get { return EquippedSkills; } set { EquippedSkills = value; } }
+	public List<global::Rewards.RewardEntry> vyp { get { return ActiveSkillSlots; } set { ActiveSkillSlots = value; } }
 	public Dictionary<WalletType, int> vyi { get { return Wallets; } set { Wallets = value; } }
 	public Dictionary<int, ItemSlots.ItemSlot2> vyk { get { return BagItems; } set { BagItems = value; } }
 	public List<int> vyq { get { return PendingIds; } set { PendingIds = value; } }

@@ -252,11 +252,11 @@ namespace MainUi
             dc.NeedClearEquipReminder = true;
             dc.EquippedItems.Clear();
             var playerState = GameGlobals.GetInstance().GetLocalPlayerState();
-            for (int i = 0; i < playerState.BagEquipments.Count; i++)
+            for (int i = 0; i < playerState.EquipmentList.Count; i++)
             {
-                if (playerState.EquippedSlots.ContainsKey(playerState.BagEquipments[i].equipIndex))
+                if (playerState.EquippedSlots.ContainsKey(playerState.EquipmentList[i].equipIndex))
                 {
-                    dc.EquippedItems.Add(playerState.BagEquipments[i]);
+                    dc.EquippedItems.Add(playerState.EquipmentList[i]);
                 }
             }
             var itemMgr = GameGlobals.GetInstance().GetDataManager().GetItemTable();

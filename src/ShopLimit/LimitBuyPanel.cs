@@ -139,7 +139,7 @@ namespace ShopLimit
 
             var moneyNeed = itemCostEntry.GetValue3();
             WalletType firstType = GameHelpers.ToWalletType(moneyNeed);
-            firstMoney = GameGlobals.GetInstance().GetLocalPlayerState().GetMoney(firstType);
+            firstMoney = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(firstType);
 
             moneyNeed = itemCostEntry.GetValue5();
             // A second currency type of zero means the price uses one currency only, so only the
@@ -157,7 +157,7 @@ namespace ShopLimit
                 }
             }
             WalletType secondType = GameHelpers.ToWalletType(moneyNeed);
-            secondMoney = GameGlobals.GetInstance().GetLocalPlayerState().GetMoney(secondType);
+            secondMoney = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(secondType);
             if (firstMoney >= itemCostEntry.GetValue4() && secondMoney >= itemCostEntry.GetValue6())
             {
                 return true;

@@ -40,7 +40,7 @@ namespace Tutorial
         {
             // Flag 2101 ends the whole lesson. Saving and setting -1 stops it and keeps it from
             // running again.
-            if (GameGlobals.GetInstance().GetLocalPlayerState().HasFlag(2101))
+            if (GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag(2101))
             {
                 SaveLessonStep(-1);
                 SetCurrentStep(-1);
@@ -295,7 +295,7 @@ namespace Tutorial
         {
             // Step4 and Step5 can be resumed directly from saved progress, so they repeat the flag
             // check from Step1.
-            if (GameGlobals.GetInstance().GetLocalPlayerState().HasFlag(2101))
+            if (GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag(2101))
             {
                 SaveLessonStep(-1);
                 SetCurrentStep(-1);
@@ -338,7 +338,7 @@ namespace Tutorial
         }
         private IEnumerator Step5()
         {
-            if (GameGlobals.GetInstance().GetLocalPlayerState().HasFlag(2101))
+            if (GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag(2101))
             {
                 SaveLessonStep(-1);
                 SetCurrentStep(-1);

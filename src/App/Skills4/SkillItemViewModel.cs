@@ -63,11 +63,11 @@ namespace App.Skills4
 		public void UpdateIsNew()
 		{
 			SetValue( IsNewProperty, Visibility.Hidden );
-			if( GameGlobals.GetInstance().GetLocalPlayerState().NewActiveSkills != null )
+			if( GameGlobals.GetInstance().GetLocalPlayerState().PendingIds != null )
 			{
-				if( GameGlobals.GetInstance().GetLocalPlayerState().NewActiveSkills.Count > 0 )
+				if( GameGlobals.GetInstance().GetLocalPlayerState().PendingIds.Count > 0 )
 				{
-					foreach( int num in GameGlobals.GetInstance().GetLocalPlayerState().NewActiveSkills )
+					foreach( int num in GameGlobals.GetInstance().GetLocalPlayerState().PendingIds )
 					{
 						if( num == skillData.dropId )
 						{
@@ -77,11 +77,11 @@ namespace App.Skills4
 					}
 				}
 			}
-			if( GameGlobals.GetInstance().GetLocalPlayerState().NewPassiveSkills != null )
+			if( GameGlobals.GetInstance().GetLocalPlayerState().QueuedIds != null )
 			{
-				if( GameGlobals.GetInstance().GetLocalPlayerState().NewPassiveSkills.Count > 0 )
+				if( GameGlobals.GetInstance().GetLocalPlayerState().QueuedIds.Count > 0 )
 				{
-					foreach( int num2 in GameGlobals.GetInstance().GetLocalPlayerState().NewPassiveSkills )
+					foreach( int num2 in GameGlobals.GetInstance().GetLocalPlayerState().QueuedIds )
 					{
 						if( num2 == skillData.dropId )
 						{

@@ -495,7 +495,7 @@ namespace App.StarUpgrade
 		public void RefreshItems ()
 		{
 			this.PartnerItems.Clear ();
-			List<PlayerProfile2> partners = GameGlobals.GetInstance ().GetLocalPlayerState ().GetPartnerList ();
+			List<PlayerProfile2> partners = GameGlobals.GetInstance ().GetLocalPlayerState ().GetWorkingPartners ();
 			if (partners.Count > 0) {
 				for (int i = 0; i < partners.Count; i++) {
 					PlayerProfile2 partner = partners [i];

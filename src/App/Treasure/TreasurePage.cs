@@ -59,7 +59,7 @@ namespace App.Treasure
             {
                 int rmb = GameGlobals.GetInstance().GetDataManager().GetDrawCostTable().GetItem(1).itemBase.rmb;
 
-                if (GameGlobals.GetInstance().GetLocalPlayerState().GetWallet(x.Game.WalletType.RMB) >= rmb)
+                if (GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.RMB) >= rmb)
                 {
                     // The draw buttons are disabled before the request is sent so that repeated
                     // clicks cannot send it twice.
@@ -122,7 +122,7 @@ namespace App.Treasure
             // Cost table entry 2 prices this draw; on a short balance the message box callbacks
             // re-enable the buttons through UpdateTenDrawButtons.
             int rmb = GameGlobals.GetInstance().GetDataManager().GetDrawCostTable().GetItem(2).itemBase.rmb;
-            if (GameGlobals.GetInstance().GetLocalPlayerState().GetWallet(x.Game.WalletType.RMB) >= rmb)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.RMB) >= rmb)
             {
                 Model.SetButtonEnabled(false, 2);
                 RequestSender.GetInstance().SendBoolBoolIntRequest(false, true, 2);
@@ -141,7 +141,7 @@ namespace App.Treasure
 
             // Cost table entry 3 prices the mode 3 request; the result is recorded as drawMode 4.
             int rmb = GameGlobals.GetInstance().GetDataManager().GetDrawCostTable().GetItem(3).itemBase.rmb;
-            if (GameGlobals.GetInstance().GetLocalPlayerState().GetWallet(x.Game.WalletType.RMB) >= rmb)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.RMB) >= rmb)
             {
                 Model.SetButtonEnabled(false, 3);
                 RequestSender.GetInstance().SendBoolBoolIntRequest(false, false, 3);

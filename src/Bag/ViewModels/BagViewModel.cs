@@ -138,10 +138,10 @@ namespace Bag.ViewModels
 			this.SelectTab(BagWindow.TabType.All);
 			this.SetNotify();
 			// Text shown is stacks used over capacity, e.g. "12/40".
-			this.SetValue(BagCount, this.CalcItemCount() + "/" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().BagItemMax);
+			this.SetValue(BagCount, this.CalcItemCount() + "/" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().BagCapacity);
 			// The max-count marker is hidden once capacity reaches the highest bag size allowed;
 			// it is never shown again here.
-			if (global::App.GameGlobals.GetInstance().GetLocalPlayerState().BagItemMax == global::App.GameGlobals.GetInstance().GetLocalPlayerState().Limits.GetMaxBagSize())
+			if (global::App.GameGlobals.GetInstance().GetLocalPlayerState().BagCapacity == global::App.GameGlobals.GetInstance().GetLocalPlayerState().Limits.GetMaxBagSize())
 			{
 				this.SetValue(IsMaxCount, global::App2.GuiCore.Visibility.Hidden);
 			}
@@ -385,22 +385,22 @@ namespace Bag.ViewModels
 
 		public List<global::ItemSlots.ItemSlot2> GetEquipItems()
 		{
-			return global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetItemsByType(new global::GameDefinitions.GameConstants2.ItemType[] { global::GameDefinitions.GameConstants2.ItemType.IT_Equipment });
+			return global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetSortedItemsByType(new global::GameDefinitions.GameConstants2.ItemType[] { global::GameDefinitions.GameConstants2.ItemType.IT_Equipment });
 		}
 
 		public List<global::ItemSlots.ItemSlot2> GetScrollItems()
 		{
-			return global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetItemsByType(new global::GameDefinitions.GameConstants2.ItemType[] { global::GameDefinitions.GameConstants2.ItemType.IT_Merge, global::GameDefinitions.GameConstants2.ItemType.IT_Enchant });
+			return global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetSortedItemsByType(new global::GameDefinitions.GameConstants2.ItemType[] { global::GameDefinitions.GameConstants2.ItemType.IT_Merge, global::GameDefinitions.GameConstants2.ItemType.IT_Enchant });
 		}
 
 		public List<global::ItemSlots.ItemSlot2> GetMaterialItems()
 		{
-			return global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetItemsByType(new global::GameDefinitions.GameConstants2.ItemType[] { global::GameDefinitions.GameConstants2.ItemType.IT_Material });
+			return global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetSortedItemsByType(new global::GameDefinitions.GameConstants2.ItemType[] { global::GameDefinitions.GameConstants2.ItemType.IT_Material });
 		}
 
 		public List<global::ItemSlots.ItemSlot2> GetCostItems()
 		{
-			return global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetItemsByType(new global::GameDefinitions.GameConstants2.ItemType[] { global::GameDefinitions.GameConstants2.ItemType.IT_Treasure, global::GameDefinitions.GameConstants2.ItemType.IT_PARTNER,
+			return global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetSortedItemsByType(new global::GameDefinitions.GameConstants2.ItemType[] { global::GameDefinitions.GameConstants2.ItemType.IT_Treasure, global::GameDefinitions.GameConstants2.ItemType.IT_PARTNER,
 				global::GameDefinitions.GameConstants2.ItemType.IT_MOUNTS, global::GameDefinitions.GameConstants2.ItemType.IT_Consum, global::GameDefinitions.GameConstants2.ItemType.IT_Mission, global::GameDefinitions.GameConstants2.ItemType.IT_SkillBook,
 				global::GameDefinitions.GameConstants2.ItemType.IT_Talisman });
 		}
@@ -502,8 +502,8 @@ namespace Bag.ViewModels
 		private void BackPackChange(global::ArmyEvents.ArmyEvent args)
 		{
 			this.SelectTab(this.CurrentTab);
-			this.SetValue(BagCount, this.CalcItemCount() + "/" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().BagItemMax);
-			if (global::App.GameGlobals.GetInstance().GetLocalPlayerState().BagItemMax == global::App.GameGlobals.GetInstance().GetLocalPlayerState().Limits.GetMaxBagSize())
+			this.SetValue(BagCount, this.CalcItemCount() + "/" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().BagCapacity);
+			if (global::App.GameGlobals.GetInstance().GetLocalPlayerState().BagCapacity == global::App.GameGlobals.GetInstance().GetLocalPlayerState().Limits.GetMaxBagSize())
 			{
 				this.SetValue(IsMaxCount, global::App2.GuiCore.Visibility.Hidden);
 			}

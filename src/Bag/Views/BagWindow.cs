@@ -179,11 +179,11 @@ namespace Bag.Views
 				int partnerId;
 				partnerId = i.ItemData().partnerId;
 				int footmanOnTeam;
-				footmanOnTeam = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetTeamPartners().FindIndex((global::App.Player.Profile.PlayerProfile2 data) => data.partnerId == partnerId);
+				footmanOnTeam = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetWorkingPartners().FindIndex((global::App.Player.Profile.PlayerProfile2 data) => data.partnerId == partnerId);
 				int footmanInFootmanPool;
-				footmanInFootmanPool = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetPoolPartners().FindIndex((global::App.Player.Profile.PlayerProfile2 data) => data.partnerId == partnerId);
+				footmanInFootmanPool = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetIdlePartners().FindIndex((global::App.Player.Profile.PlayerProfile2 data) => data.partnerId == partnerId);
 				int footmanOnStable;
-				footmanOnStable = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetStablePartners().FindIndex((global::App.Player.Profile.PlayerProfile2 data) => data.partnerId == partnerId);
+				footmanOnStable = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetTrainingPartners().FindIndex((global::App.Player.Profile.PlayerProfile2 data) => data.partnerId == partnerId);
 				// A partner asks for confirmation only when no team, pool or stable entry shares
 				// its partnerId; if one does, the request goes without a prompt.
 				if (footmanOnTeam == -1 && footmanInFootmanPool == -1 && footmanOnStable == -1)

@@ -76,7 +76,7 @@ namespace App.Partner.WarehouseViewModels
 			this.minePartners.Clear();
             this.warehousePartners.Clear();
             object selectedMine = null;
-            global::System.Collections.Generic.List<global::App.Player.Profile.PlayerProfile2> list = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetCarriedPartners();
+            global::System.Collections.Generic.List<global::App.Player.Profile.PlayerProfile2> list = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetWorkingPartners();
             int num = 0;
             global::App.Partners.Items.PartnerItem item;
             while (num < list.Count)
@@ -99,7 +99,7 @@ namespace App.Partner.WarehouseViewModels
                 this.SetValue(PartnerWarehouseViewModel.SelectPartner, selectedMine);
             }
             object selectedStored = null;
-            global::System.Collections.Generic.List<global::App.Player.Profile.PlayerProfile2> list2 = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetStoredPartners();
+            global::System.Collections.Generic.List<global::App.Player.Profile.PlayerProfile2> list2 = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetIdlePartners();
             for (int i = 0; i < list2.Count; i++)
             {
                 global::App.Partners.Items.PartnerItem stored = new global::App.Partners.Items.PartnerItem(list2[i]);
