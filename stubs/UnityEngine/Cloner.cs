@@ -131,7 +131,9 @@ namespace UnityEngine
                 }
                 return copy;
             }
-            if (type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type) && !(value is IDictionary))
+            // the engine copies the project's own [Serializable] classes, not the framework's collections
+            bool framework = type.Namespace != null && type.Namespace.StartsWith("System");
+            if (type.IsSerializable && !framework && !typeof(Delegate).IsAssignableFrom(type) && !(value is IEnumerable))
             {
                 object copy;
                 try

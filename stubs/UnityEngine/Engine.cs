@@ -292,6 +292,8 @@ namespace UnityEngine
 
         static void DestroyComponent(Component c)
         {
+            if (c.m_destroying) return;
+            c.m_destroying = true;
             MonoBehaviour mb = c as MonoBehaviour;
             if ((object)mb != null)
             {
@@ -306,7 +308,8 @@ namespace UnityEngine
 
         static void DestroyGameObject(GameObject go)
         {
-            if (go.m_destroyed) return;
+            if (go.m_destroyed || go.m_destroying) return;
+            go.m_destroying = true;
             List<GameObject> all = new List<GameObject>();
             CollectSubtree(go, all);
             foreach (GameObject g in all)

@@ -11,6 +11,7 @@ namespace UnityEngine
         int m_instanceId = ++s_nextId;
         string m_name = "";
         internal bool m_destroyed;
+        internal bool m_destroying;
         internal bool m_keepOnLoad;
 
         public string name
@@ -25,11 +26,12 @@ namespace UnityEngine
         public int GetInstanceID() { return m_instanceId; }
 
         /// <summary>A shallow copy with its own identity (Instantiate of a non-GameObject asset).</summary>
-        internal Object CloneAsset()
+        internal virtual Object CloneAsset()
         {
             Object copy = (Object)MemberwiseClone();
             copy.m_instanceId = ++s_nextId;
             copy.m_destroyed = false;
+            copy.m_destroying = false;
             copy.m_keepOnLoad = false;
             return copy;
         }

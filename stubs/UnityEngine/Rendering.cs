@@ -86,6 +86,8 @@ namespace UnityEngine
             shaderKeywords = source.shaderKeywords == null ? null : (string[])source.shaderKeywords.Clone();
         }
 
+        internal override Object CloneAsset() { return new Material(this); }
+
         public Shader shader { get; set; }
         public string[] shaderKeywords { get; set; } = new string[0];
         public int renderQueue { get; set; } = 2000;
