@@ -52,64 +52,52 @@ namespace UnityEngine
         internal static string s_persistentDataPath = Path.GetFullPath("persistent");
         internal static bool s_quit;
         internal static string s_loadedLevelName = "";
-        internal static int s_loadedLevel;
 
         public static string dataPath { get { return s_dataPath; } }
         public static string persistentDataPath { get { return s_persistentDataPath; } }
         public static string streamingAssetsPath { get { return Path.Combine(s_dataPath, "StreamingAssets"); } }
-        public static string temporaryCachePath { get { return Path.Combine(s_persistentDataPath, "cache"); } }
 
         /// <summary>The stand-in runs as the editor: the start path takes its no-SDK branch.</summary>
         public static bool isEditor { get { return true; } }
         public static bool isPlaying { get { return true; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
-        public static string unityVersion { get { return "4.7.2f1"; } }
 
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
-        public static string loadedLevelName { get { return s_loadedLevelName; } }
-        public static int loadedLevel { get { return s_loadedLevel; } }
-        public static bool isLoadingLevel { get { return Levels.Loading; } }
 
         /// <summary>Asks the player to stop after this frame.</summary>
         public static void Quit() { s_quit = true; }
 
         /// <summary>Unity 4: one handler receives every log message (a new one replaces the old).</summary>
         public static void RegisterLogCallback(LogCallback handler) { s_logHandler = handler; }
-        public static void RegisterLogCallbackThreaded(LogCallback handler) { s_logHandler = handler; }
 
         /// <summary>At the end of this frame: destroys the scene's objects (except DontDestroyOnLoad ones) and loads the level.</summary>
         public static void LoadLevel(string name) { Levels.Request(name, false); }
         public static void LoadLevelAdditive(string name) { Levels.Request(name, true); }
         public static AsyncOperation LoadLevelAsync(string levelName) { return Levels.Request(levelName, false); }
-        public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { return Levels.Request(levelName, true); }
 
         // Nothing is drawn, so there is no picture to save.
         public static void CaptureScreenshot(string filename) { }
 
-        public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
     }
 
     public sealed class Time
     {
         static readonly Stopwatch s_clock = Stopwatch.StartNew();
-        static float s_time, s_deltaTime, s_unscaledTime, s_unscaledDeltaTime, s_smoothDeltaTime, s_levelLoadTime;
+        static float s_time, s_deltaTime, s_unscaledDeltaTime, s_smoothDeltaTime;
         static int s_frameCount;
         static float s_timeScale = 1f;
 
         public static float time { get { return s_time; } }
         public static float deltaTime { get { return s_deltaTime; } }
-        public static float unscaledTime { get { return s_unscaledTime; } }
         public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
         public static float smoothDeltaTime { get { return s_smoothDeltaTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float maximumDeltaTime { get; set; } = 0.333333343f;
         public static int frameCount { get { return s_frameCount; } }
         public static float realtimeSinceStartup { get { return (float)s_clock.Elapsed.TotalSeconds; } }
-        public static float timeSinceLevelLoad { get { return s_time - s_levelLoadTime; } }
 
         public static float timeScale
         {
@@ -123,13 +111,10 @@ namespace UnityEngine
             if (dt < 0f) dt = 0f;
             s_frameCount++;
             s_unscaledDeltaTime = dt;
-            s_unscaledTime += dt;
             s_deltaTime = dt * s_timeScale;
             s_time += s_deltaTime;
             s_smoothDeltaTime = s_frameCount == 1 ? s_deltaTime : s_smoothDeltaTime + (s_deltaTime - s_smoothDeltaTime) * 0.2f;
         }
-
-        internal static void LevelLoaded() { s_levelLoadTime = s_time; }
     }
 
     public sealed class Debug
@@ -145,11 +130,6 @@ namespace UnityEngine
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
         public static void LogException(Exception exception, Object context) { LogException(exception); }
 
-        // Lines are drawn nowhere.
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 
         [ThreadStatic] static bool t_inHandler;
 
@@ -182,14 +162,12 @@ namespace UnityEngine
         public static int width { get { return s_width; } }
         public static int height { get { return s_height; } }
         public static float dpi { get; internal set; } = 160f;
-        public static bool fullScreen { get; set; }
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             s_width = width;
             s_height = height;
-            fullScreen = fullscreen;
         }
     }
 
@@ -292,30 +270,15 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key)) Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
     }
 
     public sealed class SystemInfo
     {
         public static string deviceModel { get { return "Stand-in player"; } }
-        public static string deviceName { get { return Environment.MachineName; } }
         public static string operatingSystem { get { return Environment.OSVersion.VersionString; } }
         public static string processorType { get { return System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString(); } }
-        public static int processorCount { get { return Environment.ProcessorCount; } }
         public static string graphicsDeviceName { get { return "Null Device"; } }
         public static string graphicsDeviceVersion { get { return "NULL 1.0 [nothing is drawn]"; } }
-        public static int graphicsMemorySize { get { return 0; } }
 
         /// <summary>Installed memory in megabytes.</summary>
         public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
@@ -343,8 +306,6 @@ namespace UnityEngine
 
         static readonly List<Pending> s_pending = new List<Pending>();
 
-        internal static bool Loading { get { return s_pending.Count > 0; } }
-
         internal static AsyncOperation Request(string name, bool additive)
         {
             Pending p = new Pending { name = name, additive = additive, operation = new AsyncOperation() };
@@ -362,12 +323,7 @@ namespace UnityEngine
                 if (!p.additive) Engine.ClearScene();
                 bool found = Assets.InstantiateScene(p.name);
                 if (!found) PlayerLoop.NoteMissing("level " + p.name);
-                if (!p.additive)
-                {
-                    Application.s_loadedLevelName = p.name;
-                    Application.s_loadedLevel++;
-                    Time.LevelLoaded();
-                }
+                if (!p.additive) Application.s_loadedLevelName = p.name;
                 p.operation.Complete();
             }
         }
@@ -434,7 +390,7 @@ namespace UnityEngine
         public static string DumpScene()
         {
             StringBuilder sb = new StringBuilder();
-            sb.Append("level '").Append(Application.loadedLevelName).Append("', frame ").Append(Time.frameCount)
+            sb.Append("level '").Append(Application.s_loadedLevelName).Append("', frame ").Append(Time.frameCount)
               .Append(", time ").Append(Time.time.ToString("F2", CultureInfo.InvariantCulture)).Append('\n');
             foreach (GameObject root in Engine.RootObjects()) Dump(root, 0, sb);
             return sb.ToString();

@@ -117,8 +117,6 @@ namespace UnityEngine
         public float height { get { return m_Height; } set { m_Height = value; } }
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
         public float stepOffset { get { return m_StepOffset; } set { m_StepOffset = value; } }
-        public bool isGrounded { get; private set; }
-        public Vector3 velocity { get; private set; }
 
         /// <summary>Moves by motion; nothing blocks it except box colliders it would pass into (then it stops at their surface).</summary>
         public CollisionFlags Move(Vector3 motion)
@@ -134,8 +132,6 @@ namespace UnityEngine
                 flags = hit.normal.y > 0.7f ? CollisionFlags.Below : hit.normal.y < -0.7f ? CollisionFlags.Above : CollisionFlags.Sides;
             }
             transform.position = from + motion;
-            isGrounded = (flags & CollisionFlags.Below) != 0;
-            velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
             return flags;
         }
     }
@@ -225,12 +221,10 @@ namespace UnityEngine
 
         public Vector3[] corners { get { return (Vector3[])m_corners.Clone(); } }
         public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
-        public void ClearCorners() { m_corners = new Vector3[0]; status = NavMeshPathStatus.PathInvalid; }
     }
 
     public static class NavMesh
     {
-        public const int AllAreas = -1;
 
         /// <summary>No walkable mesh is known to the stand-in: the path is the straight line between the points.</summary>
         public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int areaMask, NavMeshPath path)
@@ -250,7 +244,6 @@ namespace UnityEngine
         [SerializeField] internal float m_Length;
 
         public float length { get { return m_Length; } }
-        public float frameRate { get; set; } = 30f;
         public WrapMode wrapMode { get; set; }
     }
 
@@ -270,7 +263,6 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object
     {
-        public AnimationClip[] animationClips { get { return new AnimationClip[0]; } }
     }
 
     public sealed class AnimatorOverrideController : RuntimeAnimatorController
@@ -300,18 +292,10 @@ namespace UnityEngine
         internal float m_NormalizedTime;
         internal float m_Length;
 
-        public int nameHash { get { return m_NameHash; } }
         public int tagHash { get { return m_TagHash; } }
         public float normalizedTime { get { return m_NormalizedTime; } }
         public float length { get { return m_Length; } }
-        public bool IsName(string name) { return Animator.StringToHash(name) == m_NameHash; }
         public bool IsTag(string tag) { return Animator.StringToHash(tag) == m_TagHash; }
-    }
-
-    public enum AnimatorCullingMode
-    {
-        AlwaysAnimate = 0,
-        BasedOnRenderers = 1
     }
 
     /// <summary>Holds its parameters; there is no state machine, so the current state is always the empty one.</summary>
@@ -328,8 +312,6 @@ namespace UnityEngine
         public Avatar avatar { get { return m_Avatar; } set { m_Avatar = value; } }
         public RuntimeAnimatorController runtimeAnimatorController { get { return m_Controller; } set { m_Controller = value; } }
         public float speed { get { return m_Speed; } set { m_Speed = value; } }
-        public bool applyRootMotion { get; set; }
-        public AnimatorCullingMode cullingMode { get; set; }
 
         /// <summary>The engine's hash of a state or parameter name (CRC-32 of its UTF-8 bytes).</summary>
         public static int StringToHash(string name)
@@ -349,16 +331,10 @@ namespace UnityEngine
         public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
         public void SetInteger(int id, int value) { m_ints[id] = value; }
         public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
-        public int GetInteger(int id) { int v; return m_ints.TryGetValue(id, out v) ? v : 0; }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
         public void SetBool(int id, bool value) { m_bools[id] = value; }
         public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
-        public bool GetBool(int id) { bool v; return m_bools.TryGetValue(id, out v) && v; }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public void SetTrigger(int id) { m_bools[id] = true; }
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
-        public void ResetTrigger(int id) { m_bools[id] = false; }
-        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
@@ -396,7 +372,6 @@ namespace UnityEngine
         float m_startedAt;
 
         public AnimationClip clip { get { return m_Animation; } set { m_Animation = value; } }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
 
         List<AnimationState> States
@@ -431,7 +406,6 @@ namespace UnityEngine
         public void RemoveClip(string clipName) { States.RemoveAll(s => s.name == clipName); }
         public void RemoveClip(AnimationClip clip) { States.RemoveAll(s => ReferenceEquals(s.m_clip, clip)); }
         public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
-        public int GetClipCount() { return States.Count; }
 
         public bool Play() { return (object)m_Animation != null && Play(m_Animation.name); }
 
@@ -445,8 +419,6 @@ namespace UnityEngine
             return true;
         }
 
-        public void CrossFade(string animation) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength) { Play(animation); }
 
         public void Stop()
         {
@@ -675,7 +647,6 @@ namespace UnityEngine
         public void Clear(bool withChildren) { }
         public void Emit(int count) { }
 
-        public void Simulate(float t) { }
 
         void ForChildren(Action<ParticleSystem> action)
         {

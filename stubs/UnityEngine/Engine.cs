@@ -38,14 +38,6 @@ namespace UnityEngine
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_isDone;
@@ -82,7 +74,6 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string method;
             public float at;
-            public float repeat;
         }
 
         // The lifecycle methods of one MonoBehaviour type, found by reflection (private ones too).
@@ -394,7 +385,7 @@ namespace UnityEngine
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction))
+                if (y is IEnumerator nested)
                 {
                     co.m_stack.Push(nested);
                     continue;
@@ -427,7 +418,6 @@ namespace UnityEngine
             if (y is Coroutine other) return other.m_done;
             if (y is AsyncOperation op) return op.isDone;
             if (y is WWW www) return www.isDone;
-            if (y is CustomYieldInstruction cy) return !cy.keepWaiting;
             return true;
         }
 
@@ -483,19 +473,14 @@ namespace UnityEngine
 
         // ---- Invoke ----
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour mb, string method, float delay)
         {
-            s_invokes.Add(new InvokeEntry { owner = mb, method = method, at = Time.time + delay, repeat = repeat });
+            s_invokes.Add(new InvokeEntry { owner = mb, method = method, at = Time.time + delay });
         }
 
         internal static void CancelInvoke(MonoBehaviour mb, string method)
         {
             s_invokes.RemoveAll(e => ReferenceEquals(e.owner, mb) && (method == null || e.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return s_invokes.Exists(e => ReferenceEquals(e.owner, mb) && e.method == method);
         }
 
         static void RunInvokes()
@@ -505,8 +490,7 @@ namespace UnityEngine
             {
                 if (e.owner.m_destroyed) { s_invokes.Remove(e); continue; }
                 if (e.at > Time.time || !e.owner.isActiveAndEnabled) continue;
-                if (e.repeat > 0f) e.at += e.repeat;
-                else s_invokes.Remove(e);
+                s_invokes.Remove(e);
                 MethodInfo mi = FindNamed(e.owner.GetType(), e.method, 0);
                 if (mi == null) Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
                 else Call(mi, e.owner);

@@ -36,12 +36,8 @@ namespace UnityEngine
     public class GUI
     {
         public static Color color { get; set; } = Color.white;
-        public static bool enabled { get; set; } = true;
-        public static int depth { get; set; }
 
         public static bool Button(Rect position, string text) { return false; }
-        public static void Label(Rect position, string text) { }
-        public static void Box(Rect position, string text) { }
         public static void DrawTexture(Rect position, Texture image) { }
     }
 
@@ -59,21 +55,14 @@ namespace UnityEngine
         public static void Label(string text, params GUILayoutOption[] options) { }
         public static bool Button(string text, params GUILayoutOption[] options) { return false; }
         public static string TextField(string text, params GUILayoutOption[] options) { return text; }
-        public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
-        public static void Space(float pixels) { }
-        public static void FlexibleSpace() { }
         public static GUILayoutOption Width(float width) { return new GUILayoutOption("width", width); }
-        public static GUILayoutOption Height(float height) { return new GUILayoutOption("height", height); }
         public static GUILayoutOption MinWidth(float minWidth) { return new GUILayoutOption("minWidth", minWidth); }
         public static GUILayoutOption MaxWidth(float maxWidth) { return new GUILayoutOption("maxWidth", maxWidth); }
-        public static GUILayoutOption MinHeight(float minHeight) { return new GUILayoutOption("minHeight", minHeight); }
-        public static GUILayoutOption MaxHeight(float maxHeight) { return new GUILayoutOption("maxHeight", maxHeight); }
     }
 
     public class GUIUtility
     {
         public static int hotControl { get; set; }
-        public static int keyboardControl { get; set; }
     }
 
     public enum KeyCode
@@ -129,18 +118,14 @@ namespace UnityEngine
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return new Touch[0]; } }
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
-        public static bool multiTouchEnabled { get; set; } = true;
         public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static bool anyKey { get { return false; } }
         public static bool anyKeyDown { get { return false; } }
-        public static string inputString { get { return ""; } }
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
-        public static float GetAxis(string axisName) { return 0f; }
     }
 
     /// <summary>

@@ -14,19 +14,6 @@ namespace UnityEngine
         RGB565 = 7
     }
 
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat = 0,
-        Clamp = 1
-    }
-
     public class Texture : Object
     {
         [SerializeField] internal int m_Width;
@@ -34,9 +21,6 @@ namespace UnityEngine
 
         public int width { get { return m_Width; } set { m_Width = value; } }
         public int height { get { return m_Height; } set { m_Height = value; } }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; } = 1;
     }
 
     public sealed class Texture2D : Texture
@@ -90,7 +74,6 @@ namespace UnityEngine
 
         public Shader shader { get; set; }
         public string[] shaderKeywords { get; set; } = new string[0];
-        public int renderQueue { get; set; } = 2000;
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
@@ -103,7 +86,6 @@ namespace UnityEngine
         public void SetTexture(string propertyName, Texture texture) { m_properties[propertyName] = texture; }
         public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
         public void SetVector(string propertyName, Vector4 vector) { m_properties[propertyName] = vector; }
-        public Vector4 GetVector(string propertyName) { return Get(propertyName, Vector4.zero); }
         public void SetFloat(string propertyName, float value) { m_properties[propertyName] = value; }
         public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
         public void SetInt(string propertyName, int value) { m_properties[propertyName] = (float)value; }
@@ -112,8 +94,6 @@ namespace UnityEngine
 
     public sealed class Mesh : Object
     {
-        public Vector3[] vertices { get; set; } = new Vector3[0];
-        public int vertexCount { get { return vertices.Length; } }
     }
 
     public sealed class Font : Object
@@ -128,10 +108,6 @@ namespace UnityEngine
         bool m_instanced;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public bool isVisible { get { return false; } }
-        public bool castShadows { get; set; }
-        public bool receiveShadows { get; set; }
-        public int sortingOrder { get; set; }
 
         public Material sharedMaterial
         {
@@ -191,14 +167,6 @@ namespace UnityEngine
 
         public SkinQuality quality { get { return m_Quality; } set { m_Quality = value; } }
         public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
-    }
-
-    public sealed class MeshFilter : Component
-    {
-        [SerializeField] internal Mesh m_Mesh;
-
-        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
-        public Mesh mesh { get { return m_Mesh; } set { m_Mesh = value; } }
     }
 
     public enum CameraClearFlags
@@ -274,14 +242,14 @@ namespace UnityEngine
         Vector3 ToViewport(Vector3 world)
         {
             Vector3 v = Quaternion.Inverse(transform.rotation) * (world - transform.position);
-            float halfH = m_Orthographic ? m_OrthographicSize : v.z * Mathf.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
+            float halfH = m_Orthographic ? m_OrthographicSize : v.z * (float)Math.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
             float halfW = halfH * aspect;
             return new Vector3(halfW == 0f ? 0.5f : v.x / halfW * 0.5f + 0.5f, halfH == 0f ? 0.5f : v.y / halfH * 0.5f + 0.5f, v.z);
         }
 
         Vector3 FromViewport(Vector3 p)
         {
-            float halfH = m_Orthographic ? m_OrthographicSize : p.z * Mathf.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
+            float halfH = m_Orthographic ? m_OrthographicSize : p.z * (float)Math.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
             float halfW = halfH * aspect;
             Vector3 v = new Vector3((p.x - 0.5f) * 2f * halfW, (p.y - 0.5f) * 2f * halfH, p.z);
             return transform.position + transform.rotation * v;
@@ -340,14 +308,6 @@ namespace UnityEngine
             s_layers[layerName] = layer;
             return layer;
         }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer >= 0 && layer < s_builtin.Length) return s_builtin[layer];
-            foreach (KeyValuePair<string, int> p in s_layers)
-                if (p.Value == layer) return p.Key;
-            return "";
-        }
     }
 
     public class GUIElement : Behaviour
@@ -374,8 +334,5 @@ namespace UnityEngine
 
         // Gizmos are drawn nowhere.
         public static void DrawIcon(Vector3 center, string name) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
     }
 }

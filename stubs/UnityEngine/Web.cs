@@ -123,8 +123,6 @@ namespace UnityEngine
 
         public Texture2D textureNonReadable { get { return texture; } }
 
-        public AssetBundle assetBundle { get { return null; } }
-
         // The request runs to its end; there is nothing to release.
         public void Dispose() { }
     }
