@@ -359,6 +359,9 @@ namespace UnityEngine
 
         public static bool QuitRequested { get { return Application.s_quit; } }
 
+        /// <summary>An empty scene: destroys every object, DontDestroyOnLoad ones too (for tests that run one after another).</summary>
+        public static void ClearScene() { Engine.Clear(); }
+
         /// <summary>OnApplicationQuit to every behaviour, and PlayerPrefs to disk.</summary>
         public static void Shutdown()
         {

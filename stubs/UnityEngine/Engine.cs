@@ -538,6 +538,18 @@ namespace UnityEngine
                 if (!mb.m_destroyed && mb.m_awoken) Call(MessagesOf(mb.GetType()).OnApplicationQuit, mb);
         }
 
+        /// <summary>Destroys every scene object (kept ones too) and drops pending destroys, invokes and coroutines.</summary>
+        internal static void Clear()
+        {
+            foreach (GameObject root in RootObjects()) DestroyNow(root);
+            s_destroyQueue.Clear();
+            s_invokes.Clear();
+            foreach (Coroutine co in s_coroutines) Finish(co);
+            s_coroutines.Clear();
+            s_objects.Clear();
+            s_behaviours.Clear();
+        }
+
         /// <summary>LoadLevel: destroys every root object not kept by DontDestroyOnLoad.</summary>
         internal static void ClearScene()
         {
