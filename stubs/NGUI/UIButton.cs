@@ -38,7 +38,7 @@ public class UIButtonColor : UIWidgetContainer
         {
             if (!mInitDone) OnInit();
             mDefaultColor = value;
-            SetState(mState, true);
+            SetState(mState);
         }
     }
 
@@ -58,27 +58,27 @@ public class UIButtonColor : UIWidgetContainer
 
     protected void OnEnable()
     {
-        if (mInitDone) SetState(isEnabled ? State.Normal : State.Disabled, true);
+        if (mInitDone) SetState(isEnabled ? State.Normal : State.Disabled);
     }
 
     protected void Start()
     {
         if (!mInitDone) OnInit();
-        if (!isEnabled) SetState(State.Disabled, true);
+        if (!isEnabled) SetState(State.Disabled);
     }
 
     protected void OnDisable()
     {
-        if (mInitDone && tweenTarget != null) SetState(State.Normal, true);
+        if (mInitDone && tweenTarget != null) SetState(State.Normal);
     }
 
     protected void OnPress(bool isPressed)
     {
         if (!isEnabled) return;
-        SetState(isPressed ? State.Pressed : State.Normal, false);
+        SetState(isPressed ? State.Pressed : State.Normal);
     }
 
-    protected virtual void SetState(State state, bool instant)
+    protected virtual void SetState(State state)
     {
         if (!mInitDone) OnInit();
         mState = state;
@@ -94,6 +94,7 @@ public class UIButton : UIButtonColor
 {
     public string pressedSprite;
     public string disabledSprite;
+    /// <summary>Held only: no hover events are delivered here.</summary>
     public string hoverSprite;
 
     UISprite mSprite;
@@ -115,7 +116,7 @@ public class UIButton : UIButtonColor
             if (col != null)
             {
                 col.enabled = value;
-                SetState(value ? State.Normal : State.Disabled, false);
+                SetState(value ? State.Normal : State.Disabled);
             }
             else enabled = value;
         }
@@ -144,9 +145,9 @@ public class UIButton : UIButtonColor
         if (mSprite != null) mNormalSprite = mSprite.spriteName;
     }
 
-    protected override void SetState(State state, bool instant)
+    protected override void SetState(State state)
     {
-        base.SetState(state, instant);
+        base.SetState(state);
         if (state == State.Pressed) SetSprite(pressedSprite);
         else if (state == State.Disabled) SetSprite(disabledSprite);
         else SetSprite(mNormalSprite);
