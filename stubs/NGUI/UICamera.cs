@@ -9,11 +9,10 @@ public class UICamera : MonoBehaviour
         UI_3D,
     }
 
-    /// <summary>A pointer: where it is, how far it moved this event, and the object it is over.</summary>
+    /// <summary>A pointer: where it is (screen pixels) and the object it is over.</summary>
     public class MouseOrTouch
     {
         public Vector2 pos;
-        public Vector2 delta;
         public GameObject current;
     }
 
