@@ -258,7 +258,15 @@ namespace UnityEngine
             Object asset;
             if (!s_cache.TryGetValue(file, out asset) || asset.m_destroyed)
             {
-                asset = ReadFile(file);
+                try
+                {
+                    asset = ReadFile(file);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError("cannot read " + file + ": " + e.Message);
+                    return null;
+                }
                 s_cache[file] = asset;
             }
             if (type.IsInstanceOfType(asset)) return asset;
@@ -270,7 +278,7 @@ namespace UnityEngine
         {
             string ext = Path.GetExtension(file).ToLowerInvariant();
             string name = Path.GetFileNameWithoutExtension(file);
-            if (ext == ".prefab") return Prefabs.LoadPrefab(file);
+            if (ext == ".prefab" || (ext.Length == 0 && LooksLikePrefab(file))) return Prefabs.LoadPrefab(file);
             if (Array.IndexOf(s_textureExt, ext) >= 0) return TextureFrom(file);
             if (Array.IndexOf(s_audioExt, ext) >= 0) return new AudioClip { name = name };
             if (ext == ".mat") return new Material((Shader)null) { name = name };
@@ -278,6 +286,19 @@ namespace UnityEngine
             if (ext == ".ttf" || ext == ".otf") return new Font { name = name };
             if (ext == ".anim") return new AnimationClip { name = name };
             return new TextAsset(name, File.ReadAllBytes(file));
+        }
+
+        // a file without extension that holds a JSON object description is a prefab
+        static bool LooksLikePrefab(string file)
+        {
+            using (FileStream fs = File.OpenRead(file))
+            {
+                int b;
+                do { b = fs.ReadByte(); } while (b == ' ' || b == '\n' || b == '\r' || b == '\t' || b == 0xEF || b == 0xBB || b == 0xBF);
+                if (b != '{') return false;
+            }
+            string text = File.ReadAllText(file);
+            return text.Contains("\"components\"") || text.Contains("\"children\"");
         }
 
         static Texture2D TextureFrom(string file)
@@ -338,7 +359,17 @@ namespace UnityEngine
             }
             // a level without a description is an empty scene ("empty" is one by name)
             if (file == null) return name.Equals("empty", StringComparison.OrdinalIgnoreCase);
-            foreach (GameObject root in Prefabs.LoadScene(file)) Engine.Adopt(root);
+            List<GameObject> roots;
+            try
+            {
+                roots = Prefabs.LoadScene(file);
+            }
+            catch (Exception e)
+            {
+                Debug.LogError("cannot read " + file + ": " + e.Message);
+                return true;
+            }
+            foreach (GameObject root in roots) Engine.Adopt(root);
             return true;
         }
     }
