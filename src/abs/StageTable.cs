@@ -11,6 +11,12 @@ namespace abs
     /// </summary>
     public class StageTable : DataTable<SceneInfo>
     {
+        // This method under the short name its callers use.
+        public SceneInfo uxo()
+        {
+            return GetLatestUnlocked();
+        }
+
         private List<SceneInfo> stages;
 
         public override void OnInit(List<SceneInfo> items)

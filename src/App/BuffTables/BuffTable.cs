@@ -8,6 +8,12 @@ namespace App.BuffTables
     /// </summary>
     public class BuffTable : App.DataTables.DataTable<App.Battles2.BattleSlot>
     {
+        // This method under the short name its callers use.
+        public List<App.Battles2.BattleSlot> uvu(int id, int kind, int battleId)
+        {
+            return GetByKindAndBattle(id, kind, battleId);
+        }
+
         private Dictionary<int, List<ItemWrappers.ItemRef<App.Battles2.BattleSlot>>> groupsById;
         /// <summary>
         /// Base OnInit is not called, so GetItem and Count see nothing here.

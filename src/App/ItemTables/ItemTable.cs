@@ -6,6 +6,12 @@ namespace App.ItemTables
 {
     public class ItemTable : App.DataTables.DataTable<App.Config.Units.UnitConfig>
     {
+        // This method under the short name its callers use.
+        public List<ItemRef<App.Config.Units.UnitConfig>> uvj(int id)
+        {
+            return FindGroup(id);
+        }
+
         private Dictionary<int, List<ItemWrappers.ItemRef<App.Config.Units.UnitConfig>>> groupsById;
         public override void OnInit(List<App.Config.Units.UnitConfig> items)
         {

@@ -8,6 +8,12 @@ namespace App.LevelTables
     /// </summary>
     public class LevelTable : App.DataTables.DataTable<RewardData.RewardRecord>
     {
+        // This method under the short name its callers use.
+        public int uwd()
+        {
+            return GetMaxLevel();
+        }
+
         /// <summary>
         /// Highest lv across all records; 0 when the table is empty.
         /// </summary>

@@ -9,6 +9,17 @@ namespace App.NpcTables
     /// </summary>
     public class NpcTable : App.DataTables.DataTable<App.Data.Npc.NpcData>
     {
+        // These methods under the short names their callers use.
+        public List<ItemRef<App.Data.Npc.NpcData>> uvx(int townId)
+        {
+            return GetByTown(townId);
+        }
+
+        public int uvy(int townId, GameDefinitions.GameConstants2.NPCFuncType funcType)
+        {
+            return FindNpcId(townId, funcType);
+        }
+
         private Dictionary<int, List<ItemWrappers.ItemRef<App.Data.Npc.NpcData>>> npcsByTown;
         private Dictionary<int, ItemWrappers.ItemRef<App.Data.Npc.NpcData>> npcById;
         protected override ItemRef<App.Data.Npc.NpcData> CreateDataItem(App.Data.Npc.NpcData item)

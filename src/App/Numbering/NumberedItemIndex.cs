@@ -9,6 +9,17 @@ namespace App.Numbering
     /// </summary>
     public class NumberedItemIndex : App.DataTables.DataTable<ItemData>
     {
+        // These methods under the short names their callers use.
+        public List<ItemData> vby(int _id)
+        {
+            return GetItemsById(_id);
+        }
+
+        public ItemData vbz(int _id, int _num)
+        {
+            return FindByIdAndNumber(_id, _num);
+        }
+
         private Dictionary<int, List<ItemData>> dic;
 
         // 绑定数据

@@ -6,6 +6,12 @@ namespace App.RewardTables
 {
     public class RewardTable : App.DataTables.DataTable<Game.Progress.LevelRecord>
     {
+        // This method under the short name its callers use.
+        public List<ItemRef<Game.Progress.LevelRecord>> uwf(int experience)
+        {
+            return GetGroup(experience);
+        }
+
         private Dictionary<int, List<ItemWrappers.ItemRef<Game.Progress.LevelRecord>>> groupsByExperience;
         protected override ItemRef<Game.Progress.LevelRecord> CreateDataItem(Game.Progress.LevelRecord item)
         {

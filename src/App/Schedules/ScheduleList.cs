@@ -8,6 +8,12 @@ namespace App.Schedules
 {
     public class ScheduleList : App.DataTables.DataTable<ActivityData>
     {
+        // This method under the short name its callers use.
+        public List<ActivityData> vbt()
+        {
+            return GetVisibleItems();
+        }
+
         // 绑定数据
         protected override ItemWrappers.ItemRef<ActivityData> CreateDataItem(ActivityData item)
         {

@@ -8,6 +8,12 @@ namespace App.ShopTables
     /// </summary>
     public class ShopTable : App.DataTables.DataTable<Shops.ShopEntry>
     {
+        // This method under the short name its callers use.
+        public List<ItemRef<Shops.ShopEntry>> uwl(int value)
+        {
+            return TryGetGroup(value);
+        }
+
         private Dictionary<int, List<ItemWrappers.ItemRef<Shops.ShopEntry>>> groupsByValue;
         protected override ItemRef<Shops.ShopEntry> CreateDataItem(Shops.ShopEntry item)
         {

@@ -8,6 +8,12 @@ namespace App.SkillTables
     /// </summary>
     public class SkillTable : App.DataTables.DataTable<App.Battles.BattleRecord>
     {
+        // This method under the short name its callers use.
+        public List<App.Battles.BattleRecord> uvh(int id, int battleId)
+        {
+            return GetByBattle(id, battleId);
+        }
+
         private Dictionary<int, List<ItemWrappers.ItemRef<App.Battles.BattleRecord>>> battlesById;
         /// <summary>
         /// Base OnInit is not called, so GetItem and Count see nothing and only the grouping is

@@ -1640,33 +1640,33 @@ namespace Game.Config
             Bootstrapper.Bootstrap3.atbt();
         }
 
-        // The accessors above under the short names their callers use (in declaration order,
-        // InitializeTables first).
-        public TextTable vhl() { return LocalPush(); }
-        public MaxIdStore vhm() { return SecretShopRmb(); }
-        public DataTable<SceneData> vhp() { return Boss(); }
-        public DataTable<App.Items6.ItemInfo> vhr() { return RushBuff(); }
-        public DataTable<BadgeInfo> vhs() { return RushCost(); }
-        public RecordListStore vht() { return Helper(); }
-        public GroupedItemStore vhu() { return RushLayer(); }
-        public KeyedItemStore vhv() { return RushStage(); }
-        public SubtypeItemStore vhw() { return RushBattle(); }
-        public NameTable vhy() { return Enchant(); }
-        public ShopTable vhz() { return Shop(); }
-        public StageItemTable via() { return CommonShop(); }
-        public DataTable<App.Data.Item.ItemData> vib() { return MountsSkill(); }
-        public ItemDatabase vid() { return OtherPair(); }
-        public App.LevelTables.LevelTable vie() { return ImmortalLv(); }
-        public AvailableItemStore vif() { return PayRemind(); }
-        public DataTable<PlayerStats> vih() { return Question(); }
-        public NpcTable vii() { return NpcTalk(); }
-        public RankTable vil() { return EquipSlotLv(); }
-        public MultiFieldTable vim() { return Mission(); }
-        public BuffTable vin() { return MonsterAgent(); }
-        public ItemTable vio() { return Suit(); }
-        public SkillTable vip() { return InstanceMonster(); }
-        public FormationTable viq() { return ImmortalProtect(); }
-        public SuitTable vir() { return Equip(); }
+        // The accessors above under the short names their callers use, in declaration order
+        // (FirstDeposit is vhj; one name between Town and Monster belongs to no accessor here).
+        public MaxIdStore vhl() { return SecretShopRmb(); }
+        public MaxNumberStore vhm() { return Wheel(); }
+        public DataTable<LevelPriceRecord> vhp() { return Mounts(); }
+        public DataTable<BadgeInfo> vhr() { return RushCost(); }
+        public RecordListStore vhs() { return Helper(); }
+        public GroupedItemStore vht() { return RushLayer(); }
+        public KeyedItemStore vhu() { return RushStage(); }
+        public SubtypeItemStore vhv() { return RushBattle(); }
+        public NamedTable vhw() { return MountsShow(); }
+        public ShopTable vhy() { return Shop(); }
+        public StageItemTable vhz() { return CommonShop(); }
+        public DataTable<App.Data.Item.ItemData> via() { return MountsSkill(); }
+        public DataTable<Messages.Inventory.ItemData> vib() { return SecretShop(); }
+        public App.LevelTables.LevelTable vid() { return ImmortalLv(); }
+        public AvailableItemStore vie() { return PayRemind(); }
+        public DataTable<UnitData.UnitRecord> vif() { return Immortal(); }
+        public NpcTable vih() { return NpcTalk(); }
+        public EquipTable vii() { return EquipSlotEnhance(); }
+        public MultiFieldTable vil() { return Mission(); }
+        public BuffTable vim() { return MonsterAgent(); }
+        public ItemTable vin() { return Suit(); }
+        public SkillTable vio() { return InstanceMonster(); }
+        public FormationTable vip() { return ImmortalProtect(); }
+        public SuitTable viq() { return Equip(); }
+        public abs.StageTable vir() { return Town(); }
         public DataTable<Character> viu() { return Monster(); }
         public LocalizedItemStore viv() { return Buff(); }
         public DataTable<App.Net.Items.ItemInfo> viw() { return Animal(); }
@@ -1769,6 +1769,19 @@ namespace Game.Config
         public TextLocalizer GetTextTable() { return MultiLanguage(); }
         public DataTable<ConditionalReward> GetTicketPriceTable() { return BuyVitality(); }
         public DataTable<TimedEvent> GetTimedEventTable() { return Activity(); }
+        public ScheduleList GetActivityConfig() { return Operate(); }
+        public DataTable<App.Net.Items.ItemInfo> GetActorTable() { return Animal(); }
+        public StatSetStore GetArenaChallengeTable() { return Arena(); }
+        public ChargeTable GetChargeTable() { return Charge(); }
+        public ItemListStore GetConditionDataTable() { return OnlineReward(); }
+        public EntryListStore GetConditionInfoTable() { return FirstOnlineReward(); }
+        public DataTable<PaymentRecord> GetDrawCostTable() { return DrawRmb(); }
+        public PrefixedNameTable GetHeadTable() { return Partner(); }
+        public ValueTable GetJobTable() { return Profession(); }
+        public ItemGroupStore GetRankedEntryTable() { return ActivityVip(); }
+        public NumberedItemStore GetTalentResetTable() { return TalentReset(); }
+        public FilteredTable GetTalismanTable() { return Talisman(); }
+        public SimpleDataTable GetUpgradeFaithTable() { return AnimalLv(); }
         public TownInstanceTable GetTownInstanceTable() { return InstanceScene(); }
         public MaxNumberStore GetTurntableTable() { return Wheel(); }
         public DataTable<UnitData.UnitRecord> GetUnitTable() { return Immortal(); }

@@ -9,6 +9,12 @@ namespace App.Tables.Lookup
     /// </summary>
     public class LocalizedLookupTable : DataTable<ItemRecord>
     {
+        // This method under the short name its callers use.
+        public ItemRecord uxb(int key)
+        {
+            return FindByKeyOne(key);
+        }
+
         protected override ItemRef<ItemRecord> CreateDataItem(ItemRecord refItem)
         {
             ItemRef<ItemRecord> dataItem = new ItemRef<ItemRecord>(refItem);

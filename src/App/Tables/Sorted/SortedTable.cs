@@ -11,6 +11,12 @@ namespace App.Tables.Sorted
     /// </summary>
     public class SortedTable : DataTable<WalletInfo>
     {
+        // This method under the short name its callers use.
+        public List<WalletInfo> uxt()
+        {
+            return GetAllSorted();
+        }
+
         protected override ItemRef<WalletInfo> CreateDataItem(WalletInfo refItem)
         {
             ItemRef<WalletInfo> dataItem = new ItemRef<WalletInfo>(refItem);

@@ -12,6 +12,12 @@ namespace App.Tables.Suits
     /// </summary>
     public class SuitTable : DataTable<EquipmentTemplate>
     {
+        // This method under the short name its callers use.
+        public List<EquipmentTemplate> uxp(int suitId)
+        {
+            return GetBodySuits(suitId);
+        }
+
         protected override ItemRef<EquipmentTemplate> CreateDataItem(EquipmentTemplate refItem)
         {
             ItemRef<EquipmentTemplate> dataItem = new ItemRef<EquipmentTemplate>(refItem);

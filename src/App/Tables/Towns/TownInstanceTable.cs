@@ -13,6 +13,17 @@ namespace App.Tables.Towns
     /// </summary>
     public class TownInstanceTable : DataTable<SceneEntry>
     {
+        // These methods under the short names their callers use.
+        public List<ItemRef<SceneEntry>> uwx(int townId, GameConstants2.InstanceType instanceType)
+        {
+            return GetTownInstances(townId, instanceType);
+        }
+
+        public List<ItemRef<SceneEntry>> uwy(int groupId, GameConstants2.InstanceType instanceType)
+        {
+            return GetAllTownInstances(groupId, instanceType);
+        }
+
         protected override ItemRef<SceneEntry> CreateDataItem(SceneEntry refItem)
         {
             ItemRef<SceneEntry> dataItem = new ItemRef<SceneEntry>(refItem);

@@ -13,6 +13,12 @@ namespace Game.Stores.Extended
     /// </summary>
     public class ExtendedItemStore : DataTable<CatalogEntry>
     {
+        // This method under the short name its callers use.
+        public List<CatalogEntry> vbh()
+        {
+            return GetItems();
+        }
+
         private List<CatalogEntry> m_item;
         public override void OnInit(List<CatalogEntry> items)
         {

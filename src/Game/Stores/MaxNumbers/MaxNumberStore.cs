@@ -6,6 +6,12 @@ namespace Game.Stores.MaxNumbers
 {
     public class MaxNumberStore : DataTable<MetricsRecord>
     {
+        // This method under the short name its callers use.
+        public int vbm()
+        {
+            return GetMaxNumber();
+        }
+
 
         /// <summary>
         /// Returns -1 for an empty table; otherwise the largest number in the table.

@@ -15,6 +15,17 @@ namespace Game.Stores.Ranked
     /// </summary>
     public class RankedItemStore : DataTable<FunctionInfo>
     {
+        // These methods under the short names their callers use.
+        public List<FunctionInfo> vap()
+        {
+            return GetPrimaryItems();
+        }
+
+        public List<FunctionInfo> vaq()
+        {
+            return GetSecondaryItems();
+        }
+
         private List<FunctionInfo> m_mainDataLst;
         private List<FunctionInfo> m_branchDataLst;
         public RankedItemStore()

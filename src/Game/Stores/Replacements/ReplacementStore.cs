@@ -13,6 +13,12 @@ namespace Game.Stores.Replacements
     /// </summary>
     public class ReplacementStore : DataTable<TextPairData>
     {
+        // This method under the short name its callers use.
+        public bool vbk(string inputStr)
+        {
+            return HasNoReplacementKeys(inputStr);
+        }
+
         private Dictionary<string, string> m_dataReplase;
         public override void OnInit(List<TextPairData> items)
         {

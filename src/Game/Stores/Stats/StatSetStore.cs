@@ -9,6 +9,12 @@ namespace Game.Stores.Stats
     /// </summary>
     public class StatSetStore : DataTable<Requirement>
     {
+        // This method under the short name its callers use.
+        public List<Requirement> uzt()
+        {
+            return GetItems();
+        }
+
         private List<Requirement> item;
         public override void OnInit(List<Requirement> items)
         {
