@@ -3287,6 +3287,76 @@ namespace apj
             return this.HasAccountSetting(name);
         }
 
+        public void ShowRecharge()
+        {
+            this.OpenVipPay();
+        }
+
+        public void ShowArmy()
+        {
+            this.OpenArmy();
+        }
+
+        public void OpenGuildMain()
+        {
+            this.OpenArmy();
+        }
+
+        public Ui.BaseWindow OpenEquipEnchant()
+        {
+            return this.OpenArmor();
+        }
+
+        public Ui.BaseWindow OpenPlayerInfo()
+        {
+            return this.OpenOtherPlayer();
+        }
+
+        public Ui.BaseWindow ShowRewardWindow()
+        {
+            return this.OpenGetPartners();
+        }
+
+        public Ui.BaseWindow OpenShop()
+        {
+            return this.OpenNormalShop();
+        }
+
+        public Ui.BaseWindow OpenBossWindow()
+        {
+            return this.OpenWorldBoss();
+        }
+
+        public void OpenDailyActivity()
+        {
+            this.OpenEverydayActivity();
+        }
+
+        public void OpenTreasureMap()
+        {
+            this.OpenTreasure();
+        }
+
+        public Ui.BaseWindow OpenEliteDungeonList()
+        {
+            return this.OpenDungeon();
+        }
+
+        public Ui.BaseWindow ShowEquipSelect()
+        {
+            return this.OpenEquipmentChoose();
+        }
+
+        public Ui.BaseWindow OpenActivityList()
+        {
+            return this.OpenOperate();
+        }
+
+        public Ui.BaseWindow OpenPartnerWindow(System.Type type)
+        {
+            return this.OpenPlayer(type);
+        }
+
         public void acpf()
         {
             CloseNpcTalkIfPending();

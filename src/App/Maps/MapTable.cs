@@ -18,6 +18,23 @@ namespace App.Maps
 
         private Dictionary<int, List<ItemRef<ItemConfig>>> itemsByGroup;
 
+        // The talent table's lookups under the names the talent panel uses: a group is one
+        // profession's talents.
+        public List<ItemRef<ItemConfig>> GetByProfession(int groupId)
+        {
+            return GetGroup(groupId);
+        }
+
+        public List<ItemRef<ItemConfig>> GetByProfessionAndType(int groupId, int value)
+        {
+            return GetMatching(groupId, value);
+        }
+
+        public ItemConfig GetTalent(int groupId, int id)
+        {
+            return FindItem(groupId, id);
+        }
+
         public MapTable()
         {
             itemsByGroup = new Dictionary<int, List<ItemRef<ItemConfig>>>(aps.IntComparer.Default);

@@ -1773,6 +1773,9 @@ namespace Game.Config
         public DataTable<App.Net.Items.ItemInfo> GetActorTable() { return Animal(); }
         public StatSetStore GetArenaChallengeTable() { return Arena(); }
         public ChargeTable GetChargeTable() { return Charge(); }
+        public MapTable GetTalentTable() { return Talent(); }
+        public DataTable<App.Items4.ItemInfo> GetExploreCardTable() { return Explore(); }
+        public LadderStore GetWelfareTable() { return VipOnlineReward(); }
         public ItemListStore GetConditionDataTable() { return OnlineReward(); }
         public EntryListStore GetConditionInfoTable() { return FirstOnlineReward(); }
         public DataTable<PaymentRecord> GetDrawCostTable() { return DrawRmb(); }

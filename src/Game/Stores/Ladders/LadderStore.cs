@@ -27,6 +27,10 @@ namespace Game.Stores.Ladders
         {
             return m_item[m_item.Count - 1].number;
         }
+        public int GetMaxLvToUnlock()
+        {
+            return GetLastNumber();
+        }
         public LadderStore()
         {
             m_item = new List<ItemRecord>();
