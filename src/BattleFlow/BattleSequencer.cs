@@ -142,7 +142,7 @@ namespace BattleFlow
 
             GameGlobals.GetInstance().GetCameraController().SetZoomOffset(0f);
             GameGlobals.GetInstance().GetCameraController().MainCamera.transform.rotation = savedCameraRotation;
-            GameGlobals.GetInstance().GetCameraController().SetFollowTarget(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetCameraAnchor());
+            GameGlobals.GetInstance().GetCameraController().SetFollowTarget(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform());
             GameGlobals.GetInstance().GetCameraController().SetControlEnabled(true);
 
             // Outside single mode, the player is moved back to the stored return point only when a
@@ -556,6 +556,46 @@ namespace BattleFlow
             get {
                 return 0f;
             }
+        }
+
+        // The task interfaces' names: the sequencer starts the battle, has nothing to do per tick,
+        // is finished once the battle is unloaded, then exits the battle; a stop only releases
+        // the reward subscription.
+        public void OnStart()
+        {
+            Start();
+        }
+
+        public void Tick()
+        {
+            Resume();
+        }
+
+        public void Finish()
+        {
+            ExitBattle();
+        }
+
+        public void Stop(object reason)
+        {
+            OnExitEvent(reason);
+        }
+
+        public bool IsFinished
+        {
+            get {
+                return isUnloaded;
+            }
+        }
+
+        public object GetResult()
+        {
+            return CurrentResult;
+        }
+
+        float TaskHandle.__nbb88d4b141933c896edcaca5()
+        {
+            return Progress;
         }
     }
 }

@@ -33,9 +33,10 @@ using DataBindings;
 using Logging;
 using MarkerAttributes;
 using Scripting;
-using ViewModels;
+using Dependency;
 using Widgets;
 using Windowing;
+using App.Binding2;
 
 namespace UiMarkup
 {
@@ -257,13 +258,13 @@ namespace UiMarkup
                                         else
                                         {
                                             var handler = Delegate.CreateDelegate(eventProp.GetHandlerType(), realElementObj, method);
-                                            elementObj.SetEvent(eventProp, handler);
+                                            elementObj.AddEventHandler(eventProp, handler);
                                         }
                                     }
                                     else
                                     {
                                         // 绑定到view context上。
-                                        elementObj.SetStringEvent(eventProp, item.Value);
+                                        elementObj.AddNamedEventHandler(eventProp, item.Value);
                                     }
                                 }
                             }
@@ -279,7 +280,7 @@ namespace UiMarkup
                                     var binding = ParseBinding(elementObj, attribute);
                                     if (binding is DataBinding)
                                     {
-                                        elementObj.SetBinding(prop, (DataBinding)binding);
+                                        elementObj.Bind(prop, (DataBinding)binding);
                                     }
                                 }
                                 else if (item.Value.StartsWith("{MultiLan"))
@@ -536,13 +537,13 @@ namespace UiMarkup
                                         else
                                         {
                                             var handler = Delegate.CreateDelegate(eventProp.GetHandlerType(), realElementObj, method);
-                                            elementObj.SetEvent(eventProp, handler);
+                                            elementObj.AddEventHandler(eventProp, handler);
                                         }
                                     }
                                     else
                                     {
                                         // 绑定到view context上。
-                                        elementObj.SetStringEvent(eventProp, item.Value);
+                                        elementObj.AddNamedEventHandler(eventProp, item.Value);
                                     }
                                 }
                             }
@@ -555,7 +556,7 @@ namespace UiMarkup
                                     var binding = ParseBinding(elementObj, attribute);
                                     if (binding is DataBinding)
                                     {
-                                        elementObj.SetBinding(prop, (DataBinding)binding);
+                                        elementObj.Bind(prop, (DataBinding)binding);
                                     }
                                 }
                                 else if (item.Value.StartsWith("{MultiLan"))

@@ -17,12 +17,11 @@ using ArenaRecords;
 using Game.Protocol.Rewards;
 using Game.Battle2;
 using global::App.Bindings.Sources;
-using arr;
+using global::Game.Protocol.Attributes;
 using amf;
 using alt;
 using global::Dependency;
 using dy;
-using GuiCore = App2.GuiCore;
 
 namespace od
 {

@@ -16,7 +16,7 @@ using alu;
 using api;
 using apj;
 using bc;
-using eg;
+using global::Gif;
 using Logging;
 using Handles;
 using App.Assets2;
@@ -44,7 +44,7 @@ namespace App.Assets
             CacheHandle.ResetRegistry();
             loaderHub = new AssetLoaderHub();
 
-            string[] seriesNames = Resources.Load<TextAsset>("MapSeries").text.Split('\n');
+            string[] seriesNames = UnityEngine.Resources.Load<TextAsset>("MapSeries").text.Split('\n');
             mapBundles = new Dictionary<string, AssetBundle>();
             foreach (string seriesName in seriesNames) {
                 if (seriesName.Contains("|")) {
@@ -258,6 +258,37 @@ namespace App.Assets
                 return result;
             }
 
+            // The task interfaces' names for the members above.
+            public void OnStart()
+            {
+                __nceadf0fb36b1038d9f53138f();
+            }
+
+            public void Tick()
+            {
+                AdvanceLoad();
+            }
+
+            public void Finish()
+            {
+                OnReset();
+            }
+
+            public void Stop(object reason)
+            {
+                OnYield(reason);
+            }
+
+            public bool IsFinished
+            {
+                get { return IsDone(); }
+            }
+
+            public object GetResult()
+            {
+                return Result();
+            }
+
             private IEnumerator LoadRoutine()
             {
                 string path = this.assetName.ToLower();
@@ -331,7 +362,7 @@ namespace App.Assets
                 }                
             }
 
-            Resources.UnloadUnusedAssets();
+            UnityEngine.Resources.UnloadUnusedAssets();
             System.GC.Collect();
         }
 

@@ -6,12 +6,7 @@ using App.Camera.Control;
 using App.Events;
 using ArmyEvents;
 using Messages;
-using gn;
-using gp;
-using gq;
-using gr;
-using gs;
-using gt;
+using App.Camera.States;
 
 namespace App.Camera
 {
@@ -33,7 +28,7 @@ namespace App.Camera
         private UnityEngine.Camera m_ShadowCamera;
         private Quaternion m_MainCameraInitialRotation;
         public CameraStateMachine states;
-        private Animation m_Anim;
+        private UnityEngine.Animation m_Anim;
         private IEnumerator m_ShakeEnumerator;
         private bool m_IsOn = true;
         private Vector3? m_ShakeInitialPos;
@@ -137,12 +132,12 @@ namespace App.Camera
                 // Switching to idle here assumes the main player already exists at scene load;
                 // MainPlayer is dereferenced without a null check.
                 SetIdleTarget(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform());
-                m_Anim = cameraGO.GetComponent<Animation>();
+                m_Anim = cameraGO.GetComponent<UnityEngine.Animation>();
                 if (m_Anim == null)
                 {
                     // An Animation component is added when missing so ApplyAnimationClip always
                     // has somewhere to attach clips.
-                    m_Anim = cameraGO.AddComponent<Animation>();
+                    m_Anim = cameraGO.AddComponent<UnityEngine.Animation>();
                 }
             }
         }
@@ -213,7 +208,7 @@ namespace App.Camera
 
             // The shadow camera is created only at SceneAndActor level or higher; on lower
             // settings any root-level ShadowMesh object is destroyed instead.
-            if (agk.PlatformInfo.GetApplyShadow() >= ApplyShadow.SceneAndActor)
+            if (global::Client.Platform.PlatformInfo.GetApplyShadow() >= ApplyShadow.SceneAndActor)
             {
                 //创建一个摄像机用来渲染显示阴影的那一部分
                 emptyObj = new GameObject("ShadowCamera");
@@ -615,7 +610,7 @@ namespace App.Camera
                 yield break;
             }
 
-            while (!task.IsFinished())
+            while (!task.IsDone())
             {
                 yield return null;
             }

@@ -27,8 +27,8 @@ using App.Yaml.Documents;
 using App.Yaml.Mappings;
 using App.Yaml.Scalars;
 
-using App2.Game;
-using App2.Game.GUI;
+using global::x.Game;
+using global::x.Game.GUI;
 using App2.Platform;
 
 using ArmyEvents;
@@ -475,7 +475,7 @@ namespace Client.Platform {
         /// </summary>
         public static string CompressToBase64(string metaData)
         {
-            byte[] src = Encoding.ASCII.GetBytes(metaData);
+            byte[] src = System.Text.Encoding.ASCII.GetBytes(metaData);
             byte[] dst = new byte[1024];
 
             int len = NativeMethods.ComputeBufferResult(src, src.Length, dst);

@@ -29,10 +29,10 @@ namespace Rank.ViewModels
         public static App.Bindings2.BindableProperty TeamPageSource = App.Bindings2.BindableProperty.Register("PageSource8", typeof(System.Collections.Generic.List<Rank.Pages.RankPage>), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
         public static readonly App.Bindings2.BindableProperty RankList = App.Bindings2.BindableProperty.Register("List", typeof(App.Collections.ObservableList<UiText.TextLabel>), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
         public static App.Bindings2.BindableProperty SelectedActivity = App.Bindings2.BindableProperty.Register("SelectedActivity", typeof(object), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
-        public static readonly App.Bindings2.BindableProperty ShowT5 = App.Bindings2.BindableProperty.Register("ShowT5", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
-        public static readonly App.Bindings2.BindableProperty ShowT6 = App.Bindings2.BindableProperty.Register("ShowT6", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
-        public static readonly App.Bindings2.BindableProperty ShowT7 = App.Bindings2.BindableProperty.Register("ShowT7", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
-        public static readonly App.Bindings2.BindableProperty ShowT8 = App.Bindings2.BindableProperty.Register("ShowT8", typeof(x.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(x.GuiCore.Visibility.Visible));//属性
+        public static readonly App.Bindings2.BindableProperty ShowT5 = App.Bindings2.BindableProperty.Register("ShowT5", typeof(App2.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));//属性
+        public static readonly App.Bindings2.BindableProperty ShowT6 = App.Bindings2.BindableProperty.Register("ShowT6", typeof(App2.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));//属性
+        public static readonly App.Bindings2.BindableProperty ShowT7 = App.Bindings2.BindableProperty.Register("ShowT7", typeof(App2.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));//属性
+        public static readonly App.Bindings2.BindableProperty ShowT8 = App.Bindings2.BindableProperty.Register("ShowT8", typeof(App2.GuiCore.Visibility), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));//属性
         public static App.Bindings2.BindableProperty Page = App.Bindings2.BindableProperty.Register("Page", typeof(System.Int32), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(0));//属性
         public static App.Bindings2.BindableProperty TotalPage = App.Bindings2.BindableProperty.Register("TotalPage", typeof(System.Int32), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(0));//属性
         public static App.Bindings2.BindableProperty CurrentPage = App.Bindings2.BindableProperty.Register("CurrentPage", typeof(System.Object), typeof(Rank.ViewModels.RankListViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));//属性
@@ -164,7 +164,7 @@ namespace Rank.ViewModels
                 return;
             }
             string text = "";
-            System.Int32 num = this.FindMyRank(record.RankList);
+            System.Int32 num = this.FindMyRank(record.Ranks);
             if (num <= 0)
             {
                 text = App.GameGlobals.GetInstance().GetCurrentUserData().Localize("paihangbang-weishangbang");
@@ -177,7 +177,7 @@ namespace Rank.ViewModels
             System.Collections.Generic.List<Rank.Pages.RankPage> list = new System.Collections.Generic.List<Rank.Pages.RankPage>();
             // Rounds up to whole pages of 10: 25 entries give 3 pages (10, 10, 5), 20 give 2, and
             // 0 give 0, so no page is selected.
-            int num2 = (record.RankList.Entries().Count % 10 == 0) ? (record.RankList.Entries().Count / 10) : (record.RankList.Entries().Count / 10 + 1);
+            int num2 = (record.Ranks.Entries().Count % 10 == 0) ? (record.Ranks.Entries().Count / 10) : (record.Ranks.Entries().Count / 10 + 1);
             this.SetValue(Rank.ViewModels.RankListViewModel.TotalPage, num2);
             int num3 = 0;
             for (int i = 0; i < num2; i++)
@@ -185,20 +185,20 @@ namespace Rank.ViewModels
                 System.Collections.Generic.List<Ranking.RankEntry> list2 = new System.Collections.Generic.List<Ranking.RankEntry>();
                 for (int j = 0; j < 10; j++)
                 {
-                    if (num3 >= record.RankList.Entries().Count)
+                    if (num3 >= record.Ranks.Entries().Count)
                     {
                         break;
                     }
-                    list2.Add(record.RankList.Entries()[num3]);
+                    list2.Add(record.Ranks.Entries()[num3]);
                     num3++;
                 }
                 if (list2.Count <= 0)
                 {
                     break;
                 }
-                list.Add(new Rank.Pages.RankPage(list2, record.RankList.RankType(), i));
+                list.Add(new Rank.Pages.RankPage(list2, record.Ranks.RankType(), i));
             }
-            this.SetValue(this.GetPageSourceProperty(record.RankList.RankType()), list);
+            this.SetValue(this.GetPageSourceProperty(record.Ranks.RankType()), list);
             if (list.Count > 0)
             {
                 this.SetValue(Rank.ViewModels.RankListViewModel.CurrentPage, list[0]);
@@ -238,7 +238,7 @@ namespace Rank.ViewModels
                 }
                 else
                 {
-                    id = App.GameGlobals.GetMainPlayer().GetActorInfo().RoleId;
+                    id = App.GameGlobals.GetMainPlayer().GetActorInfo().Uid;
                 }
                 System.Collections.Generic.List<Ranking.RankEntry> entries = rankList.Entries();
                 System.Predicate<Ranking.RankEntry> match =delegate (Ranking.RankEntry data)
@@ -292,11 +292,11 @@ namespace Rank.ViewModels
             {
                 if (i == tab - 5)
                 {
-                    this.SetValue(this.tabVisibilityProperties[i], x.GuiCore.Visibility.Visible);
+                    this.SetValue(this.tabVisibilityProperties[i], App2.GuiCore.Visibility.Visible);
                 }
                 else
                 {
-                    this.SetValue(this.tabVisibilityProperties[i], x.GuiCore.Visibility.Hidden);
+                    this.SetValue(this.tabVisibilityProperties[i], App2.GuiCore.Visibility.Hidden);
                 }
             }
         }

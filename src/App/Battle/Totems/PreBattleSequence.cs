@@ -15,8 +15,8 @@ using App;
 using App.Assets;
 using App.Battle;
 using App.Events;
-using App2.Game;
-using App2.Game.MonoBehavior;
+using global::x.Game;
+using global::x.Game.MonoBehavior;
 using Battle;
 using Effects.Transitions;
 using Logging;
@@ -141,7 +141,7 @@ namespace App.Battle.Totems {
             // rotation saved in SetupScene is written back.
             GameGlobals.abht().GetCameraController().aatd(0f);
             GameGlobals.abht().GetCameraController().MainCamera.transform.rotation = this.savedCameraRotation;
-            GameGlobals.abht().GetCameraController().aati(GameGlobals.abht().GetActorManager().MainPlayer.zuv());
+            GameGlobals.abht().GetCameraController().aati(GameGlobals.abht().GetActorManager().MainPlayer.GetTransform());
             GameGlobals.abht().GetCameraController().aatv(true);
         }
 
@@ -149,6 +149,30 @@ namespace App.Battle.Totems {
             get {
                 return this.finished;
             }
+        }
+
+        // The task interfaces' names: the sequence starts by clearing its finished flag and
+        // advances one step of its routine per tick.
+        public void OnStart() {
+            this.ResetSequence();
+        }
+
+        public void Tick() {
+            this.UpdateSequence();
+        }
+
+        /// <summary>Nothing is left to do once the routine has set finished.</summary>
+        public void Finish() {
+        }
+
+        /// <summary>Stopping drops the routine, so no further step runs.</summary>
+        public void Stop(object reason) {
+            this.routine = null;
+        }
+
+        /// <summary>The sequence yields no result.</summary>
+        public object GetResult() {
+            return null;
         }
 
         void IEventListener.OnEvent(BattleEvent a) {
@@ -338,7 +362,7 @@ namespace App.Battle.Totems {
                 }
             }
             ResourceManager.GetInstance().UnloadBundleByName("Battle");
-            Resources.UnloadUnusedAssets();
+            UnityEngine.Resources.UnloadUnusedAssets();
             GC.Collect();
             // The controller is released only after the unload, and the routine then waits for it
             // to finish.
