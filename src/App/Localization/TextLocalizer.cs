@@ -136,6 +136,61 @@ namespace App.Localization
             return Translate(ID, bol);
         }
 
+        public string Translate(string ID)
+        {
+            return Localize(ID);
+        }
+
+        public string GetUIText(string ID)
+        {
+            return Localize(ID);
+        }
+
+        public string Format(string ID, params object[] args)
+        {
+            return LocalizeFormat(ID, args);
+        }
+
+        public string FormatString(string ID, params object[] args)
+        {
+            return LocalizeFormat(ID, args);
+        }
+
+        public string FormatText(string ID, params object[] args)
+        {
+            return LocalizeFormat(ID, args);
+        }
+
+        public string GetFormattedText(string ID, params object[] args)
+        {
+            return LocalizeFormat(ID, args);
+        }
+
+        public string FormatWithFlag(bool bol, string ID, params object[] args)
+        {
+            return LocalizeFormatWith(bol, ID, args);
+        }
+
+        public string GetFormattedTextWithFlag(bool bol, string ID, params object[] args)
+        {
+            return LocalizeFormatWith(bol, ID, args);
+        }
+
+        public string GetConfig(string ID, bool bol)
+        {
+            return Translate(ID, bol);
+        }
+
+        public string GetLocalizedString(string ID, bool bol)
+        {
+            return Translate(ID, bol);
+        }
+
+        public string GetTextWithFlag(string ID, bool bol)
+        {
+            return Translate(ID, bol);
+        }
+
         public TextLocalizer() : base()
         {
             entries = new Dictionary<string, App.Localization.Entries.LocalizedEntry>();
