@@ -11,6 +11,12 @@ namespace abs
     /// </summary>
     public class StageTable : DataTable<SceneInfo>
     {
+        // This method under the name its callers use.
+        public SceneInfo GetDefault()
+        {
+            return GetLatestUnlocked();
+        }
+
         // This method under the short name its callers use.
         public SceneInfo uxo()
         {

@@ -9,6 +9,12 @@ namespace App.NpcTables
     /// </summary>
     public class NpcTable : App.DataTables.DataTable<App.Data.Npc.NpcData>
     {
+        // This method under the name its callers use.
+        public List<ItemRef<App.Data.Npc.NpcData>> GetNpcsByScene(int townId)
+        {
+            return GetByTown(townId);
+        }
+
         // These methods under the short names their callers use.
         public List<ItemRef<App.Data.Npc.NpcData>> uvx(int townId)
         {

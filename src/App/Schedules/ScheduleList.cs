@@ -8,6 +8,17 @@ namespace App.Schedules
 {
     public class ScheduleList : App.DataTables.DataTable<ActivityData>
     {
+        // These methods under the names their callers use.
+        public List<ActivityData> GetActivityList()
+        {
+            return GetVisibleItems();
+        }
+
+        public DateTime GetActivityTime(int num1, int num2)
+        {
+            return ParseDateTime(num1, num2);
+        }
+
         // This method under the short name its callers use.
         public List<ActivityData> vbt()
         {

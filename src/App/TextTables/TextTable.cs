@@ -13,6 +13,10 @@ namespace App.TextTables
             dataItem.Value.content = App.GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.content, false);
             return dataItem;
         }
+        public App.Notices.NoticeMessage[] GetRows()
+        {
+            return GetAllItems();
+        }
         public TextTable()
         {
             Bootstrapper.Bootstrap3.atbt();

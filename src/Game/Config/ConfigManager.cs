@@ -1773,6 +1773,9 @@ namespace Game.Config
         public DataTable<App.Net.Items.ItemInfo> GetActorTable() { return Animal(); }
         public StatSetStore GetArenaChallengeTable() { return Arena(); }
         public ChargeTable GetChargeTable() { return Charge(); }
+        public ScoredItemStore GetGoldRewardTable() { return IslandReward(); }
+        public ScoredSkillStore GetSilverRewardTable() { return IslandReward2(); }
+        public ScoredTraitStore GetCopperRewardTable() { return IslandReward3(); }
         public MapTable GetTalentTable() { return Talent(); }
         public DataTable<App.Items4.ItemInfo> GetExploreCardTable() { return Explore(); }
         public LadderStore GetWelfareTable() { return VipOnlineReward(); }

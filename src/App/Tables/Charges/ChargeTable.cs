@@ -10,6 +10,12 @@ namespace App.Tables.Charges
     /// </summary>
     public class ChargeTable : DataTable<ChargeRecord>
     {
+        // This method under the name its callers use.
+        public ChargeRecord FindByChargeType(GameConstants2.ChargeType chargeType)
+        {
+            return GetCharge(chargeType);
+        }
+
         private Dictionary<GameConstants2.ChargeType, ChargeRecord> chargesByType;
 
         public ChargeTable()

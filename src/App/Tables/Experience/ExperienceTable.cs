@@ -9,6 +9,17 @@ namespace App.Tables.Experience
     /// </summary>
     public class ExperienceTable : DataTable<EffectRecord>
     {
+        // These methods under the names their callers use.
+        public EffectRecord GetEffect(int id, int level)
+        {
+            return FindByIdAndLevel(id, level);
+        }
+
+        public EffectRecord GetEntry(int id, int level)
+        {
+            return FindByIdAndLevel(id, level);
+        }
+
         private List<EffectRecord> entries;
 
         public ExperienceTable()

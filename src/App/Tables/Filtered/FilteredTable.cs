@@ -12,6 +12,12 @@ namespace App.Tables.Filtered
     /// </summary>
     public class FilteredTable : DataTable<ItemInfo>
     {
+        // This method under the name its callers use.
+        public List<ItemInfo> GetAll()
+        {
+            return GetQualityItems();
+        }
+
         protected override ItemRef<ItemInfo> CreateDataItem(ItemInfo refItem)
         {
             ItemRef<ItemInfo> dataItem = new ItemRef<ItemInfo>(refItem);

@@ -9,6 +9,27 @@ namespace App.Tables.Ranges
     /// </summary>
     public class LevelRangeTable : DataTable<ProfileStats>
     {
+        // These methods under the names their callers use.
+        public ItemRef<ProfileStats> FindByExp(int level)
+        {
+            return FindByRange(level);
+        }
+
+        public ItemRef<ProfileStats> GetItemByExp(int level)
+        {
+            return FindByRange(level);
+        }
+
+        public int GetCount()
+        {
+            return GetLastValue();
+        }
+
+        public int GetTalentVipLevel()
+        {
+            return GetFirstActiveValue();
+        }
+
         /// <summary>
         /// Finds i where row i's amount &lt;= level &lt; row i+1's amount; e.g. thresholds 0, 10,
         /// 20 and level 15 give row 1. Past the last threshold, or below the first, it falls back

@@ -13,6 +13,12 @@ namespace App.Tables.Towns
     /// </summary>
     public class TownInstanceTable : DataTable<SceneEntry>
     {
+        // This method under the name its callers use.
+        public List<ItemRef<SceneEntry>> GetScenesByType(int townId, GameConstants2.InstanceType instanceType)
+        {
+            return GetTownInstances(townId, instanceType);
+        }
+
         // These methods under the short names their callers use.
         public List<ItemRef<SceneEntry>> uwx(int townId, GameConstants2.InstanceType instanceType)
         {

@@ -11,6 +11,17 @@ namespace Game.Stores.Details
     /// </summary>
     public class LocalizedInfoStore : DataTable<Mission>
     {
+        // These methods under the names their callers use.
+        public int GetPageType(int index)
+        {
+            return GetStatusTier(index);
+        }
+
+        public int GetColumnCount(int index)
+        {
+            return GetStatusTier(index);
+        }
+
         private List<Mission> item;
         public override void OnInit(List<Mission> items)
         {

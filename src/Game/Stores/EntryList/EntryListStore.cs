@@ -7,6 +7,12 @@ namespace Game.Stores.EntryList
 {
     public class EntryListStore : DataTable<ConditionInfo>
     {
+        // This method under the name its callers use.
+        public List<ConditionInfo> GetConditionInfoList()
+        {
+            return GetItems();
+        }
+
         private List<ConditionInfo> m_item;
         /// <summary>
         /// Indexes by ID with assignment, so a duplicate ID keeps the last row; the full list is

@@ -12,6 +12,12 @@ namespace Game.Stores.Grouped
     /// </summary>
     public class ItemGroupStore : DataTable<RankedEntry>
     {
+        // This method under the name its callers use.
+        public List<ItemRef<RankedEntry>> GetItemsByGroup(int id)
+        {
+            return GetItemsById(id);
+        }
+
 
         private Dictionary<int, List<ItemRef<RankedEntry>>> m_dict;
         private List<int> m_ranks;

@@ -11,6 +11,12 @@ namespace Game.Stores.Instances
     /// </summary>
     public class InstanceStore : DataTable<CharacterRecord>
     {
+        // This method under the name its callers use.
+        public List<CharacterRecord> GetInstances(int instanceID)
+        {
+            return GetByInstanceId(instanceID);
+        }
+
         private Dictionary<int, List<CharacterRecord>> TypeDict;
         private List<CharacterRecord> m_itemlist;
         public override void OnInit(List<CharacterRecord> items)

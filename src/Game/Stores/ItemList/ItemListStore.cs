@@ -7,6 +7,12 @@ namespace Game.Stores.ItemList
 {
     public class ItemListStore : DataTable<ConditionData>
     {
+        // This method under the name its callers use.
+        public List<ConditionData> GetConditionDataList()
+        {
+            return GetItems();
+        }
+
         private List<ConditionData> item;
         /// <summary>
         /// Indexes by ID with assignment, so a duplicate ID keeps the last row; the full list is

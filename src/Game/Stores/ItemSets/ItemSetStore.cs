@@ -8,6 +8,12 @@ namespace Game.Stores.ItemSets
     /// </summary>
     public class ItemSetStore : DataTable<global::Game.Protocol.Attributes.AttributeSet>
     {
+        // This method under the name its callers use.
+        public List<global::Game.Protocol.Attributes.AttributeSet> GetRankRewards()
+        {
+            return GetItems();
+        }
+
         private List<global::Game.Protocol.Attributes.AttributeSet> item;
         public override void OnInit(List<global::Game.Protocol.Attributes.AttributeSet> items)
         {

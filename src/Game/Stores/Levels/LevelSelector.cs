@@ -10,6 +10,17 @@ namespace Game.Stores.Levels
 {
     public class LevelSelector : DataTable<StatBlock2>
     {
+        // These methods under the names their callers use.
+        public List<StatBlock2> GetStatBlockList()
+        {
+            return GetItems();
+        }
+
+        public StatBlock2 FindBySignedCount(int rankPoint)
+        {
+            return FindByLevel(rankPoint);
+        }
+
        private List<StatBlock2> Item;
 
         public override void OnInit(List<StatBlock2> items)

@@ -6,6 +6,12 @@ namespace Game.Stores.MaxNumbers
 {
     public class MaxNumberStore : DataTable<MetricsRecord>
     {
+        // This method under the name its callers use.
+        public int GetCount()
+        {
+            return GetMaxNumber();
+        }
+
         // This method under the short name its callers use.
         public int vbm()
         {

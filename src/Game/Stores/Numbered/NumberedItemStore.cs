@@ -5,6 +5,12 @@ namespace Game.Stores.Numbered
 {
     public class NumberedItemStore : DataTable<RechargeOption>
     {
+        // This method under the name its callers use.
+        public int GetCount()
+        {
+            return GetLastNum();
+        }
+
         public NumberedItemStore()
         {
         }

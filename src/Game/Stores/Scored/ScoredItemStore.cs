@@ -13,6 +13,12 @@ namespace Game.Stores.Scored
     /// </summary>
     public class ScoredItemStore : DataTable<ScoreRecord>
     {
+        // This method under the name its callers use.
+        public List<ScoreRecord> GetAll()
+        {
+            return GetSortedItems();
+        }
+
         private List<ScoreRecord> m_itm;
         /// <summary>
         /// The base load is not called here, so the base index stays empty and CreateDataItem is

@@ -12,6 +12,12 @@ namespace Game.Stores.ScoredSkills
     /// </summary>
     public class ScoredSkillStore : DataTable<ScoreEntry>
     {
+        // This method under the name its callers use.
+        public List<ScoreEntry> GetAll()
+        {
+            return GetSortedItems();
+        }
+
         private List<ScoreEntry> m_item;
         /// <summary>
         /// The base load is not called, so the base index stays empty and names are translated only

@@ -12,6 +12,12 @@ namespace Game.Stores.ScoredTraits
     /// </summary>
     public class ScoredTraitStore : DataTable<PlayerRecord>
     {
+        // This method under the name its callers use.
+        public List<PlayerRecord> GetAll()
+        {
+            return GetSortedItems();
+        }
+
         private List<PlayerRecord> m_item;
         /// <summary>
         /// The base load is not called, so the base index stays empty and names are translated only

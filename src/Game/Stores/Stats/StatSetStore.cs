@@ -9,6 +9,12 @@ namespace Game.Stores.Stats
     /// </summary>
     public class StatSetStore : DataTable<Requirement>
     {
+        // This method under the name its callers use.
+        public List<Requirement> GetChallenges()
+        {
+            return GetItems();
+        }
+
         // This method under the short name its callers use.
         public List<Requirement> uzt()
         {
