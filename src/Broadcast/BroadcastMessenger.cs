@@ -29,7 +29,7 @@ namespace Broadcast
 
         public BroadcastMessenger()
         {
-            this.parent = NGUITools.AddChild(GameGlobals.Instance().GetGuiManager().UiRoot().gameObject);
+            this.parent = NGUITools.AddChild(GameGlobals.Instance().GetGuiManager().UiRoot.gameObject);
             this.parent.name = "Broadcast";
 
             UIPanel panel = this.parent.AddComponent<UIPanel>();

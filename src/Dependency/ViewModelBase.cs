@@ -259,7 +259,7 @@ namespace Dependency
 					for (int i = 0; i < targets.Length; ++i)
 					{
 						BindingTarget target = targets [i];
-						target.GetTarget ().SetValue (target.GetProperty (), target.GetBinding ().GetValue (target.GetProperty ().GetPropertyType ()));
+						target.GetTarget ().SetValue (target.GetProperty (), target.GetBinding ().GetConvertedValue (target.GetProperty ().GetPropertyType ()));
 					}
 				}
 				
@@ -273,7 +273,7 @@ namespace Dependency
 						for (int j = 0; j < targets.Length; ++j)
 						{
 							BindingTarget target = targets [j];
-							target.GetTarget ().SetAttachedValue (target.GetProperty (), current.Key, target.GetBinding ().GetValue (target.GetProperty ().GetPropertyType ()));
+							target.GetTarget ().SetAttachedValue (target.GetProperty (), current.Key, target.GetBinding ().GetConvertedValue (target.GetProperty ().GetPropertyType ()));
 						}
 					}
 				}

@@ -170,7 +170,7 @@ namespace DragDrop
 				this.mDragTarget = gameObject;
 				this.mNewPosition = (this.mOldPosition = this.mDragTarget.transform.localPosition);
 				this.mOldParent = this.mDragTarget.transform.parent.gameObject;
-				WidgetFactory.AttachToParent(this.mDragTarget, GameGlobals.abht().GetGuiManager().DragPanel().gameObject);
+				WidgetFactory.AttachToParent(this.mDragTarget, GameGlobals.abht().GetGuiManager().DragPanel.gameObject);
 			}
 			else
 			{
@@ -179,7 +179,7 @@ namespace DragDrop
 					UnityEngine.Object.Destroy(this.mDragTarget);
 				}
 				this.mDragTarget = (UnityEngine.Object.Instantiate(gameObject) as GameObject);
-				WidgetFactory.AttachToParent(this.mDragTarget, GameGlobals.abht().GetGuiManager().DragPanel().gameObject);
+				WidgetFactory.AttachToParent(this.mDragTarget, GameGlobals.abht().GetGuiManager().DragPanel.gameObject);
 				this.mDragTarget.transform.position = gameObject.transform.position;
 				this.mDragTarget.transform.GetComponentsInChildren<UIWidget>();
 				BoxCollider[] componentsInChildren = this.mDragTarget.transform.GetComponentsInChildren<BoxCollider>();

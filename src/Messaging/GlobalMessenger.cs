@@ -32,7 +32,7 @@ namespace Messaging
 
         public GlobalMessenger()
         {
-            this.parent = NGUITools.AddChild(GameGlobals.Instance().GetGuiManager().UiRoot().gameObject);
+            this.parent = NGUITools.AddChild(GameGlobals.Instance().GetGuiManager().UiRoot.gameObject);
             this.parent.name = "GlobalMessage";
 
             UIPanel panel = this.parent.AddComponent<UIPanel>();

@@ -159,6 +159,12 @@ namespace App.Assets
             return obj;
         }
 
+        // GetGuiTexture under the short name its callers use.
+        public UnityEngine.Texture abvl(string name, GameObject gameObject)
+        {
+            return GetGuiTexture(name, gameObject);
+        }
+
         // LoadObject and LoadObjectOut typed by T, under the names their callers use.
         public T LoadObject<T>(string name) where T : class
         {

@@ -22,6 +22,37 @@ namespace App.BindingCore
 
 		public abstract void Finish(Dependency.ViewModelBase viewModel, App.Bindings2.BindableProperty property, Type targetType);
 
+		// Initialize and Finish under the names the view model uses when it attaches and detaches
+		// an entry.
+		public void Attach(Dependency.ViewModelBase viewModel, App.Bindings2.BindableProperty property)
+		{
+			Initialize(viewModel, property);
+		}
+
+		public void Attach(Dependency.ViewModelBase viewModel, App.Bindings2.BindableProperty property, Type targetType)
+		{
+			Initialize(viewModel, property, targetType);
+		}
+
+		public void Detach(Dependency.ViewModelBase viewModel, App.Bindings2.BindableProperty property)
+		{
+			Finish(viewModel, property);
+		}
+
+		public void Detach(Dependency.ViewModelBase viewModel, App.Bindings2.BindableProperty property, Type targetType)
+		{
+			Finish(viewModel, property, targetType);
+		}
+
+		/// <summary>
+		/// Whether a value set on the target can be written back to the source; only an entry
+		/// with a path to a source member can.
+		/// </summary>
+		public virtual bool CanWriteBack()
+		{
+			return false;
+		}
+
 		/// <summary>
 		/// Order matters: the converter runs first and null returns as is. A string target then
 		/// takes ToString of any value. Only after that is the type checked.

@@ -55,6 +55,12 @@ namespace App.Bindings4
 			}
 		}
 
+		public override bool CanWriteBack()
+		{
+			// SetValue writes through the path, so without one there is nothing to write to.
+			return path != null;
+		}
+
 		public override ValueConverter GetConverter()
 		{
 			return converter;

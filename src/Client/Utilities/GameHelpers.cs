@@ -491,7 +491,7 @@ namespace Client.Utilities
 
         public static Vector3 GetUiScaledPosition(UnityEngine.GameObject target)
         {
-            UIRoot root = GameGlobals.abht().GetGuiManager().UiRoot();
+            UIRoot root = GameGlobals.abht().GetGuiManager().UiRoot;
             Vector3 scale = root.transform.localScale;
             Vector3 pos = target.transform.position;
             // Divides the world position by the UI root scale on each axis, which gives the

@@ -66,7 +66,7 @@ namespace Talisman.CreatePlayerModels
             createFailedSubscription.Handler = OnCreateFailed;
 
             var touchPad = new GameObject("TouchPad");
-            WidgetFactory.AttachToParent(touchPad, GameGlobals.Instance().GetGuiManager().UiRoot().gameObject);
+            WidgetFactory.AttachToParent(touchPad, GameGlobals.Instance().GetGuiManager().UiRoot.gameObject);
             Object.DontDestroyOnLoad(touchPad);
         }
 
