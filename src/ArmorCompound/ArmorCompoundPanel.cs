@@ -135,7 +135,7 @@ namespace ArmorCompound
             CompoundViewModel.DefaultSlot = (this.DataContext as EquipEnchantPanel).SelectedArmor.itemId;
             GameGlobals.GetInstance().GetUiManager().SetValue("Compound:DaKai", "DaKai");
             GameGlobals.GetInstance().GetUiManager().SetValue("Compound:FirstWin", "ZhuangBei");
-            int characterId = (this.DataContext as EquipEnchantPanel).SelectedCharacter.characterData.characterId;
+            int characterId = (this.DataContext as EquipEnchantPanel).SelectedCharacter.characterData.itemId;
             GameGlobals.GetInstance().GetUiManager().SetValue("Compound:PlaID", characterId);
             GameGlobals.GetInstance().GetGuiManager().OpenGoodsCompound();
             this.Release();
@@ -517,7 +517,7 @@ namespace ArmorCompound
         /// </summary>
         private void ClickEnhanceArmorTab(RadioButton btn)
         {
-            EquipEnchantPanel.CharacterIdToFocus = (this.DataContext as EquipEnchantPanel).SelectedCharacter.characterData.characterId;
+            EquipEnchantPanel.CharacterIdToFocus = (this.DataContext as EquipEnchantPanel).SelectedCharacter.characterData.itemId;
             if ((this.DataContext as EquipEnchantPanel).CurrentTab == TabType.EnhanceArmorTab)
             {
                 return;
@@ -570,13 +570,13 @@ namespace ArmorCompound
                 }
             }
             CharacterViewModel character = (this.DataContext as EquipEnchantPanel).SelectedCharacter;
-            if (character.characterData.characterId == 0)
+            if (character.characterData.itemId == 0)
             {
                 (this.DataContext as EquipEnchantPanel).PendingEquip = selected;
             }
             (this.DataContext as EquipEnchantPanel).PreviousSelection = selected;
             (this.DataContext as EquipEnchantPanel).KeepSelectionOnRefresh = true;
-            RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetRoleId(), character.characterData.characterId, selected.GetSelectedLevel(), 1);
+            RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetRoleId(), character.characterData.itemId, selected.GetSelectedLevel(), 1);
         }
 
         /// <summary>
@@ -598,7 +598,7 @@ namespace ArmorCompound
             CharacterViewModel character = (this.DataContext as EquipEnchantPanel).SelectedCharacter;
             (this.DataContext as EquipEnchantPanel).PreviousSelection = selected;
             (this.DataContext as EquipEnchantPanel).KeepSelectionOnRefresh = false;
-            RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetRoleId(), character.characterData.characterId, selected.GetSelectedLevel(), 0);
+            RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetRoleId(), character.characterData.itemId, selected.GetSelectedLevel(), 0);
         }
 
         private void ClickArmor(StateButton btn)

@@ -605,7 +605,7 @@ namespace SkillPanel
 				{
 					foreach (RewardEntry item3 in skillItemInfo)
 					{
-						if (SelectedCharacter != null && item3.GetCooldown() == SelectedCharacter.characterData.itemId && SelectedCharacter.characterData.itemId != 0 && SelectedCharacter.characterData.use != null && SelectedCharacter.characterData.use.Value.GetPotential() == item3.dropId)
+						if (SelectedCharacter != null && item3.GetCooldown() == SelectedCharacter.characterData.itemId && SelectedCharacter.characterData.itemId != 0 && SelectedCharacter.characterData.secondaryItem != null && SelectedCharacter.characterData.secondaryItem.Value.GetPotential() == item3.dropId)
 						{
 							SkillItemViewModel skillItem2 = new SkillItemViewModel(item3, CurrentTab);
 							skillItem2.UpdateIsNew();

@@ -87,8 +87,8 @@ namespace SkillPanels
 				this.PreviewCallback = null;
 			}
 			SkillPanelController controller = base.DataContext as SkillPanelController;
-			GameGlobals.abht().GetUiManager().vok("PvE:skillPreview", controller.SelectedSkill.tpp.uso + ":" + controller.SelectedCharacter.tox.usg);
-			GameGlobals.abht().GetBattleManager().vtq(controller.SelectedSkill.tpp.uso, controller.SelectedCharacter.tox.usg);
+			GameGlobals.abht().GetUiManager().vok("PvE:skillPreview", controller.SelectedSkill.tpp.uso + ":" + controller.SelectedCharacter.characterData.itemId);
+			GameGlobals.abht().GetBattleManager().vtq(controller.SelectedSkill.tpp.uso, controller.SelectedCharacter.characterData.itemId);
 			this.Release();
 		}
 		
@@ -137,7 +137,7 @@ namespace SkillPanels
 				if (GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxp >= controller.SelectedSkill.tpp.ust)
 				{
 					// When usf is 1, the request carries 0 in place of usu().
-					if (controller.SelectedCharacter.tox.usf == 1)
+					if (controller.SelectedCharacter.characterData.quantity == 1)
 					{
 						RequestSender.GetInstance().SendTripleRequest32(GameGlobals.abht().GetNetManager().wwi(), 0, controller.SelectedSkill.tpp.uso);
 					}
@@ -156,7 +156,7 @@ namespace SkillPanels
 				});
 				GameGlobals.abht().GetGuiManager().OpenMessageBox(format, MessageBox2.ButtonType.OKCancel, delegate
 				{
-					if (controller.SelectedCharacter.tox.usf == 1)
+					if (controller.SelectedCharacter.characterData.quantity == 1)
 					{
 						RequestSender.GetInstance().SendTripleRequest25(GameGlobals.abht().GetNetManager().wwi(), 0, controller.SelectedSkill.tpp.uso);
 						return;
@@ -184,7 +184,7 @@ namespace SkillPanels
 			SkillPanelController controller = base.DataContext as SkillPanelController;
 			if (GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxp >= controller.SelectedSkill.tpp.ust)
 			{
-				if (controller.SelectedCharacter.tox.usf == 1)
+				if (controller.SelectedCharacter.characterData.quantity == 1)
 				{
 					RequestSender.GetInstance().SendTripleRequestB(GameGlobals.abht().GetNetManager().wwi(), 0, controller.SelectedSkill.tpp.uso);
 				}
@@ -199,7 +199,7 @@ namespace SkillPanels
 		{
 			this.StudyRequested = true;
 			SkillPanelController controller = base.DataContext as SkillPanelController;
-			RequestSender.GetInstance().SendTripleRequestC(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedSkill.itemIndex, controller.SelectedCharacter.tox.usg);
+			RequestSender.GetInstance().SendTripleRequestC(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedSkill.itemIndex, controller.SelectedCharacter.characterData.itemId);
 		}
 		
 		/// <summary>
@@ -221,7 +221,7 @@ namespace SkillPanels
 			}
 			GameGlobals.abht().GetGuiManager().OpenMessageBox(format, MessageBox2.ButtonType.OKCancel, delegate
 			{
-				RequestSender.GetInstance().SendTripleRequestD(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedCharacter.tox.usg, controller.SelectedSkill.tpp.uso);
+				RequestSender.GetInstance().SendTripleRequestD(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedCharacter.characterData.itemId, controller.SelectedSkill.tpp.uso);
 			}, null, null);
 		}
 		

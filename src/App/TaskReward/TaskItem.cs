@@ -83,22 +83,22 @@ namespace App.TaskReward
                 // otherwise. It is then replaced by that item's name.
                 if (Kind == 3)
                 {
-                    if (activityInfo.GetValues()[i].aqye() == "List")
+                    if (activityInfo.GetValues()[i].GetKey() == "List")
                     {
-                        str[m] = activityInfo.GetValues()[i].aqye();
+                        str[m] = activityInfo.GetValues()[i].GetKey();
                         int id = int.Parse(activityInfo.GetValues()[i].value);
                         str[m + 1] = GameGlobals.abht().GetDataManager().vkn().GetItem(id).Value.name;
 
                     }
-                    else if (activityInfo.GetValues()[i].aqye() == "rank")
+                    else if (activityInfo.GetValues()[i].GetKey() == "rank")
                     {
-                        str[m] = activityInfo.GetValues()[i].aqye();
+                        str[m] = activityInfo.GetValues()[i].GetKey();
                         str[m + 1] = activityInfo.GetValues()[i].value;
                     }
                 }
                 else
                 {
-                    str[m] = activityInfo.GetValues()[i].aqye();
+                    str[m] = activityInfo.GetValues()[i].GetKey();
                     str[m + 1] = activityInfo.GetValues()[i].value;
                 }
                 // m advances by two even when nothing was written, so pair i always sits at 2*i.
