@@ -22,9 +22,9 @@ namespace Arena
 			base.OnInit(a);
 			DataContext = new od.BattleViewModel();
 			viewModel = DataContext as od.BattleViewModel;
-			viewModel.LoadArenaInfo();
+			viewModel.RefreshArenaInfo();
 			viewModel.LoadOpponents();
-			viewModel.LoadRecords();
+			viewModel.RefreshRecords();
 		}
 		void Challenge0(global::Controls.StateButton btn)
 		{
@@ -57,31 +57,31 @@ namespace Arena
 			Action c = null;
 			// If the player's rank value is above the first opponent's, that opponent's State is
 			// set to 1 before any request is sent.
-			if(viewModel.SelfInfo.Rank > viewModel.Opponents[0].Info.rank)
+			if(viewModel.CurrentArena.CurrentRank > viewModel.Opponents[0].Opponent.rank)
 			{
 				viewModel.Opponents[0].State = 1;
 			}
-			if(viewModel.ChallengeTimes >= viewModel.MaxChallengeTimes)
+			if(viewModel.UsedCount >= viewModel.MaxCount)
 			{
 				b = 0;
 				// Picks the config row that prices the next paid challenge. It is clamped to the
 				// last row once the count reaches the table size. With 5 rows and 5 used, row 5 is
 				// used and not row 6.
-				if(viewModel.ChallengeTimes + 1 <= App.GameGlobals.GetInstance().GetDataManager().GetArenaConfig()
+				if(viewModel.UsedCount + 1 <= App.GameGlobals.GetInstance().GetDataManager().GetArenaConfig()
 					.GetAll().Count)
 				{
-					b = viewModel.ChallengeTimes + 1;
+					b = viewModel.UsedCount + 1;
 				}
 				else
 				{
-					b = viewModel.ChallengeTimes;
+					b = viewModel.UsedCount;
 				}
 				var d = this;
 				// Captures a, so confirming the purchase sends the request for the opponent the
 				// player clicked.
 				c = delegate()
 				{
-					Game.Client.RequestSender.GetInstance().SendTripleStateRequest(6006, (int)d.viewModel.OpponentIds[a],
+					Game.Client.RequestSender.GetInstance().SendTripleStateRequest(6006, (int)d.viewModel.OpponentRanks[a],
 						-1);
 				};
 				App.GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.BuyChallengeMessageId,
@@ -90,7 +90,7 @@ namespace Arena
 			}
 			else
 			{
-				Game.Client.RequestSender.GetInstance().SendTripleStateRequest(6006, (int)viewModel.OpponentIds[a], -1);
+				Game.Client.RequestSender.GetInstance().SendTripleStateRequest(6006, (int)viewModel.OpponentRanks[a], -1);
 			}
 		}
 		void ExChange(global::Controls.StateButton btn)
@@ -101,7 +101,7 @@ namespace Arena
 		{
 			int a;
 			a = App.GameGlobals.GetInstance().GetDataManager().GetArenaConfig()
-				.GetItem(viewModel.ChallengeTimes).Price.GetClearCost();
+				.GetItem(viewModel.UsedCount).Price.GetClearCost();
 			// When the clear cost is zero, the request is sent at once with no prompt.
 			if(a != 0)
 			{

@@ -27,6 +27,8 @@ namespace Arena2
 		public RankRecord Opponent;
 		public int Index;
 		public int OpponentId;
+		// Set to 1 by ArenaTab when the player already ranks above this opponent.
+		public int State;
 		
 		static ArenaOpponentViewModel()
 		{

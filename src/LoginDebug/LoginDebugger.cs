@@ -134,12 +134,12 @@ namespace LoginDebug
             PrimaryTask task = evt as PrimaryTask;
             // The object is destroyed on success and on failure. Any other result leaves the
             // screen open.
-            if (task.PrimaryExecutor.GetResult() == GameConstants.GameConstants2.LoginSuccess)
+            if (task.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.LoginSuccess)
             {
                 UnityEngine.Object.Destroy(base.gameObject);
                 return;
             }
-            if (task.PrimaryExecutor.GetResult() == GameConstants.GameConstants2.LoginFailure)
+            if (task.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.LoginFailure)
             {
                 UnityEngine.Object.Destroy(base.gameObject);
             }

@@ -171,7 +171,7 @@ namespace mn
             // arrow's y is mirrored (-166) because it uses scaled UI coordinates, not screen ones.
             GameObject m_TipsTheFirstOpp = CreateGuide ((int)pos.x+327+3, (int)pos.y+166+3, 70, 70);
             bool clickTheFirstOpp = false;
-            (elementHud.DataContext as BattleViewModel).OpponentClickCallback = () => {
+            (elementHud.DataContext as BattleViewModel).OnOpponentSelected = () => {
                 clickTheFirstOpp = true;
             };
             string tipText = GameGlobals.GetInstance().GetCurrentUserData().GetText ("xinshouzhiyin-jingjichang3", false);

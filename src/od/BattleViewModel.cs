@@ -603,6 +603,12 @@ namespace od
             RefreshOpponents();
         }
 
+        // ArenaTab asks for the opponent list under this name.
+        public void LoadOpponents()
+        {
+            RefreshOpponents();
+        }
+
         void RefreshOpponents()
         {
             Opponents.Clear();

@@ -76,7 +76,7 @@ namespace App.Battle4
             var package = data as Jobs.PrimaryTask;
             // IpLimit is accepted like Success, so the clock and platform id are still set on that
             // result.
-            if( package.PrimaryExecutor.Result == GameConstants.GameConstants2.Success || package.PrimaryExecutor.Result == GameConstants.GameConstants2.IpLimit)
+            if( package.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.Success || package.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.IpLimit)
             {
                 m_lastMSTime = package.PrimaryExecutor.Timestamp;
                 // The login timestamp seeds the running seconds counter, so ElapsedSeconds is

@@ -62,14 +62,14 @@ namespace Login.Screen
         {
             // An event that is not a PrimaryTask gives null here and the next line throws.
             PrimaryTask task = msg as PrimaryTask;
-            DebugLog.LogError("cor: " + task.PrimaryExecutor.arum());
-            if (task.PrimaryExecutor.arum() == GameConstants.GameConstants2.qdj)
+            DebugLog.LogError("cor: " + task.PrimaryExecutor.GetVersionMajor());
+            if (task.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.qdj)
             {
                 SaveUserName();
                 Release();
                 return;
             }
-            if (task.PrimaryExecutor.arum() == GameConstants.GameConstants2.qdl)
+            if (task.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.qdl)
             {
                 SaveUserName();
                 Release();

@@ -142,21 +142,21 @@ namespace Login.UI
             // the next line throws.
             Jobs.PrimaryTask arg = evt as Jobs.PrimaryTask;
             
-            if (arg.PrimaryExecutor.arum() == GameConstants.GameConstants2.qdj) // 登录成功
+            if (arg.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.qdj) // 登录成功
             {
                 Release();
             }
-            else if (arg.PrimaryExecutor.arum() == GameConstants.GameConstants2.qdl) // 登录失败
+            else if (arg.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.qdl) // 登录失败
             {
                 Release();
             }
-            else if (arg.PrimaryExecutor.arum() == GameConstants.GameConstants2.qdm)
+            else if (arg.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.qdm)
             {
-                string message = arg.PrimaryExecutor.aruu();
+                string message = arg.PrimaryExecutor.GetExtra();
                 // The result of trimming the first and last characters is not used, because Parse
                 // below reads the raw message again.
                 message = message.Substring(1, message.Length - 2);
-                App.Yaml.Documents.YamlDocument json = App.Yaml.Documents.YamlDocument.Parse(arg.PrimaryExecutor.aruu());
+                App.Yaml.Documents.YamlDocument json = App.Yaml.Documents.YamlDocument.Parse(arg.PrimaryExecutor.GetExtra());
                 App.Yaml.Sequences.YamlSequence objLock = json.GetRoot() as App.Yaml.Sequences.YamlSequence;
                 // The ban payload is a sequence of start timestamp, end timestamp and reason, in
                 // that order.
