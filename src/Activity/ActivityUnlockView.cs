@@ -204,7 +204,7 @@ namespace Activity
         {
             // Refreshes only when the event's ID list contains 6001; events for other activities
             // are ignored.
-            List<int> templist = ((object)message as IdsRecord).abet;
+            List<int> templist = ((object)message as IdsRecord).Ids;
             int idx = templist.FindIndex(item=>item == 6001);
             if (idx != -1)
             {

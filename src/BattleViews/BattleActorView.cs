@@ -252,7 +252,7 @@ namespace BattleViews
 		private void HandleWindowOpen(ArmyEvents.ArmyEvent a)
 		{
 			Models.Skill.SkillRecord record = a as Models.Skill.SkillRecord;
-			if ((record.aber.GetType()) == typeof(App.Story.StoryTalkView))
+			if ((record.Window.GetType()) == typeof(App.Story.StoryTalkView))
 			{
 				this.SetEffectsActive(false);
 			}
@@ -261,7 +261,7 @@ namespace BattleViews
 		private void HandleWindowClose(ArmyEvents.ArmyEvent a)
 		{
 			Models.Skill.SkillRecord record = a as Models.Skill.SkillRecord;
-			if ((record.aber.GetType()) == typeof(App.Story.StoryTalkView))
+			if ((record.Window.GetType()) == typeof(App.Story.StoryTalkView))
 			{
 				this.SetEffectsActive(true);
 			}
@@ -691,7 +691,7 @@ namespace BattleViews
 				App.Events.EventBus.Broadcast(Messages.MessageKeys.BattlePlayerTriggerSkill, new Models.Pair.PairRecord
 				{
 					Second = this.Actor.aabx,
-					abfi = (int)this.Actor.aacc
+					First = (int)this.Actor.aacc
 				});
 				if (this.m_skillStartEffect != null)
 				{

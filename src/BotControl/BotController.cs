@@ -71,7 +71,7 @@ namespace BotControl
 				if ( bot.GetActorInfo().m_curPlayerStateId != 0 )
 				{
 					var msg = new StageRecord();
-					msg.m_stateId = bot.GetActorInfo().m_curPlayerStateId;
+					msg.Stage = bot.GetActorInfo().m_curPlayerStateId;
 					EventBus.Broadcast( MessageKeys.AiCallFriends, msg );
 				}
 			}

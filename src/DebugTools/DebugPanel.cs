@@ -220,11 +220,11 @@ namespace DebugTools
 			BattleEntryRecord record = new BattleEntryRecord();
 
 			record.Battle = pkg.GetPayload();
-			record.Type = BattleType.PveRecord;
+			record.BattleType = BattleType.PveRecord;
 
-			Debug.LogError(pkg.GetPayload().GetSquads()[0].GetHeader().GetLuck());
+			Debug.LogError(pkg.GetPayload().GetRecords()[0].GetHeader().GetLuck());
 
-			foreach(Squad fighter in record.Battle.GetSquads())
+			foreach(Squad fighter in record.Battle.GetRecords())
 			{
 				string temp="";
 				

@@ -66,7 +66,7 @@ namespace FunctionUnlockModels
         public void Dispose()
         {
             CostRecord cmd = new CostRecord();
-            cmd.abep = FunctionId;
+            cmd.Cost = FunctionId;
             EventBus.Broadcast(MessageKeys.UnlockUpdate, cmd);
         }
     }

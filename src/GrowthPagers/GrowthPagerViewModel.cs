@@ -204,7 +204,7 @@ namespace GrowthPagers
 
 		private void OnActivityInfo(global::ArmyEvents.ArmyEvent pActivityInfo)
 		{
-			global::System.Collections.Generic.List<int> activityIds = (pActivityInfo as global::Models.Ids.IdsRecord).abet;
+			global::System.Collections.Generic.List<int> activityIds = (pActivityInfo as global::Models.Ids.IdsRecord).Ids;
 			// Only updates that include activity 6001 open the reward popup.
 			int idx = activityIds.FindIndex((int iActivityID) => { return iActivityID == 6001; });
 			if (-1 != idx)

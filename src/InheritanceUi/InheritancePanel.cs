@@ -246,7 +246,7 @@ namespace InheritanceUi
         {
             // The cast yields null for any other event type, so the member access would throw;
             // callers must pass a TaskRecord.
-            catalog = (eventArgs as TaskRecord).abfd;
+            catalog = (eventArgs as TaskRecord).Catalog;
             RefreshItems();
             // Both sides are cleared before selection events are subscribed, so the first update
             // starts from blank slots.
@@ -910,7 +910,7 @@ namespace InheritanceUi
 
         private void OnCombatInfo(ArmyEvent eventArgs)
         {
-            catalog = (eventArgs as TaskRecord).abfd;
+            catalog = (eventArgs as TaskRecord).Catalog;
         }
     }
 }

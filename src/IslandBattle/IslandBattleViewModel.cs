@@ -190,7 +190,7 @@ namespace IslandBattle {
         /// fewer than ten throws; extra members are ignored.
         /// </summary>
         private void OnIslandInfo(ArmyEvent e) {
-            GroupMessage group = ((MarkRecord)e).Group;
+            GroupMessage group = ((MarkRecord)e).Message;
             islands.Clear();
             for (int i = 0; i < IslandCount; i++) {
                 // The group Id is passed as the slot's rank, which picks the frame icon and is

@@ -231,7 +231,7 @@ namespace LessonSystem
 		private void OnFunctionUnlock(ArmyEvent oeGameEvent)
 		{
 			// This cast expects the event to be a CostRecord.
-			int fType = (oeGameEvent as CostRecord).FunctionId;
+			int fType = (oeGameEvent as CostRecord).Cost;
 			GameConstants2.FunctionUnlockType fType2 = (GameConstants2.FunctionUnlockType)fType;
 		    List<ItemRef<LessonUnlock>> lstGuideData = questTable.GetByUnlockType(fType2);
             foreach (ItemRef<LessonUnlock> current in lstGuideData)

@@ -56,7 +56,7 @@ namespace QuestPanels
 			{
 				selectedItem = btn.DataContext as QuestTabItem;
 				ActionMessage message = new ActionMessage();
-				message.abms = selectedItem.quest;
+				message.Entry = selectedItem.quest;
 				EventBus.Broadcast(MessageKeys.aaze, message);
 				Release();
 			}
@@ -78,7 +78,7 @@ namespace QuestPanels
 			else
 			{
 				ActionMessage message = new ActionMessage();
-				message.abms = selectedItem.quest;
+				message.Entry = selectedItem.quest;
 				EventBus.Broadcast(MessageKeys.aaze, message);
 				Release();
 			}

@@ -309,7 +309,7 @@ namespace TalismanBagModels
         private void OnTalismanChange(ArmyEvent e)
         {
             UnitsRecord record = (object)e as UnitsRecord;
-            List<Talisman2> talismans = record.abge;
+            List<Talisman2> talismans = record.Talismans;
             Talisman2 talisman = talismans.Find(new Predicate<Talisman2>(this.IsSelectedTalisman));
             // The promote effect plays only when the server reports a higher level than the one
             // cached in SelectedItem. The check assumes SelectedItem is not null.

@@ -140,7 +140,7 @@ namespace WorldBoss {
 		/// </summary>
 		public void OnDockVisibilityChanged(ArmyEvent bu) {
 			FlagRecord record = (object)bu as FlagRecord;
-			if (record.Value)
+			if (record.Flag)
 			{
 				this.SetValue(IsDockOpen, (object)Visibility.Hidden);
 			}

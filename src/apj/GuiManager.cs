@@ -549,7 +549,7 @@ namespace apj
             System.Collections.Generic.List<Ui.BaseWindow> list = new System.Collections.Generic.List<Ui.BaseWindow>();
             foreach (System.Collections.Generic.KeyValuePair<System.Type, Ui.BaseWindow> current in this.openPopups)
             {
-                if ((object)current.Value != (object)closeRequest.ExceptWindow && current.Value.IsExclusive)
+                if ((object)current.Value != (object)closeRequest.Window && current.Value.IsExclusive)
                 {
                     list.Add(current.Value);
                 }
@@ -572,7 +572,7 @@ namespace apj
         {
             Models.Animal.AnimalRecord notice = (Models.Animal.AnimalRecord)evt;
             Ui.BaseWindow item = this.OpenBattleRound();
-            item.DataContext = new xr.BattleRoundViewModel(notice.RoundData);
+            item.DataContext = new xr.BattleRoundViewModel(notice.Controller);
             item.ArrangeWindow();
             item = this.GetPopup<MainUi.MainUiPanel>();
             if (item != null)
@@ -2418,7 +2418,7 @@ namespace apj
         /// </summary>
         private System.Collections.IEnumerator ShowBuffFloat(Models.Index.IndexRecord record)
         {
-            int buffId = record.BuffId;
+            int buffId = record.Index;
             Actor.ActorController mainPlayer = App.GameGlobals.Instance().GetActorManager().MainPlayer;
             ItemWrappers.ItemRef<Gameplay2.PlayerState> itemRef = App.GameGlobals.Instance().GetDataManager().GetStateTable().GetItem(buffId);
             if (itemRef != null)
@@ -2445,7 +2445,7 @@ namespace apj
         /// </summary>
         private System.Collections.IEnumerator ShowRewardFloat(Models.Unit.UnitRecord record)
         {
-            Game.Party.Party2 rewardData = record.Reward;
+            Game.Party.Party2 rewardData = record.Party;
             App.GameGlobals.Instance().GetDataManager().GetLocalizer();
             if (rewardData.exp > 0)
             {

@@ -152,7 +152,7 @@ namespace App.ActorAi {
 					// effect.
 					EventBus.GetInstance().DispatchToHandlers(MessageKeys.BattleWaitBattle, new TierRecord
 					{
-						BattleId = battleid
+						Tier = battleid
 					});
 				}
 			}
@@ -212,7 +212,7 @@ namespace App.ActorAi {
 		{
 			// Only AIs whose MapId equals the battle id react.
 			TierRecord record = evt as TierRecord;
-			if (record.BattleId == Actor.GetActorInfo().MapId) {
+			if (record.Tier == Actor.GetActorInfo().MapId) {
 				EffectSpawnInfo effectInfo = new EffectSpawnInfo ();
 				effectInfo.prefab = ResourceManager.GetInstance ().LoadAsset<GameObject> ("Comm/Fighting");
 				effectInfo.followParent = true;

@@ -76,7 +76,7 @@ namespace App.AddStarTab
 			base.OnInit(respObj);
 			StarUpgradePanel viewModel = base.DataContext as StarUpgradePanel;
 			// respObj must be a TaskRecord; any other type gives a null session access here.
-			viewModel.SetSession(((object)respObj as TaskRecord).abfd);
+			viewModel.SetSession(((object)respObj as TaskRecord).Catalog);
 		}
 	}
 }

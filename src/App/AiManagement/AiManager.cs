@@ -146,7 +146,7 @@ namespace App.AiManagement
         {
             // The event is expected to be a StageRecord carrying the map id.
             var ev = obj as StageRecord;
-            NotifyMapEntered(ev.MapId);
+            NotifyMapEntered(ev.Stage);
         }
     }
 }

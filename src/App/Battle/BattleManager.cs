@@ -1651,10 +1651,10 @@ namespace App.Battle
         {
             var msg = @event as BattleEntryRecord;
             var battleInfo = new BattleContext();
-            battleInfo.Mode = msg.Mode;
+            battleInfo.Mode = msg.BattleType;
             battleInfo.LastModeInfo = msg.Count;
 
-            foreach (Squad item in msg.Battle.GetFighters())
+            foreach (Squad item in msg.Battle.GetRecords())
             {
                 var actor = FromFighter(item);
 
@@ -1697,7 +1697,7 @@ namespace App.Battle
             }
 
             battleInfo.Field = SceneManager.GetInstance().FindNearestBattleField(GameGlobals.GetMainPlayer().GetPosition());
-            GameGlobals.Get().GetBattleManager().StartBattle(battleInfo, msg.Battle.GetSeed(), null, null);
+            GameGlobals.Get().GetBattleManager().StartBattle(battleInfo, msg.Battle.GetChecksum(), null, null);
         }
 
         /// <summary>

@@ -335,7 +335,7 @@ namespace App.Dungeon
         public void RequestBattle(Party2 party)
         {
             UnitRecord setSpawnFightInfo = new UnitRecord();
-            setSpawnFightInfo.abeg = party;
+            setSpawnFightInfo.Party = party;
             setSpawnFightInfo.abee = GameGlobals.abht().GetActorManager().MainPlayer;
             EventBus.Broadcast(MessageKeys.DungeonBattleReward, setSpawnFightInfo);
         }
@@ -399,14 +399,14 @@ namespace App.Dungeon
             this.DungeonInfo().Pending++;
             GameGlobals.abht().GetGuiManager().acpy();
             PetRecord respDungeonQuestionEvent = evt as PetRecord;
-            ShapeInfo shape = respDungeonQuestionEvent.abga;
+            ShapeInfo shape = respDungeonQuestionEvent.Shape;
             DebugLog.LogInfo("question event: " + shape.GetStyle().GetEventType().ToString() + "  id: " + shape.GetStyle().GetEventId());
             this.questEvent.Choice = shape.GetStyle().GetEventId();
             this.questEvent.EventType = this.ToQuestionEventType(shape.GetStyle().GetEventType());
             if (shape.GetStyle().GetEventType() == GameEvent.EventType.BUFF)
             {
                 IndexRecord indexRecord = new IndexRecord();
-                indexRecord.abey = shape.GetStyle().GetParam();
+                indexRecord.Index = shape.GetStyle().GetParam();
                 EventBus.Broadcast(MessageKeys.DungeonAddBuff, indexRecord);
                 GameGlobals.abht().GetActorManager().MainPlayer.AddBuff(shape.GetStyle().GetParam(), BuffType.Dungeon);
             }
@@ -418,7 +418,7 @@ namespace App.Dungeon
             {
                 BattleEntryRecord resetDataAndLoadScene = new BattleEntryRecord();
                 resetDataAndLoadScene.Battle = shape.GetTexture();
-                resetDataAndLoadScene.abfl = BattleType.Question;
+                resetDataAndLoadScene.BattleType = BattleType.Question;
                 resetDataAndLoadScene.Count = shape.GetStyle().GetEventId();
                 EventBus.Broadcast(MessageKeys.BattlePveStart, resetDataAndLoadScene);
             }

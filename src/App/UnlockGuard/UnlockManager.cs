@@ -121,8 +121,8 @@ namespace App.UnlockGuard
 		{
 			EventBus.Broadcast(MessageKeys.GuiLockChanged, new NameRecord
 			{
-				abfe = key,
-				abff = locked
+				Name = key,
+				Flag = locked
 			});
 			if (!UnlockManager.settings[key].ShowTinyLoading)
 			{

@@ -179,7 +179,7 @@ namespace Gameplay.LocalPlayer
             }
 
             var moveRecord = evt as Models.Move.MoveRecord;
-            UnityEngine.Ray ray = UnityEngine.Camera.main.ScreenPointToRay(moveRecord.abjm);
+            UnityEngine.Ray ray = UnityEngine.Camera.main.ScreenPointToRay(moveRecord.position);
             UnityEngine.RaycastHit hit;
             UnityEngine.Collider collider;
             UnityEngine.Camera camera = App.GameGlobals.abht().GetCameraController().MainCamera;
@@ -228,7 +228,7 @@ namespace Gameplay.LocalPlayer
                 MoveTo(position);
                 // For a single tap, a one-second click effect is spawned. Otherwise one looping
                 // marker is reused and moved, and its timer is reset to 1 each time.
-                if (!moveRecord.abjo)
+                if (!moveRecord.forceQuit)
                 {
                     UnityEngine.GameObject clickPrefab = App.Assets.ResourceManager.GetInstance().abvr<UnityEngine.GameObject>("Comm/CommEffect/Comm_Click");
                     // The effect is raised 0.6 units above the hit point so that it is not buried
@@ -398,7 +398,7 @@ namespace Gameplay.LocalPlayer
         private void OnQuestAction(ArmyEvents.ArmyEvent evt)
         {
             App.Events2.ActionMessage message = evt as App.Events2.ActionMessage;
-            App.Quests.Entries.QuestEntry quest = message.abms;
+            App.Quests.Entries.QuestEntry quest = message.Entry;
             SceneManagement.SceneManager sceneManager = App.GameGlobals.abht().GetGameFlow();
             App.GameGlobals.abht().GetDataManager().vje();
             int sceneId = 0;

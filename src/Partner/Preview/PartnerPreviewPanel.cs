@@ -459,7 +459,7 @@ namespace Partner.Preview
         private void OnMessage(ArmyEvents.ArmyEvent msg)
         {
             Models.Quest.QuestRecord record = msg as Models.Quest.QuestRecord;
-            manifest = record.Data;
+            manifest = record.Manifest;
             RefreshEntries();
         }
 

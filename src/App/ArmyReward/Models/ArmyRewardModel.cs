@@ -256,7 +256,7 @@ namespace App.ArmyReward.Models
         {
             // The reward event is read as a GemRecord.
             GemRecord list = (object)obj as GemRecord;
-            UpdatePrize(list.Rewards);
+            UpdatePrize(list.Tally);
         }
 
         private void getPlayerMembers(ArmyEvent obj)

@@ -268,7 +268,7 @@ namespace App.Battle.Totems {
                 this.controller.BattleContext.aadk = this.battleField;
             }
             AnimalRecord startMessage = new AnimalRecord {
-                abei = this.controller
+                Controller = this.controller
             };
             EventBus.Broadcast(MessageKeys.BattleBlackInit, startMessage);
             GameGlobals.abht().GetCameraController().aatv(false);

@@ -153,7 +153,7 @@ namespace App.Partners.Ui
 
             var model = (PartnerFosterView)DataContext;
             // The init parameter must be a TaskRecord; any other type gives null and fails here.
-            model.SetPartnerData(((object)param as TaskRecord).abfd);
+            model.SetPartnerData(((object)param as TaskRecord).Catalog);
         }
 
         /// <summary>

@@ -415,7 +415,7 @@ namespace App.Quests.Manager
             }
 
             ActionMessage tempData = new ActionMessage();
-            tempData.abms = tempQuest;
+            tempData.Entry = tempQuest;
             EventBus.Broadcast(MessageKeys.aaze, tempData);
         }
 

@@ -1094,11 +1094,11 @@ namespace Game.UI.MainHud
 			if (p == IsOpenProperty)
             {
 				FlagRecord ev = new FlagRecord();
-				ev.abex = (bool)newValue;
+				ev.Flag = (bool)newValue;
 				// Other listeners learn the open state before the chat box and auto battle buttons
 				// are changed here.
 				EventBus.Broadcast(MessageKeys.LessonDockOpen, ev);
-				if (ev.abex)
+				if (ev.Flag)
 				{
 					geb(LockAutoBattleVisibilityProperty, x.GuiCore.Visibility.Hidden);
 					geb(ChatBoxVisibilityProperty, x.GuiCore.Visibility.Hidden);
@@ -1670,7 +1670,7 @@ namespace Game.UI.MainHud
 				}
 				else
 				{
-					Progress3 data = ((object)notify as FormationRecord).abfy;
+					Progress3 data = ((object)notify as FormationRecord).Progress;
 					map = GameGlobals.abht().GetDataManager().vjf().GetItem(GameGlobals.abht().GetGameFlow().acao());
 					if (map != null)
 					{
@@ -1864,7 +1864,7 @@ namespace Game.UI.MainHud
 			if (notify != null)
             {
 				CostRecord noti = (CostRecord)(object)notify;
-				this.ShowUnlockEffect(noti.abep);
+				this.ShowUnlockEffect(noti.Cost);
 			}
 		}
 

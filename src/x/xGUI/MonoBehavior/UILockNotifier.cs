@@ -26,9 +26,9 @@ namespace x.xGUI.MonoBehavior
             m_sub = EventBus.Subscribe (MessageKeys.GuiLockChanged);
             m_sub.Handler = new Action<ArmyEvent>(args => {
                 var uiLockEventArgs = (object)args as NameRecord;
-                if (uiLockEventArgs.Value == con.UILock) {
+                if (uiLockEventArgs.Name == con.UILock) {
                     if (m_onLockChanged != null) {
-                        m_onLockChanged.Invoke (uiLockEventArgs.Locked);
+                        m_onLockChanged.Invoke (uiLockEventArgs.Flag);
                     }
                 };
             });
