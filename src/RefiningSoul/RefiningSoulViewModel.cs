@@ -92,13 +92,13 @@ namespace RefiningSoul
 		{
 			PlayerState playerState = GameGlobals.abht().GetLocalPlayerState();
 			// ExtraSlots counts the extra open slots beyond the first one.
-			this.ExtraSlots = playerState.Reservation.lpk();
+			this.ExtraSlots = playerState.Reservation.GetSlotCount();
 			this.geb(RefiningSoulViewModel.FlipHint, ColorPalette.OrangeColor + GameGlobals.abht().GetCurrentUserData().Translate("lianhun-fanpaisuode", false));
-			this.geb(RefiningSoulViewModel.Number, playerState.Reservation.lpe());
+			this.geb(RefiningSoulViewModel.Number, playerState.Reservation.GetCountText());
 			this.RefreshOwnedList();
-			this.records = playerState.Reservation.lpv();
+			this.records = playerState.Reservation.GetSlotsById();
 			RefiningSoulViewModel.OwnedSoulCount = this.records.Count;
-			if (GameGlobals.abht().GetLocalPlayerState().Reservation.lpo() == -1)
+			if (GameGlobals.abht().GetLocalPlayerState().Reservation.GetSlotStateCount() == -1)
 			{
 				this.hasReservation = false;
 			}
@@ -134,11 +134,11 @@ namespace RefiningSoul
 		{
 			PlayerState playerState = GameGlobals.abht().GetLocalPlayerState();
 			this.ownedRewards.Clear();
-			for (int i = 0; i < playerState.Reservation.lpc().Count; i++)
+			for (int i = 0; i < playerState.Reservation.GetItems().Count; i++)
 			{
-				if (playerState.Reservation.lpc()[i] != null)
+				if (playerState.Reservation.GetItems()[i] != null)
 				{
-					this.ownedRewards.Add(playerState.Reservation.lpc()[i]);
+					this.ownedRewards.Add(playerState.Reservation.GetItems()[i]);
 				}
 			}
 			this.geb(RefiningSoulViewModel.OwnList, this.ownedRewards);
@@ -146,9 +146,9 @@ namespace RefiningSoul
 		
 		public void RefreshCounters()
 		{
-			this.geb(RefiningSoulViewModel.LanHun, GameGlobals.abht().GetLocalPlayerState().Reservation.loz());
-			this.geb(RefiningSoulViewModel.Number, GameGlobals.abht().GetLocalPlayerState().Reservation.lpe());
-			this.geb(RefiningSoulViewModel.MoneyType, GameGlobals.abht().GetLocalPlayerState().Reservation.lpf());
+			this.geb(RefiningSoulViewModel.LanHun, GameGlobals.abht().GetLocalPlayerState().Reservation.GetBlueSoulText());
+			this.geb(RefiningSoulViewModel.Number, GameGlobals.abht().GetLocalPlayerState().Reservation.GetCountText());
+			this.geb(RefiningSoulViewModel.MoneyType, GameGlobals.abht().GetLocalPlayerState().Reservation.GetItemNameText());
 		}
 		
 		/// <summary>
@@ -187,7 +187,7 @@ namespace RefiningSoul
 					}
 					// Set ahead of time; OnSlotsExtended reloads it from the state once the server
 					// answers.
-					this.ExtraSlots = GameGlobals.abht().GetLocalPlayerState().Reservation.lpk() + 1;
+					this.ExtraSlots = GameGlobals.abht().GetLocalPlayerState().Reservation.GetSlotCount() + 1;
 					RequestSender.GetInstance().SendNoArgRequestS();
 				}
 			}
@@ -227,13 +227,13 @@ namespace RefiningSoul
 		
 		private void OnCardReceived(ArmyEvent e)
 		{
-			RewardData reward = GameGlobals.abht().GetLocalPlayerState().Reservation.lox();
+			RewardData reward = GameGlobals.abht().GetLocalPlayerState().Reservation.GetLastItem();
 			if (reward != null)
 			{
 				// The incoming card is tied to the index from the last ClickCard; a card arriving
 				// with no click in between reuses the old index.
 				reward.lng = RefiningSoulTab2.SelectedCardIndex;
-				GameGlobals.abht().GetLocalPlayerState().Reservation.lpd(reward.lng, reward);
+				GameGlobals.abht().GetLocalPlayerState().Reservation.SetItem(reward.lng, reward);
 				this.geb(RefiningSoulViewModel.CardUpdated, reward);
 				this.RefreshCounters();
 			}
@@ -242,7 +242,7 @@ namespace RefiningSoul
 		
 		private void OnSlotsExtended(ArmyEvent e)
 		{
-			this.ExtraSlots = GameGlobals.abht().GetLocalPlayerState().Reservation.lpk();
+			this.ExtraSlots = GameGlobals.abht().GetLocalPlayerState().Reservation.GetSlotCount();
 			this.RefreshSouls();
 		}
 		

@@ -31,16 +31,16 @@ namespace RefiningSoulTab
 		public void Deal(StateButton btn)
 		{
 			// num is the number of the refine about to happen: the current count plus one.
-			int num = GameGlobals.abht().GetLocalPlayerState().Reservation.lpi() + 1;
+			int num = GameGlobals.abht().GetLocalPlayerState().Reservation.GetCurrentCount() + 1;
 			// Fewer owned cards than 3 plus the extra entries means the player would lose draws,
 			// so the shortfall is shown and confirmed first.
-			if (this.viewModel.GetOwnedCount() < 3 + GameGlobals.abht().GetLocalPlayerState().Reservation.lpp().amgu().Count)
+			if (this.viewModel.GetOwnedCount() < 3 + GameGlobals.abht().GetLocalPlayerState().Reservation.GetSlotState().amgu().Count)
 			{
 				GuiManager guiManager = GameGlobals.abht().GetGuiManager();
 				string message = GameGlobals.abht().GetCurrentUserData().LocalizeFormat("lianhun-xipaitishi", new object[]
 				{
 					"Num",
-					3 + GameGlobals.abht().GetLocalPlayerState().Reservation.lpp().amgu().Count - this.viewModel.GetOwnedCount()
+					3 + GameGlobals.abht().GetLocalPlayerState().Reservation.GetSlotState().amgu().Count - this.viewModel.GetOwnedCount()
 				});
 				guiManager.OpenMessageBox(message, MessageBox2.ButtonType.OkCancel, () => this.TryRefine(num), null, null);
 			}
@@ -50,9 +50,9 @@ namespace RefiningSoulTab
 			}
 			// Runs right after the dialog opens, before the player answers, so it never waits for
 			// confirmation.
-			if (GameGlobals.abht().GetLocalPlayerState().Reservation.lov())
+			if (GameGlobals.abht().GetLocalPlayerState().Reservation.CanFuse())
 			{
-				GameGlobals.abht().GetLocalPlayerState().Reservation.lph();
+				GameGlobals.abht().GetLocalPlayerState().Reservation.Reset();
 			}
 		}
 		
@@ -60,7 +60,7 @@ namespace RefiningSoulTab
 		{
 			// From the eleventh refine on, with the flag set, the cost for this refine number is
 			// shown before sending.
-			if (num > 10 && GameGlobals.abht().GetLocalPlayerState().Reservation.lov())
+			if (num > 10 && GameGlobals.abht().GetLocalPlayerState().Reservation.CanFuse())
 			{
 				GuiManager guiManager = GameGlobals.abht().GetGuiManager();
 				int activityId = ActivityConfig.prg;

@@ -78,7 +78,7 @@ namespace SoulItems
 				this.elapsedTime = GameGlobals.abht().GetLocalLogic().abko() - record.GetAgility();
 				GameGlobals.abht().TaskManager.aclw(this.CoolingTimer(), 0u);
 				this.geb(SoulItemViewModel.Category, "Boss");
-				this.geb(SoulItemViewModel.Quality, GameGlobals.abht().GetLocalPlayerState().Reservation.lpw(record.GetStrength()));
+				this.geb(SoulItemViewModel.Quality, GameGlobals.abht().GetLocalPlayerState().Reservation.GetSoulBadgeKey(record.GetStrength()));
 				this.geb(SoulItemViewModel.Icon, GameConstants2.ApplySex(GameGlobals.abht().GetDataManager().vjd().GetItem(record.GetVitality()).urv.icon, record.GetLuck()));
 				this.geb(SoulItemViewModel.ItemName, string.Concat(ColorPalette.YellowColor, record.name));
 				this.geb(SoulItemViewModel.Level, string.Concat(ColorPalette.DefaultColor, "LV  ", record.lv));

@@ -723,7 +723,7 @@ namespace App.Net.Handlers {
 				state.StaminaCurrent = GameConstants.GameConstants2.qdp;
 				for (int i = 0; i < message.GetBins().Count; i++) {
 					if (message.GetBins()[i].type == 3) {
-						state.Reservation.lor(message.GetBins()[i].value);
+						state.Reservation.SetSlotCount(message.GetBins()[i].value);
 					}
 				}
 			}
@@ -738,7 +738,7 @@ namespace App.Net.Handlers {
 					state.StaminaCurrent = modifier.value + GameConstants.GameConstants2.qdp;
 					break;
 				case 3:
-					state.Reservation.lor(modifier.value);
+					state.Reservation.SetSlotCount(modifier.value);
 					break;
 				case 4:
 					state.StaminaMax = modifier.value;
@@ -947,7 +947,7 @@ namespace App.Net.Handlers {
 			}
 			Models.Ids.IdsRecord record = new Models.Ids.IdsRecord();
 			record.abet = ids;
-			App.GameGlobals.abht().GetLocalPlayerState().Reservation.lou(record);
+			App.GameGlobals.abht().GetLocalPlayerState().Reservation.RefreshCounts(record);
 			App.GameGlobals.abht().GetLocalPlayerState().Signin.jkw();
 			App.Events.EventBus.Broadcast("activity:info", record);
 			App.Events.EventBus.BroadcastEmpty("getReward:btnLock");
@@ -1213,15 +1213,15 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ActivityCoolInfo);
 		}
 		public void HandleCardInfo(Orders.Order message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Reservation.lom(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Reservation.RebuildItems(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abce);
 		}
 		public void HandleCardUpdate(global::Protocol.Inventories.Inventory3 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Reservation.lon(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Reservation.UpdateEntries(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcc);
 		}
 		public void HandleCardLevel(global::Protocol.Events.EventLog message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Reservation.loq(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Reservation.TrimResults(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.RefineSoulRecordInfo);
 		}
 		public void HandleSoulBattle(App.Bindings3.Binding message) {
@@ -1231,11 +1231,11 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleCardStar(Catalog.Product message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Reservation.loo(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Reservation.UpdateSlots(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcd);
 		}
 		public void HandleCardSkill(global::Social.Profile3 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Reservation.lop(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Reservation.SetConfig(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.FriendServantInfo);
 		}
 		public void HandleMailInfo(global::Wire.Inventory.InventoryBatch message) {
