@@ -17,7 +17,7 @@ using ala;
 using alb;
 using alc;
 using api;
-using apr;
+using global::App.Utilities;
 using bky;
 using bla;
 using blf;
@@ -1361,7 +1361,7 @@ namespace App.Battle
         /// </summary>
         public void ClearFinishedBattle()
         {
-            if (currentBattle != null && currentBattle.IsFinished())
+            if (currentBattle != null && currentBattle.IsDone())
             {
                 currentBattle = null;
             }
@@ -1856,7 +1856,7 @@ namespace App.Battle
         /// </summary>
         public TaskHandle RunBattle(BattleContext info)
         {
-            if (currentBattle != null && !currentBattle.IsFinished())
+            if (currentBattle != null && !currentBattle.IsDone())
             {
                 UnityEngine.Debug.LogError("battle already running!");
                 return null;
@@ -1911,7 +1911,7 @@ namespace App.Battle
         {
             get
             {
-                if (currentBattle == null || currentBattle.IsFinished())
+                if (currentBattle == null || currentBattle.IsDone())
                 {
                     return false;
                 }
@@ -1926,7 +1926,7 @@ namespace App.Battle
         /// </summary>
         public void SubmitCommand(BattleEvent command = null)
         {
-            if (currentBattle == null || currentBattle.IsFinished())
+            if (currentBattle == null || currentBattle.IsDone())
             {
                 return;
             }
@@ -1947,7 +1947,7 @@ namespace App.Battle
         /// </summary>
         public void SetPaused(bool paused)
         {
-            if (currentBattle == null || currentBattle.IsFinished())
+            if (currentBattle == null || currentBattle.IsDone())
             {
                 return;
             }
@@ -2064,18 +2064,18 @@ namespace App.Battle
         private BattleAction ConvertAction(SkillAction battleAction)
         {
             BattleAction result = null;
-            if (battleAction.ActionType == xBattle.BattleActionType.Skill || battleAction.ActionType == xBattle.BattleActionType.AnimalSkill || battleAction.ActionType == xBattle.BattleActionType.WeaponSkill)
+            if (battleAction.ActionType == x.Game.BattleActionType.Skill || battleAction.ActionType == x.Game.BattleActionType.AnimalSkill || battleAction.ActionType == x.Game.BattleActionType.WeaponSkill)
             {
                 BattleActorData skill = null;
-                if (battleAction.ActionType == xBattle.BattleActionType.Skill)
+                if (battleAction.ActionType == x.Game.BattleActionType.Skill)
                 {
                     skill = new BattleActorData();
                 }
-                else if (battleAction.ActionType == xBattle.BattleActionType.AnimalSkill)
+                else if (battleAction.ActionType == x.Game.BattleActionType.AnimalSkill)
                 {
                     skill = new AnimalSkillEvent();
                 }
-                else if (battleAction.ActionType == xBattle.BattleActionType.WeaponSkill)
+                else if (battleAction.ActionType == x.Game.BattleActionType.WeaponSkill)
                 {
                     skill = new WeaponRequest();
                 }

@@ -21,15 +21,15 @@ namespace App.StarUpgrade
 	using ArmyEvents;
 	using x;
 	using x.Game;
-	using Messages;
+	using global::Messages;
 	using App.Player.Profile;
 	using apj;
 	using Game.MessageBox;
 	using App.StarSlots;
 	using UnityEngine;
 	using UiFactories;
-	using Widgets;
-	using Models.Task;
+	using global::Widgets;
+	using global::Models.Task;
 	using global::Localization;
 	using System;
 	
@@ -556,8 +556,8 @@ namespace App.TestData
 namespace App.TestingUi
 {
 	using global::Controls;
-	using Ui;
-	using Ui.Scrolling;
+	using global::Ui;
+	using global::Ui.Scrolling;
 	using App.Attributes;
 	using App.TestingData;
 	using UnityEngine;
@@ -744,7 +744,7 @@ namespace App.TestingData
 namespace App.TestingTemplates
 {
 	using global::Dependency;
-	using Annotations;
+	using global::Annotations;
 	using App.Templates;
 	using App.Items2;
 	using Login.Templates;

@@ -1,13 +1,13 @@
 using System.Collections;
 using UnityEngine;
-using App2.NGUI.MonoBehavior;
+using x.NGUI.MonoBehavior;
 
 namespace App.Ui.HyperLinks
 {
     /// <summary>
     /// Extends Label2 with a trigger collider and touch handler that raise Click.
     /// </summary>
-    [Annotations.RegisteredName("HyperLinkLabel")]
+    [global::Annotations.RegisteredName("HyperLinkLabel")]
     public class HyperLinkLabel : App.Ui.Labels.Label2
     {
         static HyperLinkLabel()
