@@ -31,7 +31,7 @@ namespace Activities3
 			// next line throws.
 			ActivityBanner.ActivityEntry entry = btn.DataContext as ActivityBanner.ActivityEntry;
 			int id = entry.Activity.FunctionId;
-			GameGlobals.abht().GetLocalPlayerState().wej((int)entry.Activity.GetUnlockType());
+			GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag((int)entry.Activity.GetUnlockType());
 			switch (id)
 			{
 			case 2001:

@@ -80,7 +80,7 @@ namespace ActivityList
 			}
 			for (int i = 0; i < list.Count; i++)
 			{
-				if (GameGlobals.abht().GetLocalPlayerState().wdl(list[i].FunctionId) && list[i].GetUnlockType() != ActivityListModel.UnlockType)
+				if (GameGlobals.abht().GetLocalPlayerState().IsActivityAvailable(list[i].FunctionId) && list[i].GetUnlockType() != ActivityListModel.UnlockType)
 				{
 					list2.Add(new ActivityEntry(list[i], true));
 				}
@@ -104,7 +104,7 @@ namespace ActivityList
 			List<FunctionInfo> list2 = new List<FunctionInfo>();
 			for (int i = 0; i < list.Count; i++)
 			{
-				if (GameGlobals.abht().GetLocalPlayerState().wdl(list[i].FunctionId) && list[i].GetUnlockType() != ActivityListModel.UnlockType)
+				if (GameGlobals.abht().GetLocalPlayerState().IsActivityAvailable(list[i].FunctionId) && list[i].GetUnlockType() != ActivityListModel.UnlockType)
 				{
 					// Function 4001 is always listed as active once unlocked, skipping the fzq
 					// check.

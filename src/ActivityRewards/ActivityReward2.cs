@@ -261,7 +261,7 @@ namespace ActivityRewards
 			ActivityData activity = GameGlobals.abht().GetDataManager().vlx().GetItem(id).urv;
 			// Sign-in date comes from player state key 10201 in yyyy-MM-dd form; the activity's
 			// flags give the day offset from it.
-			DateTime signIn = DateTime.ParseExact(GameGlobals.abht().GetLocalPlayerState().wbd["10201"], "yyyy-MM-dd", null);
+			DateTime signIn = DateTime.ParseExact(GameGlobals.abht().GetLocalPlayerState().TextOverrides["10201"], "yyyy-MM-dd", null);
 			DateTime openTime = signIn.AddDays(activity.GetFlags());
 			DateTime now = GameHelpers.GetCurrentServerTime();
 			DateTime today = new DateTime(now.Year, now.Month, now.Day);
@@ -279,7 +279,7 @@ namespace ActivityRewards
 				return false;
 
 			ActivityData activity = GameGlobals.abht().GetDataManager().vlx().GetItem(id).urv;
-			DateTime signIn = DateTime.ParseExact(GameGlobals.abht().GetLocalPlayerState().wbd["10201"], "yyyy-MM-dd", null);
+			DateTime signIn = DateTime.ParseExact(GameGlobals.abht().GetLocalPlayerState().TextOverrides["10201"], "yyyy-MM-dd", null);
 			DateTime now = GameHelpers.GetCurrentServerTime();
 			DateTime today = new DateTime(now.Year, now.Month, now.Day);
 			// Activities with a day offset, or with no start time, are available only on the

@@ -57,7 +57,7 @@ namespace AuctionModel
             		geb ( ItemCountText , App.GameGlobals.abht().GetDataManager().vle().GetItem ( itemId ).Value.aekg ( ).ToString ());
       // The initial button state follows hdo(). Refresh may override BuyEnabled afterwards through
       // SetButtonsEnabled.
-      if ( App.GameGlobals.abht().GetLocalPlayerState().wau.hdo()==true)
+      if ( App.GameGlobals.abht().GetLocalPlayerState().Cards.hdo()==true)
       {
        	geb ( BuyEnabled , true);
        	geb ( SecondaryButtonEnabled , true);

@@ -94,7 +94,7 @@ namespace AuctionView2
 				purchases.Clear() ;
 				// Replaces the list reference with the one from hdk(). The Clear on the previous
 				// line acts on the old list, not the new one.
-				purchases=App.GameGlobals.abht().GetLocalPlayerState().wau.hdk();
+				purchases=App.GameGlobals.abht().GetLocalPlayerState().Cards.hdk();
 				auctionItems.Clear() ;
 				for ( int i=0; i<purchases.Count ;i++)
 				{
@@ -103,7 +103,7 @@ namespace AuctionView2
 				// When hdo() is false, the first lot is auto-selected if there is one. With an
 				// empty list, no selection is made and the item detail fields keep their previous
 				// values.
-				if ( App.GameGlobals.abht().GetLocalPlayerState().wau.hdo() == false)
+				if ( App.GameGlobals.abht().GetLocalPlayerState().Cards.hdo() == false)
 					{
 						if ( auctionItems.Count > 0 )
 						{
@@ -112,7 +112,7 @@ namespace AuctionView2
 						geb (BuyVisibility,App2.GuiCore.Visibility.Hidden);
 						geb (GoodsVisibility,App2.GuiCore.Visibility.Visible);
 						geb (NextTimeText, App.Text2.ColorPalette.YellowColor + App.GameGlobals.abht().GetCurrentUserData().Translate("jingbao-xiayilunlengqueshijian", false));
-						remainingSeconds= App.GameGlobals.abht().GetLocalPlayerState().wau.hdn();
+						remainingSeconds= App.GameGlobals.abht().GetLocalPlayerState().Cards.hdn();
 						// Whole minutes only, because integer division truncates. For example, 179
 						// seconds shows as 2.
 						geb ( TimeText, App.Text2.ColorPalette.GreenColor  + (remainingSeconds/60) + App.GameGlobals.abht().GetCurrentUserData().Translate("unit-fen", false));
@@ -133,7 +133,7 @@ namespace AuctionView2
 							// In this branch, no lot in the list can be selected.
 							App.Items2.ItemsControl .SetCanSelect( auctionItems[i] , false );
 						}
-						remainingSeconds= App.GameGlobals.abht().GetLocalPlayerState().wau.hdm();
+						remainingSeconds= App.GameGlobals.abht().GetLocalPlayerState().Cards.hdm();
 						geb ( TimeText, App.Text2.ColorPalette.GreenColor + (remainingSeconds/60) + App.GameGlobals.abht().GetCurrentUserData().Translate("unit-fen", false));
 						UpdateListHeight () ;
 						geb ( HeightValue, listHeight) ;
@@ -190,7 +190,7 @@ namespace AuctionView2
 		/// </summary>
 		public void UpdateListHeight ()
 		{
-			int i = App.GameGlobals.abht().GetLocalPlayerState().wau.hdl();
+			int i = App.GameGlobals.abht().GetLocalPlayerState().Cards.hdl();
 			switch ( i )
 				{
 					case 0:

@@ -143,7 +143,7 @@ namespace Compound
             DefaultSlot = 0;
 
             bagText = GameGlobals.abht().GetCurrentUserData().vcj("daoju-beibao");
-            mergeItems = GameGlobals.abht().GetLocalPlayerState().wdt(new GameConstants2.ItemType[] { GameConstants2.ItemType.IT_Merge });
+            mergeItems = GameGlobals.abht().GetLocalPlayerState().GetSortedItemsByType(new GameConstants2.ItemType[] { GameConstants2.ItemType.IT_Merge });
 
             // Coming back from the equipment choose screen restores its slot, holder and name
             // before the grid is rebuilt.
@@ -168,7 +168,7 @@ namespace Compound
         private void _getDataOnce(ArmyEvent eventObject)
         {
             mergeItems.Clear();
-            mergeItems = GameGlobals.abht().GetLocalPlayerState().wdt(new GameConstants2.ItemType[] { GameConstants2.ItemType.IT_Merge });
+            mergeItems = GameGlobals.abht().GetLocalPlayerState().GetSortedItemsByType(new GameConstants2.ItemType[] { GameConstants2.ItemType.IT_Merge });
 
             if (EquipmentChooseViewModel.BackCompoundRequested)
             {
@@ -240,7 +240,7 @@ namespace Compound
 
                                 RoleIds = GetRoleIds();
 
-                                bagEquips = GameGlobals.abht().GetLocalPlayerState().wdp(SelfJob);
+                                bagEquips = GameGlobals.abht().GetLocalPlayerState().GetEquipmentsById(SelfJob);
 
                                 BuildChooseEquipList();
 
@@ -843,7 +843,7 @@ namespace Compound
             {
                 GameGlobals.abht().GetGuiManager().acsz(PendingX, PendingY);
 
-                this.mergeItems = GameGlobals.abht().GetLocalPlayerState().wdt(new GameConstants2.ItemType[]
+                this.mergeItems = GameGlobals.abht().GetLocalPlayerState().GetSortedItemsByType(new GameConstants2.ItemType[]
                     {
                         GameConstants2.ItemType.IT_Merge
                     });

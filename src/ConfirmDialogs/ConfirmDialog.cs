@@ -190,7 +190,7 @@ namespace ConfirmDialogs
             if (!m_bHaveCost) return;
             // Sends the cost id, the amount and the current checkbox state captured in
             // OnPropertyChanged.
-            GameGlobals.abht().GetLocalPlayerState().vzz.prw(m_iCostId, m_iCostRmb, m_bType);
+            GameGlobals.abht().GetLocalPlayerState().Social.prw(m_iCostId, m_iCostRmb, m_bType);
         }
 
         // 成员函数

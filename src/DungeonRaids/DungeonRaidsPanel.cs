@@ -54,7 +54,7 @@ namespace DungeonRaids
         }
         public void BugHp(global::Controls.StateButton btn)
         {
-            App.GameGlobals.abht().GetLocalPlayerState().wds();
+            App.GameGlobals.abht().GetLocalPlayerState().BuyActivityTickets();
         }
         /// <summary>
         /// Elite difficulty always sends a count of 1 with the last argument 1. Otherwise, a

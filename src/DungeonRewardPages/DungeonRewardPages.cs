@@ -142,10 +142,10 @@ namespace DungeonRewardPages
 			if (GameGlobals.abht().GetGameFlow().acau())
 			{
 				// The shown level is one above the stored value at key 1001.
-				geb(Text, LocaleHelper.FormatPlaceholders(d.Localize("chengzhangboss-shengjishuoming"), new object[] { "Lv", (GameGlobals.abht().GetLocalPlayerState().vyj[1001] + 1).ToString() }));
+				geb(Text, LocaleHelper.FormatPlaceholders(d.Localize("chengzhangboss-shengjishuoming"), new object[] { "Lv", (GameGlobals.abht().GetLocalPlayerState().ExtraCounters[1001] + 1).ToString() }));
 				return;
 			}
-			if (GameGlobals.abht().GetLocalPlayerState().waf.pmo())
+			if (GameGlobals.abht().GetLocalPlayerState().Quests.pmo())
 			{
 				// The same percentage a appears twice, as completion in orange and as reward bonus
 				// in green.
@@ -156,7 +156,7 @@ namespace DungeonRewardPages
 				if (GameGlobals.abht().Dungeon.rwq())
 				{
 					string txt = c;
-					c = txt + "\n" + d.Localize("fuben-pingfen") + GameGlobals.abht().GetLocalPlayerState().waf.pnb();
+					c = txt + "\n" + d.Localize("fuben-pingfen") + GameGlobals.abht().GetLocalPlayerState().Quests.pnb();
 					geb(Text, c);
 					return;
 				}

@@ -62,7 +62,7 @@ namespace DungeonWindow
 			{
 				// A sweep is offered only when the fast-explore function is unlocked and the wdw
 				// check passes for this scene; otherwise the stage is entered directly.
-				if (GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_FASTEXPLORE) && GameGlobals.abht().GetLocalPlayerState().wdw(sceneID))
+				if (GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_FASTEXPLORE) && GameGlobals.abht().GetLocalPlayerState().IsSceneUnlocked(sceneID))
 				{
 					BaseWindow box = GameGlobals.abht().GetGuiManager()
 						.OpenMessageBoxWithButtons(
@@ -97,7 +97,7 @@ namespace DungeonWindow
 				EnterScene(sceneID);
 				return;
 			}
-			List<Pair2> records = GameGlobals.abht().GetLocalPlayerState().wat.anan();
+			List<Pair2> records = GameGlobals.abht().GetLocalPlayerState().Achievements.anan();
 			Pair2 record = records.Find(delegate(Pair2 en)
 			{
 				return en.First() == sceneID;
@@ -157,16 +157,16 @@ namespace DungeonWindow
 		{
 			// Free bag space must be above 10; otherwise the bag prompt opens and the window
 			// closes.
-			if (GameGlobals.abht().GetLocalPlayerState().wdj() > 10)
+			if (GameGlobals.abht().GetLocalPlayerState().GetFreeBagSlots() > 10)
 			{
 				GameConstants2.InstanceType instanceType = (DataContext as DungeonPanel).mode;
 				// Entry needs 5 stamina for normal stages and 10 for elite ones; when short, the
 				// wds call runs instead of the scene request.
 				int num = instanceType == GameConstants2.InstanceType.Normal ? 5 : 10;
-				int num2 = GameGlobals.abht().GetLocalPlayerState().wbx();
+				int num2 = GameGlobals.abht().GetLocalPlayerState().SyncVersion();
 				if (num > num2)
 				{
-					GameGlobals.abht().GetLocalPlayerState().wds();
+					GameGlobals.abht().GetLocalPlayerState().BuyActivityTickets();
 					return;
 				}
 				RequestSender.GetInstance().SendChangeScene(a);
@@ -253,13 +253,13 @@ namespace DungeonWindow
 
 		public void BugHp(StateButton btn)
 		{
-			GameGlobals.abht().GetLocalPlayerState().wds();
+			GameGlobals.abht().GetLocalPlayerState().BuyActivityTickets();
 		}
 
 		public void ClickChongZhi(StateButton btn)
 		{
 			int page = (DataContext as DungeonPanel).eliteSuitIndex;
-			int num = GameGlobals.abht().GetLocalPlayerState().wat.anau();
+			int num = GameGlobals.abht().GetLocalPlayerState().Achievements.anau();
 			int num2 = GameHelpers.GetClampedCost(num);
 			GameGlobals.abht().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.prk, num2, delegate
 			{
@@ -280,7 +280,7 @@ namespace DungeonWindow
 			int num2 = page * 5 - 1;
 			for (int i = first; i <= num2 && i < list.Count; i++)
 			{
-				if (GameGlobals.abht().GetLocalPlayerState().wdw(list[i].ID))
+				if (GameGlobals.abht().GetLocalPlayerState().IsSceneUnlocked(list[i].ID))
 				{
 					sceneIDs.Add(list[i].ID);
 				}

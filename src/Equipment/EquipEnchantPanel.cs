@@ -661,7 +661,7 @@ namespace Equipment
             int compoundCount = 0;
             foreach (CharacterViewModel character in characterList)
             {
-                if (GameGlobals.abht().GetLocalPlayerState().wee(character.characterData.itemId))
+                if (GameGlobals.abht().GetLocalPlayerState().IsWeaponUpgradeable(character.characterData.itemId))
                 {
                     character.SetCompoundIconVisibility(Visibility.Visible);
                     compoundCount++;
@@ -1205,7 +1205,7 @@ namespace Equipment
         {
             if (isNewSystem == false)
             {
-                foreach (ValueRange range in GameGlobals.abht().GetLocalPlayerState().vyx)
+                foreach (ValueRange range in GameGlobals.abht().GetLocalPlayerState().EquipSlots)
                 {
                     if (range.GetMin() == level)
                     {
@@ -1277,7 +1277,7 @@ namespace Equipment
             if (itemType == Defs.ItemType.IT_Equipment)
             {
                 bagItem.SetSelectedLevel(bagSlot.slot);
-                foreach (EquipSlot2 equipSlot in GameGlobals.abht().GetLocalPlayerState().vyt)
+                foreach (EquipSlot2 equipSlot in GameGlobals.abht().GetLocalPlayerState().EquipmentList)
                 {
                     if (equipSlot.equipIndex == bagItem.GetSelectedLevel())
                     {
@@ -1517,7 +1517,7 @@ namespace Equipment
             {
                 foreach (LoadoutEntry entry in GameGlobals.abht().GetLocalPlayerState().vyw[dataIndex].GetEntries())
                 {
-                    foreach (EquipSlot2 equipSlot in GameGlobals.abht().GetLocalPlayerState().vyt)
+                    foreach (EquipSlot2 equipSlot in GameGlobals.abht().GetLocalPlayerState().EquipmentList)
                     {
                         // Loadout entries point at equipped items by equipIndex. Each matching
                         // equip slot yields a slot item whose requiredLevel is the loadout
@@ -1769,7 +1769,7 @@ namespace Equipment
         private void RefreshArmorAttributes(EquipmentTemplate template)
         {
             armorAttributeList.Clear();
-            int enchantItemId = GameGlobals.abht().GetLocalPlayerState().wcw(SelectedArmor.GetSelectedIndex());
+            int enchantItemId = GameGlobals.abht().GetLocalPlayerState().GetPartnerItemId(SelectedArmor.GetSelectedIndex());
             string enchantName = "";
             if (enchantItemId != -1)
             {
@@ -1786,15 +1786,15 @@ namespace Equipment
 
             if (template.GetAttr1Type() != Defs.AttrType.EXTATTR_NONE)
             {
-                int enhanceLevel = GameGlobals.abht().GetLocalPlayerState().wcm((int) template.GetEquipSlot());
+                int enhanceLevel = GameGlobals.abht().GetLocalPlayerState().GetEquipSlotLevel((int) template.GetEquipSlot());
                 string addAttr = "";
                 // The enhance bonus is the attribute times the level multiplier plus a flat value,
                 // truncated. For example, 100 × 0.15 + 3 gives " (+18)".
                 if (enhanceLevel > 0)
                 {
                     addAttr = ColorPalette.GreenColor + " (+" +
-                              (int) (template.attr1 * GameGlobals.abht().GetLocalPlayerState().wcn(enhanceLevel, (int) template.GetEquipSlot()) +
-                                     GameGlobals.abht().GetLocalPlayerState().wco(enhanceLevel, (int) template.GetEquipSlot())) + ")";
+                              (int) (template.attr1 * GameGlobals.abht().GetLocalPlayerState().GetItemPrimaryStat(enhanceLevel, (int) template.GetEquipSlot()) +
+                                     GameGlobals.abht().GetLocalPlayerState().GetItemSecondaryStat(enhanceLevel, (int) template.GetEquipSlot())) + ")";
                 }
 
                 label = new StatLabel(GameGlobals.abht().GetDataManager().vje().vcj(template.GetAttr1Type().ToString()),
@@ -1804,13 +1804,13 @@ namespace Equipment
 
             if (template.GetAttr2Type() != Defs.AttrType.EXTATTR_NONE)
             {
-                int enhanceLevel = GameGlobals.abht().GetLocalPlayerState().wcm((int) template.GetEquipSlot());
+                int enhanceLevel = GameGlobals.abht().GetLocalPlayerState().GetEquipSlotLevel((int) template.GetEquipSlot());
                 string addAttr = "";
                 if (enhanceLevel > 0)
                 {
                     addAttr = ColorPalette.GreenColor + " (+" +
-                              (int) (template.attr2 * GameGlobals.abht().GetLocalPlayerState().wcn(enhanceLevel, (int) template.GetEquipSlot()) +
-                                     GameGlobals.abht().GetLocalPlayerState().wco(enhanceLevel, (int) template.GetEquipSlot())) + ")";
+                              (int) (template.attr2 * GameGlobals.abht().GetLocalPlayerState().GetItemPrimaryStat(enhanceLevel, (int) template.GetEquipSlot()) +
+                                     GameGlobals.abht().GetLocalPlayerState().GetItemSecondaryStat(enhanceLevel, (int) template.GetEquipSlot())) + ")";
                 }
 
                 label = new StatLabel(GameGlobals.abht().GetDataManager().vje().vcj(template.GetAttr2Type().ToString()),
@@ -1829,7 +1829,7 @@ namespace Equipment
 
             // Only the container whose slot count equals the selected index supplies enchant
             // attributes. The first match ends the search.
-            foreach (ItemContainer container in GameGlobals.abht().GetLocalPlayerState().vyy)
+            foreach (ItemContainer container in GameGlobals.abht().GetLocalPlayerState().EnchantList)
             {
                 if (container.GetSlotCount() == SelectedArmor.GetSelectedIndex())
                 {
@@ -1851,7 +1851,7 @@ namespace Equipment
             armorAttributeList.Add(label);
 
             List<ItemRef<UnitConfig>> suits = GameGlobals.abht().GetDataManager().vin().uvj(template.GetStat1());
-            int wearCount = GameGlobals.abht().GetLocalPlayerState().wcx(SelectedCharacter.characterData.itemId, template.GetStat1());
+            int wearCount = GameGlobals.abht().GetLocalPlayerState().CountAffinityEquipments(SelectedCharacter.characterData.itemId, template.GetStat1());
             foreach (ItemRef<UnitConfig> suit in suits)
             {
                 string countText = LocaleHelper.FormatPlaceholders(
@@ -2014,7 +2014,7 @@ namespace Equipment
             {
                 RequestSender.GetInstance().SendQuadRequest(GameGlobals.abht().GetNetManager().wwi(),
                     SelectedCharacter.characterData.itemId,
-                    GameGlobals.abht().GetLocalPlayerState().vyv.equipIndex, 1);
+                    GameGlobals.abht().GetLocalPlayerState().SelectedEquipment.equipIndex, 1);
                 panel.HasInvalidCompound = false;
             }
         }

@@ -110,7 +110,7 @@ namespace HeroDungeons
             System.Action<ArmyEvents.ArmyEvent> heroEnterHandler = null;
             Game.Client.RequestSender.GetInstance().SendIdRequestI(HeroDungeonId);
             Game.Client.RequestSender.GetInstance().SendIdRequestAB(HeroDungeonId);
-            heroDungeonModel = App.GameGlobals.abht().GetLocalPlayerState().waf;
+            heroDungeonModel = App.GameGlobals.abht().GetLocalPlayerState().Quests;
             heroDungeonModel.RefreshSlots();
             LoadDungeonInfo();
             subscriptions = new App.Events.Groups.SubscriptionGroup();
@@ -146,7 +146,7 @@ namespace HeroDungeons
         }
         private void OnArmyBattleMsg(ArmyEvents.ArmyEvent evt)
         {
-            geb(ArmyBattleMsg, App.GameGlobals.abht().GetLocalPlayerState().wan.hcl(HeroDungeonId));
+            geb(ArmyBattleMsg, App.GameGlobals.abht().GetLocalPlayerState().Guild.hcl(HeroDungeonId));
         }
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace HeroDungeons
         /// </summary>
         private void OnVitChanged(ArmyEvents.ArmyEvent evt)
         {
-            float vit = App.GameGlobals.abht().GetLocalPlayerState().wbx();
+            float vit = App.GameGlobals.abht().GetLocalPlayerState().SyncVersion();
             geb(Tili, vit / 120f);
             geb(TextTiLi, (int)vit + "/" + 120);
         }

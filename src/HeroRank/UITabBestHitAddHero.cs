@@ -146,7 +146,7 @@ namespace HeroRankViews
         /// </summary>
         public void LoadVideoRecords()
         {
-            List<NoteRecord> records = GameGlobals.abht().GetLocalPlayerState().wal.gaf;
+            List<NoteRecord> records = GameGlobals.abht().GetLocalPlayerState().Debt.gaf;
             this.mVideoRecords.Clear();
             // Walks from Count - 1 down to 0. A list of 3 gives items for indices 2, 1 and 0.
             for (int i = records.Count - 1; i >= 0; i--)
@@ -175,7 +175,7 @@ namespace HeroRankViews
         /// </summary>
         public void LoadRankPages()
         {
-            this.rankInfo = GameGlobals.abht().GetLocalPlayerState().wal.gae;
+            this.rankInfo = GameGlobals.abht().GetLocalPlayerState().Debt.gae;
             this.CreateReward();
         }
 

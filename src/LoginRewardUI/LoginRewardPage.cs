@@ -74,7 +74,7 @@ namespace LoginRewardUI
             int curDay;
             // Rewards are only claimed when the value from wdj() is at least the pending day
             // count; otherwise a message box offers to open the bag instead.
-            if (GameGlobals.abht().GetLocalPlayerState().wdj() >= this.viewModel.pendingDays)
+            if (GameGlobals.abht().GetLocalPlayerState().GetFreeBagSlots() >= this.viewModel.pendingDays)
             {
                 this.rewardObjects.Clear();
                 for (curDay = 0; curDay < this.viewModel.pendingDays; curDay++)

@@ -93,8 +93,8 @@ namespace LoginRewardViewModels
         {
             this.needsRefresh = true;
             this.dayItems.Clear();
-            this.claimedDays = GameGlobals.abht().GetLocalPlayerState().wba.Number;
-            int number = GameGlobals.abht().GetLocalPlayerState().wba.jkv();
+            this.claimedDays = GameGlobals.abht().GetLocalPlayerState().Signin.Number;
+            int number = GameGlobals.abht().GetLocalPlayerState().Signin.jkv();
             // pendingDays is the gap between the total from jkv() and the claimed count; zero or
             // less turns off the highlight and the claim effect.
             this.pendingDays = number - this.claimedDays;

@@ -70,14 +70,14 @@ namespace Mail
             // Records that reached the player state before this object existed. Each is handled
             // like a live mail, and the list is then cleared so the same record is not replayed by
             // the next MailManager.
-            List<PropertiesRecord> pending = GameGlobals.abht().GetLocalPlayerState().wbg;
+            List<PropertiesRecord> pending = GameGlobals.abht().GetLocalPlayerState().PendingMessages;
             if (pending != null)
             {
                 foreach (PropertiesRecord record in pending)
                 {
                     onRecivedYouJian(record);
                 }
-                GameGlobals.abht().GetLocalPlayerState().wbg.Clear();
+                GameGlobals.abht().GetLocalPlayerState().PendingMessages.Clear();
             }
         }
         /// <summary>

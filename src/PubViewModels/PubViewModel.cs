@@ -64,7 +64,7 @@ namespace PubViewModels
         #region 方法
         public void RefreshPubItems()
         {
-            this.roomInfo = GameGlobals.abht().GetLocalPlayerState().wav.jnc();
+            this.roomInfo = GameGlobals.abht().GetLocalPlayerState().Pets.jnc();
             this.pubItems.Clear();
             int index = 0;
             while (index < this.roomInfo.get_Rooms().Count)

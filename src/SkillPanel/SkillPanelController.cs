@@ -381,7 +381,7 @@ namespace SkillPanel
 			geb(Money, GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.MONEY].ToString());
 			geb(RMB, GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.RMB].ToString());
 			geb(PotentialMoney, GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.POTENTIAL].ToString());
-			geb(AdvanceRune, GameGlobals.abht().GetLocalPlayerState().wby().ToString());
+			geb(AdvanceRune, GameGlobals.abht().GetLocalPlayerState().GetSpecialCurrencyAmount().ToString());
 		}
 
 		/// <summary>
@@ -441,16 +441,16 @@ namespace SkillPanel
 			foreach (CharacterViewModel item5 in characterList)
 			{
 				int num2 = 0;
-				if (GameGlobals.abht().GetLocalPlayerState().vys != null && GameGlobals.abht().GetLocalPlayerState().vys.Count > 0)
+				if (GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings != null && GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings.Count > 0)
 				{
-					foreach (Position3 item6 in GameGlobals.abht().GetLocalPlayerState().vys)
+					foreach (Position3 item6 in GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings)
 					{
 						if (item6.GetX() == item5.characterData.itemId)
 						{
 							item5.UpdateCharacterInfo(item5.characterData.itemId, item6.GetY());
 							break;
 						}
-						if (num2 == GameGlobals.abht().GetLocalPlayerState().vys.Count - 1)
+						if (num2 == GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings.Count - 1)
 						{
 							item5.UpdateCharacterInfo(item5.characterData.itemId, -1);
 						}
@@ -542,7 +542,7 @@ namespace SkillPanel
 		/// </summary>
 		private void RefreshChosenSkills()
 		{
-			foreach (Position3 item in GameGlobals.abht().GetLocalPlayerState().vys)
+			foreach (Position3 item in GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings)
 			{
 				for (int i = 0; i < skillItemList.Count; i++)
 				{
@@ -583,7 +583,7 @@ namespace SkillPanel
 				// skill's dropId so the next loop does not add it a second time.
 				if (CurrentTab == SkillPanel2.TabType.Activity)
 				{
-					foreach (Position3 item in GameGlobals.abht().GetLocalPlayerState().vys)
+					foreach (Position3 item in GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings)
 					{
 						if (SelectedCharacter.characterData.itemId != item.GetX())
 						{
@@ -886,7 +886,7 @@ namespace SkillPanel
 			}
 			else
 			{
-				geb(SkillEffect, LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetDataManager().vje().vcj("jineng-shengjixiaoguo"), "xiaoguo", GameGlobals.abht().GetLocalPlayerState().wdg(SelectedSkill.skillData.dropId, SelectedSkill.skillData.minCount)));
+				geb(SkillEffect, LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetDataManager().vje().vcj("jineng-shengjixiaoguo"), "xiaoguo", GameGlobals.abht().GetLocalPlayerState().BuildSkillDescription(SelectedSkill.skillData.dropId, SelectedSkill.skillData.minCount)));
 			}
 			if (CurrentTab == SkillPanel2.TabType.Activity)
 			{

@@ -57,7 +57,7 @@ namespace SoulModels
 
         private void OnVitalityChanged(ArmyEvent e)
         {
-            float num = GameGlobals.abht().GetLocalPlayerState().wbx();
+            float num = GameGlobals.abht().GetLocalPlayerState().SyncVersion();
             // The gauge is scaled to a cap of 120. For example, 90 stamina gives a fill of 0.75
             // and the text "90/120". Stamina above 120 overfills the gauge.
             this.geb(Curtili, num / 120f);

@@ -27,7 +27,7 @@ namespace SoulPages
 
         public void BugHp(global::Controls.StateButton btn)
         {
-            GameGlobals.abht().GetLocalPlayerState().wds();
+            GameGlobals.abht().GetLocalPlayerState().BuyActivityTickets();
         }
 
         /// <summary>

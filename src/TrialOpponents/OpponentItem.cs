@@ -46,7 +46,7 @@ namespace TrialOpponents
 				text = "Boss";
 				text2 = "shilianzhan-shoudai";
 				// Equal values count as green.
-				if (GameGlobals.abht().GetLocalPlayerState().war < character.Experience())
+				if (GameGlobals.abht().GetLocalPlayerState().PlayRounds < character.Experience())
 				{
 					text3 = ColorPalette.RedColor + character.Experience().ToString();
 				}

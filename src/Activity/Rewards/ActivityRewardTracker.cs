@@ -31,7 +31,7 @@ namespace Activity.Rewards
 			this.Rank = new dy.brs(ranking.rank, ranking.get_Points(), ranking.get_Entries());
 			if (this.GetRemaining() > 0)
 			{
-				GameGlobals.abht().GetLocalPlayerState().vzg = true;
+				GameGlobals.abht().GetLocalPlayerState().PendingDebtNotice = true;
 			}
 		}
 

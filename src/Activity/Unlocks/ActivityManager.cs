@@ -146,7 +146,7 @@ namespace Activity.Unlocks
 		public bool CanEnter(int activityId, int day, int time)
 		{
 			// The return value of this lookup is discarded; IsOpenAt repeats it.
-			GameGlobals.abht().GetLocalPlayerState().waz.hjn(activityId);
+			GameGlobals.abht().GetLocalPlayerState().Invites.hjn(activityId);
 			bool open = this.IsOpenAt(activityId, day, time);
 			if (!open)
 			{
@@ -185,7 +185,7 @@ namespace Activity.Unlocks
 		/// </summary>
 		private bool IsOpenAt(int activityId, int day, int time)
 		{
-			EquipmentMessage config = GameGlobals.abht().GetLocalPlayerState().waz.hjn(activityId);
+			EquipmentMessage config = GameGlobals.abht().GetLocalPlayerState().Invites.hjn(activityId);
 			List<int> days = GameHelpers.SplitDigits(config.GetBonus());
 			if (days.FindIndex((int value) => value == day) == -1)
 			{

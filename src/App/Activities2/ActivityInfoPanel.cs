@@ -102,7 +102,7 @@ namespace App.Activities2
 			}));
 			// Only the first pack can show the free label, when the player's state equals
 			// freeStateValue; the other two always show a price.
-			if (GameGlobals.abht().GetLocalPlayerState().wak == this.freeStateValue)
+			if (GameGlobals.abht().GetLocalPlayerState().Rating == this.freeStateValue)
 			{
 				this.geb(ActivityInfoPanel.YinBiCostRMB, localizer.Localize("longgongxunbao-22"));
 			}

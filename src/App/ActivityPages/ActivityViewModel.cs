@@ -53,7 +53,7 @@ namespace App.ActivityPages
 			List<FunctionInfo> list = GameGlobals.abht().GetDataManager().vkv().vaq();
 			foreach (FunctionInfo item in list)
 			{
-				if (GameGlobals.abht().GetLocalPlayerState().wdm(item.FunctionId))
+				if (GameGlobals.abht().GetLocalPlayerState().CanEnterActivity(item.FunctionId))
 				{
 					activityIds.Add(item.FunctionId);
 				}
@@ -70,13 +70,13 @@ namespace App.ActivityPages
 			List<FunctionInfo> list2 = GameGlobals.abht().GetDataManager().vkv().vap();
 			foreach (FunctionInfo item2 in list2)
 			{
-				if (GameGlobals.abht().GetLocalPlayerState().wdn(item2.FunctionId) != 0)
+				if (GameGlobals.abht().GetLocalPlayerState().GetActivityRemainingCount(item2.FunctionId) != 0)
 				{
 					activityIds.Add(item2.FunctionId);
 				}
 				// 6009 is added right after 6006 whenever its own state is nonzero, independent of
 				// 6006's.
-				if (item2.FunctionId == 6006 && GameGlobals.abht().GetLocalPlayerState().wdn(6009) != 0)
+				if (item2.FunctionId == 6006 && GameGlobals.abht().GetLocalPlayerState().GetActivityRemainingCount(6009) != 0)
 				{
 					activityIds.Add(6009);
 				}

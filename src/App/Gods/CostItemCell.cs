@@ -226,7 +226,7 @@ namespace App.Gods
             int itemCount1 = 0;
             if (GameHelpers.IsPartnerId(type))
             {
-                itemCount1 = GameGlobals.abht().GetLocalPlayerState().wdd(type);
+                itemCount1 = GameGlobals.abht().GetLocalPlayerState().GetBagCount(type);
             }
             else
             {

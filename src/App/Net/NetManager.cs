@@ -41,7 +41,7 @@ namespace App.Net
 
         private IEnumerator ReconnectLoop()
         {
-            if (!App.GameGlobals.abht().GetLocalPlayerState().wbb)
+            if (!App.GameGlobals.abht().GetLocalPlayerState().AutoSyncEnabled)
             {
                 App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetRealDisconnect);
                 yield break;

@@ -108,7 +108,7 @@ namespace App.Partners2 {
             PartnerItemViewModel.PartnerIdFilter g = new PartnerItemViewModel.PartnerIdFilter();
             g.roldID = b;
             c = App.GameGlobals.abht().GetCurrentUserData();
-            d = App.GameGlobals.abht().GetLocalPlayerState().vys;
+            d = App.GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings;
             e = d.Find (new System.Predicate<App.Player.Position.Position3>(g.MatchesRoleId));
             if (e != null) {
                 f = App.GameGlobals.abht().GetDataManager().vja().GetItem(e.GetY());

@@ -185,7 +185,7 @@ namespace App.Partners3
 		{
 			partnerItems.Clear();
 			List<PlayerProfile2> val = new List<PlayerProfile2>();
-			List<PlayerProfile2> item = GameGlobals.abht().GetLocalPlayerState().wbv();
+			List<PlayerProfile2> item = GameGlobals.abht().GetLocalPlayerState().GetIdlePartners();
 			List<PlayerProfile2> item2 = new List<PlayerProfile2>();
 			List<PlayerProfile2> item3 = new List<PlayerProfile2>();
 			foreach (PlayerProfile2 i in item)
@@ -284,7 +284,7 @@ namespace App.Partners3
 				if (item != null)
 				{
 					SelectPartner(item.Partner.partnerId);
-					GameGlobals.abht().GetLocalPlayerState().wea(item.Partner.partnerId);
+					GameGlobals.abht().GetLocalPlayerState().RemoveActivePartner(item.Partner.partnerId);
 					item.HideNewBadge();
 				}
 			}
@@ -299,7 +299,7 @@ namespace App.Partners3
 			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
 			HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(SelectedPartnerId)
 				.Value;
-			Dictionary<WalletType, int> wallets = GameGlobals.abht().GetLocalPlayerState().vyi;
+			Dictionary<WalletType, int> wallets = GameGlobals.abht().GetLocalPlayerState().Wallets;
 			string text = ColorPalette.RedColor;
 			if (wallets.ContainsKey(WalletType.PRESTIGE) && wallets[WalletType.PRESTIGE] >= hero.GetDef())
 			{
@@ -323,7 +323,7 @@ namespace App.Partners3
 			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
 			HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(SelectedPartnerId)
 				.Value;
-			Dictionary<WalletType, int> wallets = GameGlobals.abht().GetLocalPlayerState().vyi;
+			Dictionary<WalletType, int> wallets = GameGlobals.abht().GetLocalPlayerState().Wallets;
 			ObservableList<IconLabel> needList = new ObservableList<IconLabel>();
 			if (hero.money > 0)
 			{
@@ -395,7 +395,7 @@ namespace App.Partners3
 		{
 			HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(SelectedPartnerId)
 				.Value;
-			List<RewardEntry> list = GameGlobals.abht().GetLocalPlayerState().wcc(hero.id);
+			List<RewardEntry> list = GameGlobals.abht().GetLocalPlayerState().GetSkillSlotsOf(hero.id);
 			if (list.Count > 0)
 			{
 				geb(ActiveIcon1, list[0].rangedItemRef.Value.icon);
@@ -413,7 +413,7 @@ namespace App.Partners3
 				geb(ActiveName2, GameGlobals.abht().GetCurrentUserData().Localize("jineng-none"));
 				geb(HaveActive2, Visibility.Hidden);
 			}
-			RewardEntry expertise = GameGlobals.abht().GetLocalPlayerState().wce(hero.id);
+			RewardEntry expertise = GameGlobals.abht().GetLocalPlayerState().FindActiveSkillSlot(hero.id);
 			if (expertise != null)
 			{
 				geb(HaveExpertise, Visibility.Visible);
@@ -425,7 +425,7 @@ namespace App.Partners3
 				geb(HaveExpertise, Visibility.Hidden);
 				geb(ExpertiseName, GameGlobals.abht().GetCurrentUserData().Localize("jineng-none"));
 			}
-			List<RewardEntry> list2 = GameGlobals.abht().GetLocalPlayerState().wcg(hero.id);
+			List<RewardEntry> list2 = GameGlobals.abht().GetLocalPlayerState().GetReserveSkillSlots(hero.id);
 			List<BindableProperty> list3 = new List<BindableProperty>
 			{
 				PassiveIcon1,

@@ -167,7 +167,7 @@ namespace App.Resources
                         OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.CRYSTAL));
                         break;
                     case ResourceTypeEnum.Vigor:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().wbx());
+                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().SyncVersion());
                         break;
                     case ResourceTypeEnum.ShengWang:
                         OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.PRESTIGE));

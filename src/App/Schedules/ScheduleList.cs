@@ -48,7 +48,7 @@ namespace App.Schedules
             // reports a count above zero for its id.
             if (_effect.GetFlags() != 0)
             {
-                int count = App.GameGlobals.abht().GetLocalPlayerState().wbi.jmr(_effect.id);
+                int count = App.GameGlobals.abht().GetLocalPlayerState().Wishes.jmr(_effect.id);
                 if (count > 0)
                 {
                     return true;

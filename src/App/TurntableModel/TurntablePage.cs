@@ -47,7 +47,7 @@ namespace App.TurntableModel
 				TurntablePage.Show4
 			};
 			// int.Parse throws if the entry is missing or not numeric.
-			int num = int.Parse(GameGlobals.abht().GetLocalPlayerState().wbd["10001"]);
+			int num = int.Parse(GameGlobals.abht().GetLocalPlayerState().TextOverrides["10001"]);
 			for (int i = 0; i < list.Count; i++)
 			{
 				this.geb(array[i], list[i].Value.name);

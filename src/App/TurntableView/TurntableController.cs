@@ -141,7 +141,7 @@ namespace App.TurntableView
 		/// </summary>
 		private void OnPageTextsChanged(ArmyEvent args)
 		{
-			string[] array = GameGlobals.abht().GetLocalPlayerState().wan.hby();
+			string[] array = GameGlobals.abht().GetLocalPlayerState().Guild.hby();
 			this.geb(TurntableController.Text1, array[0]);
 			this.geb(TurntableController.Text2, array[1]);
 			this.geb(TurntableController.Text3, array[2]);

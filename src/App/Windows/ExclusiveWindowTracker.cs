@@ -124,7 +124,7 @@ namespace App.Windows
 			}
 			// During a battle the dungeon window is not reopened and falls through to the end,
 			// which drops it from the stack.
-			if (type == typeof(DungeonWindow.DungeonWindow) && !GameGlobals.abht().GetLocalPlayerState().wae.IsBattle) {
+			if (type == typeof(DungeonWindow.DungeonWindow) && !GameGlobals.abht().GetLocalPlayerState().Notices.IsBattle) {
 				GameGlobals.abht().GetGuiManager().acro();
 				return;
 			}

@@ -1260,7 +1260,7 @@ namespace Client.Utilities
                     // no match is found, the raw id is looked up as is.
                     if (reward.itemId >= GameConstants2.qep && reward.itemId < GameConstants2.qeq)
                     {
-                        List<EquipSlot2> equips = GameGlobals.abht().GetLocalPlayerState().vyt;
+                        List<EquipSlot2> equips = GameGlobals.abht().GetLocalPlayerState().EquipmentList;
                         var equip = equips.Find(data => data.equipIndex == reward.itemId);
                         if (equip != null)
                         {
@@ -1269,7 +1269,7 @@ namespace Client.Utilities
                     }
                     else if (reward.itemId >= GameConstants2.qeq)
                     {
-                        List<ItemContainer> immortals = GameGlobals.abht().GetLocalPlayerState().vyy;
+                        List<ItemContainer> immortals = GameGlobals.abht().GetLocalPlayerState().EnchantList;
                         var immortal = immortals.Find(data => data.GetSlotCount() == reward.itemId);
                         if (immortal != null)
                         {
@@ -1287,7 +1287,7 @@ namespace Client.Utilities
             foreach (var reward in info.GetFrames())
             {
                 var type = ToWalletType(reward.GetMemberId());
-                var playerDatas = GameGlobals.abht().GetLocalPlayerState().vyi;
+                var playerDatas = GameGlobals.abht().GetLocalPlayerState().Wallets;
                 // Wallet ids pass through ToWalletType first, so unknown ids are counted against
                 // MONEY.
                 if (!playerDatas.ContainsKey(type) ||

@@ -186,7 +186,7 @@ namespace Exchange.Pages
                 // or by wallet type, never both.
                 if (GameHelpers.IsPartnerId(walletType))
                 {
-                    ownMoney1 = GameGlobals.abht().GetLocalPlayerState().wdd(walletType);
+                    ownMoney1 = GameGlobals.abht().GetLocalPlayerState().GetBagCount(walletType);
                 }
                 else
                 {
@@ -206,7 +206,7 @@ namespace Exchange.Pages
                 int ownMoney2 = 0;
                 if (GameHelpers.IsPartnerId(walletType2))
                 {
-                    ownMoney2 = GameGlobals.abht().GetLocalPlayerState().wdd(walletType2);
+                    ownMoney2 = GameGlobals.abht().GetLocalPlayerState().GetBagCount(walletType2);
                 }
                 else
                 {

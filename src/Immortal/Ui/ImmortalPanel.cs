@@ -213,7 +213,7 @@ namespace Immortal.Ui
 			this.godChangedSubscription.Handler = this.OnGodChanged;
 			this.godRefreshSubscription = EventBus.Subscribe(MessageKeys.abae);
 			this.godRefreshSubscription.Handler = this.OnGodRefreshed;
-			this.geb(ImmortalPanel.GodToken, GameGlobals.abht().GetLocalPlayerState().wdd(140014).ToString());
+			this.geb(ImmortalPanel.GodToken, GameGlobals.abht().GetLocalPlayerState().GetBagCount(140014).ToString());
 			this.geb(ImmortalPanel.CharacterItems, this.allCharacters);
 			this.geb(ImmortalPanel.CharacterSkillItems, this.pageCharacters);
 			this.geb(ImmortalPanel.ProAttribute, this.proAttributes);
@@ -862,7 +862,7 @@ namespace Immortal.Ui
 			ItemRecord item = GameGlobals.abht().GetDataManager().vjg().GetItem(num4).Value;
 			this.geb(ImmortalPanel.NeedName, ColorPalette.GetLevelColor(item.GetStat12()) + item.name);
 			int num5 = this.CurrentCharacter.CharacterInfo.Formation.GetCooldown();
-			int num6 = GameGlobals.abht().GetLocalPlayerState().wde(this.CurrentCharacter.CharacterInfo.Formation.GetCost());
+			int num6 = GameGlobals.abht().GetLocalPlayerState().CountBagItemsOfType(this.CurrentCharacter.CharacterInfo.Formation.GetCost());
 			text = ColorPalette.GreenColor;
 			if (num6 < num5)
 			{
@@ -926,7 +926,7 @@ namespace Immortal.Ui
 			// and 20 tokens are shown.
 			int num6 = 140014;
 			int num7 = num4 / 2;
-			int num8 = GameGlobals.abht().GetLocalPlayerState().wde(num6);
+			int num8 = GameGlobals.abht().GetLocalPlayerState().CountBagItemsOfType(num6);
 			num4 -= num8 * 2;
 			text = ColorPalette.GreenColor;
 			if (num8 > 0)
@@ -994,7 +994,7 @@ namespace Immortal.Ui
 		/// </summary>
 		private void OnResourceChanged(ArmyEvent a)
 		{
-			this.geb(ImmortalPanel.GodToken, GameGlobals.abht().GetLocalPlayerState().wdd(140014).ToString());
+			this.geb(ImmortalPanel.GodToken, GameGlobals.abht().GetLocalPlayerState().GetBagCount(140014).ToString());
 			this.RefreshSkillUpgrade();
 		}
 	}

@@ -77,7 +77,7 @@ namespace Npc.Shop
                 int limit = GameGlobals.abht().GetLocalPlayerState().vzy.wsl();
                 geb(ShowRefresh, GuiCore.Visibility.Visible);
                 geb(ShowCount, GuiCore.Visibility.Visible);
-                if (GameGlobals.abht().GetLocalPlayerState().vzk < limit)
+                if (GameGlobals.abht().GetLocalPlayerState().LoadStage < limit)
                 {
                     geb(IsLightLimit, true);
                     return;
@@ -161,7 +161,7 @@ namespace Npc.Shop
             {
                 string consume = localizer.LocalizeFormat("shangdian-lijishuaxin", new object[] { "Num", ColorPalette.GreenColor + RefreshCost + ColorPalette.DefaultColor });
                 int limit = GameGlobals.abht().GetLocalPlayerState().vzy.wsl();
-                int remaining = limit - GameGlobals.abht().GetLocalPlayerState().vzk;
+                int remaining = limit - GameGlobals.abht().GetLocalPlayerState().LoadStage;
                 string color = ColorPalette.GreenColor;
                 // The count turns red only at exactly zero refreshes left.
                 if (remaining == 0)
@@ -169,7 +169,7 @@ namespace Npc.Shop
                     color = ColorPalette.RedColor;
                 }
                 string countText = localizer.LocalizeFormat("shangdian-shuaxincishu", new object[] { "num", color + remaining });
-                if (GameGlobals.abht().GetLocalPlayerState().vzk < limit)
+                if (GameGlobals.abht().GetLocalPlayerState().LoadStage < limit)
                 {
                     geb(IsLightLimit, true);
                 }

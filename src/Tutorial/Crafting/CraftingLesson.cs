@@ -105,7 +105,7 @@ namespace Tutorial.Crafting
             // head slot; otherwise the lesson is marked finished.
             if(GameHelpers.IsSlotEquipped(GameDefinitions.GameConstants2.EquipSlot.Head))
             {
-                if (GameGlobals.abht().GetLocalPlayerState().wcp(GameDefinitions.GameConstants2.EquipSlot.Head))
+                if (GameGlobals.abht().GetLocalPlayerState().HasMergeableEquipment(GameDefinitions.GameConstants2.EquipSlot.Head))
                 {
                     SaveLessonStep(1);
                     SetCurrentStep(GetCurrentStep() + 1);
@@ -140,7 +140,7 @@ namespace Tutorial.Crafting
                 SetCurrentStep(-1);
                 yield break;
             }
-            if(!GameGlobals.abht().GetLocalPlayerState().wcp(GameDefinitions.GameConstants2.EquipSlot.Head))
+            if(!GameGlobals.abht().GetLocalPlayerState().HasMergeableEquipment(GameDefinitions.GameConstants2.EquipSlot.Head))
             {
                 SaveLessonStep(-1);
                 SetCurrentStep(-1);

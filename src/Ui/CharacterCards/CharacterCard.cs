@@ -134,7 +134,7 @@ namespace Ui.CharacterCards
 			if (this.CharacterInfo.Formation.afud() != 0)
 			{
 				// The count is looked up by one formation value and compared with another.
-				int value = GameGlobals.abht().GetLocalPlayerState().wdd(this.CharacterInfo.Formation.aftz());
+				int value = GameGlobals.abht().GetLocalPlayerState().GetBagCount(this.CharacterInfo.Formation.aftz());
 				if (value < this.CharacterInfo.Formation.afud())
 				{
 					flag3 = false;

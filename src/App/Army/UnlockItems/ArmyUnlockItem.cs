@@ -50,7 +50,7 @@ namespace App.Army.UnlockItems
             this.armyId = b;
             this.geb(ItemIcon, GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.icon);
             this.geb(ItemName, ColorPalette.OrangeColor + GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.name);
-            EquipmentMessage exn = GameGlobals.abht().GetLocalPlayerState().waz.hjn(b);
+            EquipmentMessage exn = GameGlobals.abht().GetLocalPlayerState().Invites.hjn(b);
             if (exn != null)
             {
                 string str;

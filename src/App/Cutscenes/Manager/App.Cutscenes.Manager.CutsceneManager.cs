@@ -162,13 +162,13 @@ namespace App.Cutscenes.Manager {
             int id = 0;
             bool alreadyPlayed = false;
             if (int.TryParse(name, out id)) {
-                if (id <= GameGlobals.abht().GetLocalPlayerState().vzw) {
+                if (id <= GameGlobals.abht().GetLocalPlayerState().ReserveA) {
                     alreadyPlayed = true;
                 }
                 else {
                     // The new highest id is stored locally and sent before the cutscene starts, so
                     // it counts as seen even if StartCutscene then returns null.
-                    GameGlobals.abht().GetLocalPlayerState().vzw = id;
+                    GameGlobals.abht().GetLocalPlayerState().ReserveA = id;
                     RequestSender.GetInstance().SendIdRequestB(id);
                 }
             }

@@ -44,7 +44,7 @@ namespace App.Partners.Items
 				geb(PartnerItem.Have, Visibility.Hidden);
 				geb(PartnerItem.Atlas, "Boss_Gray");
 			}
-			if (GameGlobals.abht().GetLocalPlayerState().web(partner.partnerId))
+			if (GameGlobals.abht().GetLocalPlayerState().IsPartnerActive(partner.partnerId))
 			{
 				geb(PartnerItem.New, Visibility.Visible);
 			}

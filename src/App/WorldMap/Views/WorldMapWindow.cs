@@ -90,7 +90,7 @@ namespace App.WorldMap.Views
             GameGlobals.abht().GetGuiManager().acqo();
             // Sets local player state 15, the same flag StartBounceIfNew and the HaveNew mark
             // read, so the "new" bounce and mark are driven by it.
-            GameGlobals.abht().GetLocalPlayerState().wej(15);
+            GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag(15);
             Release();
         }
 
@@ -362,7 +362,7 @@ namespace App.WorldMap.ViewModels
         {
             // The bounce starts only once; runningCoroutine is never cleared, so after one start
             // later calls do nothing even when the flag is clear.
-            bool hasNew = GameGlobals.abht().GetLocalPlayerState().wek(15);
+            bool hasNew = GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(15);
             if (hasNew && runningCoroutine == null)
             {
                 runningCoroutine = GameGlobals.abht().TaskManager.aclw(ActorShake(), 0u);
@@ -555,7 +555,7 @@ namespace App.WorldMap.ViewModels
             // chapter.
             if (chapterID == 1)
             {
-                bool NewElite = GameGlobals.abht().GetLocalPlayerState().wek(15);
+                bool NewElite = GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(15);
 
                 if (NewElite)
                 {

@@ -348,7 +348,7 @@ namespace Game.UI.MainHud
 			// Otherwise, a locked auto fight shows only the lock. When it is unlocked, the
 			// registered defaults apply.
 			if (GameGlobals.abht().GetGameFlow().acau() ||
-				GameGlobals.abht().GetLocalPlayerState().waf.pmo()) // 特殊副本依然隐藏.
+				GameGlobals.abht().GetLocalPlayerState().Quests.pmo()) // 特殊副本依然隐藏.
 			{
 				geb(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 				geb(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
@@ -437,7 +437,7 @@ namespace Game.UI.MainHud
 		}
 		private void UpdateMountTip(ArmyEvent notify)
         {
-			int 宝物 = GameGlobals.abht().GetLocalPlayerState().wed();
+			int 宝物 = GameGlobals.abht().GetLocalPlayerState().GetRemainingMountCapacity();
 
 			if (宝物 > 0)
             {
@@ -450,7 +450,7 @@ namespace Game.UI.MainHud
 		}
 		private void UpdatePlayerTip(ArmyEvent notify)
 		{
-			int 天赋 = GameGlobals.abht().GetLocalPlayerState().wcb();
+			int 天赋 = GameGlobals.abht().GetLocalPlayerState().GetAvailableFormationSlots();
 
 			if (GameGlobals.abht().GetLocalPlayerState().wdk(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALENT))
 			{
@@ -479,7 +479,7 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateOperateTip(ArmyEvent notify)
         {
-            if (GameGlobals.abht().GetLocalPlayerState().wbi.jmp() == false)
+            if (GameGlobals.abht().GetLocalPlayerState().Wishes.jmp() == false)
             {
                 if (limitedActivityEffect == null)
                 {
@@ -494,13 +494,13 @@ namespace Game.UI.MainHud
                     UnityEngine.Object.Destroy(limitedActivityEffect);
                 }
             }
-			var 开放或者结束 = GameGlobals.abht().GetLocalPlayerState().wbi.jmu();
+			var 开放或者结束 = GameGlobals.abht().GetLocalPlayerState().Wishes.jmu();
 			if (开放或者结束 == true)
 			{
 				geb(HaveOperateTipProperty, App2.GuiCore.Visibility.Visible);
 				geb(OperateTipProperty, "new");
 			}
-			else if (GameGlobals.abht().GetLocalPlayerState().wbi.jmp() == false)
+			else if (GameGlobals.abht().GetLocalPlayerState().Wishes.jmp() == false)
 			{
 				geb(HaveOperateTipProperty, App2.GuiCore.Visibility.Visible);
 				geb(OperateTipProperty, "hot");
@@ -587,7 +587,7 @@ namespace Game.UI.MainHud
 		}
 		private void UpdateOperateNum(ArmyEvent notify)
 		{
-			geb(OperateNumProperty, GameGlobals.abht().GetLocalPlayerState().wbi.jmm());
+			geb(OperateNumProperty, GameGlobals.abht().GetLocalPlayerState().Wishes.jmm());
 		}
 
 		/// <summary>
@@ -630,7 +630,7 @@ namespace Game.UI.MainHud
 		{
 			while (true)
 			{
-				int 冷却时间秒 = GameGlobals.abht().GetLocalPlayerState().wae.hee();
+				int 冷却时间秒 = GameGlobals.abht().GetLocalPlayerState().Notices.hee();
 				// Zero or less clears the text and hides the cooldown, so a negative value also
 				// counts as "no cooldown".
 				if (冷却时间秒 > 0)
@@ -680,7 +680,7 @@ namespace Game.UI.MainHud
 		/// </summary>
 		public void UpdateFirstCharge(ArmyEvent notify)
         {
-			int times = GameGlobals.abht().GetLocalPlayerState().wbe;
+			int times = GameGlobals.abht().GetLocalPlayerState().Revision;
 			if (times == -1 || times == 0) // 操作返回错误或者没有充值过.
 			{
 				if (GameGlobals.abht().GetGameFlow().acaq())
@@ -779,7 +779,7 @@ namespace Game.UI.MainHud
 			int num = 0;
 			for (int i = 0; i < limitedAcitivty.Count; i++)
             {
-                if (GameGlobals.abht().GetLocalPlayerState().wdl(limitedAcitivty[i].FunctionId))
+                if (GameGlobals.abht().GetLocalPlayerState().IsActivityAvailable(limitedAcitivty[i].FunctionId))
                 {
 					bool flag = false;
 					SecondaryTask noti = (object)notify as SecondaryTask;
@@ -805,7 +805,7 @@ namespace Game.UI.MainHud
         {
 			foreach (var item in list)
 			{
-				if (GameGlobals.abht().GetLocalPlayerState().wdl(item.FunctionId))
+				if (GameGlobals.abht().GetLocalPlayerState().IsActivityAvailable(item.FunctionId))
 				{
 					return true;
 				}
@@ -822,12 +822,12 @@ namespace Game.UI.MainHud
 		{
 			if (displayedCombat == -1)
 			{
-				geb(CombatProperty, GameGlobals.abht().GetCurrentUserData().vco("fightingcapacity", false) + ": " + GameGlobals.abht().GetLocalPlayerState().war);
-				displayedCombat = GameGlobals.abht().GetLocalPlayerState().war;
+				geb(CombatProperty, GameGlobals.abht().GetCurrentUserData().vco("fightingcapacity", false) + ": " + GameGlobals.abht().GetLocalPlayerState().PlayRounds);
+				displayedCombat = GameGlobals.abht().GetLocalPlayerState().PlayRounds;
 				return;
 			}
 
-			var 玩家战力 = GameGlobals.abht().GetLocalPlayerState().war;
+			var 玩家战力 = GameGlobals.abht().GetLocalPlayerState().PlayRounds;
 			if (玩家战力 != displayedCombat)
 			{
 				var sceneType = GameGlobals.abht().GetGuiManager().acvk();
@@ -843,8 +843,8 @@ namespace Game.UI.MainHud
 					combatTask = GameGlobals.abht().TaskManager.aclw(AnimateCombat(玩家战力), 0u);
 					return;
 				}
-				geb(CombatProperty, GameGlobals.abht().GetCurrentUserData().vco("fightingcapacity", false) + ": " + GameGlobals.abht().GetLocalPlayerState().war);
-				displayedCombat = GameGlobals.abht().GetLocalPlayerState().war;
+				geb(CombatProperty, GameGlobals.abht().GetCurrentUserData().vco("fightingcapacity", false) + ": " + GameGlobals.abht().GetLocalPlayerState().PlayRounds);
+				displayedCombat = GameGlobals.abht().GetLocalPlayerState().PlayRounds;
 			}
 		}
 		/// <summary>
@@ -924,7 +924,7 @@ namespace Game.UI.MainHud
 
 		private void UpdateRewardNum()
 		{
-			var 倍数 = GameGlobals.abht().GetLocalPlayerState().wad.pqe();
+			var 倍数 = GameGlobals.abht().GetLocalPlayerState().Timers.pqe();
 			geb(JiangLiNumProperty, 倍数);
 		}
 		/// <summary>
@@ -1111,7 +1111,7 @@ namespace Game.UI.MainHud
 					// On close, the buttons are restored with the same rules as the constructor,
 					// but here an unlocked auto fight also shows its button explicitly.
 					if (GameGlobals.abht().GetGameFlow().acau() ||
-					GameGlobals.abht().GetLocalPlayerState().waf.pmo()) // 特殊副本依然隐藏.
+					GameGlobals.abht().GetLocalPlayerState().Quests.pmo()) // 特殊副本依然隐藏.
 					{
 						geb(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 						geb(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
@@ -1281,8 +1281,8 @@ namespace Game.UI.MainHud
         /// </summary>
         private void UpdateLoginReward()
 		{
-			int 可签到天数 = GameGlobals.abht().GetLocalPlayerState().wba.jkv();
-			int 已签到天数 = GameGlobals.abht().GetLocalPlayerState().wba.Number;
+			int 可签到天数 = GameGlobals.abht().GetLocalPlayerState().Signin.jkv();
+			int 已签到天数 = GameGlobals.abht().GetLocalPlayerState().Signin.Number;
 
 			int 还可以签到多少 = 可签到天数 - 已签到天数;
 
@@ -1340,7 +1340,7 @@ namespace Game.UI.MainHud
 
 		private void UpdateBagTip()
 		{
-			int count = GameGlobals.abht().GetLocalPlayerState().wec();
+			int count = GameGlobals.abht().GetLocalPlayerState().CountClaimableItems();
             if (count > 0)
             {
 				geb(BagHaveTipProperty, App2.GuiCore.Visibility.Visible);
@@ -1432,7 +1432,7 @@ namespace Game.UI.MainHud
 
 			foreach (int id in ids)
 			{
-				bool 是否有 = GameGlobals.abht().GetLocalPlayerState().wee(id);
+				bool 是否有 = GameGlobals.abht().GetLocalPlayerState().IsWeaponUpgradeable(id);
 				if (是否有 == true)
 				{
 					num++;
@@ -1465,16 +1465,16 @@ namespace Game.UI.MainHud
 			SuitTable equipNewDataSource = GameGlobals.abht().GetDataManager().viq();
 
 			int oldQuality = 0;
-			if (GameGlobals.abht().GetLocalPlayerState().vyv != null)
+			if (GameGlobals.abht().GetLocalPlayerState().SelectedEquipment != null)
 			{
-				int itemId = GameGlobals.abht().GetLocalPlayerState().vyv.itemId;
+				int itemId = GameGlobals.abht().GetLocalPlayerState().SelectedEquipment.itemId;
                 ItemRef<ItemRecord> itemData = equipNewInstance.GetItem(itemId);
                 EquipmentTemplate equipObj = equipNewDataSource.GetItem(itemData.Value.GetStat13()).Value;
                 var equipType = (int)equipObj.GetEquipSlot();
                 var qualityLevel = equipObj.GetStat2();
                 var placeType = (int)equipObj.GetWeaponType();
                 Dictionary<int, ItemSlot2> newEquipmentModifiedEquipment = GameGlobals.abht().GetLocalPlayerState().vyk;
-                var equipIndex = GameGlobals.abht().GetLocalPlayerState().vyv.equipIndex;
+                var equipIndex = GameGlobals.abht().GetLocalPlayerState().SelectedEquipment.equipIndex;
                 var isModified = newEquipmentModifiedEquipment.ContainsKey(equipIndex);
 
 				int oldPlaceType = 0;
@@ -1486,7 +1486,7 @@ namespace Game.UI.MainHud
                     {
                         if (equipType == equip.slot)
                         {
-                            foreach (EquipSlot2 newEquip in GameGlobals.abht().GetLocalPlayerState().vyt)
+                            foreach (EquipSlot2 newEquip in GameGlobals.abht().GetLocalPlayerState().EquipmentList)
                             {
                                 if (equip.equipIndex == newEquip.equipIndex)
                                 {
@@ -1508,14 +1508,14 @@ namespace Game.UI.MainHud
                     // drop.
                     if (placeType != oldPlaceType && oldPlaceType != 0)
                     {
-                        GameGlobals.abht().GetLocalPlayerState().vyu.Remove(GameGlobals.abht().GetLocalPlayerState().vyv);
+                        GameGlobals.abht().GetLocalPlayerState().EquipmentCache.Remove(GameGlobals.abht().GetLocalPlayerState().SelectedEquipment);
                     }
 
                     // Not an upgrade, so it is dropped from the pending list. Equal quality also
                     // counts as no upgrade.
                     if (qualityLevel <= oldQuality)
                     {
-                        GameGlobals.abht().GetLocalPlayerState().vyu.Remove(GameGlobals.abht().GetLocalPlayerState().vyv);
+                        GameGlobals.abht().GetLocalPlayerState().EquipmentCache.Remove(GameGlobals.abht().GetLocalPlayerState().SelectedEquipment);
                     }
 
                     // Shows the reminder only when all of these hold: higher quality than the
@@ -1568,7 +1568,7 @@ namespace Game.UI.MainHud
         {
             bool flag = false;
 			Dictionary<int, ItemSlot2> dictionary = GameGlobals.abht().GetLocalPlayerState().vyk;
-			foreach (EquipSlot2 eqcInfo in GameGlobals.abht().GetLocalPlayerState().vyu)
+			foreach (EquipSlot2 eqcInfo in GameGlobals.abht().GetLocalPlayerState().EquipmentCache)
 			{
 				if (dictionary.ContainsKey(eqcInfo.equipIndex))
 				{
@@ -1590,9 +1590,9 @@ namespace Game.UI.MainHud
 			var num = 0;
 			var id = 0;
 			Dictionary<int, ItemSlot2> dictionary = GameGlobals.abht().GetLocalPlayerState().vyk;
-            for (int i = 0; i < GameGlobals.abht().GetLocalPlayerState().vyu.Count; i++)
+            for (int i = 0; i < GameGlobals.abht().GetLocalPlayerState().EquipmentCache.Count; i++)
             {
-				var a = GameGlobals.abht().GetLocalPlayerState().vyu[i].itemId;
+				var a = GameGlobals.abht().GetLocalPlayerState().EquipmentCache[i].itemId;
 				var job = equipNewDataSource.GetItem(equipNewInstance.GetItem(a).Value.GetStat13()).Value.Job;
 				var equipLevel = equipNewDataSource.GetItem(equipNewInstance.GetItem(a).Value.GetStat13()).Value.GetStat2();
                 // The >= lets a later item of equal quality replace an earlier one. Example:
@@ -1601,7 +1601,7 @@ namespace Game.UI.MainHud
                 {
                     if (job == GameGlobals.GetMainPlayer().ztb().Attack || job == anyJobId)
                     {
-						if (dictionary.ContainsKey(GameGlobals.abht().GetLocalPlayerState().vyu[i].equipIndex))
+						if (dictionary.ContainsKey(GameGlobals.abht().GetLocalPlayerState().EquipmentCache[i].equipIndex))
 						{
 							num = equipLevel;
 							id = a;
@@ -1621,7 +1621,7 @@ namespace Game.UI.MainHud
 		{
 			if (NeedClearEquipReminder)
 			{
-				GameGlobals.abht().GetLocalPlayerState().vyu.Clear();
+				GameGlobals.abht().GetLocalPlayerState().EquipmentCache.Clear();
 				geb(NewEquipReminderProperty, App2.GuiCore.Visibility.Hidden);
 				NeedClearEquipReminder = false;
 			}
@@ -1648,12 +1648,12 @@ namespace Game.UI.MainHud
 
 			if (GameGlobals.abht().GetGameFlow().acau()) // 梦境.
 			{
-				int lv = GameGlobals.abht().GetLocalPlayerState().vyj[1001];
+				int lv = GameGlobals.abht().GetLocalPlayerState().ExtraCounters[1001];
 				var str = string.Format("{2}{0}    LV:{1}", GameGlobals.abht().GetCurrentUserData().vcj("shilianmengjing-shilianmengjing"),
 					lv, ColorPalette.YellowColor);
 				geb(DungeonMessageProperty, str);
 			}
-			else if (GameGlobals.abht().GetLocalPlayerState().waf.pmo())
+			else if (GameGlobals.abht().GetLocalPlayerState().Quests.pmo())
 			{
 				ItemRef<SceneEntry> map = null;
 				if (notify == null)
@@ -1791,7 +1791,7 @@ namespace Game.UI.MainHud
 
 		private void UpdateTreasureCount()
         {
-			int num = GameGlobals.abht().GetLocalPlayerState().wag.won();
+			int num = GameGlobals.abht().GetLocalPlayerState().Dungeon.won();
 			if (num > 0)
 			{
 				geb(ShowTreasureQuanProperty, App2.GuiCore.Visibility.Visible);
@@ -1810,7 +1810,7 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateTili(ArmyEvent notify)
 		{
-			float energy = GameGlobals.abht().GetLocalPlayerState().wbx();
+			float energy = GameGlobals.abht().GetLocalPlayerState().SyncVersion();
 			geb(TiliProperty, energy / 120f);
 			geb(TiliTextProperty, ColorPalette.DefaultColor + string.Format("{0}/{1}", (int)energy, 120));
 			this.UpdateLimitedTimeNum(notify);
