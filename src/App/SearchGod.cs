@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using ArmyEvents;
+using Game.Enhancements;
+using App.Events;
+using App.Teams;
+
+namespace App
+{
+    /// <summary>
+    /// The player's gods (immortals), kept from the server's god list and skill-round order. The
+    /// god panel reads the list and the rounds, and the one-shot flags tell it which effect to
+    /// play after a change; it clears each flag once the effect has played.
+    /// </summary>
+    public class SearchGod
+    {
+        /// <summary>The owned gods: stage is the god's id, then its level and star.</summary>
+        public List<Enhancement> psd = new List<Enhancement>();
+        /// <summary>The skill rounds in order, one god each.</summary>
+        public List<PartyRoster> pse = new List<PartyRoster>();
+        /// <summary>Ids of the gods that joined with the last list.</summary>
+        public List<int> psf = new List<int>();
+        /// <summary>A god joined: the panel rebuilds its list.</summary>
+        public bool psg;
+        /// <summary>An owned god's star rose.</summary>
+        public bool psh;
+        /// <summary>An owned god's level rose.</summary>
+        public bool psi;
+        /// <summary>A god joined, so another skill round opened.</summary>
+        public bool psj;
+        /// <summary>The number of active passive skills, as the god panel last counted it.</summary>
+        public int psk;
+
+        private amf.EventSubscription listSubscription;
+        private amf.EventSubscription roundSubscription;
+
+        public List<Enhancement> Enhancements
+        {
+            get { return psd; }
+        }
+
+        public void Init()
+        {
+            listSubscription = EventBus.Subscribe(global::Messages.MessageKeys.abac);
+            listSubscription.Handler = OnGodList;
+            roundSubscription = EventBus.Subscribe(global::Messages.MessageKeys.abad);
+            roundSubscription.Handler = OnRoundOrder;
+        }
+
+        /// <summary>Called every frame by GameGlobals; the gods change only on server messages.</summary>
+        public void Tick()
+        {
+        }
+
+        /// <summary>The sum of the gods' levels.</summary>
+        public int psp()
+        {
+            int total = 0;
+            foreach (Enhancement god in psd)
+            {
+                total += god.lv;
+            }
+            return total;
+        }
+
+        private void OnGodList(ArmyEvent e)
+        {
+            ut.cst list = e as ut.cst;
+            if (list == null || list.psb == null)
+            {
+                return;
+            }
+            List<Enhancement> gods = list.psb.GetChildren() ?? new List<Enhancement>();
+            List<int> joined = new List<int>();
+            foreach (Enhancement god in gods)
+            {
+                Enhancement before = psd.Find(delegate(Enhancement old) { return old.GetStage() == god.GetStage(); });
+                if (before == null)
+                {
+                    joined.Add(god.GetStage());
+                    continue;
+                }
+                if (god.GetStar() > before.GetStar())
+                {
+                    psh = true;
+                }
+                if (god.lv > before.lv)
+                {
+                    psi = true;
+                }
+            }
+            // The first list after login only fills the model; it plays no effect.
+            if (psd.Count > 0 && joined.Count > 0)
+            {
+                psg = true;
+                psj = true;
+            }
+            psf = joined;
+            psd = new List<Enhancement>(gods);
+            EventBus.BroadcastEmpty(global::Messages.MessageKeys.abaf);
+        }
+
+        private void OnRoundOrder(ArmyEvent e)
+        {
+            uu.csu order = e as uu.csu;
+            if (order == null || order.psc == null)
+            {
+                return;
+            }
+            List<PartyRoster> rounds = new List<PartyRoster>();
+            List<int> ids = order.psc.GetValues() ?? new List<int>();
+            for (int i = 0; i < ids.Count; i++)
+            {
+                Enhancement god = psd.Find(delegate(Enhancement owned) { return owned.GetStage() == ids[i]; });
+                rounds.Add(god != null ? new PartyRoster(god) : new PartyRoster(ids[i], 0, i, i, 0));
+            }
+            pse = rounds;
+            EventBus.BroadcastEmpty(global::Messages.MessageKeys.abae);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ut
+{
+    /// <summary>
+    /// Event carrying the player's god list as the server sent it (packet type 131).
+    /// </summary>
+    public class cst : ArmyEvents.ArmyEvent
+    {
+        public global::Messages.Folder.Folder2 psb;
+    }
+}
