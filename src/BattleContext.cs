@@ -8,6 +8,9 @@ using Models.RewardCounts;
 using Game.Positions;
 using x.Game;
 using System.Collections.Generic;
+using alf;
+
+namespace alg;
 
 /// <summary>
 /// Shared state for one battle. The lists and maps start empty, not null, skipping is allowed, no
@@ -50,6 +53,63 @@ public class BattleContext
     public bool isOver;
     public object userData;
     public int stage;
+    
+    // The fields above under the names their callers use.
+    public List<BattleUnitConfig> Actors
+    {
+        get { return units; }
+        set { units = value; }
+    }
+    public List<BattleUnitConfig> Units
+    {
+        get { return units; }
+        set { units = value; }
+    }
+    public BattleField Field
+    {
+        get { return battleField; }
+        set { battleField = value; }
+    }
+    public BattleField BattleField
+    {
+        get { return battleField; }
+        set { battleField = value; }
+    }
+    public x.Game.BattleType Type
+    {
+        get { return battleType; }
+        set { battleType = value; }
+    }
+    public x.Game.BattleType Mode
+    {
+        get { return battleType; }
+        set { battleType = value; }
+    }
+    public x.Game.BattleType BattleType
+    {
+        get { return battleType; }
+        set { battleType = value; }
+    }
+    public BattleEventListener Listener
+    {
+        get { return listener; }
+        set { listener = value; }
+    }
+    public BattleReport Report
+    {
+        get { return report; }
+        set { report = value; }
+    }
+    public BattleSimulator Simulator
+    {
+        get { return simulator; }
+        set { simulator = value; }
+    }
+    public IEnumerable<BattleAction> Actions
+    {
+        get { return actions; }
+        set { actions = value; }
+    }
     
     public BattleContext()
     {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using x.Game;
-using x.Game.BattleField;
+using static x.Game.BattleField;
 using x.Game.MonoBehavior;
 
 namespace Actor
@@ -946,6 +946,51 @@ namespace Actor
             return actorInfo;
         }
 
+        // Other names callers use for GetActorInfo.
+        public App.Players.ActorInfo ztb()
+        {
+            return actorInfo;
+        }
+
+        public App.Players.ActorInfo GetInfo()
+        {
+            return actorInfo;
+        }
+
+        public App.Players.ActorInfo GetProfile()
+        {
+            return actorInfo;
+        }
+
+        public App.Players.ActorInfo GetStats()
+        {
+            return actorInfo;
+        }
+
+        /// <summary>
+        /// Brings the actor back to its plain state before a battle runs: no buffs or state
+        /// effects, not frozen and not dead.
+        /// </summary>
+        public void ResetState()
+        {
+            ClearBuffs();
+            SetAttackMode(0);
+            animator.SetDie(0);
+        }
+
+        public void Heal()
+        {
+            ResetState();
+        }
+
+        /// <summary>
+        /// The title shown with the actor's name (NameLabelEffect); an empty string clears it.
+        /// </summary>
+        public void SetTitle(string title)
+        {
+            actorInfo.Title = title;
+        }
+
         public Vector3 GetPosition()
         {
             return root.transform.position;
@@ -1247,7 +1292,7 @@ namespace Actor
                 // New weapons start hidden when either the actor or its weapons are hidden.
                 if (!AreWeaponsVisible()) 
                 {
-                    apr.RendererUtil.SetVisible(gameObject, false);
+                    global::App.Utilities.RendererUtil.SetVisible(gameObject, false);
                 }
             }
         }
@@ -1594,7 +1639,7 @@ namespace Actor
             weaponsVisible = value;
             foreach (GameObject gameObject in this.weapons)
             {
-                apr.RendererUtil.SetVisible(gameObject, weaponsVisible);
+                global::App.Utilities.RendererUtil.SetVisible(gameObject, weaponsVisible);
             }
         }
 

@@ -17,7 +17,8 @@ using ItemWrappers;
 using System;
 using System.Collections.Generic;
 using TeamBattleItem;
-using ViewModels;
+using Dependency;
+using App.Bindings.Sources;
 using static Messages.MessageKeys;
 
 namespace ArmyBattleViewModel

@@ -4,7 +4,6 @@ using App.Bindings2;
 using App.Text2;
 using ItemSlots;
 using Client.Utilities;
-using GuiCore = App2.GuiCore;
 
 namespace GoodsSlots
 {
@@ -22,6 +21,8 @@ namespace GoodsSlots
         public static BindableProperty Quality;
         public ItemSlot2 Item;  //铭石
         public int RequiredCount;
+        // Callers name Item uaw (its obfuscated name, by declaration order from uar).
+        public ItemSlot2 uaw { get { return Item; } }
         #endregion
 
         #region 构造函数

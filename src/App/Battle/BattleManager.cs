@@ -17,7 +17,7 @@ using ala;
 using alb;
 using alc;
 using api;
-using apr;
+using global::App.Utilities;
 using bky;
 using bla;
 using blf;
@@ -812,10 +812,10 @@ namespace App.Battle
             else
             {
                 ItemRef<EquipmentTemplate> weapon = GameGlobals.Get().GetDataManager().GetEquipmentTable().GetItem(skill.Value.GetWeaponId());
-                playerConfig.modelName = GameGlobals.Get().GetActorManager().BuildWeaponName(GameGlobals.Get().GetActorManager().MainPlayer.GetProfile().Job, GameGlobals.Get().GetActorManager().MainPlayer.GetProfile().Gender, weapon.Value.GetStat1(), weapon.Value.GetWeaponType());
+                playerConfig.modelName = GameGlobals.Get().GetActorManager().BuildWeaponName(GameGlobals.Get().GetActorManager().MainPlayer.GetProfile().Job, GameGlobals.Get().GetActorManager().MainPlayer.GetProfile().Sex, weapon.Value.GetStat1(), weapon.Value.GetWeaponType());
                 playerConfig.isUserPlayer = true;
                 playerConfig.userPlayerId = skill.Value.GetWeaponId();
-                playerConfig.genderId = GameGlobals.GetMainPlayer().GetProfile().Gender;
+                playerConfig.genderId = GameGlobals.GetMainPlayer().GetProfile().Sex;
             }
             playerConfig.side = BattleField.Side.Attacker;
             playerConfig.pos = BattleField.Position.M2R;
@@ -2064,18 +2064,18 @@ namespace App.Battle
         private BattleAction ConvertAction(SkillAction battleAction)
         {
             BattleAction result = null;
-            if (battleAction.ActionType == xBattle.BattleActionType.Skill || battleAction.ActionType == xBattle.BattleActionType.AnimalSkill || battleAction.ActionType == xBattle.BattleActionType.WeaponSkill)
+            if (battleAction.ActionType == x.Game.BattleActionType.Skill || battleAction.ActionType == x.Game.BattleActionType.AnimalSkill || battleAction.ActionType == x.Game.BattleActionType.WeaponSkill)
             {
                 BattleActorData skill = null;
-                if (battleAction.ActionType == xBattle.BattleActionType.Skill)
+                if (battleAction.ActionType == x.Game.BattleActionType.Skill)
                 {
                     skill = new BattleActorData();
                 }
-                else if (battleAction.ActionType == xBattle.BattleActionType.AnimalSkill)
+                else if (battleAction.ActionType == x.Game.BattleActionType.AnimalSkill)
                 {
                     skill = new AnimalSkillEvent();
                 }
-                else if (battleAction.ActionType == xBattle.BattleActionType.WeaponSkill)
+                else if (battleAction.ActionType == x.Game.BattleActionType.WeaponSkill)
                 {
                     skill = new WeaponRequest();
                 }

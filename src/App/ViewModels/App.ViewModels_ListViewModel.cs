@@ -1,5 +1,5 @@
 using App.Brushes;
-using App.Sprites;
+using ImageBrushes;
 using App.Bindings2;
 using App.Items3;
 using App.Collections;

@@ -154,7 +154,7 @@ namespace Game.Config
         private DataTable<LevelPriceRecord> mountsTable;
         private DataTable<App.Data.Item.ItemData> mountsSkillTable;
         private AvailableItemStore payRemindTable;
-        private DataTable<UnitData.UnitRecord> immortalTable;
+        private DataTable<UnitRecords.UnitRecord> immortalTable;
         private App.LevelTables.LevelTable immortalLvTable;
         private DataTable<Messages.Inventory.ItemData> secretShopTable;
         private ItemDatabase otherPairTable;
@@ -254,7 +254,7 @@ namespace Game.Config
         /// The element type comes from the "arg" namespace, spelled out in full here and in
         /// Achievement.
         /// </summary>
-        private DataTable<arg.FunctionUnlockInfo> achievementTable;
+        private DataTable<global::App.Net.Unlocks.FunctionUnlockInfo> achievementTable;
         private RecordIndex achievementRewardTable;
         /// <summary>
         /// This field is filled only by StartPlayer, which loads it lazily like every other table.
@@ -503,11 +503,11 @@ namespace Game.Config
         }
 
 
-        public DataTable<UnitData.UnitRecord> Immortal()
+        public DataTable<UnitRecords.UnitRecord> Immortal()
         {
             if (immortalTable != null) return immortalTable;
             UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ImmortalConfig.protodata");
-            immortalTable = new DataTable<UnitData.UnitRecord>();
+            immortalTable = new DataTable<UnitRecords.UnitRecord>();
             immortalTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
             return immortalTable;
@@ -1593,12 +1593,12 @@ namespace Game.Config
         }
 
         //成就
-        public DataTable<arg.FunctionUnlockInfo> Achievement()
+        public DataTable<global::App.Net.Unlocks.FunctionUnlockInfo> Achievement()
         {
             // Same lazy-load pattern; the result is cached for the life of this manager.
             if (achievementTable != null) return achievementTable;
             UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/AchievementConfig.protodata");
-            achievementTable = new DataTable<arg.FunctionUnlockInfo>();
+            achievementTable = new DataTable<global::App.Net.Unlocks.FunctionUnlockInfo>();
             achievementTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
             return achievementTable;
@@ -1639,5 +1639,143 @@ namespace Game.Config
         {
             Bootstrapper.Bootstrap3.atbt();
         }
+
+        // The accessors above under the short names their callers use (in declaration order,
+        // InitializeTables first).
+        public TextTable vhl() { return LocalPush(); }
+        public MaxIdStore vhm() { return SecretShopRmb(); }
+        public DataTable<SceneData> vhp() { return Boss(); }
+        public DataTable<App.Items6.ItemInfo> vhr() { return RushBuff(); }
+        public DataTable<BadgeInfo> vhs() { return RushCost(); }
+        public RecordListStore vht() { return Helper(); }
+        public GroupedItemStore vhu() { return RushLayer(); }
+        public KeyedItemStore vhv() { return RushStage(); }
+        public SubtypeItemStore vhw() { return RushBattle(); }
+        public NameTable vhy() { return Enchant(); }
+        public ShopTable vhz() { return Shop(); }
+        public StageItemTable via() { return CommonShop(); }
+        public DataTable<App.Data.Item.ItemData> vib() { return MountsSkill(); }
+        public ItemDatabase vid() { return OtherPair(); }
+        public App.LevelTables.LevelTable vie() { return ImmortalLv(); }
+        public AvailableItemStore vif() { return PayRemind(); }
+        public DataTable<PlayerStats> vih() { return Question(); }
+        public NpcTable vii() { return NpcTalk(); }
+        public RankTable vil() { return EquipSlotLv(); }
+        public MultiFieldTable vim() { return Mission(); }
+        public BuffTable vin() { return MonsterAgent(); }
+        public ItemTable vio() { return Suit(); }
+        public SkillTable vip() { return InstanceMonster(); }
+        public FormationTable viq() { return ImmortalProtect(); }
+        public SuitTable vir() { return Equip(); }
+        public DataTable<Character> viu() { return Monster(); }
+        public LocalizedItemStore viv() { return Buff(); }
+        public DataTable<App.Net.Items.ItemInfo> viw() { return Animal(); }
+        public DataTable<Game.Protocol.Skills.PassiveSkill> viy() { return AnimalPassiveSkill(); }
+        public DropTable viz() { return AnimalSkill(); }
+        public SkillCatalog2 vja() { return Skill(); }
+        public DataTable<UnitConfig> vjb() { return PassiveSkill(); }
+        public RewardTable vjc() { return SkillPlate(); }
+        public DescriptionTable vjd() { return Player(); }
+        public TextLocalizer vje() { return MultiLanguage(); }
+        public TownInstanceTable vjf() { return InstanceScene(); }
+        public LocalizedLookupTable vjg() { return Item(); }
+        public PrefixedNameTable vjh() { return Partner(); }
+        public ValueTable vji() { return Profession(); }
+        public DataTable<LevelData> vjj() { return Exp(); }
+        public MultiTextTable vjl() { return GrowingLine(); }
+        public BattleStore vjm() { return GrowingBoss(); }
+        public LocalizedDescTable vjn() { return FailTip(); }
+        public DescriptionOnlyTable vjo() { return FunctionUnlock(); }
+        public FilteredTable vjp() { return Talisman(); }
+        public SortedTable vjq() { return TalismanLocation(); }
+        public DataTable<LevelInfo> vjr() { return TalismanNumber(); }
+        public MapTable vjs() { return Talent(); }
+        public DataTable<ProgressRecord> vjv() { return Level(); }
+        public FullTextTable vjx() { return HeroInstance(); }
+        public DataTable<StatsRecord> vjy() { return Army(); }
+        public ActivityStore vjz() { return ArmyActivity(); }
+        public DataTable<LevelRecord> vka() { return ArmyLv(); }
+        public EntryTypeStore vkc() { return ArmyShop(); }
+        public NamedItemStore vkd() { return ArmyTech(); }
+        public LevelRangeTable vkg() { return Vip(); }
+        public ItemGroupStore vki() { return ActivityVip(); }
+        public LocalizedInfoStore vkn() { return Rank(); }
+        public DataTable<TimedEvent> vko() { return Activity(); }
+        public StatSetStore vkp() { return Arena(); }
+        public DataTable<AchievementInfo> vks() { return MailReward(); }
+        public RankedItemStore vkv() { return TotalActivity(); }
+        public DataTable<StageInfo> vla() { return TenEvenCutReward(); }
+        public DataTable<ChapterNote> vlb() { return BattleFailure(); }
+        public DataTable<ItemRecord> vle() { return BuctionItem(); }
+        public LadderStore vli() { return VipOnlineReward(); }
+        public DataTable<CardInfo> vlj() { return Tavern(); }
+        public DataTable<ConditionEntry> vln() { return ShuffleCard(); }
+        public ExtendedItemStore vlo() { return SevenLoginReward(); }
+        public DataTable<IdAmountRecord> vlq() { return ServantExtend(); }
+        public ReplacementStore vlr() { return SensitiveWord(); }
+        public DataTable<App.Data.Price.PriceRecord> vls() { return MountsReset(); }
+        public DataTable<RechargeInfo> vlt() { return TavernRmb(); }
+        public ScheduleList vlx() { return Operate(); }
+        public NumberedItemIndex vly() { return OperateReward(); }
+        public DataTable<LevelEntry> vlz() { return MountsSkillPoint(); }
+        public DataTable<arg.FunctionUnlockInfo> vma() { return Achievement(); }
+        public RecordIndex vmb() { return AchievementReward(); }
+
+        // The accessors above under the readable names their callers use.
+        public DataTable<AchievementInfo> GetAchievementTable() { return MailReward(); }
+        public DataTable<TimedEvent> GetActivityTable() { return Activity(); }
+        public ItemSetStore GetArenaRankRewardTable() { return ArenaRankReward(); }
+        public LocalizedItemStore GetBuffTable() { return Buff(); }
+        public SkillCatalog2 GetCardTable() { return Skill(); }
+        public DataTable<AvatarInfo> GetChargeItemTable() { return TopUp(); }
+        public DataTable<CurrencyLevel> GetCurrencyLevelTable() { return Culture(); }
+        public LocalizedDescTable GetDescriptionTable() { return FailTip(); }
+        public abs.StageTable GetDungeonTable() { return Town(); }
+        public ExperienceTable GetEffectTable() { return EffectTalent(); }
+        public RankTable GetEnhanceTable() { return EquipSlotLv(); }
+        public NameTable GetEquipItemTable() { return Enchant(); }
+        public SuitTable GetEquipTemplateTable() { return Equip(); }
+        public SuitTable GetEquipmentTable() { return Equip(); }
+        public RankTable GetFormationTable() { return EquipSlotLv(); }
+        public RecordListStore GetGameFunctionTable() { return Helper(); }
+        public PrefixedNameTable GetHeroConfig() { return Partner(); }
+        public PrefixedNameTable GetHeroTable() { return Partner(); }
+        public LocalizedLookupTable GetItemTable() { return Item(); }
+        public TextLocalizer GetLanguage() { return MultiLanguage(); }
+        public InstanceStore GetLegionInstanceTable() { return ArmyBattle(); }
+        public DataTable<LevelEntry> GetLevelEntryTable() { return MountsSkillPoint(); }
+        public DataTable<LevelInfo> GetLevelTable() { return TalismanNumber(); }
+        public TextLocalizer GetLocalization() { return MultiLanguage(); }
+        public TextLocalizer GetLocalizer() { return MultiLanguage(); }
+        public LocalizedInfoStore GetMissionTable() { return Rank(); }
+        public DataTable<Character> GetMonsterTable() { return Monster(); }
+        public NamedTable GetMountTable() { return MountsShow(); }
+        public TextTable GetNoticeTable() { return LocalPush(); }
+        public NpcTable GetNpcTable() { return NpcTalk(); }
+        public LocalizedLookupTable GetPackTable() { return Item(); }
+        public LevelRangeTable GetProfileStatsTable() { return Vip(); }
+        public LevelRangeTable GetProfileTable() { return Vip(); }
+        public LocalizedInfoStore GetRankTable() { return Rank(); }
+        public TownInstanceTable GetSceneEntryTable() { return InstanceScene(); }
+        public abs.StageTable GetSceneInfoTable() { return Town(); }
+        public TownInstanceTable GetSceneTable() { return InstanceScene(); }
+        public ShopTable GetShopTable() { return Shop(); }
+        public SkillCatalog2 GetSkillTable() { return Skill(); }
+        public LevelSelector GetStatBlockTable() { return Regist(); }
+        public LocalizedItemStore GetStateTable() { return Buff(); }
+        public SuitTable GetSuitTable() { return Equip(); }
+        public EffectTable GetTalentLevelTable() { return TalentBuyInfo(); }
+        public TextLocalizer GetTextLocalizer() { return MultiLanguage(); }
+        public TextLocalizer GetTextTable() { return MultiLanguage(); }
+        public DataTable<ConditionalReward> GetTicketPriceTable() { return BuyVitality(); }
+        public DataTable<TimedEvent> GetTimedEventTable() { return Activity(); }
+        public TownInstanceTable GetTownInstanceTable() { return InstanceScene(); }
+        public MaxNumberStore GetTurntableTable() { return Wheel(); }
+        public DataTable<UnitData.UnitRecord> GetUnitTable() { return Immortal(); }
+        public LevelRangeTable GetVipExpTable() { return Vip(); }
+        public LevelRangeTable GetVipTable() { return Vip(); }
+        public DescriptionTable GetWeaponTable() { return Player(); }
+        public DataTable<SceneData> GetWorldBossTable() { return Boss(); }
+
     }
 }

@@ -15,11 +15,11 @@ namespace App.Army.Home
     using Game.Client;
     using Game.MessageBox;
     using global::Messages;
-    using Models.Range;
+    using global::Models.Range;
     using System;
     using System.Collections;
     using System.Collections.Generic;
-    using Ui;
+    using global::Ui;
 
     /// <summary>
     /// View model for the army home page: a bindable list of army buildings plus the donation info

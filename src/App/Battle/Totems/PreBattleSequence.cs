@@ -15,8 +15,8 @@ using App;
 using App.Assets;
 using App.Battle;
 using App.Events;
-using App2.Game;
-using App2.Game.MonoBehavior;
+using global::x.Game;
+using global::x.Game.MonoBehavior;
 using Battle;
 using Effects.Transitions;
 using Logging;
@@ -141,7 +141,7 @@ namespace App.Battle.Totems {
             // rotation saved in SetupScene is written back.
             GameGlobals.abht().GetCameraController().aatd(0f);
             GameGlobals.abht().GetCameraController().MainCamera.transform.rotation = this.savedCameraRotation;
-            GameGlobals.abht().GetCameraController().aati(GameGlobals.abht().GetActorManager().MainPlayer.zuv());
+            GameGlobals.abht().GetCameraController().aati(GameGlobals.abht().GetActorManager().MainPlayer.GetTransform());
             GameGlobals.abht().GetCameraController().aatv(true);
         }
 
@@ -362,7 +362,7 @@ namespace App.Battle.Totems {
                 }
             }
             ResourceManager.GetInstance().UnloadBundleByName("Battle");
-            Resources.UnloadUnusedAssets();
+            UnityEngine.Resources.UnloadUnusedAssets();
             GC.Collect();
             // The controller is released only after the unload, and the routine then waits for it
             // to finish.
