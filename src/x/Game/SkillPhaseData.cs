@@ -295,7 +295,7 @@ namespace x.Game {
     [Serializable]
     public class SkillProjectileInfo {
         public float m_time;
-        public SputteringType m_sputterType;
+        public SputterType m_sputterType;
         public GameObject m_effectPrefab;
         public EffectSpawnPoint m_effectSpawnPoint;
         public string m_customEffectSpawnPoint;
