@@ -7,7 +7,7 @@ using Ui;
 using UnityEngine;
 using App2.GuiCore;
 
-using Button = App.Widgets.Buttons.StateButton;
+using Button = global::Controls.StateButton;
 using Node = App.Widgets.Radio.RadioButton;
 namespace ArmyBattleView
 {

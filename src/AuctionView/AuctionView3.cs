@@ -1,5 +1,5 @@
 using App;
-using App.Widgets.Buttons;
+using global::Controls;
 using AuctionModel;
 using AuctionView2;
 using Game.Client;

@@ -28,14 +28,15 @@ using App.Yaml.Sequences;
 using Conditionals;
 using ConstantRefs;
 using Containers;
-using Converters;
-using DataBindings;
+using ajn;
+using App.Binding2;
 using Logging;
 using MarkerAttributes;
 using Scripting;
 using ViewModels;
 using Widgets;
-using Windowing;
+using ep;
+using ek;
 
 namespace UiMarkup
 {
@@ -64,7 +65,7 @@ namespace UiMarkup
         /// <summary>
         /// 转换器字典。
         /// </summary>
-        private static Dictionary<Type, IValueConverter> ConvertersMap = new Dictionary<Type, IValueConverter>();
+        private static Dictionary<Type, ITypeConverter> ConvertersMap = new Dictionary<Type, ITypeConverter>();
 
         public static int WorkCounter;
 
@@ -1117,7 +1118,7 @@ namespace UiMarkup
         /// 转换器添加。
         /// </summary>
         /// <param name="converter"></param>
-        public static void RegisterConverter(IValueConverter converter)
+        public static void RegisterConverter(ITypeConverter converter)
         {
             // Throws ArgumentException if a converter is already registered for this ConvertType.
             ConvertersMap.Add(converter.ConvertType, converter);
@@ -1128,7 +1129,7 @@ namespace UiMarkup
         /// </summary>
         /// <param name="type"></param>
         /// <returns></returns>
-        private static IValueConverter GetConverter(Type type)
+        private static ITypeConverter GetConverter(Type type)
         {
             return ConvertersMap[type];
         }
