@@ -8,7 +8,7 @@ using YamlDotNet.RepresentationModel;
 
 /// <summary>
 /// Writes the persistent folder's bundles from the data folder:
-/// data/src/ClientProto/&lt;Name&gt;.yaml becomes bundles/ClientProto/&lt;name&gt;.protodata (the layout
+/// data/src/ClientProto/&lt;Name&gt;.yaml becomes bundles/ClientProto/&lt;Name&gt;.protodata (the layout
 /// DataTable.LoadFromBytes reads), data/src/GUIXml/**/*.yaml becomes the one packed file bundles/GUIXml
 /// (the layout PackedBundleLoader and SettingsNode.Load read), and every file under data/bundles is
 /// copied as it is to bundles/.
@@ -31,9 +31,9 @@ public static class DataPack
             Directory.CreateDirectory(protoOut);
             foreach (string file in Directory.GetFiles(protoSrc, "*.yaml").OrderBy(f => f, StringComparer.Ordinal))
             {
-                // ResourceManager lowercases every asset path before the bundle lookup, so the
-                // files carry the lowercased name.
-                string name = Path.GetFileNameWithoutExtension(file).ToLowerInvariant() + ".protodata";
+                // ConfigManager's name; ResourceManager asks for it lowercased, and the engine
+                // stand-in's bundles match names case-insensitively.
+                string name = Path.GetFileNameWithoutExtension(file) + ".protodata";
                 File.WriteAllBytes(Path.Combine(protoOut, name), PackTable(file));
             }
         }
