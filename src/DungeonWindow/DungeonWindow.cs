@@ -163,10 +163,10 @@ namespace DungeonWindow
 				// Entry needs 5 stamina for normal stages and 10 for elite ones; when short, the
 				// wds call runs instead of the scene request.
 				int num = instanceType == GameConstants2.InstanceType.Normal ? 5 : 10;
-				int num2 = GameGlobals.abht().GetLocalPlayerState().wbx();
+				int num2 = GameGlobals.abht().GetLocalPlayerState().SyncVersion();
 				if (num > num2)
 				{
-					GameGlobals.abht().GetLocalPlayerState().wds();
+					GameGlobals.abht().GetLocalPlayerState().BuyActivityTickets();
 					return;
 				}
 				RequestSender.GetInstance().SendChangeScene(a);
@@ -253,7 +253,7 @@ namespace DungeonWindow
 
 		public void BugHp(StateButton btn)
 		{
-			GameGlobals.abht().GetLocalPlayerState().wds();
+			GameGlobals.abht().GetLocalPlayerState().BuyActivityTickets();
 		}
 
 		public void ClickChongZhi(StateButton btn)

@@ -1277,7 +1277,7 @@ namespace Equipment
             if (itemType == Defs.ItemType.IT_Equipment)
             {
                 bagItem.SetSelectedLevel(bagSlot.slot);
-                foreach (EquipSlot2 equipSlot in GameGlobals.abht().GetLocalPlayerState().vyt)
+                foreach (EquipSlot2 equipSlot in GameGlobals.abht().GetLocalPlayerState().EquipmentList)
                 {
                     if (equipSlot.equipIndex == bagItem.GetSelectedLevel())
                     {
@@ -1517,7 +1517,7 @@ namespace Equipment
             {
                 foreach (LoadoutEntry entry in GameGlobals.abht().GetLocalPlayerState().vyw[dataIndex].GetEntries())
                 {
-                    foreach (EquipSlot2 equipSlot in GameGlobals.abht().GetLocalPlayerState().vyt)
+                    foreach (EquipSlot2 equipSlot in GameGlobals.abht().GetLocalPlayerState().EquipmentList)
                     {
                         // Loadout entries point at equipped items by equipIndex. Each matching
                         // equip slot yields a slot item whose requiredLevel is the loadout
@@ -2014,7 +2014,7 @@ namespace Equipment
             {
                 RequestSender.GetInstance().SendQuadRequest(GameGlobals.abht().GetNetManager().wwi(),
                     SelectedCharacter.characterData.itemId,
-                    GameGlobals.abht().GetLocalPlayerState().vyv.equipIndex, 1);
+                    GameGlobals.abht().GetLocalPlayerState().SelectedEquipment.equipIndex, 1);
                 panel.HasInvalidCompound = false;
             }
         }

@@ -299,7 +299,7 @@ namespace App.Partners3
 			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
 			HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(SelectedPartnerId)
 				.Value;
-			Dictionary<WalletType, int> wallets = GameGlobals.abht().GetLocalPlayerState().vyi;
+			Dictionary<WalletType, int> wallets = GameGlobals.abht().GetLocalPlayerState().Wallets;
 			string text = ColorPalette.RedColor;
 			if (wallets.ContainsKey(WalletType.PRESTIGE) && wallets[WalletType.PRESTIGE] >= hero.GetDef())
 			{
@@ -323,7 +323,7 @@ namespace App.Partners3
 			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
 			HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(SelectedPartnerId)
 				.Value;
-			Dictionary<WalletType, int> wallets = GameGlobals.abht().GetLocalPlayerState().vyi;
+			Dictionary<WalletType, int> wallets = GameGlobals.abht().GetLocalPlayerState().Wallets;
 			ObservableList<IconLabel> needList = new ObservableList<IconLabel>();
 			if (hero.money > 0)
 			{

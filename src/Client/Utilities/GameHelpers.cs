@@ -491,7 +491,7 @@ namespace Client.Utilities
 
         public static Vector3 GetUiScaledPosition(UnityEngine.GameObject target)
         {
-            UIRoot root = GameGlobals.abht().GetGuiManager().UiRoot();
+            UIRoot root = GameGlobals.abht().GetGuiManager().UiRoot;
             Vector3 scale = root.transform.localScale;
             Vector3 pos = target.transform.position;
             // Divides the world position by the UI root scale on each axis, which gives the
@@ -1260,7 +1260,7 @@ namespace Client.Utilities
                     // no match is found, the raw id is looked up as is.
                     if (reward.itemId >= GameConstants2.qep && reward.itemId < GameConstants2.qeq)
                     {
-                        List<EquipSlot2> equips = GameGlobals.abht().GetLocalPlayerState().vyt;
+                        List<EquipSlot2> equips = GameGlobals.abht().GetLocalPlayerState().EquipmentList;
                         var equip = equips.Find(data => data.equipIndex == reward.itemId);
                         if (equip != null)
                         {
@@ -1287,7 +1287,7 @@ namespace Client.Utilities
             foreach (var reward in info.GetFrames())
             {
                 var type = ToWalletType(reward.GetMemberId());
-                var playerDatas = GameGlobals.abht().GetLocalPlayerState().vyi;
+                var playerDatas = GameGlobals.abht().GetLocalPlayerState().Wallets;
                 // Wallet ids pass through ToWalletType first, so unknown ids are counted against
                 // MONEY.
                 if (!playerDatas.ContainsKey(type) ||

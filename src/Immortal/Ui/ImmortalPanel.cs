@@ -213,7 +213,7 @@ namespace Immortal.Ui
 			this.godChangedSubscription.Handler = this.OnGodChanged;
 			this.godRefreshSubscription = EventBus.Subscribe(MessageKeys.abae);
 			this.godRefreshSubscription.Handler = this.OnGodRefreshed;
-			this.geb(ImmortalPanel.GodToken, GameGlobals.abht().GetLocalPlayerState().wdd(140014).ToString());
+			this.geb(ImmortalPanel.GodToken, GameGlobals.abht().GetLocalPlayerState().GetBagCount(140014).ToString());
 			this.geb(ImmortalPanel.CharacterItems, this.allCharacters);
 			this.geb(ImmortalPanel.CharacterSkillItems, this.pageCharacters);
 			this.geb(ImmortalPanel.ProAttribute, this.proAttributes);
@@ -994,7 +994,7 @@ namespace Immortal.Ui
 		/// </summary>
 		private void OnResourceChanged(ArmyEvent a)
 		{
-			this.geb(ImmortalPanel.GodToken, GameGlobals.abht().GetLocalPlayerState().wdd(140014).ToString());
+			this.geb(ImmortalPanel.GodToken, GameGlobals.abht().GetLocalPlayerState().GetBagCount(140014).ToString());
 			this.RefreshSkillUpgrade();
 		}
 	}
