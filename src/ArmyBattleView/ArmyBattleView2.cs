@@ -43,7 +43,7 @@ namespace ArmyBattleView
 			// Replay key is Army_Battle_date_version_flags_sequence_retries, with today's server
 			// date; the replay index passed is retries minus 1.
 			string key = string.Format("Army_Battle_{4}_{0}_{1}_{2}_{3}", instanceid.GetVersion(), instanceid.GetFlags(), single.Battle.GetSequence(), single.Battle.GetRetries(), GameHelpers.FormatServerTime("yyyy_MM_dd"));
-			var id = GameGlobals.GetInstance().GetLocalLogic().PlayReplay(key, instanceid, single.Battle.GetRetries() - 1);
+			var id = GameGlobals.GetInstance().GetLocalLogic().LoadArmyRecord(key, instanceid, single.Battle.GetRetries() - 1);
 			GameGlobals.GetInstance().TaskManager.StartTask(WaitForReplay(id), 0u);
 			Release();
 		}
@@ -58,7 +58,7 @@ namespace ArmyBattleView
 				string path = string.Format("Army_Battle_{4}_{0}_{1}_{2}_{3}", team.Record.GetHeader().GetVersion(), team.Record.GetHeader().GetFlags(), team.Record.GetKind(), (i + 1), System.DateTime.ParseExact(team.Record.data.Substring(0, 10), "yyyy-MM-dd", null).ToString("yyyy_MM_dd"));
 				key.Add(path);
 			}
-			var id = GameGlobals.GetInstance().GetLocalLogic().PlayTeamReplay(key, team.Record.GetHeader());
+			var id = GameGlobals.GetInstance().GetLocalLogic().LoadArmyRecords(key, team.Record.GetHeader());
 			GameGlobals.GetInstance().TaskManager.StartTask(WaitForReplay(id), 0u);
 			Release();
 		}

@@ -47,7 +47,7 @@ namespace ChatUi
                         string battleName = mapping.GetEntries()["name"].ToString();
                         OnClick = (()=>
                         {
-                            GameGlobals.GetInstance().GetLocalLogic().PlayBattle(battleName);
+                            GameGlobals.GetInstance().GetLocalLogic().LoadBattleRecord(battleName);
                         });
                         break;
                     case "equip":

@@ -255,7 +255,7 @@ public class PlayerState
 		if (PendingPeakNotice)
 		{
 			int num = App.GameGlobals.GetInstance().GetLocalLogic()
-				.GetRemainingCount(App.GameGlobals.GetInstance().GetLocalPlayerState().ChapterId);
+				.GetRelativeTime(App.GameGlobals.GetInstance().GetLocalPlayerState().ChapterId);
 			// The peak notice fires once the chapter's remaining count reaches zero, then clears
 			// its flag so it won't repeat.
 			if (num <= 0)
@@ -2451,6 +2451,7 @@ public class PlayerState
 
 	// The names other files call these members by (declaration order, or a readable name); each forwards to the member it names.
 	public ArmyManagement.ArmyManager Army { get { return Energy; } }
+	public List<App.Player.Profile.PlayerProfile2> GetPartners() { return GetWorkingPartners(); }
 	public LevelSystem.LevelProgress2 VIPInfo { get { return Progress; } }
 	public LevelSystem.LevelProgress2 VipInfo { get { return Progress; } }
 	public LevelSystem.LevelProgress2 Profile { get { return Progress; } }

@@ -377,7 +377,7 @@ namespace ShopLimit
             SetValue(CanBuyNum, temStr + buyCount.ToString() + ColorPalette.DefaultColor + GameGlobals.GetInstance().GetCurrentUserData().Localize("shangdian-ci"));
 
 
-            refreshSeconds = GameGlobals.GetInstance().GetLocalLogic().GetRefreshSeconds(res.Data.GetFlags());
+            refreshSeconds = GameGlobals.GetInstance().GetLocalLogic().GetRelativeTime(res.Data.GetFlags());
 
             if (refreshSeconds > 0)
             {

@@ -97,7 +97,7 @@ namespace Trial
 			{
 				ChoiceRecord record = (object)args as ChoiceRecord;
 				GameGlobals.abht().GetUiManager().vok("TenCut:battleRecord", record.Choice.amwv());
-				GameGlobals.abht().GetLocalLogic().abli(record.Choice, record.IsActive);
+				GameGlobals.abht().GetLocalLogic().StartTenCutBattle(record.Choice, record.IsActive);
 				panel.RefreshOpenedPanel();
 			};
 			this.buffInfoSubscription = EventBus.Subscribe(MessageKeys.TenCutBuffInfo);

@@ -107,6 +107,15 @@ namespace App.Battle4
             get { return m_tickCount; }
         }
 
+        // ElapsedSeconds, RecordIndex and GetRelativeTime under the names other files call them by.
+        public int abko() { return ElapsedSeconds; }
+
+        public int GetServerTime() { return ElapsedSeconds; }
+
+        public int abkr() { return RecordIndex; }
+
+        public int GetRemainingSeconds(int endTime) { return GetRelativeTime(endTime); }
+
         public int StartTime
         {
             get { return m_lastMSTime; }

@@ -393,7 +393,7 @@ namespace Client.Platform {
                 {
                     if (msgType == "account_changed")
                     {
-                        GameGlobals.Instance().GetLocalLogic().HandleAccountChanged();
+                        GameGlobals.Instance().GetLocalLogic().LeaveBattle();
                         return;
                     }
                     if (msgType == "social_info")

@@ -70,7 +70,7 @@ namespace Game.Opening
             mainPlayer.GetAnimation().SetEnabled(true);
             mainPlayer.GetActorInfo().Name = GameGlobals.Instance().GetDataManager().GetLanguage().GetText("Opening-Mainplayer");
             GameGlobals.Instance().GetGuiManager().CloseAll();
-            GameGlobals.Instance().GetLocalLogic().SetStage(1);
+            GameGlobals.Instance().GetLocalLogic().OpeningViewed = 1;
             yield break;
         }
 

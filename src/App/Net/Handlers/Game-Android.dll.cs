@@ -536,7 +536,7 @@ namespace App.Net.Handlers {
 			App.GameGlobals.abht().GetLocalPlayerState().ChapterId = message.GetStatus();
 			App.GameGlobals.abht().GetLocalPlayerState().LastSyncTick = message.GetCode();
 			// This reads the ChapterId set just above, so it must stay after that assignment.
-			App.GameGlobals.abht().GetLocalPlayerState().StatusValueB = App.GameGlobals.abht().GetLocalLogic().abkj(App.GameGlobals.abht().GetLocalPlayerState().ChapterId);
+			App.GameGlobals.abht().GetLocalPlayerState().StatusValueB = App.GameGlobals.abht().GetLocalLogic().GetRelativeTime(App.GameGlobals.abht().GetLocalPlayerState().ChapterId);
 			if (message.GetStatus() > 0) {
 				App.GameGlobals.abht().GetLocalPlayerState().PendingPeakNotice = true;
 			} else {
