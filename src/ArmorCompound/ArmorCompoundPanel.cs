@@ -103,7 +103,7 @@ namespace ArmorCompound
             if (flag)
             {
                 // Nothing happens when the player is already in the target instance.
-                if (instanceId != GameGlobals.GetInstance().GetGameFlow().GetCurrentInstanceId())
+                if (instanceId != GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId())
                 {
                     this.Release();
                     ItemRef<SceneEntry> item = GameGlobals.GetInstance().GetDataManager().GetTownInstanceTable().GetItem(instanceId);
@@ -238,7 +238,7 @@ namespace ArmorCompound
             }
             if (flag)
             {
-                if (instanceId != GameGlobals.GetInstance().GetGameFlow().GetCurrentInstanceId())
+                if (instanceId != GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId())
                 {
                     this.Release();
                     GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateEnterSceneRoutine(instanceId, true), 0u);

@@ -153,7 +153,7 @@ namespace BattleFlow
                 e.Unit = context.Reward;
                 e.Animal = controller;
                 if (context.Reward != null) {
-                    if (!GameGlobals.GetInstance().GetGameFlow().IsInTutorial() && !GameGlobals.GetInstance().GetGameFlow().IsInReplay()) {
+                    if (!GameGlobals.GetInstance().GetGameFlow().IsInTutorialScene() && !GameGlobals.GetInstance().GetGameFlow().IsInReplay()) {
                         GameGlobals.GetInstance().Dungeon.SetPlayerDirection(context.ReturnDirection);
                         GameGlobals.GetInstance().Dungeon.SetPlayerPosition(context.ReturnPosition);
                     }
@@ -384,13 +384,13 @@ namespace BattleFlow
                 // Question reports the stage and the question id. Rush reports stage -1 and round
                 // 0.
                 if (context.Type == BattleType.Normal) {
-                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetStageId();
+                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
                     resultRound = GameGlobals.GetInstance().GetBattleManager().GetEnergy();
                 } else if (context.Type == BattleType.Question) {
-                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetStageId();
+                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
                     resultRound = context.QuestionId;
                 } else if (context.Type == BattleType.GrowingBoss) {
-                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetStageId();
+                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
                     resultRound = GameGlobals.GetInstance().GetBattleManager().GetEnergy();
                 } else if (context.Type == BattleType.Rush) {
                     resultStage = -1;
@@ -487,7 +487,7 @@ namespace BattleFlow
                 GameGlobals.GetInstance().GetBattleManager().SetEnergy(0);
                 GameGlobals.GetInstance().GetCameraController().MainCamera.transform.rotation = savedCameraRotation;
 
-                Cutscene2 resultCutscene = GameGlobals.GetInstance().GetCutsceneManager().FindResultCutscene(GameGlobals.GetInstance().GetGameFlow().GetStageId(), savedEnergy);
+                Cutscene2 resultCutscene = GameGlobals.GetInstance().GetCutsceneManager().FindResultCutscene(GameGlobals.GetInstance().GetGameFlow().GetSceneStage(), savedEnergy);
                 // When the result cutscene has a battle trigger, the screen stays black for it.
                 // Otherwise the screen is uncovered here after a half-second pause.
                 if (!(resultCutscene != null && resultCutscene.HasBattleTrigger())) {

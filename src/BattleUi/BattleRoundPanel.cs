@@ -121,7 +121,7 @@ namespace BattleUi
 
         public void StateTip(StateButton btn)
         {
-            int force2 = GameGlobals.Instance().GetGameFlow().GetCurrentStageId();
+            int force2 = GameGlobals.Instance().GetGameFlow().GetSceneStage();
             var power = GameGlobals.Instance().GetDataManager().GetStages().GetItem(force2);
             var vm = DataContext as BattleRoundViewModel;
             var player = GameGlobals.Instance().GetLocalPlayerState();

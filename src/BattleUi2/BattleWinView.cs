@@ -17,8 +17,8 @@ namespace BattleUi2
 			bool flag = !App.GameGlobals.abht().GetGameFlow().acau();
 			if (flag)
 			{
-				this.isFirstPassDungeon = App.GameGlobals.abht().Dungeon.rwq();
-				this.m_pos = App.GameGlobals.abht().Dungeon.rxr().ruo;
+				this.isFirstPassDungeon = App.GameGlobals.abht().Dungeon.IsStageComplete();
+				this.m_pos = App.GameGlobals.abht().Dungeon.DungeonInfo().ruo;
 			}
 		}
 
@@ -77,7 +77,7 @@ namespace BattleUi2
 			default:
 				throw new InvalidOperationException();
 			}
-			App.GameGlobals.abht().Dungeon.rwr(jumpPage);
+			App.GameGlobals.abht().Dungeon.StartSceneLoad(jumpPage);
 		}
 	}
 }

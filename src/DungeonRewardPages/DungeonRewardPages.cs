@@ -126,7 +126,7 @@ namespace DungeonRewardPages
 		private void SetConfirmText()
 		{
 			TextLocalizer localizer = GameGlobals.abht().GetDataManager().vje();
-			if (GameGlobals.abht().GetGameFlow().acau() || GameGlobals.abht().Dungeon.rwq())
+			if (GameGlobals.abht().GetGameFlow().acau() || GameGlobals.abht().Dungeon.IsStageComplete())
 			{
 				geb(QueDing, localizer.Translate("btn-queding", false));
 			}
@@ -153,7 +153,7 @@ namespace DungeonRewardPages
 				geb(Text, c);
 				// The score line is only added when both the waf check and the Dungeon check pass;
 				// otherwise the single-line text set above stays.
-				if (GameGlobals.abht().Dungeon.rwq())
+				if (GameGlobals.abht().Dungeon.IsStageComplete())
 				{
 					string txt = c;
 					c = txt + "\n" + d.Localize("fuben-pingfen") + GameGlobals.abht().GetLocalPlayerState().Quests.pnb();

@@ -126,7 +126,7 @@ namespace DungeonWindow
 			}
 			DungeonSweepViewModel.Difficulty = DungeonSweepViewModel.DungeonType.Elite;
 			DungeonSweepViewModel.PendingIds = sceneIDs;
-			int num = GameGlobals.abht().Dungeon.rxt().rui;
+			int num = GameGlobals.abht().Dungeon.DungeonStats().rui;
 			bool flag = false;
 			// rui at 0 means no reference scene, so the sweep is refused with the locked message.
 			if (num != 0)
@@ -223,7 +223,7 @@ namespace DungeonWindow
 			}
 			else
 			{
-				GameGlobals.abht().GetUiManager().vok("dungeon:questid", GameGlobals.abht().Dungeon.rxu(a).id);
+				GameGlobals.abht().GetUiManager().vok("dungeon:questid", GameGlobals.abht().Dungeon.FindNextStage(a).id);
 			}
 			DungeonPanel panel = DataContext as DungeonPanel;
 			panel.LoadDungeonState();

@@ -65,7 +65,7 @@ public class EffectController : bc.ModelBase {
 		
 		// More than one open window means a popup is on top.
 		bool b = view.Count > 1;
-		if (!b && !App.GameGlobals.Instance().GetGameFlow().IsLoading)
+		if (!b && !App.GameGlobals.Instance().GetGameFlow().m_isSceneLoading)
 		{
 			if(_ListLoginRewardEffectType.Count > 0)
 			{

@@ -593,7 +593,7 @@ namespace MainUi
         public void ClickLeaveDungeon(StateButton btn)
         {
             var localizer = GameGlobals.GetInstance().GetDataManager().GetTextLocalizer();
-            var dungeon = GameGlobals.GetInstance().Dungeon.GetBoardState();
+            var dungeon = GameGlobals.GetInstance().Dungeon.DungeonInfo();
             // Team dungeons leave at once, with no confirmation.
             if (GameGlobals.GetInstance().GetGameFlow().IsInTeamDungeon())
             {

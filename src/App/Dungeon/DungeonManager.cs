@@ -1044,6 +1044,12 @@ namespace App.Dungeon
         {
             return this.autoMode;
         }
+
+        // GetAutoMode under the name other files call it by.
+        public bool rxg()
+        {
+            return GetAutoMode();
+        }
         [SpecialName]
         public void SetAutoMode(bool enabled)
         {

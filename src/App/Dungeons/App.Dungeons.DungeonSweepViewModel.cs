@@ -119,7 +119,7 @@ namespace App.Dungeons
 			// which later arrives as DungeonSweepRefresh.
 			if (DungeonSweepViewModel.Difficulty == DungeonSweepViewModel.DungeonType.Elite)
 			{
-				RequestSender.GetInstance().SendIdRequestG(GameGlobals.GetInstance().GetGameFlow().GetCurrentStageId());
+				RequestSender.GetInstance().SendIdRequestG(GameGlobals.GetInstance().GetGameFlow().GetSceneStage());
 				this.PageSize = 10;
 			}
 			else if (DungeonSweepViewModel.Difficulty == DungeonSweepViewModel.DungeonType.Normal)

@@ -48,7 +48,7 @@ namespace Game.Opening
 
         private IEnumerator PrecacheRoutine()
         {
-            TaskHandle resourcesStreamLoader = GameGlobals.Instance().GetGameFlow().LoadMap("CrystalHeart");
+            TaskHandle resourcesStreamLoader = GameGlobals.Instance().GetGameFlow().LoadScene("CrystalHeart");
             while (!resourcesStreamLoader.IsDone())
             {
                 yield return null;

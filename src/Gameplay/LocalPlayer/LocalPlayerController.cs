@@ -744,7 +744,7 @@ namespace Gameplay.LocalPlayer
         {
             // Assets load one at a time: each character prefab, then its skill prefab when the
             // skill id is not 0. Each waits for its request to finish.
-            System.Collections.Generic.List<int> unitIds = App.GameGlobals.abht().Dungeon.rwu(sceneId, battleStatus);
+            System.Collections.Generic.List<int> unitIds = App.GameGlobals.abht().Dungeon.CollectMonsterIds(sceneId, battleStatus);
             foreach (int unitId in unitIds)
             {
                 ItemWrappers.ItemRef<App.Characters3.Character> characterInfo = App.GameGlobals.abht().GetDataManager().viu().GetItem(unitId);

@@ -49,7 +49,7 @@ namespace App.Cutscene.FadeInActions
                 // starts from the current mask colour and ends fully transparent.
                 fadeIn.m_targetColor = new UnityEngine.Color(-1 ,  -1 ,  -1 ,  0);
 
-                global::Effects.Transitions.MaskTransition effect = App.GameGlobals.GetInstance().ScreenMask.PlayMask(fadeIn ,  data.Duration);
+                global::Effects.Transitions.MaskTransition effect = App.GameGlobals.GetInstance().ScreenMask.StartTransition(fadeIn ,  data.Duration);
 
                 while( !effect.IsDone())
                 {
@@ -96,7 +96,7 @@ namespace App.Cutscene.FadeOutActions
                 }
 
 
-                global::Effects.Transitions.MaskTransition effect = App.GameGlobals.GetInstance().ScreenMask.PlayMask(fadeIn ,  data.Duration);
+                global::Effects.Transitions.MaskTransition effect = App.GameGlobals.GetInstance().ScreenMask.StartTransition(fadeIn ,  data.Duration);
 
                 while( !effect.IsDone())
                 {
@@ -210,7 +210,7 @@ namespace App.Cutscene.FadeTextActions
                 // The "_PLAYERNAME" placeholder is replaced with the main player's name.
                 fadeInData.m_text = App.GameGlobals.GetInstance().GetCurrentUserData().Format(text , "_PLAYERNAME" ,  App.GameGlobals.GetMainPlayer().GetInfo().Name);
 
-                global::Effects.Transitions.MaskTransition effect = App.GameGlobals.GetInstance().ScreenMaskUI.PlayMask(fadeInData ,  data.Duration);
+                global::Effects.Transitions.MaskTransition effect = App.GameGlobals.GetInstance().ScreenMaskUI.StartTransition(fadeInData ,  data.Duration);
 
                 while( !effect.IsDone())
                 {
@@ -238,7 +238,7 @@ namespace App.Cutscene.CameraMoveActions
                 //移动到新的摄像机位置
                 UnityEngine.Vector3 slotPos;
                 UnityEngine.Quaternion slotRot;
-                App.GameGlobals.GetInstance().GetGameFlow().GetScene().GetSlotTransform3D(data.Slot, out slotPos, out slotRot);
+                App.GameGlobals.GetInstance().GetGameFlow().GetMainSpawner().GetSlotTransform3D(data.Slot, out slotPos, out slotRot);
 
                 // Following has to stop before MoveTo, or the follow logic would keep moving the
                 // camera away from the target.

@@ -106,7 +106,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleDungeonInfo(App.Progress2.Progress3 message) {
-			App.GameGlobals.abht().Dungeon.rwm(message);
+			App.GameGlobals.abht().Dungeon.UpdateInstanceInfo(message);
 			global::Models.Formation.FormationRecord record = new global::Models.Formation.FormationRecord();
 			record.abfy = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.aays, record);
@@ -953,9 +953,9 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty("getReward:btnLock");
 		}
 		public void HandleDungeonSettings(global::Messages.Header.RecordHeader message) {
-			App.GameGlobals.abht().Dungeon.rxt().ruk = message.normal;
-			App.GameGlobals.abht().Dungeon.rxt().ruj = message.GetBuild();
-			App.GameGlobals.abht().Dungeon.rxt().rui = message.GetPatch();
+			App.GameGlobals.abht().Dungeon.DungeonStats().ruk = message.normal;
+			App.GameGlobals.abht().Dungeon.DungeonStats().ruj = message.GetBuild();
+			App.GameGlobals.abht().Dungeon.DungeonStats().rui = message.GetPatch();
 		}
 		public void HandleErrorInfo(App.Dimensions.Dimensions3 error, int requestType) {
 			// Request type 241 is a deposit: code 0 broadcasts payment success.

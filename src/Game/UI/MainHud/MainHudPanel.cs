@@ -246,7 +246,7 @@ namespace Game.UI.MainHud
 					UnityEngine.Object.Destroy(QuestArrowSprite);
 				}
 
-				GameGlobals.abht().Dungeon.rxh(value);
+				GameGlobals.abht().Dungeon.SetAutoMode(value);
 			}
 		}
 
@@ -1637,7 +1637,7 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateDungeonMessage(ArmyEvent notify)
         {
-			if (GameGlobals.abht().GetGameFlow().acaq() || GameGlobals.abht().GetGameFlow().acav())
+			if (GameGlobals.abht().GetGameFlow().acaq() || GameGlobals.abht().GetGameFlow().IsSpecialScene())
             {
 				geb(ShowDungeonMessageProperty, App2.GuiCore.Visibility.Hidden);
 			}
@@ -1659,12 +1659,12 @@ namespace Game.UI.MainHud
 				if (notify == null)
 				{
 					map = GameGlobals.abht().GetDataManager().vjf().GetItem(GameGlobals.abht().GetGameFlow().acao());
-					if (map != null && GameGlobals.abht().Dungeon.rxr() != null)
+					if (map != null && GameGlobals.abht().Dungeon.DungeonInfo() != null)
 					{
 						// Example output: yellow name, "LV:" and sort order, then green label and
 						// "45%".
 						var str = string.Format("{4}{0}    LV:{1}      {5}{2}: {3}%", map.Value.name, map.Value.GetSortOrder(),
-							GameGlobals.abht().GetCurrentUserData().vco("fuben-wanchengdu", false), GameGlobals.abht().Dungeon.rvv(), ColorPalette.YellowColor, ColorPalette.GreenColor);
+							GameGlobals.abht().GetCurrentUserData().vco("fuben-wanchengdu", false), GameGlobals.abht().Dungeon.Percent(), ColorPalette.YellowColor, ColorPalette.GreenColor);
 						geb(DungeonMessageProperty, str);
 					}
 				}
@@ -1700,7 +1700,7 @@ namespace Game.UI.MainHud
 		private void UpdateSceneState(ArmyEvent notify)
         {
 			GameGlobals.abht().GetUiManager().voo("dungeon:leaving");
-			if (GameGlobals.abht().GetGameFlow().acav()) // 离开副本.
+			if (GameGlobals.abht().GetGameFlow().IsSpecialScene()) // 离开副本.
 			{
 				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
 				geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Hidden);
@@ -1708,11 +1708,11 @@ namespace Game.UI.MainHud
 
 				GameGlobals.abht().GetGuiManager().acqy();
 			}
-			else if (GameGlobals.abht().GetGameFlow().acat())
+			else if (GameGlobals.abht().GetGameFlow().IsWorldScene())
 			{
 				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
 				geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Hidden);
-				if (GameGlobals.abht().Dungeon.rvz())
+				if (GameGlobals.abht().Dungeon.HasActiveBattles())
 				{
 					geb(DungeonVisibilityProperty, App2.GuiCore.Visibility.Visible);
 				}
@@ -1744,7 +1744,7 @@ namespace Game.UI.MainHud
 			// dungeon where rvz() is true or in the acaq() state.
 			if (GameGlobals.GetMainPlayer().ztb().Defence < 10)
 			{
-				if (GameGlobals.abht().GetGameFlow().acat() && GameGlobals.abht().Dungeon.rvz())
+				if (GameGlobals.abht().GetGameFlow().IsWorldScene() && GameGlobals.abht().Dungeon.HasActiveBattles())
 				{
 					ShowQuestArrow(mainUi.GameObject.transform);
 				}
