@@ -1615,7 +1615,7 @@ namespace Actor
                 return visible;
             }
 
-            return App.GameGlobals.Instance().GetCameraController().IsActorVisible();
+            return App.GameGlobals.Instance().GetCameraController().GetCullingEnabled();
         }
 
         public void SetVisible(bool value)

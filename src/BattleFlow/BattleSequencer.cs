@@ -140,10 +140,10 @@ namespace BattleFlow
                 GameGlobals.GetInstance().TaskManager.StopTask(cameraIntroTask, null);
             }
 
-            GameGlobals.GetInstance().GetCameraController().SetZoomOffset(0f);
+            GameGlobals.GetInstance().GetCameraController().SetDistance(0f);
             GameGlobals.GetInstance().GetCameraController().MainCamera.transform.rotation = savedCameraRotation;
             GameGlobals.GetInstance().GetCameraController().SetFollowTarget(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform());
-            GameGlobals.GetInstance().GetCameraController().SetControlEnabled(true);
+            GameGlobals.GetInstance().GetCameraController().SetCullingEnabled(true);
 
             // Outside single mode, the player is moved back to the stored return point only when a
             // reward exists and the game is in neither a tutorial nor a replay. Single mode
@@ -278,7 +278,7 @@ namespace BattleFlow
 
             enterEvent.Controller = controller;
             EventBus.Broadcast(MessageKeys.BattleBlackInit, enterEvent);
-            GameGlobals.GetInstance().GetCameraController().SetControlEnabled(false);
+            GameGlobals.GetInstance().GetCameraController().SetCullingEnabled(false);
 
             // This is captured before the camera intro so ExitBattle and the reward branch can
             // restore the exploration view.
@@ -385,13 +385,13 @@ namespace BattleFlow
                 // 0.
                 if (context.Type == BattleType.Normal) {
                     resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
-                    resultRound = GameGlobals.GetInstance().GetBattleManager().GetEnergy();
+                    resultRound = GameGlobals.GetInstance().GetBattleManager().RoundCount;
                 } else if (context.Type == BattleType.Question) {
                     resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
                     resultRound = context.QuestionId;
                 } else if (context.Type == BattleType.GrowingBoss) {
                     resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
-                    resultRound = GameGlobals.GetInstance().GetBattleManager().GetEnergy();
+                    resultRound = GameGlobals.GetInstance().GetBattleManager().RoundCount;
                 } else if (context.Type == BattleType.Rush) {
                     resultStage = -1;
                     resultRound = 0;
@@ -481,10 +481,10 @@ namespace BattleFlow
             // A non-null reward means a result that counts. The energy is committed, then reset to
             // 0. The pre-reset value selects the result cutscene.
             if (context.Reward != null) {
-                int savedEnergy = GameGlobals.GetInstance().GetBattleManager().GetEnergy();
+                int savedEnergy = GameGlobals.GetInstance().GetBattleManager().RoundCount;
                 GameGlobals.GetInstance().GetBattleManager().CommitEnergy(savedEnergy);
 
-                GameGlobals.GetInstance().GetBattleManager().SetEnergy(0);
+                GameGlobals.GetInstance().GetBattleManager().RoundCount = 0;
                 GameGlobals.GetInstance().GetCameraController().MainCamera.transform.rotation = savedCameraRotation;
 
                 Cutscene2 resultCutscene = GameGlobals.GetInstance().GetCutsceneManager().FindResultCutscene(GameGlobals.GetInstance().GetGameFlow().GetSceneStage(), savedEnergy);
@@ -529,7 +529,7 @@ namespace BattleFlow
                     yield return null;
                 }
 
-                GameGlobals.GetInstance().GetBattleManager().SetEnergy(0);
+                GameGlobals.GetInstance().GetBattleManager().RoundCount = 0;
             }
 
             // This is sent on every path once all masks have finished, including rejected or

@@ -472,8 +472,8 @@ namespace BattleSkillAttack
 
             // The battle speed is saved, set to 1.5 for the counterattacks, and restored after the
             // loop.
-            float timeCur = App.GameGlobals.abht().GetBattleManager().vub();
-            App.GameGlobals.abht().GetBattleManager().vuc(1.5f);
+            float timeCur = App.GameGlobals.abht().GetBattleManager().TimeMultiplier;
+            App.GameGlobals.abht().GetBattleManager().TimeMultiplier = 1.5f;
 
             Phases.Base.SkillPhaseBase skillEndRecover = null;
             for (int i = 0; i < accd.GetTargets().Length; ++i)
@@ -538,7 +538,7 @@ namespace BattleSkillAttack
                 }
                 App.GameGlobals.abht().GetGuiManager().acvz(lineConnectAllCom);
             }
-            App.GameGlobals.abht().GetBattleManager().vuc(timeCur);
+            App.GameGlobals.abht().GetBattleManager().TimeMultiplier = timeCur;
         }
 
         public bool PlayHitAllEffect(x.Game.SkillHitAllEffect hitAllEffect)

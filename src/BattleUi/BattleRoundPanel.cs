@@ -169,8 +169,8 @@ namespace BattleUi
         protected override void OnDestroy()
         {
             base.OnDestroy();
-            GameGlobals.Instance().GetBattleManager().BattleSpeed(1f);
-            GameGlobals.Instance().GetBattleManager().TimeMultiplier(1f);
+            GameGlobals.Instance().GetBattleManager().BattleSpeed = 1f;
+            GameGlobals.Instance().GetBattleManager().TimeMultiplier = 1f;
         }
 
         public override void ArrangeOverride(ArrangeRect arrange)

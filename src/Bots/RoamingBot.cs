@@ -61,7 +61,7 @@ namespace Bots
                 float distance = offset.magnitude;
                 // Outside battle range, or during a battle, the bot just waits a frame and does
                 // nothing.
-                if ((distance < this.controller.GetBattleRange()) && !App.GameGlobals.Instance().GetBattleManager().IsInBattle())
+                if ((distance < this.controller.GetBattleRange()) && !App.GameGlobals.Instance().GetBattleManager().IsBattleActive)
                 {
                     IEnumerator behaviour = this.PickBehaviour();
                     // Steps the chosen behaviour by hand, yielding once per step, so it advances

@@ -77,10 +77,10 @@ namespace QuestDialog
             switch (Special)
             {
                 case SpecialFunc.BattleGuide1:
-                    App.GameGlobals.abht().GetBattleManager().vto();
+                    App.GameGlobals.abht().GetBattleManager().StartTutorialBattle();
                     return true;
                 case SpecialFunc.BattleGuide2:
-                    App.GameGlobals.abht().GetBattleManager().vtp();
+                    App.GameGlobals.abht().GetBattleManager().StartBonusBattle();
                     return true;
             }
             return false;

@@ -88,7 +88,7 @@ namespace SkillPanels
 			}
 			SkillPanelController controller = base.DataContext as SkillPanelController;
 			GameGlobals.abht().GetUiManager().vok("PvE:skillPreview", controller.SelectedSkill.tpp.uso + ":" + controller.SelectedCharacter.characterData.itemId);
-			GameGlobals.abht().GetBattleManager().vtq(controller.SelectedSkill.tpp.uso, controller.SelectedCharacter.characterData.itemId);
+			GameGlobals.abht().GetBattleManager().PreviewSkill(controller.SelectedSkill.tpp.uso, controller.SelectedCharacter.characterData.itemId);
 			this.Release();
 		}
 		

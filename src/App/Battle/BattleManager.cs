@@ -1895,9 +1895,8 @@ namespace App.Battle
             }
         }
 
-        public TaskHandle CurrentBattle
+        public TaskHandle CurrentBattle()
         {
-            get
             {
                 return currentBattle;
             }
@@ -1963,9 +1962,14 @@ namespace App.Battle
             }
         }
 
-        public static BattleManager Instance
+        // SetPaused under the name other files call it by.
+        public void vuv(bool paused)
         {
-            get
+            SetPaused(paused);
+        }
+
+        public static BattleManager Instance()
+        {
             {
                 return GameGlobals.Get().GetBattleManager();
             }

@@ -89,7 +89,7 @@ namespace App.Battle3
 			_inspire = data.Skipped();
 			// When vut is true the update stops after the stats, so skills, start time and score
 			// keep their earlier values.
-			if (GameGlobals.abht().GetBattleManager().vut()) {
+			if (GameGlobals.abht().GetBattleManager().IsBattleActive) {
 				return;
 			}
 			skillIds = data.Codes();

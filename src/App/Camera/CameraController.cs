@@ -657,6 +657,23 @@ namespace App.Camera
             return m_MainCameraInitialRotation;
         }
 
+        // Members above under the names other files call them by (the short names follow the
+        // declaration order).
+        public float aatc()
+        {
+            return GetDistance();
+        }
+
+        public void aats(Transform tran)
+        {
+            SetFollowTarget(tran);
+        }
+
+        public Transform aaub()
+        {
+            return GetFollowTarget();
+        }
+
         #endregion
     }
 }

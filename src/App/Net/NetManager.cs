@@ -26,7 +26,7 @@ namespace App.Net
 
         private bool ShouldDelay(agd.GameMessage packet)
         {
-            return (App.GameGlobals.abht().GetGameFlow().acaa || App.GameGlobals.abht().GetBattleManager().vut() || App.GameGlobals.abht().GetCutsceneManager().fsk() != null)
+            return (App.GameGlobals.abht().GetGameFlow().acaa || App.GameGlobals.abht().GetBattleManager().IsBattleActive || App.GameGlobals.abht().GetCutsceneManager().fsk() != null)
                 && packet.xku != 27;
         }
 
@@ -819,7 +819,7 @@ namespace App.Net
 
         private void ProcessPendingPackets()
         {
-            if (App.GameGlobals.abht().GetGameFlow().acaa || App.GameGlobals.abht().GetBattleManager().vut() || App.GameGlobals.abht().GetCutsceneManager().fsk() != null)
+            if (App.GameGlobals.abht().GetGameFlow().acaa || App.GameGlobals.abht().GetBattleManager().IsBattleActive || App.GameGlobals.abht().GetCutsceneManager().fsk() != null)
             {
                 return;
             }

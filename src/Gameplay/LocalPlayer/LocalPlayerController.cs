@@ -302,7 +302,7 @@ namespace Gameplay.LocalPlayer
             // The player is idle only when input is ready, no battle or cutscene object is active,
             // the scene-change flag is off, no fighting effect is showing and the dungeon check
             // returns false.
-            return inputReady && App.GameGlobals.abht().GetBattleManager().vus() == null && App.GameGlobals.abht().GetCutsceneManager().fsk() == null && App.GameGlobals.abht().GetGameFlow().acaa == false && fightingEffect == null && !App.GameGlobals.abht().Dungeon.rxg();
+            return inputReady && App.GameGlobals.abht().GetBattleManager().CurrentBattle() == null && App.GameGlobals.abht().GetCutsceneManager().fsk() == null && App.GameGlobals.abht().GetGameFlow().acaa == false && fightingEffect == null && !App.GameGlobals.abht().Dungeon.rxg();
         }
 
         [System.Runtime.CompilerServices.SpecialName]

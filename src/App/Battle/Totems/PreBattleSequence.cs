@@ -139,10 +139,10 @@ namespace App.Battle.Totems {
             }
             // The intro coroutine may still be moving the camera, so it is stopped before the
             // rotation saved in SetupScene is written back.
-            GameGlobals.abht().GetCameraController().aatd(0f);
+            GameGlobals.abht().GetCameraController().SetDistance(0f);
             GameGlobals.abht().GetCameraController().MainCamera.transform.rotation = this.savedCameraRotation;
-            GameGlobals.abht().GetCameraController().aati(GameGlobals.abht().GetActorManager().MainPlayer.GetTransform());
-            GameGlobals.abht().GetCameraController().aatv(true);
+            GameGlobals.abht().GetCameraController().SetIdleTarget(GameGlobals.abht().GetActorManager().MainPlayer.GetTransform());
+            GameGlobals.abht().GetCameraController().SetCullingEnabled(true);
         }
 
         public bool IsFinished {
@@ -295,7 +295,7 @@ namespace App.Battle.Totems {
                 Controller = this.controller
             };
             EventBus.Broadcast(MessageKeys.BattleBlackInit, startMessage);
-            GameGlobals.abht().GetCameraController().aatv(false);
+            GameGlobals.abht().GetCameraController().SetCullingEnabled(false);
             // The rotation is saved before the camera intro starts, so RestoreBattleCamera can put
             // the pre-battle rotation back.
             this.savedCameraRotation = GameGlobals.abht().GetCameraController().MainCamera.transform.rotation;
@@ -387,7 +387,7 @@ namespace App.Battle.Totems {
             while (!fadeOutHandle.IsDone) {
                 yield return null;
             }
-            GameGlobals.abht().GetBattleManager().StageId(0);
+            GameGlobals.abht().GetBattleManager().StageId = 0;
             // finished is set only after every fade is done. IsFinished and the event guard depend
             // on this order.
             this.finished = true;

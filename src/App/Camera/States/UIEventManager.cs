@@ -61,7 +61,7 @@ namespace App.Camera.States
             if (null != targetTransform)
             {
                 GameGlobals.abht().GetCameraController().aats(targetTransform);
-                GameGlobals.abht().GetCameraController().MainCamera.transform.localRotation = GameGlobals.abht().GetCameraController().aauc();
+                GameGlobals.abht().GetCameraController().MainCamera.transform.localRotation = GameGlobals.abht().GetCameraController().GetInitialRotation();
             }
         }
 
@@ -88,7 +88,7 @@ namespace App.Camera.States
             Vector3 cameraPos = GameGlobals.abht().GetCameraController().aaub().transform.position;
             // Pushes the anchor along the flat view direction by the controller's offset, then
             // backs the camera away along the true forward by the distance value.
-            cameraPos = cameraPos + (flatForward * (GameGlobals.abht().GetCameraController().aaua().m_offset));
+            cameraPos = cameraPos + (flatForward * (GameGlobals.abht().GetCameraController().GetCameraConfig().m_offset));
             cameraPos = cameraPos - (forward * GameGlobals.abht().GetCameraController().aatc());
             GameGlobals.abht().GetCameraController().MainCamera.transform.position = cameraPos;
         }
@@ -125,7 +125,7 @@ namespace App.Camera.States
             {
                 // Keeps the camera's pitch and roll and takes only the target's yaw plus
                 // yawOffset, e.g. target yaw 90 with yawOffset 30 faces the camera to 120.
-                Quaternion cam_rot = GameGlobals.abht().GetCameraController().aauc();
+                Quaternion cam_rot = GameGlobals.abht().GetCameraController().GetInitialRotation();
                 Quaternion target_rot = targetTransform.rotation;
                 Vector3 target_euler = target_rot.eulerAngles;
                 target_euler.x = cam_rot.eulerAngles.x;

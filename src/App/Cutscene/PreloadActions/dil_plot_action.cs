@@ -255,7 +255,7 @@ namespace App.Cutscene.CameraMoveActions
                 slotPos -= lookVec * App.GameGlobals.GetInstance().GetCameraController().GetDistance(); //向后偏移摄像机距离
 
 
-                App.GameGlobals.GetInstance().GetCameraController().MoveTo(slotPos,slotRot ,data.Duration);
+                App.GameGlobals.GetInstance().GetCameraController().MoveToPosition(slotPos,slotRot ,data.Duration);
 
                 float wait = data.Duration;
 
@@ -290,7 +290,7 @@ namespace App.Cutscene.CameraRotateActions
                 // happens in that orientation.
                 App.GameGlobals.GetInstance().GetCameraController().MainCamera.transform.rotation = this.runner.Cutscene.CameraRotation;
 
-                App.GameGlobals.GetInstance().GetCameraController().FocusOn(App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform() , data.Duration);
+                App.GameGlobals.GetInstance().GetCameraController().FollowTransform(App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform() , data.Duration);
 
                 float wait = data.Duration;
 
@@ -316,7 +316,7 @@ namespace App.Cutscene.MusicWaitActions
                 global::Cutscene.Action.CameraAnimation.CameraAnimationActionData data = this.actionData as global::Cutscene.Action.CameraAnimation.CameraAnimationActionData;
                 
                 // The step ends when the camera animation task reports completion.
-                alt.TaskHandle flowChartRunner = App.GameGlobals.GetInstance().GetCameraController().PlayAnimation(data.AnimationName);
+                alt.TaskHandle flowChartRunner = App.GameGlobals.GetInstance().GetCameraController().LoadTask(data.AnimationName);
                 
                 while( !flowChartRunner.IsDone())
                 {

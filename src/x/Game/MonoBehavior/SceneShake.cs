@@ -11,7 +11,7 @@ namespace x.Game.MonoBehavior
         {
             // Hands the shake to the camera controller, so removing this object right after does
             // not cut it short.
-            App.GameGlobals.Instance().GetCameraController().PlayShake(m_duration, m_amplitude);
+            App.GameGlobals.Instance().GetCameraController().StartShake(m_duration, m_amplitude);
             Destroy(this.gameObject);
         }
     }
