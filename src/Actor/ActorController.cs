@@ -1061,7 +1061,7 @@ namespace Actor
         public void Unregister()
         {
             // Only removes the actor from the manager. Scene objects stay until Dispose.
-            App.GameGlobals.Instance().GetActorManager().RemoveActor(this);
+            App.GameGlobals.Instance().GetActorManager().DeleteActor(this);
         }
 
         /// <summary>
@@ -1323,7 +1323,7 @@ namespace Actor
             {
                 // Falls back to the shared default config while no model config exists, for
                 // example during a model swap.
-                return App.GameGlobals.Instance().GetActorManager().GetDefaultConfig();
+                return App.GameGlobals.Instance().GetActorManager().GetPlayerModelConfig();
             }
 
             return modelConfig;

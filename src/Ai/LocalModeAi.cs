@@ -53,7 +53,7 @@ namespace Ai
 			battle.Type=BattleType.LocalMode;
 			// Three fixed units are added after the actor manager's attackers; Role is set only on
 			// the first.
-			battle.Attackers.AddRange(GameGlobals.GetInstance().GetActorManager().GetAttackers());
+			battle.Attackers.AddRange(GameGlobals.GetInstance().GetActorManager().CreateDefaultBattleUnits());
 
             BattleUnitConfig go=new BattleUnitConfig();
             go.FighterId= 2000;

@@ -359,11 +359,11 @@ namespace DungeonUi
             // Ids below SideQuestStartId are main quests. Ids strictly between the two start ids
             // are side quests. Everything else, including an id equal to SideQuestStartId, gets
             // the special label.
-            if (questId < GameGlobals.GetInstance().Quest.SideQuestStartId)
+            if (questId < GameGlobals.GetInstance().Quest.YellowQuestLimit)
             {
                 text += localizer.Translate("renwu-zhuxian", false);
             }
-            else if (questId > GameGlobals.GetInstance().Quest.SideQuestStartId && questId < GameGlobals.GetInstance().Quest.SpecialQuestStartId)
+            else if (questId > GameGlobals.GetInstance().Quest.YellowQuestLimit && questId < GameGlobals.GetInstance().Quest.CrayQuestLimit)
             {
                 text += localizer.Translate("renwu-zhixian", false);
             }

@@ -1058,7 +1058,7 @@ namespace Equipment
                     string prefabName = actors.absd(actors.MainPlayer.ztb().zxo, actors.MainPlayer.ztb().zxs,
                         backEquip == null ? -1 : backEquip.Id, 0);
                     actors.MainPlayer.ChangeModel(prefabName, ActorConfigInitInfo.CreateMainPlayer());
-                    string matPath = actors.abse(actors.MainPlayer.ztb().zxo, actors.MainPlayer.ztb().zxs, 1);
+                    string matPath = actors.BuildMonsterName(actors.MainPlayer.ztb().zxo, actors.MainPlayer.ztb().zxs, 1);
                     actors.MainPlayer.ChangeWeapon(matPath);
                     return;
                 }

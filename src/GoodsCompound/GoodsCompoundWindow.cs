@@ -297,7 +297,7 @@ namespace GoodsCompound
                 {
                     if (shopInfo.GetShopType() == GameConstants2.ShopType.SHOP_EXCHANGE || shopInfo.GetShopType() == GameConstants2.ShopType.SHOP_NORMAL)
                     {
-                        if (GameGlobals.abht().Quest.wgt(opentask) && (isCan) != false)
+                        if (GameGlobals.abht().Quest.IsQuestLocked(opentask) && (isCan) != false)
                         {
                             if (equipWindowShopIndexInfo.ContainsKey(shopInfo.GetFirstValue()))
                             {

@@ -570,9 +570,9 @@ namespace MainUi
                 GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateEnterSceneRoutine(2101, true), 0u);
                 return;
             }
-            if (GameGlobals.GetInstance().Quest.CanAutoFindPath())
+            if (GameGlobals.GetInstance().Quest.IsCurrentQuestReady())
             {
-                GameGlobals.GetInstance().Quest.AutoFindPath();
+                GameGlobals.GetInstance().Quest.ShowCurrentQuest();
             }
             else
             {

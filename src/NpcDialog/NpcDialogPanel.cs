@@ -122,7 +122,7 @@ namespace NpcDialog
         {
             talkItems.Clear();
             geb(ButtonVisibilityProperty, GuiCore.Visibility.Hidden);
-            var questData = App.GameGlobals.abht().Quest.wgm;
+            var questData = App.GameGlobals.abht().Quest.QuestBook;
             int npcFuncId = App.GameGlobals.abht().GetLocalPlayerController().pendingNpcId;
             // Stored before the zero check so GetNpcTaskId reports zero when no NPC is selected.
             npcTaskId = npcFuncId;
@@ -188,10 +188,10 @@ namespace NpcDialog
             geb(NpcImageProperty, "NPCPic/" + content);
             // Sorted in place on the shared quest data, so the displayed order follows that
             // comparer and other readers of the list see the same order.
-            questData.Quests.Sort(App.GameGlobals.abht().Quest.whg);
+            questData.Quests.Sort(App.GameGlobals.abht().Quest.CompareByState);
             for (int i = 0; i < questData.Quests.Count; ++i)
             {
-                var questco = App.GameGlobals.abht().Quest.whc(questData.Quests[i].QuestId);
+                var questco = App.GameGlobals.abht().Quest.FindQuest(questData.Quests[i].QuestId);
                 // Only quests whose active target is this NPC are listed; quests with no entry are
                 // skipped.
                 if (questco != null && questco.ActiveTargetId() == npcFuncId)

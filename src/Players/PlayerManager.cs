@@ -125,6 +125,23 @@ namespace Players
             return _InvisibleActorPrefab;
         }
 
+        // Members of this class under the names other files call them by (the short names follow
+        // the declaration order).
+        public x.Game.ActorConfig GetDefaultActorConfig()
+        {
+            return GetPlayerModelConfig();
+        }
+
+        public ActorController abrv(int animatorControllerID)
+        {
+            return FindActor(animatorControllerID);
+        }
+
+        public string absd(int rareLV, int breakLV, int wingId, int rideId)
+        {
+            return BuildClientPlayerName(rareLV, breakLV, wingId, rideId);
+        }
+
         public void CreateMainPlayer(int animatorControllerID, string weaponModelResPath)
         {
             Debug.Log("create main player");

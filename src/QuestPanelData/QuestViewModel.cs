@@ -91,7 +91,7 @@ namespace QuestPanelData
 			LoadTabTexts();
 			// The window opens on the under-way tab when wgu() is true and on the takeable tab
 			// otherwise; the two tab-click flags are set to match.
-			if (GameGlobals.abht().Quest.wgu())
+			if (GameGlobals.abht().Quest.HasActionableQuest())
 			{
 				geb(AcceptQuestTabClick, true);
 				geb(CanAcceptQuestTabClick, false);
@@ -134,10 +134,10 @@ namespace QuestPanelData
 			questItemList.Clear();
 			RmbMoney = GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.RMB].ToString();
 			Money = GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.MONEY].ToString();
-			QuestBook questBook = GameGlobals.abht().Quest.wgm;
+			QuestBook questBook = GameGlobals.abht().Quest.QuestBook;
 			// Sorts the shared quest book in place, which also changes the order any other reader
 			// of it sees.
-			questBook.Quests.Sort(GameGlobals.abht().Quest.whg);
+			questBook.Quests.Sort(GameGlobals.abht().Quest.CompareByState);
 			int i = 0;
 			QuestEntry quest;
 			QuestTabItem item;
@@ -206,12 +206,12 @@ namespace QuestPanelData
 			questItemList.Clear();
 			RmbMoney = GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.RMB].ToString();
 			Money = GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.MONEY].ToString();
-			QuestBook questBook = GameGlobals.abht().Quest.wgm;
+			QuestBook questBook = GameGlobals.abht().Quest.QuestBook;
 			// Nothing is listed unless the current tab is the under-way tab, although the wallet
 			// text is still refreshed.
 			if (CurrentTab == QuestPanel.TabType.AcceptQuest)
 			{
-				questBook.Quests.Sort(GameGlobals.abht().Quest.whg);
+				questBook.Quests.Sort(GameGlobals.abht().Quest.CompareByState);
 				int i = 0;
 				QuestEntry quest;
 				QuestTabItem item;

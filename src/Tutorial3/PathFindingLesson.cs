@@ -35,7 +35,7 @@ namespace Tutorial3
 
         private IEnumerator AutoTaskStep1Routine()
         {
-            QuestBook questBook = GameGlobals.GetInstance().Quest.Book;
+            QuestBook questBook = GameGlobals.GetInstance().Quest.QuestBook;
             List<QuestEntry> runningQuests = questBook.Quests;
             // Finds quest 100001 only once it has left CAN_ACCEPT, meaning the player has already
             // accepted it at some point. FindIndex returns -1 when no entry matches.

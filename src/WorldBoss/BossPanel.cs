@@ -227,7 +227,7 @@ namespace WorldBoss {
 			GameGlobals.GetInstance().WorldBoss.BossId = num;
 			// The existing actor is reused if one is already registered under the boss id, so
 			// re-entering does not spawn a duplicate. In that case the spawn slot is not applied.
-			if (GameGlobals.GetInstance().GetActorManager().Actors.TryGetValue(num, out this.bossActor))
+			if (GameGlobals.GetInstance().GetActorManager()._Cache_Monster.TryGetValue(num, out this.bossActor))
 			{
 				return;
 			}
@@ -257,7 +257,7 @@ namespace WorldBoss {
 				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
 				if (this.bossActor != null)
 				{
-					GameGlobals.GetInstance().GetActorManager().RemoveActor(this.bossActor);
+					GameGlobals.GetInstance().GetActorManager().DeleteActor(this.bossActor);
 				}
 				this.SetValue(AutoBattle, (object)false);
 				this.SetValue(BossNotDead, (object)Visibility.Hidden);
@@ -332,7 +332,7 @@ namespace WorldBoss {
 				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
 				if (this.bossActor != null)
 				{
-					GameGlobals.GetInstance().GetActorManager().RemoveActor(this.bossActor);
+					GameGlobals.GetInstance().GetActorManager().DeleteActor(this.bossActor);
 				}
 				this.SetValue(AutoBattle, (object)false);
 				this.SetValue(BossNotDead, (object)Visibility.Hidden);

@@ -63,7 +63,7 @@ namespace abs
             List<int> list = new List<int>();
             foreach (SceneInfo current in this.stages)
             {
-                if (current.GetTier() == 0 || GameGlobals.abht().Quest.wgt(current.GetTier()))
+                if (current.GetTier() == 0 || GameGlobals.abht().Quest.IsQuestLocked(current.GetTier()))
                 {
                     list.Add(current.EntryId);
                 }

@@ -368,7 +368,7 @@ namespace apj
             param1.m_targetColor = new UnityEngine.Color(0f, 0f, 0f, 0f);
             // This fades the screen mask to a fully transparent black over 0.1 seconds, starting
             // from its current colour.
-            App.GameGlobals.Instance().ScreenMask.Begin(param1, 0.1f);
+            App.GameGlobals.Instance().ScreenMask.StartTransition(param1, 0.1f);
         }
 
         /// <summary>
@@ -2559,7 +2559,7 @@ namespace apj
             param.m_easingType = x.Game.EasingType.Default;
             param.m_useCurrentColor = true;
             param.m_targetColor = new UnityEngine.Color(0f, 0f, 0f, 1f);
-            Effects.Transitions.MaskTransition fadeTask = App.GameGlobals.Instance().ScreenMask.Begin(param, 0.5f);
+            Effects.Transitions.MaskTransition fadeTask = App.GameGlobals.Instance().ScreenMask.StartTransition(param, 0.5f);
             while (!fadeTask.IsDone())
             {
                 yield return null;

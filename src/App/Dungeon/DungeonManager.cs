@@ -206,7 +206,7 @@ namespace App.Dungeon
                     {
                         foreach (ActorController current3 in this.monstersByBattle[current2.battleId])
                         {
-                            GameGlobals.abht().GetActorManager().abry(current3);
+                            GameGlobals.abht().GetActorManager().DeleteActor(current3);
                         }
                         this.monstersByBattle.Remove(current2.battleId);
                     }
@@ -674,7 +674,7 @@ namespace App.Dungeon
             Spawner spawner = sceneManager.GetMainSpawner();
             Vector2 slotPosition = Vector2.zero;
             spawner.GetSlotTransform(slot, out slotPosition, out float angle);
-            ActorController actor = GameGlobals.abht().GetActorManager().abrr(actorId, model);
+            ActorController actor = GameGlobals.abht().GetActorManager().CreateMonster(actorId, model);
             actor.GetActorInfo().Name = displayName;
             actor.GetActorInfo().zxm = battleId;
             Vector3 position = new Vector3(slotPosition.x, 0f, slotPosition.y);

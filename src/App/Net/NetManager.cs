@@ -932,7 +932,7 @@ namespace App.Net
                 {
                     this.reconnectOk = true;
                     this.checkOk = true;
-                    App.GameGlobals.abht().GetActorManager().absa();
+                    App.GameGlobals.abht().GetActorManager().ClearClientPlayers();
                 }
             }
         }

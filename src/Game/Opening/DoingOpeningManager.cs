@@ -187,7 +187,7 @@ namespace Game.Opening
             GameGlobals.Instance().GetGameFlow().GetSlotConfig().GetSlotTransform3D(kAssistantSlotFunc.Opening_CutsceneClick, out Vector3 vector, out Quaternion quaternion);
             this.clickEffect = UnityEngine.Object.Instantiate(item, vector, quaternion) as GameObject;
             GameGlobals.Instance().GetGameFlow().GetSlotConfig().GetSlotTransform(kAssistantSlotFunc.Opening_Assistant1, out Vector2 vector2, out float origin_y);
-            ActorController entity = GameGlobals.Instance().GetActorManager().CreateNpc(5997, "rx2_cb_heshang");
+            ActorController entity = GameGlobals.Instance().GetActorManager().CreateCutsceneNpc(5997, "rx2_cb_heshang");
             entity.GetActorInfo().Name = GameGlobals.Instance().GetDataManager().GetNpcTable().GetItem(5997).Info.name;
             Vector3 position = new Vector3(vector2.x, 0f, vector2.y);
             Quaternion localRotation = Quaternion.Euler(new Vector3(0f, origin_y, 0f));
@@ -195,7 +195,7 @@ namespace Game.Opening
             entity.SetRotation(localRotation);
             entity.GetAnimation().SetEnabled(true);
             GameGlobals.Instance().GetGameFlow().GetSlotConfig().GetSlotTransform(kAssistantSlotFunc.Opening_Assistant2, out Vector2 vector3, out float origin_x);
-            ActorController item2 = GameGlobals.Instance().GetActorManager().CreateNpc(5996, "rx3_sc_yaohou");
+            ActorController item2 = GameGlobals.Instance().GetActorManager().CreateCutsceneNpc(5996, "rx3_sc_yaohou");
             item2.GetActorInfo().Name = GameGlobals.Instance().GetDataManager().GetNpcTable().GetItem(5996).Info.name;
             position = new Vector3(vector3.x, 0f, vector3.y);
             localRotation = Quaternion.Euler(new Vector3(0f, origin_y, 0f));
@@ -244,7 +244,7 @@ namespace Game.Opening
             {
                 _opening.Release();
             }
-            GameGlobals.Instance().GetActorManager().DestroyAll();
+            GameGlobals.Instance().GetActorManager().DestroyAllActors();
             // The empty map bundle is preloaded before the level that uses it is loaded.
             ResourceManager.GetInstance().PreloadMapBundle("empty");
             Application.LoadLevel("empty");

@@ -211,7 +211,7 @@ namespace Gameplay.LocalPlayer
             if (UnityEngine.Physics.Raycast(camera.transform.position, ray.direction, out hit, float.PositiveInfinity, x.Game.Layers.NPCMask))
             {
                 collider = hit.collider;
-                var npc = App.GameGlobals.abht().GetActorManager().absj(collider.gameObject);
+                var npc = App.GameGlobals.abht().GetActorManager().GetActorByObject(collider.gameObject);
                 if (npc != null && npc.IsVisible())
                 {
                     App.GameGlobals.abht().GetLocalPlayerController().MoveToNpc(npc);

@@ -44,7 +44,7 @@ namespace Tutorials.Zhandou2
         private IEnumerator PlayAutoPathStep()
         {
             bool clickAutoPath = false;
-            List<QuestEntry> quests = GameGlobals.GetInstance().Quest.Book.Quests;
+            List<QuestEntry> quests = GameGlobals.GetInstance().Quest.QuestBook.Quests;
             if (quests.FindIndex(IsBattleQuestStarted) == -1)
             {
                 SetCurrentStep(-1);

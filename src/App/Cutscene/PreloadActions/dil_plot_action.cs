@@ -367,7 +367,7 @@ namespace App.Cutscene.DialogueActions
                 }
                 else
                 {
-                    dialInfo.PlayerName = App.GameGlobals.GetInstance().GetActorManager().GetActor(data.NpcId).GetInfo().Name;
+                    dialInfo.PlayerName = App.GameGlobals.GetInstance().GetActorManager().FindActor(data.NpcId).GetInfo().Name;
                     //获取npc形象
                     var npcConf = App.GameGlobals.GetInstance().GetDataManager().GetNpcTable().GetItem(data.NpcId);
                     dialInfo.NpcImage = "NPCPic/" + npcConf.Value.GetDialogue();

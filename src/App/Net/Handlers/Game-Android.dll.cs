@@ -597,7 +597,7 @@ namespace App.Net.Handlers {
 			App.GameGlobals.GetMainPlayer().GetActorInfo().Defence = message.Level;
 			App.GameGlobals.GetMainPlayer().GetActorInfo().Speed = message.Experience;
 			if (oldLevel != message.Level) {
-				App.GameGlobals.abht().Quest.wgw();
+				App.GameGlobals.abht().Quest.Refresh();
 				// The level-up effect is skipped when the new level is 1.
 				if (message.Level > 1) {
 					PlayLevelUpEffect();

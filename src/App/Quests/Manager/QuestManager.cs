@@ -434,6 +434,23 @@ namespace App.Quests.Manager
             return QuestBook.Quests[0];
         }
 
+        // Members of this class under the names other files call them by (the short names follow
+        // the declaration order).
+        public int wgj
+        {
+            get { return YellowQuestLimit; }
+        }
+
+        public int wgl
+        {
+            get { return CrayQuestLimit; }
+        }
+
+        public QuestEntry GetCurrentStartQuestNode()
+        {
+            return GetCurrentQuest();
+        }
+
         /// <summary>
         /// Returns the icon name for the current quest, or an empty string when there is none.
         /// Falling back to a high-level quest also stores it in PinnedQuest for ShowCurrentQuest.
@@ -703,7 +720,7 @@ namespace App.Quests.Manager
                     tSpawner.GetSlotTransform(clientNpcInfo.Value.Slot, out tmpPos, out tmpYaw);
                     Quaternion tmpRotation = Quaternion.Euler(0, tmpYaw, 0);
 
-                    tempNpcCell = GameGlobals.abht().GetActorManager().abrp(clientNpcInfo.ID, clientNpcInfo.Value.GetTitle());
+                    tempNpcCell = GameGlobals.abht().GetActorManager().CreateIdleNpc(clientNpcInfo.ID, clientNpcInfo.Value.GetTitle());
                     tempNpcCell.GetActorInfo().Name = clientNpcInfo.Value.Name;
                     Vector3 tmpPosition = new Vector3(tmpPos.x, 0, tmpPos.y);
                     tempNpcCell.SetPosition(tmpPosition);

@@ -480,7 +480,7 @@ namespace App.WorldMap.ViewModels
                 if (tempMainQuest.GetPriority() == chapterID)
                 {
                     // 任务为空或者已交任务
-                    if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.wgt(tempMainQuest.GetTier()))
+                    if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.IsQuestLocked(tempMainQuest.GetTier()))
                     {
                         geb(kvp.Value, Visibility.Visible);
                         geb(IsMains[kvp.Key], Visibility.Hidden);
@@ -518,7 +518,7 @@ namespace App.WorldMap.ViewModels
                     if (tempMainQuest.GetPriority() == chapterID)
                     {
                         // 任务为空或者已交任务
-                        if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.wgt(tempMainQuest.GetTier()))
+                        if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.IsQuestLocked(tempMainQuest.GetTier()))
                         {
                             geb(kvp.Value, true);
                             continue;

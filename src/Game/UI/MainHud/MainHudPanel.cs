@@ -1735,7 +1735,7 @@ namespace Game.UI.MainHud
 				}
 				else
 				{
-					var str = GameGlobals.abht().Quest.wha();
+					var str = GameGlobals.abht().Quest.GetCurrentQuestIconName();
 					geb(BossIconProperty, str);
 				}
 			}
@@ -1772,13 +1772,13 @@ namespace Game.UI.MainHud
 				}
 				else
 				{
-					str = GameGlobals.abht().Quest.wha();
+					str = GameGlobals.abht().Quest.GetCurrentQuestIconName();
 				}
 				UnityEngine.Object.Destroy(QuestArrowSprite);
 			}
 			else
 			{
-				str = GameGlobals.abht().Quest.wha();
+				str = GameGlobals.abht().Quest.GetCurrentQuestIconName();
 			}
 
 			geb(BossIconProperty, str);

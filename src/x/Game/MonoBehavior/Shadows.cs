@@ -97,7 +97,7 @@ namespace x.Game.MonoBehavior
             var camera = GameGlobals.abht().GetCameraController().MainCamera;
             var camFocus = camera.transform.position + camera.transform.forward * GameGlobals.abht().GetCameraController().aatc();
 
-            GameGlobals.abht().GetActorManager().absi(delegate(ActorController caster)
+            GameGlobals.abht().GetActorManager().ForEachActor(delegate(ActorController caster)
             {
                 if (!caster.IsVisible())
                 {
