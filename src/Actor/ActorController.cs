@@ -1061,7 +1061,7 @@ namespace Actor
         public void Unregister()
         {
             // Only removes the actor from the manager. Scene objects stay until Dispose.
-            App.GameGlobals.Instance().GetActorManager().DeleteActor(this);
+            App.GameGlobals.Instance().GetActorManager().RemoveActor(this);
         }
 
         /// <summary>

@@ -476,6 +476,31 @@ namespace Players
         /// <summary>
         /// Counts hidden players as well as shown ones.
         /// </summary>
+        /// <summary>
+        /// Takes the actor out of the manager's lookups without disposing it: its scene objects
+        /// stay until the caller disposes it (DeleteActor does both).
+        /// </summary>
+        public void RemoveActor(ActorController actor)
+        {
+            _Cache_GameObject2ActorRef.Remove(actor.GetRootObject());
+            var key = actor.GetActorInfo().TryUID;
+            switch (actor.GetActorType())
+            {
+                case ActorType.ClientPlayer:
+                    m_otherPlayers.Remove(key);
+                    break;
+                case ActorType.NPC:
+                    _Cache_Npc.Remove(key);
+                    break;
+                case ActorType.Monster:
+                    _Cache_Monster.Remove(key);
+                    break;
+                case ActorType.BattleActor:
+                    _Cache_BattleActor.Remove(key);
+                    break;
+            }
+        }
+
         public int ClientPlayerCount()
         {
             return m_otherPlayers.Count;

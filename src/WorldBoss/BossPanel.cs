@@ -257,7 +257,7 @@ namespace WorldBoss {
 				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
 				if (this.bossActor != null)
 				{
-					GameGlobals.GetInstance().GetActorManager().DeleteActor(this.bossActor);
+					GameGlobals.GetInstance().GetActorManager().RemoveActor(this.bossActor);
 				}
 				this.SetValue(AutoBattle, (object)false);
 				this.SetValue(BossNotDead, (object)Visibility.Hidden);
@@ -332,7 +332,7 @@ namespace WorldBoss {
 				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
 				if (this.bossActor != null)
 				{
-					GameGlobals.GetInstance().GetActorManager().DeleteActor(this.bossActor);
+					GameGlobals.GetInstance().GetActorManager().RemoveActor(this.bossActor);
 				}
 				this.SetValue(AutoBattle, (object)false);
 				this.SetValue(BossNotDead, (object)Visibility.Hidden);

@@ -103,7 +103,7 @@ namespace App.Battle.OpeningScene
 			GameGlobals.Instance().GetBattleManager().StartBattle(battleField, 0, new RoleActorSpawnAction(battleField), new OpeningScene2());
 			// Runs after StartBattle, so the battle scene is found from this actor's position
 			// while it is still attached.
-			GameGlobals.Instance().GetActorManager().DetachActor(this.Actor);
+			GameGlobals.Instance().GetActorManager().RemoveActor(this.Actor);
 		}
 
 		/// <summary>
