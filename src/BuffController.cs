@@ -155,7 +155,7 @@ class BuffController : ModelBase
     {
         if (effectHandle != null)
         {
-            GameGlobals.abht().GetEffectManager().aavc(effectHandle);
+            GameGlobals.abht().GetEffectManager().Deactivate(effectHandle);
             effectHandle = null;
         }
     }

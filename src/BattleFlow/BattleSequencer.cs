@@ -487,7 +487,7 @@ namespace BattleFlow
                 GameGlobals.GetInstance().GetBattleManager().RoundCount = 0;
                 GameGlobals.GetInstance().GetCameraController().MainCamera.transform.rotation = savedCameraRotation;
 
-                Cutscene2 resultCutscene = GameGlobals.GetInstance().GetCutsceneManager().FindResultCutscene(GameGlobals.GetInstance().GetGameFlow().GetSceneStage(), savedEnergy);
+                Cutscene2 resultCutscene = GameGlobals.GetInstance().GetCutsceneManager().PlayAfterBattleCutscene(GameGlobals.GetInstance().GetGameFlow().GetSceneStage(), savedEnergy);
                 // When the result cutscene has a battle trigger, the screen stays black for it.
                 // Otherwise the screen is uncovered here after a half-second pause.
                 if (!(resultCutscene != null && resultCutscene.HasBattleTrigger())) {

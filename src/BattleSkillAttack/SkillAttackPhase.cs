@@ -278,7 +278,7 @@ namespace BattleSkillAttack
                         var skillData = acce.m_Attack;
                         var coroutine = DealTargetFlash(skillData, obj, accc, false);
                         m_targetFlashCoroutines.Add(coroutine);
-                        App.GameGlobals.abht().GetEffectManager().aavc(obj.effectInstance);
+                        App.GameGlobals.abht().GetEffectManager().Deactivate(obj.effectInstance);
                         return true;
                     }
                     return false;
@@ -301,7 +301,7 @@ namespace BattleSkillAttack
                         var skillData = acce.m_Attack;
                         var coroutine = DealTargetFlash(skillData, obj, accc, true);
                         m_sputterFlashCoroutines.Add(coroutine);
-                        App.GameGlobals.abht().GetEffectManager().aavc(obj.effectInstance);
+                        App.GameGlobals.abht().GetEffectManager().Deactivate(obj.effectInstance);
                         return true;
                     }
                     return false;

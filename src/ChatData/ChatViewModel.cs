@@ -109,7 +109,7 @@ namespace ChatData
             chatItems.Clear();
             ChatEntry item;
             string title;
-            foreach (ChatRecord socialData in GameGlobals.abht().SocialAndWhisper.wif)
+            foreach (ChatRecord socialData in GameGlobals.abht().SocialAndWhisper.ChatRecords)
             {
                 // Type 1 is never shown. Other types match a tab when type minus 1 equals the
                 // TabType value, so 2 is legion and 3 is world.
@@ -160,7 +160,7 @@ namespace ChatData
         /// </summary>
         public void OnNewChatMessage(ArmyEvent notification)
         {
-            mSync = GameGlobals.abht().SocialAndWhisper.wig;
+            mSync = GameGlobals.abht().SocialAndWhisper.ChatMessage;
             if (mSync.GetCode() != 1)
             {
                 if (type == ChatPanel.TabType.All || mSync.GetCode() - 1 == (int)type)

@@ -430,7 +430,7 @@ namespace MainUi
             var t = GameObject.transform;
             while (t != null)
             {
-                if (GameGlobals.GetInstance().GetCutsceneManager().GetCurrentCutscene() != null)
+                if (GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() != null)
                 {
                     t.localPosition = new Vector3(10000, 0, 0);
                 }

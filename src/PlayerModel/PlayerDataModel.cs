@@ -41,6 +41,14 @@ namespace PlayerModel
         public string Title;
         public bool CanClaim;
 
+        // Fields above under the names other files call them by (the short names follow the
+        // declaration order).
+        public int lmk { get { return PlayerLevel; } set { PlayerLevel = value; } }
+        public int CurrentStage { get { return PlayerLevel; } set { PlayerLevel = value; } }
+        public int lmm { get { return PlayerGold; } set { PlayerGold = value; } }
+        public int lmr { get { return ClaimCount; } set { ClaimCount = value; } }
+        public List<Ranking3> lmw { get { return RankList; } }
+
         public PlayerDataModel()
             : base()
         {

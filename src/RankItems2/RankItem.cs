@@ -45,7 +45,7 @@ namespace RankItems2
                 this.geb(ItemIcon, entry.Label);
                 // The rank also feeds a separate rank decoration, while the next line shows it as
                 // plain digits.
-                this.geb(ItemRankdi, GameGlobals.abht().SocialAndWhisper.wja(rank));
+                this.geb(ItemRankdi, GameGlobals.abht().SocialAndWhisper.GetRankBadgePath(rank));
                 this.geb(ItemRankNum, rank.ToString());
                 this.geb(ItemName, "" + ColorPalette.DefaultColor + entry.Host);
                 this.geb(ItemLv, "" + ColorPalette.DefaultColor + "LV" + mail.Level);

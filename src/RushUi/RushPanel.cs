@@ -78,7 +78,7 @@ namespace RushUi
 		public void RushTab(RadioButton btn)
 		{
 			// Status -2 and -3, like stage 0, send the player back to the stage choice tab.
-			if(GameGlobals.GetInstance().Rush.CurrentStage == 0|| GameGlobals.GetInstance().Rush.Status == -2|| GameGlobals.GetInstance().Rush.Status == -3)
+			if(GameGlobals.GetInstance().Rush.CurrentStage == 0|| GameGlobals.GetInstance().Rush.ClaimCount == -2|| GameGlobals.GetInstance().Rush.ClaimCount == -3)
 			{
 				controller.SwitchTab(TabType.RushTab);
 			}
@@ -126,12 +126,12 @@ namespace RushUi
 							int reviveCostID = GameGlobals.GetInstance().GetDataManager().GetLevelTable().GetItem(GameGlobals.GetInstance().GetLocalPlayerState().Profile.Lv).Value.GetMaxRevives();
 							// This is the level's revive limit minus ReviveCount; a paid revive is
 							// only offered while it is above zero.
-							int usedReviveCount = reviveCostID - GameGlobals.GetInstance().Rush.ReviveCount;
+							int usedReviveCount = reviveCostID - GameGlobals.GetInstance().Rush.PlayerVip;
 							if (usedReviveCount > 0)
 							{
 								//最大复活次数大于已用次数
 								//复活次数消耗符石数
-								var itemCost = GameGlobals.GetInstance().GetDataManager().GetReviveCostTable().GetItem((GameGlobals.GetInstance().Rush.ReviveCount + 1));
+								var itemCost = GameGlobals.GetInstance().GetDataManager().GetReviveCostTable().GetItem((GameGlobals.GetInstance().Rush.PlayerVip + 1));
 								// With no cost row for the next revive nothing happens and no box
 								// opens.
 								if (itemCost != null)

@@ -130,7 +130,7 @@ namespace App.ActorAi {
 		protected override void OnTouch ()
 		{
 			// Ignored while a battle is running or a cutscene plays.
-			if (BattleManager.Instance().CurrentBattle() != null || GameGlobals.GetInstance ().GetCutsceneManager ().GetPlayingCutscene () != null)
+			if (BattleManager.Instance().CurrentBattle() != null || GameGlobals.GetInstance ().GetCutsceneManager ().CurrentCutscene () != null)
 			{
 				return;
 			}

@@ -1865,7 +1865,7 @@ namespace App.Battle
             GameGlobals.Get().GetGuiManager().CloseBattlePanels();
             // The cutscene is looked up by the current scene and StageId. StageId must therefore
             // be set before a battle starts, or the wrong cutscene, or none, is picked.
-            Cutscene2 cutscene = GameGlobals.Get().GetCutsceneManager().FindCutscene(GameGlobals.Get().GetGameFlow().GetCurrentSceneId(), StageId);
+            Cutscene2 cutscene = GameGlobals.Get().GetCutsceneManager().PlayBattleCutscene(GameGlobals.Get().GetGameFlow().GetCurrentSceneId(), StageId);
             if (cutscene != null)
             {
                 // AI is stopped only in the cutscene path, before the sequencer takes over.

@@ -141,7 +141,7 @@ namespace App.ShareModels
             int height = (int)(9.0f * bagWidth / 16);//裁剪截屏
             SetValue(BgHeight, height);
 
-            pvpInfo = GameGlobals.GetInstance().SocialAndWhisper.Info;
+            pvpInfo = GameGlobals.GetInstance().SocialAndWhisper.PlayerData;
             List<MailMessage> recentList = GameGlobals.GetInstance().SocialAndWhisper.RecentServers;
             MailMessage sc = null;
             // If the player's name is not found in the recent list, the rank stays 1, and

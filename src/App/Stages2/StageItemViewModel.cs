@@ -32,7 +32,7 @@ namespace App.Stages2
             string str = "" + ColorPalette.GreenColor + this.Stage.GetRank();
             // The cost turns red only when the level is strictly below the rank; a level equal to
             // the rank stays green.
-            if (GameGlobals.GetInstance().Rush.CurrentLevel < this.Stage.GetRank())
+            if (GameGlobals.GetInstance().Rush.PlayerLevel < this.Stage.GetRank())
             {
                 str = "" + ColorPalette.RedColor + this.Stage.GetRank();
             }

@@ -53,7 +53,7 @@ namespace Game.BotBehavior
             {
                 return;
             }
-            if (GameGlobals.Instance().GetCutsceneManager().GetCurrent() != null)
+            if (GameGlobals.Instance().GetCutsceneManager().CurrentCutscene() != null)
             {
                 return;
             }

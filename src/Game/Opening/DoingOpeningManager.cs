@@ -92,22 +92,22 @@ namespace Game.Opening
         {
             // The cutscenes are preloaded one after another, each waiting for the previous one to
             // finish, in the order they are later played.
-            TaskHandle flow = GameGlobals.Instance().GetCutsceneManager().Preload("Opening01");
+            TaskHandle flow = GameGlobals.Instance().GetCutsceneManager().PlayAsync("Opening01");
             while (!flow.IsDone())
             {
                 yield return null;
             }
-            flow = GameGlobals.Instance().GetCutsceneManager().Preload("Opening02");
+            flow = GameGlobals.Instance().GetCutsceneManager().PlayAsync("Opening02");
             while (!flow.IsDone())
             {
                 yield return null;
             }
-            flow = GameGlobals.Instance().GetCutsceneManager().Preload("Opening03");
+            flow = GameGlobals.Instance().GetCutsceneManager().PlayAsync("Opening03");
             while (!flow.IsDone())
             {
                 yield return null;
             }
-            flow = GameGlobals.Instance().GetCutsceneManager().Preload("Opening04");
+            flow = GameGlobals.Instance().GetCutsceneManager().PlayAsync("Opening04");
             while (!flow.IsDone())
             {
                 yield return null;
@@ -127,7 +127,7 @@ namespace Game.Opening
                 yield return null;
             }
             this.SpawnOpeningEnemy();
-            Cutscene2 openingTask = GameGlobals.Instance().GetCutsceneManager().Play("Opening01");
+            Cutscene2 openingTask = GameGlobals.Instance().GetCutsceneManager().PlayCutscene("Opening01");
             while (!openingTask.IsFinished)
             {
                 yield return null;
@@ -176,7 +176,7 @@ namespace Game.Opening
 
         private IEnumerator SpawnSceneActorsRoutine()
         {
-            Cutscene2 openingTask = GameGlobals.Instance().GetCutsceneManager().Play("Opening03");
+            Cutscene2 openingTask = GameGlobals.Instance().GetCutsceneManager().PlayCutscene("Opening03");
             while (!openingTask.IsFinished)
             {
                 yield return null;
@@ -209,7 +209,7 @@ namespace Game.Opening
 
         private IEnumerator FinishOpeningRoutine()
         {
-            Cutscene2 openingTask = GameGlobals.Instance().GetCutsceneManager().Play("Opening04");
+            Cutscene2 openingTask = GameGlobals.Instance().GetCutsceneManager().PlayCutscene("Opening04");
             while (!openingTask.IsFinished)
             {
                 // Actor names are refreshed every frame while this cutscene plays.
@@ -265,7 +265,7 @@ namespace Game.Opening
 
         public void SkipToFade()
         {
-            Cutscene2 cutscene = GameGlobals.Instance().GetCutsceneManager().GetCurrent();
+            Cutscene2 cutscene = GameGlobals.Instance().GetCutsceneManager().CurrentCutscene();
             if (cutscene != null)
             {
                 cutscene.Skip();

@@ -162,7 +162,7 @@ namespace Gameplay.LocalPlayer
                 else
                 {
                     var sceneManager = App.GameGlobals.abht().GetGameFlow();
-                    App.GameGlobals.abht().GetCutsceneManager().fsc(sceneManager.GetCurrentSceneId(), sceneManager.GetSceneStage(), area.name);
+                    App.GameGlobals.abht().GetCutsceneManager().PlayAreaCutscene(sceneManager.GetCurrentSceneId(), sceneManager.GetSceneStage(), area.name);
                 }
             }
         }

@@ -80,7 +80,7 @@ namespace App.Battle.OpeningScene
 		/// </summary>
 		IEnumerator _MouseUp()
 		{
-			var ltr = GameGlobals.Instance().GetCutsceneManager().Play("Opening02");
+			var ltr = GameGlobals.Instance().GetCutsceneManager().PlayCutscene("Opening02");
 			// Polled once per Tick. The battle setup below runs only after the cutscene reports
 			// finished.
 			while (!ltr.IsFinished)

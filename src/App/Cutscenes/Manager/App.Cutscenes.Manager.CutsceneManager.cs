@@ -262,6 +262,12 @@ namespace App.Cutscenes.Manager {
             return this.currentCutscene;
         }
 
+        // CurrentCutscene under the name other files call it by (the short names follow the
+        // declaration order).
+        public Cutscene2 fsk() {
+            return CurrentCutscene();
+        }
+
         public CutsceneManager() {
         }
     }

@@ -153,6 +153,18 @@ namespace App.Effects.Management
             return attachEffectContext;
         }
 
+        // SpawnEffect under the names other files call it by (the short names follow the
+        // declaration order).
+        public EffectHandle aavb(EffectSpawnInfo param)
+        {
+            return SpawnEffect(param);
+        }
+
+        public EffectHandle CreateEffect(EffectSpawnInfo param)
+        {
+            return SpawnEffect(param);
+        }
+
         /// <summary>
         /// Marks the effect for destruction on the next UpdateEffects; throws if the handle did not
         /// come from this manager.

@@ -1302,13 +1302,13 @@ namespace App.Net.Handlers {
 		/// </summary>
 		private System.Collections.IEnumerator RefreshFriends() {
 			ServerMessageHandler.FriendsRequest friendsRequest = new ServerMessageHandler.FriendsRequest();
-			if ((UnityEngine.Time.realtimeSinceStartup - this.lastFriendsRefreshTime) < 300f && App.GameGlobals.abht().SocialAndWhisper.wis != null) {
+			if ((UnityEngine.Time.realtimeSinceStartup - this.lastFriendsRefreshTime) < 300f && App.GameGlobals.abht().SocialAndWhisper.PlayerData != null) {
 				this.friendsTask = null;
 				yield break;
 			}
 			friendsRequest.wait = true;
 			friendsRequest.requestFriends = false;
-			App.GameGlobals.abht().SocialAndWhisper.wip.Clear();
+			App.GameGlobals.abht().SocialAndWhisper.SortedFriends.Clear();
 			App.GameGlobals.abht().GetPlatformManager().xvk(new System.Action<App.Endpoints.EndpointSet>(friendsRequest.OnFriendsInfo));
 			// Waits for the endpoint callback. If a request was sent, it then waits until the
 			// friends list is not empty.
@@ -1316,7 +1316,7 @@ namespace App.Net.Handlers {
 				yield return null;
 			}
 			if (friendsRequest.requestFriends) {
-				System.Collections.Generic.List<App.Messages.Mail.MailMessage> friendsList = App.GameGlobals.abht().SocialAndWhisper.wip;
+				System.Collections.Generic.List<App.Messages.Mail.MailMessage> friendsList = App.GameGlobals.abht().SocialAndWhisper.SortedFriends;
 				while (friendsList.Count <= 0) {
 					yield return null;
 				}
@@ -1690,7 +1690,7 @@ namespace App.Net.Handlers {
 					Game.Client.RequestSender.GetInstance().SendFriendsRequest(hosts);
 					this.requestFriends = true;
 				}
-				App.GameGlobals.abht().SocialAndWhisper.wis = data;
+				App.GameGlobals.abht().SocialAndWhisper.PlayerData = data;
 				App.GameGlobals.abht().GetUiManager().vok("friends:info", data);
 			}
 		}

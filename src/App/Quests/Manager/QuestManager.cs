@@ -134,7 +134,7 @@ namespace App.Quests.Manager
 
                     if (oneChatrQuestData.State == QuestStateEnum.CAN_COMPLETE)
                     {
-                        GameGlobals.abht().GetCutsceneManager().fsf(oneChatrQuestData.QuestId);
+                        GameGlobals.abht().GetCutsceneManager().PlayQuestCutscene(oneChatrQuestData.QuestId);
                     }
 
                 }

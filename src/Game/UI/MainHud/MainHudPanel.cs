@@ -934,11 +934,11 @@ namespace Game.UI.MainHud
 		public void SendChatMessage(string chatWord)
         {
 			var talk = new ChatRecord(4, GameGlobals.abht().GetActorManager().MainPlayer.ztb().Level, GameGlobals.abht().GetActorManager().MainPlayer.ztb().Level, "", chatWord, GameGlobals.abht().GetLocalLogic().abko());
-			GameGlobals.abht().SocialAndWhisper.wif.Add(talk);
-            if (GameGlobals.abht().SocialAndWhisper.wif.Count > 100)
+			GameGlobals.abht().SocialAndWhisper.ChatRecords.Add(talk);
+            if (GameGlobals.abht().SocialAndWhisper.ChatRecords.Count > 100)
             {
 				// Drops the oldest records first. Example: 103 records remove indices 0 to 2.
-				GameGlobals.abht().SocialAndWhisper.wif.RemoveRange(0, GameGlobals.abht().SocialAndWhisper.wif.Count - 100);
+				GameGlobals.abht().SocialAndWhisper.ChatRecords.RemoveRange(0, GameGlobals.abht().SocialAndWhisper.ChatRecords.Count - 100);
 			}
             EventBus.BroadcastEmpty(MessageKeys.abak);
 		}
@@ -949,7 +949,7 @@ namespace Game.UI.MainHud
 		public void RebuildChatItems()
         {
 			chatItems.Clear();
-			foreach (ChatRecord item in GameGlobals.abht().SocialAndWhisper.wif)
+			foreach (ChatRecord item in GameGlobals.abht().SocialAndWhisper.ChatRecords)
 			{
 				AddChatItem(item);
 			}
@@ -1359,7 +1359,7 @@ namespace Game.UI.MainHud
 		{
 			if (FriendsPanel.HasUnreadPlayers)
 			{
-				foreach (ChatRecord chatInfo in GameGlobals.abht().SocialAndWhisper.wif)
+				foreach (ChatRecord chatInfo in GameGlobals.abht().SocialAndWhisper.ChatRecords)
 				{
 					if (chatInfo.MessageType == 1)
 					{
