@@ -115,7 +115,7 @@ namespace App
 
             Constants.StoreVersion();
             m_objectPool.CreateRecycleRoot();
-            m_platform.Init();
+            m_platform.InitPlatform();
             m_dataManager.InitializeTables();
             m_sceneManager.Initialize();
             m_taskManager.Reset();

@@ -234,7 +234,7 @@ namespace FriendsUi
                         mapping.AddScalar("content", localizer.Translate("shejiao-tilifasongwenzi", false));
                         mapping.AddScalar("targetUrl", "http://gamecenter.example/detail.html?appid=APP_ID_PLACEHOLDER");
                         mapping.AddScalar("imageUrl", "http://cdn.example/app_icon.png");
-                        GameGlobals.GetInstance().GetPlatformManager().CallPlatform("SendTo", mapping);
+                        GameGlobals.GetInstance().GetPlatformManager().InvokeSdkBridge("SendTo", mapping);
                     }, () => { }, null);
 
                 this.RefreshRankList();

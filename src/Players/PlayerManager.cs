@@ -85,7 +85,7 @@ namespace Players
 
             // Low spec shows 3 other players, medium 10, high 20; any other spec keeps the default
             // 20.
-            switch (global::Client.Platform.PlatformInfo.GetSpecLevel())
+            switch (global::Client.Platform.PlatformInfo.GetDeviceSpec())
             {
                 case x.Platform.DeviceSpec.Low:
                     _MaxShowNum = 3;

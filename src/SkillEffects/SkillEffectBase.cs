@@ -156,7 +156,7 @@ namespace SkillEffects
 				effParam.context = new EffectContext { effectData = effConfig.m_effectData, m_decoration = this };
 				EffectHandle effect;
 				// At effect level 0 no visual is created, but the sound below still plays.
-				if (PlatformInfo.GetEffectLevel() != 0)
+				if (PlatformInfo.GetDeviceSpec() != 0)
 				{
 					effect = GameGlobals.GetInstance().GetEffectManager().CreateEffect(effParam);
 					activeEffects.Add(effect);
@@ -183,7 +183,7 @@ namespace SkillEffects
                 effParam.prefab = jumpCard.m_effectData.m_effectPrefab;
                 effParam.rotation = Quaternion.identity;
                 effParam.layer = Layers.BattleEffect;
-				if (PlatformInfo.GetEffectLevel() != 0)
+				if (PlatformInfo.GetDeviceSpec() != 0)
 				{
 					EffectHandle effect = GameGlobals.GetInstance().GetEffectManager().CreateEffect(effParam);
 					activeEffects.Add(effect);

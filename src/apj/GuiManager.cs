@@ -262,7 +262,7 @@ namespace apj
             this.unlockManager = new App.UnlockGuard.UnlockManager();
             // The guest-login condition is true unless the platform config value is exactly "0".
             // EvaluateCondition on this key throws before InitGui has run.
-            this.conditionValues["AllowGuestLogin"] = App.GameGlobals.Instance().GetPlatformManager().GetConfig("X_ALLOW_GUEST_LOGIN") != "0";
+            this.conditionValues["AllowGuestLogin"] = App.GameGlobals.Instance().GetPlatformManager().GetAppSetting("X_ALLOW_GUEST_LOGIN") != "0";
         }
 
         public void UpdateFrame()
@@ -3011,7 +3011,7 @@ namespace apj
         private static string RequestSocial()
         {
             global::Client.Platform.PlatformInfo platform = App.GameGlobals.Instance().GetPlatformManager();
-            platform.QueryEndpoints(new System.Action<App.Endpoints.EndpointSet>(GuiManager.OnEndpointsReceived));
+            platform.RegisterSocialCallback(new System.Action<App.Endpoints.EndpointSet>(GuiManager.OnEndpointsReceived));
             return Messages.MessageKeys.FriendInfo;
         }
 

@@ -416,9 +416,9 @@ namespace App.Assets
 
         public void ApplyPendingConfig()
         {
-            if (GameGlobals.abht().GetPlatformManager().xvt())
+            if (GameGlobals.abht().GetPlatformManager().IsSdkLoggedIn())
             {
-                GameGlobals.abht().GetPlatformManager().xvu();
+                GameGlobals.abht().GetPlatformManager().RestartGame();
             }
         }
 
@@ -498,7 +498,7 @@ namespace App.Assets
             {
                 versionUrl = File.ReadAllText(versionFilePath);
             }
-            string requestUrl = string.Format("{0}?version={1}&platform={2}", versionUrl, GameGlobals.abht().GetPlatformManager().xux("X_BUNDLE_VERSION"), GameGlobals.abht().GetPlatformManager().xvd());
+            string requestUrl = string.Format("{0}?version={1}&platform={2}", versionUrl, GameGlobals.abht().GetPlatformManager().xux("X_BUNDLE_VERSION"), GameGlobals.abht().GetPlatformManager().PlatformKind);
             WWW versionRequest = new WWW(requestUrl);
             Debug.Log("get version info from: " + requestUrl);
             while (!versionRequest.isDone)

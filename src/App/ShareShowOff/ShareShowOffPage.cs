@@ -69,7 +69,7 @@ namespace App.ShareShowOff
             svrAction.AddScalar("scene", type);
             // The "scene" value is the string passed in by the click handler: "2" from
             // ClickShareFriends and "1" from ClickShareSpace.
-            GameGlobals.GetInstance().GetPlatformManager().DoWebCall("SharePicture", svrAction);
+            GameGlobals.GetInstance().GetPlatformManager().InvokeSdkBridge("SharePicture", svrAction);
 
             // The window is closed only after the share call has been issued, so closing it
             // earlier would stop this coroutine before the upload.

@@ -325,7 +325,7 @@ namespace App.Social
             content.AddScalar("url", "http://gamecenter.qq.com/cdn/android/index/detail.html?ver=1122411&tt=1&uin=0&appid=YOUR_APP_ID&PVSRC=home.gamelistWithout&_wv=1&indexShow=1&ADTAG=home.gamelistWithout");
             // Android on an invite-capable channel shares a remote icon. Otherwise the bundled
             // icon is copied to persistent storage and its local path is shared.
-            if (PlatformInfo.GetPlatformName() == "android" && IsInviteAvailable())
+            if (PlatformInfo.PlatformIdentifier == "android" && IsInviteAvailable())
             {
                 content.AddScalar("imageUrl", "http://cdn.appstore.example/game-apk/xml/app_icon.png");
             }
@@ -339,7 +339,7 @@ namespace App.Social
                 content.AddScalar("imageUrl", iconpath);
             }
             content.AddScalar("scene", "2");
-            GameGlobals.GetInstance().GetPlatformManager().Share("Invite", content);
+            GameGlobals.GetInstance().GetPlatformManager().InvokeSdkBridge("Invite", content);
             // The invite is reported even if the platform share fails or is cancelled.
             RequestSender.GetInstance().SendSnsRequest(1, SnsActivityMessage.SnsType.SNSTYPE_INVITE);
         }

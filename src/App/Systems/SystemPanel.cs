@@ -67,7 +67,7 @@ namespace App.Systems
             GameGlobals.GetInstance().GetGuiManager().HideTinyLoading();
             this.Release();
             // Logout and system reset happen whether or not the server reply arrived in time.
-            GameGlobals.GetInstance().GetPlatformManager().Logout();
+            GameGlobals.GetInstance().GetPlatformManager().ShowSdkToolbar();
             GameGlobals.ResetSystem();
         }
 

@@ -198,6 +198,12 @@ namespace Client.Platform {
             return "";
         }
 
+        // Members of this class under the names other files call them by (the short names follow
+        // the declaration order).
+        public string xut() { return PlatformKind; }
+
+        public string xux(string name) { return GetAppSetting(name); }
+
         public static string GetTelecomOperator()
         {
             using (AndroidJavaClass jc = new AndroidJavaClass("com.soltatra.platform.PlatformAgent"))

@@ -44,7 +44,7 @@ namespace Game.Client
 			Debug.Log(string.Format("LoginWithPlatformId: {0}, {1}", platFormId, platForm));
 			// The client version is read from the platform manager at send time and is not passed
 			// in by the caller, so login always reports the running build.
-			GameMessage cmd = GameMessage.CreateLogin(userName, platFormId, platForm, GameGlobals.GetInstance().GetPlatformManager().GetClientVersion(), channelId, serverName);
+			GameMessage cmd = GameMessage.CreateLogin(userName, platFormId, platForm, GameGlobals.GetInstance().GetPlatformManager().GameVersion, channelId, serverName);
 			GameGlobals.GetInstance().GetNetManager().Send(cmd);
 		}
 
