@@ -378,7 +378,7 @@ namespace Activities
             geb(Reward4Property, tmpReward3);
 
             //---进度或目标---
-            foreach (CounterValues data in GameGlobals.abht().Assistant.hcr)
+            foreach (CounterValues data in GameGlobals.abht().Assistant.Assistants)
             {
                 if (data.GetFirstCount() == activityInfo.PetId)
                 {
@@ -395,7 +395,7 @@ namespace Activities
             // "done/target" in green, with yellow restored after.
             string tmpDes = function.des.Replace("`conAttr1`", function.conAttr1.ToString());
             tmpDes = tmpDes.Replace("`conAttr2`", string.Format("{0}{1}/{2}{3}", ColorPalette.GreenColor,
-                GameGlobals.abht().Assistant.hdd(function.id), function.conAttr2.ToString(), ColorPalette.YellowColor));
+                GameGlobals.abht().Assistant.GetAssistantState(function.id), function.conAttr2.ToString(), ColorPalette.YellowColor));
             return tmpDes;
         }
 

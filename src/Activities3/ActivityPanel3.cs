@@ -39,7 +39,7 @@ namespace Activities3
 			case 3001:
 				// For 2001, 2002 and 3001 entry is blocked while the world boss check is true; it
 				// returns early, so fzo is not called and the window stays open.
-				if (GameGlobals.abht().WorldBoss.wuh())
+				if (GameGlobals.abht().WorldBoss.GetIsDead())
 				{
 					GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetCurrentUserData().Localize("BOSS-siwang"), Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
 					return;

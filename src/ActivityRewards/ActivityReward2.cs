@@ -123,7 +123,7 @@ namespace ActivityRewards
 			if (m_AttendanceInstance.GetTimestamp() == 0)
 				return true;
 			DateTime time = GameHelpers.ConvertTimestamp(m_AttendanceInstance.GetTimestamp());
-			return GameGlobals.abht().GetTimeTrigger().wny(time);
+			return GameGlobals.abht().GetTimeTrigger().HasDayChanged(time);
 		}
 
 		/// <summary>

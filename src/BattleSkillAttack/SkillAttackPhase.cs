@@ -573,7 +573,7 @@ namespace BattleSkillAttack
                     {
                         soundPos += info.parent.position;
                     }
-                    App.GameGlobals.abht().GetInteractionManager().wjp(hitAllEffect.m_effectData.m_sound, soundPos);
+                    App.GameGlobals.abht().GetInteractionManager().PlayClipAt(hitAllEffect.m_effectData.m_sound, soundPos);
                 }
                 return true;
             }
@@ -642,7 +642,7 @@ namespace BattleSkillAttack
                 }
                 if (hitSingleEffect.m_effectData.m_sound != null)
                 {
-                    App.GameGlobals.abht().GetInteractionManager().wjp(hitSingleEffect.m_effectData.m_sound, target.GetPosition());
+                    App.GameGlobals.abht().GetInteractionManager().PlayClipAt(hitSingleEffect.m_effectData.m_sound, target.GetPosition());
                 }
                 return true;
             }

@@ -376,7 +376,7 @@ namespace Controls
 			
 			if ( !string.IsNullOrEmpty ( sound ) )
 			{
-				global::App.GameGlobals.abht().GetInteractionManager().wjn ( sound, global::App.GameGlobals.GetMainPlayer().GetPosition() );
+				global::App.GameGlobals.abht().GetInteractionManager().PlaySoundEffect ( sound, global::App.GameGlobals.GetMainPlayer().GetPosition() );
 			}
 			gdy(ClickEvent, new object[]{this});
 			

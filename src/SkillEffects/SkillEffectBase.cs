@@ -165,7 +165,7 @@ namespace SkillEffects
 				{
 					// The sound plays at the resolved parent's position, and only when a prefab is
 					// set.
-					GameGlobals.GetInstance().GetInteractionManager().PlaySound(effConfig.m_effectData.m_sound, effParam.parent.position);
+					GameGlobals.GetInstance().GetInteractionManager().PlayClipAt(effConfig.m_effectData.m_sound, effParam.parent.position);
 				}
 			}
 		}
@@ -191,7 +191,7 @@ namespace SkillEffects
 
                 if (jumpCard.m_effectData.m_sound != null)
                 {
-                    GameGlobals.GetInstance().GetInteractionManager().PlaySound(jumpCard.m_effectData.m_sound, m_skill.GetContext().GetCaster().GetPosition());
+                    GameGlobals.GetInstance().GetInteractionManager().PlayClipAt(jumpCard.m_effectData.m_sound, m_skill.GetContext().GetCaster().GetPosition());
                 }
             }
         }

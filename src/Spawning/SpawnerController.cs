@@ -50,7 +50,7 @@ namespace Spawning
                 // Slot positions are 2D on the ground plane: slot x maps to world x, slot y to
                 // world z, height 0.
                 player.SetPosition(new Vector3(position.x, 0f, position.y));
-                LocalModeAi ai = GameGlobals.Instance().GetAiManager().GetAi<LocalModeAi>(player);
+                LocalModeAi ai = GameGlobals.Instance().GetAiManager().Create<LocalModeAi>(player) as LocalModeAi;
                 // Actors without a LocalModeAi keep their default distances and timeout.
                 if (ai != null)
                 {

@@ -85,7 +85,7 @@ namespace WorldBoss {
 			this.RefreshInspire(null);
 			this.StartSlide(GameGlobals.GetInstance().WorldBoss.IsRankPanelLeft);
 			this.RebuildRankList(null);
-			if (GameGlobals.GetInstance().WorldBoss.IsAutoBattle && !GameGlobals.GetInstance().WorldBoss.IsBossDead())
+			if (GameGlobals.GetInstance().WorldBoss.IsAutoBattle && !GameGlobals.GetInstance().WorldBoss.GetIsDead())
 			{
 				this.SetValue(AutoBattle, (object)true);
 			}
@@ -95,7 +95,7 @@ namespace WorldBoss {
 			}
 			// The Count check also protects ShowLastHitRewards, whose trailing-space trim would
 			// fail on an empty string.
-			if ((object)GameGlobals.GetInstance().WorldBoss.GetLastHitRewards() != null && GameGlobals.GetInstance().WorldBoss.GetLastHitRewards().Count > 0)
+			if ((object)GameGlobals.GetInstance().WorldBoss.GetCards() != null && GameGlobals.GetInstance().WorldBoss.GetCards().Count > 0)
 			{
 				this.ShowLastHitRewards();
 			}
@@ -105,7 +105,7 @@ namespace WorldBoss {
 		/// stacks the result looks like "A X1 B X3".
 		/// </summary>
 		private void ShowLastHitRewards() {
-			List<ItemStack> list = GameGlobals.GetInstance().WorldBoss.GetLastHitRewards();
+			List<ItemStack> list = GameGlobals.GetInstance().WorldBoss.GetCards();
 			string str = "";
 			foreach (ItemStack stack in list)
 			{
@@ -121,11 +121,11 @@ namespace WorldBoss {
 		/// </summary>
 		public void RebuildRankList(ArmyEvent bu) {
 			this.RankList.Clear();
-			if ((object)GameGlobals.GetInstance().WorldBoss.Ranks == null)
+			if ((object)GameGlobals.GetInstance().WorldBoss.Effects == null)
 			{
 				return;
 			}
-			List<ProfileRecord> list = GameGlobals.GetInstance().WorldBoss.Ranks;
+			List<ProfileRecord> list = GameGlobals.GetInstance().WorldBoss.Effects;
 			for (int i = 0; i < list.Count; i++)
 			{
 				BossRankEntry entry = new BossRankEntry(list[i], i + 1);
@@ -251,7 +251,7 @@ namespace WorldBoss {
 		/// runs.
 		/// </summary>
 		public void RefreshReviveState() {
-			if (GameGlobals.GetInstance().WorldBoss.IsBossDead())
+			if (GameGlobals.GetInstance().WorldBoss.GetIsDead())
 			{
 				this.SetValue(ReviveVisibility, (object)Visibility.Hidden);
 				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
@@ -307,7 +307,7 @@ namespace WorldBoss {
 			{
 				// The start is measured as 180 seconds after the open time. For example, 50
 				// seconds after opening this shows 130.
-				int remainingSeconds = 180 - (GameGlobals.GetInstance().GetLocalLogic().GetServerTime() - GameGlobals.GetInstance().WorldBoss.GetOpenTime());
+				int remainingSeconds = 180 - (GameGlobals.GetInstance().GetLocalLogic().GetServerTime() - GameGlobals.GetInstance().WorldBoss.GetStartTime());
 				this.SetValue(StartTime, ColorPalette.GreenColor + GameHelpers.FormatClock(remainingSeconds));
 				yield return null;
 			}

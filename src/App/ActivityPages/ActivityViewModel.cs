@@ -59,7 +59,7 @@ namespace App.ActivityPages
 				}
 			}
 			// Adds EmptyId at most once, on the first counter whose second count is zero.
-			foreach (CounterValues counter in GameGlobals.abht().Assistant.hcr)
+			foreach (CounterValues counter in GameGlobals.abht().Assistant.Assistants)
 			{
 				if (counter.GetSecondCount() == 0)
 				{

@@ -33,6 +33,16 @@ namespace App.Battle3
 		private int _startTime;
 		public int Score;
 		public int Reserve;
+		// World boss state the boss panels keep here between openings: auto battle, which way the
+		// panel slides, the scene's boss collider, the damage dealt to the boss, and the activity
+		// window and boss id the panel read from the activity table.
+		public bool IsAutoBattle;
+		public bool IsMovingRight;
+		public GameObject BossCollider;
+		public int TotalDamage;
+		public int BeginTime;
+		public int EndTime;
+		public int BossId;
 
 		public UnitStatus()
 		{

@@ -192,7 +192,7 @@ namespace App.Controls
 		
 		private void OnClick(StateButton btn)
 		{
-			GameGlobals.abht().GetInteractionManager().wjn("button02", GameGlobals.GetMainPlayer().GetPosition());
+			GameGlobals.abht().GetInteractionManager().PlaySoundEffect("button02", GameGlobals.GetMainPlayer().GetPosition());
 			gdy(ClickEvent, new object[] { this });
 			// The first click after the effect appears removes the effect, hides the marker and
 			// stops the pulse.

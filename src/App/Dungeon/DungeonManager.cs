@@ -680,7 +680,7 @@ namespace App.Dungeon
             Vector3 position = new Vector3(slotPosition.x, 0f, slotPosition.y);
             actor.SetPosition(position);
             actor.SetRotation(Quaternion.Euler(0f, angle, 0f));
-            ActorAiBehaviour actorAi = GameGlobals.abht().GetAiManager().zyt<ActorAiBehaviour>(actor) as ActorAiBehaviour;
+            ActorAiBehaviour actorAi = GameGlobals.abht().GetAiManager().Create<ActorAiBehaviour>(actor) as ActorAiBehaviour;
             if (actorAi != null)
             {
                 actorAi.Controller().upb = endTime;

@@ -73,7 +73,7 @@ namespace App.ShareShowOff
 
             // The window is closed only after the share call has been issued, so closing it
             // earlier would stop this coroutine before the upload.
-            GameGlobals.GetInstance().GetGameSetup().CloseAlertByKey(this.GetType());
+            GameGlobals.GetInstance().GetGameSetup().OnWindowClosed(this.GetType());
             Release();
         }
 

@@ -122,7 +122,7 @@ namespace Assistant.ViewModel
                 SetValue(ShowAchievementPointProperty, Visibility.Hidden);
             }
             newDatas.Clear();
-            List<TalentEntry> infos = GameGlobals.GetInstance().Assistant.GetAchievementData();
+            List<TalentEntry> infos = GameGlobals.GetInstance().Assistant.GetSlots();
             for(int i = 0 ;i < infos.Count ;i++)
             {
                 ItemRef<FunctionUnlockInfo> unlockInfo = GameGlobals.GetInstance().GetDataManager().GetFunctionUnlockTable().GetItem(infos[i].TalentId);
@@ -202,7 +202,7 @@ namespace Assistant.ViewModel
                 // in evHaveID, so the next pass leaves the status 2 functions out of the list.
                 if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(function.unlock) && function.id != pendingActivityId && GameGlobals.GetMainPlayer().GetActorInfo().Level >= function.lv)
                 {
-                    foreach (CounterValues info in GameGlobals.GetInstance().Assistant.theactivitydata)
+                    foreach (CounterValues info in GameGlobals.GetInstance().Assistant.Assistants)
                     {
                         if (info.GetFirstCount() == function.id)
                         {

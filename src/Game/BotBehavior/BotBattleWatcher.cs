@@ -36,7 +36,7 @@ namespace Game.BotBehavior
         {
             // When its actor is destroyed, the watcher takes itself out of the AI manager and
             // frees the controller's state.
-            GameGlobals.Instance().GetAiManager().RemoveAi(this);
+            GameGlobals.Instance().GetAiManager().Remove(this);
             this.controller.ForceFreeState();
         }
 

@@ -151,7 +151,7 @@ namespace Game.Opening
             enemy.SetRotation(rotation);
             // The as cast yields null if the AI added is not an OpeningBattleScene, and the tuning
             // below is then skipped.
-            OpeningBattleScene battleScene = GameGlobals.Instance().GetAiManager().AddAi<OpeningBattleScene>(enemy) as OpeningBattleScene;
+            OpeningBattleScene battleScene = GameGlobals.Instance().GetAiManager().Create<OpeningBattleScene>(enemy) as OpeningBattleScene;
             if (battleScene != null)
             {
                 // Engage from 25 units away, never patrol away from the spawn point, and give up

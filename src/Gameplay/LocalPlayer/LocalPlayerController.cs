@@ -154,7 +154,7 @@ namespace Gameplay.LocalPlayer
                 }
                 else if (area.m_areaType == x.Game.MonoBehavior.AreaType.WorldBoss)
                 {
-                    if (!App.GameGlobals.abht().WorldBoss.wuh())
+                    if (!App.GameGlobals.abht().WorldBoss.GetIsDead())
                     {
                         Game.Client.RequestSender.GetInstance().SendNoArgRequestM();
                     }

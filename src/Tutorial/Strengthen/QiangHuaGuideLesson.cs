@@ -91,7 +91,7 @@ namespace Tutorial.Strengthen
             // the tutorial can show again.
             while (null == btnEqu)
             {
-                CounterValues helpele = GameGlobals.GetInstance().Assistant.GetCounter(9013);
+                CounterValues helpele = GameGlobals.GetInstance().Assistant.FindAssistant(9013);
                 if (null != helpele)
                 {
                     if (helpele.GetSecondCount() == 1 || helpele.GetSecondCount() == 2)

@@ -300,7 +300,7 @@ namespace App.Battle.Totems {
             // the pre-battle rotation back.
             this.savedCameraRotation = GameGlobals.abht().GetCameraController().MainCamera.transform.rotation;
             this.CreateTotems();
-            GameGlobals.abht().GetAiManager().zyw();
+            GameGlobals.abht().GetAiManager().ResetAll();
             // The controller is started while stopped, so it gets ready behind the fade. It is
             // released only after the fade-in has finished.
             this.controller.isStopRequested = true;

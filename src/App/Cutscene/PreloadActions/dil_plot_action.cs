@@ -442,7 +442,7 @@ namespace App.Cutscene.BgmStopActions
         public override IEnumerator Run()
         {
                 
-                App.GameGlobals.GetInstance().GetInteractionManager().StopBgm(1);
+                App.GameGlobals.GetInstance().GetInteractionManager().FadeOutBgm(1);
 
                 yield break;
             }

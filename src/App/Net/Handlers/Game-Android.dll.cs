@@ -117,7 +117,7 @@ namespace App.Net.Handlers {
 		public void HandleSceneChange(global::Protocol.Terrain.TerrainInfo message) {
 			UnityEngine.Debug.Log("change scene: " + message.GetMapCell().sceneId);
 			if (App.GameGlobals.abht().GetGameFlow().IsSpecialSceneId(message.GetMapCell().sceneId)) {
-				App.GameGlobals.abht().WorldBoss.wtg = message.GetMapCell().apkr();
+				App.GameGlobals.abht().WorldBoss.Avatar = message.GetMapCell().apkr();
 			}
 			SceneEvents.SceneEventArgs args = new SceneEvents.SceneEventArgs();
 			args.SceneInstance = message;
@@ -646,7 +646,7 @@ namespace App.Net.Handlers {
 			effect.lifetime = 2f;
 			effect.layer = x.Game.Layers.Effect;
 			App.GameGlobals.abht().GetEffectManager().aavb(effect);
-			App.GameGlobals.abht().GetInteractionManager().wjn("levelup", App.GameGlobals.GetMainPlayer().GetPosition());
+			App.GameGlobals.abht().GetInteractionManager().PlaySoundEffect("levelup", App.GameGlobals.GetMainPlayer().GetPosition());
 			MainUi.MainUiPanel panel = App.GameGlobals.abht().GetGuiManager().GetPopup<MainUi.MainUiPanel>();
 			if (panel != null) {
 				UiFactories.WidgetFactory.CreateEffect("Comm/UI_Levelup01", panel, new UnityEngine.Vector2(apj.GuiManager.acob / 2, (apj.GuiManager.acoa / 2 - 100)));
@@ -1168,19 +1168,19 @@ namespace App.Net.Handlers {
 			battle.aafn = x.Game.BattleType.WorldBoss;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 			if (message.SceneData().akht() != null && message.SceneData().akht().item != null && message.SceneData().akht().item.Count > 0) {
-				App.GameGlobals.abht().WorldBoss.wub(message.SceneData().akht().item);
+				App.GameGlobals.abht().WorldBoss.SetCards(message.SceneData().akht().item);
 			}
 		}
 		public void HandleWorldBossDamage(ProgressProto.ProgressReport message) {
-			App.GameGlobals.abht().WorldBoss.wud(message);
+			App.GameGlobals.abht().WorldBoss.LoadFrom(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbs);
 		}
 		public void HandleWorldBossRank(IdOnlyProto.SingleValue message) {
-			App.GameGlobals.abht().WorldBoss.wtz(message);
+			App.GameGlobals.abht().WorldBoss.ApplyHp(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbt);
 		}
 		public void HandleWorldBossTime(ListedItemProto.ItemList2 message) {
-			App.GameGlobals.abht().WorldBoss.wts = message.Items();
+			App.GameGlobals.abht().WorldBoss.Effects = message.Items();
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbu);
 		}
 		public void HandleSealInfo(Leaderboards.Ranking3 message) {
@@ -1508,7 +1508,7 @@ namespace App.Net.Handlers {
 			App.GameGlobals.abht().GetLocalPlayerState().Signin.jku(message);
 		}
 		public void HandleWorldBossOpen(Scene.SceneRecord message) {
-			App.GameGlobals.abht().WorldBoss.wui(true);
+			App.GameGlobals.abht().WorldBoss.SetIsDead(true);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.WorldBossEnd);
 		}
 		public void HandleSettingInfo(App.Messages.EntryLists.EntryList2 message) {
@@ -1535,10 +1535,10 @@ namespace App.Net.Handlers {
 					// Every key must parse as an integer, or int.Parse throws partway through the
 					// loop.
 					if (int.Parse(setting.GetText()) == 10101) {
-						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.woi(setting.value);
+						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.ParseValueTwo(setting.value);
 					}
 					if (int.Parse(setting.GetText()) == 10102) {
-						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.woj(setting.value);
+						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.ParseValueOne(setting.value);
 					}
 				}
 			} finally {
@@ -1550,7 +1550,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.HeroEnter);
 		}
 		public void HandlePayInfo(App.Messages.Records.Record2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Dungeon.woh(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Dungeon.Bind(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.DrawInfo);
 		}
 		public void HandleOrderInfo(App.Messages.PartLists.PartList message) {
@@ -1604,7 +1604,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abed);
 		}
 		public void HandleAssistantInfo(Guild.GuildRoster message) {
-			App.GameGlobals.abht().Assistant.hcy(message);
+			App.GameGlobals.abht().Assistant.ApplyUpdate(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abea);
 		}
 		public void HandleRmbRefund(App.Messages.Sizes.SizeInfo message) {

@@ -35,8 +35,8 @@ namespace App.Sound.Models
         public SoundSettingsViewModel()
         {
             // 设置音乐
-            this.bgmValue = GameGlobals.abht().GetInteractionManager().wjx();
-            this.voiceValue = GameGlobals.abht().GetInteractionManager().wjz();
+            this.bgmValue = GameGlobals.abht().GetInteractionManager().GetBgmVolume();
+            this.voiceValue = GameGlobals.abht().GetInteractionManager().GetSeVolume();
             DebugLog.LogInfo("bgm: " + this.bgmValue + "  se: " + this.voiceValue);
             this.SetValue(SoundValueProperty, this.bgmValue);
             this.SetValue(SoundEffectValueProperty, this.voiceValue);
@@ -61,7 +61,7 @@ namespace App.Sound.Models
         /// </summary>
         public void Dispose()
         {
-            GameGlobals.abht().GetInteractionManager().wjm();
+            GameGlobals.abht().GetInteractionManager().SaveVolumes();
         }
 
 
@@ -90,7 +90,7 @@ namespace App.Sound.Models
                 if (newValue != null)
                 {
                     float num = (float)newValue;
-                    GameGlobals.abht().GetInteractionManager().wjw(num);
+                    GameGlobals.abht().GetInteractionManager().SetBgmVolume(num);
                 }
             }
             else
@@ -100,7 +100,7 @@ namespace App.Sound.Models
                     if (newValue != null)
                     {
                         float num2 = (float)newValue;
-                        GameGlobals.abht().GetInteractionManager().wjy(num2);
+                        GameGlobals.abht().GetInteractionManager().SetSeVolume(num2);
                     }
                 }
                 else if (property == IsCheckProperty)

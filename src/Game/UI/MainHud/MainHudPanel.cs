@@ -914,7 +914,7 @@ namespace Game.UI.MainHud
 		}
 		private void UpdateAssistantNum()
 		{
-			var num = GameGlobals.abht().Assistant.hcs + GameGlobals.abht().Assistant.hda();
+			var num = GameGlobals.abht().Assistant.ActiveCount + GameGlobals.abht().Assistant.CountReady();
 			geb(AssistantNumProperty, num);
 		}
 		private void OnRewardCountChanged(ArmyEvent notify)
@@ -1791,7 +1791,7 @@ namespace Game.UI.MainHud
 
 		private void UpdateTreasureCount()
         {
-			int num = GameGlobals.abht().GetLocalPlayerState().Dungeon.won();
+			int num = GameGlobals.abht().GetLocalPlayerState().Dungeon.CountExpired();
 			if (num > 0)
 			{
 				geb(ShowTreasureQuanProperty, App2.GuiCore.Visibility.Visible);

@@ -79,7 +79,7 @@ namespace Tutorial.Lessons.Peiyang
             {
                 // If counter 9011 already has a second count of 1 or 2, the lesson ends without
                 // saving a step, so it can start again later.
-                var AssistantData = GameGlobals.GetInstance().Assistant.GetCounter(9011);
+                var AssistantData = GameGlobals.GetInstance().Assistant.FindAssistant(9011);
                 if (AssistantData != null)
                 {
                     if (AssistantData.GetSecondCount() == 1 || AssistantData.GetSecondCount() == 2)
