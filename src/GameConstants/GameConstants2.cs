@@ -2688,5 +2688,133 @@ namespace GameConstants
 
 
         #endregion
+
+        #region //伙伴、登录、背包（调用处用到的常量）
+
+        // Every value in this region is chosen: nothing in the code tells the numbers, only
+        // their roles. Names that callers use for the same role are joined to one value.
+
+        /// <summary>
+        /// Formation state of a partner (its Vitals2 stamina): in the battle row ("canzhanzhong")
+        /// or assisting ("luezhenzhong"); any other value is not in the formation.
+        /// </summary>
+        public const int qdr = 1;
+        public const int qds = 2;
+        public const int PrimaryPosType = qdr;
+        public const int SecondaryPosType = qds;
+        public const int StateInBattle = qdr;
+        public const int StateInFormation = qds;
+        public const int FormationSlotA = qdr;
+        public const int FormationSlotB = qds;
+        public const int PartnerStateFight = qdr;
+        public const int PartnerStateLevelUp = qds;
+        public const int ActiveTaskStateA = qdr;
+        public const int ActiveTaskStateB = qds;
+
+        /// <summary>
+        /// Player levels that open the four battle-row places and the two assist places.
+        /// </summary>
+        public const int qdw = 1;
+        public const int qdx = 10;
+        public const int qdy = 20;
+        public const int qdz = 30;
+        public const int TaskUnlockLevel1 = qdw;
+        public const int TaskUnlockLevel2 = qdx;
+        public const int TaskUnlockLevel3 = qdy;
+        public const int TaskUnlockLevel4 = qdz;
+        public const int qea = 15;
+        public const int qeb = 25;
+
+        /// <summary>
+        /// Results of a login: success, failure, a banned account (with its ban times), no role
+        /// yet (create one), and a login let through past the address limit.
+        /// </summary>
+        public const int qdj = 0;
+        public const int qdl = 1;
+        public const int qdm = 2;
+        public const int CreatePlayerTask = 3;
+        public const int IpLimit = 4;
+        public const int LoginSuccess = qdj;
+        public const int Success = qdj;
+        public const int LoginFailure = qdl;
+
+        /// <summary>
+        /// A list message that carries the whole list rather than changes (the network handlers
+        /// write the same test as "capacity 1").
+        /// </summary>
+        public const int qem = 1;
+
+        /// <summary>
+        /// Half the width of the level range shown beside a recommended partner.
+        /// </summary>
+        public const int qdo = 5;
+
+        /// <summary>
+        /// Base value of the player's stamina limit, before the server's offsets.
+        /// </summary>
+        public const int qdp = 100;
+
+        /// <summary>
+        /// A partner the player owns (its currency field).
+        /// </summary>
+        public const int qec = 1;
+
+        /// <summary>
+        /// Skill ids (exclusive bounds) of the two skill lists of the skill panel.
+        /// </summary>
+        public const int qef = 1000;
+        public const int qeg = 2000;
+        public const int qed = 2000;
+        public const int qee = 3000;
+
+        /// <summary>
+        /// The NPCs that get a battle-guide entry after their quests.
+        /// </summary>
+        public const int qeh = 101;
+        public const int qei = 102;
+
+        /// <summary>
+        /// Bag ids: from qep equipment indices, from qeq container (enchantment) slots; below
+        /// qep item template ids.
+        /// </summary>
+        public const int qep = 1000000;
+        public const int qeq = 2000000;
+        public const int EquipmentIndexStart = qep;
+        public const int EnchantIndexStart = qeq;
+
+        /// <summary>
+        /// The description entry the lucky turntable shows.
+        /// </summary>
+        public const int qer = 1;
+
+        /// <summary>
+        /// Slot ids of the equipped active skills; other slots are reserve skills.
+        /// </summary>
+        public const int PrimarySlotMin = 1;
+        public const int PrimarySlotMax = 4;
+
+        /// <summary>
+        /// Partner warehouse: places before any are bought, the most places, and how many
+        /// partners the player can carry.
+        /// </summary>
+        public const int BaseWarehouseCapacity = 20;
+        public const int MaxWarehouseCapacity = 100;
+        public const int MaxCarriedPartners = 10;
+        public const int MaxPartnerCount = MaxCarriedPartners;
+
+        /// <summary>
+        /// Shop ids of the shop request: the normal shop (the wire's ShopType.SHOP_NORMAL) and
+        /// the buy-back list.
+        /// </summary>
+        public const int NormalShopId = (int)GameDefinitions.GameConstants2.ShopType.SHOP_NORMAL;
+        public const int BuyBackAll = 100;
+
+        /// <summary>
+        /// Wire values of an on/off setting.
+        /// </summary>
+        public const int SwitchOn = 1;
+        public const int SwitchOff = 0;
+
+        #endregion
     }
 }
