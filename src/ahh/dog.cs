@@ -1,0 +1,7 @@
+namespace ahh
+{
+    /// <summary>
+    /// A handler of DragDropObject's Drop event: the dragged object and the target it was dropped on.
+    /// </summary>
+    public delegate void dog(DragDrop.DragDropObject dragObj, DragDrop.DragDropObject dropTarget);
+}

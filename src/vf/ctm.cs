@@ -1,0 +1,8 @@
+namespace vf
+{
+    /// <summary>
+    /// A handler of FormationView's Choice event: the partner in the clicked slot, the slot
+    /// number and its position type.
+    /// </summary>
+    public delegate void ctm(int roleId, int pos, int posType);
+}
