@@ -6,7 +6,7 @@ namespace ArmorCompound
     using x;
     using global::Controls;
     using api;
-    using vl;
+    using global::ArmorCraft;
     using App;
     using App.Attributes;
     using App.Widgets.Radio;
@@ -91,7 +91,7 @@ namespace ArmorCompound
             // instances are gated by whether they have been opened.
             if (scene.GetInstanceType() == GameConstants2.InstanceType.Hero)
             {
-                if (GameGlobals.GetMainPlayer().GetProperties().Level >= scene.GetSortOrder())
+                if (GameGlobals.GetMainPlayer().GetActorInfo().Level >= scene.GetSortOrder())
                 {
                     flag = true;
                 }
@@ -110,11 +110,11 @@ namespace ArmorCompound
                     // Elite instances are entered with false and all others with true.
                     if (item != null && item.Value.GetInstanceType() == GameConstants2.InstanceType.Elite)
                     {
-                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().EnterInstance(instanceId, false), 0u);
+                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateEnterSceneRoutine(instanceId, false), 0u);
                     }
                     else
                     {
-                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().EnterInstance(instanceId, true), 0u);
+                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateEnterSceneRoutine(instanceId, true), 0u);
                     }
                 }
             }
@@ -135,7 +135,7 @@ namespace ArmorCompound
             CompoundViewModel.DefaultSlot = (this.DataContext as EquipEnchantPanel).SelectedArmor.itemId;
             GameGlobals.GetInstance().GetUiManager().SetValue("Compound:DaKai", "DaKai");
             GameGlobals.GetInstance().GetUiManager().SetValue("Compound:FirstWin", "ZhuangBei");
-            int characterId = (this.DataContext as EquipEnchantPanel).SelectedCharacter.characterData.characterId;
+            int characterId = (this.DataContext as EquipEnchantPanel).SelectedCharacter.characterData.itemId;
             GameGlobals.GetInstance().GetUiManager().SetValue("Compound:PlaID", characterId);
             GameGlobals.GetInstance().GetGuiManager().OpenGoodsCompound();
             this.Release();
@@ -227,7 +227,7 @@ namespace ArmorCompound
             SceneEntry scene = townTable.GetItem(instanceId).Value;
             if (scene.GetInstanceType() == GameConstants2.InstanceType.Hero)
             {
-                if (GameGlobals.GetMainPlayer().GetProperties().Level >= scene.GetSortOrder())
+                if (GameGlobals.GetMainPlayer().GetActorInfo().Level >= scene.GetSortOrder())
                 {
                     flag = true;
                 }
@@ -241,7 +241,7 @@ namespace ArmorCompound
                 if (instanceId != GameGlobals.GetInstance().GetGameFlow().GetCurrentInstanceId())
                 {
                     this.Release();
-                    GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().EnterInstance(instanceId, true), 0u);
+                    GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateEnterSceneRoutine(instanceId, true), 0u);
                 }
             }
             else
@@ -517,7 +517,7 @@ namespace ArmorCompound
         /// </summary>
         private void ClickEnhanceArmorTab(RadioButton btn)
         {
-            EquipEnchantPanel.CharacterIdToFocus = (this.DataContext as EquipEnchantPanel).SelectedCharacter.characterData.characterId;
+            EquipEnchantPanel.CharacterIdToFocus = (this.DataContext as EquipEnchantPanel).SelectedCharacter.characterData.itemId;
             if ((this.DataContext as EquipEnchantPanel).CurrentTab == TabType.EnhanceArmorTab)
             {
                 return;
@@ -570,13 +570,13 @@ namespace ArmorCompound
                 }
             }
             CharacterViewModel character = (this.DataContext as EquipEnchantPanel).SelectedCharacter;
-            if (character.characterData.characterId == 0)
+            if (character.characterData.itemId == 0)
             {
                 (this.DataContext as EquipEnchantPanel).PendingEquip = selected;
             }
             (this.DataContext as EquipEnchantPanel).PreviousSelection = selected;
             (this.DataContext as EquipEnchantPanel).KeepSelectionOnRefresh = true;
-            RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetRoleId(), character.characterData.characterId, selected.GetSelectedLevel(), 1);
+            RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), character.characterData.itemId, selected.GetSelectedLevel(), 1);
         }
 
         /// <summary>
@@ -598,7 +598,7 @@ namespace ArmorCompound
             CharacterViewModel character = (this.DataContext as EquipEnchantPanel).SelectedCharacter;
             (this.DataContext as EquipEnchantPanel).PreviousSelection = selected;
             (this.DataContext as EquipEnchantPanel).KeepSelectionOnRefresh = false;
-            RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetRoleId(), character.characterData.characterId, selected.GetSelectedLevel(), 0);
+            RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), character.characterData.itemId, selected.GetSelectedLevel(), 0);
         }
 
         private void ClickArmor(StateButton btn)

@@ -1,5 +1,5 @@
 using App;
-using global::Controls;
+using Controls;
 using AuctionModel;
 using AuctionView2;
 using Game.Client;

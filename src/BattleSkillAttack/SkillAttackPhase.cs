@@ -54,13 +54,13 @@ namespace BattleSkillAttack
             }
             base.Initialize(battleSkill, skillData);
 
-            var casterCell2 = battleSkill.GetContext().zor().GetBattleData().Unit;
+            var casterCell2 = battleSkill.GetContext().Owner.GetBattleData().Unit;
             var targetCell2 = accd.GetTargets()[0].GetBattleData().Unit;
             // The caster turns to face the first target only when aacb differs between the two
             // units.
             if (casterCell2.aacb != targetCell2.aacb)
             {
-                battleSkill.GetContext().zor().SetRotation(Quaternion.LookRotation(accd.GetTargets()[0].GetPosition() - battleSkill.GetContext().zor().GetPosition()));
+                battleSkill.GetContext().Owner.SetRotation(Quaternion.LookRotation(accd.GetTargets()[0].GetPosition() - battleSkill.GetContext().Owner.GetPosition()));
             }
             if (skillData.m_Attack.m_projectileHits.Length > 0)
             {
@@ -363,7 +363,7 @@ namespace BattleSkillAttack
 
             attackerAnimEffectLet.PlaySkill(skillAttackData.m_skillAnimId, new App.Animation.ActorAnimator.SkillCallback(OnSkillAnimEnd));
 
-            app.EaseTween actorMove = null;
+            global::App.VectorTweening.EaseTween actorMove = null;
             var actor = accd.GetContext().zor();
             if (skillAttackData.m_animMoveToTarget)
             {
@@ -375,7 +375,7 @@ namespace BattleSkillAttack
                 // models do not overlap.
                 Vector3 tarPos = target.GetPosition() - moveDir * (actor.GetModelConfig().m_radius + target.GetModelConfig().m_radius);
                 float moveDuration = 1.0f;
-                actorMove = new app.EaseTween(actor.GetPosition(), tarPos, moveDuration, x.Game.EasingType.Default);
+                actorMove = new global::App.VectorTweening.EaseTween(actor.GetPosition(), tarPos, moveDuration, x.Game.EasingType.Default);
             }
             ResetTime();
 
@@ -559,7 +559,7 @@ namespace BattleSkillAttack
                 info.layer = x.Game.Layers.BattleEffect;
                 // The visual is spawned only when xvs() is non-zero, but the sound plays either
                 // way.
-                if (agk.PlatformInfo.xvs() != 0)
+                if (global::Client.Platform.PlatformInfo.xvs() != 0)
                 {
                     App.Effects.Handles.EffectHandle effect = App.GameGlobals.abht().GetEffectManager().aavb(info);
                     activeEffects.Add(effect);
@@ -635,7 +635,7 @@ namespace BattleSkillAttack
                 info.aaun = hitSingleEffect.m_effectData.m_effectPrefab;
                 info.aaut = Quaternion.identity;
                 info.layer = x.Game.Layers.BattleEffect;
-                if (agk.PlatformInfo.xvs() != 0)
+                if (global::Client.Platform.PlatformInfo.xvs() != 0)
                 {
                     App.Effects.Handles.EffectHandle effect = App.GameGlobals.abht().GetEffectManager().aavb(info);
                     activeEffects.Add(effect);

@@ -53,6 +53,11 @@ namespace BattleViews
 		private GameObject m_skillEffect;
 		public bool isPlayerControlled;
 		public bool isFinished;
+		/// <summary>
+		/// Set by tutorials: while true, OnSkillUsed ignores the skill button.
+		/// </summary>
+		public bool IsLocked;
+		private bool interactable = true;
 		private int m_oldSkillValue;
 
 		private SkillProgressType m_skillProgressType;
@@ -133,7 +138,7 @@ namespace BattleViews
 		private void HandleSelectEnemy(ArmyEvents.ArmyEvent a)
 		{
 			any.OwnerRecord record = a as any.OwnerRecord;
-			if (record.Owner.zud().zot == this.Actor)
+			if (record.Owner.GetBattleData().zot == this.Actor)
 			{
 				base.geb(BattleActorView.ActionProperty, App2.GuiCore.Visibility.Visible);
 			}
@@ -142,7 +147,7 @@ namespace BattleViews
 		private void HandleCancelEnemy(ArmyEvents.ArmyEvent a)
 		{
 			any.OwnerRecord record = a as any.OwnerRecord;
-			if (record.Owner.zud().zot == this.Actor)
+			if (record.Owner.GetBattleData().zot == this.Actor)
 			{
 				base.geb(BattleActorView.ActionProperty, App2.GuiCore.Visibility.Hidden);
 			}
@@ -159,7 +164,7 @@ namespace BattleViews
 				return;
 			}
 			Models.Dun.DunRecord dwk = a as Models.Dun.DunRecord;
-			if (dwk.abee.zud().zot.aace <= 0 && dwk.abef.aage != null && dwk.abef.aage.zud().zot == this.Actor)
+			if (dwk.abee.GetBattleData().zot.aace <= 0 && dwk.abef.aage != null && dwk.abef.aage.GetBattleData().zot == this.Actor)
 			{
 				// A new popup starts only when none has run yet or the last one reports done, so
 				// two kills in quick succession do not start two popups.
@@ -247,7 +252,7 @@ namespace BattleViews
 		private void HandleWindowOpen(ArmyEvents.ArmyEvent a)
 		{
 			Models.Skill.SkillRecord record = a as Models.Skill.SkillRecord;
-			if ((record.aber.GetType()) == typeof(App.Story.StoryTalkView))
+			if ((record.Window.GetType()) == typeof(App.Story.StoryTalkView))
 			{
 				this.SetEffectsActive(false);
 			}
@@ -256,7 +261,7 @@ namespace BattleViews
 		private void HandleWindowClose(ArmyEvents.ArmyEvent a)
 		{
 			Models.Skill.SkillRecord record = a as Models.Skill.SkillRecord;
-			if ((record.aber.GetType()) == typeof(App.Story.StoryTalkView))
+			if ((record.Window.GetType()) == typeof(App.Story.StoryTalkView))
 			{
 				this.SetEffectsActive(true);
 			}
@@ -656,11 +661,23 @@ namespace BattleViews
 		}
 
 		/// <summary>
+		/// Tutorials turn the skill button off and on again; while off, OnSkillUsed does nothing.
+		/// </summary>
+		public void SetInteractable(bool value)
+		{
+			this.interactable = value;
+		}
+
+		/// <summary>
 		/// Only fires when energy is full, health is positive and the ready effect was started, so
 		/// a second use before energy refills is ignored.
 		/// </summary>
 		public void OnSkillUsed()
 		{
+			if (this.IsLocked || !this.interactable)
+			{
+				return;
+			}
 			if (!this.isPlayerControlled || this.isFinished)
 			{
 				return;
@@ -674,7 +691,7 @@ namespace BattleViews
 				App.Events.EventBus.Broadcast(Messages.MessageKeys.BattlePlayerTriggerSkill, new Models.Pair.PairRecord
 				{
 					Second = this.Actor.aabx,
-					abfi = (int)this.Actor.aacc
+					First = (int)this.Actor.aacc
 				});
 				if (this.m_skillStartEffect != null)
 				{

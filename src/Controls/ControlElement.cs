@@ -6,14 +6,14 @@ namespace Controls
     using App;
     using App.Bindings2;
     using App.Brushes;
-    using App.Sprites;
+    using ImageBrushes;
     using App.Templates;
     using global::App.Bindings.Sources;
-    using aqg;
+    using global::App.Bindings.Computed;
     using CanvasBrushes;
     using Canvases;
     using global::Dependency;
-    using GuiCore.MonoBehavior;
+    using global::x.xGUI.MonoBehavior;
     using Panels;
     using SolidBrushes;
     using System;
@@ -109,7 +109,7 @@ namespace Controls
             }
             // A lock notifier is attached only when a lock name is set or bound. A change made
             // before generation has no GameObject to attach to, so this step catches it up.
-            if (this.HasLocalValue(UILockProperty) || (this.GetBinding(UILockProperty) != null))
+            if (this.HasLocalValue(UILockProperty) || (this.GetValueExpression(UILockProperty) != null))
             {
                 this.EnsureLockNotifier();
             }

@@ -8,8 +8,8 @@ using App;
 using App.Battle;
 using App.Bindings3;
 using App.Events;
-using App2.Game;
-using App2.Game.MonoBehavior;
+using global::x.Game;
+using global::x.Game.MonoBehavior;
 using Arena;
 using Game.Client;
 using Game.Squads;
@@ -148,7 +148,7 @@ namespace DebugTools
         {
             int GB_H, GB_L;
             string hanzi = "";
-            Encoding GB = Encoding.GetEncoding("UTF-8");
+            System.Text.Encoding GB = System.Text.Encoding.GetEncoding("UTF-8");
             System.Random ran = new System.Random(seed);
             for (int i = 0; i < number; i++)
             {
@@ -203,7 +203,7 @@ namespace DebugTools
 			for (int j = 0; j < 10; j++)
 			{
 				var cesp = GameGlobals.GetInstance().GetBattleManager().RunBattle(record);
-				while (!cesp.IsFinished())
+				while (!cesp.IsDone())
 					yield return null;
 				yield return null;
 			}
@@ -220,11 +220,11 @@ namespace DebugTools
 			BattleEntryRecord record = new BattleEntryRecord();
 
 			record.Battle = pkg.GetPayload();
-			record.Type = BattleType.PveRecord;
+			record.BattleType = BattleType.PveRecord;
 
-			Debug.LogError(pkg.GetPayload().GetSquads()[0].GetHeader().GetLuck());
+			Debug.LogError(pkg.GetPayload().GetRecords()[0].GetHeader().GetLuck());
 
-			foreach(Squad fighter in record.Battle.GetSquads())
+			foreach(Squad fighter in record.Battle.GetRecords())
 			{
 				string temp="";
 				

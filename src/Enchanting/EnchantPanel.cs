@@ -32,8 +32,8 @@ using UiFactories;
 using Widgets;
 using amf;
 using global::App.Bindings.Sources;
-using vk;
-using vl;
+using global::StatLabels;
+using global::ArmorCraft;
 
 namespace Enchanting
 {
@@ -214,7 +214,7 @@ namespace Enchanting
 				{
 					return;
 				}
-				GameGlobals.GetInstance().TaskManager.AddTask(this.PlayPromoteEffect(), 0u);
+				GameGlobals.GetInstance().TaskManager.StartCoroutine(this.PlayPromoteEffect(), 0u);
 				this.pendingRefresh = false;
 			};
 			this.resourceChangeSubscription = EventBus.Subscribe(MessageKeys.ResourceChange);

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using alt;
-using amh;
+using global::App.Events.Groups;
 using api;
 using App;
 using App.Bindings2;
@@ -23,7 +23,7 @@ using Localization;
 using Messages;
 using UiFactories;
 using UnityEngine;
-using vl;
+using global::ArmorCraft;
 namespace EquipEnhance
 {
     internal class EnhanceArmorPanel : ViewModelBase, IDisposable
@@ -197,7 +197,7 @@ namespace EquipEnhance
                                 SetValue(HasAddEnhanceCD, App2.GuiCore.Visibility.Visible);
                                 // Any running countdown is stopped before a new one starts, so two
                                 // coroutines never write CurCoolDown at once.
-                                if (CooldownHandle != null && !CooldownHandle.IsFinished())
+                                if (CooldownHandle != null && !CooldownHandle.IsDone())
                                 {
                                     TaskManager.Instance().StopTask(CooldownHandle, null);
                                 }
@@ -218,7 +218,7 @@ namespace EquipEnhance
                                 CurrentCooldown = addEnhanceNeedDiamanetLeftTime;
                                 SetValue(CurCoolDown, (float)CurrentCooldown);
                                 SetValue(MaxCoolDown, (float)CurrentCooldown);
-                                if (CooldownHandle != null && !CooldownHandle.IsFinished())
+                                if (CooldownHandle != null && !CooldownHandle.IsDone())
                                 {
                                     TaskManager.Instance().StopTask(CooldownHandle, null);
                                 }
@@ -309,7 +309,7 @@ namespace EquipEnhance
                 });
                 SetValue(CoolDown, str);
                 SetValue(HasAddEnhanceCD, App2.GuiCore.Visibility.Visible);
-                if (CooldownHandle != null && !CooldownHandle.IsFinished())
+                if (CooldownHandle != null && !CooldownHandle.IsDone())
                 {
                     TaskManager.Instance().StopTask(CooldownHandle, null);
                 }
@@ -325,7 +325,7 @@ namespace EquipEnhance
             SetValue(MaxCoolDown, (float)GameGlobals.Instance().GetLocalPlayerState().MaxEnhanceCooldownTime);
             this.CurrentCooldown = addEnhanceNeedDiamanetLeftTime;
             SetValue(CurCoolDown, (float)this.CurrentCooldown);
-            if (CooldownHandle != null && !CooldownHandle.IsFinished())
+            if (CooldownHandle != null && !CooldownHandle.IsDone())
             {
                 TaskManager.Instance().StopTask(CooldownHandle, null);
             }
@@ -537,7 +537,7 @@ namespace EquipEnhance
             string format = GameGlobals.Instance().GetCurrentUserData().Translate("zhuangbei-xiaohao", false);
             // The cost text is colored green when the crystal balance covers it, red otherwise;
             // the check does not block the upgrade itself.
-            if (enhanceNeedCoin <= GameGlobals.Instance().GetLocalPlayerController().Wallet.GetBalance(x.Game.WalletType.CRYSTAL))
+            if (enhanceNeedCoin <= GameGlobals.Instance().GetLocalPlayerController().moveSystem.GetWalletBalance(x.Game.WalletType.CRYSTAL))
             {
                 format = ColorPalette.GreenColor + format;
             }

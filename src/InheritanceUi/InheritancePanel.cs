@@ -48,6 +48,8 @@ namespace InheritanceUi
         public static BindableProperty RightCurStarPic;
         public static BindableProperty RightIsShowStarLv;
         public PartnerItemViewModel SelectedPartner;
+        // The window names the selected partner CurrentItem.
+        public PartnerItemViewModel CurrentItem { get { return SelectedPartner; } set { SelectedPartner = value; } }
         public PartnerItemViewModel LeftItem;
         public PartnerItemViewModel RightItem;
         public bool ShowWarning;
@@ -236,21 +238,21 @@ namespace InheritanceUi
             this.model  = model;
             partnerEvents = new SubscriptionGroup();
             // Both subscriptions live for the panel's lifetime and are released only in Dispose.
-            partnerEvents.aawg(MessageKeys.CombatInfo, new Action<ArmyEvent>(OnCombatInfo));
-            partnerEvents.aawg(MessageKeys.PartnerUpdate, new Action<ArmyEvent>(OnSelectionChanged));
+            partnerEvents.SubscribeDefault(MessageKeys.CombatInfo, new Action<ArmyEvent>(OnCombatInfo));
+            partnerEvents.SubscribeDefault(MessageKeys.PartnerUpdate, new Action<ArmyEvent>(OnSelectionChanged));
         }
 
         public void LoadInheritance(ArmyEvent eventArgs)
         {
             // The cast yields null for any other event type, so the member access would throw;
             // callers must pass a TaskRecord.
-            catalog = (eventArgs as TaskRecord).abfd;
+            catalog = (eventArgs as TaskRecord).Catalog;
             RefreshItems();
             // Both sides are cleared before selection events are subscribed, so the first update
             // starts from blank slots.
             ResetSide(true);
             ResetSide(false);
-            selectionEvents.aawg(MessageKeys.abag, new Action<ArmyEvent>(OnSelectionChanged));
+            selectionEvents.SubscribeDefault(MessageKeys.abag, new Action<ArmyEvent>(OnSelectionChanged));
         }
 
         /// <summary>
@@ -539,7 +541,7 @@ namespace InheritanceUi
         /// </summary>
         public int[] GetPartnerAttributes(int id)
         {
-            foreach (var i in GameGlobals.abht().GetLocalPlayerState().wac.lpz)
+            foreach (var i in GameGlobals.abht().GetLocalPlayerState().Shop.lpz)
             {
                 if (i.GetHealth() == id)
                 {
@@ -908,7 +910,7 @@ namespace InheritanceUi
 
         private void OnCombatInfo(ArmyEvent eventArgs)
         {
-            catalog = (eventArgs as TaskRecord).abfd;
+            catalog = (eventArgs as TaskRecord).Catalog;
         }
     }
 }

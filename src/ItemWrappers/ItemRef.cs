@@ -14,6 +14,17 @@ namespace ItemWrappers
             this.Value = data;
         }
 
+        // Callers name the wrapped record by these names as well.
+        public T urv { get { return Value; } }
+        public T Data { get { return Value; } }
+        public T data { get { return Value; } }
+        public T Row { get { return Value; } }
+        public T itemBase { get { return Value; } }
+        public T Common { get { return Value; } }
+        public T Record { get { return Value; } }
+        public T record { get { return Value; } }
+        public T Config { get { return Value; } }
+
         /// <summary>
         /// Virtual so that subclasses can supply the key another way.
         /// </summary>
@@ -191,15 +202,15 @@ namespace ItemWrappers
                 {
                     return (this.Value as App.Config.Items.ItemConfig).id;
                 }
-                if (typeof(T) == typeof(UnitData.UnitRecord))
+                if (typeof(T) == typeof(UnitRecords.UnitRecord))
                 {
-                    return (this.Value as UnitData.UnitRecord).id;
+                    return (this.Value as UnitRecords.UnitRecord).id;
                 }
-                if (typeof(T) == typeof(RewardData.RewardRecord))
+                if (typeof(T) == typeof(RewardRecords.RewardRecord))
                 {
                     // Rewards are keyed by level (lv), so one key is shared by all rewards of the
                     // same level.
-                    return (this.Value as RewardData.RewardRecord).lv;
+                    return (this.Value as RewardRecords.RewardRecord).lv;
                 }
                 if (typeof(T) == typeof(App.Skills2.PassiveSkillData))
                 {
@@ -274,10 +285,10 @@ namespace ItemWrappers
                 {
                     return (this.Value as Game.Protocol.Conditions.Requirement).number;
                 }
-                if (typeof(T) == typeof(arr.AttributeSet))
+                if (typeof(T) == typeof(global::Game.Protocol.Attributes.AttributeSet))
                 {
                     // Keyed by Rank.
-                    return (this.Value as arr.AttributeSet).Rank;
+                    return (this.Value as global::Game.Protocol.Attributes.AttributeSet).Rank;
                 }
                 if (typeof(T) == typeof(Game.Protocol.Rewards.RewardEntry))
                 {
@@ -450,9 +461,9 @@ namespace ItemWrappers
                 {
                     return (this.Value as App.Data.Entry.LevelEntry).Level;
                 }
-                if (typeof(T) == typeof(arg.FunctionUnlockInfo))
+                if (typeof(T) == typeof(global::App.Net.Unlocks.FunctionUnlockInfo))
                 {
-                    return (this.Value as arg.FunctionUnlockInfo).id;
+                    return (this.Value as global::App.Net.Unlocks.FunctionUnlockInfo).id;
                 }
                 if (typeof(T) == typeof(Game.Profiles.NamedRecord))
                 {

@@ -100,6 +100,8 @@ namespace PartnerFoster {
     public bool IsDirty;
     //当前展示的就是选中的
     public bool IsCurrentSelected;
+    // True from a training request until its result is saved or cancelled (set by PartnerTab).
+    public bool IsLockBtn;
     private bool refreshBase;
 
     public static void Dummy() {
@@ -458,8 +460,8 @@ namespace PartnerFoster {
       this.SetValue(ShowPlayerProperty, global::App2.GuiCore.Visibility.Visible);
       this.SetValue(HaveStarProperty, global::App2.GuiCore.Visibility.Hidden);
 
-      var wData = GameGlobals.GetInstance().GetDataManager().GetWeaponTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().RoleId);
-      var zData = GameGlobals.GetInstance().GetDataManager().GetProfileTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().RoleId);
+      var wData = GameGlobals.GetInstance().GetDataManager().GetWeaponTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Job);
+      var zData = GameGlobals.GetInstance().GetDataManager().GetProfileTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Job);
       var loadLan = GameGlobals.GetInstance().GetCurrentUserData();
 
       this.SetValue(PartnerNameProperty, ColorPalette.PurpleColor + GameGlobals.GetMainPlayer().GetActorInfo().Name);

@@ -53,6 +53,8 @@ namespace SceneManagement
 		public static readonly int LastSceneIdBase = 3999;
 		public Vector3? PendingSpawnPosition;
 		public bool m_isSceneLoading;
+		// Callers name m_isSceneLoading acaa (its obfuscated name).
+		public bool acaa { get { return m_isSceneLoading; } }
 		private Spawner m_curSceneSpawner;
 		private Spawner m_curSeamlessSpawner;
 		private Dictionary<string, TriggerArea> m_areaComDic;
@@ -74,7 +76,7 @@ namespace SceneManagement
 			{
 				m_latestTownSceneId = m_nextSceneId;
 			}
-			ResolveAndLoad(data.SceneInstance.GetMapCell().sceneId, data.SceneInstance.GetMapCell().GetTargetPosition(), data.SceneInstance.GetMapCell().GetState());
+			ResolveAndLoad(data.SceneInstance.GetMapCell().sceneId, data.SceneInstance.GetMapCell().GetPosition(), data.SceneInstance.GetMapCell().GetKind());
 
 		}
 
@@ -143,7 +145,7 @@ namespace SceneManagement
             m_isSceneLoading = true;
 			var task = new SceneLoadRequest(sceneId, sceneName, tarPos);
 			TaskManager.Instance().StartTask(task, 0);
-			return GameGlobals.GetInstance().GetLocalPlayerController().TrackTask(task);
+			return GameGlobals.GetInstance().GetLocalPlayerController().StartTask(task);
 		}
 
 
@@ -380,6 +382,37 @@ namespace SceneManagement
 			public object __n81952ffc9e83ffe5f6f8ac3e()
 			{
 				return null;
+			}
+
+			// The task interfaces' names for the members above.
+			public void OnStart()
+			{
+				__nceadf0fb36b1038d9f53138f();
+			}
+
+			public void Tick()
+			{
+				__n3d58f071e4e71428382a6e9b();
+			}
+
+			public void Finish()
+			{
+				__n7d16d7445de8e830c669fd98();
+			}
+
+			public bool IsFinished
+			{
+				get { return __n37f32c1df4678b7211424bea(); }
+			}
+
+			public void Stop(object reason)
+			{
+				__n248715e4ce50365bb1937b6f(reason);
+			}
+
+			public object GetResult()
+			{
+				return __n81952ffc9e83ffe5f6f8ac3e();
 			}
 
 			IEnumerator _TaskLevelLoadIEnumerator()

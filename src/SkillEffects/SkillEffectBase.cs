@@ -8,7 +8,7 @@ using App.Effects.Handles;
 using Phases.Base;
 using Phases.Sequencing;
 using EffectContexts;
-using agk;
+using global::Client.Platform;
 
 namespace SkillEffects
 {
@@ -32,6 +32,42 @@ namespace SkillEffects
 			get
 			{
 				return m_skill;
+			}
+		}
+		// The skill and the current phase under the names the effects use.
+		protected SkillPhaseBase accc
+		{
+			get
+			{
+				return m_skill;
+			}
+		}
+		protected SkillPhaseBase accd
+		{
+			get
+			{
+				return m_skill;
+			}
+		}
+		protected SkillPhaseBase cr_commonData
+		{
+			get
+			{
+				return m_skill;
+			}
+		}
+		protected SkillPhaseData acce
+		{
+			get
+			{
+				return m_curPhase;
+			}
+		}
+		protected SkillPhaseData cr_phaseData
+		{
+			get
+			{
+				return m_curPhase;
 			}
 		}
 		protected List<EffectHandle> activeEffects;

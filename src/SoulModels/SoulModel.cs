@@ -31,8 +31,8 @@ namespace SoulModels
             this.subscriptions = new SubscriptionGroup();
             // The gauge is redrawn on each network time tick and on every change to the main
             // player's vitality.
-            this.subscriptions.aawg(MessageKeys.NetTimeIndex, new Action<ArmyEvent>(this.OnVitalityChanged));
-            this.subscriptions.aawg(MessageKeys.MainPlayerVitChanged, new Action<ArmyEvent>(this.OnVitalityChanged));
+            this.subscriptions.SubscribeDefault(MessageKeys.NetTimeIndex, new Action<ArmyEvent>(this.OnVitalityChanged));
+            this.subscriptions.SubscribeDefault(MessageKeys.MainPlayerVitChanged, new Action<ArmyEvent>(this.OnVitalityChanged));
             // Fills the gauge once right away instead of waiting for the first event; the handler
             // ignores its argument, so null is fine.
             this.OnVitalityChanged(null);
@@ -57,7 +57,7 @@ namespace SoulModels
 
         private void OnVitalityChanged(ArmyEvent e)
         {
-            float num = GameGlobals.abht().GetLocalPlayerState().wbx();
+            float num = GameGlobals.abht().GetLocalPlayerState().SyncVersion();
             // The gauge is scaled to a cap of 120. For example, 90 stamina gives a fill of 0.75
             // and the text "90/120". Stamina above 120 overfills the gauge.
             this.geb(Curtili, num / 120f);

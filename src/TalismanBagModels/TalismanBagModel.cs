@@ -79,14 +79,14 @@ namespace TalismanBagModels
             {
                 call = new Action<ArmyEvent>(this.OnTalismanInfo);
             }
-            group.aawg(eventName, call);
+            group.SubscribeDefault(eventName, call);
             SubscriptionGroup group2 = this.subscriptions;
             string str2 = "talisman:change";
             if (action2 == null)
             {
                 action2 = new Action<ArmyEvent>(this.OnTalismanChange);
             }
-            group2.aawg(str2, action2);
+            group2.SubscribeDefault(str2, action2);
         }
 
         public void Dispose()
@@ -309,7 +309,7 @@ namespace TalismanBagModels
         private void OnTalismanChange(ArmyEvent e)
         {
             UnitsRecord record = (object)e as UnitsRecord;
-            List<Talisman2> talismans = record.abge;
+            List<Talisman2> talismans = record.Talismans;
             Talisman2 talisman = talismans.Find(new Predicate<Talisman2>(this.IsSelectedTalisman));
             // The promote effect plays only when the server reports a higher level than the one
             // cached in SelectedItem. The check assumes SelectedItem is not null.

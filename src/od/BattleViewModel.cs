@@ -17,7 +17,7 @@ using ArenaRecords;
 using Game.Protocol.Rewards;
 using Game.Battle2;
 using global::App.Bindings.Sources;
-using arr;
+using global::Game.Protocol.Attributes;
 using amf;
 using alt;
 using global::Dependency;
@@ -599,6 +599,12 @@ namespace od
             // CurrentArena is assigned first, because both refreshes below read CurrentRank and
             // the opponent list from it.
             RefreshRankRewards();
+            RefreshOpponents();
+        }
+
+        // ArenaTab asks for the opponent list under this name.
+        public void LoadOpponents()
+        {
             RefreshOpponents();
         }
 

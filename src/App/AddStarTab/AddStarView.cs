@@ -3,7 +3,7 @@ using System.Collections;
 using global::Controls;
 using App.StarUpgrade;
 using App.Widgets;
-using aqv;
+using global::App.Attributes;
 using ArmyEvents;
 using Game.Client;
 using Models.Task;
@@ -76,7 +76,7 @@ namespace App.AddStarTab
 			base.OnInit(respObj);
 			StarUpgradePanel viewModel = base.DataContext as StarUpgradePanel;
 			// respObj must be a TaskRecord; any other type gives a null session access here.
-			viewModel.SetSession(((object)respObj as TaskRecord).abfd);
+			viewModel.SetSession(((object)respObj as TaskRecord).Catalog);
 		}
 	}
 }

@@ -16,7 +16,7 @@ using alu;
 using api;
 using apj;
 using bc;
-using eg;
+using global::Gif;
 using Logging;
 using Handles;
 using App.Assets2;
@@ -44,7 +44,7 @@ namespace App.Assets
             CacheHandle.ResetRegistry();
             loaderHub = new AssetLoaderHub();
 
-            string[] seriesNames = Resources.Load<TextAsset>("MapSeries").text.Split('\n');
+            string[] seriesNames = UnityEngine.Resources.Load<TextAsset>("MapSeries").text.Split('\n');
             mapBundles = new Dictionary<string, AssetBundle>();
             foreach (string seriesName in seriesNames) {
                 if (seriesName.Contains("|")) {
@@ -159,6 +159,58 @@ namespace App.Assets
             return obj;
         }
 
+        // GetGuiTexture under the short name its callers use.
+        public UnityEngine.Texture abvl(string name, GameObject gameObject)
+        {
+            return GetGuiTexture(name, gameObject);
+        }
+
+        // LoadObject and LoadObjectOut typed by T, under the names their callers use.
+        public T LoadObject<T>(string name) where T : class
+        {
+            return LoadObject(name, typeof(T)) as T;
+        }
+
+        public T abvr<T>(string name) where T : class
+        {
+            return LoadObject<T>(name);
+        }
+
+        public T Load<T>(string name) where T : class
+        {
+            return LoadObject<T>(name);
+        }
+
+        public T LoadAsset<T>(string name) where T : class
+        {
+            return LoadObject<T>(name);
+        }
+
+        public T LoadGui<T>(string name) where T : class
+        {
+            return LoadObject<T>(name);
+        }
+
+        public T Get<T>(string name) where T : class
+        {
+            return LoadObject<T>(name);
+        }
+
+        public T abvs<T>(string name, out CacheHandle handle) where T : class
+        {
+            return LoadObjectOut(name, typeof(T), out handle) as T;
+        }
+
+        public T LoadAsset<T>(string name, out CacheHandle handle) where T : class
+        {
+            return abvs<T>(name, out handle);
+        }
+
+        public T LoadWithHandle<T>(string name, out CacheHandle handle) where T : class
+        {
+            return abvs<T>(name, out handle);
+        }
+
         public T GetComponentFromAsset<T>(string name) where T : Component
         {
             GameObject go = LoadObject<GameObject>(name);
@@ -210,6 +262,37 @@ namespace App.Assets
             public object Result()
             {
                 return result;
+            }
+
+            // The task interfaces' names for the members above.
+            public void OnStart()
+            {
+                __nceadf0fb36b1038d9f53138f();
+            }
+
+            public void Tick()
+            {
+                AdvanceLoad();
+            }
+
+            public void Finish()
+            {
+                OnReset();
+            }
+
+            public void Stop(object reason)
+            {
+                OnYield(reason);
+            }
+
+            public bool IsFinished
+            {
+                get { return IsDone(); }
+            }
+
+            public object GetResult()
+            {
+                return Result();
             }
 
             private IEnumerator LoadRoutine()
@@ -285,7 +368,7 @@ namespace App.Assets
                 }                
             }
 
-            Resources.UnloadUnusedAssets();
+            UnityEngine.Resources.UnloadUnusedAssets();
             System.GC.Collect();
         }
 

@@ -17,7 +17,7 @@ using ala;
 using alb;
 using alc;
 using api;
-using apr;
+using global::App.Utilities;
 using bky;
 using bla;
 using blf;
@@ -812,10 +812,10 @@ namespace App.Battle
             else
             {
                 ItemRef<EquipmentTemplate> weapon = GameGlobals.Get().GetDataManager().GetEquipmentTable().GetItem(skill.Value.GetWeaponId());
-                playerConfig.modelName = GameGlobals.Get().GetActorManager().BuildWeaponName(GameGlobals.Get().GetActorManager().MainPlayer.GetProfile().Job, GameGlobals.Get().GetActorManager().MainPlayer.GetProfile().Gender, weapon.Value.GetStat1(), weapon.Value.GetWeaponType());
+                playerConfig.modelName = GameGlobals.Get().GetActorManager().BuildWeaponName(GameGlobals.Get().GetActorManager().MainPlayer.GetProfile().Job, GameGlobals.Get().GetActorManager().MainPlayer.GetProfile().Sex, weapon.Value.GetStat1(), weapon.Value.GetWeaponType());
                 playerConfig.isUserPlayer = true;
                 playerConfig.userPlayerId = skill.Value.GetWeaponId();
-                playerConfig.genderId = GameGlobals.GetMainPlayer().GetProfile().Gender;
+                playerConfig.genderId = GameGlobals.GetMainPlayer().GetProfile().Sex;
             }
             playerConfig.side = BattleField.Side.Attacker;
             playerConfig.pos = BattleField.Position.M2R;
@@ -1361,7 +1361,7 @@ namespace App.Battle
         /// </summary>
         public void ClearFinishedBattle()
         {
-            if (currentBattle != null && currentBattle.IsFinished())
+            if (currentBattle != null && currentBattle.IsDone())
             {
                 currentBattle = null;
             }
@@ -1651,10 +1651,10 @@ namespace App.Battle
         {
             var msg = @event as BattleEntryRecord;
             var battleInfo = new BattleContext();
-            battleInfo.Mode = msg.Mode;
+            battleInfo.Mode = msg.BattleType;
             battleInfo.LastModeInfo = msg.Count;
 
-            foreach (Squad item in msg.Battle.GetFighters())
+            foreach (Squad item in msg.Battle.GetRecords())
             {
                 var actor = FromFighter(item);
 
@@ -1697,7 +1697,7 @@ namespace App.Battle
             }
 
             battleInfo.Field = SceneManager.GetInstance().FindNearestBattleField(GameGlobals.GetMainPlayer().GetPosition());
-            GameGlobals.Get().GetBattleManager().StartBattle(battleInfo, msg.Battle.GetSeed(), null, null);
+            GameGlobals.Get().GetBattleManager().StartBattle(battleInfo, msg.Battle.GetChecksum(), null, null);
         }
 
         /// <summary>
@@ -1856,7 +1856,7 @@ namespace App.Battle
         /// </summary>
         public TaskHandle RunBattle(BattleContext info)
         {
-            if (currentBattle != null && !currentBattle.IsFinished())
+            if (currentBattle != null && !currentBattle.IsDone())
             {
                 UnityEngine.Debug.LogError("battle already running!");
                 return null;
@@ -1911,7 +1911,7 @@ namespace App.Battle
         {
             get
             {
-                if (currentBattle == null || currentBattle.IsFinished())
+                if (currentBattle == null || currentBattle.IsDone())
                 {
                     return false;
                 }
@@ -1926,7 +1926,7 @@ namespace App.Battle
         /// </summary>
         public void SubmitCommand(BattleEvent command = null)
         {
-            if (currentBattle == null || currentBattle.IsFinished())
+            if (currentBattle == null || currentBattle.IsDone())
             {
                 return;
             }
@@ -1947,7 +1947,7 @@ namespace App.Battle
         /// </summary>
         public void SetPaused(bool paused)
         {
-            if (currentBattle == null || currentBattle.IsFinished())
+            if (currentBattle == null || currentBattle.IsDone())
             {
                 return;
             }

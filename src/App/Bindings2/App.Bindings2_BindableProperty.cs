@@ -16,7 +16,7 @@ namespace App.Bindings2
         /// Shared sentinel that marks a property with no value; compare by reference, since it is
         /// distinct from null.
         /// </summary>
-        public static object Unset = new UnsetValue();
+        public static object UnsetValue = new UnsetMarker();
         /// <summary>
         /// Keyed by name plus owner type. FindRegistered also adds derived-type aliases here, so
         /// one property can sit under several keys.
@@ -68,7 +68,7 @@ namespace App.Bindings2
             return property;
         }
         // 注册一个虚属性
-        public static BindableProperty RegisterReadOnly(string name, Type propertyType, Type ownerType, aqg.ComputedValueMetadata metadata)
+        public static BindableProperty RegisterReadOnly(string name, Type propertyType, Type ownerType, global::App.Bindings.Computed.ComputedValueMetadata metadata)
         {
             BindableProperty property = BindableProperty.RegisterWithFlags(name, propertyType, ownerType, metadata, PropertyFlags.None);
             property.isReadOnly = true;
@@ -184,7 +184,7 @@ namespace App.Bindings2
         {
             return ownerType.FullName + "." + name;
         }
-        private class UnsetValue
+        private class UnsetMarker
         {
             public override string ToString()
             {

@@ -6,6 +6,12 @@ namespace App.ItemTables
 {
     public class ItemTable : App.DataTables.DataTable<App.Config.Units.UnitConfig>
     {
+        // This method under the short name its callers use.
+        public List<ItemRef<App.Config.Units.UnitConfig>> uvj(int id)
+        {
+            return FindGroup(id);
+        }
+
         private Dictionary<int, List<ItemWrappers.ItemRef<App.Config.Units.UnitConfig>>> groupsById;
         public override void OnInit(List<App.Config.Units.UnitConfig> items)
         {
@@ -60,7 +66,7 @@ namespace App.ItemTables
         {
             Bootstrapper.Bootstrap3.atbt();
 
-            groupsById = new Dictionary<int, List<ItemRef<App.Config.Units.UnitConfig>>>(aps.IntComparer.Default);
+            groupsById = new Dictionary<int, List<ItemRef<App.Config.Units.UnitConfig>>>(global::App.Collections2.IntComparer.Default);
             return;
         }
     }

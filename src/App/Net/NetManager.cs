@@ -8,7 +8,7 @@ namespace App.Net
 
     public class NetManager
     {
-        private age.dmf socket;
+        private age.SocketClient socket;
         private IEnumerator sendRoutine;
         private IEnumerator recvRoutine;
         private IEnumerator reconnectRoutine;
@@ -34,23 +34,23 @@ namespace App.Net
         {
             Logging.DebugLog.LogInfo("ondisconnect");
             this.state = NetManager.ConnectionState.NotConnect;
-            this.socket.xsg();
+            this.socket.Disconnect();
             App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetDisconnect);
             this.reconnectRoutine = this.ReconnectLoop();
         }
 
         private IEnumerator ReconnectLoop()
         {
-            if (!App.GameGlobals.abht().GetLocalPlayerState().wbb)
+            if (!App.GameGlobals.abht().GetLocalPlayerState().AutoSyncEnabled)
             {
                 App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetRealDisconnect);
                 yield break;
             }
-            this.reconnectSendQueue = this.socket.xsq();
-            this.socket.xsr(new Queue<agd.GameMessage>());
+            this.reconnectSendQueue = this.socket.OutgoingPackets;
+            this.socket.OutgoingPackets = new Queue<agd.GameMessage>();
             int attempt = 0;
             GameObject loading = new GameObject();
-            loading.AddComponent<App2.Game.MonoBehavior.ReconnectLoading>();
+            loading.AddComponent<global::x.Game.MonoBehavior.ReconnectLoading>();
             while (this.state != NetManager.ConnectionState.Reconnected && attempt < 3)
             {
                 Logging.DebugLog.LogInfo(string.Concat(new object[] { "reconnecting... host: ", this.host, ", port: ", this.port }));
@@ -63,15 +63,15 @@ namespace App.Net
                 {
                     NetManager.ReconnectCheck check = new NetManager.ReconnectCheck();
                     string session = App.GameGlobals.abht().GetPlatformManager().xuv().session;
-                    string token = agk.PlatformInfo.xvz(session);
+                    string token = global::Client.Platform.PlatformInfo.xvz(session);
                     agd.GameMessage reconnectPacket = agd.GameMessage.xmg(this.reconnectToken, token, App.GameGlobals.GetMainPlayer().ztb().zxl);
-                    this.socket.xsp(reconnectPacket);
+                    this.socket.SendPacket(reconnectPacket);
                     check.reconnectOk = false;
                     check.wait = true;
-                    IEnumerator writeLoop = this.socket.xsn();
-                    IEnumerator readLoop = this.socket.xsm();
+                    IEnumerator writeLoop = this.socket.SendLoop();
+                    IEnumerator readLoop = this.socket.ReceiveLoop();
                     check.checkOk = true;
-                    this.socket.xsk(check.HandleReconnectPacket);
+                    this.socket.OnPacket = check.HandleReconnectPacket;
                     while (check.wait)
                     {
                         try
@@ -88,15 +88,15 @@ namespace App.Net
                     }
                     if (check.reconnectOk)
                     {
-                        this.socket.xsr(this.reconnectSendQueue);
+                        this.socket.OutgoingPackets = this.reconnectSendQueue;
                         this.reconnectSendQueue = null;
                         this.recvRoutine = readLoop;
                         this.sendRoutine = writeLoop;
-                        this.socket.xsk(this.OnReceive);
+                        this.socket.OnPacket = this.OnReceive;
                         this.state = NetManager.ConnectionState.Reconnected;
                         break;
                     }
-                    this.socket.xsg();
+                    this.socket.Disconnect();
                     this.state = NetManager.ConnectionState.NotConnect;
                     if (!check.checkOk)
                     {
@@ -312,10 +312,10 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleChargeInfo(packet.xkx as global::Messages.Counters2.Counters3);
                             break;
                         case 137:
-                            Handlers.ServerMessageHandler.Instance.HandleBoxInfo(packet.xkx as Wire.Roster.RosterBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleBoxInfo(packet.xkx as global::Wire.Roster.RosterBatch);
                             break;
                         case 146:
-                            Handlers.ServerMessageHandler.Instance.HandleBoxReward(packet.xkx as Wire.Profile.ProfileRecord);
+                            Handlers.ServerMessageHandler.Instance.HandleBoxReward(packet.xkx as global::Wire.Profile.ProfileRecord);
                             break;
                         case 149:
                             Handlers.ServerMessageHandler.Instance.HandleFriendInfo(packet.xkx as App.Layouts.Layout2);
@@ -336,22 +336,22 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleTalentInfo(packet.xkx as Sales.Products.InvoiceMessage);
                             break;
                         case 134:
-                            Handlers.ServerMessageHandler.Instance.HandleTalentLevel(packet.xkx as Wire.Ledger.LedgerBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleTalentLevel(packet.xkx as global::Wire.Ledger.LedgerBatch);
                             break;
                         case 65:
-                            Handlers.ServerMessageHandler.Instance.HandleBagInfo(packet.xkx as Wire.Mailbox.MailboxBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleBagInfo(packet.xkx as global::Wire.Mailbox.MailboxBatch);
                             break;
                         case 66:
-                            Handlers.ServerMessageHandler.Instance.HandleBagItemUpdate(packet.xkx as Wire.Mailbox.MailboxBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleBagItemUpdate(packet.xkx as global::Wire.Mailbox.MailboxBatch);
                             break;
                         case 67:
-                            Handlers.ServerMessageHandler.Instance.HandleNoopAckOne(packet.xkx as Wire.Schedule.ScheduleBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleNoopAckOne(packet.xkx as global::Wire.Schedule.ScheduleBatch);
                             break;
                         case 68:
-                            Handlers.ServerMessageHandler.Instance.HandleNoopAckTwo(packet.xkx as Wire.Schedule.ScheduleBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleNoopAckTwo(packet.xkx as global::Wire.Schedule.ScheduleBatch);
                             break;
                         case 209:
-                            Handlers.ServerMessageHandler.Instance.HandleHeroUpdate(packet.xkx as Wire.Ledger2.LedgerBook);
+                            Handlers.ServerMessageHandler.Instance.HandleHeroUpdate(packet.xkx as global::Wire.Ledger2.LedgerBook);
                             break;
                         case 208:
                             Handlers.ServerMessageHandler.Instance.HandleHeroRemove(packet.xkx as App.Profiles2.PlayerProfile2);
@@ -360,25 +360,25 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleFunctionAck();
                             break;
                         case 211:
-                            Handlers.ServerMessageHandler.Instance.HandleHeroTrain(packet.xkx as Wire.Stamp.StampRecord);
+                            Handlers.ServerMessageHandler.Instance.HandleHeroTrain(packet.xkx as global::Wire.Stamp.StampRecord);
                             break;
                         case 212:
                             Handlers.ServerMessageHandler.Instance.HandleHeroAck(packet.xkx as App.Timestamps.Timestamps2);
                             break;
                         case 213:
-                            Handlers.ServerMessageHandler.Instance.HandleHeroStatus(packet.xkx as Wire.Catalog2.CatalogIndex);
+                            Handlers.ServerMessageHandler.Instance.HandleHeroStatus(packet.xkx as global::Wire.Catalog2.CatalogIndex);
                             break;
                         case 214:
-                            Handlers.ServerMessageHandler.Instance.HandleHeroLevel(packet.xkx as Wire.Roster2.RosterSheet);
+                            Handlers.ServerMessageHandler.Instance.HandleHeroLevel(packet.xkx as global::Wire.Roster2.RosterSheet);
                             break;
                         case 215:
-                            Handlers.ServerMessageHandler.Instance.HandleHeroSkin(packet.xkx as Wire.Profile2.ProfileRecord);
+                            Handlers.ServerMessageHandler.Instance.HandleHeroSkin(packet.xkx as global::Wire.Profile2.ProfileRecord);
                             break;
                         case 216:
-                            Handlers.ServerMessageHandler.Instance.HandleHeroEquip(packet.xkx as Wire.Cart.CartState);
+                            Handlers.ServerMessageHandler.Instance.HandleHeroEquip(packet.xkx as global::Wire.Cart.CartState);
                             break;
                         case 217:
-                            Handlers.ServerMessageHandler.Instance.HandleGiftInfo(packet.xkx as Wire.Tally.TallyList);
+                            Handlers.ServerMessageHandler.Instance.HandleGiftInfo(packet.xkx as global::Wire.Tally.TallyList);
                             break;
                         case 10:
                             Handlers.ServerMessageHandler.Instance.HandleCurrencyInfo(packet.xkx as global::Protocol.Stats.StatBlock2);
@@ -435,10 +435,10 @@ namespace App.Net
                             Handlers.ServerMessageHandler.GetInstance().HandleCardUpdate(packet.xkx as global::Protocol.Inventories.Inventory3);
                             break;
                         case 163:
-                            Handlers.ServerMessageHandler.GetInstance().HandleCardStar(packet.xkx as Catalog.Product);
+                            Handlers.ServerMessageHandler.GetInstance().HandleCardStar(packet.xkx as global::Catalog.Product);
                             break;
                         case 164:
-                            Handlers.ServerMessageHandler.GetInstance().HandleCardSkill(packet.xkx as Social.Profile3);
+                            Handlers.ServerMessageHandler.GetInstance().HandleCardSkill(packet.xkx as global::Social.Profile3);
                             break;
                         case 114:
                             Handlers.ServerMessageHandler.GetInstance().HandleQuestReward(packet.xkx as bar.ItemGroup);
@@ -450,13 +450,13 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleSoulBattle(packet.xkx as App.Bindings3.Binding);
                             break;
                         case 150:
-                            Handlers.ServerMessageHandler.Instance.HandleMailInfo(packet.xkx as Wire.Inventory.InventoryBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleMailInfo(packet.xkx as global::Wire.Inventory.InventoryBatch);
                             break;
                         case 153:
                             Handlers.ServerMessageHandler.GetInstance().HandleNoticeInfo(packet.xkx as global::Protocol.Trades.TradeOffer);
                             break;
                         case 147:
-                            Handlers.ServerMessageHandler.Instance.HandleMailUpdate(packet.xkx as Wire.Inventory.InventoryBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleMailUpdate(packet.xkx as global::Wire.Inventory.InventoryBatch);
                             break;
                         case 42:
                             Handlers.ServerMessageHandler.Instance.HandleShopRefresh(packet.xkx as global::Protocol.Profiles.ProfileUpdate);
@@ -525,7 +525,7 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleGuildInfo(packet.xkx as global::Inventory.ItemSet);
                             break;
                         case 50:
-                            Handlers.ServerMessageHandler.Instance.HandlePveStart(packet.xkx as Progress.IndexedPayload);
+                            Handlers.ServerMessageHandler.Instance.HandlePveStart(packet.xkx as global::Progress.IndexedPayload);
                             break;
                         case 30:
                             Handlers.ServerMessageHandler.Instance.HandlePveEnd();
@@ -546,10 +546,10 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleIslandInfo(packet.xkx as App.Protocol.Inventory.ItemListMessage);
                             break;
                         case 189:
-                            Handlers.ServerMessageHandler.Instance.HandleIslandReward(packet.xkx as Text.TextCollection);
+                            Handlers.ServerMessageHandler.Instance.HandleIslandReward(packet.xkx as global::Text.TextCollection);
                             break;
                         case 61:
-                            Handlers.ServerMessageHandler.Instance.HandleConfigInfo(packet.xkx as Records.RecordGroup);
+                            Handlers.ServerMessageHandler.Instance.HandleConfigInfo(packet.xkx as global::Records.RecordGroup);
                             break;
                         case 63:
                             Handlers.ServerMessageHandler.Instance.HandleActivityDefine(packet.xkx as global::Catalog2.BundleSet);
@@ -564,7 +564,7 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleSettingInfo(packet.xkx as App.Messages.EntryLists.EntryList2);
                             break;
                         case 105:
-                            Handlers.ServerMessageHandler.Instance.HandleBagUpdateExtra(packet.xkx as Wire.Catalog.CatalogBatch);
+                            Handlers.ServerMessageHandler.Instance.HandleBagUpdateExtra(packet.xkx as global::Wire.Catalog.CatalogBatch);
                             break;
                         case 234:
                             Handlers.ServerMessageHandler.Instance.HandlePayInfo(packet.xkx as App.Messages.Records.Record2);
@@ -596,7 +596,7 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleChatInfo(packet.xkx as Friends2.FriendList);
                             break;
                         case 57:
-                            Handlers.ServerMessageHandler.Instance.HandleStorageInfo(packet.xkx as Party2.PartyRoster);
+                            Handlers.ServerMessageHandler.Instance.HandleStorageInfo(packet.xkx as PartyRosters.PartyRoster);
                             break;
                         case 157:
                             Handlers.ServerMessageHandler.Instance.HandleStorageUpdate(packet.xkx as Chat2.ChatMessage);
@@ -630,7 +630,7 @@ namespace App.Net
             string host = this.host;
             int port = this.port;
             Logging.DebugLog.LogInfo(string.Format("reconnect: {0} {1}", host, port));
-            IEnumerator connectLoop = this.socket.xsl(host, port);
+            IEnumerator connectLoop = this.socket.Connect(host, port);
             float elapsed = 0f;
             while (true)
             {
@@ -654,7 +654,7 @@ namespace App.Net
                 }
                 yield return 0;
             }
-            if (this.socket.xst())
+            if (this.socket.IsConnected())
             {
                 Logging.DebugLog.LogInfo("connect ok");
                 this.state = NetManager.ConnectionState.Reconnected;
@@ -671,7 +671,7 @@ namespace App.Net
         private IEnumerator ConnectSocket(string host, int port)
         {
             Logging.DebugLog.LogInfo(string.Format("connect: {0} {1}", host, port));
-            IEnumerator connectLoop = this.socket.xsl(host, port);
+            IEnumerator connectLoop = this.socket.Connect(host, port);
             float elapsed = 0f;
             while (connectLoop.MoveNext())
             {
@@ -687,9 +687,9 @@ namespace App.Net
             {
                 Logging.DebugLog.LogInfo("connect ok");
                 this.state = NetManager.ConnectionState.Connected;
-                this.sendRoutine = this.socket.xsn();
-                this.recvRoutine = this.socket.xsm();
-                this.socket.xsk(this.OnReceive);
+                this.sendRoutine = this.socket.SendLoop();
+                this.recvRoutine = this.socket.ReceiveLoop();
+                this.socket.OnPacket = this.OnReceive;
                 this.lastRecvTime = Time.realtimeSinceStartup;
             }
             else
@@ -739,13 +739,24 @@ namespace App.Net
         // 判断是否连接
         public bool IsSocketConnected()
         {
-            return this.socket.xst();
+            return this.socket.IsConnected();
         }
 
         public int GetResultCode()
         {
             return this.resultCode;
         }
+
+        // The value the server last handed back (the state id the requests echo); callers name it four ways.
+        public int wwi() { return this.GetResultCode(); }
+
+        public int GetConnectionId() { return this.GetResultCode(); }
+
+        public int GetPlayerId() { return this.GetResultCode(); }
+
+        public int GetSessionId() { return this.GetResultCode(); }
+
+        public void Send(agd.GameMessage packet) { this.SendPacket(packet); }
         // 向远程发送数据包
         public void SendPacket(agd.GameMessage packet)
         {
@@ -754,7 +765,7 @@ namespace App.Net
                 this.reconnectSendQueue.Enqueue(packet);
                 return;
             }
-            this.socket.xsp(packet);
+            this.socket.SendPacket(packet);
             if (this.lastSendTime == null && packet.xku != 235 && packet.xku != 241 && packet.xku != 242)
             {
                 this.lastSendTime = new float?(Time.realtimeSinceStartup);
@@ -764,8 +775,8 @@ namespace App.Net
         // 关闭连接
         public void Reset()
         {
-            this.socket.xsg();
-            this.socket = new age.dmf();
+            this.socket.Disconnect();
+            this.socket = new age.SocketClient();
             this.state = NetManager.ConnectionState.NotConnect;
             this.sendRoutine = null;
             this.recvRoutine = null;
@@ -785,9 +796,9 @@ namespace App.Net
             {
                 NetManager.logCallback = new System.Action<string>(LogSocketMessage);
             }
-            age.dmf.xsb = NetManager.logCallback;
+            age.SocketClient.OnLog = NetManager.logCallback;
             this.resultCode = 0;
-            this.socket = new age.dmf();
+            this.socket = new age.SocketClient();
             this.state = NetManager.ConnectionState.NotConnect;
             this.lastRecvTime = Time.realtimeSinceStartup;
         }
@@ -797,7 +808,7 @@ namespace App.Net
             Logging.DebugLog.LogInfo("Close Connection!");
             if (this.socket != null)
             {
-                this.socket.xsg();
+                this.socket.Disconnect();
             }
         }
 
@@ -839,7 +850,7 @@ namespace App.Net
             {
                 try
                 {
-                    if (!this.socket.xsi())
+                    if (!this.socket.Connected())
                     {
                         this.OnDisconnect();
                     }

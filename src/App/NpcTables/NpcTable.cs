@@ -9,6 +9,23 @@ namespace App.NpcTables
     /// </summary>
     public class NpcTable : App.DataTables.DataTable<App.Data.Npc.NpcData>
     {
+        // This method under the name its callers use.
+        public List<ItemRef<App.Data.Npc.NpcData>> GetNpcsByScene(int townId)
+        {
+            return GetByTown(townId);
+        }
+
+        // These methods under the short names their callers use.
+        public List<ItemRef<App.Data.Npc.NpcData>> uvx(int townId)
+        {
+            return GetByTown(townId);
+        }
+
+        public int uvy(int townId, GameDefinitions.GameConstants2.NPCFuncType funcType)
+        {
+            return FindNpcId(townId, funcType);
+        }
+
         private Dictionary<int, List<ItemWrappers.ItemRef<App.Data.Npc.NpcData>>> npcsByTown;
         private Dictionary<int, ItemWrappers.ItemRef<App.Data.Npc.NpcData>> npcById;
         protected override ItemRef<App.Data.Npc.NpcData> CreateDataItem(App.Data.Npc.NpcData item)
@@ -76,8 +93,8 @@ namespace App.NpcTables
         {
             Bootstrapper.Bootstrap3.atbt();
 
-            npcsByTown = new Dictionary<int, List<ItemRef<App.Data.Npc.NpcData>>>(aps.IntComparer.Default);
-            npcById = new Dictionary<int, ItemRef<App.Data.Npc.NpcData>>(aps.IntComparer.Default);
+            npcsByTown = new Dictionary<int, List<ItemRef<App.Data.Npc.NpcData>>>(global::App.Collections2.IntComparer.Default);
+            npcById = new Dictionary<int, ItemRef<App.Data.Npc.NpcData>>(global::App.Collections2.IntComparer.Default);
             return;
         }
     }

@@ -1,5 +1,5 @@
 using App.Net.Records;
-using aps;
+using global::App.Collections2;
 
 using System.Collections.Generic;
 namespace App.Records
@@ -9,6 +9,12 @@ namespace App.Records
     /// </summary>
     public class RecordIndex : App.DataTables.DataTable<StatRecord>
     {
+        // This method under the short name its callers use.
+        public StatRecord vce(int _id, int _num)
+        {
+            return FindRecord(_id, _num);
+        }
+
         private Dictionary<int, List<StatRecord>> dic;
 
         public RecordIndex() : base()

@@ -6,6 +6,12 @@ namespace App.RewardTables
 {
     public class RewardTable : App.DataTables.DataTable<Game.Progress.LevelRecord>
     {
+        // This method under the short name its callers use.
+        public List<ItemRef<Game.Progress.LevelRecord>> uwf(int experience)
+        {
+            return GetGroup(experience);
+        }
+
         private Dictionary<int, List<ItemWrappers.ItemRef<Game.Progress.LevelRecord>>> groupsByExperience;
         protected override ItemRef<Game.Progress.LevelRecord> CreateDataItem(Game.Progress.LevelRecord item)
         {
@@ -35,7 +41,7 @@ namespace App.RewardTables
         {
             Bootstrapper.Bootstrap3.atbt();
 
-            groupsByExperience = new Dictionary<int, List<ItemRef<Game.Progress.LevelRecord>>>(aps.IntComparer.Default);
+            groupsByExperience = new Dictionary<int, List<ItemRef<Game.Progress.LevelRecord>>>(global::App.Collections2.IntComparer.Default);
             return;
         }
     }

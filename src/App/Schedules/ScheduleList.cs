@@ -1,5 +1,5 @@
 using Data.Activities;
-using aps;
+using global::App.Collections2;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,6 +8,23 @@ namespace App.Schedules
 {
     public class ScheduleList : App.DataTables.DataTable<ActivityData>
     {
+        // These methods under the names their callers use.
+        public List<ActivityData> GetActivityList()
+        {
+            return GetVisibleItems();
+        }
+
+        public DateTime GetActivityTime(int num1, int num2)
+        {
+            return ParseDateTime(num1, num2);
+        }
+
+        // This method under the short name its callers use.
+        public List<ActivityData> vbt()
+        {
+            return GetVisibleItems();
+        }
+
         // 绑定数据
         protected override ItemWrappers.ItemRef<ActivityData> CreateDataItem(ActivityData item)
         {
@@ -48,7 +65,7 @@ namespace App.Schedules
             // reports a count above zero for its id.
             if (_effect.GetFlags() != 0)
             {
-                int count = App.GameGlobals.abht().GetLocalPlayerState().wbi.jmr(_effect.id);
+                int count = App.GameGlobals.abht().GetLocalPlayerState().Wishes.jmr(_effect.id);
                 if (count > 0)
                 {
                     return true;

@@ -10,13 +10,29 @@ namespace App.Stages
     /// </summary>
     public class StageItemTable : DataTable<ItemRecord>
     {
+        // These methods under the short names their callers use.
+        public List<ItemRef<ItemRecord>> uwq(int groupId)
+        {
+            return GetGroup(groupId);
+        }
+
+        public List<ItemRecord> uwr()
+        {
+            return GetAllItems2();
+        }
+
+        public ItemRecord uws(int itemId, int groupId)
+        {
+            return FindItem(itemId, groupId);
+        }
+
         private Dictionary<int, List<ItemRef<ItemRecord>>> itemsByGroup;
 
         private List<ItemRecord> allItems;
 
         public StageItemTable()
         {
-            itemsByGroup = new Dictionary<int, List<ItemRef<ItemRecord>>>(aps.IntComparer.Default);
+            itemsByGroup = new Dictionary<int, List<ItemRef<ItemRecord>>>(global::App.Collections2.IntComparer.Default);
             allItems = new List<ItemRecord>();
         }
 

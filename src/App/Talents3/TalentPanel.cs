@@ -30,6 +30,12 @@ namespace App.Talents3
 {
 	internal class TalentPanel : ViewModelBase, IDisposable
 	{
+		// Callers in this class name SetValue SetData.
+		private void SetData(BindableProperty property, object value)
+		{
+			SetValue(property, value);
+		}
+
 		//技能ItemIconName1
 		public static BindableProperty ItemIconName1 = BindableProperty.Register("ItemIconName1", typeof(string), typeof(TalentPanel), new PropertyMetadata(null));
 		//ItemIcon_Atlas1
@@ -276,7 +282,7 @@ namespace App.Talents3
 		/// </summary>
 		private void RefreshInfo()
 		{
-			this.metierID = GameGlobals.GetMainPlayer().GetInfo().ProfessionId;
+			this.metierID = GameGlobals.GetMainPlayer().GetInfo().Job;
 			this.modelID = this.GetCurrentMetierId(this.CurrentTabType);
 			this.InvestedPoints = GameGlobals.GetInstance().GetLocalPlayerState().TalentData.Ranks;
 			this.RefreshPoint();
@@ -915,7 +921,7 @@ namespace App.Talents3
 				}
 				// "Learned" appears only when the skill book holds the card and the talent has a
 				// rank entry. Otherwise the label keeps whatever state it had before.
-				if (GameGlobals.GetInstance().GetLocalPlayerController().SkillBook.HasSkill(0, this.SelectedTalent.Tile.GetStat8()))
+				if (GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.HasSkillSlot(0, this.SelectedTalent.Tile.GetStat8()))
 				{
 					if (flag)
 					{

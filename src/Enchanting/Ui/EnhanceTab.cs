@@ -11,7 +11,7 @@ using Ui;
 using Ui.Sprites;
 using Widgets;
 using global::Controls;
-using vl;
+using global::ArmorCraft;
 
 namespace Enchanting.Ui
 {
@@ -62,7 +62,7 @@ namespace Enchanting.Ui
 				this.EnhanceDone();
 				this.EnhanceDone = null;
 			}
-			RequestSender.GetInstance().SendPairRequestJ(GameGlobals.GetInstance().GetNetManager().GetUserId(), (this.DataContext as EnhanceArmorPanel).SelectedOption.requiredLevel);
+			RequestSender.GetInstance().SendPairRequestJ(GameGlobals.GetInstance().GetNetManager().GetResultCode(), (this.DataContext as EnhanceArmorPanel).SelectedOption.requiredLevel);
 		}
 
 		private void ClickEnhanceArmor(RadioButton btn)

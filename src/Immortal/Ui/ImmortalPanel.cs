@@ -1,12 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using adw;
+using global::App.Localization;
 using alt;
 using amf;
 using global::App.Bindings.Sources;
 using global::Dependency;
-using vk;
+using global::StatLabels;
 using x;
 using App;
 using App.Bindings2;
@@ -213,7 +213,7 @@ namespace Immortal.Ui
 			this.godChangedSubscription.Handler = this.OnGodChanged;
 			this.godRefreshSubscription = EventBus.Subscribe(MessageKeys.abae);
 			this.godRefreshSubscription.Handler = this.OnGodRefreshed;
-			this.geb(ImmortalPanel.GodToken, GameGlobals.abht().GetLocalPlayerState().wdd(140014).ToString());
+			this.geb(ImmortalPanel.GodToken, GameGlobals.abht().GetLocalPlayerState().GetBagCount(140014).ToString());
 			this.geb(ImmortalPanel.CharacterItems, this.allCharacters);
 			this.geb(ImmortalPanel.CharacterSkillItems, this.pageCharacters);
 			this.geb(ImmortalPanel.ProAttribute, this.proAttributes);
@@ -541,7 +541,7 @@ namespace Immortal.Ui
 		/// </summary>
 		private void AddUnownedCharacters(bool a)
 		{
-			GameGlobals.abht().GetDataManager().vif().ForEachWhile(delegate(int id, ItemRef<UnitData.UnitRecord> itm)
+			GameGlobals.abht().GetDataManager().vif().ForEachWhile(delegate(int id, ItemRef<UnitRecords.UnitRecord> itm)
 			{
 				bool flag = false;
 				foreach (Enhancement goditem in this.gods)
@@ -862,7 +862,7 @@ namespace Immortal.Ui
 			ItemRecord item = GameGlobals.abht().GetDataManager().vjg().GetItem(num4).Value;
 			this.geb(ImmortalPanel.NeedName, ColorPalette.GetLevelColor(item.GetStat12()) + item.name);
 			int num5 = this.CurrentCharacter.CharacterInfo.Formation.GetCooldown();
-			int num6 = GameGlobals.abht().GetLocalPlayerState().wde(this.CurrentCharacter.CharacterInfo.Formation.GetCost());
+			int num6 = GameGlobals.abht().GetLocalPlayerState().CountBagItemsOfType(this.CurrentCharacter.CharacterInfo.Formation.GetCost());
 			text = ColorPalette.GreenColor;
 			if (num6 < num5)
 			{
@@ -875,7 +875,7 @@ namespace Immortal.Ui
 				"/",
 				num5
 			}));
-			ItemRef<RewardData.RewardRecord> item2 = GameGlobals.abht().GetDataManager().vid().GetItem(this.CurrentCharacter.CharacterInfo.Position);
+			ItemRef<RewardRecords.RewardRecord> item2 = GameGlobals.abht().GetDataManager().vid().GetItem(this.CurrentCharacter.CharacterInfo.Position);
 			this.geb(ImmortalPanel.ProLvUpNeedMoney, (item2.Value.GetAmount() * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().adns()).ToString());
 			this.geb(ImmortalPanel.IsLightLimit, false);
 			this.RefreshCharacterDetails();
@@ -909,7 +909,7 @@ namespace Immortal.Ui
 			{
 				num = 1;
 			}
-			ItemRef<RewardData.RewardRecord> item = GameGlobals.abht().GetDataManager().vid().GetItem(num);
+			ItemRef<RewardRecords.RewardRecord> item = GameGlobals.abht().GetDataManager().vid().GetItem(num);
 			int num2 = (int)(item.Value.GetAmount() * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().adns());
 			int num3 = GameGlobals.abht().GetLocalPlayerState().wbz(x.Game.WalletType.POTENTIAL);
 			if (num3 < num2)
@@ -917,7 +917,7 @@ namespace Immortal.Ui
 				text = ColorPalette.RedColor;
 			}
 			this.geb(ImmortalPanel.ProLvUpNeedMoney, string.Concat(text, num2));
-			ItemRef<RewardData.RewardRecord> item2 = GameGlobals.abht().GetDataManager().vid().GetItem(this.CurrentCharacter.CharacterInfo.MemberId);
+			ItemRef<RewardRecords.RewardRecord> item2 = GameGlobals.abht().GetDataManager().vid().GetItem(this.CurrentCharacter.CharacterInfo.MemberId);
 			int num4 = (int)(item2.Value.rmb * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().adns());
 			int num5 = GameGlobals.abht().GetLocalPlayerState().wbz(x.Game.WalletType.RMB);
 			// This is the same item id shown in GodToken. Each token held takes 2 off the currency
@@ -926,7 +926,7 @@ namespace Immortal.Ui
 			// and 20 tokens are shown.
 			int num6 = 140014;
 			int num7 = num4 / 2;
-			int num8 = GameGlobals.abht().GetLocalPlayerState().wde(num6);
+			int num8 = GameGlobals.abht().GetLocalPlayerState().CountBagItemsOfType(num6);
 			num4 -= num8 * 2;
 			text = ColorPalette.GreenColor;
 			if (num8 > 0)
@@ -994,7 +994,7 @@ namespace Immortal.Ui
 		/// </summary>
 		private void OnResourceChanged(ArmyEvent a)
 		{
-			this.geb(ImmortalPanel.GodToken, GameGlobals.abht().GetLocalPlayerState().wdd(140014).ToString());
+			this.geb(ImmortalPanel.GodToken, GameGlobals.abht().GetLocalPlayerState().GetBagCount(140014).ToString());
 			this.RefreshSkillUpgrade();
 		}
 	}

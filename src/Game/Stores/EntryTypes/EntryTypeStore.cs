@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using App.DataTables;
-using aps;
+using global::App.Collections2;
 using ItemMessages;
 
 namespace Game.Stores.EntryTypes
@@ -10,6 +10,17 @@ namespace Game.Stores.EntryTypes
     /// </summary>
     public class EntryTypeStore : DataTable<ItemRecord>
     {
+        // These methods under the short names their callers use.
+        public List<ItemRecord> uyr(int lv)
+        {
+            return GetEntries(lv);
+        }
+
+        public int uys()
+        {
+            return GetTypeCount();
+        }
+
         private Dictionary<int, List<ItemRecord>> m_dict;
 
         public EntryTypeStore()
