@@ -40,6 +40,37 @@ namespace Game.MessageBox
             kNoWithYes = YesNo
         }
 
+        // The comm value the dungeon window sets once the player has seen the sweep guide.
+        private const int SweepGuideSeenKey = 2010;
+
+        /// <summary>
+        /// Runs, besides the dialog's own confirm action, when OK is pressed: tutorials wait on it.
+        /// Assigning replaces the callback the box had.
+        /// </summary>
+        public System.Action OkCallback;
+
+        /// <summary>
+        /// Until the player has seen the sweep guide, puts a guide arrow on the box's second button
+        /// (the right half of the button row). The arrow goes at the next touch, or with the box.
+        /// </summary>
+        public void ShowGuideIfNeeded()
+        {
+            int seen;
+            if (App.GameGlobals.abht().GetLocalPlayerState().TryGetCommValue(SweepGuideSeenKey, out seen) && seen == 1)
+            {
+                return;
+            }
+            aiv.ArrangeRect bounds = GetArrangedBounds();
+            UnityEngine.GameObject arrow = UiFactories.WidgetFactory.CreateGuideArrow("", 0, 0, false);
+            UiFactories.WidgetFactory.AttachToParent(arrow, GameObject);
+            // The box's origin is its top-left corner with y down; the button row is taken to be
+            // the bottom fifth of the box (a chosen layout, the markup does not say).
+            int x = bounds.Width * 3 / 4;
+            int y = -(bounds.Height * 9 / 10);
+            arrow.transform.localPosition = new UnityEngine.Vector3(x, y, 0f);
+            arrow.GetComponent<x.NGUI.MonoBehavior.GuideArrow>().SetTargetPos(x, y);
+        }
+
         // The button handlers below are named by the box's markup.
         private void OK(global::Controls.StateButton btn)
         {
@@ -51,7 +82,12 @@ namespace Game.MessageBox
                 dialog.ConfirmSelection();
                 action = dialog.OnConfirm;
             }
+            System.Action okCallback = OkCallback;
             Close(action);
+            if (okCallback != null)
+            {
+                okCallback();
+            }
         }
 
         private void Cancel(global::Controls.StateButton btn)
