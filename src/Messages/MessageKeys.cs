@@ -472,7 +472,6 @@ namespace Messages
         public static string abed = "battle:skill_info";
         public static string ArmyQuit = "army:quit";
         public static string ClearTime = "friend:clear_time";
-        public static string GetPvpRewardEvent = "pvp:reward";
         public static string TimePractiseChange = "equip:time_practise";
 
         // Readable names of the same events.
@@ -505,6 +504,8 @@ namespace Messages
         public static string FriendsRefresh = abal;
         public static string RecommendRefresh = aban;
         public static string WhisperReceived = abar;
+        // The arena panel reads the result of a PvP battle from the event that starts it.
+        public static string GetPvpRewardEvent = abca;
         public static string IslandBattleInfo = abdo;
         public static string IslandInspire = abds;
         public static string IslandRewardInfo = abdr;
