@@ -10,7 +10,11 @@ namespace x.NGUI.MonoBehavior
     {
         private void OnClick()
         {
-            UIItemsControlItem item = NGUITools.FindInParents<UIItemsControlItem>(transform.parent != null ? transform.parent.gameObject : null);
+            if (transform.parent == null)
+            {
+                return;
+            }
+            UIItemsControlItem item = NGUITools.FindInParents<UIItemsControlItem>(transform.parent.gameObject);
             if (item != null)
             {
                 item.Select();
