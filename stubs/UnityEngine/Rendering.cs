@@ -94,6 +94,15 @@ namespace UnityEngine
 
     public sealed class Mesh : Object
     {
+        public Vector3[] vertices { get; set; } = new Vector3[0];
+        public int[] triangles { get; set; } = new int[0];
+    }
+
+    public sealed class MeshFilter : Component
+    {
+        [SerializeField] internal Mesh m_Mesh;
+
+        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
     }
 
     public sealed class Font : Object
