@@ -221,8 +221,8 @@ namespace WorldBoss {
 					b = 3001;
 				}
 			}
-			GameGlobals.GetInstance().WorldBoss.BeginTime = GameGlobals.GetInstance().GetLocalPlayerState().ActivityData.GetActivity(b).GetBeginTime();
-			GameGlobals.GetInstance().WorldBoss.EndTime = GameGlobals.GetInstance().GetLocalPlayerState().ActivityData.GetActivity(b).GetEndTime();
+			GameGlobals.GetInstance().WorldBoss.BeginTime = GameGlobals.GetInstance().GetLocalPlayerState().Activities.GetActivity(b).GetBeginTime();
+			GameGlobals.GetInstance().WorldBoss.EndTime = GameGlobals.GetInstance().GetLocalPlayerState().Activities.GetActivity(b).GetEndTime();
 			int num = this.CurrentBoss.GetAttribute4();
 			GameGlobals.GetInstance().WorldBoss.BossId = num;
 			// The existing actor is reused if one is already registered under the boss id, so
@@ -325,7 +325,7 @@ namespace WorldBoss {
 			SecondaryTask task = (object)bu as SecondaryTask;
 			// An event only counts as open when activity 2001 or 2002 is scheduled for its time
 			// and index. When neither is open, the boss UI and actor are torn down.
-			bool flag = GameGlobals.GetInstance().GetLocalPlayerState().ActivitySchedule.IsOpen(2001, task.SecondaryExecutor.GetTime(), task.SecondaryExecutor.index) || GameGlobals.GetInstance().GetLocalPlayerState().ActivitySchedule.IsOpen(2002, task.SecondaryExecutor.GetTime(), task.SecondaryExecutor.index);
+			bool flag = GameGlobals.GetInstance().GetLocalPlayerState().Activities.IsOpen(2001, task.SecondaryExecutor.GetTime(), task.SecondaryExecutor.index) || GameGlobals.GetInstance().GetLocalPlayerState().Activities.IsOpen(2002, task.SecondaryExecutor.GetTime(), task.SecondaryExecutor.index);
 			if (!flag)
 			{
 				this.SetValue(ReviveVisibility, (object)Visibility.Hidden);

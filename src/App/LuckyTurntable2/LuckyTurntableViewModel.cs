@@ -74,7 +74,7 @@ namespace App.LuckyTurntable2
             this.lastRowId = GameGlobals.GetInstance().GetDataManager().GetTurntableTable().GetCount();
             this.view = view;
             this.subscriptions.SubscribeDefault("activity:info", new Action<ArmyEvent>(this.OnActivityInfo));
-            Dictionary<int, ActivityRecord> records = GameGlobals.GetInstance().GetLocalPlayerState().ActivityData.Records;
+            Dictionary<int, ActivityRecord> records = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Records;
             ActivityRecord record = null;
             // Activity 6007 holds Number (spins used) and Limit (spins allowed). With no record
             // both stay 0, so the start button is hidden by RefreshSpinState.
@@ -186,7 +186,7 @@ namespace App.LuckyTurntable2
         /// </summary>
         public void OnActivityInfo(ArmyEvent evt)
         {
-            Dictionary<int, ActivityRecord> records = GameGlobals.GetInstance().GetLocalPlayerState().ActivityData.Records;
+            Dictionary<int, ActivityRecord> records = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Records;
             ActivityRecord record = null;
             if (records.TryGetValue(6007, out record))
             {
