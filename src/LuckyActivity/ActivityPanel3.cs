@@ -167,7 +167,7 @@ namespace LuckyActivity
             SetValue(ThisRoundLuckyMan, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, "mijing-xinyunxing", new object[] { "Count", GameGlobals.GetInstance().GetLocalPlayerState().ExploreState.ParticipantCount }));
             DateTime dt = GameHelpers.GetCurrentServerTime();
             DateTime moonStartTime;
-            EquipmentMessage moonInfoTem = GameGlobals.GetInstance().GetLocalPlayerState().Activities.GetActivity(1002);
+            EquipmentMessage moonInfoTem = GameGlobals.GetInstance().GetLocalPlayerState().Invites.FindItem(1002);
             if (moonInfoTem.GetGrade() % 2 == 0) {
                 moonStartTime = new DateTime(dt.Year, dt.Month, dt.Day, moonInfoTem.GetGrade() / 2, 0, 0, 0);
             } else {
@@ -238,7 +238,7 @@ namespace LuckyActivity
             SetValue(SmallReward3, GetItemReward3.icon);
             SetValue(Quality3, GetItemReward3.GetStat12());
             SetValue(SmallRewardName3, ColorPalette.DefaultColor + GetItemReward3.name);
-            EquipmentMessage moonInfoTem = GameGlobals.GetInstance().GetLocalPlayerState().Activities.GetActivity(1002);
+            EquipmentMessage moonInfoTem = GameGlobals.GetInstance().GetLocalPlayerState().Invites.FindItem(1002);
             DateTime dtLisit = GameHelpers.GetCurrentServerTime();
             DateTime moonEndTime;
             if (moonInfoTem.GetSlot() % 2 == 0) {

@@ -382,7 +382,7 @@ namespace SoulFusion
         public void RefreshCounts(ArmyEvent armyEvent)
         {
             IdsRecord msg = (IdsRecord)(object)armyEvent;
-            Dictionary<int, ActivityRecord> activityInfo = GameGlobals.Instance().GetLocalPlayerState().Activities.ActivityInfo;
+            Dictionary<int, ActivityRecord> activityInfo = GameGlobals.Instance().GetLocalPlayerState().Activities.Activities;
             for (int d = 0; d < msg.Ids.Count; d++)
             {
                 if (msg.Ids[d] == 6004 && activityInfo.ContainsKey(6004))
