@@ -204,6 +204,10 @@ namespace Client.Platform {
 
         public string xux(string name) { return GetAppSetting(name); }
 
+        // Called by GameGlobals every frame; nothing here polls per frame (SDK messages come in
+        // through HandleSdkMessage), so it does nothing.
+        public void Tick() { }
+
         public static string GetTelecomOperator()
         {
             using (AndroidJavaClass jc = new AndroidJavaClass("com.soltatra.platform.PlatformAgent"))
