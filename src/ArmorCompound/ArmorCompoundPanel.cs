@@ -329,7 +329,7 @@ namespace ArmorCompound
                         // The window is released before the move coroutine starts, as in the other
                         // routing handlers.
                         this.Release();
-                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().MoveToNpc(instanceId), 0u);
+                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateNpcInteractRoutine(instanceId), 0u);
                     }
                 }
             }

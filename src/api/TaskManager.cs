@@ -141,6 +141,8 @@ namespace api
 
         public TaskHandle aclw(System.Collections.IEnumerator task, uint flags = 0) { return StartCoroutine(task, flags); }
 
+        public TaskHandle StartTask(System.Collections.IEnumerator task, uint flags = 0) { return StartCoroutine(task, flags); }
+
         /// <summary>
         /// Removes the task from whichever list holds it and calls Stop, but not Finish or Dispose;
         /// a task not found is ignored.
