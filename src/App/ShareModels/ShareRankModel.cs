@@ -70,7 +70,7 @@ namespace App.ShareModels
 
         public bool IsWeiXinPlatform
         {
-            get { return GameGlobals.GetInstance().GetPlatformManager().GetPlatformType() == 17 || GameGlobals.GetInstance().GetPlatformManager().GetPlatformType() == 19; } 
+            get { return GameGlobals.GetInstance().GetPlatformManager().SdkVersion == 17 || GameGlobals.GetInstance().GetPlatformManager().SdkVersion == 19; } 
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace App.ShareModels
                 HaveStarIcon6,
             };
 
-            platformType = GameGlobals.GetInstance().GetPlatformManager().GetPlatformType();
+            platformType = GameGlobals.GetInstance().GetPlatformManager().SdkVersion;
 
             // When IsWeiXinPlatform is true the QQShare button is shown; otherwise WeiXinShare is
             // shown, so exactly one is visible.

@@ -308,7 +308,7 @@ namespace App.Social
         public bool IsInviteAvailable()
         {
             // Invites are available only on channel ids 17 and 19.
-            return GameGlobals.GetInstance().GetPlatformManager().GetChannelId() == 17 || GameGlobals.GetInstance().GetPlatformManager().GetChannelId() == 19;
+            return GameGlobals.GetInstance().GetPlatformManager().SdkVersion == 17 || GameGlobals.GetInstance().GetPlatformManager().SdkVersion == 19;
         }
 
         private void ClickInvitation(StateButton btn)

@@ -200,7 +200,7 @@ namespace Client.Platform {
 
         // Members of this class under the names other files call them by (the short names follow
         // the declaration order).
-        public string xut() { return PlatformKind; }
+        public int xut() { return SdkVersion; }
 
         public string xux(string name) { return GetAppSetting(name); }
 
