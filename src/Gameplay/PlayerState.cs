@@ -2451,7 +2451,7 @@ public class PlayerState
 
 	// The names other files call these members by (declaration order, or a readable name); each forwards to the member it names.
 	public ArmyManagement.ArmyManager Army { get { return Energy; } }
-	public Talismans.TalismanManager Talismans { get { return Craft; } }
+	public StrongholdBattles.StrongholdBattle LegionBattle { get { return Guild; } }
 	public Tutorial.Progress.ProgressCounter SignData { get { return Signin; } }
 	public List<App.Player.Profile.PlayerProfile2> GetPartners() { return GetWorkingPartners(); }
 	public LevelSystem.LevelProgress2 VIPInfo { get { return Progress; } }

@@ -67,7 +67,7 @@ namespace Talisman.Items
 
             if (tal.GetAttr4() > 0)
             {
-                if (GameGlobals.Instance().GetLocalPlayerState().Talismans.GetPurpleShardCount() >= tal.GetAttr4())
+                if (GameGlobals.Instance().GetLocalPlayerState().Craft.GetPurpleShardCount() >= tal.GetAttr4())
                 {
                     strResources = ColorPalette.GreenColor;
                 }
@@ -79,7 +79,7 @@ namespace Talisman.Items
             }
             if (tal.GetAttr5() > 0)
             {
-                if (GameGlobals.Instance().GetLocalPlayerState().Talismans.GetGoldShardCount() >= tal.GetAttr5())
+                if (GameGlobals.Instance().GetLocalPlayerState().Craft.GetGoldShardCount() >= tal.GetAttr5())
                 {
                     strResources = ColorPalette.GreenColor;
                 }
@@ -92,7 +92,7 @@ namespace Talisman.Items
 
             if (tal.GetAttr6() > 0)
             {
-                if (GameGlobals.Instance().GetLocalPlayerState().Talismans.GetOrangeShardCount() >= tal.GetAttr6())
+                if (GameGlobals.Instance().GetLocalPlayerState().Craft.GetOrangeShardCount() >= tal.GetAttr6())
                 {
                     strResources = ColorPalette.GreenColor;
                 }

@@ -193,9 +193,9 @@ namespace Talisman.Panels
                 return;
             }
 
-            var exp = GameGlobals.Instance().GetLocalPlayerState().Talismans.GetExpText(SelectedEntry.id, 1);
+            var exp = GameGlobals.Instance().GetLocalPlayerState().Craft.GetExpText(SelectedEntry.id, 1);
             SetValue(ExpText, exp);
-            var attr = GameGlobals.Instance().GetLocalPlayerState().Talismans.GetAttrText(SelectedEntry.id, 1);
+            var attr = GameGlobals.Instance().GetLocalPlayerState().Craft.GetAttrText(SelectedEntry.id, 1);
             SetValue(AttrText, attr);
             SetValue(SplitList, BuildSplitList(SelectedEntry.id, 1));
 
