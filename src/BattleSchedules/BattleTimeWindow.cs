@@ -79,7 +79,7 @@ namespace BattleSchedules
 
 		public bool IsInWindow()
 		{
-			int slot = GameGlobals.GetInstance().GetLocalLogic().GetTimeSlot();
+			int slot = GameGlobals.GetInstance().GetLocalLogic().RecordIndex;
 			var table = GameGlobals.GetInstance().GetDataManager().GetBattleTimeTable();
 			int count = table.Count;
 			for (int i = 0; i < count; i++) {

@@ -98,7 +98,7 @@ namespace App.Battle.OpeningScene
 			// The helper is stored both as HelperUnit and in Units, so lookups over Units (for
 			// example FindUnitById) also find it.
 			battleField.Units.Add(battleField.HelperUnit);
-			battleField.Scene = GameGlobals.Instance().GetGameFlow().FindBattleScene(this.Actor.GetTransform().position);
+			battleField.Scene = GameGlobals.Instance().GetGameFlow().FindNearestBattleField(this.Actor.GetTransform().position);
 			GameGlobals.Instance().GetActorManager().MainPlayer.StopMove();
 			GameGlobals.Instance().GetBattleManager().StartBattle(battleField, 0, new RoleActorSpawnAction(battleField), new OpeningScene2());
 			// Runs after StartBattle, so the battle scene is found from this actor's position
