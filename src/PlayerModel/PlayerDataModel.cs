@@ -40,6 +40,9 @@ namespace PlayerModel
         public int EnergyLimit;
         public string Title;
         public bool CanClaim;
+        // Set by the rush panel: true when the player closes it, false when Back reopens the
+        // choice tab.
+        public bool Closed;
 
         // Fields above under the names other files call them by (the short names follow the
         // declaration order).
