@@ -80,7 +80,7 @@ namespace Assistant.ViewModel
 
             // The panel opens on the daily tab only when daily rewards are waiting; otherwise it
             // opens on achievements.
-            if (GameGlobals.GetInstance().Assistant.GetEveryPoint() > 0)
+            if (GameGlobals.GetInstance().Assistant.CountUnlocked() > 0)
             {
                 SwitchTab(AssistantPanel.AssistantType.EveryDay);
             }
@@ -93,16 +93,16 @@ namespace Assistant.ViewModel
             
             
             //提示领取总数加红点
-            if (GameGlobals.GetInstance().Assistant.GetAllPoint()>0){
-                SetValue(AchievementPointProperty, GameGlobals.GetInstance().Assistant.GetAllPoint());
+            if (GameGlobals.GetInstance().Assistant.CountReady()>0){
+                SetValue(AchievementPointProperty, GameGlobals.GetInstance().Assistant.CountReady());
                 SetValue(ShowAchievementPointProperty, Visibility.Visible);
             }else{
                 SetValue(ShowAchievementPointProperty, Visibility.Hidden);
             }
             
             //提示领取每日总数
-            if (GameGlobals.GetInstance().Assistant.thePoint>0){
-                SetValue(EveryDayPointProperty, GameGlobals.GetInstance().Assistant.thePoint);
+            if (GameGlobals.GetInstance().Assistant.UnlockedCount>0){
+                SetValue(EveryDayPointProperty, GameGlobals.GetInstance().Assistant.UnlockedCount);
                 SetValue(ShowEveryDayPointProperty, Visibility.Visible);
             }else{
                 SetValue(ShowEveryDayPointProperty, Visibility.Hidden);
@@ -115,8 +115,8 @@ namespace Assistant.ViewModel
         }
 
         public void RefreshAchievementList(){
-            if(GameGlobals.GetInstance().Assistant.GetAllPoint()>0){
-                SetValue(AchievementPointProperty, GameGlobals.GetInstance().Assistant.GetAllPoint());
+            if(GameGlobals.GetInstance().Assistant.CountReady()>0){
+                SetValue(AchievementPointProperty, GameGlobals.GetInstance().Assistant.CountReady());
                 SetValue(ShowAchievementPointProperty, Visibility.Visible);
             }else{
                 SetValue(ShowAchievementPointProperty, Visibility.Hidden);
@@ -174,8 +174,8 @@ namespace Assistant.ViewModel
         }
 
         public void RefreshEveryDayList(){
-            if (GameGlobals.GetInstance().Assistant.thePoint > 0){
-                SetValue(EveryDayPointProperty, GameGlobals.GetInstance().Assistant.thePoint);
+            if (GameGlobals.GetInstance().Assistant.UnlockedCount > 0){
+                SetValue(EveryDayPointProperty, GameGlobals.GetInstance().Assistant.UnlockedCount);
                 SetValue(ShowEveryDayPointProperty, Visibility.Visible);
             }else{
                 SetValue(ShowEveryDayPointProperty, Visibility.Hidden);
