@@ -1127,7 +1127,7 @@ namespace apj
         /// </summary>
         public Ui.BaseWindow OpenDungeon()
         {
-            if (App.GameGlobals.Instance().GetLocalPlayerState().Dungeon.IsBattle)
+            if (App.GameGlobals.Instance().GetLocalPlayerState().Notices.IsBattle)
             {
                 return this.OpenDungeonRaids();
             }
