@@ -41,7 +41,7 @@ namespace DungeonHeroes
             }
 
             int staminaCost = GameGlobals.Instance().GetDataManager().GetHeroDungeonTable().GetItem(HeroDungeonPanel.HeroDungeonId).Value.GetStaminaCost();
-            int stamina = GameGlobals.Instance().GetLocalPlayerState().GetStamina();
+            int stamina = GameGlobals.Instance().GetLocalPlayerState().StaminaCurrent;
             if (staminaCost > stamina)
             {
                 GameGlobals.Instance().GetLocalPlayerState().BuyStamina();

@@ -258,7 +258,7 @@ namespace App.Dungeons
 			if (type == x.Game.GUI.AutoNumType.Add)
 			{
 				// Integer division: 47 stamina with PageSize 5 allows at most 9 sweeps.
-				if (this.CurrentPage < GameGlobals.GetInstance().GetLocalPlayerState().GetStamina() / this.PageSize)
+				if (this.CurrentPage < GameGlobals.GetInstance().GetLocalPlayerState().StaminaCurrent / this.PageSize)
 				{
 					this.CurrentPage++;
 				}
@@ -272,7 +272,7 @@ namespace App.Dungeons
 			}
 			else
 			{
-				this.CurrentPage = GameGlobals.GetInstance().GetLocalPlayerState().GetStamina() / this.PageSize;
+				this.CurrentPage = GameGlobals.GetInstance().GetLocalPlayerState().StaminaCurrent / this.PageSize;
 				if (this.CurrentPage <= 0)
 				{
 					this.CurrentPage = 1;
@@ -347,7 +347,7 @@ namespace App.Dungeons
 
 		private void UpdateStamina(ArmyEvent a)
 		{
-			float num = GameGlobals.GetInstance().GetLocalPlayerState().GetStamina();
+			float num = GameGlobals.GetInstance().GetLocalPlayerState().StaminaCurrent;
 			// Stamina is shown against a fixed cap of 120. The bar fraction for 90 stamina is
 			// 0.75.
 			this.SetValue(DungeonSweepViewModel.CurrentStaminaProperty, num / 120f);
@@ -436,7 +436,7 @@ namespace App.Dungeons
 			}));
 			this.SetValue(DungeonSweepViewModel.BagSurplusCountProperty, ColorPalette.GreenColor + GameGlobals.GetInstance().GetLocalPlayerState().GetFreeBagSlots());
 			this.SetValue(DungeonSweepViewModel.SweepCountTextProperty, this.CurrentPage.ToString());
-			this.SetValue(DungeonSweepViewModel.StaminaTextProperty, GameGlobals.GetInstance().GetLocalPlayerState().GetStamina().ToString() + "/" + 120);
+			this.SetValue(DungeonSweepViewModel.StaminaTextProperty, GameGlobals.GetInstance().GetLocalPlayerState().StaminaCurrent.ToString() + "/" + 120);
 		}
 
 		private void UpdateRightOffText()
