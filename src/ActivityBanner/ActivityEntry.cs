@@ -87,7 +87,7 @@ namespace ActivityBanner
 			// The "new" marker and its bounce task start only for functions the player has not
 			// seen yet; CancelTask must be called when the row goes away or the coroutine keeps
 			// running.
-			bool flag = GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionNew((int)config.GetUnlockType());
+			bool flag = GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag((int)config.GetUnlockType());
 			if (flag)
 			{
 				SetValue(HaveNewProperty, Visibility.Visible);
@@ -167,9 +167,9 @@ namespace ActivityBanner
 			else if (Activity.FunctionId == 6010)
 			{
 				int lv = 0;
-				if (GameGlobals.GetInstance().GetLocalPlayerState().Levels.ContainsKey(1001))
+				if (GameGlobals.GetInstance().GetLocalPlayerState().ExtraCounters.ContainsKey(1001))
 				{
-					lv = GameGlobals.GetInstance().GetLocalPlayerState().Levels[1001];
+					lv = GameGlobals.GetInstance().GetLocalPlayerState().ExtraCounters[1001];
 				}
 				return GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat(Activity.Description, new object[]
 				{

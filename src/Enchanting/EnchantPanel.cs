@@ -302,7 +302,7 @@ namespace Enchanting
 					PlayerProfile2 kvp = enumerator.Current;
 					// Matches a partner to its vitals by comparing GetHealth() with partnerId; the
 					// first match wins.
-					Vitals2 vitals = GameGlobals.GetInstance().GetLocalPlayerState().partnerVitals.Find((Vitals2 fm) => fm.GetHealth() == kvp.partnerId);
+					Vitals2 vitals = GameGlobals.GetInstance().GetLocalPlayerState().Tasks.Find((Vitals2 fm) => fm.GetHealth() == kvp.partnerId);
 					if (vitals != null && vitals.GetStamina() == GameConstants.GameConstants2.PrimaryPosType)
 					{
 						list.Add(kvp);
@@ -505,7 +505,7 @@ namespace Enchanting
 			{
 				foreach (LoadoutEntry current2 in GameGlobals.GetInstance().GetLocalPlayerState().RoleList[num].GetEntries())
 				{
-					foreach (EquipSlot2 current3 in GameGlobals.GetInstance().GetLocalPlayerState().equipSlots)
+					foreach (EquipSlot2 current3 in GameGlobals.GetInstance().GetLocalPlayerState().EquipmentList)
 					{
 						if (current3.equipIndex == current2.equipIndex)
 						{

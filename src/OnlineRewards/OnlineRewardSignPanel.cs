@@ -127,7 +127,7 @@ namespace OnlineRewards
 		{
 			// The RMB balance is compared with YinLiangCost, not a premium-specific cost; if it is
 			// too low, the box offers the VIP pay page instead of sending a request.
-			if (GameGlobals.GetInstance().GetLocalPlayerState().wallet[WalletType.RMB] < (btn.DataContext as ActivityConsumeItem).YinLiangCost)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Wallets[WalletType.RMB] < (btn.DataContext as ActivityConsumeItem).YinLiangCost)
 			{
 				TextLocalizer table = GameGlobals.GetInstance().GetDataManager().GetTextLocalizer();
 				string text = table.Localize("jianglizhaohui-yuanbaobuzu");

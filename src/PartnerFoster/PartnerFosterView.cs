@@ -634,7 +634,7 @@ namespace PartnerFoster {
 
       //伙伴数据
       var dataSet = GameGlobals.GetInstance().GetDataManager().GetHeroTable().GetItem(a);
-      var itemData = GameGlobals.GetInstance().GetLocalPlayerState().PartnerMap[a];
+      var itemData = GameGlobals.GetInstance().GetLocalPlayerState().Partners[a];
 
       this.SetValue(IconProperty, dataSet.Value.icon);
       this.SetValue(PartnerNameProperty, dataSet.Value.name);

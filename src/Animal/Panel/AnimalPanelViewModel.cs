@@ -365,7 +365,7 @@ namespace Animal.Panel
         private bool AddLockedAnimal(int actorId, ItemRef<ItemInfo> item)
         {
             bool isHad = false;
-            foreach (MountPanel animal in GameGlobals.GetInstance().GetLocalPlayerState().actorLst)
+            foreach (MountPanel animal in GameGlobals.GetInstance().GetLocalPlayerState().DailyRecords)
             {
                 if (animal.MountId == actorId)
                 {

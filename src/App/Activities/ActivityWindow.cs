@@ -36,7 +36,7 @@ namespace App.Activities
             // against the player's open functions.
             if (item.GetUnlockType() != 0)
             {
-                if (!GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionOpen(item.GetUnlockType()))
+                if (!GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(item.GetUnlockType()))
                 {
                     GameGlobals.GetInstance().GetGuiManager().ShowMessageBox(GameGlobals.GetInstance().GetCurrentUserData().GetText("huodong-weijiesuo"), MessageBox2.ButtonType.OK, null, null, null);
                     return;

@@ -58,7 +58,7 @@ namespace App.Characters5
 				SetValue( CharacterJobProperty, GameHelpers.GetEthnicityLabel( hero.GetEthnicityType() ) + " " + GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem( hero.GetCharm() ).Data.GetName() );
 				// The indexer assumes every non-zero hero id has a profile entry in the local
 				// player state.
-				PlayerProfile2 profile = GameGlobals.GetInstance().GetLocalPlayerState().HeroProfiles[heroId];
+				PlayerProfile2 profile = GameGlobals.GetInstance().GetLocalPlayerState().Partners[heroId];
 				// Stars are only ever made visible here, never hidden again, so a reused view
 				// model keeps an earlier hero's stars when the new level is 0.
 				if( profile.GetLevel() > 0 )

@@ -125,7 +125,7 @@ namespace App.Tutorials2
 				yield return null;
 			}
 			// A player with no gear cannot finish the lesson; -1 marks it done and ends it.
-			if (GameGlobals.GetInstance().GetLocalPlayerState().GetEquipNum() <= 0)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().CountEquipmentItems() <= 0)
 			{
 				SaveLessonStep(-1);
 				SetCurrentStep(-1);

@@ -155,7 +155,7 @@ namespace Bag.ViewModels
 		{
 			int count;
 			count = 0;
-			foreach (var data in global::App.GameGlobals.GetInstance().GetLocalPlayerState().AllBagItems)
+			foreach (var data in global::App.GameGlobals.GetInstance().GetLocalPlayerState().BagItems)
 			{
 				global::ItemSlots.ItemSlot2 item;
 				item = data.Value;

@@ -232,7 +232,7 @@ namespace Lessons.Armor
 			}
 			// With a zero count of item 149013, the remaining clicks are skipped and the lesson
 			// ends.
-			if (GameGlobals.GetInstance().GetLocalPlayerState().GetItemCount(149013) == 0)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(149013) == 0)
 			{
 				SaveLessonStep(-1);
 				SetCurrentStep(-1);
