@@ -69,6 +69,8 @@ namespace Player
             }
 
             PlayerLoop.Configure(data, persistent, width, height);
+            // Lays out <persistent>/bundles from the data folder, as the built-in bundles' extraction would.
+            DataPack.Pack(data, persistent);
             foreach (string pref in prefs)
                 if (!SetPref(pref)) { Console.Error.WriteLine("bad --pref " + pref + " (want T:KEY=VALUE, T one of i f s)"); return 2; }
 
