@@ -2451,24 +2451,12 @@ public class PlayerState
 
 	// The names other files call these members by (declaration order); each forwards to the member it names.
 	public Dictionary<WalletType, int> vyi { get { return Wallets; } set { Wallets = value; } }
-	public Dictionary<int, ItemSlots.ItemSlot2> vyk { get { return BagItems; } set { BagItems = value; } }
-	public List<int> vyq { get { return PendingIds; } set { PendingIds = value; } }
-	public List<int> vyr { get { return QueuedIds; } set { QueuedIds = value; } }
 	public List<App.Player.Position.Position3> vys { get { return RoleSkillBindings; } set { RoleSkillBindings = value; } }
 	public List<App.Equipment.Slots.EquipSlot2> vyt { get { return EquipmentList; } set { EquipmentList = value; } }
 	public List<App.Equipment.Slots.EquipSlot2> vyu { get { return EquipmentCache; } set { EquipmentCache = value; } }
 	public App.Equipment.Slots.EquipSlot2 vyv { get { return SelectedEquipment; } set { SelectedEquipment = value; } }
-	public List<Game.Loadouts.Loadout2> vyw { get { return RoleList; } set { RoleList = value; } }
 	public int vzk { get { return LoadStage; } set { LoadStage = value; } }
-	public Dictionary<int, App.Player.Profile.PlayerProfile2> vzl { get { return Partners; } set { Partners = value; } }
-	public List<App.Player.Vitals.Vitals2> vzp { get { return Tasks; } set { Tasks = value; } }
-	public LevelSystem.LevelProgress2 vzy { get { return Progress; } set { Progress = value; } }
-	public Talismans.TalismanManager waa { get { return Craft; } set { Craft = value; } }
 	public HeroDungeon.HeroDungeonModel waf { get { return Quests; } set { Quests = value; } }
-	public ArmyManagement.ArmyManager wah { get { return Energy; } set { Energy = value; } }
-	public Activity.Unlocks.ActivityManager waj { get { return Activities; } set { Activities = value; } }
-	public SoulFusion.SoulFusionController wam { get { return Reservation; } set { Reservation = value; } }
-	public EffectsUI.EffectController wap { get { return Campaign; } set { Campaign = value; } }
 	public int war { get { return PlayRounds; } set { PlayRounds = value; } }
 	public TalismanData.TalismanPayload was { get { return Vip; } set { Vip = value; } }
 	public BattleSchedules.BattleTimeWindow wau { get { return Cards; } set { Cards = value; } }
@@ -2476,15 +2464,8 @@ public class PlayerState
 	public Tutorial.Progress.ProgressCounter wba { get { return Signin; } set { Signin = value; } }
 	public Dictionary<string, string> wbd { get { return TextOverrides; } set { TextOverrides = value; } }
 	public ActivityRewards.ActivityReward2 wbi { get { return Wishes; } set { Wishes = value; } }
-	public void wbq(int a, int b, bool c = true) { SetCommValue(a, b, c); }
-	public bool wbr(int a, out int b) { return TryGetCommValue(a, out b); }
-	public List<App.Player.Profile.PlayerProfile2> wbs() { return GetWorkingPartners(); }
 	public int wbx() { return SyncVersion(); }
-	public int wbz(WalletType a) { return GetWalletBalance(a); }
-	public App.Equipment.Templates.EquipmentTemplate wcz(int a, int b) { return FindEquippedLevelData(a, b); }
 	public int wdd(int a) { return GetBagCount(a); }
-	public string wdf(int a, int b) { return BuildItemDescription(a, b); }
-	public bool wdk(GameDefinitions.GameConstants2.FunctionUnlockType a) { return IsFunctionUnlocked(a); }
 	public bool wdl(int a) { return IsActivityAvailable(a); }
 	public void wds() { BuyActivityTickets(); }
 	public List<ItemSlots.ItemSlot2> wdt(GameDefinitions.GameConstants2.ItemType[] a) { return GetSortedItemsByType(a); }
