@@ -263,7 +263,7 @@ namespace WorldBoss {
 				this.SetValue(BossNotDead, (object)Visibility.Hidden);
 				return;
 			}
-			if (GameGlobals.GetInstance().WorldBoss.HasStarted())
+			if (GameGlobals.GetInstance().WorldBoss.IsTimedOut())
 			{
 				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
 				SceneData sceneItem = GameGlobals.GetInstance().GetDataManager().GetSceneTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record;
@@ -303,7 +303,7 @@ namespace WorldBoss {
 		private IEnumerator WaitForStart() {
 			GameGlobals.GetInstance().WorldBoss.ReviveMask.SetActive(true);
 			this.SetValue(ShowNotStart, (object)Visibility.Visible);
-			while (!GameGlobals.GetInstance().WorldBoss.HasStarted())
+			while (!GameGlobals.GetInstance().WorldBoss.IsTimedOut())
 			{
 				// The start is measured as 180 seconds after the open time. For example, 50
 				// seconds after opening this shows 130.
