@@ -37,13 +37,13 @@ namespace LuckyPartnerData
         {
             // A partner id of 0 means the slot is empty, and its icon keeps the value from before.
             int id1 = 0, id2 = 0;
-            if (GameGlobals.GetInstance().WorldBoss.partners.Count > 0)
+            if (GameGlobals.GetInstance().WorldBoss.skillIds.Count > 0)
             {
-                id1 = GameGlobals.GetInstance().WorldBoss.partners[0];
+                id1 = GameGlobals.GetInstance().WorldBoss.skillIds[0];
             }
-            if (GameGlobals.GetInstance().WorldBoss.partners.Count > 1)
+            if (GameGlobals.GetInstance().WorldBoss.skillIds.Count > 1)
             {
-                id2 = GameGlobals.GetInstance().WorldBoss.partners[1];
+                id2 = GameGlobals.GetInstance().WorldBoss.skillIds[1];
             }
             if (id1 != 0)
             {
