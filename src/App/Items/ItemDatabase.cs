@@ -12,6 +12,12 @@ namespace App.Items
     /// </summary>
     public class ItemDatabase : DataTable<PairData>
     {
+        // This method under the name its callers use.
+        public PairData LookupPairType(GameConstants2.PairType pairType)
+        {
+            return GetItemByPairType(pairType);
+        }
+
         private Dictionary<GameConstants2.PairType, PairData> itemsByPairType;
 
         public ItemDatabase()

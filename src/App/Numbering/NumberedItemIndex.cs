@@ -9,6 +9,12 @@ namespace App.Numbering
     /// </summary>
     public class NumberedItemIndex : App.DataTables.DataTable<ItemData>
     {
+        // This method under the name its callers use.
+        public List<ItemData> GetExchangeList(int _id)
+        {
+            return GetItemsById(_id);
+        }
+
         // These methods under the short names their callers use.
         public List<ItemData> vby(int _id)
         {

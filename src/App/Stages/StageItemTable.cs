@@ -10,6 +10,17 @@ namespace App.Stages
     /// </summary>
     public class StageItemTable : DataTable<ItemRecord>
     {
+        // These methods under the names their callers use.
+        public List<ItemRef<ItemRecord>> FindItemIsShowInBag(int groupId)
+        {
+            return GetGroup(groupId);
+        }
+
+        public ItemRecord QueryPayType(int itemId, int groupId)
+        {
+            return FindItem(itemId, groupId);
+        }
+
         // These methods under the short names their callers use.
         public List<ItemRef<ItemRecord>> uwq(int groupId)
         {

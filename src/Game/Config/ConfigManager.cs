@@ -1657,7 +1657,7 @@ namespace Game.Config
         public DataTable<Messages.Inventory.ItemData> vib() { return SecretShop(); }
         public App.LevelTables.LevelTable vid() { return ImmortalLv(); }
         public AvailableItemStore vie() { return PayRemind(); }
-        public DataTable<UnitData.UnitRecord> vif() { return Immortal(); }
+        public DataTable<UnitRecords.UnitRecord> vif() { return Immortal(); }
         public NpcTable vih() { return NpcTalk(); }
         public EquipTable vii() { return EquipSlotEnhance(); }
         public MultiFieldTable vil() { return Mission(); }
@@ -1718,7 +1718,7 @@ namespace Game.Config
         public ScheduleList vlx() { return Operate(); }
         public NumberedItemIndex vly() { return OperateReward(); }
         public DataTable<LevelEntry> vlz() { return MountsSkillPoint(); }
-        public DataTable<arg.FunctionUnlockInfo> vma() { return Achievement(); }
+        public DataTable<global::App.Net.Unlocks.FunctionUnlockInfo> vma() { return Achievement(); }
         public RecordIndex vmb() { return AchievementReward(); }
 
         // The accessors above under the readable names their callers use.
@@ -1773,6 +1773,18 @@ namespace Game.Config
         public DataTable<App.Net.Items.ItemInfo> GetActorTable() { return Animal(); }
         public StatSetStore GetArenaChallengeTable() { return Arena(); }
         public ChargeTable GetChargeTable() { return Charge(); }
+        public App.Tables.Levels.LevelTable GetAttributeTable() { return PassiveTalent(); }
+        public NumberedItemIndex GetExchangeConfig() { return OperateReward(); }
+        public DataTable<global::App.Net.Unlocks.FunctionUnlockInfo> GetFunctionUnlockTable() { return Achievement(); }
+        public PrefixedNameTable GetHeroes() { return Partner(); }
+        public DataTable<App.Net.Items.ItemInfo> GetItemInfoTable() { return Animal(); }
+        public StageItemTable GetItemPriceTable() { return CommonShop(); }
+        public App.Tables.Levels.LevelTable GetPassiveTable() { return PassiveTalent(); }
+        public DataTable<App.Items5.ItemInfo> GetQuestionTable() { return MisteriosoExploreQuestion(); }
+        public ItemDatabase GetRecordTable() { return OtherPair(); }
+        public ItemIndex GetStageTable() { return SpecDraw(); }
+        public DataTable<UnitConfig> GetUnitConfigTable() { return PassiveSkill(); }
+        public LevelGroupTable GetVipRightsTable() { return VipInfo(); }
         public ScoredItemStore GetGoldRewardTable() { return IslandReward(); }
         public ScoredSkillStore GetSilverRewardTable() { return IslandReward2(); }
         public ScoredTraitStore GetCopperRewardTable() { return IslandReward3(); }
@@ -1790,7 +1802,7 @@ namespace Game.Config
         public SimpleDataTable GetUpgradeFaithTable() { return AnimalLv(); }
         public TownInstanceTable GetTownInstanceTable() { return InstanceScene(); }
         public MaxNumberStore GetTurntableTable() { return Wheel(); }
-        public DataTable<UnitData.UnitRecord> GetUnitTable() { return Immortal(); }
+        public DataTable<UnitRecords.UnitRecord> GetUnitTable() { return Immortal(); }
         public LevelRangeTable GetVipExpTable() { return Vip(); }
         public LevelRangeTable GetVipTable() { return Vip(); }
         public DescriptionTable GetWeaponTable() { return Player(); }

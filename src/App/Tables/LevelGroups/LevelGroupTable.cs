@@ -10,6 +10,17 @@ namespace App.Tables.LevelGroups
     /// </summary>
     public class LevelGroupTable : DataTable<Milestone>
     {
+        // These methods under the names their callers use.
+        public List<ItemRef<Milestone>> GetGroupByLevel(int level)
+        {
+            return GetByLevel(level);
+        }
+
+        public List<int> GetSortArray()
+        {
+            return GetLevels();
+        }
+
         private Dictionary<int, List<ItemRef<Milestone>>> itemsByLevel;
         private List<int> levels;
 

@@ -9,6 +9,17 @@ namespace App.Tables.Levels
     /// </summary>
     public class LevelTable : DataTable<AttributeEntry>
     {
+        // These methods under the names their callers use.
+        public AttributeEntry GetAttribute(int id, int level)
+        {
+            return FindByIdAndLevel(id, level);
+        }
+
+        public AttributeEntry GetEntry(int id, int level)
+        {
+            return FindByIdAndLevel(id, level);
+        }
+
         private List<AttributeEntry> entries;
 
         public LevelTable()
