@@ -3357,6 +3357,12 @@ namespace apj
             return this.OpenPlayer(type);
         }
 
+        // A chat notice with no extra data.
+        public void SendChatMessage(string message)
+        {
+            this.SendChatMessage(message, null);
+        }
+
         public void acpf()
         {
             CloseNpcTalkIfPending();
