@@ -341,7 +341,7 @@ namespace EquipEnhance
             ArmorOptions.Clear();
             for (int i = 1; i < 10; i++)
             {
-                if (GameGlobals.Instance().GetDataManager().GetEquipmentTable().GetBySlot((GameConstants2.EquipSlot)i).Value.level > GameGlobals.Instance().GetActorManager().MainPlayer.GetStats().Level)
+                if (GameGlobals.Instance().GetDataManager().EquipSlotEnhance().GetBySlot((GameConstants2.EquipSlot)i).Value.level > GameGlobals.Instance().GetActorManager().MainPlayer.GetStats().Level)
                 {
                     ArmorCraftViewModel lockedOption = new ArmorCraftViewModel(0, i);
                     // The unlock level passed is the slot index i, not the level read from the
@@ -530,7 +530,7 @@ namespace EquipEnhance
             }
             SetValue(EnhanceText, curEnhanceBuffName);
             SetValue(EnhancedText, nextEnhanceBuffName);
-            EquipmentData curEquip = GameGlobals.Instance().GetDataManager().GetEquipmentTable().GetBySlot((GameConstants2.EquipSlot)curSlot).Value;
+            EquipmentData curEquip = GameGlobals.Instance().GetDataManager().EquipSlotEnhance().GetBySlot((GameConstants2.EquipSlot)curSlot).Value;
             // Cost for the next level n = curLevel + 1 is first*n*n + second*n, truncated to int;
             // e.g. first 10, second 5 at level 2 gives 10*9 + 5*3 = 105.
             int enhanceNeedCoin = (int)(curEquip.GetFirstNode().GetValue() * (curLevel + 1) * (curLevel + 1) + curEquip.GetSecondNode().GetValue() * (curLevel + 1));

@@ -1558,7 +1558,7 @@ public class PlayerState
 
 	public bool IsActivityAvailable(int a)
 	{
-		ItemWrappers.ItemRef<App.Config.Functions.FunctionInfo> item = App.GameGlobals.GetInstance().GetDataManager().GetFunctionTable()
+		ItemWrappers.ItemRef<App.Config.Functions.FunctionInfo> item = App.GameGlobals.GetInstance().GetDataManager().TotalActivity()
 			.GetItem(a);
 		int num;
 		if (item != null)

@@ -406,7 +406,7 @@ namespace ShopViewModels
             //添加套装属性
             it = new StatLabel(GameGlobals.GetInstance().GetCurrentUserData().Localize("zhuangbei-taozhuangshuxing"), "");
             armorAttributes.Add(it);
-            List<ItemRef<UnitConfig>> lStore = GameGlobals.GetInstance().GetDataManager().GetSuitTable().LookupBySuitGroup(equipmentCfgEntry.GetStat1());
+            List<ItemRef<UnitConfig>> lStore = GameGlobals.GetInstance().GetDataManager().Suit().FindGroup(equipmentCfgEntry.GetStat1());
             foreach (var item in lStore)
             {
                 string str2 = LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetDataManager().GetLocalizer().Translate("zhuangbei-taozhuangjianshu", false), new string[] { "number", item.Value.GetLevel().ToString() });

@@ -7,6 +7,12 @@ namespace Game.Stores.RecordList
 {
     public class RecordListStore : DataTable<GameFunction>
     {
+        // This method under the name its callers use.
+        public List<GameFunction> GetAllFunctions()
+        {
+            return GetItems();
+        }
+
         private List<GameFunction> item;
         /// <summary>
         /// Indexes by ID with assignment, so a duplicate ID keeps the last row; the full list is
