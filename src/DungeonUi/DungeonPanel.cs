@@ -456,7 +456,7 @@ namespace DungeonUi
                 if (elitePageNumber <= eliteTotalPages / 2)
                 {
                     SceneInfo item = GameGlobals.GetInstance().GetDataManager().GetSceneInfoTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentMapId()).Value;
-                    ItemTable itemTable = GameGlobals.GetInstance().GetDataManager().GetItemTable();
+                    ItemTable itemTable = GameGlobals.GetInstance().GetDataManager().Suit();
                     // The item name is coloured by its price level and then followed by the
                     // localized scroll suffix.
                     string arg = ColorPalette.GetLevelColor(itemTable.GetPrice(item.GetWeight())) + itemTable.GetName(item.GetWeight()) + GameGlobals.GetInstance().GetCurrentUserData().Translate("jingyingfuben-taozhuangjuanzhou", false);
@@ -465,7 +465,7 @@ namespace DungeonUi
                 else
                 {
                     SceneInfo item2 = GameGlobals.GetInstance().GetDataManager().GetSceneInfoTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentMapId()).Value;
-                    ItemTable itemTable2 = GameGlobals.GetInstance().GetDataManager().GetItemTable();
+                    ItemTable itemTable2 = GameGlobals.GetInstance().GetDataManager().Suit();
                     string arg2 = ColorPalette.GetLevelColor(itemTable2.GetPrice(item2.GetCount())) + itemTable2.GetName(item2.GetCount()) + GameGlobals.GetInstance().GetCurrentUserData().Translate("jingyingfuben-taozhuangjuanzhou", false);
                     SetValue(SuitName, (object)GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("jingyingfuben-taozhuang", new object[2] { "recipe", arg2 }));
                 }

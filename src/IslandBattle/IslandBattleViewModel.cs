@@ -138,7 +138,7 @@ namespace IslandBattle {
             } else {
                 SetValue(StateIcon, "zhanlingzhong");
             }
-            PlayerState item = GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29802).Value;
+            PlayerState item = GameGlobals.GetInstance().GetDataManager().GetStateTable().GetItem(29802).Value;
             // Each bonus is a scaled value from a tuning pair and an item amount, multiplied by
             // Stat6 and shown as a whole percent; for example 0.05 * 3 * 100 gives "15%". The cast
             // to int drops the fraction rather than rounding.

@@ -30,6 +30,11 @@ namespace App.Maps
             return GetMatching(groupId, value);
         }
 
+        public List<ItemRef<ItemConfig>> GetItemsByClass(int groupId)
+        {
+            return GetGroup(groupId);
+        }
+
         public ItemConfig GetTalent(int groupId, int id)
         {
             return FindItem(groupId, id);

@@ -87,7 +87,7 @@ namespace App.PassiveSkills
 					for (int i = 0; i < Skills.Count; i++)
 					{
 						// Only items whose GetStat4() is 0 count toward speed.
-						if (GameGlobals.Instance().GetDataManager().GetItemTable().GetItem(Skills[i].GetRank()).Value.GetStat4() == 0)
+						if (GameGlobals.Instance().GetDataManager().GetTalentTable().GetItem(Skills[i].GetRank()).Value.GetStat4() == 0)
 						{
 							AttributeEntry temp = GameGlobals.Instance().GetDataManager().GetAttributeTable().GetAttribute(Skills[i].GetRank(), Skills[i].lv);
 							if (temp.GetPassiveRange() == GameConstants2.PassiveSkillRange.Player && temp.type == GameConstants2.AttrType.EXTATTR_SPEED)
@@ -101,7 +101,7 @@ namespace App.PassiveSkills
 				case GameConstants2.PassiveSkillRange.Partner:
 					for (int i = 0; i < Skills.Count; i++)
 					{
-						if (GameGlobals.Instance().GetDataManager().GetItemTable().GetItem(Skills[i].GetRank()).Value.GetStat4() == 0)
+						if (GameGlobals.Instance().GetDataManager().GetTalentTable().GetItem(Skills[i].GetRank()).Value.GetStat4() == 0)
 						{
 							AttributeEntry temp = GameGlobals.Instance().GetDataManager().GetAttributeTable().GetAttribute(Skills[i].GetRank(), Skills[i].lv);
 							if (temp.GetPassiveRange() == GameConstants2.PassiveSkillRange.Partner && temp.type == GameConstants2.AttrType.EXTATTR_SPEED)
@@ -136,7 +136,7 @@ namespace App.PassiveSkills
 
 		private EffectRecord FindClassEffect(GameConstants2.EffectType effectType)
 		{
-			List<ItemRef<ItemConfig>> temp = GameGlobals.Instance().GetDataManager().GetItemTable().GetItemsByClass(GameGlobals.GetMainPlayer().GetActorInfo().ClassId);		//获取玩家当前秘图的经脉
+			List<ItemRef<ItemConfig>> temp = GameGlobals.Instance().GetDataManager().GetTalentTable().GetItemsByClass(GameGlobals.GetMainPlayer().GetActorInfo().ClassId);		//获取玩家当前秘图的经脉
 			for (int i = 0; i < temp.Count; i++)
 			{
 				// The matching effect is found from each class item's level-1 record.
