@@ -16,6 +16,16 @@ namespace Effects.Transitions
         protected GameObject m_transitionObject;
         protected aoi.MaskEffectData m_data;
         protected float m_time;
+        // The transition object and the duration under the names the transitions use.
+        protected GameObject m_root
+        {
+            get { return m_transitionObject; }
+        }
+
+        protected float m_currentTime
+        {
+            get { return m_time; }
+        }
 
         /// <summary>
         /// <paramref name="transitionObject" />是一个transition对象，
