@@ -18,6 +18,43 @@ public class DamageEffect : ModelBase
     public IList<BuffEffect> buffs;
     public int? targetId;
     
+    // The fields above under the names their callers use.
+    public Battle.BattleController Battle
+    {
+        get { return controller; }
+        set { controller = value; }
+    }
+    public ActorController Source
+    {
+        get { return attacker; }
+        set { attacker = value; }
+    }
+    public int SkillId
+    {
+        get { return skillId; }
+        set { skillId = value; }
+    }
+    public IList<BuffEffect> BuffEffects
+    {
+        get { return buffs; }
+        set { buffs = value; }
+    }
+    public int HpDelta
+    {
+        get { return damage; }
+        set { damage = value; }
+    }
+    public int DamageValue
+    {
+        get { return damage; }
+        set { damage = value; }
+    }
+    public int Value
+    {
+        get { return damage; }
+        set { damage = value; }
+    }
+    
     public DamageEffect(Battle.BattleController battleController)
     {
         buffs = new BuffEffect[0];
