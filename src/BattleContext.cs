@@ -111,6 +111,27 @@ public class BattleContext
         set { actions = value; }
     }
     
+    public BattleField aadk
+    {
+        get { return battleField; }
+        set { battleField = value; }
+    }
+    public BattleField Scene
+    {
+        get { return battleField; }
+        set { battleField = value; }
+    }
+    public List<BattleUnitConfig> aadl
+    {
+        get { return units; }
+        set { units = value; }
+    }
+    public x.Game.BattleType aady
+    {
+        get { return battleType; }
+        set { battleType = value; }
+    }
+    
     public BattleContext()
     {
         units = new List<BattleUnitConfig>();
