@@ -40,11 +40,39 @@ public class BattleActorData : BattleAction
         get { return damages; }
         set { damages = value; }
     }
-    public int[] energy
+    public int energy
     {
-        get { return energies; }
-        set { energies = value; }
+        get { return casterEnergy; }
+        set { casterEnergy = value; }
     }
+    
+    public x.Game.BattleActorState[] statesHasDamage
+    {
+        get { return states; }
+        set { states = value; }
+    }
+    public bool[] scarletState
+    {
+        get { return criticals; }
+        set { criticals = value; }
+    }
+    public int[][] parameters1
+    {
+        get { return hitDamages; }
+        set { hitDamages = value; }
+    }
+    // Per-target values the battle code fills in besides the ones above: the hit type of each
+    // target, the damage shown for it, the id and remaining rounds of the state it is put in,
+    // the buffs of each target and of the follow-up process, and the follow-up's values.
+    public int[] state;
+    public int[] displayDamage;
+    public int[] scarletStateId;
+    public int[] scarletStateRound;
+    public BuffEffect[][] parameterBuffs;
+    public BuffEffect[][] processParamBuffs;
+    public int[] processParams1;
+    public int attackTarget;
+    public int skillSource;
     
     public BattleActorData()
     {
