@@ -34,12 +34,13 @@ namespace SkillEffects
 				return m_skill;
 			}
 		}
-		// The skill and the current phase under the names the effects use.
-		protected SkillPhaseBase accc
+		// The effect time, the skill and the current phase under the names the effects use (in
+		// the order they are declared above).
+		protected float accc
 		{
 			get
 			{
-				return m_skill;
+				return m_fCurEffectTime;
 			}
 		}
 		protected SkillPhaseBase accd
