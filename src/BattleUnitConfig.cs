@@ -232,6 +232,44 @@ public class BattleUnitConfig
         get { return role; }
         set { role = value; }
     }
+    public BattleField.Side TeamIndex
+    {
+        get { return side; }
+        set { side = value; }
+    }
+    /// <summary>
+    /// Key of the character the unit shows, e.g. "shawujing"; it names the portrait and icon.
+    /// </summary>
+    public string characterKey;
+    public string iconName
+    {
+        get { return characterKey; }
+        set { characterKey = value; }
+    }
+    public string CharacterKey
+    {
+        get { return characterKey; }
+        set { characterKey = value; }
+    }
+    /// <summary>
+    /// Id of the special skill whose value the scripted opening battle puts into the squad header.
+    /// </summary>
+    public int specialSkillId;
+    public int SpecialSkillId
+    {
+        get { return specialSkillId; }
+        set { specialSkillId = value; }
+    }
+    /// <summary>
+    /// Hits this unit has taken in the current attack; the attack phase counts them against its
+    /// planned hit count.
+    /// </summary>
+    public int hitCount;
+    public int aadd
+    {
+        get { return hitCount; }
+        set { hitCount = value; }
+    }
     /// <summary>
     /// The unit's first skill; setting it makes that the only skill.
     /// </summary>
