@@ -136,6 +136,11 @@ namespace App.Localization
             return Translate(ID, bol);
         }
 
+        public string GetTemplate(string ID, bool bol)
+        {
+            return Translate(ID, bol);
+        }
+
         public string GetLocalizeText(string ID)
         {
             return Localize(ID);

@@ -191,7 +191,7 @@ namespace Game.Client
 			// Only newName goes through ToServerChars before the message is built; type and itemId
 			// are passed as given. A new string argument added here would be sent unconverted
 			// unless it is routed the same way.
-			GameMessage cmd = GameMessage.CreateStateIdNameRequest(GameGlobals.GetInstance().GetNetManager().GetConnectionId(), type, GameGlobals.GetInstance().GetDataManager().GetStringTable().ToServerChars(newName), itemId);
+			GameMessage cmd = GameMessage.CreateStateIdNameRequest(GameGlobals.GetInstance().GetNetManager().GetConnectionId(), type, GameGlobals.GetInstance().GetDataManager().SensitiveWord().ApplyReplacements(newName), itemId);
 			GameGlobals.GetInstance().GetNetManager().Send(cmd);
 		}
 
@@ -756,8 +756,8 @@ namespace Game.Client
 			// Title and content are converted with ToServerChars and reassigned before the message
 			// is built. Receiver is passed through as given, so only the two converted strings are
 			// in the server's character form.
-			title = GameGlobals.GetInstance().GetDataManager().GetStringTable().ToServerChars(title);
-			content = GameGlobals.GetInstance().GetDataManager().GetStringTable().ToServerChars(content);
+			title = GameGlobals.GetInstance().GetDataManager().SensitiveWord().ApplyReplacements(title);
+			content = GameGlobals.GetInstance().GetDataManager().SensitiveWord().ApplyReplacements(content);
 			GameMessage cmd = GameMessage.CreateTwoStringRequest(receiver, title, content);
 			GameGlobals.GetInstance().GetNetManager().Send(cmd);
 		}

@@ -1773,6 +1773,7 @@ namespace Game.Config
         public DataTable<App.Net.Items.ItemInfo> GetActorTable() { return Animal(); }
         public StatSetStore GetArenaChallengeTable() { return Arena(); }
         public ChargeTable GetChargeTable() { return Charge(); }
+        public TextLocalizer GetStringTable() { return MultiLanguage(); }
         public RecordListStore GetFunctionTable() { return Helper(); }
         public App.Tables.Levels.LevelTable GetAttributeTable() { return PassiveTalent(); }
         public NumberedItemIndex GetExchangeConfig() { return OperateReward(); }
