@@ -8,6 +8,12 @@ namespace App.DropTables
     /// </summary>
     public class DropTable : App.DataTables.DataTable<Game.Protocol.Items.UpgradeRecord>
     {
+        // This method under the name its callers use.
+        public List<ItemRef<Game.Protocol.Items.UpgradeRecord>> GetItemsByKey(int id)
+        {
+            return GetGroup(id);
+        }
+
         private Dictionary<int, List<ItemWrappers.ItemRef<Game.Protocol.Items.UpgradeRecord>>> groupsById;
         protected override ItemRef<Game.Protocol.Items.UpgradeRecord> CreateDataItem(Game.Protocol.Items.UpgradeRecord item)
         {

@@ -10,6 +10,12 @@ namespace App.Stages
     /// </summary>
     public class StageItemTable : DataTable<ItemRecord>
     {
+        // This method under the name its callers use.
+        public List<ItemRecord> GetAll()
+        {
+            return GetAllItems2();
+        }
+
         // These methods under the names their callers use.
         public List<ItemRef<ItemRecord>> FindItemIsShowInBag(int groupId)
         {

@@ -1773,6 +1773,28 @@ namespace Game.Config
         public DataTable<App.Net.Items.ItemInfo> GetActorTable() { return Animal(); }
         public StatSetStore GetArenaChallengeTable() { return Arena(); }
         public ChargeTable GetChargeTable() { return Charge(); }
+        public RecordSetStore GetArenaCountRewardTable() { return ArenaJoinReward(); }
+        public DataTable<LevelRecord> GetArmyLevelTable() { return ArmyLv(); }
+        public DataTable<AvatarInfo> GetAvatarTable() { return TopUp(); }
+        public DataTable<App.Data.Item.ItemData> GetCollectionTable() { return MountsSkill(); }
+        public EquipTable GetEquipSlotTable() { return EquipSlotEnhance(); }
+        public LocalizedLookupTable GetEquipTable() { return Item(); }
+        public DataTable<GameData.Item.ItemInfo> GetFirstPayConfig() { return FirstDeposit(); }
+        public AvailableItemStore GetFunctionUnlocks() { return PayRemind(); }
+        public InstanceStore GetInstanceTable() { return ArmyBattle(); }
+        public LocalizedLookupTable GetItemRecordConfig() { return Item(); }
+        public ReplacementStore GetNameFilter() { return SensitiveWord(); }
+        public LocalizedItemStore GetPlayerStateTable() { return Buff(); }
+        public ValueTable GetProfessionTable() { return Profession(); }
+        public DataTable<ProgressRecord> GetProgressTable() { return Level(); }
+        public QuestTable GetQuestTable() { return Lesson(); }
+        public StageItemTable GetShopGoodsTable() { return CommonShop(); }
+        public DropTable GetSkillUpgradeTable() { return AnimalSkill(); }
+        public abs.StageTable GetSpecialSceneTable() { return Town(); }
+        public TownInstanceTable GetStages() { return InstanceScene(); }
+        public AvailableItemStore GetUnlockTable() { return PayRemind(); }
+        public SlotStore GetVipDailyRewardTable() { return VipReward(); }
+        public DataTable<PurchaseData> GetWarehouseExpansions() { return PartnerBagExtend(); }
         public TextLocalizer GetStringTable() { return MultiLanguage(); }
         public RecordListStore GetFunctionTable() { return Helper(); }
         public App.Tables.Levels.LevelTable GetAttributeTable() { return PassiveTalent(); }

@@ -14,6 +14,12 @@ namespace Game.Stores.Available
     /// </summary>
     public class AvailableItemStore : DataTable<FunctionUnlockData>
     {
+        // This method under the name its callers use.
+        public List<FunctionUnlockData> GetAll()
+        {
+            return GetAvailableItems();
+        }
+
         private List<FunctionUnlockData> item;
 
         public override void OnInit(List<FunctionUnlockData> items)

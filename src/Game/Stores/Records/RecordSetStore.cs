@@ -8,6 +8,12 @@ namespace Game.Stores.Records
     /// </summary>
     public class RecordSetStore : DataTable<RewardEntry>
     {
+        // This method under the name its callers use.
+        public List<RewardEntry> GetCountRewards()
+        {
+            return GetItems();
+        }
+
         private List<RewardEntry> item;
         public override void OnInit(List<RewardEntry> items)
         {

@@ -13,6 +13,12 @@ namespace Game.Stores.Replacements
     /// </summary>
     public class ReplacementStore : DataTable<TextPairData>
     {
+        // This method under the name its callers use.
+        public bool IsAllowed(string inputStr)
+        {
+            return HasNoReplacementKeys(inputStr);
+        }
+
         // This method under the short name its callers use.
         public bool vbk(string inputStr)
         {

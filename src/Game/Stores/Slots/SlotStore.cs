@@ -7,6 +7,12 @@ namespace Game.Stores.Slots
 {
     public class SlotStore : DataTable<ConditionRecord>
     {
+        // This method under the name its callers use.
+        public List<ConditionRecord> GetItemArray()
+        {
+            return GetItems();
+        }
+
         private List<ConditionRecord> m_item;
         /// <summary>
         /// Indexes by ID with assignment, so a duplicate ID keeps the last row; the full list is
