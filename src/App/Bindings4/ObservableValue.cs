@@ -55,10 +55,79 @@ namespace App.Bindings4
 			}
 		}
 
+		/// <summary>
+		/// A value set on the target goes back to the source only through a path, with no
+		/// converter between them and the same property type on both sides.
+		/// </summary>
 		public override bool CanWriteBack()
 		{
-			// SetValue writes through the path, so without one there is nothing to write to.
-			return path != null;
+			return path != null && converter == null && sourceProperty != null && targetProperty != null && sourceProperty.GetPropertyType() == targetProperty.GetPropertyType();
+		}
+
+		public override void Initialize(ViewModelBase viewModel, BindableProperty property)
+		{
+			Initialize(viewModel, property, null);
+		}
+
+		/// <summary>
+		/// Keeps the target. When the source (a data context source gives its data context) is a
+		/// view model and there is a path, the target is registered on the source property, so
+		/// the source pushes its changes: a typed target under its attach type.
+		/// </summary>
+		public override void Initialize(ViewModelBase viewModel, BindableProperty property, System.Type targetType)
+		{
+			target = viewModel;
+			targetProperty = property;
+			object resolved = source is DataContextSource ? ((DataContextSource)source).GetDataContext() : source;
+			sourceModel = resolved as ViewModelBase;
+			if (sourceModel == null || path == null)
+			{
+				sourceModel = null;
+				return;
+			}
+			sourceProperty = path.ResolvePropertyDescriptor(sourceModel);
+			if (sourceProperty == null)
+			{
+				sourceModel = null;
+				return;
+			}
+			registration = new App.Bindings.Keys.BindingTarget(viewModel, property, this);
+			if (targetType == null)
+			{
+				sourceModel.AddBinding(sourceProperty, registration);
+			}
+			else
+			{
+				sourceModel.AddTypedBinding(sourceProperty, targetType, registration);
+			}
+		}
+
+		public override void Finish(ViewModelBase viewModel, BindableProperty property)
+		{
+			Finish(viewModel, property, null);
+		}
+
+		/// <summary>
+		/// Undoes Initialize: the target is taken off the source it was registered on.
+		/// </summary>
+		public override void Finish(ViewModelBase viewModel, BindableProperty property, System.Type targetType)
+		{
+			if (sourceModel != null)
+			{
+				if (targetType == null)
+				{
+					sourceModel.RemoveBinding(sourceProperty, registration);
+				}
+				else
+				{
+					sourceModel.RemoveTypedBinding(sourceProperty, targetType, registration);
+				}
+			}
+			sourceModel = null;
+			sourceProperty = null;
+			registration = null;
+			target = null;
+			targetProperty = null;
 		}
 
 		public override ValueConverter GetConverter()
@@ -94,5 +163,12 @@ namespace App.Bindings4
 		private BindableProperty targetProperty;
 
 		private bool isRequired;
+
+		// The source view model and property the target is registered on, and the registration.
+		private ViewModelBase sourceModel;
+
+		private BindableProperty sourceProperty;
+
+		private App.Bindings.Keys.BindingTarget registration;
 	}
 }
