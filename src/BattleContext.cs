@@ -132,6 +132,12 @@ public class BattleContext
         set { battleType = value; }
     }
     
+    public Party2 Reward
+    {
+        get { return party; }
+        set { party = value; }
+    }
+    
     public BattleContext()
     {
         units = new List<BattleUnitConfig>();
