@@ -1773,6 +1773,8 @@ namespace Game.Config
         public DataTable<App.Net.Items.ItemInfo> GetActorTable() { return Animal(); }
         public StatSetStore GetArenaChallengeTable() { return Arena(); }
         public ChargeTable GetChargeTable() { return Charge(); }
+        public SkillCatalog2 GetActiveSkillTable() { return Skill(); }
+        public DataTable<UnitConfig> GetPassiveSkillTable() { return PassiveSkill(); }
         public PrefixedNameTable GetRoleTable() { return Partner(); }
         public PrefixedNameTable GetWorldBossRewardTable() { return Partner(); }
         public RecordSetStore GetArenaCountRewardTable() { return ArenaJoinReward(); }
