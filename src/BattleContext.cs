@@ -138,6 +138,19 @@ public class BattleContext
         set { party = value; }
     }
     
+    /// <summary>
+    /// The side that won: 1 or 2, or 0 when neither did.
+    /// </summary>
+    public int WinSide;
+    /// <summary>
+    /// The result code sent to the server when the battle ends; 1 counts as a win.
+    /// </summary>
+    public int? Result;
+    /// <summary>
+    /// Cells where a dying unit drops its loot.
+    /// </summary>
+    public List<int> DropCells;
+    
     public BattleContext()
     {
         units = new List<BattleUnitConfig>();
