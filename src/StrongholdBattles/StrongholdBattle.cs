@@ -193,7 +193,7 @@ namespace StrongholdBattles
 
 		public string GetStrongholdLabel(int group)
 		{
-			List<CharacterRecord> records = GameGlobals.GetInstance().GetDataManager().GetCharacterTable().GetByGroup(group);
+			List<CharacterRecord> records = GameGlobals.GetInstance().GetDataManager().ArmyBattle().GetByInstanceId(group);
 			// Throws if the group has no character records.
 			int id = records[0].GetField1();
 			GameGlobals.GetInstance().GetCurrentUserData();

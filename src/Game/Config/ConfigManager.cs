@@ -1773,6 +1773,7 @@ namespace Game.Config
         public DataTable<App.Net.Items.ItemInfo> GetActorTable() { return Animal(); }
         public StatSetStore GetArenaChallengeTable() { return Arena(); }
         public ChargeTable GetChargeTable() { return Charge(); }
+        public DataTable<Character> GetCharacterTable() { return Monster(); }
         public NumberedItemStore GetRechargeTable() { return TalentReset(); }
         public SkillCatalog2 GetActiveSkillTable() { return Skill(); }
         public DataTable<UnitConfig> GetPassiveSkillTable() { return PassiveSkill(); }
