@@ -1773,6 +1773,8 @@ namespace Game.Config
         public DataTable<App.Net.Items.ItemInfo> GetActorTable() { return Animal(); }
         public StatSetStore GetArenaChallengeTable() { return Arena(); }
         public ChargeTable GetChargeTable() { return Charge(); }
+        public PrefixedNameTable GetHeroCatalog() { return Partner(); }
+        public PrefixedNameTable GetPartnerTable() { return Partner(); }
         public DataTable<Character> GetCharacterTable() { return Monster(); }
         public NumberedItemStore GetRechargeTable() { return TalentReset(); }
         public SkillCatalog2 GetActiveSkillTable() { return Skill(); }
