@@ -16,6 +16,26 @@ public class BattleStartEvent : ArmyEvent
         set { report = value; }
     }
     public BattleType battleType;
+    public BattleReport Payload
+    {
+        get { return report; }
+        set { report = value; }
+    }
+    public BattleReport aafm
+    {
+        get { return report; }
+        set { report = value; }
+    }
+    public BattleType aafn
+    {
+        get { return battleType; }
+        set { battleType = value; }
+    }
+    public BattleType Mode
+    {
+        get { return battleType; }
+        set { battleType = value; }
+    }
     public bool autoStart;
     
     public BattleStartEvent()
