@@ -16,6 +16,43 @@ public class BattleConfig
     public object userData;
     public int stageId;
     
+    // The fields above under the short names their callers use (in declaration order).
+    public BattleType Type
+    {
+        get { return battleType; }
+        set { battleType = value; }
+    }
+    public List<BattleReport> Records
+    {
+        get { return reports; }
+        set { reports = value; }
+    }
+    public List<BattleReport> aagk
+    {
+        get { return reports; }
+        set { reports = value; }
+    }
+    public BattleType aagl
+    {
+        get { return battleType; }
+        set { battleType = value; }
+    }
+    public bool aagm
+    {
+        get { return autoStart; }
+        set { autoStart = value; }
+    }
+    public object aagn
+    {
+        get { return userData; }
+        set { userData = value; }
+    }
+    public int aago
+    {
+        get { return stageId; }
+        set { stageId = value; }
+    }
+    
     public BattleConfig()
     {
         reports = new List<BattleReport>();

@@ -151,6 +151,37 @@ public class BattleContext
     /// </summary>
     public List<int> DropCells;
     
+    public bool aadx
+    {
+        get { return isWin; }
+        set { isWin = value; }
+    }
+    public int? aaee
+    {
+        get { return selectedTarget; }
+        set { selectedTarget = value; }
+    }
+    public bool aadz
+    {
+        get { return canSkip; }
+        set { canSkip = value; }
+    }
+    public bool aaej
+    {
+        get { return isOver; }
+        set { isOver = value; }
+    }
+    public object aaek
+    {
+        get { return userData; }
+        set { userData = value; }
+    }
+    public int aael
+    {
+        get { return stage; }
+        set { stage = value; }
+    }
+    
     public BattleContext()
     {
         units = new List<BattleUnitConfig>();
