@@ -4,6 +4,7 @@ namespace Widgets
     using aiv;
     using global::App.BindingCore;
     using App.Bindings2;
+    using App.Binding2;
     using App.Converters.Enum;
     using App.Settings;
     using global::x.Game;

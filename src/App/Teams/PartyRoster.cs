@@ -20,7 +20,7 @@ namespace App.Teams
         public int Tag;
 
         // Callers name fields by their obfuscated names, given in declaration order from utm.
-        public UnitData.UnitRecord utm { get { return Formation; } }
+        public UnitRecords.UnitRecord utm { get { return Formation; } }
         public int utp { get { return TeamId; } }
         public int uts { get { return Position; } }
         public int utx { get { return Tag; } }

@@ -1657,7 +1657,7 @@ namespace Game.Config
         public DataTable<Messages.Inventory.ItemData> vib() { return SecretShop(); }
         public App.LevelTables.LevelTable vid() { return ImmortalLv(); }
         public AvailableItemStore vie() { return PayRemind(); }
-        public DataTable<UnitData.UnitRecord> vif() { return Immortal(); }
+        public DataTable<UnitRecords.UnitRecord> vif() { return Immortal(); }
         public NpcTable vih() { return NpcTalk(); }
         public EquipTable vii() { return EquipSlotEnhance(); }
         public MultiFieldTable vil() { return Mission(); }
@@ -1718,7 +1718,7 @@ namespace Game.Config
         public ScheduleList vlx() { return Operate(); }
         public NumberedItemIndex vly() { return OperateReward(); }
         public DataTable<LevelEntry> vlz() { return MountsSkillPoint(); }
-        public DataTable<arg.FunctionUnlockInfo> vma() { return Achievement(); }
+        public DataTable<global::App.Net.Unlocks.FunctionUnlockInfo> vma() { return Achievement(); }
         public RecordIndex vmb() { return AchievementReward(); }
 
         // The accessors above under the readable names their callers use.
@@ -1790,7 +1790,7 @@ namespace Game.Config
         public SimpleDataTable GetUpgradeFaithTable() { return AnimalLv(); }
         public TownInstanceTable GetTownInstanceTable() { return InstanceScene(); }
         public MaxNumberStore GetTurntableTable() { return Wheel(); }
-        public DataTable<UnitData.UnitRecord> GetUnitTable() { return Immortal(); }
+        public DataTable<UnitRecords.UnitRecord> GetUnitTable() { return Immortal(); }
         public LevelRangeTable GetVipExpTable() { return Vip(); }
         public LevelRangeTable GetVipTable() { return Vip(); }
         public DescriptionTable GetWeaponTable() { return Player(); }
