@@ -10,7 +10,6 @@ using global::App.Bindings.Sources;
 using Controls;
 using CustomControls;
 using global::Dependency;
-using nf;
 using Ui.Sprites;
 using UiFactories;
 using UnityEngine;

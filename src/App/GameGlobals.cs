@@ -1,8 +1,6 @@
 using global::Client.Platform;
 using api;
 using apj;
-using adz;
-using uv;
 using Actor;
 using App.AiManagement;
 using App.Assets;

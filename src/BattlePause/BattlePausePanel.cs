@@ -1,6 +1,5 @@
 using System.Collections;
 using global::Controls;
-using ala;
 using api;
 using App;
 using App.Attributes;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ActivityUi;
-using ahw;
 using global::Controls;
 using aiv;
 using alt;

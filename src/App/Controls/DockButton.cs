@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using ahc;
 using global::Controls;
 using aiv;
 using alt;
