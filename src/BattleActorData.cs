@@ -1,4 +1,5 @@
 using BattleActions;
+using ali;
 
 /// <summary>
 /// One skill use by actorId. The per-target arrays are parallel to targetIds by index. It defaults
@@ -22,7 +23,7 @@ public class BattleActorData : BattleAction
     public int casterEnergy;
     public int[] rages;
     public int casterHp;
-    public ActionResult[] results;
+    public alh.ActionResult[] results;
     
     // The fields above under the names their callers use.
     public int skillUsed
@@ -50,7 +51,7 @@ public class BattleActorData : BattleAction
     {
         addedBuffs = new BuffEffect[0][];
         removedBuffs = new BuffEffect[0][];
-        results = new ActionResult[0];
+        results = new alh.ActionResult[0];
         actionType = x.Game.BattleActionType.Skill;
     }
 }

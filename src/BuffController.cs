@@ -8,6 +8,7 @@ using App;
 using App.Assets;
 using App.Effects;
 using App.Effects.Handles;
+using bc;
 
 namespace ama;
 

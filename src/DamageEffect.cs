@@ -1,6 +1,8 @@
 using Phases.Base;
 using Actor;
 using System.Collections.Generic;
+using ali;
+using bc;
 
 namespace alq;
 

@@ -6,7 +6,7 @@ using App.Bindings;
 using App.Bindings2;
 using App.Config.Functions;
 using App.Items2;
-using App.Tasks;
+using alt;
 using App.Text2;
 using App2.GuiCore;
 using Client.Utilities;

@@ -1,6 +1,6 @@
 using App;
 using App.Attributes;
-using App.Tasks;
+using alt;
 using Client.Utilities;
 using Game.Client;
 using Ui;

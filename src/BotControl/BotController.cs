@@ -12,6 +12,7 @@ using App.Events;
 using Messages;
 using App;
 using Models.Stage;
+using bc;
 
 namespace BotControl
 {

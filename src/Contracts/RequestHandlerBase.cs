@@ -1,6 +1,7 @@
 using App.Bindings2;
 using App.BindingCore;
 using Dependency;
+using bc;
 
 namespace Contracts
 {

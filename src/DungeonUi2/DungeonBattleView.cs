@@ -7,6 +7,7 @@ using Logging;
 using Scopes;
 using System;
 using Ui;
+using amf;
 
 namespace DungeonUi2
 {

@@ -16,6 +16,7 @@ using MainUi;
 using Messages;
 using Ui;
 using Widgets;
+using amf;
 namespace Lessons
 {
     [Name("Lesson_HECHENGZHUANGBEI")]

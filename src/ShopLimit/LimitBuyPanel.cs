@@ -25,6 +25,8 @@ using x;
 using x.Game;
 using App.Bindings.Sources;
 using Dependency;
+using amf;
+using alt;
 
 namespace ShopLimit
 {

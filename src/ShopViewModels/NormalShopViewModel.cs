@@ -24,6 +24,7 @@ using Shops;
 using App.Bindings.Sources;
 using StatLabels;
 using Dependency;
+using amf;
 
 namespace ShopViewModels
 {

@@ -10,6 +10,7 @@ using TrialRecords;
 using Ui;
 using apj;
 using Controls;
+using alt;
 
 namespace TenCutPanels
 {

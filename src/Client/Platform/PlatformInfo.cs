@@ -29,7 +29,7 @@ using App.Yaml.Scalars;
 
 using global::x.Game;
 using global::x.Game.GUI;
-using App2.Platform;
+using global::x.Platform;
 
 using ArmyEvents;
 using Game.Client;
@@ -38,6 +38,8 @@ using Localization;
 using Logging;
 using Messages;
 using Phases.Waits;
+using amf;
+using alt;
 
 namespace Client.Platform {
 

@@ -2,6 +2,7 @@ using App.Ui.Base;
 using Effects.Context;
 using UnityEngine;
 using App.Easing2;
+using App.Easing;
 
 namespace Effects.ColorTween
 {

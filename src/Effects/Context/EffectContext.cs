@@ -1,6 +1,7 @@
 using App.Ui.Base;
 using App.Ui.Models;
 using UnityEngine;
+using bc;
 
 namespace Effects.Context
 {

@@ -3,6 +3,7 @@ using Effects.Context;
 using UnityEngine;
 using x.Game;
 using App.Easing2;
+using App.Easing;
 
 namespace Effects.Tween
 {

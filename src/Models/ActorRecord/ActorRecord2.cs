@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Actor;
+using bc;
 
 namespace Models.ActorRecord
 {

@@ -1,4 +1,5 @@
 using x.Game;
+using bc;
 
 namespace Models.QuestionEventData
 {

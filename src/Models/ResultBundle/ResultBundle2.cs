@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Models.RewardCounts;
 using Models.WalletSummary;
+using bc;
 
 namespace Models.ResultBundle
 {

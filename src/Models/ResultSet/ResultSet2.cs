@@ -1,4 +1,5 @@
 using Models.ResultBundle;
+using bc;
 
 namespace Models.ResultSet
 {

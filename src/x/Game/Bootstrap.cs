@@ -15,6 +15,7 @@ using ArmyEvents;
 using Logging;
 using Messages;
 using Client.Platform;
+using amf;
 
 namespace x.Game
 {

@@ -20,6 +20,7 @@ using HeroDungeons;
 using ItemWrappers;
 using Ui;
 using UnityEngine;
+using alt;
 using Visibility = App2.GuiCore.Visibility;
 
 namespace App.WorldMap.Views
