@@ -10,7 +10,6 @@ using global::App.Bindings.Computed;
 using App.Bindings2;
 using App.Eventing;
 using App.Handlers;
-using App.Properties.Attached;
 
 namespace Dependency
 {
