@@ -70,7 +70,7 @@ namespace Cards
 
             if (task != null)
             {
-                GameGlobals.Get().TaskManager.RemoveTask(task, null);
+                GameGlobals.Get().TaskManager.StopTask(task, null);
             }
         }
 

@@ -152,7 +152,7 @@ namespace GoodsCompound
                 // instead of travelling.
                 IDictionary<int, ArrayList> equipWindowShopInfo = GetWindowShopinfo(m_WindowContext.SelectedCompoundGoods.uaw.urz, true);
                 GameConstants2.NPCFuncType equipShopType = GameConstants2.NPCFuncType.NPCFUNC_NONE;
-                int playerLv = GameGlobals.abht().GetGameFlow().acap();
+                int playerLv = GameGlobals.abht().GetGameFlow().GetRespawnSceneId();
                 if (equipWindowShopInfo.Count == 0)
                 {
                     IDictionary<int, ArrayList> equipWindowShopInfo1 = GetWindowShopinfo(m_WindowContext.SelectedCompoundGoods.uaw.urz, false);

@@ -149,6 +149,12 @@ namespace SceneManagement
 		}
 
 
+		// Callers name GetCurrentSceneId acao, IsDungeonScene acaq and IsInTutorialScene acau
+		// (their obfuscated names, given in declaration order).
+		public int acao() { return GetCurrentSceneId(); }
+		public bool acaq() { return IsDungeonScene(); }
+		public bool acau() { return IsInTutorialScene(); }
+
 		public int GetCurrentSceneId()
 		{
 			return m_nextSceneId;

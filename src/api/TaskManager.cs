@@ -58,15 +58,15 @@ namespace api
         {
         }
 
-        public static TaskManager Instance
+        public static TaskManager Instance()
         {
-            get
+            // Callers call Instance() as a method.
             {
                 // Falls back to the UI bootstrap's manager whenever the game globals are not set
                 // up.
-                if (GameGlobals.Instance != null)
+                if (GameGlobals.Instance() != null)
                 {
-                    return GameGlobals.Instance.TaskManager;
+                    return GameGlobals.Instance().TaskManager;
                 }
                 else
                 {
@@ -128,6 +128,17 @@ namespace api
             }
             TaskEntry info = new TaskEntry(runable, flags);
             startTasks.Add(info);
+        }
+
+        // Callers name StartCoroutine aclw and StopTask aclx (their obfuscated names).
+        public TaskHandle aclw(System.Collections.IEnumerator task, uint flags = 0)
+        {
+            return StartCoroutine(task, flags);
+        }
+
+        public void aclx(TaskHandle task, object reason)
+        {
+            StopTask(task, reason);
         }
 
         public TaskHandle StartCoroutine(System.Collections.IEnumerator task, uint flags = 0)

@@ -90,7 +90,7 @@ namespace App.ActorAi {
 				m_effect.Stop ();
 			}
 			if (m_task != null) {
-				GameGlobals.GetInstance ().TaskManager.RemoveTask (m_task, null);
+				GameGlobals.GetInstance ().TaskManager.StopTask (m_task, null);
 			}
 			if (m_talkBubble != null) {
 				UnityEngine.Object.Destroy (m_talkBubble.gameObject);
@@ -120,7 +120,7 @@ namespace App.ActorAi {
 				UnityEngine.Object.Destroy (m_warningHint.gameObject);
 			}
 			if (m_task != null) {
-				GameGlobals.GetInstance ().TaskManager.RemoveTask (m_task, null);
+				GameGlobals.GetInstance ().TaskManager.StopTask (m_task, null);
 			}
 		}
 

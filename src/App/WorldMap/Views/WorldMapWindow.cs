@@ -62,7 +62,7 @@ namespace App.WorldMap.Views
         {
             // Any open WorldBossPanel is closed before leaving, but only when the game flow's
             // acav() check holds.
-            if (GameGlobals.abht().GetGameFlow().acav())
+            if (GameGlobals.abht().GetGameFlow().IsSpecialScene())
             {
                 CloseSpeech();
             }
@@ -79,7 +79,7 @@ namespace App.WorldMap.Views
         // 进入精英副本
         private void EnterElite(StateButton btn)
         {
-            if (GameGlobals.abht().GetGameFlow().acav())
+            if (GameGlobals.abht().GetGameFlow().IsSpecialScene())
             {
                 CloseSpeech();
             }
@@ -331,7 +331,7 @@ namespace App.WorldMap.ViewModels
         {
             // The player's current scene must exist in the scene table, because .Value is read
             // with no null check.
-            int playerMapId = GameGlobals.abht().GetGameFlow().acap();
+            int playerMapId = GameGlobals.abht().GetGameFlow().GetRespawnSceneId();
             SceneInfo playerScene = GameGlobals.abht().GetDataManager().vir().GetItem(playerMapId).Value;
 
             // The "you are here" mark shows only when the player's scene belongs to the chapter
@@ -352,7 +352,7 @@ namespace App.WorldMap.ViewModels
             UpdateSlotLabels();
             UpdateMapEnabled();
 
-            int playerMapId = GameGlobals.abht().GetGameFlow().acap();
+            int playerMapId = GameGlobals.abht().GetGameFlow().GetRespawnSceneId();
             // The map opens on the player's own chapter, not on the last chapter clicked.
             ApplyTownSelection(GameGlobals.abht().GetDataManager().vir().GetItem(playerMapId).Value.GetPriority());
             StartBounceIfNew();
@@ -465,7 +465,7 @@ namespace App.WorldMap.ViewModels
         /// </summary>
         public void ApplyTownSelection(int chapterID)
         {
-            int playerMapId = GameGlobals.abht().GetGameFlow().acap();
+            int playerMapId = GameGlobals.abht().GetGameFlow().GetRespawnSceneId();
 
             #region 是否显示在这里
             SetInThere(chapterID);

@@ -1637,7 +1637,7 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateDungeonMessage(ArmyEvent notify)
         {
-			if (GameGlobals.abht().GetGameFlow().acaq() || GameGlobals.abht().GetGameFlow().acav())
+			if (GameGlobals.abht().GetGameFlow().acaq() || GameGlobals.abht().GetGameFlow().IsSpecialScene())
             {
 				geb(ShowDungeonMessageProperty, App2.GuiCore.Visibility.Hidden);
 			}
@@ -1700,7 +1700,7 @@ namespace Game.UI.MainHud
 		private void UpdateSceneState(ArmyEvent notify)
         {
 			GameGlobals.abht().GetUiManager().voo("dungeon:leaving");
-			if (GameGlobals.abht().GetGameFlow().acav()) // 离开副本.
+			if (GameGlobals.abht().GetGameFlow().IsSpecialScene()) // 离开副本.
 			{
 				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
 				geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Hidden);
@@ -1708,7 +1708,7 @@ namespace Game.UI.MainHud
 
 				GameGlobals.abht().GetGuiManager().acqy();
 			}
-			else if (GameGlobals.abht().GetGameFlow().acat())
+			else if (GameGlobals.abht().GetGameFlow().IsWorldScene())
 			{
 				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
 				geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Hidden);
@@ -1744,7 +1744,7 @@ namespace Game.UI.MainHud
 			// dungeon where rvz() is true or in the acaq() state.
 			if (GameGlobals.GetMainPlayer().ztb().Defence < 10)
 			{
-				if (GameGlobals.abht().GetGameFlow().acat() && GameGlobals.abht().Dungeon.rvz())
+				if (GameGlobals.abht().GetGameFlow().IsWorldScene() && GameGlobals.abht().Dungeon.rvz())
 				{
 					ShowQuestArrow(mainUi.GameObject.transform);
 				}
