@@ -40,10 +40,10 @@ public CapturedSoulItem(PlayerStats _data)
 		this.SoulId = _data.uid;
 		geb(Name,ColorPalette.PurpleColor + _data.name);
 		geb(Lv,"LV:" + _data.lv);
-		geb(Quality, GameGlobals.abht().GetLocalPlayerState().wam.lpw(_data.GetHealth()));
+		geb(Quality, GameGlobals.abht().GetLocalPlayerState().wam.GetSoulBadgeKey(_data.GetHealth()));
         geb(Icon,GameConstants2.ApplySex(GameGlobals.abht().GetDataManager().vjd().GetItem(_data.GetExperience()).urv.icon, _data.GetGold()));
 		geb(FightingCapacity, GameGlobals.abht().GetCurrentUserData().vcj("fightingcapacity") + ":" + _data.GetMana());
-		geb(Identity, GameGlobals.abht().GetCurrentUserData().vcj("lianhun-shenfen") + ":" + GameGlobals.abht().GetLocalPlayerState().wam.lpx(_data.GetStamina()));
+		geb(Identity, GameGlobals.abht().GetCurrentUserData().vcj("lianhun-shenfen") + ":" + GameGlobals.abht().GetLocalPlayerState().wam.GetFusionModeText(_data.GetStamina()));
 		}
 		if (_data.GetGold()==0) 
 			{

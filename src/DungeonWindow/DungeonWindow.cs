@@ -215,7 +215,7 @@ namespace DungeonWindow
 		public override void OnDisplay()
 		{
 			base.OnDisplay();
-			int a = GameGlobals.abht().GetLocalPlayerController().abmx;
+			int a = GameGlobals.abht().GetLocalPlayerController().pendingSceneId;
 			ItemRef<SceneEntry> quest = GameGlobals.abht().GetDataManager().vjf().GetItem(a);
 			if (quest == null)
 			{

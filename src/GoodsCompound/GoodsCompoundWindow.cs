@@ -142,7 +142,7 @@ namespace GoodsCompound
             if (m_WindowContext.SelectedCompoundGoods.uaw.usc().type == 1 && acqMethod != GameGlobals.abht().GetGameFlow().acao())
             {
                 Release();
-                GameGlobals.abht().TaskManager.aclw(GameGlobals.abht().GetLocalPlayerController().abnz(acqMethod, true), 0u);
+                GameGlobals.abht().TaskManager.aclw(GameGlobals.abht().GetLocalPlayerController().CreateEnterSceneRoutine(acqMethod, true), 0u);
             }
 
             if (m_WindowContext.SelectedCompoundGoods.uaw.usc().type == 2)
@@ -196,7 +196,7 @@ namespace GoodsCompound
                     if (normaleqnpc != -1)
                     {
                         Release();
-                        GameGlobals.abht().TaskManager.aclw(GameGlobals.abht().GetLocalPlayerController().abny(normaleqnpc), 0u);
+                        GameGlobals.abht().TaskManager.aclw(GameGlobals.abht().GetLocalPlayerController().CreateNpcInteractRoutine(normaleqnpc), 0u);
                     }
                 }
             }

@@ -123,7 +123,7 @@ namespace NpcDialog
             talkItems.Clear();
             geb(ButtonVisibilityProperty, GuiCore.Visibility.Hidden);
             var questData = App.GameGlobals.abht().Quest.wgm;
-            int npcFuncId = App.GameGlobals.abht().GetLocalPlayerController().abmv;
+            int npcFuncId = App.GameGlobals.abht().GetLocalPlayerController().pendingNpcId;
             // Stored before the zero check so GetNpcTaskId reports zero when no NPC is selected.
             npcTaskId = npcFuncId;
             if (npcFuncId == 0)

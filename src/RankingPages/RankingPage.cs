@@ -31,11 +31,11 @@ namespace RankingPages
             // ten rows. A page past the end gives an empty list.
             for (var i = PageSize * (PageIndex - 1); i < PageSize * PageIndex; i++)
             {
-                if (App.GameGlobals.abht().Rush.lmw.Count - 1 < i)
+                if (App.GameGlobals.abht().Rush.RankList.Count - 1 < i)
                 {
                     break;
                 }
-                RankingEntries.RankingEntry entry = new RankingEntries.RankingEntry(App.GameGlobals.abht().Rush.lmw[i]);
+                RankingEntries.RankingEntry entry = new RankingEntries.RankingEntry(App.GameGlobals.abht().Rush.RankList[i]);
                 rankingItems.Add(entry);
             }
             // The list is bound even when empty, so the view always gets a collection rather than

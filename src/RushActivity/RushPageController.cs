@@ -143,7 +143,7 @@ namespace RushActivity
 			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
 			string message = localizer.Localize("doushendian-huodejiangli");
 			bool flag = false;
-			foreach (Tally2 tally in GameGlobals.abht().Rush.lmx)
+			foreach (Tally2 tally in GameGlobals.abht().Rush.BonusList)
 			{
 				if (tally.value != 0)
 				{
@@ -179,9 +179,9 @@ namespace RushActivity
 					}
 				}
 			}
-			if (GameGlobals.abht().Rush.lmz != 0)
+			if (GameGlobals.abht().Rush.EnergyLimit != 0)
 			{
-				message = message + localizer.Localize("chuangguan-morenxianqi") + "x" + GameGlobals.abht().Rush.lmz + "，";
+				message = message + localizer.Localize("chuangguan-morenxianqi") + "x" + GameGlobals.abht().Rush.EnergyLimit + "，";
 			}
 			// The trailing full-width comma is turned into a full-width full stop, so "A x2，B x1，"
 			// reads "A x2，B x1。".
@@ -212,28 +212,28 @@ namespace RushActivity
 		/// </summary>
 		public void OnRushStateChanged(ArmyEvent evt)
 		{
-			this.geb(RushEnergy, GameGlobals.abht().Rush.lmo.ToString());
+			this.geb(RushEnergy, GameGlobals.abht().Rush.Energy.ToString());
 			if (this.CurrentTab == RushPanel.TabType.RushTab || this.CurrentTab == RushPanel.TabType.RushStageTab)
 			{
 				// lmv is a one-shot flag: Dispose sets it, and the first change seen afterwards
 				// clears it, selects the stage for lmm and rebuilds the floor pages.
-				if (GameGlobals.abht().Rush.lmv)
+				if (GameGlobals.abht().Rush.IsReady)
 				{
-					GameGlobals.abht().Rush.lmv = false;
-					if (GameGlobals.abht().Rush.lmm != 0)
+					GameGlobals.abht().Rush.IsReady = false;
+					if (GameGlobals.abht().Rush.PlayerGold != 0)
 					{
-						SkillInfo skill = GameGlobals.abht().GetDataManager().vht().vaa(GameGlobals.abht().Rush.lmm);
+						SkillInfo skill = GameGlobals.abht().GetDataManager().vht().vaa(GameGlobals.abht().Rush.PlayerGold);
 						if (skill != null)
 						{
 							this.SelectStage(skill.GetValue01() + ":" + skill.GetValue02());
 						}
 					}
-					GameGlobals.abht().Rush.lmv = false;
+					GameGlobals.abht().Rush.IsReady = false;
 					this.RefreshTurnPages();
 				}
 				// A nonzero lmm shows the stage tab unless lmr is -3, which falls back to the
 				// floor tab.
-				if (GameGlobals.abht().Rush.lmm != 0 && GameGlobals.abht().Rush.lmr != -3)
+				if (GameGlobals.abht().Rush.PlayerGold != 0 && GameGlobals.abht().Rush.ClaimCount != -3)
 				{
 					this.SwitchTab(RushPanel.TabType.RushStageTab);
 				}
@@ -250,7 +250,7 @@ namespace RushActivity
 		/// </summary>
 		public void RefreshStagePanel()
 		{
-			List<CombatStats> list = GameGlobals.abht().GetDataManager().vhv().vag(GameGlobals.abht().Rush.lmm, GameGlobals.abht().Rush.lmn);
+			List<CombatStats> list = GameGlobals.abht().GetDataManager().vhv().vag(GameGlobals.abht().Rush.PlayerGold, GameGlobals.abht().Rush.PlayerDiamond);
 			// stageNums mixes StageNumViewModel headers with LabelViewModel drop rows;
 			// RushBattleTitleSelector picks the row template by that type.
 			this.stageNums.Clear();
@@ -263,18 +263,18 @@ namespace RushActivity
 				this.AddStageDrop(stageNum, list[i]);
 			}
 			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-			this.geb(LayerName, ColorPalette.OrangeColor + GameGlobals.abht().Rush.lna);
+			this.geb(LayerName, ColorPalette.OrangeColor + GameGlobals.abht().Rush.Title);
 			this.geb(StageName, ColorPalette.YellowColor + LocaleHelper.FormatPlaceholders(localizer.Translate("chuangguan-guanshu", false), new string[]
 			{
 				"Num",
-				GameGlobals.abht().Rush.lmn.ToString()
+				GameGlobals.abht().Rush.PlayerDiamond.ToString()
 			}));
-			List<PlayerProfile2> list2 = GameGlobals.abht().GetDataManager().vhu().vad(GameGlobals.abht().Rush.lmm);
+			List<PlayerProfile2> list2 = GameGlobals.abht().GetDataManager().vhu().vad(GameGlobals.abht().Rush.PlayerGold);
 			foreach (PlayerProfile2 profile in list2)
 			{
 				// If several profiles match stage lmn, each calls SetBuffItems, which clears
 				// first, so only the last match stays shown.
-				if (profile.GetValue02() == GameGlobals.abht().Rush.lmn)
+				if (profile.GetValue02() == GameGlobals.abht().Rush.PlayerDiamond)
 				{
 					List<int> list3 = new List<int>();
 					list3.Add(profile.GetValue05());
@@ -286,11 +286,11 @@ namespace RushActivity
 					this.SetBuffItems(list3);
 				}
 			}
-			this.geb(CurHp, (float)GameGlobals.abht().Rush.lmp);
+			this.geb(CurHp, (float)GameGlobals.abht().Rush.MaxEnergy);
 			// Health is taken out of 10000. Any nonzero value under 1% shows as 1% so a barely
 			// alive player never reads 0%; lmp of 50 gives 0.5, shown "1%", and lmp of 2550 gives
 			// "25%".
-			float num = (float)GameGlobals.abht().Rush.lmp / 10000f * 100f;
+			float num = (float)GameGlobals.abht().Rush.MaxEnergy / 10000f * 100f;
 			if (num > 0f && num < 1f)
 			{
 				num = 1f;
@@ -311,7 +311,7 @@ namespace RushActivity
 				}
 				return true;
 			});
-			this.FreeReviveRemaining = maxFreeCount - GameGlobals.abht().Rush.lmq;
+			this.FreeReviveRemaining = maxFreeCount - GameGlobals.abht().Rush.PlayerVip;
 			if (this.FreeReviveRemaining > 0)
 			{
 				this.geb(FreeCount, localizer.Localize("chuangguan-mianfeichongsheng") + ":" + ColorPalette.GreenColor + this.FreeReviveRemaining);
@@ -321,7 +321,7 @@ namespace RushActivity
 				// Once free revives run out, the paid allowance comes from the record for the
 				// player's level minus lmq. Zero or fewer is shown in red, negative values
 				// included.
-				int num2 = GameGlobals.abht().GetDataManager().vkg().GetItem(GameGlobals.abht().GetLocalPlayerState().vzy.Lv).Value.ajmw() - GameGlobals.abht().Rush.lmq;
+				int num2 = GameGlobals.abht().GetDataManager().vkg().GetItem(GameGlobals.abht().GetLocalPlayerState().vzy.Lv).Value.ajmw() - GameGlobals.abht().Rush.PlayerVip;
 				string text = num2.ToString();
 				if (num2 <= 0)
 				{
@@ -329,9 +329,9 @@ namespace RushActivity
 				}
 				this.geb(FreeCount, localizer.Localize("chuangguan-yuanbaochongsheng") + ":" + text);
 			}
-			string text2 = ColorPalette.GreenColor + GameGlobals.abht().Rush.lms.ToString();
+			string text2 = ColorPalette.GreenColor + GameGlobals.abht().Rush.Rank.ToString();
 			// Rank 0 is shown as the not-ranked text instead of a number.
-			if (GameGlobals.abht().Rush.lms == 0)
+			if (GameGlobals.abht().Rush.Rank == 0)
 			{
 				text2 = localizer.Localize("paihangbang-weishangbang");
 			}
@@ -344,8 +344,8 @@ namespace RushActivity
 		/// </summary>
 		public void RefreshStageRewards()
 		{
-			int lmm = GameGlobals.abht().Rush.lmm;
-			int lmn = GameGlobals.abht().Rush.lmn;
+			int lmm = GameGlobals.abht().Rush.PlayerGold;
+			int lmn = GameGlobals.abht().Rush.PlayerDiamond;
 			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
 			List<PlayerProfile2> list = GameGlobals.abht().GetDataManager().vhu().vad(lmm);
 			this.stageRewards.Clear();
@@ -510,7 +510,7 @@ namespace RushActivity
 				{
 					// If no skill record matches the stage, the labels keep their previous text;
 					// if several match, the last one wins.
-					GameGlobals.abht().Rush.lna = skill.name;
+					GameGlobals.abht().Rush.Title = skill.name;
 					this.geb(StageCount, localizer.Localize("chuangguan-guanqiashuliang") + ":" + skill.GetValue05());
 					this.geb(MonsterLevel, string.Concat(new object[]
 					{
@@ -528,11 +528,11 @@ namespace RushActivity
 			// stage it uses lml, for cleared ones the current page's recorded index. lml of 10
 			// gives 6, lml of 3 gives 1.
 			int num2 = 1;
-			if (num == GameGlobals.abht().Rush.lmk + 1)
+			if (num == GameGlobals.abht().Rush.PlayerLevel + 1)
 			{
-				num2 = GameGlobals.abht().Rush.lml - 4;
+				num2 = GameGlobals.abht().Rush.PlayerExp - 4;
 			}
-			else if (num < GameGlobals.abht().Rush.lmk + 1 && this.currentTurnPage != null && this.currentTurnPage.LayerIndexByStage.ContainsKey(num))
+			else if (num < GameGlobals.abht().Rush.PlayerLevel + 1 && this.currentTurnPage != null && this.currentTurnPage.LayerIndexByStage.ContainsKey(num))
 			{
 				num2 = this.currentTurnPage.LayerIndexByStage[num] - 4;
 			}
@@ -595,7 +595,7 @@ namespace RushActivity
 		/// </summary>
 		private void RefreshRushButtons()
 		{
-			if (GameGlobals.abht().Rush.lmm == this.SelectedStage && GameGlobals.abht().Rush.lmr == -2)
+			if (GameGlobals.abht().Rush.PlayerGold == this.SelectedStage && GameGlobals.abht().Rush.ClaimCount == -2)
 			{
 				this.geb(CanRush, Visibility.Hidden);
 				this.geb(CannotGetReward, Visibility.Hidden);
@@ -603,7 +603,7 @@ namespace RushActivity
 				this.geb(IsGetReward, Visibility.Hidden);
 				return;
 			}
-			if (GameGlobals.abht().Rush.lmm == this.SelectedStage && GameGlobals.abht().Rush.lmr == -3)
+			if (GameGlobals.abht().Rush.PlayerGold == this.SelectedStage && GameGlobals.abht().Rush.ClaimCount == -3)
 			{
 				this.geb(CanRush, Visibility.Hidden);
 				this.geb(CannotGetReward, Visibility.Hidden);
@@ -611,9 +611,9 @@ namespace RushActivity
 				this.geb(IsGetReward, Visibility.Visible);
 				return;
 			}
-			if (GameGlobals.abht().Rush.lmm == 0)
+			if (GameGlobals.abht().Rush.PlayerGold == 0)
 			{
-				if (this.SelectedStage > GameGlobals.abht().Rush.lmk + 1)
+				if (this.SelectedStage > GameGlobals.abht().Rush.PlayerLevel + 1)
 				{
 					this.geb(CanRush, Visibility.Visible);
 					this.geb(CannotGetReward, Visibility.Hidden);
@@ -640,26 +640,26 @@ namespace RushActivity
 		private void RefreshActionButton()
 		{
 			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-			if (GameGlobals.abht().Rush.lmr == 0)
+			if (GameGlobals.abht().Rush.ClaimCount == 0)
 			{
 				foreach (StageItemViewModel buffItem in this.buffItems)
 				{
 					buffItem.SetClickVisibility(Visibility.Visible);
 				}
-				if (GameGlobals.abht().Rush.lnb)
+				if (GameGlobals.abht().Rush.CanClaim)
 				{
 					GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetCurrentUserData().Localize("chuangguan-siwanggaozhi"), MessageBox2.ButtonType.OK, delegate()
 					{
 					}, delegate()
 					{
 					}, null);
-					GameGlobals.abht().Rush.lnb = false;
+					GameGlobals.abht().Rush.CanClaim = false;
 				}
 				this.geb(RushButtonText, localizer.Localize("chuangguan-lijichongsheng"));
 				this.CurrentButton = RushPanel.ButtonType.Revive;
 				return;
 			}
-			if (GameGlobals.abht().Rush.lmr == -1)
+			if (GameGlobals.abht().Rush.ClaimCount == -1)
 			{
 				foreach (StageItemViewModel buffItem2 in this.buffItems)
 				{
@@ -669,7 +669,7 @@ namespace RushActivity
 				this.CurrentButton = RushPanel.ButtonType.Reward;
 				return;
 			}
-			if (GameGlobals.abht().Rush.lmr == -2)
+			if (GameGlobals.abht().Rush.ClaimCount == -2)
 			{
 				foreach (StageItemViewModel buffItem3 in this.buffItems)
 				{
@@ -687,7 +687,7 @@ namespace RushActivity
 		{
 			foreach (StageItemViewModel buffItem in this.buffItems)
 			{
-				foreach (int num in GameGlobals.abht().Rush.lmu)
+				foreach (int num in GameGlobals.abht().Rush.UnlockedIds)
 				{
 					// Buff ids 1 and 11 are never marked as used.
 					if (num == buffItem.StageId && num != 1 && num != 11)
@@ -730,13 +730,13 @@ namespace RushActivity
 		private void RefreshRankPages()
 		{
 			int num = 0;
-			if (GameGlobals.abht().Rush.lmw.Count % 10 != 0)
+			if (GameGlobals.abht().Rush.RankList.Count % 10 != 0)
 			{
-				num = GameGlobals.abht().Rush.lmw.Count / 10 + 1;
+				num = GameGlobals.abht().Rush.RankList.Count / 10 + 1;
 			}
 			else
 			{
-				num = GameGlobals.abht().Rush.lmw.Count / 10;
+				num = GameGlobals.abht().Rush.RankList.Count / 10;
 			}
 			RankingPage rankPage = null;
 			this.rankPages.Clear();
@@ -802,7 +802,7 @@ namespace RushActivity
 		/// </summary>
 		public void Dispose()
 		{
-			GameGlobals.abht().Rush.lmv = true;
+			GameGlobals.abht().Rush.IsReady = true;
 			if (this.rushChangeSubscriptions != null)
 			{
 				this.rushChangeSubscriptions.UnsubscribeAll();

@@ -59,8 +59,8 @@ public class ArrestViewModel : ViewModelBase, IDisposable
 			// rebuilt. If this fires before a view is attached, tabEnslavedSoul is null.
 			this.subscription.SubscribeDefault(MessageKeys.abcc, delegate(ArmyEvent args)
 			{
-				this.ArrestCandidates = GameGlobals.abht().GetLocalPlayerState().wam.lpl();
-				this.EnemyCandidates = GameGlobals.abht().GetLocalPlayerState().wam.lpm();
+				this.ArrestCandidates = GameGlobals.abht().GetLocalPlayerState().wam.GetEntriesById();
+				this.EnemyCandidates = GameGlobals.abht().GetLocalPlayerState().wam.GetSecondaryEntriesById();
 				AttachView(tabEnslavedSoul);
 			});
 			// Every battle start causes the tab to close the soul page and wait for that battle's
@@ -70,8 +70,8 @@ public class ArrestViewModel : ViewModelBase, IDisposable
 				tabEnslavedSoul.SubscribeRefresh();
 			});
 
-			this.ArrestCandidates = GameGlobals.abht().GetLocalPlayerState().wam.lpl();
-			this.EnemyCandidates = GameGlobals.abht().GetLocalPlayerState().wam.lpm();
+			this.ArrestCandidates = GameGlobals.abht().GetLocalPlayerState().wam.GetEntriesById();
+			this.EnemyCandidates = GameGlobals.abht().GetLocalPlayerState().wam.GetSecondaryEntriesById();
 			UpdateHostVisibility();
 		}
 		/// <summary>
@@ -118,7 +118,7 @@ public class ArrestViewModel : ViewModelBase, IDisposable
 		{
 			// A value of -1 means there is no host, so the host panel is swapped for the no-host
 			// panel.
-			if (GameGlobals.abht().GetLocalPlayerState().wam.lpo() == -1)
+			if (GameGlobals.abht().GetLocalPlayerState().wam.GetSlotStateCount() == -1)
 			{
 				geb(ArrestViewModel.HaveHost, Visibility.Hidden);
 				geb(ArrestViewModel.NoHost, Visibility.Visible);

@@ -49,7 +49,7 @@ public SoulPanel(PlayerRecord _data,bool flag)
       	// comes from this value.
       	GameGlobals.abht().TaskManager.aclw(runTime(), 0u);
 		this.SoulUid = _data.uid;
-		geb(Quality,GameGlobals.abht().GetLocalPlayerState().wam.lpw(_data.GetStrength()));
+		geb(Quality,GameGlobals.abht().GetLocalPlayerState().wam.GetSoulBadgeKey(_data.GetStrength()));
 		geb(Icon,GameConstants2.ApplySex(GameGlobals.abht().GetDataManager().vjd().GetItem(_data.GetVitality()).urv.icon, _data.GetLuck()));
 		geb(Name,ColorPalette.PurpleColor + _data.name);
 		geb(Lv,"Lv:" + _data.lv);

@@ -31,7 +31,7 @@ public class ArrestTab : BaseWindow
 		/// </summary>
 		public void ClickArrest(StateButton btn)
 		{
-			if (RefiningSoulViewModel.OwnedSoulCount >= GameGlobals.abht().GetLocalPlayerState().wam.lpk() + 1)
+			if (RefiningSoulViewModel.OwnedSoulCount >= GameGlobals.abht().GetLocalPlayerState().wam.GetSlotCount() + 1)
 			{
 				GameGlobals.abht().GetGuiManager().acss(GameGlobals.abht().GetDataManager().vjn().GetItem(-2032).urv.des, MessageBox2.ButtonType.OK, null, null, null);
 			}

@@ -109,7 +109,7 @@ namespace WorldMapUi
                     // Greys out the layer when its stage value exceeds Rush.lmk + 1. For example,
                     // with lmk 4, stage 5 keeps the normal atlas and stage 6 turns grey. Otherwise
                     // the "WorldMap" default stays.
-                    if (info.GetValue02() > App.GameGlobals.abht().Rush.lmk + 1)
+                    if (info.GetValue02() > App.GameGlobals.abht().Rush.PlayerLevel + 1)
                     {
                         geb(LayerAtlas1, "WorldMap_gray");
                     }
@@ -129,7 +129,7 @@ namespace WorldMapUi
                     geb(OffsetX2, info.GetValue03());
                     geb(OffsetY2, info.GetValue04());
                     geb(Context2, context);
-                    if (info.GetValue02() > App.GameGlobals.abht().Rush.lmk + 1)
+                    if (info.GetValue02() > App.GameGlobals.abht().Rush.PlayerLevel + 1)
                     {
                         geb(LayerAtlas2, "WorldMap_gray");
                     }
@@ -147,7 +147,7 @@ namespace WorldMapUi
                     geb(OffsetX3, info.GetValue03());
                     geb(OffsetY3, info.GetValue04());
                     geb(Context3, context);
-                    if (info.GetValue02() > App.GameGlobals.abht().Rush.lmk + 1)
+                    if (info.GetValue02() > App.GameGlobals.abht().Rush.PlayerLevel + 1)
                     {
                         geb(LayerAtlas3, "WorldMap_gray");
                     }
@@ -165,7 +165,7 @@ namespace WorldMapUi
                     geb(OffsetX4, info.GetValue03());
                     geb(OffsetY4, info.GetValue04());
                     geb(Context4, context);
-                    if (info.GetValue02() > App.GameGlobals.abht().Rush.lmk + 1)
+                    if (info.GetValue02() > App.GameGlobals.abht().Rush.PlayerLevel + 1)
                     {
                         geb(LayerAtlas4, "WorldMap_gray");
                     }
@@ -183,7 +183,7 @@ namespace WorldMapUi
                     geb(OffsetX5, info.GetValue03());
                     geb(OffsetY5, info.GetValue04());
                     geb(Context5, context);
-                    if (info.GetValue02() > App.GameGlobals.abht().Rush.lmk + 1)
+                    if (info.GetValue02() > App.GameGlobals.abht().Rush.PlayerLevel + 1)
                     {
                         geb(LayerAtlas5, "WorldMap_gray");
                     }

@@ -18,7 +18,7 @@ namespace ns
 			{
                 Uid = item.uid;
                 int time = GameGlobals.abht().GetLocalLogic().abko() - item.GetWisdom();
-				geb(Quality, GameGlobals.abht().GetLocalPlayerState().wam.lpw(item.GetAgility()));
+				geb(Quality, GameGlobals.abht().GetLocalPlayerState().wam.GetSoulBadgeKey(item.GetAgility()));
 				geb(icon, Config.GameConstants2.ApplySex(GameGlobals.abht().GetDataManager().vjd().GetItem(item.GetVitality()).urv.icon, item.GetLuck()));
 				geb(name, ColorPalette.YellowColor + item.name);
 				geb(lv, "LV : " + item.lv);

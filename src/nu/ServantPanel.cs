@@ -175,10 +175,10 @@ namespace nu
 				geb(Resistance, GameGlobals.abht().GetCurrentUserData().vco("lianhun-fankang",false));
 			}
 			//刷新包裹数据
-            souls = GameGlobals.abht().GetLocalPlayerState().wam.lpv();
+            souls = GameGlobals.abht().GetLocalPlayerState().wam.GetSlotsById();
 			RefiningSoul.RefiningSoulViewModel.OwnedSoulCount = souls.Count;
 			//刷新当前灵魂相关属性
-			currentSoul = GameGlobals.abht().GetLocalPlayerState().wam.lpp();
+			currentSoul = GameGlobals.abht().GetLocalPlayerState().wam.GetSlotState();
             soulItems.Clear();
 			if(this.isMaster)
 			{
@@ -240,7 +240,7 @@ namespace nu
 		}
 		public void RefreshRefineList()
 		{
-			records = GameGlobals.abht().GetLocalPlayerState().wam.lpj();
+			records = GameGlobals.abht().GetLocalPlayerState().wam.GetRecentResults();
 			InteractionLog = null;
 			for(int i =0;i<records.Count;i++)
 			{
@@ -270,7 +270,7 @@ namespace nu
 		}
 		public void RefreshRoleState()
 		{
-            if (GameGlobals.abht().GetLocalPlayerState().wam.lpo() != -1)
+            if (GameGlobals.abht().GetLocalPlayerState().wam.GetSlotStateCount() != -1)
             {
 				isMaster = true;
 				geb(Servant, App2.GuiCore.Visibility.Hidden);
@@ -383,9 +383,9 @@ namespace nu
 		{
 			if(currentSoul != null)
 			{
-				taoPaoTime = GameGlobals.abht().GetLocalPlayerState().wam.lpr(currentSoul.Tax);
-				fanKangTime = GameGlobals.abht().GetLocalPlayerState().wam.lps(currentSoul.Discount);
-				taoHaoTime = GameGlobals.abht().GetLocalPlayerState().wam.lpq(currentSoul.Quantity);
+				taoPaoTime = GameGlobals.abht().GetLocalPlayerState().wam.GetRemainingTimeB(currentSoul.Tax);
+				fanKangTime = GameGlobals.abht().GetLocalPlayerState().wam.GetRemainingTimeC(currentSoul.Discount);
+				taoHaoTime = GameGlobals.abht().GetLocalPlayerState().wam.GetRemainingTimeA(currentSoul.Quantity);
 			}
 			if(taoHaoActive == false)
 			{
@@ -404,7 +404,7 @@ namespace nu
 			}
 			if(souls.ContainsKey(SelectedServantId))
 			{
-				this.bianchiTime = GameGlobals.abht().GetLocalPlayerState().wam.lpt(souls[SelectedServantId].GetWisdom());
+				this.bianchiTime = GameGlobals.abht().GetLocalPlayerState().wam.GetRemainingTimeD(souls[SelectedServantId].GetWisdom());
 				if(bianchiActive == false)
 				{
 					this.bianchiActive = true;

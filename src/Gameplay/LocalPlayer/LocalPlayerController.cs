@@ -3,6 +3,8 @@ namespace Gameplay.LocalPlayer
     public class LocalPlayerController : bc.ModelBase
     {
         public Gameplay.PlayerState moveSystem;
+        // Callers name moveSystem abmt (its obfuscated name).
+        public Gameplay.PlayerState abmt { get { return moveSystem; } set { moveSystem = value; } }
         public System.Collections.IEnumerator pendingRoutine;
         public int pendingNpcId;
         public int pendingClickId;
