@@ -559,7 +559,7 @@ namespace BattleSkillAttack
                 info.layer = x.Game.Layers.BattleEffect;
                 // The visual is spawned only when xvs() is non-zero, but the sound plays either
                 // way.
-                if (global::Client.Platform.PlatformInfo.xvs() != 0)
+                if (global::Client.Platform.PlatformInfo.GetDeviceSpec() != 0)
                 {
                     App.Effects.Handles.EffectHandle effect = App.GameGlobals.abht().GetEffectManager().aavb(info);
                     activeEffects.Add(effect);
@@ -635,7 +635,7 @@ namespace BattleSkillAttack
                 info.aaun = hitSingleEffect.m_effectData.m_effectPrefab;
                 info.aaut = Quaternion.identity;
                 info.layer = x.Game.Layers.BattleEffect;
-                if (global::Client.Platform.PlatformInfo.xvs() != 0)
+                if (global::Client.Platform.PlatformInfo.GetDeviceSpec() != 0)
                 {
                     App.Effects.Handles.EffectHandle effect = App.GameGlobals.abht().GetEffectManager().aavb(info);
                     activeEffects.Add(effect);

@@ -85,7 +85,7 @@ namespace LoginPlatformUI
             sdkRequest.AddScalar("platform", platform);
             // The chosen platform name, the button's name or "Auto", is passed to the platform
             // layer before waiting for its result.
-            GameGlobals.abht().GetPlatformManager().xvv("SetPlatformType", sdkRequest);
+            GameGlobals.abht().GetPlatformManager().InvokeSdkBridge("SetPlatformType", sdkRequest);
             this.loginTask = GameGlobals.abht().TaskManager.StartCoroutine(this.WaitForLogin(), 0u);
         }
 
@@ -243,7 +243,7 @@ namespace LoginPlatformUI
                             this.state = -1;
                             GameGlobals.abht().GetGuiManager().ShowTinyLoading(null,
                                 GameGlobals.abht().GetDataManager().vje().Localize("ruowangluo-tishi1"));
-                            this.current = WaitFactory.CreateTaskWait(GameGlobals.abht().GetPlatformManager().xvm());
+                            this.current = WaitFactory.CreateTaskWait(GameGlobals.abht().GetPlatformManager().StartLoginTask());
                             this.state = 1;
                             return true;
                         }
@@ -253,7 +253,7 @@ namespace LoginPlatformUI
                             // A non-null result from xuv() counts as success: the page closes,
                             // waits one second, then opens the choose screen; otherwise loading is
                             // hidden and the user may try again.
-                            if (GameGlobals.abht().GetPlatformManager().xuv() != null)
+                            if (GameGlobals.abht().GetPlatformManager().Session != null)
                             {
                                 this.owner.Release();
                                 this.current = WaitFactory.CreateTimeWait(1f);

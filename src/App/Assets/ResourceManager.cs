@@ -410,9 +410,9 @@ namespace App.Assets
 
         public void ApplyPendingConfig()
         {
-            if (GameGlobals.abht().GetPlatformManager().xvt())
+            if (GameGlobals.abht().GetPlatformManager().IsSdkLoggedIn())
             {
-                GameGlobals.abht().GetPlatformManager().xvu();
+                GameGlobals.abht().GetPlatformManager().RestartGame();
             }
         }
 
@@ -482,7 +482,7 @@ namespace App.Assets
             DownloadFlag flag = new DownloadFlag();
             yield return false;
 
-            string versionUrl = GameGlobals.abht().GetPlatformManager().xux("URL_version");
+            string versionUrl = GameGlobals.abht().GetPlatformManager().GetAppSetting("URL_version");
             if (string.IsNullOrEmpty(versionUrl))
             {
                 versionUrl = "http://203.0.113.10/xm/version/";
@@ -492,7 +492,7 @@ namespace App.Assets
             {
                 versionUrl = File.ReadAllText(versionFilePath);
             }
-            string requestUrl = string.Format("{0}?version={1}&platform={2}", versionUrl, GameGlobals.abht().GetPlatformManager().xux("X_BUNDLE_VERSION"), GameGlobals.abht().GetPlatformManager().xvd());
+            string requestUrl = string.Format("{0}?version={1}&platform={2}", versionUrl, GameGlobals.abht().GetPlatformManager().GetAppSetting("X_BUNDLE_VERSION"), GameGlobals.abht().GetPlatformManager().PlatformKind);
             WWW versionRequest = new WWW(requestUrl);
             Debug.Log("get version info from: " + requestUrl);
             while (!versionRequest.isDone)
@@ -509,7 +509,7 @@ namespace App.Assets
             YamlDocument versionArchive = YamlDocument.Parse(versionRequest.text);
             YamlMapping versionDocument = versionArchive.GetRoot() as YamlMapping;
             int remoteVersion = int.Parse(versionDocument["version"].ToString());
-            int localVersion = int.Parse(GameGlobals.abht().GetPlatformManager().xux("X_BUNDLE_VERSION"));
+            int localVersion = int.Parse(GameGlobals.abht().GetPlatformManager().GetAppSetting("X_BUNDLE_VERSION"));
             bool needExternal = PlayerPrefs.GetInt("xml/NeedDownloadExternalBundles", 0) != 0;
             bool upToDate = localVersion >= remoteVersion;
             string baseUrl = versionDocument.GetEntries()["baseUrl"].ToString();

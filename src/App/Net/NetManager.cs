@@ -62,8 +62,8 @@ namespace App.Net
                 if (this.state == NetManager.ConnectionState.Reconnected)
                 {
                     NetManager.ReconnectCheck check = new NetManager.ReconnectCheck();
-                    string session = App.GameGlobals.abht().GetPlatformManager().xuv().session;
-                    string token = global::Client.Platform.PlatformInfo.xvz(session);
+                    string session = App.GameGlobals.abht().GetPlatformManager().Session.session;
+                    string token = global::Client.Platform.PlatformInfo.CompressToBase64(session);
                     agd.GameMessage reconnectPacket = agd.GameMessage.xmg(this.reconnectToken, token, App.GameGlobals.GetMainPlayer().ztb().zxl);
                     this.socket.SendPacket(reconnectPacket);
                     check.reconnectOk = false;
@@ -583,7 +583,7 @@ namespace App.Net
                                 bku.DataMessage dataMessage = packet.xkx as bku.DataMessage;
                                 App.Yaml.Mappings.YamlMapping mapping = new App.Yaml.Mappings.YamlMapping();
                                 mapping.AddScalar("data", dataMessage.data);
-                                App.GameGlobals.abht().GetPlatformManager().xvv("", mapping);
+                                App.GameGlobals.abht().GetPlatformManager().InvokeSdkBridge("", mapping);
                                 break;
                             }
                         case 173:

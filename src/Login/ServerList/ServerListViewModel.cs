@@ -151,7 +151,7 @@ namespace Login.ServerList
             // a single piece and indexing the missing value throws.
             string recentlyLogin = PlayerPrefs.GetString("xml/RecentlyLogin", "null");
 
-            PlatformType = App.GameGlobals.abht().GetPlatformManager().xut();
+            PlatformType = App.GameGlobals.abht().GetPlatformManager().SdkVersion;
 
             // A malformed saved string is skipped entirely, and entries added before the failure
             // are kept.
@@ -198,7 +198,7 @@ namespace Login.ServerList
 
 
             bool needDownloadUpdate = false;
-            string url = App.GameGlobals.abht().GetPlatformManager().xux("URL_urls");
+            string url = App.GameGlobals.abht().GetPlatformManager().GetAppSetting("URL_urls");
             alt.TaskHandle taskCheckUrls = App.GameGlobals.abht().TaskManager.aclw(RequestServerUrls(url), 0);
             while (!taskCheckUrls.__n37f32c1df4678b7211424bea())
                 yield return null;
@@ -252,7 +252,7 @@ namespace Login.ServerList
         {
             bool needDownloadUpdate = false;
             string defaultUrls = url;
-            PlatformId = App.GameGlobals.abht().GetPlatformManager().xuv().uid;
+            PlatformId = App.GameGlobals.abht().GetPlatformManager().Session.uid;
             string filePath = System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "urls.txt");
 
             //check cache
@@ -270,11 +270,11 @@ namespace Login.ServerList
             // lastServer.
             if (RecentLogins.TryGetValue(PlatformType.ToString(), out severId))
             {
-                requestUrl = string.Format("{0}?platform={1}&version={2}&serverid={3}", defaultUrls, App.GameGlobals.abht().GetPlatformManager().xut(), App.GameGlobals.abht().GetPlatformManager().xuw(), severId);
+                requestUrl = string.Format("{0}?platform={1}&version={2}&serverid={3}", defaultUrls, App.GameGlobals.abht().GetPlatformManager().SdkVersion, App.GameGlobals.abht().GetPlatformManager().GameVersion, severId);
             }
             else
             {
-                requestUrl = string.Format("{0}?platform={1}&version={2}", defaultUrls, App.GameGlobals.abht().GetPlatformManager().xut(), App.GameGlobals.abht().GetPlatformManager().xuw());
+                requestUrl = string.Format("{0}?platform={1}&version={2}", defaultUrls, App.GameGlobals.abht().GetPlatformManager().SdkVersion, App.GameGlobals.abht().GetPlatformManager().GameVersion);
             }
 
             Debug.Log("request: " + requestUrl);
@@ -375,7 +375,7 @@ namespace Login.ServerList
                 {
                     // Once the update starts, the indicator stays up and the coroutine never ends,
                     // so login cannot continue.
-                    App.GameGlobals.abht().GetPlatformManager().xvg();
+                    App.GameGlobals.abht().GetPlatformManager().ReleaseSdkResources();
                     App.GameGlobals.abht().GetGuiManager().acpw(new float?(), null);
                     while (true)
                         yield return null;
@@ -398,7 +398,7 @@ namespace Login.ServerList
         {
             UnityEngine.WWWForm form = new UnityEngine.WWWForm();
             // The platform type is read again so the request always carries the current value.
-            PlatformType = App.GameGlobals.abht().GetPlatformManager().xut();
+            PlatformType = App.GameGlobals.abht().GetPlatformManager().SdkVersion;
             form.AddField("platformID", PlatformId);
             form.AddField("platformType", PlatformType.ToString());
 

@@ -48,7 +48,7 @@ namespace Login.UI
         {
             // Logout tears down the platform session first, then releases this window and resets
             // global systems.
-            App.GameGlobals.abht().GetPlatformManager().xvh();
+            App.GameGlobals.abht().GetPlatformManager().ShowSdkToolbar();
             Release();
             App.GameGlobals.ResetSystem();
         }
@@ -84,7 +84,7 @@ namespace Login.UI
                 netMgr.Connect(serHost, serPort);           
 
                 string deviceUniqueIdentifier = SystemInfo.deviceUniqueIdentifier;
-                string session = App.GameGlobals.abht().GetPlatformManager().xuv().session;
+                string session = App.GameGlobals.abht().GetPlatformManager().Session.session;
                 Logging.DebugLog.LogInfo("session: " + (string.IsNullOrEmpty(session) ? "empty" : "set"));
                 // The session is passed through the platform processing step before it goes into
                 // the login request.
@@ -119,7 +119,7 @@ namespace Login.UI
 
         public static string ProcessSessionKey(string source)
         {
-            return global::Client.Platform.PlatformInfo.xvz(source);
+            return global::Client.Platform.PlatformInfo.CompressToBase64(source);
         }
 
 

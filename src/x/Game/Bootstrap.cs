@@ -29,7 +29,7 @@ namespace x.Game
         private void Awake()
         {
             Framework.atbp();
-            TextLocalizer.currentLanguage = PlatformInfo.xuz();
+            TextLocalizer.currentLanguage = PlatformInfo.ResolveLanguage();
 
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
@@ -57,7 +57,7 @@ namespace x.Game
             // A file named "nofpslimit" in the persistent folder leaves the frame rate untouched.
             if (!File.Exists(Path.Combine(Application.persistentDataPath, "nofpslimit")))
             {
-                if ((int)PlatformInfo.xvs() >= 2)
+                if ((int)PlatformInfo.GetDeviceSpec() >= 2)
                 {
                     // Zero means no fixed cap here; lower platform tiers are held at 30 fps.
                     Application.targetFrameRate = 0;
@@ -102,7 +102,7 @@ namespace x.Game
             // version below.
             var localVersion = int.Parse(PlayerPrefs.GetString("xml/LocalBundlesVersion", "0"));
             DebugLog.LogInfo("local bundle version: " + localVersion);
-            var appVersion = int.Parse(PlatformInfo.xvc("X_BUNDLE_VERSION"));
+            var appVersion = int.Parse(PlatformInfo.GetMetadata("X_BUNDLE_VERSION"));
             DebugLog.LogInfo("app bundle version: " + appVersion);
             // Extraction is skipped only when the last run marked it complete and it was done for
             // this exact app bundle version.
@@ -181,7 +181,7 @@ namespace x.Game
             // runs.
             var task = GameGlobals.abht().ScreenMask.abuu(screenMaskData, 0.5f);
 
-            var urls = GameGlobals.abht().GetPlatformManager().xux("URL_urls");
+            var urls = GameGlobals.abht().GetPlatformManager().GetAppSetting("URL_urls");
             var pUrls = Path.Combine(Application.persistentDataPath, "urls");
             // A "urls" file in the persistent folder replaces the configured notice address.
             if (File.Exists(pUrls))
@@ -189,7 +189,7 @@ namespace x.Game
                 urls = File.ReadAllText(pUrls);
             }
 
-            var uri = string.Format("{0}?platform={1}&version={2}", urls, GameGlobals.abht().GetPlatformManager().xut(), GameGlobals.abht().GetPlatformManager().xuw());
+            var uri = string.Format("{0}?platform={1}&version={2}", urls, GameGlobals.abht().GetPlatformManager().SdkVersion, GameGlobals.abht().GetPlatformManager().GameVersion);
             Debug.Log("request: " + uri);
             GameGlobals.abht().GetGuiManager().acpw(null, GameGlobals.abht().GetDataManager().vje().Localize("ruowangluo-tishi1"));
             WWW w = new WWW(uri);
@@ -206,7 +206,7 @@ namespace x.Game
                 var json = YamlDocument.Parse(w.text);
                 var dic = json.GetRoot() as YamlMapping;
                 // Platform 3 never shows the notice, and an empty notice is skipped.
-                if (GameGlobals.abht().GetPlatformManager().xut() != 3 && !string.IsNullOrEmpty(dic["notice"].ToString()))
+                if (GameGlobals.abht().GetPlatformManager().SdkVersion != 3 && !string.IsNullOrEmpty(dic["notice"].ToString()))
                 {
                     System.Action adjust = null;
                     TestingViewModel.TestDescriptionText = dic["notice"].ToString();
@@ -244,13 +244,13 @@ namespace x.Game
             {
                 yield return null;
             }
-            GameGlobals.abht().GetPlatformManager().xvi();
+            GameGlobals.abht().GetPlatformManager().StartSceneLoad();
         }
 
         void OnPlatformMessage(string msg)
         {
             DebugLog.LogInfo("onPlatformMessage: " + msg);
-            GameGlobals.abht().GetPlatformManager().xvw(msg);
+            GameGlobals.abht().GetPlatformManager().HandleSdkMessage(msg);
         }
 
         private void Update()

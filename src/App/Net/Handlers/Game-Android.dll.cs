@@ -56,7 +56,7 @@ namespace App.Net.Handlers {
 			info.Speed = message.GetDetail().exp;
 			info.Gold = message.GetDetail().apno();
 			App.GameGlobals.abht().GetLocalPlayerState().ReserveA = message.GetDetail().apnm();
-			App.GameGlobals.abht().GetPlatformManager().xvf(message.GetDetail().uid);
+			App.GameGlobals.abht().GetPlatformManager().SetSdkIntValue(message.GetDetail().uid);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.LoginCharInfo);
 		}
 		/// <summary>
@@ -66,7 +66,7 @@ namespace App.Net.Handlers {
 		public void HandleLoadComplete(App.Tallies.Tally2 message) {
 			RefreshMainPlayerModel();
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetLoginEnd);
-			App.GameGlobals.abht().GetPlatformManager().xvj();
+			App.GameGlobals.abht().GetPlatformManager().ClearSdkCache();
 			App.GameGlobals.abht().GetLocalPlayerState().AutoSyncEnabled = true;
 			App.GameGlobals.abht().GetLocalPlayerState().Fortune.jle();
 			if (App.GameGlobals.abht().GetLocalPlayerState().Fortune.jlc()) {
@@ -1309,7 +1309,7 @@ namespace App.Net.Handlers {
 			friendsRequest.wait = true;
 			friendsRequest.requestFriends = false;
 			App.GameGlobals.abht().SocialAndWhisper.wip.Clear();
-			App.GameGlobals.abht().GetPlatformManager().xvk(new System.Action<App.Endpoints.EndpointSet>(friendsRequest.OnFriendsInfo));
+			App.GameGlobals.abht().GetPlatformManager().RegisterSocialCallback(new System.Action<App.Endpoints.EndpointSet>(friendsRequest.OnFriendsInfo));
 			// Waits for the endpoint callback. If a request was sent, it then waits until the
 			// friends list is not empty.
 			while (friendsRequest.wait) {
@@ -1623,7 +1623,7 @@ namespace App.Net.Handlers {
 			}
 		}
 		public void HandleStaticInfo(App.Protocol.Profiles.ServerProfile message) {
-			App.GameGlobals.abht().GetPlatformManager().xvr(message.GetLabel());
+			App.GameGlobals.abht().GetPlatformManager().ReportSdkTag(message.GetLabel());
 		}
 		private static bool IsBaseLevelModifier(Game.Modifiers.Modifier modifier) {
 			return modifier.type == 6;

@@ -92,12 +92,12 @@ namespace x.Game.MonoBehavior
 
 			Debug.Log("Extract builtin asset, from: " + bundles + ", to: " + dest);
 
-			int freeDiskSpace = PlatformInfo.xvb();
+			int freeDiskSpace = PlatformInfo.GetFreeSpace();
 			Debug.Log("check free space: " + freeDiskSpace);
 			// Below 300 the warning stays up for about 2 seconds of unscaled time before quitting,
 			// so it is seen even while time scale is zero.
 			if(freeDiskSpace < 300) {
-				 PlatformInfo.xva("NO_SPACE");
+				 PlatformInfo.ShowSystemAlert("NO_SPACE");
 				 float maxWaitTime = 2.0f;
 				 while(maxWaitTime>0) {
 					 maxWaitTime -= Time.unscaledDeltaTime;
@@ -124,7 +124,7 @@ namespace x.Game.MonoBehavior
 			// The local-bundles flag and version are written only after extraction has fully
 			// completed.
 			PlayerPrefs.SetInt("xml/LocalBundlesOk", 1);
-			PlayerPrefs.SetString("xml/LocalBundlesVersion", PlatformInfo.xvc("X_BUNDLE_VERSION"));
+			PlayerPrefs.SetString("xml/LocalBundlesVersion", PlatformInfo.GetMetadata("X_BUNDLE_VERSION"));
 			progress = new Vector2(0, 1);
 			yield return progress;
 		}
