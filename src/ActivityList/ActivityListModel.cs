@@ -132,7 +132,7 @@ namespace ActivityList
 				}
 			}
 			// Inactive entries are added after all active ones and are listed as inactive (false).
-			int level = GameGlobals.abht().GetLocalLogic().abkr();
+			int level = GameGlobals.abht().GetLocalLogic().RecordIndex;
 			for (int j = 0; j < list2.Count; j++)
 			{
 				// Level 28 splits 6016 and 6017: 6016 is shown only below 28, and 6017 only at 28

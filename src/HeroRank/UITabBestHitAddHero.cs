@@ -60,7 +60,7 @@ namespace HeroRank
         {
             // Uses the video selected at that moment. The model sets SelectedVideo only when there
             // is at least one record.
-            GameGlobals.abht().GetLocalLogic().abky(this.mModel.SelectedVideo.VideoId);
+            GameGlobals.abht().GetLocalLogic().LoadPvpRecord(this.mModel.SelectedVideo.VideoId);
         }
 
         public HeroRankTab()

@@ -121,7 +121,7 @@ namespace PubViewModels
         /// </summary>
         public void UpdateTimeIcons()
         {
-            int shiJianTiShi = GameGlobals.abht().GetLocalLogic().abkr();
+            int shiJianTiShi = GameGlobals.abht().GetLocalLogic().RecordIndex;
             this.geb(PubViewModel.MorningProperty, "shijiantishi");
             this.geb(PubViewModel.NoonProperty, "shijiantishi");
             this.geb(PubViewModel.NightProperty, "shijiantishi");

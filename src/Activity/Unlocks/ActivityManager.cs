@@ -169,13 +169,13 @@ namespace Activity.Unlocks
 		/// </summary>
 		public bool CanEnterToday(int activityId)
 		{
-			return this.CanEnter(activityId, GameGlobals.abht().GetLocalLogic().abks(), GameGlobals.abht().GetLocalLogic().abkr());
+			return this.CanEnter(activityId, GameGlobals.abht().GetLocalLogic().RecordLength, GameGlobals.abht().GetLocalLogic().RecordIndex);
 		}
 
 		public bool IsAvailableToday(int activityId)
 		{
-			int nowDay = GameGlobals.abht().GetLocalLogic().abks();
-			int nowTime = GameGlobals.abht().GetLocalLogic().abkr();
+			int nowDay = GameGlobals.abht().GetLocalLogic().RecordLength;
+			int nowTime = GameGlobals.abht().GetLocalLogic().RecordIndex;
 			return this.IsOpenAt(activityId, nowDay, nowTime);
 		}
 

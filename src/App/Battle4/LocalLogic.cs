@@ -107,6 +107,12 @@ namespace App.Battle4
             get { return m_tickCount; }
         }
 
+        // Callers read ElapsedSeconds through abko() (its obfuscated getter name).
+        public int abko()
+        {
+            return ElapsedSeconds;
+        }
+
         public int StartTime
         {
             get { return m_lastMSTime; }

@@ -128,7 +128,7 @@ namespace App.TaskReward
 
             // This gives the seconds until the next midnight of abku's time. For example, at
             // 22:30:00 it yields 5400.
-            DateTime nowTime = GameGlobals.abht().GetLocalLogic().abku();
+            DateTime nowTime = GameGlobals.abht().GetLocalLogic().StartDate;
             DateTime nextDate = nowTime.AddDays(1);
             DateTime tomorrowTime = new DateTime(nextDate.Year, nextDate.Month, nextDate.Day, 0, 0, 0);
             TimeSpan t = tomorrowTime - nowTime;

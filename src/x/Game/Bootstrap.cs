@@ -162,7 +162,7 @@ namespace x.Game
             
             ResourceManager.GetInstance().ApplyPendingConfig();
 
-            if(GameGlobals.abht().GetLocalLogic().abkv() < 2)
+            if(GameGlobals.abht().GetLocalLogic().OpeningViewed < 2)
                 GameGlobals.abht().GetSingleMode().vow();
 
             // Waits while the single-mode step still reports it is busy.
@@ -171,7 +171,7 @@ namespace x.Game
                 yield return null;
             }
 
-            GameGlobals.abht().GetLocalLogic().abkw(2);
+            GameGlobals.abht().GetLocalLogic().OpeningViewed = 2;
 
             var screenMaskData = new SceneMaskEffectDat_FadeToColor();
             screenMaskData.m_easingType = EasingType.Default;

@@ -536,7 +536,7 @@ namespace App.Net.Handlers {
 			App.GameGlobals.abht().GetLocalPlayerState().ChapterId = message.GetStatus();
 			App.GameGlobals.abht().GetLocalPlayerState().LastSyncTick = message.GetCode();
 			// This reads the ChapterId set just above, so it must stay after that assignment.
-			App.GameGlobals.abht().GetLocalPlayerState().StatusValueB = App.GameGlobals.abht().GetLocalLogic().abkj(App.GameGlobals.abht().GetLocalPlayerState().ChapterId);
+			App.GameGlobals.abht().GetLocalPlayerState().StatusValueB = App.GameGlobals.abht().GetLocalLogic().GetRelativeTime(App.GameGlobals.abht().GetLocalPlayerState().ChapterId);
 			if (message.GetStatus() > 0) {
 				App.GameGlobals.abht().GetLocalPlayerState().PendingPeakNotice = true;
 			} else {
@@ -916,7 +916,7 @@ namespace App.Net.Handlers {
 				activities.Clear();
 			}
 			System.Collections.Generic.List<int> ids = new System.Collections.Generic.List<int>();
-			int openDays = App.GameGlobals.abht().GetLocalLogic().abkr();
+			int openDays = App.GameGlobals.abht().GetLocalLogic().RecordIndex;
 			for (int i = 0; i < message.GetItems().Count; i++) {
 				Game.Requirements.Requirement requirement = message.GetItems()[i];
 				// 6017 is kept only from open day 28 onward, and 6016 only before that. For
