@@ -173,7 +173,7 @@ namespace Players
             }
 
             var luaPlayer = state;
-            int wingId = luaPlayer.GetMount().GetWingId();
+            int wingId = luaPlayer.GetMount().GetCount();
 
             var group = new ClientPlayerEntry();
             group.playerState = state;
@@ -187,7 +187,7 @@ namespace Players
             {
                 // The resource name is built from version, sex, wing id and armour id, passed
                 // through as rareLV, breakLV, wingId and rideId.
-                string weaponResPath = GetInstance().BuildClientPlayerName(luaPlayer.GetVersion(), state.GetMount().GetSex(), wingId, luaPlayer.GetMount().GetArmourId());
+                string weaponResPath = GetInstance().BuildClientPlayerName(luaPlayer.GetVersion(), state.GetMount().GetId(), wingId, luaPlayer.GetMount().GetPower());
                 ActorController actor = new ActorController("ClientPlayer", ActorType.ClientPlayer);
                 actor.ChangeModel(weaponResPath, x.Game.MonoBehavior.ActorConfigInitInfo.CreateOtherPlayer());
 
@@ -203,7 +203,7 @@ namespace Players
                 actor.GetActorInfo().Title = luaPlayer.GetNote();
 
                 string bodyResPath = "";
-                int armourId = luaPlayer.GetMount().GetArmourId();
+                int armourId = luaPlayer.GetMount().GetPower();
 
                 // With armour the attached part comes from the equipment table label with sex
                 // applied; without it the name is built from the wing level, 0 when there is no
@@ -211,7 +211,7 @@ namespace Players
                 if (armourId > 0)
                 {
                     bodyResPath = GameGlobals.GetInstance().GetDataManager().GetEquipmentTable().GetItem(armourId).Value.GetLabel();
-                    bodyResPath = Config.GameConstants2.ApplySex(bodyResPath, luaPlayer.GetMount().GetSex());
+                    bodyResPath = Config.GameConstants2.ApplySex(bodyResPath, luaPlayer.GetMount().GetId());
                 }
                 else
                 {
@@ -221,7 +221,7 @@ namespace Players
                         wingLv = GameGlobals.GetInstance().GetDataManager().GetEquipmentTable().GetItem(wingId).Value.GetStat1();
                     }
 
-                    bodyResPath = PlayerManager.GetInstance().BuildMonsterName(luaPlayer.GetVersion(), luaPlayer.GetMount().GetSex(), wingLv);
+                    bodyResPath = PlayerManager.GetInstance().BuildMonsterName(luaPlayer.GetVersion(), luaPlayer.GetMount().GetId(), wingLv);
                 }
 
                 actor.ChangeWeapon(bodyResPath);

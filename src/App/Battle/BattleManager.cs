@@ -955,8 +955,8 @@ namespace App.Battle
                 baseDamage = 0;
             }
             onExecuted = null;
-            SkillRange range = skill.Value.GetRange();
-            SkillRule rule = skill.Value.GetRule();
+            SkillRange range = skill.Value.GetSkillRange();
+            SkillRule rule = skill.Value.GetSkillRule();
 
             if (skill.Value.GetSkillType() == SkillType.Heal)
             {
@@ -1475,12 +1475,12 @@ namespace App.Battle
             if (player.GetFaction() == Role.PLAYER)
             {
                 actor.isUserPlayer = true;
-                actor.userPlayerId = player.GetExtra().GetPlayerId();
+                actor.userPlayerId = player.GetExtra().GetPower();
                 actor.name = player.GetExtra().name;
-                actor.modelName = PlayerManager.GetInstance().BuildClientPlayerName(player.GetBonus(), player.GetExtra().GetGender(), player.GetExtra().GetIcon(), player.GetExtra().GetPlayerId());
+                actor.modelName = PlayerManager.GetInstance().BuildClientPlayerName(player.GetBonus(), player.GetExtra().GetId(), player.GetExtra().GetCount(), player.GetExtra().GetPower());
                 actor.energy = player.energy;
                 actor.energy_Max = player.GetCooldown();
-                actor.genderId = player.GetExtra().GetGender();
+                actor.genderId = player.GetExtra().GetId();
                 actor.h_weaponId = player.GetStamina();
             }
             else if (player.GetFaction() == Role.PARTNER)

@@ -59,12 +59,12 @@ namespace App.TimedBuffs
                 // repeats the last chunk wins.
                 if(Source.GetChunks()[i].type == 1)		//加速道具
                 {
-                    BuffStartTime = Source.GetChunks()[i].GetStartTime();
-                    Charges = Source.GetChunks()[i].GetCount();
+                    BuffStartTime = Source.GetChunks()[i].GetState();
+                    Charges = Source.GetChunks()[i].GetFlags();
                 }
                 else if(Source.GetChunks()[i].type == 2)	//加速护符
                 {
-                    RefreshStartTime = Source.GetChunks()[i].GetStartTime();
+                    RefreshStartTime = Source.GetChunks()[i].GetState();
                 }
             }
             // The item list is rebuilt on each load.
