@@ -47,7 +47,7 @@ namespace ActivityBanner
 			{
 				SetValue(BtnTextProperty, GameGlobals.GetInstance().GetCurrentUserData().Translate("xiaozhushou-lingqujiangli", false));
 				ActivityRecord ia = GameGlobals.GetInstance().GetLocalPlayerState().Activities.GetActivity(config.FunctionId);
-				int currTime = GameGlobals.GetInstance().GetLocalLogic().GetServerSeconds();
+				int currTime = GameGlobals.GetInstance().GetLocalLogic().ElapsedSeconds;
 				int startTime = GameGlobals.GetInstance().GetDataManager().GetActivityTable().GetItem(config.FunctionId).Value.starttime;
 				int endTime = GameGlobals.GetInstance().GetDataManager().GetActivityTable().GetItem(config.FunctionId).Value.endtime;
 				// Claimable only when uses remain (Limit minus Number above zero) and server

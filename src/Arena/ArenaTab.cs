@@ -116,7 +116,7 @@ namespace Arena
 		}
 		void LookOverVideo(global::Controls.StateButton btn)
 		{
-			var a = App.GameGlobals.GetInstance().GetLocalLogic().RequestReplay(viewModel.LastBattle.Name);
+			var a = App.GameGlobals.GetInstance().GetLocalLogic().LoadPvpRecord(viewModel.LastBattle.Name);
 			// Opens the fight view only after the replay request finishes, so it never shows
 			// before the replay data is ready.
 			App.GameGlobals.GetInstance().TaskManager.StartTask(WaitAndOpenFightTemple(a), 0);

@@ -156,7 +156,7 @@ namespace ArmyViewModels
 				return;
 			}
 			
-			mQuitClearLastTimes = GameGlobals.GetInstance().GetLocalLogic().GetRemainingSeconds(
+			mQuitClearLastTimes = GameGlobals.GetInstance().GetLocalLogic().GetRelativeTime(
 				GameGlobals.GetInstance().GetLocalPlayerState().Army.GetCapacityInfo().GetExitClearTime());
 			// Every call starts a new task, and all tasks decrement the same field, so overlapping
 			// calls make the countdown run faster.

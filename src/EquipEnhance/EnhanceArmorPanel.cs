@@ -89,7 +89,7 @@ namespace EquipEnhance
             RefreshArmorOptions(true);
             // GetRemainingSeconds yields zero or a negative value once the cooldown end has
             // passed; every branch below treats any value of zero or less as no cooldown.
-            int addEnhanceNeedDiamanetLeftTime = GameGlobals.Instance().GetLocalLogic().GetRemainingSeconds(GameGlobals.Instance().GetLocalPlayerState().EnhanceCooldownEnd);
+            int addEnhanceNeedDiamanetLeftTime = GameGlobals.Instance().GetLocalLogic().GetRelativeTime(GameGlobals.Instance().GetLocalPlayerState().EnhanceCooldownEnd);
 
             // A locked VIP state overrides all cooldown display: with time left or the speed-up
             // flag set, only the no-cooldown view is shown and a message box reports the VIP level
@@ -171,7 +171,7 @@ namespace EquipEnhance
                     if (curItem.Value.GetStat12() == 0)
                     {
                         string enhanceCdText = GameGlobals.Instance().GetDataManager().GetLocalizer().Localize("zhuangbei-lengque");
-                        int addEnhanceNeedDiamanetLeftTime = GameGlobals.Instance().GetLocalLogic().GetRemainingSeconds(GameGlobals.Instance().GetLocalPlayerState().EnhanceCooldownEnd);
+                        int addEnhanceNeedDiamanetLeftTime = GameGlobals.Instance().GetLocalLogic().GetRelativeTime(GameGlobals.Instance().GetLocalPlayerState().EnhanceCooldownEnd);
                         // A negative remainder means the cooldown is over, so the method returns
                         // before the rebuild, effect and notify steps below.
                         if (addEnhanceNeedDiamanetLeftTime < 0)
@@ -266,7 +266,7 @@ namespace EquipEnhance
         {
             while (true)
             {
-                int remainingSeconds = GameGlobals.Instance().GetLocalLogic().GetRemainingSeconds(GameGlobals.Instance().GetLocalPlayerState().EnhanceCooldownEnd);
+                int remainingSeconds = GameGlobals.Instance().GetLocalLogic().GetRelativeTime(GameGlobals.Instance().GetLocalPlayerState().EnhanceCooldownEnd);
                 CurrentCooldown = remainingSeconds;
                 SetValue(CurCoolDown, (float)CurrentCooldown);
                 string lengqueText = GameGlobals.Instance().GetDataManager().GetLocalizer().Localize("zhuangbei-lengque");
@@ -293,7 +293,7 @@ namespace EquipEnhance
         public void RefreshCooldown()
         {
             string enhanceCdText = GameGlobals.Instance().GetDataManager().GetLocalizer().Localize("zhuangbei-lengque");
-            int addEnhanceNeedDiamanetLeftTime = GameGlobals.Instance().GetLocalLogic().GetRemainingSeconds(GameGlobals.Instance().GetLocalPlayerState().EnhanceCooldownEnd);
+            int addEnhanceNeedDiamanetLeftTime = GameGlobals.Instance().GetLocalLogic().GetRelativeTime(GameGlobals.Instance().GetLocalPlayerState().EnhanceCooldownEnd);
             // A finished cooldown leaves all bindings untouched and starts no coroutine.
             if (addEnhanceNeedDiamanetLeftTime < 0)
             {

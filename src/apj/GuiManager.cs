@@ -2979,7 +2979,7 @@ namespace apj
         private void OnQuitConfirmed()
         {
             this.quitMessageBox = null;
-            App.GameGlobals.Instance().GetLocalLogic().QuitGame();
+            App.GameGlobals.Instance().GetLocalLogic().QuitApplication();
         }
 
         private void OnQuitCancelled()

@@ -57,12 +57,12 @@ namespace App.TimedBuffs
             {
                 // Type 1 chunks give the booster start and count, type 2 the charm start; with
                 // repeats the last chunk wins.
-                if(Source.GetChunks()[i].type == 1)		//加速道具
+                if(Source.GetChunks()[i].Type == 1)		//加速道具
                 {
                     BuffStartTime = Source.GetChunks()[i].GetState();
                     Charges = Source.GetChunks()[i].GetFlags();
                 }
-                else if(Source.GetChunks()[i].type == 2)	//加速护符
+                else if(Source.GetChunks()[i].Type == 2)	//加速护符
                 {
                     RefreshStartTime = Source.GetChunks()[i].GetState();
                 }

@@ -687,7 +687,7 @@ namespace Game.Rewards2
             // This keeps a reference to the player state's list, not a copy, so later changes to
             // SignedDays show up here.
             signedDays = GameGlobals.GetInstance().GetLocalPlayerState().SignData.SignedDays;
-            DateTime nowDate = GameGlobals.GetInstance().GetLocalLogic().GetServerDate();
+            DateTime nowDate = GameGlobals.GetInstance().GetLocalLogic().StartDate;
             int nowDay = nowDate.Day;
             int everyDayNum = DateTime.DaysInMonth(year, month);
             // Day of week of the first day of the month: going back nowDay - 1 days from today
