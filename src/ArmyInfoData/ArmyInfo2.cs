@@ -89,7 +89,7 @@ namespace ArmyInfoData
 
             // IsLeader is a Visibility value, not a bool. It is shown only while a rally is active
             // and the army type is 0.
-            if (GameGlobals.GetInstance().GetLocalPlayerState().armyManager.IsRallyActive() && GameGlobals.GetInstance().GetLocalPlayerState().armyManager.GetArmyType() == 0)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.IsRallyActive() && GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetArmyType() == 0)
             {
                 SetValue(IsLeaderProperty, App2.GuiCore.Visibility.Visible);
             }
@@ -120,7 +120,7 @@ namespace ArmyInfoData
         {
             TextLocalizer msgListner = GameGlobals.GetInstance().GetCurrentUserData();
             
-            PlayerProfile2 armyinfo = GameGlobals.GetInstance().GetLocalPlayerState().armyManager.GetTarget();
+            PlayerProfile2 armyinfo = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetTarget();
             // No target clan yet, so the previous label values are kept.
             if (armyinfo == null)
             {
@@ -166,7 +166,7 @@ namespace ArmyInfoData
             }
 
             // Other clans show their description; your own clan shows its notice.
-            if (GameGlobals.GetInstance().GetLocalPlayerState().armyManager.GetArmyType() == ArmyManager.BaseArmyType.OtherArmy)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetArmyType() == ArmyManager.BaseArmyType.OtherArmy)
             {
                 SetValue(TextProperty, ColorPalette.OrangeColor + msgListner.Translate("juntuan-juntuanjieshao", false));
                 SetValue(DesProperty, armyinfo.description);
@@ -190,7 +190,7 @@ namespace ArmyInfoData
         /// </summary>
         void _menbar_fun()
         {
-            var type = GameGlobals.GetInstance().GetLocalPlayerState().armyManager.GetArmyType();
+            var type = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetArmyType();
             switch (type)
             {
                 case ArmyManager.BaseArmyType.OtherArmy:

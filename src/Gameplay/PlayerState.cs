@@ -143,6 +143,8 @@ public class PlayerState
 	// members in declaration order: fields from vyi on, then methods from wbl on).
 
 	public ArmyManagement.ArmyManager wah { get { return Energy; } set { Energy = value; } }
+	// Callers name the army manager Army as well.
+	public ArmyManagement.ArmyManager Army { get { return Energy; } set { Energy = value; } }
 	public bool wdk(GameDefinitions.GameConstants2.FunctionUnlockType a) { return IsFunctionUnlocked(a); }
 	public Activity.Unlocks.ActivityManager waj { get { return Activities; } set { Activities = value; } }
 	public LevelSystem.LevelProgress2 vzy { get { return Progress; } set { Progress = value; } }

@@ -78,7 +78,7 @@ namespace IslandBattle {
         /// </summary>
         private void OnInspire(ArmyEvent e) {
             PositionRecord record = e as PositionRecord;
-            StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Stats;
+            StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Skins;
             string tip = "";
             if (stats.Stat4 != record.OldStat4) {
                 tip = string.Format("{0}   +{1}%", ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29800).Value.Name, stats.Stat4 - record.OldStat4);
@@ -130,7 +130,7 @@ namespace IslandBattle {
         /// so RefreshView can call this with null.
         /// </summary>
         private void OnBattleState(ArmyEvent e = null) {
-            StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Stats;
+            StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Skins;
             // Stat13 at or below zero picks the idle icon; any positive value picks the occupying
             // icon.
             if (stats.Stat13 <= 0) {

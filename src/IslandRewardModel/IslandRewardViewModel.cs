@@ -78,7 +78,7 @@ namespace IslandRewardModel {
             // and the scores string is empty, so its Substring throws.
             SetValue(BestName, names.Substring(0, names.Length - 1));
             SetValue(BestScore, scores.Substring(0, scores.Length - 1));
-            StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Stats;
+            StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Skins;
             // The shown count is capped at 3 even if Stat12 is higher, e.g. 5 shows "3/3".
             int count = Math.Min(3, stats.Stat12);
             SetValue(RewardCountText, string.Concat(new object[] { ColorPalette.YellowColor, count, "/", 3 }));
@@ -92,7 +92,7 @@ namespace IslandRewardModel {
         /// Stat13 is that tier plus one, so 0 means none held.
         /// </summary>
         private int GetCurrentScore(int island, int score) {
-            StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Stats;
+            StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Skins;
             if (island + 1 != stats.Stat13) {
                 return score;
             }
@@ -104,7 +104,7 @@ namespace IslandRewardModel {
         /// pairs, each included only when its id is above zero.
         /// </summary>
         public void BuildRewards(int island) {
-            StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Stats;
+            StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Skins;
             rewards.Clear();
             switch (island) {
                 case 0: {

@@ -105,7 +105,7 @@ namespace App.Dungeons
 			this.dungeonItems = new ObservableList<TextView>();
 			// The ticket count is mirrored into the check box: exactly 1 means checked, any other
 			// value, including 0 or 2, means unchecked.
-			this.CheckedState = GameGlobals.GetInstance().GetLocalPlayerState().Sweep.GetTicketCount();
+			this.CheckedState = GameGlobals.GetInstance().GetLocalPlayerState().Notices.GetTicketCount();
 			if (this.CheckedState == 1)
 			{
 				this.SetValue(DungeonSweepViewModel.IsCheckedProperty, true);
@@ -146,22 +146,22 @@ namespace App.Dungeons
 				this.SetValue(DungeonSweepViewModel.UnlockAltVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 				this.SetValue(DungeonSweepViewModel.LockVisibilityProperty, App2.GuiCore.Visibility.Visible);
 				// The remaining battle count is used directly as seconds for the countdown.
-				this.RemainingTime = GameGlobals.GetInstance().GetLocalPlayerState().Sweep.GetRemainingBattles();
+				this.RemainingTime = GameGlobals.GetInstance().GetLocalPlayerState().Notices.GetRemainingBattles();
 				this.ShowSweepPanel();
 				// A max-sweep value of 1 means the sweep ends at once. The request is sent, the
 				// countdown is reset and the buttons are unlocked without a timer. MaxSweeps is
 				// cleared last so a repeated event does not end the sweep twice.
-				if (GameGlobals.GetInstance().GetLocalPlayerState().Sweep.GetMaxSweeps() == 1)
+				if (GameGlobals.GetInstance().GetLocalPlayerState().Notices.GetMaxSweeps() == 1)
 				{
 					RequestSender.GetInstance().SendNoArgRequestAB();
 					this.ResetCountdown();
 					this.SweepCompleted = true;
-					GameGlobals.GetInstance().GetLocalPlayerState().Sweep.IsBattle = false;
+					GameGlobals.GetInstance().GetLocalPlayerState().Notices.IsBattle = false;
 					this.SetValue(DungeonSweepViewModel.UnlockVisibilityProperty, App2.GuiCore.Visibility.Visible);
 					this.SetValue(DungeonSweepViewModel.UnlockAltVisibilityProperty, App2.GuiCore.Visibility.Visible);
 					this.SetValue(DungeonSweepViewModel.LockVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 					this.SetValue(DungeonSweepViewModel.ButtonEnabledProperty, true);
-					GameGlobals.GetInstance().GetLocalPlayerState().Sweep.MaxSweeps = 0;
+					GameGlobals.GetInstance().GetLocalPlayerState().Notices.MaxSweeps = 0;
 				}
 				else if (!this.isCounting)
 				{
@@ -197,7 +197,7 @@ namespace App.Dungeons
 			// buttons and swaps the clock for a localized status text.
 			if (this.RemainingTime <= 0f)
 			{
-				GameGlobals.GetInstance().GetLocalPlayerState().Sweep.IsBattle = false;
+				GameGlobals.GetInstance().GetLocalPlayerState().Notices.IsBattle = false;
 				this.SetButtonsEnabled(false);
 				this.SetValue(DungeonSweepViewModel.TimeTextProperty, GameGlobals.GetInstance().GetCurrentUserData().Localize("fubensaodang-tanxianzhong"));
 			}
@@ -234,7 +234,7 @@ namespace App.Dungeons
 		private void RefreshDungeonItems()
 		{
 			this.dungeonItems.Clear();
-			List<string> list = GameGlobals.GetInstance().GetLocalPlayerState().Sweep.GetDungeonNames(DungeonSweepViewModel.Difficulty == DungeonSweepViewModel.DungeonType.Normal, DungeonSweepViewModel.DungeonId);
+			List<string> list = GameGlobals.GetInstance().GetLocalPlayerState().Notices.GetDungeonNames(DungeonSweepViewModel.Difficulty == DungeonSweepViewModel.DungeonType.Normal, DungeonSweepViewModel.DungeonId);
 			for (int i = 0; i < list.Count; i++)
 			{
 				this.dungeonItems.Add(new TextView(list[i]));
@@ -337,7 +337,7 @@ namespace App.Dungeons
 		public void RefreshRecords()
 		{
 			this.sweepRecords.Clear();
-			List<DungeonSweep.SweepGroup> list = GameGlobals.GetInstance().GetLocalPlayerState().Sweep.BuildSweepGroups();
+			List<DungeonSweep.SweepGroup> list = GameGlobals.GetInstance().GetLocalPlayerState().Notices.BuildSweepGroups();
 			for (int i = 0; i < list.Count; i++)
 			{
 				this.sweepRecords.Add(new SweepRecordItem(list[i].GroupId, list[i].RewardText));
@@ -366,13 +366,13 @@ namespace App.Dungeons
 			{
 				this.RefreshDungeonItems();
 			}
-			if (GameGlobals.GetInstance().GetLocalPlayerState().Sweep.IsBattle)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Notices.IsBattle)
 			{
-				if (GameGlobals.GetInstance().GetLocalPlayerState().Sweep.GetMaxSweeps() == 1)
+				if (GameGlobals.GetInstance().GetLocalPlayerState().Notices.GetMaxSweeps() == 1)
 				{
 					RequestSender.GetInstance().SendNoArgRequestAB();
 				}
-				this.RemainingTime = GameGlobals.GetInstance().GetLocalPlayerState().Sweep.GetRemainingBattles();
+				this.RemainingTime = GameGlobals.GetInstance().GetLocalPlayerState().Notices.GetRemainingBattles();
 				this.RefreshRecords();
 				this.ShowSweepPanel();
 				int level = GameGlobals.GetInstance().GetLocalPlayerState().VipInfo.Lv;
@@ -443,7 +443,7 @@ namespace App.Dungeons
 		{
 			// Instant clears left = VIP quick-sweep count minus the selected index. For example, 5
 			// − 2 = 3.
-			this.RemainingCount = GameGlobals.GetInstance().GetDataManager().GetVipTable().GetItem(GameGlobals.GetInstance().GetLocalPlayerState().VipInfo.Lv).Config.GetQuickSweepCount() - GameGlobals.GetInstance().GetLocalPlayerState().Sweep.GetSelectedIndex();
+			this.RemainingCount = GameGlobals.GetInstance().GetDataManager().GetVipTable().GetItem(GameGlobals.GetInstance().GetLocalPlayerState().VipInfo.Lv).Config.GetQuickSweepCount() - GameGlobals.GetInstance().GetLocalPlayerState().Notices.GetSelectedIndex();
 			string str;
 			// Above VIP 4 the label shows "∞", but RemainingCount still decides which text is
 			// used.

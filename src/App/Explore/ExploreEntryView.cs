@@ -51,14 +51,14 @@ namespace App.Explore
                     200000
                 }), MessageBox2.ButtonType.OKCancel, delegate
                 {
-                    if (GameGlobals.GetInstance().GetLocalPlayerState().Wallet[x.Game.WalletType.MONEY] < 200000)
+                    if (GameGlobals.GetInstance().GetLocalPlayerState().Wallets[x.Game.WalletType.MONEY] < 200000)
                     {
                         // Shows how much is missing: with 150000 money the shortfall is 50000. The
                         // request is not sent in this case.
                         GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(this.localizer.LocalizeFormat("mijing-yuanbaohaicha", new object[]
                         {
                             "rmb",
-                            200000 - GameGlobals.GetInstance().GetLocalPlayerState().Wallet[x.Game.WalletType.MONEY]
+                            200000 - GameGlobals.GetInstance().GetLocalPlayerState().Wallets[x.Game.WalletType.MONEY]
                         }), MessageBox2.ButtonType.OK, null, null, null);
                     }
                     else
@@ -86,12 +86,12 @@ namespace App.Explore
                     200000
                 }), MessageBox2.ButtonType.OKCancel, delegate
                 {
-                    if (GameGlobals.GetInstance().GetLocalPlayerState().Wallet[x.Game.WalletType.MONEY] < 200000)
+                    if (GameGlobals.GetInstance().GetLocalPlayerState().Wallets[x.Game.WalletType.MONEY] < 200000)
                     {
                         GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(this.localizer.LocalizeFormat("mijing-yuanbaohaicha", new object[]
                         {
                             "rmb",
-                            200000 - GameGlobals.GetInstance().GetLocalPlayerState().Wallet[x.Game.WalletType.MONEY]
+                            200000 - GameGlobals.GetInstance().GetLocalPlayerState().Wallets[x.Game.WalletType.MONEY]
                         }), MessageBox2.ButtonType.OK, delegate { }, null, null);
                     }
                     else
@@ -119,12 +119,12 @@ namespace App.Explore
                   200000
                }), MessageBox2.ButtonType.OKCancel, delegate
                {
-                   if (GameGlobals.GetInstance().GetLocalPlayerState().Wallet[x.Game.WalletType.MONEY] < 200000)
+                   if (GameGlobals.GetInstance().GetLocalPlayerState().Wallets[x.Game.WalletType.MONEY] < 200000)
                    {
                        GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(this.localizer.LocalizeFormat("mijing-yuanbaohaicha", new object[]
                        {
                             "rmb",
-                            200000 - GameGlobals.GetInstance().GetLocalPlayerState().Wallet[x.Game.WalletType.MONEY]
+                            200000 - GameGlobals.GetInstance().GetLocalPlayerState().Wallets[x.Game.WalletType.MONEY]
                        }), MessageBox2.ButtonType.OK, delegate { }, null, null);
                    }
                    else
