@@ -146,7 +146,7 @@ namespace ArmyShopModel
                     this.geb(ArmyShopViewModel.Goods, itemTable.GetItem(this.SelectedItemId).urv.des);
                     this.geb(ArmyShopViewModel.GoodsIcon, itemTable.GetItem(this.SelectedItemId).urv.icon);
                     this.geb(ArmyShopViewModel.GoodsName, ColorPalette.GetLevelColor(itemTable.GetItem(this.SelectedItemId).urv.aggr()) + itemTable.GetItem(this.SelectedItemId).urv.name);
-                    this.geb(ArmyShopViewModel.GoodsNum, GameGlobals.abht().GetCurrentUserData().Translate("beibao-duidieshuliang", false) + "  " + itemTable.GetItem(this.SelectedItemId).urv.aggd());
+                    this.geb(ArmyShopViewModel.GoodsNum, GameGlobals.abht().GetCurrentUserData().Translate("beibao-duidieshuliang", false) + "  " + itemTable.GetItem(this.SelectedItemId).urv.GetStat5());
                     this.geb(ArmyShopViewModel.GoodsMoney, GameGlobals.abht().GetCurrentUserData().Translate("beibao-chushoujiage", false) + "  " + item.item.honor);
                     this.geb(ArmyShopViewModel.Quality, itemTable.GetItem(this.SelectedItemId).urv.aggr());
                     this.geb(ArmyShopViewModel.Goodsrongyu, "rongyu");

@@ -189,7 +189,7 @@ namespace BattleSkillAttack
                 var oneFlash = data.m_selfFlash[i];
                 if (IsInWindow(oneFlash.m_time))
                 {
-                    accd.GetContext().zor().GetStateMachine().zpo(oneFlash.m_color, 0.1f);
+                    accd.GetContext().Owner.GetStateMachine().zpo(oneFlash.m_color, 0.1f);
                 }
             }
         }
@@ -247,7 +247,7 @@ namespace BattleSkillAttack
                         }
                     }
                     proj.target.GetBattleData().Unit.aadd++;
-                    NotifySkillHit(proj.projectileInfo.m_hitWeight, accd.GetContext().zor(), proj.target);
+                    NotifySkillHit(proj.projectileInfo.m_hitWeight, accd.GetContext().Owner, proj.target);
                     //effect
                     if (proj.target != null)
                     {
@@ -311,7 +311,7 @@ namespace BattleSkillAttack
         
         IEnumerator DealHit(x.Game.SkillPhaseData_Attack skillAttackData, int targetIndex, int hitIndex)
         {
-            var myself = accd.GetContext().zor();
+            var myself = accd.GetContext().Owner;
 
             //effect
             PlayHitSingleEffect(skillAttackData.m_hitSingleEffect, accd.GetTargets()[targetIndex]);
@@ -332,7 +332,7 @@ namespace BattleSkillAttack
 
         IEnumerator DelayAttack(x.Game.SkillPhaseData_Attack skillAttackData)
         {
-            var myself = accd.GetContext().zor();
+            var myself = accd.GetContext().Owner;
             var attackerAnimEffectLet = myself.GetAnimation();
             if (skillAttackData.m_isAnimAgain && skillAttackData.m_attackIntervalTime > 0.0f && skillAttackData.m_targetType != x.Game.AttackTargetType.All)
             {
@@ -349,7 +349,7 @@ namespace BattleSkillAttack
             CacheSpeeds();
             ApplySpeedScales();
 
-            var myself = accd.GetContext().zor();
+            var myself = accd.GetContext().Owner;
 
             var attackerAnimEffectLet = myself.GetAnimation();
             float attackIntervalTime = skillAttackData.m_attackIntervalTime;
@@ -364,7 +364,7 @@ namespace BattleSkillAttack
             attackerAnimEffectLet.PlaySkill(skillAttackData.m_skillAnimId, new App.Animation.ActorAnimator.SkillCallback(OnSkillAnimEnd));
 
             global::App.VectorTweening.EaseTween actorMove = null;
-            var actor = accd.GetContext().zor();
+            var actor = accd.GetContext().Owner;
             if (skillAttackData.m_animMoveToTarget)
             {
                 var target = accd.GetTargets()[0];
@@ -582,7 +582,7 @@ namespace BattleSkillAttack
 
         public Vector3 CalcTargetCenter(x.Game.SkillPhaseData_Attack attackData, Actor.ActorController[] targets)
         {
-            Actor.ActorController caster = accd.GetContext().zor();
+            Actor.ActorController caster = accd.GetContext().Owner;
             Quaternion rotation;
             switch (attackData.m_targetType)
             {

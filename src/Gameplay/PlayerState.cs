@@ -962,7 +962,7 @@ public class PlayerState
 				if (num != 0)
 				{
 					int num2 = App.GameGlobals.GetInstance().GetDataManager().GetItemTable()
-						.GetItem(num).Value.GetTemplateId();
+						.GetItem(num).Value.GetStat13();
 					App.Equipment.Templates.EquipmentTemplate template = App.GameGlobals.GetInstance().GetDataManager().GetSuitTable()
 						.GetItem(num2).Value;
 					return template;
@@ -2268,10 +2268,10 @@ public class PlayerState
 							else
 							{
 								App.Tables.Suits.SuitTable suitTable = App.GameGlobals.GetInstance().GetDataManager().GetSuitTable();
-								int templateId = itemTable.GetItem(num2).Value.GetTemplateId();
+								int templateId = itemTable.GetItem(num2).Value.GetStat13();
 								GameDefinitions.GameConstants2.WeaponType weaponType = suitTable.GetItem(templateId).Value.GetWeaponType();
 								int num6 = itemTable.GetItem(id).Value.GetResultItemId();
-								int num7 = itemTable.GetItem(num6).Value.GetTemplateId();
+								int num7 = itemTable.GetItem(num6).Value.GetStat13();
 								GameDefinitions.GameConstants2.WeaponType weaponType2 = suitTable.GetItem(num7).Value.GetWeaponType();
 								// A cross-recipe upgrade needs the source and result templates to
 								// share a weapon type, the player to meet the next suit level, and
@@ -2305,7 +2305,7 @@ public class PlayerState
 		// fails.
 		int result = 999;
 		App.Tables.Lookup.LocalizedLookupTable itemTable = App.GameGlobals.GetInstance().GetDataManager().GetItemTable();
-		int num = itemTable.GetItem(a).Value.GetTemplateId();
+		int num = itemTable.GetItem(a).Value.GetStat13();
 		App.Tables.Suits.SuitTable suitTable = App.GameGlobals.GetInstance().GetDataManager().GetSuitTable();
 		App.Equipment.Templates.EquipmentTemplate template = suitTable.GetItem(num).Value;
 		int num2 = template.GetStat1();
@@ -2321,7 +2321,7 @@ public class PlayerState
 	private bool CanReachNextSuitLevel(int a)
 	{
 		App.Tables.Lookup.LocalizedLookupTable itemTable = App.GameGlobals.GetInstance().GetDataManager().GetItemTable();
-		int num = itemTable.GetItem(a).Value.GetTemplateId();
+		int num = itemTable.GetItem(a).Value.GetStat13();
 		App.Tables.Suits.SuitTable suitTable = App.GameGlobals.GetInstance().GetDataManager().GetSuitTable();
 		App.Equipment.Templates.EquipmentTemplate template = suitTable.GetItem(num).Value;
 		int num2 = 999;
@@ -2339,7 +2339,7 @@ public class PlayerState
 		}
 		while(num3 <= 144284)
 		{
-			int num4 = itemTable.GetItem(num3).Value.GetTemplateId();
+			int num4 = itemTable.GetItem(num3).Value.GetStat13();
 			App.Equipment.Templates.EquipmentTemplate template2 = suitTable.GetItem(num4).Value;
 			if (itemTable.GetItem(num3).Value.Level > itemTable.GetItem(a).Value.Level
 				&& template2.GetWeaponType() == template.GetWeaponType())

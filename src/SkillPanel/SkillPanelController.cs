@@ -491,9 +491,9 @@ namespace SkillPanel
 			foreach (KeyValuePair<int, ItemSlot2> vyk in GameGlobals.abht().GetLocalPlayerState().vyk)
 			{
 				ItemSlot2 value = vyk.Value;
-				if (value.itemRef.Value.aggb() == GameDefinitions.GameConstants2.ItemType.IT_SkillBook)
+				if (value.itemRef.Value.GetKind() == GameDefinitions.GameConstants2.ItemType.IT_SkillBook)
 				{
-					RewardEntry item = new RewardEntry(value.itemRef.Value.aghv(), 0, 1, 1);
+					RewardEntry item = new RewardEntry(value.itemRef.Value.GetStat27(), 0, 1, 1);
 					SkillItemViewModel book = new SkillItemViewModel(item, SkillPanel2.TabType.UnActivity);
 					book.itemIndex = value.itemId;
 					book.stackCount = value.count;

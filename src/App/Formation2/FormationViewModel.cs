@@ -73,7 +73,7 @@ namespace App.Formation2 {
         {
             // Throws if the event is not a TaskRecord, because the as-cast result is dereferenced
             // directly.
-            this.catalog = ((object)a as global::Models.Task.TaskRecord).abfd;
+            this.catalog = ((object)a as global::Models.Task.TaskRecord).Catalog;
             // The main player always comes first in the list, under MinRoleId, ahead of the owned
             // partners.
             App.Partners2.PartnerItemViewModel b = new App.Partners2.PartnerItemViewModel(GameConstants.GameConstants2.MinRoleId, this.subscriptions, this.catalog);

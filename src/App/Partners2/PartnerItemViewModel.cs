@@ -134,7 +134,7 @@ namespace App.Partners2 {
         /// </summary>
         private void OnCombatInfo (ArmyEvents.ArmyEvent a)
         {
-            App.Catalogs.Catalog3 b = ((object)a as global::Models.Task.TaskRecord).abfd;
+            App.Catalogs.Catalog3 b = ((object)a as global::Models.Task.TaskRecord).Catalog;
             App.Ranges2.Range2 c = b.GetProducts().Find (new System.Predicate<App.Ranges2.Range2>(this.IsOwnCombatRange));
             if (c != null) {
                 this.geb (PartnerItemViewModel.Fight, App.GameGlobals.abht().GetCurrentUserData().Localize ("fightingcapacity") + " : " + c.End());

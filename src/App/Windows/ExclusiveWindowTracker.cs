@@ -29,7 +29,7 @@ namespace App.Windows
 			// The cast is unchecked, so a window-open message of any other type gives null and the
 			// next line throws.
 			var roundmsg = msg as global::Models.Skill.SkillRecord ;
-			global::Ui.BaseWindow dmsF = roundmsg.aber;
+			global::Ui.BaseWindow dmsF = roundmsg.Window;
 			if (dmsF.IsExclusive)
 			{
 				// A type already on the stack keeps its old position, so reopening a window does

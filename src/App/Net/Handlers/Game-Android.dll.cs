@@ -108,7 +108,7 @@ namespace App.Net.Handlers {
 		public void HandleDungeonInfo(App.Progress2.Progress3 message) {
 			App.GameGlobals.abht().Dungeon.rwm(message);
 			global::Models.Formation.FormationRecord record = new global::Models.Formation.FormationRecord();
-			record.abfy = message;
+			record.Progress = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.aays, record);
 		}
 		public void HandleSlotUpdate(global::Messages.Gallery.Gallery2 message) {
@@ -130,7 +130,7 @@ namespace App.Net.Handlers {
 		}
 		public void HandleQuestList(App.Messages.Shapes.ShapeInfo message) {
 			global::Models.Pet.PetRecord record = new global::Models.Pet.PetRecord();
-			record.abga = message;
+			record.Shape = message;
 			if (message.GetStyle().apqd() == 0) {
 				Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("quetion.count: ").Append(message.GetStyle().apqh().item.Count).ToString());
 			}
@@ -849,7 +849,7 @@ namespace App.Net.Handlers {
 			}
 			ItemWrappers.ItemRef<GameData.FunctionUnlock.FunctionUnlockInfo> unlockInfo = App.GameGlobals.abht().GetDataManager().vjo().GetItem(unlock);
 			global::Models.Cost.CostRecord unlockEvent = new global::Models.Cost.CostRecord();
-			unlockEvent.abep = unlock;
+			unlockEvent.Cost = unlock;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.UnlockAllUpdate, unlockEvent);
 			// The unlock flag is set after the all-update broadcast. Order 1 opens the unlock
 			// popup; anything else only broadcasts UnlockUpdate.
@@ -858,7 +858,7 @@ namespace App.Net.Handlers {
 				App.GameGlobals.abht().GetGuiManager().OpenFunctionToUnlock(unlock);
 			} else {
 				global::Models.Cost.CostRecord update = new global::Models.Cost.CostRecord();
-				update.abep = unlock;
+				update.Cost = unlock;
 				App.Events.EventBus.Broadcast(global::Messages.MessageKeys.UnlockUpdate, update);
 			}
 		}
@@ -946,7 +946,7 @@ namespace App.Net.Handlers {
 				}
 			}
 			global::Models.Ids.IdsRecord record = new global::Models.Ids.IdsRecord();
-			record.abet = ids;
+			record.Ids = ids;
 			App.GameGlobals.abht().GetLocalPlayerState().Reservation.RefreshCounts(record);
 			App.GameGlobals.abht().GetLocalPlayerState().Signin.jkw();
 			App.Events.EventBus.Broadcast("activity:info", record);
@@ -993,7 +993,7 @@ namespace App.Net.Handlers {
 			// Sequence qem is a full snapshot: no change, get or chat events are raised for it.
 			if (message.GetSequence() != GameConstants.GameConstants2.qem && message.GetEntries().Count > 0) {
 				global::Models.Units.UnitsRecord changed = new global::Models.Units.UnitsRecord();
-				changed.abge = message.GetEntries();
+				changed.Talismans = message.GetEntries();
 				App.Events.EventBus.Broadcast("talisman:change", changed);
 			}
 			System.Collections.Generic.List<App.ItemRecords.ItemRecord> previous = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi();
@@ -1364,7 +1364,7 @@ namespace App.Net.Handlers {
 		}
 		public void HandleDungeonRank(App.Catalogs.Catalog3 message) {
 			global::Models.Task.TaskRecord record = new global::Models.Task.TaskRecord();
-			record.abfd = message;
+			record.Catalog = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.CombatInfo, record);
 		}
 		public void HandleActivityStatus(App.Recipes.RecipeBook message) {
@@ -1405,11 +1405,11 @@ namespace App.Net.Handlers {
 			UnityEngine.Debug.Log(new System.Text.StringBuilder().Append("pvestart: ").Append(message.GetAmount()).ToString());
 			global::Models.Battle.BattleEntryRecord entry = new global::Models.Battle.BattleEntryRecord();
 			entry.Battle = message.GetPayload();
-			entry.abfl = x.Game.BattleType.Normal;
+			entry.BattleType = x.Game.BattleType.Normal;
 			// Amount 6 marks a rush battle. Any other amount is a normal battle.
 			if (message.GetAmount() == 6) {
-				entry.abfl = x.Game.BattleType.Rush;
-				App.GameGlobals.abht().GetUiManager().vok("RushBattleType", entry.abfl);
+				entry.BattleType = x.Game.BattleType.Rush;
+				App.GameGlobals.abht().GetUiManager().vok("RushBattleType", entry.BattleType);
 			}
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattlePveStart, entry);
 		}
