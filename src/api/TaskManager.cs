@@ -60,7 +60,6 @@ namespace api
 
         public static TaskManager Instance()
         {
-            // Callers call Instance() as a method.
             {
                 // Falls back to the UI bootstrap's manager whenever the game globals are not set
                 // up.
@@ -130,17 +129,6 @@ namespace api
             startTasks.Add(info);
         }
 
-        // Callers name StartCoroutine aclw and StopTask aclx (their obfuscated names).
-        public TaskHandle aclw(System.Collections.IEnumerator task, uint flags = 0)
-        {
-            return StartCoroutine(task, flags);
-        }
-
-        public void aclx(TaskHandle task, object reason)
-        {
-            StopTask(task, reason);
-        }
-
         public TaskHandle StartCoroutine(System.Collections.IEnumerator task, uint flags = 0)
         {
             if ((flags & (uint)Flags.TickPassMask) == 0)
@@ -150,6 +138,8 @@ namespace api
             startTasks.Add(info);
             return runable;
         }
+
+        public TaskHandle aclw(System.Collections.IEnumerator task, uint flags = 0) { return StartCoroutine(task, flags); }
 
         /// <summary>
         /// Removes the task from whichever list holds it and calls Stop, but not Finish or Dispose;
@@ -177,6 +167,8 @@ namespace api
                 }
             }
         }
+
+        public void aclx(TaskHandle task, object reason) { StopTask(task, reason); }
 
         //tri表示task running info
         private void RunTick(Passes type)

@@ -57,7 +57,7 @@ namespace App.ActorAi {
 			base.Attach (actor);
 			// No talk bubbles in replay mode, so m_task stays null there.
 			if (!GameGlobals.GetInstance ().GetGameFlow ().IsReplayMode ()) {
-				m_task = GameGlobals.GetInstance ().TaskManager.AddTask (TalkBubbleLoop (), 2u);
+				m_task = GameGlobals.GetInstance ().TaskManager.StartCoroutine (TalkBubbleLoop (), 2u);
 			}
 			// Start pose is captured here and restored by Reset.
 			m_oriPos = actor.GetPosition ();
@@ -146,7 +146,7 @@ namespace App.ActorAi {
 				{
 					DebugLog.LogInfo("trigger battle: " + battleid);
 					GameGlobals.GetInstance().GetUiManager().SetValue("dungeon:battling", "dungeon:battling");
-					RequestSender.GetInstance().SendTripleIdRequest(GameGlobals.GetInstance().GetNetManager().GetSceneId(), GameGlobals.GetInstance().GetGameFlow().GetChannelId(), battleid);
+					RequestSender.GetInstance().SendTripleIdRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), GameGlobals.GetInstance().GetGameFlow().GetChannelId(), battleid);
 					GameGlobals.GetInstance().GetBattleManager().StageId = battleid;
 					// Tells every AI which battle started, so the matching one shows its fighting
 					// effect.

@@ -9,6 +9,18 @@ namespace Game.Stores.Stats
     /// </summary>
     public class StatSetStore : DataTable<Requirement>
     {
+        // This method under the name its callers use.
+        public List<Requirement> GetChallenges()
+        {
+            return GetItems();
+        }
+
+        // This method under the short name its callers use.
+        public List<Requirement> uzt()
+        {
+            return GetItems();
+        }
+
         private List<Requirement> item;
         public override void OnInit(List<Requirement> items)
         {
