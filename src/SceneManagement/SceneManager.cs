@@ -149,12 +149,6 @@ namespace SceneManagement
 		}
 
 
-		// Callers name GetCurrentSceneId acao, IsDungeonScene acaq and IsInTutorialScene acau
-		// (their obfuscated names, given in declaration order).
-		public int acao() { return GetCurrentSceneId(); }
-		public bool acaq() { return IsDungeonScene(); }
-		public bool acau() { return IsInTutorialScene(); }
-
 		public int GetCurrentSceneId()
 		{
 			return m_nextSceneId;

@@ -107,18 +107,6 @@ namespace App.Battle4
             get { return m_tickCount; }
         }
 
-        // Callers read the server time in seconds (ElapsedSeconds) through GetServerTime().
-        public int GetServerTime()
-        {
-            return ElapsedSeconds;
-        }
-
-        // Callers read ElapsedSeconds through abko() (its obfuscated getter name).
-        public int abko()
-        {
-            return ElapsedSeconds;
-        }
-
         public int StartTime
         {
             get { return m_lastMSTime; }
