@@ -58,7 +58,7 @@ namespace ArmyBattleView
 				string path = string.Format("Army_Battle_{4}_{0}_{1}_{2}_{3}", team.Record.GetHeader().GetVersion(), team.Record.GetHeader().GetFlags(), team.Record.GetKind(), (i + 1), System.DateTime.ParseExact(team.Record.data.Substring(0, 10), "yyyy-MM-dd", null).ToString("yyyy_MM_dd"));
 				key.Add(path);
 			}
-			var id = GameGlobals.GetInstance().GetLocalLogic().LoadArmyRecord(key, team.Record.GetHeader());
+			var id = GameGlobals.GetInstance().GetLocalLogic().LoadArmyRecords(key, team.Record.GetHeader());
 			GameGlobals.GetInstance().TaskManager.StartTask(WaitForReplay(id), 0u);
 			Release();
 		}

@@ -220,7 +220,7 @@ namespace RushActivity
 				if (GameGlobals.abht().Rush.IsReady)
 				{
 					GameGlobals.abht().Rush.IsReady = false;
-					if (GameGlobals.abht().Rush.PlayerGold != 0)
+					if (GameGlobals.abht().Rush.lmm != 0)
 					{
 						SkillInfo skill = GameGlobals.abht().GetDataManager().vht().vaa(GameGlobals.abht().Rush.PlayerGold);
 						if (skill != null)
@@ -250,7 +250,7 @@ namespace RushActivity
 		/// </summary>
 		public void RefreshStagePanel()
 		{
-			List<CombatStats> list = GameGlobals.abht().GetDataManager().vhv().vag(GameGlobals.abht().Rush.PlayerGold, GameGlobals.abht().Rush.PlayerDiamond);
+			List<CombatStats> list = GameGlobals.abht().GetDataManager().vhv().vag(GameGlobals.abht().Rush.lmm, GameGlobals.abht().Rush.PlayerDiamond);
 			// stageNums mixes StageNumViewModel headers with LabelViewModel drop rows;
 			// RushBattleTitleSelector picks the row template by that type.
 			this.stageNums.Clear();
@@ -344,7 +344,7 @@ namespace RushActivity
 		/// </summary>
 		public void RefreshStageRewards()
 		{
-			int lmm = GameGlobals.abht().Rush.PlayerGold;
+			int lmm = GameGlobals.abht().Rush.lmm;
 			int lmn = GameGlobals.abht().Rush.PlayerDiamond;
 			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
 			List<PlayerProfile2> list = GameGlobals.abht().GetDataManager().vhu().vad(lmm);

@@ -169,13 +169,13 @@ namespace Activity.Unlocks
 		/// </summary>
 		public bool CanEnterToday(int activityId)
 		{
-			return this.CanEnter(activityId, GameGlobals.abht().GetLocalLogic().RecordLength, GameGlobals.abht().GetLocalLogic().RecordIndex);
+			return this.CanEnter(activityId, GameGlobals.abht().GetLocalLogic().RecordLength, GameGlobals.abht().GetLocalLogic().abkr());
 		}
 
 		public bool IsAvailableToday(int activityId)
 		{
 			int nowDay = GameGlobals.abht().GetLocalLogic().RecordLength;
-			int nowTime = GameGlobals.abht().GetLocalLogic().RecordIndex;
+			int nowTime = GameGlobals.abht().GetLocalLogic().abkr();
 			return this.IsOpenAt(activityId, nowDay, nowTime);
 		}
 

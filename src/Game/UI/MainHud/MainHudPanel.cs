@@ -1744,7 +1744,7 @@ namespace Game.UI.MainHud
 			// dungeon where rvz() is true or in the acaq() state.
 			if (GameGlobals.GetMainPlayer().ztb().Defence < 10)
 			{
-				if (GameGlobals.abht().GetGameFlow().IsWorldScene() && GameGlobals.abht().Dungeon.rvz())
+				if (GameGlobals.abht().GetGameFlow().IsWorldScene() && GameGlobals.abht().Dungeon.HasActiveBattles())
 				{
 					ShowQuestArrow(mainUi.GameObject.transform);
 				}
