@@ -40,10 +40,9 @@ namespace PlayerModel
         public int EnergyLimit;
         public string Title;
         public bool CanClaim;
-        // Other callers name the fields by what they hold in the rush activity: the current
-        // stage (PlayerGold), the highest cleared level (PlayerLevel), the status code (ClaimCount:
-        // 0, -1, -2 or -3) and the revives used (PlayerVip).
-        public int CurrentStage { get { return PlayerGold; } set { PlayerGold = value; } }
+        // Other callers name the fields by what they hold in the rush activity: the highest
+        // cleared level (PlayerLevel), the status code (ClaimCount: 0, -1, -2 or -3) and the
+        // revives used (PlayerVip).
         public int CurrentLevel { get { return PlayerLevel; } set { PlayerLevel = value; } }
         public int Status { get { return ClaimCount; } set { ClaimCount = value; } }
         public int ReviveCount { get { return PlayerVip; } set { PlayerVip = value; } }
