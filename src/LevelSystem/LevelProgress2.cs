@@ -21,6 +21,12 @@ public class LevelProgress2: bc.ModelBase {
 		get { return _Lv; }
 	}
 	
+	// Callers read the level as Lv as well.
+	public int Lv
+	{
+		get { return _Lv; }
+	}
+	
 	public int Exp
 	{
 		get { return _Exp; }

@@ -348,7 +348,7 @@ namespace MountUi2
 
 		private void UpdateUnlockAuto()
 		{
-			if (GameGlobals.abht().GetLocalPlayerState().Progress.wsa())
+			if (GameGlobals.abht().GetLocalPlayerState().Progress.IsFourthFlagSet())
 			{
 				this.geb(MountViewModel.UnlockAuto, Visibility.Visible);
 			}

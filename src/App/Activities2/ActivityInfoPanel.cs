@@ -59,7 +59,7 @@ namespace App.Activities2
 		{
 			// Level threshold for pack 6019; at or above it the count text switches to
 			// "baishen-cishu1", and that choice is reused for all three packs.
-			int num = GameGlobals.abht().GetLocalPlayerState().vzy.wso(6019);
+			int num = GameGlobals.abht().GetLocalPlayerState().vzy.GetMaxThreshold(6019);
 			TextLocalizer localizer = GameGlobals.abht().GetDataManager().vje();
 			string text = "baishen-cishu";
 			int baseValue = GameGlobals.GetMainPlayer().GetActorInfo().zxp;
@@ -193,7 +193,7 @@ namespace App.Activities2
 			int lv = GameGlobals.abht().GetLocalPlayerState().vzy.Lv;
 			int result = 0;
 			List<ItemRef<RankedEntry>> list = store.GetItemsById(a);
-			int num = GameGlobals.abht().GetLocalPlayerState().vzy.wsn(a);
+			int num = GameGlobals.abht().GetLocalPlayerState().vzy.GetValueForCurrentLevel(a);
 			int i = 0;
 			while (i < list.Count)
 			{
@@ -216,7 +216,7 @@ namespace App.Activities2
 			int lv = GameGlobals.abht().GetLocalPlayerState().vzy.Lv;
 			int level = lv;
 			List<ItemRef<RankedEntry>> list = store.GetItemsById(a);
-			int num = GameGlobals.abht().GetLocalPlayerState().vzy.wsn(a);
+			int num = GameGlobals.abht().GetLocalPlayerState().vzy.GetValueForCurrentLevel(a);
 			int i = 0;
 			while (i < list.Count)
 			{

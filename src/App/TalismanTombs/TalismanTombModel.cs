@@ -215,7 +215,7 @@ namespace App.TalismanTombs
 
         void UpdateUnLockAuto()
         {
-            if (GameGlobals.abht().GetLocalPlayerState().vzy.wrx())
+            if (GameGlobals.abht().GetLocalPlayerState().vzy.IsFirstFlagSet())
             {
                 this.geb(UnlockAutoProperty, GuiCore.Visibility.Visible);
             }

@@ -72,9 +72,9 @@ namespace Npc.Shop
             refreshSubscription.Handler = OnShopInfo;
             // Refresh controls are shown only when the player's state allows them, and they stay
             // lit only while the refreshes used are below the limit.
-            if (GameGlobals.abht().GetLocalPlayerState().vzy.wrz())
+            if (GameGlobals.abht().GetLocalPlayerState().vzy.HasPositiveCount())
             {
-                int limit = GameGlobals.abht().GetLocalPlayerState().vzy.wsl();
+                int limit = GameGlobals.abht().GetLocalPlayerState().vzy.GetCountValue();
                 geb(ShowRefresh, GuiCore.Visibility.Visible);
                 geb(ShowCount, GuiCore.Visibility.Visible);
                 if (GameGlobals.abht().GetLocalPlayerState().LoadStage < limit)
@@ -160,7 +160,7 @@ namespace Npc.Shop
             if (materials.Count > 0)
             {
                 string consume = localizer.LocalizeFormat("shangdian-lijishuaxin", new object[] { "Num", ColorPalette.GreenColor + RefreshCost + ColorPalette.DefaultColor });
-                int limit = GameGlobals.abht().GetLocalPlayerState().vzy.wsl();
+                int limit = GameGlobals.abht().GetLocalPlayerState().vzy.GetCountValue();
                 int remaining = limit - GameGlobals.abht().GetLocalPlayerState().LoadStage;
                 string color = ColorPalette.GreenColor;
                 // The count turns red only at exactly zero refreshes left.

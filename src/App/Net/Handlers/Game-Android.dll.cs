@@ -719,7 +719,7 @@ namespace App.Net.Handlers {
 			// Capacity 1 resets bag capacity and current stamina to their base values before the
 			// per-type loop below adds offsets on top.
 			if (message.GetCapacity() == 1) {
-				state.BagCapacity = App.GameGlobals.abht().GetLocalPlayerState().Progress.wsm();
+				state.BagCapacity = App.GameGlobals.abht().GetLocalPlayerState().Progress.GetTotalValue();
 				state.StaminaCurrent = GameConstants.GameConstants2.qdp;
 				for (int i = 0; i < message.GetBins().Count; i++) {
 					if (message.GetBins()[i].type == 3) {
@@ -732,7 +732,7 @@ namespace App.Net.Handlers {
 				switch (modifier.type) {
 				// Types 1 and 2 are offsets added to the base values, not absolute values.
 				case 1:
-					state.BagCapacity = modifier.value + App.GameGlobals.abht().GetLocalPlayerState().Progress.wsm();
+					state.BagCapacity = modifier.value + App.GameGlobals.abht().GetLocalPlayerState().Progress.GetTotalValue();
 					break;
 				case 2:
 					state.StaminaCurrent = modifier.value + GameConstants.GameConstants2.qdp;
@@ -1133,11 +1133,11 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abag);
 		}
 		public void HandleCurrencyInfo(global::Protocol.Stats.StatBlock2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Progress.wsb(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Progress.LoadProgress(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbm);
 		}
 		public void HandleCurrencyUpdate(global::Protocol.Items.ItemList2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Progress.wsc(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Progress.ApplyRewards(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbn);
 		}
 		public void HandleRankInfo(App.Manifests.Manifest2 message) {

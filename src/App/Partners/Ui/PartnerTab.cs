@@ -84,7 +84,7 @@ namespace App.Partners.Ui
         {
             // Premium training needs enough VIP level; without it only a message box is shown and
             // no request is sent.
-            if (GameGlobals.abht().GetLocalPlayerState().vzy.wry() == false)
+            if (GameGlobals.abht().GetLocalPlayerState().vzy.IsSecondFlagSet() == false)
             {
                 GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetCurrentUserData().Localize("vip-dengjibuzu-peiyang"), MessageBox2.ButtonType.OK, null, null, null);
             }

@@ -374,7 +374,7 @@ namespace Game.UI.MainHud
 
 			// Starts the per-frame cooldown poll only when vzy.wsg() is false. UpdateVip stops it
 			// once that becomes true.
-			if (!GameGlobals.abht().GetLocalPlayerState().vzy.wsg())
+			if (!GameGlobals.abht().GetLocalPlayerState().vzy.IsFlagSeven())
 			{
 				this.dungeonCooldownTask = GameGlobals.abht().TaskManager.aclw(this.UpdateDungeonCooldown(), 0u);
 			}
@@ -895,7 +895,7 @@ namespace Game.UI.MainHud
 		private void UpdateVip(ArmyEvent notify)
 		{
 			geb(VipLevelProperty, ColorPalette.YellowColor + "V" + GameGlobals.abht().GetLocalPlayerState().vzy.Lv.ToString()); // VIP.
-			if (GameGlobals.abht().GetLocalPlayerState().vzy.wsg())
+			if (GameGlobals.abht().GetLocalPlayerState().vzy.IsFlagSeven())
 			{
 				geb(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Hidden);
 				if (dungeonCooldownTask != null)
