@@ -110,16 +110,16 @@ namespace FriendsUi
             {
                 for (int i = 0; i < friendsData.Fallbacks.Count; i++)
                 {
-                    if (String.Equals(friendsData.Primary.Id, friendsData.Fallbacks[i].Id))
+                    if (String.Equals(friendsData.Primary.Port, friendsData.Fallbacks[i].Port))
                     {
-                        if (!friendIds.Contains(friendsData.Primary.Id))
+                        if (!friendIds.Contains(friendsData.Primary.Port))
                         {
-                            friendIds.Add(friendsData.Fallbacks[i].Id);
+                            friendIds.Add(friendsData.Fallbacks[i].Port);
                         }
                     }
                     else
                     {
-                        friendIds.Add(friendsData.Fallbacks[i].Id);
+                        friendIds.Add(friendsData.Fallbacks[i].Port);
                     }
                 }
 
@@ -193,7 +193,7 @@ namespace FriendsUi
                 return false;
             }
 
-            return uid == this.friendsData.Primary.Id;
+            return uid == this.friendsData.Primary.Port;
         }
 
         public void OnChatItemsChanged(object sender, CollectionChangedArgs e)
@@ -437,7 +437,7 @@ namespace FriendsUi
             {
                 for (int j = 0; j < friendsData.Fallbacks.Count; j++)
                 {
-                    if (String.Equals(sorted[i].GetTitle(), friendsData.Fallbacks[j].Id))
+                    if (String.Equals(sorted[i].GetTitle(), friendsData.Fallbacks[j].Port))
                     {
                         RankItem rankItem = new RankItem(friendsData.Fallbacks[j], sorted[i], i + 1);
                         rankItems.Add(rankItem);

@@ -336,7 +336,7 @@ namespace TreasureDraw
             SetValue(HaveVip, Visibility.Hidden);
             // The owned list is replaced here, before the partner rewrite loop. RefreshItemList
             // later fetches the draw results again and overwrites it.
-            ownedItems = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetDrawResults();
+            ownedItems = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetItems();
             for (int i = 0; i < ownedItems.Count; i++)
             {
                 // Item ids from 100000 up to 109999 are treated as partners. A result in that
@@ -407,7 +407,7 @@ namespace TreasureDraw
             temp1.to = new Vector3(310, -334, 0);
             temp1.AddOnFinished(() =>
             {
-                List<ItemQuota> results = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetDrawResults();
+                List<ItemQuota> results = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetItems();
                 // Here too only the first result is checked. The reward window opens only for a
                 // partner id.
                 if (results[0].itemId >= 100000 && results[0].itemId < 110000)//获得的是伙伴，打开窗口
@@ -476,7 +476,7 @@ namespace TreasureDraw
 
                 num2.AddOnFinished(delegate ()
                 {
-                    List<ItemQuota> results = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetDrawResults();
+                    List<ItemQuota> results = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetItems();
                     if (results[0].itemId >= 100000 && results[0].itemId < 110000)//获得的是伙伴，打开窗口
                     {
                         GameGlobals.Instance().GetGuiManager().ShowRewardWindow();
@@ -673,7 +673,7 @@ namespace TreasureDraw
                 ItemRecord itemRecord = GameGlobals.Instance().GetDataManager().GetItemTable().GetItem(itemId).Data;
                 SetValue(WeekIcon, itemRecord.icon);
                 SetValue(WeekName, ColorPalette.GetLevelColor(itemRecord.GetStat12()) + itemRecord.name);
-                SetValue(WeekQuality, GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetQualityText(itemRecord.GetStat12()));
+                SetValue(WeekQuality, GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetQualityColorKey(itemRecord.GetStat12()));
                 itemDescription = itemRecord.des;
             }
 
@@ -687,17 +687,17 @@ namespace TreasureDraw
             SetValue(TodayNum, ColorPalette.DefaultColor + GameGlobals.Instance().GetCurrentUserData().FormatText(false, "longgongxunbao-3", new object[]
             {
                     "num",
-                    playerState.Dungeon.GetRemainingDraws()
+                    playerState.Dungeon.GetCharges()
             }));
             SetValue(OneTime, GameGlobals.Instance().GetCurrentUserData().FormatText("longgongxunbao-4", new object[]
             {
                     "time",
-                    playerState.Dungeon.GetOneDrawCooldown()
+                    playerState.Dungeon.GetRemainingBuffTime()
             }));
             SetValue(TenTime, GameGlobals.Instance().GetCurrentUserData().FormatText("longgongxunbao-9", new object[]
             {
                     "time",
-                    playerState.Dungeon.GetTenDrawCooldown()
+                    playerState.Dungeon.GetRemainingRefreshTime()
             }));
 
             // The ten-draw text is always formatted with the number "10000".
@@ -712,14 +712,14 @@ namespace TreasureDraw
             // restart the timer from the server value.
             if (vipCountdownRunning == false)
             {
-                oneDrawCooldown = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetOneDrawCooldown();
+                oneDrawCooldown = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetRemainingBuffTime();
                 vipCountdownRunning = true;
                 GameGlobals.Instance().TaskManager.StartTask(VipCountdown(), 0);
             }
 
             if (refreshCountdownRunning == false)
             {
-                tenDrawCooldown = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetTenDrawCooldown();
+                tenDrawCooldown = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetRemainingRefreshTime();
                 refreshCountdownRunning = true;
                 GameGlobals.Instance().TaskManager.StartTask(RefreshCountdown(), 0);
             }
@@ -733,7 +733,7 @@ namespace TreasureDraw
         /// </summary>
         private IEnumerator VipCountdown()
         {
-            int itemCount = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetRemainingDraws();
+            int itemCount = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetCharges();
             if (itemCount > 0)
             {
                 while (oneDrawCooldown > 0)
@@ -785,7 +785,7 @@ namespace TreasureDraw
 
         public void RefreshItemList()
         {
-            ownedItems = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetDrawResults();
+            ownedItems = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetItems();
             drawItems.Clear();
             if (ownedItems.Count > 3)
             {
@@ -802,7 +802,7 @@ namespace TreasureDraw
         //在线抽奖
         private void OnDrawInfo(ArmyEvent a)
         {
-            List<ItemQuota> results = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetDrawResults();
+            List<ItemQuota> results = GameGlobals.Instance().GetLocalPlayerState().Dungeon.GetItems();
             // One to nine results count as a single draw and play one bubble animation. Exactly
             // ten results play the ten-draw intro. An empty list, or more than ten, plays nothing
             // here, but the display is still refreshed below.

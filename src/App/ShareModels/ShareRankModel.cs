@@ -149,7 +149,7 @@ namespace App.ShareModels
             int birdId = 1;
             for (int i = 0; i < recentList.Count; i++)
             {
-                if (string.Equals(pvpInfo.Primary.sName, recentList[i].GetTitle()))
+                if (string.Equals(pvpInfo.Primary.Host, recentList[i].GetTitle()))
                 {
                     sc = recentList[i];
                     // The rank is the 1-based position of the first entry whose title matches; for
@@ -166,10 +166,10 @@ namespace App.ShareModels
                 SetValue(Job, GameGlobals.GetInstance().GetDataManager().GetProfessionTable().GetItem(senderId).itemBase.GetName());
             }
 
-            SetValue(QQIcon, pvpInfo.Primary.qIconUrl);//头像
+            SetValue(QQIcon, pvpInfo.Primary.Label);//头像
             SetValue(IconDi, GetRankIconName(birdId));
             SetValue(RankNum, birdId);
-            SetValue(QQName, TruncateWithEllipsis(pvpInfo.Primary.qRoleName, 8));
+            SetValue(QQName, TruncateWithEllipsis(pvpInfo.Primary.Host, 8));
             TaskEntries = GameGlobals.GetInstance().GetLocalPlayerState().HistoryGemlist;
             // Removes only the first entry equal to MinRoleId, and does so on the list object held
             // by the local player state, not on a copy of it.

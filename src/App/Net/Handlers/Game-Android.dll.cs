@@ -1535,10 +1535,10 @@ namespace App.Net.Handlers {
 					// Every key must parse as an integer, or int.Parse throws partway through the
 					// loop.
 					if (int.Parse(setting.GetText()) == 10101) {
-						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.woi(setting.value);
+						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.ParseValueTwo(setting.value);
 					}
 					if (int.Parse(setting.GetText()) == 10102) {
-						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.woj(setting.value);
+						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.ParseValueOne(setting.value);
 					}
 				}
 			} finally {
@@ -1550,7 +1550,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.HeroEnter);
 		}
 		public void HandlePayInfo(App.Messages.Records.Record2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Dungeon.woh(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Dungeon.Bind(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.DrawInfo);
 		}
 		public void HandleOrderInfo(App.Messages.PartLists.PartList message) {
@@ -1681,10 +1681,10 @@ namespace App.Net.Handlers {
 				// The primary host comes first. Fallbacks equal to the primary are skipped, and a
 				// request is sent only when both the primary and the fallbacks are present.
 				if (data.Primary != null && data.Fallbacks != null) {
-					hosts.Add(data.Primary.xue);
+					hosts.Add(data.Primary.Host);
 					for (int i = 0; i < data.Fallbacks.Count; i++) {
-						if (!string.Equals(data.Primary.xue, data.Fallbacks[i].xue)) {
-							hosts.Add(data.Fallbacks[i].xue);
+						if (!string.Equals(data.Primary.Host, data.Fallbacks[i].Host)) {
+							hosts.Add(data.Fallbacks[i].Host);
 						}
 					}
 					Game.Client.RequestSender.GetInstance().SendFriendsRequest(hosts);

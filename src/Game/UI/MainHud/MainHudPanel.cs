@@ -1791,7 +1791,7 @@ namespace Game.UI.MainHud
 
 		private void UpdateTreasureCount()
         {
-			int num = GameGlobals.abht().GetLocalPlayerState().Dungeon.won();
+			int num = GameGlobals.abht().GetLocalPlayerState().Dungeon.CountExpired();
 			if (num > 0)
 			{
 				geb(ShowTreasureQuanProperty, App2.GuiCore.Visibility.Visible);
