@@ -80,10 +80,10 @@ namespace IslandBattle {
             PositionRecord record = e as PositionRecord;
             StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Skins;
             string tip = "";
-            if (stats.Stat4 != record.OldStat4) {
-                tip = string.Format("{0}   +{1}%", ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29800).Value.Name, stats.Stat4 - record.OldStat4);
-            } else if (stats.Stat5 != record.OldStat5) {
-                tip = string.Format("{0}   +{1}%", ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29801).Value.Name, stats.Stat5 - record.OldStat5);
+            if (stats.Stat4 != record.X) {
+                tip = string.Format("{0}   +{1}%", ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29800).Value.Name, stats.Stat4 - record.X);
+            } else if (stats.Stat5 != record.Y) {
+                tip = string.Format("{0}   +{1}%", ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29801).Value.Name, stats.Stat5 - record.Y);
             }
             // With neither stat changed the tip text stays empty, but the effect coroutine still
             // runs.

@@ -86,17 +86,17 @@ namespace SoulFusion
                     // Only bag type 0 lines become items. Every other line leaves a null
                     // placeholder, so Items[j] still lines up with order.Lines[j], and SetItem
                     // relies on that.
-                    if (order.Lines[j].GetBagType() == 0)
+                    if (order.Lines[j].GetY() == 0)
                     {
                         RewardData tmpitemData = new RewardData(null);
                         tmpitemData.Index = j;
                         // MaxCount holds the item id and is the key used for merging below.
                         // MinCount holds the bag type.
-                        tmpitemData.MaxCount = order.Lines[j].GetItemId();
-                        tmpitemData.Quality = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[j].GetItemId()).Common.GetItemValue();
-                        tmpitemData.Type = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[j].GetItemId()).Common.GetItemType();
-                        tmpitemData.Name = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[j].GetItemId()).Common.icon;
-                        tmpitemData.MinCount = order.Lines[j].GetBagType();
+                        tmpitemData.MaxCount = order.Lines[j].GetX();
+                        tmpitemData.Quality = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[j].GetX()).Common.GetItemValue();
+                        tmpitemData.Type = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[j].GetX()).Common.GetItemType();
+                        tmpitemData.Name = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[j].GetX()).Common.icon;
+                        tmpitemData.MinCount = order.Lines[j].GetY();
                         Items.Add(tmpitemData);
                         ItemCount++;
                     }
@@ -163,16 +163,16 @@ namespace SoulFusion
             {
                 // Each matching line replaces LastItem, so after the loop only the last one is
                 // left for GetLastItem.
-                if (order.Lines[i].GetBagType() != 1)
+                if (order.Lines[i].GetY() != 1)
                 {
                     ItemCount++;
                     LastItem = new RewardData(null);
                     LastItem.Index = i;
-                    LastItem.MaxCount = order.Lines[i].GetItemId();
-                    LastItem.Quality = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[i].GetItemId()).Common.GetItemValue();
-                    LastItem.Type = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[i].GetItemId()).Common.GetItemType();
-                    LastItem.Name = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[i].GetItemId()).Common.icon;
-                    LastItem.MinCount = order.Lines[i].GetBagType();
+                    LastItem.MaxCount = order.Lines[i].GetX();
+                    LastItem.Quality = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[i].GetX()).Common.GetItemValue();
+                    LastItem.Type = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[i].GetX()).Common.GetItemType();
+                    LastItem.Name = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[i].GetX()).Common.icon;
+                    LastItem.MinCount = order.Lines[i].GetY();
                     //没有相同的id出现的话直接加载道列表,如果是合并的话，更改itemCount
                     if (CountsById.ContainsKey(LastItem.MaxCount))
                     {
