@@ -194,16 +194,16 @@ namespace App.Resources
                         OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.FAITH));
                         break;
                     case ResourceTypeEnum.JingHun:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().waa.wpf());
+                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().waa.GetBonusCount());
                         break;
                     case ResourceTypeEnum.ZiSeSuiPian:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().waa.wpd());
+                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().waa.GetMaxLevel());
                         break;
                     case ResourceTypeEnum.JinSeSuiPian:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().waa.wpc());
+                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().waa.GetUsedSlots());
                         break;
                     case ResourceTypeEnum.ChengSeSuiPian:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().waa.wpe());
+                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().waa.GetUnlockedCount());
                         break;
                     case ResourceTypeEnum.JunLing:
                         OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.ORDER));

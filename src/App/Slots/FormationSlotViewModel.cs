@@ -207,9 +207,9 @@ namespace App.Slots {
                 b = App.GameGlobals.abht().GetDataManager().vjh().GetItem(a.GetHealth()).Value.GetStamina();
             }
             if (a.GetHealth () == GameConstants.GameConstants2.MinRoleId) {
-                b += (int) App.GameGlobals.abht().GetLocalPlayerState().Tower.wnt(GameDefinitions.GameConstants2.PassiveSkillRange.Player);
+                b += (int) App.GameGlobals.abht().GetLocalPlayerState().Tower.GetSpeedBonus(GameDefinitions.GameConstants2.PassiveSkillRange.Player);
             } else {
-                b += (int) App.GameGlobals.abht().GetLocalPlayerState().Tower.wnt(GameDefinitions.GameConstants2.PassiveSkillRange.Partner);
+                b += (int) App.GameGlobals.abht().GetLocalPlayerState().Tower.GetSpeedBonus(GameDefinitions.GameConstants2.PassiveSkillRange.Partner);
             }
             b += App.GameGlobals.abht().GetLocalPlayerState().CalculateSkillSpeed(a.GetHealth());
             b += App.GameGlobals.abht().GetLocalPlayerState().CalculateEquipAttribute(a.GetHealth());

@@ -102,7 +102,7 @@ namespace App.TalismanTombs
             {
                 this.geb(mTombName[i], ColorPalette.GetLevelColor(kind[i].GetExtra1()) + kind[i].name);
                 // Site 1 is shown as free when wpb returns -1.
-                if (i == 0 && GameGlobals.abht().GetLocalPlayerState().waa.wpb() == -1)
+                if (i == 0 && GameGlobals.abht().GetLocalPlayerState().waa.GetCapacity() == -1)
                 {
                     this.geb(mTombPrice[i], localizer.Localize("money") + ": " + ColorPalette.GreenColor + 0);
                 }
@@ -117,7 +117,7 @@ namespace App.TalismanTombs
 
         void UpdateTombType()
         {
-            int type = GameGlobals.abht().GetLocalPlayerState().waa.wpb();
+            int type = GameGlobals.abht().GetLocalPlayerState().waa.GetCapacity();
             // Converts the site value to a flag index: 2 maps to 0, 4 maps to 2. Values below 2 or
             // above 4 highlight nothing.
             int index = type-2;
@@ -159,7 +159,7 @@ namespace App.TalismanTombs
         {
             // Finds beyond the first 20 are still all added, so the list can grow longer than the
             // grid.
-            List<ItemInfo> items = GameGlobals.abht().GetLocalPlayerState().waa.wpg();
+            List<ItemInfo> items = GameGlobals.abht().GetLocalPlayerState().waa.GetEquippedItems();
             ObservableList<ItemSlotModel> itemsList = new ObservableList<ItemSlotModel>();
             for (int i = 0; i < items.Count; i++)
             {

@@ -36,7 +36,7 @@ namespace App.Talismans
         void ClickTomb(StateButton btn)
         {
             int type = int.Parse(btn.Name);
-            int quality = GameGlobals.abht().GetLocalPlayerState().waa.wpb();
+            int quality = GameGlobals.abht().GetLocalPlayerState().waa.GetCapacity();
             if (type < quality)
             {
                 RequestSender.GetInstance().SendBoolChoiceRequest(false);

@@ -218,7 +218,7 @@ namespace App.ViewModels2
 			}
 			if(vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_TALISMAN))
 			{
-				items[9].score = vLa.Craft.wpk(items[9].maxValue);
+				items[9].score = vLa.Craft.CalculateTalismanPower(items[9].maxValue);
 			}
 			else
 			{
@@ -236,7 +236,7 @@ namespace App.ViewModels2
 			}
 			if(vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_TALENT))
 			{
-				items[8].score = ((float)(vLa.Tower.wnp - vLa.Tower.wnq) / (float)vLa.Tower.wnp) * items[8].maxValue;
+				items[8].score = ((float)(vLa.Tower.TotalSlots - vLa.Tower.FreeSlots) / (float)vLa.Tower.TotalSlots) * items[8].maxValue;
 			}
 			else
 			{

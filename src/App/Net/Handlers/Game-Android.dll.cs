@@ -606,8 +606,8 @@ namespace App.Net.Handlers {
 				// The talisman effect is only checked for incremental updates, and only when more
 				// talismans are available at the new level than at the old one.
 				if (message.GetFlags() != 1 && App.GameGlobals.abht().GetLocalPlayerState().IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALISMAN)) {
-					int oldCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpo(oldLevel);
-					int newCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpo(message.Level);
+					int oldCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.FindItemIdByLevel(oldLevel);
+					int newCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.FindItemIdByLevel(message.Level);
 					if (oldCount < newCount) {
 						App.GameGlobals.abht().GetLocalPlayerState().Campaign.AddEffect(EffectsUI.EffectController.EffectType.Talisman);
 					}
@@ -996,19 +996,19 @@ namespace App.Net.Handlers {
 				changed.Talismans = message.GetEntries();
 				App.Events.EventBus.Broadcast("talisman:change", changed);
 			}
-			System.Collections.Generic.List<App.ItemRecords.ItemRecord> previous = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi();
+			System.Collections.Generic.List<App.ItemRecords.ItemRecord> previous = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans();
 			int previousCount = 0;
 			if (message.GetSequence() != GameConstants.GameConstants2.qem) {
-				previousCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi().Count;
+				previousCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans().Count;
 			}
-			App.GameGlobals.abht().GetLocalPlayerState().Craft.wpa(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Craft.UpdateTalismans(message);
 			App.Events.EventBus.BroadcastEmpty("talisman:info");
 			if (message.GetSequence() != GameConstants.GameConstants2.qem) {
-				int currentCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi().Count;
+				int currentCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans().Count;
 				if (currentCount > previousCount) {
 					App.Events.EventBus.BroadcastEmpty("talisman:get");
 				}
-				System.Collections.Generic.List<App.ItemRecords.ItemRecord> current = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi();
+				System.Collections.Generic.List<App.ItemRecords.ItemRecord> current = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans();
 				System.Collections.Generic.IEnumerator<App.ItemRecords.ItemRecord> talismans = current.GetEnumerator();
 				try {
 					while (talismans.MoveNext()) {
@@ -1125,7 +1125,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abbg, record);
 		}
 		public void HandleTalentInfo(Sales.Products.InvoiceMessage message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Tower.wnr(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Tower.UpdateSkills(message);
 			App.Events.EventBus.BroadcastEmpty("talent:info");
 		}
 		public void HandleTalentLevel(global::Wire.Ledger.LedgerBatch message) {
@@ -1344,19 +1344,19 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcu);
 		}
 		public void HandleDungeonBoss(App.IntSequences.IntSequence message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqb(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyTalismanIds(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutBuffInfo);
 		}
 		public void HandleDungeonBossUpdate(App.Layouts2.Layout2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqc(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyEntries(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutRecordInfo);
 		}
 		public void HandleDungeonBossReward(App.ItemCollections.ItemCollection message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqd(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyItems(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutOppInfo);
 		}
 		public void HandleDungeonClear(App.NamedGroups.NamedGroup message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqe(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyDetails(message);
 			global::Models.Choice.ChoiceRecord record = new global::Models.Choice.ChoiceRecord();
 			record.Choice = message;
 			record.IsActive = false;
