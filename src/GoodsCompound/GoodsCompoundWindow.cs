@@ -81,15 +81,15 @@ namespace GoodsCompound
 
             CompoundViewModel viewModel = DataContext as CompoundViewModel;
             DataTable<EquipmentTemplate> m_EquipCompoundInfo = GameGlobals.abht().GetDataManager().viq();
-            int m_QuipIndex = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.urw.Value.aggv()).Value.aggt();
+            int m_QuipIndex = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.itemRef.Value.GetStat14()).Value.aggt();
             ItemRef<EquipmentTemplate> tmp_ECO = m_EquipCompoundInfo.GetItem(m_QuipIndex);
             if (tmp_ECO.Value.level <= GameGlobals.GetMainPlayer().ztb().zxp)
             {
                 // PendingY and PendingX are filled from the urz item row after the request goes
                 // out. Both branches must keep that order and those values in step.
-                RequestSender.GetInstance().SendStatePairRequestF(viewModel.HaveCount, viewModel.SelectedKeyGoods.uaw.urz);
-                viewModel.PendingY = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.urz).Value.aggv();
-                viewModel.PendingX = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.urz).Value.aggx();
+                RequestSender.GetInstance().SendStatePairRequestF(viewModel.HaveCount, viewModel.SelectedKeyGoods.uaw.itemId);
+                viewModel.PendingY = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.itemId).Value.GetStat14();
+                viewModel.PendingX = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.itemId).Value.GetStat15();
                 return;
             }
 
@@ -98,9 +98,9 @@ namespace GoodsCompound
                 MessageBox2.ButtonType.OKCancel,
                 () =>
                 {
-                    RequestSender.GetInstance().SendStatePairRequestF(viewModel.HaveCount, viewModel.SelectedKeyGoods.uaw.urz);
-                    viewModel.PendingY = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.urz).Value.aggv();
-                    viewModel.PendingX = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.urz).Value.aggx();
+                    RequestSender.GetInstance().SendStatePairRequestF(viewModel.HaveCount, viewModel.SelectedKeyGoods.uaw.itemId);
+                    viewModel.PendingY = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.itemId).Value.GetStat14();
+                    viewModel.PendingX = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.itemId).Value.GetStat15();
                 },
                 null,
                 null);
@@ -131,31 +131,31 @@ namespace GoodsCompound
             TextLocalizer textLocalizer = GameGlobals.abht().GetDataManager().vje();
             // type selects how the goods are obtained: 0 uses acqMethod directly, 1 travels there,
             // and 2 looks up a shop that sells them.
-            int acqMethod = m_WindowContext.SelectedCompoundGoods.uaw.usc().aghz();
-            if (m_WindowContext.SelectedCompoundGoods.uaw.usc().type == 0)
+            int acqMethod = m_WindowContext.SelectedCompoundGoods.uaw.ItemData().GetStat29();
+            if (m_WindowContext.SelectedCompoundGoods.uaw.ItemData().type == 0)
             {
                 GameGlobals.abht().GetLocalPlayerState().waj.fzo(acqMethod);
             }
 
             // Travel starts only when acqMethod differs from the value acao returns. The window is
             // released before the task is queued.
-            if (m_WindowContext.SelectedCompoundGoods.uaw.usc().type == 1 && acqMethod != GameGlobals.abht().GetGameFlow().acao())
+            if (m_WindowContext.SelectedCompoundGoods.uaw.ItemData().type == 1 && acqMethod != GameGlobals.abht().GetGameFlow().acao())
             {
                 Release();
                 GameGlobals.abht().TaskManager.aclw(GameGlobals.abht().GetLocalPlayerController().CreateEnterSceneRoutine(acqMethod, true), 0u);
             }
 
-            if (m_WindowContext.SelectedCompoundGoods.uaw.usc().type == 2)
+            if (m_WindowContext.SelectedCompoundGoods.uaw.ItemData().type == 2)
             {
                 // Shops whose opening task passes wgt come first. Only if none pass does the
                 // lookup fall back to the other shops, and then it just names the NPC in a message
                 // instead of travelling.
-                IDictionary<int, ArrayList> equipWindowShopInfo = GetWindowShopinfo(m_WindowContext.SelectedCompoundGoods.uaw.urz, true);
+                IDictionary<int, ArrayList> equipWindowShopInfo = GetWindowShopinfo(m_WindowContext.SelectedCompoundGoods.uaw.itemId, true);
                 GameConstants2.NPCFuncType equipShopType = GameConstants2.NPCFuncType.NPCFUNC_NONE;
                 int playerLv = GameGlobals.abht().GetGameFlow().GetRespawnSceneId();
                 if (equipWindowShopInfo.Count == 0)
                 {
-                    IDictionary<int, ArrayList> equipWindowShopInfo1 = GetWindowShopinfo(m_WindowContext.SelectedCompoundGoods.uaw.urz, false);
+                    IDictionary<int, ArrayList> equipWindowShopInfo1 = GetWindowShopinfo(m_WindowContext.SelectedCompoundGoods.uaw.itemId, false);
                     if (equipWindowShopInfo1.Count != 0)
                     {
                         int normaleqindex = GetequipWindowShop(equipWindowShopInfo1, playerLv);

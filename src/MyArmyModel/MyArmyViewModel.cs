@@ -60,7 +60,7 @@ namespace MyArmyModel
         {
             this.memberItems = new ObservableList<MyArmyMemberItem>();
             this.members = new List<PlayerProfileData>();
-            int armyId = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().alyr();
+            int armyId = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().uid;
             this.geb(MyArmyViewModel.ArmyBaseDC, new ArmyInfo2(armyId, true));
             RequestSender.GetInstance().SendArmyInfoRequest(armyId, App.Messages.ArmyInfo.ArmyInfo2.ArmyInfoType.ARMY_MEMBER, 1);
             this.subscriptions = new SubscriptionGroup();
@@ -221,7 +221,7 @@ namespace MyArmyModel
                     this.geb(MyArmyViewModel.BtnEnabled1, true);
                     this.geb(MyArmyViewModel.BtnEnabled, false);
                     // Guild level; level 3 blocks the third button for plain members.
-                    int armyLv = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().alyt();
+                    int armyLv = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetLevel();
                     // Selecting yourself turns off the first, second and third buttons.
                     if(this.SelectedMember.uid == GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxl)
                     {
