@@ -716,7 +716,7 @@ namespace Compound
 
                 DataTable<EquipmentTemplate> templates = GameGlobals.abht().GetDataManager().viq();
                 ItemRef<EquipmentTemplate> baseEqiupTemplate = templates.GetItem(ch.Item.itemRef.Value.GetStat13());
-                string str_slot = GameGlobals.abht().GetHudManager().jnk((int)baseEqiupTemplate.Value.GetEquipSlot());
+                string str_slot = GameGlobals.abht().GetHudManager().GetEquipSlotText((int)baseEqiupTemplate.Value.GetEquipSlot());
 
                 DataTable<App.Profiles.PlayerProfile2> jobs = GameGlobals.abht().GetDataManager().vji();
                 ItemRef<App.Profiles.PlayerProfile2> abc = jobs.GetItem(baseEqiupTemplate.Value.Job);
@@ -780,7 +780,7 @@ namespace Compound
                     DataTable<EquipmentTemplate> templates = GameGlobals.abht().GetDataManager().viq();
                     ItemRef<ItemRecord> etl = GameGlobals.abht().GetDataManager().vjg().GetItem(comdata.Item.ItemData().GetStat14());
                     ItemRef<EquipmentTemplate> bp = templates.GetItem(etl.Value.GetStat13());
-                    string str_slot = GameGlobals.abht().GetHudManager().jnk((int)bp.Value.GetEquipSlot());
+                    string str_slot = GameGlobals.abht().GetHudManager().GetEquipSlotText((int)bp.Value.GetEquipSlot());
                     DataTable<App.Profiles.PlayerProfile2> jobs = GameGlobals.abht().GetDataManager().vji();
                     ItemRef<App.Profiles.PlayerProfile2> abc = jobs.GetItem(bp.Value.Job);
                     string str_job = null;

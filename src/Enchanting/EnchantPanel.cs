@@ -662,7 +662,7 @@ namespace Enchanting
 				ItemRef<EquipmentTemplate> template = GameGlobals.GetInstance().GetDataManager().GetEquipTemplateTable().GetItem(key);
 				if (template != null)
 				{
-					string text = GameGlobals.GetInstance().GetHudManager().GetWeaponLimitText(template.Value.GetWeaponType(), (int)template.Value.GetEquipSlot());
+					string text = GameGlobals.GetInstance().GetHudManager().GetWeaponText(template.Value.GetWeaponType(), (int)template.Value.GetEquipSlot());
 					base.SetValue(EnchantPanel.CurIcon, GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(this.selectedArmor.itemId).Value.icon);
 					base.SetValue(EnchantPanel.HaveCurIcon, App2.GuiCore.Visibility.Visible);
 					// An empty icon name hides the icon and leaves CurQuality at its previous

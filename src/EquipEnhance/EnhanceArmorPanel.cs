@@ -525,8 +525,8 @@ namespace EquipEnhance
             }
             else
             {
-                curEnhanceBuffName = GameGlobals.Instance().GetHudManager().GetSlotName(curSlot) + "+" + curLevel;
-                nextEnhanceBuffName = GameGlobals.Instance().GetHudManager().GetSlotName(curSlot) + "+" + (curLevel + 1);
+                curEnhanceBuffName = GameGlobals.Instance().GetHudManager().GetEquipSlotText(curSlot) + "+" + curLevel;
+                nextEnhanceBuffName = GameGlobals.Instance().GetHudManager().GetEquipSlotText(curSlot) + "+" + (curLevel + 1);
             }
             SetValue(EnhanceText, curEnhanceBuffName);
             SetValue(EnhancedText, nextEnhanceBuffName);

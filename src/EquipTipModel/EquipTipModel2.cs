@@ -40,8 +40,8 @@ namespace EquipTipModel
             attributes = new App.Collections.ObservableList<global::StatLabels.StatLabel>();
             owner = panel;
             // jnf and jng are read once here. All later lookups use these copies.
-            itemId = App.GameGlobals.abht().GetHudManager().jnf;
-			bag = App.GameGlobals.abht().GetHudManager().jng;
+            itemId = App.GameGlobals.abht().GetHudManager().itemId;
+			bag = App.GameGlobals.abht().GetHudManager().itemInfo;
 			geb(ArmorAttributes, attributes);
 			RefreshBaseInfo();
 			if (owner.EmptyButton != null )
@@ -72,7 +72,7 @@ namespace EquipTipModel
 			
 				int templateId =App.GameGlobals.abht().GetDataManager().vjg().GetItem(itemId).Value.GetStat13();
 				App.Equipment.Templates.EquipmentTemplate template=App.GameGlobals.abht().GetDataManager().viq().GetItem(templateId).Value;
-				 string weaponText = App.GameGlobals.abht().GetHudManager().jnj (template.GetWeaponType(), (int )template.GetEquipSlot());
+				 string weaponText = App.GameGlobals.abht().GetHudManager().GetWeaponText (template.GetWeaponType(), (int )template.GetEquipSlot());
 				geb ( CurIcon , App.GameGlobals.abht().GetDataManager().vjg().GetItem(itemId).Value.icon);//icon
 				// An empty icon path is replaced by the string "null". In that case quality is not
 				// set and keeps its previous value, or 0.
@@ -164,7 +164,7 @@ namespace EquipTipModel
 					{
 						// One gray line per set entry, with the entry level filling "number".
 						string s1 = Localization.LocaleHelper.FormatPlaceholders( App.GameGlobals.abht().GetDataManager().vje().Translate("zhuangbei-taozhuangjianshu", false), new [] {"number" ,  suitEntry.Value.GetLevel().ToString() } );
-						tempa = new global::StatLabels.StatLabel(App.Text2.ColorPalette.GrayColor + s1, App.Text2.ColorPalette.GrayColor + App.GameGlobals.abht().GetHudManager().jnl(suitEntry.Value));
+						tempa = new global::StatLabels.StatLabel(App.Text2.ColorPalette.GrayColor + s1, App.Text2.ColorPalette.GrayColor + App.GameGlobals.abht().GetHudManager().GetExtAttrText(suitEntry.Value));
 						attributes.Add(tempa);
 					}
 				}

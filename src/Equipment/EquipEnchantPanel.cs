@@ -1688,7 +1688,7 @@ namespace Equipment
             if (template != null)
             {
                 string weaponLimit = GameGlobals.abht().GetHudManager()
-                    .jnj(template.Value.GetWeaponType(), (int) template.Value.GetEquipSlot());
+                    .GetWeaponText(template.Value.GetWeaponType(), (int) template.Value.GetEquipSlot());
                 geb(CurIcon, GameGlobals.abht().GetDataManager().vjg().GetItem(SelectedArmor.itemId).Value.icon);
                 geb(HaveCurIcon, Visibility.Visible);
                 // An empty icon binds the text "null" and hides the icon. Otherwise the quality
@@ -1862,12 +1862,12 @@ namespace Equipment
                 if (wearCount >= suit.Value.GetLevel())
                 {
                     label = new StatLabel(ColorPalette.DefaultColor + countText,
-                        ColorPalette.DefaultColor + GameGlobals.abht().GetHudManager().jnl(suit.Value));
+                        ColorPalette.DefaultColor + GameGlobals.abht().GetHudManager().GetExtAttrText(suit.Value));
                 }
                 else
                 {
                     label = new StatLabel(ColorPalette.GrayColor + countText,
-                        ColorPalette.GrayColor + GameGlobals.abht().GetHudManager().jnl(suit.Value));
+                        ColorPalette.GrayColor + GameGlobals.abht().GetHudManager().GetExtAttrText(suit.Value));
                 }
 
                 armorAttributeList.Add(label);

@@ -331,7 +331,7 @@ namespace ShopViewModels
                 SetValue(isEqueipMent, GuiCore.Visibility.Visible);
                 SetValue(describe, "");
                 EquipmentTemplate equipmentCfgEntry = GameGlobals.GetInstance().GetDataManager().GetEquipmentTable().GetItem(showEquipmentId).Value;
-                string Quality = GameGlobals.GetInstance().GetHudManager().GetWeaponLimitText(equipmentCfgEntry.GetWeaponType(), (int)equipmentCfgEntry.GetEquipSlot());
+                string Quality = GameGlobals.GetInstance().GetHudManager().GetWeaponText(equipmentCfgEntry.GetWeaponType(), (int)equipmentCfgEntry.GetEquipSlot());
                 SetValue(CurIcon, GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(currentItemId).Value.icon);
                 // An empty icon name is replaced with the literal "null" and the quality is left
                 // unchanged.
@@ -410,7 +410,7 @@ namespace ShopViewModels
             foreach (var item in lStore)
             {
                 string str2 = LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetDataManager().GetLocalizer().Translate("zhuangbei-taozhuangjianshu", false), new string[] { "number", item.Value.GetLevel().ToString() });
-                it = new StatLabel(ColorPalette.GrayColor + str2, ColorPalette.GrayColor + GameGlobals.GetInstance().GetHudManager().GetSuitDescription(item.Value));
+                it = new StatLabel(ColorPalette.GrayColor + str2, ColorPalette.GrayColor + GameGlobals.GetInstance().GetHudManager().GetExtAttrText(item.Value));
                 armorAttributes.Add(it);
             }
         }

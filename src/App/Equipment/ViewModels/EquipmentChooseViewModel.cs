@@ -258,7 +258,7 @@ namespace App.Equipment.ViewModels
             geb(IsShow, Visibility.Visible);
             DataTable<EquipmentTemplate> t = GameGlobals.abht().GetDataManager().viq();
             ItemRef<EquipmentTemplate> mUpgradeEquipment = t.GetItem(a.EquipmentData.itemRef.Value.GetStat13());
-            string weaponName = GameGlobals.abht().GetHudManager().jnk((int)mUpgradeEquipment.Value.GetEquipSlot());
+            string weaponName = GameGlobals.abht().GetHudManager().GetEquipSlotText((int)mUpgradeEquipment.Value.GetEquipSlot());
             DataTable<PlayerProfile2> job = GameGlobals.abht().GetDataManager().vji();
             ItemRef<PlayerProfile2> jobProfile = job.GetItem(mUpgradeEquipment.Value.Job);
             string realJobName = null;
