@@ -189,9 +189,9 @@ namespace Compound
         private void ApplyRecordData()
         {
             CurrentSlot = EquipmentChooseViewModel.pendingCompoundIndex;
-            geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.txe);
+            geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.Name);
             pendingItem = EquipmentChooseViewModel.two;
-            ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.txd;
+            ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.PlayerId;
         }
 
         protected override void OnPropertyChanged(BindableProperty ecwProperty, object oldValue, object newValue)
@@ -291,10 +291,10 @@ namespace Compound
                                     // Compound:FirstPName so later runs reuse it.
                                     if (EquipmentChooseViewModel.IsBackToCompound)
                                     {
-                                        geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.txe);
+                                        geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.Name);
                                         GameGlobals.abht().GetUiManager().voo("Compound:FirstPName");
-                                        GameGlobals.abht().GetUiManager().vok("Compound:FirstPName", EquipmentChooseViewModel.selectedPlayerName.txe);
-                                        ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.txd;
+                                        GameGlobals.abht().GetUiManager().vok("Compound:FirstPName", EquipmentChooseViewModel.selectedPlayerName.Name);
+                                        ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.PlayerId;
                                     }
                                     else
                                     {

@@ -95,15 +95,15 @@ namespace DungeonSweeps
 				if (_isSingle) {
 					round = i + 1;
 				} else {
-					round = _sweepInfo.GetItems()[i].GetRound();
+					round = _sweepInfo.GetItems()[i].GetSessionId();
 				}
-				for (int j = 0; j < _sweepInfo.GetItems()[i].GetResults().Count; j++) {
+				for (int j = 0; j < _sweepInfo.GetItems()[i].GetSessions().Count; j++) {
 					if (byRound.ContainsKey(round)) {
 						List<AutoBattleSettings> existing = byRound[round];
-						existing.Add(_sweepInfo.GetItems()[i].GetResults()[j]);
+						existing.Add(_sweepInfo.GetItems()[i].GetSessions()[j]);
 					} else {
 						List<AutoBattleSettings> created = new List<AutoBattleSettings>();
-						created.Add(_sweepInfo.GetItems()[i].GetResults()[j]);
+						created.Add(_sweepInfo.GetItems()[i].GetSessions()[j]);
 						byRound.Add(round, created);
 					}
 				}

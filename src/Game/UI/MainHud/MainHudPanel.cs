@@ -785,7 +785,7 @@ namespace Game.UI.MainHud
 					SecondaryTask noti = (object)notify as SecondaryTask;
                     if (noti != null)
                     {
-						flag = GameGlobals.abht().GetLocalPlayerState().waj.fzp(limitedAcitivty[i].FunctionId, noti.SecondaryExecutor.alen(), noti.SecondaryExecutor.index);
+						flag = GameGlobals.abht().GetLocalPlayerState().waj.fzp(limitedAcitivty[i].FunctionId, noti.SecondaryExecutor.starttime, noti.SecondaryExecutor.index);
 					}
 					else
                     {
