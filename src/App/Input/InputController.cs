@@ -49,7 +49,7 @@ namespace App.Input
             if (isPressed)
             {
                 var pos = UICamera.currentTouch.pos;
-                App.Events.EventBus.Broadcast(global::Messages.MessageKeys.InputClickScene, new global::Models.Move.MoveRecord { Position = new Vector3(pos.x, pos.y, 0), Button = 0 });
+                App.Events.EventBus.Broadcast(global::Messages.MessageKeys.InputClickScene, new global::Models.Move.MoveRecord { position = new Vector3(pos.x, pos.y, 0), removeType = 0 });
 
                 // Starts a one second hold delay, after which Tick begins sending continuous
                 // clicks.
@@ -68,7 +68,7 @@ namespace App.Input
             if (m_isPressed && m_pressedTime < 0)
             {
                 var pos = UICamera.lastTouchPosition;
-                App.Events.EventBus.Broadcast(global::Messages.MessageKeys.InputClickScene, new global::Models.Move.MoveRecord { Position = new Vector3(pos.x, pos.y, 0), Button = 0, bIsContinue = true });
+                App.Events.EventBus.Broadcast(global::Messages.MessageKeys.InputClickScene, new global::Models.Move.MoveRecord { position = new Vector3(pos.x, pos.y, 0), removeType = 0, forceQuit = true });
             }
         }
     }
