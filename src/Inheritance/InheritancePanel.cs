@@ -80,13 +80,13 @@ namespace Inheritance
             TextLocalizer language = GameGlobals.Instance().GetDataManager().GetLocalizer();
             if (!viewModel.ShowWarning)
             {
-                RequestSender.GetInstance().SendPairRequestN(viewModel.LeftItem.Id, viewModel.RightItem.Id);
+                RequestSender.GetInstance().SendPairRequestN(viewModel.LeftItem.PartnerId, viewModel.RightItem.PartnerId);
                 return;
             }
             string content = LocaleHelper.FormatPlaceholders(language.Translate("chuancheng-shuxingyichu", false), new object[] { "Name", viewModel.WarningText });
             GameGlobals.Instance().GetGuiManager().OpenMessageBox(content, MessageBox2.ButtonType.PositiveNegativeButton, delegate
             {
-                RequestSender.GetInstance().SendPairRequestN(viewModel.LeftItem.Id, viewModel.RightItem.Id);
+                RequestSender.GetInstance().SendPairRequestN(viewModel.LeftItem.PartnerId, viewModel.RightItem.PartnerId);
             }, null, null);
         }
 
