@@ -21,12 +21,6 @@ public class LevelProgress2: bc.ModelBase {
 		get { return _Lv; }
 	}
 	
-	// Callers read the level as Lv as well.
-	public int Lv
-	{
-		get { return _Lv; }
-	}
-	
 	public int Exp
 	{
 		get { return _Exp; }

@@ -498,7 +498,7 @@ namespace App.Assets
             {
                 versionUrl = File.ReadAllText(versionFilePath);
             }
-            string requestUrl = string.Format("{0}?version={1}&platform={2}", versionUrl, GameGlobals.abht().GetPlatformManager().GetAppSetting("X_BUNDLE_VERSION"), GameGlobals.abht().GetPlatformManager().PlatformKind);
+            string requestUrl = string.Format("{0}?version={1}&platform={2}", versionUrl, GameGlobals.abht().GetPlatformManager().xux("X_BUNDLE_VERSION"), GameGlobals.abht().GetPlatformManager().PlatformKind);
             WWW versionRequest = new WWW(requestUrl);
             Debug.Log("get version info from: " + requestUrl);
             while (!versionRequest.isDone)

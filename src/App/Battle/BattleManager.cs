@@ -1475,9 +1475,9 @@ namespace App.Battle
             if (player.GetFaction() == Role.PLAYER)
             {
                 actor.isUserPlayer = true;
-                actor.userPlayerId = player.GetExtra().GetPower();
-                actor.name = player.GetExtra().name;
-                actor.modelName = PlayerManager.GetInstance().BuildClientPlayerName(player.GetBonus(), player.GetExtra().GetId(), player.GetExtra().GetCount(), player.GetExtra().GetPower());
+                actor.userPlayerId = player.GetExtra().GetPlayerId();
+                actor.name = player.GetExtra().Name;
+                actor.modelName = PlayerManager.GetInstance().BuildClientPlayerName(player.GetBonus(), player.GetExtra().GetGender(), player.GetExtra().GetIcon(), player.GetExtra().GetPlayerId());
                 actor.energy = player.energy;
                 actor.energy_Max = player.GetCooldown();
                 actor.genderId = player.GetExtra().GetId();

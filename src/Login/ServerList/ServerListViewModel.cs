@@ -270,11 +270,11 @@ namespace Login.ServerList
             // lastServer.
             if (RecentLogins.TryGetValue(PlatformType.ToString(), out severId))
             {
-                requestUrl = string.Format("{0}?platform={1}&version={2}&serverid={3}", defaultUrls, App.GameGlobals.abht().GetPlatformManager().SdkVersion, App.GameGlobals.abht().GetPlatformManager().GameVersion, severId);
+                requestUrl = string.Format("{0}?platform={1}&version={2}&serverid={3}", defaultUrls, App.GameGlobals.abht().GetPlatformManager().xut(), App.GameGlobals.abht().GetPlatformManager().GameVersion, severId);
             }
             else
             {
-                requestUrl = string.Format("{0}?platform={1}&version={2}", defaultUrls, App.GameGlobals.abht().GetPlatformManager().SdkVersion, App.GameGlobals.abht().GetPlatformManager().GameVersion);
+                requestUrl = string.Format("{0}?platform={1}&version={2}", defaultUrls, App.GameGlobals.abht().GetPlatformManager().xut(), App.GameGlobals.abht().GetPlatformManager().GameVersion);
             }
 
             Debug.Log("request: " + requestUrl);

@@ -189,7 +189,7 @@ namespace x.Game
                 urls = File.ReadAllText(pUrls);
             }
 
-            var uri = string.Format("{0}?platform={1}&version={2}", urls, GameGlobals.abht().GetPlatformManager().SdkVersion, GameGlobals.abht().GetPlatformManager().GameVersion);
+            var uri = string.Format("{0}?platform={1}&version={2}", urls, GameGlobals.abht().GetPlatformManager().xut(), GameGlobals.abht().GetPlatformManager().GameVersion);
             Debug.Log("request: " + uri);
             GameGlobals.abht().GetGuiManager().acpw(null, GameGlobals.abht().GetDataManager().vje().Localize("ruowangluo-tishi1"));
             WWW w = new WWW(uri);

@@ -257,7 +257,7 @@ namespace App.Equipment.ViewModels
             geb(ShowIconDes, ColorPalette.DefaultColor + a.EquipmentData.ItemData().des);
             geb(IsShow, Visibility.Visible);
             DataTable<EquipmentTemplate> t = GameGlobals.abht().GetDataManager().viq();
-            ItemRef<EquipmentTemplate> mUpgradeEquipment = t.GetItem(a.EquipmentData.itemRef.Value.GetStat13());
+            ItemRef<EquipmentTemplate> mUpgradeEquipment = t.GetItem(a.EquipmentData.itemRef.Value.aggt());
             string weaponName = GameGlobals.abht().GetHudManager().GetEquipSlotText((int)mUpgradeEquipment.Value.GetEquipSlot());
             DataTable<PlayerProfile2> job = GameGlobals.abht().GetDataManager().vji();
             ItemRef<PlayerProfile2> jobProfile = job.GetItem(mUpgradeEquipment.Value.Job);

@@ -1309,7 +1309,7 @@ namespace App.Net.Handlers {
 			friendsRequest.wait = true;
 			friendsRequest.requestFriends = false;
 			App.GameGlobals.abht().SocialAndWhisper.SortedFriends.Clear();
-			App.GameGlobals.abht().GetPlatformManager().xvk(new System.Action<App.Endpoints.EndpointSet>(friendsRequest.OnFriendsInfo));
+			App.GameGlobals.abht().GetPlatformManager().RegisterSocialCallback(new System.Action<App.Endpoints.EndpointSet>(friendsRequest.OnFriendsInfo));
 			// Waits for the endpoint callback. If a request was sent, it then waits until the
 			// friends list is not empty.
 			while (friendsRequest.wait) {
