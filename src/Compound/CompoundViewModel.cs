@@ -189,9 +189,9 @@ namespace Compound
         private void ApplyRecordData()
         {
             CurrentSlot = EquipmentChooseViewModel.pendingCompoundIndex;
-            geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.Name);
-            pendingItem = EquipmentChooseViewModel.two;
-            ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.PlayerId;
+            geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.txe);
+            pendingItem = EquipmentChooseViewModel._MyEquipment;
+            ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.txd;
         }
 
         protected override void OnPropertyChanged(BindableProperty ecwProperty, object oldValue, object newValue)
