@@ -38,6 +38,9 @@ namespace App.Segments
 			}
 		}
 		private int startTimeValue = (int)0;
+		// Callers read the start time through GetTime() as well.
+		public int GetTime() { return starttime; }
+
 		public int starttime
 		{
 			get

@@ -56,6 +56,13 @@ namespace Game.Mounts
 		}
 		// 序列化_fields_结束
 
+		// Battle code reads the three values under the roles they carry for a player's look
+		// (as in PlayerManager.BuildClientPlayerName): Id is the gender, Count the wing id and Power
+		// the armour id.
+		public int GetGender() { return GetId(); }
+		public int GetIcon() { return GetCount(); }
+		public int GetPlayerId() { return GetPower(); }
+
 		public MountInfo()
 		{
         }

@@ -481,6 +481,8 @@ namespace Game.Items3
         public int aggr() { return _stat12; }
         public int GetQuality() { return _stat12; }
         public int GetStackLimit() { return _stat5; }
+        // Stat13 is the equipment template id (callers name its getter aggt).
+        public int aggt() { return _stat13; }
         public void SetStat12(int value) { _stat12 = value; _serializedSize = 0; }
 
         private int _stat13;
