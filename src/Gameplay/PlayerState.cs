@@ -139,6 +139,29 @@ public class PlayerState
 	public List<int> UnlockFlags;
 	public DailyLogin.DailyLoginGate Fortune;
 
+	// Callers name these members by their obfuscated names (the obfuscator named the
+	// members in declaration order: fields from vyi on, then methods from wbl on).
+
+	public ArmyManagement.ArmyManager wah { get { return Energy; } set { Energy = value; } }
+	public bool wdk(GameDefinitions.GameConstants2.FunctionUnlockType a) { return IsFunctionUnlocked(a); }
+	public Activity.Unlocks.ActivityManager waj { get { return Activities; } set { Activities = value; } }
+	public LevelSystem.LevelProgress2 vzy { get { return Progress; } set { Progress = value; } }
+	public SoulFusion.SoulFusionController wam { get { return Reservation; } set { Reservation = value; } }
+	public Talismans.TalismanManager waa { get { return Craft; } set { Craft = value; } }
+	public bool wbr(int a, out int b) { return TryGetCommValue(a, out b); }
+	public int wbz(WalletType a) { return GetWalletBalance(a); }
+	public EffectsUI.EffectController wap { get { return Campaign; } set { Campaign = value; } }
+	public void wbq(int a, int b, bool c = true) { SetCommValue(a, b, c); }
+	public Dictionary<int, ItemSlots.ItemSlot2> vyk { get { return BagItems; } set { BagItems = value; } }
+	public List<App.Player.Vitals.Vitals2> vzp { get { return Tasks; } set { Tasks = value; } }
+	public App.Equipment.Templates.EquipmentTemplate wcz(int a, int b) { return FindEquippedLevelData(a, b); }
+	public Dictionary<int, App.Player.Profile.PlayerProfile2> vzl { get { return Partners; } set { Partners = value; } }
+	public List<int> vyq { get { return PendingIds; } set { PendingIds = value; } }
+	public List<App.Player.Profile.PlayerProfile2> wbs() { return GetWorkingPartners(); }
+	public List<Game.Loadouts.Loadout2> vyw { get { return RoleList; } set { RoleList = value; } }
+	public string wdf(int a, int b) { return BuildItemDescription(a, b); }
+	public List<int> vyr { get { return QueuedIds; } set { QueuedIds = value; } }
+
 	public PlayerState()
 	{
 		Wallets = new Dictionary<WalletType, int>();
