@@ -52,7 +52,7 @@ namespace ArmyPanel
             stamps = new List<StampRecord>();
             ArmyInfo2.ArmyInfoType type = ArmyInfo2.ArmyInfoType.ARMY_LIST;
             int times = 1;
-            RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().uid, type, times);
+            RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind(), type, times);
             subscriptions = new SubscriptionGroup();
             SubscriptionGroup obj = subscriptions;
             string armyListInfoRes = MessageKeys.abay;
@@ -126,7 +126,7 @@ namespace ArmyPanel
                         this.page++;
                         ArmyInfo2.ArmyInfoType type = ArmyInfo2.ArmyInfoType.ARMY_LIST;
                         int times = this.page;
-                        RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().uid, type, times);
+                        RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind(), type, times);
                         return;
                     }
                 }

@@ -67,7 +67,7 @@ namespace ArmyShopModel
             this.shopItems = new ObservableList<ArmyShopItem>();
             this.records = new List<ItemRecord>();
             // The item grid is built only once the guild base answer arrives.
-            RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().uid, ArmyInfo2.ArmyInfoType.ARMY_BASE, 1);
+            RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind(), ArmyInfo2.ArmyInfoType.ARMY_BASE, 1);
             this.subscriptions = new SubscriptionGroup();
             SubscriptionGroup obj = this.subscriptions;
             string idd = MessageKeys.abaz;

@@ -60,7 +60,7 @@ namespace MyArmyModel
         {
             this.memberItems = new ObservableList<MyArmyMemberItem>();
             this.members = new List<PlayerProfileData>();
-            int armyId = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().uid;
+            int armyId = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind();
             this.geb(MyArmyViewModel.ArmyBaseDC, new ArmyInfo2(armyId, true));
             RequestSender.GetInstance().SendArmyInfoRequest(armyId, App.Messages.ArmyInfo.ArmyInfo2.ArmyInfoType.ARMY_MEMBER, 1);
             this.subscriptions = new SubscriptionGroup();

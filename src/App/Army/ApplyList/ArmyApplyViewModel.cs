@@ -52,7 +52,7 @@ namespace App.Army.ApplyList
             // Pages start at 1; each selection of the placeholder raises this by one and requests
             // that page.
             this.applyCount = 1;
-            int alyr = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().uid;
+            int alyr = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind();
             this.geb(ArmyBaseDC, new ArmyInfo2(alyr, true));
             RequestSender.GetInstance().SendArmyInfoRequest(alyr, App.Messages.ArmyInfo.ArmyInfo2.ArmyInfoType.ARMY_APPLICATION, this.applyCount);
             this.subscriptions = new SubscriptionGroup();
@@ -126,7 +126,7 @@ namespace App.Army.ApplyList
                     if (item.isPlaceholder)
                     {
                         this.applyCount++;
-                        RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().uid, App.Messages.ArmyInfo.ArmyInfo2.ArmyInfoType.ARMY_APPLICATION, this.applyCount);
+                        RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind(), App.Messages.ArmyInfo.ArmyInfo2.ArmyInfoType.ARMY_APPLICATION, this.applyCount);
                     }
                     this.geb(BtnEnabled, true);
                     this.geb(BtnEnabled1, true);

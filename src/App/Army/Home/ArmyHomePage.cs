@@ -52,7 +52,7 @@ namespace App.Army.Home
         public ArmyHomePage(BaseWindow a)
         {
             this.items = new ObservableList<ArmyItemModel>();
-            int d = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().uid;
+            int d = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind();
             this.geb(ArmyBaseDC, new ArmyInfo2(d, true));
             // Subscriptions are made after the request is sent, so a reply handled before line 56
             // would not reach this page.

@@ -38,7 +38,7 @@ namespace App.Army.Info
         {
             this.items = new ObservableList<ArmyUnlockItem>();
             this.records = new List<ProfileRecord>();
-            int alyr = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().uid;
+            int alyr = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind();
             this.geb(ArmyBaseDC, new ArmyInfo2(alyr, true));
             // The request is sent before subscribing, and Refresh runs straight away on local data
             // without waiting for the reply.
