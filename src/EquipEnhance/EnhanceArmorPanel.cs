@@ -237,7 +237,7 @@ namespace EquipEnhance
             // effects behind.
             UnityEngine.Object.Destroy(enhanceEffect, 2f);
             UnityEngine.Object.Destroy(enhancedEffect, 2f);
-            GameGlobals.Instance().GetInteractionManager().Notify("equip", GameGlobals.GetMainPlayer().GetEquipState());
+            GameGlobals.Instance().GetInteractionManager().Notify("equip", GameGlobals.GetMainPlayer().GetPosition());
             if (SelectedOption.addValue == GameGlobals.GetMainPlayer().GetStats().Level)
             {
                 SetMaxLvVisibility(App2.GuiCore.Visibility.Collapsed, App2.GuiCore.Visibility.Visible);

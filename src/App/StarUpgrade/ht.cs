@@ -244,7 +244,7 @@ namespace App.StarUpgrade
 				PlayerProfile2 partner = GameGlobals.GetInstance ().GetLocalPlayerState ().Partners [this.selectedIndex];
 				int num = GameGlobals.GetInstance ().GetLocalPlayerController ().moveSystem.GetWalletBalance (WalletType.BLUE_SOUL);
 				int num2 = GameGlobals.GetInstance ().GetLocalPlayerController ().moveSystem.GetWalletBalance (WalletType.PRESTIGE);
-				int grade = GameGlobals.GetMainPlayer ().GetVipInfo ().Grade;
+				int grade = GameGlobals.GetInstance ().GetLocalPlayerState ().Progress.Level;
 				string text = ColorPalette.GreenColor;
 				string text2 = ColorPalette.RedColor;
 				string value;
