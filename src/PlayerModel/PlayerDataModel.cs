@@ -32,6 +32,12 @@ namespace PlayerModel
         public int ClaimCount;
         public int Rank;
         public int Score;
+        // Other callers name fields by what they hold in the rush activity: the highest cleared
+        // level (PlayerLevel), the status code (ClaimCount: 0, -1, -2 or -3) and the revives
+        // used (PlayerVip).
+        public int CurrentLevel { get { return PlayerLevel; } set { PlayerLevel = value; } }
+        public int Status { get { return ClaimCount; } set { ClaimCount = value; } }
+        public int ReviveCount { get { return PlayerVip; } set { PlayerVip = value; } }
         public List<int> UnlockedIds;
         public bool IsReady;
         public List<Ranking3> RankList;
@@ -40,14 +46,17 @@ namespace PlayerModel
         public int EnergyLimit;
         public string Title;
         public bool CanClaim;
-        // Other callers name the fields by what they hold in the rush activity: the highest
-        // cleared level (PlayerLevel), the status code (ClaimCount: 0, -1, -2 or -3) and the
-        // revives used (PlayerVip).
-        public int CurrentLevel { get { return PlayerLevel; } set { PlayerLevel = value; } }
-        public int Status { get { return ClaimCount; } set { ClaimCount = value; } }
-        public int ReviveCount { get { return PlayerVip; } set { PlayerVip = value; } }
-        // Set by RushPanel while its window is closed.
+        // Set by the rush panel: true when the player closes it, false when Back reopens the
+        // choice tab.
         public bool Closed;
+
+        // Fields above under the names other files call them by (the short names follow the
+        // declaration order).
+        public int lmk { get { return PlayerLevel; } set { PlayerLevel = value; } }
+        public int CurrentStage { get { return PlayerLevel; } set { PlayerLevel = value; } }
+        public int lmm { get { return PlayerGold; } set { PlayerGold = value; } }
+        public int lmr { get { return ClaimCount; } set { ClaimCount = value; } }
+        public List<Ranking3> lmw { get { return RankList; } }
 
         public PlayerDataModel()
             : base()
