@@ -94,6 +94,12 @@ namespace App.Characters2
             flashState = FlashState.Flash1;
         }
 
+        // Skill code starts a hit flash under zpo (StartFlash's obfuscated name).
+        public void zpo(Color targetColor, float duration)
+        {
+            StartFlash(targetColor, duration);
+        }
+
         public void StartFade(float duration, Color color)
         {
             if (changeTaskA != null && !changeTaskA.__n37f32c1df4678b7211424bea())
