@@ -116,7 +116,7 @@ namespace Arena
 		}
 		void LookOverVideo(global::Controls.StateButton btn)
 		{
-			var a = App.GameGlobals.GetInstance().GetLocalLogic().LoadPvpRecord(viewModel.LastBattle.Name);
+			var a = App.GameGlobals.GetInstance().GetLocalLogic().LoadPvpRecord(viewModel.SelectedRecord.VideoTitle);
 			// Opens the fight view only after the replay request finishes, so it never shows
 			// before the replay data is ready.
 			App.GameGlobals.GetInstance().TaskManager.StartTask(WaitAndOpenFightTemple(a), 0);
@@ -144,8 +144,8 @@ namespace Arena
 			{
 				var c = new App.Yaml.Mappings.YamlMapping();
 				c.AddScalar("type", "battle");
-				c.AddScalar("name", viewModel.LastBattle.Name);
-				c.AddScalar("text", viewModel.LastBattle.Text);
+				c.AddScalar("name", viewModel.SelectedRecord.VideoTitle);
+				c.AddScalar("text", viewModel.SelectedRecord.VersusText);
 				b = new App.Yaml.Documents.YamlDocument(c).ToYamlString();
 			}
 			// The leading carriage return goes in front of the serialized YAML mapping before it
