@@ -56,7 +56,7 @@ namespace App.Net.Handlers {
 			info.Speed = message.GetDetail().exp;
 			info.Gold = message.GetDetail().apno();
 			App.GameGlobals.abht().GetLocalPlayerState().ReserveA = message.GetDetail().apnm();
-			App.GameGlobals.abht().GetPlatformManager().xvf(message.GetDetail().uid);
+			App.GameGlobals.abht().GetPlatformManager().SetSdkIntValue(message.GetDetail().uid);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.LoginCharInfo);
 		}
 		/// <summary>
@@ -66,7 +66,7 @@ namespace App.Net.Handlers {
 		public void HandleLoadComplete(App.Tallies.Tally2 message) {
 			RefreshMainPlayerModel();
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetLoginEnd);
-			App.GameGlobals.abht().GetPlatformManager().xvj();
+			App.GameGlobals.abht().GetPlatformManager().ClearSdkCache();
 			App.GameGlobals.abht().GetLocalPlayerState().AutoSyncEnabled = true;
 			App.GameGlobals.abht().GetLocalPlayerState().Fortune.jle();
 			if (App.GameGlobals.abht().GetLocalPlayerState().Fortune.jlc()) {
@@ -108,7 +108,7 @@ namespace App.Net.Handlers {
 		public void HandleDungeonInfo(App.Progress2.Progress3 message) {
 			App.GameGlobals.abht().Dungeon.rwm(message);
 			global::Models.Formation.FormationRecord record = new global::Models.Formation.FormationRecord();
-			record.abfy = message;
+			record.Progress = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.aays, record);
 		}
 		public void HandleSlotUpdate(global::Messages.Gallery.Gallery2 message) {
@@ -130,7 +130,7 @@ namespace App.Net.Handlers {
 		}
 		public void HandleQuestList(App.Messages.Shapes.ShapeInfo message) {
 			global::Models.Pet.PetRecord record = new global::Models.Pet.PetRecord();
-			record.abga = message;
+			record.Shape = message;
 			if (message.GetStyle().apqd() == 0) {
 				Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("quetion.count: ").Append(message.GetStyle().apqh().item.Count).ToString());
 			}
@@ -536,7 +536,7 @@ namespace App.Net.Handlers {
 			App.GameGlobals.abht().GetLocalPlayerState().ChapterId = message.GetStatus();
 			App.GameGlobals.abht().GetLocalPlayerState().LastSyncTick = message.GetCode();
 			// This reads the ChapterId set just above, so it must stay after that assignment.
-			App.GameGlobals.abht().GetLocalPlayerState().StatusValueB = App.GameGlobals.abht().GetLocalLogic().abkj(App.GameGlobals.abht().GetLocalPlayerState().ChapterId);
+			App.GameGlobals.abht().GetLocalPlayerState().StatusValueB = App.GameGlobals.abht().GetLocalLogic().GetRelativeTime(App.GameGlobals.abht().GetLocalPlayerState().ChapterId);
 			if (message.GetStatus() > 0) {
 				App.GameGlobals.abht().GetLocalPlayerState().PendingPeakNotice = true;
 			} else {
@@ -606,8 +606,8 @@ namespace App.Net.Handlers {
 				// The talisman effect is only checked for incremental updates, and only when more
 				// talismans are available at the new level than at the old one.
 				if (message.GetFlags() != 1 && App.GameGlobals.abht().GetLocalPlayerState().IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALISMAN)) {
-					int oldCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpo(oldLevel);
-					int newCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpo(message.Level);
+					int oldCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.FindItemIdByLevel(oldLevel);
+					int newCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.FindItemIdByLevel(message.Level);
 					if (oldCount < newCount) {
 						App.GameGlobals.abht().GetLocalPlayerState().Campaign.AddEffect(EffectsUI.EffectController.EffectType.Talisman);
 					}
@@ -719,7 +719,7 @@ namespace App.Net.Handlers {
 			// Capacity 1 resets bag capacity and current stamina to their base values before the
 			// per-type loop below adds offsets on top.
 			if (message.GetCapacity() == 1) {
-				state.BagCapacity = App.GameGlobals.abht().GetLocalPlayerState().Progress.wsm();
+				state.BagCapacity = App.GameGlobals.abht().GetLocalPlayerState().Progress.GetTotalValue();
 				state.StaminaCurrent = GameConstants.GameConstants2.qdp;
 				for (int i = 0; i < message.GetBins().Count; i++) {
 					if (message.GetBins()[i].type == 3) {
@@ -732,7 +732,7 @@ namespace App.Net.Handlers {
 				switch (modifier.type) {
 				// Types 1 and 2 are offsets added to the base values, not absolute values.
 				case 1:
-					state.BagCapacity = modifier.value + App.GameGlobals.abht().GetLocalPlayerState().Progress.wsm();
+					state.BagCapacity = modifier.value + App.GameGlobals.abht().GetLocalPlayerState().Progress.GetTotalValue();
 					break;
 				case 2:
 					state.StaminaCurrent = modifier.value + GameConstants.GameConstants2.qdp;
@@ -849,7 +849,7 @@ namespace App.Net.Handlers {
 			}
 			ItemWrappers.ItemRef<GameData.FunctionUnlock.FunctionUnlockInfo> unlockInfo = App.GameGlobals.abht().GetDataManager().vjo().GetItem(unlock);
 			global::Models.Cost.CostRecord unlockEvent = new global::Models.Cost.CostRecord();
-			unlockEvent.abep = unlock;
+			unlockEvent.Cost = unlock;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.UnlockAllUpdate, unlockEvent);
 			// The unlock flag is set after the all-update broadcast. Order 1 opens the unlock
 			// popup; anything else only broadcasts UnlockUpdate.
@@ -858,7 +858,7 @@ namespace App.Net.Handlers {
 				App.GameGlobals.abht().GetGuiManager().OpenFunctionToUnlock(unlock);
 			} else {
 				global::Models.Cost.CostRecord update = new global::Models.Cost.CostRecord();
-				update.abep = unlock;
+				update.Cost = unlock;
 				App.Events.EventBus.Broadcast(global::Messages.MessageKeys.UnlockUpdate, update);
 			}
 		}
@@ -916,7 +916,7 @@ namespace App.Net.Handlers {
 				activities.Clear();
 			}
 			System.Collections.Generic.List<int> ids = new System.Collections.Generic.List<int>();
-			int openDays = App.GameGlobals.abht().GetLocalLogic().abkr();
+			int openDays = App.GameGlobals.abht().GetLocalLogic().RecordIndex;
 			for (int i = 0; i < message.GetItems().Count; i++) {
 				Game.Requirements.Requirement requirement = message.GetItems()[i];
 				// 6017 is kept only from open day 28 onward, and 6016 only before that. For
@@ -946,7 +946,7 @@ namespace App.Net.Handlers {
 				}
 			}
 			global::Models.Ids.IdsRecord record = new global::Models.Ids.IdsRecord();
-			record.abet = ids;
+			record.Ids = ids;
 			App.GameGlobals.abht().GetLocalPlayerState().Reservation.RefreshCounts(record);
 			App.GameGlobals.abht().GetLocalPlayerState().Signin.jkw();
 			App.Events.EventBus.Broadcast("activity:info", record);
@@ -993,22 +993,22 @@ namespace App.Net.Handlers {
 			// Sequence qem is a full snapshot: no change, get or chat events are raised for it.
 			if (message.GetSequence() != GameConstants.GameConstants2.qem && message.GetEntries().Count > 0) {
 				global::Models.Units.UnitsRecord changed = new global::Models.Units.UnitsRecord();
-				changed.abge = message.GetEntries();
+				changed.Talismans = message.GetEntries();
 				App.Events.EventBus.Broadcast("talisman:change", changed);
 			}
-			System.Collections.Generic.List<App.ItemRecords.ItemRecord> previous = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi();
+			System.Collections.Generic.List<App.ItemRecords.ItemRecord> previous = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans();
 			int previousCount = 0;
 			if (message.GetSequence() != GameConstants.GameConstants2.qem) {
-				previousCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi().Count;
+				previousCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans().Count;
 			}
-			App.GameGlobals.abht().GetLocalPlayerState().Craft.wpa(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Craft.UpdateTalismans(message);
 			App.Events.EventBus.BroadcastEmpty("talisman:info");
 			if (message.GetSequence() != GameConstants.GameConstants2.qem) {
-				int currentCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi().Count;
+				int currentCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans().Count;
 				if (currentCount > previousCount) {
 					App.Events.EventBus.BroadcastEmpty("talisman:get");
 				}
-				System.Collections.Generic.List<App.ItemRecords.ItemRecord> current = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi();
+				System.Collections.Generic.List<App.ItemRecords.ItemRecord> current = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans();
 				System.Collections.Generic.IEnumerator<App.ItemRecords.ItemRecord> talismans = current.GetEnumerator();
 				try {
 					while (talismans.MoveNext()) {
@@ -1125,7 +1125,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abbg, record);
 		}
 		public void HandleTalentInfo(Sales.Products.InvoiceMessage message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Tower.wnr(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Tower.UpdateSkills(message);
 			App.Events.EventBus.BroadcastEmpty("talent:info");
 		}
 		public void HandleTalentLevel(global::Wire.Ledger.LedgerBatch message) {
@@ -1133,11 +1133,11 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abag);
 		}
 		public void HandleCurrencyInfo(global::Protocol.Stats.StatBlock2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Progress.wsb(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Progress.LoadProgress(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbm);
 		}
 		public void HandleCurrencyUpdate(global::Protocol.Items.ItemList2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Progress.wsc(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Progress.ApplyRewards(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbn);
 		}
 		public void HandleRankInfo(App.Manifests.Manifest2 message) {
@@ -1308,8 +1308,8 @@ namespace App.Net.Handlers {
 			}
 			friendsRequest.wait = true;
 			friendsRequest.requestFriends = false;
-			App.GameGlobals.abht().SocialAndWhisper.wip.Clear();
-			App.GameGlobals.abht().GetPlatformManager().xvk(new System.Action<App.Endpoints.EndpointSet>(friendsRequest.OnFriendsInfo));
+			App.GameGlobals.abht().SocialAndWhisper.SortedFriends.Clear();
+			App.GameGlobals.abht().GetPlatformManager().RegisterSocialCallback(new System.Action<App.Endpoints.EndpointSet>(friendsRequest.OnFriendsInfo));
 			// Waits for the endpoint callback. If a request was sent, it then waits until the
 			// friends list is not empty.
 			while (friendsRequest.wait) {
@@ -1344,19 +1344,19 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcu);
 		}
 		public void HandleDungeonBoss(App.IntSequences.IntSequence message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqb(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyTalismanIds(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutBuffInfo);
 		}
 		public void HandleDungeonBossUpdate(App.Layouts2.Layout2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqc(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyEntries(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutRecordInfo);
 		}
 		public void HandleDungeonBossReward(App.ItemCollections.ItemCollection message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqd(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyItems(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutOppInfo);
 		}
 		public void HandleDungeonClear(App.NamedGroups.NamedGroup message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqe(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyDetails(message);
 			global::Models.Choice.ChoiceRecord record = new global::Models.Choice.ChoiceRecord();
 			record.Choice = message;
 			record.IsActive = false;
@@ -1364,7 +1364,7 @@ namespace App.Net.Handlers {
 		}
 		public void HandleDungeonRank(App.Catalogs.Catalog3 message) {
 			global::Models.Task.TaskRecord record = new global::Models.Task.TaskRecord();
-			record.abfd = message;
+			record.Catalog = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.CombatInfo, record);
 		}
 		public void HandleActivityStatus(App.Recipes.RecipeBook message) {
@@ -1405,11 +1405,11 @@ namespace App.Net.Handlers {
 			UnityEngine.Debug.Log(new System.Text.StringBuilder().Append("pvestart: ").Append(message.GetAmount()).ToString());
 			global::Models.Battle.BattleEntryRecord entry = new global::Models.Battle.BattleEntryRecord();
 			entry.Battle = message.GetPayload();
-			entry.abfl = x.Game.BattleType.Normal;
+			entry.BattleType = x.Game.BattleType.Normal;
 			// Amount 6 marks a rush battle. Any other amount is a normal battle.
 			if (message.GetAmount() == 6) {
-				entry.abfl = x.Game.BattleType.Rush;
-				App.GameGlobals.abht().GetUiManager().vok("RushBattleType", entry.abfl);
+				entry.BattleType = x.Game.BattleType.Rush;
+				App.GameGlobals.abht().GetUiManager().vok("RushBattleType", entry.BattleType);
 			}
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattlePveStart, entry);
 		}
@@ -1535,10 +1535,10 @@ namespace App.Net.Handlers {
 					// Every key must parse as an integer, or int.Parse throws partway through the
 					// loop.
 					if (int.Parse(setting.GetText()) == 10101) {
-						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.woi(setting.value);
+						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.ParseValueTwo(setting.value);
 					}
 					if (int.Parse(setting.GetText()) == 10102) {
-						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.woj(setting.value);
+						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.ParseValueOne(setting.value);
 					}
 				}
 			} finally {
@@ -1550,7 +1550,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.HeroEnter);
 		}
 		public void HandlePayInfo(App.Messages.Records.Record2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Dungeon.woh(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Dungeon.Bind(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.DrawInfo);
 		}
 		public void HandleOrderInfo(App.Messages.PartLists.PartList message) {
@@ -1623,7 +1623,7 @@ namespace App.Net.Handlers {
 			}
 		}
 		public void HandleStaticInfo(App.Protocol.Profiles.ServerProfile message) {
-			App.GameGlobals.abht().GetPlatformManager().xvr(message.GetLabel());
+			App.GameGlobals.abht().GetPlatformManager().ReportSdkTag(message.GetLabel());
 		}
 		private static bool IsBaseLevelModifier(Game.Modifiers.Modifier modifier) {
 			return modifier.type == 6;
@@ -1681,10 +1681,10 @@ namespace App.Net.Handlers {
 				// The primary host comes first. Fallbacks equal to the primary are skipped, and a
 				// request is sent only when both the primary and the fallbacks are present.
 				if (data.Primary != null && data.Fallbacks != null) {
-					hosts.Add(data.Primary.xue);
+					hosts.Add(data.Primary.Host);
 					for (int i = 0; i < data.Fallbacks.Count; i++) {
-						if (!string.Equals(data.Primary.xue, data.Fallbacks[i].xue)) {
-							hosts.Add(data.Fallbacks[i].xue);
+						if (!string.Equals(data.Primary.Host, data.Fallbacks[i].Host)) {
+							hosts.Add(data.Fallbacks[i].Host);
 						}
 					}
 					Game.Client.RequestSender.GetInstance().SendFriendsRequest(hosts);

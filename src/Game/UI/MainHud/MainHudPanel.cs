@@ -374,7 +374,7 @@ namespace Game.UI.MainHud
 
 			// Starts the per-frame cooldown poll only when vzy.wsg() is false. UpdateVip stops it
 			// once that becomes true.
-			if (!GameGlobals.abht().GetLocalPlayerState().vzy.wsg())
+			if (!GameGlobals.abht().GetLocalPlayerState().vzy.IsFlagSeven())
 			{
 				this.dungeonCooldownTask = GameGlobals.abht().TaskManager.aclw(this.UpdateDungeonCooldown(), 0u);
 			}
@@ -785,7 +785,7 @@ namespace Game.UI.MainHud
 					SecondaryTask noti = (object)notify as SecondaryTask;
                     if (noti != null)
                     {
-						flag = GameGlobals.abht().GetLocalPlayerState().waj.fzp(limitedAcitivty[i].FunctionId, noti.SecondaryExecutor.alen(), noti.SecondaryExecutor.index);
+						flag = GameGlobals.abht().GetLocalPlayerState().waj.fzp(limitedAcitivty[i].FunctionId, noti.SecondaryExecutor.starttime, noti.SecondaryExecutor.index);
 					}
 					else
                     {
@@ -895,7 +895,7 @@ namespace Game.UI.MainHud
 		private void UpdateVip(ArmyEvent notify)
 		{
 			geb(VipLevelProperty, ColorPalette.YellowColor + "V" + GameGlobals.abht().GetLocalPlayerState().vzy.Lv.ToString()); // VIP.
-			if (GameGlobals.abht().GetLocalPlayerState().vzy.wsg())
+			if (GameGlobals.abht().GetLocalPlayerState().vzy.IsFlagSeven())
 			{
 				geb(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Hidden);
 				if (dungeonCooldownTask != null)
@@ -1637,7 +1637,7 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateDungeonMessage(ArmyEvent notify)
         {
-			if (GameGlobals.abht().GetGameFlow().acaq() || GameGlobals.abht().GetGameFlow().acav())
+			if (GameGlobals.abht().GetGameFlow().acaq() || GameGlobals.abht().GetGameFlow().IsSpecialScene())
             {
 				geb(ShowDungeonMessageProperty, App2.GuiCore.Visibility.Hidden);
 			}
@@ -1700,7 +1700,7 @@ namespace Game.UI.MainHud
 		private void UpdateSceneState(ArmyEvent notify)
         {
 			GameGlobals.abht().GetUiManager().voo("dungeon:leaving");
-			if (GameGlobals.abht().GetGameFlow().acav()) // 离开副本.
+			if (GameGlobals.abht().GetGameFlow().IsSpecialScene()) // 离开副本.
 			{
 				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
 				geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Hidden);
@@ -1708,7 +1708,7 @@ namespace Game.UI.MainHud
 
 				GameGlobals.abht().GetGuiManager().acqy();
 			}
-			else if (GameGlobals.abht().GetGameFlow().acat())
+			else if (GameGlobals.abht().GetGameFlow().IsWorldScene())
 			{
 				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
 				geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Hidden);
@@ -1744,7 +1744,7 @@ namespace Game.UI.MainHud
 			// dungeon where rvz() is true or in the acaq() state.
 			if (GameGlobals.GetMainPlayer().ztb().Defence < 10)
 			{
-				if (GameGlobals.abht().GetGameFlow().acat() && GameGlobals.abht().Dungeon.rvz())
+				if (GameGlobals.abht().GetGameFlow().IsWorldScene() && GameGlobals.abht().Dungeon.HasActiveBattles())
 				{
 					ShowQuestArrow(mainUi.GameObject.transform);
 				}
@@ -1791,7 +1791,7 @@ namespace Game.UI.MainHud
 
 		private void UpdateTreasureCount()
         {
-			int num = GameGlobals.abht().GetLocalPlayerState().Dungeon.won();
+			int num = GameGlobals.abht().GetLocalPlayerState().Dungeon.CountExpired();
 			if (num > 0)
 			{
 				geb(ShowTreasureQuanProperty, App2.GuiCore.Visibility.Visible);
