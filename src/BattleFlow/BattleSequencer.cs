@@ -189,7 +189,7 @@ namespace BattleFlow
         /// <summary>
         /// Pause and resume reach the controller only after the intro fade-in has completed.
         /// </summary>
-        void IPausable.OnPause()
+        void IPausable.Pause()
         {
             if (!isBattleStarted) {
                 return;
@@ -199,7 +199,7 @@ namespace BattleFlow
             }
         }
 
-        void IPausable.OnResume()
+        void IPausable.Resume()
         {
             if (!isBattleStarted) {
                 return;
@@ -211,7 +211,7 @@ namespace BattleFlow
         #endregion
 
         #region IEventListener
-        void IEventListener.OnBattleEvent(BattleEvent a)
+        void IEventListener.OnEvent(BattleEvent a)
         {
             // Pause-menu exits are accepted only after the intro finished and before any finish
             // routine exists. This keeps FinishBattle from running twice alongside OnBattleEnded.

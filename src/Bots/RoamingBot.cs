@@ -3,7 +3,7 @@ namespace Bots
     using System;
     using System.Collections;
     using UnityEngine;
-    using zw;
+    using BotStates;
 
     /// <summary>
     /// Idle bot state: while the main player is within battle range and no battle runs, it keeps
@@ -37,6 +37,23 @@ namespace Bots
             {
                 api.TaskManager.Instance().StopTask(this.task, null);
             }
+        }
+
+        // The state interface's names: entering and leaving are Enter and Exit, and the
+        // per-frame update checks the distance to the player.
+        public void OnEnter(x.Game.BotStateType oldState)
+        {
+            this.Enter(oldState);
+        }
+
+        public void OnExit(x.Game.BotStateType newState)
+        {
+            this.Exit(newState);
+        }
+
+        public void Update()
+        {
+            this.CheckPlayerDistance();
         }
 
         public void CheckPlayerDistance()
