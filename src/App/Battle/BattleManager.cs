@@ -1340,7 +1340,7 @@ namespace App.Battle
             pveStartSubscription = EventBus.Subscribe(MessageKeys.BattlePveStart);
             pveStartSubscription.Handler = OnClientEventCallback;
 
-            Registry2.SetInstance(new ClientRegistry());
+            Registry2.SetInstance(new DataRegistry());
 
             BattleSimulator.OnCreated = OnSimulatorCreated;
             BattleSimulator.OnFinalized = OnSimulatorFinalized;
