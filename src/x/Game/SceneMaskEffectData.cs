@@ -21,7 +21,7 @@ namespace x.Game
         /// <summary>
         /// Each call returns a new transition, so one data object can drive several fades.
         /// </summary>
-        public Effects.Transitions.MaskTransition CreateTransition()
+        public override Effects.Transitions.MaskTransition CreateTransition()
         {
             return new FadeToColorMasks.FadeToColorTransition();
         }
@@ -47,7 +47,7 @@ namespace x.Game
     [Serializable]
     public class SceneMaskEffectData_BattleFadeOut : aoi.MaskEffectData
     {
-        public Effects.Transitions.MaskTransition CreateTransition()
+        public override Effects.Transitions.MaskTransition CreateTransition()
         {
             return new Effects.BattleFadeOut.FadeOutTransition();
         }
@@ -59,7 +59,7 @@ namespace x.Game
     [Serializable]
     public class SceneMaskEffectData_BattleFadeIn : aoi.MaskEffectData
     {
-        public Effects.Transitions.MaskTransition CreateTransition()
+        public override Effects.Transitions.MaskTransition CreateTransition()
         {
             return new Effects.BattleFadeIn.FadeInTransition();
         }
@@ -71,7 +71,7 @@ namespace x.Game
     [Serializable]
     public class SceneMaskEffectData_BattleFinishFadeOut : aoi.MaskEffectData
     {
-        public Effects.Transitions.MaskTransition CreateTransition()
+        public override Effects.Transitions.MaskTransition CreateTransition()
         {
             return new Effects.BattleFinishFadeOut.FinishFadeOutTransition();
         }
@@ -83,7 +83,7 @@ namespace x.Game
     [Serializable]
     public class SceneMaskEffectData_BattleFinishFadeIn : aoi.MaskEffectData
     {
-        public Effects.Transitions.MaskTransition CreateTransition()
+        public override Effects.Transitions.MaskTransition CreateTransition()
         {
             return new Effects.BattleFinishFadeIn.FinishFadeInTransition();
         }
@@ -97,7 +97,7 @@ namespace x.Game
     {
         public string m_text;
 
-        public Effects.Transitions.MaskTransition CreateTransition()
+        public override Effects.Transitions.MaskTransition CreateTransition()
         {
             return new FadeTextMasks.FadeTextTransition();
         }
