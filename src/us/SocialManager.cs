@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+
+namespace us
+{
+    /// <summary>
+    /// The player's spending-tip switches (the consumer tips panel): for each paid function
+    /// whether its confirmation tip is switched off, and whether all tips were last switched on.
+    /// </summary>
+    public class SocialManager
+    {
+        private readonly Dictionary<int, bool> closedTips = new Dictionary<int, bool>();
+        private bool allOpen;
+
+        /// <summary>Switches the tip of one function off (closed) or on.</summary>
+        public void prv(int itemId, bool closed)
+        {
+            closedTips[itemId] = closed;
+        }
+
+        /// <summary>Switches every tip on (open) or off at once.</summary>
+        public void psa(bool open)
+        {
+            allOpen = open;
+            List<int> ids = new List<int>(closedTips.Keys);
+            foreach (int id in ids)
+            {
+                closedTips[id] = !open;
+            }
+        }
+    }
+}
