@@ -24,5 +24,13 @@ namespace uq
         {
             reward = message;
         }
+
+        /// <summary>
+        /// Called every frame by PlayerState; the sign-in state changes only with server
+        /// messages, so there is nothing to advance.
+        /// </summary>
+        public void Tick()
+        {
+        }
     }
 }
