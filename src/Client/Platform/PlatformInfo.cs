@@ -50,7 +50,7 @@ namespace Client.Platform {
     {
         private const int SdkStateInitOk = 3;
 
-        PlatformSdk mPlatform;
+        agf.PlatformBase mPlatform;
         static DeviceSpec mDeviceSpec;
         UserSession mLoginData;
         List<System.Action<EndpointSet>> socialInfoCallbacks = new List<System.Action<EndpointSet>>();
@@ -83,7 +83,7 @@ namespace Client.Platform {
 
             if(Application.isEditor == false)
             {
-                mPlatform = new AndroidPlatformSdk();
+                mPlatform = new App.Android.AndroidPlatform();
 
                 // The decrypt handler is installed only when the SDK state differs from
                 // SdkStateInitOk right after the SDK is created.
