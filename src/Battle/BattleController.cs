@@ -1,0 +1,274 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using alf;
+using alg;
+using alt;
+using alu;
+using App;
+using BattleActions;
+using CustomBattleActions;
+using UnityEngine;
+using x.Game;
+
+namespace Battle
+{
+    /// <summary>
+    /// Plays one battle of a BattleContext: its actions one after another, each to the end. The
+    /// TaskManager ticks it. It advances only while neither stopped (isStopRequested) nor paused;
+    /// when the actions are done, or the battle is skipped, it raises BattleEnded, and it counts
+    /// as finished once nothing holds it (isHoldRequested).
+    /// </summary>
+    public class BattleController : TaskHandle, BattleBehaviour
+    {
+        public bool isStopRequested;
+        public bool isHoldRequested;
+
+        private BattleContext context;
+        private IEnumerator routine;
+        private bool ready;
+        private bool paused;
+        private bool skipRequested;
+        private bool routineFinished;
+        private Action battleEnded;
+
+        public BattleController(BattleContext context)
+        {
+            this.context = context;
+        }
+
+        public event Action BattleEnded
+        {
+            add { battleEnded = (Action)Delegate.Combine(battleEnded, value); }
+            remove { battleEnded = (Action)Delegate.Remove(battleEnded, value); }
+        }
+
+        public BattleContext BattleContext
+        {
+            get { return context; }
+        }
+
+        public BattleContext GetContext()
+        {
+            return context;
+        }
+
+        public BattleContext aaml()
+        {
+            return context;
+        }
+
+        /// <summary>True once the battle has been set up and can be shown.</summary>
+        public bool IsReady
+        {
+            get { return ready; }
+        }
+
+        /// <summary>True once the battle's actions have all been played (or skipped).</summary>
+        public bool IsRoutineFinished
+        {
+            get { return routineFinished; }
+        }
+
+        public bool IsFinished
+        {
+            get { return routineFinished && !isHoldRequested; }
+        }
+
+        public object GetResult()
+        {
+            return context;
+        }
+
+        public void OnStart()
+        {
+            routine = Run();
+        }
+
+        public void Tick()
+        {
+            if (routine == null || paused || isStopRequested)
+            {
+                return;
+            }
+            if (!routine.MoveNext())
+            {
+                routine = null;
+            }
+        }
+
+        public void Finish()
+        {
+        }
+
+        public void Stop(object reason)
+        {
+            routine = null;
+            routineFinished = true;
+        }
+
+        public void PauseBattle()
+        {
+            paused = true;
+        }
+
+        public void ResumeBattle()
+        {
+            paused = false;
+        }
+
+        /// <summary>Ends the battle after the action now playing: the rest are not played.</summary>
+        public void SkipToEnd()
+        {
+            skipRequested = true;
+        }
+
+        /// <summary>Plays the rest of the battle at the fastest battle speed.</summary>
+        public void EnableFastForward()
+        {
+            Time.timeScale = Mathf.Max(Time.timeScale, 2f);
+        }
+
+        /// <summary>
+        /// Runs while the screen is covered before the battle is shown: waits until the battle
+        /// actors' models have finished loading.
+        /// </summary>
+        public IEnumerator CreateSkipWaitRoutine()
+        {
+            if (context == null || context.Units == null)
+            {
+                yield break;
+            }
+            foreach (BattleUnitConfig unit in context.Units)
+            {
+                global::Actor.ActorController actor = FindActor(unit.id);
+                while (actor != null && !actor.IsModelReady())
+                {
+                    yield return null;
+                }
+            }
+        }
+
+        /// <summary>Plays the battle field's opening camera animation on the main camera.</summary>
+        public static IEnumerator RunCameraIntro(BattleField field)
+        {
+            if (field == null || field.m_startCameraAnim == null)
+            {
+                yield break;
+            }
+            GameObject cameraObject = GameGlobals.GetInstance().GetCameraController().MainCamera.gameObject;
+            Animation animation = cameraObject.GetComponent<Animation>();
+            if (animation == null)
+            {
+                animation = cameraObject.AddComponent<Animation>();
+            }
+            string clipName = field.m_startCameraAnim.name;
+            animation.AddClip(field.m_startCameraAnim, clipName);
+            animation.Play(clipName);
+            yield return null;
+            while (animation != null && animation.isPlaying)
+            {
+                yield return null;
+            }
+        }
+
+        /// <summary>
+        /// Plays one action: a custom action runs its own routine; a skill action has its caster
+        /// cast the skill at its targets, then leaves each target with the hit points the action
+        /// reports.
+        /// </summary>
+        public static IEnumerator ExecuteAction(BattleController battle, BattleAction action)
+        {
+            CustomBattleAction custom = action as CustomBattleAction;
+            if (custom != null)
+            {
+                IEnumerator customRoutine = custom.ExecuteRoutine(battle);
+                while (customRoutine.MoveNext())
+                {
+                    yield return null;
+                }
+            }
+            else
+            {
+                BattleActorData skill = action as BattleActorData;
+                if (skill != null)
+                {
+                    IEnumerator skillRoutine = PlaySkill(skill);
+                    while (skillRoutine.MoveNext())
+                    {
+                        yield return null;
+                    }
+                }
+            }
+            if (action.OnExecuted != null)
+            {
+                action.OnExecuted(battle, action);
+            }
+        }
+
+        private static IEnumerator PlaySkill(BattleActorData skill)
+        {
+            global::Actor.ActorController caster = FindActor(skill.actorId);
+            List<global::Actor.ActorController> targets = new List<global::Actor.ActorController>();
+            int[] targetIds = skill.targetIds ?? new int[0];
+            foreach (int id in targetIds)
+            {
+                global::Actor.ActorController target = FindActor(id);
+                if (target != null)
+                {
+                    targets.Add(target);
+                }
+            }
+            if (caster != null)
+            {
+                Phases.Base.SkillPhaseBase phase = caster.StartSkill(skill.skillId, targets.ToArray(), skill);
+                while (phase != null && !phase.IsFinished())
+                {
+                    yield return null;
+                }
+            }
+            if (skill.hpValues != null)
+            {
+                for (int i = 0; i < targetIds.Length && i < skill.hpValues.Length; i++)
+                {
+                    global::Actor.ActorController target = FindActor(targetIds[i]);
+                    if (target != null && target.GetBattleData() != null)
+                    {
+                        target.GetBattleData().Unit.hp = skill.hpValues[i];
+                    }
+                }
+            }
+        }
+
+        private static global::Actor.ActorController FindActor(int id)
+        {
+            return Players.PlayerManager.GetInstance().FindActor(id);
+        }
+
+        private IEnumerator Run()
+        {
+            ready = true;
+            yield return null;
+            if (context != null && context.Actions != null)
+            {
+                foreach (BattleAction action in context.Actions)
+                {
+                    if (skipRequested)
+                    {
+                        break;
+                    }
+                    IEnumerator actionRoutine = ExecuteAction(this, action);
+                    while (actionRoutine.MoveNext())
+                    {
+                        yield return null;
+                    }
+                }
+            }
+            routineFinished = true;
+            if (battleEnded != null)
+            {
+                battleEnded();
+            }
+        }
+    }
+}
