@@ -249,18 +249,50 @@ namespace Battle
         {
             ready = true;
             yield return null;
-            if (context != null && context.Actions != null)
+            IEnumerator<BattleAction> actions = context != null && context.Actions != null ? context.Actions.GetEnumerator() : null;
+            if (actions != null)
             {
-                foreach (BattleAction action in context.Actions)
+                while (!skipRequested)
                 {
-                    if (skipRequested)
+                    BattleAction action;
+                    try
                     {
+                        if (!actions.MoveNext())
+                        {
+                            break;
+                        }
+                        action = actions.Current;
+                    }
+                    catch (Exception e)
+                    {
+                        Logging.DebugLog.LogError(e.ToString());
                         break;
                     }
                     IEnumerator actionRoutine = ExecuteAction(this, action);
-                    while (actionRoutine.MoveNext())
+                    bool failed = false;
+                    while (true)
                     {
+                        bool more;
+                        // An action that fails ends the battle; the rest are not played.
+                        try
+                        {
+                            more = actionRoutine.MoveNext();
+                        }
+                        catch (Exception e)
+                        {
+                            Logging.DebugLog.LogError(e.ToString());
+                            failed = true;
+                            break;
+                        }
+                        if (!more)
+                        {
+                            break;
+                        }
                         yield return null;
+                    }
+                    if (failed)
+                    {
+                        break;
                     }
                 }
             }
