@@ -8,13 +8,10 @@ namespace Game.Battle.Fighters
 	using Battle3;
 	using App.Tuning;
 	using App.EffectBook;
-	using App.Records2;
-	using App.Stats6;
 	using Game.Battle.Units;
 	using Game.Battle.Effects;
 	using App.Effects2;
 	using Game.Battle.Buffs;
-	using bkx;
 
 	/// <summary>
 	/// A combatant whose final stats come from base totals, flat bonuses, buffs and percentage
