@@ -58,6 +58,11 @@ namespace Battle
             return context;
         }
 
+        public BattleContext GetHow()
+        {
+            return context;
+        }
+
         /// <summary>True once the battle has been set up and can be shown.</summary>
         public bool IsReady
         {
