@@ -1,8 +1,8 @@
 namespace vf
 {
     /// <summary>
-    /// Handler of a formation slot's ChoiceMade event: the partner, the slot number and the
-    /// position type of the slot chosen.
+    /// A handler of FormationView's Choice event: the partner in the clicked slot, the slot
+    /// number and its position type.
     /// </summary>
-    public delegate void ctm(int partnerId, int slotNumber, int positionType);
+    public delegate void ctm(int roleId, int pos, int posType);
 }
