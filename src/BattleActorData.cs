@@ -1,3 +1,4 @@
+using ali;
 using BattleActions;
 
 /// <summary>

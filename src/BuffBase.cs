@@ -1,3 +1,4 @@
+using bc;
 /// <summary>
 /// Base type shared by buff state entries.
 /// </summary>

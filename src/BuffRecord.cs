@@ -1,3 +1,4 @@
+using bc;
 /// <summary>
 /// Stores the buff's table id for the active-buff list.
 /// </summary>

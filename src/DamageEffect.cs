@@ -1,3 +1,5 @@
+using ali;
+using bc;
 using Phases.Base;
 using Actor;
 using System.Collections.Generic;

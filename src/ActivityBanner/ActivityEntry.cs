@@ -1,3 +1,4 @@
+using alt;
 using System.Collections;
 using System.Collections.Generic;
 using Activity.Records;
@@ -6,7 +7,6 @@ using App.Bindings;
 using App.Bindings2;
 using App.Config.Functions;
 using App.Items2;
-using App.Tasks;
 using App.Text2;
 using App2.GuiCore;
 using Client.Utilities;

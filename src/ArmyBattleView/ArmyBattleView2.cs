@@ -1,6 +1,6 @@
+using alt;
 using App;
 using App.Attributes;
-using App.Tasks;
 using Client.Utilities;
 using Game.Client;
 using Ui;

@@ -1,3 +1,4 @@
+using bc;
 using App.Bindings2;
 using App.BindingCore;
 using Dependency;

@@ -1,3 +1,4 @@
+using amf;
 using alt;
 using alu;
 using App;

@@ -1,3 +1,5 @@
+using alt;
+using amf;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using alt;
 using System.Collections.Generic;
 using App;
 using App.Localization;

@@ -1,3 +1,4 @@
+using amf;
 namespace Tutorials
 {
     using System;

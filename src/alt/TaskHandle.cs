@@ -21,6 +21,16 @@ namespace alt
             return IsFinished;
         }
 
+        bool IsComplete()
+        {
+            return IsFinished;
+        }
+
+        object Target()
+        {
+            return GetResult();
+        }
+
         bool __n37f32c1df4678b7211424bea()
         {
             return IsFinished;

@@ -1,3 +1,6 @@
+using alt;
+using amf;
+using x.Platform;
 using UnityEngine;
 using System;
 using System.Collections;

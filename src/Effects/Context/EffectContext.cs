@@ -1,3 +1,4 @@
+using bc;
 using App.Ui.Base;
 using App.Ui.Models;
 using UnityEngine;

@@ -1,3 +1,4 @@
+using bc;
 using System.Collections.Generic;
 using Actor;
 

@@ -1,3 +1,4 @@
+using bc;
 namespace Models.CounterState
 {
 	public class CounterState2 : ModelBase

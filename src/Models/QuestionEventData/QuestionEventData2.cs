@@ -1,3 +1,4 @@
+using bc;
 using x.Game;
 
 namespace Models.QuestionEventData

@@ -1,3 +1,4 @@
+using bc;
 using Models.ResultBundle;
 
 namespace Models.ResultSet

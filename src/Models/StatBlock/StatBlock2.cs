@@ -1,3 +1,4 @@
+using bc;
 namespace Models.StatBlock
 {
 	public class StatBlock2 : ModelBase

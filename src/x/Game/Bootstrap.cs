@@ -1,3 +1,4 @@
+using amf;
 using System;
 using System.Collections;
 using System.IO;

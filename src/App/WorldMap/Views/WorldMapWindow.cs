@@ -1,3 +1,4 @@
+using alt;
 using System;
 using System.Collections;
 using System.Collections.Generic;
