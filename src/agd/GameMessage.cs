@@ -401,7 +401,7 @@ namespace agd
             bodyTypes[50] = () => new global::Progress.IndexedPayload();
             bodyTypes[53] = () => new global::App.Headers.Header2();
             bodyTypes[56] = () => new global::Messages.Inventory2.Inventory3();
-            bodyTypes[57] = () => new global::Party2.PartyRoster();
+            bodyTypes[57] = () => new global::PartyRosters.PartyRoster();
             bodyTypes[61] = () => new global::Records.RecordGroup();
             bodyTypes[62] = () => new global::App.Scripts.ScriptBlock();
             bodyTypes[63] = () => new global::Catalog2.BundleSet();
@@ -496,7 +496,7 @@ namespace agd
             bodyTypes[236] = () => new global::App.Messages.Tickets.Ticket();
             bodyTypes[237] = () => new global::App.Messages.IntLists.IntList();
             bodyTypes[241] = () => new global::App.Protocol.Profiles.ServerProfile();
-            bodyTypes[242] = () => new global::DataMessage();
+            bodyTypes[242] = () => new global::bku.DataMessage();
             bodyTypes[243] = () => new global::App.Positions.Position3();
         }
 

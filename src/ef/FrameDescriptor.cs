@@ -5,7 +5,7 @@ namespace ef
     /// interlaced, its own colour table (or null for the global one) and its decoded colour
     /// indices, one byte per pixel.
     /// </summary>
-    public struct FrameDescriptor
+    internal struct FrameDescriptor
     {
         public int Left;
         public int Top;

@@ -25,6 +25,12 @@ namespace uq
             reward = message;
         }
 
+        /// <summary>The number of rewards the last reward message lists (0 before one arrives).</summary>
+        public int pqe()
+        {
+            return reward == null ? 0 : reward.GetItemCount();
+        }
+
         /// <summary>
         /// Called every frame by PlayerState; the sign-in state changes only with server
         /// messages, so there is nothing to advance.

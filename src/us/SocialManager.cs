@@ -17,6 +17,19 @@ namespace us
             closedTips[itemId] = closed;
         }
 
+        /// <summary>
+        /// A confirmed paid action: sends the cost id, the amount and whether the player ticked
+        /// "do not ask again", and with the tick switches that tip off.
+        /// </summary>
+        public void prw(int costId, int amount, bool dontAskAgain)
+        {
+            if (dontAskAgain)
+            {
+                closedTips[costId] = true;
+            }
+            Game.Client.RequestSender.GetInstance().SendBoolFlagRequest(costId, amount, dontAskAgain);
+        }
+
         /// <summary>Switches every tip on (open) or off at once.</summary>
         public void psa(bool open)
         {
