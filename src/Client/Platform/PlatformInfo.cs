@@ -16,11 +16,9 @@ using api;
 using apj;
 
 using App;
-using App.Animation.Core;
 using App.Assets;
 using App.Endpoints;
 using App.Events;
-using App.Input.Binding2;
 using App.Native;
 using App.Notices;
 using App.Session;
