@@ -124,7 +124,7 @@ namespace Gif
 
 		private void ReadRecords (BinaryReader reader)
 		{
-			App2.Game.Gif.RecordType recordType = App2.Game.Gif.RecordType.UNDEFINED_RECORD_TYPE;
+			x.Game.Gif.RecordType recordType = x.Game.Gif.RecordType.UNDEFINED_RECORD_TYPE;
 			
 			do
 			{
@@ -132,7 +132,7 @@ namespace Gif
 				
 				switch (recordType)
 				{
-					case App2.Game.Gif.RecordType.IMAGE_DESC_RECORD_TYPE:
+					case x.Game.Gif.RecordType.IMAGE_DESC_RECORD_TYPE:
 						
 						ef.FrameDescriptor frame = ReadFrameDescriptor (reader);
 						BeginImage (reader, frame);
@@ -154,7 +154,7 @@ namespace Gif
 						frames.Add (frame);
 						
 						return;
-					case App2.Game.Gif.RecordType.EXTENSION_RECORD_TYPE:
+					case x.Game.Gif.RecordType.EXTENSION_RECORD_TYPE:
 						
 						byte[] block;
 						int code = ReadExtension (reader, out block);
@@ -180,14 +180,14 @@ namespace Gif
 						}
 						
 						break;
-					case App2.Game.Gif.RecordType.TERMINATE_RECORD_TYPE:
+					case x.Game.Gif.RecordType.TERMINATE_RECORD_TYPE:
 						break;
 				}
 			}
-			while (recordType != App2.Game.Gif.RecordType.TERMINATE_RECORD_TYPE);
+			while (recordType != x.Game.Gif.RecordType.TERMINATE_RECORD_TYPE);
 		}
 
-		private App2.Game.Gif.RecordType ReadRecordType (BinaryReader reader)
+		private x.Game.Gif.RecordType ReadRecordType (BinaryReader reader)
 		{
 			int marker = reader.ReadByte ();
 			
@@ -195,16 +195,16 @@ namespace Gif
 			{
 				case 0x2c:
 					
-					return App2.Game.Gif.RecordType.IMAGE_DESC_RECORD_TYPE;
+					return x.Game.Gif.RecordType.IMAGE_DESC_RECORD_TYPE;
 				case 0x21:
 					
-					return App2.Game.Gif.RecordType.EXTENSION_RECORD_TYPE;
+					return x.Game.Gif.RecordType.EXTENSION_RECORD_TYPE;
 				case 0x3b:
 					
-					return App2.Game.Gif.RecordType.TERMINATE_RECORD_TYPE;
+					return x.Game.Gif.RecordType.TERMINATE_RECORD_TYPE;
 				default:
 					
-					return App2.Game.Gif.RecordType.UNDEFINED_RECORD_TYPE;
+					return x.Game.Gif.RecordType.UNDEFINED_RECORD_TYPE;
 			}
 		}
 

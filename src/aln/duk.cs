@@ -2,10 +2,21 @@ namespace aln
 {
     /// <summary>
     /// The start of a ranked (PvP) battle: a battle start event that also carries the player's
-    /// rank.
+    /// rank after the battle (-1 when it did not move). The arena reward panel reads it as the
+    /// battle's result.
     /// </summary>
     public class duk : alm.BattleStartEvent
     {
         public int aafp;
+
+        public global::Protocol.Battle.BattleReport battleRecord
+        {
+            get { return report; }
+        }
+
+        public int toRank
+        {
+            get { return aafp; }
+        }
     }
 }
