@@ -1,3 +1,4 @@
+using alt;
 using System.Collections;
 using System.Collections.Generic;
 using Activity.Records;
@@ -6,7 +7,6 @@ using App.Bindings;
 using App.Bindings2;
 using App.Config.Functions;
 using App.Items2;
-using alt;
 using App.Text2;
 using App2.GuiCore;
 using Client.Utilities;
@@ -47,7 +47,7 @@ namespace ActivityBanner
 			{
 				SetValue(BtnTextProperty, GameGlobals.GetInstance().GetCurrentUserData().Translate("xiaozhushou-lingqujiangli", false));
 				ActivityRecord ia = GameGlobals.GetInstance().GetLocalPlayerState().Activities.GetActivity(config.FunctionId);
-				int currTime = GameGlobals.GetInstance().GetLocalLogic().ElapsedSeconds;
+				int currTime = GameGlobals.GetInstance().GetLocalLogic().GetServerSeconds();
 				int startTime = GameGlobals.GetInstance().GetDataManager().GetActivityTable().GetItem(config.FunctionId).Value.starttime;
 				int endTime = GameGlobals.GetInstance().GetDataManager().GetActivityTable().GetItem(config.FunctionId).Value.endtime;
 				// Claimable only when uses remain (Limit minus Number above zero) and server

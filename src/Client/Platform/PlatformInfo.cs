@@ -1,3 +1,6 @@
+using alt;
+using amf;
+using x.Platform;
 using UnityEngine;
 using System;
 using System.Collections;
@@ -13,11 +16,9 @@ using api;
 using apj;
 
 using App;
-using App.Animation.Core;
 using App.Assets;
 using App.Endpoints;
 using App.Events;
-using App.Input.Binding2;
 using App.Native;
 using App.Notices;
 using App.Session;
@@ -52,7 +53,7 @@ namespace Client.Platform {
     {
         private const int SdkStateInitOk = 3;
 
-        PlatformSdk mPlatform;
+        agf.PlatformBase mPlatform;
         static DeviceSpec mDeviceSpec;
         UserSession mLoginData;
         List<System.Action<EndpointSet>> socialInfoCallbacks = new List<System.Action<EndpointSet>>();
@@ -85,7 +86,7 @@ namespace Client.Platform {
 
             if(Application.isEditor == false)
             {
-                mPlatform = new AndroidPlatformSdk();
+                mPlatform = new App.Android.AndroidPlatform();
 
                 // The decrypt handler is installed only when the SDK state differs from
                 // SdkStateInitOk right after the SDK is created.
