@@ -157,7 +157,7 @@ class BuffController : ModelBase
     {
         if (effectHandle != null)
         {
-            GameGlobals.abht().GetEffectManager().aavc(effectHandle);
+            GameGlobals.abht().GetEffectManager().Deactivate(effectHandle);
             effectHandle = null;
         }
     }

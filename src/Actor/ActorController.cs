@@ -1323,7 +1323,7 @@ namespace Actor
             {
                 // Falls back to the shared default config while no model config exists, for
                 // example during a model swap.
-                return App.GameGlobals.Instance().GetActorManager().GetDefaultConfig();
+                return App.GameGlobals.Instance().GetActorManager().GetPlayerModelConfig();
             }
 
             return modelConfig;
@@ -1615,7 +1615,7 @@ namespace Actor
                 return visible;
             }
 
-            return App.GameGlobals.Instance().GetCameraController().IsActorVisible();
+            return App.GameGlobals.Instance().GetCameraController().GetCullingEnabled();
         }
 
         public void SetVisible(bool value)

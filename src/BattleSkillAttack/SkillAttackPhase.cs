@@ -278,7 +278,7 @@ namespace BattleSkillAttack
                         var skillData = acce.m_Attack;
                         var coroutine = DealTargetFlash(skillData, obj, accc, false);
                         m_targetFlashCoroutines.Add(coroutine);
-                        App.GameGlobals.abht().GetEffectManager().aavc(obj.effectInstance);
+                        App.GameGlobals.abht().GetEffectManager().Deactivate(obj.effectInstance);
                         return true;
                     }
                     return false;
@@ -301,7 +301,7 @@ namespace BattleSkillAttack
                         var skillData = acce.m_Attack;
                         var coroutine = DealTargetFlash(skillData, obj, accc, true);
                         m_sputterFlashCoroutines.Add(coroutine);
-                        App.GameGlobals.abht().GetEffectManager().aavc(obj.effectInstance);
+                        App.GameGlobals.abht().GetEffectManager().Deactivate(obj.effectInstance);
                         return true;
                     }
                     return false;
@@ -472,8 +472,8 @@ namespace BattleSkillAttack
 
             // The battle speed is saved, set to 1.5 for the counterattacks, and restored after the
             // loop.
-            float timeCur = App.GameGlobals.abht().GetBattleManager().vub();
-            App.GameGlobals.abht().GetBattleManager().vuc(1.5f);
+            float timeCur = App.GameGlobals.abht().GetBattleManager().TimeMultiplier;
+            App.GameGlobals.abht().GetBattleManager().TimeMultiplier = 1.5f;
 
             Phases.Base.SkillPhaseBase skillEndRecover = null;
             for (int i = 0; i < accd.GetTargets().Length; ++i)
@@ -538,7 +538,7 @@ namespace BattleSkillAttack
                 }
                 App.GameGlobals.abht().GetGuiManager().acvz(lineConnectAllCom);
             }
-            App.GameGlobals.abht().GetBattleManager().vuc(timeCur);
+            App.GameGlobals.abht().GetBattleManager().TimeMultiplier = timeCur;
         }
 
         public bool PlayHitAllEffect(x.Game.SkillHitAllEffect hitAllEffect)
@@ -573,7 +573,7 @@ namespace BattleSkillAttack
                     {
                         soundPos += info.parent.position;
                     }
-                    App.GameGlobals.abht().GetInteractionManager().wjp(hitAllEffect.m_effectData.m_sound, soundPos);
+                    App.GameGlobals.abht().GetInteractionManager().PlayClipAt(hitAllEffect.m_effectData.m_sound, soundPos);
                 }
                 return true;
             }
@@ -642,7 +642,7 @@ namespace BattleSkillAttack
                 }
                 if (hitSingleEffect.m_effectData.m_sound != null)
                 {
-                    App.GameGlobals.abht().GetInteractionManager().wjp(hitSingleEffect.m_effectData.m_sound, target.GetPosition());
+                    App.GameGlobals.abht().GetInteractionManager().PlayClipAt(hitSingleEffect.m_effectData.m_sound, target.GetPosition());
                 }
                 return true;
             }

@@ -156,7 +156,7 @@ namespace LoginPlatformUI
                             this.contractPath = System.IO.Path.Combine(Application.persistentDataPath, "contract.html");
                             System.IO.File.WriteAllText(this.contractPath,
                               Resources.Load<TextAsset>("tencent_contract").text);
-                            GameGlobals.abht().GetPlatformManager().xvo("file://" + this.contractPath);
+                            GameGlobals.abht().GetPlatformManager().ForwardStringToSdk("file://" + this.contractPath);
                             this.handler.sub = EventBus.Subscribe(MessageKeys.ContractAccept);
                             this.handler.sub.Handler = new System.Action<ArmyEvent>(this.handler.OnContractClosed);
                             break;

@@ -85,7 +85,7 @@ namespace Players
 
             // Low spec shows 3 other players, medium 10, high 20; any other spec keeps the default
             // 20.
-            switch (global::Client.Platform.PlatformInfo.GetSpecLevel())
+            switch (global::Client.Platform.PlatformInfo.GetDeviceSpec())
             {
                 case x.Platform.DeviceSpec.Low:
                     _MaxShowNum = 3;
@@ -123,6 +123,23 @@ namespace Players
         public x.Game.ActorConfig GetPlayerModelConfig()
         {
             return _InvisibleActorPrefab;
+        }
+
+        // Members of this class under the names other files call them by (the short names follow
+        // the declaration order).
+        public x.Game.ActorConfig GetDefaultActorConfig()
+        {
+            return GetPlayerModelConfig();
+        }
+
+        public ActorController abrv(int animatorControllerID)
+        {
+            return FindActor(animatorControllerID);
+        }
+
+        public string absd(int rareLV, int breakLV, int wingId, int rideId)
+        {
+            return BuildClientPlayerName(rareLV, breakLV, wingId, rideId);
         }
 
         public void CreateMainPlayer(int animatorControllerID, string weaponModelResPath)
@@ -459,6 +476,31 @@ namespace Players
         /// <summary>
         /// Counts hidden players as well as shown ones.
         /// </summary>
+        /// <summary>
+        /// Takes the actor out of the manager's lookups without disposing it: its scene objects
+        /// stay until the caller disposes it (DeleteActor does both).
+        /// </summary>
+        public void RemoveActor(ActorController actor)
+        {
+            _Cache_GameObject2ActorRef.Remove(actor.GetRootObject());
+            var key = actor.GetActorInfo().TryUID;
+            switch (actor.GetActorType())
+            {
+                case ActorType.ClientPlayer:
+                    m_otherPlayers.Remove(key);
+                    break;
+                case ActorType.NPC:
+                    _Cache_Npc.Remove(key);
+                    break;
+                case ActorType.Monster:
+                    _Cache_Monster.Remove(key);
+                    break;
+                case ActorType.BattleActor:
+                    _Cache_BattleActor.Remove(key);
+                    break;
+            }
+        }
+
         public int ClientPlayerCount()
         {
             return m_otherPlayers.Count;

@@ -1865,7 +1865,7 @@ namespace App.Battle
             GameGlobals.Get().GetGuiManager().CloseBattlePanels();
             // The cutscene is looked up by the current scene and StageId. StageId must therefore
             // be set before a battle starts, or the wrong cutscene, or none, is picked.
-            Cutscene2 cutscene = GameGlobals.Get().GetCutsceneManager().FindCutscene(GameGlobals.Get().GetGameFlow().GetCurrentSceneId(), StageId);
+            Cutscene2 cutscene = GameGlobals.Get().GetCutsceneManager().PlayBattleCutscene(GameGlobals.Get().GetGameFlow().GetCurrentSceneId(), StageId);
             if (cutscene != null)
             {
                 // AI is stopped only in the cutscene path, before the sequencer takes over.
@@ -1895,9 +1895,8 @@ namespace App.Battle
             }
         }
 
-        public TaskHandle CurrentBattle
+        public TaskHandle CurrentBattle()
         {
-            get
             {
                 return currentBattle;
             }
@@ -1963,9 +1962,14 @@ namespace App.Battle
             }
         }
 
-        public static BattleManager Instance
+        // SetPaused under the name other files call it by.
+        public void vuv(bool paused)
         {
-            get
+            SetPaused(paused);
+        }
+
+        public static BattleManager Instance()
+        {
             {
                 return GameGlobals.Get().GetBattleManager();
             }

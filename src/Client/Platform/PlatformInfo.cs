@@ -201,6 +201,16 @@ namespace Client.Platform {
             return "";
         }
 
+        // Members of this class under the names other files call them by (the short names follow
+        // the declaration order).
+        public int xut() { return SdkVersion; }
+
+        public string xux(string name) { return GetAppSetting(name); }
+
+        // Called by GameGlobals every frame; nothing here polls per frame (SDK messages come in
+        // through HandleSdkMessage), so it does nothing.
+        public void Tick() { }
+
         public static string GetTelecomOperator()
         {
             using (AndroidJavaClass jc = new AndroidJavaClass("com.soltatra.platform.PlatformAgent"))
@@ -396,7 +406,7 @@ namespace Client.Platform {
                 {
                     if (msgType == "account_changed")
                     {
-                        GameGlobals.Instance().GetLocalLogic().HandleAccountChanged();
+                        GameGlobals.Instance().GetLocalLogic().LeaveBattle();
                         return;
                     }
                     if (msgType == "social_info")

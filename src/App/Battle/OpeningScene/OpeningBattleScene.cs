@@ -80,7 +80,7 @@ namespace App.Battle.OpeningScene
 		/// </summary>
 		IEnumerator _MouseUp()
 		{
-			var ltr = GameGlobals.Instance().GetCutsceneManager().Play("Opening02");
+			var ltr = GameGlobals.Instance().GetCutsceneManager().PlayCutscene("Opening02");
 			// Polled once per Tick. The battle setup below runs only after the cutscene reports
 			// finished.
 			while (!ltr.IsFinished)
@@ -98,12 +98,12 @@ namespace App.Battle.OpeningScene
 			// The helper is stored both as HelperUnit and in Units, so lookups over Units (for
 			// example FindUnitById) also find it.
 			battleField.Units.Add(battleField.HelperUnit);
-			battleField.Scene = GameGlobals.Instance().GetGameFlow().FindBattleScene(this.Actor.GetTransform().position);
+			battleField.Scene = GameGlobals.Instance().GetGameFlow().FindNearestBattleField(this.Actor.GetTransform().position);
 			GameGlobals.Instance().GetActorManager().MainPlayer.StopMove();
 			GameGlobals.Instance().GetBattleManager().StartBattle(battleField, 0, new RoleActorSpawnAction(battleField), new OpeningScene2());
 			// Runs after StartBattle, so the battle scene is found from this actor's position
 			// while it is still attached.
-			GameGlobals.Instance().GetActorManager().DetachActor(this.Actor);
+			GameGlobals.Instance().GetActorManager().RemoveActor(this.Actor);
 		}
 
 		/// <summary>

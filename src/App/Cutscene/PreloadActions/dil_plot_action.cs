@@ -49,7 +49,7 @@ namespace App.Cutscene.FadeInActions
                 // starts from the current mask colour and ends fully transparent.
                 fadeIn.m_targetColor = new UnityEngine.Color(-1 ,  -1 ,  -1 ,  0);
 
-                global::Effects.Transitions.MaskTransition effect = App.GameGlobals.GetInstance().ScreenMask.PlayMask(fadeIn ,  data.Duration);
+                global::Effects.Transitions.MaskTransition effect = App.GameGlobals.GetInstance().ScreenMask.StartTransition(fadeIn ,  data.Duration);
 
                 while( !effect.IsDone())
                 {
@@ -96,7 +96,7 @@ namespace App.Cutscene.FadeOutActions
                 }
 
 
-                global::Effects.Transitions.MaskTransition effect = App.GameGlobals.GetInstance().ScreenMask.PlayMask(fadeIn ,  data.Duration);
+                global::Effects.Transitions.MaskTransition effect = App.GameGlobals.GetInstance().ScreenMask.StartTransition(fadeIn ,  data.Duration);
 
                 while( !effect.IsDone())
                 {
@@ -210,7 +210,7 @@ namespace App.Cutscene.FadeTextActions
                 // The "_PLAYERNAME" placeholder is replaced with the main player's name.
                 fadeInData.m_text = App.GameGlobals.GetInstance().GetCurrentUserData().Format(text , "_PLAYERNAME" ,  App.GameGlobals.GetMainPlayer().GetInfo().Name);
 
-                global::Effects.Transitions.MaskTransition effect = App.GameGlobals.GetInstance().ScreenMaskUI.PlayMask(fadeInData ,  data.Duration);
+                global::Effects.Transitions.MaskTransition effect = App.GameGlobals.GetInstance().ScreenMaskUI.StartTransition(fadeInData ,  data.Duration);
 
                 while( !effect.IsDone())
                 {
@@ -238,7 +238,7 @@ namespace App.Cutscene.CameraMoveActions
                 //移动到新的摄像机位置
                 UnityEngine.Vector3 slotPos;
                 UnityEngine.Quaternion slotRot;
-                App.GameGlobals.GetInstance().GetGameFlow().GetScene().GetSlotTransform3D(data.Slot, out slotPos, out slotRot);
+                App.GameGlobals.GetInstance().GetGameFlow().GetMainSpawner().GetSlotTransform3D(data.Slot, out slotPos, out slotRot);
 
                 // Following has to stop before MoveTo, or the follow logic would keep moving the
                 // camera away from the target.
@@ -255,7 +255,7 @@ namespace App.Cutscene.CameraMoveActions
                 slotPos -= lookVec * App.GameGlobals.GetInstance().GetCameraController().GetDistance(); //向后偏移摄像机距离
 
 
-                App.GameGlobals.GetInstance().GetCameraController().MoveTo(slotPos,slotRot ,data.Duration);
+                App.GameGlobals.GetInstance().GetCameraController().MoveToPosition(slotPos,slotRot ,data.Duration);
 
                 float wait = data.Duration;
 
@@ -290,7 +290,7 @@ namespace App.Cutscene.CameraRotateActions
                 // happens in that orientation.
                 App.GameGlobals.GetInstance().GetCameraController().MainCamera.transform.rotation = this.runner.Cutscene.CameraRotation;
 
-                App.GameGlobals.GetInstance().GetCameraController().FocusOn(App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform() , data.Duration);
+                App.GameGlobals.GetInstance().GetCameraController().FollowTransform(App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform() , data.Duration);
 
                 float wait = data.Duration;
 
@@ -316,7 +316,7 @@ namespace App.Cutscene.MusicWaitActions
                 global::Cutscene.Action.CameraAnimation.CameraAnimationActionData data = this.actionData as global::Cutscene.Action.CameraAnimation.CameraAnimationActionData;
                 
                 // The step ends when the camera animation task reports completion.
-                alt.TaskHandle flowChartRunner = App.GameGlobals.GetInstance().GetCameraController().PlayAnimation(data.AnimationName);
+                alt.TaskHandle flowChartRunner = App.GameGlobals.GetInstance().GetCameraController().LoadTask(data.AnimationName);
                 
                 while( !flowChartRunner.IsDone())
                 {
@@ -367,7 +367,7 @@ namespace App.Cutscene.DialogueActions
                 }
                 else
                 {
-                    dialInfo.PlayerName = App.GameGlobals.GetInstance().GetActorManager().GetActor(data.NpcId).GetInfo().Name;
+                    dialInfo.PlayerName = App.GameGlobals.GetInstance().GetActorManager().FindActor(data.NpcId).GetInfo().Name;
                     //获取npc形象
                     var npcConf = App.GameGlobals.GetInstance().GetDataManager().GetNpcTable().GetItem(data.NpcId);
                     dialInfo.NpcImage = "NPCPic/" + npcConf.Value.GetDialogue();
@@ -442,7 +442,7 @@ namespace App.Cutscene.BgmStopActions
         public override IEnumerator Run()
         {
                 
-                App.GameGlobals.GetInstance().GetInteractionManager().StopBgm(1);
+                App.GameGlobals.GetInstance().GetInteractionManager().FadeOutBgm(1);
 
                 yield break;
             }

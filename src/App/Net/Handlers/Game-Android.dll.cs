@@ -106,7 +106,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleDungeonInfo(App.Progress2.Progress3 message) {
-			App.GameGlobals.abht().Dungeon.rwm(message);
+			App.GameGlobals.abht().Dungeon.UpdateInstanceInfo(message);
 			global::Models.Formation.FormationRecord record = new global::Models.Formation.FormationRecord();
 			record.Progress = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.aays, record);
@@ -117,7 +117,7 @@ namespace App.Net.Handlers {
 		public void HandleSceneChange(global::Protocol.Terrain.TerrainInfo message) {
 			UnityEngine.Debug.Log("change scene: " + message.GetMapCell().sceneId);
 			if (App.GameGlobals.abht().GetGameFlow().IsSpecialSceneId(message.GetMapCell().sceneId)) {
-				App.GameGlobals.abht().WorldBoss.wtg = message.GetMapCell().apkr();
+				App.GameGlobals.abht().WorldBoss.Avatar = message.GetMapCell().apkr();
 			}
 			SceneEvents.SceneEventArgs args = new SceneEvents.SceneEventArgs();
 			args.SceneInstance = message;
@@ -597,7 +597,7 @@ namespace App.Net.Handlers {
 			App.GameGlobals.GetMainPlayer().GetActorInfo().Defence = message.Level;
 			App.GameGlobals.GetMainPlayer().GetActorInfo().Speed = message.Experience;
 			if (oldLevel != message.Level) {
-				App.GameGlobals.abht().Quest.wgw();
+				App.GameGlobals.abht().Quest.Refresh();
 				// The level-up effect is skipped when the new level is 1.
 				if (message.Level > 1) {
 					PlayLevelUpEffect();
@@ -646,7 +646,7 @@ namespace App.Net.Handlers {
 			effect.lifetime = 2f;
 			effect.layer = x.Game.Layers.Effect;
 			App.GameGlobals.abht().GetEffectManager().aavb(effect);
-			App.GameGlobals.abht().GetInteractionManager().wjn("levelup", App.GameGlobals.GetMainPlayer().GetPosition());
+			App.GameGlobals.abht().GetInteractionManager().PlaySoundEffect("levelup", App.GameGlobals.GetMainPlayer().GetPosition());
 			MainUi.MainUiPanel panel = App.GameGlobals.abht().GetGuiManager().GetPopup<MainUi.MainUiPanel>();
 			if (panel != null) {
 				UiFactories.WidgetFactory.CreateEffect("Comm/UI_Levelup01", panel, new UnityEngine.Vector2(apj.GuiManager.acob / 2, (apj.GuiManager.acoa / 2 - 100)));
@@ -953,9 +953,9 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty("getReward:btnLock");
 		}
 		public void HandleDungeonSettings(global::Messages.Header.RecordHeader message) {
-			App.GameGlobals.abht().Dungeon.rxt().ruk = message.normal;
-			App.GameGlobals.abht().Dungeon.rxt().ruj = message.GetBuild();
-			App.GameGlobals.abht().Dungeon.rxt().rui = message.GetPatch();
+			App.GameGlobals.abht().Dungeon.DungeonStats().ruk = message.normal;
+			App.GameGlobals.abht().Dungeon.DungeonStats().ruj = message.GetBuild();
+			App.GameGlobals.abht().Dungeon.DungeonStats().rui = message.GetPatch();
 		}
 		public void HandleErrorInfo(App.Dimensions.Dimensions3 error, int requestType) {
 			// Request type 241 is a deposit: code 0 broadcasts payment success.
@@ -1168,19 +1168,19 @@ namespace App.Net.Handlers {
 			battle.aafn = x.Game.BattleType.WorldBoss;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 			if (message.SceneData().akht() != null && message.SceneData().akht().item != null && message.SceneData().akht().item.Count > 0) {
-				App.GameGlobals.abht().WorldBoss.wub(message.SceneData().akht().item);
+				App.GameGlobals.abht().WorldBoss.SetCards(message.SceneData().akht().item);
 			}
 		}
 		public void HandleWorldBossDamage(ProgressProto.ProgressReport message) {
-			App.GameGlobals.abht().WorldBoss.wud(message);
+			App.GameGlobals.abht().WorldBoss.LoadFrom(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbs);
 		}
 		public void HandleWorldBossRank(IdOnlyProto.SingleValue message) {
-			App.GameGlobals.abht().WorldBoss.wtz(message);
+			App.GameGlobals.abht().WorldBoss.ApplyHp(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbt);
 		}
 		public void HandleWorldBossTime(ListedItemProto.ItemList2 message) {
-			App.GameGlobals.abht().WorldBoss.wts = message.Items();
+			App.GameGlobals.abht().WorldBoss.Effects = message.Items();
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbu);
 		}
 		public void HandleSealInfo(Leaderboards.Ranking3 message) {
@@ -1302,7 +1302,7 @@ namespace App.Net.Handlers {
 		/// </summary>
 		private System.Collections.IEnumerator RefreshFriends() {
 			ServerMessageHandler.FriendsRequest friendsRequest = new ServerMessageHandler.FriendsRequest();
-			if ((UnityEngine.Time.realtimeSinceStartup - this.lastFriendsRefreshTime) < 300f && App.GameGlobals.abht().SocialAndWhisper.wis != null) {
+			if ((UnityEngine.Time.realtimeSinceStartup - this.lastFriendsRefreshTime) < 300f && App.GameGlobals.abht().SocialAndWhisper.PlayerData != null) {
 				this.friendsTask = null;
 				yield break;
 			}
@@ -1316,7 +1316,7 @@ namespace App.Net.Handlers {
 				yield return null;
 			}
 			if (friendsRequest.requestFriends) {
-				System.Collections.Generic.List<App.Messages.Mail.MailMessage> friendsList = App.GameGlobals.abht().SocialAndWhisper.wip;
+				System.Collections.Generic.List<App.Messages.Mail.MailMessage> friendsList = App.GameGlobals.abht().SocialAndWhisper.SortedFriends;
 				while (friendsList.Count <= 0) {
 					yield return null;
 				}
@@ -1508,7 +1508,7 @@ namespace App.Net.Handlers {
 			App.GameGlobals.abht().GetLocalPlayerState().Signin.jku(message);
 		}
 		public void HandleWorldBossOpen(Scene.SceneRecord message) {
-			App.GameGlobals.abht().WorldBoss.wui(true);
+			App.GameGlobals.abht().WorldBoss.SetIsDead(true);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.WorldBossEnd);
 		}
 		public void HandleSettingInfo(App.Messages.EntryLists.EntryList2 message) {
@@ -1604,7 +1604,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abed);
 		}
 		public void HandleAssistantInfo(Guild.GuildRoster message) {
-			App.GameGlobals.abht().Assistant.hcy(message);
+			App.GameGlobals.abht().Assistant.ApplyUpdate(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abea);
 		}
 		public void HandleRmbRefund(App.Messages.Sizes.SizeInfo message) {
@@ -1690,7 +1690,7 @@ namespace App.Net.Handlers {
 					Game.Client.RequestSender.GetInstance().SendFriendsRequest(hosts);
 					this.requestFriends = true;
 				}
-				App.GameGlobals.abht().SocialAndWhisper.wis = data;
+				App.GameGlobals.abht().SocialAndWhisper.PlayerData = data;
 				App.GameGlobals.abht().GetUiManager().vok("friends:info", data);
 			}
 		}

@@ -482,7 +482,7 @@ namespace App.WorldMap.ViewModels
                 if (tempMainQuest.GetPriority() == chapterID)
                 {
                     // 任务为空或者已交任务
-                    if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.wgt(tempMainQuest.GetTier()))
+                    if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.IsQuestLocked(tempMainQuest.GetTier()))
                     {
                         geb(kvp.Value, Visibility.Visible);
                         geb(IsMains[kvp.Key], Visibility.Hidden);
@@ -520,7 +520,7 @@ namespace App.WorldMap.ViewModels
                     if (tempMainQuest.GetPriority() == chapterID)
                     {
                         // 任务为空或者已交任务
-                        if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.wgt(tempMainQuest.GetTier()))
+                        if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.IsQuestLocked(tempMainQuest.GetTier()))
                         {
                             geb(kvp.Value, true);
                             continue;
