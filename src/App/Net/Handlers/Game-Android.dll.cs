@@ -68,8 +68,8 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetLoginEnd);
 			App.GameGlobals.abht().GetPlatformManager().xvj();
 			App.GameGlobals.abht().GetLocalPlayerState().AutoSyncEnabled = true;
-			App.GameGlobals.abht().GetLocalPlayerState().Fortune.jle();
-			if (App.GameGlobals.abht().GetLocalPlayerState().Fortune.jlc()) {
+			App.GameGlobals.abht().GetLocalPlayerState().Fortune.RecordDailyLogin();
+			if (App.GameGlobals.abht().GetLocalPlayerState().Fortune.IsRewardAvailable()) {
 				App.GameGlobals.abht().GetGuiManager().OpenLotteryActivity();
 			}
 		}
@@ -100,8 +100,8 @@ namespace App.Net.Handlers {
 		}
 		public void HandleBattleResult(App.Bindings3.Binding message) {
 			alm.BattleStartEvent battle = new alm.BattleStartEvent();
-			battle.aafm = message.GetTarget();
-			battle.aafn = x.Game.BattleType.Normal;
+			battle.Report = message.GetTarget();
+			battle.battleType = x.Game.BattleType.Normal;
 			UnityEngine.Debug.LogError(message.GetTarget().result);
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
@@ -606,8 +606,8 @@ namespace App.Net.Handlers {
 				// The talisman effect is only checked for incremental updates, and only when more
 				// talismans are available at the new level than at the old one.
 				if (message.GetFlags() != 1 && App.GameGlobals.abht().GetLocalPlayerState().IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALISMAN)) {
-					int oldCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpo(oldLevel);
-					int newCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpo(message.Level);
+					int oldCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.FindItemIdByLevel(oldLevel);
+					int newCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.FindItemIdByLevel(message.Level);
 					if (oldCount < newCount) {
 						App.GameGlobals.abht().GetLocalPlayerState().Campaign.AddEffect(EffectsUI.EffectController.EffectType.Talisman);
 					}
@@ -719,7 +719,7 @@ namespace App.Net.Handlers {
 			// Capacity 1 resets bag capacity and current stamina to their base values before the
 			// per-type loop below adds offsets on top.
 			if (message.GetCapacity() == 1) {
-				state.BagCapacity = App.GameGlobals.abht().GetLocalPlayerState().Progress.wsm();
+				state.BagCapacity = App.GameGlobals.abht().GetLocalPlayerState().Progress.GetTotalValue();
 				state.StaminaCurrent = GameConstants.GameConstants2.qdp;
 				for (int i = 0; i < message.GetBins().Count; i++) {
 					if (message.GetBins()[i].type == 3) {
@@ -732,7 +732,7 @@ namespace App.Net.Handlers {
 				switch (modifier.type) {
 				// Types 1 and 2 are offsets added to the base values, not absolute values.
 				case 1:
-					state.BagCapacity = modifier.value + App.GameGlobals.abht().GetLocalPlayerState().Progress.wsm();
+					state.BagCapacity = modifier.value + App.GameGlobals.abht().GetLocalPlayerState().Progress.GetTotalValue();
 					break;
 				case 2:
 					state.StaminaCurrent = modifier.value + GameConstants.GameConstants2.qdp;
@@ -894,7 +894,7 @@ namespace App.Net.Handlers {
 			}
 		}
 		public void HandlePlayerEnter(global::Protocol.Leaders.LeaderSlot message) {
-			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("player enter: ").Append(message.GetLeader().uid).ToString());
+			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("player enter: ").Append(message.GetLeader().Uid).ToString());
 			this.CreatePlayer(message.GetLeader());
 		}
 		public void HandlePlayerExit(global::Protocol.Players.PlayerInfo2 message) {
@@ -902,7 +902,7 @@ namespace App.Net.Handlers {
 			App.GameGlobals.abht().GetActorManager().RemoveClientPlayer(message.uid);
 		}
 		public void HandleActivityInfo(App.Canvas.Layout2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Activities.fzk = message.GetLevel() == 1;
+			App.GameGlobals.abht().GetLocalPlayerState().Activities.IsLocked = message.GetLevel() == 1;
 			System.Collections.Generic.List<Game.Requirements.Requirement> requirements = message.GetItems();
 			// Requirement 6019 carries the rating.
 			if (ratingMatch == null) ratingMatch = new System.Predicate<Game.Requirements.Requirement>(IsRatingRequirement);
@@ -910,7 +910,7 @@ namespace App.Net.Handlers {
 			if (rating != null) {
 				App.GameGlobals.abht().GetLocalPlayerState().Rating = rating.GetLimit();
 			}
-			System.Collections.Generic.Dictionary<int, Activity.Records.ActivityRecord> activities = App.GameGlobals.abht().GetLocalPlayerState().Activities.fzj;
+			System.Collections.Generic.Dictionary<int, Activity.Records.ActivityRecord> activities = App.GameGlobals.abht().GetLocalPlayerState().Activities.Activities;
 			// Height qem is a full list, so stored activities are dropped first.
 			if (message.GetHeight() == GameConstants.GameConstants2.qem) {
 				activities.Clear();
@@ -948,7 +948,7 @@ namespace App.Net.Handlers {
 			global::Models.Ids.IdsRecord record = new global::Models.Ids.IdsRecord();
 			record.abet = ids;
 			App.GameGlobals.abht().GetLocalPlayerState().Reservation.RefreshCounts(record);
-			App.GameGlobals.abht().GetLocalPlayerState().Signin.jkw();
+			App.GameGlobals.abht().GetLocalPlayerState().Signin.RefreshCount();
 			App.Events.EventBus.Broadcast("activity:info", record);
 			App.Events.EventBus.BroadcastEmpty("getReward:btnLock");
 		}
@@ -975,7 +975,7 @@ namespace App.Net.Handlers {
 		}
 		public void HandleRewardInfo(App.Queries.Query message) {
 			global::Models.Reward.RewardRecord record = new global::Models.Reward.RewardRecord();
-			record.abeo = message;
+			record.Query = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.FighterInfo, record);
 		}
 		public void HandleGmCommandResult(App.Points.Point2 message) {
@@ -996,19 +996,19 @@ namespace App.Net.Handlers {
 				changed.abge = message.GetEntries();
 				App.Events.EventBus.Broadcast("talisman:change", changed);
 			}
-			System.Collections.Generic.List<App.ItemRecords.ItemRecord> previous = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi();
+			System.Collections.Generic.List<App.ItemRecords.ItemRecord> previous = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans();
 			int previousCount = 0;
 			if (message.GetSequence() != GameConstants.GameConstants2.qem) {
-				previousCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi().Count;
+				previousCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans().Count;
 			}
-			App.GameGlobals.abht().GetLocalPlayerState().Craft.wpa(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Craft.UpdateTalismans(message);
 			App.Events.EventBus.BroadcastEmpty("talisman:info");
 			if (message.GetSequence() != GameConstants.GameConstants2.qem) {
-				int currentCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi().Count;
+				int currentCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans().Count;
 				if (currentCount > previousCount) {
 					App.Events.EventBus.BroadcastEmpty("talisman:get");
 				}
-				System.Collections.Generic.List<App.ItemRecords.ItemRecord> current = App.GameGlobals.abht().GetLocalPlayerState().Craft.wpi();
+				System.Collections.Generic.List<App.ItemRecords.ItemRecord> current = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans();
 				System.Collections.Generic.IEnumerator<App.ItemRecords.ItemRecord> talismans = current.GetEnumerator();
 				try {
 					while (talismans.MoveNext()) {
@@ -1058,12 +1058,12 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abai, args);
 		}
 		public void HandleArenaInfo(App.Numbers.NumberList message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Notices.hdy(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Notices.SetDungeonList(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abas);
 		}
 		public void HandleBattleEnter(App.Saves.SaveData message) {
 			App.GameGlobals.abht().GetLocalPlayerState().Notices.IsBattle = true;
-			App.GameGlobals.abht().GetLocalPlayerState().Notices.hea(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Notices.SetSweepInfo(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abat);
 		}
 		public void HandleBattleExit() {
@@ -1071,11 +1071,11 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abau);
 		}
 		public void HandleBagInfo(global::Wire.Mailbox.MailboxBatch message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Quests.pmp(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Quests.SetPartners(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abaw);
 		}
 		public void HandleBagItemUpdate(global::Wire.Mailbox.MailboxBatch message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Quests.pmq(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Quests.SetEntries(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abaw);
 		}
 		public void HandleNoopAckOne(global::Wire.Schedule.ScheduleBatch message) {
@@ -1085,64 +1085,64 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abax);
 		}
 		public void HandleHeroUpdate(global::Wire.Ledger2.LedgerBook message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Energy.gzz(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Energy.SetGroup(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abay);
 		}
 		public void HandleHeroRemove(App.Profiles2.PlayerProfile2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Energy.haa(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Energy.SetTarget(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abaz);
 		}
 		public void HandleHeroAck(App.Timestamps.Timestamps2 message) {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abba);
 		}
 		public void HandleHeroStatus(global::Wire.Catalog2.CatalogIndex message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Energy.hab(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Energy.SetFormation(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbb);
 		}
 		public void HandleHeroLevel(global::Wire.Roster2.RosterSheet message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Energy.hac(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Energy.SetMarch(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbc);
 		}
 		public void HandleHeroSkin(global::Wire.Profile2.ProfileRecord message) {
 			App.GameGlobals.GetMainPlayer().GetActorInfo().Title = message.GetLabel();
-			App.GameGlobals.abht().GetLocalPlayerState().Energy.hae(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Energy.SetCapacity(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbd);
 		}
 		public void HandleFunctionAck() {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyCreate);
 		}
 		public void HandleHeroTrain(global::Wire.Stamp.StampRecord message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Energy.haf(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Energy.SetOwner(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbe);
 		}
 		public void HandleHeroEquip(global::Wire.Cart.CartState message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Energy.had(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Energy.SetLeaderAndRefresh(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbf);
 		}
 		public void HandleGiftInfo(global::Wire.Tally.TallyList message) {
 			global::Models.Gem.GemRecord record = new global::Models.Gem.GemRecord();
-			record.abev = message;
+			record.Tally = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abbg, record);
 		}
 		public void HandleTalentInfo(Sales.Products.InvoiceMessage message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Tower.wnr(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Tower.UpdateSkills(message);
 			App.Events.EventBus.BroadcastEmpty("talent:info");
 		}
 		public void HandleTalentLevel(global::Wire.Ledger.LedgerBatch message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Shop.lqc(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Shop.ApplyUpdate(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abag);
 		}
 		public void HandleCurrencyInfo(global::Protocol.Stats.StatBlock2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Progress.wsb(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Progress.LoadProgress(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbm);
 		}
 		public void HandleCurrencyUpdate(global::Protocol.Items.ItemList2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Progress.wsc(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Progress.ApplyRewards(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbn);
 		}
 		public void HandleRankInfo(App.Manifests.Manifest2 message) {
 			global::Models.Quest.QuestRecord record = new global::Models.Quest.QuestRecord();
-			record.abeu = message;
+			record.Manifest = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abbo, record);
 		}
 		public void HandleQuestUpdate(global::Protocol.StatLists.StatList message) {
@@ -1159,16 +1159,16 @@ namespace App.Net.Handlers {
 		}
 		public void HandleAchievementInfo(global::Protocol.Rankings.RankList2 message) {
 			global::Models.Equip.EquipRecord record = new global::Models.Equip.EquipRecord();
-			record.abew = message;
+			record.Ranks = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.RankInfo, record);
 		}
 		public void HandleWorldBossBattle(SceneProto.SceneEntry message) {
 			alm.BattleStartEvent battle = new alm.BattleStartEvent();
-			battle.aafm = message.SceneData();
-			battle.aafn = x.Game.BattleType.WorldBoss;
+			battle.Report = message.SceneData;
+			battle.battleType = x.Game.BattleType.WorldBoss;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
-			if (message.SceneData().akht() != null && message.SceneData().akht().item != null && message.SceneData().akht().item.Count > 0) {
-				App.GameGlobals.abht().WorldBoss.wub(message.SceneData().akht().item);
+			if (message.SceneData.akht() != null && message.SceneData.akht().item != null && message.SceneData.akht().item.Count > 0) {
+				App.GameGlobals.abht().WorldBoss.wub(message.SceneData.akht().item);
 			}
 		}
 		public void HandleWorldBossDamage(ProgressProto.ProgressReport message) {
@@ -1180,23 +1180,23 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbt);
 		}
 		public void HandleWorldBossTime(ListedItemProto.ItemList2 message) {
-			App.GameGlobals.abht().WorldBoss.wts = message.Items();
+			App.GameGlobals.abht().WorldBoss.wts = message.Items;
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbu);
 		}
 		public void HandleSealInfo(Leaderboards.Ranking3 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Debt.gag(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Debt.ApplyRank(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArenaInfo);
 		}
 		public void HandleSealUpdate(TaggedItemProto.TaggedItemBatch message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Debt.gai(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Debt.UpdateItems(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArenaRecordInfo);
 		}
 		public void HandleSealLevel(ItemBatchProto.ItemBatch message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Debt.gak(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Debt.UpdateStates(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abby);
 		}
 		public void HandleSealSkill(Playlists.Playlist2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Debt.gal(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Debt.UpdateEvents(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArenaFirstBattleInfo);
 		}
 		public void HandlePvpBattle(App.RankedBindings.RankedBinding message) {
@@ -1209,7 +1209,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleSealReward(ItemSetProto.ItemSet message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Debt.gam(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Debt.UpdateRewards(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ActivityCoolInfo);
 		}
 		public void HandleCardInfo(Orders.Order message) {
@@ -1226,8 +1226,8 @@ namespace App.Net.Handlers {
 		}
 		public void HandleSoulBattle(App.Bindings3.Binding message) {
 			alm.BattleStartEvent battle = new alm.BattleStartEvent();
-			battle.aafm = message.GetTarget();
-			battle.aafn = x.Game.BattleType.Soul;
+			battle.Report = message.GetTarget();
+			battle.battleType = x.Game.BattleType.Soul;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleCardStar(global::Catalog.Product message) {
@@ -1274,23 +1274,23 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetSystemMessage, mail);
 		}
 		public void HandleShopInfo(global::Protocol.Records.RecordBatch message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Guild.hbt(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Guild.SetStrongholdList(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abck);
 		}
 		public void HandleShopBuy(global::Protocol.Stats2.StatsReport message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Guild.hbu(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Guild.SetArmyQueue(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcl);
 		}
 		public void HandleShopRefresh(global::Protocol.Profiles.ProfileUpdate message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Guild.hbv(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Guild.SetGarrison(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyBattleRealtime);
 		}
 		public void HandleShopLimit(global::Protocol.Lists.ResultPage message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Guild.hbx(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Guild.SetBattleBuffs(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abco);
 		}
 		public void HandleShopPrice(global::Protocol.Rewards.RewardBundle message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Guild.hbw(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Guild.SetAllies(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyBattleTeamData);
 		}
 		public void HandleGuildStatus(App.Dimensions2.Size2 message) {
@@ -1344,19 +1344,19 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcu);
 		}
 		public void HandleDungeonBoss(App.IntSequences.IntSequence message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqb(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyTalismanIds(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutBuffInfo);
 		}
 		public void HandleDungeonBossUpdate(App.Layouts2.Layout2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqc(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyEntries(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutRecordInfo);
 		}
 		public void HandleDungeonBossReward(App.ItemCollections.ItemCollection message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqd(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyItems(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutOppInfo);
 		}
 		public void HandleDungeonClear(App.NamedGroups.NamedGroup message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.wqe(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyDetails(message);
 			global::Models.Choice.ChoiceRecord record = new global::Models.Choice.ChoiceRecord();
 			record.Choice = message;
 			record.IsActive = false;
@@ -1378,9 +1378,9 @@ namespace App.Net.Handlers {
 		}
 		public void HandleRushBattle(App.Equipment2.EquipmentItem message) {
 			alm.BattleStartEvent battle = new alm.BattleStartEvent();
-			battle.aafn = x.Game.BattleType.Rush;
-			battle.aafm = message.GetPayload();
-			App.GameGlobals.abht().GetUiManager().vok("RushBattleType", battle.aafm);
+			battle.battleType = x.Game.BattleType.Rush;
+			battle.Report = message.GetPayload();
+			App.GameGlobals.abht().GetUiManager().vok("RushBattleType", battle.Report);
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleRushInfo(App.Inventory2.InventoryList message) {
@@ -1394,11 +1394,11 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abdi, args);
 		}
 		public void HandleTowerInfo(App.Scripts.ScriptBlock message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Cards.hdj(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Cards.SetSchedule(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.AuctionInfo);
 		}
 		public void HandleTowerUpdate(App.Protocol.Room.RoomListMessage message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Pets.jnb(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Pets.SetSelectedItem(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.PubInfo);
 		}
 		public void HandlePveStart(global::Progress.IndexedPayload message) {
@@ -1417,14 +1417,14 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.BattlePveEnd);
 		}
 		public void HandleBattleStartNotice(App.Protocol.Scene.SceneStateMessage message) {
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleReward, new global::Models.Countdown.CountdownRecord { MaxHp = message.battleId, Turn = message.battleId, abfo = message.sceneId, Unit = message.get_Info() });
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleReward, new global::Models.Countdown.CountdownRecord { MaxHp = message.battleId, Turn = message.battleId, Hp = message.sceneId, Unit = message.Info });
 		}
 		public void HandleExploreInfo(App.Colors.ColorRgba message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Rewards.llp(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Rewards.RecordAnswer(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.MisteriosoExploreInfo);
 		}
 		public void HandleExploreUpdate(App.Transforms.Transform3D message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Rewards.llq(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Rewards.RecordExploreResult(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.MisteriosoExploreIdInfo);
 		}
 		public void HandleGuildInfo(global::Inventory.ItemSet message) {
@@ -1434,7 +1434,7 @@ namespace App.Net.Handlers {
 		}
 		public void HandleGuildMember(App.Protocol.Group.GroupMessage message) {
 			global::Models.Mark.MarkRecord record = new global::Models.Mark.MarkRecord();
-			record.abfr = message;
+			record.Message = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.IslandIslandInfo, record);
 		}
 		public void HandleTeamInfo(App.Protocol.Stats.StatsMessage message) {
@@ -1442,38 +1442,38 @@ namespace App.Net.Handlers {
 			int oldStat4 = 0;
 			int oldStat5 = 0;
 			if (previous != null) {
-				oldStat4 = previous.get_Stat4();
-				oldStat5 = previous.get_Stat5();
+				oldStat4 = previous.Stat4;
+				oldStat5 = previous.Stat5;
 			}
 			App.GameGlobals.abht().GetLocalPlayerState().Skins = message;
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abdo);
 			// The change event carries the old Stat4 and Stat5 values, which are 0 when there was
 			// no previous message.
-			if (oldStat4 != message.get_Stat4() || oldStat5 != message.get_Stat5()) {
+			if (oldStat4 != message.Stat4 || oldStat5 != message.Stat5) {
 				global::Models.Position.PositionRecord change = new global::Models.Position.PositionRecord();
-				change.abft = oldStat4;
-				change.abfu = oldStat5;
+				change.X = oldStat4;
+				change.Y = oldStat5;
 				App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abds, change);
 			}
 		}
 		public void HandleIslandBattle(App.Protocol.Profile.PlayerMessage message) {
 			alm.BattleStartEvent battle = new alm.BattleStartEvent();
-			battle.aafm = message.get_Profile();
-			battle.aafn = x.Game.BattleType.Island;
+			battle.Report = message.Profile;
+			battle.battleType = x.Game.BattleType.Island;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abca, battle);
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleIslandInfo(App.Protocol.Inventory.ItemListMessage message) {
 			// Value2 qem replaces the stored messages. Otherwise the items are appended.
-			if (message.get_Value2() == GameConstants.GameConstants2.qem) {
+			if (message.Value2 == GameConstants.GameConstants2.qem) {
 				App.GameGlobals.abht().GetLocalPlayerState().Messages.Clear();
 			}
-			App.GameGlobals.abht().GetLocalPlayerState().Messages.AddRange(message.get_Items());
+			App.GameGlobals.abht().GetLocalPlayerState().Messages.AddRange(message.Items);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.IslandRecord);
 		}
 		public void HandleIslandReward(global::Text.TextCollection message) {
 			global::Models.Badge.BadgeRecord record = new global::Models.Badge.BadgeRecord();
-			record.abfs = message;
+			record.Texts = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abdr, record);
 		}
 		public void HandleConfigInfo(global::Records.RecordGroup message) {
@@ -1502,10 +1502,10 @@ namespace App.Net.Handlers {
 			} finally {
 				items.Dispose();
 			}
-			App.GameGlobals.abht().GetLocalPlayerState().Invites.hjm(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Invites.SetItemSource(message);
 		}
 		public void HandleActivityReward(App.Messages.Dimensions.Size2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Signin.jku(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Signin.ReadValue(message);
 		}
 		public void HandleWorldBossOpen(Scene.SceneRecord message) {
 			App.GameGlobals.abht().WorldBoss.wui(true);
@@ -1546,7 +1546,7 @@ namespace App.Net.Handlers {
 			}
 		}
 		public void HandleBagUpdateExtra(global::Wire.Catalog.CatalogBatch message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Quests.pmr(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Quests.SetRankingSource(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.HeroEnter);
 		}
 		public void HandlePayInfo(App.Messages.Records.Record2 message) {
@@ -1555,7 +1555,7 @@ namespace App.Net.Handlers {
 		}
 		public void HandleOrderInfo(App.Messages.PartLists.PartList message) {
 			global::Models.Chat.ChatRecord record = new global::Models.Chat.ChatRecord();
-			record.abgh = message;
+			record.Parts = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ArmyEventsInfo, record);
 		}
 		public void HandleAnnounce(App.Messages.StringLists.StringList message) {
@@ -1592,15 +1592,15 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.FriendInfo, args);
 		}
 		public void HandleStorageInfo(PartyRosters.PartyRoster message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Wishes.jmg(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Wishes.MergeItems(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.OperateInfo);
 		}
 		public void HandleStorageUpdate(Chat2.ChatMessage message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Wishes.jmh(message);
+			App.GameGlobals.abht().GetLocalPlayerState().Wishes.SetRecord(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.OperateMonthInfo);
 		}
 		public void HandleBattleSkillInfo(App.Positions.Position3 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Notices.hej(message.GetPosY());
+			App.GameGlobals.abht().GetLocalPlayerState().Notices.SetSelectedIndex(message.GetPosY());
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abed);
 		}
 		public void HandleAssistantInfo(Guild.GuildRoster message) {
