@@ -17,6 +17,11 @@ public class DamageEffect : ModelBase
     public int hitIndex;
     public IList<BuffEffect> buffs;
     public int? targetId;
+    /// <summary>
+    /// State the hit leaves its target in, as a BattleActorState value; 0 (the default) is the
+    /// normal state. ActorController.OnDamage passes it to SetAttackMode.
+    /// </summary>
+    public int State;
     
     public DamageEffect(Battle.BattleController battleController)
     {

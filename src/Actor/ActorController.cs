@@ -901,7 +901,7 @@ namespace Actor
         public void SetAnimationRate(float value)
         {
             animationRate = value;
-            animator.AnimSpeed(value);
+            animator.AnimSpeed = value;
         }
 
         public float GetSpeedScale()
@@ -1377,7 +1377,7 @@ namespace Actor
             // OnDamage needs battle data. It is dereferenced here without a null check.
             if (App.GameGlobals.Instance().GetGameFlow().IsWorldBoss() && GetBattleData().Unit.ConfigId == App.GameGlobals.Instance().WorldBoss.BossUnitId)
             {
-                App.GameGlobals.Instance().WorldBoss.TotalDamage += damage.HpDelta;
+                App.GameGlobals.Instance().WorldBoss.TotalDamage += damage.damage;
                 App.Events.EventBus.BroadcastEmpty(Messages.MessageKeys.WorldBossDamage);
             }
 
@@ -1385,7 +1385,7 @@ namespace Actor
             // to it.
             if (GetBattleData().Unit.Hp != int.MaxValue)
             {
-                GetBattleData().Unit.Hp += damage.HpDelta;
+                GetBattleData().Unit.Hp += damage.damage;
             }
 
             // Healing (a positive delta) is clamped to MaxHp. HP is not clamped below 0.
@@ -1397,9 +1397,9 @@ namespace Actor
             Logging.DebugLog.LogFormatted("Battle", "Actor OnDamage, actor: {0} source: {1}, skill: {2} damage: {3}, currentHp: {4}", new object[]
             {
                 this,
-                damage.Source,
-                damage.SkillId,
-                damage.HpDelta,
+                damage.attacker,
+                damage.skillId,
+                damage.damage,
                 GetBattleData().Unit.Hp
             });
             SetAttackMode(damage.State);
@@ -1416,30 +1416,30 @@ namespace Actor
             }
 
             int attackBuffId = -1;
-            if (damage.Source != null)
+            if (damage.attacker != null)
             {
                 // The source's attack buff is applied once, then cleared, so it does not fire
                 // again on the next hit.
-                if ((attackBuffId = damage.Source.GetBattleData().Unit.AttackBuffId) != 0)
+                if ((attackBuffId = damage.attacker.GetBattleData().Unit.AttackBuffId) != 0)
                 {
-                    damage.Source.AddBuff(attackBuffId, BuffType.Battle);
-                    damage.Source.GetBattleData().Unit.AttackBuffId = 0;
+                    damage.attacker.AddBuff(attackBuffId, BuffType.Battle);
+                    damage.attacker.GetBattleData().Unit.AttackBuffId = 0;
                 }
             }
 
-            if (damage.ExtraValue != null)
+            if (damage.targetId != null)
             {
-                damage.Battle.SetUnitValue(damage.Source.GetBattleData().Unit.Id, damage.ExtraValue.Value);
+                damage.controller.SetUnitValue(damage.attacker.GetBattleData().Unit.Id, damage.targetId.Value);
             }
 
-            foreach (ali.BuffEffect i in damage.BuffEffects)
+            foreach (ali.BuffEffect i in damage.buffs)
             {
-                damage.Battle.SetUnitValue(i.UnitId, i.Value);
+                damage.controller.SetUnitValue(i.UnitId, i.Value);
             }
 
             // Hit type 3 plays the defence start effect. If no config gives one, this returns
             // early, so no damage event, HUD update or death check happens for that hit.
-            if (damage.HitType == 3)
+            if (damage.hitIndex == 3)
             {
                 SpecialStateData specialStateData = this.modelConfig.m_defenceEffect;
                 if (specialStateData == null)
@@ -1459,7 +1459,7 @@ namespace Actor
             damageRecord.Damage = damage;
             App.Events.EventBus.Broadcast(Messages.MessageKeys.ActorDamage, damageRecord);
 
-            damage.Battle.GetHud().HpChanged.Raise(GetBattleData().Unit, damage.HpDelta, GetBattleData().Unit.Hp);
+            damage.controller.GetHud().HpChanged.Raise(GetBattleData().Unit, damage.damage, GetBattleData().Unit.Hp);
 
             // Death is checked before hit reactions, so a killing hit plays the death and no
             // defence or hit animation.
@@ -1470,17 +1470,17 @@ namespace Actor
             }
             // Hit types 1, 3 and 4 play a defence, as does a type-0 hit for zero HP. Only a type-0
             // or other hit with negative HP change plays a hit reaction.
-            if (damage.HitType == 1 || damage.HitType == 4 || damage.HitType == 3)
+            if (damage.hitIndex == 1 || damage.hitIndex == 4 || damage.hitIndex == 3)
             {
                 animator.PlayDefence(1);
                 return;
             }
-            if (damage.HitType == 0 && damage.HpDelta == 0)
+            if (damage.hitIndex == 0 && damage.damage == 0)
             {
                 animator.PlayDefence(1);
                 return;
             }
-            if (damage.HpDelta < 0)
+            if (damage.damage < 0)
             {
                 animator.PlayHit(1);
             }

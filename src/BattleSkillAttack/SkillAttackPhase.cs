@@ -356,7 +356,7 @@ namespace BattleSkillAttack
 
             // The skill animation starts only once the actor has returned to idle, so it does not
             // cut off a running clip.
-            while (!attackerAnimEffectLet.IsIdle())
+            while (!attackerAnimEffectLet.IsIdle)
             {
                 yield return null;
             }
@@ -386,7 +386,7 @@ namespace BattleSkillAttack
             {
                 if (actorMove != null && !m_isSkillAnimEnd)
                 {
-                    Vector3 newPos = actorMove.adck(actor.GetAnimation().GetRushSpeed());
+                    Vector3 newPos = actorMove.Evaluate(actor.GetAnimation().GetRushSpeed());
                     actor.SetPosition(newPos);
                 }
 
@@ -822,23 +822,23 @@ namespace BattleSkillAttack
                 rate = 1.0f / m_caculateHitCounts;
             }
             alo.HitMessage msgParam = new alo.HitMessage();
-            msgParam.aafq = m_hitTimes;
-            msgParam.aafr = attacker;
-            msgParam.aaft = target;
-            msgParam.aafs = accd;
-            msgParam.aafu = attacker.GetBattleData().Unit.aacm;
-            msgParam.aafx = accd.GetState();
-            msgParam.aafv = rate;
-            msgParam.aafw = false;
+            msgParam.skillId = m_hitTimes;
+            msgParam.attacker = attacker;
+            msgParam.target = target;
+            msgParam.phase = accd;
+            msgParam.isCritical = attacker.GetBattleData().Unit.aacm;
+            msgParam.userData = accd.GetState();
+            msgParam.delay = rate;
+            msgParam.isLastHit = false;
             Logging.DebugLog.LogFormatted("Battle", "m_notifyHitCounts: {0}, m_allHitCounts: {1}, isReactor: {2}.",
-                new object[] { m_notifyHitCounts, m_caculateHitCounts, msgParam.aafu });
+                new object[] { m_notifyHitCounts, m_caculateHitCounts, msgParam.isCritical });
             // aadd counts the hits one target has taken during this phase. When it reaches
             // m_caculateHitCounts, the message is flagged as that target's last hit and the count
             // resets to 0. A target that takes more or fewer hits than m_caculateHitCounts never
             // gets the flag.
             if(target.GetBattleData().Unit.aadd == m_caculateHitCounts)
             {
-                msgParam.aafw = true;
+                msgParam.isLastHit = true;
                 target.GetBattleData().Unit.aadd = 0;
             }
             App.Events.EventBus.Broadcast(Messages.MessageKeys.BattleHit, msgParam);

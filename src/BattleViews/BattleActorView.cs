@@ -164,7 +164,7 @@ namespace BattleViews
 				return;
 			}
 			Models.Dun.DunRecord dwk = a as Models.Dun.DunRecord;
-			if (dwk.abee.GetBattleData().zot.aace <= 0 && dwk.abef.aage != null && dwk.abef.aage.GetBattleData().zot == this.Actor)
+			if (dwk.abee.GetBattleData().zot.aace <= 0 && dwk.abef.attacker != null && dwk.abef.attacker.GetBattleData().zot == this.Actor)
 			{
 				// A new popup starts only when none has run yet or the last one reports done, so
 				// two kills in quick succession do not start two popups.

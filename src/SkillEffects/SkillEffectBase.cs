@@ -35,11 +35,12 @@ namespace SkillEffects
 			}
 		}
 		// The skill and the current phase under the names the effects use.
-		protected SkillPhaseBase accc
+		// accc is the effect's running time, which the attack phase stamps hits with.
+		protected float accc
 		{
 			get
 			{
-				return m_skill;
+				return m_fCurEffectTime;
 			}
 		}
 		protected SkillPhaseBase accd

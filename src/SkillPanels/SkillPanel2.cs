@@ -87,8 +87,8 @@ namespace SkillPanels
 				this.PreviewCallback = null;
 			}
 			SkillPanelController controller = base.DataContext as SkillPanelController;
-			GameGlobals.abht().GetUiManager().vok("PvE:skillPreview", controller.SelectedSkill.tpp.uso + ":" + controller.SelectedCharacter.characterData.itemId);
-			GameGlobals.abht().GetBattleManager().vtq(controller.SelectedSkill.tpp.uso, controller.SelectedCharacter.characterData.itemId);
+			GameGlobals.abht().GetUiManager().vok("PvE:skillPreview", controller.SelectedSkill.tpp.dropId + ":" + controller.SelectedCharacter.characterData.itemId);
+			GameGlobals.abht().GetBattleManager().vtq(controller.SelectedSkill.tpp.dropId, controller.SelectedCharacter.characterData.itemId);
 			this.Release();
 		}
 		
@@ -134,16 +134,16 @@ namespace SkillPanels
 			SkillPanelController controller = base.DataContext as SkillPanelController;
 			if (!controller.IsAdvanceAvailable)
 			{
-				if (GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxp >= controller.SelectedSkill.tpp.ust)
+				if (GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxp >= controller.SelectedSkill.tpp.lifetime)
 				{
 					// When usf is 1, the request carries 0 in place of usu().
 					if (controller.SelectedCharacter.characterData.quantity == 1)
 					{
-						RequestSender.GetInstance().SendTripleRequest32(GameGlobals.abht().GetNetManager().wwi(), 0, controller.SelectedSkill.tpp.uso);
+						RequestSender.GetInstance().SendTripleRequest32(GameGlobals.abht().GetNetManager().wwi(), 0, controller.SelectedSkill.tpp.dropId);
 					}
 					else
 					{
-						RequestSender.GetInstance().SendTripleRequest32(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedSkill.tpp.usu(), controller.SelectedSkill.tpp.uso);
+						RequestSender.GetInstance().SendTripleRequest32(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedSkill.tpp.GetCooldown(), controller.SelectedSkill.tpp.dropId);
 					}
 				}
 			}
@@ -152,16 +152,16 @@ namespace SkillPanels
 				format = LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetCurrentUserData().Localize("jinengjinjie-1"), new string[]
 				{
 					"name",
-					controller.SelectedSkill.tpp.usk.Value.name
+					controller.SelectedSkill.tpp.rangedItemRef.Value.name
 				});
 				GameGlobals.abht().GetGuiManager().OpenMessageBox(format, MessageBox2.ButtonType.OKCancel, delegate
 				{
 					if (controller.SelectedCharacter.characterData.quantity == 1)
 					{
-						RequestSender.GetInstance().SendTripleRequest25(GameGlobals.abht().GetNetManager().wwi(), 0, controller.SelectedSkill.tpp.uso);
+						RequestSender.GetInstance().SendTripleRequest25(GameGlobals.abht().GetNetManager().wwi(), 0, controller.SelectedSkill.tpp.dropId);
 						return;
 					}
-					RequestSender.GetInstance().SendTripleRequest25(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedSkill.tpp.usu(), controller.SelectedSkill.tpp.uso);
+					RequestSender.GetInstance().SendTripleRequest25(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedSkill.tpp.GetCooldown(), controller.SelectedSkill.tpp.dropId);
 				}, delegate
 				{
 					GameGlobals.abht().GetGuiManager().RemoveAccountSetting("UIAuto_Skill_Change");
@@ -182,15 +182,15 @@ namespace SkillPanels
 				this.ChooseCallback = null;
 			}
 			SkillPanelController controller = base.DataContext as SkillPanelController;
-			if (GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxp >= controller.SelectedSkill.tpp.ust)
+			if (GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxp >= controller.SelectedSkill.tpp.lifetime)
 			{
 				if (controller.SelectedCharacter.characterData.quantity == 1)
 				{
-					RequestSender.GetInstance().SendTripleRequestB(GameGlobals.abht().GetNetManager().wwi(), 0, controller.SelectedSkill.tpp.uso);
+					RequestSender.GetInstance().SendTripleRequestB(GameGlobals.abht().GetNetManager().wwi(), 0, controller.SelectedSkill.tpp.dropId);
 				}
 				else
 				{
-					RequestSender.GetInstance().SendTripleRequestB(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedSkill.tpp.usu(), controller.SelectedSkill.tpp.uso);
+					RequestSender.GetInstance().SendTripleRequestB(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedSkill.tpp.GetCooldown(), controller.SelectedSkill.tpp.dropId);
 				}
 			}
 		}
@@ -211,17 +211,17 @@ namespace SkillPanels
 			this.StudyRequested = true;
 			SkillPanelController controller = base.DataContext as SkillPanelController;
 			string format = "";
-			if (controller.SelectedSkill.tpp.usl != null)
+			if (controller.SelectedSkill.tpp.plainItemRef != null)
 			{
 				format = LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetCurrentUserData().Localize("jineng-yiwangtishi"), new string[]
 				{
 					"skill",
-					controller.SelectedSkill.tpp.usl.Value.name
+					controller.SelectedSkill.tpp.plainItemRef.Value.name
 				});
 			}
 			GameGlobals.abht().GetGuiManager().OpenMessageBox(format, MessageBox2.ButtonType.OKCancel, delegate
 			{
-				RequestSender.GetInstance().SendTripleRequestD(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedCharacter.characterData.itemId, controller.SelectedSkill.tpp.uso);
+				RequestSender.GetInstance().SendTripleRequestD(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedCharacter.characterData.itemId, controller.SelectedSkill.tpp.dropId);
 			}, null, null);
 		}
 		

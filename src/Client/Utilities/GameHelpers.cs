@@ -1107,7 +1107,7 @@ namespace Client.Utilities
                 return detail.Value.GetUnlockType();
             }
 
-            return GameGlobals.abht().GetDataManager().vko().GetItem(functionId).Value.adrx();
+            return GameGlobals.abht().GetDataManager().vko().GetItem(functionId).Value.GetUnlockType();
         }
 
         /// <summary>

@@ -448,7 +448,7 @@ namespace Gameplay.LocalPlayer
             Actor.ActorController npc = null;
             SceneManagement.SceneManager sceneManager = App.GameGlobals.abht().GetGameFlow();
             App.Localization.TextLocalizer localizer = App.GameGlobals.abht().GetDataManager().vje();
-            int targetSceneId = App.GameGlobals.abht().GetDataManager().vih().GetItem(npcId).Value.ahdz();
+            int targetSceneId = App.GameGlobals.abht().GetDataManager().vih().GetItem(npcId).Value.GetRank();
             // In the world scene the player must confirm leaving first. If the player cancels,
             // confirmed stays false and this routine waits forever.
             if (sceneManager.IsWorldScene())

@@ -359,7 +359,7 @@ namespace App.Camera.States
 
                 if (positionEasing != null)
                 {
-                    GameGlobals.abht().GetCameraController().MainCamera.transform.position = positionEasing.adck(elapsed);
+                    GameGlobals.abht().GetCameraController().MainCamera.transform.position = positionEasing.Evaluate(elapsed);
 
                     Vector3 camera_forwards = GameGlobals.abht().GetCameraController().MainCamera.transform.forward;
                     Vector3 targetPos = Vector3.zero;
@@ -370,7 +370,7 @@ namespace App.Camera.States
                         targetPos = targetPos - (camera_forwards * GameGlobals.abht().GetCameraController().aatc());
                         // The easing's end point is retargeted every step, so a moving target is
                         // tracked while the move is still running.
-                        positionEasing.adcj(targetPos);
+                        positionEasing.SetTarget(targetPos);
                     }
                     else
                     {
@@ -386,7 +386,7 @@ namespace App.Camera.States
                             targetPos = targetPos - (camera_forwards * GameGlobals.abht().GetCameraController().aatc());
                         }
 
-                        positionEasing.adcj(targetPos);
+                        positionEasing.SetTarget(targetPos);
                     }
                 }
 
@@ -429,6 +429,9 @@ namespace App.Camera.States
 
         public float speed;   //差值速度
         public float duration;   //插值时间设置值
+        // Units per second of the I_PosRotOffset move; OffsetToPosition derives it as distance
+        // over time.
+        public float positionSpeed;
 
         float remainingTime;            //剩余时间
         float elapsed;
@@ -525,7 +528,7 @@ namespace App.Camera.States
                 if (foV.magnitude > 1)
                 {
                     Vector3 deltaTrans = Vector3.zero;
-                    deltaTrans = foV.normalized * Time.deltaTime * this.speed;
+                    deltaTrans = foV.normalized * Time.deltaTime * this.positionSpeed;
                     cameraPos = cameraPos + deltaTrans;
                     GameGlobals.abht().GetCameraController().MainCamera.transform.position = cameraPos;
 

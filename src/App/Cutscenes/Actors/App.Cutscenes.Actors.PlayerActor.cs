@@ -18,10 +18,10 @@ namespace App.Cutscenes.Actors {
 
         public override void OnEnter(CutsceneRunner runner) {
             ActorAnimator animator = PlayerManager.GetInstance().MainPlayer.GetAnimation();
-            if (animator.CurrentAnimMode() != ActorAnimator.AnimMode.Ride) {
+            if (animator.CurrentAnimMode != ActorAnimator.AnimMode.Ride) {
                 // The earlier mode is saved only when not riding; OnExit applies the same check to
                 // decide whether to put it back.
-                this.wasBattleMode = animator.IsBattleMode();
+                this.wasBattleMode = animator.IsBattleMode;
                 PlayerManager.GetInstance().MainPlayer.GetAnimation().SetBattleMode(true);
             }
         }
@@ -29,7 +29,7 @@ namespace App.Cutscenes.Actors {
         public override void OnExit() {
             base.OnExit();
             ActorAnimator animator = PlayerManager.GetInstance().MainPlayer.GetAnimation();
-            if (animator.CurrentAnimMode() != ActorAnimator.AnimMode.Ride) {
+            if (animator.CurrentAnimMode != ActorAnimator.AnimMode.Ride) {
                 PlayerManager.GetInstance().MainPlayer.GetAnimation().SetBattleMode(this.wasBattleMode);
             }
         }

@@ -1167,8 +1167,8 @@ namespace App.Net.Handlers {
 			battle.Report = message.SceneData;
 			battle.battleType = x.Game.BattleType.WorldBoss;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
-			if (message.SceneData.akht() != null && message.SceneData.akht().item != null && message.SceneData.akht().item.Count > 0) {
-				App.GameGlobals.abht().WorldBoss.wub(message.SceneData.akht().item);
+			if (message.SceneData.GetSettings() != null && message.SceneData.GetSettings().item != null && message.SceneData.GetSettings().item.Count > 0) {
+				App.GameGlobals.abht().WorldBoss.wub(message.SceneData.GetSettings().item);
 			}
 		}
 		public void HandleWorldBossDamage(ProgressProto.ProgressReport message) {

@@ -53,7 +53,7 @@ namespace App.Skills.Backward
 
         private IEnumerator UpdateCoroutine()
         {
-            ActorController currentCharacter = cr_commonData.GetContext().GetCurrentActor();
+            ActorController currentCharacter = cr_commonData.GetContext().GetCaster();
             ActorAnimator animator = currentCharacter.GetAnimation();
             ActorController[] targets = cr_commonData.GetTargets();
 
@@ -68,7 +68,7 @@ namespace App.Skills.Backward
             if (!currentCharacter.IsAlive())
                 yield break;
 
-            while (!animator.IsIdle())
+            while (!animator.IsIdle)
                 yield return null;
 
             // Targets are needed only for the side check, but an empty list still ends the phase

@@ -61,7 +61,7 @@ namespace App.Skills.Forward
 
         private IEnumerator UpdateCoroutine()
         {
-            ActorController currentCharacter = cr_commonData.GetContext().GetCurrentActor();
+            ActorController currentCharacter = cr_commonData.GetContext().GetCaster();
             ActorAnimator animator = currentCharacter.GetAnimation();
             ActorController[] targets = cr_commonData.GetTargets();
 
@@ -74,7 +74,7 @@ namespace App.Skills.Forward
 
             // Waits for any running animation to end before moving. With no targets it still
             // waits, then exits.
-            while (!animator.IsIdle())
+            while (!animator.IsIdle)
                 yield return null;
 
             if (targets == null || targets.Length <= 0)

@@ -15,7 +15,7 @@ namespace x.Game.MonoBehavior
 
         public void Recycle()
         {
-            GameGlobals.abht().GetConfigManager().lma(m_key, gameObject);
+            GameGlobals.abht().GetConfigManager().ReturnToPool(m_key, gameObject);
         }
 
     }
