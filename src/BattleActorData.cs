@@ -40,10 +40,11 @@ public class BattleActorData : BattleAction
         get { return damages; }
         set { damages = value; }
     }
-    public int[] energy
+    // The caster's energy after the action (callers assign the round's single energy value).
+    public int energy
     {
-        get { return energies; }
-        set { energies = value; }
+        get { return casterEnergy; }
+        set { casterEnergy = value; }
     }
     
     public BattleActorData()

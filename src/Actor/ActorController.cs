@@ -1292,7 +1292,7 @@ namespace Actor
                 // New weapons start hidden when either the actor or its weapons are hidden.
                 if (!AreWeaponsVisible()) 
                 {
-                    global::App.Utilities.RendererUtil.SetVisible(gameObject, false);
+                    global::App.Utilities.RendererUtil.SetRenderersEnabled(gameObject, false);
                 }
             }
         }
@@ -1639,7 +1639,7 @@ namespace Actor
             weaponsVisible = value;
             foreach (GameObject gameObject in this.weapons)
             {
-                global::App.Utilities.RendererUtil.SetVisible(gameObject, weaponsVisible);
+                global::App.Utilities.RendererUtil.SetRenderersEnabled(gameObject, weaponsVisible);
             }
         }
 

@@ -41,7 +41,7 @@ namespace Ai
         /// <summary>
         ///     - Update
         /// </summary>
-        protected override void OnUpdate()
+        protected override void OnEnterRange()
         {
             // Only one battle at a time: skips while any battle is current.
             if (BattleManager.Instance().CurrentBattle() != null)

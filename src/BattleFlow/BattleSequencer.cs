@@ -252,7 +252,7 @@ namespace BattleFlow
             var fadeOutData = new x.Game.SceneMaskEffectData_BattleFadeOut();
 
             MaskTransition maskTween = GameGlobals.GetInstance().ScreenMask.Play(fadeOutData, 0.8f);
-            while (!maskTween.IsDone) {
+            while (!maskTween.IsDone()) {
                 yield return null;
             }
 
@@ -319,7 +319,7 @@ namespace BattleFlow
             var fadeInData = new x.Game.SceneMaskEffectData_BattleFadeIn();
 
             maskTween = GameGlobals.GetInstance().ScreenMask.Play(fadeInData, 0.5f);
-            while (!maskTween.IsDone) {
+            while (!maskTween.IsDone()) {
                 yield return null;
             }
             controller.isStopRequested = false;
@@ -347,7 +347,7 @@ namespace BattleFlow
 
             var fadeInData = new x.Game.SceneMaskEffectData_BattleFinishFadeIn();
             MaskTransition fadeInTween = GameGlobals.GetInstance().ScreenMask.Play(fadeInData, 0.5f);
-            while (!fadeInTween.IsDone) {
+            while (!fadeInTween.IsDone()) {
                 yield return null;
             }
 
@@ -358,7 +358,7 @@ namespace BattleFlow
             fadeToBlackData.m_easingType = x.Game.EasingType.Default;
 
             MaskTransition fadeToBlackTween = GameGlobals.GetInstance().ScreenMask.Play(fadeToBlackData, 0.3f);
-            while (!fadeToBlackTween.IsDone) {
+            while (!fadeToBlackTween.IsDone()) {
                 yield return null;
             }
 
@@ -497,14 +497,14 @@ namespace BattleFlow
                     fadeToBlackData.m_targetColor = new Color(0, 0, 0, 0);
 
                     fadeToBlackTween = GameGlobals.GetInstance().ScreenMask.Play(fadeToBlackData, 0.3f);
-                    while (!fadeToBlackTween.IsDone) {
+                    while (!fadeToBlackTween.IsDone()) {
                         yield return null;
                     }
                 }
 
                 var fadeOutData = new x.Game.SceneMaskEffectData_BattleFinishFadeOut();
                 MaskTransition fadeOutTween = GameGlobals.GetInstance().ScreenMask.Play(fadeOutData, 0.5f);
-                while (!fadeOutTween.IsDone) {
+                while (!fadeOutTween.IsDone()) {
                     yield return null;
                 }
 
@@ -525,7 +525,7 @@ namespace BattleFlow
                 var finalFadeOutData = new x.Game.SceneMaskEffectData_BattleFinishFadeOut();
 
                 MaskTransition finalFadeOutTween = GameGlobals.GetInstance().ScreenMask.Play(finalFadeOutData, 0.5f);
-                while (!finalFadeOutTween.IsDone) {
+                while (!finalFadeOutTween.IsDone()) {
                     yield return null;
                 }
 

@@ -1476,7 +1476,7 @@ namespace App.Battle
             {
                 actor.isUserPlayer = true;
                 actor.userPlayerId = player.GetExtra().GetPlayerId();
-                actor.name = player.GetExtra().name;
+                actor.name = player.GetExtra().Name;
                 actor.modelName = PlayerManager.GetInstance().BuildClientPlayerName(player.GetBonus(), player.GetExtra().GetGender(), player.GetExtra().GetIcon(), player.GetExtra().GetPlayerId());
                 actor.energy = player.energy;
                 actor.energy_Max = player.GetCooldown();
@@ -1498,7 +1498,7 @@ namespace App.Battle
                 actor.modelName = monsterCfg.Value.GetSummary();
                 if (player.GetExtra() != null)
                 {
-                    actor.name = player.GetExtra().name;
+                    actor.name = player.GetExtra().Name;
                 }
                 else
                 {
@@ -1889,7 +1889,7 @@ namespace App.Battle
             var battleRunner = new BattleSequencer(battleInfo);
             TaskManager.Instance().StartTask(battleRunner, 0u);
 
-            while (!battleRunner.IsBattleUnloaded())
+            while (!battleRunner.IsBattleUnloaded)
             {
                 yield return null;
             }
@@ -1916,7 +1916,7 @@ namespace App.Battle
                     return false;
                 }
                 var sequencer = currentBattle as BattleSequencer;
-                return sequencer == null || sequencer.IsRunning();
+                return sequencer == null || sequencer.IsRunning;
             }
         }
 
@@ -1986,7 +1986,7 @@ namespace App.Battle
             var runner = new PreBattleSequence(info);
             currentBattle = runner;
             TaskManager.Instance().StartTask(runner, 0u);
-            while (!runner.IsFinished())
+            while (!runner.IsFinished)
             {
                 yield return null;
             }

@@ -620,13 +620,13 @@ namespace Client.Utilities
             var lv = evo.vjv();
             var next = lv.GetItem(nextElementLv).Value;
             var pre = lv.GetItem(thisElementLv).Value;
-            int hp = (int)(pow2(nextElementLv, next.GetStartTime(), set.GetRank(), combat.Section17().adns(), combat.Section18().adns()) - pow2(thisElementLv, pre.GetStartTime(), set.GetRank(), combat.Section17().adns(), combat.Section18().adns()));
+            int hp = (int)(pow2(nextElementLv, next.GetStartTime(), set.GetRank(), combat.Section17.adns(), combat.Section18.adns()) - pow2(thisElementLv, pre.GetStartTime(), set.GetRank(), combat.Section17.adns(), combat.Section18.adns()));
             int quick = 10;
-            int pow = (int)(pow2(nextElementLv, next.GetEndTime(), set.GetWeight(), combat.Section3().adns(), combat.Section4().adns()) - pow2(thisElementLv, pre.GetEndTime(), set.GetWeight(), combat.Section3().adns(), combat.Section4().adns())) +
-                      (int)(pow2(nextElementLv, 0, set.GetSlot(), combat.Section15().adns(), combat.Section16().adns()) - pow2(thisElementLv, 0, set.GetSlot(), combat.Section15().adns(), combat.Section16().adns()));
-            int patk = (int)(pow2(nextElementLv, next.GetScore(), set.GetRank(), combat.Section5().adns(), combat.Section6().adns()) - pow2(thisElementLv, pre.GetScore(), set.GetRank(), combat.Section5().adns(), combat.Section6().adns()));
-            int matk = (int)(pow2(nextElementLv, next.GetLevel(), set.GetTier(), combat.Section7().adns(), combat.Section8().adns()) - pow2(thisElementLv, pre.GetLevel(), set.GetTier(), combat.Section7().adns(), combat.Section8().adns()));
-            int matn = (int)(pow2(nextElementLv, next.GetLevel(), set.GetTier(), combat.Section9().adns(), combat.Section10().adns()) - pow2(thisElementLv, pre.GetLevel(), set.GetTier(), combat.Section9().adns(), combat.Section10().adns()));
+            int pow = (int)(pow2(nextElementLv, next.GetEndTime(), set.GetWeight(), combat.Section3.adns(), combat.Section4.adns()) - pow2(thisElementLv, pre.GetEndTime(), set.GetWeight(), combat.Section3.adns(), combat.Section4.adns())) +
+                      (int)(pow2(nextElementLv, 0, set.GetSlot(), combat.Section15.adns(), combat.Section16.adns()) - pow2(thisElementLv, 0, set.GetSlot(), combat.Section15.adns(), combat.Section16.adns()));
+            int patk = (int)(pow2(nextElementLv, next.GetScore(), set.GetRank(), combat.Section5.adns(), combat.Section6.adns()) - pow2(thisElementLv, pre.GetScore(), set.GetRank(), combat.Section5.adns(), combat.Section6.adns()));
+            int matk = (int)(pow2(nextElementLv, next.GetLevel(), set.GetTier(), combat.Section7.adns(), combat.Section8.adns()) - pow2(thisElementLv, pre.GetLevel(), set.GetTier(), combat.Section7.adns(), combat.Section8.adns()));
+            int matn = (int)(pow2(nextElementLv, next.GetLevel(), set.GetTier(), combat.Section9.adns(), combat.Section10.adns()) - pow2(thisElementLv, pre.GetLevel(), set.GetTier(), combat.Section9.adns(), combat.Section10.adns()));
             return new int[] { hp, quick, pow, patk, matk, matn };
         }
 

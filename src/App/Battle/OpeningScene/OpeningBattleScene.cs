@@ -60,7 +60,7 @@ namespace App.Battle.OpeningScene
 		/// Ignored while a battle is running, so clicking during the fight cannot queue a second
 		/// opening.
 		/// </summary>
-		protected override void OnClick()
+		protected override void OnEnterRange()
 		{
 			if (BattleManager.Instance().CurrentBattle() != null)
 			{

@@ -218,7 +218,7 @@ namespace App.Battle.Totems {
                 m_useCurrentColor = true, m_targetColor = new Color(0f, 0f, 0f, 0f), m_easingType = EasingType.Default
             };
             MaskTransition fadeHandle = GameGlobals.abht().SceneMask.abuu(fadeEffect, 0.5f);
-            while (!fadeHandle.IsDone) {
+            while (!fadeHandle.IsDone()) {
                 yield return null;
             }
             // The mask fade and FinishBattle run side by side. This routine ends only after both
@@ -269,7 +269,7 @@ namespace App.Battle.Totems {
         private IEnumerator SetupScene() {
             SceneMaskEffectData_BattleFadeOut fadeOutEffect = new SceneMaskEffectData_BattleFadeOut();
             MaskTransition maskHandle = GameGlobals.abht().ScreenMask.abuu(fadeOutEffect, 0.8f);
-            while (!maskHandle.IsDone) {
+            while (!maskHandle.IsDone()) {
                 yield return null;
             }
             TaskHandle loadTask = TaskManager.Instance().StartCoroutine(this.controller.CreateSkipWaitRoutine(), 0u);
@@ -311,7 +311,7 @@ namespace App.Battle.Totems {
             this.cameraIntroTask = GameGlobals.abht().TaskManager.StartCoroutine(BattleController.RunCameraIntro(this.controller.BattleContext.aadk), 0u);
             SceneMaskEffectData_BattleFadeIn fadeInEffect = new SceneMaskEffectData_BattleFadeIn();
             maskHandle = GameGlobals.abht().ScreenMask.abuu(fadeInEffect, 0.5f);
-            while (!maskHandle.IsDone) {
+            while (!maskHandle.IsDone()) {
                 yield return null;
             }
             this.controller.isStopRequested = false;
@@ -335,14 +335,14 @@ namespace App.Battle.Totems {
             }
             SceneMaskEffectData_BattleFinishFadeIn fadeInEffect = new SceneMaskEffectData_BattleFinishFadeIn();
             MaskTransition fadeInHandle = GameGlobals.abht().ScreenMask.abuu(fadeInEffect, 0.3f);
-            while (!fadeInHandle.IsDone) {
+            while (!fadeInHandle.IsDone()) {
                 yield return null;
             }
             SceneMaskEffectDat_FadeToColor fadeToBlackEffect = new SceneMaskEffectDat_FadeToColor {
                 m_initColor = new Color(0f, 0f, 0f, 0f), m_targetColor = new Color(0f, 0f, 0f, 1f), m_easingType = EasingType.Default
             };
             MaskTransition fadeToBlackHandle = GameGlobals.abht().ScreenMask.abuu(fadeToBlackEffect, 0.5f);
-            while (!fadeToBlackHandle.IsDone) {
+            while (!fadeToBlackHandle.IsDone()) {
                 yield return null;
             }
             // Resources are freed only while the screen is fully black, so unloading is never seen
@@ -379,12 +379,12 @@ namespace App.Battle.Totems {
             fadeToBlackEffect.m_initColor = new Color(0f, 0f, 0f, 1f);
             fadeToBlackEffect.m_targetColor = new Color(0f, 0f, 0f, 0f);
             fadeToBlackHandle = GameGlobals.abht().ScreenMask.abuu(fadeToBlackEffect, 0.5f);
-            while (!fadeToBlackHandle.IsDone) {
+            while (!fadeToBlackHandle.IsDone()) {
                 yield return null;
             }
             SceneMaskEffectData_BattleFinishFadeOut fadeOutEffect = new SceneMaskEffectData_BattleFinishFadeOut();
             MaskTransition fadeOutHandle = GameGlobals.abht().ScreenMask.abuu(fadeOutEffect, 0.3f);
-            while (!fadeOutHandle.IsDone) {
+            while (!fadeOutHandle.IsDone()) {
                 yield return null;
             }
             GameGlobals.abht().GetBattleManager().StageId(0);
