@@ -25,10 +25,11 @@ public class BattleActorData : BattleAction
     public ActionResult[] results;
     
     // The fields above under the names their callers use.
-    public int skillUsed
+    // The results of the skill use (callers fill it from the action's result list).
+    public ActionResult[] skillUsed
     {
-        get { return skillId; }
-        set { skillId = value; }
+        get { return results; }
+        set { results = value; }
     }
     public int[] targets
     {
