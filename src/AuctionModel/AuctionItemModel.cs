@@ -47,7 +47,7 @@ namespace AuctionModel
         	price = purchase.price;
         	// NumText holds the purchase price, not a quantity.
         	geb ( NumText , purchase.price .ToString ());
-         	geb ( PlayerName , App.Text2.ColorPalette.GetLevelColor( table.GetItem( itemId ).Value.GetStat12()) + purchase .Name());//playername 
+         	geb ( PlayerName , App.Text2.ColorPalette.GetLevelColor( table.GetItem( itemId ).Value.GetStat12()) + purchase .Name);//playername 
             	geb ( IconPath , table.GetItem( purchase . itemId ).Value.icon );//icon
          	geb ( ItemNameText , App.Text2.ColorPalette.GetLevelColor( table.GetItem( itemId ).Value.GetStat12()) + table.GetItem( purchase . itemId ).Value.name );//itemname
             

@@ -728,7 +728,7 @@ namespace Compound
                 }
                 else
                 {
-                    str_job = abc.Value.Title();
+                    str_job = abc.Value.Title;
                 }
                 string str_level = baseEqiupTemplate.Value.level.ToString();
 
@@ -790,7 +790,7 @@ namespace Compound
                     }
                     else
                     {
-                        str_job = abc.Value.Title();
+                        str_job = abc.Value.Title;
                     }
                     string str_level = bp.Value.level.ToString();
 

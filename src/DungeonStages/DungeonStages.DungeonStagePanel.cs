@@ -424,12 +424,12 @@ namespace DungeonStages
 		private bool HasOwnedItem(StageRef data)
 		{
 			List<Pair2> list = GameGlobals.GetInstance().GetLocalPlayerState().Inventory.GetEntries();
-			Pair2 en = list.Find((Pair2 entry) => entry.First() == data.ID);
+			Pair2 en = list.Find((Pair2 entry) => entry.First == data.ID);
 			if (en == null)
 			{
 				return false;
 			}
-			return en.Second() >= 1;
+			return en.Second >= 1;
 		}
 
 		/// <summary>

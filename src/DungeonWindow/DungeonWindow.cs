@@ -100,11 +100,11 @@ namespace DungeonWindow
 			List<Pair2> records = GameGlobals.abht().GetLocalPlayerState().Achievements.anan();
 			Pair2 record = records.Find(delegate(Pair2 en)
 			{
-				return en.First() == sceneID;
+				return en.First == sceneID;
 			});
 			// In elite mode a stored count of 1 or more for this scene opens the refill prompt
 			// instead of entering.
-			if (record != null && record.Second() >= 1)
+			if (record != null && record.Second >= 1)
 			{
 				ClickChongZhi(null);
 				return;

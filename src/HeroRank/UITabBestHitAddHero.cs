@@ -342,7 +342,7 @@ namespace RankItems
                 this.geb(HeroRankItem.HeroName, ColorPalette.DefaultColor + this.rankInfo.name);
             }
             this.geb(HeroRankItem.Lv, ColorPalette.DefaultColor + this.rankInfo.lv);
-            this.geb(HeroRankItem.Job, ColorPalette.DefaultColor + modelIDConfigInformationById.Value.Title());
+            this.geb(HeroRankItem.Job, ColorPalette.DefaultColor + modelIDConfigInformationById.Value.Title);
             this.geb(HeroRankItem.Combat, ColorPalette.DefaultColor + this.rankInfo.GetAgility());
             this.geb(HeroRankItem.ArmyName, ColorPalette.DefaultColor + this.rankInfo.GetMotto());
         }

@@ -211,7 +211,7 @@ namespace IslandRewardModel {
                 App.Scores3.ScoreEntry entry = entries[i];
                 // The text key is built by appending the entry code, so each code needs its own
                 // localization entry.
-                string text = GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("jinyindao-zhandoujieguoshuoming" + entry.Code(), new object[] { "time", GameHelpers.FormatSeconds(GameGlobals.GetInstance().GetLocalLogic().GetServerTime() - entry.time), "name", entry.Text(), "score", entry.score, "island", GetIslandName(entry.Mode()) });
+                string text = GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("jinyindao-zhandoujieguoshuoming" + entry.Code, new object[] { "time", GameHelpers.FormatSeconds(GameGlobals.GetInstance().GetLocalLogic().GetServerTime() - entry.time), "name", entry.Text, "score", entry.score, "island", GetIslandName(entry.Mode) });
                 records.Add(new TextLabel(text));
             }
         }

@@ -34,7 +34,7 @@ namespace IslandSlot {
             SetValue(BgIcon, GetFrameIcon(rank));
             // A uid of 0 means the slot is empty.
             if (occupant.uid != 0) {
-                SetValue(HeadIcon, GameConstants2.ApplySexAndSuffix(GameGlobals.GetInstance().GetDataManager().GetAvatarTable().GetItem(occupant.Zone()).Value.icon, occupant.Region()));
+                SetValue(HeadIcon, GameConstants2.ApplySexAndSuffix(GameGlobals.GetInstance().GetDataManager().GetAvatarTable().GetItem(occupant.Zone).Value.icon, occupant.Region));
                 SetValue(ShowBg, Visibility.Hidden);
                 // This coroutine never ends and nothing here keeps its handle, so each rebuild of
                 // the slots starts another one.

@@ -46,7 +46,7 @@ namespace MoveEffects
             var curTargetArray = m_skill.GetTargets();
             var m_MoveForward_Run = m_curPhase.m_MoveForward_Run;
 
-            while (!animator.IsIdle())
+            while (!animator.IsIdle)
             {
                 yield return null;
             }

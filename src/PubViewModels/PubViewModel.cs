@@ -67,11 +67,11 @@ namespace PubViewModels
             this.roomInfo = GameGlobals.abht().GetLocalPlayerState().Pets.jnc();
             this.pubItems.Clear();
             int index = 0;
-            while (index < this.roomInfo.get_Rooms().Count)
+            while (index < this.roomInfo.Rooms.Count)
             {
-                this.pubItems.Add(new PubItemViewModel(this.roomInfo.get_Rooms()[index]));
+                this.pubItems.Add(new PubItemViewModel(this.roomInfo.Rooms[index]));
                 // Rooms whose height is 1 are already eaten and cannot be selected.
-                if (this.roomInfo.get_Rooms()[index].GetHeight() == 1)
+                if (this.roomInfo.Rooms[index].GetHeight() == 1)
                 {
                     ItemsControl.SetCanSelect(this.pubItems[index], false);
                 }
@@ -82,18 +82,18 @@ namespace PubViewModels
             this.geb(PubViewModel.PubItemsProperty, this.pubItems);
             int lvl = GameGlobals.abht().GetLocalPlayerState().vzy.Lv;
             this.maxTimes = GameGlobals.abht().GetDataManager().vkg().GetItem(lvl).Value.ajns();
-            this.geb(PubViewModel.TimesProperty, ColorPalette.YellowColor + this.roomInfo.get_Total() + "/" + this.maxTimes);
+            this.geb(PubViewModel.TimesProperty, ColorPalette.YellowColor + this.roomInfo.Total + "/" + this.maxTimes);
             this.UpdateTimeIcons();
             // Extra is clamped to the last index so the price lookup with Extra + 1 stays inside
             // the table; with 5 entries Extra is capped at 4 and entry 5 is shown.
             int num3 = GameGlobals.abht().GetDataManager().vlt().Count - 1;
-            if (this.roomInfo.get_Extra() > num3)
+            if (this.roomInfo.Extra > num3)
             {
-                this.roomInfo.set_Extra(num3);
+                this.roomInfo.Extra = num3;
             }
 
             this.geb(PubViewModel.RmbProperty, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("jiuguan-diancanfei", new object[] {
-                "Num", GameGlobals.abht().GetDataManager().vlt().GetItem(this.roomInfo.get_Extra() + 1).Value.rmb }));
+                "Num", GameGlobals.abht().GetDataManager().vlt().GetItem(this.roomInfo.Extra + 1).Value.rmb }));
             this.geb(PubViewModel.NowProperty, ColorPalette.GreenColor + GameGlobals.abht().GetCurrentUserData().LocalizeFormatWith(false, 
                 "jiuguan-dangqianshijian", new object[] { "Num", GameHelpers.FormatTimestamp("HH:mm",
                 GameGlobals.abht().GetLocalLogic().abko()) }));

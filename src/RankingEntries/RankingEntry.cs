@@ -32,14 +32,14 @@ namespace RankingEntries
             geb(RankName, App.Text2.ColorPalette.DefaultColor + ranking.name);
             // By default the stage shown is Kind() + 1 and the number is Flags(). For example,
             // Kind 3 with Flags 5 shows stage 4, number 5.
-            int stage = ranking.Kind() + 1;
-            int stageNum = ranking.Flags();
+            int stage = ranking.Kind + 1;
+            int stageNum = ranking.Flags;
             // A zero Flags() falls back to stage Kind() itself. The number then comes from that
             // stage's list count minus one. For example, Kind 3 with a list of 6 shows stage 3,
             // number 5.
             if (stageNum == 0)
             {
-                stage = ranking.Kind();
+                stage = ranking.Kind;
                 var profiles = App.GameGlobals.abht().GetDataManager().vhu().vad(stage);
                 stageNum = profiles.Count - 1;
             }

@@ -28,7 +28,7 @@ namespace TrialOpponents
 			this.localizer = GameGlobals.abht().GetDataManager().vje();
 			// The head picture comes from the weapon table keyed by character.Health(), adjusted
 			// by ApplySex with character.Level().
-			string value = GameConstants2.ApplySex(this.weaponTable.GetItem(character.Health()).Value.icon, character.Level());
+			string value = GameConstants2.ApplySex(this.weaponTable.GetItem(character.Health).Value.icon, character.Level);
 			string text = null;
 			string text2 = null;
 			string text3 = null;
@@ -38,7 +38,7 @@ namespace TrialOpponents
 				text4 = ColorPalette.GrayColor + character.name;
 				text = "Boss_Gray";
 				text2 = "shilianzhan-shoudai-hui";
-				text3 = ColorPalette.GrayColor + character.Experience().ToString();
+				text3 = ColorPalette.GrayColor + character.Experience.ToString();
 			}
 			else
 			{
@@ -46,13 +46,13 @@ namespace TrialOpponents
 				text = "Boss";
 				text2 = "shilianzhan-shoudai";
 				// Equal values count as green.
-				if (GameGlobals.abht().GetLocalPlayerState().PlayRounds < character.Experience())
+				if (GameGlobals.abht().GetLocalPlayerState().PlayRounds < character.Experience)
 				{
-					text3 = ColorPalette.RedColor + character.Experience().ToString();
+					text3 = ColorPalette.RedColor + character.Experience.ToString();
 				}
 				else
 				{
-					text3 = ColorPalette.GreenColor + character.Experience().ToString();
+					text3 = ColorPalette.GreenColor + character.Experience.ToString();
 				}
 			}
 			this.geb(OpponentItem.HeadPictureAtlas, text);

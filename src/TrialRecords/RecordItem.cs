@@ -16,12 +16,12 @@ namespace TrialRecords
 		public string RecordName;
 		public RecordItem(Category record)
 		{
-			this.RecordName = record.Description();
+			this.RecordName = record.Description;
 			// Five spaces separate the time from the count text.
 			string value = string.Concat(new string[]
 			{
 				ColorPalette.DefaultColor,
-				GameHelpers.FormatTimestamp("yyyy-MM-dd HH:mm:ss", record.Category2()),
+				GameHelpers.FormatTimestamp("yyyy-MM-dd HH:mm:ss", record.Category2),
 				"     ",
 				ColorPalette.RedColor,
 				GameGlobals.abht().GetDataManager().vje().LocalizeFormatWith(false, "shilianzhan-dachenglianzhan", new object[]

@@ -2973,7 +2973,7 @@ namespace apj
         /// </summary>
         private static bool IsLoadFinished(DungeonUi2.DungeonBattleView view)
         {
-            return view.IsLoaded();
+            return view.IsLoaded;
         }
 
         private void OnQuitConfirmed()

@@ -28,7 +28,7 @@ namespace Activity.Rewards
 		/// </summary>
 		public void ApplyRank(Ranking3 ranking)
 		{
-			this.Rank = new dy.brs(ranking.rank, ranking.get_Points(), ranking.get_Entries());
+			this.Rank = new dy.brs(ranking.rank, ranking.Points, ranking.Entries);
 			if (this.GetRemaining() > 0)
 			{
 				GameGlobals.abht().GetLocalPlayerState().PendingDebtNotice = true;
@@ -61,17 +61,17 @@ namespace Activity.Rewards
 		/// </summary>
 		public void UpdateItems(TaggedItemBatch batch)
 		{
-			if (batch.Total() == 1)
+			if (batch.Total == 1)
 			{
 				this.Items.Clear();
-				foreach (BattleResultRecord current in batch.Items())
+				foreach (BattleResultRecord current in batch.Items)
 				{
 					this.Items.Add(current);
 				}
 			}
 			else
 			{
-				foreach (BattleResultRecord current2 in batch.Items())
+				foreach (BattleResultRecord current2 in batch.Items)
 				{
 					this.Items.Add(current2);
 				}
@@ -93,12 +93,12 @@ namespace Activity.Rewards
 
 		public void UpdateStates(ItemBatch batch)
 		{
-			this.States = batch.Items();
+			this.States = batch.Items;
 		}
 
 		public void UpdateEvents(Playlist2 playlist)
 		{
-			this.Events = playlist.get_Tracks();
+			this.Events = playlist.Tracks;
 		}
 
 		/// <summary>
@@ -107,32 +107,32 @@ namespace Activity.Rewards
 		/// </summary>
 		public void UpdateRewards(ItemSet itemSet)
 		{
-			if (itemSet.Count() == 1)
+			if (itemSet.Count == 1)
 			{
 				this.Rewards.Clear();
-				foreach (ScoreRecord current in itemSet.Items())
+				foreach (ScoreRecord current in itemSet.Items)
 				{
 					this.Rewards.Add(current);
 				}
 			}
 			else
 			{
-				for (int i = 0; i < itemSet.Items().Count; i++)
+				for (int i = 0; i < itemSet.Items.Count; i++)
 				{
 					bool found = false;
 					// The inner loop does not stop at the first match, so duplicate keys already
 					// in the list all get the new value.
 					for (int j = 0; j < this.Rewards.Count; j++)
 					{
-						if (this.Rewards[j].GetFirstValue() == itemSet.Items()[i].GetFirstValue())
+						if (this.Rewards[j].GetFirstValue() == itemSet.Items[i].GetFirstValue())
 						{
-							this.Rewards[j].SetSecondValue(itemSet.Items()[i].GetSecondValue());
+							this.Rewards[j].SetSecondValue(itemSet.Items[i].GetSecondValue());
 							found = true;
 						}
 					}
 					if (!found)
 					{
-						this.Rewards.Add(itemSet.Items()[i]);
+						this.Rewards.Add(itemSet.Items[i]);
 					}
 				}
 			}

@@ -93,9 +93,9 @@ namespace App.Catalogs
                 {
                     // Field 2, wire type 2: 0x12 = 18.
                     this.cachedSize += WireFormat.ComputeVarint32Size(0x12);
-                    this.cachedSize += WireFormat.ComputeVarint32Size(product.ComputeSize());
+                    this.cachedSize += WireFormat.ComputeVarint32Size(product.ComputeSize);
                     // A product of 0 bytes still costs 2 bytes: the tag and a zero length.
-                    this.cachedSize += product.ComputeSize();
+                    this.cachedSize += product.ComputeSize;
                 }
             }
             return this.cachedSize;
@@ -118,7 +118,7 @@ namespace App.Catalogs
                 WireFormat.WriteVarint32(writer, 0x12);
                 // The prefix must equal the number of bytes WriteTo writes, or the receiving parse
                 // will drift.
-                WireFormat.WriteVarint32(writer, product.ComputeSize());
+                WireFormat.WriteVarint32(writer, product.ComputeSize);
                 product.WriteTo(writer);
             }
         }

@@ -104,8 +104,8 @@ namespace App.Inventory2
                 foreach (var __inbElem in this.records)
                 {
                     this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(26);
-                    this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(__inbElem.ComputeSize());
-                    this.__ProtoBuf_inbhash += __inbElem.ComputeSize();
+                    this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(__inbElem.ComputeSize);
+                    this.__ProtoBuf_inbhash += __inbElem.ComputeSize;
                 }
             }
             return this.__ProtoBuf_inbhash;
@@ -129,7 +129,7 @@ namespace App.Inventory2
             foreach (var x in this.records)
             {
                 Encoding.WireFormat.WriteVarint32(writer, 26);
-                Encoding.WireFormat.WriteVarint32(writer, x.ComputeSize());
+                Encoding.WireFormat.WriteVarint32(writer, x.ComputeSize);
                 x.WriteTo(writer);
             }
         }

@@ -94,10 +94,10 @@ namespace App.ItemCollections
                 {
                     // 0x12 = (2 << 3) | 2: field 2, length-delimited.
                     this.cachedSize += WireFormat.ComputeVarint32Size(0x12);
-                    this.cachedSize += WireFormat.ComputeVarint32Size(item.ComputeSize());
+                    this.cachedSize += WireFormat.ComputeVarint32Size(item.ComputeSize);
                     // A nested size of 130 needs a 2-byte varint prefix, so this entry costs 1 + 2
                     // + 130 = 133.
-                    this.cachedSize += item.ComputeSize();
+                    this.cachedSize += item.ComputeSize;
                 }
             }
             return this.cachedSize;
@@ -120,7 +120,7 @@ namespace App.ItemCollections
                 WireFormat.WriteVarint32(writer, 0x12);
                 // The length prefix is written before the body, so ComputeSize must match WriteTo
                 // exactly.
-                WireFormat.WriteVarint32(writer, item.ComputeSize());
+                WireFormat.WriteVarint32(writer, item.ComputeSize);
                 item.WriteTo(writer);
             }
         }

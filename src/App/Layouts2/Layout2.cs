@@ -110,10 +110,10 @@ namespace App.Layouts2
                     // Tag 0x1a (26) is field 3 with wire type 2. A segment of 10 bytes costs 1 + 1
                     // + 10 = 12.
                     this.cachedSize += WireFormat.ComputeVarint32Size(0x1a);
-                    this.cachedSize += WireFormat.ComputeVarint32Size(segment.ComputeSize());
+                    this.cachedSize += WireFormat.ComputeVarint32Size(segment.ComputeSize);
                     // The size is taken twice, once for the prefix and once for the body. Both
                     // must equal what WriteTo emits.
-                    this.cachedSize += segment.ComputeSize();
+                    this.cachedSize += segment.ComputeSize;
                 }
             }
             return this.cachedSize;
@@ -138,7 +138,7 @@ namespace App.Layouts2
                 WireFormat.WriteVarint32(writer, 0x1a);
                 // The prefix written here must equal the byte count of WriteTo's output, or
                 // readers will misalign.
-                WireFormat.WriteVarint32(writer, segment.ComputeSize());
+                WireFormat.WriteVarint32(writer, segment.ComputeSize);
                 segment.WriteTo(writer);
             }
         }

@@ -107,6 +107,12 @@ namespace App.Lessons2
 			this.SpawnedObjects.Clear();
 			this.SaveLessonStep(-1);
 		}
+		// Lessons destroy their masks and arrows by the engine's Destroy.
+		protected static void Destroy(UnityEngine.Object a)
+		{
+			UnityEngine.Object.Destroy(a);
+		}
+
 		protected GameObject CreateGuide(int a, int b, int c, int d)
 		{
 			GameObject gameObject = WidgetFactory.CreateLessonMask(new ArrangeRect(a, b, c, d));

@@ -126,6 +126,16 @@ namespace App.Localization
             return Localize(ID);
         }
 
+        public string GetText(string ID, bool bol)
+        {
+            return Translate(ID, bol);
+        }
+
+        public string GetString(string ID, bool bol)
+        {
+            return Translate(ID, bol);
+        }
+
         public string GetLocalizeText(string ID)
         {
             return Localize(ID);

@@ -57,7 +57,7 @@ namespace App.Partners2 {
             if (b == null) {
                 return 0;
             }
-            return b.End();
+            return b.End;
         }
 
         private void LoadData ()
@@ -67,7 +67,7 @@ namespace App.Partners2 {
                 ItemWrappers.ItemRef<App.Profiles.PlayerProfile2> b = App.GameGlobals.abht().GetDataManager().vji().GetItem(App.GameGlobals.abht().GetActorManager().MainPlayer.GetActorInfo().zxo);
                 // The purple color code is prefixed to the main player's name only.
                 this.geb (PartnerItemViewModel.PartnerName, App.Text2.ColorPalette.PurpleColor + App.GameGlobals.GetMainPlayer().GetActorInfo().Name);
-                this.geb (PartnerItemViewModel.Race, a.Localize ("huoban-zhujue") + "   " + b.Value.Title());
+                this.geb (PartnerItemViewModel.Race, a.Localize ("huoban-zhujue") + "   " + b.Value.Title);
                 this.SetSkillText (PartnerItemViewModel.Skill, GameConstants.GameConstants2.MinRoleId);
                 this.geb (PartnerItemViewModel.Fight, a.Localize ("fightingcapacity") + " : " + this.GetFightValue (GameConstants.GameConstants2.MinRoleId));
                 Actor.ActorController c = App.GameGlobals.abht().GetActorManager().MainPlayer;
@@ -79,7 +79,7 @@ namespace App.Partners2 {
                 ItemWrappers.ItemRef<App.Profiles.PlayerProfile2> g = App.GameGlobals.abht().GetDataManager().vji().GetItem(f.Value.GetCharm());
                 this.geb (PartnerItemViewModel.Icon, f.Value.icon);
                 this.geb (PartnerItemViewModel.PartnerName, f.Value.name);
-                this.geb (PartnerItemViewModel.Race, Client.Utilities.GameHelpers.GetEthnicityLabel(f.Value.GetEthnicityType()) + "   " + g.Value.Title());
+                this.geb (PartnerItemViewModel.Race, Client.Utilities.GameHelpers.GetEthnicityLabel(f.Value.GetEthnicityType()) + "   " + g.Value.Title);
                 this.SetSkillText (PartnerItemViewModel.Skill, f.Value.id);
                 this.geb (PartnerItemViewModel.Fight, a.Localize ("fightingcapacity") + " : " + this.GetFightValue (this.PartnerId));
                 // Indexes the partner table directly, so an id missing from it throws.
@@ -137,18 +137,18 @@ namespace App.Partners2 {
             App.Catalogs.Catalog3 b = ((object)a as global::Models.Task.TaskRecord).abfd;
             App.Ranges2.Range2 c = b.GetProducts().Find (new System.Predicate<App.Ranges2.Range2>(this.IsOwnCombatRange));
             if (c != null) {
-                this.geb (PartnerItemViewModel.Fight, App.GameGlobals.abht().GetCurrentUserData().Localize ("fightingcapacity") + " : " + c.End());
+                this.geb (PartnerItemViewModel.Fight, App.GameGlobals.abht().GetCurrentUserData().Localize ("fightingcapacity") + " : " + c.End);
             }
         }
 
         private bool IsOwnCombatRange (App.Ranges2.Range2 a)
         {
-            return a.Start () == this.PartnerId;
+            return a.Start == this.PartnerId;
         }
 
         private bool IsOwnRange (App.Ranges2.Range2 a)
         {
-            return a.Start () == this.PartnerId;
+            return a.Start == this.PartnerId;
         }
 
         static PartnerItemViewModel()

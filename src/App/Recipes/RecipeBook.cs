@@ -113,8 +113,8 @@ namespace App.Recipes
                 foreach (var __inbElem in this.slots)
                 {
                     this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(18);
-                    this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(__inbElem.ComputeSize());
-                    this.__ProtoBuf_inbhash += __inbElem.ComputeSize();
+                    this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(__inbElem.ComputeSize);
+                    this.__ProtoBuf_inbhash += __inbElem.ComputeSize;
                 }
 
                 this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(24);
@@ -143,7 +143,7 @@ namespace App.Recipes
             foreach (var x in this.slots)
             {
                 Encoding.WireFormat.WriteVarint32(writer, 18);
-                Encoding.WireFormat.WriteVarint32(writer, x.ComputeSize());
+                Encoding.WireFormat.WriteVarint32(writer, x.ComputeSize);
                 x.WriteTo(writer);
             }
 

@@ -135,8 +135,8 @@ namespace App.Scripts
                 foreach (var __inbElem in this.actions)
                 {
                     this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(18);
-                    this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(__inbElem.ComputeSize());
-                    this.__ProtoBuf_inbhash += __inbElem.ComputeSize();
+                    this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(__inbElem.ComputeSize);
+                    this.__ProtoBuf_inbhash += __inbElem.ComputeSize;
                 }
 
                 this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(24);
@@ -171,7 +171,7 @@ namespace App.Scripts
             foreach (var x in this.actions)
             {
                 Encoding.WireFormat.WriteVarint32(writer, 18);
-                Encoding.WireFormat.WriteVarint32(writer, x.ComputeSize());
+                Encoding.WireFormat.WriteVarint32(writer, x.ComputeSize);
                 x.WriteTo(writer);
             }
 

@@ -299,14 +299,14 @@ namespace Game.Player
 					// A nested message costs tag + varint(length) + body. For example, a 5-byte
 					// body costs 1 + 1 + 5 = 7 bytes.
 					cachedSize += Encoding.WireFormat.ComputeVarint32Size(74);
-					cachedSize += Encoding.WireFormat.ComputeVarint32Size(obj.ComputeSize());
-					cachedSize += obj.ComputeSize();
+					cachedSize += Encoding.WireFormat.ComputeVarint32Size(obj.ComputeSize);
+					cachedSize += obj.ComputeSize;
 				}
 				foreach (App.Bag.Inventory3 obj in bonusItems)
 				{
 					cachedSize += Encoding.WireFormat.ComputeVarint32Size(82);
-					cachedSize += Encoding.WireFormat.ComputeVarint32Size(obj.ComputeSize());
-					cachedSize += obj.ComputeSize();
+					cachedSize += Encoding.WireFormat.ComputeVarint32Size(obj.ComputeSize);
+					cachedSize += obj.ComputeSize;
 				}
 				foreach (App.Wire.Label.Label2 obj in effects)
 				{
@@ -385,13 +385,13 @@ namespace Game.Player
 				Encoding.WireFormat.WriteVarint32(writer, 74);
 				// The length prefix is written before the body, so the reader knows how many bytes
 				// belong to this item.
-				Encoding.WireFormat.WriteVarint32(writer, obj.ComputeSize());
+				Encoding.WireFormat.WriteVarint32(writer, obj.ComputeSize);
 				obj.WriteTo(writer);
 			}
 			foreach (App.Bag.Inventory3 obj in bonusItems)
 			{
 				Encoding.WireFormat.WriteVarint32(writer, 82);
-				Encoding.WireFormat.WriteVarint32(writer, obj.ComputeSize());
+				Encoding.WireFormat.WriteVarint32(writer, obj.ComputeSize);
 				obj.WriteTo(writer);
 			}
 			foreach (App.Wire.Label.Label2 obj in effects)

@@ -220,7 +220,7 @@ namespace Partner.Preview
             this.SetValue(PartnerName, App.Text2.ColorPalette.PurpleColor + manifest.name);
             // The profile row is looked up by GetSize(), the same key as the weapon row, and its
             // title is shown as the race line.
-            this.SetValue(Race, localizer.Localize("huoban-zhujue") + " : " + item2.Value.Title());
+            this.SetValue(Race, localizer.Localize("huoban-zhujue") + " : " + item2.Value.Title);
 
             this.SetValue(Fighting, string.Concat(localizer.Localize("fightingcapacity"), " : ", this.GetFightingCapacity(GameConstants.GameConstants2.MinRoleId)));
             this.SetValue(Weapon, localizer.LocalizeFormat("huobanzhaomu-wuqixianding", new object[]

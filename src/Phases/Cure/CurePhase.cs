@@ -41,12 +41,12 @@ namespace Phases.Cure {
 
         IEnumerator Attack() {
             SkillPhaseData_Cure pdata = acce.m_Cure;
-            ActorController attackerActor = accd.GetContext ().Owner ();
+            ActorController attackerActor = accd.GetContext ().Owner;
 
             var actorAnimController = attackerActor.GetAnimation ();
             // Waits for any previous animation to return to idle before starting the skill
             // animation.
-            while (!actorAnimController.IsIdle ()) {
+            while (!actorAnimController.IsIdle) {
                 yield return null;
             }
             bool animLengthOk = false;

@@ -30,7 +30,7 @@ namespace Phases.MoveBack {
         }
 
         System.Collections.IEnumerator Execute() {
-            ActorController source = accd.GetContext ().Owner ();
+            ActorController source = accd.GetContext ().Owner;
             // A dead caster ends the phase at once without moving.
             if (!source.IsAlive ()) {
                 yield break;
@@ -40,8 +40,8 @@ namespace Phases.MoveBack {
             Vector3 targetPos = request.Battle.aadk.GetCellPosition (request.Unit.aacb, request.Unit.aacc, out targetRot);
             bool moveOk = false;
             SkillPhaseData_MoveBack_Run pdata = acce.m_MoveBack_Run;
-            accd.GetContext ().Owner ().SetSpeedScale (pdata.m_speedScale);
-            accd.GetContext ().Owner ().SetAnimationRate (pdata.m_speedScale);
+            accd.GetContext ().Owner.SetSpeedScale (pdata.m_speedScale);
+            accd.GetContext ().Owner.SetAnimationRate (pdata.m_speedScale);
             // The move is skipped when the first target shares the caster's aacb value; only the
             // first target is compared.
             if (accd.GetTargets ()[0].GetBattleData ().Unit.aacb != source.GetBattleData ().Unit.aacb) {
@@ -58,8 +58,8 @@ namespace Phases.MoveBack {
             while (!moveOk) {
                 yield return null;
             }
-            accd.GetContext ().Owner ().SetSpeedScale (1);
-            accd.GetContext ().Owner ().SetAnimationRate (1);
+            accd.GetContext ().Owner.SetSpeedScale (1);
+            accd.GetContext ().Owner.SetAnimationRate (1);
 
             // Rotation is applied after the move so the move cannot overwrite the cell rotation.
             source.SetRotation (targetRot);

@@ -23,8 +23,8 @@ namespace Phases.Sequencing {
         public override void Setup(SkillData skillData, SkillCaster skillPlayer, ActorController[] source, object context) {
             base.Setup(skillData, skillPlayer, source, context);
             m_phaseIndex = 0;
-            m_beginPosition = skillPlayer.Owner ().GetPosition ();
-            m_beginRotation = skillPlayer.Owner ().GetRotation ();
+            m_beginPosition = skillPlayer.Owner.GetPosition ();
+            m_beginRotation = skillPlayer.Owner.GetRotation ();
             // The skill data must be a SkillData_Regular; any other type makes ss null and the
             // Count check throws.
             SkillData_Regular ss = skillData as SkillData_Regular;

@@ -270,7 +270,7 @@ namespace App.Equipment.ViewModels
             }
             else
             {
-                realJobName = jobProfile.Value.Title();
+                realJobName = jobProfile.Value.Title;
             }
             string needLevel = (mUpgradeEquipment.Value.level).ToString();
             string leveltext = GameGlobals.abht().GetCurrentUserData().vco("Level", false);

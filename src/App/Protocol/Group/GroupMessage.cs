@@ -96,8 +96,8 @@ namespace App.Protocol.Group
                     this.cachedSize += global::Encoding.WireFormat.ComputeVarint32Size(26);
                     // A member costs its tag, the varint holding its length, and its body, so a
                     // 5-byte member adds 1 + 1 + 5 = 7 bytes.
-                    this.cachedSize += global::Encoding.WireFormat.ComputeVarint32Size(msg.ComputeSize());
-                    this.cachedSize += msg.ComputeSize();
+                    this.cachedSize += global::Encoding.WireFormat.ComputeVarint32Size(msg.ComputeSize);
+                    this.cachedSize += msg.ComputeSize;
                 }
             }
             return this.cachedSize;
@@ -122,7 +122,7 @@ namespace App.Protocol.Group
               global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)26));
               // The length goes before the body so the reader knows how many bytes belong to this
               // member.
-              global::Encoding.WireFormat.WriteVarint32(_writer, element.ComputeSize());
+              global::Encoding.WireFormat.WriteVarint32(_writer, element.ComputeSize);
               element.WriteTo(_writer);
             }
         }

@@ -87,8 +87,8 @@ namespace App.Protocol.Inventory
                     this.cachedSize += global::Encoding.WireFormat.ComputeVarint32Size(26);
                     // Each item adds its tag, its length varint and its body, so two 3-byte items
                     // add 2 × (1 + 1 + 3) = 10 bytes.
-                    this.cachedSize += global::Encoding.WireFormat.ComputeVarint32Size(msg.ComputeSize());
-                    this.cachedSize += msg.ComputeSize();
+                    this.cachedSize += global::Encoding.WireFormat.ComputeVarint32Size(msg.ComputeSize);
+                    this.cachedSize += msg.ComputeSize;
                 }
             }
             return this.cachedSize;
@@ -109,7 +109,7 @@ namespace App.Protocol.Inventory
             global::Encoding.WireFormat.WriteVarint32(_writer, this.Value2);
             foreach (global::App.Scores3.ScoreEntry element in items) {
               global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)26));
-              global::Encoding.WireFormat.WriteVarint32(_writer, element.ComputeSize());
+              global::Encoding.WireFormat.WriteVarint32(_writer, element.ComputeSize);
               element.WriteTo(_writer);
             }
         }
