@@ -25,6 +25,12 @@ public class LevelProgress2: bc.ModelBase {
 	{
 		get { return _Exp; }
 	}
+
+	// Callers name Level Lv.
+	public int Lv
+	{
+		get { return _Lv; }
+	}
 	
 	public LevelProgress2()
 	{
@@ -63,6 +69,12 @@ public class LevelProgress2: bc.ModelBase {
 		return row.GetStat08() == 1;
 	}
 	
+	// IsFourthFlagSet under the name callers use (declaration order: wsb is LoadProgress).
+	public bool wsa()
+	{
+		return IsFourthFlagSet();
+	}
+
 	public void LoadProgress(Protocol.Stats.StatBlock2 argv)
 	{
 		Source = argv;

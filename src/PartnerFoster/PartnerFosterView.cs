@@ -461,11 +461,11 @@ namespace PartnerFoster {
       this.SetValue(HaveStarProperty, global::App2.GuiCore.Visibility.Hidden);
 
       var wData = GameGlobals.GetInstance().GetDataManager().GetWeaponTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Job);
-      var zData = GameGlobals.GetInstance().GetDataManager().GetProfileTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Job);
+      var zData = GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Job);
       var loadLan = GameGlobals.GetInstance().GetCurrentUserData();
 
       this.SetValue(PartnerNameProperty, ColorPalette.PurpleColor + GameGlobals.GetMainPlayer().GetActorInfo().Name);
-      this.SetValue(RaceProperty, loadLan.Localize("huoban-zhujue") + "   " + zData.Value.Title());
+      this.SetValue(RaceProperty, loadLan.Localize("huoban-zhujue") + "   " + zData.Value.Title);
       this.SetValue(WeaponProperty, loadLan.LocalizeFormat("huobanzhaomu-wuqixianding", new object[] { "weapon", GameHelpers.GetWeaponLabel(wData.Value.GetPrimaryType(), true) + "/" + GameHelpers.GetWeaponLabel(wData.Value.GetSecondaryType(), true) }));
       this.SetValue(TypeProperty, "");
       this.SetValue(IconProperty, global::Config.GameConstants2.ApplySex(wData.Value.icon, GameGlobals.GetMainPlayer().GetActorInfo().Sex));
@@ -638,7 +638,7 @@ namespace PartnerFoster {
 
       this.SetValue(IconProperty, dataSet.Value.icon);
       this.SetValue(PartnerNameProperty, dataSet.Value.name);
-      this.SetValue(RaceProperty, GameHelpers.GetEthnicityLabel(dataSet.Value.GetEthnicityType()) + "  " + GameGlobals.GetInstance().GetDataManager().GetProfileTable().GetItem(dataSet.Value.GetCharm()).Value.Title());
+      this.SetValue(RaceProperty, GameHelpers.GetEthnicityLabel(dataSet.Value.GetEthnicityType()) + "  " + GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem(dataSet.Value.GetCharm()).Value.Title);
       this.SetValue(TypeProperty, dataSet.Value.GetTitle().ToString());
       // The fighting value shown for companions is the fixed number 99999, not a value from the
       // query.

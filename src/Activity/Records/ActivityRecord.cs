@@ -16,6 +16,10 @@ namespace Activity.Records
 		public int Type;
 		public int Progress;
 
+		// Progress counts the uses and Limit caps them (see ActivityManager.CanProgress).
+		public int UsedCount { get { return Progress; } }
+		public int MaxCount { get { return Limit; } }
+
 		/// <summary>
 		/// Limit takes the requirement's threshold and Threshold takes its limit; code elsewhere
 		/// relies on this field mapping.

@@ -17,6 +17,9 @@ namespace Activity.Unlocks
 	{
 		public Dictionary<int, ActivityRecord> Activities;
 		public bool IsLocked;
+		// Callers name Activities ActivityMap, and fzj (its obfuscated name).
+		public Dictionary<int, ActivityRecord> ActivityMap { get { return Activities; } }
+		public Dictionary<int, ActivityRecord> fzj { get { return Activities; } }
 
 		/// <summary>
 		/// Returns false while locked, when the id is unknown, when Progress has reached Limit, or
@@ -170,6 +173,12 @@ namespace Activity.Unlocks
 		public bool CanEnterToday(int activityId)
 		{
 			return this.CanEnter(activityId, GameGlobals.abht().GetLocalLogic().abks(), GameGlobals.abht().GetLocalLogic().abkr());
+		}
+
+		// Whether the activity is open at the current day and time.
+		public bool IsOpen(int activityId)
+		{
+			return this.IsAvailableToday(activityId);
 		}
 
 		public bool IsAvailableToday(int activityId)

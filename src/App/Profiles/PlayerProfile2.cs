@@ -311,6 +311,29 @@ namespace App.Profiles
 
         private App.Net.Timing.DurationMessage section20;
 
+        // The accessors of Title under their obfuscated names (id's are ahzs/ahzt): ValueTable
+        // stores the translated title back through ahzv when the row is loaded, and callers read
+        // it as the job's name.
+        public string ahzu()
+        {
+            return Title;
+        }
+
+        public void ahzv(string value)
+        {
+            Title = value;
+        }
+
+        public string GetName()
+        {
+            return Title;
+        }
+
+        public string GetJobName()
+        {
+            return Title;
+        }
+
         /// <summary>
         /// The parameterless constructor leaves every section null. Callers must assign all
         /// eighteen sections before calling CalculateSize or WriteTo, because both call methods on
