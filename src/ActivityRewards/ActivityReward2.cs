@@ -318,6 +318,33 @@ namespace ActivityRewards
 			return false;
 		}
 
+		// Methods of this class under the obfuscated names callers use (declaration order: jmg is
+		// MergeItems, jmh SetRecord, and so on).
+		public int jmm()
+		{
+			return GetTotalPending();
+		}
+
+		public bool jmp()
+		{
+			return IsOpen();
+		}
+
+		public int jmr(int id)
+		{
+			return GetDaysUntil(id);
+		}
+
+		public bool jmu()
+		{
+			return HasAnyAvailable();
+		}
+
+		public bool jmv(int id, int num)
+		{
+			return HasEnough(id, num);
+		}
+
 		/// <summary>
 		/// 次数是否足够
 		/// </summary>

@@ -90,6 +90,37 @@ namespace BattleSchedules
 			return false;
 		}
 
+		// The methods above under the obfuscated names callers use (declaration order from hdj).
+		public void hdj(ScriptBlock schedule)
+		{
+			SetSchedule(schedule);
+		}
+
+		public List<Purchase> hdk()
+		{
+			return GetScheduleItems();
+		}
+
+		public int hdl()
+		{
+			return GetScheduleCount();
+		}
+
+		public int hdm()
+		{
+			return GetTimeUntilWindowEnd();
+		}
+
+		public int hdn()
+		{
+			return GetTimeUntilNextWindow();
+		}
+
+		public bool hdo()
+		{
+			return IsInWindow();
+		}
+
 		public int GetSecondsOfDay()
 		{
 			// Seconds since midnight in server time, worked out from the formatted hour, minute

@@ -27,6 +27,18 @@ namespace HeroDungeon
         public int BestScore;
         private CatalogBatch rankingSource;
 
+        // Methods below under the obfuscated names callers use (declaration order: pmo is
+        // IsHeroActor, pmp SetPartners, ..., pnb GetBestScore).
+        public bool pmo()
+        {
+            return IsHeroActor();
+        }
+
+        public int pnb()
+        {
+            return GetBestScore();
+        }
+
         public bool IsHeroActor()
         {
             // The hero dungeon itself counts without a scene lookup; other scenes count when their

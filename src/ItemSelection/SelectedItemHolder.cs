@@ -18,5 +18,16 @@ namespace ItemSelection
 		{
 			return m_SelectedItem;
 		}
+
+		// The accessors above under the obfuscated names callers use.
+		public void jnb(RoomListMessage item)
+		{
+			SetSelectedItem(item);
+		}
+
+		public RoomListMessage jnc()
+		{
+			return GetSelectedItem();
+		}
 	}
 }

@@ -44,7 +44,7 @@ namespace PubUI
         {
             // The next order price uses the Extra count plus one, capped at the table size, so
             // with 5 entries and Extra 7 entry 5 is used.
-            int num = GameGlobals.abht().GetLocalPlayerState().Pets.jnc().get_Extra() + 1;
+            int num = GameGlobals.abht().GetLocalPlayerState().Pets.jnc().Extra + 1;
             if (num > GameGlobals.abht().GetDataManager().vlt().Count)
             {
                 num = GameGlobals.abht().GetDataManager().vlt().Count;

@@ -22,6 +22,9 @@ namespace Activity.Rewards
 		public List<BattleResultRecord> Items;
 		public List<UnitRecord> States;
 		public List<NoteRecord> Events;
+		// Callers name States gae and Events gaf (obfuscated names in declaration order).
+		public List<UnitRecord> gae { get { return States; } }
+		public List<NoteRecord> gaf { get { return Events; } }
 
 		/// <summary>
 		/// Sets the player-state flag only when GetRemaining is positive.

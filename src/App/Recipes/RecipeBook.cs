@@ -76,6 +76,18 @@ namespace App.Recipes
             this.__ProtoBuf_inbhash = 0;
         }
 
+        // GetSlots and GetChecksum under the obfuscated names callers use (declaration order:
+        // anal GetVersion, anam SetVersion, anan GetSlots, ..., anau GetChecksum).
+        public System.Collections.Generic.List<App.Pairs2.Pair2> anan()
+        {
+            return GetSlots();
+        }
+
+        public int anau()
+        {
+            return GetChecksum();
+        }
+
         public int GetChecksum()
         {
             return this.checksum;

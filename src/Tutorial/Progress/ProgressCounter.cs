@@ -22,6 +22,12 @@ namespace Tutorial.Progress
         }
 		
 		
+        // GetSourceValue under the obfuscated name callers use (jku is ReadValue).
+        public int jkv()
+        {
+            return GetSourceValue();
+        }
+
         public void RefreshCount()
         {
             // If key 6014 is absent, count keeps its last value, which starts at 0.
