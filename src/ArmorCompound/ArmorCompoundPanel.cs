@@ -297,7 +297,7 @@ namespace ArmorCompound
                         int num = this.FindNearestShopLevel(list2, shopLevel);
                         nPCFuncType = this.GetNpcFuncType(num, list2);
                         int instanceId = GameGlobals.GetInstance().GetDataManager().GetNpcTable().FindNpcId(num, nPCFuncType);
-                        string name = GameGlobals.GetInstance().GetDataManager().GetNpcTable().GetItem(instanceId).Value.name;
+                        string name = GameGlobals.GetInstance().GetDataManager().GetNpcTable().GetItem(instanceId).Value.Name;
                         GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(localizer.LocalizeFormat("daoju-hechengxunlu", new object[]
                         {
                             "Name",

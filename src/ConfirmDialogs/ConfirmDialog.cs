@@ -165,7 +165,7 @@ namespace ConfirmDialogs
             var propRmb = GameGlobals.abht().GetDataManager();
             // The message text comes from the item's description key, and the "rmb" slot is filled
             // with the amount.
-            string key = propRmb.vie().GetItem(id).urv.des;
+            string key = propRmb.vie().GetItem(id).urv.Description;
             geb(TextProperty, txt.LocalizeFormat(key, new object[] { "rmb", rmb }));
 
             geb(OkTextProperty, txt.Translate("btn-queding", false));

@@ -161,7 +161,7 @@ namespace GoodsCompound
                         int normaleqindex = GetequipWindowShop(equipWindowShopInfo1, playerLv);
                         equipShopType = GetequipShopType(normaleqindex, equipWindowShopInfo1);
                         int npcid = GameGlobals.abht().GetDataManager().vih().uvy(normaleqindex, equipShopType);
-                        string npcname = GameGlobals.abht().GetDataManager().vih().GetItem(npcid).Value.name;
+                        string npcname = GameGlobals.abht().GetDataManager().vih().GetItem(npcid).Value.Name;
                         GameGlobals.abht().GetGuiManager().OpenMessageBox(
                             textLocalizer.LocalizeFormat("daoju-hechengxunlu", new object[] { "Name", npcname }),
                             MessageBox2.ButtonType.OK,

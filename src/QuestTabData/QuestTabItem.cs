@@ -240,7 +240,7 @@ namespace QuestTabData
 			else if (this.quest.Type == QuestType.TALK)
 			{
 				text = this.quest.Config.Value.GetExtra();
-				string text2 = GameGlobals.abht().GetDataManager().vih().GetItem(this.quest.Config.Value.GetCost()).Value.name;
+				string text2 = GameGlobals.abht().GetDataManager().vih().GetItem(this.quest.Config.Value.GetCost()).Value.Name;
 				text = LocaleHelper.FormatPlaceholders(text, new object[]
 				{
 					"name",

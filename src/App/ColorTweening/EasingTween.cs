@@ -24,6 +24,17 @@ namespace App.ColorTweening
 			alphaTween = new App.Tweening.EaseTween(from.a, to.a, duration, easingType);
 		}
 
+		// Evaluate under the names callers use (adcf is its obfuscated name).
+		public Color adcf(float time)
+		{
+			return Evaluate(time);
+		}
+
+		public Color GetValue(float time)
+		{
+			return Evaluate(time);
+		}
+
 		public Color Evaluate(float time)
 		{
 			return new Color(redTween.Evaluate(time), greenTween.Evaluate(time), blueTween.Evaluate(time), alphaTween.Evaluate(time));

@@ -136,7 +136,7 @@ namespace App.LuckyTurntable2
         public void SetSpeed(float speed)
         {
             this.Speed = speed;
-            MetricsRecord row = GameGlobals.GetInstance().GetDataManager().GetTurntableTable().GetItem(this.GetRowId(this.SpinsUsed)).Metrics;
+            MetricsRecord row = GameGlobals.GetInstance().GetDataManager().GetTurntableTable().GetItem(this.GetRowId(this.SpinsUsed)).Value;
             this.view.Speed0Button.Checked = false;
             this.view.Speed3Button.Checked = false;
             if (speed == 0f)
@@ -265,7 +265,7 @@ namespace App.LuckyTurntable2
                 this.SetValue(LuckyTurntableViewModel.HasNoRotateCountProperty, App2.GuiCore.Visibility.Visible);
                 this.SetValue(LuckyTurntableViewModel.StartRotateVisibilityProperty, App2.GuiCore.Visibility.Hidden);
             }
-            MetricsRecord row = GameGlobals.GetInstance().GetDataManager().GetTurntableTable().GetItem(this.GetRowId(this.SpinsUsed)).Metrics;
+            MetricsRecord row = GameGlobals.GetInstance().GetDataManager().GetTurntableTable().GetItem(this.GetRowId(this.SpinsUsed)).Value;
             if (this.isDouble)
             {
                 this.SetValue(LuckyTurntableViewModel.RotateMaxNumberProperty, LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetCurrentUserData().Localize("zhuanpan-shengyuzhuandongcishu"), new string[]
@@ -286,7 +286,7 @@ namespace App.LuckyTurntable2
             // level and the GetValue3..GetValue11 reads feed nothing here; AreaPool is cleared and
             // left empty by this method.
             int level = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level;
-            MetricsRecord row = GameGlobals.GetInstance().GetDataManager().GetTurntableTable().GetItem(this.GetRowId(this.SpinsUsed)).Metrics;
+            MetricsRecord row = GameGlobals.GetInstance().GetDataManager().GetTurntableTable().GetItem(this.GetRowId(this.SpinsUsed)).Value;
             this.AreaPool.Clear();
             row.GetValue3();
             row.GetValue4();

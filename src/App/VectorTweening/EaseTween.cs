@@ -27,6 +27,17 @@ namespace App.VectorTweening
 			ZTween.SetEndValue(target.z);
 		}
 
+		// Evaluate under the names callers use (adck is its obfuscated name).
+		public Vector3 adck(float time)
+		{
+			return Evaluate(time);
+		}
+
+		public Vector3 GetValue(float time)
+		{
+			return Evaluate(time);
+		}
+
 		public Vector3 Evaluate(float time)
 		{
 			return new Vector3(XTween.Evaluate(time), YTween.Evaluate(time), ZTween.Evaluate(time));

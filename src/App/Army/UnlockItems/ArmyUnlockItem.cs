@@ -48,8 +48,8 @@ namespace App.Army.UnlockItems
         public ArmyUnlockItem(ProfileRecord a, int b)
         {
             this.armyId = b;
-            this.geb(ItemIcon, GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.icon);
-            this.geb(ItemName, ColorPalette.OrangeColor + GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.name);
+            this.geb(ItemIcon, GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.Icon);
+            this.geb(ItemName, ColorPalette.OrangeColor + GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.FunctionName);
             EquipmentMessage exn = GameGlobals.abht().GetLocalPlayerState().Invites.hjn(b);
             if (exn != null)
             {
@@ -106,7 +106,7 @@ namespace App.Army.UnlockItems
                     this.geb(kaifang, Visibility.Visible);
                 }
                 this.geb(lab, Visibility.Hidden);
-                this.geb(Activity, ColorPalette.DefaultColor + GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.des);
+                this.geb(Activity, ColorPalette.DefaultColor + GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.Description);
             }
             else
             {
@@ -114,7 +114,7 @@ namespace App.Army.UnlockItems
                 this.geb(btn, Visibility.Hidden);
                 this.geb(lab, Visibility.Visible);
                 this.geb(text, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("juntuan-jiesuodengji", new object[] { "Lv", a.GetField3() }));
-                this.geb(Activity, ColorPalette.DefaultColor + GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.des);
+                this.geb(Activity, ColorPalette.DefaultColor + GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.Description);
             }
         }
     }
