@@ -190,7 +190,7 @@ namespace Compound
         {
             CurrentSlot = EquipmentChooseViewModel.pendingCompoundIndex;
             geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.txe);
-            pendingItem = EquipmentChooseViewModel.two;
+            pendingItem = EquipmentChooseViewModel._MyEquipment;
             ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.txd;
         }
 

@@ -449,6 +449,11 @@ namespace Messages
         public static string abck = ArmyBattle_world;
         public static string abcl = ArmyBattle_queue;
         public static string abco = ArmyBaTTLE_Buff;
+        // The army battle view model names three of these keys by what its handlers refresh:
+        // the queue text, the occupant's earnings (stronghold list) and the bonus text (buffs).
+        public static string ArmyBattleInterval = ArmyBattle_queue;
+        public static string ArmyBattleState = ArmyBattle_world;
+        public static string ArmyBattleUseCount = ArmyBaTTLE_Buff;
         public static string abcr = AssistantCountChange;
         public static string abct = MainLoadingEnd;
         public static string abcu = CombatUpdate;

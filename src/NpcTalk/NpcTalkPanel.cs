@@ -140,7 +140,7 @@ namespace NpcTalk
             {
                 CloseTalk();
 
-                LimitBuyPanel.LimitShopId = item.Value.GetRank();
+                LimitBuyPanel.ShopPointId = item.Value.GetRank();
                 GameGlobals.GetInstance().GetGuiManager().OpenLimitShop();
             }
         }

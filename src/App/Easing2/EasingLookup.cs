@@ -650,5 +650,11 @@ namespace App.Easing2
 				return LinearEase;
 			}
 		}
+
+		// GetEasingFunction under its obfuscated name, which the tween effects use.
+		public static App.Easing.EasingFunction adbu(x.Game.EasingType type)
+		{
+			return GetEasingFunction(type);
+		}
 	}
 }

@@ -162,7 +162,7 @@ namespace App.Items2
                         // The old item is rebuilt first from the template the selector now
                         // returns, so both the old and the new selected entries get fresh
                         // templates.
-                        if (oldValue != null && oldValue != BindableProperty.UnPresent)
+                        if (oldValue != null && oldValue != BindableProperty.UnsetValue)
                         {
                             SetItemSelected(GetItemTemplate(oldValue).Template.GetChildren()[0], oldValue, oldValue);
                         }

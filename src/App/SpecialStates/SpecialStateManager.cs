@@ -192,7 +192,7 @@ namespace App.SpecialStates
 				arg.prefab = effect.data.m_effectPrefab;
 				arg.rotation = Quaternion.identity;
 				arg.layer = Layers.BattleEffect;
-				arg.context = new UnitEffectContext() { effectData = effect.data, owner = actor};
+				arg.context = new UnitEffectContext() { effectData = effect.data, m_unit = actor};
 				// Only kept effects are stored; with keep false nothing is spawned at all.
 				if (keep)
 				{

@@ -83,7 +83,7 @@ namespace App.Windows
 				object objelm = GameGlobals.abht ().GetUiManager().voo ("create:activitytype");
 				ActivityList.ActivityListModel.ActivityType acttype = (ActivityList.ActivityListModel.ActivityType)objelm;
 				switch (acttype) {
-				case ActivityList.ActivityListModel.ActivityType.Normal:
+				case ActivityList.ActivityListModel.ActivityType.Everyday:
 					GameGlobals.abht ().GetGuiManager().acuf ();
 					break;
 				case ActivityList.ActivityListModel.ActivityType.LimitedTime:

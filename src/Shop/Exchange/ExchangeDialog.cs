@@ -67,7 +67,7 @@ namespace Shop.Exchange {
 				string cancelText = ColorPalette.WhiteColor + localizer.Translate("renwu-quxiao", false);
 				// BuildCostText recomputes the prompt as the user types, scaling both costs by the
 				// entered amount.
-				guiManager.OpenInputBox(MessageBoxModel.MessageType.Default, message, okText, cancelText, new Action<string>(this.OnConfirmAmount), null, new Func<string, string>(this.BuildCostText));
+				guiManager.OpenInputBox(MessageBoxModel.MessageType.Number, message, okText, cancelText, new Action<string>(this.OnConfirmAmount), null, new Func<string, string>(this.BuildCostText));
 			} else {
 				apj.GuiManager guiManager2 = GameGlobals.GetInstance().GetGuiManager();
 				string message = localizer.LocalizeFormat("shangdian-xiaohao", new object[] {"Name", costText, "ItemName", this.page.SelectedItem.DisplayName});
