@@ -72,7 +72,7 @@ namespace Assistant.ViewModel
 
             // The function table is read once here, so rows reflect the table as it was when the
             // panel opened.
-            gameFunctions = GameGlobals.GetInstance().GetDataManager().GetGameFunctionTable().GetAllItems();
+            gameFunctions = new List<GameFunction>(GameGlobals.GetInstance().GetDataManager().GetGameFunctionTable().GetAllItems());
             
 
             everyDaySubscriptions.SubscribeDefault(MessageKeys.AssistantChange, new Action<ArmyEvent>(OnEveryDayDataChanged));

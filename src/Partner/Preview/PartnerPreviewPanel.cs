@@ -215,7 +215,7 @@ namespace Partner.Preview
             this.SetValue(ShowPlayer, App2.GuiCore.Visibility.Visible);
             this.SetValue(HaveStar, App2.GuiCore.Visibility.Hidden);
             ItemWrappers.ItemRef<Game.Weapons.WeaponData> item = App.GameGlobals.GetInstance().GetDataManager().GetWeaponTable().GetItem(manifest.GetSize());
-            ItemWrappers.ItemRef<App.Profiles.PlayerProfile2> item2 = App.GameGlobals.GetInstance().GetDataManager().GetProfileTable().GetItem(manifest.GetSize());
+            ItemWrappers.ItemRef<App.Profiles.PlayerProfile2> item2 = App.GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem(manifest.GetSize());
             App.Localization.TextLocalizer localizer = App.GameGlobals.GetInstance().GetCurrentUserData();
             this.SetValue(PartnerName, App.Text2.ColorPalette.PurpleColor + manifest.name);
             // The profile row is looked up by GetSize(), the same key as the weapon row, and its
