@@ -4,11 +4,12 @@ namespace Arena3
 	using Protocol.Battle;
 
 	/// <summary>
-	/// Event payload for the end of an arena fight: the report of the fight, which the arena
-	/// result screen shows.
+	/// Event payload for the end of an arena fight: the report of the fight and the rank it
+	/// moved the player to (-1 when the rank did not move), which the arena result screen shows.
 	/// </summary>
 	internal class ArenaResultEvent : ArmyEvent
 	{
 		public BattleReport battleRecord;
+		public int toRank = -1;
 	}
 }

@@ -201,6 +201,19 @@ namespace ArmyManagement
 			return _capacity != null && _capacity.GetLevel() != 0;
 		}
 
+		// GetCapacityInfo and HasCapacityUsed under the obfuscated names callers use (declaration
+		// order: gzz SetGroup, ..., haf SetOwner, hag GetLeaderAttack, ..., ham GetCapacityInfo,
+		// ..., hat HasCapacityUsed).
+		public ProfileRecord ham()
+		{
+			return GetCapacityInfo();
+		}
+
+		public bool hat()
+		{
+			return HasCapacityUsed();
+		}
+
 		/// <summary>
 		/// Returns -1 when no capacity record is present, which keeps it apart from a real level of
 		/// 0.

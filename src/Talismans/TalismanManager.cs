@@ -67,6 +67,38 @@ public class TalismanManager:bc.ModelBase {
 		return _TalismanDetailResponse.GetQuantity();
 	}
 
+	// Methods of this class under the obfuscated names callers use, which follow the declaration
+	// order: wpa UpdateTalismans, wpb GetCapacity, wpc GetUsedSlots, wpd GetMaxLevel,
+	// wpe GetUnlockedCount, wpf GetBonusCount, wpg GetEquippedItems, ..., wpk CalculateTalismanPower.
+	public int wpb()
+	{
+		return GetCapacity();
+	}
+	public int wpc()
+	{
+		return GetUsedSlots();
+	}
+	public int wpd()
+	{
+		return GetMaxLevel();
+	}
+	public int wpe()
+	{
+		return GetUnlockedCount();
+	}
+	public int wpf()
+	{
+		return GetBonusCount();
+	}
+	public List<GameData.Items.ItemInfo> wpg()
+	{
+		return GetEquippedItems();
+	}
+	public int wpk(int lv)
+	{
+		return CalculateTalismanPower(lv);
+	}
+
 	/// <summary>
 	/// Only entries whose power is 1 are returned, ordered by index ascending, and resolved to
 	/// item-table rows.

@@ -181,6 +181,24 @@ namespace Activity.Unlocks
 			return this.IsAvailableToday(activityId);
 		}
 
+		// Methods of this class under the obfuscated names callers use, which follow the
+		// declaration order from fzj (Activities): fzo ExecuteActivity, fzp CanEnter,
+		// fzq CanEnterToday.
+		public void fzo(int activityId)
+		{
+			this.ExecuteActivity(activityId);
+		}
+
+		public bool fzp(int activityId, int day, int time)
+		{
+			return this.CanEnter(activityId, day, time);
+		}
+
+		public bool fzq(int activityId)
+		{
+			return this.CanEnterToday(activityId);
+		}
+
 		public bool IsAvailableToday(int activityId)
 		{
 			int nowDay = GameGlobals.abht().GetLocalLogic().abks();

@@ -144,6 +144,24 @@ namespace Wire.Profile2
             hasLabel = true;
             cachedSize = 0;
         }
+
+        // Getters under the obfuscated names callers use (getters and setters in declaration
+        // order: alyr GetKind, alys SetKind, alyt GetLevel, ..., alyz GetBonus).
+        public Int32 alyr()
+        {
+            return GetKind();
+        }
+
+        public Int32 alyt()
+        {
+            return GetLevel();
+        }
+
+        public Int32 alyz()
+        {
+            return GetBonus();
+        }
+
         public ProfileRecord()
         {
             Bootstrapper.Bootstrap3.Import();
