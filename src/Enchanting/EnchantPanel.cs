@@ -444,7 +444,7 @@ namespace Enchanting
 					eventArgList.Add(current);
 				}
 				b.Clear();
-				using (ObservableList<ArmorCraftViewModel>.Enumerator enumerator2 = eventArgList.GetEnumerator())
+				using (System.Collections.Generic.IEnumerator<ArmorCraftViewModel> enumerator2 = eventArgList.GetEnumerator())
 				{
 					while (enumerator2.MoveNext())
 					{
@@ -455,7 +455,7 @@ namespace Enchanting
 						}
 					}
 				}
-				using (ObservableList<ArmorCraftViewModel>.Enumerator enumerator3 = eventArgList.GetEnumerator())
+				using (System.Collections.Generic.IEnumerator<ArmorCraftViewModel> enumerator3 = eventArgList.GetEnumerator())
 				{
 					while (enumerator3.MoveNext())
 					{

@@ -201,7 +201,7 @@ namespace WorldBoss {
 			rankCanvasX = panel.RankCanvas.transform.localPosition.x;
 		}
 		public void RefreshBossInfo() {
-			SceneData scene = GameGlobals.GetInstance().GetDataManager().GetSceneTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record;
+			SceneData scene = GameGlobals.GetInstance().GetDataManager().GetWorldBossTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record;
 			this.CurrentBoss = scene;
 			// Maps the current scene to the activity id that holds its begin and end times. Any
 			// scene other than the two listed falls back to 3001.
@@ -237,7 +237,7 @@ namespace WorldBoss {
 			// 0, y), and the angle becomes a yaw around Y.
 			GameGlobals.GetInstance().GetGameFlow().GetSceneLayout().GetSlotTransform(0, out vec, out angDegY);
 			ActorController actor = GameGlobals.GetInstance().GetActorManager().CreateMonster(num, GameGlobals.GetInstance().GetDataManager().GetMonsterTable().GetItem(num).Record.GetModelId());
-			actor.GetActorInfo().Name = GameGlobals.GetInstance().GetDataManager().GetSceneTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record.GetAttribute5();
+			actor.GetActorInfo().Name = GameGlobals.GetInstance().GetDataManager().GetWorldBossTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record.GetAttribute5();
 			actor.GetActorInfo().ConfigId = num;
 			this.bossActor = actor;
 			Vector3 vector = new Vector3(vec.x, 0f, vec.y);
@@ -266,7 +266,7 @@ namespace WorldBoss {
 			if (GameGlobals.GetInstance().WorldBoss.HasStarted())
 			{
 				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
-				SceneData sceneItem = GameGlobals.GetInstance().GetDataManager().GetSceneTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record;
+				SceneData sceneItem = GameGlobals.GetInstance().GetDataManager().GetWorldBossTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record;
 				// Seconds since the player died, in server time. Once this reaches the scene's
 				// revive delay (attribute 20), the player can act again.
 				int diffTimeFromDeath = GameGlobals.GetInstance().GetLocalLogic().GetServerTime() - GameGlobals.GetInstance().WorldBoss.PlayerDeathTime;

@@ -60,8 +60,8 @@ namespace App.Bag
 						// Tag 18 is (2 << 3) | 2, field 2 as length-delimited; each item carries
 						// its own tag and length prefix.
 						__cachedSize += WireFormat.ComputeVarint32Size(18);
-						__cachedSize += WireFormat.ComputeVarint32Size(element.ComputeSize);
-						__cachedSize += element.ComputeSize;
+						__cachedSize += WireFormat.ComputeVarint32Size(element.ComputeSize());
+						__cachedSize += element.ComputeSize();
 					}
 				}
 				return __cachedSize;
@@ -82,7 +82,7 @@ namespace App.Bag
 				WireFormat.WriteVarint32(__output, 18);
 				// The length prefix must equal the bytes element.WriteTo emits, since the reader
 				// uses it to bound the nested read.
-				WireFormat.WriteVarint32(__output, element.ComputeSize);
+				WireFormat.WriteVarint32(__output, element.ComputeSize());
 				element.WriteTo(__output);
 			}
 		}

@@ -458,7 +458,7 @@ namespace App.Items2
         /// </summary>
         public static void SetCanSelect(global::Dependency.ViewModelBase element, bool v)
         {
-            element.SetValue(ItemsControl.CanSelectProperty, typeof(ItemsControl), (object)v);
+            element.SetAttachedValue(ItemsControl.CanSelectProperty, typeof(ItemsControl), (object)v);
         }
 
         public IEnumerable GetChildren()

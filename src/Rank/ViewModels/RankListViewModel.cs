@@ -86,7 +86,7 @@ namespace Rank.ViewModels
         private void LoadActivities()
         {
             App.Collections.ObservableList<UiText.TextLabel> list = new App.Collections.ObservableList<UiText.TextLabel>();
-            using (System.Collections.Generic.List<Game.Missions.Mission>.Enumerator enumerator = App.GameGlobals.GetInstance().GetDataManager().GetMissionTable().GetAllItems().GetEnumerator())
+            using (System.Collections.Generic.List<Game.Missions.Mission>.Enumerator enumerator = new System.Collections.Generic.List<Game.Missions.Mission>(App.GameGlobals.GetInstance().GetDataManager().GetMissionTable().GetAllItems()).GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {

@@ -19,6 +19,12 @@ namespace App.Tables.Towns
             return GetTownInstances(townId, instanceType);
         }
 
+        // The stage list of a town's instances of one type, as the dungeon stage panel names it.
+        public List<ItemRef<SceneEntry>> GetStages(int townId, GameConstants2.InstanceType instanceType)
+        {
+            return GetTownInstances(townId, instanceType);
+        }
+
         // These methods under the short names their callers use.
         public List<ItemRef<SceneEntry>> uwx(int townId, GameConstants2.InstanceType instanceType)
         {
