@@ -17,7 +17,7 @@ namespace DataContextBinding
             // When the owner's own DataContext is bound to this resolver, reading it back would
             // loop, so the parent's context is returned instead.
             global::App.BindingCore.BindingEntry binding = owner.GetBindingEntry(Widgets.GuiElement.DataContextProperty);
-            if (binding != null && binding.GetSource() == this)
+            if (binding != null && binding.GetTargetNullValue() == this)
             {
                 return owner.GetParent().DataContext;
             }

@@ -25,7 +25,7 @@ namespace ConstantRefs
 		/// </summary>
 		public object Evaluate()
 		{
-			return GameGlobals.Instance().Constants.GetValue(ConstantName);
+			return GameGlobals.Instance().Constants.Get(ConstantName);
 		}
 	}
 }

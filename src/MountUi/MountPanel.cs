@@ -115,7 +115,7 @@ namespace MountUi
 		    else 
 		    {
 		        PlayerState user = GameGlobals.abht().GetLocalPlayerState();
-		        RequestSender.GetInstance().SendStateIdRequestK(user.Collection.wet[0].utk);
+		        RequestSender.GetInstance().SendStateIdRequestK(user.Collection.wet[0].EmoteId);
 		    }
 		    
 		    // Add Point is disabled right after sending, which stops repeat requests before the

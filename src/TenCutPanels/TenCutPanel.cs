@@ -75,7 +75,7 @@ internal class TenCutPanel : BaseWindow
         GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
         int refreshType = ActivityConfig.TenCutRefreshType;
         int cost = GameGlobals.GetInstance().GetDataManager().GetChargeTable()
-            .GetCharge(GameDefinitions.GameConstants2.ChargeType.TEN_EVEN_CUT_COST).Cost;
+            .GetCharge(GameDefinitions.GameConstants2.ChargeType.TEN_EVEN_CUT_COST).rmb;
         // The confirmation shows the charge-table cost, and OnTenCutRefresh only runs if the
         // player accepts.
         guiManager.OpenRewardMessageOnce(refreshType, cost, OnTenCutRefresh);

@@ -235,7 +235,7 @@ namespace UiFactories
             if (fromPool)
             {
                 // Pooled objects are expected to already have a UISprite; a new one is not added.
-                spriteObject = App.GameGlobals.GetInstance().GetConfigManager().GetPooledObject(PoolKeys.PoolKey.Instance);
+                spriteObject = App.GameGlobals.GetInstance().GetConfigManager().TakeFromPool(PoolKeys.PoolKey.Instance);
                 spriteObject.name = name;
                 spriteObject.layer = layer;
                 sprite = spriteObject.GetComponent<UISprite>();

@@ -239,10 +239,10 @@ namespace App.Battle4
         public alt.TaskHandle StartTenCutBattle(App.NamedGroups.NamedGroup group, bool call = true)
         {
             alr.BattleConfig request = new alr.BattleConfig();
-            request.Type = BattleType.TenCut;
+            request.battleType = BattleType.TenCut;
 
-            request.Records.AddRange(group.GetLabels());
-            request.Call = call;
+            request.reports.AddRange(group.GetLabels());
+            request.autoStart = call;
           
             // 发送请求
             return App.GameGlobals.Instance().GetBattleManager().StartBattleTask(request);
@@ -281,11 +281,11 @@ namespace App.Battle4
             }
 
             alr.BattleConfig request = new alr.BattleConfig();
-            request.Records.AddRange(infos);
-            request.Type = BattleType.ArmyPVP;
-            request.ArmyData = armyData;
+            request.reports.AddRange(infos);
+            request.battleType = BattleType.ArmyPVP;
+            request.userData = armyData;
             // -1 is the default when no round is chosen.
-            request.Round = round;
+            request.stageId = round;
             alt.TaskHandle view = App.GameGlobals.Instance().GetBattleManager().StartBattleTask(request);
 
             while (!view.IsDone())

@@ -71,6 +71,32 @@ namespace App.Binding2
 			isRequired = value;
 		}
 
+		// The markup parser names the source object the binding's Context (the value the bound
+		// entry reads through its path) and the Mode=TwoWay flag TwoWayBinding.
+		public object Context
+		{
+			get
+			{
+				return fallbackValue;
+			}
+			set
+			{
+				fallbackValue = value;
+			}
+		}
+
+		public bool TwoWayBinding
+		{
+			get
+			{
+				return isRequired;
+			}
+			set
+			{
+				isRequired = value;
+			}
+		}
+
 		public override App.BindingCore.BindingEntry CreateResponse(Dependency.ViewModelBase viewModel, App.Bindings2.BindableProperty property)
 		{
 			return App.Bindings4.ObservableValue.Create(viewModel, property, this);

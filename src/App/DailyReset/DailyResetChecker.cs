@@ -27,6 +27,12 @@ namespace App.DailyReset
             return temp_tt > temp_t;
         }
 
+        // HasDayChanged under its obfuscated name, which callers use.
+        public bool wny(DateTime lastTime)
+        {
+            return HasDayChanged(lastTime);
+        }
+
         public void CheckDailyReset()
         {
             var now_t = GameHelpers.GetCurrentServerTime();

@@ -275,8 +275,8 @@ namespace App.Lessons3
 
             public void OnPartnerClicked(ArmyEvent args)
             {
-                // A non-FlagRecord argument makes the cast null and throws on IsSet.
-                this.open1 = (args as FlagRecord).IsSet;
+                // A non-FlagRecord argument makes the cast null and throws on Flag.
+                this.open1 = (args as FlagRecord).Flag;
                 this.PartnerClickSub.Unsubscribe();
             }
         }

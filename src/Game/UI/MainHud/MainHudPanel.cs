@@ -1482,7 +1482,7 @@ namespace Game.UI.MainHud
 				// when any pending item in vyu is. Otherwise only the shown icon is refreshed.
 				if (isModified || HasModifiedEquip())
 				{
-                    foreach (LoadoutEntry equip in GameGlobals.abht().GetLocalPlayerState().vyw[id].apwp())
+                    foreach (LoadoutEntry equip in GameGlobals.abht().GetLocalPlayerState().vyw[id].GetEntries())
                     {
                         if (equipType == equip.slot)
                         {
