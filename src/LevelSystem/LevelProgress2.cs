@@ -25,6 +25,12 @@ public class LevelProgress2: bc.ModelBase {
 	{
 		get { return _Exp; }
 	}
+
+	// Callers name Level Lv.
+	public int Lv
+	{
+		get { return _Lv; }
+	}
 	
 	public LevelProgress2()
 	{
@@ -63,6 +69,50 @@ public class LevelProgress2: bc.ModelBase {
 		return row.GetStat08() == 1;
 	}
 	
+	// The methods of this class under the obfuscated names callers use, which follow the
+	// declaration order: wrx IsFirstFlagSet, wry IsSecondFlagSet, wrz HasPositiveCount,
+	// wsa IsFourthFlagSet, wsb LoadProgress, wsc ApplyRewards, ..., wsg IsFlagSeven, ...,
+	// wsl GetCountValue, wsm GetTotalValue, wsn GetValueForCurrentLevel, wso GetMaxThreshold.
+	public bool wrx()
+	{
+		return IsFirstFlagSet();
+	}
+
+	public bool wry()
+	{
+		return IsSecondFlagSet();
+	}
+
+	public bool wrz()
+	{
+		return HasPositiveCount();
+	}
+
+	public bool wsa()
+	{
+		return IsFourthFlagSet();
+	}
+
+	public bool wsg()
+	{
+		return IsFlagSeven();
+	}
+
+	public int wsl()
+	{
+		return GetCountValue();
+	}
+
+	public int wsn(int lv)
+	{
+		return GetValueForCurrentLevel(lv);
+	}
+
+	public int wso(int lv)
+	{
+		return GetMaxThreshold(lv);
+	}
+
 	public void LoadProgress(Protocol.Stats.StatBlock2 argv)
 	{
 		Source = argv;

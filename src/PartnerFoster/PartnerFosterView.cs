@@ -465,7 +465,7 @@ namespace PartnerFoster {
       var loadLan = GameGlobals.GetInstance().GetCurrentUserData();
 
       this.SetValue(PartnerNameProperty, ColorPalette.PurpleColor + GameGlobals.GetMainPlayer().GetActorInfo().Name);
-      this.SetValue(RaceProperty, loadLan.Localize("huoban-zhujue") + "   " + zData.Value.Title());
+      this.SetValue(RaceProperty, loadLan.Localize("huoban-zhujue") + "   " + zData.Value.Title);
       this.SetValue(WeaponProperty, loadLan.LocalizeFormat("huobanzhaomu-wuqixianding", new object[] { "weapon", GameHelpers.GetWeaponLabel(wData.Value.GetPrimaryType(), true) + "/" + GameHelpers.GetWeaponLabel(wData.Value.GetSecondaryType(), true) }));
       this.SetValue(TypeProperty, "");
       this.SetValue(IconProperty, global::Config.GameConstants2.ApplySex(wData.Value.icon, GameGlobals.GetMainPlayer().GetActorInfo().Sex));
