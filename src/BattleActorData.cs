@@ -1,4 +1,6 @@
+using ali;
 using BattleActions;
+using ali;
 
 /// <summary>
 /// One skill use by actorId. The per-target arrays are parallel to targetIds by index. It defaults
@@ -22,13 +24,14 @@ public class BattleActorData : BattleAction
     public int casterEnergy;
     public int[] rages;
     public int casterHp;
-    public ActionResult[] results;
+    public alh.ActionResult[] results;
     
     // The fields above under the names their callers use.
-    public int skillUsed
+    // The results of the skill use (callers fill it from the action's result list).
+    public ActionResult[] skillUsed
     {
-        get { return skillId; }
-        set { skillId = value; }
+        get { return results; }
+        set { results = value; }
     }
     public int[] targets
     {
@@ -40,17 +43,45 @@ public class BattleActorData : BattleAction
         get { return damages; }
         set { damages = value; }
     }
-    public int[] energy
+    public int energy
     {
-        get { return energies; }
-        set { energies = value; }
+        get { return casterEnergy; }
+        set { casterEnergy = value; }
     }
+    
+    public x.Game.BattleActorState[] statesHasDamage
+    {
+        get { return states; }
+        set { states = value; }
+    }
+    public bool[] scarletState
+    {
+        get { return criticals; }
+        set { criticals = value; }
+    }
+    public int[][] parameters1
+    {
+        get { return hitDamages; }
+        set { hitDamages = value; }
+    }
+    // Per-target values the battle code fills in besides the ones above: the hit type of each
+    // target, the damage shown for it, the id and remaining rounds of the state it is put in,
+    // the buffs of each target and of the follow-up process, and the follow-up's values.
+    public int[] state;
+    public int[] displayDamage;
+    public int[] scarletStateId;
+    public int[] scarletStateRound;
+    public BuffEffect[][] parameterBuffs;
+    public BuffEffect[][] processParamBuffs;
+    public int[] processParams1;
+    public int attackTarget;
+    public int skillSource;
     
     public BattleActorData()
     {
         addedBuffs = new BuffEffect[0][];
         removedBuffs = new BuffEffect[0][];
-        results = new ActionResult[0];
+        results = new alh.ActionResult[0];
         actionType = x.Game.BattleActionType.Skill;
     }
 }

@@ -111,6 +111,77 @@ public class BattleContext
         set { actions = value; }
     }
     
+    public BattleField aadk
+    {
+        get { return battleField; }
+        set { battleField = value; }
+    }
+    public BattleField Scene
+    {
+        get { return battleField; }
+        set { battleField = value; }
+    }
+    public List<BattleUnitConfig> aadl
+    {
+        get { return units; }
+        set { units = value; }
+    }
+    public x.Game.BattleType aady
+    {
+        get { return battleType; }
+        set { battleType = value; }
+    }
+    
+    public Party2 Reward
+    {
+        get { return party; }
+        set { party = value; }
+    }
+    
+    /// <summary>
+    /// The side that won: 1 or 2, or 0 when neither did.
+    /// </summary>
+    public int WinSide;
+    /// <summary>
+    /// The result code sent to the server when the battle ends; 1 counts as a win.
+    /// </summary>
+    public int? Result;
+    /// <summary>
+    /// Cells where a dying unit drops its loot.
+    /// </summary>
+    public List<int> DropCells;
+    
+    public bool aadx
+    {
+        get { return isWin; }
+        set { isWin = value; }
+    }
+    public int? aaee
+    {
+        get { return selectedTarget; }
+        set { selectedTarget = value; }
+    }
+    public bool aadz
+    {
+        get { return canSkip; }
+        set { canSkip = value; }
+    }
+    public bool aaej
+    {
+        get { return isOver; }
+        set { isOver = value; }
+    }
+    public object aaek
+    {
+        get { return userData; }
+        set { userData = value; }
+    }
+    public int aael
+    {
+        get { return stage; }
+        set { stage = value; }
+    }
+    
     public BattleContext()
     {
         units = new List<BattleUnitConfig>();

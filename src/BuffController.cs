@@ -1,3 +1,4 @@
+using bc;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
@@ -8,6 +9,7 @@ using App;
 using App.Assets;
 using App.Effects;
 using App.Effects.Handles;
+using bc;
 
 namespace ama;
 

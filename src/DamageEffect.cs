@@ -1,6 +1,10 @@
+using ali;
+using bc;
 using Phases.Base;
 using Actor;
 using System.Collections.Generic;
+using ali;
+using bc;
 
 namespace alq;
 
@@ -17,6 +21,48 @@ public class DamageEffect : ModelBase
     public int hitIndex;
     public IList<BuffEffect> buffs;
     public int? targetId;
+    /// <summary>
+    /// State the hit leaves its target in, as a BattleActorState value; 0 (the default) is the
+    /// normal state. ActorController.OnDamage passes it to SetAttackMode.
+    /// </summary>
+    public int State;
+    
+    // The fields above under the names their callers use.
+    public Battle.BattleController Battle
+    {
+        get { return controller; }
+        set { controller = value; }
+    }
+    public ActorController Source
+    {
+        get { return attacker; }
+        set { attacker = value; }
+    }
+    public int SkillId
+    {
+        get { return skillId; }
+        set { skillId = value; }
+    }
+    public IList<BuffEffect> BuffEffects
+    {
+        get { return buffs; }
+        set { buffs = value; }
+    }
+    public int HpDelta
+    {
+        get { return damage; }
+        set { damage = value; }
+    }
+    public int DamageValue
+    {
+        get { return damage; }
+        set { damage = value; }
+    }
+    public int Value
+    {
+        get { return damage; }
+        set { damage = value; }
+    }
     
     public DamageEffect(Battle.BattleController battleController)
     {

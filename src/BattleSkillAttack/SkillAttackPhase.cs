@@ -189,7 +189,7 @@ namespace BattleSkillAttack
                 var oneFlash = data.m_selfFlash[i];
                 if (IsInWindow(oneFlash.m_time))
                 {
-                    accd.GetContext().zor().GetStateMachine().zpo(oneFlash.m_color, 0.1f);
+                    accd.GetContext().Owner.GetStateMachine().zpo(oneFlash.m_color, 0.1f);
                 }
             }
         }
@@ -247,7 +247,7 @@ namespace BattleSkillAttack
                         }
                     }
                     proj.target.GetBattleData().Unit.aadd++;
-                    NotifySkillHit(proj.projectileInfo.m_hitWeight, accd.GetContext().zor(), proj.target);
+                    NotifySkillHit(proj.projectileInfo.m_hitWeight, accd.GetContext().Owner, proj.target);
                     //effect
                     if (proj.target != null)
                     {
@@ -311,7 +311,7 @@ namespace BattleSkillAttack
         
         IEnumerator DealHit(x.Game.SkillPhaseData_Attack skillAttackData, int targetIndex, int hitIndex)
         {
-            var myself = accd.GetContext().zor();
+            var myself = accd.GetContext().Owner;
 
             //effect
             PlayHitSingleEffect(skillAttackData.m_hitSingleEffect, accd.GetTargets()[targetIndex]);
@@ -332,7 +332,7 @@ namespace BattleSkillAttack
 
         IEnumerator DelayAttack(x.Game.SkillPhaseData_Attack skillAttackData)
         {
-            var myself = accd.GetContext().zor();
+            var myself = accd.GetContext().Owner;
             var attackerAnimEffectLet = myself.GetAnimation();
             if (skillAttackData.m_isAnimAgain && skillAttackData.m_attackIntervalTime > 0.0f && skillAttackData.m_targetType != x.Game.AttackTargetType.All)
             {
@@ -349,14 +349,14 @@ namespace BattleSkillAttack
             CacheSpeeds();
             ApplySpeedScales();
 
-            var myself = accd.GetContext().zor();
+            var myself = accd.GetContext().Owner;
 
             var attackerAnimEffectLet = myself.GetAnimation();
             float attackIntervalTime = skillAttackData.m_attackIntervalTime;
 
             // The skill animation starts only once the actor has returned to idle, so it does not
             // cut off a running clip.
-            while (!attackerAnimEffectLet.IsIdle())
+            while (!attackerAnimEffectLet.IsIdle)
             {
                 yield return null;
             }
@@ -364,7 +364,7 @@ namespace BattleSkillAttack
             attackerAnimEffectLet.PlaySkill(skillAttackData.m_skillAnimId, new App.Animation.ActorAnimator.SkillCallback(OnSkillAnimEnd));
 
             global::App.VectorTweening.EaseTween actorMove = null;
-            var actor = accd.GetContext().zor();
+            var actor = accd.GetContext().Owner;
             if (skillAttackData.m_animMoveToTarget)
             {
                 var target = accd.GetTargets()[0];
@@ -386,7 +386,7 @@ namespace BattleSkillAttack
             {
                 if (actorMove != null && !m_isSkillAnimEnd)
                 {
-                    Vector3 newPos = actorMove.adck(actor.GetAnimation().GetRushSpeed());
+                    Vector3 newPos = actorMove.Evaluate(actor.GetAnimation().GetRushSpeed());
                     actor.SetPosition(newPos);
                 }
 
@@ -582,7 +582,7 @@ namespace BattleSkillAttack
 
         public Vector3 CalcTargetCenter(x.Game.SkillPhaseData_Attack attackData, Actor.ActorController[] targets)
         {
-            Actor.ActorController caster = accd.GetContext().zor();
+            Actor.ActorController caster = accd.GetContext().Owner;
             Quaternion rotation;
             switch (attackData.m_targetType)
             {
@@ -822,23 +822,23 @@ namespace BattleSkillAttack
                 rate = 1.0f / m_caculateHitCounts;
             }
             alo.HitMessage msgParam = new alo.HitMessage();
-            msgParam.aafq = m_hitTimes;
-            msgParam.aafr = attacker;
-            msgParam.aaft = target;
-            msgParam.aafs = accd;
-            msgParam.aafu = attacker.GetBattleData().Unit.aacm;
-            msgParam.aafx = accd.GetState();
-            msgParam.aafv = rate;
-            msgParam.aafw = false;
+            msgParam.skillId = m_hitTimes;
+            msgParam.attacker = attacker;
+            msgParam.target = target;
+            msgParam.phase = accd;
+            msgParam.isCritical = attacker.GetBattleData().Unit.aacm;
+            msgParam.userData = accd.GetState();
+            msgParam.delay = rate;
+            msgParam.isLastHit = false;
             Logging.DebugLog.LogFormatted("Battle", "m_notifyHitCounts: {0}, m_allHitCounts: {1}, isReactor: {2}.",
-                new object[] { m_notifyHitCounts, m_caculateHitCounts, msgParam.aafu });
+                new object[] { m_notifyHitCounts, m_caculateHitCounts, msgParam.isCritical });
             // aadd counts the hits one target has taken during this phase. When it reaches
             // m_caculateHitCounts, the message is flagged as that target's last hit and the count
             // resets to 0. A target that takes more or fewer hits than m_caculateHitCounts never
             // gets the flag.
             if(target.GetBattleData().Unit.aadd == m_caculateHitCounts)
             {
-                msgParam.aafw = true;
+                msgParam.isLastHit = true;
                 target.GetBattleData().Unit.aadd = 0;
             }
             App.Events.EventBus.Broadcast(Messages.MessageKeys.BattleHit, msgParam);

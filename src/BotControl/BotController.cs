@@ -1,3 +1,4 @@
+using bc;
 using System.Collections.Generic;
 using UnityEngine;
 using x.Game;
@@ -12,6 +13,7 @@ using App.Events;
 using Messages;
 using App;
 using Models.Stage;
+using bc;
 
 namespace BotControl
 {

@@ -190,7 +190,7 @@ namespace Compound
         {
             CurrentSlot = EquipmentChooseViewModel.pendingCompoundIndex;
             geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.txe);
-            pendingItem = EquipmentChooseViewModel.two;
+            pendingItem = EquipmentChooseViewModel._MyEquipment;
             ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.txd;
         }
 
@@ -291,10 +291,10 @@ namespace Compound
                                     // Compound:FirstPName so later runs reuse it.
                                     if (EquipmentChooseViewModel.IsBackToCompound)
                                     {
-                                        geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.txe);
+                                        geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.Name);
                                         GameGlobals.abht().GetUiManager().voo("Compound:FirstPName");
-                                        GameGlobals.abht().GetUiManager().vok("Compound:FirstPName", EquipmentChooseViewModel.selectedPlayerName.txe);
-                                        ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.txd;
+                                        GameGlobals.abht().GetUiManager().vok("Compound:FirstPName", EquipmentChooseViewModel.selectedPlayerName.Name);
+                                        ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.PlayerId;
                                     }
                                     else
                                     {
@@ -728,7 +728,7 @@ namespace Compound
                 }
                 else
                 {
-                    str_job = abc.Value.Title();
+                    str_job = abc.Value.Title;
                 }
                 string str_level = baseEqiupTemplate.Value.level.ToString();
 
@@ -790,7 +790,7 @@ namespace Compound
                     }
                     else
                     {
-                        str_job = abc.Value.Title();
+                        str_job = abc.Value.Title;
                     }
                     string str_level = bp.Value.level.ToString();
 

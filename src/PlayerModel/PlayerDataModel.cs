@@ -32,6 +32,12 @@ namespace PlayerModel
         public int ClaimCount;
         public int Rank;
         public int Score;
+        // Other callers name fields by what they hold in the rush activity: the highest cleared
+        // level (PlayerLevel), the status code (ClaimCount: 0, -1, -2 or -3) and the revives
+        // used (PlayerVip).
+        public int CurrentLevel { get { return PlayerLevel; } set { PlayerLevel = value; } }
+        public int Status { get { return ClaimCount; } set { ClaimCount = value; } }
+        public int ReviveCount { get { return PlayerVip; } set { PlayerVip = value; } }
         public List<int> UnlockedIds;
         public bool IsReady;
         public List<Ranking3> RankList;

@@ -222,7 +222,7 @@ namespace RushActivity
 					GameGlobals.abht().Rush.IsReady = false;
 					if (GameGlobals.abht().Rush.lmm != 0)
 					{
-						SkillInfo skill = GameGlobals.abht().GetDataManager().vht().vaa(GameGlobals.abht().Rush.lmm);
+						SkillInfo skill = GameGlobals.abht().GetDataManager().vht().vaa(GameGlobals.abht().Rush.PlayerGold);
 						if (skill != null)
 						{
 							this.SelectStage(skill.GetValue01() + ":" + skill.GetValue02());
@@ -233,7 +233,7 @@ namespace RushActivity
 				}
 				// A nonzero lmm shows the stage tab unless lmr is -3, which falls back to the
 				// floor tab.
-				if (GameGlobals.abht().Rush.lmm != 0 && GameGlobals.abht().Rush.lmr != -3)
+				if (GameGlobals.abht().Rush.PlayerGold != 0 && GameGlobals.abht().Rush.ClaimCount != -3)
 				{
 					this.SwitchTab(RushPanel.TabType.RushStageTab);
 				}
@@ -269,7 +269,7 @@ namespace RushActivity
 				"Num",
 				GameGlobals.abht().Rush.PlayerDiamond.ToString()
 			}));
-			List<PlayerProfile2> list2 = GameGlobals.abht().GetDataManager().vhu().vad(GameGlobals.abht().Rush.lmm);
+			List<PlayerProfile2> list2 = GameGlobals.abht().GetDataManager().vhu().vad(GameGlobals.abht().Rush.PlayerGold);
 			foreach (PlayerProfile2 profile in list2)
 			{
 				// If several profiles match stage lmn, each calls SetBuffItems, which clears
@@ -528,11 +528,11 @@ namespace RushActivity
 			// stage it uses lml, for cleared ones the current page's recorded index. lml of 10
 			// gives 6, lml of 3 gives 1.
 			int num2 = 1;
-			if (num == GameGlobals.abht().Rush.lmk + 1)
+			if (num == GameGlobals.abht().Rush.PlayerLevel + 1)
 			{
 				num2 = GameGlobals.abht().Rush.PlayerExp - 4;
 			}
-			else if (num < GameGlobals.abht().Rush.lmk + 1 && this.currentTurnPage != null && this.currentTurnPage.LayerIndexByStage.ContainsKey(num))
+			else if (num < GameGlobals.abht().Rush.PlayerLevel + 1 && this.currentTurnPage != null && this.currentTurnPage.LayerIndexByStage.ContainsKey(num))
 			{
 				num2 = this.currentTurnPage.LayerIndexByStage[num] - 4;
 			}
@@ -595,7 +595,7 @@ namespace RushActivity
 		/// </summary>
 		private void RefreshRushButtons()
 		{
-			if (GameGlobals.abht().Rush.lmm == this.SelectedStage && GameGlobals.abht().Rush.lmr == -2)
+			if (GameGlobals.abht().Rush.PlayerGold == this.SelectedStage && GameGlobals.abht().Rush.ClaimCount == -2)
 			{
 				this.geb(CanRush, Visibility.Hidden);
 				this.geb(CannotGetReward, Visibility.Hidden);
@@ -603,7 +603,7 @@ namespace RushActivity
 				this.geb(IsGetReward, Visibility.Hidden);
 				return;
 			}
-			if (GameGlobals.abht().Rush.lmm == this.SelectedStage && GameGlobals.abht().Rush.lmr == -3)
+			if (GameGlobals.abht().Rush.PlayerGold == this.SelectedStage && GameGlobals.abht().Rush.ClaimCount == -3)
 			{
 				this.geb(CanRush, Visibility.Hidden);
 				this.geb(CannotGetReward, Visibility.Hidden);
@@ -611,9 +611,9 @@ namespace RushActivity
 				this.geb(IsGetReward, Visibility.Visible);
 				return;
 			}
-			if (GameGlobals.abht().Rush.lmm == 0)
+			if (GameGlobals.abht().Rush.PlayerGold == 0)
 			{
-				if (this.SelectedStage > GameGlobals.abht().Rush.lmk + 1)
+				if (this.SelectedStage > GameGlobals.abht().Rush.PlayerLevel + 1)
 				{
 					this.geb(CanRush, Visibility.Visible);
 					this.geb(CannotGetReward, Visibility.Hidden);
@@ -640,7 +640,7 @@ namespace RushActivity
 		private void RefreshActionButton()
 		{
 			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-			if (GameGlobals.abht().Rush.lmr == 0)
+			if (GameGlobals.abht().Rush.ClaimCount == 0)
 			{
 				foreach (StageItemViewModel buffItem in this.buffItems)
 				{
@@ -659,7 +659,7 @@ namespace RushActivity
 				this.CurrentButton = RushPanel.ButtonType.Revive;
 				return;
 			}
-			if (GameGlobals.abht().Rush.lmr == -1)
+			if (GameGlobals.abht().Rush.ClaimCount == -1)
 			{
 				foreach (StageItemViewModel buffItem2 in this.buffItems)
 				{
@@ -669,7 +669,7 @@ namespace RushActivity
 				this.CurrentButton = RushPanel.ButtonType.Reward;
 				return;
 			}
-			if (GameGlobals.abht().Rush.lmr == -2)
+			if (GameGlobals.abht().Rush.ClaimCount == -2)
 			{
 				foreach (StageItemViewModel buffItem3 in this.buffItems)
 				{
@@ -730,13 +730,13 @@ namespace RushActivity
 		private void RefreshRankPages()
 		{
 			int num = 0;
-			if (GameGlobals.abht().Rush.lmw.Count % 10 != 0)
+			if (GameGlobals.abht().Rush.RankList.Count % 10 != 0)
 			{
-				num = GameGlobals.abht().Rush.lmw.Count / 10 + 1;
+				num = GameGlobals.abht().Rush.RankList.Count / 10 + 1;
 			}
 			else
 			{
-				num = GameGlobals.abht().Rush.lmw.Count / 10;
+				num = GameGlobals.abht().Rush.RankList.Count / 10;
 			}
 			RankingPage rankPage = null;
 			this.rankPages.Clear();

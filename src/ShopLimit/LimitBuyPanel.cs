@@ -1,3 +1,5 @@
+using alt;
+using amf;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,6 +27,8 @@ using x;
 using x.Game;
 using App.Bindings.Sources;
 using Dependency;
+using amf;
+using alt;
 
 namespace ShopLimit
 {

@@ -1,3 +1,4 @@
+using alt;
 using System.Collections.Generic;
 using App;
 using App.Localization;
@@ -10,6 +11,7 @@ using TrialRecords;
 using Ui;
 using apj;
 using Controls;
+using alt;
 
 namespace TenCutPanels
 {
@@ -75,7 +77,7 @@ internal class TenCutPanel : BaseWindow
         GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
         int refreshType = ActivityConfig.TenCutRefreshType;
         int cost = GameGlobals.GetInstance().GetDataManager().GetChargeTable()
-            .GetCharge(GameDefinitions.GameConstants2.ChargeType.TEN_EVEN_CUT_COST).Cost;
+            .GetCharge(GameDefinitions.GameConstants2.ChargeType.TEN_EVEN_CUT_COST).rmb;
         // The confirmation shows the charge-table cost, and OnTenCutRefresh only runs if the
         // player accepts.
         guiManager.OpenRewardMessageOnce(refreshType, cost, OnTenCutRefresh);

@@ -2973,7 +2973,7 @@ namespace apj
         /// </summary>
         private static bool IsLoadFinished(DungeonUi2.DungeonBattleView view)
         {
-            return view.IsLoaded();
+            return view.IsLoaded;
         }
 
         private void OnQuitConfirmed()
@@ -3355,6 +3355,12 @@ namespace apj
         public Ui.BaseWindow OpenPartnerWindow(System.Type type)
         {
             return this.OpenPlayer(type);
+        }
+
+        // A chat notice with no extra data.
+        public void SendChatMessage(string message)
+        {
+            this.SendChatMessage(message, null);
         }
 
         public void acpf()

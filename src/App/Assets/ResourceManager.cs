@@ -488,7 +488,7 @@ namespace App.Assets
             DownloadFlag flag = new DownloadFlag();
             yield return false;
 
-            string versionUrl = GameGlobals.abht().GetPlatformManager().xux("URL_version");
+            string versionUrl = GameGlobals.abht().GetPlatformManager().GetAppSetting("URL_version");
             if (string.IsNullOrEmpty(versionUrl))
             {
                 versionUrl = "http://203.0.113.10/xm/version/";
@@ -515,7 +515,7 @@ namespace App.Assets
             YamlDocument versionArchive = YamlDocument.Parse(versionRequest.text);
             YamlMapping versionDocument = versionArchive.GetRoot() as YamlMapping;
             int remoteVersion = int.Parse(versionDocument["version"].ToString());
-            int localVersion = int.Parse(GameGlobals.abht().GetPlatformManager().xux("X_BUNDLE_VERSION"));
+            int localVersion = int.Parse(GameGlobals.abht().GetPlatformManager().GetAppSetting("X_BUNDLE_VERSION"));
             bool needExternal = PlayerPrefs.GetInt("xml/NeedDownloadExternalBundles", 0) != 0;
             bool upToDate = localVersion >= remoteVersion;
             string baseUrl = versionDocument.GetEntries()["baseUrl"].ToString();

@@ -955,8 +955,8 @@ namespace App.Battle
                 baseDamage = 0;
             }
             onExecuted = null;
-            SkillRange range = skill.Value.GetRange();
-            SkillRule rule = skill.Value.GetRule();
+            SkillRange range = skill.Value.GetSkillRange();
+            SkillRule rule = skill.Value.GetSkillRule();
 
             if (skill.Value.GetSkillType() == SkillType.Heal)
             {
@@ -1340,7 +1340,7 @@ namespace App.Battle
             pveStartSubscription = EventBus.Subscribe(MessageKeys.BattlePveStart);
             pveStartSubscription.Handler = OnClientEventCallback;
 
-            Registry2.SetInstance(new ClientRegistry());
+            Registry2.SetInstance(new DataRegistry());
 
             BattleSimulator.OnCreated = OnSimulatorCreated;
             BattleSimulator.OnFinalized = OnSimulatorFinalized;
@@ -1476,11 +1476,11 @@ namespace App.Battle
             {
                 actor.isUserPlayer = true;
                 actor.userPlayerId = player.GetExtra().GetPlayerId();
-                actor.name = player.GetExtra().name;
+                actor.name = player.GetExtra().Name;
                 actor.modelName = PlayerManager.GetInstance().BuildClientPlayerName(player.GetBonus(), player.GetExtra().GetGender(), player.GetExtra().GetIcon(), player.GetExtra().GetPlayerId());
                 actor.energy = player.energy;
                 actor.energy_Max = player.GetCooldown();
-                actor.genderId = player.GetExtra().GetGender();
+                actor.genderId = player.GetExtra().GetId();
                 actor.h_weaponId = player.GetStamina();
             }
             else if (player.GetFaction() == Role.PARTNER)
@@ -1498,7 +1498,7 @@ namespace App.Battle
                 actor.modelName = monsterCfg.Value.GetSummary();
                 if (player.GetExtra() != null)
                 {
-                    actor.name = player.GetExtra().name;
+                    actor.name = player.GetExtra().Name;
                 }
                 else
                 {
@@ -1889,7 +1889,7 @@ namespace App.Battle
             var battleRunner = new BattleSequencer(battleInfo);
             TaskManager.Instance().StartTask(battleRunner, 0u);
 
-            while (!battleRunner.IsBattleUnloaded())
+            while (!battleRunner.IsBattleUnloaded)
             {
                 yield return null;
             }
@@ -1915,7 +1915,7 @@ namespace App.Battle
                     return false;
                 }
                 var sequencer = currentBattle as BattleSequencer;
-                return sequencer == null || sequencer.IsRunning();
+                return sequencer == null || sequencer.IsRunning;
             }
         }
 
@@ -1990,7 +1990,7 @@ namespace App.Battle
             var runner = new PreBattleSequence(info);
             currentBattle = runner;
             TaskManager.Instance().StartTask(runner, 0u);
-            while (!runner.IsFinished())
+            while (!runner.IsFinished)
             {
                 yield return null;
             }

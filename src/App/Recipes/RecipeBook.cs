@@ -76,6 +76,18 @@ namespace App.Recipes
             this.__ProtoBuf_inbhash = 0;
         }
 
+        // GetSlots and GetChecksum under the obfuscated names callers use (declaration order:
+        // anal GetVersion, anam SetVersion, anan GetSlots, ..., anau GetChecksum).
+        public System.Collections.Generic.List<App.Pairs2.Pair2> anan()
+        {
+            return GetSlots();
+        }
+
+        public int anau()
+        {
+            return GetChecksum();
+        }
+
         public int GetChecksum()
         {
             return this.checksum;
@@ -113,8 +125,8 @@ namespace App.Recipes
                 foreach (var __inbElem in this.slots)
                 {
                     this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(18);
-                    this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(__inbElem.ComputeSize());
-                    this.__ProtoBuf_inbhash += __inbElem.ComputeSize();
+                    this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(__inbElem.ComputeSize);
+                    this.__ProtoBuf_inbhash += __inbElem.ComputeSize;
                 }
 
                 this.__ProtoBuf_inbhash += Encoding.WireFormat.ComputeVarint32Size(24);
@@ -143,7 +155,7 @@ namespace App.Recipes
             foreach (var x in this.slots)
             {
                 Encoding.WireFormat.WriteVarint32(writer, 18);
-                Encoding.WireFormat.WriteVarint32(writer, x.ComputeSize());
+                Encoding.WireFormat.WriteVarint32(writer, x.ComputeSize);
                 x.WriteTo(writer);
             }
 

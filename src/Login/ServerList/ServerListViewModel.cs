@@ -151,7 +151,7 @@ namespace Login.ServerList
             // a single piece and indexing the missing value throws.
             string recentlyLogin = PlayerPrefs.GetString("xml/RecentlyLogin", "null");
 
-            PlatformType = App.GameGlobals.abht().GetPlatformManager().xut();
+            PlatformType = App.GameGlobals.abht().GetPlatformManager().SdkVersion;
 
             // A malformed saved string is skipped entirely, and entries added before the failure
             // are kept.
@@ -198,7 +198,7 @@ namespace Login.ServerList
 
 
             bool needDownloadUpdate = false;
-            string url = App.GameGlobals.abht().GetPlatformManager().xux("URL_urls");
+            string url = App.GameGlobals.abht().GetPlatformManager().GetAppSetting("URL_urls");
             alt.TaskHandle taskCheckUrls = App.GameGlobals.abht().TaskManager.aclw(RequestServerUrls(url), 0);
             while (!taskCheckUrls.__n37f32c1df4678b7211424bea())
                 yield return null;
@@ -398,7 +398,7 @@ namespace Login.ServerList
         {
             UnityEngine.WWWForm form = new UnityEngine.WWWForm();
             // The platform type is read again so the request always carries the current value.
-            PlatformType = App.GameGlobals.abht().GetPlatformManager().xut();
+            PlatformType = App.GameGlobals.abht().GetPlatformManager().SdkVersion;
             form.AddField("platformID", PlatformId);
             form.AddField("platformType", PlatformType.ToString());
 

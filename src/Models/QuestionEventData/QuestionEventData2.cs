@@ -1,4 +1,6 @@
+using bc;
 using x.Game;
+using bc;
 
 namespace Models.QuestionEventData
 {

@@ -1,3 +1,4 @@
+using amf;
 using System;
 using System.Collections;
 using System.IO;
@@ -15,6 +16,7 @@ using ArmyEvents;
 using Logging;
 using Messages;
 using Client.Platform;
+using amf;
 
 namespace x.Game
 {
@@ -181,7 +183,7 @@ namespace x.Game
             // runs.
             var task = GameGlobals.abht().ScreenMask.abuu(screenMaskData, 0.5f);
 
-            var urls = GameGlobals.abht().GetPlatformManager().xux("URL_urls");
+            var urls = GameGlobals.abht().GetPlatformManager().GetAppSetting("URL_urls");
             var pUrls = Path.Combine(Application.persistentDataPath, "urls");
             // A "urls" file in the persistent folder replaces the configured notice address.
             if (File.Exists(pUrls))
@@ -206,7 +208,7 @@ namespace x.Game
                 var json = YamlDocument.Parse(w.text);
                 var dic = json.GetRoot() as YamlMapping;
                 // Platform 3 never shows the notice, and an empty notice is skipped.
-                if (GameGlobals.abht().GetPlatformManager().xut() != 3 && !string.IsNullOrEmpty(dic["notice"].ToString()))
+                if (GameGlobals.abht().GetPlatformManager().SdkVersion != 3 && !string.IsNullOrEmpty(dic["notice"].ToString()))
                 {
                     System.Action adjust = null;
                     TestingViewModel.TestDescriptionText = dic["notice"].ToString();

@@ -1,3 +1,4 @@
+using alt;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,6 +21,7 @@ using HeroDungeons;
 using ItemWrappers;
 using Ui;
 using UnityEngine;
+using alt;
 using Visibility = App2.GuiCore.Visibility;
 
 namespace App.WorldMap.Views

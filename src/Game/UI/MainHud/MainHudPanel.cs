@@ -374,7 +374,7 @@ namespace Game.UI.MainHud
 
 			// Starts the per-frame cooldown poll only when vzy.wsg() is false. UpdateVip stops it
 			// once that becomes true.
-			if (!GameGlobals.abht().GetLocalPlayerState().vzy.wsg())
+			if (!GameGlobals.abht().GetLocalPlayerState().vzy.IsFlagSeven())
 			{
 				this.dungeonCooldownTask = GameGlobals.abht().TaskManager.aclw(this.UpdateDungeonCooldown(), 0u);
 			}
@@ -785,7 +785,7 @@ namespace Game.UI.MainHud
 					SecondaryTask noti = (object)notify as SecondaryTask;
                     if (noti != null)
                     {
-						flag = GameGlobals.abht().GetLocalPlayerState().waj.fzp(limitedAcitivty[i].FunctionId, noti.SecondaryExecutor.alen(), noti.SecondaryExecutor.index);
+						flag = GameGlobals.abht().GetLocalPlayerState().waj.fzp(limitedAcitivty[i].FunctionId, noti.SecondaryExecutor.starttime, noti.SecondaryExecutor.index);
 					}
 					else
                     {
@@ -895,7 +895,7 @@ namespace Game.UI.MainHud
 		private void UpdateVip(ArmyEvent notify)
 		{
 			geb(VipLevelProperty, ColorPalette.YellowColor + "V" + GameGlobals.abht().GetLocalPlayerState().vzy.Lv.ToString()); // VIP.
-			if (GameGlobals.abht().GetLocalPlayerState().vzy.wsg())
+			if (GameGlobals.abht().GetLocalPlayerState().vzy.IsFlagSeven())
 			{
 				geb(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Hidden);
 				if (dungeonCooldownTask != null)
@@ -1482,7 +1482,7 @@ namespace Game.UI.MainHud
 				// when any pending item in vyu is. Otherwise only the shown icon is refreshed.
 				if (isModified || HasModifiedEquip())
 				{
-                    foreach (LoadoutEntry equip in GameGlobals.abht().GetLocalPlayerState().vyw[id].apwp())
+                    foreach (LoadoutEntry equip in GameGlobals.abht().GetLocalPlayerState().vyw[id].GetEntries())
                     {
                         if (equipType == equip.slot)
                         {
