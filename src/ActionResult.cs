@@ -1,8 +1,3 @@
-using ali;
-using bc;
-
-namespace alh;
-
 /// <summary>
 /// Outcome of an action on one target; buffs starts empty, not null.
 /// </summary>

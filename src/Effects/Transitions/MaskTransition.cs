@@ -27,10 +27,6 @@ namespace Effects.Transitions
             get { return m_time; }
         }
 
-        // Subclasses name the transition object m_root and the duration m_currentTime.
-        protected GameObject m_root { get { return m_transitionObject; } }
-        protected float m_currentTime { get { return m_time; } }
-
         /// <summary>
         /// <paramref name="transitionObject" />是一个transition对象，
         /// 用于存储一些与表现相关的运行时数据（如在Unity项目中创建的对象）
