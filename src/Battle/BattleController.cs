@@ -122,7 +122,10 @@ namespace Battle
             paused = false;
         }
 
-        /// <summary>Ends the battle after the action now playing: the rest are not played.</summary>
+        /// <summary>
+        /// Ends the battle after the action now playing: the rest are not played, only their
+        /// results applied.
+        /// </summary>
         public void SkipToEnd()
         {
             skipRequested = true;
@@ -232,15 +235,23 @@ namespace Battle
                     yield return null;
                 }
             }
-            if (skill.hpValues != null)
+            ApplyResults(skill);
+        }
+
+        /// <summary>Leaves each target of a skill action with the hit points the action reports.</summary>
+        private static void ApplyResults(BattleActorData skill)
+        {
+            int[] targetIds = skill.targetIds ?? new int[0];
+            if (skill.hpValues == null)
             {
-                for (int i = 0; i < targetIds.Length && i < skill.hpValues.Length; i++)
+                return;
+            }
+            for (int i = 0; i < targetIds.Length && i < skill.hpValues.Length; i++)
+            {
+                global::Actor.ActorController target = FindActor(targetIds[i]);
+                if (target != null && target.GetBattleData() != null)
                 {
-                    global::Actor.ActorController target = FindActor(targetIds[i]);
-                    if (target != null && target.GetBattleData() != null)
-                    {
-                        target.GetBattleData().Unit.hp = skill.hpValues[i];
-                    }
+                    target.GetBattleData().Unit.hp = skill.hpValues[i];
                 }
             }
         }
@@ -299,6 +310,26 @@ namespace Battle
                     {
                         break;
                     }
+                }
+            }
+            // A skipped battle still ends in its final state: the results of the actions not
+            // played are applied at once.
+            if (skipRequested && actions != null)
+            {
+                try
+                {
+                    while (actions.MoveNext())
+                    {
+                        BattleActorData skipped = actions.Current as BattleActorData;
+                        if (skipped != null)
+                        {
+                            ApplyResults(skipped);
+                        }
+                    }
+                }
+                catch (Exception e)
+                {
+                    Logging.DebugLog.LogError(e.ToString());
                 }
             }
             routineFinished = true;
