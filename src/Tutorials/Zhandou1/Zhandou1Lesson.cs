@@ -91,7 +91,7 @@ namespace Tutorials.Zhandou1
             }
             // Unlike the second lesson, this step matches the quest's end NPC rather than its
             // start NPC.
-            int stepId = questData.Config.NpcRef.GetEndNpcId();
+            int stepId = questData.Config.Value.GetCost();
             BaseWindow panel = null;
             while (panel == null)
             {

@@ -94,7 +94,7 @@ namespace Tutorials.Zhandou2
                 questElement = GameGlobals.GetInstance().Quest.GetCurrentStartQuestNode();
                 yield return null;
             }
-            int stepId = questElement.Config.NpcRef.GetStartNpcId();
+            int stepId = questElement.Config.Value.GetPower();
             BaseWindow panel = null;
             while (panel == null)
             {
