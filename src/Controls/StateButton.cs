@@ -239,7 +239,7 @@ namespace Controls
 			if ( template != null )
 			{
 				// Only the first element the template produces is used as the root.
-				rootElement = global::UiMarkup.MarkupLoader.BuildElement ( template.Template.zgo() [ 0 ], this );
+				rootElement = global::UiMarkup.MarkupLoader.BuildElement ( template.Template.GetChildren() [ 0 ], this );
 				rootElement.GenerateGameObjects();
 				AddChildGameObject ( rootElement.GameObject );
 				contentPresenter = rootElement.FindChildElementByType ( typeof ( global::App.Presenters.ContentPresenter ) ) as global::App.Presenters.ContentPresenter;

@@ -40,7 +40,7 @@ namespace CustomControls
             {
                 // Only the first element of the template is built. Any further root elements are
                 // ignored.
-                content = UiMarkup.MarkupLoader.BuildElement(templ.Template.zgo()[0],  this) ;
+                content = UiMarkup.MarkupLoader.BuildElement(templ.Template.GetChildren()[0],  this) ;
                 // OnTemplateLoaded runs after content exists but before its game objects are
                 // generated, so overrides can adjust it first.
                 OnTemplateLoaded();

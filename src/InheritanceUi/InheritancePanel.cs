@@ -541,7 +541,7 @@ namespace InheritanceUi
         /// </summary>
         public int[] GetPartnerAttributes(int id)
         {
-            foreach (var i in GameGlobals.abht().GetLocalPlayerState().Shop.lpz)
+            foreach (var i in GameGlobals.abht().GetLocalPlayerState().Shop.ItemList)
             {
                 if (i.GetHealth() == id)
                 {

@@ -727,8 +727,8 @@ namespace PartnerFoster {
     /// </summary>
     private void OnFighterInfo(ArmyEvent a) {
       var b = a as RewardRecord;
-      this.attrQuery = b.QueryData;
-      this.RefreshDetailAttributes(b.QueryData);
+      this.attrQuery = b.Query;
+      this.RefreshDetailAttributes(b.Query);
       this.RefreshAttributes(SelectedId);
     }
 

@@ -189,7 +189,7 @@ namespace QuestTabData
 				// duration of 5 gives "3/5".
 				if (this.quest.Steps.Count > 0)
 				{
-					str = this.quest.Steps[0].wft + "/" + this.quest.Config.Value.GetDuration();
+					str = this.quest.Steps[0].RequiredItemCount + "/" + this.quest.Config.Value.GetDuration();
 				}
 				else
 				{
@@ -222,7 +222,7 @@ namespace QuestTabData
 				// at least two steps exist.
 				if (this.quest.Steps.Count > 1)
 				{
-					str = this.quest.Steps[1].wft + "/" + this.quest.Config.Value.GetLimit();
+					str = this.quest.Steps[1].RequiredItemCount + "/" + this.quest.Config.Value.GetLimit();
 				}
 				else
 				{

@@ -22,7 +22,7 @@ namespace App.ArmyUi
         void ClickCancel(StateButton btn)
         {
             Release();
-            ParentPage.ShowOverview();
+            ParentPage.BackToPrevState();
         }
         /// <summary>
         /// Sends contact, description and notice in that order, then returns the parent page to its
@@ -35,7 +35,7 @@ namespace App.ArmyUi
 
             //告知服务端 UI本地变化
             RequestSender.GetInstance().SendTwoStringRequest(ck.QqNumber, ck.Description, ck.Notice);
-            ParentPage.ShowOverview();
+            ParentPage.BackToPrevState();
         }
 
         public override void OnDisplay()

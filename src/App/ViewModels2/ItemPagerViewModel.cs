@@ -210,7 +210,7 @@ namespace App.ViewModels2
 			if(vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_CULTURE))
 			{
 				// Whenever lqb is nonzero this is a quarter of the maximum; a zero lqb gives NaN.
-				items[7].score = ((float)vLa.Shop.lqb /((float)vLa.Shop.lqb * 4) ) * items[7].maxValue;
+				items[7].score = ((float)vLa.Shop.MaxCapacity /((float)vLa.Shop.MaxCapacity * 4) ) * items[7].maxValue;
 			}
 			else
 			{
