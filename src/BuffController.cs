@@ -1,3 +1,4 @@
+using bc;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
@@ -8,6 +9,7 @@ using App;
 using App.Assets;
 using App.Effects;
 using App.Effects.Handles;
+using bc;
 
 namespace ama;
 
@@ -155,7 +157,7 @@ class BuffController : ModelBase
     {
         if (effectHandle != null)
         {
-            GameGlobals.abht().GetEffectManager().aavc(effectHandle);
+            GameGlobals.abht().GetEffectManager().Deactivate(effectHandle);
             effectHandle = null;
         }
     }

@@ -123,7 +123,7 @@ namespace ActivityRewards
 			if (m_AttendanceInstance.GetTimestamp() == 0)
 				return true;
 			DateTime time = GameHelpers.ConvertTimestamp(m_AttendanceInstance.GetTimestamp());
-			return GameGlobals.abht().GetTimeTrigger().wny(time);
+			return GameGlobals.abht().GetTimeTrigger().HasDayChanged(time);
 		}
 
 		/// <summary>
@@ -316,6 +316,33 @@ namespace ActivityRewards
 					return true;
 			}
 			return false;
+		}
+
+		// Methods of this class under the obfuscated names callers use (declaration order: jmg is
+		// MergeItems, jmh SetRecord, and so on).
+		public int jmm()
+		{
+			return GetTotalPending();
+		}
+
+		public bool jmp()
+		{
+			return IsOpen();
+		}
+
+		public int jmr(int id)
+		{
+			return GetDaysUntil(id);
+		}
+
+		public bool jmu()
+		{
+			return HasAnyAvailable();
+		}
+
+		public bool jmv(int id, int num)
+		{
+			return HasEnough(id, num);
 		}
 
 		/// <summary>

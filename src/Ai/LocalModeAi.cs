@@ -41,7 +41,7 @@ namespace Ai
         /// <summary>
         ///     - Update
         /// </summary>
-        protected override void OnUpdate()
+        protected override void OnEnterRange()
         {
             // Only one battle at a time: skips while any battle is current.
             if (BattleManager.Instance().CurrentBattle() != null)
@@ -53,7 +53,7 @@ namespace Ai
 			battle.Type=BattleType.LocalMode;
 			// Three fixed units are added after the actor manager's attackers; Role is set only on
 			// the first.
-			battle.Attackers.AddRange(GameGlobals.GetInstance().GetActorManager().GetAttackers());
+			battle.Attackers.AddRange(GameGlobals.GetInstance().GetActorManager().CreateDefaultBattleUnits());
 
             BattleUnitConfig go=new BattleUnitConfig();
             go.FighterId= 2000;

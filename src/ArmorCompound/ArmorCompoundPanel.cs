@@ -103,7 +103,7 @@ namespace ArmorCompound
             if (flag)
             {
                 // Nothing happens when the player is already in the target instance.
-                if (instanceId != GameGlobals.GetInstance().GetGameFlow().GetCurrentInstanceId())
+                if (instanceId != GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId())
                 {
                     this.Release();
                     ItemRef<SceneEntry> item = GameGlobals.GetInstance().GetDataManager().GetTownInstanceTable().GetItem(instanceId);
@@ -238,7 +238,7 @@ namespace ArmorCompound
             }
             if (flag)
             {
-                if (instanceId != GameGlobals.GetInstance().GetGameFlow().GetCurrentInstanceId())
+                if (instanceId != GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId())
                 {
                     this.Release();
                     GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateEnterSceneRoutine(instanceId, true), 0u);
@@ -297,7 +297,7 @@ namespace ArmorCompound
                         int num = this.FindNearestShopLevel(list2, shopLevel);
                         nPCFuncType = this.GetNpcFuncType(num, list2);
                         int instanceId = GameGlobals.GetInstance().GetDataManager().GetNpcTable().FindNpcId(num, nPCFuncType);
-                        string name = GameGlobals.GetInstance().GetDataManager().GetNpcTable().GetItem(instanceId).Value.name;
+                        string name = GameGlobals.GetInstance().GetDataManager().GetNpcTable().GetItem(instanceId).Value.Name;
                         GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(localizer.LocalizeFormat("daoju-hechengxunlu", new object[]
                         {
                             "Name",
@@ -329,7 +329,7 @@ namespace ArmorCompound
                         // The window is released before the move coroutine starts, as in the other
                         // routing handlers.
                         this.Release();
-                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().MoveToNpc(instanceId), 0u);
+                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateNpcInteractRoutine(instanceId), 0u);
                     }
                 }
             }

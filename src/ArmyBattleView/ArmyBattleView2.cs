@@ -1,6 +1,6 @@
+using alt;
 using App;
 using App.Attributes;
-using App.Tasks;
 using Client.Utilities;
 using Game.Client;
 using Ui;
@@ -43,7 +43,7 @@ namespace ArmyBattleView
 			// Replay key is Army_Battle_date_version_flags_sequence_retries, with today's server
 			// date; the replay index passed is retries minus 1.
 			string key = string.Format("Army_Battle_{4}_{0}_{1}_{2}_{3}", instanceid.GetVersion(), instanceid.GetFlags(), single.Battle.GetSequence(), single.Battle.GetRetries(), GameHelpers.FormatServerTime("yyyy_MM_dd"));
-			var id = GameGlobals.GetInstance().GetLocalLogic().PlayReplay(key, instanceid, single.Battle.GetRetries() - 1);
+			var id = GameGlobals.GetInstance().GetLocalLogic().LoadArmyRecord(key, instanceid, single.Battle.GetRetries() - 1);
 			GameGlobals.GetInstance().TaskManager.StartTask(WaitForReplay(id), 0u);
 			Release();
 		}

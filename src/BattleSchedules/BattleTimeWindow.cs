@@ -79,7 +79,7 @@ namespace BattleSchedules
 
 		public bool IsInWindow()
 		{
-			int slot = GameGlobals.GetInstance().GetLocalLogic().GetTimeSlot();
+			int slot = GameGlobals.GetInstance().GetLocalLogic().RecordIndex;
 			var table = GameGlobals.GetInstance().GetDataManager().GetBattleTimeTable();
 			int count = table.Count;
 			for (int i = 0; i < count; i++) {
@@ -88,6 +88,37 @@ namespace BattleSchedules
 				}
 			}
 			return false;
+		}
+
+		// The methods above under the obfuscated names callers use (declaration order from hdj).
+		public void hdj(ScriptBlock schedule)
+		{
+			SetSchedule(schedule);
+		}
+
+		public List<Purchase> hdk()
+		{
+			return GetScheduleItems();
+		}
+
+		public int hdl()
+		{
+			return GetScheduleCount();
+		}
+
+		public int hdm()
+		{
+			return GetTimeUntilWindowEnd();
+		}
+
+		public int hdn()
+		{
+			return GetTimeUntilNextWindow();
+		}
+
+		public bool hdo()
+		{
+			return IsInWindow();
 		}
 
 		public int GetSecondsOfDay()

@@ -278,7 +278,7 @@ namespace BattleSkillAttack
                         var skillData = acce.m_Attack;
                         var coroutine = DealTargetFlash(skillData, obj, accc, false);
                         m_targetFlashCoroutines.Add(coroutine);
-                        App.GameGlobals.abht().GetEffectManager().aavc(obj.effectInstance);
+                        App.GameGlobals.abht().GetEffectManager().Deactivate(obj.effectInstance);
                         return true;
                     }
                     return false;
@@ -301,7 +301,7 @@ namespace BattleSkillAttack
                         var skillData = acce.m_Attack;
                         var coroutine = DealTargetFlash(skillData, obj, accc, true);
                         m_sputterFlashCoroutines.Add(coroutine);
-                        App.GameGlobals.abht().GetEffectManager().aavc(obj.effectInstance);
+                        App.GameGlobals.abht().GetEffectManager().Deactivate(obj.effectInstance);
                         return true;
                     }
                     return false;
@@ -356,7 +356,7 @@ namespace BattleSkillAttack
 
             // The skill animation starts only once the actor has returned to idle, so it does not
             // cut off a running clip.
-            while (!attackerAnimEffectLet.IsIdle())
+            while (!attackerAnimEffectLet.IsIdle)
             {
                 yield return null;
             }
@@ -386,7 +386,7 @@ namespace BattleSkillAttack
             {
                 if (actorMove != null && !m_isSkillAnimEnd)
                 {
-                    Vector3 newPos = actorMove.adck(actor.GetAnimation().GetRushSpeed());
+                    Vector3 newPos = actorMove.Evaluate(actor.GetAnimation().GetRushSpeed());
                     actor.SetPosition(newPos);
                 }
 
@@ -472,8 +472,8 @@ namespace BattleSkillAttack
 
             // The battle speed is saved, set to 1.5 for the counterattacks, and restored after the
             // loop.
-            float timeCur = App.GameGlobals.abht().GetBattleManager().vub();
-            App.GameGlobals.abht().GetBattleManager().vuc(1.5f);
+            float timeCur = App.GameGlobals.abht().GetBattleManager().TimeMultiplier;
+            App.GameGlobals.abht().GetBattleManager().TimeMultiplier = 1.5f;
 
             Phases.Base.SkillPhaseBase skillEndRecover = null;
             for (int i = 0; i < accd.GetTargets().Length; ++i)
@@ -538,7 +538,7 @@ namespace BattleSkillAttack
                 }
                 App.GameGlobals.abht().GetGuiManager().acvz(lineConnectAllCom);
             }
-            App.GameGlobals.abht().GetBattleManager().vuc(timeCur);
+            App.GameGlobals.abht().GetBattleManager().TimeMultiplier = timeCur;
         }
 
         public bool PlayHitAllEffect(x.Game.SkillHitAllEffect hitAllEffect)
@@ -573,7 +573,7 @@ namespace BattleSkillAttack
                     {
                         soundPos += info.parent.position;
                     }
-                    App.GameGlobals.abht().GetInteractionManager().wjp(hitAllEffect.m_effectData.m_sound, soundPos);
+                    App.GameGlobals.abht().GetInteractionManager().PlayClipAt(hitAllEffect.m_effectData.m_sound, soundPos);
                 }
                 return true;
             }
@@ -642,7 +642,7 @@ namespace BattleSkillAttack
                 }
                 if (hitSingleEffect.m_effectData.m_sound != null)
                 {
-                    App.GameGlobals.abht().GetInteractionManager().wjp(hitSingleEffect.m_effectData.m_sound, target.GetPosition());
+                    App.GameGlobals.abht().GetInteractionManager().PlayClipAt(hitSingleEffect.m_effectData.m_sound, target.GetPosition());
                 }
                 return true;
             }
@@ -822,23 +822,23 @@ namespace BattleSkillAttack
                 rate = 1.0f / m_caculateHitCounts;
             }
             alo.HitMessage msgParam = new alo.HitMessage();
-            msgParam.aafq = m_hitTimes;
-            msgParam.aafr = attacker;
-            msgParam.aaft = target;
-            msgParam.aafs = accd;
-            msgParam.aafu = attacker.GetBattleData().Unit.aacm;
-            msgParam.aafx = accd.GetState();
-            msgParam.aafv = rate;
-            msgParam.aafw = false;
+            msgParam.skillId = m_hitTimes;
+            msgParam.attacker = attacker;
+            msgParam.target = target;
+            msgParam.phase = accd;
+            msgParam.isCritical = attacker.GetBattleData().Unit.aacm;
+            msgParam.userData = accd.GetState();
+            msgParam.delay = rate;
+            msgParam.isLastHit = false;
             Logging.DebugLog.LogFormatted("Battle", "m_notifyHitCounts: {0}, m_allHitCounts: {1}, isReactor: {2}.",
-                new object[] { m_notifyHitCounts, m_caculateHitCounts, msgParam.aafu });
+                new object[] { m_notifyHitCounts, m_caculateHitCounts, msgParam.isCritical });
             // aadd counts the hits one target has taken during this phase. When it reaches
             // m_caculateHitCounts, the message is flagged as that target's last hit and the count
             // resets to 0. A target that takes more or fewer hits than m_caculateHitCounts never
             // gets the flag.
             if(target.GetBattleData().Unit.aadd == m_caculateHitCounts)
             {
-                msgParam.aafw = true;
+                msgParam.isLastHit = true;
                 target.GetBattleData().Unit.aadd = 0;
             }
             App.Events.EventBus.Broadcast(Messages.MessageKeys.BattleHit, msgParam);

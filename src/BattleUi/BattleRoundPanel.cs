@@ -57,16 +57,16 @@ namespace BattleUi
             {
                 if (speedChoice == 1)
                 {
-                    player.ChooseOption(2001, prevSpeed, true);
+                    player.SetCommValue(2001, prevSpeed, true);
                 }
                 else
                 {
-                    player.ChooseOption(2001, 1, true);
+                    player.SetCommValue(2001, 1, true);
                 }
             }
             else
             {
-                player.ChooseOption(2001, prevSpeed, true);
+                player.SetCommValue(2001, prevSpeed, true);
             }
             // The view model re-reads the stored choice, so it must run after ChooseOption.
             battleVm.RefreshSpeed();
@@ -121,7 +121,7 @@ namespace BattleUi
 
         public void StateTip(StateButton btn)
         {
-            int force2 = GameGlobals.Instance().GetGameFlow().GetCurrentStageId();
+            int force2 = GameGlobals.Instance().GetGameFlow().GetSceneStage();
             var power = GameGlobals.Instance().GetDataManager().GetStages().GetItem(force2);
             var vm = DataContext as BattleRoundViewModel;
             var player = GameGlobals.Instance().GetLocalPlayerState();
@@ -169,8 +169,8 @@ namespace BattleUi
         protected override void OnDestroy()
         {
             base.OnDestroy();
-            GameGlobals.Instance().GetBattleManager().BattleSpeed(1f);
-            GameGlobals.Instance().GetBattleManager().TimeMultiplier(1f);
+            GameGlobals.Instance().GetBattleManager().BattleSpeed = 1f;
+            GameGlobals.Instance().GetBattleManager().TimeMultiplier = 1f;
         }
 
         public override void ArrangeOverride(ArrangeRect arrange)

@@ -3,7 +3,7 @@ namespace Bots
     using System;
     using System.Collections;
     using UnityEngine;
-    using zw;
+    using BotStates;
 
     /// <summary>
     /// Idle bot state: while the main player is within battle range and no battle runs, it keeps
@@ -39,6 +39,23 @@ namespace Bots
             }
         }
 
+        // The state interface's names: entering and leaving are Enter and Exit, and the
+        // per-frame update checks the distance to the player.
+        public void OnEnter(x.Game.BotStateType oldState)
+        {
+            this.Enter(oldState);
+        }
+
+        public void OnExit(x.Game.BotStateType newState)
+        {
+            this.Exit(newState);
+        }
+
+        public void Update()
+        {
+            this.CheckPlayerDistance();
+        }
+
         public void CheckPlayerDistance()
         {
             Actor.ActorController mainPlayer = App.GameGlobals.Instance().GetActorManager().MainPlayer;
@@ -61,7 +78,7 @@ namespace Bots
                 float distance = offset.magnitude;
                 // Outside battle range, or during a battle, the bot just waits a frame and does
                 // nothing.
-                if ((distance < this.controller.GetBattleRange()) && !App.GameGlobals.Instance().GetBattleManager().IsInBattle())
+                if ((distance < this.controller.GetBattleRange()) && !App.GameGlobals.Instance().GetBattleManager().IsBattleActive)
                 {
                     IEnumerator behaviour = this.PickBehaviour();
                     // Steps the chosen behaviour by hand, yielding once per step, so it advances

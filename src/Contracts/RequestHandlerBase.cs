@@ -1,6 +1,8 @@
+using bc;
 using App.Bindings2;
 using App.BindingCore;
 using Dependency;
+using bc;
 
 namespace Contracts
 {

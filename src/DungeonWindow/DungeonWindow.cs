@@ -100,11 +100,11 @@ namespace DungeonWindow
 			List<Pair2> records = GameGlobals.abht().GetLocalPlayerState().Achievements.anan();
 			Pair2 record = records.Find(delegate(Pair2 en)
 			{
-				return en.First() == sceneID;
+				return en.First == sceneID;
 			});
 			// In elite mode a stored count of 1 or more for this scene opens the refill prompt
 			// instead of entering.
-			if (record != null && record.Second() >= 1)
+			if (record != null && record.Second >= 1)
 			{
 				ClickChongZhi(null);
 				return;
@@ -126,7 +126,7 @@ namespace DungeonWindow
 			}
 			DungeonSweepViewModel.Difficulty = DungeonSweepViewModel.DungeonType.Elite;
 			DungeonSweepViewModel.PendingIds = sceneIDs;
-			int num = GameGlobals.abht().Dungeon.rxt().rui;
+			int num = GameGlobals.abht().Dungeon.DungeonStats().rui;
 			bool flag = false;
 			// rui at 0 means no reference scene, so the sweep is refused with the locked message.
 			if (num != 0)
@@ -223,7 +223,7 @@ namespace DungeonWindow
 			}
 			else
 			{
-				GameGlobals.abht().GetUiManager().vok("dungeon:questid", GameGlobals.abht().Dungeon.rxu(a).id);
+				GameGlobals.abht().GetUiManager().vok("dungeon:questid", GameGlobals.abht().Dungeon.FindNextStage(a).id);
 			}
 			DungeonPanel panel = DataContext as DungeonPanel;
 			panel.LoadDungeonState();

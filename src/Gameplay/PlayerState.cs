@@ -255,7 +255,7 @@ public class PlayerState
 		if (PendingPeakNotice)
 		{
 			int num = App.GameGlobals.GetInstance().GetLocalLogic()
-				.GetRemainingCount(App.GameGlobals.GetInstance().GetLocalPlayerState().ChapterId);
+				.GetRelativeTime(App.GameGlobals.GetInstance().GetLocalPlayerState().ChapterId);
 			// The peak notice fires once the chapter's remaining count reaches zero, then clears
 			// its flag so it won't repeat.
 			if (num <= 0)
@@ -1558,7 +1558,7 @@ public class PlayerState
 
 	public bool IsActivityAvailable(int a)
 	{
-		ItemWrappers.ItemRef<App.Config.Functions.FunctionInfo> item = App.GameGlobals.GetInstance().GetDataManager().GetFunctionTable()
+		ItemWrappers.ItemRef<App.Config.Functions.FunctionInfo> item = App.GameGlobals.GetInstance().GetDataManager().TotalActivity()
 			.GetItem(a);
 		int num;
 		if (item != null)
@@ -2449,7 +2449,16 @@ public class PlayerState
 		return true;
 	}
 
-	// The names other files call these members by (declaration order); each forwards to the member it names.
+	// The names other files call these members by (declaration order, or a readable name); each forwards to the member it names.
+	public ArmyManagement.ArmyManager Army { get { return Energy; } }
+	public StrongholdBattles.StrongholdBattle LegionBattle { get { return Guild; } }
+	public Tutorial.Progress.ProgressCounter SignData { get { return Signin; } }
+	public List<App.Player.Profile.PlayerProfile2> GetPartners() { return GetWorkingPartners(); }
+	public LevelSystem.LevelProgress2 VIPInfo { get { return Progress; } }
+	public LevelSystem.LevelProgress2 VipInfo { get { return Progress; } }
+	public LevelSystem.LevelProgress2 Profile { get { return Progress; } }
+	public List<global::Rewards.RewardEntry> vyo { get { return EquippedSkills; } set { EquippedSkills = value; } }
+	public List<global::Rewards.RewardEntry> vyp { get { return ActiveSkillSlots; } set { ActiveSkillSlots = value; } }
 	public Dictionary<WalletType, int> vyi { get { return Wallets; } set { Wallets = value; } }
 	public List<App.Player.Position.Position3> vys { get { return RoleSkillBindings; } set { RoleSkillBindings = value; } }
 	public List<App.Equipment.Slots.EquipSlot2> vyt { get { return EquipmentList; } set { EquipmentList = value; } }

@@ -1,3 +1,4 @@
+using amf;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,6 +17,7 @@ using MainUi;
 using Messages;
 using Ui;
 using Widgets;
+using amf;
 namespace Lessons
 {
     [Name("Lesson_HECHENGZHUANGBEI")]

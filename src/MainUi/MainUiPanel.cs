@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ActivityUi;
-using ahw;
 using global::Controls;
 using aiv;
 using alt;
@@ -252,11 +251,11 @@ namespace MainUi
             dc.NeedClearEquipReminder = true;
             dc.EquippedItems.Clear();
             var playerState = GameGlobals.GetInstance().GetLocalPlayerState();
-            for (int i = 0; i < playerState.BagEquipments.Count; i++)
+            for (int i = 0; i < playerState.EquipmentList.Count; i++)
             {
-                if (playerState.EquippedSlots.ContainsKey(playerState.BagEquipments[i].equipIndex))
+                if (playerState.EquippedSlots.ContainsKey(playerState.EquipmentList[i].equipIndex))
                 {
-                    dc.EquippedItems.Add(playerState.BagEquipments[i]);
+                    dc.EquippedItems.Add(playerState.EquipmentList[i]);
                 }
             }
             var itemMgr = GameGlobals.GetInstance().GetDataManager().GetItemTable();
@@ -430,7 +429,7 @@ namespace MainUi
             var t = GameObject.transform;
             while (t != null)
             {
-                if (GameGlobals.GetInstance().GetCutsceneManager().GetCurrentCutscene() != null)
+                if (GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() != null)
                 {
                     t.localPosition = new Vector3(10000, 0, 0);
                 }
@@ -570,9 +569,9 @@ namespace MainUi
                 GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateEnterSceneRoutine(2101, true), 0u);
                 return;
             }
-            if (GameGlobals.GetInstance().Quest.CanAutoFindPath())
+            if (GameGlobals.GetInstance().Quest.IsCurrentQuestReady())
             {
-                GameGlobals.GetInstance().Quest.AutoFindPath();
+                GameGlobals.GetInstance().Quest.ShowCurrentQuest();
             }
             else
             {
@@ -593,7 +592,7 @@ namespace MainUi
         public void ClickLeaveDungeon(StateButton btn)
         {
             var localizer = GameGlobals.GetInstance().GetDataManager().GetTextLocalizer();
-            var dungeon = GameGlobals.GetInstance().Dungeon.GetBoardState();
+            var dungeon = GameGlobals.GetInstance().Dungeon.DungeonInfo();
             // Team dungeons leave at once, with no confirmation.
             if (GameGlobals.GetInstance().GetGameFlow().IsInTeamDungeon())
             {

@@ -1,3 +1,5 @@
+using alt;
+using amf;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,6 +27,8 @@ using x;
 using x.Game;
 using App.Bindings.Sources;
 using Dependency;
+using amf;
+using alt;
 
 namespace ShopLimit
 {
@@ -139,7 +143,7 @@ namespace ShopLimit
 
             var moneyNeed = itemCostEntry.GetValue3();
             WalletType firstType = GameHelpers.ToWalletType(moneyNeed);
-            firstMoney = GameGlobals.GetInstance().GetLocalPlayerState().GetMoney(firstType);
+            firstMoney = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(firstType);
 
             moneyNeed = itemCostEntry.GetValue5();
             // A second currency type of zero means the price uses one currency only, so only the
@@ -157,7 +161,7 @@ namespace ShopLimit
                 }
             }
             WalletType secondType = GameHelpers.ToWalletType(moneyNeed);
-            secondMoney = GameGlobals.GetInstance().GetLocalPlayerState().GetMoney(secondType);
+            secondMoney = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(secondType);
             if (firstMoney >= itemCostEntry.GetValue4() && secondMoney >= itemCostEntry.GetValue6())
             {
                 return true;
@@ -377,7 +381,7 @@ namespace ShopLimit
             SetValue(CanBuyNum, temStr + buyCount.ToString() + ColorPalette.DefaultColor + GameGlobals.GetInstance().GetCurrentUserData().Localize("shangdian-ci"));
 
 
-            refreshSeconds = GameGlobals.GetInstance().GetLocalLogic().GetRefreshSeconds(res.Data.GetFlags());
+            refreshSeconds = GameGlobals.GetInstance().GetLocalLogic().GetRelativeTime(res.Data.GetFlags());
 
             if (refreshSeconds > 0)
             {

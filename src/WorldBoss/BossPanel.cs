@@ -85,7 +85,7 @@ namespace WorldBoss {
 			this.RefreshInspire(null);
 			this.StartSlide(GameGlobals.GetInstance().WorldBoss.IsRankPanelLeft);
 			this.RebuildRankList(null);
-			if (GameGlobals.GetInstance().WorldBoss.IsAutoBattle && !GameGlobals.GetInstance().WorldBoss.IsBossDead())
+			if (GameGlobals.GetInstance().WorldBoss.IsAutoBattle && !GameGlobals.GetInstance().WorldBoss.GetIsDead())
 			{
 				this.SetValue(AutoBattle, (object)true);
 			}
@@ -95,7 +95,7 @@ namespace WorldBoss {
 			}
 			// The Count check also protects ShowLastHitRewards, whose trailing-space trim would
 			// fail on an empty string.
-			if ((object)GameGlobals.GetInstance().WorldBoss.GetLastHitRewards() != null && GameGlobals.GetInstance().WorldBoss.GetLastHitRewards().Count > 0)
+			if ((object)GameGlobals.GetInstance().WorldBoss.GetCards() != null && GameGlobals.GetInstance().WorldBoss.GetCards().Count > 0)
 			{
 				this.ShowLastHitRewards();
 			}
@@ -105,7 +105,7 @@ namespace WorldBoss {
 		/// stacks the result looks like "A X1 B X3".
 		/// </summary>
 		private void ShowLastHitRewards() {
-			List<ItemStack> list = GameGlobals.GetInstance().WorldBoss.GetLastHitRewards();
+			List<ItemStack> list = GameGlobals.GetInstance().WorldBoss.GetCards();
 			string str = "";
 			foreach (ItemStack stack in list)
 			{
@@ -121,11 +121,11 @@ namespace WorldBoss {
 		/// </summary>
 		public void RebuildRankList(ArmyEvent bu) {
 			this.RankList.Clear();
-			if ((object)GameGlobals.GetInstance().WorldBoss.Ranks == null)
+			if ((object)GameGlobals.GetInstance().WorldBoss.Effects == null)
 			{
 				return;
 			}
-			List<ProfileRecord> list = GameGlobals.GetInstance().WorldBoss.Ranks;
+			List<ProfileRecord> list = GameGlobals.GetInstance().WorldBoss.Effects;
 			for (int i = 0; i < list.Count; i++)
 			{
 				BossRankEntry entry = new BossRankEntry(list[i], i + 1);
@@ -201,7 +201,7 @@ namespace WorldBoss {
 			rankCanvasX = panel.RankCanvas.transform.localPosition.x;
 		}
 		public void RefreshBossInfo() {
-			SceneData scene = GameGlobals.GetInstance().GetDataManager().GetSceneTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record;
+			SceneData scene = GameGlobals.GetInstance().GetDataManager().GetWorldBossTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record;
 			this.CurrentBoss = scene;
 			// Maps the current scene to the activity id that holds its begin and end times. Any
 			// scene other than the two listed falls back to 3001.
@@ -221,13 +221,13 @@ namespace WorldBoss {
 					b = 3001;
 				}
 			}
-			GameGlobals.GetInstance().WorldBoss.BeginTime = GameGlobals.GetInstance().GetLocalPlayerState().ActivityData.GetActivity(b).GetBeginTime();
-			GameGlobals.GetInstance().WorldBoss.EndTime = GameGlobals.GetInstance().GetLocalPlayerState().ActivityData.GetActivity(b).GetEndTime();
+			GameGlobals.GetInstance().WorldBoss.BeginTime = GameGlobals.GetInstance().GetLocalPlayerState().Activities.GetActivity(b).GetBeginTime();
+			GameGlobals.GetInstance().WorldBoss.EndTime = GameGlobals.GetInstance().GetLocalPlayerState().Activities.GetActivity(b).GetEndTime();
 			int num = this.CurrentBoss.GetAttribute4();
 			GameGlobals.GetInstance().WorldBoss.BossId = num;
 			// The existing actor is reused if one is already registered under the boss id, so
 			// re-entering does not spawn a duplicate. In that case the spawn slot is not applied.
-			if (GameGlobals.GetInstance().GetActorManager().Actors.TryGetValue(num, out this.bossActor))
+			if (GameGlobals.GetInstance().GetActorManager()._Cache_Monster.TryGetValue(num, out this.bossActor))
 			{
 				return;
 			}
@@ -235,9 +235,9 @@ namespace WorldBoss {
 			float angDegY;
 			// Slot 0 of the scene layout supplies the spawn point. Its 2D (x, y) becomes world (x,
 			// 0, y), and the angle becomes a yaw around Y.
-			GameGlobals.GetInstance().GetGameFlow().GetSceneLayout().GetSlotTransform(0, out vec, out angDegY);
+			GameGlobals.GetInstance().GetGameFlow().GetMainSpawner().GetSlotTransform(0, out vec, out angDegY);
 			ActorController actor = GameGlobals.GetInstance().GetActorManager().CreateMonster(num, GameGlobals.GetInstance().GetDataManager().GetMonsterTable().GetItem(num).Record.GetModelId());
-			actor.GetActorInfo().Name = GameGlobals.GetInstance().GetDataManager().GetSceneTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record.GetAttribute5();
+			actor.GetActorInfo().Name = GameGlobals.GetInstance().GetDataManager().GetWorldBossTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record.GetAttribute5();
 			actor.GetActorInfo().ConfigId = num;
 			this.bossActor = actor;
 			Vector3 vector = new Vector3(vec.x, 0f, vec.y);
@@ -251,7 +251,7 @@ namespace WorldBoss {
 		/// runs.
 		/// </summary>
 		public void RefreshReviveState() {
-			if (GameGlobals.GetInstance().WorldBoss.IsBossDead())
+			if (GameGlobals.GetInstance().WorldBoss.GetIsDead())
 			{
 				this.SetValue(ReviveVisibility, (object)Visibility.Hidden);
 				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
@@ -263,10 +263,10 @@ namespace WorldBoss {
 				this.SetValue(BossNotDead, (object)Visibility.Hidden);
 				return;
 			}
-			if (GameGlobals.GetInstance().WorldBoss.HasStarted())
+			if (GameGlobals.GetInstance().WorldBoss.IsTimedOut())
 			{
 				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
-				SceneData sceneItem = GameGlobals.GetInstance().GetDataManager().GetSceneTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record;
+				SceneData sceneItem = GameGlobals.GetInstance().GetDataManager().GetWorldBossTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record;
 				// Seconds since the player died, in server time. Once this reaches the scene's
 				// revive delay (attribute 20), the player can act again.
 				int diffTimeFromDeath = GameGlobals.GetInstance().GetLocalLogic().GetServerTime() - GameGlobals.GetInstance().WorldBoss.PlayerDeathTime;
@@ -303,11 +303,11 @@ namespace WorldBoss {
 		private IEnumerator WaitForStart() {
 			GameGlobals.GetInstance().WorldBoss.ReviveMask.SetActive(true);
 			this.SetValue(ShowNotStart, (object)Visibility.Visible);
-			while (!GameGlobals.GetInstance().WorldBoss.HasStarted())
+			while (!GameGlobals.GetInstance().WorldBoss.IsTimedOut())
 			{
 				// The start is measured as 180 seconds after the open time. For example, 50
 				// seconds after opening this shows 130.
-				int remainingSeconds = 180 - (GameGlobals.GetInstance().GetLocalLogic().GetServerTime() - GameGlobals.GetInstance().WorldBoss.GetOpenTime());
+				int remainingSeconds = 180 - (GameGlobals.GetInstance().GetLocalLogic().GetServerTime() - GameGlobals.GetInstance().WorldBoss.GetStartTime());
 				this.SetValue(StartTime, ColorPalette.GreenColor + GameHelpers.FormatClock(remainingSeconds));
 				yield return null;
 			}

@@ -1340,7 +1340,7 @@ namespace App.Battle
             pveStartSubscription = EventBus.Subscribe(MessageKeys.BattlePveStart);
             pveStartSubscription.Handler = OnClientEventCallback;
 
-            Registry2.SetInstance(new ClientRegistry());
+            Registry2.SetInstance(new DataRegistry());
 
             BattleSimulator.OnCreated = OnSimulatorCreated;
             BattleSimulator.OnFinalized = OnSimulatorFinalized;
@@ -1498,7 +1498,7 @@ namespace App.Battle
                 actor.modelName = monsterCfg.Value.GetSummary();
                 if (player.GetExtra() != null)
                 {
-                    actor.name = player.GetExtra().name;
+                    actor.name = player.GetExtra().Name;
                 }
                 else
                 {
@@ -1865,7 +1865,7 @@ namespace App.Battle
             GameGlobals.Get().GetGuiManager().CloseBattlePanels();
             // The cutscene is looked up by the current scene and StageId. StageId must therefore
             // be set before a battle starts, or the wrong cutscene, or none, is picked.
-            Cutscene2 cutscene = GameGlobals.Get().GetCutsceneManager().FindCutscene(GameGlobals.Get().GetGameFlow().GetCurrentSceneId(), StageId);
+            Cutscene2 cutscene = GameGlobals.Get().GetCutsceneManager().PlayBattleCutscene(GameGlobals.Get().GetGameFlow().GetCurrentSceneId(), StageId);
             if (cutscene != null)
             {
                 // AI is stopped only in the cutscene path, before the sequencer takes over.
@@ -1889,15 +1889,14 @@ namespace App.Battle
             var battleRunner = new BattleSequencer(battleInfo);
             TaskManager.Instance().StartTask(battleRunner, 0u);
 
-            while (!battleRunner.IsBattleUnloaded())
+            while (!battleRunner.IsBattleUnloaded)
             {
                 yield return null;
             }
         }
 
-        public TaskHandle CurrentBattle
+        public TaskHandle CurrentBattle()
         {
-            get
             {
                 return currentBattle;
             }
@@ -1916,7 +1915,7 @@ namespace App.Battle
                     return false;
                 }
                 var sequencer = currentBattle as BattleSequencer;
-                return sequencer == null || sequencer.IsRunning();
+                return sequencer == null || sequencer.IsRunning;
             }
         }
 
@@ -1963,9 +1962,14 @@ namespace App.Battle
             }
         }
 
-        public static BattleManager Instance
+        // SetPaused under the name other files call it by.
+        public void vuv(bool paused)
         {
-            get
+            SetPaused(paused);
+        }
+
+        public static BattleManager Instance()
+        {
             {
                 return GameGlobals.Get().GetBattleManager();
             }
@@ -1986,7 +1990,7 @@ namespace App.Battle
             var runner = new PreBattleSequence(info);
             currentBattle = runner;
             TaskManager.Instance().StartTask(runner, 0u);
-            while (!runner.IsFinished())
+            while (!runner.IsFinished)
             {
                 yield return null;
             }

@@ -206,7 +206,7 @@ namespace App.Dungeon
                     {
                         foreach (ActorController current3 in this.monstersByBattle[current2.battleId])
                         {
-                            GameGlobals.abht().GetActorManager().abry(current3);
+                            GameGlobals.abht().GetActorManager().DeleteActor(current3);
                         }
                         this.monstersByBattle.Remove(current2.battleId);
                     }
@@ -674,13 +674,13 @@ namespace App.Dungeon
             Spawner spawner = sceneManager.GetMainSpawner();
             Vector2 slotPosition = Vector2.zero;
             spawner.GetSlotTransform(slot, out slotPosition, out float angle);
-            ActorController actor = GameGlobals.abht().GetActorManager().abrr(actorId, model);
+            ActorController actor = GameGlobals.abht().GetActorManager().CreateMonster(actorId, model);
             actor.GetActorInfo().Name = displayName;
             actor.GetActorInfo().zxm = battleId;
             Vector3 position = new Vector3(slotPosition.x, 0f, slotPosition.y);
             actor.SetPosition(position);
             actor.SetRotation(Quaternion.Euler(0f, angle, 0f));
-            ActorAiBehaviour actorAi = GameGlobals.abht().GetAiManager().zyt<ActorAiBehaviour>(actor) as ActorAiBehaviour;
+            ActorAiBehaviour actorAi = GameGlobals.abht().GetAiManager().Create<ActorAiBehaviour>(actor) as ActorAiBehaviour;
             if (actorAi != null)
             {
                 actorAi.Controller().upb = endTime;
@@ -1043,6 +1043,12 @@ namespace App.Dungeon
         public bool GetAutoMode()
         {
             return this.autoMode;
+        }
+
+        // GetAutoMode under the name other files call it by.
+        public bool rxg()
+        {
+            return GetAutoMode();
         }
         [SpecialName]
         public void SetAutoMode(bool enabled)

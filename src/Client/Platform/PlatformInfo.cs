@@ -1,3 +1,6 @@
+using alt;
+using amf;
+using x.Platform;
 using UnityEngine;
 using System;
 using System.Collections;
@@ -13,11 +16,9 @@ using api;
 using apj;
 
 using App;
-using App.Animation.Core;
 using App.Assets;
 using App.Endpoints;
 using App.Events;
-using App.Input.Binding2;
 using App.Native;
 using App.Notices;
 using App.Session;
@@ -29,7 +30,7 @@ using App.Yaml.Scalars;
 
 using global::x.Game;
 using global::x.Game.GUI;
-using App2.Platform;
+using global::x.Platform;
 
 using ArmyEvents;
 using Game.Client;
@@ -38,6 +39,8 @@ using Localization;
 using Logging;
 using Messages;
 using Phases.Waits;
+using amf;
+using alt;
 
 namespace Client.Platform {
 
@@ -50,7 +53,7 @@ namespace Client.Platform {
     {
         private const int SdkStateInitOk = 3;
 
-        PlatformSdk mPlatform;
+        agf.PlatformBase mPlatform;
         static DeviceSpec mDeviceSpec;
         UserSession mLoginData;
         List<System.Action<EndpointSet>> socialInfoCallbacks = new List<System.Action<EndpointSet>>();
@@ -83,7 +86,7 @@ namespace Client.Platform {
 
             if(Application.isEditor == false)
             {
-                mPlatform = new AndroidPlatformSdk();
+                mPlatform = new App.Android.AndroidPlatform();
 
                 // The decrypt handler is installed only when the SDK state differs from
                 // SdkStateInitOk right after the SDK is created.
@@ -197,6 +200,16 @@ namespace Client.Platform {
             if(mPlatform != null) return mPlatform.GetAppSetting(name);
             return "";
         }
+
+        // Members of this class under the names other files call them by (the short names follow
+        // the declaration order).
+        public int xut() { return SdkVersion; }
+
+        public string xux(string name) { return GetAppSetting(name); }
+
+        // Called by GameGlobals every frame; nothing here polls per frame (SDK messages come in
+        // through HandleSdkMessage), so it does nothing.
+        public void Tick() { }
 
         public static string GetTelecomOperator()
         {
@@ -393,7 +406,7 @@ namespace Client.Platform {
                 {
                     if (msgType == "account_changed")
                     {
-                        GameGlobals.Instance().GetLocalLogic().HandleAccountChanged();
+                        GameGlobals.Instance().GetLocalLogic().LeaveBattle();
                         return;
                     }
                     if (msgType == "social_info")

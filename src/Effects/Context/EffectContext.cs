@@ -1,6 +1,8 @@
+using bc;
 using App.Ui.Base;
 using App.Ui.Models;
 using UnityEngine;
+using bc;
 
 namespace Effects.Context
 {

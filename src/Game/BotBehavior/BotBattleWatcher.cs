@@ -36,7 +36,7 @@ namespace Game.BotBehavior
         {
             // When its actor is destroyed, the watcher takes itself out of the AI manager and
             // frees the controller's state.
-            GameGlobals.Instance().GetAiManager().RemoveAi(this);
+            GameGlobals.Instance().GetAiManager().Remove(this);
             this.controller.ForceFreeState();
         }
 
@@ -53,7 +53,7 @@ namespace Game.BotBehavior
             {
                 return;
             }
-            if (GameGlobals.Instance().GetCutsceneManager().GetCurrent() != null)
+            if (GameGlobals.Instance().GetCutsceneManager().CurrentCutscene() != null)
             {
                 return;
             }
@@ -80,6 +80,12 @@ namespace Game.BotBehavior
         }
 
         protected virtual void OnEnterRange()
+        {
+        }
+
+        // Called when the watched actor is touched; the plain watcher does nothing then, and
+        // subclasses override it (ActorAiBehaviour starts its battle).
+        protected virtual void OnTouch()
         {
         }
 

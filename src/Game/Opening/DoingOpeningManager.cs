@@ -48,7 +48,7 @@ namespace Game.Opening
 
         private IEnumerator PrecacheRoutine()
         {
-            TaskHandle resourcesStreamLoader = GameGlobals.Instance().GetGameFlow().LoadMap("CrystalHeart");
+            TaskHandle resourcesStreamLoader = GameGlobals.Instance().GetGameFlow().LoadScene("CrystalHeart");
             while (!resourcesStreamLoader.IsDone())
             {
                 yield return null;
@@ -70,7 +70,7 @@ namespace Game.Opening
             mainPlayer.GetAnimation().SetEnabled(true);
             mainPlayer.GetActorInfo().Name = GameGlobals.Instance().GetDataManager().GetLanguage().GetText("Opening-Mainplayer");
             GameGlobals.Instance().GetGuiManager().CloseAll();
-            GameGlobals.Instance().GetLocalLogic().SetStage(1);
+            GameGlobals.Instance().GetLocalLogic().OpeningViewed = 1;
             yield break;
         }
 
@@ -92,22 +92,22 @@ namespace Game.Opening
         {
             // The cutscenes are preloaded one after another, each waiting for the previous one to
             // finish, in the order they are later played.
-            TaskHandle flow = GameGlobals.Instance().GetCutsceneManager().Preload("Opening01");
+            TaskHandle flow = GameGlobals.Instance().GetCutsceneManager().PlayAsync("Opening01");
             while (!flow.IsDone())
             {
                 yield return null;
             }
-            flow = GameGlobals.Instance().GetCutsceneManager().Preload("Opening02");
+            flow = GameGlobals.Instance().GetCutsceneManager().PlayAsync("Opening02");
             while (!flow.IsDone())
             {
                 yield return null;
             }
-            flow = GameGlobals.Instance().GetCutsceneManager().Preload("Opening03");
+            flow = GameGlobals.Instance().GetCutsceneManager().PlayAsync("Opening03");
             while (!flow.IsDone())
             {
                 yield return null;
             }
-            flow = GameGlobals.Instance().GetCutsceneManager().Preload("Opening04");
+            flow = GameGlobals.Instance().GetCutsceneManager().PlayAsync("Opening04");
             while (!flow.IsDone())
             {
                 yield return null;
@@ -127,7 +127,7 @@ namespace Game.Opening
                 yield return null;
             }
             this.SpawnOpeningEnemy();
-            Cutscene2 openingTask = GameGlobals.Instance().GetCutsceneManager().Play("Opening01");
+            Cutscene2 openingTask = GameGlobals.Instance().GetCutsceneManager().PlayCutscene("Opening01");
             while (!openingTask.IsFinished)
             {
                 yield return null;
@@ -151,7 +151,7 @@ namespace Game.Opening
             enemy.SetRotation(rotation);
             // The as cast yields null if the AI added is not an OpeningBattleScene, and the tuning
             // below is then skipped.
-            OpeningBattleScene battleScene = GameGlobals.Instance().GetAiManager().AddAi<OpeningBattleScene>(enemy) as OpeningBattleScene;
+            OpeningBattleScene battleScene = GameGlobals.Instance().GetAiManager().Create<OpeningBattleScene>(enemy) as OpeningBattleScene;
             if (battleScene != null)
             {
                 // Engage from 25 units away, never patrol away from the spawn point, and give up
@@ -176,7 +176,7 @@ namespace Game.Opening
 
         private IEnumerator SpawnSceneActorsRoutine()
         {
-            Cutscene2 openingTask = GameGlobals.Instance().GetCutsceneManager().Play("Opening03");
+            Cutscene2 openingTask = GameGlobals.Instance().GetCutsceneManager().PlayCutscene("Opening03");
             while (!openingTask.IsFinished)
             {
                 yield return null;
@@ -187,7 +187,7 @@ namespace Game.Opening
             GameGlobals.Instance().GetGameFlow().GetSlotConfig().GetSlotTransform3D(kAssistantSlotFunc.Opening_CutsceneClick, out Vector3 vector, out Quaternion quaternion);
             this.clickEffect = UnityEngine.Object.Instantiate(item, vector, quaternion) as GameObject;
             GameGlobals.Instance().GetGameFlow().GetSlotConfig().GetSlotTransform(kAssistantSlotFunc.Opening_Assistant1, out Vector2 vector2, out float origin_y);
-            ActorController entity = GameGlobals.Instance().GetActorManager().CreateNpc(5997, "rx2_cb_heshang");
+            ActorController entity = GameGlobals.Instance().GetActorManager().CreateCutsceneNpc(5997, "rx2_cb_heshang");
             entity.GetActorInfo().Name = GameGlobals.Instance().GetDataManager().GetNpcTable().GetItem(5997).Info.name;
             Vector3 position = new Vector3(vector2.x, 0f, vector2.y);
             Quaternion localRotation = Quaternion.Euler(new Vector3(0f, origin_y, 0f));
@@ -195,7 +195,7 @@ namespace Game.Opening
             entity.SetRotation(localRotation);
             entity.GetAnimation().SetEnabled(true);
             GameGlobals.Instance().GetGameFlow().GetSlotConfig().GetSlotTransform(kAssistantSlotFunc.Opening_Assistant2, out Vector2 vector3, out float origin_x);
-            ActorController item2 = GameGlobals.Instance().GetActorManager().CreateNpc(5996, "rx3_sc_yaohou");
+            ActorController item2 = GameGlobals.Instance().GetActorManager().CreateCutsceneNpc(5996, "rx3_sc_yaohou");
             item2.GetActorInfo().Name = GameGlobals.Instance().GetDataManager().GetNpcTable().GetItem(5996).Info.name;
             position = new Vector3(vector3.x, 0f, vector3.y);
             localRotation = Quaternion.Euler(new Vector3(0f, origin_y, 0f));
@@ -209,7 +209,7 @@ namespace Game.Opening
 
         private IEnumerator FinishOpeningRoutine()
         {
-            Cutscene2 openingTask = GameGlobals.Instance().GetCutsceneManager().Play("Opening04");
+            Cutscene2 openingTask = GameGlobals.Instance().GetCutsceneManager().PlayCutscene("Opening04");
             while (!openingTask.IsFinished)
             {
                 // Actor names are refreshed every frame while this cutscene plays.
@@ -244,7 +244,7 @@ namespace Game.Opening
             {
                 _opening.Release();
             }
-            GameGlobals.Instance().GetActorManager().DestroyAll();
+            GameGlobals.Instance().GetActorManager().DestroyAllActors();
             // The empty map bundle is preloaded before the level that uses it is loaded.
             ResourceManager.GetInstance().PreloadMapBundle("empty");
             Application.LoadLevel("empty");
@@ -265,7 +265,7 @@ namespace Game.Opening
 
         public void SkipToFade()
         {
-            Cutscene2 cutscene = GameGlobals.Instance().GetCutsceneManager().GetCurrent();
+            Cutscene2 cutscene = GameGlobals.Instance().GetCutsceneManager().CurrentCutscene();
             if (cutscene != null)
             {
                 cutscene.Skip();

@@ -154,7 +154,7 @@ namespace Gameplay.LocalPlayer
                 }
                 else if (area.m_areaType == x.Game.MonoBehavior.AreaType.WorldBoss)
                 {
-                    if (!App.GameGlobals.abht().WorldBoss.wuh())
+                    if (!App.GameGlobals.abht().WorldBoss.GetIsDead())
                     {
                         Game.Client.RequestSender.GetInstance().SendNoArgRequestM();
                     }
@@ -162,7 +162,7 @@ namespace Gameplay.LocalPlayer
                 else
                 {
                     var sceneManager = App.GameGlobals.abht().GetGameFlow();
-                    App.GameGlobals.abht().GetCutsceneManager().fsc(sceneManager.GetCurrentSceneId(), sceneManager.GetSceneStage(), area.name);
+                    App.GameGlobals.abht().GetCutsceneManager().PlayAreaCutscene(sceneManager.GetCurrentSceneId(), sceneManager.GetSceneStage(), area.name);
                 }
             }
         }
@@ -211,7 +211,7 @@ namespace Gameplay.LocalPlayer
             if (UnityEngine.Physics.Raycast(camera.transform.position, ray.direction, out hit, float.PositiveInfinity, x.Game.Layers.NPCMask))
             {
                 collider = hit.collider;
-                var npc = App.GameGlobals.abht().GetActorManager().absj(collider.gameObject);
+                var npc = App.GameGlobals.abht().GetActorManager().GetActorByObject(collider.gameObject);
                 if (npc != null && npc.IsVisible())
                 {
                     App.GameGlobals.abht().GetLocalPlayerController().MoveToNpc(npc);
@@ -302,7 +302,7 @@ namespace Gameplay.LocalPlayer
             // The player is idle only when input is ready, no battle or cutscene object is active,
             // the scene-change flag is off, no fighting effect is showing and the dungeon check
             // returns false.
-            return inputReady && App.GameGlobals.abht().GetBattleManager().vus() == null && App.GameGlobals.abht().GetCutsceneManager().fsk() == null && App.GameGlobals.abht().GetGameFlow().acaa == false && fightingEffect == null && !App.GameGlobals.abht().Dungeon.rxg();
+            return inputReady && App.GameGlobals.abht().GetBattleManager().CurrentBattle() == null && App.GameGlobals.abht().GetCutsceneManager().fsk() == null && App.GameGlobals.abht().GetGameFlow().acaa == false && fightingEffect == null && !App.GameGlobals.abht().Dungeon.rxg();
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -448,7 +448,7 @@ namespace Gameplay.LocalPlayer
             Actor.ActorController npc = null;
             SceneManagement.SceneManager sceneManager = App.GameGlobals.abht().GetGameFlow();
             App.Localization.TextLocalizer localizer = App.GameGlobals.abht().GetDataManager().vje();
-            int targetSceneId = App.GameGlobals.abht().GetDataManager().vih().GetItem(npcId).Value.ahdz();
+            int targetSceneId = App.GameGlobals.abht().GetDataManager().vih().GetItem(npcId).Value.GetRank();
             // In the world scene the player must confirm leaving first. If the player cancels,
             // confirmed stays false and this routine waits forever.
             if (sceneManager.IsWorldScene())
@@ -744,7 +744,7 @@ namespace Gameplay.LocalPlayer
         {
             // Assets load one at a time: each character prefab, then its skill prefab when the
             // skill id is not 0. Each waits for its request to finish.
-            System.Collections.Generic.List<int> unitIds = App.GameGlobals.abht().Dungeon.rwu(sceneId, battleStatus);
+            System.Collections.Generic.List<int> unitIds = App.GameGlobals.abht().Dungeon.CollectMonsterIds(sceneId, battleStatus);
             foreach (int unitId in unitIds)
             {
                 ItemWrappers.ItemRef<App.Characters3.Character> characterInfo = App.GameGlobals.abht().GetDataManager().viu().GetItem(unitId);

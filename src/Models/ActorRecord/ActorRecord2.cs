@@ -1,5 +1,7 @@
+using bc;
 using System.Collections.Generic;
 using Actor;
+using bc;
 
 namespace Models.ActorRecord
 {

@@ -1,4 +1,6 @@
+using bc;
 using Models.ResultBundle;
+using bc;
 
 namespace Models.ResultSet
 {

@@ -1,3 +1,4 @@
+using amf;
 using System;
 using System.Collections;
 using System.IO;
@@ -15,6 +16,7 @@ using ArmyEvents;
 using Logging;
 using Messages;
 using Client.Platform;
+using amf;
 
 namespace x.Game
 {

@@ -139,10 +139,10 @@ namespace App.Battle.Totems {
             }
             // The intro coroutine may still be moving the camera, so it is stopped before the
             // rotation saved in SetupScene is written back.
-            GameGlobals.abht().GetCameraController().aatd(0f);
+            GameGlobals.abht().GetCameraController().SetDistance(0f);
             GameGlobals.abht().GetCameraController().MainCamera.transform.rotation = this.savedCameraRotation;
-            GameGlobals.abht().GetCameraController().aati(GameGlobals.abht().GetActorManager().MainPlayer.GetTransform());
-            GameGlobals.abht().GetCameraController().aatv(true);
+            GameGlobals.abht().GetCameraController().SetIdleTarget(GameGlobals.abht().GetActorManager().MainPlayer.GetTransform());
+            GameGlobals.abht().GetCameraController().SetCullingEnabled(true);
         }
 
         public bool IsFinished {
@@ -218,7 +218,7 @@ namespace App.Battle.Totems {
                 m_useCurrentColor = true, m_targetColor = new Color(0f, 0f, 0f, 0f), m_easingType = EasingType.Default
             };
             MaskTransition fadeHandle = GameGlobals.abht().SceneMask.abuu(fadeEffect, 0.5f);
-            while (!fadeHandle.IsDone) {
+            while (!fadeHandle.IsDone()) {
                 yield return null;
             }
             // The mask fade and FinishBattle run side by side. This routine ends only after both
@@ -269,7 +269,7 @@ namespace App.Battle.Totems {
         private IEnumerator SetupScene() {
             SceneMaskEffectData_BattleFadeOut fadeOutEffect = new SceneMaskEffectData_BattleFadeOut();
             MaskTransition maskHandle = GameGlobals.abht().ScreenMask.abuu(fadeOutEffect, 0.8f);
-            while (!maskHandle.IsDone) {
+            while (!maskHandle.IsDone()) {
                 yield return null;
             }
             TaskHandle loadTask = TaskManager.Instance().StartCoroutine(this.controller.CreateSkipWaitRoutine(), 0u);
@@ -295,12 +295,12 @@ namespace App.Battle.Totems {
                 Controller = this.controller
             };
             EventBus.Broadcast(MessageKeys.BattleBlackInit, startMessage);
-            GameGlobals.abht().GetCameraController().aatv(false);
+            GameGlobals.abht().GetCameraController().SetCullingEnabled(false);
             // The rotation is saved before the camera intro starts, so RestoreBattleCamera can put
             // the pre-battle rotation back.
             this.savedCameraRotation = GameGlobals.abht().GetCameraController().MainCamera.transform.rotation;
             this.CreateTotems();
-            GameGlobals.abht().GetAiManager().zyw();
+            GameGlobals.abht().GetAiManager().ResetAll();
             // The controller is started while stopped, so it gets ready behind the fade. It is
             // released only after the fade-in has finished.
             this.controller.isStopRequested = true;
@@ -311,7 +311,7 @@ namespace App.Battle.Totems {
             this.cameraIntroTask = GameGlobals.abht().TaskManager.StartCoroutine(BattleController.RunCameraIntro(this.controller.BattleContext.aadk), 0u);
             SceneMaskEffectData_BattleFadeIn fadeInEffect = new SceneMaskEffectData_BattleFadeIn();
             maskHandle = GameGlobals.abht().ScreenMask.abuu(fadeInEffect, 0.5f);
-            while (!maskHandle.IsDone) {
+            while (!maskHandle.IsDone()) {
                 yield return null;
             }
             this.controller.isStopRequested = false;
@@ -335,14 +335,14 @@ namespace App.Battle.Totems {
             }
             SceneMaskEffectData_BattleFinishFadeIn fadeInEffect = new SceneMaskEffectData_BattleFinishFadeIn();
             MaskTransition fadeInHandle = GameGlobals.abht().ScreenMask.abuu(fadeInEffect, 0.3f);
-            while (!fadeInHandle.IsDone) {
+            while (!fadeInHandle.IsDone()) {
                 yield return null;
             }
             SceneMaskEffectDat_FadeToColor fadeToBlackEffect = new SceneMaskEffectDat_FadeToColor {
                 m_initColor = new Color(0f, 0f, 0f, 0f), m_targetColor = new Color(0f, 0f, 0f, 1f), m_easingType = EasingType.Default
             };
             MaskTransition fadeToBlackHandle = GameGlobals.abht().ScreenMask.abuu(fadeToBlackEffect, 0.5f);
-            while (!fadeToBlackHandle.IsDone) {
+            while (!fadeToBlackHandle.IsDone()) {
                 yield return null;
             }
             // Resources are freed only while the screen is fully black, so unloading is never seen
@@ -379,15 +379,15 @@ namespace App.Battle.Totems {
             fadeToBlackEffect.m_initColor = new Color(0f, 0f, 0f, 1f);
             fadeToBlackEffect.m_targetColor = new Color(0f, 0f, 0f, 0f);
             fadeToBlackHandle = GameGlobals.abht().ScreenMask.abuu(fadeToBlackEffect, 0.5f);
-            while (!fadeToBlackHandle.IsDone) {
+            while (!fadeToBlackHandle.IsDone()) {
                 yield return null;
             }
             SceneMaskEffectData_BattleFinishFadeOut fadeOutEffect = new SceneMaskEffectData_BattleFinishFadeOut();
             MaskTransition fadeOutHandle = GameGlobals.abht().ScreenMask.abuu(fadeOutEffect, 0.3f);
-            while (!fadeOutHandle.IsDone) {
+            while (!fadeOutHandle.IsDone()) {
                 yield return null;
             }
-            GameGlobals.abht().GetBattleManager().StageId(0);
+            GameGlobals.abht().GetBattleManager().StageId = 0;
             // finished is set only after every fade is done. IsFinished and the event guard depend
             // on this order.
             this.finished = true;

@@ -1,3 +1,4 @@
+using alt;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,6 +21,7 @@ using HeroDungeons;
 using ItemWrappers;
 using Ui;
 using UnityEngine;
+using alt;
 using Visibility = App2.GuiCore.Visibility;
 
 namespace App.WorldMap.Views
@@ -480,7 +482,7 @@ namespace App.WorldMap.ViewModels
                 if (tempMainQuest.GetPriority() == chapterID)
                 {
                     // 任务为空或者已交任务
-                    if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.wgt(tempMainQuest.GetTier()))
+                    if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.IsQuestLocked(tempMainQuest.GetTier()))
                     {
                         geb(kvp.Value, Visibility.Visible);
                         geb(IsMains[kvp.Key], Visibility.Hidden);
@@ -518,7 +520,7 @@ namespace App.WorldMap.ViewModels
                     if (tempMainQuest.GetPriority() == chapterID)
                     {
                         // 任务为空或者已交任务
-                        if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.wgt(tempMainQuest.GetTier()))
+                        if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.IsQuestLocked(tempMainQuest.GetTier()))
                         {
                             geb(kvp.Value, true);
                             continue;
