@@ -87,7 +87,7 @@ namespace EquipCompare
             // side is filled from the second entry and the single layout shows.
             if (items.GetItem(OldId).data.GetItemType() != GameConstants2.ItemType.IT_Equipment)
             {
-                var OldEquip = equipTable.GetItem(items.GetItem(NewId).data.GetObjectId()).data; //旧的装备库存
+                var OldEquip = equipTable.GetItem(items.GetItem(NewId).data.GetStat13()).data; //旧的装备库存
                 string ItemOldName = ColorPalette.GetLevelColor(items.GetItem(NewId).data.GetQuality()) +
                                      items.GetItem(NewId).data.name;
                 SetValue(NewEquipIcon, items.GetItem(NewId).data.icon);
@@ -113,16 +113,16 @@ namespace EquipCompare
             }
             else
             {
-                var ManEquip = equipTable.GetItem(items.GetItem(OldId).data.GetObjectId()).data; //人物的装备
-                var OldEquip = equipTable.GetItem(items.GetItem(NewId).data.GetObjectId()).data; //旧的装备库存
+                var ManEquip = equipTable.GetItem(items.GetItem(OldId).data.GetStat13()).data; //人物的装备
+                var OldEquip = equipTable.GetItem(items.GetItem(NewId).data.GetStat13()).data; //旧的装备库存
                 string oldname = ColorPalette.GetLevelColor(items.GetItem(OldId).data.GetQuality()) +
                                  items.GetItem(OldId).data.name;
                 string itemOldName = ColorPalette.GetLevelColor(items.GetItem(NewId).data.GetQuality()) +
                                      items.GetItem(NewId).data.name;
                 // Combat gain is new GetStat2 minus old; a drop shows as "+-" followed by the
                 // number, e.g. 120 against 150 gives "+-30".
-                int num = equipTable.GetItem(items.GetItem(NewId).data.GetObjectId()).data.GetStat2() -
-                          equipTable.GetItem(items.GetItem(OldId).data.GetObjectId()).data.GetStat2();
+                int num = equipTable.GetItem(items.GetItem(NewId).data.GetStat13()).data.GetStat2() -
+                          equipTable.GetItem(items.GetItem(OldId).data.GetStat13()).data.GetStat2();
                 SetValue(CombatUp, ColorPalette.GreenColor + "+" + num);
                 SetValue(LeftName, oldname);
                 SetValue(RightName, itemOldName);

@@ -81,9 +81,9 @@ namespace IslandBattle {
             StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Skins;
             string tip = "";
             if (stats.Stat4 != record.X) {
-                tip = string.Format("{0}   +{1}%", ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29800).Value.Name, stats.Stat4 - record.X);
+                tip = string.Format("{0}   +{1}%", ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29800).Value.name, stats.Stat4 - record.X);
             } else if (stats.Stat5 != record.Y) {
-                tip = string.Format("{0}   +{1}%", ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29801).Value.Name, stats.Stat5 - record.Y);
+                tip = string.Format("{0}   +{1}%", ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29801).Value.name, stats.Stat5 - record.Y);
             }
             // With neither stat changed the tip text stays empty, but the effect coroutine still
             // runs.
@@ -144,7 +144,7 @@ namespace IslandBattle {
             // to int drops the fraction rather than rounding.
             string firstBonus = string.Concat((int)(GameHelpers.ComputeScaledValue(GameConstants2.TuningTable22[0], GameConstants2.TuningTable22[1], item.GetLogs().GetAmount(), 1) * stats.Stat6 * 100f), "%");
             string secondBonus = string.Concat((int)(GameHelpers.ComputeScaledValue(GameConstants2.TuningTable02[0], GameConstants2.TuningTable02[1], item.GetTrades().GetAmount(), 1) * stats.Stat6 * 100f), "%");
-            string attrDes = ColorPalette.DefaultColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29800).Value.Name + "\n" + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29801).Value.Name;
+            string attrDes = ColorPalette.DefaultColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29800).Value.name + "\n" + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29801).Value.name;
             string attrValue = string.Concat(new object[] { ColorPalette.YellowColor, stats.Stat4, "% + ", firstBonus, "\n", stats.Stat5, "% + ", secondBonus });
             SetValue(AttrDes, attrDes);
             SetValue(AttrValue, attrValue);

@@ -270,8 +270,8 @@ namespace MainUi
             {
                 for (int i = h + 1; i < dc.EquippedItems.Count; i++)
                 {
-                    int statLater = itemTypeMgr.GetItem(itemMgr.GetItem(dc.EquippedItems[i].itemId).Value.GetEquipId()).Value.GetStat2();
-                    int statEarlier = itemTypeMgr.GetItem(itemMgr.GetItem(dc.EquippedItems[h].itemId).Value.GetEquipId()).Value.GetStat2();
+                    int statLater = itemTypeMgr.GetItem(itemMgr.GetItem(dc.EquippedItems[i].itemId).Value.GetStat13()).Value.GetStat2();
+                    int statEarlier = itemTypeMgr.GetItem(itemMgr.GetItem(dc.EquippedItems[h].itemId).Value.GetStat13()).Value.GetStat2();
                     if (statEarlier > statLater)
                     {
                         EquipSlot2 temp = dc.EquippedItems[h];
@@ -282,7 +282,7 @@ namespace MainUi
             }
             for (int i = 0; i < dc.EquippedItems.Count; i++)
             {
-                var tmpEquipInfo = itemTypeMgr.GetItem(itemMgr.GetItem(dc.EquippedItems[i].itemId).Value.GetEquipId()).Value;
+                var tmpEquipInfo = itemTypeMgr.GetItem(itemMgr.GetItem(dc.EquippedItems[i].itemId).Value.GetStat13()).Value;
                 if (tmpEquipInfo.Job == GameGlobals.GetMainPlayer().GetActorInfo().Job || tmpEquipInfo.Job == anyJob)
                 {
                     //装备此位置有装备

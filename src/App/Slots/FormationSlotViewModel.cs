@@ -220,7 +220,7 @@ namespace App.Slots {
         {
             global::Models.Slot.SlotRecord b = (object)a as global::Models.Slot.SlotRecord;
             // Empty slots are never highlighted, even when the broadcast id is -2.
-            if (this.PartnerId != -2 && b != null && b.abeq == this.PartnerId) {
+            if (this.PartnerId != -2 && b != null && b.Slot == this.PartnerId) {
                 this.geb (FormationSlotViewModel.HighLight, App2.GuiCore.Visibility.Visible);
                 return;
             }

@@ -27,7 +27,7 @@ namespace App.Views3 {
                 // Choice is raised before the highlight broadcast, so handlers see the pick first.
                 this.RaiseChoice(a.PartnerId, a.SlotNumber, a.PositionType);
                 global::Models.Slot.SlotRecord b = new global::Models.Slot.SlotRecord();
-                b.abeq = a.PartnerId;
+                b.Slot = a.PartnerId;
                 App.Events.EventBus.Broadcast(global::Messages.MessageKeys.FormationSelect, b);
             }
         }
