@@ -34,13 +34,13 @@ namespace RefiningSoulTab
 			int num = GameGlobals.abht().GetLocalPlayerState().Reservation.GetCurrentCount() + 1;
 			// Fewer owned cards than 3 plus the extra entries means the player would lose draws,
 			// so the shortfall is shown and confirmed first.
-			if (this.viewModel.GetOwnedCount() < 3 + GameGlobals.abht().GetLocalPlayerState().Reservation.GetSlotState().amgu().Count)
+			if (this.viewModel.GetOwnedCount() < 3 + GameGlobals.abht().GetLocalPlayerState().Reservation.GetSlotState().Items.Count)
 			{
 				GuiManager guiManager = GameGlobals.abht().GetGuiManager();
 				string message = GameGlobals.abht().GetCurrentUserData().LocalizeFormat("lianhun-xipaitishi", new object[]
 				{
 					"Num",
-					3 + GameGlobals.abht().GetLocalPlayerState().Reservation.GetSlotState().amgu().Count - this.viewModel.GetOwnedCount()
+					3 + GameGlobals.abht().GetLocalPlayerState().Reservation.GetSlotState().Items.Count - this.viewModel.GetOwnedCount()
 				});
 				guiManager.OpenMessageBox(message, MessageBox2.ButtonType.OkCancel, () => this.TryRefine(num), null, null);
 			}
