@@ -28,7 +28,7 @@ public class BattleActorData : BattleAction
     
     // The fields above under the names their callers use.
     // The results of the skill use (callers fill it from the action's result list).
-    public ActionResult[] skillUsed
+    public alh.ActionResult[] skillUsed
     {
         get { return results; }
         set { results = value; }
