@@ -67,10 +67,10 @@ namespace BattleUi2
 			switch (pos)
 			{
 			case 1:
-				jumpPage = App.GameGlobals.abht().GetDataManager().vjf().GetItem(App.GameGlobals.abht().GetGameFlow().acao()).Value.agad();
+				jumpPage = App.GameGlobals.abht().GetDataManager().vjf().GetItem(App.GameGlobals.abht().GetGameFlow().acao()).Value.GetFlavorText();
 				break;
 			case 2:
-				jumpPage = App.GameGlobals.abht().GetDataManager().vjf().GetItem(App.GameGlobals.abht().GetGameFlow().acao()).Value.agaf();
+				jumpPage = App.GameGlobals.abht().GetDataManager().vjf().GetItem(App.GameGlobals.abht().GetGameFlow().acao()).Value.GetExtraText();
 				break;
 			// Any position other than 1 or 2 throws InvalidOperationException, so a caller must
 			// not reach here with an unset position.

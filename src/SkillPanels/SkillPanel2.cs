@@ -87,8 +87,8 @@ namespace SkillPanels
 				this.PreviewCallback = null;
 			}
 			SkillPanelController controller = base.DataContext as SkillPanelController;
-			GameGlobals.abht().GetUiManager().vok("PvE:skillPreview", controller.SelectedSkill.tpp.uso + ":" + controller.SelectedCharacter.characterData.itemId);
-			GameGlobals.abht().GetBattleManager().PreviewSkill(controller.SelectedSkill.tpp.uso, controller.SelectedCharacter.characterData.itemId);
+			GameGlobals.abht().GetUiManager().vok("PvE:skillPreview", controller.SelectedSkill.tpp.dropId + ":" + controller.SelectedCharacter.characterData.itemId);
+			GameGlobals.abht().GetBattleManager().PreviewSkill(controller.SelectedSkill.tpp.dropId, controller.SelectedCharacter.characterData.itemId);
 			this.Release();
 		}
 		

@@ -167,7 +167,7 @@ namespace Client.Utilities
         {
             int needSlot = (int)equipSlot;
             bool result = false;
-            foreach (var item in GameGlobals.abht().GetLocalPlayerState().vyw[0].apwp())
+            foreach (var item in GameGlobals.abht().GetLocalPlayerState().vyw[0].GetEntries())
             {
                 if (needSlot == item.slot)
                 {

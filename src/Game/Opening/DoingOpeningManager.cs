@@ -188,7 +188,7 @@ namespace Game.Opening
             this.clickEffect = UnityEngine.Object.Instantiate(item, vector, quaternion) as GameObject;
             GameGlobals.Instance().GetGameFlow().GetSlotConfig().GetSlotTransform(kAssistantSlotFunc.Opening_Assistant1, out Vector2 vector2, out float origin_y);
             ActorController entity = GameGlobals.Instance().GetActorManager().CreateCutsceneNpc(5997, "rx2_cb_heshang");
-            entity.GetActorInfo().Name = GameGlobals.Instance().GetDataManager().GetNpcTable().GetItem(5997).Info.name;
+            entity.GetActorInfo().Name = GameGlobals.Instance().GetDataManager().GetNpcTable().GetItem(5997).Value.Name;
             Vector3 position = new Vector3(vector2.x, 0f, vector2.y);
             Quaternion localRotation = Quaternion.Euler(new Vector3(0f, origin_y, 0f));
             entity.SetPosition(position);
@@ -196,7 +196,7 @@ namespace Game.Opening
             entity.GetAnimation().SetEnabled(true);
             GameGlobals.Instance().GetGameFlow().GetSlotConfig().GetSlotTransform(kAssistantSlotFunc.Opening_Assistant2, out Vector2 vector3, out float origin_x);
             ActorController item2 = GameGlobals.Instance().GetActorManager().CreateCutsceneNpc(5996, "rx3_sc_yaohou");
-            item2.GetActorInfo().Name = GameGlobals.Instance().GetDataManager().GetNpcTable().GetItem(5996).Info.name;
+            item2.GetActorInfo().Name = GameGlobals.Instance().GetDataManager().GetNpcTable().GetItem(5996).Value.Name;
             position = new Vector3(vector3.x, 0f, vector3.y);
             localRotation = Quaternion.Euler(new Vector3(0f, origin_y, 0f));
             item2.SetPosition(position);

@@ -953,9 +953,9 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty("getReward:btnLock");
 		}
 		public void HandleDungeonSettings(global::Messages.Header.RecordHeader message) {
-			App.GameGlobals.abht().Dungeon.DungeonStats().ruk = message.normal;
-			App.GameGlobals.abht().Dungeon.DungeonStats().ruj = message.GetBuild();
-			App.GameGlobals.abht().Dungeon.DungeonStats().rui = message.GetPatch();
+			App.GameGlobals.abht().Dungeon.DungeonStats().Tertiary = message.normal;
+			App.GameGlobals.abht().Dungeon.DungeonStats().Secondary = message.GetBuild();
+			App.GameGlobals.abht().Dungeon.DungeonStats().Primary = message.GetPatch();
 		}
 		public void HandleErrorInfo(App.Dimensions.Dimensions3 error, int requestType) {
 			// Request type 241 is a deposit: code 0 broadcasts payment success.
@@ -1167,8 +1167,8 @@ namespace App.Net.Handlers {
 			battle.Report = message.SceneData;
 			battle.battleType = x.Game.BattleType.WorldBoss;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
-			if (message.SceneData().akht() != null && message.SceneData().akht().item != null && message.SceneData().akht().item.Count > 0) {
-				App.GameGlobals.abht().WorldBoss.SetCards(message.SceneData().akht().item);
+			if (message.SceneData.GetSettings() != null && message.SceneData.GetSettings().item != null && message.SceneData.GetSettings().item.Count > 0) {
+				App.GameGlobals.abht().WorldBoss.SetCards(message.SceneData.GetSettings().item);
 			}
 		}
 		public void HandleWorldBossDamage(ProgressProto.ProgressReport message) {
@@ -1180,7 +1180,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbt);
 		}
 		public void HandleWorldBossTime(ListedItemProto.ItemList2 message) {
-			App.GameGlobals.abht().WorldBoss.Effects = message.Items();
+			App.GameGlobals.abht().WorldBoss.Effects = message.Items;
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbu);
 		}
 		public void HandleSealInfo(Leaderboards.Ranking3 message) {
@@ -1204,7 +1204,7 @@ namespace App.Net.Handlers {
 			battle.aafm = message.GetTarget();
 			battle.aafp = message.rank;
 			battle.aafn = x.Game.BattleType.PVP;
-			battle.aafo = false;
+			battle.autoStart = false;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abca, battle);
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}

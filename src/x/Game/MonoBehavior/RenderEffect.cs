@@ -15,7 +15,7 @@ namespace x.Game.MonoBehavior
         {
             if (o is UnitEffectContexts.UnitEffectContext)
             {
-                (o as UnitEffectContexts.UnitEffectContext).m_unit.GetRenderEffect().StartDieFade(m_duration, m_color);
+                (o as UnitEffectContexts.UnitEffectContext).m_unit.GetStateMachine().StartFade(m_duration, m_color);
             }
         }
     }
@@ -33,7 +33,7 @@ namespace x.Game.MonoBehavior
         {
             if (o is UnitEffectContexts.UnitEffectContext)
             {
-                (o as UnitEffectContexts.UnitEffectContext).m_unit.GetRenderEffect().StartFreezeFade(m_duration, m_color);
+                (o as UnitEffectContexts.UnitEffectContext).m_unit.GetStateMachine().StartChangeA(m_duration, m_color);
                 m_context = o as UnitEffectContexts.UnitEffectContext;
             }
         }
@@ -52,7 +52,7 @@ namespace x.Game.MonoBehavior
         {
             if (o is UnitEffectContexts.UnitEffectContext)
             {
-                (o as UnitEffectContexts.UnitEffectContext).m_unit.GetRenderEffect().StartCrackFade(m_duration, m_color);
+                (o as UnitEffectContexts.UnitEffectContext).m_unit.GetStateMachine().StartChangeB(m_duration, m_color);
                 m_context = o as UnitEffectContexts.UnitEffectContext;
             }
         }
