@@ -541,7 +541,7 @@ namespace Immortal.Ui
 		/// </summary>
 		private void AddUnownedCharacters(bool a)
 		{
-			GameGlobals.abht().GetDataManager().vif().ForEachWhile(delegate(int id, ItemRef<global::UnitData.UnitRecord> itm)
+			GameGlobals.abht().GetDataManager().vif().ForEachWhile(delegate(int id, ItemRef<UnitRecords.UnitRecord> itm)
 			{
 				bool flag = false;
 				foreach (Enhancement goditem in this.gods)

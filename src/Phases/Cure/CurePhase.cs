@@ -91,10 +91,10 @@ namespace Phases.Cure {
                             m_totalHit += numHits;
                         }
                         alp.HitEventArgs arg = new alp.HitEventArgs ();
-                        arg.aafy = numHitsDo;
-                        arg.aafz = attackerActor;
-                        arg.aagb = accd.GetTargets ();
-                        arg.aaga = accd;
+                        arg.skillId = numHitsDo;
+                        arg.attacker = attackerActor;
+                        arg.targets = accd.GetTargets ();
+                        arg.phase = accd;
                         EventBus.Broadcast (MessageKeys.BattleBuff, arg);
                     }
                 }
