@@ -1,8 +1,6 @@
 using global::Client.Platform;
 using api;
 using apj;
-using adz;
-using uv;
 using Actor;
 using App.AiManagement;
 using App.Assets;
@@ -115,7 +113,7 @@ namespace App
 
             Constants.StoreVersion();
             m_objectPool.CreateRecycleRoot();
-            m_platform.Init();
+            m_platform.InitPlatform();
             m_dataManager.InitializeTables();
             m_sceneManager.Initialize();
             m_taskManager.Reset();

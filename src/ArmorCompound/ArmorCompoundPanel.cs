@@ -103,7 +103,7 @@ namespace ArmorCompound
             if (flag)
             {
                 // Nothing happens when the player is already in the target instance.
-                if (instanceId != GameGlobals.GetInstance().GetGameFlow().GetCurrentInstanceId())
+                if (instanceId != GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId())
                 {
                     this.Release();
                     ItemRef<SceneEntry> item = GameGlobals.GetInstance().GetDataManager().GetTownInstanceTable().GetItem(instanceId);
@@ -238,7 +238,7 @@ namespace ArmorCompound
             }
             if (flag)
             {
-                if (instanceId != GameGlobals.GetInstance().GetGameFlow().GetCurrentInstanceId())
+                if (instanceId != GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId())
                 {
                     this.Release();
                     GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateEnterSceneRoutine(instanceId, true), 0u);
@@ -329,7 +329,7 @@ namespace ArmorCompound
                         // The window is released before the move coroutine starts, as in the other
                         // routing handlers.
                         this.Release();
-                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().MoveToNpc(instanceId), 0u);
+                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateNpcInteractRoutine(instanceId), 0u);
                     }
                 }
             }

@@ -67,7 +67,7 @@ namespace ArmyShopModel
             this.shopItems = new ObservableList<ArmyShopItem>();
             this.records = new List<ItemRecord>();
             // The item grid is built only once the guild base answer arrives.
-            RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().alyr(), ArmyInfo2.ArmyInfoType.ARMY_BASE, 1);
+            RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind(), ArmyInfo2.ArmyInfoType.ARMY_BASE, 1);
             this.subscriptions = new SubscriptionGroup();
             SubscriptionGroup obj = this.subscriptions;
             string idd = MessageKeys.abaz;
@@ -146,7 +146,7 @@ namespace ArmyShopModel
                     this.geb(ArmyShopViewModel.Goods, itemTable.GetItem(this.SelectedItemId).urv.des);
                     this.geb(ArmyShopViewModel.GoodsIcon, itemTable.GetItem(this.SelectedItemId).urv.icon);
                     this.geb(ArmyShopViewModel.GoodsName, ColorPalette.GetLevelColor(itemTable.GetItem(this.SelectedItemId).urv.aggr()) + itemTable.GetItem(this.SelectedItemId).urv.name);
-                    this.geb(ArmyShopViewModel.GoodsNum, GameGlobals.abht().GetCurrentUserData().Translate("beibao-duidieshuliang", false) + "  " + itemTable.GetItem(this.SelectedItemId).urv.aggd());
+                    this.geb(ArmyShopViewModel.GoodsNum, GameGlobals.abht().GetCurrentUserData().Translate("beibao-duidieshuliang", false) + "  " + itemTable.GetItem(this.SelectedItemId).urv.GetStat5());
                     this.geb(ArmyShopViewModel.GoodsMoney, GameGlobals.abht().GetCurrentUserData().Translate("beibao-chushoujiage", false) + "  " + item.item.honor);
                     this.geb(ArmyShopViewModel.Quality, itemTable.GetItem(this.SelectedItemId).urv.aggr());
                     this.geb(ArmyShopViewModel.Goodsrongyu, "rongyu");

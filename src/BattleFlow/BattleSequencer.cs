@@ -140,10 +140,10 @@ namespace BattleFlow
                 GameGlobals.GetInstance().TaskManager.StopTask(cameraIntroTask, null);
             }
 
-            GameGlobals.GetInstance().GetCameraController().SetZoomOffset(0f);
+            GameGlobals.GetInstance().GetCameraController().SetDistance(0f);
             GameGlobals.GetInstance().GetCameraController().MainCamera.transform.rotation = savedCameraRotation;
             GameGlobals.GetInstance().GetCameraController().SetFollowTarget(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform());
-            GameGlobals.GetInstance().GetCameraController().SetControlEnabled(true);
+            GameGlobals.GetInstance().GetCameraController().SetCullingEnabled(true);
 
             // Outside single mode, the player is moved back to the stored return point only when a
             // reward exists and the game is in neither a tutorial nor a replay. Single mode
@@ -153,7 +153,7 @@ namespace BattleFlow
                 e.Unit = context.Reward;
                 e.Animal = controller;
                 if (context.Reward != null) {
-                    if (!GameGlobals.GetInstance().GetGameFlow().IsInTutorial() && !GameGlobals.GetInstance().GetGameFlow().IsInReplay()) {
+                    if (!GameGlobals.GetInstance().GetGameFlow().IsInTutorialScene() && !GameGlobals.GetInstance().GetGameFlow().IsInReplay()) {
                         GameGlobals.GetInstance().Dungeon.SetPlayerDirection(context.ReturnDirection);
                         GameGlobals.GetInstance().Dungeon.SetPlayerPosition(context.ReturnPosition);
                     }
@@ -189,7 +189,7 @@ namespace BattleFlow
         /// <summary>
         /// Pause and resume reach the controller only after the intro fade-in has completed.
         /// </summary>
-        void IPausable.OnPause()
+        void IPausable.Pause()
         {
             if (!isBattleStarted) {
                 return;
@@ -199,7 +199,7 @@ namespace BattleFlow
             }
         }
 
-        void IPausable.OnResume()
+        void IPausable.Resume()
         {
             if (!isBattleStarted) {
                 return;
@@ -211,7 +211,7 @@ namespace BattleFlow
         #endregion
 
         #region IEventListener
-        void IEventListener.OnBattleEvent(BattleEvent a)
+        void IEventListener.OnEvent(BattleEvent a)
         {
             // Pause-menu exits are accepted only after the intro finished and before any finish
             // routine exists. This keeps FinishBattle from running twice alongside OnBattleEnded.
@@ -252,7 +252,7 @@ namespace BattleFlow
             var fadeOutData = new x.Game.SceneMaskEffectData_BattleFadeOut();
 
             MaskTransition maskTween = GameGlobals.GetInstance().ScreenMask.Play(fadeOutData, 0.8f);
-            while (!maskTween.IsDone) {
+            while (!maskTween.IsDone()) {
                 yield return null;
             }
 
@@ -278,7 +278,7 @@ namespace BattleFlow
 
             enterEvent.Controller = controller;
             EventBus.Broadcast(MessageKeys.BattleBlackInit, enterEvent);
-            GameGlobals.GetInstance().GetCameraController().SetControlEnabled(false);
+            GameGlobals.GetInstance().GetCameraController().SetCullingEnabled(false);
 
             // This is captured before the camera intro so ExitBattle and the reward branch can
             // restore the exploration view.
@@ -319,7 +319,7 @@ namespace BattleFlow
             var fadeInData = new x.Game.SceneMaskEffectData_BattleFadeIn();
 
             maskTween = GameGlobals.GetInstance().ScreenMask.Play(fadeInData, 0.5f);
-            while (!maskTween.IsDone) {
+            while (!maskTween.IsDone()) {
                 yield return null;
             }
             controller.isStopRequested = false;
@@ -347,7 +347,7 @@ namespace BattleFlow
 
             var fadeInData = new x.Game.SceneMaskEffectData_BattleFinishFadeIn();
             MaskTransition fadeInTween = GameGlobals.GetInstance().ScreenMask.Play(fadeInData, 0.5f);
-            while (!fadeInTween.IsDone) {
+            while (!fadeInTween.IsDone()) {
                 yield return null;
             }
 
@@ -358,7 +358,7 @@ namespace BattleFlow
             fadeToBlackData.m_easingType = x.Game.EasingType.Default;
 
             MaskTransition fadeToBlackTween = GameGlobals.GetInstance().ScreenMask.Play(fadeToBlackData, 0.3f);
-            while (!fadeToBlackTween.IsDone) {
+            while (!fadeToBlackTween.IsDone()) {
                 yield return null;
             }
 
@@ -384,14 +384,14 @@ namespace BattleFlow
                 // Question reports the stage and the question id. Rush reports stage -1 and round
                 // 0.
                 if (context.Type == BattleType.Normal) {
-                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetStageId();
-                    resultRound = GameGlobals.GetInstance().GetBattleManager().GetEnergy();
+                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
+                    resultRound = GameGlobals.GetInstance().GetBattleManager().RoundCount;
                 } else if (context.Type == BattleType.Question) {
-                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetStageId();
+                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
                     resultRound = context.QuestionId;
                 } else if (context.Type == BattleType.GrowingBoss) {
-                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetStageId();
-                    resultRound = GameGlobals.GetInstance().GetBattleManager().GetEnergy();
+                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
+                    resultRound = GameGlobals.GetInstance().GetBattleManager().RoundCount;
                 } else if (context.Type == BattleType.Rush) {
                     resultStage = -1;
                     resultRound = 0;
@@ -481,13 +481,13 @@ namespace BattleFlow
             // A non-null reward means a result that counts. The energy is committed, then reset to
             // 0. The pre-reset value selects the result cutscene.
             if (context.Reward != null) {
-                int savedEnergy = GameGlobals.GetInstance().GetBattleManager().GetEnergy();
+                int savedEnergy = GameGlobals.GetInstance().GetBattleManager().RoundCount;
                 GameGlobals.GetInstance().GetBattleManager().CommitEnergy(savedEnergy);
 
-                GameGlobals.GetInstance().GetBattleManager().SetEnergy(0);
+                GameGlobals.GetInstance().GetBattleManager().RoundCount = 0;
                 GameGlobals.GetInstance().GetCameraController().MainCamera.transform.rotation = savedCameraRotation;
 
-                Cutscene2 resultCutscene = GameGlobals.GetInstance().GetCutsceneManager().FindResultCutscene(GameGlobals.GetInstance().GetGameFlow().GetStageId(), savedEnergy);
+                Cutscene2 resultCutscene = GameGlobals.GetInstance().GetCutsceneManager().PlayAfterBattleCutscene(GameGlobals.GetInstance().GetGameFlow().GetSceneStage(), savedEnergy);
                 // When the result cutscene has a battle trigger, the screen stays black for it.
                 // Otherwise the screen is uncovered here after a half-second pause.
                 if (!(resultCutscene != null && resultCutscene.HasBattleTrigger())) {
@@ -497,14 +497,14 @@ namespace BattleFlow
                     fadeToBlackData.m_targetColor = new Color(0, 0, 0, 0);
 
                     fadeToBlackTween = GameGlobals.GetInstance().ScreenMask.Play(fadeToBlackData, 0.3f);
-                    while (!fadeToBlackTween.IsDone) {
+                    while (!fadeToBlackTween.IsDone()) {
                         yield return null;
                     }
                 }
 
                 var fadeOutData = new x.Game.SceneMaskEffectData_BattleFinishFadeOut();
                 MaskTransition fadeOutTween = GameGlobals.GetInstance().ScreenMask.Play(fadeOutData, 0.5f);
-                while (!fadeOutTween.IsDone) {
+                while (!fadeOutTween.IsDone()) {
                     yield return null;
                 }
 
@@ -525,11 +525,11 @@ namespace BattleFlow
                 var finalFadeOutData = new x.Game.SceneMaskEffectData_BattleFinishFadeOut();
 
                 MaskTransition finalFadeOutTween = GameGlobals.GetInstance().ScreenMask.Play(finalFadeOutData, 0.5f);
-                while (!finalFadeOutTween.IsDone) {
+                while (!finalFadeOutTween.IsDone()) {
                     yield return null;
                 }
 
-                GameGlobals.GetInstance().GetBattleManager().SetEnergy(0);
+                GameGlobals.GetInstance().GetBattleManager().RoundCount = 0;
             }
 
             // This is sent on every path once all masks have finished, including rejected or

@@ -189,7 +189,7 @@ namespace BattleSkillAttack
                 var oneFlash = data.m_selfFlash[i];
                 if (IsInWindow(oneFlash.m_time))
                 {
-                    accd.GetContext().zor().GetStateMachine().zpo(oneFlash.m_color, 0.1f);
+                    accd.GetContext().Owner.GetStateMachine().zpo(oneFlash.m_color, 0.1f);
                 }
             }
         }
@@ -247,7 +247,7 @@ namespace BattleSkillAttack
                         }
                     }
                     proj.target.GetBattleData().Unit.aadd++;
-                    NotifySkillHit(proj.projectileInfo.m_hitWeight, accd.GetContext().zor(), proj.target);
+                    NotifySkillHit(proj.projectileInfo.m_hitWeight, accd.GetContext().Owner, proj.target);
                     //effect
                     if (proj.target != null)
                     {
@@ -278,7 +278,7 @@ namespace BattleSkillAttack
                         var skillData = acce.m_Attack;
                         var coroutine = DealTargetFlash(skillData, obj, accc, false);
                         m_targetFlashCoroutines.Add(coroutine);
-                        App.GameGlobals.abht().GetEffectManager().aavc(obj.effectInstance);
+                        App.GameGlobals.abht().GetEffectManager().Deactivate(obj.effectInstance);
                         return true;
                     }
                     return false;
@@ -301,7 +301,7 @@ namespace BattleSkillAttack
                         var skillData = acce.m_Attack;
                         var coroutine = DealTargetFlash(skillData, obj, accc, true);
                         m_sputterFlashCoroutines.Add(coroutine);
-                        App.GameGlobals.abht().GetEffectManager().aavc(obj.effectInstance);
+                        App.GameGlobals.abht().GetEffectManager().Deactivate(obj.effectInstance);
                         return true;
                     }
                     return false;
@@ -311,7 +311,7 @@ namespace BattleSkillAttack
         
         IEnumerator DealHit(x.Game.SkillPhaseData_Attack skillAttackData, int targetIndex, int hitIndex)
         {
-            var myself = accd.GetContext().zor();
+            var myself = accd.GetContext().Owner;
 
             //effect
             PlayHitSingleEffect(skillAttackData.m_hitSingleEffect, accd.GetTargets()[targetIndex]);
@@ -332,7 +332,7 @@ namespace BattleSkillAttack
 
         IEnumerator DelayAttack(x.Game.SkillPhaseData_Attack skillAttackData)
         {
-            var myself = accd.GetContext().zor();
+            var myself = accd.GetContext().Owner;
             var attackerAnimEffectLet = myself.GetAnimation();
             if (skillAttackData.m_isAnimAgain && skillAttackData.m_attackIntervalTime > 0.0f && skillAttackData.m_targetType != x.Game.AttackTargetType.All)
             {
@@ -349,14 +349,14 @@ namespace BattleSkillAttack
             CacheSpeeds();
             ApplySpeedScales();
 
-            var myself = accd.GetContext().zor();
+            var myself = accd.GetContext().Owner;
 
             var attackerAnimEffectLet = myself.GetAnimation();
             float attackIntervalTime = skillAttackData.m_attackIntervalTime;
 
             // The skill animation starts only once the actor has returned to idle, so it does not
             // cut off a running clip.
-            while (!attackerAnimEffectLet.IsIdle())
+            while (!attackerAnimEffectLet.IsIdle)
             {
                 yield return null;
             }
@@ -364,7 +364,7 @@ namespace BattleSkillAttack
             attackerAnimEffectLet.PlaySkill(skillAttackData.m_skillAnimId, new App.Animation.ActorAnimator.SkillCallback(OnSkillAnimEnd));
 
             global::App.VectorTweening.EaseTween actorMove = null;
-            var actor = accd.GetContext().zor();
+            var actor = accd.GetContext().Owner;
             if (skillAttackData.m_animMoveToTarget)
             {
                 var target = accd.GetTargets()[0];
@@ -386,7 +386,7 @@ namespace BattleSkillAttack
             {
                 if (actorMove != null && !m_isSkillAnimEnd)
                 {
-                    Vector3 newPos = actorMove.adck(actor.GetAnimation().GetRushSpeed());
+                    Vector3 newPos = actorMove.Evaluate(actor.GetAnimation().GetRushSpeed());
                     actor.SetPosition(newPos);
                 }
 
@@ -472,8 +472,8 @@ namespace BattleSkillAttack
 
             // The battle speed is saved, set to 1.5 for the counterattacks, and restored after the
             // loop.
-            float timeCur = App.GameGlobals.abht().GetBattleManager().vub();
-            App.GameGlobals.abht().GetBattleManager().vuc(1.5f);
+            float timeCur = App.GameGlobals.abht().GetBattleManager().TimeMultiplier;
+            App.GameGlobals.abht().GetBattleManager().TimeMultiplier = 1.5f;
 
             Phases.Base.SkillPhaseBase skillEndRecover = null;
             for (int i = 0; i < accd.GetTargets().Length; ++i)
@@ -538,7 +538,7 @@ namespace BattleSkillAttack
                 }
                 App.GameGlobals.abht().GetGuiManager().acvz(lineConnectAllCom);
             }
-            App.GameGlobals.abht().GetBattleManager().vuc(timeCur);
+            App.GameGlobals.abht().GetBattleManager().TimeMultiplier = timeCur;
         }
 
         public bool PlayHitAllEffect(x.Game.SkillHitAllEffect hitAllEffect)
@@ -559,7 +559,7 @@ namespace BattleSkillAttack
                 info.layer = x.Game.Layers.BattleEffect;
                 // The visual is spawned only when xvs() is non-zero, but the sound plays either
                 // way.
-                if (global::Client.Platform.PlatformInfo.xvs() != 0)
+                if (global::Client.Platform.PlatformInfo.GetDeviceSpec() != 0)
                 {
                     App.Effects.Handles.EffectHandle effect = App.GameGlobals.abht().GetEffectManager().aavb(info);
                     activeEffects.Add(effect);
@@ -573,7 +573,7 @@ namespace BattleSkillAttack
                     {
                         soundPos += info.parent.position;
                     }
-                    App.GameGlobals.abht().GetInteractionManager().wjp(hitAllEffect.m_effectData.m_sound, soundPos);
+                    App.GameGlobals.abht().GetInteractionManager().PlayClipAt(hitAllEffect.m_effectData.m_sound, soundPos);
                 }
                 return true;
             }
@@ -582,7 +582,7 @@ namespace BattleSkillAttack
 
         public Vector3 CalcTargetCenter(x.Game.SkillPhaseData_Attack attackData, Actor.ActorController[] targets)
         {
-            Actor.ActorController caster = accd.GetContext().zor();
+            Actor.ActorController caster = accd.GetContext().Owner;
             Quaternion rotation;
             switch (attackData.m_targetType)
             {
@@ -635,14 +635,14 @@ namespace BattleSkillAttack
                 info.aaun = hitSingleEffect.m_effectData.m_effectPrefab;
                 info.aaut = Quaternion.identity;
                 info.layer = x.Game.Layers.BattleEffect;
-                if (global::Client.Platform.PlatformInfo.xvs() != 0)
+                if (global::Client.Platform.PlatformInfo.GetDeviceSpec() != 0)
                 {
                     App.Effects.Handles.EffectHandle effect = App.GameGlobals.abht().GetEffectManager().aavb(info);
                     activeEffects.Add(effect);
                 }
                 if (hitSingleEffect.m_effectData.m_sound != null)
                 {
-                    App.GameGlobals.abht().GetInteractionManager().wjp(hitSingleEffect.m_effectData.m_sound, target.GetPosition());
+                    App.GameGlobals.abht().GetInteractionManager().PlayClipAt(hitSingleEffect.m_effectData.m_sound, target.GetPosition());
                 }
                 return true;
             }
@@ -822,23 +822,23 @@ namespace BattleSkillAttack
                 rate = 1.0f / m_caculateHitCounts;
             }
             alo.HitMessage msgParam = new alo.HitMessage();
-            msgParam.aafq = m_hitTimes;
-            msgParam.aafr = attacker;
-            msgParam.aaft = target;
-            msgParam.aafs = accd;
-            msgParam.aafu = attacker.GetBattleData().Unit.aacm;
-            msgParam.aafx = accd.GetState();
-            msgParam.aafv = rate;
-            msgParam.aafw = false;
+            msgParam.skillId = m_hitTimes;
+            msgParam.attacker = attacker;
+            msgParam.target = target;
+            msgParam.phase = accd;
+            msgParam.isCritical = attacker.GetBattleData().Unit.aacm;
+            msgParam.userData = accd.GetState();
+            msgParam.delay = rate;
+            msgParam.isLastHit = false;
             Logging.DebugLog.LogFormatted("Battle", "m_notifyHitCounts: {0}, m_allHitCounts: {1}, isReactor: {2}.",
-                new object[] { m_notifyHitCounts, m_caculateHitCounts, msgParam.aafu });
+                new object[] { m_notifyHitCounts, m_caculateHitCounts, msgParam.isCritical });
             // aadd counts the hits one target has taken during this phase. When it reaches
             // m_caculateHitCounts, the message is flagged as that target's last hit and the count
             // resets to 0. A target that takes more or fewer hits than m_caculateHitCounts never
             // gets the flag.
             if(target.GetBattleData().Unit.aadd == m_caculateHitCounts)
             {
-                msgParam.aafw = true;
+                msgParam.isLastHit = true;
                 target.GetBattleData().Unit.aadd = 0;
             }
             App.Events.EventBus.Broadcast(Messages.MessageKeys.BattleHit, msgParam);

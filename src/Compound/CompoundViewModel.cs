@@ -291,10 +291,10 @@ namespace Compound
                                     // Compound:FirstPName so later runs reuse it.
                                     if (EquipmentChooseViewModel.IsBackToCompound)
                                     {
-                                        geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.txe);
+                                        geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.Name);
                                         GameGlobals.abht().GetUiManager().voo("Compound:FirstPName");
-                                        GameGlobals.abht().GetUiManager().vok("Compound:FirstPName", EquipmentChooseViewModel.selectedPlayerName.txe);
-                                        ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.txd;
+                                        GameGlobals.abht().GetUiManager().vok("Compound:FirstPName", EquipmentChooseViewModel.selectedPlayerName.Name);
+                                        ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.PlayerId;
                                     }
                                     else
                                     {
@@ -716,7 +716,7 @@ namespace Compound
 
                 DataTable<EquipmentTemplate> templates = GameGlobals.abht().GetDataManager().viq();
                 ItemRef<EquipmentTemplate> baseEqiupTemplate = templates.GetItem(ch.Item.itemRef.Value.GetStat13());
-                string str_slot = GameGlobals.abht().GetHudManager().jnk((int)baseEqiupTemplate.Value.GetEquipSlot());
+                string str_slot = GameGlobals.abht().GetHudManager().GetEquipSlotText((int)baseEqiupTemplate.Value.GetEquipSlot());
 
                 DataTable<App.Profiles.PlayerProfile2> jobs = GameGlobals.abht().GetDataManager().vji();
                 ItemRef<App.Profiles.PlayerProfile2> abc = jobs.GetItem(baseEqiupTemplate.Value.Job);
@@ -780,7 +780,7 @@ namespace Compound
                     DataTable<EquipmentTemplate> templates = GameGlobals.abht().GetDataManager().viq();
                     ItemRef<ItemRecord> etl = GameGlobals.abht().GetDataManager().vjg().GetItem(comdata.Item.ItemData().GetStat14());
                     ItemRef<EquipmentTemplate> bp = templates.GetItem(etl.Value.GetStat13());
-                    string str_slot = GameGlobals.abht().GetHudManager().jnk((int)bp.Value.GetEquipSlot());
+                    string str_slot = GameGlobals.abht().GetHudManager().GetEquipSlotText((int)bp.Value.GetEquipSlot());
                     DataTable<App.Profiles.PlayerProfile2> jobs = GameGlobals.abht().GetDataManager().vji();
                     ItemRef<App.Profiles.PlayerProfile2> abc = jobs.GetItem(bp.Value.Job);
                     string str_job = null;

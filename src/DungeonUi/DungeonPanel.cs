@@ -359,11 +359,11 @@ namespace DungeonUi
             // Ids below SideQuestStartId are main quests. Ids strictly between the two start ids
             // are side quests. Everything else, including an id equal to SideQuestStartId, gets
             // the special label.
-            if (questId < GameGlobals.GetInstance().Quest.SideQuestStartId)
+            if (questId < GameGlobals.GetInstance().Quest.YellowQuestLimit)
             {
                 text += localizer.Translate("renwu-zhuxian", false);
             }
-            else if (questId > GameGlobals.GetInstance().Quest.SideQuestStartId && questId < GameGlobals.GetInstance().Quest.SpecialQuestStartId)
+            else if (questId > GameGlobals.GetInstance().Quest.YellowQuestLimit && questId < GameGlobals.GetInstance().Quest.CrayQuestLimit)
             {
                 text += localizer.Translate("renwu-zhixian", false);
             }
@@ -456,7 +456,7 @@ namespace DungeonUi
                 if (elitePageNumber <= eliteTotalPages / 2)
                 {
                     SceneInfo item = GameGlobals.GetInstance().GetDataManager().GetSceneInfoTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentMapId()).Value;
-                    ItemTable itemTable = GameGlobals.GetInstance().GetDataManager().GetItemTable();
+                    ItemTable itemTable = GameGlobals.GetInstance().GetDataManager().Suit();
                     // The item name is coloured by its price level and then followed by the
                     // localized scroll suffix.
                     string arg = ColorPalette.GetLevelColor(itemTable.GetPrice(item.GetWeight())) + itemTable.GetName(item.GetWeight()) + GameGlobals.GetInstance().GetCurrentUserData().Translate("jingyingfuben-taozhuangjuanzhou", false);
@@ -465,7 +465,7 @@ namespace DungeonUi
                 else
                 {
                     SceneInfo item2 = GameGlobals.GetInstance().GetDataManager().GetSceneInfoTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentMapId()).Value;
-                    ItemTable itemTable2 = GameGlobals.GetInstance().GetDataManager().GetItemTable();
+                    ItemTable itemTable2 = GameGlobals.GetInstance().GetDataManager().Suit();
                     string arg2 = ColorPalette.GetLevelColor(itemTable2.GetPrice(item2.GetCount())) + itemTable2.GetName(item2.GetCount()) + GameGlobals.GetInstance().GetCurrentUserData().Translate("jingyingfuben-taozhuangjuanzhou", false);
                     SetValue(SuitName, (object)GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("jingyingfuben-taozhuang", new object[2] { "recipe", arg2 }));
                 }

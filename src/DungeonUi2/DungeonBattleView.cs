@@ -1,3 +1,4 @@
+using amf;
 using alt;
 using alu;
 using App;
@@ -7,6 +8,7 @@ using Logging;
 using Scopes;
 using System;
 using Ui;
+using amf;
 
 namespace DungeonUi2
 {

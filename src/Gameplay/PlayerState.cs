@@ -255,7 +255,7 @@ public class PlayerState
 		if (PendingPeakNotice)
 		{
 			int num = App.GameGlobals.GetInstance().GetLocalLogic()
-				.GetRemainingCount(App.GameGlobals.GetInstance().GetLocalPlayerState().ChapterId);
+				.GetRelativeTime(App.GameGlobals.GetInstance().GetLocalPlayerState().ChapterId);
 			// The peak notice fires once the chapter's remaining count reaches zero, then clears
 			// its flag so it won't repeat.
 			if (num <= 0)
@@ -960,7 +960,7 @@ public class PlayerState
 				if (num != 0)
 				{
 					int num2 = App.GameGlobals.GetInstance().GetDataManager().GetItemTable()
-						.GetItem(num).Value.GetTemplateId();
+						.GetItem(num).Value.GetStat13();
 					App.Equipment.Templates.EquipmentTemplate template = App.GameGlobals.GetInstance().GetDataManager().GetSuitTable()
 						.GetItem(num2).Value;
 					return template;
@@ -1558,7 +1558,7 @@ public class PlayerState
 
 	public bool IsActivityAvailable(int a)
 	{
-		ItemWrappers.ItemRef<App.Config.Functions.FunctionInfo> item = App.GameGlobals.GetInstance().GetDataManager().GetFunctionTable()
+		ItemWrappers.ItemRef<App.Config.Functions.FunctionInfo> item = App.GameGlobals.GetInstance().GetDataManager().TotalActivity()
 			.GetItem(a);
 		int num;
 		if (item != null)
@@ -2266,10 +2266,10 @@ public class PlayerState
 							else
 							{
 								App.Tables.Suits.SuitTable suitTable = App.GameGlobals.GetInstance().GetDataManager().GetSuitTable();
-								int templateId = itemTable.GetItem(num2).Value.GetTemplateId();
+								int templateId = itemTable.GetItem(num2).Value.GetStat13();
 								GameDefinitions.GameConstants2.WeaponType weaponType = suitTable.GetItem(templateId).Value.GetWeaponType();
 								int num6 = itemTable.GetItem(id).Value.GetResultItemId();
-								int num7 = itemTable.GetItem(num6).Value.GetTemplateId();
+								int num7 = itemTable.GetItem(num6).Value.GetStat13();
 								GameDefinitions.GameConstants2.WeaponType weaponType2 = suitTable.GetItem(num7).Value.GetWeaponType();
 								// A cross-recipe upgrade needs the source and result templates to
 								// share a weapon type, the player to meet the next suit level, and
@@ -2303,7 +2303,7 @@ public class PlayerState
 		// fails.
 		int result = 999;
 		App.Tables.Lookup.LocalizedLookupTable itemTable = App.GameGlobals.GetInstance().GetDataManager().GetItemTable();
-		int num = itemTable.GetItem(a).Value.GetTemplateId();
+		int num = itemTable.GetItem(a).Value.GetStat13();
 		App.Tables.Suits.SuitTable suitTable = App.GameGlobals.GetInstance().GetDataManager().GetSuitTable();
 		App.Equipment.Templates.EquipmentTemplate template = suitTable.GetItem(num).Value;
 		int num2 = template.GetStat1();
@@ -2319,7 +2319,7 @@ public class PlayerState
 	private bool CanReachNextSuitLevel(int a)
 	{
 		App.Tables.Lookup.LocalizedLookupTable itemTable = App.GameGlobals.GetInstance().GetDataManager().GetItemTable();
-		int num = itemTable.GetItem(a).Value.GetTemplateId();
+		int num = itemTable.GetItem(a).Value.GetStat13();
 		App.Tables.Suits.SuitTable suitTable = App.GameGlobals.GetInstance().GetDataManager().GetSuitTable();
 		App.Equipment.Templates.EquipmentTemplate template = suitTable.GetItem(num).Value;
 		int num2 = 999;
@@ -2337,7 +2337,7 @@ public class PlayerState
 		}
 		while(num3 <= 144284)
 		{
-			int num4 = itemTable.GetItem(num3).Value.GetTemplateId();
+			int num4 = itemTable.GetItem(num3).Value.GetStat13();
 			App.Equipment.Templates.EquipmentTemplate template2 = suitTable.GetItem(num4).Value;
 			if (itemTable.GetItem(num3).Value.Level > itemTable.GetItem(a).Value.Level
 				&& template2.GetWeaponType() == template.GetWeaponType())
@@ -2449,7 +2449,16 @@ public class PlayerState
 		return true;
 	}
 
-	// The names other files call these members by (declaration order); each forwards to the member it names.
+	// The names other files call these members by (declaration order, or a readable name); each forwards to the member it names.
+	public ArmyManagement.ArmyManager Army { get { return Energy; } }
+	public StrongholdBattles.StrongholdBattle LegionBattle { get { return Guild; } }
+	public Tutorial.Progress.ProgressCounter SignData { get { return Signin; } }
+	public List<App.Player.Profile.PlayerProfile2> GetPartners() { return GetWorkingPartners(); }
+	public LevelSystem.LevelProgress2 VIPInfo { get { return Progress; } }
+	public LevelSystem.LevelProgress2 VipInfo { get { return Progress; } }
+	public LevelSystem.LevelProgress2 Profile { get { return Progress; } }
+	public List<global::Rewards.RewardEntry> vyo { get { return EquippedSkills; } set { EquippedSkills = value; } }
+	public List<global::Rewards.RewardEntry> vyp { get { return ActiveSkillSlots; } set { ActiveSkillSlots = value; } }
 	public Dictionary<WalletType, int> vyi { get { return Wallets; } set { Wallets = value; } }
 	public List<App.Player.Position.Position3> vys { get { return RoleSkillBindings; } set { RoleSkillBindings = value; } }
 	public List<App.Equipment.Slots.EquipSlot2> vyt { get { return EquipmentList; } set { EquipmentList = value; } }

@@ -78,12 +78,12 @@ namespace IslandBattle {
         /// </summary>
         private void OnInspire(ArmyEvent e) {
             PositionRecord record = e as PositionRecord;
-            StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Stats;
+            StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Skins;
             string tip = "";
-            if (stats.Stat4 != record.OldStat4) {
-                tip = string.Format("{0}   +{1}%", ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29800).Value.Name, stats.Stat4 - record.OldStat4);
-            } else if (stats.Stat5 != record.OldStat5) {
-                tip = string.Format("{0}   +{1}%", ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29801).Value.Name, stats.Stat5 - record.OldStat5);
+            if (stats.Stat4 != record.X) {
+                tip = string.Format("{0}   +{1}%", ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29800).Value.Name, stats.Stat4 - record.X);
+            } else if (stats.Stat5 != record.Y) {
+                tip = string.Format("{0}   +{1}%", ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29801).Value.Name, stats.Stat5 - record.Y);
             }
             // With neither stat changed the tip text stays empty, but the effect coroutine still
             // runs.
@@ -130,7 +130,7 @@ namespace IslandBattle {
         /// so RefreshView can call this with null.
         /// </summary>
         private void OnBattleState(ArmyEvent e = null) {
-            StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Stats;
+            StatsMessage stats = GameGlobals.GetInstance().GetLocalPlayerState().Skins;
             // Stat13 at or below zero picks the idle icon; any positive value picks the occupying
             // icon.
             if (stats.Stat13 <= 0) {
@@ -138,7 +138,7 @@ namespace IslandBattle {
             } else {
                 SetValue(StateIcon, "zhanlingzhong");
             }
-            PlayerState item = GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(29802).Value;
+            PlayerState item = GameGlobals.GetInstance().GetDataManager().GetStateTable().GetItem(29802).Value;
             // Each bonus is a scaled value from a tuning pair and an item amount, multiplied by
             // Stat6 and shown as a whole percent; for example 0.05 * 3 * 100 gives "15%". The cast
             // to int drops the fraction rather than rounding.

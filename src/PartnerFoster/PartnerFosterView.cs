@@ -634,11 +634,11 @@ namespace PartnerFoster {
 
       //伙伴数据
       var dataSet = GameGlobals.GetInstance().GetDataManager().GetHeroTable().GetItem(a);
-      var itemData = GameGlobals.GetInstance().GetLocalPlayerState().PartnerMap[a];
+      var itemData = GameGlobals.GetInstance().GetLocalPlayerState().Partners[a];
 
       this.SetValue(IconProperty, dataSet.Value.icon);
       this.SetValue(PartnerNameProperty, dataSet.Value.name);
-      this.SetValue(RaceProperty, GameHelpers.GetEthnicityLabel(dataSet.Value.GetEthnicityType()) + "  " + GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem(dataSet.Value.GetCharm()).Value.Title);
+      this.SetValue(RaceProperty, GameHelpers.GetEthnicityLabel(dataSet.Value.GetEthnicityType()) + "  " + GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem(dataSet.Value.GetCharm()).Value.Title());
       this.SetValue(TypeProperty, dataSet.Value.GetTitle().ToString());
       // The fighting value shown for companions is the fixed number 99999, not a value from the
       // query.

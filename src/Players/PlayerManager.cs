@@ -85,7 +85,7 @@ namespace Players
 
             // Low spec shows 3 other players, medium 10, high 20; any other spec keeps the default
             // 20.
-            switch (global::Client.Platform.PlatformInfo.GetSpecLevel())
+            switch (global::Client.Platform.PlatformInfo.GetDeviceSpec())
             {
                 case x.Platform.DeviceSpec.Low:
                     _MaxShowNum = 3;
@@ -123,6 +123,23 @@ namespace Players
         public x.Game.ActorConfig GetPlayerModelConfig()
         {
             return _InvisibleActorPrefab;
+        }
+
+        // Members of this class under the names other files call them by (the short names follow
+        // the declaration order).
+        public x.Game.ActorConfig GetDefaultActorConfig()
+        {
+            return GetPlayerModelConfig();
+        }
+
+        public ActorController abrv(int animatorControllerID)
+        {
+            return FindActor(animatorControllerID);
+        }
+
+        public string absd(int rareLV, int breakLV, int wingId, int rideId)
+        {
+            return BuildClientPlayerName(rareLV, breakLV, wingId, rideId);
         }
 
         public void CreateMainPlayer(int animatorControllerID, string weaponModelResPath)
@@ -173,7 +190,7 @@ namespace Players
             }
 
             var luaPlayer = state;
-            int wingId = luaPlayer.GetMount().GetWingId();
+            int wingId = luaPlayer.GetMount().GetCount();
 
             var group = new ClientPlayerEntry();
             group.playerState = state;
@@ -187,7 +204,7 @@ namespace Players
             {
                 // The resource name is built from version, sex, wing id and armour id, passed
                 // through as rareLV, breakLV, wingId and rideId.
-                string weaponResPath = GetInstance().BuildClientPlayerName(luaPlayer.GetVersion(), state.GetMount().GetSex(), wingId, luaPlayer.GetMount().GetArmourId());
+                string weaponResPath = GetInstance().BuildClientPlayerName(luaPlayer.GetVersion(), state.GetMount().GetId(), wingId, luaPlayer.GetMount().GetPower());
                 ActorController actor = new ActorController("ClientPlayer", ActorType.ClientPlayer);
                 actor.ChangeModel(weaponResPath, x.Game.MonoBehavior.ActorConfigInitInfo.CreateOtherPlayer());
 
@@ -203,7 +220,7 @@ namespace Players
                 actor.GetActorInfo().Title = luaPlayer.GetNote();
 
                 string bodyResPath = "";
-                int armourId = luaPlayer.GetMount().GetArmourId();
+                int armourId = luaPlayer.GetMount().GetPower();
 
                 // With armour the attached part comes from the equipment table label with sex
                 // applied; without it the name is built from the wing level, 0 when there is no
@@ -211,7 +228,7 @@ namespace Players
                 if (armourId > 0)
                 {
                     bodyResPath = GameGlobals.GetInstance().GetDataManager().GetEquipmentTable().GetItem(armourId).Value.GetLabel();
-                    bodyResPath = Config.GameConstants2.ApplySex(bodyResPath, luaPlayer.GetMount().GetSex());
+                    bodyResPath = Config.GameConstants2.ApplySex(bodyResPath, luaPlayer.GetMount().GetId());
                 }
                 else
                 {
@@ -221,7 +238,7 @@ namespace Players
                         wingLv = GameGlobals.GetInstance().GetDataManager().GetEquipmentTable().GetItem(wingId).Value.GetStat1();
                     }
 
-                    bodyResPath = PlayerManager.GetInstance().BuildMonsterName(luaPlayer.GetVersion(), luaPlayer.GetMount().GetSex(), wingLv);
+                    bodyResPath = PlayerManager.GetInstance().BuildMonsterName(luaPlayer.GetVersion(), luaPlayer.GetMount().GetId(), wingLv);
                 }
 
                 actor.ChangeWeapon(bodyResPath);
@@ -459,6 +476,31 @@ namespace Players
         /// <summary>
         /// Counts hidden players as well as shown ones.
         /// </summary>
+        /// <summary>
+        /// Takes the actor out of the manager's lookups without disposing it: its scene objects
+        /// stay until the caller disposes it (DeleteActor does both).
+        /// </summary>
+        public void RemoveActor(ActorController actor)
+        {
+            _Cache_GameObject2ActorRef.Remove(actor.GetRootObject());
+            var key = actor.GetActorInfo().TryUID;
+            switch (actor.GetActorType())
+            {
+                case ActorType.ClientPlayer:
+                    m_otherPlayers.Remove(key);
+                    break;
+                case ActorType.NPC:
+                    _Cache_Npc.Remove(key);
+                    break;
+                case ActorType.Monster:
+                    _Cache_Monster.Remove(key);
+                    break;
+                case ActorType.BattleActor:
+                    _Cache_BattleActor.Remove(key);
+                    break;
+            }
+        }
+
         public int ClientPlayerCount()
         {
             return m_otherPlayers.Count;

@@ -1,3 +1,4 @@
+using amf;
 using System;
 using System.Collections.Generic;
 using App;
@@ -24,6 +25,7 @@ using Shops;
 using App.Bindings.Sources;
 using StatLabels;
 using Dependency;
+using amf;
 
 namespace ShopViewModels
 {
@@ -331,7 +333,7 @@ namespace ShopViewModels
                 SetValue(isEqueipMent, GuiCore.Visibility.Visible);
                 SetValue(describe, "");
                 EquipmentTemplate equipmentCfgEntry = GameGlobals.GetInstance().GetDataManager().GetEquipmentTable().GetItem(showEquipmentId).Value;
-                string Quality = GameGlobals.GetInstance().GetHudManager().GetWeaponLimitText(equipmentCfgEntry.GetWeaponType(), (int)equipmentCfgEntry.GetEquipSlot());
+                string Quality = GameGlobals.GetInstance().GetHudManager().GetWeaponText(equipmentCfgEntry.GetWeaponType(), (int)equipmentCfgEntry.GetEquipSlot());
                 SetValue(CurIcon, GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(currentItemId).Value.icon);
                 // An empty icon name is replaced with the literal "null" and the quality is left
                 // unchanged.
@@ -406,11 +408,11 @@ namespace ShopViewModels
             //添加套装属性
             it = new StatLabel(GameGlobals.GetInstance().GetCurrentUserData().Localize("zhuangbei-taozhuangshuxing"), "");
             armorAttributes.Add(it);
-            List<ItemRef<UnitConfig>> lStore = GameGlobals.GetInstance().GetDataManager().GetSuitTable().LookupBySuitGroup(equipmentCfgEntry.GetStat1());
+            List<ItemRef<UnitConfig>> lStore = GameGlobals.GetInstance().GetDataManager().Suit().FindGroup(equipmentCfgEntry.GetStat1());
             foreach (var item in lStore)
             {
                 string str2 = LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetDataManager().GetLocalizer().Translate("zhuangbei-taozhuangjianshu", false), new string[] { "number", item.Value.GetLevel().ToString() });
-                it = new StatLabel(ColorPalette.GrayColor + str2, ColorPalette.GrayColor + GameGlobals.GetInstance().GetHudManager().GetSuitDescription(item.Value));
+                it = new StatLabel(ColorPalette.GrayColor + str2, ColorPalette.GrayColor + GameGlobals.GetInstance().GetHudManager().GetExtAttrText(item.Value));
                 armorAttributes.Add(it);
             }
         }

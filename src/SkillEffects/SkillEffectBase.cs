@@ -34,12 +34,13 @@ namespace SkillEffects
 				return m_skill;
 			}
 		}
-		// The skill and the current phase under the names the effects use.
-		protected SkillPhaseBase accc
+		// The effect time, the skill and the current phase under the names the effects use (in
+		// the order they are declared above).
+		protected float accc
 		{
 			get
 			{
-				return m_skill;
+				return m_fCurEffectTime;
 			}
 		}
 		protected SkillPhaseBase accd
@@ -156,7 +157,7 @@ namespace SkillEffects
 				effParam.context = new EffectContext { effectData = effConfig.m_effectData, m_decoration = this };
 				EffectHandle effect;
 				// At effect level 0 no visual is created, but the sound below still plays.
-				if (PlatformInfo.GetEffectLevel() != 0)
+				if (PlatformInfo.GetDeviceSpec() != 0)
 				{
 					effect = GameGlobals.GetInstance().GetEffectManager().CreateEffect(effParam);
 					activeEffects.Add(effect);
@@ -165,7 +166,7 @@ namespace SkillEffects
 				{
 					// The sound plays at the resolved parent's position, and only when a prefab is
 					// set.
-					GameGlobals.GetInstance().GetInteractionManager().PlaySound(effConfig.m_effectData.m_sound, effParam.parent.position);
+					GameGlobals.GetInstance().GetInteractionManager().PlayClipAt(effConfig.m_effectData.m_sound, effParam.parent.position);
 				}
 			}
 		}
@@ -183,7 +184,7 @@ namespace SkillEffects
                 effParam.prefab = jumpCard.m_effectData.m_effectPrefab;
                 effParam.rotation = Quaternion.identity;
                 effParam.layer = Layers.BattleEffect;
-				if (PlatformInfo.GetEffectLevel() != 0)
+				if (PlatformInfo.GetDeviceSpec() != 0)
 				{
 					EffectHandle effect = GameGlobals.GetInstance().GetEffectManager().CreateEffect(effParam);
 					activeEffects.Add(effect);
@@ -191,7 +192,7 @@ namespace SkillEffects
 
                 if (jumpCard.m_effectData.m_sound != null)
                 {
-                    GameGlobals.GetInstance().GetInteractionManager().PlaySound(jumpCard.m_effectData.m_sound, m_skill.GetContext().GetCaster().GetPosition());
+                    GameGlobals.GetInstance().GetInteractionManager().PlayClipAt(jumpCard.m_effectData.m_sound, m_skill.GetContext().GetCaster().GetPosition());
                 }
             }
         }

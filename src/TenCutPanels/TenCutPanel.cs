@@ -1,3 +1,4 @@
+using alt;
 using System.Collections.Generic;
 using App;
 using App.Localization;
@@ -10,6 +11,7 @@ using TrialRecords;
 using Ui;
 using apj;
 using Controls;
+using alt;
 
 namespace TenCutPanels
 {

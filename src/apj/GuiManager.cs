@@ -262,7 +262,7 @@ namespace apj
             this.unlockManager = new App.UnlockGuard.UnlockManager();
             // The guest-login condition is true unless the platform config value is exactly "0".
             // EvaluateCondition on this key throws before InitGui has run.
-            this.conditionValues["AllowGuestLogin"] = App.GameGlobals.Instance().GetPlatformManager().GetConfig("X_ALLOW_GUEST_LOGIN") != "0";
+            this.conditionValues["AllowGuestLogin"] = App.GameGlobals.Instance().GetPlatformManager().GetAppSetting("X_ALLOW_GUEST_LOGIN") != "0";
         }
 
         public void UpdateFrame()
@@ -368,7 +368,7 @@ namespace apj
             param1.m_targetColor = new UnityEngine.Color(0f, 0f, 0f, 0f);
             // This fades the screen mask to a fully transparent black over 0.1 seconds, starting
             // from its current colour.
-            App.GameGlobals.Instance().ScreenMask.Begin(param1, 0.1f);
+            App.GameGlobals.Instance().ScreenMask.StartTransition(param1, 0.1f);
         }
 
         /// <summary>
@@ -1127,7 +1127,7 @@ namespace apj
         /// </summary>
         public Ui.BaseWindow OpenDungeon()
         {
-            if (App.GameGlobals.Instance().GetLocalPlayerState().Dungeon.IsBattle)
+            if (App.GameGlobals.Instance().GetLocalPlayerState().Notices.IsBattle)
             {
                 return this.OpenDungeonRaids();
             }
@@ -2559,7 +2559,7 @@ namespace apj
             param.m_easingType = x.Game.EasingType.Default;
             param.m_useCurrentColor = true;
             param.m_targetColor = new UnityEngine.Color(0f, 0f, 0f, 1f);
-            Effects.Transitions.MaskTransition fadeTask = App.GameGlobals.Instance().ScreenMask.Begin(param, 0.5f);
+            Effects.Transitions.MaskTransition fadeTask = App.GameGlobals.Instance().ScreenMask.StartTransition(param, 0.5f);
             while (!fadeTask.IsDone())
             {
                 yield return null;
@@ -2979,7 +2979,7 @@ namespace apj
         private void OnQuitConfirmed()
         {
             this.quitMessageBox = null;
-            App.GameGlobals.Instance().GetLocalLogic().QuitGame();
+            App.GameGlobals.Instance().GetLocalLogic().QuitApplication();
         }
 
         private void OnQuitCancelled()
@@ -3011,7 +3011,7 @@ namespace apj
         private static string RequestSocial()
         {
             global::Client.Platform.PlatformInfo platform = App.GameGlobals.Instance().GetPlatformManager();
-            platform.QueryEndpoints(new System.Action<App.Endpoints.EndpointSet>(GuiManager.OnEndpointsReceived));
+            platform.RegisterSocialCallback(new System.Action<App.Endpoints.EndpointSet>(GuiManager.OnEndpointsReceived));
             return Messages.MessageKeys.FriendInfo;
         }
 
@@ -3355,6 +3355,12 @@ namespace apj
         public Ui.BaseWindow OpenPartnerWindow(System.Type type)
         {
             return this.OpenPlayer(type);
+        }
+
+        // A chat notice with no extra data.
+        public void SendChatMessage(string message)
+        {
+            this.SendChatMessage(message, null);
         }
 
         public void acpf()

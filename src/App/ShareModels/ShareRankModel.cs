@@ -70,7 +70,7 @@ namespace App.ShareModels
 
         public bool IsWeiXinPlatform
         {
-            get { return GameGlobals.GetInstance().GetPlatformManager().GetPlatformType() == 17 || GameGlobals.GetInstance().GetPlatformManager().GetPlatformType() == 19; } 
+            get { return GameGlobals.GetInstance().GetPlatformManager().SdkVersion == 17 || GameGlobals.GetInstance().GetPlatformManager().SdkVersion == 19; } 
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace App.ShareModels
                 HaveStarIcon6,
             };
 
-            platformType = GameGlobals.GetInstance().GetPlatformManager().GetPlatformType();
+            platformType = GameGlobals.GetInstance().GetPlatformManager().SdkVersion;
 
             // When IsWeiXinPlatform is true the QQShare button is shown; otherwise WeiXinShare is
             // shown, so exactly one is visible.
@@ -141,7 +141,7 @@ namespace App.ShareModels
             int height = (int)(9.0f * bagWidth / 16);//裁剪截屏
             SetValue(BgHeight, height);
 
-            pvpInfo = GameGlobals.GetInstance().SocialAndWhisper.Info;
+            pvpInfo = GameGlobals.GetInstance().SocialAndWhisper.PlayerData;
             List<MailMessage> recentList = GameGlobals.GetInstance().SocialAndWhisper.RecentServers;
             MailMessage sc = null;
             // If the player's name is not found in the recent list, the rank stays 1, and
@@ -149,7 +149,7 @@ namespace App.ShareModels
             int birdId = 1;
             for (int i = 0; i < recentList.Count; i++)
             {
-                if (string.Equals(pvpInfo.Primary.sName, recentList[i].GetTitle()))
+                if (string.Equals(pvpInfo.Primary.Host, recentList[i].GetTitle()))
                 {
                     sc = recentList[i];
                     // The rank is the 1-based position of the first entry whose title matches; for
@@ -166,10 +166,10 @@ namespace App.ShareModels
                 SetValue(Job, GameGlobals.GetInstance().GetDataManager().GetProfessionTable().GetItem(senderId).itemBase.GetName());
             }
 
-            SetValue(QQIcon, pvpInfo.Primary.qIconUrl);//头像
+            SetValue(QQIcon, pvpInfo.Primary.Label);//头像
             SetValue(IconDi, GetRankIconName(birdId));
             SetValue(RankNum, birdId);
-            SetValue(QQName, TruncateWithEllipsis(pvpInfo.Primary.qRoleName, 8));
+            SetValue(QQName, TruncateWithEllipsis(pvpInfo.Primary.Host, 8));
             TaskEntries = GameGlobals.GetInstance().GetLocalPlayerState().HistoryGemlist;
             // Removes only the first entry equal to MinRoleId, and does so on the list object held
             // by the local player state, not on a copy of it.

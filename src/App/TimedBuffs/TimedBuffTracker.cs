@@ -57,14 +57,14 @@ namespace App.TimedBuffs
             {
                 // Type 1 chunks give the booster start and count, type 2 the charm start; with
                 // repeats the last chunk wins.
-                if(Source.GetChunks()[i].type == 1)		//加速道具
+                if(Source.GetChunks()[i].Type == 1)		//加速道具
                 {
-                    BuffStartTime = Source.GetChunks()[i].GetStartTime();
-                    Charges = Source.GetChunks()[i].GetCount();
+                    BuffStartTime = Source.GetChunks()[i].GetState();
+                    Charges = Source.GetChunks()[i].GetFlags();
                 }
-                else if(Source.GetChunks()[i].type == 2)	//加速护符
+                else if(Source.GetChunks()[i].Type == 2)	//加速护符
                 {
-                    RefreshStartTime = Source.GetChunks()[i].GetStartTime();
+                    RefreshStartTime = Source.GetChunks()[i].GetState();
                 }
             }
             // The item list is rebuilt on each load.

@@ -1,8 +1,10 @@
+using bc;
 using System;
 using System.Collections.Generic;
 using Models.ActorRecord;
 using UnityEngine;
 using App.Collections2;
+using bc;
 
 namespace Models.BoardState
 {

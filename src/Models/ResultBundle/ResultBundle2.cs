@@ -1,6 +1,8 @@
+using bc;
 using System.Collections.Generic;
 using Models.RewardCounts;
 using Models.WalletSummary;
+using bc;
 
 namespace Models.ResultBundle
 {

@@ -61,7 +61,7 @@ namespace App.Camera.States
             if (null != targetTransform)
             {
                 GameGlobals.abht().GetCameraController().aats(targetTransform);
-                GameGlobals.abht().GetCameraController().MainCamera.transform.localRotation = GameGlobals.abht().GetCameraController().aauc();
+                GameGlobals.abht().GetCameraController().MainCamera.transform.localRotation = GameGlobals.abht().GetCameraController().GetInitialRotation();
             }
         }
 
@@ -88,7 +88,7 @@ namespace App.Camera.States
             Vector3 cameraPos = GameGlobals.abht().GetCameraController().aaub().transform.position;
             // Pushes the anchor along the flat view direction by the controller's offset, then
             // backs the camera away along the true forward by the distance value.
-            cameraPos = cameraPos + (flatForward * (GameGlobals.abht().GetCameraController().aaua().m_offset));
+            cameraPos = cameraPos + (flatForward * (GameGlobals.abht().GetCameraController().GetCameraConfig().m_offset));
             cameraPos = cameraPos - (forward * GameGlobals.abht().GetCameraController().aatc());
             GameGlobals.abht().GetCameraController().MainCamera.transform.position = cameraPos;
         }
@@ -125,7 +125,7 @@ namespace App.Camera.States
             {
                 // Keeps the camera's pitch and roll and takes only the target's yaw plus
                 // yawOffset, e.g. target yaw 90 with yawOffset 30 faces the camera to 120.
-                Quaternion cam_rot = GameGlobals.abht().GetCameraController().aauc();
+                Quaternion cam_rot = GameGlobals.abht().GetCameraController().GetInitialRotation();
                 Quaternion target_rot = targetTransform.rotation;
                 Vector3 target_euler = target_rot.eulerAngles;
                 target_euler.x = cam_rot.eulerAngles.x;
@@ -359,7 +359,7 @@ namespace App.Camera.States
 
                 if (positionEasing != null)
                 {
-                    GameGlobals.abht().GetCameraController().MainCamera.transform.position = positionEasing.adck(elapsed);
+                    GameGlobals.abht().GetCameraController().MainCamera.transform.position = positionEasing.Evaluate(elapsed);
 
                     Vector3 camera_forwards = GameGlobals.abht().GetCameraController().MainCamera.transform.forward;
                     Vector3 targetPos = Vector3.zero;
@@ -370,7 +370,7 @@ namespace App.Camera.States
                         targetPos = targetPos - (camera_forwards * GameGlobals.abht().GetCameraController().aatc());
                         // The easing's end point is retargeted every step, so a moving target is
                         // tracked while the move is still running.
-                        positionEasing.adcj(targetPos);
+                        positionEasing.SetTarget(targetPos);
                     }
                     else
                     {
@@ -386,7 +386,7 @@ namespace App.Camera.States
                             targetPos = targetPos - (camera_forwards * GameGlobals.abht().GetCameraController().aatc());
                         }
 
-                        positionEasing.adcj(targetPos);
+                        positionEasing.SetTarget(targetPos);
                     }
                 }
 
@@ -429,6 +429,9 @@ namespace App.Camera.States
 
         public float speed;   //差值速度
         public float duration;   //插值时间设置值
+        // Units per second of the I_PosRotOffset move; OffsetToPosition derives it as distance
+        // over time.
+        public float positionSpeed;
 
         float remainingTime;            //剩余时间
         float elapsed;
@@ -525,7 +528,7 @@ namespace App.Camera.States
                 if (foV.magnitude > 1)
                 {
                     Vector3 deltaTrans = Vector3.zero;
-                    deltaTrans = foV.normalized * Time.deltaTime * this.speed;
+                    deltaTrans = foV.normalized * Time.deltaTime * this.positionSpeed;
                     cameraPos = cameraPos + deltaTrans;
                     GameGlobals.abht().GetCameraController().MainCamera.transform.position = cameraPos;
 

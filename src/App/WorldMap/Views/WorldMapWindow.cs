@@ -1,3 +1,4 @@
+using alt;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,6 +21,7 @@ using HeroDungeons;
 using ItemWrappers;
 using Ui;
 using UnityEngine;
+using alt;
 using Visibility = App2.GuiCore.Visibility;
 
 namespace App.WorldMap.Views
@@ -62,7 +64,7 @@ namespace App.WorldMap.Views
         {
             // Any open WorldBossPanel is closed before leaving, but only when the game flow's
             // acav() check holds.
-            if (GameGlobals.abht().GetGameFlow().acav())
+            if (GameGlobals.abht().GetGameFlow().IsSpecialScene())
             {
                 CloseSpeech();
             }
@@ -79,7 +81,7 @@ namespace App.WorldMap.Views
         // 进入精英副本
         private void EnterElite(StateButton btn)
         {
-            if (GameGlobals.abht().GetGameFlow().acav())
+            if (GameGlobals.abht().GetGameFlow().IsSpecialScene())
             {
                 CloseSpeech();
             }
@@ -331,7 +333,7 @@ namespace App.WorldMap.ViewModels
         {
             // The player's current scene must exist in the scene table, because .Value is read
             // with no null check.
-            int playerMapId = GameGlobals.abht().GetGameFlow().acap();
+            int playerMapId = GameGlobals.abht().GetGameFlow().GetRespawnSceneId();
             SceneInfo playerScene = GameGlobals.abht().GetDataManager().vir().GetItem(playerMapId).Value;
 
             // The "you are here" mark shows only when the player's scene belongs to the chapter
@@ -352,7 +354,7 @@ namespace App.WorldMap.ViewModels
             UpdateSlotLabels();
             UpdateMapEnabled();
 
-            int playerMapId = GameGlobals.abht().GetGameFlow().acap();
+            int playerMapId = GameGlobals.abht().GetGameFlow().GetRespawnSceneId();
             // The map opens on the player's own chapter, not on the last chapter clicked.
             ApplyTownSelection(GameGlobals.abht().GetDataManager().vir().GetItem(playerMapId).Value.GetPriority());
             StartBounceIfNew();
@@ -465,7 +467,7 @@ namespace App.WorldMap.ViewModels
         /// </summary>
         public void ApplyTownSelection(int chapterID)
         {
-            int playerMapId = GameGlobals.abht().GetGameFlow().acap();
+            int playerMapId = GameGlobals.abht().GetGameFlow().GetRespawnSceneId();
 
             #region 是否显示在这里
             SetInThere(chapterID);
@@ -480,7 +482,7 @@ namespace App.WorldMap.ViewModels
                 if (tempMainQuest.GetPriority() == chapterID)
                 {
                     // 任务为空或者已交任务
-                    if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.wgt(tempMainQuest.GetTier()))
+                    if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.IsQuestLocked(tempMainQuest.GetTier()))
                     {
                         geb(kvp.Value, Visibility.Visible);
                         geb(IsMains[kvp.Key], Visibility.Hidden);
@@ -518,7 +520,7 @@ namespace App.WorldMap.ViewModels
                     if (tempMainQuest.GetPriority() == chapterID)
                     {
                         // 任务为空或者已交任务
-                        if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.wgt(tempMainQuest.GetTier()))
+                        if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.IsQuestLocked(tempMainQuest.GetTier()))
                         {
                             geb(kvp.Value, true);
                             continue;

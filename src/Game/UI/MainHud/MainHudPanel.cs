@@ -246,7 +246,7 @@ namespace Game.UI.MainHud
 					UnityEngine.Object.Destroy(QuestArrowSprite);
 				}
 
-				GameGlobals.abht().Dungeon.rxh(value);
+				GameGlobals.abht().Dungeon.SetAutoMode(value);
 			}
 		}
 
@@ -374,7 +374,7 @@ namespace Game.UI.MainHud
 
 			// Starts the per-frame cooldown poll only when vzy.wsg() is false. UpdateVip stops it
 			// once that becomes true.
-			if (!GameGlobals.abht().GetLocalPlayerState().vzy.wsg())
+			if (!GameGlobals.abht().GetLocalPlayerState().vzy.IsFlagSeven())
 			{
 				this.dungeonCooldownTask = GameGlobals.abht().TaskManager.aclw(this.UpdateDungeonCooldown(), 0u);
 			}
@@ -785,7 +785,7 @@ namespace Game.UI.MainHud
 					SecondaryTask noti = (object)notify as SecondaryTask;
                     if (noti != null)
                     {
-						flag = GameGlobals.abht().GetLocalPlayerState().waj.fzp(limitedAcitivty[i].FunctionId, noti.SecondaryExecutor.alen(), noti.SecondaryExecutor.index);
+						flag = GameGlobals.abht().GetLocalPlayerState().waj.fzp(limitedAcitivty[i].FunctionId, noti.SecondaryExecutor.starttime, noti.SecondaryExecutor.index);
 					}
 					else
                     {
@@ -895,7 +895,7 @@ namespace Game.UI.MainHud
 		private void UpdateVip(ArmyEvent notify)
 		{
 			geb(VipLevelProperty, ColorPalette.YellowColor + "V" + GameGlobals.abht().GetLocalPlayerState().vzy.Lv.ToString()); // VIP.
-			if (GameGlobals.abht().GetLocalPlayerState().vzy.wsg())
+			if (GameGlobals.abht().GetLocalPlayerState().vzy.IsFlagSeven())
 			{
 				geb(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Hidden);
 				if (dungeonCooldownTask != null)
@@ -914,7 +914,7 @@ namespace Game.UI.MainHud
 		}
 		private void UpdateAssistantNum()
 		{
-			var num = GameGlobals.abht().Assistant.hcs + GameGlobals.abht().Assistant.hda();
+			var num = GameGlobals.abht().Assistant.ActiveCount + GameGlobals.abht().Assistant.CountReady();
 			geb(AssistantNumProperty, num);
 		}
 		private void OnRewardCountChanged(ArmyEvent notify)
@@ -934,11 +934,11 @@ namespace Game.UI.MainHud
 		public void SendChatMessage(string chatWord)
         {
 			var talk = new ChatRecord(4, GameGlobals.abht().GetActorManager().MainPlayer.ztb().Level, GameGlobals.abht().GetActorManager().MainPlayer.ztb().Level, "", chatWord, GameGlobals.abht().GetLocalLogic().abko());
-			GameGlobals.abht().SocialAndWhisper.wif.Add(talk);
-            if (GameGlobals.abht().SocialAndWhisper.wif.Count > 100)
+			GameGlobals.abht().SocialAndWhisper.ChatRecords.Add(talk);
+            if (GameGlobals.abht().SocialAndWhisper.ChatRecords.Count > 100)
             {
 				// Drops the oldest records first. Example: 103 records remove indices 0 to 2.
-				GameGlobals.abht().SocialAndWhisper.wif.RemoveRange(0, GameGlobals.abht().SocialAndWhisper.wif.Count - 100);
+				GameGlobals.abht().SocialAndWhisper.ChatRecords.RemoveRange(0, GameGlobals.abht().SocialAndWhisper.ChatRecords.Count - 100);
 			}
             EventBus.BroadcastEmpty(MessageKeys.abak);
 		}
@@ -949,7 +949,7 @@ namespace Game.UI.MainHud
 		public void RebuildChatItems()
         {
 			chatItems.Clear();
-			foreach (ChatRecord item in GameGlobals.abht().SocialAndWhisper.wif)
+			foreach (ChatRecord item in GameGlobals.abht().SocialAndWhisper.ChatRecords)
 			{
 				AddChatItem(item);
 			}
@@ -1359,7 +1359,7 @@ namespace Game.UI.MainHud
 		{
 			if (FriendsPanel.HasUnreadPlayers)
 			{
-				foreach (ChatRecord chatInfo in GameGlobals.abht().SocialAndWhisper.wif)
+				foreach (ChatRecord chatInfo in GameGlobals.abht().SocialAndWhisper.ChatRecords)
 				{
 					if (chatInfo.MessageType == 1)
 					{
@@ -1637,7 +1637,7 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateDungeonMessage(ArmyEvent notify)
         {
-			if (GameGlobals.abht().GetGameFlow().acaq() || GameGlobals.abht().GetGameFlow().acav())
+			if (GameGlobals.abht().GetGameFlow().acaq() || GameGlobals.abht().GetGameFlow().IsSpecialScene())
             {
 				geb(ShowDungeonMessageProperty, App2.GuiCore.Visibility.Hidden);
 			}
@@ -1659,12 +1659,12 @@ namespace Game.UI.MainHud
 				if (notify == null)
 				{
 					map = GameGlobals.abht().GetDataManager().vjf().GetItem(GameGlobals.abht().GetGameFlow().acao());
-					if (map != null && GameGlobals.abht().Dungeon.rxr() != null)
+					if (map != null && GameGlobals.abht().Dungeon.DungeonInfo() != null)
 					{
 						// Example output: yellow name, "LV:" and sort order, then green label and
 						// "45%".
 						var str = string.Format("{4}{0}    LV:{1}      {5}{2}: {3}%", map.Value.name, map.Value.GetSortOrder(),
-							GameGlobals.abht().GetCurrentUserData().vco("fuben-wanchengdu", false), GameGlobals.abht().Dungeon.rvv(), ColorPalette.YellowColor, ColorPalette.GreenColor);
+							GameGlobals.abht().GetCurrentUserData().vco("fuben-wanchengdu", false), GameGlobals.abht().Dungeon.Percent(), ColorPalette.YellowColor, ColorPalette.GreenColor);
 						geb(DungeonMessageProperty, str);
 					}
 				}
@@ -1700,7 +1700,7 @@ namespace Game.UI.MainHud
 		private void UpdateSceneState(ArmyEvent notify)
         {
 			GameGlobals.abht().GetUiManager().voo("dungeon:leaving");
-			if (GameGlobals.abht().GetGameFlow().acav()) // 离开副本.
+			if (GameGlobals.abht().GetGameFlow().IsSpecialScene()) // 离开副本.
 			{
 				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
 				geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Hidden);
@@ -1708,11 +1708,11 @@ namespace Game.UI.MainHud
 
 				GameGlobals.abht().GetGuiManager().acqy();
 			}
-			else if (GameGlobals.abht().GetGameFlow().acat())
+			else if (GameGlobals.abht().GetGameFlow().IsWorldScene())
 			{
 				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
 				geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Hidden);
-				if (GameGlobals.abht().Dungeon.rvz())
+				if (GameGlobals.abht().Dungeon.HasActiveBattles())
 				{
 					geb(DungeonVisibilityProperty, App2.GuiCore.Visibility.Visible);
 				}
@@ -1735,7 +1735,7 @@ namespace Game.UI.MainHud
 				}
 				else
 				{
-					var str = GameGlobals.abht().Quest.wha();
+					var str = GameGlobals.abht().Quest.GetCurrentQuestIconName();
 					geb(BossIconProperty, str);
 				}
 			}
@@ -1744,7 +1744,7 @@ namespace Game.UI.MainHud
 			// dungeon where rvz() is true or in the acaq() state.
 			if (GameGlobals.GetMainPlayer().ztb().Defence < 10)
 			{
-				if (GameGlobals.abht().GetGameFlow().acat() && GameGlobals.abht().Dungeon.rvz())
+				if (GameGlobals.abht().GetGameFlow().IsWorldScene() && GameGlobals.abht().Dungeon.HasActiveBattles())
 				{
 					ShowQuestArrow(mainUi.GameObject.transform);
 				}
@@ -1772,13 +1772,13 @@ namespace Game.UI.MainHud
 				}
 				else
 				{
-					str = GameGlobals.abht().Quest.wha();
+					str = GameGlobals.abht().Quest.GetCurrentQuestIconName();
 				}
 				UnityEngine.Object.Destroy(QuestArrowSprite);
 			}
 			else
 			{
-				str = GameGlobals.abht().Quest.wha();
+				str = GameGlobals.abht().Quest.GetCurrentQuestIconName();
 			}
 
 			geb(BossIconProperty, str);
@@ -1791,7 +1791,7 @@ namespace Game.UI.MainHud
 
 		private void UpdateTreasureCount()
         {
-			int num = GameGlobals.abht().GetLocalPlayerState().Dungeon.won();
+			int num = GameGlobals.abht().GetLocalPlayerState().Dungeon.CountExpired();
 			if (num > 0)
 			{
 				geb(ShowTreasureQuanProperty, App2.GuiCore.Visibility.Visible);
