@@ -150,57 +150,6 @@ namespace App.Bindings4
 			return isRequired;
 		}
 
-		/// <summary>
-		/// Binds this value to the target property: the target is remembered, and when the source
-		/// is itself a view model its changes to the bound property are pushed to the target.
-		/// </summary>
-		public override void Initialize(ViewModelBase viewModel, BindableProperty property)
-		{
-			target = viewModel;
-			targetProperty = property;
-			ViewModelBase sourceModel = source as ViewModelBase;
-			if (sourceModel != null)
-			{
-				sourceModel.PropertyChanged += OnSourceChanged;
-			}
-		}
-
-		public override void Initialize(ViewModelBase viewModel, BindableProperty property, System.Type targetType)
-		{
-			Initialize(viewModel, property);
-		}
-
-		public override void Finish(ViewModelBase viewModel, BindableProperty property)
-		{
-			ViewModelBase sourceModel = source as ViewModelBase;
-			if (sourceModel != null)
-			{
-				sourceModel.PropertyChanged -= OnSourceChanged;
-			}
-			target = null;
-			targetProperty = null;
-		}
-
-		public override void Finish(ViewModelBase viewModel, BindableProperty property, System.Type targetType)
-		{
-			Finish(viewModel, property);
-		}
-
-		// Only a change of the property the path names (or any change, without a path) reaches
-		// the target.
-		private void OnSourceChanged(ViewModelBase sender, BindableProperty property, System.Type attachType, object oldValue, object newValue)
-		{
-			if (target == null)
-			{
-				return;
-			}
-			if (path != null && path.GetPropertyDescriptor() != null && path.GetPropertyDescriptor() != property)
-			{
-				return;
-			}
-			UpdateTarget(sender, property.Name);
-		}
-
 		private object source;
 
 		private BindingPath path;
