@@ -189,9 +189,9 @@ namespace Compound
         private void ApplyRecordData()
         {
             CurrentSlot = EquipmentChooseViewModel.pendingCompoundIndex;
-            geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.txe);
+            geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.Name);
             pendingItem = EquipmentChooseViewModel._MyEquipment;
-            ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.txd;
+            ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.PlayerId;
         }
 
         protected override void OnPropertyChanged(BindableProperty ecwProperty, object oldValue, object newValue)

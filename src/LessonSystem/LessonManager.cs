@@ -143,7 +143,7 @@ namespace LessonSystem
 			}
 			ConstructorInfo constructor = lessonType.GetConstructor(Type.EmptyTypes);
 			LessonBase lessonElement = constructor.Invoke(new object[0]) as LessonBase;
-			lessonElement.OnStart();
+			lessonElement.OnEnter();
 			lessonElement.PlayFromStep(step);
 			_lstLesson.Add(lessonElement);
 		}

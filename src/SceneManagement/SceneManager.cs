@@ -95,7 +95,7 @@ namespace SceneManagement
 			if (sceneId > FirstSceneIdBase && sceneId < SecondSceneIdBase)
 			{
 				name = GameGlobals.GetInstance().GetDataManager().GetDungeonTable().GetItem(sceneId).Value.sceneId;
-				GameGlobals.GetInstance().GetAiManager().ResetForDungeon();
+				GameGlobals.GetInstance().GetAiManager().ResetAll();
 
 			}
 			else if (sceneId > SecondSceneIdBase && sceneId < LastSceneIdBase)

@@ -1869,7 +1869,7 @@ namespace App.Battle
             if (cutscene != null)
             {
                 // AI is stopped only in the cutscene path, before the sequencer takes over.
-                GameGlobals.Get().GetAiManager().StopAll();
+                GameGlobals.Get().GetAiManager().ClearAll();
                 currentBattle = new BattleSequencer(info, cutscene);
             }
             else

@@ -71,7 +71,7 @@ namespace App.TouchPanels
 
 		public GameObject ControlTarget
 		{
-			get { return (GameObject)this.GetProperty(ControlTargetProperty); }
+			get { return (GameObject)this.GetValue(ControlTargetProperty); }
 		}
 
 		private void Drag(Vector2 delta)

@@ -220,7 +220,7 @@ namespace Tutorial.Lessons.Peiyang
             var ClickFosterBtn = false;
             // Each wait flag is local and set only by its panel callback, so a click counts only
             // after the hint for it exists.
-            t1.OnFosterClick = () => { ClickFosterBtn = true; };
+            t1.OnInherit = () => { ClickFosterBtn = true; };
 
             string n = GameGlobals.GetInstance().GetCurrentUserData().GetText("xinshouzhiyin-peiyhang2", false);
 
@@ -257,7 +257,7 @@ namespace Tutorial.Lessons.Peiyang
             GameObject BtnSaveXing = CreateGuide((int)BtnSaveScreenPosition.x + 420, (int)BtnSaveScreenPosition.y + 80, BtnSave.ActualWidth, BtnSave.ActualHeight);
 
             bool ClickSaveBtn = false;
-            t1.OnSaveClick = () => { ClickSaveBtn = true; };
+            t1.OnEnterPartnerWarehouse = () => { ClickSaveBtn = true; };
 
             string p = GameGlobals.GetInstance().GetCurrentUserData().GetText("xinshouzhiyin-peiyhang3", false);
 
