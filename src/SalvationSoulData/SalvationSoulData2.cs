@@ -56,7 +56,7 @@ namespace SalvationSoulData
             // The local player is left out of the list even if the friend info includes them.
             for (int i = 0; i < m_fiReqSucc.friends.Count; i++)
             {
-                if (GameGlobals.GetMainPlayer().GetProfile().Uid != m_fiReqSucc.friends[i].GetUin())
+                if (GameGlobals.GetMainPlayer().GetProfile().Uid != m_fiReqSucc.friends[i].uid)
                 {
                     m_friendItem.Add(new SoulCardItem(m_fiReqSucc.friends[i]));
                 }

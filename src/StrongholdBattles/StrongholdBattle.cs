@@ -65,7 +65,7 @@ namespace StrongholdBattles
 			string result = "";
 			for (int i = 0; i < _queue.GetEntries().Count; i++) {
 				// Builds one line per entry, "position : name", each ending in a newline.
-				result = result + text.LocalizeFormat("juntuanzhan-duilieweishu", new object[]{"Num", _queue.GetEntries()[i].index}) + " : " + _queue.GetEntries()[i].GetName() + "\n";
+				result = result + text.LocalizeFormat("juntuanzhan-duilieweishu", new object[]{"Num", _queue.GetEntries()[i].index}) + " : " + _queue.GetEntries()[i].GetText() + "\n";
 			}
 			return result;
 		}
@@ -98,7 +98,7 @@ namespace StrongholdBattles
 
 		public List<Envelope2> GetGarrisonTroops()
 		{
-			return _garrison.GetInfo().GetTroops();
+			return _garrison.GetInfo().Items;
 		}
 
 		public RankedEntry GetGarrisonInfo()

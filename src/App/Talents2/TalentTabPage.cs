@@ -186,7 +186,7 @@ namespace App.Talents2
             string text = null;
             for (int i = 0; i < this.panel.InvestedPoints.Count; i++)
             {
-                int count = GameGlobals.GetInstance().GetDataManager().GetSkillLevelTable().GetItem(this.panel.InvestedPoints[i].GetSkillId()).Value.GetUnlockSkillId();
+                int count = GameGlobals.GetInstance().GetDataManager().GetSkillLevelTable().GetItem(this.panel.InvestedPoints[i].GetRank()).Value.GetUnlockSkillId();
                 // A skill is listed only if it unlocks another skill and has a nonzero level. Each
                 // name is followed by two spaces.
                 if (count != 0 && this.panel.InvestedPoints[i].lv != 0)
