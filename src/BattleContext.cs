@@ -150,6 +150,15 @@ public class BattleContext
     /// Cells where a dying unit drops its loot.
     /// </summary>
     public List<int> DropCells;
+    /// <summary>
+    /// The loot of the battle: one entry is spawned at each drop cell as a unit dies there, and
+    /// taken off the list.
+    /// </summary>
+    public List<RewardCounts2> Drops
+    {
+        get { return rewards; }
+        set { rewards = value; }
+    }
     
     public bool aadx
     {

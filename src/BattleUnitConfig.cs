@@ -55,6 +55,14 @@ public class BattleUnitConfig
     /// </summary>
     public int scalePercent;
     public string extraInfo;
+    /// <summary>
+    /// Buff effects of a hit (ActorController.OnDamage): the buff this unit gets when it is hit
+    /// (0: none), the buffs a hit takes off it, and the buff its next attack puts on itself
+    /// (0: none; cleared once applied).
+    /// </summary>
+    public int HitBuffId;
+    public List<int> RemovedBuffIds = new List<int>();
+    public int AttackBuffId;
     
     // The fields above under the names their callers use.
     public Game.Squads.Squad fighterData

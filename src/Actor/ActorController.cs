@@ -1375,7 +1375,7 @@ namespace Actor
         public void OnDamage(alq.DamageEffect damage)
         {
             // OnDamage needs battle data. It is dereferenced here without a null check.
-            if (App.GameGlobals.Instance().GetGameFlow().IsWorldBoss() && GetBattleData().Unit.ConfigId == App.GameGlobals.Instance().WorldBoss.BossUnitId)
+            if (App.GameGlobals.Instance().GetGameFlow().IsSpecialScene() && GetBattleData().Unit.templateId == App.GameGlobals.Instance().WorldBoss.BossId)
             {
                 App.GameGlobals.Instance().WorldBoss.TotalDamage += damage.damage;
                 App.Events.EventBus.BroadcastEmpty(Messages.MessageKeys.WorldBossDamage);
@@ -1459,7 +1459,7 @@ namespace Actor
             damageRecord.Damage = damage;
             App.Events.EventBus.Broadcast(Messages.MessageKeys.ActorDamage, damageRecord);
 
-            damage.controller.GetHud().HpChanged.Raise(GetBattleData().Unit, damage.damage, GetBattleData().Unit.Hp);
+            if (damage.controller.BattleContext.listener != null) damage.controller.BattleContext.listener.OnUnitHpChanged(GetBattleData().Unit, damage.damage, GetBattleData().Unit.Hp);
 
             // Death is checked before hit reactions, so a killing hit plays the death and no
             // defence or hit animation.
@@ -1538,7 +1538,7 @@ namespace Actor
                     {
                         // Drops spawn only when this unit's cell is a drop cell. At most one drop
                         // is spawned per matching cell, and it is removed from the shared list.
-                        if ((int)GetBattleData().Unit.CellIndex == i)
+                        if ((int)GetBattleData().Unit.position == i)
                         {
                             Quaternion quaternion;
                             Vector3 cellPosition = battle.Field.GetCellPosition(GetBattleData().Unit.Side, (x.Game.BattleField.Position)i, out quaternion);

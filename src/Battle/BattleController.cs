@@ -58,6 +58,28 @@ namespace Battle
             return context;
         }
 
+        /// <summary>
+        /// Sets a unit's energy to the value an action reports for it (ali.BuffEffect) and tells
+        /// the battle's listener; an id no unit has changes nothing but is still reported.
+        /// </summary>
+        public void SetUnitValue(int unitId, int energy)
+        {
+            if (context.units != null)
+            {
+                foreach (BattleUnitConfig unit in context.units)
+                {
+                    if (unit.Id == unitId)
+                    {
+                        unit.Energy = energy;
+                    }
+                }
+            }
+            if (context.listener != null)
+            {
+                context.listener.OnEnergyChanged(unitId);
+            }
+        }
+
         public BattleContext GetHow()
         {
             return context;

@@ -92,7 +92,7 @@ namespace LessonSystem
 				return;
 			}
 			List<LessonBase> list = new List<LessonBase>();
-			if (GameGlobals.GetInstance().GetGameFlow().IsReady())
+			if (!GameGlobals.GetInstance().GetGameFlow().m_isSceneLoading) // lessons step only while no scene loads
 			{
 				foreach (LessonBase current in _lstLesson)
 				{

@@ -52,6 +52,12 @@ namespace SceneMessages {
       attribute2 = value;
       cachedSize = 0;
     }
+    // The scene entry (TownInstanceTable id) that a special scene (80001-80003) is played in:
+    // SceneManager loads that entry's scene name. Which field holds it nothing names; field 2,
+    // the first int after the key and read nowhere else, is chosen.
+    public int GetSceneEntryId() {
+      return attribute2;
+    }
     public int GetAttribute3() {
       return attribute3;
     }

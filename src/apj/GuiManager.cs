@@ -2547,7 +2547,7 @@ namespace apj
         private void OnNetLoginReturn(ArmyEvents.ArmyEvent evt)
         {
             Jobs.PrimaryTask task = (Jobs.PrimaryTask)evt;
-            if (task.PrimaryExecutor.GetTaskId() == GameConstants.GameConstants2.CreatePlayerTask)
+            if (task.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.CreatePlayerTask)
             {
                 App.GameGlobals.Instance().TaskManager.StartCoroutine(this.FadeOutAndCreatePlayer(), 0u);
             }

@@ -83,7 +83,7 @@ namespace App.Assets
             CacheHandle gdRef = null;
             Texture texture = null;
 
-            texture = ResourceManager.GetInstance().LoadObjectOut<Texture>(name, out gdRef);
+            texture = ResourceManager.GetInstance().abvs<Texture>(name, out gdRef);
             if (gameObject != null)
             {
                 x.Game.MonoBehavior.ResourceDependency res = gameObject.GetComponent<x.Game.MonoBehavior.ResourceDependency>();
@@ -455,7 +455,7 @@ namespace App.Assets
                         try
                         {
                             GifDecoder gifData = new GifDecoder(request.bytes);
-                            byte[] gifBytes = gifData.gcr(0);
+                            byte[] gifBytes = gifData.GetFramePixels(0);
                             gifTexture = new Texture2D((int)gifData.Height, (int)gifData.Width, UnityEngine.TextureFormat.RGBA32, false);
                             gifTexture.LoadRawTextureData(gifBytes);
                             gifTexture.Apply();

@@ -59,7 +59,7 @@ namespace App.Battle3
 
 		public void ApplyHp(IdOnlyProto.SingleValue data)
 		{
-			__hp = data.Value();
+			__hp = data.Value;
 			// Zero or negative hit points mark the unit dead; any positive value clears the flag
 			// again.
 			if (__hp <= 0)
@@ -89,22 +89,22 @@ namespace App.Battle3
 		{
 			// Energy is capped at the value abko returns; for example, 12 pending with a cap of 10
 			// stores 10.
-			if (data.Pending() < GameGlobals.abht().GetLocalLogic().abko()) {
-				Energy = data.Pending();
+			if (data.Pending < GameGlobals.abht().GetLocalLogic().abko()) {
+				Energy = data.Pending;
 			} else {
 				Energy = GameGlobals.abht().GetLocalLogic().abko();
 			}
-			__hp     = data.Processed();
-			__maxHp  = data.Total();
-			_inspire = data.Skipped();
+			__hp     = data.Processed;
+			__maxHp  = data.Total;
+			_inspire = data.Skipped;
 			// When vut is true the update stops after the stats, so skills, start time and score
 			// keep their earlier values.
 			if (GameGlobals.abht().GetBattleManager().IsBattleActive) {
 				return;
 			}
-			skillIds = data.Codes();
+			skillIds = data.Codes;
 			_startTime = data.starttime;
-			Score = data.Failed();
+			Score = data.Failed;
 		}
 		
 		public bool IsTimedOut() {

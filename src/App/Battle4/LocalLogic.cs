@@ -78,10 +78,12 @@ namespace App.Battle4
             // result.
             if( package.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.Success || package.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.IpLimit)
             {
-                m_lastMSTime = package.PrimaryExecutor.Timestamp;
+                // The login reply reuses the version message: field 1 is the result, field 2 (the
+                // "minor" slot) is taken as the server clock.
+                m_lastMSTime = package.PrimaryExecutor.GetVersionMinor();
                 // The login timestamp seeds the running seconds counter, so ElapsedSeconds is
                 // server time rather than time since start.
-                m_tickCount = package.PrimaryExecutor.Timestamp;
+                m_tickCount = package.PrimaryExecutor.GetVersionMinor();
                 m_tickTime = 0;
                 platformID = package.PrimaryExecutor.platformID;
 
@@ -94,7 +96,7 @@ namespace App.Battle4
             var package = data as Tasks.SecondaryTask;
             m_currentRound = package.SecondaryExecutor.index;
             m_startTime = package.SecondaryExecutor.starttime;
-            m_totalRounds = package.SecondaryExecutor.Length;
+            m_totalRounds = package.SecondaryExecutor.GetId(); // the one field besides index and start time
         }
 
         public string PlatformId

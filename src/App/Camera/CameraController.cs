@@ -511,7 +511,7 @@ namespace App.Camera
         /// </summary>
         public alt.TaskHandle LoadTask(string res)
         {
-            alt.TaskHandle task = GameGlobals.GetInstance().TaskManager.CreateTask(GameGlobals.GetInstance().GetCameraController().LoadAnimationRoutine(res), TaskStageType.TST_LOAD_ANIMATION);
+            alt.TaskHandle task = GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetCameraController().LoadAnimationRoutine(res), TaskStageType.TST_LOAD_ANIMATION);
             return task;
         }
 
@@ -603,7 +603,7 @@ namespace App.Camera
         {
             // Clips are loaded from the Comm/CameraAnimation/ folder by name. The routine polls
             // each frame until the load finishes.
-            alt.TaskHandle task = GameGlobals.GetInstance().GetResourceManager().LoadAsync<AnimationClip>("Comm/CameraAnimation/" + name);
+            alt.TaskHandle task = GameGlobals.GetInstance().GetResourceManager().LoadAssetAsync<AnimationClip>("Comm/CameraAnimation/" + name);
             if (task == null)
             {
                 Debug.LogError("ITask is null");

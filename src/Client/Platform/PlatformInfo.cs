@@ -211,6 +211,15 @@ namespace Client.Platform {
         // through HandleSdkMessage), so it does nothing.
         public void Tick() { }
 
+        // Called by DebugLog with every Unity log message; the agent has no log call, so nothing
+        // says where a message goes, and the callers need nothing back.
+        public void PostMsg(string msg) { }
+
+        // Called by LocalLogic.LeaveBattle before the system reset; nothing in this class
+        // reconnects (NetManager.Reset on SystemReset leaves the connection NotConnect), so there
+        // is nothing to suppress here.
+        public void IgnoreReconnect() { }
+
         public static string GetTelecomOperator()
         {
             using (AndroidJavaClass jc = new AndroidJavaClass("com.soltatra.platform.PlatformAgent"))
@@ -364,6 +373,17 @@ namespace Client.Platform {
         public static DeviceSpec GetDeviceSpec()
         {
             return mDeviceSpec;
+        }
+
+        /// <summary>
+        /// Real-time shadows follow the device class: none on Low, the scene on Medium, scene and
+        /// actors on High.
+        /// </summary>
+        public static global::x.Game.ApplyShadow GetApplyShadow()
+        {
+            if(mDeviceSpec == DeviceSpec.High) return global::x.Game.ApplyShadow.SceneAndActor;
+            if(mDeviceSpec == DeviceSpec.Medium) return global::x.Game.ApplyShadow.Scene;
+            return global::x.Game.ApplyShadow.None;
         }
 
         public bool IsSdkLoggedIn()

@@ -1798,7 +1798,7 @@ namespace Game.Config
         public QuestTable GetQuestTable() { return Lesson(); }
         public StageItemTable GetShopGoodsTable() { return CommonShop(); }
         public DropTable GetSkillUpgradeTable() { return AnimalSkill(); }
-        public abs.StageTable GetSpecialSceneTable() { return Town(); }
+        public DataTable<SceneData> GetSpecialSceneTable() { return Boss(); }
         public TownInstanceTable GetStages() { return InstanceScene(); }
         public AvailableItemStore GetUnlockTable() { return PayRemind(); }
         public SlotStore GetVipDailyRewardTable() { return VipReward(); }

@@ -16,5 +16,11 @@ namespace Models.RewardCounts
 		public RewardCounts2()
 		{
 		}
+
+		// itemId under the name its callers use.
+		public int ItemId
+		{
+			get { return itemId; }
+		}
 	}
 }
