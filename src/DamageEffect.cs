@@ -63,6 +63,31 @@ public class DamageEffect : ModelBase
         get { return damage; }
         set { damage = value; }
     }
+    // The kind of hit (0 to 4) the floating damage text is drawn for; 3 is a defended hit.
+    public int HitType
+    {
+        get { return hitIndex; }
+    }
+    /// <summary>
+    /// The state the hit leaves its target in, as the status mark the floating text shows: 1
+    /// petrified, 2 frozen, 3 dazed, 4 confused, 5 asleep, 6 silenced; 0 for any other state.
+    /// </summary>
+    public int StatusType
+    {
+        get
+        {
+            switch ((x.Game.BattleActorState)State)
+            {
+                case x.Game.BattleActorState.PETRIFY: return 1;
+                case x.Game.BattleActorState.FROZEN: return 2;
+                case x.Game.BattleActorState.DAZE: return 3;
+                case x.Game.BattleActorState.CONFUSION: return 4;
+                case x.Game.BattleActorState.SLEEP: return 5;
+                case x.Game.BattleActorState.SLIENCE: return 6;
+                default: return 0;
+            }
+        }
+    }
     
     public DamageEffect(Battle.BattleController battleController)
     {

@@ -1578,7 +1578,7 @@ public class PlayerState
 					if (IsFunctionUnlocked(item.Value.GetUnlockType()) && Energy.HasCapacityUsed())
 					{
 						num = Energy.GetCapacityValue();
-						if (num >= App.GameGlobals.GetInstance().GetDataManager().GetFunctionLimitTable().GetByFunctionId(item.ID).GetRequiredValue())
+						if (num >= App.GameGlobals.GetInstance().GetDataManager().ArmyActivity().FindByActivityId(item.ID).GetField3())
 						{
 							return true;
 						}
@@ -1712,6 +1712,37 @@ public class PlayerState
 			}
 		}
 		return list;
+	}
+
+	/// <summary>
+	/// Integer settings live with the server's key/value settings (TextOverrides, filled by the
+	/// setting info message), keyed by the decimal text of the key.
+	/// </summary>
+	public void SetInt(int key, int value, bool save)
+	{
+		TextOverrides[key.ToString()] = value.ToString();
+		// save asks for the value to reach the server too; no request in RequestSender is named
+		// for storing a setting, so it is kept in this copy only.
+	}
+
+	public bool TryGetInt(int key, out int value)
+	{
+		string text;
+		value = 0;
+		return TextOverrides.TryGetValue(key.ToString(), out text) && int.TryParse(text, out value);
+	}
+
+	// The confirmation tips of paid actions (ConfirmDialog sends their choice through Social):
+	// a tip is pending while it is not switched off.
+	public us.SocialManager OnceMessages
+	{
+		get { return Social; }
+	}
+
+	// Called by GuiManager for server codes -1361, -1403, -1878 and -2033, which show no message
+	// box; nothing says what the player state does with them, and the caller needs nothing back.
+	public void HandleSessionError()
+	{
 	}
 
 	public void BuyActivityTickets()

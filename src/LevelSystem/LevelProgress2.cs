@@ -32,6 +32,24 @@ public class LevelProgress2: bc.ModelBase {
 		get { return _Lv; }
 	}
 	
+	/// <summary>
+	/// The VIP level the player was last shown: set by the first currency info and by the
+	/// recharge notice once its level-up box is confirmed.
+	/// </summary>
+	public int VipLevel;
+
+	/// <summary>
+	/// The recharge the last currency info added: its exp minus the exp before it (0 for the
+	/// first one after login).
+	/// </summary>
+	public int RechargeAmount
+	{
+		get { return rechargeAmount; }
+	}
+
+	private int rechargeAmount;
+	private bool progressLoaded;
+
 	public LevelProgress2()
 	{
 		RewardItems = new List<Profiles.Layout2>();
@@ -116,10 +134,17 @@ public class LevelProgress2: bc.ModelBase {
 	public void LoadProgress(Protocol.Stats.StatBlock2 argv)
 	{
 		Source = argv;
+		int previousExp = _Exp;
 		_Exp = argv.Value2();
+		rechargeAmount = progressLoaded ? _Exp - previousExp : 0;
 		ItemWrappers.ItemRef<App.Config.Profiles.ProfileStats> currRow = App.GameGlobals.Instance().GetDataManager().GetProfileTable().FindByExp(_Exp);
 		// The level comes from the row matched by exp, not from the payload directly.
 		_Lv = currRow.Value.GetStat01();
+		if (!progressLoaded)
+		{
+			VipLevel = _Lv;
+			progressLoaded = true;
+		}
 	}
 	
 	public void ApplyRewards(Protocol.Items.ItemList2 argv)

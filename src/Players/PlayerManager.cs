@@ -216,7 +216,7 @@ namespace Players
 
 
                 group.actor = actor;
-                actor.GetActorInfo().Name = luaPlayer.GetMount().name;
+                actor.GetActorInfo().Name = luaPlayer.GetMount().Name;
                 actor.GetActorInfo().Title = luaPlayer.GetNote();
 
                 string bodyResPath = "";
@@ -244,7 +244,7 @@ namespace Players
                 actor.ChangeWeapon(bodyResPath);
 
                 // 坐标
-                if (luaPlayer.GetScene().GetPosition().x == -999999 || luaPlayer.GetScene().GetPosition().y == -999999)
+                if (luaPlayer.GetScene().GetPosition().X == -999999 || luaPlayer.GetScene().GetPosition().Y == -999999)
                 {
                     //随机位置
                     Vector3 startPos;
@@ -770,27 +770,27 @@ namespace Players
             List<alf.BattleUnitConfig> playerList = new List<alf.BattleUnitConfig>();
 
             alf.BattleUnitConfig _clientInfo = new alf.BattleUnitConfig();
-            _clientInfo.partner_index = 1000;
-            _clientInfo.luaId = 1;
-            _clientInfo.advId = "lym_sc_lingyu10";
+            _clientInfo.templateId = 1000;
+            _clientInfo.id = 1;
+            _clientInfo.modelName = "lym_sc_lingyu10";
             _clientInfo.position = BattleField.Position.L1;
             _clientInfo.side = BattleField.Side.Defender;
 
             playerList.Add(_clientInfo);
 
             _clientInfo = new alf.BattleUnitConfig();
-            _clientInfo.partner_index = 1000;
-            _clientInfo.luaId = 2;
-            _clientInfo.advId = "lym_sc_lingyu10";
+            _clientInfo.templateId = 1000;
+            _clientInfo.id = 2;
+            _clientInfo.modelName = "lym_sc_lingyu10";
             _clientInfo.position = BattleField.Position.M1;
             _clientInfo.side = BattleField.Side.Defender;
 
             playerList.Add(_clientInfo);
 
             _clientInfo = new alf.BattleUnitConfig();
-            _clientInfo.partner_index = 1000;
-            _clientInfo.luaId = 3;
-            _clientInfo.advId = "lym_sc_lingyu10";
+            _clientInfo.templateId = 1000;
+            _clientInfo.id = 3;
+            _clientInfo.modelName = "lym_sc_lingyu10";
             _clientInfo.position = BattleField.Position.R1;
             _clientInfo.side = BattleField.Side.Defender;
 

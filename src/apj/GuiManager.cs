@@ -381,7 +381,7 @@ namespace apj
             App.Localization.TextLocalizer localizer = App.GameGlobals.Instance().GetDataManager().GetLocalizer();
             int exp = App.GameGlobals.Instance().GetLocalPlayerState().Profile.Exp;
             ItemWrappers.ItemRef<App.Config.Profiles.ProfileStats> vipInfo = App.GameGlobals.Instance().GetDataManager().GetVipTable().FindByExp(exp);
-            if (App.GameGlobals.Instance().GetLocalPlayerState().Profile.RechargeAmount.Get() != 0)
+            if (App.GameGlobals.Instance().GetLocalPlayerState().Profile.RechargeAmount != 0)
             {
                 Ui.BaseWindow window = null;
                 if (App.GameGlobals.Instance().GetLocalPlayerState().Profile.VipLevel == vipInfo.Value.GetStat01())
@@ -389,7 +389,7 @@ namespace apj
                     string message = localizer.LocalizeFormat("vip-chongzhifankui", new object[]
                     {
                         "Count",
-                        App.GameGlobals.Instance().GetLocalPlayerState().Profile.RechargeAmount.Get()
+                        App.GameGlobals.Instance().GetLocalPlayerState().Profile.RechargeAmount
                     });
                     window = App.GameGlobals.Instance().GetGuiManager().OpenMessageBox(message, Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
                 }
@@ -398,7 +398,7 @@ namespace apj
                     string message2 = localizer.LocalizeFormat("vip-chongzhishengji", new object[]
                     {
                         "Count",
-                        App.GameGlobals.Instance().GetLocalPlayerState().Profile.RechargeAmount.Get(),
+                        App.GameGlobals.Instance().GetLocalPlayerState().Profile.RechargeAmount,
                         "Lv",
                         vipInfo.Value.GetStat01()
                     });
@@ -2403,8 +2403,8 @@ namespace apj
 
         private void OnNetLoginEnd(ArmyEvents.ArmyEvent evt)
         {
-            App.GameGlobals.Instance().GetLocalPlayerState().SetCounter(2001, 0, true);
-            App.GameGlobals.Instance().GetLocalPlayerState().SetCounter(2002, 0, true);
+            App.GameGlobals.Instance().GetLocalPlayerState().SetInt(2001, 0, true);
+            App.GameGlobals.Instance().GetLocalPlayerState().SetInt(2002, 0, true);
         }
 
         public void HandleRewardFx(ArmyEvents.ArmyEvent evt)
@@ -2501,7 +2501,7 @@ namespace apj
                 Offset = new UnityEngine.Vector3(0f, 15f, 0f)
             };
             Effects.Sequence.SequenceEffect task = new Effects.Sequence.SequenceEffect();
-            Effects.Offset.OffsetEffect task2 = new Effects.Offset.OffsetEffect(new UnityEngine.Vector2(0f, 1f), 50f, 0f, 50f);
+            Effects.Offset.OffsetEffect task2 = new Effects.Offset.OffsetEffect(new UnityEngine.Vector2(0f, 1f), new UnityEngine.Vector2(50f, 50f), UnityEngine.Vector2.zero, new UnityEngine.Vector2(50f, 50f));
             Effects.ColorTween.TweenColorEffect task3 = new Effects.ColorTween.TweenColorEffect(color, new UnityEngine.Color(1f, 0f, 0f, 0f), 1f, 0f, x.Game.EasingType.CubicIn);
             task.AddEffects(new App.Ui.Base.PartnerEventHandlerBase[]
             {

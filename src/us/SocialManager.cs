@@ -30,6 +30,22 @@ namespace us
             Game.Client.RequestSender.GetInstance().SendBoolFlagRequest(costId, amount, dontAskAgain);
         }
 
+        /// <summary>
+        /// True while the tip of the function is switched on, so its confirmation is still asked
+        /// (the amount does not change that).
+        /// </summary>
+        public bool IsPending(int itemId, int amount)
+        {
+            bool closed;
+            return !(closedTips.TryGetValue(itemId, out closed) && closed);
+        }
+
+        /// <summary>Switches the tip of one function on (pending) or off.</summary>
+        public void SetPending(int itemId, bool pending)
+        {
+            closedTips[itemId] = !pending;
+        }
+
         /// <summary>Switches every tip on (open) or off at once.</summary>
         public void psa(bool open)
         {

@@ -192,7 +192,7 @@ namespace App.Dungeon
                 SceneManager.GetInstance().GetMainSpawner().GetStartPosition3D(out this.battleInfo.Origin, out UnityEngine.Quaternion quaternion);
                 this.ShowTowardMarker();
             }
-            this.battleInfo.run = this.instanceInfo.GetLimit();
+            this.battleInfo.Index = this.instanceInfo.GetLimit();
             this.battleInfo.Phase = this.instanceInfo.num;
             // Battles now flagged with extra 1 have their monsters released and their entries
             // removed, so monstersByBattle keeps only battles still to be fought; AutoModeRoutine
@@ -382,7 +382,7 @@ namespace App.Dungeon
         {
             this.questEvent.Choice = 0;
             this.rewardBundle.Entries.Clear();
-            this.rewardBundle.Summary.rtn();
+            this.rewardBundle.Summary.Reset();
         }
         [SpecialName]
         public List<int> BattleIds()
@@ -683,9 +683,9 @@ namespace App.Dungeon
             ActorAiBehaviour actorAi = GameGlobals.abht().GetAiManager().Create<ActorAiBehaviour>(actor) as ActorAiBehaviour;
             if (actorAi != null)
             {
-                actorAi.Controller().upb = endTime;
-                actorAi.Controller().upc = startTime;
-                actorAi.Controller().upd = duration;
+                actorAi.Controller().arriveDistance = endTime; // the three settings the other spawners set, in their order
+                actorAi.Controller().patrolRadius = startTime;
+                actorAi.Controller().followTimeout = duration;
                 actorAi.SetTalkLines(talks);
             }
             return actor;
@@ -1208,6 +1208,12 @@ namespace App.Dungeon
             return (this.instanceInfo == null) ? null : this.instanceInfo.GetSteps();
         }
         [SpecialName]
+        // The furthest normal and elite scenes cleared, under the name the progress checks use.
+        public StatBlock2 GetProgress()
+        {
+            return this.DungeonStats();
+        }
+
         public BoardState2 DungeonInfo()
         {
             return this.battleInfo;

@@ -556,6 +556,15 @@ namespace Game.Items3
         public int GetStat29() { return _stat29; }
         public void SetStat29(int value) { _stat29 = value; _serializedSize = 0; }
 
+        // A merge (IT_Merge) recipe as the compound window reads it: Stat14 is the item it makes,
+        // then (id, count) pairs of what it uses, the first pair (Stat15, Stat16) being the item
+        // it upgrades and the second (Stat17, Stat18) the first material.
+        public int GetResultItemId() { return _stat14; }
+        public int GetMergeSourceId() { return _stat15; }
+        public int GetMergeSourceCount() { return _stat16; }
+        public int GetMaterialId() { return _stat17; }
+        public int GetMaterialCount() { return _stat18; }
+
         private int _mountsId;
         public int mountsId
         {
