@@ -96,7 +96,7 @@ namespace Trial
 			this.battleRecordSubscription.Handler = delegate(ArmyEvent args)
 			{
 				ChoiceRecord record = (object)args as ChoiceRecord;
-				GameGlobals.abht().GetUiManager().vok("TenCut:battleRecord", record.Choice.amwv());
+				GameGlobals.abht().GetUiManager().vok("TenCut:battleRecord", record.Choice.GetLabels());
 				GameGlobals.abht().GetLocalLogic().StartTenCutBattle(record.Choice, record.IsActive);
 				panel.RefreshOpenedPanel();
 			};
