@@ -214,6 +214,50 @@ namespace ArmyManagement
 			return HasCapacityUsed();
 		}
 
+		// The player's own army under the names the army views use: the capacity record is the
+		// army's info (its kind is the army id, a non-zero level means the player is in an army,
+		// rank 1 is the leader's title), the march roster lists the members and the target is
+		// the army's profile.
+		public ProfileRecord GetArmyInfo()
+		{
+			return GetCapacityInfo();
+		}
+
+		public RosterSheet GetMemberInfo()
+		{
+			return GetMarch();
+		}
+
+		public PlayerProfile2 GetProfile()
+		{
+			return GetTarget();
+		}
+
+		public bool HasArmy()
+		{
+			return HasCapacityUsed();
+		}
+
+		public bool IsMyArmy()
+		{
+			return HasCapacityUsed();
+		}
+
+		public bool IsLeader()
+		{
+			return IsRallyActive();
+		}
+
+		public int GetArmyId()
+		{
+			return _capacity != null ? _capacity.GetKind() : 0;
+		}
+
+		public int GetId()
+		{
+			return GetArmyId();
+		}
+
 		/// <summary>
 		/// Returns -1 when no capacity record is present, which keeps it apart from a real level of
 		/// 0.

@@ -191,6 +191,70 @@ namespace StrongholdBattles
 			return _garrison.GetInfo().GetHeader().GetVersion() == myId || _garrison.GetInfo().GetHeader().GetFlags() == myId;
 		}
 
+		// The methods above under the names the army battle view model uses, paired by result
+		// type and role: the garrison is the current instance (its hero, troop reports and play
+		// entry), the allies are the team data, the buffs give the bonus text; CanJoin and
+		// IsFighting are the two remaining checks, in declaration order.
+		public Header2 GetCurrentInstance()
+		{
+			return GetGarrisonHero();
+		}
+
+		public bool HasInstance()
+		{
+			return HasGarrison();
+		}
+
+		public List<Envelope2> GetReports()
+		{
+			return GetGarrisonTroops();
+		}
+
+		public RankedEntry GetPlay()
+		{
+			return GetGarrisonInfo();
+		}
+
+		public bool HasTeamData()
+		{
+			return HasAllies();
+		}
+
+		public List<Record2> GetTeamData()
+		{
+			return GetAllies();
+		}
+
+		public string GetAddText()
+		{
+			return GetBuffDescription();
+		}
+
+		public string GetQueueText()
+		{
+			return GetQueueDescription();
+		}
+
+		public string GetMyPosition(int version)
+		{
+			return GetMyQueueText(version);
+		}
+
+		public string GetOccupantName(int strongholdId)
+		{
+			return GetStrongholdStatus(strongholdId);
+		}
+
+		public bool CanJoin()
+		{
+			return CanAttackStronghold();
+		}
+
+		public bool IsFighting()
+		{
+			return IsGarrisonCommander();
+		}
+
 		public string GetStrongholdLabel(int group)
 		{
 			List<CharacterRecord> records = GameGlobals.GetInstance().GetDataManager().ArmyBattle().GetByInstanceId(group);

@@ -99,6 +99,30 @@ public class TalismanManager:bc.ModelBase {
 		return CalculateTalismanPower(lv);
 	}
 
+	// The shard counts and texts under the names the talisman views use: purple, gold and
+	// orange shards are the counts the resource bar shows for them (GetMaxLevel, GetUsedSlots,
+	// GetUnlockedCount), the exp text is the level-up exp line, the attribute text its own.
+	public int GetPurpleShardCount()
+	{
+		return GetMaxLevel();
+	}
+	public int GetGoldShardCount()
+	{
+		return GetUsedSlots();
+	}
+	public int GetOrangeShardCount()
+	{
+		return GetUnlockedCount();
+	}
+	public string GetExpText(int talismanId, int level)
+	{
+		return BuildLevelUpText(talismanId, level);
+	}
+	public string GetAttrText(int talismanId, int talismanLv)
+	{
+		return BuildAttributeText(talismanId, talismanLv);
+	}
+
 	/// <summary>
 	/// Only entries whose power is 1 are returned, ordered by index ascending, and resolved to
 	/// item-table rows.

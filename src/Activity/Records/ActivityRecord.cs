@@ -33,5 +33,28 @@ namespace Activity.Records
 			Progress = requirement.GetCap();
 			Type = requirement.type;
 		}
+
+		/// <summary>
+		/// The activity's start and end times come from its configuration row: Config when one
+		/// was given, else the activity table's row for Id.
+		/// </summary>
+		public int GetBeginTime()
+		{
+			return GetConfig().starttime;
+		}
+
+		public int GetEndTime()
+		{
+			return GetConfig().endtime;
+		}
+
+		private TimedEvent GetConfig()
+		{
+			if (Config == null)
+			{
+				Config = App.GameGlobals.GetInstance().GetDataManager().GetActivityTable().GetItem(Id).Value;
+			}
+			return Config;
+		}
 	}
 }

@@ -17,9 +17,10 @@ namespace Activity.Unlocks
 	{
 		public Dictionary<int, ActivityRecord> Activities;
 		public bool IsLocked;
-		// Callers name Activities ActivityMap, and fzj (its obfuscated name).
+		// Callers name Activities ActivityMap and Records, and fzj (its obfuscated name).
 		public Dictionary<int, ActivityRecord> ActivityMap { get { return Activities; } }
 		public Dictionary<int, ActivityRecord> fzj { get { return Activities; } }
+		public Dictionary<int, ActivityRecord> Records { get { return Activities; } }
 
 		/// <summary>
 		/// Returns false while locked, when the id is unknown, when Progress has reached Limit, or

@@ -152,6 +152,12 @@ namespace Wire.Profile2
             return GetKind();
         }
 
+        // The army views read the kind as the army id.
+        public Int32 GetArmyId()
+        {
+            return GetKind();
+        }
+
         public Int32 alyt()
         {
             return GetLevel();
