@@ -25,7 +25,7 @@ namespace ConstantRefs
 		/// </summary>
 		public object Evaluate()
 		{
-			return GameGlobals.Get().Constants.GetValue(ConstantName);
+			return GameGlobals.Get().Constants.Get(ConstantName);
 		}
 	}
 }
