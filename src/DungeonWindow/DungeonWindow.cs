@@ -126,9 +126,9 @@ namespace DungeonWindow
 			}
 			DungeonSweepViewModel.Difficulty = DungeonSweepViewModel.DungeonType.Elite;
 			DungeonSweepViewModel.PendingIds = sceneIDs;
-			int num = GameGlobals.abht().Dungeon.DungeonStats().rui;
+			int num = GameGlobals.abht().Dungeon.DungeonStats().Primary;
 			bool flag = false;
-			// rui at 0 means no reference scene, so the sweep is refused with the locked message.
+			// Primary at 0 means no reference scene, so the sweep is refused with the locked message.
 			if (num != 0)
 			{
 				foreach (int id in sceneIDs)

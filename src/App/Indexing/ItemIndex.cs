@@ -69,6 +69,18 @@ namespace App.Indexing
             return dic_CoursePitchRarity[_key];
         }
 
+        // The two lookups under the names the treasure draw panel uses: the current group's
+        // rows are keyed by the first key, the weekly group's by the second.
+        public List<StageData> FindByGroup(int group)
+        {
+            return GetItemsByFirstKey(group);
+        }
+
+        public List<StageData> FindByWeeklyGroup(int group)
+        {
+            return GetItemsBySecondKey(group);
+        }
+
         /// <summary>
         /// Counts distinct GetBosses() values, not rows.
         /// </summary>

@@ -252,7 +252,7 @@ namespace Login.ServerList
         {
             bool needDownloadUpdate = false;
             string defaultUrls = url;
-            PlatformId = App.GameGlobals.abht().GetPlatformManager().Session.uid;
+            PlatformId = App.GameGlobals.abht().GetPlatformManager().Session.Uid;
             string filePath = System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "urls.txt");
 
             //check cache
