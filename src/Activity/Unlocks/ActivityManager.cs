@@ -182,6 +182,12 @@ namespace Activity.Unlocks
 			return this.IsAvailableToday(activityId);
 		}
 
+		// Whether the activity is open at the given day and time (CanEnter).
+		public bool IsOpen(int activityId, int day, int time)
+		{
+			return this.CanEnter(activityId, day, time);
+		}
+
 		// Methods of this class under the obfuscated names callers use, which follow the
 		// declaration order from fzj (Activities): fzo ExecuteActivity, fzp CanEnter,
 		// fzq CanEnterToday.
