@@ -15,6 +15,8 @@ public class LevelProgress2: bc.ModelBase {
 	public List<Profiles.Layout2> RewardItems;
 	public Protocol.Stats.StatBlock2 Source;
 	public int Sequence;
+	// The VIP panel names the reward list ApplyRewards stores its charge rules.
+	public List<Profiles.Layout2> ChargeRules { get { return RewardItems; } }
 	
 	public int Level
 	{
