@@ -117,7 +117,7 @@ namespace SoulItems
 				this.geb(SoulItemViewModel.Level, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("lianhun-qinukaiqi", new object[]
 				{
 					"Num",
-					GameGlobals.abht().GetDataManager().vlq().GetItem(unlockStage).urv.rmb
+					GameGlobals.abht().GetDataManager().vlq().GetItem(unlockStage).urv.Amount
 				}));
 				this.geb(SoulItemViewModel.ButtonHeight, 30);
 				int lv = GameGlobals.abht().GetLocalPlayerState().Progress.Lv;

@@ -158,6 +158,13 @@ namespace Wire.Profile2
             return GetKind();
         }
 
+        // The army view's cost tip shows when this is 1, as the main HUD's army tip does for the
+        // bonus (alyz).
+        public Int32 GetCostState()
+        {
+            return GetBonus();
+        }
+
         public Int32 alyt()
         {
             return GetLevel();
