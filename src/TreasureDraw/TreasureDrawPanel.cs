@@ -684,7 +684,7 @@ namespace TreasureDraw
             }
             SetValue(LongWangItems, weeklyItems);
 
-            SetValue(TodayNum, ColorPalette.DefaultColor + GameGlobals.Instance().GetCurrentUserData().FormatText(false, "longgongxunbao-3", new object[]
+            SetValue(TodayNum, ColorPalette.DefaultColor + GameGlobals.Instance().GetCurrentUserData().FormatWithFlag(false, "longgongxunbao-3", new object[]
             {
                     "num",
                     playerState.Dungeon.GetCharges()

@@ -133,7 +133,7 @@ namespace Trial
 			this.oppItems.Clear();
 			// This replaces the field with the player-state list itself; the Clear above empties
 			// the previous list object, which at that point may be that same shared list.
-			this.opponents = GameGlobals.abht().GetLocalPlayerState().Vip.DetailList;
+			this.opponents = GameGlobals.abht().GetLocalPlayerState().Vip.ItemList;
 			for (int i = 0; i < this.opponents.Count / 2; i++)
 			{
 				OpponentItem item = new OpponentItem(this.opponents[i], false);
@@ -153,7 +153,7 @@ namespace Trial
 		/// </summary>
 		private void ShowBattleResult()
 		{
-			List<BattleReport> list = GameGlobals.abht().GetLocalPlayerState().Vip.ItemList;
+			List<BattleReport> list = GameGlobals.abht().GetLocalPlayerState().Vip.DetailList;
 			int num = 0;
 			// With no reports nothing is changed and no box opens.
 			if (list.Count != 0)
@@ -390,7 +390,7 @@ namespace Trial
 				}
 				this.geb(TrialPanel.RecordItems, this.recordItems);
 			}
-			int num = GameGlobals.abht().GetLocalPlayerState().Vip.Label;
+			int num = GameGlobals.abht().GetLocalPlayerState().Vip.Score;
 			// A best result of 0 means no result today, so all reward widgets are hidden and no
 			// stage is looked up.
 			if (num == 0)
