@@ -90,12 +90,8 @@ namespace BattleSchedules
 			return false;
 		}
 
-		// The methods above under the obfuscated names callers use (declaration order from hdj).
-		public void hdj(ScriptBlock schedule)
-		{
-			SetSchedule(schedule);
-		}
-
+		// The methods above under the obfuscated names callers use (declaration order: hdj is
+		// SetSchedule).
 		public List<Purchase> hdk()
 		{
 			return GetScheduleItems();

@@ -107,42 +107,6 @@ namespace EquipmentPanels
 			}
 		}
 		
-		// The members of this panel under the names callers use (obfuscated names follow the
-		// declaration order: jnf itemId, jng itemInfo, jnj GetWeaponText, jnk GetEquipSlotText,
-		// jnl GetExtAttrText).
-		public int jnf { get { return itemId; } }
-		public InventoryBag jng { get { return itemInfo; } }
-
-		public string jnj(WeaponType weaponType, int partsType)
-		{
-			return GetWeaponText(weaponType, partsType);
-		}
-
-		public string GetWeaponLimitText(WeaponType weaponType, int partsType)
-		{
-			return GetWeaponText(weaponType, partsType);
-		}
-
-		public string jnk(int partsType)
-		{
-			return GetEquipSlotText(partsType);
-		}
-
-		public string GetSlotName(int partsType)
-		{
-			return GetEquipSlotText(partsType);
-		}
-
-		public string jnl(UnitConfig item)
-		{
-			return GetExtAttrText(item);
-		}
-
-		public string GetSuitDescription(UnitConfig item)
-		{
-			return GetExtAttrText(item);
-		}
-
 		public string GetExtAttrText(UnitConfig item)
 		{ 
 			string str = "";

@@ -19,12 +19,7 @@ namespace ItemSelection
 			return m_SelectedItem;
 		}
 
-		// The accessors above under the obfuscated names callers use.
-		public void jnb(RoomListMessage item)
-		{
-			SetSelectedItem(item);
-		}
-
+		// GetSelectedItem under the obfuscated name callers use (jnb is SetSelectedItem).
 		public RoomListMessage jnc()
 		{
 			return GetSelectedItem();

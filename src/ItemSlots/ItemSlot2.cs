@@ -14,10 +14,6 @@ namespace ItemSlots
         public int spare;
         public int itemId;
         public int slot;
-        // Callers name the fields and ItemData by their obfuscated names (declaration order from urw).
-        public ItemWrappers.ItemRef<Game.Items3.ItemRecord> urw { get { return itemRef; } }
-        public int urz { get { return itemId; } }
-        public Game.Items3.ItemRecord usc() { return ItemData(); }
 
         public ItemSlot2(int itemId, int count)
         {

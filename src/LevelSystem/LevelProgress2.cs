@@ -71,50 +71,6 @@ public class LevelProgress2: bc.ModelBase {
 		return row.GetStat08() == 1;
 	}
 	
-	// The methods of this class under the obfuscated names callers use, which follow the
-	// declaration order: wrx IsFirstFlagSet, wry IsSecondFlagSet, wrz HasPositiveCount,
-	// wsa IsFourthFlagSet, wsb LoadProgress, wsc ApplyRewards, ..., wsg IsFlagSeven, ...,
-	// wsl GetCountValue, wsm GetTotalValue, wsn GetValueForCurrentLevel, wso GetMaxThreshold.
-	public bool wrx()
-	{
-		return IsFirstFlagSet();
-	}
-
-	public bool wry()
-	{
-		return IsSecondFlagSet();
-	}
-
-	public bool wrz()
-	{
-		return HasPositiveCount();
-	}
-
-	public bool wsa()
-	{
-		return IsFourthFlagSet();
-	}
-
-	public bool wsg()
-	{
-		return IsFlagSeven();
-	}
-
-	public int wsl()
-	{
-		return GetCountValue();
-	}
-
-	public int wsn(int lv)
-	{
-		return GetValueForCurrentLevel(lv);
-	}
-
-	public int wso(int lv)
-	{
-		return GetMaxThreshold(lv);
-	}
-
 	public void LoadProgress(Protocol.Stats.StatBlock2 argv)
 	{
 		Source = argv;

@@ -11,8 +11,6 @@ namespace Progression
 
         public int TotalValue;
         public int MaxCapacity;
-        // Callers name ItemList lpz (its obfuscated name; lqb is MaxCapacity).
-        public List<StatBlock2> lpz { get { return ItemList; } }
 
         public ItemBag()
         {

@@ -16,13 +16,6 @@ public class TalismanPayload: bc.ModelBase {
 
 	public List<App.Characters4.Character> ItemList;
 
-	// The lists under the obfuscated names callers use (each matched by its type).
-	public List<int> wpv { get { return TalismanIds; } }
-	public List<App.Characters4.Character> wpw { get { return ItemList; } }
-	public int wpx { get { return Score; } }
-	public List<App.Categories.Category> wpy { get { return EntryList; } }
-	public List<Protocol.Battle.BattleReport> wqa { get { return DetailList; } }
-
 	public void ApplyTalismanIds(App.IntSequences.IntSequence msg)
 	{
 		TalismanIds = msg.GetValues();

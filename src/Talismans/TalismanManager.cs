@@ -67,38 +67,6 @@ public class TalismanManager:bc.ModelBase {
 		return _TalismanDetailResponse.GetQuantity();
 	}
 
-	// Methods of this class under the obfuscated names callers use, which follow the declaration
-	// order: wpa UpdateTalismans, wpb GetCapacity, wpc GetUsedSlots, wpd GetMaxLevel,
-	// wpe GetUnlockedCount, wpf GetBonusCount, wpg GetEquippedItems, ..., wpk CalculateTalismanPower.
-	public int wpb()
-	{
-		return GetCapacity();
-	}
-	public int wpc()
-	{
-		return GetUsedSlots();
-	}
-	public int wpd()
-	{
-		return GetMaxLevel();
-	}
-	public int wpe()
-	{
-		return GetUnlockedCount();
-	}
-	public int wpf()
-	{
-		return GetBonusCount();
-	}
-	public List<GameData.Items.ItemInfo> wpg()
-	{
-		return GetEquippedItems();
-	}
-	public int wpk(int lv)
-	{
-		return CalculateTalismanPower(lv);
-	}
-
 	// The shard counts and texts under the names the talisman views use: purple, gold and
 	// orange shards are the counts the resource bar shows for them (GetMaxLevel, GetUsedSlots,
 	// GetUnlockedCount), the exp text is the level-up exp line, the attribute text its own.

@@ -27,12 +27,6 @@ namespace App.DailyReset
             return temp_tt > temp_t;
         }
 
-        // HasDayChanged under its obfuscated name, which callers use.
-        public bool wny(DateTime lastTime)
-        {
-            return HasDayChanged(lastTime);
-        }
-
         public void CheckDailyReset()
         {
             var now_t = GameHelpers.GetCurrentServerTime();

@@ -78,12 +78,6 @@ namespace App.PassiveSkills
 			FreeSlots = (GameGlobals.GetMainPlayer().GetActorInfo().Level - BaseLevel) / 2 + 1 - sum;
 		}
 
-		// GetSpeedBonus under the obfuscated name callers use (wnr is UpdateSkills).
-		public float wnt(GameConstants2.PassiveSkillRange range)
-		{
-			return GetSpeedBonus(range);
-		}
-
 		public float GetSpeedBonus(GameConstants2.PassiveSkillRange range)
 		{
 			float bonus = 0f;

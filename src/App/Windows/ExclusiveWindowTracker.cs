@@ -63,18 +63,6 @@ namespace App.Windows
 			ShowPrevUIWeek (mRound [mRound.Count - 1]);
 		}
 		
-		// OnWindowClosed under the names callers use: the return button calls it by its
-		// obfuscated name, the share page as CloseAlertByKey.
-		public void wtd(Type type)
-		{
-			OnWindowClosed(type);
-		}
-
-		public void CloseAlertByKey(Type type)
-		{
-			OnWindowClosed(type);
-		}
-
 		/// <summary>
 		/// Maps a window type to the call that reopens it; each branch returns right after its
 		/// call, so at most one window opens.

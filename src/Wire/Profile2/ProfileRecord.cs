@@ -145,13 +145,6 @@ namespace Wire.Profile2
             cachedSize = 0;
         }
 
-        // Getters under the obfuscated names callers use (getters and setters in declaration
-        // order: alyr GetKind, alys SetKind, alyt GetLevel, ..., alyz GetBonus).
-        public Int32 alyr()
-        {
-            return GetKind();
-        }
-
         // The army views read the kind as the army id.
         public Int32 GetArmyId()
         {
@@ -165,11 +158,8 @@ namespace Wire.Profile2
             return GetBonus();
         }
 
-        public Int32 alyt()
-        {
-            return GetLevel();
-        }
-
+        // GetBonus under the obfuscated name callers use (getters and setters in declaration
+        // order: alyr GetKind, alys SetKind, alyt GetLevel, ..., alyz GetBonus).
         public Int32 alyz()
         {
             return GetBonus();
