@@ -1459,7 +1459,11 @@ namespace Actor
             damageRecord.Damage = damage;
             App.Events.EventBus.Broadcast(Messages.MessageKeys.ActorDamage, damageRecord);
 
-            damage.controller.GetHud().HpChanged.Raise(GetBattleData().Unit, damage.damage, GetBattleData().Unit.Hp);
+            // The battle's listener hears of the change: the unit, the hp delta and the hp now.
+            if (damage.controller.GetContext().Listener != null)
+            {
+                damage.controller.GetContext().Listener.OnUnitHpChanged(GetBattleData().Unit, damage.damage, GetBattleData().Unit.Hp);
+            }
 
             // Death is checked before hit reactions, so a killing hit plays the death and no
             // defence or hit animation.
