@@ -6,7 +6,6 @@ using global::x.Game;
 using Actor;
 using alf;
 using alg;
-using alj;
 using BattleActions;
 using Messages2;
 

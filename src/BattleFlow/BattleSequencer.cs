@@ -6,7 +6,6 @@ namespace BattleFlow
     using alg;
     using alt;
     using alu;
-    using ala;
     using alb;
     using alc;
     using alf;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using global::Dependency;
-using aqe;
 using global::App.Bindings.Sources;
 using aiu;
 using aiv;

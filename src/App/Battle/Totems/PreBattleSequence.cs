@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using alb;
 using alc;
-using ald;
 using alf;
 using alg;
 using alr;
