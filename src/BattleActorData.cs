@@ -1,6 +1,5 @@
 using ali;
 using BattleActions;
-using ali;
 
 /// <summary>
 /// One skill use by actorId. The per-target arrays are parallel to targetIds by index. It defaults

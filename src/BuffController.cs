@@ -9,7 +9,6 @@ using App;
 using App.Assets;
 using App.Effects;
 using App.Effects.Handles;
-using bc;
 
 namespace ama;
 

@@ -3,8 +3,6 @@ using bc;
 using Phases.Base;
 using Actor;
 using System.Collections.Generic;
-using ali;
-using bc;
 
 namespace alq;
 

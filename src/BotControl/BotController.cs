@@ -13,7 +13,6 @@ using App.Events;
 using Messages;
 using App;
 using Models.Stage;
-using bc;
 
 namespace BotControl
 {

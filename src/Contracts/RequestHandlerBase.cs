@@ -2,7 +2,6 @@ using bc;
 using App.Bindings2;
 using App.BindingCore;
 using Dependency;
-using bc;
 
 namespace Contracts
 {

@@ -8,7 +8,6 @@ using Logging;
 using Scopes;
 using System;
 using Ui;
-using amf;
 
 namespace DungeonUi2
 {

@@ -17,7 +17,6 @@ using MainUi;
 using Messages;
 using Ui;
 using Widgets;
-using amf;
 namespace Lessons
 {
     [Name("Lesson_HECHENGZHUANGBEI")]

@@ -27,8 +27,6 @@ using x;
 using x.Game;
 using App.Bindings.Sources;
 using Dependency;
-using amf;
-using alt;
 
 namespace ShopLimit
 {

@@ -25,7 +25,6 @@ using Shops;
 using App.Bindings.Sources;
 using StatLabels;
 using Dependency;
-using amf;
 
 namespace ShopViewModels
 {

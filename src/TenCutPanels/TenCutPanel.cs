@@ -11,7 +11,6 @@ using TrialRecords;
 using Ui;
 using apj;
 using Controls;
-using alt;
 
 namespace TenCutPanels
 {

@@ -30,7 +30,6 @@ using App.Yaml.Scalars;
 
 using global::x.Game;
 using global::x.Game.GUI;
-using global::x.Platform;
 
 using ArmyEvents;
 using Game.Client;
@@ -39,8 +38,6 @@ using Localization;
 using Logging;
 using Messages;
 using Phases.Waits;
-using amf;
-using alt;
 
 namespace Client.Platform {
 

@@ -2,7 +2,6 @@ using bc;
 using App.Ui.Base;
 using App.Ui.Models;
 using UnityEngine;
-using bc;
 
 namespace Effects.Context
 {

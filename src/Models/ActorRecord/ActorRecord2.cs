@@ -1,7 +1,6 @@
 using bc;
 using System.Collections.Generic;
 using Actor;
-using bc;
 
 namespace Models.ActorRecord
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Models.ActorRecord;
 using UnityEngine;
 using App.Collections2;
-using bc;
 
 namespace Models.BoardState
 {

@@ -1,6 +1,5 @@
 using bc;
 using x.Game;
-using bc;
 
 namespace Models.QuestionEventData
 {

@@ -2,7 +2,6 @@ using bc;
 using System.Collections.Generic;
 using Models.RewardCounts;
 using Models.WalletSummary;
-using bc;
 
 namespace Models.ResultBundle
 {

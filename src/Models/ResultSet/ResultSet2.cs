@@ -1,6 +1,5 @@
 using bc;
 using Models.ResultBundle;
-using bc;
 
 namespace Models.ResultSet
 {

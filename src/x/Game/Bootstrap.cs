@@ -16,7 +16,6 @@ using ArmyEvents;
 using Logging;
 using Messages;
 using Client.Platform;
-using amf;
 
 namespace x.Game
 {

@@ -21,7 +21,6 @@ using HeroDungeons;
 using ItemWrappers;
 using Ui;
 using UnityEngine;
-using alt;
 using Visibility = App2.GuiCore.Visibility;
 
 namespace App.WorldMap.Views
