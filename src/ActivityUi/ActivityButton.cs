@@ -4,7 +4,6 @@ using App;
 using App.Bindings2;
 using App.Eventing;
 using App.Ui.Labels;
-using global::Controls;
 using alt;
 using global::App.Bindings.Sources;
 using Controls;

@@ -1,5 +1,4 @@
 using Annotations;
-using global::Controls;
 using global::App.Bindings.Sources;
 using ArmyInfoData;
 using ArmyPanels;

@@ -1,5 +1,4 @@
 using System;using System.Collections;using UnityEngine;
-using global::Controls;
 using aiv;
 using alt;
 using global::App.Bindings.Sources;

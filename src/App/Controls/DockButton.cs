@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using global::Controls;
 using aiv;
 using alt;
 using Annotations;
