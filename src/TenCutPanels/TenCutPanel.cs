@@ -11,6 +11,7 @@ using TrialRecords;
 using Ui;
 using apj;
 using Controls;
+using ur;
 
 namespace TenCutPanels
 {
