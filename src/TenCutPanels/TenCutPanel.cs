@@ -11,7 +11,7 @@ using TrialRecords;
 using Ui;
 using apj;
 using Controls;
-using alt;
+using ur;
 
 namespace TenCutPanels
 {
