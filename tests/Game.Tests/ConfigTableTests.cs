@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using App.Config.Profiles;
+using App.Data.Text;
+using App.DataTables;
+using App.Tables.Charges;
+using App.Tables.Ranges;
+using Game.Charges;
+using Xunit;
+using ChargeType = GameDefinitions.GameConstants2.ChargeType;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Config tables read by DataTable.LoadFromBytes from the .protodata layout: header string, Int32 count,
+    /// then Int32 size and record bytes per row.
+    /// </summary>
+    public class ConfigTableTests
+    {
+        /// <summary>The .protodata layout, rows written by the record classes' own writers.</summary>
+        private static byte[] Table(params Action<BinaryWriter>[] rows)
+        {
+            var ms = new MemoryStream();
+            var w = new BinaryWriter(ms);
+            w.Write("header");
+            w.Write(rows.Length);
+            foreach (Action<BinaryWriter> row in rows)
+            {
+                var rec = new MemoryStream();
+                var rw = new BinaryWriter(rec);
+                row(rw);
+                rw.Flush();
+                w.Write((int)rec.Length);
+                w.Write(rec.ToArray());
+            }
+            w.Flush();
+            return ms.ToArray();
+        }
+
+        private static Action<BinaryWriter> Charge(ChargeType type, int rmb)
+        {
+            return w => new ChargeRecord { id = type, rmb = rmb }.Serialize(w);
+        }
+
+        private static Action<BinaryWriter> Vip(int level, int amount, int stat21)
+        {
+            var row = new ProfileStats();
+            row.SetStat01(level);
+            row.CurrencyAmount = amount;
+            row.SetStat21(stat21);
+            return row.Serialize;
+        }
+
+        // Job "Boot" (first table read: the loading text) and the data packer: DataPack's MultiLanguageConfig.protodata is read back row for row.
+        [Fact]
+        public void PackedMultiLanguageTableLoads()
+        {
+            string root = FindRepoRoot();
+            string outDir = Path.Combine(Path.GetTempPath(), "gametests-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                DataPack.Pack(Path.Combine(root, "data"), outDir);
+                byte[] bytes = File.ReadAllBytes(Path.Combine(outDir, "bundles", "ClientProto", "MultiLanguageConfig.protodata"));
+                var table = new DataTable<LocalizedText>();
+                table.LoadFromBytes(bytes);
+                LocalizedText row = Assert.Single(table.GetAllItems());
+                Assert.Equal("ruowangluo-tishi1", row.Id);
+                Assert.Equal("网络较慢，请稍候", row.GetText());
+                Assert.Equal("網路較慢，請稍候", row.GetNote());
+            }
+            finally
+            {
+                if (Directory.Exists(outDir)) Directory.Delete(outDir, true);
+            }
+        }
+
+        // Job "VIP and recharge" (ConfigManager.Charge): cost by charge type, the first row of a type wins, an unknown type gives null.
+        [Fact]
+        public void ChargeTableKeepsFirstRowPerType()
+        {
+            var table = new ChargeTable();
+            table.LoadFromBytes(Table(
+                Charge(ChargeType.SECRETSHOP_COST, 20),
+                Charge(ChargeType.CULTURE_COST, 300),
+                Charge(ChargeType.SECRETSHOP_COST, 99)));
+
+            Assert.Equal(20, table.FindByChargeType(ChargeType.SECRETSHOP_COST).rmb);
+            Assert.Equal(300, table.GetCharge(ChargeType.CULTURE_COST).rmb);
+            Assert.Null(table.GetCharge(ChargeType.TEN_EVEN_CUT_COST));
+        }
+
+        // Job "VIP and recharge" (ConfigManager.Vip): rows keyed by VIP level; FindByExp picks the row whose threshold band holds the amount.
+        [Fact]
+        public void VipTableFindsLevelByRechargeAmount()
+        {
+            var table = new LevelRangeTable();
+            table.LoadFromBytes(Table(Vip(0, 0, 0), Vip(1, 10, 1), Vip(2, 20, 1)));
+
+            Assert.Equal(1, table.GetItem(1).Value.GetStat01());
+            Assert.Null(table.GetItem(3));
+            Assert.Equal(0, table.FindByExp(9).Value.GetStat01());
+            Assert.Equal(1, table.FindByExp(10).Value.GetStat01());
+            Assert.Equal(1, table.FindByExp(19).Value.GetStat01());
+            Assert.Equal(2, table.FindByExp(5000).Value.GetStat01());
+            Assert.Equal(2, table.GetCount());
+            Assert.Equal(1, table.GetTalentVipLevel());
+        }
+
+        internal static string FindRepoRoot()
+        {
+            string dir = AppContext.BaseDirectory;
+            while (dir != null && !File.Exists(Path.Combine(dir, "Game.csproj")))
+            {
+                dir = Path.GetDirectoryName(dir);
+            }
+            Assert.NotNull(dir);
+            return dir;
+        }
+    }
+}

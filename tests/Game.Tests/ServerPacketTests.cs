@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using System.IO;
+using App.Messages.IntLists;
+using App.Protocol.Versions;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Server packet bodies written by their class's writer and decoded the way the program decodes a
+    /// received packet or a table record: through the shared MessageBase reader with the body length.
+    /// </summary>
+    public class ServerPacketTests
+    {
+        private static T Decode<T>(byte[] body) where T : global::MessageBase, new()
+        {
+            var message = new T();
+            message.__na389bba635cf807a0275be8a(new BinaryReader(new MemoryStream(body)), body.Length);
+            return message;
+        }
+
+        // Job "Log in and choose a server": S2C #2 (NetLoginReturn); NetManager takes the result code from the minor version.
+        [Fact]
+        public void LoginReturnDecodesVersionAndLeavesUnsentFieldsAbsent()
+        {
+            var sent = new ClientVersion();
+            sent.SetVersionMajor(3);
+            sent.SetVersionMinor(-2);
+            sent.SetRevision(300);
+            sent.SetExtra("额外");
+            byte[] body = sent.ToByteArray();
+            Assert.Equal(sent.ComputeSize(), body.Length);
+
+            ClientVersion got = Decode<ClientVersion>(body);
+            Assert.Equal(3, got.GetVersionMajor());
+            Assert.Equal(-2, got.GetVersionMinor());
+            Assert.Equal(300, got.GetRevision());
+            Assert.Equal("额外", got.GetExtra());
+            Assert.Null(got.platformID);
+        }
+
+        // Job "First-recharge reward": S2C #237 (UnlockedIds -> NewItemIds, VipFirstCharge); a repeated field keeps every item in order.
+        [Fact]
+        public void UnlockedIdsKeepEveryRepeatedValue()
+        {
+            var sent = new IntList();
+            sent.SetVersion(1);
+            sent.AddValue(7);
+            sent.AddValue(7);
+            sent.AddValue(100000);
+            byte[] body = sent.ToByteArray();
+
+            IntList got = Decode<IntList>(body);
+            Assert.Equal(new List<int> { 7, 7, 100000 }, got.GetValues());
+        }
+
+        // Rule the receive loop rests on: a body cut short fails with EndOfStreamException instead of decoding garbage or hanging.
+        [Fact]
+        public void TruncatedBodyThrowsEndOfStream()
+        {
+            var sent = new ClientVersion();
+            sent.SetVersionMajor(1);
+            sent.SetExtra("a long enough extra string");
+            byte[] body = sent.ToByteArray();
+            byte[] cut = new byte[body.Length - 5];
+            System.Array.Copy(body, cut, cut.Length);
+
+            var got = new ClientVersion();
+            Assert.Throws<EndOfStreamException>(() =>
+                got.__na389bba635cf807a0275be8a(new BinaryReader(new MemoryStream(cut)), body.Length));
+        }
+    }
+}
