@@ -1,11 +1,15 @@
 using System;
 using System.IO;
 using App.Config.Profiles;
+using App.Config.Items;
 using App.Data.Text;
 using App.DataTables;
+using App.Maps;
+using App.ShopTables;
 using App.Tables.Charges;
 using App.Tables.Ranges;
 using Game.Charges;
+using Shops;
 using Xunit;
 using ChargeType = GameDefinitions.GameConstants2.ChargeType;
 
@@ -104,6 +108,45 @@ namespace Game.Tests
             Assert.Equal(2, table.FindByExp(5000).Value.GetStat01());
             Assert.Equal(2, table.GetCount());
             Assert.Equal(1, table.GetTalentVipLevel());
+        }
+
+        // Job "Normal shop" (GameHelpers.FindShopItem): goods grouped by their first value, in file order; an unknown value gives null.
+        [Fact]
+        public void ShopTableGroupsGoodsByFirstValue()
+        {
+            Action<BinaryWriter> Goods(int id, int first)
+            {
+                var row = new ShopEntry { id = id };
+                row.SetFirstValue(first);
+                return row.Serialize;
+            }
+            var table = new ShopTable();
+            table.LoadFromBytes(Table(Goods(1, 500), Goods(2, 600), Goods(3, 500)));
+
+            Assert.Equal(new[] { 1, 3 }, table.uwl(500).ConvertAll(g => g.Value.id));
+            Assert.Null(table.uwl(700));
+            Assert.Equal(600, table.GetItem(2).Value.GetFirstValue());
+        }
+
+        // Job "Talents" (ConfigManager.Talent, TalentPanel/PassiveSkillCalculator): talents grouped by profession, looked up by id and by profession.
+        [Fact]
+        public void TalentTableGroupsByProfession()
+        {
+            Action<BinaryWriter> Talent(int id, int profession, int type)
+            {
+                var row = new ItemConfig { id = id, name = "经脉", icon = "", Des = "" };
+                row.SetStat2(profession);
+                row.SetStat3(type);
+                return row.WriteTo;
+            }
+            var table = new MapTable();
+            table.LoadFromBytes(Table(Talent(11, 1, 0), Talent(12, 1, 1), Talent(21, 2, 1)));
+
+            Assert.Equal(new[] { 11, 12 }, table.GetByProfession(1).ConvertAll(t => t.Value.id));
+            Assert.Equal(new[] { 12 }, table.GetByProfessionAndType(1, 1).ConvertAll(t => t.Value.id));
+            Assert.Equal("经脉", table.GetTalent(2, 21).name);
+            Assert.Null(table.GetTalent(1, 21));
+            Assert.Equal(2, table.GetItem(21).Value.GetStat2());
         }
 
         internal static string FindRepoRoot()
