@@ -85,31 +85,6 @@ namespace Battle
             return context;
         }
 
-        /// <summary>
-        /// Sets the energy of the battle unit with this id to the value a hit or a buff reports
-        /// (the unit's energy after the action) and tells the battle's listener. An id that is
-        /// not in the battle changes nothing.
-        /// </summary>
-        public void SetUnitValue(int unitId, int value)
-        {
-            if (context == null || context.Units == null)
-            {
-                return;
-            }
-            foreach (BattleUnitConfig unit in context.Units)
-            {
-                if (unit != null && unit.Id == unitId)
-                {
-                    unit.energy = value;
-                    if (context.Listener != null)
-                    {
-                        context.Listener.OnEnergyChanged(unitId);
-                    }
-                    return;
-                }
-            }
-        }
-
         /// <summary>True once the battle has been set up and can be shown.</summary>
         public bool IsReady
         {
