@@ -67,36 +67,28 @@ public class TalismanManager:bc.ModelBase {
 		return _TalismanDetailResponse.GetQuantity();
 	}
 
-	// Methods of this class under the obfuscated names callers use, which follow the declaration
-	// order: wpa UpdateTalismans, wpb GetCapacity, wpc GetUsedSlots, wpd GetMaxLevel,
-	// wpe GetUnlockedCount, wpf GetBonusCount, wpg GetEquippedItems, ..., wpk CalculateTalismanPower.
-	public int wpb()
-	{
-		return GetCapacity();
-	}
-	public int wpc()
-	{
-		return GetUsedSlots();
-	}
-	public int wpd()
+	// The shard counts and texts under the names the talisman views use: purple, gold and
+	// orange shards are the counts the resource bar shows for them (GetMaxLevel, GetUsedSlots,
+	// GetUnlockedCount), the exp text is the level-up exp line, the attribute text its own.
+	public int GetPurpleShardCount()
 	{
 		return GetMaxLevel();
 	}
-	public int wpe()
+	public int GetGoldShardCount()
+	{
+		return GetUsedSlots();
+	}
+	public int GetOrangeShardCount()
 	{
 		return GetUnlockedCount();
 	}
-	public int wpf()
+	public string GetExpText(int talismanId, int level)
 	{
-		return GetBonusCount();
+		return BuildLevelUpText(talismanId, level);
 	}
-	public List<GameData.Items.ItemInfo> wpg()
+	public string GetAttrText(int talismanId, int talismanLv)
 	{
-		return GetEquippedItems();
-	}
-	public int wpk(int lv)
-	{
-		return CalculateTalismanPower(lv);
+		return BuildAttributeText(talismanId, talismanLv);
 	}
 
 	/// <summary>

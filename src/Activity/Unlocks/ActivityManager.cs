@@ -17,9 +17,10 @@ namespace Activity.Unlocks
 	{
 		public Dictionary<int, ActivityRecord> Activities;
 		public bool IsLocked;
-		// Callers name Activities ActivityMap, and fzj (its obfuscated name).
+		// Callers name Activities ActivityMap and Records, and fzj (its obfuscated name).
 		public Dictionary<int, ActivityRecord> ActivityMap { get { return Activities; } }
 		public Dictionary<int, ActivityRecord> fzj { get { return Activities; } }
+		public Dictionary<int, ActivityRecord> Records { get { return Activities; } }
 
 		/// <summary>
 		/// Returns false while locked, when the id is unknown, when Progress has reached Limit, or
@@ -179,6 +180,12 @@ namespace Activity.Unlocks
 		public bool IsOpen(int activityId)
 		{
 			return this.IsAvailableToday(activityId);
+		}
+
+		// Whether the activity is open at the given day and time (CanEnter).
+		public bool IsOpen(int activityId, int day, int time)
+		{
+			return this.CanEnter(activityId, day, time);
 		}
 
 		// Methods of this class under the obfuscated names callers use, which follow the

@@ -145,18 +145,21 @@ namespace Wire.Profile2
             cachedSize = 0;
         }
 
-        // Getters under the obfuscated names callers use (getters and setters in declaration
-        // order: alyr GetKind, alys SetKind, alyt GetLevel, ..., alyz GetBonus).
-        public Int32 alyr()
+        // The army views read the kind as the army id.
+        public Int32 GetArmyId()
         {
             return GetKind();
         }
 
-        public Int32 alyt()
+        // The army view's cost tip shows when this is 1, as the main HUD's army tip does for the
+        // bonus (alyz).
+        public Int32 GetCostState()
         {
-            return GetLevel();
+            return GetBonus();
         }
 
+        // GetBonus under the obfuscated name callers use (getters and setters in declaration
+        // order: alyr GetKind, alys SetKind, alyt GetLevel, ..., alyz GetBonus).
         public Int32 alyz()
         {
             return GetBonus();
