@@ -1648,10 +1648,10 @@ public class PlayerState
 				}
 				return 0;
 			case 7007:
-				return App.GameGlobals.GetInstance().GetDataManager().GetLevelGiftTable()
-					.GetItem(App.GameGlobals.GetInstance().GetLocalPlayerState().Progress.Level).Value.GetLimit() - App.GameGlobals.GetInstance().Rush.PurchasedCount;
+				return App.GameGlobals.GetInstance().GetDataManager().GetVipTable()
+					.GetItem(App.GameGlobals.GetInstance().GetLocalPlayerState().Progress.Level).Value.GetRushReviveLimit() - App.GameGlobals.GetInstance().Rush.ReviveCount;
 			case 7008:
-				return App.GameGlobals.GetInstance().GetLocalPlayerState().Pets.GetSelectedItem().GetRemainingCount();
+				return App.GameGlobals.GetInstance().GetDataManager().GetVipTable().GetItem(Progress.Level).Value.GetPubOrderLimit() - Pets.GetSelectedItem().Total;
 			case 6010:
 				return 1;
 			default:

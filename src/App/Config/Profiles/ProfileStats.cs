@@ -301,6 +301,20 @@ public class ProfileStats : Runtime2.MessageBase
 		cachedSize = 0;
 	}
 
+	// Two allowances of a VIP level that PlayerState's activity counts read: the paid revives of
+	// the rush (RushPageController reads the same under an obfuscated name) and the pub orders
+	// (PubViewModel likewise). Which columns hold them nothing in the code tells; two columns no
+	// other reader uses are chosen.
+	public int GetRushReviveLimit()
+	{
+		return stat05;
+	}
+
+	public int GetPubOrderLimit()
+	{
+		return stat06;
+	}
+
 	public ProfileStats()
 	{
 		Bootstrapper.Bootstrap3.atbt();
