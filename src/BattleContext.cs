@@ -159,6 +159,65 @@ public class BattleContext
         get { return rewards; }
         set { rewards = value; }
     }
+    /// <summary>
+    /// Side-2 monsters of the battle counted by their config: with a power (DinjunCount) and
+    /// without (JunshiCount).
+    /// </summary>
+    public int DinjunCount;
+    public int JunshiCount;
+    /// <summary>
+    /// The animal of each side (side 1, side 2), also in Actors.
+    /// </summary>
+    public BattleUnitConfig Animal1;
+    public BattleUnitConfig Animal2;
+    /// <summary>
+    /// The immortals of side 1 and side 2, keyed by their slot; also in Actors.
+    /// </summary>
+    public Dictionary<int, BattleUnitConfig> Immortal1
+    {
+        get { return attackers; }
+    }
+    public Dictionary<int, BattleUnitConfig> Immortal2
+    {
+        get { return defenders; }
+    }
+    /// <summary>
+    /// The request the battle was started with, when the start message carries one.
+    /// </summary>
+    public alr.BattleConfig BattleConfig;
+    /// <summary>
+    /// The count the client's battle entry carried (BattleEntryRecord.Count).
+    /// </summary>
+    public int LastModeInfo;
+    /// <summary>
+    /// True when the actions were simulated on the client rather than taken from a server report.
+    /// </summary>
+    public bool IsBattleBackup;
+    /// <summary>
+    /// Each skill cast of a joined side-1 partner or player in a simulated battle, as (round,
+    /// position).
+    /// </summary>
+    public List<Position3> BattleFormation
+    {
+        get { return positions; }
+        set { positions = value; }
+    }
+    /// <summary>
+    /// Why the simulated battle ended, as the simulator reports it with the winning side.
+    /// </summary>
+    public int WinReason;
+    /// <summary>
+    /// Hands a position the player picked to the running simulator.
+    /// </summary>
+    public System.Action<int> OnPositionSelected;
+    /// <summary>
+    /// Whether the simulated battle fights on its own; copied to the simulator before each turn.
+    /// </summary>
+    public bool Auto;
+    /// <summary>
+    /// A battle that only shows a skill (BattleManager.PreviewSkill).
+    /// </summary>
+    public bool IsPreviewMode;
     
     public bool aadx
     {

@@ -37,6 +37,10 @@ public class BattleStartEvent : ArmyEvent
         set { battleType = value; }
     }
     public bool autoStart;
+    /// <summary>
+    /// The request the battle was started with; null for a battle the server starts.
+    /// </summary>
+    public alr.BattleConfig Config;
     
     public BattleStartEvent()
     {

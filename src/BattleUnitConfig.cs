@@ -61,6 +61,13 @@ public class BattleUnitConfig
     /// (0: none; cleared once applied).
     /// </summary>
     public int HitBuffId;
+    /// <summary>
+    /// A player unit's look: the weapon/wing id its model name is built with (the previewed
+    /// skill's weapon in a skill preview) and its sex; for an immortal, its slot.
+    /// </summary>
+    public int userPlayerId;
+    public int genderId;
+    public int indicate;
     public List<int> RemovedBuffIds = new List<int>();
     public int AttackBuffId;
     

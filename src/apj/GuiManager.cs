@@ -566,6 +566,27 @@ namespace apj
         }
 
         /// <summary>
+        /// Before a battle starts every exclusive window is released, as on GuiCloseAllWindow
+        /// with no window spared.
+        /// </summary>
+        public void CloseBattlePanels()
+        {
+            System.Collections.Generic.List<Ui.BaseWindow> list = new System.Collections.Generic.List<Ui.BaseWindow>();
+            foreach (System.Collections.Generic.KeyValuePair<System.Type, Ui.BaseWindow> current in this.openPopups)
+            {
+                if (current.Value.IsExclusive)
+                {
+                    list.Add(current.Value);
+                }
+            }
+
+            foreach (Ui.BaseWindow window in list)
+            {
+                window.Release();
+            }
+        }
+
+        /// <summary>
         /// The battle round view is opened before the main UI and world boss panels are released.
         /// </summary>
         private void OnBattleBlackInit(ArmyEvents.ArmyEvent evt)

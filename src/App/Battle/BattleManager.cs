@@ -802,10 +802,10 @@ namespace App.Battle
             }
             else
             {
-                ItemRef<EquipmentTemplate> weapon = GameGlobals.Get().GetDataManager().GetEquipmentTable().GetItem(skill.Value.GetWeaponId());
+                ItemRef<EquipmentTemplate> weapon = GameGlobals.Get().GetDataManager().GetEquipmentTable().GetItem((int)skill.Value.GetWeapon());
                 playerConfig.modelName = GameGlobals.Get().GetActorManager().BuildWeaponName(GameGlobals.Get().GetActorManager().MainPlayer.GetProfile().Job, GameGlobals.Get().GetActorManager().MainPlayer.GetProfile().Sex, weapon.Value.GetStat1(), weapon.Value.GetWeaponType());
                 playerConfig.isUserPlayer = true;
-                playerConfig.userPlayerId = skill.Value.GetWeaponId();
+                playerConfig.userPlayerId = (int)skill.Value.GetWeapon();
                 playerConfig.genderId = GameGlobals.GetMainPlayer().GetProfile().Sex;
             }
             playerConfig.side = BattleField.Side.Attacker;
@@ -941,7 +941,7 @@ namespace App.Battle
             int baseDamage = 10000;
             // baseDamage drops to 0 only when all six damage components sum to zero, so a skill
             // with no damage previews with zero numbers instead of 10000.
-            if (skill.Value.GetDamage1().Total() + skill.Value.GetDamage2().Total() + skill.Value.GetDamage3().Total() + skill.Value.GetDamage4().Total() + skill.Value.GetDamage5().Total() + skill.Value.GetDamage6().Total() == 0)
+            if (skill.Value.GetAura().ToFloat() + skill.Value.GetTrigger().ToFloat() + skill.Value.GetEcho().ToFloat() + skill.Value.GetBurst().ToFloat() + skill.Value.GetShadow().ToFloat() + skill.Value.GetEnding().ToFloat() == 0)
             {
                 baseDamage = 0;
             }
@@ -1451,7 +1451,7 @@ namespace App.Battle
             actor.side = (BattleField.Side)player.GetHealth();
             actor.ActorId = player.GetSlot();
             actor.role = player.GetFaction();
-            actor.job = player.GetBonus();
+            actor.templateId = player.GetBonus();
             actor.level = player.Level;
             actor.weaponId = player.GetAccuracy();
             actor.pos = (BattleField.Position)player.GetAttack();
@@ -1514,7 +1514,7 @@ namespace App.Battle
                 actor.indicate = player.GetMorale();
                 actor.pos = BattleField.Position.W1;
             }
-            DebugLog.LogFormatted(LogTag, "fighter: {0}, side: {1}, role: {2}, job: {3}, pos: {4}, posType: {5}, hp: {6}, maxhp: {7}, energy: {8}/{9}", new object[] { actor.ActorId, actor.side, actor.role, actor.job, actor.pos, actor.pos_type, actor.Hp, actor.MaxHp, actor.energy, actor.energy_Max });
+            DebugLog.LogFormatted(LogTag, "fighter: {0}, side: {1}, role: {2}, job: {3}, pos: {4}, posType: {5}, hp: {6}, maxhp: {7}, energy: {8}/{9}", new object[] { actor.ActorId, actor.side, actor.role, actor.templateId, actor.pos, actor.pos_type, actor.Hp, actor.MaxHp, actor.energy, actor.energy_Max });
             return actor;
         }
 
@@ -1548,7 +1548,7 @@ namespace App.Battle
             }
             if (info.GetSettings() != null)
             {
-                battleInfo.Settings = info.GetSettings();
+                battleInfo.Reward = info.GetSettings();
             }
 
             foreach (Actor2 a in info.GetSquads())
@@ -2097,10 +2097,10 @@ namespace App.Battle
                 for (int i = 0; i < battleAction.Targets.Count; i++)
                 {
                     var t = battleAction.Targets[i];
-                    skill.targets[i] = t.TargetId;
+                    skill.targets[i] = t.HandlerType;
                     skill.damage[i] = t.Y;
                     skill.displayDamage[i] = t.Shield;
-                    skill.parameters1[i] = battleAction.Targets[i].Params.ToArray();
+                    skill.parameters1[i] = battleAction.Targets[i].Buffs.ToArray();
                     skill.statesHasDamage[i] = (BattleActorState)t.Tag;
                     skill.state[i] = t.Amount;
                     skill.parameterBuffs[i] = EffectsToValues(battleAction.Targets[i].Effects);
@@ -2110,7 +2110,7 @@ namespace App.Battle
                     {
                         foreach (EffectEntry effect in battleAction.Targets[i].Effects)
                         {
-                            if (effect.BuffId == battleAction.ActorId)
+                            if (effect.FighterSequenceId == battleAction.ActorId)
                             {
                                 skill.energy = 0;
                                 break;
@@ -2119,7 +2119,7 @@ namespace App.Battle
                     }
                     // Only the first group whose GroupId matches the target is used. A target with
                     // no group keeps the default zeros and no process buffs.
-                    var group = battleAction.TargetGroups.FirstOrDefault(g => g.GroupId == t.TargetId);
+                    var group = battleAction.TargetGroups.FirstOrDefault(g => g.GroupId == t.HandlerType);
                     if (group == null)
                     {
                         skill.scarletState[i] = false;
@@ -2127,9 +2127,9 @@ namespace App.Battle
                     else
                     {
                         skill.scarletState[i] = true;
-                        skill.scarletStateId[i] = group.BuffId;
-                        skill.scarletStateRound[i] = group.Rounds;
-                        skill.processParamBuffs[i] = EffectsToValues(group.Buffs);
+                        skill.scarletStateId[i] = group.FighterSequenceId;
+                        skill.scarletStateRound[i] = group.Value;
+                        skill.processParamBuffs[i] = EffectsToValues(group.Ends);
                     }
                 }
                 skill.skillUsed = new alh.ActionResult[battleAction.Results.Count];
@@ -2158,7 +2158,7 @@ namespace App.Battle
             var values = new BuffEffect[effects.Count];
             for (int i = 0; i < values.Length; i++)
             {
-                values[i] = new BuffEffect() { value = effects[i].Value, buffId = effects[i].BuffId };
+                values[i] = new BuffEffect() { value = effects[i].Value, buffId = effects[i].FighterSequenceId };
             }
             return values;
         }

@@ -194,6 +194,17 @@ namespace Game.Cards
             charge = value;
             cachedSize = 0;
         }
+        // The buff a skill puts on its user (a battle action's skillSource) and the buff it puts on
+        // its targets (their displayDamage), as the skill preview reads them. Which fields hold
+        // them nothing in the code tells; two int fields no other reader uses are chosen.
+        public int GetSource()
+        {
+            return charge;
+        }
+        public int GetBuffId()
+        {
+            return focus;
+        }
         private int focus;
         public int GetFocus()
         {
