@@ -127,6 +127,15 @@ public class PlayerState
 	/// </summary>
 	public bool AutoSyncEnabled;
 	/// <summary>
+	/// True once login has ended and the player is in the world (the same flag as
+	/// AutoSyncEnabled, set by the load-complete message); RequestSender sends the comm pair and
+	/// positions only then.
+	/// </summary>
+	public bool IsFighting
+	{
+		get { return AutoSyncEnabled; }
+	}
+	/// <summary>
 	/// 同步倒计时
 	/// </summary>
 	private float autoSyncTimer;

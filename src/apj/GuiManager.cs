@@ -566,10 +566,17 @@ namespace apj
         }
 
         /// <summary>
-        /// Before a battle starts every exclusive window is released, as on GuiCloseAllWindow
-        /// with no window spared.
+        /// Before a battle starts every exclusive window is released.
         /// </summary>
         public void CloseBattlePanels()
+        {
+            this.CloseAll();
+        }
+
+        /// <summary>
+        /// Every exclusive window is released, as on GuiCloseAllWindow with no window spared.
+        /// </summary>
+        public void CloseAll()
         {
             System.Collections.Generic.List<Ui.BaseWindow> list = new System.Collections.Generic.List<Ui.BaseWindow>();
             foreach (System.Collections.Generic.KeyValuePair<System.Type, Ui.BaseWindow> current in this.openPopups)
@@ -2938,6 +2945,20 @@ namespace apj
                 task2
             }));
             this.statusEffects[actor] = context;
+        }
+
+        /// <summary>
+        /// The label of an actor other than the main player is written once (NameLabelEffect), so
+        /// its stored text is cleared for the label to take up the actor's current name; nothing
+        /// happens for an actor without a label.
+        /// </summary>
+        public void UpdateActorName(Actor.ActorController actor)
+        {
+            Effects.Context.EffectContext context;
+            if (this.statusEffects.TryGetValue(actor, out context))
+            {
+                context.settings.Label = "";
+            }
         }
 
         /// <summary>

@@ -141,6 +141,17 @@ namespace App.Animation
         }
 
         /// <summary>
+        /// Switches the actor's animators (model and vehicle) on or off.
+        /// </summary>
+        public void SetEnabled(bool enabled)
+        {
+            if (m_animator != null)
+                m_animator.enabled = enabled;
+            if (m_vehicleAnimator != null)
+                m_vehicleAnimator.enabled = enabled;
+        }
+
+        /// <summary>
         /// 触发重置
         /// </summary>
         public void TriggerReset()

@@ -511,6 +511,29 @@ namespace App.Dungeon
             }
             this.moveTask = GameGlobals.abht().TaskManager.aclw(this.MoveToPositionRoutine(position), 2u);
         }
+        /// <summary>
+        /// The opening's guide: the toward marker is shown at the player and turned toward the
+        /// position as the player goes, until StopCloud.
+        /// </summary>
+        public void MoveCloudTo(Vector3 position)
+        {
+            if (this.TowardMarker == null)
+            {
+                this.ShowTowardMarker();
+            }
+            this.MoveTo(position);
+        }
+
+        public void StopCloud()
+        {
+            if (this.moveTask != null)
+            {
+                GameGlobals.abht().TaskManager.aclx(this.moveTask, null);
+                this.moveTask = null;
+            }
+            this.DestroyTowardMarker();
+        }
+
         public void MoveToEntity(ActorController target)
         {
             if (this.moveTask != null)
