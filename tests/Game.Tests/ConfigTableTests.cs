@@ -4,6 +4,9 @@ using App.Config.Profiles;
 using App.Config.Items;
 using App.Data.Text;
 using App.DataTables;
+using App.Equipment;
+using App.EquipTables;
+using App.Net.Timing;
 using App.Maps;
 using App.ShopTables;
 using App.Tables.Charges;
@@ -147,6 +150,35 @@ namespace Game.Tests
             Assert.Equal("经脉", table.GetTalent(2, 21).name);
             Assert.Null(table.GetTalent(1, 21));
             Assert.Equal(2, table.GetItem(21).Value.GetStat2());
+        }
+
+        // Job "Enhance equipment" (ConfigManager equip-slot table: unlock level per slot, the level-up handler's HasLevel); rows carry nested messages.
+        [Fact]
+        public void EquipSlotTableReadsNestedRows()
+        {
+            Action<BinaryWriter> Slot(GameDefinitions.GameConstants2.EquipSlot slot, int level, int first, int second)
+            {
+                var row = new EquipmentData { level = level };
+                row.SetSlot(slot);
+                var a = new DurationMessage();
+                a.SetDurationMs(first);
+                var b = new DurationMessage();
+                b.SetDurationMs(second);
+                row.SetFirstNode(a);
+                row.SetSecondNode(b);
+                return row.Serialize;
+            }
+            var table = new EquipTable();
+            table.LoadFromBytes(Table(
+                Slot(GameDefinitions.GameConstants2.EquipSlot.Weapon, 1, 300, -1),
+                Slot(GameDefinitions.GameConstants2.EquipSlot.Head, 15, 0, 70000)));
+
+            EquipmentData head = table.uvo(GameDefinitions.GameConstants2.EquipSlot.Head).Value;
+            Assert.Equal(15, head.level);
+            Assert.Equal(70000, head.GetSecondNode().GetDurationMs());
+            Assert.Equal(-1, table.GetBySlot(GameDefinitions.GameConstants2.EquipSlot.Weapon).Value.GetSecondNode().GetDurationMs());
+            Assert.True(table.uvp(15));
+            Assert.False(table.uvp(2));
         }
 
         internal static string FindRepoRoot()
