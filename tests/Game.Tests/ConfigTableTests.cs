@@ -12,6 +12,9 @@ using App.ShopTables;
 using App.Tables.Charges;
 using App.Tables.Ranges;
 using Game.Charges;
+using Game.Stats;
+using Game.Stores.Levels;
+using Game.Stores.Subtypes;
 using Shops;
 using Xunit;
 using ChargeType = GameDefinitions.GameConstants2.ChargeType;
@@ -179,6 +182,45 @@ namespace Game.Tests
             Assert.Equal(-1, table.GetBySlot(GameDefinitions.GameConstants2.EquipSlot.Weapon).Value.GetSecondNode().GetDurationMs());
             Assert.True(table.uvp(15));
             Assert.False(table.uvp(2));
+        }
+
+        // Job "Online rewards, sign-in" (SignRewardPanel): the reward row for a signed-day count is the first threshold above it, rows in any order.
+        [Fact]
+        public void SignInRewardFollowsSignedDays()
+        {
+            Action<BinaryWriter> Reward(int number, int days)
+            {
+                var row = new StatBlock2 { number = number };
+                row.SetHealth(days);
+                return row.WriteTo;
+            }
+            var table = new LevelSelector();
+            table.LoadFromBytes(Table(Reward(3, 28), Reward(1, 7), Reward(2, 14)));
+
+            Assert.Equal(1, table.FindBySignedCount(0).number);
+            Assert.Equal(2, table.FindBySignedCount(7).number);
+            Assert.Equal(3, table.FindBySignedCount(27).number);
+            Assert.Equal(3, table.FindBySignedCount(90).number);
+        }
+
+        // Job "Tower challenge" (RushPageController): a floor's battles filtered by subtype; an unknown floor gives an empty list, not null.
+        [Fact]
+        public void RushBattlesByFloorAndSubtype()
+        {
+            Action<BinaryWriter> Battle(int floor, int subtype, int id)
+            {
+                var row = new App.Stats4.CombatStats();
+                row.SetStat01(floor);
+                row.SetStat02(subtype);
+                row.SetStat03(id);
+                return row.WriteTo;
+            }
+            var table = new SubtypeItemStore();
+            table.LoadFromBytes(Table(Battle(1, 0, 10), Battle(1, 1, 11), Battle(2, 1, 21), Battle(1, 1, 12)));
+
+            Assert.Equal(new[] { 11, 12 }, table.vag(1, 1).ConvertAll(b => b.GetStat03()));
+            Assert.Empty(table.vag(3, 1));
+            Assert.Null(table.GetByKey(3));
         }
 
         internal static string FindRepoRoot()
