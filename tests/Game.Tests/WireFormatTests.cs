@@ -6,6 +6,7 @@ namespace Game.Tests
 {
     public class WireFormatTests
     {
+        // Job "Wire protocol": varints (a negative int as 10 bytes) and length-prefixed UTF-8 strings read back as written.
         [Fact]
         public void VarintsAndStringsRoundTrip()
         {
