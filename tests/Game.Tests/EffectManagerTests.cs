@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
+    [Collection("engine")]
     public class EffectManagerTests
     {
         // Job "Fight a turn-based battle" (skill effects on actors): an effect follows its actor, expires after its lifetime and is destroyed on the next update.
