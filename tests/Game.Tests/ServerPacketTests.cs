@@ -54,6 +54,29 @@ namespace Game.Tests
             Assert.Equal(new List<int> { 7, 7, 100000 }, got.GetValues());
         }
 
+        // Job "Partners" (S2C #213 HeroStatus -> the player's formation): repeated nested entries decode in order; a nested length past the body is refused.
+        [Fact]
+        public void HeroStatusReadsNestedEntries()
+        {
+            var sent = new Wire.Catalog2.CatalogIndex();
+            sent.SetPrimary(5);
+            foreach (int uid in new[] { 101, 102 })
+            {
+                var hero = new PlayerInfo.PlayerInfoData { uid = uid, lv = uid - 100 };
+                hero.SetName("英雄" + uid);
+                hero.SetGuildName("");
+                sent.AddItem(hero);
+            }
+            byte[] body = sent.Serialize();
+
+            var got = Decode<Wire.Catalog2.CatalogIndex>(body);
+            Assert.Equal(5, got.GetPrimary());
+            Assert.Equal(new[] { 101, 102 }, got.GetItems().ConvertAll(h => h.uid));
+            Assert.Equal("英雄102", got.GetItem(1).GetName());
+
+            Assert.Throws<InvalidDataException>(() => Decode<Wire.Catalog2.CatalogIndex>(new byte[] { 34, 50, 8, 1 }));
+        }
+
         // Rule the receive loop rests on: a body cut short fails with EndOfStreamException instead of decoding garbage or hanging.
         [Fact]
         public void TruncatedBodyThrowsEndOfStream()
