@@ -98,7 +98,7 @@ namespace StrongholdBattles
 
 		public List<Envelope2> GetGarrisonTroops()
 		{
-			return _garrison.GetInfo().Items;
+			return _garrison.GetInfo().GetItems();
 		}
 
 		public RankedEntry GetGarrisonInfo()

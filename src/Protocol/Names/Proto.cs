@@ -591,6 +591,7 @@ namespace Protocol.StatLists
 }
 namespace Protocol.Rankings
 {
+	using Ranking = global::Ranking;
 	/// <summary>
 	/// A message with a rank type in field 1 and repeated RankEntry messages, each length-prefixed,
 	/// in field 2.
