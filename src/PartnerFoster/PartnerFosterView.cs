@@ -638,7 +638,7 @@ namespace PartnerFoster {
 
       this.SetValue(IconProperty, dataSet.Value.icon);
       this.SetValue(PartnerNameProperty, dataSet.Value.name);
-      this.SetValue(RaceProperty, GameHelpers.GetEthnicityLabel(dataSet.Value.GetEthnicityType()) + "  " + GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem(dataSet.Value.GetCharm()).Value.Title());
+      this.SetValue(RaceProperty, GameHelpers.GetEthnicityLabel(dataSet.Value.GetEthnicityType()) + "  " + GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem(dataSet.Value.GetCharm()).Value.Title);
       this.SetValue(TypeProperty, dataSet.Value.GetTitle().ToString());
       // The fighting value shown for companions is the fixed number 99999, not a value from the
       // query.

@@ -340,11 +340,11 @@ namespace ShopLimit
         // 当不再被需要时，释放相关资源
         public void Dispose()
         {
-            if (refreshTask != null && !refreshTask.IsFinished())
+            if (refreshTask != null && !refreshTask.IsFinished)
             {
                 GameGlobals.GetInstance().TaskManager.StopTask(refreshTask, null);
             }
-            if (cooldownTask != null && !cooldownTask.IsFinished())
+            if (cooldownTask != null && !cooldownTask.IsFinished)
             {
                 GameGlobals.GetInstance().TaskManager.StopTask(cooldownTask, null);
             }
@@ -387,7 +387,7 @@ namespace ShopLimit
             }
 
             //关闭协程计时器
-            if (refreshTask != null && !refreshTask.IsFinished())
+            if (refreshTask != null && !refreshTask.IsFinished)
             {
                 GameGlobals.GetInstance().TaskManager.StopTask(refreshTask, null);
             }
@@ -408,7 +408,7 @@ namespace ShopLimit
             {
                 SetValue(Buy, ColorPalette.RedColor + GameHelpers.FormatClock(buyCooldown));
                 //关闭协程计时器
-                if (cooldownTask != null && !cooldownTask.IsFinished())
+                if (cooldownTask != null && !cooldownTask.IsFinished)
                 {
                     GameGlobals.GetInstance().TaskManager.StopTask(cooldownTask, null);
                 }

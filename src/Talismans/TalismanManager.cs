@@ -111,7 +111,7 @@ public class TalismanManager:bc.ModelBase {
 		signoffItems.Sort(SortCompDes);
 		for(int i=0; i<signoffItems.Count; i++)
 		{
-			GameData.Items.ItemInfo talisman = App.GameGlobals.Instance().GetDataManager().GetItemTable().GetItem(signoffItems[i].talismanId).Value ;
+			GameData.Items.ItemInfo talisman = App.GameGlobals.Instance().GetDataManager().GetTalismanTable().GetItem(signoffItems[i].talismanId).Value ;
 			
 			items.Add(talisman);
 		}
@@ -234,8 +234,8 @@ public class TalismanManager:bc.ModelBase {
 	
 	public int CompareTalismanItems(Talisman2 info1, Talisman2 info2)
 	{
-		GameData.Items.ItemInfo talisman1 = App.GameGlobals.Instance().GetDataManager().GetItemTable().GetItem(info1.talismanId).Value ;
-		GameData.Items.ItemInfo talisman2 = App.GameGlobals.Instance().GetDataManager().GetItemTable().GetItem(info2.talismanId).Value ;
+		GameData.Items.ItemInfo talisman1 = App.GameGlobals.Instance().GetDataManager().GetTalismanTable().GetItem(info1.talismanId).Value ;
+		GameData.Items.ItemInfo talisman2 = App.GameGlobals.Instance().GetDataManager().GetTalismanTable().GetItem(info2.talismanId).Value ;
 
 		if( talisman1.GetAttr1() > talisman2.GetAttr1() ) return -1;
 		
@@ -312,7 +312,7 @@ public class TalismanManager:bc.ModelBase {
 	{
 		App.Localization.TextLocalizer text = App.GameGlobals.Instance().GetCurrentUserData();
 		string Desc = App.Text2.ColorPalette.DefaultColor + " : ";
-		ItemWrappers.ItemRef<GameData.Items.ItemInfo> talisman = App.GameGlobals.Instance().GetDataManager().GetItemTable().GetItem(talismanId);
+		ItemWrappers.ItemRef<GameData.Items.ItemInfo> talisman = App.GameGlobals.Instance().GetDataManager().GetTalismanTable().GetItem(talismanId);
 		
 		if(talisman.Value.GetAttr8() > 0)
 		{
@@ -342,7 +342,7 @@ public class TalismanManager:bc.ModelBase {
 	
 	public string BuildLevelUpText(int talismanId, int level)
 	{
-		GameData.Items.ItemInfo talisman = App.GameGlobals.Instance().GetDataManager().GetItemTable().GetItem(talismanId).Value ;
+		GameData.Items.ItemInfo talisman = App.GameGlobals.Instance().GetDataManager().GetTalismanTable().GetItem(talismanId).Value ;
 		App.Localization.TextLocalizer text = App.GameGlobals.Instance().GetCurrentUserData();
 		// Level 3 with attr12 5 shows 5*2^2 = 20.
 		return App.Text2.ColorPalette.GreenColor + "LV" + level + " " + text.Translate("fabao-shengjijingyan",false) + " :  " + talisman.GetAttr12()*System.Math.Pow(2,level - 1);
@@ -350,7 +350,7 @@ public class TalismanManager:bc.ModelBase {
 
 	public string BuildSkillText(int talismanId, int talismanLv)
 	{
-		GameData.Items.ItemInfo talisman = App.GameGlobals.Instance().GetDataManager().GetItemTable().GetItem(talismanId).Value ;
+		GameData.Items.ItemInfo talisman = App.GameGlobals.Instance().GetDataManager().GetTalismanTable().GetItem(talismanId).Value ;
 		App.Localization.TextLocalizer text = App.GameGlobals.Instance().GetCurrentUserData();
 		
 		string awardStr = App.Text2.ColorPalette.DefaultColor;

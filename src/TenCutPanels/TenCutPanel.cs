@@ -43,7 +43,7 @@ internal class TenCutPanel : BaseWindow
 
     void PromoteAttack(StateButton btn)
     {
-        PlayerState item = GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(TenCutItemId).Entry;
+        PlayerState item = GameGlobals.GetInstance().GetDataManager().GetBuffTable().GetItem(TenCutItemId).Value;
         // The percentage is (table[0] + table[1]) * item value * 100, rounded half up. For
         // example, (1 + 0.5) * 0.1 * 100 + 0.5 = 15.5, which truncates to "15%".
         var tips = TenCutTextTable.LocalizeFormat("shilianzhan-querenkuang", new object[] { "Num", GetDayRank(), "Name", item.Name,
@@ -53,7 +53,7 @@ internal class TenCutPanel : BaseWindow
 
     void PromoteDefense(StateButton btn)
     {
-        PlayerState item = GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(TenDefenceItemId).Entry;
+        PlayerState item = GameGlobals.GetInstance().GetDataManager().GetBuffTable().GetItem(TenDefenceItemId).Value;
         var tips = TenCutTextTable.LocalizeFormat("shilianzhan-querenkuang", new object[] { "Num", GetDayRank(), "Name", item.Name,
             "Count", string.Concat((int)((Config.GameConstants2.TuningTable24[0] * 1f + Config.GameConstants2.TuningTable24[1]) * item.GetDebuffs().ToInt() * 100f + 0.5), "%") });
         GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(tips, MessageBox2.ButtonType.YesNo, OnPromoteDefense, null, null);
@@ -61,7 +61,7 @@ internal class TenCutPanel : BaseWindow
 
     void PromoteLife(StateButton btn)
     {
-        PlayerState item = GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(TenLifeItemId).Entry;
+        PlayerState item = GameGlobals.GetInstance().GetDataManager().GetBuffTable().GetItem(TenLifeItemId).Value;
         var tips = TenCutTextTable.LocalizeFormat("shilianzhan-querenkuang", new object[] { "Num", GetDayRank(), "Name", item.Name,
             "Count", string.Concat((int)((Config.GameConstants2.TuningTable02[0] * 1f + Config.GameConstants2.TuningTable02[1]) * item.GetTrades().ToInt() * 100f + 0.5), "%") });
         GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(tips, MessageBox2.ButtonType.YesNo, OnPromoteLife, null, null);

@@ -19,6 +19,9 @@ namespace Activity.Records
 		// Progress counts the uses and Limit caps them (see ActivityManager.CanProgress).
 		public int UsedCount { get { return Progress; } }
 		public int MaxCount { get { return Limit; } }
+		// The same two under the obfuscated names callers use: fzx - fzw is the uses left.
+		public int fzw { get { return Progress; } }
+		public int fzx { get { return Limit; } }
 
 		/// <summary>
 		/// Limit takes the requirement's threshold and Threshold takes its limit; code elsewhere

@@ -19,7 +19,7 @@ namespace App.ItemRecords
             Slot = slot;
             Rank = rank;
             // Resolved once when built; later table changes are not picked up.
-            Config = GameGlobals.Instance().GetDataManager().GetItemInfoTable().GetItem(configId).Value;
+            Config = GameGlobals.Instance().GetDataManager().GetTalismanTable().GetItem(configId).Value;
         }
     }
 }
