@@ -140,7 +140,7 @@ namespace DungeonUi
         private void UpdateRechargeVisibility()
         {
             // The recharge button shows only on the elite tab and only for a VIP level above zero.
-            if (mode == GameConstants2.InstanceType.Elite && GameGlobals.GetInstance().GetLocalPlayerState().Vip.GetLevel() > 0)
+            if (mode == GameConstants2.InstanceType.Elite && GameGlobals.GetInstance().GetLocalPlayerState().VipInfo.Lv > 0)
             {
                 SetValue(ShowChongZhi, (object)GuiCore.Visibility.Visible);
                 return;

@@ -30,6 +30,13 @@ namespace us
             Game.Client.RequestSender.GetInstance().SendBoolFlagRequest(costId, amount, dontAskAgain);
         }
 
+        /// <summary>Whether the tip of one function is switched off (a function never switched is on).</summary>
+        public bool IsTipClosed(int itemId)
+        {
+            bool closed;
+            return closedTips.TryGetValue(itemId, out closed) && closed;
+        }
+
         /// <summary>Switches every tip on (open) or off at once.</summary>
         public void psa(bool open)
         {

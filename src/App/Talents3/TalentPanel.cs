@@ -265,7 +265,7 @@ namespace App.Talents3
 		/// </summary>
 		private void RefreshVipState()
 		{
-			if (GameGlobals.GetInstance().GetLocalPlayerState().Vip.Lv >= GameGlobals.GetInstance().GetDataManager().GetVipTable().GetTalentVipLevel())
+			if (GameGlobals.GetInstance().GetLocalPlayerState().VipInfo.Lv >= GameGlobals.GetInstance().GetDataManager().GetVipTable().GetTalentVipLevel())
 			{
 				this.SetData(IsEnoughVipLv, Visibility.Visible);
 			}
