@@ -127,15 +127,15 @@ namespace Ui.CharacterCards
 			}
 			// Prestige needed is the product of two formation values, for example 5 times 20 gives
 			// 100.
-			if (this.CharacterInfo.Formation.aftx() != 0 && GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.PRESTIGE) < this.CharacterInfo.Formation.aftx() * this.CharacterInfo.Formation.afvd().adns())
+			if (this.CharacterInfo.Formation.GetPower() != 0 && GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.PRESTIGE) < this.CharacterInfo.Formation.GetPower() * this.CharacterInfo.Formation.GetSubEffect().adns())
 			{
 				flag2 = false;
 			}
-			if (this.CharacterInfo.Formation.afud() != 0)
+			if (this.CharacterInfo.Formation.GetCooldown() != 0)
 			{
 				// The count is looked up by one formation value and compared with another.
-				int value = GameGlobals.abht().GetLocalPlayerState().GetBagCount(this.CharacterInfo.Formation.aftz());
-				if (value < this.CharacterInfo.Formation.afud())
+				int value = GameGlobals.abht().GetLocalPlayerState().GetBagCount(this.CharacterInfo.Formation.GetCost());
+				if (value < this.CharacterInfo.Formation.GetCooldown())
 				{
 					flag3 = false;
 				}
