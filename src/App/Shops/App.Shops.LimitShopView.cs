@@ -44,8 +44,8 @@ namespace App.Shops
 			if (!this.isPurchased)
 			{
 				TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
-				string text = GameHelpers.GetWalletText((x.Game.WalletType)this.panel.selectedRecord.CostInfo.GetWalletType(), true);
-				int num = this.panel.selectedRecord.CostInfo.GetAmount();
+				string text = GameHelpers.GetWalletText((x.Game.WalletType)this.panel.selectedRecord.CostInfo.GetValue3(), true);
+				int num = this.panel.selectedRecord.CostInfo.GetValue4();
 				string text2 = num.ToString();
 				string text3 = this.panel.selectedRecord.DisplayName;
 				string text4 = LocaleHelper.FormatPlaceholders(localizer.Localize("goumai-querengoumai"), new object[]

@@ -40,15 +40,15 @@ namespace Shop.Exchange {
 			string costText = "";
 			// A cost id of 0 means that slot is unused. Partner ids are shown by item name, and
 			// all other ids by wallet label.
-			int firstCost = this.page.SelectedItem.CostInfo.GetCostItem1();
-			int secondCost = this.page.SelectedItem.CostInfo.GetCostItem2();
+			int firstCost = this.page.SelectedItem.CostInfo.GetValue3();
+			int secondCost = this.page.SelectedItem.CostInfo.GetValue5();
 			if (firstCost != 0) {
 				if (GameHelpers.IsPartnerId(firstCost)) {
 					costText += GameHelpers.GetItemDisplayName(firstCost);
 				} else {
 					costText += GameHelpers.GetWalletLabel(firstCost, true);
 				}
-				costText = costText + " X " + this.page.SelectedItem.CostInfo.GetCostCount1();
+				costText = costText + " X " + this.page.SelectedItem.CostInfo.GetValue4();
 			}
 			if (secondCost != 0) {
 				if (GameHelpers.IsPartnerId(secondCost)) {
@@ -56,7 +56,7 @@ namespace Shop.Exchange {
 				} else {
 					costText += GameHelpers.GetWalletLabel(secondCost, true);
 				}
-				costText = costText + " X " + this.page.SelectedItem.CostInfo.GetCostCount2();
+				costText = costText + " X " + this.page.SelectedItem.CostInfo.GetValue6();
 			}
 			// Items of type inputItemType (1) ask for a quantity through an input box. Every other
 			// type confirms a single unit.
@@ -90,8 +90,8 @@ namespace Shop.Exchange {
 			string result = "";
 			string firstName = "";
 			string secondName = "";
-			int firstCost = this.page.SelectedItem.CostInfo.GetCostItem1();
-			int secondCost = this.page.SelectedItem.CostInfo.GetCostItem2();
+			int firstCost = this.page.SelectedItem.CostInfo.GetValue3();
+			int secondCost = this.page.SelectedItem.CostInfo.GetValue5();
 			if (firstCost != 0) {
 				if (GameHelpers.IsPartnerId(firstCost)) {
 					firstName += GameHelpers.GetItemDisplayName(firstCost);
@@ -108,8 +108,8 @@ namespace Shop.Exchange {
 			}
 			try {
 				int amount = int.Parse(text);
-				int firstTotal = this.page.SelectedItem.CostInfo.GetCostCount1() * amount;
-				int secondTotal = this.page.SelectedItem.CostInfo.GetCostCount2() * amount;
+				int firstTotal = this.page.SelectedItem.CostInfo.GetValue4() * amount;
+				int secondTotal = this.page.SelectedItem.CostInfo.GetValue6() * amount;
 				string costText = "";
 				// Only the slots that are in use are listed. When both are in use they are joined
 				// by a comma.
