@@ -118,7 +118,7 @@ namespace Activities
             {
                 // Types 203 and 202 look attr2 up as an id in two different data tables, and only
                 // the conAttr2 placeholder is filled with the resulting name.
-                string targetName = GameGlobals.abht().GetDataManager().vil().GetItem(requirement.attr2).urv.agpm();
+                string targetName = GameGlobals.abht().GetDataManager().vil().GetItem(requirement.attr2).urv.GetTitle();
                 geb(DesProperty, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, achievementInfo.Description, new object[]
                 {
                     "conAttr2", ColorPalette.GreenColor + targetName + ColorPalette.YellowColor

@@ -1723,24 +1723,6 @@ public class PlayerState
 		return list;
 	}
 
-	/// <summary>
-	/// Integer settings live with the server's key/value settings (TextOverrides, filled by the
-	/// setting info message), keyed by the decimal text of the key.
-	/// </summary>
-	public void SetInt(int key, int value, bool save)
-	{
-		TextOverrides[key.ToString()] = value.ToString();
-		// save asks for the value to reach the server too; no request in RequestSender is named
-		// for storing a setting, so it is kept in this copy only.
-	}
-
-	public bool TryGetInt(int key, out int value)
-	{
-		string text;
-		value = 0;
-		return TextOverrides.TryGetValue(key.ToString(), out text) && int.TryParse(text, out value);
-	}
-
 	// The confirmation tips of paid actions (ConfirmDialog sends their choice through Social):
 	// a tip is pending while it is not switched off.
 	public us.SocialManager OnceMessages

@@ -173,7 +173,7 @@ namespace LessonSystem
 		public void SaveStep(GameConstants2.LessonType lt, int step, bool save = true)
 		{
 			_dicLessonStep[lt] = step;
-			GameGlobals.GetInstance().GetLocalPlayerState().SetInt(LessonManager.ToStorageKey(lt), step, save);
+			GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(LessonManager.ToStorageKey(lt), step, save);
 		}
 
 		public int LoadStep(GameConstants2.LessonType lt)
@@ -198,7 +198,7 @@ namespace LessonSystem
 			foreach (object current in Enum.GetValues(typeof(GameConstants2.LessonType)))
 			{
 				num = -1;
-				if (GameGlobals.GetInstance().GetLocalPlayerState().TryGetInt(LessonManager.ToStorageKey((GameConstants2.LessonType)current), out num))
+				if (GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(LessonManager.ToStorageKey((GameConstants2.LessonType)current), out num))
 				{
 					DebugLog.LogInfo("lesson: " + current + "  step: " + num);
 					SaveStep((GameConstants2.LessonType)current, num, false);

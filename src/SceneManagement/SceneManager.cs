@@ -214,6 +214,18 @@ namespace SceneManagement
 
 
 
+		// While a recorded battle is replayed the scene's actors stay quiet (no talk bubbles) and
+		// the player is not moved back after it.
+		public bool IsReplayMode()
+		{
+			return GameGlobals.GetInstance().GetBattleManager().IsReplaying();
+		}
+
+		public bool IsInReplay()
+		{
+			return IsReplayMode();
+		}
+
 		public bool IsSpecialSceneId(int dungeonId)
         {
             return dungeonId == 80001 || dungeonId == 80002 || dungeonId == 80003;

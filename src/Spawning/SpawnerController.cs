@@ -46,7 +46,7 @@ namespace Spawning
                 Vector2 position = Vector2.zero;
                 float angle;
                 spawner.GetSlotTransform(i, out position, out angle);
-                ActorController player = GameGlobals.Instance().GetActorManager().CreateActor(i, "lyf_sc_lingyu02");
+                ActorController player = GameGlobals.Instance().GetActorManager().CreateMonster(i, "lyf_sc_lingyu02");
                 // Slot positions are 2D on the ground plane: slot x maps to world x, slot y to
                 // world z, height 0.
                 player.SetPosition(new Vector3(position.x, 0f, position.y));

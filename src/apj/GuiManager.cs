@@ -2431,8 +2431,8 @@ namespace apj
 
         private void OnNetLoginEnd(ArmyEvents.ArmyEvent evt)
         {
-            App.GameGlobals.Instance().GetLocalPlayerState().SetInt(2001, 0, true);
-            App.GameGlobals.Instance().GetLocalPlayerState().SetInt(2002, 0, true);
+            App.GameGlobals.Instance().GetLocalPlayerState().SetCommValue(2001, 0, true);
+            App.GameGlobals.Instance().GetLocalPlayerState().SetCommValue(2002, 0, true);
         }
 
         public void HandleRewardFx(ArmyEvents.ArmyEvent evt)

@@ -146,7 +146,7 @@ namespace App.ActorAi {
 				{
 					DebugLog.LogInfo("trigger battle: " + battleid);
 					GameGlobals.GetInstance().GetUiManager().SetValue("dungeon:battling", "dungeon:battling");
-					RequestSender.GetInstance().SendTripleIdRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), GameGlobals.GetInstance().GetGameFlow().GetChannelId(), battleid);
+					RequestSender.GetInstance().SendTripleIdRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId(), battleid);
 					GameGlobals.GetInstance().GetBattleManager().StageId = battleid;
 					// Tells every AI which battle started, so the matching one shows its fighting
 					// effect.

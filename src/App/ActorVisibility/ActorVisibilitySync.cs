@@ -24,7 +24,7 @@ namespace App.ActorVisibility
             {
                 // Lookup by side, position and type first; ANIMAL falls back to the side's front
                 // actor, IMMORTAL to its slot.
-                var player = battle2.FindActorByPositionAndType((int)act.Side, (int)act.Position, (int)act.ActorType);
+                var player = battle2.FindActorByPositionAndType((int)act.Side, (int)act.Position, (int)act.pos_type);
                 if (player == null)
                 {
                     if (act.Role == Actor2.Role.ANIMAL)
@@ -33,7 +33,7 @@ namespace App.ActorVisibility
                     }
                     else if(act.Role == Actor2.Role.IMMORTAL)
                     {
-                        player = battle2.GetActorAtSlot((int)act.Side, act.Slot);
+                        player = battle2.GetActorAtSlot((int)act.Side, act.indicate);
                     }
                 }
                 if(player == null)

@@ -69,6 +69,8 @@ namespace App.Battle
         public const string LogTag = "Battle";
 
         private TaskHandle currentBattle;
+        // The context of the battle RunBattle last started.
+        private BattleContext currentContext;
 
         private EventSubscription battleInitSubscription;
         private EventSubscription pveStartSubscription;
@@ -1854,6 +1856,7 @@ namespace App.Battle
             }
 
             GameGlobals.Get().GetGuiManager().CloseBattlePanels();
+            currentContext = info;
             // The cutscene is looked up by the current scene and StageId. StageId must therefore
             // be set before a battle starts, or the wrong cutscene, or none, is picked.
             Cutscene2 cutscene = GameGlobals.Get().GetCutsceneManager().PlayBattleCutscene(GameGlobals.Get().GetGameFlow().GetCurrentSceneId(), StageId);
@@ -1884,6 +1887,14 @@ namespace App.Battle
             {
                 yield return null;
             }
+        }
+
+        /// <summary>
+        /// True while the running battle is a replay of a recorded one (BattleContext.isReplay).
+        /// </summary>
+        public bool IsReplaying()
+        {
+            return currentBattle != null && !currentBattle.IsDone() && currentContext != null && currentContext.isReplay;
         }
 
         public TaskHandle CurrentBattle()

@@ -239,7 +239,7 @@ namespace Assistant.ViewModel
             }
 
             // The row count is written back to the assistant data on every daily refresh.
-            GameGlobals.GetInstance().Assistant.ComThePoint = datas.Count;
+            GameGlobals.GetInstance().Assistant.UnlockedCount = datas.Count;
             SetValue(ActivityItemsProperty, datas);
         }
 

@@ -110,7 +110,7 @@ namespace x.Game
             {
                 int result;
                 var exist = App.GameGlobals.GetInstance().GetLocalPlayerState().
-                    TryGetSetting(2005, out result);
+                    TryGetCommValue(2005, out result);
                 if (exist)
                 {
                     if (result == 0)
@@ -119,7 +119,7 @@ namespace x.Game
                 else
                 {
                     b = false;
-                    App.GameGlobals.GetInstance().GetLocalPlayerState().SetSetting(2005, 0, true);
+                    App.GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(2005, 0, true);
                 }
             }
             m_leftGrid.enabled = b;
