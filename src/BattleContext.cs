@@ -218,6 +218,37 @@ public class BattleContext
     /// A battle that only shows a skill (BattleManager.PreviewSkill).
     /// </summary>
     public bool IsPreviewMode;
+    /// <summary>
+    /// Where the player stood before the battle (set as the battle starts); the player is put
+    /// back there after it.
+    /// </summary>
+    public UnityEngine.Vector3 ReturnPosition;
+    public UnityEngine.Quaternion ReturnDirection;
+    /// <summary>
+    /// A battle simulated on the client is checked by the server when it ends.
+    /// </summary>
+    public bool NeedsServerCheck
+    {
+        get { return IsBattleBackup; }
+    }
+    /// <summary>
+    /// The question event a question battle was started for (the entry's count).
+    /// </summary>
+    public int QuestionId
+    {
+        get { return LastModeInfo; }
+    }
+    /// <summary>
+    /// What the end-of-battle check sends: the rounds the battle lasted and the skill casts.
+    /// </summary>
+    public int Duration
+    {
+        get { return round; }
+    }
+    public List<Position3> Events
+    {
+        get { return positions; }
+    }
     
     public bool aadx
     {

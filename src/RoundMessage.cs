@@ -7,5 +7,8 @@ public class RoundMessage : ArmyEvent
 {
     public int round;
     
+    // round under the short name its sender uses.
+    public int aabv { get { return round; } set { round = value; } }
+
     public RoundMessage() { }
 }

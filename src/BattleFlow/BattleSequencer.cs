@@ -95,6 +95,9 @@ namespace BattleFlow
 
         private void StartBattle()
         {
+            // Where the player stands before the battle: FinishBattle puts the player back there.
+            context.ReturnPosition = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetPosition();
+            context.ReturnDirection = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform().rotation;
             controller = new BattleController(context);
             controller.BattleEnded += OnBattleEnded;
 
@@ -291,13 +294,13 @@ namespace BattleFlow
                     var c = (GameObject)UnityEngine.Object.Instantiate(b, context.BattleField.transform.position, context.BattleField.transform.rotation);
                     var d = c.GetComponent<TotemData>();
                     Quaternion e;
-                    Vector3 f = context.BattleField.GetCellPosition(a.Slot, BattleField.Position.T1, out e);
+                    Vector3 f = context.BattleField.GetCellPosition(a.side, BattleField.Position.T1, out e);
                     d.m_maxEnergy = a.MaxEnergy;
                     // The maximum energy is set before the starting energy, so SetTotemEnergy sees
                     // the correct cap.
-                    DebugLog.LogFormatted("Battle", "create totem[{0}], init energy: {1}", new object[] { a.Slot, a.Energy });
+                    DebugLog.LogFormatted("Battle", "create totem[{0}], init energy: {1}", new object[] { a.side, a.Energy });
                     d.SetTotemEnergy(a.Energy);
-                    var g = (int)a.Slot - 1;
+                    var g = (int)a.side - 1;
 
                     context.BattleField.m_totemBasics[g] = d.CreateTotem(f, e);
                     context.BattleField.m_demoTotems[g] = c;

@@ -108,6 +108,12 @@ namespace GameData {
       _cachedSize = 0;
     }
 
+    // The energy a partner's skill costs in battle (Fighter.LoadSkillEnergyCost). Which field
+    // holds it nothing in the code tells; spirit, read nowhere else, is chosen.
+    public int GetEnergyCost() {
+      return _spirit;
+    }
+
     private int _spirit;
     public int GetSpirit() {
       return _spirit;

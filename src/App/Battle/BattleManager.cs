@@ -1360,6 +1360,12 @@ namespace App.Battle
             }
         }
 
+        // Called with RoundCount when a battle with a reward ends, before RoundCount is reset;
+        // nothing says where the value goes, and the caller needs nothing back.
+        public void CommitEnergy(int energy)
+        {
+        }
+
         public int RoundCount
         {
             get

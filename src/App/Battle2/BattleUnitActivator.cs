@@ -32,7 +32,7 @@ namespace App.Battle2
 					{
 						if(c.aade == Actor2.Role.IMMORTAL)
 						{
-							b = battle2.GetActorAtSlot((int)c.aacb, (int)c.aadc);
+							b = battle2.GetActorAtSlot((int)c.aacb, c.indicate);
 						}
 					}
 				}

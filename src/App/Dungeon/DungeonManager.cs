@@ -534,6 +534,17 @@ namespace App.Dungeon
             this.DestroyTowardMarker();
         }
 
+        // Puts the player back where the battle took it from.
+        public void SetPlayerPosition(Vector3 position)
+        {
+            GameGlobals.abht().GetActorManager().MainPlayer.SetPosition(position);
+        }
+
+        public void SetPlayerDirection(Quaternion rotation)
+        {
+            GameGlobals.abht().GetActorManager().MainPlayer.SetRotation(rotation);
+        }
+
         public void MoveToEntity(ActorController target)
         {
             if (this.moveTask != null)

@@ -54,8 +54,8 @@ namespace App.Net.Handlers {
 			info.Defence = message.GetDetail().lv;
 			info.Level = message.GetDetail().uid;
 			info.Speed = message.GetDetail().exp;
-			info.Gold = message.GetDetail().apno();
-			App.GameGlobals.abht().GetLocalPlayerState().ReserveA = message.GetDetail().apnm();
+			info.Gold = message.GetDetail().GetScore();
+			App.GameGlobals.abht().GetLocalPlayerState().ReserveA = message.GetDetail().GetRank();
 			App.GameGlobals.abht().GetPlatformManager().SetSdkIntValue(message.GetDetail().uid);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.LoginCharInfo);
 		}
@@ -117,7 +117,7 @@ namespace App.Net.Handlers {
 		public void HandleSceneChange(global::Protocol.Terrain.TerrainInfo message) {
 			UnityEngine.Debug.Log("change scene: " + message.GetMapCell().sceneId);
 			if (App.GameGlobals.abht().GetGameFlow().IsSpecialSceneId(message.GetMapCell().sceneId)) {
-				App.GameGlobals.abht().WorldBoss.Avatar = message.GetMapCell().apkr();
+				App.GameGlobals.abht().WorldBoss.Avatar = message.GetMapCell().GetPosition();
 			}
 			SceneEvents.SceneEventArgs args = new SceneEvents.SceneEventArgs();
 			args.SceneInstance = message;
@@ -131,8 +131,8 @@ namespace App.Net.Handlers {
 		public void HandleQuestList(App.Messages.Shapes.ShapeInfo message) {
 			global::Models.Pet.PetRecord record = new global::Models.Pet.PetRecord();
 			record.Shape = message;
-			if (message.GetStyle().apqd() == 0) {
-				Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("quetion.count: ").Append(message.GetStyle().apqh().item.Count).ToString());
+			if (message.GetStyle().GetEventType() == 0) {
+				Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("quetion.count: ").Append(message.GetStyle().GetParty().item.Count).ToString());
 			}
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.DungeonQuestion, record);
 		}
