@@ -151,7 +151,7 @@ namespace App.SpecialStates
         {
 			if (ActiveEffect != null)
             {
-				GameGlobals.Instance().GetEffectManager().StopEffect(ActiveEffect);
+				ActiveEffect.Stop();
 				// Removed from the tracking list as well, so ClearSpawnedEffects does not stop it
 				// a second time.
 				spawnedEffects.Remove(ActiveEffect);
