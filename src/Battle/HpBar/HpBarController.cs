@@ -46,10 +46,10 @@ namespace Battle.HpBar
                     return;
                 }
                 this.actor = record.Actor;
-                this.hp = this.actor.GetBattleData().Attribute.saveCurHp;
-                if (this.actor.GetBattleData().Attribute.saveCurHp == 0)
+                this.hp = this.actor.GetBattleData().Unit.MaxHp;
+                if (this.actor.GetBattleData().Unit.MaxHp == 0)
                 {
-                    this.hp = this.actor.GetBattleData().Attribute.CurHp;
+                    this.hp = this.actor.GetBattleData().Unit.Hp;
                 }
             }));
         }
@@ -65,11 +65,11 @@ namespace Battle.HpBar
         {
             // The step size scales with saved hp over 77. For example, a saved hp of 154 gives 154
             // / 77 * 3 = 6 hp per frame. It is read once, when the coroutine first runs.
-            float speed = ((float)this.actor.GetBattleData().Attribute.saveCurHp / TEST_MAXHP) * 3;
+            float speed = ((float)this.actor.GetBattleData().Unit.MaxHp / TEST_MAXHP) * 3;
             this.SetValue(HpProperty, (float)1);
             while (true)
             {
-                int targetHp = this.actor.GetBattleData().Attribute.CurHp;
+                int targetHp = this.actor.GetBattleData().Unit.Hp;
                 if (targetHp <= 0)
                 {
                     this.SetValue(HpBarController.HpVisibilityProperty, GuiCore.Visibility.Hidden);
@@ -106,7 +106,7 @@ namespace Battle.HpBar
                             this.SetValue(HpBarController.HpVisibilityProperty, GuiCore.Visibility.Visible);
                             // This is the fraction of saved hp. For example, hp 30 against a saved
                             // 60 gives 0.5.
-                            var percent = ((float)this.hp / (float)this.actor.GetBattleData().Attribute.saveCurHp);
+                            var percent = ((float)this.hp / (float)this.actor.GetBattleData().Unit.MaxHp);
                             this.SetValue(HpProperty, percent);
                         }
                     }

@@ -94,10 +94,10 @@ namespace App.Battle.OpeningScene
 			// speed order from the Create methods.
 			battleField.Units.AddRange(CreateEnemyUnits());
 			battleField.Units.AddRange(CreatePartnerUnits());
-			battleField.HelperUnit = CreateHelperUnit();
+			battleField.Animal1 = CreateHelperUnit();
 			// The helper is stored both as HelperUnit and in Units, so lookups over Units (for
 			// example FindUnitById) also find it.
-			battleField.Units.Add(battleField.HelperUnit);
+			battleField.Units.Add(battleField.Animal1);
 			battleField.Scene = GameGlobals.Instance().GetGameFlow().FindNearestBattleField(this.Actor.GetTransform().position);
 			GameGlobals.Instance().GetActorManager().MainPlayer.StopMove();
 			GameGlobals.Instance().GetBattleManager().StartBattle(battleField, 0, new RoleActorSpawnAction(battleField), new OpeningScene2());
@@ -119,7 +119,7 @@ namespace App.Battle.OpeningScene
 			unit.MaxEnergy = 2;
 			unit.Energy = 0;
 			unit.Id = 9999;
-			unit.AppearanceId = 120002;
+			unit.templateId = 120002;
 			unit.SkillId = 19005;
 			unit.Squad = new Squad();
 			unit.Squad.SetHeader(new Actor2());
