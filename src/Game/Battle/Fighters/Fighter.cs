@@ -237,7 +237,7 @@ namespace Game.Battle.Fighters
 			if (this.kind == 1)
 			{
 				var stats = App.Registry.Registry2.Instance().GetStats(this.unitId);
-				this.energyCost = (int)stats.GetValue().GetEnergyCost();
+				this.energyCost = (int)stats.GetValue().GetEthnicityType();
 			}
 		}
 		

@@ -50,12 +50,12 @@ namespace Game.Battle.Stats
 				stats[23] = this.GetValue().GetAttachment7().GetIntValue();
 				stats[24] = this.GetValue().GetAttachment8().GetIntValue();
 				var item = App.Registry.Registry2.Instance().GetItem2(level);
-				stats[0]  = item.GetValue().GetStat1();
-				stats[11] = item.GetValue().GetStat2();
-				stats[12] = item.GetValue().GetStat3();
-				stats[13] = item.GetValue().GetStat4();
-				stats[14] = item.GetValue().GetStat5();
-				stats[27] = item.GetValue().GetStat6();
+				stats[0]  = item.GetValue().GetStartTime();
+				stats[11] = item.GetValue().GetEndTime();
+				stats[12] = item.GetValue().GetScore();
+				stats[13] = item.GetValue().GetLevel();
+				stats[14] = item.GetValue().GetCombo();
+				stats[27] = item.GetValue().GetRank();
 				this.levelStats.Add(level, stats);
 			}
 		}
