@@ -18,7 +18,7 @@ namespace BattleUi2
 			if (flag)
 			{
 				this.isFirstPassDungeon = App.GameGlobals.abht().Dungeon.IsStageComplete();
-				this.m_pos = App.GameGlobals.abht().Dungeon.DungeonInfo().ruo;
+				this.m_pos = App.GameGlobals.abht().Dungeon.DungeonInfo().Layers;
 			}
 		}
 
