@@ -21,7 +21,7 @@ namespace x.Game.MonoBehavior
     }
 
     /// <summary>
-    /// Same pattern as DieFadeEffect, calling the flash's first change fade (StartChangeA) and keeping the context.
+    /// Same pattern as DieFadeEffect, calling StartChangeA and keeping the context.
     /// </summary>
     public class FreezeFadeEffect : UnityEngine.MonoBehaviour, IDoNotPrecache
     {
@@ -40,7 +40,7 @@ namespace x.Game.MonoBehavior
     }
 
     /// <summary>
-    /// Same pattern, calling the flash's second change fade (StartChangeB) and keeping the context.
+    /// Same pattern, calling StartChangeB and keeping the context.
     /// </summary>
     public class PetrificationFadeEffect : UnityEngine.MonoBehaviour, IDoNotPrecache
     {
