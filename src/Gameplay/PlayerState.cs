@@ -127,6 +127,15 @@ public class PlayerState
 	/// </summary>
 	public bool AutoSyncEnabled;
 	/// <summary>
+	/// True once login has ended and the player is in the world (the same flag as
+	/// AutoSyncEnabled, set by the load-complete message); RequestSender sends the comm pair and
+	/// positions only then.
+	/// </summary>
+	public bool IsFighting
+	{
+		get { return AutoSyncEnabled; }
+	}
+	/// <summary>
 	/// 同步倒计时
 	/// </summary>
 	private float autoSyncTimer;
@@ -1712,24 +1721,6 @@ public class PlayerState
 			}
 		}
 		return list;
-	}
-
-	/// <summary>
-	/// Integer settings live with the server's key/value settings (TextOverrides, filled by the
-	/// setting info message), keyed by the decimal text of the key.
-	/// </summary>
-	public void SetInt(int key, int value, bool save)
-	{
-		TextOverrides[key.ToString()] = value.ToString();
-		// save asks for the value to reach the server too; no request in RequestSender is named
-		// for storing a setting, so it is kept in this copy only.
-	}
-
-	public bool TryGetInt(int key, out int value)
-	{
-		string text;
-		value = 0;
-		return TextOverrides.TryGetValue(key.ToString(), out text) && int.TryParse(text, out value);
 	}
 
 	// The confirmation tips of paid actions (ConfirmDialog sends their choice through Social):
