@@ -69,18 +69,18 @@ namespace DungeonRaids
             localizer = App.GameGlobals.abht().GetCurrentUserData();
             if (App.Dungeons.DungeonSweepViewModel.Difficulty == App.Dungeons.DungeonSweepViewModel.DungeonType.Elite)
             {
-                Game.Client.RequestSender.GetInstance().SendSceneListRequest(App.Dungeons.DungeonSweepViewModel.PendingIds, 1, viewModel.off, 1);
+                Game.Client.RequestSender.GetInstance().SendSceneListRequest(App.Dungeons.DungeonSweepViewModel.PendingIds, 1, viewModel.CheckedState, 1);
             }
             else if (viewModel.IsUnlockRequired())
             {
-                Game.Client.RequestSender.GetInstance().SendSceneListRequest(App.Dungeons.DungeonSweepViewModel.PendingIds, viewModel.CurrentPage, viewModel.off, 0);
+                Game.Client.RequestSender.GetInstance().SendSceneListRequest(App.Dungeons.DungeonSweepViewModel.PendingIds, viewModel.CurrentPage, viewModel.CheckedState, 0);
             }
             else if (viewModel.RemainingCount < viewModel.CurrentPage)
             {
                 App.GameGlobals.abht().GetGuiManager().OpenMessageBoxWithButtons(localizer.Localize("fubensaodang-shunjiantanxianchognzhitishi1"), Game.MessageBox.MessageBox2.ButtonType.Central, localizer.Localize("fubensaodang-shunjiantanxianchognzhitishi3"), 
                     localizer.Localize("fubensaodang-shunjiantanxianchognzhitishi2"), delegate
                     {
-                        Game.Client.RequestSender.GetInstance().SendSceneListRequest(App.Dungeons.DungeonSweepViewModel.PendingIds, viewModel.CurrentPage, viewModel.off, 0);
+                        Game.Client.RequestSender.GetInstance().SendSceneListRequest(App.Dungeons.DungeonSweepViewModel.PendingIds, viewModel.CurrentPage, viewModel.CheckedState, 0);
                     }, delegate
                     {
                         App.GameGlobals.abht().GetGuiManager().OpenVipPay();
@@ -88,7 +88,7 @@ namespace DungeonRaids
             }
             else
             {
-                Game.Client.RequestSender.GetInstance().SendSceneListRequest(App.Dungeons.DungeonSweepViewModel.PendingIds, viewModel.CurrentPage, viewModel.off, 0);
+                Game.Client.RequestSender.GetInstance().SendSceneListRequest(App.Dungeons.DungeonSweepViewModel.PendingIds, viewModel.CurrentPage, viewModel.CheckedState, 0);
             }
             // Runs in every branch, even while the dialog is still open: the buttons are disabled
             // whenever the VIP record flag equals 1, and enabled otherwise.
