@@ -259,7 +259,7 @@ namespace MainUi
                 }
             }
             var itemMgr = GameGlobals.GetInstance().GetDataManager().GetItemTable();
-            var itemTypeMgr = GameGlobals.GetInstance().GetDataManager().GetEquipTable();
+            var itemTypeMgr = GameGlobals.GetInstance().GetDataManager().GetEquipTemplateTable();
             Dictionary<int, ItemSlot2> tempPlayerEquipDict = playerState.EquippedSlots;
             // Job value that matches every job.
             int anyJob = 999;

@@ -346,11 +346,11 @@ namespace Animal.Panel
             }
             if (wakeId != -1)
             {
-                SetValue(SkillName, ColorPalette.DefaultColor + GameGlobals.GetInstance().GetDataManager().GetSkillAnimalTable().GetItem(wakeId).Value.name);
+                SetValue(SkillName, ColorPalette.DefaultColor + GameGlobals.GetInstance().GetDataManager().GetCardTable().GetItem(wakeId).Value.name);
                 var tem2 = GameGlobals.GetInstance().GetDataManager().GetStringTable().GetTemplate("shenshou-nuqi", false);
-                string requirement = LocaleHelper.FormatPlaceholders(tem2, new string[] { "amount", GameGlobals.GetInstance().GetDataManager().GetSkillAnimalTable().GetItem(wakeId).Value.energy.ToString() });
+                string requirement = LocaleHelper.FormatPlaceholders(tem2, new string[] { "amount", GameGlobals.GetInstance().GetDataManager().GetCardTable().GetItem(wakeId).Value.energy.ToString() });
                 SetValue(SkillRequirement, ColorPalette.GreenColor + requirement);
-                SetValue(SkillDes, LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetDataManager().GetStringTable().GetText("shenshou-xiaoguo"), new string[] { "xiaoguo", GameGlobals.GetInstance().GetLocalPlayerState().GetSkillDescription(wakeId, nextLv) }));
+                SetValue(SkillDes, LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetDataManager().GetStringTable().GetText("shenshou-xiaoguo"), new string[] { "xiaoguo", GameGlobals.GetInstance().GetLocalPlayerState().BuildItemDescription(wakeId, nextLv) }));
             }
             if (nextLv != -1)
             {

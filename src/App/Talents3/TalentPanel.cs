@@ -935,7 +935,7 @@ namespace App.Talents3
 				content = item.Value.icon;
 				content2 = item.Value.name;
 				// Card skills always show their level 1 description.
-				content3 = GameGlobals.GetInstance().GetLocalPlayerState().GetSkillDescription(this.SelectedTalent.Tile.GetStat8(), 1);
+				content3 = GameGlobals.GetInstance().GetLocalPlayerState().BuildItemDescription(this.SelectedTalent.Tile.GetStat8(), 1);
 			}
 			this.SetData(ShowTalentIcon, content);
 			this.SetData(ShowTalentName, ColorPalette.OrangeColor + content2);
