@@ -43,7 +43,7 @@ namespace Rewards
                 }
                 else
                 {
-                    this.plainItemRef = GameGlobals.Instance().GetDataManager().GetUnitTable().GetItem(dropId);
+                    this.plainItemRef = GameGlobals.Instance().GetDataManager().GetUnitConfigTable().GetItem(dropId);
                 }
             }
             this.weight = weight;

@@ -93,9 +93,9 @@ namespace SoulFusion
                         // MaxCount holds the item id and is the key used for merging below.
                         // MinCount holds the bag type.
                         tmpitemData.MaxCount = order.Lines[j].GetX();
-                        tmpitemData.Quality = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[j].GetX()).Common.GetItemValue();
-                        tmpitemData.Type = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[j].GetX()).Common.GetItemType();
-                        tmpitemData.Name = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[j].GetX()).Common.icon;
+                        tmpitemData.Quality = GameGlobals.Instance().GetDataManager().RefineSoulCard().GetItem(order.Lines[j].GetX()).Common.GetAmount();
+                        tmpitemData.Type = GameGlobals.Instance().GetDataManager().RefineSoulCard().GetItem(order.Lines[j].GetX()).Common.GetRewardType();
+                        tmpitemData.Name = GameGlobals.Instance().GetDataManager().RefineSoulCard().GetItem(order.Lines[j].GetX()).Common.icon;
                         tmpitemData.MinCount = order.Lines[j].GetY();
                         Items.Add(tmpitemData);
                         ItemCount++;
@@ -169,9 +169,9 @@ namespace SoulFusion
                     LastItem = new RewardData(null);
                     LastItem.Index = i;
                     LastItem.MaxCount = order.Lines[i].GetX();
-                    LastItem.Quality = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[i].GetX()).Common.GetItemValue();
-                    LastItem.Type = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[i].GetX()).Common.GetItemType();
-                    LastItem.Name = GameGlobals.Instance().GetDataManager().GetSoulItemTable().GetItem(order.Lines[i].GetX()).Common.icon;
+                    LastItem.Quality = GameGlobals.Instance().GetDataManager().RefineSoulCard().GetItem(order.Lines[i].GetX()).Common.GetAmount();
+                    LastItem.Type = GameGlobals.Instance().GetDataManager().RefineSoulCard().GetItem(order.Lines[i].GetX()).Common.GetRewardType();
+                    LastItem.Name = GameGlobals.Instance().GetDataManager().RefineSoulCard().GetItem(order.Lines[i].GetX()).Common.icon;
                     LastItem.MinCount = order.Lines[i].GetY();
                     //没有相同的id出现的话直接加载道列表,如果是合并的话，更改itemCount
                     if (CountsById.ContainsKey(LastItem.MaxCount))

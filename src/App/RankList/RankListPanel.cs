@@ -99,7 +99,7 @@ namespace App.RankList
                         list.Add(color + entry.name);
                         // GetTitle must hold an integer id here. int.Parse throws on non-numeric
                         // or empty input, which aborts building the whole row.
-                        list.Add(GameGlobals.GetInstance().GetDataManager().GetTitleTable().GetItem(int.Parse(entry.GetTitle())).Data.GetName());
+                        list.Add(GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem(int.Parse(entry.GetTitle())).Data.GetName());
                         list.Add(entry.GetSubtitle());
                         list.Add(entry.GetDescription());
                         list.Add(entry.GetTag());
@@ -119,7 +119,7 @@ namespace App.RankList
                     {
                         list.Add(entry.rank.ToString());
                         list.Add(color + entry.name);
-                        list.Add(GameGlobals.GetInstance().GetDataManager().GetTitleTable().GetItem(int.Parse(entry.GetTitle())).Data.GetName());
+                        list.Add(GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem(int.Parse(entry.GetTitle())).Data.GetName());
                         list.Add(entry.GetSubtitle());
                         list.Add(entry.GetDescription());
                         break;
@@ -128,7 +128,7 @@ namespace App.RankList
                     {
                         list.Add(entry.rank.ToString());
                         list.Add(color + entry.name);
-                        list.Add(GameGlobals.GetInstance().GetDataManager().GetTitleTable().GetItem(int.Parse(entry.GetTitle())).Data.GetName());
+                        list.Add(GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem(int.Parse(entry.GetTitle())).Data.GetName());
                         list.Add(entry.GetSubtitle());
                         list.Add(entry.GetDescription());
                         list.Add(entry.GetTag());
@@ -146,7 +146,7 @@ namespace App.RankList
                             list.Add(hero.name + "+" + entry.GetDescription());
                         else
                             list.Add(hero.name);
-                        list.Add(GameGlobals.GetInstance().GetDataManager().GetTitleTable().GetItem(hero.GetCharm()).Data.GetName());
+                        list.Add(GameGlobals.GetInstance().GetDataManager().GetJobTable().GetItem(hero.GetCharm()).Data.GetName());
                         list.Add(GameHelpers.GetEthnicityLabel(hero.GetEthnicityType()));
                         list.Add(entry.GetTitle());
                         list.Add(entry.GetSubtitle());
