@@ -43,7 +43,7 @@ namespace ArmyManagement
 		public ArmyManager()
 		{
 			_units = new List<ArmyUnit>();
-			List<ItemInfo> unitInfos = GameGlobals.GetInstance().GetDataManager().GetArmyUnitTable().GetAllUnits();
+			List<ItemInfo> unitInfos = GameGlobals.GetInstance().GetDataManager().ArmyTech().GetItems();
 			for (int i = 0; i < unitInfos.Count; i++) {
 				// Every unit starts at level 0; only kind 1 starts active, as set by the ArmyUnit
 				// constructor.

@@ -40,7 +40,7 @@ namespace DungeonHeroes
                 return;
             }
 
-            int staminaCost = GameGlobals.Instance().GetDataManager().GetHeroDungeonTable().GetItem(HeroDungeonPanel.HeroDungeonId).Value.GetStaminaCost();
+            int staminaCost = GameGlobals.Instance().GetDataManager().HeroInstance().GetItem(HeroDungeonPanel.HeroDungeonId).Value.GetHp();
             int stamina = GameGlobals.Instance().GetLocalPlayerState().StaminaCurrent;
             if (staminaCost > stamina)
             {

@@ -140,7 +140,7 @@ namespace DungeonSweeps
 				}
 				reward += ColorPalette.DefaultColor;
 				for (int j = 0; j < list[i].GetActions().Count; j++) {
-					WalletType wallet = GameHelpers.ToWalletType(list[i].GetActions()[j].GetWalletId());
+					WalletType wallet = GameHelpers.ToWalletType(list[i].GetActions()[j].GetMemberId());
 					// Wallet rewards with a value of 0 are left out.
 					if (list[i].GetActions()[j].value != 0) {
 						reward = reward + ColorPalette.GreenColor + GameHelpers.GetWalletText(wallet, false) + "+" + list[i].GetActions()[j].value + "   ";

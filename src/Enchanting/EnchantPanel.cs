@@ -807,7 +807,7 @@ namespace Enchanting
 			d.Clear();
 			ItemRef<ItemRecord> item = GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(a.GetBag().itemId);
 			base.SetValue(c, GameGlobals.GetInstance().GetCurrentUserData().GetText(b) + "  " + ColorPalette.GetLevelColor(item.Value.GetStat12()) + item.Value.name);
-			foreach (StatAttribute current in a.GetBag().GetAttributes())
+			foreach (StatAttribute current in a.GetBag().GetEntries())
 			{
 				string text = ((GameDefinitions.GameConstants2.AttrType)current.GetAttrType()).ToString();
 				StatLabel label = new StatLabel(GameGlobals.GetInstance().GetDataManager().GetTextTable().GetText(text), "+" + current.value);

@@ -1836,7 +1836,7 @@ namespace Equipment
                     label = new StatLabel(GameGlobals.abht().GetDataManager().vje().vcj("zhuangbei-fumoshuxing"), enchantName);
                     armorAttributeList.Add(label);
 
-                    foreach (StatAttribute attr in container.GetBag().apvu())
+                    foreach (StatAttribute attr in container.GetBag().GetEntries())
                     {
                         string nameType = ((Defs.AttrType) attr.GetAttrType()).ToString();
                         label = new StatLabel(GameGlobals.abht().GetDataManager().vje().vcj(nameType), attr.value.ToString());

@@ -111,7 +111,7 @@ namespace MountUi
 		{	
 		    MountViewModel exp = this.DataContext as MountViewModel;
 		    // With no skill selected, points go to the first skill in the player's collection.
-		    if (null != exp.SelectedSkill) RequestSender.GetInstance().SendStateIdRequestK((this.DataContext as MountViewModel).SelectedSkill.rkt.utk);
+		    if (null != exp.SelectedSkill) RequestSender.GetInstance().SendStateIdRequestK((this.DataContext as MountViewModel).SelectedSkill.SourceSkill.EmoteId);
 		    else 
 		    {
 		        PlayerState user = GameGlobals.abht().GetLocalPlayerState();

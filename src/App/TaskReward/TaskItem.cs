@@ -200,7 +200,7 @@ namespace App.TaskReward
                 // Slots of zero or below are skipped. If every slot is skipped, null is returned.
                 if (Task.GetSlots()[i].value > 0)
                 {
-                    str += ColorPalette.DefaultColor + GameHelpers.GetRewardName(Task.GetSlots()[i].apqn()) + "X"
+                    str += ColorPalette.DefaultColor + GameHelpers.GetRewardName(Task.GetSlots()[i].GetMemberId()) + "X"
                         + Task.GetSlots()[i].value + "   ";
                     
                 }
