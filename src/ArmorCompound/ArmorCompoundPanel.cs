@@ -417,14 +417,14 @@ namespace ArmorCompound
             foreach (Game.Items2.ItemRecord goods in list)
             {
                 ShopEntry shop = GameGlobals.GetInstance().GetDataManager().GetShopTable().GetItem(goods.GetValue1()).Value;
-                int questId = GameGlobals.GetInstance().GetDataManager().GetShopLevelTable().GetItem(shop.GetFirstValue()).Value.GetQuestId();
+                int questId = GameGlobals.GetInstance().GetDataManager().GetSceneInfoTable().GetItem(shop.GetFirstValue()).Value.GetTier();
                 if (goods.itemId == merge_id)
                 {
                     if (shop.GetShopType() == GameConstants2.ShopType.SHOP_EXCHANGE1 || shop.GetShopType() == GameConstants2.ShopType.SHOP_EXCHANGE2 || shop.GetShopType() == GameConstants2.ShopType.SHOP_EXCHANGE3)
                     {
                         // When is_conform_condition is false this test always fails, so every
                         // match goes to the second bucket.
-                        if (GameGlobals.GetInstance().Quest.IsFinished(questId) && is_conform_condition)
+                        if (GameGlobals.GetInstance().Quest.IsQuestLocked(questId) && is_conform_condition)
                         {
                             if (sortedDictionary.ContainsKey(shop.GetFirstValue()))
                             {

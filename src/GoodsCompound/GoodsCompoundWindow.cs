@@ -292,7 +292,7 @@ namespace GoodsCompound
                 ShopEntry shopInfo = GameGlobals.abht().GetDataManager().vhy().GetItem(info.GetValue1()).Value;
                 // The opening task is looked up for every row, even rows for other items, so each
                 // row's shop and task entries must exist.
-                int opentask = GameGlobals.abht().GetDataManager().vir().GetItem(shopInfo.GetFirstValue()).Value.ajjz();
+                int opentask = GameGlobals.abht().GetDataManager().vir().GetItem(shopInfo.GetFirstValue()).Value.GetTier();
                 if (info.itemId == itemIndex)
                 {
                     if (shopInfo.GetShopType() == GameConstants2.ShopType.SHOP_EXCHANGE || shopInfo.GetShopType() == GameConstants2.ShopType.SHOP_NORMAL)

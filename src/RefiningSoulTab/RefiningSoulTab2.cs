@@ -64,7 +64,7 @@ namespace RefiningSoulTab
 			{
 				GuiManager guiManager = GameGlobals.abht().GetGuiManager();
 				int activityId = ActivityConfig.prg;
-				int cost = GameGlobals.abht().GetDataManager().vln().GetItem(num).urv.aisj();
+				int cost = GameGlobals.abht().GetDataManager().vln().GetItem(num).urv.GetThreshold();
 				guiManager.OpenRewardMessageOnce(activityId, cost, new System.Action(RefiningSoulTab2.SendRefineRequest));
 			}
 			else

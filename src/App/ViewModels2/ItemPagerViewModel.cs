@@ -77,7 +77,7 @@ namespace App.ViewModels2
 				ItemInfo _data = new ItemInfo();
 				_data.description = GameGlobals.abht().GetDataManager().vlb().GetItem(i).urv.des;
 				_data.slot = i;
-				_data.maxValue = GameGlobals.abht().GetDataManager().vlb().GetItem(i).urv.aego();
+				_data.maxValue = GameGlobals.abht().GetDataManager().vlb().GetItem(i).urv.GetPriority();
 				items.Add(_data);
 			}
 			UpdateScores();
