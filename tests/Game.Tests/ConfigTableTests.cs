@@ -4,11 +4,17 @@ using App.Config.Profiles;
 using App.Config.Items;
 using App.Data.Text;
 using App.DataTables;
+using App.Equipment;
+using App.EquipTables;
+using App.Net.Timing;
 using App.Maps;
 using App.ShopTables;
 using App.Tables.Charges;
 using App.Tables.Ranges;
 using Game.Charges;
+using Game.Stats;
+using Game.Stores.Levels;
+using Game.Stores.Subtypes;
 using Shops;
 using Xunit;
 using ChargeType = GameDefinitions.GameConstants2.ChargeType;
@@ -147,6 +153,74 @@ namespace Game.Tests
             Assert.Equal("经脉", table.GetTalent(2, 21).name);
             Assert.Null(table.GetTalent(1, 21));
             Assert.Equal(2, table.GetItem(21).Value.GetStat2());
+        }
+
+        // Job "Enhance equipment" (ConfigManager equip-slot table: unlock level per slot, the level-up handler's HasLevel); rows carry nested messages.
+        [Fact]
+        public void EquipSlotTableReadsNestedRows()
+        {
+            Action<BinaryWriter> Slot(GameDefinitions.GameConstants2.EquipSlot slot, int level, int first, int second)
+            {
+                var row = new EquipmentData { level = level };
+                row.SetSlot(slot);
+                var a = new DurationMessage();
+                a.SetDurationMs(first);
+                var b = new DurationMessage();
+                b.SetDurationMs(second);
+                row.SetFirstNode(a);
+                row.SetSecondNode(b);
+                return row.Serialize;
+            }
+            var table = new EquipTable();
+            table.LoadFromBytes(Table(
+                Slot(GameDefinitions.GameConstants2.EquipSlot.Weapon, 1, 300, -1),
+                Slot(GameDefinitions.GameConstants2.EquipSlot.Head, 15, 0, 70000)));
+
+            EquipmentData head = table.uvo(GameDefinitions.GameConstants2.EquipSlot.Head).Value;
+            Assert.Equal(15, head.level);
+            Assert.Equal(70000, head.GetSecondNode().GetDurationMs());
+            Assert.Equal(-1, table.GetBySlot(GameDefinitions.GameConstants2.EquipSlot.Weapon).Value.GetSecondNode().GetDurationMs());
+            Assert.True(table.uvp(15));
+            Assert.False(table.uvp(2));
+        }
+
+        // Job "Online rewards, sign-in" (SignRewardPanel): the reward row for a signed-day count is the first threshold above it, rows in any order.
+        [Fact]
+        public void SignInRewardFollowsSignedDays()
+        {
+            Action<BinaryWriter> Reward(int number, int days)
+            {
+                var row = new StatBlock2 { number = number };
+                row.SetHealth(days);
+                return row.WriteTo;
+            }
+            var table = new LevelSelector();
+            table.LoadFromBytes(Table(Reward(3, 28), Reward(1, 7), Reward(2, 14)));
+
+            Assert.Equal(1, table.FindBySignedCount(0).number);
+            Assert.Equal(2, table.FindBySignedCount(7).number);
+            Assert.Equal(3, table.FindBySignedCount(27).number);
+            Assert.Equal(3, table.FindBySignedCount(90).number);
+        }
+
+        // Job "Tower challenge" (RushPageController): a floor's battles filtered by subtype; an unknown floor gives an empty list, not null.
+        [Fact]
+        public void RushBattlesByFloorAndSubtype()
+        {
+            Action<BinaryWriter> Battle(int floor, int subtype, int id)
+            {
+                var row = new App.Stats4.CombatStats();
+                row.SetStat01(floor);
+                row.SetStat02(subtype);
+                row.SetStat03(id);
+                return row.WriteTo;
+            }
+            var table = new SubtypeItemStore();
+            table.LoadFromBytes(Table(Battle(1, 0, 10), Battle(1, 1, 11), Battle(2, 1, 21), Battle(1, 1, 12)));
+
+            Assert.Equal(new[] { 11, 12 }, table.vag(1, 1).ConvertAll(b => b.GetStat03()));
+            Assert.Empty(table.vag(3, 1));
+            Assert.Null(table.GetByKey(3));
         }
 
         internal static string FindRepoRoot()
