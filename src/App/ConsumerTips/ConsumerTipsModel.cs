@@ -56,7 +56,7 @@ namespace App.ConsumerTips
 
                 // A row whose id satisfies the local player's VIP level starts with the close
                 // state checked; any other row starts with the open state checked.
-                if (GameGlobals.GetInstance().GetLocalPlayerState().Social.IsTipClosed(sellerDBData[i].id))
+                if (!GameGlobals.GetInstance().GetLocalPlayerState().Social.IsPending(sellerDBData[i].id, 0))
                 {
                     // The group name is "Choose" plus the row index, e.g. the third row gets
                     // "Choose2", so each row's button pair forms its own group.
