@@ -26,7 +26,7 @@ namespace xr
         public void RefreshSpeed()
         {
             int speed;
-            if (!GameGlobals.Instance().GetLocalPlayerState().CheckChosen(2001, out speed) || speed <= 0)
+            if (!GameGlobals.Instance().GetLocalPlayerState().TryGetCommValue(2001, out speed) || speed <= 0)
             {
                 speed = 1;
             }

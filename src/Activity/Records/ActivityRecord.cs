@@ -19,8 +19,9 @@ namespace Activity.Records
 		// Progress counts the uses and Limit caps them (see ActivityManager.CanProgress).
 		public int UsedCount { get { return Progress; } }
 		public int MaxCount { get { return Limit; } }
-		// The same two under the obfuscated names callers use: fzx - fzw is the uses left.
-		public int fzw { get { return Progress; } }
+		// Number and Limit under the obfuscated names callers use (declaration order: Id, Number,
+		// Limit); fzx - fzw is the tries left, as PlayerState reads Limit - Number for 6009.
+		public int fzw { get { return Number; } }
 		public int fzx { get { return Limit; } }
 
 		/// <summary>

@@ -118,9 +118,9 @@ namespace App.Vip
 			this.UpdateVIPLevelInfo();
 			// Without an entry for 6012, todayVipState keeps its previous value, which is 0 on a
 			// fresh instance.
-			if (GameGlobals.GetInstance().GetLocalPlayerState().DailyReward.result.ContainsKey(6012))
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities.ContainsKey(6012))
 			{
-				this.todayVipState = GameGlobals.GetInstance().GetLocalPlayerState().DailyReward.result[6012].status;
+				this.todayVipState = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities[6012].Number;
 			}
 			// Badge count is VIP level minus gifts already taken today, e.g. level 5 with status 3
 			// shows 2. A zero difference hides the badge.
@@ -135,9 +135,9 @@ namespace App.Vip
 				base.SetValue(VipPanel.VIPGiftBagQuanText, ColorPalette.DefaultColor + num.ToString());
 			}
 			int num2 = 0;
-			if (GameGlobals.GetInstance().GetLocalPlayerState().DailyReward.result.ContainsKey(6013))
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities.ContainsKey(6013))
 			{
-				num2 = GameGlobals.GetInstance().GetLocalPlayerState().DailyReward.result[6013].status;
+				num2 = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities[6013].Number;
 			}
 			// The welfare badge shows a fixed 1 only when status 6013 is 0 (or absent) and the
 			// player has a VIP level above 0.
@@ -275,9 +275,9 @@ namespace App.Vip
 		private void RefreshVIPGift()
 		{
 			this.vipRewardItems.Clear();
-			if (GameGlobals.GetInstance().GetLocalPlayerState().DailyReward.result.ContainsKey(6012))
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities.ContainsKey(6012))
 			{
-				this.todayVipState = GameGlobals.GetInstance().GetLocalPlayerState().DailyReward.result[6012].status;
+				this.todayVipState = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities[6012].Number;
 			}
 			int num = GameGlobals.GetInstance().GetLocalPlayerState().VIPInfo.Lv - this.todayVipState;
 			if (num == 0)
@@ -356,11 +356,11 @@ namespace App.Vip
 			int lv = GameGlobals.GetInstance().GetLocalPlayerState().VIPInfo.Lv;
 			int num = 0;
 			int num2 = 0;
-			if (GameGlobals.GetInstance().GetLocalPlayerState().DailyReward.result.ContainsKey(6013))
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities.ContainsKey(6013))
 			{
 				// Status 1 means today's welfare was already taken; any other value, or no entry,
 				// counts as not taken.
-				num = GameGlobals.GetInstance().GetLocalPlayerState().DailyReward.result[6013].status;
+				num = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities[6013].Number;
 			}
 			// num2 becomes the welfare badge count: 1 while a reward can still be taken, otherwise
 			// 0.
