@@ -89,7 +89,7 @@ namespace EquipEnhance
             RefreshArmorOptions(true);
             // GetRemainingSeconds yields zero or a negative value once the cooldown end has
             // passed; every branch below treats any value of zero or less as no cooldown.
-            int addEnhanceNeedDiamanetLeftTime = GameGlobals.Instance().GetLocalLogic().GetRelativeTime(GameGlobals.Instance().GetLocalPlayerState().EnhanceCooldownEnd);
+            int addEnhanceNeedDiamanetLeftTime = GameGlobals.Instance().GetLocalLogic().GetRelativeTime(GameGlobals.Instance().GetLocalPlayerState().ChapterId);
 
             // A locked VIP state overrides all cooldown display: with time left or the speed-up
             // flag set, only the no-cooldown view is shown and a message box reports the VIP level
@@ -171,7 +171,7 @@ namespace EquipEnhance
                     if (curItem.Value.GetStat12() == 0)
                     {
                         string enhanceCdText = GameGlobals.Instance().GetDataManager().GetLocalizer().Localize("zhuangbei-lengque");
-                        int addEnhanceNeedDiamanetLeftTime = GameGlobals.Instance().GetLocalLogic().GetRelativeTime(GameGlobals.Instance().GetLocalPlayerState().EnhanceCooldownEnd);
+                        int addEnhanceNeedDiamanetLeftTime = GameGlobals.Instance().GetLocalLogic().GetRelativeTime(GameGlobals.Instance().GetLocalPlayerState().ChapterId);
                         // A negative remainder means the cooldown is over, so the method returns
                         // before the rebuild, effect and notify steps below.
                         if (addEnhanceNeedDiamanetLeftTime < 0)
@@ -266,7 +266,7 @@ namespace EquipEnhance
         {
             while (true)
             {
-                int remainingSeconds = GameGlobals.Instance().GetLocalLogic().GetRelativeTime(GameGlobals.Instance().GetLocalPlayerState().EnhanceCooldownEnd);
+                int remainingSeconds = GameGlobals.Instance().GetLocalLogic().GetRelativeTime(GameGlobals.Instance().GetLocalPlayerState().ChapterId);
                 CurrentCooldown = remainingSeconds;
                 SetValue(CurCoolDown, (float)CurrentCooldown);
                 string lengqueText = GameGlobals.Instance().GetDataManager().GetLocalizer().Localize("zhuangbei-lengque");
@@ -293,7 +293,7 @@ namespace EquipEnhance
         public void RefreshCooldown()
         {
             string enhanceCdText = GameGlobals.Instance().GetDataManager().GetLocalizer().Localize("zhuangbei-lengque");
-            int addEnhanceNeedDiamanetLeftTime = GameGlobals.Instance().GetLocalLogic().GetRelativeTime(GameGlobals.Instance().GetLocalPlayerState().EnhanceCooldownEnd);
+            int addEnhanceNeedDiamanetLeftTime = GameGlobals.Instance().GetLocalLogic().GetRelativeTime(GameGlobals.Instance().GetLocalPlayerState().ChapterId);
             // A finished cooldown leaves all bindings untouched and starts no coroutine.
             if (addEnhanceNeedDiamanetLeftTime < 0)
             {
@@ -355,7 +355,7 @@ namespace EquipEnhance
                     ArmorCraftViewModel option = new ArmorCraftViewModel(0, i);
                     // Each EnhanceLevels range stores a slot number in Min and that slot's enhance
                     // level in Max; slots with no matching range keep add value 0.
-                    foreach (ValueRange current in GameGlobals.Instance().GetLocalPlayerState().EnhanceLevels)
+                    foreach (ValueRange current in GameGlobals.Instance().GetLocalPlayerState().EquipSlots)
                     {
                         if (current.GetMin() == i)
                         {
