@@ -164,7 +164,7 @@ namespace LuckyActivity
             SetValue(RuleDescription, ColorPalette.YellowColor + localizer.Translate("mijing-mijingshuoming", false));
             SetValue(RemindArea, ColorPalette.YellowColor + localizer.Translate("mijing-tishiqu", false));
             SetValue(GameDescription, localizer.Localize("mijing-mijingshuomingxinxi"));
-            SetValue(ThisRoundLuckyMan, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, "mijing-xinyunxing", new object[] { "Count", GameGlobals.GetInstance().GetLocalPlayerState().ExploreState.ParticipantCount }));
+            SetValue(ThisRoundLuckyMan, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, "mijing-xinyunxing", new object[] { "Count", GameGlobals.GetInstance().GetLocalPlayerState().Rewards.QuestionIndex }));
             DateTime dt = GameHelpers.GetCurrentServerTime();
             DateTime moonStartTime;
             EquipmentMessage moonInfoTem = GameGlobals.GetInstance().GetLocalPlayerState().Invites.FindItem(1002);
@@ -212,9 +212,9 @@ namespace LuckyActivity
         /// explore messages, and when the remind countdown reaches zero.
         /// </summary>
         private void RefreshCards() {
-            cardIds = GameGlobals.GetInstance().GetLocalPlayerState().ExploreState.CardIds;
-            RushState = GameGlobals.GetInstance().GetLocalPlayerState().ExploreState.Answer;
-            participantCount = GameGlobals.GetInstance().GetLocalPlayerState().ExploreState.ParticipantCount;
+            cardIds = GameGlobals.GetInstance().GetLocalPlayerState().Rewards.AnswerIds;
+            RushState = GameGlobals.GetInstance().GetLocalPlayerState().Rewards.CurrentAnswer;
+            participantCount = GameGlobals.GetInstance().GetLocalPlayerState().Rewards.QuestionIndex;
             // Each card id maps to a card record whose GetKind is the item id of its reward; the
             // reward's icon, name and quality fill the small reward slot.
             ItemRecord GetItemReward1 = GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(GameGlobals.GetInstance().GetDataManager().GetExploreCardTable().GetItem(cardIds[0]).Value.GetKind()).Value;

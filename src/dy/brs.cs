@@ -1,12 +1,14 @@
 namespace dy
 {
     /// <summary>
-    /// The player's standing in an activity ranking: rank, points and the ranking's entries.
+    /// The player's arena standing as the arena info message gives it: current rank, the server
+    /// time of the last challenge (from which the challenge cool-down runs) and the opponents
+    /// offered.
     /// </summary>
     public class brs
     {
         private int rank;
-        /// <summary>The points.</summary>
+        /// <summary>The time of the last challenge (the message's points field).</summary>
         public int gao;
         private System.Collections.Generic.List<Game.Rank.RankRecord> entries;
 
@@ -16,5 +18,10 @@ namespace dy
             this.gao = points;
             this.entries = entries;
         }
+
+        // The same values under the names the arena view model uses.
+        public int CurrentRank { get { return rank; } }
+        public int LastChallengeTime { get { return gao; } }
+        public System.Collections.Generic.List<Game.Rank.RankRecord> Opponents { get { return entries; } }
     }
 }

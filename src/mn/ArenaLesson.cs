@@ -131,7 +131,7 @@ namespace mn
 
             // With no opponents there is nothing to point at, so the lesson is marked finished
             // (-1) instead of moving on to Step2A.
-            if (GameGlobals.GetInstance().GetLocalPlayerState().ArenaInfo.Record.Opponents.Count == 0)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Debt.Rank.Opponents.Count == 0)
             {
                 SaveLessonStep(-1);
                 SetCurrentStep(-1);

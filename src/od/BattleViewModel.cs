@@ -151,7 +151,7 @@ namespace od
         public ObservableList<ArenaOpponentViewModel> Opponents;
         ObservableList<BattleRecordViewModel> records;
         public BattleRecordViewModel SelectedRecord;
-        public ArenaState CurrentArena;
+        public dy.brs CurrentArena;
         public int FreeCount;
         public int MaxCount;
         public int UsedCount;
@@ -229,7 +229,7 @@ namespace od
         /// </summary>
         public void RefreshCooling()
         {
-            scoreRecords = GameGlobals.GetInstance().GetLocalPlayerState().Arena.Scores;
+            scoreRecords = GameGlobals.GetInstance().GetLocalPlayerState().Debt.Rewards;
             // Only the first score record for activity 6006 is used. Every path inside the match
             // ends with break.
             for (int i = 0; i < scoreRecords.Count; ++i)
@@ -555,7 +555,7 @@ namespace od
             // The list is rebuilt from player state each time, so entries are never merged or
             // duplicated.
             records.Clear();
-            List<BattleResultRecord> oppRecords = GameGlobals.GetInstance().GetLocalPlayerState().Arena.Records;
+            List<BattleResultRecord> oppRecords = GameGlobals.GetInstance().GetLocalPlayerState().Debt.Items;
             for (int i = 0; i < oppRecords.Count; ++i)
             {
                 BattleRecordViewModel record = new BattleRecordViewModel(oppRecords[i]);
@@ -588,7 +588,7 @@ namespace od
 
         public void RefreshArenaInfo()
         {
-            CurrentArena = GameGlobals.GetInstance().GetLocalPlayerState().Arena.Info;
+            CurrentArena = GameGlobals.GetInstance().GetLocalPlayerState().Debt.Rank;
 
             // The rank is also published as a UI context value, so other screens can read it
             // without this view model.
