@@ -206,7 +206,7 @@ namespace IslandRewardModel {
         /// </summary>
         private void OnRecords(ArmyEvent e) {
             records.Clear();
-            List<App.Scores3.ScoreEntry> entries = GameGlobals.GetInstance().GetLocalPlayerState().BattleRecords;
+            List<App.Scores3.ScoreEntry> entries = GameGlobals.GetInstance().GetLocalPlayerState().Messages;
             for (int i = entries.Count - 1; i >= 0; i--) {
                 App.Scores3.ScoreEntry entry = entries[i];
                 // The text key is built by appending the entry code, so each code needs its own

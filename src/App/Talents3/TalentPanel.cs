@@ -284,7 +284,7 @@ namespace App.Talents3
 		{
 			this.metierID = GameGlobals.GetMainPlayer().GetInfo().Job;
 			this.modelID = this.GetCurrentMetierId(this.CurrentTabType);
-			this.InvestedPoints = GameGlobals.GetInstance().GetLocalPlayerState().TalentData.Ranks;
+			this.InvestedPoints = GameGlobals.GetInstance().GetLocalPlayerState().Tower.Skills;
 			this.RefreshPoint();
 			// The reset option counts as usable as soon as any branch has at least one point in
 			// it.
@@ -1116,7 +1116,7 @@ namespace App.Talents3
 				this.SetAddButtonLight(true);
 			}
 			this.RefreshInfo();
-			List<Rank2> list = GameGlobals.GetInstance().GetLocalPlayerState().TalentData.Ranks;
+			List<Rank2> list = GameGlobals.GetInstance().GetLocalPlayerState().Tower.Skills;
 			// The highlight plays only if the selected talent now has a nonzero level. The lambda
 			// reads SelectedTalent, which must be set.
 			Rank2 rank = list.Find((Rank2 r) => r.GetRank() == this.SelectedTalent.Row);
