@@ -47,7 +47,7 @@ namespace BattleUi
             var battleVm = DataContext as BattleRoundViewModel;
             var player = GameGlobals.Instance().GetLocalPlayerState();
             int speedChoice;
-            var isChoosed = player.CheckChosen(2001, out speedChoice);
+            var isChoosed = player.TryGetCommValue(2001, out speedChoice);
             var prevSpeed = 2;
             if (player.Properties.CanUseUltraSpeed())
             {
