@@ -367,7 +367,7 @@ namespace SoulFusion
 
         public void SetLabel(Binding binding)
         {
-            ActionText = binding.GetTarget().GetName();
+            ActionText = binding.GetTarget().GetLabel();
         }
 
         public string GetLabel()

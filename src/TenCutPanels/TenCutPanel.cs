@@ -109,7 +109,7 @@ internal class TenCutPanel : BaseWindow
     {
         var item = btn.DataContext as RecordItem;
         // The view opens only after the replay task reports done, polled once per frame.
-        TaskHandle task = GameGlobals.GetInstance().GetLocalLogic().StartReplay(item.RecordName);
+        TaskHandle task = GameGlobals.GetInstance().GetLocalLogic().LoadBattleRecord(item.RecordName);
         GameGlobals.GetInstance().TaskManager.StartCoroutine(RecodeVideo(task), 0U);
 
         // This runs right after the replay starts, before it finishes, so an already open temple
