@@ -303,7 +303,7 @@ namespace PartnerFoster {
 
       attrQuery.GetTags();
       var data = GameGlobals.GetInstance().GetDataManager().GetCurrencyLevelTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Level);
-      var stats = GameGlobals.GetInstance().GetLocalPlayerState().CombatData.Stats;
+      var stats = GameGlobals.GetInstance().GetLocalPlayerState().Shop.ItemList;
       // A null result means no training entry exists for this id. All four values then show as 0
       // against the cap, and the base is the full query value.
       var findAdtAttr = stats.Find(item => item.GetHealth() == a);
@@ -582,15 +582,15 @@ namespace PartnerFoster {
             + loadLan.Localize("EXTATTR_MATK") + "\n"
             + loadLan.Localize("EXTATTR_MDEF");
 
-        var effects = GameGlobals.GetInstance().GetLocalPlayerState().Effects;
+        var effects = GameGlobals.GetInstance().GetLocalPlayerState().Tower;
         // A bonus of zero adds no suffix. A non-zero bonus is appended in green, for example "
         // +15". The effect values are truncated to int.
-        var plu = (int)effects.GetValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_HPGROWTH) == 0 ? "" : ColorPalette.GreenColor + " +" + (int)effects.GetValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_HPGROWTH); //hp
+        var plu = (int)effects.GetEffectValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_HPGROWTH) == 0 ? "" : ColorPalette.GreenColor + " +" + (int)effects.GetEffectValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_HPGROWTH); //hp
 
-        var pu1 = (int)effects.GetValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_PATKGROWTH) == 0 ? "" : ColorPalette.GreenColor + " +" + (int)effects.GetValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_PATKGROWTH); //物攻
-        var pu2 = (int)effects.GetValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_PDEFGROWTH) == 0 ? "" : ColorPalette.GreenColor + " +" + (int)effects.GetValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_PDEFGROWTH); //物防
-        var pu3 = (int)effects.GetValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_MATKGROWTH) == 0 ? "" : ColorPalette.GreenColor + " +" + (int)effects.GetValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_MATKGROWTH); //法攻
-        var pu4 = (int)effects.GetValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_MDEFGROWTH) == 0 ? "" : ColorPalette.GreenColor + " +" + (int)effects.GetValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_MDEFGROWTH); //法防
+        var pu1 = (int)effects.GetEffectValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_PATKGROWTH) == 0 ? "" : ColorPalette.GreenColor + " +" + (int)effects.GetEffectValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_PATKGROWTH); //物攻
+        var pu2 = (int)effects.GetEffectValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_PDEFGROWTH) == 0 ? "" : ColorPalette.GreenColor + " +" + (int)effects.GetEffectValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_PDEFGROWTH); //物防
+        var pu3 = (int)effects.GetEffectValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_MATKGROWTH) == 0 ? "" : ColorPalette.GreenColor + " +" + (int)effects.GetEffectValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_MATKGROWTH); //法攻
+        var pu4 = (int)effects.GetEffectValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_MDEFGROWTH) == 0 ? "" : ColorPalette.GreenColor + " +" + (int)effects.GetEffectValue(global::GameDefinitions.GameConstants2.EffectType.EFFECT_MDEFGROWTH); //法防
         //伙伴数据
         var dataSet = GameGlobals.GetInstance().GetDataManager().GetHeroTable().GetItem(itemData.partnerId).Value;
         // Each growth line is computed from the hero-table growth value, the companion's level and
@@ -671,7 +671,7 @@ namespace PartnerFoster {
       this.SetValue(ShowPlayerProperty, global::App2.GuiCore.Visibility.Hidden);
       this.SetValue(ShowDissloveProperty, global::App2.GuiCore.Visibility.Visible); //遣散按钮
 
-      var fellowData = GameGlobals.GetInstance().GetLocalPlayerState().PartnerStates;
+      var fellowData = GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
       // Dismissal is disabled only while the companion's state is fighting or levelling up. With
       // no state entry at all, dismissal is allowed.
       var pData = fellowData.Find(item => item.GetHealth() == a);

@@ -71,7 +71,7 @@ namespace Progression
 
         void resetAttribute()
         {
-            MaxCapacity = GameGlobals.Instance().GetDataManager().GetLevelTable().GetItem(GameGlobals.GetMainPlayer().GetInfo().Level).Common.GetCapacity();
+            MaxCapacity = GameGlobals.Instance().GetDataManager().GetCurrencyLevelTable().GetItem(GameGlobals.GetMainPlayer().GetInfo().Level).Common.GetValue1();
 
             foreach (var _item in ItemList)
             {

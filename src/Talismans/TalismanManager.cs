@@ -196,7 +196,7 @@ public class TalismanManager:bc.ModelBase {
 		int totalCount = 0;
 		
 		int totalFaBaoCount = 0;
-		List<App.Player.Vitals.Vitals2> cuLad = App.GameGlobals.Instance().GetLocalPlayerState().Members;
+		List<App.Player.Vitals.Vitals2> cuLad = App.GameGlobals.Instance().GetLocalPlayerState().Tasks;
 		for(int i = 0; i< cuLad.Count; i++)
 		{
 			if(cuLad[i].GetStamina() == GameConstants.GameConstants2.FormationSlotA || cuLad[i].GetStamina() == GameConstants.GameConstants2.FormationSlotB)
