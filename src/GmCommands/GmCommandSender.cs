@@ -254,7 +254,7 @@ namespace GmCommands
             {
                 try
                 {
-                    var items = App.GameGlobals.GetInstance().GetLocalPlayerState().Items;
+                    var items = App.GameGlobals.GetInstance().GetLocalPlayerState().BagItems;
                     // Equipment is sent by slot and count, enchant items by session id and slot,
                     // and everything else by item id and count.
                     foreach (var pair in items)

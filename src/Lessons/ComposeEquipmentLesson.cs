@@ -160,7 +160,7 @@ namespace Lessons
                 yield return null;
             }
             bool chuan = false;
-            var slots = GameGlobals.GetInstance().GetLocalPlayerState().SlotItems;
+            var slots = GameGlobals.GetInstance().GetLocalPlayerState().BagItems;
             // The last step runs only if the player's slot items hold this id. Without it the
             // lesson is marked finished, both current and saved, at -1.
             if (slots.ContainsKey(160053) == true)

@@ -151,7 +151,7 @@ namespace ShopViewModels
                 CostItemCell entity;
                 // A buy-back entry that matches an item the player holds takes its id from that
                 // held item.
-                EquipSlot2 itemInfo = GameGlobals.GetInstance().GetLocalPlayerState().FindItem(list[i].itemId);
+                EquipSlot2 itemInfo = GameGlobals.GetInstance().GetLocalPlayerState().FindEquipmentByIndex(list[i].itemId);
                 if (itemInfo != null)
                 {
                     entity = new CostItemCell(itemInfo.itemId, list[i].GetCount(), index);

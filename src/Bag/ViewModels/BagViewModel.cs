@@ -106,7 +106,7 @@ namespace Bag.ViewModels
 		private void SetNotify()
 		{
 			int amount;
-			amount = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetNewItemCount();
+			amount = global::App.GameGlobals.GetInstance().GetLocalPlayerState().CountClaimableItems();
 			if (amount > 0)
 			{
 				this.SetValue(CostTip, global::App2.GuiCore.Visibility.Visible);
