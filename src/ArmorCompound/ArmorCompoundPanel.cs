@@ -96,7 +96,7 @@ namespace ArmorCompound
                     flag = true;
                 }
             }
-            else if (GameGlobals.GetInstance().GetLocalPlayerState().IsInstanceOpened(instanceId))
+            else if (GameGlobals.GetInstance().GetLocalPlayerState().IsSceneUnlocked(instanceId))
             {
                 flag = true;
             }
@@ -232,7 +232,7 @@ namespace ArmorCompound
                     flag = true;
                 }
             }
-            else if (GameGlobals.GetInstance().GetLocalPlayerState().IsInstanceOpened(instanceId))
+            else if (GameGlobals.GetInstance().GetLocalPlayerState().IsSceneUnlocked(instanceId))
             {
                 flag = true;
             }

@@ -484,7 +484,7 @@ namespace DungeonStages
 					{
 						return true;
 					}
-					return GameGlobals.GetInstance().GetLocalPlayerState().CheckRequirement(data.Value.GetRequiredStars());
+					return GameGlobals.GetInstance().GetLocalPlayerState().IsSceneUnlocked(data.Value.GetRequiredStars());
 				}
 				else
 				{
@@ -505,7 +505,7 @@ namespace DungeonStages
 					{
 						return true;
 					}
-					return GameGlobals.GetInstance().GetLocalPlayerState().CheckRequirement(data.Value.GetRequiredStars());
+					return GameGlobals.GetInstance().GetLocalPlayerState().IsSceneUnlocked(data.Value.GetRequiredStars());
 				}
 				else
 				{

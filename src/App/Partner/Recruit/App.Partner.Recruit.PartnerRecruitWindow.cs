@@ -109,8 +109,8 @@ namespace App.Partner.Recruit
 			 int index = int.Parse(btn.Name);
             int skillsid = ((global::App.Partners3.PartnerPanel)this.DataContext).SelectedPartnerId;
             string text = "";
-            global::System.Collections.Generic.List<global::Rewards.RewardEntry> list = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetRangedRewards(skillsid);
-            global::System.Collections.Generic.List<global::Rewards.RewardEntry> list2 = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetFixedRewards(skillsid);
+            global::System.Collections.Generic.List<global::Rewards.RewardEntry> list = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetSkillSlotsOf(skillsid);
+            global::System.Collections.Generic.List<global::Rewards.RewardEntry> list2 = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetReserveSkillSlots(skillsid);
             switch (index)
             {
             case 1:
@@ -118,39 +118,39 @@ namespace App.Partner.Recruit
                 // then no tooltip is shown.
                 if (list.Count > 0)
                 {
-                    text = list[0].RangedItemData().name + "\n\n" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().DescribeRangedReward(list[0].dropId, list[0].minCount);
+                    text = list[0].RangedItemData().name + "\n\n" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().BuildItemDescription(list[0].dropId, list[0].minCount);
                 }
                 break;
             case 2:
                 if (list.Count > 1)
                 {
-                    text = list[1].RangedItemData().name + "\n\n" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().DescribeRangedReward(list[1].dropId, list[1].minCount);
+                    text = list[1].RangedItemData().name + "\n\n" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().BuildItemDescription(list[1].dropId, list[1].minCount);
                 }
                 break;
             case 3:
             {
                 // The main-reward slot has no count check and assumes GetMainReward returns an
                 // entry.
-                global::Rewards.RewardEntry entry = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetMainReward(skillsid);
-                text = entry.plainItemRef.Value.name + "\n\n" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().DescribeReward(entry.dropId, entry.minCount);
+                global::Rewards.RewardEntry entry = global::App.GameGlobals.GetInstance().GetLocalPlayerState().FindActiveSkillSlot(skillsid);
+                text = entry.plainItemRef.Value.name + "\n\n" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().BuildSkillDescription(entry.dropId, entry.minCount);
                 break;
             }
             case 4:
                 if (list2.Count > 0)
                 {
-                    text = list2[0].plainItemRef.Value.name + "\n\n" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().DescribeReward(list2[0].dropId, list2[0].minCount);
+                    text = list2[0].plainItemRef.Value.name + "\n\n" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().BuildSkillDescription(list2[0].dropId, list2[0].minCount);
                 }
                 break;
             case 5:
                 if (list2.Count > 1)
                 {
-                    text = list2[1].plainItemRef.Value.name + "\n\n" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().DescribeReward(list2[1].dropId, list2[1].minCount);
+                    text = list2[1].plainItemRef.Value.name + "\n\n" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().BuildSkillDescription(list2[1].dropId, list2[1].minCount);
                 }
                 break;
             case 6:
                 if (list2.Count > 2)
                 {
-                    text = list2[2].plainItemRef.Value.name + "\n\n" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().DescribeReward(list2[2].dropId, list2[2].minCount);
+                    text = list2[2].plainItemRef.Value.name + "\n\n" + global::App.GameGlobals.GetInstance().GetLocalPlayerState().BuildSkillDescription(list2[2].dropId, list2[2].minCount);
                 }
                 break;
             }
