@@ -175,14 +175,14 @@ namespace EquipCompare
             string attr = "";
             if (data.GetAttr1Type() != GameConstants2.AttrType.EXTATTR_NONE)
             {
-                int quality = GameGlobals.Instance().GetLocalPlayerState().GetSlotQuality((int) data.GetEquipSlot());
+                int quality = GameGlobals.Instance().GetLocalPlayerState().GetEquipSlotLevel((int) data.GetEquipSlot());
                 if (quality > 0)
                 {
                     attr = ColorPalette.GreenColor + " (+" +
                            (int) (data.attr1*
-                                  GameGlobals.Instance().GetLocalPlayerState().GetQualityOffValue(quality,
+                                  GameGlobals.Instance().GetLocalPlayerState().GetItemPrimaryStat(quality,
                                       (int) data.GetEquipSlot()) +
-                                  GameGlobals.Instance().GetLocalPlayerState().GetQualityBaseValue(quality,
+                                  GameGlobals.Instance().GetLocalPlayerState().GetItemSecondaryStat(quality,
                                       (int) data.GetEquipSlot())) + ")";
                 }
             }
@@ -199,14 +199,14 @@ namespace EquipCompare
             if (data.GetAttr1Type() != GameConstants2.AttrType.EXTATTR_NONE)
             {
                 int quality =
-                    GameGlobals.Instance().GetLocalPlayerState().GetSlotQuality((int) data.GetEquipSlot());
+                    GameGlobals.Instance().GetLocalPlayerState().GetEquipSlotLevel((int) data.GetEquipSlot());
                 if (quality > 0)
                 {
                     attr = ColorPalette.GreenColor + " (+" +
                            (int) (data.attr1*
-                                  GameGlobals.Instance().GetLocalPlayerState().GetQualityOffValue(quality,
+                                  GameGlobals.Instance().GetLocalPlayerState().GetItemPrimaryStat(quality,
                                       (int) data.GetEquipSlot()) +
-                                  GameGlobals.Instance().GetLocalPlayerState().GetQualityBaseValue(quality,
+                                  GameGlobals.Instance().GetLocalPlayerState().GetItemSecondaryStat(quality,
                                       (int) data.GetEquipSlot())) + ")";
                 }
             }
