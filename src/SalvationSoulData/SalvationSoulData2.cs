@@ -49,7 +49,7 @@ namespace SalvationSoulData
         /// </summary>
         public void RefreshFriends()
         {
-            m_fiReqSucc = GameGlobals.GetInstance().GetLocalPlayerState().social.GetFriendInfo();
+            m_fiReqSucc = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.FusionConfig;
 
             m_friendItem.Clear();
 
@@ -73,7 +73,7 @@ namespace SalvationSoulData
             SetValue(FriendsItemsProperty, m_friendItem);
             // Fills the "Count" slot of the localized text with the remaining rescue count in
             // green.
-            SetValue(CountProperty, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("lianhun-shengyuzhengjiucishu", new object[] { "Count", ColorPalette.GreenColor + GameGlobals.GetInstance().GetLocalPlayerState().social.GetSalvationCount() + ColorPalette.DefaultColor }));
+            SetValue(CountProperty, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("lianhun-shengyuzhengjiucishu", new object[] { "Count", ColorPalette.GreenColor + GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetRemainingFreeCount() + ColorPalette.DefaultColor }));
             SetValue(FriendListProperty, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-haoyouliebiao", false));
         }
         public void OnReset()

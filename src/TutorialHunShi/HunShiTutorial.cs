@@ -43,7 +43,7 @@ namespace TutorialHunShi
 				p = GameGlobals.GetInstance().GetGuiManager().GetView<MainUiPanel> ();
 				yield return null;
 			}
-			var QRdict = GameGlobals.GetInstance().GetLocalPlayerState().activity.items;
+			var QRdict = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities;
 			// Skip the lesson when the player already holds a positive count of activity item
 			// 6001; Step2 repeats this check.
 			if (QRdict.ContainsKey (6001)) 
@@ -110,7 +110,7 @@ namespace TutorialHunShi
 				q = GameGlobals.GetInstance().GetGuiManager().GetView<GrowingLineView>();
 				yield return null;
 			}
-			var QRdict = GameGlobals.GetInstance().GetLocalPlayerState().activity.items;
+			var QRdict = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities;
 			if (QRdict.ContainsKey (6001)) 
 			{
 				var number = QRdict [6001].Number;

@@ -209,7 +209,7 @@ namespace Bag.Views
 			else if (i.ItemData().GetKind() == global::GameDefinitions.GameConstants2.ItemType.IT_MOUNTS)
 			{
 				global::App.Mails.MailEntry mount;
-				mount = global::App.GameGlobals.GetInstance().GetLocalPlayerState().MountState.Entries.Find((global::App.Mails.MailEntry data) => data.MailId == i.ItemData().mountsId);
+				mount = global::App.GameGlobals.GetInstance().GetLocalPlayerState().Mounts.MountList.Find((global::App.Mails.MailEntry data) => data.MailId == i.ItemData().mountsId);
 				// Mounts prompt only while the matching mount entry is unread; Find returns null
 				// when nothing matches, and that would throw here.
 				if (!mount.IsRead)
