@@ -318,7 +318,7 @@ namespace MainUi
         {
             // The channel dropdown only opens for players who have joined an army. Others get no
             // list.
-            if (!GameGlobals.GetInstance().GetLocalPlayerState().ArmyState.IsJoined())
+            if (!GameGlobals.GetInstance().GetLocalPlayerState().Army.HasCapacityUsed())
             {
                 return;
             }
@@ -527,7 +527,7 @@ namespace MainUi
 
         public void Army(DockButton btn)
         {
-            if (GameGlobals.GetInstance().GetLocalPlayerState().ArmyState.IsJoined())
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Army.HasCapacityUsed())
             {
                 GameGlobals.GetInstance().GetGuiManager().OpenArmy();
             }

@@ -175,7 +175,7 @@ namespace Assistant.UI
                     {
                     // Without a guild a message box is shown instead, and isClose is cleared so
                     // this panel stays open behind it.
-                    if (GameGlobals.GetInstance().GetLocalPlayerState().GuildData.HasGuild())
+                    if (GameGlobals.GetInstance().GetLocalPlayerState().Army.HasCapacityUsed())
                     {
                         GameGlobals.GetInstance().GetGuiManager().OpenGuildMain();
                     }
