@@ -258,6 +258,17 @@ namespace DragDrop
 				this
 			});
 		}
+		/// <summary>
+		/// A source is dragged over this target: it becomes the one source a following drop is
+		/// taken from (see HandleDrop), the preview reports whether this target accepts drops, and
+		/// the preview event is raised for the view.
+		/// </summary>
+		private void HandleDropPreview(DropPreviewArgs args)
+		{
+			this.mDropObject = args.Source;
+			args.Allowed = this.AllowDrop;
+			this.RaiseDropPreview(args.Source, args.Allowed);
+		}
 		public void RaiseDropPreview(DragDropObject source, bool allowed)
 		{
 			// Only objects that accept drops raise the preview event.

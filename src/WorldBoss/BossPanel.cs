@@ -131,7 +131,7 @@ namespace WorldBoss {
 				BossRankEntry entry = new BossRankEntry(list[i], i + 1);
 				this.RankList.Add(entry);
 			}
-			BossRankEntry ownEntry = new BossRankEntry(GameGlobals.GetMainPlayer().GetActorInfo().Name, GameGlobals.GetInstance().WorldBoss.MyDamage, GameGlobals.GetInstance().WorldBoss.Inspire);
+			BossRankEntry ownEntry = new BossRankEntry(GameGlobals.GetMainPlayer().GetActorInfo().Name, GameGlobals.GetInstance().WorldBoss.TotalDamage, GameGlobals.GetInstance().WorldBoss.Inspire);
 			this.RankList.Add(ownEntry);
 		}
 		/// <summary>
