@@ -71,6 +71,7 @@ namespace Player
             PlayerLoop.Configure(data, persistent, width, height);
             // Lays out <persistent>/bundles from the data folder, as the built-in bundles' extraction would.
             DataPack.Pack(data, persistent);
+            RecordExtraction();
             foreach (string pref in prefs)
                 if (!SetPref(pref)) { Console.Error.WriteLine("bad --pref " + pref + " (want T:KEY=VALUE, T one of i f s)"); return 2; }
 
@@ -96,6 +97,20 @@ namespace Player
                 for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
                     if (File.Exists(Path.Combine(d.FullName, "Game.csproj"))) return d.FullName;
             return Directory.GetCurrentDirectory();
+        }
+
+        /// <summary>
+        /// Records the packing as ExtractBuiltins records a finished extraction (xml/LocalBundlesOk, and
+        /// xml/LocalBundlesVersion = the app's X_BUNDLE_VERSION metadata), so Bootstrap's built-in bundle
+        /// check finds the bundles in place and the native extractor is not needed.
+        /// </summary>
+        internal static void RecordExtraction()
+        {
+            using (AndroidJavaClass agent = new AndroidJavaClass("com.soltatra.platform.PlatformAgent"))
+            {
+                PlayerPrefs.SetInt("xml/LocalBundlesOk", 1);
+                PlayerPrefs.SetString("xml/LocalBundlesVersion", agent.CallStatic<string>("getMetadata", "X_BUNDLE_VERSION"));
+            }
         }
 
         static bool SetPref(string pref)
