@@ -72,6 +72,7 @@ namespace Player
             // Lays out <persistent>/bundles from the data folder, as the built-in bundles' extraction would.
             DataPack.Pack(data, persistent);
             RecordExtraction();
+            PointUrlsHere(data, persistent);
             foreach (string pref in prefs)
                 if (!SetPref(pref)) { Console.Error.WriteLine("bad --pref " + pref + " (want T:KEY=VALUE, T one of i f s)"); return 2; }
 
@@ -111,6 +112,20 @@ namespace Player
                 PlayerPrefs.SetInt("xml/LocalBundlesOk", 1);
                 PlayerPrefs.SetString("xml/LocalBundlesVersion", agent.CallStatic<string>("getMetadata", "X_BUNDLE_VERSION"));
             }
+        }
+
+        /// <summary>
+        /// Points the "urls" settings that the game reads (<persistent>/urls for Bootstrap's notice request,
+        /// urls.txt for the server list) at the reply in the data folder, <data>/urls.yaml, by its file:// address,
+        /// so a run never calls the fixed addresses written in the code. A setting already there is kept.
+        /// </summary>
+        static void PointUrlsHere(string data, string persistent)
+        {
+            string reply = Path.GetFullPath(Path.Combine(data, "urls.yaml"));
+            if (!File.Exists(reply)) return;
+            foreach (string setting in new[] { "urls", "urls.txt" })
+                if (!File.Exists(Path.Combine(persistent, setting)))
+                    File.WriteAllText(Path.Combine(persistent, setting), new Uri(reply).AbsoluteUri);
         }
 
         static bool SetPref(string pref)
