@@ -146,7 +146,7 @@ namespace ArmyInfoData
             // table lookup.
             if (armyinfo.GetFlags() != 0)
             {
-                SetValue(ExpProperty, GameGlobals.GetInstance().GetDataManager().GetArmySkillTable().GetItem(armyinfo.GetFlags()).Row.name);
+                SetValue(ExpProperty, GameGlobals.GetInstance().GetDataManager().GetLegionInstanceTable().GetItem(armyinfo.GetFlags()).Row.name);
             }
             else
             {

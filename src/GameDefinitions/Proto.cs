@@ -307,6 +307,9 @@ namespace GameDefinitions
 			FUNCTION_FORMATION_POSITION_2 = 40, // 3号阵位
 			FUNCTION_BATTLE_ARMY = 41, // 军团战
 			FUNCTION_BATTLE_ARENA = 42, // 战报
+			// A function whose activity reward counts once (ActivityManager.CalculateReward); no table
+			// names this type, so the value is chosen.
+			ApplyByOne = 43,
 		};
 
 		/// <summary>

@@ -198,6 +198,11 @@ namespace SceneMessages {
       attribute22 = value;
       cachedSize = 0;
     }
+    // The world boss's revive cost, which the revive button offers. Attribute 20 is the revive
+    // delay; nothing names the cost's column, so the one after the delay is chosen.
+    public int GetReviveCost() {
+      return GetAttribute21();
+    }
 
     /// <summary>
     /// The bootstrap runs before any decoding, in both constructors, as in the other records.

@@ -26,7 +26,7 @@ namespace App.Stages2
         public StageItemViewModel(int stageId)
         {
             this.StageId = stageId;
-            this.Stage = GameGlobals.GetInstance().GetDataManager().GetRushTable().GetItem(stageId).Item;
+            this.Stage = GameGlobals.GetInstance().GetDataManager().RushBuff().GetItem(stageId).Value;
             this.SetValue(IconProperty, this.Stage.icon);
             this.SetValue(DescriptionProperty, "" + ColorPalette.DefaultColor + this.Stage.name);
             string str = "" + ColorPalette.GreenColor + this.Stage.GetRank();

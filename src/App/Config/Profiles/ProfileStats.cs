@@ -302,18 +302,29 @@ public class ProfileStats : Runtime2.MessageBase
 	}
 
 	// Two allowances of a VIP level that PlayerState's activity counts read: the paid revives of
-	// the rush (RushPageController reads the same under an obfuscated name) and the pub orders
-	// (PubViewModel likewise). Which columns hold them nothing in the code tells; two columns no
-	// other reader uses are chosen.
+	// the rush (RushPageController reads the same as ajmw) and the pub orders (PubViewModel reads
+	// them as ajns). The obfuscated names follow declaration order (each column a getter and a
+	// setter): ajmw, ajmy, ajns and ajny are the getters of columns k, k+1, k+11 and k+14, and
+	// k = 6 is the one start that meets no column another reader names.
 	public int GetRushReviveLimit()
 	{
-		return stat05;
+		return stat06;
 	}
 
 	public int GetPubOrderLimit()
 	{
-		return stat06;
+		return stat17;
 	}
+
+	// The names the rush page, the pub and the dungeon raids read these columns by.
+	public int ajmw() { return GetRushReviveLimit(); }
+	public int ajmy() { return GetStat07(); }
+	public int ajns() { return GetPubOrderLimit(); }
+	public int ajny() { return GetStat20(); }
+	// The dungeon sweep reads the same lock flag as the raids (ajmy) under a readable name; its
+	// instant-sweep count column nothing in the code names, so a column no other reader uses is chosen.
+	public int GetQuickSweepFlag() { return ajmy(); }
+	public int GetQuickSweepCount() { return GetStat10(); }
 
 	public ProfileStats()
 	{
