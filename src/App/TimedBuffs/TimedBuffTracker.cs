@@ -149,6 +149,18 @@ namespace App.TimedBuffs
         {
             return ValueOne;
         }
+
+        // The treasure draw's stage groups, which the two settings above carry: the current group
+        // (setting 10101) and the weekly group (10102), in the order the fields are declared.
+        public int GetCurrentGroup()
+        {
+            return ValueTwo;
+        }
+
+        public int GetWeeklyGroup()
+        {
+            return ValueOne;
+        }
         
         public string GetQualityColorKey(int quality)
         {
