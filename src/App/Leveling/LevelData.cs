@@ -43,6 +43,13 @@ namespace App.Leveling
             _hideId = value;__pbn__cachedSize = 0;
         }
 
+        // The exp a level needs, as the main HUD's exp bar reads it; the first value after the
+        // level is taken as that exp (nothing else in the code names the columns).
+        public int afdz()
+        {
+            return GetFirstValue();
+        }
+
           public LevelData()
         {
             Bootstrapper.Bootstrap3.atbt();
