@@ -49,6 +49,15 @@ public class Requirement : Runtime2.MessageBase{
         paramC = value;
         cachedSize = 0;
     }
+    // The arena challenge row's cooldown in seconds after the last challenge, which the arena view
+    // and the activity reward tracker (as advq) add to the last challenge time. Nothing names the
+    // column; the first parameter is taken as the cooldown.
+    public int GetCooldown() {
+        return GetParamA();
+    }
+    public int advq() {
+        return GetCooldown();
+    }
     /// <summary>
     /// The bootstrap hook runs before the fields are touched, in both constructors.
     /// </summary>

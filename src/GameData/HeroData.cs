@@ -450,6 +450,12 @@ namespace GameData {
       _cachedSize = 0;
     }
 
+    // The partner's rebirth count, which the treasure draw shows for a partner drawn the first
+    // time; the evolution column is the one that counts a partner's rebirths.
+    public int GetRebirthCount() {
+      return GetEvolution();
+    }
+
     private int _skin;
     public int GetSkin() {
       return _skin;

@@ -58,7 +58,7 @@ namespace LuckyPartnerData
         public void RefreshRewards()
         {
             SceneData item = GameGlobals.GetInstance().GetDataManager().GetWorldBossTable().GetItem(
-                GameGlobals.GetInstance().GetGameFlow().GetActiveBossId()).Row;
+                GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Row;
 
             TextLocalizer msg = GameGlobals.GetInstance().GetCurrentUserData();
             

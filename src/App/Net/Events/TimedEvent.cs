@@ -93,6 +93,13 @@ namespace App.Net.Events
             extraInt6 = value;
             encodedSize = 0;
         }
+
+        // The activity's free attempts a day, which the arena view reads for activity 6006.
+        // ExtraInt5 is the base value PlayerState's level rewards read, so the other one is taken.
+        public int GetFreeCount()
+        {
+            return GetExtraInt6();
+        }
         
         public GameDefinitions.GameConstants2.FunctionUnlockType GetUnlockType()
         {
