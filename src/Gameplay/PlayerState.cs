@@ -2474,7 +2474,8 @@ public class PlayerState
 	// The names other files call these members by (declaration order, or a readable name); each forwards to the member it names.
 	public ArmyManagement.ArmyManager Army { get { return Energy; } }
 	public StrongholdBattles.StrongholdBattle LegionBattle { get { return Guild; } }
-	public Tutorial.Progress.ProgressCounter SignData { get { return Signin; } }
+	public uq.TimerSystem SignData { get { return Timers; } }
+	public Activity.Unlocks.ActivityManager TaskData { get { return Activities; } }
 	public List<App.Player.Profile.PlayerProfile2> GetPartners() { return GetWorkingPartners(); }
 	public LevelSystem.LevelProgress2 VIPInfo { get { return Progress; } }
 	public LevelSystem.LevelProgress2 VipInfo { get { return Progress; } }

@@ -140,7 +140,7 @@ internal class TenCutPanel : BaseWindow
     private int GetDayRank()
     {
         GameGlobals.GetInstance().GetDataManager().GetChargeTable();
-        List<int> points = GameGlobals.GetInstance().GetLocalPlayerState().TenEvenCutInfo.everydayPointList;
+        List<int> points = GameGlobals.GetInstance().GetLocalPlayerState().Vip.TalismanIds;
         // Adds up every daily point entry. Sums of 0, 1 and 2 pick 20000, 40000 and 60000; any
         // other sum, including a negative one, shows 20000.
         int max = 0;

@@ -19,6 +19,8 @@ namespace Activity.Records
 		// Progress counts the uses and Limit caps them (see ActivityManager.CanProgress).
 		public int UsedCount { get { return Progress; } }
 		public int MaxCount { get { return Limit; } }
+		// The sign-in panel names the limit Target.
+		public int Target { get { return Limit; } }
 		// Number and Limit under the obfuscated names callers use (declaration order: Id, Number,
 		// Limit); fzx - fzw is the tries left, as PlayerState reads Limit - Number for 6009.
 		public int fzw { get { return Number; } }

@@ -21,6 +21,10 @@ namespace Activity.Unlocks
 		public Dictionary<int, ActivityRecord> ActivityMap { get { return Activities; } }
 		public Dictionary<int, ActivityRecord> fzj { get { return Activities; } }
 		public Dictionary<int, ActivityRecord> Records { get { return Activities; } }
+		// The sign-in panel names the records Tasks, and the flag the activity info carries with them
+		// (level 1), which picks its online-reward table, IsQualifying.
+		public Dictionary<int, ActivityRecord> Tasks { get { return Activities; } }
+		public bool IsQualifying { get { return IsLocked; } }
 
 		/// <summary>
 		/// Returns false while locked, when the id is unknown, when Progress has reached Limit, or

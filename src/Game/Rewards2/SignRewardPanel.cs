@@ -379,7 +379,7 @@ namespace Game.Rewards2
         /// </summary>
         private void TryAddTask(int configId)
         {
-            if (GameGlobals.GetInstance().GetLocalPlayerState().PlayerInfo.Lv > 0)
+            if (GameGlobals.GetMainPlayer().ztb().zxp > 0)
             {
                 TaskItem item = new TaskItem(configId, false);
                 bool temp = false;
