@@ -556,6 +556,16 @@ namespace App.Quests.Manager
             return null;
         }
 
+        /// <summary>
+        /// True while the book holds the quest in the DONE state; a quest the server has removed
+        /// from the book, or never sent, is not known to be done.
+        /// </summary>
+        public bool IsCompleted(System.Int32 questId)
+        {
+            QuestEntry quest = FindQuest(questId);
+            return quest != null && quest.State == QuestStateEnum.DONE;
+        }
+
         public bool IsQuestCompletable(System.Int32 questId)
         {
             QuestEntry tempQuest = FindQuest(questId);
