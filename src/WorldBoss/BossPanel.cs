@@ -236,7 +236,7 @@ namespace WorldBoss {
 			// Slot 0 of the scene layout supplies the spawn point. Its 2D (x, y) becomes world (x,
 			// 0, y), and the angle becomes a yaw around Y.
 			GameGlobals.GetInstance().GetGameFlow().GetMainSpawner().GetSlotTransform(0, out vec, out angDegY);
-			ActorController actor = GameGlobals.GetInstance().GetActorManager().CreateMonster(num, GameGlobals.GetInstance().GetDataManager().GetMonsterTable().GetItem(num).Record.GetModelId());
+			ActorController actor = GameGlobals.GetInstance().GetActorManager().CreateMonster(num, GameGlobals.GetInstance().GetDataManager().GetMonsterTable().GetItem(num).Record.GetSummary());
 			actor.GetActorInfo().Name = GameGlobals.GetInstance().GetDataManager().GetWorldBossTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record.GetAttribute5();
 			actor.GetActorInfo().ConfigId = num;
 			this.bossActor = actor;

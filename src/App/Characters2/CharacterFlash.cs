@@ -40,7 +40,7 @@ namespace App.Characters2
             flashState = FlashState.None;
             // Index 0 is the fade mask and indices 1 and 2 are the masks for the two change
             // routines; this order must match the resource.
-            EngineObjectReference reference = GameGlobals.abht().GetResourceManager().abvt<EngineObjectReference>("Comm/FadeTexture");
+            EngineObjectReference reference = GameGlobals.abht().GetResourceManager().GetComponentFromAsset<EngineObjectReference>("Comm/FadeTexture");
             fadeMask = reference.m_object[0] as Texture2D;
             changeMaskA = reference.m_object[1] as Texture2D;
             changeMaskB = reference.m_object[2] as Texture2D;
