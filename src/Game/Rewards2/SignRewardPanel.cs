@@ -379,7 +379,7 @@ namespace Game.Rewards2
         /// </summary>
         private void TryAddTask(int configId)
         {
-            if (GameGlobals.GetInstance().GetLocalPlayerState().PlayerInfo.Lv > 0)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().VIPInfo.Lv > 0)
             {
                 TaskItem item = new TaskItem(configId, false);
                 bool temp = false;
@@ -408,9 +408,9 @@ namespace Game.Rewards2
         {
             for (int i = taskItems.Count - 1; i >= 0; i--)
             {
-                if (GameGlobals.GetInstance().GetLocalPlayerState().TaskData.Tasks.ContainsKey(taskItems[i].ConfigId))
+                if (GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities.ContainsKey(taskItems[i].ConfigId))
                 {
-                    if (GameGlobals.GetInstance().GetLocalPlayerState().TaskData.Tasks[taskItems[i].ConfigId].Progress == GameGlobals.GetInstance().GetLocalPlayerState().TaskData.Tasks[taskItems[i].ConfigId].Target)
+                    if (GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities[taskItems[i].ConfigId].Number == GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities[taskItems[i].ConfigId].Limit)
                     {
                         taskItems.RemoveAt(i);
                     }
@@ -526,7 +526,7 @@ namespace Game.Rewards2
         /// </summary>
         public void RefreshOnlineRewards()
         {
-            if (GameGlobals.GetInstance().GetLocalPlayerState().TaskData.IsQualifying)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Activities.IsLocked)
             {
                 foreach (var i in conditionInfos)
                 {
@@ -756,13 +756,13 @@ namespace Game.Rewards2
         /// </summary>
         private void RefreshOnlineRewardStates()
         {
-            if (GameGlobals.GetInstance().GetLocalPlayerState().TaskData.Tasks.ContainsKey(6002))
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities.ContainsKey(6002))
             {
-                onlineRewardIndex = GameGlobals.GetInstance().GetLocalPlayerState().TaskData.Tasks[6002].Progress;
+                onlineRewardIndex = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities[6002].Number;
             }
 
             onlineStartTime = GameGlobals.GetInstance().GetLocalPlayerState().SignData.OnlineStartTime;
-            if (GameGlobals.GetInstance().GetLocalPlayerState().TaskData.IsQualifying)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Activities.IsLocked)
             {
                 // When every row has been claimed, all items are marked claimed and no countdown
                 // is started.
