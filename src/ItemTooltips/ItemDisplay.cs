@@ -49,7 +49,7 @@ namespace ItemTooltips
 			this.SetValue (ItemIcon,imgName);
 			this.SetValue (ItemName,itemName);
 			// Quality is bound as a colour string from the player tools, not as the raw number.
-			this.SetValue (Quality,GameGlobals.GetInstance().GetLocalPlayerState().Tools.GetQualityColor(quality));
+			this.SetValue (Quality,GameGlobals.GetInstance().GetLocalPlayerState().Dungeon.GetQualityColorKey(quality));
 		}
 
 		static ItemDisplay(){
