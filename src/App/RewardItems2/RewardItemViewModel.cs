@@ -115,7 +115,7 @@ namespace App.RewardItems2
         {
             // If no purchased lot matches this tier's stars, the tier is drawn as already claimed
             // (greyed).
-            int sx = GameGlobals.GetInstance().GetLocalPlayerState().MonthCardLots.FindIndex(_ => _ == RewardInfo.GetStars());
+            int sx = GameGlobals.GetInstance().GetLocalPlayerState().NewItemIds.FindIndex(_ => _ == RewardInfo.GetStars());
             if (sx == -1)
             {
                 SetProperty(HaveGet, Visibility.Hidden);

@@ -82,7 +82,7 @@ namespace App.Vip
 			// Replaces the field with the player state's list rather than copying it, so later
 			// changes to that list show here.
 			this.ruleList = GameGlobals.GetInstance().GetLocalPlayerState().VIPInfo.ChargeRules;
-			List<int> listParams = GameGlobals.GetInstance().GetLocalPlayerState().VIPRewardGot;
+			List<int> listParams = GameGlobals.GetInstance().GetLocalPlayerState().NewItemIds;
 			bool canPurchese = false;
 			for (int i = 0; i < this.ruleList.Count; i++)
 			{
