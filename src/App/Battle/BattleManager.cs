@@ -69,6 +69,8 @@ namespace App.Battle
         public const string LogTag = "Battle";
 
         private TaskHandle currentBattle;
+        // The context of the battle RunBattle last started.
+        private BattleContext currentContext;
 
         private EventSubscription battleInitSubscription;
         private EventSubscription pveStartSubscription;
@@ -1358,6 +1360,12 @@ namespace App.Battle
             }
         }
 
+        // Called with RoundCount when a battle with a reward ends, before RoundCount is reset;
+        // nothing says where the value goes, and the caller needs nothing back.
+        public void CommitEnergy(int energy)
+        {
+        }
+
         public int RoundCount
         {
             get
@@ -1854,6 +1862,7 @@ namespace App.Battle
             }
 
             GameGlobals.Get().GetGuiManager().CloseBattlePanels();
+            currentContext = info;
             // The cutscene is looked up by the current scene and StageId. StageId must therefore
             // be set before a battle starts, or the wrong cutscene, or none, is picked.
             Cutscene2 cutscene = GameGlobals.Get().GetCutsceneManager().PlayBattleCutscene(GameGlobals.Get().GetGameFlow().GetCurrentSceneId(), StageId);
@@ -1884,6 +1893,14 @@ namespace App.Battle
             {
                 yield return null;
             }
+        }
+
+        /// <summary>
+        /// True while the running battle is a replay of a recorded one (BattleContext.isReplay).
+        /// </summary>
+        public bool IsReplaying()
+        {
+            return currentBattle != null && !currentBattle.IsDone() && currentContext != null && currentContext.isReplay;
         }
 
         public TaskHandle CurrentBattle()

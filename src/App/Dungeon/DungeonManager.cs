@@ -511,6 +511,40 @@ namespace App.Dungeon
             }
             this.moveTask = GameGlobals.abht().TaskManager.aclw(this.MoveToPositionRoutine(position), 2u);
         }
+        /// <summary>
+        /// The opening's guide: the toward marker is shown at the player and turned toward the
+        /// position as the player goes, until StopCloud.
+        /// </summary>
+        public void MoveCloudTo(Vector3 position)
+        {
+            if (this.TowardMarker == null)
+            {
+                this.ShowTowardMarker();
+            }
+            this.MoveTo(position);
+        }
+
+        public void StopCloud()
+        {
+            if (this.moveTask != null)
+            {
+                GameGlobals.abht().TaskManager.aclx(this.moveTask, null);
+                this.moveTask = null;
+            }
+            this.DestroyTowardMarker();
+        }
+
+        // Puts the player back where the battle took it from.
+        public void SetPlayerPosition(Vector3 position)
+        {
+            GameGlobals.abht().GetActorManager().MainPlayer.SetPosition(position);
+        }
+
+        public void SetPlayerDirection(Quaternion rotation)
+        {
+            GameGlobals.abht().GetActorManager().MainPlayer.SetRotation(rotation);
+        }
+
         public void MoveToEntity(ActorController target)
         {
             if (this.moveTask != null)
