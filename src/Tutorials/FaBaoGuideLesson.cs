@@ -292,7 +292,7 @@ namespace Tutorials
                 // While the bag is empty, waits up to two seconds in total; the timer is shared
                 // across iterations and is never reset, so the two-second grace period runs only
                 // once.
-                if (GameGlobals.GetInstance().GetLocalPlayerState().TalismanBag.GetTalismans().Count < 1)
+                if (GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetPendingTalismans().Count < 1)
                 {
                     while (waitTimer > 0f)
                     {
@@ -302,7 +302,7 @@ namespace Tutorials
                 }
                 // If the bag is still empty once the grace period has run out, no talisman can be
                 // picked, so the whole lesson is marked finished (-1) rather than waiting forever.
-                if ((waitTimer <= 0f) && (GameGlobals.GetInstance().GetLocalPlayerState().TalismanBag.GetTalismans().Count < 1))
+                if ((waitTimer <= 0f) && (GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetPendingTalismans().Count < 1))
                 {
                     SaveLessonStep(-1);
                     SetCurrentStep(-1);

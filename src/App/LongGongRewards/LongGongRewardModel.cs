@@ -36,7 +36,7 @@ namespace App.LongGongRewards
 
             string content = "";
             List<ItemQuota> rewardItem = new List<ItemQuota>();
-            rewardItem = GameGlobals.GetInstance().GetLocalPlayerState().longGongManager.GetItemList();
+            rewardItem = GameGlobals.GetInstance().GetLocalPlayerState().Dungeon.GetItems();
 
             int jinshi;
             // drawMode is set by TreasurePage: 1 maps to 500, 2 to 1000, and any other value,
