@@ -144,12 +144,12 @@ namespace App.Talents2
 
         void AddPoint(StateButton btn)
         {
-            RequestSender.GetInstance().SendStateIdRequestL(panel.SelectedTalent.TalentId);
+            RequestSender.GetInstance().SendStateIdRequestL(panel.SelectedTalent.Row);
         }
 
         void WashPoint(StateButton btn)
         {
-            panel.SelectedTalent.PendingPoints = 0;
+            panel.SelectedTalent.Mark = 0;
             ItemRef<RechargeOption> resetItem = null;
             // The reset count picks the price row. Once the count passes the table size, the last
             // row's price applies to every further reset.
@@ -186,7 +186,7 @@ namespace App.Talents2
             string text = null;
             for (int i = 0; i < this.panel.InvestedPoints.Count; i++)
             {
-                int count = GameGlobals.GetInstance().GetDataManager().GetSkillLevelTable().GetItem(this.panel.InvestedPoints[i].GetRank()).Value.GetUnlockSkillId();
+                int count = GameGlobals.GetInstance().GetDataManager().GetTalentTable().GetItem(this.panel.InvestedPoints[i].GetRank()).Value.GetStat8();
                 // A skill is listed only if it unlocks another skill and has a nonzero level. Each
                 // name is followed by two spaces.
                 if (count != 0 && this.panel.InvestedPoints[i].lv != 0)
@@ -273,7 +273,7 @@ namespace App.Talents2
         {
             // A locked talent always dims the add button. An unlocked one follows the same maxed
             // or no-points rules as OnDisplay.
-            if (this.panel.SelectedTalent.IsUnlocked)
+            if (this.panel.SelectedTalent.IsFlagged)
             {
                 if (this.panel.IsSelectedTalentMaxed())
                 {
