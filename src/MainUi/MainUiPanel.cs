@@ -449,7 +449,7 @@ namespace MainUi
         // ]]
         public void BuyHp(StateButton btn)
         {
-            GameGlobals.GetInstance().GetLocalPlayerState().BuyHp();
+            GameGlobals.GetInstance().GetLocalPlayerState().BuyActivityTickets();
         }
 
         //--[[
