@@ -253,14 +253,14 @@ namespace MainUi
             var playerState = GameGlobals.GetInstance().GetLocalPlayerState();
             for (int i = 0; i < playerState.EquipmentList.Count; i++)
             {
-                if (playerState.EquippedSlots.ContainsKey(playerState.EquipmentList[i].equipIndex))
+                if (playerState.BagItems.ContainsKey(playerState.EquipmentList[i].equipIndex))
                 {
                     dc.EquippedItems.Add(playerState.EquipmentList[i]);
                 }
             }
             var itemMgr = GameGlobals.GetInstance().GetDataManager().GetItemTable();
             var itemTypeMgr = GameGlobals.GetInstance().GetDataManager().GetEquipTemplateTable();
-            Dictionary<int, ItemSlot2> tempPlayerEquipDict = playerState.EquippedSlots;
+            Dictionary<int, ItemSlots.ItemSlot2> tempPlayerEquipDict = playerState.BagItems;
             // Job value that matches every job.
             int anyJob = 999;
             int bagIndex = 0;
