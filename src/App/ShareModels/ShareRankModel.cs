@@ -170,7 +170,7 @@ namespace App.ShareModels
             SetValue(IconDi, GetRankIconName(birdId));
             SetValue(RankNum, birdId);
             SetValue(QQName, TruncateWithEllipsis(pvpInfo.Primary.Host, 8));
-            TaskEntries = GameGlobals.GetInstance().GetLocalPlayerState().HistoryGemlist;
+            TaskEntries = GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
             // Removes only the first entry equal to MinRoleId, and does so on the list object held
             // by the local player state, not on a copy of it.
             for (int i = 0; i < TaskEntries.Count; i++)
@@ -187,7 +187,7 @@ namespace App.ShareModels
                 SetValue(PanterArr[i], App2.GuiCore.Visibility.Visible);
                 string iconUrl = GameGlobals.GetInstance().GetDataManager().GetHeroTable().GetItem(TaskEntries[i].GetHealth()).itemBase.icon;
                 SetValue(ItemIconArr[i], iconUrl);
-                PlayerProfile2 show = GameGlobals.GetInstance().GetLocalPlayerState().GemListDisplayParam[TaskEntries[i].GetHealth()];
+                PlayerProfile2 show = GameGlobals.GetInstance().GetLocalPlayerState().Partners[TaskEntries[i].GetHealth()];
                 // A level of 0 or less leaves the star icon empty and hidden at its default.
                 if (show.GetLevel() > 0)
                 {
