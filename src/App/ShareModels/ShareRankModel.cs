@@ -142,7 +142,7 @@ namespace App.ShareModels
             SetValue(BgHeight, height);
 
             pvpInfo = GameGlobals.GetInstance().SocialAndWhisper.PlayerData;
-            List<MailMessage> recentList = GameGlobals.GetInstance().SocialAndWhisper.RecentServers;
+            List<MailMessage> recentList = GameGlobals.GetInstance().SocialAndWhisper.SortedFriends;
             MailMessage sc = null;
             // If the player's name is not found in the recent list, the rank stays 1, and
             // BattleNum, Lv and Job keep their defaults.
