@@ -74,7 +74,7 @@ namespace ArmyBattleView
 			}
 			cacheInstance = this.model.SelectedIndex;
 			GameGlobals.GetInstance().GetUiManager().SetCache("ArmyBattle:currIndex", this.model.SelectedIndex);
-			GameGlobals.GetInstance().GetGuiManager().HideAll();
+			GameGlobals.GetInstance().GetGuiManager().CloseAll();
 		}
 		private void ClickAdd(Button btn)
 		{

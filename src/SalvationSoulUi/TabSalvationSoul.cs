@@ -42,7 +42,7 @@ namespace SalvationSoulUi
             // unsubscribes itself.
             EventSubscription sub = EventBus.Subscribe(MessageKeys.BattleEnd);
             sub.Handler = delegate(ArmyEvent args) {
-                GameGlobals.GetInstance().GetGuiManager().Refresh();
+                GameGlobals.GetInstance().GetGuiManager().OpenSoul();
                 sub.Unsubscribe();
             };
         }

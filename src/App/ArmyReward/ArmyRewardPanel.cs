@@ -30,7 +30,7 @@ namespace App.ArmyReward
         void Give(StateButton btn)
         {
             // Opens the give-reward dialog. This panel does no checks of its own here.
-            GameGlobals.GetInstance().GetGuiManager().ShowGiveReward();
+            GameGlobals.GetInstance().GetGuiManager().OpenRewardAny();
         }
 
         #endregion

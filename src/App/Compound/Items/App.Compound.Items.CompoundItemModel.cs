@@ -38,12 +38,12 @@ namespace App.Compound.Items
             // keep the RequestLevel default of null.
             if (!mail.IsRead)
             {
-                string levelText = mail.MailData.Value.GetRequestLevelText();
+                string levelText = mail.MailData.Value.GetTitle();
                 this.SetValue(CompoundItemModel.RequestLevel, global::App.Text2.ColorPalette.RedColor + levelText);
             }
             // The tick icon appears only when this entry is the player's current target and that
             // target's state is 1.
-            if (this.SourceItem.MailId == global::App.GameGlobals.GetInstance().GetLocalPlayerState().CurrentTarget.TargetId && global::App.GameGlobals.GetInstance().GetLocalPlayerState().CurrentTarget.TargetState == 1)
+            if (this.SourceItem.MailId == global::App.GameGlobals.GetInstance().GetLocalPlayerState().Mounts.SelectedMountId && global::App.GameGlobals.GetInstance().GetLocalPlayerState().Mounts.MountSlots == 1)
             {
                 this.SetValue(CompoundItemModel.ChooseIcon, "gou");
             }
