@@ -188,7 +188,7 @@ namespace ActivityBanner
 		/// </summary>
 		private string FormatActivityTime(FunctionInfo a, bool sw = true)
 		{
-			var di = GameGlobals.GetInstance().GetLocalPlayerState().Schedules.GetSchedule(a.FunctionId);
+			var di = GameGlobals.GetInstance().GetLocalPlayerState().Invites.FindItem(a.FunctionId);
 			var now = GameHelpers.GetCurrentServerTime();
 			var hh = di.GetSlot() / 2;
 			var mm = di.GetSlot() % 2 == 0 ? 0 : 30;

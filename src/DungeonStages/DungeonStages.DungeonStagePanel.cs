@@ -423,7 +423,7 @@ namespace DungeonStages
 		/// </summary>
 		private bool HasOwnedItem(StageRef data)
 		{
-			List<Pair2> list = GameGlobals.GetInstance().GetLocalPlayerState().Inventory.GetEntries();
+			List<Pair2> list = GameGlobals.GetInstance().GetLocalPlayerState().Achievements.GetSlots();
 			Pair2 en = list.Find((Pair2 entry) => entry.First == data.ID);
 			if (en == null)
 			{

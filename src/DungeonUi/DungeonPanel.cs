@@ -481,7 +481,7 @@ namespace DungeonUi
 
         private void OnVitalityChanged(ArmyEvent message)
         {
-            float num = GameGlobals.GetInstance().GetLocalPlayerState().GetVitality();
+            float num = GameGlobals.GetInstance().GetLocalPlayerState().StaminaCurrent;
             // The bar fills against a fixed maximum of 120. A vitality of 90 gives 0.75 and the
             // text "90/120". The text drops the fraction, and values above 120 are not clamped.
             SetValue(Tili, (object)(num / 120f));

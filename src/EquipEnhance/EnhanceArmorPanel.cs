@@ -93,8 +93,9 @@ namespace EquipEnhance
 
             // A locked VIP state overrides all cooldown display: with time left or the speed-up
             // flag set, only the no-cooldown view is shown and a message box reports the VIP level
-            // from the placeholder "num".
-            if (GameGlobals.Instance().GetLocalPlayerState().VipInfo.IsLocked() && (addEnhanceNeedDiamanetLeftTime > 0 || GameGlobals.Instance().GetLocalPlayerState().EnhanceSpeedUpFlag != 0))
+            // from the placeholder "num". Locked is a VIP row without flag eight (the flag is chosen:
+            // nothing else reads it).
+            if (!GameGlobals.Instance().GetLocalPlayerState().VipInfo.IsFlagEight() && (addEnhanceNeedDiamanetLeftTime > 0 || GameGlobals.Instance().GetLocalPlayerState().EnhanceSpeedUpFlag != 0))
             {
                 string speedNeedTips = GameGlobals.Instance().GetDataManager().GetLocalizer().LocalizeFormat("qianghualenque-viptishi", new object[]
                 {
@@ -154,7 +155,7 @@ namespace EquipEnhance
         /// </summary>
         private void onEvtEnhanceChange(ArmyEvent evt)
         {
-            if (GameGlobals.Instance().GetLocalPlayerState().VipInfo.IsLocked())
+            if (!GameGlobals.Instance().GetLocalPlayerState().VipInfo.IsFlagEight())
             {
                 SetValue(HasEnhanceCD, App2.GuiCore.Visibility.Hidden);
                 SetValue(NotHasEnhanceCD, App2.GuiCore.Visibility.Visible);
@@ -237,7 +238,7 @@ namespace EquipEnhance
             // effects behind.
             UnityEngine.Object.Destroy(enhanceEffect, 2f);
             UnityEngine.Object.Destroy(enhancedEffect, 2f);
-            GameGlobals.Instance().GetInteractionManager().Notify("equip", GameGlobals.GetMainPlayer().GetPosition());
+            GameGlobals.Instance().GetInteractionManager().PlaySoundEffect("equip", GameGlobals.GetMainPlayer().GetPosition());
             if (SelectedOption.addValue == GameGlobals.GetMainPlayer().GetStats().Level)
             {
                 SetMaxLvVisibility(App2.GuiCore.Visibility.Collapsed, App2.GuiCore.Visibility.Visible);

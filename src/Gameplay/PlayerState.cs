@@ -2500,5 +2500,16 @@ public class PlayerState
 	public bool wdl(int a) { return IsActivityAvailable(a); }
 	public void wds() { BuyActivityTickets(); }
 	public List<ItemSlots.ItemSlot2> wdt(GameDefinitions.GameConstants2.ItemType[] a) { return GetSortedItemsByType(a); }
+	// The partner warehouse's places: the RMB-extend value of type 4 (HandleRmbInfo) sets StaminaMax, which nothing else reads.
+	public int WarehouseCapacity { get { return StaminaMax; } }
+	// The activities' open state, read as status flags (Status.IsSet(id): activity id open now).
+	public Activity.Unlocks.ActivityManager Status { get { return Activities; } }
+	// The enhance state HandleEnhanceUpdate fills: ChapterId is the cooldown's end; StatusValueB the
+	// cooldown left when the update came (the bar's maximum); of the two further values, the one
+	// beside the cooldown (RefreshTick) is read as the speed-up flag and LastSyncTick as the last
+	// enhanced slot (which is which is chosen: nothing else reads them).
+	public int MaxEnhanceCooldownTime { get { return StatusValueB; } }
+	public int EnhanceSpeedUpFlag { get { return RefreshTick; } }
+	public int LastEnhancedSlot { get { return LastSyncTick; } }
 }
 }

@@ -53,7 +53,7 @@ namespace ItemBriefs
 			
 			SetPVal(ItemIcon, imgName);
 			SetPVal(ItemName, ColorPalette.GetLevelColor(quality) + itemName);
-			SetPVal(Quality, GameGlobals.GetInstance().GetLocalPlayerState().Tools.GetQualityColor(quality));
+			SetPVal(Quality, GameGlobals.GetInstance().GetLocalPlayerState().Dungeon.GetQualityColorKey(quality));
         }
         static ItemBrief()
         {

@@ -253,14 +253,14 @@ namespace MainUi
             var playerState = GameGlobals.GetInstance().GetLocalPlayerState();
             for (int i = 0; i < playerState.EquipmentList.Count; i++)
             {
-                if (playerState.EquippedSlots.ContainsKey(playerState.EquipmentList[i].equipIndex))
+                if (playerState.BagItems.ContainsKey(playerState.EquipmentList[i].equipIndex))
                 {
                     dc.EquippedItems.Add(playerState.EquipmentList[i]);
                 }
             }
             var itemMgr = GameGlobals.GetInstance().GetDataManager().GetItemTable();
             var itemTypeMgr = GameGlobals.GetInstance().GetDataManager().GetEquipTemplateTable();
-            Dictionary<int, ItemSlot2> tempPlayerEquipDict = playerState.EquippedSlots;
+            Dictionary<int, ItemSlots.ItemSlot2> tempPlayerEquipDict = playerState.BagItems;
             // Job value that matches every job.
             int anyJob = 999;
             int bagIndex = 0;
@@ -449,7 +449,7 @@ namespace MainUi
         // ]]
         public void BuyHp(StateButton btn)
         {
-            GameGlobals.GetInstance().GetLocalPlayerState().BuyHp();
+            GameGlobals.GetInstance().GetLocalPlayerState().BuyActivityTickets();
         }
 
         //--[[
@@ -594,7 +594,7 @@ namespace MainUi
             var localizer = GameGlobals.GetInstance().GetDataManager().GetTextLocalizer();
             var dungeon = GameGlobals.GetInstance().Dungeon.DungeonInfo();
             // Team dungeons leave at once, with no confirmation.
-            if (GameGlobals.GetInstance().GetGameFlow().IsInTeamDungeon())
+            if (GameGlobals.GetInstance().GetGameFlow().IsSpecialScene())
             {
                 RequestSender.GetInstance().SendStateOnlyRequestD();
                 return;
@@ -602,7 +602,7 @@ namespace MainUi
 
             // Any progress picks the "leave with progress" warning; otherwise the "no monsters
             // fought" text is shown. Both confirmations behave the same.
-            if (dungeon.Selected > 0 || dungeon.Cursor > 0 || GameGlobals.GetInstance().Dungeon.GetProgress() > 0 || dungeon.Progress > 0)
+            if (dungeon.Selected > 0 || dungeon.Cursor > 0 || GameGlobals.GetInstance().Dungeon.Percent() > 0 || dungeon.Pending > 0)
             {
                 GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(localizer.Localize("renwu-tuichufuben"), MessageBox2.ButtonType.YesNo, () =>
                 {

@@ -238,7 +238,7 @@ namespace Tutorial2
 
             // When the remaining count for 140014 is below 10, the visit prompt is skipped but the
             // lesson still moves on to the next step.
-            if (GameGlobals.GetInstance().GetLocalPlayerState().GetRemainingTimes(140014) < 10)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(140014) < 10)
             {
                 this.SaveLessonStep(3);
                 this.SetCurrentStep(this.GetCurrentStep() + 1);

@@ -3839,5 +3839,44 @@ namespace apj
         {
             SaveAccountSetting(id);
         }
+
+        // The screens an activity's "go" button leads to (ActivityWindow), each joined to the
+        // window of the same role: sign-in to the online-reward sign window, payment to first
+        // recharge, the dungeon map to the world map, soldier subduing to the enslaved-soul
+        // tab, hang-up to rest, factory to soul refining and collection to the soul page.
+        public Ui.BaseWindow ShowLoginSign()
+        {
+            return this.OpenOnlineRewardSign();
+        }
+
+        public Ui.BaseWindow ShowPayment()
+        {
+            return this.OpenFirstRecharge();
+        }
+
+        public Ui.BaseWindow ShowDungeonMap()
+        {
+            return this.OpenWorldMap();
+        }
+
+        public Ui.BaseWindow ShowSoldierSubduing()
+        {
+            return this.OpenEnslavedSoul();
+        }
+
+        public Ui.BaseWindow ShowHangup()
+        {
+            return this.OpenRest();
+        }
+
+        public Ui.BaseWindow ShowCollection()
+        {
+            return this.OpenSoul();
+        }
+
+        public Ui.BaseWindow ShowFactory()
+        {
+            return this.OpenRefiningSoul();
+        }
     }
 }

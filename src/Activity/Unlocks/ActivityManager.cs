@@ -206,6 +206,12 @@ namespace Activity.Unlocks
 			return this.CanEnterToday(activityId);
 		}
 
+		// The name callers reading the activities as status flags use (PlayerState.Status): set while the activity is open.
+		public bool IsSet(int activityId)
+		{
+			return this.IsAvailableToday(activityId);
+		}
+
 		public bool IsAvailableToday(int activityId)
 		{
 			int nowDay = GameGlobals.abht().GetLocalLogic().RecordLength;

@@ -59,12 +59,12 @@ namespace App.FirstRechargePanel {
         {
             // A FirstPayState of -1 shows recharge, and 0 shows claim. Any other value leaves both
             // buttons as they were.
-            if (GameGlobals.GetInstance().GetLocalPlayerState().FirstPayState == -1)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Revision == -1)
             {
                 this.SetProperty(IsRecharge, Visibility.Visible);
                 this.SetProperty(IsLingqu, Visibility.Hidden);
             }
-            else if (GameGlobals.GetInstance().GetLocalPlayerState().FirstPayState == 0)
+            else if (GameGlobals.GetInstance().GetLocalPlayerState().Revision == 0)
             {
                 this.SetProperty(IsRecharge, Visibility.Hidden);
                 this.SetProperty(IsLingqu, Visibility.Visible);
@@ -78,11 +78,11 @@ namespace App.FirstRechargePanel {
             for (int i = 1; i <= 6; i++) //读表
             {
                 ItemRef<ItemInfo> item = GameGlobals.GetInstance().GetDataManager().GetFirstPayConfig().GetItem(i);
-                int canshu = GameGlobals.GetMainPlayer().GetAccount().AccountType;
+                int canshu = GameGlobals.GetMainPlayer().GetActorInfo().Job;
                 string picName = item.Value.icon;
                 string des = item.Value.GetDescription();
                 int num = 0;
-                // The shown amount depends on account type 1, 2 or 3. Any other type shows 0.
+                // The shown amount depends on job 1, 2 or 3. Any other type shows 0.
                 if (canshu == 1)
                 {
                     num = item.Value.GetTier();

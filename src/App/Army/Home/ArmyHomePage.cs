@@ -118,12 +118,13 @@ namespace App.Army.Home
 
         /// <summary>
         /// Orders by the value read from each unit kind's data row, ascending; ties fall back to
-        /// the hash code difference.
+        /// the hash code difference. The value is the row's attribute 5, the one column before the ten
+        /// tech-level powers that nothing else reads (the column is chosen).
         /// </summary>
         private int CompareUnits(ArmyManager.ArmyUnit a, ArmyManager.ArmyUnit b)
         {
-            int valueToParse = GameGlobals.abht().GetDataManager().vkd().GetItem(a.Kind).urv.aefh();
-            int num2 = GameGlobals.abht().GetDataManager().vkd().GetItem(b.Kind).urv.aefh();
+            int valueToParse = GameGlobals.abht().GetDataManager().vkd().GetItem(a.Kind).urv.GetAttribute5();
+            int num2 = GameGlobals.abht().GetDataManager().vkd().GetItem(b.Kind).urv.GetAttribute5();
             // Example: values 3 and 5 give -1, 5 and 3 give 1; equal values compare hash codes, so
             // the order of ties is not fixed. A hash difference can overflow int and flip its
             // sign.
