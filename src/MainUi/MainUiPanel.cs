@@ -594,7 +594,7 @@ namespace MainUi
             var localizer = GameGlobals.GetInstance().GetDataManager().GetTextLocalizer();
             var dungeon = GameGlobals.GetInstance().Dungeon.DungeonInfo();
             // Team dungeons leave at once, with no confirmation.
-            if (GameGlobals.GetInstance().GetGameFlow().IsInTeamDungeon())
+            if (GameGlobals.GetInstance().GetGameFlow().IsSpecialScene())
             {
                 RequestSender.GetInstance().SendStateOnlyRequestD();
                 return;
@@ -602,7 +602,7 @@ namespace MainUi
 
             // Any progress picks the "leave with progress" warning; otherwise the "no monsters
             // fought" text is shown. Both confirmations behave the same.
-            if (dungeon.Selected > 0 || dungeon.Cursor > 0 || GameGlobals.GetInstance().Dungeon.GetProgress() > 0 || dungeon.Progress > 0)
+            if (dungeon.Selected > 0 || dungeon.Cursor > 0 || GameGlobals.GetInstance().Dungeon.Percent() > 0 || dungeon.Pending > 0)
             {
                 GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(localizer.Localize("renwu-tuichufuben"), MessageBox2.ButtonType.YesNo, () =>
                 {
