@@ -148,13 +148,5 @@ public class Requirement : Runtime2.MessageBase{
             }
         }
     }
-    // The arena challenge table keeps one condition a row (CONDITION_COOLDWON); its first
-    // parameter is taken as that challenge's cooldown in seconds. Callers name it advq and GetCooldown.
-    public int GetCooldown() {
-        return GetParamA();
-    }
-    public int advq() {
-        return GetCooldown();
-    }
 }
 }
