@@ -3319,6 +3319,47 @@ namespace apj
             this.HideTinyLoading();
         }
 
+        // The auction's "buy any amount" button opens the amount box, whose OK sends the same
+        // purchase request the fixed-amount buttons send.
+        public Ui.BaseWindow OpenBuyAny()
+        {
+            return this.OpenBuyNote();
+        }
+
+        // The treasure draw drops the wait overlay once its reward animation is over.
+        public void HideMask()
+        {
+            this.HideTinyLoading();
+        }
+
+        // The assistant's destinations under the names it calls them by. Nothing names the windows
+        // these open; each is the window whose feature the name tells: the prize wheel, the
+        // barracks of generals, the exploration, the gods and the pub's order selection.
+        public Ui.BaseWindow OpenPrizeWindow()
+        {
+            return this.OpenLuckyTurnTable();
+        }
+
+        public Ui.BaseWindow OpenGeneralWindow()
+        {
+            return this.OpenBarracks();
+        }
+
+        public void OpenExpedition()
+        {
+            this.OpenMisteriosoExplore();
+        }
+
+        public Ui.BaseWindow OpenGuardDeity()
+        {
+            return this.OpenSearchGod();
+        }
+
+        public Ui.BaseWindow OpenSelectionMain()
+        {
+            return this.OpenPub();
+        }
+
         public void AddBlock(string name)
         {
             this.SaveAccountSetting(name);
