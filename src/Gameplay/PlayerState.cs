@@ -2477,6 +2477,7 @@ public class PlayerState
 	public uq.TimerSystem SignData { get { return Timers; } }
 	public Activity.Unlocks.ActivityManager TaskData { get { return Activities; } }
 	public bool HasCompleted(int questId) { return App.GameGlobals.GetInstance().Quest.IsCompleted(questId); }
+	public LevelSystem.LevelProgress2 Limits { get { return Progress; } }
 	public List<App.Player.Profile.PlayerProfile2> GetPartners() { return GetWorkingPartners(); }
 	public LevelSystem.LevelProgress2 VIPInfo { get { return Progress; } }
 	public LevelSystem.LevelProgress2 VipInfo { get { return Progress; } }

@@ -195,6 +195,16 @@ public class LevelProgress2: bc.ModelBase {
 		App.Config.Profiles.ProfileStats row = GetLoginStrip();
 		return row.GetStat18();
 	}
+
+	/// <summary>
+	/// The largest bag the player can reach: the level's base capacity (GetTotalValue, which the
+	/// currency info makes the bag's capacity before bought places are added) plus one place for
+	/// each bag expansion the table offers, as the partner warehouse grows by one per expansion.
+	/// </summary>
+	public int GetMaxBagSize()
+	{
+		return GetTotalValue() + App.GameGlobals.Instance().GetDataManager().BagExtend().Count;
+	}
 	
 	public int GetValueForCurrentLevel(int lv)
 	{
