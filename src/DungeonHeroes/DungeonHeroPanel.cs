@@ -44,7 +44,7 @@ namespace DungeonHeroes
             int stamina = GameGlobals.Instance().GetLocalPlayerState().StaminaCurrent;
             if (staminaCost > stamina)
             {
-                GameGlobals.Instance().GetLocalPlayerState().BuyStamina();
+                GameGlobals.Instance().GetLocalPlayerState().BuyActivityTickets();
                 return;
             }
 
@@ -69,7 +69,7 @@ namespace DungeonHeroes
 
         public void BugHp(StateButton btn)
         {
-            GameGlobals.Instance().GetLocalPlayerState().BuyStamina();
+            GameGlobals.Instance().GetLocalPlayerState().BuyActivityTickets();
         }
 
         public void EnterArmyBattle(StateButton btn)

@@ -2500,5 +2500,31 @@ public class PlayerState
 	public bool wdl(int a) { return IsActivityAvailable(a); }
 	public void wds() { BuyActivityTickets(); }
 	public List<ItemSlots.ItemSlot2> wdt(GameDefinitions.GameConstants2.ItemType[] a) { return GetSortedItemsByType(a); }
+
+	// The talent points bought so far: the server sends them as BaseLevel (RmbInfo modifier 6),
+	// which the talent point count adds to the level share.
+	public int PurchasedPoints { get { return BaseLevel; } set { BaseLevel = value; } }
+	// The partner warehouse places: the RmbInfo modifier 4, which the server sends as an absolute
+	// count and which nothing else reads.
+	public int WarehouseCapacity { get { return StaminaMax; } }
+	// How many talent resets the player has paid for; it picks the reset price row. Nothing in
+	// the client fills it from the server yet, so the first row's price applies.
+	public int WashCount;
+	// True when the player chose to skip the guides; the formation lesson then saves itself as
+	// finished. Nothing in the client sets it yet, so the lesson runs.
+	public bool SkipGuide;
+	public bool IsSkipGuide() { return SkipGuide; }
+
+	/// <summary>
+	/// Marks a function unlocked on the client, as the server's unlock list would, without the
+	/// unlock effect; an id already there is not added twice.
+	/// </summary>
+	public void UnlockFunction(GameDefinitions.GameConstants2.FunctionUnlockType a)
+	{
+		if (!IsFunctionUnlocked(a))
+		{
+			UnlockedFunctionIds.Add((int)a);
+		}
+	}
 }
 }

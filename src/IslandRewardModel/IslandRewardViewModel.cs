@@ -126,7 +126,7 @@ namespace IslandRewardModel {
                         // status flag 1001 is set.
                         if (rows[i].type == 2) {
                             reward = reward + "\n" + bestTexts.GetLabels()[island];
-                            bool isMine = bestTexts.GetLabels()[island] == GameGlobals.GetMainPlayer().GetInfo().Name && GameGlobals.GetInstance().GetLocalPlayerState().Status.IsSet(1001);
+                            bool isMine = bestTexts.GetLabels()[island] == GameGlobals.GetMainPlayer().GetInfo().Name && GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag(1001);
                             item = new RewardItem(rows[i].name, reward, GetCurrentScore(0, stats.Stat7), rows[i].score, isMine, true);
                         } else {
                             item = new RewardItem(rows[i].name, reward, GetCurrentScore(0, stats.Stat7), rows[i].score, CanClaim(rows[i].score, stats.Stat7), false);
@@ -151,7 +151,7 @@ namespace IslandRewardModel {
                         RewardItem item;
                         if (rows[i].type == 2) {
                             reward = reward + "\n" + bestTexts.GetLabels()[island];
-                            bool isMine = bestTexts.GetLabels()[island] == GameGlobals.GetMainPlayer().GetInfo().Name && GameGlobals.GetInstance().GetLocalPlayerState().Status.IsSet(1001);
+                            bool isMine = bestTexts.GetLabels()[island] == GameGlobals.GetMainPlayer().GetInfo().Name && GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag(1001);
                             item = new RewardItem(rows[i].name, reward, GetCurrentScore(1, stats.Stat8), rows[i].score, isMine, true);
                         } else {
                             item = new RewardItem(rows[i].name, reward, GetCurrentScore(1, stats.Stat8), rows[i].score, CanClaim(rows[i].score, stats.Stat8), false);
@@ -176,7 +176,7 @@ namespace IslandRewardModel {
                         RewardItem item;
                         if (rows[i].type == 2) {
                             reward = reward + "\n" + bestTexts.GetLabels()[island];
-                            bool isMine = bestTexts.GetLabels()[island] == GameGlobals.GetMainPlayer().GetInfo().Name && GameGlobals.GetInstance().GetLocalPlayerState().Status.IsSet(1001);
+                            bool isMine = bestTexts.GetLabels()[island] == GameGlobals.GetMainPlayer().GetInfo().Name && GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag(1001);
                             item = new RewardItem(rows[i].name, reward, GetCurrentScore(2, stats.Stat9), rows[i].score, isMine, true);
                         } else {
                             item = new RewardItem(rows[i].name, reward, GetCurrentScore(2, stats.Stat9), rows[i].score, CanClaim(rows[i].score, stats.Stat9), false);
@@ -193,7 +193,7 @@ namespace IslandRewardModel {
         /// the score reaches its requirement.
         /// </summary>
         private bool CanClaim(int required, int current) {
-            bool claimed = GameGlobals.GetInstance().GetLocalPlayerState().Status.IsSet(1001);
+            bool claimed = GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag(1001);
             if (claimed) {
                 return false;
             }

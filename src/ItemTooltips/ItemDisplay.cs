@@ -48,8 +48,8 @@ namespace ItemTooltips
 			this.SetValue (IconAtlars,iconAtlars);
 			this.SetValue (ItemIcon,imgName);
 			this.SetValue (ItemName,itemName);
-			// Quality is bound as a colour string from the player tools, not as the raw number.
-			this.SetValue (Quality,GameGlobals.GetInstance().GetLocalPlayerState().Tools.GetQualityColor(quality));
+			// Quality is bound as a colour string from the player state's quality keys, not as the raw number.
+			this.SetValue (Quality,GameGlobals.GetInstance().GetLocalPlayerState().Dungeon.GetQualityColorKey(quality));
 		}
 
 		static ItemDisplay(){

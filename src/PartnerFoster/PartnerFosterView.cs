@@ -471,7 +471,7 @@ namespace PartnerFoster {
       this.SetValue(IconProperty, global::Config.GameConstants2.ApplySex(wData.Value.icon, GameGlobals.GetMainPlayer().GetActorInfo().Sex));
 
       int curExp = GameGlobals.GetMainPlayer().GetActorInfo().Exp;
-      int Exp = GameGlobals.GetInstance().GetDataManager().GetLevelTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Level).Value.GetNeedExp();
+      int Exp = GameGlobals.GetInstance().GetDataManager().vjj().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Level).Value.GetFirstValue();
       this.SetValue(LvProperty, "" + ColorPalette.GreenColor + "LV" + GameGlobals.GetMainPlayer().GetActorInfo().Level);
       //经验百分比
       if(curExp <= 0) {
@@ -646,7 +646,7 @@ namespace PartnerFoster {
       this.SetValue(WeaponProperty, loadLan.LocalizeFormat("huobanzhaomu-wuqixianding", new object[] { "weapon", GameHelpers.GetWeaponLabel(dataSet.Value.GetWeaponType(), true) })); //伙伴武器
       // Level and experience are taken from the main player here, not from the companion.
       var curExp = GameGlobals.GetMainPlayer().GetActorInfo().Exp;
-      var playerExp = GameGlobals.GetInstance().GetDataManager().GetLevelTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Level).Value.GetNeedExp();
+      var playerExp = GameGlobals.GetInstance().GetDataManager().vjj().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Level).Value.GetFirstValue();
       this.SetValue(LvProperty, "" + ColorPalette.GreenColor + "LV" + GameGlobals.GetMainPlayer().GetActorInfo().Level);
       //经验百分比
       if(curExp <= 0) {

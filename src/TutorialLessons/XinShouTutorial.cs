@@ -175,7 +175,7 @@ namespace TutorialLessons
 			} 
 
 			bool flag = false;
-            var _take_gift = GameGlobals.GetInstance().GetLocalPlayerState().take_gift;
+            var _take_gift = GameGlobals.GetInstance().GetLocalPlayerState().BagItems;
 			// Show the gift step if gift xilipinId is present, or if dakailipinId is present and
 			// the player's level reaches its table level (for example level 5 against source.lv 5
 			// qualifies).
@@ -183,9 +183,9 @@ namespace TutorialLessons
 			    flag = true;
 			else if(_take_gift.ContainsKey(dakailipinId))
 			{
-				var xinli = GameGlobals.GetInstance().GetDataManager().GetGiftTable().GetItem(dakailipinId);
+				var xinli = GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(dakailipinId);
 				var level = GameGlobals.GetMainPlayer().GetActorInfo().zxp;
-				var canlingqu = xinli.source.lv;
+				var canlingqu = xinli.Value.lv;
 				if(canlingqu <= level)
 					flag = true;
 			}		

@@ -79,7 +79,7 @@ namespace App.RewardItems
             // The display has the form colour + name + "x" + count; for example, a name A with
             // count 5 gives "<colour>Ax5".
             SetValue(ItemName, ColorPalette.GetLevelColor(num) + name + "x" + longGongReward.GetCount());
-            SetValue(Quality, GameGlobals.GetInstance().GetLocalPlayerState().longGongManager.RandomLevel(num));//品质图片
+            SetValue(Quality, GameGlobals.GetInstance().GetLocalPlayerState().Dungeon.GetQualityColorKey(num));//品质图片
         }
     }
 }

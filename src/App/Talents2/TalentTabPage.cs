@@ -126,8 +126,8 @@ namespace App.Talents2
         void BuyPoint(StateButton btn)
         {
             // The price comes from the talent level table row for the next level, which is the
-            // current TalentLevel plus one.
-            LevelConfig levelConfig = GameGlobals.GetInstance().GetDataManager().GetTalentLevelTable().GetItem(GameGlobals.GetInstance().GetLocalPlayerState().TalentLevel + 1).Value;
+            // points bought so far plus one.
+            LevelConfig levelConfig = GameGlobals.GetInstance().GetDataManager().GetTalentLevelTable().GetItem(GameGlobals.GetInstance().GetLocalPlayerState().PurchasedPoints + 1).Value;
             int num = levelConfig.GetMinValue();
             string content = GameGlobals.GetInstance().GetDataManager().GetTextLocalizer().LocalizeFormat("tianfu-goumaidianshu", new object[] { "num", num });
             // The confirm callback captures nothing, so a single static instance is reused across
@@ -144,18 +144,18 @@ namespace App.Talents2
 
         void AddPoint(StateButton btn)
         {
-            RequestSender.GetInstance().SendStateIdRequestL(panel.SelectedTalent.TalentId);
+            RequestSender.GetInstance().SendStateIdRequestL(panel.SelectedTalent.Row);
         }
 
         void WashPoint(StateButton btn)
         {
-            panel.SelectedTalent.PendingPoints = 0;
+            panel.SelectedTalent.Mark = 0;
             ItemRef<RechargeOption> resetItem = null;
             // The reset count picks the price row. Once the count passes the table size, the last
             // row's price applies to every further reset.
-            if (GameGlobals.GetInstance().GetLocalPlayerState().TalentResetCount + 1 <= GameGlobals.GetInstance().GetDataManager().GetTalentResetTable().GetCount())
+            if (GameGlobals.GetInstance().GetLocalPlayerState().WashCount + 1 <= GameGlobals.GetInstance().GetDataManager().GetTalentResetTable().GetCount())
             {
-                resetItem = GameGlobals.GetInstance().GetDataManager().GetTalentResetTable().GetItem(GameGlobals.GetInstance().GetLocalPlayerState().TalentResetCount + 1);
+                resetItem = GameGlobals.GetInstance().GetDataManager().GetTalentResetTable().GetItem(GameGlobals.GetInstance().GetLocalPlayerState().WashCount + 1);
             }
             else
             {
@@ -273,7 +273,7 @@ namespace App.Talents2
         {
             // A locked talent always dims the add button. An unlocked one follows the same maxed
             // or no-points rules as OnDisplay.
-            if (this.panel.SelectedTalent.IsUnlocked)
+            if (this.panel.SelectedTalent.IsFlagged)
             {
                 if (this.panel.IsSelectedTalentMaxed())
                 {

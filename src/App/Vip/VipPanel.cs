@@ -73,7 +73,7 @@ namespace App.Vip
 
 		/// <summary>
 		/// Rebuilds the recharge list from the player's charge rules. A rule is flagged when its
-		/// deposit amount (GetHeight) appears in VIPRewardGot; a null VIPRewardGot leaves every
+		/// deposit amount (GetHeight) appears in NewItemIds; a null NewItemIds leaves every
 		/// rule unflagged.
 		/// </summary>
 		private void LoadVIPLeverInfo()
@@ -82,7 +82,7 @@ namespace App.Vip
 			// Replaces the field with the player state's list rather than copying it, so later
 			// changes to that list show here.
 			this.ruleList = GameGlobals.GetInstance().GetLocalPlayerState().VIPInfo.ChargeRules;
-			List<int> listParams = GameGlobals.GetInstance().GetLocalPlayerState().VIPRewardGot;
+			List<int> listParams = GameGlobals.GetInstance().GetLocalPlayerState().NewItemIds;
 			bool canPurchese = false;
 			for (int i = 0; i < this.ruleList.Count; i++)
 			{

@@ -63,7 +63,7 @@ namespace Tutorial.Strengthen
 
             // The player has enhanced before, so the lesson is marked finished (-1) and does not
             // run.
-            if (GameGlobals.GetInstance().GetLocalPlayerState().GetEnhanceCount() > 0)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().GetTotalEquipLevel() > 0)
             {
                 SaveLessonStep(-1);
                 SetCurrentStep(-1);

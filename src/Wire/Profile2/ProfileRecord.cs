@@ -165,6 +165,13 @@ namespace Wire.Profile2
             return GetBonus();
         }
 
+        // The time at which the army exit cooldown ends (the army view counts down to it; 0 is no
+        // cooldown): the tier field, the one int field no other reader names; the choice is ours.
+        public Int32 GetExitClearTime()
+        {
+            return GetTier();
+        }
+
         public ProfileRecord()
         {
             Bootstrapper.Bootstrap3.Import();
