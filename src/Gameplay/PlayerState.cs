@@ -2474,7 +2474,8 @@ public class PlayerState
 	// The names other files call these members by (declaration order, or a readable name); each forwards to the member it names.
 	public ArmyManagement.ArmyManager Army { get { return Energy; } }
 	public StrongholdBattles.StrongholdBattle LegionBattle { get { return Guild; } }
-	public Tutorial.Progress.ProgressCounter SignData { get { return Signin; } }
+	public uq.TimerSystem SignData { get { return Timers; } }
+	public Activity.Unlocks.ActivityManager TaskData { get { return Activities; } }
 	public List<App.Player.Profile.PlayerProfile2> GetPartners() { return GetWorkingPartners(); }
 	public LevelSystem.LevelProgress2 VIPInfo { get { return Progress; } }
 	public LevelSystem.LevelProgress2 VipInfo { get { return Progress; } }
@@ -2500,13 +2501,21 @@ public class PlayerState
 	public bool wdl(int a) { return IsActivityAvailable(a); }
 	public void wds() { BuyActivityTickets(); }
 	public List<ItemSlots.ItemSlot2> wdt(GameDefinitions.GameConstants2.ItemType[] a) { return GetSortedItemsByType(a); }
+	// The partner warehouse's places: the RMB-extend value of type 4 (HandleRmbInfo) sets StaminaMax, which nothing else reads.
+	public int WarehouseCapacity { get { return StaminaMax; } }
+	// The activities' open state, read as status flags (Status.IsSet(id): activity id open now).
+	public Activity.Unlocks.ActivityManager Status { get { return Activities; } }
+	// The enhance state HandleEnhanceUpdate fills: ChapterId is the cooldown's end; StatusValueB the
+	// cooldown left when the update came (the bar's maximum); of the two further values, the one
+	// beside the cooldown (RefreshTick) is read as the speed-up flag and LastSyncTick as the last
+	// enhanced slot (which is which is chosen: nothing else reads them).
+	public int MaxEnhanceCooldownTime { get { return StatusValueB; } }
+	public int EnhanceSpeedUpFlag { get { return RefreshTick; } }
+	public int LastEnhancedSlot { get { return LastSyncTick; } }
 
 	// The talent points bought so far: the server sends them as BaseLevel (RmbInfo modifier 6),
 	// which the talent point count adds to the level share.
 	public int PurchasedPoints { get { return BaseLevel; } set { BaseLevel = value; } }
-	// The partner warehouse places: the RmbInfo modifier 4, which the server sends as an absolute
-	// count and which nothing else reads.
-	public int WarehouseCapacity { get { return StaminaMax; } }
 	// How many talent resets the player has paid for; it picks the reset price row. Nothing in
 	// the client fills it from the server yet, so the first row's price applies.
 	public int WashCount;
