@@ -94,7 +94,7 @@ namespace DebugTools
             if (GUILayout.Button("Go"))
             {
                 // A leading "/" sends the rest as an admin command; the field is cleared only when
-                // ExecuteCommand reports success. Any other text is dispatched to the game flow
+                // ExecuteCommand reports success. Any other text is broadcast as an event key,
                 // unchanged.
                 if (m_cmdString.StartsWith("/"))
                 {
@@ -105,7 +105,7 @@ namespace DebugTools
                 }
                 else
                 {
-                    GameGlobals.GetInstance().GetGameFlow().Dispatch(m_cmdString);
+                    EventBus.BroadcastEmpty(m_cmdString);
                 }
             }
 

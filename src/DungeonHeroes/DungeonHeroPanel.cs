@@ -35,7 +35,8 @@ namespace DungeonHeroes
             {
                 var gui = GameGlobals.Instance().GetGuiManager();
                 int resetType = ActivityConfig.HeroDungeonResetId;
-                int resetCost = GameGlobals.Instance().GetDataManager().GetHeroDungeonTable().GetItem(HeroDungeonPanel.HeroDungeonId).Value.GetResetCost();
+                // The hero instance row: Hp is the stamina cost, Mp (the field after it) is taken as the reset price.
+                int resetCost = GameGlobals.Instance().GetDataManager().HeroInstance().GetItem(HeroDungeonPanel.HeroDungeonId).Value.GetMp();
                 gui.OpenRewardMessageOnce(resetType, resetCost, () => RequestSender.GetInstance().SendIdRequest(HeroDungeonPanel.HeroDungeonId));
                 return;
             }

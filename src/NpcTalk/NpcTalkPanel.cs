@@ -166,10 +166,10 @@ namespace NpcTalk
                 }
                 else
                 {
-                    // A new entry for the same quest is shown at the quest's root index, then
+                    // A new entry for the same quest is shown with the quest's mission row, then
                     // advanced and refilled with that quest's data.
                     QuestTalkItem nextViewModel = new QuestTalkItem(selectedTalkItem.QuestData, DataContext as NpcDialogPanel);
-                    (DataContext as NpcDialogPanel).ShowItemDetail(selectedTalkItem.QuestData.RootIndex, nextViewModel);
+                    (DataContext as NpcDialogPanel).ShowItemDetail(selectedTalkItem.QuestData.QuestId, nextViewModel);
                     (DataContext as NpcDialogPanel).AdvanceTalk((DataContext as NpcDialogPanel).GetCurTalkItem());
                     (DataContext as NpcDialogPanel).GetCurTalkItem().SetData(selectedTalkItem.QuestData);
                 }

@@ -24,7 +24,7 @@ namespace RoleActorSpawning
 			Fighter fighter;
 			foreach (BattleUnitConfig unit in battleInfo2.Units)
 			{
-				fighter = battle2.FindActorByPositionAndType((int)unit.TeamIndex, (int)unit.Position, (int)unit.ActorType);
+				fighter = battle2.FindActorByPositionAndType((int)unit.TeamIndex, (int)unit.Position, (int)unit.pos_type);
 				if (fighter == null)
 				{
 					if (unit.Role == Actor2.Role.ANIMAL)
@@ -33,7 +33,7 @@ namespace RoleActorSpawning
 					}
 					else if (unit.Role == Actor2.Role.IMMORTAL)
 					{
-						fighter = battle2.GetActorAtSlot((int)unit.TeamIndex, unit.Slot);
+						fighter = battle2.GetActorAtSlot((int)unit.TeamIndex, unit.indicate);
 					}
 				}
 				// Any unit still without a fighter aborts the whole pass, so units before it stay

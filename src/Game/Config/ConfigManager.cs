@@ -1840,5 +1840,8 @@ namespace Game.Config
         public DescriptionTable GetWeaponTable() { return Player(); }
         public DataTable<SceneData> GetWorldBossTable() { return Boss(); }
 
+        // The pack (item) table is dropped so that its next accessor call loads it again.
+        public void RefreshPackData() { itemTable = null; }
+
     }
 }
