@@ -73,7 +73,7 @@ namespace App.Vip
 
 		/// <summary>
 		/// Rebuilds the recharge list from the player's charge rules. A rule is flagged when its
-		/// deposit amount (GetHeight) appears in VIPRewardGot; a null VIPRewardGot leaves every
+		/// deposit amount (GetHeight) appears in NewItemIds; a null NewItemIds leaves every
 		/// rule unflagged.
 		/// </summary>
 		private void LoadVIPLeverInfo()
