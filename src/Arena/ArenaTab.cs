@@ -66,9 +66,10 @@ namespace Arena
 				b = 0;
 				// Picks the config row that prices the next paid challenge. It is clamped to the
 				// last row once the count reaches the table size. With 5 rows and 5 used, row 5 is
-				// used and not row 6.
-				if(viewModel.UsedCount + 1 <= App.GameGlobals.GetInstance().GetDataManager().GetArenaConfig()
-					.GetAll().Count)
+				// used and not row 6. A challenge row holds the cooldown, the buy cost and the clear cost
+				// in its params A, B and C (that order is chosen: nothing else tells it).
+				if(viewModel.UsedCount + 1 <= App.GameGlobals.GetInstance().GetDataManager().GetArenaChallengeTable()
+					.GetChallenges().Count)
 				{
 					b = viewModel.UsedCount + 1;
 				}
@@ -85,8 +86,8 @@ namespace Arena
 						-1);
 				};
 				App.GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.BuyChallengeMessageId,
-					App.GameGlobals.GetInstance().GetDataManager().GetArenaConfig()
-					.GetItem(b).Price.GetBuyCost(), c);
+					App.GameGlobals.GetInstance().GetDataManager().GetArenaChallengeTable()
+					.GetItem(b).Value.GetParamB(), c);
 			}
 			else
 			{
@@ -100,8 +101,8 @@ namespace Arena
 		void ClearCooling(global::Controls.StateButton btn)
 		{
 			int a;
-			a = App.GameGlobals.GetInstance().GetDataManager().GetArenaConfig()
-				.GetItem(viewModel.UsedCount).Price.GetClearCost();
+			a = App.GameGlobals.GetInstance().GetDataManager().GetArenaChallengeTable()
+				.GetItem(viewModel.UsedCount).Value.GetParamC();
 			// When the clear cost is zero, the request is sent at once with no prompt.
 			if(a != 0)
 			{

@@ -286,7 +286,7 @@ namespace ArmorCompound
                 // the merge target. A shop already unlocked by a finished quest is preferred.
                 IDictionary<int, ArrayList> list = this.CollectExchangeShops(armor.mergeTargetId, true);
                 GameConstants2.NPCFuncType nPCFuncType = GameConstants2.NPCFuncType.NPCFUNC_NONE;
-                int shopLevel = GameGlobals.GetInstance().GetGameFlow().GetShopLevel();
+                int shopLevel = GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId();
                 // No unlocked shop: only the name of the NPC at the nearest locked level is shown,
                 // and the window stays open. If no shop sells the item at all, nothing happens.
                 if (list.Count == 0)

@@ -103,7 +103,7 @@ namespace ArmyPanels
 					GameGlobals.GetInstance().GetCurrentUserData().Localize("tuichujuntuan-1"),
 					MessageBox2.ButtonType.OkCancel, OnExitArmy, null, null);
 			}
-			else if(GameGlobals.GetInstance().GetLocalPlayerState().Army.GetTarget().GetCount() > 1 &&
+			else if(GameGlobals.GetInstance().GetLocalPlayerState().Army.GetTarget().GetTier() > 1 &&
 				GameGlobals.GetInstance().GetLocalPlayerState().Army.GetMarch().GetMembers().Count > 1)
 			{
 				GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(

@@ -230,7 +230,8 @@ namespace AuctionView2
 		}
 		/// <summary>
 		/// Fills the detail panel from the item table for item.itemId. Honour comes from the vle()
-		/// table, and quality comes from the same stat used for the name colour.
+		/// table's fourth value (its getter follows the count's, aekg, by four names), and quality comes
+		/// from the same stat used for the name colour.
 		/// </summary>
 		public void  UpdateItemDisplay ( AuctionModel.AuctionItemModel item)
 		{
@@ -256,7 +257,7 @@ namespace AuctionView2
 				
 				geb ( ItemIcon, table.GetItem ( item.itemId ).Value.icon);//icon
 				
-				geb ( ItemHonorText,string.Format ( "{0}: {1}", localizer .Localize("jingbao-huoderongyu") , App.GameGlobals.abht().GetDataManager().vle().GetItem ( item.itemId ).Value.aekk ()));
+				geb ( ItemHonorText,string.Format ( "{0}: {1}", localizer .Localize("jingbao-huoderongyu") , App.GameGlobals.abht().GetDataManager().vle().GetItem ( item.itemId ).Value.GetValueFour ()));
 				geb ( QualityValue , table.GetItem ( item.itemId ).Value.GetStat12());
 					
 		}

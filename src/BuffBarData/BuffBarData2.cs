@@ -99,15 +99,16 @@ namespace BuffBarData
 
         void _buf_change(ArmyEvent a = null)
         {
-            // Cleared before the null check, so having no chapter buffs leaves the bar empty.
+            // Cleared before the null check, so having no chapter buffs leaves the bar empty. The
+            // chapter buffs are the marks of the dungeon's instance info (BattleIds).
             m_items.Clear();
 
-            if (GameGlobals.GetInstance().Dungeon.GetChapterBuffs() == null)
+            if (GameGlobals.GetInstance().Dungeon.BattleIds() == null)
             {
                 return;
             }
 
-            foreach (int v in GameGlobals.GetInstance().Dungeon.GetChapterBuffs())
+            foreach (int v in GameGlobals.GetInstance().Dungeon.BattleIds())
             {
                 _add_buff_icon(v);
             }

@@ -308,7 +308,7 @@ namespace DungeonStages
 		/// </summary>
 		public List<StageRef> GetPageStages()
 		{
-			int num = GameGlobals.GetInstance().GetGameFlow().GetCurrentChapter();
+			int num = GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId();
 			List<StageRef> list = GameGlobals.GetInstance().GetDataManager().GetSceneTable().GetStages(num, this.Mode);
 			List<StageRef> list2 = new List<StageRef>();
 			int num2 = (this.PageNumber - 1) * 5;
@@ -354,7 +354,7 @@ namespace DungeonStages
 
 		private void RefreshStage(StageRef data, int a)
 		{
-			int num = GameGlobals.GetInstance().GetGameFlow().GetCurrentChapter();
+			int num = GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId();
 			List<StageRef> list = GameGlobals.GetInstance().GetDataManager().GetSceneTable().GetStages(num, this.Mode);
 			int num2;
 			if (this.Mode == InstanceType.Normal)
@@ -443,7 +443,7 @@ namespace DungeonStages
 			{
 				return false;
 			}
-			int num = GameGlobals.GetInstance().GetGameFlow().GetCurrentChapter();
+			int num = GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId();
 			List<StageRef> list = GameGlobals.GetInstance().GetDataManager().GetSceneTable().GetStages(num, this.Mode);
 			// In normal mode, work out the furthest open stage of the current chapter, then unlock
 			// every stage whose id is at or below it.

@@ -146,7 +146,7 @@ namespace HeroDungeons
         }
         private void OnArmyBattleMsg(ArmyEvents.ArmyEvent evt)
         {
-            geb(ArmyBattleMsg, App.GameGlobals.abht().GetLocalPlayerState().Guild.hcl(HeroDungeonId));
+            geb(ArmyBattleMsg, App.GameGlobals.abht().GetLocalPlayerState().Guild.GetRecordText(HeroDungeonId));
         }
 
         /// <summary>

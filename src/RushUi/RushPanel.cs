@@ -123,7 +123,7 @@ namespace RushUi
 						}
 						else
 						{
-							int reviveCostID = GameGlobals.GetInstance().GetDataManager().GetLevelTable().GetItem(GameGlobals.GetInstance().GetLocalPlayerState().Profile.Lv).Value.GetMaxRevives();
+							int reviveCostID = GameGlobals.GetInstance().GetDataManager().GetProfileTable().GetItem(GameGlobals.GetInstance().GetLocalPlayerState().Profile.Lv).Value.GetRushReviveLimit();
 							// This is the level's revive limit minus ReviveCount; a paid revive is
 							// only offered while it is above zero.
 							int usedReviveCount = reviveCostID - GameGlobals.GetInstance().Rush.PlayerVip;
@@ -131,7 +131,7 @@ namespace RushUi
 							{
 								//最大复活次数大于已用次数
 								//复活次数消耗符石数
-								var itemCost = GameGlobals.GetInstance().GetDataManager().GetReviveCostTable().GetItem((GameGlobals.GetInstance().Rush.PlayerVip + 1));
+								var itemCost = GameGlobals.GetInstance().GetDataManager().RushCost().GetItem((GameGlobals.GetInstance().Rush.PlayerVip + 1));
 								// With no cost row for the next revive nothing happens and no box
 								// opens.
 								if (itemCost != null)

@@ -255,6 +255,29 @@ namespace StrongholdBattles
 			return IsGarrisonCommander();
 		}
 
+		// The texts of the stronghold list's first record (the reply to a one-id request carries
+		// that id's record); empty when no list came yet.
+		public string[] GetRecordTexts()
+		{
+			if (_strongholds == null || _strongholds.GetRecords().Count == 0) {
+				return new string[0];
+			}
+			return _strongholds.GetRecords()[0].GetTexts().ToArray();
+		}
+
+		// The texts of the record whose code is id, one a line; empty when there is none.
+		public string GetRecordText(int id)
+		{
+			if (_strongholds == null) {
+				return "";
+			}
+			CollectionRecord record = _strongholds.GetRecords().Find(info => info.GetCode() == id);
+			if (record == null) {
+				return "";
+			}
+			return string.Join("\n", record.GetTexts().ToArray());
+		}
+
 		public string GetStrongholdLabel(int group)
 		{
 			List<CharacterRecord> records = GameGlobals.GetInstance().GetDataManager().ArmyBattle().GetByInstanceId(group);

@@ -137,11 +137,11 @@ namespace App.TurntableView
 			this.subscriptions.UnsubscribeAll();
 		}
 		/// <summary>
-		/// Expects hby() to return at least four strings. A shorter array throws here.
+		/// Expects GetRecordTexts() to return at least four strings. A shorter array throws here.
 		/// </summary>
 		private void OnPageTextsChanged(ArmyEvent args)
 		{
-			string[] array = GameGlobals.abht().GetLocalPlayerState().Guild.hby();
+			string[] array = GameGlobals.abht().GetLocalPlayerState().Guild.GetRecordTexts();
 			this.geb(TurntableController.Text1, array[0]);
 			this.geb(TurntableController.Text2, array[1]);
 			this.geb(TurntableController.Text3, array[2]);
