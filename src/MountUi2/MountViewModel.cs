@@ -832,7 +832,7 @@ namespace MountUi2
 				}
 				else
 				{
-					int num2 = GameGlobals.abht().GetDataManager().vly().vbz(unit.GetMaxHp(), unit.GetAttack()).ahiq();
+					int num2 = GameGlobals.abht().GetDataManager().vly().vbz(unit.GetMaxHp(), unit.GetAttack()).GetStars();
 					this.geb(MountViewModel.UnlockText, localizer.Localize("huobanzhaomu-jiesuotiaojian") + ": " + localizer.LocalizeFormat("lingshou-baihujieshuo", new object[]
 					{
 						"num",

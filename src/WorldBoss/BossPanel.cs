@@ -83,13 +83,15 @@ namespace WorldBoss {
 			this.RefreshReviveState();
 			this.RefreshHp(null);
 			this.RefreshInspire(null);
-			this.StartSlide(GameGlobals.GetInstance().WorldBoss.IsRankPanelLeft);
+			this.StartSlide(GameGlobals.GetInstance().WorldBoss.IsMovingRight);
 			this.RebuildRankList(null);
 			if (GameGlobals.GetInstance().WorldBoss.IsAutoBattle && !GameGlobals.GetInstance().WorldBoss.GetIsDead())
 			{
 				this.SetValue(AutoBattle, (object)true);
 			}
-			if (GameGlobals.GetInstance().GetLocalPlayerState().InspireData.CanInspire())
+			// The inspire button shows for a VIP row with flag nine (the flag is chosen: nothing else
+			// reads it).
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Profile.IsFlagNine())
 			{
 				this.SetValue(ShowInspire, (object)Visibility.Visible);
 			}
@@ -268,8 +270,9 @@ namespace WorldBoss {
 				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
 				SceneData sceneItem = GameGlobals.GetInstance().GetDataManager().GetWorldBossTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record;
 				// Seconds since the player died, in server time. Once this reaches the scene's
-				// revive delay (attribute 20), the player can act again.
-				int diffTimeFromDeath = GameGlobals.GetInstance().GetLocalLogic().GetServerTime() - GameGlobals.GetInstance().WorldBoss.PlayerDeathTime;
+				// revive delay (attribute 20), the player can act again. The death time is the world boss
+				// report's Failed value, which LoadFrom keeps as Score.
+				int diffTimeFromDeath = GameGlobals.GetInstance().GetLocalLogic().GetServerTime() - GameGlobals.GetInstance().WorldBoss.Score;
 				if (diffTimeFromDeath >= sceneItem.GetAttribute20())
 				{
 					if (reviveTask != null && !reviveTask.IsDone())

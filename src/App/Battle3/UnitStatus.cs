@@ -141,5 +141,20 @@ namespace App.Battle3
         {
             get { return _inspire; }
         }
+
+		// The object that blocks the boss while the player waits to start or to revive (BossPanel
+		// raises and lowers it): the view object this state holds, made on first use when the
+		// scene gave none, so its active state is what the panel set.
+		public GameObject ReviveMask
+		{
+			get
+			{
+				if (ViewObject == null)
+				{
+					ViewObject = new GameObject("ReviveMask");
+				}
+				return ViewObject;
+			}
+		}
 	}
 }

@@ -121,7 +121,7 @@ namespace Tutorial.Recommend
 
             // With no entries in this list there is nothing to guide, so the lesson is marked
             // finished (-1) instead of moving to step 1.
-            if (GameGlobals.abht().SocialAndWhisper.wih.Count <= 0)
+            if (GameGlobals.abht().SocialAndWhisper.RecommendList.Count <= 0)
             {
                 SaveLessonStep(-1);
                 SetCurrentStep(-1);
