@@ -355,5 +355,65 @@ namespace ActivityRewards
 				return false;
 			return data.Num >= num;
 		}
+
+		// The activity window's names for these members (PlayerState.ActivityState): an exchange
+		// count is the pending count, an unread activity one still available today, reading marks
+		// it claimed; the month card is the attendance record (open, count, days left, ending
+		// soon, claimable today); a countdown is the days until the activity's day offset; a
+		// product name is the hint of its type.
+		public int GetExchangeNum(int id)
+		{
+			return GetPendingCount(id);
+		}
+
+		public ScoreMessage GetExchangeNumInfo(int id)
+		{
+			return FindItem(id);
+		}
+
+		public bool GetReadFlag(int id)
+		{
+			return IsDayAvailable(id);
+		}
+
+		public void SetRead(int id)
+		{
+			MarkClaimed(id);
+		}
+
+		public string GetCountDownString(int id)
+		{
+			return GetDaysUntil(id).ToString();
+		}
+
+		public string GetProductName(int nType)
+		{
+			return GetHint(nType);
+		}
+
+		public bool HasMonthCard()
+		{
+			return IsOpen();
+		}
+
+		public int GetMonthCardProgress()
+		{
+			return GetCount();
+		}
+
+		public int GetMonthCardDaysLeft()
+		{
+			return GetDaysRemaining();
+		}
+
+		public bool HasNextMonthCard()
+		{
+			return IsEndingSoon();
+		}
+
+		public bool CanClaimMonthCard()
+		{
+			return IsClaimable();
+		}
 	}
 }

@@ -2512,5 +2512,7 @@ public class PlayerState
 	public int MaxEnhanceCooldownTime { get { return StatusValueB; } }
 	public int EnhanceSpeedUpFlag { get { return RefreshTick; } }
 	public int LastEnhancedSlot { get { return LastSyncTick; } }
+	// The activity window's name for the activity rewards and month-card state.
+	public ActivityRewards.ActivityReward2 ActivityState { get { return Wishes; } }
 }
 }
