@@ -2514,6 +2514,8 @@ public class PlayerState
 	public int MaxEnhanceCooldownTime { get { return StatusValueB; } }
 	public int EnhanceSpeedUpFlag { get { return RefreshTick; } }
 	public int LastEnhancedSlot { get { return LastSyncTick; } }
+	// The activity window's name for the activity rewards and month-card state.
+	public ActivityRewards.ActivityReward2 ActivityState { get { return Wishes; } }
 
 	// The talent points bought so far: the server sends them as BaseLevel (RmbInfo modifier 6),
 	// which the talent point count adds to the level share.
