@@ -2535,5 +2535,7 @@ public class PlayerState
 			UnlockedFunctionIds.Add((int)a);
 		}
 	}
+	// The activity (and month card) state the activity views read: the activity rewards.
+	public ActivityRewards.ActivityReward2 ActivityState { get { return Wishes; } }
 }
 }
