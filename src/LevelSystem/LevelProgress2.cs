@@ -184,6 +184,14 @@ public class LevelProgress2: bc.ModelBase {
 		return row.GetStat12() == 1;
 	}
 	
+	// How many boosts the island battle allows at this VIP level: a column of the VIP row that no
+	// other reader names (the column is chosen; nothing in the code tells which it is).
+	public int GetMaxInspireCount()
+	{
+		App.Config.Profiles.ProfileStats row = GetLoginStrip();
+		return row.GetStat05();
+	}
+
 	public int GetCountValue()
 	{
 		App.Config.Profiles.ProfileStats row = GetLoginStrip();

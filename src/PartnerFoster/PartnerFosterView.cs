@@ -417,7 +417,8 @@ namespace PartnerFoster {
       } else {
         this.SetValue(ShowEquipProperty, global::App2.GuiCore.Visibility.Hidden);
       }
-      if(GameGlobals.GetInstance().GetLocalPlayerState().VipData.IsUnlocked()) {
+      // The VIP foster unlock is the VIP row's flag that no other reader names (the flag is chosen).
+      if(GameGlobals.GetInstance().GetLocalPlayerState().Progress.IsFlagNine()) {
         this.SetValue(UnlockVipFosterProperty, global::App2.GuiCore.Visibility.Visible);
       } else {
         this.SetValue(UnlockVipFosterProperty, global::App2.GuiCore.Visibility.Hidden);
