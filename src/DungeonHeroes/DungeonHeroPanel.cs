@@ -31,7 +31,7 @@ namespace DungeonHeroes
         /// </summary>
         void CheckTiaoZhan(StateButton btn)
         {
-            if (GameGlobals.Instance().GetLocalPlayerState().DungeonRecords.GetRemainingTimes(HeroDungeonPanel.HeroDungeonId) <= 0)
+            if (GameGlobals.Instance().GetLocalPlayerState().Quests.GetPowerTotal(HeroDungeonPanel.HeroDungeonId) <= 0)
             {
                 var gui = GameGlobals.Instance().GetGuiManager();
                 int resetType = ActivityConfig.HeroDungeonResetId;
