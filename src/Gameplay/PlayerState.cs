@@ -2476,6 +2476,8 @@ public class PlayerState
 	public StrongholdBattles.StrongholdBattle LegionBattle { get { return Guild; } }
 	public uq.TimerSystem SignData { get { return Timers; } }
 	public Activity.Unlocks.ActivityManager TaskData { get { return Activities; } }
+	public bool HasCompleted(int questId) { return App.GameGlobals.GetInstance().Quest.IsCompleted(questId); }
+	public LevelSystem.LevelProgress2 Limits { get { return Progress; } }
 	public List<App.Player.Profile.PlayerProfile2> GetPartners() { return GetWorkingPartners(); }
 	public LevelSystem.LevelProgress2 VIPInfo { get { return Progress; } }
 	public LevelSystem.LevelProgress2 VipInfo { get { return Progress; } }
@@ -2512,6 +2514,8 @@ public class PlayerState
 	public int MaxEnhanceCooldownTime { get { return StatusValueB; } }
 	public int EnhanceSpeedUpFlag { get { return RefreshTick; } }
 	public int LastEnhancedSlot { get { return LastSyncTick; } }
+	// The activity window's name for the activity rewards and month-card state.
+	public ActivityRewards.ActivityReward2 ActivityState { get { return Wishes; } }
 
 	// The talent points bought so far: the server sends them as BaseLevel (RmbInfo modifier 6),
 	// which the talent point count adds to the level share.
