@@ -345,22 +345,6 @@ namespace ActivityRewards
 			return HasEnough(id, num);
 		}
 
-		// The activity views read this state under these names: the month card is the group 1
-		// activity (open, claimable today, days left, the top-up count so far, and the next card's
-		// progress shown while the current one ends soon); an activity's pending claims and own
-		// record; an activity is "new" while it is available and not yet seen; and the hint text
-		// of a tier's go button.
-		public bool HasMonthCard() { return IsOpen(); }
-		public bool CanClaimMonthCard() { return IsClaimable(); }
-		public int GetMonthCardDaysLeft() { return GetDaysRemaining(); }
-		public int GetMonthCardProgress() { return GetCount(); }
-		public bool HasNextMonthCard() { return IsEndingSoon(); }
-		public int GetExchangeNum(int id) { return GetPendingCount(id); }
-		public ScoreMessage GetExchangeNumInfo(int id) { return FindItem(id); }
-		public bool GetReadFlag(int id) { return IsDayAvailable(id); }
-		public void SetRead(int id) { MarkClaimed(id); }
-		public string GetProductName(int nType) { return GetHint(nType); }
-
 		/// <summary>
 		/// 次数是否足够
 		/// </summary>

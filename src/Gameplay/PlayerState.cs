@@ -2539,7 +2539,5 @@ public class PlayerState
 			UnlockedFunctionIds.Add((int)a);
 		}
 	}
-	// The activity (and month card) state the activity views read: the activity rewards.
-	public ActivityRewards.ActivityReward2 ActivityState { get { return Wishes; } }
 }
 }
