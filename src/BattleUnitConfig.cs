@@ -294,6 +294,66 @@ public class BattleUnitConfig
         set { skillIds = new int[] { value }; }
     }
     
+    // Obfuscated names of the members above, in declaration order: the sex a player unit's
+    // icon is built with, the special skill the view shows (its card), the skill the unit
+    // counterattacks with, and the icon key.
+    public int aabz
+    {
+        get { return genderId; }
+        set { genderId = value; }
+    }
+    public int aacy
+    {
+        get { return specialSkillId; }
+        set { specialSkillId = value; }
+    }
+    public int aacz
+    {
+        get { return SkillId; }
+        set { SkillId = value; }
+    }
+    public string aadi
+    {
+        get { return iconName; }
+        set { iconName = value; }
+    }
+    /// <summary>
+    /// Counterattack state (SkillAttackPhase): whether this unit strikes back when hit, whether
+    /// it is striking back now (sent as the reactor flag of its hits), and a value the attacker
+    /// saves (aacp) from its current one (aaco) before a counterattack starts.
+    /// </summary>
+    public bool canReact;
+    public bool isReacting;
+    public int reactValue;
+    public int savedReactValue;
+    public bool aacl
+    {
+        get { return canReact; }
+        set { canReact = value; }
+    }
+    public bool aacm
+    {
+        get { return isReacting; }
+        set { isReacting = value; }
+    }
+    public int aaco
+    {
+        get { return reactValue; }
+        set { reactValue = value; }
+    }
+    public int aacp
+    {
+        get { return savedReactValue; }
+        set { savedReactValue = value; }
+    }
+    
+    /// <summary>
+    /// A weapon skill's hit on this unit (WeaponSkill): the damage it takes, split over the
+    /// skill's hits, and whether that hit ignores its armor (passed on to the DamageEffect).
+    /// </summary>
+    public int Damage;
+    public bool IgnoreArmor;
+    
     public BattleUnitConfig()
     {
         positionType = PositionType.POTY_JOIN;

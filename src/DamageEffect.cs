@@ -24,6 +24,10 @@ public class DamageEffect : ModelBase
     /// normal state. ActorController.OnDamage passes it to SetAttackMode.
     /// </summary>
     public int State;
+    /// <summary>
+    /// Whether the hit ignores the target's armor; WeaponSkill copies it from the target unit.
+    /// </summary>
+    public bool IgnoreArmor;
     
     // The fields above under the names their callers use.
     public Battle.BattleController Battle

@@ -30,9 +30,9 @@ namespace BattlePause
         {
             int state = -1;
             TextLocalizer localization = GameGlobals.Instance().GetDataManager().GetLocalizer();
-            // A different prompt is shown while monsters or bosses remain than when the dungeon is
-            // cleared.
-            if (GameGlobals.Instance().Dungeon.GetProgress().RemainingMonsters > 0 || GameGlobals.Instance().Dungeon.GetProgress().RemainingBosses > 0)
+            // A different prompt is shown while battles (monsters or bosses) remain than when the
+            // dungeon is cleared.
+            if (GameGlobals.Instance().Dungeon.HasActiveBattles())
             {
                 GameGlobals.Instance().GetGuiManager().OpenMessageBox(localization.Localize("renwu-tuichufuben"), MessageBox2.ButtonType.PositiveNegativeButton,
                     () => { state = 0; },

@@ -998,7 +998,7 @@ namespace BattleSkillAttack
             {
                 get
                 {
-                    return effectInstance.__nf86abee34a0214fd2389450c();
+                    return effectInstance.GetRotation();
                 }
                 set
                 {

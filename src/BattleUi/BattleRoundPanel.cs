@@ -96,7 +96,7 @@ namespace BattleUi
         public void Pause(StateButton btn)
         {
             // Every window is hidden before the battle pauses.
-            GameGlobals.Instance().GetGuiManager().HideAll();
+            GameGlobals.Instance().GetGuiManager().CloseAll();
             BattleManager.Instance().SetPaused(true);
         }
 

@@ -53,12 +53,12 @@ namespace Game.Opening2
 			{
 				yield return null;
 			}
-			// The sli flag on skill 1005 is set for one second and then cleared, which bounds
+			// The IsLocked flag on skill 1005 is set for one second and then cleared, which bounds
 			// whatever state it drives to the pause before the dialogue.
-			this.SkillViewModelsById[1005].sli = true;
+			this.SkillViewModelsById[1005].IsLocked = true;
 			yield return WaitFactory.CreateTimeWait(1f);
 
-			this.SkillViewModelsById[1005].sli = false;
+			this.SkillViewModelsById[1005].IsLocked = false;
 			// The callback is cleared as soon as it has fired. If it stayed attached, later damage
 			// events would keep calling vuv(true) while the dialogues run.
 			this.UnitDamaged = null;
@@ -113,7 +113,7 @@ namespace Game.Opening2
 			this.UnitHpChanged = null;
 			yield return WaitFactory.CreateTimeWait(0.5f);
 
-			this.SkillViewModelsById[1003].sli = true;
+			this.SkillViewModelsById[1003].IsLocked = true;
 			dialog = GameGlobals.abht().GetGuiManager().acqf(false) as StoryTalkView;
 			dialogModel = dialog.DataContext as StoryTalkViewModel;
 			dialogModel.PlayerName = this.FindUnitById(1003).aaca;
@@ -160,9 +160,9 @@ namespace Game.Opening2
 			highlightRect.Height = targetElement.ActualHeight;
 			highlightObject = WidgetFactory.CreateLessonMask(highlightRect);
 			guideObject = this.CreateGuideArrowAtPosition(GameGlobals.abht().GetDataManager().vje().vcj("Opening-Battleguide"), (int)targetWorldPosition.x, (int)targetWorldPosition.y - highlightRect.Height / 2, highlightRect.Width);
-			// In this second pass, sli on 1003 stays set through the dialogue and the skill wait,
+			// In this second pass, IsLocked on 1003 stays set through the dialogue and the skill wait,
 			// and is cleared only once the mask is shown.
-			this.SkillViewModelsById[1003].sli = false;
+			this.SkillViewModelsById[1003].IsLocked = false;
 			this.EnergyChanged = new System.Action<int>(handlers.OnSecondGuideDismissed);
 			handlers.next = false;
 			while (!handlers.next)
