@@ -657,6 +657,19 @@ namespace App.Camera
             return m_MainCameraInitialRotation;
         }
 
+        /// <summary>
+        /// Stops following a transform (FollowTransform): the interpolating state drops its look
+        /// target, so it no longer moves the camera after it.
+        /// </summary>
+        public void StopFollow()
+        {
+            InterpCameraState intState = states.FindState(CameraState.S_Interp) as InterpCameraState;
+            if (intState != null)
+            {
+                intState.lookTarget = null;
+            }
+        }
+
         // Members above under the names other files call them by (the short names follow the
         // declaration order).
         public float aatc()

@@ -152,9 +152,9 @@ namespace App.Skills4
 			// skill icon.
 			if( skillData.dropId != -1 )
 			{
-				// Only the ON tab prefixes the name with the default colour code. Other tabs use
+				// Only the Activity tab prefixes the name with the default colour code. Other tabs use
 				// the raw passive skill name.
-				if( tabType == TabType.ON )
+				if( tabType == TabType.Activity )
 				{
 					SetValue( IconBgProperty, "beijing-jineng-yuan" );
 					SetValue( SkillNameProperty, ColorPalette.DefaultColor + GameGlobals.GetInstance().GetDataManager().GetActiveSkillTable().GetItem( skillData.dropId ).Data.name );

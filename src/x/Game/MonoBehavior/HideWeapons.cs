@@ -15,7 +15,7 @@ namespace x.Game.MonoBehavior
             if (context != null)
             {
                 // The context is kept so OnDestroy can reach the same weapons owner.
-                context.m_decoration.Skill.GetOwner().GetWeapons().SetWeaponsVisible(false);
+                context.m_decoration.Skill.GetContext().Owner.SetWeaponsVisible(false);
                 m_context = context;
             }
         }
@@ -26,7 +26,7 @@ namespace x.Game.MonoBehavior
             {
                 return;
             }
-            m_context.m_decoration.Skill.GetOwner().GetWeapons().SetWeaponsVisible(false);
+            m_context.m_decoration.Skill.GetContext().Owner.SetWeaponsVisible(false);
         }
     }
 }
