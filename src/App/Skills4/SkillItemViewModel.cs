@@ -105,9 +105,9 @@ namespace App.Skills4
 
 		public void UpdateBook()
 		{
-			// itemIndex must already hold a valid book table key, because it is read directly.
-			SetValue( BookIconProperty, GameGlobals.GetInstance().GetDataManager().GetBookTable().GetItem( itemIndex ).Data.icon );
-			SetValue( QualityProperty, GameGlobals.GetInstance().GetDataManager().GetBookTable().GetItem( itemIndex ).Data.GetQuality() );
+			// itemIndex must already hold a valid item table key (the book item), because it is read directly.
+			SetValue( BookIconProperty, GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem( itemIndex ).Data.icon );
+			SetValue( QualityProperty, GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem( itemIndex ).Data.GetQuality() );
 			// The count text is shown only for stacks above one. For example, 3 shows "3", while 1
 			// or 0 shows nothing.
 			if( stackCount > 1 )

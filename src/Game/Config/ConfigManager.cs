@@ -1843,5 +1843,9 @@ namespace Game.Config
         // The pack (item) table is dropped so that its next accessor call loads it again.
         public void RefreshPackData() { itemTable = null; }
 
+        // The auction time windows (BuctionConfig, rows keyed 0, 1, ...) that the auction's
+        // BattleTimeWindow (PlayerState.Cards) steps through.
+        public DataTable<PlayerRecord> GetBattleTimeTable() { return Buction(); }
+
     }
 }

@@ -80,6 +80,14 @@ namespace Game.Players
         }
 
         /// <summary>
+        /// As an auction time window (ConfigManager.GetBattleTimeTable): its first and its end
+        /// (exclusive) half-hour slot of the day. The first two values after the id are read as
+        /// these; nothing else names the fields.
+        /// </summary>
+        public int GetStartSlot() { return GetValueTwo(); }
+        public int GetEndSlot() { return GetValueThree(); }
+
+        /// <summary>
         /// 构造函数
         /// </summary>
         public PlayerRecord()
