@@ -75,6 +75,20 @@ public class BattleActorData : BattleAction
     public int[] processParams1;
     public int attackTarget;
     public int skillSource;
+    /// <summary>
+    /// A wave of enemies in the local test battle (LocalModeAi), set per enemy slot: the scene
+    /// it is fought in, each enemy's type, map cell, attributes, state, whether it is an original
+    /// (not summoned) unit, its fighter and hero ids, and its config id. Nothing reads them yet.
+    /// </summary>
+    public int SceneId;
+    public int[] Enermy_TypeId;
+    public int[] Enermy_MapId;
+    public int[] Enermy_Attrs;
+    public x.Game.BattleActorState[] Enermy_State;
+    public bool[] Enermy_IsOrigin;
+    public int[] Enermy_FighterId;
+    public int[] Enermy_HeroId;
+    public int[] Enermy_ConfigId;
     
     public BattleActorData()
     {

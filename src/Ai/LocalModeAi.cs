@@ -52,41 +52,41 @@ namespace Ai
 			battle.Type=BattleType.LocalMode;
 			// Three fixed units are added after the actor manager's attackers; Role is set only on
 			// the first.
-			battle.Attackers.AddRange(GameGlobals.GetInstance().GetActorManager().CreateDefaultBattleUnits());
+			battle.Actors.AddRange(GameGlobals.GetInstance().GetActorManager().CreateDefaultBattleUnits());
 
             BattleUnitConfig go=new BattleUnitConfig();
-            go.FighterId= 2000;
-            go.TypeId= 1001;
-            go.ConfigId= "lym_sc_lingyu10";
+            go.templateId= 2000;
+            go.ActorId= 1001;
+            go.ModelName= "lym_sc_lingyu10";
             go.Star= 1;
-            go.State= 10001;
+            go.State= BattleActorState.NORMAL;
             go.Role= Actor2.Role.PARTNER;
             go.Side= global::x.Game.BattleField.Side.Attacker;
             go.Position= global::x.Game.BattleField.Position.M1;
-            battle.Attackers.Add(go);
+            battle.Actors.Add(go);
             
             go=new BattleUnitConfig();
-            go.FighterId= 2000;
-            go.TypeId= 1002;
-            go.ConfigId= "lym_sc_lingyu10";
+            go.templateId= 2000;
+            go.ActorId= 1002;
+            go.ModelName= "lym_sc_lingyu10";
             go.Star= 1;
-            go.State= 10001;
+            go.State= BattleActorState.NORMAL;
             go.Side= global::x.Game.BattleField.Side.Attacker;
             go.Position= global::x.Game.BattleField.Position.L2;
-            battle.Attackers.Add(go);
+            battle.Actors.Add(go);
             
             go=new BattleUnitConfig();
-            go.FighterId= 2000;
-            go.TypeId= 1003;
-            go.ConfigId= "lym_sc_lingyu10";
+            go.templateId= 2000;
+            go.ActorId= 1003;
+            go.ModelName= "lym_sc_lingyu10";
             go.Star= 1;
-            go.State= 10001;
+            go.State= BattleActorState.NORMAL;
             go.Side= global::x.Game.BattleField.Side.Attacker;
             go.Position= global::x.Game.BattleField.Position.L3;
-            battle.Attackers.Add(go);
+            battle.Actors.Add(go);
 
             List<BattleAction> list=new List<BattleAction>();
-            battle.Scenes = list;
+            battle.Actions = list;
 
             // 50 iterations with two entries each give 100 scenes, alternating sortOrder 3 and
             // 1001.
@@ -120,8 +120,8 @@ namespace Ai
                 list.Add(s);
             }
 
-            battle.AttackTeam =
-                GameGlobals.GetInstance().GetGameFlow().GetAttackTeam(Actor.GetTransform().position);
+            battle.Field =
+                GameGlobals.GetInstance().GetGameFlow().FindNearestBattleField(Actor.GetTransform().position);
 
             GameGlobals.GetInstance().GetActorManager().MainPlayer.StopMove();
             

@@ -132,7 +132,7 @@ namespace BattleUi
             // ultra speed, and for Hero or GrowingBoss stages without ultra speed. The second tip
             // covers every other case.
             if (GameGlobals.Instance().GetSingleMode().IsEnabled || vm.Context.GetHow().battleType == BattleType.SingleMode || (( power != null && (power.Value.GetInstanceType() == GameConstants2.InstanceType.Elite || power.Value.GetInstanceType() == GameConstants2.InstanceType.Normal) && 
-                (!player.IsPowerCleared(force2) && !player.Properties.UseUltraSpeed()))) || (power != null 
+                (!player.IsSceneUnlocked(force2) && !player.Properties.UseUltraSpeed()))) || (power != null 
                 && (power.Value.GetInstanceType() == GameConstants2.InstanceType.Hero || power.Value.GetInstanceType() == GameConstants2.InstanceType.GrowingBoss) && !player.Properties.UseUltraSpeed()))
             {
                 GameGlobals.Instance().GetGuiManager().ShowWindow("StringTip", new TextView(GameGlobals.Instance().GetCurrentUserData().GetString("zhandoutips-1")), rect);
