@@ -2539,5 +2539,8 @@ public class PlayerState
 			UnlockedFunctionIds.Add((int)a);
 		}
 	}
+
+	// The VIP state under the name the battle round panel reads the speed privilege by.
+	public LevelSystem.LevelProgress2 Properties { get { return Progress; } }
 }
 }

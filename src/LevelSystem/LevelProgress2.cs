@@ -285,5 +285,18 @@ public class LevelProgress2: bc.ModelBase {
 		// Past every row the base value is returned, not the last row's value.
 		return exper;
 	}
+
+	// Whether this VIP level grants the third (ultra) battle speed: the battle round panel's
+	// speed button and battle tips read it. The flag column is chosen (the one flag of the row,
+	// IsFlagTen, that no other reader names); nothing in the code tells which it is.
+	public bool CanUseUltraSpeed()
+	{
+		return IsFlagTen();
+	}
+
+	public bool UseUltraSpeed()
+	{
+		return CanUseUltraSpeed();
+	}
 }
 }
