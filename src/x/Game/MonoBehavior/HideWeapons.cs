@@ -26,7 +26,8 @@ namespace x.Game.MonoBehavior
             {
                 return;
             }
-            m_context.m_decoration.Skill.GetContext().Owner.SetWeaponsVisible(false);
+            // The weapons hidden while the effect lives are shown again when it goes.
+            m_context.m_decoration.Skill.GetContext().Owner.SetWeaponsVisible(true);
         }
     }
 }
