@@ -609,18 +609,18 @@ namespace PartnerFoster {
     }
 
     /// <summary>
-    /// An equipped skill id of -1 or 0 means no skill, and the line shows the localized "none"
+    /// The divine beast in battle (CurrentDailyId) is the equipped skill; -1 or 0 means none, and the line shows the localized "none"
     /// text.
     /// </summary>
     private string BuildElementAttack(List<int> secondAttrs) {
       var loadLan = GameGlobals.GetInstance().GetCurrentUserData();
       var t1 = loadLan.Localize("huoban-wuxinggongji") + "  ";
 
-      var equipSkill = GameGlobals.GetInstance().GetLocalPlayerState().EquippedSkillId;  //装备的技能
+      var equipSkill = GameGlobals.GetInstance().GetLocalPlayerState().CurrentDailyId;  //装备的技能
       if(equipSkill == -1 || equipSkill == 0) {
         t1 += loadLan.Localize("jineng-none");
       } else {
-        var equipSkillData = GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(equipSkill).Value;  //装备的技能
+        var equipSkillData = GameGlobals.GetInstance().GetDataManager().GetItemInfoTable().GetItem(equipSkill).Value;  //装备的技能
         // The skill's GetExtraInt4 is used both as an index into the tags list and as the element
         // id for its name. The two must stay in agreement.
         t1 += secondAttrs[equipSkillData.GetExtraInt4()] + " (" + GameHelpers.GetElementName(equipSkillData.GetExtraInt4()) + ")";
