@@ -38,7 +38,7 @@ namespace SalvationSoulUi
             Release();
             _phynew();
 
-            // A one-time handler that refreshes the GUI when the next battle ends and then
+            // A one-time handler that reopens the soul page when the next battle ends and then
             // unsubscribes itself.
             EventSubscription sub = EventBus.Subscribe(MessageKeys.BattleEnd);
             sub.Handler = delegate(ArmyEvent args) {
