@@ -55,7 +55,7 @@ namespace Game.Tests
         }
 
         // The start as StartTests drives it, until GuiManager has the login window open; returns the persistent folder.
-        static string Boot()
+        internal static string Boot()
         {
             Assembly game = typeof(x.Game.MonoBehavior.DependencyInfo).Assembly;
             string persistent = Path.Combine(Path.GetTempPath(), "mount-" + Guid.NewGuid().ToString("N"));
