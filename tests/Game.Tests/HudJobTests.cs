@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Jobs of section B (world, HUD, notices), driven on the booted program.</summary>
+    [Collection("engine")]
+    public class HudJobTests
+    {
+        // Job "Unlock notices and function gating": a full unlock list (S2C #102) replaces the unlocked function ids.
+        [Fact]
+        public void FullUnlockListReplacesTheUnlockedIds()
+        {
+            using (new GameBoot())
+            {
+                GameBoot.Globals.GetLocalPlayerState().UnlockedFunctionIds.Add(999);
+                App.Paging2.PageRange list = new App.Paging2.PageRange();
+                list.SetEnd(GameConstants.GameConstants2.qem);
+                list.SetPages(new List<int> { 1001, 1002 });
+                GameBoot.Receive(102, list);
+                Assert.Equal(new List<int> { 1001, 1002 }, GameBoot.Globals.GetLocalPlayerState().UnlockedFunctionIds);
+            }
+        }
+
+        // Job "Notification bar": a mail-info packet (S2C #150) before the HUD exists is kept, with its fields, for the bar.
+        [Fact]
+        public void MailInfoIsKeptForTheNotificationBar()
+        {
+            using (new GameBoot())
+            {
+                Wire.Inventory.InventoryBatch info = new Wire.Inventory.InventoryBatch();
+                info.Id = 1004;
+                global::Protocol.Text.NamedText field = new global::Protocol.Text.NamedText();
+                field.SetTitle("Count");
+                field.value = "3";
+                info.AddItem(field);
+                GameBoot.Receive(150, info);
+                Models.Properties.PropertiesRecord kept = Assert.Single(GameBoot.Globals.GetLocalPlayerState().PendingMessages);
+                Assert.Equal(1004, kept.abez);
+                Assert.Equal("3", kept.abfa["Count"]);
+            }
+        }
+    }
+}
