@@ -40,5 +40,21 @@ namespace Game.Tests
                 Assert.Equal("3", kept.abfa["Count"]);
             }
         }
+
+        // Job "Announcements and system messages": a system notice (S2C #147 -> NetSystemMessage) appears as a line in the global message panel.
+        [Fact]
+        public void SystemNoticeShowsALineInTheMessagePanel()
+        {
+            using (new GameBoot())
+            {
+                Wire.Inventory.InventoryBatch notice = new Wire.Inventory.InventoryBatch();
+                notice.Id = 5;
+                GameBoot.Receive(147, notice);
+                UnityEngine.GameObject panel = UnityEngine.GameObject.Find("GlobalMessage");
+                Assert.True(GameBoot.RunUntil(() => panel.GetComponentsInChildren<UILabel>().Length > 0, 3), "no notice line appeared");
+                // The localisation key is "xitongxiaoxi" and the notice type; the data folder has no text for it, so the key shows.
+                Assert.EndsWith("xitongxiaoxi5", Assert.Single(panel.GetComponentsInChildren<UILabel>()).text);
+            }
+        }
     }
 }

@@ -38,7 +38,7 @@ namespace Game.Tests
             }
         }
 
-        // Job "Survive a disconnect": a lost connection outside a synced session gives up and broadcasts NetRealDisconnect.
+        // Job "Survive a disconnect": a lost connection outside a synced session gives up at once (no reconnect rounds) with NetRealDisconnect.
         [Fact]
         public void DisconnectEndsInRealDisconnect()
         {
@@ -51,7 +51,7 @@ namespace Game.Tests
                 {
                     typeof(App.Net.NetManager).GetMethod("OnDisconnect", BindingFlags.Instance | BindingFlags.NonPublic)
                         .Invoke(GameBoot.Globals.GetNetManager(), null);
-                    GameBoot.RunUntil(() => real > 0, 30);
+                    for (int frame = 0; frame < 3 && real == 0; frame++) PlayerLoop.RunFrame(1f / 30f);
                 }
                 finally { sub.Unsubscribe(); }
                 Assert.Equal(1, real);
