@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using App.Protocol.Versions;
 using UnityEngine;
@@ -23,17 +24,23 @@ namespace Game.Tests
             }
         }
 
-        // Job "Switch account / full reset": SystemReset tears the globals down and boots again to a fresh login window.
+        // Job "Switch account": UISystem's SwitchAccount queues the log-out request (C2S NoArgRequestAE) and resets to a fresh login window.
         [Fact]
-        public void SystemResetBootsAgainToLogin()
+        public void SwitchAccountLogsOutAndBootsAgainToLogin()
         {
             using (new GameBoot())
             {
                 App.GameGlobals before = GameBoot.Globals;
                 object login = GameBoot.Open("Login.Screen.LoginScreen");
-                App.GameGlobals.ResetSystem();
+                // Not connected, NetManager keeps what it sends in its socket's outgoing queue.
+                age.SocketClient socket = (age.SocketClient)typeof(App.Net.NetManager)
+                    .GetField("socket", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(before.GetNetManager());
+                object panel = Activator.CreateInstance(GameBoot.Game.GetType("App.Systems.SystemPanel", true), true);
+                GameBoot.Click(panel, "SwitchAccount");
+                PlayerLoop.RunFrame(1f / 30f);
+                Assert.Equal((int)agd.GameMessage.PacketTypeC2S.NoArgRequestAE, Assert.Single(socket.OutgoingPackets).xku);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Globals != before && GameBoot.Open("Login.Screen.LoginScreen") != null, 600),
-                    "the reset did not boot again to the login window");
+                    "the switch did not boot again to the login window");
                 Assert.NotSame(login, GameBoot.Open("Login.Screen.LoginScreen"));
             }
         }
