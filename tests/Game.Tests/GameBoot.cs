@@ -31,7 +31,10 @@ namespace Game.Tests
             new GameObject("Main Camera", typeof(Camera), typeof(GUILayer), typeof(AudioListener)).tag = "MainCamera";
             new GameObject("bootstrap").AddComponent(Game.GetType("x.Game.Bootstrap", true));
             if (!RunUntil(() => Open("Login.Screen.LoginScreen") != null, 600))
+            {
+                Dispose();
                 throw new InvalidOperationException("the login window did not open within 600 frames");
+            }
         }
 
         public static App.GameGlobals Globals { get { return App.GameGlobals.abht(); } }
