@@ -40,13 +40,13 @@ namespace Game.Tests
         public static App.GameGlobals Globals { get { return App.GameGlobals.abht(); } }
 
         /// <summary>
-        /// Runs frames until the condition holds, or until both the frame budget and 5 s of wall time are spent
+        /// Runs frames until the condition holds, or until both the frame budget and 20 s of wall time are spent
         /// (the start waits on the engine's web request, which completes on a worker thread); true when it holds.
         /// </summary>
         public static bool RunUntil(Func<bool> done, int frames)
         {
             System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-            for (int frame = 0; frame < frames || clock.Elapsed.TotalSeconds < 5; frame++)
+            for (int frame = 0; frame < frames || clock.Elapsed.TotalSeconds < 20; frame++)
             {
                 if (done()) return true;
                 if (frame >= frames) System.Threading.Thread.Sleep(1);

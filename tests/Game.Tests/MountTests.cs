@@ -70,9 +70,7 @@ namespace Game.Tests
             PlayerPrefs.SetInt("xml/opening_viewed", 2);
             new GameObject("Main Camera", typeof(Camera), typeof(GUILayer), typeof(AudioListener)).tag = "MainCamera";
             new GameObject("bootstrap").AddComponent(game.GetType("x.Game.Bootstrap", true));
-            for (int frame = 0; frame < 600 && !LoginOpen(); frame++)
-                PlayerLoop.RunFrame(1f / 30f);
-            Assert.True(LoginOpen(), "the login window did not open within 600 frames");
+            Assert.True(GameBoot.RunUntil(LoginOpen, 600), "the login window did not open within 600 frames");
             return persistent;
         }
 

@@ -35,8 +35,7 @@ namespace Game.Tests
 
                 new GameObject("Main Camera", typeof(Camera), typeof(GUILayer), typeof(AudioListener)).tag = "MainCamera";
                 new GameObject("bootstrap").AddComponent(bootstrap);
-                for (int frame = 0; frame < 600 && !LoginOpen(game); frame++)
-                    PlayerLoop.RunFrame(1f / 30f);
+                GameBoot.RunUntil(() => LoginOpen(game), 600);
 
                 Assert.True(LoginOpen(game), "the login window did not open within 600 frames");
             }
