@@ -24,6 +24,10 @@ namespace Dependency
 			PropertyStates = new Dictionary<BindableProperty, BindingInfo> ();
 			EventStates = new Dictionary<EventRegistration, EventState> ();
 			valueChangedHandlers = new List<PropertyChangedHandler> ();
+			// A class registers its bindable properties in static field initialisers; they run here, before
+			// the first bind looks them up, as the engine's runtime runs them when an instance is made.
+			for (Type t = GetType (); t != typeof(ViewModelBase); t = t.BaseType)
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor (t.TypeHandle);
 		}
 
 		~ViewModelBase ()

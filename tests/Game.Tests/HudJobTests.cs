@@ -56,5 +56,24 @@ namespace Game.Tests
                 Assert.EndsWith("xitongxiaoxi5", Assert.Single(panel.GetComponentsInChildren<UILabel>()).text);
             }
         }
+
+        // Job "Announcements" (S2C #173): the last string opens in the common message box, and its OK button closes it.
+        [Fact]
+        public void AnnouncementOpensAMessageBoxThatOkCloses()
+        {
+            using (new GameBoot())
+            {
+                App.Messages.StringLists.StringList announce = new App.Messages.StringLists.StringList();
+                announce.AddName("old");
+                announce.AddName("new");
+                GameBoot.Receive(173, announce);
+                Ui.BaseWindow box = (Ui.BaseWindow)GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.NotNull(box);
+                Assert.Equal("new", ((ConfirmDialogs.ConfirmDialog)box.DataContext).GetValue(ConfirmDialogs.ConfirmDialog.TextProperty));
+                GameBoot.Click(box, "OK");
+                GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") == null, 3);
+                Assert.Null(GameBoot.Open("Game.MessageBox.MessageBox2"));
+            }
+        }
     }
 }
