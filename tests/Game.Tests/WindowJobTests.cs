@@ -14,7 +14,7 @@ namespace Game.Tests
                 .GetField("socket", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameBoot.Globals.GetNetManager());
         }
 
-        // Job "Create a character": NetLoginReturn (S2C #2) with the create-player task fades to UICreatePlayer, whose Create refuses a bad name.
+        // Job "Create a character": NetLoginReturn (S2C #2) with the create-player task fades to UICreatePlayer, whose Create refuses a bad name and sends a good one.
         [Fact]
         public void CreatePlayerTaskOpensTheCreatorThatRefusesABadName()
         {
@@ -25,12 +25,15 @@ namespace Game.Tests
                 GameBoot.Receive(2, reply);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Talisman.CreatePlayer.CreatePlayerPanel") != null, 120), "UICreatePlayer did not open");
                 Ui.BaseWindow creator = (Ui.BaseWindow)GameBoot.Open("Talisman.CreatePlayer.CreatePlayerPanel");
-                // A good name passes on to the word filter, whose table (ClientProto/SensitiveWordConfig) data/ lacks; a name with '#' stops before it.
+                // A name with '#' stops at the name check, with the naming message box; a good one passes the word filter and is sent.
                 creator.DataContext.GetType().GetField("CharacterName").SetValue(creator.DataContext, "a#b");
                 Socket().OutgoingPackets.Clear();
                 GameBoot.Click(creator, "Create");
                 Assert.Empty(Socket().OutgoingPackets);
                 Assert.NotNull(GameBoot.Open("Game.MessageBox.MessageBox2"));
+                creator.DataContext.GetType().GetField("CharacterName").SetValue(creator.DataContext, "abc");
+                GameBoot.Click(creator, "Create");
+                Assert.Equal((int)agd.GameMessage.PacketTypeC2S.JobTypeRequest, Assert.Single(Socket().OutgoingPackets).xku);
             }
         }
 
