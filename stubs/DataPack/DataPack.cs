@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using YamlDotNet.RepresentationModel;
@@ -54,6 +55,48 @@ public static class DataPack
                 File.Copy(file, target, true);
             }
         }
+    }
+
+    /// <summary>
+    /// Packs dataDir into the app's built-in archive, dataDir/StreamingAssets/bundles.rar (":builtin/bundles.rar",
+    /// which ExtractBuiltins extracts into the persistent folder through x_native): a zip, which libarchive reads
+    /// whatever the name, holding bundles/ as Pack lays it out, entries in path order with one fixed time, so the
+    /// same data gives the same bytes. The file is written only when its bytes change (its time tells when
+    /// they last did). Gives the archive's path.
+    /// </summary>
+    public static string PackBuiltin(string dataDir)
+    {
+        string staging = Path.Combine(Path.GetTempPath(), "datapack-" + Guid.NewGuid().ToString("N"));
+        var zip = new MemoryStream();
+        try
+        {
+            Pack(dataDir, staging);
+            using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+            {
+                foreach (string file in Directory.GetFiles(staging, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
+                {
+                    ZipArchiveEntry entry = archive.CreateEntry(Path.GetRelativePath(staging, file).Replace('\\', '/'));
+                    // Any fixed time: the zip's bytes then follow the data alone.
+                    entry.LastWriteTime = new DateTimeOffset(2000, 1, 1, 0, 0, 0, TimeSpan.Zero);
+                    using (Stream output = entry.Open())
+                    {
+                        output.Write(File.ReadAllBytes(file));
+                    }
+                }
+            }
+        }
+        finally
+        {
+            Directory.Delete(staging, true);
+        }
+        string target = Path.Combine(dataDir, "StreamingAssets", "bundles.rar");
+        byte[] bytes = zip.ToArray();
+        if (!File.Exists(target) || !File.ReadAllBytes(target).AsSpan().SequenceEqual(bytes))
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.WriteAllBytes(target, bytes);
+        }
+        return target;
     }
 
     // ---- ClientProto tables ----

@@ -69,9 +69,7 @@ namespace Player
             }
 
             PlayerLoop.Configure(data, persistent, width, height);
-            // Lays out <persistent>/bundles from the data folder, as the built-in bundles' extraction would.
-            DataPack.Pack(data, persistent);
-            RecordExtraction();
+            InstallBuiltins(data, persistent);
             PointUrlsHere(data, persistent);
             foreach (string pref in prefs)
                 if (!SetPref(pref)) { Console.Error.WriteLine("bad --pref " + pref + " (want T:KEY=VALUE, T one of i f s)"); return 2; }
@@ -101,17 +99,17 @@ namespace Player
         }
 
         /// <summary>
-        /// Records the packing as ExtractBuiltins records a finished extraction (xml/LocalBundlesOk, and
-        /// xml/LocalBundlesVersion = the app's X_BUNDLE_VERSION metadata), so Bootstrap's built-in bundle
-        /// check finds the bundles in place and the native extractor is not needed.
+        /// Packs the data folder into the app's built-in archive, <data>/StreamingAssets/bundles.rar, which the
+        /// game's ExtractBuiltins extracts through x_native on a first boot. An archive newer than the persistent
+        /// bundles is a new install: the record of an earlier extraction (xml/LocalBundlesOk) is cleared, so the
+        /// boot extracts it again.
         /// </summary>
-        internal static void RecordExtraction()
+        internal static void InstallBuiltins(string data, string persistent)
         {
-            using (AndroidJavaClass agent = new AndroidJavaClass("com.soltatra.platform.PlatformAgent"))
-            {
-                PlayerPrefs.SetInt("xml/LocalBundlesOk", 1);
-                PlayerPrefs.SetString("xml/LocalBundlesVersion", agent.CallStatic<string>("getMetadata", "X_BUNDLE_VERSION"));
-            }
+            string archive = DataPack.PackBuiltin(data);
+            string bundles = Path.Combine(persistent, "bundles");
+            if (!Directory.Exists(bundles) || File.GetLastWriteTimeUtc(archive) > Directory.GetLastWriteTimeUtc(bundles))
+                PlayerPrefs.SetInt("xml/LocalBundlesOk", 0);
         }
 
         /// <summary>
