@@ -5,8 +5,8 @@ namespace ah
 {
     /// <summary>
     /// The decoder ResourceManager's .xbdl unpacking calls (unused by the rest of the program).
-    /// It reads the five-byte LZMA properties header; the decoding itself is not part of this
-    /// code, so a decode request fails with NotSupportedException.
+    /// It reads the five-byte LZMA properties header and hands the decoding on to SharpCompress's
+    /// LZMA decoder.
     /// </summary>
     public class LzmaDecoder
     {
@@ -14,6 +14,7 @@ namespace ah
         private int literalPositionBits;
         private int positionBits;
         private uint dictionarySize;
+        private byte[] properties;
 
         /// <summary>Reads the properties header: lc/lp/pb in one byte, then the dictionary size.</summary>
         public void __n57803abdf1bb394f46ebb479(byte[] properties)
@@ -31,21 +32,39 @@ namespace ah
             literalPositionBits = (d / 9) % 5;
             positionBits = d / 45;
             dictionarySize = BitConverter.ToUInt32(properties, 1);
+            this.properties = new byte[5];
+            Array.Copy(properties, this.properties, 5);
         }
 
-        /// <summary>Would decode inSize bytes of input into outSize bytes of output.</summary>
+        /// <summary>Decodes inSize bytes of input into outSize bytes of output.</summary>
         public void __n22340366f324da695d7e52f7(Stream input, Stream output, long inSize, long outSize, object progress)
         {
-            throw new NotSupportedException("LZMA decoding is not available");
+            using (SharpCompress.Compressors.LZMA.Decoder decoder = new SharpCompress.Compressors.LZMA.Decoder())
+            {
+                decoder.SetDecoderProperties(properties);
+                decoder.Code(input, output, inSize, outSize, progress as SharpCompress.Compressors.LZMA.ICodeProgress);
+            }
         }
 
         /// <summary>
-        /// The stepwise form of the decode: would yield the number of bytes decoded so far after
-        /// each step.
+        /// The stepwise form of the decode: yields the number of bytes decoded so far after each
+        /// step.
         /// </summary>
         public System.Collections.Generic.IEnumerator<ulong> ffe(Stream input, Stream output, long inSize, long outSize, object progress)
         {
-            throw new NotSupportedException("LZMA decoding is not available");
+            using (Stream lzma = SharpCompress.Compressors.LZMA.LzmaStream.Create(properties, input, inSize, outSize, true))
+            {
+                // The step is chosen: 64 KB of output.
+                byte[] buffer = new byte[65536];
+                ulong decoded = 0;
+                int read;
+                while ((read = lzma.Read(buffer, 0, buffer.Length)) > 0)
+                {
+                    output.Write(buffer, 0, read);
+                    decoded += (ulong)read;
+                    yield return decoded;
+                }
+            }
         }
     }
 }
