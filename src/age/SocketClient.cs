@@ -101,7 +101,7 @@ namespace age
         {
             this.socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             this.socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.NoDelay, true);
-            this.socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.DontLinger, true);
+            this.socket.LingerState = new LingerOption(false, 0);
             IAsyncResult asyncResult = this.socket.BeginConnect(host, port, new AsyncCallback(this.OnConnectCallback), null);
             while (!asyncResult.IsCompleted)
             {
