@@ -23,7 +23,10 @@ namespace Player
   --pref T:KEY=VALUE  set a PlayerPrefs entry before the start; T is i (int), f (float) or s (string)
   --ongui             call OnGUI each frame (nothing is drawn)
   --quiet             do not print Debug.Log messages (warnings and errors still go to stderr)
-  --dump              at the end, print the scene, the open windows and what was missing from the data folder";
+  --dump              at the end, print the scene, the open windows and what was missing from the data folder
+  --input FILE        run the commands of FILE (- for standard input) between frames, one a line: frames N,
+                      wait NAME [N], click PATH, type PATH TEXT, dump, quit (see stubs/Player/README.md)
+  --urls URL          point the game's urls settings at URL (replacing what is there)";
 
         static int Main(string[] args)
         {
@@ -35,6 +38,7 @@ namespace Player
             string persistent = Path.Combine(root, "persistent");
             int width = 960, height = 640;
             System.Collections.Generic.List<string> prefs = new System.Collections.Generic.List<string>();
+            string input = null, urls = null;
             try
             {
                 for (int i = 0; i < args.Length; i++)
@@ -55,6 +59,8 @@ namespace Player
                         case "--ongui": PlayerLoop.CallOnGUI = true; break;
                         case "--quiet": PlayerLoop.PrintLogs = false; break;
                         case "--dump": dump = true; break;
+                        case "--input": input = args[++i]; break;
+                        case "--urls": urls = args[++i]; break;
                         case "-h":
                         case "--help": Console.WriteLine(Usage); return 0;
                         default: throw new ArgumentException("unknown option " + args[i]);
@@ -72,7 +78,7 @@ namespace Player
             // Lays out <persistent>/bundles from the data folder, as the built-in bundles' extraction would.
             DataPack.Pack(data, persistent);
             RecordExtraction();
-            PointUrlsHere(data, persistent);
+            PointUrlsHere(data, persistent, urls);
             foreach (string pref in prefs)
                 if (!SetPref(pref)) { Console.Error.WriteLine("bad --pref " + pref + " (want T:KEY=VALUE, T one of i f s)"); return 2; }
 
@@ -83,12 +89,44 @@ namespace Player
                 return 1;
             }
 
+            TextReader lines;
+            try
+            {
+                lines = input == null ? null : input == "-" ? Console.In : new StreamReader(input);
+            }
+            catch (IOException e)
+            {
+                Console.Error.WriteLine("cannot read --input " + input + ": " + e.Message);
+                return 2;
+            }
+
             OpenFirstScene(bootstrap);
-            int run = RunFrames(frames, fps, fast);
+            int exit = 0;
+            Frames pacer = new Frames(fps, fast);
+            PlayerInput.RunFrame = pacer.Run;
+            if (lines != null)
+            {
+                try
+                {
+                    exit = PlayerInput.Run(lines);
+                }
+                catch (Exception e) when (e is InvalidOperationException || e is FormatException || e is OverflowException)
+                {
+                    Console.Error.WriteLine("input: " + e.Message);
+                    exit = 4;
+                }
+                lines.Dispose();
+            }
+            // After the input (or without one) the run goes on until --frames, unless a line ended it.
+            if (exit < 0)
+            {
+                exit = 0;
+                while ((frames < 0 || pacer.Count < frames) && !PlayerLoop.QuitRequested) pacer.Run();
+            }
             PlayerLoop.Shutdown();
             Console.Out.Flush();
-            if (dump) Dump(run);
-            return 0;
+            if (dump) Dump(pacer.Count);
+            return exit;
         }
 
         /// <summary>The repository root: the nearest folder above the program that holds Game.csproj, else the current folder.</summary>
@@ -119,13 +157,13 @@ namespace Player
         /// urls.txt for the server list) at the reply in the data folder, <data>/urls.yaml, by its file:// address,
         /// so a run never calls the fixed addresses written in the code. A setting already there is kept.
         /// </summary>
-        static void PointUrlsHere(string data, string persistent)
+        static void PointUrlsHere(string data, string persistent, string url)
         {
             string reply = Path.GetFullPath(Path.Combine(data, "urls.yaml"));
-            if (!File.Exists(reply)) return;
+            if (url == null && !File.Exists(reply)) return;
             foreach (string setting in new[] { "urls", "urls.txt" })
-                if (!File.Exists(Path.Combine(persistent, setting)))
-                    File.WriteAllText(Path.Combine(persistent, setting), new Uri(reply).AbsoluteUri);
+                if (url != null || !File.Exists(Path.Combine(persistent, setting)))
+                    File.WriteAllText(Path.Combine(persistent, setting), url ?? new Uri(reply).AbsoluteUri);
         }
 
         static bool SetPref(string pref)
@@ -179,13 +217,22 @@ namespace Player
             go.AddComponent(bootstrap);
         }
 
-        static int RunFrames(int frames, int fps, bool fast)
+        /// <summary>Runs frames paced in real time at fps (or back to back with fast), counting them.</summary>
+        sealed class Frames
         {
-            float step = 1f / fps;
-            Stopwatch clock = Stopwatch.StartNew();
-            double last = 0;
-            int n = 0;
-            while (frames < 0 || n < frames)
+            readonly float step;
+            readonly bool fast;
+            readonly Stopwatch clock = Stopwatch.StartNew();
+            double last;
+            public int Count;
+
+            public Frames(int fps, bool fast)
+            {
+                step = 1f / fps;
+                this.fast = fast;
+            }
+
+            public void Run()
             {
                 float dt = step;
                 if (!fast)
@@ -201,10 +248,8 @@ namespace Player
                     last = now;
                 }
                 PlayerLoop.RunFrame(dt);
-                n++;
-                if (PlayerLoop.QuitRequested) break;
+                Count++;
             }
-            return n;
         }
 
         static void Dump(int frames)

@@ -1,0 +1,172 @@
+// Stand-in for the device's touch screen and keyboard: finds an object by its scene path and taps it or types
+// into it as NGUI delivers those events; runs the player's --input commands. Tests call the same members.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+namespace Player
+{
+    public static class PlayerInput
+    {
+        /// <summary>Runs one frame; the player sets its paced frame, tests keep this one (1/30 s of game time).</summary>
+        public static Action RunFrame = () => PlayerLoop.RunFrame(1f / 30f);
+
+        /// <summary>
+        /// The active object at this path from a root, as --dump prints it ("UIRoot/Panel/Btn", a leading "/"
+        /// allowed; the first of several in dump order), or with this name when one active object has it.
+        /// Throws when there is none (or the name is not unique).
+        /// </summary>
+        public static GameObject Find(string path)
+        {
+            bool byPath = path.Contains("/");
+            string want = path.TrimStart('/');
+            List<string> found = new List<string>();
+            GameObject first = null;
+            foreach (KeyValuePair<string, GameObject> e in ActiveObjects())
+            {
+                if (byPath ? e.Key != want : e.Value.name != want) continue;
+                if (first == null) first = e.Value;
+                found.Add(e.Key);
+                if (byPath) break;
+            }
+            if (first == null) throw new InvalidOperationException("no active object " + path);
+            if (found.Count > 1) throw new InvalidOperationException("several active objects are named " + path + ": " + string.Join(", ", found));
+            return first;
+        }
+
+        /// <summary>Taps the object: NGUI's OnClick goes to its components (UICamera.Notify), so its own handlers run.</summary>
+        public static void Click(string path)
+        {
+            UICamera.Notify(Find(path), "OnClick", null);
+        }
+
+        /// <summary>Types text into the UIInput on the object (or below it): its validator and onChange run, then its submit.</summary>
+        public static void Type(string path, string text)
+        {
+            UIInput input = Find(path).GetComponentInChildren<UIInput>();
+            if (input == null) throw new InvalidOperationException("no UIInput at " + path);
+            input.value = text;
+            input.Submit();
+        }
+
+        /// <summary>The open windows (GuiManager's open popups) by their class.</summary>
+        public static IEnumerable<Type> OpenWindows()
+        {
+            App.GameGlobals globals = App.GameGlobals.abht();
+            if (globals == null || globals.GetGuiManager() == null) yield break;
+            foreach (Type type in new List<Type>(globals.GetGuiManager().GetPopupsByType().Keys)) yield return type;
+        }
+
+        /// <summary>Whether a window is open whose class has this full or short name, or whose markup class ([Name]) is this.</summary>
+        public static bool IsOpen(string name)
+        {
+            foreach (Type type in OpenWindows())
+            {
+                if (type.FullName == name || type.Name == name) return true;
+                foreach (App.Attributes.NameAttribute markup in type.GetCustomAttributes(typeof(App.Attributes.NameAttribute), false))
+                    if (markup.Name == name) return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Runs frames until the window is open, at most the given frames and at least 20 s of wall time (network
+        /// replies take real time); true when it opened.
+        /// </summary>
+        public static bool Wait(string name, int frames)
+        {
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            for (int frame = 0; frame < frames || clock.Elapsed.TotalSeconds < 20; frame++)
+            {
+                if (IsOpen(name)) return true;
+                if (frame >= frames) System.Threading.Thread.Sleep(5);
+                RunFrame();
+                if (PlayerLoop.QuitRequested) break;
+            }
+            return IsOpen(name);
+        }
+
+        /// <summary>The scene tree, then the open windows, as --dump prints them.</summary>
+        public static string Dump()
+        {
+            StringBuilder sb = new StringBuilder(PlayerLoop.DumpScene());
+            sb.Append("== windows\n");
+            foreach (Type type in OpenWindows()) sb.Append(type.FullName).Append('\n');
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// Runs one input line: "frames N", "wait NAME [N]", "click PATH", "type PATH TEXT", "dump", "quit"; blank
+        /// lines and "#" comments do nothing. Returns -1 to go on, 0 after quit, 3 when a wait ends without its
+        /// window; throws InvalidOperationException for a bad line or a PATH that finds nothing.
+        /// </summary>
+        public static int Execute(string line)
+        {
+            string text = line.Trim();
+            if (text.Length == 0 || text.StartsWith("#")) return -1;
+            string[] words = text.Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
+            switch (words[0])
+            {
+                case "frames" when words.Length == 2:
+                    for (int i = int.Parse(words[1], CultureInfo.InvariantCulture); i > 0 && !PlayerLoop.QuitRequested; i--) RunFrame();
+                    return -1;
+                case "wait" when words.Length >= 2:
+                    // 600 frames (20 s at 30 fps) when the line names none: chosen, the time of a slow login.
+                    return Wait(words[1], words.Length > 2 ? int.Parse(words[2], CultureInfo.InvariantCulture) : 600) ? -1 : 3;
+                case "click" when words.Length == 2:
+                    Click(words[1]);
+                    return -1;
+                case "type" when words.Length >= 2:
+                    Type(words[1], words.Length > 2 ? words[2] : "");
+                    return -1;
+                case "dump" when words.Length == 1:
+                    Console.Write(Dump());
+                    return -1;
+                case "quit" when words.Length == 1:
+                    return 0;
+                default:
+                    throw new InvalidOperationException("bad input line: " + text);
+            }
+        }
+
+        /// <summary>Runs the lines of the reader until it ends or a line ends the run (see Execute); -1 when it ends.</summary>
+        public static int Run(TextReader lines)
+        {
+            string line;
+            while ((line = lines.ReadLine()) != null && !PlayerLoop.QuitRequested)
+            {
+                int exit = Execute(line);
+                if (exit >= 0)
+                {
+                    if (exit == 3) Console.Error.WriteLine("input: " + line.Trim() + ": the window did not open");
+                    return exit;
+                }
+            }
+            return -1;
+        }
+
+        static IEnumerable<KeyValuePair<string, GameObject>> ActiveObjects()
+        {
+            foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+            {
+                GameObject go = (GameObject)o;
+                if (go.transform.parent != null) continue;
+                foreach (KeyValuePair<string, GameObject> e in Below(go, go.name)) yield return e;
+            }
+        }
+
+        static IEnumerable<KeyValuePair<string, GameObject>> Below(GameObject go, string path)
+        {
+            yield return new KeyValuePair<string, GameObject>(path, go);
+            for (int i = 0; i < go.transform.childCount; i++)
+            {
+                GameObject child = go.transform.GetChild(i).gameObject;
+                if (!child.activeInHierarchy) continue;
+                foreach (KeyValuePair<string, GameObject> e in Below(child, path + "/" + child.name)) yield return e;
+            }
+        }
+    }
+}
