@@ -180,7 +180,7 @@ namespace agd
             BoolBoolIntRequest = 155,
             NoArgRequestAD = 156,
             PairRequestU = 157,
-            NoArgRequestAE = 158,
+            NoArgRequestAE = 236, // the log-out: SystemPanel waits for the error reply that names request type 0xec
             FriendsRequest = 159,
             StringRequestD = 160,
             SnsRequest = 161,

@@ -1,5 +1,5 @@
 using System;
-using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -7,14 +7,20 @@ using UnityEngine;
 namespace Game.Tests
 {
     /// <summary>
-    /// The start as StartTests drives it (packed data folder, bundles recorded as extracted, opening viewed),
-    /// run through the frame loop until the login window is open; then the test drives a job on the running
-    /// program. Dispose clears the scene and the persistent folder. Use inside [Collection("engine")].
+    /// The program as the player starts it (data folder packed into a fresh persistent folder, bundles recorded as
+    /// extracted, opening viewed, the "urls" settings pointed at this machine), run through the frame loop until the
+    /// login window is open; then a test drives a job as a user does: Click and Type on the objects the windows
+    /// made, packets from the server as bytes on the program's socket (Receive), what the program sent read off
+    /// that socket (Sent). Dispose clears the scene and the persistent folder. Use inside [Collection("engine")].
     /// </summary>
     internal sealed class GameBoot : IDisposable
     {
         public static readonly Assembly Game = typeof(x.Game.MonoBehavior.DependencyInfo).Assembly;
         private readonly string persistent;
+        private int sentMark;
+
+        /// <summary>The server stand-in of this boot (its Log, Push, Drop), on free ports; the urls settings point at it.</summary>
+        public readonly StubServer.ServerHost Server;
 
         public GameBoot()
         {
@@ -28,6 +34,10 @@ namespace Game.Tests
                 PlayerPrefs.SetString("xml/LocalBundlesVersion", agent.CallStatic<string>("getMetadata", "X_BUNDLE_VERSION"));
             }
             PlayerPrefs.SetInt("xml/opening_viewed", 2);
+            // The player's "urls" settings (--urls): the notice request (urls) and the server list (urls.txt) ask the server stand-in.
+            Server = new StubServer.ServerHost(Path.Combine(RepoRoot(), "stubs", "Server"), 0, 0);
+            foreach (string setting in new[] { "urls", "urls.txt" })
+                File.WriteAllText(Path.Combine(persistent, setting), Server.UrlsAddress);
             new GameObject("Main Camera", typeof(Camera), typeof(GUILayer), typeof(AudioListener)).tag = "MainCamera";
             new GameObject("bootstrap").AddComponent(Game.GetType("x.Game.Bootstrap", true));
             if (!RunUntil(() => Open("Login.Screen.LoginScreen") != null, 600))
@@ -55,33 +65,135 @@ namespace Game.Tests
             return done();
         }
 
-        /// <summary>The window of the named type among GuiManager's open popups, or null.</summary>
-        public static object Open(string typeName)
+        public static void Frames(int n)
+        {
+            for (int i = 0; i < n; i++) PlayerLoop.RunFrame(1f / 30f);
+        }
+
+        /// <summary>The open window of the named class (GuiManager.FindPopup), or null.</summary>
+        public static Ui.BaseWindow Open(string typeName)
         {
             if (Globals == null || Globals.GetGuiManager() == null) return null;
-            FieldInfo field = typeof(apj.GuiManager).GetField("openPopups", BindingFlags.Instance | BindingFlags.NonPublic);
-            foreach (DictionaryEntry open in (IDictionary)field.GetValue(Globals.GetGuiManager()))
-                if (((Type)open.Key).FullName == typeName) return open.Value;
-            return null;
+            return Globals.GetGuiManager().FindPopup(Game.GetType(typeName, true));
         }
 
-        /// <summary>Hands a server packet to NetManager as its socket does (NetManager.OnReceive).</summary>
-        public static void Receive(int type, object body)
+        /// <summary>
+        /// The active object at this path (from a root, as the player's --dump prints it) or with this name, unique among
+        /// active objects (the player's PlayerInput.Find). With a window, the path is taken from the window's object and
+        /// the name looked for below it, since windows share their object names. Throws when there is none.
+        /// </summary>
+        public static GameObject Find(string pathOrName, Ui.BaseWindow under = null)
         {
-            agd.GameMessage packet = new agd.GameMessage(type, body);
-            typeof(App.Net.NetManager).GetMethod("OnReceive", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(Globals.GetNetManager(), new object[] { packet });
+            if (under == null) return global::Player.PlayerInput.Find(pathOrName);
+            string prefix = PathOf(under.GameObject.transform) + "/";
+            bool byPath = pathOrName.Contains("/");
+            List<GameObject> found = new List<GameObject>();
+            foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+                if (byPath ? PathOf(t) == prefix + pathOrName : t.name == pathOrName && PathOf(t).StartsWith(prefix))
+                    found.Add(t.gameObject);
+            if (found.Count == 0) throw new InvalidOperationException("no active object " + pathOrName + " in " + under.GetType().Name);
+            if (!byPath && found.Count > 1)
+                throw new InvalidOperationException("several active objects are named " + pathOrName + ": " + string.Join(", ", found.ConvertAll(g => PathOf(g.transform))));
+            return found[0];
         }
 
-        /// <summary>Calls a window's private click handler by name, as the NGUI binding does.</summary>
-        public static void Click(object window, string handler, params object[] args)
+        static string PathOf(Transform t)
         {
-            MethodInfo method = window.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            method.Invoke(window, method.GetParameters().Length == 0 ? null : (args.Length == 0 ? new object[method.GetParameters().Length] : args));
+            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        }
+
+        /// <summary>A tap on the object: UICamera.Notify(go, "OnClick", null), where NGUI sends it, so its handlers run.</summary>
+        public void Click(string pathOrName, Ui.BaseWindow under = null)
+        {
+            if (under == null) global::Player.PlayerInput.Click(pathOrName);
+            else UICamera.Notify(Find(pathOrName, under), "OnClick", null);
+        }
+
+        /// <summary>Types into the UIInput on (or below) the object: its value (validated, shown, its binding told), then its submit.</summary>
+        public void Type(string pathOrName, string text, Ui.BaseWindow under = null)
+        {
+            if (under == null) { global::Player.PlayerInput.Type(pathOrName, text); return; }
+            UIInput input = Find(pathOrName, under).GetComponentInChildren<UIInput>();
+            if (input == null) throw new InvalidOperationException(pathOrName + " has no UIInput");
+            input.value = text;
+            input.Submit();
+        }
+
+        /// <summary>
+        /// Connects the program's NetManager to the server stand-in (NetManager.Connect, as the chooser's Join does), for a
+        /// test that stays at the login window; packets the program queued before are then sent. Receive and Sent connect.
+        /// </summary>
+        public void Connect()
+        {
+            if (Globals.GetNetManager().GetState() == App.Net.NetManager.ConnectionState.Connected) return;
+            int accepted = Server.Log.Count;
+            Globals.GetNetManager().Connect("127.0.0.1", Server.GamePort);
+            if (!RunUntil(() => Globals.GetNetManager().GetState() == App.Net.NetManager.ConnectionState.Connected
+                    && System.Linq.Enumerable.Any(System.Linq.Enumerable.Skip(Server.Log, accepted), line => line.StartsWith("connect ")), 60))
+                throw new InvalidOperationException("the program did not connect: " + Globals.GetNetManager().GetState());
+        }
+
+        /// <summary>
+        /// Logs in as a user does: the account typed into the login window, Login, then Join in the server chooser; runs
+        /// frames until the window of the named class opens (the main HUD by default; UICreatePlayer for "newbie").
+        /// </summary>
+        public void Login(string account, string window = "MainUi.MainUiPanel")
+        {
+            Ui.BaseWindow login = Open("Login.Screen.LoginScreen");
+            Type("StackPanel/Input", account, login);
+            Click("StackPanel/Button/Btn", login);
+            if (!RunUntil(() => Open("Login.UI.ChooseServerView") != null, 300)) throw new InvalidOperationException("the server chooser did not open");
+            Click("Join", Open("Login.UI.ChooseServerView"));
+            if (!RunUntil(() => Open(window) != null, 600)) throw new InvalidOperationException(window + " did not open after the login");
+        }
+
+        /// <summary>
+        /// A server packet: the server stand-in builds the message class of the type from the fields (a YAML mapping, as in
+        /// its scripts), writes and frames it and sends it on the program's socket, whose receive loop decodes it
+        /// (agd.GameMessage.xlb) and NetManager dispatches it; returns a few frames after the program read it.
+        /// </summary>
+        public void Receive(int type, string yamlFields = null)
+        {
+            Connect();
+            int before = age.SocketClient.TotalRecvBytes;
+            Server.Push(type, yamlFields);
+            if (!RunUntil(() => age.SocketClient.TotalRecvBytes != before, 60)) throw new InvalidOperationException("the program did not read packet #" + type);
+            Frames(2);
+        }
+
+        /// <summary>
+        /// What the program sent since the last ClearSent, as the server stand-in logged it: "Name field=value ..." (the
+        /// fields named after GameMessage.Create&lt;Name&gt;'s parameters), after frames enough for the server to read it.
+        /// </summary>
+        public List<string> Sent()
+        {
+            Connect();
+            int count = -1;
+            for (int quiet = 0; quiet < 3; )
+            {
+                Frames(1);
+                System.Threading.Thread.Sleep(5);
+                int now = Server.Log.Count;
+                quiet = now == count ? quiet + 1 : 0;
+                count = now;
+            }
+            List<string> sent = new List<string>();
+            IReadOnlyList<string> log = Server.Log;
+            for (int i = sentMark; i < log.Count; i++)
+                if (log[i].StartsWith("recv ")) sent.Add(log[i].Substring(5));
+            return sent;
+        }
+
+        public void ClearSent()
+        {
+            Sent();
+            sentMark = Server.Log.Count;
         }
 
         public void Dispose()
         {
+            if (Globals != null && Globals.GetNetManager() != null) Globals.GetNetManager().Close();
+            Server.Dispose();
             PlayerLoop.ClearScene();
             try { Directory.Delete(persistent, true); } catch (IOException) { }
         }

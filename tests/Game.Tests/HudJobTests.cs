@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -11,13 +12,10 @@ namespace Game.Tests
         [Fact]
         public void FullUnlockListReplacesTheUnlockedIds()
         {
-            using (new GameBoot())
+            using (GameBoot boot = new GameBoot())
             {
                 GameBoot.Globals.GetLocalPlayerState().UnlockedFunctionIds.Add(999);
-                App.Paging2.PageRange list = new App.Paging2.PageRange();
-                list.SetEnd(GameConstants.GameConstants2.qem);
-                list.SetPages(new List<int> { 1001, 1002 });
-                GameBoot.Receive(102, list);
+                boot.Receive(102, "{end: " + GameConstants.GameConstants2.qem + ", pages: [1001, 1002]}");
                 Assert.Equal(new List<int> { 1001, 1002 }, GameBoot.Globals.GetLocalPlayerState().UnlockedFunctionIds);
             }
         }
@@ -26,15 +24,9 @@ namespace Game.Tests
         [Fact]
         public void MailInfoIsKeptForTheNotificationBar()
         {
-            using (new GameBoot())
+            using (GameBoot boot = new GameBoot())
             {
-                Wire.Inventory.InventoryBatch info = new Wire.Inventory.InventoryBatch();
-                info.Id = 1004;
-                global::Protocol.Text.NamedText field = new global::Protocol.Text.NamedText();
-                field.SetTitle("Count");
-                field.value = "3";
-                info.AddItem(field);
-                GameBoot.Receive(150, info);
+                boot.Receive(150, "{id: 1004, items: [{title: Count, value: '3'}]}");
                 Models.Properties.PropertiesRecord kept = Assert.Single(GameBoot.Globals.GetLocalPlayerState().PendingMessages);
                 Assert.Equal(1004, kept.abez);
                 Assert.Equal("3", kept.abfa["Count"]);
@@ -45,34 +37,28 @@ namespace Game.Tests
         [Fact]
         public void SystemNoticeShowsALineInTheMessagePanel()
         {
-            using (new GameBoot())
+            using (GameBoot boot = new GameBoot())
             {
-                Wire.Inventory.InventoryBatch notice = new Wire.Inventory.InventoryBatch();
-                notice.Id = 5;
-                GameBoot.Receive(147, notice);
-                UnityEngine.GameObject panel = UnityEngine.GameObject.Find("GlobalMessage");
+                boot.Receive(147, "{id: 5}");
+                GameObject panel = GameBoot.Find("UIRoot/GlobalMessage");
                 Assert.True(GameBoot.RunUntil(() => panel.GetComponentsInChildren<UILabel>().Length > 0, 3), "no notice line appeared");
                 // The localisation key is "xitongxiaoxi" and the notice type; the data folder has no text for it, so the key shows.
                 Assert.EndsWith("xitongxiaoxi5", Assert.Single(panel.GetComponentsInChildren<UILabel>()).text);
             }
         }
 
-        // Job "Announcements" (S2C #173): the last string opens in the common message box, and its OK button closes it.
+        // Job "Announcements" (S2C #173): the last string shows in the common message box, and its OK button closes it.
         [Fact]
         public void AnnouncementOpensAMessageBoxThatOkCloses()
         {
-            using (new GameBoot())
+            using (GameBoot boot = new GameBoot())
             {
-                App.Messages.StringLists.StringList announce = new App.Messages.StringLists.StringList();
-                announce.AddName("old");
-                announce.AddName("new");
-                GameBoot.Receive(173, announce);
-                Ui.BaseWindow box = (Ui.BaseWindow)GameBoot.Open("Game.MessageBox.MessageBox2");
+                boot.Receive(173, "{names: [old, new]}");
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.NotNull(box);
-                Assert.Equal("new", ((ConfirmDialogs.ConfirmDialog)box.DataContext).GetValue(ConfirmDialogs.ConfirmDialog.TextProperty));
-                GameBoot.Click(box, "OK");
-                GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") == null, 3);
-                Assert.Null(GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.Equal("new", GameBoot.Find("StackPanel/Label", box).GetComponent<UILabel>().text);
+                boot.Click("StackPanel/StackPanel/Button/Btn", box);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") == null, 3), "the box stayed open");
             }
         }
     }

@@ -1,6 +1,3 @@
-using System;
-using System.Reflection;
-using App.Protocol.Versions;
 using UnityEngine;
 using Xunit;
 
@@ -10,59 +7,61 @@ namespace Game.Tests
     [Collection("engine")]
     public class SessionJobTests
     {
-        // Job "Log in and choose a server": a successful NetLoginReturn (S2C #2) saves the user name and closes UI_Login.
+        // Job "Log in and choose a server": a successful NetLoginReturn (S2C #2) closes UI_Login and saves the name typed there.
         [Fact]
-        public void LoginReturnClosesTheLoginWindow()
+        public void LoginReturnClosesTheLoginWindowAndKeepsTheTypedName()
         {
-            using (new GameBoot())
+            using (GameBoot boot = new GameBoot())
             {
-                ClientVersion reply = new ClientVersion();
-                reply.SetVersionMajor(GameConstants.GameConstants2.qdj);
-                GameBoot.Receive(2, reply);
+                boot.Type("StackPanel/Input", "tester", GameBoot.Open("Login.Screen.LoginScreen"));
+                boot.Receive(2, "{versionMajor: " + GameConstants.GameConstants2.qdj + "}");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.Screen.LoginScreen") == null, 5), "UI_Login stayed open");
-                Assert.NotEqual("<none>", PlayerPrefs.GetString("xml/username", "<none>"));
+                Assert.Equal("tester", PlayerPrefs.GetString("xml/username", "<none>"));
             }
         }
 
-        // Job "Switch account": UISystem's SwitchAccount queues the log-out request (C2S NoArgRequestAE) and resets to a fresh login window.
+        // Job "Switch account": UISystem's SwitchAccount sends the log-out (C2S NoArgRequestAE); the server's reply for that
+        // request type ends the wait at once (well before its 5 s), and the program starts again at a fresh login window.
         [Fact]
         public void SwitchAccountLogsOutAndBootsAgainToLogin()
         {
-            using (new GameBoot())
+            using (GameBoot boot = new GameBoot())
             {
                 App.GameGlobals before = GameBoot.Globals;
-                object login = GameBoot.Open("Login.Screen.LoginScreen");
-                // Not connected, NetManager keeps what it sends in its socket's outgoing queue.
-                age.SocketClient socket = (age.SocketClient)typeof(App.Net.NetManager)
-                    .GetField("socket", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(before.GetNetManager());
-                object panel = Activator.CreateInstance(GameBoot.Game.GetType("App.Systems.SystemPanel", true), true);
-                GameBoot.Click(panel, "SwitchAccount");
-                PlayerLoop.RunFrame(1f / 30f);
-                Assert.Equal((int)agd.GameMessage.PacketTypeC2S.NoArgRequestAE, Assert.Single(socket.OutgoingPackets).xku);
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals != before && GameBoot.Open("Login.Screen.LoginScreen") != null, 600),
+                Ui.BaseWindow login = GameBoot.Open("Login.Screen.LoginScreen");
+                boot.Connect();
+                Ui.BaseWindow system = GameBoot.Globals.GetGuiManager().OpenSystem();
+                boot.ClearSent();
+                boot.Click("StackPanel/SwitchAccount/Btn", system);
+                Assert.Equal("NoArgRequestAE", Assert.Single(boot.Sent()));
+                for (int frame = 0; frame < 30 && GameBoot.Open("App.Systems.SystemPanel") != null; frame++) GameBoot.Frames(1);
+                Assert.Null(GameBoot.Open("App.Systems.SystemPanel"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals != before && GameBoot.Open("Login.Screen.LoginScreen") != null, 60),
                     "the switch did not boot again to the login window");
                 Assert.NotSame(login, GameBoot.Open("Login.Screen.LoginScreen"));
             }
         }
 
-        // Job "Survive a disconnect": a lost connection outside a synced session gives up at once (no reconnect rounds) with NetRealDisconnect.
+        // Job "Survive a disconnect": the server sends a refund notice and drops the connection; the program acks the
+        // notice, and the user's OK on it is sent on the dropped connection, which fails; outside a synced session the
+        // program gives up at once with the reload prompt, whose OK starts it again at a fresh login window.
         [Fact]
-        public void DisconnectEndsInRealDisconnect()
+        public void DroppedConnectionPromptsAReloadToLogin()
         {
-            using (new GameBoot())
+            using (GameBoot boot = new GameBoot())
             {
-                int real = 0;
-                amf.EventSubscription sub = App.Events.EventBus.SubscribeWithPriority(Messages.MessageKeys.NetRealDisconnect, -1);
-                sub.Handler = e => real++;
-                try
-                {
-                    typeof(App.Net.NetManager).GetMethod("OnDisconnect", BindingFlags.Instance | BindingFlags.NonPublic)
-                        .Invoke(GameBoot.Globals.GetNetManager(), null);
-                    for (int frame = 0; frame < 3 && real == 0; frame++) PlayerLoop.RunFrame(1f / 30f);
-                }
-                finally { sub.Unsubscribe(); }
-                Assert.Equal(1, real);
-                Assert.Equal(App.Net.NetManager.ConnectionState.NotConnect, GameBoot.Globals.GetNetManager().GetState());
+                App.GameGlobals before = GameBoot.Globals;
+                boot.Connect();
+                boot.Server.Push(13, "{minor: 60}");
+                boot.Server.Drop();
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 60), "no refund notice");
+                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null
+                    && GameBoot.Find("StackPanel/Label", GameBoot.Open("Game.MessageBox.MessageBox2")).GetComponent<UILabel>().text.EndsWith("duanxianchuli-chongqi"), 120),
+                    "no reload prompt");
+                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals != before && GameBoot.Open("Login.Screen.LoginScreen") != null, 600),
+                    "the reload did not boot again to the login window");
             }
         }
     }

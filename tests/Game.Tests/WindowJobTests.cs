@@ -1,4 +1,3 @@
-using System.Reflection;
 using Xunit;
 
 namespace Game.Tests
@@ -7,33 +6,22 @@ namespace Game.Tests
     [Collection("engine")]
     public class WindowJobTests
     {
-        // Not connected, NetManager keeps what it sends in its socket's outgoing queue.
-        static age.SocketClient Socket()
-        {
-            return (age.SocketClient)typeof(App.Net.NetManager)
-                .GetField("socket", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameBoot.Globals.GetNetManager());
-        }
-
-        // Job "Create a character": NetLoginReturn (S2C #2) with the create-player task fades to UICreatePlayer, whose Create refuses a bad name and sends a good one.
+        // Job "Create a character": NetLoginReturn (S2C #2) with the create-player task fades to UICreatePlayer, whose
+        // name field refuses a '#' as it is typed; Create sends the name typed.
         [Fact]
-        public void CreatePlayerTaskOpensTheCreatorThatRefusesABadName()
+        public void CreatePlayerTaskOpensTheCreatorThatSendsTheTypedName()
         {
-            using (new GameBoot())
+            using (GameBoot boot = new GameBoot())
             {
-                App.Protocol.Versions.ClientVersion reply = new App.Protocol.Versions.ClientVersion();
-                reply.SetVersionMajor(GameConstants.GameConstants2.CreatePlayerTask);
-                GameBoot.Receive(2, reply);
+                boot.Receive(2, "{versionMajor: " + GameConstants.GameConstants2.CreatePlayerTask + "}");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Talisman.CreatePlayer.CreatePlayerPanel") != null, 120), "UICreatePlayer did not open");
-                Ui.BaseWindow creator = (Ui.BaseWindow)GameBoot.Open("Talisman.CreatePlayer.CreatePlayerPanel");
-                // A name with '#' stops at the name check, with the naming message box; a good one passes the word filter and is sent.
-                creator.DataContext.GetType().GetField("CharacterName").SetValue(creator.DataContext, "a#b");
-                Socket().OutgoingPackets.Clear();
-                GameBoot.Click(creator, "Create");
-                Assert.Empty(Socket().OutgoingPackets);
-                Assert.NotNull(GameBoot.Open("Game.MessageBox.MessageBox2"));
-                creator.DataContext.GetType().GetField("CharacterName").SetValue(creator.DataContext, "abc");
-                GameBoot.Click(creator, "Create");
-                Assert.Equal((int)agd.GameMessage.PacketTypeC2S.JobTypeRequest, Assert.Single(Socket().OutgoingPackets).xku);
+                Ui.BaseWindow creator = GameBoot.Open("Talisman.CreatePlayer.CreatePlayerPanel");
+                boot.ClearSent();
+                // The validator drops the '#' as it is typed.
+                boot.Type("StackPanel/Input", "a#b", creator);
+                Assert.Equal("ab", GameBoot.Find("StackPanel/Input/Input", creator).GetComponent<UIInput>().value);
+                boot.Click("StackPanel/Create/Btn", creator);
+                Assert.Matches("^JobTypeRequest .*text=ab$", Assert.Single(boot.Sent()));
             }
         }
 
@@ -41,16 +29,14 @@ namespace Game.Tests
         [Fact]
         public void RefundNoticeAsksAndOkSendsTheRefundRequest()
         {
-            using (new GameBoot())
+            using (GameBoot boot = new GameBoot())
             {
-                App.Messages.Sizes.SizeInfo refund = new App.Messages.Sizes.SizeInfo();
-                refund.Minor = 60;
-                GameBoot.Receive(13, refund);
-                Ui.BaseWindow box = (Ui.BaseWindow)GameBoot.Open("Game.MessageBox.MessageBox2");
+                boot.Receive(13, "{minor: 60}");
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.NotNull(box);
-                Socket().OutgoingPackets.Clear();
-                GameBoot.Click(box, "OK");
-                Assert.Equal((int)agd.GameMessage.PacketTypeC2S.NoArgRequestAH, Assert.Single(Socket().OutgoingPackets).xku);
+                boot.ClearSent();
+                boot.Click("StackPanel/StackPanel/Button/Btn", box);
+                Assert.Equal("NoArgRequestAH", Assert.Single(boot.Sent()));
             }
         }
     }
