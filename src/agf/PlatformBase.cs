@@ -92,15 +92,11 @@ namespace agf
             Logout();
         }
 
-        /// <summary>The agent has no toolbar call; nothing says what it shows, and callers need nothing back.</summary>
-        public virtual void ShowToolbar()
-        {
-        }
+        /// <summary>Shows the SDK's own toolbar (account and service menu).</summary>
+        public abstract void ShowToolbar();
 
-        /// <summary>The agent has no cache call; nothing says what it clears, and callers need nothing back.</summary>
-        public virtual void ClearCache()
-        {
-        }
+        /// <summary>Has the SDK clear its cache (called when the game login has loaded).</summary>
+        public abstract void ClearCache();
 
         public void RequestSocialInfo()
         {
@@ -113,10 +109,11 @@ namespace agf
             __n15ff1b07121a8ceeb3da9d11(value);
         }
 
-        /// <summary>The agent has no tag call; nothing says where a tag goes, and callers need nothing back.</summary>
-        public virtual void ReportTag(string tag)
-        {
-        }
+        /// <summary>Reports a tag from the server's profile (its label) to the SDK.</summary>
+        public abstract void ReportTag(string tag);
+
+        /// <summary>Hands the SDK a log message of the game.</summary>
+        public abstract void PostMsg(string msg);
 
         /// <summary>True after a login whose result was "0", until the session is released.</summary>
         public bool IsLoggedIn()

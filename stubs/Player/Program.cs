@@ -26,7 +26,12 @@ namespace Player
   --dump              at the end, print the scene, the open windows and what was missing from the data folder
   --input FILE        run the commands of FILE (- for standard input) between frames, one a line: frames N,
                       wait NAME [N], click PATH, type PATH TEXT, dump, quit (see stubs/Player/README.md)
-  --urls URL          point the game's urls settings at URL (replacing what is there)";
+  --urls URL          point the game's urls settings at URL (replacing what is there)
+  --device android    run as an Android device: not the editor, with the platform SDK stand-in
+  --sdk-state N       the SDK's state (default 3, init ok; 17-20 the QQ/WeChat login page, others SDK login)
+  --sdk-uid UID       the uid of the session the SDK's login gives (default 10001)
+  --sdk-login-desc T  the SDK answers a platform login with the text T (a failed login)
+  --sdk-free-space N  the free storage in MB the SDK reports (default 4096)";
 
         static int Main(string[] args)
         {
@@ -61,6 +66,14 @@ namespace Player
                         case "--dump": dump = true; break;
                         case "--input": input = args[++i]; break;
                         case "--urls": urls = args[++i]; break;
+                        case "--device":
+                            if (args[++i] != "android") throw new ArgumentException("unknown device " + args[i]);
+                            PlayerLoop.Platform = RuntimePlatform.Android;
+                            break;
+                        case "--sdk-state": Sdk.PlatformAgent.State = int.Parse(args[++i], CultureInfo.InvariantCulture); break;
+                        case "--sdk-uid": Sdk.PlatformAgent.Uid = args[++i]; break;
+                        case "--sdk-login-desc": Sdk.PlatformAgent.LoginDesc = args[++i]; break;
+                        case "--sdk-free-space": Sdk.PlatformAgent.FreeSpace = int.Parse(args[++i], CultureInfo.InvariantCulture); break;
                         case "-h":
                         case "--help": Console.WriteLine(Usage); return 0;
                         default: throw new ArgumentException("unknown option " + args[i]);
@@ -75,6 +88,7 @@ namespace Player
             }
 
             PlayerLoop.Configure(data, persistent, width, height);
+            if (PlayerLoop.Platform == RuntimePlatform.Android) Sdk.PlatformAgent.Install();
             // Lays out <persistent>/bundles from the data folder, as the built-in bundles' extraction would.
             DataPack.Pack(data, persistent);
             RecordExtraction();
@@ -155,15 +169,19 @@ namespace Player
         /// <summary>
         /// Points the "urls" settings that the game reads (<persistent>/urls for Bootstrap's notice request,
         /// urls.txt for the server list) at the reply in the data folder, <data>/urls.yaml, by its file:// address,
-        /// so a run never calls the fixed addresses written in the code. A setting already there is kept.
+        /// so a run never calls the fixed addresses written in the code. A setting already there is kept, unless
+        /// --urls gives the address.
         /// </summary>
         static void PointUrlsHere(string data, string persistent, string url)
         {
             string reply = Path.GetFullPath(Path.Combine(data, "urls.yaml"));
-            if (url == null && !File.Exists(reply)) return;
             foreach (string setting in new[] { "urls", "urls.txt" })
-                if (url != null || !File.Exists(Path.Combine(persistent, setting)))
+                if (url != null || (File.Exists(reply) && !File.Exists(Path.Combine(persistent, setting))))
                     File.WriteAllText(Path.Combine(persistent, setting), url ?? new Uri(reply).AbsoluteUri);
+            // The resource update's version setting (read on a device): <data>/version.yaml, which needs no update.
+            string version = Path.GetFullPath(Path.Combine(data, "version.yaml"));
+            if (File.Exists(version) && !File.Exists(Path.Combine(persistent, "version")))
+                File.WriteAllText(Path.Combine(persistent, "version"), new Uri(version).AbsoluteUri);
         }
 
         static bool SetPref(string pref)

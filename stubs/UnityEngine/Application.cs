@@ -57,10 +57,10 @@ namespace UnityEngine
         public static string persistentDataPath { get { return s_persistentDataPath; } }
         public static string streamingAssetsPath { get { return Path.Combine(s_dataPath, "StreamingAssets"); } }
 
-        /// <summary>The stand-in runs as the editor: the start path takes its no-SDK branch.</summary>
-        public static bool isEditor { get { return true; } }
+        /// <summary>The editor unless the player runs as a device (PlayerLoop.Platform): the start path then takes its SDK branch.</summary>
+        public static bool isEditor { get { return PlayerLoop.Platform == RuntimePlatform.WindowsEditor || PlayerLoop.Platform == RuntimePlatform.OSXEditor; } }
         public static bool isPlaying { get { return true; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
+        public static RuntimePlatform platform { get { return PlayerLoop.Platform; } }
 
         public static int targetFrameRate { get; set; } = -1;
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
@@ -340,6 +340,9 @@ namespace UnityEngine
 
         /// <summary>Call OnGUI of the behaviours each frame (nothing is drawn; GUI calls return their defaults).</summary>
         public static bool CallOnGUI { get; set; }
+
+        /// <summary>The platform the player runs as (Application.platform): the editor, or a device such as Android.</summary>
+        public static RuntimePlatform Platform { get; set; } = RuntimePlatform.WindowsEditor;
 
         /// <summary>Where Resources, Scenes and StreamingAssets are read from.</summary>
         public static string DataFolder { get { return Application.s_dataPath; } }

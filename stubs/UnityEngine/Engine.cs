@@ -506,6 +506,7 @@ namespace UnityEngine
         {
             s_inFrame = true;
             Time.Advance(dt);
+            UnityPlayer.Deliver();
             MonoBehaviour[] snapshot = s_behaviours.ToArray();
             foreach (MonoBehaviour mb in snapshot)
             {
@@ -544,6 +545,7 @@ namespace UnityEngine
             foreach (GameObject root in RootObjects()) DestroyNow(root);
             s_destroyQueue.Clear();
             s_invokes.Clear();
+            UnityPlayer.Drop();
             foreach (Coroutine co in s_coroutines) Finish(co);
             s_coroutines.Clear();
             s_objects.Clear();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: immediate-mode GUI (draws nothing, buttons are never pressed), Input (no device: nothing is pressed) and Android Java calls.
+// Stand-in for the Unity engine: immediate-mode GUI (draws nothing, buttons are never pressed), Input (no device: nothing is pressed), Android Java calls and UnitySendMessage.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -128,12 +128,17 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return false; }
     }
 
+    /// <summary>Answers a call of a Java class in place of android.json; true when it answered (result: the value returned).</summary>
+    public delegate bool JavaClassHandler(string method, object[] args, Type returnType, out object result);
+
     /// <summary>
-    /// Java objects as the stand-in knows them: java/util/Locale answers from the current culture; any other class's
-    /// calls are answered from data/android.json ("class.method" or "class.method(arg)" keys), else with the default value.
+    /// Java objects as the stand-in knows them: java/util/Locale answers from the current culture; a class with a
+    /// registered handler (a stand-in of its library) answers through it; any other call is answered from
+    /// data/android.json ("class.method" or "class.method(arg)" keys), else with the default value.
     /// </summary>
     public class AndroidJavaObject : IDisposable
     {
+        static readonly Dictionary<string, JavaClassHandler> s_handlers = new Dictionary<string, JavaClassHandler>();
         static Dictionary<string, JsonElement> s_answers;
         internal readonly string m_className;
         readonly string m_value;
@@ -145,6 +150,13 @@ namespace UnityEngine
         }
 
         public AndroidJavaObject(string className, params object[] args) : this(className, (string)null) { }
+
+        /// <summary>Calls of className (its class and its objects) go to handler first; null removes it.</summary>
+        public static void RegisterClass(string className, JavaClassHandler handler)
+        {
+            if (handler == null) s_handlers.Remove(className);
+            else s_handlers[className] = handler;
+        }
 
         static Dictionary<string, JsonElement> Answers
         {
@@ -170,6 +182,15 @@ namespace UnityEngine
                 if (locale.Length == 0) locale = "en_US";
                 if (method == "getDefault") return new AndroidJavaObject(m_className, locale);
                 if (method == "toString") return m_value;
+            }
+            JavaClassHandler handler;
+            object answer;
+            if (s_handlers.TryGetValue(m_className, out handler) && handler(method, args ?? new object[0], type, out answer))
+            {
+                if (type == typeof(object)) return null;
+                if (type == typeof(AndroidJavaObject)) return answer as AndroidJavaObject ?? new AndroidJavaObject(m_className, Convert.ToString(answer, CultureInfo.InvariantCulture));
+                if (answer == null || type.IsInstanceOfType(answer)) return answer ?? (type.IsValueType ? Activator.CreateInstance(type) : null);
+                return Convert.ChangeType(answer, type, CultureInfo.InvariantCulture);
             }
             string key = m_className + "." + method;
             JsonElement v;
@@ -198,5 +219,40 @@ namespace UnityEngine
     public class AndroidJavaClass : AndroidJavaObject
     {
         public AndroidJavaClass(string className) : base(className, (string)null) { }
+    }
+
+    /// <summary>
+    /// The Java side's UnitySendMessage (com.unity3d.player.UnityPlayer): a message to the named object's method,
+    /// delivered on the main thread at the start of the next frame, as the engine does.
+    /// </summary>
+    public static class UnityPlayer
+    {
+        static readonly List<string[]> s_pending = new List<string[]>();
+
+        public static void UnitySendMessage(string gameObject, string methodName, string message)
+        {
+            lock (s_pending) s_pending.Add(new[] { gameObject, methodName, message });
+        }
+
+        internal static void Deliver()
+        {
+            string[][] due;
+            lock (s_pending)
+            {
+                due = s_pending.ToArray();
+                s_pending.Clear();
+            }
+            foreach (string[] m in due)
+            {
+                GameObject go = GameObject.Find(m[0]);
+                if (go != null) go.SendMessage(m[1], m[2], SendMessageOptions.DontRequireReceiver);
+                else Debug.LogWarning("UnitySendMessage: no object " + m[0]);
+            }
+        }
+
+        internal static void Drop()
+        {
+            lock (s_pending) s_pending.Clear();
+        }
     }
 }

@@ -62,8 +62,30 @@ namespace App.Android
             Debug.Log("platform: " + GetPlatformType());
         }
 
+        // The agent's call names for this and the four below are chosen (nothing in the code names them).
         public override void __n0b611ddaf3b059c5876fa555(string text)
         {
+            platformAgent.Call("showContract", text);
+        }
+
+        public override void ShowToolbar()
+        {
+            platformAgent.Call("showToolbar");
+        }
+
+        public override void ClearCache()
+        {
+            platformAgent.Call("clearCache");
+        }
+
+        public override void ReportTag(string tag)
+        {
+            platformAgent.Call("reportTag", tag);
+        }
+
+        public override void PostMsg(string msg)
+        {
+            platformAgent.Call("postMsg", msg);
         }
 
         public override void AddLocalPushNotification(string title, string content, int year, int month, int day, int hour, int minute)

@@ -208,9 +208,8 @@ namespace Client.Platform {
         // through HandleSdkMessage), so it does nothing.
         public void Tick() { }
 
-        // Called by DebugLog with every Unity log message; the agent has no log call, so nothing
-        // says where a message goes, and the callers need nothing back.
-        public void PostMsg(string msg) { }
+        // Called by DebugLog with every Unity log message.
+        public void PostMsg(string msg) { if(mPlatform != null) mPlatform.PostMsg(msg); }
 
         // Called by LocalLogic.LeaveBattle before the system reset; nothing in this class
         // reconnects (NetManager.Reset on SystemReset leaves the connection NotConnect), so there
@@ -364,7 +363,8 @@ namespace Client.Platform {
 
         public void ReportSdkTag(string tag)
         {
-            mPlatform.ReportTag(tag);
+            if (mPlatform != null)
+                mPlatform.ReportTag(tag);
         }
 
         public static DeviceSpec GetDeviceSpec()
