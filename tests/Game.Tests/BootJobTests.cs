@@ -49,17 +49,22 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A new process's start on the persistent folder: the app's built-in archive packed from data/, the game's
-        /// settings pointed at the server, Bootstrap's first-boot flag as a fresh process has it, then Bootstrap.
+        /// A new process's start on the persistent folder, on an Android device whose SDK stand-in is in the given state:
+        /// the app's built-in archive packed from data/, the game's urls and version settings pointed at the server,
+        /// Bootstrap's first-boot flag as a fresh process has it, then Bootstrap.
         /// </summary>
-        static void Start(string persistent, Server server)
+        static void Start(string persistent, Server server, int sdkState)
         {
             PlayerLoop.ClearScene();
             PlayerLoop.Configure(Path.Combine(ConfigTableTests.FindRepoRoot(), "data"), persistent, 960, 640);
+            PlayerLoop.Platform = RuntimePlatform.Android;
+            global::Player.Sdk.PlatformAgent.Reset();
+            global::Player.Sdk.PlatformAgent.Install();
+            global::Player.Sdk.PlatformAgent.State = sdkState;
             DataPack.PackBuiltin(PlayerLoop.DataFolder);
             File.WriteAllText(Path.Combine(persistent, "urls"), server.Host.UrlsAddress);
             File.WriteAllText(Path.Combine(persistent, "urls.txt"), server.Host.UrlsAddress);
-            File.WriteAllText(Path.Combine(persistent, "version"), server.Address("version"));
+            if (!File.Exists(Path.Combine(persistent, "version"))) File.WriteAllText(Path.Combine(persistent, "version"), server.Address("version"));
             PlayerPrefs.SetInt("xml/opening_viewed", 2);
             Type bootstrap = GameBoot.Game.GetType("x.Game.Bootstrap", true);
             bootstrap.GetField("m_firstBoot", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, true);
@@ -67,54 +72,224 @@ namespace Game.Tests
             new GameObject("bootstrap").AddComponent(bootstrap);
         }
 
-        static string NewPersistent() { return Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N")); }
-
-        static GameObject Below(GameObject root, string name)
+        /// <summary>The persistent folder of a device whose built-in bundles were extracted on an earlier boot.</summary>
+        static string Extracted()
         {
-            if (root.name == name) return root;
-            foreach (Transform child in root.transform)
-            {
-                GameObject found = Below(child.gameObject, name);
-                if (found != null) return found;
-            }
-            return null;
+            string persistent = NewPersistent();
+            PlayerLoop.Configure(Path.Combine(ConfigTableTests.FindRepoRoot(), "data"), persistent, 960, 640);
+            DataPack.Pack(PlayerLoop.DataFolder, persistent);
+            PlayerPrefs.SetInt("xml/LocalBundlesOk", 1);
+            PlayerPrefs.SetString("xml/LocalBundlesVersion", "1");
+            return persistent;
         }
+
+        static void End(string persistent)
+        {
+            PlayerLoop.ClearScene();
+            global::Player.Sdk.PlatformAgent.Reset();
+            PlayerLoop.Platform = RuntimePlatform.WindowsEditor;
+            Directory.Delete(persistent, true);
+        }
+
+        static string NewPersistent() { return Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N")); }
 
         static string[] Labels(Ui.BaseWindow window)
         {
             return window.GameObject.GetComponentsInChildren<UILabel>(true).Select(l => l.text).ToArray();
         }
 
+        /// <summary>The program's log while it runs (Debug.Log goes to the console).</summary>
+        sealed class Log : IDisposable
+        {
+            readonly TextWriter output = Console.Out, error = Console.Error;
+            readonly StringWriter text = new StringWriter();
+
+            public Log()
+            {
+                Console.SetOut(TextWriter.Synchronized(text));
+                Console.SetError(TextWriter.Synchronized(text));
+            }
+
+            public string Text { get { lock (text) return text.ToString(); } }
+
+            public void Dispose()
+            {
+                Console.SetOut(output);
+                Console.SetError(error);
+            }
+        }
+
+        /// <summary>The open message box that shows a text ending with this, or null.</summary>
+        static Ui.BaseWindow Box(string text)
+        {
+            Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+            return box != null && Labels(box).Any(t => t.EndsWith(text)) ? box : null;
+        }
+
+        static void Ok(Ui.BaseWindow box)
+        {
+            UICamera.Notify(GameBoot.Find("StackPanel/StackPanel/Button/Btn", box), "OnClick", null);
+        }
+
         // Job "Boot": logos, the built-in bundle check fails on a fresh folder, ExtractBuiltins extracts :builtin/bundles.rar
-        // through x_native and records it, the notice request's non-empty notice opens UITesting with its entries; its box
-        // ("do not show again") and "got it" lead on to the login window. A second boot extracts nothing and shows no notice.
+        // through x_native and records it, the notice request's non-empty notice (SDK state not 3) opens UITesting with
+        // its entries; its box ("do not show again") and "got it" lead on to the update check. A second boot extracts
+        // nothing and shows no notice.
         [Fact]
         public void FirstBootExtractsTheBuiltinArchiveAndShowsTheNotice()
         {
             string persistent = NewPersistent();
             using (Server server = new Server("`c6`Update$New names for the character creator#%Event$Double rewards this week"))
+            using (Log log = new Log())
             {
                 try
                 {
-                    Start(persistent, server);
-                    Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.Screen.LoginScreen") != null, 900), "the login window did not open");
+                    Start(persistent, server, 1);
+                    Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.TestingUi.TestingWindow") != null, 900), "the notice window did not open");
+                    Assert.Contains("Extract builtin asset, from: :builtin/bundles.rar, to: " + persistent, log.Text);
                     Assert.Equal(1, PlayerPrefs.GetInt("xml/LocalBundlesOk"));
                     Assert.Equal("1", PlayerPrefs.GetString("xml/LocalBundlesVersion"));
                     Assert.Equal(1, PlayerPrefs.GetInt("xml/NeedDownloadExternalBundles"));
-                    Assert.True(File.Exists(Path.Combine(persistent, "bundles", "GUIXml")), "bundles/GUIXml was not extracted");
-                    Assert.Contains(server.Host.Log, line => line.StartsWith("web GET /urls?platform="));
+                    Assert.Equal(File.ReadAllBytes(Path.Combine(ConfigTableTests.FindRepoRoot(), "data", "bundles", "Comm", "CreatePlayer", "ming.txt")),
+                        File.ReadAllBytes(Path.Combine(persistent, "bundles", "Comm", "CreatePlayer", "ming.txt")));
+                    Assert.Contains(server.Host.Log, line => line.StartsWith("web GET /urls?platform=1"));
+
+                    Ui.BaseWindow notice = GameBoot.Open("App.TestingUi.TestingWindow");
+                    GameBoot.Frames(2);
+                    string[] labels = Labels(notice);
+                    Assert.Contains(labels, t => t.EndsWith("Update"));
+                    Assert.Contains(labels, t => t.EndsWith("Event"));
+                    Assert.Contains(labels, t => t.EndsWith("New names for the character creator"));
+                    UICamera.Notify(GameBoot.Find("StackPanel/Box/Btn", notice), "OnClick", null);
+                    Assert.Equal(1, PlayerPrefs.GetInt("xml/testing"));
+                    UICamera.Notify(GameBoot.Find("StackPanel/Know/Btn", notice), "OnClick", null);
+                    Assert.True(GameBoot.RunUntil(() => server.Host.Log.Any(line => line.StartsWith("web GET /version?")), 300), "the boot did not go on to the update check");
+                    Assert.Null(GameBoot.Open("App.TestingUi.TestingWindow"));
 
                     string kept = Path.Combine(persistent, "bundles", "kept");
                     File.WriteAllText(kept, "");
-                    Start(persistent, server);
-                    Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.Screen.LoginScreen") != null, 900), "the second boot did not reach the login window");
+                    Start(persistent, server, 1);
+                    Assert.True(GameBoot.RunUntil(() => server.Host.Log.Count(line => line.StartsWith("web GET /version?")) == 2, 900), "the second boot did not reach the update check");
                     Assert.True(File.Exists(kept), "the second boot extracted again");
                     Assert.Null(GameBoot.Open("App.TestingUi.TestingWindow"));
                 }
                 finally
                 {
-                    PlayerLoop.ClearScene();
-                    Directory.Delete(persistent, true);
+                    End(persistent);
+                }
+            }
+        }
+
+        // ExtractBuiltins: with less than 300 (MB) free, the SDK shows NO_SPACE, nothing is extracted, and about 2 s later
+        // the program quits.
+        [Fact]
+        public void TooLittleFreeSpaceShowsTheAlertAndQuits()
+        {
+            string persistent = NewPersistent();
+            System.Reflection.FieldInfo quit = typeof(Application).GetField("s_quit", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            using (Server server = new Server(""))
+            {
+                try
+                {
+                    quit.SetValue(null, false);
+                    Start(persistent, server, 3);
+                    global::Player.Sdk.PlatformAgent.FreeSpace = 100;
+                    Assert.True(GameBoot.RunUntil(() => PlayerLoop.QuitRequested, 900), "the program did not quit");
+                    Assert.Contains("showSystemAlert(NO_SPACE)", global::Player.Sdk.PlatformAgent.Calls);
+                    Assert.False(File.Exists(Path.Combine(persistent, "bundles", "GUIXml")));
+                    Assert.NotEqual(1, PlayerPrefs.GetInt("xml/LocalBundlesOk"));
+                }
+                finally
+                {
+                    quit.SetValue(null, false);
+                    End(persistent);
+                }
+            }
+        }
+
+        // Job "Check for and download resource updates": the version reply names a newer version and one bundle whose
+        // local file differs; the box asks, OK downloads its archive, checks its CRC, extracts it through x_native with
+        // the progress on UI_Loading, and the new name list is read from the persistent bundles. Checked again, the
+        // bundle matches and nothing is downloaded.
+        [Fact]
+        public void UpdateDownloadsChecksAndExtractsTheChangedBundle()
+        {
+            string persistent = Extracted();
+            using (Server server = new Server(""))
+            using (Log log = new Log())
+            {
+                try
+                {
+                    Start(persistent, server, 3);
+                    Assert.True(GameBoot.RunUntil(() => Box("是否下载？") != null, 900), "the download box did not open");
+                    Ok(Box("是否下载？"));
+                    var progress = new System.Collections.Generic.List<string>();
+                    Assert.True(GameBoot.RunUntil(() =>
+                    {
+                        Ui.BaseWindow loading = GameBoot.Open("App.Loading.LoadingView");
+                        if (loading != null) progress.AddRange(Labels(loading));
+                        return GameBoot.Open("Login.Screen.LoginScreen") != null;
+                    }, 900), "the login window did not open after the update");
+                    Assert.Contains(server.Host.Log, line => line.StartsWith("web GET /Comm/CreatePlayer/ming.txt.rar"));
+                    Assert.Contains("crc check ok: " + persistent + "/bundles/Comm/CreatePlayer/ming.txt.downloaded", log.Text);
+                    Assert.Contains(progress, t => t.EndsWith("正在下载资源 1/1：100%"));
+                    Assert.Null(GameBoot.Open("App.Loading.LoadingView"));
+                    Assert.False(File.Exists(Path.Combine(persistent, "bundles", "Comm", "CreatePlayer", "ming.txt.downloaded")));
+                    Assert.Equal("星,辰,川,岳,松,竹", App.Assets.ResourceManager.GetInstance().LoadObject("Comm/CreatePlayer/ming", typeof(TextAsset)) is TextAsset names ? names.text : null);
+
+                    alt.TaskHandle again = App.Assets.ResourceManager.GetInstance().CheckForUpdates();
+                    Assert.True(GameBoot.RunUntil(() => again.IsComplete(), 300));
+                    Assert.Equal(true, again.Target());
+                    Assert.Contains("all bundles ok, do not need download!", log.Text);
+                }
+                finally
+                {
+                    End(persistent);
+                }
+            }
+        }
+
+        // The update's failures: an archive whose CRC is not the reply's is reported ("crc not match") and deleted, and
+        // a version request that fails ends the same way: the box "update failed", whose OK resets the program.
+        [Fact]
+        public void CrcMismatchAndFailedVersionRequestShowTheBoxThenReset()
+        {
+            using (Server server = new Server(""))
+            using (Log log = new Log())
+            {
+                string persistent = Extracted();
+                try
+                {
+                    server.Version = server.Version.Replace("crc: 3277454223", "crc: 12345");
+                    Start(persistent, server, 3);
+                    Assert.True(GameBoot.RunUntil(() => Box("是否下载？") != null, 900), "the download box did not open");
+                    Ok(Box("是否下载？"));
+                    Assert.True(GameBoot.RunUntil(() => Box("请检查网络后重试") != null, 900), "the failure box did not open");
+                    Assert.Contains("crc not match: " + persistent + "/bundles/Comm/CreatePlayer/ming.txt.downloaded", log.Text);
+                    Assert.False(File.Exists(Path.Combine(persistent, "bundles", "Comm", "CreatePlayer", "ming.txt.downloaded")));
+                    Assert.Equal("云,风,月,明,青,山,远,宁", File.ReadAllText(Path.Combine(persistent, "bundles", "Comm", "CreatePlayer", "ming.txt")));
+                    Ok(Box("请检查网络后重试"));
+                    Assert.True(GameBoot.RunUntil(() => log.Text.Contains("system reset!!"), 120), "OK did not reset");
+                }
+                finally
+                {
+                    End(persistent);
+                }
+
+                persistent = Extracted();
+                try
+                {
+                    File.WriteAllText(Path.Combine(persistent, "version"), server.Address("missing"));
+                    Start(persistent, server, 3);
+                    Assert.True(GameBoot.RunUntil(() => Box("请检查网络后重试") != null, 900), "the failure box did not open");
+                    Assert.Contains(server.Host.Log, line => line.StartsWith("web GET /missing?version=1&platform=android"));
+                    int resets = System.Text.RegularExpressions.Regex.Matches(log.Text, "system reset!!").Count;
+                    Ok(Box("请检查网络后重试"));
+                    Assert.True(GameBoot.RunUntil(() => System.Text.RegularExpressions.Regex.Matches(log.Text, "system reset!!").Count > resets, 120), "OK did not reset");
+                }
+                finally
+                {
+                    End(persistent);
                 }
             }
         }
