@@ -133,8 +133,8 @@ namespace Game.Tests
 
         // Job "Boot": logos, the built-in bundle check fails on a fresh folder, ExtractBuiltins extracts :builtin/bundles.rar
         // through x_native and records it, the notice request's non-empty notice (SDK state not 3) opens UITesting with
-        // its entries; its box ("do not show again") and "got it" lead on to the update check. A second boot extracts
-        // nothing and shows no notice.
+        // its entries; its box ("do not show again") and "got it" lead on to the update, which after a first boot fetches
+        // the external bundle. A second boot extracts nothing and shows no notice.
         [Fact]
         public void FirstBootExtractsTheBuiltinArchiveAndShowsTheNotice()
         {
@@ -163,8 +163,13 @@ namespace Game.Tests
                     UICamera.Notify(GameBoot.Find("StackPanel/Box/Btn", notice), "OnClick", null);
                     Assert.Equal(1, PlayerPrefs.GetInt("xml/testing"));
                     UICamera.Notify(GameBoot.Find("StackPanel/Know/Btn", notice), "OnClick", null);
-                    Assert.True(GameBoot.RunUntil(() => server.Host.Log.Any(line => line.StartsWith("web GET /version?")), 300), "the boot did not go on to the update check");
+                    // A first boot's update: the built-in archive was under 50 MB, so the external bundle comes next.
+                    Assert.True(GameBoot.RunUntil(() => Box("是否下载？") != null, 300), "the boot did not go on to the update");
                     Assert.Null(GameBoot.Open("App.TestingUi.TestingWindow"));
+                    Ok(Box("是否下载？"));
+                    Assert.True(GameBoot.RunUntil(() => PlayerPrefs.GetInt("xml/NeedDownloadExternalBundles") == 0, 300), "the external bundle was not extracted");
+                    Assert.Contains(server.Host.Log, line => line.StartsWith("web GET /external.rar"));
+                    Assert.Equal("星,辰,川,岳,松,竹", File.ReadAllText(Path.Combine(persistent, "bundles", "Comm", "CreatePlayer", "ming.txt")));
 
                     string kept = Path.Combine(persistent, "bundles", "kept");
                     File.WriteAllText(kept, "");
