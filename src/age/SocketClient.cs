@@ -254,9 +254,7 @@ namespace age
                     DeflaterOutputStream stream2 = new DeflaterOutputStream(input);
                     stream2.Write(contentBytes, 0, contentBytes.Length);
                     stream2.Finish();
-                    stream2.Position = 0L;
-                    contentBytes = new byte[stream2.Length];
-                    stream2.Read(contentBytes, 0, contentBytes.Length);
+                    contentBytes = input.ToArray();
                     isCompress = true;
                 }
                 int userdata = this.sendSequence++;
