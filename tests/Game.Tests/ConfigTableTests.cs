@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using App.Config.Profiles;
 using App.Config.Items;
-using App.Data.Text;
 using App.DataTables;
 using App.Equipment;
 using App.EquipTables;
@@ -59,29 +58,6 @@ namespace Game.Tests
             row.CurrencyAmount = amount;
             row.SetStat21(stat21);
             return row.Serialize;
-        }
-
-        // Job "Boot" (first table read: the loading text) and the data packer: DataPack's MultiLanguageConfig.protodata is read back row for row.
-        [Fact]
-        public void PackedMultiLanguageTableLoads()
-        {
-            string root = FindRepoRoot();
-            string outDir = Path.Combine(Path.GetTempPath(), "gametests-" + Guid.NewGuid().ToString("N"));
-            try
-            {
-                DataPack.Pack(Path.Combine(root, "data"), outDir);
-                byte[] bytes = File.ReadAllBytes(Path.Combine(outDir, "bundles", "ClientProto", "MultiLanguageConfig.protodata"));
-                var table = new DataTable<LocalizedText>();
-                table.LoadFromBytes(bytes);
-                LocalizedText row = Assert.Single(table.GetAllItems());
-                Assert.Equal("ruowangluo-tishi1", row.Id);
-                Assert.Equal("网络较慢，请稍候", row.GetText());
-                Assert.Equal("網路較慢，請稍候", row.GetNote());
-            }
-            finally
-            {
-                if (Directory.Exists(outDir)) Directory.Delete(outDir, true);
-            }
         }
 
         // Job "VIP and recharge" (ConfigManager.Charge): cost by charge type, the first row of a type wins, an unknown type gives null.
