@@ -80,17 +80,18 @@ namespace Game.Tests
         /// <summary>
         /// The active object at this path (from a root, as the player's --dump prints it) or with this name, unique among
         /// active objects (the player's PlayerInput.Find). With a window, the path is taken from the window's object and
-        /// the name looked for below it, since windows share their object names. Throws when there is none.
+        /// the name looked for below it, since windows share their object names. Throws when there is none (null if !need).
         /// </summary>
-        public static GameObject Find(string pathOrName, Ui.BaseWindow under = null)
+        public static GameObject Find(string pathOrName, Ui.BaseWindow under = null, bool need = true)
         {
-            if (under == null) return global::Player.PlayerInput.Find(pathOrName);
+            if (under == null) return need || GameObject.Find(pathOrName) != null ? global::Player.PlayerInput.Find(pathOrName) : null;
             string prefix = PathOf(under.GameObject.transform) + "/";
             bool byPath = pathOrName.Contains("/");
             List<GameObject> found = new List<GameObject>();
             foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
                 if (byPath ? PathOf(t) == prefix + pathOrName : t.name == pathOrName && PathOf(t).StartsWith(prefix))
                     found.Add(t.gameObject);
+            if (found.Count == 0 && !need) return null;
             if (found.Count == 0) throw new InvalidOperationException("no active object " + pathOrName + " in " + under.GetType().Name);
             if (!byPath && found.Count > 1)
                 throw new InvalidOperationException("several active objects are named " + pathOrName + ": " + string.Join(", ", found.ConvertAll(g => PathOf(g.transform))));
@@ -140,10 +141,16 @@ namespace Game.Tests
         public void Login(string account, string window = "MainUi.MainUiPanel")
         {
             Ui.BaseWindow login = Open("Login.Screen.LoginScreen");
-            Type("StackPanel/Input", account, login);
-            Click("StackPanel/Button/Btn", login);
+            Type("Account", account, login);
+            Click("Login", login);
             if (!RunUntil(() => Open("Login.UI.ChooseServerView") != null, 300)) throw new InvalidOperationException("the server chooser did not open");
-            Click("Join", Open("Login.UI.ChooseServerView"));
+            Ui.BaseWindow chooser = Open("Login.UI.ChooseServerView");
+            // The server list comes from the web side (entryUrl): choose, then the listed server, then Join.
+            Click("Choose", chooser);
+            if (!RunUntil(() => Find("Server", chooser, false) != null, 300)) throw new InvalidOperationException("the server list did not show");
+            Click("Server", chooser);
+            Frames(2);
+            Click("Join", chooser);
             if (!RunUntil(() => Open(window) != null, 600)) throw new InvalidOperationException(window + " did not open after the login");
         }
 
