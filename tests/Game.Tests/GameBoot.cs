@@ -8,10 +8,11 @@ namespace Game.Tests
 {
     /// <summary>
     /// The program as the player starts it (data folder packed into a fresh persistent folder, bundles recorded as
-    /// extracted, opening viewed, the "urls" settings pointed at this machine), run through the frame loop until the
-    /// login window is open; then a test drives a job as a user does: Click and Type on the objects the windows
-    /// made, packets from the server as bytes on the program's socket (Receive), what the program sent read off
-    /// that socket (Sent). Dispose clears the scene and the persistent folder. Use inside [Collection("engine")].
+    /// extracted, opening viewed, the "urls" settings pointed at the server stand-in that this boot starts), run through
+    /// the frame loop until the login window is open; then a test drives a job as a user does: Click and Type on the
+    /// objects the windows made, Login, packets from the server stand-in over the program's socket (Receive), what the
+    /// program sent as the server logged it (Sent). Dispose stops the server, clears the scene and the persistent
+    /// folder. Use inside [Collection("engine")].
     /// </summary>
     internal sealed class GameBoot : IDisposable
     {
@@ -80,11 +81,11 @@ namespace Game.Tests
         /// <summary>
         /// The active object at this path (from a root, as the player's --dump prints it) or with this name, unique among
         /// active objects (the player's PlayerInput.Find). With a window, the path is taken from the window's object and
-        /// the name looked for below it, since windows share their object names. Throws when there is none (null if !need).
+        /// the name looked for below it, since windows share their object names. Throws when there is none (in a window: null if !need).
         /// </summary>
         public static GameObject Find(string pathOrName, Ui.BaseWindow under = null, bool need = true)
         {
-            if (under == null) return need || GameObject.Find(pathOrName) != null ? global::Player.PlayerInput.Find(pathOrName) : null;
+            if (under == null) return global::Player.PlayerInput.Find(pathOrName);
             string prefix = PathOf(under.GameObject.transform) + "/";
             bool byPath = pathOrName.Contains("/");
             List<GameObject> found = new List<GameObject>();
