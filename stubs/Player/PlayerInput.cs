@@ -16,25 +16,21 @@ namespace Player
 
         /// <summary>
         /// The active object at this path from a root, as --dump prints it ("UIRoot/Panel/Btn", a leading "/"
-        /// allowed; the first of several in dump order), or with this name when one active object has it.
-        /// Throws when there is none (or the name is not unique).
+        /// allowed; the first of several in dump order); else the one active object whose path ends with it
+        /// ("QQ/Btn", "Btn"). Throws when there is none, or several end with it.
         /// </summary>
         public static GameObject Find(string path)
         {
-            bool byPath = path.Contains("/");
             string want = path.TrimStart('/');
-            List<string> found = new List<string>();
-            GameObject first = null;
+            List<KeyValuePair<string, GameObject>> ends = new List<KeyValuePair<string, GameObject>>();
             foreach (KeyValuePair<string, GameObject> e in ActiveObjects())
             {
-                if (byPath ? e.Key != want : e.Value.name != want) continue;
-                if (first == null) first = e.Value;
-                found.Add(e.Key);
-                if (byPath) break;
+                if (e.Key == want) return e.Value;
+                if (e.Key.EndsWith("/" + want)) ends.Add(e);
             }
-            if (first == null) throw new InvalidOperationException("no active object " + path);
-            if (found.Count > 1) throw new InvalidOperationException("several active objects are named " + path + ": " + string.Join(", ", found));
-            return first;
+            if (ends.Count == 0) throw new InvalidOperationException("no active object " + path);
+            if (ends.Count > 1) throw new InvalidOperationException("several active objects end with " + path + ": " + string.Join(", ", ends.ConvertAll(e => e.Key)));
+            return ends[0].Value;
         }
 
         /// <summary>Taps the object: NGUI's OnClick goes to its components (UICamera.Notify), so its own handlers run.</summary>

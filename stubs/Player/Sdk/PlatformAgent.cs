@@ -119,9 +119,8 @@ namespace Player.Sdk
 
         static string PlatformOf(string yaml)
         {
-            foreach (string line in yaml.Split('\n'))
-                if (line.StartsWith("platform:")) return line.Substring(9).Trim().Trim('"', '\'');
-            return null;
+            System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(yaml ?? "", @"platform['""]?\s*:\s*['""]?([^'"",}\s]+)");
+            return m.Success ? m.Groups[1].Value : null;
         }
 
         static void Send(string message)
