@@ -8,10 +8,11 @@ namespace Game.Tests
 {
     /// <summary>
     /// The program as the player starts it (data folder packed into a fresh persistent folder, bundles recorded as
-    /// extracted, opening viewed, the "urls" settings pointed at this machine), run through the frame loop until the
-    /// login window is open; then a test drives a job as a user does: Click and Type on the objects the windows
-    /// made, packets from the server as bytes on the program's socket (Receive), what the program sent read off
-    /// that socket (Sent). Dispose clears the scene and the persistent folder. Use inside [Collection("engine")].
+    /// extracted, opening viewed, the "urls" settings pointed at the server stand-in that this boot starts), run through
+    /// the frame loop until the login window is open; then a test drives a job as a user does: Click and Type on the
+    /// objects the windows made, Login, packets from the server stand-in over the program's socket (Receive), what the
+    /// program sent as the server logged it (Sent). Dispose stops the server, clears the scene and the persistent
+    /// folder. Use inside [Collection("engine")].
     /// </summary>
     internal sealed class GameBoot : IDisposable
     {
@@ -80,9 +81,9 @@ namespace Game.Tests
         /// <summary>
         /// The active object at this path (from a root, as the player's --dump prints it) or with this name, unique among
         /// active objects (the player's PlayerInput.Find). With a window, the path is taken from the window's object and
-        /// the name looked for below it, since windows share their object names. Throws when there is none.
+        /// the name looked for below it, since windows share their object names. Throws when there is none (in a window: null if !need).
         /// </summary>
-        public static GameObject Find(string pathOrName, Ui.BaseWindow under = null)
+        public static GameObject Find(string pathOrName, Ui.BaseWindow under = null, bool need = true)
         {
             if (under == null) return global::Player.PlayerInput.Find(pathOrName);
             string prefix = PathOf(under.GameObject.transform) + "/";
@@ -91,6 +92,7 @@ namespace Game.Tests
             foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
                 if (byPath ? PathOf(t) == prefix + pathOrName : t.name == pathOrName && PathOf(t).StartsWith(prefix))
                     found.Add(t.gameObject);
+            if (found.Count == 0 && !need) return null;
             if (found.Count == 0) throw new InvalidOperationException("no active object " + pathOrName + " in " + under.GetType().Name);
             if (!byPath && found.Count > 1)
                 throw new InvalidOperationException("several active objects are named " + pathOrName + ": " + string.Join(", ", found.ConvertAll(g => PathOf(g.transform))));
@@ -140,10 +142,16 @@ namespace Game.Tests
         public void Login(string account, string window = "MainUi.MainUiPanel")
         {
             Ui.BaseWindow login = Open("Login.Screen.LoginScreen");
-            Type("StackPanel/Input", account, login);
-            Click("StackPanel/Button/Btn", login);
+            Type("Account", account, login);
+            Click("Login", login);
             if (!RunUntil(() => Open("Login.UI.ChooseServerView") != null, 300)) throw new InvalidOperationException("the server chooser did not open");
-            Click("Join", Open("Login.UI.ChooseServerView"));
+            Ui.BaseWindow chooser = Open("Login.UI.ChooseServerView");
+            // The server list comes from the web side (entryUrl): choose, then the listed server, then Join.
+            Click("Choose", chooser);
+            if (!RunUntil(() => Find("Server", chooser, false) != null, 300)) throw new InvalidOperationException("the server list did not show");
+            Click("Server", chooser);
+            Frames(2);
+            Click("Join", chooser);
             if (!RunUntil(() => Open(window) != null, 600)) throw new InvalidOperationException(window + " did not open after the login");
         }
 
