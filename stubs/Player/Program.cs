@@ -113,7 +113,7 @@ namespace Player
             }
 
             OpenFirstScene(bootstrap);
-            int exit = 0;
+            int exit = -1;
             Frames pacer = new Frames(fps, fast);
             PlayerInput.RunFrame = pacer.Run;
             if (lines != null)
