@@ -252,16 +252,7 @@ namespace Login.ServerList
         {
             bool needDownloadUpdate = false;
             string defaultUrls = url;
-            App.Session.UserSession login = App.GameGlobals.abht().GetPlatformManager().Session;
-            // Without an SDK login (the editor, or SDK state 3) no login result fills the session: the account is
-            // the user name typed on UI_Login, which stays open under the chooser.
-            if (login.Payload == null)
-            {
-                App.Yaml.Mappings.YamlMapping account = new App.Yaml.Mappings.YamlMapping();
-                account.AddScalar("uid", ((global::Session.Account.AccountSession)App.GameGlobals.abht().GetGuiManager().GetPopup<Login.Screen.LoginScreen>().DataContext).Username);
-                login.Payload = account;
-            }
-            PlatformId = login.Uid;
+            PlatformId = App.GameGlobals.abht().GetPlatformManager().Session.Uid;
             string filePath = System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "urls.txt");
 
             //check cache
