@@ -176,10 +176,6 @@ namespace Player
             foreach (string setting in new[] { "urls", "urls.txt" })
                 if (url != null || (File.Exists(reply) && !File.Exists(Path.Combine(persistent, setting))))
                     File.WriteAllText(Path.Combine(persistent, setting), url ?? new Uri(reply).AbsoluteUri);
-            // The resource update's version setting (read on a device): <data>/version.yaml, which needs no update.
-            string version = Path.GetFullPath(Path.Combine(data, "version.yaml"));
-            if (File.Exists(version) && !File.Exists(Path.Combine(persistent, "version")))
-                File.WriteAllText(Path.Combine(persistent, "version"), new Uri(version).AbsoluteUri);
         }
 
         static bool SetPref(string pref)

@@ -65,7 +65,14 @@ namespace Player.Sdk
                 lock (Posted) Posted.Add(Convert.ToString(args[0], CultureInfo.InvariantCulture));
                 return true;
             }
-            if (method == "getMetadata") return false; // the app's metadata: android.json
+            if (method == "getMetadata" && (string)args[0] == "URL_version")
+            {
+                // The app's update address: the data folder's version file, which needs no update (a
+                // <persistent>/version setting, such as the server stand-in's, replaces it).
+                result = new Uri(System.IO.Path.Combine(Application.dataPath, "version.yaml")).AbsoluteUri;
+                return true;
+            }
+            if (method == "getMetadata") return false; // the app's other metadata: android.json
             lock (Calls) Calls.Add(method + "(" + string.Join(",", Array.ConvertAll(args, a => Convert.ToString(a, CultureInfo.InvariantCulture))) + ")");
             switch (method)
             {
