@@ -66,6 +66,19 @@ namespace StubServer
             Send(to, type, 0, fields, name => to.Value(null, name));
         }
 
+        /// <summary>Sends one packet to the connected client now: a message object of the class its type decodes into (tests).</summary>
+        public void PushMessage(int type, object message, int userdata = 0)
+        {
+            Connection to = client;
+            if (to == null) throw new InvalidOperationException("no client is connected");
+            lock (to)
+            {
+                byte[] frame = Packets.Frame(type, userdata, to.Sequence++, message);
+                Print("send #" + type + " " + (message == null ? "(no body)" : message.GetType().FullName));
+                to.Stream.Write(frame, 0, frame.Length);
+            }
+        }
+
         /// <summary>Closes the client's connection, as a lost connection does.</summary>
         public void Drop()
         {

@@ -157,14 +157,26 @@ namespace Game.Tests
 
         /// <summary>
         /// A server packet: the server stand-in builds the message class of the type from the fields (a YAML mapping, as in
-        /// its scripts), writes and frames it and sends it on the program's socket, whose receive loop decodes it
-        /// (agd.GameMessage.xlb) and NetManager dispatches it; returns a few frames after the program read it.
+        /// its scripts), writes it with the class's own writer, frames it and sends it on the program's socket, whose
+        /// receive loop decodes it (agd.GameMessage.xlb) and NetManager dispatches it; returns a few frames after the
+        /// program read it.
         /// </summary>
         public void Receive(int type, string yamlFields = null)
         {
+            Receive(type, () => Server.Push(type, yamlFields));
+        }
+
+        /// <summary>The same with a message object of the class that the type decodes into, and the frame's user data.</summary>
+        public void Receive(int type, global::MessageBase message, int userdata = 0)
+        {
+            Receive(type, () => Server.PushMessage(type, message, userdata));
+        }
+
+        void Receive(int type, Action push)
+        {
             Connect();
             int before = age.SocketClient.TotalRecvBytes;
-            Server.Push(type, yamlFields);
+            push();
             if (!RunUntil(() => age.SocketClient.TotalRecvBytes != before, 60)) throw new InvalidOperationException("the program did not read packet #" + type);
             Frames(2);
         }

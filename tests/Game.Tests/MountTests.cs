@@ -16,7 +16,10 @@ namespace Game.Tests
                 subscription.Handler = e => updates++;
                 try
                 {
-                    boot.Receive(87, "{limit: 5, flags: 1}");
+                    Sales.Customers.CustomerConfigMessage ride = new Sales.Customers.CustomerConfigMessage();
+                    ride.SetLimit(5);
+                    ride.SetFlags(1);
+                    boot.Receive(87, ride);
                 }
                 finally { subscription.Unsubscribe(); }
                 Gameplay.PlayerState state = GameBoot.Globals.GetLocalPlayerState();
