@@ -80,8 +80,8 @@ namespace Game.Tests
 
         /// <summary>
         /// The active object at this path (from a root, as the player's --dump prints it) or with this name, unique among
-        /// active objects (the player's PlayerInput.Find). With a window, the path is taken from the window's object and
-        /// the name looked for below it, since windows share their object names. Throws when there is none (in a window: null if !need).
+        /// active objects (the player's PlayerInput.Find). With a window, objects below the window's object only, since
+        /// windows share their object names: a path from it, or the end of one ("Login/Btn"; the first), or a unique name. Throws when there is none (in a window: null if !need).
         /// </summary>
         public static GameObject Find(string pathOrName, Ui.BaseWindow under = null, bool need = true)
         {
@@ -90,7 +90,7 @@ namespace Game.Tests
             bool byPath = pathOrName.Contains("/");
             List<GameObject> found = new List<GameObject>();
             foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
-                if (byPath ? PathOf(t) == prefix + pathOrName : t.name == pathOrName && PathOf(t).StartsWith(prefix))
+                if (PathOf(t).StartsWith(prefix) && (byPath ? (PathOf(t) == prefix + pathOrName || PathOf(t).EndsWith("/" + pathOrName)) : t.name == pathOrName))
                     found.Add(t.gameObject);
             if (found.Count == 0 && !need) return null;
             if (found.Count == 0) throw new InvalidOperationException("no active object " + pathOrName + " in " + under.GetType().Name);
@@ -142,16 +142,20 @@ namespace Game.Tests
         public void Login(string account, string window = "MainUi.MainUiPanel")
         {
             Ui.BaseWindow login = Open("Login.Screen.LoginScreen");
+            int asked = System.Linq.Enumerable.Count(Server.Log, line => line.StartsWith("web GET /urls"));
             Type("Account", account, login);
-            Click("Login", login);
-            if (!RunUntil(() => Open("Login.UI.ChooseServerView") != null, 300)) throw new InvalidOperationException("the server chooser did not open");
+            Click("Login/Btn", login);
+            // The chooser asks the urls service, with the waiting indicator up until the reply is read; then Choose
+            // fetches the server list (entryUrl); the listed server is taken, then Join.
+            if (!RunUntil(() => Open("Login.UI.ChooseServerView") != null && System.Linq.Enumerable.Count(Server.Log, line => line.StartsWith("web GET /urls")) > asked
+                    && Globals.GetGuiManager().GetTinyLoading() == null, 300))
+                throw new InvalidOperationException("the server chooser did not get its reply");
             Ui.BaseWindow chooser = Open("Login.UI.ChooseServerView");
-            // The server list comes from the web side (entryUrl): choose, then the listed server, then Join.
-            Click("Choose", chooser);
-            if (!RunUntil(() => Find("Server", chooser, false) != null, 300)) throw new InvalidOperationException("the server list did not show");
-            Click("Server", chooser);
+            Click("Choose/Btn", chooser);
+            if (!RunUntil(() => Find("Server/Btn", chooser, false) != null, 300)) throw new InvalidOperationException("the server list did not show");
+            Click("Server/Btn", chooser);
             Frames(2);
-            Click("Join", chooser);
+            Click("Join/Btn", chooser);
             if (!RunUntil(() => Open(window) != null, 600)) throw new InvalidOperationException(window + " did not open after the login");
         }
 

@@ -13,7 +13,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Type("StackPanel/Input", "tester", GameBoot.Open("Login.Screen.LoginScreen"));
+                boot.Type("Account", "tester", GameBoot.Open("Login.Screen.LoginScreen"));
                 boot.Receive(2, "{versionMajor: " + GameConstants.GameConstants2.qdj + "}");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.Screen.LoginScreen") == null, 5), "UI_Login stayed open");
                 Assert.Equal("tester", PlayerPrefs.GetString("xml/username", "<none>"));
