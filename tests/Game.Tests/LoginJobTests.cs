@@ -187,18 +187,16 @@ namespace Game.Tests
         [Fact]
         public void FilteredNameIsRefused()
         {
-            using (new GameBoot())
+            using (GameBoot boot = new GameBoot())
             {
                 App.Protocol.Versions.ClientVersion reply = new App.Protocol.Versions.ClientVersion();
                 reply.SetVersionMajor(GameConstants.GameConstants2.CreatePlayerTask);
-                GameBoot.Receive(2, reply);
+                boot.Receive(2, reply);
                 Assert.True(PlayerInput.Wait("UICreatePlayer", 120), "the character creator did not open");
-                age.SocketClient socket = (age.SocketClient)typeof(App.Net.NetManager)
-                    .GetField("socket", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(GameBoot.Globals.GetNetManager());
-                socket.OutgoingPackets.Clear();
+                boot.ClearSent();
                 PlayerInput.Type("CharacterName", "gmhero");
                 PlayerInput.Click("UIRoot/DependencyObject/StackPanel/Create/Btn");
-                Assert.Empty(socket.OutgoingPackets);
+                Assert.Empty(boot.Sent());
                 Assert.True(PlayerInput.IsOpen("MessageBox"));
             }
         }

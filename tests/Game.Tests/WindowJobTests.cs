@@ -6,10 +6,10 @@ namespace Game.Tests
     [Collection("engine")]
     public class WindowJobTests
     {
-        // Job "Create a character": NetLoginReturn (S2C #2) with the create-player task fades to UICreatePlayer, whose
-        // name field refuses a '#' as it is typed; Create sends the name typed.
+        // Rule of "Create a character" (the job itself: LoginJobTests): the creator's name field drops a character the
+        // name check refuses as it is typed, and Create sends the name as the field shows it.
         [Fact]
-        public void CreatePlayerTaskOpensTheCreatorThatSendsTheTypedName()
+        public void CreatorNameFieldDropsARefusedCharacterAsItIsTyped()
         {
             using (GameBoot boot = new GameBoot())
             {
@@ -17,10 +17,9 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Talisman.CreatePlayer.CreatePlayerPanel") != null, 120), "UICreatePlayer did not open");
                 Ui.BaseWindow creator = GameBoot.Open("Talisman.CreatePlayer.CreatePlayerPanel");
                 boot.ClearSent();
-                // The validator drops the '#' as it is typed.
-                boot.Type("StackPanel/Input", "a#b", creator);
-                Assert.Equal("ab", GameBoot.Find("StackPanel/Input/Input", creator).GetComponent<UIInput>().value);
-                boot.Click("StackPanel/Create/Btn", creator);
+                boot.Type("CharacterName", "a#b", creator);
+                Assert.Equal("ab", GameBoot.Find("CharacterName", creator).GetComponentInChildren<UIInput>().value);
+                boot.Click("Create/Btn", creator);
                 Assert.Matches("^JobTypeRequest .*text=ab$", Assert.Single(boot.Sent()));
             }
         }
