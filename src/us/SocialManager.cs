@@ -1,20 +1,25 @@
-using System.Collections.Generic;
-
 namespace us
 {
     /// <summary>
     /// The player's spending-tip switches (the consumer tips panel): for each paid function
     /// whether its confirmation tip is switched off, and whether all tips were last switched on.
+    /// The switches are kept in the preferences, so they last across a restart.
     /// </summary>
     public class SocialManager
     {
-        private readonly Dictionary<int, bool> closedTips = new Dictionary<int, bool>();
+        // The preference key of a tip is this prefix and the function's id (the name is chosen).
+        private const string TipKey = "xml/ConsumerTip";
         private bool allOpen;
+
+        private static void Store(int itemId, bool closed)
+        {
+            UnityEngine.PlayerPrefs.SetInt(TipKey + itemId, closed ? 1 : 0);
+        }
 
         /// <summary>Switches the tip of one function off (closed) or on.</summary>
         public void prv(int itemId, bool closed)
         {
-            closedTips[itemId] = closed;
+            Store(itemId, closed);
         }
 
         /// <summary>
@@ -25,7 +30,7 @@ namespace us
         {
             if (dontAskAgain)
             {
-                closedTips[costId] = true;
+                Store(costId, true);
             }
             Game.Client.RequestSender.GetInstance().SendBoolFlagRequest(costId, amount, dontAskAgain);
         }
@@ -36,24 +41,22 @@ namespace us
         /// </summary>
         public bool IsPending(int itemId, int amount)
         {
-            bool closed;
-            return !(closedTips.TryGetValue(itemId, out closed) && closed);
+            return UnityEngine.PlayerPrefs.GetInt(TipKey + itemId, 0) == 0;
         }
 
         /// <summary>Switches the tip of one function on (pending) or off.</summary>
         public void SetPending(int itemId, bool pending)
         {
-            closedTips[itemId] = !pending;
+            Store(itemId, !pending);
         }
 
         /// <summary>Switches every tip on (open) or off at once.</summary>
         public void psa(bool open)
         {
             allOpen = open;
-            List<int> ids = new List<int>(closedTips.Keys);
-            foreach (int id in ids)
+            foreach (Game.Unlocks.FunctionUnlockData row in App.GameGlobals.abht().GetDataManager().GetUnlockTable().GetAll())
             {
-                closedTips[id] = !open;
+                Store(row.id, !open);
             }
         }
     }
