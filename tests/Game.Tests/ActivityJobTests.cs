@@ -35,5 +35,64 @@ namespace Game.Tests
                 Assert.EndsWith("xiaofeitishi-yijiandakai", Text("OneTipBtn", GameBoot.Globals.GetGuiManager().OpenConsumerTips()));
             }
         }
-    }
+    
+        static bool Shown(string path, Ui.BaseWindow window)
+        {
+            return GameBoot.Find(path, window, false) != null;
+        }
+
+        // Job "VIP and recharge": the HUD's ChongZhi opens UIVIPPay on its pay page with the VIP level of the experience the
+        // server sent (S2C #10) and the recharge rules (S2C #11); on the gift page the level-1 gift is claimed
+        // (PairRequestL 6012), and the server's count of claims today (S2C #119) marks it taken and hides the badge.
+        [Fact]
+        public void VipGiftIsClaimedAndShownTaken()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Click("Side/ChongZhi_Click/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow vip = GameBoot.Open("Ui.VipPay.VipPayPanel");
+                Assert.Equal("[ff8400]1", Text("VIPLevel", vip));
+                Assert.Equal("[e6c792]20/100", Text("MyCurExpPresent", vip));
+                Assert.Equal("[ffd801]60 yuanbao", Text("Rules/Items/StackPanel/Title", vip));
+                Assert.Equal("[ffffff]30[ffffff]unit-yuan", GameBoot.Find("Rules/Items", vip).transform.GetChild(1).Find("Deposit").GetComponent<UILabel>().text);
+                Assert.Equal("[e6c792]1", Text("GiftBagQuan", vip));
+                boot.Click("Tabs/GiftBag/ToggleBtn", vip);
+                GameBoot.Frames(1);
+                Assert.False(Shown("PayPage", vip));
+                Assert.Equal("[ffd801]vip-libao-1", Text("Gifts/Items/StackPanel/Title", vip));
+                Assert.False(Shown("Gifts/Items/StackPanel/Taken", vip));
+                boot.ClearSent();
+                boot.Click("Gifts/Items/StackPanel/Get/Btn", vip);
+                Assert.True(GameBoot.RunUntil(() => Shown("Gifts/Items/StackPanel/Taken", vip), 120), "the gift was not marked taken");
+                Assert.Equal("PairRequestL stateId=0 first=6012 second=-1", Assert.Single(boot.Sent()));
+                Assert.False(Shown("Gifts/Items/StackPanel/Get", vip));
+                Assert.False(Shown("GiftBagQuan", vip));
+            }
+        }
+
+        // The daily welfare of the VIP level is claimed once (PairRequestL 6013); once the server counts it, the cell shows
+        // it taken with no claim button and the page its note; the next level's welfare is shown, not claimable.
+        [Fact]
+        public void VipWelfareIsClaimedOnce()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow vip = GameBoot.Globals.GetGuiManager().OpenVipPay();
+                boot.Click("Tabs/Welfare/ToggleBtn", vip);
+                GameBoot.Frames(1);
+                Assert.Equal("[ffd801]vip-fuli-1", Text("Welfare/Items/StackPanel/Title", vip));
+                Assert.Equal(2, GameBoot.Find("Welfare/Items", vip).transform.childCount);
+                Assert.False(Shown("WordVIPTip", vip));
+                boot.ClearSent();
+                boot.Click("Welfare/Items/StackPanel/Get/Btn", vip);
+                Assert.True(GameBoot.RunUntil(() => Shown("WordVIPTip", vip), 120), "the welfare was not marked taken");
+                Assert.Equal("PairRequestL stateId=0 first=6013 second=-1", Assert.Single(boot.Sent()));
+                Assert.True(Shown("Welfare/Items/StackPanel/Taken", vip));
+                Assert.Null(GameBoot.Find("Welfare/Items/StackPanel/Get/Btn", vip, false));
+                Assert.False(Shown("WelfareQuan", vip));
+            }
+        }
+}
 }
