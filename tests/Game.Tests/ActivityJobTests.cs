@@ -20,7 +20,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Login("hero");
+                boot.Login("patron");
                 boot.Click("Dock/SystemSet/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 boot.Click("Consume/Btn", GameBoot.Open("App.Systems.SystemPanel"));
                 GameBoot.Frames(1);
@@ -49,7 +49,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Login("hero");
+                boot.Login("patron");
                 boot.Click("Side/ChongZhi_Click/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow vip = GameBoot.Open("Ui.VipPay.VipPayPanel");
                 Assert.Equal("[ff8400]1", Text("VIPLevel", vip));
@@ -78,7 +78,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Login("hero");
+                boot.Login("patron");
                 Ui.BaseWindow vip = GameBoot.Globals.GetGuiManager().OpenVipPay();
                 boot.Click("Tabs/Welfare/ToggleBtn", vip);
                 GameBoot.Frames(1);
@@ -93,6 +93,69 @@ namespace Game.Tests
                 Assert.Null(GameBoot.Find("Welfare/Items/StackPanel/Get/Btn", vip, false));
                 Assert.False(Shown("WelfareQuan", vip));
             }
+        }
+
+        // Job "7-day login reward": the HUD's ClickLoginReward opens UILoginReward with a card per reward day; the two days
+        // logged in (S2C #218) are claimed at once (PairRequestL 6014), and the server's count (S2C #119) marks them taken.
+        [Fact]
+        public void LoginRewardClaimsTheDaysLoggedIn()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("patron");
+                boot.Click("Side/ClickLoginReward/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow page = GameBoot.Open("LoginRewardUI.LoginRewardPage");
+                Transform days = GameBoot.Find("Days/Items", page).transform;
+                Assert.Equal(4, days.childCount);
+                Assert.Equal("[ffd801]denglujiangli-tianshu1", days.GetChild(0).Find("Day").GetComponent<UILabel>().text);
+                Assert.Equal("[ffffff]denglu-2", days.GetChild(1).Find("RewardName").GetComponent<UILabel>().text);
+                Assert.Null(GameBoot.Find("Days/Items/StackPanel/Taken", page, false));
+                boot.ClearSent();
+                boot.Click("lingqu/Btn", page);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Days/Items/StackPanel/Taken", page, false) != null, 120), "no day was marked taken");
+                Assert.Equal("PairRequestL stateId=0 first=6014 second=-1", Assert.Single(boot.Sent()));
+                days = GameBoot.Find("Days/Items", page).transform;
+                Assert.True(days.GetChild(1).Find("Taken").gameObject.activeInHierarchy);
+                Assert.False(days.GetChild(2).Find("Taken").gameObject.activeInHierarchy);
+                Assert.Equal("[969696]denglujiangli-tianshu1", days.GetChild(0).Find("Day").GetComponent<UILabel>().text);
+            }
+        }
+
+        // A claimed day can't be claimed again: with every day logged in taken, the claim button is off and sends nothing;
+        // with days to claim and no room in the bag, the claim asks to make room instead of sending.
+        [Fact]
+        public void LoginRewardClaimNeedsUnclaimedDaysAndRoom()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("patron");
+                boot.Receive(119, "{height: 0, items: [{id: 6014, number: 2}]}");
+                Ui.BaseWindow page = OpenLoginReward();
+                boot.ClearSent();
+                boot.Click("lingqu/Btn", page);
+                GameBoot.Frames(5);
+                Assert.Empty(boot.Sent());
+                Assert.True(GameBoot.Find("Days/Items", page).transform.GetChild(1).Find("Taken").gameObject.activeInHierarchy);
+            }
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(218, "{height: 2}");
+                Ui.BaseWindow page = OpenLoginReward();
+                boot.ClearSent();
+                boot.Click("lingqu/Btn", page);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.NotNull(box);
+                Assert.EndsWith("denglujiangli-tishi", GameBoot.Find("StackPanel/Label", box).GetComponent<UILabel>().text);
+                GameBoot.Frames(2);
+                Assert.Empty(boot.Sent());
+            }
+        }
+
+        static Ui.BaseWindow OpenLoginReward()
+        {
+            GameBoot.Globals.GetGuiManager().OpenLoginReward();
+            return GameBoot.Open("LoginRewardUI.LoginRewardPage");
         }
 }
 }
