@@ -157,5 +157,42 @@ namespace Game.Tests
             GameBoot.Globals.GetGuiManager().OpenLoginReward();
             return GameBoot.Open("LoginRewardUI.LoginRewardPage");
         }
+
+        // Job "First-recharge reward": the HUD's ClickFirstRecharge opens UI_FirstRecharge with its six gifts; recharged
+        // (S2C #236 type 0 at the login), it offers the claim, which sends EmptyRequest and closes; the server's #236
+        // (type 1, claimed) is kept for the HUD.
+        [Fact]
+        public void FirstRechargeGiftsAreClaimed()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("patron");
+                boot.Click("Side/ClickFirstRecharge/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow gifts = GameBoot.Open("App.FirstRecharge.FirstRechargeWindow");
+                Assert.Equal(6, GameBoot.Find("Gifts/Items", gifts).transform.childCount);
+                Assert.Equal("shouchong1", GameBoot.Find("Gifts/Items/StackPanel/GiftPic", gifts).GetComponent<UISprite>().spriteName);
+                Assert.False(Shown("chongzhi", gifts));
+                boot.ClearSent();
+                boot.Click("lingqu/Btn", gifts);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerState().Revision == 1, 120), "the claim was not answered");
+                Assert.Equal("EmptyRequest", Assert.Single(boot.Sent()));
+                Assert.Null(GameBoot.Open("App.FirstRecharge.FirstRechargeWindow"));
+            }
+        }
+
+        // Not recharged yet (S2C #236 type -1), the window offers the recharge instead, which opens the VIP window.
+        [Fact]
+        public void FirstRechargeBeforeRechargingOpensTheVipWindow()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(236, "{type: -1}");
+                Ui.BaseWindow gifts = GameBoot.Globals.GetGuiManager().OpenFirstRecharge();
+                Assert.False(Shown("lingqu", gifts));
+                boot.Click("chongzhi/Btn", gifts);
+                Assert.NotNull(GameBoot.Open("Ui.VipPay.VipPayPanel"));
+            }
+        }
 }
 }
