@@ -194,5 +194,54 @@ namespace Game.Tests
                 Assert.NotNull(GameBoot.Open("Ui.VipPay.VipPayPanel"));
             }
         }
+
+        // Job "Activity lists": the HUD's QuestDay opens UIActivity on the daily list: the function open to all and the
+        // world boss unlocked at the login (S2C #102); an entry's button goes to its function, here the world boss's scene
+        // (ChangeScene 80001), and the list closes.
+        [Fact]
+        public void DailyActivityEntryGoesToItsScene()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("patron");
+                boot.Click("Side/QuestDay/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow list = GameBoot.Open("Activities3.ActivityPanel3");
+                Assert.Equal("meirirenwu-wenzi", Text("Title", list));
+                Transform entries = GameBoot.Find("Entries/Items", list).transform;
+                Assert.Equal(2, entries.childCount);
+                Assert.Equal("[ff8400]huodong-2001", entries.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
+                Assert.Equal("[ff8400]huodong-2002", entries.GetChild(1).Find("ActivityName").GetComponent<UILabel>().text);
+                Assert.Equal("xiaozhushou-canyu", Text("Entries/Items/StackPanel/BtnText", list));
+                boot.ClearSent();
+                boot.Click("Entries/Items/StackPanel/Enter/Btn", list);
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Count > 0 || GameBoot.Open("Activities3.ActivityPanel3") == null, 60), "nothing happened");
+                GameBoot.Frames(10);
+                Assert.Contains("ChangeScene stateId=0 sceneId=80001", boot.Sent());
+                Assert.Null(GameBoot.Open("Activities3.ActivityPanel3"));
+            }
+        }
+
+        // The world boss's entries, once it is dead (S2C #31), tell so in a box and go nowhere; a function that is not
+        // unlocked (hero has no #102) is not listed.
+        [Fact]
+        public void DeadWorldBossEntryGoesNowhere()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(31, "{}");
+                GameBoot.Globals.GetGuiManager().OpenEverydayActivity();
+                Ui.BaseWindow list = GameBoot.Open("Activities3.ActivityPanel3");
+                Assert.Equal(1, GameBoot.Find("Entries/Items", list).transform.childCount);
+                boot.ClearSent();
+                boot.Click("Entries/Items/StackPanel/Enter/Btn", list);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.NotNull(box);
+                Assert.EndsWith("BOSS-siwang", GameBoot.Find("StackPanel/Label", box).GetComponent<UILabel>().text);
+                GameBoot.Frames(5);
+                Assert.Empty(boot.Sent());
+                Assert.NotNull(GameBoot.Open("Activities3.ActivityPanel3"));
+            }
+        }
 }
 }
