@@ -1,4 +1,6 @@
 using System.IO;
+using Player;
+using Player.Sdk;
 using UnityEngine;
 using Xunit;
 
@@ -68,6 +70,49 @@ namespace Game.Tests
                 Assert.Equal("PairRequestL stateId=0 first=6012 second=-1", Assert.Single(boot.Sent()));
                 Assert.False(Shown("Gifts/Items/StackPanel/Get", vip));
                 Assert.False(Shown("GiftBagQuan", vip));
+            }
+        }
+
+        // A recharge goes to the platform SDK (Android path), whose payment answers unpaid: the VIP window is gone, the
+        // waiting mark is taken away and nothing is sent to the server.
+        [Fact]
+        public void RechargeAnsweredUnpaidSendsNothing()
+        {
+            PlatformAgent.Reset();
+            PlatformAgent.Install();
+            PlayerLoop.Platform = RuntimePlatform.Android;
+            PlatformAgent.Uid = "patron";
+            try
+            {
+                using (GameBoot boot = new GameBoot())
+                {
+                    // The SDK's login state: the program boots again and logs in through the SDK, then the chooser.
+                    PlatformAgent.State = 1;
+                    App.GameGlobals before = GameBoot.Globals;
+                    App.GameGlobals.ResetSystem();
+                    Assert.True(GameBoot.RunUntil(() => GameBoot.Globals != before && GameBoot.Open("Login.UI.ChooseServerView") != null, 900), "the chooser did not open");
+                    Ui.BaseWindow chooser = GameBoot.Open("Login.UI.ChooseServerView");
+                    System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+                    while (clock.Elapsed.TotalSeconds < 2) GameBoot.Frames(1);
+                    boot.Click("StackPanel/StackPanel/Choose/Btn", chooser);
+                    Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Server", chooser, false) != null, 300), "the server list did not show");
+                    boot.Click("Server/Btn");
+                    GameBoot.Frames(2);
+                    boot.Click("StackPanel/StackPanel/Join/Btn", chooser);
+                    Assert.True(GameBoot.RunUntil(() => GameBoot.Open("MainUi.MainUiPanel") != null, 900), "the HUD did not open");
+                    Ui.BaseWindow vip = GameBoot.Globals.GetGuiManager().OpenVipPay();
+                    boot.ClearSent();
+                    boot.Click("Rules/Items/StackPanel/Buy/Btn", vip);
+                    Assert.True(GameBoot.RunUntil(() => PlatformAgent.Calls.Contains("pay(1)"), 60), "the SDK was not asked to pay");
+                    GameBoot.Frames(30);
+                    Assert.Null(GameBoot.Open("Ui.VipPay.VipPayPanel"));
+                    Assert.Empty(boot.Sent());
+                }
+            }
+            finally
+            {
+                PlayerLoop.Platform = RuntimePlatform.WindowsEditor;
+                PlatformAgent.Reset();
             }
         }
 
