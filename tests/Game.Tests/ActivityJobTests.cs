@@ -288,5 +288,27 @@ namespace Game.Tests
                 Assert.NotNull(GameBoot.Open("Activities3.ActivityPanel3"));
             }
         }
+
+        // Job "Activity lists" ("exciting"): the HUD's ClickExcitingActivity opens ExcitingActivity, which asks for the
+        // activity counts (PairRequestS 1, NoArgRequestZ); the answers (S2C #119 tries left, #76) build a page per daily
+        // activity with tries left, each with its tip; a page picked and GoTo leave the window.
+        [Fact]
+        public void ExcitingActivityListsTheActivitiesWithTriesLeft()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("patron");
+                boot.ClearSent();
+                boot.Click("Side/ClickExcitingActivity/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow view = GameBoot.Open("App.ActivityPanel.ActivityView");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Pages/Items", view).transform.childCount == 2, 120), "the pages were not built");
+                Assert.Contains("PairRequestS first=1 second=-1", boot.Sent());
+                Assert.Contains("NoArgRequestZ", boot.Sent());
+                Assert.Equal("[e6c792]wurenwutishi-19", Text("Pages/Items/StackPanel/Tips/Items/Tip", view));
+                boot.Click("Pages/Items/StackPanel/Page/Btn", view);
+                boot.Click("GoTo/Btn", view);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.ActivityPanel.ActivityView") == null, 60), "the window stayed");
+            }
+        }
 }
 }
