@@ -11,5 +11,8 @@ namespace x.Game.GUI
 	{
 		// The skill change button: SkillPanel2 ends it when the player declines the change.
 		public const string UIAuto_Skill_Change = "UIAuto_Skill_Change";
+		// The wait of the combat-info request whose reply opens the partner, formation, star-up and
+		// inheritance windows (GuiManager.EnqueueRequest); DungeonBattleView ends it when one opens.
+		public const string CombatInfo = "CombatInfo";
 	}
 }
