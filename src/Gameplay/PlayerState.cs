@@ -2520,8 +2520,8 @@ public class PlayerState
 	// The talent points bought so far: the server sends them as BaseLevel (RmbInfo modifier 6),
 	// which the talent point count adds to the level share.
 	public int PurchasedPoints { get { return BaseLevel; } set { BaseLevel = value; } }
-	// How many talent resets the player has paid for; it picks the reset price row. Nothing in
-	// the client fills it from the server yet, so the first row's price applies.
+	// How many talent resets the player has paid for; it picks the reset price row. The talent
+	// info (S2C #96, HandleTalentInfo) sets it.
 	public int WashCount;
 	// True when the player chose to skip the guides; the formation lesson then saves itself as
 	// finished. Nothing in the client sets it yet, so the lesson runs.

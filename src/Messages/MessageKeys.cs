@@ -498,7 +498,7 @@ namespace Messages
         public static string AssistantAllChange = abeb;
         public static string RankingRefreshed = abeb;
         public static string AssistantCountChanged = AssistantCountChange;
-        public static string AttributeUpdate = FighterInfo;
+        public static string AttributeUpdate = CultureInfo;
         public static string BuffChanged = DungeonAddBuff;
         public static string BuyResult = DrawInfo;
         public static string DailyReset = TimeTriggerPassDay;

@@ -1,14 +1,16 @@
 using System;
-using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
+    /// <summary>Partner jobs (list and foster, formation, recruit...) driven on the booted program.</summary>
     [Collection("engine")]
     public class PartnerJobTests
     {
+        // Not connected, NetManager keeps what it sends in its socket's outgoing queue.
         static age.SocketClient Socket()
         {
             return (age.SocketClient)typeof(App.Net.NetManager)
@@ -17,36 +19,114 @@ namespace Game.Tests
 
         static void Frames(int n) { for (int i = 0; i < n; i++) PlayerLoop.RunFrame(1f / 30f); }
 
+        static void Click(GameObject go) { UICamera.Notify(go, "OnClick", null); Frames(1); }
+
+        static GameObject Find(Ui.BaseWindow window, string name) { return window.FindChildElement(name).GameObject; }
+
+        // The tappable part of a markup Button: its "Btn" child, which NGUI's listener is on.
+        static GameObject Button(Ui.BaseWindow window, string name) { return Find(window, name).transform.Find("Btn").gameObject; }
+
+        static string Text(Ui.BaseWindow window, string name) { return Find(window, name).GetComponentsInChildren<UILabel>(true)[0].text; }
+
+        // The sent requests of the given type, each as its body's bytes.
+        static byte[][] Sent(agd.GameMessage.PacketTypeC2S type)
+        {
+            return Socket().OutgoingPackets.Where(p => p.xku == (int)type).Select(p => p.xlc()).ToArray();
+        }
+
+        static bool EndsWith(byte[] bytes, params byte[] tail) { return bytes.Length >= tail.Length && bytes[^tail.Length..].SequenceEqual(tail); }
+
+        // What a login gives the partner windows: the player (job 1, level 10) and two carried partners (101, 102).
+        static void LoggedIn()
+        {
+            Game.Player2.Player3 detail = new Game.Player2.Player3();
+            detail.name = "hero"; detail.job = 1; detail.lv = 10; detail.uid = 10001; detail.exp = 500;
+            App.Items8.ItemRecord info = new App.Items8.ItemRecord();
+            info.SetDetail(detail);
+            GameBoot.Receive(16, info);
+            GameBoot.Receive(81, Partners(1, 101, 102));
+        }
+
+        static App.Catalog2.Catalog3 Partners(int channel, params int[] ids)
+        {
+            App.Catalog2.Catalog3 partners = new App.Catalog2.Catalog3();
+            partners.SetChannel(channel);
+            foreach (int id in ids)
+            {
+                App.Player.Profile.PlayerProfile2 partner = new App.Player.Profile.PlayerProfile2();
+                partner.partnerId = id; partner.SetCurrency(1); partner.SetLevel(id - 100);
+                partners.AddEntry(partner);
+            }
+            return partners;
+        }
+
+        // Player window as the dock opens it; its partner tab asks for combat info and opens on the reply (S2C #139).
+        static Ui.BaseWindow OpenPartnerTab()
+        {
+            Socket().OutgoingPackets.Clear();
+            GameBoot.Globals.GetGuiManager().OpenPlayer();
+            Frames(3);
+            Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.NoArgRequestV));
+            App.Catalogs.Catalog3 combat = new App.Catalogs.Catalog3();
+            combat.AddProduct(new App.Ranges2.Range2 { Start = 101, End = 1500 });
+            combat.AddProduct(new App.Ranges2.Range2 { Start = 102, End = 900 });
+            GameBoot.Receive(139, combat);
+            Frames(2);
+            Ui.BaseWindow tab = (Ui.BaseWindow)GameBoot.Open("App.Partners.Ui.PartnerTab");
+            Assert.NotNull(tab);
+            return tab;
+        }
+
+        // The partner's attributes (S2C #104, the reply to IdRequestA): ids are the four base stats, tags the 30 details.
+        static void FighterInfo()
+        {
+            App.Queries.Query query = new App.Queries.Query();
+            foreach (int v in new[] { 40, 30, 20, 60, 5, 5, 5, 5, 5, 5 }) query.AddId(v);
+            for (int i = 0; i < 30; i++) query.AddTag(100 + i);
+            query.SetMode(1500);
+            GameBoot.Receive(104, query);
+        }
+
+        // Job "Partners: list, foster": the tab lists the hero and both partners with their power; a click on a
+        // partner shows it, Foster sends PairRequestM, the foster result (S2C #134) shows the stat change with
+        // Save/Cancel, and Save sends IdRequestL.
         [Fact]
-        public void Scratch()
+        public void PartnerTabListsFostersAndSaves()
         {
             using (new GameBoot())
             {
-                Game.Player2.Player3 detail = new Game.Player2.Player3();
-                detail.name = "hero"; detail.job = 1; detail.lv = 10; detail.uid = 10001; detail.exp = 5;
-                App.Items8.ItemRecord info = new App.Items8.ItemRecord();
-                info.SetDetail(detail);
-                GameBoot.Receive(16, info);
-                App.Catalog2.Catalog3 partners = new App.Catalog2.Catalog3();
-                partners.SetChannel(1);
-                foreach (int id in new[] { 101, 102 })
-                {
-                    App.Player.Profile.PlayerProfile2 p = new App.Player.Profile.PlayerProfile2();
-                    p.partnerId = id; p.SetCurrency(1); p.SetLevel(id - 100);
-                    partners.AddEntry(p);
-                }
-                GameBoot.Receive(81, partners);
+                LoggedIn();
+                Ui.BaseWindow tab = OpenPartnerTab();
+                Assert.Equal("[e6c792]huoban-xiedaihuoban2/10", Text(tab, "Count"));
+                string[] rows = Find(tab, "Partners").GetComponentsInChildren<UILabel>(true).Select(l => l.text).ToArray();
+                Assert.Contains("[969696]青鸾", rows);
+                Assert.Contains("[969696]玄武", rows);
+                Assert.Contains("[e6c792]fightingcapacity : 1500", rows);
+
                 Socket().OutgoingPackets.Clear();
-                GameBoot.Globals.GetGuiManager().OpenPlayer();
-                Frames(5);
-                foreach (var p in Socket().OutgoingPackets) Console.WriteLine("sent " + (agd.GameMessage.PacketTypeC2S)p.xku);
-                App.Catalogs.Catalog3 combat = new App.Catalogs.Catalog3();
-                combat.AddProduct(new App.Ranges2.Range2 { Start = 1, End = 1234 });
-                GameBoot.Receive(139, combat);
-                Frames(5);
-                Ui.BaseWindow tab = (Ui.BaseWindow)GameBoot.Open("App.Partners.Ui.PartnerTab");
-                Assert.NotNull(tab);
-                foreach (var l in tab.GameObject.GetComponentsInChildren<UILabel>(true)) Console.WriteLine("label " + l.name + " = " + l.text);
+                GameObject row = Find(tab, "Partners").GetComponentsInChildren<UILabel>(true).First(l => l.text == "[969696]青鸾").transform.parent.gameObject;
+                while (row.GetComponent<x.NGUI.MonoBehavior.UIItemsControlItem>() == null) row = row.transform.parent.gameObject;
+                Click(row);
+                Assert.True(EndsWith(Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.IdRequestA)), 0x08, 101));
+                Assert.Equal("[969696]青鸾", Text(tab, "PartnerName"));
+                FighterInfo();
+
+                Click(Button(tab, "NormalFoster"));
+                Assert.True(EndsWith(Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.PairRequestM)), 0x08, 101, 0x10, 1));
+                Wire.Ledger.LedgerBatch result = new Wire.Ledger.LedgerBatch();
+                result.SetFlags(1);
+                global::Protocol.Stats3.StatBlock2 stats = new global::Protocol.Stats3.StatBlock2();
+                stats.SetHealth(101); stats.SetMana(10); stats.SetCritical(3);
+                result.SetItems(new System.Collections.Generic.List<global::Protocol.Stats3.StatBlock2> { stats });
+                GameBoot.Receive(134, result);
+                Frames(1);
+                Assert.Equal("[e6c792]10/50", Text(tab, "Strength"));
+                Assert.Equal("[28d800]3", Text(tab, "ChangeStrength"));
+                Assert.True(Find(tab, "Save").activeInHierarchy);
+
+                Click(Button(tab, "Save"));
+                Assert.True(EndsWith(Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.IdRequestL)), 0x08, 101));
+                Assert.False(Find(tab, "Save").activeInHierarchy);
             }
         }
     }

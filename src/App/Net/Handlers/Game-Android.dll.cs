@@ -51,6 +51,8 @@ namespace App.Net.Handlers {
 			App.Players.ActorInfo info = App.GameGlobals.abht().GetActorManager().MainPlayer.GetActorInfo();
 			info.Name = message.GetDetail().name;
 			info.Attack = message.GetDetail().job;
+			// The talent group of the foster view's passive skills is the job's (TalentPanel reads its talents by job).
+			info.ClassId = message.GetDetail().job;
 			info.Defence = message.GetDetail().lv;
 			info.Level = message.GetDetail().uid;
 			info.Speed = message.GetDetail().exp;
@@ -1126,6 +1128,8 @@ namespace App.Net.Handlers {
 		}
 		public void HandleTalentInfo(Sales.Products.InvoiceMessage message) {
 			App.GameGlobals.abht().GetLocalPlayerState().Tower.UpdateSkills(message);
+			// Field 1 is the resets paid so far: the talent panel reprices a reset on this event.
+			App.GameGlobals.abht().GetLocalPlayerState().WashCount = message.GetInvoiceId();
 			App.Events.EventBus.BroadcastEmpty("talent:info");
 		}
 		public void HandleTalentLevel(global::Wire.Ledger.LedgerBatch message) {

@@ -99,6 +99,8 @@ namespace App.Partners.Ui
             // The request uses NowSelectPartnerID, not the id argument; callers pass the same
             // value.
             RequestSender.GetInstance().SendPairRequestM(PlayerTabDataContext.SelectedId, tpye);
+            // The result that comes back is for the shown partner, so it waits for save or cancel.
+            this.PlayerTabDataContext.IsCurrentSelected = true;
             // Buttons stay locked until the result is saved or cancelled, which are the only
             // places here that unlock them.
             this.PlayerTabDataContext.IsLockBtn = true;
