@@ -45,6 +45,37 @@ namespace Game.Tests
             info.SetDetail(detail);
             GameBoot.Receive(16, info);
             GameBoot.Receive(81, Partners(1, 101, 102));
+            // The unlock list (S2C #102, full): partner, talent, foster, star up, formation.
+            App.Paging2.PageRange unlocked = new App.Paging2.PageRange();
+            unlocked.SetEnd(1);
+            unlocked.SetPages(new System.Collections.Generic.List<int> { 6, 13, 16, 34, 36 });
+            GameBoot.Receive(102, unlocked);
+        }
+
+        // The formation (S2C #82): the hero at main-row position 1, partner 101 at position 4.
+        static App.Manifest.Manifest2 Formation()
+        {
+            App.Manifest.Manifest2 formation = new App.Manifest.Manifest2();
+            System.Collections.Generic.List<App.Player.Vitals.Vitals2> entries = new System.Collections.Generic.List<App.Player.Vitals.Vitals2>();
+            foreach (int[] e in new[] { new[] { 0, 1 }, new[] { 101, 4 } })
+            {
+                App.Player.Vitals.Vitals2 place = new App.Player.Vitals.Vitals2();
+                place.SetHealth(e[0]); place.SetMana(e[1]); place.SetStamina(1);
+                entries.Add(place);
+            }
+            formation.SetEntries(entries);
+            return formation;
+        }
+
+        // The tappable object of a control: the first with NGUI's listener at or below it.
+        static GameObject Tappable(GameObject go) { return go.GetComponentsInChildren<UIEventListener>(true)[0].gameObject; }
+
+        // A list row of the named ItemsControl whose label shows this text.
+        static GameObject Row(Ui.BaseWindow window, string list, string text)
+        {
+            GameObject row = Find(window, list).GetComponentsInChildren<UILabel>(true).First(l => l.text == text).gameObject;
+            while (row.GetComponent<x.NGUI.MonoBehavior.UIItemsControlItem>() == null) row = row.transform.parent.gameObject;
+            return row;
         }
 
         static App.Catalog2.Catalog3 Partners(int channel, params int[] ids)
@@ -104,9 +135,7 @@ namespace Game.Tests
                 Assert.Contains("[e6c792]fightingcapacity : 1500", rows);
 
                 Socket().OutgoingPackets.Clear();
-                GameObject row = Find(tab, "Partners").GetComponentsInChildren<UILabel>(true).First(l => l.text == "[969696]青鸾").transform.parent.gameObject;
-                while (row.GetComponent<x.NGUI.MonoBehavior.UIItemsControlItem>() == null) row = row.transform.parent.gameObject;
-                Click(row);
+                Click(Row(tab, "Partners", "[969696]青鸾"));
                 Assert.True(EndsWith(Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.IdRequestA)), 0x08, 101));
                 Assert.Equal("[969696]青鸾", Text(tab, "PartnerName"));
                 FighterInfo();
@@ -127,6 +156,37 @@ namespace Game.Tests
                 Click(Button(tab, "Save"));
                 Assert.True(EndsWith(Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.IdRequestL)), 0x08, 101));
                 Assert.False(Find(tab, "Save").activeInHierarchy);
+            }
+        }
+    
+        // Job "Battle formation": UIPlayer's Formation tab asks for combat info and opens TabFormation on the reply;
+        // the saved formation (S2C #82) shows partner 101 at position 4; picking partner 102 in the list, then the
+        // empty position 5, sends MembersRequest placing 102 there.
+        [Fact]
+        public void FormationTabShowsTheSavedFormationAndPlacesAPartner()
+        {
+            using (new GameBoot())
+            {
+                LoggedIn();
+                GameBoot.Receive(82, Formation());
+                OpenPartnerTab();
+                Ui.BaseWindow player = (Ui.BaseWindow)GameBoot.Open("PlayerUi2.PlayerPanel");
+                Socket().OutgoingPackets.Clear();
+                Click(Tappable(Find(player, "Formation")));
+                Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.NoArgRequestV));
+                GameBoot.Receive(139, new App.Catalogs.Catalog3());
+                Frames(2);
+                Ui.BaseWindow tab = (Ui.BaseWindow)GameBoot.Open("Formations.FormationPanel");
+                Assert.NotNull(tab);
+                Assert.Null(GameBoot.Open("App.Partners.Ui.PartnerTab"));
+                Assert.Equal("partner_101", Find(tab, "Slot3").GetComponentsInChildren<UISprite>(true).First(sp => sp.name != "Btn").spriteName);
+
+                Socket().OutgoingPackets.Clear();
+                Click(Row(tab, "Partners", "[969696]玄武"));
+                Click(Tappable(Find(tab, "Slot4")));
+                // One entry (field 2): partner 102 (its field 1) to position 5 (field 2) of the main row (type 1, field 3).
+                byte[] sent = Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.MembersRequest));
+                Assert.True(EndsWith(sent, 0x12, 0x06, 0x08, 102, 0x10, 5, 0x18, 1));
             }
         }
     }
