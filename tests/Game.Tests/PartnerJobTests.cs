@@ -44,7 +44,7 @@ namespace Game.Tests
             App.Items8.ItemRecord info = new App.Items8.ItemRecord();
             info.SetDetail(detail);
             GameBoot.Receive(16, info);
-            GameBoot.Receive(81, Partners(1, 101, 102));
+            GameBoot.Receive(81, Partners(1, 101, 102, -103));
             // The unlock list (S2C #102, full): partner, talent, foster, star up, formation.
             App.Paging2.PageRange unlocked = new App.Paging2.PageRange();
             unlocked.SetEnd(1);
@@ -78,6 +78,7 @@ namespace Game.Tests
             return row;
         }
 
+        // A partner list (S2C #81; channel 1 the full list): the ids are carried partners, a negative id one still to recruit.
         static App.Catalog2.Catalog3 Partners(int channel, params int[] ids)
         {
             App.Catalog2.Catalog3 partners = new App.Catalog2.Catalog3();
@@ -85,7 +86,7 @@ namespace Game.Tests
             foreach (int id in ids)
             {
                 App.Player.Profile.PlayerProfile2 partner = new App.Player.Profile.PlayerProfile2();
-                partner.partnerId = id; partner.SetCurrency(1); partner.SetLevel(id - 100);
+                partner.partnerId = Math.Abs(id); partner.SetCurrency(id > 0 ? 1 : 0); partner.SetLevel(Math.Abs(id) - 100);
                 partners.AddEntry(partner);
             }
             return partners;
@@ -187,6 +188,33 @@ namespace Game.Tests
                 // One entry (field 2): partner 102 (its field 1) to position 5 (field 2) of the main row (type 1, field 3).
                 byte[] sent = Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.MembersRequest));
                 Assert.True(EndsWith(sent, 0x12, 0x06, 0x08, 102, 0x10, 5, 0x18, 1));
+            }
+        }
+    
+        // Job "Recruit partners": UIPartnerRecruit (as an NPC opens it) lists partner 103 to recruit, selected;
+        // Recruit asks, its OK sends StateIdRequestO(103); the reply (S2C #81) makes 103 a carried partner: the recruit
+        // window closes, the new-partner window opens and the partner tab lists it.
+        [Fact]
+        public void RecruitSendsTheRequestAndTheNewPartnerJoinsTheList()
+        {
+            using (new GameBoot())
+            {
+                LoggedIn();
+                Ui.BaseWindow recruit = GameBoot.Globals.GetGuiManager().OpenPartnerRecruit();
+                Frames(1);
+                Assert.Equal("白泽", Text(recruit, "PartnerName"));
+                Socket().OutgoingPackets.Clear();
+                Click(Button(recruit, "Recruit"));
+                Ui.BaseWindow box = (Ui.BaseWindow)GameBoot.Open("Game.MessageBox.MessageBox2");
+                Click(box.GameObject.GetComponentsInChildren<UIEventListener>().First(l => l.gameObject.activeInHierarchy).gameObject);
+                Assert.True(EndsWith(Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.StateIdRequestO)), 0x10, 103));
+
+                GameBoot.Receive(81, Partners(0, 103));
+                Frames(1);
+                Assert.Null(GameBoot.Open("App.Partner.Recruit.PartnerRecruitWindow"));
+                Assert.NotNull(GameBoot.Open("Partners.PartnersWindow"));
+                Ui.BaseWindow tab = OpenPartnerTab();
+                Assert.Equal("[e6c792]huoban-xiedaihuoban3/10", Text(tab, "Count"));
             }
         }
     }
