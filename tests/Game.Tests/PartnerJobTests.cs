@@ -52,6 +52,25 @@ namespace Game.Tests
             GameBoot.Receive(102, unlocked);
         }
 
+        // The warehouse's places (S2C #101, RMB extension type 4).
+        static void WarehousePlaces(int places)
+        {
+            Sales.Warehouses.WarehouseMessage rmb = new Sales.Warehouses.WarehouseMessage();
+            Game.Modifiers.Modifier modifier = new Game.Modifiers.Modifier();
+            modifier.type = 4; modifier.value = places;
+            rmb.SetBins(new System.Collections.Generic.List<Game.Modifiers.Modifier> { modifier });
+            GameBoot.Receive(101, rmb);
+        }
+
+        // Clicks OK in the open message box.
+        static void ConfirmBox()
+        {
+            Ui.BaseWindow box = (Ui.BaseWindow)GameBoot.Open("Game.MessageBox.MessageBox2");
+            Click(box.GameObject.GetComponentsInChildren<UIEventListener>().First(l => l.gameObject.activeInHierarchy).gameObject);
+        }
+
+        static string[] Rows(Ui.BaseWindow window, string list) { return Find(window, list).GetComponentsInChildren<UILabel>(true).Select(l => l.text).ToArray(); }
+
         // The formation (S2C #82): the hero at main-row position 1, partner 101 at position 4.
         static App.Manifest.Manifest2 Formation()
         {
@@ -129,7 +148,7 @@ namespace Game.Tests
             {
                 LoggedIn();
                 Ui.BaseWindow tab = OpenPartnerTab();
-                Assert.Equal("[e6c792]huoban-xiedaihuoban2/10", Text(tab, "Count"));
+                Assert.Equal("[e6c792]携带伙伴：2/10", Text(tab, "Count"));
                 string[] rows = Find(tab, "Partners").GetComponentsInChildren<UILabel>(true).Select(l => l.text).ToArray();
                 Assert.Contains("[969696]青鸾", rows);
                 Assert.Contains("[969696]玄武", rows);
@@ -202,11 +221,10 @@ namespace Game.Tests
                 LoggedIn();
                 Ui.BaseWindow recruit = GameBoot.Globals.GetGuiManager().OpenPartnerRecruit();
                 Frames(1);
-                Assert.Equal("白泽", Text(recruit, "PartnerName"));
+                Assert.Equal("[969696]白泽", Text(recruit, "PartnerName"));
                 Socket().OutgoingPackets.Clear();
                 Click(Button(recruit, "Recruit"));
-                Ui.BaseWindow box = (Ui.BaseWindow)GameBoot.Open("Game.MessageBox.MessageBox2");
-                Click(box.GameObject.GetComponentsInChildren<UIEventListener>().First(l => l.gameObject.activeInHierarchy).gameObject);
+                ConfirmBox();
                 Assert.True(EndsWith(Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.StateIdRequestO)), 0x10, 103));
 
                 GameBoot.Receive(81, Partners(0, 103));
@@ -214,7 +232,43 @@ namespace Game.Tests
                 Assert.Null(GameBoot.Open("App.Partner.Recruit.PartnerRecruitWindow"));
                 Assert.NotNull(GameBoot.Open("Partners.PartnersWindow"));
                 Ui.BaseWindow tab = OpenPartnerTab();
-                Assert.Equal("[e6c792]huoban-xiedaihuoban3/10", Text(tab, "Count"));
+                Assert.Equal("[e6c792]携带伙伴：3/10", Text(tab, "Count"));
+            }
+        }
+    
+        // Job "Partner warehouse": the partner tab's warehouse button opens UIPartnerWarehouse with the carried
+        // partners and the stored one; storing partner 101 sends BoolStateRequest(101, 1) and its reply (S2C #81)
+        // moves it to the warehouse; buying places asks, sends StateOnlyRequestG, and the new places (S2C #101) show.
+        [Fact]
+        public void WarehouseStoresAPartnerAndBuysPlaces()
+        {
+            using (new GameBoot())
+            {
+                LoggedIn();
+                WarehousePlaces(20);
+                Ui.BaseWindow tab = OpenPartnerTab();
+                Click(Button(tab, "EnterPartnerWarehouse"));
+                Ui.BaseWindow warehouse = (Ui.BaseWindow)GameBoot.Open("App.Partner.Warehouse.PartnerWarehouseWindow");
+                Assert.NotNull(warehouse);
+                Assert.Null(GameBoot.Open("PlayerUi2.PlayerPanel"));
+                Assert.Equal(new[] { "[969696]青鸾", "[969696]玄武" }.OrderBy(x => x), Rows(warehouse, "Mine").OrderBy(x => x));
+                Assert.Equal(new[] { "[969696]白泽" }, Rows(warehouse, "Warehouse"));
+
+                Socket().OutgoingPackets.Clear();
+                Click(Row(warehouse, "Mine", "[969696]青鸾"));
+                Click(Button(warehouse, "Active"));
+                Assert.True(EndsWith(Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.BoolStateRequest)), 0x10, 101, 0x18, 1));
+                App.Catalog2.Catalog3 stored = Partners(0, -101);
+                GameBoot.Receive(81, stored);
+                Frames(1);
+                Assert.Equal(new[] { "[969696]玄武" }, Rows(warehouse, "Mine"));
+                Assert.Contains("[969696]青鸾", Rows(warehouse, "Warehouse"));
+
+                Click(Button(warehouse, "BugCapacity"));
+                ConfirmBox();
+                Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.StateOnlyRequestG));
+                WarehousePlaces(21);
+                Assert.Equal("[e6c792]仓库伙伴：2/21", Text(warehouse, "WarehouseCount"));
             }
         }
     }
