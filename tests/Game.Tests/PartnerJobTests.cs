@@ -271,5 +271,35 @@ namespace Game.Tests
                 Assert.Equal("[e6c792]仓库伙伴：2/21", Text(warehouse, "WarehouseCount"));
             }
         }
+    
+        // Job "Star up": UIPlayer's AddStar tab asks for combat info and opens TabAddStar on the reply, showing the first
+        // carried partner; AddStar sends StateIdRequestE for it, and its new star (S2C #81) shows in its name.
+        [Fact]
+        public void AddStarSendsTheRequestAndShowsTheNewStar()
+        {
+            using (new GameBoot())
+            {
+                LoggedIn();
+                OpenPartnerTab();
+                Ui.BaseWindow player = (Ui.BaseWindow)GameBoot.Open("PlayerUi2.PlayerPanel");
+                Click(Tappable(Find(player, "AddStar")));
+                GameBoot.Receive(139, new App.Catalogs.Catalog3());
+                Frames(2);
+                Ui.BaseWindow tab = (Ui.BaseWindow)GameBoot.Open("App.AddStarTab.AddStarView");
+                Assert.NotNull(tab);
+                // Partner 102 (two stars) comes first; its third star asks 5 times its star experience.
+                Assert.Equal("[969696]玄武+2", Text(tab, "LeftPartnerName"));
+                Assert.Equal("[e6c792]0/[e6c792]5000", Text(tab, "ExpText"));
+
+                Socket().OutgoingPackets.Clear();
+                Click(Button(tab, "AddStar"));
+                Assert.True(EndsWith(Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.StateIdRequestE)), 0x10, 102));
+                App.Catalog2.Catalog3 starred = Partners(0, 102);
+                starred.GetEntries()[0].SetLevel(3);
+                GameBoot.Receive(81, starred);
+                Frames(1);
+                Assert.Equal("[969696]玄武+3", Text(tab, "LeftPartnerName"));
+            }
+        }
     }
 }
