@@ -447,7 +447,7 @@ public class PlayerState
 		// spent on Tower skills. Example: level 30, BaseLevel 2 and 3 spent levels gives 5 + 2 + 1
 		// − 3 = 5. Integer division drops halves, and levels under 20 push the first term
 		// negative.
-		return (App.GameGlobals.GetMainPlayer().GetStats().Level - 20) / 2 + App.GameGlobals.GetInstance().GetLocalPlayerState().BaseLevel + 1 - i;
+		return (App.GameGlobals.GetMainPlayer().GetStats().zxp - 20) / 2 + App.GameGlobals.GetInstance().GetLocalPlayerState().BaseLevel + 1 - i;
 	}
 
 	public List<global::Rewards.RewardEntry> GetSkillSlotsOf(int a)
