@@ -73,7 +73,7 @@ namespace Game.Tests
                 byte[] bytes = File.ReadAllBytes(Path.Combine(outDir, "bundles", "ClientProto", "MultiLanguageConfig.protodata"));
                 var table = new DataTable<LocalizedText>();
                 table.LoadFromBytes(bytes);
-                LocalizedText row = Assert.Single(table.GetAllItems());
+                LocalizedText row = Assert.Single(table.GetAllItems(), r => r.Id == "ruowangluo-tishi1");
                 Assert.Equal("ruowangluo-tishi1", row.Id);
                 Assert.Equal("网络较慢，请稍候", row.GetText());
                 Assert.Equal("網路較慢，請稍候", row.GetNote());

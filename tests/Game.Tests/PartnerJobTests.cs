@@ -44,12 +44,39 @@ namespace Game.Tests
             App.Items8.ItemRecord info = new App.Items8.ItemRecord();
             info.SetDetail(detail);
             GameBoot.Receive(16, info);
+            // The resources (S2C #25, a full snapshot): money 5000, diamonds 500; the level again.
+            App.Messages.Scenes.SceneGraph resources = new App.Messages.Scenes.SceneGraph();
+            resources.SetFlags(1);
+            resources.Level = 10; resources.Experience = 500;
+            foreach (int[] w in new[] { new[] { 1, 5000 }, new[] { 3, 500 } })
+            {
+                Game.Members.PartyMember wallet = new Game.Members.PartyMember();
+                wallet.SetMemberId(w[0]); wallet.value = w[1];
+                resources.AddFrame(wallet);
+            }
+            GameBoot.Receive(25, resources);
             GameBoot.Receive(81, Partners(1, 101, 102, -103));
             // The unlock list (S2C #102, full): partner, talent, foster, star up, formation.
             App.Paging2.PageRange unlocked = new App.Paging2.PageRange();
             unlocked.SetEnd(1);
             unlocked.SetPages(new System.Collections.Generic.List<int> { 6, 13, 16, 34, 36 });
             GameBoot.Receive(102, unlocked);
+        }
+
+        // Fostered stats (S2C #134; flags 1 the full list): each pair is a partner and its fostered strength.
+        static Wire.Ledger.LedgerBatch Fostered(int flags, params int[][] partners)
+        {
+            Wire.Ledger.LedgerBatch batch = new Wire.Ledger.LedgerBatch();
+            batch.SetFlags(flags);
+            System.Collections.Generic.List<global::Protocol.Stats3.StatBlock2> items = new System.Collections.Generic.List<global::Protocol.Stats3.StatBlock2>();
+            foreach (int[] p in partners)
+            {
+                global::Protocol.Stats3.StatBlock2 stats = new global::Protocol.Stats3.StatBlock2();
+                stats.SetHealth(p[0]); stats.SetMana(p[1]);
+                items.Add(stats);
+            }
+            batch.SetItems(items);
+            return batch;
         }
 
         // The warehouse's places (S2C #101, RMB extension type 4).
@@ -299,6 +326,42 @@ namespace Game.Tests
                 GameBoot.Receive(81, starred);
                 Frames(1);
                 Assert.Equal("[969696]玄武+3", Text(tab, "LeftPartnerName"));
+            }
+        }
+    
+        // Job "Inheritance": the partner tab's inherit button asks for combat info and opens UIInheritance on the reply;
+        // partner 101 on the left and 102 on the right, Inheritance sends PairRequestN(101, 102), and the new
+        // fostered stats (S2C #134) show on both sides.
+        [Fact]
+        public void InheritancePassesTheLeftPartnersGrowthToTheRight()
+        {
+            using (new GameBoot())
+            {
+                LoggedIn();
+                GameBoot.Receive(134, Fostered(1, new[] { 101, 20 }, new[] { 102, 5 }));
+                Ui.BaseWindow tab = OpenPartnerTab();
+                Socket().OutgoingPackets.Clear();
+                Click(Button(tab, "OpenInherit"));
+                Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.NoArgRequestV));
+                GameBoot.Receive(139, new App.Catalogs.Catalog3());
+                Frames(2);
+                Ui.BaseWindow window = (Ui.BaseWindow)GameBoot.Open("Inheritance.InheritancePanel");
+                Assert.NotNull(window);
+
+                Click(Row(window, "Partners", "[969696]青鸾"));
+                Click(Button(window, "Left"));
+                Click(Row(window, "Partners", "[969696]玄武"));
+                Click(Button(window, "Right"));
+                Assert.Equal("[969696]青鸾+1", Text(window, "LeftName"));
+                Assert.Equal("[e6c792]chuancheng-liliang:[28d800]20", Text(window, "LeftStrength"));
+                Assert.Equal("[e6c792]chuancheng-liliang:[28d800]5", Text(window, "RightStrength"));
+                Socket().OutgoingPackets.Clear();
+                Click(Button(window, "Inheritance"));
+                Assert.True(EndsWith(Assert.Single(Sent(agd.GameMessage.PacketTypeC2S.PairRequestN)), 0x08, 101, 0x10, 102));
+                GameBoot.Receive(134, Fostered(0, new[] { 101, 0 }, new[] { 102, 20 }));
+                Frames(30);
+                Assert.Equal("[e6c792]chuancheng-liliang:[28d800]0", Text(window, "LeftStrength"));
+                Assert.Equal("[e6c792]chuancheng-liliang:[28d800]20", Text(window, "RightStrength"));
             }
         }
     }

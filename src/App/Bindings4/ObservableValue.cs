@@ -57,11 +57,13 @@ namespace App.Bindings4
 
 		/// <summary>
 		/// A value set on the target goes back to the source only through a path, with no
-		/// converter between them and the same property type on both sides.
+		/// converter between them and the same property type on both sides, or a target that holds
+		/// any value of the source's type (an ItemsControl's SelectedItem, typed object, picking an
+		/// item of a list whose view model types its selection).
 		/// </summary>
 		public override bool CanWriteBack()
 		{
-			return path != null && converter == null && sourceProperty != null && targetProperty != null && sourceProperty.GetPropertyType() == targetProperty.GetPropertyType();
+			return path != null && converter == null && sourceProperty != null && targetProperty != null && targetProperty.GetPropertyType().IsAssignableFrom(sourceProperty.GetPropertyType());
 		}
 
 		public override void Initialize(ViewModelBase viewModel, BindableProperty property)
