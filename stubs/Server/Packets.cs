@@ -141,7 +141,8 @@ namespace StubServer
         {
             byte[] bytes = raw as byte[];
             if (type == typeof(string)) return bytes == null ? raw.ToString() : System.Text.Encoding.UTF8.GetString(bytes);
-            if (bytes != null && typeof(global::MessageBase).IsAssignableFrom(type) && !type.IsAbstract)
+            // A builder's generic element (MembersRequest's List<T>) names no class: its items stay bytes.
+            if (bytes != null && typeof(global::MessageBase).IsAssignableFrom(type) && !type.IsAbstract && !type.IsGenericParameter)
             {
                 global::MessageBase message = (global::MessageBase)Activator.CreateInstance(type, true);
                 message.__na389bba635cf807a0275be8a(new BinaryReader(new MemoryStream(bytes)), bytes.Length);

@@ -99,7 +99,8 @@ namespace App.Partners.Ui
             // The request uses NowSelectPartnerID, not the id argument; callers pass the same
             // value.
             RequestSender.GetInstance().SendPairRequestM(PlayerTabDataContext.SelectedId, tpye);
-            // The result that comes back is for the shown partner, so it waits for save or cancel.
+            // The result that comes back is for the shown partner, so it waits for save or cancel
+            // (which end the wait).
             this.PlayerTabDataContext.IsCurrentSelected = true;
             // Buttons stay locked until the result is saved or cancelled, which are the only
             // places here that unlock them.
@@ -120,6 +121,7 @@ namespace App.Partners.Ui
             RequestSender.GetInstance().SendIdRequestL(PlayerTabDataContext.SelectedId);
             PlayerTabDataContext.SetSaveCancelVisible(false);
             PlayerTabDataContext.IsLockBtn = false;
+            PlayerTabDataContext.IsCurrentSelected = false;
 
             // OnEnterPartnerWarehouse is also one-shot and runs only after a save, never after a
             // cancel.
@@ -134,6 +136,7 @@ namespace App.Partners.Ui
         {
             PlayerTabDataContext.ResetView();
             PlayerTabDataContext.IsLockBtn = false;
+            PlayerTabDataContext.IsCurrentSelected = false;
         }
 
         void DissolvePartner(StateButton btn)
