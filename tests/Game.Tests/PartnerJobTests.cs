@@ -232,5 +232,44 @@ namespace Game.Tests
                 Assert.Equal("[e6c792]chuancheng-liliang:[28d800]0", Text(window, "LeftStrength"));
             }
         }
+    
+        // The partner tab's rules: a premium foster below the VIP level that allows it only shows the notice and sends
+        // nothing; a release asks first, and its OK sends PartnerDisband, whose reply (the list without the partner)
+        // leaves one carried partner.
+        [Fact]
+        public void PremiumFosterNeedsTheVipLevelAndAReleaseAsksFirst()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                Ui.BaseWindow tab = OpenPartnerTab(boot);
+                TapRow(tab, "Partners", "[969696]青鸾");
+                boot.ClearSent();
+                Tap(tab, "VipFoster");
+                Assert.NotNull(GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.DoesNotContain(boot.Sent(), s => s.StartsWith("PairRequestM"));
+                ConfirmBox();
+
+                Tap(tab, "DissolvePartner");
+                Assert.Empty(boot.Sent());
+                ConfirmBox();
+                Assert.Single(boot.Sent(), s => s.StartsWith("PartnerDisband") && s.Contains("id=101"));
+                Assert.True(GameBoot.RunUntil(() => Text(tab, "Count") == "[e6c792]携带伙伴：1/10", 60), Text(tab, "Count"));
+            }
+        }
+
+        // The warehouse's buying rule: at the most places (MaxWarehouseCapacity) the buy button is gone.
+        [Fact]
+        public void AFullWarehouseOffersNoMorePlaces()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                Ui.BaseWindow warehouse = GameBoot.Globals.GetGuiManager().OpenPartnerWarehouse();
+                GameBoot.Frames(1);
+                Assert.NotNull(GameBoot.Find("BugCapacity", warehouse, false));
+                boot.Receive(101, "{capacity: 0, bins: [{type: 4, value: " + GameConstants.GameConstants2.MaxWarehouseCapacity + "}]}");
+                Assert.Null(GameBoot.Find("BugCapacity", warehouse, false));
+                Assert.Equal("[e6c792]仓库伙伴：1/100", Text(warehouse, "WarehouseCount"));
+            }
+        }
     }
 }
