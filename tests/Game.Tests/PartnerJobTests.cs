@@ -21,6 +21,8 @@ namespace Game.Tests
             GameBoot boot = new GameBoot();
             boot.Receive(16, "{quantity: 1, detail: {uid: 10001, name: hero, job: 1, lv: 10, exp: 500, score: 0}}");
             boot.Receive(25, "{flags: 1, level: 10, experience: 500, frames: [{memberId: 1, value: 5000}, {memberId: 3, value: 500}]}");
+            // The script's last packet on connect: the warehouse's places.
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerState().WarehouseCapacity == 20, 60), "the connect packets did not come");
             return boot;
         }
 
