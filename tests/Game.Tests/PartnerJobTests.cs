@@ -8,21 +8,25 @@ namespace Game.Tests
 {
     /// <summary>
     /// Partner jobs (list and foster, formation, recruit, warehouse, star up, inheritance) driven on the booted program
-    /// against the server stand-in: its partners script answers the requests (stubs/Server/scripts/partners.yaml) and
-    /// sends the partner list, formation, unlocks and warehouse places when the program connects.
+    /// against the server stand-in: its partners script answers the requests (stubs/Server/scripts/partners.yaml); the
+    /// packets a login sends of partners are pushed first.
     /// </summary>
     [Collection("engine")]
     public class PartnerJobTests
     {
-        // What the login gives the partner windows until the login reaches the HUD: the player (job 1, level 10) and
-        // the resources (S2C #25, a full snapshot: money 5000, diamonds 500); connecting brings the script's packets.
+        // What the login gives the partner windows (until the login reaches the HUD): the player (job 1, level 10), the
+        // resources (S2C #25, a full snapshot: money 5000, diamonds 500), the partner list (#81: 101 and 102 carried,
+        // 103 to recruit), the saved formation (#82: the hero at 1, 101 at 4), the unlocks (#102: partner, talent,
+        // foster, star up, formation) and the warehouse's places (#101: 20), as the partners script's notes list them.
         static GameBoot LoggedIn()
         {
             GameBoot boot = new GameBoot();
             boot.Receive(16, "{quantity: 1, detail: {uid: 10001, name: hero, job: 1, lv: 10, exp: 500, score: 0}}");
             boot.Receive(25, "{flags: 1, level: 10, experience: 500, frames: [{memberId: 1, value: 5000}, {memberId: 3, value: 500}]}");
-            // The script's last packet on connect: the warehouse's places.
-            Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerState().WarehouseCapacity == 20, 60), "the connect packets did not come");
+            boot.Receive(81, "{channel: 1, entries: [{partnerId: 101, level: 1, currency: 1}, {partnerId: 102, level: 2, currency: 1}, {partnerId: 103, level: 3, currency: 0}]}");
+            boot.Receive(82, "{entries: [{health: 0, mana: 1, stamina: 1}, {health: 101, mana: 4, stamina: 1}]}");
+            boot.Receive(102, "{end: 1, pages: [6, 13, 16, 34, 36]}");
+            boot.Receive(101, "{capacity: 0, bins: [{type: 4, value: 20}]}");
             return boot;
         }
 
