@@ -218,9 +218,10 @@ namespace Game.Tests
                     new[] { "Dock/Bag/StackPanel/Button/Btn", "OpenBag", "UIBag" },
                     new[] { "Dock/Skill/StackPanel/Button/Btn", "OpenSkill", "UISkill" },
                     new[] { "Dock/Mount/StackPanel/Button/Btn", "OpenMount", "UIMount" },
-                    new[] { "Dock/Player/StackPanel/Button/Btn", "OpenPlayer", "UIPlayer" },
                     new[] { "Side/Rank/Btn", "OpenRank", "UIRank" },
                     new[] { "Side/ChongZhi_Click/Btn", "OpenVipPay", "UIVIPPay" },
+                    // Last: its window opens (partners' markup) and stands over the HUD's buttons.
+                    new[] { "Dock/Player/StackPanel/Button/Btn", "OpenPlayer", "UIPlayer" },
                 })
                 {
                     // Until its area adds the window's markup, the open stops inside GuiManager at the missing markup: the
