@@ -8,21 +8,20 @@ namespace Game.Tests
 {
     /// <summary>
     /// Partner jobs (list and foster, formation, recruit, warehouse, star up, inheritance) driven on the booted program
-    /// against the server stand-in: its partners script answers the requests (stubs/Server/scripts/partners.yaml); the
-    /// packets a login sends of partners are pushed first.
+    /// from the login against the server stand-in: its partners script answers the requests
+    /// (stubs/Server/scripts/partners.yaml); the packets a login sends of partners are pushed after it.
     /// </summary>
     [Collection("engine")]
     public class PartnerJobTests
     {
-        // What the login gives the partner windows (until the login reaches the HUD): the player (job 1, level 10), the
-        // resources (S2C #25, a full snapshot: money 5000, diamonds 500), the partner list (#81: 101 and 102 carried,
-        // 103 to recruit), the saved formation (#82: the hero at 1, 101 at 4), the unlocks (#102: partner, talent,
-        // foster, star up, formation) and the warehouse's places (#101: 20), as the partners script's notes list them.
+        // The login as a user does it (account hero: Yun, job 1, level 12), then what a login tells of partners (pushed
+        // until world.yaml's hero login sends it): the partner list (#81: 101 and 102 carried, 103 to recruit), the
+        // saved formation (#82: the hero at 1, 101 at 4), the unlocks (#102: partner, talent, foster, star up,
+        // formation) and the warehouse's places (#101: 20).
         static GameBoot LoggedIn()
         {
             GameBoot boot = new GameBoot();
-            boot.Receive(16, "{quantity: 1, detail: {uid: 10001, name: hero, job: 1, lv: 10, exp: 500, score: 0}}");
-            boot.Receive(25, "{flags: 1, level: 10, experience: 500, frames: [{memberId: 1, value: 5000}, {memberId: 3, value: 500}]}");
+            boot.Login("hero");
             boot.Receive(81, "{channel: 1, entries: [{partnerId: 101, level: 1, currency: 1}, {partnerId: 102, level: 2, currency: 1}, {partnerId: 103, level: 3, currency: 0}]}");
             boot.Receive(82, "{entries: [{health: 0, mana: 1, stamina: 1}, {health: 101, mana: 4, stamina: 1}]}");
             boot.Receive(102, "{end: 1, pages: [6, 13, 16, 34, 36]}");
@@ -67,11 +66,13 @@ namespace Game.Tests
             return GameBoot.Open(typeName);
         }
 
-        // Player window as the dock opens it; its partner tab asks for combat info and opens on the reply (S2C #139).
-        static Ui.BaseWindow OpenPartnerTab(GameBoot boot)
+        // The HUD's dock button "Player" opens UIPlayer (or its call, OpenPlayer, when no HUD stands); its partner tab
+        // asks for combat info and opens on the reply (S2C #139).
+        static Ui.BaseWindow OpenPartnerTab(GameBoot boot, bool dock = true)
         {
             boot.ClearSent();
-            GameBoot.Globals.GetGuiManager().OpenPlayer();
+            if (dock) global::Player.PlayerInput.Click("Dock/Player/StackPanel/Button/Btn");
+            else GameBoot.Globals.GetGuiManager().OpenPlayer();
             Ui.BaseWindow tab = Opened("App.Partners.Ui.PartnerTab");
             Assert.Contains("NoArgRequestV", boot.Sent());
             return tab;
@@ -100,13 +101,13 @@ namespace Game.Tests
                 Tap(tab, "NormalFoster");
                 Assert.Equal("PairRequestM first=101 second=1", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Save", tab, false) != null, 60), "Save did not show");
-                Assert.Equal("[e6c792]10/50", Text(tab, "Strength"));
+                Assert.Equal("[e6c792]10/60", Text(tab, "Strength"));
                 Assert.Equal("[28d800]3", Text(tab, "ChangeStrength"));
 
                 boot.ClearSent();
                 Tap(tab, "Save");
                 Assert.Equal("IdRequestL id=101", Assert.Single(boot.Sent()));
-                Assert.True(GameBoot.RunUntil(() => Text(tab, "Strength") == "[e6c792]13/50", 60));
+                Assert.True(GameBoot.RunUntil(() => Text(tab, "Strength") == "[e6c792]13/60", 60));
                 Assert.Null(GameBoot.Find("Save", tab, false));
             }
         }
@@ -151,9 +152,10 @@ namespace Game.Tests
                 Tap(recruit, "Recruit");
                 ConfirmBox();
                 Assert.Single(boot.Sent(), s => s.StartsWith("StateIdRequestO") && s.Contains("id=103"));
-                Opened("Partners.PartnersWindow");
+                Ui.BaseWindow joined = Opened("Partners.PartnersWindow");
                 Assert.Null(GameBoot.Open("App.Partner.Recruit.PartnerRecruitWindow"));
-                Ui.BaseWindow tab = OpenPartnerTab(boot);
+                Tap(joined, "Close");
+                Ui.BaseWindow tab = OpenPartnerTab(boot, false);
                 Assert.Equal("[e6c792]携带伙伴：3/10", Text(tab, "Count"));
             }
         }
