@@ -38,7 +38,12 @@ namespace Game.Tests
 
         static void Tap(Ui.BaseWindow window, string name) { Tap(GameBoot.Find(name, window)); }
 
-        static string Text(Ui.BaseWindow window, string name) { return GameBoot.Find(name, window).GetComponentsInChildren<UILabel>(true)[0].text; }
+        // A label's text ("" while it has none to show).
+        static string Text(Ui.BaseWindow window, string name)
+        {
+            UILabel[] labels = GameBoot.Find(name, window).GetComponentsInChildren<UILabel>(true);
+            return labels.Length == 0 ? "" : labels[0].text;
+        }
 
         static string[] Rows(Ui.BaseWindow window, string list) { return GameBoot.Find(list, window).GetComponentsInChildren<UILabel>(true).Select(l => l.text).ToArray(); }
 
@@ -277,6 +282,52 @@ namespace Game.Tests
                 boot.Receive(101, "{capacity: 0, bins: [{type: 4, value: " + GameConstants.GameConstants2.MaxWarehouseCapacity + "}]}");
                 Assert.Null(GameBoot.Find("BugCapacity", warehouse, false));
                 Assert.Equal("[e6c792]仓库伙伴：1/100", Text(warehouse, "WarehouseCount"));
+            }
+        }
+    
+        // Job "Talents": at level 30 (six points) UIPlayer's Talent tab shows the attack school's first talent; AddPoint
+        // sends StateIdRequestL for it and the talent info (S2C #96) leaves five points; Reset asks its price (the first
+        // reset's), its OK sends StateOnlyRequestF, and the talent info after it (no talents, one reset paid) gives the
+        // six points back and prices the next reset from the second row.
+        [Fact]
+        public void TalentPointIsAddedAndTheResetPricesTheNextOne()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                boot.Receive(25, "{flags: 0, level: 30, experience: 0}");
+                OpenPartnerTab(boot);
+                Tap(GameBoot.Open("PlayerUi2.PlayerPanel"), "Talent");
+                Ui.BaseWindow tab = Opened("App.Talents2.TalentTabPage");
+                Assert.Equal("[ff8400]破军", Text(tab, "ShowTalentName"));
+                Assert.Equal("[ff8400]6", Text(tab, "RemainedPoint"));
+                Assert.Equal("[28d800]20", Text(tab, "WashPointPost"));
+
+                boot.ClearSent();
+                Tap(tab, "AddPoint");
+                Assert.Single(boot.Sent(), s => s.StartsWith("StateIdRequestL") && s.Contains("id=1001"));
+                Assert.True(GameBoot.RunUntil(() => Text(tab, "RemainedPoint") == "[ff8400]5", 60), Text(tab, "RemainedPoint"));
+
+                boot.ClearSent();
+                Tap(tab, "WashPoint");
+                ConfirmBox();
+                Assert.Single(boot.Sent(), s => s.StartsWith("StateOnlyRequestF"));
+                Assert.True(GameBoot.RunUntil(() => Text(tab, "RemainedPoint") == "[ff8400]6", 60), Text(tab, "RemainedPoint"));
+                Assert.Equal("[28d800]50", Text(tab, "WashPointPost"));
+            }
+        }
+    
+        // The foster view's growth bonus comes from the talents of the player's class (ActorInfo.ClassId, the job of the
+        // player info, S2C #16) that have points (the talent info, S2C #96): with the HP-growth talent 1007 at level 1,
+        // a partner's HP growth shows " +10".
+        [Fact]
+        public void PartnerGrowthAddsTheClassTalentsEffect()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                boot.Receive(96, "{invoiceId: 0, customerId: 1, charges: [{rank: 1007, lv: 1}]}");
+                Ui.BaseWindow tab = OpenPartnerTab(boot);
+                TapRow(tab, "Partners", "[969696]青鸾");
+                Assert.True(GameBoot.RunUntil(() => Text(tab, "PartnerValue").Contains(" +10"), 60), Text(tab, "PartnerValue"));
             }
         }
     }
