@@ -142,8 +142,8 @@ namespace Game.Tests
             }
         }
 
-        // Job "Recruit partners": UIPartnerRecruit (as an NPC opens it) lists partner 103 to recruit, selected;
-        // Recruit asks, its OK sends StateIdRequestO(103); the reply (S2C #81) makes 103 a carried partner: the recruit
+        // Job "Recruit partners": UIPartnerRecruit (as an NPC opens it) lists partner 103 to recruit, selected; Refresh
+        // sends StateIdRequestN(103); Recruit asks, its OK sends StateIdRequestO(103); the reply (S2C #81) makes 103 a carried partner: the recruit
         // window closes, the new-partner window opens and the partner tab lists it.
         [Fact]
         public void RecruitSendsTheRequestAndTheNewPartnerJoinsTheList()
@@ -153,6 +153,10 @@ namespace Game.Tests
                 Ui.BaseWindow recruit = GameBoot.Globals.GetGuiManager().OpenPartnerRecruit();
                 GameBoot.Frames(1);
                 Assert.Equal("[969696]白泽", Text(recruit, "PartnerName"));
+                // A free refresh (its price is 0) goes at once.
+                boot.ClearSent();
+                Tap(recruit, "Refresh");
+                Assert.Single(boot.Sent(), s => s.StartsWith("StateIdRequestN") && s.Contains("id=103"));
                 boot.ClearSent();
                 Tap(recruit, "Recruit");
                 ConfirmBox();
