@@ -204,8 +204,8 @@ namespace Battle
 
         /// <summary>
         /// Plays one action: a custom action runs its own routine; a skill action has its caster
-        /// cast the skill at its targets, then leaves each target with the hit points the action
-        /// reports.
+        /// cast the skill at its targets, then changes each target's hit points by the amount the
+        /// action reports.
         /// </summary>
         public static IEnumerator ExecuteAction(BattleController battle, BattleAction action)
         {
@@ -238,7 +238,8 @@ namespace Battle
 
         private static IEnumerator PlaySkill(BattleActorData skill)
         {
-            global::Actor.ActorController caster = FindActor(skill.actorId);
+            // The caster's id is carried in sortOrder (BattleManager.ConvertAction and the report path set it there).
+            global::Actor.ActorController caster = FindActor(skill.sortOrder);
             List<global::Actor.ActorController> targets = new List<global::Actor.ActorController>();
             int[] targetIds = skill.targetIds ?? new int[0];
             foreach (int id in targetIds)
@@ -249,7 +250,7 @@ namespace Battle
                     targets.Add(target);
                 }
             }
-            if (caster != null)
+            if (caster != null && skill.skillId != 0)
             {
                 Phases.Base.SkillPhaseBase phase = caster.StartSkill(skill.skillId, targets.ToArray(), skill);
                 while (phase != null && !phase.IsFinished())
@@ -260,20 +261,20 @@ namespace Battle
             ApplyResults(skill);
         }
 
-        /// <summary>Leaves each target of a skill action with the hit points the action reports.</summary>
+        /// <summary>Changes the hit points of each target of a skill action by the amount the action reports (damage, negative for a hit).</summary>
         private static void ApplyResults(BattleActorData skill)
         {
             int[] targetIds = skill.targetIds ?? new int[0];
-            if (skill.hpValues == null)
+            if (skill.damages == null)
             {
                 return;
             }
-            for (int i = 0; i < targetIds.Length && i < skill.hpValues.Length; i++)
+            for (int i = 0; i < targetIds.Length && i < skill.damages.Length; i++)
             {
                 global::Actor.ActorController target = FindActor(targetIds[i]);
                 if (target != null && target.GetBattleData() != null)
                 {
-                    target.GetBattleData().Unit.hp = skill.hpValues[i];
+                    target.GetBattleData().Unit.hp = System.Math.Max(0, target.GetBattleData().Unit.hp + skill.damages[i]);
                 }
             }
         }

@@ -67,7 +67,7 @@ public static class DataPack
     }
 
     /// <summary>
-    /// Table source: header (string), fields (name: [number, kind], kind int|uint|long|bool|string,
+    /// Table source: header (string), fields (name: [number, kind], kind int|uint|long|bool|string|duration,
     /// "[]" appended for a repeated field), rows (a list of name: value maps). Output: header as
     /// BinaryWriter string, Int32 row count, then per row Int32 size and the record bytes. Each record
     /// carries every declared field in declaration order, as the record classes' own Serialize does;
@@ -177,6 +177,17 @@ public static class DataPack
             case "bool":
                 WriteVarint(w, (ulong)(field.Number << 3));
                 w.Write((byte)(value == "true" || value == "1" ? 1 : 0));
+                break;
+            case "duration":
+                // A nested DurationMessage (its field 1: milliseconds), the value given in seconds: 1.5 -> 1500.
+                var inner = new MemoryStream();
+                var iw = new BinaryWriter(inner);
+                WriteVarint(iw, 8);
+                WriteVarint(iw, (ulong)(long)Math.Round(double.Parse(string.IsNullOrEmpty(value) ? "0" : value, System.Globalization.CultureInfo.InvariantCulture) * 1000));
+                iw.Flush();
+                WriteVarint(w, (ulong)((field.Number << 3) | 2));
+                WriteVarint(w, (ulong)inner.Length);
+                w.Write(inner.ToArray());
                 break;
             default:
                 throw new InvalidDataException("unknown field kind: " + field.Kind);

@@ -23,6 +23,7 @@ namespace App.Registry
         private readonly Dictionary<int, UnitSnapshot> passives = new Dictionary<int, UnitSnapshot>();
         private readonly Dictionary<int, Holder<HeroData>> stats = new Dictionary<int, Holder<HeroData>>();
         private readonly Dictionary<int, Holder<ProgressRecord>> levels = new Dictionary<int, Holder<ProgressRecord>>();
+        private readonly Dictionary<int, Game.Battle.Skills.SkillState> cards = new Dictionary<int, Game.Battle.Skills.SkillState>();
 
         public static Registry2 Instance()
         {
@@ -56,6 +57,18 @@ namespace App.Registry
                 skills.Add(id, state);
             }
             return state;
+        }
+
+        /// <summary>A skill's record (type, range, rule, damage rates, buffs), from its card record.</summary>
+        public Game.Battle.Skills.SkillState GetCard(int id)
+        {
+            Game.Battle.Skills.SkillState card;
+            if (!cards.TryGetValue(id, out card))
+            {
+                card = new Game.Battle.Skills.SkillState(GetCardData(id));
+                cards.Add(id, card);
+            }
+            return card;
         }
 
         /// <summary>A unit's passive values, from its character record.</summary>

@@ -24,6 +24,11 @@ namespace App.EffectBook
             int count;
             counts.TryGetValue(key, out count);
             counts[key] = count + value;
+            // A counter back at 0 is dropped, so HasEffect no longer finds it.
+            if (counts[key] == 0)
+            {
+                counts.Remove(key);
+            }
         }
 
         public int GetCount(int key)

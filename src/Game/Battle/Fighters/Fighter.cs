@@ -181,6 +181,8 @@ namespace Game.Battle.Fighters
 			{
 				System.Array.Resize(ref this.secBaseTotal, 32);
 			}
+			// The totals given are the base the secondary totals are recomputed from (RecalcSecondaryStats).
+			this.secBaseStats = (int[])this.secBaseTotal.Clone();
 		}
 		
 		/// <summary>
