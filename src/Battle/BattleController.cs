@@ -307,6 +307,17 @@ namespace Battle
                         Logging.DebugLog.LogError(e.ToString());
                         break;
                     }
+                    // An action of a later round (its sequence) starts that round: the battle's round
+                    // count, the round shown and the battle's listener follow it.
+                    if (action != null && action.sequence > App.GameGlobals.GetInstance().GetBattleManager().RoundCount)
+                    {
+                        App.GameGlobals.GetInstance().GetBattleManager().RoundCount = action.sequence;
+                        App.Events.EventBus.Broadcast(Messages.MessageKeys.BattleRoundChanged, new RoundMessage { round = action.sequence });
+                        if (context.listener != null)
+                        {
+                            context.listener.OnRoundStart();
+                        }
+                    }
                     IEnumerator actionRoutine = ExecuteAction(this, action);
                     bool failed = false;
                     while (true)

@@ -128,7 +128,7 @@ namespace Battle3
         }
 
         /// <summary>
-        /// Plays the battle round by round. Each round the keyed fighter of that round acts first
+        /// Plays the battle round by round (each action's Order is its round). Each round the keyed fighter of that round acts first
         /// on each side, then every standing fighter in speed order (final stat 28, fastest first),
         /// then each side's summoner when its energy is full; buffs run out at the round's end.
         /// The battle ends when one side has no fighter standing, or as a draw after MaxRounds.
@@ -144,7 +144,6 @@ namespace Battle3
             {
                 observer.OnReset();
             }
-            int order = 0;
             for (int round = 1; round <= MaxRounds; round++)
             {
                 left.RefreshFighterOrder();
@@ -158,7 +157,7 @@ namespace Battle3
                     SkillAction action = TakeTurn(fighter, round);
                     if (action != null)
                     {
-                        action.Order = ++order;
+                        action.Order = round;
                         yield return action;
                     }
                     BringInWaiting();
@@ -182,7 +181,7 @@ namespace Battle3
                     {
                         summoner.energy = 0;
                         SkillAction action = Cast(summoner, summoner.GetSkillId(), round, x.Game.BattleActionType.AnimalSkill, true);
-                        action.Order = ++order;
+                        action.Order = round;
                         yield return action;
                         BringInWaiting();
                         int winner = Winner();

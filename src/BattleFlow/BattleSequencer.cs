@@ -52,6 +52,8 @@ namespace BattleFlow
 
         private EventSubscription rewardSubscription;
 
+        private EventSubscription triggerSubscription;
+
         private TaskHandle finishRoutine;
 
         public BattleSequencer(BattleContext a)
@@ -81,6 +83,16 @@ namespace BattleFlow
 
             rewardSubscription = EventBus.Subscribe(MessageKeys.BattleReward);
             rewardSubscription.Handler = OnReward;
+            // A fighter's skill button (BattleActorView.OnSkillUsed) picks its position for the battle.
+            triggerSubscription = EventBus.Subscribe(MessageKeys.BattlePlayerTriggerSkill);
+            triggerSubscription.Handler = OnPlayerTriggerSkill;
+        }
+
+        private void OnPlayerTriggerSkill(ArmyEvent a)
+        {
+            if (context.OnPositionSelected != null) {
+                context.OnPositionSelected((a as Models.Pair.PairRecord).First);
+            }
         }
 
         /// <summary>
@@ -137,6 +149,9 @@ namespace BattleFlow
         {
             if (rewardSubscription != null) {
                 rewardSubscription.Unsubscribe();
+            }
+            if (triggerSubscription != null) {
+                triggerSubscription.Unsubscribe();
             }
             if (cameraIntroTask != null) {
                 GameGlobals.GetInstance().TaskManager.StopTask(cameraIntroTask, null);

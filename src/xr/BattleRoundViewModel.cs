@@ -1,20 +1,42 @@
 using App;
+using App.Bindings2;
+using App.Bindings.Sources;
+using App.Collections;
+using App.Events.Groups;
 using Battle;
+using BattleViews;
 
 namespace xr
 {
     /// <summary>
     /// The data behind the battle round window (UIBattleRound): the battle being played, its
-    /// speed as the player chose it, and its auto mode.
+    /// speed as the player chose it, and its auto mode; the round being played and the player's
+    /// fighters (side 1 players and partners in their slots), whose skill buttons the window lists.
     /// </summary>
     public class BattleRoundViewModel : global::Dependency.ViewModelBase
     {
+        public static readonly BindableProperty RoundProperty = BindableProperty.Register("Round", typeof(string), typeof(BattleRoundViewModel), new PropertyMetadata("1"));
+        public static readonly BindableProperty SkillsProperty = BindableProperty.Register("Skills", typeof(ObservableList<BattleActorView>), typeof(BattleRoundViewModel), new PropertyMetadata(null));
+
         private BattleController context;
+        private SubscriptionGroup subscriptions = new SubscriptionGroup();
 
         public BattleRoundViewModel(BattleController context)
         {
             this.context = context;
             RefreshSpeed();
+            ObservableList<BattleActorView> skills = new ObservableList<BattleActorView>();
+            if (context != null && context.GetContext() != null && context.GetContext().Units != null)
+            {
+                foreach (alf.BattleUnitConfig unit in context.GetContext().Units)
+                {
+                    if (unit.side == x.Game.BattleField.Side.Attacker && unit.pos_type == x.Game.PositionType.POTY_JOIN && (unit.role == Messages2.Actor2.Role.PLAYER || unit.role == Messages2.Actor2.Role.PARTNER))
+                    {
+                        skills.Add(new BattleActorView(unit, subscriptions, true, skills.Count, context.GetContext().Type));
+                    }
+                }
+            }
+            geb(SkillsProperty, skills);
         }
 
         public BattleController Context
@@ -47,9 +69,10 @@ namespace xr
         {
         }
 
-        /// <summary>Called when the window is shown; nothing in the code says what it checks, and the window needs nothing back.</summary>
+        /// <summary>Called when the window is shown: from then on the round shown follows the battle's (BattleRoundChanged).</summary>
         public void CheckRoundEvt()
         {
+            subscriptions.SubscribeDefault(Messages.MessageKeys.BattleRoundChanged, evt => geb(RoundProperty, ((RoundMessage)evt).round.ToString()));
         }
     }
 }
