@@ -110,6 +110,8 @@ namespace Battle
         public void OnStart()
         {
             routine = Run();
+            // Set up once started: the sequencer waits for this while it holds the battle (isStopRequested).
+            ready = true;
         }
 
         public void Tick()
@@ -286,7 +288,6 @@ namespace Battle
 
         private IEnumerator Run()
         {
-            ready = true;
             yield return null;
             IEnumerator<BattleAction> actions = context != null && context.Actions != null ? context.Actions.GetEnumerator() : null;
             if (actions != null)

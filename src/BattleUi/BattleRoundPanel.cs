@@ -95,9 +95,10 @@ namespace BattleUi
 
         public void Pause(StateButton btn)
         {
-            // Every window is hidden before the battle pauses.
+            // Every window is hidden before the battle pauses; the pause window (continue or leave) then opens.
             GameGlobals.Instance().GetGuiManager().CloseAll();
             BattleManager.Instance().SetPaused(true);
+            GameGlobals.Instance().GetGuiManager().OpenBattlePause();
         }
 
         public void ClickSkill(StateButton btn)

@@ -11,7 +11,7 @@ namespace xr
     /// <summary>
     /// The data behind the battle round window (UIBattleRound): the battle being played, its
     /// speed as the player chose it, and its auto mode; the round being played and the player's
-    /// fighters (side 1 players and partners in their slots), whose skill buttons the window lists.
+    /// side (side 1 fighters in their slots; its monsters as NPCs), whose skill buttons the window lists.
     /// </summary>
     public class BattleRoundViewModel : global::Dependency.ViewModelBase
     {
@@ -30,9 +30,10 @@ namespace xr
             {
                 foreach (alf.BattleUnitConfig unit in context.GetContext().Units)
                 {
-                    if (unit.side == x.Game.BattleField.Side.Attacker && unit.pos_type == x.Game.PositionType.POTY_JOIN && (unit.role == Messages2.Actor2.Role.PLAYER || unit.role == Messages2.Actor2.Role.PARTNER))
+                    // Monsters on the player's side are shown as NPCs, not played by the player.
+                    if (unit.side == x.Game.BattleField.Side.Attacker && unit.pos_type == x.Game.PositionType.POTY_JOIN && unit.role != Messages2.Actor2.Role.ANIMAL && unit.role != Messages2.Actor2.Role.IMMORTAL)
                     {
-                        skills.Add(new BattleActorView(unit, subscriptions, true, skills.Count, context.GetContext().Type));
+                        skills.Add(new BattleActorView(unit, subscriptions, unit.role == Messages2.Actor2.Role.PLAYER || unit.role == Messages2.Actor2.Role.PARTNER, skills.Count, context.GetContext().Type));
                     }
                 }
             }

@@ -1,75 +1,90 @@
 using System.Collections.Generic;
 using System.Linq;
-using Game.Squads;
-using Messages2;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Game.Tests
 {
-    /// <summary>Jobs of section C (battles), driven on the booted program.</summary>
+    /// <summary>Jobs of section C (battles), driven on the booted program logged in to the town.</summary>
     [Collection("engine")]
     public class BattleJobTests
     {
-        private readonly ITestOutputHelper output;
-        public BattleJobTests(ITestOutputHelper output) { this.output = output; }
+        const string Round = "BattleUi.BattleRoundPanel";
 
-        /// <summary>A server packet as bytes written by the game's own writer, decoded by agd.GameMessage.xlb and handed to NetManager.</summary>
-        static void Feed(int type, global::MessageBase body)
+        /// <summary>One fighter of a battle packet (Squad: its Actor2 header and 32 stats) as server-script fields.</summary>
+        static string Fighter(int id, int side, int pos, int monster, int hp, int speed, int real, int normal, int skill = 0)
         {
-            byte[] bytes = new agd.GameMessage(type, body).xlc();
-            agd.GameMessage decoded = agd.GameMessage.xlb((agd.GameMessage.PacketTypeS2C)type, bytes, 0, 1);
-            GameBoot.Receive(type, decoded.xkx);
+            string stats = string.Join(", ", Enumerable.Range(0, 32).Select(i => i == 0 ? hp : i == 19 ? 10000 : i == 27 ? real : i == 28 ? speed : 0));
+            return "{header: {slot: " + id + ", faction: MONSTER, health: " + side + ", attack: " + pos + ", initiative: " + hp + ", defense: " + hp
+                + ", level: 1, energy: 0, cooldown: 600, accuracy: " + normal + ", stamina: " + skill + ", bonus: " + monster + "}, unitIds: [" + stats
+                + "], orderIds: [" + string.Join(", ", Enumerable.Repeat(0, 32)) + "]}";
         }
 
-        static Squad Fighter(int id, int side, int pos, int monster, int hp, int speed, int real, int normal, int skill = 0, int energy = 0, int maxEnergy = 600)
+        /// <summary>S2C #50 (IndexedPayload): a battle the server starts for the client to compute, with its seed (checksum).</summary>
+        static string PveStart(int seed, params string[] fighters)
         {
-            var squad = new Squad();
-            var header = new Actor2();
-            header.SetSlot(id);
-            header.SetFaction(Actor2.Role.MONSTER);
-            header.SetHealth(side);
-            header.SetAttack(pos);
-            header.SetInitiative(hp);
-            header.SetDefense(hp);
-            header.Level = 1;
-            header.energy = energy;
-            header.SetCooldown(maxEnergy);
-            header.SetAccuracy(normal);
-            header.SetStamina(skill);
-            header.SetBonus(monster);
-            squad.SetHeader(header);
-            var stats = new List<int>(new int[32]);
-            stats[0] = hp;
-            stats[19] = 10000;
-            stats[27] = real;
-            stats[28] = speed;
-            squad.SetUnitIds(stats);
-            squad.SetOrderIds(new List<int>(new int[32]));
-            return squad;
+            return "{amount: 1, payload: {checksum: " + seed + ", records: [" + string.Join(", ", fighters) + "]}}";
         }
 
+        /// <summary>
+        /// Connected to the server stand-in, with the world's camera as a scene load hands it to the camera controller
+        /// (the battle turns it to the field). GameBoot.Login would log in to the town; its login does not reach the
+        /// main HUD yet, and a battle needs no more of the world than this.
+        /// </summary>
+        static void EnterWorld(GameBoot boot)
+        {
+            boot.Connect();
+            boot.ClearSent();
+            GameBoot.Globals.GetCameraController().MainCamera = Camera.main;
+        }
+
+        static string Text(Ui.BaseWindow window, string name)
+        {
+            return GameBoot.Find(name, window).GetComponentInChildren<UILabel>().text;
+        }
+
+        // Job "Fight a turn-based battle": a battle the server starts with a seed (S2C #50) opens the battle window with
+        // the player's side, plays round by round on the local rules (the round shown follows), and its end sends the
+        // result to be checked (EventsRequest: result 1, a win, and the last round).
         [Fact]
-        public void Explore()
+        public void SeededBattlePlaysInTheBattleWindowAndSendsItsResult()
         {
-            using (new GameBoot())
+            using (var boot = new GameBoot())
             {
-                var battle = new Batches.Batch2();
-                battle.AddRecord(Fighter(1, 1, 2, 110002, 1000, 5, 400, 15001, 15002));
-                battle.AddRecord(Fighter(2, 1, 1, 110002, 1000, 4, 300, 15001));
-                battle.AddRecord(Fighter(3, 2, 2, 110001, 900, 3, 100, 15191));
-                battle.AddRecord(Fighter(4, 2, 3, 110001, 800, 2, 100, 15191));
-                battle.SetChecksum(42);
-                global::Progress.IndexedPayload start = new global::Progress.IndexedPayload();
-                start.SetPayload(battle);
-                start.SetAmount(1);
-                Feed(50, start);
-                for (int i = 0; i < 200; i++)
-                {
-                    for (int f = 0; f < 10; f++) PlayerLoop.RunFrame(1f / 30f);
-                    output.WriteLine(i + " battle=" + (GameBoot.Open("BattleUi.BattleRoundPanel") != null) + " win=" + (GameBoot.Open("BattleUi2.BattleWinView") != null));
-                }
+                EnterWorld(boot);
+                boot.Receive(50, PveStart(42,
+                    Fighter(1, 1, 2, 110002, 1000, 5, 400, 15001, 15002),
+                    Fighter(2, 2, 2, 110001, 900, 3, 100, 15191),
+                    Fighter(3, 2, 3, 110001, 800, 2, 100, 15191)));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 300), "the battle window did not open");
+                Ui.BaseWindow window = GameBoot.Open(Round);
+                Assert.Single((System.Collections.IEnumerable)((xr.BattleRoundViewModel)window.DataContext).GetValue(xr.BattleRoundViewModel.SkillsProperty));
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Any(s => s.StartsWith("EventsRequest")), 900), "no result was sent");
+                // Seed 42 and these three: the attacker's side wins in round 5.
+                Assert.Contains("EventsRequest first=1 second=0 third=5 fourth=0", boot.Sent());
+                Assert.Equal("5", Text(window, "RoundText"));
+            }
+        }
+    
+
+        // Job "Fight a turn-based battle" (pause): the battle window's Pause opens UIBattlePause over the battle, and its
+        // Continue closes it and lets the battle go on to its end.
+        [Fact]
+        public void PauseOpensThePauseWindowWhoseContinueLetsTheBattleGoOn()
+        {
+            using (var boot = new GameBoot())
+            {
+                EnterWorld(boot);
+                boot.Receive(50, PveStart(42,
+                    Fighter(1, 1, 2, 110002, 1000, 5, 400, 15001),
+                    Fighter(2, 2, 2, 110001, 900, 3, 100, 15191)));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 300), "the battle window did not open");
+                boot.Click("StackPanel/Pause/Btn", GameBoot.Open(Round));
+                Ui.BaseWindow pause = GameBoot.Open("BattlePause.BattlePausePanel");
+                Assert.NotNull(pause);
+                boot.Click("StackPanel/Continue/Btn", pause);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattlePause.BattlePausePanel") == null, 10), "the pause window stayed");
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Any(s => s.StartsWith("EventsRequest first=1")), 900), "the battle did not end");
             }
         }
     }

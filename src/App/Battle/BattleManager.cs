@@ -2264,6 +2264,8 @@ namespace App.Battle
             {
                 battleInfo2.WinReason = reason;
                 battleInfo2.WinSide = winSide;
+                // The result the server checks: 1 a win of the player's side, 2 anything else (chosen).
+                battleInfo2.Result = winSide == 1 ? 1 : 2;
             }
 
             /// <summary>
