@@ -59,10 +59,17 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 300), "the battle window did not open");
                 Ui.BaseWindow window = GameBoot.Open(Round);
                 Assert.Single((System.Collections.IEnumerable)((xr.BattleRoundViewModel)window.DataContext).GetValue(xr.BattleRoundViewModel.SkillsProperty));
-                Assert.True(GameBoot.RunUntil(() => boot.Sent().Any(s => s.StartsWith("EventsRequest")), 900), "no result was sent");
+                string shown = null;
+                Assert.True(GameBoot.RunUntil(() =>
+                {
+                    if (GameBoot.Open(Round) != null) shown = Text(window, "RoundText");
+                    return boot.Sent().Any(s => s.StartsWith("EventsRequest"));
+                }, 900), "no result was sent");
                 // Seed 42 and these three: the attacker's side wins in round 5.
+                Assert.Equal("5", shown);
                 Assert.Contains("EventsRequest first=1 second=0 third=5 fourth=0", boot.Sent());
-                Assert.Equal("5", Text(window, "RoundText"));
+                // The server checks it (#30) and rewards the win (#20, scripts/battle.yaml).
+                Assert.True(GameBoot.RunUntil(() => boot.Server.Log.Any(l => l.StartsWith("send #20")), 60), "the server did not answer the result");
             }
         }
     
@@ -87,5 +94,6 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => boot.Sent().Any(s => s.StartsWith("EventsRequest first=1")), 900), "the battle did not end");
             }
         }
+
     }
 }
