@@ -252,6 +252,20 @@ namespace Battle
                     targets.Add(target);
                 }
             }
+            // What the action's hits do to buffs (ActorController.OnDamage): each target gets the buff the action puts
+            // on it (displayDamage, as the skill preview fills it), the caster the buff it puts on itself (skillSource).
+            for (int i = 0; i < targetIds.Length && skill.displayDamage != null && i < skill.displayDamage.Length; i++)
+            {
+                global::Actor.ActorController target = FindActor(targetIds[i]);
+                if (target != null && target.GetBattleData() != null)
+                {
+                    target.GetBattleData().Unit.HitBuffId = skill.displayDamage[i];
+                }
+            }
+            if (caster != null && caster.GetBattleData() != null)
+            {
+                caster.GetBattleData().Unit.AttackBuffId = skill.skillSource;
+            }
             if (caster != null && skill.skillId != 0)
             {
                 Phases.Base.SkillPhaseBase phase = caster.StartSkill(skill.skillId, targets.ToArray(), skill);

@@ -23,7 +23,7 @@ namespace Game.Tests
         const int Strike = 15001, Sweep = 15002, Mend = 15003;
 
         static BattleUnitConfig Unit(int id, Side side, Place pos, int hp, int speed, int real, int normal,
-            int skill = 0, int energy = 0, int maxEnergy = 600, int physical = 0, int pdef = 0, int hit = 10000, int skillCd = 0)
+            int skill = 0, int energy = 0, int maxEnergy = 600, int physical = 0, int pdef = 0, int hit = 10000, int skillCd = 0, int skillChance = 0)
         {
             var unit = new BattleUnitConfig();
             unit.ActorId = id;
@@ -43,6 +43,7 @@ namespace Game.Tests
             header.SetCooldown(maxEnergy);
             header.SetAccuracy(normal);
             header.SetStamina(skill);
+            header.SetArmor(skillChance);
             header.SetEvasion(skillCd);
             var stats = new List<int>(new int[32]);
             stats[0] = hp;
@@ -125,6 +126,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWaitingFighterTakesTheFallenOnesPlaceAndASummonerCastsWhenFull()
+        {
+            using (new GameBoot())
+            {
+                BattleUnitConfig waiting = Unit(3, Side.Defender, Place.L1, 5000, 1, 0, Strike);
+                waiting.pos_type = (x.Game.PositionType)2;
+                BattleUnitConfig animal = Unit(9, Side.Attacker, Place.M1, 1, 0, 50, 0, 15004, maxEnergy: 2);
+                animal.role = Actor2.Role.ANIMAL;
+                animal.fighterData.GetHeader().SetFaction(Actor2.Role.ANIMAL);
+                animal.pos = (Place)9;
+                BattleContext battle = Battle(
+                    Unit(1, Side.Attacker, Place.M1, 5000, 5, 600, Strike),
+                    Unit(2, Side.Defender, Place.M1, 500, 1, 0, Strike),
+                    waiting, animal);
+                List<BattleActorData> actions = Fight(battle, max: 8);
+                // Round 1: the front defender falls; the waiting one stands in its place and is the next one hit.
+                Assert.Equal(new[] { 2 }, actions[0].targets);
+                Assert.Equal(x.Game.BattleActorState.Die, actions[0].statesHasDamage[0]);
+                Assert.Equal(new[] { 3 }, actions[1].targets);
+                // The summoner gains 1 energy a round: full (2) at the end of round 2, it casts Quake on every defender.
+                BattleActorData summoned = actions.First(a => a.sortOrder == 9);
+                Assert.IsType<AnimalSkillEvent>(summoned);
+                Assert.Equal(2, summoned.sequence);
+                Assert.Equal(new[] { 3 }, summoned.targets);
+            }
+        }
+
+        [Fact]
         public void FullEnergyCastsTheSkillWhichDazesAndWaitsForThePlayersPickWhenNotAuto()
         {
             using (new GameBoot())
@@ -161,6 +190,21 @@ namespace Game.Tests
                 battle.OnPositionSelected((int)Place.M1);
                 Assert.True(played.MoveNext() && played.MoveNext());
                 Assert.Equal(Sweep, ((BattleActorData)played.Current).skillId);
+            }
+        }
+
+        [Fact]
+        public void ASkillCastByItsChanceWaitsOutItsCooldown()
+        {
+            using (new GameBoot())
+            {
+                // Sweep at a 100% chance and a cooldown of 1 round: rounds 1, 3, 5 Sweep, the rounds between Strike.
+                BattleContext battle = Battle(
+                    Unit(1, Side.Attacker, Place.M1, 5000, 5, 10, Strike, Sweep, skillCd: 1, skillChance: 100, maxEnergy: 100000),
+                    Unit(2, Side.Defender, Place.M1, 5000, 1, 0, Strike));
+                List<BattleActorData> mine = Fight(battle, max: 12).Where(a => a.sortOrder == 1).Take(5).ToList();
+                Assert.Equal(new[] { Sweep, Strike, Sweep, Strike, Sweep }, mine.Select(a => a.skillId));
+                Assert.Equal(new[] { 1, 2, 3, 4, 5 }, mine.Select(a => a.sequence));
             }
         }
 
