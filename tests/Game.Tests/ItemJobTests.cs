@@ -8,7 +8,8 @@ namespace Game.Tests
     [Collection("engine")]
     public class ItemJobTests
     {
-        // The hero's state as the login sends it: the equipment list (#39), wallets, bag and level (#25), what each character wears (#40).
+        // The hero's state as the login sends it: the equipment list (#39), wallets, bag and level (#25), what each character wears
+        // (#40), the bag's places (#101: VIPConfig's base).
         static void Hero(GameBoot boot)
         {
             boot.Receive(16, "{quantity: 1, detail: {uid: 10001, name: Yun, job: 1, lv: 12, exp: 0, score: 5000}}");
@@ -16,6 +17,7 @@ namespace Game.Tests
             boot.Receive(25, "{flags: 1, level: 12, frames: [{memberId: 1, value: 5000}, {memberId: 3, value: 300}, {memberId: 4, value: 400}, {memberId: 5, value: 50}],"
                 + " nodes: [{itemId: 10001, count: 8}, {itemId: 20001, count: 2}, {itemId: 1000002, count: 1}, {itemId: 1000003, count: 1}]}");
             boot.Receive(40, "{revision: 1, items: [{version: 0, entries: [{slot: 1, equipIndex: 1000001}]}]}");
+            boot.Receive(101, "{capacity: 1, bins: []}");
         }
 
         static string Sprite(string path, Ui.BaseWindow window)
@@ -55,6 +57,35 @@ namespace Game.Tests
 
                 Assert.True(GameBoot.RunUntil(() => Sprite("StackPanel/ArmorTab/Slots/Armor1/Btn", armor) == "equip_150003", 60));
                 Assert.Equal(new[] { "equip_150001", "equip_150002" }, Sprites(GameBoot.Find("StackPanel/ArmorTab/Bag/Items", armor)));
+            }
+        }
+    
+
+        // Job "Bag": UIBag (dock "Bag": OpenBag) lists the bag; on the Material tab the iron ore's Sell asks, OK sends
+        // StateIdPairRequest; the server's #25 takes it out of the list and the bag count goes down.
+        [Fact]
+        public void SellAnItemFromTheBag()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                Ui.BaseWindow bag = GameBoot.Globals.GetGuiManager().OpenBag();
+                GameBoot.Frames(2);
+                Assert.Equal(new[] { "item_20001", "equip_150003", "equip_150002", "item_10001" }, Sprites(GameBoot.Find("StackPanel/Grid/Items", bag)));
+                Assert.Equal("4/40", GameBoot.Find("BagCount", bag).GetComponent<UILabel>().text);
+
+                boot.Click("StackPanel/StackPanel/Material/ToggleBtn", bag);
+                boot.Click("StackPanel/Grid/Items/StackPanel", bag);
+                GameBoot.Frames(1);
+                Assert.EndsWith("铁矿石", GameBoot.Find("ItemName", bag).GetComponent<UILabel>().text);
+                boot.ClearSent();
+                boot.Click("StackPanel/Details/Btn2/Btn", bag);
+                Assert.Empty(boot.Sent());
+                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.Equal("StateIdPairRequest stateId=0 first=10001 second=8", Assert.Single(boot.Sent()));
+
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("BagCount", bag).GetComponent<UILabel>().text == "3/40", 60));
+                Assert.Empty(Sprites(GameBoot.Find("StackPanel/Grid/Items", bag)));
             }
         }
     }
