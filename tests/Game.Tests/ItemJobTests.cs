@@ -9,7 +9,8 @@ namespace Game.Tests
     public class ItemJobTests
     {
         // The hero's state as the login sends it: the equipment list (#39), wallets, bag and level (#25), what each character wears
-        // (#40), the bag's places (#101: VIPConfig's base).
+        // (#40), the bag's places (#101: VIPConfig's base), the functions open (#102: enhance, skill, partner, enchant), the enhance
+        // levels of the nine slots (#41).
         static void Hero(GameBoot boot)
         {
             boot.Receive(16, "{quantity: 1, detail: {uid: 10001, name: Yun, job: 1, lv: 12, exp: 0, score: 5000}}");
@@ -18,6 +19,9 @@ namespace Game.Tests
                 + " nodes: [{itemId: 10001, count: 8}, {itemId: 20001, count: 2}, {itemId: 1000002, count: 1}, {itemId: 1000003, count: 1}]}");
             boot.Receive(40, "{revision: 1, items: [{version: 0, entries: [{slot: 1, equipIndex: 1000001}]}]}");
             boot.Receive(101, "{capacity: 1, bins: []}");
+            boot.Receive(102, "{end: 1, pages: [1, 2, 3, 6, 7]}");
+            boot.Receive(41, "{region: 1, lines: [{min: 1, max: 0}, {min: 2, max: 0}, {min: 3, max: 0}, {min: 4, max: 0}, {min: 5, max: 0},"
+                + " {min: 6, max: 0}, {min: 7, max: 0}, {min: 8, max: 0}, {min: 9, max: 0}], status: 0, priority: 0, code: 0}");
         }
 
         static string Sprite(string path, Ui.BaseWindow window)
@@ -46,17 +50,17 @@ namespace Game.Tests
                 Hero(boot);
                 Ui.BaseWindow armor = GameBoot.Globals.GetGuiManager().OpenArmor();
                 GameBoot.Frames(2);
-                Assert.Equal("equip_150001", Sprite("StackPanel/ArmorTab/Slots/Armor1/Btn", armor));
-                Assert.Equal(new[] { "equip_150003", "equip_150002" }, Sprites(GameBoot.Find("StackPanel/ArmorTab/Bag/Items", armor)));
+                Assert.Equal("equip_150001", Sprite("ArmorPanel/ArmorTab/Slots/Armor1/Btn", armor));
+                Assert.Equal(new[] { "equip_150003", "equip_150002" }, Sprites(GameBoot.Find("ArmorPanel/ArmorTab/Bag/Items", armor)));
 
                 boot.ClearSent();
-                boot.Click("StackPanel/ArmorTab/Bag/Items/StackPanel", armor);
+                boot.Click("ArmorPanel/ArmorTab/Bag/Items/StackPanel", armor);
                 GameBoot.Frames(1);
-                boot.Click("StackPanel/ArmorTab/StackPanel/PutOn/Btn", armor);
+                boot.Click("ArmorPanel/ArmorTab/StackPanel/PutOn/Btn", armor);
                 Assert.Equal("QuadRequest first=0 second=0 third=1000003 fourth=1", Assert.Single(boot.Sent()));
 
-                Assert.True(GameBoot.RunUntil(() => Sprite("StackPanel/ArmorTab/Slots/Armor1/Btn", armor) == "equip_150003", 60));
-                Assert.Equal(new[] { "equip_150001", "equip_150002" }, Sprites(GameBoot.Find("StackPanel/ArmorTab/Bag/Items", armor)));
+                Assert.True(GameBoot.RunUntil(() => Sprite("ArmorPanel/ArmorTab/Slots/Armor1/Btn", armor) == "equip_150003", 60));
+                Assert.Equal(new[] { "equip_150001", "equip_150002" }, Sprites(GameBoot.Find("ArmorPanel/ArmorTab/Bag/Items", armor)));
             }
         }
     
@@ -71,21 +75,61 @@ namespace Game.Tests
                 Hero(boot);
                 Ui.BaseWindow bag = GameBoot.Globals.GetGuiManager().OpenBag();
                 GameBoot.Frames(2);
-                Assert.Equal(new[] { "item_20001", "equip_150003", "equip_150002", "item_10001" }, Sprites(GameBoot.Find("StackPanel/Grid/Items", bag)));
+                Assert.Equal(new[] { "item_20001", "equip_150003", "equip_150002", "item_10001" }, Sprites(GameBoot.Find("BagPanel/Grid/Items", bag)));
                 Assert.Equal("4/40", GameBoot.Find("BagCount", bag).GetComponent<UILabel>().text);
 
-                boot.Click("StackPanel/StackPanel/Material/ToggleBtn", bag);
-                boot.Click("StackPanel/Grid/Items/StackPanel", bag);
+                boot.Click("BagPanel/StackPanel/Material/ToggleBtn", bag);
+                boot.Click("BagPanel/Grid/Items/StackPanel", bag);
                 GameBoot.Frames(1);
                 Assert.EndsWith("铁矿石", GameBoot.Find("ItemName", bag).GetComponent<UILabel>().text);
                 boot.ClearSent();
-                boot.Click("StackPanel/Details/Btn2/Btn", bag);
+                boot.Click("BagPanel/Details/Btn2/Btn", bag);
                 Assert.Empty(boot.Sent());
                 boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal("StateIdPairRequest stateId=0 first=10001 second=8", Assert.Single(boot.Sent()));
 
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("BagCount", bag).GetComponent<UILabel>().text == "3/40", 60));
-                Assert.Empty(Sprites(GameBoot.Find("StackPanel/Grid/Items", bag)));
+                Assert.Empty(Sprites(GameBoot.Find("BagPanel/Grid/Items", bag)));
+            }
+        }
+    
+
+        static string Text(string path, Ui.BaseWindow window)
+        {
+            return GameBoot.Find(path, window).GetComponent<UILabel>().text;
+        }
+
+        // Job "Enhance equipment (with cooldown clear)": UIArmor's Enhance tab opens UIArmorEnhanceTab on slot 1; Enhance sends
+        // PairRequestJ, the server's #41 raises the slot to +1 with a full cooldown (the cooldown row instead of Enhance);
+        // its clear asks the price, OK sends StateIdRequestM and the #41 that ends the cooldown brings Enhance back.
+        [Fact]
+        public void EnhanceASlotThenClearItsCooldown()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                Ui.BaseWindow armor = GameBoot.Globals.GetGuiManager().OpenArmor();
+                GameBoot.Frames(2);
+                boot.Click("ArmorPanel/StackPanel/TabEnhance/ToggleBtn", armor);
+                GameBoot.Frames(2);
+                Ui.BaseWindow tab = GameBoot.Open("Enchanting.Ui.EnhanceTab");
+                Assert.EndsWith("+0", Text("EnhanceText", tab));
+                Assert.EndsWith("+1", Text("EnhancedText", tab));
+                Assert.Equal("[e6c792]EXTATTR_STR+0%", Text("EnhancePanel/StackPanel/Label", tab));
+
+                boot.ClearSent();
+                boot.Click("EnhancePanel/StackPanel/Enhance/Btn", tab);
+                Assert.Equal("PairRequestJ first=0 second=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Text("EnhanceText", tab).EndsWith("+1"), 60));
+                GameBoot.Frames(2);
+                Assert.Null(GameBoot.Find("EnhancePanel/StackPanel/Enhance/Btn", tab, false));
+
+                boot.ClearSent();
+                boot.Click("EnhancePanel/StackPanel/Cooldown/ClearCD/Btn", tab);
+                Assert.Empty(boot.Sent());
+                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.Equal("StateIdRequestM stateId=0 id=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("EnhancePanel/StackPanel/Enhance/Btn", tab, false) != null, 60));
             }
         }
     }
