@@ -10,7 +10,7 @@ namespace Game.Tests
     {
         // The hero's state as the login sends it: the equipment list (#39), wallets, bag and level (#25), what each character wears
         // (#40), the bag's places (#101: VIPConfig's base), the functions open (#102: enhance, skill, partner, enchant), the enhance
-        // levels of the nine slots (#41).
+        // levels of the nine slots (#41), the skills with their levels (#35: owner 0, the player), none chosen yet (#38).
         static void Hero(GameBoot boot)
         {
             boot.Receive(16, "{quantity: 1, detail: {uid: 10001, name: Yun, job: 1, lv: 12, exp: 0, score: 5000}}");
@@ -22,6 +22,15 @@ namespace Game.Tests
             boot.Receive(102, "{end: 1, pages: [1, 2, 3, 6, 7]}");
             boot.Receive(41, "{region: 1, lines: [{min: 1, max: 0}, {min: 2, max: 0}, {min: 3, max: 0}, {min: 4, max: 0}, {min: 5, max: 0},"
                 + " {min: 6, max: 0}, {min: 7, max: 0}, {min: 8, max: 0}, {min: 9, max: 0}], status: 0, priority: 0, code: 0}");
+            boot.Receive(35, "{revision: 1, items: [{skillId: 0, skill: [{kind: 15011, value: 3, extra: 0}, {kind: 15012, value: 1, extra: 0}]}]}");
+            boot.Receive(38, "{revision: 1, entries: []}");
+        }
+
+        // The one request the program sent since ClearSent (waited for: the server reads it on its own thread).
+        static string Request(GameBoot boot)
+        {
+            GameBoot.RunUntil(() => boot.Sent().Count > 0, 60);
+            return Assert.Single(boot.Sent());
         }
 
         static string Sprite(string path, Ui.BaseWindow window)
@@ -57,7 +66,7 @@ namespace Game.Tests
                 boot.Click("ArmorPanel/ArmorTab/Bag/Items/StackPanel", armor);
                 GameBoot.Frames(1);
                 boot.Click("ArmorPanel/ArmorTab/StackPanel/PutOn/Btn", armor);
-                Assert.Equal("QuadRequest first=0 second=0 third=1000003 fourth=1", Assert.Single(boot.Sent()));
+                Assert.Equal("QuadRequest first=0 second=0 third=1000003 fourth=1", Request(boot));
 
                 Assert.True(GameBoot.RunUntil(() => Sprite("ArmorPanel/ArmorTab/Slots/Armor1/Btn", armor) == "equip_150003", 60));
                 Assert.Equal(new[] { "equip_150001", "equip_150002" }, Sprites(GameBoot.Find("ArmorPanel/ArmorTab/Bag/Items", armor)));
@@ -86,7 +95,7 @@ namespace Game.Tests
                 boot.Click("BagPanel/Details/Btn2/Btn", bag);
                 Assert.Empty(boot.Sent());
                 boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
-                Assert.Equal("StateIdPairRequest stateId=0 first=10001 second=8", Assert.Single(boot.Sent()));
+                Assert.Equal("StateIdPairRequest stateId=0 first=10001 second=8", Request(boot));
 
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("BagCount", bag).GetComponent<UILabel>().text == "3/40", 60));
                 Assert.Empty(Sprites(GameBoot.Find("BagPanel/Grid/Items", bag)));
@@ -119,7 +128,7 @@ namespace Game.Tests
 
                 boot.ClearSent();
                 boot.Click("EnhancePanel/StackPanel/Enhance/Btn", tab);
-                Assert.Equal("PairRequestJ first=0 second=1", Assert.Single(boot.Sent()));
+                Assert.Equal("PairRequestJ first=0 second=1", Request(boot));
                 Assert.True(GameBoot.RunUntil(() => Text("EnhanceText", tab).EndsWith("+1"), 60));
                 GameBoot.Frames(2);
                 Assert.Null(GameBoot.Find("EnhancePanel/StackPanel/Enhance/Btn", tab, false));
@@ -128,8 +137,35 @@ namespace Game.Tests
                 boot.Click("EnhancePanel/StackPanel/Cooldown/ClearCD/Btn", tab);
                 Assert.Empty(boot.Sent());
                 boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
-                Assert.Equal("StateIdRequestM stateId=0 id=1", Assert.Single(boot.Sent()));
+                Assert.Equal("StateIdRequestM stateId=0 id=1", Request(boot));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("EnhancePanel/StackPanel/Enhance/Btn", tab, false) != null, 60));
+            }
+        }
+    
+
+        // Job "Skills": UISkill (dock "Skill": OpenSkill) selects the player's first skill; Upgrade sends TripleRequest32 (logged TypedTripleRequest32) and the
+        // server's #35 shows it a level up; Choose sends TripleRequestB and the #38 that binds it shows it chosen.
+        [Fact]
+        public void UpgradeThenChooseASkill()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                Ui.BaseWindow skill = GameBoot.Globals.GetGuiManager().OpenSkill();
+                GameBoot.Frames(2);
+                Assert.Equal("[ff8400]重斩", Text("CurSkillName", skill));
+                Assert.Equal("[ff8400]LV3", Text("CurSkillLevel", skill));
+
+                boot.ClearSent();
+                boot.Click("SkillPanel/Details/Upgrade/Btn", skill);
+                Assert.Equal("TypedTripleRequest32 stateId=0 index=0 type=15011", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Text("CurSkillLevel", skill) == "[ff8400]LV4", 60));
+
+                boot.ClearSent();
+                boot.Click("SkillPanel/Details/Choose/Btn", skill);
+                Assert.Equal("TripleRequestB first=0 second=0 third=15011", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("SkillPanel/Details/Chosen", skill, false) != null, 60));
+                Assert.Null(GameBoot.Find("SkillPanel/Details/Choose/Btn", skill, false));
             }
         }
     }
