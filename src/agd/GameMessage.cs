@@ -46,7 +46,7 @@ namespace agd
             StateIdRequestF = 21,
             EmptyRequest = 22,
             StateIdStringRequest = 23,
-            UidListRequest = 24,
+            UidListRequest = 43, // 24 is the compound's (below)
             TypedTripleRequest25 = 25,
             StateIdNameRequest = 26,
             StatePairRequestC = 27,
@@ -65,7 +65,7 @@ namespace agd
             NoArgRequest = 40,
             StateIdOptionalRequest = 41,
             StateIdRequestK = 42,
-            StatePairRequestF = 43,
+            StatePairRequestF = 24, // the compound: the armor and compound windows wait for the result (#1) of request type 24
             CommpairItem = 44,
             PairRequestNoState = 45,
             TripleRequest = 46,

@@ -16,7 +16,7 @@ namespace Game.Tests
             boot.Receive(16, "{quantity: 1, detail: {uid: 10001, name: Yun, job: 1, lv: 12, exp: 0, score: 5000}}");
             boot.Receive(39, "{revision: 1, items: [{equipIndex: 1000001, itemId: 150001}, {equipIndex: 1000002, itemId: 150002}, {equipIndex: 1000003, itemId: 150003}]}");
             boot.Receive(25, "{flags: 1, level: 12, frames: [{memberId: 1, value: 5000}, {memberId: 3, value: 300}, {memberId: 4, value: 400}, {memberId: 5, value: 50}],"
-                + " nodes: [{itemId: 10001, count: 8}, {itemId: 20001, count: 2}, {itemId: 1000002, count: 1}, {itemId: 1000003, count: 1}]}");
+                + " nodes: [{itemId: 10001, count: 8}, {itemId: 20001, count: 2}, {itemId: 160001, count: 1}, {itemId: 1000002, count: 1}, {itemId: 1000003, count: 1}]}");
             boot.Receive(40, "{revision: 1, items: [{version: 0, entries: [{slot: 1, equipIndex: 1000001}]}]}");
             boot.Receive(101, "{capacity: 1, bins: []}");
             boot.Receive(102, "{end: 1, pages: [1, 2, 3, 6, 7]}");
@@ -84,8 +84,8 @@ namespace Game.Tests
                 Hero(boot);
                 Ui.BaseWindow bag = GameBoot.Globals.GetGuiManager().OpenBag();
                 GameBoot.Frames(2);
-                Assert.Equal(new[] { "item_20001", "equip_150003", "equip_150002", "item_10001" }, Sprites(GameBoot.Find("BagPanel/Grid/Items", bag)));
-                Assert.Equal("4/40", GameBoot.Find("BagCount", bag).GetComponent<UILabel>().text);
+                Assert.Equal(new[] { "item_20001", "equip_150003", "equip_150002", "item_160001", "item_10001" }, Sprites(GameBoot.Find("BagPanel/Grid/Items", bag)));
+                Assert.Equal("5/40", GameBoot.Find("BagCount", bag).GetComponent<UILabel>().text);
 
                 boot.Click("BagPanel/StackPanel/Material/ToggleBtn", bag);
                 boot.Click("BagPanel/Grid/Items/StackPanel", bag);
@@ -97,7 +97,7 @@ namespace Game.Tests
                 boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal("StateIdPairRequest stateId=0 first=10001 second=8", Request(boot));
 
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("BagCount", bag).GetComponent<UILabel>().text == "3/40", 60));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("BagCount", bag).GetComponent<UILabel>().text == "4/40", 60));
                 Assert.Empty(Sprites(GameBoot.Find("BagPanel/Grid/Items", bag)));
             }
         }
@@ -167,6 +167,74 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("SkillPanel/Details/Chosen", skill, false) != null, 60));
                 Assert.Null(GameBoot.Find("SkillPanel/Details/Choose/Btn", skill, false));
             }
+        }
+    
+
+        // Opens the bag's Scroll tab, selects its first item (the iron sword recipe) and presses Merge: UI_GoodsCompound.
+        static Ui.BaseWindow OpenRecipe(GameBoot boot)
+        {
+            Ui.BaseWindow bag = GameBoot.Globals.GetGuiManager().OpenBag();
+            GameBoot.Frames(2);
+            boot.Click("BagPanel/StackPanel/Scroll/ToggleBtn", bag);
+            boot.Click("BagPanel/Grid/Items/StackPanel", bag);
+            GameBoot.Frames(1);
+            boot.Click("BagPanel/Details/Btn1/Btn", bag);
+            GameBoot.Frames(2);
+            return GameBoot.Open("GoodsCompound.GoodsCompoundWindow");
+        }
+
+        // Job "Craft and upgrade equipment" / "Combine materials": the bag's recipe opens UI_GoodsCompound with its materials
+        // (the worn bronze sword, 8 of 5 iron ore); Compound sends StatePairRequestF; the server's result (#1 for type 24)
+        // opens the result box with the old and the new piece, and the compound window, out of recipes, closes.
+        [Fact]
+        public void CompoundARecipeFromTheBag()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                Ui.BaseWindow compound = OpenRecipe(boot);
+                Assert.Equal("[ff8400]铁剑图纸", Text("KeyGoodsName", compound));
+                Assert.Equal(new[] { "[28d800]1/1", "[28d800]8/5" }, Labels(GameBoot.Find("CompoundPanel/Materials/Items", compound), 1));
+
+                boot.ClearSent();
+                boot.Click("CompoundPanel/StackPanel/Compound/Btn", compound);
+                Assert.Equal("StatePairRequestF stateId=0 first=1000001 second=160001", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("CompoundBoxes.CompoundBoxWindow") != null, 60));
+                Ui.BaseWindow box = GameBoot.Open("CompoundBoxes.CompoundBoxWindow");
+                Assert.Equal("[28d800]青铜剑", Text("LeftName", box));
+                Assert.Equal("[28d800]铁剑", Text("RightName", box));
+                Assert.Equal("[28d800]+80", Text("CombatUp", box));
+                Assert.Null(GameBoot.Open("GoodsCompound.GoodsCompoundWindow"));
+            }
+        }
+
+        // Too few materials: with 3 of the 5 iron ore the Compound button is disabled, and a click on it sends nothing.
+        [Fact]
+        public void CompoundIsRefusedWithTooFewMaterials()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                boot.Receive(25, "{level: 12, nodes: [{itemId: 10001, count: 3}]}");
+                Ui.BaseWindow compound = OpenRecipe(boot);
+                Assert.Equal("[ff0000]3/5", Labels(GameBoot.Find("CompoundPanel/Materials/Items", compound), 1)[1]);
+                boot.ClearSent();
+                boot.Click("CompoundPanel/StackPanel/Compound/Btn", compound);
+                GameBoot.Frames(5);
+                Assert.Empty(boot.Sent());
+            }
+        }
+
+        // The label at this index of each item of a list.
+        static List<string> Labels(GameObject list, int index)
+        {
+            List<string> texts = new List<string>();
+            foreach (Transform item in list.transform)
+            {
+                UILabel[] labels = item.GetComponentsInChildren<UILabel>();
+                if (labels.Length > index) texts.Add(labels[index].text);
+            }
+            return texts;
         }
     }
 }
