@@ -60,16 +60,16 @@ namespace Game.Tests
                 Ui.BaseWindow armor = GameBoot.Globals.GetGuiManager().OpenArmor();
                 GameBoot.Frames(2);
                 Assert.Equal("equip_150001", Sprite("ArmorPanel/ArmorTab/Slots/Armor1/Btn", armor));
-                Assert.Equal(new[] { "equip_150003", "equip_150002" }, Sprites(GameBoot.Find("ArmorPanel/ArmorTab/Bag/Items", armor)));
+                Assert.Equal(new[] { "equip_150003", "equip_150002" }, Sprites(GameBoot.Find("ArmorPanel/ArmorTab/ArmorBag/Items", armor)));
 
                 boot.ClearSent();
-                boot.Click("ArmorPanel/ArmorTab/Bag/Items/StackPanel", armor);
+                boot.Click("ArmorPanel/ArmorTab/ArmorBag/Items/StackPanel", armor);
                 GameBoot.Frames(1);
                 boot.Click("ArmorPanel/ArmorTab/StackPanel/PutOn/Btn", armor);
                 Assert.Equal("QuadRequest first=0 second=0 third=1000003 fourth=1", Request(boot));
 
                 Assert.True(GameBoot.RunUntil(() => Sprite("ArmorPanel/ArmorTab/Slots/Armor1/Btn", armor) == "equip_150003", 60));
-                Assert.Equal(new[] { "equip_150001", "equip_150002" }, Sprites(GameBoot.Find("ArmorPanel/ArmorTab/Bag/Items", armor)));
+                Assert.Equal(new[] { "equip_150001", "equip_150002" }, Sprites(GameBoot.Find("ArmorPanel/ArmorTab/ArmorBag/Items", armor)));
             }
         }
     
