@@ -236,5 +236,38 @@ namespace Game.Tests
             }
             return texts;
         }
+    
+
+        // Job "Enchant and split": UIArmor's Enchant tab (UIArmorEnchantTab) on the worn bronze sword lists the bag's scroll; a
+        // click on it shows what the piece would get (strength +12) and the cost; Enchant sends TripleRequestE and the server's
+        // #25/#48/#39 make it the piece's enchant, and the scroll leaves the list.
+        [Fact]
+        public void EnchantAPieceWithAScroll()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                // A strength scroll in the bag: the enchant (#48: its bag place, scroll, attributes), then the bag (#25).
+                boot.Receive(48, "{weight: 1, parcels: [{slotCount: 2000001, bag: {itemId: 149001, entries: [{attrType: 0, value: 12}]}}]}");
+                boot.Receive(25, "{level: 12, nodes: [{itemId: 2000001, count: 1}]}");
+                Ui.BaseWindow armor = GameBoot.Globals.GetGuiManager().OpenArmor();
+                GameBoot.Frames(2);
+                boot.Click("ArmorPanel/StackPanel/TabEnchant/ToggleBtn", armor);
+                GameBoot.Frames(2);
+                Ui.BaseWindow tab = GameBoot.Open("ArmorEnchant.ArmorEnchantTab");
+                Assert.Empty(Labels(GameBoot.Find("EnchantPanel/EnchantAttributes/Items", tab), 1));
+                boot.Click("EnchantPanel/Scrolls/Items/StackPanel", tab);
+                GameBoot.Frames(1);
+                Assert.Equal(new[] { "+12" }, Labels(GameBoot.Find("EnchantPanel/EnchantedAttributes/Items", tab), 1));
+                Assert.EndsWith(":20", Text("EnchantNeed", tab));
+
+                boot.ClearSent();
+                boot.Click("EnchantPanel/Actions/Enchant/Btn", tab);
+                Assert.Equal("TripleRequestE first=0 second=1000001 third=2000001", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Labels(GameBoot.Find("EnchantPanel/EnchantAttributes/Items", tab), 1).Count == 1, 60));
+                Assert.Equal(new[] { "+12" }, Labels(GameBoot.Find("EnchantPanel/EnchantAttributes/Items", tab), 1));
+                Assert.Empty(Sprites(GameBoot.Find("EnchantPanel/Scrolls/Items", tab)));
+            }
+        }
     }
 }
