@@ -269,5 +269,33 @@ namespace Game.Tests
                 Assert.Empty(Sprites(GameBoot.Find("EnchantPanel/Scrolls/Items", tab)));
             }
         }
+    
+
+        // Take off: the worn slot is selected when the window opens; TakeOff sends QuadRequest with 0, the server's #25/#40
+        // put the bronze sword back in the bag and empty slot 1 (the window selects a bag piece: PutOn). An empty cell of the bag grid is not selectable: a click
+        // on it leaves TakeOff (not PutOn) shown.
+        [Fact]
+        public void TakeOffAPieceAndEmptyCellsAreNotSelected()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                Ui.BaseWindow armor = GameBoot.Globals.GetGuiManager().OpenArmor();
+                GameBoot.Frames(2);
+                GameObject grid = GameBoot.Find("ArmorPanel/ArmorTab/ArmorBag/Items", armor);
+                UICamera.Notify(grid.transform.GetChild(5).gameObject, "OnClick", null);
+                GameBoot.Frames(1);
+                Assert.Null(GameBoot.Find("ArmorPanel/ArmorTab/StackPanel/PutOn/Btn", armor, false));
+
+                boot.ClearSent();
+                boot.Click("ArmorPanel/ArmorTab/StackPanel/TakeOff/Btn", armor);
+                Assert.Equal("QuadRequest first=0 second=0 third=1000001 fourth=0", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Sprites(grid).Count == 3, 60));
+                List<string> pieces = Sprites(grid);
+                pieces.Sort();
+                Assert.Equal(new[] { "equip_150001", "equip_150002", "equip_150003" }, pieces);
+                Assert.NotNull(GameBoot.Find("ArmorPanel/ArmorTab/StackPanel/PutOn/Btn", armor, false));
+            }
+        }
     }
 }

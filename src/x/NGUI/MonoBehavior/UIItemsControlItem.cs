@@ -5,7 +5,7 @@ namespace x.NGUI.MonoBehavior
     /// <summary>
     /// Sits on the root object of one item of an ItemsControl. A click on the item (or on a
     /// collider inside it, through UIItemsControlContent) selects the item's data, unless the
-    /// item's attached CanSelect value is false.
+    /// item's data has an attached CanSelect value of false.
     /// </summary>
     public class UIItemsControlItem : MonoBehaviour
     {
@@ -27,7 +27,9 @@ namespace x.NGUI.MonoBehavior
             {
                 return;
             }
-            object canSelect = m_ui.GetAttachedValue(App.Items2.ItemsControl.CanSelectProperty, typeof(App.Items2.ItemsControl));
+            // The lists set CanSelect on the item's data (ItemsControl.SetCanSelect(data, false) for empty cells).
+            Dependency.ViewModelBase data = m_ui.DataContext as Dependency.ViewModelBase;
+            object canSelect = data == null ? null : data.GetAttachedValue(App.Items2.ItemsControl.CanSelectProperty, typeof(App.Items2.ItemsControl));
             if (canSelect is bool && !(bool)canSelect)
             {
                 return;
