@@ -297,5 +297,33 @@ namespace Game.Tests
                 Assert.NotNull(GameBoot.Find("ArmorPanel/ArmorTab/StackPanel/PutOn/Btn", armor, false));
             }
         }
+    
+
+        // Job "Equipment tooltip, show in chat": UIArmor's Show sends the selected piece to chat as a link (StateIdNameRequest,
+        // channel 3, its YAML: type equip, bag place, item); the piece's info that a click on such a link brings (#153)
+        // opens UIEquipTip with the piece's name, limits and attributes.
+        [Fact]
+        public void ShowAPieceInChatAndItsTip()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                Ui.BaseWindow armor = GameBoot.Globals.GetGuiManager().OpenArmor();
+                GameBoot.Frames(2);
+                boot.ClearSent();
+                boot.Click("ArmorPanel/ArmorTab/StackPanel/Show/Btn", armor);
+                string link = Request(boot);
+                Assert.StartsWith("StateIdNameRequest ", link);
+                Assert.Contains("{\"type\": \"equip\", \"equipIndex\": \"1000001\", \"text\": \"青铜剑\", \"itemId\": \"150001\"}", link);
+                Assert.EndsWith(" itemId=3", link);
+
+                boot.Receive(153, "{offerId: 10001, itemId: 150003, item: {itemId: 149001, entries: [{attrType: 0, value: 12}]}}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("EquipTipView.EquipTipPanel") != null, 30));
+                Ui.BaseWindow tip = GameBoot.Open("EquipTipView.EquipTipPanel");
+                GameBoot.Frames(1);
+                Assert.Equal("[28d800]铁剑", Text("EquipTipPanel/WeaponName", tip));
+                Assert.Equal("equip_150003", Sprite("EquipTipPanel/CurIcon", tip));
+            }
+        }
     }
 }
