@@ -325,5 +325,35 @@ namespace Game.Tests
                 Assert.Equal("equip_150003", Sprite("EquipTipPanel/CurIcon", tip));
             }
         }
+    
+
+        // The bag's other actions: on the Cost tab the chest's Open sends PairRequestO (id, count) and the server's #25 takes
+        // it out; a piece's Equip opens UIArmor with that piece selected (PutOn shown) and closes the bag.
+        [Fact]
+        public void OpenAChestAndEquipAPieceFromTheBag()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                Ui.BaseWindow bag = GameBoot.Globals.GetGuiManager().OpenBag();
+                GameBoot.Frames(2);
+                boot.Click("BagPanel/StackPanel/Cost/ToggleBtn", bag);
+                boot.Click("BagPanel/Grid/Items/StackPanel", bag);
+                GameBoot.Frames(1);
+                boot.ClearSent();
+                boot.Click("BagPanel/Details/Btn1/Btn", bag);
+                Assert.Equal("PairRequestO first=20001 second=2", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Sprites(GameBoot.Find("BagPanel/Grid/Items", bag)).Count == 0, 60));
+
+                boot.Click("BagPanel/StackPanel/Equip/ToggleBtn", bag);
+                boot.Click("BagPanel/Grid/Items/StackPanel", bag);
+                GameBoot.Frames(1);
+                boot.Click("BagPanel/Details/Btn1/Btn", bag);
+                GameBoot.Frames(2);
+                Assert.Null(GameBoot.Open("Bag.Views.BagWindow"));
+                Ui.BaseWindow armor = GameBoot.Open("ArmorCompound.ArmorCompoundPanel");
+                Assert.NotNull(GameBoot.Find("ArmorPanel/ArmorTab/StackPanel/PutOn/Btn", armor, false));
+            }
+        }
     }
 }
