@@ -8,12 +8,13 @@ namespace Game.Tests
     [Collection("engine")]
     public class ItemJobTests
     {
-        // The hero's state as the login sends it: the equipment list (#39), wallets, bag and level (#25), what each character wears
+        // The hero logged in (world.yaml: the main HUD open), then the rest of the state a login sends for this area: the
+        // equipment list (#39), wallets, bag and level (#25), what each character wears
         // (#40), the bag's places (#101: VIPConfig's base), the functions open (#102: enhance, skill, partner, enchant), the enhance
         // levels of the nine slots (#41), the skills with their levels (#35: owner 0, the player), none chosen yet (#38).
         static void Hero(GameBoot boot)
         {
-            boot.Receive(16, "{quantity: 1, detail: {uid: 10001, name: Yun, job: 1, lv: 12, exp: 0, score: 5000}}");
+            boot.Login("hero");
             boot.Receive(39, "{revision: 1, items: [{equipIndex: 1000001, itemId: 150001}, {equipIndex: 1000002, itemId: 150002}, {equipIndex: 1000003, itemId: 150003}]}");
             boot.Receive(25, "{flags: 1, level: 12, frames: [{memberId: 1, value: 5000}, {memberId: 3, value: 300}, {memberId: 4, value: 400}, {memberId: 5, value: 50}],"
                 + " nodes: [{itemId: 10001, count: 8}, {itemId: 20001, count: 2}, {itemId: 160001, count: 1}, {itemId: 1000002, count: 1}, {itemId: 1000003, count: 1}]}");
@@ -24,6 +25,15 @@ namespace Game.Tests
                 + " {min: 6, max: 0}, {min: 7, max: 0}, {min: 8, max: 0}, {min: 9, max: 0}], status: 0, priority: 0, code: 0}");
             boot.Receive(35, "{revision: 1, items: [{skillId: 0, skill: [{kind: 15011, value: 3, extra: 0}, {kind: 15012, value: 1, extra: 0}]}]}");
             boot.Receive(38, "{revision: 1, entries: []}");
+        }
+
+        // A dock button of the main HUD (MainUiPanel's handler of its name opens the window); the window, once open.
+        static Ui.BaseWindow Dock(GameBoot boot, string button, string window)
+        {
+            boot.Click("StackPanel/Dock/" + button + "/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open(window) != null, 30), window + " did not open");
+            GameBoot.Frames(2);
+            return GameBoot.Open(window);
         }
 
         // The one request the program sent since ClearSent (waited for: the server reads it on its own thread).
@@ -49,7 +59,7 @@ namespace Game.Tests
             return names;
         }
 
-        // Job "Put on / take off equipment": UIArmor (dock "Armor": OpenArmor) lists the bag's pieces; a click on the iron
+        // Job "Put on / take off equipment": UIArmor (the HUD's dock "Armor") lists the bag's pieces; a click on the iron
         // sword, then PutOn, sends QuadRequest; the server's #40/#25 put it in slot 1 and the bronze sword back in the bag.
         [Fact]
         public void PutOnAPieceFromTheArmorBag()
@@ -57,8 +67,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 Hero(boot);
-                Ui.BaseWindow armor = GameBoot.Globals.GetGuiManager().OpenArmor();
-                GameBoot.Frames(2);
+                Ui.BaseWindow armor = Dock(boot, "Armor", "ArmorCompound.ArmorCompoundPanel");
                 Assert.Equal("equip_150001", Sprite("ArmorPanel/ArmorTab/Slots/Armor1/Btn", armor));
                 Assert.Equal(new[] { "equip_150003", "equip_150002" }, Sprites(GameBoot.Find("ArmorPanel/ArmorTab/ArmorBag/Items", armor)));
 
@@ -74,7 +83,7 @@ namespace Game.Tests
         }
     
 
-        // Job "Bag": UIBag (dock "Bag": OpenBag) lists the bag; on the Material tab the iron ore's Sell asks, OK sends
+        // Job "Bag": UIBag (the HUD's dock "Bag") lists the bag; on the Material tab the iron ore's Sell asks, OK sends
         // StateIdPairRequest; the server's #25 takes it out of the list and the bag count goes down.
         [Fact]
         public void SellAnItemFromTheBag()
@@ -82,8 +91,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 Hero(boot);
-                Ui.BaseWindow bag = GameBoot.Globals.GetGuiManager().OpenBag();
-                GameBoot.Frames(2);
+                Ui.BaseWindow bag = Dock(boot, "Bag", "Bag.Views.BagWindow");
                 Assert.Equal(new[] { "item_20001", "equip_150003", "equip_150002", "item_160001", "item_10001" }, Sprites(GameBoot.Find("BagPanel/Grid/Items", bag)));
                 Assert.Equal("5/40", GameBoot.Find("BagCount", bag).GetComponent<UILabel>().text);
 
@@ -117,8 +125,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 Hero(boot);
-                Ui.BaseWindow armor = GameBoot.Globals.GetGuiManager().OpenArmor();
-                GameBoot.Frames(2);
+                Ui.BaseWindow armor = Dock(boot, "Armor", "ArmorCompound.ArmorCompoundPanel");
                 boot.Click("ArmorPanel/StackPanel/TabEnhance/ToggleBtn", armor);
                 GameBoot.Frames(2);
                 Ui.BaseWindow tab = GameBoot.Open("Enchanting.Ui.EnhanceTab");
@@ -143,7 +150,7 @@ namespace Game.Tests
         }
     
 
-        // Job "Skills": UISkill (dock "Skill": OpenSkill) selects the player's first skill; Upgrade sends TripleRequest32 (logged TypedTripleRequest32) and the
+        // Job "Skills": UISkill (the HUD's dock "Skill") selects the player's first skill; Upgrade sends TripleRequest32 (logged TypedTripleRequest32) and the
         // server's #35 shows it a level up; Choose sends TripleRequestB and the #38 that binds it shows it chosen.
         [Fact]
         public void UpgradeThenChooseASkill()
@@ -151,8 +158,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 Hero(boot);
-                Ui.BaseWindow skill = GameBoot.Globals.GetGuiManager().OpenSkill();
-                GameBoot.Frames(2);
+                Ui.BaseWindow skill = Dock(boot, "Skill", "SkillPanels.SkillPanel2");
                 Assert.Equal("[ff8400]重斩", Text("CurSkillName", skill));
                 Assert.Equal("[ff8400]LV3", Text("CurSkillLevel", skill));
 
@@ -173,8 +179,7 @@ namespace Game.Tests
         // Opens the bag's Scroll tab, selects its first item (the iron sword recipe) and presses Merge: UI_GoodsCompound.
         static Ui.BaseWindow OpenRecipe(GameBoot boot)
         {
-            Ui.BaseWindow bag = GameBoot.Globals.GetGuiManager().OpenBag();
-            GameBoot.Frames(2);
+            Ui.BaseWindow bag = Dock(boot, "Bag", "Bag.Views.BagWindow");
             boot.Click("BagPanel/StackPanel/Scroll/ToggleBtn", bag);
             boot.Click("BagPanel/Grid/Items/StackPanel", bag);
             GameBoot.Frames(1);
@@ -250,8 +255,7 @@ namespace Game.Tests
                 // A strength scroll in the bag: the enchant (#48: its bag place, scroll, attributes), then the bag (#25).
                 boot.Receive(48, "{weight: 1, parcels: [{slotCount: 2000001, bag: {itemId: 149001, entries: [{attrType: 0, value: 12}]}}]}");
                 boot.Receive(25, "{level: 12, nodes: [{itemId: 2000001, count: 1}]}");
-                Ui.BaseWindow armor = GameBoot.Globals.GetGuiManager().OpenArmor();
-                GameBoot.Frames(2);
+                Ui.BaseWindow armor = Dock(boot, "Armor", "ArmorCompound.ArmorCompoundPanel");
                 boot.Click("ArmorPanel/StackPanel/TabEnchant/ToggleBtn", armor);
                 GameBoot.Frames(2);
                 Ui.BaseWindow tab = GameBoot.Open("ArmorEnchant.ArmorEnchantTab");
@@ -280,8 +284,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 Hero(boot);
-                Ui.BaseWindow armor = GameBoot.Globals.GetGuiManager().OpenArmor();
-                GameBoot.Frames(2);
+                Ui.BaseWindow armor = Dock(boot, "Armor", "ArmorCompound.ArmorCompoundPanel");
                 GameObject grid = GameBoot.Find("ArmorPanel/ArmorTab/ArmorBag/Items", armor);
                 UICamera.Notify(grid.transform.GetChild(5).gameObject, "OnClick", null);
                 GameBoot.Frames(1);
@@ -308,8 +311,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 Hero(boot);
-                Ui.BaseWindow armor = GameBoot.Globals.GetGuiManager().OpenArmor();
-                GameBoot.Frames(2);
+                Ui.BaseWindow armor = Dock(boot, "Armor", "ArmorCompound.ArmorCompoundPanel");
                 boot.ClearSent();
                 boot.Click("ArmorPanel/ArmorTab/StackPanel/Show/Btn", armor);
                 string link = Request(boot);
@@ -335,8 +337,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 Hero(boot);
-                Ui.BaseWindow bag = GameBoot.Globals.GetGuiManager().OpenBag();
-                GameBoot.Frames(2);
+                Ui.BaseWindow bag = Dock(boot, "Bag", "Bag.Views.BagWindow");
                 boot.Click("BagPanel/StackPanel/Cost/ToggleBtn", bag);
                 boot.Click("BagPanel/Grid/Items/StackPanel", bag);
                 GameBoot.Frames(1);
