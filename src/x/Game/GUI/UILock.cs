@@ -11,5 +11,8 @@ namespace x.Game.GUI
 	{
 		// The skill change button: SkillPanel2 ends it when the player declines the change.
 		public const string UIAuto_Skill_Change = "UIAuto_Skill_Change";
+		// The waits of GuiManager.OpenNormalShop and OpenMysteriousBusinessman, held until the shop info reply.
+		public const string ShopInfo = "ShopInfo";
+		public const string MysteriousBusinessmanShopInfo = "MysteriousBusinessmanShopInfo";
 	}
 }
