@@ -57,11 +57,12 @@ namespace App.Bindings4
 
 		/// <summary>
 		/// A value set on the target goes back to the source only through a path, with no
-		/// converter between them and the same property type on both sides.
+		/// converter between them and property types where one holds the other (a list's
+		/// object-typed SelectedItem goes back to a view model's typed selection).
 		/// </summary>
 		public override bool CanWriteBack()
 		{
-			return path != null && converter == null && sourceProperty != null && targetProperty != null && sourceProperty.GetPropertyType() == targetProperty.GetPropertyType();
+			return path != null && converter == null && sourceProperty != null && targetProperty != null && (sourceProperty.GetPropertyType().IsAssignableFrom(targetProperty.GetPropertyType()) || targetProperty.GetPropertyType().IsAssignableFrom(sourceProperty.GetPropertyType()));
 		}
 
 		public override void Initialize(ViewModelBase viewModel, BindableProperty property)
