@@ -57,8 +57,8 @@ namespace App.Bindings4
 
 		/// <summary>
 		/// A value set on the target goes back to the source only through a path, with no
-		/// converter between them and property types where one holds the other (a list's
-		/// object-typed SelectedItem goes back to a view model's typed selection).
+		/// converter between them and property types of which one holds the other (a list's
+		/// object SelectedItem goes back to its view model's typed item).
 		/// </summary>
 		public override bool CanWriteBack()
 		{
