@@ -24,6 +24,20 @@ namespace Game.Tests
             GameBoot.Frames(1);
         }
 
+        // A tap on the clickable caption of the list's radio button that shows this text.
+        static void TapRadio(Ui.BaseWindow window, string text)
+        {
+            UILabel label = window.GameObject.GetComponentsInChildren<UILabel>().First(l => l.text.EndsWith(text));
+            UICamera.Notify(label.gameObject, "OnClick", null);
+            GameBoot.Frames(1);
+        }
+
+        // What the hero's login sends of him (world.yaml, S2C #25 in full): level 12, 5000 money, 120 RMB, 100 prestige.
+        static void HeroWallets(GameBoot boot)
+        {
+            boot.Receive(25, "{flags: 1, level: 12, frames: [{memberId: 1, value: 5000}, {memberId: 3, value: 120}, {memberId: 10, value: 100}]}");
+        }
+
         static string[] Labels(Ui.BaseWindow window)
         {
             return window.GameObject.GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
@@ -37,7 +51,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Connect();
+                HeroWallets(boot);
                 SetNpcShop("ShopViewModels.NormalShopViewModel", "shopPairId", 1);
                 boot.ClearSent();
                 GameBoot.Globals.GetGuiManager().OpenNormalShop();
@@ -45,6 +59,7 @@ namespace Game.Tests
                 Assert.Equal("PairRequestH first=0 second=1", boot.Sent().First());
                 Ui.BaseWindow shop = GameBoot.Open("ShopUI.NormalShopPanel");
                 Assert.Contains("[ffffff]小还丹", Labels(shop));
+                Assert.Contains("[e6c792]moneyx[28d800]50", Labels(shop));
                 Assert.Contains("[28d800]大还丹", Labels(shop));
 
                 boot.ClearSent();
@@ -65,12 +80,12 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Connect();
+                HeroWallets(boot);
                 SetNpcShop("ShopViewModels.NormalShopViewModel", "shopPairId", 1);
                 GameBoot.Globals.GetGuiManager().OpenNormalShop();
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ShopUI.NormalShopPanel") != null, 120), "UINormalShop did not open");
                 Ui.BaseWindow shop = GameBoot.Open("ShopUI.NormalShopPanel");
-                Assert.Contains("[e6c792]moneyx[ff0000]80", Labels(shop));
+                Assert.Contains("[e6c792]moneyx[ff0000]8000", Labels(shop));
                 TapRow(shop, "大还丹");
                 boot.Click("StackPanel/Buy/Btn", shop);
                 boot.ClearSent();
@@ -78,7 +93,37 @@ namespace Game.Tests
                 Assert.Equal("QuadOptionalRequest first=0 second=2002 third=101 fourth=1", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null
                     && Labels(GameBoot.Open("Game.MessageBox.MessageBox2")).Contains("银两不足"), 60), "no refusal box");
-                Assert.Equal(0, GameBoot.Globals.GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.MONEY));
+                Assert.Equal(5000, GameBoot.Globals.GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.MONEY));
+            }
+        }
+    
+        // Job "Exchange shop": UI_Exchange lists the exchange goods with their prestige prices; the goods that is exchanged
+        // by amount asks for it in the InputBox, whose input refuses 0 (it stays 1) and amounts past 99 (the third digit is
+        // dropped); OK sends the exchange and the reply (S2C #25) changes the prestige the window shows.
+        [Fact]
+        public void ExchangeAsksTheAmountAndTheReplyChangesThePrestigeShown()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                HeroWallets(boot);
+                SetNpcShop("Exchange.Pages.ExchangePage", "ShopId", 1);
+                GameBoot.Globals.GetUiManager().SetSessionValue("Exchange:shopType", GameDefinitions.GameConstants2.ShopType.SHOP_EXCHANGE);
+                Ui.BaseWindow exchange = GameBoot.Globals.GetGuiManager().OpenExchange();
+                GameBoot.Frames(2);
+                Assert.Contains("[28d800][28d800]修炼丹", Labels(exchange));
+                TapRadio(exchange, "修炼丹");
+                boot.Click("StackPanel/Exchange/Btn", exchange);
+                Ui.BaseWindow input = GameBoot.Open("App.InputBox.InputBoxView");
+                Assert.NotNull(input);
+                boot.Type("InputBoxText", "0", input);
+                Assert.Equal("1", GameBoot.Find("InputBoxText", input).GetComponentInChildren<UIInput>().value);
+                boot.Type("InputBoxText", "150", input);
+                Assert.Equal("15", GameBoot.Find("InputBoxText", input).GetComponentInChildren<UIInput>().value);
+                boot.Type("InputBoxText", "3", input);
+                boot.ClearSent();
+                boot.Click("StackPanel/InputBoxOk/Btn", input);
+                Assert.Equal("QuadOptionalRequest first=0 second=2003 third=201 fourth=3", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("OwnMaterialCount1", exchange).GetComponent<UILabel>().text == "76", 60), "the prestige shown did not change");
             }
         }
     }
