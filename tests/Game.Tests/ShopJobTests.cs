@@ -126,5 +126,34 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("OwnMaterialCount1", exchange).GetComponent<UILabel>().text == "76", 60), "the prestige shown did not change");
             }
         }
+    
+        // Job "Limit shop": UILimitShop asks for its shop info (PairRequestH 301) and shows the buys left, the stock and
+        // other players' purchases; the sold-out goods disables Buy, the goods in stock is bought after the confirmation,
+        // and the reply (S2C #56) shows one buy fewer.
+        [Fact]
+        public void LimitShopRefusesTheSoldOutGoodsAndBuysOneInStock()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                HeroWallets(boot);
+                SetNpcShop("ShopLimit.LimitBuyPanel", "ShopPointId", 1);
+                boot.ClearSent();
+                Ui.BaseWindow shop = GameBoot.Globals.GetGuiManager().OpenLimitShop();
+                Assert.Equal("PairRequestH first=0 second=301", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("CanBuyNum", shop).GetComponent<UILabel>().text.StartsWith("[28d800]3"), 60), "no shop info shown");
+                Assert.Contains(Labels(shop), t => t.Contains("小明"));
+
+                TapRadio(shop, "大还丹");
+                boot.Click("StackPanel/Buy/Btn", shop);
+                Assert.Null(GameBoot.Open("Game.MessageBox.MessageBox2"));
+
+                TapRadio(shop, "小还丹");
+                boot.Click("StackPanel/Buy/Btn", shop);
+                boot.ClearSent();
+                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.Equal("QuadOptionalRequest first=0 second=2001 third=301 fourth=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("CanBuyNum", shop).GetComponent<UILabel>().text.StartsWith("[28d800]2"), 60), "the buys left did not change");
+            }
+        }
     }
 }
