@@ -155,5 +155,38 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("CanBuyNum", shop).GetComponent<UILabel>().text.StartsWith("[28d800]2"), 60), "the buys left did not change");
             }
         }
+    
+        // Job "Mysterious businessman": its shop info (PairRequestH 401) opens the screen with the random stock; the
+        // goods bought shows as sold after the reply, and Refresh, confirmed at its RMB price, sends the refresh
+        // (PairRequestI) whose reply brings new stock.
+        [Fact]
+        public void BusinessmanBuysAndRefreshesItsStock()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                HeroWallets(boot);
+                SetNpcShop("Npc.Shop.BusinessmanViewModel", "ShopIdValue", 1);
+                boot.ClearSent();
+                GameBoot.Globals.GetGuiManager().OpenMysteriousBusinessman(401);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Npc.Businessman.BusinessmanScreen") != null, 120), "the businessman did not open");
+                Assert.Equal("PairRequestH first=0 second=401", boot.Sent().First());
+                Ui.BaseWindow screen = GameBoot.Open("Npc.Businessman.BusinessmanScreen");
+
+                TapRow(screen, "小还丹");
+                boot.Click("StackPanel/Purchase/Btn", screen);
+                boot.ClearSent();
+                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.Equal("QuadOptionalRequest first=0 second=2001 third=401 fourth=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Labels(screen).Contains("[ff0000]已购买"), 60), "the goods bought is not shown as sold");
+
+                boot.Click("StackPanel/Refresh/Btn", screen);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.Contains(Labels(box), t => t.EndsWith("花费10元宝刷新商品？"));
+                boot.ClearSent();
+                boot.Click("StackPanel/StackPanel/Button/Btn", box);
+                Assert.Contains("PairRequestI first=0 second=401", boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => !Labels(screen).Contains("[ff0000]已购买"), 60), "no new stock");
+            }
+        }
     }
 }
