@@ -188,5 +188,47 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => !Labels(screen).Contains("[ff0000]已购买"), 60), "no new stock");
             }
         }
+
+        // Job "Auction": UIAuction asks for the auction (NoArgRequestW) and lists the lots of the reply (S2C #62) with their
+        // top bidders; a bid (+10 notes) sends TripleRequestH for the lot and its price, and the reply shows the hero on top.
+        [Fact]
+        public void AuctionListsTheLotsAndABidPutsTheHeroOnTop()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                HeroWallets(boot);
+                boot.ClearSent();
+                Ui.BaseWindow auction = GameBoot.Globals.GetGuiManager().OpenAuction();
+                Assert.True(GameBoot.RunUntil(() => Labels(auction).Contains("[ffffff]小明") && Labels(auction).Contains("[28d800]小红"), 60), "no lots shown");
+                Assert.Equal("NoArgRequestW", Assert.Single(boot.Sent()));
+                boot.ClearSent();
+                boot.Click("StackPanel/Lots/Items/StackPanel/AddShi/Btn", auction);
+                Assert.Equal("TripleRequestH first=2001 second=100 third=0", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Labels(auction).Contains("[ffffff]Yun") && Labels(auction).Contains("110"), 60), "the bid is not shown");
+            }
+        }
+
+        // Job "BuyNote purchase confirmation": the auction's "buy any amount" opens the BuyNote box; its OK sends the typed
+        // amount of notes (PairRequestT amount, -1), and the reply's wallets and auction show the notes held.
+        [Fact]
+        public void BuyNoteSendsTheTypedAmountAndTheNotesShow()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                HeroWallets(boot);
+                Ui.BaseWindow auction = GameBoot.Globals.GetGuiManager().OpenAuction();
+                Assert.True(GameBoot.RunUntil(() => Labels(auction).Contains("[ffffff]小明"), 60), "no lots shown");
+                boot.Click("StackPanel/BuyNotes/BuyAny/Btn", auction);
+                Ui.BaseWindow note = GameBoot.Open("BuyNoteDialogs.BuyNoteDialog");
+                Assert.NotNull(note);
+                boot.Type("BuyNoteAmount", "20", note);
+                boot.ClearSent();
+                boot.Click("StackPanel/BuyNoteOk/Btn", note);
+                Assert.Contains("PairRequestT first=20 second=-1", boot.Sent());
+                Assert.Null(GameBoot.Open("BuyNoteDialogs.BuyNoteDialog"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Notes", auction).GetComponent<UILabel>().text == "20", 60), "the notes held are not shown");
+                Assert.Equal(100, GameBoot.Globals.GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.RMB));
+            }
+        }
     }
 }
