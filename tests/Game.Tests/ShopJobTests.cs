@@ -230,5 +230,35 @@ namespace Game.Tests
                 Assert.Equal(100, GameBoot.Globals.GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.RMB));
             }
         }
+
+        // Job "Pub": UIPub asks for today's orders (NoArgRequestZ) and lists the reply's dishes (S2C #76) with the orders
+        // used; choosing a dish eats it (IdRequestAF), and a paid order, confirmed at its price (TavernRmbConfig), sends
+        // NoArgRequestAA whose reply adds a dish and counts the order.
+        [Fact]
+        public void PubListsTheOrdersEatsOneAndOrdersAnother()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                HeroWallets(boot);
+                boot.ClearSent();
+                Ui.BaseWindow pub = GameBoot.Globals.GetGuiManager().OpenPub();
+                Assert.True(GameBoot.RunUntil(() => Labels(pub).Contains("[ffffff]烤鸡") && Labels(pub).Contains("[28d800]女儿红"), 60), "no orders shown");
+                Assert.Equal("NoArgRequestZ", Assert.Single(boot.Sent()));
+                Assert.Equal("[ffd801]1/3", GameBoot.Find("PubTimes", pub).GetComponent<UILabel>().text);
+
+                boot.ClearSent();
+                TapRow(pub, "烤鸡");
+                Assert.Equal("IdRequestAF id=3001", Assert.Single(boot.Sent()));
+
+                boot.Click("StackPanel/Order/Btn", pub);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.Contains(Labels(box), t => t.EndsWith("花费10元宝点餐？"));
+                boot.ClearSent();
+                boot.Click("StackPanel/StackPanel/Button/Btn", box);
+                Assert.Contains("NoArgRequestAA", boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Labels(pub).Any(t => t.EndsWith("佛跳墙")), 60), "the new dish is not shown");
+                Assert.Equal("[ffd801]2/3", GameBoot.Find("PubTimes", pub).GetComponent<UILabel>().text);
+            }
+        }
     }
 }
