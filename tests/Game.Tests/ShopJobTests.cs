@@ -73,6 +73,29 @@ namespace Game.Tests
             }
         }
 
+        // The buy-back tab asks for the goods sold back (PairRequestH 100) and lists the reply's (S2C #56) newest first;
+        // buying one back asks, then sends its place in the list (PairRequestG).
+        [Fact]
+        public void NormalShopBuyBackTabListsTheSoldGoodsAndBuysOneBack()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                HeroWallets(boot);
+                SetNpcShop("ShopViewModels.NormalShopViewModel", "shopPairId", 1);
+                GameBoot.Globals.GetGuiManager().OpenNormalShop();
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ShopUI.NormalShopPanel") != null, 120), "UINormalShop did not open");
+                Ui.BaseWindow shop = GameBoot.Open("ShopUI.NormalShopPanel");
+                boot.ClearSent();
+                UICamera.Notify(GameBoot.Find("StackPanel/BuyBackTab/text", shop), "OnClick", null);
+                Assert.Equal("PairRequestH first=0 second=100", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Labels(shop).Contains("[28d800]大还丹x1") && Labels(shop).Contains("[ffffff]小还丹x2"), 60), "no buy-back list");
+                boot.Click("StackPanel/Buy/Btn", shop);
+                boot.ClearSent();
+                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.Equal("PairRequestG first=0 second=0", Assert.Single(boot.Sent()));
+            }
+        }
+
         // Too little money: the goods the player cannot pay shows its price in red, and the server refuses its purchase
         // with error -1318, which the program shows in a message box with FailTipConfig's text.
         [Fact]
