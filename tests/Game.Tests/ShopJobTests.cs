@@ -32,12 +32,6 @@ namespace Game.Tests
             GameBoot.Frames(1);
         }
 
-        // What the hero's login sends of him (world.yaml, S2C #25 in full): level 12, 5000 money, 120 RMB, 100 prestige.
-        static void HeroWallets(GameBoot boot)
-        {
-            boot.Receive(25, "{flags: 1, level: 12, frames: [{memberId: 1, value: 5000}, {memberId: 3, value: 120}, {memberId: 10, value: 100}]}");
-        }
-
         static string[] Labels(Ui.BaseWindow window)
         {
             return window.GameObject.GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
@@ -51,7 +45,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                HeroWallets(boot);
+                boot.Login("hero");
                 SetNpcShop("ShopViewModels.NormalShopViewModel", "shopPairId", 1);
                 boot.ClearSent();
                 GameBoot.Globals.GetGuiManager().OpenNormalShop();
@@ -80,7 +74,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                HeroWallets(boot);
+                boot.Login("hero");
                 SetNpcShop("ShopViewModels.NormalShopViewModel", "shopPairId", 1);
                 GameBoot.Globals.GetGuiManager().OpenNormalShop();
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ShopUI.NormalShopPanel") != null, 120), "UINormalShop did not open");
@@ -103,7 +97,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                HeroWallets(boot);
+                boot.Login("hero");
                 SetNpcShop("ShopViewModels.NormalShopViewModel", "shopPairId", 1);
                 GameBoot.Globals.GetGuiManager().OpenNormalShop();
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ShopUI.NormalShopPanel") != null, 120), "UINormalShop did not open");
@@ -128,7 +122,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                HeroWallets(boot);
+                boot.Login("hero");
                 SetNpcShop("Exchange.Pages.ExchangePage", "ShopId", 1);
                 GameBoot.Globals.GetUiManager().SetSessionValue("Exchange:shopType", GameDefinitions.GameConstants2.ShopType.SHOP_EXCHANGE);
                 Ui.BaseWindow exchange = GameBoot.Globals.GetGuiManager().OpenExchange();
@@ -158,7 +152,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                HeroWallets(boot);
+                boot.Login("hero");
                 SetNpcShop("ShopLimit.LimitBuyPanel", "ShopPointId", 1);
                 boot.ClearSent();
                 Ui.BaseWindow shop = GameBoot.Globals.GetGuiManager().OpenLimitShop();
@@ -187,7 +181,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                HeroWallets(boot);
+                boot.Login("hero");
                 SetNpcShop("Npc.Shop.BusinessmanViewModel", "ShopIdValue", 1);
                 boot.ClearSent();
                 GameBoot.Globals.GetGuiManager().OpenMysteriousBusinessman(401);
@@ -219,7 +213,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                HeroWallets(boot);
+                boot.Login("hero");
                 boot.ClearSent();
                 Ui.BaseWindow auction = GameBoot.Globals.GetGuiManager().OpenAuction();
                 Assert.True(GameBoot.RunUntil(() => Labels(auction).Contains("[ffffff]小明") && Labels(auction).Contains("[28d800]小红"), 60), "no lots shown");
@@ -238,7 +232,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                HeroWallets(boot);
+                boot.Login("hero");
                 Ui.BaseWindow auction = GameBoot.Globals.GetGuiManager().OpenAuction();
                 Assert.True(GameBoot.RunUntil(() => Labels(auction).Contains("[ffffff]小明"), 60), "no lots shown");
                 boot.Click("StackPanel/BuyNotes/BuyAny/Btn", auction);
@@ -262,7 +256,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                HeroWallets(boot);
+                boot.Login("hero");
                 boot.ClearSent();
                 Ui.BaseWindow pub = GameBoot.Globals.GetGuiManager().OpenPub();
                 Assert.True(GameBoot.RunUntil(() => Labels(pub).Contains("[ffffff]烤鸡") && Labels(pub).Contains("[28d800]女儿红"), 60), "no orders shown");
@@ -281,6 +275,55 @@ namespace Game.Tests
                 Assert.Contains("NoArgRequestAA", boot.Sent());
                 Assert.True(GameBoot.RunUntil(() => Labels(pub).Any(t => t.EndsWith("佛跳墙")), 60), "the new dish is not shown");
                 Assert.Equal("[ffd801]2/3", GameBoot.Find("PubTimes", pub).GetComponent<UILabel>().text);
+            }
+        }
+    
+        // Job "Buy stamina": with today's stamina purchases (activity 6011 of S2C #119) and RMB, the HUD's HP button asks to
+        // confirm the price of the next purchase (BuyVitalityConfig, PayRemindConfig's text); OK sends it (PairRequestL
+        // 6011, 1) after the spend notice (BoolFlagRequest of the confirmation), and the reply (S2C #25) sets the stamina and
+        // RMB wallets.
+        [Fact]
+        public void HudHpButtonConfirmsAndBuysStamina()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(119, "{height: 1, items: [{id: 6011, number: 0, threshold: 5}]}");
+                Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
+                boot.Click("BuyHp/Btn", hud);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.NotNull(box);
+                Assert.Contains(Labels(box), t => t.EndsWith("花费20元宝购买体力？"));
+                boot.ClearSent();
+                boot.Click("StackPanel/StackPanel/Button/Btn", box);
+                Assert.Equal(new[] { "BoolFlagRequest id=10 value=20 flag=0", "PairRequestL stateId=0 first=6011 second=1" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.STAMINA) == 60, 60));
+                Assert.Equal(100, GameBoot.Globals.GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.RMB));
+            }
+        }
+    
+        // Buying stamina is refused by the program itself: with too little RMB for the next purchase it says so, and once
+        // today's purchases are used up it says that; neither sends a request.
+        [Fact]
+        public void StaminaPurchaseRefusedWithoutRmbOrPurchasesLeft()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
+                boot.Receive(119, "{height: 1, items: [{id: 6011, number: 0, threshold: 5}]}");
+                boot.Receive(25, "{level: 12, frames: [{memberId: 3, value: 10}]}");
+                boot.ClearSent();
+                boot.Click("BuyHp/Btn", hud);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.Contains(Labels(box), t => t.EndsWith("goumaitili-yuanbaobuzu"));
+                boot.Click("StackPanel/StackPanel/Button/Btn", box);
+                GameBoot.Frames(2);
+
+                boot.Receive(119, "{height: 1, items: [{id: 6011, number: 5, threshold: 5}]}");
+                boot.Click("BuyHp/Btn", hud);
+                Assert.Contains(Labels(GameBoot.Open("Game.MessageBox.MessageBox2")), t => t.EndsWith("huoli-goumaihuoli"));
+                Assert.Empty(boot.Sent());
             }
         }
     }
