@@ -434,7 +434,6 @@ namespace Dependency
 			}
 			
 			BindingInfo info = GetBindingInfo (property);
-			object oldValue = GetValue (property);
 			
 			if (info.valueExpression != null)
 			{
@@ -446,13 +445,6 @@ namespace Dependency
 			if (info.valueExpression != null)
 			{
 				info.valueExpression.Attach (this, property);
-			}
-			
-			// A binding attached anew (a new DataContext) tells the element its value, as SetValue does. The value
-			// before reads through the same lazy source, so it is told even when it looks unchanged.
-			if (info.valueExpression != null)
-			{
-				OnPropertyChanged (property, oldValue, GetValue (property));
 			}
 		}
 

@@ -519,6 +519,9 @@ namespace Widgets
                 if (pair.Value.valueExpression != null)
                 {
                     this.SetValueExpression(pair.Key, pair.Value.valueExpression);
+                    // The bound value now comes from the new data context; it is told as a change (the value
+                    // before is not known), so a control that takes its value when told (an items list) follows.
+                    this.OnPropertyChanged(pair.Key, null, this.GetValue(pair.Key));
                 }
                 if (pair.Value.typedValueExpressions != null)
                 {
