@@ -8,7 +8,8 @@ namespace Game.Tests
     [Collection("engine")]
     public class ShopJobTests
     {
-        // The shop id an NPC's shop button sets before it opens the shop (NpcTalkPanel.ClickOpenUI: the NPC's rank).
+        // The shop id an NPC's shop button sets before it opens the shop (NpcTalkPanel.ClickOpenUI: the NPC's rank, its
+        // town 1001).
         static void SetNpcShop(string type, string field, int rank)
         {
             GameBoot.Game.GetType(type, true).GetField(field).SetValue(null, rank);
@@ -46,7 +47,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
-                SetNpcShop("ShopViewModels.NormalShopViewModel", "shopPairId", 1);
+                SetNpcShop("ShopViewModels.NormalShopViewModel", "shopPairId", 1001);
                 boot.ClearSent();
                 GameBoot.Globals.GetGuiManager().OpenNormalShop();
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ShopUI.NormalShopPanel") != null, 120), "UINormalShop did not open");
@@ -75,7 +76,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
-                SetNpcShop("ShopViewModels.NormalShopViewModel", "shopPairId", 1);
+                SetNpcShop("ShopViewModels.NormalShopViewModel", "shopPairId", 1001);
                 GameBoot.Globals.GetGuiManager().OpenNormalShop();
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ShopUI.NormalShopPanel") != null, 120), "UINormalShop did not open");
                 Ui.BaseWindow shop = GameBoot.Open("ShopUI.NormalShopPanel");
@@ -98,7 +99,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
-                SetNpcShop("ShopViewModels.NormalShopViewModel", "shopPairId", 1);
+                SetNpcShop("ShopViewModels.NormalShopViewModel", "shopPairId", 1001);
                 GameBoot.Globals.GetGuiManager().OpenNormalShop();
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ShopUI.NormalShopPanel") != null, 120), "UINormalShop did not open");
                 Ui.BaseWindow shop = GameBoot.Open("ShopUI.NormalShopPanel");
@@ -123,7 +124,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
-                SetNpcShop("Exchange.Pages.ExchangePage", "ShopId", 1);
+                SetNpcShop("Exchange.Pages.ExchangePage", "ShopId", 1001);
                 GameBoot.Globals.GetUiManager().SetSessionValue("Exchange:shopType", GameDefinitions.GameConstants2.ShopType.SHOP_EXCHANGE);
                 Ui.BaseWindow exchange = GameBoot.Globals.GetGuiManager().OpenExchange();
                 GameBoot.Frames(2);
@@ -153,7 +154,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
-                SetNpcShop("ShopLimit.LimitBuyPanel", "ShopPointId", 1);
+                SetNpcShop("ShopLimit.LimitBuyPanel", "ShopPointId", 1001);
                 boot.ClearSent();
                 Ui.BaseWindow shop = GameBoot.Globals.GetGuiManager().OpenLimitShop();
                 Assert.Equal("PairRequestH first=0 second=301", Assert.Single(boot.Sent()));
@@ -182,7 +183,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
-                SetNpcShop("Npc.Shop.BusinessmanViewModel", "ShopIdValue", 1);
+                SetNpcShop("Npc.Shop.BusinessmanViewModel", "ShopIdValue", 1001);
                 boot.ClearSent();
                 GameBoot.Globals.GetGuiManager().OpenMysteriousBusinessman(401);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Npc.Businessman.BusinessmanScreen") != null, 120), "the businessman did not open");
