@@ -14,5 +14,8 @@ namespace x.Game.GUI
 		// The waits of GuiManager.OpenNormalShop and OpenMysteriousBusinessman, held until the shop info reply.
 		public const string ShopInfo = "ShopInfo";
 		public const string MysteriousBusinessmanShopInfo = "MysteriousBusinessmanShopInfo";
+		// The wait of the combat-info request whose reply opens the partner, formation, star-up and
+		// inheritance windows (GuiManager.EnqueueRequest); DungeonBattleView ends it when one opens.
+		public const string CombatInfo = "CombatInfo";
 	}
 }

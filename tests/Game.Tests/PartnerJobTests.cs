@@ -1,0 +1,283 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Partner jobs (list and foster, formation, recruit, warehouse, star up, inheritance) driven on the booted program
+    /// from the login against the server stand-in: its partners script answers the requests
+    /// (stubs/Server/scripts/partners.yaml); the packets a login sends of partners are pushed after it.
+    /// </summary>
+    [Collection("engine")]
+    public class PartnerJobTests
+    {
+        // The login as a user does it (account hero: Yun, job 1, level 12), then what a login tells of partners (pushed
+        // until world.yaml's hero login sends it): the partner list (#81: 101 and 102 carried, 103 to recruit), the
+        // saved formation (#82: the hero at 1, 101 at 4), the unlocks (#102: partner, talent, foster, star up,
+        // formation) and the warehouse's places (#101: 20).
+        static GameBoot LoggedIn()
+        {
+            GameBoot boot = new GameBoot();
+            boot.Login("hero");
+            boot.Receive(81, "{channel: 1, entries: [{partnerId: 101, level: 1, currency: 1}, {partnerId: 102, level: 2, currency: 1}, {partnerId: 103, level: 3, currency: 0}]}");
+            boot.Receive(82, "{entries: [{health: 0, mana: 1, stamina: 1}, {health: 101, mana: 4, stamina: 1}]}");
+            boot.Receive(102, "{end: 1, pages: [6, 13, 16, 34, 36]}");
+            boot.Receive(101, "{capacity: 0, bins: [{type: 4, value: 20}]}");
+            return boot;
+        }
+
+        // The tappable part of a markup Button (its "Btn" child, which NGUI's listener is on) or of another control.
+        static void Tap(GameObject go)
+        {
+            UICamera.Notify(go.GetComponentsInChildren<UIEventListener>(true)[0].gameObject, "OnClick", null);
+            GameBoot.Frames(1);
+        }
+
+        static void Tap(Ui.BaseWindow window, string name) { Tap(GameBoot.Find(name, window)); }
+
+        static string Text(Ui.BaseWindow window, string name) { return GameBoot.Find(name, window).GetComponentsInChildren<UILabel>(true)[0].text; }
+
+        static string[] Rows(Ui.BaseWindow window, string list) { return GameBoot.Find(list, window).GetComponentsInChildren<UILabel>(true).Select(l => l.text).ToArray(); }
+
+        // A list row of the named ItemsControl whose label shows this text: a tap on it selects it.
+        static void TapRow(Ui.BaseWindow window, string list, string text)
+        {
+            GameObject row = GameBoot.Find(list, window).GetComponentsInChildren<UILabel>(true).First(l => l.text == text).gameObject;
+            while (row.GetComponent<x.NGUI.MonoBehavior.UIItemsControlItem>() == null) row = row.transform.parent.gameObject;
+            UICamera.Notify(row, "OnClick", null);
+            GameBoot.Frames(1);
+        }
+
+        // OK in the open message box.
+        static void ConfirmBox()
+        {
+            Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+            UICamera.Notify(box.GameObject.GetComponentsInChildren<UIEventListener>().First(l => l.gameObject.activeInHierarchy).gameObject, "OnClick", null);
+            GameBoot.Frames(1);
+        }
+
+        // Waits for the window of the named class the server's reply opens.
+        static Ui.BaseWindow Opened(string typeName)
+        {
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open(typeName) != null, 120), typeName + " did not open");
+            return GameBoot.Open(typeName);
+        }
+
+        // The HUD's dock button "Player" opens UIPlayer (or its call, OpenPlayer, when no HUD stands); its partner tab
+        // asks for combat info and opens on the reply (S2C #139).
+        static Ui.BaseWindow OpenPartnerTab(GameBoot boot, bool dock = true)
+        {
+            boot.ClearSent();
+            if (dock) global::Player.PlayerInput.Click("Dock/Player/StackPanel/Button/Btn");
+            else GameBoot.Globals.GetGuiManager().OpenPlayer();
+            Ui.BaseWindow tab = Opened("App.Partners.Ui.PartnerTab");
+            Assert.Contains("NoArgRequestV", boot.Sent());
+            return tab;
+        }
+
+        // Job "Partners: list, foster": the tab lists the hero and both carried partners with their power; a tap on a
+        // partner shows it and asks its attributes; Foster sends PairRequestM, the foster result (S2C #134) shows the
+        // stat change with Save/Cancel, and Save sends IdRequestL.
+        [Fact]
+        public void PartnerTabListsFostersAndSaves()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                Ui.BaseWindow tab = OpenPartnerTab(boot);
+                Assert.Equal("[e6c792]携带伙伴：2/10", Text(tab, "Count"));
+                Assert.Contains("[969696]青鸾", Rows(tab, "Partners"));
+                Assert.Contains("[969696]玄武", Rows(tab, "Partners"));
+                Assert.Contains("[e6c792]fightingcapacity : 1500", Rows(tab, "Partners"));
+
+                boot.ClearSent();
+                TapRow(tab, "Partners", "[969696]青鸾");
+                Assert.Contains("IdRequestA id=101", boot.Sent());
+                Assert.Equal("[969696]青鸾", Text(tab, "PartnerName"));
+
+                boot.ClearSent();
+                Tap(tab, "NormalFoster");
+                Assert.Equal("PairRequestM first=101 second=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Save", tab, false) != null, 60), "Save did not show");
+                Assert.Equal("[e6c792]10/60", Text(tab, "Strength"));
+                Assert.Equal("[28d800]3", Text(tab, "ChangeStrength"));
+
+                boot.ClearSent();
+                Tap(tab, "Save");
+                Assert.Equal("IdRequestL id=101", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Text(tab, "Strength") == "[e6c792]13/60", 60));
+                Assert.Null(GameBoot.Find("Save", tab, false));
+            }
+        }
+
+        // Job "Battle formation": UIPlayer's Formation tab asks for combat info and opens TabFormation on the reply;
+        // the saved formation (S2C #82) shows partner 101 at position 4; picking partner 102 in the list, then the
+        // empty position 5, sends MembersRequest placing 102 there, and the new formation shows it.
+        [Fact]
+        public void FormationTabShowsTheSavedFormationAndPlacesAPartner()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                OpenPartnerTab(boot);
+                Ui.BaseWindow player = GameBoot.Open("PlayerUi2.PlayerPanel");
+                Tap(player, "Formation");
+                Ui.BaseWindow tab = Opened("Formations.FormationPanel");
+                Assert.Null(GameBoot.Open("App.Partners.Ui.PartnerTab"));
+                Func<string, string> icon = slot => GameBoot.Find(slot, tab).GetComponentsInChildren<UISprite>(true).First(s => s.name != "Btn").spriteName;
+                Assert.Equal("partner_101", icon("Slot3"));
+
+                boot.ClearSent();
+                TapRow(tab, "Partners", "[969696]玄武");
+                Tap(tab, "Slot4");
+                // One entry (the server logs its bytes): partner 102 to position 5 of the main row.
+                Assert.Equal("MembersRequest stateId=0 members=[<6 bytes>]", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => icon("Slot4") == "partner_102", 60), "partner 102 was not placed");
+            }
+        }
+
+        // Job "Recruit partners": UIPartnerRecruit (as an NPC opens it) lists partner 103 to recruit, selected;
+        // Recruit asks, its OK sends StateIdRequestO(103); the reply (S2C #81) makes 103 a carried partner: the recruit
+        // window closes, the new-partner window opens and the partner tab lists it.
+        [Fact]
+        public void RecruitSendsTheRequestAndTheNewPartnerJoinsTheList()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                Ui.BaseWindow recruit = GameBoot.Globals.GetGuiManager().OpenPartnerRecruit();
+                GameBoot.Frames(1);
+                Assert.Equal("[969696]白泽", Text(recruit, "PartnerName"));
+                boot.ClearSent();
+                Tap(recruit, "Recruit");
+                ConfirmBox();
+                Assert.Single(boot.Sent(), s => s.StartsWith("StateIdRequestO") && s.Contains("id=103"));
+                Ui.BaseWindow joined = Opened("Partners.PartnersWindow");
+                Assert.Null(GameBoot.Open("App.Partner.Recruit.PartnerRecruitWindow"));
+                Tap(joined, "Close");
+                Ui.BaseWindow tab = OpenPartnerTab(boot, false);
+                Assert.Equal("[e6c792]携带伙伴：3/10", Text(tab, "Count"));
+            }
+        }
+
+        // Job "Partner warehouse": the partner tab's warehouse button opens UIPartnerWarehouse with the carried
+        // partners and the stored one; storing partner 101 sends BoolStateRequest(101, 1) and its reply (S2C #81)
+        // moves it to the warehouse; buying places asks, sends StateOnlyRequestG, and the new places (S2C #101) show.
+        [Fact]
+        public void WarehouseStoresAPartnerAndBuysPlaces()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                Ui.BaseWindow tab = OpenPartnerTab(boot);
+                Tap(tab, "EnterPartnerWarehouse");
+                Ui.BaseWindow warehouse = Opened("App.Partner.Warehouse.PartnerWarehouseWindow");
+                Assert.Null(GameBoot.Open("PlayerUi2.PlayerPanel"));
+                Assert.Equal(new[] { "[969696]玄武", "[969696]青鸾" }, Rows(warehouse, "Mine").OrderBy(x => x));
+                Assert.Equal(new[] { "[969696]白泽" }, Rows(warehouse, "Warehouse"));
+                Assert.Equal("[e6c792]仓库伙伴：1/20", Text(warehouse, "WarehouseCount"));
+
+                boot.ClearSent();
+                TapRow(warehouse, "Mine", "[969696]青鸾");
+                Tap(warehouse, "Active");
+                Assert.Single(boot.Sent(), s => s.StartsWith("BoolStateRequest") && s.Contains("id=101") && s.Contains("value=1"));
+                Assert.True(GameBoot.RunUntil(() => Rows(warehouse, "Mine").Length == 1, 60), "101 did not leave the carried list");
+                Assert.Contains("[969696]青鸾", Rows(warehouse, "Warehouse"));
+
+                boot.ClearSent();
+                Tap(warehouse, "BugCapacity");
+                ConfirmBox();
+                Assert.Single(boot.Sent(), s => s.StartsWith("StateOnlyRequestG"));
+                Assert.True(GameBoot.RunUntil(() => Text(warehouse, "WarehouseCount") == "[e6c792]仓库伙伴：2/21", 60), Text(warehouse, "WarehouseCount"));
+            }
+        }
+
+        // Job "Star up": UIPlayer's AddStar tab asks for combat info and opens TabAddStar on the reply, showing the first
+        // carried partner (101, one star); AddStar sends StateIdRequestE for it, and its new star (S2C #81) shows.
+        [Fact]
+        public void AddStarSendsTheRequestAndShowsTheNewStar()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                OpenPartnerTab(boot);
+                Tap(GameBoot.Open("PlayerUi2.PlayerPanel"), "AddStar");
+                Ui.BaseWindow tab = Opened("App.AddStarTab.AddStarView");
+                Assert.Equal("[969696]青鸾+1", Text(tab, "LeftPartnerName"));
+                // Its second star asks 4 times its star experience.
+                Assert.Equal("[e6c792]0/[e6c792]4000", Text(tab, "ExpText"));
+
+                boot.ClearSent();
+                Tap(tab, "ClickAddStar");
+                Assert.Single(boot.Sent(), s => s.StartsWith("StateIdRequestE") && s.Contains("id=101"));
+                Assert.True(GameBoot.RunUntil(() => Text(tab, "LeftPartnerName") == "[969696]青鸾+2", 60), Text(tab, "LeftPartnerName"));
+            }
+        }
+
+        // Job "Inheritance": the partner tab's inherit button asks for combat info and opens UIInheritance on the reply;
+        // with partner 101 (fostered strength 20) on the left and 102 (5) on the right, Inheritance sends
+        // PairRequestN(101, 102), and the new fostered stats (S2C #134) show on both sides.
+        [Fact]
+        public void InheritancePassesTheLeftPartnersGrowthToTheRight()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                boot.Receive(134, "{flags: 1, items: [{health: 101, mana: 20}, {health: 102, mana: 5}]}");
+                Ui.BaseWindow tab = OpenPartnerTab(boot);
+                Tap(tab, "OpenInherit");
+                Ui.BaseWindow window = Opened("Inheritance.InheritancePanel");
+
+                TapRow(window, "Partners", "[969696]青鸾");
+                Tap(window, "Left");
+                TapRow(window, "Partners", "[969696]玄武");
+                Tap(window, "Right");
+                Assert.Equal("[969696]青鸾+1", Text(window, "LeftName"));
+                Assert.Equal("[e6c792]chuancheng-liliang:[28d800]20", Text(window, "LeftStrength"));
+                Assert.Equal("[e6c792]chuancheng-liliang:[28d800]5", Text(window, "RightStrength"));
+
+                boot.ClearSent();
+                Tap(window, "Inheritance");
+                Assert.Equal("PairRequestN first=101 second=102", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Text(window, "RightStrength") == "[e6c792]chuancheng-liliang:[28d800]13", 60), Text(window, "RightStrength"));
+                Assert.Equal("[e6c792]chuancheng-liliang:[28d800]0", Text(window, "LeftStrength"));
+            }
+        }
+    
+        // The partner tab's rules: a premium foster below the VIP level that allows it only shows the notice and sends
+        // nothing; a release asks first, and its OK sends PartnerDisband, whose reply (the list without the partner)
+        // leaves one carried partner.
+        [Fact]
+        public void PremiumFosterNeedsTheVipLevelAndAReleaseAsksFirst()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                Ui.BaseWindow tab = OpenPartnerTab(boot);
+                TapRow(tab, "Partners", "[969696]青鸾");
+                boot.ClearSent();
+                Tap(tab, "VipFoster");
+                Assert.NotNull(GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.DoesNotContain(boot.Sent(), s => s.StartsWith("PairRequestM"));
+                ConfirmBox();
+
+                Tap(tab, "DissolvePartner");
+                Assert.Empty(boot.Sent());
+                ConfirmBox();
+                Assert.Single(boot.Sent(), s => s.StartsWith("PartnerDisband") && s.Contains("id=101"));
+                Assert.True(GameBoot.RunUntil(() => Text(tab, "Count") == "[e6c792]携带伙伴：1/10", 60), Text(tab, "Count"));
+            }
+        }
+
+        // The warehouse's buying rule: at the most places (MaxWarehouseCapacity) the buy button is gone.
+        [Fact]
+        public void AFullWarehouseOffersNoMorePlaces()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                Ui.BaseWindow warehouse = GameBoot.Globals.GetGuiManager().OpenPartnerWarehouse();
+                GameBoot.Frames(1);
+                Assert.NotNull(GameBoot.Find("BugCapacity", warehouse, false));
+                boot.Receive(101, "{capacity: 0, bins: [{type: 4, value: " + GameConstants.GameConstants2.MaxWarehouseCapacity + "}]}");
+                Assert.Null(GameBoot.Find("BugCapacity", warehouse, false));
+                Assert.Equal("[e6c792]仓库伙伴：1/100", Text(warehouse, "WarehouseCount"));
+            }
+        }
+    }
+}
