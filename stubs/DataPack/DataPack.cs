@@ -110,8 +110,8 @@ public static class DataPack
     }
 
     /// <summary>
-    /// Table source: header (string), fields (name: [number, kind], kind int|uint|long|bool|string,
-    /// "[]" appended for a repeated field), rows (a list of name: value maps). Output: header as
+    /// Table source: header (string), fields (name: [number, kind], kind int|uint|long|bool|string|message,
+    /// "[]" appended for a repeated field; a message value is a map of its field numbers to values), rows (a list of name: value maps). Output: header as
     /// BinaryWriter string, Int32 row count, then per row Int32 size and the record bytes. Each record
     /// carries every declared field in declaration order, as the record classes' own Serialize does;
     /// a field missing from a row gets its default ("" or 0), a repeated one is written once per item.
@@ -177,6 +177,14 @@ public static class DataPack
         foreach (Field field in fields)
         {
             YamlNode value = Child(row, field.Name);
+            if (field.Kind == "message")
+            {
+                foreach (YamlNode item in field.Repeated && value is YamlSequenceNode list ? list.Children : new List<YamlNode> { value })
+                {
+                    if (item is YamlMappingNode nested) WriteMessage(w, field.Number, nested);
+                }
+                continue;
+            }
             if (field.Repeated)
             {
                 if (value is YamlSequenceNode items)
@@ -224,6 +232,26 @@ public static class DataPack
             default:
                 throw new InvalidDataException("unknown field kind: " + field.Kind);
         }
+    }
+
+    /// <summary>
+    /// A nested record (kind "message", value a map of field number: value): an int value is written as a
+    /// varint, any other as a string, the whole as a length-delimited field.
+    /// </summary>
+    private static void WriteMessage(BinaryWriter w, int number, YamlMappingNode nested)
+    {
+        var ms = new MemoryStream();
+        var inner = new BinaryWriter(ms, new UTF8Encoding(false));
+        foreach (var pair in nested.Children)
+        {
+            string value = ((YamlScalarNode)pair.Value).Value;
+            WriteField(inner, new Field { Number = int.Parse(((YamlScalarNode)pair.Key).Value), Kind = int.TryParse(value, out _) ? "int" : "string" }, value);
+        }
+        inner.Flush();
+        byte[] bytes = ms.ToArray();
+        WriteVarint(w, (ulong)((number << 3) | 2));
+        WriteVarint(w, (ulong)bytes.Length);
+        w.Write(bytes);
     }
 
     private static void WriteVarint(BinaryWriter w, ulong value)

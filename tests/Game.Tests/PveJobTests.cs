@@ -33,22 +33,38 @@ namespace Game.Tests
             GameBoot.Frames(2);
             Tap("Join", chooser);
             Assert.True(GameBoot.RunUntil(() => GameBoot.Open("MainUi.MainUiPanel") != null, 600), "the HUD did not open");
+            // The town's loading view fades out before the user acts.
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
         }
 
+        // Job "Story dungeon": the dungeon-entrance area opens UIDungeon (GuiManager.acro) with the town's normal stages;
+        // a stage's button sends ChangeScene; the server's #8 (the instance: two battles to fight) and #4 enter the dungeon,
+        // whose loading end places the battles' monsters.
         [Fact]
-        public void Scratch()
+        public void DungeonStageEntersTheDungeonWithItsMonsters()
         {
             using (GameBoot boot = new GameBoot())
             {
                 LogIn(boot);
-                GameBoot.Globals.GetGuiManager().acro();
-                Ui.BaseWindow w = GameBoot.Open("DungeonWindow.DungeonWindow");
-                Assert.NotNull(w);
-                foreach (UILabel l in w.GameObject.GetComponentsInChildren<UILabel>()) System.Console.WriteLine("LABEL " + l.name + "=" + l.text);
+                Ui.BaseWindow dungeon = GameBoot.Globals.GetGuiManager().acro();
+                Assert.Equal(new[] { "Wolf Den", "Bandit Camp" }, Labels(dungeon, "Label"));
+                Assert.Equal("100/120", GameBoot.Find("TextTiLi", dungeon).GetComponent<UILabel>().text);
                 boot.ClearSent();
-                Tap("0", w);
-                System.Console.WriteLine("SENT " + string.Join(";", boot.Sent()));
+                Tap("0", dungeon);
+                Assert.Equal("ChangeScene stateId=0 sceneId=2001", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().abrv(10100) != null, 120), "the monsters were not placed");
+                Assert.Equal(2001, GameBoot.Globals.GetGameFlow().GetCurrentSceneId());
+                Assert.True(GameBoot.Globals.Dungeon.HasActiveBattles());
+                Assert.EndsWith("Sand Demon", GameBoot.Globals.GetActorManager().abrv(10200).GetActorInfo().Name);
             }
+        }
+
+        static string[] Labels(Ui.BaseWindow window, string name)
+        {
+            List<string> texts = new List<string>();
+            foreach (UILabel label in window.GameObject.GetComponentsInChildren<UILabel>())
+                if (label.name == name && label.gameObject.activeInHierarchy) texts.Add(label.text);
+            return texts.ToArray();
         }
     }
 }
