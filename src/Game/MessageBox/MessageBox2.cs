@@ -12,14 +12,15 @@ namespace Game.MessageBox
     public class MessageBox2 : global::Ui.BaseWindow
     {
         /// <summary>
-        /// Which buttons the box shows. ConfirmDialog shows the single OK row for OKOnly, social
-        /// "tell / next time" labels for TellNext, and OK plus Cancel for every other value. The
-        /// second spellings after Default are the same layouts under the names some callers use.
+        /// Which buttons the box shows. ConfirmDialog shows the single OK row for OKOnly (OK is its
+        /// other spelling), social "tell / next time" labels for TellNext, and OK plus Cancel for
+        /// every other value. The second spellings after Default are the same layouts under the
+        /// names some callers use.
         /// </summary>
         public enum ButtonType
         {
             OK,
-            OKOnly,
+            OKOnly = OK,
             OKCancel,
             YesNo,
             Yes,
