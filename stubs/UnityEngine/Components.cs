@@ -118,7 +118,7 @@ namespace UnityEngine
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
         public float stepOffset { get { return m_StepOffset; } set { m_StepOffset = value; } }
 
-        /// <summary>Moves by motion; nothing blocks it except box colliders it would pass into (then it stops at their surface).</summary>
+        /// <summary>Moves by motion; nothing blocks it except box colliders it would pass into (then it stops at their surface and slides along it).</summary>
         public CollisionFlags Move(Vector3 motion)
         {
             Vector3 from = transform.position;
@@ -128,7 +128,9 @@ namespace UnityEngine
             if (dist > 0f && Physics.RaycastIgnoring(new Ray(from + m_Center, motion), dist + m_Radius, -1, this, out hit))
             {
                 float allowed = Math.Max(0f, hit.distance - m_Radius);
-                motion = motion / dist * Math.Min(allowed, dist);
+                Vector3 moved = motion / dist * Math.Min(allowed, dist), rest = motion - moved;
+                // the rest slides along the surface met (a walk on the ground keeps its horizontal part)
+                motion = moved + rest - hit.normal * Vector3.Dot(rest, hit.normal);
                 flags = hit.normal.y > 0.7f ? CollisionFlags.Below : hit.normal.y < -0.7f ? CollisionFlags.Above : CollisionFlags.Sides;
             }
             transform.position = from + motion;

@@ -314,7 +314,7 @@ namespace Gameplay.LocalPlayer
         public void MoveToNpc(Actor.ActorController npc)
         {
             UnityEngine.Vector3 pos = GetApproachPosition(npc);
-            pendingNpcId = npc.GetActorInfo().zxl;
+            pendingNpcId = npc.GetActorInfo().TryUID;
             pendingRoutine = CreateApproachRoutine(pos, npc, "click");
         }
 

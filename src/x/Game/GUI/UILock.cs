@@ -11,5 +11,9 @@ namespace x.Game.GUI
 	{
 		// The skill change button: SkillPanel2 ends it when the player declines the change.
 		public const string UIAuto_Skill_Change = "UIAuto_Skill_Change";
+		// The hand-in (NpcDialogPanel, before FinishQuest): ended by the server's quest list update (MessageKeys.QuestList)
+		// or by an error answering the request; the wait indicator is chosen, as other waits on the server show it.
+		[UILockSetting(AutoUnlockEvent = "quest:list", AutoUnlockByPacketType = new int[] { (int)agd.GameMessage.PacketTypeC2S.FinishQuest }, ShowTinyLoading = true)]
+		public const string FinishQuest = "FinishQuest";
 	}
 }
