@@ -63,6 +63,27 @@ namespace Game.Tests
             }
         }
 
+        // Job "Walk the town and see other players": a player entering the scene (S2C #5) shows as a client player at
+        // its position, a teleport move (#9, thousandths of a world unit) places it elsewhere, and its exit (#6) removes it.
+        [Fact]
+        public void OtherPlayerEntersMovesAndLeaves()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                global::Players.PlayerManager players = global::Players.PlayerManager.GetInstance();
+                boot.Receive(5, "{leader: {uid: 20001, version: 1, mount: {name: Lin, id: 1, power: 0, count: 0}, scene: {sceneId: 1001, position: {x: 3000, y: 2000}}}}");
+                Actor.ActorController other = players.FindClientPlayer(20001);
+                Assert.NotNull(other);
+                Assert.Equal("Lin", other.GetActorInfo().Name);
+                boot.Receive(9, "{uid: 20001, type: TELEPORT, path: {x: -4000, y: 5000}}");
+                Vector3 moved = other.GetTransform().position;
+                Assert.Equal(new Vector2(-4, 5), new Vector2(moved.x, moved.z));
+                boot.Receive(6, "{uid: 20001}");
+                Assert.Null(players.FindClientPlayer(20001));
+            }
+        }
+
         static string[] QuestNames(Ui.BaseWindow window)
         {
             return window.GameObject.GetComponentsInChildren<UILabel>().Where(l => l.name == "QuestName")
