@@ -84,6 +84,27 @@ namespace Game.Tests
             }
         }
 
+        // Job "Travel with the world map": the dock's WorldMap button opens UIWorldMap on the player's chapter; choosing the
+        // other town sends ChangeScene, and the server's S2C #4 loads that town.
+        [Fact]
+        public void WorldMapTravelsToTheChosenTown()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(32, QuestList);
+                boot.Click("StackPanel/Dock/WorldMap/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow map = GameBoot.Open("App.WorldMap.Views.WorldMapWindow");
+                Assert.NotNull(map);
+                Assert.Contains("Outskirts", Text("StackPanel/Towns/Town1002/1002", map));
+                boot.ClearSent();
+                boot.Click("StackPanel/Towns/Town1002/1002/Btn", map);
+                Assert.Contains("ChangeScene sceneId=1002", boot.Sent().Select(s => s.Replace("stateId=0 ", "")));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetGameFlow().GetCurrentSceneId() == 1002 && GameObject.Find("/Ground") != null, 300), "the town did not load");
+                Assert.Null(GameBoot.Open("App.WorldMap.Views.WorldMapWindow"));
+            }
+        }
+
         static string[] QuestNames(Ui.BaseWindow window)
         {
             return window.GameObject.GetComponentsInChildren<UILabel>().Where(l => l.name == "QuestName")
