@@ -17,5 +17,9 @@ namespace x.Game.GUI
 		// The wait of the combat-info request whose reply opens the partner, formation, star-up and
 		// inheritance windows (GuiManager.EnqueueRequest); DungeonBattleView ends it when one opens.
 		public const string CombatInfo = "CombatInfo";
+		// The hand-in (NpcDialogPanel, before FinishQuest): ended by the server's quest list update (MessageKeys.QuestList)
+		// or by an error answering the request; the wait indicator is chosen, as other waits on the server show it.
+		[UILockSetting(AutoUnlockEvent = "quest:list", AutoUnlockByPacketType = new int[] { (int)agd.GameMessage.PacketTypeC2S.FinishQuest }, ShowTinyLoading = true)]
+		public const string FinishQuest = "FinishQuest";
 	}
 }
