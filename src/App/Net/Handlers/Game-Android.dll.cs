@@ -773,10 +773,10 @@ namespace App.Net.Handlers {
 				if (slot == null) {
 					slot = new App.Emotes.EmoteSlot(i + 1);
 					slot.UseCount = message.GetValues()[i];
+					state.Collection.wet.Add(slot);
 				} else {
 					slot.UseCount = message.GetValues()[i];
 				}
-				state.Collection.wet.Add(slot);
 			}
 			App.Events.EventBus.BroadcastEmpty("updatemounts:info");
 			if (expChanged) {
