@@ -983,14 +983,6 @@ namespace Actor
             ResetState();
         }
 
-        /// <summary>
-        /// The title shown with the actor's name (NameLabelEffect); an empty string clears it.
-        /// </summary>
-        public void SetTitle(string title)
-        {
-            actorInfo.Title = title;
-        }
-
         public Vector3 GetPosition()
         {
             return root.transform.position;

@@ -1491,8 +1491,8 @@ public class PlayerState
 
 	public void ShowMountIntro(int a)
 	{
-		// A nonzero argument shows the selected mount's title; zero clears it. An unknown mount
-		// leaves the title as it is.
+		// A nonzero argument rides the selected mount (its title is the mount's model, as other
+		// players' mounts are driven in PlayerManager); zero dismounts. An unknown mount changes nothing.
 		if (a != 0)
 		{
 			int mountId = Mounts.SelectedMountId;
@@ -1501,13 +1501,13 @@ public class PlayerState
 			if (item != null)
 			{
 				string url = item.Value.GetTitle();
-				App.GameGlobals.GetInstance().GetActorManager().MainPlayer.SetTitle(url);
+				App.GameGlobals.GetInstance().GetActorManager().MainPlayer.Drive(url);
 				return;
 			}
 		}
 		else
 		{
-			App.GameGlobals.GetInstance().GetActorManager().MainPlayer.SetTitle("");
+			App.GameGlobals.GetInstance().GetActorManager().MainPlayer.Drive("");
 		}
 	}
 

@@ -1,0 +1,97 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Jobs of section F (companions: mounts, battle beasts, talismans, gods, worship, souls, growth line).</summary>
+    [Collection("engine")]
+    public class CompanionJobTests
+    {
+        private static string Text(string path, Ui.BaseWindow window)
+        {
+            return GameBoot.Find(path, window).GetComponent<UILabel>().text;
+        }
+
+        private static Ui.BaseWindow OpenFromDock(GameBoot boot, string button, string window)
+        {
+            boot.Login("hero");
+            boot.Click("Dock/" + button + "/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+            Ui.BaseWindow opened = GameBoot.Open(window);
+            Assert.NotNull(opened);
+            return opened;
+        }
+
+        // Job "Mounts: ride": the dock's Mount button opens UIMount, whose Fantastic tab lists the mounts of the table; the
+        // first is ridden (C2S StateIdRequestI), and the server's S2C #87 unlocks it, ticks it and mounts the character.
+        [Fact]
+        public void MountWindowRidesTheChosenMount()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow mount = OpenFromDock(boot, "Mount", "MountUi.MountPanel");
+                boot.Click("FantasticTab/ToggleBtn", mount);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Mounts/Items/StackPanel/MountName", mount, false) != null, 5), "no mount listed");
+                Assert.EndsWith("Horse", Text("Mounts/Items/StackPanel/MountName", mount));
+                boot.ClearSent();
+                boot.Click("Ride/Btn", mount);
+                Assert.Equal("StateIdRequestI stateId=0 id=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().MainPlayer.GetVehicleObject() != null, 30), "the character did not mount");
+                Assert.Equal("gouxuan", GameBoot.Find("Choice3", mount).GetComponent<UISprite>().spriteName);
+                Assert.EndsWith("Horse", Text("UnlockText", mount));
+            }
+        }
+
+        // Job "Mounts: groom": the common choice grooms (C2S StateIdOptionalRequest mode 1); the server's S2C #86 raises
+        // the mount level, which the window shows, and its skill point can then be spent (C2S StateIdRequestK).
+        [Fact]
+        public void MountGroomingRaisesTheLevelAndGivesASkillPoint()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow mount = OpenFromDock(boot, "Mount", "MountUi.MountPanel");
+                Assert.EndsWith(":[28d800]0", Text("MountInfo", mount));
+                boot.Click("Box1/Btn", mount);
+                Assert.Equal("gouxuan", GameBoot.Find("Choice1", mount).GetComponent<UISprite>().spriteName);
+                boot.ClearSent();
+                boot.Click("Common/Btn", mount);
+                Assert.Equal("StateIdOptionalRequest stateId=0 id=1 subId=0", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Text("MountInfo", mount).EndsWith(":[28d800]1"), 10), "the level stayed " + Text("MountInfo", mount));
+                boot.ClearSent();
+                boot.Click("AddPoint/Btn", mount);
+                Assert.Single(boot.Sent(), s => s.StartsWith("StateIdRequestK"));
+                Assert.True(GameBoot.RunUntil(() => Text("CurSkillLevel", mount).StartsWith("1/"), 10), "no point was added: " + Text("CurSkillLevel", mount));
+            }
+        }
+    
+
+        // Rules of the mount jobs: a repeated S2C #86 updates the skill slots in place (one per skill); #87 with mount 0
+        // dismounts the character; grooming stops at the character's level with a notice and sends nothing.
+        [Fact]
+        public void MountInfoRideAndGroomingRules()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(86, "{level: 2, expiry: 5, values: [1, 0]}");
+                boot.Receive(86, "{level: 2, expiry: 6, values: [2, 1]}");
+                Gameplay.PlayerState state = GameBoot.Globals.GetLocalPlayerState();
+                Assert.Equal(2, state.Collection.wet.Count);
+                Assert.Equal(2, state.FindCollectionEntry(1).UseCount);
+
+                boot.Receive(87, "{limit: 2, flags: 0}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().MainPlayer.GetVehicleObject() != null, 30), "not mounted");
+                boot.Receive(87, "{limit: 0, flags: 0}");
+                Assert.Equal(0, state.Mounts.wep);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().MainPlayer.GetVehicleObject() == null, 30), "still mounted");
+
+                boot.Receive(86, "{level: 12, expiry: 0, values: [0, 0]}");
+                boot.Click("Dock/Mount/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow mount = GameBoot.Open("MountUi.MountPanel");
+                boot.ClearSent();
+                boot.Click("Common/Btn", mount);
+                Assert.Empty(boot.Sent());
+                Assert.EndsWith("zuoqi-leveltishi", Text("StackPanel/Label", GameBoot.Open("Game.MessageBox.MessageBox2")));
+            }
+        }
+    }
+}
