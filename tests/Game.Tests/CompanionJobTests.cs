@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -91,6 +92,59 @@ namespace Game.Tests
                 boot.Click("Common/Btn", mount);
                 Assert.Empty(boot.Sent());
                 Assert.EndsWith("zuoqi-leveltishi", Text("StackPanel/Label", GameBoot.Open("Game.MessageBox.MessageBox2")));
+            }
+        }
+
+        // The login's companion state, as the server sends it after the character (the world's login does not): the
+        // faith wallet (12) with the others of S2C #25, and the owned battle beasts 1 and 2, 1 deployed (S2C #80).
+        private static void ReceiveBeasts(GameBoot boot)
+        {
+            boot.Receive(25, "{flags: 1, level: 12, experience: 0, frames: [{memberId: 1, value: 5000}, {memberId: 3, value: 120}, {memberId: 12, value: 300}]}");
+            boot.Receive(80, "{end: 1, start: 1, tracks: [{heroId: 1, level: 0, faith: 20}, {heroId: 2, level: 1, faith: 0}]}");
+        }
+
+        // Job "Battle beasts": the dock's Animal button opens UIAnimal with the owned beasts and the locked one; faith-up
+        // (C2S TripleRequest) is answered by S2C #80 (AnimalChange), which the progress shows.
+        [Fact]
+        public void AnimalWindowRaisesTheBeastsFaith()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveBeasts(boot);
+                boot.Click("Dock/Animal/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow animal = GameBoot.Open("Animal.Dialog.AnimalDialog");
+                Assert.NotNull(animal);
+                Assert.Equal(new[] { "Qilin", "Phoenix", "Turtle" }, System.Array.ConvertAll(GameBoot.Find("Animals", animal).GetComponentsInChildren<UILabel>(), l => l.text).Where(t => !t.Contains("shenshou")).Select(t => t.Substring(8)).Distinct().ToArray());
+                Assert.Equal("20/50", Text("CurFaithPersent", animal));
+                boot.ClearSent();
+                boot.Click("FaithUp/FaithUp/Btn", animal);
+                Assert.Equal("TripleRequest first=0 second=1 third=0", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Text("CurFaithPersent", animal) == "40/50", 10), "the faith stayed " + Text("CurFaithPersent", animal));
+            }
+        }
+
+        // Job "Battle beasts: deploy, withdraw": the deployed beast's Cancel withdraws it (C2S PairRequestNoState 0); S2C #80
+        // (AnimalChange) shows Choose again, which deploys it (C2S PairRequestNoState 1) and shows Cancel.
+        [Fact]
+        public void AnimalWindowWithdrawsAndDeploysTheBeast()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveBeasts(boot);
+                boot.Click("Dock/Animal/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow animal = GameBoot.Open("Animal.Dialog.AnimalDialog");
+                Assert.Null(GameBoot.Find("Choose/Btn", animal, false));
+                boot.ClearSent();
+                boot.Click("Cancel/Btn", animal);
+                Assert.Equal("PairRequestNoState first=0 second=0", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Choose/Btn", animal, false) != null, 10), "Choose did not show");
+                Assert.Equal(0, GameBoot.Globals.GetLocalPlayerState().CurrentDailyId);
+                boot.ClearSent();
+                boot.Click("Choose/Btn", animal);
+                Assert.Equal("PairRequestNoState first=0 second=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Cancel/Btn", animal, false) != null, 10), "Cancel did not show");
             }
         }
     }
