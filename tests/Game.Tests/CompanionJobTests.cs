@@ -147,5 +147,34 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Cancel/Btn", animal, false) != null, 10), "Cancel did not show");
             }
         }
+
+        // The talismans as the login sends them (S2C #128, sequence 1: the full list): one found (power 1) at the first
+        // site (priority 1), one in the bag (power 2), and the shard counts.
+        private static void ReceiveTalismans(GameBoot boot)
+        {
+            boot.Receive(128, "{sequence: 1, priority: 1, quantity: 0, weight: 3, threshold: 0, expiry: 0, "
+                + "entries: [{index: 10, talismanId: 1, lv: 1, exp: 0, power: 1}, {index: 20, talismanId: 3, lv: 2, exp: 0, power: 2}]}");
+        }
+
+        // Job "Talismans: find": the dock's Talisman button opens UITalisman with its find tab: the sites of the table and
+        // the found talisman; a dig (C2S BoolChoiceAccept) is answered by S2C #128, whose new find the grid shows.
+        [Fact]
+        public void TalismanFindTabDigsATalisman()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveTalismans(boot);
+                boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Assert.NotNull(GameBoot.Open("Ui.Talisman.TalismanPanel"));
+                boot.ClearSent();
+                Ui.BaseWindow find = GameBoot.Open("App.Talismans.TalismanFindTab");
+                Assert.EndsWith("Hillside", Text("TombName1", find));
+                Assert.EndsWith("Jade Seal", Text("Items/Items/StackPanel/Text", find));
+                boot.Click("Find/Btn", find);
+                Assert.Equal("BoolChoiceAccept", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => find.GameObject.GetComponentsInChildren<UILabel>().Any(l => l.text.EndsWith("Bronze Mirror")), 10), "the find is not shown");
+            }
+        }
     }
 }
