@@ -1,0 +1,180 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Jobs of section F (companions: mounts, battle beasts, talismans, gods, worship, souls, growth line).</summary>
+    [Collection("engine")]
+    public class CompanionJobTests
+    {
+        private static string Text(string path, Ui.BaseWindow window)
+        {
+            return GameBoot.Find(path, window).GetComponent<UILabel>().text;
+        }
+
+        private static Ui.BaseWindow OpenFromDock(GameBoot boot, string button, string window)
+        {
+            boot.Login("hero");
+            boot.Click("Dock/" + button + "/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+            Ui.BaseWindow opened = GameBoot.Open(window);
+            Assert.NotNull(opened);
+            return opened;
+        }
+
+        // Job "Mounts: ride": the dock's Mount button opens UIMount, whose Fantastic tab lists the mounts of the table; the
+        // first is ridden (C2S StateIdRequestI), and the server's S2C #87 unlocks it, ticks it and mounts the character.
+        [Fact]
+        public void MountWindowRidesTheChosenMount()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow mount = OpenFromDock(boot, "Mount", "MountUi.MountPanel");
+                boot.Click("FantasticTab/ToggleBtn", mount);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Mounts/Items/StackPanel/MountName", mount, false) != null, 5), "no mount listed");
+                Assert.EndsWith("Horse", Text("Mounts/Items/StackPanel/MountName", mount));
+                boot.ClearSent();
+                boot.Click("Ride/Btn", mount);
+                Assert.Equal("StateIdRequestI stateId=0 id=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().MainPlayer.GetVehicleObject() != null, 30), "the character did not mount");
+                Assert.Equal("gouxuan", GameBoot.Find("Choice3", mount).GetComponent<UISprite>().spriteName);
+                Assert.EndsWith("Horse", Text("UnlockText", mount));
+            }
+        }
+
+        // Job "Mounts: groom": the common choice grooms (C2S StateIdOptionalRequest mode 1); the server's S2C #86 raises
+        // the mount level, which the window shows, and its skill point can then be spent (C2S StateIdRequestK).
+        [Fact]
+        public void MountGroomingRaisesTheLevelAndGivesASkillPoint()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow mount = OpenFromDock(boot, "Mount", "MountUi.MountPanel");
+                Assert.EndsWith(":[28d800]0", Text("MountInfo", mount));
+                boot.Click("Box1/Btn", mount);
+                Assert.Equal("gouxuan", GameBoot.Find("Choice1", mount).GetComponent<UISprite>().spriteName);
+                boot.ClearSent();
+                boot.Click("Common/Btn", mount);
+                Assert.Equal("StateIdOptionalRequest stateId=0 id=1 subId=0", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Text("MountInfo", mount).EndsWith(":[28d800]1"), 10), "the level stayed " + Text("MountInfo", mount));
+                boot.ClearSent();
+                boot.Click("AddPoint/Btn", mount);
+                Assert.Single(boot.Sent(), s => s.StartsWith("StateIdRequestK"));
+                Assert.True(GameBoot.RunUntil(() => Text("CurSkillLevel", mount).StartsWith("1/"), 10), "no point was added: " + Text("CurSkillLevel", mount));
+            }
+        }
+    
+
+        // Rules of the mount jobs: a repeated S2C #86 updates the skill slots in place (one per skill); #87 with mount 0
+        // dismounts the character; grooming stops at the character's level with a notice and sends nothing.
+        [Fact]
+        public void MountInfoRideAndGroomingRules()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(86, "{level: 2, expiry: 5, values: [1, 0]}");
+                boot.Receive(86, "{level: 2, expiry: 6, values: [2, 1]}");
+                Gameplay.PlayerState state = GameBoot.Globals.GetLocalPlayerState();
+                Assert.Equal(2, state.Collection.wet.Count);
+                Assert.Equal(2, state.FindCollectionEntry(1).UseCount);
+
+                boot.Receive(87, "{limit: 2, flags: 0}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().MainPlayer.GetVehicleObject() != null, 30), "not mounted");
+                boot.Receive(87, "{limit: 0, flags: 0}");
+                Assert.Equal(0, state.Mounts.wep);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().MainPlayer.GetVehicleObject() == null, 30), "still mounted");
+
+                boot.Receive(86, "{level: 12, expiry: 0, values: [0, 0]}");
+                boot.Click("Dock/Mount/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow mount = GameBoot.Open("MountUi.MountPanel");
+                boot.ClearSent();
+                boot.Click("Common/Btn", mount);
+                Assert.Empty(boot.Sent());
+                Assert.EndsWith("zuoqi-leveltishi", Text("StackPanel/Label", GameBoot.Open("Game.MessageBox.MessageBox2")));
+            }
+        }
+
+        // The login's companion state, as the server sends it after the character (the world's login does not): the
+        // faith wallet (12) with the others of S2C #25, and the owned battle beasts 1 and 2, 1 deployed (S2C #80).
+        private static void ReceiveBeasts(GameBoot boot)
+        {
+            boot.Receive(25, "{flags: 1, level: 12, experience: 0, frames: [{memberId: 1, value: 5000}, {memberId: 3, value: 120}, {memberId: 12, value: 300}]}");
+            boot.Receive(80, "{end: 1, start: 1, tracks: [{heroId: 1, level: 0, faith: 20}, {heroId: 2, level: 1, faith: 0}]}");
+        }
+
+        // Job "Battle beasts": the dock's Animal button opens UIAnimal with the owned beasts and the locked one; faith-up
+        // (C2S TripleRequest) is answered by S2C #80 (AnimalChange), which the progress shows.
+        [Fact]
+        public void AnimalWindowRaisesTheBeastsFaith()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveBeasts(boot);
+                boot.Click("Dock/Animal/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow animal = GameBoot.Open("Animal.Dialog.AnimalDialog");
+                Assert.NotNull(animal);
+                Assert.Equal(new[] { "Qilin", "Phoenix", "Turtle" }, System.Array.ConvertAll(GameBoot.Find("Animals", animal).GetComponentsInChildren<UILabel>(), l => l.text).Where(t => !t.Contains("shenshou")).Select(t => t.Substring(8)).Distinct().ToArray());
+                Assert.Equal("20/50", Text("CurFaithPersent", animal));
+                boot.ClearSent();
+                boot.Click("FaithUp/FaithUp/Btn", animal);
+                Assert.Equal("TripleRequest first=0 second=1 third=0", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Text("CurFaithPersent", animal) == "40/50", 10), "the faith stayed " + Text("CurFaithPersent", animal));
+            }
+        }
+
+        // Job "Battle beasts: deploy, withdraw": the deployed beast's Cancel withdraws it (C2S PairRequestNoState 0); S2C #80
+        // (AnimalChange) shows Choose again, which deploys it (C2S PairRequestNoState 1) and shows Cancel.
+        [Fact]
+        public void AnimalWindowWithdrawsAndDeploysTheBeast()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveBeasts(boot);
+                boot.Click("Dock/Animal/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow animal = GameBoot.Open("Animal.Dialog.AnimalDialog");
+                Assert.Null(GameBoot.Find("Choose/Btn", animal, false));
+                boot.ClearSent();
+                boot.Click("Cancel/Btn", animal);
+                Assert.Equal("PairRequestNoState first=0 second=0", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Choose/Btn", animal, false) != null, 10), "Choose did not show");
+                Assert.Equal(0, GameBoot.Globals.GetLocalPlayerState().CurrentDailyId);
+                boot.ClearSent();
+                boot.Click("Choose/Btn", animal);
+                Assert.Equal("PairRequestNoState first=0 second=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Cancel/Btn", animal, false) != null, 10), "Cancel did not show");
+            }
+        }
+
+        // The talismans as the login sends them (S2C #128, sequence 1: the full list): one found (power 1) at the first
+        // site (priority 1), one in the bag (power 2), and the shard counts.
+        private static void ReceiveTalismans(GameBoot boot)
+        {
+            boot.Receive(128, "{sequence: 1, priority: 1, quantity: 0, weight: 3, threshold: 0, expiry: 0, "
+                + "entries: [{index: 10, talismanId: 1, lv: 1, exp: 0, power: 1}, {index: 20, talismanId: 3, lv: 2, exp: 0, power: 2}]}");
+        }
+
+        // Job "Talismans: find": the dock's Talisman button opens UITalisman with its find tab: the sites of the table and
+        // the found talisman; a dig (C2S BoolChoiceAccept) is answered by S2C #128, whose new find the grid shows.
+        [Fact]
+        public void TalismanFindTabDigsATalisman()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveTalismans(boot);
+                boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Assert.NotNull(GameBoot.Open("Ui.Talisman.TalismanPanel"));
+                boot.ClearSent();
+                Ui.BaseWindow find = GameBoot.Open("App.Talismans.TalismanFindTab");
+                Assert.EndsWith("Hillside", Text("TombName1", find));
+                Assert.EndsWith("Jade Seal", Text("Items/Items/StackPanel/Text", find));
+                boot.Click("Find/Btn", find);
+                Assert.Equal("BoolChoiceAccept", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => find.GameObject.GetComponentsInChildren<UILabel>().Any(l => l.text.EndsWith("Bronze Mirror")), 10), "the find is not shown");
+            }
+        }
+    }
+}
