@@ -54,8 +54,8 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Receive(173, "{names: [old, new]}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 30), "no box opened");
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
-                Assert.NotNull(box);
                 Assert.Equal("new", GameBoot.Find("StackPanel/Label", box).GetComponent<UILabel>().text);
                 boot.Click("StackPanel/StackPanel/Button/Btn", box);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") == null, 3), "the box stayed open");
