@@ -97,5 +97,22 @@ namespace Game.Tests
             }
         }
 
+
+        // Job "Battle result" (defeat): a dungeon battle that ends without a reward opens the failure page
+        // (DungeonManager.OnBattleEnd -> GuiManager.OpenBattleFailure) with its "get stronger" links; Close closes it.
+        [Fact]
+        public void FailurePageListsItsGetStrongerLinks()
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow page = GameBoot.Globals.GetGuiManager().OpenBattleFailure();
+                // This hero has no link left to work on, so the page shows the last one (BattleFailureConfig row 13).
+                Assert.EndsWith("Level up", GameBoot.Find("Links", page).GetComponentInChildren<UILabel>().text);
+                Assert.Equal("1", Text(page, "TotalPage"));
+                boot.Click("StackPanel/Close/Btn", page);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Views2.BattleFailurePage") == null, 10), "the failure page stayed");
+            }
+        }
     }
 }
