@@ -1,0 +1,118 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Jobs of section C (battles), driven on the booted program logged in to the town.</summary>
+    [Collection("engine")]
+    public class BattleJobTests
+    {
+        const string Round = "BattleUi.BattleRoundPanel";
+
+        /// <summary>One fighter of a battle packet (Squad: its Actor2 header and 32 stats) as server-script fields.</summary>
+        static string Fighter(int id, int side, int pos, int monster, int hp, int speed, int real, int normal, int skill = 0)
+        {
+            string stats = string.Join(", ", Enumerable.Range(0, 32).Select(i => i == 0 ? hp : i == 19 ? 10000 : i == 27 ? real : i == 28 ? speed : 0));
+            return "{header: {slot: " + id + ", faction: MONSTER, health: " + side + ", attack: " + pos + ", initiative: " + hp + ", defense: " + hp
+                + ", level: 1, energy: 0, cooldown: 600, accuracy: " + normal + ", stamina: " + skill + ", bonus: " + monster + "}, unitIds: [" + stats
+                + "], orderIds: [" + string.Join(", ", Enumerable.Repeat(0, 32)) + "]}";
+        }
+
+        /// <summary>S2C #50 (IndexedPayload): a battle the server starts for the client to compute, with its seed (checksum).</summary>
+        static string PveStart(int seed, params string[] fighters)
+        {
+            return "{amount: 1, payload: {checksum: " + seed + ", records: [" + string.Join(", ", fighters) + "]}}";
+        }
+
+        /// <summary>
+        /// Connected to the server stand-in, with the world's camera as a scene load hands it to the camera controller
+        /// (the battle turns it to the field). GameBoot.Login would log in to the town; its login does not reach the
+        /// main HUD yet, and a battle needs no more of the world than this.
+        /// </summary>
+        static void EnterWorld(GameBoot boot)
+        {
+            boot.Connect();
+            boot.ClearSent();
+            GameBoot.Globals.GetCameraController().MainCamera = Camera.main;
+        }
+
+        static string Text(Ui.BaseWindow window, string name)
+        {
+            return GameBoot.Find(name, window).GetComponentInChildren<UILabel>().text;
+        }
+
+        // Job "Fight a turn-based battle": a battle the server starts with a seed (S2C #50) opens the battle window with
+        // the player's side, plays round by round on the local rules (the round shown follows), and its end sends the
+        // result to be checked (EventsRequest: result 1, a win, and the last round); once checked (#30) it leaves.
+        [Fact]
+        public void SeededBattlePlaysInTheBattleWindowAndSendsItsResult()
+        {
+            using (var boot = new GameBoot())
+            {
+                EnterWorld(boot);
+                boot.Receive(50, PveStart(42,
+                    Fighter(1, 1, 2, 110002, 1000, 5, 400, 15001, 15002),
+                    Fighter(2, 2, 2, 110001, 900, 3, 100, 15191),
+                    Fighter(3, 2, 3, 110001, 800, 2, 100, 15191)));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 300), "the battle window did not open");
+                Ui.BaseWindow window = GameBoot.Open(Round);
+                Assert.Single((System.Collections.IEnumerable)((xr.BattleRoundViewModel)window.DataContext).GetValue(xr.BattleRoundViewModel.SkillsProperty));
+                string shown = null;
+                Assert.True(GameBoot.RunUntil(() =>
+                {
+                    if (GameBoot.Open(Round) != null) shown = Text(window, "RoundText");
+                    return boot.Sent().Any(s => s.StartsWith("EventsRequest"));
+                }, 900), "no result was sent");
+                // Seed 42 and these three: the attacker's side wins in round 5.
+                Assert.Equal("5", shown);
+                Assert.Contains("EventsRequest first=1 second=0 third=5 fourth=0", boot.Sent());
+                // The server checks it (#30) and rewards the win (#20, scripts/battle.yaml).
+                Assert.True(GameBoot.RunUntil(() => boot.Server.Log.Any(l => l.StartsWith("send #20")), 60), "the server did not answer the result");
+                // Checked, the battle leaves: its window closes and the main HUD is back.
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) == null && GameBoot.Open("MainUi.MainUiPanel") != null, 300), "the battle did not leave");
+            }
+        }
+    
+
+        // Job "Fight a turn-based battle" (pause): the battle window's Pause opens UIBattlePause over the battle, and its
+        // Continue closes it and lets the battle go on to its end.
+        [Fact]
+        public void PauseOpensThePauseWindowWhoseContinueLetsTheBattleGoOn()
+        {
+            using (var boot = new GameBoot())
+            {
+                EnterWorld(boot);
+                boot.Receive(50, PveStart(42,
+                    Fighter(1, 1, 2, 110002, 1000, 5, 400, 15001),
+                    Fighter(2, 2, 2, 110001, 900, 3, 100, 15191)));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 300), "the battle window did not open");
+                boot.Click("StackPanel/Pause/Btn", GameBoot.Open(Round));
+                Ui.BaseWindow pause = GameBoot.Open("BattlePause.BattlePausePanel");
+                Assert.NotNull(pause);
+                boot.Click("StackPanel/Continue/Btn", pause);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattlePause.BattlePausePanel") == null, 10), "the pause window stayed");
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Any(s => s.StartsWith("EventsRequest first=1")), 900), "the battle did not end");
+            }
+        }
+
+
+        // Job "Battle result" (defeat): a dungeon battle that ends without a reward opens the failure page
+        // (DungeonManager.OnBattleEnd -> GuiManager.OpenBattleFailure) with its "get stronger" links; Close closes it.
+        [Fact]
+        public void FailurePageListsItsGetStrongerLinks()
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow page = GameBoot.Globals.GetGuiManager().OpenBattleFailure();
+                // This hero has no link left to work on, so the page shows the last one (BattleFailureConfig row 13).
+                Assert.EndsWith("Level up", GameBoot.Find("Links", page).GetComponentInChildren<UILabel>().text);
+                Assert.Equal("1", Text(page, "TotalPage"));
+                boot.Click("StackPanel/Close/Btn", page);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Views2.BattleFailurePage") == null, 10), "the failure page stayed");
+            }
+        }
+    }
+}
