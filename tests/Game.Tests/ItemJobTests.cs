@@ -356,5 +356,29 @@ namespace Game.Tests
                 Assert.NotNull(GameBoot.Find("ArmorPanel/ArmorTab/StackPanel/PutOn/Btn", armor, false));
             }
         }
+    
+
+        // A skill at its advance level (SkillConfig speed 5) offers Advance instead of Upgrade: the click asks first, OK sends
+        // TripleRequest25 (logged TypedTripleRequest25) and the server's #35 shows it advanced.
+        [Fact]
+        public void ASkillAtItsAdvanceLevelAdvancesAfterAsking()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                boot.Receive(35, "{revision: 0, items: [{skillId: 0, skill: [{kind: 15011, value: 5, extra: 0}]}]}");
+                Ui.BaseWindow skill = Dock(boot, "Skill", "SkillPanels.SkillPanel2");
+                Assert.EndsWith("btn-jinjie", Text("SkillPanel/Details/Upgrade/text", skill));
+                Assert.EndsWith("jineng-weijinjie", Text("SkillPanel/Details/Label", skill));
+
+                boot.ClearSent();
+                boot.Click("SkillPanel/Details/Upgrade/Btn", skill);
+                GameBoot.Frames(2);
+                Assert.Empty(boot.Sent());
+                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.Equal("TypedTripleRequest25 stateId=0 index=0 type=15011", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Text("SkillPanel/Details/Label", skill).EndsWith("jineng-yijinjie"), 60));
+            }
+        }
     }
 }
