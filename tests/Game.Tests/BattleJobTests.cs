@@ -107,9 +107,9 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 Ui.BaseWindow page = GameBoot.Globals.GetGuiManager().OpenBattleFailure();
-                // This hero has no link left to work on, so the page shows the last one (BattleFailureConfig row 13).
-                Assert.EndsWith("Level up", GameBoot.Find("Links", page).GetComponentInChildren<UILabel>().text);
-                Assert.Equal("1", Text(page, "TotalPage"));
+                // The hero's login brings skills still to learn (#35), so the page lists that link (BattleFailureConfig row 3).
+                Assert.EndsWith("Learn stronger skills", GameBoot.Find("Links", page).GetComponentInChildren<UILabel>().text);
+                Assert.Equal("5", Text(page, "TotalPage"));
                 boot.Click("StackPanel/Close/Btn", page);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Views2.BattleFailurePage") == null, 10), "the failure page stayed");
             }
