@@ -14,17 +14,14 @@ namespace Game.Tests
     [Collection("engine")]
     public class PartnerJobTests
     {
-        // The login as a user does it (account hero: Yun, job 1, level 12), then what a login tells of partners (pushed
-        // until world.yaml's hero login sends it): the partner list (#81: 101 and 102 carried, 103 to recruit), the
-        // saved formation (#82: the hero at 1, 101 at 4), the unlocks (#102: partner, talent, foster, star up,
-        // formation) and the warehouse's places (#101: 20).
+        // The login as a user does it (account hero: Yun, job 1, level 12), which also tells of partners (world.yaml):
+        // the partner list (#81: 101 and 102 carried, 103 to recruit), the saved formation (#82: the hero at 1, 101 at
+        // 4), the unlocks (#102: partner, talent, foster, star up, formation among them); and the warehouse's places
+        // (#101, type 4) as a login is to tell them: 20, the base (world.yaml's 120 is past the most, 100).
         static GameBoot LoggedIn()
         {
             GameBoot boot = new GameBoot();
             boot.Login("hero");
-            boot.Receive(81, "{channel: 1, entries: [{partnerId: 101, level: 1, currency: 1}, {partnerId: 102, level: 2, currency: 1}, {partnerId: 103, level: 3, currency: 0}]}");
-            boot.Receive(82, "{entries: [{health: 0, mana: 1, stamina: 1}, {health: 101, mana: 4, stamina: 1}]}");
-            boot.Receive(102, "{end: 1, pages: [6, 13, 16, 34, 36]}");
             boot.Receive(101, "{capacity: 0, bins: [{type: 4, value: 20}]}");
             return boot;
         }
@@ -196,7 +193,7 @@ namespace Game.Tests
                 Tap(warehouse, "BugCapacity");
                 ConfirmBox();
                 Assert.Single(boot.Sent(), s => s.StartsWith("StateOnlyRequestG"));
-                Assert.True(GameBoot.RunUntil(() => Text(warehouse, "WarehouseCount") == "[e6c792]仓库伙伴：2/21", 60), Text(warehouse, "WarehouseCount"));
+                Assert.True(GameBoot.RunUntil(() => Text(warehouse, "WarehouseCount") == "[e6c792]仓库伙伴：2/25", 60), Text(warehouse, "WarehouseCount"));
             }
         }
 
