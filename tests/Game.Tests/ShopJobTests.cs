@@ -147,7 +147,7 @@ namespace Game.Tests
     
         // Job "Limit shop": UILimitShop asks for its shop info (PairRequestH 301) and shows the buys left, the stock and
         // other players' purchases; the sold-out goods disables Buy, the goods in stock is bought after the confirmation,
-        // and the reply (S2C #56) shows one buy fewer.
+        // the reply (S2C #56) shows one buy fewer, and Refresh shows the shop anew.
         [Fact]
         public void LimitShopRefusesTheSoldOutGoodsAndBuysOneInStock()
         {
@@ -171,6 +171,12 @@ namespace Game.Tests
                 boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal("QuadOptionalRequest first=0 second=2001 third=301 fourth=1", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("CanBuyNum", shop).GetComponent<UILabel>().text.StartsWith("[28d800]2"), 60), "the buys left did not change");
+
+                // Refresh asks for the shop info again, whose reply (the day's stock anew) shows 3 buys left.
+                boot.ClearSent();
+                boot.Click("StackPanel/Refresh/Btn", shop);
+                Assert.Equal("PairRequestH first=0 second=301", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("CanBuyNum", shop).GetComponent<UILabel>().text.StartsWith("[28d800]3"), 60), "the shop was not refreshed");
             }
         }
     
