@@ -333,5 +333,23 @@ namespace Game.Tests
                 Assert.Empty(boot.Sent());
             }
         }
+    
+        // The businessman's refreshes of the day are the VIP level's (VIPConfig stat13: 3 at VIP 0); with them used up
+        // (the shop info's lastCode) Refresh is disabled and asks nothing.
+        [Fact]
+        public void BusinessmanRefreshDisabledOnceTheDaysRefreshesAreUsed()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                SetNpcShop("Npc.Shop.BusinessmanViewModel", "ShopIdValue", 1001);
+                GameBoot.Globals.GetGuiManager().OpenMysteriousBusinessman(401);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Npc.Businessman.BusinessmanScreen") != null, 120), "the businessman did not open");
+                Ui.BaseWindow screen = GameBoot.Open("Npc.Businessman.BusinessmanScreen");
+                boot.Receive(56, "{lastCode: 3, flags: 3600, items: [{itemId: 2001, count: 5}, {itemId: 2002, count: 1}]}");
+                boot.Click("StackPanel/Refresh/Btn", screen);
+                Assert.Null(GameBoot.Open("Game.MessageBox.MessageBox2"));
+            }
+        }
     }
 }
