@@ -38,18 +38,20 @@ namespace Game.Tests
             return window.GameObject.GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
         }
 
-        // Job "Normal shop: buy": the shop button's request (PairRequestH, NormalShopId) is answered with the shop info
-        // (S2C #56), which opens UINormalShop with the goods of CommonShopConfig; Buy asks, OK sends the purchase, and the
-        // reply (S2C #25) puts the money and the goods into the player's wallet and bag.
+        // Job "Normal shop: buy": the Merchant's talk window (NPC 1102 of town 1001, reached: GuiManager.OpenNpcTalk) has
+        // the shop button, whose request (PairRequestH, NormalShopId) is answered with the shop info (S2C #56), which opens
+        // UINormalShop with the goods of CommonShopConfig; Buy asks, OK sends the purchase, and the reply (S2C #25) puts
+        // the money and the goods into the player's wallet and bag.
         [Fact]
         public void NormalShopListsTheGoodsAndBuyChangesMoneyAndBag()
         {
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
-                SetNpcShop("ShopViewModels.NormalShopViewModel", "shopPairId", 1001);
+                GameBoot.Globals.GetLocalPlayerController().pendingNpcId = 1102;
+                Ui.BaseWindow talk = GameBoot.Globals.GetGuiManager().OpenNpcTalk();
                 boot.ClearSent();
-                GameBoot.Globals.GetGuiManager().OpenNormalShop();
+                boot.Click("StackPanel/Function/Btn", talk);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ShopUI.NormalShopPanel") != null, 120), "UINormalShop did not open");
                 Assert.Equal("PairRequestH first=0 second=1", boot.Sent().First());
                 Ui.BaseWindow shop = GameBoot.Open("ShopUI.NormalShopPanel");
