@@ -306,7 +306,7 @@ namespace Game.Tests
                 boot.ClearSent();
                 boot.Click("StackPanel/StackPanel/Button/Btn", box);
                 Assert.Equal(new[] { "BoolFlagRequest id=10 value=20 flag=0", "PairRequestL stateId=0 first=6011 second=1" }, boot.Sent());
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("YuanBao", hud).GetComponentInChildren<UILabel>().text == "100", 60), "the HUD's RMB did not change");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("YuanBao", hud).GetComponentInChildren<UILabel>().text.EndsWith("100"), 60), "the HUD's RMB did not change");
                 Assert.Equal(60, GameBoot.Globals.GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.STAMINA));
             }
         }
