@@ -41,7 +41,7 @@ namespace Game.Tests
         // Job "Normal shop: buy": the Merchant's talk window (NPC 1102 of town 1001, reached: GuiManager.OpenNpcTalk) has
         // the shop button, whose request (PairRequestH, NormalShopId) is answered with the shop info (S2C #56), which opens
         // UINormalShop with the goods of CommonShopConfig; Buy asks, OK sends the purchase, and the reply (S2C #25) puts
-        // the money and the goods into the player's wallet and bag.
+        // the money and the goods into the player's wallet and bag, and the HUD shows the money left.
         [Fact]
         public void NormalShopListsTheGoodsAndBuyChangesMoneyAndBag()
         {
@@ -65,7 +65,8 @@ namespace Game.Tests
                 Assert.NotNull(box);
                 boot.Click("StackPanel/StackPanel/Button/Btn", box);
                 Assert.Equal("QuadOptionalRequest first=0 second=2001 third=101 fourth=1", Assert.Single(boot.Sent()));
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.MONEY) == 4950, 60));
+                Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Money", hud).GetComponentInChildren<UILabel>().text.EndsWith("4950"), 60), "the HUD's money did not change");
                 Assert.Equal(1, GameBoot.Globals.GetLocalPlayerState().BagItems[2001].count);
             }
         }
