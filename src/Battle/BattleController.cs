@@ -110,6 +110,8 @@ namespace Battle
         public void OnStart()
         {
             routine = Run();
+            // Set up once started: the sequencer waits for this while it holds the battle (isStopRequested).
+            ready = true;
         }
 
         public void Tick()
@@ -204,8 +206,8 @@ namespace Battle
 
         /// <summary>
         /// Plays one action: a custom action runs its own routine; a skill action has its caster
-        /// cast the skill at its targets, then leaves each target with the hit points the action
-        /// reports.
+        /// cast the skill at its targets, then changes each target's hit points by the amount the
+        /// action reports.
         /// </summary>
         public static IEnumerator ExecuteAction(BattleController battle, BattleAction action)
         {
@@ -238,7 +240,8 @@ namespace Battle
 
         private static IEnumerator PlaySkill(BattleActorData skill)
         {
-            global::Actor.ActorController caster = FindActor(skill.actorId);
+            // The caster's id is carried in sortOrder (BattleManager.ConvertAction and the report path set it there).
+            global::Actor.ActorController caster = FindActor(skill.sortOrder);
             List<global::Actor.ActorController> targets = new List<global::Actor.ActorController>();
             int[] targetIds = skill.targetIds ?? new int[0];
             foreach (int id in targetIds)
@@ -249,7 +252,21 @@ namespace Battle
                     targets.Add(target);
                 }
             }
-            if (caster != null)
+            // What the action's hits do to buffs (ActorController.OnDamage): each target gets the buff the action puts
+            // on it (displayDamage, as the skill preview fills it), the caster the buff it puts on itself (skillSource).
+            for (int i = 0; i < targetIds.Length && skill.displayDamage != null && i < skill.displayDamage.Length; i++)
+            {
+                global::Actor.ActorController target = FindActor(targetIds[i]);
+                if (target != null && target.GetBattleData() != null)
+                {
+                    target.GetBattleData().Unit.HitBuffId = skill.displayDamage[i];
+                }
+            }
+            if (caster != null && caster.GetBattleData() != null)
+            {
+                caster.GetBattleData().Unit.AttackBuffId = skill.skillSource;
+            }
+            if (caster != null && skill.skillId != 0)
             {
                 Phases.Base.SkillPhaseBase phase = caster.StartSkill(skill.skillId, targets.ToArray(), skill);
                 while (phase != null && !phase.IsFinished())
@@ -260,20 +277,20 @@ namespace Battle
             ApplyResults(skill);
         }
 
-        /// <summary>Leaves each target of a skill action with the hit points the action reports.</summary>
+        /// <summary>Changes the hit points of each target of a skill action by the amount the action reports (damage, negative for a hit).</summary>
         private static void ApplyResults(BattleActorData skill)
         {
             int[] targetIds = skill.targetIds ?? new int[0];
-            if (skill.hpValues == null)
+            if (skill.damages == null)
             {
                 return;
             }
-            for (int i = 0; i < targetIds.Length && i < skill.hpValues.Length; i++)
+            for (int i = 0; i < targetIds.Length && i < skill.damages.Length; i++)
             {
                 global::Actor.ActorController target = FindActor(targetIds[i]);
                 if (target != null && target.GetBattleData() != null)
                 {
-                    target.GetBattleData().Unit.hp = skill.hpValues[i];
+                    target.GetBattleData().Unit.hp = System.Math.Max(0, target.GetBattleData().Unit.hp + skill.damages[i]);
                 }
             }
         }
@@ -285,7 +302,6 @@ namespace Battle
 
         private IEnumerator Run()
         {
-            ready = true;
             yield return null;
             IEnumerator<BattleAction> actions = context != null && context.Actions != null ? context.Actions.GetEnumerator() : null;
             if (actions != null)
@@ -305,6 +321,17 @@ namespace Battle
                     {
                         Logging.DebugLog.LogError(e.ToString());
                         break;
+                    }
+                    // An action of a later round (its sequence) starts that round: the battle's round
+                    // count, the round shown and the battle's listener follow it.
+                    if (action != null && action.sequence > App.GameGlobals.GetInstance().GetBattleManager().RoundCount)
+                    {
+                        App.GameGlobals.GetInstance().GetBattleManager().RoundCount = action.sequence;
+                        App.Events.EventBus.Broadcast(Messages.MessageKeys.BattleRoundChanged, new RoundMessage { round = action.sequence });
+                        if (context.listener != null)
+                        {
+                            context.listener.OnRoundStart();
+                        }
                     }
                     IEnumerator actionRoutine = ExecuteAction(this, action);
                     bool failed = false;
