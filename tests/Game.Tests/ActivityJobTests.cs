@@ -55,7 +55,7 @@ namespace Game.Tests
                 boot.Click("Side/ChongZhi_Click/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow vip = GameBoot.Open("Ui.VipPay.VipPayPanel");
                 Assert.Equal("[ff8400]1", Text("VIPLevel", vip));
-                Assert.Equal("[e6c792]20/100", Text("MyCurExpPresent", vip));
+                Assert.Equal("[e6c792]200/1000", Text("MyCurExpPresent", vip));
                 Assert.Equal("[ffd801]60 yuanbao", Text("Rules/Items/StackPanel/Title", vip));
                 Assert.Equal("[ffffff]30[ffffff]unit-yuan", GameBoot.Find("Rules/Items", vip).transform.GetChild(1).Find("Deposit").GetComponent<UILabel>().text);
                 Assert.Equal("[e6c792]1", Text("GiftBagQuan", vip));
@@ -148,7 +148,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("patron");
-                boot.Click("Side/ClickLoginReward/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                boot.Click("Side/LoginRewardBtn/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow page = GameBoot.Open("LoginRewardUI.LoginRewardPage");
                 Transform days = GameBoot.Find("Days/Items", page).transform;
                 Assert.Equal(4, days.childCount);
@@ -191,7 +191,7 @@ namespace Game.Tests
                 boot.Click("lingqu/Btn", page);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.NotNull(box);
-                Assert.EndsWith("denglujiangli-tishi", GameBoot.Find("StackPanel/Label", box).GetComponent<UILabel>().text);
+                Assert.EndsWith("denglujiangli-tishi", box.GameObject.transform.Find("StackPanel/Label").GetComponent<UILabel>().text);
                 GameBoot.Frames(2);
                 Assert.Empty(boot.Sent());
             }
@@ -212,7 +212,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("patron");
-                boot.Click("Side/ClickFirstRecharge/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                boot.Click("Side/ShouChongJiangLi/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow gifts = GameBoot.Open("App.FirstRecharge.FirstRechargeWindow");
                 Assert.Equal(6, GameBoot.Find("Gifts/Items", gifts).transform.childCount);
                 Assert.Equal("shouchong1", GameBoot.Find("Gifts/Items/StackPanel/GiftPic", gifts).GetComponent<UISprite>().spriteName);
@@ -282,7 +282,7 @@ namespace Game.Tests
                 boot.Click("Entries/Items/StackPanel/Enter/Btn", list);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.NotNull(box);
-                Assert.EndsWith("BOSS-siwang", GameBoot.Find("StackPanel/Label", box).GetComponent<UILabel>().text);
+                Assert.EndsWith("BOSS-siwang", box.GameObject.transform.Find("StackPanel/Label").GetComponent<UILabel>().text);
                 GameBoot.Frames(5);
                 Assert.Empty(boot.Sent());
                 Assert.NotNull(GameBoot.Open("Activities3.ActivityPanel3"));

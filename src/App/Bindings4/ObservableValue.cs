@@ -96,8 +96,6 @@ namespace App.Bindings4
 			if (targetType == null)
 			{
 				sourceModel.AddBinding(sourceProperty, registration);
-				// The target takes the source's value at once, as on each later change of it.
-				UpdateTarget(sourceModel, null);
 			}
 			else
 			{
