@@ -22,7 +22,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Login("patron");
+                boot.Login("hero");
                 boot.Click("Dock/SystemSet/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 boot.Click("Consume/Btn", GameBoot.Open("App.Systems.SystemPanel"));
                 GameBoot.Frames(1);
@@ -37,7 +37,7 @@ namespace Game.Tests
                 Assert.EndsWith("xiaofeitishi-yijiandakai", Text("OneTipBtn", GameBoot.Globals.GetGuiManager().OpenConsumerTips()));
             }
         }
-    
+
         static bool Shown(string path, Ui.BaseWindow window)
         {
             return GameBoot.Find(path, window, false) != null;
@@ -310,5 +310,5 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.ActivityPanel.ActivityView") == null, 60), "the window stayed");
             }
         }
-}
+    }
 }
