@@ -29,6 +29,10 @@ namespace StubServer
         readonly object gate = new object();
         Connection client;
         volatile bool disposed;
+        long bytesRead;
+
+        /// <summary>The bytes read from the game clients so far (frames and their length heads, acks too).</summary>
+        public long BytesRead { get { return Interlocked.Read(ref bytesRead); } }
 
         /// <summary>Where each log line is also written as it comes (the console for Main); null for none.</summary>
         public TextWriter Echo { get; set; }
@@ -57,25 +61,43 @@ namespace StubServer
             Background(AcceptGame);
         }
 
-        /// <summary>Sends one packet to the connected client now: its type and its fields (a YAML mapping).</summary>
-        public void Push(int type, string yamlFields)
+        /// <summary>Sends one packet to the connected client now: its type and its fields (a YAML mapping); returns its sequence number.</summary>
+        public int Push(int type, string yamlFields)
         {
             Connection to = client;
             if (to == null) throw new InvalidOperationException("no client is connected");
             IDictionary fields = string.IsNullOrWhiteSpace(yamlFields) ? null : (IDictionary)Scripts.Parse(yamlFields);
-            Send(to, type, 0, fields, name => to.Value(null, name));
+            return Send(to, type, 0, fields, name => to.Value(null, name));
         }
 
-        /// <summary>Sends one packet to the connected client now: a message object of the class its type decodes into (tests).</summary>
-        public void PushMessage(int type, object message, int userdata = 0)
+        /// <summary>Sends one packet to the connected client now: a message object of the class its type decodes into (tests); returns its sequence number.</summary>
+        public int PushMessage(int type, object message, int userdata = 0)
         {
             Connection to = client;
             if (to == null) throw new InvalidOperationException("no client is connected");
             lock (to)
             {
-                byte[] frame = Packets.Frame(type, userdata, to.Sequence++, message);
+                byte[] frame = Packets.Frame(type, userdata, to.Sequence, message);
                 Print("send #" + type + " " + (message == null ? "(no body)" : message.GetType().FullName));
                 to.Stream.Write(frame, 0, frame.Length);
+                return to.Sequence++;
+            }
+        }
+
+        /// <summary>
+        /// Whether the connected client acknowledged the packet of this sequence number (the ack NetManager sends once the
+        /// packet's handler has run), or, with -1, every packet sent to it so far.
+        /// </summary>
+        public bool Acknowledged(int sequence = -1)
+        {
+            Connection to = client;
+            if (to == null) return false;
+            lock (to)
+            {
+                if (sequence >= 0) return to.Acked.Contains(sequence);
+                for (int i = 0; i < to.Sequence; i++)
+                    if (!to.Acked.Contains(i)) return false;
+                return true;
             }
         }
 
@@ -117,6 +139,7 @@ namespace StubServer
             public NetworkStream Stream;
             public string Account;
             public int Sequence;
+            public readonly HashSet<int> Acked = new HashSet<int>();
             public Scripts Scripts;
 
             /// <summary>"$name": the request's field of that name, else the account's value, else "account" itself.</summary>
@@ -160,10 +183,18 @@ namespace StubServer
                     if (!ReadFully(c.Stream, frame)) break;
                     Request request;
                     try { request = Packets.ReadRequest(frame); }
-                    catch (Exception e) { Print("error: cannot read a request of type " + frame[0] + ": " + e.Message); continue; }
+                    catch (Exception e) { Print("error: cannot read a request of type " + frame[0] + ": " + e.Message); Interlocked.Add(ref bytesRead, 2 + frame.Length); continue; }
                     // The acknowledgement the client sends after every packet is not logged, as SocketClient does not log it.
-                    if (request.Type == Packets.Ack) continue;
+                    if (request.Type == Packets.Ack)
+                    {
+                        object sequence;
+                        lock (c) c.Acked.Add(request.TryGet("sequence", out sequence) ? Convert.ToInt32(sequence, CultureInfo.InvariantCulture) : 0);
+                        Interlocked.Add(ref bytesRead, 2 + frame.Length);
+                        continue;
+                    }
                     Print("recv " + request);
+                    // Counted once logged, so that a test that waits for the bytes the client sent finds their lines.
+                    Interlocked.Add(ref bytesRead, 2 + frame.Length);
                     // The account is the login's platform id: the name typed in the login window.
                     object account;
                     if (request.Name == "Login" && request.TryGet("platFormId", out account)) c.Account = account.ToString();
@@ -210,14 +241,15 @@ namespace StubServer
             }
         }
 
-        void Send(Connection c, int type, int userdata, IDictionary fields, Func<string, object> echo)
+        int Send(Connection c, int type, int userdata, IDictionary fields, Func<string, object> echo)
         {
             object body = Packets.Build(type, fields, echo);
             lock (c)
             {
-                byte[] frame = Packets.Frame(type, userdata, c.Sequence++, body);
+                byte[] frame = Packets.Frame(type, userdata, c.Sequence, body);
                 Print("send #" + type + " " + (body == null ? "(no body)" : body.GetType().FullName));
                 c.Stream.Write(frame, 0, frame.Length);
+                return c.Sequence++;
             }
         }
 

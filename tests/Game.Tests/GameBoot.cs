@@ -19,6 +19,8 @@ namespace Game.Tests
         public static readonly Assembly Game = typeof(x.Game.MonoBehavior.DependencyInfo).Assembly;
         private readonly string persistent;
         private int sentMark;
+        private int clientSentMark;
+        private long serverReadMark;
 
         /// <summary>The server stand-in of this boot (its Log, Push, Drop), on free ports; the urls settings point at it.</summary>
         public readonly StubServer.ServerHost Server;
@@ -157,6 +159,8 @@ namespace Game.Tests
             Frames(2);
             Click("Join/Btn", chooser);
             if (!RunUntil(() => Open(window) != null, 600)) throw new InvalidOperationException(window + " did not open after the login");
+            // The login's packets that came after the one that opened the window are handled too, before the test goes on.
+            if (!RunUntil(() => Server.Acknowledged(), 600)) throw new InvalidOperationException("the program did not handle the login's packets");
         }
 
         /// <summary>
@@ -176,12 +180,13 @@ namespace Game.Tests
             Receive(type, () => Server.PushMessage(type, message, userdata));
         }
 
-        void Receive(int type, Action push)
+        // The receive loop decodes one packet a frame, and NetManager holds packets back while a scene loads or a battle
+        // runs: the packet is handled when NetManager acknowledges it to the server (after its handler), not when its bytes come.
+        void Receive(int type, Func<int> push)
         {
             Connect();
-            int before = age.SocketClient.TotalRecvBytes;
-            push();
-            if (!RunUntil(() => age.SocketClient.TotalRecvBytes != before, 60)) throw new InvalidOperationException("the program did not read packet #" + type);
+            int sequence = push();
+            if (!RunUntil(() => Server.Acknowledged(sequence), 60)) throw new InvalidOperationException("the program did not handle packet #" + type);
             Frames(2);
         }
 
@@ -193,14 +198,20 @@ namespace Game.Tests
         {
             Connect();
             int count = -1;
+            // Quiet: no new line for 3 frames, and the server has read every byte the program sent since the last Sent
+            // (its thread may lag the frames under load; at most 10 s, as a socket the program replaced counts anew).
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
             for (int quiet = 0; quiet < 3; )
             {
                 Frames(1);
                 System.Threading.Thread.Sleep(5);
                 int now = Server.Log.Count;
-                quiet = now == count ? quiet + 1 : 0;
+                bool read = Server.BytesRead - serverReadMark >= age.SocketClient.TotalSendBytes - clientSentMark || clock.Elapsed.TotalSeconds > 10;
+                quiet = now == count && read ? quiet + 1 : 0;
                 count = now;
             }
+            clientSentMark = age.SocketClient.TotalSendBytes;
+            serverReadMark = Server.BytesRead;
             List<string> sent = new List<string>();
             IReadOnlyList<string> log = Server.Log;
             for (int i = sentMark; i < log.Count; i++)
