@@ -105,6 +105,28 @@ namespace Game.Tests
             }
         }
 
+        // Job "Walk the town": a tap on the ground (a press NGUI hands to its fall-through object, the InputListener) walks
+        // the player there, and the arrival is sent (PositionRequestB).
+        [Fact]
+        public void TapOnTheGroundWalksThePlayerThere()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Actor.ActorController player = GameBoot.Globals.GetActorManager().MainPlayer;
+                Vector3 target = new Vector3(4, 0, 3);
+                // Taps count once the town's loading fade has ended (IsIdle).
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerController().IsIdle(), 120), "input stayed blocked");
+                boot.ClearSent();
+                UICamera.GetTouch(-1).pos = Camera.main.WorldToScreenPoint(target);
+                UICamera.Notify(null, "OnPress", true);
+                UICamera.Notify(null, "OnPress", false);
+                Assert.True(GameBoot.RunUntil(() => { Vector3 p = player.GetTransform().position; return Mathf.Abs(p.x - 4) < 0.1f && Mathf.Abs(p.z - 3) < 0.1f; }, 300),
+                    "the player stopped at " + player.GetTransform().position);
+                Assert.Contains(boot.Sent(), s => s.StartsWith("PositionRequestB "));
+            }
+        }
+
         static string[] QuestNames(Ui.BaseWindow window)
         {
             return window.GameObject.GetComponentsInChildren<UILabel>().Where(l => l.name == "QuestName")
