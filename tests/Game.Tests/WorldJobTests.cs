@@ -127,6 +127,29 @@ namespace Game.Tests
             }
         }
 
+        // Job "Unlock notices": an unlock (S2C #102, not the full list) of a function of order 1 opens UI_FunctionToUnlock with
+        // its text over the HUD; closing it tells the HUD, which shows the unlocked function's button (ShowRank).
+        [Fact]
+        public void UnlockOpensItsNoticeAndTheHudShowsTheFunction()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Assert.Equal(App2.GuiCore.Visibility.Hidden, ShowRank());
+                boot.Receive(102, "{end: 0, pages: [25]}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("FunctionUnlock.FunctionUnlockWindow") != null, 60), "no unlock notice");
+                Ui.BaseWindow notice = GameBoot.Open("FunctionUnlock.FunctionUnlockWindow");
+                Assert.Equal("The rankings are open.", Text("StackPanel/Describe", notice));
+                boot.Click("StackPanel/Close/Btn", notice);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("FunctionUnlock.FunctionUnlockWindow") == null && App2.GuiCore.Visibility.Visible.Equals(ShowRank()), 60), "the HUD did not show the function");
+            }
+        }
+
+        static object ShowRank()
+        {
+            return ((Dependency.ViewModelBase)GameBoot.Open("MainUi.MainUiPanel").DataContext).GetValue(Game.UI.MainHud.MainHudPanel.ShowRankProperty);
+        }
+
         static string[] QuestNames(Ui.BaseWindow window)
         {
             return window.GameObject.GetComponentsInChildren<UILabel>().Where(l => l.name == "QuestName")
