@@ -145,6 +145,31 @@ namespace Game.Tests
             }
         }
 
+        // Job "Notification bar": a prompt (S2C #150) for an unlocked function adds an entry to the HUD's mail bar; a click
+        // on it opens its box ("youjianxiaoxi" + id, with the prompt's values), whose Go takes the entry off the bar and
+        // jumps to the function (1006: the battle beasts window, which comes with its area).
+        [Fact]
+        public void NotificationAddsAnEntryWhoseGoLeavesTheBar()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(102, "{end: " + GameConstants.GameConstants2.qem + ", pages: [5]}");
+                Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
+                Assert.Null(GameBoot.Find("Mail", hud, false));
+                boot.Receive(150, "{id: 1006, items: [{title: Count, value: '2'}]}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Mail", hud, false) != null, 10), "no entry on the bar");
+                boot.Click("Mail/Btn", hud);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.NotNull(box);
+                // The data folder has no text for the key, so the key shows.
+                Assert.Contains(box.GameObject.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("youjianxiaoxi1006"));
+                // Go: the first button of the shown OK/Cancel row.
+                UICamera.Notify(box.GameObject.GetComponentsInChildren<Transform>().First(t => t.name == "Btn" && t.gameObject.activeInHierarchy).gameObject, "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Mail", hud, false) == null, 10), "the entry stayed");
+            }
+        }
+
         static object ShowRank()
         {
             return ((Dependency.ViewModelBase)GameBoot.Open("MainUi.MainUiPanel").DataContext).GetValue(Game.UI.MainHud.MainHudPanel.ShowRankProperty);
