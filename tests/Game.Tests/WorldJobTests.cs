@@ -170,6 +170,40 @@ namespace Game.Tests
             }
         }
 
+        // Job "Error and ban notices": a server error (S2C #1) shows its text from FailTipConfig in a box, or its number
+        // when the table has none; a play ban the server announced (#156, event type 2) shows the ban box for code -3501.
+        [Fact]
+        public void ErrorCodesShowTheirTextAndABanItsBox()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(1, "{height: -1100}");
+                Assert.Equal("Not enough money.", BoxText());
+                CloseBox();
+                boot.Receive(1, "{height: -1999}");
+                Assert.Equal("-1999", BoxText());
+                CloseBox();
+                boot.Receive(156, "{options: [{type: 2, starttime: 0, endtime: 2000000000, text: cheating}]}");
+                boot.Receive(1, "{height: -3501}");
+                Assert.Contains("idipwarning-wanfa", BoxText());
+            }
+        }
+
+        static string BoxText()
+        {
+            Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+            Assert.NotNull(box);
+            return box.GameObject.GetComponentsInChildren<UILabel>()[0].text;
+        }
+
+        static void CloseBox()
+        {
+            Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+            UICamera.Notify(box.GameObject.GetComponentsInChildren<Transform>().First(t => t.name == "Btn" && t.gameObject.activeInHierarchy).gameObject, "OnClick", null);
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") == null, 10), "the box stayed");
+        }
+
         static object ShowRank()
         {
             return ((Dependency.ViewModelBase)GameBoot.Open("MainUi.MainUiPanel").DataContext).GetValue(Game.UI.MainHud.MainHudPanel.ShowRankProperty);
