@@ -1731,9 +1731,10 @@ public class PlayerState
 	}
 
 	// Called by GuiManager for server codes -1361, -1403, -1878 and -2033, which show no message
-	// box; nothing says what the player state does with them, and the caller needs nothing back.
+	// box: the session is no longer good, so the program resets to the login (as the log-out does).
 	public void HandleSessionError()
 	{
+		App.GameGlobals.ResetSystem();
 	}
 
 	public void BuyActivityTickets()

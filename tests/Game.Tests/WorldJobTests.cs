@@ -190,6 +190,20 @@ namespace Game.Tests
             }
         }
 
+        // A session error code (S2C #1, -1361) shows no box: the program resets to a fresh login window.
+        [Fact]
+        public void SessionErrorResetsToLogin()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                App.GameGlobals before = GameBoot.Globals;
+                boot.Receive(1, "{height: -1361}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals != before && GameBoot.Open("Login.Screen.LoginScreen") != null, 120), "no reset to the login");
+                Assert.Null(GameBoot.Open("Game.MessageBox.MessageBox2"));
+            }
+        }
+
         static string BoxText()
         {
             Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
