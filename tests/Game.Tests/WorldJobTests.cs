@@ -178,8 +178,8 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
-                boot.Receive(1, "{height: -1100}");
-                Assert.Equal("Not enough money.", BoxText());
+                boot.Receive(1, "{height: -1318}");
+                Assert.Equal("银两不足", BoxText());
                 CloseBox();
                 boot.Receive(1, "{height: -1999}");
                 Assert.Equal("-1999", BoxText());
