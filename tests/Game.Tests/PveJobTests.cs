@@ -8,11 +8,12 @@ namespace Game.Tests
     [Collection("engine")]
     public class PveJobTests
     {
-        // A tap on the named button of the window: NGUI sends it to the button's Btn child.
+        // A tap on the named button of the window: NGUI sends it to the button's Btn child (a radio button's ToggleBtn).
         static void Tap(string name, Ui.BaseWindow window)
         {
             Transform button = GameBoot.Find(name, window).transform;
-            UICamera.Notify(button.Find("Btn") != null ? button.Find("Btn").gameObject : button.gameObject, "OnClick", null);
+            Transform target = button.Find("Btn") ?? button.Find("ToggleBtn") ?? button;
+            UICamera.Notify(target.gameObject, "OnClick", null);
         }
 
         // The login as the user makes it (the buttons' clicks go to their Btn child): hero, Login, Choose, the server, Join; the HUD opens.
@@ -86,11 +87,48 @@ namespace Game.Tests
             }
         }
 
+        // Job "Hero dungeon": the world map's EnterElite sets the dungeon and opens UIDungeonHero, which asks today's heroes
+        // (IdRequestI -> #65) and its attempts (IdRequestAB -> #105); the ranking tab asks the ranking (IdRequestJ -> #66);
+        // with no attempt left the challenge button resets (IdRequest), whose #105 gives one.
+        [Fact]
+        public void HeroDungeonShowsTodaysHeroesRankingAndResets()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                LogIn(boot);
+                boot.ClearSent();
+                HeroDungeons.HeroDungeonPanel.HeroDungeonId = 2201;
+                Ui.BaseWindow hero = GameBoot.Globals.GetGuiManager().acqo();
+                Assert.Equal(new[] { "IdRequestI id=2201", "IdRequestAB id=2201" }, boot.Sent());
+                Assert.EndsWith("Hero Trial", Label(hero, "HeroName"));
+                Assert.StartsWith("Lan", Label(hero, "Text1"));
+                Assert.Equal("Lv:18", Label(hero, "Lv2"));
+                Assert.Contains("yingxiongfuben-zengjiacishu", Label(hero, "TiaoZhan"));
+                boot.ClearSent();
+                Tap("PaiHang", hero);
+                Assert.Equal(new[] { "IdRequestJ id=2201" }, boot.Sent());
+                Assert.Equal(new[] { "Qin", "Wei", "--" }, new[] { Label(hero, "Hero1Name"), Label(hero, "Hero2Name"), Label(hero, "Hero3Name") });
+                Assert.Equal("Zhao", Label(hero, "Hero4Name"));
+                boot.ClearSent();
+                // The reset's spending reminder switched off (the consumer-tips switch): the paid reset is sent at once.
+                GameBoot.Globals.GetLocalPlayerState().OnceMessages.SetPending(ur.ActivityConfig.HeroDungeonResetId, false);
+                Tap("TiaoZhan", hero);
+                Assert.Equal(new[] { "IdRequest id=2201" }, boot.Sent());
+                Assert.Contains("yingxiongfuben-tiaozhananniu", Label(hero, "TiaoZhan"));
+            }
+        }
+
+        // The text of the window's shown label with this name (or of the label on the button with this name).
+        static string Label(Ui.BaseWindow window, string name)
+        {
+            return GameBoot.Find(name, window).GetComponentInChildren<UILabel>().text;
+        }
+
         // A tap on the open message box's shown button of this index (0: OK, its first callback; 1: the other).
         static void BoxButton(int index)
         {
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null && GameBoot.Open("Game.MessageBox.MessageBox2").GameObject != null, 30), "no message box");
             Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
-            Assert.NotNull(box);
             List<GameObject> buttons = new List<GameObject>();
             foreach (Transform t in box.GameObject.GetComponentsInChildren<Transform>())
                 if (t.name == "Btn" && t.gameObject.activeInHierarchy) buttons.Add(t.gameObject);
