@@ -97,23 +97,23 @@ namespace Game.Tests
             {
                 LogIn(boot);
                 boot.ClearSent();
-                HeroDungeons.HeroDungeonPanel.HeroDungeonId = 2201;
+                HeroDungeons.HeroDungeonPanel.HeroDungeonId = 2261;
                 Ui.BaseWindow hero = GameBoot.Globals.GetGuiManager().acqo();
-                Assert.Equal(new[] { "IdRequestI id=2201", "IdRequestAB id=2201" }, boot.Sent());
-                Assert.EndsWith("Hero Trial", Label(hero, "HeroName"));
+                Assert.Equal(new[] { "IdRequestI id=2261", "IdRequestAB id=2261" }, boot.Sent());
+                Assert.EndsWith("Old Mine", Label(hero, "HeroName"));
                 Assert.StartsWith("Lan", Label(hero, "Text1"));
                 Assert.Equal("Lv:18", Label(hero, "Lv2"));
                 Assert.Contains("yingxiongfuben-zengjiacishu", Label(hero, "TiaoZhan"));
                 boot.ClearSent();
                 Tap("PaiHang", hero);
-                Assert.Equal(new[] { "IdRequestJ id=2201" }, boot.Sent());
+                Assert.Equal(new[] { "IdRequestJ id=2261" }, boot.Sent());
                 Assert.Equal(new[] { "Qin", "Wei", "--" }, new[] { Label(hero, "Hero1Name"), Label(hero, "Hero2Name"), Label(hero, "Hero3Name") });
                 Assert.Equal("Zhao", Label(hero, "Hero4Name"));
                 boot.ClearSent();
                 // The reset's spending reminder switched off (the consumer-tips switch): the paid reset is sent at once.
                 GameBoot.Globals.GetLocalPlayerState().OnceMessages.SetPending(ur.ActivityConfig.HeroDungeonResetId, false);
                 Tap("TiaoZhan", hero);
-                Assert.Equal(new[] { "IdRequest id=2201" }, boot.Sent());
+                Assert.Equal(new[] { "IdRequest id=2261" }, boot.Sent());
                 Assert.Contains("yingxiongfuben-tiaozhananniu", Label(hero, "TiaoZhan"));
             }
         }
