@@ -16,25 +16,10 @@ namespace Game.Tests
             UICamera.Notify(target.gameObject, "OnClick", null);
         }
 
-        // The login as the user makes it (the buttons' clicks go to their Btn child): hero, Login, Choose, the server, Join; the HUD opens.
+        // The login (GameBoot.Login), then the town's loading view fades out before the user acts.
         static void LogIn(GameBoot boot)
         {
-            Ui.BaseWindow login = GameBoot.Open("Login.Screen.LoginScreen");
-            boot.Type("Account", "hero", login);
-            Tap("Login", login);
-            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.UI.ChooseServerView") != null, 300), "the server chooser did not open");
-            Ui.BaseWindow chooser = GameBoot.Open("Login.UI.ChooseServerView");
-            // The chooser asks the urls service again (its entryUrl and recent server); Choose then lists the servers.
-            Assert.True(GameBoot.RunUntil(() => System.Linq.Enumerable.Count(boot.Server.Log, l => l.StartsWith("web GET /urls")) > 1, 300), "the chooser asked no urls");
-            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-            while (clock.ElapsedMilliseconds < 500) { GameBoot.Frames(1); System.Threading.Thread.Sleep(2); }
-            Tap("Choose", chooser);
-            Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Server", chooser, false) != null, 300), "the server list did not show");
-            Tap("Server", chooser);
-            GameBoot.Frames(2);
-            Tap("Join", chooser);
-            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("MainUi.MainUiPanel") != null, 600), "the HUD did not open");
-            // The town's loading view fades out before the user acts.
+            boot.Login("hero");
             Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
         }
 
@@ -87,7 +72,7 @@ namespace Game.Tests
             }
         }
 
-        // Job "Hero dungeon": the world map's EnterElite sets the dungeon and opens UIDungeonHero, which asks today's heroes
+        // Job "Hero dungeon": the world map's hero dungeon (EnterElite) opens UIDungeonHero, which asks today's heroes
         // (IdRequestI -> #65) and its attempts (IdRequestAB -> #105); the ranking tab asks the ranking (IdRequestJ -> #66);
         // with no attempt left the challenge button resets (IdRequest), whose #105 gives one.
         [Fact]
@@ -96,9 +81,11 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 LogIn(boot);
+                boot.Click("StackPanel/Dock/WorldMap/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow map = GameBoot.Open("App.WorldMap.Views.WorldMapWindow");
                 boot.ClearSent();
-                HeroDungeons.HeroDungeonPanel.HeroDungeonId = 2261;
-                Ui.BaseWindow hero = GameBoot.Globals.GetGuiManager().acqo();
+                Tap("2261", map);
+                Ui.BaseWindow hero = GameBoot.Open("DungeonHeroes.DungeonHeroPanel");
                 Assert.Equal(new[] { "IdRequestI id=2261", "IdRequestAB id=2261" }, boot.Sent());
                 Assert.EndsWith("Old Mine", Label(hero, "HeroName"));
                 Assert.StartsWith("Lan", Label(hero, "Text1"));
