@@ -16,10 +16,24 @@ namespace Game.Tests
             UICamera.Notify(target.gameObject, "OnClick", null);
         }
 
-        // The login (GameBoot.Login), then the town's loading view fades out before the user acts.
+        // What the hero's login tells of the PvE state (stubs/Server/scripts/pve.yaml lists it for world.yaml's login):
+        // the elite entries (#74), the vitality clock (#53), bag and stamina (#101), the dungeon progress (#112), the
+        // unlocked fast explore (#102), the hero dungeon's attempts (#105).
+        static readonly string[][] LoginData =
+        {
+            new[] { "74", "{version: 0, slots: [{first: 2101, second: 1}, {first: 2102, second: 0}], checksum: 0}" },
+            new[] { "53", "{flags: 0, timestamp: 60}" },
+            new[] { "101", "{capacity: 0, bins: [{type: 1, value: 40}, {type: 2, value: 0}, {type: 4, value: 120}]}" },
+            new[] { "112", "{normal: 2001, patch: 2101, build: 0}" },
+            new[] { "102", "{end: 1, pages: [10]}" },
+            new[] { "105", "{items: [{attack: 2261, defense: 0, speed: 0}]}" },
+        };
+
+        // The login (GameBoot.Login) with its PvE state, then the town's loading view fades out before the user acts.
         static void LogIn(GameBoot boot)
         {
             boot.Login("hero");
+            foreach (string[] packet in LoginData) boot.Receive(int.Parse(packet[0]), packet[1]);
             Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
         }
 
