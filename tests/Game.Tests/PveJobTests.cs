@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -18,7 +19,8 @@ namespace Game.Tests
 
         // What the hero's login tells of the PvE state (stubs/Server/scripts/pve.yaml lists it for world.yaml's login):
         // the elite entries (#74), the vitality clock (#53), bag and stamina (#101), the dungeon progress (#112), the
-        // unlocked fast explore (#102), the hero dungeon's attempts (#105).
+        // unlocked fast explore (#102), the hero dungeon's attempts (#105), the trial's tries (#119), boosts (#106) and
+        // opponents (#108).
         static readonly string[][] LoginData =
         {
             new[] { "74", "{version: 0, slots: [{first: 2101, second: 1}, {first: 2102, second: 0}], checksum: 0}" },
@@ -27,6 +29,9 @@ namespace Game.Tests
             new[] { "112", "{normal: 2001, patch: 2101, build: 0}" },
             new[] { "102", "{end: 1, pages: [10]}" },
             new[] { "105", "{items: [{attack: 2261, defense: 0, speed: 0}]}" },
+            new[] { "119", "{height: 1, items: [{id: 6009, number: 2, threshold: 5}]}" },
+            new[] { "106", "{values: [0, 0, 0]}" },
+            new[] { "108", "{items: [{name: Lan, level: 1, health: 1, experience: 900}, {name: Mo, level: 0, health: 2, experience: 1100}, {name: Qin, level: 1, health: 3, experience: 1300}, {name: Wei, level: 0, health: 1, experience: 1500}]}" },
         };
 
         // The login (GameBoot.Login) with its PvE state, then the town's loading view fades out before the user acts.
@@ -116,6 +121,36 @@ namespace Game.Tests
                 Tap("TiaoZhan", hero);
                 Assert.Equal(new[] { "IdRequest id=2261" }, boot.Sent());
                 Assert.Contains("yingxiongfuben-tiaozhananniu", Label(hero, "TiaoZhan"));
+            }
+        }
+
+        // Job "Trial": the HUD's Arena opens UIFightTemple on the trial (TabTenCut) with its opponents and the tries left;
+        // a boost asks, its OK sends IdRequestAC and #106 shows the boost; the refresh sends NoArgRequestU and #108 lists
+        // the new opponents; the challenge sends PairRequestL(6009).
+        [Fact]
+        public void TrialBoostsRefreshesAndChallenges()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                LogIn(boot);
+                boot.Click("Side/Arena/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Assert.NotNull(GameBoot.Open("FightTemple.FightTempleView"));
+                Ui.BaseWindow trial = GameBoot.Open("TenCutPanels.TenCutPanel");
+                Assert.Equal(new[] { "Lan", "Mo", "Wei", "Qin" }, Array.ConvertAll(Labels(trial, "OppName"), t => t.Substring(t.IndexOf(']') + 1)));
+                Assert.Contains("剩余挑战次数：[28d800]3", Label(trial, "CanChallengeNum"));
+                boot.ClearSent();
+                Tap("PromoteAttack", trial);
+                BoxButton(0);
+                Assert.Equal(new[] { "IdRequestAC id=0" }, boot.Sent());
+                Assert.EndsWith("攻击提升11%", Label(trial, "AttackGain"));
+                boot.ClearSent();
+                GameBoot.Globals.GetLocalPlayerState().OnceMessages.SetPending(ur.ActivityConfig.TenCutRefreshType, false);
+                Tap("TenCutRefresh", trial);
+                Assert.Equal(new[] { "NoArgRequestU" }, boot.Sent());
+                Assert.Contains("Zhao", Labels(trial, "OppName")[0]);
+                boot.ClearSent();
+                Tap("TenCutChallenge", trial);
+                Assert.Equal(new[] { "PairRequestL stateId=0 first=6009 second=-1" }, boot.Sent());
             }
         }
 
