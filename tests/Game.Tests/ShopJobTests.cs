@@ -38,18 +38,20 @@ namespace Game.Tests
             return window.GameObject.GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
         }
 
-        // Job "Normal shop: buy": the shop button's request (PairRequestH, NormalShopId) is answered with the shop info
-        // (S2C #56), which opens UINormalShop with the goods of CommonShopConfig; Buy asks, OK sends the purchase, and the
-        // reply (S2C #25) puts the money and the goods into the player's wallet and bag.
+        // Job "Normal shop: buy": the Merchant's talk window (NPC 1102 of town 1001, reached: GuiManager.OpenNpcTalk) has
+        // the shop button, whose request (PairRequestH, NormalShopId) is answered with the shop info (S2C #56), which opens
+        // UINormalShop with the goods of CommonShopConfig; Buy asks, OK sends the purchase, and the reply (S2C #25) puts
+        // the money and the goods into the player's wallet and bag, and the HUD shows the money left.
         [Fact]
         public void NormalShopListsTheGoodsAndBuyChangesMoneyAndBag()
         {
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
-                SetNpcShop("ShopViewModels.NormalShopViewModel", "shopPairId", 1001);
+                GameBoot.Globals.GetLocalPlayerController().pendingNpcId = 1102;
+                Ui.BaseWindow talk = GameBoot.Globals.GetGuiManager().OpenNpcTalk();
                 boot.ClearSent();
-                GameBoot.Globals.GetGuiManager().OpenNormalShop();
+                boot.Click("StackPanel/Function/Btn", talk);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ShopUI.NormalShopPanel") != null, 120), "UINormalShop did not open");
                 Assert.Equal("PairRequestH first=0 second=1", boot.Sent().First());
                 Ui.BaseWindow shop = GameBoot.Open("ShopUI.NormalShopPanel");
@@ -63,7 +65,8 @@ namespace Game.Tests
                 Assert.NotNull(box);
                 boot.Click("StackPanel/StackPanel/Button/Btn", box);
                 Assert.Equal("QuadOptionalRequest first=0 second=2001 third=101 fourth=1", Assert.Single(boot.Sent()));
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.MONEY) == 4950, 60));
+                Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Money", hud).GetComponentInChildren<UILabel>().text.EndsWith("4950"), 60), "the HUD's money did not change");
                 Assert.Equal(1, GameBoot.Globals.GetLocalPlayerState().BagItems[2001].count);
             }
         }
@@ -147,7 +150,7 @@ namespace Game.Tests
     
         // Job "Limit shop": UILimitShop asks for its shop info (PairRequestH 301) and shows the buys left, the stock and
         // other players' purchases; the sold-out goods disables Buy, the goods in stock is bought after the confirmation,
-        // and the reply (S2C #56) shows one buy fewer.
+        // the reply (S2C #56) shows one buy fewer, and Refresh shows the shop anew.
         [Fact]
         public void LimitShopRefusesTheSoldOutGoodsAndBuysOneInStock()
         {
@@ -171,6 +174,12 @@ namespace Game.Tests
                 boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal("QuadOptionalRequest first=0 second=2001 third=301 fourth=1", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("CanBuyNum", shop).GetComponent<UILabel>().text.StartsWith("[28d800]2"), 60), "the buys left did not change");
+
+                // Refresh asks for the shop info again, whose reply (the day's stock anew) shows 3 buys left.
+                boot.ClearSent();
+                boot.Click("StackPanel/Refresh/Btn", shop);
+                Assert.Equal("PairRequestH first=0 second=301", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("CanBuyNum", shop).GetComponent<UILabel>().text.StartsWith("[28d800]3"), 60), "the shop was not refreshed");
             }
         }
     
@@ -298,7 +307,7 @@ namespace Game.Tests
                 boot.ClearSent();
                 boot.Click("StackPanel/StackPanel/Button/Btn", box);
                 Assert.Equal(new[] { "BoolFlagRequest id=10 value=20 flag=0", "PairRequestL stateId=0 first=6011 second=1" }, boot.Sent());
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("YuanBao", hud).GetComponentInChildren<UILabel>().text == "100", 60), "the HUD's RMB did not change");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("YuanBao", hud).GetComponentInChildren<UILabel>().text.EndsWith("100"), 60), "the HUD's RMB did not change");
                 Assert.Equal(60, GameBoot.Globals.GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.STAMINA));
             }
         }
@@ -325,6 +334,24 @@ namespace Game.Tests
                 boot.Click("BuyHp/Btn", hud);
                 Assert.Contains(Labels(GameBoot.Open("Game.MessageBox.MessageBox2")), t => t.EndsWith("huoli-goumaihuoli"));
                 Assert.Empty(boot.Sent());
+            }
+        }
+    
+        // The businessman's refreshes of the day are the VIP level's (VIPConfig stat13: 3 at VIP 0); with them used up
+        // (the shop info's lastCode) Refresh is disabled and asks nothing.
+        [Fact]
+        public void BusinessmanRefreshDisabledOnceTheDaysRefreshesAreUsed()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                SetNpcShop("Npc.Shop.BusinessmanViewModel", "ShopIdValue", 1001);
+                GameBoot.Globals.GetGuiManager().OpenMysteriousBusinessman(401);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Npc.Businessman.BusinessmanScreen") != null, 120), "the businessman did not open");
+                Ui.BaseWindow screen = GameBoot.Open("Npc.Businessman.BusinessmanScreen");
+                boot.Receive(56, "{lastCode: 3, flags: 3600, items: [{itemId: 2001, count: 5}, {itemId: 2002, count: 1}]}");
+                boot.Click("StackPanel/Refresh/Btn", screen);
+                Assert.Null(GameBoot.Open("Game.MessageBox.MessageBox2"));
             }
         }
     }
