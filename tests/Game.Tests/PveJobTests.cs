@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -8,32 +9,31 @@ namespace Game.Tests
     [Collection("engine")]
     public class PveJobTests
     {
-        // A tap on the named button of the window: NGUI sends it to the button's Btn child.
+        // A tap on the named button of the window: NGUI sends it to the button's Btn child (a radio button's ToggleBtn).
         static void Tap(string name, Ui.BaseWindow window)
         {
             Transform button = GameBoot.Find(name, window).transform;
-            UICamera.Notify(button.Find("Btn") != null ? button.Find("Btn").gameObject : button.gameObject, "OnClick", null);
+            Transform target = button.Find("Btn") ?? button.Find("ToggleBtn") ?? button;
+            UICamera.Notify(target.gameObject, "OnClick", null);
         }
 
-        // The login as the user makes it (the buttons' clicks go to their Btn child): hero, Login, Choose, the server, Join; the HUD opens.
+        // What the hero's login also tells of the PvE state (stubs/Server/scripts/pve.yaml lists it for world.yaml's
+        // login): 40 bag places (#101), the hero dungeon's attempts (#105), the trial's tries (#119), boosts (#106) and
+        // opponents (#108).
+        static readonly string[][] LoginData =
+        {
+            new[] { "101", "{capacity: 0, bins: [{type: 1, value: 40}]}" },
+            new[] { "105", "{items: [{attack: 2261, defense: 0, speed: 0}]}" },
+            new[] { "119", "{height: 1, items: [{id: 6009, number: 2, threshold: 5}]}" },
+            new[] { "106", "{values: [0, 0, 0]}" },
+            new[] { "108", "{items: [{name: Lan, level: 1, health: 1, experience: 900}, {name: Mo, level: 0, health: 2, experience: 1100}, {name: Qin, level: 1, health: 3, experience: 1300}, {name: Wei, level: 0, health: 1, experience: 1500}]}" },
+        };
+
+        // The login (GameBoot.Login) with its PvE state, then the town's loading view fades out before the user acts.
         static void LogIn(GameBoot boot)
         {
-            Ui.BaseWindow login = GameBoot.Open("Login.Screen.LoginScreen");
-            boot.Type("Account", "hero", login);
-            Tap("Login", login);
-            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.UI.ChooseServerView") != null, 300), "the server chooser did not open");
-            Ui.BaseWindow chooser = GameBoot.Open("Login.UI.ChooseServerView");
-            // The chooser asks the urls service again (its entryUrl and recent server); Choose then lists the servers.
-            Assert.True(GameBoot.RunUntil(() => System.Linq.Enumerable.Count(boot.Server.Log, l => l.StartsWith("web GET /urls")) > 1, 300), "the chooser asked no urls");
-            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-            while (clock.ElapsedMilliseconds < 500) { GameBoot.Frames(1); System.Threading.Thread.Sleep(2); }
-            Tap("Choose", chooser);
-            Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Server", chooser, false) != null, 300), "the server list did not show");
-            Tap("Server", chooser);
-            GameBoot.Frames(2);
-            Tap("Join", chooser);
-            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("MainUi.MainUiPanel") != null, 600), "the HUD did not open");
-            // The town's loading view fades out before the user acts.
+            boot.Login("hero");
+            foreach (string[] packet in LoginData) boot.Receive(int.Parse(packet[0]), packet[1]);
             Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
         }
 
@@ -86,11 +86,80 @@ namespace Game.Tests
             }
         }
 
+        // Job "Hero dungeon": the world map's hero dungeon (EnterElite) opens UIDungeonHero, which asks today's heroes
+        // (IdRequestI -> #65) and its attempts (IdRequestAB -> #105); the ranking tab asks the ranking (IdRequestJ -> #66);
+        // with no attempt left the challenge button resets (IdRequest), whose #105 gives one.
+        [Fact]
+        public void HeroDungeonShowsTodaysHeroesRankingAndResets()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                LogIn(boot);
+                boot.Click("StackPanel/Dock/WorldMap/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow map = GameBoot.Open("App.WorldMap.Views.WorldMapWindow");
+                boot.ClearSent();
+                Tap("2261", map);
+                Ui.BaseWindow hero = GameBoot.Open("DungeonHeroes.DungeonHeroPanel");
+                Assert.Equal(new[] { "IdRequestI id=2261", "IdRequestAB id=2261" }, boot.Sent());
+                Assert.EndsWith("Old Mine", Label(hero, "HeroName"));
+                Assert.StartsWith("Lan", Label(hero, "Text1"));
+                Assert.Equal("Lv:18", Label(hero, "Lv2"));
+                Assert.Contains("yingxiongfuben-zengjiacishu", Label(hero, "TiaoZhan"));
+                boot.ClearSent();
+                Tap("PaiHang", hero);
+                Assert.Equal(new[] { "IdRequestJ id=2261" }, boot.Sent());
+                Assert.Equal(new[] { "Qin", "Wei", "--" }, new[] { Label(hero, "Hero1Name"), Label(hero, "Hero2Name"), Label(hero, "Hero3Name") });
+                Assert.Equal("Zhao", Label(hero, "Hero4Name"));
+                boot.ClearSent();
+                // The reset's spending reminder switched off (the consumer-tips switch): the paid reset is sent at once.
+                GameBoot.Globals.GetLocalPlayerState().OnceMessages.SetPending(ur.ActivityConfig.HeroDungeonResetId, false);
+                Tap("TiaoZhan", hero);
+                Assert.Equal(new[] { "IdRequest id=2261" }, boot.Sent());
+                Assert.Contains("yingxiongfuben-tiaozhananniu", Label(hero, "TiaoZhan"));
+            }
+        }
+
+        // Job "Trial": the HUD's Arena opens UIFightTemple on the trial (TabTenCut) with its opponents and the tries left;
+        // a boost asks, its OK sends IdRequestAC and #106 shows the boost; the refresh sends NoArgRequestU and #108 lists
+        // the new opponents; the challenge sends PairRequestL(6009).
+        [Fact]
+        public void TrialBoostsRefreshesAndChallenges()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                LogIn(boot);
+                boot.Click("Side/Arena/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Assert.NotNull(GameBoot.Open("FightTemple.FightTempleView"));
+                Ui.BaseWindow trial = GameBoot.Open("TenCutPanels.TenCutPanel");
+                Assert.Equal(new[] { "Lan", "Mo", "Wei", "Qin" }, Array.ConvertAll(Labels(trial, "OppName"), t => t.Substring(t.IndexOf(']') + 1)));
+                Assert.Contains("剩余挑战次数：[28d800]3", Label(trial, "CanChallengeNum"));
+                boot.ClearSent();
+                Tap("PromoteAttack", trial);
+                BoxButton(0);
+                Assert.Equal(new[] { "IdRequestAC id=0" }, boot.Sent());
+                Assert.EndsWith("攻击提升11%", Label(trial, "AttackGain"));
+                boot.ClearSent();
+                GameBoot.Globals.GetLocalPlayerState().OnceMessages.SetPending(ur.ActivityConfig.TenCutRefreshType, false);
+                Tap("TenCutRefresh", trial);
+                Assert.Equal(new[] { "NoArgRequestU" }, boot.Sent());
+                Assert.Contains("Zhao", Labels(trial, "OppName")[0]);
+                boot.ClearSent();
+                Tap("TenCutChallenge", trial);
+                Assert.Equal(new[] { "PairRequestL stateId=0 first=6009 second=-1" }, boot.Sent());
+            }
+        }
+
+        // The text of the window's shown label with this name (or of the label on the button with this name).
+        static string Label(Ui.BaseWindow window, string name)
+        {
+            return GameBoot.Find(name, window).GetComponentInChildren<UILabel>().text;
+        }
+
         // A tap on the open message box's shown button of this index (0: OK, its first callback; 1: the other).
         static void BoxButton(int index)
         {
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null && GameBoot.Open("Game.MessageBox.MessageBox2").GameObject != null, 30), "no message box");
             Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
-            Assert.NotNull(box);
             List<GameObject> buttons = new List<GameObject>();
             foreach (Transform t in box.GameObject.GetComponentsInChildren<Transform>())
                 if (t.name == "Btn" && t.gameObject.activeInHierarchy) buttons.Add(t.gameObject);
