@@ -149,11 +149,11 @@ namespace Game.Tests
         }
 
         // The talismans as the login sends them (S2C #128, sequence 1: the full list): one found (power 1) at the first
-        // site (priority 1), one in the bag (power 2), and the shard counts.
+        // site (priority 1), one kept in the bag (power 2, worn by no role: exp -1), and the shard counts.
         private static void ReceiveTalismans(GameBoot boot)
         {
             boot.Receive(128, "{sequence: 1, priority: 1, quantity: 0, weight: 3, threshold: 0, expiry: 0, "
-                + "entries: [{index: 10, talismanId: 1, lv: 1, exp: 0, power: 1}, {index: 20, talismanId: 3, lv: 2, exp: 0, power: 2}]}");
+                + "entries: [{index: 10, talismanId: 1, lv: 1, exp: 0, power: 1}, {index: 20, talismanId: 3, lv: 2, exp: -1, power: 2}]}");
         }
 
         // Job "Talismans: find": the dock's Talisman button opens UITalisman with its find tab: the sites of the table and
@@ -174,6 +174,30 @@ namespace Game.Tests
                 boot.Click("Find/Btn", find);
                 Assert.Equal("BoolChoiceAccept", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => find.GameObject.GetComponentsInChildren<UILabel>().Any(l => l.text.EndsWith("Bronze Mirror")), 10), "the find is not shown");
+            }
+        }
+
+        // Job "Talismans: equip": UITalisman's Bag tab lists the kept talisman; chosen and put on (C2S BoolFlagRequest: the
+        // character, its index, on), S2C #128 moves it to the character's slots.
+        [Fact]
+        public void TalismanBagTabEquipsATalisman()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveTalismans(boot);
+                boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                boot.Click("Bag/ToggleBtn", GameBoot.Open("Ui.Talisman.TalismanPanel"));
+                Ui.BaseWindow bag = GameBoot.Open("TalismanBagViews.TalismanBagTab");
+                Assert.NotNull(bag);
+                // The bag's row of the kept talisman (level 2; the 31 empty rows show no level).
+                UICamera.Notify(bag.GameObject.GetComponentsInChildren<UILabel>().First(l => l.name == "Lv" && l.text == "2").transform.parent.gameObject, "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("NameText", bag, false) != null, 5), "no details shown");
+                Assert.EndsWith("Golden Bell", Text("NameText", bag));
+                boot.ClearSent();
+                boot.Click("UpDown/Btn", bag);
+                Assert.Equal("BoolFlagRequest id=0 value=20 flag=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Text("Body/Items/StackPanel/Text", bag).EndsWith("Golden Bell"), 10), "the talisman is not worn");
             }
         }
     }
