@@ -447,7 +447,7 @@ public class PlayerState
 		// spent on Tower skills. Example: level 30, BaseLevel 2 and 3 spent levels gives 5 + 2 + 1
 		// − 3 = 5. Integer division drops halves, and levels under 20 push the first term
 		// negative.
-		return (App.GameGlobals.GetMainPlayer().GetStats().Level - 20) / 2 + App.GameGlobals.GetInstance().GetLocalPlayerState().BaseLevel + 1 - i;
+		return (App.GameGlobals.GetMainPlayer().GetStats().zxp - 20) / 2 + App.GameGlobals.GetInstance().GetLocalPlayerState().BaseLevel + 1 - i;
 	}
 
 	public List<global::Rewards.RewardEntry> GetSkillSlotsOf(int a)
@@ -2520,8 +2520,8 @@ public class PlayerState
 	// The talent points bought so far: the server sends them as BaseLevel (RmbInfo modifier 6),
 	// which the talent point count adds to the level share.
 	public int PurchasedPoints { get { return BaseLevel; } set { BaseLevel = value; } }
-	// How many talent resets the player has paid for; it picks the reset price row. Nothing in
-	// the client fills it from the server yet, so the first row's price applies.
+	// How many talent resets the player has paid for; it picks the reset price row. The talent
+	// info (S2C #96, HandleTalentInfo) sets it.
 	public int WashCount;
 	// True when the player chose to skip the guides; the formation lesson then saves itself as
 	// finished. Nothing in the client sets it yet, so the lesson runs.
