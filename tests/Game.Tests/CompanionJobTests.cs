@@ -8,9 +8,17 @@ namespace Game.Tests
     [Collection("engine")]
     public class CompanionJobTests
     {
+        // The text of the window's active label at this path's end (windows share their root's name, so the window's own
+        // objects are searched).
         private static string Text(string path, Ui.BaseWindow window)
         {
-            return GameBoot.Find(path, window).GetComponent<UILabel>().text;
+            foreach (UILabel label in window.GameObject.GetComponentsInChildren<UILabel>())
+            {
+                string at = "";
+                for (Transform t = label.transform; t != window.GameObject.transform; t = t.parent) at = "/" + t.name + at;
+                if (at.EndsWith("/" + path)) return label.text;
+            }
+            throw new System.InvalidOperationException("no label " + path + " in " + window.GetType().Name);
         }
 
         private static Ui.BaseWindow OpenFromDock(GameBoot boot, string button, string window)
@@ -91,7 +99,7 @@ namespace Game.Tests
                 boot.ClearSent();
                 boot.Click("Common/Btn", mount);
                 Assert.Empty(boot.Sent());
-                Assert.EndsWith("zuoqi-leveltishi", Text("StackPanel/Label", GameBoot.Open("Game.MessageBox.MessageBox2")));
+                Assert.EndsWith("zuoqi-leveltishi", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
             }
         }
 
