@@ -208,5 +208,34 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => Text("Body/Items/StackPanel/Text", bag).EndsWith("Golden Bell"), 10), "the talisman is not worn");
             }
         }
+
+        // Jobs "Talismans: upgrade, split": the chosen bag talisman levels up (C2S IdRequestE; S2C #128 shows level 3), then
+        // is broken down: a gold one asks first, and OK sends C2S IdRequestD; S2C #128 takes it out of the bag.
+        [Fact]
+        public void TalismanBagTabUpgradesThenSplitsATalisman()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveTalismans(boot);
+                boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                boot.Click("Bag/ToggleBtn", GameBoot.Open("Ui.Talisman.TalismanPanel"));
+                Ui.BaseWindow bag = GameBoot.Open("TalismanBagViews.TalismanBagTab");
+                UICamera.Notify(bag.GameObject.GetComponentsInChildren<UILabel>().First(l => l.name == "Lv" && l.text == "2").transform.parent.gameObject, "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("ExpDes", bag, false) != null, 5), "no details shown");
+                Assert.StartsWith("[28d800]LV2 ", Text("ExpDes", bag));
+                boot.ClearSent();
+                boot.Click("Upgrade/Btn", bag);
+                Assert.Equal("IdRequestE id=20", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Text("ExpDes", bag).StartsWith("[28d800]LV3 "), 10), "the level stayed: " + Text("ExpDes", bag));
+                boot.Click("Split/Btn", bag);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.EndsWith("fabao-fenjiequeren", box.GameObject.GetComponentInChildren<UILabel>().text);
+                boot.ClearSent();
+                UICamera.Notify(box.GameObject.GetComponentInChildren<UIButton>().gameObject, "OnClick", null);
+                Assert.Equal("IdRequestD id=20", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => !bag.GameObject.GetComponentsInChildren<UILabel>().Any(l => l.name == "Lv" && l.text != ""), 10), "the bag still holds it");
+            }
+        }
     }
 }
