@@ -157,10 +157,10 @@ namespace Game.Tests
         }
 
         // The talismans as the login sends them (S2C #128, sequence 1: the full list): one found (power 1) at the first
-        // site (priority 1), one kept in the bag (power 2, worn by no role: exp -1), and the shard counts.
+        // site (priority 1), one kept in the bag (power 2, worn by no role: exp -1), and the shard counts (8 purple: weight, 5 gold: threshold).
         private static void ReceiveTalismans(GameBoot boot)
         {
-            boot.Receive(128, "{sequence: 1, priority: 1, quantity: 0, weight: 3, threshold: 0, expiry: 0, "
+            boot.Receive(128, "{sequence: 1, priority: 1, quantity: 0, weight: 8, threshold: 5, expiry: 0, "
                 + "entries: [{index: 10, talismanId: 1, lv: 1, exp: 0, power: 1}, {index: 20, talismanId: 3, lv: 2, exp: -1, power: 2}]}");
         }
 
@@ -235,6 +235,34 @@ namespace Game.Tests
                 UICamera.Notify(box.GameObject.GetComponentInChildren<UIButton>().gameObject, "OnClick", null);
                 Assert.Equal("IdRequestD id=20", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => !bag.GameObject.GetComponentsInChildren<UILabel>().Any(l => l.name == "Lv" && l.text != ""), 10), "the bag still holds it");
+            }
+        }
+
+        // Job "Talismans: buy": UITalisman's Buy tab lists the talismans sold for shards; buying the chosen one asks, and OK
+        // sends C2S IdRequestF; S2C #128 puts the bought one in the bag, which the Bag tab then lists.
+        [Fact]
+        public void TalismanBuyTabBuysATalismanForShards()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveTalismans(boot);
+                boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow talisman = GameBoot.Open("Ui.Talisman.TalismanPanel");
+                boot.Click("Buy/ToggleBtn", talisman);
+                Ui.BaseWindow buy = GameBoot.Open("TalismanBuyViews.TalismanBuyTab");
+                Assert.NotNull(buy);
+                UICamera.Notify(buy.GameObject.GetComponentsInChildren<UILabel>().First(l => l.name == "Name" && l.text.EndsWith("Bronze Mirror")).transform.parent.gameObject, "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => Text("TalismanName", buy).EndsWith("Bronze Mirror"), 5), "not chosen");
+                boot.Click("Buy/Btn", buy);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.EndsWith("fabao-duihuanqueren", box.GameObject.GetComponentInChildren<UILabel>().text);
+                boot.ClearSent();
+                UICamera.Notify(box.GameObject.GetComponentInChildren<UIButton>().gameObject, "OnClick", null);
+                Assert.Equal("IdRequestF id=2", Assert.Single(boot.Sent()));
+                boot.Click("Bag/ToggleBtn", talisman);
+                Ui.BaseWindow bag = GameBoot.Open("TalismanBagViews.TalismanBagTab");
+                Assert.True(GameBoot.RunUntil(() => bag.GameObject.GetComponentsInChildren<UILabel>().Count(l => l.name == "Lv" && l.text != "") == 2, 10), "the bought talisman is not in the bag");
             }
         }
     }
