@@ -265,5 +265,24 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => bag.GameObject.GetComponentsInChildren<UILabel>().Count(l => l.name == "Lv" && l.text != "") == 2, 10), "the bought talisman is not in the bag");
             }
         }
+
+        // Rules of the talisman buy tab: a talisman whose shards the character lacks (5 gold, none held) is refused with
+        // the FailTip text -1889, and nothing is sent.
+        [Fact]
+        public void TalismanBuyIsRefusedWithoutTheShards()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(128, "{sequence: 1, priority: 1, weight: 0, threshold: 0, entries: [{index: 10, talismanId: 1, lv: 1, exp: 0, power: 1}]}");
+                boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                boot.Click("Buy/ToggleBtn", GameBoot.Open("Ui.Talisman.TalismanPanel"));
+                Ui.BaseWindow buy = GameBoot.Open("TalismanBuyViews.TalismanBuyTab");
+                boot.ClearSent();
+                boot.Click("Buy/Btn", buy);
+                Assert.Equal("Not enough shards", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Empty(boot.Sent());
+            }
+        }
     }
 }
