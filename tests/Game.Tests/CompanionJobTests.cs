@@ -284,5 +284,29 @@ namespace Game.Tests
                 Assert.Empty(boot.Sent());
             }
         }
+
+        // Job "Growth line" (up to the claim): with the growth line unlocked (function 20 in S2C #102) and three milestones
+        // claimed (S2C #119, activity 6001), the head portrait opens UIGrowingLine with the page's ten milestones, the
+        // fourth (level 8) offered and claimed (C2S PairRequestL 6001, 4). The reply's reward box is not reached: its
+        // text (GameHelpers.CalculateGrowthBonus) needs the job's growth sections of ProfessionConfig.
+        [Fact]
+        public void GrowingLineListsTheMilestonesAndSendsTheClaim()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(102, "{end: 1, pages: [1, 2, 3, 6, 7, 10, 13, 16, 20, 34, 36]}");
+                boot.Receive(119, "{height: 0, items: [{id: 6001, number: 3, threshold: 0}]}");
+                boot.Click("Side/ClickHead/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow line = GameBoot.Open("GrowingLines.GrowingLineView");
+                Assert.NotNull(line);
+                Assert.EndsWith("2 - 20[e6c792]Level", Text("LvText", line));
+                Assert.Equal(10, line.GameObject.GetComponentsInChildren<UILabel>().Count(l => l.name == "Lv"));
+                Assert.Equal("[ff8400]8[e6c792]Level", line.GameObject.GetComponentsInChildren<UILabel>().Where(l => l.name == "Lv").ElementAt(3).text);
+                boot.ClearSent();
+                boot.Click("GetReward/Btn", line);
+                Assert.Equal("PairRequestL stateId=0 first=6001 second=4", Assert.Single(boot.Sent()));
+            }
+        }
     }
 }
