@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Area "social": chat, leaderboards, arena, friends, driven on the booted program against the server stand-in.</summary>
+    [Collection("engine")]
+    public class SocialJobTests
+    {
+        static Ui.BaseWindow Hud { get { return GameBoot.Open("MainUi.MainUiPanel"); } }
+
+        // The one request the program sent since ClearSent (waited for: the server reads it on its own thread).
+        static string Request(GameBoot boot)
+        {
+            GameBoot.RunUntil(() => boot.Sent().Count > 0, 60);
+            return Assert.Single(boot.Sent());
+        }
+
+        // The texts of the labels named so below a list's rows, in order.
+        static List<string> Texts(GameObject list, string label)
+        {
+            List<string> texts = new List<string>();
+            foreach (UILabel l in list.GetComponentsInChildren<UILabel>())
+                if (l.gameObject.name == label) texts.Add(l.text);
+            return texts;
+        }
+
+        // Job "Chat": a line typed into the HUD's chat bar goes on the world channel (StateIdNameRequest, channel 3); the
+        // server's #146 brings it back to the HUD's lines and to UIChatRoom, opened from the bar.
+        [Fact]
+        public void ChatLineGoesOnTheWorldChannelAndShows()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.ClearSent();
+                boot.Type("Chat/ChatInput", "hello", Hud);
+                boot.Click("Chat/Send/Btn", Hud);
+                Assert.Equal("StateIdNameRequest stateId=0 type=-1 name=hello itemId=3", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Texts(GameBoot.Find("Chat/ChatItems", Hud), "Message").Exists(t => t.EndsWith("hello")), 60));
+
+                boot.Click("Chat/OpenChatRoom/Btn", Hud);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Chat3.ChatPanel") != null, 30));
+                Ui.BaseWindow room = GameBoot.Open("Chat3.ChatPanel");
+                GameBoot.Frames(2);
+                Assert.Contains(Texts(GameBoot.Find("ChatItemsControl", room), "Message"), t => t.EndsWith("hello"));
+            }
+        }
+    }
+}
