@@ -47,5 +47,35 @@ namespace Game.Tests
                 Assert.Contains(Texts(GameBoot.Find("ChatItemsControl", room), "Message"), t => t.EndsWith("hello"));
             }
         }
+        // The chat's rules: an empty line (or one of newlines only) is cleared, not sent; an equipment link in a line
+        // (YAML after "\r": type equip, its bag place, item, text) shows underlined in UIChatRoom, and a tap on it asks
+        // for the piece (StatePairRequestC: place, sender), whose info (#153) opens the equipment tip.
+        [Fact]
+        public void EmptyLineIsNotSentAndAnItemLinkOpensTheTip()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.ClearSent();
+                boot.Type("Chat/ChatInput", "", Hud);
+                boot.Click("Chat/Send/Btn", Hud);
+                boot.Type("Chat/ChatInput", "\n\n", Hud);
+                boot.Click("Chat/Send/Btn", Hud);
+                Assert.Empty(boot.Sent());
+
+                boot.Receive(146, "{code: 3, title: \"\\r{type: equip, equipIndex: 1000003, itemId: 150003, text: Iron}\", rank: 10002, name: Lin}");
+                boot.Click("Chat/OpenChatRoom/Btn", Hud);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Chat3.ChatPanel") != null, 30));
+                Ui.BaseWindow room = GameBoot.Open("Chat3.ChatPanel");
+                GameBoot.Frames(2);
+                GameObject link = GameBoot.Find("ChatItemsControl", room).GetComponentsInChildren<UILabel>()[2].gameObject;
+                Assert.Equal("Message", link.name);
+                Assert.Contains("[u]", link.GetComponent<UILabel>().text);
+                // A tap's release on the link (where NGUI sends it): HyperLinkTouch raises the label's Click.
+                UICamera.Notify(link, "OnPress", false);
+                Assert.Equal("StatePairRequestC stateId=0 first=1000003 second=10002", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("EquipTipView.EquipTipPanel") != null, 60));
+            }
+        }
     }
 }
