@@ -77,5 +77,31 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("EquipTipView.EquipTipPanel") != null, 60));
             }
         }
+        // Job "Leaderboards": the HUD's "Rank" opens UIRank on its first board (level), which asks for it (RankListRequest
+        // RLT_LV); the server's #12 lists its rows (rank, name, job, level, power) and the hero's place; the partner board,
+        // chosen, asks for its own and lists the partners.
+        [Fact]
+        public void LeaderboardsListTheRowsOfEachBoard()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.ClearSent();
+                boot.Click("StackPanel/Side/Rank/Btn", Hud);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Rank.Panels.RankPanel") != null, 30));
+                Ui.BaseWindow rank = GameBoot.Open("Rank.Panels.RankPanel");
+                Assert.Equal("RankListRequest rankType=RLT_LV", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Texts(GameBoot.Find("Pages6", rank), "Text2").Count == 2, 60));
+                Assert.Equal(new[] { "[e6c792]1", "[e6c792]2" }, Texts(GameBoot.Find("Pages6", rank), "Text1"));
+                Assert.Contains("Lin", Texts(GameBoot.Find("Pages6", rank), "Text2")[0]);
+                Assert.Contains("2", GameBoot.Find("MyPos", rank).GetComponent<UILabel>().text);
+
+                boot.ClearSent();
+                UILabel partners = System.Array.Find(GameBoot.Find("Boards", rank).GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("Partner"));
+                UICamera.Notify(partners.transform.parent.gameObject, "OnClick", null);
+                Assert.Equal("RankListRequest rankType=RLT_PARTNER", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Texts(GameBoot.Find("Pages7", rank), "Text2").Count == 2, 60));
+            }
+        }
     }
 }
