@@ -103,5 +103,31 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => Texts(GameBoot.Find("Pages7", rank), "Text2").Count == 2, 60));
             }
         }
+        // Job "Arena": UIFightTemple opened on its arena page (GuiManager.OpenFightTemple(ArenaTab), as the end of an arena
+        // battle and activity 6006 open it; the HUD's "Arena" opens it on the ten-to-five page, not written) asks for the
+        // arena (NoArgRequestN) and, on the server's #168 (rank, opponents) and #169 (records), opens TabArena with the
+        // hero's rank, the opponents (the last of #168 not listed) and the records; Challenge0 challenges the first listed
+        // (TripleStateRequest 6006, its rank).
+        [Fact]
+        public void ArenaListsTheOpponentsAndChallengesOne()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.ClearSent();
+                GameBoot.Globals.GetGuiManager().OpenFightTemple(GameBoot.Game.GetType("Arena.ArenaTab", true));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Arena.ArenaTab") != null, 120), "TabArena did not open");
+                Assert.Contains("NoArgRequestN", boot.Sent());
+                Ui.BaseWindow arena = GameBoot.Open("Arena.ArenaTab");
+                GameBoot.Frames(2);
+                Assert.EndsWith("50", GameBoot.Find("CurRank", arena).GetComponent<UILabel>().text);
+                Assert.Equal(new[] { "[ffd801]Lin", "[ffd801]Feng", "[ffd801]Hua", "[ffd801]Mo" }, Texts(GameBoot.Find("Opps", arena), "OpponentName"));
+                Assert.Equal(2, Texts(GameBoot.Find("OppRecords", arena), "ChallengeRecord").Count);
+
+                boot.ClearSent();
+                boot.Click("Challenge0/Btn", arena);
+                Assert.Equal("TripleStateRequest stateId=0 first=6006 second=49 third=-1", Request(boot));
+            }
+        }
     }
 }

@@ -17,6 +17,10 @@ namespace x.Game.GUI
 		// The wait of the combat-info request whose reply opens the partner, formation, star-up and
 		// inheritance windows (GuiManager.EnqueueRequest); DungeonBattleView ends it when one opens.
 		public const string CombatInfo = "CombatInfo";
+		// The waits of GuiManager.OpenArena and OpenHeroRank (EnqueueRequest), held until the arena's records or the first
+		// battle info arrive; DungeonBattleView ends it when the tab opens.
+		public const string TabArena = "TabArena";
+		public const string TabHeroRank = "TabHeroRank";
 		// The hand-in (NpcDialogPanel, before FinishQuest): ended by the server's quest list update (MessageKeys.QuestList)
 		// or by an error answering the request; the wait indicator is chosen, as other waits on the server show it.
 		[UILockSetting(AutoUnlockEvent = "quest:list", AutoUnlockByPacketType = new int[] { (int)agd.GameMessage.PacketTypeC2S.FinishQuest }, ShowTinyLoading = true)]
