@@ -175,8 +175,8 @@ namespace ArmyPanel
         {
             ArmyItems = BindableProperty.Register("ArmyItems", typeof(ObservableList<ArmyListItem>), typeof(ArmyListViewModel), new PropertyMetadata(null));
             SelecteItem = BindableProperty.Register("SelecteItem", typeof(ArmyListItem), typeof(ArmyListViewModel), new PropertyMetadata(null));
-            BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(ArmyListViewModel), new PropertyMetadata(null));
-            BtnEnabled1 = BindableProperty.Register("BtnEnabled1", typeof(bool), typeof(ArmyListViewModel), new PropertyMetadata(null));
+            BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(ArmyListViewModel), new PropertyMetadata(false));
+            BtnEnabled1 = BindableProperty.Register("BtnEnabled1", typeof(bool), typeof(ArmyListViewModel), new PropertyMetadata(false));
         }
     }
 }

@@ -291,8 +291,8 @@ namespace MyArmyModel
             Change = BindableProperty.Register("Change", typeof(string), typeof(MyArmyViewModel), new PropertyMetadata(""));
             QQ = BindableProperty.Register("QQ", typeof(string), typeof(MyArmyViewModel), new PropertyMetadata(""));
             SelecteItem = BindableProperty.Register("SelecteItem", typeof(MyArmyMemberItem), typeof(MyArmyViewModel), new PropertyMetadata(null));
-            BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(MyArmyViewModel), new PropertyMetadata(null));
-            BtnEnabled1 = BindableProperty.Register("BtnEnabled1", typeof(bool), typeof(MyArmyViewModel), new PropertyMetadata(null));
+            BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(MyArmyViewModel), new PropertyMetadata(false));
+            BtnEnabled1 = BindableProperty.Register("BtnEnabled1", typeof(bool), typeof(MyArmyViewModel), new PropertyMetadata(false));
             BtnEnabled2 = BindableProperty.Register("BtnEnabled2", typeof(bool), typeof(MyArmyViewModel), new PropertyMetadata(false));
             BtnEnabled3 = BindableProperty.Register("BtnEnabled3", typeof(bool), typeof(MyArmyViewModel), new PropertyMetadata(false));
             ArmyBaseDC = BindableProperty.Register("ArmyBaseDC", typeof(ArmyInfo2), typeof(MyArmyViewModel), new PropertyMetadata(null));

@@ -47,8 +47,8 @@ namespace App.OtherArmy
         void ClickApply(StateButton btn)
         {
             //军团加入请求
-            object id = GameGlobals.GetInstance().GetUiManager().QueryValue("welcom:info");
-            // Does nothing when no "welcom:info" value is stored.
+            object id = GameGlobals.GetInstance().GetUiManager().QueryValue("ArmyId:info");
+            // Does nothing when no "ArmyId:info" value is stored.
             if (id == null)
                 return;
 
