@@ -17,7 +17,8 @@ namespace App.Army.CreateForm
     {
         public static BindableProperty xiaohao;
         public static BindableProperty ArmyName;
-        public string armyName;
+        // Starts as the bound ArmyName's default, so Create reads "" (not null) before anything is typed.
+        public string armyName = "";
         private SubscriptionGroup subscriptions;
         private ArmyCreateTab owner;
 
