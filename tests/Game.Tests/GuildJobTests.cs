@@ -102,5 +102,181 @@ namespace Game.Tests
                 Assert.False(Enabled(other, "OtherApply"));
             }
         }
+
+        [Fact]
+        public void CreateAnArmy()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow army = OpenArmy(boot);
+                Tap(army, "MyArmy");
+                Ui.BaseWindow create = Opened("App.Army.Create.ArmyCreateTab");
+                Assert.Equal("moneyx2000\n\nrmbx100", Plain(Text(create, "CreateCost")));
+                boot.ClearSent();
+                boot.Type("NewArmyName", "飞鹰", create);
+                Tap(create, "Create");
+                Ui.BaseWindow mine = Opened("MyArmyView.MyArmyView2");
+                Assert.Equal(new[] { "StringRequestC text=飞鹰", "ArmyInfoRequest questTag=9 type=ARMY_BASE id=-1", "ArmyInfoRequest questTag=9 type=ARMY_MEMBER id=1" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Rows(mine, "MyMembers").Length == 8, 120));
+                Assert.Null(GameBoot.Open("App.Army.Create.ArmyCreateTab"));
+                Assert.Equal("飞鹰", Plain(Text(mine, "BaseArmyName")));
+                Assert.Equal("juntuan-wodejuntuan", Plain(Text(army, "ArmyText")));
+                Assert.Equal(new[] { "Yun", "阿石" }, Rows(mine, "MyMembers").Select(Plain).Where((t, i) => i % 4 == 0).ToArray());
+            }
+        }
+
+        // A name holding a space or a symbol, or a word of the filter (SensitiveWordConfig), gets the naming prompt and
+        // nothing is sent; an empty name passes both checks and is sent, and the server refuses it (an error of
+        // StringRequestC): the form stays and the hero is in no army.
+        [Fact]
+        public void ArmyNamesRefused()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow army = OpenArmy(boot);
+                Tap(army, "MyArmy");
+                Ui.BaseWindow create = Opened("App.Army.Create.ArmyCreateTab");
+                foreach (string name in new[] { "飞 鹰", "飞鹰#", "gm团" })
+                {
+                    boot.ClearSent();
+                    boot.Type("NewArmyName", name, create);
+                    Tap(create, "Create");
+                    Ui.BaseWindow box = Opened("Game.MessageBox.MessageBox2");
+                    Assert.Empty(boot.Sent());
+                    ConfirmBox();
+                    Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") == null, 60));
+                }
+                boot.ClearSent();
+                boot.Type("NewArmyName", "", create);
+                Tap(create, "Create");
+                Assert.Equal(new[] { "StringRequestC text=" }, boot.Sent());
+                Assert.Contains(boot.Server.Log, l => l == "send #1 App.Dimensions.Dimensions3");
+                GameBoot.Frames(10);
+                Assert.NotNull(GameBoot.Open("App.Army.Create.ArmyCreateTab"));
+                Assert.Null(GameBoot.Open("MyArmyView.MyArmyView2"));
+                Assert.False(GameBoot.Globals.GetLocalPlayerState().Army.HasCapacityUsed());
+            }
+        }
+
+        // The list's Apply stays off on the first-ranked army, and on for another.
+        [Fact]
+        public void FirstRankedArmyTakesNoApplications()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                OpenArmy(boot);
+                Ui.BaseWindow list = Opened("App.Army.List.ArmyListTab");
+                Assert.True(GameBoot.RunUntil(() => Rows(list, "Armies").Length == 15, 120));
+                Assert.False(Enabled(list, "ListApply"));
+                TapRow(list, "Armies", "白虎");
+                Assert.True(Enabled(list, "ListApply"));
+                boot.ClearSent();
+                Tap(list, "ListApply");
+                Assert.Equal(new[] { "IdRequestM id=3" }, boot.Sent());
+            }
+        }
+
+        [Fact]
+        public void RunMyArmy()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow mine = Create(boot, OpenArmy(boot));
+                // Promote 阿石, then kick him (after a confirm).
+                TapRow(mine, "MyMembers", "阿石");
+                boot.ClearSent();
+                Tap(mine, "Up");
+                Assert.Equal(new[] { "PairRequestP first=20003 second=1" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Rows(mine, "MyMembers").Select(Plain).Contains("juntuan-rongyuzhanglao"), 120));
+                boot.ClearSent();
+                Tap(mine, "Remove");
+                ConfirmBox();
+                Assert.Equal(new[] { "IdRequestN id=20003" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Rows(mine, "MyMembers").Length == 4, 120));
+                // The leader hands the lead over at once.
+                boot.ClearSent();
+                Tap(mine, "Change");
+                Assert.Equal(new[] { "NoArgRequestF" }, boot.Sent());
+            }
+        }
+
+        [Fact]
+        public void ArmyNotice()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow mine = Create(boot, OpenArmy(boot));
+                Assert.Equal("欢迎", Plain(Text(mine, "BaseDes")));
+                Tap(mine, "ArmySet");
+                Ui.BaseWindow set = Opened("App.ArmyUi.ArmySetPanel");
+                boot.Type("SetNotice", "周六攻城", set);
+                boot.ClearSent();
+                Tap(set, "SetSave");
+                Assert.Equal("TwoStringRequest receiver= title=新军团 content=周六攻城", boot.Sent()[0]);
+                // Back on the army's tab, which asks for the record again; the saved record's reply (#208) told the notice.
+                Opened("MyArmyView.MyArmyView2");
+                Assert.Null(GameBoot.Open("App.ArmyUi.ArmySetPanel"));
+                List<string> log = boot.Server.Log.ToList();
+                Assert.Equal("send #208 App.Profiles2.PlayerProfile2", log[log.FindLastIndex(l => l.StartsWith("recv TwoStringRequest")) + 1]);
+            }
+        }
+
+        [Fact]
+        public void AnswerApplicants()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow army = OpenArmy(boot);
+                Create(boot, army);
+                boot.ClearSent();
+                Tap(army, "ArmyApply");
+                Ui.BaseWindow apply = Opened("App.Army.Apply.ArmyApplyTab");
+                Assert.Contains("ArmyInfoRequest questTag=9 type=ARMY_APPLICATION id=1", boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Rows(apply, "Applicants").Length == 8, 120));
+                Assert.Equal(new[] { "阿风", "15", "剑客", "3000", "小雨", "11", "术士", "1800" }, Rows(apply, "Applicants").Select(Plain).ToArray());
+                boot.ClearSent();
+                Tap(apply, "Agree");
+                Assert.Equal(new[] { "PairRequestQ first=30001 second=1" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Rows(apply, "Applicants").Length == 4, 120));
+                Assert.Equal("小雨", Plain(Rows(apply, "Applicants")[0]));
+                boot.ClearSent();
+                Tap(apply, "Ignore");
+                Assert.Equal(new[] { "PairRequestQ first=30002 second=0" }, boot.Sent());
+            }
+        }
+
+        // The leader may not leave while others remain (a notice, nothing sent); alone, he leaves after a confirm, and the
+        // dock's "Army" then opens the army list.
+        [Fact]
+        public void LeaveMyArmy()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow army = OpenArmy(boot);
+                Ui.BaseWindow mine = Create(boot, army);
+                boot.ClearSent();
+                Tap(army, "ExitArmy");
+                ConfirmBox();
+                Assert.Empty(boot.Sent());
+                TapRow(mine, "MyMembers", "阿石");
+                Tap(mine, "Remove");
+                ConfirmBox();
+                Assert.True(GameBoot.RunUntil(() => Rows(mine, "MyMembers").Length == 4, 120));
+                boot.ClearSent();
+                Tap(army, "ExitArmy");
+                ConfirmBox();
+                Assert.Equal(new[] { "NoArgRequestH" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ArmyPanels.ArmyPage") == null && !GameBoot.Globals.GetLocalPlayerState().Army.HasCapacityUsed(), 120));
+                OpenArmy(boot);
+                Opened("App.Army.List.ArmyListTab");
+            }
+        }
     }
 }
