@@ -13,9 +13,11 @@ namespace Game.Tests
     [Collection("engine")]
     public class GuildJobTests
     {
-        static void Tap(Ui.BaseWindow window, string name)
+        static void Tap(Ui.BaseWindow window, string name) { Tap(GameBoot.Find(name, window)); }
+
+        static void Tap(GameObject go)
         {
-            UICamera.Notify(GameBoot.Find(name, window).GetComponentsInChildren<UIEventListener>(true)[0].gameObject, "OnClick", null);
+            UICamera.Notify(go.GetComponentsInChildren<UIEventListener>(true)[0].gameObject, "OnClick", null);
             GameBoot.Frames(1);
         }
 
@@ -276,6 +278,31 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ArmyPanels.ArmyPage") == null && !GameBoot.Globals.GetLocalPlayerState().Army.HasCapacityUsed(), 120));
                 OpenArmy(boot);
                 Opened("App.Army.List.ArmyListTab");
+            }
+        }
+
+        // The tech tab lists the army and its techs (ArmyTechConfig) with the army's exp (#208) and the day's donations
+        // (#216); an ingot donation raises the army's exp.
+        [Fact]
+        public void ArmyTech()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow army = OpenArmy(boot);
+                Create(boot, army);
+                boot.ClearSent();
+                Tap(army, "ArmyTech");
+                Ui.BaseWindow tech = Opened("App.ArmyTech.ArmyTechPanel");
+                Assert.Contains("NoArgRequestG", boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Plain(Text(tech, "TechText")).Contains("2/10"), 120));
+                string[] rows = Rows(tech, "Techs").Select(Plain).ToArray();
+                Assert.Equal(new[] { "军团", "攻击", "防御" }, rows.Where(r => r == "军团" || r == "攻击" || r == "防御").ToArray());
+                Assert.Contains("0/1000", rows);
+                boot.ClearSent();
+                Tap(GameBoot.Find("Techs", tech).GetComponentsInChildren<Transform>(true).First(t => t.name == "RMB").gameObject);
+                Assert.Equal(new[] { "TripleRequestF first=1 second=1 third=100" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Rows(tech, "Techs").Select(Plain).Contains("100/1000"), 120));
             }
         }
     }
