@@ -946,6 +946,12 @@ namespace Actor
             return actorInfo;
         }
 
+        // The main player's dungeon progress, kept by the dungeon manager from the server's dungeon packets (#112).
+        public Models.StatBlock.StatBlock2 GetDungeonInfo()
+        {
+            return App.GameGlobals.abht().Dungeon.GetProgress();
+        }
+
         // Other names callers use for GetActorInfo.
         public App.Players.ActorInfo ztb()
         {

@@ -22,5 +22,7 @@ namespace Models.StatBlock
 		public int EliteSceneId { get { return Primary; } }
 		public int LastEliteSceneId { get { return Primary; } }
 		public int LastEliteStageId { get { return Primary; } }
+		// The furthest normal scene cleared, as the map lesson waits on it (any cleared scene id is at least 2).
+		public int MaxMapId { get { return Tertiary; } }
 	}
 }
