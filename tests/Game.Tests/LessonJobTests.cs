@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Tutorial, story and settings jobs (sound settings, ...) driven on the booted program from the login against the
+    /// server stand-in (stubs/Server/scripts/lessons.yaml).
+    /// </summary>
+    [Collection("engine")]
+    public class LessonJobTests
+    {
+        // The tappable part of a markup control (its object with NGUI's listener).
+        static void Tap(Ui.BaseWindow window, string name)
+        {
+            UICamera.Notify(GameBoot.Find(name, window).GetComponentsInChildren<UIEventListener>(true)[0].gameObject, "OnClick", null);
+            GameBoot.Frames(1);
+        }
+
+        static Ui.BaseWindow Opened(string typeName)
+        {
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open(typeName) != null, 120), typeName + " did not open");
+            return GameBoot.Open(typeName);
+        }
+
+        // The HUD's Sound opens UI_SetSound at the kept volumes (0.7 at first) with the music and effects names; a drag
+        // of the music slider sets the music volume, the switch sends its saved value (CommpairItem 2005), and Close
+        // keeps the volumes (PlayerPrefs), which the next start's sound manager reads.
+        [Fact]
+        public void SoundSettingsKeepAChangedVolumeAndSendTheSwitch()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.ClearSent();
+                global::Player.PlayerInput.Click("Dock/Sound/StackPanel/Button/Btn");
+                Ui.BaseWindow sound = Opened("App.Sound2.SoundSettingsView");
+                Assert.EndsWith("音乐", GameBoot.Find("SoundText", sound).GetComponentInChildren<UILabel>().text);
+                UISlider music = GameBoot.Find("Music/Music", sound).GetComponentInChildren<UISlider>();
+                Assert.Equal(0.7f, music.value, 3);
+                UICamera.Notify(music.gameObject, "OnDrag", new Vector2(-music.foregroundWidget.width / 2f, 0));
+                GameBoot.Frames(1);
+                Assert.Equal(0.2f, GameBoot.Globals.GetInteractionManager().GetBgmVolume(), 3);
+                Tap(sound, "Check");
+                Assert.Contains(boot.Sent(), line => line.StartsWith("CommpairItem") && line.Contains("2005") );
+                Tap(sound, "Close");
+                Assert.Null(GameBoot.Open("App.Sound2.SoundSettingsView"));
+                Assert.Equal(0.2f, PlayerPrefs.GetFloat("xml/settings/bgm", 0.7f), 3);
+                Assert.Equal(0.7f, PlayerPrefs.GetFloat("xml/settings/se", 0f), 3);
+            }
+        }
+    }
+}
