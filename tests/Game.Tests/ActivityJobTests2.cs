@@ -1,0 +1,45 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>More jobs of section H (online rewards and sign-in), driven on the booted program against the server stand-in.</summary>
+    [Collection("engine")]
+    public class ActivityJobTests2
+    {
+        static string Text(string path, Ui.BaseWindow window)
+        {
+            return GameBoot.Find(path, window).GetComponent<UILabel>().text;
+        }
+
+        // Job "Daily sign-in": the HUD's JiangLi opens UIOnlineRewardSign on its sign page with the month's calendar (the
+        // login's server time is 1 January 1970, a Thursday: four blank cells first), the cumulative-sign tabs of
+        // RegistConfig and the online rewards of OnlineRewardConfig; signing (NoArgRequestI) is answered with the
+        // calendar (S2C #151), and today's cell shows signed, the button "qiandao-yiqiandao" and off.
+        [Fact]
+        public void TodayIsSignedAndShownSigned()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("patron");
+                boot.Click("Side/JiangLi/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow sign = GameBoot.Open("OnlineRewards.OnlineRewardSignPanel");
+                Transform days = GameBoot.Find("Calendar/Items", sign).transform;
+                Assert.Equal(42, days.childCount);
+                Assert.Null(days.GetChild(3).Find("Day"));
+                Assert.Equal("[e6c792]1", days.GetChild(4).Find("Day").GetComponent<UILabel>().text);
+                Assert.Null(days.GetChild(4).Find("Signed"));
+                Assert.Equal("[ff8400]3", days.GetChild(6).Find("Day").GetComponent<UILabel>().text);
+                Assert.Equal("qiandao-qiandao", Text("SignText", sign));
+                Assert.Equal("[e6c792]moneyX1000", Text("LittleTabDes", sign));
+                Assert.Equal("[e6c792]moneyX500", Text("OnlineRewards/Items/StackPanel/RewardThings", sign));
+                boot.ClearSent();
+                boot.Click("Sign/Btn", sign);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Calendar/Items", sign).transform.GetChild(4).Find("Signed") != null, 120), "today was not marked signed");
+                Assert.Equal("NoArgRequestI", Assert.Single(boot.Sent()));
+                Assert.Equal("qiandao-yiqiandao", Text("SignText", sign));
+                Assert.False(GameBoot.Find("Sign/Btn", sign).GetComponent<UIButton>().isEnabled);
+            }
+        }
+    }
+}
