@@ -41,5 +41,36 @@ namespace Game.Tests
                 Assert.False(GameBoot.Find("Sign/Btn", sign).GetComponent<UIButton>().isEnabled);
             }
         }
+
+        static bool Shown(string path, Ui.BaseWindow window)
+        {
+            return GameBoot.Find(path, window, false) != null;
+        }
+
+        // Job "Online rewards": five minutes online at the login (S2C #151's start time), the first online reward of
+        // OnlineRewardConfig (300 s) is due and the next one not yet active; its claim (PairRequestL 6002) is answered
+        // with the count claimed (S2C #119), which marks it received, and the next one counts down.
+        [Fact]
+        public void DueOnlineRewardIsClaimedAndShownReceived()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("patron");
+                boot.Click("Side/JiangLi/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow sign = GameBoot.Open("OnlineRewards.OnlineRewardSignPanel");
+                Transform rewards = GameBoot.Find("OnlineRewards/Items", sign).transform;
+                Assert.True(rewards.GetChild(0).Find("Get").gameObject.activeInHierarchy);
+                Assert.False(rewards.GetChild(0).Find("Received").gameObject.activeInHierarchy);
+                Assert.Equal("[e6c792]qiandao-weijihuo", rewards.GetChild(1).Find("Wei").GetComponent<UILabel>().text);
+                Assert.False(rewards.GetChild(1).Find("Get").gameObject.activeInHierarchy);
+                boot.ClearSent();
+                boot.Click("OnlineRewards/Items/StackPanel/Get/Btn", sign);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("OnlineRewards/Items", sign).transform.GetChild(0).Find("Received").gameObject.activeInHierarchy, 120), "the reward was not marked received");
+                Assert.Equal("PairRequestL stateId=0 first=6002 second=-1", Assert.Single(boot.Sent()));
+                rewards = GameBoot.Find("OnlineRewards/Items", sign).transform;
+                Assert.False(rewards.GetChild(0).Find("Get").gameObject.activeInHierarchy);
+                Assert.StartsWith("[28d800]", rewards.GetChild(1).Find("Wei").GetComponent<UILabel>().text);
+            }
+        }
     }
 }
