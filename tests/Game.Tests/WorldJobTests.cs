@@ -156,18 +156,24 @@ namespace Game.Tests
                 boot.Login("hero");
                 boot.Receive(102, "{end: " + GameConstants.GameConstants2.qem + ", pages: [5]}");
                 Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
-                Assert.Null(GameBoot.Find("Mail", hud, false));
+                int before = Mails(hud).Length;
                 boot.Receive(150, "{id: 1006, items: [{title: Count, value: '2'}]}");
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Mail", hud, false) != null, 10), "no entry on the bar");
-                boot.Click("Mail/Btn", hud);
+                Assert.True(GameBoot.RunUntil(() => Mails(hud).Length > before, 10), "no entry on the bar");
+                UICamera.Notify(Mails(hud)[before].Find("Btn").gameObject, "OnClick", null);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.NotNull(box);
                 // The data folder has no text for the key, so the key shows.
                 Assert.Contains(box.GameObject.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("youjianxiaoxi1006"));
                 // Go: the first button of the shown OK/Cancel row.
                 UICamera.Notify(box.GameObject.GetComponentsInChildren<Transform>().First(t => t.name == "Btn" && t.gameObject.activeInHierarchy).gameObject, "OnClick", null);
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Mail", hud, false) == null, 10), "the entry stayed");
+                Assert.True(GameBoot.RunUntil(() => Mails(hud).Length == before, 10), "the entry stayed");
             }
+        }
+
+        // The entries of the HUD's mail bar (their Mail buttons).
+        static Transform[] Mails(Ui.BaseWindow hud)
+        {
+            return hud.GameObject.GetComponentsInChildren<Transform>().Where(t => t.name == "Mail" && t.parent.parent.name == "Items").ToArray();
         }
 
         // Job "Error and ban notices": a server error (S2C #1) shows its text from FailTipConfig in a box, or its number
