@@ -8,9 +8,17 @@ namespace Game.Tests
     [Collection("engine")]
     public class CompanionJobTests
     {
+        // The text of the window's active label at this path's end (windows share their root's name, so the window's own
+        // objects are searched).
         private static string Text(string path, Ui.BaseWindow window)
         {
-            return GameBoot.Find(path, window).GetComponent<UILabel>().text;
+            foreach (UILabel label in window.GameObject.GetComponentsInChildren<UILabel>())
+            {
+                string at = "";
+                for (Transform t = label.transform; t != window.GameObject.transform; t = t.parent) at = "/" + t.name + at;
+                if (at.EndsWith("/" + path)) return label.text;
+            }
+            throw new System.InvalidOperationException("no label " + path + " in " + window.GetType().Name);
         }
 
         private static Ui.BaseWindow OpenFromDock(GameBoot boot, string button, string window)
@@ -91,7 +99,7 @@ namespace Game.Tests
                 boot.ClearSent();
                 boot.Click("Common/Btn", mount);
                 Assert.Empty(boot.Sent());
-                Assert.EndsWith("zuoqi-leveltishi", Text("StackPanel/Label", GameBoot.Open("Game.MessageBox.MessageBox2")));
+                Assert.EndsWith("zuoqi-leveltishi", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
             }
         }
 
@@ -149,11 +157,11 @@ namespace Game.Tests
         }
 
         // The talismans as the login sends them (S2C #128, sequence 1: the full list): one found (power 1) at the first
-        // site (priority 1), one in the bag (power 2), and the shard counts.
+        // site (priority 1), one kept in the bag (power 2, worn by no role: exp -1), and the shard counts (8 purple: weight, 5 gold: threshold).
         private static void ReceiveTalismans(GameBoot boot)
         {
-            boot.Receive(128, "{sequence: 1, priority: 1, quantity: 0, weight: 3, threshold: 0, expiry: 0, "
-                + "entries: [{index: 10, talismanId: 1, lv: 1, exp: 0, power: 1}, {index: 20, talismanId: 3, lv: 2, exp: 0, power: 2}]}");
+            boot.Receive(128, "{sequence: 1, priority: 1, quantity: 0, weight: 8, threshold: 5, expiry: 0, "
+                + "entries: [{index: 10, talismanId: 1, lv: 1, exp: 0, power: 1}, {index: 20, talismanId: 3, lv: 2, exp: -1, power: 2}]}");
         }
 
         // Job "Talismans: find": the dock's Talisman button opens UITalisman with its find tab: the sites of the table and
@@ -174,6 +182,130 @@ namespace Game.Tests
                 boot.Click("Find/Btn", find);
                 Assert.Equal("BoolChoiceAccept", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => find.GameObject.GetComponentsInChildren<UILabel>().Any(l => l.text.EndsWith("Bronze Mirror")), 10), "the find is not shown");
+            }
+        }
+
+        // Job "Talismans: equip": UITalisman's Bag tab lists the kept talisman; chosen and put on (C2S BoolFlagRequest: the
+        // character, its index, on), S2C #128 moves it to the character's slots.
+        [Fact]
+        public void TalismanBagTabEquipsATalisman()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveTalismans(boot);
+                boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                boot.Click("Bag/ToggleBtn", GameBoot.Open("Ui.Talisman.TalismanPanel"));
+                Ui.BaseWindow bag = GameBoot.Open("TalismanBagViews.TalismanBagTab");
+                Assert.NotNull(bag);
+                // The bag's row of the kept talisman (level 2; the 31 empty rows show no level).
+                UICamera.Notify(bag.GameObject.GetComponentsInChildren<UILabel>().First(l => l.name == "Lv" && l.text == "2").transform.parent.gameObject, "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("NameText", bag, false) != null, 5), "no details shown");
+                Assert.EndsWith("Golden Bell", Text("NameText", bag));
+                boot.ClearSent();
+                boot.Click("UpDown/Btn", bag);
+                Assert.Equal("BoolFlagRequest id=0 value=20 flag=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Text("Body/Items/StackPanel/Text", bag).EndsWith("Golden Bell"), 10), "the talisman is not worn");
+            }
+        }
+
+        // Jobs "Talismans: upgrade, split": the chosen bag talisman levels up (C2S IdRequestE; S2C #128 shows level 3), then
+        // is broken down: a gold one asks first, and OK sends C2S IdRequestD; S2C #128 takes it out of the bag.
+        [Fact]
+        public void TalismanBagTabUpgradesThenSplitsATalisman()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveTalismans(boot);
+                boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                boot.Click("Bag/ToggleBtn", GameBoot.Open("Ui.Talisman.TalismanPanel"));
+                Ui.BaseWindow bag = GameBoot.Open("TalismanBagViews.TalismanBagTab");
+                UICamera.Notify(bag.GameObject.GetComponentsInChildren<UILabel>().First(l => l.name == "Lv" && l.text == "2").transform.parent.gameObject, "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("ExpDes", bag, false) != null, 5), "no details shown");
+                Assert.StartsWith("[28d800]LV2 ", Text("ExpDes", bag));
+                boot.ClearSent();
+                boot.Click("Upgrade/Btn", bag);
+                Assert.Equal("IdRequestE id=20", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Text("ExpDes", bag).StartsWith("[28d800]LV3 "), 10), "the level stayed: " + Text("ExpDes", bag));
+                boot.Click("Split/Btn", bag);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.EndsWith("fabao-fenjiequeren", box.GameObject.GetComponentInChildren<UILabel>().text);
+                boot.ClearSent();
+                UICamera.Notify(box.GameObject.GetComponentInChildren<UIButton>().gameObject, "OnClick", null);
+                Assert.Equal("IdRequestD id=20", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => !bag.GameObject.GetComponentsInChildren<UILabel>().Any(l => l.name == "Lv" && l.text != ""), 10), "the bag still holds it");
+            }
+        }
+
+        // Job "Talismans: buy": UITalisman's Buy tab lists the talismans sold for shards; buying the chosen one asks, and OK
+        // sends C2S IdRequestF; S2C #128 puts the bought one in the bag, which the Bag tab then lists.
+        [Fact]
+        public void TalismanBuyTabBuysATalismanForShards()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveTalismans(boot);
+                boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow talisman = GameBoot.Open("Ui.Talisman.TalismanPanel");
+                boot.Click("Buy/ToggleBtn", talisman);
+                Ui.BaseWindow buy = GameBoot.Open("TalismanBuyViews.TalismanBuyTab");
+                Assert.NotNull(buy);
+                UICamera.Notify(buy.GameObject.GetComponentsInChildren<UILabel>().First(l => l.name == "Name" && l.text.EndsWith("Bronze Mirror")).transform.parent.gameObject, "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => Text("TalismanName", buy).EndsWith("Bronze Mirror"), 5), "not chosen");
+                boot.Click("Buy/Btn", buy);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.EndsWith("fabao-duihuanqueren", box.GameObject.GetComponentInChildren<UILabel>().text);
+                boot.ClearSent();
+                UICamera.Notify(box.GameObject.GetComponentInChildren<UIButton>().gameObject, "OnClick", null);
+                Assert.Equal("IdRequestF id=2", Assert.Single(boot.Sent()));
+                boot.Click("Bag/ToggleBtn", talisman);
+                Ui.BaseWindow bag = GameBoot.Open("TalismanBagViews.TalismanBagTab");
+                Assert.True(GameBoot.RunUntil(() => bag.GameObject.GetComponentsInChildren<UILabel>().Count(l => l.name == "Lv" && l.text != "") == 2, 10), "the bought talisman is not in the bag");
+            }
+        }
+
+        // Rules of the talisman buy tab: a talisman whose shards the character lacks (5 gold, none held) is refused with
+        // the FailTip text -1889, and nothing is sent.
+        [Fact]
+        public void TalismanBuyIsRefusedWithoutTheShards()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(128, "{sequence: 1, priority: 1, weight: 0, threshold: 0, entries: [{index: 10, talismanId: 1, lv: 1, exp: 0, power: 1}]}");
+                boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                boot.Click("Buy/ToggleBtn", GameBoot.Open("Ui.Talisman.TalismanPanel"));
+                Ui.BaseWindow buy = GameBoot.Open("TalismanBuyViews.TalismanBuyTab");
+                boot.ClearSent();
+                boot.Click("Buy/Btn", buy);
+                Assert.Equal("Not enough shards", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Empty(boot.Sent());
+            }
+        }
+
+        // Job "Growth line" (up to the claim): with the growth line unlocked (function 20 in S2C #102) and three milestones
+        // claimed (S2C #119, activity 6001), the head portrait opens UIGrowingLine with the page's ten milestones, the
+        // fourth (level 8) offered and claimed (C2S PairRequestL 6001, 4). The reply's reward box is not reached: its
+        // text (GameHelpers.CalculateGrowthBonus) needs the job's growth sections of ProfessionConfig.
+        [Fact]
+        public void GrowingLineListsTheMilestonesAndSendsTheClaim()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(102, "{end: 1, pages: [1, 2, 3, 6, 7, 10, 13, 16, 20, 34, 36]}");
+                boot.Receive(119, "{height: 0, items: [{id: 6001, number: 3, threshold: 0}]}");
+                boot.Click("Side/ClickHead/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow line = GameBoot.Open("GrowingLines.GrowingLineView");
+                Assert.NotNull(line);
+                Assert.EndsWith("2 - 20[e6c792]Level", Text("LvText", line));
+                Assert.Equal(10, line.GameObject.GetComponentsInChildren<UILabel>().Count(l => l.name == "Lv"));
+                Assert.Equal("[ff8400]8[e6c792]Level", line.GameObject.GetComponentsInChildren<UILabel>().Where(l => l.name == "Lv").ElementAt(3).text);
+                boot.ClearSent();
+                boot.Click("GetReward/Btn", line);
+                Assert.Equal("PairRequestL stateId=0 first=6001 second=4", Assert.Single(boot.Sent()));
             }
         }
     }
