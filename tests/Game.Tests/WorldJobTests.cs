@@ -204,7 +204,8 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 App.GameGlobals before = GameBoot.Globals;
-                boot.Receive(1, "{height: -1361}");
+                // Pushed without waiting for the acknowledgement: the reset closes the connection.
+                boot.Server.Push(1, "{height: -1361}");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Globals != before && GameBoot.Open("Login.Screen.LoginScreen") != null, 120), "no reset to the login");
                 Assert.Null(GameBoot.Open("Game.MessageBox.MessageBox2"));
             }
