@@ -88,11 +88,13 @@ namespace Game.Tests
         public static GameObject Find(string pathOrName, Ui.BaseWindow under = null, bool need = true)
         {
             if (under == null) return global::Player.PlayerInput.Find(pathOrName);
-            string prefix = PathOf(under.GameObject.transform) + "/";
+            // Below the window's own object: windows' objects share their names ("UIRoot/DependencyObject"), so not by the path's start.
+            Transform top = under.GameObject.transform;
+            string prefix = PathOf(top) + "/";
             bool byPath = pathOrName.Contains("/");
             List<GameObject> found = new List<GameObject>();
             foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
-                if (PathOf(t).StartsWith(prefix) && (byPath ? (PathOf(t) == prefix + pathOrName || PathOf(t).EndsWith("/" + pathOrName)) : t.name == pathOrName))
+                if (t != top && t.IsChildOf(top) && (byPath ? (PathOf(t) == prefix + pathOrName || PathOf(t).EndsWith("/" + pathOrName)) : t.name == pathOrName))
                     found.Add(t.gameObject);
             if (found.Count == 0 && !need) return null;
             if (found.Count == 0) throw new InvalidOperationException("no active object " + pathOrName + " in " + under.GetType().Name);
@@ -214,8 +216,10 @@ namespace Game.Tests
             serverReadMark = Server.BytesRead;
             List<string> sent = new List<string>();
             IReadOnlyList<string> log = Server.Log;
+            // Not the auto-sync the character's state sends every 60 s of frame time (PlayerState.TickAutoSync, the only
+            // sender of NoArgRequestAC): no job's request, and how many fall in a test's frames depends on the machine's load.
             for (int i = sentMark; i < log.Count; i++)
-                if (log[i].StartsWith("recv ")) sent.Add(log[i].Substring(5));
+                if (log[i].StartsWith("recv ") && log[i] != "recv NoArgRequestAC") sent.Add(log[i].Substring(5));
             return sent;
         }
 
