@@ -183,12 +183,16 @@ namespace Game.Tests
         }
 
         // The receive loop decodes one packet a frame, and NetManager holds packets back while a scene loads or a battle
-        // runs: the packet is handled when NetManager acknowledges it to the server (after its handler), not when its bytes come.
+        // runs: the packet is handled when NetManager acknowledges it to the server (after its handler), not when its bytes come;
+        // or when its handler left the connection (a reset to the login: new globals; a disconnect).
         void Receive(int type, Func<int> push)
         {
             Connect();
+            App.GameGlobals globals = Globals;
             int sequence = push();
-            if (!RunUntil(() => Server.Acknowledged(sequence), 60)) throw new InvalidOperationException("the program did not handle packet #" + type);
+            if (!RunUntil(() => Server.Acknowledged(sequence) || Globals != globals
+                    || Globals.GetNetManager().GetState() != App.Net.NetManager.ConnectionState.Connected, 60))
+                throw new InvalidOperationException("the program did not handle packet #" + type);
             Frames(2);
         }
 

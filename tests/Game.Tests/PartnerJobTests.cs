@@ -243,7 +243,7 @@ namespace Game.Tests
                 Tap(window, "Inheritance");
                 Assert.Equal("PairRequestN first=101 second=102", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => Text(window, "RightStrength") == "[e6c792]chuancheng-liliang:[28d800]13", 60), Text(window, "RightStrength"));
-                Assert.Equal("[e6c792]chuancheng-liliang:[28d800]0", Text(window, "LeftStrength"));
+                Assert.True(GameBoot.RunUntil(() => Text(window, "LeftStrength") == "[e6c792]chuancheng-liliang:[28d800]0", 60), Text(window, "LeftStrength"));
             }
         }
     
