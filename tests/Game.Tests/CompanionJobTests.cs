@@ -46,6 +46,9 @@ namespace Game.Tests
                 Assert.Equal("StateIdRequestI stateId=0 id=1", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().MainPlayer.GetVehicleObject() != null, 30), "the character did not mount");
                 Assert.Equal("gouxuan", GameBoot.Find("Choice3", mount).GetComponent<UISprite>().spriteName);
+                // The Horse's row ticks it (chooseIcon "gou").
+                Transform horse = mount.GameObject.GetComponentsInChildren<UILabel>().First(l => l.name == "MountName" && l.text.EndsWith("Horse")).transform.parent;
+                Assert.Equal("gou", horse.Find("Ridden").GetComponent<UISprite>().spriteName);
                 Assert.EndsWith("Horse", Text("UnlockText", mount));
             }
         }
