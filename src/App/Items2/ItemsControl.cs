@@ -44,8 +44,6 @@ namespace App.Items2
         private List<GuiElement> m_items;
         private ElementPanel m_itemsPanel;
         private int m_animBeginDepthOffset;
-        // The source the items were last built from.
-        private IEnumerable m_shownSource;
 
         static ItemsControl()
         {
@@ -358,7 +356,6 @@ namespace App.Items2
             // A null source leaves the current items in place, and no subscription is made.
             if (sourceCollection == null)
                 return;
-            m_shownSource = sourceCollection;
 
             // A full rebuild releases all items to their pools before the entries are added again
             // in source order.
@@ -382,15 +379,6 @@ namespace App.Items2
                 // during the build do not arrive as events.
                 changeNotifier.CollectionChanged += new aqp.CollectionChangedHandler(ItemsSource_CollectionChanged);
             }
-        }
-
-        // A bound source reads through the data context, so a new data context set after display
-        // changes it without a set; it is rebuilt as a set source is.
-        public override void RefreshBindings()
-        {
-            base.RefreshBindings();
-            if (m_shownSource != null ? ItemsSource != m_shownSource : ItemsSource != null)
-                OnPropertyChanged(ItemsSourceProperty, m_shownSource, ItemsSource);
         }
 
         void ItemsSource_CollectionChanged(object sender, CollectionChangedArgs e)
