@@ -59,6 +59,25 @@ namespace Game.Tests
             }
         }
 
+        // Entering a stage needs 5 stamina: with none left the stamina purchase is offered instead of the scene change,
+        // and its OK buys (the spend notice, then PairRequestL 6011, the first purchase of the day).
+        [Fact]
+        public void DungeonEntryWithoutStaminaOffersToBuyIt()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                LogIn(boot);
+                boot.Receive(119, "{height: 1, items: [{id: 6011, number: 0, threshold: 5}]}");
+                boot.Receive(53, "{flags: 1000000, timestamp: 0}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerState().SyncVersion() == 0, 30), "the stamina stayed");
+                Ui.BaseWindow dungeon = GameBoot.Globals.GetGuiManager().acro();
+                boot.ClearSent();
+                Tap("1", dungeon);
+                BoxButton(0);
+                Assert.Equal(new[] { "BoolFlagRequest id=10 value=20 flag=0", "PairRequestL stateId=0 first=6011 second=1" }, boot.Sent());
+            }
+        }
+
         // Job "Sweep": a cleared stage (2001, fast explore unlocked) asks sweep or enter; the sweep opens UIDungeonRaids
         // with the stage; Start with no instant sweeps left (VIP 0) asks first, its OK sends SceneListRequest; the reply's
         // rounds are listed with their rewards, and the sweep, done at once, is claimed (NoArgRequestAB).
