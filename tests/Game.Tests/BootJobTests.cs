@@ -128,7 +128,7 @@ namespace Game.Tests
 
         static void Ok(Ui.BaseWindow box)
         {
-            UICamera.Notify(GameBoot.Find("StackPanel/StackPanel/Button/Btn", box), "OnClick", null);
+            UICamera.Notify(GameBoot.Find("StackPanel/StackPanel/OK/Btn", box), "OnClick", null);
         }
 
         // Job "Boot": logos, the built-in bundle check fails on a fresh folder, ExtractBuiltins extracts :builtin/bundles.rar

@@ -57,7 +57,7 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 30), "no box opened");
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.Equal("new", GameBoot.Find("StackPanel/Label", box).GetComponent<UILabel>().text);
-                boot.Click("StackPanel/StackPanel/Button/Btn", box);
+                boot.Click("StackPanel/StackPanel/OK/Btn", box);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") == null, 3), "the box stayed open");
             }
         }

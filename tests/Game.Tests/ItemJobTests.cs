@@ -102,7 +102,7 @@ namespace Game.Tests
                 boot.ClearSent();
                 boot.Click("BagPanel/Details/Btn2/Btn", bag);
                 Assert.Empty(boot.Sent());
-                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal("StateIdPairRequest stateId=0 first=10001 second=8", Request(boot));
 
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("BagCount", bag).GetComponent<UILabel>().text == "4/40", 60));
@@ -143,7 +143,7 @@ namespace Game.Tests
                 boot.ClearSent();
                 boot.Click("EnhancePanel/StackPanel/Cooldown/ClearCD/Btn", tab);
                 Assert.Empty(boot.Sent());
-                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal("StateIdRequestM stateId=0 id=1", Request(boot));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("EnhancePanel/StackPanel/Enhance/Btn", tab, false) != null, 60));
             }
@@ -375,7 +375,7 @@ namespace Game.Tests
                 boot.Click("SkillPanel/Details/Upgrade/Btn", skill);
                 GameBoot.Frames(2);
                 Assert.Empty(boot.Sent());
-                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal("TypedTripleRequest25 stateId=0 index=0 type=15011", Request(boot));
                 Assert.True(GameBoot.RunUntil(() => Text("SkillPanel/Details/Label", skill).EndsWith("jineng-yijinjie"), 60));
             }

@@ -117,7 +117,7 @@ namespace Game.Tests
                 Assert.NotNull(GameBoot.Open("LoginPlatformUI.LoginPlatformPage"));
 
                 PlatformAgent.LoginDesc = null;
-                boot.Click("StackPanel/StackPanel/Button/Btn", box);
+                boot.Click("StackPanel/StackPanel/OK/Btn", box);
                 GameBoot.Frames(5);
                 boot.Click("StackPanel/QQ/Btn", GameBoot.Open("LoginPlatformUI.LoginPlatformPage"));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.UI.ChooseServerView") != null, 300), "the chooser did not open");

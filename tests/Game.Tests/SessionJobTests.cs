@@ -55,11 +55,11 @@ namespace Game.Tests
                 boot.Server.Push(13, "{minor: 60}");
                 boot.Server.Drop();
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 60), "no refund notice");
-                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null
                     && GameBoot.Find("StackPanel/Label", GameBoot.Open("Game.MessageBox.MessageBox2")).GetComponent<UILabel>().text.EndsWith("duanxianchuli-chongqi"), 120),
                     "no reload prompt");
-                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Globals != before && GameBoot.Open("Login.Screen.LoginScreen") != null, 600),
                     "the reload did not boot again to the login window");
             }

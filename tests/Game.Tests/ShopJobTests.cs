@@ -63,7 +63,7 @@ namespace Game.Tests
                 boot.Click("StackPanel/Buy/Btn", shop);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.NotNull(box);
-                boot.Click("StackPanel/StackPanel/Button/Btn", box);
+                boot.Click("StackPanel/StackPanel/OK/Btn", box);
                 Assert.Equal("QuadOptionalRequest first=0 second=2001 third=101 fourth=1", Assert.Single(boot.Sent()));
                 Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Money", hud).GetComponentInChildren<UILabel>().text.EndsWith("4950"), 60), "the HUD's money did not change");
@@ -89,7 +89,7 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => Labels(shop).Contains("[28d800]大还丹x1") && Labels(shop).Contains("[ffffff]小还丹x2"), 60), "no buy-back list");
                 boot.Click("StackPanel/Buy/Btn", shop);
                 boot.ClearSent();
-                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal("PairRequestG first=0 second=0", Assert.Single(boot.Sent()));
             }
         }
@@ -110,7 +110,7 @@ namespace Game.Tests
                 TapRow(shop, "大还丹");
                 boot.Click("StackPanel/Buy/Btn", shop);
                 boot.ClearSent();
-                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal("QuadOptionalRequest first=0 second=2002 third=101 fourth=1", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null
                     && Labels(GameBoot.Open("Game.MessageBox.MessageBox2")).Contains("银两不足"), 60), "no refusal box");
@@ -171,7 +171,7 @@ namespace Game.Tests
                 TapRadio(shop, "小还丹");
                 boot.Click("StackPanel/Buy/Btn", shop);
                 boot.ClearSent();
-                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal("QuadOptionalRequest first=0 second=2001 third=301 fourth=1", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("CanBuyNum", shop).GetComponent<UILabel>().text.StartsWith("[28d800]2"), 60), "the buys left did not change");
 
@@ -202,7 +202,7 @@ namespace Game.Tests
                 TapRow(screen, "小还丹");
                 boot.Click("StackPanel/Purchase/Btn", screen);
                 boot.ClearSent();
-                boot.Click("StackPanel/StackPanel/Button/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal("QuadOptionalRequest first=0 second=2001 third=401 fourth=1", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => Labels(screen).Contains("[ff0000]已购买"), 60), "the goods bought is not shown as sold");
 
@@ -210,7 +210,7 @@ namespace Game.Tests
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.Contains(Labels(box), t => t.EndsWith("花费10元宝刷新商品？"));
                 boot.ClearSent();
-                boot.Click("StackPanel/StackPanel/Button/Btn", box);
+                boot.Click("StackPanel/StackPanel/OK/Btn", box);
                 Assert.Contains("PairRequestI first=0 second=401", boot.Sent());
                 Assert.True(GameBoot.RunUntil(() => !Labels(screen).Contains("[ff0000]已购买"), 60), "no new stock");
             }
@@ -281,7 +281,7 @@ namespace Game.Tests
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.Contains(Labels(box), t => t.EndsWith("花费10元宝点餐？"));
                 boot.ClearSent();
-                boot.Click("StackPanel/StackPanel/Button/Btn", box);
+                boot.Click("StackPanel/StackPanel/OK/Btn", box);
                 Assert.Contains("NoArgRequestAA", boot.Sent());
                 Assert.True(GameBoot.RunUntil(() => Labels(pub).Any(t => t.EndsWith("佛跳墙")), 60), "the new dish is not shown");
                 Assert.Equal("[ffd801]2/3", GameBoot.Find("PubTimes", pub).GetComponent<UILabel>().text);
@@ -305,7 +305,7 @@ namespace Game.Tests
                 Assert.NotNull(box);
                 Assert.Contains(Labels(box), t => t.EndsWith("花费20元宝购买体力？"));
                 boot.ClearSent();
-                boot.Click("StackPanel/StackPanel/Button/Btn", box);
+                boot.Click("StackPanel/StackPanel/OK/Btn", box);
                 Assert.Equal(new[] { "BoolFlagRequest id=10 value=20 flag=0", "PairRequestL stateId=0 first=6011 second=1" }, boot.Sent());
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("YuanBao", hud).GetComponentInChildren<UILabel>().text.EndsWith("100"), 60), "the HUD's RMB did not change");
                 Assert.Equal(60, GameBoot.Globals.GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.STAMINA));
@@ -327,7 +327,7 @@ namespace Game.Tests
                 boot.Click("BuyHp/Btn", hud);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.Contains(Labels(box), t => t.EndsWith("goumaitili-yuanbaobuzu"));
-                boot.Click("StackPanel/StackPanel/Button/Btn", box);
+                boot.Click("StackPanel/StackPanel/OK/Btn", box);
                 GameBoot.Frames(2);
 
                 boot.Receive(119, "{height: 1, items: [{id: 6011, number: 5, threshold: 5}]}");

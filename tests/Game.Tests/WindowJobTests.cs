@@ -34,7 +34,7 @@ namespace Game.Tests
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.NotNull(box);
                 boot.ClearSent();
-                boot.Click("StackPanel/StackPanel/Button/Btn", box);
+                boot.Click("StackPanel/StackPanel/OK/Btn", box);
                 Assert.Equal("NoArgRequestAH", Assert.Single(boot.Sent()));
             }
         }
