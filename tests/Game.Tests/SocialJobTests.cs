@@ -129,5 +129,25 @@ namespace Game.Tests
                 Assert.Equal("TripleStateRequest stateId=0 first=6006 second=49 third=-1", Request(boot));
             }
         }
+        // Job "Hero rank": UIFightTemple's HeroRank tab asks for the first battle info (IdRequestR 1); on the server's #170
+        // (rows) and #171 (videos) TabHeroRank lists the rows with their job and the videos, the newest first.
+        [Fact]
+        public void HeroRankListsTheRowsAndTheVideos()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                GameBoot.Globals.GetGuiManager().OpenFightTemple(GameBoot.Game.GetType("Arena.ArenaTab", true));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Arena.ArenaTab") != null, 120));
+                boot.ClearSent();
+                boot.Click("HeroRank/ToggleBtn", GameBoot.Open("FightTemple.FightTempleView"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("HeroRank.HeroRankTab") != null, 120), "TabHeroRank did not open");
+                Assert.Equal("IdRequestR id=1", Request(boot));
+                Ui.BaseWindow tab = GameBoot.Open("HeroRank.HeroRankTab");
+                GameBoot.Frames(2);
+                Assert.Equal(new[] { "[e6c792]Lin", "[ffd801]Yun" }, Texts(GameBoot.Find("RankPages", tab), "HeroName"));
+                Assert.Equal(2, Texts(GameBoot.Find("VideoRecords", tab), "VideoContent").Count);
+            }
+        }
     }
 }
