@@ -105,6 +105,124 @@ namespace Game.Tests
             }
         }
 
+        // Job "Walk the town": a tap on the ground (a press NGUI hands to its fall-through object, the InputListener) walks
+        // the player there, and the arrival is sent (PositionRequestB).
+        [Fact]
+        public void TapOnTheGroundWalksThePlayerThere()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Actor.ActorController player = GameBoot.Globals.GetActorManager().MainPlayer;
+                Vector3 target = new Vector3(4, 0, 3);
+                // Taps count once the town's loading fade has ended (IsIdle).
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerController().IsIdle(), 120), "input stayed blocked");
+                boot.ClearSent();
+                UICamera.GetTouch(-1).pos = Camera.main.WorldToScreenPoint(target);
+                UICamera.Notify(null, "OnPress", true);
+                UICamera.Notify(null, "OnPress", false);
+                Assert.True(GameBoot.RunUntil(() => { Vector3 p = player.GetTransform().position; return Mathf.Abs(p.x - 4) < 0.1f && Mathf.Abs(p.z - 3) < 0.1f; }, 300),
+                    "the player stopped at " + player.GetTransform().position);
+                Assert.Contains(boot.Sent(), s => s.StartsWith("PositionRequestB "));
+            }
+        }
+
+        // Job "Unlock notices": an unlock (S2C #102, not the full list) of a function of order 1 opens UI_FunctionToUnlock with
+        // its text over the HUD; closing it tells the HUD, which shows the unlocked function's button (ShowRank).
+        [Fact]
+        public void UnlockOpensItsNoticeAndTheHudShowsTheFunction()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Assert.Equal(App2.GuiCore.Visibility.Hidden, ShowRank());
+                boot.Receive(102, "{end: 0, pages: [25]}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("FunctionUnlock.FunctionUnlockWindow") != null, 60), "no unlock notice");
+                Ui.BaseWindow notice = GameBoot.Open("FunctionUnlock.FunctionUnlockWindow");
+                Assert.Equal("The rankings are open.", Text("StackPanel/Describe", notice));
+                boot.Click("StackPanel/Close/Btn", notice);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("FunctionUnlock.FunctionUnlockWindow") == null && App2.GuiCore.Visibility.Visible.Equals(ShowRank()), 60), "the HUD did not show the function");
+            }
+        }
+
+        // Job "Notification bar": a prompt (S2C #150) for an unlocked function adds an entry to the HUD's mail bar; a click
+        // on it opens its box ("youjianxiaoxi" + id, with the prompt's values), whose Go takes the entry off the bar and
+        // jumps to the function (1006: the battle beasts window, which comes with its area).
+        [Fact]
+        public void NotificationAddsAnEntryWhoseGoLeavesTheBar()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(102, "{end: " + GameConstants.GameConstants2.qem + ", pages: [5]}");
+                Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
+                Assert.Null(GameBoot.Find("Mail", hud, false));
+                boot.Receive(150, "{id: 1006, items: [{title: Count, value: '2'}]}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Mail", hud, false) != null, 10), "no entry on the bar");
+                boot.Click("Mail/Btn", hud);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.NotNull(box);
+                // The data folder has no text for the key, so the key shows.
+                Assert.Contains(box.GameObject.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("youjianxiaoxi1006"));
+                // Go: the first button of the shown OK/Cancel row.
+                UICamera.Notify(box.GameObject.GetComponentsInChildren<Transform>().First(t => t.name == "Btn" && t.gameObject.activeInHierarchy).gameObject, "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Mail", hud, false) == null, 10), "the entry stayed");
+            }
+        }
+
+        // Job "Error and ban notices": a server error (S2C #1) shows its text from FailTipConfig in a box, or its number
+        // when the table has none; a play ban the server announced (#156, event type 2) shows the ban box for code -3501.
+        [Fact]
+        public void ErrorCodesShowTheirTextAndABanItsBox()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(1, "{height: -1318}");
+                Assert.Equal("银两不足", BoxText());
+                CloseBox();
+                boot.Receive(1, "{height: -1999}");
+                Assert.Equal("-1999", BoxText());
+                CloseBox();
+                boot.Receive(156, "{options: [{type: 2, starttime: 0, endtime: 2000000000, text: cheating}]}");
+                boot.Receive(1, "{height: -3501}");
+                Assert.Contains("idipwarning-wanfa", BoxText());
+            }
+        }
+
+        // A session error code (S2C #1, -1361) shows no box: the program resets to a fresh login window.
+        [Fact]
+        public void SessionErrorResetsToLogin()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                App.GameGlobals before = GameBoot.Globals;
+                boot.Receive(1, "{height: -1361}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals != before && GameBoot.Open("Login.Screen.LoginScreen") != null, 120), "no reset to the login");
+                Assert.Null(GameBoot.Open("Game.MessageBox.MessageBox2"));
+            }
+        }
+
+        static string BoxText()
+        {
+            Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+            Assert.NotNull(box);
+            return box.GameObject.GetComponentsInChildren<UILabel>()[0].text;
+        }
+
+        static void CloseBox()
+        {
+            Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+            UICamera.Notify(box.GameObject.GetComponentsInChildren<Transform>().First(t => t.name == "Btn" && t.gameObject.activeInHierarchy).gameObject, "OnClick", null);
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") == null, 10), "the box stayed");
+        }
+
+        static object ShowRank()
+        {
+            return ((Dependency.ViewModelBase)GameBoot.Open("MainUi.MainUiPanel").DataContext).GetValue(Game.UI.MainHud.MainHudPanel.ShowRankProperty);
+        }
+
         static string[] QuestNames(Ui.BaseWindow window)
         {
             return window.GameObject.GetComponentsInChildren<UILabel>().Where(l => l.name == "QuestName")
