@@ -107,7 +107,7 @@ namespace Game.Tests
         // battle and activity 6006 open it; the HUD's "Arena" opens it on the ten-to-five page, not written) asks for the
         // arena (NoArgRequestN) and, on the server's #168 (rank, opponents) and #169 (records), opens TabArena with the
         // hero's rank, the opponents (the last of #168 not listed) and the records; Challenge0 challenges the first listed
-        // (TripleStateRequest 6006, its rank).
+        // (TripleStateRequest 6006, its rank); Display shares a record to chat.
         [Fact]
         public void ArenaListsTheOpponentsAndChallengesOne()
         {
@@ -127,6 +127,15 @@ namespace Game.Tests
                 boot.ClearSent();
                 boot.Click("Challenge0/Btn", arena);
                 Assert.Equal("TripleStateRequest stateId=0 first=6006 second=49 third=-1", Request(boot));
+
+                // Display shares the selected record to the world channel as a battle link (YAML after "\r": type battle,
+                // the replay name of the newest record, the versus text).
+                boot.ClearSent();
+                boot.Click("Display/Btn", arena);
+                string share = Request(boot);
+                Assert.StartsWith("StateIdNameRequest stateId=0 type=-1 name=\r", share);
+                Assert.Contains("pvp-2", share);
+                Assert.EndsWith(" itemId=3", share);
             }
         }
         // Job "Hero rank": UIFightTemple's HeroRank tab asks for the first battle info (IdRequestR 1); on the server's #170
