@@ -107,7 +107,7 @@ namespace Game.Tests
         // battle and activity 6006 open it; the HUD's "Arena" opens it on the ten-to-five page, not written) asks for the
         // arena (NoArgRequestN) and, on the server's #168 (rank, opponents) and #169 (records), opens TabArena with the
         // hero's rank, the opponents (the last of #168 not listed) and the records; Challenge0 challenges the first listed
-        // (TripleStateRequest 6006, its rank); Display shares a record to chat.
+        // (TripleStateRequest 6006, its rank); ExChange refreshes them; Display shares a record to chat.
         [Fact]
         public void ArenaListsTheOpponentsAndChallengesOne()
         {
@@ -123,6 +123,12 @@ namespace Game.Tests
                 Assert.EndsWith("50", GameBoot.Find("CurRank", arena).GetComponent<UILabel>().text);
                 Assert.Equal(new[] { "[ffd801]Lin", "[ffd801]Feng", "[ffd801]Hua", "[ffd801]Mo" }, Texts(GameBoot.Find("Opps", arena), "OpponentName"));
                 Assert.Equal(2, Texts(GameBoot.Find("OppRecords", arena), "ChallengeRecord").Count);
+
+                // ExChange asks for new opponents: the same request, whose answer lists them again.
+                boot.ClearSent();
+                boot.Click("ExChange/Btn", arena);
+                Assert.Equal("NoArgRequestN", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Texts(GameBoot.Find("Opps", arena), "OpponentName").Count == 4, 60));
 
                 boot.ClearSent();
                 boot.Click("Challenge0/Btn", arena);
