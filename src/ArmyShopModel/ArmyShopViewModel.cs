@@ -185,7 +185,7 @@ namespace ArmyShopModel
         {
             Items = BindableProperty.Register("Items", typeof(ObservableList<ArmyShopItem>), typeof(ArmyShopViewModel), new PropertyMetadata(null));
             SelecteItem = BindableProperty.Register("SelecteItem", typeof(ArmyShopItem), typeof(ArmyShopViewModel), new PropertyMetadata(null));
-            BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(ArmyShopViewModel), new PropertyMetadata(null));
+            BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(ArmyShopViewModel), new PropertyMetadata(false));
             Goods = BindableProperty.Register("Goods", typeof(string), typeof(ArmyShopViewModel), new PropertyMetadata(null));
             GoodsIcon = BindableProperty.Register("GoodsIcon", typeof(string), typeof(ArmyShopViewModel), new PropertyMetadata(""));
             GoodsName = BindableProperty.Register("GoodsName", typeof(string), typeof(ArmyShopViewModel), new PropertyMetadata(null));

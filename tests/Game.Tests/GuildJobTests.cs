@@ -305,5 +305,38 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => Rows(tech, "Techs").Select(Plain).Contains("100/1000"), 120));
             }
         }
+
+        // A member's dock "Army" asks first (NoArgRequestG: the list and the tech levels, the shop at 2); the shop lists
+        // ArmyShopConfig's goods, and sells those of shop level 2 or less.
+        [Fact]
+        public void ArmyShop()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow army = OpenArmy(boot);
+                Create(boot, army);
+                Tap(army, "Close");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ArmyPanels.ArmyPage") == null, 60));
+                army = OpenArmy(boot);
+                Assert.Equal("NoArgRequestG", boot.Sent()[0]);
+                Opened("MyArmyView.MyArmyView2");
+                boot.ClearSent();
+                Tap(army, "ArmyShop");
+                Ui.BaseWindow shop = Opened("ArmyShopView.ArmyShopView2");
+                Assert.Contains("ArmyInfoRequest questTag=9 type=ARMY_BASE id=1", boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Rows(shop, "ShopGoods").Select(Plain).Contains("体质附魔卷"), 120));
+                Assert.Equal(new[] { "体质附魔卷", "力量附魔卷", "铁矿石", "精铁" }, Rows(shop, "ShopGoods").Select(Plain).Where(t => t.Length > 0 && !t.Contains(" ") && !char.IsDigit(t[0])).ToArray());
+                TapRow(shop, "ShopGoods", "体质附魔卷");
+                Assert.False(Enabled(shop, "Buy"));
+                TapRow(shop, "ShopGoods", "力量附魔卷");
+                Assert.True(Enabled(shop, "Buy"));
+                Assert.Equal("力量附魔卷", Plain(Text(shop, "GoodsName")));
+                boot.ClearSent();
+                Tap(shop, "Buy");
+                Assert.Equal(new[] { "IdRequestP id=149001" }, boot.Sent());
+                Assert.Equal("send #25 App.Messages.Scenes.SceneGraph", boot.Server.Log.Last(l => l.StartsWith("send")));
+            }
+        }
     }
 }

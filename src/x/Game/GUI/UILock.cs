@@ -17,6 +17,8 @@ namespace x.Game.GUI
 		// The wait of the combat-info request whose reply opens the partner, formation, star-up and
 		// inheritance windows (GuiManager.EnqueueRequest); DungeonBattleView ends it when one opens.
 		public const string CombatInfo = "CombatInfo";
+		// The wait of GuiManager.OpenArmy (a member's army window), held until the army info reply.
+		public const string UIArmy = "UIArmy";
 		// The hand-in (NpcDialogPanel, before FinishQuest): ended by the server's quest list update (MessageKeys.QuestList)
 		// or by an error answering the request; the wait indicator is chosen, as other waits on the server show it.
 		[UILockSetting(AutoUnlockEvent = "quest:list", AutoUnlockByPacketType = new int[] { (int)agd.GameMessage.PacketTypeC2S.FinishQuest }, ShowTinyLoading = true)]
