@@ -14,17 +14,14 @@ namespace Game.Tests
     [Collection("engine")]
     public class PartnerJobTests
     {
-        // The login as a user does it (account hero: Yun, job 1, level 12), then what a login tells of partners (pushed
-        // until world.yaml's hero login sends it): the partner list (#81: 101 and 102 carried, 103 to recruit), the
-        // saved formation (#82: the hero at 1, 101 at 4), the unlocks (#102: partner, talent, foster, star up,
-        // formation) and the warehouse's places (#101: 20).
+        // The login as a user does it (account hero: Yun, job 1, level 12), which also tells of partners (world.yaml):
+        // the partner list (#81: 101 and 102 carried, 103 to recruit), the saved formation (#82: the hero at 1, 101 at
+        // 4), the unlocks (#102: partner, talent, foster, star up, formation among them); and the warehouse's places
+        // (#101, type 4) as a login is to tell them: 20, the base (world.yaml's 120 is past the most, 100).
         static GameBoot LoggedIn()
         {
             GameBoot boot = new GameBoot();
             boot.Login("hero");
-            boot.Receive(81, "{channel: 1, entries: [{partnerId: 101, level: 1, currency: 1}, {partnerId: 102, level: 2, currency: 1}, {partnerId: 103, level: 3, currency: 0}]}");
-            boot.Receive(82, "{entries: [{health: 0, mana: 1, stamina: 1}, {health: 101, mana: 4, stamina: 1}]}");
-            boot.Receive(102, "{end: 1, pages: [6, 13, 16, 34, 36]}");
             boot.Receive(101, "{capacity: 0, bins: [{type: 4, value: 20}]}");
             return boot;
         }
@@ -38,7 +35,12 @@ namespace Game.Tests
 
         static void Tap(Ui.BaseWindow window, string name) { Tap(GameBoot.Find(name, window)); }
 
-        static string Text(Ui.BaseWindow window, string name) { return GameBoot.Find(name, window).GetComponentsInChildren<UILabel>(true)[0].text; }
+        // A label's text ("" while it has none to show).
+        static string Text(Ui.BaseWindow window, string name)
+        {
+            UILabel[] labels = GameBoot.Find(name, window).GetComponentsInChildren<UILabel>(true);
+            return labels.Length == 0 ? "" : labels[0].text;
+        }
 
         static string[] Rows(Ui.BaseWindow window, string list) { return GameBoot.Find(list, window).GetComponentsInChildren<UILabel>(true).Select(l => l.text).ToArray(); }
 
@@ -137,8 +139,8 @@ namespace Game.Tests
             }
         }
 
-        // Job "Recruit partners": UIPartnerRecruit (as an NPC opens it) lists partner 103 to recruit, selected;
-        // Recruit asks, its OK sends StateIdRequestO(103); the reply (S2C #81) makes 103 a carried partner: the recruit
+        // Job "Recruit partners": UIPartnerRecruit (as an NPC opens it) lists partner 103 to recruit, selected; Refresh
+        // sends StateIdRequestN(103); Recruit asks, its OK sends StateIdRequestO(103); the reply (S2C #81) makes 103 a carried partner: the recruit
         // window closes, the new-partner window opens and the partner tab lists it.
         [Fact]
         public void RecruitSendsTheRequestAndTheNewPartnerJoinsTheList()
@@ -148,6 +150,10 @@ namespace Game.Tests
                 Ui.BaseWindow recruit = GameBoot.Globals.GetGuiManager().OpenPartnerRecruit();
                 GameBoot.Frames(1);
                 Assert.Equal("[969696]白泽", Text(recruit, "PartnerName"));
+                // A free refresh (its price is 0) goes at once.
+                boot.ClearSent();
+                Tap(recruit, "Refresh");
+                Assert.Single(boot.Sent(), s => s.StartsWith("StateIdRequestN") && s.Contains("id=103"));
                 boot.ClearSent();
                 Tap(recruit, "Recruit");
                 ConfirmBox();
@@ -187,7 +193,7 @@ namespace Game.Tests
                 Tap(warehouse, "BugCapacity");
                 ConfirmBox();
                 Assert.Single(boot.Sent(), s => s.StartsWith("StateOnlyRequestG"));
-                Assert.True(GameBoot.RunUntil(() => Text(warehouse, "WarehouseCount") == "[e6c792]仓库伙伴：2/21", 60), Text(warehouse, "WarehouseCount"));
+                Assert.True(GameBoot.RunUntil(() => Text(warehouse, "WarehouseCount") == "[e6c792]仓库伙伴：2/25", 60), Text(warehouse, "WarehouseCount"));
             }
         }
 
@@ -277,6 +283,52 @@ namespace Game.Tests
                 boot.Receive(101, "{capacity: 0, bins: [{type: 4, value: " + GameConstants.GameConstants2.MaxWarehouseCapacity + "}]}");
                 Assert.Null(GameBoot.Find("BugCapacity", warehouse, false));
                 Assert.Equal("[e6c792]仓库伙伴：1/100", Text(warehouse, "WarehouseCount"));
+            }
+        }
+    
+        // Job "Talents": at level 30 (six points) UIPlayer's Talent tab shows the attack school's first talent; AddPoint
+        // sends StateIdRequestL for it and the talent info (S2C #96) leaves five points; Reset asks its price (the first
+        // reset's), its OK sends StateOnlyRequestF, and the talent info after it (no talents, one reset paid) gives the
+        // six points back and prices the next reset from the second row.
+        [Fact]
+        public void TalentPointIsAddedAndTheResetPricesTheNextOne()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                boot.Receive(25, "{flags: 0, level: 30, experience: 0}");
+                OpenPartnerTab(boot);
+                Tap(GameBoot.Open("PlayerUi2.PlayerPanel"), "Talent");
+                Ui.BaseWindow tab = Opened("App.Talents2.TalentTabPage");
+                Assert.Equal("[ff8400]破军", Text(tab, "ShowTalentName"));
+                Assert.Equal("[ff8400]6", Text(tab, "RemainedPoint"));
+                Assert.Equal("[28d800]20", Text(tab, "WashPointPost"));
+
+                boot.ClearSent();
+                Tap(tab, "AddPoint");
+                Assert.Single(boot.Sent(), s => s.StartsWith("StateIdRequestL") && s.Contains("id=1001"));
+                Assert.True(GameBoot.RunUntil(() => Text(tab, "RemainedPoint") == "[ff8400]5", 60), Text(tab, "RemainedPoint"));
+
+                boot.ClearSent();
+                Tap(tab, "WashPoint");
+                ConfirmBox();
+                Assert.Single(boot.Sent(), s => s.StartsWith("StateOnlyRequestF"));
+                Assert.True(GameBoot.RunUntil(() => Text(tab, "RemainedPoint") == "[ff8400]6", 60), Text(tab, "RemainedPoint"));
+                Assert.Equal("[28d800]50", Text(tab, "WashPointPost"));
+            }
+        }
+    
+        // The foster view's growth bonus comes from the talents of the player's class (ActorInfo.ClassId, the job of the
+        // player info, S2C #16) that have points (the talent info, S2C #96): with the HP-growth talent 1007 at level 1,
+        // a partner's HP growth shows " +10".
+        [Fact]
+        public void PartnerGrowthAddsTheClassTalentsEffect()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                boot.Receive(96, "{invoiceId: 0, customerId: 1, charges: [{rank: 1007, lv: 1}]}");
+                Ui.BaseWindow tab = OpenPartnerTab(boot);
+                TapRow(tab, "Partners", "[969696]青鸾");
+                Assert.True(GameBoot.RunUntil(() => Text(tab, "PartnerValue").Contains(" +10"), 60), Text(tab, "PartnerValue"));
             }
         }
     }

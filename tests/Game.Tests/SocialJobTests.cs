@@ -1,0 +1,133 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Area "social": chat, leaderboards, arena, friends, driven on the booted program against the server stand-in.</summary>
+    [Collection("engine")]
+    public class SocialJobTests
+    {
+        static Ui.BaseWindow Hud { get { return GameBoot.Open("MainUi.MainUiPanel"); } }
+
+        // The one request the program sent since ClearSent (waited for: the server reads it on its own thread).
+        static string Request(GameBoot boot)
+        {
+            GameBoot.RunUntil(() => boot.Sent().Count > 0, 60);
+            return Assert.Single(boot.Sent());
+        }
+
+        // The texts of the labels named so below a list's rows, in order.
+        static List<string> Texts(GameObject list, string label)
+        {
+            List<string> texts = new List<string>();
+            foreach (UILabel l in list.GetComponentsInChildren<UILabel>())
+                if (l.gameObject.name == label) texts.Add(l.text);
+            return texts;
+        }
+
+        // Job "Chat": a line typed into the HUD's chat bar goes on the world channel (StateIdNameRequest, channel 3); the
+        // server's #146 brings it back to the HUD's lines and to UIChatRoom, opened from the bar.
+        [Fact]
+        public void ChatLineGoesOnTheWorldChannelAndShows()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.ClearSent();
+                boot.Type("Chat/ChatInput", "hello", Hud);
+                boot.Click("Chat/Send/Btn", Hud);
+                Assert.Equal("StateIdNameRequest stateId=0 type=-1 name=hello itemId=3", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Texts(GameBoot.Find("Chat/ChatItems", Hud), "Message").Exists(t => t.EndsWith("hello")), 60));
+
+                boot.Click("Chat/OpenChatRoom/Btn", Hud);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Chat3.ChatPanel") != null, 30));
+                Ui.BaseWindow room = GameBoot.Open("Chat3.ChatPanel");
+                GameBoot.Frames(2);
+                Assert.Contains(Texts(GameBoot.Find("ChatItemsControl", room), "Message"), t => t.EndsWith("hello"));
+            }
+        }
+        // The chat's rules: an empty line (or one of newlines only) is cleared, not sent; an equipment link in a line
+        // (YAML after "\r": type equip, its bag place, item, text) shows underlined in UIChatRoom, and a tap on it asks
+        // for the piece (StatePairRequestC: place, sender), whose info (#153) opens the equipment tip.
+        [Fact]
+        public void EmptyLineIsNotSentAndAnItemLinkOpensTheTip()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.ClearSent();
+                boot.Type("Chat/ChatInput", "", Hud);
+                boot.Click("Chat/Send/Btn", Hud);
+                boot.Type("Chat/ChatInput", "\n\n", Hud);
+                boot.Click("Chat/Send/Btn", Hud);
+                Assert.Empty(boot.Sent());
+
+                boot.Receive(146, "{code: 3, title: \"\\r{type: equip, equipIndex: 1000003, itemId: 150003, text: Iron}\", rank: 10002, name: Lin}");
+                boot.Click("Chat/OpenChatRoom/Btn", Hud);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Chat3.ChatPanel") != null, 30));
+                Ui.BaseWindow room = GameBoot.Open("Chat3.ChatPanel");
+                GameBoot.Frames(2);
+                GameObject link = GameBoot.Find("ChatItemsControl", room).GetComponentsInChildren<UILabel>()[2].gameObject;
+                Assert.Equal("Message", link.name);
+                Assert.Contains("[u]", link.GetComponent<UILabel>().text);
+                // A tap's release on the link (where NGUI sends it): HyperLinkTouch raises the label's Click.
+                UICamera.Notify(link, "OnPress", false);
+                Assert.Equal("StatePairRequestC stateId=0 first=1000003 second=10002", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("EquipTipView.EquipTipPanel") != null, 60));
+            }
+        }
+        // Job "Leaderboards": the HUD's "Rank" opens UIRank on its first board (level), which asks for it (RankListRequest
+        // RLT_LV); the server's #12 lists its rows (rank, name, job, level, power) and the hero's place; the partner board,
+        // chosen, asks for its own and lists the partners.
+        [Fact]
+        public void LeaderboardsListTheRowsOfEachBoard()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.ClearSent();
+                boot.Click("StackPanel/Side/Rank/Btn", Hud);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Rank.Panels.RankPanel") != null, 30));
+                Ui.BaseWindow rank = GameBoot.Open("Rank.Panels.RankPanel");
+                Assert.Equal("RankListRequest rankType=RLT_LV", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Texts(GameBoot.Find("Pages6", rank), "Text2").Count == 2, 60));
+                Assert.Equal(new[] { "[e6c792]1", "[e6c792]2" }, Texts(GameBoot.Find("Pages6", rank), "Text1"));
+                Assert.Contains("Lin", Texts(GameBoot.Find("Pages6", rank), "Text2")[0]);
+                Assert.Contains("2", GameBoot.Find("MyPos", rank).GetComponent<UILabel>().text);
+
+                boot.ClearSent();
+                UILabel partners = System.Array.Find(GameBoot.Find("Boards", rank).GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("Partner"));
+                UICamera.Notify(partners.transform.parent.gameObject, "OnClick", null);
+                Assert.Equal("RankListRequest rankType=RLT_PARTNER", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Texts(GameBoot.Find("Pages7", rank), "Text2").Count == 2, 60));
+            }
+        }
+        // Job "Arena": UIFightTemple opened on its arena page (GuiManager.OpenFightTemple(ArenaTab), as the end of an arena
+        // battle and activity 6006 open it; the HUD's "Arena" opens it on the ten-to-five page, not written) asks for the
+        // arena (NoArgRequestN) and, on the server's #168 (rank, opponents) and #169 (records), opens TabArena with the
+        // hero's rank, the opponents (the last of #168 not listed) and the records; Challenge0 challenges the first listed
+        // (TripleStateRequest 6006, its rank).
+        [Fact]
+        public void ArenaListsTheOpponentsAndChallengesOne()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.ClearSent();
+                GameBoot.Globals.GetGuiManager().OpenFightTemple(GameBoot.Game.GetType("Arena.ArenaTab", true));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Arena.ArenaTab") != null, 120), "TabArena did not open");
+                Assert.Contains("NoArgRequestN", boot.Sent());
+                Ui.BaseWindow arena = GameBoot.Open("Arena.ArenaTab");
+                GameBoot.Frames(2);
+                Assert.EndsWith("50", GameBoot.Find("CurRank", arena).GetComponent<UILabel>().text);
+                Assert.Equal(new[] { "[ffd801]Lin", "[ffd801]Feng", "[ffd801]Hua", "[ffd801]Mo" }, Texts(GameBoot.Find("Opps", arena), "OpponentName"));
+                Assert.Equal(2, Texts(GameBoot.Find("OppRecords", arena), "ChallengeRecord").Count);
+
+                boot.ClearSent();
+                boot.Click("Challenge0/Btn", arena);
+                Assert.Equal("TripleStateRequest stateId=0 first=6006 second=49 third=-1", Request(boot));
+            }
+        }
+    }
+}
