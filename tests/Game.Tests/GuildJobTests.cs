@@ -28,7 +28,7 @@ namespace Game.Tests
 
         static bool Enabled(Ui.BaseWindow window, string name) { return GameBoot.Find(name, window).GetComponentsInChildren<UIButton>(true)[0].isEnabled; }
 
-        static string Text(Ui.BaseWindow window, string name) { return GameBoot.Find(name, window).GetComponentsInChildren<UILabel>(true)[0].text; }
+        static string Text(Ui.BaseWindow window, string name) { return GameBoot.Find(name, window).GetComponentsInChildren<UILabel>(true).Select(l => l.text).FirstOrDefault() ?? ""; }
 
         // A list row of the named ItemsControl whose label shows this text: a tap on it selects it.
         static void TapRow(Ui.BaseWindow window, string list, string text)
@@ -162,7 +162,7 @@ namespace Game.Tests
             }
         }
 
-        // The list's Apply stays off on the first-ranked army, and on for another.
+        // The first-ranked army takes no applications: Apply is off in the list and in its inspection; on for another.
         [Fact]
         public void FirstRankedArmyTakesNoApplications()
         {
@@ -173,6 +173,11 @@ namespace Game.Tests
                 Ui.BaseWindow list = Opened("App.Army.List.ArmyListTab");
                 Assert.True(GameBoot.RunUntil(() => Rows(list, "Armies").Length == 15, 120));
                 Assert.False(Enabled(list, "ListApply"));
+                Tap(list, "ListCheck");
+                Ui.BaseWindow other = Opened("App.OtherArmy.OtherArmyPanel");
+                Assert.True(GameBoot.RunUntil(() => Plain(Text(other, "OtherArmyName")) == "龙骑", 120));
+                Assert.False(Enabled(other, "OtherApply"));
+                Tap(other, "OtherReturn");
                 TapRow(list, "Armies", "白虎");
                 Assert.True(Enabled(list, "ListApply"));
                 boot.ClearSent();

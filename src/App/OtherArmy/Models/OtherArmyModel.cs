@@ -64,11 +64,11 @@ namespace App.OtherArmy.Models
 
 
             //找出当前查看的军团  
-            object userWantJoinA = GameGlobals.GetInstance().GetUiManager().QueryValue("ArmyId:info");
+            object userWantJoinA = GameGlobals.GetInstance().GetUiManager().QueryValue("ArmyApply:info");
             if (userWantJoinA != null)
             {
                 // Apply is disabled when the player already belongs to a guild, or when the viewed
-                // id is 1.
+                // army is ranked 1 (the rank the army list stores on selection).
                 if (GameGlobals.GetInstance().GetLocalPlayerState().Army.IsMyArmy() || ((int)userWantJoinA) == 1)
                 {
                     SetValue(BtnEnabledProp, false);
