@@ -311,8 +311,8 @@ namespace Game.Tests
             }
         }
 
-        // A member's dock "Army" asks first (NoArgRequestG: the list and the tech levels, the shop at 2); the shop lists
-        // ArmyShopConfig's goods, and sells those of shop level 2 or less.
+        // A member's dock "Army" asks first (NoArgRequestG: the list and the tech levels); the shop lists ArmyShopConfig's
+        // goods, and sells those up to the army's shop level (tech unit 5: 2, as a #216 tells it here).
         [Fact]
         public void ArmyShop()
         {
@@ -326,6 +326,7 @@ namespace Game.Tests
                 army = OpenArmy(boot);
                 Assert.Equal("NoArgRequestG", boot.Sent()[0]);
                 Opened("MyArmyView.MyArmyView2");
+                boot.Receive(216, "{revision: 0, discount: 2, total: 100000, lines: [{serverId: 2, lv: 3, exp: 0}, {serverId: 5, lv: 2, exp: 0}]}");
                 boot.ClearSent();
                 Tap(army, "ArmyShop");
                 Ui.BaseWindow shop = Opened("ArmyShopView.ArmyShopView2");
