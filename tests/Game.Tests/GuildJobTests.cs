@@ -344,5 +344,34 @@ namespace Game.Tests
                 Assert.Equal("send #25 App.Messages.Scenes.SceneGraph", boot.Server.Log.Last(l => l.StartsWith("send")));
             }
         }
+
+        // The leader gives a reward of the army's (#217) to a member: the amount in RewardAny, then the rewards left.
+        [Fact]
+        public void GiveArmyReward()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow army = OpenArmy(boot);
+                Create(boot, army);
+                boot.ClearSent();
+                Tap(army, "ArmyReward");
+                Ui.BaseWindow reward = Opened("App.ArmyReward.ArmyRewardPanel");
+                Assert.Contains("ArmyInfoRequest questTag=9 type=ARMY_REWARD id=1", boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Rows(reward, "RewardMembers").Length == 2 && Rows(reward, "RewardGoods").Length == 4, 120));
+                Assert.Equal(new[] { "铁矿石X5", "小宝箱X2" }, Rows(reward, "RewardGoods").Select(Plain).Where((t, i) => i % 2 == 0).ToArray());
+                Assert.False(Enabled(reward, "Give"));
+                TapRow(reward, "RewardGoods", "X5");
+                TapRow(reward, "RewardMembers", "阿石");
+                Assert.True(Enabled(reward, "Give"));
+                Tap(reward, "Give");
+                Ui.BaseWindow amount = Opened("App.RewardDialog.RewardAnyView");
+                boot.Type("RewardAmount", "2", amount);
+                boot.ClearSent();
+                Tap(amount, "RewardOk");
+                Assert.Equal(new[] { "TripleRequestG first=20003 second=10001 third=2" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Rows(reward, "RewardGoods").Select(Plain).Contains("铁矿石X3"), 120));
+            }
+        }
     }
 }

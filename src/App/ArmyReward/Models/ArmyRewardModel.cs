@@ -34,7 +34,7 @@ namespace App.ArmyReward.Models
       BindableProperty.Register("SelecteMember", typeof(TextLabel), typeof(ArmyRewardModel), new PropertyMetadata(null));
 
         public static readonly BindableProperty ButtonEnabledProp =
-       BindableProperty.Register("BtnEnabled", typeof(bool), typeof(ArmyRewardModel), new PropertyMetadata(null));
+       BindableProperty.Register("BtnEnabled", typeof(bool), typeof(ArmyRewardModel), new PropertyMetadata(false));
 
         public static BindableProperty NoRewardVisibilityProp = BindableProperty.Register("NoReward", typeof(App2.GuiCore.Visibility), typeof(ArmyRewardModel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
