@@ -39,7 +39,9 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Receive(147, "{id: 5}");
+                // The line shows for about two seconds of game time: it is looked for from the push on, not after the ack.
+                boot.Connect();
+                boot.Server.Push(147, "{id: 5}");
                 GameObject panel = GameBoot.Find("UIRoot/GlobalMessage");
                 Assert.True(GameBoot.RunUntil(() => panel.GetComponentsInChildren<UILabel>().Length > 0, 3), "no notice line appeared");
                 // The localisation key is "xitongxiaoxi" and the notice type; the data folder has no text for it, so the key shows.
