@@ -52,5 +52,30 @@ namespace Game.Tests
                 Assert.Equal(0.7f, PlayerPrefs.GetFloat("xml/settings/se", 0f), 3);
             }
         }
+        // The GM command text as the debug panel's Go passes it (after its "/"): trimmed and lower-cased, the numbers
+        // after the keyword; a known command sends SevenFieldRequest (the command, the hero's id, its numbers) and the
+        // server's #229 and #25 answer /lvup (the HUD's level); an unknown command or one whose numbers do not parse
+        // sends nothing, and Go never clears the field (ExecuteCommand is always false).
+        [Fact]
+        public void GmCommandsSendKnownCommandsOnly()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                GmCommands.GmCommandSender sender = new GmCommands.GmCommandSender();
+                boot.ClearSent();
+                Assert.False(sender.ExecuteCommand(" LvUp 15 "));
+                Assert.False(sender.ExecuteCommand("additem 2001 3"));
+                Assert.Equal(new[] { "SevenFieldRequest first=1", "SevenFieldRequest first=2" },
+                    boot.Sent().Where(l => l.StartsWith("SevenFieldRequest")).Select(l => l.Substring(0, l.IndexOf(" second"))).ToArray());
+                Assert.Contains(boot.Server.Log, l => l.StartsWith("send #229"));
+                Assert.True(GameBoot.RunUntil(() => App.GameGlobals.GetMainPlayer().GetActorInfo().Defence == 15, 60));
+                boot.ClearSent();
+                sender.ExecuteCommand("fly 3");
+                sender.ExecuteCommand("lvupx");
+                sender.ExecuteCommand("additem 2001  3");
+                Assert.DoesNotContain(boot.Sent(), l => l.StartsWith("SevenFieldRequest"));
+            }
+        }
     }
 }
