@@ -27,7 +27,7 @@ namespace Game.Tests
         }
 
         // The HUD's Sound opens UI_SetSound at the kept volumes (0.7 at first) with the music and effects names; a drag
-        // of the music slider sets the music volume, the switch sends its saved value (CommpairItem 2005), and Close
+        // of the music slider sets the music volume, the switch sends its saved value (CommpairItem 2005: 1 on), and Close
         // keeps the volumes (PlayerPrefs), which the next start's sound manager reads.
         [Fact]
         public void SoundSettingsKeepAChangedVolumeAndSendTheSwitch()
@@ -44,8 +44,9 @@ namespace Game.Tests
                 UICamera.Notify(music.gameObject, "OnDrag", new Vector2(-music.foregroundWidget.width / 2f, 0));
                 GameBoot.Frames(1);
                 Assert.Equal(0.2f, GameBoot.Globals.GetInteractionManager().GetBgmVolume(), 3);
-                Tap(sound, "Check");
-                Assert.Contains(boot.Sent(), line => line.StartsWith("CommpairItem") && line.Contains("2005") );
+                boot.ClearSent();
+                UICamera.Notify(GameBoot.Find("Check/ToggleBtn", sound), "OnClick", null);
+                Assert.Equal(new[] { "CommpairItem stateId=0 first=2005 second=1" }, boot.Sent().ToArray());
                 Tap(sound, "Close");
                 Assert.Null(GameBoot.Open("App.Sound2.SoundSettingsView"));
                 Assert.Equal(0.2f, PlayerPrefs.GetFloat("xml/settings/bgm", 0.7f), 3);
