@@ -51,6 +51,12 @@ namespace Game.Tests
                 Assert.Null(GameBoot.Open("App.Sound2.SoundSettingsView"));
                 Assert.Equal(0.2f, PlayerPrefs.GetFloat("xml/settings/bgm", 0.7f), 3);
                 Assert.Equal(0.7f, PlayerPrefs.GetFloat("xml/settings/se", 0f), 3);
+
+                // The HUD's SystemSet opens UISystem, whose System button opens the same settings in its place.
+                global::Player.PlayerInput.Click("Dock/SystemSet/StackPanel/Button/Btn");
+                boot.Click("System/Btn", Opened("App.Systems.SystemPanel"));
+                Opened("App.Sound2.SoundSettingsView");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Systems.SystemPanel") == null, 60), "UISystem stayed open");
             }
         }
         // The GM command text as the debug panel's Go passes it (after its "/"): trimmed and lower-cased, the numbers
