@@ -27,7 +27,7 @@ namespace Game.Tests
         }
 
         // The HUD's Sound opens UI_SetSound at the kept volumes (0.7 at first) with the music and effects names; a drag
-        // of the music slider sets the music volume, the switch sends its saved value (CommpairItem 2005), and Close
+        // of the music slider sets the music volume, the switch sends its saved value (CommpairItem 2005: 1 on), and Close
         // keeps the volumes (PlayerPrefs), which the next start's sound manager reads.
         [Fact]
         public void SoundSettingsKeepAChangedVolumeAndSendTheSwitch()
@@ -44,12 +44,44 @@ namespace Game.Tests
                 UICamera.Notify(music.gameObject, "OnDrag", new Vector2(-music.foregroundWidget.width / 2f, 0));
                 GameBoot.Frames(1);
                 Assert.Equal(0.2f, GameBoot.Globals.GetInteractionManager().GetBgmVolume(), 3);
-                Tap(sound, "Check");
-                Assert.Contains(boot.Sent(), line => line.StartsWith("CommpairItem") && line.Contains("2005") );
+                boot.ClearSent();
+                UICamera.Notify(GameBoot.Find("Check/ToggleBtn", sound), "OnClick", null);
+                Assert.Equal(new[] { "CommpairItem stateId=0 first=2005 second=1" }, boot.Sent().ToArray());
                 Tap(sound, "Close");
                 Assert.Null(GameBoot.Open("App.Sound2.SoundSettingsView"));
                 Assert.Equal(0.2f, PlayerPrefs.GetFloat("xml/settings/bgm", 0.7f), 3);
                 Assert.Equal(0.7f, PlayerPrefs.GetFloat("xml/settings/se", 0f), 3);
+
+                // The HUD's SystemSet opens UISystem, whose System button opens the same settings in its place.
+                global::Player.PlayerInput.Click("Dock/SystemSet/StackPanel/Button/Btn");
+                boot.Click("System/Btn", Opened("App.Systems.SystemPanel"));
+                Opened("App.Sound2.SoundSettingsView");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Systems.SystemPanel") == null, 60), "UISystem stayed open");
+            }
+        }
+        // The GM command text as the debug panel's Go passes it (after its "/"): trimmed and lower-cased, the numbers
+        // after the keyword; a known command sends SevenFieldRequest (the command, the hero's id, its numbers) and the
+        // server's #229 and #25 answer /lvup (the HUD's level); an unknown command or one whose numbers do not parse
+        // sends nothing, and Go never clears the field (ExecuteCommand is always false).
+        [Fact]
+        public void GmCommandsSendKnownCommandsOnly()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                GmCommands.GmCommandSender sender = new GmCommands.GmCommandSender();
+                boot.ClearSent();
+                Assert.False(sender.ExecuteCommand(" LvUp 15 "));
+                Assert.False(sender.ExecuteCommand("additem 2001 3"));
+                Assert.Equal(new[] { "SevenFieldRequest first=1", "SevenFieldRequest first=2" },
+                    boot.Sent().Where(l => l.StartsWith("SevenFieldRequest")).Select(l => l.Substring(0, l.IndexOf(" second"))).ToArray());
+                Assert.Contains(boot.Server.Log, l => l.StartsWith("send #229"));
+                Assert.True(GameBoot.RunUntil(() => App.GameGlobals.GetMainPlayer().GetActorInfo().Defence == 15, 60));
+                boot.ClearSent();
+                sender.ExecuteCommand("fly 3");
+                sender.ExecuteCommand("lvupx");
+                sender.ExecuteCommand("additem 2001  3");
+                Assert.DoesNotContain(boot.Sent(), l => l.StartsWith("SevenFieldRequest"));
             }
         }
     }
