@@ -28,7 +28,7 @@ namespace Game.Tests
 
         static bool Enabled(Ui.BaseWindow window, string name) { return GameBoot.Find(name, window).GetComponentsInChildren<UIButton>(true)[0].isEnabled; }
 
-        static string Text(Ui.BaseWindow window, string name) { return GameBoot.Find(name, window).GetComponentsInChildren<UILabel>(true)[0].text; }
+        static string Text(Ui.BaseWindow window, string name) { return GameBoot.Find(name, window).GetComponentsInChildren<UILabel>(true).Select(l => l.text).FirstOrDefault() ?? ""; }
 
         // A list row of the named ItemsControl whose label shows this text: a tap on it selects it.
         static void TapRow(Ui.BaseWindow window, string list, string text)
@@ -162,7 +162,7 @@ namespace Game.Tests
             }
         }
 
-        // The list's Apply stays off on the first-ranked army, and on for another.
+        // The first-ranked army takes no applications: Apply is off in the list and in its inspection; on for another.
         [Fact]
         public void FirstRankedArmyTakesNoApplications()
         {
@@ -173,6 +173,11 @@ namespace Game.Tests
                 Ui.BaseWindow list = Opened("App.Army.List.ArmyListTab");
                 Assert.True(GameBoot.RunUntil(() => Rows(list, "Armies").Length == 15, 120));
                 Assert.False(Enabled(list, "ListApply"));
+                Tap(list, "ListCheck");
+                Ui.BaseWindow other = Opened("App.OtherArmy.OtherArmyPanel");
+                Assert.True(GameBoot.RunUntil(() => Plain(Text(other, "OtherArmyName")) == "龙骑", 120));
+                Assert.False(Enabled(other, "OtherApply"));
+                Tap(other, "OtherReturn");
                 TapRow(list, "Armies", "白虎");
                 Assert.True(Enabled(list, "ListApply"));
                 boot.ClearSent();
@@ -303,6 +308,69 @@ namespace Game.Tests
                 Tap(GameBoot.Find("Techs", tech).GetComponentsInChildren<Transform>(true).First(t => t.name == "RMB").gameObject);
                 Assert.Equal(new[] { "TripleRequestF first=1 second=1 third=100" }, boot.Sent());
                 Assert.True(GameBoot.RunUntil(() => Rows(tech, "Techs").Select(Plain).Contains("100/1000"), 120));
+            }
+        }
+
+        // A member's dock "Army" asks first (NoArgRequestG: the list and the tech levels); the shop lists ArmyShopConfig's
+        // goods, and sells those up to the army's shop level (tech unit 5: 2, as a #216 tells it here).
+        [Fact]
+        public void ArmyShop()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow army = OpenArmy(boot);
+                Create(boot, army);
+                Tap(army, "Close");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ArmyPanels.ArmyPage") == null, 60));
+                army = OpenArmy(boot);
+                Assert.Equal("NoArgRequestG", boot.Sent()[0]);
+                Opened("MyArmyView.MyArmyView2");
+                boot.Receive(216, "{revision: 0, discount: 2, total: 100000, lines: [{serverId: 2, lv: 3, exp: 0}, {serverId: 5, lv: 2, exp: 0}]}");
+                boot.ClearSent();
+                Tap(army, "ArmyShop");
+                Ui.BaseWindow shop = Opened("ArmyShopView.ArmyShopView2");
+                Assert.Contains("ArmyInfoRequest questTag=9 type=ARMY_BASE id=1", boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Rows(shop, "ShopGoods").Select(Plain).Contains("体质附魔卷"), 120));
+                Assert.Equal(new[] { "体质附魔卷", "力量附魔卷", "铁矿石", "精铁" }, Rows(shop, "ShopGoods").Select(Plain).Where(t => t.Length > 0 && !t.Contains(" ") && !char.IsDigit(t[0])).ToArray());
+                TapRow(shop, "ShopGoods", "体质附魔卷");
+                Assert.False(Enabled(shop, "Buy"));
+                TapRow(shop, "ShopGoods", "力量附魔卷");
+                Assert.True(Enabled(shop, "Buy"));
+                Assert.Equal("力量附魔卷", Plain(Text(shop, "GoodsName")));
+                boot.ClearSent();
+                Tap(shop, "Buy");
+                Assert.Equal(new[] { "IdRequestP id=149001" }, boot.Sent());
+                Assert.Equal("send #25 App.Messages.Scenes.SceneGraph", boot.Server.Log.Last(l => l.StartsWith("send")));
+            }
+        }
+
+        // The leader gives a reward of the army's (#217) to a member: the amount in RewardAny, then the rewards left.
+        [Fact]
+        public void GiveArmyReward()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow army = OpenArmy(boot);
+                Create(boot, army);
+                boot.ClearSent();
+                Tap(army, "ArmyReward");
+                Ui.BaseWindow reward = Opened("App.ArmyReward.ArmyRewardPanel");
+                Assert.Contains("ArmyInfoRequest questTag=9 type=ARMY_REWARD id=1", boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Rows(reward, "RewardMembers").Length == 2 && Rows(reward, "RewardGoods").Length == 4, 120));
+                Assert.Equal(new[] { "铁矿石X5", "小宝箱X2" }, Rows(reward, "RewardGoods").Select(Plain).Where((t, i) => i % 2 == 0).ToArray());
+                Assert.False(Enabled(reward, "Give"));
+                TapRow(reward, "RewardGoods", "X5");
+                TapRow(reward, "RewardMembers", "阿石");
+                Assert.True(Enabled(reward, "Give"));
+                Tap(reward, "Give");
+                Ui.BaseWindow amount = Opened("App.RewardDialog.RewardAnyView");
+                boot.Type("RewardAmount", "2", amount);
+                boot.ClearSent();
+                Tap(amount, "RewardOk");
+                Assert.Equal(new[] { "TripleRequestG first=20003 second=10001 third=2" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Rows(reward, "RewardGoods").Select(Plain).Contains("铁矿石X3"), 120));
             }
         }
     }

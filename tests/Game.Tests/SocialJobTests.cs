@@ -107,7 +107,7 @@ namespace Game.Tests
         // battle and activity 6006 open it; the HUD's "Arena" opens it on the ten-to-five page, not written) asks for the
         // arena (NoArgRequestN) and, on the server's #168 (rank, opponents) and #169 (records), opens TabArena with the
         // hero's rank, the opponents (the last of #168 not listed) and the records; Challenge0 challenges the first listed
-        // (TripleStateRequest 6006, its rank).
+        // (TripleStateRequest 6006, its rank); ExChange refreshes them; Display shares a record to chat.
         [Fact]
         public void ArenaListsTheOpponentsAndChallengesOne()
         {
@@ -124,9 +124,44 @@ namespace Game.Tests
                 Assert.Equal(new[] { "[ffd801]Lin", "[ffd801]Feng", "[ffd801]Hua", "[ffd801]Mo" }, Texts(GameBoot.Find("Opps", arena), "OpponentName"));
                 Assert.Equal(2, Texts(GameBoot.Find("OppRecords", arena), "ChallengeRecord").Count);
 
+                // ExChange asks for new opponents: the same request, whose answer lists them again.
+                boot.ClearSent();
+                boot.Click("ExChange/Btn", arena);
+                Assert.Equal("NoArgRequestN", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Texts(GameBoot.Find("Opps", arena), "OpponentName").Count == 4, 60));
+
                 boot.ClearSent();
                 boot.Click("Challenge0/Btn", arena);
                 Assert.Equal("TripleStateRequest stateId=0 first=6006 second=49 third=-1", Request(boot));
+
+                // Display shares the selected record to the world channel as a battle link (YAML after "\r": type battle,
+                // the replay name of the newest record, the versus text).
+                boot.ClearSent();
+                boot.Click("Display/Btn", arena);
+                string share = Request(boot);
+                Assert.StartsWith("StateIdNameRequest stateId=0 type=-1 name=\r", share);
+                Assert.Contains("pvp-2", share);
+                Assert.EndsWith(" itemId=3", share);
+            }
+        }
+        // Job "Hero rank": UIFightTemple's HeroRank tab asks for the first battle info (IdRequestR 1); on the server's #170
+        // (rows) and #171 (videos) TabHeroRank lists the rows with their job and the videos, the newest first.
+        [Fact]
+        public void HeroRankListsTheRowsAndTheVideos()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                GameBoot.Globals.GetGuiManager().OpenFightTemple(GameBoot.Game.GetType("Arena.ArenaTab", true));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Arena.ArenaTab") != null, 120));
+                boot.ClearSent();
+                boot.Click("HeroRank/ToggleBtn", GameBoot.Open("FightTemple.FightTempleView"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("HeroRank.HeroRankTab") != null, 120), "TabHeroRank did not open");
+                Assert.Equal("IdRequestR id=1", Request(boot));
+                Ui.BaseWindow tab = GameBoot.Open("HeroRank.HeroRankTab");
+                GameBoot.Frames(2);
+                Assert.Equal(new[] { "[e6c792]Lin", "[ffd801]Yun" }, Texts(GameBoot.Find("RankPages", tab), "HeroName"));
+                Assert.Equal(2, Texts(GameBoot.Find("VideoRecords", tab), "VideoContent").Count);
             }
         }
     }

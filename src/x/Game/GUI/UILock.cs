@@ -21,6 +21,8 @@ namespace x.Game.GUI
 		// battle info arrive; DungeonBattleView ends it when the tab opens.
 		public const string TabArena = "TabArena";
 		public const string TabHeroRank = "TabHeroRank";
+		// The wait of GuiManager.OpenArmy (a member's army window), held until the army info reply.
+		public const string UIArmy = "UIArmy";
 		// The hand-in (NpcDialogPanel, before FinishQuest): ended by the server's quest list update (MessageKeys.QuestList)
 		// or by an error answering the request; the wait indicator is chosen, as other waits on the server show it.
 		[UILockSetting(AutoUnlockEvent = "quest:list", AutoUnlockByPacketType = new int[] { (int)agd.GameMessage.PacketTypeC2S.FinishQuest }, ShowTinyLoading = true)]
