@@ -72,5 +72,31 @@ namespace Game.Tests
                 Assert.StartsWith("[28d800]", rewards.GetChild(1).Find("Wei").GetComponent<UILabel>().text);
             }
         }
+
+        // The sign page follows the signed days: a day after today is never shown signed, the cumulative tab first shown
+        // is the first whose count is not yet reached (5 days: the 10-day tab, not received), and a reached tab shows
+        // received; with today signed the sign button is off from the start.
+        [Fact]
+        public void SignPageFollowsTheSignedDays()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("patron");
+                boot.Receive(151, "{value1: 1970, value2: 1, value3: 0, numbers: [1, 2, 3, 4, 5]}");
+                Ui.BaseWindow sign = GameBoot.Globals.GetGuiManager().OpenOnlineRewardSign();
+                GameBoot.Frames(2);
+                Transform days = GameBoot.Find("Calendar/Items", sign).transform;
+                Assert.NotNull(days.GetChild(4).Find("Signed"));
+                Assert.Null(days.GetChild(5).Find("Signed"));
+                Assert.Equal("qiandao-yiqiandao", Text("SignText", sign));
+                Assert.False(GameBoot.Find("Sign/Btn", sign).GetComponent<UIButton>().isEnabled);
+                Assert.Equal("[e6c792]moneyX5000", Text("LittleTabDes", sign));
+                Assert.False(Shown("TabReceived", sign));
+                boot.Click("LittleTabs/TabTwo/ToggleBtn", sign);
+                GameBoot.Frames(1);
+                Assert.Equal("[e6c792]moneyX2000\n[e6c792]rmbX10", Text("LittleTabDes", sign));
+                Assert.True(Shown("TabReceived", sign));
+            }
+        }
     }
 }
