@@ -336,7 +336,7 @@ namespace App.Animation
             // Refreshes the animator and clips for whichever model was just loaded.
             switch (modelType)
             {
-                case ModelType.Player:
+                case ModelType.Actor:
                     var animator = m_actor.GetModelObject().transform.GetComponentInChildren<Animator>();
                     // The override is assigned even when the animator is unchanged.
                     animator.runtimeAnimatorController = m_overrideController;
