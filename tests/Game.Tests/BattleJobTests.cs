@@ -12,7 +12,7 @@ namespace Game.Tests
         const string Round = "BattleUi.BattleRoundPanel";
 
         /// <summary>One fighter of a battle packet (Squad: its Actor2 header and 32 stats) as server-script fields.</summary>
-        static string Fighter(int id, int side, int pos, int monster, int hp, int speed, int real, int normal, int skill = 0)
+        internal static string Fighter(int id, int side, int pos, int monster, int hp, int speed, int real, int normal, int skill = 0)
         {
             string stats = string.Join(", ", Enumerable.Range(0, 32).Select(i => i == 0 ? hp : i == 19 ? 10000 : i == 27 ? real : i == 28 ? speed : 0));
             return "{header: {slot: " + id + ", faction: MONSTER, health: " + side + ", attack: " + pos + ", initiative: " + hp + ", defense: " + hp
@@ -21,7 +21,7 @@ namespace Game.Tests
         }
 
         /// <summary>S2C #50 (IndexedPayload): a battle the server starts for the client to compute, with its seed (checksum).</summary>
-        static string PveStart(int seed, params string[] fighters)
+        internal static string PveStart(int seed, params string[] fighters)
         {
             return "{amount: 1, payload: {checksum: " + seed + ", records: [" + string.Join(", ", fighters) + "]}}";
         }
