@@ -16,18 +16,25 @@ namespace Game.Tests
                 + ", level: 1, cooldown: 600, accuracy: 15191, bonus: " + monster + "}";
         }
 
-        // Job "Watch replays": a battle report (S2C #18, BattleInit) replays through FromBattleRecord in the battle
-        // window to its end, and the battle leaves (the main HUD is back).
+        // Job "Watch replays": a battle report (S2C #18, BattleInit: two fighters, one skill that fells the right side)
+        // replays through FromBattleRecord in the battle window (its round shown) to its end, and the battle leaves (the main HUD is back).
         [Fact]
         public void BattleReportReplaysToItsEnd()
         {
             using (var boot = new GameBoot())
             {
                 boot.Login("hero");
-                boot.ClearSent();
-                boot.Receive(18, "{slot: 1, target: {result: LEFT_WIN, squads: [" + Unit(1, 1, 2, 1000, 110002) + ", " + Unit(2, 2, 2, 900, 110001) + "]}}");
+                boot.Receive(18, "{slot: 1, target: {result: LEFT_WIN, squads: [" + Unit(1, 1, 2, 1000, 110002) + ", " + Unit(2, 2, 2, 900, 110001) + "], "
+                    + "buildings: [{turn: 1, sequence: 1, phase: 1, category: SKILL, id: 15191, items: [{id: 2, lifetime: 900, priority: 900}]}]}}");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 300), "the battle window did not open");
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) == null && GameBoot.Open("MainUi.MainUiPanel") != null, 900), "the replay did not end");
+                Ui.BaseWindow window = GameBoot.Open(Round);
+                string shown = null;
+                Assert.True(GameBoot.RunUntil(() =>
+                {
+                    if (GameBoot.Open(Round) != null) shown = GameBoot.Find("RoundText", window).GetComponentInChildren<UILabel>().text;
+                    return GameBoot.Open(Round) == null && GameBoot.Open("MainUi.MainUiPanel") != null;
+                }, 900), "the replay did not end");
+                Assert.Equal("1", shown);
             }
         }
 
