@@ -1,0 +1,64 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Jobs of section C (replays, leaving a battle), driven on the booted program connected to the server stand-in.</summary>
+    [Collection("engine")]
+    public class BattleJobTests2
+    {
+        const string Round = "BattleUi.BattleRoundPanel";
+
+        /// <summary>One fighter of a battle report (Actor2: side, position, hp, max hp, monster id).</summary>
+        static string Unit(int id, int side, int pos, int hp, int monster)
+        {
+            return "{slot: " + id + ", faction: MONSTER, health: " + side + ", attack: " + pos + ", initiative: " + hp + ", defense: " + hp
+                + ", level: 1, cooldown: 600, accuracy: 15191, bonus: " + monster + "}";
+        }
+
+        // Job "Watch replays": a battle report (S2C #18, BattleInit: two fighters, one skill that fells the right side)
+        // replays through FromBattleRecord in the battle window (its round shown) to its end, and the battle leaves (the main HUD is back).
+        [Fact]
+        public void BattleReportReplaysToItsEnd()
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(18, "{slot: 1, target: {result: LEFT_WIN, squads: [" + Unit(1, 1, 2, 1000, 110002) + ", " + Unit(2, 2, 2, 900, 110001) + "], "
+                    + "buildings: [{turn: 1, sequence: 1, phase: 1, category: SKILL, id: 15191, items: [{id: 2, lifetime: 900, priority: 900}]}]}}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 300), "the battle window did not open");
+                Ui.BaseWindow window = GameBoot.Open(Round);
+                string shown = null;
+                Assert.True(GameBoot.RunUntil(() =>
+                {
+                    if (GameBoot.Open(Round) != null) shown = GameBoot.Find("RoundText", window).GetComponentInChildren<UILabel>().text;
+                    return GameBoot.Open(Round) == null && GameBoot.Open("MainUi.MainUiPanel") != null;
+                }, 900), "the replay did not end");
+                Assert.Equal("1", shown);
+            }
+        }
+
+        // Job "Fight a turn-based battle" (leave): after the login, a seeded battle (S2C #50, as scripts/battle.yaml starts one); Pause, Leave and the message box's OK end it, send the leave request (StateOnlyRequestD)
+        // and unload the battle: its window closes and the main HUD is back.
+        [Fact]
+        public void PauseLeaveLeavesTheBattleAndSendsTheLeaveRequest()
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(50, BattleJobTests.PveStart(42,
+                    BattleJobTests.Fighter(1, 1, 2, 110002, 1000, 5, 400, 15001),
+                    BattleJobTests.Fighter(2, 2, 2, 110001, 900, 3, 100, 15191)));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 300), "the battle window did not open");
+                boot.ClearSent();
+                boot.Click("StackPanel/Pause/Btn", GameBoot.Open(Round));
+                boot.Click("StackPanel/Leave/Btn", GameBoot.Open("BattlePause.BattlePausePanel"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 10), "no question was asked");
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Any(s => s.StartsWith("StateOnlyRequestD")), 300), "the leave request was not sent");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) == null && GameBoot.Open("BattlePause.BattlePausePanel") == null
+                    && GameBoot.Open("MainUi.MainUiPanel") != null, 300), "the battle did not unload");
+            }
+        }
+    }
+}
