@@ -477,7 +477,7 @@ namespace FriendsUi
         {
             SetValue(PlayerName, selectedPlayer.Info.DisplayName);
             SetValue(PlayerLv, GameGlobals.GetInstance().GetCurrentUserData().Localize("zuoqi-level") + selectedPlayer.Info.Level.ToString());
-            SetValue(PlayerIcon, GameConstants2.AddSixtySuffix(GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().GetCharacterTable().GetItem(selectedPlayer.Info.CharacterId).Value.icon, selectedPlayer.Info.Profession)));
+            SetValue(PlayerIcon, GameConstants2.AddSixtySuffix(GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().GetWeaponTable().GetItem(selectedPlayer.Info.CharacterId).Value.icon, selectedPlayer.Info.Profession)));
             SetValue(HasNoPlayerList, (object)GuiCore.Visibility.Visible);
             SetValue(CanNotSendChat, GuiCore.Visibility.Hidden);
 

@@ -57,7 +57,7 @@ namespace PlayerUi
                 SetValue(PlayerStatus, ColorPalette.RedColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("shejiao-lixian", false));
             }
 
-            SetValue(Icon, GameConstants2.AddSixtySuffix(GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().GetCharacterTable().GetItem(Info.CharacterId).Value.icon, Info.Profession)));
+            SetValue(Icon, GameConstants2.AddSixtySuffix(GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().GetWeaponTable().GetItem(Info.CharacterId).Value.icon, Info.Profession)));
         }
     }
 }

@@ -3054,12 +3054,12 @@ namespace apj
         {
             global::Client.Platform.PlatformInfo platform = App.GameGlobals.Instance().GetPlatformManager();
             platform.RegisterSocialCallback(new System.Action<App.Endpoints.EndpointSet>(GuiManager.OnEndpointsReceived));
-            return Messages.MessageKeys.FriendInfo;
+            return Messages.MessageKeys.SocialInfo;
         }
 
         /// <summary>
         /// When both are present, the primary endpoint is appended to the fallback list before the
-        /// set is stored and FriendInfo is broadcast.
+        /// set is stored and SocialInfo is broadcast.
         /// </summary>
         private static void OnEndpointsReceived(App.Endpoints.EndpointSet endpoints)
         {
@@ -3069,7 +3069,7 @@ namespace apj
             }
 
             App.GameGlobals.Instance().GetUiManager().Put("friends:info", endpoints);
-            App.Events.EventBus.BroadcastEmpty(Messages.MessageKeys.FriendInfo);
+            App.Events.EventBus.BroadcastEmpty(Messages.MessageKeys.SocialInfo);
         }
 
         private static string RequestArmy()
