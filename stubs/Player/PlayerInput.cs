@@ -17,18 +17,24 @@ namespace Player
         /// <summary>
         /// The active object at this path from a root, as --dump prints it ("UIRoot/Panel/Btn", a leading "/"
         /// allowed; the first of several in dump order); else the one active object whose path ends with it
-        /// ("QQ/Btn", "Btn"). Throws when there is none, or several end with it.
+        /// ("QQ/Btn", "Btn"). "PATH#N" is the Nth (from 1, in dump order) of the objects at that path, or of those
+        /// whose path ends with it. Throws when there is none (or fewer than N), or several end with it and no N.
         /// </summary>
         public static GameObject Find(string path)
         {
             string want = path.TrimStart('/');
+            int hash = want.LastIndexOf('#'), n = 0;
+            if (hash > 0 && int.TryParse(want.Substring(hash + 1), NumberStyles.None, CultureInfo.InvariantCulture, out n) && n > 0) want = want.Substring(0, hash);
+            else n = 0;
             List<KeyValuePair<string, GameObject>> ends = new List<KeyValuePair<string, GameObject>>();
+            int at = 0;
             foreach (KeyValuePair<string, GameObject> e in ActiveObjects())
             {
-                if (e.Key == want) return e.Value;
+                if (e.Key == want && ++at >= n) return e.Value;
                 if (e.Key.EndsWith("/" + want)) ends.Add(e);
             }
-            if (ends.Count == 0) throw new InvalidOperationException("no active object " + path);
+            if (at == 0 && n > 0 && ends.Count >= n) return ends[n - 1].Value;
+            if (ends.Count == 0 || at > 0 || n > 0) throw new InvalidOperationException("no active object " + path);
             if (ends.Count > 1) throw new InvalidOperationException("several active objects end with " + path + ": " + string.Join(", ", ends.ConvertAll(e => e.Key)));
             return ends[0].Value;
         }
