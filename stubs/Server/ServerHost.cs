@@ -163,6 +163,8 @@ namespace StubServer
                 tcp.NoDelay = true;
                 Connection c = new Connection { Tcp = tcp, Stream = tcp.GetStream(), Scripts = scripts };
                 Connection old = client;
+                // A reconnect (C2S 237, answered by scripts/session.yaml) names no account: it goes on with the dropped one's.
+                if (old != null) c.Account = old.Account;
                 client = c;
                 if (old != null) old.Tcp.Close();
                 Print("connect " + tcp.Client.RemoteEndPoint);
