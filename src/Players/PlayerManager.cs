@@ -210,6 +210,8 @@ namespace Players
 
                 //存储信息。
                 actor.GetActorInfo().TryUID = luaPlayer.Uid;
+                actor.GetActorInfo().ModelId = luaPlayer.GetVersion(); // the version the model's resource name is built from
+                actor.GetActorInfo().m_curPlayerStateId = luaPlayer.GetScene().sceneId;
                 // Must be registered so GetActorByObject can map a clicked object back to this
                 // actor.
                 _Cache_GameObject2ActorRef[actor.GetRootObject()] = actor;

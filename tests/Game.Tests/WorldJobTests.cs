@@ -76,6 +76,7 @@ namespace Game.Tests
                 Actor.ActorController other = players.FindClientPlayer(20001);
                 Assert.NotNull(other);
                 Assert.Equal("Lin", other.GetActorInfo().Name);
+                Assert.Equal(new[] { 1, 1001 }, new[] { other.GetActorInfo().ModelId, other.GetActorInfo().m_curPlayerStateId });
                 boot.Receive(9, "{uid: 20001, type: TELEPORT, path: {x: -4000, y: 5000}}");
                 Vector3 moved = other.GetTransform().position;
                 Assert.Equal(new Vector2(-4, 5), new Vector2(moved.x, moved.z));
