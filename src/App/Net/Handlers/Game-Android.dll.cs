@@ -1384,7 +1384,7 @@ namespace App.Net.Handlers {
 			alm.BattleStartEvent battle = new alm.BattleStartEvent();
 			battle.battleType = x.Game.BattleType.Rush;
 			battle.Report = message.GetPayload();
-			App.GameGlobals.abht().GetUiManager().vok("RushBattleType", battle.Report);
+			App.GameGlobals.abht().GetUiManager().vok("RushBattleType", battle.battleType);
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleRushInfo(App.Inventory2.InventoryList message) {
