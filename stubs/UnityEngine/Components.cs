@@ -62,8 +62,13 @@ namespace UnityEngine
         // slab test in the box's local space
         internal override bool Intersect(Ray ray, float maxDistance, out RaycastHit hit)
         {
+            return SlabIntersect(this, m_Center, m_Size, ray, maxDistance, out hit);
+        }
+
+        internal static bool SlabIntersect(Collider c, Vector3 m_Center, Vector3 m_Size, Ray ray, float maxDistance, out RaycastHit hit)
+        {
             hit = default(RaycastHit);
-            Transform t = transform;
+            Transform t = c.transform;
             Vector3 o = t.InverseTransformPoint(ray.origin);
             Vector3 far = t.InverseTransformPoint(ray.origin + ray.direction);
             Vector3 d = far - o;
@@ -92,7 +97,7 @@ namespace UnityEngine
             hit.m_Point = ray.GetPoint(dist);
             hit.m_Normal = t.TransformDirection(n).normalized;
             hit.m_Distance = dist;
-            hit.m_Collider = this;
+            hit.m_Collider = c;
             return true;
         }
     }
@@ -117,6 +122,12 @@ namespace UnityEngine
         public float height { get { return m_Height; } set { m_Height = value; } }
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
         public float stepOffset { get { return m_StepOffset; } set { m_StepOffset = value; } }
+
+        // a ray hits the box around its capsule (a tap on an actor, such as an NPC, finds it)
+        internal override bool Intersect(Ray ray, float maxDistance, out RaycastHit hit)
+        {
+            return BoxCollider.SlabIntersect(this, m_Center, new Vector3(2f * m_Radius, m_Height, 2f * m_Radius), ray, maxDistance, out hit);
+        }
 
         /// <summary>Moves by motion; nothing blocks it except box colliders it would pass into (then it stops at their surface and slides along it).</summary>
         public CollisionFlags Move(Vector3 motion)

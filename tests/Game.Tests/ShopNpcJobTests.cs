@@ -21,7 +21,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerController().IsIdle(), 120), "input stayed blocked");
-                UICamera.GetTouch(-1).pos = Camera.main.WorldToScreenPoint(new Vector3(x, 1, z));
+                UICamera.GetTouch(-1).pos = Camera.main.WorldToScreenPoint(new Vector3(x, 0, z));
                 UICamera.Notify(null, "OnPress", true);
                 UICamera.Notify(null, "OnPress", false);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("NpcTalk.NpcTalkPanel") != null, 300), "the talk window did not open");
