@@ -39,6 +39,14 @@ namespace Player
             UICamera.Notify(Find(path), "OnClick", null);
         }
 
+        /// <summary>Taps the screen at this point (pixels from the bottom left) where no window is: NGUI hands the press to its fall-through object, the scene's input.</summary>
+        public static void Tap(float x, float y)
+        {
+            UICamera.GetTouch(-1).pos = new Vector2(x, y);
+            UICamera.Notify(null, "OnPress", true);
+            UICamera.Notify(null, "OnPress", false);
+        }
+
         /// <summary>Types text into the UIInput on the object (or below it): its validator and onChange run, then its submit.</summary>
         public static void Type(string path, string text)
         {
@@ -114,6 +122,9 @@ namespace Player
                     return Wait(words[1], words.Length > 2 ? int.Parse(words[2], CultureInfo.InvariantCulture) : 600) ? -1 : 3;
                 case "click" when words.Length == 2:
                     Click(words[1]);
+                    return -1;
+                case "tap" when words.Length == 3:
+                    Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
                     return -1;
                 case "type" when words.Length >= 2:
                     Type(words[1], words.Length > 2 ? words[2] : "");

@@ -12,10 +12,10 @@ namespace Game.Tests
         // row, placed at its spawner slot) walks the player to it and opens UINpcTalk with its name; its function button
         // opens the shop of the NPC's type (NpcTalkPanel.ClickOpenUI), which shows the goods of town 1001's shop.
         [Theory]
-        [InlineData(6, -4, "Trader", "App.Shops.LimitShopView", "小还丹")]
-        [InlineData(-6, -4, "Quartermaster", "Shop.Exchange.ExchangeDialog", "修炼丹")]
-        [InlineData(0, 8, "Stranger", "Npc.Businessman.BusinessmanScreen", "小还丹")]
-        public void TapOnAShopNpcTalksAndItsButtonOpensTheShop(float x, float z, string npc, string window, string goods)
+        [InlineData(6, -4, "Trader", "App.Shops.LimitShopView", "小还丹", "PairRequestH first=0 second=301")]
+        [InlineData(-6, -4, "Quartermaster", "Shop.Exchange.ExchangeDialog", "修炼丹", null)]
+        [InlineData(0, 8, "Stranger", "Npc.Businessman.BusinessmanScreen", "小还丹", "PairRequestH first=0 second=401")]
+        public void TapOnAShopNpcTalksAndItsButtonOpensTheShop(float x, float z, string npc, string window, string goods, string request)
         {
             using (GameBoot boot = new GameBoot())
             {
@@ -27,8 +27,12 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("NpcTalk.NpcTalkPanel") != null, 300), "the talk window did not open");
                 Ui.BaseWindow talk = GameBoot.Open("NpcTalk.NpcTalkPanel");
                 Assert.EndsWith(npc, GameBoot.Find("StackPanel/NpcName", talk).GetComponentInChildren<UILabel>().text);
+                boot.ClearSent();
                 boot.Click("StackPanel/Function/Btn", talk);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open(window) != null, 120), window + " did not open");
+                // The exchange shop lists its goods from the tables and asks nothing.
+                if (request != null) Assert.Contains(request, boot.Sent());
+                else Assert.DoesNotContain(boot.Sent(), s => s.StartsWith("PairRequestH"));
                 Ui.BaseWindow shop = GameBoot.Open(window);
                 Assert.True(GameBoot.RunUntil(() => shop.GameObject.GetComponentsInChildren<UILabel>().Any(l => l.text.EndsWith(goods)), 60), "no goods shown");
             }
