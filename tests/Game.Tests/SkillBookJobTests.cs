@@ -18,7 +18,7 @@ namespace Game.Tests
         // Job "Skills: a skill book from the bag": the hero (world.yaml's login: partners 101 and 102) gets a skill book (#25,
         // ItemConfig 30001: stat27 the passive skill 2001); the bag's Cost tab shows it and Learn (Btn1) opens UISkill on
         // its UnActivity tab for the first partner, whose first empty slot shows the study panel with the book; Learn sends
-        // TripleRequestC (code, the book, the partner) and the server's #35 puts the skill in the partner's list.
+        // TripleRequestC (code, the book, the partner) and the server's #35 puts the skill in the partner's list; then Forget.
         [Fact]
         public void APartnerLearnsASkillFromABookInTheBag()
         {
@@ -46,6 +46,16 @@ namespace Game.Tests
                 GameBoot.RunUntil(() => boot.Sent().Count > 0, 60);
                 Assert.Equal("TripleRequestC first=0 second=30001 third=101", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => Labels(GameBoot.Find("SkillPanel/SkillScrollViewer/Skills", skill)).Contains("坚韧"), 60));
+
+                // The learned skill, selected, offers Forget: asked first, OK sends TripleRequestD (code, the partner, the skill)
+                // and the server's #21 takes it out of the list.
+                boot.ClearSent();
+                boot.Click("SkillPanel/Details/Forget/Btn", skill);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 30));
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                GameBoot.RunUntil(() => boot.Sent().Count > 0, 60);
+                Assert.Equal("TripleRequestD first=0 second=101 third=2001", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => !Labels(GameBoot.Find("SkillPanel/SkillScrollViewer/Skills", skill)).Contains("坚韧"), 60));
             }
         }
     }
