@@ -10,10 +10,6 @@ namespace Game.Tests
     [Collection("engine")]
     public class ActivityJobTests
     {
-        static string Text(string path, Ui.BaseWindow window)
-        {
-            return GameBoot.Find(path, window).GetComponent<UILabel>().text;
-        }
 
         // Job "Spending-reminder switches": System -> Consume opens UIConsumerTips with a row per PayRemindConfig row;
         // switching a row's reminder off is kept in the preferences, and the window opened again shows it off.
@@ -27,14 +23,14 @@ namespace Game.Tests
                 boot.Click("Consume/Btn", GameBoot.Open("App.Systems.SystemPanel"));
                 GameBoot.Frames(1);
                 Ui.BaseWindow tips = GameBoot.Open("ConsumerTips.ConsumerTipsPanel");
-                Assert.Equal("[e6c792]xiaofeitishi-1", Text("Tips/Items/StackPanel/ItemDes", tips));
-                Assert.EndsWith("xiaofeitishi-yijianguanbi", Text("OneTipBtn", tips));
+                Assert.Equal("[e6c792]xiaofeitishi-1", GameBoot.Text("Tips/Items/StackPanel/ItemDes", tips));
+                Assert.EndsWith("xiaofeitishi-yijianguanbi", GameBoot.Text("OneTipBtn", tips));
                 boot.Click("Off/ToggleBtn", tips);
-                Assert.EndsWith("xiaofeitishi-yijiandakai", Text("OneTipBtn", tips));
+                Assert.EndsWith("xiaofeitishi-yijiandakai", GameBoot.Text("OneTipBtn", tips));
                 Assert.Contains("xml/ConsumerTip1\t1", File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt")));
                 boot.Click("StackPanel/Close/Btn", tips);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ConsumerTips.ConsumerTipsPanel") == null, 60), "the window stayed open");
-                Assert.EndsWith("xiaofeitishi-yijiandakai", Text("OneTipBtn", GameBoot.Globals.GetGuiManager().OpenConsumerTips()));
+                Assert.EndsWith("xiaofeitishi-yijiandakai", GameBoot.Text("OneTipBtn", GameBoot.Globals.GetGuiManager().OpenConsumerTips()));
             }
         }
 
@@ -54,15 +50,15 @@ namespace Game.Tests
                 boot.Login("patron");
                 boot.Click("Side/ChongZhi_Click/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow vip = GameBoot.Open("Ui.VipPay.VipPayPanel");
-                Assert.Equal("[ff8400]1", Text("VIPLevel", vip));
-                Assert.Equal("[e6c792]200/1000", Text("MyCurExpPresent", vip));
-                Assert.Equal("[ffd801]60 yuanbao", Text("Rules/Items/StackPanel/Title", vip));
+                Assert.Equal("[ff8400]1", GameBoot.Text("VIPLevel", vip));
+                Assert.Equal("[e6c792]200/1000", GameBoot.Text("MyCurExpPresent", vip));
+                Assert.Equal("[ffd801]60 yuanbao", GameBoot.Text("Rules/Items/StackPanel/Title", vip));
                 Assert.Equal("[ffffff]30[ffffff]unit-yuan", GameBoot.Find("Rules/Items", vip).transform.GetChild(1).Find("Deposit").GetComponent<UILabel>().text);
-                Assert.Equal("[e6c792]1", Text("GiftBagQuan", vip));
+                Assert.Equal("[e6c792]1", GameBoot.Text("GiftBagQuan", vip));
                 boot.Click("Tabs/GiftBag/ToggleBtn", vip);
                 GameBoot.Frames(1);
                 Assert.False(Shown("PayPage", vip));
-                Assert.Equal("[ffd801]vip-libao-1", Text("Gifts/Items/StackPanel/Title", vip));
+                Assert.Equal("[ffd801]vip-libao-1", GameBoot.Text("Gifts/Items/StackPanel/Title", vip));
                 Assert.False(Shown("Gifts/Items/StackPanel/Taken", vip));
                 boot.ClearSent();
                 boot.Click("Gifts/Items/StackPanel/Get/Btn", vip);
@@ -127,7 +123,7 @@ namespace Game.Tests
                 Ui.BaseWindow vip = GameBoot.Globals.GetGuiManager().OpenVipPay();
                 boot.Click("Tabs/Welfare/ToggleBtn", vip);
                 GameBoot.Frames(1);
-                Assert.Equal("[ffd801]vip-fuli-1", Text("Welfare/Items/StackPanel/Title", vip));
+                Assert.Equal("[ffd801]vip-fuli-1", GameBoot.Text("Welfare/Items/StackPanel/Title", vip));
                 Assert.Equal(2, GameBoot.Find("Welfare/Items", vip).transform.childCount);
                 Assert.False(Shown("WordVIPTip", vip));
                 boot.ClearSent();
@@ -251,12 +247,12 @@ namespace Game.Tests
                 boot.Login("patron");
                 boot.Click("Side/QuestDay/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow list = GameBoot.Open("Activities3.ActivityPanel3");
-                Assert.Equal("meirirenwu-wenzi", Text("Title", list));
+                Assert.Equal("meirirenwu-wenzi", GameBoot.Text("Title", list));
                 Transform entries = GameBoot.Find("Entries/Items", list).transform;
                 Assert.Equal(2, entries.childCount);
                 Assert.Equal("[ff8400]huodong-2001", entries.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
                 Assert.Equal("[ff8400]huodong-2002", entries.GetChild(1).Find("ActivityName").GetComponent<UILabel>().text);
-                Assert.Equal("xiaozhushou-canyu", Text("Entries/Items/StackPanel/BtnText", list));
+                Assert.Equal("xiaozhushou-canyu", GameBoot.Text("Entries/Items/StackPanel/BtnText", list));
                 boot.ClearSent();
                 boot.Click("Entries/Items/StackPanel/Enter/Btn", list);
                 Assert.True(GameBoot.RunUntil(() => boot.Sent().Count > 0 || GameBoot.Open("Activities3.ActivityPanel3") == null, 60), "nothing happened");
@@ -304,7 +300,7 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Pages/Items", view).transform.childCount == 2, 120), "the pages were not built");
                 Assert.Contains("PairRequestS first=1 second=-1", boot.Sent());
                 Assert.Contains("NoArgRequestZ", boot.Sent());
-                Assert.Equal("[e6c792]wurenwutishi-19", Text("Pages/Items/StackPanel/Tips/Items/Tip", view));
+                Assert.Equal("[e6c792]wurenwutishi-19", GameBoot.Text("Pages/Items/StackPanel/Tips/Items/Tip", view));
                 boot.Click("Pages/Items/StackPanel/Page/Btn", view);
                 boot.Click("GoTo/Btn", view);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.ActivityPanel.ActivityView") == null, 60), "the window stayed");

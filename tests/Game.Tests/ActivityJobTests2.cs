@@ -7,10 +7,6 @@ namespace Game.Tests
     [Collection("engine")]
     public class ActivityJobTests2
     {
-        static string Text(string path, Ui.BaseWindow window)
-        {
-            return GameBoot.Find(path, window).GetComponent<UILabel>().text;
-        }
 
         // Job "Daily sign-in": the HUD's JiangLi opens UIOnlineRewardSign on its sign page with the month's calendar (the
         // login's server time is 1 January 1970, a Thursday: four blank cells first), the cumulative-sign tabs of
@@ -30,14 +26,14 @@ namespace Game.Tests
                 Assert.Equal("[e6c792]1", days.GetChild(4).Find("Day").GetComponent<UILabel>().text);
                 Assert.Null(days.GetChild(4).Find("Signed"));
                 Assert.Equal("[ff8400]3", days.GetChild(6).Find("Day").GetComponent<UILabel>().text);
-                Assert.Equal("qiandao-qiandao", Text("SignText", sign));
-                Assert.Equal("[e6c792]moneyX1000", Text("LittleTabDes", sign));
-                Assert.Equal("[e6c792]moneyX500", Text("OnlineRewards/Items/StackPanel/RewardThings", sign));
+                Assert.Equal("qiandao-qiandao", GameBoot.Text("SignText", sign));
+                Assert.Equal("[e6c792]moneyX1000", GameBoot.Text("LittleTabDes", sign));
+                Assert.Equal("[e6c792]moneyX500", GameBoot.Text("OnlineRewards/Items/StackPanel/RewardThings", sign));
                 boot.ClearSent();
                 boot.Click("Sign/Btn", sign);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Calendar/Items", sign).transform.GetChild(4).Find("Signed") != null, 120), "today was not marked signed");
                 Assert.Equal("NoArgRequestI", Assert.Single(boot.Sent()));
-                Assert.Equal("qiandao-yiqiandao", Text("SignText", sign));
+                Assert.Equal("qiandao-yiqiandao", GameBoot.Text("SignText", sign));
                 Assert.False(GameBoot.Find("Sign/Btn", sign).GetComponent<UIButton>().isEnabled);
             }
         }
@@ -88,13 +84,13 @@ namespace Game.Tests
                 Transform days = GameBoot.Find("Calendar/Items", sign).transform;
                 Assert.NotNull(days.GetChild(4).Find("Signed"));
                 Assert.Null(days.GetChild(5).Find("Signed"));
-                Assert.Equal("qiandao-yiqiandao", Text("SignText", sign));
+                Assert.Equal("qiandao-yiqiandao", GameBoot.Text("SignText", sign));
                 Assert.False(GameBoot.Find("Sign/Btn", sign).GetComponent<UIButton>().isEnabled);
-                Assert.Equal("[e6c792]moneyX5000", Text("LittleTabDes", sign));
+                Assert.Equal("[e6c792]moneyX5000", GameBoot.Text("LittleTabDes", sign));
                 Assert.False(Shown("TabReceived", sign));
                 boot.Click("LittleTabs/TabTwo/ToggleBtn", sign);
                 GameBoot.Frames(1);
-                Assert.Equal("[e6c792]moneyX2000\n[e6c792]rmbX10", Text("LittleTabDes", sign));
+                Assert.Equal("[e6c792]moneyX2000\n[e6c792]rmbX10", GameBoot.Text("LittleTabDes", sign));
                 Assert.True(Shown("TabReceived", sign));
             }
         }

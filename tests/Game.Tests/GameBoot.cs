@@ -68,6 +68,12 @@ namespace Game.Tests
             return done();
         }
 
+        /// <summary>The text of the label on the object at the path below the window.</summary>
+        public static string Text(string path, Ui.BaseWindow window)
+        {
+            return Find(path, window).GetComponent<UILabel>().text;
+        }
+
         public static void Frames(int n)
         {
             for (int i = 0; i < n; i++) PlayerLoop.RunFrame(1f / 30f);

@@ -111,10 +111,6 @@ namespace Game.Tests
         }
     
 
-        static string Text(string path, Ui.BaseWindow window)
-        {
-            return GameBoot.Find(path, window).GetComponent<UILabel>().text;
-        }
 
         // Job "Enhance equipment (with cooldown clear)": UIArmor's Enhance tab opens UIArmorEnhanceTab on slot 1; Enhance sends
         // PairRequestJ, the server's #41 raises the slot to +1 with a full cooldown (the cooldown row instead of Enhance);
@@ -129,14 +125,14 @@ namespace Game.Tests
                 boot.Click("ArmorPanel/StackPanel/TabEnhance/ToggleBtn", armor);
                 GameBoot.Frames(2);
                 Ui.BaseWindow tab = GameBoot.Open("Enchanting.Ui.EnhanceTab");
-                Assert.EndsWith("+0", Text("EnhanceText", tab));
-                Assert.EndsWith("+1", Text("EnhancedText", tab));
-                Assert.Equal("[e6c792]EXTATTR_STR+0%", Text("EnhancePanel/StackPanel/Label", tab));
+                Assert.EndsWith("+0", GameBoot.Text("EnhanceText", tab));
+                Assert.EndsWith("+1", GameBoot.Text("EnhancedText", tab));
+                Assert.Equal("[e6c792]EXTATTR_STR+0%", GameBoot.Text("EnhancePanel/StackPanel/Label", tab));
 
                 boot.ClearSent();
                 boot.Click("EnhancePanel/StackPanel/Enhance/Btn", tab);
                 Assert.Equal("PairRequestJ first=0 second=1", Request(boot));
-                Assert.True(GameBoot.RunUntil(() => Text("EnhanceText", tab).EndsWith("+1"), 60));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Text("EnhanceText", tab).EndsWith("+1"), 60));
                 GameBoot.Frames(2);
                 Assert.Null(GameBoot.Find("EnhancePanel/StackPanel/Enhance/Btn", tab, false));
 
@@ -159,13 +155,13 @@ namespace Game.Tests
             {
                 Hero(boot);
                 Ui.BaseWindow skill = Dock(boot, "Skill", "SkillPanels.SkillPanel2");
-                Assert.Equal("[ff8400]重斩", Text("CurSkillName", skill));
-                Assert.Equal("[ff8400]LV3", Text("CurSkillLevel", skill));
+                Assert.Equal("[ff8400]重斩", GameBoot.Text("CurSkillName", skill));
+                Assert.Equal("[ff8400]LV3", GameBoot.Text("CurSkillLevel", skill));
 
                 boot.ClearSent();
                 boot.Click("SkillPanel/Details/Upgrade/Btn", skill);
                 Assert.Equal("TypedTripleRequest32 stateId=0 index=0 type=15011", Request(boot));
-                Assert.True(GameBoot.RunUntil(() => Text("CurSkillLevel", skill) == "[ff8400]LV4", 60));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Text("CurSkillLevel", skill) == "[ff8400]LV4", 60));
 
                 boot.ClearSent();
                 boot.Click("SkillPanel/Details/Choose/Btn", skill);
@@ -198,7 +194,7 @@ namespace Game.Tests
             {
                 Hero(boot);
                 Ui.BaseWindow compound = OpenRecipe(boot);
-                Assert.Equal("[ff8400]铁剑图纸", Text("KeyGoodsName", compound));
+                Assert.Equal("[ff8400]铁剑图纸", GameBoot.Text("KeyGoodsName", compound));
                 Assert.Equal(new[] { "[28d800]1/1", "[28d800]8/5" }, Labels(GameBoot.Find("CompoundPanel/Materials/Items", compound), 1));
 
                 boot.ClearSent();
@@ -206,9 +202,9 @@ namespace Game.Tests
                 Assert.Equal("StatePairRequestF stateId=0 first=1000001 second=160001", Request(boot));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("CompoundBoxes.CompoundBoxWindow") != null, 60));
                 Ui.BaseWindow box = GameBoot.Open("CompoundBoxes.CompoundBoxWindow");
-                Assert.Equal("[28d800]青铜剑", Text("LeftName", box));
-                Assert.Equal("[28d800]铁剑", Text("RightName", box));
-                Assert.Equal("[28d800]+80", Text("CombatUp", box));
+                Assert.Equal("[28d800]青铜剑", GameBoot.Text("LeftName", box));
+                Assert.Equal("[28d800]铁剑", GameBoot.Text("RightName", box));
+                Assert.Equal("[28d800]+80", GameBoot.Text("CombatUp", box));
                 Assert.Null(GameBoot.Open("GoodsCompound.GoodsCompoundWindow"));
             }
         }
@@ -263,7 +259,7 @@ namespace Game.Tests
                 boot.Click("EnchantPanel/Scrolls/Items/StackPanel", tab);
                 GameBoot.Frames(1);
                 Assert.Equal(new[] { "+12" }, Labels(GameBoot.Find("EnchantPanel/EnchantedAttributes/Items", tab), 1));
-                Assert.EndsWith(":20", Text("EnchantNeed", tab));
+                Assert.EndsWith(":20", GameBoot.Text("EnchantNeed", tab));
 
                 boot.ClearSent();
                 boot.Click("EnchantPanel/Actions/Enchant/Btn", tab);
@@ -323,7 +319,7 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("EquipTipView.EquipTipPanel") != null, 30));
                 Ui.BaseWindow tip = GameBoot.Open("EquipTipView.EquipTipPanel");
                 GameBoot.Frames(1);
-                Assert.Equal("[28d800]铁剑", Text("EquipTipPanel/WeaponName", tip));
+                Assert.Equal("[28d800]铁剑", GameBoot.Text("EquipTipPanel/WeaponName", tip));
                 Assert.Equal("equip_150003", Sprite("EquipTipPanel/CurIcon", tip));
             }
         }
@@ -368,8 +364,8 @@ namespace Game.Tests
                 Hero(boot);
                 boot.Receive(35, "{revision: 0, items: [{skillId: 0, skill: [{kind: 15011, value: 5, extra: 0}]}]}");
                 Ui.BaseWindow skill = Dock(boot, "Skill", "SkillPanels.SkillPanel2");
-                Assert.EndsWith("btn-jinjie", Text("SkillPanel/Details/Upgrade/text", skill));
-                Assert.EndsWith("jineng-weijinjie", Text("SkillPanel/Details/Label", skill));
+                Assert.EndsWith("btn-jinjie", GameBoot.Text("SkillPanel/Details/Upgrade/text", skill));
+                Assert.EndsWith("jineng-weijinjie", GameBoot.Text("SkillPanel/Details/Label", skill));
 
                 boot.ClearSent();
                 boot.Click("SkillPanel/Details/Upgrade/Btn", skill);
@@ -377,7 +373,7 @@ namespace Game.Tests
                 Assert.Empty(boot.Sent());
                 boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal("TypedTripleRequest25 stateId=0 index=0 type=15011", Request(boot));
-                Assert.True(GameBoot.RunUntil(() => Text("SkillPanel/Details/Label", skill).EndsWith("jineng-yijinjie"), 60));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Text("SkillPanel/Details/Label", skill).EndsWith("jineng-yijinjie"), 60));
             }
         }
     }

@@ -8,10 +8,6 @@ namespace Game.Tests
     [Collection("engine")]
     public class TowerJobTests
     {
-        static string Text(string path, Ui.BaseWindow window)
-        {
-            return GameBoot.Find(path, window).GetComponent<UILabel>().text;
-        }
 
         // Job "Tower challenge": exciting activity 7007 opens UIRush (acug), which asks for the tower (PairRequestS 1); the
         // reply (S2C #177) builds the floor pages from RushLayerConfig and shows stage 1:1; StartRush sends the stage plus
@@ -26,9 +22,9 @@ namespace Game.Tests
                 Ui.BaseWindow rush = GameBoot.Globals.GetGuiManager().acug();
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("RushEnergy", rush).GetComponent<UILabel>()?.text == "50", 60), "the tower state was not shown");
                 Assert.Contains("PairRequestS first=1 second=-1", boot.Sent());
-                Assert.Equal(new[] { "青云峰", "紫霞洞" }, new[] { Text("LayerName1", rush), Text("LayerName2", rush) });
-                Assert.EndsWith("10~15", Text("MonsterLevel", rush));
-                Assert.EndsWith("小还丹", Text("LayerReward", rush));
+                Assert.Equal(new[] { "青云峰", "紫霞洞" }, new[] { GameBoot.Text("LayerName1", rush), GameBoot.Text("LayerName2", rush) });
+                Assert.EndsWith("10~15", GameBoot.Text("MonsterLevel", rush));
+                Assert.EndsWith("小还丹", GameBoot.Text("LayerReward", rush));
                 boot.ClearSent();
                 boot.Click("StartRush/Btn", rush);
                 Assert.Equal("PairRequestS first=2 second=101", Assert.Single(boot.Sent()));
