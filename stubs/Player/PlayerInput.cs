@@ -109,7 +109,8 @@ namespace Player
         }
 
         /// <summary>
-        /// Runs one input line: "frames N", "wait NAME [N]", "click PATH", "type PATH TEXT", "dump", "quit"; blank
+        /// Runs one input line: "frames N", "wait NAME [N]", "click PATH", "type PATH TEXT", "gui [LABEL]",
+        /// "guitype TEXT", "dump", "quit"; blank
         /// lines and "#" comments do nothing. Returns -1 to go on, 0 after quit, 3 when a wait ends without its
         /// window; throws InvalidOperationException for a bad line or a PATH that finds nothing.
         /// </summary>
@@ -134,6 +135,17 @@ namespace Player
                     return -1;
                 case "type" when words.Length >= 2:
                     Type(words[1], words.Length > 2 ? words[2] : "");
+                    return -1;
+                case "gui":
+                    // An immediate-mode (OnGUI) button by its label (none: the unlabelled one), pressed on the next frame.
+                    PlayerLoop.CallOnGUI = true;
+                    GUI.Press(text.Substring(3).Trim());
+                    RunFrame();
+                    return -1;
+                case "guitype" when words.Length >= 2:
+                    PlayerLoop.CallOnGUI = true;
+                    GUI.Type(text.Substring(7).Trim());
+                    RunFrame();
                     return -1;
                 case "dump" when words.Length == 1:
                     Console.Write(Dump());

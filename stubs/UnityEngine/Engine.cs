@@ -524,8 +524,13 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in snapshot)
                 if (Runs(mb) && mb.m_started) Call(MessagesOf(mb.GetType()).LateUpdate, mb);
             if (PlayerLoop.CallOnGUI)
+            {
                 foreach (MonoBehaviour mb in snapshot)
                     if (Runs(mb) && mb.m_started) Call(MessagesOf(mb.GetType()).OnGUI, mb);
+                // A press or text that no control of this pass took is dropped.
+                GUI.Press(null);
+                GUI.Type(null);
+            }
             RunCoroutines(true);
             ProcessDestroyQueue();
             Levels.ProcessPending();

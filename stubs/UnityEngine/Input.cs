@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: immediate-mode GUI (draws nothing, buttons are never pressed), Input (no device: nothing is pressed), Android Java calls and UnitySendMessage.
+// Stand-in for the Unity engine: immediate-mode GUI (draws nothing; a button is pressed and a text field typed only by
+// GUI.Press/GUI.Type, the player's input), Input (no device: nothing is pressed), Android Java calls and UnitySendMessage.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -37,11 +38,35 @@ namespace UnityEngine
     {
         public static Color color { get; set; } = Color.white;
 
-        public static bool Button(Rect position, string text) { return false; }
+        static string s_pressed;
+        static string s_typed;
+
+        /// <summary>The next OnGUI pass presses the first button labelled TEXT ("" is an unlabelled one).</summary>
+        public static void Press(string text) { s_pressed = text; }
+
+        /// <summary>The next OnGUI pass's first text field takes TEXT.</summary>
+        public static void Type(string text) { s_typed = text; }
+
+        internal static bool Pressed(string text)
+        {
+            if (s_pressed == null || s_pressed != (text ?? "")) return false;
+            s_pressed = null;
+            return true;
+        }
+
+        internal static string Typed(string text)
+        {
+            if (s_typed == null) return text;
+            text = s_typed;
+            s_typed = null;
+            return text;
+        }
+
+        public static bool Button(Rect position, string text) { return Pressed(text); }
         public static void DrawTexture(Rect position, Texture image) { }
     }
 
-    /// <summary>Lays out nothing: controls keep their values and no button is ever clicked.</summary>
+    /// <summary>Lays out nothing: controls keep their values; a button or field takes only the input of GUI.Press/Type.</summary>
     public class GUILayout
     {
         public static void BeginArea(Rect screenRect) { }
@@ -53,8 +78,8 @@ namespace UnityEngine
         public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) { }
         public static void EndVertical() { }
         public static void Label(string text, params GUILayoutOption[] options) { }
-        public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-        public static string TextField(string text, params GUILayoutOption[] options) { return text; }
+        public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Pressed(text); }
+        public static string TextField(string text, params GUILayoutOption[] options) { return GUI.Typed(text); }
         public static GUILayoutOption Width(float width) { return new GUILayoutOption("width", width); }
         public static GUILayoutOption MinWidth(float minWidth) { return new GUILayoutOption("minWidth", minWidth); }
         public static GUILayoutOption MaxWidth(float maxWidth) { return new GUILayoutOption("maxWidth", maxWidth); }

@@ -84,5 +84,72 @@ namespace Game.Tests
                 Assert.DoesNotContain(boot.Sent(), l => l.StartsWith("SevenFieldRequest"));
             }
         }
+
+        // Job "GM commands": the debug panel (on the boot's fps object, drawn by OnGUI) opens from its unlabelled corner
+        // button; the typed "/lvup 15" and Go send SevenFieldRequest, and the server's #229 and #25 answer it (the HUD's
+        // level). The panel stays open across a restart (PlayerPrefs "xml/debug/showbtns").
+        [Fact]
+        public void DebugPanelSendsATypedGmCommand()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                PlayerLoop.CallOnGUI = true;
+                try
+                {
+                    boot.ClearSent();
+                    GUI.Type("/lvup 15");
+                    GUI.Press("Go");
+                    GameBoot.Frames(1);
+                    Assert.Empty(boot.Sent());
+                    GUI.Press("");
+                    GameBoot.Frames(1);
+                    Assert.Equal(1, PlayerPrefs.GetInt("xml/debug/showbtns", 0));
+                    GUI.Type("/lvup 15");
+                    GUI.Press("Go");
+                    GameBoot.Frames(1);
+                    Assert.Equal("SevenFieldRequest first=1 second=10001 text= third=15 fourth=0 fifth=0 sixth=0", Assert.Single(boot.Sent()));
+                    Assert.True(GameBoot.RunUntil(() => GameBoot.Text("Lv", GameBoot.Open("MainUi.MainUiPanel")).EndsWith("15"), 60), "the level stayed");
+                    Assert.Equal("/lvup 15", PlayerPrefs.GetString("debug/command_string", ""));
+                }
+                finally { PlayerLoop.CallOnGUI = false; }
+            }
+        }
+
+        // Job "Guided tutorials": the mounts' unlock (S2C #102, function 4) starts the mount lesson (LessonConfig), which
+        // saves each step (CommpairItem 1000003): it waits for the HUD's LSDock to open the dock, then for the dock's
+        // Mount to open UIMount; with a mount-training item (140013) in the bag it points at the grooming (step 1) and
+        // then the ride (step 2), and ends saved as -1. A second unlock does not start it again.
+        [Fact]
+        public void UnlockStartsTheMountLessonWhichRunsToItsEnd()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(25, "{level: 12, nodes: [{itemId: 140013, count: 1}]}");
+                boot.ClearSent();
+                boot.Receive(102, "{end: 0, pages: [4]}");
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Contains(Step(0)), 60), "the lesson did not start");
+                Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
+                boot.Click("LSDock/ToggleBtn", hud);
+                GameBoot.Frames(30);
+                boot.Click("Dock/Mount/StackPanel/Button/Btn", hud);
+                Ui.BaseWindow mount = GameBoot.Open("MountUi.MountPanel");
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Contains(Step(1)), 60), "no step 1");
+                boot.Click("MountButton/Common/Btn", mount);
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Contains(Step(2)), 60), "no step 2");
+                boot.Click("FantasticTab/ToggleBtn", mount);
+                GameBoot.Frames(5);
+                boot.Click("3/Ride/Btn", mount);
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Contains(Step(-1)), 60), "the lesson did not end");
+                GameBoot.Frames(10);
+                boot.ClearSent();
+                boot.Receive(102, "{end: 0, pages: [4]}");
+                GameBoot.Frames(30);
+                Assert.DoesNotContain(boot.Sent(), l => l.StartsWith("CommpairItem"));
+            }
+        }
+
+        static string Step(int step) { return "CommpairItem stateId=0 first=1000003 second=" + step; }
     }
 }

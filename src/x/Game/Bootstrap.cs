@@ -160,6 +160,7 @@ namespace x.Game
             objFPS.transform.parent = transform;
             objFPS.transform.position = new Vector3(0f, 1f, 0f);
             objFPS.AddComponent<FPS>();
+            objFPS.AddComponent<DebugTools.DebugPanel>();
             
             ResourceManager.GetInstance().ApplyPendingConfig();
 
