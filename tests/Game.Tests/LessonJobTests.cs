@@ -116,6 +116,32 @@ namespace Game.Tests
             }
         }
 
+        // Job "Debug tools": the panel's ChangeModel puts the typed model on the character and keeps it for the next start
+        // (xml/localmode/character, which the panel's Awake reapplies); Test sends NoArgRequestAI.
+        [Fact]
+        public void DebugPanelButtonsRunTheirTools()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                PlayerLoop.CallOnGUI = true;
+                try
+                {
+                    GUI.Press("");
+                    GameBoot.Frames(1);
+                    GUI.Type("blank_model");
+                    GUI.Press("ChangeModel");
+                    GameBoot.Frames(1);
+                    Assert.Equal("blank_model", PlayerPrefs.GetString("xml/localmode/character", ""));
+                    boot.ClearSent();
+                    GUI.Press("Test");
+                    GameBoot.Frames(1);
+                    Assert.Equal("NoArgRequestAI", Assert.Single(boot.Sent()));
+                }
+                finally { PlayerLoop.CallOnGUI = false; }
+            }
+        }
+
         // Job "Guided tutorials": the mounts' unlock (S2C #102, function 4) starts the mount lesson (LessonConfig), which
         // saves each step (CommpairItem 1000003): it waits for the HUD's LSDock to open the dock, then for the dock's
         // Mount to open UIMount; with a mount-training item (140013) in the bag it points at the grooming (step 1) and
