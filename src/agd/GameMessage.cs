@@ -159,7 +159,7 @@ namespace agd
             IdRequestAA = 134,
             IdRequestAB = 135,
             NoArgRequestT = 136,
-            IdRequestAC = 137,
+            IdRequestAC = 160,
             NoArgRequestU = 138,
             NoArgRequestV = 139,
             PairRequestS = 140,
@@ -182,7 +182,7 @@ namespace agd
             PairRequestU = 157,
             NoArgRequestAE = 236, // the log-out: SystemPanel waits for the error reply that names request type 0xec
             FriendsRequest = 159,
-            StringRequestD = 160,
+            StringRequestD = 137, // a heart (SocialPanel.ClickGiveUp): FriendsPanel.HandleShareRequest waits for the error reply that names request type 137
             SnsRequest = 161,
             GetOperateReward = 162,
             NoArgRequestAF = 163,

@@ -31,7 +31,8 @@ namespace Player
   --sdk-state N       the SDK's state (default 3, init ok; 17-20 the QQ/WeChat login page, others SDK login)
   --sdk-uid UID       the uid of the session the SDK's login gives (default 10001)
   --sdk-login-desc T  the SDK answers a platform login with the text T (a failed login)
-  --sdk-free-space N  the free storage in MB the SDK reports (default 4096)";
+  --sdk-free-space N  the free storage in MB the SDK reports (default 4096)
+  --sdk-friends IDS   the platform friends (ids, comma-separated) the SDK's social info lists (default none)";
 
         static int Main(string[] args)
         {
@@ -74,6 +75,7 @@ namespace Player
                         case "--sdk-uid": Sdk.PlatformAgent.Uid = args[++i]; break;
                         case "--sdk-login-desc": Sdk.PlatformAgent.LoginDesc = args[++i]; break;
                         case "--sdk-free-space": Sdk.PlatformAgent.FreeSpace = int.Parse(args[++i], CultureInfo.InvariantCulture); break;
+                        case "--sdk-friends": Sdk.PlatformAgent.Friends.AddRange(args[++i].Split(',')); break;
                         case "-h":
                         case "--help": Console.WriteLine(Usage); return 0;
                         default: throw new ArgumentException("unknown option " + args[i]);

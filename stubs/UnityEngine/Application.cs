@@ -78,8 +78,13 @@ namespace UnityEngine
         public static void LoadLevelAdditive(string name) { Levels.Request(name, true); }
         public static AsyncOperation LoadLevelAsync(string levelName) { return Levels.Request(levelName, false); }
 
-        // Nothing is drawn, so there is no picture to save.
-        public static void CaptureScreenshot(string filename) { }
+        // Nothing is drawn, so the picture saved is a blank 1x1 PNG; a relative name is under persistentDataPath, as on a device.
+        public static void CaptureScreenshot(string filename)
+        {
+            string path = Path.Combine(s_persistentDataPath, filename);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllBytes(path, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGP4DwQACfsD/fteaysAAAAASUVORK5CYII="));
+        }
 
     }
 

@@ -144,12 +144,12 @@ namespace App.ShareModels
             pvpInfo = GameGlobals.GetInstance().SocialAndWhisper.PlayerData;
             List<MailMessage> recentList = GameGlobals.GetInstance().SocialAndWhisper.SortedFriends;
             MailMessage sc = null;
-            // If the player's name is not found in the recent list, the rank stays 1, and
+            // If the player's id is not found in the recent list, the rank stays 1, and
             // BattleNum, Lv and Job keep their defaults.
             int birdId = 1;
             for (int i = 0; i < recentList.Count; i++)
             {
-                if (string.Equals(pvpInfo.Primary.Host, recentList[i].GetTitle()))
+                if (string.Equals(pvpInfo.Primary.Port, recentList[i].GetTitle()))
                 {
                     sc = recentList[i];
                     // The rank is the 1-based position of the first entry whose title matches; for

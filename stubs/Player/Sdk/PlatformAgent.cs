@@ -25,6 +25,9 @@ namespace Player.Sdk
         /// <summary>Free storage in MB (getFreeSpace, --sdk-free-space); chosen, above the 300 the start needs.</summary>
         public static int FreeSpace = 4096;
 
+        /// <summary>The signed-in user's friends on the platform (querySocialInfo), by id, each named "player" + id; none unless set (--sdk-friends).</summary>
+        public static readonly List<string> Friends = new List<string>();
+
         /// <summary>Payments are answered unpaid; only a test's own code may set this. No option sets it.</summary>
         public static bool Paid;
 
@@ -53,6 +56,7 @@ namespace Player.Sdk
             FreeSpace = 4096;
             Paid = false;
             platform = signedIn = null;
+            Friends.Clear();
             lock (Calls) Calls.Clear();
             lock (Posted) Posted.Clear();
         }
@@ -84,6 +88,8 @@ namespace Player.Sdk
                 case "getTelecomOper": result = "none"; break;
                 case "updateGameDll": result = false; break;
                 case "callFunc":
+                    // A share, invitation or heart (Invite, SendTo, SharePicture) goes nowhere: it is printed and answers nothing.
+                    Console.WriteLine("platform agent: callFunc " + args[0]);
                     if ((string)args[0] == "SetPlatformType") platform = PlatformOf((string)args[1]);
                     result = "";
                     break;
@@ -97,8 +103,8 @@ namespace Player.Sdk
                     Send("msg_type: contract_accept\n");
                     break;
                 case "querySocialInfo":
-                    Send("msg_type: social_info\ninfo:\n  self: {gender: \"0\", id: \"" + Uid + "\", name: \"player" + Uid
-                      + "\", picLarge: \"\", picMiddle: \"\", picSmall: \"\"}\n");
+                    Send("msg_type: social_info\ninfo:\n  self: " + Person(Uid) + (Friends.Count > 0 ? "  friends:\n" : "")
+                      + string.Concat(Friends.ConvertAll(id => "    " + id + ": " + Person(id))));
                     break;
             }
             return true;
@@ -122,6 +128,11 @@ namespace Player.Sdk
             }
             if (platform != "Auto") signedIn = platform ?? "sdk";
             Send("msg_type: login_result\nresult: \"0\"\nuid: \"" + Uid + "\"\nsession: \"session-" + Uid + "\"\n");
+        }
+
+        static string Person(string id)
+        {
+            return "{gender: \"0\", id: \"" + id + "\", name: \"player" + id + "\", picLarge: \"\", picMiddle: \"\", picSmall: \"\"}\n";
         }
 
         static string PlatformOf(string yaml)

@@ -1682,13 +1682,13 @@ namespace App.Net.Handlers {
 				// sent.
 				this.wait = false;
 				System.Collections.Generic.List<string> hosts = new System.Collections.Generic.List<string>();
-				// The primary host comes first. Fallbacks equal to the primary are skipped, and a
-				// request is sent only when both the primary and the fallbacks are present.
+				// The primary id comes first (the ids the friends' list answers by, as FriendsPanel asks). Fallbacks equal
+				// to the primary are skipped, and a request is sent only when both the primary and the fallbacks are present.
 				if (data.Primary != null && data.Fallbacks != null) {
-					hosts.Add(data.Primary.Host);
+					hosts.Add(data.Primary.Port);
 					for (int i = 0; i < data.Fallbacks.Count; i++) {
-						if (!string.Equals(data.Primary.Host, data.Fallbacks[i].Host)) {
-							hosts.Add(data.Fallbacks[i].Host);
+						if (!string.Equals(data.Primary.Port, data.Fallbacks[i].Port)) {
+							hosts.Add(data.Fallbacks[i].Port);
 						}
 					}
 					Game.Client.RequestSender.GetInstance().SendFriendsRequest(hosts);

@@ -65,7 +65,7 @@ namespace App.Social.Friends
             //对比自己的排名：
             for (int i = 0; i < SortedFriends.Count; i++)
             {
-                if (string.Equals(PlayerData.Primary.Host, SortedFriends[i].GetTitle()))
+                if (string.Equals(PlayerData.Primary.Port, SortedFriends[i].GetTitle()))
                 {
                     // A place that is a larger number than the stored one is saved. A smaller
                     // number leaves the stored value as it is and only calls the GUI manager.
@@ -251,7 +251,7 @@ namespace App.Social.Friends
         {
             for (int i = 0; i < SortedFriends.Count; i++)
             {
-                if (string.Equals(PlayerData.Primary.Host, SortedFriends[i].GetTitle()))
+                if (string.Equals(PlayerData.Primary.Port, SortedFriends[i].GetTitle()))
                 {
                     if (serverRanking <= SortedFriends[i].GetFlags())
                     {
@@ -262,7 +262,7 @@ namespace App.Social.Friends
                         SortedFriends.Sort(this.SortFUnction);
                         for (int j = 0; j < SortedFriends.Count; j++)
                         {
-                            if (string.Equals(PlayerData.Primary.Host, SortedFriends[j].GetTitle()))
+                            if (string.Equals(PlayerData.Primary.Port, SortedFriends[j].GetTitle()))
                             {
                                 int ranking = -1;
                                 bool ret = GameGlobals.abht().GetLocalPlayerState().wbr(11111, out ranking);
