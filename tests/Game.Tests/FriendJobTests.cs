@@ -256,5 +256,51 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => Called("callFunc(SharePicture,") && GameBoot.Open("App.ShareShowOff.ShareShowOffPage") == null, 120), "the screenshot was not shared");
             }
         }
+
+        // Rules the friends' jobs rest on: the platform friend whose heart is sent today (#138 time non-zero) has GiveUp
+        // disabled and the player's own row has none; a heart's reply with a code other than 0 tells the platform nothing;
+        // a stranger is removed from the list alone, with no request; an emptied whisper line is not sent.
+        [Fact]
+        public void SentOrRefusedHeartsStrangersAndEmptyLinesAskNothing()
+        {
+            PlatformAgent.Uid = "hero";
+            PlatformAgent.Friends.AddRange(new[] { "lin", "mo" });
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(137, Friends);
+                Ui.BaseWindow social = OpenSocial();
+                Assert.True(GameBoot.RunUntil(() => Labels(social, "RankItems", "ItemName").Count == 3, 60), "the ranking is not listed");
+                List<Transform> gives = new List<Transform>(GameBoot.Find("RankItems", social).GetComponentsInChildren<Transform>(true)).FindAll(t => t.name == "GiveUp");
+                Assert.True(gives[0].GetComponentsInChildren<UIButton>(true)[0].isEnabled);
+                Assert.False(gives[1].gameObject.activeSelf);
+                Assert.False(gives[2].GetComponentsInChildren<UIButton>(true)[0].isEnabled);
+                App.Dimensions.Dimensions3 refused = new App.Dimensions.Dimensions3();
+                refused.SetHeight(-1);
+                boot.Receive(1, refused, 137);
+                GameBoot.Frames(5);
+                // A box that opens (the error's notice) is confirmed: the heart's box would tell the platform on OK.
+                if (GameBoot.Open("Game.MessageBox.MessageBox2") != null) Confirm(boot);
+                GameBoot.Frames(2);
+                Assert.False(Called("callFunc(SendTo,"));
+
+                boot.Click("StrangerTab/ToggleBtn", social);
+                GameBoot.Frames(2);
+                Assert.EndsWith("阿石", Assert.Single(Names(social)));
+                boot.ClearSent();
+                boot.Click("Remove/Btn", social);
+                Confirm(boot);
+                GameBoot.Frames(2);
+                Assert.Empty(Names(social));
+                Assert.Empty(Take(boot));
+
+                boot.Click("FriendTab/ToggleBtn", social);
+                GameBoot.Frames(2);
+                boot.Type("Message", "x", social);
+                boot.Type("Message", "", social);
+                boot.Click("SendChat/Btn", social);
+                Assert.Empty(Take(boot));
+            }
+        }
     }
 }
