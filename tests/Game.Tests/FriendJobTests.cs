@@ -113,8 +113,8 @@ namespace Game.Tests
             }
         }
 
-        // Job "Friends": the selected friend (Lin) is whispered to (SendChat: StateIdNameRequest(uid, line, 1)); the line and
-        // the friend's answer (#146 code 1) show in the chat. LookFriend opens UIOtherPlayer, which asks for the player
+        // Job "Friends": the selected friend's (Lin's) offline whisper (#148) shows in the chat; Lin is whispered to (SendChat:
+        // StateIdNameRequest(uid, line, 1)); the line and the friend's answer (#146 code 1) show in the chat. LookFriend opens UIOtherPlayer, which asks for the player
         // (IdRequestQ) and shows the server's #144: the player, then the partners. Close (the window's own) clears the selection.
         [Fact]
         public void AFriendIsWhisperedToAndViewed()
@@ -124,10 +124,12 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 boot.Receive(137, Friends);
+                boot.Receive(148, "{members: [{uid: 20021, name: Lin, body: are you there, time: 0}]}");
                 Ui.BaseWindow social = OpenSocial();
                 boot.Click("FriendTab/ToggleBtn", social);
                 GameBoot.Frames(2);
                 Assert.Equal("Lin", GameBoot.Text("PlayerName", social));
+                Assert.EndsWith("are you there", Assert.Single(Labels(social, "ChatScroll/Chat", "ItemMessage")));
 
                 boot.Click("LookFriend/Btn", social);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.OtherPlayerView.OtherPlayerPage") != null, 30), "UIOtherPlayer did not open");
@@ -147,7 +149,7 @@ namespace Game.Tests
                 boot.Click("SendChat/Btn", social);
                 Assert.Contains("StateIdNameRequest stateId=0 type=20021 name=hello itemId=1", Take(boot));
                 Assert.True(GameBoot.RunUntil(() => Labels(social, "ChatScroll/Chat", "ItemMessage").Exists(t => t.EndsWith("hi, Yun")), 60), "the answer is not shown");
-                Assert.EndsWith("hello", Labels(social, "ChatScroll/Chat", "ItemMessage")[0]);
+                Assert.Contains(Labels(social, "ChatScroll/Chat", "ItemMessage"), t => t.EndsWith("hello"));
                 boot.Click("Close/Btn", social);
             }
         }
