@@ -25,6 +25,10 @@ namespace x.Game.GUI
 		public const string UIArmy = "UIArmy";
 		// The wait of GuiManager.OpenSocialAndWhisper (EnqueueRequest), held until the SDK's social info (FriendInfo).
 		public const string UISocialAndWhisper = "UISocialAndWhisper";
+		// The waits of GuiManager.OpenMisteriosoExplore and OpenTabIslandReward (EnqueueRequest), held until the exploration's
+		// info (S2C #184) or the island's rewards (S2C #189); DungeonBattleView ends it when the window opens.
+		public const string MisteriosoExplore = "MisteriosoExplore";
+		public const string TabIslandReward = "TabIslandReward";
 		// The hand-in (NpcDialogPanel, before FinishQuest): ended by the server's quest list update (MessageKeys.QuestList)
 		// or by an error answering the request; the wait indicator is chosen, as other waits on the server show it.
 		[UILockSetting(AutoUnlockEvent = "quest:list", AutoUnlockByPacketType = new int[] { (int)agd.GameMessage.PacketTypeC2S.FinishQuest }, ShowTinyLoading = true)]
