@@ -63,7 +63,7 @@ namespace Game.Tests
                 boot.Click("EnterExplore3/Btn", explore);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 10), "no fee was asked");
                 boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2")?.GameObject.GetComponentInChildren<UILabel>().text.Contains("yuanbaohaicha") == true, 10), "the shortfall was not told");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2")?.GameObject.GetComponentInChildren<UILabel>().text.Contains("还差195000") == true, 10), "the shortfall was not told");
                 Assert.Empty(boot.Sent());
             }
         }
@@ -86,6 +86,112 @@ namespace Game.Tests
                 Assert.Null(GameBoot.Find("Kapai1", explore, false));
                 Assert.NotNull(GameBoot.Find("DisGray1", explore, false));
                 Assert.NotNull(GameBoot.Find("DisGray3", explore, false));
+            }
+        }
+
+        // The gold island's state as the login tells it (S2C #187, asked of world.yaml's hero login): no boost yet,
+        // bonus multiplier 1, scores 120 (gold) and 35 (copper), one reward claimed, no island held, no cooldown.
+        const string IslandState = "{stat4: 0, stat5: 0, stat6: 1, stat7: 120, stat9: 35, stat12: 1}";
+
+        // Job "Gold island": exciting activity 1001 (acun) opens UIIsland on its islands tab, which asks for the copper
+        // island's mines (OptionalPairRequest 2 2); the reply (S2C #186) lists the ten mines, two held. A paid boost
+        // (damage for money: OptionalPairRequest 4 0) is answered by #187, which the boosts line shows. The rewards tab
+        // asks for the rewards (3 0, 7 0); #185 (the battle log) and #189 (the top holders) open it with the copper rows.
+        [Fact]
+        public void GoldIslandListsTheMinesBuysABoostAndShowsTheRewards()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(187, IslandState);
+                boot.ClearSent();
+                GameBoot.Globals.GetGuiManager().acun();
+                Ui.BaseWindow tab = GameBoot.Open("IslandTabs.ResourceTab");
+                Assert.Equal("OptionalPairRequest id=2 value=2", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Islands", tab).GetComponentsInChildren<UILabel>().Length == 10, 60), "the mines were not listed");
+                string[] mines = GameBoot.Find("Islands", tab).GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
+                Assert.Contains("Lan", mines[0]);
+                Assert.Contains("Mo", mines[1]);
+                Assert.EndsWith("juntuanzhan-weizhanling", mines[2]);
+                Assert.EndsWith("0% + 11%\n0% + 11%", GameBoot.Text("AttrValue", tab));
+                boot.ClearSent();
+                boot.Click("MoneyDamage/Btn", tab);
+                Assert.Equal("OptionalPairRequest id=4 value=0", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Text("AttrValue", tab).Contains("10% + 11%"), 30), "the boost was not shown");
+
+                boot.ClearSent();
+                boot.Click("Reward/ToggleBtn", GameBoot.Open("IslandPages.IslandPage"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("IslandReward.IslandRewardTab") != null, 60), "the rewards tab did not open");
+                Assert.Equal(new[] { "OptionalPairRequest id=3 value=0", "OptionalPairRequest id=7 value=0" }, boot.Sent());
+                Ui.BaseWindow rewards = GameBoot.Open("IslandReward.IslandRewardTab");
+                GameBoot.Frames(2);
+                Assert.Contains("Qin", GameBoot.Text("BestName", rewards));
+                Assert.Equal(new[] { "铜矿奖励", "铜矿霸主" }, GameBoot.Find("Rewards", rewards).GetComponentsInChildren<UILabel>().Where(l => l.name == "RewardName").Select(l => l.text.Substring(l.text.IndexOf(']') + 1)).ToArray());
+                Assert.Equal(2, GameBoot.Find("Records", rewards).GetComponentsInChildren<UILabel>().Length);
+            }
+        }
+
+        // The island's tab open on the copper island's mines (as the job test opens it).
+        static Ui.BaseWindow OpenIsland(GameBoot boot)
+        {
+            boot.Login("hero");
+            boot.Receive(187, IslandState);
+            GameBoot.Globals.GetGuiManager().acun();
+            Ui.BaseWindow tab = GameBoot.Open("IslandTabs.ResourceTab");
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Islands", tab).GetComponentsInChildren<UILabel>().Length == 10, 60), "the mines were not listed");
+            boot.ClearSent();
+            return tab;
+        }
+
+        // Rules of the island's paid actions: an ingot boost refused by the server for the VIP level (error -2133) tells
+        // the VIP level needed (4, below VIP 4); the battle cooldown (S2C #187 stat3, from stat2) shows its clock, and its
+        // clear asks first with the cost (10 ingots a clear so far, plus 10: 30 after two), then sends it (5 0); the
+        // reply without the cooldown hides the clock.
+        [Fact]
+        public void GoldIslandTellsTheVipNeededAndChargesTheCooldownClear()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow tab = OpenIsland(boot);
+                boot.Click("RmbDamage/Btn", tab);
+                Assert.Equal("OptionalPairRequest id=4 value=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 30), "the refusal was not told");
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.Contains("VIP4", box.GameObject.GetComponentInChildren<UILabel>().text);
+                boot.Click("StackPanel/StackPanel/OK/Btn", box);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") == null, 10), "the box stayed");
+                Assert.StartsWith("[ffd801]0% + 11%", GameBoot.Text("AttrValue", tab));
+
+                boot.Receive(187, "{stat2: 0, stat3: 1, stat4: 0, stat5: 0, stat6: 1, stat7: 120, stat9: 35, stat11: 2, stat12: 1}");
+                Assert.Contains("jinyindao-zhandoulengqueshijian", GameBoot.Text("CoolTime", tab));
+                boot.ClearSent();
+                boot.Click("ClearTime/Btn", tab);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 10), "no cost was asked");
+                box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.Contains("花费30元宝", box.GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Empty(boot.Sent());
+                boot.Click("StackPanel/StackPanel/OK/Btn", box);
+                Assert.Equal("OptionalPairRequest id=5 value=0", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("CoolTime", tab, false) == null, 30), "the cooldown stayed");
+            }
+        }
+
+        // An island battle: a tap on a mine (the copper island's first) attacks it (OptionalPairRequest 6, island * 100 +
+        // mine); the reply (S2C #188) starts the island battle, whose report the tab keeps (UiManager "IslandBattleRecord"),
+        // and at the battle's end the program goes back to the island.
+        [Fact]
+        public void GoldIslandMineTapStartsTheIslandBattle()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow tab = OpenIsland(boot);
+                boot.Click("Islands/Items/StackPanel", tab);
+                Assert.Equal("OptionalPairRequest id=6 value=200", boot.Sent()[0]);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the battle did not start");
+                Assert.NotNull(GameBoot.Globals.GetUiManager().Find("IslandBattleRecord"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("IslandPages.IslandPage") != null, 3000), "the island did not come back");
+                Assert.Null(GameBoot.Open("BattleUi.BattleRoundPanel"));
+                Assert.NotNull(GameBoot.Open("IslandTabs.ResourceTab"));
             }
         }
     }
