@@ -438,9 +438,9 @@ namespace Messages
         public static string abbm = VIPPayInfo;
         public static string abbn = TopUpInfo;
         public static string abbo = OtherAllFight;
-        public static string abbs = WorlBossHpChange;
-        public static string abbt = WorldBossRankChange;
-        public static string abbu = WorldBossChange;
+        public static string abbs = WorldBossPlayerInfo;
+        public static string abbt = WorlBossHpChange;
+        public static string abbu = WorldBossRankChange;
         public static string abby = ArenaRankInfo;
         public static string abcc = REFINE_SOUL_INFO;
         public static string abcd = Servant_Info;
@@ -523,9 +523,11 @@ namespace Messages
         public static string VipExpChange = abbn;
         public static string VipLevelChange = abbm;
         public static string VipRechargeNotice = DepositPayOk;
-        public static string WorldBossDamage = abbs;
-        public static string WorldBossHpChanged = abbs;
-        public static string WorldBossInspireChanged = abbu;
-        public static string WorldBossRankChanged = abbt;
+        // S2C #27 (the player's fight: inspires, start, death) broadcasts abbs, #26 (the boss's HP) abbt, #29 (the
+        // ranking) abbu; the damage the player deals shows in the ranking's own row.
+        public static string WorldBossDamage = abbu;
+        public static string WorldBossHpChanged = abbt;
+        public static string WorldBossInspireChanged = abbs;
+        public static string WorldBossRankChanged = abbu;
     }
 }

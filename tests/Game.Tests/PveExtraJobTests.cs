@@ -194,5 +194,84 @@ namespace Game.Tests
                 Assert.NotNull(GameBoot.Open("IslandTabs.ResourceTab"));
             }
         }
+
+        // The world boss window as the program opens it: the daily list's first entry (activity 2001, account patron: VIP 1)
+        // changes to the boss's scene 80001 (ChangeScene), whose answer (S2C #119, #27 the fight, #29 the ranking, #4)
+        // enters it, and the main HUD opens UIWorldBoss there.
+        static Ui.BaseWindow EnterWorldBoss(GameBoot boot)
+        {
+            boot.Login("patron");
+            boot.Click("Side/QuestDay/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+            boot.Click("Entries/Items/StackPanel/Enter/Btn", GameBoot.Open("Activities3.ActivityPanel3"));
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.WorldBoss.WorldBossPanel") != null, 600), "the world boss did not open");
+            Ui.BaseWindow boss = GameBoot.Open("App.WorldBoss.WorldBossPanel");
+            GameBoot.Frames(5);
+            boot.ClearSent();
+            return boss;
+        }
+
+        // Job "World boss": in the boss's scene UIWorldBoss shows the boss's HP, the ranking (the server's two, then the
+        // player's own row) and the inspires' bonus; Inspire (VIP 1) sends NoArgRequestJ, whose reply (S2C #27, one
+        // inspire) shows +20 %; LuckyPartner opens UILuckyPartner with the rewards; Leave sends the leave and closes.
+        [Fact]
+        public void WorldBossShowsTheFightAndInspires()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow boss = EnterWorldBoss(boot);
+                Assert.Equal(80001, GameBoot.Globals.GetGameFlow().GetCurrentSceneId());
+                Assert.Equal("7500/10000(75%)", GameBoot.Text("HpText", boss));
+                Assert.Equal("沙魔王", GameBoot.Globals.GetActorManager()._Cache_Monster[190001].GetActorInfo().Name);
+                Assert.Equal(new[] { "Lan", "Mo", "Yun" }, GameBoot.Find("Ranking", boss).GetComponentsInChildren<UILabel>().Where(l => l.name == "RankName").Select(l => l.text).ToArray());
+                Assert.EndsWith("+0%", GameBoot.Text("PlayerDamRevise", boss));
+                boot.Click("Inspire/Btn", boss);
+                Assert.Equal("NoArgRequestJ", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Text("PlayerDamRevise", boss).EndsWith("+20%"), 30), "the inspire was not shown");
+
+                boot.Click("LuckyPartner/Btn", boss);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("LuckyPartnerUi.UILuckyPartner") != null, 30), "the lucky partners did not open");
+                Ui.BaseWindow lucky = GameBoot.Open("LuckyPartnerUi.UILuckyPartner");
+                Assert.Contains("shijieBOSS-diyiming", GameBoot.Text("Reward1", lucky));
+                boot.Click("Close/Btn", lucky);
+                boot.ClearSent();
+                boot.Click("Leave/Btn", boss);
+                Assert.StartsWith("StateOnlyRequestD", Assert.Single(boot.Sent()));
+                Assert.Null(GameBoot.Open("App.WorldBoss.WorldBossPanel"));
+            }
+        }
+
+        // The world boss's states from the player's fight (S2C #27): fallen just now (failed: the death time) shows the
+        // revive countdown for the scene's 30 s; Revive asks the cost in a box, whose OK buys it (the reminder's state, then
+        // NoArgRequestL), and the
+        // reply (the death past the delay) hides the countdown. A fight not started yet (starttime now, 180 s to wait)
+        // shows the wait. Once the boss is dead (S2C #31, the end) the next report hides the boss, the revive and the wait.
+        [Fact]
+        public void WorldBossRevivesWaitsForTheStartAndEnds()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow boss = EnterWorldBoss(boot);
+                Assert.Null(GameBoot.Find("ReviveBox", boss, false));
+                boot.Receive(27, "{total: 10000, processed: 7000, skipped: 0, failed: 0, pending: 0, codes: [101, 102], starttime: -200}");
+                Assert.Contains("shijieBOSS-fuhuo:", GameBoot.Text("PlayerReviveTime", boss));
+                boot.Click("Revive/Btn", boss);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 10), "the revive's cost was not asked");
+                Assert.Contains("花费20元宝立即复活", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Empty(boot.Sent());
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.Equal(new[] { "BoolFlagRequest id=13 value=20 flag=0", "NoArgRequestL" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("ReviveBox", boss, false) == null, 30), "the revive countdown stayed");
+
+                boot.Receive(27, "{total: 10000, processed: 7000, skipped: 0, failed: -100, pending: 0, codes: [101, 102], starttime: 0}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("StartTime", boss, false) != null, 10), "the wait was not shown");
+                Assert.Contains("03:0", GameBoot.Text("StartTime", boss));
+
+                boot.Receive(31, "{}");
+                boot.Receive(27, "{total: 10000, processed: 0, skipped: 0, failed: -100, pending: 0, codes: [101, 102], starttime: -200}");
+                Assert.Null(GameBoot.Find("NotStart", boss, false));
+                Assert.Null(GameBoot.Find("Boss", boss, false));
+                Assert.False(GameBoot.Globals.GetActorManager()._Cache_Monster.ContainsKey(190001));
+            }
+        }
     }
 }
