@@ -273,5 +273,25 @@ namespace Game.Tests
                 Assert.False(GameBoot.Globals.GetActorManager()._Cache_Monster.ContainsKey(190001));
             }
         }
+
+        // The boss's HP as the fight goes (S2C #26); the boss fight (S2C #28, a world boss battle whose settings carry the
+        // last hit's rewards): the battle runs, and back in the boss's window a box names the rewards ("A X1 B X3").
+        [Fact]
+        public void WorldBossFightEndsWithTheLastHitsRewards()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow boss = EnterWorldBoss(boot);
+                boot.Receive(26, "{value: 5000}");
+                Assert.Equal("5000/10000(50%)", GameBoot.Text("HpText", boss));
+                boot.Receive(28, "{id: 1, sceneId: 80001, sceneData: {result: LEFT_WIN, squads: [{slot: 1, faction: MONSTER, health: 1, attack: 2, initiative: 1000, defense: 1000, level: 1, cooldown: 600, accuracy: 15191, bonus: 110002}, {slot: 2, faction: MONSTER, health: 2, attack: 2, initiative: 900, defense: 900, level: 1, cooldown: 600, accuracy: 15191, bonus: 110001}], buildings: [{turn: 1, sequence: 1, phase: 1, category: SKILL, id: 15191, items: [{id: 2, lifetime: 900, priority: 900}]}], settings: {lv: 0, item: [{itemId: 10001, count: 1}, {itemId: 10002, count: 3}]}}}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the battle did not start");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") == null && GameBoot.Open("App.WorldBoss.WorldBossPanel") != null, 3000), "the boss's window did not come back");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 30), "the last hit's rewards were not told");
+                string told = GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text;
+                Assert.Contains("最后一击奖励：", told);
+                Assert.EndsWith("铁矿石[e6c792] X1 [28d800]精铁[e6c792] X3", told);
+            }
+        }
     }
 }
