@@ -1,0 +1,297 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Jobs 6-8 of section D (world boss, mysterious exploration, gold island), driven on the booted program.</summary>
+    [Collection("engine")]
+    public class PveExtraJobTests
+    {
+        // Job "Mysterious exploration": exciting activity 1002 (acuk) asks for the exploration (NoArgRequestX); its reply
+        // (S2C #63 the activity's hours, #183 the round's scenes, #184 the choice so far) opens UIMisteriosoExplore with the
+        // three scenes (ExploreConfig) and their rewards; the second scene's button, none chosen yet, sends it free
+        // (IdRequestAE), and the reply (#184) marks it chosen and greys the others.
+        [Fact]
+        public void ExplorationShowsTheScenesAndAChoiceMarksOne()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.ClearSent();
+                GameBoot.Globals.GetGuiManager().acuk();
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Explore.ExploreEntryView") != null, 120), "the exploration did not open");
+                Ui.BaseWindow explore = GameBoot.Open("App.Explore.ExploreEntryView");
+                Assert.Equal("NoArgRequestX", Assert.Single(boot.Sent()));
+                Assert.Equal(new[] { "幽林", "古洞", "荒漠" }, new[] { "IconName1", "IconName2", "IconName3" }.Select(n => GameBoot.Text(n, explore).Substring(GameBoot.Text(n, explore).IndexOf(']') + 1)).ToArray());
+                Assert.EndsWith("精铁", GameBoot.Text("SmallRewardName2", explore));
+                boot.ClearSent();
+                boot.Click("EnterExplore2/Btn", explore);
+                Assert.Equal("IdRequestAE id=2", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Icon2Click", explore, false) != null, 60), "the chosen scene was not marked");
+                Assert.NotNull(GameBoot.Find("DisGray1", explore, false));
+                Assert.Null(GameBoot.Find("DisGray2", explore, false));
+            }
+        }
+
+        // Rules of the exploration's scene buttons: the chosen scene again is free; another scene asks for the fee
+        // (200000 money) first: Cancel sends nothing, OK with too little money (the hero has 5000) tells the shortfall
+        // and sends nothing.
+        [Fact]
+        public void ExplorationChargesForAnotherSceneAndRefusesWithoutTheMoney()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                GameBoot.Globals.GetGuiManager().acuk();
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Explore.ExploreEntryView") != null, 120), "the exploration did not open");
+                Ui.BaseWindow explore = GameBoot.Open("App.Explore.ExploreEntryView");
+                boot.Click("EnterExplore2/Btn", explore);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Icon2Click", explore, false) != null, 60), "the chosen scene was not marked");
+                boot.ClearSent();
+                boot.Click("EnterExplore2/Btn", explore);
+                Assert.Equal("IdRequestAE id=2", Assert.Single(boot.Sent()));
+                Assert.Null(GameBoot.Open("Game.MessageBox.MessageBox2"));
+                boot.ClearSent();
+
+                boot.Click("EnterExplore3/Btn", explore);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 10), "no fee was asked");
+                boot.Click("StackPanel/StackPanel/Cancel/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") == null, 10), "the fee box stayed");
+                Assert.Empty(boot.Sent());
+
+                boot.Click("EnterExplore3/Btn", explore);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 10), "no fee was asked");
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2")?.GameObject.GetComponentInChildren<UILabel>().text.Contains("还差195000") == true, 10), "the shortfall was not told");
+                Assert.Empty(boot.Sent());
+            }
+        }
+
+        // The exploration's quiz: past the round's first half hour (account explorer: the login's server time is 00:40)
+        // the window shows the quiz (question 1 of MisteriosoExploreQuestionConfig, odd: "more people") in place of the
+        // choice, with the scenes greyed while none is explored.
+        [Fact]
+        public void ExplorationAsksItsQuizInTheRoundsSecondHalfHour()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("explorer");
+                GameBoot.Globals.GetGuiManager().acuk();
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Explore.ExploreEntryView") != null, 120), "the exploration did not open");
+                Ui.BaseWindow explore = GameBoot.Open("App.Explore.ExploreEntryView");
+                GameBoot.Frames(2);
+                Assert.EndsWith("哪个秘境的人更多?", GameBoot.Text("QuestionDescription", explore));
+                Assert.Equal("jia", GameBoot.Find("PeopleMoreLess", explore).GetComponent<UISprite>().spriteName);
+                Assert.Null(GameBoot.Find("Kapai1", explore, false));
+                Assert.NotNull(GameBoot.Find("DisGray1", explore, false));
+                Assert.NotNull(GameBoot.Find("DisGray3", explore, false));
+            }
+        }
+
+        // The gold island's state as the login tells it (S2C #187, asked of world.yaml's hero login): no boost yet,
+        // bonus multiplier 1, scores 120 (gold) and 35 (copper), one reward claimed, no island held, no cooldown.
+        const string IslandState = "{stat4: 0, stat5: 0, stat6: 1, stat7: 120, stat9: 35, stat12: 1}";
+
+        // Job "Gold island": exciting activity 1001 (acun) opens UIIsland on its islands tab, which asks for the copper
+        // island's mines (OptionalPairRequest 2 2); the reply (S2C #186) lists the ten mines, two held. A paid boost
+        // (damage for money: OptionalPairRequest 4 0) is answered by #187, which the boosts line shows. The rewards tab
+        // asks for the rewards (3 0, 7 0); #185 (the battle log) and #189 (the top holders) open it with the copper rows.
+        [Fact]
+        public void GoldIslandListsTheMinesBuysABoostAndShowsTheRewards()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(187, IslandState);
+                boot.ClearSent();
+                GameBoot.Globals.GetGuiManager().acun();
+                Ui.BaseWindow tab = GameBoot.Open("IslandTabs.ResourceTab");
+                Assert.Equal("OptionalPairRequest id=2 value=2", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Islands", tab).GetComponentsInChildren<UILabel>().Length == 10, 60), "the mines were not listed");
+                string[] mines = GameBoot.Find("Islands", tab).GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
+                Assert.Contains("Lan", mines[0]);
+                Assert.Contains("Mo", mines[1]);
+                Assert.EndsWith("juntuanzhan-weizhanling", mines[2]);
+                Assert.EndsWith("0% + 11%\n0% + 11%", GameBoot.Text("AttrValue", tab));
+                boot.ClearSent();
+                boot.Click("MoneyDamage/Btn", tab);
+                Assert.Equal("OptionalPairRequest id=4 value=0", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Text("AttrValue", tab).Contains("10% + 11%"), 30), "the boost was not shown");
+
+                boot.ClearSent();
+                boot.Click("Reward/ToggleBtn", GameBoot.Open("IslandPages.IslandPage"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("IslandReward.IslandRewardTab") != null, 60), "the rewards tab did not open");
+                Assert.Equal(new[] { "OptionalPairRequest id=3 value=0", "OptionalPairRequest id=7 value=0" }, boot.Sent());
+                Ui.BaseWindow rewards = GameBoot.Open("IslandReward.IslandRewardTab");
+                GameBoot.Frames(2);
+                Assert.Contains("Qin", GameBoot.Text("BestName", rewards));
+                Assert.Equal(new[] { "铜矿奖励", "铜矿霸主" }, GameBoot.Find("Rewards", rewards).GetComponentsInChildren<UILabel>().Where(l => l.name == "RewardName").Select(l => l.text.Substring(l.text.IndexOf(']') + 1)).ToArray());
+                Assert.Equal(2, GameBoot.Find("Records", rewards).GetComponentsInChildren<UILabel>().Length);
+            }
+        }
+
+        // The island's tab open on the copper island's mines (as the job test opens it).
+        static Ui.BaseWindow OpenIsland(GameBoot boot)
+        {
+            boot.Login("hero");
+            boot.Receive(187, IslandState);
+            GameBoot.Globals.GetGuiManager().acun();
+            Ui.BaseWindow tab = GameBoot.Open("IslandTabs.ResourceTab");
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Islands", tab).GetComponentsInChildren<UILabel>().Length == 10, 60), "the mines were not listed");
+            boot.ClearSent();
+            return tab;
+        }
+
+        // Rules of the island's paid actions: an ingot boost refused by the server for the VIP level (error -2133) tells
+        // the VIP level needed (4, below VIP 4); the battle cooldown (S2C #187 stat3, from stat2) shows its clock, and its
+        // clear asks first with the cost (10 ingots a clear so far, plus 10: 30 after two), then sends it (5 0); the
+        // reply without the cooldown hides the clock.
+        [Fact]
+        public void GoldIslandTellsTheVipNeededAndChargesTheCooldownClear()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow tab = OpenIsland(boot);
+                boot.Click("RmbDamage/Btn", tab);
+                Assert.Equal("OptionalPairRequest id=4 value=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 30), "the refusal was not told");
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.Contains("VIP4", box.GameObject.GetComponentInChildren<UILabel>().text);
+                boot.Click("StackPanel/StackPanel/OK/Btn", box);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") == null, 10), "the box stayed");
+                Assert.StartsWith("[ffd801]0% + 11%", GameBoot.Text("AttrValue", tab));
+
+                boot.Receive(187, "{stat2: 0, stat3: 1, stat4: 0, stat5: 0, stat6: 1, stat7: 120, stat9: 35, stat11: 2, stat12: 1}");
+                Assert.Contains("jinyindao-zhandoulengqueshijian", GameBoot.Text("CoolTime", tab));
+                boot.ClearSent();
+                boot.Click("ClearTime/Btn", tab);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 10), "no cost was asked");
+                box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.Contains("花费30元宝", box.GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Empty(boot.Sent());
+                boot.Click("StackPanel/StackPanel/OK/Btn", box);
+                Assert.Equal("OptionalPairRequest id=5 value=0", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("CoolTime", tab, false) == null, 30), "the cooldown stayed");
+            }
+        }
+
+        // An island battle: a tap on a mine (the copper island's first) attacks it (OptionalPairRequest 6, island * 100 +
+        // mine); the reply (S2C #188) starts the island battle, whose report the tab keeps (UiManager "IslandBattleRecord"),
+        // and at the battle's end the program goes back to the island.
+        [Fact]
+        public void GoldIslandMineTapStartsTheIslandBattle()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow tab = OpenIsland(boot);
+                boot.Click("Islands/Items/StackPanel", tab);
+                Assert.Equal("OptionalPairRequest id=6 value=200", boot.Sent()[0]);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the battle did not start");
+                Assert.NotNull(GameBoot.Globals.GetUiManager().Find("IslandBattleRecord"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("IslandPages.IslandPage") != null, 3000), "the island did not come back");
+                Assert.Null(GameBoot.Open("BattleUi.BattleRoundPanel"));
+                Assert.NotNull(GameBoot.Open("IslandTabs.ResourceTab"));
+            }
+        }
+
+        // The world boss window as the program opens it: the daily list's first entry (activity 2001, account patron: VIP 1)
+        // changes to the boss's scene 80001 (ChangeScene), whose answer (S2C #119, #27 the fight, #29 the ranking, #4)
+        // enters it, and the main HUD opens UIWorldBoss there.
+        static Ui.BaseWindow EnterWorldBoss(GameBoot boot)
+        {
+            boot.Login("patron");
+            boot.Click("Side/QuestDay/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+            boot.Click("Entries/Items/StackPanel/Enter/Btn", GameBoot.Open("Activities3.ActivityPanel3"));
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.WorldBoss.WorldBossPanel") != null, 600), "the world boss did not open");
+            Ui.BaseWindow boss = GameBoot.Open("App.WorldBoss.WorldBossPanel");
+            GameBoot.Frames(5);
+            boot.ClearSent();
+            return boss;
+        }
+
+        // Job "World boss": in the boss's scene UIWorldBoss shows the boss's HP, the ranking (the server's two, then the
+        // player's own row) and the inspires' bonus; Inspire (VIP 1) sends NoArgRequestJ, whose reply (S2C #27, one
+        // inspire) shows +20 %; LuckyPartner opens UILuckyPartner with the rewards; Leave sends the leave and closes.
+        [Fact]
+        public void WorldBossShowsTheFightAndInspires()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow boss = EnterWorldBoss(boot);
+                Assert.Equal(80001, GameBoot.Globals.GetGameFlow().GetCurrentSceneId());
+                Assert.Equal("7500/10000(75%)", GameBoot.Text("HpText", boss));
+                Assert.Equal("沙魔王", GameBoot.Globals.GetActorManager()._Cache_Monster[190001].GetActorInfo().Name);
+                Assert.Equal(new[] { "Lan", "Mo", "Yun" }, GameBoot.Find("Ranking", boss).GetComponentsInChildren<UILabel>().Where(l => l.name == "RankName").Select(l => l.text).ToArray());
+                Assert.EndsWith("+0%", GameBoot.Text("PlayerDamRevise", boss));
+                boot.Click("Inspire/Btn", boss);
+                Assert.Equal("NoArgRequestJ", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Text("PlayerDamRevise", boss).EndsWith("+20%"), 30), "the inspire was not shown");
+
+                boot.Click("LuckyPartner/Btn", boss);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("LuckyPartnerUi.UILuckyPartner") != null, 30), "the lucky partners did not open");
+                Ui.BaseWindow lucky = GameBoot.Open("LuckyPartnerUi.UILuckyPartner");
+                Assert.Contains("shijieBOSS-diyiming", GameBoot.Text("Reward1", lucky));
+                boot.Click("Close/Btn", lucky);
+                boot.ClearSent();
+                boot.Click("Leave/Btn", boss);
+                Assert.StartsWith("StateOnlyRequestD", Assert.Single(boot.Sent()));
+                Assert.Null(GameBoot.Open("App.WorldBoss.WorldBossPanel"));
+            }
+        }
+
+        // The world boss's states from the player's fight (S2C #27): fallen just now (failed: the death time) shows the
+        // revive countdown for the scene's 30 s; Revive asks the cost in a box, whose OK buys it (the reminder's state, then
+        // NoArgRequestL), and the
+        // reply (the death past the delay) hides the countdown. A fight not started yet (starttime now, 180 s to wait)
+        // shows the wait. Once the boss is dead (S2C #31, the end) the next report hides the boss, the revive and the wait.
+        [Fact]
+        public void WorldBossRevivesWaitsForTheStartAndEnds()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow boss = EnterWorldBoss(boot);
+                Assert.Null(GameBoot.Find("ReviveBox", boss, false));
+                boot.Receive(27, "{total: 10000, processed: 7000, skipped: 0, failed: 0, pending: 0, codes: [101, 102], starttime: -200}");
+                Assert.Contains("shijieBOSS-fuhuo:", GameBoot.Text("PlayerReviveTime", boss));
+                boot.Click("Revive/Btn", boss);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 10), "the revive's cost was not asked");
+                Assert.Contains("花费20元宝立即复活", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Empty(boot.Sent());
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.Equal(new[] { "BoolFlagRequest id=13 value=20 flag=0", "NoArgRequestL" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("ReviveBox", boss, false) == null, 30), "the revive countdown stayed");
+
+                boot.Receive(27, "{total: 10000, processed: 7000, skipped: 0, failed: -100, pending: 0, codes: [101, 102], starttime: 0}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("StartTime", boss, false) != null, 10), "the wait was not shown");
+                Assert.Contains("03:0", GameBoot.Text("StartTime", boss));
+
+                boot.Receive(31, "{}");
+                boot.Receive(27, "{total: 10000, processed: 0, skipped: 0, failed: -100, pending: 0, codes: [101, 102], starttime: -200}");
+                Assert.Null(GameBoot.Find("NotStart", boss, false));
+                Assert.Null(GameBoot.Find("Boss", boss, false));
+                Assert.False(GameBoot.Globals.GetActorManager()._Cache_Monster.ContainsKey(190001));
+            }
+        }
+
+        // The boss's HP as the fight goes (S2C #26); the boss fight (S2C #28, a world boss battle whose settings carry the
+        // last hit's rewards): the battle runs, and back in the boss's window a box names the rewards ("A X1 B X3").
+        [Fact]
+        public void WorldBossFightEndsWithTheLastHitsRewards()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow boss = EnterWorldBoss(boot);
+                boot.Receive(26, "{value: 5000}");
+                Assert.Equal("5000/10000(50%)", GameBoot.Text("HpText", boss));
+                boot.Receive(28, "{id: 1, sceneId: 80001, sceneData: {result: LEFT_WIN, squads: [{slot: 1, faction: MONSTER, health: 1, attack: 2, initiative: 1000, defense: 1000, level: 1, cooldown: 600, accuracy: 15191, bonus: 110002}, {slot: 2, faction: MONSTER, health: 2, attack: 2, initiative: 900, defense: 900, level: 1, cooldown: 600, accuracy: 15191, bonus: 110001}], buildings: [{turn: 1, sequence: 1, phase: 1, category: SKILL, id: 15191, items: [{id: 2, lifetime: 900, priority: 900}]}], settings: {lv: 0, item: [{itemId: 10001, count: 1}, {itemId: 10002, count: 3}]}}}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the battle did not start");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") == null && GameBoot.Open("App.WorldBoss.WorldBossPanel") != null, 3000), "the boss's window did not come back");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 30), "the last hit's rewards were not told");
+                string told = GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text;
+                Assert.Contains("最后一击奖励：", told);
+                Assert.EndsWith("铁矿石[e6c792] X1 [28d800]精铁[e6c792] X3", told);
+            }
+        }
+    }
+}
