@@ -40,5 +40,23 @@ namespace Game.Tests
                 Assert.Null(GameBoot.Open("App.ActivityPanel.ActivityView"));
             }
         }
+
+        // Job "Daily reset": the day rolls over at 02:00 server time (DailyResetChecker, each frame's tick), when
+        // TimeTriggerPassDay has the HUD look at the operations again. Logged in at 01:59:50 (S2C #2's server time), the
+        // HUD shows the limited-time effect of operations not yet open; the operations that open then (S2C #157, channel 1)
+        // leave it until the reset, which takes it away.
+        [Fact]
+        public void DailyResetAtTwoRefreshesTheHudsOperationsTip()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("owl");
+                Transform effect = GameBoot.Find("XianShiHuoDong", GameBoot.Open("MainUi.MainUiPanel")).transform;
+                Assert.True(global::Client.Utilities.GameHelpers.GetCurrentServerTime().Hour < 2, "the login came after 02:00");
+                Assert.Equal(1, effect.childCount);
+                Assert.True(GameBoot.RunUntil(() => effect.childCount == 0, 60), "the reset did not refresh the HUD");
+                Assert.Equal(2, global::Client.Utilities.GameHelpers.GetCurrentServerTime().Hour);
+            }
+        }
     }
 }
