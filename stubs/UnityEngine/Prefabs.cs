@@ -197,7 +197,8 @@ namespace UnityEngine
         static object ConvertValue(JsonElement v, Type type, GameObject root, GameObject owner, string file)
         {
             if (v.ValueKind == JsonValueKind.Null) return null;
-            if (typeof(Object).IsAssignableFrom(type)) return ObjectRef(v.GetString(), type, root, owner);
+            // a JSON object for an engine object type is an asset made in place (a Mesh's vertices and triangles)
+            if (typeof(Object).IsAssignableFrom(type) && v.ValueKind != JsonValueKind.Object) return ObjectRef(v.GetString(), type, root, owner);
             if (type.IsArray)
             {
                 Type et = type.GetElementType();

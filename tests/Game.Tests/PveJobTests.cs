@@ -37,7 +37,22 @@ namespace Game.Tests
             Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
         }
 
-        // Job "Story dungeon": the dungeon-entrance area opens UIDungeon (GuiManager.acro) with the town's normal stages;
+        // The walk into the town's dungeon entrance (town001's /Areas/DungeonEntrance): a tap on it (a press NGUI hands to
+        // its fall-through object) walks the player there, and the area opens UIDungeon (LocalPlayerController.OnTriggerArea).
+        static Ui.BaseWindow WalkIntoTheEntrance()
+        {
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerController().IsIdle(), 120), "input stayed blocked");
+            Vector3 entrance = GameObject.Find("/Areas/DungeonEntrance").transform.position;
+            UICamera.GetTouch(-1).pos = Camera.main.WorldToScreenPoint(entrance);
+            UICamera.Notify(null, "OnPress", true);
+            UICamera.Notify(null, "OnPress", false);
+            Transform player = GameBoot.Globals.GetActorManager().MainPlayer.GetTransform();
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("DungeonWindow.DungeonWindow") != null
+                && Mathf.Abs(player.position.x - entrance.x) < 0.1f && Mathf.Abs(player.position.z - entrance.z) < 0.1f, 300), "UIDungeon did not open");
+            return GameBoot.Open("DungeonWindow.DungeonWindow");
+        }
+
+        // Job "Story dungeon": the walk into the dungeon entrance opens UIDungeon (GuiManager.acro) with the town's normal stages;
         // a stage not cleared yet (2002) sends ChangeScene; the server's #8 (the instance: two battles to fight) and #4 enter the dungeon,
         // whose loading end places the battles' monsters.
         [Fact]
@@ -46,7 +61,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 LogIn(boot);
-                Ui.BaseWindow dungeon = GameBoot.Globals.GetGuiManager().acro();
+                Ui.BaseWindow dungeon = WalkIntoTheEntrance();
                 Assert.Equal(new[] { "Wolf Den", "Bandit Camp" }, Labels(dungeon, "Label"));
                 Assert.Equal("100/120", GameBoot.Find("TextTiLi", dungeon).GetComponent<UILabel>().text);
                 boot.ClearSent();
@@ -78,7 +93,7 @@ namespace Game.Tests
             }
         }
 
-        // Job "Sweep": a cleared stage (2001, fast explore unlocked) asks sweep or enter; the sweep opens UIDungeonRaids
+        // Job "Sweep": in UIDungeon (the walk into the entrance) a cleared stage (2001, fast explore unlocked) asks sweep or enter; the sweep opens UIDungeonRaids
         // with the stage; Start with no instant sweeps left (VIP 0) asks first, its OK sends SceneListRequest; the reply's
         // rounds are listed with their rewards, and the sweep, done at once, is claimed (NoArgRequestAB).
         [Fact]
@@ -87,7 +102,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 LogIn(boot);
-                Ui.BaseWindow dungeon = GameBoot.Globals.GetGuiManager().acro();
+                Ui.BaseWindow dungeon = WalkIntoTheEntrance();
                 Tap("0", dungeon);
                 BoxButton(1);
                 Ui.BaseWindow raids = GameBoot.Open("DungeonRaids.DungeonRaidsPanel");
