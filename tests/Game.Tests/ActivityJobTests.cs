@@ -181,6 +181,8 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
+                // No places in the bag: the bought places (bin 1) take back the level's base capacity.
+                boot.Receive(101, "{capacity: 0, bins: [{type: 1, value: -" + GameBoot.Globals.GetLocalPlayerState().Progress.GetTotalValue() + "}]}");
                 boot.Receive(218, "{height: 2}");
                 Ui.BaseWindow page = OpenLoginReward();
                 boot.ClearSent();
