@@ -14,7 +14,7 @@ namespace App.Story
     [Name("UI_StoryTalk")]
     internal class StoryTalkView : BaseWindow
     {
-        public static readonly BindableProperty IsReverseProperty = BindableProperty.Register("IsReverse", typeof(bool), typeof(StoryTalkView), new PropertyMetadata(null));
+        public static readonly BindableProperty IsReverseProperty = BindableProperty.Register("IsReverse", typeof(bool), typeof(StoryTalkView), new PropertyMetadata(false));
 
         /// <summary>
         /// Optional check that runs when the player taps to continue; returning false keeps the
