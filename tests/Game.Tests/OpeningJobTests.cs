@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -7,18 +8,30 @@ namespace Game.Tests
     [Collection("engine")]
     public class OpeningJobTests
     {
-        // Job "Cutscenes and story dialogue": a quest ready to hand in (S2C #32 state 1, as the server answers the accept of
-        // 1001) plays its cutscene (config.yaml: cutscene 1), which sends IdRequestB with its number; its two NpcTalk steps
-        // show the story talk, each closed by a tap, and the cutscene ends.
+        // Job "Cutscenes and story dialogue": a tap on the Elder (town001's slot 1) opens his talk; his quest's lines step
+        // on to the accept (StatePairRequestE), which the server answers with the quest ready to hand in (#32 state 1,
+        // scripts/lessons.yaml). That plays its cutscene (Cutscene/config.yaml: cutscene 1), which sends IdRequestB with its
+        // number; its two NpcTalk steps show the story talk, each closed by a tap, and the cutscene ends.
         [Fact]
-        public void QuestCutscenePlaysItsStoryTalkToItsEnd()
+        public void AcceptedQuestPlaysItsCutsceneAndStoryTalkToTheEnd()
         {
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerController().IsIdle(), 120), "input stayed blocked");
+                UICamera.GetTouch(-1).pos = Camera.main.WorldToScreenPoint(new Vector3(6, 0, 4));
+                UICamera.Notify(null, "OnPress", true);
+                UICamera.Notify(null, "OnPress", false);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("NpcTalk.NpcTalkPanel") != null, 300), "the talk window did not open");
+                Ui.BaseWindow npc = GameBoot.Open("NpcTalk.NpcTalkPanel");
+                boot.Click("Talks/Items/StackPanel/Talk/Btn", npc);
+                GameBoot.Frames(2);
+                boot.Click("StackPanel/Detail/Next/Btn", npc);
+                GameBoot.Frames(2);
                 boot.ClearSent();
-                boot.Receive(32, "{depth: 5, items: [{id: 1001, state: 1}]}");
-                Assert.Contains("IdRequestB id=1", boot.Sent());
+                boot.Click("StackPanel/Detail/Next/Btn", npc);
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Contains("IdRequestB id=1"), 60), "no IdRequestB");
+                Assert.Equal("StatePairRequestE stateId=0 first=1001 second=1101", boot.Sent()[0]);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Story.StoryTalkView") != null, 60), "no story talk");
                 Ui.BaseWindow talk = GameBoot.Open("App.Story.StoryTalkView");
                 Assert.EndsWith("The Elder's errand is done.", GameBoot.Text("Information", talk));
