@@ -70,6 +70,8 @@ namespace Game.Opening
             mainPlayer.GetAnimation().SetEnabled(true);
             mainPlayer.GetActorInfo().Name = GameGlobals.Instance().GetDataManager().GetLanguage().GetText("Opening-Mainplayer");
             GameGlobals.Instance().GetGuiManager().CloseAll();
+            // The mute and skip overlay stands while the opening runs (FadeOutRoutine releases it).
+            GameGlobals.Instance().GetGuiManager().OpenMuteAndSkip();
             GameGlobals.Instance().GetLocalLogic().OpeningViewed = 1;
             yield break;
         }
