@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -43,6 +45,72 @@ namespace Game.Tests
                 boot.Click("Next/Btn", talk);
                 App.Cutscenes.Cutscene2 cutscene = GameBoot.Globals.GetCutsceneManager().CurrentCutscene();
                 Assert.True(GameBoot.RunUntil(() => cutscene.IsFinished, 120), "the cutscene did not end");
+            }
+        }
+
+        // Job "Opening story and first battle": a first boot (no opening_viewed) plays the opening under its mute/skip
+        // overlay: its cutscenes' story talk (a tap closes one), the battle against the bear spirit's band on the local
+        // simulator in the battle window to its end, then, after a tap on the click mark (the trigger area at the enemy's
+        // slot), the last cutscene; the opening is recorded as viewed and the start goes on to the login window.
+        [Fact]
+        public void FirstBootPlaysTheOpeningAndItsBattleThenTheLogin()
+        {
+            FirstBoot(() =>
+            {
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Story.StoryTalkView") != null, 600), "no story talk");
+                Assert.NotNull(GameBoot.Open("Cutscene.Skip.MuteSkipScreen"));
+                Ui.BaseWindow talk = GameBoot.Open("App.Story.StoryTalkView");
+                Assert.EndsWith("The mountain shakes. Who comes?", GameBoot.Text("Information", talk));
+                UICamera.Notify(GameBoot.Find("Next/Btn", talk), "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 600), "the battle window did not open");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") == null && GameBoot.Open("App.Story.StoryTalkView") != null, 900), "the battle did not end");
+                Assert.EndsWith("The spirits are beaten. The monk and the monkey wait ahead.", GameBoot.Text("Information", GameBoot.Open("App.Story.StoryTalkView")));
+                GameBoot.Globals.GetGameFlow().GetSlotConfig().GetSlotTransform3D(x.Game.kAssistantSlotFunc.Opening_CutsceneClick, out Vector3 mark, out Quaternion _);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Story.StoryTalkView") == null && GameBoot.Globals.GetLocalPlayerController().IsIdle(), 300), "input stayed blocked");
+                UICamera.GetTouch(-1).pos = Camera.main.WorldToScreenPoint(mark);
+                UICamera.Notify(null, "OnPress", true);
+                UICamera.Notify(null, "OnPress", false);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.Screen.LoginScreen") != null, 900), "the login window did not open");
+                Assert.Equal(2, PlayerPrefs.GetInt("xml/opening_viewed"));
+            });
+        }
+
+        // The opening's Skip (MuteSkipScreen, before the battle) ends the cutscene and fades out to the login window.
+        [Fact]
+        public void SkipEndsTheOpeningAtTheLogin()
+        {
+            FirstBoot(() =>
+            {
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Story.StoryTalkView") != null, 600), "no story talk");
+                UICamera.Notify(GameBoot.Find("Skip/Btn", GameBoot.Open("Cutscene.Skip.MuteSkipScreen")), "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.Screen.LoginScreen") != null, 900), "the login window did not open");
+                Assert.Null(GameBoot.Open("Cutscene.Skip.MuteSkipScreen"));
+                Assert.Equal(2, PlayerPrefs.GetInt("xml/opening_viewed"));
+            });
+        }
+
+        // A first boot as GameBoot's, but with no opening_viewed (GameBoot always sets it) and no server: the "urls" setting
+        // is data/urls.yaml's file address, as the player writes it.
+        static void FirstBoot(Action run)
+        {
+            string data = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(GameBoot).Assembly.Location), "../../../../../data"));
+            string persistent = Path.Combine(Path.GetTempPath(), "opening-" + Guid.NewGuid().ToString("N"));
+            PlayerLoop.ClearScene();
+            PlayerLoop.Configure(data, persistent, 960, 640);
+            DataPack.Pack(PlayerLoop.DataFolder, persistent);
+            using (AndroidJavaClass agent = new AndroidJavaClass("com.soltatra.platform.PlatformAgent"))
+            {
+                PlayerPrefs.SetInt("xml/LocalBundlesOk", 1);
+                PlayerPrefs.SetString("xml/LocalBundlesVersion", agent.CallStatic<string>("getMetadata", "X_BUNDLE_VERSION"));
+            }
+            File.WriteAllText(Path.Combine(persistent, "urls"), new Uri(Path.Combine(data, "urls.yaml")).AbsoluteUri);
+            new GameObject("Main Camera", typeof(Camera), typeof(GUILayer), typeof(AudioListener)).tag = "MainCamera";
+            new GameObject("bootstrap").AddComponent(GameBoot.Game.GetType("x.Game.Bootstrap", true));
+            try { run(); }
+            finally
+            {
+                PlayerLoop.ClearScene();
+                try { Directory.Delete(persistent, true); } catch (IOException) { }
             }
         }
     }
