@@ -75,14 +75,20 @@ namespace Game.Tests
             });
         }
 
-        // The opening's Skip (MuteSkipScreen, before the battle) ends the cutscene and fades out to the login window.
+        // The opening's overlay (MuteSkipScreen): Mute silences the sound (the listener's volume) and unmutes it again;
+        // Skip (before the battle) ends the cutscene and fades out to the login window.
         [Fact]
-        public void SkipEndsTheOpeningAtTheLogin()
+        public void MuteAndSkipTheOpening()
         {
             FirstBoot(() =>
             {
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Story.StoryTalkView") != null, 600), "no story talk");
-                UICamera.Notify(GameBoot.Find("Skip/Btn", GameBoot.Open("Cutscene.Skip.MuteSkipScreen")), "OnClick", null);
+                Ui.BaseWindow overlay = GameBoot.Open("Cutscene.Skip.MuteSkipScreen");
+                UICamera.Notify(GameBoot.Find("Mute/ToggleBtn", overlay), "OnClick", null);
+                Assert.Equal(0f, AudioListener.volume);
+                UICamera.Notify(GameBoot.Find("Mute/ToggleBtn", overlay), "OnClick", null);
+                Assert.Equal(1f, AudioListener.volume);
+                UICamera.Notify(GameBoot.Find("Skip/Btn", overlay), "OnClick", null);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.Screen.LoginScreen") != null, 900), "the login window did not open");
                 Assert.Null(GameBoot.Open("Cutscene.Skip.MuteSkipScreen"));
                 Assert.Equal(2, PlayerPrefs.GetInt("xml/opening_viewed"));
