@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Jobs of the opening story (section "Battles") and of cutscenes and story dialogue (section K).</summary>
+    [Collection("engine")]
+    public class OpeningJobTests
+    {
+        // Job "Cutscenes and story dialogue": a tap on the Elder (town001's slot 1) opens his talk; his quest's lines step
+        // on to the accept (StatePairRequestE), which the server answers with the quest ready to hand in (#32 state 1,
+        // scripts/lessons.yaml). That plays its cutscene (Cutscene/config.yaml: cutscene 1), which sends IdRequestB with its
+        // number; its two NpcTalk steps show the story talk, each closed by a tap, and the cutscene ends.
+        [Fact]
+        public void AcceptedQuestPlaysItsCutsceneAndStoryTalkToTheEnd()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerController().IsIdle(), 120), "input stayed blocked");
+                UICamera.GetTouch(-1).pos = Camera.main.WorldToScreenPoint(new Vector3(6, 0, 4));
+                UICamera.Notify(null, "OnPress", true);
+                UICamera.Notify(null, "OnPress", false);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("NpcTalk.NpcTalkPanel") != null, 300), "the talk window did not open");
+                Ui.BaseWindow npc = GameBoot.Open("NpcTalk.NpcTalkPanel");
+                boot.Click("Talks/Items/StackPanel/Talk/Btn", npc);
+                GameBoot.Frames(2);
+                boot.Click("StackPanel/Detail/Next/Btn", npc);
+                GameBoot.Frames(2);
+                boot.ClearSent();
+                boot.Click("StackPanel/Detail/Next/Btn", npc);
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Contains("IdRequestB id=1"), 60), "no IdRequestB");
+                Assert.Equal("StatePairRequestE stateId=0 first=1001 second=1101", boot.Sent()[0]);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Story.StoryTalkView") != null, 60), "no story talk");
+                Ui.BaseWindow talk = GameBoot.Open("App.Story.StoryTalkView");
+                Assert.EndsWith("The Elder's errand is done.", GameBoot.Text("Information", talk));
+                Assert.EndsWith("Yun", GameBoot.Text("PlayerName", talk));
+                boot.Click("Next/Btn", talk);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Story.StoryTalkView") != null && GameBoot.Open("App.Story.StoryTalkView") != talk, 60), "no second line");
+                talk = GameBoot.Open("App.Story.StoryTalkView");
+                Assert.EndsWith("Back to the Elder, Yun.", GameBoot.Text("Information", talk));
+                boot.Click("Next/Btn", talk);
+                App.Cutscenes.Cutscene2 cutscene = GameBoot.Globals.GetCutsceneManager().CurrentCutscene();
+                Assert.True(GameBoot.RunUntil(() => cutscene.IsFinished, 120), "the cutscene did not end");
+            }
+        }
+
+        // Job "Opening story and first battle": a first boot (no opening_viewed) plays the opening under its mute/skip
+        // overlay: its cutscenes' story talk (a tap closes one), the battle against the bear spirit's band on the local
+        // simulator in the battle window to its end, then, after a tap on the click mark (the trigger area at the enemy's
+        // slot), the last cutscene; the opening is recorded as viewed and the start goes on to the login window.
+        [Fact]
+        public void FirstBootPlaysTheOpeningAndItsBattleThenTheLogin()
+        {
+            FirstBoot(() =>
+            {
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Story.StoryTalkView") != null, 600), "no story talk");
+                Assert.NotNull(GameBoot.Open("Cutscene.Skip.MuteSkipScreen"));
+                Ui.BaseWindow talk = GameBoot.Open("App.Story.StoryTalkView");
+                Assert.EndsWith("The mountain shakes. Who comes?", GameBoot.Text("Information", talk));
+                UICamera.Notify(GameBoot.Find("Next/Btn", talk), "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 600), "the battle window did not open");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") == null && GameBoot.Open("App.Story.StoryTalkView") != null, 900), "the battle did not end");
+                Assert.EndsWith("The spirits are beaten. The monk and the monkey wait ahead.", GameBoot.Text("Information", GameBoot.Open("App.Story.StoryTalkView")));
+                GameBoot.Globals.GetGameFlow().GetSlotConfig().GetSlotTransform3D(x.Game.kAssistantSlotFunc.Opening_CutsceneClick, out Vector3 mark, out Quaternion _);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Story.StoryTalkView") == null && GameBoot.Globals.GetLocalPlayerController().IsIdle(), 300), "input stayed blocked");
+                UICamera.GetTouch(-1).pos = Camera.main.WorldToScreenPoint(mark);
+                UICamera.Notify(null, "OnPress", true);
+                UICamera.Notify(null, "OnPress", false);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.Screen.LoginScreen") != null, 900), "the login window did not open");
+                Assert.Equal(2, PlayerPrefs.GetInt("xml/opening_viewed"));
+            });
+        }
+
+        // The opening's overlay (MuteSkipScreen): Mute silences the sound (the listener's volume) and unmutes it again;
+        // Skip (before the battle) ends the cutscene and fades out to the login window.
+        [Fact]
+        public void MuteAndSkipTheOpening()
+        {
+            FirstBoot(() =>
+            {
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Story.StoryTalkView") != null, 600), "no story talk");
+                Ui.BaseWindow overlay = GameBoot.Open("Cutscene.Skip.MuteSkipScreen");
+                UICamera.Notify(GameBoot.Find("Mute/ToggleBtn", overlay), "OnClick", null);
+                Assert.Equal(0f, AudioListener.volume);
+                UICamera.Notify(GameBoot.Find("Mute/ToggleBtn", overlay), "OnClick", null);
+                Assert.Equal(1f, AudioListener.volume);
+                UICamera.Notify(GameBoot.Find("Skip/Btn", overlay), "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.Screen.LoginScreen") != null, 900), "the login window did not open");
+                Assert.Null(GameBoot.Open("Cutscene.Skip.MuteSkipScreen"));
+                Assert.Equal(2, PlayerPrefs.GetInt("xml/opening_viewed"));
+            });
+        }
+
+        // A first boot as GameBoot's, but with no opening_viewed (GameBoot always sets it) and no server: the "urls" setting
+        // is data/urls.yaml's file address, as the player writes it.
+        static void FirstBoot(Action run)
+        {
+            string data = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(GameBoot).Assembly.Location), "../../../../../data"));
+            string persistent = Path.Combine(Path.GetTempPath(), "opening-" + Guid.NewGuid().ToString("N"));
+            PlayerLoop.ClearScene();
+            PlayerLoop.Configure(data, persistent, 960, 640);
+            DataPack.Pack(PlayerLoop.DataFolder, persistent);
+            using (AndroidJavaClass agent = new AndroidJavaClass("com.soltatra.platform.PlatformAgent"))
+            {
+                PlayerPrefs.SetInt("xml/LocalBundlesOk", 1);
+                PlayerPrefs.SetString("xml/LocalBundlesVersion", agent.CallStatic<string>("getMetadata", "X_BUNDLE_VERSION"));
+            }
+            File.WriteAllText(Path.Combine(persistent, "urls"), new Uri(Path.Combine(data, "urls.yaml")).AbsoluteUri);
+            new GameObject("Main Camera", typeof(Camera), typeof(GUILayer), typeof(AudioListener)).tag = "MainCamera";
+            new GameObject("bootstrap").AddComponent(GameBoot.Game.GetType("x.Game.Bootstrap", true));
+            try { run(); }
+            finally
+            {
+                PlayerLoop.ClearScene();
+                try { Directory.Delete(persistent, true); } catch (IOException) { }
+            }
+        }
+    }
+}
