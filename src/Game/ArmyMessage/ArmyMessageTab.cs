@@ -4,12 +4,17 @@ namespace Game.ArmyMessage
 {
     /// <summary>
     /// The message page of the army window. ArmyPage opens it, hides its header buttons and sets
-    /// armyController; closing the page returns the army window to the page before it.
+    /// armyController; closing the page returns the army window to the page before it. It lists the army's events.
     /// </summary>
     [Name("TabArmyMessage")]
     public class ArmyMessageTab : global::Ui.BaseWindow
     {
         public ArmyPanels.ArmyPage armyController;
+
+        public ArmyMessageTab()
+        {
+            DataContext = new ArmyMessageViewModel();
+        }
 
         public override void OnDisplay()
         {
