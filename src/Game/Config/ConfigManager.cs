@@ -1789,7 +1789,7 @@ namespace Game.Config
         public LocalizedLookupTable GetEquipTable() { return Item(); }
         public DataTable<GameData.Item.ItemInfo> GetFirstPayConfig() { return FirstDeposit(); }
         public AvailableItemStore GetFunctionUnlocks() { return PayRemind(); }
-        public InstanceStore GetInstanceTable() { return ArmyBattle(); }
+        public TownInstanceTable GetInstanceTable() { return InstanceScene(); }
         public LocalizedLookupTable GetItemRecordConfig() { return Item(); }
         public ReplacementStore GetNameFilter() { return SensitiveWord(); }
         public LocalizedItemStore GetPlayerStateTable() { return Buff(); }
