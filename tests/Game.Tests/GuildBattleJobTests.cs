@@ -59,5 +59,55 @@ namespace Game.Tests
                 Assert.NotNull(Opened("MyArmyView.MyArmyView2"));
             }
         }
+
+        static bool Enabled(Ui.BaseWindow window, string name) { return GameBoot.Find(name, window).GetComponentsInChildren<UIButton>(true)[0].isEnabled; }
+
+        // The army's activity tab, then the guild battle's Join: the map of the hero dungeons.
+        static Ui.BaseWindow OpenMap(GameBoot boot, Ui.BaseWindow army)
+        {
+            Tap(army, "ArmyActivity");
+            Ui.BaseWindow activity = Opened("App.Army.Views.ArmyActivityTab");
+            Assert.True(GameBoot.RunUntil(() => Rows(activity, "Activities").Length > 0, 120));
+            boot.ClearSent();
+            boot.Click("Join/Btn", activity);
+            return Opened("ArmyBattles.ArmyBattleMapView");
+        }
+
+        [Fact]
+        public void GuildBattle()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow map = OpenMap(boot, CreateArmy(boot));
+                Assert.Equal(new[] { "IdRequestAB id=2261" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Text("MapText1", map) == "东寨 龙骑", 120));
+                Assert.Equal("今晚20:00开战", GameBoot.Text("MapText4", map));
+
+                boot.ClearSent();
+                boot.Click("EnterHero/Btn", map);
+                Ui.BaseWindow battle = Opened("ArmyBattleView.ArmyBattleView2");
+                Assert.Equal(new[] { "IdRequestX id=226101" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Rows(battle, "RealTimes").Length > 0 && Rows(battle, "TeamData").Length > 0, 120));
+                Assert.Equal("Old Mine", Plain(GameBoot.Text("InstanceName", battle)));
+                Assert.Equal("青云", Plain(GameBoot.Text("LeftArmyName", battle)));
+                Assert.Equal("剩余人数：12", Plain(GameBoot.Text("LeftArmyCount", battle)));
+                Assert.StartsWith("青云\nfightingcapacity : 52000", Plain(GameBoot.Text("Occupant", battle)));
+                Assert.Contains("小青juntuanzhan-sheng", Rows(battle, "RealTimes").Select(Plain));
+                Assert.Equal(new[] { "2026-12-13 第一轮", "2026-12-13 第二轮" }, Rows(battle, "TeamData").Select(Plain).Where(t => t.StartsWith("2026")).ToArray());
+                Assert.Equal("第1位 : 青云\n第2位 : 白虎\n", Plain(GameBoot.Text("Queue", battle)));
+
+                // Sign up to attack: the hero's army joins the queue, third; then aid may be sent, which brings the buffs.
+                boot.ClearSent();
+                Tap(battle, "Fight");
+                Assert.Equal(new[] { "IdRequestAA id=226101" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Plain(GameBoot.Text("MyPos", battle)) == "我的队列位数：3", 120));
+                Assert.True(GameBoot.RunUntil(() => Enabled(battle, "Add"), 60));
+                boot.ClearSent();
+                Tap(battle, "Add");
+                Assert.Equal(new[] { "IdRequestZ id=226101" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => Plain(GameBoot.Text("AddText", battle)) == "援助效果：10%\n战意效果：20%", 120));
+            }
+        }
     }
 }
