@@ -18,7 +18,12 @@ namespace Game.Tests
             GameBoot.Frames(1);
         }
 
-        static string[] Rows(Ui.BaseWindow window, string list) { return GameBoot.Find(list, window).GetComponentsInChildren<UILabel>(true).Select(l => l.text).ToArray(); }
+        // The labels of a list; none while it is hidden (the fight record until a stronghold's news came).
+        static string[] Rows(Ui.BaseWindow window, string list)
+        {
+            GameObject go = GameBoot.Find(list, window, false);
+            return go == null ? new string[0] : go.GetComponentsInChildren<UILabel>(true).Select(l => l.text).ToArray();
+        }
 
         static string Plain(string text) { return System.Text.RegularExpressions.Regex.Replace(text, @"\[[0-9a-fA-F]{6}\]", ""); }
 
@@ -60,6 +65,13 @@ namespace Game.Tests
             }
         }
 
+        // A label's text; "" while the label has had none (no UILabel yet).
+        static string Label(string name, Ui.BaseWindow window)
+        {
+            UILabel label = GameBoot.Find(name, window).GetComponent<UILabel>();
+            return label == null ? "" : label.text;
+        }
+
         static bool Enabled(Ui.BaseWindow window, string name) { return GameBoot.Find(name, window).GetComponentsInChildren<UIButton>(true)[0].isEnabled; }
 
         // The army's activity tab, then the guild battle's Join: the map of the hero dungeons.
@@ -81,32 +93,83 @@ namespace Game.Tests
                 boot.Login("hero");
                 Ui.BaseWindow map = OpenMap(boot, CreateArmy(boot));
                 Assert.Equal(new[] { "IdRequestAB id=2261" }, boot.Sent());
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Text("MapText1", map) == "东寨 龙骑", 120));
-                Assert.Equal("今晚20:00开战", GameBoot.Text("MapText4", map));
+                Assert.True(GameBoot.RunUntil(() => Label("MapText1", map) == "东寨 龙骑", 120));
+                Assert.Equal("今晚20:00开战", Label("MapText4", map));
 
                 boot.ClearSent();
                 boot.Click("EnterHero/Btn", map);
                 Ui.BaseWindow battle = Opened("ArmyBattleView.ArmyBattleView2");
                 Assert.Equal(new[] { "IdRequestX id=226101" }, boot.Sent());
                 Assert.True(GameBoot.RunUntil(() => Rows(battle, "RealTimes").Length > 0 && Rows(battle, "TeamData").Length > 0, 120));
-                Assert.Equal("Old Mine", Plain(GameBoot.Text("InstanceName", battle)));
-                Assert.Equal("青云", Plain(GameBoot.Text("LeftArmyName", battle)));
-                Assert.Equal("剩余人数：12", Plain(GameBoot.Text("LeftArmyCount", battle)));
-                Assert.StartsWith("青云\nfightingcapacity : 52000", Plain(GameBoot.Text("Occupant", battle)));
+                Assert.Equal("Old Mine", Plain(Label("InstanceName", battle)));
+                Assert.Equal("青云", Plain(Label("LeftArmyName", battle)));
+                Assert.Equal("剩余人数：12", Plain(Label("LeftArmyCount", battle)));
+                Assert.StartsWith("青云\nfightingcapacity : 52000", Plain(Label("Occupant", battle)));
                 Assert.Contains("小青juntuanzhan-sheng", Rows(battle, "RealTimes").Select(Plain));
                 Assert.Equal(new[] { "2026-12-13 第一轮", "2026-12-13 第二轮" }, Rows(battle, "TeamData").Select(Plain).Where(t => t.StartsWith("2026")).ToArray());
-                Assert.Equal("第1位 : 青云\n第2位 : 白虎\n", Plain(GameBoot.Text("Queue", battle)));
+                Assert.Equal("第1位 : 青云\n第2位 : 白虎\n", Plain(Label("Queue", battle)));
 
                 // Sign up to attack: the hero's army joins the queue, third; then aid may be sent, which brings the buffs.
                 boot.ClearSent();
                 Tap(battle, "Fight");
                 Assert.Equal(new[] { "IdRequestAA id=226101" }, boot.Sent());
-                Assert.True(GameBoot.RunUntil(() => Plain(GameBoot.Text("MyPos", battle)) == "我的队列位数：3", 120));
+                Assert.True(GameBoot.RunUntil(() => Plain(Label("MyPos", battle)) == "我的队列位数：3", 120));
                 Assert.True(GameBoot.RunUntil(() => Enabled(battle, "Add"), 60));
                 boot.ClearSent();
                 Tap(battle, "Add");
                 Assert.Equal(new[] { "IdRequestZ id=226101" }, boot.Sent());
-                Assert.True(GameBoot.RunUntil(() => Plain(GameBoot.Text("AddText", battle)) == "援助效果：10%\n战意效果：20%", 120));
+                Assert.True(GameBoot.RunUntil(() => Plain(Label("AddText", battle)) == "援助效果：10%\n战意效果：20%", 120));
+            }
+        }
+
+        // What the army may not reach yet: an activity above the army's level shows its level label and no Join (the row of
+        // id 2 never shows); a hero dungeon the hero has not reached (sort order above setting 10001) is off the map.
+        [Fact]
+        public void ActivitiesAndDungeonsOutOfReach()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow army = CreateArmy(boot);
+                Tap(army, "ArmyActivity");
+                Ui.BaseWindow activity = Opened("App.Army.Views.ArmyActivityTab");
+                Assert.True(GameBoot.RunUntil(() => Rows(activity, "Activities").Length > 0, 120));
+                Assert.Equal(new[] { "huodong-4001", "huodong-4003" }, Rows(activity, "Activities").Select(Plain).Where(t => t.StartsWith("huodong-") && !t.EndsWith("-des")).ToArray());
+                Assert.Single(GameBoot.Find("Activities", activity).GetComponentsInChildren<UIButton>(), b => b.transform.parent.name == "Join");
+                Assert.Single(GameBoot.Find("Activities", activity).GetComponentsInChildren<UILabel>(), l => l.name == "Lock");
+
+                boot.Click("Join/Btn", activity);
+                Ui.BaseWindow map = Opened("ArmyBattles.ArmyBattleMapView");
+                Assert.Equal(new[] { "Old Mine", "Marsh" }, GameBoot.Find("Pages/Pages", map).GetComponentsInChildren<UILabel>().Select(l => Plain(l.text)).ToArray());
+                Assert.Null(GameBoot.Find("NotStart", map, false));
+            }
+        }
+
+        // Aid is off until the army is in the queue; the commander of the occupying army may not attack its own stronghold
+        // (Fight off); another stronghold is watched in place of the one before (IdRequestY, then IdRequestX).
+        [Fact]
+        public void GuildBattleRefusals()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow map = OpenMap(boot, CreateArmy(boot));
+                Assert.True(GameBoot.RunUntil(() => Label("MapText1", map) != "", 120));
+                boot.Click("EnterHero/Btn", map);
+                Ui.BaseWindow battle = Opened("ArmyBattleView.ArmyBattleView2");
+                Assert.True(GameBoot.RunUntil(() => Rows(battle, "RealTimes").Length > 0, 120));
+                Assert.False(Enabled(battle, "Add"));
+                Assert.True(Enabled(battle, "Fight"));
+
+                // The hero's id (#215 level 1) is the occupier's side: he commands it.
+                boot.Receive(42, "{id: 226101, rank: 1, info: {header: {version: 1, flags: 3, sender: 飞鹰, recipient: 白虎, priority: 1, ttl: 5, hops: 0}, items: []}, stats: {id: 1, title: 飞鹰, points: 3000, rank: 4, bonus: 1}}");
+                Assert.False(Enabled(battle, "Fight"));
+                Assert.True(Enabled(battle, "Add"));
+                Assert.Equal("飞鹰", Plain(Label("LeftArmyName", battle)));
+
+                boot.ClearSent();
+                Tap(battle, "2");
+                Assert.Equal(new[] { "IdRequestY id=226101", "IdRequestX id=226102" }, boot.Sent());
             }
         }
     }
