@@ -185,6 +185,21 @@ namespace StubServer
             return empty.xkx;
         }
 
+        /// <summary>
+        /// A battle record file (the replays LocalLogic downloads): an instance of the Game class the entry names (class),
+        /// its members set from its fields, written by its own writer.
+        /// </summary>
+        public static byte[] Record(IDictionary entry)
+        {
+            object body = Activator.CreateInstance(typeof(GameMessage).Assembly.GetType(entry["class"].ToString(), true));
+            if (entry["fields"] is IDictionary) Fill(body, (IDictionary)entry["fields"], name => null);
+            MemoryStream stream = new MemoryStream();
+            BinaryWriter writer = new BinaryWriter(stream);
+            Writer(body.GetType()).Invoke(body, new object[] { writer });
+            writer.Flush();
+            return stream.ToArray();
+        }
+
         /// <summary>[length][type][user data][flags][sequence][body]: the frame that SocketClient.ReceiveLoop reads.</summary>
         public static byte[] Frame(int type, int userdata, int sequence, object body)
         {

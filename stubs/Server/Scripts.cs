@@ -12,6 +12,8 @@ namespace StubServer
     {
         public IDictionary Web = new Dictionary<object, object>();
         public readonly List<object> Connect = new List<object>();
+        /// <summary>The battle records served for download (the replays), by file name: {class, fields}.</summary>
+        public readonly Dictionary<string, IDictionary> Records = new Dictionary<string, IDictionary>();
         readonly Dictionary<string, List<object>> requests = new Dictionary<string, List<object>>();
         readonly Dictionary<string, IDictionary> accounts = new Dictionary<string, IDictionary>();
 
@@ -34,6 +36,8 @@ namespace StubServer
                 if (root["web"] is IDictionary) scripts.Web = (IDictionary)root["web"];
                 if (root["connect"] is IList) scripts.Connect.AddRange(((IList)root["connect"]).Cast<object>());
                 AddRequests(scripts.requests, root["requests"] as IDictionary);
+                if (root["records"] is IDictionary)
+                    foreach (DictionaryEntry record in (IDictionary)root["records"]) scripts.Records[record.Key.ToString()] = (IDictionary)record.Value;
                 if (root["accounts"] is IDictionary)
                     foreach (DictionaryEntry account in (IDictionary)root["accounts"])
                         scripts.accounts[account.Key.ToString()] = account.Value as IDictionary ?? new Dictionary<object, object>();

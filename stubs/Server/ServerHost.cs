@@ -25,6 +25,7 @@ namespace StubServer
         readonly Scripts scripts;
         readonly TcpListener web;
         readonly TcpListener game;
+        readonly TcpListener records;
         readonly List<string> log = new List<string>();
         readonly object gate = new object();
         Connection client;
@@ -57,8 +58,17 @@ namespace StubServer
             game.Start();
             WebPort = ((IPEndPoint)web.LocalEndpoint).Port;
             GamePort = ((IPEndPoint)game.LocalEndpoint).Port;
-            Background(AcceptWeb);
+            Background(() => AcceptWeb(web));
             Background(AcceptGame);
+            // The battle records (replays), which the game downloads from the game server's host at its port plus 2
+            // (LocalLogic); none when that port is taken.
+            try
+            {
+                records = new TcpListener(IPAddress.Loopback, GamePort + 2);
+                records.Start();
+                Background(() => AcceptWeb(records));
+            }
+            catch (SocketException) { records = null; }
         }
 
         /// <summary>Sends one packet to the connected client now: its type and its fields (a YAML mapping); returns its sequence number.</summary>
@@ -115,6 +125,7 @@ namespace StubServer
             disposed = true;
             web.Stop();
             game.Stop();
+            if (records != null) records.Stop();
             Connection to = client;
             if (to != null) to.Tcp.Close();
         }
@@ -257,12 +268,12 @@ namespace StubServer
 
         // ---- web side
 
-        void AcceptWeb()
+        void AcceptWeb(TcpListener on)
         {
             while (!disposed)
             {
                 TcpClient tcp;
-                try { tcp = web.AcceptTcpClient(); }
+                try { tcp = on.AcceptTcpClient(); }
                 catch (Exception) { return; }
                 Background(() => ServeWeb(tcp));
             }
@@ -292,6 +303,11 @@ namespace StubServer
                     string contentType = "application/json";
                     if (path == "/urls") reply = System.Text.Encoding.UTF8.GetBytes(Urls(Query(query)));
                     else if (path == "/servers") reply = System.Text.Encoding.UTF8.GetBytes(Servers());
+                    else if (scripts.Records.ContainsKey(path.TrimStart('/')))
+                    {
+                        reply = Packets.Record(scripts.Records[path.TrimStart('/')]);
+                        contentType = "application/octet-stream";
+                    }
                     else
                     {
                         reply = File(path);

@@ -119,6 +119,14 @@ namespace Game.Tests
                 Tap(battle, "Add");
                 Assert.Equal(new[] { "IdRequestZ id=226101" }, boot.Sent());
                 Assert.True(GameBoot.RunUntil(() => Plain(Label("AddText", battle)) == "援助效果：10%\n战意效果：20%", 120));
+
+                // The first bout's replay: its record, downloaded from the game port plus 2 (named by the server's date,
+                // the sides and the bout), plays in the battle window to its end, and the main HUD is back.
+                UICamera.Notify(GameBoot.Find("RealTimes", battle).GetComponentsInChildren<UIEventListener>()[0].gameObject, "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the replay did not start");
+                Assert.Contains("web GET /Army_Battle_1970_01_01_2_3_1_1", boot.Server.Log);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") == null && GameBoot.Open("MainUi.MainUiPanel") != null, 900), "the replay did not end");
+                Assert.Null(GameBoot.Open("ArmyBattleView.ArmyBattleView2"));
             }
         }
 
