@@ -494,9 +494,9 @@ namespace ArenaResults
         public ArenaResultViewModel()
         {
             bme.Bootstrap3.atbt();
-            // The cast assumes "PvP:IsWin" holds a bool. Exactly one of the win and fail parts is
-            // set Visible.
-            if ((bool)GameGlobals.abht().GetUiManager().voo("PvP:IsWin"))
+            // Exactly one of the win and fail parts is set Visible; a record replayed from TabArena
+            // before any challenge finds no "PvP:IsWin" and shows the failure part.
+            if (true.Equals(GameGlobals.abht().GetUiManager().voo("PvP:IsWin")))
             {
                 this.geb(ArenaResultViewModel.ShowFail, App2.GuiCore.Visibility.Hidden);
                 this.geb(ArenaResultViewModel.ShowWin, App2.GuiCore.Visibility.Visible);

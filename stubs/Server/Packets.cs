@@ -185,8 +185,21 @@ namespace StubServer
             return empty.xkx;
         }
 
-        /// <summary>[length][type][user data][flags][sequence][body]: the frame that SocketClient.ReceiveLoop reads.</summary>
-        public static byte[] Frame(int type, int userdata, int sequence, object body)
+        /// <summary>
+        /// A battle record that LocalLogic downloads: an instance of the Game assembly's class of this full name (the
+        /// one its loader decodes, such as App.Bindings3.Binding), its members set from the YAML mapping.
+        /// </summary>
+        public static object BuildRecord(string className, IDictionary fields)
+        {
+            Type type = typeof(GameMessage).Assembly.GetType(className);
+            if (type == null) throw new InvalidDataException("no class " + className);
+            object record = Activator.CreateInstance(type, true);
+            if (fields != null) Fill(record, fields, name => null);
+            return record;
+        }
+
+        /// <summary>The message's bytes, as its own writer writes them; none for no message.</summary>
+        public static byte[] Write(object body)
         {
             MemoryStream stream = new MemoryStream();
             if (body != null)
@@ -195,7 +208,13 @@ namespace StubServer
                 Writer(body.GetType()).Invoke(body, new object[] { writer });
                 writer.Flush();
             }
-            byte[] content = stream.ToArray();
+            return stream.ToArray();
+        }
+
+        /// <summary>[length][type][user data][flags][sequence][body]: the frame that SocketClient.ReceiveLoop reads.</summary>
+        public static byte[] Frame(int type, int userdata, int sequence, object body)
+        {
+            byte[] content = Write(body);
             int length = content.Length + 7;
             if (length > ushort.MaxValue) throw new InvalidDataException("packet #" + type + " is too long for its frame");
             byte[] frame = new byte[length + 2];

@@ -1,5 +1,6 @@
 // Stand-in for the game's servers, its scripts: world.yaml and scripts/*.yaml, merged, tell which packets the
-// game server sends on connect and in answer to each request; world.yaml also holds the web side and the accounts.
+// game server sends on connect and in answer to each request, and the battle records it serves for download;
+// world.yaml also holds the web side and the accounts.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +15,7 @@ namespace StubServer
         public readonly List<object> Connect = new List<object>();
         readonly Dictionary<string, List<object>> requests = new Dictionary<string, List<object>>();
         readonly Dictionary<string, IDictionary> accounts = new Dictionary<string, IDictionary>();
+        readonly Dictionary<string, IDictionary> records = new Dictionary<string, IDictionary>();
 
         public static object Parse(string yaml)
         {
@@ -37,6 +39,9 @@ namespace StubServer
                 if (root["accounts"] is IDictionary)
                     foreach (DictionaryEntry account in (IDictionary)root["accounts"])
                         scripts.accounts[account.Key.ToString()] = account.Value as IDictionary ?? new Dictionary<object, object>();
+                if (root["records"] is IDictionary)
+                    foreach (DictionaryEntry record in (IDictionary)root["records"])
+                        scripts.records[record.Key.ToString()] = record.Value as IDictionary;
             }
             return scripts;
         }
@@ -57,6 +62,13 @@ namespace StubServer
         {
             IDictionary account;
             return name != null && accounts.TryGetValue(name, out account) ? account : null;
+        }
+
+        /// <summary>A battle record by its name: {class: the Game class its loader decodes, fields: {...}}, or null.</summary>
+        public IDictionary Record(string name)
+        {
+            IDictionary record;
+            return records.TryGetValue(name, out record) ? record : null;
         }
 
         /// <summary>The packets answering a request: the account's own list for that request name if it has one, else the shared one.</summary>

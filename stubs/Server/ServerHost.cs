@@ -1,5 +1,6 @@
 // Stand-in for the game's servers on 127.0.0.1: the web services (the "urls" service, the server list, the update
-// files) and the game server, which speaks the game's protocol and answers from the YAML scripts of this folder.
+// files), the game server, which speaks the game's protocol and answers from the YAML scripts of this folder, and the
+// battle records' download at the game port + 2 (LocalLogic's record lists, chat links and videos).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,6 +26,7 @@ namespace StubServer
         readonly Scripts scripts;
         readonly TcpListener web;
         readonly TcpListener game;
+        readonly TcpListener records;
         readonly List<string> log = new List<string>();
         readonly object gate = new object();
         Connection client;
@@ -52,13 +54,26 @@ namespace StubServer
             folder = Path.GetFullPath(serverFolder);
             scripts = Scripts.Load(folder);
             web = new TcpListener(IPAddress.Loopback, webPort);
-            game = new TcpListener(IPAddress.Loopback, gamePort);
             web.Start();
-            game.Start();
             WebPort = ((IPEndPoint)web.LocalEndpoint).Port;
-            GamePort = ((IPEndPoint)game.LocalEndpoint).Port;
+            // The battle records are served at the game port + 2 (LocalLogic._buildDownloadUrl): a free game port is one
+            // whose + 2 is free too.
+            for (int tries = 0; ; tries++)
+            {
+                game = new TcpListener(IPAddress.Loopback, gamePort);
+                game.Start();
+                GamePort = ((IPEndPoint)game.LocalEndpoint).Port;
+                try
+                {
+                    records = new TcpListener(IPAddress.Loopback, GamePort + 2);
+                    records.Start();
+                    break;
+                }
+                catch (SocketException) when (gamePort == 0 && tries < 20) { game.Stop(); }
+            }
             Background(AcceptWeb);
             Background(AcceptGame);
+            Background(() => AcceptWebOn(records, true));
         }
 
         /// <summary>Sends one packet to the connected client now: its type and its fields (a YAML mapping); returns its sequence number.</summary>
@@ -115,6 +130,7 @@ namespace StubServer
             disposed = true;
             web.Stop();
             game.Stop();
+            records.Stop();
             Connection to = client;
             if (to != null) to.Tcp.Close();
         }
@@ -259,16 +275,21 @@ namespace StubServer
 
         void AcceptWeb()
         {
+            AcceptWebOn(web, false);
+        }
+
+        void AcceptWebOn(TcpListener listener, bool battleRecords)
+        {
             while (!disposed)
             {
                 TcpClient tcp;
-                try { tcp = web.AcceptTcpClient(); }
+                try { tcp = listener.AcceptTcpClient(); }
                 catch (Exception) { return; }
-                Background(() => ServeWeb(tcp));
+                Background(() => ServeWeb(tcp, battleRecords));
             }
         }
 
-        void ServeWeb(TcpClient tcp)
+        void ServeWeb(TcpClient tcp, bool battleRecords)
         {
             using (tcp)
             {
@@ -287,10 +308,15 @@ namespace StubServer
                     int q = target.IndexOf('?');
                     string path = q < 0 ? target : target.Substring(0, q);
                     string query = q < 0 ? (length > 0 ? System.Text.Encoding.UTF8.GetString(form) : "") : target.Substring(q + 1);
-                    Print("web " + start[0] + " " + target + (length > 0 ? " " + System.Text.Encoding.UTF8.GetString(form) : ""));
+                    Print((battleRecords ? "record " : "web ") + start[0] + " " + target + (length > 0 ? " " + System.Text.Encoding.UTF8.GetString(form) : ""));
                     byte[] reply;
                     string contentType = "application/json";
-                    if (path == "/urls") reply = System.Text.Encoding.UTF8.GetBytes(Urls(Query(query)));
+                    if (battleRecords)
+                    {
+                        reply = Record(Uri.UnescapeDataString(path.TrimStart('/')));
+                        contentType = "application/octet-stream";
+                    }
+                    else if (path == "/urls") reply = System.Text.Encoding.UTF8.GetBytes(Urls(Query(query)));
                     else if (path == "/servers") reply = System.Text.Encoding.UTF8.GetBytes(Servers());
                     else
                     {
@@ -392,6 +418,19 @@ namespace StubServer
             return System.IO.File.ReadAllBytes(file);
         }
 
+        // A battle record by its name (the scripts' records): its message written by the class's own writer, else null.
+        byte[] Record(string name)
+        {
+            IDictionary entry = scripts.Record(name);
+            if (entry == null) return null;
+            try { return Packets.Write(Packets.BuildRecord(entry["class"].ToString(), entry["fields"] as IDictionary)); }
+            catch (Exception e) when (!(e is IOException || e is SocketException))
+            {
+                Print("error: record " + name + ": " + e.Message);
+                return null;
+            }
+        }
+
         // ---- the command
 
         public static int Main(string[] args)
@@ -423,6 +462,7 @@ namespace StubServer
             {
                 Console.WriteLine("web http://127.0.0.1:" + host.WebPort + "/");
                 Console.WriteLine("game 127.0.0.1:" + host.GamePort);
+                Console.WriteLine("records http://127.0.0.1:" + (host.GamePort + 2) + "/");
                 host.Echo = Console.Out;
                 ManualResetEvent stop = new ManualResetEvent(false);
                 Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
