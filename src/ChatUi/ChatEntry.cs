@@ -45,9 +45,10 @@ namespace ChatUi
                     case "battle":
                         Text = "[u]" + mapping.GetEntries()["text"].ToString() + "[/u]";
                         string battleName = mapping.GetEntries()["name"].ToString();
+                        // A battle link names an arena record (TabArena's Display), which LoadPvpRecord decodes.
                         OnClick = (()=>
                         {
-                            GameGlobals.GetInstance().GetLocalLogic().LoadBattleRecord(battleName);
+                            GameGlobals.GetInstance().GetLocalLogic().LoadPvpRecord(battleName);
                         });
                         break;
                     case "equip":

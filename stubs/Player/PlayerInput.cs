@@ -45,6 +45,14 @@ namespace Player
             UICamera.Notify(Find(path), "OnClick", null);
         }
 
+        /// <summary>Presses the object and releases it there: NGUI's OnPress true, then false (a hyperlink label answers the release).</summary>
+        public static void Press(string path)
+        {
+            GameObject go = Find(path);
+            UICamera.Notify(go, "OnPress", true);
+            UICamera.Notify(go, "OnPress", false);
+        }
+
         /// <summary>Taps the screen at this point (pixels from the bottom left) where no window is: NGUI hands the press to its fall-through object, the scene's input.</summary>
         public static void Tap(float x, float y)
         {
@@ -109,7 +117,7 @@ namespace Player
         }
 
         /// <summary>
-        /// Runs one input line: "frames N", "wait NAME [N]", "click PATH", "type PATH TEXT", "dump", "quit"; blank
+        /// Runs one input line: "frames N", "wait NAME [N]", "click PATH", "press PATH", "type PATH TEXT", "dump", "quit"; blank
         /// lines and "#" comments do nothing. Returns -1 to go on, 0 after quit, 3 when a wait ends without its
         /// window; throws InvalidOperationException for a bad line or a PATH that finds nothing.
         /// </summary>
@@ -128,6 +136,9 @@ namespace Player
                     return Wait(words[1], words.Length > 2 ? int.Parse(words[2], CultureInfo.InvariantCulture) : 600) ? -1 : 3;
                 case "click" when words.Length == 2:
                     Click(words[1]);
+                    return -1;
+                case "press" when words.Length == 2:
+                    Press(words[1]);
                     return -1;
                 case "tap" when words.Length == 3:
                     Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));

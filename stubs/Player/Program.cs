@@ -25,7 +25,7 @@ namespace Player
   --quiet             do not print Debug.Log messages (warnings and errors still go to stderr)
   --dump              at the end, print the scene, the open windows and what was missing from the data folder
   --input FILE        run the commands of FILE (- for standard input) between frames, one a line: frames N,
-                      wait NAME [N], click PATH, type PATH TEXT, dump, quit (see stubs/Player/README.md)
+                      wait NAME [N], click PATH, press PATH, type PATH TEXT, dump, quit (see stubs/Player/README.md)
   --urls URL          point the game's urls settings at URL (replacing what is there)
   --device android    run as an Android device: not the editor, with the platform SDK stand-in
   --sdk-state N       the SDK's state (default 3, init ok; 17-20 the QQ/WeChat login page, others SDK login)
