@@ -349,7 +349,8 @@ namespace Battle
                             failed = true;
                             break;
                         }
-                        if (!more)
+                        // A skip stops a custom action at once: the skill preview's replays its skill until stopped.
+                        if (!more || (skipRequested && action is CustomBattleAction))
                         {
                             break;
                         }

@@ -253,7 +253,8 @@ namespace BattleFlow
                 yield return null;
                 waitTimer -= Time.deltaTime;
             }
-            if (giveup) {
+            // A skill preview has no end to play to (its action replays until stopped): it is skipped.
+            if (giveup && !controller.BattleContext.IsPreviewMode) {
                 controller.EnableFastForward();
             } else {
                 controller.SkipToEnd();

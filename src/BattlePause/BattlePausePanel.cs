@@ -55,6 +55,8 @@ namespace BattlePause
                 yield break;
             }
             BattleManager battleManager = BattleManager.Instance();
+            // The battle paused by this window is resumed first: a paused battle never plays to its end.
+            battleManager.SetPaused(false);
             // The exit is sent as a manual exit command; the window waits until the battle object
             // is gone before sending the state request and closing itself.
             BattleEvent exitRequest = new BattleEvent();
