@@ -288,12 +288,12 @@ namespace Game.Tests
             }
         }
 
-        // Job "Growth line" (up to the claim): with the growth line unlocked (function 20 in S2C #102) and three milestones
-        // claimed (S2C #119, activity 6001), the head portrait opens UIGrowingLine with the page's ten milestones, the
-        // fourth (level 8) offered and claimed (C2S PairRequestL 6001, 4). The reply's reward box is not reached: its
-        // text (GameHelpers.CalculateGrowthBonus) needs the job's growth sections of ProfessionConfig.
+        // Job "Growth line": with the growth line unlocked (function 20 in S2C #102) and three milestones claimed (S2C #119,
+        // activity 6001), the head portrait opens UIGrowingLine with the page's ten milestones, the fourth (level 8) offered
+        // and claimed (C2S PairRequestL 6001, 4); the server's #119 opens the reward box with the gain from level 7 to 8
+        // (LevelConfig, the job's growth in ProfessionConfig and PlayerConfig) and the reward.
         [Fact]
-        public void GrowingLineListsTheMilestonesAndSendsTheClaim()
+        public void GrowingLineClaimsAMilestoneAndShowsItsReward()
         {
             using (GameBoot boot = new GameBoot())
             {
@@ -309,6 +309,10 @@ namespace Game.Tests
                 boot.ClearSent();
                 boot.Click("GetReward/Btn", line);
                 Assert.Equal("PairRequestL stateId=0 first=6001 second=4", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("RewardPopups.RewardBoxPanel") != null, 30), "no reward box");
+                string reward = GameBoot.Text("RewardText", GameBoot.Open("RewardPopups.RewardBoxPanel"));
+                foreach (string gain in new[] { "EXTATTR_HP +60", "EXTATTR_SPEED +10", "EXTATTR_PATK +16", "EXTATTR_PDEF +11", "EXTATTR_MATK +12", "EXTATTR_MDEF +13", "money +200" })
+                    Assert.Contains(gain, reward);
             }
         }
     }
