@@ -271,6 +271,40 @@ namespace Game.Tests
         }
     
 
+        // Job "Enchant" from the bag: on the Scroll tab the strength scroll's Enchant (Btn1) opens UIArmor on its Enchant tab
+        // (UIArmorEnchantTab) with the scroll listed; chosen and enchanted (TripleRequestE), the server's reply makes it the
+        // worn piece's enchant.
+        [Fact]
+        public void EnchantFromAScrollInTheBag()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                boot.Receive(48, "{weight: 1, parcels: [{slotCount: 2000001, bag: {itemId: 149001, entries: [{attrType: 0, value: 12}]}}]}");
+                boot.Receive(25, "{level: 12, nodes: [{itemId: 2000001, count: 1}]}");
+                Ui.BaseWindow bag = Dock(boot, "Bag", "Bag.Views.BagWindow");
+                boot.Click("BagPanel/StackPanel/Scroll/ToggleBtn", bag);
+                GameObject scroll = null;
+                foreach (Transform cell in GameBoot.Find("BagPanel/Grid/Items", bag).transform)
+                    if (cell.GetComponentInChildren<UISprite>() != null && cell.GetComponentInChildren<UISprite>().spriteName == "item_149001") scroll = cell.gameObject;
+                Assert.True(scroll != null, "no scroll in " + string.Join(", ", Sprites(GameBoot.Find("BagPanel/Grid/Items", bag))));
+                UICamera.Notify(scroll, "OnClick", null);
+                GameBoot.Frames(1);
+                boot.Click("BagPanel/Details/Btn1/Btn", bag);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ArmorEnchant.ArmorEnchantTab") != null, 60), "the enchant tab did not open");
+                GameBoot.Frames(2);
+                Ui.BaseWindow tab = GameBoot.Open("ArmorEnchant.ArmorEnchantTab");
+                Assert.Equal(new[] { "item_149001" }, Sprites(GameBoot.Find("EnchantPanel/Scrolls/Items", tab)));
+                boot.Click("EnchantPanel/Scrolls/Items/StackPanel", tab);
+                GameBoot.Frames(1);
+                boot.ClearSent();
+                boot.Click("EnchantPanel/Actions/Enchant/Btn", tab);
+                Assert.Equal("TripleRequestE first=0 second=1000001 third=2000001", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Labels(GameBoot.Find("EnchantPanel/EnchantAttributes/Items", tab), 1).Count == 1, 60));
+                Assert.Equal(new[] { "+12" }, Labels(GameBoot.Find("EnchantPanel/EnchantAttributes/Items", tab), 1));
+            }
+        }
+
         // Take off: the worn slot is selected when the window opens; TakeOff sends QuadRequest with 0, the server's #25/#40
         // put the bronze sword back in the bag and empty slot 1 (the window selects a bag piece: PutOn). An empty cell of the bag grid is not selectable: a click
         // on it leaves TakeOff (not PutOn) shown.
