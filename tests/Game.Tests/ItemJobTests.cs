@@ -359,6 +359,39 @@ namespace Game.Tests
         }
     
 
+        // The tip compared with the worn piece: the Armor window's Show links the worn bronze sword in chat (the server
+        // echoes the line, #146); a tap on the link in UIChatRoom asks for it (StatePairRequestC: its place, the sender) and
+        // its info (#153) opens UIEquipTip with the piece the Armor window shows: the same name, icon and attribute rows.
+        [Fact]
+        public void TheTipOfTheWornPiecesLinkShowsThatPiece()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                Ui.BaseWindow armor = Dock(boot, "Armor", "ArmorCompound.ArmorCompoundPanel");
+                string name = GameBoot.Text("ArmorPanel/ArmorTab/Details/WeaponName", armor);
+                List<string> attributes = Labels(GameBoot.Find("ArmorPanel/ArmorTab/Details/Attributes/Items", armor), 1);
+                boot.Click("ArmorPanel/ArmorTab/StackPanel/Show/Btn", armor);
+                GameBoot.Frames(5);
+                boot.Click("StackPanel/Chat/OpenChatRoom/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Chat3.ChatPanel") != null, 30));
+                GameBoot.Frames(2);
+                GameObject link = System.Array.Find(GameBoot.Find("ChatItemsControl", GameBoot.Open("Chat3.ChatPanel")).GetComponentsInChildren<UILabel>(), l => l.text.Contains("[u]")).gameObject;
+                boot.ClearSent();
+                // A tap's release on the link (where NGUI sends it): HyperLinkTouch raises the label's Click.
+                UICamera.Notify(link, "OnPress", false);
+                Assert.Equal("StatePairRequestC stateId=0 first=1000001 second=10001", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("EquipTipView.EquipTipPanel") != null, 60));
+                Ui.BaseWindow tip = GameBoot.Open("EquipTipView.EquipTipPanel");
+                GameBoot.Frames(1);
+                Assert.Equal("[28d800]青铜剑", name);
+                Assert.NotEmpty(attributes);
+                Assert.Equal(name, GameBoot.Text("EquipTipPanel/WeaponName", tip));
+                Assert.Equal("equip_150001", Sprite("EquipTipPanel/CurIcon", tip));
+                Assert.Equal(attributes, Labels(GameBoot.Find("EquipTipPanel/Attributes/Items", tip), 1).GetRange(0, attributes.Count));
+            }
+        }
+
         // The bag's other actions: on the Cost tab the chest's Open sends PairRequestO (id, count) and the server's #25 takes
         // it out; a piece's Equip opens UIArmor with that piece selected (PutOn shown) and closes the bag.
         [Fact]
