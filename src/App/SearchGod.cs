@@ -112,6 +112,8 @@ namespace App
             {
                 Enhancement god = psd.Find(delegate(Enhancement owned) { return owned.GetStage() == ids[i]; });
                 rounds.Add(god != null ? new PartyRoster(god) : new PartyRoster(ids[i], 0, i, i, 0));
+                // The turn (1..5), which the god panel sends when a god is dropped on it (utx; 0: no turn).
+                rounds[i].Tag = i + 1;
             }
             pse = rounds;
             EventBus.BroadcastEmpty(global::Messages.MessageKeys.abae);

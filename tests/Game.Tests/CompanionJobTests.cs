@@ -288,6 +288,77 @@ namespace Game.Tests
             }
         }
 
+        // The label texts of the objects with this name in the window, in the window's order.
+        private static string[] Texts(string name, Ui.BaseWindow window)
+        {
+            return window.GameObject.GetComponentsInChildren<UILabel>().Where(l => l.name == name).Select(l => l.text).ToArray();
+        }
+
+        // Job "Gods: invite": the dock's SearchGod button opens UISearchGod with the gods of the table, the first (its
+        // invitation's iron ore held: 8 of 5) invitable, and its details; InviteGod sends C2S StateIdRequestA, and the
+        // server's S2C #131 (the owned gods) and #132 (the turns) show it owned, its skill on the first turn.
+        [Fact]
+        public void SearchGodInvitesAGod()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow god = OpenFromDock(boot, "SearchGod", "App.GodUi.GodDetailWindow");
+                Assert.Equal(new[] { "[e6c792]xunxian-keyiyaoqing", "[e6c792]xunxian-haiweiyaoqing" }, Texts("CharacterProLv", god));
+                Assert.Equal("[28d800]Thunder God", Text("BasePage/CharacterName", god));
+                Assert.Equal("[ff8400]30(attr-jin)", Text("EleAttrValue", god));
+                Assert.Equal("[28d800]8/5", Text("NeedPen", god));
+                boot.ClearSent();
+                boot.Click("InviteGod/Btn", god);
+                Assert.Equal("StateIdRequestA stateId=0 id=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Texts("CharacterProLv", god)[0] == "[e6c792]xunxian-xianjidengji1", 10), "not owned: " + Texts("CharacterProLv", god)[0]);
+                Assert.Equal(1, GameBoot.Globals.SearchGod.pse[0].TeamId);
+            }
+        }
+
+        // The hero's two gods as the server lists them (S2C #131: Thunder God and Moon Goddess at skill level 1) and their
+        // turns (S2C #132: 1 then 2, three empty).
+        private static void ReceiveGods(GameBoot boot)
+        {
+            boot.Receive(131, "{children: [{stage: 1, lv: 1, star: 1}, {stage: 2, lv: 1, star: 1}]}");
+            boot.Receive(132, "{total: 5, values: [1, 2, 0, 0, 0]}");
+        }
+
+        // Jobs "Gods: skills, turn order": on the Skill tab the owned gods' turns show (two open, three locked) with the first
+        // god's skill; UpgradeSkill sends C2S StateIdRequestD (the potential it costs is held) and #131 shows skill level 2;
+        // Moon Goddess's card dragged onto the first turn (where NGUI sends the drag and the drop) sends C2S
+        // StatePairRequestD (the god, the turn) and #132 puts her there.
+        [Fact]
+        public void SearchGodUpgradesASkillAndSetsTheTurnOrder()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveGods(boot);
+                boot.Click("Dock/SearchGod/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow god = GameBoot.Open("App.GodUi.GodDetailWindow");
+                boot.Click("SkillTab/ToggleBtn", god);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("SkillName", god, false) != null, 10), "the Skill tab did not show");
+                Assert.Equal("[ff8400]重斩", Text("SkillName", god));
+                Assert.Equal(2, Texts("CharacterSkillLv", god).Skip(2).Count(t => t.EndsWith("1")));
+                Assert.Equal(3, Texts("CharacterSkillLv", god).Count(t => t.EndsWith("xunxian-weijiesuo")));
+                boot.ClearSent();
+                boot.Click("UpgradeSkill/Btn", god);
+                Assert.Equal("StateIdRequestD stateId=0 id=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Texts("CharacterProLv", god)[0] == "[e6c792]xunxian-xianjidengji2", 10), "the skill level stayed " + Texts("CharacterProLv", god)[0]);
+
+                GameObject moon = GameBoot.Find("SkillGods/Items", god).transform.GetChild(1).gameObject;
+                GameObject turn1 = GameBoot.Find("Round1", god);
+                boot.ClearSent();
+                UICamera.Notify(moon, "OnDragStart", null);
+                UICamera.Notify(turn1, "OnDragOver", moon);
+                UICamera.Notify(turn1, "OnDrop", moon);
+                UICamera.Notify(moon, "OnDragEnd", null);
+                Assert.Equal("StatePairRequestD stateId=0 first=2 second=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.SearchGod.pse[0].TeamId == 2, 10), "the turns stayed");
+                Assert.Equal("god_2", GameBoot.Find("Round1/StackPanel/Icon", god).GetComponent<UISprite>().spriteName);
+            }
+        }
+
         // Job "Growth line": with the growth line unlocked (function 20 in S2C #102) and three milestones claimed (S2C #119,
         // activity 6001), the head portrait opens UIGrowingLine with the page's ten milestones, the fourth (level 8) offered
         // and claimed (C2S PairRequestL 6001, 4); the server's #119 opens the reward box with the gain from level 7 to 8
