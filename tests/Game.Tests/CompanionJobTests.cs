@@ -359,6 +359,45 @@ namespace Game.Tests
             }
         }
 
+        // The soul state a login sends (S2C #163: no soul slot taken, one open; #119: no refine made today of ten), then
+        // the HUD's ConsumerTips button, which opens UISoul on its refine tab.
+        private static Ui.BaseWindow OpenSoul(GameBoot boot)
+        {
+            boot.Login("hero");
+            boot.Receive(163, "{height: 1, depth: 0, items: []}");
+            boot.Receive(119, "{height: 0, items: [{id: 6004, number: 0, threshold: 10}]}");
+            boot.Click("Side/ConsumerTips/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+            Assert.NotNull(GameBoot.Open("SoulPages.SoulPage"));
+            return GameBoot.Open("RefiningSoulTab.RefiningSoulTab2");
+        }
+
+        // Job "Souls: refine": UISoul's refine tab shows the slots (one open, three locked) and the cards; Deal, with fewer
+        // cards than the deal holds, asks first; OK sends C2S PairRequestL 6004 (S2C #119 and #161 deal the cards face
+        // down); a card's click turns it (C2S IdRequestW, its number + 1) and the won card (#161) shows its soul and worth.
+        [Fact]
+        public void SoulRefineDealsAndTurnsACard()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow refine = OpenSoul(boot);
+                Assert.NotNull(refine);
+                Assert.Equal(4, Texts("SoulLv", refine).Length);
+                boot.ClearSent();
+                boot.Click("Deal/Btn", refine);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.EndsWith("lianhun-xipaitishi", box.GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Empty(boot.Sent());
+                boot.Click("StackPanel/StackPanel/OK/Btn", box);
+                Assert.Equal("PairRequestL stateId=0 first=6004 second=-1", Assert.Single(boot.Sent()));
+                GameBoot.Frames(10);
+                boot.ClearSent();
+                boot.Click("Cards/0/StackPanel/Button/Btn", refine);
+                Assert.Equal("IdRequestW id=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Cards/0", refine).GetComponentsInChildren<UISprite>().Any(sp => sp.spriteName == "soul_purple"), 60), "the card did not turn");
+                Assert.Equal("20", GameBoot.Find("Cards/0", refine).GetComponentInChildren<UILabel>().text);
+            }
+        }
+
         // Job "Growth line": with the growth line unlocked (function 20 in S2C #102) and three milestones claimed (S2C #119,
         // activity 6001), the head portrait opens UIGrowingLine with the page's ten milestones, the fourth (level 8) offered
         // and claimed (C2S PairRequestL 6001, 4); the server's #119 opens the reward box with the gain from level 7 to 8
