@@ -431,8 +431,9 @@ namespace nu
 		}
 
 		
-        static void OnRefineSoulRecordInfo(ArmyEvents.ArmyEvent a)
+        void OnRefineSoulRecordInfo(ArmyEvents.ArmyEvent a)
         {
+            RefreshRefineList();
         }
         private void OnSoulInfoChanged(ArmyEvents.ArmyEvent a)
         {

@@ -359,12 +359,14 @@ namespace Game.Tests
             }
         }
 
-        // The soul state a login sends (S2C #163: no soul slot taken, one open; #119: no refine made today of ten), then
+        // The soul state a login sends (S2C #163: no soul slot taken, one open, or the slots given; #166: no interaction yet;
+        // #119: no refine made today of ten), then
         // the HUD's ConsumerTips button, which opens UISoul on its refine tab.
-        private static Ui.BaseWindow OpenSoul(GameBoot boot)
+        private static Ui.BaseWindow OpenSoul(GameBoot boot, string slots = "{height: 1, depth: 0, items: []}")
         {
             boot.Login("hero");
-            boot.Receive(163, "{height: 1, depth: 0, items: []}");
+            boot.Receive(163, slots);
+            boot.Receive(166, "{timestamp: 1, entries: []}");
             boot.Receive(119, "{height: 0, items: [{id: 6004, number: 0, threshold: 10}]}");
             boot.Click("Side/ConsumerTips/Btn", GameBoot.Open("MainUi.MainUiPanel"));
             Assert.NotNull(GameBoot.Open("SoulPages.SoulPage"));
@@ -395,6 +397,75 @@ namespace Game.Tests
                 Assert.Equal("IdRequestW id=1", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Cards/0", refine).GetComponentsInChildren<UISprite>().Any(sp => sp.spriteName == "soul_purple"), 60), "the card did not turn");
                 Assert.Equal("20", GameBoot.Find("Cards/0", refine).GetComponentInChildren<UILabel>().text);
+            }
+        }
+
+        // A soul tab of UISoul (its radio button), once open.
+        private static Ui.BaseWindow SoulTab(GameBoot boot, string tab, string window)
+        {
+            boot.Click(tab + "/ToggleBtn", GameBoot.Open("SoulPages.SoulPage"));
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open(window) != null, 10), window + " did not open");
+            GameBoot.Frames(2);
+            return GameBoot.Open(window);
+        }
+
+        // Job "Souls: capture": the capture tab lists the souls that may be captured and the foes (S2C #162); the chosen one's
+        // capture (C2S TripleStateRequest 6003) brings its battle (S2C #165), which closes the soul window and runs.
+        [Fact]
+        public void SoulCaptureStartsItsBattle()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                OpenSoul(boot);
+                boot.Receive(162, "{flags: 1, firstSlots: [{uid: 30001, name: Ling, lv: 10, experience: 1, gold: 1, health: 0, mana: 900, stamina: 0},"
+                    + " {uid: 30002, name: Bai, lv: 8, experience: 2, gold: 0, health: 1, mana: 700, stamina: 0}], secondSlots: [{uid: 30003, name: Hu, lv: 14, experience: 1, gold: 0, health: 2, mana: 1500, stamina: 1}]}");
+                Ui.BaseWindow capture = SoulTab(boot, "Enslaved", "SoulBindingUi.ArrestTab");
+                Assert.Equal(new[] { "[f000ff]Ling", "[f000ff]Bai", "[f000ff]Hu" }, Texts("SoulName", capture));
+                UICamera.Notify(GameBoot.Find("Arrests/Items", capture).transform.GetChild(0).gameObject, "OnClick", null);
+                GameBoot.Frames(1);
+                boot.ClearSent();
+                boot.Click("Arrest/Btn", capture);
+                Assert.Equal("TripleStateRequest stateId=0 first=6003 second=30001 third=-1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the soul battle did not start");
+                Assert.Null(GameBoot.Open("SoulPages.SoulPage"));
+            }
+        }
+
+        // Job "Souls: interact": with a servant held (S2C #163, the hero a master: depth -1), the interaction tab lists it,
+        // chosen; the whip (C2S IdRequestT) brings the interaction's record (S2C #166), which the log shows.
+        [Fact]
+        public void SoulInteractionWhipsTheServant()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                OpenSoul(boot, "{height: 1, depth: -1, items: [{uid: 30001, name: Ling, lv: 10, strength: 0, agility: 0, wisdom: 0, vitality: 1, luck: 1}]}");
+                Ui.BaseWindow interaction = SoulTab(boot, "Interaction", "nt.InteractionTab");
+                Assert.EndsWith("Ling", Text("Servants/Items/StackPanel/SoulName", interaction));
+                boot.ClearSent();
+                boot.Click("Lash/Btn", interaction);
+                Assert.Equal("IdRequestT id=30001", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => (Text("Log", interaction) ?? "").Contains("refinesoul-1"), 10), "the log did not show the whip: " + Text("Log", interaction));
+            }
+        }
+
+        // Job "Souls: rescue": the rescue tab asks for the friends held as servants (C2S NoArgRequestAI; S2C #164 lists them);
+        // a friend's rescue (C2S TripleStateRequest 6005) brings its battle (S2C #165), which closes the soul window.
+        [Fact]
+        public void SoulRescueStartsItsBattle()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                OpenSoul(boot);
+                boot.ClearSent();
+                Ui.BaseWindow rescue = SoulTab(boot, "Salvation", "SalvationSoulUi.TabSalvationSoul");
+                Assert.Equal("NoArgRequestAI", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Texts("SoulName", rescue).Length == 2, 10), "no friends listed");
+                Assert.Equal(new[] { "[ffd801]Lin", "[ffd801]Mei" }, Texts("SoulName", rescue));
+                boot.ClearSent();
+                boot.Click("Friends/Items/StackPanel/Salva/Btn", rescue);
+                Assert.Equal("TripleStateRequest stateId=0 first=6005 second=20001 third=-1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the rescue's battle did not start");
+                Assert.Null(GameBoot.Open("SoulPages.SoulPage"));
             }
         }
 
