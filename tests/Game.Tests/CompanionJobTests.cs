@@ -431,6 +431,25 @@ namespace Game.Tests
             }
         }
 
+        // Rules of the capture: with as many souls held as the slots allow (one held, no slot bought: S2C #163), a capture is
+        // refused with the FailTip text -2032 and nothing is sent.
+        [Fact]
+        public void SoulCaptureIsRefusedWithTheSlotsFull()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                OpenSoul(boot, "{height: 1, depth: 0, items: [{uid: 30005, name: Yue, lv: 9, strength: 0, agility: 0, wisdom: 0, vitality: 1, luck: 1}]}");
+                boot.Receive(162, "{flags: 1, firstSlots: [{uid: 30001, name: Ling, lv: 10, experience: 1, gold: 1, health: 0, mana: 900, stamina: 0}], secondSlots: []}");
+                Ui.BaseWindow capture = SoulTab(boot, "Enslaved", "SoulBindingUi.ArrestTab");
+                UICamera.Notify(GameBoot.Find("Arrests/Items", capture).transform.GetChild(0).gameObject, "OnClick", null);
+                GameBoot.Frames(1);
+                boot.ClearSent();
+                boot.Click("Arrest/Btn", capture);
+                Assert.Equal("The soul slots are full", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Empty(boot.Sent());
+            }
+        }
+
         // Job "Souls: interact": with a servant held (S2C #163, the hero a master: depth -1), the interaction tab lists it,
         // chosen; the whip (C2S IdRequestT) brings the interaction's record (S2C #166), which the log shows.
         [Fact]
