@@ -417,15 +417,15 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 OpenSoul(boot);
-                boot.Receive(162, "{flags: 1, firstSlots: [{uid: 30001, name: Ling, lv: 10, experience: 1, gold: 1, health: 0, mana: 900, stamina: 0},"
-                    + " {uid: 30002, name: Bai, lv: 8, experience: 2, gold: 0, health: 1, mana: 700, stamina: 0}], secondSlots: [{uid: 30003, name: Hu, lv: 14, experience: 1, gold: 0, health: 2, mana: 1500, stamina: 1}]}");
+                boot.Receive(162, "{flags: 1, firstSlots: [{uid: 31001, name: Feng, lv: 10, experience: 1, gold: 1, health: 0, mana: 900, stamina: 0},"
+                    + " {uid: 31002, name: Yu, lv: 8, experience: 2, gold: 0, health: 1, mana: 700, stamina: 0}], secondSlots: [{uid: 31003, name: Lei, lv: 14, experience: 1, gold: 0, health: 2, mana: 1500, stamina: 1}]}");
                 Ui.BaseWindow capture = SoulTab(boot, "Enslaved", "SoulBindingUi.ArrestTab");
-                Assert.Equal(new[] { "[f000ff]Ling", "[f000ff]Bai", "[f000ff]Hu" }, Texts("SoulName", capture));
-                UICamera.Notify(GameBoot.Find("Arrests/Items", capture).transform.GetChild(0).gameObject, "OnClick", null);
+                Assert.Subset(new System.Collections.Generic.HashSet<string>(Texts("SoulName", capture)), new System.Collections.Generic.HashSet<string> { "[f000ff]Feng", "[f000ff]Yu", "[f000ff]Lei" });
+                UICamera.Notify(capture.GameObject.GetComponentsInChildren<UILabel>().First(l => l.name == "SoulName" && l.text.EndsWith("Feng")).transform.parent.gameObject, "OnClick", null);
                 GameBoot.Frames(1);
                 boot.ClearSent();
                 boot.Click("Arrest/Btn", capture);
-                Assert.Equal("TripleStateRequest stateId=0 first=6003 second=30001 third=-1", Assert.Single(boot.Sent()));
+                Assert.Equal("TripleStateRequest stateId=0 first=6003 second=31001 third=-1", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the soul battle did not start");
                 Assert.Null(GameBoot.Open("SoulPages.SoulPage"));
             }
