@@ -359,6 +359,35 @@ namespace Game.Tests
             }
         }
 
+        // Rules of the god panel: with one god owned (S2C #131, #132) only the first turn is open: its card dropped on a locked
+        // turn sends nothing; a skill upgrade without the potential it costs (none held: S2C #25) asks first
+        // ("ziyuanbuzu-xingyundazhuanpan", offering the offerings window) and sends nothing.
+        [Fact]
+        public void SearchGodRefusesALockedTurnAndAsksWithoutThePotential()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(131, "{children: [{stage: 1, lv: 1, star: 1}]}");
+                boot.Receive(132, "{total: 5, values: [1, 0, 0, 0, 0]}");
+                boot.Receive(25, "{level: 12, frames: [{memberId: 5, value: 0}]}");
+                boot.Click("Dock/SearchGod/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow god = GameBoot.Open("App.GodUi.GodDetailWindow");
+                boot.Click("SkillTab/ToggleBtn", god);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Round3", god, false) != null, 10), "the Skill tab did not show");
+                GameObject thunder = GameBoot.Find("SkillGods/Items", god).transform.GetChild(0).gameObject;
+                GameObject turn3 = GameBoot.Find("Round3", god);
+                boot.ClearSent();
+                UICamera.Notify(thunder, "OnDragStart", null);
+                UICamera.Notify(turn3, "OnDragOver", thunder);
+                UICamera.Notify(turn3, "OnDrop", thunder);
+                UICamera.Notify(thunder, "OnDragEnd", null);
+                boot.Click("UpgradeSkill/Btn", god);
+                Assert.EndsWith("ziyuanbuzu-xingyundazhuanpan", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Empty(boot.Sent());
+            }
+        }
+
         // The soul state a login sends (S2C #163: no soul slot taken, one open, or the slots given; #166: no interaction yet;
         // #119: no refine made today of ten), then
         // the HUD's ConsumerTips button, which opens UISoul on its refine tab.
