@@ -288,12 +288,241 @@ namespace Game.Tests
             }
         }
 
-        // Job "Growth line" (up to the claim): with the growth line unlocked (function 20 in S2C #102) and three milestones
-        // claimed (S2C #119, activity 6001), the head portrait opens UIGrowingLine with the page's ten milestones, the
-        // fourth (level 8) offered and claimed (C2S PairRequestL 6001, 4). The reply's reward box is not reached: its
-        // text (GameHelpers.CalculateGrowthBonus) needs the job's growth sections of ProfessionConfig.
+        // The label texts of the objects with this name in the window, in the window's order.
+        private static string[] Texts(string name, Ui.BaseWindow window)
+        {
+            return window.GameObject.GetComponentsInChildren<UILabel>().Where(l => l.name == name).Select(l => l.text).ToArray();
+        }
+
+        // Job "Gods: invite": the dock's SearchGod button opens UISearchGod with the gods of the table, the first (its
+        // invitation's iron ore held: 8 of 5) invitable, and its details; InviteGod sends C2S StateIdRequestA, and the
+        // server's S2C #131 (the owned gods) and #132 (the turns) show it owned, its skill on the first turn.
         [Fact]
-        public void GrowingLineListsTheMilestonesAndSendsTheClaim()
+        public void SearchGodInvitesAGod()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow god = OpenFromDock(boot, "SearchGod", "App.GodUi.GodDetailWindow");
+                Assert.Equal(new[] { "[e6c792]xunxian-keyiyaoqing", "[e6c792]xunxian-haiweiyaoqing" }, Texts("CharacterProLv", god));
+                Assert.Equal("[28d800]Thunder God", Text("BasePage/CharacterName", god));
+                Assert.Equal("[ff8400]30(attr-jin)", Text("EleAttrValue", god));
+                Assert.Equal("[28d800]8/5", Text("NeedPen", god));
+                boot.ClearSent();
+                boot.Click("InviteGod/Btn", god);
+                Assert.Equal("StateIdRequestA stateId=0 id=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Texts("CharacterProLv", god)[0] == "[e6c792]xunxian-xianjidengji1", 10), "not owned: " + Texts("CharacterProLv", god)[0]);
+                Assert.Equal(1, GameBoot.Globals.SearchGod.pse[0].TeamId);
+            }
+        }
+
+        // The hero's two gods as the server lists them (S2C #131: Thunder God and Moon Goddess at skill level 1) and their
+        // turns (S2C #132: 1 then 2, three empty).
+        private static void ReceiveGods(GameBoot boot)
+        {
+            boot.Receive(131, "{children: [{stage: 1, lv: 1, star: 1}, {stage: 2, lv: 1, star: 1}]}");
+            boot.Receive(132, "{total: 5, values: [1, 2, 0, 0, 0]}");
+        }
+
+        // Jobs "Gods: skills, turn order": on the Skill tab the owned gods' turns show (two open, three locked) with the first
+        // god's skill; UpgradeSkill sends C2S StateIdRequestD (the potential it costs is held) and #131 shows skill level 2;
+        // Moon Goddess's card dragged onto the first turn (where NGUI sends the drag and the drop) sends C2S
+        // StatePairRequestD (the god, the turn) and #132 puts her there.
+        [Fact]
+        public void SearchGodUpgradesASkillAndSetsTheTurnOrder()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveGods(boot);
+                boot.Click("Dock/SearchGod/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow god = GameBoot.Open("App.GodUi.GodDetailWindow");
+                boot.Click("SkillTab/ToggleBtn", god);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("SkillName", god, false) != null, 10), "the Skill tab did not show");
+                Assert.Equal("[ff8400]重斩", Text("SkillName", god));
+                Assert.Equal(2, Texts("CharacterSkillLv", god).Skip(2).Count(t => t.EndsWith("1")));
+                Assert.Equal(3, Texts("CharacterSkillLv", god).Count(t => t.EndsWith("xunxian-weijiesuo")));
+                boot.ClearSent();
+                boot.Click("UpgradeSkill/Btn", god);
+                Assert.Equal("StateIdRequestD stateId=0 id=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Texts("CharacterProLv", god)[0] == "[e6c792]xunxian-xianjidengji2", 10), "the skill level stayed " + Texts("CharacterProLv", god)[0]);
+
+                GameObject moon = GameBoot.Find("SkillGods/Items", god).transform.GetChild(1).gameObject;
+                GameObject turn1 = GameBoot.Find("Round1", god);
+                boot.ClearSent();
+                UICamera.Notify(moon, "OnDragStart", null);
+                UICamera.Notify(turn1, "OnDragOver", moon);
+                UICamera.Notify(turn1, "OnDrop", moon);
+                UICamera.Notify(moon, "OnDragEnd", null);
+                Assert.Equal("StatePairRequestD stateId=0 first=2 second=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.SearchGod.pse[0].TeamId == 2, 10), "the turns stayed");
+                Assert.Equal("god_2", GameBoot.Find("Round1/StackPanel/Icon", god).GetComponent<UISprite>().spriteName);
+            }
+        }
+
+        // Rules of the god panel: with one god owned (S2C #131, #132) only the first turn is open: its card dropped on a locked
+        // turn sends nothing; a skill upgrade without the potential it costs (none held: S2C #25) asks first
+        // ("ziyuanbuzu-xingyundazhuanpan", offering the offerings window) and sends nothing.
+        [Fact]
+        public void SearchGodRefusesALockedTurnAndAsksWithoutThePotential()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(131, "{children: [{stage: 1, lv: 1, star: 1}]}");
+                boot.Receive(132, "{total: 5, values: [1, 0, 0, 0, 0]}");
+                boot.Receive(25, "{level: 12, frames: [{memberId: 5, value: 0}]}");
+                boot.Click("Dock/SearchGod/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow god = GameBoot.Open("App.GodUi.GodDetailWindow");
+                boot.Click("SkillTab/ToggleBtn", god);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Round3", god, false) != null, 10), "the Skill tab did not show");
+                GameObject thunder = GameBoot.Find("SkillGods/Items", god).transform.GetChild(0).gameObject;
+                GameObject turn3 = GameBoot.Find("Round3", god);
+                boot.ClearSent();
+                UICamera.Notify(thunder, "OnDragStart", null);
+                UICamera.Notify(turn3, "OnDragOver", thunder);
+                UICamera.Notify(turn3, "OnDrop", thunder);
+                UICamera.Notify(thunder, "OnDragEnd", null);
+                boot.Click("UpgradeSkill/Btn", god);
+                Assert.EndsWith("ziyuanbuzu-xingyundazhuanpan", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Empty(boot.Sent());
+            }
+        }
+
+        // The soul state a login sends (S2C #163: no soul slot taken, one open, or the slots given; #166: no interaction yet;
+        // #119: no refine made today of ten), then
+        // the HUD's ConsumerTips button, which opens UISoul on its refine tab.
+        private static Ui.BaseWindow OpenSoul(GameBoot boot, string slots = "{height: 1, depth: 0, items: []}")
+        {
+            boot.Login("hero");
+            boot.Receive(163, slots);
+            boot.Receive(166, "{timestamp: 1, entries: []}");
+            boot.Receive(119, "{height: 0, items: [{id: 6004, number: 0, threshold: 10}]}");
+            boot.Click("Side/ConsumerTips/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+            Assert.NotNull(GameBoot.Open("SoulPages.SoulPage"));
+            return GameBoot.Open("RefiningSoulTab.RefiningSoulTab2");
+        }
+
+        // Job "Souls: refine": UISoul's refine tab shows the slots (one open, three locked) and the cards; Deal, with fewer
+        // cards than the deal holds, asks first; OK sends C2S PairRequestL 6004 (S2C #119 and #161 deal the cards face
+        // down); a card's click turns it (C2S IdRequestW, its number + 1) and the won card (#161) shows its soul and worth.
+        [Fact]
+        public void SoulRefineDealsAndTurnsACard()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow refine = OpenSoul(boot);
+                Assert.NotNull(refine);
+                Assert.Equal(4, Texts("SoulLv", refine).Length);
+                boot.ClearSent();
+                boot.Click("Deal/Btn", refine);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.EndsWith("lianhun-xipaitishi", box.GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Empty(boot.Sent());
+                boot.Click("StackPanel/StackPanel/OK/Btn", box);
+                Assert.Equal("PairRequestL stateId=0 first=6004 second=-1", Assert.Single(boot.Sent()));
+                GameBoot.Frames(10);
+                boot.ClearSent();
+                boot.Click("Cards/0/StackPanel/Button/Btn", refine);
+                Assert.Equal("IdRequestW id=1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Cards/0", refine).GetComponentsInChildren<UISprite>().Any(sp => sp.spriteName == "soul_purple"), 60), "the card did not turn");
+                Assert.Equal("20", GameBoot.Find("Cards/0", refine).GetComponentInChildren<UILabel>().text);
+            }
+        }
+
+        // A soul tab of UISoul (its radio button), once open.
+        private static Ui.BaseWindow SoulTab(GameBoot boot, string tab, string window)
+        {
+            boot.Click(tab + "/ToggleBtn", GameBoot.Open("SoulPages.SoulPage"));
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open(window) != null, 10), window + " did not open");
+            GameBoot.Frames(2);
+            return GameBoot.Open(window);
+        }
+
+        // Job "Souls: capture": the capture tab lists the souls that may be captured and the foes (S2C #162); the chosen one's
+        // capture (C2S TripleStateRequest 6003) brings its battle (S2C #165), which closes the soul window and runs.
+        [Fact]
+        public void SoulCaptureStartsItsBattle()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                OpenSoul(boot);
+                boot.Receive(162, "{flags: 1, firstSlots: [{uid: 31001, name: Feng, lv: 10, experience: 1, gold: 1, health: 0, mana: 900, stamina: 0},"
+                    + " {uid: 31002, name: Yu, lv: 8, experience: 2, gold: 0, health: 1, mana: 700, stamina: 0}], secondSlots: [{uid: 31003, name: Lei, lv: 14, experience: 1, gold: 0, health: 2, mana: 1500, stamina: 1}]}");
+                Ui.BaseWindow capture = SoulTab(boot, "Enslaved", "SoulBindingUi.ArrestTab");
+                Assert.Subset(new System.Collections.Generic.HashSet<string>(Texts("SoulName", capture)), new System.Collections.Generic.HashSet<string> { "[f000ff]Feng", "[f000ff]Yu", "[f000ff]Lei" });
+                UICamera.Notify(capture.GameObject.GetComponentsInChildren<UILabel>().First(l => l.name == "SoulName" && l.text.EndsWith("Feng")).transform.parent.gameObject, "OnClick", null);
+                GameBoot.Frames(1);
+                boot.ClearSent();
+                boot.Click("Arrest/Btn", capture);
+                Assert.Equal("TripleStateRequest stateId=0 first=6003 second=31001 third=-1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the soul battle did not start");
+                Assert.Null(GameBoot.Open("SoulPages.SoulPage"));
+            }
+        }
+
+        // Rules of the capture: with as many souls held as the slots allow (one held, no slot bought: S2C #163), a capture is
+        // refused with the FailTip text -2032 and nothing is sent.
+        [Fact]
+        public void SoulCaptureIsRefusedWithTheSlotsFull()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                OpenSoul(boot, "{height: 1, depth: 0, items: [{uid: 30005, name: Yue, lv: 9, strength: 0, agility: 0, wisdom: 0, vitality: 1, luck: 1}]}");
+                boot.Receive(162, "{flags: 1, firstSlots: [{uid: 30001, name: Ling, lv: 10, experience: 1, gold: 1, health: 0, mana: 900, stamina: 0}], secondSlots: []}");
+                Ui.BaseWindow capture = SoulTab(boot, "Enslaved", "SoulBindingUi.ArrestTab");
+                UICamera.Notify(GameBoot.Find("Arrests/Items", capture).transform.GetChild(0).gameObject, "OnClick", null);
+                GameBoot.Frames(1);
+                boot.ClearSent();
+                boot.Click("Arrest/Btn", capture);
+                Assert.Equal("The soul slots are full", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Empty(boot.Sent());
+            }
+        }
+
+        // Job "Souls: interact": with a servant held (S2C #163, the hero a master: depth -1), the interaction tab lists it,
+        // chosen; the whip (C2S IdRequestT) brings the interaction's record (S2C #166), which the log shows.
+        [Fact]
+        public void SoulInteractionWhipsTheServant()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                OpenSoul(boot, "{height: 1, depth: -1, items: [{uid: 30001, name: Ling, lv: 10, strength: 0, agility: 0, wisdom: 0, vitality: 1, luck: 1}]}");
+                Ui.BaseWindow interaction = SoulTab(boot, "Interaction", "nt.InteractionTab");
+                Assert.EndsWith("Ling", Text("Servants/Items/StackPanel/SoulName", interaction));
+                boot.ClearSent();
+                boot.Click("Lash/Btn", interaction);
+                Assert.Equal("IdRequestT id=30001", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => (Text("Log", interaction) ?? "").Contains("refinesoul-1"), 10), "the log did not show the whip: " + Text("Log", interaction));
+            }
+        }
+
+        // Job "Souls: rescue": the rescue tab asks for the friends held as servants (C2S NoArgRequestAI; S2C #164 lists them);
+        // a friend's rescue (C2S TripleStateRequest 6005) brings its battle (S2C #165), which closes the soul window.
+        [Fact]
+        public void SoulRescueStartsItsBattle()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                OpenSoul(boot);
+                boot.ClearSent();
+                Ui.BaseWindow rescue = SoulTab(boot, "Salvation", "SalvationSoulUi.TabSalvationSoul");
+                Assert.Equal("NoArgRequestAI", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => Texts("SoulName", rescue).Length == 2, 10), "no friends listed");
+                Assert.Equal(new[] { "[ffd801]Lin", "[ffd801]Mei" }, Texts("SoulName", rescue));
+                boot.ClearSent();
+                boot.Click("Friends/Items/StackPanel/Salva/Btn", rescue);
+                Assert.Equal("TripleStateRequest stateId=0 first=6005 second=20001 third=-1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the rescue's battle did not start");
+                Assert.Null(GameBoot.Open("SoulPages.SoulPage"));
+            }
+        }
+
+        // Job "Growth line": with the growth line unlocked (function 20 in S2C #102) and three milestones claimed (S2C #119,
+        // activity 6001), the head portrait opens UIGrowingLine with the page's ten milestones, the fourth (level 8) offered
+        // and claimed (C2S PairRequestL 6001, 4); the server's #119 opens the reward box with the gain from level 7 to 8
+        // (LevelConfig, the job's growth in ProfessionConfig and PlayerConfig) and the reward.
+        [Fact]
+        public void GrowingLineClaimsAMilestoneAndShowsItsReward()
         {
             using (GameBoot boot = new GameBoot())
             {
@@ -309,6 +538,10 @@ namespace Game.Tests
                 boot.ClearSent();
                 boot.Click("GetReward/Btn", line);
                 Assert.Equal("PairRequestL stateId=0 first=6001 second=4", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("RewardPopups.RewardBoxPanel") != null, 30), "no reward box");
+                string reward = GameBoot.Text("RewardText", GameBoot.Open("RewardPopups.RewardBoxPanel"));
+                foreach (string gain in new[] { "EXTATTR_HP +60", "EXTATTR_SPEED +10", "EXTATTR_PATK +16", "EXTATTR_PDEF +11", "EXTATTR_MATK +12", "EXTATTR_MDEF +13", "money +200" })
+                    Assert.Contains(gain, reward);
             }
         }
     }

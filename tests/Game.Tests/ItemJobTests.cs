@@ -271,6 +271,40 @@ namespace Game.Tests
         }
     
 
+        // Job "Enchant" from the bag: on the Scroll tab the strength scroll's Enchant (Btn1) opens UIArmor on its Enchant tab
+        // (UIArmorEnchantTab) with the scroll listed; chosen and enchanted (TripleRequestE), the server's reply makes it the
+        // worn piece's enchant.
+        [Fact]
+        public void EnchantFromAScrollInTheBag()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                boot.Receive(48, "{weight: 1, parcels: [{slotCount: 2000001, bag: {itemId: 149001, entries: [{attrType: 0, value: 12}]}}]}");
+                boot.Receive(25, "{level: 12, nodes: [{itemId: 2000001, count: 1}]}");
+                Ui.BaseWindow bag = Dock(boot, "Bag", "Bag.Views.BagWindow");
+                boot.Click("BagPanel/StackPanel/Scroll/ToggleBtn", bag);
+                GameObject scroll = null;
+                foreach (Transform cell in GameBoot.Find("BagPanel/Grid/Items", bag).transform)
+                    if (cell.GetComponentInChildren<UISprite>() != null && cell.GetComponentInChildren<UISprite>().spriteName == "item_149001") scroll = cell.gameObject;
+                Assert.True(scroll != null, "no scroll in " + string.Join(", ", Sprites(GameBoot.Find("BagPanel/Grid/Items", bag))));
+                UICamera.Notify(scroll, "OnClick", null);
+                GameBoot.Frames(1);
+                boot.Click("BagPanel/Details/Btn1/Btn", bag);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ArmorEnchant.ArmorEnchantTab") != null, 60), "the enchant tab did not open");
+                GameBoot.Frames(2);
+                Ui.BaseWindow tab = GameBoot.Open("ArmorEnchant.ArmorEnchantTab");
+                Assert.Equal(new[] { "item_149001" }, Sprites(GameBoot.Find("EnchantPanel/Scrolls/Items", tab)));
+                boot.Click("EnchantPanel/Scrolls/Items/StackPanel", tab);
+                GameBoot.Frames(1);
+                boot.ClearSent();
+                boot.Click("EnchantPanel/Actions/Enchant/Btn", tab);
+                Assert.Equal("TripleRequestE first=0 second=1000001 third=2000001", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => Labels(GameBoot.Find("EnchantPanel/EnchantAttributes/Items", tab), 1).Count == 1, 60));
+                Assert.Equal(new[] { "+12" }, Labels(GameBoot.Find("EnchantPanel/EnchantAttributes/Items", tab), 1));
+            }
+        }
+
         // Take off: the worn slot is selected when the window opens; TakeOff sends QuadRequest with 0, the server's #25/#40
         // put the bronze sword back in the bag and empty slot 1 (the window selects a bag piece: PutOn). An empty cell of the bag grid is not selectable: a click
         // on it leaves TakeOff (not PutOn) shown.
@@ -324,6 +358,39 @@ namespace Game.Tests
             }
         }
     
+
+        // The tip compared with the worn piece: the Armor window's Show links the worn bronze sword in chat (the server
+        // echoes the line, #146); a tap on the link in UIChatRoom asks for it (StatePairRequestC: its place, the sender) and
+        // its info (#153) opens UIEquipTip with the piece the Armor window shows: the same name, icon and attribute rows.
+        [Fact]
+        public void TheTipOfTheWornPiecesLinkShowsThatPiece()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                Ui.BaseWindow armor = Dock(boot, "Armor", "ArmorCompound.ArmorCompoundPanel");
+                string name = GameBoot.Text("ArmorPanel/ArmorTab/Details/WeaponName", armor);
+                List<string> attributes = Labels(GameBoot.Find("ArmorPanel/ArmorTab/Details/Attributes/Items", armor), 1);
+                boot.Click("ArmorPanel/ArmorTab/StackPanel/Show/Btn", armor);
+                GameBoot.Frames(5);
+                boot.Click("StackPanel/Chat/OpenChatRoom/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Chat3.ChatPanel") != null, 30));
+                GameBoot.Frames(2);
+                GameObject link = System.Array.Find(GameBoot.Find("ChatItemsControl", GameBoot.Open("Chat3.ChatPanel")).GetComponentsInChildren<UILabel>(), l => l.text.Contains("[u]")).gameObject;
+                boot.ClearSent();
+                // A tap's release on the link (where NGUI sends it): HyperLinkTouch raises the label's Click.
+                UICamera.Notify(link, "OnPress", false);
+                Assert.Equal("StatePairRequestC stateId=0 first=1000001 second=10001", Request(boot));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("EquipTipView.EquipTipPanel") != null, 60));
+                Ui.BaseWindow tip = GameBoot.Open("EquipTipView.EquipTipPanel");
+                GameBoot.Frames(1);
+                Assert.Equal("[28d800]青铜剑", name);
+                Assert.NotEmpty(attributes);
+                Assert.Equal(name, GameBoot.Text("EquipTipPanel/WeaponName", tip));
+                Assert.Equal("equip_150001", Sprite("EquipTipPanel/CurIcon", tip));
+                Assert.Equal(attributes, Labels(GameBoot.Find("EquipTipPanel/Attributes/Items", tip), 1).GetRange(0, attributes.Count));
+            }
+        }
 
         // The bag's other actions: on the Cost tab the chest's Open sends PairRequestO (id, count) and the server's #25 takes
         // it out; a piece's Equip opens UIArmor with that piece selected (PutOn shown) and closes the bag.
