@@ -53,6 +53,16 @@ namespace Player
             UICamera.Notify(go, "OnPress", false);
         }
 
+        /// <summary>Drags the first object onto the second and drops it there: NGUI's OnDragStart, OnDragOver, OnDrop, OnDragEnd.</summary>
+        public static void Drag(string from, string to)
+        {
+            GameObject dragged = Find(from), target = Find(to);
+            UICamera.Notify(dragged, "OnDragStart", null);
+            UICamera.Notify(target, "OnDragOver", dragged);
+            UICamera.Notify(target, "OnDrop", dragged);
+            UICamera.Notify(dragged, "OnDragEnd", null);
+        }
+
         /// <summary>Taps the screen at this point (pixels from the bottom left) where no window is: NGUI hands the press to its fall-through object, the scene's input.</summary>
         public static void Tap(float x, float y)
         {
@@ -117,7 +127,8 @@ namespace Player
         }
 
         /// <summary>
-        /// Runs one input line: "frames N", "wait NAME [N]", "click PATH", "press PATH", "type PATH TEXT", "gui [LABEL]",
+        /// Runs one input line: "frames N", "wait NAME [N]", "click PATH", "press PATH", "drag PATH PATH", "type PATH TEXT",
+        /// "gui [LABEL]",
         /// "guitype TEXT", "dump", "quit"; blank
         /// lines and "#" comments do nothing. Returns -1 to go on, 0 after quit, 3 when a wait ends without its
         /// window; throws InvalidOperationException for a bad line or a PATH that finds nothing.
@@ -140,6 +151,9 @@ namespace Player
                     return -1;
                 case "press" when words.Length == 2:
                     Press(words[1]);
+                    return -1;
+                case "drag" when words.Length == 3:
+                    Drag(words[1], words[2]);
                     return -1;
                 case "tap" when words.Length == 3:
                     Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
