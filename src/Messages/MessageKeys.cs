@@ -500,7 +500,7 @@ namespace Messages
         public static string AssistantCountChanged = AssistantCountChange;
         public static string AttributeUpdate = CultureInfo;
         public static string BuffChanged = DungeonAddBuff;
-        public static string BuyResult = DrawInfo;
+        public static string BuyResult = abab;
         public static string DailyReset = TimeTriggerPassDay;
         public static string DungeonSweepRefresh = abas;
         public static string DungeonSweepStarted = abat;

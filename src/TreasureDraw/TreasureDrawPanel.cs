@@ -378,8 +378,7 @@ namespace TreasureDraw
                     GameGlobals.Instance().GetGuiManager().HideMask();
                     DestroyBubbles();
                     UnityEngine.Object.Destroy(go4);
-                    // WaitForTreasureBox loops on the calling frame until a TreasureBoxPage window
-                    // exists.
+                    // WaitForTreasureBox opens the box unless a TreasureBoxPage window exists.
                     WaitForTreasureBox();
                     UnityEngine.Object.Destroy(tempmask);
                 });
@@ -388,11 +387,11 @@ namespace TreasureDraw
         }
 
         /// <summary>
-        /// This loop has no yield. It returns only once FindWindow finds a TreasureBoxPage.
+        /// Opens the treasure box (the draw's rewards) unless one is already open.
         /// </summary>
         private void WaitForTreasureBox()
         {
-            for (BaseWindow window = GameGlobals.Instance().GetGuiManager().FindWindow<TreasureBoxPage>(); window == null; window = GameGlobals.Instance().GetGuiManager().FindWindow<TreasureBoxPage>())
+            for (BaseWindow window = GameGlobals.Instance().GetGuiManager().FindWindow<TreasureBoxPage>(); window == null; window = GameGlobals.Instance().GetGuiManager().OpenTreasureBox())
             {
             }
         }

@@ -25,6 +25,8 @@ namespace x.Game.GUI
 		public const string UIArmy = "UIArmy";
 		// The wait of GuiManager.OpenSocialAndWhisper (EnqueueRequest), held until the SDK's social info (FriendInfo).
 		public const string UISocialAndWhisper = "UISocialAndWhisper";
+		// The wait of GuiManager.OpenTreasure (EnqueueRequest), held until the treasure draw's state (DrawInfo).
+		public const string UITreasure = "UITreasure";
 		// The hand-in (NpcDialogPanel, before FinishQuest): ended by the server's quest list update (MessageKeys.QuestList)
 		// or by an error answering the request; the wait indicator is chosen, as other waits on the server show it.
 		[UILockSetting(AutoUnlockEvent = "quest:list", AutoUnlockByPacketType = new int[] { (int)agd.GameMessage.PacketTypeC2S.FinishQuest }, ShowTinyLoading = true)]
