@@ -58,5 +58,63 @@ namespace Game.Tests
                 Assert.Equal("BoolBoolIntRequest isContinue=False agreed=False id=2", Assert.Single(boot.Sent()));
             }
         }
-    }
+    
+        static bool Shown(string path, Ui.BaseWindow window)
+        {
+            return GameBoot.Find(path, window, false) != null;
+        }
+
+        // Job "Operations events": on a server in 2030 (account eventgoer) the HUD's Operate opens UIOperate with the
+        // running events of OperateConfig, the first the top-up reward whose records (S2C #57) reach its first tier
+        // (100 of 60 points): the claim badge "1", the tier's bar "60/60" and its claim button; the claim
+        // (GetOperateReward) is answered with the claims (S2C #57), and the tier shows claimed, the badge gone.
+        [Fact]
+        public void OperateTierIsClaimedAndShownTaken()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("eventgoer");
+                boot.Click("Side/Operate/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow operate = GameBoot.Open("App.Activities.ActivityWindow");
+                GameBoot.Frames(2);
+                Transform types = GameBoot.Find("Types/Items", operate).transform;
+                Assert.Equal(2, types.childCount);
+                Assert.Equal("huodong-leijichongzhi", types.GetChild(0).Find("TypeName").GetComponent<UILabel>().text);
+                Assert.Equal("1", types.GetChild(0).Find("Count").GetComponent<UILabel>().text);
+                Assert.Equal("[28d800]huodong-leijichongzhi", GameBoot.Text("Title", operate));
+                Transform tiers = GameBoot.Find("Tiers/Items", operate).transform;
+                Assert.Equal("60/60", tiers.GetChild(0).Find("BarValue").GetComponent<UILabel>().text);
+                Assert.Equal("100/300", tiers.GetChild(1).Find("BarValue").GetComponent<UILabel>().text);
+                Assert.False(tiers.GetChild(1).Find("Get").gameObject.activeInHierarchy);
+                boot.ClearSent();
+                boot.Click("Tiers/Items/StackPanel/Get/Btn", operate);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Tiers/Items", operate).transform.GetChild(0).Find("Taken").gameObject.activeInHierarchy, 120), "the tier was not marked claimed");
+                Assert.Equal("GetOperateReward opId=300001", Assert.Single(boot.Sent()));
+                Assert.False(GameBoot.Find("Types/Items", operate).transform.GetChild(0).Find("Count").gameObject.activeInHierarchy);
+            }
+        }
+
+        // A tier follows the event's record: below its points the go button (the event has a top-up type, tierOne), reached
+        // and not claimed the claim button, reached and claimed the claimed mark.
+        [Fact]
+        public void OperateTiersFollowTheRecord()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("eventgoer");
+                boot.Receive(57, "{capacity: 1, members: [{category: 300001, num: 1, points: 300}, {category: 300002, num: 0, points: 0}]}");
+                Ui.BaseWindow operate = GameBoot.Globals.GetGuiManager().OpenOperate();
+                GameBoot.Frames(2);
+                Transform tiers = GameBoot.Find("Tiers/Items", operate).transform;
+                Assert.True(tiers.GetChild(0).Find("Taken").gameObject.activeInHierarchy);
+                Assert.True(tiers.GetChild(1).Find("Get").gameObject.activeInHierarchy);
+                Assert.Equal("300/300", tiers.GetChild(1).Find("BarValue").GetComponent<UILabel>().text);
+                boot.Receive(57, "{capacity: 1, members: [{category: 300001, num: 0, points: 10}, {category: 300002, num: 0, points: 0}]}");
+                tiers = GameBoot.Find("Tiers/Items", operate).transform;
+                Assert.True(tiers.GetChild(0).Find("Enter").gameObject.activeInHierarchy);
+                Assert.False(tiers.GetChild(0).Find("Get").gameObject.activeInHierarchy);
+                Assert.Equal("10/60", tiers.GetChild(0).Find("BarValue").GetComponent<UILabel>().text);
+            }
+        }
+}
 }
