@@ -116,5 +116,50 @@ namespace Game.Tests
                 Assert.Equal("10/60", tiers.GetChild(0).Find("BarValue").GetComponent<UILabel>().text);
             }
         }
+
+        // Job "Limited-time activity list": the HUD's LimitedTimeActivity opens UIActivity on the limited-time functions of
+        // TotalActivityConfig that the account unlocked (S2C #102), open ones first as their times (S2C #63) and today
+        // (S2C #120, day 3, 12:00) tell: the treasure draw with its button, the pub (day 6, 19:00-21:00) with its time and
+        // none; the draw's button closes the list and goes to its window (NoArgRequestAD, then UITreasure).
+        [Fact]
+        public void LimitedEntryGoesToItsWindow()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("eventgoer");
+                boot.Click("Side/LimitedTimeActivity/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow list = GameBoot.Open("Activities3.ActivityPanel3");
+                GameBoot.Frames(2);
+                Assert.Equal("xianshihuodong-wenzi", GameBoot.Text("Title", list));
+                Transform entries = GameBoot.Find("Entries/Items", list).transform;
+                Assert.Equal(2, entries.childCount);
+                Assert.Equal("[ff8400]huodong-6018", entries.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
+                Assert.Equal("[ff8400]huodong-7008", entries.GetChild(1).Find("ActivityName").GetComponent<UILabel>().text);
+                Assert.EndsWith("19:00 ~ 21:00", entries.GetChild(1).Find("Time").GetComponent<UILabel>().text);
+                Assert.False(entries.GetChild(1).Find("Enter").gameObject.activeInHierarchy);
+                boot.ClearSent();
+                boot.Click("Entries/Items/StackPanel/Enter/Btn", list);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Treasure.TreasurePage") != null, 120), "the treasure window did not open");
+                Assert.Equal("NoArgRequestAD", Assert.Single(boot.Sent()));
+                Assert.Null(GameBoot.Open("Activities3.ActivityPanel3"));
+            }
+        }
+
+        // The limited-time list follows the day and time: on day 6 at 19:30 the pub is open too and shows its button.
+        [Fact]
+        public void LimitedEntryOpensInItsHours()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("eventgoer");
+                boot.Receive(120, "{id: 6, starttime: 6, index: 39}");
+                GameBoot.Globals.GetGuiManager().OpenLimitedTimeActivity();
+                GameBoot.Frames(2);
+                Transform entries = GameBoot.Find("Entries/Items", GameBoot.Open("Activities3.ActivityPanel3")).transform;
+                Assert.Equal(2, entries.childCount);
+                Assert.True(entries.GetChild(0).Find("Enter").gameObject.activeInHierarchy);
+                Assert.True(entries.GetChild(1).Find("Enter").gameObject.activeInHierarchy);
+            }
+        }
 }
 }
