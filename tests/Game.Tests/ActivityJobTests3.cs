@@ -161,5 +161,60 @@ namespace Game.Tests
                 Assert.True(entries.GetChild(1).Find("Enter").gameObject.activeInHierarchy);
             }
         }
+
+        // Job "Assistant": the HUD's XiaoZhuShou opens UIAssistant on its daily tab (a task is waiting) with the tasks of
+        // HelperConfig in the states the server sent (S2C #149): the wheel task done (3/3) with its claim button; its claim
+        // (StateIdRequestG) is answered with its state claimed (S2C #149) and the card goes. On the achievement tab the
+        // achievements (S2C #175) of AchievementConfig: 501 reached (5 of 5) is claimed (IdRequestAG), and the answer
+        // (S2C #175, level 1) shows its next level, 5/20, not claimable.
+        [Fact]
+        public void AssistantTaskAndAchievementAreClaimed()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("eventgoer");
+                boot.Click("Side/XiaoZhuShou/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow assistant = GameBoot.Open("Assistant.UI.AssistantPanel");
+                GameBoot.Frames(2);
+                Transform cards = GameBoot.Find("Cards/Items", assistant).transform;
+                Assert.Equal(2, cards.childCount);
+                Assert.Equal("[ffd801]xiaozhushou-zhuanpan", cards.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
+                Assert.Equal("[e6c792]([28d800]3/3[e6c792])", cards.GetChild(0).Find("Attr").GetComponent<UILabel>().text);
+                Assert.True(cards.GetChild(0).Find("GetReward").gameObject.activeInHierarchy);
+                Assert.True(cards.GetChild(1).Find("Participate").gameObject.activeInHierarchy);
+                boot.ClearSent();
+                boot.Click("Cards/Items/StackPanel/GetReward/Btn", assistant);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Cards/Items", assistant).transform.childCount == 1, 120), "the claimed task stayed");
+                Assert.Equal("StateIdRequestG stateId=0 id=1", Assert.Single(boot.Sent()));
+                Assert.Equal("[ffd801]xiaozhushou-meiri", GameBoot.Text("Cards/Items/StackPanel/ActivityName", assistant));
+                boot.Click("Tabs/TabBase1/ToggleBtn", assistant);
+                GameBoot.Frames(1);
+                Assert.Equal("[ffd801]chengjiu-501-1", GameBoot.Find("Cards/Items", assistant).transform.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
+                boot.ClearSent();
+                boot.Click("Cards/Items/StackPanel/GetReward/Btn", assistant);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Cards/Items", assistant).transform.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text == "[ffd801]chengjiu-501-2", 120), "the achievement's next level was not shown");
+                Assert.Equal("IdRequestAG id=501", Assert.Single(boot.Sent()));
+                Transform first = GameBoot.Find("Cards/Items", assistant).transform.GetChild(0);
+                Assert.Equal("[e6c792]([ff0000]5/20[e6c792])", first.Find("Attr").GetComponent<UILabel>().text);
+                Assert.False(first.Find("GetReward").gameObject.activeInHierarchy);
+            }
+        }
+
+        // A task's go button goes to its destination and closes the assistant: the daily list's task (destination 11) opens
+        // the daily activity list.
+        [Fact]
+        public void AssistantTaskGoesToItsWindow()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("eventgoer");
+                Ui.BaseWindow assistant = GameBoot.Globals.GetGuiManager().OpenAssistant();
+                GameBoot.Frames(2);
+                boot.Click("Cards/Items/StackPanel/Participate/Btn", assistant);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Activities3.ActivityPanel3") != null, 60), "the daily list did not open");
+                Assert.Equal("meirirenwu-wenzi", GameBoot.Text("Title", GameBoot.Open("Activities3.ActivityPanel3")));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Assistant.UI.AssistantPanel") == null, 60), "the assistant stayed open");
+            }
+        }
 }
 }
