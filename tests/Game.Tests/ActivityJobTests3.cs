@@ -163,10 +163,10 @@ namespace Game.Tests
         }
 
         // Job "Assistant": the HUD's XiaoZhuShou opens UIAssistant on its daily tab (a task is waiting) with the tasks of
-        // HelperConfig in the states the server sent (S2C #149): the wheel task done (3/3) with its claim button; its claim
-        // (StateIdRequestG) is answered with its state claimed (S2C #149) and the card goes. On the achievement tab the
-        // achievements (S2C #175) of AchievementConfig: 501 reached (5 of 5) is claimed (IdRequestAG), and the answer
-        // (S2C #175, level 1) shows its next level, 5/20, not claimable.
+        // HelperConfig in the states the server sent (S2C #149): the daily list's task done (1/1) with its claim button
+        // first, the wheel task going (1/3) with its go button; the claim (StateIdRequestG) is answered with its state
+        // claimed (S2C #149) and the card goes. On the achievement tab the achievements (S2C #175) of AchievementConfig:
+        // 501 reached (5 of 5) is claimed (IdRequestAG), and the answer (S2C #175, level 1) shows its next level, 5/20.
         [Fact]
         public void AssistantTaskAndAchievementAreClaimed()
         {
@@ -178,15 +178,16 @@ namespace Game.Tests
                 GameBoot.Frames(2);
                 Transform cards = GameBoot.Find("Cards/Items", assistant).transform;
                 Assert.Equal(2, cards.childCount);
-                Assert.Equal("[ffd801]xiaozhushou-zhuanpan", cards.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
-                Assert.Equal("[e6c792]([28d800]3/3[e6c792])", cards.GetChild(0).Find("Attr").GetComponent<UILabel>().text);
+                Assert.Equal("[ffd801]xiaozhushou-meiri", cards.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
+                Assert.Equal("[e6c792]([28d800]1/1[e6c792])", cards.GetChild(0).Find("Attr").GetComponent<UILabel>().text);
                 Assert.True(cards.GetChild(0).Find("GetReward").gameObject.activeInHierarchy);
+                Assert.Equal("[e6c792]money [28d800]500", cards.GetChild(1).Find("Reward1").GetComponent<UILabel>().text);
                 Assert.True(cards.GetChild(1).Find("Participate").gameObject.activeInHierarchy);
                 boot.ClearSent();
                 boot.Click("Cards/Items/StackPanel/GetReward/Btn", assistant);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Cards/Items", assistant).transform.childCount == 1, 120), "the claimed task stayed");
-                Assert.Equal("StateIdRequestG stateId=0 id=1", Assert.Single(boot.Sent()));
-                Assert.Equal("[ffd801]xiaozhushou-meiri", GameBoot.Text("Cards/Items/StackPanel/ActivityName", assistant));
+                Assert.Equal("StateIdRequestG stateId=0 id=2", Assert.Single(boot.Sent()));
+                Assert.Equal("[ffd801]xiaozhushou-zhuanpan", GameBoot.Find("Cards/Items", assistant).transform.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
                 boot.Click("Tabs/TabBase1/ToggleBtn", assistant);
                 GameBoot.Frames(1);
                 Assert.Equal("[ffd801]chengjiu-501-1", GameBoot.Find("Cards/Items", assistant).transform.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
@@ -200,21 +201,74 @@ namespace Game.Tests
             }
         }
 
-        // A task's go button goes to its destination and closes the assistant: the daily list's task (destination 11) opens
-        // the daily activity list.
+        static int[] AreaNumbers(Ui.BaseWindow wheel)
+        {
+            int[] numbers = new int[4];
+            for (int i = 0; i < 4; i++) numbers[i] = int.Parse(GameBoot.Text("Area" + i + "/Number", wheel));
+            return numbers;
+        }
+
+        // Job "Lucky turntable": OpenLuckyTurnTable's one caller is GuiManager.OpenPrizeWindow, the assistant's destination
+        // 10: the wheel task's go button opens UILuckyTurntable with four slots of WheelConfig's rewards at the character's
+        // level (silver 100*12+1000 = 2200, stones 1*12+5 = 17, potential 10*12+50 = 170). Doubling doubles every slot;
+        // start, then stop at three-quarter speed: the pointer stops on one slot, which is marked, and its prize is claimed
+        // from the server (TripleStateRequest 6007, reward id: double 1, speed 3, the slot's code).
         [Fact]
-        public void AssistantTaskGoesToItsWindow()
+        public void WheelStopsOnASlotAndClaimsItDoubled()
         {
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("eventgoer");
-                Ui.BaseWindow assistant = GameBoot.Globals.GetGuiManager().OpenAssistant();
+                boot.Click("Side/XiaoZhuShou/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow assistant = GameBoot.Open("Assistant.UI.AssistantPanel");
                 GameBoot.Frames(2);
                 boot.Click("Cards/Items/StackPanel/Participate/Btn", assistant);
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Activities3.ActivityPanel3") != null, 60), "the daily list did not open");
-                Assert.Equal("meirirenwu-wenzi", GameBoot.Text("Title", GameBoot.Open("Activities3.ActivityPanel3")));
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Assistant.UI.AssistantPanel") == null, 60), "the assistant stayed open");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.LuckyTurntable.LuckyTurntableView") != null, 60), "the wheel did not open");
+                Ui.BaseWindow wheel = GameBoot.Open("App.LuckyTurntable.LuckyTurntableView");
+                GameBoot.Frames(2);
+                int[] before = AreaNumbers(wheel);
+                Assert.All(before, n => Assert.Contains(n, new[] { 2200, 17, 170 }));
+                boot.Click("DoubleReward/Btn", wheel);
+                Assert.Equal(System.Array.ConvertAll(before, n => n * 2), AreaNumbers(wheel));
+                boot.Click("Speed3/ToggleBtn", wheel);
+                boot.ClearSent();
+                boot.Click("StartRotate/Btn", wheel);
+                GameBoot.Frames(10);
+                boot.Click("StopRotate/Btn", wheel);
+                Assert.True(GameBoot.RunUntil(() => Shown("StartRotate", wheel), 60), "the wheel did not stop");
+                string claim = Assert.Single(boot.Sent());
+                Assert.Matches("^TripleStateRequest stateId=0 first=6007 second=13[1-4] third=-1$", claim);
+                int landed = -1;
+                for (int i = 0; i < 4; i++) if (Shown("Area" + i + "/Select", wheel)) landed = i;
+                Assert.True(landed >= 0, "no slot marked");
+                int code = claim[claim.IndexOf("second=") + 9] - '0';
+                // The marked slot's (first) amount is its code's reward, doubled: 1 silver, 2 stones, 3 potential, 4 all (silver first).
+                Assert.Equal(new[] { 0, 2200 * 2, 17 * 2, 170 * 2, 2200 * 2 }[code], AreaNumbers(wheel)[landed]);
             }
         }
-}
+
+        // The wheel follows its spins and mode: with no spin left (S2C #119: 3 of 3 taken) the start button goes and the
+        // "no spins" note shows; cancelling the double mode halves the slots again.
+        [Fact]
+        public void WheelFollowsSpinsAndDoubleMode()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("eventgoer");
+                Ui.BaseWindow wheel = GameBoot.Globals.GetGuiManager().OpenLuckyTurnTable();
+                GameBoot.Frames(2);
+                int[] before = AreaNumbers(wheel);
+                boot.Click("DoubleReward/Btn", wheel);
+                GameBoot.Frames(1);
+                boot.Click("CancelDoubleReward/Btn", wheel);
+                GameBoot.Frames(1);
+                Assert.Equal(before, AreaNumbers(wheel));
+                Assert.True(Shown("StartRotate", wheel));
+                Assert.False(Shown("HasNoRotateCount", wheel));
+                boot.Receive(119, "{height: 0, items: [{id: 6007, threshold: 3, number: 3}]}");
+                Assert.False(Shown("StartRotate", wheel));
+                Assert.True(Shown("HasNoRotateCount", wheel));
+            }
+        }
+    }
 }

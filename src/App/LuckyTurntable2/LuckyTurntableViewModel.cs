@@ -283,20 +283,21 @@ namespace App.LuckyTurntable2
                 "Count",
                 ColorPalette.GreenColor + (this.SpinsTotal - this.SpinsUsed).ToString()
             }));
-            // level and the GetValue3..GetValue11 reads feed nothing here; AreaPool is cleared and
-            // left empty by this method.
-            int level = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level;
+            // The row's three rewards are each a*lv*lv + b*lv + c of the character's level (as the
+            // worship window reads the same table): silver (value 3..5), essence stones (6..8),
+            // potential (9..11); the level is the one the HUD shows (zxp, as the worship window reads it).
+            int level = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().zxp;
             MetricsRecord row = GameGlobals.GetInstance().GetDataManager().GetTurntableTable().GetItem(this.GetRowId(this.SpinsUsed)).Value;
             this.AreaPool.Clear();
-            row.GetValue3();
-            row.GetValue4();
-            row.GetValue5();
-            row.GetValue6();
-            row.GetValue7();
-            row.GetValue8();
-            row.GetValue9();
-            row.GetValue10();
-            row.GetValue11();
+            int silver = row.GetValue3() * level * level + row.GetValue4() * level + row.GetValue5();
+            int stones = row.GetValue6() * level * level + row.GetValue7() * level + row.GetValue8();
+            int potential = row.GetValue9() * level * level + row.GetValue10() * level + row.GetValue11();
+            // The pool is chosen: a slot per reward (codes 1 to 3) and one with all three (code 4),
+            // with the icons yinbi, jinghunshi and qianneng.
+            this.AreaPool.Add(new TurntableSlot("yinbi", silver, "", 0, "", 0, 1));
+            this.AreaPool.Add(new TurntableSlot("jinghunshi", stones, "", 0, "", 0, 2));
+            this.AreaPool.Add(new TurntableSlot("qianneng", potential, "", 0, "", 0, 3));
+            this.AreaPool.Add(new TurntableSlot("yinbi", silver, "jinghunshi", stones, "qianneng", potential, 4));
             // DisplayedAreas must be emptied before refilling, since SetAreaAt appends and the
             // landing index looks slots up by position 0..3.
             this.DisplayedAreas.Clear();
