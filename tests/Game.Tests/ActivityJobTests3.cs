@@ -270,5 +270,52 @@ namespace Game.Tests
                 Assert.True(Shown("HasNoRotateCount", wheel));
             }
         }
-    }
+    
+        // Job "Missed-reward make-up": the sign-in window's RewardBack tab lists the activities whose missed tries the
+        // server's activity list holds (S2C #119 at patron's login: 6008 two, 6015 one), named by ActivityConfig, with their
+        // costs (10000 silver or 20 yuanbao a try); the silver make-up (PairRequestR, 0) is answered with the activity's
+        // missed tries gone (S2C #119), and its row goes.
+        [Fact]
+        public void MissedRewardIsMadeUpWithSilver()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("patron");
+                boot.Click("Side/JiangLi/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow sign = GameBoot.Open("OnlineRewards.OnlineRewardSignPanel");
+                boot.Click("Tabs/RewardBack/ToggleBtn", sign);
+                GameBoot.Frames(2);
+                Transform rows = GameBoot.Find("RewardBacks/Items", sign).transform;
+                Assert.Equal(2, rows.childCount);
+                Assert.Equal("[e6c792]huodong-6008", rows.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
+                Assert.EndsWith("20000", rows.GetChild(0).Find("ConsumYinLiang").GetComponent<UILabel>().text);
+                Assert.EndsWith("40", rows.GetChild(0).Find("ConsumYuanBao").GetComponent<UILabel>().text);
+                Assert.Equal("[e6c792]huodong-6015", rows.GetChild(1).Find("ActivityName").GetComponent<UILabel>().text);
+                boot.ClearSent();
+                boot.Click("RewardBacks/Items/StackPanel/YinLiang/Btn", sign);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("RewardBacks/Items", sign).transform.childCount == 1, 120), "the made-up row stayed");
+                Assert.Equal("PairRequestR first=6008 second=0", Assert.Single(boot.Sent()));
+                Assert.Equal("[e6c792]huodong-6015", GameBoot.Find("RewardBacks/Items", sign).transform.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
+            }
+        }
+
+        // The yuanbao make-up checks the yuanbao against the row's silver cost (as the window does): patron's 120 are short
+        // of 20000, so a box offers the recharge and nothing is sent.
+        [Fact]
+        public void YuanbaoMakeUpShortOfTheCostOffersRecharge()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("patron");
+                Ui.BaseWindow sign = GameBoot.Globals.GetGuiManager().OpenOnlineRewardSign();
+                GameBoot.Frames(2);
+                boot.Click("Tabs/RewardBack/ToggleBtn", sign);
+                GameBoot.Frames(2);
+                boot.ClearSent();
+                boot.Click("RewardBacks/Items/StackPanel/YuanBao/Btn", sign);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 60), "no message box");
+                Assert.Empty(boot.Sent());
+            }
+        }
+}
 }

@@ -295,8 +295,7 @@ namespace Game.Rewards2
         }
 
         /// <summary>
-        /// Activity updates refresh the online reward states before the task list.
-        /// RefreshRewardBack currently has an empty body.
+        /// Activity updates refresh the online reward states before the task list, then the make-up list.
         /// </summary>
         private void OnActivityInfo(ArmyEvent evt)
         {
@@ -515,8 +514,27 @@ namespace Game.Rewards2
             SetValue(OnlineReward, ColorPalette.YellowColor + localizer.Translate("qiandao-zaixianjiangli", false));
         }
 
+        /// <summary>
+        /// Nothing in the code names the make-up's source, so it is chosen: the activities of the server's
+        /// activity list (S2C #119) whose missed tries, the record's Threshold (the requirement's limit, which
+        /// nothing else reads), are above 0, named by their ActivityConfig row; a missed try costs 10000 silver
+        /// or 20 yuanbao. A make-up (PairRequestR) sends the activity's id.
+        /// </summary>
         private void RefreshRewardBack()
         {
+            rewardBackItems.Clear();
+            foreach (Activity.Records.ActivityRecord record in GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities.Values)
+            {
+                if (record.Threshold <= 0)
+                {
+                    continue;
+                }
+                ItemWrappers.ItemRef<App.Net.Events.TimedEvent> row = GameGlobals.GetInstance().GetDataManager().GetActivityTable().GetItem(record.Id);
+                string name = row != null ? localizer.Translate(row.Value.name, false) : record.Id.ToString();
+                rewardBackItems.Add(new ActivityConsumeItem(ColorPalette.DefaultColor + name, localizer.Translate("jianglizhaohui-yinliangzhaohui", false), localizer.Translate("jianglizhaohui-yuanbaozhaohui", false), record.Threshold * 10000, record.Threshold * 20, record.Id));
+            }
+            SetValue(RewardBackExplain, ColorPalette.DefaultColor + localizer.Translate("jianglizhaohui-shuoming", false));
+            SetValue(RewardBackItems, rewardBackItems);
         }
 
         /// <summary>
