@@ -8,7 +8,7 @@ namespace Game.Tests
     public class ActivityJobTests3
     {
         // Job "Treasure draw": the HUD's ClickTreasure asks for the draw's state (NoArgRequestAD) and opens UITreasure on its
-        // answer (S2C #234) with the prizes of SpecDrawConfig; the single draw (BoolBoolIntRequest, mode 1) is answered with
+        // answer (S2C #234) with the prizes of SpecDrawConfig (the period prize's tip: its item's description); the single draw (BoolBoolIntRequest, mode 1) is answered with
         // its result (S2C #234), whose bubble lands in the treasure box, which shows the item drawn.
         [Fact]
         public void SingleDrawShowsItsRewardInTheBox()
@@ -24,6 +24,9 @@ namespace Game.Tests
                 GameBoot.Frames(2);
                 Assert.Equal("[28d800]铁剑", GameBoot.Text("WeekName", treasure));
                 Assert.Equal(3, GameBoot.Find("LongWangItems/Items", treasure).transform.childCount);
+                boot.Click("Week/Btn", treasure);
+                GameBoot.Frames(1);
+                Assert.Equal("[e6c792]中级武器", GameBoot.Find("Tooltip/Text").GetComponent<UILabel>().text);
                 boot.ClearSent();
                 boot.Click("NoVip/One/Btn", treasure);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.TreasureBox.TreasureBoxPage") != null, 300), "the treasure box did not open");
