@@ -29,6 +29,8 @@ namespace x.Game.GUI
 		// info (S2C #184) or the island's rewards (S2C #189); DungeonBattleView ends it when the window opens.
 		public const string MisteriosoExplore = "MisteriosoExplore";
 		public const string TabIslandReward = "TabIslandReward";
+		// The wait of GuiManager.OpenTreasure (EnqueueRequest), held until the treasure draw's state (DrawInfo).
+		public const string UITreasure = "UITreasure";
 		// The hand-in (NpcDialogPanel, before FinishQuest): ended by the server's quest list update (MessageKeys.QuestList)
 		// or by an error answering the request; the wait indicator is chosen, as other waits on the server show it.
 		[UILockSetting(AutoUnlockEvent = "quest:list", AutoUnlockByPacketType = new int[] { (int)agd.GameMessage.PacketTypeC2S.FinishQuest }, ShowTinyLoading = true)]
