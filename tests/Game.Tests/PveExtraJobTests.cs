@@ -211,8 +211,10 @@ namespace Game.Tests
         }
 
         // Job "World boss": in the boss's scene UIWorldBoss shows the boss's HP, the ranking (the server's two, then the
-        // player's own row) and the inspires' bonus; Inspire (VIP 1) sends NoArgRequestJ, whose reply (S2C #27, one
-        // inspire) shows +20 %; LuckyPartner opens UILuckyPartner with the rewards; Leave sends the leave and closes.
+        // player's own row) and the inspires' bonus; a tap on the scene's boss area (dungeon001's /Areas/WorldBoss) walks
+        // the player in, which joins the fight (NoArgRequestM, answered by #27); Inspire (VIP 1) sends NoArgRequestJ, whose
+        // reply (S2C #27, one inspire) shows +20 %; LuckyPartner opens UILuckyPartner with the rewards; Leave sends the leave
+        // and closes.
         [Fact]
         public void WorldBossShowsTheFightAndInspires()
         {
@@ -220,6 +222,16 @@ namespace Game.Tests
             {
                 Ui.BaseWindow boss = EnterWorldBoss(boot);
                 Assert.Equal(80001, GameBoot.Globals.GetGameFlow().GetCurrentSceneId());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerController().IsIdle(), 120), "input stayed blocked");
+                Vector3 area = GameObject.Find("/Areas/WorldBoss").transform.position;
+                UICamera.GetTouch(-1).pos = Camera.main.WorldToScreenPoint(area);
+                UICamera.Notify(null, "OnPress", true);
+                UICamera.Notify(null, "OnPress", false);
+                Transform player = GameBoot.Globals.GetActorManager().MainPlayer.GetTransform();
+                Assert.True(GameBoot.RunUntil(() => boot.Server.Log.SkipWhile(l => l != "recv NoArgRequestM").Contains("send #27 ProgressProto.ProgressReport")
+                    && Mathf.Abs(player.position.z - area.z) < 0.1f, 300), "the join was not sent and answered");
+                Assert.Contains("NoArgRequestM", boot.Sent());
+                boot.ClearSent();
                 Assert.Equal("7500/10000(75%)", GameBoot.Text("HpText", boss));
                 Assert.Equal("沙魔王", GameBoot.Globals.GetActorManager()._Cache_Monster[190001].GetActorInfo().Name);
                 Assert.Equal(new[] { "Lan", "Mo", "Yun" }, GameBoot.Find("Ranking", boss).GetComponentsInChildren<UILabel>().Where(l => l.name == "RankName").Select(l => l.text).ToArray());
