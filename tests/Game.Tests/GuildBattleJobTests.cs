@@ -131,7 +131,7 @@ namespace Game.Tests
         }
 
         // What the army may not reach yet: an activity above the army's level shows its level label and no Join (the row of
-        // id 2 never shows; the guild battle and the auction, of level 1, have theirs); a hero dungeon the hero has not reached (sort order above setting 10001) is off the map.
+        // id 2 never shows; the guild battle, the auction and the exploration, of level 1, have theirs); a hero dungeon the hero has not reached (sort order above setting 10001) is off the map.
         [Fact]
         public void ActivitiesAndDungeonsOutOfReach()
         {
@@ -142,8 +142,8 @@ namespace Game.Tests
                 Tap(army, "ArmyActivity");
                 Ui.BaseWindow activity = Opened("App.Army.Views.ArmyActivityTab");
                 Assert.True(GameBoot.RunUntil(() => Rows(activity, "Activities").Length > 0, 120));
-                Assert.Equal(new[] { "huodong-4001", "huodong-7006", "huodong-4003" }, Rows(activity, "Activities").Select(Plain).Where(t => t.StartsWith("huodong-") && !t.EndsWith("-des")).ToArray());
-                Assert.Equal(2, GameBoot.Find("Activities", activity).GetComponentsInChildren<UIButton>().Count(b => b.transform.parent.name == "Join"));
+                Assert.Equal(new[] { "huodong-4001", "huodong-7006", "huodong-1002", "huodong-4003" }, Rows(activity, "Activities").Select(Plain).Where(t => t.StartsWith("huodong-") && !t.EndsWith("-des")).ToArray());
+                Assert.Equal(3, GameBoot.Find("Activities", activity).GetComponentsInChildren<UIButton>().Count(b => b.transform.parent.name == "Join"));
                 Assert.Single(GameBoot.Find("Activities", activity).GetComponentsInChildren<UILabel>(), l => l.name == "Lock");
 
                 boot.Click("Join/Btn", activity);

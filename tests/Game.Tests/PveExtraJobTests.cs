@@ -8,7 +8,24 @@ namespace Game.Tests
     [Collection("engine")]
     public class PveExtraJobTests
     {
-        // Job "Mysterious exploration": exciting activity 1002 (acuk) asks for the exploration (NoArgRequestX); its reply
+        // The exciting list as the user opens it (the HUD's ClickExcitingActivity; account islander or quizzer: the island and
+        // adventure functions, an army, the activities' days and hours at the login, S2C #63): its first pages are the
+        // limited-time gold island (1001) and exploration (1002); the page picked and GoTo open the activity's window.
+        static Ui.BaseWindow OpenFromTheList(GameBoot boot, string account, int page, string window)
+        {
+            boot.Login(account);
+            boot.Click("Side/ClickExcitingActivity/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+            Ui.BaseWindow view = GameBoot.Open("App.ActivityPanel.ActivityView");
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Pages/Items", view).transform.childCount >= 2, 120), "the pages were not built");
+            Assert.Equal(new[] { "[e6c792]wurenwutishi-3", "[e6c792]wurenwutishi-6" }, new[] { 1, 2 }.Select(n => GameBoot.Text("Pages/Items/StackPanel/Tips/Items/Tip#" + n, null)).ToArray());
+            boot.Click("Pages/Items/StackPanel/Page/Btn#" + page);
+            boot.ClearSent();
+            boot.Click("GoTo/Btn", view);
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open(window) != null, 120), window + " did not open");
+            return GameBoot.Open(window);
+        }
+
+        // Job "Mysterious exploration": the exciting list's page of activity 1002 (GoTo: acuk) asks for the exploration (NoArgRequestX); its reply
         // (S2C #63 the activity's hours, #183 the round's scenes, #184 the choice so far) opens UIMisteriosoExplore with the
         // three scenes (ExploreConfig) and their rewards; the second scene's button, none chosen yet, sends it free
         // (IdRequestAE), and the reply (#184) marks it chosen and greys the others.
@@ -17,11 +34,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Login("hero");
-                boot.ClearSent();
-                GameBoot.Globals.GetGuiManager().acuk();
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Explore.ExploreEntryView") != null, 120), "the exploration did not open");
-                Ui.BaseWindow explore = GameBoot.Open("App.Explore.ExploreEntryView");
+                Ui.BaseWindow explore = OpenFromTheList(boot, "islander", 2, "App.Explore.ExploreEntryView");
                 Assert.Equal("NoArgRequestX", Assert.Single(boot.Sent()));
                 Assert.Equal(new[] { "幽林", "古洞", "荒漠" }, new[] { "IconName1", "IconName2", "IconName3" }.Select(n => GameBoot.Text(n, explore).Substring(GameBoot.Text(n, explore).IndexOf(']') + 1)).ToArray());
                 Assert.EndsWith("精铁", GameBoot.Text("SmallRewardName2", explore));
@@ -35,17 +48,14 @@ namespace Game.Tests
         }
 
         // Rules of the exploration's scene buttons: the chosen scene again is free; another scene asks for the fee
-        // (200000 money) first: Cancel sends nothing, OK with too little money (the hero has 5000) tells the shortfall
-        // and sends nothing.
+        // (200000 money) first: Cancel sends nothing, OK with too little money (5000) tells the shortfall
+        // and sends nothing (islander has 5000).
         [Fact]
         public void ExplorationChargesForAnotherSceneAndRefusesWithoutTheMoney()
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Login("hero");
-                GameBoot.Globals.GetGuiManager().acuk();
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Explore.ExploreEntryView") != null, 120), "the exploration did not open");
-                Ui.BaseWindow explore = GameBoot.Open("App.Explore.ExploreEntryView");
+                Ui.BaseWindow explore = OpenFromTheList(boot, "islander", 2, "App.Explore.ExploreEntryView");
                 boot.Click("EnterExplore2/Btn", explore);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Icon2Click", explore, false) != null, 60), "the chosen scene was not marked");
                 boot.ClearSent();
@@ -68,7 +78,7 @@ namespace Game.Tests
             }
         }
 
-        // The exploration's quiz: past the round's first half hour (account explorer: the login's server time is 00:40)
+        // The exploration's quiz: past the round's first half hour (account quizzer: the login's server time is 00:40)
         // the window shows the quiz (question 1 of MisteriosoExploreQuestionConfig, odd: "more people") in place of the
         // choice, with the scenes greyed while none is explored.
         [Fact]
@@ -76,10 +86,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Login("explorer");
-                GameBoot.Globals.GetGuiManager().acuk();
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Explore.ExploreEntryView") != null, 120), "the exploration did not open");
-                Ui.BaseWindow explore = GameBoot.Open("App.Explore.ExploreEntryView");
+                Ui.BaseWindow explore = OpenFromTheList(boot, "quizzer", 2, "App.Explore.ExploreEntryView");
                 GameBoot.Frames(2);
                 Assert.EndsWith("哪个秘境的人更多?", GameBoot.Text("QuestionDescription", explore));
                 Assert.Equal("jia", GameBoot.Find("PeopleMoreLess", explore).GetComponent<UISprite>().spriteName);
@@ -89,24 +96,18 @@ namespace Game.Tests
             }
         }
 
-        // The gold island's state as the login tells it (S2C #187, asked of world.yaml's hero login): no boost yet,
-        // bonus multiplier 1, scores 120 (gold) and 35 (copper), one reward claimed, no island held, no cooldown.
-        const string IslandState = "{stat4: 0, stat5: 0, stat6: 1, stat7: 120, stat9: 35, stat12: 1}";
-
-        // Job "Gold island": exciting activity 1001 (acun) opens UIIsland on its islands tab, which asks for the copper
+        // Job "Gold island": the exciting list's page of activity 1001 (GoTo: acun; islander's login tells the island state,
+        // S2C #187: no boost yet, bonus multiplier 1, scores 120 and 35) opens UIIsland on its islands tab, which asks for the copper
         // island's mines (OptionalPairRequest 2 2); the reply (S2C #186) lists the ten mines, two held. A paid boost
-        // (damage for money: OptionalPairRequest 4 0) is answered by #187, which the boosts line shows. The rewards tab
+        // (damage for money: OptionalPairRequest 4 0) is answered by #187, which the boosts line shows, and the boosts left
+        // (VIP 0's stat05, 5, less the boosts used) drop to 4. The rewards tab
         // asks for the rewards (3 0, 7 0); #185 (the battle log) and #189 (the top holders) open it with the copper rows.
         [Fact]
         public void GoldIslandListsTheMinesBuysABoostAndShowsTheRewards()
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Login("hero");
-                boot.Receive(187, IslandState);
-                boot.ClearSent();
-                GameBoot.Globals.GetGuiManager().acun();
-                Ui.BaseWindow tab = GameBoot.Open("IslandTabs.ResourceTab");
+                Ui.BaseWindow tab = OpenFromTheList(boot, "islander", 1, "IslandTabs.ResourceTab");
                 Assert.Equal("OptionalPairRequest id=2 value=2", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Islands", tab).GetComponentsInChildren<UILabel>().Length == 10, 60), "the mines were not listed");
                 string[] mines = GameBoot.Find("Islands", tab).GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
@@ -114,10 +115,12 @@ namespace Game.Tests
                 Assert.Contains("Mo", mines[1]);
                 Assert.EndsWith("juntuanzhan-weizhanling", mines[2]);
                 Assert.EndsWith("0% + 11%\n0% + 11%", GameBoot.Text("AttrValue", tab));
+                Assert.EndsWith("剩余鼓舞次数：5", GameBoot.Text("AddCount", tab));
                 boot.ClearSent();
                 boot.Click("MoneyDamage/Btn", tab);
                 Assert.Equal("OptionalPairRequest id=4 value=0", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Text("AttrValue", tab).Contains("10% + 11%"), 30), "the boost was not shown");
+                Assert.EndsWith("剩余鼓舞次数：4", GameBoot.Text("AddCount", tab));
 
                 boot.ClearSent();
                 boot.Click("Reward/ToggleBtn", GameBoot.Open("IslandPages.IslandPage"));
@@ -134,10 +137,7 @@ namespace Game.Tests
         // The island's tab open on the copper island's mines (as the job test opens it).
         static Ui.BaseWindow OpenIsland(GameBoot boot)
         {
-            boot.Login("hero");
-            boot.Receive(187, IslandState);
-            GameBoot.Globals.GetGuiManager().acun();
-            Ui.BaseWindow tab = GameBoot.Open("IslandTabs.ResourceTab");
+            Ui.BaseWindow tab = OpenFromTheList(boot, "islander", 1, "IslandTabs.ResourceTab");
             Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Islands", tab).GetComponentsInChildren<UILabel>().Length == 10, 60), "the mines were not listed");
             boot.ClearSent();
             return tab;
