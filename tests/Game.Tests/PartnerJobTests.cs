@@ -139,7 +139,8 @@ namespace Game.Tests
             }
         }
 
-        // Job "Recruit partners": UIPartnerRecruit (as an NPC opens it) lists partner 103 to recruit, selected; Refresh
+        // Job "Recruit partners": a tap on town 1001's recruiting NPC (NPCTalkConfig 1106, slot 6 at 12,0) opens UINpcTalk, whose
+        // function button opens UIPartnerRecruit, listing partner 103 to recruit, selected; Refresh
         // sends StateIdRequestN(103); Recruit asks, its OK sends StateIdRequestO(103); the reply (S2C #81) makes 103 a carried partner: the recruit
         // window closes, the new-partner window opens and the partner tab lists it.
         [Fact]
@@ -147,7 +148,14 @@ namespace Game.Tests
         {
             using (GameBoot boot = LoggedIn())
             {
-                Ui.BaseWindow recruit = GameBoot.Globals.GetGuiManager().OpenPartnerRecruit();
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerController().IsIdle(), 120), "input stayed blocked");
+                UICamera.GetTouch(-1).pos = Camera.main.WorldToScreenPoint(new Vector3(12, 0, 0));
+                UICamera.Notify(null, "OnPress", true);
+                UICamera.Notify(null, "OnPress", false);
+                Ui.BaseWindow talk = Opened("NpcTalk.NpcTalkPanel");
+                Assert.EndsWith("Recruiter", Text(talk, "NpcName"));
+                Tap(talk, "Function");
+                Ui.BaseWindow recruit = Opened("App.Partner.Recruit.PartnerRecruitWindow");
                 GameBoot.Frames(1);
                 Assert.Equal("[969696]白泽", Text(recruit, "PartnerName"));
                 // A free refresh (its price is 0) goes at once.
