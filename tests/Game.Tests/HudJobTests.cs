@@ -20,6 +20,23 @@ namespace Game.Tests
             }
         }
 
+        // Job "Main HUD hub": the side button FunctionToUnlock opens UI_FunctionToUnlock on function 12 (friends), its
+        // text from FunctionUnlockConfig; Close closes it.
+        [Fact]
+        public void FunctionToUnlockButtonShowsTheFriendsNotice()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Click("UIRoot/DependencyObject/StackPanel/Side/FunctionToUnlock/Btn");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("FunctionUnlock.FunctionUnlockWindow") != null, 30), "the notice did not open");
+                Ui.BaseWindow notice = GameBoot.Open("FunctionUnlock.FunctionUnlockWindow");
+                Assert.Equal("Friends can now be added.", GameBoot.Find("StackPanel/Describe", notice).GetComponent<UILabel>().text);
+                boot.Click("StackPanel/Close/Btn", notice);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("FunctionUnlock.FunctionUnlockWindow") == null, 30), "the notice stayed open");
+            }
+        }
+
         // Job "Notification bar": a mail-info packet (S2C #150) before the HUD exists is kept, with its fields, for the bar.
         [Fact]
         public void MailInfoIsKeptForTheNotificationBar()
