@@ -60,5 +60,34 @@ namespace Game.Tests
                     && GameBoot.Open("MainUi.MainUiPanel") != null, 300), "the battle did not unload");
             }
         }
+
+        // Job "Fight a turn-based battle" from the town: the walk into the dungeon entrance, stage 2 entered (ChangeScene), a tap
+        // on the first monster walks the player up to it (ActorAiBehaviour.OnEnterRange), which asks for its battle (TripleIdRequest);
+        // the server's seeded battle (#50, scripts/battle.yaml) plays in the battle window on the simulator to its end, whose result
+        // (EventsRequest) is rewarded (#49, the battle's reward), checked (#30) and the dungeon rewarded (#20): UIBattleWin lists it.
+        [Fact]
+        public void DungeonMonsterStartsABattleThatEndsInTheWinWindow()
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
+                PveJobTests.Tap("1", PveJobTests.WalkIntoTheEntrance());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().abrv(10100) != null
+                    && GameBoot.Open("App.Loading.LoadingView") == null && GameBoot.Globals.GetLocalPlayerController().IsIdle(), 300), "the monsters were not placed");
+                boot.ClearSent();
+                UnityEngine.Vector3 monster = GameBoot.Globals.GetActorManager().abrv(10100).GetPosition();
+                UICamera.GetTouch(-1).pos = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(monster.x, 0f, monster.z));
+                UICamera.Notify(null, "OnPress", true);
+                UICamera.Notify(null, "OnPress", false);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 600), "the battle window did not open");
+                Assert.Equal("TripleIdRequest first=0 second=2002 third=1", boot.Sent().First(s => s.StartsWith("TripleIdRequest")));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi2.BattleWinView") != null, 1200), "the win window did not open");
+                Assert.Contains("EventsRequest first=1 second=0 third=5 fourth=0", boot.Sent());
+                Assert.Null(GameBoot.Open("App.Views2.BattleFailurePage"));
+                string[] rewards = GameBoot.Find("Rewards", GameBoot.Open("BattleUi2.BattleWinView")).GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
+                Assert.Equal(new[] { "[e6c792]money", "[28d800][28d800]+500", "[e6c792]stone", "[28d800][28d800]+120" }, rewards);
+            }
+        }
     }
 }

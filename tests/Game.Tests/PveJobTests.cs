@@ -10,7 +10,7 @@ namespace Game.Tests
     public class PveJobTests
     {
         // A tap on the named button of the window: NGUI sends it to the button's Btn child (a radio button's ToggleBtn).
-        static void Tap(string name, Ui.BaseWindow window)
+        internal static void Tap(string name, Ui.BaseWindow window)
         {
             Transform button = GameBoot.Find(name, window).transform;
             Transform target = button.Find("Btn") ?? button.Find("ToggleBtn") ?? button;
@@ -39,7 +39,7 @@ namespace Game.Tests
 
         // The walk into the town's dungeon entrance (town001's /Areas/DungeonEntrance): a tap on it (a press NGUI hands to
         // its fall-through object) walks the player there, and the area opens UIDungeon (LocalPlayerController.OnTriggerArea).
-        static Ui.BaseWindow WalkIntoTheEntrance()
+        internal static Ui.BaseWindow WalkIntoTheEntrance()
         {
             Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerController().IsIdle(), 120), "input stayed blocked");
             Vector3 entrance = GameObject.Find("/Areas/DungeonEntrance").transform.position;

@@ -127,7 +127,7 @@ namespace App.ActorAi {
 		/// <summary>
 		/// Triggers a battle when the actor is touched
 		/// </summary>
-		protected override void OnTouch ()
+		protected override void OnEnterRange ()
 		{
 			// Ignored while a battle is running or a cutscene plays.
 			if (BattleManager.Instance().CurrentBattle() != null || GameGlobals.GetInstance ().GetCutsceneManager ().CurrentCutscene () != null)

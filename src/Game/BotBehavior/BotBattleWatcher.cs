@@ -83,12 +83,6 @@ namespace Game.BotBehavior
         {
         }
 
-        // Called when the watched actor is touched; the plain watcher does nothing then, and
-        // subclasses override it (ActorAiBehaviour starts its battle).
-        protected virtual void OnTouch()
-        {
-        }
-
         public BotController Controller()
         {
             return this.controller;
