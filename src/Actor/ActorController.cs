@@ -1457,9 +1457,11 @@ namespace Actor
             damageRecord.Damage = damage;
             App.Events.EventBus.Broadcast(Messages.MessageKeys.ActorDamage, damageRecord);
 
-            // The battle's listener hears of the change: the unit, the hp delta and the hp now.
+            // The battle's listener hears of the hit (the unit, the hp delta and its energy now) and of the change
+            // (the unit, the hp delta and the hp now).
             if (damage.controller.GetContext().Listener != null)
             {
+                damage.controller.GetContext().Listener.OnUnitDamaged(GetBattleData().Unit, damage.damage, GetBattleData().Unit.Energy);
                 damage.controller.GetContext().Listener.OnUnitHpChanged(GetBattleData().Unit, damage.damage, GetBattleData().Unit.Hp);
             }
 

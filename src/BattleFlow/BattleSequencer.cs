@@ -93,6 +93,9 @@ namespace BattleFlow
             if (context.OnPositionSelected != null) {
                 context.OnPositionSelected((a as Models.Pair.PairRecord).First);
             }
+            // The battle's listener hears of the player's pick (the energy given to a skill): a guide waiting on it
+            // resumes the battle it paused.
+            context.Listener.OnEnergyChanged((a as Models.Pair.PairRecord).First);
         }
 
         /// <summary>
@@ -339,6 +342,8 @@ namespace BattleFlow
             while (!maskTween.IsDone()) {
                 yield return null;
             }
+            // The battle's listener (a tutorial's guide) sets up on the shown battle window before the fight starts.
+            context.Listener.OnBattleSetup(context);
             controller.isStopRequested = false;
             isBattleStarted = true;
         }
