@@ -71,6 +71,11 @@ namespace Battle
                     if (unit.Id == unitId)
                     {
                         unit.Energy = energy;
+                        // A battle beast's energy window shows the change (AnimalEpBar).
+                        if (unit.Role == Messages2.Actor2.Role.ANIMAL)
+                        {
+                            App.Events.EventBus.Broadcast(Messages.MessageKeys.AnimalEpChange, new Models.Bonus.BonusRecord { Bonus = unit });
+                        }
                     }
                 }
             }

@@ -323,6 +323,8 @@ namespace BattleFlow
                     context.BattleField.m_totemBasics[g] = d.CreateTotem(f, e);
                     context.BattleField.m_demoTotems[g] = c;
                     context.BattleField.m_totemDatas[g] = d;
+                    // The beast's energy window follows its totem (UIAnimalBattle).
+                    GameGlobals.GetInstance().GetGuiManager().OpenAnimalBattle(context.BattleField.m_totemBasics[g], a);
                 }
             }
             GameGlobals.GetInstance().GetAiManager().Initialize();

@@ -748,6 +748,12 @@ namespace apj
             {
                 item.Release();
             }
+            // So is the battle beast's energy window.
+            item = this.GetPopup<AnimalBattleUi.AnimalBattleView>();
+            if (item != null)
+            {
+                item.Release();
+            }
 
             this.OpenMainPanel();
         }

@@ -89,5 +89,26 @@ namespace Game.Tests
                 Assert.Equal(new[] { "[e6c792]money", "[28d800][28d800]+500", "[e6c792]stone", "[28d800][28d800]+120" }, rewards);
             }
         }
+
+        // Job "Fight a turn-based battle" (a battle beast's turn): a seeded battle (S2C #50) whose player's side has its battle beast
+        // (faction ANIMAL, the opening's beast 9999: its totem, 0 of 2 energy) places the beast's totem with its energy window
+        // (UIAnimalBattle: the energy still wanted, Num); the beast fights as the simulator's summoner, and the window closes with the battle.
+        [Fact]
+        public void BattleBeastShowsItsEnergyWindowThroughTheBattle()
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                string beast = "{header: {slot: 9999, faction: ANIMAL, health: 1, attack: 0, initiative: 1, defense: 1, level: 1, energy: 0, cooldown: 2, accuracy: 15181, stamina: 19005, bonus: 0}, unitIds: ["
+                    + string.Join(", ", Enumerable.Repeat(0, 32)) + "], orderIds: [" + string.Join(", ", Enumerable.Repeat(0, 32)) + "]}";
+                boot.Receive(50, BattleJobTests.PveStart(42,
+                    BattleJobTests.Fighter(1, 1, 2, 110002, 1000, 5, 400, 15001),
+                    BattleJobTests.Fighter(2, 2, 2, 110001, 900, 3, 100, 15191), beast));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("AnimalBattleUi.AnimalBattleView") != null, 300), "the beast's window did not open");
+                Assert.Equal("2", GameBoot.Text("Num", GameBoot.Open("AnimalBattleUi.AnimalBattleView")));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) == null && GameBoot.Open("MainUi.MainUiPanel") != null, 1200), "the battle did not end");
+                Assert.Null(GameBoot.Open("AnimalBattleUi.AnimalBattleView"));
+            }
+        }
     }
 }
