@@ -118,6 +118,8 @@ namespace App.Battle.Totems {
                     this.controller.BattleContext.aadk.m_totemBasics[index] = tmpTotem.CreateTotem(position, rotation);
                     this.controller.BattleContext.aadk.m_demoTotems[index] = clone;
                     this.controller.BattleContext.aadk.m_totemDatas[index] = tmpTotem;
+                    // The beast's energy window follows its totem (UIAnimalBattle).
+                    GameGlobals.abht().GetGuiManager().OpenAnimalBattle(this.controller.BattleContext.aadk.m_totemBasics[index], skillAction);
                 }
             }
         }
