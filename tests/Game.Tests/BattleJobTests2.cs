@@ -110,5 +110,29 @@ namespace Game.Tests
                 Assert.Null(GameBoot.Open("AnimalBattleUi.AnimalBattleView"));
             }
         }
+
+        // Job "Trial" (the challenge): the trial tab's challenge (PairRequestL 6009) is answered with the trial's battle reports (#109,
+        // scripts/pve.yaml: a win with the hero's battle beast, whose energy window shows, then a loss); they play in the battle window
+        // one after another, and the trial is back with its result box and the beaten opponent greyed.
+        [Fact]
+        public void TrialChallengePlaysItsReportsAndShowsTheResult()
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
+                boot.Click("Side/Arena/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                boot.ClearSent();
+                PveJobTests.Tap("TenCutChallenge", GameBoot.Open("TenCutPanels.TenCutPanel"));
+                Assert.Equal(new[] { "PairRequestL stateId=0 first=6009 second=-1" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null && GameBoot.Open("AnimalBattleUi.AnimalBattleView") != null, 300), "the battle did not start");
+                Assert.Equal("1", GameBoot.Text("Num", GameBoot.Open("AnimalBattleUi.AnimalBattleView")));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) == null && GameBoot.Open("Game.MessageBox.MessageBox2") != null, 1200), "no result was shown");
+                Ui.BaseWindow trial = GameBoot.Open("TenCutPanels.TenCutPanel");
+                string[] opponents = trial.GameObject.GetComponentsInChildren<UILabel>().Where(l => l.name == "OppName").Select(l => l.text).ToArray();
+                Assert.Equal(new[] { "[969696]Lan", "[e6c792]Mo" }, opponents.Take(2));
+                Assert.Contains("shilianzhan-zhandouhoujiemian", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
+            }
+        }
     }
 }
