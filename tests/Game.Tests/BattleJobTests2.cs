@@ -134,5 +134,26 @@ namespace Game.Tests
                 Assert.Contains("shilianzhan-zhandouhoujiemian", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
             }
         }
+
+        // The end of a server-started battle (DungeonManager.OnBattleEnd): a win comes with its battle reward (#49) and the dungeon's
+        // reward (#20), so the win window opens and no failure page; a loss (result 2) gets neither, so the failure page opens.
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void BattleEndOpensTheWinWindowOrTheFailurePage(bool win)
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                string mine = BattleJobTests.Fighter(1, 1, 2, 110002, win ? 1000 : 100, win ? 5 : 1, win ? 400 : 1, 15001);
+                string theirs = BattleJobTests.Fighter(2, 2, 2, 110001, win ? 900 : 5000, win ? 3 : 5, win ? 100 : 400, 15191);
+                boot.Receive(50, BattleJobTests.PveStart(42, mine, theirs));
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Any(s => s.StartsWith("EventsRequest")), 1200), "no result was sent");
+                Assert.StartsWith("EventsRequest first=" + (win ? 1 : 2), boot.Sent().First(s => s.StartsWith("EventsRequest")));
+                string shown = win ? "BattleUi2.BattleWinView" : "App.Views2.BattleFailurePage";
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(shown) != null, 600), shown + " did not open");
+                Assert.Null(GameBoot.Open(win ? "App.Views2.BattleFailurePage" : "BattleUi2.BattleWinView"));
+            }
+        }
     }
 }
