@@ -93,6 +93,9 @@ namespace BattleFlow
             if (context.OnPositionSelected != null) {
                 context.OnPositionSelected((a as Models.Pair.PairRecord).First);
             }
+            // The battle's listener hears of the player's pick (the energy given to a skill): a guide waiting on it
+            // resumes the battle it paused.
+            context.Listener.OnEnergyChanged((a as Models.Pair.PairRecord).First);
         }
 
         /// <summary>
@@ -321,6 +324,8 @@ namespace BattleFlow
                     context.BattleField.m_totemBasics[g] = d.CreateTotem(f, e);
                     context.BattleField.m_demoTotems[g] = c;
                     context.BattleField.m_totemDatas[g] = d;
+                    // The beast's energy window follows its totem (UIAnimalBattle).
+                    GameGlobals.GetInstance().GetGuiManager().OpenAnimalBattle(context.BattleField.m_totemBasics[g], a);
                 }
             }
             GameGlobals.GetInstance().GetAiManager().Initialize();
@@ -340,6 +345,8 @@ namespace BattleFlow
             while (!maskTween.IsDone()) {
                 yield return null;
             }
+            // The battle's listener (a tutorial's guide) sets up on the shown battle window before the fight starts.
+            context.Listener.OnBattleSetup(context);
             controller.isStopRequested = false;
             isBattleStarted = true;
         }

@@ -60,5 +60,100 @@ namespace Game.Tests
                     && GameBoot.Open("MainUi.MainUiPanel") != null, 300), "the battle did not unload");
             }
         }
+
+        // Job "Fight a turn-based battle" from the town: the walk into the dungeon entrance, stage 2 entered (ChangeScene), a tap
+        // on the first monster walks the player up to it (ActorAiBehaviour.OnEnterRange), which asks for its battle (TripleIdRequest);
+        // the server's seeded battle (#50, scripts/battle.yaml) plays in the battle window on the simulator to its end, whose result
+        // (EventsRequest) is rewarded (#49, the battle's reward), checked (#30) and the dungeon rewarded (#20): UIBattleWin lists it.
+        [Fact]
+        public void DungeonMonsterStartsABattleThatEndsInTheWinWindow()
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
+                PveJobTests.Tap("1", PveJobTests.WalkIntoTheEntrance());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().abrv(10100) != null
+                    && GameBoot.Open("App.Loading.LoadingView") == null && GameBoot.Globals.GetLocalPlayerController().IsIdle(), 300), "the monsters were not placed");
+                boot.ClearSent();
+                UnityEngine.Vector3 monster = GameBoot.Globals.GetActorManager().abrv(10100).GetPosition();
+                UICamera.GetTouch(-1).pos = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(monster.x, 0f, monster.z));
+                UICamera.Notify(null, "OnPress", true);
+                UICamera.Notify(null, "OnPress", false);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 600), "the battle window did not open");
+                Assert.Equal("TripleIdRequest first=0 second=2002 third=1", boot.Sent().First(s => s.StartsWith("TripleIdRequest")));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi2.BattleWinView") != null, 1200), "the win window did not open");
+                Assert.Contains("EventsRequest first=1 second=0 third=5 fourth=0", boot.Sent());
+                Assert.Null(GameBoot.Open("App.Views2.BattleFailurePage"));
+                string[] rewards = GameBoot.Find("Rewards", GameBoot.Open("BattleUi2.BattleWinView")).GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
+                Assert.Equal(new[] { "[e6c792]money", "[28d800][28d800]+500", "[e6c792]stone", "[28d800][28d800]+120" }, rewards);
+            }
+        }
+
+        // Job "Fight a turn-based battle" (a battle beast's turn): a seeded battle (S2C #50) whose player's side has its battle beast
+        // (faction ANIMAL, the opening's beast 9999: its totem, 0 of 2 energy) places the beast's totem with its energy window
+        // (UIAnimalBattle: the energy still wanted, Num); the beast fights as the simulator's summoner, and the window closes with the battle.
+        [Fact]
+        public void BattleBeastShowsItsEnergyWindowThroughTheBattle()
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                string beast = "{header: {slot: 9999, faction: ANIMAL, health: 1, attack: 0, initiative: 1, defense: 1, level: 1, energy: 0, cooldown: 2, accuracy: 15181, stamina: 19005, bonus: 0}, unitIds: ["
+                    + string.Join(", ", Enumerable.Repeat(0, 32)) + "], orderIds: [" + string.Join(", ", Enumerable.Repeat(0, 32)) + "]}";
+                boot.Receive(50, BattleJobTests.PveStart(42,
+                    BattleJobTests.Fighter(1, 1, 2, 110002, 1000, 5, 400, 15001),
+                    BattleJobTests.Fighter(2, 2, 2, 110001, 900, 3, 100, 15191), beast));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("AnimalBattleUi.AnimalBattleView") != null, 300), "the beast's window did not open");
+                Assert.Equal("2", GameBoot.Text("Num", GameBoot.Open("AnimalBattleUi.AnimalBattleView")));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) == null && GameBoot.Open("MainUi.MainUiPanel") != null, 1200), "the battle did not end");
+                Assert.Null(GameBoot.Open("AnimalBattleUi.AnimalBattleView"));
+            }
+        }
+
+        // Job "Trial" (the challenge): the trial tab's challenge (PairRequestL 6009) is answered with the trial's battle reports (#109,
+        // scripts/pve.yaml: a win with the hero's battle beast, whose energy window shows, then a loss); they play in the battle window
+        // one after another, and the trial is back with its result box and the beaten opponent greyed.
+        [Fact]
+        public void TrialChallengePlaysItsReportsAndShowsTheResult()
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
+                boot.Click("Side/Arena/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                boot.ClearSent();
+                PveJobTests.Tap("TenCutChallenge", GameBoot.Open("TenCutPanels.TenCutPanel"));
+                Assert.Equal(new[] { "PairRequestL stateId=0 first=6009 second=-1" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null && GameBoot.Open("AnimalBattleUi.AnimalBattleView") != null, 300), "the battle did not start");
+                Assert.Equal("1", GameBoot.Text("Num", GameBoot.Open("AnimalBattleUi.AnimalBattleView")));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) == null && GameBoot.Open("Game.MessageBox.MessageBox2") != null, 1200), "no result was shown");
+                Ui.BaseWindow trial = GameBoot.Open("TenCutPanels.TenCutPanel");
+                string[] opponents = trial.GameObject.GetComponentsInChildren<UILabel>().Where(l => l.name == "OppName").Select(l => l.text).ToArray();
+                Assert.Equal(new[] { "[969696]Lan", "[e6c792]Mo" }, opponents.Take(2));
+                Assert.Contains("shilianzhan-zhandouhoujiemian", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
+            }
+        }
+
+        // The end of a server-started battle (DungeonManager.OnBattleEnd): a win comes with its battle reward (#49) and the dungeon's
+        // reward (#20), so the win window opens and no failure page; a loss (result 2) gets neither, so the failure page opens.
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void BattleEndOpensTheWinWindowOrTheFailurePage(bool win)
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                string mine = BattleJobTests.Fighter(1, 1, 2, 110002, win ? 1000 : 100, win ? 5 : 1, win ? 400 : 1, 15001);
+                string theirs = BattleJobTests.Fighter(2, 2, 2, 110001, win ? 900 : 5000, win ? 3 : 5, win ? 100 : 400, 15191);
+                boot.Receive(50, BattleJobTests.PveStart(42, mine, theirs));
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Any(s => s.StartsWith("EventsRequest")), 1200), "no result was sent");
+                Assert.StartsWith("EventsRequest first=" + (win ? 1 : 2), boot.Sent().First(s => s.StartsWith("EventsRequest")));
+                string shown = win ? "BattleUi2.BattleWinView" : "App.Views2.BattleFailurePage";
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(shown) != null, 600), shown + " did not open");
+                Assert.Null(GameBoot.Open(win ? "App.Views2.BattleFailurePage" : "BattleUi2.BattleWinView"));
+            }
+        }
     }
 }
