@@ -117,7 +117,7 @@ namespace Game.Tests
         }
 
         // Job "Debug tools": the panel's ChangeModel puts the typed model on the character and keeps it for the next start
-        // (xml/localmode/character, which the panel's Awake reapplies); Test sends NoArgRequestAI.
+        // (xml/localmode/character, which the panel's Awake reapplies); Test sends NoArgRequestAI; Go runs a flow command.
         [Fact]
         public void DebugPanelButtonsRunTheirTools()
         {
@@ -137,6 +137,10 @@ namespace Game.Tests
                     GUI.Press("Test");
                     GameBoot.Frames(1);
                     Assert.Equal("NoArgRequestAI", Assert.Single(boot.Sent()));
+                    // Go with a text without "/" broadcasts it as an event key: "system:reset" starts again at the login.
+                    GUI.Type("system:reset");
+                    GUI.Press("Go");
+                    Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.Screen.LoginScreen") != null, 600), "no reset to the login");
                 }
                 finally { PlayerLoop.CallOnGUI = false; }
             }
