@@ -90,6 +90,33 @@ namespace Game.Tests
             }
         }
 
+        // Job "Battle result" (a defeat) from the town: the dungeon's second monster (its boss) starts a battle whose player's
+        // fighter has 1 life (scripts/battle.yaml); the player's side falls, the result (EventsRequest first=2) gets no reward,
+        // and the dungeon opens the failure page with its "get stronger" links, whose Goto opens the first link's window (UISkill).
+        [Fact]
+        public void DungeonBossDefeatOpensTheFailurePageWhoseLinkOpensItsWindow()
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
+                PveJobTests.Tap("1", PveJobTests.WalkIntoTheEntrance());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().abrv(10100) != null
+                    && GameBoot.Open("App.Loading.LoadingView") == null && GameBoot.Globals.GetLocalPlayerController().IsIdle(), 300), "the monsters were not placed");
+                boot.ClearSent();
+                // The boss stands at dungeon001's second spawner slot, (-6, 0), away from the first monster's way.
+                UICamera.GetTouch(-1).pos = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(-6f, 0f, 0f));
+                UICamera.Notify(null, "OnPress", true);
+                UICamera.Notify(null, "OnPress", false);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Views2.BattleFailurePage") != null, 1800), "the failure page did not open");
+                Assert.Equal("TripleIdRequest first=0 second=2002 third=2", boot.Sent().First(s => s.StartsWith("TripleIdRequest")));
+                Assert.Contains(boot.Sent(), s => s.StartsWith("EventsRequest first=2 "));
+                Assert.Null(GameBoot.Open("BattleUi2.BattleWinView"));
+                boot.Click("Goto/Btn", GameBoot.Open("App.Views2.BattleFailurePage"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("SkillPanels.SkillPanel2") != null, 120), "the link's window did not open");
+            }
+        }
+
         // Job "Fight a turn-based battle" (a battle beast's turn): a seeded battle (S2C #50) whose player's side has its battle beast
         // (faction ANIMAL, the opening's beast 9999: its totem, 0 of 2 energy) places the beast's totem with its energy window
         // (UIAnimalBattle: the energy still wanted, Num); the beast fights as the simulator's summoner, and the window closes with the battle.
