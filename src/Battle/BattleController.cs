@@ -31,6 +31,7 @@ namespace Battle
         private bool skipRequested;
         private bool routineFinished;
         private Action battleEnded;
+        private amf.EventSubscription hitSubscription;
 
         public BattleController(BattleContext context)
         {
@@ -115,6 +116,9 @@ namespace Battle
         public void OnStart()
         {
             routine = Run();
+            // A skill's hit (SkillAttackPhase's BattleHit) reaches its target here.
+            hitSubscription = App.Events.EventBus.Subscribe(Messages.MessageKeys.BattleHit);
+            hitSubscription.Handler = OnHit;
             // Set up once started: the sequencer waits for this while it holds the battle (isStopRequested).
             ready = true;
         }
@@ -137,6 +141,10 @@ namespace Battle
 
         public void Stop(object reason)
         {
+            if (hitSubscription != null)
+            {
+                hitSubscription.Unsubscribe();
+            }
             routine = null;
             routineFinished = true;
         }
@@ -271,15 +279,54 @@ namespace Battle
             {
                 caster.GetBattleData().Unit.AttackBuffId = skill.skillSource;
             }
-            if (caster != null && skill.skillId != 0)
+            Phases.Base.SkillPhaseBase phase = null;
+            // Only the battle's own actors (with its battle data) play its skills.
+            if (caster != null && caster.GetBattleData() != null && skill.skillId != 0 && targets.Count > 0)
             {
-                Phases.Base.SkillPhaseBase phase = caster.StartSkill(skill.skillId, targets.ToArray(), skill);
+                phase = caster.StartSkill(skill.skillId, targets.ToArray(), skill);
                 while (phase != null && !phase.IsFinished())
                 {
                     yield return null;
                 }
             }
-            ApplyResults(skill);
+            // A played skill's hits have changed its targets' hit points (OnHit).
+            if (phase == null)
+            {
+                ApplyResults(skill);
+            }
+        }
+
+        /// <summary>
+        /// A hit of a skill action on one of its targets: the target takes its share (the hit's weight) of the
+        /// amount the action reports for it, with its hit type; the last hit leaves it in its state, sets the
+        /// energies the action reports and the caster's energy.
+        /// </summary>
+        private void OnHit(ArmyEvents.ArmyEvent e)
+        {
+            alo.HitMessage hit = (alo.HitMessage)e;
+            BattleActorData skill = hit.userData as BattleActorData;
+            int i = skill == null || skill.damages == null ? -1 : Array.IndexOf(skill.targetIds, hit.target.GetBattleData().Unit.Id);
+            if (i < 0)
+            {
+                return;
+            }
+            alq.DamageEffect damage = new alq.DamageEffect(this);
+            damage.attacker = hit.attacker;
+            damage.skillId = skill.skillId;
+            damage.phase = hit.phase;
+            damage.damage = (int)(skill.damages[i] * hit.delay);
+            damage.hitIndex = skill.state[i];
+            if (hit.isLastHit)
+            {
+                // A skill preview's action reports no states and no energies.
+                damage.State = skill.states != null ? (int)skill.states[i] : 0;
+                if (skill.parameterBuffs != null && skill.parameterBuffs[i] != null)
+                {
+                    damage.buffs = skill.parameterBuffs[i];
+                }
+                damage.targetId = skill.energy;
+            }
+            hit.target.OnDamage(damage);
         }
 
         /// <summary>Changes the hit points of each target of a skill action by the amount the action reports (damage, negative for a hit).</summary>
@@ -388,6 +435,7 @@ namespace Battle
                 }
             }
             routineFinished = true;
+            hitSubscription.Unsubscribe();
             if (battleEnded != null)
             {
                 battleEnded();

@@ -311,7 +311,8 @@ namespace UnityEngine
         public bool IsTag(string tag) { return Animator.StringToHash(tag) == m_TagHash; }
     }
 
-    /// <summary>Holds its parameters; there is no state machine, so the current state is always the empty one.</summary>
+    /// <summary>Holds its parameters; there is no state machine, so the current (and next) state is always the empty one,
+    /// the blank model's idle (tagged "Idle"): a clip played on it ends at once.</summary>
     public sealed class Animator : Behaviour
     {
         readonly Dictionary<int, float> m_floats = new Dictionary<int, float>();
@@ -351,10 +352,10 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo { m_NormalizedTime = m_time };
+            return new AnimatorStateInfo { m_NormalizedTime = m_time, m_TagHash = StringToHash("Idle") };
         }
 
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return default(AnimatorStateInfo); }
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { m_TagHash = StringToHash("Idle") }; }
 
         /// <summary>Advances the (empty) state's time.</summary>
         public void Update(float deltaTime) { m_time += deltaTime * m_Speed; }
