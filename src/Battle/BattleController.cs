@@ -116,6 +116,21 @@ namespace Battle
         public void OnStart()
         {
             routine = Run();
+            // Each unit is played by a battle actor of its id at its cell of the battle field; the skills' hits and
+            // OnDamage read its battle data. They leave with the battle (RemoveActors). A battle beast is its totem.
+            foreach (BattleUnitConfig unit in context.Units ?? new List<BattleUnitConfig>())
+            {
+                if (unit.Role == Messages2.Actor2.Role.ANIMAL)
+                {
+                    continue;
+                }
+                global::Actor.ActorController actor = Players.PlayerManager.GetInstance().CreateBattleActor(unit.id, unit.modelName);
+                Quaternion rotation;
+                actor.SetPosition(context.BattleField.GetCellPosition(unit.side, unit.position, out rotation));
+                actor.SetRotation(rotation);
+                actor.SetBattleData(new CastRequests.CastRequest { Unit = unit, Battle = context });
+                s_actors[unit.id] = actor;
+            }
             // A skill's hit (SkillAttackPhase's BattleHit) reaches its target here.
             hitSubscription = App.Events.EventBus.Subscribe(Messages.MessageKeys.BattleHit);
             hitSubscription.Handler = OnHit;
@@ -143,7 +158,7 @@ namespace Battle
         {
             if (hitSubscription != null)
             {
-                hitSubscription.Unsubscribe();
+                RemoveActors();
             }
             routine = null;
             routineFinished = true;
@@ -347,9 +362,23 @@ namespace Battle
             }
         }
 
+        // The battle actors of the battle playing now, by unit id: an id may also be another actor's (the main player's).
+        private static Dictionary<int, global::Actor.ActorController> s_actors = new Dictionary<int, global::Actor.ActorController>();
+
         private static global::Actor.ActorController FindActor(int id)
         {
-            return Players.PlayerManager.GetInstance().FindActor(id);
+            global::Actor.ActorController actor;
+            return s_actors.TryGetValue(id, out actor) ? actor : Players.PlayerManager.GetInstance().FindActor(id);
+        }
+
+        private void RemoveActors()
+        {
+            hitSubscription.Unsubscribe();
+            foreach (global::Actor.ActorController actor in s_actors.Values)
+            {
+                Players.PlayerManager.GetInstance().DeleteActor(actor);
+            }
+            s_actors.Clear();
         }
 
         private IEnumerator Run()
@@ -435,7 +464,7 @@ namespace Battle
                 }
             }
             routineFinished = true;
-            hitSubscription.Unsubscribe();
+            RemoveActors();
             if (battleEnded != null)
             {
                 battleEnded();

@@ -63,7 +63,15 @@ namespace Game.Tests
                 Assert.EndsWith("The mountain shakes. Who comes?", GameBoot.Text("Information", talk));
                 UICamera.Notify(GameBoot.Find("Next/Btn", talk), "OnClick", null);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 600), "the battle window did not open");
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") == null && GameBoot.Open("App.Story.StoryTalkView") != null, 900), "the battle did not end");
+                // The battle's guide (OpeningScene2): the monk (1005), hit with his prayer full, stops the battle for his
+                // line; closed, an arrow points at his skill and the battle waits for it; the tap on it goes on. The two
+                // first allies fallen, the monkey (1003) speaks, and with his energy full, again: his line, the arrow, the tap.
+                Guide("My prayer is ready. Let me strike!", 1005);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Story.StoryTalkView") != null, 900), "no second line");
+                Assert.EndsWith("They fell. Now it is my turn.", GameBoot.Text("Information", GameBoot.Open("App.Story.StoryTalkView")));
+                UICamera.Notify(GameBoot.Find("Next/Btn", GameBoot.Open("App.Story.StoryTalkView")), "OnClick", null);
+                Guide("Watch my cudgel!", 1003);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") == null && GameBoot.Open("App.Story.StoryTalkView") != null, 1800), "the battle did not end");
                 Assert.EndsWith("The spirits are beaten. The monk and the monkey wait ahead.", GameBoot.Text("Information", GameBoot.Open("App.Story.StoryTalkView")));
                 GameBoot.Globals.GetGameFlow().GetSlotConfig().GetSlotTransform3D(x.Game.kAssistantSlotFunc.Opening_CutsceneClick, out Vector3 mark, out Quaternion _);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Story.StoryTalkView") == null && GameBoot.Globals.GetLocalPlayerController().IsIdle(), 300), "input stayed blocked");
@@ -73,6 +81,30 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.Screen.LoginScreen") != null, 900), "the login window did not open");
                 Assert.Equal(2, PlayerPrefs.GetInt("xml/opening_viewed"));
             });
+        }
+
+        // One guided step of the opening battle: its line shown (the battle paused), closed by a tap; the arrow at the
+        // fighter's skill, the battle still paused; the tap on that skill (the fighter's row of Skills) lets it go on.
+        static void Guide(string line, int fighter)
+        {
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Story.StoryTalkView") != null && GameBoot.Text("Information", GameBoot.Open("App.Story.StoryTalkView")).EndsWith(line), 900), "no line: " + line);
+            Ui.BaseWindow talk = GameBoot.Open("App.Story.StoryTalkView");
+            UICamera.Notify(GameBoot.Find("Next/Btn", talk), "OnClick", null);
+            Assert.True(GameBoot.RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(x.NGUI.MonoBehavior.GuideArrow)).Length > 0, 120), "no arrow");
+            // Paused: no skill hits while the arrow waits; the tap lets them come again.
+            int hits = 0;
+            amf.EventSubscription subscription = App.Events.EventBus.Subscribe(Messages.MessageKeys.BattleHit);
+            subscription.Handler = e => hits++;
+            GameBoot.Frames(150);
+            Assert.Equal(0, hits);
+            Ui.BaseWindow battle = GameBoot.Open("BattleUi.BattleRoundPanel");
+            int row = ((System.Collections.IEnumerable)((xr.BattleRoundViewModel)battle.DataContext).GetValue(xr.BattleRoundViewModel.SkillsProperty))
+                .Cast<BattleViews.BattleActorView>().ToList().FindIndex(v => v.Actor.Id == fighter);
+            GameObject button = GameBoot.Find("Skills", battle).GetComponentsInChildren<Transform>().Where(t => t.name == "Button").ElementAt(row).gameObject;
+            UICamera.Notify(button.transform.Find("Btn").gameObject, "OnClick", null);
+            Assert.True(GameBoot.RunUntil(() => hits > 0, 120), "the battle did not go on");
+            subscription.Unsubscribe();
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(x.NGUI.MonoBehavior.GuideArrow)));
         }
 
         // The opening's overlay (MuteSkipScreen): Mute silences the sound (the listener's volume) and unmutes it again;

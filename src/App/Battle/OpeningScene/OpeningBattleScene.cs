@@ -269,6 +269,8 @@ namespace App.Battle.OpeningScene
 				unit.Energy = 400;
 				unit.Id = 1003;
 				unit.SkillId = 15005;
+				// The skill its header names (SetAccuracy below) and the guide has the player tap.
+				unit.SpecialSkillId = 15090;
 				unit.CharacterKey = "sunwukong";
 				unit.ModelName = "rx2_cb_liuermihou";
 				unit.DisplayName = languageT.Localize("Opening-NPC2");
