@@ -41,10 +41,11 @@ namespace Game.Tests
                 battle.Units = new System.Collections.Generic.List<BattleUnitConfig>();
                 var heard = new Heard();
                 battle.Listener = heard;
-                global::Actor.ActorController caster = BattleActor(501, battle), target = BattleActor(502, battle), other = BattleActor(503, battle);
-                Assert.True(GameBoot.RunUntil(() => caster.IsModelReady() && target.IsModelReady() && other.IsModelReady(), 120), "the models did not load");
+                // Started before its units join: the test's own actors play them (OnStart creates none).
                 var controller = new global::Battle.BattleController(battle);
                 controller.OnStart();
+                global::Actor.ActorController caster = BattleActor(501, battle), target = BattleActor(502, battle), other = BattleActor(503, battle);
+                Assert.True(GameBoot.RunUntil(() => caster.IsModelReady() && target.IsModelReady() && other.IsModelReady(), 120), "the models did not load");
                 var action = new BattleActorData { targets = new[] { 502 }, damage = new[] { -300 }, state = new int[1],
                     statesHasDamage = new x.Game.BattleActorState[1], energy = 250, skillId = 15001 };
                 App.Events.EventBus.Broadcast(Messages.MessageKeys.BattleHit, new alo.HitMessage { attacker = caster, target = target, userData = action, delay = 0.5f });
