@@ -25,7 +25,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 boot.Receive(18, "{slot: 1, target: {result: LEFT_WIN, squads: [" + Unit(1, 1, 2, 1000, 110002) + ", " + Unit(2, 2, 2, 900, 110001) + "], "
-                    + "buildings: [{turn: 1, sequence: 1, phase: 1, category: SKILL, id: 15191, items: [{id: 2, lifetime: 900, priority: 900}]}]}}");
+                    + "buildings: [{turn: 1, sequence: 1, phase: 1, category: SKILL, id: 15191, items: [{id: 2, lifetime: 900, priority: 0}]}]}}");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 300), "the battle window did not open");
                 Ui.BaseWindow window = GameBoot.Open(Round);
                 string shown = null;
