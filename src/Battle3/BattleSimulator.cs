@@ -160,11 +160,8 @@ namespace Battle3
                         action.Order = round;
                         yield return action;
                     }
-                    BringInWaiting();
-                    int winner = Winner();
-                    if (winner != 0)
+                    if (BringInAndDecide())
                     {
-                        End(winner, 1);
                         yield break;
                     }
                 }
@@ -183,11 +180,8 @@ namespace Battle3
                         SkillAction action = Cast(summoner, summoner.GetSkillId(), round, x.Game.BattleActionType.AnimalSkill, true);
                         action.Order = round;
                         yield return action;
-                        BringInWaiting();
-                        int winner = Winner();
-                        if (winner != 0)
+                        if (BringInAndDecide())
                         {
-                            End(winner, 1);
                             yield break;
                         }
                     }
@@ -238,6 +232,19 @@ namespace Battle3
         private static bool IsStanding(Fighter fighter)
         {
             return !fighter.IsSpecialKind() && fighter.GetDefense() != 2 && fighter.GetHp() > 0;
+        }
+
+        // After a turn or a summoner's cast: the waiting fighters come in, then a side that has won ends the battle (true).
+        private bool BringInAndDecide()
+        {
+            BringInWaiting();
+            int winner = Winner();
+            if (winner == 0)
+            {
+                return false;
+            }
+            End(winner, 1);
+            return true;
         }
 
         private int Winner()

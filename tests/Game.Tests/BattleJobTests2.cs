@@ -61,6 +61,27 @@ namespace Game.Tests
             }
         }
 
+        // After the login: the walk into the town's dungeon entrance and stage 2 entered, until its monsters stand and the
+        // player is idle; the first monster's place.
+        static UnityEngine.Vector3 EnterStageTwo(GameBoot boot)
+        {
+            boot.Login("hero");
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
+            PveJobTests.Tap("1", PveJobTests.WalkIntoTheEntrance());
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().abrv(10100) != null
+                && GameBoot.Open("App.Loading.LoadingView") == null && GameBoot.Globals.GetLocalPlayerController().IsIdle(), 300), "the monsters were not placed");
+            boot.ClearSent();
+            return GameBoot.Globals.GetActorManager().abrv(10100).GetPosition();
+        }
+
+        // A tap on the scene where this point of the ground is seen.
+        static void TapGround(float x, float z)
+        {
+            UICamera.GetTouch(-1).pos = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(x, 0f, z));
+            UICamera.Notify(null, "OnPress", true);
+            UICamera.Notify(null, "OnPress", false);
+        }
+
         // Job "Fight a turn-based battle" from the town: the walk into the dungeon entrance, stage 2 entered (ChangeScene), a tap
         // on the first monster walks the player up to it (ActorAiBehaviour.OnEnterRange), which asks for its battle (TripleIdRequest);
         // the server's seeded battle (#50, scripts/battle.yaml) plays in the battle window on the simulator to its end, whose result
@@ -70,16 +91,8 @@ namespace Game.Tests
         {
             using (var boot = new GameBoot())
             {
-                boot.Login("hero");
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
-                PveJobTests.Tap("1", PveJobTests.WalkIntoTheEntrance());
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().abrv(10100) != null
-                    && GameBoot.Open("App.Loading.LoadingView") == null && GameBoot.Globals.GetLocalPlayerController().IsIdle(), 300), "the monsters were not placed");
-                boot.ClearSent();
-                UnityEngine.Vector3 monster = GameBoot.Globals.GetActorManager().abrv(10100).GetPosition();
-                UICamera.GetTouch(-1).pos = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(monster.x, 0f, monster.z));
-                UICamera.Notify(null, "OnPress", true);
-                UICamera.Notify(null, "OnPress", false);
+                UnityEngine.Vector3 monster = EnterStageTwo(boot);
+                TapGround(monster.x, monster.z);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 600), "the battle window did not open");
                 Assert.Equal("TripleIdRequest first=0 second=2002 third=1", boot.Sent().First(s => s.StartsWith("TripleIdRequest")));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi2.BattleWinView") != null, 1200), "the win window did not open");
@@ -98,16 +111,9 @@ namespace Game.Tests
         {
             using (var boot = new GameBoot())
             {
-                boot.Login("hero");
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
-                PveJobTests.Tap("1", PveJobTests.WalkIntoTheEntrance());
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().abrv(10100) != null
-                    && GameBoot.Open("App.Loading.LoadingView") == null && GameBoot.Globals.GetLocalPlayerController().IsIdle(), 300), "the monsters were not placed");
-                boot.ClearSent();
+                EnterStageTwo(boot);
                 // The boss stands at dungeon001's second spawner slot, (-6, 0), away from the first monster's way.
-                UICamera.GetTouch(-1).pos = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(-6f, 0f, 0f));
-                UICamera.Notify(null, "OnPress", true);
-                UICamera.Notify(null, "OnPress", false);
+                TapGround(-6f, 0f);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Views2.BattleFailurePage") != null, 1800), "the failure page did not open");
                 Assert.Equal("TripleIdRequest first=0 second=2002 third=2", boot.Sent().First(s => s.StartsWith("TripleIdRequest")));
                 Assert.Contains(boot.Sent(), s => s.StartsWith("EventsRequest first=2 "));
