@@ -135,6 +135,32 @@ namespace DebugTools
                 GameGlobals.GetInstance().GetSingleMode().StartBattleBack();
             }
 
+            if (GUILayout.Button("BattleInfinit"))
+            {
+                StartCoroutine(GetBattleInfinit());
+            }
+
+            if (GUILayout.Button("BattleRecord"))
+            {
+                StartCoroutine(GetBattleRecord(m_cmdString));
+            }
+
+            if (GUILayout.Button("LoginDebug"))
+            {
+                // On its own object: the login return destroys the debugger's object.
+                new GameObject("LoginDebugger").AddComponent<LoginDebug.LoginDebugger>();
+            }
+
+            if (GUILayout.Button("OpenTest"))
+            {
+                GameGlobals.GetInstance().GetGuiManager().OpenTest();
+            }
+
+            if (GUILayout.Button("OpenThanksTest"))
+            {
+                GameGlobals.GetInstance().GetGuiManager().OpenThanksTest();
+            }
+
             GUILayout.EndArea();
 
 
@@ -176,7 +202,8 @@ namespace DebugTools
 		/// </summary>
 		IEnumerator GetBattleInfinit()
 		{
-			string url = "http://203.0.113.10:2002/" + m_cmdString;
+			// Served on the game server's host at its port + 2, as LocalLogic's records are.
+			string url = string.Format("http://{0}:{1}/", GameGlobals.GetInstance().GetNetManager().GetHost(), GameGlobals.GetInstance().GetNetManager().GetPort() + 2) + m_cmdString;
 			DebugLog.LogInfo("downloading battle record: " + url);
 
 			WWW www = new WWW(url);
@@ -211,9 +238,8 @@ namespace DebugTools
 
 		IEnumerator GetBattleRecord(string name)
 		{
-			// Reads from a pvestart folder beside the data folder, using a backslash-separated
-			// path.
-			string path = Application.dataPath + @"\..\pvestart\" + name;
+			// Reads from a pvestart folder beside the data folder.
+			string path = Application.dataPath + "/../pvestart/" + name;
 			IndexedPayload pkg = new IndexedPayload();
 			pkg.MergeFrom( File.ReadAllBytes(path));
 

@@ -113,8 +113,9 @@ namespace LoginDebug
             if (num >= 0 && num < _xmlIPStrings.Length && num < _serverIDArray.Length)
             {
                 NetManager net = GameGlobals.GetInstance().GetNetManager();
-                string address = _xmlIPStrings[num];
-                int port = _serverIDArray[num];
+                // The settings (the player's --pref) point the login at this machine before the fixed entries.
+                string address = PlayerPrefs.GetString("xml/debug/loginHost", _xmlIPStrings[num]);
+                int port = PlayerPrefs.GetInt("xml/debug/loginPort", _serverIDArray[num]);
                 net.Connect(address, port);
                 string text2 = SystemInfo.deviceUniqueIdentifier;
                 string realuID = _uid;
