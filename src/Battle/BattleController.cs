@@ -384,6 +384,8 @@ namespace Battle
         private IEnumerator Run()
         {
             yield return null;
+            // Each battle counts its rounds from the first (RoundCount is the highest round started).
+            App.GameGlobals.GetInstance().GetBattleManager().RoundCount = 0;
             IEnumerator<BattleAction> actions = context != null && context.Actions != null ? context.Actions.GetEnumerator() : null;
             if (actions != null)
             {

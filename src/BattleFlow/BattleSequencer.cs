@@ -405,18 +405,19 @@ namespace BattleFlow
                 context.Type != BattleType.PveRecord) {
                 int resultStage = 0;
                 int resultRound = 0;
-                // Normal and GrowingBoss report the stage and the battle manager's energy.
+                // Normal and GrowingBoss report the stage and the battle manager's energy (StageId: the
+                // battle id of the monster touched, ActorAiBehaviour.OnEnterRange).
                 // Question reports the stage and the question id. Rush reports stage -1 and round
                 // 0.
                 if (context.Type == BattleType.Normal) {
                     resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
-                    resultRound = GameGlobals.GetInstance().GetBattleManager().RoundCount;
+                    resultRound = GameGlobals.GetInstance().GetBattleManager().StageId;
                 } else if (context.Type == BattleType.Question) {
                     resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
                     resultRound = context.QuestionId;
                 } else if (context.Type == BattleType.GrowingBoss) {
                     resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
-                    resultRound = GameGlobals.GetInstance().GetBattleManager().RoundCount;
+                    resultRound = GameGlobals.GetInstance().GetBattleManager().StageId;
                 } else if (context.Type == BattleType.Rush) {
                     resultStage = -1;
                     resultRound = 0;
@@ -506,10 +507,10 @@ namespace BattleFlow
             // A non-null reward means a result that counts. The energy is committed, then reset to
             // 0. The pre-reset value selects the result cutscene.
             if (context.Reward != null) {
-                int savedEnergy = GameGlobals.GetInstance().GetBattleManager().RoundCount;
+                int savedEnergy = GameGlobals.GetInstance().GetBattleManager().StageId;
                 GameGlobals.GetInstance().GetBattleManager().CommitEnergy(savedEnergy);
 
-                GameGlobals.GetInstance().GetBattleManager().RoundCount = 0;
+                GameGlobals.GetInstance().GetBattleManager().StageId = 0;
                 GameGlobals.GetInstance().GetCameraController().MainCamera.transform.rotation = savedCameraRotation;
 
                 Cutscene2 resultCutscene = GameGlobals.GetInstance().GetCutsceneManager().PlayAfterBattleCutscene(GameGlobals.GetInstance().GetGameFlow().GetSceneStage(), savedEnergy);
@@ -554,7 +555,7 @@ namespace BattleFlow
                     yield return null;
                 }
 
-                GameGlobals.GetInstance().GetBattleManager().RoundCount = 0;
+                GameGlobals.GetInstance().GetBattleManager().StageId = 0;
             }
 
             // This is sent on every path once all masks have finished, including rejected or

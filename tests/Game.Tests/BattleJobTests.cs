@@ -45,7 +45,7 @@ namespace Game.Tests
 
         // Job "Fight a turn-based battle": a battle the server starts with a seed (S2C #50) opens the battle window with
         // the player's side, plays round by round on the local rules (the round shown follows), and its end sends the
-        // result to be checked (EventsRequest: result 1, a win, and the last round); once checked (#30) it leaves.
+        // result to be checked (EventsRequest: result 1, a win, and no touched monster's battle id, 0); once checked (#30) it leaves.
         [Fact]
         public void SeededBattlePlaysInTheBattleWindowAndSendsItsResult()
         {
@@ -67,7 +67,7 @@ namespace Game.Tests
                 }, 900), "no result was sent");
                 // Seed 42 and these three: the attacker's side wins in round 5.
                 Assert.Equal("5", shown);
-                Assert.Contains("EventsRequest first=1 second=0 third=5 fourth=0", boot.Sent());
+                Assert.Contains("EventsRequest first=1 second=0 third=0 fourth=0", boot.Sent());
                 // The server checks it (#30) and rewards the win (#20, scripts/battle.yaml).
                 Assert.True(GameBoot.RunUntil(() => boot.Server.Log.Any(l => l.StartsWith("send #20")), 60), "the server did not answer the result");
                 // Checked, the battle leaves: its window closes and the main HUD is back.

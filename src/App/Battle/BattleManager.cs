@@ -1360,8 +1360,8 @@ namespace App.Battle
             }
         }
 
-        // Called with RoundCount when a battle with a reward ends, before RoundCount is reset;
-        // nothing says where the value goes, and the caller needs nothing back.
+        // Called with StageId (the battle id of a battle whose result counts) before it is reset to 0;
+        // nothing in the code reads a counted battle's id back, and the caller needs nothing back.
         public void CommitEnergy(int energy)
         {
         }
