@@ -410,13 +410,13 @@ namespace BattleFlow
                 // Question reports the stage and the question id. Rush reports stage -1 and round
                 // 0.
                 if (context.Type == BattleType.Normal) {
-                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
+                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId();
                     resultRound = GameGlobals.GetInstance().GetBattleManager().StageId;
                 } else if (context.Type == BattleType.Question) {
-                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
+                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId();
                     resultRound = context.QuestionId;
                 } else if (context.Type == BattleType.GrowingBoss) {
-                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetSceneStage();
+                    resultStage = GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId();
                     resultRound = GameGlobals.GetInstance().GetBattleManager().StageId;
                 } else if (context.Type == BattleType.Rush) {
                     resultStage = -1;
@@ -513,7 +513,7 @@ namespace BattleFlow
                 GameGlobals.GetInstance().GetBattleManager().StageId = 0;
                 GameGlobals.GetInstance().GetCameraController().MainCamera.transform.rotation = savedCameraRotation;
 
-                Cutscene2 resultCutscene = GameGlobals.GetInstance().GetCutsceneManager().PlayAfterBattleCutscene(GameGlobals.GetInstance().GetGameFlow().GetSceneStage(), savedEnergy);
+                Cutscene2 resultCutscene = GameGlobals.GetInstance().GetCutsceneManager().PlayAfterBattleCutscene(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId(), savedEnergy);
                 // When the result cutscene has a battle trigger, the screen stays black for it.
                 // Otherwise the screen is uncovered here after a half-second pause.
                 if (!(resultCutscene != null && resultCutscene.HasBattleTrigger())) {

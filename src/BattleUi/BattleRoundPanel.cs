@@ -122,7 +122,7 @@ namespace BattleUi
 
         public void StateTip(StateButton btn)
         {
-            int force2 = GameGlobals.Instance().GetGameFlow().GetSceneStage();
+            int force2 = GameGlobals.Instance().GetGameFlow().GetCurrentSceneId();
             var power = GameGlobals.Instance().GetDataManager().GetStages().GetItem(force2);
             var vm = DataContext as BattleRoundViewModel;
             var player = GameGlobals.Instance().GetLocalPlayerState();

@@ -96,7 +96,7 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 600), "the battle window did not open");
                 Assert.Equal("TripleIdRequest first=0 second=2002 third=1", boot.Sent().First(s => s.StartsWith("TripleIdRequest")));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi2.BattleWinView") != null, 1200), "the win window did not open");
-                Assert.Contains("EventsRequest first=1 second=0 third=1 fourth=0", boot.Sent());
+                Assert.Contains("EventsRequest first=1 second=2002 third=1 fourth=0", boot.Sent());
                 Assert.Null(GameBoot.Open("App.Views2.BattleFailurePage"));
                 string[] rewards = GameBoot.Find("Rewards", GameBoot.Open("BattleUi2.BattleWinView")).GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
                 Assert.Equal(new[] { "[e6c792]money", "[28d800][28d800]+500", "[e6c792]stone", "[28d800][28d800]+120" }, rewards);
@@ -116,7 +116,7 @@ namespace Game.Tests
                 TapGround(-6f, 0f);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Views2.BattleFailurePage") != null, 1800), "the failure page did not open");
                 Assert.Equal("TripleIdRequest first=0 second=2002 third=2", boot.Sent().First(s => s.StartsWith("TripleIdRequest")));
-                Assert.Contains(boot.Sent(), s => s.StartsWith("EventsRequest first=2 second=0 third=2 "));
+                Assert.Contains(boot.Sent(), s => s.StartsWith("EventsRequest first=2 second=2002 third=2 "));
                 Assert.Null(GameBoot.Open("BattleUi2.BattleWinView"));
                 boot.Click("Goto/Btn", GameBoot.Open("App.Views2.BattleFailurePage"));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("SkillPanels.SkillPanel2") != null, 120), "the link's window did not open");
