@@ -70,10 +70,19 @@ namespace xr
         {
         }
 
-        /// <summary>Called when the window is shown: from then on the round shown follows the battle's (BattleRoundChanged).</summary>
+        /// <summary>Called when the window is shown: from then on the round shown follows the battle's (BattleRoundChanged),
+        /// and this view model's window pops its round labels on each new round.</summary>
         public void CheckRoundEvt()
         {
-            subscriptions.SubscribeDefault(Messages.MessageKeys.BattleRoundChanged, evt => geb(RoundProperty, ((RoundMessage)evt).round.ToString()));
+            subscriptions.SubscribeDefault(Messages.MessageKeys.BattleRoundChanged, evt =>
+            {
+                geb(RoundProperty, ((RoundMessage)evt).round.ToString());
+                BattleUi.BattleRoundPanel panel = GameGlobals.Instance().GetGuiManager().GetPopup<BattleUi.BattleRoundPanel>();
+                if (panel != null && panel.DataContext == this)
+                {
+                    panel.PlayRoundTextAnimation();
+                }
+            });
         }
     }
 }

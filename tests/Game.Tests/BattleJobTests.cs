@@ -60,13 +60,19 @@ namespace Game.Tests
                 Ui.BaseWindow window = GameBoot.Open(Round);
                 Assert.Single((System.Collections.IEnumerable)((xr.BattleRoundViewModel)window.DataContext).GetValue(xr.BattleRoundViewModel.SkillsProperty));
                 string shown = null;
+                Vector3 popped = Vector3.one;
                 Assert.True(GameBoot.RunUntil(() =>
                 {
-                    if (GameBoot.Open(Round) != null) shown = Text(window, "RoundText");
+                    if (GameBoot.Open(Round) != null)
+                    {
+                        shown = Text(window, "RoundText");
+                        popped = GameBoot.Find("RoundText", window).GetComponentInChildren<TweenScale>().to;
+                    }
                     return boot.Sent().Any(s => s.StartsWith("EventsRequest"));
                 }, 900), "no result was sent");
-                // Seed 42 and these three: the attacker's side wins in round 5.
+                // Seed 42 and these three: the attacker's side wins in round 5; a new round pops the round label (to 3x).
                 Assert.Equal("5", shown);
+                Assert.Equal(new Vector3(3, 3, 3), popped);
                 Assert.Contains("EventsRequest first=1 second=0 third=0 fourth=0", boot.Sent());
                 // The server checks it (#30) and rewards the win (#20, scripts/battle.yaml).
                 Assert.True(GameBoot.RunUntil(() => boot.Server.Log.Any(l => l.StartsWith("send #20")), 60), "the server did not answer the result");
