@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using alf;
 using alg;
 using alt;
@@ -288,6 +289,14 @@ namespace Battle
                 if (target != null && target.GetBattleData() != null)
                 {
                     target.GetBattleData().Unit.HitBuffId = skill.displayDamage[i];
+                    // The buffs the hit takes off: in a simulated battle those its target shows that its fighter no longer
+                    // holds after the hit (parameters1, the simulator's TargetResult.Buffs): they ran out. Reports name none.
+                    target.GetBattleData().Unit.RemovedBuffIds = target.GetBattleData().Battle.IsBattleBackup && skill.parameters1 != null && i < skill.parameters1.Length
+                        ? target.GetBuffIds().Except(skill.parameters1[i]).ToList() : new List<int>();
+                    if (target.GetBattleData().Unit.RemovedBuffIds.Count > 0)
+                    {
+                        Logging.DebugLog.LogInfo("buffs ended on " + targetIds[i] + ": " + string.Join(",", target.GetBattleData().Unit.RemovedBuffIds));
+                    }
                 }
             }
             if (caster != null && caster.GetBattleData() != null)

@@ -1604,6 +1604,13 @@ namespace App.Battle
                 // dedicated slots.
                 battleInfo.Actors.Add(actor);
             }
+            // The report's reward drops where its right side's monsters die (ActorController.Die): DropCells are their
+            // cells (BattleField positions), Drops the reward's items, one taken at each death on a drop cell.
+            if (battleInfo.Reward != null)
+            {
+                battleInfo.DropCells = battleInfo.Actors.Where(u => u.side == BattleField.Side.Defender && u.role == Role.MONSTER).Select(u => (int)u.pos).ToList();
+                battleInfo.Drops.AddRange(battleInfo.Reward.item.Select(s => new global::Models.RewardCounts.RewardCounts2 { itemId = s.itemId, quantity = s.GetCount() }));
+            }
 
             // Only the three skill categories become actions. Any other category is silently
             // dropped.
