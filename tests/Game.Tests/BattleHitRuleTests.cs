@@ -60,5 +60,38 @@ namespace Game.Tests
                 controller.Stop(null);
             }
         }
+
+        // What a battle's hits hand its actors besides hp: a report (#18) with a reward (settings: an item) drops the item
+        // where its monster dies (DropCells, Drops); in a seeded battle (#50) whose third fighter dazes the player's
+        // fighter for the round by its chance, the next hit on that fighter takes the daze off its actor (RemovedBuffIds).
+        [Fact]
+        public void AMonsterDyingOnADropCellDropsTheRewardAndAHitTakesOffTheBuffsThatEnded()
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(18, "{slot: 1, target: {result: LEFT_WIN, settings: {item: [{itemId: 10001, count: 2}]}, squads: ["
+                    + "{slot: 11, faction: MONSTER, health: 1, attack: 2, initiative: 1000, defense: 1000, level: 1, cooldown: 600, accuracy: 15191, bonus: 110002}, "
+                    + "{slot: 12, faction: MONSTER, health: 2, attack: 2, initiative: 900, defense: 900, level: 1, cooldown: 600, accuracy: 15191, bonus: 110001}], "
+                    + "buildings: [{turn: 1, sequence: 11, phase: 1, category: SKILL, id: 15191, items: [{id: 12, lifetime: -900, priority: 0}]}]}}");
+                Assert.True(GameBoot.RunUntil(() => UnityEngine.GameObject.Find("Comm_DropScroll(Clone)") != null, 600), "the monster dropped nothing");
+                Assert.True(GameBoot.RunUntil(() => !GameBoot.Globals.GetBattleManager().IsBattleActive && (GameBoot.Globals.GetBattleManager().CurrentBattle() == null || GameBoot.Globals.GetBattleManager().CurrentBattle().IsDone()), 900), "the report did not end");
+                boot.Receive(50, BattleJobTests.PveStart(42,
+                    BattleJobTests.Fighter(11, 1, 2, 110002, 1000, 5, 400, 15001),
+                    BattleJobTests.Fighter(12, 2, 2, 110001, 900, 3, 100, 15191),
+                    BattleJobTests.Fighter(13, 2, 3, 110001, 800, 2, 100, 15191, 15002).Replace("stamina: 15002", "stamina: 15002, armor: 100")));
+                bool dazed = false;
+                Assert.True(GameBoot.RunUntil(() =>
+                {
+                    global::Actor.ActorController player = global::Players.PlayerManager.GetInstance().FindActor(11);
+                    if (player == null || player.GetBattleData() == null)
+                    {
+                        return false;
+                    }
+                    dazed |= player.GetBuffIds().Contains(20001);
+                    return dazed && !player.GetBuffIds().Contains(20001) && player.GetBattleData().Unit.RemovedBuffIds.Contains(20001);
+                }, 900), "the daze was not taken off");
+            }
+        }
     }
 }
