@@ -76,19 +76,19 @@ public class BattleActorData : BattleAction
     public int attackTarget;
     public int skillSource;
     /// <summary>
-    /// A wave of enemies in the local test battle (LocalModeAi), set per enemy slot: the scene
-    /// it is fought in, each enemy's type, map cell, attributes, state, whether it is an original
-    /// (not summoned) unit, its fighter and hero ids, and its config id. Nothing reads them yet.
+    /// The fields above under the names the local test battle (LocalModeAi) sets them by, in the
+    /// order BattleManager.ConvertAction fills them: the skill, its targets, their damage, hit buff,
+    /// state, critical flag, hit type and the state's id and rounds (the last three chosen).
     /// </summary>
-    public int SceneId;
-    public int[] Enermy_TypeId;
-    public int[] Enermy_MapId;
-    public int[] Enermy_Attrs;
-    public x.Game.BattleActorState[] Enermy_State;
-    public bool[] Enermy_IsOrigin;
-    public int[] Enermy_FighterId;
-    public int[] Enermy_HeroId;
-    public int[] Enermy_ConfigId;
+    public int SceneId { get { return skillId; } set { skillId = value; } }
+    public int[] Enermy_TypeId { get { return targetIds; } set { targetIds = value; } }
+    public int[] Enermy_MapId { get { return damages; } set { damages = value; } }
+    public int[] Enermy_Attrs { get { return displayDamage; } set { displayDamage = value; } }
+    public x.Game.BattleActorState[] Enermy_State { get { return states; } set { states = value; } }
+    public bool[] Enermy_IsOrigin { get { return criticals; } set { criticals = value; } }
+    public int[] Enermy_FighterId { get { return state; } set { state = value; } }
+    public int[] Enermy_HeroId { get { return scarletStateId; } set { scarletStateId = value; } }
+    public int[] Enermy_ConfigId { get { return scarletStateRound; } set { scarletStateRound = value; } }
     
     public BattleActorData()
     {
