@@ -76,9 +76,9 @@ public class BattleActorData : BattleAction
     public int attackTarget;
     public int skillSource;
     /// <summary>
-    /// The fields above under the names the local test battle (LocalModeAi) sets them by, in the
-    /// order BattleManager.ConvertAction fills them: the skill, its targets, their damage, hit buff,
-    /// state, critical flag, hit type and the state's id and rounds (the last three chosen).
+    /// The fields above under the names the local test battle (LocalModeAi) sets them by, as
+    /// BattleManager.ConvertAction fills a skill action: the skill, its targets, their damage, hit
+    /// buff, state and critical flag; the hit type and the state's id and rounds (zeros) chosen.
     /// </summary>
     public int SceneId { get { return skillId; } set { skillId = value; } }
     public int[] Enermy_TypeId { get { return targetIds; } set { targetIds = value; } }
