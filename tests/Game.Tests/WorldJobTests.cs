@@ -146,28 +146,31 @@ namespace Game.Tests
             }
         }
 
-        // Job "Notification bar": a prompt (S2C #150) for an unlocked function adds an entry to the HUD's mail bar; a click
-        // on it opens its box ("youjianxiaoxi" + id, with the prompt's values), whose Go takes the entry off the bar and
-        // jumps to the function (1006: the battle beasts window, which comes with its area).
+        // Job "Notification bar": each prompt (S2C #150) for an unlocked function adds one entry to the HUD's mail bar; a
+        // click on one opens its box ("youjianxiaoxi" + id, with the prompt's values), whose Go takes that entry alone off
+        // the bar and jumps to its function (101: the skill window).
         [Fact]
         public void NotificationAddsAnEntryWhoseGoLeavesTheBar()
         {
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
-                boot.Receive(102, "{end: " + GameConstants.GameConstants2.qem + ", pages: [5]}");
+                boot.Receive(102, "{end: " + GameConstants.GameConstants2.qem + ", pages: [5, 3]}");
                 Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
                 int before = Mails(hud).Length;
                 boot.Receive(150, "{id: 1006, items: [{title: Count, value: '2'}]}");
-                Assert.True(GameBoot.RunUntil(() => Mails(hud).Length > before, 10), "no entry on the bar");
-                UICamera.Notify(Mails(hud)[before].Find("Btn").gameObject, "OnClick", null);
+                boot.Receive(150, "{id: 101, items: [{title: Count, value: '1'}]}");
+                Assert.True(GameBoot.RunUntil(() => Mails(hud).Length > before + 1, 10), "no entries on the bar");
+                Assert.Equal(before + 2, Mails(hud).Length);
+                UICamera.Notify(Mails(hud)[before + 1].Find("Btn").gameObject, "OnClick", null);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.NotNull(box);
                 // The data folder has no text for the key, so the key shows.
-                Assert.Contains(box.GameObject.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("youjianxiaoxi1006"));
+                Assert.Contains(box.GameObject.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("youjianxiaoxi101"));
                 // Go: the first button of the shown OK/Cancel row.
                 UICamera.Notify(box.GameObject.GetComponentsInChildren<Transform>().First(t => t.name == "Btn" && t.gameObject.activeInHierarchy).gameObject, "OnClick", null);
-                Assert.True(GameBoot.RunUntil(() => Mails(hud).Length == before, 10), "the entry stayed");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("SkillPanels.SkillPanel2") != null, 60), "the skill window did not open");
+                Assert.Equal(before + 1, Mails(hud).Length);
             }
         }
 

@@ -376,7 +376,9 @@ namespace App.Items2
             if (changeNotifier != null)
             {
                 // The subscription is added only after the entries are built, so changes made
-                // during the build do not arrive as events.
+                // during the build do not arrive as events; a rebuild (display, then a new source)
+                // drops the earlier one first, so each change arrives once.
+                changeNotifier.CollectionChanged -= new aqp.CollectionChangedHandler(ItemsSource_CollectionChanged);
                 changeNotifier.CollectionChanged += new aqp.CollectionChangedHandler(ItemsSource_CollectionChanged);
             }
         }
