@@ -22,13 +22,14 @@ namespace StubServer
             return new DeserializerBuilder().Build().Deserialize<object>(yaml);
         }
 
-        /// <summary>world.yaml, then scripts/*.yaml in name order: connect lists and each request's packets are joined in that order.</summary>
+        /// <summary>world.yaml, then scripts/*.yaml in name order but scripts/world.yaml first (the world's answers come before
+        /// an area's additions to them): connect lists and each request's packets are joined in that order.</summary>
         public static Scripts Load(string folder)
         {
             Scripts scripts = new Scripts();
             List<string> files = new List<string> { Path.Combine(folder, "world.yaml") };
             string more = Path.Combine(folder, "scripts");
-            if (Directory.Exists(more)) files.AddRange(Directory.GetFiles(more, "*.yaml").OrderBy(f => f, System.StringComparer.Ordinal));
+            if (Directory.Exists(more)) files.AddRange(Directory.GetFiles(more, "*.yaml").OrderBy(f => Path.GetFileName(f) != "world.yaml").ThenBy(f => f, System.StringComparer.Ordinal));
             foreach (string file in files)
             {
                 IDictionary root = File.Exists(file) ? Parse(File.ReadAllText(file)) as IDictionary : null;
