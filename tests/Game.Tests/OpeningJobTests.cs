@@ -13,7 +13,8 @@ namespace Game.Tests
         // Job "Cutscenes and story dialogue": a tap on the Elder (town001's slot 1) opens his talk; his quest's lines step
         // on to the accept (StatePairRequestE), which the server answers with the quest ready to hand in (#32 state 1,
         // scripts/lessons.yaml). That plays its cutscene (Cutscene/config.yaml: cutscene 1), which sends IdRequestB with its
-        // number; its two NpcTalk steps show the story talk, each closed by a tap, and the cutscene ends.
+        // number; its two NpcTalk steps show the story talk, each closed by a tap, and the cutscene ends. The quest's row in
+        // the quest window then walks back to the Elder, whose lines hand it in (FinishQuest).
         [Fact]
         public void AcceptedQuestPlaysItsCutsceneAndStoryTalkToTheEnd()
         {
@@ -26,6 +27,7 @@ namespace Game.Tests
                 UICamera.Notify(null, "OnPress", false);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("NpcTalk.NpcTalkPanel") != null, 300), "the talk window did not open");
                 Ui.BaseWindow npc = GameBoot.Open("NpcTalk.NpcTalkPanel");
+                Assert.Equal("Good day, Yun.", GameBoot.Text("StackPanel/NpcTalkContent", npc));
                 boot.Click("Talks/Items/StackPanel/Talk/Btn", npc);
                 GameBoot.Frames(2);
                 boot.Click("StackPanel/Detail/Next/Btn", npc);
@@ -45,6 +47,17 @@ namespace Game.Tests
                 boot.Click("Next/Btn", talk);
                 App.Cutscenes.Cutscene2 cutscene = GameBoot.Globals.GetCutsceneManager().CurrentCutscene();
                 Assert.True(GameBoot.RunUntil(() => cutscene.IsFinished, 120), "the cutscene did not end");
+                boot.Click("StackPanel/Dock/Quest/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                boot.Click("Quests/Items/StackPanel/Btn1/Btn", GameBoot.Open("QuestPanels.QuestPanel"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("NpcTalk.NpcTalkPanel") != null, 300), "the talk window did not open");
+                npc = GameBoot.Open("NpcTalk.NpcTalkPanel");
+                boot.Click("Talks/Items/StackPanel/Talk/Btn", npc);
+                Assert.Equal("You are back.", GameBoot.Text("StackPanel/NpcTalkContent", npc));
+                boot.Click("StackPanel/Detail/Next/Btn", npc);
+                GameBoot.Frames(2);
+                boot.ClearSent();
+                boot.Click("StackPanel/Detail/Next/Btn", npc);
+                Assert.Contains("FinishQuest stateId=0 questId=1001 npcId=1101", boot.Sent());
             }
         }
 
@@ -108,7 +121,7 @@ namespace Game.Tests
         }
 
         // The opening's overlay (MuteSkipScreen): Mute silences the sound (the listener's volume) and unmutes it again;
-        // Skip (before the battle) ends the cutscene and fades out to the login window.
+        // Skip (before the battle) ends the cutscene and fades out to the login window, its story talk closed.
         [Fact]
         public void MuteAndSkipTheOpening()
         {
@@ -123,6 +136,7 @@ namespace Game.Tests
                 UICamera.Notify(GameBoot.Find("Skip/Btn", overlay), "OnClick", null);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.Screen.LoginScreen") != null, 900), "the login window did not open");
                 Assert.Null(GameBoot.Open("Cutscene.Skip.MuteSkipScreen"));
+                Assert.Null(GameBoot.Open("App.Story.StoryTalkView"));
                 Assert.Equal(2, PlayerPrefs.GetInt("xml/opening_viewed"));
             });
         }

@@ -246,6 +246,12 @@ namespace Game.Opening
             {
                 _opening.Release();
             }
+            // A skipped cutscene's story talk, still open, is closed with the overlay.
+            App.Story.StoryTalkView talk = GameGlobals.Instance().GetGuiManager().FindWindow<App.Story.StoryTalkView>();
+            if (talk != null)
+            {
+                talk.Release();
+            }
             GameGlobals.Instance().GetActorManager().DestroyAllActors();
             // The empty map bundle is preloaded before the level that uses it is loaded.
             ResourceManager.GetInstance().PreloadMapBundle("empty");
