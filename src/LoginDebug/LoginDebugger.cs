@@ -133,10 +133,11 @@ namespace LoginDebug
         private void OnLoginReturn(ArmyEvent evt)
         {
             PrimaryTask task = evt as PrimaryTask;
-            // The object is destroyed on success and on failure. Any other result leaves the
-            // screen open.
+            // The object is destroyed on success (the typed id and server number kept first) and
+            // on failure. Any other result leaves the screen open.
             if (task.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.LoginSuccess)
             {
+                SaveLoginSettings();
                 UnityEngine.Object.Destroy(base.gameObject);
                 return;
             }

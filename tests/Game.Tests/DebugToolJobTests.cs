@@ -63,13 +63,12 @@ namespace Game.Tests
 
         // Job "Debug tools" (developer login): at the login window, LoginDebug adds the login form (LoginDebugger); its
         // Login connects where the settings point (xml/debug/loginHost, loginPort: the server stand-in) and logs in with
-        // the kept user id; the login return closes the form and the town opens.
+        // the typed user id, which the login return keeps (xml/uid) as it closes the form; the town opens.
         [Fact]
         public void DeveloperLoginEntersTheTown()
         {
             using (GameBoot boot = new GameBoot())
             {
-                PlayerPrefs.SetString("xml/uid", "hero");
                 PlayerPrefs.SetInt("xml/serverId", 1);
                 PlayerPrefs.SetString("xml/debug/loginHost", "127.0.0.1");
                 PlayerPrefs.SetInt("xml/debug/loginPort", boot.Server.GamePort);
@@ -79,10 +78,14 @@ namespace Game.Tests
                     Press("");
                     Press("LoginDebug");
                     Assert.NotNull(GameObject.Find("LoginDebugger"));
+                    // The panel hidden (its corner button again), the form's id field is the first text field.
+                    Press("");
+                    GUI.Type("hero");
                     Press("Login");
                     Assert.True(GameBoot.RunUntil(() => boot.Server.Log.Any(l => l.StartsWith("recv Login ") && l.Contains("platFormId=hero")), 300), "no login");
                     Assert.True(GameBoot.RunUntil(() => GameBoot.Open("MainUi.MainUiPanel") != null, 600), "the town did not open");
                     Assert.Null(GameObject.Find("LoginDebugger"));
+                    Assert.Equal("hero", PlayerPrefs.GetString("xml/uid"));
                 }
                 finally { PlayerLoop.CallOnGUI = false; }
             }
