@@ -121,7 +121,8 @@ namespace Game.Tests
         }
 
         // The opening's overlay (MuteSkipScreen): Mute silences the sound (the listener's volume) and unmutes it again;
-        // Skip (before the battle) ends the cutscene and fades out to the login window, its story talk closed.
+        // Skip (before the battle) ends the cutscene and fades out to the login window, its story talk closed; a Skip as
+        // soon as the overlay shows keeps the first cutscene from starting after it.
         [Fact]
         public void MuteAndSkipTheOpening()
         {
@@ -138,6 +139,14 @@ namespace Game.Tests
                 Assert.Null(GameBoot.Open("Cutscene.Skip.MuteSkipScreen"));
                 Assert.Null(GameBoot.Open("App.Story.StoryTalkView"));
                 Assert.Equal(2, PlayerPrefs.GetInt("xml/opening_viewed"));
+            });
+            FirstBoot(() =>
+            {
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Cutscene.Skip.MuteSkipScreen") != null, 600), "no overlay");
+                UICamera.Notify(GameBoot.Find("Skip/Btn", GameBoot.Open("Cutscene.Skip.MuteSkipScreen")), "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Login.Screen.LoginScreen") != null, 900), "the login window did not open");
+                GameBoot.Frames(30);
+                Assert.Null(GameBoot.Open("App.Story.StoryTalkView"));
             });
         }
 

@@ -273,6 +273,8 @@ namespace Game.Opening
 
         public void SkipToFade()
         {
+            // A skip before the first cutscene starts (the overlay opens half a second before it) drops its start too.
+            this.sceneRoutine = null;
             Cutscene2 cutscene = GameGlobals.Instance().GetCutsceneManager().CurrentCutscene();
             if (cutscene != null)
             {
