@@ -246,6 +246,12 @@ namespace Game.Opening
             {
                 _opening.Release();
             }
+            // A skipped cutscene's story talk, still open, is closed with the overlay.
+            App.Story.StoryTalkView talk = GameGlobals.Instance().GetGuiManager().FindWindow<App.Story.StoryTalkView>();
+            if (talk != null)
+            {
+                talk.Release();
+            }
             GameGlobals.Instance().GetActorManager().DestroyAllActors();
             // The empty map bundle is preloaded before the level that uses it is loaded.
             ResourceManager.GetInstance().PreloadMapBundle("empty");
@@ -267,6 +273,8 @@ namespace Game.Opening
 
         public void SkipToFade()
         {
+            // A skip before the first cutscene starts (the overlay opens half a second before it) drops its start too.
+            this.sceneRoutine = null;
             Cutscene2 cutscene = GameGlobals.Instance().GetCutsceneManager().CurrentCutscene();
             if (cutscene != null)
             {
