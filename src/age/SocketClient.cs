@@ -77,7 +77,15 @@ namespace age
         
         private void OnConnectCallback(IAsyncResult ar)
         {
-            this.socket.EndConnect(ar);
+            // A refused connect throws here, on the callback's thread: logged, Connect's caller finds the socket not connected.
+            try
+            {
+                this.socket.EndConnect(ar);
+            }
+            catch (Exception exception)
+            {
+                DebugLog.LogInfo(exception.ToString());
+            }
         }
         
         public bool IsConnected()

@@ -130,7 +130,8 @@ namespace Game.Tests
             }
         }
 
-        // The urls reply's state: "4" is the forced update (a box with OK only), "3" the optional one (OK and Cancel).
+        // The urls reply's state: "4" is the forced update (a box with OK only), "3" the optional one (OK and Cancel),
+        // whose Cancel goes on as a normal reply: the server list (entryUrl) shows and Join reaches the town.
         [Fact]
         public void UpdateStatesAskForTheUpdate()
         {
@@ -138,7 +139,7 @@ namespace Game.Tests
             {
                 string folder = Path.Combine(Path.GetTempPath(), "server-" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(folder);
-                File.WriteAllText(Path.Combine(folder, "world.yaml"), "web:\n  state: \"" + state + "\"\n");
+                File.WriteAllText(Path.Combine(folder, "world.yaml"), File.ReadAllText(Path.Combine(ServerFolder(), "world.yaml")).Replace("state: \"0\"", "state: \"" + state + "\""));
                 try
                 {
                     using (ServerHost server = new ServerHost(folder))
@@ -153,6 +154,15 @@ namespace Game.Tests
                         PlayerLoop.RunFrame(1f / 30f);
                         int buttons = box.GameObject.GetComponentsInChildren<UIButton>().Count(b => b.gameObject.activeInHierarchy);
                         Assert.True((state == "4" ? 1 : 2) == buttons, PlayerInput.Dump());
+                        if (state == "4") continue;
+                        PlayerInput.Click("Cancel/Btn");
+                        PlayerInput.Click(Window + "StackPanel/Choose/Btn");
+                        Assert.True(GameBoot.RunUntil(() => GameObject.Find("Server") != null, 300), "the server list stayed empty");
+                        PlayerInput.Click(Window + "StackPanel/Servers/Items/StackPanel/Server/Btn");
+                        PlayerLoop.RunFrame(1f / 30f);
+                        PlayerInput.Click(Join);
+                        Assert.True(PlayerInput.Wait("UIMain", 600), "the main HUD did not open");
+                        Assert.True(Logged(server, "send #4 "));
                     }
                 }
                 finally { Directory.Delete(folder, true); }

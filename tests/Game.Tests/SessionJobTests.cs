@@ -64,5 +64,24 @@ namespace Game.Tests
                     "the reload did not boot again to the login window");
             }
         }
+
+        // Job "Survive a disconnect" with the server down: after the login the server stops and stays down; each of the
+        // three reconnect tries is refused (the program goes on), then the reload prompt's OK boots again to the login.
+        [Fact]
+        public void ServerDownAfterLoginPromptsAReloadToLogin()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                App.GameGlobals before = GameBoot.Globals;
+                boot.Server.Dispose();
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null
+                    && GameBoot.Find("StackPanel/Label", GameBoot.Open("Game.MessageBox.MessageBox2")).GetComponent<UILabel>().text.EndsWith("duanxianchuli-chongqi"), 3000),
+                    "no reload prompt");
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals != before && GameBoot.Open("Login.Screen.LoginScreen") != null, 600),
+                    "the reload did not boot again to the login window");
+            }
+        }
     }
 }

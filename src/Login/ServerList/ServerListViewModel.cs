@@ -352,10 +352,10 @@ namespace Login.ServerList
                         yield return null;
                     }
                 }
-                else
+                if (!needDownloadUpdate)
                 {
-                    // Any other state is treated as a normal response, and entryUrl is later used
-                    // to fetch the server list.
+                    // Any other state, or the optional update declined, is treated as a normal response,
+                    // and entryUrl is later used to fetch the server list.
                     entryUrl = jsonObj["entryUrl"].ToString(); // 外链URL
                     //设置最近登录
                     if (!string.Equals(jsonObj["lastServer"].ToString(), "None"))

@@ -93,6 +93,8 @@ namespace Player.Sdk
                     if ((string)args[0] == "SetPlatformType") platform = PlatformOf((string)args[1]);
                     result = "";
                     break;
+                // The system's alert (NO_SPACE before the start quits) is printed, as the device would show it.
+                case "showSystemAlert": Console.WriteLine("platform agent: showSystemAlert " + args[0]); break;
                 case "login": Login(); break;
                 case "logout": signedIn = null; break;
                 case "pay":
