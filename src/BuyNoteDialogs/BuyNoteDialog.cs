@@ -27,9 +27,11 @@ namespace BuyNoteDialogs
 
 		private void OKAction(StateButton btn)
 		{
-            // The message must hold an integer string, or int.Parse throws before the window is
-            // released.
-            RequestSender.GetInstance().SendPairRequestT(int.Parse(m_buyNoteMsgData.message), -1);        
+            // The field takes digits only (its markup's Integer validation); an empty amount sends
+            // nothing and the box stays.
+            int amount;
+            if (!int.TryParse(m_buyNoteMsgData.message, out amount)) return;
+            RequestSender.GetInstance().SendPairRequestT(amount, -1);        
             Release();
 		}
 		

@@ -255,6 +255,7 @@ public class PlayerState
 		});
 		Progress = new LevelSystem.LevelProgress2();
 		Social = new us.SocialManager();
+		OnceMessages = new PlayerState.OnceMessageState(Social);
 		Craft = new Talismans.TalismanManager();
 	}
 
@@ -1723,11 +1724,31 @@ public class PlayerState
 		return list;
 	}
 
-	// The confirmation tips of paid actions (ConfirmDialog sends their choice through Social):
-	// a tip is pending while it is not switched off.
-	public us.SocialManager OnceMessages
+	// The price boxes of paid actions (GuiManager.OpenRewardMessageOnce): a box is pending while
+	// its reminder is switched on (Social, the consumer tips) and it has not shown yet in this run
+	// of the program.
+	public PlayerState.OnceMessageState OnceMessages;
+	public class OnceMessageState
 	{
-		get { return Social; }
+		private readonly us.SocialManager tips;
+		private readonly List<int> shown = new List<int>();
+
+		public OnceMessageState(us.SocialManager tips)
+		{
+			this.tips = tips;
+		}
+
+		public bool IsPending(int messageId, int value)
+		{
+			return tips.IsPending(messageId, value) && !shown.Contains(messageId);
+		}
+
+		// Marks the box shown (not pending) for this run, or pending again; the reminder switch stays.
+		public void SetPending(int messageId, bool pending)
+		{
+			shown.Remove(messageId);
+			if (!pending) shown.Add(messageId);
+		}
 	}
 
 	// Called by GuiManager for server codes -1361, -1403, -1878 and -2033, which show no message

@@ -44,12 +44,6 @@ namespace us
             return UnityEngine.PlayerPrefs.GetInt(TipKey + itemId, 0) == 0;
         }
 
-        /// <summary>Switches the tip of one function on (pending) or off.</summary>
-        public void SetPending(int itemId, bool pending)
-        {
-            Store(itemId, !pending);
-        }
-
         /// <summary>Switches every tip on (open) or off at once.</summary>
         public void psa(bool open)
         {

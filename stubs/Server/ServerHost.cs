@@ -156,6 +156,8 @@ namespace StubServer
             public string Account;
             public int Sequence;
             public readonly HashSet<int> Acked = new HashSet<int>();
+            /// <summary>How many times each request (its logged line: name and fields) came on this connection.</summary>
+            public readonly Dictionary<string, int> Seen = new Dictionary<string, int>();
             public Scripts Scripts;
 
             /// <summary>"$name": the request's field of that name, else the account's value, else "account" itself.</summary>
@@ -193,7 +195,7 @@ namespace StubServer
             try
             {
                 foreach (object packet in scripts.Connect)
-                    Answer(c, null, packet);
+                    Answer(c, null, packet, 1);
                 byte[] head = new byte[2];
                 while (ReadFully(c.Stream, head))
                 {
@@ -216,8 +218,11 @@ namespace StubServer
                     // The account is the login's platform id: the name typed in the login window.
                     object account;
                     if (request.Name == "Login" && request.TryGet("platFormId", out account)) c.Account = account.ToString();
+                    int nth;
+                    c.Seen.TryGetValue(request.ToString(), out nth);
+                    c.Seen[request.ToString()] = ++nth;
                     foreach (object packet in scripts.Answers(request.Name, c.Account))
-                        Answer(c, request, packet);
+                        Answer(c, request, packet, nth);
                 }
             }
             catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException) { }
@@ -236,13 +241,15 @@ namespace StubServer
             return true;
         }
 
-        // One packet of a script: {type: N, fields: {...}, userdata: N, when: {field: value}}.
-        void Answer(Connection c, Request request, object entry)
+        // One packet of a script: {type: N, fields: {...}, userdata: N, when: {field: value}, nth: N}; nth: the packet answers
+        // only the Nth time the same request (name and fields) comes on the connection.
+        void Answer(Connection c, Request request, object entry, int nth)
         {
             IDictionary packet = entry as IDictionary;
             try
             {
                 if (packet == null || !packet.Contains("type")) throw new InvalidDataException("a packet needs a type");
+                if (packet.Contains("nth") && Convert.ToInt32(packet["nth"], CultureInfo.InvariantCulture) != nth) return;
                 IDictionary when = packet["when"] as IDictionary;
                 if (when != null)
                     foreach (DictionaryEntry test in when)

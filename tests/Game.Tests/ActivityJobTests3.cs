@@ -41,9 +41,10 @@ namespace Game.Tests
         }
 
         // The paid ten draw (while the charm's countdown runs) checks the yuanbao against DrawRmbConfig row 1 (100): with 120
-        // it is sent (mode 2); with 50 a message box tells the shortage and nothing is sent.
+        // it is sent (mode 2); with 50 a message box tells the shortage and nothing is sent. After the intro the partner
+        // window (ShowRewardWindow) shows over UITreasure, which lists the ten results (TenReward).
         [Fact]
-        public void PaidTenDrawChecksTheBalance()
+        public void PaidTenDrawChecksTheBalanceAndListsItsResults()
         {
             using (GameBoot boot = new GameBoot())
             {
@@ -59,6 +60,11 @@ namespace Game.Tests
                 boot.Receive(25, "{flags: 1, level: 12, experience: 0, frames: [{memberId: 3, value: 120}]}");
                 boot.Click("NoVip/Ten/Btn", treasure);
                 Assert.Equal("BoolBoolIntRequest isContinue=False agreed=False id=2", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Partners.PartnersWindow") != null, 300), "the partner window did not open");
+                Assert.NotNull(GameBoot.Open("App.Treasure.TreasurePage"));
+                Transform results = GameBoot.Find("TenReward/Items/Items", treasure).transform;
+                Assert.Equal(10, results.childCount);
+                Assert.Equal("[28d800]青铜剑[e6c792] x 1", results.GetChild(0).GetComponent<UILabel>().text);
             }
         }
     
@@ -281,10 +287,11 @@ namespace Game.Tests
     
         // Job "Missed-reward make-up": the sign-in window's RewardBack tab lists the activities whose missed tries the
         // server's activity list holds (S2C #119 at patron's login: 6008 two, 6015 one), named by ActivityConfig, with their
-        // costs (10000 silver or 20 yuanbao a try); the silver make-up (PairRequestR, 0) is answered with the activity's
-        // missed tries gone (S2C #119), and its row goes.
+        // costs (100 silver or 20 yuanbao a try); the silver make-up (PairRequestR, 0) is answered with the activity's
+        // missed tries gone (S2C #119), and its row goes; so does the other's by yuanbao (PairRequestR, 1: patron's 120
+        // cover its 100, which the window compares them with).
         [Fact]
-        public void MissedRewardIsMadeUpWithSilver()
+        public void MissedRewardIsMadeUpWithSilverAndYuanbao()
         {
             using (GameBoot boot = new GameBoot())
             {
@@ -296,7 +303,7 @@ namespace Game.Tests
                 Transform rows = GameBoot.Find("RewardBacks/Items", sign).transform;
                 Assert.Equal(2, rows.childCount);
                 Assert.Equal("[e6c792]huodong-6008", rows.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
-                Assert.EndsWith("20000", rows.GetChild(0).Find("ConsumYinLiang").GetComponent<UILabel>().text);
+                Assert.EndsWith("200", rows.GetChild(0).Find("ConsumYinLiang").GetComponent<UILabel>().text);
                 Assert.EndsWith("40", rows.GetChild(0).Find("ConsumYuanBao").GetComponent<UILabel>().text);
                 Assert.Equal("[e6c792]huodong-6015", rows.GetChild(1).Find("ActivityName").GetComponent<UILabel>().text);
                 boot.ClearSent();
@@ -304,11 +311,15 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("RewardBacks/Items", sign).transform.childCount == 1, 120), "the made-up row stayed");
                 Assert.Equal("PairRequestR first=6008 second=0", Assert.Single(boot.Sent()));
                 Assert.Equal("[e6c792]huodong-6015", GameBoot.Find("RewardBacks/Items", sign).transform.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
+                boot.ClearSent();
+                boot.Click("RewardBacks/Items/StackPanel/YuanBao/Btn", sign);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("RewardBacks/Items", sign).transform.childCount == 0, 120), "the made-up row stayed");
+                Assert.Equal("PairRequestR first=6015 second=1", Assert.Single(boot.Sent()));
             }
         }
 
         // The yuanbao make-up checks the yuanbao against the row's silver cost (as the window does): patron's 120 are short
-        // of 20000, so a box offers the recharge and nothing is sent.
+        // of 6008's 200, so a box offers the recharge and nothing is sent.
         [Fact]
         public void YuanbaoMakeUpShortOfTheCostOffersRecharge()
         {

@@ -345,7 +345,8 @@ namespace Game.Tests
             }
         }
 
-        // The leader gives a reward of the army's (#217) to a member: the amount in RewardAny, then the rewards left.
+        // The leader gives a reward of the army's (#217) to a member: the amount in RewardAny (its field keeps the digits
+        // of what is typed), then the rewards left.
         [Fact]
         public void GiveArmyReward()
         {
@@ -366,7 +367,7 @@ namespace Game.Tests
                 Assert.True(Enabled(reward, "Give"));
                 Tap(reward, "Give");
                 Ui.BaseWindow amount = Opened("App.RewardDialog.RewardAnyView");
-                boot.Type("RewardAmount", "2", amount);
+                boot.Type("RewardAmount", "2 pcs", amount);
                 boot.ClearSent();
                 Tap(amount, "RewardOk");
                 Assert.Equal(new[] { "TripleRequestG first=20003 second=10001 third=2" }, boot.Sent());

@@ -16,7 +16,7 @@ namespace Game.Tests
         {
             boot.Login("hero");
             boot.Receive(39, "{revision: 1, items: [{equipIndex: 1000001, itemId: 150001}, {equipIndex: 1000002, itemId: 150002}, {equipIndex: 1000003, itemId: 150003}]}");
-            boot.Receive(25, "{flags: 1, level: 12, frames: [{memberId: 1, value: 5000}, {memberId: 3, value: 300}, {memberId: 4, value: 400}, {memberId: 5, value: 50}],"
+            boot.Receive(25, "{flags: 1, level: 12, frames: [{memberId: 1, value: 5000}, {memberId: 3, value: 120}, {memberId: 4, value: 400}, {memberId: 5, value: 50}],"
                 + " nodes: [{itemId: 10001, count: 8}, {itemId: 20001, count: 2}, {itemId: 160001, count: 1}, {itemId: 1000002, count: 1}, {itemId: 1000003, count: 1}]}");
             boot.Receive(40, "{revision: 1, items: [{version: 0, entries: [{slot: 1, equipIndex: 1000001}]}]}");
             boot.Receive(101, "{capacity: 1, bins: []}");
@@ -239,9 +239,10 @@ namespace Game.Tests
         }
     
 
-        // Job "Enchant and split": UIArmor's Enchant tab (UIArmorEnchantTab) on the worn bronze sword lists the bag's scroll; a
-        // click on it shows what the piece would get (strength +12) and the cost; Enchant sends TripleRequestE and the server's
-        // #25/#48/#39 make it the piece's enchant, and the scroll leaves the list.
+        // Job "Enchant and split": UIArmor's Enchant tab (UIArmorEnchantTab) on the worn piece (the iron sword, put on first)
+        // lists the bag's scroll; a click on it shows what the piece would get (strength +12) and the cost; Enchant sends
+        // TripleRequestE and the server's #25/#48/#39 make it the piece's enchant, the piece stays the iron sword, and the
+        // scroll leaves the list.
         [Fact]
         public void EnchantAPieceWithAScroll()
         {
@@ -252,6 +253,10 @@ namespace Game.Tests
                 boot.Receive(48, "{weight: 1, parcels: [{slotCount: 2000001, bag: {itemId: 149001, entries: [{attrType: 0, value: 12}]}}]}");
                 boot.Receive(25, "{level: 12, nodes: [{itemId: 2000001, count: 1}]}");
                 Ui.BaseWindow armor = Dock(boot, "Armor", "ArmorCompound.ArmorCompoundPanel");
+                boot.Click("ArmorPanel/ArmorTab/ArmorBag/Items/StackPanel", armor);
+                GameBoot.Frames(1);
+                boot.Click("ArmorPanel/ArmorTab/StackPanel/PutOn/Btn", armor);
+                Assert.True(GameBoot.RunUntil(() => Sprite("ArmorPanel/ArmorTab/Slots/Armor1/Btn", armor) == "equip_150003", 60));
                 boot.Click("ArmorPanel/StackPanel/TabEnchant/ToggleBtn", armor);
                 GameBoot.Frames(2);
                 Ui.BaseWindow tab = GameBoot.Open("ArmorEnchant.ArmorEnchantTab");
@@ -263,9 +268,10 @@ namespace Game.Tests
 
                 boot.ClearSent();
                 boot.Click("EnchantPanel/Actions/Enchant/Btn", tab);
-                Assert.Equal("TripleRequestE first=0 second=1000001 third=2000001", Request(boot));
+                Assert.Equal("TripleRequestE first=0 second=1000003 third=2000001", Request(boot));
                 Assert.True(GameBoot.RunUntil(() => Labels(GameBoot.Find("EnchantPanel/EnchantAttributes/Items", tab), 1).Count == 1, 60));
                 Assert.Equal(new[] { "+12" }, Labels(GameBoot.Find("EnchantPanel/EnchantAttributes/Items", tab), 1));
+                Assert.Equal("equip_150003", Sprite("EnchantIcon", tab));
                 Assert.Empty(Sprites(GameBoot.Find("EnchantPanel/Scrolls/Items", tab)));
             }
         }
@@ -421,16 +427,21 @@ namespace Game.Tests
         }
     
 
-        // A skill at its advance level (SkillConfig speed 5) offers Advance instead of Upgrade: the click asks first, OK sends
-        // TripleRequest25 (logged TypedTripleRequest25) and the server's #35 shows it advanced.
+        // A skill upgraded to its advance level (SkillConfig speed 5: heavy strike, 3 to 5 by two upgrades) offers Advance
+        // instead of Upgrade: the click asks first, OK sends TripleRequest25 (logged TypedTripleRequest25) and the server's
+        // #35 shows it advanced.
         [Fact]
-        public void ASkillAtItsAdvanceLevelAdvancesAfterAsking()
+        public void ASkillUpgradedToItsAdvanceLevelAdvancesAfterAsking()
         {
             using (GameBoot boot = new GameBoot())
             {
                 Hero(boot);
-                boot.Receive(35, "{revision: 0, items: [{skillId: 0, skill: [{kind: 15011, value: 5, extra: 0}]}]}");
                 Ui.BaseWindow skill = Dock(boot, "Skill", "SkillPanels.SkillPanel2");
+                foreach (string level in new[] { "[ff8400]LV4", "[ff8400]LV5" })
+                {
+                    boot.Click("SkillPanel/Details/Upgrade/Btn", skill);
+                    Assert.True(GameBoot.RunUntil(() => GameBoot.Text("CurSkillLevel", skill) == level, 60), "not " + level);
+                }
                 Assert.EndsWith("btn-jinjie", GameBoot.Text("SkillPanel/Details/Upgrade/text", skill));
                 Assert.EndsWith("jineng-weijinjie", GameBoot.Text("SkillPanel/Details/Label", skill));
 

@@ -235,8 +235,9 @@ namespace Game.Tests
             }
         }
 
-        // Job "BuyNote purchase confirmation": the auction's "buy any amount" opens the BuyNote box; its OK sends the typed
-        // amount of notes (PairRequestT amount, -1), and the reply's wallets and auction show the notes held.
+        // Job "BuyNote purchase confirmation": the auction's "buy any amount" opens the BuyNote box, whose field takes digits
+        // only (letters leave it empty, and OK then sends nothing); its OK sends the typed amount of notes (PairRequestT
+        // amount, -1), and the reply's wallets and auction show the notes held.
         [Fact]
         public void BuyNoteSendsTheTypedAmountAndTheNotesShow()
         {
@@ -248,8 +249,14 @@ namespace Game.Tests
                 boot.Click("StackPanel/BuyNotes/BuyAny/Btn", auction);
                 Ui.BaseWindow note = GameBoot.Open("BuyNoteDialogs.BuyNoteDialog");
                 Assert.NotNull(note);
-                boot.Type("BuyNoteAmount", "20", note);
                 boot.ClearSent();
+                boot.Type("BuyNoteAmount", "abc", note);
+                Assert.Equal("", GameBoot.Find("BuyNoteAmount", note).GetComponentInChildren<UIInput>().value);
+                boot.Click("StackPanel/BuyNoteOk/Btn", note);
+                GameBoot.Frames(5);
+                Assert.Empty(boot.Sent());
+                Assert.NotNull(GameBoot.Open("BuyNoteDialogs.BuyNoteDialog"));
+                boot.Type("BuyNoteAmount", "20", note);
                 boot.Click("StackPanel/BuyNoteOk/Btn", note);
                 Assert.Contains("PairRequestT first=20 second=-1", boot.Sent());
                 Assert.Null(GameBoot.Open("BuyNoteDialogs.BuyNoteDialog"));
@@ -288,17 +295,17 @@ namespace Game.Tests
             }
         }
     
-        // Job "Buy stamina": with today's stamina purchases (activity 6011 of S2C #119) and RMB, the HUD's HP button asks to
-        // confirm the price of the next purchase (BuyVitalityConfig, PayRemindConfig's text); OK sends it (PairRequestL
-        // 6011, 1) after the spend notice (BoolFlagRequest of the confirmation), and the reply (S2C #25) sets the stamina and
-        // RMB wallets.
+        // Job "Buy stamina": with today's stamina purchases (activity 6011 of the login's S2C #119) and RMB, the HUD's HP
+        // button asks to confirm the price of the next purchase (BuyVitalityConfig, PayRemindConfig's text); OK sends it
+        // (PairRequestL 6011, 1) after the spend notice (BoolFlagRequest of the confirmation), and the reply (S2C #25, #119)
+        // sets the stamina and RMB wallets and the purchases. The box shows once in a run, and its reminder stays on (no
+        // "do not ask again"): the second purchase (40 RMB) goes at once.
         [Fact]
         public void HudHpButtonConfirmsAndBuysStamina()
         {
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
-                boot.Receive(119, "{height: 1, items: [{id: 6011, number: 0, threshold: 5}]}");
                 Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
                 boot.Click("BuyHp/Btn", hud);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
@@ -309,6 +316,14 @@ namespace Game.Tests
                 Assert.Equal(new[] { "BoolFlagRequest id=10 value=20 flag=0", "PairRequestL stateId=0 first=6011 second=1" }, boot.Sent());
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("YuanBao", hud).GetComponentInChildren<UILabel>().text.EndsWith("100"), 60), "the HUD's RMB did not change");
                 Assert.Equal(60, GameBoot.Globals.GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.STAMINA));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerState().Activities.GetActivity(6011).Number == 1, 60), "the purchases stayed");
+                boot.ClearSent();
+                boot.Click("BuyHp/Btn", hud);
+                Assert.Null(GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Count > 0, 60), "the second purchase was not sent");
+                Assert.Equal(new[] { "PairRequestL stateId=0 first=6011 second=2" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("YuanBao", hud).GetComponentInChildren<UILabel>().text.EndsWith("60"), 60), "the HUD's RMB did not change");
+                Assert.True(GameBoot.Globals.GetLocalPlayerState().Social.IsPending(ur.ActivityConfig.ConfirmType, 0), "the reminder was switched off");
             }
         }
     

@@ -22,9 +22,11 @@ namespace App.RewardDialog
 		}
 		private void OKAction(StateButton btn)
 		{
-			// Message starts as "1"; int.Parse throws if the bound text was changed to something
-			// non-numeric.
-			RequestSender.GetInstance().SendTripleRequestG(ArmyRewardModel.SelectedMemberId, ArmyRewardModel.SelectedItemId, int.Parse(rewardModel.Message));
+			// Message starts as "1" and takes digits only (the markup's Integer validation); an
+			// empty amount sends nothing and the box stays.
+			int amount;
+			if (!int.TryParse(rewardModel.Message, out amount)) return;
+			RequestSender.GetInstance().SendTripleRequestG(ArmyRewardModel.SelectedMemberId, ArmyRewardModel.SelectedItemId, amount);
 			Release();
 		}
 		private void CancelAction(StateButton btn)

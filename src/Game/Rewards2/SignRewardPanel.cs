@@ -517,7 +517,7 @@ namespace Game.Rewards2
         /// <summary>
         /// Nothing in the code names the make-up's source, so it is chosen: the activities of the server's
         /// activity list (S2C #119) whose missed tries, the record's Threshold (the requirement's limit, which
-        /// nothing else reads), are above 0, named by their ActivityConfig row; a missed try costs 10000 silver
+        /// nothing else reads), are above 0, named by their ActivityConfig row; a missed try costs 100 silver
         /// or 20 yuanbao. A make-up (PairRequestR) sends the activity's id.
         /// </summary>
         private void RefreshRewardBack()
@@ -531,7 +531,7 @@ namespace Game.Rewards2
                 }
                 ItemWrappers.ItemRef<App.Net.Events.TimedEvent> row = GameGlobals.GetInstance().GetDataManager().GetActivityTable().GetItem(record.Id);
                 string name = row != null ? localizer.Translate(row.Value.name, false) : record.Id.ToString();
-                rewardBackItems.Add(new ActivityConsumeItem(ColorPalette.DefaultColor + name, localizer.Translate("jianglizhaohui-yinliangzhaohui", false), localizer.Translate("jianglizhaohui-yuanbaozhaohui", false), record.Threshold * 10000, record.Threshold * 20, record.Id));
+                rewardBackItems.Add(new ActivityConsumeItem(ColorPalette.DefaultColor + name, localizer.Translate("jianglizhaohui-yinliangzhaohui", false), localizer.Translate("jianglizhaohui-yuanbaozhaohui", false), record.Threshold * 100, record.Threshold * 20, record.Id));
             }
             SetValue(RewardBackExplain, ColorPalette.DefaultColor + localizer.Translate("jianglizhaohui-shuoming", false));
             SetValue(RewardBackItems, rewardBackItems);
