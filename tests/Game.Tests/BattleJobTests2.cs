@@ -105,7 +105,8 @@ namespace Game.Tests
 
         // Job "Battle result" (a defeat) from the town: the dungeon's second monster (its boss) starts a battle whose player's
         // fighter has 1 life (scripts/battle.yaml); the player's side falls, the result (EventsRequest first=2) gets no reward,
-        // and the dungeon opens the failure page with its "get stronger" links, whose Goto opens the first link's window (UISkill).
+        // and the dungeon opens the failure page with its "get stronger" links; a tap on the second ("Forge your armor", kind 4)
+        // picks it, and Goto opens its window (UIArmor).
         [Fact]
         public void DungeonBossDefeatOpensTheFailurePageWhoseLinkOpensItsWindow()
         {
@@ -118,8 +119,13 @@ namespace Game.Tests
                 Assert.Equal("TripleIdRequest first=0 second=2002 third=2", boot.Sent().First(s => s.StartsWith("TripleIdRequest")));
                 Assert.Contains(boot.Sent(), s => s.StartsWith("EventsRequest first=2 second=2002 third=2 "));
                 Assert.Null(GameBoot.Open("BattleUi2.BattleWinView"));
-                boot.Click("Goto/Btn", GameBoot.Open("App.Views2.BattleFailurePage"));
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("SkillPanels.SkillPanel2") != null, 120), "the link's window did not open");
+                Ui.BaseWindow page = GameBoot.Open("App.Views2.BattleFailurePage");
+                UnityEngine.Transform link = GameBoot.Find("Links/Items", page).transform.GetChild(1);
+                Assert.EndsWith("Forge your armor", link.GetComponentInChildren<UILabel>().text);
+                UICamera.Notify(link.Find("Link/Btn").gameObject, "OnClick", null);
+                boot.Click("Goto/Btn", page);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("ArmorCompound.ArmorCompoundPanel") != null, 120), "the link's window did not open");
+                Assert.Null(GameBoot.Open("SkillPanels.SkillPanel2"));
             }
         }
 
