@@ -46,10 +46,11 @@ namespace Game.Tests
             return rush;
         }
 
-        // Job "Tower challenge": revive, buffs, rank. A climber fallen on stage 1's second fight (S2C #177 level 0, 25%
-        // health) sees the stage tab with the death notice and the revive button; the free revive (PairRequestS 6) stands
+        // Job "Tower challenge": revive, buffs, challenge, rank. A climber fallen on stage 1's second fight (S2C #177 level 0,
+        // 25% health) sees the stage tab with the death notice and the revive button; the free revive (PairRequestS 6) stands
         // it up (#177: full health, the challenge button); a buff's Buff uses it (PairRequestS 5, the buff) and the reply
-        // marks it used; the rank tab asks (PairRequestS 4) and lists the ranking of S2C #181.
+        // marks it used; the challenge (PairRequestS 3) starts the stage's fight (S2C #178), after which the tower's window
+        // opens again; its rank tab asks (PairRequestS 4) and lists the ranking of S2C #181.
         [Fact]
         public void FallenClimberRevivesUsesABuffAndSeesTheRanking()
         {
@@ -72,6 +73,14 @@ namespace Game.Tests
                 Assert.Equal("PairRequestS first=5 second=3", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => Labels(rush).Count(t => t == "used") == 2, 60), "the buff is not marked used");
                 Assert.Equal("30", GameBoot.Text("RushEnergy", rush));
+                boot.ClearSent();
+                boot.Click("Stage/StageRush/Btn", rush);
+                Assert.Equal("PairRequestS first=3 second=-1", Assert.Single(boot.Sent()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the stage's fight did not start");
+                // At the fight's end the tower's window opens again, which asks for the tower.
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("RushUi.RushPanel") != null && boot.Sent().Contains("PairRequestS first=1 second=-1"), 3000), "the tower did not come back");
+                rush = GameBoot.Open("RushUi.RushPanel");
+                GameBoot.Frames(5);
                 boot.ClearSent();
                 boot.Click("RushRankTab/ToggleBtn", rush);
                 Assert.Equal("PairRequestS first=4 second=0", Assert.Single(boot.Sent()));
