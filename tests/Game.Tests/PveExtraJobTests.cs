@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Jobs 6-8 of section D (world boss, mysterious exploration, gold island), driven on the booted program.</summary>
+    /// <summary>Jobs 6-8 of section D (world boss, mysterious exploration, gold island) and the hero dungeon's challenge, driven on the booted program.</summary>
     [Collection("engine")]
     public class PveExtraJobTests
     {
@@ -195,12 +195,12 @@ namespace Game.Tests
             }
         }
 
-        // The world boss window as the program opens it: the daily list's first entry (activity 2001, account patron: VIP 1)
-        // changes to the boss's scene 80001 (ChangeScene), whose answer (S2C #119, #27 the fight, #29 the ranking, #4)
-        // enters it, and the main HUD opens UIWorldBoss there.
-        static Ui.BaseWindow EnterWorldBoss(GameBoot boot)
+        // The world boss window as the program opens it: the daily list's first entry (activity 2001; account patron: VIP 1,
+        // or slayer) changes to the boss's scene 80001 (ChangeScene), whose answer (S2C #119, #27 the fight, #29 the ranking,
+        // #4) enters it, and the main HUD opens UIWorldBoss there.
+        static Ui.BaseWindow EnterWorldBoss(GameBoot boot, string account = "patron")
         {
-            boot.Login("patron");
+            boot.Login(account);
             boot.Click("Side/QuestDay/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
             boot.Click("Entries/Items/StackPanel/Enter/Btn", GameBoot.Open("Activities3.ActivityPanel3"));
             Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.WorldBoss.WorldBossPanel") != null, 600), "the world boss did not open");
@@ -208,6 +208,17 @@ namespace Game.Tests
             GameBoot.Frames(5);
             boot.ClearSent();
             return boss;
+        }
+
+        // A tap on the scene's boss area (dungeon001's /Areas/WorldBoss), which walks the player in; the area's place.
+        static Vector3 WalkIntoTheBossArea()
+        {
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerController().IsIdle(), 120), "input stayed blocked");
+            Vector3 area = GameObject.Find("/Areas/WorldBoss").transform.position;
+            UICamera.GetTouch(-1).pos = Camera.main.WorldToScreenPoint(area);
+            UICamera.Notify(null, "OnPress", true);
+            UICamera.Notify(null, "OnPress", false);
+            return area;
         }
 
         // Job "World boss": in the boss's scene UIWorldBoss shows the boss's HP, the ranking (the server's two, then the
@@ -222,11 +233,7 @@ namespace Game.Tests
             {
                 Ui.BaseWindow boss = EnterWorldBoss(boot);
                 Assert.Equal(80001, GameBoot.Globals.GetGameFlow().GetCurrentSceneId());
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerController().IsIdle(), 120), "input stayed blocked");
-                Vector3 area = GameObject.Find("/Areas/WorldBoss").transform.position;
-                UICamera.GetTouch(-1).pos = Camera.main.WorldToScreenPoint(area);
-                UICamera.Notify(null, "OnPress", true);
-                UICamera.Notify(null, "OnPress", false);
+                Vector3 area = WalkIntoTheBossArea();
                 Transform player = GameBoot.Globals.GetActorManager().MainPlayer.GetTransform();
                 Assert.True(GameBoot.RunUntil(() => boot.Server.Log.SkipWhile(l => l != "recv NoArgRequestM").Contains("send #27 ProgressProto.ProgressReport")
                     && Mathf.Abs(player.position.z - area.z) < 0.1f, 300), "the join was not sent and answered");
@@ -252,57 +259,78 @@ namespace Game.Tests
             }
         }
 
-        // The world boss's states from the player's fight (S2C #27): fallen just now (failed: the death time) shows the
-        // revive countdown for the scene's 30 s; Revive asks the cost in a box, whose OK buys it (the reminder's state, then
-        // NoArgRequestL), and the
-        // reply (the death past the delay) hides the countdown. A fight not started yet (starttime now, 180 s to wait)
-        // shows the wait. Once the boss is dead (S2C #31, the end) the next report hides the boss, the revive and the wait.
+        // Job "World boss" (the fight, account slayer): walking into the boss area joins (NoArgRequestM), and the server's
+        // reply is the player's fight: fallen just now (S2C #27, failed: the death time), the fight (#28, a world boss battle
+        // the boss wins) and the boss's HP (#26). Back in UIWorldBoss the HP shows and the revive counts down; Revive asks the
+        // cost in a box, whose OK buys it (the reminder's state, then NoArgRequestL); the reply's last fight (#28, its
+        // settings the last hit's rewards) runs, the end (#31) marks the boss dead, and back in the window a box names the
+        // rewards ("A X1 B X3") while the boss and the revive are hidden and the boss's actor is gone.
         [Fact]
-        public void WorldBossRevivesWaitsForTheStartAndEnds()
+        public void WorldBossFightFellsThePlayerWhoRevivesAndLandsTheLastHit()
         {
             using (GameBoot boot = new GameBoot())
             {
-                Ui.BaseWindow boss = EnterWorldBoss(boot);
-                Assert.Null(GameBoot.Find("ReviveBox", boss, false));
-                boot.Receive(27, "{total: 10000, processed: 7000, skipped: 0, failed: 0, pending: 0, codes: [101, 102], starttime: -200}");
+                EnterWorldBoss(boot, "slayer");
+                WalkIntoTheBossArea();
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 600), "the fight did not start");
+                Assert.Contains("NoArgRequestM", boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") == null && GameBoot.Open("App.WorldBoss.WorldBossPanel") != null, 3000), "the boss's window did not come back");
+                Ui.BaseWindow boss = GameBoot.Open("App.WorldBoss.WorldBossPanel");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("PlayerReviveTime", boss, false) != null, 10), "the revive countdown was not shown");
                 Assert.Contains("shijieBOSS-fuhuo:", GameBoot.Text("PlayerReviveTime", boss));
+                Assert.Equal("7000/10000(70%)", GameBoot.Text("HpText", boss));
+                boot.ClearSent();
                 boot.Click("Revive/Btn", boss);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 10), "the revive's cost was not asked");
                 Assert.Contains("花费20元宝立即复活", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
                 Assert.Empty(boot.Sent());
                 boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal(new[] { "BoolFlagRequest id=13 value=20 flag=0", "NoArgRequestL" }, boot.Sent());
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("ReviveBox", boss, false) == null, 30), "the revive countdown stayed");
-
-                boot.Receive(27, "{total: 10000, processed: 7000, skipped: 0, failed: -100, pending: 0, codes: [101, 102], starttime: 0}");
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("StartTime", boss, false) != null, 10), "the wait was not shown");
-                Assert.Contains("03:0", GameBoot.Text("StartTime", boss));
-
-                boot.Receive(31, "{}");
-                boot.Receive(27, "{total: 10000, processed: 0, skipped: 0, failed: -100, pending: 0, codes: [101, 102], starttime: -200}");
-                Assert.Null(GameBoot.Find("NotStart", boss, false));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the last fight did not start");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null && GameBoot.Open("App.WorldBoss.WorldBossPanel") != null, 3000), "the last hit's rewards were not told");
+                boss = GameBoot.Open("App.WorldBoss.WorldBossPanel");
+                string told = GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text;
+                Assert.Contains("最后一击奖励：", told);
+                Assert.EndsWith("铁矿石[e6c792] X1 [28d800]精铁[e6c792] X3", told);
                 Assert.Null(GameBoot.Find("Boss", boss, false));
+                Assert.Null(GameBoot.Find("ReviveBox", boss, false));
                 Assert.False(GameBoot.Globals.GetActorManager()._Cache_Monster.ContainsKey(190001));
             }
         }
 
-        // The boss's HP as the fight goes (S2C #26); the boss fight (S2C #28, a world boss battle whose settings carry the
-        // last hit's rewards): the battle runs, and back in the boss's window a box names the rewards ("A X1 B X3").
+        // A fight not started yet (S2C #27, starttime now: 180 s to wait) shows the wait for the start instead of the revive.
         [Fact]
-        public void WorldBossFightEndsWithTheLastHitsRewards()
+        public void WorldBossNotStartedShowsTheWait()
         {
             using (GameBoot boot = new GameBoot())
             {
                 Ui.BaseWindow boss = EnterWorldBoss(boot);
-                boot.Receive(26, "{value: 5000}");
-                Assert.Equal("5000/10000(50%)", GameBoot.Text("HpText", boss));
-                boot.Receive(28, "{id: 1, sceneId: 80001, sceneData: {result: LEFT_WIN, squads: [{slot: 1, faction: MONSTER, health: 1, attack: 2, initiative: 1000, defense: 1000, level: 1, cooldown: 600, accuracy: 15191, bonus: 110002}, {slot: 2, faction: MONSTER, health: 2, attack: 2, initiative: 900, defense: 900, level: 1, cooldown: 600, accuracy: 15191, bonus: 110001}], buildings: [{turn: 1, sequence: 1, phase: 1, category: SKILL, id: 15191, items: [{id: 2, lifetime: 900, priority: 0}]}], settings: {lv: 0, item: [{itemId: 10001, count: 1}, {itemId: 10002, count: 3}]}}}");
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the battle did not start");
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") == null && GameBoot.Open("App.WorldBoss.WorldBossPanel") != null, 3000), "the boss's window did not come back");
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 30), "the last hit's rewards were not told");
-                string told = GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text;
-                Assert.Contains("最后一击奖励：", told);
-                Assert.EndsWith("铁矿石[e6c792] X1 [28d800]精铁[e6c792] X3", told);
+                boot.Receive(27, "{total: 10000, processed: 7000, skipped: 0, failed: -100, pending: 0, codes: [101, 102], starttime: 0}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("StartTime", boss, false) != null, 10), "the wait was not shown");
+                Assert.Contains("03:0", GameBoot.Text("StartTime", boss));
+            }
+        }
+
+        // Job "Hero dungeon" (the challenge, account challenger: today's free attempt left, #105): the world map's hero
+        // dungeon opens UIDungeonHero, whose challenge sends ChangeScene 2261; the server's #8 (its one battle, today's hero)
+        // and #4 enter the hero dungeon, whose loading end places the hero (MonsterAgentConfig 2261).
+        [Fact]
+        public void HeroDungeonChallengeEntersTheDungeonWithTodaysHero()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("challenger");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
+                boot.Click("StackPanel/Dock/WorldMap/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                PveJobTests.Tap("2261", GameBoot.Open("App.WorldMap.Views.WorldMapWindow"));
+                GameBoot.Frames(5);
+                boot.ClearSent();
+                PveJobTests.Tap("TiaoZhan", GameBoot.Open("DungeonHeroes.DungeonHeroPanel"));
+                Assert.Equal(new[] { "ChangeScene stateId=0 sceneId=2261" }, boot.Sent());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().abrv(10100) != null && GameBoot.Open("App.Loading.LoadingView") == null, 600), "the hero was not placed");
+                Assert.Equal(2261, GameBoot.Globals.GetGameFlow().GetCurrentSceneId());
+                Assert.EndsWith("Sand Demon", GameBoot.Globals.GetActorManager().abrv(10100).GetActorInfo().Name);
+                Assert.Null(GameBoot.Open("DungeonHeroes.DungeonHeroPanel"));
             }
         }
     }
