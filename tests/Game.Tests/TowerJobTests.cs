@@ -49,8 +49,8 @@ namespace Game.Tests
         // Job "Tower challenge": revive, buffs, challenge, rank. A climber fallen on stage 1's second fight (S2C #177 level 0,
         // 25% health) sees the stage tab with the death notice and the revive button; the free revive (PairRequestS 6) stands
         // it up (#177: full health, the challenge button); a buff's Buff uses it (PairRequestS 5, the buff) and the reply
-        // marks it used; the challenge (PairRequestS 3) starts the stage's fight (S2C #178), after which the tower's window
-        // opens again; its rank tab asks (PairRequestS 4) and lists the ranking of S2C #181.
+        // marks it used; the challenge (PairRequestS 3) starts the stage's fight (S2C #178, lost), after which the tower's window
+        // opens again (the climber fallen); its rank tab asks (PairRequestS 4) and lists the ranking of S2C #181.
         [Fact]
         public void FallenClimberRevivesUsesABuffAndSeesTheRanking()
         {
