@@ -264,7 +264,7 @@ namespace Game.Tests
         // the boss wins) and the boss's HP (#26). Back in UIWorldBoss the HP shows and the revive counts down; Revive asks the
         // cost in a box, whose OK buys it (the reminder's state, then NoArgRequestL); the reply's last fight (#28, its
         // settings the last hit's rewards) runs, the end (#31) marks the boss dead, and back in the window a box names the
-        // rewards ("A X1 B X3") while the boss and the revive are hidden and the boss's actor is gone.
+        // rewards ("A X1 B X3") while the boss and the revive are hidden and the boss is gone from the actors.
         [Fact]
         public void WorldBossFightFellsThePlayerWhoRevivesAndLandsTheLastHit()
         {
