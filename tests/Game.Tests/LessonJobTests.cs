@@ -27,7 +27,7 @@ namespace Game.Tests
         }
 
         // The HUD's Sound opens UI_SetSound at the kept volumes (0.7 at first) with the music and effects names; a drag
-        // of the music slider sets the music volume, the switch sends its saved value (CommpairItem 2005: 1 on), and Close
+        // of the music slider sets the music volume, the switch, on as the login told it (#227), sends its saved value (CommpairItem 2005: 0 off), and Close
         // keeps the volumes (PlayerPrefs), which the next start's sound manager reads.
         [Fact]
         public void SoundSettingsKeepAChangedVolumeAndSendTheSwitch()
@@ -44,9 +44,11 @@ namespace Game.Tests
                 UICamera.Notify(music.gameObject, "OnDrag", new Vector2(-music.foregroundWidget.width / 2f, 0));
                 GameBoot.Frames(1);
                 Assert.Equal(0.2f, GameBoot.Globals.GetInteractionManager().GetBgmVolume(), 3);
+                // The switch came back on with the login (#227: 2005 1): opening the window saved nothing over it.
+                Assert.DoesNotContain(boot.Sent(), l => l.StartsWith("CommpairItem"));
                 boot.ClearSent();
                 UICamera.Notify(GameBoot.Find("Check/ToggleBtn", sound), "OnClick", null);
-                Assert.Equal(new[] { "CommpairItem stateId=0 first=2005 second=1" }, boot.Sent().ToArray());
+                Assert.Equal(new[] { "CommpairItem stateId=0 first=2005 second=0" }, boot.Sent().ToArray());
                 Tap(sound, "Close");
                 Assert.Null(GameBoot.Open("App.Sound2.SoundSettingsView"));
                 Assert.Equal(0.2f, PlayerPrefs.GetFloat("xml/settings/bgm", 0.7f), 3);
