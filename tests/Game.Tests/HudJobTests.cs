@@ -37,47 +37,40 @@ namespace Game.Tests
             }
         }
 
-        // Job "Notification bar": a mail-info packet (S2C #150) before the HUD exists is kept, with its fields, for the bar.
-        [Fact]
-        public void MailInfoIsKeptForTheNotificationBar()
-        {
-            using (GameBoot boot = new GameBoot())
-            {
-                boot.Receive(150, "{id: 1004, items: [{title: Count, value: '3'}]}");
-                Models.Properties.PropertiesRecord kept = Assert.Single(GameBoot.Globals.GetLocalPlayerState().PendingMessages);
-                Assert.Equal(1004, kept.abez);
-                Assert.Equal("3", kept.abfa["Count"]);
-            }
-        }
-
-        // Job "Announcements and system messages": a system notice (S2C #147 -> NetSystemMessage) appears as a line in the global message panel.
+        // Job "Announcements and system messages": the chat line "notice" brings a system notice (S2C #147 -> NetSystemMessage,
+        // scripts/notices.yaml), which appears as a line in the global message panel.
         [Fact]
         public void SystemNoticeShowsALineInTheMessagePanel()
         {
             using (GameBoot boot = new GameBoot())
             {
-                // The line shows for about two seconds of game time: it is looked for from the push on, not after the ack.
-                boot.Connect();
-                boot.Server.Push(147, "{id: 5}");
+                boot.Login("hero");
+                WorldJobTests.Say(boot, "notice");
+                // The line shows for about two seconds of game time: it is looked for from the line's sending on, not after the ack.
                 GameObject panel = GameBoot.Find("UIRoot/GlobalMessage");
-                Assert.True(GameBoot.RunUntil(() => panel.GetComponentsInChildren<UILabel>().Length > 0, 3), "no notice line appeared");
+                Assert.True(GameBoot.RunUntil(() => panel.GetComponentsInChildren<UILabel>().Length > 0, 30), "no notice line appeared");
                 // The localisation key is "xitongxiaoxi" and the notice type; the data folder has no text for it, so the key shows.
                 Assert.EndsWith("xitongxiaoxi5", Assert.Single(panel.GetComponentsInChildren<UILabel>()).text);
             }
         }
 
-        // Job "Announcements" (S2C #173): the last string shows in the common message box, and its OK button closes it.
+        // Job "Announcements" (S2C #173, the chat line "announce"): the last string shows in the common message box, and its OK
+        // button closes it; an account warning (#156, event type 3: the line "warning") shows its box.
         [Fact]
         public void AnnouncementOpensAMessageBoxThatOkCloses()
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Receive(173, "{names: [old, new]}");
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 30), "no box opened");
+                boot.Login("hero");
+                WorldJobTests.Say(boot, "announce");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 60), "no box opened");
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
-                Assert.Equal("new", GameBoot.Find("StackPanel/Label", box).GetComponent<UILabel>().text);
+                Assert.Equal("The server restarts at 02:00.", GameBoot.Find("StackPanel/Label", box).GetComponent<UILabel>().text);
                 boot.Click("StackPanel/StackPanel/OK/Btn", box);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") == null, 3), "the box stayed open");
+                WorldJobTests.Say(boot, "warning");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 60), "no warning box");
+                Assert.EndsWith("idipwarning-lingshouyi", GameBoot.Text("StackPanel/Label", GameBoot.Open("Game.MessageBox.MessageBox2")));
             }
         }
     }

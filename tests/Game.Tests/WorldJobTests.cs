@@ -63,32 +63,12 @@ namespace Game.Tests
             }
         }
 
-        // Job "Walk the town and see other players": a player entering the scene (S2C #5) shows as a client player at
-        // its position, a teleport move (#9, thousandths of a world unit) places it elsewhere, and its exit (#6) removes it.
+        // Jobs "Travel with the world map" and "see other players": the dock's WorldMap button opens UIWorldMap on the player's
+        // chapter; choosing the other town sends ChangeScene, and the server's S2C #4 loads that town, where another player
+        // (#5) shows as a client player at its position; the chat lines "come" and "bye" bring his walk (#9, thousandths of a
+        // world unit) and his exit (#6), which removes him.
         [Fact]
-        public void OtherPlayerEntersMovesAndLeaves()
-        {
-            using (GameBoot boot = new GameBoot())
-            {
-                boot.Login("hero");
-                global::Players.PlayerManager players = global::Players.PlayerManager.GetInstance();
-                boot.Receive(5, "{leader: {uid: 20001, version: 1, mount: {name: Lin, id: 1, power: 0, count: 0}, scene: {sceneId: 1001, position: {x: 3000, y: 2000}}}}");
-                Actor.ActorController other = players.FindClientPlayer(20001);
-                Assert.NotNull(other);
-                Assert.Equal("Lin", other.GetActorInfo().Name);
-                Assert.Equal(new[] { 1, 1001 }, new[] { other.GetActorInfo().ModelId, other.GetActorInfo().m_curPlayerStateId });
-                boot.Receive(9, "{uid: 20001, type: TELEPORT, path: {x: -4000, y: 5000}}");
-                Vector3 moved = other.GetTransform().position;
-                Assert.Equal(new Vector2(-4, 5), new Vector2(moved.x, moved.z));
-                boot.Receive(6, "{uid: 20001}");
-                Assert.Null(players.FindClientPlayer(20001));
-            }
-        }
-
-        // Job "Travel with the world map": the dock's WorldMap button opens UIWorldMap on the player's chapter; choosing the
-        // other town sends ChangeScene, and the server's S2C #4 loads that town.
-        [Fact]
-        public void WorldMapTravelsToTheChosenTown()
+        public void WorldMapTravelsToTheChosenTownWhereAnotherPlayerMovesAndLeaves()
         {
             using (GameBoot boot = new GameBoot())
             {
@@ -103,6 +83,16 @@ namespace Game.Tests
                 Assert.Contains("ChangeScene sceneId=1002", boot.Sent().Select(s => s.Replace("stateId=0 ", "")));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetGameFlow().GetCurrentSceneId() == 1002 && GameObject.Find("/Ground") != null, 300), "the town did not load");
                 Assert.Null(GameBoot.Open("App.WorldMap.Views.WorldMapWindow"));
+                global::Players.PlayerManager players = global::Players.PlayerManager.GetInstance();
+                Assert.True(GameBoot.RunUntil(() => players.FindClientPlayer(20001) != null, 60), "no other player");
+                Actor.ActorController other = players.FindClientPlayer(20001);
+                Assert.Equal("Lin", other.GetActorInfo().Name);
+                Assert.Equal(new[] { 1, 1002 }, new[] { other.GetActorInfo().ModelId, other.GetActorInfo().m_curPlayerStateId });
+                Assert.Equal(new Vector2(3, 2), Ground(other));
+                Say(boot, "come");
+                Assert.True(GameBoot.RunUntil(() => Vector2.Distance(Ground(other), new Vector2(-4, 5)) < 0.1f, 300), "he stopped at " + Ground(other));
+                Say(boot, "bye");
+                Assert.True(GameBoot.RunUntil(() => players.FindClientPlayer(20001) == null, 60), "he stayed");
             }
         }
 
@@ -146,28 +136,30 @@ namespace Game.Tests
             }
         }
 
-        // Job "Notification bar": a prompt (S2C #150) for an unlocked function adds an entry to the HUD's mail bar; a click
-        // on it opens its box ("youjianxiaoxi" + id, with the prompt's values), whose Go takes the entry off the bar and
-        // jumps to the function (1006: the battle beasts window, which comes with its area).
+        // Job "Notification bar": the chat line "mail" brings two prompts (S2C #150) of functions the hero has, kept with their
+        // values; each adds an entry to the HUD's mail bar; a click on one opens its box ("youjianxiaoxi" + id), whose Go takes
+        // the entry off the bar and jumps to the function (101: the skill window).
         [Fact]
         public void NotificationAddsAnEntryWhoseGoLeavesTheBar()
         {
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
-                boot.Receive(102, "{end: " + GameConstants.GameConstants2.qem + ", pages: [5]}");
                 Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
                 int before = Mails(hud).Length;
-                boot.Receive(150, "{id: 1006, items: [{title: Count, value: '2'}]}");
-                Assert.True(GameBoot.RunUntil(() => Mails(hud).Length > before, 10), "no entry on the bar");
+                Say(boot, "mail");
+                Assert.True(GameBoot.RunUntil(() => Mails(hud).Length > before + 1, 60), "no entries on the bar");
+                Models.Properties.PropertiesRecord kept = GameBoot.Globals.GetLocalPlayerState().PendingMessages[0];
+                Assert.Equal(new object[] { 101, "1" }, new object[] { kept.abez, kept.abfa["Count"] });
+                int shown = Mails(hud).Length;
                 UICamera.Notify(Mails(hud)[before].Find("Btn").gameObject, "OnClick", null);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.NotNull(box);
                 // The data folder has no text for the key, so the key shows.
-                Assert.Contains(box.GameObject.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("youjianxiaoxi1006"));
+                Assert.Contains(box.GameObject.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("youjianxiaoxi101"));
                 // Go: the first button of the shown OK/Cancel row.
                 UICamera.Notify(box.GameObject.GetComponentsInChildren<Transform>().First(t => t.name == "Btn" && t.gameObject.activeInHierarchy).gameObject, "OnClick", null);
-                Assert.True(GameBoot.RunUntil(() => Mails(hud).Length == before, 10), "the entry stayed");
+                Assert.True(GameBoot.RunUntil(() => Mails(hud).Length < shown && GameBoot.Open("SkillPanels.SkillPanel2") != null, 60), "the entry stayed or no skill window");
             }
         }
 
@@ -177,27 +169,27 @@ namespace Game.Tests
             return hud.GameObject.GetComponentsInChildren<Transform>().Where(t => t.name == "Mail" && t.parent.parent.name == "Items").ToArray();
         }
 
-        // Job "Error and ban notices": a server error (S2C #1) shows its text from FailTipConfig in a box, or its number
-        // when the table has none; a play ban the server announced (#156, event type 2) shows the ban box for code -3501.
+        // Job "Error and ban notices" (chat lines of scripts/notices.yaml): a server error (S2C #1) shows its text from
+        // FailTipConfig in a box, or its number when the table has none; a play ban the server announced (#156, event type 2)
+        // then #1 -3501 shows the ban box.
         [Fact]
         public void ErrorCodesShowTheirTextAndABanItsBox()
         {
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
-                boot.Receive(1, "{height: -1318}");
+                Say(boot, "error -1318");
                 Assert.Equal("银两不足", BoxText());
                 CloseBox();
-                boot.Receive(1, "{height: -1999}");
+                Say(boot, "error -1999");
                 Assert.Equal("-1999", BoxText());
                 CloseBox();
-                boot.Receive(156, "{options: [{type: 2, starttime: 0, endtime: 2000000000, text: cheating}]}");
-                boot.Receive(1, "{height: -3501}");
+                Say(boot, "ban");
                 Assert.Contains("idipwarning-wanfa", BoxText());
             }
         }
 
-        // A session error code (S2C #1, -1361) shows no box: the program resets to a fresh login window.
+        // A session error code (S2C #1, -1361: the chat line "kick") shows no box: the program resets to a fresh login window.
         [Fact]
         public void SessionErrorResetsToLogin()
         {
@@ -205,17 +197,31 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 App.GameGlobals before = GameBoot.Globals;
-                // Pushed without waiting for the acknowledgement: the reset closes the connection.
-                boot.Server.Push(1, "{height: -1361}");
+                Say(boot, "kick");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Globals != before && GameBoot.Open("Login.Screen.LoginScreen") != null, 120), "no reset to the login");
                 Assert.Null(GameBoot.Open("Game.MessageBox.MessageBox2"));
             }
         }
 
+        // A line typed into the HUD's chat bar and sent; the server answers some lines with what it pushes
+        // (scripts/notices.yaml). The bar sends at most 3 lines in 5 s of real time, so a test says at most three.
+        internal static void Say(GameBoot boot, string line)
+        {
+            Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
+            boot.Type("Chat/ChatInput", line, hud);
+            boot.Click("Chat/Send/Btn", hud);
+        }
+
+        static Vector2 Ground(Actor.ActorController actor)
+        {
+            Vector3 p = actor.GetTransform().position;
+            return new Vector2(p.x, p.z);
+        }
+
         static string BoxText()
         {
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 60), "no box opened");
             Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
-            Assert.NotNull(box);
             return box.GameObject.GetComponentsInChildren<UILabel>()[0].text;
         }
 
