@@ -21,13 +21,15 @@ namespace Game.Tests
         }
 
         // Job "Main HUD hub": the side button FunctionToUnlock opens UI_FunctionToUnlock on function 12 (friends), its
-        // text from FunctionUnlockConfig; Close closes it.
+        // text from FunctionUnlockConfig; Close closes it. A side button shows as the panel tells: the assistant's
+        // (XiaoZhuShou, function 27) stays hidden for the hero, who has not unlocked it.
         [Fact]
         public void FunctionToUnlockButtonShowsTheFriendsNotice()
         {
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
+                Assert.Null(GameBoot.Find("Side/XiaoZhuShou/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"), false));
                 boot.Click("UIRoot/DependencyObject/StackPanel/Side/FunctionToUnlock/Btn");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("FunctionUnlock.FunctionUnlockWindow") != null, 30), "the notice did not open");
                 Ui.BaseWindow notice = GameBoot.Open("FunctionUnlock.FunctionUnlockWindow");
