@@ -202,7 +202,8 @@ namespace Game.Tests
         }
 
         // Job "Main HUD hub": each dock and side button runs the MainUiPanel handler of its name, which asks GuiManager to
-        // open its window (the windows' markup belongs to their areas: the open is seen as the markup it asks for).
+        // open its window (the windows' markup belongs to their areas: the open is seen as the markup it asks for). Rank shows
+        // once the rankings are unlocked (SocialJobTests.LeaderboardsListTheRowsOfEachBoard).
         [Fact]
         public void HudButtonsOpenTheirWindows()
         {
@@ -218,7 +219,6 @@ namespace Game.Tests
                     new[] { "Dock/Bag/StackPanel/Button/Btn", "OpenBag", "UIBag" },
                     new[] { "Dock/Skill/StackPanel/Button/Btn", "OpenSkill", "UISkill" },
                     new[] { "Dock/Mount/StackPanel/Button/Btn", "OpenMount", "UIMount" },
-                    new[] { "Side/Rank/Btn", "OpenRank", "UIRank" },
                     new[] { "Side/ChongZhi_Click/Btn", "OpenVipPay", "UIVIPPay" },
                     // Last: its window opens (partners' markup) and stands over the HUD's buttons.
                     new[] { "Dock/Player/StackPanel/Button/Btn", "OpenPlayer", "UIPlayer" },

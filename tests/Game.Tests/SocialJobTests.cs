@@ -77,7 +77,7 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("EquipTipView.EquipTipPanel") != null, 60));
             }
         }
-        // Job "Leaderboards": the HUD's "Rank" opens UIRank on its first board (level), which asks for it (RankListRequest
+        // Job "Leaderboards": once the hand-in of Market Day unlocked the rankings, the HUD's "Rank" opens UIRank on its first board (level), which asks for it (RankListRequest
         // RLT_LV); the server's #12 lists its rows (rank, name, job, level, power) and the hero's place; the partner board,
         // chosen, asks for its own and lists the partners.
         [Fact]
@@ -86,6 +86,8 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
+                Assert.Null(GameBoot.Find("StackPanel/Side/Rank/Btn", Hud, false));
+                WorldJobTests.HandInMarketDay(boot);
                 boot.ClearSent();
                 boot.Click("StackPanel/Side/Rank/Btn", Hud);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Rank.Panels.RankPanel") != null, 30));

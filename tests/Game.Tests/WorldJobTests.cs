@@ -203,6 +203,22 @@ namespace Game.Tests
             }
         }
 
+        // The hand-in of Market Day (350101) as a user does it: the quest window's row walks to the Merchant, whose talk's
+        // quest row and Next twice hand it in; the server's #102 unlocks the rankings (the HUD's Rank), whose notice is closed.
+        internal static void HandInMarketDay(GameBoot boot)
+        {
+            boot.Click("StackPanel/Dock/Quest/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+            Click(Row(GameBoot.Open("QuestPanels.QuestPanel"), "Market Day"), "Btn1/Btn");
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("NpcTalk.NpcTalkPanel") != null, 300), "the talk window did not open");
+            Ui.BaseWindow talk = GameBoot.Open("NpcTalk.NpcTalkPanel");
+            Click(Row(talk, "Market Day"), "Talk/Btn");
+            boot.Click("StackPanel/Detail/Next/Btn", talk);
+            boot.Click("StackPanel/Detail/Next/Btn", talk);
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("FunctionUnlock.FunctionUnlockWindow") != null, 120), "no unlock notice");
+            boot.Click("StackPanel/Close/Btn", GameBoot.Open("FunctionUnlock.FunctionUnlockWindow"));
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Open("FunctionUnlock.FunctionUnlockWindow") == null, 60), "the notice stayed");
+        }
+
         // A line typed into the HUD's chat bar and sent; the server answers some lines with what it pushes
         // (scripts/notices.yaml). The bar sends at most 3 lines in 5 s of real time, so a test says at most three.
         internal static void Say(GameBoot boot, string line)
