@@ -136,9 +136,9 @@ namespace Game.Tests
             }
         }
 
-        // Job "Notification bar": the chat line "mail" brings two prompts (S2C #150) of functions the hero has, kept with their
-        // values; each adds an entry to the HUD's mail bar; a click on one opens its box ("youjianxiaoxi" + id), whose Go takes
-        // the entry off the bar and jumps to the function (101: the skill window).
+        // Job "Notification bar": the chat line "mail" brings two prompts (S2C #150) of functions the hero has, kept with
+        // their values; each adds one entry to the HUD's mail bar; a click on one opens its box ("youjianxiaoxi" + id), whose
+        // Go takes that entry alone off the bar and jumps to its function (101: the skill window).
         [Fact]
         public void NotificationAddsAnEntryWhoseGoLeavesTheBar()
         {
@@ -149,17 +149,18 @@ namespace Game.Tests
                 int before = Mails(hud).Length;
                 Say(boot, "mail");
                 Assert.True(GameBoot.RunUntil(() => Mails(hud).Length > before + 1, 60), "no entries on the bar");
-                Models.Properties.PropertiesRecord kept = GameBoot.Globals.GetLocalPlayerState().PendingMessages[0];
+                Assert.Equal(before + 2, Mails(hud).Length);
+                Models.Properties.PropertiesRecord kept = GameBoot.Globals.GetLocalPlayerState().PendingMessages[1];
                 Assert.Equal(new object[] { 101, "1" }, new object[] { kept.abez, kept.abfa["Count"] });
-                int shown = Mails(hud).Length;
-                UICamera.Notify(Mails(hud)[before].Find("Btn").gameObject, "OnClick", null);
+                UICamera.Notify(Mails(hud)[before + 1].Find("Btn").gameObject, "OnClick", null);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.NotNull(box);
                 // The data folder has no text for the key, so the key shows.
                 Assert.Contains(box.GameObject.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("youjianxiaoxi101"));
                 // Go: the first button of the shown OK/Cancel row.
                 UICamera.Notify(box.GameObject.GetComponentsInChildren<Transform>().First(t => t.name == "Btn" && t.gameObject.activeInHierarchy).gameObject, "OnClick", null);
-                Assert.True(GameBoot.RunUntil(() => Mails(hud).Length < shown && GameBoot.Open("SkillPanels.SkillPanel2") != null, 60), "the entry stayed or no skill window");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("SkillPanels.SkillPanel2") != null, 60), "the skill window did not open");
+                Assert.Equal(before + 1, Mails(hud).Length);
             }
         }
 
