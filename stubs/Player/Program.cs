@@ -26,7 +26,8 @@ namespace Player
   --dump              at the end, print the scene, the open windows and what was missing from the data folder
   --input FILE        run the commands of FILE (- for standard input) between frames, one a line: frames N,
                       wait NAME [N], click PATH, press PATH, type PATH TEXT, dump, quit (see stubs/Player/README.md)
-  --urls URL          point the game's urls settings at URL (replacing what is there)
+  --urls URL          point the game's urls settings at URL (replacing what is there); an http URL's server
+                      also gives the update's version reply (its /version)
   --device android    run as an Android device: not the editor, with the platform SDK stand-in
   --sdk-state N       the SDK's state (default 3, init ok; 17-20 the QQ/WeChat login page, others SDK login)
   --sdk-uid UID       the uid of the session the SDK's login gives (default 10001)
@@ -91,6 +92,8 @@ namespace Player
 
             PlayerLoop.Configure(data, persistent, width, height);
             if (PlayerLoop.Platform == RuntimePlatform.Android) Sdk.PlatformAgent.Install();
+            // The update address is the version reply of the server that serves the urls (its /version).
+            if (urls != null && urls.StartsWith("http", StringComparison.Ordinal)) Sdk.PlatformAgent.VersionUrl = new Uri(new Uri(urls), "version").AbsoluteUri;
             InstallBuiltins(data, persistent);
             PointUrlsHere(data, persistent, urls);
             foreach (string pref in prefs)

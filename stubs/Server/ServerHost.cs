@@ -321,6 +321,9 @@ namespace StubServer
                     else
                     {
                         reply = File(path);
+                        // The version reply names this server: its baseUrl is this web side's address.
+                        if (path == "/version" && reply != null)
+                            reply = System.Text.Encoding.UTF8.GetBytes(System.Text.RegularExpressions.Regex.Replace(System.Text.Encoding.UTF8.GetString(reply), "(?m)^baseUrl:.*$", "baseUrl: http://127.0.0.1:" + WebPort + "/"));
                         contentType = "application/octet-stream";
                     }
                     string status = reply == null ? "404 Not Found" : "200 OK";

@@ -164,7 +164,7 @@ namespace Game.Tests
                 Ui.BaseWindow trial = GameBoot.Open("TenCutPanels.TenCutPanel");
                 string[] opponents = trial.GameObject.GetComponentsInChildren<UILabel>().Where(l => l.name == "OppName").Select(l => l.text).ToArray();
                 Assert.Equal(new[] { "[969696]Lan", "[e6c792]Mo" }, opponents.Take(2));
-                Assert.Contains("shilianzhan-zhandouhoujiemian", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Equal("[e6c792]1", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
             }
         }
 

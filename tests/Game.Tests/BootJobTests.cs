@@ -13,7 +13,7 @@ namespace Game.Tests
     [Collection("engine")]
     public class BootJobTests
     {
-        /// <summary>A copy of stubs/Server (world.yaml with the given notice, www/ with the version reply on its port), running.</summary>
+        /// <summary>A copy of stubs/Server (world.yaml with the given notice, www/ with the version reply), running on free ports.</summary>
         sealed class Server : IDisposable
         {
             public readonly string Folder = Path.Combine(Path.GetTempPath(), "server-" + Guid.NewGuid().ToString("N"));
@@ -31,7 +31,6 @@ namespace Game.Tests
                 string world = Path.Combine(Folder, "world.yaml");
                 File.WriteAllText(world, File.ReadAllText(world).Replace("notice: \"\"", "notice: \"" + notice + "\""));
                 Host = new StubServer.ServerHost(Folder);
-                Version = File.ReadAllText(VersionFile).Replace("127.0.0.1:8090", "127.0.0.1:" + Host.WebPort);
             }
 
             public string VersionFile { get { return Path.Combine(Folder, "www", "version"); } }

@@ -416,7 +416,7 @@ namespace Game.Tests
                 boot.ClearSent();
                 boot.Click("Deal/Btn", refine);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
-                Assert.EndsWith("lianhun-xipaitishi", box.GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Equal("[e6c792]3", box.GameObject.GetComponentInChildren<UILabel>().text);
                 Assert.Empty(boot.Sent());
                 boot.Click("StackPanel/StackPanel/OK/Btn", box);
                 Assert.Equal("PairRequestL stateId=0 first=6004 second=-1", Assert.Single(boot.Sent()));

@@ -83,7 +83,7 @@ namespace Game.Tests
         }
     
 
-        // Job "Bag": UIBag (the HUD's dock "Bag") lists the bag; on the Material tab the iron ore's Sell asks, OK sends
+        // Job "Bag": UIBag (the HUD's dock "Bag") lists the bag; on the Material tab the iron ore's Sell asks (item, count, price), OK sends
         // StateIdPairRequest; the server's #25 takes it out of the list and the bag count goes down.
         [Fact]
         public void SellAnItemFromTheBag()
@@ -102,6 +102,7 @@ namespace Game.Tests
                 boot.ClearSent();
                 boot.Click("BagPanel/Details/Btn2/Btn", bag);
                 Assert.Empty(boot.Sent());
+                Assert.Equal("[e6c792][ffffff]铁矿石 x8: 80", GameBoot.Text("StackPanel/Label", GameBoot.Open("Game.MessageBox.MessageBox2")));
                 boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal("StateIdPairRequest stateId=0 first=10001 second=8", Request(boot));
 
@@ -114,7 +115,7 @@ namespace Game.Tests
 
         // Job "Enhance equipment (with cooldown clear)": UIArmor's Enhance tab opens UIArmorEnhanceTab on slot 1; Enhance sends
         // PairRequestJ, the server's #41 raises the slot to +1 with a full cooldown (the cooldown row instead of Enhance);
-        // its clear asks the price, OK sends StateIdRequestM and the #41 that ends the cooldown brings Enhance back.
+        // its clear asks the price (7), OK sends StateIdRequestM and the #41 that ends the cooldown brings Enhance back.
         [Fact]
         public void EnhanceASlotThenClearItsCooldown()
         {
@@ -139,6 +140,7 @@ namespace Game.Tests
                 boot.ClearSent();
                 boot.Click("EnhancePanel/StackPanel/Cooldown/ClearCD/Btn", tab);
                 Assert.Empty(boot.Sent());
+                Assert.Equal("[e6c792]7", GameBoot.Text("StackPanel/Label", GameBoot.Open("Game.MessageBox.MessageBox2")));
                 boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
                 Assert.Equal("StateIdRequestM stateId=0 id=1", Request(boot));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("EnhancePanel/StackPanel/Enhance/Btn", tab, false) != null, 60));

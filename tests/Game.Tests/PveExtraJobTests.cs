@@ -163,7 +163,7 @@ namespace Game.Tests
                 Assert.StartsWith("[ffd801]0% + 11%", GameBoot.Text("AttrValue", tab));
 
                 boot.Receive(187, "{stat2: 0, stat3: 1, stat4: 0, stat5: 0, stat6: 1, stat7: 120, stat9: 35, stat11: 2, stat12: 1}");
-                Assert.Contains("jinyindao-zhandoulengqueshijian", GameBoot.Text("CoolTime", tab));
+                Assert.Matches(@"^\[ff0000\]\[e6c792\]00:0[23]:\d\d$", GameBoot.Text("CoolTime", tab));
                 boot.ClearSent();
                 boot.Click("ClearTime/Btn", tab);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 10), "no cost was asked");

@@ -326,7 +326,7 @@ namespace Game.Tests
                 boot.ClearSent();
                 boot.Click("BuyHp/Btn", hud);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
-                Assert.Contains(Labels(box), t => t.EndsWith("goumaitili-yuanbaobuzu"));
+                Assert.Contains("[e6c792]20", Labels(box));
                 boot.Click("StackPanel/StackPanel/OK/Btn", box);
                 GameBoot.Frames(2);
 

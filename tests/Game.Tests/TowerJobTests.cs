@@ -116,7 +116,7 @@ namespace Game.Tests
                 boot.ClearSent();
                 boot.Click("Stage/StageRush/Btn", rush);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
-                Assert.EndsWith("xiaofeitishi-chuangguanfuhuo", GameBoot.Text("StackPanel/Label", box));
+                Assert.Equal("[e6c792]20", GameBoot.Text("StackPanel/Label", box));
                 Assert.Empty(boot.Sent());
                 boot.Click("StackPanel/StackPanel/OK/Btn", box);
                 Assert.Equal("PairRequestS first=6 second=-1", Assert.Single(boot.Sent()));

@@ -193,7 +193,7 @@ namespace Game.Tests
                 CloseBox();
                 boot.Receive(156, "{options: [{type: 2, starttime: 0, endtime: 2000000000, text: cheating}]}");
                 boot.Receive(1, "{height: -3501}");
-                Assert.Contains("idipwarning-wanfa", BoxText());
+                Assert.StartsWith("[e6c792]" + System.DateTimeOffset.FromUnixTimeSeconds(2000000000).LocalDateTime.ToString("MM/dd HH:mm") + " ", BoxText());
             }
         }
 

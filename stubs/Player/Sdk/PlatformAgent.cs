@@ -28,6 +28,9 @@ namespace Player.Sdk
         /// <summary>The signed-in user's friends on the platform (querySocialInfo), by id, each named "player" + id; none unless set (--sdk-friends).</summary>
         public static readonly List<string> Friends = new List<string>();
 
+        /// <summary>The app's update address (URL_version): the server's version reply when --urls names a web server, else null (the data folder's version.yaml).</summary>
+        public static string VersionUrl;
+
         /// <summary>Payments are answered unpaid; only a test's own code may set this. No option sets it.</summary>
         public static bool Paid;
 
@@ -52,7 +55,7 @@ namespace Player.Sdk
             AndroidJavaObject.RegisterClass(ClassName, null);
             State = 3;
             Uid = "10001";
-            LoginDesc = null;
+            LoginDesc = VersionUrl = null;
             FreeSpace = 4096;
             Paid = false;
             platform = signedIn = null;
@@ -71,9 +74,9 @@ namespace Player.Sdk
             }
             if (method == "getMetadata" && (string)args[0] == "URL_version")
             {
-                // The app's update address: the data folder's version file, which needs no update (a
-                // <persistent>/version setting, such as the server stand-in's, replaces it).
-                result = new Uri(System.IO.Path.Combine(Application.dataPath, "version.yaml")).AbsoluteUri;
+                // The app's update address: the version reply of the server that --urls names, else the data
+                // folder's version file, which needs no update (a <persistent>/version setting replaces either).
+                result = VersionUrl ?? new Uri(System.IO.Path.Combine(Application.dataPath, "version.yaml")).AbsoluteUri;
                 return true;
             }
             if (method == "getMetadata") return false; // the app's other metadata: android.json
