@@ -180,5 +180,25 @@ namespace Game.Tests
                 Assert.Equal(new[] { "IdRequestY id=226101", "IdRequestX id=226102" }, boot.Sent());
             }
         }
+
+        // A team fight's replay (its LookTeamBattle): one record a round, named by the fight's date, the sides, the kind
+        // and the round, downloaded in turn; its rounds play in the battle window and the main HUD is back.
+        [Fact]
+        public void TeamFightReplayPlaysItsRounds()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow map = OpenMap(boot, CreateArmy(boot));
+                Assert.True(GameBoot.RunUntil(() => Label("MapText1", map) != "", 120));
+                boot.Click("EnterHero/Btn", map);
+                Ui.BaseWindow battle = Opened("ArmyBattleView.ArmyBattleView2");
+                Assert.True(GameBoot.RunUntil(() => Rows(battle, "TeamData").Length > 0, 120));
+                UICamera.Notify(GameBoot.Find("TeamData", battle).GetComponentsInChildren<UIEventListener>()[0].gameObject, "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the replay did not start");
+                Assert.Equal(new[] { "record GET /Army_Battle_2026_12_13_1_3_1_1", "record GET /Army_Battle_2026_12_13_1_3_1_2" }, boot.Server.Log.Where(l => l.StartsWith("record ")).ToArray());
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") == null && GameBoot.Open("MainUi.MainUiPanel") != null, 1800), "the replay did not end");
+            }
+        }
     }
 }
