@@ -79,7 +79,7 @@ namespace Game.Tests
         }
         // Job "Leaderboards": the HUD's "Rank" opens UIRank on its first board (level), which asks for it (RankListRequest
         // RLT_LV); the server's #12 lists its rows (rank, name, job, level, power) and the hero's place; the partner board,
-        // chosen, asks for its own and lists the partners.
+        // chosen, asks for its own and lists the partners under its heads (race, level, power, owner).
         [Fact]
         public void LeaderboardsListTheRowsOfEachBoard()
         {
@@ -101,6 +101,8 @@ namespace Game.Tests
                 UICamera.Notify(partners.transform.parent.gameObject, "OnClick", null);
                 Assert.Equal("RankListRequest rankType=RLT_PARTNER", Request(boot));
                 Assert.True(GameBoot.RunUntil(() => Texts(GameBoot.Find("Pages7", rank), "Text2").Count == 2, 60));
+                Assert.Equal(new[] { "Race", "Level", "Power", "Owner" }, System.Array.ConvertAll(new[] { "Head4", "Head5", "Head6", "Head7" }, h => GameBoot.Find(h, rank).GetComponent<UILabel>().text.Substring(8)));
+                Assert.Equal(new[] { "[e6c792][28d800]20", "[e6c792]5000", "[e6c792][e6c792]Lin" }, System.Array.ConvertAll(new[] { "Text5", "Text6", "Text7" }, t => Texts(GameBoot.Find("Pages7", rank), t)[0]));
             }
         }
         // Job "Arena": UIFightTemple opened on its arena page (GuiManager.OpenFightTemple(ArenaTab), as the end of an arena
