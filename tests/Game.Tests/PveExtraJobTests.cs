@@ -130,7 +130,9 @@ namespace Game.Tests
                 GameBoot.Frames(2);
                 Assert.Contains("Qin", GameBoot.Text("BestName", rewards));
                 Assert.Equal(new[] { "铜矿奖励", "铜矿霸主" }, GameBoot.Find("Rewards", rewards).GetComponentsInChildren<UILabel>().Where(l => l.name == "RewardName").Select(l => l.text.Substring(l.text.IndexOf(']') + 1)).ToArray());
-                Assert.Equal(2, GameBoot.Find("Records", rewards).GetComponentsInChildren<UILabel>().Length);
+                string[] records = GameBoot.Find("Records", rewards).GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
+                Assert.Equal(2, records.Length);
+                Assert.Contains(" Lan 5 ", records[1]);
             }
         }
 
