@@ -114,8 +114,8 @@ namespace Game.Tests
             boot.Receive(80, "{end: 1, start: 1, tracks: [{heroId: 1, level: 0, faith: 20}, {heroId: 2, level: 1, faith: 0}]}");
         }
 
-        // Job "Battle beasts": the dock's Animal button opens UIAnimal with the owned beasts and the locked one; faith-up
-        // (C2S TripleRequest) is answered by S2C #80 (AnimalChange), which the progress shows.
+        // Job "Battle beasts": the dock's Animal button opens UIAnimal with the owned beasts and the locked one (its unlock
+        // level, 30); faith-up (C2S TripleRequest) is answered by S2C #80 (AnimalChange), which the progress shows.
         [Fact]
         public void AnimalWindowRaisesTheBeastsFaith()
         {
@@ -126,7 +126,7 @@ namespace Game.Tests
                 boot.Click("Dock/Animal/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow animal = GameBoot.Open("Animal.Dialog.AnimalDialog");
                 Assert.NotNull(animal);
-                Assert.Equal(new[] { "Qilin", "Phoenix", "Turtle" }, System.Array.ConvertAll(GameBoot.Find("Animals", animal).GetComponentsInChildren<UILabel>(), l => l.text).Where(t => !t.Contains("shenshou")).Select(t => t.Substring(8)).Distinct().ToArray());
+                Assert.Equal(new[] { "Qilin", "Phoenix", "Turtle", "30" }, System.Array.ConvertAll(GameBoot.Find("Animals", animal).GetComponentsInChildren<UILabel>(), l => l.text).Where(t => !t.Contains("shenshou")).Select(t => t.Substring(8)).Distinct().ToArray());
                 Assert.Equal("20/50", Text("CurFaithPersent", animal));
                 boot.ClearSent();
                 boot.Click("FaithUp/FaithUp/Btn", animal);
