@@ -130,7 +130,9 @@ namespace Game.Tests
                 GameBoot.Frames(2);
                 Assert.Contains("Qin", GameBoot.Text("BestName", rewards));
                 Assert.Equal(new[] { "铜矿奖励", "铜矿霸主" }, GameBoot.Find("Rewards", rewards).GetComponentsInChildren<UILabel>().Where(l => l.name == "RewardName").Select(l => l.text.Substring(l.text.IndexOf(']') + 1)).ToArray());
-                Assert.Equal(2, GameBoot.Find("Records", rewards).GetComponentsInChildren<UILabel>().Length);
+                string[] records = GameBoot.Find("Records", rewards).GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
+                Assert.Equal(2, records.Length);
+                Assert.Contains(" Lan 5 ", records[1]);
             }
         }
 
@@ -163,7 +165,7 @@ namespace Game.Tests
                 Assert.StartsWith("[ffd801]0% + 11%", GameBoot.Text("AttrValue", tab));
 
                 boot.Receive(187, "{stat2: 0, stat3: 1, stat4: 0, stat5: 0, stat6: 1, stat7: 120, stat9: 35, stat11: 2, stat12: 1}");
-                Assert.Contains("jinyindao-zhandoulengqueshijian", GameBoot.Text("CoolTime", tab));
+                Assert.Matches(@"^\[ff0000\]\[e6c792\]00:0[23]:\d\d$", GameBoot.Text("CoolTime", tab));
                 boot.ClearSent();
                 boot.Click("ClearTime/Btn", tab);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 10), "no cost was asked");

@@ -186,7 +186,7 @@ namespace Game.Tests
                 Assert.Equal("-1999", BoxText());
                 CloseBox();
                 Say(boot, "ban");
-                Assert.Contains("idipwarning-wanfa", BoxText());
+                Assert.StartsWith("[e6c792]" + System.DateTimeOffset.FromUnixTimeSeconds(2000000000).LocalDateTime.ToString("MM/dd HH:mm") + " ", BoxText());
             }
         }
 
