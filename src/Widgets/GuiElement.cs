@@ -252,6 +252,8 @@ namespace Widgets
             // The container object must exist before anything checks GameObject, because Depth
             // changes and arrange steps are skipped while it is null.
             this.containerObject = this.CreateContainerGameObject();
+            // A bound value set before the binding (a view model's constructor) is never told as a change.
+            this.localVisibility = this.Visibility;
             yield return MarkupLoader.AddLargeWork();
         }
 

@@ -62,6 +62,9 @@ namespace Game.Tests
             {
                 Ui.BaseWindow mount = OpenFromDock(boot, "Mount", "MountUi.MountPanel");
                 Assert.EndsWith(":[28d800]0", Text("MountInfo", mount));
+                // Grooming all (Box3) is offered from VIP 4 only: the VIP-0 hero's window hides it from the start.
+                GameBoot.Frames(1);
+                Assert.Null(GameBoot.Find("Box3", mount, false));
                 boot.Click("Box1/Btn", mount);
                 Assert.Equal("gouxuan", GameBoot.Find("Choice1", mount).GetComponent<UISprite>().spriteName);
                 boot.ClearSent();
@@ -315,15 +318,8 @@ namespace Game.Tests
             }
         }
 
-        // The hero's two gods as the server lists them (S2C #131: Thunder God and Moon Goddess at skill level 1) and their
-        // turns (S2C #132: 1 then 2, three empty).
-        private static void ReceiveGods(GameBoot boot)
-        {
-            boot.Receive(131, "{children: [{stage: 1, lv: 1, star: 1}, {stage: 2, lv: 1, star: 1}]}");
-            boot.Receive(132, "{total: 5, values: [1, 2, 0, 0, 0]}");
-        }
-
-        // Jobs "Gods: skills, turn order": on the Skill tab the owned gods' turns show (two open, three locked) with the first
+        // Jobs "Gods: skills, turn order" (account devotee, whose login lists two gods, S2C #131: Thunder God and Moon Goddess
+        // at skill level 1, and their turns, S2C #132: 1 then 2, three empty): on the Skill tab the owned gods' turns show (two open, three locked) with the first
         // god's skill; UpgradeSkill sends C2S StateIdRequestD (the potential it costs is held) and #131 shows skill level 2;
         // Moon Goddess's card dragged onto the first turn (where NGUI sends the drag and the drop) sends C2S
         // StatePairRequestD (the god, the turn) and #132 puts her there.
@@ -332,8 +328,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Login("hero");
-                ReceiveGods(boot);
+                boot.Login("devotee");
                 boot.Click("Dock/SearchGod/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow god = GameBoot.Open("App.GodUi.GodDetailWindow");
                 boot.Click("SkillTab/ToggleBtn", god);

@@ -14,15 +14,14 @@ namespace Game.Tests
     [Collection("engine")]
     public class PartnerJobTests
     {
-        // The login as a user does it (account hero: Yun, job 1, level 12), which also tells of partners (world.yaml):
-        // the partner list (#81: 101 and 102 carried, 103 to recruit), the saved formation (#82: the hero at 1, 101 at
-        // 4), the unlocks (#102: partner, talent, foster, star up, formation among them); and the warehouse's places
-        // (#101, type 4) as a login is to tell them: 20, the base (world.yaml's 120 is past the most, 100).
-        static GameBoot LoggedIn()
+        // The login as a user does it (account hero: Yun, job 1, level 12; veteran: the same at level 30), which also tells
+        // of partners (world.yaml, partners.yaml): the partner list (#81: 101 and 102 carried, 103 to recruit), the saved
+        // formation (#82: the hero at 1, 101 at 4), the unlocks (#102: partner, talent, foster, star up, formation among
+        // them) and the warehouse's places (#101, type 4: 20, the base).
+        static GameBoot LoggedIn(string account = "hero")
         {
             GameBoot boot = new GameBoot();
-            boot.Login("hero");
-            boot.Receive(101, "{capacity: 0, bins: [{type: 4, value: 20}]}");
+            boot.Login(account);
             return boot;
         }
 
@@ -175,8 +174,9 @@ namespace Game.Tests
         }
 
         // Job "Partner warehouse": the partner tab's warehouse button opens UIPartnerWarehouse with the carried
-        // partners and the stored one; storing partner 101 sends BoolStateRequest(101, 1) and its reply (S2C #81)
-        // moves it to the warehouse; buying places asks, sends StateOnlyRequestG, and the new places (S2C #101) show.
+        // partners and none stored (103 is still to recruit); storing partner 101 sends BoolStateRequest(101, 1) and its
+        // reply (S2C #81, energy 1) moves it to the warehouse, where its button takes it out (value 0); buying places
+        // asks, sends StateOnlyRequestG, and the new places (S2C #101) show.
         [Fact]
         public void WarehouseStoresAPartnerAndBuysPlaces()
         {
@@ -187,21 +187,28 @@ namespace Game.Tests
                 Ui.BaseWindow warehouse = Opened("App.Partner.Warehouse.PartnerWarehouseWindow");
                 Assert.Null(GameBoot.Open("PlayerUi2.PlayerPanel"));
                 Assert.Equal(new[] { "[969696]玄武", "[969696]青鸾" }, Rows(warehouse, "Mine").OrderBy(x => x));
-                Assert.Equal(new[] { "[969696]白泽" }, Rows(warehouse, "Warehouse"));
-                Assert.Equal("[e6c792]仓库伙伴：1/20", Text(warehouse, "WarehouseCount"));
+                Assert.Empty(Rows(warehouse, "Warehouse"));
+                Assert.Equal("[e6c792]仓库伙伴：0/20", Text(warehouse, "WarehouseCount"));
 
                 boot.ClearSent();
                 TapRow(warehouse, "Mine", "[969696]青鸾");
                 Tap(warehouse, "Active");
                 Assert.Single(boot.Sent(), s => s.StartsWith("BoolStateRequest") && s.Contains("id=101") && s.Contains("value=1"));
                 Assert.True(GameBoot.RunUntil(() => Rows(warehouse, "Mine").Length == 1, 60), "101 did not leave the carried list");
-                Assert.Contains("[969696]青鸾", Rows(warehouse, "Warehouse"));
+                Assert.Equal(new[] { "[969696]青鸾" }, Rows(warehouse, "Warehouse"));
+
+                TapRow(warehouse, "Warehouse", "[969696]青鸾");
+                Assert.EndsWith("btn-quchu", Text(warehouse, "Active"));
+                boot.ClearSent();
+                Tap(warehouse, "Active");
+                Assert.Single(boot.Sent(), s => s.StartsWith("BoolStateRequest") && s.Contains("id=101") && s.Contains("value=0"));
+                Assert.True(GameBoot.RunUntil(() => Rows(warehouse, "Mine").Length == 2, 60), "101 did not come back");
 
                 boot.ClearSent();
                 Tap(warehouse, "BugCapacity");
                 ConfirmBox();
                 Assert.Single(boot.Sent(), s => s.StartsWith("StateOnlyRequestG"));
-                Assert.True(GameBoot.RunUntil(() => Text(warehouse, "WarehouseCount") == "[e6c792]仓库伙伴：2/25", 60), Text(warehouse, "WarehouseCount"));
+                Assert.True(GameBoot.RunUntil(() => Text(warehouse, "WarehouseCount") == "[e6c792]仓库伙伴：0/25", 60), Text(warehouse, "WarehouseCount"));
             }
         }
 
@@ -255,22 +262,27 @@ namespace Game.Tests
             }
         }
     
-        // The partner tab's rules: a premium foster below the VIP level that allows it only shows the notice and sends
-        // nothing; a release asks first, and its OK sends PartnerDisband, whose reply (the list without the partner)
-        // leaves one carried partner.
+        // The partner tab's rules: the premium foster is offered from the VIP level that unlocks it (VIPConfig stat16: VIP 1,
+        // S2C #10's 200), where it sends PairRequestM with mode 2; a release asks first, and its OK sends PartnerDisband,
+        // whose reply (the list without the partner) leaves one carried partner.
         [Fact]
         public void PremiumFosterNeedsTheVipLevelAndAReleaseAsksFirst()
         {
             using (GameBoot boot = LoggedIn())
             {
                 Ui.BaseWindow tab = OpenPartnerTab(boot);
+                Assert.Null(GameBoot.Find("VipFoster", tab, false));
+                Assert.NotNull(GameBoot.Find("NormalFoster", tab, false));
+                Tap(GameBoot.Open("PlayerUi2.PlayerPanel"), "Close");
+                boot.Receive(10, "{value2: 200}");
+                tab = OpenPartnerTab(boot);
                 TapRow(tab, "Partners", "[969696]青鸾");
                 boot.ClearSent();
                 Tap(tab, "VipFoster");
-                Assert.NotNull(GameBoot.Open("Game.MessageBox.MessageBox2"));
-                Assert.DoesNotContain(boot.Sent(), s => s.StartsWith("PairRequestM"));
-                ConfirmBox();
+                Assert.Equal("PairRequestM first=101 second=2", Assert.Single(boot.Sent()));
+                Tap(tab, "Cancel");
 
+                boot.ClearSent();
                 Tap(tab, "DissolvePartner");
                 Assert.Empty(boot.Sent());
                 ConfirmBox();
@@ -279,7 +291,8 @@ namespace Game.Tests
             }
         }
 
-        // The warehouse's buying rule: at the most places (MaxWarehouseCapacity) the buy button is gone.
+        // The warehouse's buying rule: at the most places (MaxWarehouseCapacity) the buy button is gone, whether the
+        // places come while the window is open or before it opens (the view model hides it in its constructor).
         [Fact]
         public void AFullWarehouseOffersNoMorePlaces()
         {
@@ -290,21 +303,26 @@ namespace Game.Tests
                 Assert.NotNull(GameBoot.Find("BugCapacity", warehouse, false));
                 boot.Receive(101, "{capacity: 0, bins: [{type: 4, value: " + GameConstants.GameConstants2.MaxWarehouseCapacity + "}]}");
                 Assert.Null(GameBoot.Find("BugCapacity", warehouse, false));
-                Assert.Equal("[e6c792]仓库伙伴：1/100", Text(warehouse, "WarehouseCount"));
+                Assert.Equal("[e6c792]仓库伙伴：0/100", Text(warehouse, "WarehouseCount"));
+                Tap(warehouse, "Close");
+                warehouse = GameBoot.Globals.GetGuiManager().OpenPartnerWarehouse();
+                GameBoot.Frames(1);
+                Assert.Null(GameBoot.Find("BugCapacity", warehouse, false));
             }
         }
     
-        // Job "Talents": at level 30 (six points) UIPlayer's Talent tab shows the attack school's first talent; AddPoint
-        // sends StateIdRequestL for it and the talent info (S2C #96) leaves five points; Reset asks its price (the first
-        // reset's), its OK sends StateOnlyRequestF, and the talent info after it (no talents, one reset paid) gives the
-        // six points back and prices the next reset from the second row.
+        // Job "Talents": at level 30 (account veteran: six points) the partner tab prices the foster from that level's row,
+        // and UIPlayer's Talent tab shows the attack school's first talent; AddPoint sends StateIdRequestL for it and the
+        // talent info (S2C #96) leaves five points; BuyPoint asks the first point's price, its OK sends NoArgRequestAG and
+        // the points bought (S2C #101, type 6) make six; Reset asks its price (the first reset's), its OK sends
+        // StateOnlyRequestF, and the talent info after it (no talents, one reset paid) gives the seven points back and
+        // prices the next reset from the second row.
         [Fact]
-        public void TalentPointIsAddedAndTheResetPricesTheNextOne()
+        public void TalentPointIsAddedBoughtAndTheResetPricesTheNextOne()
         {
-            using (GameBoot boot = LoggedIn())
+            using (GameBoot boot = LoggedIn("veteran"))
             {
-                boot.Receive(25, "{flags: 0, level: 30, experience: 0}");
-                OpenPartnerTab(boot);
+                Assert.Equal("[e6c792]6000", Text(OpenPartnerTab(boot), "Money"));
                 Tap(GameBoot.Open("PlayerUi2.PlayerPanel"), "Talent");
                 Ui.BaseWindow tab = Opened("App.Talents2.TalentTabPage");
                 Assert.Equal("[ff8400]破军", Text(tab, "ShowTalentName"));
@@ -317,10 +335,17 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => Text(tab, "RemainedPoint") == "[ff8400]5", 60), Text(tab, "RemainedPoint"));
 
                 boot.ClearSent();
+                Tap(tab, "BuyPoint");
+                Assert.EndsWith("tianfu-goumaidianshu", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
+                ConfirmBox();
+                Assert.Single(boot.Sent(), s => s.StartsWith("NoArgRequestAG"));
+                Assert.True(GameBoot.RunUntil(() => Text(tab, "RemainedPoint") == "[ff8400]6", 60), Text(tab, "RemainedPoint"));
+
+                boot.ClearSent();
                 Tap(tab, "WashPoint");
                 ConfirmBox();
                 Assert.Single(boot.Sent(), s => s.StartsWith("StateOnlyRequestF"));
-                Assert.True(GameBoot.RunUntil(() => Text(tab, "RemainedPoint") == "[ff8400]6", 60), Text(tab, "RemainedPoint"));
+                Assert.True(GameBoot.RunUntil(() => Text(tab, "RemainedPoint") == "[ff8400]7", 60), Text(tab, "RemainedPoint"));
                 Assert.Equal("[28d800]50", Text(tab, "WashPointPost"));
             }
         }

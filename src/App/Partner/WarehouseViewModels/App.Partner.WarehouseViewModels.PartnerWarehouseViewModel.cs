@@ -99,7 +99,8 @@ namespace App.Partner.WarehouseViewModels
                 this.SetValue(PartnerWarehouseViewModel.SelectPartner, selectedMine);
             }
             object selectedStored = null;
-            global::System.Collections.Generic.List<global::App.Player.Profile.PlayerProfile2> list2 = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetIdlePartners();
+            // The stored partners are the owned ones whose energy is 1 (the flag the button reads); idle ones are still to recruit.
+            global::System.Collections.Generic.List<global::App.Player.Profile.PlayerProfile2> list2 = global::App.GameGlobals.GetInstance().GetLocalPlayerState().GetTrainingPartners();
             for (int i = 0; i < list2.Count; i++)
             {
                 global::App.Partners.Items.PartnerItem stored = new global::App.Partners.Items.PartnerItem(list2[i]);
