@@ -53,6 +53,8 @@ namespace Game.Tests
                 Assert.EndsWith("shangren-1", Text("StackPanel/Function", talk));
                 Click(Row(talk, "Market Day"), "Talk/Btn");
                 Assert.Equal("All sold.", Text("StackPanel/NpcTalkContent", talk));
+                // The reward detail (hidden until a quest is chosen) shows at the next layout.
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("StackPanel/Detail/Yinbi", talk, false) != null, 5), "the reward detail did not show");
                 Assert.EndsWith("300", Text("StackPanel/Detail/Yinbi", talk));
                 boot.ClearSent();
                 boot.Click("StackPanel/Detail/Next/Btn", talk);
