@@ -145,10 +145,8 @@ namespace Game.Tests
                 Assert.Equal(new[] { "Qin", "Wei", "--" }, new[] { Label(hero, "Hero1Name"), Label(hero, "Hero2Name"), Label(hero, "Hero3Name") });
                 Assert.Equal("Zhao", Label(hero, "Hero4Name"));
                 boot.ClearSent();
-                // The reset's spending reminder switched off (the consumer-tips switch): the paid reset is sent at once.
-                GameBoot.Globals.GetLocalPlayerState().OnceMessages.SetPending(ur.ActivityConfig.HeroDungeonResetId, false);
                 Tap("TiaoZhan", hero);
-                Assert.Equal(new[] { "IdRequest id=2261" }, boot.Sent());
+                Assert.Equal(new[] { "BoolFlagRequest id=11 value=20 flag=0", "IdRequest id=2261" }, Confirm("花费20元宝重置英雄副本？", boot));
                 Assert.Contains("yingxiongfuben-tiaozhananniu", Label(hero, "TiaoZhan"));
             }
         }
@@ -173,9 +171,8 @@ namespace Game.Tests
                 Assert.Equal(new[] { "IdRequestAC id=0" }, boot.Sent());
                 Assert.EndsWith("攻击提升11%", Label(trial, "AttackGain"));
                 boot.ClearSent();
-                GameBoot.Globals.GetLocalPlayerState().OnceMessages.SetPending(ur.ActivityConfig.TenCutRefreshType, false);
                 Tap("TenCutRefresh", trial);
-                Assert.Equal(new[] { "NoArgRequestU" }, boot.Sent());
+                Assert.Equal(new[] { "BoolFlagRequest id=14 value=10 flag=0", "NoArgRequestU" }, Confirm("花费10元宝刷新对手？", boot));
                 Assert.Contains("Zhao", Labels(trial, "OppName")[0]);
                 boot.ClearSent();
                 Tap("TenCutChallenge", trial);
@@ -187,6 +184,15 @@ namespace Game.Tests
         static string Label(Ui.BaseWindow window, string name)
         {
             return GameBoot.Find(name, window).GetComponentInChildren<UILabel>().text;
+        }
+
+        // The open spending reminder (PayRemindConfig's text with its price) confirmed by its OK: what that sent.
+        static List<string> Confirm(string text, GameBoot boot)
+        {
+            Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+            Assert.EndsWith(text, GameBoot.Text("StackPanel/Label", box));
+            boot.Click("StackPanel/StackPanel/OK/Btn", box);
+            return boot.Sent();
         }
 
         // A tap on the open message box's shown button of this index (0: OK, its first callback; 1: the other).
