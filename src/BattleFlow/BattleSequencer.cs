@@ -131,11 +131,11 @@ namespace BattleFlow
 
         private void OnBattleEnded()
         {
-            // The hold keeps the controller from finishing before FinishBattle releases it at the
-            // end.
-            controller.isHoldRequested = true;
-            // The guard makes repeated end notifications start only one finish routine.
+            // The guard makes repeated end notifications (or the end of a battle left by the pause
+            // menu, RunExit) start only one finish routine. The hold keeps the controller from
+            // finishing before that FinishBattle releases it at the end.
             if (finishRoutine == null) {
+                controller.isHoldRequested = true;
                 finishRoutine = GameGlobals.GetInstance().TaskManager.StartCoroutine(FinishBattle(true, false), 0u);
             }
         }
@@ -249,8 +249,8 @@ namespace BattleFlow
         private IEnumerator RunExit(bool giveup, bool keepblack)
         {
             // doPreBlackQuit is false, so listeners of BattlePreBlackQuit are not notified on this
-            // path.
-            TaskHandle blackTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(FinishBattle(false, keepblack), 0u);
+            // path. Kept as the finish routine, so the battle's end (OnBattleEnded) starts no second one.
+            TaskHandle blackTask = finishRoutine = GameGlobals.GetInstance().TaskManager.StartCoroutine(FinishBattle(false, keepblack), 0u);
             float waitTimer = 0.5f;
             while (waitTimer > 0f) {
                 yield return null;
