@@ -38,19 +38,19 @@ namespace Game.Tests
             }
         }
 
-        // Job "Fight a turn-based battle" (leave): after the login, a seeded battle (S2C #50, as scripts/battle.yaml starts one); Pause, Leave and the message box's OK end it, send the leave request (StateOnlyRequestD)
-        // and unload the battle: its window closes and the main HUD is back.
+        // Job "Fight a turn-based battle" (leave): a dungeon monster's battle from the town (scripts/battle.yaml's #50); once
+        // it has started, Pause, Leave and the message box's OK give it up: its result is sent once, the leave request
+        // (StateOnlyRequestD) follows, and the battle unloads: its window closes and the main HUD is back.
         [Fact]
         public void PauseLeaveLeavesTheBattleAndSendsTheLeaveRequest()
         {
             using (var boot = new GameBoot())
             {
-                boot.Login("hero");
-                boot.Receive(50, BattleJobTests.PveStart(42,
-                    BattleJobTests.Fighter(1, 1, 2, 110002, 1000, 5, 400, 15001),
-                    BattleJobTests.Fighter(2, 2, 2, 110001, 900, 3, 100, 15191)));
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 300), "the battle window did not open");
-                boot.ClearSent();
+                UnityEngine.Vector3 monster = EnterStageTwo(boot);
+                TapGround(monster.x, monster.z);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 600), "the battle window did not open");
+                // The battle's fade-in (0.5 s, 15 frames) ignores Pause and Leave (BattleSequencer.isBattleStarted).
+                GameBoot.Frames(20);
                 boot.Click("StackPanel/Pause/Btn", GameBoot.Open(Round));
                 boot.Click("StackPanel/Leave/Btn", GameBoot.Open("BattlePause.BattlePausePanel"));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 10), "no question was asked");
@@ -58,6 +58,8 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => boot.Sent().Any(s => s.StartsWith("StateOnlyRequestD")), 300), "the leave request was not sent");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) == null && GameBoot.Open("BattlePause.BattlePausePanel") == null
                     && GameBoot.Open("MainUi.MainUiPanel") != null, 300), "the battle did not unload");
+                GameBoot.Frames(60);
+                Assert.Equal(new[] { "EventsRequest first=1 second=2002 third=1 fourth=0" }, boot.Sent().Where(s => s.StartsWith("EventsRequest")));
             }
         }
 
