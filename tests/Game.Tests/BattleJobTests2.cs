@@ -63,6 +63,28 @@ namespace Game.Tests
             }
         }
 
+        // Job "Fight a turn-based battle" (the skill): in a dungeon monster's battle from the town the player's fighter
+        // (scripts/battle.yaml: faction PLAYER, its energy full) shows its special skill (the header's stamina, Sweep); a tap
+        // on it, once the battle has started, has the fighter cast it at its next turn, and the result reports the cast
+        // (EventsRequest's events: the round and the fighter's position, M1).
+        [Fact]
+        public void SkillButtonCastsThePlayersSpecialSkill()
+        {
+            using (var boot = new GameBoot())
+            {
+                UnityEngine.Vector3 monster = EnterStageTwo(boot);
+                TapGround(monster.x, monster.z);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 600), "the battle window did not open");
+                Ui.BaseWindow window = GameBoot.Open(Round);
+                GameBoot.Frames(20);
+                Assert.EndsWith("Sweep", GameBoot.Text("Skills/Items/StackPanel/Button/text", window));
+                boot.Click("Skills/Items/StackPanel/Button/Btn", window);
+                System.Collections.Generic.List<Game.Positions.Position3> casts = ((xr.BattleRoundViewModel)window.DataContext).Context.GetContext().Events;
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Any(s => s.StartsWith("EventsRequest first=1 ")), 900), "no result was sent");
+                Assert.Equal(2, Assert.Single(casts).GetYCoord());
+            }
+        }
+
         // After the login: the walk into the town's dungeon entrance and stage 2 entered, until its monsters stand and the
         // player is idle; the first monster's place.
         static UnityEngine.Vector3 EnterStageTwo(GameBoot boot)

@@ -1462,6 +1462,9 @@ namespace App.Battle
             actor.templateId = player.GetBonus();
             actor.level = player.Level;
             actor.weaponId = player.GetAccuracy();
+            // The special skill: the one the simulator casts on the player's pick once the energy is full (the header's
+            // stamina, Fighter.SetSkillState's skillId); the battle window's skill button shows and picks it.
+            actor.SpecialSkillId = player.GetStamina();
             actor.pos = (BattleField.Position)player.GetAttack();
             actor.side = (BattleField.Side)player.GetHealth();
             actor.pos_type = (PositionType)player.GetRange();
