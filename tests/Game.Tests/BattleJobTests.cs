@@ -94,9 +94,14 @@ namespace Game.Tests
                     Fighter(1, 1, 2, 110002, 1000, 5, 400, 15001),
                     Fighter(2, 2, 2, 110001, 900, 3, 100, 15191)));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 300), "the battle window did not open");
+                // The battle's fade-in (0.5 s, 15 frames) takes no pause (BattleSequencer.isBattleStarted).
+                GameBoot.Frames(20);
                 boot.Click("StackPanel/Pause/Btn", GameBoot.Open(Round));
                 Ui.BaseWindow pause = GameBoot.Open("BattlePause.BattlePausePanel");
                 Assert.NotNull(pause);
+                // Paused, the battle (about 60 frames) stands: no result is sent.
+                GameBoot.Frames(150);
+                Assert.DoesNotContain(boot.Sent(), s => s.StartsWith("EventsRequest"));
                 boot.Click("StackPanel/Continue/Btn", pause);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattlePause.BattlePausePanel") == null, 10), "the pause window stayed");
                 Assert.True(GameBoot.RunUntil(() => boot.Sent().Any(s => s.StartsWith("EventsRequest first=1")), 900), "the battle did not end");
