@@ -72,7 +72,7 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") == null, 3), "the box stayed open");
                 WorldJobTests.Say(boot, "warning");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 60), "no warning box");
-                Assert.EndsWith("idipwarning-lingshouyi", GameBoot.Text("StackPanel/Label", GameBoot.Open("Game.MessageBox.MessageBox2")));
+                Assert.StartsWith("[e6c792]spamming ", GameBoot.Text("StackPanel/Label", GameBoot.Open("Game.MessageBox.MessageBox2")));
             }
         }
     }

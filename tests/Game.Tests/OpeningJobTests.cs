@@ -53,6 +53,7 @@ namespace Game.Tests
                 npc = GameBoot.Open("NpcTalk.NpcTalkPanel");
                 boot.Click("Talks/Items/StackPanel/Talk/Btn", npc);
                 Assert.Equal("You are back.", GameBoot.Text("StackPanel/NpcTalkContent", npc));
+                GameBoot.Frames(2);
                 boot.Click("StackPanel/Detail/Next/Btn", npc);
                 GameBoot.Frames(2);
                 boot.ClearSent();

@@ -336,7 +336,7 @@ namespace Game.Tests
 
                 boot.ClearSent();
                 Tap(tab, "BuyPoint");
-                Assert.EndsWith("tianfu-goumaidianshu", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
+                Assert.Equal("[e6c792]30", GameBoot.Open("Game.MessageBox.MessageBox2").GameObject.GetComponentInChildren<UILabel>().text);
                 ConfirmBox();
                 Assert.Single(boot.Sent(), s => s.StartsWith("NoArgRequestAG"));
                 Assert.True(GameBoot.RunUntil(() => Text(tab, "RemainedPoint") == "[ff8400]6", 60), Text(tab, "RemainedPoint"));

@@ -215,6 +215,7 @@ namespace Game.Tests
             Assert.True(GameBoot.RunUntil(() => GameBoot.Open("NpcTalk.NpcTalkPanel") != null, 300), "the talk window did not open");
             Ui.BaseWindow talk = GameBoot.Open("NpcTalk.NpcTalkPanel");
             Click(Row(talk, "Market Day"), "Talk/Btn");
+            GameBoot.Frames(2);
             boot.Click("StackPanel/Detail/Next/Btn", talk);
             boot.Click("StackPanel/Detail/Next/Btn", talk);
             Assert.True(GameBoot.RunUntil(() => GameBoot.Open("FunctionUnlock.FunctionUnlockWindow") != null, 120), "no unlock notice");
