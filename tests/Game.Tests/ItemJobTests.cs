@@ -383,8 +383,9 @@ namespace Game.Tests
                 GameBoot.Frames(5);
                 boot.Click("StackPanel/Chat/OpenChatRoom/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Chat3.ChatPanel") != null, 30));
-                GameBoot.Frames(2);
-                GameObject link = System.Array.Find(GameBoot.Find("ChatItemsControl", GameBoot.Open("Chat3.ChatPanel")).GetComponentsInChildren<UILabel>(), l => l.text.Contains("[u]")).gameObject;
+                System.Func<UILabel> linkLabel = () => System.Array.Find(GameBoot.Find("ChatItemsControl", GameBoot.Open("Chat3.ChatPanel")).GetComponentsInChildren<UILabel>(), l => l.text.Contains("[u]"));
+                Assert.True(GameBoot.RunUntil(() => linkLabel() != null, 60), "the echoed line has no link");
+                GameObject link = linkLabel().gameObject;
                 boot.ClearSent();
                 // A tap's release on the link (where NGUI sends it): HyperLinkTouch raises the label's Click.
                 UICamera.Notify(link, "OnPress", false);
