@@ -19,6 +19,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
+                GameBoot.OpenDock();
                 boot.Click("Dock/SystemSet/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 boot.Click("Consume/Btn", GameBoot.Open("App.Systems.SystemPanel"));
                 GameBoot.Frames(1);

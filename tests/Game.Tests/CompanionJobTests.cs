@@ -24,6 +24,7 @@ namespace Game.Tests
         private static Ui.BaseWindow OpenFromDock(GameBoot boot, string button, string window)
         {
             boot.Login("hero");
+            GameBoot.OpenDock();
             boot.Click("Dock/" + button + "/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
             Ui.BaseWindow opened = GameBoot.Open(window);
             Assert.NotNull(opened);
@@ -100,6 +101,7 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().MainPlayer.GetVehicleObject() == null, 30), "still mounted");
 
                 boot.Receive(86, "{level: 12, expiry: 0, values: [0, 0]}");
+                GameBoot.OpenDock();
                 boot.Click("Dock/Mount/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow mount = GameBoot.Open("MountUi.MountPanel");
                 boot.ClearSent();
@@ -126,6 +128,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 ReceiveBeasts(boot);
+                GameBoot.OpenDock();
                 boot.Click("Dock/Animal/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow animal = GameBoot.Open("Animal.Dialog.AnimalDialog");
                 Assert.NotNull(animal);
@@ -147,6 +150,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 ReceiveBeasts(boot);
+                GameBoot.OpenDock();
                 boot.Click("Dock/Animal/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow animal = GameBoot.Open("Animal.Dialog.AnimalDialog");
                 Assert.Null(GameBoot.Find("Choose/Btn", animal, false));
@@ -179,6 +183,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 ReceiveTalismans(boot);
+                GameBoot.OpenDock();
                 boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Assert.NotNull(GameBoot.Open("Ui.Talisman.TalismanPanel"));
                 boot.ClearSent();
@@ -200,6 +205,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 ReceiveTalismans(boot);
+                GameBoot.OpenDock();
                 boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 boot.Click("Bag/ToggleBtn", GameBoot.Open("Ui.Talisman.TalismanPanel"));
                 Ui.BaseWindow bag = GameBoot.Open("TalismanBagViews.TalismanBagTab");
@@ -224,6 +230,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 ReceiveTalismans(boot);
+                GameBoot.OpenDock();
                 boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 boot.Click("Bag/ToggleBtn", GameBoot.Open("Ui.Talisman.TalismanPanel"));
                 Ui.BaseWindow bag = GameBoot.Open("TalismanBagViews.TalismanBagTab");
@@ -253,6 +260,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 ReceiveTalismans(boot);
+                GameBoot.OpenDock();
                 boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow talisman = GameBoot.Open("Ui.Talisman.TalismanPanel");
                 boot.Click("Buy/ToggleBtn", talisman);
@@ -281,6 +289,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 boot.Receive(128, "{sequence: 1, priority: 1, weight: 0, threshold: 0, entries: [{index: 10, talismanId: 1, lv: 1, exp: 0, power: 1}]}");
+                GameBoot.OpenDock();
                 boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 boot.Click("Buy/ToggleBtn", GameBoot.Open("Ui.Talisman.TalismanPanel"));
                 Ui.BaseWindow buy = GameBoot.Open("TalismanBuyViews.TalismanBuyTab");
@@ -329,6 +338,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("devotee");
+                GameBoot.OpenDock();
                 boot.Click("Dock/SearchGod/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow god = GameBoot.Open("App.GodUi.GodDetailWindow");
                 boot.Click("SkillTab/ToggleBtn", god);
@@ -366,6 +376,7 @@ namespace Game.Tests
                 boot.Receive(131, "{children: [{stage: 1, lv: 1, star: 1}]}");
                 boot.Receive(132, "{total: 5, values: [1, 0, 0, 0, 0]}");
                 boot.Receive(25, "{level: 12, frames: [{memberId: 5, value: 0}]}");
+                GameBoot.OpenDock();
                 boot.Click("Dock/SearchGod/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow god = GameBoot.Open("App.GodUi.GodDetailWindow");
                 boot.Click("SkillTab/ToggleBtn", god);

@@ -48,6 +48,7 @@ namespace Game.Tests
         /// <summary>The social window, opened as the dock's "Friend" opens it (on the SDK's social info).</summary>
         static Ui.BaseWindow OpenSocial()
         {
+            GameBoot.OpenDock();
             global::Player.PlayerInput.Click("Dock/Friend/StackPanel/Button/Btn");
             Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Social.SocialPanel") != null, 120), "UISocialAndWhisper did not open");
             return GameBoot.Open("App.Social.SocialPanel");
@@ -88,6 +89,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 boot.Receive(137, "{revision: 0, flags: 1, items: [{uid: 20011, name: 阿龙, vipLevel: 1, lv: 50, gold: 1, gems: 1, honor: 1}, {uid: 20012, name: 阿虎, vipLevel: 2, lv: 45, gold: 2, gems: 1, honor: 0}, {uid: 20013, name: 阿石, vipLevel: 1, lv: 10, gold: 1, gems: 2, honor: 0}]}");
+                GameBoot.OpenDock();
                 global::Player.PlayerInput.Click("Dock/Friend/StackPanel/Button/Btn");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Social.SocialPanel") != null, 120), "UISocialAndWhisper did not open ");
                 lock (PlatformAgent.Calls) Assert.Contains("querySocialInfo()", PlatformAgent.Calls);

@@ -86,6 +86,15 @@ namespace Game.Tests
             return Globals.GetGuiManager().FindPopup(Game.GetType(typeName, true));
         }
 
+        /// <summary>Opens the HUD's dock (its LSDock toggle) as a user does before a dock button, unless it is open (Bag shows).</summary>
+        public static void OpenDock()
+        {
+            Ui.BaseWindow hud = Open("MainUi.MainUiPanel");
+            if (Find("Dock/Bag/StackPanel/Button/Btn", hud, false) != null) return;
+            UICamera.Notify(Find("LSDock/ToggleBtn", hud), "OnClick", null);
+            Frames(1);
+        }
+
         /// <summary>
         /// The active object at this path (from a root, as the player's --dump prints it) or with this name, unique among
         /// active objects (the player's PlayerInput.Find). With a window, objects below the window's object only, since

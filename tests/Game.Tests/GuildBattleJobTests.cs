@@ -36,6 +36,7 @@ namespace Game.Tests
         // The dock's "Army", then the create tab: the hero makes 飞鹰 (army 9, its leader) and the window turns to it.
         static Ui.BaseWindow CreateArmy(GameBoot boot)
         {
+            GameBoot.OpenDock();
             global::Player.PlayerInput.Click("Dock/Army/StackPanel/Button/Btn");
             Ui.BaseWindow army = Opened("ArmyPanels.ArmyPage");
             Tap(army, "MyArmy");

@@ -58,6 +58,7 @@ namespace Game.Tests
         static Ui.BaseWindow OpenArmy(GameBoot boot)
         {
             boot.ClearSent();
+            GameBoot.OpenDock();
             global::Player.PlayerInput.Click("Dock/Army/StackPanel/Button/Btn");
             return Opened("ArmyPanels.ArmyPage");
         }

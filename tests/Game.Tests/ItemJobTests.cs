@@ -30,6 +30,7 @@ namespace Game.Tests
         // A dock button of the main HUD (MainUiPanel's handler of its name opens the window); the window, once open.
         static Ui.BaseWindow Dock(GameBoot boot, string button, string window)
         {
+            GameBoot.OpenDock();
             boot.Click("StackPanel/Dock/" + button + "/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
             Assert.True(GameBoot.RunUntil(() => GameBoot.Open(window) != null, 30), window + " did not open");
             GameBoot.Frames(2);

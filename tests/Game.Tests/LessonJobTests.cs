@@ -36,6 +36,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 boot.ClearSent();
+                GameBoot.OpenDock();
                 global::Player.PlayerInput.Click("Dock/Sound/StackPanel/Button/Btn");
                 Ui.BaseWindow sound = Opened("App.Sound2.SoundSettingsView");
                 Assert.EndsWith("音乐", GameBoot.Find("SoundText", sound).GetComponentInChildren<UILabel>().text);
@@ -55,6 +56,7 @@ namespace Game.Tests
                 Assert.Equal(0.7f, PlayerPrefs.GetFloat("xml/settings/se", 0f), 3);
 
                 // The HUD's SystemSet opens UISystem, whose System button opens the same settings in its place.
+                GameBoot.OpenDock();
                 global::Player.PlayerInput.Click("Dock/SystemSet/StackPanel/Button/Btn");
                 boot.Click("System/Btn", Opened("App.Systems.SystemPanel"));
                 Opened("App.Sound2.SoundSettingsView");

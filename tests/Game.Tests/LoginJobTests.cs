@@ -241,6 +241,7 @@ namespace Game.Tests
                     AppDomain.CurrentDomain.FirstChanceException += seen;
                     try
                     {
+                        GameBoot.OpenDock();
                         PlayerInput.Click(Window + button[0]);
                         PlayerLoop.RunFrame(1f / 30f);
                     }

@@ -47,6 +47,7 @@ namespace Game.Tests
                 boot.Click("Next/Btn", talk);
                 App.Cutscenes.Cutscene2 cutscene = GameBoot.Globals.GetCutsceneManager().CurrentCutscene();
                 Assert.True(GameBoot.RunUntil(() => cutscene.IsFinished, 120), "the cutscene did not end");
+                GameBoot.OpenDock();
                 boot.Click("StackPanel/Dock/Quest/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 boot.Click("Quests/Items/StackPanel/Btn1/Btn", GameBoot.Open("QuestPanels.QuestPanel"));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("NpcTalk.NpcTalkPanel") != null, 300), "the talk window did not open");

@@ -72,7 +72,7 @@ namespace Game.Tests
         static Ui.BaseWindow OpenPartnerTab(GameBoot boot, bool dock = true)
         {
             boot.ClearSent();
-            if (dock) global::Player.PlayerInput.Click("Dock/Player/StackPanel/Button/Btn");
+            if (dock) { GameBoot.OpenDock(); global::Player.PlayerInput.Click("Dock/Player/StackPanel/Button/Btn"); }
             else GameBoot.Globals.GetGuiManager().OpenPlayer();
             Ui.BaseWindow tab = Opened("App.Partners.Ui.PartnerTab");
             Assert.Contains("NoArgRequestV", boot.Sent());

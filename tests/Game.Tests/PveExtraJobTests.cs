@@ -323,6 +323,7 @@ namespace Game.Tests
             {
                 boot.Login("challenger");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
+                GameBoot.OpenDock();
                 boot.Click("StackPanel/Dock/WorldMap/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 PveJobTests.Tap("2261", GameBoot.Open("App.WorldMap.Views.WorldMapWindow"));
                 GameBoot.Frames(5);

@@ -129,6 +129,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 LogIn(boot);
+                GameBoot.OpenDock();
                 boot.Click("StackPanel/Dock/WorldMap/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow map = GameBoot.Open("App.WorldMap.Views.WorldMapWindow");
                 boot.ClearSent();

@@ -102,6 +102,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 boot.Login("hero");
+                GameBoot.OpenDock();
                 boot.Click("StackPanel/Dock/Skill/StackPanel/Button/Btn", Hud);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("SkillPanels.SkillPanel2") != null, 30));
                 GameBoot.Frames(2);

@@ -27,6 +27,7 @@ namespace Game.Tests
                 boot.Login("hero");
                 boot.Receive(25, "{flags: 1, level: 12, frames: [{memberId: 1, value: 5000}, {memberId: 3, value: 300}, {memberId: 4, value: 400}, {memberId: 5, value: 50}],"
                     + " nodes: [{itemId: 30001, count: 1}]}");
+                GameBoot.OpenDock();
                 boot.Click("StackPanel/Dock/Bag/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Bag.Views.BagWindow") != null, 30));
                 Ui.BaseWindow bag = GameBoot.Open("Bag.Views.BagWindow");

@@ -20,6 +20,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 boot.Receive(32, QuestList);
+                GameBoot.OpenDock();
                 boot.Click("StackPanel/Dock/Quest/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow quest = GameBoot.Open("QuestPanels.QuestPanel");
                 Assert.Equal(new[] { "Market Day", "A Letter for the Elder" }, QuestNames(quest));
@@ -44,6 +45,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 boot.Receive(32, QuestList);
+                GameBoot.OpenDock();
                 boot.Click("StackPanel/Dock/Quest/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Click(Row(GameBoot.Open("QuestPanels.QuestPanel"), "Market Day"), "Btn1/Btn");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("NpcTalk.NpcTalkPanel") != null, 300), "the talk window did not open");
@@ -76,6 +78,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 boot.Receive(32, QuestList);
+                GameBoot.OpenDock();
                 boot.Click("StackPanel/Dock/WorldMap/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
                 Ui.BaseWindow map = GameBoot.Open("App.WorldMap.Views.WorldMapWindow");
                 Assert.NotNull(map);
@@ -210,6 +213,7 @@ namespace Game.Tests
         // quest row and Next twice hand it in; the server's #102 unlocks the rankings (the HUD's Rank), whose notice is closed.
         internal static void HandInMarketDay(GameBoot boot)
         {
+            GameBoot.OpenDock();
             boot.Click("StackPanel/Dock/Quest/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
             Click(Row(GameBoot.Open("QuestPanels.QuestPanel"), "Market Day"), "Btn1/Btn");
             Assert.True(GameBoot.RunUntil(() => GameBoot.Open("NpcTalk.NpcTalkPanel") != null, 300), "the talk window did not open");
