@@ -170,7 +170,8 @@ namespace Game.Tests
         }
 
         // Job "Create a character": the account without one gets result 3, UICreatePlayer opens; Random fills the name,
-        // Create sends JobTypeRequest with it, and the server's LoginCharInfo (#16 with that name) leads to the main HUD.
+        // Create sends JobTypeRequest with it, and the server's LoginCharInfo (#16 with that name) leads to the main HUD,
+        // whose dock has no Mount.
         [Fact]
         public void NewAccountCreatesACharacterAndReachesTheMainHud()
         {
@@ -190,6 +191,11 @@ namespace Game.Tests
                 Assert.Contains(server.Log, line => line.StartsWith("recv JobTypeRequest ") && line.EndsWith(" text=" + name));
                 Assert.False(PlayerInput.IsOpen("UICreatePlayer"));
                 Assert.Equal("[e6c792]" + name, Text(Window + "StackPanel/PlayerName"));
+                // The dock (LSDock) shows the unlocked buttons only: no Mount before the mounts' unlock (function 4).
+                GameBoot.OpenDock();
+                Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
+                Assert.NotNull(GameBoot.Find("Dock/Bag/StackPanel/Button/Btn", hud, false));
+                Assert.Null(GameBoot.Find("Dock/Mount/StackPanel/Button/Btn", hud, false));
             }
         }
 
