@@ -142,7 +142,7 @@ namespace Game.Tests
         }
 
         // Job "Notification bar": the chat line "mail" brings two prompts (S2C #150) of functions the hero has, kept with
-        // their values; each adds one entry to the HUD's mail bar; a click on one opens its box ("youjianxiaoxi" + id), whose
+        // their values; each adds one entry to the HUD's mail bar; a click on one opens its box ("youjianxiaoxi" + id, its values), whose
         // Go takes that entry alone off the bar and jumps to its function (101: the skill window).
         [Fact]
         public void NotificationAddsAnEntryWhoseGoLeavesTheBar()
@@ -160,8 +160,8 @@ namespace Game.Tests
                 UICamera.Notify(Mails(hud)[before + 1].Find("Btn").gameObject, "OnClick", null);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.NotNull(box);
-                // The data folder has no text for the key, so the key shows.
-                Assert.Contains(box.GameObject.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("youjianxiaoxi101"));
+                // Its text (youjianxiaoxi101) shows the mail's count.
+                Assert.Contains(box.GameObject.GetComponentsInChildren<UILabel>(), l => l.text == "[e6c792]1");
                 // Go: the first button of the shown OK/Cancel row.
                 UICamera.Notify(box.GameObject.GetComponentsInChildren<Transform>().First(t => t.name == "Btn" && t.gameObject.activeInHierarchy).gameObject, "OnClick", null);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("SkillPanels.SkillPanel2") != null, 60), "the skill window did not open");
