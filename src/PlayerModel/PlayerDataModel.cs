@@ -53,7 +53,7 @@ namespace PlayerModel
         // Fields above under the names other files call them by (the short names follow the
         // declaration order).
         public int lmk { get { return PlayerLevel; } set { PlayerLevel = value; } }
-        public int CurrentStage { get { return PlayerLevel; } set { PlayerLevel = value; } }
+        public int CurrentStage { get { return PlayerGold; } set { PlayerGold = value; } }
         public int lmm { get { return PlayerGold; } set { PlayerGold = value; } }
         public int lmr { get { return ClaimCount; } set { ClaimCount = value; } }
         public List<Ranking3> lmw { get { return RankList; } }

@@ -259,7 +259,7 @@ namespace WorldBoss {
 				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
 				if (this.bossActor != null)
 				{
-					GameGlobals.GetInstance().GetActorManager().RemoveActor(this.bossActor);
+					GameGlobals.GetInstance().GetActorManager().DeleteActor(this.bossActor);
 				}
 				this.SetValue(AutoBattle, (object)false);
 				this.SetValue(BossNotDead, (object)Visibility.Hidden);
@@ -335,7 +335,7 @@ namespace WorldBoss {
 				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
 				if (this.bossActor != null)
 				{
-					GameGlobals.GetInstance().GetActorManager().RemoveActor(this.bossActor);
+					GameGlobals.GetInstance().GetActorManager().DeleteActor(this.bossActor);
 				}
 				this.SetValue(AutoBattle, (object)false);
 				this.SetValue(BossNotDead, (object)Visibility.Hidden);

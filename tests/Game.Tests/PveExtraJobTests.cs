@@ -278,6 +278,7 @@ namespace Game.Tests
                 Assert.Contains("NoArgRequestM", boot.Sent());
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") == null && GameBoot.Open("App.WorldBoss.WorldBossPanel") != null, 3000), "the boss's window did not come back");
                 Ui.BaseWindow boss = GameBoot.Open("App.WorldBoss.WorldBossPanel");
+                GameObject bossModel = GameBoot.Globals.GetActorManager()._Cache_Monster[190001].GetRootObject();
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("PlayerReviveTime", boss, false) != null, 10), "the revive countdown was not shown");
                 Assert.Contains("shijieBOSS-fuhuo:", GameBoot.Text("PlayerReviveTime", boss));
                 Assert.Equal("7000/10000(70%)", GameBoot.Text("HpText", boss));
@@ -297,6 +298,7 @@ namespace Game.Tests
                 Assert.Null(GameBoot.Find("Boss", boss, false));
                 Assert.Null(GameBoot.Find("ReviveBox", boss, false));
                 Assert.False(GameBoot.Globals.GetActorManager()._Cache_Monster.ContainsKey(190001));
+                Assert.True(bossModel == null, "the dead boss stayed on screen");
             }
         }
 

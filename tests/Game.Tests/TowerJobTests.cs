@@ -50,7 +50,8 @@ namespace Game.Tests
         // 25% health) sees the stage tab with the death notice and the revive button; the free revive (PairRequestS 6) stands
         // it up (#177: full health, the challenge button); a buff's Buff uses it (PairRequestS 5, the buff) and the reply
         // marks it used; the challenge (PairRequestS 3) starts the stage's fight (S2C #178, lost), after which the tower's window
-        // opens again (the climber fallen); its rank tab asks (PairRequestS 4) and lists the ranking of S2C #181.
+        // opens again (the climber fallen); its rank tab asks (PairRequestS 4) and lists the ranking of S2C #181;
+        // the stage tab shows the stage again.
         [Fact]
         public void FallenClimberRevivesUsesABuffAndSeesTheRanking()
         {
@@ -88,6 +89,9 @@ namespace Game.Tests
                 Assert.Contains("[e6c792]阿龙", Labels(rush));
                 Assert.Contains("[e6c792]紫霞洞", Labels(rush));
                 Assert.Contains("[ffd801]Yun", Labels(rush));
+                boot.Click("RushTab/ToggleBtn", rush);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Stage/StageRush/text", rush, false) != null, 10), "the stage tab did not come back");
+                Assert.EndsWith("chuangguan-lijichongsheng", GameBoot.Text("Stage/StageRush/text", rush));
             }
         }
 
