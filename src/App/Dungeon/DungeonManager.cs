@@ -479,7 +479,12 @@ namespace App.Dungeon
                     }
                 }
             }
-            this.OnDungeonInstanceInfo();
+            // A fresh entry's info comes before the scene change (S2C #8, then #4): the dungeon's board is built at its
+            // loading end (OnLoadingEndBlack), not against the scene being left.
+            if (GameGlobals.abht().GetGameFlow().IsWorldScene())
+            {
+                this.OnDungeonInstanceInfo();
+            }
         }
         /// <summary>
         /// Returns the head of the first non-empty row whose level is below 500 and whose tier is
