@@ -75,6 +75,16 @@ namespace Game.Tests
 
         static bool Enabled(Ui.BaseWindow window, string name) { return GameBoot.Find(name, window).GetComponentsInChildren<UIButton>(true)[0].isEnabled; }
 
+        // After hero's login, a new army's guild battle map and its first stronghold's battle window (EnterHero).
+        static Ui.BaseWindow OpenStronghold(GameBoot boot)
+        {
+            boot.Login("hero");
+            Ui.BaseWindow map = OpenMap(boot, CreateArmy(boot));
+            Assert.True(GameBoot.RunUntil(() => Label("MapText1", map) != "", 120));
+            boot.Click("EnterHero/Btn", map);
+            return Opened("ArmyBattleView.ArmyBattleView2");
+        }
+
         // The army's activity tab, then the guild battle's Join: the map of the hero dungeons.
         static Ui.BaseWindow OpenMap(GameBoot boot, Ui.BaseWindow army)
         {
@@ -161,11 +171,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Login("hero");
-                Ui.BaseWindow map = OpenMap(boot, CreateArmy(boot));
-                Assert.True(GameBoot.RunUntil(() => Label("MapText1", map) != "", 120));
-                boot.Click("EnterHero/Btn", map);
-                Ui.BaseWindow battle = Opened("ArmyBattleView.ArmyBattleView2");
+                Ui.BaseWindow battle = OpenStronghold(boot);
                 Assert.True(GameBoot.RunUntil(() => Rows(battle, "RealTimes").Length > 0, 120));
                 Assert.False(Enabled(battle, "Add"));
                 Assert.True(Enabled(battle, "Fight"));
@@ -189,11 +195,7 @@ namespace Game.Tests
         {
             using (GameBoot boot = new GameBoot())
             {
-                boot.Login("hero");
-                Ui.BaseWindow map = OpenMap(boot, CreateArmy(boot));
-                Assert.True(GameBoot.RunUntil(() => Label("MapText1", map) != "", 120));
-                boot.Click("EnterHero/Btn", map);
-                Ui.BaseWindow battle = Opened("ArmyBattleView.ArmyBattleView2");
+                Ui.BaseWindow battle = OpenStronghold(boot);
                 Assert.True(GameBoot.RunUntil(() => Rows(battle, "TeamData").Length > 0, 120));
                 UICamera.Notify(GameBoot.Find("TeamData", battle).GetComponentsInChildren<UIEventListener>()[0].gameObject, "OnClick", null);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 300), "the replay did not start");
