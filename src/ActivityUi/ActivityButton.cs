@@ -58,11 +58,11 @@ namespace ActivityUi
             // changes while m_numLabel is still null.
             __numChange((int)GetValue(NumProperty));
             m_NewSprite = FindChildElement("New") as SpriteWidget;
-            // This only shows or hides the marker; the effect and the bounce start only when
-            // HaveEffect changes to true afterwards.
+            // Starts the effect and the bounce if HaveEffect was already true; otherwise hides
+            // the marker.
             if (this.HaveEffect)
             {
-                m_NewSprite.Visibility = App2.GuiCore.Visibility.Visible;
+                _HaveEffect();
             }
             else
             {
@@ -172,7 +172,7 @@ namespace ActivityUi
         /// </summary>
         void _HaveEffect()
         {
-            if (m_go == null)
+            if (m_go == null && m_NewSprite != null)
             {
                 m_go = WidgetFactory.CreateEffect("Comm/Comm_MainUI02", this, new Vector2(45, 45));
                 m_NewSprite.Visibility = App2.GuiCore.Visibility.Visible;
