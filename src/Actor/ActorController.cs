@@ -209,7 +209,8 @@ namespace Actor
             // one without resuming it.
             if (moveRoutine != null)
             {
-                if (!moveRoutine.MoveNext())
+                System.Collections.IEnumerator routine = moveRoutine;
+                if (!routine.MoveNext() && moveRoutine == routine)
                 {
                     // Clearing the routine on completion lets RushTo, MoveToGround and StopMove
                     // treat a non-null moveRoutine as a move in progress.
@@ -658,7 +659,7 @@ namespace Actor
                 moveVector.y = -100f;
                 CollisionFlags collisionFlags = characterController.Move(moveVector);
                 //发生碰撞
-                if (collisionFlags == CollisionFlags.Sides)
+                if ((collisionFlags & CollisionFlags.Sides) != 0)
                 {
                     moveResult = MoveResult.Blocked;
                     break;
