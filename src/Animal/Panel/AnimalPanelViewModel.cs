@@ -130,7 +130,7 @@ namespace Animal.Panel
                     }
                 }
             }
-            else
+            else if (animalInfos.Count > 0)
             {
                 SetValue(SelectAnimal, animalInfos[0]);
                 InitProperty(animalInfos[0].Data, false);
