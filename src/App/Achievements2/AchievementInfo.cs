@@ -133,6 +133,7 @@ namespace App.Achievements2 {
         /// whatever the object held before the merge.
         /// </summary>
         public void MergeFrom(System.IO.BinaryReader reader, int contentSize) {
+            cachedSize = 0;
             while (contentSize > 0) {
                 int identity;
                 int consumedBytes = App.Net.Codec.VarintCodec.ReadVarint32(reader, out identity);
