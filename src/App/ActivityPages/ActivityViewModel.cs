@@ -41,10 +41,12 @@ namespace App.ActivityPages
 			subscription.Handler = OnDataUpdated;
 		}
 		/// <summary>
-		/// Lists are appended to, never cleared, so a second event adds duplicate ids and pages.
+		/// Lists are rebuilt from empty on each event.
 		/// </summary>
 		public void OnDataUpdated(ArmyEvent evt)
 		{
+			activityIds.Clear();
+			pages = new List<PageItem>();
 			BuildActivityList();
 			BuildPages();
 		}
