@@ -89,40 +89,42 @@ namespace App.ArmyReward.Models
         /// <summary>
         /// Orders by remapped rank ascending, then level descending, then coins descending, then by
         /// hash code. For example, rank 1 at level 30 comes before rank 1 at level 20. Ranks 500
-        /// and 3 are rewritten to 4 and 5 on the profiles first.
+        /// and 3 are compared as 4 and 5.
         /// </summary>
         int Sort(PlayerProfileData p12, PlayerProfileData p11)
         {
-            if (p12.GetRank() == 500)
+            int r12 = p12.GetRank();
+            int r11 = p11.GetRank();
+            if (r12 == 500)
             {
-                p12.SetRank(4);
+                r12 = 4;
             }
             
-            if (p11.GetRank() == 500)
+            if (r11 == 500)
             {
-                p11.SetRank(4);
+                r11 = 4;
             }
             
 
-            if (p12.GetRank() == 3)
+            if (r12 == 3)
             {
-                p12.SetRank(5);
+                r12 = 5;
             }
-            if (p11.GetRank() == 3)
+            if (r11 == 3)
             {
-                p11.SetRank(5);
+                r11 = 5;
             }
 
-            if (p12.GetRank() > p11.GetRank())
+            if (r12 > r11)
             {
                 return 1;
             }
 
-            if (p12.GetRank() < p11.GetRank())
+            if (r12 < r11)
             {
                 return -1;
             }
-            if (p12.GetRank() == p11.GetRank())
+            if (r12 == r11)
             {
 
                 //等级
