@@ -456,7 +456,7 @@ namespace App.Assets
                         {
                             GifDecoder gifData = new GifDecoder(request.bytes);
                             byte[] gifBytes = gifData.GetFramePixels(0);
-                            gifTexture = new Texture2D((int)gifData.Height, (int)gifData.Width, UnityEngine.TextureFormat.RGBA32, false);
+                            gifTexture = new Texture2D((int)gifData.Width, (int)gifData.Height, UnityEngine.TextureFormat.RGBA32, false);
                             gifTexture.LoadRawTextureData(gifBytes);
                             gifTexture.Apply();
                             DebugLog.LogInfo("gif load ok: " + url);
