@@ -95,6 +95,7 @@ namespace App.Bag
 		public void MergeFrom(global::System.IO.BinaryReader input, int length) {
 			// length counts the bytes still owed to this message; each read subtracts what it
 			// consumed, and the loop ends at zero.
+			__cachedSize = 0;
 			while (length > 0) {
 				int tag;
 				length -= WireFormat.ReadVarint32(input, out tag);
