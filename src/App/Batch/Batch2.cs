@@ -174,6 +174,7 @@ namespace App.Batch
     /// </summary>
     public void MergeFrom(System.IO.BinaryReader reader, int remaining)
     {
+      this.cachedSize = 0;
       for (; (remaining > 0); )
       {
         int tag;
@@ -206,7 +207,32 @@ namespace App.Batch
             // Seeing field 3 on the wire marks revision present for re-encoding.
             this.hasRevision = true;
             break;
+          default:
+            remaining = (remaining - this.SkipField(reader, tag));
+            break;
         }
+      }
+    }
+
+    private int SkipField(System.IO.BinaryReader reader, int tag)
+    {
+      int value;
+      switch ((tag & 7))
+      {
+        case 0:
+          return Encoding.WireFormat.ReadVarint32(reader, out value);
+        case 1:
+          reader.ReadBytes(8);
+          return 8;
+        case 2:
+          int consumed = Encoding.WireFormat.ReadVarint32(reader, out value);
+          reader.ReadBytes(value);
+          return (consumed + value);
+        case 5:
+          reader.ReadBytes(4);
+          return 4;
+        default:
+          return 0;
       }
     }
   }
