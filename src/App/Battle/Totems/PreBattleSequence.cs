@@ -34,6 +34,8 @@ namespace App.Battle.Totems {
 
         private bool finished;
 
+        private bool finishing;
+
         private IEnumerator routine;
 
         private Quaternion savedCameraRotation;
@@ -50,6 +52,7 @@ namespace App.Battle.Totems {
 
         public void ResetSequence() {
             this.finished = false;
+            this.finishing = false;
         }
 
         public int StepIndex {
@@ -129,7 +132,8 @@ namespace App.Battle.Totems {
         /// in RunSteps moves on to the next step.
         /// </summary>
         private void OnBattleEnded() {
-            if (this.IsLastStep) {
+            if (this.IsLastStep && !this.finishing) {
+                this.finishing = true;
                 TaskManager.Instance().StartCoroutine(this.FinishBattle(true), 0u);
             }
         }
@@ -184,11 +188,12 @@ namespace App.Battle.Totems {
             if (this.controller == null) {
                 return;
             }
-            // Once the sequence has finished, further events are ignored, so the fade and teardown
-            // cannot start a second time.
-            if (this.finished) {
+            // Once the finishing fades have started, further events are ignored, so the fade and
+            // teardown cannot start a second time.
+            if (this.finished || this.finishing) {
                 return;
             }
+            this.finishing = true;
             GameGlobals.abht().TaskManager.StartCoroutine(this.FadeOut(), 0u);
         }
 
