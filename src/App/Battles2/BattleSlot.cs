@@ -273,11 +273,12 @@ namespace App.Battles2
         /// </summary>
         public void MergeFrom(BinaryReader reader, int length)
         {
+            this.cachedSize = 0;
             while (length > 0)
             {
                 int tag;
                 length -= VarintCodec.ReadVarint32(reader, out tag);
-                var fieldNumber = (byte)(tag >> 3);
+                var fieldNumber = tag >> 3;
 
                 int startSize;
                 int messageSize;
@@ -330,7 +331,39 @@ namespace App.Battles2
                     case 11:
                         length -= VarintCodec.ReadString(reader, out this.footer);
                         break;
+                    default:
+                        length -= SkipField(reader, tag & 7);
+                        break;
                 }
+            }
+        }
+
+        private static int SkipField(BinaryReader reader, int wireType)
+        {
+            int size;
+            int fieldLength;
+            switch (wireType)
+            {
+                case 0:
+                    size = 1;
+                    while ((reader.ReadByte() & 0x80) != 0)
+                    {
+                        size++;
+                    }
+
+                    return size;
+                case 1:
+                    reader.ReadBytes(8);
+                    return 8;
+                case 2:
+                    size = VarintCodec.ReadVarint32(reader, out fieldLength);
+                    reader.ReadBytes(fieldLength);
+                    return size + fieldLength;
+                case 5:
+                    reader.ReadBytes(4);
+                    return 4;
+                default:
+                    return 0;
             }
         }
     }
