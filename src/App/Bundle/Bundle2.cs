@@ -205,8 +205,44 @@ namespace App.Bundle
             // Decoding field 3 marks revision as present.
             this.hasRevision = true;
             break;
+          default:
+            // Unknown fields are skipped according to their wire type.
+            switch ((tag & 7))
+            {
+              case 0:
+                remaining = (remaining - SkipVarint(reader));
+                break;
+              case 1:
+                reader.ReadBytes(8);
+                remaining = (remaining - 8);
+                break;
+              case 2:
+                remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out length));
+                reader.ReadBytes(length);
+                remaining = (remaining - length);
+                break;
+              case 5:
+                reader.ReadBytes(4);
+                remaining = (remaining - 4);
+                break;
+            }
+
+            break;
         }
       }
+    }
+
+    private static int SkipVarint(System.IO.BinaryReader reader)
+    {
+      int count = 0;
+      byte current;
+      do
+      {
+        current = reader.ReadByte();
+        count = (count + 1);
+      }
+      while (((current & 0x80) != 0));
+      return count;
     }
   }
 }
