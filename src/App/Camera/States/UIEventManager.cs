@@ -326,7 +326,7 @@ namespace App.Camera.States
         }
 
         /// <summary>
-        /// The follow block reads aaub() without the null check used by the other states.
+        /// The follow block skips the frame when aaub() is absent, as the other states do.
         /// </summary>
         public override void Update()
         {
@@ -334,6 +334,11 @@ namespace App.Camera.States
             if (currentTarget)
             {
                 if (null == GameGlobals.abht().GetCameraController().MainCamera)
+                {
+                    return;
+                }
+
+                if (null == GameGlobals.abht().GetCameraController().aaub())
                 {
                     return;
                 }
