@@ -144,10 +144,11 @@ namespace App.Cards
 			int num = 0;
 			foreach (GuiElement current in EnumerateChildren())
 			{
-				// Both X and Y use the same counter, which advances twice per child: the first
-				// child gets X=0,Y=Height, the next X=2*Width,Y=3*Height.
-				finalRect.X = num++ * current.Width;
-				finalRect.Y = num++ * current.Height;
+				// Both X and Y use the same counter, which advances once per child: column num%4,
+				// row num/4.
+				finalRect.X = (num % 4) * current.Width;
+				finalRect.Y = (num / 4) * current.Height;
+				num++;
 				finalRect.Width = current.ActualWidth;
 				finalRect.Height = current.ActualHeight;
 				current.ArrangeOverride(finalRect);
