@@ -45,16 +45,16 @@ public class Character : Runtime2.MessageBase {
     private int attribute28;
     private int attribute29;
     private int attribute30;
-    private DurationMessage primaryGear;
-    private DurationMessage secondaryGear;
-    private DurationMessage mount;
-    private DurationMessage pet;
-    private DurationMessage weapon;
-    private DurationMessage armor;
-    private DurationMessage helmet;
-    private DurationMessage boots;
-    private DurationMessage gloves;
-    private DurationMessage ring;
+    private DurationMessage primaryGear = new DurationMessage();
+    private DurationMessage secondaryGear = new DurationMessage();
+    private DurationMessage mount = new DurationMessage();
+    private DurationMessage pet = new DurationMessage();
+    private DurationMessage weapon = new DurationMessage();
+    private DurationMessage armor = new DurationMessage();
+    private DurationMessage helmet = new DurationMessage();
+    private DurationMessage boots = new DurationMessage();
+    private DurationMessage gloves = new DurationMessage();
+    private DurationMessage ring = new DurationMessage();
     private int revision;
     private int version;
     private string nickname;
@@ -456,7 +456,7 @@ public class Character : Runtime2.MessageBase {
 
     /// <summary>
     /// Builds a record by parsing a complete encoded buffer. Fields missing from the buffer keep
-    /// their default values, which are 0, null or the default enum value.
+    /// their default values, which are 0, null, an empty DurationMessage or the default enum value.
     /// </summary>
     public Character(byte[] data) {
         Bootstrapper.Bootstrap3.atbt();
