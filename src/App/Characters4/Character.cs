@@ -83,6 +83,7 @@ namespace App.Characters4
 		public void MergeFrom(global::System.IO.BinaryReader input, int length) {
 			// Each iteration reads one tag and one value; unmatched field numbers read only the
 			// tag, so their value bytes are left unconsumed.
+			__cachedSize = 0;
 			while (length > 0) {
 				int tag;
 				length -= WireFormat.ReadVarint32(input, out tag);
