@@ -203,6 +203,7 @@ namespace App.Conditions
         /// </summary>
         public void MergeFrom(BinaryReader reader, int L)
         {
+            cachedSize = 0;
             while (L > 0)
             {
                 int x;
