@@ -198,6 +198,7 @@ public class FunctionInfo : Runtime2.MessageBase
 	/// </summary>
 	public void Deserialize(BinaryReader reader, int length)
 	{
+		cachedSize = 0;
 		while (length > 0)
 		{
 			length -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out var tag);
@@ -209,6 +210,23 @@ public class FunctionInfo : Runtime2.MessageBase
 			switch (fieldNumber)
 			{
 			default:
+				switch (tag & 7)
+				{
+				case 0:
+					length -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out result);
+					break;
+				case 1:
+					reader.ReadBytes(8);
+					length -= 8;
+					break;
+				case 2:
+					length -= App.Net.Codec.VarintCodec.ReadString(reader, out text);
+					break;
+				case 5:
+					reader.ReadBytes(4);
+					length -= 4;
+					break;
+				}
 				continue;
 			case 1:
 				length -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out result);
