@@ -223,6 +223,7 @@ namespace App.Config.Items
         /// </summary>
         public void MergeFrom(BinaryReader reader, int length)
         {
+            this.cachedSize = 0;
             while (length > 0)
             {
                 int tag;
