@@ -170,6 +170,7 @@ public class ItemSlot2 : Runtime2.MessageBase
 	/// </summary>
 	public void Deserialize(BinaryReader reader, int length)
 	{
+		cachedSize = 0;
 		while (length > 0)
 		{
 			length -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out var tag);
