@@ -199,6 +199,25 @@ public class SceneInfo : Runtime2.MessageBase
 			switch (fieldNumber)
 			{
 			default:
+				switch (tag & 7)
+				{
+				case 0:
+					length -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out result);
+					break;
+				case 1:
+					reader.ReadBytes(8);
+					length -= 8;
+					break;
+				case 2:
+					length -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out result);
+					reader.ReadBytes(result);
+					length -= result;
+					break;
+				case 5:
+					reader.ReadBytes(4);
+					length -= 4;
+					break;
+				}
 				continue;
 			case 1:
 				length -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out result);
