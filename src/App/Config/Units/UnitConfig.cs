@@ -467,8 +467,8 @@ namespace App.Config.Units
             {
                 int tag;
                 length -= VarintCodec.ReadVarint32(reader, out tag);
-                // Only the field number is used. The low three bits, which hold the wire type, are
-                // dropped.
+                // The field number picks the case. The low three bits, which hold the wire type,
+                // are used only to skip fields this class does not know.
                 byte fieldField = (byte)(tag >> 3);
                 switch (fieldField)
                 {
@@ -678,6 +678,35 @@ namespace App.Config.Units
                     case 22:
                         {
                             length -= VarintCodec.ReadVarint32(reader, out this.score);
+                            break;
+                        }
+
+                    default:
+                        {
+                            int wireType = tag & 7;
+                            if (wireType == 0)
+                            {
+                                int skipped;
+                                length -= VarintCodec.ReadVarint32(reader, out skipped);
+                            }
+                            else if (wireType == 1)
+                            {
+                                reader.ReadBytes(8);
+                                length -= 8;
+                            }
+                            else if (wireType == 2)
+                            {
+                                int size;
+                                length -= VarintCodec.ReadVarint32(reader, out size);
+                                reader.ReadBytes(size);
+                                length -= size;
+                            }
+                            else if (wireType == 5)
+                            {
+                                reader.ReadBytes(4);
+                                length -= 4;
+                            }
+
                             break;
                         }
                 }
