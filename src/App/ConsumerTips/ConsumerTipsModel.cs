@@ -81,13 +81,13 @@ namespace App.ConsumerTips
             ObservableList<ConsumerTipItem> itemList = new ObservableList<ConsumerTipItem>();
             for (int i = 0; i < TipItems.Count; i++)
             {
-                ConsumerTipItem itemTemp = new ConsumerTipItem(TipItems[i].ItemId, TipItems[i].ItemText, TipItems[i].IsOpenChecked, TipItems[i].IsCloseChecked, TipItems[i].ItemText);
+                ConsumerTipItem itemTemp = new ConsumerTipItem(TipItems[i].ItemId, TipItems[i].ItemText, TipItems[i].IsOpenChecked, TipItems[i].IsCloseChecked, "Choose" + i);
                 itemList.Add(itemTemp);
             }
             TipItems.Clear();
             for (int i = 0; i < itemList.Count; i++)
             {
-                ConsumerTipItem item = new ConsumerTipItem(itemList[i].ItemId, itemList[i].ItemText, itemList[i].IsOpenChecked, itemList[i].IsCloseChecked, itemList[i].ItemText);
+                ConsumerTipItem item = new ConsumerTipItem(itemList[i].ItemId, itemList[i].ItemText, itemList[i].IsOpenChecked, itemList[i].IsCloseChecked, "Choose" + i);
                 TipItems.Add(item);
             }
             SetValue(ConsumerTipsItemsProp, TipItems);
