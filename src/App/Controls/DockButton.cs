@@ -89,11 +89,11 @@ namespace App.Controls
 			tipSprite = FindChildElement("Tip") as SpriteWidget;
 			tipSprite.Visibility = HaveTip;
 			newSprite = FindChildElement("New") as SpriteWidget;
-			// Only sets the marker's visibility; the effect object and pulse are started only when
-			// HaveEffect changes to true.
+			// Starts the effect object and pulse if HaveEffect was already true; otherwise hides
+			// the marker.
 			if (HaveEffect)
 			{
-				newSprite.Visibility = Visibility.Visible;
+				ShowEffect();
 			}
 			else
 			{
@@ -245,8 +245,8 @@ namespace App.Controls
 		
 		private void ShowEffect()
 		{
-			// Guards against a second effect while one is still showing.
-			if (effectObject == null)
+			// Guards against a second effect while one is still showing, and waits for the template.
+			if (effectObject == null && newSprite != null)
 			{
 				effectObject = WidgetFactory.CreateEffect("Comm/Comm_MainUI02", this, new Vector2(60f, 71f));
 				newSprite.Visibility = Visibility.Visible;
