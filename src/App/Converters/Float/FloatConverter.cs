@@ -1,5 +1,6 @@
 using ajn;
 using System;
+using System.Globalization;
 
 namespace App.Converters.Float
 {
@@ -7,8 +8,8 @@ namespace App.Converters.Float
     {
         public object ConvertValue(string valueText)
         {
-            // Parses with the current culture's number format.
-            return float.Parse(valueText);
+            // Parses with the invariant culture's number format.
+            return float.Parse(valueText, CultureInfo.InvariantCulture);
         }
 
         public Type ConvertType
