@@ -15,6 +15,8 @@ namespace App.DailyReset
 
         private const int ResetHourOffset = -2;
 
+        private DateTime lastResetDay;
+
         public bool HasDayChanged(DateTime lastTime)       //上次查看的时间和现在的时间对比
         {
             // Shifting both times back 2 hours then comparing dates: 01:30 still counts as the day
@@ -32,10 +34,13 @@ namespace App.DailyReset
             var now_t = GameHelpers.GetCurrentServerTime();
             var temp1 = new DateTime(now_t.Year, now_t.Month, now_t.Day);//当前时间日期
             var temp_t = now_t.AddHours(ResetHourOffset);
-            // True from 02:00 to midnight, so the broadcast fires on every call in that window,
-            // not once a day.
-            if(temp_t>=temp1)
-            EventBus.BroadcastEmpty(MessageKeys.DailyReset);
+            // True from 02:00 to midnight; the broadcast fires only on the first call in that
+            // window each day.
+            if(temp_t>=temp1 && temp1>lastResetDay)
+            {
+                lastResetDay = temp1;
+                EventBus.BroadcastEmpty(MessageKeys.DailyReset);
+            }
         }
     }
 }
