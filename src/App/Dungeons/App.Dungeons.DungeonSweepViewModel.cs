@@ -193,6 +193,7 @@ namespace App.Dungeons
 				this.RemainingTime -= UnityEngine.Time.deltaTime;
 				yield return null;
 			}
+			this.isCounting = false;
 			// After the loop this test is always true. It marks the battle over, locks both
 			// buttons and swaps the clock for a localized status text.
 			if (this.RemainingTime <= 0f)
