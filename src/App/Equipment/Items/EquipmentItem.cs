@@ -610,6 +610,31 @@ namespace App.Equipment.Items
       GetSubRecord29().Serialize(_writer_);
     }
     
+    private static int SkipField(System.IO.BinaryReader reader, int wireType)
+    {
+      switch (wireType)
+      {
+        case 0:
+          int count = 0;
+          byte b;
+          do { b = reader.ReadByte(); count++; } while ((b & 0x80) != 0);
+          return count;
+        case 1:
+          reader.ReadBytes(8);
+          return 8;
+        case 2:
+          int size;
+          int used = App.Net.Codec.VarintCodec.ReadVarint32(reader, out size);
+          reader.ReadBytes(size);
+          return used + size;
+        case 5:
+          reader.ReadBytes(4);
+          return 4;
+        default:
+          return 0;
+      }
+    }
+    
     public void MergeFrom(byte[] _data_)
     {
       System.IO.BinaryReader reader = new System.IO.BinaryReader(new System.IO.MemoryStream(_data_));
@@ -623,6 +648,7 @@ namespace App.Equipment.Items
     public void MergeFrom(System.IO.BinaryReader _reader_, int _len_)
     {
       
+      cachedSize = 0;
       int __temp_var__;
       
       while (_len_ > 0)
@@ -633,8 +659,8 @@ namespace App.Equipment.Items
         // Drops the 3 wire-type bits to get the field number. For example, key 130 gives 16.
         // Casting to byte means field numbers above 255 would wrap.
         byte __tag__ = (byte) (__temp_var__ >> 3);
-        // A tag not listed here is not skipped, and its payload bytes are not subtracted from
-        // _len_. Unknown fields therefore leave the reader out of step with the data.
+        // A tag not listed here is skipped by its wire type, and its payload bytes are subtracted
+        // from _len_.
         switch (__tag__)
         {
           case 1:
@@ -851,6 +877,10 @@ namespace App.Equipment.Items
           subRecord29 = new App.Net.Timing.DurationMessage();
           subRecord29.Deserialize(_reader_, length29);
           _len_ -= length29;
+          break;
+          
+          default:
+          _len_ -= SkipField(_reader_, __temp_var__ & 7);
           break;
           
         }
