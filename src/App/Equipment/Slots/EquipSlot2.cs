@@ -105,6 +105,7 @@ namespace App.Equipment.Slots {
         /// b counts the bytes left; each case deducts what it read.
         /// </summary>
         public void Deserialize(BinaryReader a, int b) {
+            this.cachedSize = 0;
             while (b > 0) {
                 int c;
                 b -= Encoding.WireFormat.ReadVarint32(a, out c);
