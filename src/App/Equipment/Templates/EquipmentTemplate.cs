@@ -326,6 +326,7 @@ namespace App.Equipment.Templates
     {
       
       int __temp_var__;
+      cachedSize = 0;
       
       while (_len_ > 0)
       {
