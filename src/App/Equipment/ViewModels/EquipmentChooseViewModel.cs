@@ -194,10 +194,12 @@ namespace App.Equipment.ViewModels
                     }
                     else
                     {
-                        // With no usable items the detail pane is hidden and combining is turned
-                        // off, but _MyEquipment keeps its previous value.
+                        // With no usable items the detail pane is hidden, combining is turned
+                        // off, and no item is held as selected.
                         geb(IsShow, Visibility.Hidden);
                         geb(IsLightCompound, false);
+                        _SelectEquipments = null;
+                        _MyEquipment = null;
                     }
                 }
             }
