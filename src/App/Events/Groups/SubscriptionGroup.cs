@@ -11,16 +11,46 @@ namespace App.Events.Groups
     {
         List<amf.EventSubscription> m_Subscribers = new List<amf.EventSubscription>();
 
+        static readonly List<amf.EventSubscription> s_PendingRelease = new List<amf.EventSubscription>();
+
         /// <summary>
-        /// Subscriptions are released in the finalizer when the group itself is collected.
+        /// Subscriptions are queued in the finalizer when the group itself is collected, and released on the next Subscribe call.
         /// </summary>
         ~SubscriptionGroup()
         {
-            UnsubscribeAll();
+            lock (s_PendingRelease)
+            {
+                foreach (amf.EventSubscription sub in m_Subscribers)
+                {
+                    if (sub != null)
+                    {
+                        s_PendingRelease.Add(sub);
+                    }
+                }
+            }
+        }
+
+        private static void ReleasePending()
+        {
+            amf.EventSubscription[] pending;
+            lock (s_PendingRelease)
+            {
+                if (s_PendingRelease.Count == 0)
+                {
+                    return;
+                }
+                pending = s_PendingRelease.ToArray();
+                s_PendingRelease.Clear();
+            }
+            foreach (amf.EventSubscription sub in pending)
+            {
+                sub.Unsubscribe();
+            }
         }
 
         public int Subscribe(string gameEventname, int priority, Action<ArmyEvent> action)
         {
+            ReleasePending();
             amf.EventSubscription sub = EventBus.SubscribeWithPriority(gameEventname, priority);
             sub.Handler = action;
             // The returned index is the only way to remove that subscription later; it stays valid
