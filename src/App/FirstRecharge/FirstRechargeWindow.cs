@@ -44,6 +44,7 @@ namespace App.FirstRecharge
             // for a reply.
             RequestSender.GetInstance().SendEmptyRequest();
             Release();
+            ViewModel.DestroyObjects();
         }
 
         public void ClickItemTip(StateButton btn)
