@@ -416,8 +416,9 @@ namespace App.Formation
             {
                 int key;
                 bound -= VarintCodec.ReadVarint32(br, out key);
-                // Only the field number is used. The three wire-type bits are discarded.
-                byte field = (byte)(key >> 3);
+                // Known fields are matched by field number alone. The three wire-type bits are
+                // used only to skip fields this code does not know.
+                int field = key >> 3;
                 switch (field)
                 {
                     case 1:
@@ -559,7 +560,34 @@ namespace App.Formation
                         // cached size is not cleared.
                         bound -= VarintCodec.ReadVarint32(br, out _count);
                         break;
+                    default:
+                        bound -= SkipField(br, key & 7);
+                        break;
                 }
+            }
+        }
+
+        private static int SkipField(BinaryReader br, int wireType)
+        {
+            switch (wireType)
+            {
+                case 0:
+                    int n = 1;
+                    while ((br.ReadByte() & 0x80) != 0) n++;
+                    return n;
+                case 1:
+                    br.ReadBytes(8);
+                    return 8;
+                case 2:
+                    int len;
+                    int used = VarintCodec.ReadVarint32(br, out len);
+                    br.ReadBytes(len);
+                    return used + len;
+                case 5:
+                    br.ReadBytes(4);
+                    return 4;
+                default:
+                    return 0;
             }
         }
 
