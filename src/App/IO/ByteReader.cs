@@ -15,8 +15,11 @@ namespace App.IO
 		/// </summary>
 		public override int ReadInt32()
 		{
-			byte[] array = new byte[4];
-			Read(array, 0, 4);
+			byte[] array = ReadBytes(4);
+			if (array.Length < 4)
+			{
+				throw new EndOfStreamException();
+			}
 			int num = array[0];
 			int num2 = array[1];
 			int num3 = array[2];
