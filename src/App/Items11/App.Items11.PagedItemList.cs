@@ -73,6 +73,18 @@ namespace App.Items11
 				this.items[index].LoadCostInfo();
 				this.items[index].SetQuantity(this.AllItems[i].GetCount());
 			}
+			while (this.items.Count > 0 && (this.PageNumber - 1) * 8 + this.items.Count > this.AllItems.Count)
+			{
+				this.items.RemoveAt(this.items.Count - 1);
+			}
+			if (this.SelectedItem != null && !this.items.Contains(this.SelectedItem))
+			{
+				this.SelectedItem = this.items.Count > 0 ? this.items[0] : null;
+				if (this.SelectedItem != null)
+				{
+					this.SelectedItem.SetChecked();
+				}
+			}
 		}
 
 		static PagedItemList()
