@@ -141,11 +141,12 @@ namespace App.Items4
         /// </summary>
         public void Deserialize(BinaryReader br, int bound)
         {
+            __pbn__cachedSize = 0;
             while (bound > 0)
             {
                 int key;
                 bound -= VarintCodec.ReadVarint32(br, out key);
-                // The low three wire-type bits are ignored.
+                // The low three wire-type bits are used only to skip unknown fields.
                 byte field = (byte)(key >> 3);
                 switch (field)
                 {
@@ -167,7 +168,38 @@ namespace App.Items4
                     case 6:
                         bound -= VarintCodec.ReadVarint32(br, out _subType);
                         break;
+                    default:
+                        bound -= SkipField(br, key & 7);
+                        break;
                 }
+            }
+        }
+
+        private static int SkipField(BinaryReader br, int wireType)
+        {
+            switch (wireType)
+            {
+                case 0:
+                    {
+                        int n = 1;
+                        while ((br.ReadByte() & 0x80) != 0) n++;
+                        return n;
+                    }
+                case 1:
+                    br.ReadBytes(8);
+                    return 8;
+                case 2:
+                    {
+                        int len;
+                        int used = VarintCodec.ReadVarint32(br, out len);
+                        br.ReadBytes(len);
+                        return used + len;
+                    }
+                case 5:
+                    br.ReadBytes(4);
+                    return 4;
+                default:
+                    return 0;
             }
         }
 
