@@ -178,6 +178,7 @@ namespace App.Ledger
     /// </summary>
     public void MergeFrom(System.IO.BinaryReader reader, int remaining)
     {
+      this.cachedSize = 0;
       for (; (remaining > 0); )
       {
         int tag;
