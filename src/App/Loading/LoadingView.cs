@@ -22,7 +22,7 @@ namespace App.Loading
         private TaskHandle girlTaskHandle;
         private LoadingViewModel ld;
 
-        public static readonly BindableProperty IsShortProperty = BindableProperty.Register("IsShort", typeof(bool), typeof(LoadingView), new PropertyMetadata(null));
+        public static readonly BindableProperty IsShortProperty = BindableProperty.Register("IsShort", typeof(bool), typeof(LoadingView), new PropertyMetadata(false));
 
         //用于加载 控制姑娘的小窗口的大小
         public static readonly BindableProperty GirlWayProperty = BindableProperty.Register("GirlWay", typeof(float), typeof(LoadingView), new PropertyMetadata(0f));
@@ -115,8 +115,8 @@ namespace App.Loading
         {
             base.ArrangeOverride(availableSize);
             // ArrangeOverride can run before the element lookup, so the width update waits until
-            // the border exists.
-            if (girlBorderImage != null)
+            // the border and the bar exist.
+            if (bar != null && girlBorderImage != null)
             {
                 this.UpdateGirlBorderWidth((float)this.GetValue(GirlWayProperty));
             }
