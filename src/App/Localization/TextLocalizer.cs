@@ -47,7 +47,10 @@ namespace App.Localization
             string text = "`_PLAYERNAME`";
             // Fails if there is no main player yet, so texts with this token must not be
             // translated before one exists.
-            str = str.Replace(text, App.GameGlobals.GetMainPlayer().ztb().Name);
+            if (str.Contains(text))
+            {
+                str = str.Replace(text, App.GameGlobals.GetMainPlayer().ztb().Name);
+            }
             return str;
         }
 
