@@ -233,6 +233,7 @@ namespace App.LuckyTurntable2
         /// </summary>
         public void SetDoubleReward(App2.GuiCore.Visibility visibility)
         {
+            bool wasDouble = this.isDouble;
             this.SetValue(LuckyTurntableViewModel.DoubleRewardProperty, visibility);
             if (visibility == App2.GuiCore.Visibility.Hidden)
             {
@@ -244,7 +245,10 @@ namespace App.LuckyTurntable2
                 this.isDouble = false;
                 this.SetValue(LuckyTurntableViewModel.CancelDoubleRewardProperty, App2.GuiCore.Visibility.Hidden);
             }
-            this.ApplyDoubleScaling();
+            if (this.isDouble != wasDouble)
+            {
+                this.ApplyDoubleScaling();
+            }
             this.RefreshSpinState();
         }
 
