@@ -140,6 +140,7 @@ namespace App.Messages.Containers
         /// </summary>
         public void MergeFrom(BinaryReader reader, int length)
         {
+            cachedSize = 0;
             while (length > 0)
             {
                 int tag;
