@@ -141,6 +141,7 @@ namespace App.Messages.EntryLists
                         // read.
                         length -= itemLength;
                         items.Add(item);
+                        cachedSize = 0;
                         break;
                 }
             }
