@@ -85,6 +85,7 @@ namespace App.Messages.Notice2
 		/// </summary>
 		public void Decode( BinaryReader reader, int length )
 		{
+			this.cachedSize = 0;
 			while ( length > 0 )
 			{
 				int tag;
