@@ -139,6 +139,7 @@ namespace App.Messages.PartLists
                         // with the prefix.
                         length -= partLength;
                         parts.Add(part);
+                        cachedSize = 0;
                         break;
                 }
             }
