@@ -223,6 +223,7 @@ namespace App.Messages.Records
         /// </summary>
         public void MergeFrom(BinaryReader reader, int length)
         {
+            cachedSize = 0;
             while (length > 0)
             {
                 int tag;
