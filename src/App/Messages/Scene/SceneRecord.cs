@@ -140,6 +140,7 @@ namespace App.Messages.Scene
         {
             // Reads tag/value pairs until the byte budget is used up; each read subtracts the
             // bytes it consumed.
+            serializedSize = 0;
             while (__len__ > 0)
             {
                 int tag;
