@@ -127,6 +127,7 @@ namespace App.Messages.StringLists
         /// </summary>
         public void MergeFrom(BinaryReader reader, int length)
         {
+            cachedSize = 0;
             while (length > 0)
             {
                 int tag;
