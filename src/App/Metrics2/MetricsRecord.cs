@@ -115,6 +115,7 @@ namespace App.Metrics2
 	        /// </summary>
 	        public void MergeFrom (System.IO.BinaryReader reader,int remaining)
 	        {
+	           cachedSize = 0;
 	           while( remaining > 0 )
 	           {
 	               int tag;
