@@ -652,6 +652,7 @@ namespace App.Missions
         /// </summary>
         public void MergeFrom(BinaryReader reader, int length)
         {
+            this.cachedSize = 0;
             while (length > 0)
             {
                 int tag;
