@@ -144,6 +144,39 @@ namespace App.NamedGroups
             }
         }
 
+        private int SkipField(BinaryReader reader, int tag)
+        {
+            int count;
+            int length;
+            switch (tag & 7)
+            {
+                case 0:
+                    count = 1;
+                    while ((reader.ReadByte() & 0x80) != 0)
+                    {
+                        count++;
+                    }
+                    return count;
+
+                case 1:
+                    reader.ReadBytes(8);
+                    return 8;
+
+                case 2:
+                    count = WireFormat.ReadVarint32(reader, out length);
+                    reader.ReadBytes(length);
+                    return count + length;
+
+                case 5:
+                    reader.ReadBytes(4);
+                    return 4;
+
+                default:
+                    // Group and undefined wire types carry no length, so only the tag is consumed.
+                    return 0;
+            }
+        }
+
         public void Deserialize(byte[] data)
         {
             BinaryReader reader = new BinaryReader(new MemoryStream(data));
@@ -158,7 +191,7 @@ namespace App.NamedGroups
             while (remaining > 0)
             {
                 remaining -= WireFormat.ReadVarint32(reader, out tag);
-                // Only the field number is examined. Unknown numbers cost only their tag.
+                // Only the field number is examined. Unknown numbers are skipped by wire type.
                 switch ((tag >> 3))
                 {
                     case 1:
@@ -178,6 +211,10 @@ namespace App.NamedGroups
                         // used.
                         remaining -= length;
                         this.labels.Add(label);
+                        break;
+
+                    default:
+                        remaining -= this.SkipField(reader, tag);
                         break;
                 }
             }
