@@ -14,7 +14,7 @@ namespace App.Net.Events
         /// </summary>
         private int encodedSize;
         private int eventId;
-        private string eventName;
+        private string eventName = "";
         private int startTime;
         private int endTime;
         private int extraInt5;
