@@ -13,12 +13,12 @@ namespace App.Net.Items
         /// </summary>
         private int encodedSize;
         private int itemId;
-        private string itemName;
-        private string extraText3;
+        private string itemName = "";
+        private string extraText3 = "";
         private int extraInt4;
-        private string iconName;
-        private string extraText6;
-        private string extraText7;
+        private string iconName = "";
+        private string extraText6 = "";
+        private string extraText7 = "";
         private int level;
         public int id
         {
@@ -199,6 +199,7 @@ namespace App.Net.Items
         /// </summary>
         public void Deserialize(BinaryReader reader, int dataLength)
         {
+            encodedSize = 0;
             while(dataLength > 0)
             {
                 int tag;
