@@ -124,6 +124,29 @@ namespace App.Net.Pairs
                         dataLength -= VarintCodec.ReadVarint32(reader, out extraInt3);
                         break;
                     default:
+                        int wireType = tag & 7;
+                        if(wireType == 0)
+                        {
+                            int skipped;
+                            dataLength -= VarintCodec.ReadVarint32(reader, out skipped);
+                        }
+                        else if(wireType == 1)
+                        {
+                            reader.ReadBytes(8);
+                            dataLength -= 8;
+                        }
+                        else if(wireType == 2)
+                        {
+                            int length;
+                            dataLength -= VarintCodec.ReadVarint32(reader, out length);
+                            reader.ReadBytes(length);
+                            dataLength -= length;
+                        }
+                        else if(wireType == 5)
+                        {
+                            reader.ReadBytes(4);
+                            dataLength -= 4;
+                        }
                         break;
                 }
             }
