@@ -109,7 +109,7 @@ namespace App.OtherArmy.Models
                 items.Add(new ArmyMemberItem(totalPlayerInfos[i]));
             }
             SetValue(ArmyItemsProp, items);
-            SetValue(SelectedItemProp, items[0]);
+            SetValue(SelectedItemProp, items.Count > 0 ? items[0] : null);
         }
 
         /// <summary>
