@@ -203,6 +203,12 @@ namespace App.Paging
                             {
                                 m_viewItems[i].GameObject.SetActive(true);
                                 m_viewItems[i].GameObject.transform.localPosition = Vector3.zero;
+                                foreach (var panel in m_viewItems[i].GameObject.GetComponentsInChildren<UIPanel>())
+                                {
+                                    Vector4 clip;
+                                    if (m_restoreClipRegion.TryGetValue(panel, out clip))
+                                        panel.baseClipRegion = clip;
+                                }
                             }
                             
                             m_pageContainerTransform.localPosition = Vector3.zero;
@@ -446,9 +452,9 @@ namespace App.Paging
             if (collection == null || m_pages.Count == 0)
                 return;
             
-            // With no current page the first page is chosen. Setting it calls OnPropertyChanged
-            // while m_viewItems is still empty, so nothing is built there.
-            if(CurrentPage == null)
+            // With no current page, or one missing from the pages, the first page is chosen. Setting
+            // it calls OnPropertyChanged while m_viewItems is still empty, so nothing is built there.
+            if(CurrentPage == null || !m_pages.Cast<object>().Any(p => p == CurrentPage))
             {
                 CurrentPage = m_pages[0];
             }            
