@@ -136,6 +136,7 @@ namespace App.Paging2
 		/// </summary>
 		public void ReadFields(BinaryReader reader, int limit)
 		{
+			this.cachedSize = (int)0;
 			while (limit > (int)0)
 			{
 				int tag;
