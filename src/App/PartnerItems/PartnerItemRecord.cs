@@ -102,6 +102,7 @@ namespace App.PartnerItems
 	        
 	        public void MergeFrom (System.IO.BinaryReader reader,int remaining)
 	        {
+	           cachedSize = 0;
 	           while( remaining > 0 )
 	           {
 	               int tag;
