@@ -230,20 +230,20 @@ namespace App.Partners3
 		}
 
 		/// <summary>
-		/// Orders by level, then GetWisdom(), then id, all descending. A level of zero on either
-		/// side returns -1, so such entries are not consistently ordered against others.
+		/// Orders by level, then GetWisdom(), then id, all descending. Entries with a level of zero
+		/// come first and are ordered among themselves by the remaining keys.
 		/// </summary>
 		private int ComparePartners(PlayerProfile2 a, PlayerProfile2 b)
 		{
 			ItemRef<HeroData> item = GameGlobals.abht().GetDataManager().vjh().GetItem(a.partnerId);
 			ItemRef<HeroData> item2 = GameGlobals.abht().GetDataManager().vjh().GetItem(b.partnerId);
-			if (item.Value.lv == 0)
+			if (item.Value.lv == 0 && item2.Value.lv != 0)
 			{
 				return -1;
 			}
-			if (item2.Value.lv == 0)
+			if (item2.Value.lv == 0 && item.Value.lv != 0)
 			{
-				return -1;
+				return 1;
 			}
 			if (item.Value.lv > item2.Value.lv)
 			{
