@@ -35,8 +35,9 @@ namespace App.Partners3
 					}
 					owner.previewActor.ClearWeapons();
 					owner.previewActor.SetRotation(Quaternion.Euler(0f, 180f, 0f));
-					// This subscribes again on every selection, so the handler runs once per
-					// earlier selection when the same actor is reused.
+					// Any earlier subscription is removed first, so the handler runs once
+					// per model change when the same actor is reused.
+					owner.previewActor.ModelChanged -= owner.OnModelChanged;
 					owner.previewActor.ModelChanged += owner.OnModelChanged;
 					owner.mountRender.SetModel(owner.previewActor.GetRootObject());
 					originalPosition = owner.previewActor.GetRootObject().transform.localPosition;
