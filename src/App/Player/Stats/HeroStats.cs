@@ -96,6 +96,7 @@ namespace App.Player.Stats {
         }
 
         public void Deserialize(BinaryReader a, int b) {
+            this.cachedSize = 0;
             while (b > 0) {
                 int c;
                 b -= Encoding.WireFormat.ReadVarint32(a, out c);
