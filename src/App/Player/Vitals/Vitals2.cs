@@ -99,6 +99,7 @@ namespace App.Player.Vitals {
         /// Consumes fields until the byte budget b is used up.
         /// </summary>
         public void Deserialize(BinaryReader a, int b) {
+            this.cachedSize = 0;
             while (b > 0) {
                 int c;
                 b -= Encoding.WireFormat.ReadVarint32(a, out c);
