@@ -75,6 +75,7 @@ namespace App.Points
 		/// </summary>
 		public void ReadFields(BinaryReader reader, int limit)
 		{
+			this.cachedSize = (int)0;
 			while (limit > (int)0)
 			{
 				int tag;
