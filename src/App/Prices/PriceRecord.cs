@@ -70,6 +70,7 @@ namespace App.Prices
         /// </summary>
         public void MergeFrom(BinaryReader reader, int L)
         {
+            cachedSize = 0;
             while (L > 0)
             {
                 int x;
