@@ -488,8 +488,8 @@ namespace App.Profiles
                 int tag;
                 length -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out tag);
                 // Only the field number picks the branch. The low three wire-type bits are
-                // dropped, and casting to byte keeps field numbers 0 to 255.
-                switch ((byte)(tag >> 3))
+                // dropped.
+                switch (tag >> 3)
                 {
                     case 1:
                         length -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out idValue);
@@ -555,6 +555,9 @@ namespace App.Profiles
                     case 20:
                         section20 = ReadSection(reader, ref length);
                         break;
+                    default:
+                        length -= SkipField(reader, tag & 7);
+                        break;
                 }
             }
         }
@@ -574,6 +577,37 @@ namespace App.Profiles
             // bytes it read.
             length -= size;
             return section;
+        }
+
+        /// <summary>
+        /// Consumes the payload of a field that is not known here and returns its byte count.
+        /// </summary>
+        private static int SkipField(System.IO.BinaryReader reader, int wireType)
+        {
+            switch (wireType)
+            {
+                case 0:
+                    int count = 1;
+                    while ((reader.ReadByte() & 0x80) != 0)
+                    {
+                        count++;
+                    }
+                    return count;
+                case 1:
+                    reader.ReadBytes(8);
+                    return 8;
+                case 2:
+                    int size;
+                    int prefix = App.Net.Codec.VarintCodec.ReadVarint32(reader, out size);
+                    reader.ReadBytes(size);
+                    return prefix + size;
+                case 5:
+                    reader.ReadBytes(4);
+                    return 4;
+                default:
+                    // Group and undefined wire types carry no length, so only the tag is consumed.
+                    return 0;
+            }
         }
     }
 
