@@ -145,6 +145,7 @@ namespace App.Profiles3
 		public void MergeFrom(global::System.IO.BinaryReader input, int length) {
 			// Merging leaves any field absent from the input, and its flag, as it was before the
 			// call.
+			__cachedSize = 0;
 			while (length > 0) {
 				int tag;
 				length -= WireFormat.ReadVarint32(input, out tag);
@@ -179,7 +180,31 @@ namespace App.Profiles3
 					length -= WireFormat.ReadVarint32(input, out score_);
 					hasScore = true;
 					break;
+				default:
+					length -= SkipField(input, tag & 7);
+					break;
 				}
+			}
+		}
+		
+		private static int SkipField(global::System.IO.BinaryReader input, int wireType) {
+			int value;
+			switch (wireType) {
+			case 0:
+				return WireFormat.ReadVarint32(input, out value);
+			case 1:
+				input.ReadBytes(8);
+				return 8;
+			case 2:
+				int n = WireFormat.ReadVarint32(input, out value);
+				input.ReadBytes(value);
+				return n + value;
+			case 5:
+				input.ReadBytes(4);
+				return 4;
+			default:
+				// Group and undefined wire types carry no length, so only the tag is consumed.
+				return 0;
 			}
 		}
     }
