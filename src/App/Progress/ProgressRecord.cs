@@ -302,6 +302,7 @@ namespace App.Progress {
         }
 
         public void MergeFrom(System.IO.BinaryReader reader, int contentSize) {
+            cachedSize = 0;
             while (contentSize > 0) {
                 int identity;
                 int consumedBytes = App.Net.Codec.VarintCodec.ReadVarint32(reader, out identity);
