@@ -324,6 +324,29 @@ namespace App.Progress2
 			this.ReadFrom(reader, data.Length);
 		}
 
+		private int SkipField(BinaryReader reader, int wireType)
+		{
+			var size = 0;
+			if (wireType == 0)
+			{
+				var ignored = 0;
+				size = Encoding.WireFormat.ReadVarint32(reader, out ignored);
+			}
+			else if (wireType == 2)
+			{
+				var length = 0;
+				size = Encoding.WireFormat.ReadVarint32(reader, out length);
+				reader.ReadBytes(length);
+				size += length;
+			}
+			else if (wireType == 1 || wireType == 5)
+			{
+				size = wireType == 1 ? 8 : 4;
+				reader.ReadBytes(size);
+			}
+			return size;
+		}
+
 		public void ReadFrom(BinaryReader reader, int remaining)
 		{
 			while (remaining > 0)
@@ -391,6 +414,10 @@ namespace App.Progress2
 												var mark = 0;
 												remaining -= Encoding.WireFormat.ReadVarint32(reader, out mark);
 												this.marks.Add(mark);
+											}
+											else
+											{
+												remaining -= this.SkipField(reader, tag & 7);
 											}
 										}
 									}
