@@ -207,7 +207,7 @@ namespace App.Protocol.Accounts
             {
                 int _pb__decode_fieldID;
                 _pb__decode_length -= Encoding.WireFormat.ReadVarint32(_pb__decode_reader, out _pb__decode_fieldID);
-                byte _pb__decode_fieldNumber = (byte) (_pb__decode_fieldID >> 3);
+                int _pb__decode_fieldNumber = _pb__decode_fieldID >> 3;
                 // Declared outside the switch because the enum field needs an int to read into
                 // before the cast.
                 int val_clientKind;
@@ -239,7 +239,37 @@ namespace App.Protocol.Accounts
                         _pb__decode_length -= Encoding.WireFormat.ReadVarint32(_pb__decode_reader, out region);
                         hasRegion = true;
                         break;
+                    default:
+                        _pb__decode_length -= SkipField(_pb__decode_reader, _pb__decode_fieldID & 7);
+                        break;
                 }
+            }
+        }
+
+        private static int SkipField(BinaryReader reader, int wireType)
+        {
+            switch (wireType)
+            {
+                case 0:
+                    int count = 1;
+                    while ((reader.ReadByte() & 0x80) != 0)
+                    {
+                        count++;
+                    }
+                    return count;
+                case 1:
+                    reader.ReadBytes(8);
+                    return 8;
+                case 2:
+                    int length;
+                    int size = Encoding.WireFormat.ReadVarint32(reader, out length);
+                    reader.ReadBytes(length);
+                    return size + length;
+                case 5:
+                    reader.ReadBytes(4);
+                    return 4;
+                default:
+                    return 0;
             }
         }
     }
