@@ -137,6 +137,7 @@ namespace App.Protocol.Group
         /// reaches zero or below, and every case must subtract what it consumed.
         /// </summary>
         public void Deserialize(BinaryReader _reader, int bssBytes) {
+            this.cachedSize = 0;
             while (bssBytes > 0) {
                 int rawFieldNumberTag;
                 int readNum= global::Encoding.WireFormat.ReadVarint32(_reader, out rawFieldNumberTag);
