@@ -121,6 +121,7 @@ namespace App.Protocol.Inventory2
         /// </summary>
         public void MergeFrom(BinaryReader _pb__decode_reader, int _pb__decode_length)
         {
+            __pb__cachedSize = 0;
             // Each read subtracts the bytes it consumed. A field number with no case consumes no
             // value bytes, so its value is read as the next key.
             while (_pb__decode_length > 0)
