@@ -128,6 +128,7 @@ namespace App.Protocol.Sessions
         /// </summary>
         public void MergeFrom(BinaryReader _pb__decode_reader, int _pb__decode_length)
         {
+            __pb__cachedSize = 0;
             while (_pb__decode_length > 0)
             {
                 int _pb__decode_fieldID;
@@ -146,7 +147,39 @@ namespace App.Protocol.Sessions
                         _pb__decode_length -= Encoding.WireFormat.ReadVarint32(_pb__decode_reader, out cUid);
                         hasCUid = true;
                         break;
+                    default:
+                        _pb__decode_length -= SkipField(_pb__decode_reader, _pb__decode_fieldID & 7);
+                        break;
                 }
+            }
+        }
+
+        private static int SkipField(BinaryReader reader, int wireType)
+        {
+            switch (wireType)
+            {
+                case 0:
+                    int count = 0;
+                    byte b;
+                    do
+                    {
+                        b = reader.ReadByte();
+                        count++;
+                    } while ((b & 0x80) != 0);
+                    return count;
+                case 1:
+                    reader.ReadBytes(8);
+                    return 8;
+                case 2:
+                    int len;
+                    int headerSize = Encoding.WireFormat.ReadVarint32(reader, out len);
+                    reader.ReadBytes(len);
+                    return headerSize + len;
+                case 5:
+                    reader.ReadBytes(4);
+                    return 4;
+                default:
+                    return 0;
             }
         }
     }
