@@ -335,8 +335,8 @@ namespace App.Protocol.Stats
                 int readNum=global::Encoding.WireFormat.ReadVarint32(_reader, out rawFieldNumberTag);
                 bssBytes -= readNum;
                 // The tag is shifted right by three to drop the wire type. A field number outside
-                // 1 to 14 matches no case and its value is left unread.
-                byte rawFieldNumTag = (byte)(rawFieldNumberTag >> 3);
+                // 1 to 14 matches no case and its value is skipped by its wire type.
+                int rawFieldNumTag = rawFieldNumberTag >> 3;
                 switch (rawFieldNumTag) {
                     case 1:{
                         bssBytes -= global::Encoding.WireFormat.ReadVarint32(_reader, out this.stat1);
@@ -407,6 +407,25 @@ namespace App.Protocol.Stats
                     case 14:{
                         bssBytes -= global::Encoding.WireFormat.ReadVarint32(_reader, out this.stat14);
                         hasStat14 = true;
+                        break;
+                    }
+                    default:{
+                        int wireType = rawFieldNumberTag & 7;
+                        if (wireType == 0) {
+                            int skippedValue;
+                            bssBytes -= global::Encoding.WireFormat.ReadVarint32(_reader, out skippedValue);
+                        } else if (wireType == 1) {
+                            _reader.ReadBytes(8);
+                            bssBytes -= 8;
+                        } else if (wireType == 2) {
+                            int skippedLength;
+                            bssBytes -= global::Encoding.WireFormat.ReadVarint32(_reader, out skippedLength);
+                            _reader.ReadBytes(skippedLength);
+                            bssBytes -= skippedLength;
+                        } else if (wireType == 5) {
+                            _reader.ReadBytes(4);
+                            bssBytes -= 4;
+                        }
                         break;
                     }
                 }
