@@ -30,8 +30,8 @@ namespace App.RankTables
                     groupsByLevel.Add(item.level, group);
                 }
                 groupsByLevel[dataItem.Value.level].Add(dataItem);
-                // Add throws if two records share a level.
-                itemByLevel.Add(dataItem.Value.level, dataItem);
+                // If two records share a level, the later one is kept here.
+                itemByLevel[dataItem.Value.level] = dataItem;
             }
             return;
         }
