@@ -312,9 +312,12 @@ namespace App.Resources
                         break;
                     case ResourceTypeEnum.Vigor:
                         this.geb(IconNameProperty, "huoli");
-                        // Only Vigor listens for vitality changes. Each call with Vigor subscribes
-                        // again and overwrites the field, so an earlier subscription is no longer
-                        // reachable for Dispose.
+                        // Only Vigor listens for vitality changes. Each call with Vigor releases
+                        // the earlier subscription before subscribing again.
+                        if (mHuoLiEvent != null)
+                        {
+                            mHuoLiEvent.Unsubscribe();
+                        }
                         mHuoLiEvent = EventBus.Subscribe(MessageKeys.MainPlayerVitChanged);
                         mHuoLiEvent.Handler = OnHuoLiChanged;
                         break;
