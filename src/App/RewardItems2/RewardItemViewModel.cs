@@ -113,6 +113,10 @@ namespace App.RewardItems2
 
         void RefreshMonthCard(ArmyEvent n)
         {
+            if (item.GetGroupId() != 17)
+            {
+                return;
+            }
             // If no purchased lot matches this tier's stars, the tier is drawn as already claimed
             // (greyed).
             int sx = GameGlobals.GetInstance().GetLocalPlayerState().NewItemIds.FindIndex(_ => _ == RewardInfo.GetStars());
