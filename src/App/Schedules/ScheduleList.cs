@@ -98,10 +98,9 @@ namespace App.Schedules
             string str2 = "0000";
             if (num2 != 0)
             {
-                // Only one zero is prepended, so values below 100 give fewer than four digits and
-                // ParseExact throws FormatException.
+                // Values below 1000 are zero-padded to four digits.
                 if (num2 < 1000)
-                    str2 = "0" + num2;
+                    str2 = num2.ToString("D4");
                 else
                     str2 = num2.ToString();
             }
