@@ -199,6 +199,7 @@ namespace App.Scripts
         public void MergeFrom(BinaryReader reader, int length
         )
         {
+            this.__ProtoBuf_inbhash = 0;
             while (length > 0)
             {
                 int inbTag_;
