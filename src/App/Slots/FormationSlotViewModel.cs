@@ -189,8 +189,8 @@ namespace App.Slots {
             if (e < f) {
                 return -1;
             }
-            // Reached with equal indexes too, so the same entry compared with itself returns 1.
-            return 1;
+            // Equal indexes mean the same entry, which compares as equal.
+            return e > f ? 1 : 0;
         }
 
         /// <summary>
