@@ -188,7 +188,6 @@ namespace App.Social.Friends
             if (requestNode.ListData.GetFlags() == 1)
             {
                 this.FriendList = requestNode.ListData.GetItems();
-                return;
             }
             else
             {
