@@ -166,7 +166,8 @@ namespace App.Sound
 			{
 				yield break;
 			}
-			AudioSource bgmSource = this.bgmObject.GetComponent<AudioSource>();
+			GameObject fadeObject = this.bgmObject;
+			AudioSource bgmSource = fadeObject.GetComponent<AudioSource>();
 			EaseTween tween = new EaseTween(bgmSource.volume, 0f, duration, EasingType.Default);
 			float elapsed = 0f;
 			// The null check stops the loop if PlayBgm destroyed this object mid-fade.
@@ -176,9 +177,9 @@ namespace App.Sound
 				bgmSource.volume = tween.adca(elapsed);
 				yield return null;
 			}
-			// Destroys whichever object bgmObject holds now, which can be a newer track started
-			// during the fade.
-			UnityEngine.Object.Destroy(this.bgmObject);
+			// Destroys only the object that was fading, never a newer track started during the
+			// fade.
+			UnityEngine.Object.Destroy(fadeObject);
 		}
 
 		public  void PlayBgm(string a, float b)
