@@ -156,8 +156,10 @@ namespace App.StarUpgrade
 			subscriptions.SubscribeDefault (MessageKeys.PartnerUpdate, delegate(ArmyEvent event_arg) {
 				RefreshItems ();
 				PartnerItemViewModel partnerItem = this.selectedPartner;
-				this.ShowPartner (partnerItem);
-				this.ShowStarRewards ();
+				if (partnerItem != null) {
+					this.ShowPartner (partnerItem);
+					this.ShowStarRewards ();
+				}
 			});
 			subscriptions.SubscribeDefault (MessageKeys.CombatInfo, delegate(ArmyEvent event_arg) {
 				// Only the catalog is swapped here. Items built before this keep the catalog they
@@ -347,8 +349,8 @@ namespace App.StarUpgrade
 			string text = ColorPalette.GreenColor;
 			base.SetValue(StarUpgradePanel.LeftLife, localizer.Localize ("hpGrowth") + ":" + text + GameHelpers.CalculateExpCost (this.heroRef.Value.hpGrowth, partner.GetLevel (), this.heroRef.Value.GetWisdom ()));
 			base.SetValue(StarUpgradePanel.LeftPhyAttack, localizer.Localize ("pAtkGrowth") + ":" + text + GameHelpers.CalculateExpCost (this.heroRef.Value.pAtkGrowth, partner.GetLevel (), this.heroRef.Value.GetWisdom ()));
-			base.SetValue(StarUpgradePanel.LeftMagicAttack, localizer.Localize ("pDefGrowth") + ":" + text + GameHelpers.CalculateExpCost (this.heroRef.Value.mAtkGrowth, partner.GetLevel (), this.heroRef.Value.GetWisdom ()));
-			base.SetValue(StarUpgradePanel.LeftPdef, localizer.Localize ("mAtkGrowth") + ":" + text + GameHelpers.CalculateExpCost (this.heroRef.Value.pDefGrowth, partner.GetLevel (), this.heroRef.Value.GetWisdom ()));
+			base.SetValue(StarUpgradePanel.LeftMagicAttack, localizer.Localize ("mAtkGrowth") + ":" + text + GameHelpers.CalculateExpCost (this.heroRef.Value.mAtkGrowth, partner.GetLevel (), this.heroRef.Value.GetWisdom ()));
+			base.SetValue(StarUpgradePanel.LeftPdef, localizer.Localize ("pDefGrowth") + ":" + text + GameHelpers.CalculateExpCost (this.heroRef.Value.pDefGrowth, partner.GetLevel (), this.heroRef.Value.GetWisdom ()));
 			base.SetValue(StarUpgradePanel.LeftMdef, localizer.Localize ("mDefGrowth") + ":" + text + GameHelpers.CalculateExpCost (this.heroRef.Value.mDefGrowth, partner.GetLevel (), this.heroRef.Value.GetWisdom ()));
 			// Displayed star numbers are offset from the stored level: level + 3 on the left and
 			// level + 4 on the right. For example, stored level 1 shows 4 and 5.
@@ -374,8 +376,8 @@ namespace App.StarUpgrade
 			base.SetValue(StarUpgradePanel.SingleStar, this.starSlots);
 			base.SetValue(StarUpgradePanel.RightLife, localizer.Localize ("hpGrowth") + ":" + text + GameHelpers.CalculateExpCost (this.heroRef.Value.hpGrowth, partner.GetLevel () + 1, this.heroRef.Value.GetWisdom ()));
 			base.SetValue(StarUpgradePanel.RightPhyAttack, localizer.Localize ("pAtkGrowth") + ":" + text + GameHelpers.CalculateExpCost (this.heroRef.Value.pAtkGrowth, partner.GetLevel () + 1, this.heroRef.Value.GetWisdom ()));
-			base.SetValue(StarUpgradePanel.RightMagicAttack, localizer.Localize ("pDefGrowth") + ":" + text + GameHelpers.CalculateExpCost (this.heroRef.Value.mAtkGrowth, partner.GetLevel () + 1, this.heroRef.Value.GetWisdom ()));
-			base.SetValue(StarUpgradePanel.RightPdef, localizer.Localize ("mAtkGrowth") + ":" + text + GameHelpers.CalculateExpCost (this.heroRef.Value.pDefGrowth, partner.GetLevel () + 1, this.heroRef.Value.GetWisdom ()));
+			base.SetValue(StarUpgradePanel.RightMagicAttack, localizer.Localize ("mAtkGrowth") + ":" + text + GameHelpers.CalculateExpCost (this.heroRef.Value.mAtkGrowth, partner.GetLevel () + 1, this.heroRef.Value.GetWisdom ()));
+			base.SetValue(StarUpgradePanel.RightPdef, localizer.Localize ("pDefGrowth") + ":" + text + GameHelpers.CalculateExpCost (this.heroRef.Value.pDefGrowth, partner.GetLevel () + 1, this.heroRef.Value.GetWisdom ()));
 			base.SetValue(StarUpgradePanel.RightMdef, localizer.Localize ("mDefGrowth") + ":" + text + GameHelpers.CalculateExpCost (this.heroRef.Value.mDefGrowth, partner.GetLevel () + 1, this.heroRef.Value.GetWisdom ()));
 			base.SetValue(StarUpgradePanel.RightStarLv, text + (partner.GetLevel () + 4));
 			string tiao = ColorPalette.DefaultColor;
@@ -510,9 +512,12 @@ namespace App.StarUpgrade
 				} else {
 					int j = 0;
 					for (j = 0; j < this.PartnerItems.Count; j++) {
-						if (this.selectedPartner.PartnerId == this.PartnerItems [j].PartnerId) {
+						if (this.selectedPartner == null || this.selectedPartner.PartnerId == this.PartnerItems [j].PartnerId) {
 							break;
 						}
+					}
+					if (j == this.PartnerItems.Count) {
+						j = 0;
 					}
 					base.SetValue(StarUpgradePanel.selectItem, this.PartnerItems [j]);
 				}
