@@ -284,6 +284,7 @@ namespace App.Stats4
         /// </summary>
         public void MergeFrom(System.IO.BinaryReader reader, int remaining)
         {
+            this.cachedSize = 0;
             while (remaining > 0)
             {
                 int tag;
@@ -295,8 +296,8 @@ namespace App.Stats4
                 switch (fieldNumber)
                 {
                     case 1:
-                        // The value is read directly into the field, so the setter is not called
-                        // and cachedSize is left as it is.
+                        // The value is read directly into the field, so the setter is not called;
+                        // cachedSize was cleared above.
                         remaining -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out this.stat01);
                         break;
                     case 2:
@@ -329,9 +330,25 @@ namespace App.Stats4
                     case 11:
                         remaining -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out this.stat11);
                         break;
-                    // For a tag that matches no case, only the tag bytes are counted, and the next
-                    // loop pass reads the following bytes as a new tag.
+                    // For a tag that matches no case, its value is skipped by its wire type, so the
+                    // next loop pass starts at the following tag.
                     default:
+                        int skipped = 0;
+                        if ((tag & 7) == 0)
+                        {
+                            remaining -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out skipped);
+                            skipped = 0;
+                        }
+                        else if ((tag & 7) == 2)
+                        {
+                            remaining -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out skipped);
+                        }
+                        else if ((tag & 7) == 1 || (tag & 7) == 5)
+                        {
+                            skipped = (tag & 7) == 1 ? 8 : 4;
+                        }
+                        reader.ReadBytes(skipped);
+                        remaining -= skipped;
                         break;
                 }
             }
