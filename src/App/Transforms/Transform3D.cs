@@ -156,6 +156,7 @@ namespace App.Transforms
         public void MergeFrom(BinaryReader reader, int length
         )
         {
+            this.__ProtoBuf_inbhash = 0;
             while (length > 0)
             {
                 int inbTag_;
