@@ -128,7 +128,7 @@ namespace App.UnlockGuard
 			{
 				return;
 			}
-			// The indicator is created once and kept while any showing lock is held. It is hidden
+			// The indicator is created when needed and kept while any showing lock is held. It is hidden
 			// only when none remain.
 			foreach (KeyValuePair<string, bool> current in this.lockStates)
 			{
@@ -142,6 +142,7 @@ namespace App.UnlockGuard
 				}
 			}
 			GameGlobals.abht().GetGuiManager().acpy();
+			this.tinyLoading = null;
 		}
 	}
 }
