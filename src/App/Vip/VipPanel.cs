@@ -110,6 +110,7 @@ namespace App.Vip
 			base.SetValue(VipPanel.EverydayWelfareTab, ColorPalette.WhiteColor + this.mLanguage.Translate("vip-meirifuli", false));
 			base.SetValue(VipPanel.CurYuanBao, ColorPalette.DefaultColor + this.mLanguage.Translate("rmb", false) + ": " + ColorPalette.YellowColor + GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.Wallets[WalletType.RMB].ToString());
 			this.SetTabChecked(false, true, false, false);
+			this.SetActiveTab(VipPayPanel.VIPPayType.Pay);
 			// The bound list is handed over before it is filled; the fill then goes through the
 			// observable list the view already holds.
 			base.SetValue(VipPanel.VIPChongzhiItems, this.vipChongzhiItems);
