@@ -59,7 +59,7 @@ namespace App.Yaml.Documents
 			while(!(parser.Current is DocumentStart)) {
 				if (!parser.MoveNext ()) 
 				{
-					break;
+					return new YamlDocument (null);
 				}
 			}
 			parser.MoveNext ();
