@@ -88,8 +88,11 @@ namespace ArmorCraft
 				{
 					armorItem = App.GameGlobals.abht().GetDataManager().viq().GetItem(item.Value.GetStat13());
 				}
-				// armorItem stays null when the item lookup fails, so this line needs a valid
-				// equipment entry for itemId.
+				// armorItem stays null when the item lookup fails; such an item offers no merge.
+				if (armorItem == null)
+				{
+					return;
+				}
 				int iAttr = armorItem.Value.GetStat2();
 				foreach (global::System.Collections.Generic.KeyValuePair<int, ItemSlot2> kv in App.GameGlobals.abht().GetLocalPlayerState().vyk)
 				{
