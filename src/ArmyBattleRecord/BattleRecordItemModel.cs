@@ -76,13 +76,15 @@ namespace ArmyBattleRecord
 		}
 		private IEnumerator CountDown()
 		{
-			// Shows the clock every frame; CanLook is not switched back on when it ends.
+			// Shows the clock every frame; CanLook is switched back on when it ends.
 			while (this.lefttime >= 0f)
 			{
 				lefttime -= UnityEngine.Time.deltaTime;
 				SetValue(TimeProperty, GameHelpers.FormatClock(((int)lefttime)));
 				yield return null;
 			}
+			SetValue(TimeProperty, "");
+			SetValue(CanLookProperty, Visibility.Visible);
 		}
 	}
 }
