@@ -153,7 +153,10 @@ namespace ArmyPanel
             {
                 this.armies.Add(GameGlobals.abht().GetLocalPlayerState().wah.GetGroupUnits()[i]);
             }
-            this.RebuildItems(0);
+            if(this.armies.Count > 0)
+            {
+                this.RebuildItems(0);
+            }
         }
 
         /// <summary>
