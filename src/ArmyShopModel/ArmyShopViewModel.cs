@@ -84,6 +84,7 @@ namespace ArmyShopModel
         public void RebuildShopItems()
         {
             this.shopItems.Clear();
+            this.records.Clear();
             List<ArmyManager.ArmyUnit> list = GameGlobals.abht().GetLocalPlayerState().wah.GetUnits();
             for(int i = 0; i < list.Count; i++)
             {
@@ -104,8 +105,8 @@ namespace ArmyShopModel
             for(int j = num; j >= 1; j--)
             {
                 list2 = GameGlobals.abht().GetDataManager().vkc().uyr(j);
-                // records is never cleared, so a second base answer appends every page again and
-                // duplicates the items.
+                // records is emptied at the start of each rebuild, so every page is appended only
+                // once per base answer.
                 this.records.AddRange(list2);
             }
             for(int k = 0; k < this.records.Count; k++)
