@@ -46,6 +46,7 @@ namespace ArmyViewModels
 		private SubscriptionGroup ListenerList;
 		public static ArmyPage ownerPage;
 		private float mQuitClearLastTimes;
+		private bool mCooldownTaskRunning;
 		public static void Dummy()
 		{
 		}
@@ -158,9 +159,13 @@ namespace ArmyViewModels
 			
 			mQuitClearLastTimes = GameGlobals.GetInstance().GetLocalLogic().GetRelativeTime(
 				GameGlobals.GetInstance().GetLocalPlayerState().Army.GetCapacityInfo().GetExitClearTime());
-			// Every call starts a new task, and all tasks decrement the same field, so overlapping
-			// calls make the countdown run faster.
-			GameGlobals.GetInstance().TaskManager.StartTask(exitArmyTimeTask(), 0u);
+			// A task is started only if none is running; a running task picks up the new remaining
+			// time from the shared field.
+			if(!mCooldownTaskRunning)
+			{
+				mCooldownTaskRunning = true;
+				GameGlobals.GetInstance().TaskManager.StartTask(exitArmyTimeTask(), 0u);
+			}
 		}
 		private IEnumerator exitArmyTimeTask()
 		{
@@ -177,6 +182,8 @@ namespace ArmyViewModels
 				mQuitClearLastTimes -= Time.deltaTime;
 				yield return null;
 			}
+			
+			mCooldownTaskRunning = false;
 			
 			if(mQuitClearLastTimes <= 0)
 			{
