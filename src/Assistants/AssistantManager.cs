@@ -60,7 +60,11 @@ namespace Assistants
 				foreach (RankingMessage member in roster.Members()) {
 					int index = Slots.FindIndex(slot => slot.TalentId == member.GetPosition());
 					// Inserting at the index and then removing index + 1 swaps the slot in place;
-					// a member with no slot gives index -1, and Insert then throws.
+					// a member with no slot is appended instead.
+					if (index < 0) {
+						Slots.Add(new TalentEntry(member.GetPosition(), member.Num, member.GetTotal()));
+						continue;
+					}
 					Slots.Insert(index, new TalentEntry(member.GetPosition(), member.Num, member.GetTotal()));
 					Slots.RemoveAt(index + 1);
 				}
