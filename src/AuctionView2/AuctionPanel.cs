@@ -40,6 +40,7 @@ namespace AuctionView2
         private int listHeight;
         private float countdown;
         private alt.TaskHandle countdownTask;
+        private bool countdownRunning;
         private System.Collections.Generic.List<App.Purchases.Purchase> purchases;
 
         static AuctionPanel()
@@ -140,7 +141,11 @@ namespace AuctionView2
 						// The countdown is started with the countdown field unchanged at this
 						// point. It is set to 10 on the next line before the coroutine's loop runs
 						// again.
-						countdownTask = App.GameGlobals.abht().TaskManager.aclw(Countdown(),0) ;
+						if ( !countdownRunning )
+						{
+							countdownRunning = true;
+							countdownTask = App.GameGlobals.abht().TaskManager.aclw(Countdown(),0) ;
+						}
             			
 						// Resets the wait so that each Refresh in this branch schedules the next
 						// request 10 seconds later.
@@ -273,6 +278,7 @@ namespace AuctionView2
 				countdown -= UnityEngine .Time. deltaTime ;
                 yield return null;
 			}
+			countdownRunning = false;
             // This is always true once the loop exits.
             if ( countdown <= 0 )
             {
