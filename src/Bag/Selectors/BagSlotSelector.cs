@@ -13,11 +13,11 @@ namespace Bag.Selectors
         public override global::App.Templates.DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, global::Dependency.ViewModelBase dataContext)
         {
             // The dataContext is taken to be the ItemsControl that owns the cells; if it is not
-            // one, list is null and the next line throws.
+            // one, list is null and no item counts as selected.
             var list = (object)dataContext as global::App.Items2.ItemsControl;
-            var selectedItem = list.SelectedItem;
+            var selectedItem = list?.SelectedItem;
 
-            if (System.Object.ReferenceEquals(item,selectedItem))
+            if (list != null && System.Object.ReferenceEquals(item,selectedItem))
             {
                 return FindTemplate("selected");
             }
