@@ -210,9 +210,9 @@ namespace Bag.Views
 			{
 				global::App.Mails.MailEntry mount;
 				mount = global::App.GameGlobals.GetInstance().GetLocalPlayerState().Mounts.MountList.Find((global::App.Mails.MailEntry data) => data.MailId == i.ItemData().mountsId);
-				// Mounts prompt only while the matching mount entry is unread; Find returns null
-				// when nothing matches, and that would throw here.
-				if (!mount.IsRead)
+				// Mounts prompt while the matching mount entry is unread, or when Find returns null
+				// because nothing matches.
+				if (mount == null || !mount.IsRead)
 				{
 					string confirmBoxStr;
 					confirmBoxStr = text.LocalizeFormat("confirm-sell", new object[]
