@@ -104,6 +104,7 @@ namespace BattleCounters
         public void Deserialize(BinaryReader __reader, int __readCount) 
         {
             int __tag;
+            this._cachedSize = 0;
             while (__readCount > 0) 
             {
                 __readCount -= Encoding.WireFormat.ReadVarint32(__reader, out __tag);
