@@ -239,7 +239,7 @@ namespace BattleFlow
                 return;
             }
 
-            GameGlobals.GetInstance().TaskManager.StartCoroutine(RunExit(a.GiveUp, a.KeepBlack), 0u);
+            finishRoutine = GameGlobals.GetInstance().TaskManager.StartCoroutine(RunExit(a.GiveUp, a.KeepBlack), 0u);
         }
 
         /// <summary>
