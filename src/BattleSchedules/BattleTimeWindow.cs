@@ -70,6 +70,8 @@ namespace BattleSchedules
 						// After the last window this waits until the first window of the next day,
 						// e.g. 23:00 with the first start at 10:00 gives 36000 + 3600.
 						return table.GetItem(0).Value.GetStartSlot() * SlotSeconds + (SecondsPerDay - now);
+					} else if (now < table.GetItem(i).Value.GetStartSlot() * SlotSeconds) {
+						return table.GetItem(i).Value.GetStartSlot() * SlotSeconds - now;
 					}
 					return table.GetItem(0).Value.GetStartSlot() * SlotSeconds + (SecondsPerDay - now);
 				}
