@@ -721,9 +721,9 @@ namespace BattleSkillAttack
                         ProjectileHit projInst = CreateProj(projInfo, accd.GetTargets()[0]);
                         m_projInstList.Add(projInst);
                     }
-                    // When staggered with more than one target, this projectile is counted at
+                    // With more than one target, this projectile is counted at
                     // launch instead of at impact.
-                    if (attackIntervalTime > 0.0f && accd.GetTargets().Length > 1)
+                    if (accd.GetTargets().Length > 1)
                     {
                         m_hitTimes++;
                     }
