@@ -493,9 +493,9 @@ namespace BattleViews
 			this.m_skillShowValue = this.Actor.aacw;
 			float epRatio = (float)this.m_skillShowValue / (float)this.Actor.aacx;
 			this.geb(BattleActorView.EpProperty, epRatio);
-			// Step is 3% of maximum energy, with the hundredth truncated first: a maximum of 250
-			// gives 2 * 3 = 6 per frame.
-			float epStep = (int)(this.Actor.aacx / 100f) * 3;
+			// Step is 3% of maximum energy, with the hundredth truncated first and kept at least 1:
+			// a maximum of 250 gives 2 * 3 = 6 per frame.
+			float epStep = Mathf.Max(1, (int)(this.Actor.aacx / 100f)) * 3;
 			// The loop ends once the round panel is gone, which ends the energy animation.
 			while (App.GameGlobals.abht().GetGuiManager().acvh<BattleUi.BattleRoundPanel>() != null)
 			{
@@ -636,6 +636,7 @@ namespace BattleViews
 				// A new energy task is only started here when one already existed.
 				if (this.m_updateEpProgressCoroutine != null)
 				{
+					App.GameGlobals.abht().TaskManager.aclx(this.m_updateEpProgressCoroutine, null);
 					this.m_updateEpProgressCoroutine = App.GameGlobals.abht().TaskManager.aclw(this.UpdateEpProgress(), 0u);
 				}
 			}
