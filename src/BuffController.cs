@@ -143,10 +143,10 @@ class BuffController : ModelBase
         BuffActor.TryGetValue(tableID, out data);
         if (data != null)
         {
-            StopCurrentEffect();
             // The end effect plays only for the buff with the most recent looping effect.
             if (tableID == m_lastID)
             {
+                StopCurrentEffect();
                 GameGlobals.abht().TaskManager.aclw(DelayedSpawn(data.prefab.m_buffEndEffect,false,data.buffType), 0u);
             }
         }
@@ -198,10 +198,11 @@ class BuffController : ModelBase
                 effData.layer = Layers.BattleEffect;
             else
                 effData.layer = Layers.Effect;
-            // Only a checked spawn replaces the stored handle, and an older handle is not stopped
-            // here.
-            if (check )
+            // Only a checked spawn replaces the stored handle; an older handle is stopped first,
+            // and nothing is spawned once the tracked buff has been removed.
+            if (check && BuffActor.ContainsKey(m_lastID))
             {
+                StopCurrentEffect();
                 effectHandle = GameGlobals.abht().GetEffectManager().aavb(effData);
             }
         }
