@@ -47,7 +47,12 @@ namespace BundleLoaders
 			{
 				return obj;
 			}
-			obj = this.GetBundle().Load(name, type);
+			AssetBundle assetBundle = this.GetBundle();
+			if (assetBundle == null)
+			{
+				return null;
+			}
+			obj = assetBundle.Load(name, type);
 			if (obj != null)
 			{
 				this.cache.Add(name, obj);
