@@ -31,7 +31,7 @@ public class CapturedSoulItem : ViewModelBase
 public int SoulId;
 private int TalkId;
 /// <summary>
-/// The gender check below reads _data outside the null guard, so passing null throws there.
+/// The gender check below treats a null _data the same as gender 0.
 /// </summary>
 public CapturedSoulItem(PlayerStats _data)
        {
@@ -45,7 +45,7 @@ public CapturedSoulItem(PlayerStats _data)
 		geb(FightingCapacity, GameGlobals.abht().GetCurrentUserData().vcj("fightingcapacity") + ":" + _data.GetMana());
 		geb(Identity, GameGlobals.abht().GetCurrentUserData().vcj("lianhun-shenfen") + ":" + GameGlobals.abht().GetLocalPlayerState().wam.GetFusionModeText(_data.GetStamina()));
 		}
-		if (_data.GetGold()==0) 
+		if (_data == null || _data.GetGold()==0) 
 			{
 			// Talk ids 3 and 4 pick the captured-soul text set by gender, while enemy rows use 1
 			// and 2.
