@@ -178,6 +178,7 @@ namespace Catalog2
         /// </summary>
         public void MergeFrom(BinaryReader reader, int remaining)
         {
+            cachedSize = 0;
             while (remaining > 0)
             {
                 int tag;
@@ -206,7 +207,37 @@ namespace Catalog2
                         remaining -= rewardLength;
                         rewards.Add(reward);
                         break;
+                    default:
+                        remaining -= SkipField(reader, tag & 7);
+                        break;
                 }
+            }
+        }
+
+        private static int SkipField(BinaryReader reader, int wireType)
+        {
+            switch (wireType)
+            {
+                case 0:
+                    int count = 1;
+                    while ((reader.ReadByte() & 0x80) != 0)
+                    {
+                        count++;
+                    }
+                    return count;
+                case 1:
+                    reader.ReadBytes(8);
+                    return 8;
+                case 2:
+                    int length;
+                    int prefix = Encoding.WireFormat.ReadVarint32(reader, out length);
+                    reader.ReadBytes(length);
+                    return prefix + length;
+                case 5:
+                    reader.ReadBytes(4);
+                    return 4;
+                default:
+                    return 0;
             }
         }
     }
