@@ -53,6 +53,7 @@ public int honor{get{return honorValue;} set{honorValue = value; cachedSize = 0;
 public CharacterRecord()
 {
     Bootstrap3.Initialize();
+    field11 = new App.Net.Timing.DurationMessage();
 }
 public CharacterRecord(byte[] data)
 {
@@ -88,8 +89,8 @@ public int ComputeSize()
         // Tag 90 is 11 * 8 + 2: a length-delimited field, sized as the varint length plus the
         // nested bytes themselves.
         cachedSize += VarintCodec.VarintSize32(11 * 8 + 2);
-        // field11 is never created by the constructors, so sizing or writing a record that was not
-        // read and had no SetField11 call dereferences null.
+        // field11 is created empty by the default constructor and replaced when field 11 is read
+        // or SetField11 is called.
         cachedSize += VarintCodec.VarintSize32(GetField11().GetEncodedSize());
         cachedSize += GetField11().GetEncodedSize();
         cachedSize += VarintCodec.VarintSize32(12 * 8 + 0);
