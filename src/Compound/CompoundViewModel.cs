@@ -198,10 +198,11 @@ namespace Compound
         {
             base.OnPropertyChanged(ecwProperty, oldValue, newValue);
 
-            // Reapplied on every property change while the flag is set; the flag is cleared only
-            // in the equipment branch below.
+            // Applied once per return from the choose screen; the flag is cleared before applying
+            // so nested property changes do not reapply it.
             if (EquipmentChooseViewModel.BackCompoundRequested)
             {
+                EquipmentChooseViewModel.BackCompoundRequested = false;
                 ApplyRecordData();
             }
 
@@ -352,6 +353,10 @@ namespace Compound
                                 geb(PlayerName, ColorPalette.OrangeColor + bagText);
                                 HaveCount = -1;
                             }
+                        }
+                        else
+                        {
+                            ShowCompoundMaterialPanel();
                         }
                         //合成按键是否开启
                         UpdateCompoundReady();
