@@ -142,9 +142,11 @@ namespace DailyLogin
 			string des = activity.des;
 			int requiredDays = int.Parse(des.Substring(des.Length - 3, 1));
 			int lastLogin = 0;
-			// If nothing is stored, lastLogin stays 0, and parsing "0" as yyyyMMdd throws a
-			// FormatException.
-			App.GameGlobals.abht().GetLocalPlayerState().wbr(2011, out lastLogin);
+			// If nothing is stored, today's server date is used as the last login.
+			if (!App.GameGlobals.abht().GetLocalPlayerState().wbr(2011, out lastLogin))
+			{
+				lastLogin = int.Parse(Client.Utilities.GameHelpers.GetCurrentServerTime().ToString("yyyyMMdd"));
+			}
 			int streak = 0;
 			App.GameGlobals.abht().GetLocalPlayerState().wbr(2012, out streak);
 			DateTime result;
