@@ -336,6 +336,7 @@ namespace Data.Activities
         /// </summary>
         public	void Deserialize(	System.IO.BinaryReader	reader, int remaining	)
         {
+            this.cachedSize = 0;
             while ( remaining > 0 )
             {
                 int tag = 0;
@@ -346,7 +347,7 @@ namespace Data.Activities
                 switch ( (fieldNumber) )
                 {
                 case	1	:
-                    // Writes into the backing fields directly; cachedSize is left as it was.
+                    // Writes into the backing fields directly; cachedSize is cleared once before the loop.
                     remaining = remaining - App.Net.Codec.VarintCodec.ReadVarint32( reader, out this.idValue);
                     break;
                 case	2	:
@@ -403,6 +404,30 @@ namespace Data.Activities
                 case	17	:
                     remaining = remaining - App.Net.Codec.VarintCodec.ReadVarint32( reader, out this.tierSeven);
                     break;
+                default	:
+                    {
+                        int skipped = 0;
+                        switch ( tag & 7 )
+                        {
+                        case	0	:
+                            remaining = remaining - App.Net.Codec.VarintCodec.ReadVarint32( reader, out skipped);
+                            break;
+                        case	1	:
+                            reader.ReadBytes( 8 );
+                            remaining = remaining - 8;
+                            break;
+                        case	2	:
+                            remaining = remaining - App.Net.Codec.VarintCodec.ReadVarint32( reader, out skipped);
+                            reader.ReadBytes( skipped );
+                            remaining = remaining - skipped;
+                            break;
+                        case	5	:
+                            reader.ReadBytes( 4 );
+                            remaining = remaining - 4;
+                            break;
+                        }
+                        break;
+                    }
                 }
             }
         }
