@@ -217,6 +217,7 @@ namespace Data.Conditions
         /// </summary>
         public	void Deserialize(	System.IO.BinaryReader	reader, int remaining	)
         {
+            this.cachedSize = 0;
             while ( remaining > 0 )
             {
                 int tag = 0;
