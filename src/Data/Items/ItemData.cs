@@ -277,6 +277,7 @@ namespace Data.Items
         /// </summary>
         public	void Deserialize(	System.IO.BinaryReader	reader, int remaining	)
         {
+            this.cachedSize = 0;
             while ( remaining > 0 )
             {
                 int tag = 0;
@@ -288,7 +289,7 @@ namespace Data.Items
                 {
                 case	1	:
                     // Direct writes into the backing fields bypass the setters, so cachedSize is
-                    // not reset here.
+                    // reset once before the loop instead.
                     remaining = remaining - App.Net.Codec.VarintCodec.ReadVarint32( reader, out this.idValue);
                     break;
                 case	2	:
