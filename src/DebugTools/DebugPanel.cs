@@ -33,10 +33,9 @@ namespace DebugTools
         const string CMD_KEY = "debug/command_string";
 
         /// <summary>
-        /// Field initializer runs during construction, so the last typed command is restored before
-        /// Awake.
+        /// The last typed command is restored in Awake.
         /// </summary>
-        string m_cmdString = PlayerPrefs.GetString(CMD_KEY, "");
+        string m_cmdString = "";
         string m_modelString = "";
 		public static string SharedText;
 
@@ -50,6 +49,7 @@ namespace DebugTools
             // 0 hides the panel, 1 shows it; any other stored value also shows it until the corner
             // button rewrites it.
             m_bShowBtns = PlayerPrefs.GetInt(BTN_KEY, 0);
+            m_cmdString = PlayerPrefs.GetString(CMD_KEY, "");
             m_modelString = PlayerPrefs.GetString(CHARACTER_KEY, "");
 
             // An empty or missing saved model leaves the main player's model untouched.
