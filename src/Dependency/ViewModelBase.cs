@@ -240,7 +240,7 @@ namespace Dependency
 			
 			if (!object.Equals (oldValue, value))
 			{
-				if (value != null && !property.GetPropertyType ().IsAssignableFrom (value.GetType ()))
+				if (value != null && value != BindableProperty.UnsetValue && !property.GetPropertyType ().IsAssignableFrom (value.GetType ()))
 				{
 					throw new InvalidOperationException (string.Format ("invalid value type: {0}, property type: {1}", value.GetType (), property.GetPropertyType ()));
 				}
