@@ -152,7 +152,7 @@ namespace Dungeon
 				if (!string.IsNullOrEmpty(stage.Value.bgIcon))
 				{
 					UISprite statusUI = WidgetFactory.CreateSprite("bgIcon", "Dungeon", stage.Value.bgIcon, parent, false, 0);
-					statusUI.transform.localPosition = this.GetStagePosition(stage.Value.GetOpenCount(), stage.Value.GetClearCount());
+					statusUI.transform.localPosition = this.GetStagePosition(stage.Value.x, stage.Value.y);
 				}
 			}
 		}
