@@ -105,14 +105,20 @@ namespace DungeonUi2
 
         public void Hide()
         {
-            // Throws if Show returned early and never subscribed.
-            subscription.Unsubscribe();
+            // Skipped if Show returned early and never subscribed.
+            if (subscription != null)
+            {
+                subscription.Unsubscribe();
+            }
             GameGlobals.GetInstance().GetGuiManager().HideWaiting(waitingName);
         }
 
         public void OnDisable(object sender)
         {
-            subscription.Unsubscribe();
+            if (subscription != null)
+            {
+                subscription.Unsubscribe();
+            }
         }
 
         public bool IsLoaded
