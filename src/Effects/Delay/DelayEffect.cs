@@ -24,7 +24,7 @@ namespace Effects.Delay
 
 		public override void OnPartnerRefresh(EffectContext ctx)
 		{
-			if (!this.postpone)
+			if (!this.postpone || this.delay <= 0f)
 			{
 				this.inner.OnPartnerRefresh(ctx);
 			}
