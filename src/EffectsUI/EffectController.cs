@@ -171,8 +171,8 @@ public class EffectController : bc.ModelBase {
 	}
 
 	/// <summary>
-	/// Types with a panel effect are removed from the panel lists; others only from their icon
-	/// list, leaving any shown icon until the next refresh.
+	/// Every type leaves the type and dock lists; types without a panel effect also leave their
+	/// icon list, leaving any shown icon until the next refresh.
 	/// </summary>
 	public void DestroyEffect(EffectType type)
 	{
@@ -189,6 +189,7 @@ public class EffectController : bc.ModelBase {
 		else
 		{
 			_ListEffectType.Remove(type);
+			_ListUIDockEffectType.Remove(type);
 			
 			switch (type)
 			{
