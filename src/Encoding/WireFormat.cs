@@ -202,8 +202,11 @@ namespace Encoding
 			{
 				throw new System.IO.EndOfStreamException();
 			}
-			value = new byte[bufLen];
-			br.Read(value, 0, bufLen);
+			value = br.ReadBytes(bufLen);
+			if (value.Length != bufLen)
+			{
+				throw new System.IO.EndOfStreamException();
+			}
 			byteCount += bufLen;
 
 			return byteCount;
