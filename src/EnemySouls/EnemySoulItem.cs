@@ -32,7 +32,7 @@ public class EnemySoulItem : ViewModelBase
 public int SoulId;
 private int TalkId;
 /// <summary>
-/// _data is read again after the null guard, so a null record throws when gender is checked.
+/// _data is read again after the null guard; a null record uses the first talk id.
 /// </summary>
 public EnemySoulItem(PlayerStats _data)
        {
@@ -46,7 +46,7 @@ public EnemySoulItem(PlayerStats _data)
 		geb(FightingCapacity, GameGlobals.abht().GetCurrentUserData().vcj("fightingcapacity") + " : " + _data.GetMana());
 		geb(Identity, GameGlobals.abht().GetCurrentUserData().vcj("lianhun-shenfen") + " : " + GameGlobals.abht().GetLocalPlayerState().wam.GetFusionModeText(_data.GetStamina()));
 		}
-		if (_data.GetGold()==0) 
+		if (_data == null || _data.GetGold()==0) 
 			{
 			// Talk ids 1 and 2 select the enemy text set for the two genders.
 			TalkId = 1;
