@@ -940,6 +940,7 @@ namespace Equipment
             // swapped for placeholders. Otherwise the bag is refilled.
             if (CanPutOnEquip == Visibility.Visible)
             {
+                InvalidBagItems.Clear();
                 for (int i = 0; i < ArmorBagList.Count; i++)
                 {
                     ItemRef<ItemRecord> item = GameGlobals.abht().GetDataManager().vjg().GetItem(ArmorBagList[i].itemId);
