@@ -66,7 +66,7 @@ namespace Exchange.Pages
 
         /// <summary>
         /// Order matters: the item list must be loaded before InitPages, and SelectedItem must be
-        /// set before the Update calls, which dereference it without a null check.
+        /// set before the Update calls, which skip their work while it is null.
         /// </summary>
         private void Init()
         {
@@ -84,7 +84,7 @@ namespace Exchange.Pages
             if (items.Count > 0)
             {
                 // Gives SelectedItem a value even when the first page has no FirstItem; with an
-                // empty list it stays null and the Update calls below fail.
+                // empty list it stays null.
                 SelectedItem = new CostItemCell(items[0].Value.itemId, ShopItemId);
                 SelectedItem.RefreshMaterials();
             }
@@ -92,8 +92,8 @@ namespace Exchange.Pages
             InitPages();
 
             // InitPages always adds at least one page only when items is non-empty; with zero
-            // items pageList is empty and this index throws.
-            if (pageList[0].FirstItem != null)
+            // items pageList is empty and no page is selected.
+            if (pageList.Count > 0 && pageList[0].FirstItem != null)
             {
                 SelectedItem = pageList[0].FirstItem;
             }
@@ -137,9 +137,8 @@ namespace Exchange.Pages
 
             geb(Pages1, pages);
             geb(TurnPagesSource, pageList);
-            // pageList is never null here, so this guard does not cover the empty case;
-            // pageList[0] still throws when there are no pages.
-            if (pageList != null)
+            // With no pages there is no current page to set.
+            if (pageList.Count > 0)
             {
                 geb(CurrentPage, pageList[0]);
             }
@@ -177,6 +176,10 @@ namespace Exchange.Pages
         /// </summary>
         public void UpdateOwnCosts()
         {
+            if (SelectedItem == null)
+            {
+                return;
+            }
             int walletType = SelectedItem.CostInfo.GetValue3();
             if (walletType != 0)
             {
@@ -223,6 +226,10 @@ namespace Exchange.Pages
         // 更新按钮上的属性图标;
         public void UpdateMaterialIcons()
         {
+            if (SelectedItem == null)
+            {
+                return;
+            }
             if (SelectedItem.CostInfo.GetValue3() != 0)
             {
                 geb(OwnMaterialType1, GameHelpers.GetRewardName(SelectedItem.CostInfo.GetValue3()));
