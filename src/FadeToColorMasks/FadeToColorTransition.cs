@@ -28,7 +28,13 @@ namespace FadeToColorMasks
             // IsDone is true at once.
             if (duration <= 0)
             {
-                m_instanceMaterial.color = fadeToColorData.m_targetColor;
+                Color current = m_instanceMaterial.color;
+                Color target = fadeToColorData.m_targetColor;
+                if (target.r < 0) target.r = current.r;
+                if (target.g < 0) target.g = current.g;
+                if (target.b < 0) target.b = current.b;
+                if (target.a < 0) target.a = current.a;
+                m_instanceMaterial.color = target;
                 return;
             }
             // With m_useCurrentColor set, the fade starts from whatever colour the quad already
