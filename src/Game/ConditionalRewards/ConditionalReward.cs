@@ -93,20 +93,21 @@ namespace Game.ConditionalRewards {
         /// the budget must equal the bytes actually belonging to this message.
         /// </summary>
         public void MergeFrom (System.IO.BinaryReader reader, int remaining) {
+            cachedSize = 0;
             while (remaining > 0) {
                 int tag;
                 remaining -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out tag);
                 // The low three bits carry the wire type and are dropped; only the field number
                 // selects the case.
                 byte field = (byte) (tag >> 3);
-                // A field number outside 1 to 5 matches no case and its value is not consumed, so
-                // the next loop reads that value as a tag.
+                // A field number outside 1 to 5 falls to the default case, which consumes its value
+                // according to the wire type.
                 switch ((field))
                 {
                     case (1):
                     {
-                        // Writing straight into the backing field skips the setter, so cachedSize
-                        // is not reset by a merge.
+                        // Writing straight into the backing field skips the setter; cachedSize is
+                        // reset at the start of the merge instead.
                         remaining -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out numberValue);
                         break;
                     }
@@ -132,6 +133,26 @@ namespace Game.ConditionalRewards {
                     case (5):
                     {
                         remaining -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out rewardValue);
+                        break;
+                    }
+                    default:
+                    {
+                        int wireType = tag & 7;
+                        if (wireType == 0) {
+                            int skipped;
+                            remaining -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out skipped);
+                        } else if (wireType == 1) {
+                            reader.ReadBytes(8);
+                            remaining -= 8;
+                        } else if (wireType == 2) {
+                            int length;
+                            remaining -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out length);
+                            reader.ReadBytes(length);
+                            remaining -= length;
+                        } else if (wireType == 5) {
+                            reader.ReadBytes(4);
+                            remaining -= 4;
+                        }
                         break;
                     }
                 }
