@@ -70,6 +70,7 @@ namespace Game.Currency {
         /// Loops on the byte budget; a field repeated in the input replaces the earlier value.
         /// </summary>
         public void MergeFrom (System.IO.BinaryReader reader, int remaining) {
+            cachedSize = 0;
             while (remaining > 0) {
                 int tag;
                 remaining -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out tag);
