@@ -81,6 +81,7 @@ namespace Game.Effects {
         /// actually reads.
         /// </summary>
         public void MergeFrom (System.IO.BinaryReader reader, int remaining) {
+            cachedSize = 0;
             while (remaining > 0) {
                 int tag;
                 remaining -= App.Net.Codec.VarintCodec.ReadVarint32(reader, out tag);
