@@ -144,6 +144,7 @@ namespace Game.Loadouts
         public void MergeFrom(BinaryReader reader, int length)
         {
             int tag;
+            cachedSize = 0;
             while (length > 0)
             {
                 length -= Encoding.WireFormat.ReadVarint32(reader, out tag);
