@@ -263,21 +263,33 @@ namespace Game.Missions
 				// A nested record costs its tag, plus the varint of its encoded length, plus the
 				// length itself. For example, 98 = 12<<3|2, and a 5-byte reward adds 1 + 1 + 5 = 7
 				// bytes.
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(98); // primary reward
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetPrimaryReward().GetEncodedSize());
-				cachedSize += GetPrimaryReward().GetEncodedSize();
+				if(GetPrimaryReward() != null)
+				{
+					cachedSize += App.Net.Codec.VarintCodec.VarintSize32(98); // primary reward
+					cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetPrimaryReward().GetEncodedSize());
+					cachedSize += GetPrimaryReward().GetEncodedSize();
+				}
 
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(106); // bonus reward
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetBonusReward().GetEncodedSize());
-				cachedSize += GetBonusReward().GetEncodedSize();
+				if(GetBonusReward() != null)
+				{
+					cachedSize += App.Net.Codec.VarintCodec.VarintSize32(106); // bonus reward
+					cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetBonusReward().GetEncodedSize());
+					cachedSize += GetBonusReward().GetEncodedSize();
+				}
 
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(114); // penalty reward
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetPenaltyReward().GetEncodedSize());
-				cachedSize += GetPenaltyReward().GetEncodedSize();
+				if(GetPenaltyReward() != null)
+				{
+					cachedSize += App.Net.Codec.VarintCodec.VarintSize32(114); // penalty reward
+					cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetPenaltyReward().GetEncodedSize());
+					cachedSize += GetPenaltyReward().GetEncodedSize();
+				}
 
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(122); // final reward
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetFinalReward().GetEncodedSize());
-				cachedSize += GetFinalReward().GetEncodedSize();
+				if(GetFinalReward() != null)
+				{
+					cachedSize += App.Net.Codec.VarintCodec.VarintSize32(122); // final reward
+					cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetFinalReward().GetEncodedSize());
+					cachedSize += GetFinalReward().GetEncodedSize();
+				}
 
 			}
 			return cachedSize;
@@ -296,8 +308,8 @@ namespace Game.Missions
 		}
 		
 		/// <summary>
-		/// Writes every field unconditionally, default values included. The tag numbers and their
-		/// order must match CalculateSize and the cases in MergeFrom.
+		/// Writes every field, default values included; a reward record that is not set is left out.
+		/// The tag numbers and their order must match CalculateSize and the cases in MergeFrom.
 		/// </summary>
 		public void WriteTo(System.IO.BinaryWriter __writer)
 		{
@@ -332,20 +344,32 @@ namespace Game.Missions
 			App.Net.Codec.VarintCodec.WriteVarint32(__writer, 90);
 			App.Net.Codec.VarintCodec.WriteString(__writer, GetTag());
 			// The length prefix written here must equal the bytes Serialize then writes, or a
-			// reader will lose its place in the stream. All four reward objects must be set before
-			// this runs.
-			App.Net.Codec.VarintCodec.WriteVarint32(__writer, 98);
-			App.Net.Codec.VarintCodec.WriteVarint32(__writer, GetPrimaryReward().GetEncodedSize());
-			GetPrimaryReward().Serialize(__writer);
-			App.Net.Codec.VarintCodec.WriteVarint32(__writer, 106);
-			App.Net.Codec.VarintCodec.WriteVarint32(__writer, GetBonusReward().GetEncodedSize());
-			GetBonusReward().Serialize(__writer);
-			App.Net.Codec.VarintCodec.WriteVarint32(__writer, 114);
-			App.Net.Codec.VarintCodec.WriteVarint32(__writer, GetPenaltyReward().GetEncodedSize());
-			GetPenaltyReward().Serialize(__writer);
-			App.Net.Codec.VarintCodec.WriteVarint32(__writer, 122);
-			App.Net.Codec.VarintCodec.WriteVarint32(__writer, GetFinalReward().GetEncodedSize());
-			GetFinalReward().Serialize(__writer);
+			// reader will lose its place in the stream. A reward object that is not set is
+			// omitted.
+			if(GetPrimaryReward() != null)
+			{
+				App.Net.Codec.VarintCodec.WriteVarint32(__writer, 98);
+				App.Net.Codec.VarintCodec.WriteVarint32(__writer, GetPrimaryReward().GetEncodedSize());
+				GetPrimaryReward().Serialize(__writer);
+			}
+			if(GetBonusReward() != null)
+			{
+				App.Net.Codec.VarintCodec.WriteVarint32(__writer, 106);
+				App.Net.Codec.VarintCodec.WriteVarint32(__writer, GetBonusReward().GetEncodedSize());
+				GetBonusReward().Serialize(__writer);
+			}
+			if(GetPenaltyReward() != null)
+			{
+				App.Net.Codec.VarintCodec.WriteVarint32(__writer, 114);
+				App.Net.Codec.VarintCodec.WriteVarint32(__writer, GetPenaltyReward().GetEncodedSize());
+				GetPenaltyReward().Serialize(__writer);
+			}
+			if(GetFinalReward() != null)
+			{
+				App.Net.Codec.VarintCodec.WriteVarint32(__writer, 122);
+				App.Net.Codec.VarintCodec.WriteVarint32(__writer, GetFinalReward().GetEncodedSize());
+				GetFinalReward().Serialize(__writer);
+			}
 		}
 
 		/// <summary>
