@@ -26,6 +26,7 @@ namespace Game.Opening
     {
         private IEnumerator sceneRoutine;
         private IEnumerator openingRoutine;
+        private bool fadeStarted;
 
         public ActorController openingEnemy;
 
@@ -44,6 +45,7 @@ namespace Game.Opening
             // and then it advances one step per call.
             this.openingRoutine = this.PrecacheRoutine();
             this.isOpening = true;
+            this.fadeStarted = false;
         }
 
         private IEnumerator PrecacheRoutine()
@@ -200,7 +202,7 @@ namespace Game.Opening
             ActorController item2 = GameGlobals.Instance().GetActorManager().CreateCutsceneNpc(5996, "rx3_sc_yaohou");
             item2.GetActorInfo().Name = GameGlobals.Instance().GetDataManager().GetNpcTable().GetItem(5996).Value.Name;
             position = new Vector3(vector3.x, 0f, vector3.y);
-            localRotation = Quaternion.Euler(new Vector3(0f, origin_y, 0f));
+            localRotation = Quaternion.Euler(new Vector3(0f, origin_x, 0f));
             item2.SetPosition(position);
             item2.SetRotation(localRotation);
             item2.GetAnimation().SetEnabled(true);
@@ -219,7 +221,11 @@ namespace Game.Opening
                 yield return null;
             }
             // The fade runs as its own coroutine, so this routine ends at once.
-            TaskManager.Instance().StartCoroutine(this.FadeOutRoutine(), 0u);
+            if (!this.fadeStarted)
+            {
+                this.fadeStarted = true;
+                TaskManager.Instance().StartCoroutine(this.FadeOutRoutine(), 0u);
+            }
             yield break;
         }
 
@@ -280,8 +286,12 @@ namespace Game.Opening
             {
                 cutscene.Skip();
             }
-            // The fade starts at once, whether or not a cutscene was playing to skip.
-            TaskManager.Instance().StartCoroutine(this.FadeOutRoutine(), 0u);
+            // The fade starts at once, whether or not a cutscene was playing to skip, unless it is already running.
+            if (!this.fadeStarted)
+            {
+                this.fadeStarted = true;
+                TaskManager.Instance().StartCoroutine(this.FadeOutRoutine(), 0u);
+            }
         }
     }
 }
