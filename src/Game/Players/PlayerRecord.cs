@@ -189,6 +189,7 @@ namespace Game.Players
             // This budget counts down by the number of bytes each varint read reports. The loop
             // stops once the budget reaches zero or below.
             int length_read = bytes_length;
+            this.__pbn__Size = 0;
             while (length_read > 0)
             {
                 //读取每一个字段
@@ -220,6 +221,28 @@ namespace Game.Players
                     //编号为5的普通字段
                     case 5:
                         length_read -= VarintCodec.ReadVarint32(input_stream, out this.__pbn__valueFive);
+                        break;
+                    default:
+                        int skipped;
+                        switch (tag & 7)
+                        {
+                            case 0:
+                                length_read -= VarintCodec.ReadVarint32(input_stream, out skipped);
+                                break;
+                            case 1:
+                                input_stream.ReadBytes(8);
+                                length_read -= 8;
+                                break;
+                            case 2:
+                                length_read -= VarintCodec.ReadVarint32(input_stream, out skipped);
+                                input_stream.ReadBytes(skipped);
+                                length_read -= skipped;
+                                break;
+                            case 5:
+                                input_stream.ReadBytes(4);
+                                length_read -= 4;
+                                break;
+                        }
                         break;
                 }
             }
