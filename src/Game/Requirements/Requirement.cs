@@ -239,6 +239,31 @@ namespace Game.Requirements
                         length -= Encoding.WireFormat.ReadVarint32(binaryReader, out this.cap);
                         this.hasCap = true;
                         break;
+                    default:
+                        int wireType = tag & 7;
+                        if (wireType == 0)
+                        {
+                            int skippedValue;
+                            length -= Encoding.WireFormat.ReadVarint32(binaryReader, out skippedValue);
+                        }
+                        else if (wireType == 1)
+                        {
+                            binaryReader.ReadBytes(8);
+                            length -= 8;
+                        }
+                        else if (wireType == 2)
+                        {
+                            int skippedSize;
+                            length -= Encoding.WireFormat.ReadVarint32(binaryReader, out skippedSize);
+                            binaryReader.ReadBytes(skippedSize);
+                            length -= skippedSize;
+                        }
+                        else if (wireType == 5)
+                        {
+                            binaryReader.ReadBytes(4);
+                            length -= 4;
+                        }
+                        break;
                 }
             }
         }
