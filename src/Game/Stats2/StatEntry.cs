@@ -80,7 +80,7 @@ namespace Game.Stats2
 		}
 
 		/// <summary>
-		/// Tags with other field numbers match no case. The loop ends when length reaches zero.
+		/// Tags with other field numbers are skipped by wire type. The loop ends when length reaches zero.
 		/// </summary>
 		public void Deserialize(BinaryReader reader, int length)
 		{
@@ -97,6 +97,30 @@ namespace Game.Stats2
 				case 2:
 					length -= Encoding.WireFormat.ReadVarint32(reader, out numValue);
 					break;
+				default:
+				{
+					int skipped;
+					switch (tag & 7)
+					{
+					case 0:
+						length -= Encoding.WireFormat.ReadVarint32(reader, out skipped);
+						break;
+					case 1:
+						reader.ReadBytes(8);
+						length -= 8;
+						break;
+					case 2:
+						length -= Encoding.WireFormat.ReadVarint32(reader, out skipped);
+						reader.ReadBytes(skipped);
+						length -= skipped;
+						break;
+					case 5:
+						reader.ReadBytes(4);
+						length -= 4;
+						break;
+					}
+					break;
+				}
 				}
 			}
 		}
