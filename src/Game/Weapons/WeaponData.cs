@@ -308,6 +308,14 @@ namespace Game.Weapons {
 
     public WeaponData() {
       Bootstrapper.Bootstrap3.atbt();
+      __attachment1 = new DurationMessage();
+      __attachment2 = new DurationMessage();
+      __attachment3 = new DurationMessage();
+      __attachment4 = new DurationMessage();
+      __attachment5 = new DurationMessage();
+      __attachment6 = new DurationMessage();
+      __attachment7 = new DurationMessage();
+      __attachment8 = new DurationMessage();
     }
 
     public WeaponData(byte[] bytes) : this() {
