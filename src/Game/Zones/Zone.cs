@@ -165,7 +165,35 @@ namespace Game.Zones
 					length -= positionLength;
 					positions.Add(position);
 					break;
+				default:
+					length -= SkipField(reader, tag);
+					break;
 				}
+			}
+		}
+
+		private static int SkipField(BinaryReader reader, int tag)
+		{
+			switch (tag & 7)
+			{
+			case 0:
+				int count = 0;
+				byte b;
+				do { b = reader.ReadByte(); count++; } while((b & 0x80) != 0);
+				return count;
+			case 1:
+				reader.ReadBytes(8);
+				return 8;
+			case 2:
+				int fieldLength;
+				int read = Encoding.WireFormat.ReadVarint32(reader, out fieldLength);
+				reader.ReadBytes(fieldLength);
+				return read + fieldLength;
+			case 5:
+				reader.ReadBytes(4);
+				return 4;
+			default:
+				return 0;
 			}
 		}
 
