@@ -295,7 +295,7 @@ namespace GameData {
     /// The eight equipment slots are fields 29 to 36. Each is written as a length-prefixed nested
     /// DurationMessage (wire type 2).
     /// </summary>
-    private App.Net.Timing.DurationMessage _equipment1;
+    private App.Net.Timing.DurationMessage _equipment1 = new App.Net.Timing.DurationMessage();
     public App.Net.Timing.DurationMessage GetEquipment1() {
       return _equipment1;
     }
@@ -305,7 +305,7 @@ namespace GameData {
       _cachedSize = 0;
     }
 
-    private App.Net.Timing.DurationMessage _equipment2;
+    private App.Net.Timing.DurationMessage _equipment2 = new App.Net.Timing.DurationMessage();
     public App.Net.Timing.DurationMessage GetEquipment2() {
       return _equipment2;
     }
@@ -315,7 +315,7 @@ namespace GameData {
       _cachedSize = 0;
     }
 
-    private App.Net.Timing.DurationMessage _equipment3;
+    private App.Net.Timing.DurationMessage _equipment3 = new App.Net.Timing.DurationMessage();
     public App.Net.Timing.DurationMessage GetEquipment3() {
       return _equipment3;
     }
@@ -325,7 +325,7 @@ namespace GameData {
       _cachedSize = 0;
     }
 
-    private App.Net.Timing.DurationMessage _equipment4;
+    private App.Net.Timing.DurationMessage _equipment4 = new App.Net.Timing.DurationMessage();
     public App.Net.Timing.DurationMessage GetEquipment4() {
       return _equipment4;
     }
@@ -335,7 +335,7 @@ namespace GameData {
       _cachedSize = 0;
     }
 
-    private App.Net.Timing.DurationMessage _equipment5;
+    private App.Net.Timing.DurationMessage _equipment5 = new App.Net.Timing.DurationMessage();
     public App.Net.Timing.DurationMessage GetEquipment5() {
       return _equipment5;
     }
@@ -345,7 +345,7 @@ namespace GameData {
       _cachedSize = 0;
     }
 
-    private App.Net.Timing.DurationMessage _equipment6;
+    private App.Net.Timing.DurationMessage _equipment6 = new App.Net.Timing.DurationMessage();
     public App.Net.Timing.DurationMessage GetEquipment6() {
       return _equipment6;
     }
@@ -355,7 +355,7 @@ namespace GameData {
       _cachedSize = 0;
     }
 
-    private App.Net.Timing.DurationMessage _equipment7;
+    private App.Net.Timing.DurationMessage _equipment7 = new App.Net.Timing.DurationMessage();
     public App.Net.Timing.DurationMessage GetEquipment7() {
       return _equipment7;
     }
@@ -365,7 +365,7 @@ namespace GameData {
       _cachedSize = 0;
     }
 
-    private App.Net.Timing.DurationMessage _equipment8;
+    private App.Net.Timing.DurationMessage _equipment8 = new App.Net.Timing.DurationMessage();
     public App.Net.Timing.DurationMessage GetEquipment8() {
       return _equipment8;
     }
@@ -821,7 +821,41 @@ namespace GameData {
           length -= VarintCodec.ReadVarint32(input, out _version);
           break;
         }
+        default: {
+          length -= SkipField(input, tag & 7);
+          break;
         }
+        }
+      }
+    }
+
+    private static int SkipField(BinaryReader input, int wireType) {
+      switch (wireType) {
+      case 0: {
+        int count = 0;
+        byte b;
+        do {
+          b = input.ReadByte();
+          count++;
+        } while ((b & 0x80) != 0);
+        return count;
+      }
+      case 1: {
+        input.ReadBytes(8);
+        return 8;
+      }
+      case 2: {
+        int n;
+        int read = VarintCodec.ReadVarint32(input, out n);
+        input.ReadBytes(n);
+        return read + n;
+      }
+      case 5: {
+        input.ReadBytes(4);
+        return 4;
+      }
+      default:
+        return 0;
       }
     }
 
