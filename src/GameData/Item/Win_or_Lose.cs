@@ -177,8 +177,8 @@ namespace GameData.Item
                 size += VarintCodec.VarintSize32(GetSortOrder());
                 size += VarintCodec.VarintSize32(82);
                 size += VarintCodec.StringSize(GetDescription());
-                // The cached value stays valid only while every change goes through a setter.
-                // Deserialize writes the backing fields directly and does not clear it.
+                // The cached value stays valid only while every change goes through a setter or
+                // Deserialize. Deserialize writes the backing fields directly and clears it itself.
                 _has = size;
             }
             return _has;
@@ -237,8 +237,9 @@ namespace GameData.Item
         {
             // Reads until the byte budget is used up. Fields may arrive in any order and may
             // repeat, and a repeated field overwrites the earlier value. Fields that are absent
-            // keep their current values. The cached size is not reset here, so a size computed
-            // before deserializing can be stale afterwards.
+            // keep their current values. The cached size is reset here, so the next ComputeSize
+            // reflects the deserialized values.
+            _has = 0;
             while (remaining > 0)
             {
                 int tag;
