@@ -114,6 +114,7 @@ namespace GameData.ItemStacks
         /// </summary>
         public void MergeFrom(BinaryReader stream, int length)
         {
+            this.cachedSize = 0;
             while (length > 0)
             {
                 int value;
