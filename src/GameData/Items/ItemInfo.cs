@@ -367,6 +367,7 @@ namespace GameData.Items {
         /// ends with its last value.
         /// </summary>
         public void MergeFrom(System.IO.BinaryReader reader, int size) {
+            this.__sizeCache = 0;
             for (; (size > 0); ) {
                 int tag;
                 size = (size - App.Net.Codec.VarintCodec.ReadVarint32(reader, out tag));
