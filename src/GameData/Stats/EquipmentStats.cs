@@ -132,6 +132,7 @@ namespace GameData.Stats
         /// </summary>
         public void MergeFrom(BinaryReader stream, int length)
         {
+            this.cachedSize = 0;
             while (length > 0)
             {
                 int value;
