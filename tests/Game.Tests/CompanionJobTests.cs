@@ -141,6 +141,23 @@ namespace Game.Tests
             }
         }
 
+        // A character with no battle beast yet (S2C #80: the full list, empty, none deployed): the dock's Animal button
+        // still opens UIAnimal, with the faith wallet.
+        [Fact]
+        public void AnimalWindowOpensWithNoBeasts()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(80, "{end: 1, start: 0, tracks: []}");
+                GameBoot.OpenDock();
+                boot.Click("Dock/Animal/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow animal = GameBoot.Open("Animal.Dialog.AnimalDialog");
+                Assert.NotNull(animal);
+                Assert.Equal("300", Text("Faith", animal));
+            }
+        }
+
         // Job "Battle beasts: deploy, withdraw": the deployed beast's Cancel withdraws it (C2S PairRequestNoState 0); S2C #80
         // (AnimalChange) shows Choose again, which deploys it (C2S PairRequestNoState 1) and shows Cancel.
         [Fact]
