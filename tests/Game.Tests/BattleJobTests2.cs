@@ -198,6 +198,25 @@ namespace Game.Tests
             }
         }
 
+        // The trial's last battle skipped (the battle window's Skip) ends the trial once: one result box, not two.
+        [Fact]
+        public void TrialLastBattleSkippedShowsOneResult()
+        {
+            using (var boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
+                boot.Click("Side/Arena/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                PveJobTests.Tap("TenCutChallenge", GameBoot.Open("TenCutPanels.TenCutPanel"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null && (GameBoot.Globals.GetBattleManager().CurrentBattle() as App.Battle.Totems.PreBattleSequence).StepIndex == 1, 1200), "the last battle did not start");
+                GameBoot.Frames(30);
+                boot.Click("Skip/Btn", GameBoot.Open(Round));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) == null && GameBoot.Open("Game.MessageBox.MessageBox2") != null, 1200), "no result was shown");
+                GameBoot.Frames(300);
+                Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>(), l => l.text == "[e6c792]1");
+            }
+        }
+
         // The end of a server-started battle (DungeonManager.OnBattleEnd): a win comes with its battle reward (#49) and the dungeon's
         // reward (#20), so the win window opens and no failure page; a loss (result 2) gets neither, so the failure page opens.
         [Theory]
