@@ -173,6 +173,7 @@ namespace App.Bundle
     /// </summary>
     public void MergeFrom(System.IO.BinaryReader reader, int remaining)
     {
+      this.cachedSize = 0;
       for (; (remaining > 0); )
       {
         int tag;
