@@ -35,6 +35,22 @@ namespace Game.Tests
             }
         }
 
+        // After the switch-all (all off, the rows rebuilt), a row's own switch still turns its reminder back on.
+        [Fact]
+        public void ConsumerTipRowSwitchWorksAfterTheSwitchAll()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow tips = GameBoot.Globals.GetGuiManager().OpenConsumerTips();
+                boot.Click("OneTip/Btn", tips);
+                GameBoot.Frames(1);
+                Assert.False(GameBoot.Globals.GetLocalPlayerState().Social.IsPending(1, 0));
+                boot.Click("On/ToggleBtn", tips);
+                Assert.Single(new[] { 1, 2 }, id => GameBoot.Globals.GetLocalPlayerState().Social.IsPending(id, 0));
+            }
+        }
+
         static bool Shown(string path, Ui.BaseWindow window)
         {
             return GameBoot.Find(path, window, false) != null;
