@@ -123,7 +123,7 @@ namespace App.Net.Timing
         
         /// <summary>
         /// Reads until dataLength bytes are consumed. Each read subtracts the byte count it
-        /// returns. Only field 1 is taken; other field numbers read no payload.
+        /// returns. Only field 1 is taken; other fields are skipped by their wire type.
         /// </summary>
         public void Deserialize(BinaryReader reader, int dataLength)
         {
@@ -131,8 +131,8 @@ namespace App.Net.Timing
             {
                 int tag;
                 dataLength -= VarintCodec.ReadVarint32(reader, out tag);
-                // The low 3 bits of the tag are the wire type, and they are ignored here. Only the
-                // field number selects the case.
+                // Only the field number selects the case. The low 3 bits of the tag, the wire type,
+                // are used only to skip fields this code does not know.
                 byte field = (byte)(tag >> 3);
                 switch (field)
                 {
@@ -140,8 +140,33 @@ namespace App.Net.Timing
                         dataLength -= VarintCodec.ReadVarint32(reader, out durationMs);
                         break;
                     default:
+                        dataLength -= SkipField(reader, tag & 7);
                         break;
                 }
+            }
+        }
+
+        private static int SkipField(BinaryReader reader, int wireType)
+        {
+            switch (wireType)
+            {
+                case 0:
+                    int n = 1;
+                    while ((reader.ReadByte() & 0x80) != 0) n++;
+                    return n;
+                case 1:
+                    reader.ReadBytes(8);
+                    return 8;
+                case 2:
+                    int len;
+                    int used = VarintCodec.ReadVarint32(reader, out len);
+                    reader.ReadBytes(len);
+                    return used + len;
+                case 5:
+                    reader.ReadBytes(4);
+                    return 4;
+                default:
+                    return 0;
             }
         }
     }
