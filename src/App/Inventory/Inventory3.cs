@@ -183,6 +183,7 @@ namespace App.Inventory
     /// </summary>
     public void MergeFrom(System.IO.BinaryReader reader, int remaining)
     {
+      this.cachedSize = 0;
       for (; (remaining > 0); )
       {
         int tag;
