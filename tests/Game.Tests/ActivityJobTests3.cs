@@ -284,6 +284,26 @@ namespace Game.Tests
                 Assert.True(Shown("HasNoRotateCount", wheel));
             }
         }
+
+        // The wheel reopened after the double mode was cancelled shows the plain amounts, not halved ones.
+        [Fact]
+        public void WheelReopenedAfterCancellingDoubleShowsPlainAmounts()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("eventgoer");
+                Ui.BaseWindow wheel = GameBoot.Globals.GetGuiManager().OpenLuckyTurnTable();
+                GameBoot.Frames(2);
+                boot.Click("DoubleReward/Btn", wheel);
+                GameBoot.Frames(1);
+                boot.Click("CancelDoubleReward/Btn", wheel);
+                boot.Click("Close/Btn", wheel);
+                GameBoot.Frames(2);
+                wheel = GameBoot.Globals.GetGuiManager().OpenLuckyTurnTable();
+                GameBoot.Frames(2);
+                Assert.All(AreaNumbers(wheel), n => Assert.Contains(n, new[] { 2200, 17, 170 }));
+            }
+        }
     
         // Job "Missed-reward make-up": the sign-in window's RewardBack tab lists the activities whose missed tries the
         // server's activity list holds (S2C #119 at patron's login: 6008 two, 6015 one), named by ActivityConfig, with their
