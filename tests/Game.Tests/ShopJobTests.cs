@@ -182,6 +182,23 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("CanBuyNum", shop).GetComponent<UILabel>().text.StartsWith("[28d800]3"), 60), "the shop was not refreshed");
             }
         }
+
+        // A shop info with fewer goods (S2C #56: 大还丹 no longer sold) drops that goods' cell from the page.
+        [Fact]
+        public void LimitShopDropsTheGoodsNoLongerSold()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                SetNpcShop("ShopLimit.LimitBuyPanel", "ShopPointId", 1001);
+                Ui.BaseWindow shop = GameBoot.Globals.GetGuiManager().OpenLimitShop();
+                Assert.True(GameBoot.RunUntil(() => Labels(shop).Any(t => t.EndsWith("大还丹")), 60), "no shop info shown");
+                boot.Receive(56, "{pendingCode: 3, flags: 3600, items: [{itemId: 2001, count: 5}], slots: [{name: 小明, itemId: 2001}]}");
+                GameBoot.Frames(2);
+                Assert.DoesNotContain(Labels(shop), t => t.EndsWith("大还丹"));
+                Assert.Contains(Labels(shop), t => t.EndsWith("小还丹"));
+            }
+        }
     
         // Job "Mysterious businessman": its shop info (PairRequestH 401) opens the screen with the random stock; the
         // goods bought shows as sold after the reply, and Refresh, confirmed at its RMB price, sends the refresh
