@@ -97,6 +97,7 @@ public class Vitals2 : MessageBase
     /// </summary>
     public void MergeFrom(System.IO.BinaryReader reader, int length)
     {
+        this.cachedSize = 0;
         while (length > 0)
         {
             int fieldKey;
@@ -107,8 +108,6 @@ public class Vitals2 : MessageBase
             {
                 case 1:
                     {
-                        // Decoding assigns the backing fields directly, so cachedSize is not
-                        // cleared.
                         length -= Encoding.WireFormat.ReadVarint32(reader, out this.health);
                         break;
                     }
