@@ -161,7 +161,7 @@ namespace App.Protocol.Login
             {
                 int _pb__decode_fieldID;
                 _pb__decode_length -= Encoding.WireFormat.ReadVarint32(_pb__decode_reader, out _pb__decode_fieldID);
-                byte _pb__decode_fieldNumber = (byte) (_pb__decode_fieldID >> 3);
+                int _pb__decode_fieldNumber = _pb__decode_fieldID >> 3;
                 switch (_pb__decode_fieldNumber)
                 {
                     case 1: 
@@ -182,6 +182,16 @@ namespace App.Protocol.Login
                         _pb__decode_length -= Encoding.WireFormat.ReadVarint32(_pb__decode_reader, out val_clientKind);
                         clientKind = (LoginDetails.ClientType) val_clientKind;
                         hasClientKind = true;
+                        break;
+                    default:
+                        // An unknown field's value is skipped by its wire type.
+                        int wireType = _pb__decode_fieldID & 7;
+                        int skipped = 0;
+                        if (wireType == 0 || wireType == 2)
+                            _pb__decode_length -= Encoding.WireFormat.ReadVarint32(_pb__decode_reader, out skipped);
+                        skipped = wireType == 2 ? skipped : wireType == 1 ? 8 : wireType == 5 ? 4 : 0;
+                        _pb__decode_reader.ReadBytes(skipped);
+                        _pb__decode_length -= skipped;
                         break;
                 }
             }
