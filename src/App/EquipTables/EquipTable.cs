@@ -36,9 +36,8 @@ namespace App.EquipTables
                     itemsBySlot.Add(item.GetSlot(), group);
                 }
                 itemsBySlot[dataItem.Value.GetSlot()].Add(dataItem);
-                // Add throws on a second record for the same slot, so the data must hold one
-                // record per slot.
-                itemBySlot.Add(dataItem.Value.GetSlot(), dataItem);
+                // If two records share a slot, the later one is kept here.
+                itemBySlot[dataItem.Value.GetSlot()] = dataItem;
             }
             return;
         }
