@@ -126,6 +126,23 @@ namespace Game.Tests
             }
         }
 
+        // A recharge's first-charge ids (S2C #237) leave the top-up tiers as they were: the reached tier keeps its claim button.
+        [Fact]
+        public void OperateTierKeepsItsClaimAfterARecharge()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("eventgoer");
+                boot.Receive(57, "{capacity: 1, members: [{category: 300001, num: 1, points: 300}, {category: 300002, num: 0, points: 0}]}");
+                Ui.BaseWindow operate = GameBoot.Globals.GetGuiManager().OpenOperate();
+                GameBoot.Frames(2);
+                boot.Receive(237, "{version: 1, values: [6]}");
+                Transform tiers = GameBoot.Find("Tiers/Items", operate).transform;
+                Assert.True(tiers.GetChild(1).Find("Get").gameObject.activeInHierarchy);
+                Assert.False(tiers.GetChild(1).Find("Taken").gameObject.activeInHierarchy);
+            }
+        }
+
         // Job "Limited-time activity list": the HUD's LimitedTimeActivity opens UIActivity on the limited-time functions of
         // TotalActivityConfig that the account unlocked (S2C #102), open ones first as their times (S2C #63) and today
         // (S2C #120, day 3, 12:00) tell: the treasure draw with its button, the pub (day 6, 19:00-21:00) with its time and
