@@ -115,6 +115,25 @@ namespace Game.Tests
             }
         }
 
+        // A whole new list (#137 flags 1, as a login sends it) shows at once in the open window.
+        [Fact]
+        public void AWholeNewFriendListShowsInTheOpenWindow()
+        {
+            PlatformAgent.Uid = "hero";
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(137, Friends);
+                Ui.BaseWindow social = OpenSocial();
+                boot.Click("FriendTab/ToggleBtn", social);
+                GameBoot.Frames(2);
+                Assert.Equal(2, Names(social).Count);
+                boot.Receive(137, "{revision: 0, flags: 1, items: [{uid: 20012, name: 阿虎, vipLevel: 2, lv: 45, gold: 2, gems: 1, honor: 0}]}");
+                Assert.True(GameBoot.RunUntil(() => Names(social).Count == 1, 30), "the new list is not shown");
+                Assert.EndsWith("阿虎", Names(social)[0]);
+            }
+        }
+
         // Job "Friends": the selected friend's (Lin's) offline whisper (#148) shows in the chat; Lin is whispered to (SendChat:
         // StateIdNameRequest(uid, line, 1)); the line and the friend's answer (#146 code 1) show in the chat. LookFriend opens UIOtherPlayer, which asks for the player
         // (IdRequestQ) and shows the server's #144: the player, then the partners. Close (the window's own) clears the selection.
