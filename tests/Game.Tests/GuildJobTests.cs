@@ -334,6 +334,9 @@ namespace Game.Tests
                 Assert.Contains("ArmyInfoRequest questTag=9 type=ARMY_BASE id=1", boot.Sent());
                 Assert.True(GameBoot.RunUntil(() => Rows(shop, "ShopGoods").Select(Plain).Contains("体质附魔卷"), 120));
                 Assert.Equal(new[] { "体质附魔卷", "力量附魔卷", "铁矿石", "精铁" }, Rows(shop, "ShopGoods").Select(Plain).Where(t => t.Length > 0 && !t.Contains(" ") && !char.IsDigit(t[0])).ToArray());
+                // The army's record comes again (#208): the goods are rebuilt, each still once.
+                boot.Receive(208, "{playerId: 9, name: 飞鹰, level: 1, exp: 0, money: 0, tier: 2, rank: 4, title: \"\", description: 新军团, notice: 欢迎, flags: 0}");
+                Assert.Equal(new[] { "体质附魔卷", "力量附魔卷", "铁矿石", "精铁" }, Rows(shop, "ShopGoods").Select(Plain).Where(t => t.Length > 0 && !t.Contains(" ") && !char.IsDigit(t[0])).ToArray());
                 TapRow(shop, "ShopGoods", "体质附魔卷");
                 Assert.False(Enabled(shop, "Buy"));
                 TapRow(shop, "ShopGoods", "力量附魔卷");
