@@ -188,6 +188,21 @@ namespace Game.Tests
             }
         }
 
+        // A bout still fought (its report time ahead of the server's clock) offers no replay; once its clock runs out, it does.
+        [Fact]
+        public void BoutReplayIsOfferedWhenItsClockRunsOut()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow battle = OpenStronghold(boot);
+                Assert.True(GameBoot.RunUntil(() => Rows(battle, "RealTimes").Length > 0, 120));
+                int over = GameBoot.Globals.GetLocalLogic().GetServerTime() + 2;
+                boot.Receive(42, "{id: 226101, rank: 1, info: {header: {version: 2, flags: 3, sender: 青云, recipient: 白虎, priority: 2, ttl: 12, hops: 0}, items: [{header: {version: 2, flags: 3, sender: 小青, recipient: 老白, priority: 2}, sequence: 1, retries: 1, checksum: " + over + "}]}, stats: {id: 2, title: 青云, points: 52000, rank: 2, bonus: 3}}");
+                Assert.Null(GameBoot.Find("LookBattle", battle, false));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("LookBattle", battle, false) != null, 150), "no replay offered");
+            }
+        }
+
         // A team fight's replay (its LookTeamBattle): one record a round, named by the fight's date, the sides, the kind
         // and the round, downloaded in turn; its rounds play in the battle window and the main HUD is back.
         [Fact]
