@@ -249,6 +249,10 @@ namespace Game.Tests
                 boot.Click("StackPanel/Lots/Items/StackPanel/AddShi/Btn", auction);
                 Assert.Equal("TripleRequestH first=2001 second=100 third=0", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => Labels(auction).Contains("[ffffff]Yun") && Labels(auction).Contains("110"), 60), "the bid is not shown");
+                // One clock asks again 10 s after the last reply, however many replies came before.
+                boot.ClearSent();
+                GameBoot.Frames(330);
+                Assert.Equal(new[] { "NoArgRequestW" }, boot.Sent());
             }
         }
 
