@@ -341,6 +341,32 @@ namespace Game.Tests
         }
     
 
+        // "Can put on" for a partner: 青鸾 (weapon type 1) cannot wield the iron sword, whose cell becomes an empty one; choosing
+        // 玄武 then refreshes the bag without a further empty cell for the same sword: the grid keeps its 24 cells.
+        [Fact]
+        public void CanPutOnEmptiesOneCellForAPieceThePartnerCannotWield()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                Ui.BaseWindow armor = Dock(boot, "Armor", "ArmorCompound.ArmorCompoundPanel");
+                Transform characters = GameBoot.Find("ArmorPanel/Characters/Items", armor).transform;
+                GameObject grid = GameBoot.Find("ArmorPanel/ArmorTab/ArmorBag/Items", armor);
+                Assert.EndsWith("青鸾", characters.GetChild(1).GetComponentInChildren<UILabel>().text);
+                UICamera.Notify(characters.GetChild(1).gameObject, "OnClick", null);
+                GameBoot.Frames(2);
+                boot.Click("ArmorPanel/ArmorTab/StackPanel/CanPutOn/Btn", armor);
+                GameBoot.Frames(2);
+                Assert.Equal(new[] { "equip_150002" }, Sprites(grid));
+                Assert.Equal(24, grid.transform.childCount);
+                UICamera.Notify(characters.GetChild(2).gameObject, "OnClick", null);
+                GameBoot.Frames(2);
+                Assert.Equal(new[] { "equip_150002" }, Sprites(grid));
+                Assert.Equal(24, grid.transform.childCount);
+            }
+        }
+    
+
         // Job "Equipment tooltip, show in chat": UIArmor's Show sends the selected piece to chat as a link (StateIdNameRequest,
         // channel 3, its YAML: type equip, bag place, item); the piece's info that a click on such a link brings (#153)
         // opens UIEquipTip with the piece's name, limits and attributes.
