@@ -119,6 +119,7 @@ namespace GameData.Wallet {
         /// &gt;&gt; 3 = 3 selects money.
         /// </summary>
         public void MergeFrom(System.IO.BinaryReader reader, int size) {
+            this.__sizeCache = 0;
             for (; (size > 0); ) {
                 int tag;
                 size = (size - App.Net.Codec.VarintCodec.ReadVarint32(reader, out tag));
