@@ -591,6 +591,7 @@ namespace GameData2
         /// </summary>
         public void ReadFrom(System.IO.BinaryReader reader, int remaining)
         {
+            this.cachedSize = 0;
             while (0 < remaining)
             {
                 int key;
