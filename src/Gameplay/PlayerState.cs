@@ -507,7 +507,7 @@ public class PlayerState
 				// to int.
 				if (item.plainItemRef.Value.speed != 0)
 				{
-					num = (int)(Config.GameConstants2.TuningTable26[0] * item.minCount * Config.GameConstants2.TuningTable26[1] * item.plainItemRef.Value.speed);
+					num = (int)((Config.GameConstants2.TuningTable26[0] * item.minCount + Config.GameConstants2.TuningTable26[1]) * item.plainItemRef.Value.speed);
 					break;
 				}
 			}
@@ -536,10 +536,10 @@ public class PlayerState
 		List<global::Rewards.RewardEntry> list = new List<global::Rewards.RewardEntry>();
 		List<int> list2 = new List<int>();
 		list = GetReserveSkillSlots(a);
-		// Walks from index b + 3 downward while the index is greater than the reserve list's
+		// Walks upward from index b + 3 while the index is below the reserve list's
 		// count, reading list[j] at each step; the bounds here determine which indices are
 		// touched, so check them against the list size before changing either side.
-		for (int j = b + 3; j > list.Count; j--)
+		for (int j = b + 3; j < list.Count; j++)
 		{
 			list2.Add(list[j].dropId);
 		}
@@ -620,8 +620,8 @@ public class PlayerState
 					}
 					else
 					{
-						// When the lookup fails, itemInfo stays null and is still stored under the
-						// id, so later readers of BagItems can hit a null slot.
+						// When the lookup fails, itemInfo stays null and the change is not
+						// stored.
 						Logging.DebugLog.LogError("SetBag  EquipmentInfo  error itm.id: " + item.itemId + "   ei: " + ie);
 					}
 				}
@@ -642,6 +642,10 @@ public class PlayerState
 				else
 				{
 					itemInfo = new ItemSlots.ItemSlot2(item.itemId, item.GetCount());
+				}
+				if (itemInfo == null)
+				{
+					continue;
 				}
 				if (BagItems.ContainsKey(item.itemId))
 				{
@@ -790,9 +794,9 @@ public class PlayerState
 						int num2 = value.ItemData().GetMaterialId();
 						int num3 = value.ItemData().GetMaterialCount();
 						int num4 = GetBagCount(num2);
-						// This uses strictly greater than, while IsWeaponUpgradeable uses >=;
-						// holding exactly the required count fails here.
-						if (num4 > num3)
+						// This uses >=, like IsWeaponUpgradeable; holding exactly the required
+						// count is enough.
+						if (num4 >= num3)
 						{
 							result = true;
 						}
