@@ -671,14 +671,15 @@ namespace Gameplay2
 		/// from the input keeps its current value.
 		/// </summary>
 		public void MergeFrom(System.IO.BinaryReader a,int b) {
+			cachedSize = 0;
 			while ( b > 0 ) {
 				int tag;
 				// The tag's varint size is subtracted first, so the budget stays exact even for
 				// the two-byte tags of fields 16 and above.
 				b -= VarintCodec.ReadVarint32(a,out tag);
-				// Only the field number is taken from the tag. The low three bits carrying the
-				// wire type are not checked, so the field number alone decides how the payload is
-				// read.
+				// Only the field number is taken from the tag. For a known field the low three
+				// bits carrying the wire type are not checked, so the field number alone decides
+				// how the payload is read.
 				byte field = (byte) ( tag >> 3 );
 				int length;
 				switch ( field ) {
@@ -971,6 +972,28 @@ namespace Gameplay2
 						keys = new DurationMessage();
 						keys.Deserialize(a,length); }
 					b -= length;
+					break;
+				default:
+					// An unknown field is skipped by its wire type; types 3, 4, 6 and 7 consume
+					// nothing past the tag.
+					switch ( tag & 7 ) {
+					case 0:
+						int skipped;
+						b -= VarintCodec.ReadVarint32(a,out skipped);
+						break;
+					case 1:
+						a.ReadBytes(8);
+						b -= 8;
+						break;
+					case 2:
+						b -= VarintCodec.ReadVarint32(a,out length);
+						a.ReadBytes(length);
+						b -= length;
+						break;
+					case 5:
+						a.ReadBytes(4);
+						b -= 4;
+						break; }
 					break; } } }
 	}
 }
