@@ -116,7 +116,7 @@ namespace Gif
 			lzw.BitBuffer = 0;
 			lzw.RemainingPixels = (uint)frame.Width * (uint)frame.Height;
 			
-			for (var i = 0; i < 4095; ++i)
+			for (var i = 0; i <= 4095; ++i)
 			{
 				lzw.Prefixes [i] = 4098;
 			}
@@ -340,7 +340,7 @@ namespace Gif
 				
 				if (code == clearCode)
 				{
-					for (int l = 0; l < 4095; ++l)
+					for (int l = 0; l <= 4095; ++l)
 					{
 						prefixes [l] = 4098;
 					}
