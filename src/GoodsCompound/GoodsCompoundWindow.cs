@@ -158,7 +158,7 @@ namespace GoodsCompound
                     IDictionary<int, ArrayList> equipWindowShopInfo1 = GetWindowShopinfo(m_WindowContext.SelectedCompoundGoods.uaw.itemId, false);
                     if (equipWindowShopInfo1.Count != 0)
                     {
-                        int normaleqindex = GetequipWindowShop(equipWindowShopInfo1, playerLv);
+                        int normaleqindex = equipWindowShopInfo1.ContainsKey(playerLv) ? playerLv : GetequipWindowShop(equipWindowShopInfo1, playerLv);
                         equipShopType = GetequipShopType(normaleqindex, equipWindowShopInfo1);
                         int npcid = GameGlobals.abht().GetDataManager().vih().uvy(normaleqindex, equipShopType);
                         string npcname = GameGlobals.abht().GetDataManager().vih().GetItem(npcid).Value.Name;
