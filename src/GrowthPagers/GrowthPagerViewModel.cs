@@ -190,6 +190,11 @@ namespace GrowthPagers
 			int nxMinSouleID = 1 + (byIdx - 1) * 10;
 			int nxMaxSouleID = byIdx * 10;
 
+			// A last page that is not full ends its range at its last defined achievement.
+			while (nxMaxSouleID > nxMinSouleID && App.GameGlobals.abht().GetDataManager().vjl().GetItem(nxMaxSouleID) == null)
+			{
+				nxMaxSouleID--;
+			}
 			if (App.GameGlobals.abht().GetDataManager().vjl().GetItem(nxMinSouleID) == null)
 			{
 				return;
