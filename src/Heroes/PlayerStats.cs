@@ -199,6 +199,7 @@ namespace Heroes
     /// </summary>
     public void MergeFrom(BinaryReader reader,int remaining)
     {
+      cachedSize=0;
       while(remaining>0)
       {
         int tag;
