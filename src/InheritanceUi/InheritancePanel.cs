@@ -274,18 +274,24 @@ namespace InheritanceUi
         }
 
         /// <summary>
-        /// Assumes both LeftItem and RightItem are set; UpdateSide and AnimateSide read PartnerId
+        /// Updates only the slots that are set; UpdateSide and AnimateSide read PartnerId
         /// without a null check.
         /// </summary>
         public void OnSelectionChanged(ArmyEvent ev)
         {
-            UpdateSide(LeftItem, true);
-            UpdateSide(RightItem, false);
-            GameGlobals.abht().TaskManager.aclw(AnimateSide(LeftItem, true), 0u);
-            GameGlobals.abht().TaskManager.aclw(
-                AnimateSide(RightItem, false),
-                0u
-            );
+            if (LeftItem != null)
+            {
+                UpdateSide(LeftItem, true);
+                GameGlobals.abht().TaskManager.aclw(AnimateSide(LeftItem, true), 0u);
+            }
+            if (RightItem != null)
+            {
+                UpdateSide(RightItem, false);
+                GameGlobals.abht().TaskManager.aclw(
+                    AnimateSide(RightItem, false),
+                    0u
+                );
+            }
             RefreshItems();
         }
 
