@@ -1,5 +1,6 @@
 namespace IslandSlot {
     using System.Collections;
+    using System.Collections.Generic;
     using App;
     using App.Bindings2;
     using App.Profiles3;
@@ -18,6 +19,7 @@ namespace IslandSlot {
         public static BindableProperty HeadIcon;
         public static BindableProperty Message;
         public static BindableProperty ShowBg;
+        private static readonly Dictionary<int, IslandSlot2> currentSlots = new Dictionary<int, IslandSlot2>();
         public int slotIndex;
         public int rank;
 
@@ -31,13 +33,13 @@ namespace IslandSlot {
         public IslandSlot2(int rank, int slotIndex, Profile3 occupant) {
             this.rank = rank;
             this.slotIndex = slotIndex;
+            currentSlots[slotIndex] = this;
             SetValue(BgIcon, GetFrameIcon(rank));
             // A uid of 0 means the slot is empty.
             if (occupant.uid != 0) {
                 SetValue(HeadIcon, GameConstants2.ApplySexAndSuffix(GameGlobals.GetInstance().GetDataManager().GetAvatarTable().GetItem(occupant.Zone).Value.icon, occupant.Region));
                 SetValue(ShowBg, Visibility.Hidden);
-                // This coroutine never ends and nothing here keeps its handle, so each rebuild of
-                // the slots starts another one.
+                // This coroutine runs until a newer slot is built for the same slot index.
                 GameGlobals.GetInstance().TaskManager.StartTask(ShowInfo(occupant), 0u);
                 return;
             }
@@ -45,7 +47,7 @@ namespace IslandSlot {
         }
 
         private IEnumerator ShowInfo(Profile3 mine) {
-            while (true) {
+            while (currentSlots[slotIndex] == this) {
                 // Shown score is the stored score plus one point per full minute since the
                 // holder's time; for example 120 seconds held adds 2.
                 int score = mine.score + ((GameGlobals.GetInstance().GetLocalLogic().GetServerTime() - mine.time) / 60);
