@@ -51,6 +51,7 @@ namespace ItemSlots
             if (this.itemRef == null)
             {
                 DebugLog.LogWarning(this.itemId);
+                return default(Game.Items3.ItemRecord);
             }
             return this.itemRef.Value;
         }
