@@ -85,10 +85,10 @@ namespace ItemViews
 		{
 			base.OnPropertyChanged(prop, oldValue, currValue);
 			
-			if(prop == ItemIDProperty)
+			if(prop == ItemIDProperty && tag_Info != null)
 			{
-				// ItemID changes before OnDisplay has looked up the child elements would
-				// dereference null tags.
+				// ItemID changes before OnDisplay has looked up the child elements are
+				// shown by OnDisplay instead.
 				ShowItem((int) currValue);
 			}
 		}
@@ -109,6 +109,7 @@ namespace ItemViews
 			tag_ItemCount = FindChildElement("ItemCount");
 			tag_ItemPrice = FindChildElement("ItemPrice");
 			tip = FindChildElement("btn");
+			ShowItem(ItemID);
 		}
 	}
 }
