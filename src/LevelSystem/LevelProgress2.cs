@@ -282,7 +282,11 @@ public class LevelProgress2: bc.ModelBase {
 			upRow = row;
 		}
 		
-		// Past every row the base value is returned, not the last row's value.
+		// Past every row the last row's value is returned; the base value only when there are no rows.
+		if(upRow != null)
+		{
+			return upRow.Value.GetExtraInt3();
+		}
 		return exper;
 	}
 
