@@ -61,6 +61,11 @@ namespace LoginDebug
             _nXmlLoginNSHandler.Handler = OnLoginReturn;
         }
 
+        private void OnDestroy()
+        {
+            _nXmlLoginNSHandler.Unsubscribe();
+        }
+
         private void SaveLoginSettings()
         {
             PlayerPrefs.SetString("xml/uid", _uid);
