@@ -38,6 +38,7 @@ namespace Mail
         /// replacing a record here also changes what a later MailManager reads back.
         /// </summary>
         private Dictionary<int, PropertiesRecord> mAlmMailList;
+        private Dictionary<int, MailEntry> mEntries = new Dictionary<int, MailEntry>();
 
         public static void Dummy()
         {
@@ -104,6 +105,7 @@ namespace Mail
                 MailEntry mailItem = new MailEntry(this, pair.Value.abez, pair.Value.abfa, new Action<int>(deleteCallBack));
                 mailItem.UpdateVisibility();
                 this.mItems.Add(mailItem);
+                this.mEntries[pair.Key] = mailItem;
             }
         }
 
@@ -148,13 +150,21 @@ namespace Mail
             if (this.mAlmMailList.ContainsKey(message.abez))
             {
                 this.mAlmMailList[message.abez] = message;
-                return;
             }
-            this.mAlmMailList.Add(message.abez, message);
+            else
+            {
+                this.mAlmMailList.Add(message.abez, message);
+            }
+            MailEntry oldItem;
+            if (this.mEntries.TryGetValue(message.abez, out oldItem))
+            {
+                this.mItems.Remove(oldItem);
+            }
 
 			MailEntry mailItem = new MailEntry(this, message.abez, message.abfa, new Action<int>(this.deleteCallBack));
             mailItem.UpdateVisibility();
             this.mItems.Add(mailItem);
+            this.mEntries[message.abez] = mailItem;
         }
 
 		/// <summary>
