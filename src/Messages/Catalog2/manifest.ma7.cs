@@ -260,6 +260,7 @@ namespace Messages.Catalog2
         /// </summary>
         public void MergeFrom(System.IO.BinaryReader reader, int remaining)
         {
+            cachedSize = 0;
             while (remaining > 0)
             {
                 int tag;
