@@ -83,6 +83,7 @@ namespace Messages.Counters {
     /// The loop ends once the byte budget reaches zero or below.
     /// </summary>
     public void ReadFields(BinaryReader reader, int remaining) {
+      cachedSize = 0;
       while (remaining > 0) {
         int tag;
         remaining -= VarintCodec.ReadVarint32(reader, out tag);
