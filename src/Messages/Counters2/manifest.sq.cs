@@ -115,6 +115,7 @@ namespace Messages.Counters2
         /// </summary>
         public void MergeFrom(System.IO.BinaryReader reader, int remaining)
         {
+            cachedSize = 0;
             while (remaining > 0)
             {
                 int tag;
@@ -130,7 +131,36 @@ namespace Messages.Counters2
                         remaining -= Encoding.WireFormat.ReadVarint32(reader, out counter);
                         values.Add(counter);
                         break;
+                    default:
+                        remaining -= SkipField(reader, tag & 7);
+                        break;
                 }
+            }
+        }
+        private static int SkipField(System.IO.BinaryReader reader, int wireType)
+        {
+            switch (wireType)
+            {
+                case 0:
+                    int read = 1;
+                    while ((reader.ReadByte() & 0x80) != 0)
+                    {
+                        read++;
+                    }
+                    return read;
+                case 1:
+                    reader.ReadBytes(8);
+                    return 8;
+                case 2:
+                    int length;
+                    int lengthSize = Encoding.WireFormat.ReadVarint32(reader, out length);
+                    reader.ReadBytes(length);
+                    return lengthSize + length;
+                case 5:
+                    reader.ReadBytes(4);
+                    return 4;
+                default:
+                    return 0;
             }
         }
     }
