@@ -244,11 +244,12 @@ namespace Messages.Inventory2
         /// </summary>
         public void MergeFrom(System.IO.BinaryReader reader, int remaining)
         {
+            cachedSize = 0;
             while (remaining > 0)
             {
                 int tag;
                 remaining -= Encoding.WireFormat.ReadVarint32(reader, out tag);
-                byte field = (byte)(tag >> 3);
+                int field = tag >> 3;
                 switch (field)
                 {
                     case 1:
@@ -285,7 +286,40 @@ namespace Messages.Inventory2
                         remaining -= Encoding.WireFormat.ReadVarint32(reader, out lastCode);
                         hasLastCode = true;
                         break;
+                    default:
+                        remaining -= SkipField(reader, tag & 7);
+                        break;
                 }
+            }
+        }
+        private static int SkipField(System.IO.BinaryReader reader, int wireType)
+        {
+            switch (wireType)
+            {
+                case 0:
+                {
+                    int count = 1;
+                    while ((reader.ReadByte() & 0x80) != 0)
+                    {
+                        count++;
+                    }
+                    return count;
+                }
+                case 1:
+                    reader.ReadBytes(8);
+                    return 8;
+                case 2:
+                {
+                    int length;
+                    int used = Encoding.WireFormat.ReadVarint32(reader, out length);
+                    reader.ReadBytes(length);
+                    return used + length;
+                }
+                case 5:
+                    reader.ReadBytes(4);
+                    return 4;
+                default:
+                    return 0;
             }
         }
     }
