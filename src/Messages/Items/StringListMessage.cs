@@ -149,6 +149,30 @@ namespace Messages.Items
                     // already has items keeps the old ones.
                     this.items.Add(item);
                     break;
+                default:
+                    int wireType = tag & 7;
+                    int skipped;
+                    if (wireType == 0)
+                    {
+                        length -= Encoding.WireFormat.ReadVarint32(reader, out skipped);
+                    }
+                    else if (wireType == 1)
+                    {
+                        reader.ReadBytes(8);
+                        length -= 8;
+                    }
+                    else if (wireType == 2)
+                    {
+                        read = Encoding.WireFormat.ReadVarint32(reader, out skipped);
+                        reader.ReadBytes(skipped);
+                        length -= read + skipped;
+                    }
+                    else if (wireType == 5)
+                    {
+                        reader.ReadBytes(4);
+                        length -= 4;
+                    }
+                    break;
                 }
             }
         }
