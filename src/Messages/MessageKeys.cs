@@ -254,11 +254,11 @@ namespace Messages
         public static string ArmyplayerInfo = "armypalyer:info";
         public static string ArmyDataupdataInfo = "armydataupdata:info";
         /// <summary>
-        /// AemyTechInfo and AemyTechChange hold the same text, so a handler for one also runs for
-        /// the other.
+        /// AemyTechInfo and AemyTechChange hold different text, so a handler for one does not run
+        /// for the other.
         /// </summary>
         public static string AemyTechInfo = "armytech:info";
-        public static string AemyTechChange = "armytech:info";
+        public static string AemyTechChange = "armytech:change";
         public static string ArmyCreate = "armycreate";
 
         public static string SocialInfo = "Social:info";
