@@ -493,6 +493,38 @@ namespace Messages2
             }
         }
         
+        /// <summary>
+        /// Consumes the value of a field this class does not know and returns the bytes read.
+        /// </summary>
+        private static int SkipField(BinaryReader reader, int wireType)
+        {
+            switch (wireType) {
+            case 0: {
+                int n = 1;
+                while ((reader.ReadByte() & 0x80) != 0) {
+                    n++;
+                }
+                return n;
+            }
+            case 1: {
+                reader.ReadBytes(8);
+                return 8;
+            }
+            case 2: {
+                int len;
+                int n = WireFormat.ReadVarint32(reader, out len);
+                reader.ReadBytes(len);
+                return n + len;
+            }
+            case 5: {
+                reader.ReadBytes(4);
+                return 4;
+            }
+            default:
+                return 0;
+            }
+        }
+
         public void Deserialize(byte[] __data)
         {
             BinaryReader reader = new BinaryReader((Stream) new MemoryStream(__data));
@@ -629,6 +661,7 @@ namespace Messages2
                     break;
                 }
                 default: {
+                    __size -= SkipField(reader, __value & 7);
                     break;    
                 }
                 }
