@@ -279,9 +279,11 @@ namespace MountUi2
 			}
 			else
 			{
-				// Otherwise the first row is selected, which throws when the player owns no
-				// mounts.
-				this.geb(MountViewModel.SelecteItem, this.items[0]);
+				// Otherwise the first row is selected, if the player owns any mounts.
+				if (this.items.Count > 0)
+				{
+					this.geb(MountViewModel.SelecteItem, this.items[0]);
+				}
 			}
 			this.UpdatePointButtons();
 			this.UpdateUnlockAuto();
@@ -408,7 +410,7 @@ namespace MountUi2
 				else
 				{
 					this.geb(MountViewModel.Yuanbao, "yuanbao");
-					this.geb(MountViewModel.Num1, priceRef.Value.CashPrice.ToString());
+					this.geb(MountViewModel.Num1, (priceRef != null) ? priceRef.Value.CashPrice.ToString() : null);
 					this.geb(MountViewModel.Yinbi, "null");
 					this.geb(MountViewModel.Jifengce, "null");
 					this.geb(MountViewModel.Num, null);
