@@ -79,7 +79,7 @@ namespace NpcDialog
             ValueJingshiProperty = BindableProperty.Register("ValueJingshi", typeof(string), typeof(NpcDialogPanel), new PropertyMetadata(null));
             EquipName1Property = BindableProperty.Register("EquipName1", typeof(string), typeof(NpcDialogPanel), new PropertyMetadata(null));
             EquipName2Property = BindableProperty.Register("EquipName2", typeof(string), typeof(NpcDialogPanel), new PropertyMetadata(null));
-            // Starts visible; only a zero first-reward id collapses it, and nothing here sets it
+            // Starts visible; a zero first-reward id collapses it, and a non-zero one sets it
             // back to visible.
             IsHadEquip1Property = BindableProperty.Register("IsHadEquip1", typeof(GuiCore.Visibility), typeof(NpcDialogPanel), new PropertyMetadata(GuiCore.Visibility.Visible));
             IsUnderQuestProperty = BindableProperty.Register("IsUnderQuest", typeof(GuiCore.Visibility), typeof(NpcDialogPanel), new PropertyMetadata(GuiCore.Visibility.Hidden));
@@ -234,6 +234,7 @@ namespace NpcDialog
             // A zero id means no first reward item, and that row is collapsed.
             if (equipCfg.Value.GetTimeout() != 0)
             {
+                geb(IsHadEquip1Property, GuiCore.Visibility.Visible);
                 var item1Config = itemDataManager.GetItem(equipCfg.Value.GetTimeout());
                 // Formats as a level-coloured name, then "*" and the green amount, so an item
                 // named "Sword" with amount 3 reads "Sword*3" once the colour codes are drawn.
@@ -244,12 +245,15 @@ namespace NpcDialog
                 geb(IsHadEquip1Property, GuiCore.Visibility.Collapsed);
             }
 
-            // A zero second-reward id leaves the previous EquipName2 text in place, as nothing
-            // clears it.
+            // A zero second-reward id clears the EquipName2 text.
             if (equipCfg.Value.GetStock() != 0)
             {
                 var item2Config = itemDataManager.GetItem(equipCfg.Value.GetStock());
                 geb(EquipName2Property, ColorPalette.GetLevelColor(item2Config.Value.GetStat12()) + item2Config.Value.name + ColorPalette.DefaultColor + "*" + ColorPalette.GreenColor + equipCfg.Value.GetWeight());
+            }
+            else
+            {
+                geb(EquipName2Property, string.Empty);
             }
         }
 
