@@ -43,7 +43,7 @@ namespace PackedLoaders
 			this.filePath = filePath;
 			try
 			{
-				this.stream = new FileStream(this.filePath, FileMode.Open);
+				this.stream = new FileStream(this.filePath, FileMode.Open, FileAccess.Read);
 				// The reader type ech is used both for the index and for the node data.
 				BinaryReader binaryReader = new ech(this.stream);
 				int count = binaryReader.ReadInt32();
@@ -80,7 +80,7 @@ namespace PackedLoaders
 				{
 					return entry.data;
 				}
-				this.stream = new FileStream(this.filePath, FileMode.Open);
+				this.stream = new FileStream(this.filePath, FileMode.Open, FileAccess.Read);
 				// Offsets are absolute from the start of the file.
 				this.stream.Seek((long)entry.offset, SeekOrigin.Begin);
 				BinaryReader binaryReader = new ech(this.stream);
