@@ -94,11 +94,16 @@ namespace PartnerGuide
             }
             var npcId = (ui.DataContext as NpcDialogPanel).GetNpcTaskId();
             var npcTypeId = GameGlobals.abht().GetDataManager().vih().GetItem(npcId);
-            // Waits until the open NPC offers the partner function; the loop itself never re-reads
-            // the NPC, so any other NPC keeps it waiting.
+            // Waits until the open NPC offers the partner function; the NPC is read again each frame.
             while (npcTypeId.Value.GetFunctionType() != GameConstants2.NPCFuncType.NPCFUNC_PARTNER)
             {
                 yield return null;
+                ui = GameGlobals.abht().GetGuiManager().acvh<NpcTalkPanel>();
+                if (ui != null)
+                {
+                    npcId = (ui.DataContext as NpcDialogPanel).GetNpcTaskId();
+                    npcTypeId = GameGlobals.abht().GetDataManager().vih().GetItem(npcId);
+                }
             }
             var npcContent = ui.FindChildElement("NPC_Content");
             if (npcContent == null)
@@ -139,7 +144,7 @@ namespace PartnerGuide
                 yield return null;
             }
             var npcRecruitUi = null as PartnerRecruitWindow;
-            // This loop has no yield, so it spins within one frame until the window exists.
+            // Polls once per frame until the window exists.
             while (npcRecruitUi == null)
             {
                 npcRecruitUi = GameGlobals.abht().GetGuiManager().acvh<PartnerRecruitWindow>();
@@ -151,6 +156,7 @@ namespace PartnerGuide
                     this.SpawnedObjects.Add(this.shieldObject);
                     break;
                 }
+                yield return null;
             }
             GameObject.Destroy(npcTip);
             this.SaveLessonStep(0);
@@ -203,12 +209,12 @@ namespace PartnerGuide
             {
                 yield return null;
             }
-            // A recruit that reports false ends the lesson, but the code below still waits for the
-            // confirmation box.
+            // A recruit that reports false ends the lesson.
             if (!isStop)
             {
                 this.SaveLessonStep(-1);
                 this.SetCurrentStep(-1);
+                yield break;
             }
 
             // Blocks input while waiting for the confirmation box.
