@@ -103,8 +103,10 @@ namespace Partners
             Star14Image = FindChildElement("star14").GameObject;
             Star15Image = FindChildElement("star15").GameObject;
             Star16Image = FindChildElement("star16").GameObject;
-            // Tasks start on every arrange; a second arrange would replace the handles, and
-            // OnDestroy stops only the last set.
+            // Tasks start on the first arrange only; later arranges keep the running set, which
+            // OnDestroy stops.
+            if (m_task != null)
+                return;
             m_task = GameGlobals.Instance().TaskManager.StartCoroutine(RotateImage(BeiJingImage), 0u);
             m_task1 = GameGlobals.Instance().TaskManager.StartCoroutine(ColorStart(Star1Image, Star1Image.AddComponent<TweenScale>()), 0u);
             m_task2 = GameGlobals.Instance().TaskManager.StartCoroutine(ColorStart(Star2Image, Star2Image.AddComponent<TweenScale>()), 0u);
