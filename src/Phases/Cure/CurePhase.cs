@@ -77,6 +77,7 @@ namespace Phases.Cure {
             // Loops until both the animation callback has fired and the count of fired hits equals
             // the configured count.
             while (!animLengthOk || numHitsDo != numHits) {
+                if (pdata.m_hits != null)
                 foreach (var hitInfo in pdata.m_hits) {
                     if (IsInWindow(hitInfo.m_hitTime)) {
                         ++numHitsDo;
