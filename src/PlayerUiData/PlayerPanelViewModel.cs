@@ -46,6 +46,8 @@ namespace PlayerUiData
 
         private List<TaskHandle> tasks;
 
+        private Dictionary<string, float> baseHeights = new Dictionary<string, float>();
+
         static PlayerPanelViewModel()
         {
             UnlockFormationProperty = BindableProperty.Register("UnlockFormation", typeof(GuiCore.Visibility), typeof(PlayerPanelViewModel), new PropertyMetadata(GuiCore.Visibility.Hidden));
@@ -89,11 +91,16 @@ namespace PlayerUiData
         }
 
         /// <summary>
-        /// Starts a bounce animation for each flag still set. Each call adds new tasks without
-        /// stopping older ones, and all are stopped only in Dispose.
+        /// Starts a bounce animation for each flag still set. Each call stops the tasks started by
+        /// the previous call, and the remaining ones are stopped in Dispose.
         /// </summary>
         public void RefreshUnlockState()
         {
+            foreach (var item in tasks)
+            {
+                App.GameGlobals.abht().TaskManager.aclx(item, null);
+            }
+            tasks.Clear();
             var tused = App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(13);
             if (tused)
             {
@@ -241,7 +248,12 @@ namespace PlayerUiData
         {
             var go = panel.FindChildElement(name).GameObject;
             var pos = go.transform.localPosition;
-            var oldy = pos.y;
+            float oldy;
+            if (!baseHeights.TryGetValue(name, out oldy))
+            {
+                oldy = pos.y;
+                baseHeights[name] = oldy;
+            }
             var offset = 10f;
             var y = 0f;
             var speed = 20f;
