@@ -179,13 +179,19 @@ namespace Players
         }
 
         /// <summary>
-        /// Re-adding a uid replaces the old entry without disposing its actor. Beyond _MaxShowNum
+        /// Re-adding a uid disposes the old entry's actor and replaces the entry. Beyond _MaxShowNum
         /// the player is still recorded but gets no actor and this returns null.
         /// </summary>
         public ActorController CreateClientPlayer(Snapshot state)
         {
-            if (m_otherPlayers.ContainsKey(state.Uid))
+            ClientPlayerEntry oldGroup;
+            if (m_otherPlayers.TryGetValue(state.Uid, out oldGroup))
             {
+                if (oldGroup.actor != null)
+                {
+                    _Cache_GameObject2ActorRef.Remove(oldGroup.actor.GetRootObject());
+                    oldGroup.actor.Dispose();
+                }
                 m_otherPlayers.Remove(state.Uid);
             }
 
@@ -407,10 +413,10 @@ namespace Players
 
             if (m_otherPlayers.TryGetValue(uid, out group))
             {
+                m_otherPlayers.Remove(uid);
                 if (group.actor != null)
                 {
                     group.actor.Dispose();
-                    m_otherPlayers.Remove(uid);
 
                     Int32 showNum =
                         m_otherPlayers.Values.Count(obj => obj.actor != null);
