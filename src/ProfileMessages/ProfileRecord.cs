@@ -122,6 +122,7 @@ public void MergeFrom(byte[] data)
 /// </summary>
 public void MergeFrom(System.IO.BinaryReader reader, int remaining)
 {
+    cachedSize = 0;
     while (remaining > 0)
     {
         int tag;
