@@ -115,8 +115,7 @@ namespace Progress
         }
         
         /// <summary>
-        /// A field number other than 1 to 3 consumes only its tag byte and leaves the value in the
-        /// stream.
+        /// A field number other than 1 to 3 is skipped according to its wire type.
         /// </summary>
         public void MergeFrom(BinaryReader reader, int remaining)
         {
@@ -144,6 +143,34 @@ namespace Progress
                         // The flag is set here so a decoded amount is sent again when the message
                         // is re-encoded.
                         hasAmount = true;
+                        break;
+                    default:
+                        switch (tag & 7)
+                        {
+                            case 0:
+                            {
+                                byte b;
+                                do
+                                {
+                                    b = reader.ReadByte();
+                                    remaining--;
+                                } while ((b & 0x80) != 0);
+                                break;
+                            }
+                            case 1:
+                                reader.ReadBytes(8);
+                                remaining -= 8;
+                                break;
+                            case 2:
+                                remaining -= Encoding.WireFormat.ReadVarint32(reader, out length);
+                                reader.ReadBytes(length);
+                                remaining -= length;
+                                break;
+                            case 5:
+                                reader.ReadBytes(4);
+                                remaining -= 4;
+                                break;
+                        }
                         break;
                 }
             }
