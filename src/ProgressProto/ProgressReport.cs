@@ -255,8 +255,8 @@ namespace ProgressProto
                 bound -= Encoding.WireFormat.ReadVarint32(input, out tag);
                 byte field = (byte)(tag >> 3);
                 int code;
-                // A field number with no case consumes only its tag, so the following value bytes
-                // are taken as the next tag.
+                int skip;
+                // A field number with no case has its value skipped according to its wire type.
                 switch (field)
                 {
                     case 1:
@@ -285,6 +285,28 @@ namespace ProgressProto
                         break;
                     case 8:
                         bound -= Encoding.WireFormat.ReadVarint32(input, out _starttime);
+                        break;
+                    default:
+                        switch (tag & 7)
+                        {
+                            case 0:
+                                bound -= Encoding.WireFormat.ReadVarint32(input, out skip);
+                                break;
+                            case 1:
+                                input.ReadBytes(8);
+                                bound -= 8;
+                                break;
+                            case 2:
+                                bound -= Encoding.WireFormat.ReadVarint32(input, out skip);
+                                input.ReadBytes(skip);
+                                bound -= skip;
+                                break;
+                            case 5:
+                                input.ReadBytes(4);
+                                bound -= 4;
+                                break;
+                        }
+
                         break;
                 }
             }
