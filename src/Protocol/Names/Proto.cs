@@ -89,6 +89,29 @@ namespace Protocol.Names
 			Deserialize(_binaryReader, _byteArray.Length);
 		}
 
+		private static int SkipUnknownField(System.IO.BinaryReader _binaryReader, int _tag)
+		{
+			int _read = 1;
+			int _size;
+			switch (_tag & 7)
+			{
+				case 0:
+					while ((_binaryReader.ReadByte() & 0x80) != 0) _read++;
+					return _read;
+				case 1:
+					_binaryReader.ReadBytes(8);
+					return 8;
+				case 2:
+					_read = Encoding.WireFormat.ReadVarint32(_binaryReader, out _size);
+					_binaryReader.ReadBytes(_size);
+					return _read + _size;
+				case 5:
+					_binaryReader.ReadBytes(4);
+					return 4;
+			}
+			return 0;
+		}
+
 		/// <summary>
 		/// _length is the number of bytes that belong to this message. For a nested message, that
 		/// is the length prefix the parent read.
@@ -96,6 +119,7 @@ namespace Protocol.Names
 		public void Deserialize(System.IO.BinaryReader _binaryReader, int _length)
 		{
 			int _tag;
+			cachedSize = 0;
 			while (_length > 0)
 			{
 				// Each field starts with a varint tag whose upper bits hold the field number and
@@ -115,6 +139,9 @@ namespace Protocol.Names
 						break;
 					case 2:
 						_length -= Encoding.WireFormat.ReadString(_binaryReader, out name);
+						break;
+					default:
+						_length -= SkipUnknownField(_binaryReader, _tag);
 						break;
 				}
 			}
