@@ -85,12 +85,13 @@ namespace Protocol.Units
 
 		public void Deserialize(System.IO.BinaryReader parser, int count)
 		{
+			this.cachedSize = 0;
 			while (count > 0)
 			{
 				int tag;
 				count -= Encoding.WireFormat.ReadVarint32(parser, out tag);
-				// Fields 1 and 2 are read into the backing fields directly. Deserializing into an
-				// existing instance keeps the old cached size.
+				// Fields 1 and 2 are read into the backing fields directly. The cached size is
+				// cleared before reading.
 				byte field = (byte)(tag >> 3);
 				switch (field)
 				{
