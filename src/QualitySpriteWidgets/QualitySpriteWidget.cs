@@ -118,9 +118,9 @@ internal class QualitySpriteWidget : Controls.ControlElement
 
     void UpdateSpriteQuality(int Quality)
     {
-        // The bound excludes the last index, so quality 7 hides both sprites even though it has a
-        // frame name; only 1..6 stay visible. Both sprites must exist when this runs.
-        if (Quality < 1 || Quality >= qualitySpriteName.Length)
+        // Qualities outside 1..7 hide both sprites; 1..7 stay visible. Both sprites must exist
+        // when this runs.
+        if (Quality < 1 || Quality > qualitySpriteName.Length)
         {
             sprite.gameObject.SetActive(false);
             spriteQuality.gameObject.SetActive(false);
