@@ -174,6 +174,7 @@ namespace Sales.Customers {
         /// length is the remaining byte budget, and each read subtracts its consumed bytes.
         /// </summary>
         public void MergeFrom(System.IO.BinaryReader reader, int length) {
+            this.cachedSize = 0;
             while ((length > 0)) {
                 int tag;
                 length -= global::Encoding.WireFormat.ReadVarint32(reader, out tag);
