@@ -149,6 +149,7 @@ namespace Sales.Invoices {
         /// length counts down the bytes left, and each read subtracts what it consumed.
         /// </summary>
         public void MergeFrom(System.IO.BinaryReader reader, int length) {
+            this.cachedSize = 0;
             while ((length > 0)) {
                 int tag;
                 length -= global::Encoding.WireFormat.ReadVarint32(reader, out tag);
