@@ -230,6 +230,7 @@ namespace Sales.Orders {
         /// consumed, so nested messages stop at their own boundary.
         /// </summary>
         public void MergeFrom(System.IO.BinaryReader reader, int length) {
+            this.cachedSize = 0;
             while ((length > 0)) {
                 int tag;
                 length -= global::Encoding.WireFormat.ReadVarint32(reader, out tag);
