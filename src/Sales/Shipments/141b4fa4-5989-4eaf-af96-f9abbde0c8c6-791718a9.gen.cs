@@ -143,6 +143,7 @@ namespace Sales.Shipments {
         }
         
         public void MergeFrom(System.IO.BinaryReader reader, int length) {
+            this.cachedSize = 0;
             while ((length > 0)) {
                 int tag;
                 length -= global::Encoding.WireFormat.ReadVarint32(reader, out tag);
