@@ -478,10 +478,11 @@ namespace SceneManagement
 
 				AsyncOperation asyncOpe = Application.LoadLevelAsync(m_levelName.ToLower());
 				// If the async load cannot start, the request ends at once, and the loading flag
-				// is never cleared.
+				// is cleared.
 				if (asyncOpe == null)
 				{
 					m_taskSucceed = true;
+					GameGlobals.GetInstance().GetGameFlow().m_isSceneLoading = false;
 					yield break;
 				}
 
