@@ -344,9 +344,8 @@ namespace SceneMessages {
       while (length > 0) {
         int tag;
         length -= VarintCodec.ReadVarint32(reader, out tag);
-        // Shifting out the wire-type bits leaves the field number, for example 176 >> 3 = 22. The
-        // byte cast keeps its low 8 bits.
-        switch ((byte)(tag >> 3)) {
+        // Shifting out the wire-type bits leaves the field number, for example 176 >> 3 = 22.
+        switch (tag >> 3) {
         case 1:
           length -= VarintCodec.ReadVarint32(reader, out sceneIdValue);
           break;
@@ -414,6 +413,27 @@ namespace SceneMessages {
           break;
         case 22:
           length -= VarintCodec.ReadVarint32(reader, out attribute22);
+          break;
+        default:
+          int skipped;
+          switch (tag & 7) {
+          case 0:
+            length -= VarintCodec.ReadVarint32(reader, out skipped);
+            break;
+          case 1:
+            reader.ReadBytes(8);
+            length -= 8;
+            break;
+          case 2:
+            length -= VarintCodec.ReadVarint32(reader, out skipped);
+            reader.ReadBytes(skipped);
+            length -= skipped;
+            break;
+          case 5:
+            reader.ReadBytes(4);
+            length -= 4;
+            break;
+          }
           break;
         }
       }
