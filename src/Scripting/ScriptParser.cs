@@ -136,7 +136,7 @@ namespace Scripting
 					else if (type == TokenType.Comma)
 					{
 					}
-					else if (type == TokenType.Token)
+					else if (type == TokenType.Token || type == TokenType.LeftBrace)
 					{
 						states.Push(ParserState.PropertyStart);
 						// Re-reads this token as a property name or an unnamed value, so index is
@@ -191,6 +191,12 @@ namespace Scripting
 					var prop = values.Pop();
 					SetProperty(values.Peek(), prop, value);
 					states.Pop();
+					if (!(value is string))
+					{
+						// A nested object's closing brace was already consumed, so this token
+						// belongs to the parent.
+						continue;
+					}
 					break;
 				}
 				index++;
