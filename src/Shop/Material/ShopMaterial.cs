@@ -76,9 +76,9 @@ namespace Shop.Material
             geb(Icon, IconPath);
             geb(MaterialName, ColorPalette.GetLevelColor(item.Value.GetStat12()) + ItemName);
             geb(TotalCount, OwnedCount);
-            // Affordability is checked only against the first currency, even when Price includes
-            // the second.
-            x.Game.WalletType walletType = GameHelpers.ToWalletType(cost.Value.GetFifthValue());
+            // Affordability is checked against one currency only, the first when it is set, even
+            // when Price includes the second.
+            x.Game.WalletType walletType = GameHelpers.ToWalletType(cost.Value.GetFifthValue() != 0 ? cost.Value.GetFifthValue() : cost.Value.GetSeventhValue());
             int ownedMoney = GameGlobals.abht().GetLocalPlayerController().abmt.wbz(walletType);
             string moneyIcon = GameHelpers.GetWalletIconName(walletType);
             if (ownedMoney < Price)
