@@ -502,8 +502,8 @@ namespace SkillPanel
 				}
 			}
 			// The first book is selected only while the selected skill is an empty slot.
-			// SelectedSkill must be set here, or this line throws.
-			if (skillBookList.Count > 0 && SelectedSkill.skillData.dropId == -1)
+			// Nothing is selected when no skill is selected yet.
+			if (skillBookList.Count > 0 && SelectedSkill != null && SelectedSkill.skillData.dropId == -1)
 			{
 				geb(SelectSkillBook, skillBookList[0]);
 			}
