@@ -483,6 +483,25 @@ namespace Snapshots
                     break;
                 }
                 default: {
+                    int __wire = __value & 7;
+                    if (__wire == 0) {
+                        byte __b;
+                        do {
+                            __b = reader.ReadByte();
+                            __size -= 1;
+                        } while ((__b & 0x80) != 0);
+                    } else if (__wire == 1) {
+                        reader.ReadBytes(8);
+                        __size -= 8;
+                    } else if (__wire == 2) {
+                        int __len;
+                        __size -= WireFormat.ReadVarint32(reader, out __len);
+                        reader.ReadBytes(__len);
+                        __size -= __len;
+                    } else if (__wire == 5) {
+                        reader.ReadBytes(4);
+                        __size -= 4;
+                    }
                     break;    
                 }
                 }
