@@ -105,9 +105,9 @@ namespace SoulFusion
                         Items.Add(null);
                     }
                 }
-                // This loop stops at Count - 1, so the last entry of Items is never added to the
-                // totals or to hashIndex.
-                for (int i = 0; i < Items.Count - 1; i++)
+                // This loop visits every entry of Items, so each non-null entry is added to the
+                // totals and to hashIndex.
+                for (int i = 0; i < Items.Count; i++)
                 {
                     if (Items[i] != null)
                     {
