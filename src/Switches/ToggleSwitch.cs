@@ -193,6 +193,10 @@ namespace Switches
             }
             else
             {
+                foreach (GuiElement child in EnumerateChildren())
+                {
+                    child.Visibility = Visibility.Collapsed;
+                }
                 DebugLog.LogError("close");
             }
         }
