@@ -235,12 +235,12 @@ namespace Tabs
         {
             base.ArrangeOverride(arrangeBounds);
             Vector3 pos = new Vector3();
-            // Every page gets the same rectangle at StartX, StartY with the content size.
+            // Every page gets the same rectangle at StartX, PageStartY with the content size.
             for (int i = 0; i < m_tabItem.Count; i++)
             {
                 ArrangeRect r = new ArrangeRect();
                 r.X = StartX;
-                r.Y = StartY;
+                r.Y = PageStartY;
                 r.Width = ContentWidth;
                 r.Height = ContentHeight;
                 m_tabItem[i].ArrangeOverride(r);
