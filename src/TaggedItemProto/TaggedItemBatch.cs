@@ -159,8 +159,7 @@ namespace TaggedItemProto
                 byte field = (byte)(tag >> 3);
                 int length;
                 Game.Battle2.BattleResultRecord item;
-                // Unknown field numbers skip only the tag, not the value, so the value bytes are
-                // then read as if they were a tag.
+                // Unknown field numbers have their value skipped according to the tag's wire type.
                 switch (field)
                 {
                     case 1:
@@ -177,6 +176,32 @@ namespace TaggedItemProto
                         // Appends to the existing list, so a second Deserialize on the same
                         // instance accumulates items.
                         _items.Add(item);
+                        break;
+                    default:
+                        switch (tag & 7)
+                        {
+                            case 0:
+                                byte b;
+                                do
+                                {
+                                    b = input.ReadByte();
+                                    bound--;
+                                } while ((b & 0x80) != 0);
+                                break;
+                            case 1:
+                                input.ReadBytes(8);
+                                bound -= 8;
+                                break;
+                            case 2:
+                                bound -= Encoding.WireFormat.ReadVarint32(input, out length);
+                                input.ReadBytes(length);
+                                bound -= length;
+                                break;
+                            case 5:
+                                input.ReadBytes(4);
+                                bound -= 4;
+                                break;
+                        }
                         break;
                 }
             }
