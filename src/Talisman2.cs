@@ -86,6 +86,7 @@ public class Talisman2 : MessageBase
     /// </summary>
     public void MergeFrom(System.IO.BinaryReader reader, int length)
     {
+        this.cachedSize = 0;
         while (length > 0)
         {
             int fieldKey;
@@ -101,11 +102,51 @@ public class Talisman2 : MessageBase
                     }
                 case 2:
                     {
-                        // Writes the backing field directly, so cachedSize keeps its old value.
+                        // Writes the backing field directly; cachedSize was cleared above.
                         length -= Encoding.WireFormat.ReadVarint32(reader, out this.talismanIdValue);
                         break;
                     }
+                default:
+                    {
+                        length -= SkipField(reader, fieldKey & 7);
+                        break;
+                    }
             }
+        }
+    }
+    /// <summary>
+    /// Consumes the value of an unrecognised field and returns the number of bytes read.
+    /// </summary>
+    private static int SkipField(System.IO.BinaryReader reader, int wireType)
+    {
+        switch (wireType)
+        {
+            case 0:
+                {
+                    int count = 0;
+                    byte b;
+                    do
+                    {
+                        b = reader.ReadByte();
+                        count++;
+                    } while ((b & 0x80) != 0);
+                    return count;
+                }
+            case 1:
+                reader.ReadBytes(8);
+                return 8;
+            case 2:
+                {
+                    int size;
+                    int count = Encoding.WireFormat.ReadVarint32(reader, out size);
+                    reader.ReadBytes(size);
+                    return count + size;
+                }
+            case 5:
+                reader.ReadBytes(4);
+                return 4;
+            default:
+                return 0;
         }
     }
 }
