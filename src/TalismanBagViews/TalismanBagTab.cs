@@ -37,6 +37,10 @@ namespace TalismanBagViews
                 Action confirmCall = null;
                 SplitContext context = new SplitContext();
                 context.data = (this.DataContext as TalismanBagModel).SelectedItem;
+                if (context.data == null)
+                {
+                    return;
+                }
                 // Talismans with Attr1 of 4 or less, or with Attr12 of zero, are broken down at
                 // once. All others first need the player to confirm.
                 if ((context.data.Config.GetAttr1() <= 4) || (context.data.Config.GetAttr12() == 0))
