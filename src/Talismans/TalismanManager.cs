@@ -215,7 +215,8 @@ public class TalismanManager:bc.ModelBase {
 		// Integer division inside: at level 25, (25-10)/10 is 1 and 25/2-9 is 3, so one member
 		// gives 1*4*sqrt(3) ≈ 6.93. Below level 20 the factor is 0, making the divisor 0.
 		float up = (float)(totalFaBaoCount * ((App.GameGlobals.GetMainPlayer().GetActorInfo().Level - 10) / 10) * 4 * System.Math.Pow((float)((App.GameGlobals.GetMainPlayer().GetActorInfo().Level / 2) - 9), 0.5));
-		// Float division by a zero divisor yields infinity or NaN before the int cast.
+		// A divisor that is zero or NaN yields no power.
+		if (!(up > 0)) return 0;
 		return (int)(totalCount / up * lv);
 	}
 	
