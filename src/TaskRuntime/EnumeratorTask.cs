@@ -58,9 +58,13 @@ namespace TaskRuntime
                     return;
                 }
             }
+            else
+            {
+                return;
+            }
 
-            // When the iterator was already cleared, for example by Stop before this tick, this
-            // reads through a null coroutine.
+            // When the iterator was already cleared, for example by Stop before this tick, the
+            // tick returns above without reading it.
             waitable = coroutine.Current as ObservableComponent;
             if (waitable == null)
             {
