@@ -103,13 +103,14 @@ namespace TextureSprites
 		void SetTexture(string url)
 		{
 			Texture tx = null;
+			if (m_ctrl != null) TaskManager.Instance().StopTask(m_ctrl, null);
+			m_ctrl = null;
 			if (!string.IsNullOrEmpty(url))
             {
     			// Any earlier download task is stopped first, so a late result of an older name
     			// cannot overwrite a newer one.
     			if(url.StartsWith("http"))
     			{
-                    if (m_ctrl != null) TaskManager.Instance().StopTask(m_ctrl, null);
                     m_ctrl = TaskManager.Instance().StartCoroutine(ChangeTexture(url), 0);
                     return;
     			}
