@@ -239,6 +239,7 @@ namespace Tutorial
             // waiting.
             if (targetElement == null)
             {
+                treasureBoxWnd.GameObject.SetActive(true);
                 SaveLessonStep(-1);
                 SetCurrentStep(-1);
                 yield break;
