@@ -249,13 +249,18 @@ namespace Tutorial.Recommend
             {
                 clickFriendItem = true;
             };
-            // Unlike the other waits, this one does not check for the panel closing.
-            while (!clickFriendItem)
+            // Like the other waits, this one also ends when the panel closes.
+            while (!clickFriendItem && GameGlobals.abht().GetGuiManager().GetPopup<SocialPanel>() != null)
             {
                 yield return null;
             }
             Object.Destroy(tuijianhaoyou4);
             Object.Destroy(nullClickRect);
+
+            if (GameGlobals.abht().GetGuiManager().GetPopup<SocialPanel>() == null)
+            {
+                yield break;
+            }
 
             while (tuijianhaoyou4 != null|| nullClickRect!=null)
             {
@@ -327,12 +332,17 @@ namespace Tutorial.Recommend
             {
                 clickQueDingbtn = true;
             };
-            while (!clickQueDingbtn)
+            while (!clickQueDingbtn && GameGlobals.abht().GetGuiManager().GetPopup<Game.MessageBox.MessageBox2>() != null)
             {
                 yield return null;
             }
             Object.Destroy(tuijianhaoyou6);
             Object.Destroy(queding1);
+
+            if (!clickQueDingbtn)
+            {
+                yield break;
+            }
 
             while (tuijianhaoyou6 != null|| queding1!=null)
             {
