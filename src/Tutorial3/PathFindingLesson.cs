@@ -187,9 +187,14 @@ namespace Tutorial3
 
         private IEnumerator QuestStep5Routine()
         {
-            // The quest is read once, without waiting, before the dialog appears. Its
+            // The quest is read before the dialog appears, polling until it is available. Its
             // CompleteTargetId is then compared with the NPC in the dialog.
             QuestEntry questState = GameGlobals.GetInstance().Quest.GetCurrentQuest();
+            while (questState == null)
+            {
+                questState = GameGlobals.GetInstance().Quest.GetCurrentQuest();
+                yield return null;
+            }
             BaseWindow taskElement = null;
             while (taskElement == null)
             {
