@@ -150,6 +150,13 @@ namespace Tutorial4
             while (uiData.Value.GetFunctionType() != GameConstants2.NPCFuncType.NPCFUNC_PARTNER)
             {
                 yield return null;
+
+                partnerWindow = GameGlobals.GetInstance().GetGuiManager().FindWindow<NpcTalkPanel>();
+                if (partnerWindow != null)
+                {
+                    npcId = (partnerWindow.DataContext as NpcDialogPanel).GetNpcTaskId();
+                    uiData = GameGlobals.GetInstance().GetDataManager().GetNpcTable().GetItem(npcId);
+                }
             }
 
             var info1 = partnerWindow.FindChildElement("NPC_Content");
@@ -483,12 +490,12 @@ namespace Tutorial4
                 yield return null;
             }
 
-            // When the recruit was not allowed the lesson is closed, but the code still goes on to
-            // wait for the confirmation box below.
+            // When the recruit was not allowed the lesson is closed and ends here.
             if (!isStop)
             {
                 SaveLessonStep(-1);
                 SetCurrentStep(-1);
+                yield break;
             }
 
             var overlayMask = CreateGuide(0, 0, 0, 0);
