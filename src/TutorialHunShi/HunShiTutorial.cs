@@ -71,11 +71,14 @@ namespace TutorialHunShi
 			// the same delegate is reused.
 			while(!open)
 			{
-				p = GameGlobals.GetInstance().GetGuiManager().GetView<MainUiPanel>();
-				var mlp = p as MainUiPanel;
+				var mlp = GameGlobals.GetInstance().GetGuiManager().GetView<MainUiPanel>() as MainUiPanel;
 				if(headClickAction == null)
 					headClickAction = () => { open = true; };
-				mlp.onHeadClosed = headClickAction;
+				if(mlp != null)
+				{
+					p = mlp;
+					mlp.onHeadClosed = headClickAction;
+				}
 				yield return null;
 			}
 			BaseWindow bag = null;
@@ -137,6 +140,11 @@ namespace TutorialHunShi
 				yield return null;
 			UnityEngine.Object.Destroy(obj);
 			UnityEngine.Object.Destroy(frame);
+			// The view closed without the reward: the step runs again and waits for the view.
+			if (!clickHunShiBtn)
+			{
+				yield break;
+			}
 			// Progress is saved as -1 once the reward button is clicked, so a restart will not run
 			// the lesson again.
 			SaveLessonStep(-1);
