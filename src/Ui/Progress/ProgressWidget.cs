@@ -124,11 +124,11 @@ namespace Ui.Progress
 
             // A zero value hides the foreground, since even a zero-width sliced sprite can still
             // draw its borders.
-            if (CurValue == 0f)
+            if (ForegroundSprite != null && CurValue == 0f)
             {
                 ForegroundSprite.gameObject.SetActive(false);
             }
-            else
+            else if (ForegroundSprite != null)
             {
                 ForegroundSprite.gameObject.SetActive(true);
             }
