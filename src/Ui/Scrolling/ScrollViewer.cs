@@ -255,11 +255,12 @@ namespace Ui.Scrolling
             }
             else
             {
-                // Later arranges put back the scrolled position and clip region so relayout does
-                // not jump the view; clipping is toggled off and on around the region change.
+                // Later arranges put back the scrolled position and size the clip region to the
+                // final size so relayout does not jump the view; clipping is toggled off and on
+                // around the region change.
                 mPanel.transform.localPosition = pos;
                 mPanel.clipping = UIDrawCall.Clipping.None;
-                mPanel.baseClipRegion = baseRange;
+                mPanel.baseClipRegion = new Vector4(final.Width * 0.5f, -final.Height * 0.5f, final.Width, final.Height);
                 mPanel.clipping = UIDrawCall.Clipping.SoftClip;
             }
 
