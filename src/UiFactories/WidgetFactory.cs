@@ -485,6 +485,7 @@ namespace UiFactories
             label.symbolStyle = NGUIText.SymbolStyle.Colored;
             label.keepCrispWhenShrunk = UILabel.Crispness.Always;
             label.text = text;
+            label.color = color;
             // Attached after the label is built; a null parent means the UI camera.
             AttachToParent(root, parent);
             return root;
