@@ -605,10 +605,10 @@ namespace Widgets
         private static void OnVisibilityChanged(ViewModelBase model, object oldValue, object newValue)
         {
             GuiElement element = model as GuiElement;
-            if (element.GameObject != null)
+            if ((element.GameObject != null) && (element.GetParent() != null))
             {
-                // The parent is re-laid out, not the element itself. This assumes an element with
-                // a GameObject whose visibility changes always has a parent.
+                // The parent is re-laid out, not the element itself. An element with no parent
+                // is skipped.
                 element.GetParent().InvalidateArrange();
             }
         }
