@@ -240,6 +240,30 @@ namespace Wire.Cart
                         msgStrLen -= Encoding.WireFormat.ReadVarint32(binRead, out total);
                         hasTotal = true;
                         break;
+                    
+                    default:
+                        switch (msg & 7)
+                        {
+                            case 0:
+                                Byte skipByte;
+                                do { skipByte = binRead.ReadByte(); msgStrLen--; } while ((skipByte & 0x80) != 0);
+                                break;
+                            case 1:
+                                binRead.ReadBytes(8);
+                                msgStrLen -= 8;
+                                break;
+                            case 2:
+                                Int32 skipLen;
+                                msgStrLen -= Encoding.WireFormat.ReadVarint32(binRead, out skipLen);
+                                binRead.ReadBytes(skipLen);
+                                msgStrLen -= skipLen;
+                                break;
+                            case 5:
+                                binRead.ReadBytes(4);
+                                msgStrLen -= 4;
+                                break;
+                        }
+                        break;
                 }
             }
             return ;
