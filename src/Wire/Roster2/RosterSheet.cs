@@ -175,6 +175,7 @@ namespace Wire.Roster2
         /// </summary>
         public void Deserialize(System.IO.BinaryReader binRead, Int32 msgStrLen)
         {
+            cachedSize = 0;
             while (msgStrLen > 0)
             {
                 Int32 msg;
