@@ -143,6 +143,7 @@ namespace Wire.Schedule
 		/// </summary>
 		public void MergeFrom(System.IO.BinaryReader reader, int remaining)
 		{
+			this.cachedSize = 0;
 			while (remaining > 0) {
 				int __x;
 				remaining -= WireFormat.ReadVarint32(reader, out __x);
