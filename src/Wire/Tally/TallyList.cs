@@ -170,6 +170,35 @@ namespace Wire.Tally
                         // Appends, so marks already in the list are kept.
                         marks.Add(mark);
                         break;
+                    
+                    default:
+                        // Unknown fields are skipped according to their wire type.
+                        switch (msg & 7)
+                        {
+                            case 0:
+                                Byte skipByte;
+                                do
+                                {
+                                    skipByte = binRead.ReadByte();
+                                    msgStrLen -= 1;
+                                } while ((skipByte & 0x80) != 0);
+                                break;
+                            case 1:
+                                binRead.ReadBytes(8);
+                                msgStrLen -= 8;
+                                break;
+                            case 2:
+                                Int32 skipLen;
+                                msgStrLen -= Encoding.WireFormat.ReadVarint32(binRead, out skipLen);
+                                binRead.ReadBytes(skipLen);
+                                msgStrLen -= skipLen;
+                                break;
+                            case 5:
+                                binRead.ReadBytes(4);
+                                msgStrLen -= 4;
+                                break;
+                        }
+                        break;
                 }
             }
             return ;
