@@ -61,7 +61,7 @@ namespace WorldBoss {
 		public BossPanel(WorldBossPanel panel): base() {
 			RankList = new ObservableList<BossRankEntry>();
 			subscriptions = new SubscriptionGroup();
-			isInitializing = true;
+			isInitializing = false;
 			subscriptions = new SubscriptionGroup();
 			this.panel = panel;
 			// The same list instance stays bound for the panel's lifetime; RebuildRankList clears
@@ -75,8 +75,8 @@ namespace WorldBoss {
 		}
 		/// <summary>
 		/// Order matters here. RefreshBossInfo fills CurrentBoss and bossActor, which
-		/// RefreshReviveState and auto-battle use. The first AutoBattle set below is absorbed by
-		/// the isInitializing guard in OnPropertyChanged.
+		/// RefreshReviveState and auto-battle use. The AutoBattle set below writes through in
+		/// OnPropertyChanged and starts following.
 		/// </summary>
 		public void Refresh() {
 			this.RefreshBossInfo();
@@ -412,8 +412,8 @@ namespace WorldBoss {
 			}
 		}
 		/// <summary>
-		/// The first AutoBattle change only clears isInitializing and does not touch WorldBoss or
-		/// start following. Later changes write through to WorldBoss.IsAutoBattle.
+		/// While isInitializing is false, each AutoBattle change writes through to
+		/// WorldBoss.IsAutoBattle.
 		/// </summary>
 		protected override void OnPropertyChanged(BindableProperty property, object oldValue, object newValue) {
 			base.OnPropertyChanged(property, oldValue, newValue);
