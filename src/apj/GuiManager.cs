@@ -458,7 +458,13 @@ namespace apj
                 // GetRewardName.
                 if (num >= 140000 && num <= 169999)
                 {
-                    Game.Items3.ItemRecord item = App.GameGlobals.Instance().GetDataManager().GetItemTable().GetItem(num).Value;
+                    var itemRefReward = App.GameGlobals.Instance().GetDataManager().GetItemTable().GetItem(num);
+                    if (itemRefReward == null)
+                    {
+                        return s;
+                    }
+
+                    Game.Items3.ItemRecord item = itemRefReward.Value;
                     return App.Text2.ColorPalette.GetLevelColor(item.GetStat12()) + item.name;
                 }
 
