@@ -153,6 +153,7 @@ namespace bar
         {
             // Reads until the byte budget is spent; the nested length is subtracted whole after
             // each child parse.
+            _cachedSize = 0;
             while (bound > 0)
             {
                 int tag;
