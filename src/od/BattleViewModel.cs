@@ -302,7 +302,7 @@ namespace od
 
                     SetValue(ChallengeInfoTipProperty, challengeReward);
                     //攻打按钮的状态
-                    SetChallengeButtonLight(true);
+                    SetChallengeButtonLight(!isExhausted);
                 }
             }
 
@@ -384,8 +384,8 @@ namespace od
             }
 
             // BuildChallengeInfo runs before the button is lit again. On exhausted counts it turns
-            // the button off, and then SetChallengeButtonLight(true) on the last line of this
-            // method turns it back on.
+            // the button off and sets isExhausted, so the last line of this method leaves it
+            // off.
             SetValue(ChallengeInfoTipProperty, BuildChallengeInfo());
             SetValue(ShowClearCoolingProperty, GuiCore.Visibility.Collapsed);
             // Clears the handle so the next cooldown can start a new task. UpdateCoolingState only
@@ -393,7 +393,7 @@ namespace od
             coolingTask = null;
 
             isCooling = false;
-            SetChallengeButtonLight(true);
+            SetChallengeButtonLight(!isExhausted);
         }
 
         /// <summary>
