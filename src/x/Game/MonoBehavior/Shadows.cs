@@ -199,8 +199,9 @@ namespace x.Game.MonoBehavior
             {
                 var caster = m_casters[_lastIdx];
                 var castPos = caster.GetPosition();
-                // The last batch always uses 1 for w instead of the radius term.
-                var shadowSpherePos = new Vector4(castPos.x, castPos.y, castPos.z, 1.0f);
+                var castSize = caster.GetModelConfig().m_radius;
+                // The last batch uses the same radius term for w as full batches.
+                var shadowSpherePos = new Vector4(castPos.x, castPos.y, castPos.z, castSize * castSize * 0.5f);
 
                 _lastMeshRenderer.material.SetVector("_ShadowSpherePos" + i, shadowSpherePos);
 
