@@ -199,6 +199,39 @@ namespace Game.Tests
                 Assert.Contains(Labels(shop), t => t.EndsWith("小还丹"));
             }
         }
+
+        // A message as a newer server writes it: the fields this client knows, then one it does not know.
+        sealed class NewerMessage : global::MessageBase
+        {
+            readonly byte[] bytes;
+            public NewerMessage(byte[] known, params byte[] newer) { bytes = known.Concat(newer).ToArray(); }
+            public void WriteTo(System.IO.BinaryWriter writer) { writer.Write(bytes); }
+        }
+
+        // The same shop info from a newer server, with a field 7 (a varint, 30) after its own six, is read as before: the
+        // field is skipped and the page drops the goods no longer sold.
+        [Fact]
+        public void LimitShopReadsAShopInfoWithAFieldItDoesNotKnow()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                SetNpcShop("ShopLimit.LimitBuyPanel", "ShopPointId", 1001);
+                Ui.BaseWindow shop = GameBoot.Globals.GetGuiManager().OpenLimitShop();
+                Assert.True(GameBoot.RunUntil(() => Labels(shop).Any(t => t.EndsWith("大还丹")), 60), "no shop info shown");
+                global::Messages.Inventory2.Inventory3 info = new global::Messages.Inventory2.Inventory3();
+                info.SetPendingCode(3);
+                info.SetFlags(3600);
+                global::Game.Items4.ItemStack goods = new global::Game.Items4.ItemStack();
+                goods.itemId = 2001;
+                goods.SetCount(5);
+                info.AddItem(goods);
+                boot.Receive(56, new NewerMessage(info.ToByteArray(), 7 << 3, 30));
+                GameBoot.Frames(2);
+                Assert.DoesNotContain(Labels(shop), t => t.EndsWith("大还丹"));
+                Assert.Contains(Labels(shop), t => t.EndsWith("小还丹"));
+            }
+        }
     
         // Job "Mysterious businessman": its shop info (PairRequestH 401) opens the screen with the random stock; the
         // goods bought shows as sold after the reply, and Refresh, confirmed at its RMB price, sends the refresh
