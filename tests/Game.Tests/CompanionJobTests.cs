@@ -381,6 +381,29 @@ namespace Game.Tests
             }
         }
 
+        // The turns (S2C #132) from a newer server, with a field 3 (a varint, 20) after its own two, are read as before:
+        // the field is skipped and the Skill tab shows the one god owned on the first turn.
+        [Fact]
+        public void SearchGodReadsTurnsWithAFieldItDoesNotKnow()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(131, "{children: [{stage: 1, lv: 1, star: 1}]}");
+                global::Messages.Counters2.Counters3 turns = new global::Messages.Counters2.Counters3();
+                turns.SetTotal(5);
+                turns.SetValues(new System.Collections.Generic.List<int> { 1, 0, 0, 0, 0 });
+                boot.Receive(132, new ShopJobTests.NewerMessage(turns.ToByteArray(), 3 << 3, 20));
+                GameBoot.OpenDock();
+                boot.Click("Dock/SearchGod/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow god = GameBoot.Open("App.GodUi.GodDetailWindow");
+                boot.Click("SkillTab/ToggleBtn", god);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Round1", god, false) != null, 10), "the Skill tab did not show");
+                Assert.Equal(1, GameBoot.Globals.SearchGod.pse[0].TeamId);
+                Assert.Equal("god_1", GameBoot.Find("Round1/StackPanel/Icon", god).GetComponent<UISprite>().spriteName);
+            }
+        }
+
         // Rules of the god panel: with one god owned (S2C #131, #132) only the first turn is open: its card dropped on a locked
         // turn sends nothing; a skill upgrade without the potential it costs (none held: S2C #25) asks first
         // ("ziyuanbuzu-xingyundazhuanpan", offering the offerings window) and sends nothing.

@@ -201,7 +201,7 @@ namespace Game.Tests
         }
 
         // A message as a newer server writes it: the fields this client knows, then one it does not know.
-        sealed class NewerMessage : global::MessageBase
+        internal sealed class NewerMessage : global::MessageBase
         {
             readonly byte[] bytes;
             public NewerMessage(byte[] known, params byte[] newer) { bytes = known.Concat(newer).ToArray(); }
