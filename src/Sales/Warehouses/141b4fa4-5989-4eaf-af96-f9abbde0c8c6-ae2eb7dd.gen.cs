@@ -134,6 +134,7 @@ namespace Sales.Warehouses {
         }
         
         public void MergeFrom(System.IO.BinaryReader reader, int length) {
+            this.cachedSize = 0;
             while ((length > 0)) {
                 int tag;
                 length -= global::Encoding.WireFormat.ReadVarint32(reader, out tag);
