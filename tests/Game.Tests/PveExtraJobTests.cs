@@ -315,6 +315,31 @@ namespace Game.Tests
             }
         }
 
+        // A packet body as bytes, written as they are (the server stand-in writes a body with its public (BinaryWriter) writer).
+        sealed class RawBody : global::MessageBase
+        {
+            readonly byte[] bytes;
+            public RawBody(byte[] bytes) { this.bytes = bytes; }
+            public void Write(System.IO.BinaryWriter writer) { writer.Write(bytes); }
+        }
+
+        // The player's fight from a newer server (S2C #27 with a field 9 this client does not know, a string after the
+        // fields it knows): the field is skipped, and UIWorldBoss shows the inspire as sent (one: +20 %).
+        [Fact]
+        public void WorldBossReportWithANewerFieldShowsTheFight()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow boss = EnterWorldBoss(boot);
+                var report = new ProgressProto.ProgressReport { Total = 10000, Processed = 6000, Skipped = 1, Failed = -100, Pending = 0, starttime = -200 };
+                report.AddCode(101);
+                report.AddCode(102);
+                byte[] extra = System.Text.Encoding.ASCII.GetBytes("Sand Demon, Lord of Dunes");
+                boot.Receive(27, new RawBody(report.Serialize().Concat(new byte[] { 9 << 3 | 2, (byte)extra.Length }).Concat(extra).ToArray()));
+                Assert.EndsWith("+20%", GameBoot.Text("PlayerDamRevise", boss));
+            }
+        }
+
         // Job "Hero dungeon" (the challenge, account challenger: today's free attempt left, #105): the world map's hero
         // dungeon opens UIDungeonHero, whose challenge sends ChangeScene 2261; the server's #8 (its one battle, today's hero)
         // and #4 enter the hero dungeon, whose loading end places the hero (MonsterAgentConfig 2261).
