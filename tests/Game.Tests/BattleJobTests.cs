@@ -82,6 +82,51 @@ namespace Game.Tests
         }
     
 
+        // The same battle start from a newer server (S2C #50 with a field 4 this client does not know, a string after the
+        // fields it knows): the field is skipped, and the battle opens and plays to the same win.
+        [Fact]
+        public void SeededBattleFromANewerServerStillPlays()
+        {
+            using (var boot = new GameBoot())
+            {
+                EnterWorld(boot);
+                var payload = new Batches.Batch2();
+                payload.SetChecksum(42);
+                foreach (int[] f in new[] { new[] { 1, 1, 110002, 1000, 5, 400, 15001 }, new[] { 2, 2, 110001, 900, 3, 100, 15191 } })
+                {
+                    var header = new Messages2.Actor2();
+                    header.SetSlot(f[0]);
+                    header.SetFaction(Messages2.Actor2.Role.MONSTER);
+                    header.SetHealth(f[1]);
+                    header.SetAttack(2);
+                    header.SetInitiative(f[3]);
+                    header.SetDefense(f[3]);
+                    header.Level = 1;
+                    header.energy = 0;
+                    header.SetCooldown(600);
+                    header.SetAccuracy(f[6]);
+                    header.SetStamina(0);
+                    header.SetBonus(f[2]);
+                    var squad = new Game.Squads.Squad();
+                    squad.SetHeader(header);
+                    for (int i = 0; i < 32; i++)
+                    {
+                        squad.AddUnitId(i == 0 ? f[3] : i == 19 ? 10000 : i == 27 ? f[5] : i == 28 ? f[4] : 0);
+                        squad.AddOrderId(0);
+                    }
+                    payload.AddRecord(squad);
+                }
+                var start = new global::Progress.IndexedPayload();
+                start.SetPayload(payload);
+                start.SetAmount(1);
+                byte[] extra = System.Text.Encoding.ASCII.GetBytes("Sand Demon's den");
+                boot.Receive(50, new PveExtraJobTests.RawBody(start.ToByteArray().Concat(new byte[] { 4 << 3 | 2, (byte)extra.Length }).Concat(extra).ToArray()));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 300), "the battle window did not open");
+                Assert.True(GameBoot.RunUntil(() => boot.Sent().Any(s => s.StartsWith("EventsRequest")), 900), "no result was sent");
+                Assert.Contains("EventsRequest first=1 second=0 third=0 fourth=0", boot.Sent());
+            }
+        }
+
         // Job "Fight a turn-based battle" (pause): the battle window's Pause opens UIBattlePause over the battle, and its
         // Continue closes it and lets the battle go on to its end.
         [Fact]

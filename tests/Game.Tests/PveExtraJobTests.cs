@@ -316,7 +316,7 @@ namespace Game.Tests
         }
 
         // A packet body as bytes, written as they are (the server stand-in writes a body with its public (BinaryWriter) writer).
-        sealed class RawBody : global::MessageBase
+        internal sealed class RawBody : global::MessageBase
         {
             readonly byte[] bytes;
             public RawBody(byte[] bytes) { this.bytes = bytes; }
