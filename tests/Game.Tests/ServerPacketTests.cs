@@ -77,6 +77,38 @@ namespace Game.Tests
             Assert.Throws<InvalidDataException>(() => Decode<Wire.Catalog2.CatalogIndex>(new byte[] { 34, 50, 8, 1 }));
         }
 
+        // Job "Army reward" (S2C #217 TallyList -> the reward panel's goods) and the arena's records (S2C #169 TaggedItemBatch):
+        // a field a newer server adds (field 3 or 4 = 10, after the known ones) is skipped, and the items before it are kept.
+        [Fact]
+        public void FieldsFromANewerServerAreSkipped()
+        {
+            var prizes = new Wire.Tally.TallyList();
+            foreach (int id in new[] { 10001, 20001 })
+            {
+                var stack = new Game.Items4.ItemStack { itemId = id };
+                stack.SetCount(5);
+                prizes.AddMark(stack);
+            }
+            var gotPrizes = Decode<Wire.Tally.TallyList>(WithField(prizes.Serialize(), 3 << 3, 10));
+            Assert.Equal(new[] { 10001, 20001 }, gotPrizes.item.ConvertAll(m => m.itemId));
+
+            var records = new TaggedItemProto.TaggedItemBatch();
+            records.Total = 1;
+            var record = new Game.Battle2.BattleResultRecord { uid = 10002, name = "Lin", rank = 50 };
+            record.SetTurn(1);
+            record.SetSummary("pvp-1");
+            records.AddItem(record);
+            var gotRecords = Decode<TaggedItemProto.TaggedItemBatch>(WithField(records.Serialize(), 4 << 3, 10));
+            Assert.Equal(1, gotRecords.Total);
+            Assert.Equal("Lin", gotRecords.GetItem(0).name);
+        }
+
+        static byte[] WithField(byte[] body, byte tag, byte value)
+        {
+            var longer = new List<byte>(body) { tag, value };
+            return longer.ToArray();
+        }
+
         // Rule the receive loop rests on: a body cut short fails with EndOfStreamException instead of decoding garbage or hanging.
         [Fact]
         public void TruncatedBodyThrowsEndOfStream()
