@@ -17,7 +17,7 @@ namespace Game.Tests
         private static readonly byte[][] Palette = { new byte[] { 255, 0, 0 }, new byte[] { 0, 255, 0 }, new byte[] { 0, 0, 255 }, new byte[] { 9, 9, 9 } };
 
         /// <summary>A one-frame GIF89a with a 4-colour global table, a graphic control extension and a standard LZW body.</summary>
-        private static byte[] Gif(int width, int height, byte[] pixels)
+        private static byte[] Gif(int width, int height, byte[] pixels, List<int> codes = null)
         {
             var ms = new MemoryStream();
             var w = new BinaryWriter(ms);
@@ -31,7 +31,7 @@ namespace Game.Tests
             w.Write((ushort)0); w.Write((ushort)0); w.Write((ushort)width); w.Write((ushort)height);
             w.Write((byte)0);
             w.Write((byte)2);
-            byte[] lzw = Lzw(pixels, 2);
+            byte[] lzw = Lzw(pixels, 2, codes);
             for (int i = 0; i < lzw.Length; i += 255)
             {
                 int n = Math.Min(255, lzw.Length - i);
@@ -43,8 +43,9 @@ namespace Game.Tests
             return ms.ToArray();
         }
 
-        /// <summary>Textbook GIF LZW: clear first, codes grow a bit once the table reaches 2^bits, end code last.</summary>
-        private static byte[] Lzw(byte[] pixels, int minCodeSize)
+        /// <summary>Textbook GIF LZW: clear first, codes grow a bit once the table reaches 2^bits, end code last; a full
+        /// table (code 4095) is kept without a clear code. The codes sent are added to codes when given.</summary>
+        private static byte[] Lzw(byte[] pixels, int minCodeSize, List<int> codes = null)
         {
             int clear = 1 << minCodeSize, bits = minCodeSize + 1, next = clear + 2;
             var table = new Dictionary<(int, byte), int>();
@@ -52,6 +53,7 @@ namespace Game.Tests
             int buffer = 0, count = 0;
             void Emit(int code)
             {
+                codes?.Add(code);
                 buffer |= code << count;
                 for (count += bits; count >= 8; count -= 8, buffer >>= 8) output.Add((byte)buffer);
             }
@@ -61,8 +63,11 @@ namespace Game.Tests
             {
                 if (table.TryGetValue((prefix, pixels[i]), out int code)) { prefix = code; continue; }
                 Emit(prefix);
-                table[(prefix, pixels[i])] = next++;
-                if (next > (1 << bits) && bits < 12) bits++;
+                if (next < 4096)
+                {
+                    table[(prefix, pixels[i])] = next++;
+                    if (next > (1 << bits) && bits < 12) bits++;
+                }
                 prefix = pixels[i];
             }
             Emit(prefix);
@@ -92,6 +97,31 @@ namespace Game.Tests
             {
                 byte[] c = Palette[pixels[i]];
                 Assert.True(rgba[i * 4] == c[0] && rgba[i * 4 + 1] == c[1] && rgba[i * 4 + 2] == c[2] && rgba[i * 4 + 3] == 255, "pixel " + i);
+            }
+        }
+
+        // A large GIF whose LZW table fills up to code 4095 with no clear code (as encoders that keep a full table write it):
+        // the pixels that code 4095 stands for come out right, like every other pixel.
+        [Fact]
+        public void DecodesAFullCodeTableWithoutAClearCode()
+        {
+            const int width = 250, height = 250;
+            var pixels = new byte[width * height];
+            uint seed = 12345;
+            for (int i = 0; i < pixels.Length; i++)
+            {
+                seed = seed * 1103515245 + 12345;
+                pixels[i] = (byte)((seed >> 16) % 4);
+            }
+            var codes = new List<int>();
+            object gif = Activator.CreateInstance(Decoder, Gif(width, height, pixels, codes));
+            Assert.Contains(4095, codes);
+
+            var rgba = (byte[])Decoder.GetMethod("GetFramePixels").Invoke(gif, new object[] { 0 });
+            for (int i = 0; i < pixels.Length; i++)
+            {
+                byte[] c = Palette[pixels[i]];
+                Assert.True(rgba[i * 4] == c[0] && rgba[i * 4 + 1] == c[1] && rgba[i * 4 + 2] == c[2], "pixel " + i);
             }
         }
 
