@@ -261,6 +261,27 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => Text(window, "LeftStrength") == "[e6c792]chuancheng-liliang:[28d800]0", 60), Text(window, "LeftStrength"));
             }
         }
+
+        // Inheritance with one side filled: a partner who joins meanwhile (S2C #81, an update: 103 carried) is listed at
+        // once, and the filled side stays as it was.
+        [Fact]
+        public void InheritanceWithOneSideFilledListsAPartnerWhoJoins()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                Ui.BaseWindow tab = OpenPartnerTab(boot);
+                Tap(tab, "OpenInherit");
+                Ui.BaseWindow window = Opened("Inheritance.InheritancePanel");
+                TapRow(window, "Partners", "[969696]青鸾");
+                Tap(window, "Left");
+                Assert.DoesNotContain("[969696]白泽", Rows(window, "Partners"));
+
+                boot.Receive(81, "{channel: 0, entries: [{partnerId: 103, level: 3, currency: 1}]}");
+                GameBoot.Frames(2);
+                Assert.Contains("[969696]白泽", Rows(window, "Partners"));
+                Assert.Equal("[969696]青鸾+1", Text(window, "LeftName"));
+            }
+        }
     
         // The partner tab's rules: the premium foster is offered from the VIP level that unlocks it (VIPConfig stat16: VIP 1,
         // S2C #10's 200), where it sends PairRequestM with mode 2; a release asks first, and its OK sends PartnerDisband,
