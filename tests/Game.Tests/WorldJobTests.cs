@@ -169,6 +169,28 @@ namespace Game.Tests
             }
         }
 
+        // Job "Notification bar": a second prompt of a type already on the bar (101, a new count) keeps one entry for it,
+        // and that entry's box shows the new count, not the old one.
+        [Fact]
+        public void RepeatedNotificationShowsItsNewValues()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow hud = GameBoot.Open("MainUi.MainUiPanel");
+                int before = Mails(hud).Length;
+                boot.Receive(150, "{id: 101, items: [{title: Count, value: '1'}]}");
+                Assert.True(GameBoot.RunUntil(() => Mails(hud).Length > before, 60), "no entry on the bar");
+                boot.Receive(150, "{id: 101, items: [{title: Count, value: '3'}]}");
+                GameBoot.Frames(5);
+                Assert.Equal(before + 1, Mails(hud).Length);
+                UICamera.Notify(Mails(hud)[before].Find("Btn").gameObject, "OnClick", null);
+                Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
+                Assert.NotNull(box);
+                Assert.Contains(box.GameObject.GetComponentsInChildren<UILabel>(), l => l.text == "[e6c792]3");
+            }
+        }
+
         // The entries of the HUD's mail bar (their Mail buttons).
         static Transform[] Mails(Ui.BaseWindow hud)
         {
