@@ -96,6 +96,12 @@ namespace Game.Tests
                 Assert.Equal(new Vector2(3, 2), Ground(other));
                 Say(boot, "come");
                 Assert.True(GameBoot.RunUntil(() => Vector2.Distance(Ground(other), new Vector2(-4, 5)) < 0.1f, 300), "he stopped at " + Ground(other));
+                // His snapshot sent again (#5, at 6, 1) puts him there once: the earlier figure leaves the scene.
+                GameObject before = other.GetRootObject();
+                boot.Receive(5, "{leader: {uid: 20001, version: 1, mount: {name: Lin, id: 1, power: 0, count: 0}, scene: {sceneId: 1002, position: {x: 6000, y: 1000}}}}");
+                other = players.FindClientPlayer(20001);
+                Assert.Equal(new Vector2(6, 1), Ground(other));
+                Assert.True(before == null, "his earlier figure stayed in the scene");
                 Say(boot, "bye");
                 Assert.True(GameBoot.RunUntil(() => players.FindClientPlayer(20001) == null, 60), "he stayed");
             }
