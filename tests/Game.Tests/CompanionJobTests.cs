@@ -475,6 +475,23 @@ namespace Game.Tests
             }
         }
 
+        // The cards held when UISoul opens (S2C #161 total 1: one face down, then the blue soul card turned, worth 10 blue
+        // souls, RefineSoulCardConfig 1): the refine tab counts the last card's souls too.
+        [Fact]
+        public void SoulRefineCountsTheBlueSoulsOfTheLastCardHeld()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(161, "{total: 1, lines: [{x: 2, y: 1}, {x: 1, y: 0}]}");
+                boot.Receive(163, "{height: 1, depth: 0, items: []}");
+                boot.Click("Side/ConsumerTips/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow refine = GameBoot.Open("RefiningSoulTab.RefiningSoulTab2");
+                Assert.NotNull(refine);
+                Assert.Equal("[28d800]10", Texts("LanHun", refine).Single());
+            }
+        }
+
         // A soul tab of UISoul (its radio button), once open.
         private static Ui.BaseWindow SoulTab(GameBoot boot, string tab, string window)
         {
