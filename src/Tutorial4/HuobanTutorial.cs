@@ -194,9 +194,7 @@ namespace Tutorial4
 
             BaseWindow renderingObject = null;
 
-            // This loop has no yield, so it spins inside a single frame until the recruit window
-            // exists; it relies on the window having been created by the dialog's partner
-            // callback.
+            // Polls once per frame until the recruit window exists.
             while (renderingObject == null)
             {
                 renderingObject = GameGlobals.GetInstance().GetGuiManager().FindWindow<PartnerRecruitWindow>();
@@ -210,6 +208,7 @@ namespace Tutorial4
                     SpawnedObjects.Add(clickMask);
                     break;
                 }
+                yield return null;
             }
 
             GameObject.Destroy(renderObject1);
