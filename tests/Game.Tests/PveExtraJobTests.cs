@@ -340,6 +340,23 @@ namespace Game.Tests
             }
         }
 
+        // Auto battle: the first tick of AutoBattle in UIWorldBoss keeps it on, and the player walks to the boss.
+        [Fact]
+        public void WorldBossAutoBattleFollowsTheBossAtTheFirstTick()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow boss = EnterWorldBoss(boot);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerController().IsIdle(), 120), "input stayed blocked");
+                Transform player = GameBoot.Globals.GetActorManager().MainPlayer.GetTransform();
+                Vector3 target = GameBoot.Globals.GetActorManager()._Cache_Monster[190001].GetPosition();
+                Assert.True(Mathf.Abs(player.position.x - target.x) > 1f, "the player started at the boss");
+                boot.Click("AutoBattle/ToggleBtn", boss);
+                Assert.True(GameBoot.Globals.WorldBoss.IsAutoBattle);
+                Assert.True(GameBoot.RunUntil(() => Mathf.Abs(player.position.x - target.x) < 0.1f && Mathf.Abs(player.position.z - target.z) < 0.1f, 300), "the player did not follow the boss");
+            }
+        }
+
         // Job "Hero dungeon" (the challenge, account challenger: today's free attempt left, #105): the world map's hero
         // dungeon opens UIDungeonHero, whose challenge sends ChangeScene 2261; the server's #8 (its one battle, today's hero)
         // and #4 enter the hero dungeon, whose loading end places the hero (MonsterAgentConfig 2261).
