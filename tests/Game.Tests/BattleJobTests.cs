@@ -120,7 +120,7 @@ namespace Game.Tests
                 start.SetPayload(payload);
                 start.SetAmount(1);
                 byte[] extra = System.Text.Encoding.ASCII.GetBytes("Sand Demon's den");
-                boot.Receive(50, new PveExtraJobTests.RawBody(start.ToByteArray().Concat(new byte[] { 4 << 3 | 2, (byte)extra.Length }).Concat(extra).ToArray()));
+                boot.Receive(50, new ShopJobTests.NewerMessage(start.ToByteArray(), new byte[] { 4 << 3 | 2, (byte)extra.Length }.Concat(extra).ToArray()));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 300), "the battle window did not open");
                 Assert.True(GameBoot.RunUntil(() => boot.Sent().Any(s => s.StartsWith("EventsRequest")), 900), "no result was sent");
                 Assert.Contains("EventsRequest first=1 second=0 third=0 fourth=0", boot.Sent());

@@ -315,14 +315,6 @@ namespace Game.Tests
             }
         }
 
-        // A packet body as bytes, written as they are (the server stand-in writes a body with its public (BinaryWriter) writer).
-        internal sealed class RawBody : global::MessageBase
-        {
-            readonly byte[] bytes;
-            public RawBody(byte[] bytes) { this.bytes = bytes; }
-            public void Write(System.IO.BinaryWriter writer) { writer.Write(bytes); }
-        }
-
         // The player's fight from a newer server (S2C #27 with a field 9 this client does not know, a string after the
         // fields it knows): the field is skipped, and UIWorldBoss shows the inspire as sent (one: +20 %).
         [Fact]
@@ -335,7 +327,7 @@ namespace Game.Tests
                 report.AddCode(101);
                 report.AddCode(102);
                 byte[] extra = System.Text.Encoding.ASCII.GetBytes("Sand Demon, Lord of Dunes");
-                boot.Receive(27, new RawBody(report.Serialize().Concat(new byte[] { 9 << 3 | 2, (byte)extra.Length }).Concat(extra).ToArray()));
+                boot.Receive(27, new ShopJobTests.NewerMessage(report.Serialize(), new byte[] { 9 << 3 | 2, (byte)extra.Length }.Concat(extra).ToArray()));
                 Assert.EndsWith("+20%", GameBoot.Text("PlayerDamRevise", boss));
             }
         }
