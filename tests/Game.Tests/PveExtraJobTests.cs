@@ -311,7 +311,8 @@ namespace Game.Tests
                 Ui.BaseWindow boss = EnterWorldBoss(boot);
                 boot.Receive(27, "{total: 10000, processed: 7000, skipped: 0, failed: -100, pending: 0, codes: [101, 102], starttime: 0}");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("StartTime", boss, false) != null, 10), "the wait was not shown");
-                Assert.Contains("03:0", GameBoot.Text("StartTime", boss));
+                // The server's clock counts real seconds from the login (0), so a slow run may already show a few gone.
+                Assert.Matches(@"00:0(3:00|2:5\d)$", GameBoot.Text("StartTime", boss));
             }
         }
 
