@@ -9,7 +9,7 @@ using UnityEngine;
 
 using ICSharpCode.SharpZipLib.Zip;
 
-using ab;
+using ICSharpCode.SharpZipLib.Checksum;
 using ah;
 using alt;
 using alu;
@@ -790,13 +790,13 @@ namespace App.Assets
             FileStream fs =File.OpenRead(fn);
             byte[] buf = new byte[32768];
             int readed = 0;
-            Crc32Hasher crc = new Crc32Hasher();
+            Crc32 crc = new Crc32();
             while((readed = fs.Read(buf, 0, buf.Length)) > 0) {
-                crc.fbu(buf, 0, (uint)readed);
+                crc.Update(new ArraySegment<byte>(buf, 0, readed));
             }
 
             fs.Close();
-            return crc.fbv();
+            return (uint)crc.Value;
         }
 
         static int GetFileSize(string fileName)
