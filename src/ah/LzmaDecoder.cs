@@ -17,7 +17,7 @@ namespace ah
         private byte[] properties;
 
         /// <summary>Reads the properties header: lc/lp/pb in one byte, then the dictionary size.</summary>
-        public void __n57803abdf1bb394f46ebb479(byte[] properties)
+        public void SetDecoderProperties(byte[] properties)
         {
             if (properties == null || properties.Length < 5)
             {
@@ -37,7 +37,7 @@ namespace ah
         }
 
         /// <summary>Decodes inSize bytes of input into outSize bytes of output.</summary>
-        public void __n22340366f324da695d7e52f7(Stream input, Stream output, long inSize, long outSize, object progress)
+        public void Code(Stream input, Stream output, long inSize, long outSize, object progress)
         {
             using (SharpCompress.Compressors.LZMA.Decoder decoder = new SharpCompress.Compressors.LZMA.Decoder())
             {

@@ -328,7 +328,7 @@ namespace Game.Tests
                 Assert.Equal(1f, last);
                 Assert.Equal(content, File.ReadAllBytes(Path.Combine(dir, "steps")));
 
-                Assert.Throws<ArgumentException>(() => new ah.LzmaDecoder().__n57803abdf1bb394f46ebb479(new byte[] { 225, 0, 0, 1, 0 }));
+                Assert.Throws<ArgumentException>(() => new ah.LzmaDecoder().SetDecoderProperties(new byte[] { 225, 0, 0, 1, 0 }));
             }
             finally
             {

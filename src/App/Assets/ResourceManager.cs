@@ -883,7 +883,7 @@ namespace App.Assets
                     throw new Exception("input .xbdl is too short");
                 }
                 LzmaDecoder decoder = new LzmaDecoder();
-                decoder.__n57803abdf1bb394f46ebb479(header);
+                decoder.SetDecoderProperties(header);
                 long expectedSize = 0L;
                 
                 int i;
@@ -899,7 +899,7 @@ namespace App.Assets
 
                 long remainingSize = fs.Length - fs.Position;
 
-                decoder.__n22340366f324da695d7e52f7(fs, fs2, remainingSize, expectedSize, null);
+                decoder.Code(fs, fs2, remainingSize, expectedSize, null);
                 Debug.Log("decompress ok!");
             } catch (Exception e){
                 Debug.LogError(e.ToString());
@@ -929,7 +929,7 @@ namespace App.Assets
                 throw new Exception("input .xbdl is too short");
             }
             LzmaDecoder decoder = new LzmaDecoder();
-            decoder.__n57803abdf1bb394f46ebb479(header);
+            decoder.SetDecoderProperties(header);
             long expectedSize = 0L;
                 
             int i;
