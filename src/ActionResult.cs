@@ -1,18 +1,20 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// Outcome of an action on one target; buffs starts empty, not null.
+/// Effects starts as a zero-length array. Replace it before adding entries.
 /// </summary>
-public class ActionResult : ModelBase
+public class ActionResult
 {
-    public int targetId;
-    public int damage;
-    public int heal;
-    public int hp;
-    public int energy;
-    public bool isCritical;
-    public BuffEffect[] buffs;
-    
-    public ActionResult()
-    {
-        buffs = new BuffEffect[0];
-    }
+  public int ActorId;
+  public int TargetId;
+  public int Amount;
+  public int Extra;
+  public int Count;
+  public bool IsFlagged;
+  public IList<EffectEntry> Effects;
+
+  public ActionResult()
+  {
+    this.Effects = new EffectEntry[0];
+  }
 }
