@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The exciting-activity list's army auction, tower and pub (areas G and D), and the daily reset (area B).</summary>
+    /// <summary>The exciting-activity list's army auction, tower and pub, and the daily reset.</summary>
     [Collection("engine")]
     public class ExcitingJobTests
     {

@@ -5,7 +5,7 @@ namespace Game.Tests
     [Collection("engine")]
     public class StartTests
     {
-        // Issue 9: the start as the player runs it reaches the login window, and its notice request went to the "urls"
+        // The start as the player runs it reaches the login window, and its notice request went to the "urls"
         // setting's address (the server stand-in on this machine), not to the address written in the code.
         [Fact]
         public void StartOpensTheLoginWindowAskingThisMachine()

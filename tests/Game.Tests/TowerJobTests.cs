@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The tower challenge ("Rush", area D), driven on the booted program against the server stand-in.</summary>
+    /// <summary>The tower challenge ("Rush"), driven on the booted program against the server stand-in.</summary>
     [Collection("engine")]
     public class TowerJobTests
     {
