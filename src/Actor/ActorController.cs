@@ -1168,8 +1168,7 @@ namespace Actor
 
         public static GameObject FindChild(GameObject obj, String childName)
         {
-            GameObject gameObject = FindChildRecursive(obj, childName);
-            return gameObject;
+            return FindChildRecursive(obj, childName);
         }
 
         public GameObject FindChildOfRoot(String childName)

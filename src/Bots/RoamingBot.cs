@@ -200,8 +200,7 @@ namespace Bots
             Vector2 offset = direction * this.controller.GetPatrolRadius();
             // The y passed here is added to homePosition again, so the result's height is twice
             // the home y; MoveToGround takes care of placing it on the ground.
-            Vector3 point = new Vector3(offset.x, this.controller.homePosition.y, offset.y) + this.controller.homePosition;
-            return point;
+            return new Vector3(offset.x, this.controller.homePosition.y, offset.y) + this.controller.homePosition;
         }
     }
 }

@@ -62,10 +62,9 @@ namespace DailyLogin
 			// Uses server time so that the device clock does not move the event window.
 			DateTime now = Client.Utilities.GameHelpers.GetCurrentServerTime();
 			DateTime endTime = DateTime.ParseExact(item.Value.endtime.ToString(), "yyyyMMdd", null);
-			TimeSpan timeSpan = endTime - now;
 			// TimeSpan.Days truncates toward zero. With 23 hours left this is 0, so the event
 			// counts as over on its last partial day.
-			return timeSpan.Days >= 1;
+			return (endTime - now).Days >= 1;
 		}
 
 		public void RecordDailyLogin()

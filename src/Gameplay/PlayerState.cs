@@ -350,8 +350,7 @@ public class PlayerState
 
 	public List<App.Player.Profile.PlayerProfile2> GetWorkingPartners()
 	{
-		List<App.Player.Profile.PlayerProfile2> list = FilterPartners(1, 0);
-		return Client.Utilities.GameHelpers.SortPartnersByRank(list);
+		return Client.Utilities.GameHelpers.SortPartnersByRank(FilterPartners(1, 0));
 	}
 
 	public List<App.Player.Profile.PlayerProfile2> GetTrainingPartners()
@@ -975,9 +974,8 @@ public class PlayerState
 				{
 					int num2 = App.GameGlobals.GetInstance().GetDataManager().GetItemTable()
 						.GetItem(num).Value.GetStat13();
-					App.Equipment.Templates.EquipmentTemplate template = App.GameGlobals.GetInstance().GetDataManager().GetSuitTable()
+					return App.GameGlobals.GetInstance().GetDataManager().GetSuitTable()
 						.GetItem(num2).Value;
-					return template;
 				}
 			}
 		}
@@ -2479,8 +2477,7 @@ public class PlayerState
 			return id == value.unlock;
 		};
 
-		int num = UnlockFlags.FindIndex(match);
-		return num != -1;
+		return UnlockFlags.FindIndex(match) != -1;
 	}
 
 	private bool AddCollectionItem(int a, ItemWrappers.ItemRef<App.Data.Item.ItemData> itm)

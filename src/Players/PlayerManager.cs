@@ -150,32 +150,27 @@ namespace Players
 
         public ActorController CreateCutsceneNpc(int animatorControllerID, string weaponResPath)
         {
-            ActorController actor = _CreateActorInternal(ActorType.NPC, animatorControllerID, weaponResPath, x.Game.MonoBehavior.ActorConfigInitInfo.CreateCutsceneNpc());
-            return actor;
+            return _CreateActorInternal(ActorType.NPC, animatorControllerID, weaponResPath, x.Game.MonoBehavior.ActorConfigInitInfo.CreateCutsceneNpc());
         }
 
         public ActorController CreateIdleNpc(int animatorControllerID, string weaponResPath)
         {
-            ActorController actor = _CreateActorInternal(ActorType.NPC, animatorControllerID, weaponResPath, x.Game.MonoBehavior.ActorConfigInitInfo.CreateIdleNpc());
-            return actor;
+            return _CreateActorInternal(ActorType.NPC, animatorControllerID, weaponResPath, x.Game.MonoBehavior.ActorConfigInitInfo.CreateIdleNpc());
         }
 
         public ActorController CreatePreviewNpc(int animatorControllerID, string weaponResPath)
         {
-            ActorController actor = _CreateActorInternal(ActorType.NPC, animatorControllerID, weaponResPath, x.Game.MonoBehavior.ActorConfigInitInfo.CreatePreviewActor());
-            return actor;
+            return _CreateActorInternal(ActorType.NPC, animatorControllerID, weaponResPath, x.Game.MonoBehavior.ActorConfigInitInfo.CreatePreviewActor());
         }
 
         public ActorController CreateMonster(int animatorControllerID, string weaponResPath)
         {
-            ActorController actor = _CreateActorInternal(ActorType.Monster, animatorControllerID, weaponResPath, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMonster());
-            return actor;
+            return _CreateActorInternal(ActorType.Monster, animatorControllerID, weaponResPath, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMonster());
         }
 
         public ActorController CreateBattleActor(int animatorControllerID, string weaponResPath, int[] idList = null, int armourLvl = 0)
         {
-            ActorController actor = _CreateActorInternal(ActorType.BattleActor, animatorControllerID, weaponResPath, x.Game.MonoBehavior.ActorConfigInitInfo.CreateBattleActor(idList), armourLvl);
-            return actor;
+            return _CreateActorInternal(ActorType.BattleActor, animatorControllerID, weaponResPath, x.Game.MonoBehavior.ActorConfigInitInfo.CreateBattleActor(idList), armourLvl);
         }
 
         /// <summary>

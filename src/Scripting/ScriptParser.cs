@@ -422,11 +422,9 @@ namespace Scripting
 				case "WindowHeight":
 					return new DeviceSizeValue() { Kind = DeviceSizeValue.PropType.WindowHeight };
 				case "If":
-					var cond = new IfBlock();
-					return cond;
+					return new IfBlock();
 				case "Constants":
-					var sc = new ConstantValue();
-					return sc;
+					return new ConstantValue();
 				default:
 					throw new Exception("unknown type: " + token);
 			}

@@ -284,8 +284,7 @@ namespace UiFactories
 
         public static UISprite CreateSprite(String name)
         {
-            UISprite sprite = CreateSprite(name, null, null, null);
-            return sprite;
+            return CreateSprite(name, null, null, null);
         }
 
         /// <summary>
@@ -399,14 +398,12 @@ namespace UiFactories
 
         public static UISlider CreateSlider(String name)
         {
-            UISlider slider = CreateSlider(name, null);
-            return slider;
+            return CreateSlider(name, null);
         }
 
         public static UISlider CreateTriggerSlider(String name)
         {
-            UISlider slider = CreateTriggerSlider(name, null);
-            return slider;
+            return CreateTriggerSlider(name, null);
         }
 
         /// <summary>
@@ -455,8 +452,7 @@ namespace UiFactories
         /// <param name="signVisible">SignVisible</param>
         public static UnityEngine.GameObject CreateNumber(int number, bool signVisible)
         {
-            UnityEngine.GameObject numberObject = CreateColoredNumber(number, signVisible, UnityEngine.Color.white, null);
-            return numberObject;
+            return CreateColoredNumber(number, signVisible, UnityEngine.Color.white, null);
         }
 
         public static UnityEngine.GameObject CreateColoredNumber(int number, bool signVisible, UnityEngine.Color color, UnityEngine.GameObject parent)

@@ -106,8 +106,7 @@ namespace UiMarkup
         /// </summary>
         public static GuiElement LoadElement(SettingsNode node)
         {
-            GuiElement element = CreateObject(node, null) as GuiElement;
-            return element;
+            return CreateObject(node, null) as GuiElement;
         }
 
         public static T LoadElementAs<T>(SettingsNode node) where T : GuiElement

@@ -830,8 +830,7 @@ namespace apj
 
         public Ui.BaseWindow OpenActorBattle()
         {
-            Ui.BaseWindow window = this.LoadPopup("ActorBattle");
-            return window;
+            return this.LoadPopup("ActorBattle");
         }
 
         public Ui.BaseWindow OpenBattleRound()

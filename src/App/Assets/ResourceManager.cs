@@ -73,9 +73,8 @@ namespace App.Assets
         public UnityEngine.Texture GetGuiTexture(string name, GameObject gameObject)
         {
             string path = "GUItextures/" + name;
-            Texture texture = GetTexture(path, gameObject);
             
-            return texture;
+            return GetTexture(path, gameObject);
         }
 
         public Texture GetTexture(string name, GameObject gameObject)

@@ -83,8 +83,7 @@ namespace App.Assets2
                 return null;
             }
 
-            object ret = loader.LoadAsset(path.Substring(pos + 1), assetType);
-            return ret;
+            return loader.LoadAsset(path.Substring(pos + 1), assetType);
         }
 
         /// <summary>

@@ -1274,8 +1274,7 @@ namespace App.Battle
                 list.Add(kvp.Value.ActorId);
             }
             RendererUtil.Shuffle(list);
-            var t = list.Take(count).ToArray();
-            return t;
+            return list.Take(count).ToArray();
         }
 
         /// <summary>

@@ -511,8 +511,7 @@ namespace App.Camera
         /// </summary>
         public alt.TaskHandle LoadTask(string res)
         {
-            alt.TaskHandle task = GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetCameraController().LoadAnimationRoutine(res), TaskStageType.TST_LOAD_ANIMATION);
-            return task;
+            return GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetCameraController().LoadAnimationRoutine(res), TaskStageType.TST_LOAD_ANIMATION);
         }
 
 

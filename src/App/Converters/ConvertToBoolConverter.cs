@@ -16,8 +16,7 @@ namespace App.Converters
 		{
 			if (value is Visibility)
 			{
-				Visibility visibility = (Visibility)value;
-				return visibility == Visibility.Visible;
+				return (Visibility)value == Visibility.Visible;
 			}
 			return false;
 		}

@@ -11,8 +11,7 @@ namespace App.FormationTables
         private Dictionary<int, List<ItemWrappers.ItemRef<App.Skills2.PassiveSkillData>>> groupsById;
         protected override ItemRef<App.Skills2.PassiveSkillData> CreateDataItem(App.Skills2.PassiveSkillData item)
         {
-            ItemRef<App.Skills2.PassiveSkillData> dataItem = new ItemWrappers.ItemRef<App.Skills2.PassiveSkillData>(item);
-            return dataItem;
+            return new ItemWrappers.ItemRef<App.Skills2.PassiveSkillData>(item);
         }
         public override void OnInit(List<App.Skills2.PassiveSkillData> items)
         {

@@ -43,8 +43,7 @@ namespace App.Lessons3
         /// </summary>
         protected override Func<IEnumerator>[] GetSteps()
         {
-            Func<IEnumerator>[] funcArray1 = new Func<IEnumerator>[] { new Func<IEnumerator>(this.GuideDock), new Func<IEnumerator>(this.GuideEmbattle) };
-            return funcArray1;
+            return new Func<IEnumerator>[] { new Func<IEnumerator>(this.GuideDock), new Func<IEnumerator>(this.GuideEmbattle) };
         }
 
         private IEnumerator GuideDock()

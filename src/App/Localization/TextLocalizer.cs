@@ -86,8 +86,7 @@ namespace App.Localization
             {
                 // An unknown ID is shown as itself after color substitution, but without
                 // player-name substitution.
-                string text2 = ChangedText(ID);
-                return text + text2;
+                return text + ChangedText(ID);
             }
             App.Localization.Entries.LocalizedEntry entry = entries[ID];
             // Colors are substituted before the name, so a player name containing `KEY` text is

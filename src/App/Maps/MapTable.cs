@@ -71,8 +71,7 @@ namespace App.Maps
 
         protected override ItemRef<ItemConfig> CreateDataItem(ItemConfig refItem)
         {
-            ItemRef<ItemConfig> dataItem = new ItemRef<ItemConfig>(refItem);
-            return dataItem;
+            return new ItemRef<ItemConfig>(refItem);
         }
 
         /// <summary>

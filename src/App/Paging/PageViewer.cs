@@ -138,9 +138,7 @@ namespace App.Paging
 
         public override aiu.LayoutSize MeasureOverride(aiu.LayoutSize availableSize)
         {
-        	var size = base.MeasureOverride(availableSize);
-        	
-            return size;
+            return base.MeasureOverride(availableSize);
         }
 
         public override void ArrangeOverride(aiv.ArrangeRect finalSize)

@@ -540,8 +540,7 @@ namespace App.Partners3
 		/// </summary>
 		private string FormatLevelRange(int level)
 		{
-			int num = Math.Max(0, level - GameConstants2.qdo);
-			return string.Format(" ({0}-{1})", num, level + GameConstants2.qdo);
+			return string.Format(" ({0}-{1})", Math.Max(0, level - GameConstants2.qdo), level + GameConstants2.qdo);
 		}
 
 		/// <summary>

@@ -12,8 +12,7 @@ namespace App.RankTables
         private Dictionary<int, ItemWrappers.ItemRef<App.Formation.FormationData>> itemByLevel;
         protected override ItemRef<App.Formation.FormationData> CreateDataItem(App.Formation.FormationData item)
         {
-            ItemRef<App.Formation.FormationData> dataItem = new ItemWrappers.ItemRef<App.Formation.FormationData>(item);
-            return dataItem;
+            return new ItemWrappers.ItemRef<App.Formation.FormationData>(item);
         }
         /// <summary>
         /// Base OnInit is skipped; GetItem is overridden to use the level index instead.

@@ -15,8 +15,7 @@ namespace App.RewardTables
         private Dictionary<int, List<ItemWrappers.ItemRef<Game.Progress.LevelRecord>>> groupsByExperience;
         protected override ItemRef<Game.Progress.LevelRecord> CreateDataItem(Game.Progress.LevelRecord item)
         {
-            ItemRef<Game.Progress.LevelRecord> dataItem = new ItemWrappers.ItemRef<Game.Progress.LevelRecord>(item);
-            return dataItem;
+            return new ItemWrappers.ItemRef<Game.Progress.LevelRecord>(item);
         }
         public override void OnInit(List<Game.Progress.LevelRecord> items)
         {

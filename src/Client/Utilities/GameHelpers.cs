@@ -497,8 +497,7 @@ namespace Client.Utilities
             // Divides the world position by the UI root scale on each axis, which gives the
             // position in UI root units. If any scale component is zero, that axis becomes
             // infinity or NaN.
-            Vector3 posComplete = new Vector3(pos.x / scale.x, pos.y / scale.y, pos.z / scale.z);
-            return posComplete;
+            return new Vector3(pos.x / scale.x, pos.y / scale.y, pos.z / scale.z);
         }
         /// <summary>
         /// 转换时间（天、年）
@@ -927,8 +926,7 @@ namespace Client.Utilities
 
         public static string FormatServerTime(string format)
         {
-            DateTime dateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.abht().GetLocalLogic().abko()).ToLocalTime();
-            return dateTime.ToString(format);
+            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.abht().GetLocalLogic().abko()).ToLocalTime().ToString(format);
         }
 
         /// <summary>
@@ -937,20 +935,17 @@ namespace Client.Utilities
         public static string FormatTimestamp(string format, int time)
         {
             // time is Unix seconds. The result is in the device's local time zone.
-            DateTime dateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(time).ToLocalTime();
-            return dateTime.ToString(format);
+            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(time).ToLocalTime().ToString(format);
         }
 
         public static System.DateTime GetServerDateTime(int time)
         {
-            DateTime dateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.abht().GetLocalLogic().abko()).ToLocalTime();
-            return dateTime;
+            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.abht().GetLocalLogic().abko()).ToLocalTime();
         }
 
         public static System.DateTime ConvertTimestamp(int time)
         {
-            DateTime dateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(time).ToLocalTime();
-            return dateTime;
+            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(time).ToLocalTime();
         }
 
         /// <summary>

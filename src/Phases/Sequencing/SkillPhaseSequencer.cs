@@ -73,8 +73,7 @@ namespace Phases.Sequencing {
         }
 
         SkillEffectBase GetPhase(SkillPhaseData spd) {
-            var sp = spd.CreatePhase ();
-            return sp;
+            return spd.CreatePhase ();
         }
     }
 }

@@ -159,8 +159,7 @@ namespace Talisman.CreatePlayerModels
 
         App2.GuiCore.Visibility GetVisibility(int value, int limit)
         {
-            var visibility = value <= limit ? App2.GuiCore.Visibility.Visible : App2.GuiCore.Visibility.Hidden;
-            return visibility;
+            return value <= limit ? App2.GuiCore.Visibility.Visible : App2.GuiCore.Visibility.Hidden;
         }
 
         protected override void OnPropertyChanged(BindableProperty pro, object oldValue, object newValue)

@@ -185,8 +185,7 @@ namespace App.Battle.Guide
 			targetPos = BattleSetup.Scene.GetCellPosition(side,pos,out rot);
 
 			GameObject instance = ResourceManager.GetInstance().Load<GameObject>("Comm/Arrows_RedLoop");
-			GameObject obj = GameObject.Instantiate(instance, targetPos, Quaternion.identity) as GameObject;
-			return obj;
+			return GameObject.Instantiate(instance, targetPos, Quaternion.identity) as GameObject;
 		}
 
 		/// <summary>

@@ -72,8 +72,7 @@ namespace App.Messages.Bounds
             MemoryStream lenghtStream = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(lenghtStream);
             Serialize(writer);
-            byte[] writeCache = lenghtStream.ToArray();
-            return writeCache;
+            return lenghtStream.ToArray();
         }
         public void Serialize(BinaryWriter writer)
         {

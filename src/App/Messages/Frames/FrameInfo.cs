@@ -86,8 +86,7 @@ namespace App.Messages.Frames
             MemoryStream lenghtStream = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(lenghtStream);
             Serialize(writer);
-            byte[] writeCache = lenghtStream.ToArray();
-            return writeCache;
+            return lenghtStream.ToArray();
         }
         public void Serialize(BinaryWriter writer)
         {

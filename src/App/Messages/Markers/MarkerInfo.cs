@@ -63,8 +63,7 @@ namespace App.Messages.Markers
             MemoryStream lenghtStream = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(lenghtStream);
             Serialize(writer);
-            byte[] writeCache = lenghtStream.ToArray();
-            return writeCache;
+            return lenghtStream.ToArray();
         }
         public void Serialize(BinaryWriter writer)
         {

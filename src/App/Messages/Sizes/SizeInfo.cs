@@ -56,8 +56,7 @@ namespace App.Messages.Sizes
             MemoryStream lenghtStream = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(lenghtStream);
             Serialize(writer);
-            byte[] writeCache = lenghtStream.ToArray();
-            return writeCache;
+            return lenghtStream.ToArray();
         }
         public void Serialize(BinaryWriter writer)
         {

@@ -40,8 +40,7 @@ namespace App.Tables.Experience
             ExperienceTable.IdLevelMatcher matcher = new ExperienceTable.IdLevelMatcher();
             matcher.id = id;
             matcher.lv = level;
-            EffectRecord result = entries.Find(matcher.Matches);
-            return result;
+            return entries.Find(matcher.Matches);
         }
 
         private sealed class IdLevelMatcher

@@ -72,8 +72,7 @@ namespace App.Tables.LevelGroups
         /// </summary>
         public List<ItemRef<Milestone>> GetByLevel(int level)
         {
-            List<ItemRef<Milestone>> result = itemsByLevel[level];
-            return result;
+            return itemsByLevel[level];
         }
 
         public List<int> GetLevels()

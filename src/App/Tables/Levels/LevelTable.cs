@@ -40,8 +40,7 @@ namespace App.Tables.Levels
             LevelTable.IdLevelFilter filter = new LevelTable.IdLevelFilter();
             filter.id = id;
             filter.lv = level;
-            AttributeEntry result = entries.Find(filter.Matches);
-            return result;
+            return entries.Find(filter.Matches);
         }
 
         private sealed class IdLevelFilter

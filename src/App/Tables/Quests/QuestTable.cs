@@ -15,8 +15,7 @@ namespace App.Tables.Quests
     {
         protected override ItemRef<LessonUnlock> CreateDataItem(LessonUnlock refItem)
         {
-            ItemRef<LessonUnlock> result = new ItemRef<LessonUnlock>(refItem);
-            return result;
+            return new ItemRef<LessonUnlock>(refItem);
         }
 
         /// <summary>

@@ -24,8 +24,7 @@ namespace Cutscene.Action.Die
 		}
 
 		public override YamlMapping SaveData() {
-			YamlMapping data = new YamlMapping();
-			return data;
+			return new YamlMapping();
 		}
 	}
 }

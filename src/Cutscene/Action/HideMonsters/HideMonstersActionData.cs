@@ -23,8 +23,7 @@ namespace Cutscene.Action.HideMonsters
 		}
 
 		public override YamlMapping SaveData() {
-			YamlMapping data = new YamlMapping();
-			return data;
+			return new YamlMapping();
 		}
 	}
 }

@@ -45,8 +45,7 @@ namespace Game.Stores.Grouped
 
         protected override ItemRef<RankedEntry> CreateDataItem(RankedEntry data)
         {
-            ItemRef<RankedEntry> datacontainer = new ItemRef<RankedEntry>(data);
-            return datacontainer;
+            return new ItemRef<RankedEntry>(data);
         }
 
         /// <summary>
