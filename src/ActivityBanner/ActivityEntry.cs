@@ -87,8 +87,7 @@ namespace ActivityBanner
 			// The "new" marker and its bounce task start only for functions the player has not
 			// seen yet; CancelTask must be called when the row goes away or the coroutine keeps
 			// running.
-			bool flag = GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag((int)config.GetUnlockType());
-			if (flag)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag((int)config.GetUnlockType()))
 			{
 				SetValue(HaveNewProperty, Visibility.Visible);
 				blinkTask = GameGlobals.GetInstance().TaskManager.StartTask(AnimateNewMarker(), 0u);

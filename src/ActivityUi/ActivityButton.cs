@@ -145,8 +145,7 @@ namespace ActivityUi
             {
                 // Only a change to true reacts here; setting HaveEffect back to false leaves any
                 // running effect alone.
-                bool v = (bool)newValue;
-                if (v)
+                if ((bool)newValue)
                 {
                     _HaveEffect();
                 }

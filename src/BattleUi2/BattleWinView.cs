@@ -14,8 +14,7 @@ namespace BattleUi2
 		/// </summary>
 		public BattleWinView()
 		{
-			bool flag = !App.GameGlobals.abht().GetGameFlow().acau();
-			if (flag)
+			if (!App.GameGlobals.abht().GetGameFlow().acau())
 			{
 				this.isFirstPassDungeon = App.GameGlobals.abht().Dungeon.IsStageComplete();
 				this.m_pos = App.GameGlobals.abht().Dungeon.DungeonInfo().Layers;

@@ -206,8 +206,7 @@ namespace Chat3
         char OnValidateMessage(TextInput btn, string text, int index, char addedChar)
         {
             text = text.Insert(index, addedChar.ToString());
-            bool isH = text.Length > 100;
-            if (!isH)
+            if (!(text.Length > 100))
             {
                 return addedChar;
             }

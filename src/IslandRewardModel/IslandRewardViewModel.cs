@@ -193,8 +193,7 @@ namespace IslandRewardModel {
         /// the score reaches its requirement.
         /// </summary>
         private bool CanClaim(int required, int current) {
-            bool claimed = GameGlobals.GetInstance().GetLocalPlayerState().Status.IsSet(1001);
-            if (claimed) {
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Status.IsSet(1001)) {
                 return false;
             }
             return current >= required;

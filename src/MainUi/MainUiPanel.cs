@@ -151,8 +151,7 @@ namespace MainUi
         private char OnValidateMessage(TextInput btn, string text, int index, char addedChar)
         {
             text = text.Insert(index, addedChar.ToString());
-            var isAllow = (text.Length <= 100);
-            if (isAllow)
+            if (text.Length <= 100)
             {
                 return addedChar;
             }

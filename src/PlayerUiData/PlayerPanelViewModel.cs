@@ -101,8 +101,7 @@ namespace PlayerUiData
                 App.GameGlobals.abht().TaskManager.aclx(item, null);
             }
             tasks.Clear();
-            var tused = App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(13);
-            if (tused)
+            if (App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(13))
             {
                 tasks.Add(App.GameGlobals.abht().TaskManager.aclw(showNew("NewTalent"), 0u));
                 geb(HaveNewTalentProperty, GuiCore.Visibility.Visible);
@@ -111,8 +110,7 @@ namespace PlayerUiData
             {
                 geb(HaveNewTalentProperty, GuiCore.Visibility.Hidden);
             }
-            var sused = App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(34);
-            if (sused)
+            if (App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(34))
             {
                 tasks.Add(App.GameGlobals.abht().TaskManager.aclw(showNew("NewStar"), 0u));
                 geb(HaveNewStarProperty, GuiCore.Visibility.Visible);
@@ -121,8 +119,7 @@ namespace PlayerUiData
             {
                 geb(HaveNewStarProperty, GuiCore.Visibility.Hidden);
             }
-            var lused = App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(39);
-            if (lused)
+            if (App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(39))
             {
                 tasks.Add(App.GameGlobals.abht().TaskManager.aclw(showNew("NewFormation"), 0u));
                 geb(HaveNewFormationProperty, GuiCore.Visibility.Visible);

@@ -328,8 +328,7 @@ namespace WorldBoss {
 			SecondaryTask task = (object)bu as SecondaryTask;
 			// An event only counts as open when activity 2001 or 2002 is scheduled for its time
 			// and index. When neither is open, the boss UI and actor are torn down.
-			bool flag = GameGlobals.GetInstance().GetLocalPlayerState().Activities.IsOpen(2001, task.SecondaryExecutor.GetTime(), task.SecondaryExecutor.index) || GameGlobals.GetInstance().GetLocalPlayerState().Activities.IsOpen(2002, task.SecondaryExecutor.GetTime(), task.SecondaryExecutor.index);
-			if (!flag)
+			if (!(GameGlobals.GetInstance().GetLocalPlayerState().Activities.IsOpen(2001, task.SecondaryExecutor.GetTime(), task.SecondaryExecutor.index) || GameGlobals.GetInstance().GetLocalPlayerState().Activities.IsOpen(2002, task.SecondaryExecutor.GetTime(), task.SecondaryExecutor.index)))
 			{
 				this.SetValue(ReviveVisibility, (object)Visibility.Hidden);
 				this.SetValue(ShowNotStart, (object)Visibility.Hidden);

@@ -56,8 +56,7 @@ namespace App.ActivityItems
         {
             // An unread activity always gets the "new" tag. Only read activities fall through to
             // the month-card "hot" check.
-            bool ishc = GameGlobals.GetInstance().GetLocalPlayerState().ActivityState.GetReadFlag(Activity.id);
-            if (ishc)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().ActivityState.GetReadFlag(Activity.id))
             {
                 this.SetProperty(HaveHN, Visibility.Visible);
                 this.SetProperty(HotOrNew, "new-xiao");

@@ -225,9 +225,8 @@ namespace App.Controls
 			}
 			if (p == HaveEffectProperty)
 			{
-				bool flag = (bool)n;
 				// Turning HaveEffect off does nothing here; the effect is only removed by a click.
-				if (flag)
+				if ((bool)n)
 				{
 					ShowEffect();
 				}

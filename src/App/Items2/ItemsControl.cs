@@ -315,8 +315,7 @@ namespace App.Items2
 
                     // Inside an NGUI scroll view the new item and its colliders need
                     // UIDragScrollView, or dragging on them would not scroll.
-                    var scrollView = NGUITools.FindInParents<UIScrollView>(GameObject);
-                    if (scrollView)
+                    if (NGUITools.FindInParents<UIScrollView>(GameObject))
                     {
                         if (gameObject.GameObject.GetComponent<UIDragScrollView>() == null)
                         {

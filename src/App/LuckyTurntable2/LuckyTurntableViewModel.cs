@@ -476,8 +476,7 @@ namespace App.LuckyTurntable2
                 // Quarters are centred on 0, 90, 180 and 270 degrees: the +45 shift makes 315..360
                 // give 4, which wraps to slot 0. E.g. 100 degrees gives (145 / 90) = 1.
                 this.LandingIndex = (int)((this.Owner.view.Pointer.transform.localRotation.eulerAngles.z + 45f) / 90f);
-                bool flag4 = this.LandingIndex >= 4;
-                if (flag4)
+                if (this.LandingIndex >= 4)
                 {
                     this.LandingIndex = 0;
                 }
@@ -485,8 +484,7 @@ namespace App.LuckyTurntable2
                 this.Owner.DisplayedAreas[this.LandingIndex].SetSelectVisibility(App2.GuiCore.Visibility.Visible);
                 this.RewardId = 0;
                 this.DoubleFlag = 0;
-                bool isDouble = this.Owner.isDouble;
-                if (isDouble)
+                if (this.Owner.isDouble)
                 {
                     this.DoubleFlag = 1;
                 }
@@ -498,15 +496,13 @@ namespace App.LuckyTurntable2
                 }
                 else
                 {
-                    bool flag6 = this.Owner.Speed == 0.5f;
-                    if (flag6)
+                    if (this.Owner.Speed == 0.5f)
                     {
                         this.SpeedCode = 2;
                     }
                     else
                     {
-                        bool flag7 = this.Owner.Speed == 0.75f;
-                        if (flag7)
+                        if (this.Owner.Speed == 0.75f)
                         {
                             this.SpeedCode = 3;
                         }
@@ -522,8 +518,7 @@ namespace App.LuckyTurntable2
                 this.Owner.SetValue(LuckyTurntableViewModel.StopRotateVisibilityProperty, App2.GuiCore.Visibility.Hidden);
                 this.Owner.SetValue(LuckyTurntableViewModel.DoubleRewardVisibleProperty, App2.GuiCore.Visibility.Hidden);
                 this.Owner.SetValue(LuckyTurntableViewModel.CancelDoubleRewardVisibleProperty, App2.GuiCore.Visibility.Hidden);
-                bool flag8 = !this.Owner.isDouble;
-                if (flag8)
+                if (!this.Owner.isDouble)
                 {
                     this.Owner.SetValue(LuckyTurntableViewModel.DoubleRewardProperty, App2.GuiCore.Visibility.Visible);
                     this.Owner.SetValue(LuckyTurntableViewModel.CancelDoubleRewardProperty, App2.GuiCore.Visibility.Hidden);

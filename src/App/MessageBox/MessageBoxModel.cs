@@ -105,8 +105,7 @@ namespace App.MessageBox
 				break;
 			case MessageType.Number:
 			{
-				bool flag = GameHelpers.IsPositiveInteger(text);
-				if (!flag)
+				if (!GameHelpers.IsPositiveInteger(text))
 				{
 					return false;
 				}

@@ -1440,15 +1440,13 @@ namespace Client.Utilities
             {
                 return false;
             }
-            bool flag = charArray[0] >= '1' && charArray[0] <= '9';
-            if (!flag)
+            if (!(charArray[0] >= '1' && charArray[0] <= '9'))
             {
                 return false;
             }
             for (int i = 1; i < charArray.Length; i++)
             {
-                bool flag2 = charArray[i] >= '0' && charArray[i] <= '9';
-                if (!flag2)
+                if (!(charArray[i] >= '0' && charArray[i] <= '9'))
                 {
                     return false;
                 }

@@ -43,8 +43,7 @@ namespace Effects.BattleFadeIn
         {
             if (m_routine != null)
             {
-                var hasRemain = m_routine.MoveNext();
-                if (!hasRemain)
+                if (!m_routine.MoveNext())
                 {
                     m_routine = null;
                 }

@@ -42,8 +42,7 @@ namespace Effects.BattleFinishFadeOut
         {
             if (m_routine != null)
             {
-                var hasRemain = m_routine.MoveNext();
-                if (!hasRemain)
+                if (!m_routine.MoveNext())
                 {
                     m_routine = null;
                 }

@@ -85,8 +85,7 @@ namespace Talisman.CreatePlayer
         char OnValidateUsername(TextInput btn, string text, int index, char addedChar)
         {
             text = text.Insert(index, addedChar.ToString());
-            var match = GameHelpers.IsValidName(text) && GameHelpers.IsShortName(text);
-            if (!match)//可能会被逼出非法字符
+            if (!(GameHelpers.IsValidName(text) && GameHelpers.IsShortName(text)))//可能会被逼出非法字符
                 return '\0';
             return addedChar;
         }

@@ -350,8 +350,7 @@ namespace App.Cutscene.DialogueActions
                 {
                 dialInfo.PlayerName = App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetInfo().Name;
 
-                var sun = App.GameGlobals.GetInstance().GetSingleMode().IsWukongMode;
-                if(sun)
+                if(App.GameGlobals.GetInstance().GetSingleMode().IsWukongMode)
                 {
                     dialInfo.NpcImage = "NPCPic/" + "sunwukong";
                     }

@@ -556,9 +556,7 @@ namespace App.WorldMap.ViewModels
             // chapter.
             if (chapterID == 1)
             {
-                bool NewElite = GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(15);
-
-                if (NewElite)
+                if (GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(15))
                 {
                     geb(HaveNew, Visibility.Visible);
                 }
