@@ -657,9 +657,8 @@ namespace Actor
                 // The -100 downward component keeps the controller pressed onto the ground each
                 // step.
                 moveVector.y = -100f;
-                CollisionFlags collisionFlags = characterController.Move(moveVector);
                 //发生碰撞
-                if ((collisionFlags & CollisionFlags.Sides) != 0)
+                if ((characterController.Move(moveVector) & CollisionFlags.Sides) != 0)
                 {
                     moveResult = MoveResult.Blocked;
                     break;

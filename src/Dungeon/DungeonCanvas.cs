@@ -42,15 +42,13 @@ namespace Dungeon
 			{
 				transform.localScale = new Vector3(-1f, 1f, 1f);
 			}
-			Transform transform2 = base.GameObject.transform.Find("img");
 			// Paths and background icons are drawn only when none exist yet, so repeated arranges
 			// do not stack copies.
-			if (transform2 == null)
+			if (base.GameObject.transform.Find("img") == null)
 			{
 				this.DrawPaths(needs, base.GameObject.transform.gameObject);
 			}
-			Transform transform3 = base.GameObject.transform.Find("bgIcon");
-			if (transform3 == null)
+			if (base.GameObject.transform.Find("bgIcon") == null)
 			{
 				this.DrawBackgroundIcons(needs, base.GameObject.transform.gameObject);
 			}

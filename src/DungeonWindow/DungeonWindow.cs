@@ -114,8 +114,7 @@ namespace DungeonWindow
 
 		private void StartSweep(List<int> sceneIDs)
 		{
-			GameConstants2.InstanceType instanceType = (DataContext as DungeonPanel).mode;
-			if (instanceType == GameConstants2.InstanceType.Normal)
+			if ((DataContext as DungeonPanel).mode == GameConstants2.InstanceType.Normal)
 			{
 				DungeonSweepViewModel.Difficulty = DungeonSweepViewModel.DungeonType.Normal;
 				DungeonSweepViewModel.DungeonId = sceneIDs[0];
@@ -163,8 +162,7 @@ namespace DungeonWindow
 				// Entry needs 5 stamina for normal stages and 10 for elite ones; when short, the
 				// wds call runs instead of the scene request.
 				int num = instanceType == GameConstants2.InstanceType.Normal ? 5 : 10;
-				int num2 = GameGlobals.abht().GetLocalPlayerState().SyncVersion();
-				if (num > num2)
+				if (num > GameGlobals.abht().GetLocalPlayerState().SyncVersion())
 				{
 					GameGlobals.abht().GetLocalPlayerState().BuyActivityTickets();
 					return;

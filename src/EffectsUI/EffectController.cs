@@ -64,8 +64,7 @@ public class EffectController : bc.ModelBase {
 		view = App.GameGlobals.Instance().GetGuiManager().GetOpenWindows(); //当前是否有弹框界面
 		
 		// More than one open window means a popup is on top.
-		bool b = view.Count > 1;
-		if (!b && !App.GameGlobals.Instance().GetGameFlow().m_isSceneLoading)
+		if (!(view.Count > 1) && !App.GameGlobals.Instance().GetGameFlow().m_isSceneLoading)
 		{
 			if(_ListLoginRewardEffectType.Count > 0)
 			{

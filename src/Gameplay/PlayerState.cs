@@ -792,10 +792,9 @@ public class PlayerState
 					{
 						int num2 = value.ItemData().GetMaterialId();
 						int num3 = value.ItemData().GetMaterialCount();
-						int num4 = GetBagCount(num2);
 						// This uses >=, like IsWeaponUpgradeable; holding exactly the required
 						// count is enough.
-						if (num4 >= num3)
+						if (GetBagCount(num2) >= num3)
 						{
 							result = true;
 						}
@@ -2302,8 +2301,7 @@ public class PlayerState
 								{
 									int num3 = value.ItemData().GetMaterialId();
 									int num4 = value.ItemData().GetMaterialCount();
-									int num5 = App.GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(num3);
-									if (num5 >= num4)
+									if (App.GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(num3) >= num4)
 									{
 										result = true;
 									}
@@ -2324,8 +2322,7 @@ public class PlayerState
 								{
 									int num8 = value.ItemData().GetMergeSourceId();
 									int num9 = value.ItemData().GetMergeSourceCount();
-									int num10 = App.GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(num8);
-									if (num10 >= num9)
+									if (App.GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(num8) >= num9)
 									{
 										result = true;
 									}
@@ -2444,8 +2441,7 @@ public class PlayerState
 			return id == value.unlock;
 		};
 
-		int num = UnlockFlags.FindIndex(match);
-		if (num == -1)
+		if (UnlockFlags.FindIndex(match) == -1)
 		{
 			// Adds the id only if it isn't already there, so duplicates never build up.
 			UnlockFlags.Add(value.unlock);
@@ -2461,8 +2457,7 @@ public class PlayerState
 			return id == value.unlock;
 		};
 
-		int num = UnlockFlags.FindIndex(match);
-		if (num != -1)
+		if (UnlockFlags.FindIndex(match) != -1)
 		{
 			UnlockFlags.Remove(value.unlock);
 		}

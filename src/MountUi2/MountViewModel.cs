@@ -395,8 +395,7 @@ namespace MountUi2
 			{
 				// Item 140013 is what the UI labels jifengce. A single unit covers one training,
 				// so only the count matters here.
-				int num = GameGlobals.abht().GetLocalPlayerController().abmt.GetBagCount(140013);
-				if (num > 0)
+				if (GameGlobals.abht().GetLocalPlayerController().abmt.GetBagCount(140013) > 0)
 				{
 					this.geb(MountViewModel.Jifengce, "jifengce");
 					this.geb(MountViewModel.Num2, "1");
@@ -486,8 +485,7 @@ namespace MountUi2
 			LevelEntry entry = GameGlobals.abht().GetDataManager().vlz().GetItem(GameGlobals.abht().GetLocalPlayerController().abmt.Collection.wes).Value;
 			// usedPoints must be rebuilt by RebuildSkillItems before this runs, or the remainder
 			// is stale.
-			int num = entry.GetExperience() - this.usedPoints;
-			if (num > 0)
+			if (entry.GetExperience() - this.usedPoints > 0)
 			{
 				this.SetAddPointEnabled(true);
 			}

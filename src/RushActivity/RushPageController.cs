@@ -707,8 +707,7 @@ namespace RushActivity
 			this.turnPages.Clear();
 			for (int i = 1; i <= this.maxLayer; i++)
 			{
-				List<SkillInfo> list = GameGlobals.abht().GetDataManager().vht().vab(i);
-				if (list != null)
+				if (GameGlobals.abht().GetDataManager().vht().vab(i) != null)
 				{
 					WorldMapView item = new WorldMapView(i);
 					this.turnPages.Add(item);

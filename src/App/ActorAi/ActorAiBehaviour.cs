@@ -141,8 +141,7 @@ namespace App.ActorAi {
 			if (GameGlobals.GetInstance().GetBattleManager().StageId != battleid)
 			{
 				// No battle is started while the dungeon is being left.
-				object obj = GameGlobals.GetInstance().GetUiManager().GetValue("dungeon:leaving");
-				if (obj == null)
+				if (GameGlobals.GetInstance().GetUiManager().GetValue("dungeon:leaving") == null)
 				{
 					DebugLog.LogInfo("trigger battle: " + battleid);
 					GameGlobals.GetInstance().GetUiManager().SetValue("dungeon:battling", "dungeon:battling");

@@ -620,8 +620,7 @@ namespace App.Dungeon
                                 while (enumerator2.MoveNext())
                                 {
                                     BattleRecord data = enumerator2.Current;
-                                    int num = list.FindIndex((int id) => data.GetScore() == id);
-                                    if (num == -1)
+                                    if (list.FindIndex((int id) => data.GetScore() == id) == -1)
                                     {
                                         list.Add(data.GetScore());
                                     }
@@ -645,8 +644,7 @@ namespace App.Dungeon
                             while (enumerator4.MoveNext())
                             {
                                 App.Battles.BattleRecord data2 = enumerator4.Current;
-                                int num2 = list.FindIndex((int id) => data2.GetRound() == id);
-                                if (num2 == -1)
+                                if (list.FindIndex((int id) => data2.GetRound() == id) == -1)
                                 {
                                     list.Add(data2.GetRound());
                                 }

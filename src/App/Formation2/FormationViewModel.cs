@@ -184,8 +184,7 @@ namespace App.Formation2 {
         public void UpdatePutDownVisibility ()
         {
             System.Collections.Generic.List<App.Player.Vitals.Vitals2> a = App.GameGlobals.abht().GetLocalPlayerState().vzp;
-            App.Player.Vitals.Vitals2 b = a.Find (new System.Predicate<App.Player.Vitals.Vitals2>(this.IsSelectedPartnerPlaced));
-            if (b != null && this.SelectedPartnerId != GameConstants.GameConstants2.MinRoleId) {
+            if (a.Find (new System.Predicate<App.Player.Vitals.Vitals2>(this.IsSelectedPartnerPlaced)) != null && this.SelectedPartnerId != GameConstants.GameConstants2.MinRoleId) {
                 this.geb (FormationViewModel.PutDown, App2.GuiCore.Visibility.Visible);
                 return;
             }

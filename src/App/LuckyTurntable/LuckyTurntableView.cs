@@ -298,8 +298,7 @@ namespace App.LuckyTurntable
 			}
 			// A spin is allowed by the tutorial flag, by a zero PendingCount, or by an RMB balance
 			// of at least PendingCount, checked in that order. Otherwise a message box is shown.
-			object obj = GameGlobals.abht().GetUiManager().voo("Lesson:wheel");
-			if (obj != null)
+			if (GameGlobals.abht().GetUiManager().voo("Lesson:wheel") != null)
 			{
 				this.viewModel.ApplyRewardVisibility(GuiCore.Visibility.Visible);
 				this.viewModel.StartSpin();

@@ -111,9 +111,8 @@ namespace App.MessageBox
 				}
 				// IsPositiveInteger passed first, so Parse only sees digits; with at most two
 				// digits accepted it cannot overflow.
-				int num = int.Parse(text);
 				// Literal 99 matches max_num, the largest accepted amount.
-				if (num > 99)
+				if (int.Parse(text) > 99)
 				{
 					return false;
 				}

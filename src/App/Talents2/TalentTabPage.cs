@@ -228,8 +228,7 @@ namespace App.Talents2
                 // index 4. A name that matches none falls back to index 0.
                 for (int i = 1; i <= 18; i++)
                 {
-                    string text = "AttackRadioButton" + i;
-                    if (text == btn.Name)
+                    if ("AttackRadioButton" + i == btn.Name)
                     {
                         num = i - 1;
                         break;
@@ -246,8 +245,7 @@ namespace App.Talents2
                 // index 2. A name that matches none falls back to index 0.
                 for (int j = 19; j <= 36; j++)
                 {
-                    string text2 = "DefenseRadioButton" + j;
-                    if (text2 == btn.Name)
+                    if ("DefenseRadioButton" + j == btn.Name)
                     {
                         num2 = j - 19;
                         break;

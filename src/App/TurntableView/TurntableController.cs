@@ -48,8 +48,7 @@ namespace App.TurntableView
 			// need not run without gaps.
 			for (int i = 1; i < 5; i++)
 			{
-				List<ItemRef<SceneEntry>> list2 = GameGlobals.abht().GetDataManager().vjf().uwy(i, GameConstants2.InstanceType.Hero);
-				if (list2.Count > 0)
+				if (GameGlobals.abht().GetDataManager().vjf().uwy(i, GameConstants2.InstanceType.Hero).Count > 0)
 				{
 					list.Add(new TurntablePage(i));
 				}

@@ -911,8 +911,7 @@ namespace Immortal.Ui
 			}
 			ItemRef<RewardRecords.RewardRecord> item = GameGlobals.abht().GetDataManager().vid().GetItem(num);
 			int num2 = (int)(item.Value.GetAmount() * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().adns());
-			int num3 = GameGlobals.abht().GetLocalPlayerState().wbz(x.Game.WalletType.POTENTIAL);
-			if (num3 < num2)
+			if (GameGlobals.abht().GetLocalPlayerState().wbz(x.Game.WalletType.POTENTIAL) < num2)
 			{
 				text = ColorPalette.RedColor;
 			}
@@ -965,10 +964,9 @@ namespace Immortal.Ui
 			{
 				num9 = 1;
 			}
-			int num10 = GameGlobals.abht().GetDataManager().vid().uwd();
 			// At or above the table's top level, the hint switches to the level-cap text and all
 			// three markers are hidden.
-			if (num9 < num10)
+			if (num9 < GameGlobals.abht().GetDataManager().vid().uwd())
 			{
 				this.geb(ImmortalPanel.TiShiBiaoTi, local.Localize("xunxian-lvuprequire"));
 			}
