@@ -230,7 +230,7 @@ namespace age
                 {
                     continue;
                 }
-                if (packet.xku == 2)
+                if (packet.xku == (int)GameMessage.PacketTypeS2C.LoginReturn)
                 {
                     ClientVersion versionInfo = packet.xkx as ClientVersion;
                     this.serverMinorVersion = versionInfo.GetVersionMajor() == 1 ? versionInfo.GetVersionMinor() : -1;
@@ -276,13 +276,13 @@ namespace age
                 writeBytes[4] = (byte)(isCompress ? 1 : 0); // isCompress
 
                 // encrypt
-                if (pak.xku != 4 && pak.xku != 237)
+                if (pak.xku != (int)GameMessage.PacketTypeC2S.Login && pak.xku != (int)GameMessage.PacketTypeC2S.Reconnect)
                 {
                     contentBytes = PayloadCipher(contentBytes);
                 }
 
                 Array.Copy(contentBytes, 0, writeBytes, 5, contentBytes.Length);
-                if (pak.xku != 235)
+                if (pak.xku != (int)GameMessage.PacketTypeC2S.Ack)
                 {
                     DebugLog.LogInfo("send: " + ((GameMessage.PacketTypeC2S)pak.xku) + "  length: " + writeBytes.Length + ", type: " + pak.xkx);
                 }

@@ -27,7 +27,7 @@ namespace App.Net
         private bool ShouldDelay(agd.GameMessage packet)
         {
             return (App.GameGlobals.abht().GetGameFlow().acaa || App.GameGlobals.abht().GetBattleManager().IsBattleActive || App.GameGlobals.abht().GetCutsceneManager().fsk() != null)
-                && packet.xku != 27;
+                && packet.xku != (int)PacketT.WorldBossDamage;
         }
 
         private void OnDisconnect()
@@ -142,443 +142,443 @@ namespace App.Net
                 {
                     switch (packet.xku)
                     {
-                        case 237:
+                        case (int)PacketT.UnlockedIds:
                             {
                                 App.Messages.IntLists.IntList intList = packet.xkx as App.Messages.IntLists.IntList;
                                 this.resultCode = intList.GetVersion();
                                 Handlers.ServerMessageHandler.Instance.HandleUnlockedIds(intList);
                                 break;
                             }
-                        case 2:
+                        case (int)PacketT.LoginReturn:
                             {
                                 App.Protocol.Versions.ClientVersion clientVersion = packet.xkx as App.Protocol.Versions.ClientVersion;
                                 this.resultCode = clientVersion.GetVersionMinor();
                                 Handlers.ServerMessageHandler.Instance.HandleLoginReturn(clientVersion);
                                 break;
                             }
-                        case 16:
+                        case (int)PacketT.PlayerInfo:
                             {
                                 App.Items8.ItemRecord itemRecord = packet.xkx as App.Items8.ItemRecord;
                                 Handlers.ServerMessageHandler.Instance.HandlePlayerInfo(itemRecord);
                                 break;
                             }
-                        case 17:
+                        case (int)PacketT.LoadComplete:
                             {
                                 App.Tallies.Tally2 tally = packet.xkx as App.Tallies.Tally2;
                                 Handlers.ServerMessageHandler.Instance.HandleLoadComplete(tally);
                                 break;
                             }
-                        case 18:
+                        case (int)PacketT.BattleResult:
                             {
                                 App.Bindings3.Binding binding = packet.xkx as App.Bindings3.Binding;
                                 Handlers.ServerMessageHandler.Instance.HandleBattleResult(binding);
                                 break;
                             }
-                        case 8:
+                        case (int)PacketT.DungeonInfo:
                             {
                                 App.Progress2.Progress3 progress = packet.xkx as App.Progress2.Progress3;
                                 this.resultCode = progress.GetTotal();
                                 Handlers.ServerMessageHandler.Instance.HandleDungeonInfo(progress);
                                 break;
                             }
-                        case 4:
+                        case (int)PacketT.SceneChange:
                             {
                                 global::Protocol.Terrain.TerrainInfo terrain = packet.xkx as global::Protocol.Terrain.TerrainInfo;
                                 this.resultCode = terrain.GetTerrainKind();
                                 Handlers.ServerMessageHandler.Instance.HandleSceneChange(terrain);
                                 break;
                             }
-                        case 20:
+                        case (int)PacketT.StageUpdate:
                             {
                                 App.Scores.Score4 score = packet.xkx as App.Scores.Score4;
                                 this.resultCode = score.GetIdentifier();
                                 Handlers.ServerMessageHandler.Instance.HandleStageUpdate(score);
                                 break;
                             }
-                        case 24:
+                        case (int)PacketT.QuestList:
                             {
                                 App.Messages.Shapes.ShapeInfo shape = packet.xkx as App.Messages.Shapes.ShapeInfo;
                                 this.resultCode = shape.GetCode();
                                 Handlers.ServerMessageHandler.Instance.HandleQuestList(shape);
                                 break;
                             }
-                        case 32:
+                        case (int)PacketT.ItemAcquired:
                             {
                                 App.Messages.Layers2.LayerList layers = packet.xkx as App.Messages.Layers2.LayerList;
                                 this.resultCode = layers.GetKind();
                                 Handlers.ServerMessageHandler.Instance.HandleItemAcquired(layers);
                                 break;
                             }
-                        case 25:
+                        case (int)PacketT.ResourceInfo:
                             Handlers.ServerMessageHandler.Instance.HandleResourceInfo(packet.xkx as App.Messages.Scenes.SceneGraph, packet.xkv);
                             break;
-                        case 80:
+                        case (int)PacketT.PartnerList:
                             Handlers.ServerMessageHandler.Instance.HandlePartnerList(packet.xkx as App.Messages.Tracks.TrackList);
                             break;
-                        case 35:
+                        case (int)PacketT.SkillList:
                             Handlers.ServerMessageHandler.Instance.HandleSkillList(packet.xkx as App.Inventory.Inventory3, packet.xku);
                             break;
-                        case 38:
+                        case (int)PacketT.SkillSlots:
                             Handlers.ServerMessageHandler.Instance.HandleSkillSlots(packet.xkx as App.Ledger.Ledger3);
                             break;
-                        case 21:
+                        case (int)PacketT.SkillRemove:
                             Handlers.ServerMessageHandler.Instance.HandleSkillRemove(packet.xkx as App.Roster.Roster3);
                             break;
-                        case 39:
+                        case (int)PacketT.EquipList:
                             Handlers.ServerMessageHandler.Instance.HandleEquipList(packet.xkx as App.Batch.Batch2);
                             break;
-                        case 40:
+                        case (int)PacketT.EquipmentUpdate:
                             Handlers.ServerMessageHandler.Instance.HandleEquipmentUpdate(packet.xkx as App.Bundle.Bundle2);
                             break;
-                        case 41:
+                        case (int)PacketT.EnhanceUpdate:
                             Handlers.ServerMessageHandler.Instance.HandleEnhanceUpdate(packet.xkx as Sales.Orders.OrderMessage);
                             break;
-                        case 48:
+                        case (int)PacketT.EquipCollectionUpdate:
                             Handlers.ServerMessageHandler.Instance.HandleEquipCollectionUpdate(packet.xkx as Sales.Shipments.ShipmentMessage);
                             break;
-                        case 81:
+                        case (int)PacketT.PartnerInfo:
                             Handlers.ServerMessageHandler.Instance.HandlePartnerInfo(packet.xkx as App.Catalog2.Catalog3);
                             break;
-                        case 236:
+                        case (int)PacketT.StatusType:
                             Handlers.ServerMessageHandler.Instance.HandleStatusType(packet.xkx as App.Messages.Tickets.Ticket);
                             break;
-                        case 82:
+                        case (int)PacketT.FormationInfo:
                             Handlers.ServerMessageHandler.Instance.HandleFormationInfo(packet.xkx as App.Manifest.Manifest2);
                             break;
-                        case 83:
+                        case (int)PacketT.PartnerInfo2:
                             Handlers.ServerMessageHandler.Instance.HandlePartnerInfo(packet.xkx as App.Catalog2.Catalog3);
                             break;
-                        case 101:
+                        case (int)PacketT.RmbInfo:
                             Handlers.ServerMessageHandler.Instance.HandleRmbInfo(packet.xkx as Sales.Warehouses.WarehouseMessage);
                             break;
-                        case 86:
+                        case (int)PacketT.MountInfo:
                             Handlers.ServerMessageHandler.Instance.HandleMountInfo(packet.xkx as Sales.Invoices.SampleMessage);
                             break;
-                        case 87:
+                        case (int)PacketT.RideInfo:
                             Handlers.ServerMessageHandler.Instance.HandleRideInfo(packet.xkx as Sales.Customers.CustomerConfigMessage);
                             break;
-                        case 119:
+                        case (int)PacketT.ActivityInfo:
                             Handlers.ServerMessageHandler.Instance.HandleActivityInfo(packet.xkx as App.Canvas.Layout2);
                             break;
-                        case 102:
+                        case (int)PacketT.UnlockList:
                             Handlers.ServerMessageHandler.Instance.HandleUnlockList(packet.xkx as App.Paging2.PageRange);
                             break;
-                        case 1:
+                        case (int)PacketT.ErrorInfo:
                             Handlers.ServerMessageHandler.Instance.HandleErrorInfo(packet.xkx as App.Dimensions.Dimensions3, packet.xkv);
                             break;
-                        case 7:
+                        case (int)PacketT.SceneInfo:
                             Handlers.ServerMessageHandler.Instance.HandleSceneInfo(packet.xkx as global::Protocol.Squads.SquadList);
                             break;
-                        case 9:
+                        case (int)PacketT.PlayerMove:
                             Handlers.ServerMessageHandler.Instance.HandlePlayerMove(packet.xkx as global::Protocol.Movement.MoveCommand);
                             break;
-                        case 5:
+                        case (int)PacketT.PlayerEnter:
                             Handlers.ServerMessageHandler.Instance.HandlePlayerEnter(packet.xkx as global::Protocol.Leaders.LeaderSlot);
                             break;
-                        case 6:
+                        case (int)PacketT.PlayerExit:
                             Handlers.ServerMessageHandler.Instance.HandlePlayerExit(packet.xkx as global::Protocol.Players.PlayerInfo2);
                             break;
-                        case 112:
+                        case (int)PacketT.DungeonSettings:
                             Handlers.ServerMessageHandler.Instance.HandleDungeonSettings(packet.xkx as global::Messages.Header.RecordHeader);
                             break;
-                        case 104:
+                        case (int)PacketT.RewardInfo:
                             Handlers.ServerMessageHandler.Instance.HandleRewardInfo(packet.xkx as App.Queries.Query);
                             break;
-                        case 229:
+                        case (int)PacketT.GmCommandResult:
                             Handlers.ServerMessageHandler.Instance.HandleGmCommandResult(packet.xkx as App.Points.Point2);
                             break;
-                        case 53:
+                        case (int)PacketT.VitalityClock:
                             Handlers.ServerMessageHandler.Instance.HandleVitalityClock(packet.xkx as App.Headers.Header2);
                             break;
-                        case 120:
+                        case (int)PacketT.TimeIndex:
                             Handlers.ServerMessageHandler.Instance.HandleTimeIndex(packet.xkx as App.Segments.Segment);
                             break;
-                        case 227:
+                        case (int)PacketT.SlotUpdate:
                             Handlers.ServerMessageHandler.Instance.HandleSlotUpdate(packet.xkx as global::Messages.Gallery.Gallery2);
                             break;
-                        case 33:
+                        case (int)PacketT.MissionResult:
                             Handlers.ServerMessageHandler.Instance.HandleMissionResult(packet.xkx as App.Messages.Bounds.BoundsInfo);
                             break;
-                        case 56:
+                        case (int)PacketT.ExpInfo:
                             Handlers.ServerMessageHandler.Instance.HandleExpInfo(packet.xkx as global::Messages.Inventory2.Inventory3);
                             break;
-                        case 128:
+                        case (int)PacketT.TalismanInfo:
                             Handlers.ServerMessageHandler.Instance.HandleTalismanInfo(packet.xkx as global::Messages.Catalog2.Catalog3);
                             break;
-                        case 131:
+                        case (int)PacketT.TaskInfo:
                             Handlers.ServerMessageHandler.Instance.HandleTaskInfo(packet.xkx as global::Messages.Folder.Folder2);
                             break;
-                        case 132:
+                        case (int)PacketT.ChargeInfo:
                             Handlers.ServerMessageHandler.Instance.HandleChargeInfo(packet.xkx as global::Messages.Counters2.Counters3);
                             break;
-                        case 137:
+                        case (int)PacketT.BoxInfo:
                             Handlers.ServerMessageHandler.Instance.HandleBoxInfo(packet.xkx as global::Wire.Roster.RosterBatch);
                             break;
-                        case 146:
+                        case (int)PacketT.BoxReward:
                             Handlers.ServerMessageHandler.Instance.HandleBoxReward(packet.xkx as global::Wire.Profile.ProfileRecord);
                             break;
-                        case 149:
+                        case (int)PacketT.FriendInfo:
                             Handlers.ServerMessageHandler.Instance.HandleFriendInfo(packet.xkx as App.Layouts.Layout2);
                             break;
-                        case 148:
+                        case (int)PacketT.MessageInfo:
                             Handlers.ServerMessageHandler.Instance.HandleMessageInfo(packet.xkx as App.Groups.GroupList);
                             break;
-                        case 70:
+                        case (int)PacketT.ArenaInfo:
                             Handlers.ServerMessageHandler.Instance.HandleArenaInfo(packet.xkx as App.Numbers.NumberList);
                             break;
-                        case 71:
+                        case (int)PacketT.BattleEnter:
                             Handlers.ServerMessageHandler.Instance.HandleBattleEnter(packet.xkx as App.Saves.SaveData);
                             break;
-                        case 72:
+                        case (int)PacketT.BattleExit:
                             Handlers.ServerMessageHandler.Instance.HandleBattleExit();
                             break;
-                        case 96:
+                        case (int)PacketT.TalentInfo:
                             Handlers.ServerMessageHandler.Instance.HandleTalentInfo(packet.xkx as Sales.Products.InvoiceMessage);
                             break;
-                        case 134:
+                        case (int)PacketT.TalentLevel:
                             Handlers.ServerMessageHandler.Instance.HandleTalentLevel(packet.xkx as global::Wire.Ledger.LedgerBatch);
                             break;
-                        case 65:
+                        case (int)PacketT.BagInfo:
                             Handlers.ServerMessageHandler.Instance.HandleBagInfo(packet.xkx as global::Wire.Mailbox.MailboxBatch);
                             break;
-                        case 66:
+                        case (int)PacketT.BagItemUpdate:
                             Handlers.ServerMessageHandler.Instance.HandleBagItemUpdate(packet.xkx as global::Wire.Mailbox.MailboxBatch);
                             break;
-                        case 67:
+                        case (int)PacketT.NoopAckOne:
                             Handlers.ServerMessageHandler.Instance.HandleNoopAckOne(packet.xkx as global::Wire.Schedule.ScheduleBatch);
                             break;
-                        case 68:
+                        case (int)PacketT.NoopAckTwo:
                             Handlers.ServerMessageHandler.Instance.HandleNoopAckTwo(packet.xkx as global::Wire.Schedule.ScheduleBatch);
                             break;
-                        case 209:
+                        case (int)PacketT.HeroUpdate:
                             Handlers.ServerMessageHandler.Instance.HandleHeroUpdate(packet.xkx as global::Wire.Ledger2.LedgerBook);
                             break;
-                        case 208:
+                        case (int)PacketT.HeroRemove:
                             Handlers.ServerMessageHandler.Instance.HandleHeroRemove(packet.xkx as App.Profiles2.PlayerProfile2);
                             break;
-                        case 210:
+                        case (int)PacketT.FunctionAck:
                             Handlers.ServerMessageHandler.Instance.HandleFunctionAck();
                             break;
-                        case 211:
+                        case (int)PacketT.HeroTrain:
                             Handlers.ServerMessageHandler.Instance.HandleHeroTrain(packet.xkx as global::Wire.Stamp.StampRecord);
                             break;
-                        case 212:
+                        case (int)PacketT.HeroAck:
                             Handlers.ServerMessageHandler.Instance.HandleHeroAck(packet.xkx as App.Timestamps.Timestamps2);
                             break;
-                        case 213:
+                        case (int)PacketT.HeroStatus:
                             Handlers.ServerMessageHandler.Instance.HandleHeroStatus(packet.xkx as global::Wire.Catalog2.CatalogIndex);
                             break;
-                        case 214:
+                        case (int)PacketT.HeroLevel:
                             Handlers.ServerMessageHandler.Instance.HandleHeroLevel(packet.xkx as global::Wire.Roster2.RosterSheet);
                             break;
-                        case 215:
+                        case (int)PacketT.HeroSkin:
                             Handlers.ServerMessageHandler.Instance.HandleHeroSkin(packet.xkx as global::Wire.Profile2.ProfileRecord);
                             break;
-                        case 216:
+                        case (int)PacketT.HeroEquip:
                             Handlers.ServerMessageHandler.Instance.HandleHeroEquip(packet.xkx as global::Wire.Cart.CartState);
                             break;
-                        case 217:
+                        case (int)PacketT.GiftInfo:
                             Handlers.ServerMessageHandler.Instance.HandleGiftInfo(packet.xkx as global::Wire.Tally.TallyList);
                             break;
-                        case 10:
+                        case (int)PacketT.CurrencyInfo:
                             Handlers.ServerMessageHandler.Instance.HandleCurrencyInfo(packet.xkx as global::Protocol.Stats.StatBlock2);
                             break;
-                        case 11:
+                        case (int)PacketT.CurrencyUpdate:
                             Handlers.ServerMessageHandler.Instance.HandleCurrencyUpdate(packet.xkx as global::Protocol.Items.ItemList2);
                             break;
-                        case 144:
+                        case (int)PacketT.RankInfo:
                             Handlers.ServerMessageHandler.Instance.HandleRankInfo(packet.xkx as App.Manifests.Manifest2);
                             break;
-                        case 151:
+                        case (int)PacketT.QuestUpdate:
                             Handlers.ServerMessageHandler.Instance.HandleQuestUpdate(packet.xkx as global::Protocol.StatLists.StatList);
                             break;
-                        case 152:
+                        case (int)PacketT.QuestProgress:
                             Handlers.ServerMessageHandler.Instance.HandleQuestProgress(packet.xkx as global::Protocol.Ranges.IntPair2);
                             break;
-                        case 12:
+                        case (int)PacketT.AchievementInfo:
                             Handlers.ServerMessageHandler.Instance.HandleAchievementInfo(packet.xkx as global::Protocol.Rankings.RankList2);
                             break;
-                        case 28:
+                        case (int)PacketT.WorldBossBattle:
                             Handlers.ServerMessageHandler.GetInstance().HandleWorldBossBattle(packet.xkx as SceneProto.SceneEntry);
                             break;
-                        case 27:
+                        case (int)PacketT.WorldBossDamage:
                             Handlers.ServerMessageHandler.GetInstance().HandleWorldBossDamage(packet.xkx as ProgressProto.ProgressReport);
                             break;
-                        case 26:
+                        case (int)PacketT.WorldBossRank:
                             Handlers.ServerMessageHandler.GetInstance().HandleWorldBossRank(packet.xkx as IdOnlyProto.SingleValue);
                             break;
-                        case 29:
+                        case (int)PacketT.WorldBossTime:
                             Handlers.ServerMessageHandler.GetInstance().HandleWorldBossTime(packet.xkx as ListedItemProto.ItemList2);
                             break;
-                        case 168:
+                        case (int)PacketT.SealInfo:
                             Handlers.ServerMessageHandler.Instance.HandleSealInfo(packet.xkx as Leaderboards.Ranking3);
                             break;
-                        case 169:
+                        case (int)PacketT.SealUpdate:
                             Handlers.ServerMessageHandler.Instance.HandleSealUpdate(packet.xkx as TaggedItemProto.TaggedItemBatch);
                             break;
-                        case 170:
+                        case (int)PacketT.SealLevel:
                             Handlers.ServerMessageHandler.GetInstance().HandleSealLevel(packet.xkx as ItemBatchProto.ItemBatch);
                             break;
-                        case 171:
+                        case (int)PacketT.SealSkill:
                             Handlers.ServerMessageHandler.GetInstance().HandleSealSkill(packet.xkx as Playlists.Playlist2);
                             break;
-                        case 172:
+                        case (int)PacketT.PvpBattle:
                             Handlers.ServerMessageHandler.GetInstance().HandlePvpBattle(packet.xkx as App.RankedBindings.RankedBinding);
                             break;
-                        case 118:
+                        case (int)PacketT.SealReward:
                             Handlers.ServerMessageHandler.GetInstance().HandleSealReward(packet.xkx as ItemSetProto.ItemSet);
                             break;
-                        case 161:
+                        case (int)PacketT.CardInfo:
                             Handlers.ServerMessageHandler.GetInstance().HandleCardInfo(packet.xkx as Orders.Order);
                             break;
-                        case 162:
+                        case (int)PacketT.CardUpdate:
                             Handlers.ServerMessageHandler.GetInstance().HandleCardUpdate(packet.xkx as global::Protocol.Inventories.Inventory3);
                             break;
-                        case 163:
+                        case (int)PacketT.CardStar:
                             Handlers.ServerMessageHandler.GetInstance().HandleCardStar(packet.xkx as global::Catalog.Product);
                             break;
-                        case 164:
+                        case (int)PacketT.CardSkill:
                             Handlers.ServerMessageHandler.GetInstance().HandleCardSkill(packet.xkx as global::Social.Profile3);
                             break;
-                        case 114:
+                        case (int)PacketT.QuestReward:
                             Handlers.ServerMessageHandler.GetInstance().HandleQuestReward(packet.xkx as bar.ItemGroup);
                             break;
-                        case 166:
+                        case (int)PacketT.CardLevel:
                             Handlers.ServerMessageHandler.GetInstance().HandleCardLevel(packet.xkx as global::Protocol.Events.EventLog);
                             break;
-                        case 165:
+                        case (int)PacketT.SoulBattle:
                             Handlers.ServerMessageHandler.Instance.HandleSoulBattle(packet.xkx as App.Bindings3.Binding);
                             break;
-                        case 150:
+                        case (int)PacketT.MailInfo:
                             Handlers.ServerMessageHandler.Instance.HandleMailInfo(packet.xkx as global::Wire.Inventory.InventoryBatch);
                             break;
-                        case 153:
+                        case (int)PacketT.NoticeInfo:
                             Handlers.ServerMessageHandler.GetInstance().HandleNoticeInfo(packet.xkx as global::Protocol.Trades.TradeOffer);
                             break;
-                        case 147:
+                        case (int)PacketT.MailUpdate:
                             Handlers.ServerMessageHandler.Instance.HandleMailUpdate(packet.xkx as global::Wire.Inventory.InventoryBatch);
                             break;
-                        case 42:
+                        case (int)PacketT.ShopRefresh:
                             Handlers.ServerMessageHandler.Instance.HandleShopRefresh(packet.xkx as global::Protocol.Profiles.ProfileUpdate);
                             break;
-                        case 43:
+                        case (int)PacketT.ShopPrice:
                             Handlers.ServerMessageHandler.Instance.HandleShopPrice(packet.xkx as global::Protocol.Rewards.RewardBundle);
                             break;
-                        case 44:
+                        case (int)PacketT.ShopBuy:
                             Handlers.ServerMessageHandler.Instance.HandleShopBuy(packet.xkx as global::Protocol.Stats2.StatsReport);
                             break;
-                        case 45:
+                        case (int)PacketT.ShopLimit:
                             Handlers.ServerMessageHandler.Instance.HandleShopLimit(packet.xkx as global::Protocol.Lists.ResultPage);
                             break;
-                        case 46:
+                        case (int)PacketT.ShopInfo:
                             Handlers.ServerMessageHandler.Instance.HandleShopInfo(packet.xkx as global::Protocol.Records.RecordBatch);
                             break;
-                        case 15:
+                        case (int)PacketT.GuildStatus:
                             Handlers.ServerMessageHandler.Instance.HandleGuildStatus(packet.xkx as App.Dimensions2.Size2);
                             break;
-                        case 155:
+                        case (int)PacketT.BattlePowerInfo:
                             Handlers.ServerMessageHandler.Instance.HandleBattlePowerInfo(packet.xkx as App.Intervals.Interval);
                             break;
-                        case 109:
+                        case (int)PacketT.DungeonClear:
                             Handlers.ServerMessageHandler.Instance.HandleDungeonClear(packet.xkx as App.NamedGroups.NamedGroup);
                             break;
-                        case 106:
+                        case (int)PacketT.DungeonBoss:
                             Handlers.ServerMessageHandler.Instance.HandleDungeonBoss(packet.xkx as App.IntSequences.IntSequence);
                             break;
-                        case 108:
+                        case (int)PacketT.DungeonBossReward:
                             Handlers.ServerMessageHandler.Instance.HandleDungeonBossReward(packet.xkx as App.ItemCollections.ItemCollection);
                             break;
-                        case 107:
+                        case (int)PacketT.DungeonBossUpdate:
                             Handlers.ServerMessageHandler.Instance.HandleDungeonBossUpdate(packet.xkx as App.Layouts2.Layout2);
                             break;
-                        case 139:
+                        case (int)PacketT.DungeonRank:
                             Handlers.ServerMessageHandler.Instance.HandleDungeonRank(packet.xkx as App.Catalogs.Catalog3);
                             break;
-                        case 177:
+                        case (int)PacketT.ArenaRank:
                             Handlers.ServerMessageHandler.Instance.HandleArenaRank(packet.xkx as App.Stats5.PlayerStats);
                             break;
-                        case 178:
+                        case (int)PacketT.RushBattle:
                             Handlers.ServerMessageHandler.Instance.HandleRushBattle(packet.xkx as App.Equipment2.EquipmentItem);
                             break;
-                        case 181:
+                        case (int)PacketT.RushInfo:
                             Handlers.ServerMessageHandler.Instance.HandleRushInfo(packet.xkx as App.Inventory2.InventoryList);
                             break;
-                        case 182:
+                        case (int)PacketT.RushReward:
                             Handlers.ServerMessageHandler.Instance.HandleRushReward(packet.xkx as Energy.EnergyBundle);
                             break;
-                        case 74:
+                        case (int)PacketT.ActivityStatus:
                             Handlers.ServerMessageHandler.Instance.HandleActivityStatus(packet.xkx as App.Recipes.RecipeBook);
                             break;
-                        case 183:
+                        case (int)PacketT.ExploreUpdate:
                             Handlers.ServerMessageHandler.Instance.HandleExploreUpdate(packet.xkx as App.Transforms.Transform3D);
                             break;
-                        case 184:
+                        case (int)PacketT.ExploreInfo:
                             Handlers.ServerMessageHandler.Instance.HandleExploreInfo(packet.xkx as App.Colors.ColorRgba);
                             break;
-                        case 62:
+                        case (int)PacketT.TowerInfo:
                             Handlers.ServerMessageHandler.Instance.HandleTowerInfo(packet.xkx as App.Scripts.ScriptBlock);
                             break;
-                        case 76:
+                        case (int)PacketT.TowerUpdate:
                             Handlers.ServerMessageHandler.Instance.HandleTowerUpdate(packet.xkx as App.Protocol.Room.RoomListMessage);
                             break;
-                        case 145:
+                        case (int)PacketT.GuildInfo:
                             Handlers.ServerMessageHandler.Instance.HandleGuildInfo(packet.xkx as global::Inventory.ItemSet);
                             break;
-                        case 50:
+                        case (int)PacketT.PveStart:
                             Handlers.ServerMessageHandler.Instance.HandlePveStart(packet.xkx as global::Progress.IndexedPayload);
                             break;
-                        case 30:
+                        case (int)PacketT.PveEnd:
                             Handlers.ServerMessageHandler.Instance.HandlePveEnd();
                             break;
-                        case 49:
+                        case (int)PacketT.BattleStartNotice:
                             Handlers.ServerMessageHandler.Instance.HandleBattleStartNotice(packet.xkx as App.Protocol.Scene.SceneStateMessage);
                             break;
-                        case 186:
+                        case (int)PacketT.GuildMember:
                             Handlers.ServerMessageHandler.Instance.HandleGuildMember(packet.xkx as App.Protocol.Group.GroupMessage);
                             break;
-                        case 187:
+                        case (int)PacketT.TeamInfo:
                             Handlers.ServerMessageHandler.Instance.HandleTeamInfo(packet.xkx as App.Protocol.Stats.StatsMessage);
                             break;
-                        case 188:
+                        case (int)PacketT.IslandBattle:
                             Handlers.ServerMessageHandler.Instance.HandleIslandBattle(packet.xkx as App.Protocol.Profile.PlayerMessage);
                             break;
-                        case 185:
+                        case (int)PacketT.IslandInfo:
                             Handlers.ServerMessageHandler.Instance.HandleIslandInfo(packet.xkx as App.Protocol.Inventory.ItemListMessage);
                             break;
-                        case 189:
+                        case (int)PacketT.IslandReward:
                             Handlers.ServerMessageHandler.Instance.HandleIslandReward(packet.xkx as global::Text.TextCollection);
                             break;
-                        case 61:
+                        case (int)PacketT.ConfigInfo:
                             Handlers.ServerMessageHandler.Instance.HandleConfigInfo(packet.xkx as global::Records.RecordGroup);
                             break;
-                        case 63:
+                        case (int)PacketT.ActivityDefine:
                             Handlers.ServerMessageHandler.Instance.HandleActivityDefine(packet.xkx as global::Catalog2.BundleSet);
                             break;
-                        case 218:
+                        case (int)PacketT.ActivityReward:
                             Handlers.ServerMessageHandler.Instance.HandleActivityReward(packet.xkx as App.Messages.Dimensions.Size2);
                             break;
-                        case 31:
+                        case (int)PacketT.WorldBossOpen:
                             Handlers.ServerMessageHandler.Instance.HandleWorldBossOpen(packet.xkx as Scene.SceneRecord);
                             break;
-                        case 228:
+                        case (int)PacketT.SettingInfo:
                             Handlers.ServerMessageHandler.Instance.HandleSettingInfo(packet.xkx as App.Messages.EntryLists.EntryList2);
                             break;
-                        case 105:
+                        case (int)PacketT.BagUpdateExtra:
                             Handlers.ServerMessageHandler.Instance.HandleBagUpdateExtra(packet.xkx as global::Wire.Catalog.CatalogBatch);
                             break;
-                        case 234:
+                        case (int)PacketT.PayInfo:
                             Handlers.ServerMessageHandler.Instance.HandlePayInfo(packet.xkx as App.Messages.Records.Record2);
                             break;
-                        case 220:
+                        case (int)PacketT.OrderInfo:
                             Handlers.ServerMessageHandler.Instance.HandleOrderInfo(packet.xkx as App.Messages.PartLists.PartList);
                             break;
-                        case 233:
+                        case (int)PacketT.ReconnectToken:
                             {
                                 App.Messages.Labels.Label2 label = packet.xkx as App.Messages.Labels.Label2;
                                 this.reconnectToken = label.GetText();
                                 break;
                             }
-                        case 242:
+                        case (int)PacketT.PlatformData:
                             {
                                 bku.DataMessage dataMessage = packet.xkx as bku.DataMessage;
                                 App.Yaml.Mappings.YamlMapping mapping = new App.Yaml.Mappings.YamlMapping();
@@ -586,31 +586,31 @@ namespace App.Net
                                 App.GameGlobals.abht().GetPlatformManager().InvokeSdkBridge("", mapping);
                                 break;
                             }
-                        case 173:
+                        case (int)PacketT.Announce:
                             Handlers.ServerMessageHandler.Instance.HandleAnnounce(packet.xkx as App.Messages.StringLists.StringList);
                             break;
-                        case 156:
+                        case (int)PacketT.AccountWarning:
                             Handlers.ServerMessageHandler.Instance.HandleAccountWarning(packet.xkx as App.Messages.Containers.Container);
                             break;
-                        case 138:
+                        case (int)PacketT.ChatInfo:
                             Handlers.ServerMessageHandler.Instance.HandleChatInfo(packet.xkx as Friends2.FriendList);
                             break;
-                        case 57:
+                        case (int)PacketT.StorageInfo:
                             Handlers.ServerMessageHandler.Instance.HandleStorageInfo(packet.xkx as PartyRosters.PartyRoster);
                             break;
-                        case 157:
+                        case (int)PacketT.StorageUpdate:
                             Handlers.ServerMessageHandler.Instance.HandleStorageUpdate(packet.xkx as Chat2.ChatMessage);
                             break;
-                        case 243:
+                        case (int)PacketT.BattleSkillInfo:
                             Handlers.ServerMessageHandler.Instance.HandleBattleSkillInfo(packet.xkx as App.Positions.Position3);
                             break;
-                        case 175:
+                        case (int)PacketT.AssistantInfo:
                             Handlers.ServerMessageHandler.Instance.HandleAssistantInfo(packet.xkx as Guild.GuildRoster);
                             break;
-                        case 13:
+                        case (int)PacketT.RmbRefund:
                             Handlers.ServerMessageHandler.Instance.HandleRmbRefund(packet.xkx as App.Messages.Sizes.SizeInfo);
                             break;
-                        case 241:
+                        case (int)PacketT.StaticInfo:
                             Handlers.ServerMessageHandler.Instance.HandleStaticInfo(packet.xkx as App.Protocol.Profiles.ServerProfile);
                             break;
                     }
@@ -766,7 +766,7 @@ namespace App.Net
                 return;
             }
             this.socket.SendPacket(packet);
-            if (this.lastSendTime == null && packet.xku != 235 && packet.xku != 241 && packet.xku != 242)
+            if (this.lastSendTime == null && packet.xku != (int)agd.GameMessage.PacketTypeC2S.Ack && packet.xku != 241 && packet.xku != 242)
             {
                 this.lastSendTime = new float?(Time.realtimeSinceStartup);
                 Logging.DebugLog.LogInfo("lastSendTime " + this.lastSendTime.Value + " type: " + (agd.GameMessage.PacketTypeC2S)packet.xku);

@@ -164,13 +164,13 @@ namespace Game.Client
 		{
 			// Both typed senders share one factory and differ only in the type number passed last
 			// (194 here, 196 below). The index argument is passed unchanged.
-			GameMessage cmd = GameMessage.CreateTypedRequest(GameGlobals.GetInstance().GetNetManager().GetConnectionId(), index, 194);
+			GameMessage cmd = GameMessage.CreateTypedRequest(GameGlobals.GetInstance().GetNetManager().GetConnectionId(), index, (int)GameMessage.PacketTypeC2S.TypedRequest194);
 			GameGlobals.GetInstance().GetNetManager().Send(cmd);
 		}
 
 		public void SendRequestType196(int index)
 		{
-			GameMessage cmd = GameMessage.CreateTypedRequest(GameGlobals.GetInstance().GetNetManager().GetConnectionId(), index, 196);
+			GameMessage cmd = GameMessage.CreateTypedRequest(GameGlobals.GetInstance().GetNetManager().GetConnectionId(), index, (int)GameMessage.PacketTypeC2S.TypedRequest196);
 			GameGlobals.GetInstance().GetNetManager().Send(cmd);
 		}
 
@@ -328,13 +328,13 @@ namespace Game.Client
 		{
 			// Both typed triple senders share one factory and differ only in the final type number
 			// (32 here, 25 below). The three ints are passed in the order given.
-			GameMessage cmd = GameMessage.CreateTypedTripleRequest(first, second, third, 32);
+			GameMessage cmd = GameMessage.CreateTypedTripleRequest(first, second, third, (int)GameMessage.PacketTypeC2S.TypedTripleRequest32);
 			GameGlobals.GetInstance().GetNetManager().Send(cmd);
 		}
 
 		public void SendTripleRequest25(int first, int second, int third)
 		{
-			GameMessage cmd = GameMessage.CreateTypedTripleRequest(first, second, third, 25);
+			GameMessage cmd = GameMessage.CreateTypedTripleRequest(first, second, third, (int)GameMessage.PacketTypeC2S.TypedTripleRequest25);
 			GameGlobals.GetInstance().GetNetManager().Send(cmd);
 		}
 
