@@ -282,7 +282,7 @@ namespace apj
                 this.quitMessageBox = this.OpenQuitMessageBox(message, buttonType, new System.Action(this.OnQuitConfirmed), new System.Action(this.OnQuitCancelled), new System.Action(this.OnQuitClosed));
                 // Depth 401 puts the quit box above everything else, including drag panel content
                 // at 300.
-                this.quitMessageBox.Depth = 401;
+                this.quitMessageBox.Depth = GuiManager.DepthQuitBox;
             }
         }
 
@@ -823,7 +823,7 @@ namespace apj
             }
 
             window = this.LoadPopup("main");
-            window.Depth = 5;
+            window.Depth = GuiManager.DepthBackground;
             window.ArrangeWindow();
             return window;
         }
@@ -836,14 +836,14 @@ namespace apj
         public Ui.BaseWindow OpenBattleRound()
         {
             Ui.BaseWindow window = this.LoadPopup("BattleRound");
-            window.Depth = 5;
+            window.Depth = GuiManager.DepthBackground;
             return window;
         }
 
         public Ui.BaseWindow OpenBattlePause()
         {
             Ui.BaseWindow window = this.LoadPopup("BattlePause");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -851,7 +851,7 @@ namespace apj
         public Ui.BaseWindow OpenBattleWin(Game.Party.Party2 party, int value)
         {
             Ui.BaseWindow window = this.LoadPopup("BattleWin");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.DataContext = new DungeonRewardPages.DungeonRewardPages(party, value);
             window.ArrangeWindow();
             return window;
@@ -860,7 +860,7 @@ namespace apj
         public Ui.BaseWindow OpenExcitingActivity()
         {
             Ui.BaseWindow window = this.LoadPopup("ExcitingActivity");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -877,7 +877,7 @@ namespace apj
                 item = this.LoadPopup("StoryTalkL");
             }
 
-            item.Depth = 100;
+            item.Depth = GuiManager.DepthWindow;
             item.ArrangeWindow();
             return item;
         }
@@ -894,7 +894,7 @@ namespace apj
                 item = this.LoadPopup("LongLoading");
             }
 
-            item.Depth = 110;
+            item.Depth = GuiManager.DepthLoading;
             item.ArrangeWindow();
             return item;
         }
@@ -902,7 +902,7 @@ namespace apj
         public Ui.BaseWindow OpenGoodsCompound()
         {
             Ui.BaseWindow window = this.LoadPopup("GoodsCompound");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -910,7 +910,7 @@ namespace apj
         public Ui.BaseWindow OpenFunctionToUnlock(int functionId)
         {
             Ui.BaseWindow item = this.LoadPopup("FunctionToUnlock");
-            item.Depth = 90;
+            item.Depth = GuiManager.DepthFunctionUnlock;
             FunctionUnlockModels.FunctionUnlockViewModel model = item.DataContext as FunctionUnlockModels.FunctionUnlockViewModel;
             model.LoadFunction(functionId);
             item.ArrangeWindow();
@@ -920,7 +920,7 @@ namespace apj
         public Ui.BaseWindow OpenLogin()
         {
             Ui.BaseWindow window = this.LoadPopup("Login");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -936,7 +936,7 @@ namespace apj
         public Ui.BaseWindow OpenThanksTest()
         {
             Ui.BaseWindow window = this.LoadPopup("ThanksTest");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -954,7 +954,7 @@ namespace apj
         public Ui.BaseWindow OpenExchange()
         {
             Ui.BaseWindow window = this.LoadPopup("Exchange");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -962,21 +962,21 @@ namespace apj
         public Ui.BaseWindow OpenDungeonHero()
         {
             Ui.BaseWindow window = this.LoadPopup("DungeonHero");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
 
         public Ui.BaseWindow OpenNormalShop()
         {
-            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestNormalShop), "NormalShop", "ShopInfo", 100, null);
+            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestNormalShop), "NormalShop", "ShopInfo", GuiManager.DepthWindow, null);
             return null;
         }
 
         public Ui.BaseWindow OpenAddFriendBox()
         {
             Ui.BaseWindow window = this.LoadPopup("AddFriendBox");
-            window.Depth = 150;
+            window.Depth = GuiManager.DepthPopup;
             window.ArrangeWindow();
             return window;
         }
@@ -984,7 +984,7 @@ namespace apj
         public Ui.BaseWindow OpenLimitShop()
         {
             Ui.BaseWindow window = this.LoadPopup("LimitShop");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -992,20 +992,20 @@ namespace apj
         public Ui.BaseWindow OpenSearchGod()
         {
             Ui.BaseWindow window = this.LoadPopup("SearchGod");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
 
         public void OpenSocialAndWhisper()
         {
-            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestSocial), "SocialAndWhisper", "UISocialAndWhisper", 100, null);
+            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestSocial), "SocialAndWhisper", "UISocialAndWhisper", GuiManager.DepthWindow, null);
         }
 
         public Ui.BaseWindow OpenTestingActivity()
         {
             Ui.BaseWindow window = this.LoadPopup("TestingActivity");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1013,7 +1013,7 @@ namespace apj
         public Ui.BaseWindow OpenChatRoom()
         {
             Ui.BaseWindow window = this.LoadPopup("ChatRoom");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1021,7 +1021,7 @@ namespace apj
         public Ui.BaseWindow OpenLuckyTurnTable()
         {
             Ui.BaseWindow window = this.LoadPopup("LuckyTurnTable");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1029,7 +1029,7 @@ namespace apj
         public Ui.BaseWindow OpenWorldBoss()
         {
             Ui.BaseWindow window = this.LoadPopup("WorldBoss");
-            window.Depth = 5;
+            window.Depth = GuiManager.DepthBackground;
             window.ArrangeWindow();
             return window;
         }
@@ -1037,7 +1037,7 @@ namespace apj
         public Ui.BaseWindow OpenLuckyPartner()
         {
             Ui.BaseWindow window = this.LoadPopup("LuckyPartner");
-            window.Depth = 150;
+            window.Depth = GuiManager.DepthPopup;
             window.ArrangeWindow();
             return window;
         }
@@ -1045,7 +1045,7 @@ namespace apj
         public Ui.BaseWindow OpenAssistant()
         {
             Ui.BaseWindow window = this.LoadPopup("Assistant");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1053,7 +1053,7 @@ namespace apj
         public Ui.BaseWindow OpenEquipmentChoose()
         {
             Ui.BaseWindow window = this.LoadPopup("EquipmentChoose");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1061,7 +1061,7 @@ namespace apj
         public Ui.BaseWindow OpenBag()
         {
             Ui.BaseWindow window = this.LoadPopup("Bag");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1069,19 +1069,19 @@ namespace apj
         public Ui.BaseWindow OpenChoose()
         {
             Ui.BaseWindow window = this.LoadPopup("Choose");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
 
         public void OpenArmy()
         {
-            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestArmy), "Army", "UIArmy", 100, null);
+            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestArmy), "Army", "UIArmy", GuiManager.DepthWindow, null);
         }
 
         public void OpenTreasure()
         {
-            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestTreasure), "Treasure", "UITreasure", 100, null);
+            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestTreasure), "Treasure", "UITreasure", GuiManager.DepthWindow, null);
         }
 
         public Ui.BaseWindow OpenTreasureBox()
@@ -1095,7 +1095,7 @@ namespace apj
         public Ui.BaseWindow OpenArmyWindow()
         {
             Ui.BaseWindow window = this.LoadPopup("Army");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1103,7 +1103,7 @@ namespace apj
         public Ui.BaseWindow OpenTabArmyReward()
         {
             Ui.BaseWindow window = this.LoadPopup("TabArmyReward");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1111,7 +1111,7 @@ namespace apj
         public Ui.BaseWindow OpenRank()
         {
             Ui.BaseWindow window = this.LoadPopup("Rank");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1119,7 +1119,7 @@ namespace apj
         public Ui.BaseWindow OpenPub()
         {
             Ui.BaseWindow window = this.LoadPopup("Pub");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1134,14 +1134,14 @@ namespace apj
 
         public void OpenInheritance()
         {
-            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestCombatInfo), "Inheritance", "CombatInfo", 100, null);
+            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestCombatInfo), "Inheritance", "CombatInfo", GuiManager.DepthWindow, null);
         }
 
         /// <summary>
         /// Requests are de-duplicated by name. While a load with the same name is still pending,
         /// the existing task is returned and no second request is sent.
         /// </summary>
-        public alt.TaskHandle EnqueueRequest(System.Func<string> request, string name, string xmlName, int depth = 100, object data = null)
+        public alt.TaskHandle EnqueueRequest(System.Func<string> request, string name, string xmlName, int depth = GuiManager.DepthWindow, object data = null)
         {
             DungeonUi2.DungeonBattleView view = this.pendingLoads.Find(delegate(DungeonUi2.DungeonBattleView pending)
             {
@@ -1178,7 +1178,7 @@ namespace apj
             }
 
             Ui.BaseWindow window = this.LoadPopup("Dungeon");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1186,7 +1186,7 @@ namespace apj
         public Ui.BaseWindow OpenSkill()
         {
             Ui.BaseWindow window = this.LoadPopup("Skill");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1194,7 +1194,7 @@ namespace apj
         public Ui.BaseWindow OpenDungeonRaids()
         {
             Ui.BaseWindow window = this.LoadPopup("DungeonRaids");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1202,7 +1202,7 @@ namespace apj
         public Ui.BaseWindow OpenTabArmyList()
         {
             Ui.BaseWindow window = this.LoadPopup("TabArmyList");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1210,7 +1210,7 @@ namespace apj
         public Ui.BaseWindow OpenTabArmyCreate()
         {
             Ui.BaseWindow window = this.LoadPopup("TabArmyCreate");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1218,7 +1218,7 @@ namespace apj
         public Ui.BaseWindow OpenTabMyArmy()
         {
             Ui.BaseWindow window = this.LoadPopup("TabMyArmy");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1226,7 +1226,7 @@ namespace apj
         public Ui.BaseWindow OpenTabArmyShop()
         {
             Ui.BaseWindow window = this.LoadPopup("TabArmyShop");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1234,7 +1234,7 @@ namespace apj
         public Ui.BaseWindow OpenTabArmyApply()
         {
             Ui.BaseWindow window = this.LoadPopup("TabArmyApply");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1242,7 +1242,7 @@ namespace apj
         public Ui.BaseWindow OpenTabArmySet()
         {
             Ui.BaseWindow window = this.LoadPopup("TabArmySet");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1250,7 +1250,7 @@ namespace apj
         public Ui.BaseWindow OpenTabArmyMessage()
         {
             Ui.BaseWindow window = this.LoadPopup("TabArmyMessage");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1258,7 +1258,7 @@ namespace apj
         public Ui.BaseWindow OpenTabArmyActivity()
         {
             Ui.BaseWindow window = this.LoadPopup("TabArmyActivity");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1266,7 +1266,7 @@ namespace apj
         public Ui.BaseWindow OpenTabArmyTech()
         {
             Ui.BaseWindow window = this.LoadPopup("TabArmyTech");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1274,7 +1274,7 @@ namespace apj
         public Ui.BaseWindow OpenTabOtherArmy()
         {
             Ui.BaseWindow window = this.LoadPopup("TabOtherArmy");
-            window.Depth = 150;
+            window.Depth = GuiManager.DepthPopup;
             window.ArrangeWindow();
             return window;
         }
@@ -1282,7 +1282,7 @@ namespace apj
         public Ui.BaseWindow OpenAnimal()
         {
             Ui.BaseWindow window = this.LoadPopup("Animal");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1290,7 +1290,7 @@ namespace apj
         public Ui.BaseWindow OpenNpcTalk()
         {
             Ui.BaseWindow window = this.LoadPopup("NpcTalk");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1298,7 +1298,7 @@ namespace apj
         public Ui.BaseWindow OpenQuest()
         {
             Ui.BaseWindow window = this.LoadPopup("Quest");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1306,7 +1306,7 @@ namespace apj
         public Ui.BaseWindow OpenSound()
         {
             Ui.BaseWindow window = this.LoadPopup("Sound");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1314,7 +1314,7 @@ namespace apj
         public Ui.BaseWindow OpenSystem()
         {
             Ui.BaseWindow window = this.LoadPopup("System");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1322,7 +1322,7 @@ namespace apj
         public Ui.BaseWindow OpenMount()
         {
             Ui.BaseWindow window = this.LoadPopup("Mount");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1330,7 +1330,7 @@ namespace apj
         public Ui.BaseWindow OpenTest()
         {
             Ui.BaseWindow window = this.LoadPopup("test");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1342,25 +1342,25 @@ namespace apj
         {
             Ui.BaseWindow window = this.LoadPopup("FightTemple");
             ((FightTemple.FightTempleView)window).TargetPageType = type;
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
 
         public void OpenArena()
         {
-            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestArena), "TabArena", "TabArena", 101, null);
+            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestArena), "TabArena", "TabArena", GuiManager.DepthTab, null);
         }
 
         public void OpenHeroRank()
         {
-            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestHeroRank), "TabHeroRank", "TabHeroRank", 101, null);
+            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestHeroRank), "TabHeroRank", "TabHeroRank", GuiManager.DepthTab, null);
         }
 
         public Ui.BaseWindow OpenTabTenCut()
         {
             Ui.BaseWindow window = this.LoadPopup("TabTenCut");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1368,7 +1368,7 @@ namespace apj
         public Ui.BaseWindow OpenTabFightShop()
         {
             Ui.BaseWindow window = this.LoadPopup("TabFightShop");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1376,7 +1376,7 @@ namespace apj
         public Ui.BaseWindow OpenBuyNote()
         {
             Ui.BaseWindow window = this.LoadPopup("BuyNote");
-            window.Depth = 150;
+            window.Depth = GuiManager.DepthPopup;
             window.ArrangeWindow();
             return window;
         }
@@ -1384,7 +1384,7 @@ namespace apj
         public Ui.BaseWindow OpenRewardAny()
         {
             Ui.BaseWindow window = this.LoadPopup("RewardAny");
-            window.Depth = 150;
+            window.Depth = GuiManager.DepthPopup;
             window.ArrangeWindow();
             return window;
         }
@@ -1401,7 +1401,7 @@ namespace apj
             // without releasing the previous one.
             this.dropDownList = model.OwnerPanel;
             window.DataContext = model;
-            window.Depth = 150;
+            window.Depth = GuiManager.DepthPopup;
             window.ArrangeWindow();
             aiv.ArrangeRect bounds = window.GetArrangedBounds();
             bounds.X = posX;
@@ -1413,7 +1413,7 @@ namespace apj
         public Ui.BaseWindow OpenGetPartners()
         {
             Ui.BaseWindow window = this.LoadPopup("GetPartners");
-            window.Depth = 150;
+            window.Depth = GuiManager.DepthPopup;
             window.ArrangeWindow();
             return window;
         }
@@ -1429,7 +1429,7 @@ namespace apj
             model.OwnerPanel = window;
             this.dropDownList = model.OwnerPanel;
             window.DataContext = model;
-            window.Depth = 150;
+            window.Depth = GuiManager.DepthPopup;
             window.ArrangeWindow();
             window.GameObject.transform.localPosition = new UnityEngine.Vector3((float)posX, (float)posY, 0f);
             return window;
@@ -1445,7 +1445,7 @@ namespace apj
             ConfirmDialogs.ConfirmDialog dialog = new ConfirmDialogs.ConfirmDialog();
             dialog.Listener = window;
             window.DataContext = dialog;
-            window.Depth = 151;
+            window.Depth = GuiManager.DepthMessageBox;
             dialog.ShowDialog(message, buttonType, onYes, onNo, onClose);
             window.ArrangeWindow();
             return window;
@@ -1457,7 +1457,7 @@ namespace apj
             ConfirmDialogs.ConfirmDialog dialog = new ConfirmDialogs.ConfirmDialog();
             dialog.Listener = window;
             window.DataContext = dialog;
-            window.Depth = 151;
+            window.Depth = GuiManager.DepthMessageBox;
             dialog.ShowDialog(message, buttonType, onYes, onNo, onClose);
             window.ArrangeWindow();
             return window;
@@ -1469,7 +1469,7 @@ namespace apj
             ConfirmDialogs.ConfirmDialog dialog = new ConfirmDialogs.ConfirmDialog();
             dialog.Listener = window;
             window.DataContext = dialog;
-            window.Depth = 151;
+            window.Depth = GuiManager.DepthMessageBox;
             dialog.ShowWithLabels(message, buttonType, yesButtonText, noButtonText, onYes, onNo, onClose);
             window.ArrangeWindow();
             return window;
@@ -1486,7 +1486,7 @@ namespace apj
             Ui.BaseWindow window = this.LoadPopup("InputBox");
             App.MessageBox.MessageBoxModel model = new App.MessageBox.MessageBoxModel();
             window.DataContext = model;
-            window.Depth = 151;
+            window.Depth = GuiManager.DepthMessageBox;
             model.Initialize(messageType, description, okText, cancelText, okCallback, cancelCallback, changeDescriptionByTextFunc);
             window.ArrangeWindow();
             return window;
@@ -1514,7 +1514,7 @@ namespace apj
             ConfirmDialogs.ConfirmDialog dialog = new ConfirmDialogs.ConfirmDialog(messageId, value, callback);
             dialog.Listener = window;
             window.DataContext = dialog;
-            window.Depth = 151;
+            window.Depth = GuiManager.DepthMessageBox;
             window.ArrangeWindow();
         }
 
@@ -1522,7 +1522,7 @@ namespace apj
         {
             Ui.BaseWindow window = this.LoadPopup("RewardBox");
             window.DataContext = new Labels.PlainTextLabel(text);
-            window.Depth = 150;
+            window.Depth = GuiManager.DepthPopup;
             window.ArrangeWindow();
             return window;
         }
@@ -1531,7 +1531,7 @@ namespace apj
         {
             Ui.BaseWindow window = this.LoadPopup("CompoundBox");
             window.DataContext = new EquipCompare.EquipCompareModel(first, second);
-            window.Depth = 150;
+            window.Depth = GuiManager.DepthPopup;
             window.ArrangeWindow();
             return window;
         }
@@ -1539,7 +1539,7 @@ namespace apj
         public Ui.BaseWindow OpenWorldMap()
         {
             Ui.BaseWindow window = this.LoadPopup("WorldMap");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1547,7 +1547,7 @@ namespace apj
         public Ui.BaseWindow OpenPartnerRecruit()
         {
             Ui.BaseWindow window = this.LoadPopup("PartnerRecruit");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1555,7 +1555,7 @@ namespace apj
         public Ui.BaseWindow OpenPartnerWarehouse()
         {
             Ui.BaseWindow window = this.LoadPopup("PartnerWarehouse");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1573,7 +1573,7 @@ namespace apj
             }
 
             ((PlayerUi2.PlayerPanel)window).defaultPanelType = type;
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1581,7 +1581,7 @@ namespace apj
         public Ui.BaseWindow OpenArmor()
         {
             Ui.BaseWindow window = this.LoadPopup("Armor");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1595,7 +1595,7 @@ namespace apj
             if (this.GetPopup<EquipTipView.EquipTipPanel>() == null)
             {
                 result = this.LoadPopup("EquipTip");
-                result.Depth = 150;
+                result.Depth = GuiManager.DepthPopup;
                 result.ArrangeWindow();
             }
 
@@ -1604,23 +1604,23 @@ namespace apj
 
         public void OpenTabPlayer()
         {
-            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestPlayerTab), "TabPlayer", "CombatInfo", 101, null);
+            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestPlayerTab), "TabPlayer", "CombatInfo", GuiManager.DepthTab, null);
         }
 
         public void OpenTabFormation()
         {
-            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestFormationTab), "TabFormation", "CombatInfo", 101, null);
+            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestFormationTab), "TabFormation", "CombatInfo", GuiManager.DepthTab, null);
         }
 
         public void OpenTabAddStar()
         {
-            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestAddStarTab), "TabAddStar", "CombatInfo", 101, null);
+            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestAddStarTab), "TabAddStar", "CombatInfo", GuiManager.DepthTab, null);
         }
 
         public Ui.BaseWindow OpenTabTalent()
         {
             Ui.BaseWindow window = this.LoadPopup("TabTalent");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1628,7 +1628,7 @@ namespace apj
         public Ui.BaseWindow OpenArmorEnhanceTab()
         {
             Ui.BaseWindow window = this.LoadPopup("ArmorEnhanceTab");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1636,7 +1636,7 @@ namespace apj
         public Ui.BaseWindow OpenArmorEnchantTab()
         {
             Ui.BaseWindow window = this.LoadPopup("ArmorEnchantTab");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1644,7 +1644,7 @@ namespace apj
         public Ui.BaseWindow OpenGrowingLine()
         {
             Ui.BaseWindow window = this.LoadPopup("GrowingLine");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1652,7 +1652,7 @@ namespace apj
         public Ui.BaseWindow OpenCreatePlayer()
         {
             Ui.BaseWindow window = this.LoadPopup("CreatePlayer");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1660,7 +1660,7 @@ namespace apj
         public Ui.BaseWindow OpenTalisman()
         {
             Ui.BaseWindow window = this.LoadPopup("Talisman");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1668,7 +1668,7 @@ namespace apj
         public Ui.BaseWindow OpenTabFindTalisman()
         {
             Ui.BaseWindow window = this.LoadPopup("TabFindTalisman");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1676,7 +1676,7 @@ namespace apj
         public Ui.BaseWindow OpenTabTalismanBag()
         {
             Ui.BaseWindow window = this.LoadPopup("TabTalismanBag");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1684,7 +1684,7 @@ namespace apj
         public Ui.BaseWindow OpenTabTalismanBuy()
         {
             Ui.BaseWindow window = this.LoadPopup("TabTalismanBuy");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1693,7 +1693,7 @@ namespace apj
         {
             Logging.DebugLog.LogWarning("CreateRest");
             Ui.BaseWindow window = this.LoadPopup("Rest");
-            window.Depth = 50;
+            window.Depth = GuiManager.DepthRest;
             window.ArrangeWindow();
             return window;
         }
@@ -1701,7 +1701,7 @@ namespace apj
         public Ui.BaseWindow OpenVipPay()
         {
             Ui.BaseWindow window = this.LoadPopup("VIPPay");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1709,7 +1709,7 @@ namespace apj
         public Ui.BaseWindow OpenOnlineRewardSign()
         {
             Ui.BaseWindow window = this.LoadPopup("OnlineRewardSign");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1717,7 +1717,7 @@ namespace apj
         public Ui.BaseWindow OpenOtherPlayer()
         {
             Ui.BaseWindow window = this.LoadPopup("OtherPlayer");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1725,7 +1725,7 @@ namespace apj
         public Ui.BaseWindow OpenConsumerTips()
         {
             Ui.BaseWindow window = this.LoadPopup("ConsumerTips");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1733,7 +1733,7 @@ namespace apj
         public Ui.BaseWindow OpenSoul()
         {
             Ui.BaseWindow window = this.LoadPopup("Soul");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1741,7 +1741,7 @@ namespace apj
         public Ui.BaseWindow OpenRefiningSoul()
         {
             Ui.BaseWindow window = this.LoadPopup("RefiningSoul");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1749,7 +1749,7 @@ namespace apj
         public Ui.BaseWindow OpenEnslavedSoul()
         {
             Ui.BaseWindow window = this.LoadPopup("EnslavedSoul");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1757,7 +1757,7 @@ namespace apj
         public Ui.BaseWindow OpenInteractionSoul()
         {
             Ui.BaseWindow window = this.LoadPopup("InteractionSoul");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1765,7 +1765,7 @@ namespace apj
         public Ui.BaseWindow OpenSalvationSoul()
         {
             Ui.BaseWindow window = this.LoadPopup("SalvationSoul");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1778,7 +1778,7 @@ namespace apj
         {
             Ui.BaseWindow window = this.LoadPopup("ArenaBox");
             ((ArenaBoxes.ArenaBoxView)window).OnConfirm = onClose;
-            window.Depth = 150;
+            window.Depth = GuiManager.DepthPopup;
             window.ArrangeWindow();
             return window;
         }
@@ -1786,7 +1786,7 @@ namespace apj
         public Ui.BaseWindow OpenArmyBattleMap()
         {
             Ui.BaseWindow window = this.LoadPopup("ArmyBattleMap");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1794,7 +1794,7 @@ namespace apj
         public Ui.BaseWindow OpenArmyBattle()
         {
             Ui.BaseWindow window = this.LoadPopup("ArmyBattle");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1806,7 +1806,7 @@ namespace apj
         public void OpenEverydayActivity()
         {
             Ui.BaseWindow window = this.LoadPopup("Activity");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.DataContext = new ActivityList.ActivityListModel(ActivityList.ActivityListModel.ActivityType.Everyday);
             window.ArrangeWindow();
             App.GameGlobals.Instance().GetUiManager().Put("create:activitytype", ActivityList.ActivityListModel.ActivityType.Everyday);
@@ -1815,7 +1815,7 @@ namespace apj
         public Ui.BaseWindow OpenRush()
         {
             Ui.BaseWindow window = this.LoadPopup("Rush");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1823,7 +1823,7 @@ namespace apj
         public Ui.BaseWindow OpenAuction()
         {
             Ui.BaseWindow window = this.LoadPopup("Auction");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1831,7 +1831,7 @@ namespace apj
         public void OpenLimitedTimeActivity()
         {
             Ui.BaseWindow window = this.LoadPopup("Activity");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.DataContext = new ActivityList.ActivityListModel(ActivityList.ActivityListModel.ActivityType.LimitedTime);
             window.ArrangeWindow();
             App.GameGlobals.Instance().GetUiManager().Put("create:activitytype", ActivityList.ActivityListModel.ActivityType.LimitedTime);
@@ -1840,46 +1840,46 @@ namespace apj
         public Ui.BaseWindow OpenBattleFailure()
         {
             Ui.BaseWindow window = this.LoadPopup("BattleFailure");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
 
         public void OpenMisteriosoExplore()
         {
-            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestMisteriosoExplore), "MisteriosoExplore", "MisteriosoExplore", 100, null);
+            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestMisteriosoExplore), "MisteriosoExplore", "MisteriosoExplore", GuiManager.DepthWindow, null);
         }
 
         public void OpenTabIsland()
         {
             Ui.BaseWindow window = this.LoadPopup("TabIsland");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
         }
 
         public void OpenTabIslandReward()
         {
-            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestIslandReward), "TabIslandReward", "TabIslandReward", 101, null);
+            this.EnqueueRequest(new System.Func<string>(GuiManager.RequestIslandReward), "TabIslandReward", "TabIslandReward", GuiManager.DepthTab, null);
         }
 
         public void OpenIsland()
         {
             Ui.BaseWindow window = this.LoadPopup("Island");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
         }
 
         public void OpenLoginReward()
         {
             Ui.BaseWindow window = this.LoadPopup("LoginReward");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
         }
 
         public void OpenWorshipGod()
         {
             Ui.BaseWindow window = this.LoadPopup("WorshipGod");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
         }
 
@@ -1894,7 +1894,7 @@ namespace apj
         public Ui.BaseWindow OpenLoginQqWeixin()
         {
             Ui.BaseWindow window = this.LoadPopup("Login_QQWeixin");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1902,7 +1902,7 @@ namespace apj
         public Ui.BaseWindow OpenFirstRecharge()
         {
             Ui.BaseWindow window = this.LoadPopup("FirstRecharge");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1910,7 +1910,7 @@ namespace apj
         public Ui.BaseWindow OpenShowOff()
         {
             Ui.BaseWindow window = this.LoadPopup("ShowOff");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1918,7 +1918,7 @@ namespace apj
         public Ui.BaseWindow OpenRankUp()
         {
             Ui.BaseWindow window = this.LoadPopup("RankUp");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1926,7 +1926,7 @@ namespace apj
         public Ui.BaseWindow OpenOperate()
         {
             Ui.BaseWindow window = this.LoadPopup("Operate");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1934,7 +1934,7 @@ namespace apj
         public Ui.BaseWindow OpenBarracks()
         {
             Ui.BaseWindow window = this.LoadPopup("Barracks");
-            window.Depth = 100;
+            window.Depth = GuiManager.DepthWindow;
             window.ArrangeWindow();
             return window;
         }
@@ -1942,7 +1942,7 @@ namespace apj
         public Ui.BaseWindow OpenTabBarracksList()
         {
             Ui.BaseWindow window = this.LoadPopup("TabBarracksList");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1950,7 +1950,7 @@ namespace apj
         public Ui.BaseWindow OpenTabBouleuterion()
         {
             Ui.BaseWindow window = this.LoadPopup("TabBouleuterion");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -1958,7 +1958,7 @@ namespace apj
         public Ui.BaseWindow OpenTabBarracksReward()
         {
             Ui.BaseWindow window = this.LoadPopup("TabBarracksReward");
-            window.Depth = 101;
+            window.Depth = GuiManager.DepthTab;
             window.ArrangeWindow();
             return window;
         }
@@ -2000,7 +2000,7 @@ namespace apj
             // The iterator's final value is expected to be the window. A different type makes this
             // null, and the next line throws.
             Ui.BaseWindow popup = loader.Current as Ui.BaseWindow;
-            popup.Depth = 100;
+            popup.Depth = GuiManager.DepthWindow;
             alt.TaskHandle openTask = popup.StartArrange();
             while (!openTask.IsDone())
             {
@@ -2190,7 +2190,7 @@ namespace apj
                 this.uiParent3D = NGUITools.AddChild(this.uiRoot.gameObject);
                 this.uiParent3D.name = "3DUIParent";
                 UIPanel uipanel = this.uiParent3D.AddComponent<UIPanel>();
-                uipanel.depth = 3;
+                uipanel.depth = GuiManager.DepthUiParent;
             }
 
             return this.uiParent3D;
