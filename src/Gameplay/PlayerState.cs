@@ -1574,7 +1574,7 @@ public class PlayerState
 		int num;
 		if (item != null)
 		{
-			if ((int)item.Value.GetUnlockType() == 0)
+			if (item.Value.GetUnlockType() == GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_NONE)
 			{
 				return true;
 			}

@@ -654,7 +654,7 @@ namespace MainUi
 
         public void FunctionToUnlock(StateButton btn)
         {
-            GameGlobals.GetInstance().GetGuiManager().OpenFunctionToUnlock(12);
+            GameGlobals.GetInstance().GetGuiManager().OpenFunctionToUnlock((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_FRIEND);
         }
 
         public void LuckyTurntable(StateButton btn)

@@ -62,23 +62,23 @@ namespace PlayerUi2
 
         private void EnterFormation(RadioButton btn)
         {
-            // Opening a tab clears its "new" flag and refreshes markers before the switch. The ids
-            // 39, 13 and 34 must match those checked in the view model.
-            App.GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag(39);
+            // Opening a tab clears its "new" flag and refreshes markers before the switch. The unlock
+            // types must match those checked in the view model.
+            App.GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_FORMATION_POSITION_1);
             (DataContext as PlayerPanelViewModel).RefreshUnlockState();
             SwitchView(typeof(FormationPanel));
         }
 
         private void EnterTalent(RadioButton btn)
         {
-            App.GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag(13);
+            App.GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALENT);
             (DataContext as PlayerPanelViewModel).RefreshUnlockState();
             SwitchView(typeof(TalentTabPage));
         }
 
         private void EnterAddStar(RadioButton btn)
         {
-            App.GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag(34);
+            App.GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_PETSTAR);
             (DataContext as PlayerPanelViewModel).RefreshUnlockState();
             SwitchView(typeof(AddStarView));
         }

@@ -101,7 +101,7 @@ namespace PlayerUiData
                 App.GameGlobals.abht().TaskManager.aclx(item, null);
             }
             tasks.Clear();
-            if (App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(13))
+            if (App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALENT))
             {
                 tasks.Add(App.GameGlobals.abht().TaskManager.aclw(showNew("NewTalent"), 0u));
                 geb(HaveNewTalentProperty, GuiCore.Visibility.Visible);
@@ -110,7 +110,7 @@ namespace PlayerUiData
             {
                 geb(HaveNewTalentProperty, GuiCore.Visibility.Hidden);
             }
-            if (App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(34))
+            if (App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_PETSTAR))
             {
                 tasks.Add(App.GameGlobals.abht().TaskManager.aclw(showNew("NewStar"), 0u));
                 geb(HaveNewStarProperty, GuiCore.Visibility.Visible);
@@ -119,7 +119,7 @@ namespace PlayerUiData
             {
                 geb(HaveNewStarProperty, GuiCore.Visibility.Hidden);
             }
-            if (App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(39))
+            if (App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_FORMATION_POSITION_1))
             {
                 tasks.Add(App.GameGlobals.abht().TaskManager.aclw(showNew("NewFormation"), 0u));
                 geb(HaveNewFormationProperty, GuiCore.Visibility.Visible);

@@ -34,7 +34,7 @@ namespace App.Activities
 
             // An unlock type of 0 means the entry has no gate, so only nonzero types are checked
             // against the player's open functions.
-            if (item.GetUnlockType() != 0)
+            if (item.GetUnlockType() != GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_NONE)
             {
                 if (!GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(item.GetUnlockType()))
                 {

@@ -91,7 +91,7 @@ namespace App.WorldMap.Views
             GameGlobals.abht().GetGuiManager().acqo();
             // Sets local player state 15, the same flag StartBounceIfNew and the HaveNew mark
             // read, so the "new" bounce and mark are driven by it.
-            GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag(15);
+            GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_HEROINSTANCE);
             Release();
         }
 
@@ -363,7 +363,7 @@ namespace App.WorldMap.ViewModels
         {
             // The bounce starts only once; runningCoroutine is never cleared, so after one start
             // later calls do nothing even when the flag is clear.
-            bool hasNew = GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(15);
+            bool hasNew = GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_HEROINSTANCE);
             if (hasNew && runningCoroutine == null)
             {
                 runningCoroutine = GameGlobals.abht().TaskManager.aclw(ActorShake(), 0u);
@@ -556,7 +556,7 @@ namespace App.WorldMap.ViewModels
             // chapter.
             if (chapterID == 1)
             {
-                if (GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag(15))
+                if (GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_HEROINSTANCE))
                 {
                     geb(HaveNew, Visibility.Visible);
                 }
