@@ -113,12 +113,12 @@ namespace ChatData
             {
                 // Type 1 is never shown. Other types match a tab when type minus 1 equals the
                 // TabType value, so 2 is legion and 3 is world.
-                if (socialData.MessageType != 1)
+                if (socialData.MessageType != (int)App.Social.Friends.FriendManager.ChatType.Chat_Private)
                 {
                     if (type == ChatPanel.TabType.All || socialData.MessageType - 1 == (int)type)
                     {
                         title = socialData.Content;
-                        if (socialData.MessageType == 2)
+                        if (socialData.MessageType == (int)App.Social.Friends.FriendManager.ChatType.Chat_Legion)
                         {
                             title = ColorPalette.PurpleColor + socialData.Content;
                         }
@@ -134,12 +134,12 @@ namespace ChatData
                         }
                         // Types 4 and 5 show a system or announcement label with no sender name;
                         // other types use their channel name.
-                        if (socialData.MessageType == 4)
+                        if (socialData.MessageType == (int)App.Social.Friends.FriendManager.ChatType.Chat_System)
                         {
                             item.SetPlayerName("");
                             item.SetChatType(ColorPalette.RedColor + "【" + GameGlobals.abht().GetCurrentUserData().Translate(@"xitong-1", false) + "】");
                         }
-                        else if (socialData.MessageType == 5)
+                        else if (socialData.MessageType == (int)App.Social.Friends.FriendManager.ChatType.Chat_Announce)
                         {
                             item.SetPlayerName("");
                             item.SetChatType(ColorPalette.YellowColor + "【" + GameGlobals.abht().GetCurrentUserData().Translate(@"shejiao-gonggao", false) + "】");
@@ -161,12 +161,12 @@ namespace ChatData
         public void OnNewChatMessage(ArmyEvent notification)
         {
             mSync = GameGlobals.abht().SocialAndWhisper.ChatMessage;
-            if (mSync.GetCode() != 1)
+            if (mSync.GetCode() != (int)App.Social.Friends.FriendManager.ChatType.Chat_Private)
             {
                 if (type == ChatPanel.TabType.All || mSync.GetCode() - 1 == (int)type)
                 {
                     var title = mSync.GetTitle();
-                    if (mSync.GetCode() == 2)
+                    if (mSync.GetCode() == (int)App.Social.Friends.FriendManager.ChatType.Chat_Legion)
                     {
                         title = ColorPalette.PurpleColor + mSync.GetTitle();
                     }
@@ -183,7 +183,7 @@ namespace ChatData
                     }
                     // Type 4 gets no system label here, unlike in RebuildChatItems; it is labelled
                     // with the sender's name.
-                    if (mSync.GetCode() == 5)
+                    if (mSync.GetCode() == (int)App.Social.Friends.FriendManager.ChatType.Chat_Announce)
                     {
                         item.SetPlayerName("");
                         item.SetChatType(ColorPalette.YellowColor + "【" + GameGlobals.abht().GetCurrentUserData().Translate(@"shejiao-gonggao", false) + "】");
