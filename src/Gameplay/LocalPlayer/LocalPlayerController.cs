@@ -290,7 +290,7 @@ namespace Gameplay.LocalPlayer
             UnityEngine.GameObject prefab = App.Assets.ResourceManager.GetInstance().abvr<UnityEngine.GameObject>("Comm/CommEffect/LocalGame_ClickLoop_End");
             UnityEngine.Vector3 pos;
             UnityEngine.Quaternion rot;
-            App.GameGlobals.abht().GetGameFlow().GetMainSpawner().GetSlotTransform3D(17, out pos, out rot);
+            App.GameGlobals.abht().GetGameFlow().GetMainSpawner().GetSlotTransform3D(x.Game.kAssistantSlotFunc.Opening_CutsceneClick, out pos, out rot);
             UnityEngine.GameObject effect = UnityEngine.Object.Instantiate(prefab, pos, rot) as UnityEngine.GameObject;
             UnityEngine.Object.Destroy(effect, 0.3f);
             yield break;
