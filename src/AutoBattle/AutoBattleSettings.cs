@@ -150,7 +150,7 @@ namespace AutoBattle
                     this._cachedSize += val.ComputeSize();
                 }
             }
-            return (int)this._cachedSize;
+            return this._cachedSize;
         }
     
         /// <summary>

@@ -123,8 +123,8 @@ namespace Batches
 
         public void Deserialize(byte[] __data)
         {
-            BinaryReader reader = new BinaryReader((Stream) new MemoryStream(__data));
-            Deserialize(reader, (int) __data.Length);
+            BinaryReader reader = new BinaryReader(new MemoryStream(__data));
+            Deserialize(reader, __data.Length);
         }
 
         /// <summary>

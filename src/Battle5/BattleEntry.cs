@@ -49,16 +49,16 @@ public class BattleEntry : awr.MessageBase
 	{
 		if(__cachedSize == 0)
 		{
-			__cachedSize += WireFormat.ComputeVarint32Size((int)8);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetPlayerId());
-			__cachedSize += WireFormat.ComputeVarint32Size((int)16);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)battleId);
+			__cachedSize += WireFormat.ComputeVarint32Size(8);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetPlayerId());
+			__cachedSize += WireFormat.ComputeVarint32Size(16);
+			__cachedSize += WireFormat.ComputeVarint32Size(battleId);
 			// Field 3 is counted only when present. ComputeSize and Serialize must use the same
 			// condition.
 			if(_HasSceneId)
 			{
-				__cachedSize += WireFormat.ComputeVarint32Size((int)24);
-				__cachedSize += WireFormat.ComputeVarint32Size((int)sceneId);
+				__cachedSize += WireFormat.ComputeVarint32Size(24);
+				__cachedSize += WireFormat.ComputeVarint32Size(sceneId);
 			}
 		}
 		return __cachedSize;
@@ -74,13 +74,13 @@ public class BattleEntry : awr.MessageBase
 	
 	public void Serialize(BinaryWriter stream) 
 	{
-		WireFormat.WriteVarint32(stream, (int)8);
+		WireFormat.WriteVarint32(stream, 8);
 		WireFormat.WriteVarint32(stream, GetPlayerId());
-		WireFormat.WriteVarint32(stream, (int)16);
+		WireFormat.WriteVarint32(stream, 16);
 		WireFormat.WriteVarint32(stream, battleId);
 		if(_HasSceneId)
 		{
-			WireFormat.WriteVarint32(stream, (int)24);
+			WireFormat.WriteVarint32(stream, 24);
 			WireFormat.WriteVarint32(stream, sceneId);
 		}
 	}

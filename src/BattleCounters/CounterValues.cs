@@ -71,7 +71,7 @@ namespace BattleCounters
                 this._cachedSize += Encoding.WireFormat.ComputeVarint32Size(0x18);
                 this._cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetThirdCount());
             }
-            return (int)this._cachedSize;
+            return this._cachedSize;
         }
     
         public byte[] Serialize() 

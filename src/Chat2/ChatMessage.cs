@@ -50,19 +50,19 @@ public class ChatMessage : awr.MessageBase
 	{
 		if(__cachedSize == 0)
 		{
-			__cachedSize += WireFormat.ComputeVarint32Size((int)8);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetSenderId());
-			__cachedSize += WireFormat.ComputeVarint32Size((int)16);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetChannel());
-			__cachedSize += WireFormat.ComputeVarint32Size((int)24);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetTimestamp());
+			__cachedSize += WireFormat.ComputeVarint32Size(8);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetSenderId());
+			__cachedSize += WireFormat.ComputeVarint32Size(16);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetChannel());
+			__cachedSize += WireFormat.ComputeVarint32Size(24);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetTimestamp());
 			// 34 = (4 << 3) | 2, which is field 4, a length-delimited string. Its size comes from
 			// ComputeStringSize.
-			__cachedSize += WireFormat.ComputeVarint32Size((int)34);
+			__cachedSize += WireFormat.ComputeVarint32Size(34);
 			__cachedSize += WireFormat.ComputeStringSize(GetText());
 			// 40 = (5 << 3) | 0, which is field 5 as a varint.
-			__cachedSize += WireFormat.ComputeVarint32Size((int)40);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetFlags());
+			__cachedSize += WireFormat.ComputeVarint32Size(40);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetFlags());
 		}
 		return __cachedSize;
 	}
@@ -81,15 +81,15 @@ public class ChatMessage : awr.MessageBase
 	/// </summary>
 	public void Serialize(BinaryWriter stream) 
 	{
-		WireFormat.WriteVarint32(stream, (int)8);
+		WireFormat.WriteVarint32(stream, 8);
 		WireFormat.WriteVarint32(stream, GetSenderId());
-		WireFormat.WriteVarint32(stream, (int)16);
+		WireFormat.WriteVarint32(stream, 16);
 		WireFormat.WriteVarint32(stream, GetChannel());
-		WireFormat.WriteVarint32(stream, (int)24);
+		WireFormat.WriteVarint32(stream, 24);
 		WireFormat.WriteVarint32(stream, GetTimestamp());
-		WireFormat.WriteVarint32(stream, (int)34);
+		WireFormat.WriteVarint32(stream, 34);
 		WireFormat.WriteString(stream, GetText());
-		WireFormat.WriteVarint32(stream, (int)40);
+		WireFormat.WriteVarint32(stream, 40);
 		WireFormat.WriteVarint32(stream, GetFlags());
 	}
 	

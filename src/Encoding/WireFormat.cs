@@ -26,7 +26,7 @@ namespace Encoding
         byte b = br.ReadByte();
         bytecount++;
         has_next = (b & 0x80) == 0;
-        value = value | (((ulong)(b & (ulong)0x7f)) << 7 * next_step);
+        value = value | ((b & (ulong)0x7f) << 7 * next_step);
         next_step += 1;
       }
 

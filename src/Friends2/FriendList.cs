@@ -62,21 +62,21 @@ public class FriendList : awr.MessageBase
 		{
 			// Key byte is (field << 3) | wire type. Here 8 = (1 << 3) | 0 means field 1 as a
 			// varint.
-			__cachedSize += WireFormat.ComputeVarint32Size((int)8);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetCode());
+			__cachedSize += WireFormat.ComputeVarint32Size(8);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetCode());
 			
 			foreach(var msg in _Friends)
 			{
 				// 18 = (2 << 3) | 2 means field 2, length-delimited. Each friend is encoded as a
 				// key, then a length prefix, then its body.
-				__cachedSize += WireFormat.ComputeVarint32Size((int)18);
+				__cachedSize += WireFormat.ComputeVarint32Size(18);
 				__cachedSize += WireFormat.ComputeVarint32Size(msg.ComputeSize());
 				__cachedSize += msg.ComputeSize();
 			}
 			if(_HasRank)
 			{
-				__cachedSize += WireFormat.ComputeVarint32Size((int)24);
-				__cachedSize += WireFormat.ComputeVarint32Size((int)GetRank());
+				__cachedSize += WireFormat.ComputeVarint32Size(24);
+				__cachedSize += WireFormat.ComputeVarint32Size(GetRank());
 			}
 		}
 		return __cachedSize;
@@ -92,18 +92,18 @@ public class FriendList : awr.MessageBase
 	
 	public void Serialize(BinaryWriter stream) 
 	{
-		WireFormat.WriteVarint32(stream, (int)8);
+		WireFormat.WriteVarint32(stream, 8);
 		WireFormat.WriteVarint32(stream, GetCode());
 		
 		foreach(var msg in _Friends)
 		{
-			WireFormat.WriteVarint32(stream, (int)18);
+			WireFormat.WriteVarint32(stream, 18);
 			WireFormat.WriteVarint32(stream, msg.ComputeSize());
 			msg.Encode(stream);
 		}
 		if(_HasRank)
 		{
-			WireFormat.WriteVarint32(stream, (int)24);
+			WireFormat.WriteVarint32(stream, 24);
 			WireFormat.WriteVarint32(stream, GetRank());
 		}
 	}

@@ -510,7 +510,7 @@ namespace Gameplay2
 		/// </summary>
 		public byte[] ToByteArray() {
 			System.IO.MemoryStream a = new System.IO.MemoryStream();
-			System.IO.BinaryWriter b = new System.IO.BinaryWriter((System.IO.Stream) a);
+			System.IO.BinaryWriter b = new System.IO.BinaryWriter(a);
 			WriteTo(b);
 			return a.ToArray(); }
 		/// <summary>
@@ -662,7 +662,7 @@ namespace Gameplay2
 		/// Reads the entire array as one message. The array's length is used as the byte budget.
 		/// </summary>
 		public void MergeFrom(byte[] a) {
-			System.IO.BinaryReader b = new System.IO.BinaryReader((System.IO.Stream) new System.IO.MemoryStream(a));
+			System.IO.BinaryReader b = new System.IO.BinaryReader(new System.IO.MemoryStream(a));
 			MergeFrom(b,a.Length); }
 		/// <summary>
 		/// The parameter b is the number of bytes still to consume. Each read subtracts exactly

@@ -58,15 +58,15 @@ public class GuildRoster : awr.MessageBase
 	{
 		if(__cachedSize == 0)
 		{
-			__cachedSize += WireFormat.ComputeVarint32Size((int)8);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetGuildId());
-			__cachedSize += WireFormat.ComputeVarint32Size((int)16);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetCapacity());
+			__cachedSize += WireFormat.ComputeVarint32Size(8);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetGuildId());
+			__cachedSize += WireFormat.ComputeVarint32Size(16);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetCapacity());
 			
 			foreach(var msg in _Members)
 			{
 				// 26 = (3 << 3) | 2, which is field 3, length-delimited, once per member.
-				__cachedSize += WireFormat.ComputeVarint32Size((int)26);
+				__cachedSize += WireFormat.ComputeVarint32Size(26);
 				__cachedSize += WireFormat.ComputeVarint32Size(msg.ComputeSize());
 				__cachedSize += msg.ComputeSize();
 			}
@@ -84,14 +84,14 @@ public class GuildRoster : awr.MessageBase
 	
 	public void Serialize(BinaryWriter stream) 
 	{
-		WireFormat.WriteVarint32(stream, (int)8);
+		WireFormat.WriteVarint32(stream, 8);
 		WireFormat.WriteVarint32(stream, GetGuildId());
-		WireFormat.WriteVarint32(stream, (int)16);
+		WireFormat.WriteVarint32(stream, 16);
 		WireFormat.WriteVarint32(stream, GetCapacity());
 		
 		foreach(var msg in _Members)
 		{
-			WireFormat.WriteVarint32(stream, (int)26);
+			WireFormat.WriteVarint32(stream, 26);
 			WireFormat.WriteVarint32(stream, msg.ComputeSize());
 			msg.Encode(stream);
 		}

@@ -38,9 +38,9 @@ public class ItemSlot2 : awr.MessageBase
 	{
 		if(__cachedSize == 0)
 		{
-			__cachedSize += WireFormat.ComputeVarint32Size((int)8);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetSlotIndex());
-			__cachedSize += WireFormat.ComputeVarint32Size((int)18);
+			__cachedSize += WireFormat.ComputeVarint32Size(8);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetSlotIndex());
+			__cachedSize += WireFormat.ComputeVarint32Size(18);
 			__cachedSize += WireFormat.ComputeVarint32Size(GetItem().ComputeSize());
 			__cachedSize += GetItem().ComputeSize();
 		}
@@ -60,9 +60,9 @@ public class ItemSlot2 : awr.MessageBase
 	/// </summary>
 	public void Serialize(BinaryWriter stream) 
 	{
-		WireFormat.WriteVarint32(stream, (int)8);
+		WireFormat.WriteVarint32(stream, 8);
 		WireFormat.WriteVarint32(stream, GetSlotIndex());
-		WireFormat.WriteVarint32(stream, (int)18);
+		WireFormat.WriteVarint32(stream, 18);
 		WireFormat.WriteVarint32(stream, GetItem().ComputeSize());
 		GetItem().Serialize(stream);
 	}

@@ -72,7 +72,7 @@ namespace LevelProgress
                 this._cachedSize += Encoding.WireFormat.ComputeVarint32Size(0x18);
                 this._cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.exp);
             }
-            return (int)this._cachedSize;
+            return this._cachedSize;
         }
     
         public byte[] Serialize() 

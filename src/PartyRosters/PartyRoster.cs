@@ -59,17 +59,17 @@ public class PartyRoster : awr.MessageBase
 	{
 		if(__cachedSize == 0)
 		{
-			__cachedSize += WireFormat.ComputeVarint32Size((int)8);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetPartyId());
+			__cachedSize += WireFormat.ComputeVarint32Size(8);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetPartyId());
 			// 16 = (2 << 3) | 0, which is field 2 as a varint.
-			__cachedSize += WireFormat.ComputeVarint32Size((int)16);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetCapacity());
+			__cachedSize += WireFormat.ComputeVarint32Size(16);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetCapacity());
 			
 			foreach(var msg in _Members)
 			{
 				// 26 = (3 << 3) | 2, which is field 3, length-delimited. Each member is written as
 				// a key, its length, then its body.
-				__cachedSize += WireFormat.ComputeVarint32Size((int)26);
+				__cachedSize += WireFormat.ComputeVarint32Size(26);
 				__cachedSize += WireFormat.ComputeVarint32Size(msg.ComputeSize());
 				__cachedSize += msg.ComputeSize();
 			}
@@ -87,14 +87,14 @@ public class PartyRoster : awr.MessageBase
 	
 	public void Serialize(BinaryWriter stream) 
 	{
-		WireFormat.WriteVarint32(stream, (int)8);
+		WireFormat.WriteVarint32(stream, 8);
 		WireFormat.WriteVarint32(stream, GetPartyId());
-		WireFormat.WriteVarint32(stream, (int)16);
+		WireFormat.WriteVarint32(stream, 16);
 		WireFormat.WriteVarint32(stream, GetCapacity());
 		
 		foreach(var msg in _Members)
 		{
-			WireFormat.WriteVarint32(stream, (int)26);
+			WireFormat.WriteVarint32(stream, 26);
 			WireFormat.WriteVarint32(stream, msg.ComputeSize());
 			msg.Encode(stream);
 		}

@@ -118,7 +118,7 @@ namespace PlayerInfo
                 this._cachedSize += Encoding.WireFormat.ComputeVarint32Size(0x32);
                 this._cachedSize += Encoding.WireFormat.ComputeStringSize(this.GetGuildName());
             }
-            return (int)this._cachedSize;
+            return this._cachedSize;
         }
     
         public byte[] Serialize() 

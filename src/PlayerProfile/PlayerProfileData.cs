@@ -136,7 +136,7 @@ namespace PlayerProfile
                 this._cachedSize += Encoding.WireFormat.ComputeVarint32Size(0x3A);
                 this._cachedSize += Encoding.WireFormat.ComputeStringSize(this.GetGuildName());
             }
-            return (int)this._cachedSize;
+            return this._cachedSize;
         }
     
         public byte[] Serialize() 

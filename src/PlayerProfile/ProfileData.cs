@@ -44,16 +44,16 @@ public class ProfileData : awr.MessageBase
 	{
 		if(__cachedSize == 0)
 		{
-			__cachedSize += WireFormat.ComputeVarint32Size((int)8);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetLevel());
-			__cachedSize += WireFormat.ComputeVarint32Size((int)16);
+			__cachedSize += WireFormat.ComputeVarint32Size(8);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetLevel());
+			__cachedSize += WireFormat.ComputeVarint32Size(16);
 			// The job enum is sent as its integer value. 16 = (2 << 3) | 0.
 			__cachedSize += WireFormat.ComputeVarint32Size((int)job);
 			// 26 = (3 << 3) | 2, which is field 3, a length-delimited nickname string.
-			__cachedSize += WireFormat.ComputeVarint32Size((int)26);
+			__cachedSize += WireFormat.ComputeVarint32Size(26);
 			__cachedSize += WireFormat.ComputeStringSize(GetNickname());
-			__cachedSize += WireFormat.ComputeVarint32Size((int)32);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetTitleId());
+			__cachedSize += WireFormat.ComputeVarint32Size(32);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetTitleId());
 		}
 		return __cachedSize;
 	}
@@ -71,13 +71,13 @@ public class ProfileData : awr.MessageBase
 	/// </summary>
 	public void Serialize(BinaryWriter stream) 
 	{
-		WireFormat.WriteVarint32(stream, (int)8);
+		WireFormat.WriteVarint32(stream, 8);
 		WireFormat.WriteVarint32(stream, GetLevel());
-		WireFormat.WriteVarint32(stream, (int)16);
+		WireFormat.WriteVarint32(stream, 16);
 		WireFormat.WriteVarint32(stream, (int)job);
-		WireFormat.WriteVarint32(stream, (int)26);
+		WireFormat.WriteVarint32(stream, 26);
 		WireFormat.WriteString(stream, GetNickname());
-		WireFormat.WriteVarint32(stream, (int)32);
+		WireFormat.WriteVarint32(stream, 32);
 		WireFormat.WriteVarint32(stream, GetTitleId());
 	}
 	

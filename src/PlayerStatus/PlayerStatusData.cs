@@ -137,7 +137,7 @@ namespace PlayerStatus
                 this._cachedSize += Encoding.WireFormat.ComputeVarint32Size(0x38);
                 this._cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetGems());
             }
-            return (int)this._cachedSize;
+            return this._cachedSize;
         }
     
         public byte[] Serialize() 

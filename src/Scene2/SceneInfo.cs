@@ -39,10 +39,10 @@ public class SceneInfo : awr.MessageBase
 	{
 		if(__cachedSize == 0)
 		{
-			__cachedSize += WireFormat.ComputeVarint32Size((int)8);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetSceneKind());
-			__cachedSize += WireFormat.ComputeVarint32Size((int)16);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)sceneId);
+			__cachedSize += WireFormat.ComputeVarint32Size(8);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetSceneKind());
+			__cachedSize += WireFormat.ComputeVarint32Size(16);
+			__cachedSize += WireFormat.ComputeVarint32Size(sceneId);
 		}
 		return __cachedSize;
 	}
@@ -57,9 +57,9 @@ public class SceneInfo : awr.MessageBase
 	
 	public void Serialize(BinaryWriter stream) 
 	{
-		WireFormat.WriteVarint32(stream, (int)8);
+		WireFormat.WriteVarint32(stream, 8);
 		WireFormat.WriteVarint32(stream, GetSceneKind());
-		WireFormat.WriteVarint32(stream, (int)16);
+		WireFormat.WriteVarint32(stream, 16);
 		WireFormat.WriteVarint32(stream, sceneId);
 	}
 	

@@ -48,16 +48,16 @@ public class SceneBinding : awr.MessageBase
 	{
 		if(__cachedSize == 0)
 		{
-			__cachedSize += WireFormat.ComputeVarint32Size((int)8);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetCharacterId());
-			__cachedSize += WireFormat.ComputeVarint32Size((int)16);
-			__cachedSize += WireFormat.ComputeVarint32Size((int)GetSlot());
+			__cachedSize += WireFormat.ComputeVarint32Size(8);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetCharacterId());
+			__cachedSize += WireFormat.ComputeVarint32Size(16);
+			__cachedSize += WireFormat.ComputeVarint32Size(GetSlot());
 			// Field 3 is counted only when present. This condition must stay identical in
 			// Serialize, or the length prefixes will disagree.
 			if(_HasSceneId)
 			{
-				__cachedSize += WireFormat.ComputeVarint32Size((int)24);
-				__cachedSize += WireFormat.ComputeVarint32Size((int)sceneId);
+				__cachedSize += WireFormat.ComputeVarint32Size(24);
+				__cachedSize += WireFormat.ComputeVarint32Size(sceneId);
 			}
 		}
 		return __cachedSize;
@@ -73,13 +73,13 @@ public class SceneBinding : awr.MessageBase
 	
 	public void Serialize(BinaryWriter stream) 
 	{
-		WireFormat.WriteVarint32(stream, (int)8);
+		WireFormat.WriteVarint32(stream, 8);
 		WireFormat.WriteVarint32(stream, GetCharacterId());
-		WireFormat.WriteVarint32(stream, (int)16);
+		WireFormat.WriteVarint32(stream, 16);
 		WireFormat.WriteVarint32(stream, GetSlot());
 		if(_HasSceneId)
 		{
-			WireFormat.WriteVarint32(stream, (int)24);
+			WireFormat.WriteVarint32(stream, 24);
 			WireFormat.WriteVarint32(stream, sceneId);
 		}
 	}

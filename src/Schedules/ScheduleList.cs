@@ -95,7 +95,7 @@ namespace Schedules
                 this._cachedSize += Encoding.WireFormat.ComputeVarint32Size(0x18);
                 this._cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetFlags());
             }
-            return (int)this._cachedSize;
+            return this._cachedSize;
         }
     
         public byte[] Serialize() 

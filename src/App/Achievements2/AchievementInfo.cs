@@ -83,17 +83,17 @@ namespace App.Achievements2 {
         /// </summary>
         public int ComputeSize() {
             if (cachedSize == 0) {
-                cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 8);
+                cachedSize += App.Net.Codec.VarintCodec.VarintSize32(8);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(id);
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 18);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(18);
 				cachedSize += App.Net.Codec.VarintCodec.StringSize(name);
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 26);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(26);
 				cachedSize += App.Net.Codec.VarintCodec.StringSize(icon);
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 34);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(34);
 				cachedSize += App.Net.Codec.VarintCodec.StringSize(Des);
 				// Tag 40 = (5 << 3) | 0, which puts the rank back to varint encoding after the
 				// strings.
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 40);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(40);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetItemRank());
             }
             return cachedSize;

@@ -185,10 +185,10 @@ namespace App.Batch
         App.Equipment.Slots.EquipSlot2 item;
         switch (fieldNumber)
         {
-          case ((byte)(1)):
+          case 1:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out this.number));
             break;
-          case ((byte)(2)):
+          case 2:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out length));
             // Throws if the length is negative or runs past this message's remaining bytes.
             if (((length < 0) || (length > remaining)))
@@ -202,7 +202,7 @@ namespace App.Batch
             remaining = (remaining - length);
             this.items.Add(item);
             break;
-          case ((byte)(3)):
+          case 3:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out this.revision));
             // Seeing field 3 on the wire marks revision present for re-encoding.
             this.hasRevision = true;

@@ -184,10 +184,10 @@ namespace App.Bundle
         Game.Loadouts.Loadout2 item;
         switch (fieldNumber)
         {
-          case ((byte)(1)):
+          case 1:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out this.number));
             break;
-          case ((byte)(2)):
+          case 2:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out length));
             // Rejects negative or overlong lengths before the nested MergeFrom runs.
             if (((length < 0) || (length > remaining)))
@@ -201,7 +201,7 @@ namespace App.Bundle
             remaining = (remaining - length);
             this.items.Add(item);
             break;
-          case ((byte)(3)):
+          case 3:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out this.revision));
             // Decoding field 3 marks revision as present.
             this.hasRevision = true;

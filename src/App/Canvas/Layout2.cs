@@ -9,8 +9,8 @@ namespace App.Canvas
 	/// </summary>
 	public class Layout2 : awr.MessageBase
 	{
-		private int cachedSize = (int)0;
-		private int width = (int)0;
+		private int cachedSize = 0;
+		private int width = 0;
 		public int GetWidth()
 		{
 			return this.width;
@@ -18,9 +18,9 @@ namespace App.Canvas
 		public void SetWidth(int value)
 		{
 			this.width = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
-		private int height = (int)0;
+		private int height = 0;
 		public int GetHeight()
 		{
 			return this.height;
@@ -28,7 +28,7 @@ namespace App.Canvas
 		public void SetHeight(int value)
 		{
 			this.height = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		private List<Game.Requirements.Requirement> items = null;
 		/// <summary>
@@ -42,7 +42,7 @@ namespace App.Canvas
 		public void SetItems(List<Game.Requirements.Requirement> value)
 		{
 			this.items = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		public int GetItemCount()
 		{
@@ -50,29 +50,29 @@ namespace App.Canvas
 		}
 		public Game.Requirements.Requirement GetItem(int index)
 		{
-			return this.items[(int)index];
+			return this.items[index];
 		}
 		public void SetItem(int index, Game.Requirements.Requirement value)
 		{
-			this.items[(int)index] = value;
-			this.cachedSize = (int)0;
+			this.items[index] = value;
+			this.cachedSize = 0;
 		}
 		public void RemoveItemAt(int index)
 		{
-			this.items.RemoveAt((int)index);
-			this.cachedSize = (int)0;
+			this.items.RemoveAt(index);
+			this.cachedSize = 0;
 		}
 		public void AddItem(Game.Requirements.Requirement value)
 		{
 			this.items.Add(item: value);
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
-		private int level = (int)0;
+		private int level = 0;
 		/// <summary>
 		/// Tracks presence separately because zero is a valid level; without the flag a set level
 		/// of 0 could not be told from an unset one.
 		/// </summary>
-		private bool hasLevel = (bool)false;
+		private bool hasLevel = false;
 		public int GetLevel()
 		{
 			return this.level;
@@ -81,7 +81,7 @@ namespace App.Canvas
 		{
 			this.level = value;
 			this.hasLevel = true;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		public Layout2() : base()
 		{
@@ -90,32 +90,32 @@ namespace App.Canvas
 		public Layout2(byte[] data) : base()
 		{
 			this.items = new List<Game.Requirements.Requirement>();
-			this.MergeFrom((byte[])data);
+			this.MergeFrom(data);
 		}
 		public int CalculateSize()
 		{
-			if (((int)this.cachedSize == (int)0))
+			if ((this.cachedSize == 0))
 			{
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)8);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetWidth());
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)16);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetHeight());
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(8);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetWidth());
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(16);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetHeight());
 				foreach (Game.Requirements.Requirement item in this.items)
 				{
 					// Tag 26 is field 3 with wire type 2 (3 << 3 | 2), a length-delimited entry:
 					// tag, then the entry's byte count as a varint, then its bytes.
-					this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)26);
+					this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(26);
 					// ByteSize must give the same count WriteTo later emits, or the prefix and the
 					// written bytes disagree and the reader loses its place.
-					this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)item.ByteSize());
-					this.cachedSize += (int)item.ByteSize();
+					this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(item.ByteSize());
+					this.cachedSize += item.ByteSize();
 				}
 				// Level adds tag 32 (field 4, varint) and its value only when present, so an unset
 				// level costs nothing.
-				if (((bool)this.hasLevel))
+				if (this.hasLevel)
 				{
-					this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)32);
-					this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetLevel());
+					this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(32);
+					this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetLevel());
 				}
 			}
 			return this.cachedSize;
@@ -123,65 +123,65 @@ namespace App.Canvas
 		public byte[] Serialize()
 		{
 			MemoryStream stream = new MemoryStream();
-			BinaryWriter writer = new BinaryWriter((System.IO.Stream)stream);
-			this.WriteTo((BinaryWriter)writer);
+			BinaryWriter writer = new BinaryWriter(stream);
+			this.WriteTo(writer);
 			return stream.ToArray();
 		}
 		public void WriteTo(BinaryWriter writer)
 		{
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)8);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetWidth());
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)16);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetHeight());
+			Encoding.WireFormat.WriteVarint32(writer, 8);
+			Encoding.WireFormat.WriteVarint32(writer, this.GetWidth());
+			Encoding.WireFormat.WriteVarint32(writer, 16);
+			Encoding.WireFormat.WriteVarint32(writer, this.GetHeight());
 			foreach (Game.Requirements.Requirement item in this.items)
 			{
-				Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)26);
+				Encoding.WireFormat.WriteVarint32(writer, 26);
 				// The length prefix goes first so the reader knows where this entry ends before
 				// parsing it.
-				Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)item.ByteSize());
-				item.WriteTo((BinaryWriter)writer);
+				Encoding.WireFormat.WriteVarint32(writer, item.ByteSize());
+				item.WriteTo(writer);
 			}
-			if (((bool)this.hasLevel))
+			if (this.hasLevel)
 			{
-				Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)32);
-				Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetLevel());
+				Encoding.WireFormat.WriteVarint32(writer, 32);
+				Encoding.WireFormat.WriteVarint32(writer, this.GetLevel());
 			}
 		}
 		public void MergeFrom(byte[] data)
 		{
-			BinaryReader reader = new BinaryReader((System.IO.Stream)new MemoryStream((byte[])data));
-			this.ReadFields((BinaryReader)reader, (int)data.Length);
+			BinaryReader reader = new BinaryReader(new MemoryStream(data));
+			this.ReadFields(reader, data.Length);
 		}
 		public void ReadFields(BinaryReader reader, int limit)
 		{
-			while (limit > (int)0)
+			while (limit > 0)
 			{
 				int tag;
-				limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out tag);
-				byte field = (byte)(tag >> (int)3);
+				limit -= Encoding.WireFormat.ReadVarint32(reader, out tag);
+				byte field = (byte)(tag >> 3);
 				switch ((int)field)
 				{
-				case (int)1:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.width);
+				case 1:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.width);
 					break;
-				case (int)2:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.height);
+				case 2:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.height);
 					break;
-				case (int)3:
+				case 3:
 					int length;
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out length);
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out length);
 					Game.Requirements.Requirement item = new Game.Requirements.Requirement();
 					// The entry reads exactly length bytes from the shared reader; limit is then
 					// reduced by that same count, keeping both in step.
 					item.MergeFrom(reader, length);
-					limit -= (int)length;
+					limit -= length;
 					this.items.Add(item: item);
 					break;
-				case (int)4:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.level);
+				case 4:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.level);
 					// Reading a level marks it present, so it is written back on the next
 					// serialize even if its value is 0.
-					this.hasLevel = (bool)true;
+					this.hasLevel = true;
 					break;
 				}
 			}

@@ -173,13 +173,13 @@ namespace App.Catalog2
         App.Player.Profile.PlayerProfile2 entry;
         switch (fieldNumber)
         {
-          case ((byte)(1)):
+          case 1:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out this.version));
             break;
-          case ((byte)(2)):
+          case 2:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out this.channel));
             break;
-          case ((byte)(3)):
+          case 3:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out length));
             // Rejects lengths that are negative or exceed the bytes left.
             if (((length < 0) || (length > remaining)))

@@ -194,10 +194,10 @@ namespace App.Inventory
         App.Player.Skills.SkillList item;
         switch (fieldNumber)
         {
-          case ((byte)(1)):
+          case 1:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out this.number));
             break;
-          case ((byte)(2)):
+          case 2:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out length));
             // A negative length, or one that runs past the bytes left in this message, is rejected
             // before any record is read.
@@ -213,7 +213,7 @@ namespace App.Inventory
             remaining = (remaining - length);
             this.items.Add(item);
             break;
-          case ((byte)(3)):
+          case 3:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out this.revision));
             // Any field 3 seen on the wire marks revision present, so re-encoding writes it back.
             this.hasRevision = true;

@@ -189,10 +189,10 @@ namespace App.Ledger
         App.Player.Position.Position3 entry;
         switch (fieldNumber)
         {
-          case ((byte)(1)):
+          case 1:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out this.number));
             break;
-          case ((byte)(2)):
+          case 2:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out length));
             // Rejects negative lengths and lengths larger than what is left of this message.
             if (((length < 0) || (length > remaining)))
@@ -206,7 +206,7 @@ namespace App.Ledger
             remaining = (remaining - length);
             this.entries.Add(entry);
             break;
-          case ((byte)(3)):
+          case 3:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out this.revision));
             // Decoding field 3 marks revision as present for later re-encoding.
             this.hasRevision = true;

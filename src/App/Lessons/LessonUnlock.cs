@@ -102,21 +102,21 @@ namespace App.Lessons {
                 // Each tag is the field number shifted left by 3, with wire type 0 (varint) in the
                 // low bits. For example, field 1 gives 1 << 3 = 8 and field 7 gives 7 << 3 = 56;
                 // each fits in one byte.
-                cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 8);
+                cachedSize += App.Net.Codec.VarintCodec.VarintSize32(8);
 				// Enums are measured through their int value, the same value WriteTo writes and
 				// MergeFrom casts back.
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) GetLessonType());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 16);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(16);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetRequiredLevel());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 24);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(24);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) GetFunctionUnlockType());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 32);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(32);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetRequiredStars());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 40);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(40);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetRequiredScore());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 48);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(48);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetRequiredGold());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 56);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(56);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetRequiredGems());
             }
             return cachedSize;
@@ -137,17 +137,17 @@ namespace App.Lessons {
             App.Net.Codec.VarintCodec.WriteVarint32(writer, 8);
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetLessonType());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 16);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetRequiredLevel());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetRequiredLevel());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 24);
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetFunctionUnlockType());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 32);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetRequiredStars());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetRequiredStars());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 40);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetRequiredScore());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetRequiredScore());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 48);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetRequiredGold());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetRequiredGold());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 56);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetRequiredGems());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetRequiredGems());
         }
 
         /// <summary>

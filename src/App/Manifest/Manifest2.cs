@@ -151,10 +151,10 @@ namespace App.Manifest
         App.Player.Vitals.Vitals2 entry;
         switch (fieldNumber)
         {
-          case ((byte)(1)):
+          case 1:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out this.number));
             break;
-          case ((byte)(2)):
+          case 2:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out length));
             // A corrupt or truncated length is rejected before Vitals2 reads anything.
             if (((length < 0) || (length > remaining)))

@@ -10,8 +10,8 @@ namespace App.Manifests
 	/// </summary>
 	public class Manifest2 : awr.MessageBase
 	{
-		private int cachedSize = (int)0;
-		private int version = (int)0;
+		private int cachedSize = 0;
+		private int version = 0;
 		public int GetVersion()
 		{
 			return this.version;
@@ -19,9 +19,9 @@ namespace App.Manifests
 		public void SetVersion(int value)
 		{
 			this.version = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
-		private int level = (int)0;
+		private int level = 0;
 		public int Level
 		{
 			get
@@ -31,10 +31,10 @@ namespace App.Manifests
 			set
 			{
 				this.level = value;
-				this.cachedSize = (int)0;
+				this.cachedSize = 0;
 			}
 		}
-		private int priority = (int)0;
+		private int priority = 0;
 		public int GetPriority()
 		{
 			return this.priority;
@@ -42,7 +42,7 @@ namespace App.Manifests
 		public void SetPriority(int value)
 		{
 			this.priority = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		/// <summary>
 		/// Starts null; it is passed as is to ComputeStringSize and WriteString, so a null name
@@ -58,10 +58,10 @@ namespace App.Manifests
 			set
 			{
 				this.nameValue = value;
-				this.cachedSize = (int)0;
+				this.cachedSize = 0;
 			}
 		}
-		private int size = (int)0;
+		private int size = 0;
 		public int GetSize()
 		{
 			return this.size;
@@ -69,9 +69,9 @@ namespace App.Manifests
 		public void SetSize(int value)
 		{
 			this.size = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
-		private int weight = (int)0;
+		private int weight = 0;
 		public int GetWeight()
 		{
 			return this.weight;
@@ -79,9 +79,9 @@ namespace App.Manifests
 		public void SetWeight(int value)
 		{
 			this.weight = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
-		private int rank = (int)0;
+		private int rank = 0;
 		public int GetRank()
 		{
 			return this.rank;
@@ -89,7 +89,7 @@ namespace App.Manifests
 		public void SetRank(int value)
 		{
 			this.rank = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		/// <summary>
 		/// Parts are nested messages; each is prefixed by its size, so GetSerializedSize must match
@@ -107,7 +107,7 @@ namespace App.Manifests
 		public void SetParts(List<Scoring.ScoreTable> value)
 		{
 			this.parts = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		public int GetPartCount()
 		{
@@ -115,22 +115,22 @@ namespace App.Manifests
 		}
 		public Scoring.ScoreTable GetPart(int index)
 		{
-			return this.parts[(int)index];
+			return this.parts[index];
 		}
 		public void SetPart(int index, Scoring.ScoreTable value)
 		{
-			this.parts[(int)index] = value;
-			this.cachedSize = (int)0;
+			this.parts[index] = value;
+			this.cachedSize = 0;
 		}
 		public void RemovePartAt(int index)
 		{
-			this.parts.RemoveAt((int)index);
-			this.cachedSize = (int)0;
+			this.parts.RemoveAt(index);
+			this.cachedSize = 0;
 		}
 		public void AddPart(Scoring.ScoreTable value)
 		{
 			this.parts.Add(item: value);
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		private List<int> codes = null;
 		public List<int> GetCodes()
@@ -140,7 +140,7 @@ namespace App.Manifests
 		public void SetCodes(List<int> value)
 		{
 			this.codes = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		public int GetCodeCount()
 		{
@@ -148,22 +148,22 @@ namespace App.Manifests
 		}
 		public int GetCode(int index)
 		{
-			return this.codes[(int)index];
+			return this.codes[index];
 		}
 		public void SetCode(int index, int value)
 		{
-			this.codes[(int)index] = (int)value;
-			this.cachedSize = (int)0;
+			this.codes[index] = value;
+			this.cachedSize = 0;
 		}
 		public void RemoveCodeAt(int index)
 		{
-			this.codes.RemoveAt((int)index);
-			this.cachedSize = (int)0;
+			this.codes.RemoveAt(index);
+			this.cachedSize = 0;
 		}
 		public void AddCode(int value)
 		{
 			this.codes.Add(item: value);
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		public Manifest2() : base()
 		{
@@ -174,41 +174,41 @@ namespace App.Manifests
 		{
 			this.parts = new List<Scoring.ScoreTable>();
 			this.codes = new List<int>();
-			this.MergeFrom((byte[])data);
+			this.MergeFrom(data);
 		}
 		public int CalculateSize()
 		{
-			if (((int)this.cachedSize == (int)0))
+			if ((this.cachedSize == 0))
 			{
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)8);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetVersion());
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)16);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.Level);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)24);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetPriority());
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(8);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetVersion());
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(16);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.Level);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(24);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetPriority());
 				// Tag 34 is field 4 with wire type 2 (4 << 3 | 2), a length-delimited string.
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)34);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(34);
 				// Uses the property name rather than the field; both read nameValue.
-				this.cachedSize += (int)Encoding.WireFormat.ComputeStringSize(name);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)40);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetSize());
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)48);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetWeight());
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)56);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetRank());
+				this.cachedSize += Encoding.WireFormat.ComputeStringSize(name);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(40);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetSize());
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(48);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetWeight());
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(56);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetRank());
 				foreach (Scoring.ScoreTable part in this.parts)
 				{
 					// Tag 66 is field 8 with wire type 2 (8 << 3 | 2); each part adds tag, its
 					// size as a varint and its bytes, so a 10-byte part costs 1+1+10 = 12.
-					this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)66);
-					this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)part.GetSerializedSize());
-					this.cachedSize += (int)part.GetSerializedSize();
+					this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(66);
+					this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(part.GetSerializedSize());
+					this.cachedSize += part.GetSerializedSize();
 				}
 				foreach (int code in this.codes)
 				{
 					// Tag 72 is field 9 with wire type 0; each code adds its own tag and value.
-					this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)72);
-					this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)code);
+					this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(72);
+					this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(code);
 				}
 			}
 			return this.cachedSize;
@@ -216,92 +216,92 @@ namespace App.Manifests
 		public byte[] Serialize()
 		{
 			MemoryStream stream = new MemoryStream();
-			BinaryWriter writer = new BinaryWriter((System.IO.Stream)stream);
-			this.WriteTo((BinaryWriter)writer);
+			BinaryWriter writer = new BinaryWriter(stream);
+			this.WriteTo(writer);
 			return stream.ToArray();
 		}
 		public void WriteTo(BinaryWriter writer)
 		{
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)8);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetVersion());
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)16);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.Level);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)24);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetPriority());
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)34);
+			Encoding.WireFormat.WriteVarint32(writer, 8);
+			Encoding.WireFormat.WriteVarint32(writer, this.GetVersion());
+			Encoding.WireFormat.WriteVarint32(writer, 16);
+			Encoding.WireFormat.WriteVarint32(writer, this.Level);
+			Encoding.WireFormat.WriteVarint32(writer, 24);
+			Encoding.WireFormat.WriteVarint32(writer, this.GetPriority());
+			Encoding.WireFormat.WriteVarint32(writer, 34);
 			// Write order must stay in step with CalculateSize so the two agree on the byte count.
-			Encoding.WireFormat.WriteString((BinaryWriter)writer, (string)this.name);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)40);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetSize());
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)48);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetWeight());
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)56);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetRank());
+			Encoding.WireFormat.WriteString(writer, this.name);
+			Encoding.WireFormat.WriteVarint32(writer, 40);
+			Encoding.WireFormat.WriteVarint32(writer, this.GetSize());
+			Encoding.WireFormat.WriteVarint32(writer, 48);
+			Encoding.WireFormat.WriteVarint32(writer, this.GetWeight());
+			Encoding.WireFormat.WriteVarint32(writer, 56);
+			Encoding.WireFormat.WriteVarint32(writer, this.GetRank());
 			foreach (Scoring.ScoreTable part in this.parts)
 			{
-				Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)66);
+				Encoding.WireFormat.WriteVarint32(writer, 66);
 				// The size is written before the part's own bytes so a reader can bound the nested
 				// read.
-				Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)part.GetSerializedSize());
-				part.Serialize((BinaryWriter)writer);
+				Encoding.WireFormat.WriteVarint32(writer, part.GetSerializedSize());
+				part.Serialize(writer);
 			}
 			foreach (int code in this.codes)
 			{
-				Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)72);
-				Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)code);
+				Encoding.WireFormat.WriteVarint32(writer, 72);
+				Encoding.WireFormat.WriteVarint32(writer, code);
 			}
 		}
 		public void MergeFrom(byte[] data)
 		{
-			BinaryReader reader = new BinaryReader((System.IO.Stream)new MemoryStream((byte[])data));
-			this.ReadFields((BinaryReader)reader, (int)data.Length);
+			BinaryReader reader = new BinaryReader(new MemoryStream(data));
+			this.ReadFields(reader, data.Length);
 		}
 		public void ReadFields(BinaryReader reader, int limit)
 		{
-			while (limit > (int)0)
+			while (limit > 0)
 			{
 				int tag;
-				limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out tag);
-				byte field = (byte)(tag >> (int)3);
+				limit -= Encoding.WireFormat.ReadVarint32(reader, out tag);
+				byte field = (byte)(tag >> 3);
 				switch ((int)field)
 				{
-				case (int)1:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.version);
+				case 1:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.version);
 					break;
-				case (int)2:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.level);
+				case 2:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.level);
 					break;
-				case (int)3:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.priority);
+				case 3:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.priority);
 					break;
-				case (int)4:
+				case 4:
 					// ReadString returns the bytes it used, including its length prefix, so limit
 					// stays in step.
-					limit -= (int)Encoding.WireFormat.ReadString((BinaryReader)reader, out this.nameValue);
+					limit -= Encoding.WireFormat.ReadString(reader, out this.nameValue);
 					break;
-				case (int)5:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.size);
+				case 5:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.size);
 					break;
-				case (int)6:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.weight);
+				case 6:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.weight);
 					break;
-				case (int)7:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.rank);
+				case 7:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.rank);
 					break;
-				case (int)8:
+				case 8:
 					int length;
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out length);
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out length);
 					Scoring.ScoreTable part = new Scoring.ScoreTable();
 					// The part reads exactly length bytes from the shared reader; limit is then
 					// reduced by the same count so the outer loop resumes at the next tag.
 					part.MergeFrom(reader, length);
-					limit -= (int)length;
+					limit -= length;
 					this.parts.Add(item: part);
 					break;
 				// Codes append; field numbers above 9 read no value.
-				case (int)9:
+				case 9:
 					int code;
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out code);
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out code);
 					this.codes.Add(item: code);
 					break;
 				}

@@ -58,12 +58,12 @@ namespace App.Notices {
         /// </summary>
         public int ComputeSize() {
             if (cachedSize == 0) {
-                cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 8);
+                cachedSize += App.Net.Codec.VarintCodec.VarintSize32(8);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetMessageKind());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 16);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(16);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetMessageCode());
 				// Tag 26 = (3 << 3) | 2, marking a length-delimited field.
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 26);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(26);
 				cachedSize += App.Net.Codec.VarintCodec.StringSize(content);
             }
             return cachedSize;

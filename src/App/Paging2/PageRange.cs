@@ -9,8 +9,8 @@ namespace App.Paging2
 	/// </summary>
 	public class PageRange : awr.MessageBase
 	{
-		private int cachedSize = (int)0;
-		private int start = (int)0;
+		private int cachedSize = 0;
+		private int start = 0;
 		public int GetStart()
 		{
 			return this.start;
@@ -18,9 +18,9 @@ namespace App.Paging2
 		public void SetStart(int value)
 		{
 			this.start = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
-		private int end = (int)0;
+		private int end = 0;
 		public int GetEnd()
 		{
 			return this.end;
@@ -28,7 +28,7 @@ namespace App.Paging2
 		public void SetEnd(int value)
 		{
 			this.end = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		/// <summary>
 		/// Repeated field 3; each element goes out as its own tag and value pair, so an empty list
@@ -50,7 +50,7 @@ namespace App.Paging2
 		public void SetPages(List<int> value)
 		{
 			this.pages = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		public int GetPageCount()
 		{
@@ -58,22 +58,22 @@ namespace App.Paging2
 		}
 		public int GetPage(int index)
 		{
-			return this.pages[(int)index];
+			return this.pages[index];
 		}
 		public void SetPage(int index, int value)
 		{
-			this.pages[(int)index] = (int)value;
-			this.cachedSize = (int)0;
+			this.pages[index] = value;
+			this.cachedSize = 0;
 		}
 		public void RemovePageAt(int index)
 		{
-			this.pages.RemoveAt((int)index);
-			this.cachedSize = (int)0;
+			this.pages.RemoveAt(index);
+			this.cachedSize = 0;
 		}
 		public void AddPage(int value)
 		{
-			this.pages.Add((int)value);
-			this.cachedSize = (int)0;
+			this.pages.Add(value);
+			this.cachedSize = 0;
 		}
 		public PageRange() : base()
 		{
@@ -82,26 +82,26 @@ namespace App.Paging2
 		public PageRange(byte[] data) : base()
 		{
 			this.pages = new List<int>();
-			this.MergeFrom((byte[])data);
+			this.MergeFrom(data);
 		}
 		public int CalculateSize()
 		{
 			// Zero doubles as "not computed", so a message whose true size were zero would be
 			// recomputed on every call.
-			if (((int)this.cachedSize == (int)0))
+			if ((this.cachedSize == 0))
 			{
 				// Tag 8 is field 1 with wire type 0 (1 << 3 | 0); 16 and 24 are fields 2 and 3 the
 				// same way.
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)8);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetStart());
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)16);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetEnd());
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(8);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetStart());
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(16);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetEnd());
 				// Pages accumulate: each one costs one tag byte plus its varint, so pages 5 and
 				// 300 add 1+1 and 1+2 bytes.
 				foreach (int page in this.pages)
 				{
-					this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)24);
-					this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)page);
+					this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(24);
+					this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(page);
 				}
 			}
 			return this.cachedSize;
@@ -109,26 +109,26 @@ namespace App.Paging2
 		public byte[] Serialize()
 		{
 			MemoryStream stream = new MemoryStream();
-			BinaryWriter writer = new BinaryWriter((System.IO.Stream)stream);
-			this.WriteTo((BinaryWriter)writer);
+			BinaryWriter writer = new BinaryWriter(stream);
+			this.WriteTo(writer);
 			return stream.ToArray();
 		}
 		public void WriteTo(BinaryWriter writer)
 		{
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)8);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetStart());
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)16);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetEnd());
+			Encoding.WireFormat.WriteVarint32(writer, 8);
+			Encoding.WireFormat.WriteVarint32(writer, this.GetStart());
+			Encoding.WireFormat.WriteVarint32(writer, 16);
+			Encoding.WireFormat.WriteVarint32(writer, this.GetEnd());
 			foreach (int page in this.pages)
 			{
-				Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)24);
-				Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)page);
+				Encoding.WireFormat.WriteVarint32(writer, 24);
+				Encoding.WireFormat.WriteVarint32(writer, page);
 			}
 		}
 		public void MergeFrom(byte[] data)
 		{
-			BinaryReader reader = new BinaryReader((System.IO.Stream)new MemoryStream((byte[])data));
-			this.ReadFields((BinaryReader)reader, (int)data.Length);
+			BinaryReader reader = new BinaryReader(new MemoryStream(data));
+			this.ReadFields(reader, data.Length);
 		}
 		/// <summary>
 		/// Reads fields until limit bytes are used up; limit must equal the bytes that remain for
@@ -136,29 +136,29 @@ namespace App.Paging2
 		/// </summary>
 		public void ReadFields(BinaryReader reader, int limit)
 		{
-			this.cachedSize = (int)0;
-			while (limit > (int)0)
+			this.cachedSize = 0;
+			while (limit > 0)
 			{
 				int tag;
-				limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out tag);
+				limit -= Encoding.WireFormat.ReadVarint32(reader, out tag);
 				// The low three bits hold the wire type and are dropped; fields with numbers
 				// outside the switch are skipped with no value read, so their bytes would be taken
 				// as the next tag.
-				byte field = (byte)(tag >> (int)3);
+				byte field = (byte)(tag >> 3);
 				switch ((int)field)
 				{
-				case (int)1:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.start);
+				case 1:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.start);
 					break;
-				case (int)2:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.end);
+				case 2:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.end);
 					break;
 				// Each occurrence appends, so merging twice doubles the pages rather than
 				// replacing them.
-				case (int)3:
+				case 3:
 					int page;
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out page);
-					this.pages.Add((int)page);
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out page);
+					this.pages.Add(page);
 					break;
 				}
 			}

@@ -7,8 +7,8 @@ namespace App.Points
 	/// </summary>
 	public class Point2 : awr.MessageBase
 	{
-		private int cachedSize = (int)0;
-		private int x = (int)0;
+		private int cachedSize = 0;
+		private int x = 0;
 		public int GetX()
 		{
 			return this.x;
@@ -16,9 +16,9 @@ namespace App.Points
 		public void SetX(int value)
 		{
 			this.x = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
-		private int y = (int)0;
+		private int y = 0;
 		public int GetY()
 		{
 			return this.y;
@@ -26,14 +26,14 @@ namespace App.Points
 		public void SetY(int value)
 		{
 			this.y = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		public Point2() : base()
 		{
 		}
 		public Point2(byte[] data) : base()
 		{
-			this.MergeFrom((byte[])data);
+			this.MergeFrom(data);
 		}
 		/// <summary>
 		/// With tags of one byte each, x = 3 and y = 200 give 1+1+1+2 = 5 bytes; the result is
@@ -41,33 +41,33 @@ namespace App.Points
 		/// </summary>
 		public int CalculateSize()
 		{
-			if (((int)this.cachedSize == (int)0))
+			if ((this.cachedSize == 0))
 			{
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)8);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetX());
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)16);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetY());
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(8);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetX());
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(16);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetY());
 			}
 			return this.cachedSize;
 		}
 		public byte[] Serialize()
 		{
 			MemoryStream stream = new MemoryStream();
-			BinaryWriter writer = new BinaryWriter((System.IO.Stream)stream);
-			this.WriteTo((BinaryWriter)writer);
+			BinaryWriter writer = new BinaryWriter(stream);
+			this.WriteTo(writer);
 			return stream.ToArray();
 		}
 		public void WriteTo(BinaryWriter writer)
 		{
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)8);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetX());
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)16);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetY());
+			Encoding.WireFormat.WriteVarint32(writer, 8);
+			Encoding.WireFormat.WriteVarint32(writer, this.GetX());
+			Encoding.WireFormat.WriteVarint32(writer, 16);
+			Encoding.WireFormat.WriteVarint32(writer, this.GetY());
 		}
 		public void MergeFrom(byte[] data)
 		{
-			BinaryReader reader = new BinaryReader((System.IO.Stream)new MemoryStream((byte[])data));
-			this.ReadFields((BinaryReader)reader, (int)data.Length);
+			BinaryReader reader = new BinaryReader(new MemoryStream(data));
+			this.ReadFields(reader, data.Length);
 		}
 		/// <summary>
 		/// Repeated fields overwrite, so the last x or y in the data wins; other field numbers read
@@ -75,19 +75,19 @@ namespace App.Points
 		/// </summary>
 		public void ReadFields(BinaryReader reader, int limit)
 		{
-			this.cachedSize = (int)0;
-			while (limit > (int)0)
+			this.cachedSize = 0;
+			while (limit > 0)
 			{
 				int tag;
-				limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out tag);
-				byte field = (byte)(tag >> (int)3);
+				limit -= Encoding.WireFormat.ReadVarint32(reader, out tag);
+				byte field = (byte)(tag >> 3);
 				switch ((int)field)
 				{
-				case (int)1:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.x);
+				case 1:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.x);
 					break;
-				case (int)2:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.y);
+				case 2:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.y);
 					break;
 				}
 			}

@@ -202,46 +202,46 @@ namespace App.Progress {
         /// </summary>
         public int ComputeSize() {
             if (cachedSize == 0) {
-                cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 8);
+                cachedSize += App.Net.Codec.VarintCodec.VarintSize32(8);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(id);
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 16);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(16);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetStartTime());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 24);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(24);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetEndTime());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 32);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(32);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetScore());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 40);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(40);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetLevel());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 48);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(48);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetCombo());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 56);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(56);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetRank());
 				// Tag 66 = (8 << 3) | 2. Wire type 2 means length-delimited, which is why a size
 				// varint precedes the sub-message bytes.
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 66);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(66);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(Origin.GetEncodedSize());
 				// GetEncodedSize is called twice here, for the prefix and for the body. Both calls
 				// must return the same number for the total to be correct.
 				cachedSize += Origin.GetEncodedSize();
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 74);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(74);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetExtraData().GetEncodedSize());
 				cachedSize += GetExtraData().GetEncodedSize();
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 82);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(82);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(Target.GetEncodedSize());
 				cachedSize += Target.GetEncodedSize();
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 88);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(88);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetHits());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 96);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(96);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetMisses());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 104);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(104);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetStars());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 112);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(112);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetLives());
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 120);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(120);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetCoins());
 				// Field 16 gives 16 << 3 = 128. This is the first tag that needs two varint bytes,
 				// so the tag bytes here total 17, not 16.
-				cachedSize += App.Net.Codec.VarintCodec.VarintSize32((int) 128);
+				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(128);
 				cachedSize += App.Net.Codec.VarintCodec.VarintSize32(GetShield());
             }
             return cachedSize;
@@ -262,38 +262,38 @@ namespace App.Progress {
             App.Net.Codec.VarintCodec.WriteVarint32(writer, 8);
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, id);
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 16);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetStartTime());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetStartTime());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 24);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetEndTime());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetEndTime());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 32);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetScore());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetScore());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 40);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetLevel());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetLevel());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 48);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetCombo());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetCombo());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 56);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetRank());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetRank());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 66);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) Origin.GetEncodedSize());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, Origin.GetEncodedSize());
 			Origin.Serialize(writer);
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 74);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetExtraData().GetEncodedSize());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetExtraData().GetEncodedSize());
 			GetExtraData().Serialize(writer);
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 82);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) Target.GetEncodedSize());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, Target.GetEncodedSize());
 			Target.Serialize(writer);
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 88);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetHits());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetHits());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 96);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetMisses());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetMisses());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 104);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetStars());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetStars());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 112);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetLives());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetLives());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 120);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetCoins());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetCoins());
 			App.Net.Codec.VarintCodec.WriteVarint32(writer, 128);
-			App.Net.Codec.VarintCodec.WriteVarint32(writer, (int) GetShield());
+			App.Net.Codec.VarintCodec.WriteVarint32(writer, GetShield());
         }
 
         public void MergeFrom(byte[] data) {

@@ -9,8 +9,8 @@ namespace App.Queries
 	/// </summary>
 	public class Query : awr.MessageBase
 	{
-		private int cachedSize = (int)0;
-		private int kind = (int)0;
+		private int cachedSize = 0;
+		private int kind = 0;
 		public int GetKind()
 		{
 			return this.kind;
@@ -18,7 +18,7 @@ namespace App.Queries
 		public void SetKind(int value)
 		{
 			this.kind = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		private List<int> ids = null;
 		/// <summary>
@@ -36,7 +36,7 @@ namespace App.Queries
 		public void SetIds(List<int> value)
 		{
 			this.ids = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		public int GetIdCount()
 		{
@@ -44,22 +44,22 @@ namespace App.Queries
 		}
 		public int GetId(int index)
 		{
-			return this.ids[(int)index];
+			return this.ids[index];
 		}
 		public void SetId(int index, int value)
 		{
-			this.ids[(int)index] = (int)value;
-			this.cachedSize = (int)0;
+			this.ids[index] = value;
+			this.cachedSize = 0;
 		}
 		public void RemoveIdAt(int index)
 		{
-			this.ids.RemoveAt((int)index);
-			this.cachedSize = (int)0;
+			this.ids.RemoveAt(index);
+			this.cachedSize = 0;
 		}
 		public void AddId(int value)
 		{
 			this.ids.Add(item: value);
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		/// <summary>
 		/// Tags here are data values of field 3, not wire tags.
@@ -72,7 +72,7 @@ namespace App.Queries
 		public void SetTags(List<int> value)
 		{
 			this.tags = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		public int GetTagCount()
 		{
@@ -80,24 +80,24 @@ namespace App.Queries
 		}
 		public int GetTag(int index)
 		{
-			return this.tags[(int)index];
+			return this.tags[index];
 		}
 		public void SetTag(int index, int value)
 		{
-			this.tags[(int)index] = (int)value;
-			this.cachedSize = (int)0;
+			this.tags[index] = value;
+			this.cachedSize = 0;
 		}
 		public void RemoveTagAt(int index)
 		{
-			this.tags.RemoveAt((int)index);
-			this.cachedSize = (int)0;
+			this.tags.RemoveAt(index);
+			this.cachedSize = 0;
 		}
 		public void AddTag(int value)
 		{
 			this.tags.Add(item: value);
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
-		private int mode = (int)0;
+		private int mode = 0;
 		public int GetMode()
 		{
 			return this.mode;
@@ -105,7 +105,7 @@ namespace App.Queries
 		public void SetMode(int value)
 		{
 			this.mode = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
 		public Query() : base()
 		{
@@ -116,60 +116,60 @@ namespace App.Queries
 		{
 			this.ids = new List<int>();
 			this.tags = new List<int>();
-			this.MergeFrom((byte[])data);
+			this.MergeFrom(data);
 		}
 		public int CalculateSize()
 		{
-			if (((int)this.cachedSize == (int)0))
+			if ((this.cachedSize == 0))
 			{
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)8);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetKind());
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(8);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetKind());
 				// Each id adds its own tag 16 plus varint; with ids 1, 2 and tags 7 this loop and
 				// the next add 4 + 2 bytes.
 				foreach (int i in this.ids)
 				{
-					this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)16);
-					this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)i);
+					this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(16);
+					this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(i);
 				}
 				foreach (int j in this.tags)
 				{
-					this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)24);
-					this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)j);
+					this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(24);
+					this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(j);
 				}
 				// Mode is written last as field 4 with tag 32, after both lists, matching WriteTo.
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)32);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetMode());
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(32);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetMode());
 			}
 			return this.cachedSize;
 		}
 		public byte[] Serialize()
 		{
 			MemoryStream stream = new MemoryStream();
-			BinaryWriter writer = new BinaryWriter((System.IO.Stream)stream);
-			this.WriteTo((BinaryWriter)writer);
+			BinaryWriter writer = new BinaryWriter(stream);
+			this.WriteTo(writer);
 			return stream.ToArray();
 		}
 		public void WriteTo(BinaryWriter writer)
 		{
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)8);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetKind());
+			Encoding.WireFormat.WriteVarint32(writer, 8);
+			Encoding.WireFormat.WriteVarint32(writer, this.GetKind());
 			foreach (int i in this.ids)
 			{
-				Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)16);
-				Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)i);
+				Encoding.WireFormat.WriteVarint32(writer, 16);
+				Encoding.WireFormat.WriteVarint32(writer, i);
 			}
 			foreach (int j in this.tags)
 			{
-				Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)24);
-				Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)j);
+				Encoding.WireFormat.WriteVarint32(writer, 24);
+				Encoding.WireFormat.WriteVarint32(writer, j);
 			}
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)32);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetMode());
+			Encoding.WireFormat.WriteVarint32(writer, 32);
+			Encoding.WireFormat.WriteVarint32(writer, this.GetMode());
 		}
 		public void MergeFrom(byte[] data)
 		{
-			BinaryReader reader = new BinaryReader((System.IO.Stream)new MemoryStream((byte[])data));
-			this.ReadFields((BinaryReader)reader, (int)data.Length);
+			BinaryReader reader = new BinaryReader(new MemoryStream(data));
+			this.ReadFields(reader, data.Length);
 		}
 		/// <summary>
 		/// Order on the wire does not matter for reading: each list field appends, and kind and
@@ -177,29 +177,29 @@ namespace App.Queries
 		/// </summary>
 		public void ReadFields(BinaryReader reader, int limit)
 		{
-			while (limit > (int)0)
+			while (limit > 0)
 			{
 				int tag;
-				limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out tag);
-				byte field = (byte)(tag >> (int)3);
+				limit -= Encoding.WireFormat.ReadVarint32(reader, out tag);
+				byte field = (byte)(tag >> 3);
 				switch ((int)field)
 				{
-				case (int)1:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.kind);
+				case 1:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.kind);
 					break;
-				case (int)2:
+				case 2:
 					int idValue;
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out idValue);
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out idValue);
 					// Appends to the existing list, so merging into a filled Query adds to it.
 					this.ids.Add(item: idValue);
 					break;
-				case (int)3:
+				case 3:
 					int tagValue;
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out tagValue);
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out tagValue);
 					this.tags.Add(item: tagValue);
 					break;
-				case (int)4:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.mode);
+				case 4:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.mode);
 					break;
 				}
 			}

@@ -154,10 +154,10 @@ namespace App.Roster
         App.Player.Position.Position3 entry;
         switch (fieldNumber)
         {
-          case ((byte)(1)):
+          case 1:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out this.number));
             break;
-          case ((byte)(2)):
+          case 2:
             remaining = (remaining - Encoding.WireFormat.ReadVarint32(reader, out length));
             // A length below zero or beyond the remaining bytes is treated as corrupt input.
             if (((length < 0) || (length > remaining)))

@@ -8,8 +8,8 @@ namespace App.Segments
 	/// </summary>
 	public class Segment : awr.MessageBase
 	{
-		private int cachedSize = (int)0;
-		private int id = (int)0;
+		private int cachedSize = 0;
+		private int id = 0;
 		public int GetId()
 		{
 			return this.id;
@@ -17,9 +17,9 @@ namespace App.Segments
 		public void SetId(int value)
 		{
 			this.id = value;
-			this.cachedSize = (int)0;
+			this.cachedSize = 0;
 		}
-		private int indexValue = (int)0;
+		private int indexValue = 0;
 		/// <summary>
 		/// Lower-case properties are backed by indexValue and startTimeValue; ReadFields writes
 		/// those backing fields directly, which skips the setters and so leaves cachedSize
@@ -34,10 +34,10 @@ namespace App.Segments
 			set
 			{
 				this.indexValue = value;
-				this.cachedSize = (int)0;
+				this.cachedSize = 0;
 			}
 		}
-		private int startTimeValue = (int)0;
+		private int startTimeValue = 0;
 		// Callers read the start time through GetTime() as well.
 		public int GetTime() { return starttime; }
 
@@ -50,7 +50,7 @@ namespace App.Segments
 			set
 			{
 				this.startTimeValue = value;
-				this.cachedSize = (int)0;
+				this.cachedSize = 0;
 			}
 		}
 		public Segment() : base()
@@ -58,65 +58,65 @@ namespace App.Segments
 		}
 		public Segment(byte[] data) : base()
 		{
-			this.MergeFrom((byte[])data);
+			this.MergeFrom(data);
 		}
 		/// <summary>
 		/// The cached value is kept until a setter clears it; zero means not yet computed.
 		/// </summary>
 		public int CalculateSize()
 		{
-			if (((int)this.cachedSize == (int)0))
+			if ((this.cachedSize == 0))
 			{
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)8);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.GetId());
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)16);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.index);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)24);
-				this.cachedSize += (int)Encoding.WireFormat.ComputeVarint32Size((int)this.starttime);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(8);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.GetId());
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(16);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.index);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(24);
+				this.cachedSize += Encoding.WireFormat.ComputeVarint32Size(this.starttime);
 			}
 			return this.cachedSize;
 		}
 		public byte[] Serialize()
 		{
 			MemoryStream stream = new MemoryStream();
-			BinaryWriter writer = new BinaryWriter((System.IO.Stream)stream);
-			this.WriteTo((BinaryWriter)writer);
+			BinaryWriter writer = new BinaryWriter(stream);
+			this.WriteTo(writer);
 			return stream.ToArray();
 		}
 		public void WriteTo(BinaryWriter writer)
 		{
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)8);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.GetId());
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)16);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.index);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)24);
-			Encoding.WireFormat.WriteVarint32((BinaryWriter)writer, (int)this.starttime);
+			Encoding.WireFormat.WriteVarint32(writer, 8);
+			Encoding.WireFormat.WriteVarint32(writer, this.GetId());
+			Encoding.WireFormat.WriteVarint32(writer, 16);
+			Encoding.WireFormat.WriteVarint32(writer, this.index);
+			Encoding.WireFormat.WriteVarint32(writer, 24);
+			Encoding.WireFormat.WriteVarint32(writer, this.starttime);
 		}
 		public void MergeFrom(byte[] data)
 		{
-			BinaryReader reader = new BinaryReader((System.IO.Stream)new MemoryStream((byte[])data));
-			this.ReadFields((BinaryReader)reader, (int)data.Length);
+			BinaryReader reader = new BinaryReader(new MemoryStream(data));
+			this.ReadFields(reader, data.Length);
 		}
 		/// <summary>
 		/// Field numbers above 3 read no value, so the following byte is taken as a tag.
 		/// </summary>
 		public void ReadFields(BinaryReader reader, int limit)
 		{
-			while (limit > (int)0)
+			while (limit > 0)
 			{
 				int tag;
-				limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out tag);
-				byte field = (byte)(tag >> (int)3);
+				limit -= Encoding.WireFormat.ReadVarint32(reader, out tag);
+				byte field = (byte)(tag >> 3);
 				switch ((int)field)
 				{
-				case (int)1:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.id);
+				case 1:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.id);
 					break;
-				case (int)2:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.indexValue);
+				case 2:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.indexValue);
 					break;
-				case (int)3:
-					limit -= (int)Encoding.WireFormat.ReadVarint32((BinaryReader)reader, out this.startTimeValue);
+				case 3:
+					limit -= Encoding.WireFormat.ReadVarint32(reader, out this.startTimeValue);
 					break;
 				}
 			}

@@ -78,9 +78,9 @@ namespace Protocol.IndexedSlot
 		public void Serialize (BinaryWriter bw)
 		{
 			// Writes the same tags in the same order that ComputeSize counts.
-			Encoding.WireFormat.WriteVarint32 (bw, (int)8);
+			Encoding.WireFormat.WriteVarint32 (bw, 8);
 			Encoding.WireFormat.WriteVarint32 (bw, this.GetSlot ());
-			Encoding.WireFormat.WriteVarint32 (bw, (int)16);
+			Encoding.WireFormat.WriteVarint32 (bw, 16);
 			Encoding.WireFormat.WriteVarint32 (bw, this.index);
 		}
 

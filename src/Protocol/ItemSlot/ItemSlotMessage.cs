@@ -77,9 +77,9 @@ namespace Protocol.ItemSlot
 		{
 			// The tags written here must match what ComputeSize counts and what MergeFrom reads
 			// back.
-			Encoding.WireFormat.WriteVarint32 (bw, (int)8);
+			Encoding.WireFormat.WriteVarint32 (bw, 8);
 			Encoding.WireFormat.WriteVarint32 (bw, this.GetSlot ());
-			Encoding.WireFormat.WriteVarint32 (bw, (int)16);
+			Encoding.WireFormat.WriteVarint32 (bw, 16);
 			Encoding.WireFormat.WriteVarint32 (bw, this.itemId);
 		}
 

@@ -106,13 +106,13 @@ namespace Protocol.ItemTransfer
 		{
 			// The fields are written in order 1 to 4 with the same tags that ComputeSize counts.
 			// Any change here has to be made in both places.
-			Encoding.WireFormat.WriteVarint32 (bw, (int)8);
+			Encoding.WireFormat.WriteVarint32 (bw, 8);
 			Encoding.WireFormat.WriteVarint32 (bw, this.GetSlot ());
-			Encoding.WireFormat.WriteVarint32 (bw, (int)16);
+			Encoding.WireFormat.WriteVarint32 (bw, 16);
 			Encoding.WireFormat.WriteVarint32 (bw, this.uid);
-			Encoding.WireFormat.WriteVarint32 (bw, (int)24);
+			Encoding.WireFormat.WriteVarint32 (bw, 24);
 			Encoding.WireFormat.WriteVarint32 (bw, this.itemId);
-			Encoding.WireFormat.WriteVarint32 (bw, (int)32);
+			Encoding.WireFormat.WriteVarint32 (bw, 32);
 			Encoding.WireFormat.WriteVarint32 (bw, this.GetQuantity ());
 		}
 

@@ -78,9 +78,9 @@ namespace Protocol.KeyValue
 		{
 			// Writes the same tags in the same order that ComputeSize counts. Changes must be made
 			// in both places.
-			Encoding.WireFormat.WriteVarint32 (bw, (int)8);
+			Encoding.WireFormat.WriteVarint32 (bw, 8);
 			Encoding.WireFormat.WriteVarint32 (bw, this.GetKey ());
-			Encoding.WireFormat.WriteVarint32 (bw, (int)16);
+			Encoding.WireFormat.WriteVarint32 (bw, 16);
 			Encoding.WireFormat.WriteVarint32 (bw, this.GetValue ());
 		}
 

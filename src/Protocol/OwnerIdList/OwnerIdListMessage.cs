@@ -116,10 +116,10 @@ namespace Protocol.OwnerIdList
 
 		public void Serialize (BinaryWriter bw)
 		{
-			Encoding.WireFormat.WriteVarint32 (bw, (int)8);
+			Encoding.WireFormat.WriteVarint32 (bw, 8);
 			Encoding.WireFormat.WriteVarint32 (bw, this.GetOwnerId ());
 			foreach (int element in this._itemIds) {
-				Encoding.WireFormat.WriteVarint32 (bw, (int)16);
+				Encoding.WireFormat.WriteVarint32 (bw, 16);
 				Encoding.WireFormat.WriteVarint32 (bw, element);
 			}
 		}

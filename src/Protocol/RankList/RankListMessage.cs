@@ -75,9 +75,9 @@ namespace Protocol.RankList
 
 		public void Serialize (BinaryWriter bw)
 		{
-			Encoding.WireFormat.WriteVarint32 (bw, (int)8);
+			Encoding.WireFormat.WriteVarint32 (bw, 8);
 			Encoding.WireFormat.WriteVarint32 (bw, this.GetRankValue ());
-			Encoding.WireFormat.WriteVarint32 (bw, (int)16);
+			Encoding.WireFormat.WriteVarint32 (bw, 16);
 			Encoding.WireFormat.WriteVarint32 (bw, (int)GetRankListType ());
 		}
 

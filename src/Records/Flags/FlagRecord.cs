@@ -44,7 +44,7 @@ namespace Records.Flags {
         /// </summary>
         public int GetSize() {
             if (__mSerializedSize == 0) {
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(1 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(1 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(GetFlag());
             }
             return __mSerializedSize;
@@ -58,7 +58,7 @@ namespace Records.Flags {
         }
 
         public void Serialize(System.IO.BinaryWriter _writer_) {
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(1 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 1 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, GetFlag());
         }
 

@@ -127,21 +127,21 @@ namespace Records.Lists {
 
         public int GetSize() {
             if (__mSerializedSize == 0) {
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(1 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(1 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(GetRecordId());
                 // Each list entry repeats the field 2 tag, so three values of 7 add 3 × (1 + 1) =
                 // 6 bytes; an empty list adds nothing.
                 foreach (var _obj_ in __aBetList) {
-                    __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(2 << 3));
+                    __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(2 << 3);
                     __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(_obj_);
                 }
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(3 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(3 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(GetFirstFlag());
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(4 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(4 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(GetSecondFlag());
                 // The optional field adds its tag and value only when present, matching Serialize.
                 if (__has_aRandom) {
-                    __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(5 << 3));
+                    __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(5 << 3);
                     __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(GetThirdValue());
                 }
             }
@@ -156,19 +156,19 @@ namespace Records.Lists {
         }
 
         public void Serialize(System.IO.BinaryWriter _writer_) {
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(1 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 1 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, GetRecordId());
             // Entries are written one tag per value, in list order.
             foreach (var _obj_ in __aBetList) {
-                Encoding.WireFormat.WriteVarint32(_writer_, (int)(2 << 3));
+                Encoding.WireFormat.WriteVarint32(_writer_, 2 << 3);
                 Encoding.WireFormat.WriteVarint32(_writer_, _obj_);
             }
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(3 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 3 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, GetFirstFlag());
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(4 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 4 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, GetSecondFlag());
             if (__has_aRandom) {
-                Encoding.WireFormat.WriteVarint32(_writer_, (int)(5 << 3));
+                Encoding.WireFormat.WriteVarint32(_writer_, 5 << 3);
                 Encoding.WireFormat.WriteVarint32(_writer_, GetThirdValue());
             }
         }

@@ -57,12 +57,12 @@ namespace Records.NamedItems {
 
         public int GetSize() {
             if (__mSerializedSize == 0) {
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(1 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(1 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(GetRecordId());
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(2 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(2 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(uid);
                 // Tag 3 uses wire type 2 for a length-delimited string, giving 3 << 3 | 2 = 26.
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(3 << 3 | 2));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(3 << 3 | 2);
                 // The string size comes from the wire format helper and is expected to cover its
                 // length prefix as well as its bytes.
                 __mSerializedSize += Encoding.WireFormat.ComputeStringSize(name);
@@ -78,11 +78,11 @@ namespace Records.NamedItems {
         }
 
         public void Serialize(System.IO.BinaryWriter _writer_) {
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(1 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 1 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, GetRecordId());
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(2 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 2 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, uid);
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(3 << 3 | 2));
+            Encoding.WireFormat.WriteVarint32(_writer_, 3 << 3 | 2);
             Encoding.WireFormat.WriteString(_writer_, name);
         }
 

@@ -76,13 +76,13 @@ namespace Records.NamedUids {
         /// </summary>
         public int GetSize() {
             if (__mSerializedSize == 0) {
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(1 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(1 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(GetRecordId());
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(2 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(2 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(GetGroupId());
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(3 << 3 | 2));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(3 << 3 | 2);
                 __mSerializedSize += Encoding.WireFormat.ComputeStringSize(GetName());
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(4 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(4 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(uid);
             }
             return __mSerializedSize;
@@ -100,13 +100,13 @@ namespace Records.NamedUids {
         /// produced.
         /// </summary>
         public void Serialize(System.IO.BinaryWriter _writer_) {
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(1 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 1 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, GetRecordId());
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(2 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 2 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, GetGroupId());
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(3 << 3 | 2));
+            Encoding.WireFormat.WriteVarint32(_writer_, 3 << 3 | 2);
             Encoding.WireFormat.WriteString(_writer_, GetName());
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(4 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 4 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, uid);
         }
 

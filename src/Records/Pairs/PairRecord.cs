@@ -59,11 +59,11 @@ namespace Records.Pairs {
             if (__mSerializedSize == 0) {
                 // Each tag is the field number shifted left by three with wire type 0 in the low
                 // bits, so tag 1 is 8 and takes one byte.
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(1 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(1 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(GetRecordId());
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(2 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(2 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(type);
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(3 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(3 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(value);
             }
             return __mSerializedSize;
@@ -77,11 +77,11 @@ namespace Records.Pairs {
         }
 
         public void Serialize(System.IO.BinaryWriter _writer_) {
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(1 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 1 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, GetRecordId());
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(2 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 2 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, type);
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(3 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 3 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, value);
         }
 

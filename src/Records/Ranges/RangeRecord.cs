@@ -66,11 +66,11 @@ namespace Records.Ranges {
         /// </summary>
         public int GetSize() {
             if (__mSerializedSize == 0) {
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(1 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(1 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(GetStartValue());
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(2 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(2 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(GetEndValue());
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(3 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(3 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(type);
             }
             return __mSerializedSize;
@@ -84,11 +84,11 @@ namespace Records.Ranges {
         }
 
         public void Serialize(System.IO.BinaryWriter _writer_) {
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(1 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 1 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, GetStartValue());
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(2 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 2 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, GetEndValue());
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(3 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 3 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, type);
         }
 

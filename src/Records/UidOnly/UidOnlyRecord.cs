@@ -54,9 +54,9 @@ namespace Records.UidOnly {
         /// </summary>
         public int GetSize() {
             if (__mSerializedSize == 0) {
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(1 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(1 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(GetRecordId());
-                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size((int)(2 << 3));
+                __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(2 << 3);
                 __mSerializedSize += Encoding.WireFormat.ComputeVarint32Size(uid);
             }
             return __mSerializedSize;
@@ -70,9 +70,9 @@ namespace Records.UidOnly {
         }
 
         public void Serialize(System.IO.BinaryWriter _writer_) {
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(1 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 1 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, GetRecordId());
-            Encoding.WireFormat.WriteVarint32(_writer_, (int)(2 << 3));
+            Encoding.WireFormat.WriteVarint32(_writer_, 2 << 3);
             Encoding.WireFormat.WriteVarint32(_writer_, uid);
         }
 

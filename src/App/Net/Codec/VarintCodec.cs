@@ -31,7 +31,7 @@ namespace App.Net.Codec
                 flag = ((b & 128) == 0);
                 // Each byte's 7 bits go in at 7 * its index. The first byte is bits 0-6, the
                 // second is bits 7-13, and so on.
-                value |= (ulong)((long)((long)b & 127L) << 7 * shift++);
+                value |= (ulong)((b & 127L) << 7 * shift++);
             }
             return count;
         }
@@ -59,7 +59,7 @@ namespace App.Net.Codec
                 flag = ((b & 128) == 0);
                 // Shifts of 32 or more wrap in C# (count & 31) for uint, so at most 5 bytes give
                 // meaningful bits.
-                value |= (uint)((int)((int)((byte)((int)b & 127)) << 7 * shift++));
+                value |= (uint)(((byte)(b & 127)) << 7 * shift++);
             }
             return count;
         }

@@ -112,14 +112,14 @@ namespace App.Protocol.Group
         }
 
         public void Serialize(BinaryWriter _writer) {
-            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)8));
+            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(8));
             global::Encoding.WireFormat.WriteVarint32(_writer, this.Id);
             if (hasName) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)18));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(18));
                 global::Encoding.WireFormat.WriteString(_writer, Name);
             }
             foreach (global::App.Profiles3.Profile3 element in members) {
-              global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)26));
+              global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(26));
               // The length goes before the body so the reader knows how many bytes belong to this
               // member.
               global::Encoding.WireFormat.WriteVarint32(_writer, element.ComputeSize);

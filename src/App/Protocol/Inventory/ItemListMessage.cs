@@ -103,12 +103,12 @@ namespace App.Protocol.Inventory
         }
 
         public void Serialize(BinaryWriter _writer) {
-            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)8));
+            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(8));
             global::Encoding.WireFormat.WriteVarint32(_writer, this.Value1);
-            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)16));
+            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(16));
             global::Encoding.WireFormat.WriteVarint32(_writer, this.Value2);
             foreach (global::App.Scores3.ScoreEntry element in items) {
-              global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)26));
+              global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(26));
               global::Encoding.WireFormat.WriteVarint32(_writer, element.ComputeSize);
               element.WriteTo(_writer);
             }

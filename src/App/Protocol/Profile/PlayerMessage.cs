@@ -66,9 +66,9 @@ namespace App.Protocol.Profile
         }
 
         public void Serialize(BinaryWriter _writer) {
-            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)8));
+            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(8));
             global::Encoding.WireFormat.WriteVarint32(_writer, this.Id);
-            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)18));
+            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(18));
             // The length varint must come before the body so the reader can pass the exact byte
             // count to the report's own Deserialize.
             global::Encoding.WireFormat.WriteVarint32(_writer, Profile.ComputeSize());

@@ -121,19 +121,19 @@ namespace App.Protocol.Room
         }
 
         public void Serialize(BinaryWriter _writer) {
-            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)8));
+            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(8));
             global::Encoding.WireFormat.WriteVarint32(_writer, this.Index);
-            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)16));
+            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(16));
             global::Encoding.WireFormat.WriteVarint32(_writer, this.Total);
             foreach (global::App.Messages.Size.SizeMessage element in rooms) {
-              global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)26));
+              global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(26));
               global::Encoding.WireFormat.WriteVarint32(_writer, element.ComputeSize());
               // The length written just above must equal the number of bytes Encode writes, or the
               // reader will fall out of step with the fields that follow.
               element.Encode(_writer);
             }
             if (this.hasExtra) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)32));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(32));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.Extra);
             }
         }

@@ -96,17 +96,17 @@ namespace App.Protocol.Scene
         }
 
         public void Serialize(BinaryWriter _writer) {
-            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)8));
+            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(8));
             global::Encoding.WireFormat.WriteVarint32(_writer, this.Key);
-            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)18));
+            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(18));
             // The length is written before the body so Deserialize can tell Info how many bytes to
             // read.
             global::Encoding.WireFormat.WriteVarint32(_writer, Info.ComputeSize());
             Info.Serialize(_writer);
-            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)24));
+            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(24));
             global::Encoding.WireFormat.WriteVarint32(_writer, this.sceneId);
             if (this.hasBattleId) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)32));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(32));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.battleId);
             }
         }

@@ -264,58 +264,58 @@ namespace App.Protocol.Stats
         public void Serialize(BinaryWriter _writer) {
             // The field order and tags here must match SerializedSize and the cases in
             // Deserialize, or the counted size and the bytes written will disagree.
-            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)8));
+            global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(8));
             global::Encoding.WireFormat.WriteVarint32(_writer, this.Stat1);
             if (this.hasStat2) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)16));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(16));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.Stat2);
             }
             if (this.hasStat3) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)24));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(24));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.Stat3);
             }
             if (this.hasStat4) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)32));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(32));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.Stat4);
             }
             if (this.hasStat5) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)40));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(40));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.Stat5);
             }
             if (this.hasStat6) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)48));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(48));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.Stat6);
             }
             if (this.hasStat7) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)56));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(56));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.Stat7);
             }
             if (this.hasStat8) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)64));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(64));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.Stat8);
             }
             if (this.hasStat9) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)72));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(72));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.Stat9);
             }
             if (this.hasStat10) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)80));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(80));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.Stat10);
             }
             if (this.hasStat11) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)88));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(88));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.Stat11);
             }
             if (this.hasStat12) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)96));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(96));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.Stat12);
             }
             if (this.hasStat13) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)104));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(104));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.Stat13);
             }
             if (this.hasStat14) {
-                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked((byte)112));
+                global::Encoding.WireFormat.WriteVarint32(_writer, unchecked(112));
                 global::Encoding.WireFormat.WriteVarint32(_writer, this.Stat14);
             }
         }
