@@ -94,7 +94,7 @@ namespace App.ActivityItems
 
         static ActivityItemViewModel()
         {
-            TypeName = BindableProperty.Register("TypeName", typeof(string), typeof(ActivityItemViewModel), new PropertyMetadata((object)null));
+            TypeName = BindableProperty.Register("TypeName", typeof(string), typeof(ActivityItemViewModel), new PropertyMetadata(null));
             CanGet = BindableProperty.Register("CanGet", typeof(Visibility), typeof(ActivityItemViewModel), new PropertyMetadata(Visibility.Hidden));
             Count = BindableProperty.Register("Count", typeof(string), typeof(ActivityItemViewModel), new PropertyMetadata(""));
             HotOrNew = BindableProperty.Register("HotOrNew", typeof(string), typeof(ActivityItemViewModel), new PropertyMetadata(""));

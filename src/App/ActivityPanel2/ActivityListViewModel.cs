@@ -219,7 +219,7 @@ namespace App.ActivityPanel2
                 this.SetProperty(ItemsScrollPos, 0.001f);
                 // Example: with 5 tiers and next = 2, the position is 3/5 = 0.6. When next is 0 or
                 // -1, the list stays at the top.
-                float pos = next <= 0 ? 0 : (float)(next + 1) / (float)list.Count;
+                float pos = next <= 0 ? 0 : (float)(next + 1) / list.Count;
                 this.SetProperty(ItemsScrollPos, pos);
             }
             else
@@ -239,12 +239,12 @@ namespace App.ActivityPanel2
 
         static ActivityListViewModel()
         {
-            Types = BindableProperty.Register("Types", typeof(ObservableList<ActivityItemViewModel>), typeof(ActivityListViewModel), new PropertyMetadata((object)null));
-            SelectedType = BindableProperty.Register("SelectedType", typeof(object), typeof(ActivityListViewModel), new PropertyMetadata((object)null));
-            Title = BindableProperty.Register("Title", typeof(string), typeof(ActivityListViewModel), new PropertyMetadata((object)null));
-            Des = BindableProperty.Register("Des", typeof(string), typeof(ActivityListViewModel), new PropertyMetadata((object)null));
-            NormalItem = BindableProperty.Register("NormalItem", typeof(object), typeof(ActivityListViewModel), new PropertyMetadata((object)null));
-            Items = BindableProperty.Register("Items", typeof(ObservableList<RewardItemViewModel>), typeof(ActivityListViewModel), new PropertyMetadata((object)null));
+            Types = BindableProperty.Register("Types", typeof(ObservableList<ActivityItemViewModel>), typeof(ActivityListViewModel), new PropertyMetadata(null));
+            SelectedType = BindableProperty.Register("SelectedType", typeof(object), typeof(ActivityListViewModel), new PropertyMetadata(null));
+            Title = BindableProperty.Register("Title", typeof(string), typeof(ActivityListViewModel), new PropertyMetadata(null));
+            Des = BindableProperty.Register("Des", typeof(string), typeof(ActivityListViewModel), new PropertyMetadata(null));
+            NormalItem = BindableProperty.Register("NormalItem", typeof(object), typeof(ActivityListViewModel), new PropertyMetadata(null));
+            Items = BindableProperty.Register("Items", typeof(ObservableList<RewardItemViewModel>), typeof(ActivityListViewModel), new PropertyMetadata(null));
             ItemsScrollPos = BindableProperty.Register("ItemsScrollPos", typeof(float), typeof(ActivityListViewModel), new PropertyMetadata(0f));
             IsListType = BindableProperty.Register("IsListType", typeof(Visibility), typeof(ActivityListViewModel), new PropertyMetadata(Visibility.Hidden));
             IsNormalType = BindableProperty.Register("IsNormalType", typeof(Visibility), typeof(ActivityListViewModel), new PropertyMetadata(Visibility.Hidden));

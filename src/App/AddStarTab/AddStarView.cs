@@ -32,7 +32,7 @@ namespace App.AddStarTab
 		public override void OnDisplay()
 		{
 			base.OnDisplay();
-			((Collider)backCollider).enabled = false;
+			backCollider.enabled = false;
 		}
 		public override IEnumerator DoGenerateGameObjects()
 		{

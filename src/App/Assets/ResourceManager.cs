@@ -455,7 +455,7 @@ namespace App.Assets
                         {
                             GifDecoder gifData = new GifDecoder(request.bytes);
                             byte[] gifBytes = gifData.GetFramePixels(0);
-                            gifTexture = new Texture2D((int)gifData.Width, (int)gifData.Height, UnityEngine.TextureFormat.RGBA32, false);
+                            gifTexture = new Texture2D(gifData.Width, gifData.Height, UnityEngine.TextureFormat.RGBA32, false);
                             gifTexture.LoadRawTextureData(gifBytes);
                             gifTexture.Apply();
                             DebugLog.LogInfo("gif load ok: " + url);
@@ -705,7 +705,7 @@ namespace App.Assets
                         yield return null;
                     }
 
-                    progressData.AmountValue = (float)downloadState.downloadedSize / (float)file.abuz;
+                    progressData.AmountValue = (float)downloadState.downloadedSize / file.abuz;
                     progressData.ProWordS = GameGlobals.abht().GetDataManager().vje().LocalizeFormat("xiazaitishi3", new object[] { "down%", string.Format("{0}%", (int)(progressData.AmountValue * 100)), "down#", string.Format("{0}/{1}", curFileIndex, downloadFiles.Count) });
                 }
 
@@ -893,7 +893,7 @@ namespace App.Assets
                     {
                         throw new Exception("Can't Read 1");
                     }
-                    expectedSize |= (long)((long)((byte)value) << (8 * i));
+                    expectedSize |= ((long)((byte)value) << (8 * i));
                 }
 
                 long remainingSize = fs.Length - fs.Position;
@@ -939,15 +939,15 @@ namespace App.Assets
                 {
                     throw new Exception("Can't Read 1");
                 }
-                expectedSize |= (long)((long)((byte)value) << (8 * i));
+                expectedSize |= ((long)((byte)value) << (8 * i));
             }
 
             long remainingSize = inputStream.Length - inputStream.Position;
 
             var decodeEnumerator = decoder.ffe(inputStream, outputStream, remainingSize, expectedSize, null);
             while (decodeEnumerator.MoveNext()) {
-                ulong decodedBytes = (ulong)decodeEnumerator.Current;
-	            yield return (float)((double)decodedBytes / ((double)expectedSize));
+                ulong decodedBytes = decodeEnumerator.Current;
+	            yield return (float)((double)decodedBytes / expectedSize);
 			}
                 
             inputStream.Close();

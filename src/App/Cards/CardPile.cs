@@ -56,7 +56,7 @@ namespace App.Cards
 			SpaceXProperty = BindableProperty.Register("SpaceX", typeof(int), typeof(CardPile), new PropertyMetadata(0));
 			OwnListProperty = BindableProperty.Register("OwnList", typeof(ObservableList<RewardData>), typeof(CardPile), new PropertyMetadata(null));
 			UpdateCardProperty = BindableProperty.Register("UpdateCard", typeof(RewardData), typeof(CardPile), new PropertyMetadata(null));
-			ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(CardPile), new PropertyMetadata("CardPile", (BindableProperty.ValueChangedHandler)null));
+			ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(CardPile), new PropertyMetadata("CardPile", null));
 		}
 		
 		public int SpaceX

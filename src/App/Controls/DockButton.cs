@@ -67,10 +67,10 @@ namespace App.Controls
 			UnlockTypeProperty = BindableProperty.Register("UnlockType", typeof(GameConstants2.FunctionUnlockType), typeof(DockButton), new PropertyMetadata(GameConstants2.FunctionUnlockType.FUNCTION_NONE));
 			HaveTipProperty = BindableProperty.Register("HaveTip", typeof(Visibility), typeof(DockButton), new PropertyMetadata(Visibility.Hidden));
 			HaveEffectProperty = BindableProperty.Register("HaveEffect", typeof(bool), typeof(DockButton), new PropertyMetadata(false));
-			ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(DockButton), new PropertyMetadata("DockButton", (BindableProperty.ValueChangedHandler)null));
+			ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(DockButton), new PropertyMetadata("DockButton", null));
 			// The control builds from the Template_DockButton template; the child lookups in
 			// OnTemplateLoaded depend on the names it contains.
-			ControlElement.TemplateProperty.SetTypeMetadata(typeof(DockButton), new PropertyMetadata("Template_DockButton", (BindableProperty.ValueChangedHandler)null, new Func<object, object>(ControlElement.LoadTemplate)));
+			ControlElement.TemplateProperty.SetTypeMetadata(typeof(DockButton), new PropertyMetadata("Template_DockButton", null, new Func<object, object>(ControlElement.LoadTemplate)));
 			// Registers the enum converter so markup can give UnlockType as text.
 			MarkupLoader.RegisterConverter(new EnumConverter<GameConstants2.FunctionUnlockType>());
 		}

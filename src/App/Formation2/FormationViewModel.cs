@@ -265,7 +265,7 @@ namespace App.Formation2 {
             base.OnPropertyChanged(a, b, c);
             // A null value from OnFormationClearList clears the list selection without touching
             // the state below.
-            if ((object)a == (object)FormationViewModel.SelectItem && c != null) {
+            if (a == FormationViewModel.SelectItem && c != null) {
                 if ((object)this.PendingAction != null) {
                     this.PendingAction();
                     this.PendingAction = null;
@@ -306,21 +306,21 @@ namespace App.Formation2 {
 
         static FormationViewModel()
         {
-            FormationViewModel.SelectItem = App.Bindings2.BindableProperty.Register("SelectItem", typeof(object), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-            FormationViewModel.Items = App.Bindings2.BindableProperty.Register("Items", typeof(App.Collections.ObservableList<App.Partners2.PartnerItemViewModel>), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-            FormationViewModel.InFItem0 = App.Bindings2.BindableProperty.Register("InFItem0", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-            FormationViewModel.InFItem1 = App.Bindings2.BindableProperty.Register("InFItem1", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-            FormationViewModel.InFItem2 = App.Bindings2.BindableProperty.Register("InFItem2", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-            FormationViewModel.InFItem3 = App.Bindings2.BindableProperty.Register("InFItem3", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-            FormationViewModel.InFItem4 = App.Bindings2.BindableProperty.Register("InFItem4", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-            FormationViewModel.InFItem5 = App.Bindings2.BindableProperty.Register("InFItem5", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-            FormationViewModel.InFItem6 = App.Bindings2.BindableProperty.Register("InFItem6", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-            FormationViewModel.InFItem7 = App.Bindings2.BindableProperty.Register("InFItem7", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-            FormationViewModel.InFItem8 = App.Bindings2.BindableProperty.Register("InFItem8", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-            FormationViewModel.InFItem9 = App.Bindings2.BindableProperty.Register("InFItem9", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-            FormationViewModel.PutDown = App.Bindings2.BindableProperty.Register("PutDown", typeof(App2.GuiCore.Visibility), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)App2.GuiCore.Visibility.Hidden));
+            FormationViewModel.SelectItem = App.Bindings2.BindableProperty.Register("SelectItem", typeof(object), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            FormationViewModel.Items = App.Bindings2.BindableProperty.Register("Items", typeof(App.Collections.ObservableList<App.Partners2.PartnerItemViewModel>), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            FormationViewModel.InFItem0 = App.Bindings2.BindableProperty.Register("InFItem0", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            FormationViewModel.InFItem1 = App.Bindings2.BindableProperty.Register("InFItem1", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            FormationViewModel.InFItem2 = App.Bindings2.BindableProperty.Register("InFItem2", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            FormationViewModel.InFItem3 = App.Bindings2.BindableProperty.Register("InFItem3", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            FormationViewModel.InFItem4 = App.Bindings2.BindableProperty.Register("InFItem4", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            FormationViewModel.InFItem5 = App.Bindings2.BindableProperty.Register("InFItem5", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            FormationViewModel.InFItem6 = App.Bindings2.BindableProperty.Register("InFItem6", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            FormationViewModel.InFItem7 = App.Bindings2.BindableProperty.Register("InFItem7", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            FormationViewModel.InFItem8 = App.Bindings2.BindableProperty.Register("InFItem8", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            FormationViewModel.InFItem9 = App.Bindings2.BindableProperty.Register("InFItem9", typeof(App.Slots.FormationSlotViewModel), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata(null));
+            FormationViewModel.PutDown = App.Bindings2.BindableProperty.Register("PutDown", typeof(App2.GuiCore.Visibility), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
             // The Text default is a single quote character until UpdateSummaryText sets it.
-            FormationViewModel.Text = App.Bindings2.BindableProperty.Register("Text", typeof(string), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)"'"));
+            FormationViewModel.Text = App.Bindings2.BindableProperty.Register("Text", typeof(string), typeof(FormationViewModel), new global::App.Bindings.Sources.PropertyMetadata("'"));
         }
 
         /// <summary>

@@ -23,22 +23,22 @@ namespace App.Items2
     class ItemsControl : ControlElement, el.IChildContainer
     {
         public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Register(
-            "ItemTemplate", typeof(DataTemplate), typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+            "ItemTemplate", typeof(DataTemplate), typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata(null));
 
         public static readonly BindableProperty ItemTemplateSelectorProperty = BindableProperty.Register(
-            "ItemTemplateSelector", typeof(TemplateSelectorBase), typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+            "ItemTemplateSelector", typeof(TemplateSelectorBase), typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata(null));
 
         public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Register(
-            "ItemsSource", typeof(IEnumerable), typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+            "ItemsSource", typeof(IEnumerable), typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata(null));
 
         public static readonly BindableProperty SelectedItemProperty = BindableProperty.Register(
-            "SelectedItem", typeof(object), typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+            "SelectedItem", typeof(object), typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata(null));
 
         public static readonly BindableProperty ItemsPanelTemplateProperty = BindableProperty.Register(
-            "ItemsPanelTemplate", typeof(DataTemplate), typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+            "ItemsPanelTemplate", typeof(DataTemplate), typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata(null));
 
         public static readonly BindableProperty CanSelectProperty = BindableProperty.Register(
-            "CanSelect", typeof(bool), typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata((object)true));
+            "CanSelect", typeof(bool), typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata(true));
 
         private Dictionary<SettingsNode, PanelWidget> m_itemsCachePools;
         private List<GuiElement> m_items;
@@ -47,7 +47,7 @@ namespace App.Items2
 
         static ItemsControl()
         {
-            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata((object)"ItemsControl", (BindableProperty.ValueChangedHandler)null));
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata("ItemsControl", null));
         }
 
         public ItemsControl() : base()
@@ -459,7 +459,7 @@ namespace App.Items2
         /// </summary>
         public static void SetCanSelect(global::Dependency.ViewModelBase element, bool v)
         {
-            element.SetAttachedValue(ItemsControl.CanSelectProperty, typeof(ItemsControl), (object)v);
+            element.SetAttachedValue(ItemsControl.CanSelectProperty, typeof(ItemsControl), v);
         }
 
         public IEnumerable GetChildren()

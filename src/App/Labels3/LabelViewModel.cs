@@ -10,8 +10,8 @@ namespace App.Labels3
     /// </summary>
     public class LabelViewModel : ViewModelBase
     {
-        public static BindableProperty LabelNameProperty = BindableProperty.Register("LabelName", typeof(string), typeof(LabelViewModel), new PropertyMetadata((object) string.Empty, null));
-        public static BindableProperty LabelValueProperty = BindableProperty.Register("LabelValue", typeof(string), typeof(LabelViewModel), new PropertyMetadata((object) string.Empty, null));
+        public static BindableProperty LabelNameProperty = BindableProperty.Register("LabelName", typeof(string), typeof(LabelViewModel), new PropertyMetadata(string.Empty, null));
+        public static BindableProperty LabelValueProperty = BindableProperty.Register("LabelValue", typeof(string), typeof(LabelViewModel), new PropertyMetadata(string.Empty, null));
         /// <summary>
         /// The icon defaults to the literal text "null", not a null reference, matching the
         /// constructor's default argument.

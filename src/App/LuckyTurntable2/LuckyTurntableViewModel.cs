@@ -463,7 +463,7 @@ namespace App.LuckyTurntable2
                     // 720 / 120 = 6 degrees.
                     if (this.RemainingTime <= 4.5f)
                     {
-                        this.Owner.view.Pointer.transform.Rotate(new Vector3(0f, 0f, (float)this.Owner.SpinAngle / ((5f - this.RemainingTime) / Time.deltaTime)));
+                        this.Owner.view.Pointer.transform.Rotate(new Vector3(0f, 0f, this.Owner.SpinAngle / ((5f - this.RemainingTime) / Time.deltaTime)));
                     }
                     else
                     {

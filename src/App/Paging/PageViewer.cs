@@ -18,16 +18,16 @@ namespace App.Paging
     class PageViewer : ControlElement, el.IChildContainer
     {
         public static readonly BindableProperty PagesSourceProperty = BindableProperty.Register(
-            "PagesSource", typeof(IEnumerable), typeof(PageViewer), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+            "PagesSource", typeof(IEnumerable), typeof(PageViewer), new global::App.Bindings.Sources.PropertyMetadata(null));
 
         public static readonly BindableProperty PageTemplateProperty = BindableProperty.Register(
-            "PageTemplate", typeof(DataTemplate), typeof(PageViewer), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+            "PageTemplate", typeof(DataTemplate), typeof(PageViewer), new global::App.Bindings.Sources.PropertyMetadata(null));
 
         public static readonly BindableProperty PageTemplateSelectorProperty = BindableProperty.Register(
-            "PageTemplateSelector", typeof(TemplateSelectorBase), typeof(PageViewer), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+            "PageTemplateSelector", typeof(TemplateSelectorBase), typeof(PageViewer), new global::App.Bindings.Sources.PropertyMetadata(null));
 
         public static readonly BindableProperty CurrentPageProperty = BindableProperty.Register(
-             "CurrentPage", typeof(object), typeof(PageViewer), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+             "CurrentPage", typeof(object), typeof(PageViewer), new global::App.Bindings.Sources.PropertyMetadata(null));
 
         /// <summary>
         /// m_pages and m_viewItems are index aligned; view items are built only when needed and
@@ -55,7 +55,7 @@ namespace App.Paging
 
         static PageViewer()
         {
-            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(PageViewer), new global::App.Bindings.Sources.PropertyMetadata((object)"PageViewer", (BindableProperty.ValueChangedHandler)null));
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(PageViewer), new global::App.Bindings.Sources.PropertyMetadata("PageViewer", null));
         }
 
         public PageViewer() : base()

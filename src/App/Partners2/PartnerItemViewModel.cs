@@ -153,14 +153,14 @@ namespace App.Partners2 {
 
         static PartnerItemViewModel()
         {
-            PartnerItemViewModel.Icon = App.Bindings2.BindableProperty.Register("Icon", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
-            PartnerItemViewModel.PartnerName = App.Bindings2.BindableProperty.Register("PartnerName", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
-            PartnerItemViewModel.Race = App.Bindings2.BindableProperty.Register("Race", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
-            PartnerItemViewModel.Skill = App.Bindings2.BindableProperty.Register("Skill", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
-            PartnerItemViewModel.Fight = App.Bindings2.BindableProperty.Register("Fight", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
-            PartnerItemViewModel.StateIcon = App.Bindings2.BindableProperty.Register("StateIcon", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
-            PartnerItemViewModel.StarIcon = App.Bindings2.BindableProperty.Register("StarIcon", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
-            PartnerItemViewModel.HaveStarIcon = App.Bindings2.BindableProperty.Register("HaveStarIcon", typeof(App2.GuiCore.Visibility), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)App2.GuiCore.Visibility.Hidden));
+            PartnerItemViewModel.Icon = App.Bindings2.BindableProperty.Register("Icon", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            PartnerItemViewModel.PartnerName = App.Bindings2.BindableProperty.Register("PartnerName", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            PartnerItemViewModel.Race = App.Bindings2.BindableProperty.Register("Race", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            PartnerItemViewModel.Skill = App.Bindings2.BindableProperty.Register("Skill", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            PartnerItemViewModel.Fight = App.Bindings2.BindableProperty.Register("Fight", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            PartnerItemViewModel.StateIcon = App.Bindings2.BindableProperty.Register("StateIcon", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            PartnerItemViewModel.StarIcon = App.Bindings2.BindableProperty.Register("StarIcon", typeof(string), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            PartnerItemViewModel.HaveStarIcon = App.Bindings2.BindableProperty.Register("HaveStarIcon", typeof(App2.GuiCore.Visibility), typeof(PartnerItemViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
         }
 
         /// <summary>

@@ -100,7 +100,7 @@ namespace App.Partners3
 		public void Dispose()
 		{
 			PlayerManager.GetInstance().DeleteActor(this.previewActor);
-			Object.Destroy(((Component)this.mountRender).gameObject);
+			Object.Destroy(this.mountRender.gameObject);
 			this.subscriptions.UnsubscribeAll();
 		}
 
@@ -278,7 +278,7 @@ namespace App.Partners3
 		{
 			base.OnPropertyChanged(property, oldValue, newValue);
 			// Selecting an item loads its details, passes its id to wea() and hides its new badge.
-			if ((object)property == SelectedItem)
+			if (property == SelectedItem)
 			{
 				PartnerItem item = newValue as PartnerItem;
 				if (item != null)

@@ -331,8 +331,8 @@ namespace App.RewardItems2
 
         static RewardItemViewModel()
         {
-            IconName = BindableProperty.Register("IconName", typeof(string), typeof(RewardItemViewModel), new PropertyMetadata((object)null));
-            Des = BindableProperty.Register("Des", typeof(string), typeof(RewardItemViewModel), new PropertyMetadata((object)null));
+            IconName = BindableProperty.Register("IconName", typeof(string), typeof(RewardItemViewModel), new PropertyMetadata(null));
+            Des = BindableProperty.Register("Des", typeof(string), typeof(RewardItemViewModel), new PropertyMetadata(null));
             BtnName = BindableProperty.Register("BtnName", typeof(string), typeof(RewardItemViewModel), new PropertyMetadata(""));
             // HaveGet and HaveEnter both default to Visible, and ShowYiLingQu to Hidden. The
             // refresh methods above override all three in each branch.

@@ -239,14 +239,14 @@ namespace App.Slots {
 
         static FormationSlotViewModel()
         {
-            FormationSlotViewModel.Icon = App.Bindings2.BindableProperty.Register("Icon", typeof(string), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
-            FormationSlotViewModel.Num = App.Bindings2.BindableProperty.Register("Num", typeof(string), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
-            FormationSlotViewModel.Text = App.Bindings2.BindableProperty.Register("Text", typeof(string), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
-            FormationSlotViewModel.Description = App.Bindings2.BindableProperty.Register("Des", typeof(string), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)""));
-            FormationSlotViewModel.HighLight = App.Bindings2.BindableProperty.Register("HighLight", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)App2.GuiCore.Visibility.Hidden));
-            FormationSlotViewModel.NoIcon = App.Bindings2.BindableProperty.Register("NoIcon", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)App2.GuiCore.Visibility.Hidden));
-            FormationSlotViewModel.Unlock = App.Bindings2.BindableProperty.Register("Unlock", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)App2.GuiCore.Visibility.Visible));
-            FormationSlotViewModel.ShowPosDes = App.Bindings2.BindableProperty.Register("ShowPosDes", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata((object)App2.GuiCore.Visibility.Visible));
+            FormationSlotViewModel.Icon = App.Bindings2.BindableProperty.Register("Icon", typeof(string), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            FormationSlotViewModel.Num = App.Bindings2.BindableProperty.Register("Num", typeof(string), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            FormationSlotViewModel.Text = App.Bindings2.BindableProperty.Register("Text", typeof(string), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            FormationSlotViewModel.Description = App.Bindings2.BindableProperty.Register("Des", typeof(string), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata(""));
+            FormationSlotViewModel.HighLight = App.Bindings2.BindableProperty.Register("HighLight", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+            FormationSlotViewModel.NoIcon = App.Bindings2.BindableProperty.Register("NoIcon", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
+            FormationSlotViewModel.Unlock = App.Bindings2.BindableProperty.Register("Unlock", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
+            FormationSlotViewModel.ShowPosDes = App.Bindings2.BindableProperty.Register("ShowPosDes", typeof(App2.GuiCore.Visibility), typeof(FormationSlotViewModel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
         }
 
         private sealed class SlotRefreshContext {

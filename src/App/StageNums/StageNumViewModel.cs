@@ -11,8 +11,8 @@ namespace App.StageNums
 
     public class StageNumViewModel : ViewModelBase
     {
-        public static BindableProperty Num1Property = BindableProperty.Register("Num1", typeof(string), typeof(StageNumViewModel), new PropertyMetadata((object) string.Empty, null));
-        public static BindableProperty StageNum1ClearProperty = BindableProperty.Register("StageNum1Clear", typeof(GuiCore.Visibility), typeof(StageNumViewModel), new PropertyMetadata((object) GuiCore.Visibility.Hidden, null));
+        public static BindableProperty Num1Property = BindableProperty.Register("Num1", typeof(string), typeof(StageNumViewModel), new PropertyMetadata(string.Empty, null));
+        public static BindableProperty StageNum1ClearProperty = BindableProperty.Register("StageNum1Clear", typeof(GuiCore.Visibility), typeof(StageNumViewModel), new PropertyMetadata(GuiCore.Visibility.Hidden, null));
 
         /// <summary>
         /// Shows a cleared marker for battle 1, 2 or 3 based on Rush.CurrentStage; any other number

@@ -15,11 +15,11 @@ namespace App.Stages2
     /// </summary>
     public class StageItemViewModel : ViewModelBase
     {
-        public static BindableProperty IconProperty = BindableProperty.Register("Icon", typeof(string), typeof(StageItemViewModel), new PropertyMetadata((object) string.Empty, null));
-        public static BindableProperty DescriptionProperty = BindableProperty.Register("Des", typeof(string), typeof(StageItemViewModel), new PropertyMetadata((object) string.Empty, null));
-        public static BindableProperty NeedProperty = BindableProperty.Register("Need", typeof(string), typeof(StageItemViewModel), new PropertyMetadata((object) string.Empty, null));
-        public static BindableProperty IsClickProperty = BindableProperty.Register("IsClick", typeof(GuiCore.Visibility), typeof(StageItemViewModel), new PropertyMetadata((object) GuiCore.Visibility.Hidden, null));
-        public static BindableProperty IsNotClickProperty = BindableProperty.Register("IsNotClick", typeof(GuiCore.Visibility), typeof(StageItemViewModel), new PropertyMetadata((object) GuiCore.Visibility.Visible, null));
+        public static BindableProperty IconProperty = BindableProperty.Register("Icon", typeof(string), typeof(StageItemViewModel), new PropertyMetadata(string.Empty, null));
+        public static BindableProperty DescriptionProperty = BindableProperty.Register("Des", typeof(string), typeof(StageItemViewModel), new PropertyMetadata(string.Empty, null));
+        public static BindableProperty NeedProperty = BindableProperty.Register("Need", typeof(string), typeof(StageItemViewModel), new PropertyMetadata(string.Empty, null));
+        public static BindableProperty IsClickProperty = BindableProperty.Register("IsClick", typeof(GuiCore.Visibility), typeof(StageItemViewModel), new PropertyMetadata(GuiCore.Visibility.Hidden, null));
+        public static BindableProperty IsNotClickProperty = BindableProperty.Register("IsNotClick", typeof(GuiCore.Visibility), typeof(StageItemViewModel), new PropertyMetadata(GuiCore.Visibility.Visible, null));
         public int StageId;
         public ItemInfo Stage;
 

@@ -320,7 +320,7 @@ namespace App.StarUpgrade
 		protected override void OnPropertyChanged (BindableProperty property, object old_value, object new_value)
 		{
 			base.OnPropertyChanged (property, old_value, new_value);
-			if ((object)property == (object)StarUpgradePanel.selectItem && new_value != null) {
+			if (property == StarUpgradePanel.selectItem && new_value != null) {
 				PartnerItemViewModel partnerItem = (PartnerItemViewModel)new_value;
 				this.selectedPartner = partnerItem;
 				this.selectedIndex = partnerItem.PartnerId;
@@ -483,7 +483,7 @@ namespace App.StarUpgrade
 			int result = 0;
 			foreach (KeyValuePair<int, float> current in this.fameFactors) {
 				if (current.Key == level) {
-					result = (int)((float)num * current.Value);
+					result = (int)(num * current.Value);
 				}
 			}
 			return result;
@@ -724,7 +724,7 @@ namespace App.TestingData
 			base.OnPropertyChanged (property, old_value, new_value);
 			// Entries are matched by title, so two entries with the same title show the first
 			// match's description.
-			if ((object)property == (object)TestingViewModel.SelecteItem) {
+			if (property == TestingViewModel.SelecteItem) {
 				TestItemViewModel testItem = new_value as TestItemViewModel;
 				if (testItem != null) {
 					for (int i = 0; i < this.testItems.Count; i++) {

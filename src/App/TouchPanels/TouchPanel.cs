@@ -17,11 +17,11 @@ namespace App.TouchPanels
 	[RegisteredName("TouchPanel")]
 	class TouchPanel : ControlElement
 	{
-		public static readonly BindableProperty ControlTargetProperty = BindableProperty.Register("ControlTarget", typeof(GameObject), typeof(TouchPanel), new PropertyMetadata((object)null));
+		public static readonly BindableProperty ControlTargetProperty = BindableProperty.Register("ControlTarget", typeof(GameObject), typeof(TouchPanel), new PropertyMetadata(null));
 
 		static TouchPanel()
 		{
-			ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(TouchPanel), new PropertyMetadata((object)"TouchPanel"));
+			ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(TouchPanel), new PropertyMetadata("TouchPanel"));
 		}
 
 		TouchPad m_touch;

@@ -36,7 +36,7 @@ namespace App.Utilities
 			string text;
 			// Starts from the component's own ToString and prepends each ancestor's name up to the
 			// root. The object's own name comes only from that ToString.
-			for (text = ((object)component).ToString(); transform.parent != null; text = transform.gameObject.name + "/" + text)
+			for (text = component.ToString(); transform.parent != null; text = transform.gameObject.name + "/" + text)
 			{
 				transform = transform.parent;
 			}

@@ -166,7 +166,7 @@ namespace App.ViewModels2
 				// Nine equipment slots per partner are assumed; e.g. 18 items over 4 partners
 				// gives 18/36, half of the maximum.
 				items[1].score = (key / (count * 9)) * items[1].maxValue;
-				items[3].score = ((float)vLa.GetTotalEquipLevel() / ((float)vLa.EquipSlots.Count * (float)GameGlobals.GetMainPlayer().ztb().zxp)) * items[3].maxValue;
+				items[3].score = (vLa.GetTotalEquipLevel() / ((float)vLa.EquipSlots.Count * GameGlobals.GetMainPlayer().ztb().zxp)) * items[3].maxValue;
 			}
 			else
 			{
@@ -184,7 +184,7 @@ namespace App.ViewModels2
 			if(vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_SKILL) && vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_PARTNER))
 			{
 				items[2].score = (vLa.CountSkillUses(vLa.GetActiveTaskTargets()) / count) * items[2].maxValue;
-				items[4].score = ((float)vLa.SumSkillPower(vLa.GetActiveTaskTargets()) / ((float)GameGlobals.abht().GetLocalPlayerState().Tasks.Count * (float)GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxp)) * items[4].maxValue;
+				items[4].score = (vLa.SumSkillPower(vLa.GetActiveTaskTargets()) / ((float)GameGlobals.abht().GetLocalPlayerState().Tasks.Count * GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxp)) * items[4].maxValue;
 			}
 			else
 			{
@@ -210,7 +210,7 @@ namespace App.ViewModels2
 			if(vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_CULTURE))
 			{
 				// Whenever lqb is nonzero this is a quarter of the maximum; a zero lqb gives NaN.
-				items[7].score = ((float)vLa.Shop.MaxCapacity /((float)vLa.Shop.MaxCapacity * 4) ) * items[7].maxValue;
+				items[7].score = (vLa.Shop.MaxCapacity /((float)vLa.Shop.MaxCapacity * 4) ) * items[7].maxValue;
 			}
 			else
 			{
@@ -236,7 +236,7 @@ namespace App.ViewModels2
 			}
 			if(vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_TALENT))
 			{
-				items[8].score = ((float)(vLa.Tower.TotalSlots - vLa.Tower.FreeSlots) / (float)vLa.Tower.TotalSlots) * items[8].maxValue;
+				items[8].score = ((float)(vLa.Tower.TotalSlots - vLa.Tower.FreeSlots) / vLa.Tower.TotalSlots) * items[8].maxValue;
 			}
 			else
 			{

@@ -83,7 +83,7 @@ namespace App.Views3 {
         static FormationView()
         {
             FormationView.Choice = App.Eventing.EventRegistration.RegisterEvent("Choice", typeof(vf.ctm), typeof(FormationView));
-            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(FormationView), new global::App.Bindings.Sources.PropertyMetadata((object)"UCFormation", (App.Bindings2.BindableProperty.ValueChangedHandler) null));
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(FormationView), new global::App.Bindings.Sources.PropertyMetadata("UCFormation", null));
         }
     }
 }

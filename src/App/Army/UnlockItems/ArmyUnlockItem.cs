@@ -66,7 +66,7 @@ namespace App.Army.UnlockItems
                     {
                         if (i > 1)
                         {
-                            text1 = string.Concat(text1, GameHelpers.GetWeekdayName((exn.GetBonus() / ((int) Math.Pow(10.0, (double) (i - 1)))) % 10), ",");
+                            text1 = string.Concat(text1, GameHelpers.GetWeekdayName((exn.GetBonus() / ((int) Math.Pow(10.0, i - 1))) % 10), ",");
                         }
                         else
                         {

@@ -10,7 +10,7 @@ namespace App.Bindings.Computed
 		/// The base default and change handler are always null, so GetDefaultValue returns null
 		/// for this metadata.
 		/// </summary>
-		public ComputedValueMetadata(ComputedValueGetter valueProvider) : base((object)null, (BindableProperty.ValueChangedHandler)null)
+		public ComputedValueMetadata(ComputedValueGetter valueProvider) : base(null, null)
 		{
 			this.valueProvider = valueProvider;
 		}

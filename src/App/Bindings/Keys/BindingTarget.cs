@@ -38,9 +38,9 @@ namespace App.Bindings.Keys
 			if (obj is BindingTarget)
 			{
 				BindingTarget other = obj as BindingTarget;
-				if ((object)target == (object)other.target)
+				if (target == other.target)
 				{
-					return (object)property == (object)other.property;
+					return property == other.property;
 				}
 			}
 			return false;

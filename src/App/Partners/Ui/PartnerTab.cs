@@ -39,7 +39,7 @@ namespace App.Partners.Ui
         {
             base.OnDisplay();
 
-            ((Collider)this.backCollider).enabled = false;
+            this.backCollider.enabled = false;
             (this.DataContext as PartnerFosterView).RefreshFunctionVisibility();
         }
 

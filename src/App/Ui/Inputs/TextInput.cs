@@ -129,8 +129,8 @@ namespace App.Ui.Inputs
             // changes to these properties are not pushed to the UIInput. A limit of 0 is passed
             // through unchanged.
             input = UiFactories.WidgetFactory.CreateInput("Input");
-            input.inputType = (UIInput.InputType) App.EnumMapping.EnumMapper.ToInputType(GetInputType());
-            input.validation = (UIInput.Validation) App.EnumMapping.EnumMapper.ToValidation(Validation);
+            input.inputType = App.EnumMapping.EnumMapper.ToInputType(GetInputType());
+            input.validation = App.EnumMapping.EnumMapper.ToValidation(Validation);
             input.characterLimit = CharacterLimit;
 
             var boxCollider = input.gameObject.AddComponent<BoxCollider>();
