@@ -27,7 +27,7 @@ namespace AnimalBattleUi
 		{
 			base.OnDisplay();
 			epBar = base.DataContext as AnimalEpBar;
-			((Collider)this.backCollider).enabled = false;
+			this.backCollider.enabled = false;
 			// Starts the follow loop on the task manager; the handle is kept so OnDestroy can stop
 			// the same task.
 			taskHandle = GameGlobals.abht().TaskManager.aclw(FollowTarget(), 0U);

@@ -19,7 +19,7 @@ namespace AnimalEp
 	{
 		static AnimalEpBar()
 		{
-			EpProperty = BindableProperty.Register("Ep", typeof(int), typeof(AnimalEpBar), new global::App.Bindings.Sources.PropertyMetadata(0, (BindableProperty.ValueChangedHandler)null));
+			EpProperty = BindableProperty.Register("Ep", typeof(int), typeof(AnimalEpBar), new global::App.Bindings.Sources.PropertyMetadata(0, null));
 			NumProperty = BindableProperty.Register("Num", typeof(int), typeof(AnimalEpBar), new global::App.Bindings.Sources.PropertyMetadata(0));
 			ShowEpProperty = BindableProperty.Register("ShowEp", typeof(App2.GuiCore.Visibility), typeof(AnimalEpBar), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		}
@@ -76,7 +76,7 @@ namespace AnimalEp
 				this.geb(AnimalEpBar.ShowEpProperty, App2.GuiCore.Visibility.Visible);
 				// Width scales energy to the 93-unit bar width, e.g. 30 of 60 gives 46. aacx is
 				// the divisor, so zero gives an infinite or undefined float before the cast.
-				int num = (int)((float)this.unit.aacw / (float)this.unit.aacx * 93f);
+				int num = (int)((float)this.unit.aacw / this.unit.aacx * 93f);
 				// A bar with any energy is never drawn narrower than 18, so small amounts stay
 				// visible.
 				this.geb(AnimalEpBar.EpProperty, Math.Max(18, num));

@@ -24,7 +24,7 @@ namespace ArmorEnchant
 		public override void OnDisplay()
 		{
 			base.OnDisplay();
-			((Collider)this.backCollider).enabled = false;
+			this.backCollider.enabled = false;
 			this.EnchantIcon = this.FindChildElement("EnchantIcon");
 			this.DataContext = new EnchantPanel(this);
 		}

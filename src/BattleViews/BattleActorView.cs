@@ -443,7 +443,7 @@ namespace BattleViews
 			}
 			// Initial ratio uses current health over the maximum; both display values then start
 			// from the maximum.
-			float hpRatio = (float)this.Actor.aace / (float)this.Actor.aacf;
+			float hpRatio = (float)this.Actor.aace / this.Actor.aacf;
 			this.geb(BattleActorView.HpProperty, hpRatio);
 			this.m_hpShowValue = this.Actor.aacf;
 			this.m_hpTargetValue = this.Actor.aacf;
@@ -476,7 +476,7 @@ namespace BattleViews
 					}
 					else
 					{
-						hpRatio = (float)this.m_hpShowValue / (float)this.Actor.aacf;
+						hpRatio = (float)this.m_hpShowValue / this.Actor.aacf;
 						this.geb(BattleActorView.HpProperty, hpRatio);
 					}
 				}
@@ -491,7 +491,7 @@ namespace BattleViews
 		private System.Collections.IEnumerator UpdateEpProgress()
 		{
 			this.m_skillShowValue = this.Actor.aacw;
-			float epRatio = (float)this.m_skillShowValue / (float)this.Actor.aacx;
+			float epRatio = (float)this.m_skillShowValue / this.Actor.aacx;
 			this.geb(BattleActorView.EpProperty, epRatio);
 			// Step is 3% of maximum energy, with the hundredth truncated first and kept at least 1:
 			// a maximum of 250 gives 2 * 3 = 6 per frame.
@@ -530,7 +530,7 @@ namespace BattleViews
 						}
 						else
 						{
-							epRatio = (float)this.m_skillShowValue / (float)this.Actor.aacx;
+							epRatio = (float)this.m_skillShowValue / this.Actor.aacx;
 							this.geb(BattleActorView.EpProperty, epRatio);
 						}
 					}

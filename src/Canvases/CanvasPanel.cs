@@ -35,14 +35,14 @@ namespace Canvases
 
         static CanvasPanel()
         {
-            XProperty = BindableProperty.Register("x", typeof(int), typeof(CanvasPanel), new PropertyMetadata(0, (BindableProperty.ValueChangedHandler)null));
-            YProperty = BindableProperty.Register("y", typeof(int), typeof(CanvasPanel), new PropertyMetadata(0, (BindableProperty.ValueChangedHandler)null));
-            DepthStepProperty = BindableProperty.Register("DepthStep", typeof(int), typeof(CanvasPanel), new PropertyMetadata(1, (BindableProperty.ValueChangedHandler)null));
-            DepthSpacingProperty = BindableProperty.Register("DepthSpacing", typeof(int), typeof(CanvasPanel), new PropertyMetadata(0, (BindableProperty.ValueChangedHandler)null));
-            SideProperty = BindableProperty.Register("Side", typeof(SideType), typeof(CanvasPanel), new PropertyMetadata(SideType.TopLeft, (BindableProperty.ValueChangedHandler)null));
-            InfinitySizeProperty = BindableProperty.Register("InfinitySize", typeof(bool), typeof(CanvasPanel), new PropertyMetadata(false, (BindableProperty.ValueChangedHandler)null));
-            IsPanelProperty = BindableProperty.Register("IsPanel", typeof(bool), typeof(CanvasPanel), new PropertyMetadata(false, (BindableProperty.ValueChangedHandler)null));
-            PanelDepthOffsetProperty = BindableProperty.Register("PanelDepthOffset", typeof(int), typeof(CanvasPanel), new PropertyMetadata(0, (BindableProperty.ValueChangedHandler)null));
+            XProperty = BindableProperty.Register("x", typeof(int), typeof(CanvasPanel), new PropertyMetadata(0, null));
+            YProperty = BindableProperty.Register("y", typeof(int), typeof(CanvasPanel), new PropertyMetadata(0, null));
+            DepthStepProperty = BindableProperty.Register("DepthStep", typeof(int), typeof(CanvasPanel), new PropertyMetadata(1, null));
+            DepthSpacingProperty = BindableProperty.Register("DepthSpacing", typeof(int), typeof(CanvasPanel), new PropertyMetadata(0, null));
+            SideProperty = BindableProperty.Register("Side", typeof(SideType), typeof(CanvasPanel), new PropertyMetadata(SideType.TopLeft, null));
+            InfinitySizeProperty = BindableProperty.Register("InfinitySize", typeof(bool), typeof(CanvasPanel), new PropertyMetadata(false, null));
+            IsPanelProperty = BindableProperty.Register("IsPanel", typeof(bool), typeof(CanvasPanel), new PropertyMetadata(false, null));
+            PanelDepthOffsetProperty = BindableProperty.Register("PanelDepthOffset", typeof(int), typeof(CanvasPanel), new PropertyMetadata(0, null));
             ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(CanvasPanel), new PropertyMetadata("Canvas"));
             MarkupLoader.RegisterConverter(new EnumConverter<SideType>());
         }

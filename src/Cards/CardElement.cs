@@ -41,8 +41,8 @@ namespace Cards
         
         static CardElement()
         {
-            ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(CardElement), new PropertyMetadata("Card", (BindableProperty.ValueChangedHandler)null));
-            ControlElement.TemplateProperty.SetTypeMetadata(typeof(CardElement), new PropertyMetadata("Template_Card", (BindableProperty.ValueChangedHandler)null, new Func<object, object>(ControlElement.LoadTemplate)));
+            ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(CardElement), new PropertyMetadata("Card", null));
+            ControlElement.TemplateProperty.SetTypeMetadata(typeof(CardElement), new PropertyMetadata("Template_Card", null, new Func<object, object>(ControlElement.LoadTemplate)));
         }
 
         /// <summary>

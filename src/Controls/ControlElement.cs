@@ -229,14 +229,14 @@ namespace Controls
             base.ArrangeOverride(bounds);
             if (this.backgroundTexture != null)
             {
-                WidgetFactory.SetSize(this.backgroundTexture, new Vector2((float)bounds.Width, (float)bounds.Height));
+                WidgetFactory.SetSize(this.backgroundTexture, new Vector2(bounds.Width, bounds.Height));
             }
             if (this.backgroundSprite != null)
             {
-                WidgetFactory.SetSize(this.backgroundSprite, new Vector2((float)bounds.Width, (float)bounds.Height));
+                WidgetFactory.SetSize(this.backgroundSprite, new Vector2(bounds.Width, bounds.Height));
                 // Sliced sprites are offset by half their size, so a 100x40 sprite sits at
                 // (50,20), matching the top-left position of the bounds.
-                WidgetFactory.SetWidgetPosition(this.backgroundSprite, new Vector2(((float)bounds.Width) * 0.5f, ((float)bounds.Height) * 0.5f));
+                WidgetFactory.SetWidgetPosition(this.backgroundSprite, new Vector2(bounds.Width * 0.5f, bounds.Height * 0.5f));
             }
             if (this.backgroundCanvas != null)
             {

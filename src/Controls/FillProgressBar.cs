@@ -36,8 +36,8 @@ namespace Controls
 		/// </summary>
 		static FillProgressBar ()
 		{
-			SpriteNameProperty = global::App.Bindings2.BindableProperty.Register ( "SpriteName", typeof ( string ), typeof ( global::Controls.FillProgressBar ), new global::App.Bindings.Sources.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			DirectionProperty = global::App.Bindings2.BindableProperty.Register ( "Direction", typeof ( global::Controls.FillProgressBar.Direction ), typeof ( global::Controls.FillProgressBar ), new global::App.Bindings.Sources.PropertyMetadata ( global::Controls.FillProgressBar.Direction.Horizontal, (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			SpriteNameProperty = global::App.Bindings2.BindableProperty.Register ( "SpriteName", typeof ( string ), typeof ( global::Controls.FillProgressBar ), new global::App.Bindings.Sources.PropertyMetadata ( "", null ) );
+			DirectionProperty = global::App.Bindings2.BindableProperty.Register ( "Direction", typeof ( global::Controls.FillProgressBar.Direction ), typeof ( global::Controls.FillProgressBar ), new global::App.Bindings.Sources.PropertyMetadata ( global::Controls.FillProgressBar.Direction.Horizontal, null ) );
 			AmountProperty = global::App.Bindings2.BindableProperty.Register ( "Amount", typeof ( float ), typeof ( global::Controls.FillProgressBar ), new global::App.Bindings.Sources.PropertyMetadata ( 1F ) );
 			InvertProperty = global::App.Bindings2.BindableProperty.Register ( "Invert", typeof ( bool ), typeof ( global::Controls.FillProgressBar ), new global::App.Bindings.Sources.PropertyMetadata ( false ) );
 			global::UiMarkup.MarkupLoader.RegisterConverter ( new global::App.Converters.Enum.EnumConverter<global::Controls.FillProgressBar.Direction> () );
@@ -52,7 +52,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( SpriteNameProperty, (object)value );
+				geb ( SpriteNameProperty, value );
 			}
 		}
 
@@ -67,7 +67,7 @@ namespace Controls
 		[global::System.Runtime.CompilerServices.SpecialName]
 		public void SetDirection ( global::Controls.FillProgressBar.Direction direction )
 		{
-			geb ( DirectionProperty, (object)direction );
+			geb ( DirectionProperty, direction );
 		}
 
 
@@ -79,7 +79,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( AmountProperty, (object)value );
+				geb ( AmountProperty, value );
 			}
 		}
 
@@ -92,7 +92,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( InvertProperty, (object)value );
+				geb ( InvertProperty, value );
 			}
 		}
 
@@ -156,7 +156,7 @@ namespace Controls
 			base.ArrangeOverride ( finalRect );
 			if ( FillSprite != null )
 			{
-				global::UiFactories.WidgetFactory.SetSize ( FillSprite, new global::UnityEngine.Vector2 ( (float)finalRect.Width, (float)finalRect.Height ) );
+				global::UiFactories.WidgetFactory.SetSize ( FillSprite, new global::UnityEngine.Vector2 ( finalRect.Width, finalRect.Height ) );
 				// The sprite is placed at the rect's centre, for example (100, 20) for a 200x40
 				// rect.
 				global::UiFactories.WidgetFactory.SetWidgetPosition ( FillSprite, new global::UnityEngine.Vector2 ( finalRect.Width * 0.5F, finalRect.Height * 0.5F ) );
@@ -183,7 +183,7 @@ namespace Controls
 			base.OnPropertyChanged ( property, oldValue, newValue );
 			// Amount changes arrive before the game object exists and are skipped then;
 			// DoGenerateGameObjects picks up the current value later.
-			if ( GameObject != null && (object)property == (object)AmountProperty )
+			if ( GameObject != null && property == AmountProperty )
 			{
 				FillSprite.fillAmount = (float)newValue;
 			}

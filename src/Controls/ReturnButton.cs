@@ -14,7 +14,7 @@ namespace Controls
 
 		static ReturnButton ()
 		{
-			global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata ( typeof ( global::Controls.ReturnButton ), new global::App.Bindings.Sources.PropertyMetadata ( "ReturnButton", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata ( typeof ( global::Controls.ReturnButton ), new global::App.Bindings.Sources.PropertyMetadata ( "ReturnButton", null ) );
 		}
 
 

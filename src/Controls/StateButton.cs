@@ -65,20 +65,20 @@ namespace Controls
 		/// </summary>
 		static StateButton ()
 		{
-			NormalStateProperty = global::App.Bindings2.BindableProperty.Register ( "NormalState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			HoverStateProperty = global::App.Bindings2.BindableProperty.Register ( "HoverState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			PressedStateProperty = global::App.Bindings2.BindableProperty.Register ( "PressedState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			DisabledStateProperty = global::App.Bindings2.BindableProperty.Register ( "DisabledState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			NormalStateProperty = global::App.Bindings2.BindableProperty.Register ( "NormalState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "", null ) );
+			HoverStateProperty = global::App.Bindings2.BindableProperty.Register ( "HoverState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "", null ) );
+			PressedStateProperty = global::App.Bindings2.BindableProperty.Register ( "PressedState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "", null ) );
+			DisabledStateProperty = global::App.Bindings2.BindableProperty.Register ( "DisabledState", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "", null ) );
 			FontProperty = global::App.Ui.Labels.Label2.FontProperty.AddOwner ( typeof ( global::Controls.StateButton ) );
 			TextProperty = global::App.Ui.Labels.Label2.TextProperty.AddOwner ( typeof ( global::Controls.StateButton ) );
-			NormalColorProperty = global::App.Bindings2.BindableProperty.Register ( "NormalColor", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "c1", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			DisabledColorProperty = global::App.Bindings2.BindableProperty.Register ( "DisabledColor", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "c10", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			LineWidthProperty = global::App.Bindings2.BindableProperty.Register ( "LineWidth", typeof ( int ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( 0, (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			ClickSoundProperty = global::App.Bindings2.BindableProperty.Register ( "ClickSound", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "button01", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
-			FontSizeProperty = global::App.Bindings2.BindableProperty.Register ( "FontSize", typeof ( int ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( 16, (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			NormalColorProperty = global::App.Bindings2.BindableProperty.Register ( "NormalColor", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "c1", null ) );
+			DisabledColorProperty = global::App.Bindings2.BindableProperty.Register ( "DisabledColor", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "c10", null ) );
+			LineWidthProperty = global::App.Bindings2.BindableProperty.Register ( "LineWidth", typeof ( int ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( 0, null ) );
+			ClickSoundProperty = global::App.Bindings2.BindableProperty.Register ( "ClickSound", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "button01", null ) );
+			FontSizeProperty = global::App.Bindings2.BindableProperty.Register ( "FontSize", typeof ( int ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( 16, null ) );
 			ClickEvent = global::App.Eventing.EventRegistration.RegisterEvent ( "Click", typeof ( global::aij.dpu ), typeof ( global::Controls.StateButton ) );
 			PressedEvent = global::App.Eventing.EventRegistration.RegisterEvent ( "Pressed", typeof ( global::ail.dpw ), typeof ( global::Controls.StateButton ) );
-			global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata ( typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "Button", (global::App.Bindings2.BindableProperty.ValueChangedHandler )null ) );
+			global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata ( typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "Button", null ) );
 		}
 
 
@@ -103,7 +103,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( NormalStateProperty, (object)value );
+				geb ( NormalStateProperty, value );
 			}
 		}
 
@@ -116,7 +116,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( HoverStateProperty, (object)value );
+				geb ( HoverStateProperty, value );
 			}
 		}
 
@@ -129,7 +129,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( PressedStateProperty, (object)value );
+				geb ( PressedStateProperty, value );
 			}
 		}
 
@@ -142,7 +142,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( DisabledStateProperty, (object)value );
+				geb ( DisabledStateProperty, value );
 			}
 		}
 
@@ -155,7 +155,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( NormalColorProperty, (object)value );
+				geb ( NormalColorProperty, value );
 			}
 		}
 
@@ -168,7 +168,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( FontProperty, (object)value );
+				geb ( FontProperty, value );
 			}
 		}
 
@@ -181,7 +181,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( TextProperty, (object)value );
+				geb ( TextProperty, value );
 			}
 		}
 
@@ -194,7 +194,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( LineWidthProperty, (object)value );
+				geb ( LineWidthProperty, value );
 			}
 		}
 
@@ -207,7 +207,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( ClickSoundProperty, (object)value );
+				geb ( ClickSoundProperty, value );
 			}
 		}
 
@@ -220,7 +220,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( FontSizeProperty, (object)value );
+				geb ( FontSizeProperty, value );
 			}
 		}
 
@@ -429,7 +429,7 @@ namespace Controls
 			arrangedRect = finalRect;
 			// A templated root is measured and arranged to the full size at its own origin (0,0),
 			// not at the button's offset.
-			if ( (object)rootElement != (object)this )
+			if ( rootElement != this )
 			{
 				rootElement.ApplyMeasure ( finalRect.Size() );
 				var childRect = finalRect;
@@ -453,12 +453,12 @@ namespace Controls
 					contentRect = contentPresenter.GetArrangeRect();
 				}
 				global::UiFactories.WidgetFactory.SetWidgetPosition ( backgroundSprite, UnityEngine.Vector2.zero );
-				global::UiFactories.WidgetFactory.SetSize ( backgroundSprite, new UnityEngine.Vector2 ( (float)contentRect.Width, (float)contentRect.Height ) );
+				global::UiFactories.WidgetFactory.SetSize ( backgroundSprite, new UnityEngine.Vector2 ( contentRect.Width, contentRect.Height ) );
 				if ( label != null )
 				{
 					// The label is centred with integer halves, for example (60, 20) for a 121x41
 					// rect.
-					var labelPosition = new global::UnityEngine.Vector2 ( (float)( contentRect.Width / 2 ), (float)( contentRect.Height / 2 ) );
+					var labelPosition = new global::UnityEngine.Vector2 ( contentRect.Width / 2, contentRect.Height / 2 );
 					global::UiFactories.WidgetFactory.SetWidgetPosition ( label, labelPosition );
 				}
 				SetGUIDepth ( Depth );
@@ -471,7 +471,7 @@ namespace Controls
 			base.OnPropertyChanged ( property, oldValue, newValue );
 			if ( GameObject != null )
 			{
-				if ( (object)property == (object)TextProperty )
+				if ( property == TextProperty )
 				{
 					if ( label != null )
 					{
@@ -499,12 +499,12 @@ namespace Controls
 					InvalidateArrange();
 					return;
 				}
-				if ( (object)property == (object)global::Controls.ControlElement.EnabledProperty )
+				if ( property == global::Controls.ControlElement.EnabledProperty )
 				{
 					button.isEnabled = (bool)newValue && !IsLocked;
 					return;
 				}
-				if ( (object)property == (object)global::Widgets.GuiElement.AtlasProperty )
+				if ( property == global::Widgets.GuiElement.AtlasProperty )
 				{
 					// Changing the atlas or any state sprite re-reads the natural size and asks
 					// the layout parent to re-arrange, because the measured size may have changed.
@@ -514,7 +514,7 @@ namespace Controls
 					GetRearrangeParent().InvalidateArrange();
 					return;
 				}
-				if ( (object)property == (object)NormalStateProperty )
+				if ( property == NormalStateProperty )
 				{
 					button.normalSprite = newValue.ToString();
 					backgroundSprite.MakePixelPerfect();
@@ -522,7 +522,7 @@ namespace Controls
 					GetRearrangeParent().InvalidateArrange();
 					return;
 				}
-				if ( (object)property == (object)HoverStateProperty )
+				if ( property == HoverStateProperty )
 				{
 					button.hoverSprite = newValue.ToString();
 					backgroundSprite.MakePixelPerfect();
@@ -530,7 +530,7 @@ namespace Controls
 					GetRearrangeParent().InvalidateArrange();
 					return;
 				}
-				if ( (object)property == (object)PressedStateProperty )
+				if ( property == PressedStateProperty )
 				{
 					button.pressedSprite = newValue.ToString();
 					backgroundSprite.MakePixelPerfect();
@@ -538,7 +538,7 @@ namespace Controls
 					GetRearrangeParent().InvalidateArrange();
 					return;
 				}
-				if ( (object)property == (object)DisabledStateProperty )
+				if ( property == DisabledStateProperty )
 				{
 					button.disabledSprite = newValue.ToString();
 					backgroundSprite.MakePixelPerfect();

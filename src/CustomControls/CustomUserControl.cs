@@ -16,7 +16,7 @@ namespace CustomControls
         /// <summary> 绑定Template资源文件名 </summary>
         static CustomUserControl()
         {
-            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(CustomUserControl), new global::App.Bindings.Sources.PropertyMetadata("UserControl", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(CustomUserControl), new global::App.Bindings.Sources.PropertyMetadata("UserControl", null));
         }
 
         #region implement of interface Widgets.GuiElement

@@ -155,7 +155,7 @@ namespace DailyLogin
 			}
 			else
 			{
-				result = DateTime.ParseExact(lastLogin.ToString(), "yyyyMMdd", null).AddDays((double)(requiredDays - streak));
+				result = DateTime.ParseExact(lastLogin.ToString(), "yyyyMMdd", null).AddDays(requiredDays - streak);
 			}
 			return result;
 		}
@@ -194,7 +194,7 @@ namespace DailyLogin
 				else
 				{
 					// One day later than in GetNextClaimDate.
-					time = DateTime.ParseExact(lastLogin.ToString(), "yyyyMMdd", null).AddDays((double)(requiredDays - streak + 1));
+					time = DateTime.ParseExact(lastLogin.ToString(), "yyyyMMdd", null).AddDays(requiredDays - streak + 1);
 				}
 				DateTime nowTime = Client.Utilities.GameHelpers.GetCurrentServerTime();
 				List<int> list = new List<int>();

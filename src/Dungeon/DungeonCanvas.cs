@@ -179,7 +179,7 @@ namespace Dungeon
 				}
 				for (int j = 0; j < num3; j++)
 				{
-					Vector3 vector3 = new Vector3(vector.x + (float)(j * num), vector.y + (float)(j * num2), 0f);
+					Vector3 vector3 = new Vector3(vector.x + (j * num), vector.y + (j * num2), 0f);
 					UISprite statusUI = WidgetFactory.CreateSprite("img", "Dungeon", "yindaoxiandian", parent, false, 0);
 					statusUI.depth = 250;
 					statusUI.transform.localPosition = vector3;

@@ -99,27 +99,27 @@ namespace DungeonUi
         /// </summary>
         static DungeonPanel()
         {
-            NormalTurnPagesSource = BindableProperty.Register("NormalTurnPagesSource", typeof(List<DungeonStagePanel>), typeof(DungeonPanel), new PropertyMetadata((object)null));
-            EliteTurnPagesSource = BindableProperty.Register("EliteTurnPagesSource", typeof(List<DungeonStagePanel>), typeof(DungeonPanel), new PropertyMetadata((object)null));
-            NormalCurrPage = BindableProperty.Register("NormalCurrPage", typeof(object), typeof(DungeonPanel), new PropertyMetadata((object)null));
-            EliteCurrPage = BindableProperty.Register("EliteCurrPage", typeof(object), typeof(DungeonPanel), new PropertyMetadata((object)null));
-            Text = BindableProperty.Register("Text", typeof(string), typeof(DungeonPanel), new PropertyMetadata((object)""));
-            Tili = BindableProperty.Register("Tili", typeof(float), typeof(DungeonPanel), new PropertyMetadata((object)0f));
-            NeedTili = BindableProperty.Register("NeedTili", typeof(string), typeof(DungeonPanel), new PropertyMetadata((object)""));
-            TextTiLi = BindableProperty.Register("TextTiLi", typeof(string), typeof(DungeonPanel), new PropertyMetadata((object)""));
-            UnlockElite = BindableProperty.Register("UnlockElite", typeof(GuiCore.Visibility), typeof(DungeonPanel), new PropertyMetadata((object)GuiCore.Visibility.Visible));
-            ShowElite = BindableProperty.Register("ShowElite", typeof(GuiCore.Visibility), typeof(DungeonPanel), new PropertyMetadata((object)GuiCore.Visibility.Visible));
-            SuitName = BindableProperty.Register("SuitName", typeof(string), typeof(DungeonPanel), new PropertyMetadata((object)""));
-            ShowNormal = BindableProperty.Register("ShowNormal", typeof(GuiCore.Visibility), typeof(DungeonPanel), new PropertyMetadata((object)GuiCore.Visibility.Visible));
-            ShowChongZhi = BindableProperty.Register("ShowChongZhi", typeof(GuiCore.Visibility), typeof(DungeonPanel), new PropertyMetadata((object)GuiCore.Visibility.Visible));
-            NormalTotalPage = BindableProperty.Register("NormalTotalPage", typeof(int), typeof(DungeonPanel), new PropertyMetadata((object)(int)1));
-            NormalPage = BindableProperty.Register("NormalPage", typeof(int), typeof(DungeonPanel), new PropertyMetadata((object)(int)1));
-            EliteTotalPage = BindableProperty.Register("EliteTotalPage", typeof(int), typeof(DungeonPanel), new PropertyMetadata((object)(int)1));
-            ElitePage = BindableProperty.Register("ElitePage", typeof(int), typeof(DungeonPanel), new PropertyMetadata((object)(int)1));
-            End = BindableProperty.Register("End", typeof(GuiCore.Visibility), typeof(DungeonPanel), new PropertyMetadata((object)GuiCore.Visibility.Visible));
-            Start = BindableProperty.Register("Start", typeof(GuiCore.Visibility), typeof(DungeonPanel), new PropertyMetadata((object)GuiCore.Visibility.Visible));
-            CheckNormal = BindableProperty.Register("CheckNormal", typeof(bool), typeof(DungeonPanel), new PropertyMetadata((object)true));
-            CheckElite = BindableProperty.Register("CheckElite", typeof(bool), typeof(DungeonPanel), new PropertyMetadata((object)true));
+            NormalTurnPagesSource = BindableProperty.Register("NormalTurnPagesSource", typeof(List<DungeonStagePanel>), typeof(DungeonPanel), new PropertyMetadata(null));
+            EliteTurnPagesSource = BindableProperty.Register("EliteTurnPagesSource", typeof(List<DungeonStagePanel>), typeof(DungeonPanel), new PropertyMetadata(null));
+            NormalCurrPage = BindableProperty.Register("NormalCurrPage", typeof(object), typeof(DungeonPanel), new PropertyMetadata(null));
+            EliteCurrPage = BindableProperty.Register("EliteCurrPage", typeof(object), typeof(DungeonPanel), new PropertyMetadata(null));
+            Text = BindableProperty.Register("Text", typeof(string), typeof(DungeonPanel), new PropertyMetadata(""));
+            Tili = BindableProperty.Register("Tili", typeof(float), typeof(DungeonPanel), new PropertyMetadata(0f));
+            NeedTili = BindableProperty.Register("NeedTili", typeof(string), typeof(DungeonPanel), new PropertyMetadata(""));
+            TextTiLi = BindableProperty.Register("TextTiLi", typeof(string), typeof(DungeonPanel), new PropertyMetadata(""));
+            UnlockElite = BindableProperty.Register("UnlockElite", typeof(GuiCore.Visibility), typeof(DungeonPanel), new PropertyMetadata(GuiCore.Visibility.Visible));
+            ShowElite = BindableProperty.Register("ShowElite", typeof(GuiCore.Visibility), typeof(DungeonPanel), new PropertyMetadata(GuiCore.Visibility.Visible));
+            SuitName = BindableProperty.Register("SuitName", typeof(string), typeof(DungeonPanel), new PropertyMetadata(""));
+            ShowNormal = BindableProperty.Register("ShowNormal", typeof(GuiCore.Visibility), typeof(DungeonPanel), new PropertyMetadata(GuiCore.Visibility.Visible));
+            ShowChongZhi = BindableProperty.Register("ShowChongZhi", typeof(GuiCore.Visibility), typeof(DungeonPanel), new PropertyMetadata(GuiCore.Visibility.Visible));
+            NormalTotalPage = BindableProperty.Register("NormalTotalPage", typeof(int), typeof(DungeonPanel), new PropertyMetadata(1));
+            NormalPage = BindableProperty.Register("NormalPage", typeof(int), typeof(DungeonPanel), new PropertyMetadata(1));
+            EliteTotalPage = BindableProperty.Register("EliteTotalPage", typeof(int), typeof(DungeonPanel), new PropertyMetadata(1));
+            ElitePage = BindableProperty.Register("ElitePage", typeof(int), typeof(DungeonPanel), new PropertyMetadata(1));
+            End = BindableProperty.Register("End", typeof(GuiCore.Visibility), typeof(DungeonPanel), new PropertyMetadata(GuiCore.Visibility.Visible));
+            Start = BindableProperty.Register("Start", typeof(GuiCore.Visibility), typeof(DungeonPanel), new PropertyMetadata(GuiCore.Visibility.Visible));
+            CheckNormal = BindableProperty.Register("CheckNormal", typeof(bool), typeof(DungeonPanel), new PropertyMetadata(true));
+            CheckElite = BindableProperty.Register("CheckElite", typeof(bool), typeof(DungeonPanel), new PropertyMetadata(true));
         }
 
         public DungeonPanel()
@@ -133,8 +133,8 @@ namespace DungeonUi
             GameGlobals.GetInstance().GetDataManager().GetLocalizer();
             // Both messages go through one handler, so the stamina bar refreshes on the time tick
             // and on a direct vitality change. Dispose must run to drop these subscriptions.
-            subscriptions.SubscribeDefault(MessageKeys.NetTimeIndex, (Action<ArmyEvent>)OnVitalityChanged);
-            subscriptions.SubscribeDefault(MessageKeys.MainPlayerVitChanged, (Action<ArmyEvent>)OnVitalityChanged);
+            subscriptions.SubscribeDefault(MessageKeys.NetTimeIndex, OnVitalityChanged);
+            subscriptions.SubscribeDefault(MessageKeys.MainPlayerVitChanged, OnVitalityChanged);
         }
 
         private void UpdateRechargeVisibility()
@@ -142,10 +142,10 @@ namespace DungeonUi
             // The recharge button shows only on the elite tab and only for a VIP level above zero.
             if (mode == GameConstants2.InstanceType.Elite && GameGlobals.GetInstance().GetLocalPlayerState().VipInfo.Lv > 0)
             {
-                SetValue(ShowChongZhi, (object)GuiCore.Visibility.Visible);
+                SetValue(ShowChongZhi, GuiCore.Visibility.Visible);
                 return;
             }
-            SetValue(ShowChongZhi, (object)GuiCore.Visibility.Hidden);
+            SetValue(ShowChongZhi, GuiCore.Visibility.Hidden);
         }
 
         public DungeonStagePanel GetCurrentPage()
@@ -186,14 +186,14 @@ namespace DungeonUi
                     normalPageNumber = num;
                     // Page numbers are 1-based, while the NormalPage and ElitePage bindings hold
                     // 0-based indexes. Page 3 is list item 2 and binding value 2.
-                    SetValue(NormalCurrPage, (object)normalPages[normalPageNumber - 1]);
-                    SetValue(NormalPage, (object)(normalPageNumber - 1));
+                    SetValue(NormalCurrPage, normalPages[normalPageNumber - 1]);
+                    SetValue(NormalPage, normalPageNumber - 1);
                 }
                 else
                 {
                     elitePageNumber = num;
-                    SetValue(EliteCurrPage, (object)elitePages[elitePageNumber - 1]);
-                    SetValue(ElitePage, (object)(elitePageNumber - 1));
+                    SetValue(EliteCurrPage, elitePages[elitePageNumber - 1]);
+                    SetValue(ElitePage, elitePageNumber - 1);
                 }
             }
             else
@@ -205,14 +205,14 @@ namespace DungeonUi
                     mode = saved.Mode;
                     elitePageNumber = saved.ElitePage;
                     normalPageNumber = saved.NormalPage;
-                    SetValue(NormalCurrPage, (object)normalPages[normalPageNumber - 1]);
-                    SetValue(NormalPage, (object)(normalPageNumber - 1));
+                    SetValue(NormalCurrPage, normalPages[normalPageNumber - 1]);
+                    SetValue(NormalPage, normalPageNumber - 1);
                     // The saved elite page is applied only if elite pages exist. The saved normal
                     // page is indexed without that check.
                     if (elitePages.Count > 0)
                     {
-                        SetValue(EliteCurrPage, (object)elitePages[elitePageNumber - 1]);
-                        SetValue(ElitePage, (object)(elitePageNumber - 1));
+                        SetValue(EliteCurrPage, elitePages[elitePageNumber - 1]);
+                        SetValue(ElitePage, elitePageNumber - 1);
                     }
                 }
             }
@@ -227,27 +227,27 @@ namespace DungeonUi
             // Exactly one of the two tab checks is true at a time.
             if (mode == GameConstants2.InstanceType.Normal)
             {
-                SetValue(CheckNormal, (object)true);
-                SetValue(CheckElite, (object)false);
+                SetValue(CheckNormal, true);
+                SetValue(CheckElite, false);
                 return;
             }
-            SetValue(CheckElite, (object)true);
-            SetValue(CheckNormal, (object)false);
+            SetValue(CheckElite, true);
+            SetValue(CheckNormal, false);
         }
 
         public void UpdatePageVisibility()
         {
             if (mode == GameConstants2.InstanceType.Normal)
             {
-                SetValue(ShowNormal, (object)GuiCore.Visibility.Visible);
-                SetValue(ShowElite, (object)GuiCore.Visibility.Hidden);
+                SetValue(ShowNormal, GuiCore.Visibility.Visible);
+                SetValue(ShowElite, GuiCore.Visibility.Hidden);
                 // The arrows follow the page number and total of the mode now shown.
                 UpdatePageArrows(normalPageNumber, normalTotalPages);
             }
             else
             {
-                SetValue(ShowNormal, (object)GuiCore.Visibility.Hidden);
-                SetValue(ShowElite, (object)GuiCore.Visibility.Visible);
+                SetValue(ShowNormal, GuiCore.Visibility.Hidden);
+                SetValue(ShowElite, GuiCore.Visibility.Visible);
                 UpdatePageArrows(elitePageNumber, eliteTotalPages);
             }
             UpdateRechargeVisibility();
@@ -262,10 +262,10 @@ namespace DungeonUi
             // current map.
             if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_FASTEXPLORE) && list.Count > 0)
             {
-                SetValue(UnlockElite, (object)GuiCore.Visibility.Visible);
+                SetValue(UnlockElite, GuiCore.Visibility.Visible);
                 return;
             }
-            SetValue(UnlockElite, (object)GuiCore.Visibility.Hidden);
+            SetValue(UnlockElite, GuiCore.Visibility.Hidden);
         }
 
         private void BuildNormalPages()
@@ -293,7 +293,7 @@ namespace DungeonUi
             }
             normalTotalPages = num2;
             SetValue(NormalTurnPagesSource, list2);
-            SetValue(NormalTotalPage, (object)normalTotalPages);
+            SetValue(NormalTotalPage, normalTotalPages);
             normalPages = list2;
         }
 
@@ -318,8 +318,8 @@ namespace DungeonUi
                 list2.Add(item);
             }
             eliteTotalPages = num2;
-            SetValue(EliteTurnPagesSource, (object)list2);
-            SetValue(EliteTotalPage, (object)eliteTotalPages);
+            SetValue(EliteTurnPagesSource, list2);
+            SetValue(EliteTotalPage, eliteTotalPages);
             elitePages = list2;
         }
 
@@ -349,7 +349,7 @@ namespace DungeonUi
                 num = 10;
             }
             text += " " + ColorPalette.GreenColor + num;
-            SetValue(NeedTili, (object)text);
+            SetValue(NeedTili, text);
         }
 
         private string GetQuestPrefix(int questId)
@@ -395,19 +395,19 @@ namespace DungeonUi
             // one page, both hide.
             if (page == 1)
             {
-                SetValue(Start, (object)GuiCore.Visibility.Hidden);
+                SetValue(Start, GuiCore.Visibility.Hidden);
             }
             else
             {
-                SetValue(Start, (object)GuiCore.Visibility.Visible);
+                SetValue(Start, GuiCore.Visibility.Visible);
             }
             if (page == totalPages)
             {
-                SetValue(End, (object)GuiCore.Visibility.Hidden);
+                SetValue(End, GuiCore.Visibility.Hidden);
             }
             else
             {
-                SetValue(End, (object)GuiCore.Visibility.Visible);
+                SetValue(End, GuiCore.Visibility.Visible);
             }
         }
 
@@ -431,7 +431,7 @@ namespace DungeonUi
                 }
                 int pageNumber = page.PageNumber;
                 normalPageNumber = pageNumber;
-                SetValue(NormalPage, (object)(normalPageNumber - 1));
+                SetValue(NormalPage, normalPageNumber - 1);
                 // Uses the normal total even when the elite tab is shown, because this fires only
                 // for the normal list.
                 UpdatePageArrows(pageNumber, normalTotalPages);
@@ -448,7 +448,7 @@ namespace DungeonUi
                 elitePageNumber = pageNumber2;
                 // The elite page also records its first stage id.
                 eliteSuitIndex = page2.GetFirstStageId();
-                SetValue(ElitePage, (object)(elitePageNumber - 1));
+                SetValue(ElitePage, elitePageNumber - 1);
                 UpdatePageArrows(pageNumber2, eliteTotalPages);
                 // Integer halving picks which reward item names the set reward. With 4 pages,
                 // pages 1 and 2 use the weight item and pages 3 and 4 use the count item. With 1
@@ -460,14 +460,14 @@ namespace DungeonUi
                     // The item name is coloured by its price level and then followed by the
                     // localized scroll suffix.
                     string arg = ColorPalette.GetLevelColor(itemTable.GetPrice(item.GetWeight())) + itemTable.GetName(item.GetWeight()) + GameGlobals.GetInstance().GetCurrentUserData().Translate("jingyingfuben-taozhuangjuanzhou", false);
-                    SetValue(SuitName, (object)GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("jingyingfuben-taozhuang", new object[2] { "recipe", arg }));
+                    SetValue(SuitName, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("jingyingfuben-taozhuang", new object[2] { "recipe", arg }));
                 }
                 else
                 {
                     SceneInfo item2 = GameGlobals.GetInstance().GetDataManager().GetSceneInfoTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentMapId()).Value;
                     ItemTable itemTable2 = GameGlobals.GetInstance().GetDataManager().Suit();
                     string arg2 = ColorPalette.GetLevelColor(itemTable2.GetPrice(item2.GetCount())) + itemTable2.GetName(item2.GetCount()) + GameGlobals.GetInstance().GetCurrentUserData().Translate("jingyingfuben-taozhuangjuanzhou", false);
-                    SetValue(SuitName, (object)GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("jingyingfuben-taozhuang", new object[2] { "recipe", arg2 }));
+                    SetValue(SuitName, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("jingyingfuben-taozhuang", new object[2] { "recipe", arg2 }));
                 }
             }
         }
@@ -484,8 +484,8 @@ namespace DungeonUi
             float num = GameGlobals.GetInstance().GetLocalPlayerState().StaminaCurrent;
             // The bar fills against a fixed maximum of 120. A vitality of 90 gives 0.75 and the
             // text "90/120". The text drops the fraction, and values above 120 are not clamped.
-            SetValue(Tili, (object)(num / 120f));
-            SetValue(TextTiLi, (object)((int)num + "/" + 120));
+            SetValue(Tili, num / 120f);
+            SetValue(TextTiLi, (int)num + "/" + 120);
         }
     }
 }

@@ -70,9 +70,9 @@ namespace EquipCompare
             // Sigle and Doublee pick the one-item or two-item layout; by default the two-item
             // layout shows.
             Sigle = BindableProperty.Register("Sigle", typeof (GuiCore.Visibility), typeof (EquipCompareModel),
-                new PropertyMetadata(GuiCore.Visibility.Hidden, (BindableProperty.ValueChangedHandler) null));
+                new PropertyMetadata(GuiCore.Visibility.Hidden, null));
             Doublee = BindableProperty.Register("Doublee", typeof (GuiCore.Visibility), typeof (EquipCompareModel),
-                new PropertyMetadata(GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler) null));
+                new PropertyMetadata(GuiCore.Visibility.Visible, null));
         }
 
         public EquipCompareModel(int SelId, int TmpSelId)

@@ -596,13 +596,13 @@ namespace EquipEnhance
         }
         static EnhanceArmorPanel()
         {
-            EnhanceArmorTab = BindableProperty.Register("EnhanceArmorTab", typeof(App2.GuiCore.Visibility), typeof(EnhanceArmorPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden, (BindableProperty.ValueChangedHandler)null));
-            EnhanceIcon = BindableProperty.Register("EnhanceIcon", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", (BindableProperty.ValueChangedHandler)null));
-            EnhanceText = BindableProperty.Register("EnhanceText", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", (BindableProperty.ValueChangedHandler)null));
-            EnhancedText = BindableProperty.Register("EnhancedText", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", (BindableProperty.ValueChangedHandler)null));
-            EnhanceNeed = BindableProperty.Register("EnhanceNeed", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", (BindableProperty.ValueChangedHandler)null));
-            EnhancedAtt1Value = BindableProperty.Register("EnhancedAtt1Value", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", (BindableProperty.ValueChangedHandler)null));
-            EnhancedAtt2Value = BindableProperty.Register("EnhancedAtt2Value", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", (BindableProperty.ValueChangedHandler)null));
+            EnhanceArmorTab = BindableProperty.Register("EnhanceArmorTab", typeof(App2.GuiCore.Visibility), typeof(EnhanceArmorPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+            EnhanceIcon = BindableProperty.Register("EnhanceIcon", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", null));
+            EnhanceText = BindableProperty.Register("EnhanceText", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", null));
+            EnhancedText = BindableProperty.Register("EnhancedText", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", null));
+            EnhanceNeed = BindableProperty.Register("EnhanceNeed", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", null));
+            EnhancedAtt1Value = BindableProperty.Register("EnhancedAtt1Value", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", null));
+            EnhancedAtt2Value = BindableProperty.Register("EnhancedAtt2Value", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", null));
             EnhanceArmor1RadioBtn = BindableProperty.Register("EnhanceArmor1RadioBtn", typeof(ArmorCraftViewModel), typeof(EnhanceArmorPanel), new PropertyMetadata(null));
             EnhanceArmor2RadioBtn = BindableProperty.Register("EnhanceArmor2RadioBtn", typeof(ArmorCraftViewModel), typeof(EnhanceArmorPanel), new PropertyMetadata(null));
             EnhanceArmor7RadioBtn = BindableProperty.Register("EnhanceArmor7RadioBtn", typeof(ArmorCraftViewModel), typeof(EnhanceArmorPanel), new PropertyMetadata(null));
@@ -612,18 +612,18 @@ namespace EquipEnhance
             EnhanceArmor6RadioBtn = BindableProperty.Register("EnhanceArmor6RadioBtn", typeof(ArmorCraftViewModel), typeof(EnhanceArmorPanel), new PropertyMetadata(null));
             EnhanceArmor5RadioBtn = BindableProperty.Register("EnhanceArmor5RadioBtn", typeof(ArmorCraftViewModel), typeof(EnhanceArmorPanel), new PropertyMetadata(null));
             EnhanceArmor9RadioBtn = BindableProperty.Register("EnhanceArmor9RadioBtn", typeof(ArmorCraftViewModel), typeof(EnhanceArmorPanel), new PropertyMetadata(null));
-            HasEnhanceCD = BindableProperty.Register("HasEnhanceCD", typeof(App2.GuiCore.Visibility), typeof(EnhanceArmorPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null));
-            HasAddEnhanceCD = BindableProperty.Register("HasAddEnhanceCD", typeof(App2.GuiCore.Visibility), typeof(EnhanceArmorPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden, (BindableProperty.ValueChangedHandler)null));
-            NotHasEnhanceCD = BindableProperty.Register("NotHasEnhanceCD", typeof(App2.GuiCore.Visibility), typeof(EnhanceArmorPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null));
-            NoMaxLv = BindableProperty.Register("NoMaxLv", typeof(App2.GuiCore.Visibility), typeof(EnhanceArmorPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null));
-            IsMaxLv = BindableProperty.Register("IsMaxLv", typeof(App2.GuiCore.Visibility), typeof(EnhanceArmorPanel), new PropertyMetadata(App2.GuiCore.Visibility.Collapsed, (BindableProperty.ValueChangedHandler)null));
-            CoolDown = BindableProperty.Register("CoolDown", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", (BindableProperty.ValueChangedHandler)null));
-            CurCoolDown = BindableProperty.Register("CurCoolDown", typeof(float), typeof(EnhanceArmorPanel), new PropertyMetadata(0f, (BindableProperty.ValueChangedHandler)null));
-            MaxCoolDown = BindableProperty.Register("MaxCoolDown", typeof(float), typeof(EnhanceArmorPanel), new PropertyMetadata(0f, (BindableProperty.ValueChangedHandler)null));
-            CurAddCoolDown = BindableProperty.Register("CurAddCoolDown", typeof(float), typeof(EnhanceArmorPanel), new PropertyMetadata(0f, (BindableProperty.ValueChangedHandler)null));
-            MaxAddCoolDown = BindableProperty.Register("MaxAddCoolDown", typeof(float), typeof(EnhanceArmorPanel), new PropertyMetadata(1800f, (BindableProperty.ValueChangedHandler)null));
-            Att1Value = BindableProperty.Register("Att1Value", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", (BindableProperty.ValueChangedHandler)null));
-            Att2Value = BindableProperty.Register("Att2Value", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", (BindableProperty.ValueChangedHandler)null));
+            HasEnhanceCD = BindableProperty.Register("HasEnhanceCD", typeof(App2.GuiCore.Visibility), typeof(EnhanceArmorPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible, null));
+            HasAddEnhanceCD = BindableProperty.Register("HasAddEnhanceCD", typeof(App2.GuiCore.Visibility), typeof(EnhanceArmorPanel), new PropertyMetadata(App2.GuiCore.Visibility.Hidden, null));
+            NotHasEnhanceCD = BindableProperty.Register("NotHasEnhanceCD", typeof(App2.GuiCore.Visibility), typeof(EnhanceArmorPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible, null));
+            NoMaxLv = BindableProperty.Register("NoMaxLv", typeof(App2.GuiCore.Visibility), typeof(EnhanceArmorPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible, null));
+            IsMaxLv = BindableProperty.Register("IsMaxLv", typeof(App2.GuiCore.Visibility), typeof(EnhanceArmorPanel), new PropertyMetadata(App2.GuiCore.Visibility.Collapsed, null));
+            CoolDown = BindableProperty.Register("CoolDown", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", null));
+            CurCoolDown = BindableProperty.Register("CurCoolDown", typeof(float), typeof(EnhanceArmorPanel), new PropertyMetadata(0f, null));
+            MaxCoolDown = BindableProperty.Register("MaxCoolDown", typeof(float), typeof(EnhanceArmorPanel), new PropertyMetadata(0f, null));
+            CurAddCoolDown = BindableProperty.Register("CurAddCoolDown", typeof(float), typeof(EnhanceArmorPanel), new PropertyMetadata(0f, null));
+            MaxAddCoolDown = BindableProperty.Register("MaxAddCoolDown", typeof(float), typeof(EnhanceArmorPanel), new PropertyMetadata(1800f, null));
+            Att1Value = BindableProperty.Register("Att1Value", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", null));
+            Att2Value = BindableProperty.Register("Att2Value", typeof(string), typeof(EnhanceArmorPanel), new PropertyMetadata("", null));
         }
     }
 }

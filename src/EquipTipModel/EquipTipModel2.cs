@@ -24,15 +24,15 @@ namespace EquipTipModel
         static EquipTipModel2()
         {
             ArmorAttributes = App.Bindings2.BindableProperty.Register("ArmorAttribute", typeof(App.Collections.ObservableList<global::StatLabels.StatLabel>), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata(null));
-            WeaponLimit = App.Bindings2.BindableProperty.Register("WeaponLimit", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
-            WeaponName = App.Bindings2.BindableProperty.Register("WeaponName", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
-            JobLimit = App.Bindings2.BindableProperty.Register("JobLimit", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
-            LevelLimit = App.Bindings2.BindableProperty.Register("LevelLimit", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
-            CurIcon = App.Bindings2.BindableProperty.Register("CurIcon", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
-            CurQuality = App.Bindings2.BindableProperty.Register("CurQuality", typeof(int), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata(0, (App.Bindings2.BindableProperty.ValueChangedHandler)null));
+            WeaponLimit = App.Bindings2.BindableProperty.Register("WeaponLimit", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", null));
+            WeaponName = App.Bindings2.BindableProperty.Register("WeaponName", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", null));
+            JobLimit = App.Bindings2.BindableProperty.Register("JobLimit", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", null));
+            LevelLimit = App.Bindings2.BindableProperty.Register("LevelLimit", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", null));
+            CurIcon = App.Bindings2.BindableProperty.Register("CurIcon", typeof(string), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata("", null));
+            CurQuality = App.Bindings2.BindableProperty.Register("CurQuality", typeof(int), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata(0, null));
             // Defaults to Collapsed. It becomes Visible only when the ChatRoom:WatchEquip width is
             // 638.
-            IsChatRoomVisibility = App.Bindings2.BindableProperty.Register("IsChatRoom", typeof(App2.GuiCore.Visibility), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Collapsed, (App.Bindings2.BindableProperty.ValueChangedHandler)null));
+            IsChatRoomVisibility = App.Bindings2.BindableProperty.Register("IsChatRoom", typeof(App2.GuiCore.Visibility), typeof(EquipTipModel2), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Collapsed, null));
         }
 
         public EquipTipModel2( EquipTipView.EquipTipPanel   panel) : base()

@@ -53,49 +53,49 @@ namespace Equipment
     internal class EquipEnchantPanel : ViewModelBase, IDisposable
     {
         public static BindableProperty RmbCurrency =
-            BindableProperty.Register("RMB", typeof(string), typeof(EquipEnchantPanel), new PropertyMetadata((object)null));
+            BindableProperty.Register("RMB", typeof(string), typeof(EquipEnchantPanel), new PropertyMetadata(null));
 
         public static BindableProperty MoneyCurrency =
-            BindableProperty.Register("Money", typeof(string), typeof(EquipEnchantPanel), new PropertyMetadata((object)null));
+            BindableProperty.Register("Money", typeof(string), typeof(EquipEnchantPanel), new PropertyMetadata(null));
 
         public static BindableProperty CrystalCurrency =
-            BindableProperty.Register("Crystal", typeof(string), typeof(EquipEnchantPanel), new PropertyMetadata((object)null));
+            BindableProperty.Register("Crystal", typeof(string), typeof(EquipEnchantPanel), new PropertyMetadata(null));
 
         public static BindableProperty CharacterItems =
             BindableProperty.Register("CharacterItems", typeof(ObservableList<CharacterViewModel>), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty SelectCharacter =
             BindableProperty.Register("SelectCharacter", typeof(object), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty SelectBagArmor =
             BindableProperty.Register("SelectBagArmor", typeof(object), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty SelectEnchantBag =
             BindableProperty.Register("SelectEnchantBag", typeof(object), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty ArmorAttribute =
             BindableProperty.Register("ArmorAttribute", typeof(ObservableList<StatLabel>), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty EnchantAttribute =
             BindableProperty.Register("EnchantAttribute", typeof(ObservableList<StatLabel>), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty EnchantedAttribute =
             BindableProperty.Register("EnchantedAttribute", typeof(ObservableList<StatLabel>), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty ArmorBagItems =
             BindableProperty.Register("ArmorBagItems", typeof(ObservableList<ArmorCraftViewModel>), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty EnchantBagItems =
             BindableProperty.Register("EnchantBagItems", typeof(ObservableList<ArmorCraftViewModel>), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty ArmorTab =
             BindableProperty.Register("ArmorTab", typeof(Visibility), typeof(EquipEnchantPanel),
@@ -159,47 +159,47 @@ namespace Equipment
 
         public static BindableProperty Armor1RadioBtn =
             BindableProperty.Register("Armor1RadioBtn", typeof(ArmorCraftViewModel), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty Armor2RadioBtn =
             BindableProperty.Register("Armor2RadioBtn", typeof(ArmorCraftViewModel), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty Armor7RadioBtn =
             BindableProperty.Register("Armor7RadioBtn", typeof(ArmorCraftViewModel), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty Armor3RadioBtn =
             BindableProperty.Register("Armor3RadioBtn", typeof(ArmorCraftViewModel), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty Armor8RadioBtn =
             BindableProperty.Register("Armor8RadioBtn", typeof(ArmorCraftViewModel), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty Armor4RadioBtn =
             BindableProperty.Register("Armor4RadioBtn", typeof(ArmorCraftViewModel), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty Armor6RadioBtn =
             BindableProperty.Register("Armor6RadioBtn", typeof(ArmorCraftViewModel), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty Armor5RadioBtn =
             BindableProperty.Register("Armor5RadioBtn", typeof(ArmorCraftViewModel), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty Armor9RadioBtn =
             BindableProperty.Register("Armor9RadioBtn", typeof(ArmorCraftViewModel), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty EnchantAttrPre =
             BindableProperty.Register("EnchantAttrPre", typeof(string), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty EnchantedAttrPre =
             BindableProperty.Register("EnchantedAttrPre", typeof(string), typeof(EquipEnchantPanel),
-                new PropertyMetadata((object)null));
+                new PropertyMetadata(null));
 
         public static BindableProperty HasEnchant =
             BindableProperty.Register("HasEnchant", typeof(Visibility), typeof(EquipEnchantPanel),

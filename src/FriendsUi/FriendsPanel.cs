@@ -130,16 +130,16 @@ namespace FriendsUi
                 ShowDefaultTab(null);
             }
 
-            friendsRefreshGroup.SubscribeDefault(MessageKeys.FriendsRefresh, (Action<ArmyEvent>)OnFriendsRefresh);
-            whisperGroup.SubscribeDefault(MessageKeys.WhisperReceived, (Action<ArmyEvent>)OnWhisperReceived);
-            recommendGroup.SubscribeDefault(MessageKeys.RecommendRefresh, (Action<ArmyEvent>)OnRecommendRefresh);
-            shareGroup.SubscribeDefault(MessageKeys.ShareRequest, (Action<ArmyEvent>)HandleShareRequest);
+            friendsRefreshGroup.SubscribeDefault(MessageKeys.FriendsRefresh, OnFriendsRefresh);
+            whisperGroup.SubscribeDefault(MessageKeys.WhisperReceived, OnWhisperReceived);
+            recommendGroup.SubscribeDefault(MessageKeys.RecommendRefresh, OnRecommendRefresh);
+            shareGroup.SubscribeDefault(MessageKeys.ShareRequest, HandleShareRequest);
 
             SetValue(PlayerItems, playerItems);
 
             SetValue(RecommendItems, recommendItems);
             SetValue(ChatItems, chatItems);
-            friendInfoGroup.SubscribeDefault(MessageKeys.SendFriendInfo, (Action<ArmyEvent>)ShowDefaultTab);
+            friendInfoGroup.SubscribeDefault(MessageKeys.SendFriendInfo, ShowDefaultTab);
 
             if (SelectedUid != -1)
             {
@@ -148,12 +148,12 @@ namespace FriendsUi
 
             if ((playerItems == null) || (playerItems.Count == 0))
             {
-                SetValue(HasNoPlayerList, (object)GuiCore.Visibility.Hidden);
+                SetValue(HasNoPlayerList, GuiCore.Visibility.Hidden);
                 SetValue(CanNotSendChat, GuiCore.Visibility.Visible);
             }
             else
             {
-                SetValue(HasNoPlayerList, (object)GuiCore.Visibility.Visible);
+                SetValue(HasNoPlayerList, GuiCore.Visibility.Visible);
                 SetValue(CanNotSendChat, GuiCore.Visibility.Hidden);
             }
 
@@ -456,13 +456,13 @@ namespace FriendsUi
 
                 if ((playerItems == null) || (playerItems.Count == 0))
                 {
-                    SetValue(HasNoPlayerList, (object)GuiCore.Visibility.Hidden);
+                    SetValue(HasNoPlayerList, GuiCore.Visibility.Hidden);
                     SetValue(CanNotSendChat, GuiCore.Visibility.Visible);
                     chatItems.Clear();
                 }
                 else
                 {
-                    SetValue(HasNoPlayerList, (object)GuiCore.Visibility.Visible);
+                    SetValue(HasNoPlayerList, GuiCore.Visibility.Visible);
                     SetValue(CanNotSendChat, GuiCore.Visibility.Hidden);
                 }
             }
@@ -478,7 +478,7 @@ namespace FriendsUi
             SetValue(PlayerName, selectedPlayer.Info.DisplayName);
             SetValue(PlayerLv, GameGlobals.GetInstance().GetCurrentUserData().Localize("zuoqi-level") + selectedPlayer.Info.Level.ToString());
             SetValue(PlayerIcon, GameConstants2.AddSixtySuffix(GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().GetWeaponTable().GetItem(selectedPlayer.Info.CharacterId).Value.icon, selectedPlayer.Info.Profession)));
-            SetValue(HasNoPlayerList, (object)GuiCore.Visibility.Visible);
+            SetValue(HasNoPlayerList, GuiCore.Visibility.Visible);
             SetValue(CanNotSendChat, GuiCore.Visibility.Hidden);
 
             for (int i = 0; i < playerItems.Count; i++)
@@ -625,7 +625,7 @@ namespace FriendsUi
             }
             else
             {
-                SetValue(HasNoPlayerList, (object)GuiCore.Visibility.Hidden);
+                SetValue(HasNoPlayerList, GuiCore.Visibility.Hidden);
                 chatItems.Clear();
             }
         }

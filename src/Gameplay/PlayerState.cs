@@ -1060,12 +1060,12 @@ public class PlayerState
 		// (×100) and also fill `Value2`. Values are truncated to int.
 		if (card.GetTier() == 1)
 		{
-			text = text.Replace("`Value1`", App.Text2.ColorPalette.GreenColor + ((int)(card.GetShadow().ToFloat() * (float)b + card.GetEnding().ToFloat())).ToString() + App.Text2.ColorPalette.DefaultColor);
+			text = text.Replace("`Value1`", App.Text2.ColorPalette.GreenColor + ((int)(card.GetShadow().ToFloat() * b + card.GetEnding().ToFloat())).ToString() + App.Text2.ColorPalette.DefaultColor);
 		}
 		else
 		{
-			text = text.Replace("`Value1`", App.Text2.ColorPalette.GreenColor + ((int)((card.GetAura().ToFloat() * (float)b + card.GetTrigger().ToFloat()) * 100f)).ToString() + "%" + App.Text2.ColorPalette.DefaultColor);
-			text = text.Replace("`Value2`", App.Text2.ColorPalette.GreenColor + ((int)(card.GetEcho().ToFloat() * (float)b + card.GetBurst().ToFloat())).ToString() + App.Text2.ColorPalette.DefaultColor);
+			text = text.Replace("`Value1`", App.Text2.ColorPalette.GreenColor + ((int)((card.GetAura().ToFloat() * b + card.GetTrigger().ToFloat()) * 100f)).ToString() + "%" + App.Text2.ColorPalette.DefaultColor);
+			text = text.Replace("`Value2`", App.Text2.ColorPalette.GreenColor + ((int)(card.GetEcho().ToFloat() * b + card.GetBurst().ToFloat())).ToString() + App.Text2.ColorPalette.DefaultColor);
 		}
 		text = text.Replace("`Bufftime1`", App.Text2.ColorPalette.GreenColor + card.GetCharge().ToString());
 		text = text.Replace("`Bufftime2`", App.Text2.ColorPalette.GreenColor + card.GetFocus().ToString());
@@ -1135,7 +1135,7 @@ public class PlayerState
 				obj,
 				App.GameGlobals.GetInstance().GetCurrentUserData().Translate("EXTATTR_CRIP", false),
 				(config.GetDetailBlock5().ToFloat() > 0f) ? "+" : "",
-				(Config.GameConstants2.TuningTable33[0] * (float)b + Config.GameConstants2.TuningTable33[1]) * config.GetDetailBlock5().ToFloat(),
+				(Config.GameConstants2.TuningTable33[0] * b + Config.GameConstants2.TuningTable33[1]) * config.GetDetailBlock5().ToFloat(),
 				"，"
 			});
 		}
@@ -1147,7 +1147,7 @@ public class PlayerState
 				obj2,
 				App.GameGlobals.GetInstance().GetCurrentUserData().Translate("EXTATTR_RESP", false),
 				(config.GetDetailBlock6().ToFloat() > 0f) ? "+" : "",
-				(Config.GameConstants2.TuningTable34[0] * (float)b + Config.GameConstants2.TuningTable34[1]) * config.GetDetailBlock6().ToFloat(),
+				(Config.GameConstants2.TuningTable34[0] * b + Config.GameConstants2.TuningTable34[1]) * config.GetDetailBlock6().ToFloat(),
 				"，"
 			});
 		}
@@ -1159,7 +1159,7 @@ public class PlayerState
 				obj3,
 				App.GameGlobals.GetInstance().GetCurrentUserData().Translate("EXTATTR_HITP", false),
 				(config.GetDetailBlock7().ToFloat() > 0f) ? "+" : "",
-				(Config.GameConstants2.TuningTable35[0] * (float)b + Config.GameConstants2.TuningTable35[1]) * config.GetDetailBlock7().ToFloat(),
+				(Config.GameConstants2.TuningTable35[0] * b + Config.GameConstants2.TuningTable35[1]) * config.GetDetailBlock7().ToFloat(),
 				"，"
 			});
 		}
@@ -1171,7 +1171,7 @@ public class PlayerState
 				obj4,
 				App.GameGlobals.GetInstance().GetCurrentUserData().Translate("EXTATTR_DODP", false),
 				(config.GetDetailBlock8().ToFloat() > 0f) ? "+" : "",
-				(Config.GameConstants2.TuningTable36[0] * (float)b + Config.GameConstants2.TuningTable36[1]) * config.GetDetailBlock8().ToFloat(),
+				(Config.GameConstants2.TuningTable36[0] * b + Config.GameConstants2.TuningTable36[1]) * config.GetDetailBlock8().ToFloat(),
 				"，"
 			});
 		}
@@ -1183,7 +1183,7 @@ public class PlayerState
 				obj5,
 				App.GameGlobals.GetInstance().GetCurrentUserData().Translate("EXTATTR_PENP", false),
 				(config.GetDetailBlock9().ToFloat() > 0f) ? "+" : "",
-				(Config.GameConstants2.TuningTable37[0] * (float)b + Config.GameConstants2.TuningTable37[1]) * config.GetDetailBlock9().ToFloat(),
+				(Config.GameConstants2.TuningTable37[0] * b + Config.GameConstants2.TuningTable37[1]) * config.GetDetailBlock9().ToFloat(),
 				"，"
 			});
 		}
@@ -1195,74 +1195,74 @@ public class PlayerState
 				obj6,
 				App.GameGlobals.GetInstance().GetCurrentUserData().Translate("EXTATTR_PARP", false),
 				(config.GetDetailBlock10().ToFloat() > 0f) ? "+" : "",
-				(Config.GameConstants2.TuningTable38[0] * (float)b + Config.GameConstants2.TuningTable38[1]) * config.GetDetailBlock10().ToFloat(),
+				(Config.GameConstants2.TuningTable38[0] * b + Config.GameConstants2.TuningTable38[1]) * config.GetDetailBlock10().ToFloat(),
 				"，"
 			});
 		}
 		if (config.GetDetailBlock11().ToFloat() != 0f)
 		{
 			result = result + Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.GetInstance().GetCurrentUserData()
-				.Translate("buff-pAtkBuff", false), new string[] { "Value", ((config.GetDetailBlock11().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable39[0] * (float)b + Config.GameConstants2.TuningTable39[1]) * config.GetDetailBlock11().ToFloat()) }) + "，";
+				.Translate("buff-pAtkBuff", false), new string[] { "Value", ((config.GetDetailBlock11().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable39[0] * b + Config.GameConstants2.TuningTable39[1]) * config.GetDetailBlock11().ToFloat()) }) + "，";
 		}
 		if (config.GetDetailBlock12().ToFloat() != 0f)
 		{
 			result = result + Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.GetInstance().GetCurrentUserData()
-				.Translate("buff-mAtkBuff", false), new string[] { "Value", ((config.GetDetailBlock12().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable40[0] * (float)b + Config.GameConstants2.TuningTable40[1]) * config.GetDetailBlock12().ToFloat()) }) + "，";
+				.Translate("buff-mAtkBuff", false), new string[] { "Value", ((config.GetDetailBlock12().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable40[0] * b + Config.GameConstants2.TuningTable40[1]) * config.GetDetailBlock12().ToFloat()) }) + "，";
 		}
 		if (config.GetDetailBlock13().ToFloat() != 0f)
 		{
 			result = result + Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.GetInstance().GetCurrentUserData()
-				.Translate("buff-pDefBuff", false), new string[] { "Value", ((config.GetDetailBlock13().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable41[0] * (float)b + Config.GameConstants2.TuningTable41[1]) * config.GetDetailBlock13().ToFloat()) }) + "，";
+				.Translate("buff-pDefBuff", false), new string[] { "Value", ((config.GetDetailBlock13().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable41[0] * b + Config.GameConstants2.TuningTable41[1]) * config.GetDetailBlock13().ToFloat()) }) + "，";
 		}
 		if (config.GetDetailBlock14().ToFloat() != 0f)
 		{
 			result = result + Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.GetInstance().GetCurrentUserData()
-				.Translate("buff-mDefBuff", false), new string[] { "Value", ((config.GetDetailBlock14().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable42[0] * (float)b + Config.GameConstants2.TuningTable42[1]) * config.GetDetailBlock14().ToFloat()) }) + "，";
+				.Translate("buff-mDefBuff", false), new string[] { "Value", ((config.GetDetailBlock14().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable42[0] * b + Config.GameConstants2.TuningTable42[1]) * config.GetDetailBlock14().ToFloat()) }) + "，";
 		}
 		if (config.GetDetailBlock15().ToFloat() != 0f)
 		{
 			result = result + Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.GetInstance().GetCurrentUserData()
-				.Translate("buff-pDefAntiBuff", false), new string[] { "Value", ((config.GetDetailBlock15().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable43[0] * (float)b + Config.GameConstants2.TuningTable43[1]) * config.GetDetailBlock15().ToFloat()) }) + "，";
+				.Translate("buff-pDefAntiBuff", false), new string[] { "Value", ((config.GetDetailBlock15().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable43[0] * b + Config.GameConstants2.TuningTable43[1]) * config.GetDetailBlock15().ToFloat()) }) + "，";
 		}
 		if (config.GetDetailBlock16().ToFloat() != 0f)
 		{
 			result = result + Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.GetInstance().GetCurrentUserData()
-				.Translate("buff-mDefAntiBuff", false), new string[] { "Value", ((config.GetDetailBlock16().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable44[0] * (float)b + Config.GameConstants2.TuningTable44[1]) * config.GetDetailBlock16().ToFloat()) }) + "，";
+				.Translate("buff-mDefAntiBuff", false), new string[] { "Value", ((config.GetDetailBlock16().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable44[0] * b + Config.GameConstants2.TuningTable44[1]) * config.GetDetailBlock16().ToFloat()) }) + "，";
 		}
 		if (config.GetDetailBlock17().ToFloat() != 0f)
 		{
 			result = result + Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.GetInstance().GetCurrentUserData()
-				.Translate("buff-eDefMetBuff", false), new string[] { "Value", ((config.GetDetailBlock17().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable45[0] * (float)b + Config.GameConstants2.TuningTable45[1]) * config.GetDetailBlock17().ToFloat()) }) + "，";
+				.Translate("buff-eDefMetBuff", false), new string[] { "Value", ((config.GetDetailBlock17().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable45[0] * b + Config.GameConstants2.TuningTable45[1]) * config.GetDetailBlock17().ToFloat()) }) + "，";
 		}
 		if (config.GetDetailBlock18().ToFloat() != 0f)
 		{
 			result = result + Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.GetInstance().GetCurrentUserData()
-				.Translate("buff-eDefWooBuff", false), new string[] { "Value", ((config.GetDetailBlock18().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable46[0] * (float)b + Config.GameConstants2.TuningTable46[1]) * config.GetDetailBlock18().ToFloat()) }) + "，";
+				.Translate("buff-eDefWooBuff", false), new string[] { "Value", ((config.GetDetailBlock18().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable46[0] * b + Config.GameConstants2.TuningTable46[1]) * config.GetDetailBlock18().ToFloat()) }) + "，";
 		}
 		if (config.GetDetailBlock19().ToFloat() != 0f)
 		{
 			result = result + Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.GetInstance().GetCurrentUserData()
-				.Translate("buff-eDefWatBuff", false), new string[] { "Value", ((config.GetDetailBlock19().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable47[0] * (float)b + Config.GameConstants2.TuningTable47[1]) * config.GetDetailBlock19().ToFloat()) }) + "，";
+				.Translate("buff-eDefWatBuff", false), new string[] { "Value", ((config.GetDetailBlock19().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable47[0] * b + Config.GameConstants2.TuningTable47[1]) * config.GetDetailBlock19().ToFloat()) }) + "，";
 		}
 		if (config.GetDetailBlock20().ToFloat() != 0f)
 		{
 			result = result + Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.GetInstance().GetCurrentUserData()
-				.Translate("buff-eDefFirBuff", false), new string[] { "Value", ((config.GetDetailBlock20().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable48[0] * (float)b + Config.GameConstants2.TuningTable48[1]) * config.GetDetailBlock20().ToFloat()) }) + "，";
+				.Translate("buff-eDefFirBuff", false), new string[] { "Value", ((config.GetDetailBlock20().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable48[0] * b + Config.GameConstants2.TuningTable48[1]) * config.GetDetailBlock20().ToFloat()) }) + "，";
 		}
 		if (config.GetDetailBlock21().ToFloat() != 0f)
 		{
 			result = result + Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.GetInstance().GetCurrentUserData()
-				.Translate("buff-eDefEarBuff", false), new string[] { "Value", ((config.GetDetailBlock21().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable49[0] * (float)b + Config.GameConstants2.TuningTable49[1]) * config.GetDetailBlock21().ToFloat()) }) + "，";
+				.Translate("buff-eDefEarBuff", false), new string[] { "Value", ((config.GetDetailBlock21().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable49[0] * b + Config.GameConstants2.TuningTable49[1]) * config.GetDetailBlock21().ToFloat()) }) + "，";
 		}
 		if (config.GetDetailBlock22().ToFloat() != 0f)
 		{
 			result = result + Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.GetInstance().GetCurrentUserData()
-				.Translate("buff-damReviseBuff", false), new string[] { "percent", ((config.GetDetailBlock22().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable50[0] * (float)b + Config.GameConstants2.TuningTable50[1]) * config.GetDetailBlock22().ToFloat() * 100f) + "%" }) + "，";
+				.Translate("buff-damReviseBuff", false), new string[] { "percent", ((config.GetDetailBlock22().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable50[0] * b + Config.GameConstants2.TuningTable50[1]) * config.GetDetailBlock22().ToFloat() * 100f) + "%" }) + "，";
 		}
 		if (config.GetDetailBlock23().ToFloat() != 0f)
 		{
 			result = result + Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.GetInstance().GetCurrentUserData()
-				.Translate("buff-damAntiBuff", false), new string[] { "percent", ((config.GetDetailBlock23().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable51[0] * (float)b + Config.GameConstants2.TuningTable51[1]) * config.GetDetailBlock23().ToFloat() * 100f) + "%" }) + "，";
+				.Translate("buff-damAntiBuff", false), new string[] { "percent", ((config.GetDetailBlock23().ToFloat() > 0f) ? "+" : "") + ((Config.GameConstants2.TuningTable51[0] * b + Config.GameConstants2.TuningTable51[1]) * config.GetDetailBlock23().ToFloat() * 100f) + "%" }) + "，";
 		}
 		// Each part ends with a full-width comma; only the trailing one is removed before the text
 		// is substituted in.
@@ -1546,7 +1546,7 @@ public class PlayerState
 	public bool IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType a)
 	{
 		// Unlock type 0 means no requirement, so it is always unlocked.
-		if ((int)a == 0)
+		if (a == 0)
 		{
 			return true;
 		}

@@ -55,7 +55,7 @@ namespace Gif
 			
 			for (int i = 0; i < pixelCount; ++i)
 			{
-				eb.PaletteColor color = colorTable.Colors [(int)(frame.Pixels [i])];
+				eb.PaletteColor color = colorTable.Colors [frame.Pixels [i]];
 				int offset = i * 4;
 				pixels [offset] = color.Red;
 				pixels [offset + 1] = color.Green;
@@ -250,8 +250,8 @@ namespace Gif
 			
 			if (size > 0)
 			{
-				byte[] block = new byte[(int)size];
-				reader.Read (block, 0, (int)size);
+				byte[] block = new byte[size];
+				reader.Read (block, 0, size);
 				return block;
 			}
 			
@@ -297,7 +297,7 @@ namespace Gif
 			{
 				block = lzw.BlockBuffer;
 				block [0] = size;
-				reader.Read (block, 1, (int)size);
+				reader.Read (block, 1, size);
 				return;
 			}
 			
@@ -453,7 +453,7 @@ namespace Gif
 				lzw.BitsInBuffer += 8;
 			}
 			
-			code = ((int)lzw.BitBuffer & (int)(codeMasks [lzw.CodeBits]));
+			code = ((int)lzw.BitBuffer & codeMasks [lzw.CodeBits]);
 			lzw.BitBuffer >>= lzw.CodeBits;
 			lzw.BitsInBuffer -= lzw.CodeBits;
 			
@@ -482,15 +482,15 @@ namespace Gif
 					throw new Exception ();
 				}
 				
-				reader.Read (block, 1, (int)block [0]);
+				reader.Read (block, 1, block [0]);
 				value = block [1];
 				block [1] = 2;
-				block [0] = (byte)((int)block [0] - 1);
+				block [0] = (byte)(block [0] - 1);
 			}
 			else
 			{
 				value = block [block [1]++];
-				block [0] = (byte)((int)block [0] - 1);
+				block [0] = (byte)(block [0] - 1);
 			}
 		}
 

@@ -102,14 +102,14 @@ namespace GrowingLines
 
 			effectObject.transform.parent = parentTrans;
 			Vector3 v = effectObject.transform.localPosition;
-			effectObject.transform.localPosition = new Vector3((float)position, -44f, v.z);
+			effectObject.transform.localPosition = new Vector3(position, -44f, v.z);
 		}
 
 		private void UpdateEffectPosition()
 		{
 			int position = GetEffectOffset(App.GameGlobals.abht().GetLocalPlayerState().waj.fzj[6001].Number);
 			Vector3 v = effectObject.transform.localPosition;
-			effectObject.transform.localPosition = new Vector3((float)position, v.y, v.z);
+			effectObject.transform.localPosition = new Vector3(position, v.y, v.z);
 		}
 
 		public void ShowEffect()

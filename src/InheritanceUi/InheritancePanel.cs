@@ -92,91 +92,91 @@ namespace InheritanceUi
                 "LeftIcon",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("null", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("null", null)
             );
             RightIcon = BindableProperty.Register(
                 "RightIcon",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("null", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("null", null)
             );
             LeftName = BindableProperty.Register(
                 "LeftName",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", null)
             );
             LeftStrength = BindableProperty.Register(
                 "LeftStre",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", null)
             );
             LeftIntelligence = BindableProperty.Register(
                 "LeftInte",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", null)
             );
             LeftDexterity = BindableProperty.Register(
                 "LeftDext",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", null)
             );
             LeftConstitution = BindableProperty.Register(
                 "LeftCons",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", null)
             );
             LeftExperience = BindableProperty.Register(
                 "LeftExp",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", null)
             );
             RightName = BindableProperty.Register(
                 "RightName",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", null)
             );
             RightStrength = BindableProperty.Register(
                 "RightStre",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", null)
             );
             RightIntelligence = BindableProperty.Register(
                 "RightInte",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", null)
             );
             RightDexterity = BindableProperty.Register(
                 "RightDext",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", null)
             );
             RightConstitution = BindableProperty.Register(
                 "RightCons",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", null)
             );
             RightExperience = BindableProperty.Register(
                 "RightExp",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", null)
             );
             NeedMoney = BindableProperty.Register(
                 "NeedMoney",
                 typeof(string),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata("", (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata("", null)
             );
             // CanInheritance starts Hidden and CanNotInheritance starts Visible, matching
             // SetInheritanceVisibility, which always keeps the two opposite.
@@ -202,7 +202,7 @@ namespace InheritanceUi
                 "LeftIsShowStarLv",
                 typeof(App2.GuiCore.Visibility),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible, null)
             );
             RightCurStarPic = BindableProperty.Register(
                 "RightCurStarPic",
@@ -214,7 +214,7 @@ namespace InheritanceUi
                 "RightIsShowStarLv",
                 typeof(App2.GuiCore.Visibility),
                 typeof(InheritancePanel),
-                new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null)
+                new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible, null)
             );
         }
 
@@ -521,7 +521,7 @@ namespace InheritanceUi
             var expNum = 0;
             for (var i = rankData.GetLevel() - 1; i >= 0; i--)
             {
-                expNum += GetExpMultiplier(i, (int)e.PartnerId);
+                expNum += GetExpMultiplier(i, e.PartnerId);
             }
 
             expNum += rankData.exp;
@@ -613,7 +613,7 @@ namespace InheritanceUi
                      i >= 0;
                      i--)
                 {
-                    levelLeftSaveExp += GetExpMultiplier(i, (int)LeftItem.PartnerId);
+                    levelLeftSaveExp += GetExpMultiplier(i, LeftItem.PartnerId);
                 }
 
                 for (int i = starCountRight - 1;
@@ -621,7 +621,7 @@ namespace InheritanceUi
                      i--)
                 {
                     levelRightSaveExp +=
-                        GetExpMultiplier(i, (int)RightItem.PartnerId);
+                        GetExpMultiplier(i, RightItem.PartnerId);
                 }
 
                 this.LeftTotal = levelLeftSaveExp;
@@ -636,7 +636,7 @@ namespace InheritanceUi
                      i--)
                 {
                     saveExpPower +=
-                        GetExpMultiplier(i, (int)LeftItem.PartnerId);
+                        GetExpMultiplier(i, LeftItem.PartnerId);
                 }
 
                 for (int i = db.GetLevel() - 1;
@@ -644,7 +644,7 @@ namespace InheritanceUi
                      i--)
                 {
                     saveExpPowerRight +=
-                        GetExpMultiplier(i, (int)RightItem.PartnerId);
+                        GetExpMultiplier(i, RightItem.PartnerId);
                 }
 
                 powerLevel = saveExpPower + da.exp;
@@ -663,7 +663,7 @@ namespace InheritanceUi
                         }
                     }
 
-                    var toMaxNum = FindAffordableLevel(powerLevelRight, (int)LeftItem.PartnerId);
+                    var toMaxNum = FindAffordableLevel(powerLevelRight, LeftItem.PartnerId);
                     // A warning is raised when the receiving side holds more matching entries than
                     // its affordable level plus 3.
                     if (allCounts > toMaxNum + 3)
@@ -697,7 +697,7 @@ namespace InheritanceUi
                         }
                     }
 
-                    var toMaxNum = FindAffordableLevel(powerLevel, (int)RightItem.PartnerId);
+                    var toMaxNum = FindAffordableLevel(powerLevel, RightItem.PartnerId);
                     if (allCounts > toMaxNum + 3)
                     {
                         ShowWarning = true;

@@ -40,10 +40,10 @@ namespace ItemViews
 		static ItemDescriptionPanel()
 		{
 			ItemIDProperty = BindableProperty.Register("ItemID", typeof(int), typeof(
-				ItemDescriptionPanel), new PropertyMetadata(-1, (BindableProperty.ValueChangedHandler) null));
+				ItemDescriptionPanel), new PropertyMetadata(-1, null));
 			ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(
 				ItemDescriptionPanel), new PropertyMetadata("ItemDescription"));
-			ControlElement.TemplateProperty.SetTypeMetadata(typeof(ItemDescriptionPanel), new PropertyMetadata("Template_ItemDescription", (BindableProperty.ValueChangedHandler) null, new Func<object, object>(
+			ControlElement.TemplateProperty.SetTypeMetadata(typeof(ItemDescriptionPanel), new PropertyMetadata("Template_ItemDescription", null, new Func<object, object>(
 				        ControlElement.LoadTemplate)));
 		}
 		public ItemDescriptionPanel()

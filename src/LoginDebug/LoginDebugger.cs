@@ -78,7 +78,7 @@ namespace LoginDebug
         private void OnGUI()
         {
             int num = -1;
-            GUILayout.BeginArea(new Rect((float)(Screen.width / 2 - 100), (float)(Screen.height / 2 - 100), 200f, 300f));
+            GUILayout.BeginArea(new Rect(Screen.width / 2 - 100, Screen.height / 2 - 100, 200f, 300f));
             GUILayout.BeginVertical(new GUILayoutOption[0]);
             GUILayout.BeginHorizontal(new GUILayoutOption[0]);
             GUILayout.Label("UserID", new GUILayoutOption[0]);

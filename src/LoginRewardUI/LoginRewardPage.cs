@@ -109,7 +109,7 @@ namespace LoginRewardUI
                 GuiElement current = enumerator.Current as GuiElement;
                 // The last child whose data context is the selected day wins; if none matches,
                 // left stays null and the next line throws.
-                if (current != null && (current.DataContext == (object)this.viewModel.GetSelectedDay()))
+                if (current != null && (current.DataContext == this.viewModel.GetSelectedDay()))
                 {
                     left = current;
                 }
@@ -128,7 +128,7 @@ namespace LoginRewardUI
                 y = -251;
             }
 
-            source.transform.localPosition = new Vector3((float)offset, (float)y, localPosition.z);
+            source.transform.localPosition = new Vector3(offset, y, localPosition.z);
             return source;
         }
 

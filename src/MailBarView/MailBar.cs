@@ -13,10 +13,10 @@ namespace MailBarView
         /// <summary> 绑定Template资源文件名 </summary>
         static MailBar()
         {
-            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(MailBar), new global::App.Bindings.Sources.PropertyMetadata("MailBar", (App.Bindings2.BindableProperty.ValueChangedHandler)null));
+            global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(MailBar), new global::App.Bindings.Sources.PropertyMetadata("MailBar", null));
             // The template is loaded through LoadTemplate from the "Template_MailBar" resource
             // when the property is read.
-            Controls.ControlElement.TemplateProperty.SetTypeMetadata(typeof(MailBar), new global::App.Bindings.Sources.PropertyMetadata("Template_MailBar", (App.Bindings2.BindableProperty.ValueChangedHandler)null, new Func<object, object>(Controls.ControlElement.LoadTemplate)));
+            Controls.ControlElement.TemplateProperty.SetTypeMetadata(typeof(MailBar), new global::App.Bindings.Sources.PropertyMetadata("Template_MailBar", null, new Func<object, object>(Controls.ControlElement.LoadTemplate)));
         }
 
         public MailBar() : base()

@@ -233,7 +233,7 @@ namespace MountUi2
 				// Maps the selected row to a 0..1 scroll fraction, e.g. index 4 of 16 items gives
 				// 0.25. Index 0 leaves the scroll position untouched, so an empty list never
 				// reaches the division.
-				float position = (float)this.selectedIndex / (float)this.items.Count;
+				float position = (float)this.selectedIndex / this.items.Count;
 				this.geb(MountViewModel.Pos, position);
 			}
 			this.UpdateCost();

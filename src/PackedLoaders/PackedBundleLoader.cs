@@ -82,7 +82,7 @@ namespace PackedLoaders
 				}
 				this.stream = new FileStream(this.filePath, FileMode.Open, FileAccess.Read);
 				// Offsets are absolute from the start of the file.
-				this.stream.Seek((long)entry.offset, SeekOrigin.Begin);
+				this.stream.Seek(entry.offset, SeekOrigin.Begin);
 				BinaryReader binaryReader = new ech(this.stream);
 				entry.data = new SettingsNode(null);
 				entry.data.Load(binaryReader);

@@ -31,7 +31,7 @@ namespace Panels
         static ElementPanel()
         {
             BackgroundProperty = BindableProperty.Register("Background", typeof(BrushBase), typeof(ElementPanel), null);
-            ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(ElementPanel), new PropertyMetadata("UIPanel", (BindableProperty.ValueChangedHandler)null));
+            ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(ElementPanel), new PropertyMetadata("UIPanel", null));
         }
 
         public ElementPanel()

@@ -482,7 +482,7 @@ namespace PartnerFoster {
       } else {
         // The bar is never shorter than 22 pixels. For example, 500 of 1000 gives 130 pixels,
         // while 10 of 1000 gives 2 and is raised to 22.
-        var expProgress = (int)(expBarWidth * ((float)curExp / (float)Exp));
+        var expProgress = (int)(expBarWidth * ((float)curExp / Exp));
         expProgress = Mathf.Max(22, expProgress);
         this.SetValue(ExpProperty, expProgress);
         this.SetValue(ExpShowProperty, global::App2.GuiCore.Visibility.Visible);
@@ -656,7 +656,7 @@ namespace PartnerFoster {
         this.SetValue(ExpShowProperty, global::App2.GuiCore.Visibility.Hidden);
       } else {
         // This uses the same pixel scaling and 22-pixel minimum as ShowSelf.
-        var expProgress = (int)(expBarWidth * ((float)curExp / (float)playerExp));
+        var expProgress = (int)(expBarWidth * ((float)curExp / playerExp));
         expProgress = Mathf.Max(22, expProgress);
         this.SetValue(ExpProperty, expProgress);
         this.SetValue(ExpShowProperty, global::App2.GuiCore.Visibility.Visible);

@@ -290,7 +290,7 @@ namespace RushActivity
 			// Health is taken out of 10000. Any nonzero value under 1% shows as 1% so a barely
 			// alive player never reads 0%; lmp of 50 gives 0.5, shown "1%", and lmp of 2550 gives
 			// "25%".
-			float num = (float)GameGlobals.abht().Rush.MaxEnergy / 10000f * 100f;
+			float num = GameGlobals.abht().Rush.MaxEnergy / 10000f * 100f;
 			if (num > 0f && num < 1f)
 			{
 				num = 1f;

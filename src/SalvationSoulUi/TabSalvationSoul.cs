@@ -59,7 +59,7 @@ namespace SalvationSoulUi
         public override void OnDisplay()
         {
             base.OnDisplay();
-            ((Collider)backCollider).enabled = false;
+            backCollider.enabled = false;
         }
     }
 }

@@ -118,7 +118,7 @@ namespace TalismanBagModels
                 int num = item.Value.GetAttr8();
                 for (int i = 0; i < (level - 1); i++)
                 {
-                    num += (int)(item.Value.GetAttr12() * Math.Pow(2.0, (double)i));
+                    num += (int)(item.Value.GetAttr12() * Math.Pow(2.0, i));
                 }
                 labels.Add(new IconLabel("jinghun", ColorPalette.DefaultColor + localizer.Translate("fabao-jinghun", false) + "X" + num));
             }

@@ -71,7 +71,7 @@ namespace TutorialHunShi
 			// the same delegate is reused.
 			while(!open)
 			{
-				var mlp = GameGlobals.GetInstance().GetGuiManager().GetView<MainUiPanel>() as MainUiPanel;
+				var mlp = GameGlobals.GetInstance().GetGuiManager().GetView<MainUiPanel>();
 				if(headClickAction == null)
 					headClickAction = () => { open = true; };
 				if(mlp != null)

@@ -62,13 +62,13 @@ namespace Ui
             // AddAnchor defaults to false, so windows are centred unless markup turns anchoring
             // on.
             AddAnchorProperty = BindableProperty.Register("AddAnchor", typeof (bool), typeof (BaseWindow),
-                new PropertyMetadata(false, (BindableProperty.ValueChangedHandler) null));
+                new PropertyMetadata(false, null));
             // IsExclusive defaults to true and has no setter here, so only markup or bound data
             // can turn off the close-all and open/close broadcasts.
             IsExclusiveProperty = BindableProperty.Register("IsExclusive", typeof (bool), typeof (BaseWindow),
                 new PropertyMetadata(true));
             ViewModelBase.ClassRegistry.SetTypeMetadata(typeof (BaseWindow),
-                new PropertyMetadata("Window", (BindableProperty.ValueChangedHandler) null));
+                new PropertyMetadata("Window", null));
         }
 
         public BaseWindow()
@@ -349,7 +349,7 @@ namespace Ui
             backCollider.transform.localPosition = Vector3.zero;
             // The collider centre sits at the middle of the window in top-left layout space; e.g.
             // 400×300 puts it at (200, -150).
-            backCollider.center = new Vector3((float) (pos.Width/2), (float) (-pos.Height/2), 0);
+            backCollider.center = new Vector3(pos.Width/2, -pos.Height/2, 0);
             // A 10000-unit square covers the whole screen, so touches outside the window land on
             // the back and do not reach what is behind.
             backCollider.size = new Vector3(10000, 10000, 0);

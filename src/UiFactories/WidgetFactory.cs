@@ -124,9 +124,9 @@ namespace UiFactories
             var scale = uiCamera.transform.localScale;
             // Uses the inverse of the UI camera scale, so the child keeps its unscaled size.
             // Example: a camera scale of 0.5 gives the child a scale of 2.
-            scale.x = (float)1 / scale.x;
-            scale.y = (float)1 / scale.y;
-            scale.z = (float)1 / scale.z;
+            scale.x = 1 / scale.x;
+            scale.y = 1 / scale.y;
+            scale.z = 1 / scale.z;
             child.transform.localScale = scale;
         }
 
@@ -314,7 +314,7 @@ namespace UiFactories
             GuideArrow guideArrow = arrowObject.AddComponent<GuideArrow>();
             guideArrow.Text = text;
             Layers.SetGameObjectLayerRecursively(arrowObject, Layers.GUI);
-            guideArrow.transform.localPosition = new Vector3((float)x, (float)y, 0f);
+            guideArrow.transform.localPosition = new Vector3(x, y, 0f);
             guideArrow.SetTargetPos(x, y);
             // Unless keepDepth is set, depth 201 puts the arrow above the mask at depth 200.
             if (!keepDepth)
@@ -343,7 +343,7 @@ namespace UiFactories
             TalkBubble talkBubble = bubbleObject.AddComponent<TalkBubble>();
             talkBubble.Text = text;
             Layers.SetGameObjectLayerRecursively(bubbleObject, Layers.GUI);
-            talkBubble.transform.localPosition = new Vector3((float)x, (float)y, 0f);
+            talkBubble.transform.localPosition = new Vector3(x, y, 0f);
             return talkBubble;
         }
 
@@ -362,7 +362,7 @@ namespace UiFactories
             AttachToParent(hintObject, uiCamera.gameObject);
             WarningHint warningHint = hintObject.AddComponent<WarningHint>();
             Layers.SetGameObjectLayerRecursively(hintObject, Layers.GUI);
-            warningHint.transform.localPosition = new Vector3((float)x, (float)y, 0f);
+            warningHint.transform.localPosition = new Vector3(x, y, 0f);
             return warningHint;
         }
 
@@ -441,10 +441,10 @@ namespace UiFactories
             totalWidth = iconWidth + label.width;
             if (icon != null)
             {
-                icon.transform.localPosition = new UnityEngine.Vector3((float)(-totalWidth / 2 + iconWidth / 2), 0f, 0f);
+                icon.transform.localPosition = new UnityEngine.Vector3(-totalWidth / 2 + iconWidth / 2, 0f, 0f);
             }
 
-            label.transform.localPosition = new UnityEngine.Vector3((float)(-totalWidth / 2 + iconWidth + label.width / 2), 0f, 0f);
+            label.transform.localPosition = new UnityEngine.Vector3(-totalWidth / 2 + iconWidth + label.width / 2, 0f, 0f);
             return root;
         }
 
@@ -529,7 +529,7 @@ namespace UiFactories
             icon.transform.localPosition = new UnityEngine.Vector3(0f, 0f, 0f);
             // Puts the label to the right of the icon, half of their combined width from the
             // center.
-            label.transform.localPosition = new UnityEngine.Vector3((float)(icon.width + label.width) * 0.5f, 0f, 0f);
+            label.transform.localPosition = new UnityEngine.Vector3((icon.width + label.width) * 0.5f, 0f, 0f);
             return root;
         }
 
@@ -589,7 +589,7 @@ namespace UiFactories
             {
                 UISprite digitSprite = CreateSprite(digits[i].ToString(), "3DUI", digits[i].ToString(), root);
                 digitSprite.color = color;
-                totalWidth += (float)digitSprite.width;
+                totalWidth += digitSprite.width;
                 sprites[i] = digitSprite;
             }
 
@@ -597,13 +597,13 @@ namespace UiFactories
             {
                 UISprite signSprite = CreateSprite("sign", "3DUI", negative ? "-" : "+", root);
                 signSprite.color = color;
-                totalWidth += (float)signSprite.width;
+                totalWidth += signSprite.width;
                 sprites[sprites.Length - 2] = signSprite;
             }
 
             UISprite markSprite = CreateSprite("mark", "3DUI", markName, root);
             sprites[sprites.Length - 1] = markSprite;
-            totalWidth += (float)markSprite.width;
+            totalWidth += markSprite.width;
             totalWidth *= 0.5f;
             // Placement walks from +half width toward the left, so the lowest digit is rightmost
             // and the mark is leftmost.
@@ -614,7 +614,7 @@ namespace UiFactories
                 // The depths are recorded so UIDepthRecord can restore them later; digits at depth
                 // 2 draw above the background at depth 1.
                 depthRecord.m_depths[sprite] = 2;
-                totalWidth -= (float)sprite.width;
+                totalWidth -= sprite.width;
             }
 
             if (!string.IsNullOrEmpty(backgroundName))

@@ -433,7 +433,7 @@ namespace Widgets
             this.arrangedBounds = bounds;
             if (this.GameObject != null)
             {
-                WidgetFactory.SetPosition(this.GameObject, new Vector2((float)bounds.X, (float)bounds.Y));
+                WidgetFactory.SetPosition(this.GameObject, new Vector2(bounds.X, bounds.Y));
             }
             this.SetGUIDepth(this.Depth);
             this.arrangeDirty = false;

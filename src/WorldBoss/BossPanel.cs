@@ -87,17 +87,17 @@ namespace WorldBoss {
 			this.RebuildRankList(null);
 			if (GameGlobals.GetInstance().WorldBoss.IsAutoBattle && !GameGlobals.GetInstance().WorldBoss.GetIsDead())
 			{
-				this.SetValue(AutoBattle, (object)true);
+				this.SetValue(AutoBattle, true);
 			}
 			// The inspire button shows for a VIP row with flag nine (the flag is chosen: nothing else
 			// reads it).
 			if (GameGlobals.GetInstance().GetLocalPlayerState().Profile.IsFlagNine())
 			{
-				this.SetValue(ShowInspire, (object)Visibility.Visible);
+				this.SetValue(ShowInspire, Visibility.Visible);
 			}
 			// The Count check also protects ShowLastHitRewards, whose trailing-space trim would
 			// fail on an empty string.
-			if ((object)GameGlobals.GetInstance().WorldBoss.GetCards() != null && GameGlobals.GetInstance().WorldBoss.GetCards().Count > 0)
+			if (GameGlobals.GetInstance().WorldBoss.GetCards() != null && GameGlobals.GetInstance().WorldBoss.GetCards().Count > 0)
 			{
 				this.ShowLastHitRewards();
 			}
@@ -123,7 +123,7 @@ namespace WorldBoss {
 		/// </summary>
 		public void RebuildRankList(ArmyEvent bu) {
 			this.RankList.Clear();
-			if ((object)GameGlobals.GetInstance().WorldBoss.Effects == null)
+			if (GameGlobals.GetInstance().WorldBoss.Effects == null)
 			{
 				return;
 			}
@@ -144,11 +144,11 @@ namespace WorldBoss {
 			FlagRecord record = (object)bu as FlagRecord;
 			if (record.Flag)
 			{
-				this.SetValue(IsDockOpen, (object)Visibility.Hidden);
+				this.SetValue(IsDockOpen, Visibility.Hidden);
 			}
 			else
 			{
-				this.SetValue(IsDockOpen, (object)Visibility.Visible);
+				this.SetValue(IsDockOpen, Visibility.Visible);
 			}
 		}
 		/// <summary>
@@ -255,19 +255,19 @@ namespace WorldBoss {
 		public void RefreshReviveState() {
 			if (GameGlobals.GetInstance().WorldBoss.GetIsDead())
 			{
-				this.SetValue(ReviveVisibility, (object)Visibility.Hidden);
-				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
+				this.SetValue(ReviveVisibility, Visibility.Hidden);
+				this.SetValue(ShowNotStart, Visibility.Hidden);
 				if (this.bossActor != null)
 				{
 					GameGlobals.GetInstance().GetActorManager().DeleteActor(this.bossActor);
 				}
-				this.SetValue(AutoBattle, (object)false);
-				this.SetValue(BossNotDead, (object)Visibility.Hidden);
+				this.SetValue(AutoBattle, false);
+				this.SetValue(BossNotDead, Visibility.Hidden);
 				return;
 			}
 			if (GameGlobals.GetInstance().WorldBoss.IsTimedOut())
 			{
-				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
+				this.SetValue(ShowNotStart, Visibility.Hidden);
 				SceneData sceneItem = GameGlobals.GetInstance().GetDataManager().GetWorldBossTable().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Record;
 				// Seconds since the player died, in server time. Once this reaches the scene's
 				// revive delay (attribute 20), the player can act again. The death time is the world boss
@@ -283,7 +283,7 @@ namespace WorldBoss {
 					GameGlobals.GetInstance().WorldBoss.ReviveMask.SetActive(false);
 					return;
 				}
-				this.SetValue(ReviveVisibility, (object)Visibility.Visible);
+				this.SetValue(ReviveVisibility, Visibility.Visible);
 				// This shows reviveSeconds until the countdown task overwrites it on its first
 				// frame.
 				this.SetValue(PlayerReviveTime, ColorPalette.GreenColor + GameGlobals.GetInstance().GetCurrentUserData().Localize("shijieBOSS-fuhuo") + ":" + GameHelpers.FormatClock(this.reviveSeconds));
@@ -305,7 +305,7 @@ namespace WorldBoss {
 		/// </summary>
 		private IEnumerator WaitForStart() {
 			GameGlobals.GetInstance().WorldBoss.ReviveMask.SetActive(true);
-			this.SetValue(ShowNotStart, (object)Visibility.Visible);
+			this.SetValue(ShowNotStart, Visibility.Visible);
 			while (!GameGlobals.GetInstance().WorldBoss.IsTimedOut())
 			{
 				// The start is measured as 180 seconds after the open time. For example, 50
@@ -315,7 +315,7 @@ namespace WorldBoss {
 				yield return null;
 			}
 			GameGlobals.GetInstance().WorldBoss.ReviveMask.SetActive(false);
-			this.SetValue(ShowNotStart, (object)Visibility.Hidden);
+			this.SetValue(ShowNotStart, Visibility.Hidden);
 		}
 		public void RefreshInspire(ArmyEvent bu) {
 			// An inspire change also re-evaluates the revive and start state. That work includes
@@ -330,19 +330,19 @@ namespace WorldBoss {
 			// and index. When neither is open, the boss UI and actor are torn down.
 			if (!(GameGlobals.GetInstance().GetLocalPlayerState().Activities.IsOpen(2001, task.SecondaryExecutor.GetTime(), task.SecondaryExecutor.index) || GameGlobals.GetInstance().GetLocalPlayerState().Activities.IsOpen(2002, task.SecondaryExecutor.GetTime(), task.SecondaryExecutor.index)))
 			{
-				this.SetValue(ReviveVisibility, (object)Visibility.Hidden);
-				this.SetValue(ShowNotStart, (object)Visibility.Hidden);
+				this.SetValue(ReviveVisibility, Visibility.Hidden);
+				this.SetValue(ShowNotStart, Visibility.Hidden);
 				if (this.bossActor != null)
 				{
 					GameGlobals.GetInstance().GetActorManager().DeleteActor(this.bossActor);
 				}
-				this.SetValue(AutoBattle, (object)false);
-				this.SetValue(BossNotDead, (object)Visibility.Hidden);
-				this.SetValue(ShowInspire, (object)Visibility.Hidden);
+				this.SetValue(AutoBattle, false);
+				this.SetValue(BossNotDead, Visibility.Hidden);
+				this.SetValue(ShowInspire, Visibility.Hidden);
 			}
 		}
 		public void HideRevive() {
-			this.SetValue(ReviveVisibility, (object)Visibility.Hidden);
+			this.SetValue(ReviveVisibility, Visibility.Hidden);
 		}
 		/// <summary>
 		/// Runs until stopped. While auto-battle is on and the boss has a live root object, it
@@ -353,7 +353,7 @@ namespace WorldBoss {
 			{
 				if (GameGlobals.GetInstance().WorldBoss.IsAutoBattle)
 				{
-					if (this.bossActor != null && (UnityEngine.Object)this.bossActor.GetRootObject() != (UnityEngine.Object)null && ActorController.GetEdgeDistance(this.bossActor, GameGlobals.GetMainPlayer()) > 0f)
+					if (this.bossActor != null && this.bossActor.GetRootObject() != null && ActorController.GetEdgeDistance(this.bossActor, GameGlobals.GetMainPlayer()) > 0f)
 					{
 						bool reached = false;
 						GameGlobals.GetInstance().GetActorManager().MainPlayer.MoveToGround(this.bossActor.GetTransform().position, new Action<x.Game.MoveResult>(delegate (x.Game.MoveResult mr) {
@@ -385,8 +385,8 @@ namespace WorldBoss {
 			this.HideRevive();
 		}
 		public void RefreshHp(ArmyEvent bu) {
-			this.SetValue(BossCurHp, (object)(float)GameGlobals.GetInstance().WorldBoss.GetCurrentHp());
-			this.SetValue(BossMaxHp, (object)(float)GameGlobals.GetInstance().WorldBoss.MaxHp);
+			this.SetValue(BossCurHp, (float)GameGlobals.GetInstance().WorldBoss.GetCurrentHp());
+			this.SetValue(BossMaxHp, (float)GameGlobals.GetInstance().WorldBoss.MaxHp);
 			// Produces text such as "7500/10000(75%)". Max HP is treated as nonzero here; its
 			// bound default is 1.
 			this.SetValue(HpText, GameGlobals.GetInstance().WorldBoss.GetCurrentHp() + "/" + GameGlobals.GetInstance().WorldBoss.MaxHp + "(" + ((float)GameGlobals.GetInstance().WorldBoss.GetCurrentHp() / GameGlobals.GetInstance().WorldBoss.MaxHp * 100f).ToString("0.##") + "%)");
@@ -416,7 +416,7 @@ namespace WorldBoss {
 		/// </summary>
 		protected override void OnPropertyChanged(BindableProperty property, object oldValue, object newValue) {
 			base.OnPropertyChanged(property, oldValue, newValue);
-			if ((object)property == (object)AutoBattle)
+			if (property == AutoBattle)
 			{
 				if (!this.isInitializing)
 				{
@@ -447,21 +447,21 @@ namespace WorldBoss {
 			}
 		}
 		static BossPanel() {
-			RankItems = BindableProperty.Register("RankItems", typeof(ObservableList<BossRankEntry>), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-			BossCurHp = BindableProperty.Register("BossCurHp", typeof(float), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)0f, (BindableProperty.ValueChangedHandler)null));
+			RankItems = BindableProperty.Register("RankItems", typeof(ObservableList<BossRankEntry>), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			BossCurHp = BindableProperty.Register("BossCurHp", typeof(float), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata(0f, null));
 			// The default of 1 keeps any bound HP ratio from dividing by zero before the first
 			// refresh.
-			BossMaxHp = BindableProperty.Register("BossMaxHp", typeof(float), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)1f, (BindableProperty.ValueChangedHandler)null));
-			PlayerDamRevise = BindableProperty.Register("PlayerDamRevise", typeof(string), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			PlayerReviveTime = BindableProperty.Register("PlayerReviveTime", typeof(string), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			HpText = BindableProperty.Register("HpText", typeof(string), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			ReviveVisibility = BindableProperty.Register("ReviveVisibility", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)Visibility.Hidden, (BindableProperty.ValueChangedHandler)null));
-			IsDockOpen = BindableProperty.Register("IsDockOpen", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)Visibility.Visible, (BindableProperty.ValueChangedHandler)null));
-			AutoBattle = BindableProperty.Register("AutoBattle", typeof(bool), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)false));
-			ShowInspire = BindableProperty.Register("ShowInspire", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)Visibility.Hidden, (BindableProperty.ValueChangedHandler)null));
-			ShowNotStart = BindableProperty.Register("ShowNotStart", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)Visibility.Hidden, (BindableProperty.ValueChangedHandler)null));
-			StartTime = BindableProperty.Register("StartTime", typeof(string), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			BossNotDead = BindableProperty.Register("BossNotDead", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata((object)Visibility.Visible, (BindableProperty.ValueChangedHandler)null));
+			BossMaxHp = BindableProperty.Register("BossMaxHp", typeof(float), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata(1f, null));
+			PlayerDamRevise = BindableProperty.Register("PlayerDamRevise", typeof(string), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata("", null));
+			PlayerReviveTime = BindableProperty.Register("PlayerReviveTime", typeof(string), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata("", null));
+			HpText = BindableProperty.Register("HpText", typeof(string), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata("", null));
+			ReviveVisibility = BindableProperty.Register("ReviveVisibility", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata(Visibility.Hidden, null));
+			IsDockOpen = BindableProperty.Register("IsDockOpen", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata(Visibility.Visible, null));
+			AutoBattle = BindableProperty.Register("AutoBattle", typeof(bool), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata(false));
+			ShowInspire = BindableProperty.Register("ShowInspire", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata(Visibility.Hidden, null));
+			ShowNotStart = BindableProperty.Register("ShowNotStart", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata(Visibility.Hidden, null));
+			StartTime = BindableProperty.Register("StartTime", typeof(string), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata("", null));
+			BossNotDead = BindableProperty.Register("BossNotDead", typeof(Visibility), typeof(BossPanel), new global::App.Bindings.Sources.PropertyMetadata(Visibility.Visible, null));
 		}
 	}
 }

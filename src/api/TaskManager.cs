@@ -96,7 +96,7 @@ namespace api
             {
                 // Compares by reference, so a task counts as queued or running only if it is the
                 // same instance.
-                if ((object)startTasks[i].Task == (object)task)
+                if (startTasks[i].Task == task)
                 {
                     return startTasks[i];
                 }
@@ -104,7 +104,7 @@ namespace api
 
             for (int i = 0; i < runningTasks.Count; i++)
             {
-                if ((object)runningTasks[i].Task == (object)task)
+                if (runningTasks[i].Task == task)
                 {
                     return runningTasks[i];
                 }

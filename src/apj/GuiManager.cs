@@ -115,8 +115,8 @@ namespace apj
             GuiManager.UiHeight = GuiManager.DesignHeight;
             // UI height is fixed at the design height and width follows the aspect ratio. For
             // example, at 1920x1080 the width is 1920/1080*640 = 1137.
-            GuiManager.UiWidth = (int)((float)UnityEngine.Screen.width / (float)UnityEngine.Screen.height * GuiManager.UiHeight);
-            GuiManager.UiScale = new UnityEngine.Vector2((float)GuiManager.UiWidth / (float)UnityEngine.Screen.width, (float)GuiManager.UiHeight / (float)UnityEngine.Screen.height);
+            GuiManager.UiWidth = (int)((float)UnityEngine.Screen.width / UnityEngine.Screen.height * GuiManager.UiHeight);
+            GuiManager.UiScale = new UnityEngine.Vector2((float)GuiManager.UiWidth / UnityEngine.Screen.width, (float)GuiManager.UiHeight / UnityEngine.Screen.height);
             GuiManager.XmlRoot = "GUIXml/";
         }
 
@@ -170,12 +170,12 @@ namespace apj
             objectPoolManager.RegisterPrefab(poolKey, new System.Func<UnityEngine.GameObject>(GuiManager.CreateMaskSprite));
             // Screens at least as wide as 960:640 (1.5) keep the height at 640 and widen the UI.
             // Narrower screens keep the width at 960 and grow the height instead.
-            float num = (float)GuiManager.ScreenWidth / (float)GuiManager.ScreenHeight;
-            if (num >= (float)GuiManager.DesignWidth / (float)GuiManager.DesignHeight)
+            float num = (float)GuiManager.ScreenWidth / GuiManager.ScreenHeight;
+            if (num >= (float)GuiManager.DesignWidth / GuiManager.DesignHeight)
             {
                 UnityEngine.Debug.Log("wide screen");
                 this.uiRoot.manualHeight = GuiManager.UiHeight;
-                GuiManager.UiWidth = (int)((float)GuiManager.DesignHeight * (float)GuiManager.ScreenWidth / (float)GuiManager.ScreenHeight);
+                GuiManager.UiWidth = (int)((float)GuiManager.DesignHeight * GuiManager.ScreenWidth / GuiManager.ScreenHeight);
             }
             else
             {
@@ -183,13 +183,13 @@ namespace apj
                 // For example, at 1024x768 the ratio 1.333 is below 1.5, so manualHeight =
                 // 960*768/1024 = 720, UiHeight = 720 and UiWidth = 720*1024/768 = 960.
                 this.uiRoot.manualHeight = GuiManager.DesignWidth * GuiManager.ScreenHeight / GuiManager.ScreenWidth;
-                GuiManager.UiHeight = (int)((float)GuiManager.DesignWidth * (float)GuiManager.ScreenHeight / (float)GuiManager.ScreenWidth);
-                GuiManager.UiWidth = (int)((float)GuiManager.UiHeight * (float)GuiManager.ScreenWidth / (float)GuiManager.ScreenHeight);
+                GuiManager.UiHeight = (int)((float)GuiManager.DesignWidth * GuiManager.ScreenHeight / GuiManager.ScreenWidth);
+                GuiManager.UiWidth = (int)((float)GuiManager.UiHeight * GuiManager.ScreenWidth / GuiManager.ScreenHeight);
             }
 
             // UiScale converts screen pixels into UI units. ScreenToUi and UiToScreen depend on it
             // matching the branch taken above.
-            GuiManager.UiScale = new UnityEngine.Vector2((float)GuiManager.UiWidth / (float)GuiManager.ScreenWidth, (float)GuiManager.UiHeight / (float)GuiManager.ScreenHeight);
+            GuiManager.UiScale = new UnityEngine.Vector2((float)GuiManager.UiWidth / GuiManager.ScreenWidth, (float)GuiManager.UiHeight / GuiManager.ScreenHeight);
             UnityEngine.Camera camera = gameObject.AddComponent<UnityEngine.Camera>();
             // Clearing only depth lets the UI draw over whatever the scene cameras have already
             // rendered.
@@ -555,7 +555,7 @@ namespace apj
             System.Collections.Generic.List<Ui.BaseWindow> list = new System.Collections.Generic.List<Ui.BaseWindow>();
             foreach (System.Collections.Generic.KeyValuePair<System.Type, Ui.BaseWindow> current in this.openPopups)
             {
-                if ((object)current.Value != (object)closeRequest.Window && current.Value.IsExclusive)
+                if (current.Value != closeRequest.Window && current.Value.IsExclusive)
                 {
                     list.Add(current.Value);
                 }
@@ -628,7 +628,7 @@ namespace apj
         private void OnBattlePreBlackQuit(ArmyEvents.ArmyEvent evt)
         {
             Models.Group.GroupRecord record = (Models.Group.GroupRecord)evt;
-            if (record.Battle.GetContext().Report != null && (object)record.Battle.GetContext().Report == App.GameGlobals.Instance().GetUiManager().Find("pvP:battleRecord"))
+            if (record.Battle.GetContext().Report != null && record.Battle.GetContext().Report == App.GameGlobals.Instance().GetUiManager().Find("pvP:battleRecord"))
             {
                 alt.TaskHandle item = App.GameGlobals.Instance().TaskManager.StartCoroutine(this.WaitArenaBoxClosed(), 0u);
                 record.Tasks.Add(item);
@@ -694,7 +694,7 @@ namespace apj
         private void OnBattleBlackQuit(ArmyEvents.ArmyEvent evt)
         {
             Models.Group.GroupRecord record = (Models.Group.GroupRecord)evt;
-            if (record.Battle.GetContext().Report != null && (object)record.Battle.GetContext().Report == App.GameGlobals.Instance().GetUiManager().Get("pvP:battleRecord"))
+            if (record.Battle.GetContext().Report != null && record.Battle.GetContext().Report == App.GameGlobals.Instance().GetUiManager().Get("pvP:battleRecord"))
             {
                 App.GameGlobals.Instance().GetGuiManager().OpenFightTemple(typeof(Arena.ArenaTab));
                 if (App.GameGlobals.Instance().GetUiManager().Find("PvP:rankReward1") != null && App.GameGlobals.Instance().GetUiManager().Find("PvP:rankReward2") != null)
@@ -728,7 +728,7 @@ namespace apj
                                     // The report is matched by reference against the stored
                                     // records. Only the first match marks the battle end and opens
                                     // the panel.
-                                    if ((object)record.Battle.GetContext().Report == (object)current)
+                                    if (record.Battle.GetContext().Report == current)
                                     {
                                         App.GameGlobals.Instance().GetUiManager().Put("TenCut:battleEnd", true);
                                         App.GameGlobals.Instance().GetGuiManager().OpenFightTemple(typeof(TenCutPanels.TenCutPanel));
@@ -740,7 +740,7 @@ namespace apj
                         }
                         else
                         {
-                            if (record.Battle.GetContext().Report != null && (object)record.Battle.GetContext().Report == App.GameGlobals.Instance().GetUiManager().Get("IslandBattleRecord"))
+                            if (record.Battle.GetContext().Report != null && record.Battle.GetContext().Report == App.GameGlobals.Instance().GetUiManager().Get("IslandBattleRecord"))
                             {
                                 App.GameGlobals.Instance().GetGuiManager().OpenIsland();
                             }
@@ -1431,7 +1431,7 @@ namespace apj
             window.DataContext = model;
             window.Depth = GuiManager.DepthPopup;
             window.ArrangeWindow();
-            window.GameObject.transform.localPosition = new UnityEngine.Vector3((float)posX, (float)posY, 0f);
+            window.GameObject.transform.localPosition = new UnityEngine.Vector3(posX, posY, 0f);
             return window;
         }
 
@@ -2132,8 +2132,8 @@ namespace apj
         /// </summary>
         public static UnityEngine.Vector3 ScreenToUi(UnityEngine.Vector3 position)
         {
-            position.x -= (float)GuiManager.ScreenWidth * 0.5f;
-            position.y -= (float)GuiManager.ScreenHeight * 0.5f;
+            position.x -= GuiManager.ScreenWidth * 0.5f;
+            position.y -= GuiManager.ScreenHeight * 0.5f;
             position.x *= GuiManager.UiScale.x;
             position.y *= GuiManager.UiScale.y;
             return position;
@@ -2147,8 +2147,8 @@ namespace apj
         {
             position.x /= GuiManager.UiScale.x;
             position.y /= GuiManager.UiScale.y;
-            position.x += (float)GuiManager.ScreenWidth * 0.5f;
-            position.y += (float)GuiManager.ScreenHeight * 0.5f;
+            position.x += GuiManager.ScreenWidth * 0.5f;
+            position.y += GuiManager.ScreenHeight * 0.5f;
             return position;
         }
 
@@ -2775,7 +2775,7 @@ namespace apj
                         // Numbers drift horizontally away from the attacking side: -100 for
                         // attackers, +100 otherwise.
                         int direction = (record.Actor.GetBattleData().Unit.Side == x.Game.BattleField.Side.Attacker) ? -1 : 1;
-                        Effects.Offset.OffsetEffect offset = new Effects.Offset.OffsetEffect(new UnityEngine.Vector2(1f, 1f), new UnityEngine.Vector2((float)(direction * 100), 250f), new UnityEngine.Vector2(0f, -350f), new UnityEngine.Vector2(150f, 250f));
+                        Effects.Offset.OffsetEffect offset = new Effects.Offset.OffsetEffect(new UnityEngine.Vector2(1f, 1f), new UnityEngine.Vector2(direction * 100, 250f), new UnityEngine.Vector2(0f, -350f), new UnityEngine.Vector2(150f, 250f));
                         Effects.ColorTween.TweenColorEffect fade = new Effects.ColorTween.TweenColorEffect(color, new UnityEngine.Color(color.r, color.g, color.b, 0f), 0.8f, 0f, x.Game.EasingType.CubicIn);
                         Effects.ScaleTween.TweenScaleEffect scale = new Effects.ScaleTween.TweenScaleEffect(1f, 2f, 0.5f, 0f, x.Game.EasingType.ElasticOut);
                         sequence.AddEffects(new App.Ui.Base.PartnerEventHandlerBase[]
@@ -2999,7 +2999,7 @@ namespace apj
                 Scale = -1f,
                 Root = window.GameObject,
                 Anchor = window,
-                Position = new UnityEngine.Vector3((float)window.GetArrangedBounds().X, (float)(-window.GetArrangedBounds().Y), 0f),
+                Position = new UnityEngine.Vector3(window.GetArrangedBounds().X, -window.GetArrangedBounds().Y, 0f),
                 Level = 2000
             };
             Effects.Visibility.VisibilityEffect task = new Effects.Visibility.VisibilityEffect(actor, "FX_Top");

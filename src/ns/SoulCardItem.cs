@@ -119,15 +119,15 @@ namespace ns
 		{
 			Quality = BindableProperty.Register("Quality", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata("null"));
 			icon = BindableProperty.Register("icon", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata("null"));
-			name = BindableProperty.Register("name", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-			lv = BindableProperty.Register("lv", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-			cooling = BindableProperty.Register("cooling", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-			hostlv = BindableProperty.Register("hostlv", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-			hunpo = BindableProperty.Register("hunpo", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			name = BindableProperty.Register("name", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata(null));
+			lv = BindableProperty.Register("lv", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata(null));
+			cooling = BindableProperty.Register("cooling", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata(null));
+			hostlv = BindableProperty.Register("hostlv", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata(null));
+			hunpo = BindableProperty.Register("hunpo", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata(null));
 			hun = BindableProperty.Register("hun", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata("null"));
 			BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata(true));
 			Talk = BindableProperty.Register("Talk", typeof(App2.GuiCore.Visibility), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
-			TalkDes = BindableProperty.Register("TalkDes", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			TalkDes = BindableProperty.Register("TalkDes", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata(null));
 			GendarIcon = BindableProperty.Register("GendarIcon", typeof(string), typeof(SoulCardItem), new global::App.Bindings.Sources.PropertyMetadata("null"));
 		}
 	}

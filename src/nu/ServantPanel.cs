@@ -455,18 +455,18 @@ namespace nu
 
 		static ServantPanel()
 		{
-			ServantItems = BindableProperty.Register("ServantItems", typeof(ObservableList<SoulPanel>), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-			SelecteItem = BindableProperty.Register("SelecteItem", typeof(SoulPanel), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-			tile = BindableProperty.Register("tile", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-			hudongjilu = BindableProperty.Register("hudongjilu", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-			Text = BindableProperty.Register("Text", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-			bianchi = BindableProperty.Register("bianchi", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			ServantItems = BindableProperty.Register("ServantItems", typeof(ObservableList<SoulPanel>), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			SelecteItem = BindableProperty.Register("SelecteItem", typeof(SoulPanel), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			tile = BindableProperty.Register("tile", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			hudongjilu = BindableProperty.Register("hudongjilu", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			Text = BindableProperty.Register("Text", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			bianchi = BindableProperty.Register("bianchi", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
 			Servant = BindableProperty.Register("Servant", typeof(App2.GuiCore.Visibility), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
 			Master = BindableProperty.Register("Master", typeof(App2.GuiCore.Visibility), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 			BtnEnabled = BindableProperty.Register("BtnEnabled", typeof(bool), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(false));
-			Please = BindableProperty.Register("Please", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-			Resistance = BindableProperty.Register("Resistance", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
-			Run = BindableProperty.Register("Run", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata((object)null));
+			Please = BindableProperty.Register("Please", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			Resistance = BindableProperty.Register("Resistance", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
+			Run = BindableProperty.Register("Run", typeof(string), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(null));
 			BtnEnabled1 = BindableProperty.Register("BtnEnabled1", typeof(bool), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(false));
 			BtnEnabled2 = BindableProperty.Register("BtnEnabled2", typeof(bool), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(false));
 			BtnEnabled3 = BindableProperty.Register("BtnEnabled3", typeof(bool), typeof(ServantPanel), new global::App.Bindings.Sources.PropertyMetadata(false));

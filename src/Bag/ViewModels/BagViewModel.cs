@@ -485,7 +485,7 @@ namespace Bag.ViewModels
 		protected override void OnPropertyChanged(BindableProperty xProperty, object oldValue, object newValue)
 		{
 			base.OnPropertyChanged(xProperty, oldValue, newValue);
-			if ((object)xProperty == (object)SelectedItem)
+			if (xProperty == SelectedItem)
 			{
 				var data = newValue as BagSlotItem;
 				if (data != null)

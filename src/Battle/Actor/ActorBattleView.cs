@@ -14,7 +14,7 @@ namespace Battle.Actor
         public override void OnDisplay()
         {
             base.OnDisplay();
-            ((Collider)backCollider).enabled = false;
+            backCollider.enabled = false;
             this.Depth = 0;
         }
 

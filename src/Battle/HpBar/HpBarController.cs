@@ -80,7 +80,7 @@ namespace Battle.HpBar
                     {
                         // The shown hp moves one step toward the target, and Min/Max clamp it so
                         // it never passes the target.
-                        float floatHp = (float)this.hp;
+                        float floatHp = this.hp;
                         if (this.hp < targetHp)
                         {
                             floatHp += speed;
@@ -106,7 +106,7 @@ namespace Battle.HpBar
                             this.SetValue(HpBarController.HpVisibilityProperty, GuiCore.Visibility.Visible);
                             // This is the fraction of saved hp. For example, hp 30 against a saved
                             // 60 gives 0.5.
-                            var percent = ((float)this.hp / (float)this.actor.GetBattleData().Unit.MaxHp);
+                            var percent = ((float)this.hp / this.actor.GetBattleData().Unit.MaxHp);
                             this.SetValue(HpProperty, percent);
                         }
                     }

@@ -87,7 +87,7 @@ namespace Enchanting.Ui
 			int num = (this.DataContext as EnhanceArmorPanel).CurrentCooldown;
 			// Price grows with whole minutes of cooldown: 4 + minutes^0.6, truncated; for example
 			// 600 s is 10 minutes, giving 4 + 3.98 = 7.
-			int num2 = (int)(4f + Mathf.Pow((float)(num / 60), 0.6f));
+			int num2 = (int)(4f + Mathf.Pow(num / 60, 0.6f));
 			string text = LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetCurrentUserData().GetText("zhuangbeiqianghua-lengqueqingchu"), new string[]
 			{
 				"Num",

@@ -963,7 +963,7 @@ namespace Game.Rewards2
             // index 5 of 10 items gives 0.5.
             if (onlineRewardIndex > 3)
             {
-                float temp = (float)onlineRewardIndex / (float)this.onlineRewardItems.Count;
+                float temp = (float)onlineRewardIndex / this.onlineRewardItems.Count;
                 SetValue(ScrollPos, temp);
             }
             else

@@ -327,7 +327,7 @@ namespace Tutorial.Recommend
             var paoPao5 = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-tuijianhaoyou6", false);
             var tuijianhaoyou6 = CreateTargetArrow(ColorPalette.WhiteColor + paoPao5, (int)pos4.x + 15, (int)pos4.y - 23);
             clickQueDingbtn = false;
-            var addfriend = addFriend as Game.MessageBox.MessageBox2;
+            var addfriend = addFriend;
             addfriend.OkCallback = () =>
             {
                 clickQueDingbtn = true;

@@ -23,7 +23,7 @@ namespace WorldBoss.Ranking {
 			this.SetValue(Damage, GameHelpers.FormatLargeNumber(item.GetLevel()));
 			// Shows damage as a share of boss max HP. For example, 2500 damage out of 10000 HP
 			// shows "25%".
-			this.SetValue(DamagePercent, ((float)item.GetLevel() / (float)GameGlobals.GetInstance().WorldBoss.MaxHp * 100f).ToString("0.##") + "%");
+			this.SetValue(DamagePercent, ((float)item.GetLevel() / GameGlobals.GetInstance().WorldBoss.MaxHp * 100f).ToString("0.##") + "%");
 			this.SetValue(Inspire, item.GetRank().ToString());
 		}
 		/// <summary>
@@ -34,15 +34,15 @@ namespace WorldBoss.Ranking {
 			this.SetValue(Rank, "");
 			this.SetValue(RankName, name);
 			this.SetValue(Damage, GameHelpers.FormatLargeNumber(damage));
-			this.SetValue(DamagePercent, ((float)damage / (float)GameGlobals.GetInstance().WorldBoss.MaxHp * 100f).ToString("0.##") + "%");
+			this.SetValue(DamagePercent, ((float)damage / GameGlobals.GetInstance().WorldBoss.MaxHp * 100f).ToString("0.##") + "%");
 			this.SetValue(Inspire, inspire.ToString());
 		}
 		static BossRankEntry() {
-			Rank = BindableProperty.Register("Rank", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			RankName = BindableProperty.Register("RankName", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			Damage = BindableProperty.Register("Damage", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			DamagePercent = BindableProperty.Register("DamagePercent", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
-			Inspire = BindableProperty.Register("Inspire", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata((object)"", (BindableProperty.ValueChangedHandler)null));
+			Rank = BindableProperty.Register("Rank", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata("", null));
+			RankName = BindableProperty.Register("RankName", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata("", null));
+			Damage = BindableProperty.Register("Damage", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata("", null));
+			DamagePercent = BindableProperty.Register("DamagePercent", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata("", null));
+			Inspire = BindableProperty.Register("Inspire", typeof(string), typeof(BossRankEntry), new global::App.Bindings.Sources.PropertyMetadata("", null));
 		}
 	}
 }

@@ -296,13 +296,13 @@ namespace Game.Battle.Fighters
 			{
 				for (var i = 0; i < 32; i++)
 				{
-					this.finalStats[i] = (int)(((double)this.secBaseTotal[i] + (double)this.secBonus[i] + this.secBuff[i]) * (1d + this.secBasePer[i] + this.secBonusPer[i] + this.secBuffPer[i]));
+					this.finalStats[i] = (int)(((double)this.secBaseTotal[i] + this.secBonus[i] + this.secBuff[i]) * (1d + this.secBasePer[i] + this.secBonusPer[i] + this.secBuffPer[i]));
 				}
 				
 				return;
 			}
 
-			this.finalStats[index] = (int)(((double)this.secBaseTotal[index] + (double)this.secBonus[index] + this.secBuff[index]) * (1d + this.secBasePer[index] + this.secBonusPer[index] + this.secBuffPer[index]));
+			this.finalStats[index] = (int)(((double)this.secBaseTotal[index] + this.secBonus[index] + this.secBuff[index]) * (1d + this.secBasePer[index] + this.secBonusPer[index] + this.secBuffPer[index]));
 		}
 		
 		internal void ThrowUnsupported()

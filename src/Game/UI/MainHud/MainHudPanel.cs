@@ -66,9 +66,9 @@ namespace Game.UI.MainHud
 		public static readonly BindableProperty TiliProperty =
 			BindableProperty.Register("Tili", typeof(float), typeof(MainHudPanel), new PropertyMetadata(0f));
 		public static readonly BindableProperty SceneVisibilityProperty =
-			BindableProperty.Register("SceneVisibility", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible, (BindableProperty.ValueChangedHandler)null));
+			BindableProperty.Register("SceneVisibility", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible, null));
 		public static readonly BindableProperty DungeonVisibilityProperty =
-			BindableProperty.Register("DungeonVisibility", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata((object)null));
+			BindableProperty.Register("DungeonVisibility", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(null));
 		public static readonly BindableProperty ShowPathFindingHighlightProperty =
 			BindableProperty.Register("ShowPathFindingHighlight", typeof(bool), typeof(MainHudPanel), new PropertyMetadata(false));
 		public static readonly BindableProperty ShowHeadBtnProperty =
@@ -78,12 +78,12 @@ namespace Game.UI.MainHud
 		public static readonly BindableProperty MessageProperty =
 			BindableProperty.Register("Message", typeof(string), typeof(MainHudPanel), new PropertyMetadata(""));
 		public static readonly BindableProperty LimitProperty =
-			BindableProperty.Register("Limit", typeof(int), typeof(MainHudPanel), new PropertyMetadata(100, (BindableProperty.ValueChangedHandler)null));
+			BindableProperty.Register("Limit", typeof(int), typeof(MainHudPanel), new PropertyMetadata(100, null));
 		public static readonly BindableProperty AutoBattleProperty =
 			BindableProperty.Register("AutoBattle", typeof(bool), typeof(MainHudPanel), new PropertyMetadata(false));
 
 		public static BindableProperty ChatItemsProperty =
-			BindableProperty.Register("ChatItems", typeof(ObservableList<ChatEntry>), typeof(MainHudPanel), new PropertyMetadata((object)null));
+			BindableProperty.Register("ChatItems", typeof(ObservableList<ChatEntry>), typeof(MainHudPanel), new PropertyMetadata(null));
 		private static BindableProperty AutoBattleVisibilityProperty =
 			BindableProperty.Register("AutoBattleVisibility", typeof(App2.GuiCore.Visibility), typeof(MainHudPanel), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		private static BindableProperty LockAutoBattleVisibilityProperty =
@@ -1401,7 +1401,7 @@ namespace Game.UI.MainHud
 			int 当前经验 = GameGlobals.GetMainPlayer().ztb().Speed;
 			int 经验 = GameGlobals.abht().GetDataManager().vjj().GetItem(GameGlobals.GetMainPlayer().ztb().Defence).Value.afdz();
 
-			geb(PlayerHpProperty, (float)当前经验 / (float)经验);
+			geb(PlayerHpProperty, (float)当前经验 / 经验);
 
 			this.UpdateBagTip();
 

@@ -39,7 +39,7 @@ namespace x.Game.MonoBehavior
 				int y = (Screen.height - h) / 2;
 				// Ratio of the drawn height to screen height, used to scale the bar thickness, so
 				// it stays about 5 pixels at full height.
-				float h2w = (float)h / (float)Screen.height;
+				float h2w = (float)h / Screen.height;
 
 				// draw background logo
 				UnityEngine.GUI.DrawTexture(new Rect(x, y, w, h), m_BgTexture);

@@ -54,7 +54,7 @@ namespace x.Game.MonoBehavior
 			int x = (Screen.width - width) / 2;
 			int y = (Screen.height - height) / 2;
 			UnityEngine.GUI.color = new Color(1f, 1f, 1f, this.m_alpha);
-			UnityEngine.GUI.DrawTexture(new Rect((float)x, (float)y, (float)width, (float)height), this.m_tex);
+			UnityEngine.GUI.DrawTexture(new Rect(x, y, width, height), this.m_tex);
 			if (this.m_bgFadeOut)
 			{
 				// The background goes from white toward black as alpha falls.

@@ -65,7 +65,7 @@ namespace x.Game.MonoBehavior
             // Energy is mapped to a bucket from 0 to 10. For example, 35 of 100 rounds to 4, and
             // 96 or more rounds to 10, which wraps to 0 with a forced refresh. A zero m_maxEnergy
             // gives a meaningless bucket.
-            curIndex = Mathf.RoundToInt((float)energy / (float)m_maxEnergy * 10f);
+            curIndex = Mathf.RoundToInt((float)energy / m_maxEnergy * 10f);
             if (curIndex >= 10)
             {
                 flag = true;
