@@ -121,16 +121,6 @@ public class BattleContext
         get { return battleField; }
         set { battleField = value; }
     }
-    public List<BattleUnitConfig> aadl
-    {
-        get { return units; }
-        set { units = value; }
-    }
-    public x.Game.BattleType aady
-    {
-        get { return battleType; }
-        set { battleType = value; }
-    }
     
     public Party2 Reward
     {

@@ -21,11 +21,6 @@ public class BattleStartEvent : ArmyEvent
         get { return report; }
         set { report = value; }
     }
-    public BattleReport aafm
-    {
-        get { return report; }
-        set { report = value; }
-    }
     public BattleType aafn
     {
         get { return battleType; }

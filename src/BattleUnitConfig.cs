@@ -187,65 +187,20 @@ public class BattleUnitConfig
         get { return isPlayer; }
         set { isPlayer = value; }
     }
-    public int aabx
-    {
-        get { return id; }
-        set { id = value; }
-    }
-    public string aaca
-    {
-        get { return name; }
-        set { name = value; }
-    }
-    public BattleField.Side aacb
-    {
-        get { return side; }
-        set { side = value; }
-    }
-    public BattleField.Position aacc
-    {
-        get { return position; }
-        set { position = value; }
-    }
     public PositionType aacd
     {
         get { return positionType; }
         set { positionType = value; }
-    }
-    public int aace
-    {
-        get { return hp; }
-        set { hp = value; }
-    }
-    public int aacf
-    {
-        get { return maxHp; }
-        set { maxHp = value; }
     }
     public List<int> aacs
     {
         get { return buffIds; }
         set { buffIds = value; }
     }
-    public int aacw
-    {
-        get { return energy; }
-        set { energy = value; }
-    }
-    public int aacx
-    {
-        get { return maxEnergy; }
-        set { maxEnergy = value; }
-    }
     public int aada
     {
         get { return templateId; }
         set { templateId = value; }
-    }
-    public Messages2.Actor2.Role aade
-    {
-        get { return role; }
-        set { role = value; }
     }
     public BattleField.Side TeamIndex
     {
@@ -301,21 +256,6 @@ public class BattleUnitConfig
     {
         get { return genderId; }
         set { genderId = value; }
-    }
-    public int aacy
-    {
-        get { return specialSkillId; }
-        set { specialSkillId = value; }
-    }
-    public int aacz
-    {
-        get { return SkillId; }
-        set { SkillId = value; }
-    }
-    public string aadi
-    {
-        get { return iconName; }
-        set { iconName = value; }
     }
     /// <summary>
     /// Counterattack state (SkillAttackPhase): whether this unit strikes back when hit, whether

@@ -52,7 +52,7 @@ class BuffController : ModelBase
     public void ApplyBuff(int tableID, BuffType type)
     {
         BuffState data = new BuffState();
-        string prefabName = GameGlobals.abht().GetDataManager().viv().GetItem(tableID).urv.GetLabel();
+        string prefabName = GameGlobals.GetInstance().GetDataManager().Buff().GetItem(tableID).urv.GetLabel();
         BuffData buffdata = ResourceManager.GetInstance().GetComponentFromAsset<BuffData>("BuffPrefabs/" + prefabName);
         data.record.buffId = tableID;
         data.prefab = buffdata;
@@ -91,21 +91,21 @@ class BuffController : ModelBase
         BuffActor.TryGetValue(tableID, out data);
         if (data != null && data.prefab!=null)
         {
-            GameGlobals.abht().TaskManager.aclw(DelayedSpawn(data.prefab.m_buffStartEffect,false,data.buffType), 0u);
-            GameGlobals.abht().TaskManager.aclw(DelayedSpawn(data.prefab.m_buffEffect,true,data.buffType), 0u);
+            GameGlobals.GetInstance().TaskManager.StartCoroutine(DelayedSpawn(data.prefab.m_buffStartEffect,false,data.buffType), 0u);
+            GameGlobals.GetInstance().TaskManager.StartCoroutine(DelayedSpawn(data.prefab.m_buffEffect,true,data.buffType), 0u);
         }
 
 
         // spawn general BuffStart 
-        if (GameGlobals.abht().GetDataManager().viv().GetItem(tableID).urv.GetRank() != 0)
+        if (GameGlobals.GetInstance().GetDataManager().Buff().GetItem(tableID).urv.GetRank() != 0)
         {
             // Uses data.buffType, so the generic start effect expects the state stored just above
             // for this id.
-            GameGlobals.abht().TaskManager.aclw(DelayedSpawn(m_debuffData.m_buffStartEffect,false,data.buffType), 0u);
+            GameGlobals.GetInstance().TaskManager.StartCoroutine(DelayedSpawn(m_debuffData.m_buffStartEffect,false,data.buffType), 0u);
         }
         else
         {
-            GameGlobals.abht().TaskManager.aclw(DelayedSpawn(m_buffData.m_buffStartEffect, false, data.buffType), 0u);
+            GameGlobals.GetInstance().TaskManager.StartCoroutine(DelayedSpawn(m_buffData.m_buffStartEffect, false, data.buffType), 0u);
         }
     }
 
@@ -147,7 +147,7 @@ class BuffController : ModelBase
             if (tableID == m_lastID)
             {
                 StopCurrentEffect();
-                GameGlobals.abht().TaskManager.aclw(DelayedSpawn(data.prefab.m_buffEndEffect,false,data.buffType), 0u);
+                GameGlobals.GetInstance().TaskManager.StartCoroutine(DelayedSpawn(data.prefab.m_buffEndEffect,false,data.buffType), 0u);
             }
         }
         BuffActor.Remove(tableID);
@@ -156,7 +156,7 @@ class BuffController : ModelBase
     {
         if (effectHandle != null)
         {
-            GameGlobals.abht().GetEffectManager().Deactivate(effectHandle);
+            GameGlobals.GetInstance().GetEffectManager().Deactivate(effectHandle);
             effectHandle = null;
         }
     }
@@ -179,7 +179,7 @@ class BuffController : ModelBase
                 effData.layer = Layers.BattleEffect;
             else
                 effData.layer = Layers.Effect;
-            GameGlobals.abht().GetEffectManager().aavb(effData);
+            GameGlobals.GetInstance().GetEffectManager().SpawnEffect(effData);
         }
     }
 
@@ -203,7 +203,7 @@ class BuffController : ModelBase
             if (check && BuffActor.ContainsKey(m_lastID))
             {
                 StopCurrentEffect();
-                effectHandle = GameGlobals.abht().GetEffectManager().aavb(effData);
+                effectHandle = GameGlobals.GetInstance().GetEffectManager().SpawnEffect(effData);
             }
         }
     }

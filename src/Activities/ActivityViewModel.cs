@@ -66,8 +66,8 @@ namespace Activities
         {
             activityInfo = activity;
 
-            geb(ActivityIconProperty, activityInfo.PetData.urv.icon);
-            geb(ActivityNameProperty, ColorPalette.YellowColor + activityInfo.PetName);
+            SetValue(ActivityIconProperty, activityInfo.PetData.urv.icon);
+            SetValue(ActivityNameProperty, ColorPalette.YellowColor + activityInfo.PetName);
             UpdateActivityView();
         }
 
@@ -78,8 +78,8 @@ namespace Activities
         public ActivityViewModel(TalentEntry achievement)
         {
             achievementInfo = achievement;
-            geb(ActivityIconProperty, achievementInfo.Icon);
-            geb(ActivityNameProperty, ColorPalette.YellowColor + achievementInfo.TalentName);
+            SetValue(ActivityIconProperty, achievementInfo.Icon);
+            SetValue(ActivityNameProperty, ColorPalette.YellowColor + achievementInfo.TalentName);
             UpdateAchievementView();
         }
 
@@ -92,23 +92,23 @@ namespace Activities
             StatRecord requirement = achievementInfo.Requirement;
 
             //===---清除默认信息---
-            geb(CostTypeIcon1Property, "null");
+            SetValue(CostTypeIcon1Property, "null");
             // Every icon is reset to the "null" sprite name first, so a slot whose reward is a
             // non-wallet item keeps no icon left over from an earlier call.
-            geb(CostTypeIcon2Property, "null");
-            geb(CostTypeIcon3Property, "null");
-            geb(CostTypeIcon4Property, "null");
+            SetValue(CostTypeIcon2Property, "null");
+            SetValue(CostTypeIcon3Property, "null");
+            SetValue(CostTypeIcon4Property, "null");
 
             //===---描述---
-            var localizer = GameGlobals.abht().GetCurrentUserData();
+            var localizer = GameGlobals.GetInstance().GetCurrentUserData();
             // Type 212 packs two values into attr2: the item id times 100 plus a count below 100,
             // e.g. 50307 gives item 503 and count 7.
             if (achievementInfo.TalentType == 212)
             {
                 int itemId = requirement.attr2 / 100;
-                string itemName = GameGlobals.abht().GetDataManager().vht().vaa(itemId).name;
+                string itemName = GameGlobals.GetInstance().GetDataManager().RushLayer().FindById(itemId).name;
                 int count = requirement.attr2 % 100;
-                geb(DesProperty, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, achievementInfo.Description, new object[]
+                SetValue(DesProperty, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, achievementInfo.Description, new object[]
                 {
                     "conAttr1", ColorPalette.GreenColor + itemName + ColorPalette.YellowColor,
                     "conAttr2", ColorPalette.GreenColor + count + ColorPalette.YellowColor
@@ -118,16 +118,16 @@ namespace Activities
             {
                 // Types 203 and 202 look attr2 up as an id in two different data tables, and only
                 // the conAttr2 placeholder is filled with the resulting name.
-                string targetName = GameGlobals.abht().GetDataManager().vil().GetItem(requirement.attr2).urv.GetTitle();
-                geb(DesProperty, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, achievementInfo.Description, new object[]
+                string targetName = GameGlobals.GetInstance().GetDataManager().Mission().GetItem(requirement.attr2).urv.GetTitle();
+                SetValue(DesProperty, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, achievementInfo.Description, new object[]
                 {
                     "conAttr2", ColorPalette.GreenColor + targetName + ColorPalette.YellowColor
                 }));
             }
             else if (achievementInfo.TalentType == 202)
             {
-                string targetName = GameGlobals.abht().GetDataManager().vjf().GetItem(requirement.attr2).urv.name;
-                geb(DesProperty, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, achievementInfo.Description, new object[]
+                string targetName = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(requirement.attr2).urv.name;
+                SetValue(DesProperty, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, achievementInfo.Description, new object[]
                 {
                     "conAttr2", ColorPalette.GreenColor + targetName + ColorPalette.YellowColor
                 }));
@@ -136,7 +136,7 @@ namespace Activities
             {
                 // Type 207 with attr2 of zero uses a fixed localization key rather than the
                 // achievement's own description text.
-                geb(DesProperty, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, @"chengjiu-lingxing", new object[]
+                SetValue(DesProperty, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, @"chengjiu-lingxing", new object[]
                 {
                     "conAttr1", ColorPalette.GreenColor + requirement.GetExtraInt3() + ColorPalette.YellowColor
                 }));
@@ -145,7 +145,7 @@ namespace Activities
             {
                 // Fallback fills conAttr1 with the target from GetExtraInt3 and conAttr2 with the
                 // raw attr2 number.
-                geb(DesProperty, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, achievementInfo.Description, new object[]
+                SetValue(DesProperty, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, achievementInfo.Description, new object[]
                 {
                     "conAttr1", ColorPalette.GreenColor + requirement.GetExtraInt3() + ColorPalette.YellowColor,
                     "conAttr2", ColorPalette.GreenColor + requirement.attr2 + ColorPalette.YellowColor
@@ -158,13 +158,13 @@ namespace Activities
             string mainReward = GameHelpers.GetWalletText((x.Game.WalletType)requirement.GetExtraInt6(), true);
             if (requirement.GetExtraInt6() > 99)
             {
-                geb(CostTypeIcon1VisibilityProperty, GuiCore.Visibility.Collapsed);
-                mainReward = ColorPalette.GetLevelColor(GameGlobals.abht().GetDataManager().vjg().GetItem(requirement.GetExtraInt6()).urv.aggr()) + GameGlobals.abht().GetDataManager().vjg().GetItem(requirement.GetExtraInt6()).urv.name;
+                SetValue(CostTypeIcon1VisibilityProperty, GuiCore.Visibility.Collapsed);
+                mainReward = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt6()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt6()).urv.name;
             }
             else
             {
-                geb(CostTypeIcon1VisibilityProperty, GuiCore.Visibility.Visible);
-                geb(CostTypeIcon1Property, GameHelpers.GetWalletIconName((x.Game.WalletType)requirement.GetExtraInt6()));
+                SetValue(CostTypeIcon1VisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(CostTypeIcon1Property, GameHelpers.GetWalletIconName((x.Game.WalletType)requirement.GetExtraInt6()));
             }
             int rewardValue = requirement.value1;
             string reward1 = mainReward + " " + ColorPalette.GreenColor + rewardValue;
@@ -179,18 +179,18 @@ namespace Activities
             {
                 reward1 = "";
             }
-            geb(Reward1Property, reward1);
+            SetValue(Reward1Property, reward1);
 
             string addReward1 = GameHelpers.GetWalletText((x.Game.WalletType)requirement.GetExtraInt8(), true);
             if (requirement.GetExtraInt8() > 99)
             {
-                geb(CostTypeIcon2VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward1 = ColorPalette.GetLevelColor(GameGlobals.abht().GetDataManager().vjg().GetItem(requirement.GetExtraInt8()).urv.aggr()) + GameGlobals.abht().GetDataManager().vjg().GetItem(requirement.GetExtraInt8()).urv.name;
+                SetValue(CostTypeIcon2VisibilityProperty, GuiCore.Visibility.Collapsed);
+                addReward1 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt8()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt8()).urv.name;
             }
             else
             {
-                geb(CostTypeIcon2Property, GameHelpers.GetWalletIconName((x.Game.WalletType)requirement.GetExtraInt8()));
-                geb(CostTypeIcon2VisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(CostTypeIcon2Property, GameHelpers.GetWalletIconName((x.Game.WalletType)requirement.GetExtraInt8()));
+                SetValue(CostTypeIcon2VisibilityProperty, GuiCore.Visibility.Visible);
             }
             // Slots two to four take their amounts from value2, GetExtraInt11 and GetExtraInt13,
             // pairing with the ids from GetExtraInt8, 10 and 12.
@@ -204,18 +204,18 @@ namespace Activities
             {
                 tmpReward1 = "";
             }
-            geb(Reward2Property, tmpReward1);
+            SetValue(Reward2Property, tmpReward1);
 
             string addReward2 = GameHelpers.GetWalletText((x.Game.WalletType)requirement.GetExtraInt10(), true);
             if (requirement.GetExtraInt10() > 99)
             {
-                geb(CostTypeIcon3VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward2 = ColorPalette.GetLevelColor(GameGlobals.abht().GetDataManager().vjg().GetItem(requirement.GetExtraInt10()).urv.aggr()) + GameGlobals.abht().GetDataManager().vjg().GetItem(requirement.GetExtraInt10()).urv.name;
+                SetValue(CostTypeIcon3VisibilityProperty, GuiCore.Visibility.Collapsed);
+                addReward2 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt10()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt10()).urv.name;
             }
             else
             {
-                geb(CostTypeIcon3Property, GameHelpers.GetWalletIconName((x.Game.WalletType)requirement.GetExtraInt10()));
-                geb(CostTypeIcon3VisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(CostTypeIcon3Property, GameHelpers.GetWalletIconName((x.Game.WalletType)requirement.GetExtraInt10()));
+                SetValue(CostTypeIcon3VisibilityProperty, GuiCore.Visibility.Visible);
             }
             int addRewardValue2 = requirement.GetExtraInt11();
             string tmpReward2 = addReward2 + " " + ColorPalette.GreenColor + addRewardValue2;
@@ -227,18 +227,18 @@ namespace Activities
             {
                 tmpReward2 = "";
             }
-            geb(Reward3Property, tmpReward2);
+            SetValue(Reward3Property, tmpReward2);
 
             string addReward3 = GameHelpers.GetWalletText((x.Game.WalletType)requirement.GetExtraInt12(), true);
             if (requirement.GetExtraInt12() > 99)
             {
-                geb(CostTypeIcon4VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward3 = ColorPalette.GetLevelColor(GameGlobals.abht().GetDataManager().vjg().GetItem(requirement.GetExtraInt12()).urv.aggr()) + GameGlobals.abht().GetDataManager().vjg().GetItem(requirement.GetExtraInt12()).urv.name;
+                SetValue(CostTypeIcon4VisibilityProperty, GuiCore.Visibility.Collapsed);
+                addReward3 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt12()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt12()).urv.name;
             }
             else
             {
-                geb(CostTypeIcon4Property, GameHelpers.GetWalletIconName((x.Game.WalletType)requirement.GetExtraInt12()));
-                geb(CostTypeIcon4VisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(CostTypeIcon4Property, GameHelpers.GetWalletIconName((x.Game.WalletType)requirement.GetExtraInt12()));
+                SetValue(CostTypeIcon4VisibilityProperty, GuiCore.Visibility.Visible);
             }
             int addRewardValue3 = requirement.GetExtraInt13();
             string tmpReward3 = addReward3 + " " + ColorPalette.GreenColor + addRewardValue3;
@@ -250,10 +250,10 @@ namespace Activities
             {
                 tmpReward3 = "";
             }
-            geb(Reward4Property, tmpReward3);
+            SetValue(Reward4Property, tmpReward3);
 
             //===---进度或目标---
-            geb(AttrProperty, ColorPalette.DefaultColor + "(" + FormatRankText(achievementInfo.Points, requirement.GetExtraInt3()) + ColorPalette.DefaultColor + ")");
+            SetValue(AttrProperty, ColorPalette.DefaultColor + "(" + FormatRankText(achievementInfo.Points, requirement.GetExtraInt3()) + ColorPalette.DefaultColor + ")");
 
             // -1 matches no ActivityFinishStatus case, so a locked achievement shows neither the
             // unfinished nor the finished marker.
@@ -272,27 +272,27 @@ namespace Activities
         /// </summary>
         public void UpdateActivityView()
         {
-            geb(CostTypeIcon1Property, "null");
-            geb(CostTypeIcon2Property, "null");
-            geb(CostTypeIcon3Property, "null");
-            geb(CostTypeIcon4Property, "null");
+            SetValue(CostTypeIcon1Property, "null");
+            SetValue(CostTypeIcon2Property, "null");
+            SetValue(CostTypeIcon3Property, "null");
+            SetValue(CostTypeIcon4Property, "null");
 
             GameFunction function = activityInfo.PetData.urv;
             // The player value scales every reward amount below, so the shown rewards change when
             // that value changes.
-            int playerValue = GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxp;
-            geb(DesProperty, ColorPalette.YellowColor + BuildDescription());
+            int playerValue = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence;
+            SetValue(DesProperty, ColorPalette.YellowColor + BuildDescription());
 
             string mainReward = GameHelpers.GetWalletText((x.Game.WalletType)function.GetAttr3(), true);
             if (function.GetAttr3() > 99)
             {
-                geb(CostTypeIcon1VisibilityProperty, GuiCore.Visibility.Collapsed);
-                mainReward = ColorPalette.GetLevelColor(GameGlobals.abht().GetDataManager().vjg().GetItem(function.GetAttr3()).urv.aggr()) + GameGlobals.abht().GetDataManager().vjg().GetItem(function.GetAttr3()).urv.name;
+                SetValue(CostTypeIcon1VisibilityProperty, GuiCore.Visibility.Collapsed);
+                mainReward = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr3()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr3()).urv.name;
             }
             else
             {
-                geb(CostTypeIcon1VisibilityProperty, GuiCore.Visibility.Visible);
-                geb(CostTypeIcon1Property, GameHelpers.GetWalletIconName((x.Game.WalletType)function.GetAttr3()));
+                SetValue(CostTypeIcon1VisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(CostTypeIcon1Property, GameHelpers.GetWalletIconName((x.Game.WalletType)function.GetAttr3()));
             }
             // Amount is playerValue times the per-unit attr plus a flat attr, e.g. 30 * 2 + 100 =
             // 260.
@@ -306,18 +306,18 @@ namespace Activities
             {
                 reward1 = "";
             }
-            geb(Reward1Property, reward1);
+            SetValue(Reward1Property, reward1);
 
             string addReward1 = GameHelpers.GetWalletText((x.Game.WalletType)function.GetAttr6(), true);
             if (function.GetAttr6() > 99)
             {
-                geb(CostTypeIcon2VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward1 = ColorPalette.GetLevelColor(GameGlobals.abht().GetDataManager().vjg().GetItem(function.GetAttr6()).urv.aggr()) + GameGlobals.abht().GetDataManager().vjg().GetItem(function.GetAttr6()).urv.name;
+                SetValue(CostTypeIcon2VisibilityProperty, GuiCore.Visibility.Collapsed);
+                addReward1 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr6()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr6()).urv.name;
             }
             else
             {
-                geb(CostTypeIcon2Property, GameHelpers.GetWalletIconName((x.Game.WalletType)function.GetAttr6()));
-                geb(CostTypeIcon2VisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(CostTypeIcon2Property, GameHelpers.GetWalletIconName((x.Game.WalletType)function.GetAttr6()));
+                SetValue(CostTypeIcon2VisibilityProperty, GuiCore.Visibility.Visible);
             }
             int addRewardValue1 = playerValue * function.GetAttr7() + function.GetAttr8();
             string tmpReward1 = addReward1 + " " + ColorPalette.GreenColor + addRewardValue1;
@@ -329,18 +329,18 @@ namespace Activities
             {
                 tmpReward1 = "";
             }
-            geb(Reward2Property, tmpReward1);
+            SetValue(Reward2Property, tmpReward1);
 
             string addReward2 = GameHelpers.GetWalletText((x.Game.WalletType)function.GetAttr9(), true);
             if (function.GetAttr9() > 99)
             {
-                geb(CostTypeIcon3VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward2 = ColorPalette.GetLevelColor(GameGlobals.abht().GetDataManager().vjg().GetItem(function.GetAttr9()).urv.aggr()) + GameGlobals.abht().GetDataManager().vjg().GetItem(function.GetAttr9()).urv.name;
+                SetValue(CostTypeIcon3VisibilityProperty, GuiCore.Visibility.Collapsed);
+                addReward2 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr9()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr9()).urv.name;
             }
             else
             {
-                geb(CostTypeIcon3Property, GameHelpers.GetWalletIconName((x.Game.WalletType)function.GetAttr9()));
-                geb(CostTypeIcon3VisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(CostTypeIcon3Property, GameHelpers.GetWalletIconName((x.Game.WalletType)function.GetAttr9()));
+                SetValue(CostTypeIcon3VisibilityProperty, GuiCore.Visibility.Visible);
             }
             int addRewardValue2 = playerValue * function.GetAttr10() + function.GetAttr11();
             string tmpReward2 = addReward2 + " " + ColorPalette.GreenColor + addRewardValue2;
@@ -352,18 +352,18 @@ namespace Activities
             {
                 tmpReward2 = "";
             }
-            geb(Reward3Property, tmpReward2);
+            SetValue(Reward3Property, tmpReward2);
 
             string addReward3 = GameHelpers.GetWalletText((x.Game.WalletType)function.GetAttr12(), true);
             if (function.GetAttr12() > 99)
             {
-                geb(CostTypeIcon4VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward3 = ColorPalette.GetLevelColor(GameGlobals.abht().GetDataManager().vjg().GetItem(function.GetAttr12()).urv.aggr()) + GameGlobals.abht().GetDataManager().vjg().GetItem(function.GetAttr12()).urv.name;
+                SetValue(CostTypeIcon4VisibilityProperty, GuiCore.Visibility.Collapsed);
+                addReward3 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr12()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr12()).urv.name;
             }
             else
             {
-                geb(CostTypeIcon4Property, GameHelpers.GetWalletIconName((x.Game.WalletType)function.GetAttr12()));
-                geb(CostTypeIcon4VisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(CostTypeIcon4Property, GameHelpers.GetWalletIconName((x.Game.WalletType)function.GetAttr12()));
+                SetValue(CostTypeIcon4VisibilityProperty, GuiCore.Visibility.Visible);
             }
             int addRewardValue3 = playerValue * function.GetAttr13() + function.GetAttr14();
             string tmpReward3 = addReward3 + " " + ColorPalette.GreenColor + addRewardValue3;
@@ -375,14 +375,14 @@ namespace Activities
             {
                 tmpReward3 = "";
             }
-            geb(Reward4Property, tmpReward3);
+            SetValue(Reward4Property, tmpReward3);
 
             //---进度或目标---
-            foreach (CounterValues data in GameGlobals.abht().Assistant.Assistants)
+            foreach (CounterValues data in GameGlobals.GetInstance().Assistant.Assistants)
             {
                 if (data.GetFirstCount() == activityInfo.PetId)
                 {
-                    geb(AttrProperty, ColorPalette.DefaultColor + "(" + BuildTaskEntryText(function, data) + ColorPalette.DefaultColor + ")");
+                    SetValue(AttrProperty, ColorPalette.DefaultColor + "(" + BuildTaskEntryText(function, data) + ColorPalette.DefaultColor + ")");
                     UpdateCompletionState(data.GetSecondCount());
                 }
             }
@@ -395,7 +395,7 @@ namespace Activities
             // "done/target" in green, with yellow restored after.
             string tmpDes = function.des.Replace("`conAttr1`", function.conAttr1.ToString());
             tmpDes = tmpDes.Replace("`conAttr2`", string.Format("{0}{1}/{2}{3}", ColorPalette.GreenColor,
-                GameGlobals.abht().Assistant.GetAssistantState(function.id), function.conAttr2.ToString(), ColorPalette.YellowColor));
+                GameGlobals.GetInstance().Assistant.GetAssistantState(function.id), function.conAttr2.ToString(), ColorPalette.YellowColor));
             return tmpDes;
         }
 
@@ -434,7 +434,7 @@ namespace Activities
             {
                 if (value1 == 0)
                 {
-                    attr = ColorPalette.RedColor + GameGlobals.abht().GetCurrentUserData().Translate(@"chengjiu-wupaiming", false);
+                    attr = ColorPalette.RedColor + GameGlobals.GetInstance().GetCurrentUserData().Translate(@"chengjiu-wupaiming", false);
                 }
                 else if (value1 <= value2)
                 {
@@ -465,16 +465,16 @@ namespace Activities
         {
             // Both markers are hidden before the switch, so an unknown status leaves the card with
             // neither shown.
-            geb(IsUnFinishedProperty, GuiCore.Visibility.Hidden);
-            geb(IsFinishedProperty, GuiCore.Visibility.Hidden);
+            SetValue(IsUnFinishedProperty, GuiCore.Visibility.Hidden);
+            SetValue(IsFinishedProperty, GuiCore.Visibility.Hidden);
 
             switch (status)
             {
                 case (int)ActivityFinishStatus.HELPER_STATUS_UNFINISH:
-                    geb(IsUnFinishedProperty, GuiCore.Visibility.Visible);
+                    SetValue(IsUnFinishedProperty, GuiCore.Visibility.Visible);
                     break;
                 case (int)ActivityFinishStatus.HELPER_STATUS_FININSH:
-                    geb(IsFinishedProperty, GuiCore.Visibility.Visible);
+                    SetValue(IsFinishedProperty, GuiCore.Visibility.Visible);
                     break;
                 default:
                     return;

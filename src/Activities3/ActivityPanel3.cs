@@ -31,7 +31,7 @@ namespace Activities3
 			// next line throws.
 			ActivityBanner.ActivityEntry entry = btn.DataContext as ActivityBanner.ActivityEntry;
 			int id = entry.Activity.FunctionId;
-			GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag((int)entry.Activity.GetUnlockType());
+			GameGlobals.GetInstance().GetLocalPlayerState().RemoveUnlockFlag((int)entry.Activity.GetUnlockType());
 			switch (id)
 			{
 			case 2001:
@@ -39,9 +39,9 @@ namespace Activities3
 			case 3001:
 				// For 2001, 2002 and 3001 entry is blocked while the world boss check is true; it
 				// returns early, so fzo is not called and the window stays open.
-				if (GameGlobals.abht().WorldBoss.GetIsDead())
+				if (GameGlobals.GetInstance().WorldBoss.GetIsDead())
 				{
-					GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetCurrentUserData().Localize("BOSS-siwang"), Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
+					GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetCurrentUserData().Localize("BOSS-siwang"), Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
 					return;
 				}
 				break;
@@ -68,7 +68,7 @@ namespace Activities3
 				break;
 			}
 			// Every other path reaches this call, including ids with no case.
-			GameGlobals.abht().GetLocalPlayerState().waj.fzo(id);
+			GameGlobals.GetInstance().GetLocalPlayerState().Activities.ExecuteActivity(id);
 			// Only activities 6016 and 6017 leave this window open after entry.
 			if (id != 6016 && id != 6017)
 			{

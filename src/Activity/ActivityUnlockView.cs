@@ -60,7 +60,7 @@ namespace Activity
             int honorId = 0;
             // A player with no record for 6001 counts as zero progress, so only tile 1 can be the
             // next one.
-            Dictionary<int, ActivityRecord> dictionary = GameGlobals.abht().GetLocalPlayerState().Activities.fzj;
+            Dictionary<int, ActivityRecord> dictionary = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities;
             if (dictionary.ContainsKey(6001))
             {
                 honorId = dictionary[6001].Number;
@@ -125,42 +125,42 @@ namespace Activity
                 }
             }
             
-            this.geb(Icon, icon);
-            this.geb(BtnHide, visi);
+            this.SetValue(Icon, icon);
+            this.SetValue(BtnHide, visi);
             // Only done tiles use the default colour; the next tile and later tiles use orange.
             // The colour string is a prefix joined directly to the level text.
             string color= this.CurrentEntry.ID < honorId + 1 ? ColorPalette.DefaultColor : ColorPalette.OrangeColor;
-            this.geb(Lv, color + this.CurrentEntry.Value.GetConditionValue() + GameGlobals.abht().GetCurrentUserData().Localize("Level"));
+            this.SetValue(Lv, color + this.CurrentEntry.Value.GetConditionValue() + GameGlobals.GetInstance().GetCurrentUserData().Localize("Level"));
             if (string.IsNullOrEmpty(this.CurrentEntry.Value.GetTitle()))
             {
-                this.geb(Unlock1, Visibility.Hidden);
+                this.SetValue(Unlock1, Visibility.Hidden);
             }else
             {
-                this.geb(Unlock1, Visibility.Visible);
-                this.geb(UnlockIcon1,  this.CurrentEntry.Value.icon1);
-                this.geb(UnlockName1,  this.CurrentEntry.Value.GetTitle());
+                this.SetValue(Unlock1, Visibility.Visible);
+                this.SetValue(UnlockIcon1,  this.CurrentEntry.Value.icon1);
+                this.SetValue(UnlockName1,  this.CurrentEntry.Value.GetTitle());
             }
             
             // Each unlock slot is keyed by its name text. Slot 2 takes its icon from extra text 3,
             // and slot 3 takes its icon from extra text 6.
             if (string.IsNullOrEmpty(this.CurrentEntry.Value.GetExtraText2()))
             {
-                geb(Unlock2, Visibility.Hidden);
+                SetValue(Unlock2, Visibility.Hidden);
             }else
             {
-                geb(Unlock2, Visibility.Visible);
-                geb(UnlockIcon2, this.CurrentEntry.Value.GetExtraText3());
-                geb(UnlockName2, this.CurrentEntry.Value.GetExtraText2());
+                SetValue(Unlock2, Visibility.Visible);
+                SetValue(UnlockIcon2, this.CurrentEntry.Value.GetExtraText3());
+                SetValue(UnlockName2, this.CurrentEntry.Value.GetExtraText2());
             } 
             
             if (string.IsNullOrEmpty(this.CurrentEntry.Value.GetExtraText5()))
             {
-                geb(Unlock3, Visibility.Hidden);
+                SetValue(Unlock3, Visibility.Hidden);
             }else
             {
-                geb(Unlock3, Visibility.Visible);
-                geb(UnlockIcon3, this.CurrentEntry.Value.GetExtraText6());
-                geb(UnlockName3, this.CurrentEntry.Value.GetExtraText5());
+                SetValue(Unlock3, Visibility.Visible);
+                SetValue(UnlockIcon3, this.CurrentEntry.Value.GetExtraText6());
+                SetValue(UnlockName3, this.CurrentEntry.Value.GetExtraText5());
             }
         }
         
@@ -192,8 +192,8 @@ namespace Activity
         /// </summary>
         private bool IsConditionMet(int ReqHonorID)
         {
-            ItemRef<Achievement> temp = GameGlobals.abht().GetDataManager().vjl().GetItem(ReqHonorID);
-            if(GameGlobals.GetMainPlayer().ztb().zxp >= temp.Value.GetConditionValue())
+            ItemRef<Achievement> temp = GameGlobals.GetInstance().GetDataManager().GrowingLine().GetItem(ReqHonorID);
+            if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= temp.Value.GetConditionValue())
             {
                 return true;
             }

@@ -53,7 +53,7 @@ namespace ActivityList
 			// leave earlier "activity:info" handlers attached.
 			this.subscriptions = new SubscriptionGroup();
 			this.subscriptions.SubscribeDefault("activity:info", new Action<ArmyEvent>(this.OnActivityInfo));
-			GameGlobals.abht().GetCurrentUserData();
+			GameGlobals.GetInstance().GetCurrentUserData();
 			switch (this.activityType)
 			{
 			case ActivityListModel.ActivityType.Everyday:
@@ -68,9 +68,9 @@ namespace ActivityList
 		}
 		private void LoadEveryday()
 		{
-			GameGlobals.abht().GetCurrentUserData();
+			GameGlobals.GetInstance().GetCurrentUserData();
 			ObservableList<ActivityEntry> list2 = new ObservableList<ActivityEntry>();
-			List<FunctionInfo> list = GameGlobals.abht().GetDataManager().vkv().vap();
+			List<FunctionInfo> list = GameGlobals.GetInstance().GetDataManager().TotalActivity().GetPrimaryItems();
 			// In the daily list the UnlockType entry is searched even when UnlockType is
 			// FUNCTION_NONE, unlike in LoadLimitedTime.
 			FunctionInfo info = list.Find((FunctionInfo f) => f.GetUnlockType() == ActivityListModel.UnlockType);
@@ -80,19 +80,19 @@ namespace ActivityList
 			}
 			for (int i = 0; i < list.Count; i++)
 			{
-				if (GameGlobals.abht().GetLocalPlayerState().IsActivityAvailable(list[i].FunctionId) && list[i].GetUnlockType() != ActivityListModel.UnlockType)
+				if (GameGlobals.GetInstance().GetLocalPlayerState().IsActivityAvailable(list[i].FunctionId) && list[i].GetUnlockType() != ActivityListModel.UnlockType)
 				{
 					list2.Add(new ActivityEntry(list[i], true));
 				}
 			}
-			this.geb(ActivityListModel.Items, list2);
+			this.SetValue(ActivityListModel.Items, list2);
 			this.entries = list2;
 		}
 		private void LoadLimitedTime()
 		{
-			GameGlobals.abht().GetCurrentUserData();
+			GameGlobals.GetInstance().GetCurrentUserData();
 			ObservableList<ActivityEntry> list3 = new ObservableList<ActivityEntry>();
-			List<FunctionInfo> list = GameGlobals.abht().GetDataManager().vkv().vaq();
+			List<FunctionInfo> list = GameGlobals.GetInstance().GetDataManager().TotalActivity().GetSecondaryItems();
 			if (ActivityListModel.UnlockType != GameConstants2.FunctionUnlockType.FUNCTION_NONE)
 			{
 				FunctionInfo info = list.Find((FunctionInfo f) => f.GetUnlockType() == ActivityListModel.UnlockType);
@@ -104,7 +104,7 @@ namespace ActivityList
 			List<FunctionInfo> list2 = new List<FunctionInfo>();
 			for (int i = 0; i < list.Count; i++)
 			{
-				if (GameGlobals.abht().GetLocalPlayerState().IsActivityAvailable(list[i].FunctionId) && list[i].GetUnlockType() != ActivityListModel.UnlockType)
+				if (GameGlobals.GetInstance().GetLocalPlayerState().IsActivityAvailable(list[i].FunctionId) && list[i].GetUnlockType() != ActivityListModel.UnlockType)
 				{
 					// Function 4001 is always listed as active once unlocked, skipping the fzq
 					// check.
@@ -112,7 +112,7 @@ namespace ActivityList
 					{
 						list3.Add(new ActivityEntry(list[i], true));
 					}
-					else if (GameGlobals.abht().GetLocalPlayerState().waj.fzq(list[i].FunctionId))
+					else if (GameGlobals.GetInstance().GetLocalPlayerState().Activities.CanEnterToday(list[i].FunctionId))
 					{
 						if (list[i].FunctionId == 6016 || list[i].FunctionId == 6017)
 						{
@@ -132,7 +132,7 @@ namespace ActivityList
 				}
 			}
 			// Inactive entries are added after all active ones and are listed as inactive (false).
-			int level = GameGlobals.abht().GetLocalLogic().RecordIndex;
+			int level = GameGlobals.GetInstance().GetLocalLogic().RecordIndex;
 			for (int j = 0; j < list2.Count; j++)
 			{
 				// Level 28 splits 6016 and 6017: 6016 is shown only below 28, and 6017 only at 28
@@ -149,7 +149,7 @@ namespace ActivityList
 					}
 				}
 			}
-			this.geb(ActivityListModel.Items, list3);
+			this.SetValue(ActivityListModel.Items, list3);
 			this.entries = list3;
 		}
 		private void UpdateTitle()
@@ -157,14 +157,14 @@ namespace ActivityList
 			ActivityListModel.ActivityType type = this.activityType;
 			if (type == ActivityListModel.ActivityType.Everyday)
 			{
-				this.geb(ActivityListModel.Title, "meirirenwu-wenzi");
+				this.SetValue(ActivityListModel.Title, "meirirenwu-wenzi");
 				return;
 			}
 			if (type != ActivityListModel.ActivityType.LimitedTime)
 			{
 				return;
 			}
-			this.geb(ActivityListModel.Title, "xianshihuodong-wenzi");
+			this.SetValue(ActivityListModel.Title, "xianshihuodong-wenzi");
 		}
 		/// <summary>
 		/// Every activity info event reloads the limited-time list, even on the daily model.

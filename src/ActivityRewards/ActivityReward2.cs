@@ -123,7 +123,7 @@ namespace ActivityRewards
 			if (m_AttendanceInstance.GetTimestamp() == 0)
 				return true;
 			DateTime time = GameHelpers.ConvertTimestamp(m_AttendanceInstance.GetTimestamp());
-			return GameGlobals.abht().GetTimeTrigger().HasDayChanged(time);
+			return GameGlobals.GetInstance().GetTimeTrigger().HasDayChanged(time);
 		}
 
 		/// <summary>
@@ -131,7 +131,7 @@ namespace ActivityRewards
 		/// </summary>
 		public int GetPendingCount(int id)
 		{
-			ActivityData activity = GameGlobals.abht().GetDataManager().vlx().GetItem(id).urv;
+			ActivityData activity = GameGlobals.GetInstance().GetDataManager().Operate().GetItem(id).urv;
 			// Group 1 activities have one single claim, which is pending only while IsClaimable
 			// holds.
 			if (activity.GetGroupId() == 1)
@@ -151,7 +151,7 @@ namespace ActivityRewards
 			// tier whose stars equal the points, or one less than the first tier above them, or
 			// the last tier if the points exceed every tier. For example, with tiers of 10, 20 and
 			// 30 stars having num 1, 2 and 3, 25 points gives 2 - 1 = 1 reached.
-			List<ItemData> items = GameGlobals.abht().GetDataManager().vly().vby(activity.id);
+			List<ItemData> items = GameGlobals.GetInstance().GetDataManager().OperateReward().GetItemsById(activity.id);
 			int total = -1;
 			for (int i = 0; i < items.Count; i++)
 			{
@@ -178,7 +178,7 @@ namespace ActivityRewards
 		/// </summary>
 		public int GetTotalPending()
 		{
-			List<ActivityData> list = GameGlobals.abht().GetDataManager().vlx().vbt();
+			List<ActivityData> list = GameGlobals.GetInstance().GetDataManager().Operate().GetVisibleItems();
 			int total = 0;
 			foreach (ActivityData activity in list)
 			{
@@ -201,9 +201,9 @@ namespace ActivityRewards
 			switch (nType)
 			{
 				case 2:
-					return GameGlobals.abht().GetCurrentUserData().vcj("vip-chongzhi");
+					return GameGlobals.GetInstance().GetCurrentUserData().Localize("vip-chongzhi");
 				case 1:
-					return GameGlobals.abht().GetCurrentUserData().vcj("fubensaodang-busaodang");
+					return GameGlobals.GetInstance().GetCurrentUserData().Localize("fubensaodang-busaodang");
 				default:
 					return "";
 			}
@@ -258,10 +258,10 @@ namespace ActivityRewards
 		/// </summary>
 		public int GetDaysUntil(int id)
 		{
-			ActivityData activity = GameGlobals.abht().GetDataManager().vlx().GetItem(id).urv;
+			ActivityData activity = GameGlobals.GetInstance().GetDataManager().Operate().GetItem(id).urv;
 			// Sign-in date comes from player state key 10201 in yyyy-MM-dd form; the activity's
 			// flags give the day offset from it.
-			DateTime signIn = DateTime.ParseExact(GameGlobals.abht().GetLocalPlayerState().TextOverrides["10201"], "yyyy-MM-dd", null);
+			DateTime signIn = DateTime.ParseExact(GameGlobals.GetInstance().GetLocalPlayerState().TextOverrides["10201"], "yyyy-MM-dd", null);
 			DateTime openTime = signIn.AddDays(activity.GetFlags());
 			DateTime now = GameHelpers.GetCurrentServerTime();
 			DateTime today = new DateTime(now.Year, now.Month, now.Day);
@@ -278,8 +278,8 @@ namespace ActivityRewards
 			if (index != -1)
 				return false;
 
-			ActivityData activity = GameGlobals.abht().GetDataManager().vlx().GetItem(id).urv;
-			DateTime signIn = DateTime.ParseExact(GameGlobals.abht().GetLocalPlayerState().TextOverrides["10201"], "yyyy-MM-dd", null);
+			ActivityData activity = GameGlobals.GetInstance().GetDataManager().Operate().GetItem(id).urv;
+			DateTime signIn = DateTime.ParseExact(GameGlobals.GetInstance().GetLocalPlayerState().TextOverrides["10201"], "yyyy-MM-dd", null);
 			DateTime now = GameHelpers.GetCurrentServerTime();
 			DateTime today = new DateTime(now.Year, now.Month, now.Day);
 			// Activities with a day offset, or with no start time, are available only on the
@@ -301,7 +301,7 @@ namespace ActivityRewards
 				return;
 			// Duplicate ids are ignored, so the event fires only once for each new claim.
 			m_RemedyIds.Add(id);
-			EventBus.BroadcastEmpty(MessageKeys.abdy);
+			EventBus.BroadcastEmpty(MessageKeys.OperateClickInfo);
 		}
 
 		/// <summary>
@@ -309,7 +309,7 @@ namespace ActivityRewards
 		/// </summary>
 		public bool HasAnyAvailable()
 		{
-			List<ActivityData> list = GameGlobals.abht().GetDataManager().vlx().vbt();
+			List<ActivityData> list = GameGlobals.GetInstance().GetDataManager().Operate().GetVisibleItems();
 			foreach (ActivityData activity in list)
 			{
 				if (activity.GetGroupId() != 201 && IsDayAvailable(activity.id))
@@ -318,31 +318,9 @@ namespace ActivityRewards
 			return false;
 		}
 
-		// Methods of this class under the obfuscated names callers use (declaration order: jmg is
-		// MergeItems, jmh SetRecord, and so on).
-		public int jmm()
-		{
-			return GetTotalPending();
-		}
-
 		public bool jmp()
 		{
 			return IsOpen();
-		}
-
-		public int jmr(int id)
-		{
-			return GetDaysUntil(id);
-		}
-
-		public bool jmu()
-		{
-			return HasAnyAvailable();
-		}
-
-		public bool jmv(int id, int num)
-		{
-			return HasEnough(id, num);
 		}
 
 		/// <summary>

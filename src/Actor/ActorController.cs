@@ -949,13 +949,7 @@ namespace Actor
         // The main player's dungeon progress, kept by the dungeon manager from the server's dungeon packets (#112).
         public Models.StatBlock.StatBlock2 GetDungeonInfo()
         {
-            return App.GameGlobals.abht().Dungeon.GetProgress();
-        }
-
-        // Other names callers use for GetActorInfo.
-        public App.Players.ActorInfo ztb()
-        {
-            return actorInfo;
+            return App.GameGlobals.GetInstance().Dungeon.GetProgress();
         }
 
         public App.Players.ActorInfo GetInfo()

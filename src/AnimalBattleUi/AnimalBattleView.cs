@@ -20,7 +20,7 @@ namespace AnimalBattleUi
 		protected override void OnDestroy()
 		{
 			base.OnDestroy();
-			GameGlobals.abht().TaskManager.aclx(taskHandle, null);
+			GameGlobals.GetInstance().TaskManager.StopTask(taskHandle, null);
 		}
 
 		public override void OnDisplay()
@@ -30,7 +30,7 @@ namespace AnimalBattleUi
 			this.backCollider.enabled = false;
 			// Starts the follow loop on the task manager; the handle is kept so OnDestroy can stop
 			// the same task.
-			taskHandle = GameGlobals.abht().TaskManager.aclw(FollowTarget(), 0U);
+			taskHandle = GameGlobals.GetInstance().TaskManager.StartCoroutine(FollowTarget(), 0U);
 		}
 
 		private IEnumerator FollowTarget()

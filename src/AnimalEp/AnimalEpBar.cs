@@ -39,12 +39,12 @@ namespace AnimalEp
 		private List<alf.BattleUnitConfig> GetAnimals(BattleController controller)
 		{
 			List<alf.BattleUnitConfig> list = new List<alf.BattleUnitConfig>();
-			using (List<alf.BattleUnitConfig>.Enumerator enumerator = controller.BattleContext.aadl.GetEnumerator())
+			using (List<alf.BattleUnitConfig>.Enumerator enumerator = controller.BattleContext.Units.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
 					alf.BattleUnitConfig candidate = enumerator.Current;
-					if (candidate.aade == Actor2.Role.ANIMAL)
+					if (candidate.Role == Actor2.Role.ANIMAL)
 					{
 						list.Add(candidate);
 					}
@@ -66,23 +66,23 @@ namespace AnimalEp
 		private void RefreshEp()
 		{
 			// With zero or negative energy the bar is hidden and its width forced to 0.
-			if (this.unit.aacw <= 0)
+			if (this.unit.Energy <= 0)
 			{
-				this.geb(AnimalEpBar.ShowEpProperty, App2.GuiCore.Visibility.Hidden);
-				this.geb(AnimalEpBar.EpProperty, 0);
+				this.SetValue(AnimalEpBar.ShowEpProperty, App2.GuiCore.Visibility.Hidden);
+				this.SetValue(AnimalEpBar.EpProperty, 0);
 			}
 			else
 			{
-				this.geb(AnimalEpBar.ShowEpProperty, App2.GuiCore.Visibility.Visible);
+				this.SetValue(AnimalEpBar.ShowEpProperty, App2.GuiCore.Visibility.Visible);
 				// Width scales energy to the 93-unit bar width, e.g. 30 of 60 gives 46. aacx is
 				// the divisor, so zero gives an infinite or undefined float before the cast.
-				int num = (int)((float)this.unit.aacw / this.unit.aacx * 93f);
+				int num = (int)((float)this.unit.Energy / this.unit.MaxEnergy * 93f);
 				// A bar with any energy is never drawn narrower than 18, so small amounts stay
 				// visible.
-				this.geb(AnimalEpBar.EpProperty, Math.Max(18, num));
+				this.SetValue(AnimalEpBar.EpProperty, Math.Max(18, num));
 			}
 			// Num is the remaining room, aacx minus aacw, and is set in both branches.
-			this.geb(AnimalEpBar.NumProperty, this.unit.aacx - this.unit.aacw);
+			this.SetValue(AnimalEpBar.NumProperty, this.unit.MaxEnergy - this.unit.Energy);
 		}
 
 		private void OnEpChanged(ArmyEvent a)

@@ -97,8 +97,6 @@ namespace App
             return s_instance;
         }
 
-        public static GameGlobals abht() { return s_instance; }
-
         public static GameGlobals GetInstance() { return s_instance; }
 
         public static GameGlobals Instance() { return s_instance; }

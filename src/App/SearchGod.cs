@@ -40,9 +40,9 @@ namespace App
 
         public void Init()
         {
-            listSubscription = EventBus.Subscribe(global::Messages.MessageKeys.abac);
+            listSubscription = EventBus.Subscribe(global::Messages.MessageKeys.ImmortalInfo);
             listSubscription.Handler = OnGodList;
-            roundSubscription = EventBus.Subscribe(global::Messages.MessageKeys.abad);
+            roundSubscription = EventBus.Subscribe(global::Messages.MessageKeys.ChooseImmortalInfo);
             roundSubscription.Handler = OnRoundOrder;
         }
 
@@ -96,7 +96,7 @@ namespace App
             }
             psf = joined;
             psd = new List<Enhancement>(gods);
-            EventBus.BroadcastEmpty(global::Messages.MessageKeys.abaf);
+            EventBus.BroadcastEmpty(global::Messages.MessageKeys.ImmortalChange);
         }
 
         private void OnRoundOrder(ArmyEvent e)
@@ -116,7 +116,7 @@ namespace App
                 rounds[i].Tag = i + 1;
             }
             pse = rounds;
-            EventBus.BroadcastEmpty(global::Messages.MessageKeys.abae);
+            EventBus.BroadcastEmpty(global::Messages.MessageKeys.ChooseImmortalChange);
         }
     }
 }

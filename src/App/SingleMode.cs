@@ -27,24 +27,6 @@ namespace App
             get { return clickEffect; }
         }
 
-        /// <summary>Starts the opening.</summary>
-        public void vow()
-        {
-            StartOpening();
-        }
-
-        /// <summary>The player entered the opening's trigger area: the last part begins.</summary>
-        public void vpc()
-        {
-            BeginOpening();
-        }
-
-        /// <summary>The player skipped: the opening fades out.</summary>
-        public void vph()
-        {
-            SkipToFade();
-        }
-
         public bool IsActive
         {
             get { return isOpening; }

@@ -43,21 +43,21 @@ namespace Arena2
 		
 		public ArenaOpponentViewModel(RankRecord opponent, int index)
 		{
-			localizer = GameGlobals.abht().GetDataManager().vje();
-			weaponTable = GameGlobals.abht().GetDataManager().vjd();
+			localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
+			weaponTable = GameGlobals.GetInstance().GetDataManager().Player();
 			Opponent = opponent;
 			Index = index;
 			// OpponentId is copied from uid at construction, so it stays fixed even if Opponent is
 			// later swapped.
 			OpponentId = opponent.uid;
-			geb(ArenaOpponentViewModel.OpponentName, string.Concat(ColorPalette.YellowColor, Opponent.name));
-			geb(ArenaOpponentViewModel.OpponentLevel, string.Concat(localizer.Localize("zuoqi-level"), " ", Opponent.lv.ToString()));
-			geb(ArenaOpponentViewModel.OpponentCombat, string.Concat(localizer.Localize("doushendian-zhanli"), " ", Opponent.GetStrength()));
-			geb(ArenaOpponentViewModel.OpponentRank, string.Concat(localizer.Localize("shijieBOSS-paiming"), " ", Opponent.rank));
+			SetValue(ArenaOpponentViewModel.OpponentName, string.Concat(ColorPalette.YellowColor, Opponent.name));
+			SetValue(ArenaOpponentViewModel.OpponentLevel, string.Concat(localizer.Localize("zuoqi-level"), " ", Opponent.lv.ToString()));
+			SetValue(ArenaOpponentViewModel.OpponentCombat, string.Concat(localizer.Localize("doushendian-zhanli"), " ", Opponent.GetStrength()));
+			SetValue(ArenaOpponentViewModel.OpponentRank, string.Concat(localizer.Localize("shijieBOSS-paiming"), " ", Opponent.rank));
 			// The portrait comes from the weapon table keyed by GetAgility(), is varied by
 			// GetWisdom() through ApplySex, then gets the sixty suffix; an id missing from the
 			// table fails here.
-			geb(ArenaOpponentViewModel.HeadPicture, GameConstants2.AddSixtySuffix(GameConstants2.ApplySex(weaponTable.GetItem(opponent.GetAgility()).urv.icon, opponent.GetWisdom())));
+			SetValue(ArenaOpponentViewModel.HeadPicture, GameConstants2.AddSixtySuffix(GameConstants2.ApplySex(weaponTable.GetItem(opponent.GetAgility()).urv.icon, opponent.GetWisdom())));
 		}
 	}
 }

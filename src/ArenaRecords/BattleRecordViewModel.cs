@@ -30,12 +30,12 @@ namespace ArenaRecords
 		
 		public BattleRecordViewModel(BattleResultRecord record)
 		{
-			localizer = GameGlobals.abht().GetDataManager().vje();
+			localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
 			Record = record;
 			// GetScore() is passed as the timestamp, formatted as "yyyy-MM-dd HH:mm:ss" and
 			// prefixed with green.
-			geb(BattleRecordViewModel.ChallengeTime, string.Concat(ColorPalette.GreenColor, FormatTime("yyyy-MM-dd HH:mm:ss", record.GetScore())));
-			geb(BattleRecordViewModel.ChallengeRecord, BuildRecordText());
+			SetValue(BattleRecordViewModel.ChallengeTime, string.Concat(ColorPalette.GreenColor, FormatTime("yyyy-MM-dd HH:mm:ss", record.GetScore())));
+			SetValue(BattleRecordViewModel.ChallengeRecord, BuildRecordText());
 			VideoTitle = record.GetSummary();
 			VersusText = BuildVersusText();
 		}
@@ -54,11 +54,11 @@ namespace ArenaRecords
 			string text = null;
 			if (Record.GetTurn() == 1)
 			{
-				text = "[u]" + GameGlobals.GetMainPlayer().ztb().Name + "VS" + Record.name + "[/u]";
+				text = "[u]" + GameGlobals.GetMainPlayer().GetActorInfo().Name + "VS" + Record.name + "[/u]";
 			}
 			else
 			{
-				text = "[u]" + Record.name + "VS" + GameGlobals.GetMainPlayer().ztb().Name + "[/u]";
+				text = "[u]" + Record.name + "VS" + GameGlobals.GetMainPlayer().GetActorInfo().Name + "[/u]";
 			}
 			return text;
 		}

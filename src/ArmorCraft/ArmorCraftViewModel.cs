@@ -69,24 +69,24 @@ namespace ArmorCraft
 		{
 			// CanCreate is cleared first so a row that no longer qualifies does not keep a stale
 			// Visible from an earlier refresh.
-			geb(ArmorCraftViewModel.CanCreate, GuiCore.Visibility.Hidden);
+			SetValue(ArmorCraftViewModel.CanCreate, GuiCore.Visibility.Hidden);
 			// GetNextArmorLevel also sets mergeTargetId as a side effect, so this check must run
 			// before anything reads that field.
-			if ((this.itemId >= 144258 && this.itemId <= 144284) && App.GameGlobals.GetMainPlayer().ztb().zxp >= this.GetNextArmorLevel())
+			if ((this.itemId >= 144258 && this.itemId <= 144284) && App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= this.GetNextArmorLevel())
 			{
-				geb(ArmorCraftViewModel.CanCreate, GuiCore.Visibility.Visible);
-				geb(ArmorCraftViewModel.EnoughMaterial, GuiCore.Visibility.Hidden);
-				geb(ArmorCraftViewModel.LackMaterial, GuiCore.Visibility.Hidden);
+				SetValue(ArmorCraftViewModel.CanCreate, GuiCore.Visibility.Visible);
+				SetValue(ArmorCraftViewModel.EnoughMaterial, GuiCore.Visibility.Hidden);
+				SetValue(ArmorCraftViewModel.LackMaterial, GuiCore.Visibility.Hidden);
 				return;
 			}
 			if (this.itemId < 144258 || this.itemId > 144284)
 			{
-				global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.abht().GetDataManager().vjg();
+				global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.GetInstance().GetDataManager().Item();
 				global::ItemWrappers.ItemRef<ItemRecord> item = config.GetItem(this.itemId);
 				global::ItemWrappers.ItemRef<global::App.Equipment.Templates.EquipmentTemplate> armorItem = null;
 				if (item != null)
 				{
-					armorItem = App.GameGlobals.abht().GetDataManager().viq().GetItem(item.Value.GetStat13());
+					armorItem = App.GameGlobals.GetInstance().GetDataManager().Equip().GetItem(item.Value.GetStat13());
 				}
 				// armorItem stays null when the item lookup fails; such an item offers no merge.
 				if (armorItem == null)
@@ -94,18 +94,18 @@ namespace ArmorCraft
 					return;
 				}
 				int iAttr = armorItem.Value.GetStat2();
-				foreach (global::System.Collections.Generic.KeyValuePair<int, ItemSlot2> kv in App.GameGlobals.abht().GetLocalPlayerState().vyk)
+				foreach (global::System.Collections.Generic.KeyValuePair<int, ItemSlot2> kv in App.GameGlobals.GetInstance().GetLocalPlayerState().BagItems)
 				{
 					var playerItemData = kv.Value;
 					if (playerItemData.ItemData().GetKind() != global::GameDefinitions.GameConstants2.ItemType.IT_Merge)
 					{
 						continue;
 					}
-					global::ItemWrappers.ItemRef<ItemRecord> playerItem = App.GameGlobals.abht().GetDataManager().vjg().GetItem(playerItemData.ItemData().GetStat14());
+					global::ItemWrappers.ItemRef<ItemRecord> playerItem = App.GameGlobals.GetInstance().GetDataManager().Item().GetItem(playerItemData.ItemData().GetStat14());
 					global::ItemWrappers.ItemRef<global::App.Equipment.Templates.EquipmentTemplate> playerArmorItem = null;
 					if (playerItem != null)
 					{
-						playerArmorItem = App.GameGlobals.abht().GetDataManager().viq().GetItem(playerItem.Value.GetStat13());
+						playerArmorItem = App.GameGlobals.GetInstance().GetDataManager().Equip().GetItem(playerItem.Value.GetStat13());
 					}
 					// Only merge recipes producing a weapon of the same weapon type as this item
 					// are considered.
@@ -127,26 +127,26 @@ namespace ArmorCraft
 
 		public void CheckWeaponMerge()
 		{
-			geb(ArmorCraftViewModel.CanCreate, GuiCore.Visibility.Hidden);
-			global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.abht().GetDataManager().vjg();
+			SetValue(ArmorCraftViewModel.CanCreate, GuiCore.Visibility.Hidden);
+			global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.GetInstance().GetDataManager().Item();
 			global::ItemWrappers.ItemRef<ItemRecord> item = config.GetItem(this.itemId);
 			global::ItemWrappers.ItemRef<global::App.Equipment.Templates.EquipmentTemplate> armorItem = null;
 			if (item != null)
 			{
-				armorItem = App.GameGlobals.abht().GetDataManager().viq().GetItem(item.Value.GetStat13());
+				armorItem = App.GameGlobals.GetInstance().GetDataManager().Equip().GetItem(item.Value.GetStat13());
 			}
-			foreach (global::System.Collections.Generic.KeyValuePair<int, ItemSlot2> kv in App.GameGlobals.abht().GetLocalPlayerState().vyk)
+			foreach (global::System.Collections.Generic.KeyValuePair<int, ItemSlot2> kv in App.GameGlobals.GetInstance().GetLocalPlayerState().BagItems)
 			{
 				var playerItemData = kv.Value;
 				if (playerItemData.ItemData().GetKind() != global::GameDefinitions.GameConstants2.ItemType.IT_Merge)
 				{
 					continue;
 				}
-				global::ItemWrappers.ItemRef<ItemRecord> playerItem = App.GameGlobals.abht().GetDataManager().vjg().GetItem(playerItemData.ItemData().GetStat14());
+				global::ItemWrappers.ItemRef<ItemRecord> playerItem = App.GameGlobals.GetInstance().GetDataManager().Item().GetItem(playerItemData.ItemData().GetStat14());
 				global::ItemWrappers.ItemRef<global::App.Equipment.Templates.EquipmentTemplate> playerArmorItem = null;
 				if (playerItem != null)
 				{
-					playerArmorItem = App.GameGlobals.abht().GetDataManager().viq().GetItem(playerItem.Value.GetStat13());
+					playerArmorItem = App.GameGlobals.GetInstance().GetDataManager().Equip().GetItem(playerItem.Value.GetStat13());
 				}
 				if (playerArmorItem != null && armorItem != null && playerArmorItem.Value.GetEquipSlot() == global::GameDefinitions.GameConstants2.EquipSlot.Weapon)
 				{
@@ -162,20 +162,20 @@ namespace ArmorCraft
 		/// </summary>
 		public void RefreshMergeState(bool isDemo = false)
 		{
-			geb(ArmorCraftViewModel.CanUpgrade, GuiCore.Visibility.Hidden);
-			global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.abht().GetDataManager().vjg();
-			global::App.Tables.Suits.SuitTable equipConfig = App.GameGlobals.abht().GetDataManager().viq();
-			if ((this.itemId >= 144258 && this.itemId <= 144284) && App.GameGlobals.GetMainPlayer().ztb().zxp >= this.GetNextArmorLevel())
+			SetValue(ArmorCraftViewModel.CanUpgrade, GuiCore.Visibility.Hidden);
+			global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.GetInstance().GetDataManager().Item();
+			global::App.Tables.Suits.SuitTable equipConfig = App.GameGlobals.GetInstance().GetDataManager().Equip();
+			if ((this.itemId >= 144258 && this.itemId <= 144284) && App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= this.GetNextArmorLevel())
 			{
-				geb(ArmorCraftViewModel.CanCreate, GuiCore.Visibility.Visible);
-				geb(ArmorCraftViewModel.EnoughMaterial, GuiCore.Visibility.Hidden);
-				geb(ArmorCraftViewModel.LackMaterial, GuiCore.Visibility.Hidden);
+				SetValue(ArmorCraftViewModel.CanCreate, GuiCore.Visibility.Visible);
+				SetValue(ArmorCraftViewModel.EnoughMaterial, GuiCore.Visibility.Hidden);
+				SetValue(ArmorCraftViewModel.LackMaterial, GuiCore.Visibility.Hidden);
 				return;
 			}
 			bool isCanNotComp = false;
 			if (this.itemId < 144258 || this.itemId > 144284)
 			{
-				foreach (global::System.Collections.Generic.KeyValuePair<int, ItemSlot2> kv in App.GameGlobals.abht().GetLocalPlayerState().vyk)
+				foreach (global::System.Collections.Generic.KeyValuePair<int, ItemSlot2> kv in App.GameGlobals.GetInstance().GetLocalPlayerState().BagItems)
 				{
 					var playerItemData = kv.Value;
 					int id = playerItemData.ItemData().id;
@@ -201,7 +201,7 @@ namespace ArmorCraft
 						{
 							global::App.Equipment.Templates.EquipmentTemplate playerEquipItem = equipConfig.GetItem(config.GetItem(playerItem.GetStat14()).Value.GetStat13()).Value;
 							if (playerEquipItem.GetEquipSlot() == global::GameDefinitions.GameConstants2.EquipSlot.Weapon && playerEquipItem.level > config.GetItem(this.itemId).Value.lv 
-								&& playerEquipItem.level <= App.GameGlobals.GetMainPlayer().ztb().zxp
+								&& playerEquipItem.level <= App.GameGlobals.GetMainPlayer().GetActorInfo().Defence
 								&& playerEquipItem.GetWeaponType() == equipConfig.GetItem(config.GetItem(this.itemId).Value.GetStat13()).Value.GetWeaponType())
 							{
 								this.mergeTargetId = playerItemData.ItemData().id;
@@ -215,12 +215,12 @@ namespace ArmorCraft
 				// the first level of the next suit tier.
 				if (!isCanNotComp && equipConfig.GetItem(config.GetItem(this.itemId).Value.GetStat13()) != null)
 				{
-					if (App.GameGlobals.GetMainPlayer().ztb().zxp >= this.GetNextSuitLevel())
+					if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= this.GetNextSuitLevel())
 					{
-						geb(ArmorCraftViewModel.CanCollectMerge, GuiCore.Visibility.Visible);
-						geb(ArmorCraftViewModel.CanCreate, GuiCore.Visibility.Hidden);
-						geb(ArmorCraftViewModel.EnoughMaterial, GuiCore.Visibility.Hidden);
-						geb(ArmorCraftViewModel.LackMaterial, GuiCore.Visibility.Hidden);
+						SetValue(ArmorCraftViewModel.CanCollectMerge, GuiCore.Visibility.Visible);
+						SetValue(ArmorCraftViewModel.CanCreate, GuiCore.Visibility.Hidden);
+						SetValue(ArmorCraftViewModel.EnoughMaterial, GuiCore.Visibility.Hidden);
+						SetValue(ArmorCraftViewModel.LackMaterial, GuiCore.Visibility.Hidden);
 					}
 				}
 			}
@@ -233,9 +233,9 @@ namespace ArmorCraft
 		private int GetNextSuitLevel()
 		{
 			int iLvNextEquip = 999;
-			global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.abht().GetDataManager().vjg();
+			global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.GetInstance().GetDataManager().Item();
 			int iEquipId = config.GetItem(this.itemId).Value.GetStat13();
-			global::App.Tables.Suits.SuitTable equipConfig = App.GameGlobals.abht().GetDataManager().viq();
+			global::App.Tables.Suits.SuitTable equipConfig = App.GameGlobals.GetInstance().GetDataManager().Equip();
 			global::App.Equipment.Templates.EquipmentTemplate equipItem = equipConfig.GetItem(iEquipId).Value;
 			int nIndex = equipItem.GetStat1();
 			int bIndexNext = nIndex + 1;
@@ -271,9 +271,9 @@ namespace ArmorCraft
 		/// </summary>
 		private int GetNextArmorLevel()
 		{
-			global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.abht().GetDataManager().vjg();
+			global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.GetInstance().GetDataManager().Item();
 			int iEquipId = config.GetItem(this.itemId).Value.GetStat13();
-			global::App.Tables.Suits.SuitTable equipConfig = App.GameGlobals.abht().GetDataManager().viq();
+			global::App.Tables.Suits.SuitTable equipConfig = App.GameGlobals.GetInstance().GetDataManager().Equip();
 			global::App.Equipment.Templates.EquipmentTemplate equipItem = equipConfig.GetItem(iEquipId).Value;
 			// 999 is returned when no higher entry exists, so the level check in the callers never
 			// passes.
@@ -309,7 +309,7 @@ namespace ArmorCraft
 		{
 			int MaterialIdMin = 145249;
 			int id = 145249;
-			global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.abht().GetDataManager().vjg();
+			global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.GetInstance().GetDataManager().Item();
 			for (; id <= 145272; id++)
 			{
 				if (armorId == config.GetItem(id).Value.GetStat15())
@@ -327,9 +327,9 @@ namespace ArmorCraft
 		/// </summary>
 		private void RefreshMaterialState(int eMergeId, bool isDemo)
 		{
-			global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.abht().GetDataManager().vjg();
+			global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.GetInstance().GetDataManager().Item();
 			global::ItemWrappers.ItemRef<ItemRecord> mergeItem = config.GetItem(eMergeId);
-			global::App.Tables.Suits.SuitTable equipConfig = App.GameGlobals.abht().GetDataManager().viq();
+			global::App.Tables.Suits.SuitTable equipConfig = App.GameGlobals.GetInstance().GetDataManager().Equip();
 			int eItemId = mergeItem.Value.GetStat15();
 			int eCount = mergeItem.Value.GetStat16();
 			int iCount = 0;
@@ -340,7 +340,7 @@ namespace ArmorCraft
 				eItemId = mergeItem.Value.GetStat17();
 				eCount = mergeItem.Value.GetStat18();
 			}
-			foreach (global::System.Collections.Generic.KeyValuePair<int, ItemSlot2> kv in App.GameGlobals.abht().GetLocalPlayerState().vyk)
+			foreach (global::System.Collections.Generic.KeyValuePair<int, ItemSlot2> kv in App.GameGlobals.GetInstance().GetLocalPlayerState().BagItems)
 			{
 				// Only the first bag slot holding the material is counted; amounts split across
 				// slots are not added up.
@@ -356,26 +356,26 @@ namespace ArmorCraft
 			{
 				iCount++;
 			}
-			if (mergeItem.Value.lv <= App.GameGlobals.GetMainPlayer().ztb().zxp)
+			if (mergeItem.Value.lv <= App.GameGlobals.GetMainPlayer().GetActorInfo().Defence)
 			{
 				if (iCount >= eCount)
 				{
-					geb(ArmorCraftViewModel.EnoughMaterial, GuiCore.Visibility.Visible);
-					geb(ArmorCraftViewModel.LackMaterial, GuiCore.Visibility.Hidden);
+					SetValue(ArmorCraftViewModel.EnoughMaterial, GuiCore.Visibility.Visible);
+					SetValue(ArmorCraftViewModel.LackMaterial, GuiCore.Visibility.Hidden);
 				}
 				else
 				{
-					geb(ArmorCraftViewModel.EnoughMaterial, GuiCore.Visibility.Hidden);
-					geb(ArmorCraftViewModel.LackMaterial, GuiCore.Visibility.Visible);
+					SetValue(ArmorCraftViewModel.EnoughMaterial, GuiCore.Visibility.Hidden);
+					SetValue(ArmorCraftViewModel.LackMaterial, GuiCore.Visibility.Visible);
 					// Example: 2 owned of 5 needed shows "2/5" after the red color prefix.
-					geb(ArmorCraftViewModel.MaterialText, global::App.Text2.ColorPalette.RedColor + iCount + "/" + eCount);
+					SetValue(ArmorCraftViewModel.MaterialText, global::App.Text2.ColorPalette.RedColor + iCount + "/" + eCount);
 				}
 			}
 		}
 
 		public bool IsLackMaterial()
 		{
-			if ((GuiCore.Visibility)gec(ArmorCraftViewModel.LackMaterial) == GuiCore.Visibility.Visible)
+			if ((GuiCore.Visibility)GetValue(ArmorCraftViewModel.LackMaterial) == GuiCore.Visibility.Visible)
 			{
 				return true;
 			}
@@ -385,15 +385,15 @@ namespace ArmorCraft
 		public void SetAddValue(int iValue)
 		{
 			this.addValue = iValue;
-			geb(ArmorCraftViewModel.ArmorText, "+" + this.addValue);
+			SetValue(ArmorCraftViewModel.ArmorText, "+" + this.addValue);
 		}
 
 		public void SetUnlockLevel(int eEquip)
 		{
 			// The label shows the level needed to unlock this equipment slot, filled into the
 			// "level" placeholder of the localized text.
-			int playerLevel = App.GameGlobals.abht().GetDataManager().vii().uvo((global::GameDefinitions.GameConstants2.EquipSlot)eEquip).Value.level;
-			geb(ArmorCraftViewModel.ArmorText, global::Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.abht().GetCurrentUserData().vcj("zhuangbei-tutengjiesuo"), new string[] {
+			int playerLevel = App.GameGlobals.GetInstance().GetDataManager().EquipSlotEnhance().GetBySlot((global::GameDefinitions.GameConstants2.EquipSlot)eEquip).Value.level;
+			SetValue(ArmorCraftViewModel.ArmorText, global::Localization.LocaleHelper.FormatPlaceholders(App.GameGlobals.GetInstance().GetCurrentUserData().Localize("zhuangbei-tutengjiesuo"), new string[] {
 				"level",
 				playerLevel.ToString()
 			}));
@@ -401,36 +401,36 @@ namespace ArmorCraft
 
 		public void ShowUnlockState()
 		{
-			geb(ArmorCraftViewModel.UnLockIcon, GuiCore.Visibility.Visible);
-			geb(ArmorCraftViewModel.HaveUnLockIcon, GuiCore.Visibility.Hidden);
-			geb(ArmorCraftViewModel.RadioBtnVisibility, GuiCore.Visibility.Hidden);
+			SetValue(ArmorCraftViewModel.UnLockIcon, GuiCore.Visibility.Visible);
+			SetValue(ArmorCraftViewModel.HaveUnLockIcon, GuiCore.Visibility.Hidden);
+			SetValue(ArmorCraftViewModel.RadioBtnVisibility, GuiCore.Visibility.Hidden);
 		}
 
 		public void ShowIcon()
 		{
-			geb(ArmorCraftViewModel.ArmorIcon, App.GameGlobals.abht().GetDataManager().vjg().GetItem(this.itemId).Value.icon);
-			geb(ArmorCraftViewModel.Quality, App.GameGlobals.abht().GetDataManager().vjg().GetItem(this.itemId).Value.GetStat12());
-			geb(ArmorCraftViewModel.HaveIcon, GuiCore.Visibility.Visible);
-			geb(ArmorCraftViewModel.RadioBtnVisibility, GuiCore.Visibility.Visible);
+			SetValue(ArmorCraftViewModel.ArmorIcon, App.GameGlobals.GetInstance().GetDataManager().Item().GetItem(this.itemId).Value.icon);
+			SetValue(ArmorCraftViewModel.Quality, App.GameGlobals.GetInstance().GetDataManager().Item().GetItem(this.itemId).Value.GetStat12());
+			SetValue(ArmorCraftViewModel.HaveIcon, GuiCore.Visibility.Visible);
+			SetValue(ArmorCraftViewModel.RadioBtnVisibility, GuiCore.Visibility.Visible);
 		}
 
 		public void SetChecked(GuiCore.Visibility iV)
 		{
-			geb(ArmorCraftViewModel.IsChecked, iV);
+			SetValue(ArmorCraftViewModel.IsChecked, iV);
 		}
 
 		public void HideIcon()
 		{
-			geb(ArmorCraftViewModel.ArmorIcon, "");
-			geb(ArmorCraftViewModel.HaveIcon, GuiCore.Visibility.Hidden);
-			geb(ArmorCraftViewModel.RadioBtnVisibility, GuiCore.Visibility.Hidden);
+			SetValue(ArmorCraftViewModel.ArmorIcon, "");
+			SetValue(ArmorCraftViewModel.HaveIcon, GuiCore.Visibility.Hidden);
+			SetValue(ArmorCraftViewModel.RadioBtnVisibility, GuiCore.Visibility.Hidden);
 		}
 
 		public bool HasIcon
 		{
 			get
 			{
-				return (GuiCore.Visibility)gec(ArmorCraftViewModel.HaveIcon) == GuiCore.Visibility.Visible;
+				return (GuiCore.Visibility)GetValue(ArmorCraftViewModel.HaveIcon) == GuiCore.Visibility.Visible;
 			}
 		}
 
@@ -439,7 +439,7 @@ namespace ArmorCraft
 		/// </summary>
 		public bool CanCreateOrMerge()
 		{
-			if ((GuiCore.Visibility)gec(ArmorCraftViewModel.EnoughMaterial) == GuiCore.Visibility.Visible || (GuiCore.Visibility)gec(ArmorCraftViewModel.CanCreate) == GuiCore.Visibility.Visible)
+			if ((GuiCore.Visibility)GetValue(ArmorCraftViewModel.EnoughMaterial) == GuiCore.Visibility.Visible || (GuiCore.Visibility)GetValue(ArmorCraftViewModel.CanCreate) == GuiCore.Visibility.Visible)
 			{
 				return true;
 			}

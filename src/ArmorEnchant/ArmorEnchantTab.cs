@@ -71,8 +71,8 @@ namespace ArmorEnchant
 				this.PendingEquipCallback();
 				this.PendingEquipCallback = null;
 			}
-			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-			LocalizedLookupTable table = GameGlobals.abht().GetDataManager().vjg();
+			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
+			LocalizedLookupTable table = GameGlobals.GetInstance().GetDataManager().Item();
 			context.armor = (this.DataContext as EnchantPanel).selectedArmor;
 			context.enchant = (this.DataContext as EnchantPanel).hoveredItem;
 			int quality = table.GetItem(context.enchant.itemId).urv.aggr();
@@ -85,7 +85,7 @@ namespace ArmorEnchant
 					"itemname",
 					ColorPalette.GetLevelColor(quality) + table.GetItem(context.enchant.itemId).urv.name + ColorPalette.DefaultColor
 				});
-				apj.GuiManager guiManager = GameGlobals.abht().GetGuiManager();
+				apj.GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
 				guiManager.OpenMessageBox(message, MessageBox2.ButtonType.OkCancel, new Action(context.ApplyEnchant), null, null);
 				// Returning here keeps the request from being sent twice, once now and once on
 				// confirmation.
@@ -93,15 +93,15 @@ namespace ArmorEnchant
 			}
 			// Lower quality sends straight away; pendingRefresh lets the panel update once the
 			// change is applied.
-			RequestSender.GetInstance().SendTripleRequestE(GameGlobals.abht().GetNetManager().wwi(), context.armor.GetSelectedLevel(), context.enchant.GetSelectedIndex());
+			RequestSender.GetInstance().SendTripleRequestE(GameGlobals.GetInstance().GetNetManager().GetResultCode(), context.armor.GetSelectedLevel(), context.enchant.GetSelectedIndex());
 			(this.DataContext as EnchantPanel).pendingRefresh = true;
 		}
 
 		private void ClickSplitEnchant(global::Controls.StateButton btn)
 		{
 			ArmorEnchantTab.SplitEnchantContext context = new ArmorEnchantTab.SplitEnchantContext();
-			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-			LocalizedLookupTable table = GameGlobals.abht().GetDataManager().vjg();
+			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
+			LocalizedLookupTable table = GameGlobals.GetInstance().GetDataManager().Item();
 			context.enchant = (this.DataContext as EnchantPanel).hoveredItem;
 			int quality = table.GetItem(context.enchant.itemId).urv.aggr();
 			// The same quality threshold gates the confirmation for splitting an enchantment.
@@ -112,11 +112,11 @@ namespace ArmorEnchant
 					"itemname",
 					ColorPalette.GetLevelColor(quality) + table.GetItem(context.enchant.itemId).urv.name + ColorPalette.DefaultColor
 				});
-				apj.GuiManager guiManager = GameGlobals.abht().GetGuiManager();
+				apj.GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
 				guiManager.OpenMessageBox(message, MessageBox2.ButtonType.OkCancel, new Action(context.ApplySplit), null, null);
 				return;
 			}
-			RequestSender.GetInstance().SendPairRequestK(GameGlobals.abht().GetNetManager().wwi(), context.enchant.GetSelectedIndex());
+			RequestSender.GetInstance().SendPairRequestK(GameGlobals.GetInstance().GetNetManager().GetResultCode(), context.enchant.GetSelectedIndex());
 		}
 
 		public ArmorEnchantTab()
@@ -142,7 +142,7 @@ namespace ArmorEnchant
 		{
 			public void ApplyEnchant()
 			{
-				RequestSender.GetInstance().SendTripleRequestE(GameGlobals.abht().GetNetManager().wwi(), this.armor.GetSelectedLevel(), this.enchant.GetSelectedIndex());
+				RequestSender.GetInstance().SendTripleRequestE(GameGlobals.GetInstance().GetNetManager().GetResultCode(), this.armor.GetSelectedLevel(), this.enchant.GetSelectedIndex());
 				(this.Owner.DataContext as EnchantPanel).pendingRefresh = true;
 			}
 
@@ -157,7 +157,7 @@ namespace ArmorEnchant
 		{
 			public void ApplySplit()
 			{
-				RequestSender.GetInstance().SendPairRequestK(GameGlobals.abht().GetNetManager().wwi(), this.enchant.GetSelectedIndex());
+				RequestSender.GetInstance().SendPairRequestK(GameGlobals.GetInstance().GetNetManager().GetResultCode(), this.enchant.GetSelectedIndex());
 			}
 
 			public global::ArmorCraft.ArmorCraftViewModel enchant;

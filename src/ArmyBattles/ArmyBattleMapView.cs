@@ -20,7 +20,7 @@ namespace ArmyBattles
 
         public ArmyBattleMapView()
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.mModel = new TurntableController();
             base.DataContext = this.mModel;
         }
@@ -44,7 +44,7 @@ namespace ArmyBattles
             // The chosen id is stored in a static before the battle window opens, so that window
             // can read it.
             ArmyBattleViewModel2.InstanceIndex = this.mModel.SelectedHeroId;
-            GameGlobals.abht().GetGuiManager().OpenArmyBattle();
+            GameGlobals.GetInstance().GetGuiManager().OpenArmyBattle();
             // This window closes after the battle window is opened.
             base.Release();
         }

@@ -40,13 +40,13 @@ namespace ArmyListItems
             this.IsMine = isMember;
             if(this.IsMine)
             {
-                this.geb(ArmyListItem.ItemArmyName, ColorPalette.DefaultColor + data.GetName());
-                this.geb(ArmyListItem.ItemArmyLv, ColorPalette.DefaultColor + data.GetLevel());
-                this.geb(ArmyListItem.ItemColonelName, ColorPalette.DefaultColor + data.GetTitle());
-                this.geb(ArmyListItem.ItemArmyRank, ColorPalette.DefaultColor + index);
+                this.SetValue(ArmyListItem.ItemArmyName, ColorPalette.DefaultColor + data.GetName());
+                this.SetValue(ArmyListItem.ItemArmyLv, ColorPalette.DefaultColor + data.GetLevel());
+                this.SetValue(ArmyListItem.ItemColonelName, ColorPalette.DefaultColor + data.GetTitle());
+                this.SetValue(ArmyListItem.ItemArmyRank, ColorPalette.DefaultColor + index);
                 // The count is drawn red when it equals the limit from the level table, otherwise
                 // green.
-                if(GameGlobals.abht().GetDataManager().vka().GetItem(data.GetLevel()).urv.aech() == data.GetGold())
+                if(GameGlobals.GetInstance().GetDataManager().ArmyLv().GetItem(data.GetLevel()).urv.GetField3() == data.GetGold())
                 {
                     this.numberColor = ColorPalette.RedColor;
                 }
@@ -56,10 +56,10 @@ namespace ArmyListItems
                 }
                 // Shows "count/limit", for example 30/30 in red when full or 12/30 in green when
                 // not.
-                this.geb(ArmyListItem.ItemArmyNum, this.numberColor + data.GetGold() + ColorPalette.DefaultColor + "/" + GameGlobals.abht().GetDataManager().vka().GetItem(data.GetLevel()).urv.aech());
+                this.SetValue(ArmyListItem.ItemArmyNum, this.numberColor + data.GetGold() + ColorPalette.DefaultColor + "/" + GameGlobals.GetInstance().GetDataManager().ArmyLv().GetItem(data.GetLevel()).urv.GetField3());
                 return;
             }
-            this.geb(ArmyListItem.ItemArmyLv, ColorPalette.YellowColor + GameGlobals.abht().GetCurrentUserData().Translate("juntuan-dianjixianshixiayiye", false));
+            this.SetValue(ArmyListItem.ItemArmyLv, ColorPalette.YellowColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("juntuan-dianjixianshixiayiye", false));
         }
 
         static ArmyListItem()

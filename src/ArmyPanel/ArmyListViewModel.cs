@@ -52,14 +52,14 @@ namespace ArmyPanel
             stamps = new List<StampRecord>();
             ArmyInfo2.ArmyInfoType type = ArmyInfo2.ArmyInfoType.ARMY_LIST;
             int times = 1;
-            RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind(), type, times);
+            RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetCapacityInfo().GetKind(), type, times);
             subscriptions = new SubscriptionGroup();
             SubscriptionGroup obj = subscriptions;
-            string armyListInfoRes = MessageKeys.abay;
+            string armyListInfoRes = MessageKeys.ArmylistInfo;
             // Both handlers stay subscribed until Dispose calls UnsubscribeAll.
             obj.SubscribeDefault(armyListInfoRes, new Action<ArmyEvent>(this.OnArmyListInfo));
             SubscriptionGroup obj2 = subscriptions;
-            string armyListChangeRank = MessageKeys.abbe;
+            string armyListChangeRank = MessageKeys.ArmyDataupdataInfo;
             obj2.SubscribeDefault(armyListChangeRank, new Action<ArmyEvent>(this.OnArmyRankChanged));
         }
 
@@ -82,12 +82,12 @@ namespace ArmyPanel
         public void RebuildItems(int index = 0)
         {
             this.items.Clear();
-            GameGlobals.abht().GetLocalPlayerState().wah.GetGroupCount();
+            GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetGroupCount();
             for(int i = 0; i < this.armies.Count; i++)
             {
                 // While the group is not full, the last row is built as a non-member placeholder
                 // that shows the "next page" prompt in place of guild data.
-                if(!GameGlobals.abht().GetLocalPlayerState().wah.IsGroupFull() && i == this.armies.Count - 1)
+                if(!GameGlobals.GetInstance().GetLocalPlayerState().Energy.IsGroupFull() && i == this.armies.Count - 1)
                 {
                     // The third argument is the 1-based display rank, so row i shows i + 1.
                     this.items.Add(new ArmyListItem(this.armies[i], false, i + 1));
@@ -97,8 +97,8 @@ namespace ArmyPanel
                     this.items.Add(new ArmyListItem(this.armies[i], true, i + 1));
                 }
             }
-            this.geb(ArmyListViewModel.ArmyItems, this.items);
-            this.geb(ArmyListViewModel.SelecteItem, this.items[index]);
+            this.SetValue(ArmyListViewModel.ArmyItems, this.items);
+            this.SetValue(ArmyListViewModel.SelecteItem, this.items[index]);
         }
 
         protected override void OnPropertyChanged(BindableProperty dp, object old, object curr)
@@ -110,14 +110,14 @@ namespace ArmyPanel
                 if(item != null)
                 {
                     this.selectedId = item.Id;
-                    GameGlobals.abht().GetUiManager().vok("ArmyApply:info", item.Rank);
-                    this.geb(ArmyListViewModel.BtnEnabled, true);
-                    this.geb(ArmyListViewModel.BtnEnabled1, true);
+                    GameGlobals.GetInstance().GetUiManager().vok("ArmyApply:info", item.Rank);
+                    this.SetValue(ArmyListViewModel.BtnEnabled, true);
+                    this.SetValue(ArmyListViewModel.BtnEnabled1, true);
                     // The second button stays disabled for the rank-1 guild and once capacity has
                     // been used.
-                    if(item.Rank == 1 || GameGlobals.abht().GetLocalPlayerState().wah.HasCapacityUsed())
+                    if(item.Rank == 1 || GameGlobals.GetInstance().GetLocalPlayerState().Energy.HasCapacityUsed())
                     {
-                        this.geb(ArmyListViewModel.BtnEnabled1, false);
+                        this.SetValue(ArmyListViewModel.BtnEnabled1, false);
                     }
                     // Selecting the placeholder row loads the next page instead of showing
                     // details; page grows by one on each such selection.
@@ -126,14 +126,14 @@ namespace ArmyPanel
                         this.page++;
                         ArmyInfo2.ArmyInfoType type = ArmyInfo2.ArmyInfoType.ARMY_LIST;
                         int times = this.page;
-                        RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind(), type, times);
+                        RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetCapacityInfo().GetKind(), type, times);
                         return;
                     }
                 }
                 else
                 {
-                    this.geb(ArmyListViewModel.BtnEnabled, false);
-                    this.geb(ArmyListViewModel.BtnEnabled1, false);
+                    this.SetValue(ArmyListViewModel.BtnEnabled, false);
+                    this.SetValue(ArmyListViewModel.BtnEnabled1, false);
                 }
             }
         }
@@ -149,9 +149,9 @@ namespace ArmyPanel
         /// </summary>
         private void OnArmyListInfo(ArmyEvent e)
         {
-            for(int i = 0; i < GameGlobals.abht().GetLocalPlayerState().wah.GetGroupUnits().Count; i++)
+            for(int i = 0; i < GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetGroupUnits().Count; i++)
             {
-                this.armies.Add(GameGlobals.abht().GetLocalPlayerState().wah.GetGroupUnits()[i]);
+                this.armies.Add(GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetGroupUnits()[i]);
             }
             if(this.armies.Count > 0)
             {
@@ -166,7 +166,7 @@ namespace ArmyPanel
         {
             for(int i = 0; i < this.armies.Count; i++)
             {
-                if(GameGlobals.abht().GetLocalPlayerState().wah.GetOwner().GetVertical() == this.armies[i].GetPlayerId())
+                if(GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetOwner().GetVertical() == this.armies[i].GetPlayerId())
                 {
                     this.armies[i].SetGems(1);
                     this.RebuildItems(i);

@@ -32,13 +32,13 @@ namespace ArmyShopItems
             {
                 this.item = data;
                 // Quality sets both the name color and the Quality property.
-                int quality = GameGlobals.abht().GetDataManager().vjg().GetItem(data.itemId).urv.aggr();
-                this.geb(ArmyShopItem.ItemIcon, GameGlobals.abht().GetDataManager().vjg().GetItem(data.itemId).urv.icon);
-                this.geb(ArmyShopItem.ItemName, ColorPalette.GetLevelColor(quality) + GameGlobals.abht().GetDataManager().vjg().GetItem(data.itemId).urv.name);
-                this.geb(ArmyShopItem.MoneyCount1, GameGlobals.abht().GetCurrentUserData().Localize("shangdian-shoujia") + "  " + data.honor);
-                this.geb(ArmyShopItem.ItemNum, data.GetField3().ToString());
-                this.geb(ArmyShopItem.rongyu, "rongyu");
-                this.geb(ArmyShopItem.Quality, quality);
+                int quality = GameGlobals.GetInstance().GetDataManager().Item().GetItem(data.itemId).urv.aggr();
+                this.SetValue(ArmyShopItem.ItemIcon, GameGlobals.GetInstance().GetDataManager().Item().GetItem(data.itemId).urv.icon);
+                this.SetValue(ArmyShopItem.ItemName, ColorPalette.GetLevelColor(quality) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(data.itemId).urv.name);
+                this.SetValue(ArmyShopItem.MoneyCount1, GameGlobals.GetInstance().GetCurrentUserData().Localize("shangdian-shoujia") + "  " + data.honor);
+                this.SetValue(ArmyShopItem.ItemNum, data.GetField3().ToString());
+                this.SetValue(ArmyShopItem.rongyu, "rongyu");
+                this.SetValue(ArmyShopItem.Quality, quality);
             }
         }
 

@@ -67,10 +67,10 @@ namespace ArmyShopModel
             this.shopItems = new ObservableList<ArmyShopItem>();
             this.records = new List<ItemRecord>();
             // The item grid is built only once the guild base answer arrives.
-            RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind(), ArmyInfo2.ArmyInfoType.ARMY_BASE, 1);
+            RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetCapacityInfo().GetKind(), ArmyInfo2.ArmyInfoType.ARMY_BASE, 1);
             this.subscriptions = new SubscriptionGroup();
             SubscriptionGroup obj = this.subscriptions;
-            string idd = MessageKeys.abaz;
+            string idd = MessageKeys.ArmybaseInfo;
             obj.SubscribeDefault(idd, new Action<ArmyEvent>(this.OnArmyBaseInfo));
         }
 
@@ -85,7 +85,7 @@ namespace ArmyShopModel
         {
             this.shopItems.Clear();
             this.records.Clear();
-            List<ArmyManager.ArmyUnit> list = GameGlobals.abht().GetLocalPlayerState().wah.GetUnits();
+            List<ArmyManager.ArmyUnit> list = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetUnits();
             for(int i = 0; i < list.Count; i++)
             {
                 // If several kind-5 units exist, the last one in the list wins.
@@ -99,12 +99,12 @@ namespace ArmyShopModel
             {
                 this.RankLimit = 7;
             }
-            int num = GameGlobals.abht().GetDataManager().vkc().uys();
+            int num = GameGlobals.GetInstance().GetDataManager().ArmyShop().GetTypeCount();
             // Pages are read from the highest number down to 1, so higher pages come first in the
             // grid.
             for(int j = num; j >= 1; j--)
             {
-                list2 = GameGlobals.abht().GetDataManager().vkc().uyr(j);
+                list2 = GameGlobals.GetInstance().GetDataManager().ArmyShop().GetEntries(j);
                 // records is emptied at the start of each rebuild, so every page is appended only
                 // once per base answer.
                 this.records.AddRange(list2);
@@ -122,7 +122,7 @@ namespace ArmyShopModel
                 // before this loop.
                 ItemsControl.SetCanSelect(this.shopItems[l], false);
             }
-            this.geb(ArmyShopViewModel.Items, this.shopItems);
+            this.SetValue(ArmyShopViewModel.Items, this.shopItems);
         }
 
         public void Dispose()
@@ -143,29 +143,29 @@ namespace ArmyShopModel
                 {
                     // All detail fields are read from the item table by this id.
                     this.SelectedItemId = item.item.itemId;
-                    LocalizedLookupTable itemTable = GameGlobals.abht().GetDataManager().vjg();
-                    this.geb(ArmyShopViewModel.Goods, itemTable.GetItem(this.SelectedItemId).urv.des);
-                    this.geb(ArmyShopViewModel.GoodsIcon, itemTable.GetItem(this.SelectedItemId).urv.icon);
-                    this.geb(ArmyShopViewModel.GoodsName, ColorPalette.GetLevelColor(itemTable.GetItem(this.SelectedItemId).urv.aggr()) + itemTable.GetItem(this.SelectedItemId).urv.name);
-                    this.geb(ArmyShopViewModel.GoodsNum, GameGlobals.abht().GetCurrentUserData().Translate("beibao-duidieshuliang", false) + "  " + itemTable.GetItem(this.SelectedItemId).urv.GetStat5());
-                    this.geb(ArmyShopViewModel.GoodsMoney, GameGlobals.abht().GetCurrentUserData().Translate("beibao-chushoujiage", false) + "  " + item.item.honor);
-                    this.geb(ArmyShopViewModel.Quality, itemTable.GetItem(this.SelectedItemId).urv.aggr());
-                    this.geb(ArmyShopViewModel.Goodsrongyu, "rongyu");
-                    this.geb(ArmyShopViewModel.di, "icon-di");
+                    LocalizedLookupTable itemTable = GameGlobals.GetInstance().GetDataManager().Item();
+                    this.SetValue(ArmyShopViewModel.Goods, itemTable.GetItem(this.SelectedItemId).urv.des);
+                    this.SetValue(ArmyShopViewModel.GoodsIcon, itemTable.GetItem(this.SelectedItemId).urv.icon);
+                    this.SetValue(ArmyShopViewModel.GoodsName, ColorPalette.GetLevelColor(itemTable.GetItem(this.SelectedItemId).urv.aggr()) + itemTable.GetItem(this.SelectedItemId).urv.name);
+                    this.SetValue(ArmyShopViewModel.GoodsNum, GameGlobals.GetInstance().GetCurrentUserData().Translate("beibao-duidieshuliang", false) + "  " + itemTable.GetItem(this.SelectedItemId).urv.GetStat5());
+                    this.SetValue(ArmyShopViewModel.GoodsMoney, GameGlobals.GetInstance().GetCurrentUserData().Translate("beibao-chushoujiage", false) + "  " + item.item.honor);
+                    this.SetValue(ArmyShopViewModel.Quality, itemTable.GetItem(this.SelectedItemId).urv.aggr());
+                    this.SetValue(ArmyShopViewModel.Goodsrongyu, "rongyu");
+                    this.SetValue(ArmyShopViewModel.di, "icon-di");
                     string text;
                     // Items above RankLimit disable the buy button and show their level in red;
                     // for example level 5 against limit 3.
                     if(item.item.lv > this.RankLimit)
                     {
                         text = ColorPalette.RedColor;
-                        this.geb(ArmyShopViewModel.BtnEnabled, false);
+                        this.SetValue(ArmyShopViewModel.BtnEnabled, false);
                     }
                     else
                     {
                         text = ColorPalette.GreenColor;
-                        this.geb(ArmyShopViewModel.BtnEnabled, true);
+                        this.SetValue(ArmyShopViewModel.BtnEnabled, true);
                     }
-                    this.geb(ArmyShopViewModel.BuyLv, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("juntuan-juntuanshangdianwupindengji", new object[]
+                    this.SetValue(ArmyShopViewModel.BuyLv, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("juntuan-juntuanshangdianwupindengji", new object[]
                     {
                         "Num",
                         text + item.item.lv + ColorPalette.DefaultColor
@@ -173,7 +173,7 @@ namespace ArmyShopModel
                     return;
                 }
                 // Clearing the selection disables buy but leaves the detail fields as they were.
-                this.geb(ArmyShopViewModel.BtnEnabled, false);
+                this.SetValue(ArmyShopViewModel.BtnEnabled, false);
             }
         }
 

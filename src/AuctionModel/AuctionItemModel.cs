@@ -40,31 +40,31 @@ namespace AuctionModel
 
         public AuctionItemModel( App.Purchases.Purchase   purchase) : base()
         {
-        	App.Tables.Lookup.LocalizedLookupTable table  = App.GameGlobals.abht().GetDataManager().vjg();
+        	App.Tables.Lookup.LocalizedLookupTable table  = App.GameGlobals.GetInstance().GetDataManager().Item();
 		Entry=purchase;
         	
         	itemId = purchase.itemId;
         	price = purchase.price;
         	// NumText holds the purchase price, not a quantity.
-        	geb ( NumText , purchase.price .ToString ());
-         	geb ( PlayerName , App.Text2.ColorPalette.GetLevelColor( table.GetItem( itemId ).Value.GetStat12()) + purchase .Name);//playername 
-            	geb ( IconPath , table.GetItem( purchase . itemId ).Value.icon );//icon
-         	geb ( ItemNameText , App.Text2.ColorPalette.GetLevelColor( table.GetItem( itemId ).Value.GetStat12()) + table.GetItem( purchase . itemId ).Value.name );//itemname
+        	SetValue ( NumText , purchase.price .ToString ());
+         	SetValue ( PlayerName , App.Text2.ColorPalette.GetLevelColor( table.GetItem( itemId ).Value.GetStat12()) + purchase .Name);//playername 
+            	SetValue ( IconPath , table.GetItem( purchase . itemId ).Value.icon );//icon
+         	SetValue ( ItemNameText , App.Text2.ColorPalette.GetLevelColor( table.GetItem( itemId ).Value.GetStat12()) + table.GetItem( purchase . itemId ).Value.name );//itemname
             
-            	geb ( MoneyText , App.GameGlobals.abht().GetCurrentUserData().Localize("jingbao-dangqianjiage") + ":" );
-            		geb ( QualityValue , table.GetItem(itemId).Value.GetStat12());
+            	SetValue ( MoneyText , App.GameGlobals.GetInstance().GetCurrentUserData().Localize("jingbao-dangqianjiage") + ":" );
+            		SetValue ( QualityValue , table.GetItem(itemId).Value.GetStat12());
             		// ItemNum comes from the vle() table's aekg(), not from the purchase.
-            		geb ( ItemCountText , App.GameGlobals.abht().GetDataManager().vle().GetItem ( itemId ).Value.aekg ( ).ToString ());
+            		SetValue ( ItemCountText , App.GameGlobals.GetInstance().GetDataManager().BuctionItem().GetItem ( itemId ).Value.GetValueTwo ( ).ToString ());
       // The initial button state follows hdo(). Refresh may override BuyEnabled afterwards through
       // SetButtonsEnabled.
-      if ( App.GameGlobals.abht().GetLocalPlayerState().Cards.hdo()==true)
+      if ( App.GameGlobals.GetInstance().GetLocalPlayerState().Cards.IsInWindow()==true)
       {
-       	geb ( BuyEnabled , true);
-       	geb ( SecondaryButtonEnabled , true);
+       	SetValue ( BuyEnabled , true);
+       	SetValue ( SecondaryButtonEnabled , true);
       	} else
       	{
-       	geb ( BuyEnabled , false);   
-       	geb ( SecondaryButtonEnabled , false); 
+       	SetValue ( BuyEnabled , false);   
+       	SetValue ( SecondaryButtonEnabled , false); 
       	}
       	
         }
@@ -74,13 +74,13 @@ namespace AuctionModel
         /// </summary>
         public void SetButtonsEnabled ( bool  enabled )
         {
-        	geb ( BuyEnabled , enabled);   
+        	SetValue ( BuyEnabled , enabled);   
 	        if ( enabled == false )
 	        {
-	         	geb ( MaxVisibility , App2.GuiCore.Visibility .Visible); 
+	         	SetValue ( MaxVisibility , App2.GuiCore.Visibility .Visible); 
 	        } else
 	        {
-                geb ( MaxVisibility , App2.GuiCore.Visibility .Hidden); 
+                SetValue ( MaxVisibility , App2.GuiCore.Visibility .Hidden); 
 	        }
         }
     }

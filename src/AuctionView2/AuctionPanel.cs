@@ -95,7 +95,7 @@ namespace AuctionView2
 				purchases.Clear() ;
 				// Replaces the list reference with the one from hdk(). The Clear on the previous
 				// line acts on the old list, not the new one.
-				purchases=App.GameGlobals.abht().GetLocalPlayerState().Cards.hdk();
+				purchases=App.GameGlobals.GetInstance().GetLocalPlayerState().Cards.GetScheduleItems();
 				auctionItems.Clear() ;
 				for ( int i=0; i<purchases.Count ;i++)
 				{
@@ -104,47 +104,47 @@ namespace AuctionView2
 				// When hdo() is false, the first lot is auto-selected if there is one. With an
 				// empty list, no selection is made and the item detail fields keep their previous
 				// values.
-				if ( App.GameGlobals.abht().GetLocalPlayerState().Cards.hdo() == false)
+				if ( App.GameGlobals.GetInstance().GetLocalPlayerState().Cards.IsInWindow() == false)
 					{
 						if ( auctionItems.Count > 0 )
 						{
-							geb (SelectedItem, auctionItems[0]);
+							SetValue (SelectedItem, auctionItems[0]);
 						}
-						geb (BuyVisibility,App2.GuiCore.Visibility.Hidden);
-						geb (GoodsVisibility,App2.GuiCore.Visibility.Visible);
-						geb (NextTimeText, App.Text2.ColorPalette.YellowColor + App.GameGlobals.abht().GetCurrentUserData().Translate("jingbao-xiayilunlengqueshijian", false));
-						remainingSeconds= App.GameGlobals.abht().GetLocalPlayerState().Cards.hdn();
+						SetValue (BuyVisibility,App2.GuiCore.Visibility.Hidden);
+						SetValue (GoodsVisibility,App2.GuiCore.Visibility.Visible);
+						SetValue (NextTimeText, App.Text2.ColorPalette.YellowColor + App.GameGlobals.GetInstance().GetCurrentUserData().Translate("jingbao-xiayilunlengqueshijian", false));
+						remainingSeconds= App.GameGlobals.GetInstance().GetLocalPlayerState().Cards.GetTimeUntilNextWindow();
 						// Whole minutes only, because integer division truncates. For example, 179
 						// seconds shows as 2.
-						geb ( TimeText, App.Text2.ColorPalette.GreenColor  + (remainingSeconds/60) + App.GameGlobals.abht().GetCurrentUserData().Translate("unit-fen", false));
+						SetValue ( TimeText, App.Text2.ColorPalette.GreenColor  + (remainingSeconds/60) + App.GameGlobals.GetInstance().GetCurrentUserData().Translate("unit-fen", false));
 					}
 					else
 					{
-						geb (BuyVisibility, App2.GuiCore.Visibility.Visible);
-						geb (GoodsVisibility,App2.GuiCore.Visibility.Hidden);
+						SetValue (BuyVisibility, App2.GuiCore.Visibility.Visible);
+						SetValue (GoodsVisibility,App2.GuiCore.Visibility.Hidden);
 						// All three cost texts use the same localization key and differ only in
 						// the "Num" value: 10, 100 or 500.
-						geb ( Cost10Text, App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("jingbao-shiyuanbao", new object[] { "Num",10}) );
-						geb ( Cost100Text, App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("jingbao-shiyuanbao", new object[] { "Num",100}) );
-						geb ( Cost500Text, App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("jingbao-shiyuanbao", new object[] { "Num",500}) );
+						SetValue ( Cost10Text, App.GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("jingbao-shiyuanbao", new object[] { "Num",10}) );
+						SetValue ( Cost100Text, App.GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("jingbao-shiyuanbao", new object[] { "Num",100}) );
+						SetValue ( Cost500Text, App.GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("jingbao-shiyuanbao", new object[] { "Num",500}) );
 						
-						geb (NextTimeText,App.Text2.ColorPalette.YellowColor+ App.GameGlobals.abht().GetCurrentUserData().Translate("jingbao-shengyushijian", false));//剩余时间
+						SetValue (NextTimeText,App.Text2.ColorPalette.YellowColor+ App.GameGlobals.GetInstance().GetCurrentUserData().Translate("jingbao-shengyushijian", false));//剩余时间
 						for ( int i=0 ;i < auctionItems.Count ;i++)
 						{
 							// In this branch, no lot in the list can be selected.
 							App.Items2.ItemsControl .SetCanSelect( auctionItems[i] , false );
 						}
-						remainingSeconds= App.GameGlobals.abht().GetLocalPlayerState().Cards.hdm();
-						geb ( TimeText, App.Text2.ColorPalette.GreenColor + (remainingSeconds/60) + App.GameGlobals.abht().GetCurrentUserData().Translate("unit-fen", false));
+						remainingSeconds= App.GameGlobals.GetInstance().GetLocalPlayerState().Cards.GetTimeUntilWindowEnd();
+						SetValue ( TimeText, App.Text2.ColorPalette.GreenColor + (remainingSeconds/60) + App.GameGlobals.GetInstance().GetCurrentUserData().Translate("unit-fen", false));
 						UpdateListHeight () ;
-						geb ( HeightValue, listHeight) ;
+						SetValue ( HeightValue, listHeight) ;
 						// The countdown is started with the countdown field unchanged at this
 						// point. It is set to 10 on the next line before the coroutine's loop runs
 						// again.
 						if ( !countdownRunning )
 						{
 							countdownRunning = true;
-							countdownTask = App.GameGlobals.abht().TaskManager.aclw(Countdown(),0) ;
+							countdownTask = App.GameGlobals.GetInstance().TaskManager.StartCoroutine(Countdown(),0) ;
 						}
             			
 						// Resets the wait so that each Refresh in this branch schedules the next
@@ -155,7 +155,7 @@ namespace AuctionView2
 							// Buttons are disabled, and the "max" marker shown, for the lot whose
 							// Entry.uid matches the main player's ztb().zxl. Every other lot is
 							// enabled.
-							if ( auctionItems[i].Entry.uid==App.GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxl)
+							if ( auctionItems[i].Entry.uid==App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
 							{
 								auctionItems[i].SetButtonsEnabled (false) ;
 							}
@@ -167,8 +167,8 @@ namespace AuctionView2
 					}
 					// The list is set after it has been filled in either branch, so bound views
 					// see the final contents.
-					geb (AuctionItems,auctionItems);
-					geb ( NoteText, Client.Utilities.GameHelpers.ToAbbreviatedNumber ( App.GameGlobals.abht().GetLocalPlayerController().abmt.wbz(x.Game.WalletType.NOTE) ));
+					SetValue (AuctionItems,auctionItems);
+					SetValue ( NoteText, Client.Utilities.GameHelpers.ToAbbreviatedNumber ( App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(x.Game.WalletType.NOTE) ));
 			
 				}
 		
@@ -195,7 +195,7 @@ namespace AuctionView2
 		/// </summary>
 		public void UpdateListHeight ()
 		{
-			int i = App.GameGlobals.abht().GetLocalPlayerState().Cards.hdl();
+			int i = App.GameGlobals.GetInstance().GetLocalPlayerState().Cards.GetScheduleCount();
 			switch ( i )
 				{
 					case 0:
@@ -208,7 +208,7 @@ namespace AuctionView2
 						listHeight = 336;
 					break ;
 					case -1:
-						geb (DoubleVisibility, App2.GuiCore.Visibility.Hidden);
+						SetValue (DoubleVisibility, App2.GuiCore.Visibility.Hidden);
 					break ;
 				}
             
@@ -222,14 +222,14 @@ namespace AuctionView2
 				if (item.selected==false)
 				{
 					item.selected=true;
-					geb (BuyVisibility,App2.GuiCore.Visibility.Hidden);
-					geb (GoodsVisibility,App2.GuiCore.Visibility.Visible);
+					SetValue (BuyVisibility,App2.GuiCore.Visibility.Hidden);
+					SetValue (GoodsVisibility,App2.GuiCore.Visibility.Visible);
 				}
 				else
 				{
 					item.selected =false;
-					geb (BuyVisibility, App2.GuiCore.Visibility.Visible);
-					geb (GoodsVisibility,App2.GuiCore.Visibility.Hidden);
+					SetValue (BuyVisibility, App2.GuiCore.Visibility.Visible);
+					SetValue (GoodsVisibility,App2.GuiCore.Visibility.Hidden);
 				}
 				UpdateItemDisplay (item);
 		}
@@ -241,29 +241,29 @@ namespace AuctionView2
 		public void  UpdateItemDisplay ( AuctionModel.AuctionItemModel item)
 		{
 			
-				 App.Tables.Lookup.LocalizedLookupTable table  = App.GameGlobals.abht().GetDataManager().vjg();
+				 App.Tables.Lookup.LocalizedLookupTable table  = App.GameGlobals.GetInstance().GetDataManager().Item();
 				
 				
 				// The name is prefixed with a colour chosen by GetStat12, which is also the value
 				// sent to QualityValue.
-				geb ( ItemNameText, App.Text2.ColorPalette.GetLevelColor (table.GetItem ( item.itemId ).Value.GetStat12()) +  table.GetItem ( item.itemId).Value.name);
+				SetValue ( ItemNameText, App.Text2.ColorPalette.GetLevelColor (table.GetItem ( item.itemId ).Value.GetStat12()) +  table.GetItem ( item.itemId).Value.name);
 				
 				
 				
-				geb ( ItemDescription, App.Text2.ColorPalette.WhiteColor  + table.GetItem ( item.itemId ).Value.des);
+				SetValue ( ItemDescription, App.Text2.ColorPalette.WhiteColor  + table.GetItem ( item.itemId ).Value.des);
 				
 				
-				App.Localization.TextLocalizer localizer  = App.GameGlobals.abht().GetDataManager().vje();
+				App.Localization.TextLocalizer localizer  = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage();
 				
-				geb ( ItemMaxCountText, string.Format ( "{0}: {1}", localizer .Translate("beibao-duidieshuliang", false) ,  table.GetItem ( item.itemId ).Value.GetStat5()) ) ;
+				SetValue ( ItemMaxCountText, string.Format ( "{0}: {1}", localizer .Translate("beibao-duidieshuliang", false) ,  table.GetItem ( item.itemId ).Value.GetStat5()) ) ;
 				
 				
-				geb ( ItemPriceText, string.Format ( "{0}: {1}",localizer .Localize("beibao-chushoujiage") ,  table.GetItem ( item.itemId ).Value.GetStat8()) );
+				SetValue ( ItemPriceText, string.Format ( "{0}: {1}",localizer .Localize("beibao-chushoujiage") ,  table.GetItem ( item.itemId ).Value.GetStat8()) );
 				
-				geb ( ItemIcon, table.GetItem ( item.itemId ).Value.icon);//icon
+				SetValue ( ItemIcon, table.GetItem ( item.itemId ).Value.icon);//icon
 				
-				geb ( ItemHonorText,string.Format ( "{0}: {1}", localizer .Localize("jingbao-huoderongyu") , App.GameGlobals.abht().GetDataManager().vle().GetItem ( item.itemId ).Value.GetValueFour ()));
-				geb ( QualityValue , table.GetItem ( item.itemId ).Value.GetStat12());
+				SetValue ( ItemHonorText,string.Format ( "{0}: {1}", localizer .Localize("jingbao-huoderongyu") , App.GameGlobals.GetInstance().GetDataManager().BuctionItem().GetItem ( item.itemId ).Value.GetValueFour ()));
+				SetValue ( QualityValue , table.GetItem ( item.itemId ).Value.GetStat12());
 					
 		}
 		/// <summary>

@@ -24,13 +24,13 @@ namespace BagItems
             this.BagIndex = index;
             if (record != null)
             {
-                this.geb(Icon, record.Config.icon);
-                this.geb(Lv, this.Item.Slot);
+                this.SetValue(Icon, record.Config.icon);
+                this.SetValue(Lv, this.Item.Slot);
             }
             else
             {
-                this.geb(Icon, "empty");
-                this.geb(Lv, null);
+                this.SetValue(Icon, "empty");
+                this.SetValue(Lv, null);
             }
         }
 

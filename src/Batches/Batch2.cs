@@ -74,13 +74,13 @@ namespace Batches
 
         public Batch2()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             __records = new List<Game.Squads.Squad>();
         }
 
         public Batch2(byte[] __data)
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             __records = new List<Game.Squads.Squad>();
             Deserialize(__data);
         }

@@ -55,11 +55,6 @@ namespace Battle
             return context;
         }
 
-        public BattleContext aaml()
-        {
-            return context;
-        }
-
         /// <summary>
         /// Sets a unit's energy to the value an action reports for it (ali.BuffEffect) and tells
         /// the battle's listener; an id no unit has changes nothing but is still reported.

@@ -33,14 +33,14 @@ public class BattleEntry : awr.MessageBase
 	
 	public BattleEntry() 
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		// -1 is the value callers see when no scene id has been set or received.
 		_SceneId = -1;
 	}
 	
 	public BattleEntry(byte[] data) 
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		_SceneId = -1;
 		Deserialize(data);
 	}

@@ -92,33 +92,6 @@ namespace BattleSchedules
 			return false;
 		}
 
-		// The methods above under the obfuscated names callers use (declaration order: hdj is
-		// SetSchedule).
-		public List<Purchase> hdk()
-		{
-			return GetScheduleItems();
-		}
-
-		public int hdl()
-		{
-			return GetScheduleCount();
-		}
-
-		public int hdm()
-		{
-			return GetTimeUntilWindowEnd();
-		}
-
-		public int hdn()
-		{
-			return GetTimeUntilNextWindow();
-		}
-
-		public bool hdo()
-		{
-			return IsInWindow();
-		}
-
 		public int GetSecondsOfDay()
 		{
 			// Seconds since midnight in server time, worked out from the formatted hour, minute

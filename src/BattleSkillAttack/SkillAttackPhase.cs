@@ -55,12 +55,12 @@ namespace BattleSkillAttack
             base.Initialize(battleSkill, skillData);
 
             var casterCell2 = battleSkill.GetContext().Owner.GetBattleData().Unit;
-            var targetCell2 = accd.GetTargets()[0].GetBattleData().Unit;
+            var targetCell2 = Skill.GetTargets()[0].GetBattleData().Unit;
             // The caster turns to face the first target only when aacb differs between the two
             // units.
-            if (casterCell2.aacb != targetCell2.aacb)
+            if (casterCell2.Side != targetCell2.Side)
             {
-                battleSkill.GetContext().Owner.SetRotation(Quaternion.LookRotation(accd.GetTargets()[0].GetPosition() - battleSkill.GetContext().Owner.GetPosition()));
+                battleSkill.GetContext().Owner.SetRotation(Quaternion.LookRotation(Skill.GetTargets()[0].GetPosition() - battleSkill.GetContext().Owner.GetPosition()));
             }
             if (skillData.m_Attack.m_projectileHits.Length > 0)
             {
@@ -96,7 +96,7 @@ namespace BattleSkillAttack
             {
                 // A sputter chain adds one bounce for each extra target. For example, 3 targets
                 // with 2 melee hits give 2 + 3 - 1 = 4 expected hit steps.
-                m_allHitCounts += accd.GetTargets().Length - 1;
+                m_allHitCounts += Skill.GetTargets().Length - 1;
             }
             
            
@@ -177,10 +177,10 @@ namespace BattleSkillAttack
                 // this tick's window.
                 if (IsInWindow(oneFlash.m_time))
                 {
-                    for (int k = 0; k < accd.GetTargets().Length; ++k)
+                    for (int k = 0; k < Skill.GetTargets().Length; ++k)
                     {
-                        var one = accd.GetTargets()[k];
-                        one.GetStateMachine().zpo(oneFlash.m_color, 0.1f);
+                        var one = Skill.GetTargets()[k];
+                        one.GetStateMachine().StartFlash(oneFlash.m_color, 0.1f);
                     }
                 }
             }
@@ -189,7 +189,7 @@ namespace BattleSkillAttack
                 var oneFlash = data.m_selfFlash[i];
                 if (IsInWindow(oneFlash.m_time))
                 {
-                    accd.GetContext().Owner.GetStateMachine().zpo(oneFlash.m_color, 0.1f);
+                    Skill.GetContext().Owner.GetStateMachine().StartFlash(oneFlash.m_color, 0.1f);
                 }
             }
         }
@@ -222,7 +222,7 @@ namespace BattleSkillAttack
                             // m_hitTimes moves forward by the projectile count only after every
                             // target has been hit by every projectile. For example, 2 targets and
                             // 3 projectiles count 3 steps once the 6th impact lands.
-                            if (m_hitTimesBeforeAttackTime == accd.GetTargets().Length *
+                            if (m_hitTimesBeforeAttackTime == Skill.GetTargets().Length *
                                 skillAttackData.m_projectileHits.Length)
                             {
                                 m_hitTimes += skillAttackData.m_projectileHits.Length;
@@ -232,7 +232,7 @@ namespace BattleSkillAttack
                         {
                             m_hitCounts++;
                             m_hitTimesBeforeAttackTime++;
-                            if (m_hitTimesBeforeAttackTime == accd.GetTargets().Length *
+                            if (m_hitTimesBeforeAttackTime == Skill.GetTargets().Length *
                                 skillAttackData.m_projectileHits.Length)
                             {
                                 m_hitTimes += skillAttackData.m_projectileHits.Length;
@@ -247,11 +247,11 @@ namespace BattleSkillAttack
                         }
                     }
                     proj.target.GetBattleData().Unit.aadd++;
-                    NotifySkillHit(proj.projectileInfo.m_hitWeight, accd.GetContext().Owner, proj.target);
+                    NotifySkillHit(proj.projectileInfo.m_hitWeight, Skill.GetContext().Owner, proj.target);
                     //effect
                     if (proj.target != null)
                     {
-                        proj.target.GetStateMachine().zpo(proj.projectileInfo.m_flashColor, 0.1f);
+                        proj.target.GetStateMachine().StartFlash(proj.projectileInfo.m_flashColor, 0.1f);
                     }
 
                     PlayHitSingleEffect(skillAttackData.m_hitSingleEffect, proj.target);
@@ -278,7 +278,7 @@ namespace BattleSkillAttack
                         var skillData = acce.m_Attack;
                         var coroutine = DealTargetFlash(skillData, obj, accc, false);
                         m_targetFlashCoroutines.Add(coroutine);
-                        App.GameGlobals.abht().GetEffectManager().Deactivate(obj.effectInstance);
+                        App.GameGlobals.GetInstance().GetEffectManager().Deactivate(obj.effectInstance);
                         return true;
                     }
                     return false;
@@ -301,7 +301,7 @@ namespace BattleSkillAttack
                         var skillData = acce.m_Attack;
                         var coroutine = DealTargetFlash(skillData, obj, accc, true);
                         m_sputterFlashCoroutines.Add(coroutine);
-                        App.GameGlobals.abht().GetEffectManager().Deactivate(obj.effectInstance);
+                        App.GameGlobals.GetInstance().GetEffectManager().Deactivate(obj.effectInstance);
                         return true;
                     }
                     return false;
@@ -311,19 +311,19 @@ namespace BattleSkillAttack
         
         IEnumerator DealHit(x.Game.SkillPhaseData_Attack skillAttackData, int targetIndex, int hitIndex)
         {
-            var myself = accd.GetContext().Owner;
+            var myself = Skill.GetContext().Owner;
 
             //effect
-            PlayHitSingleEffect(skillAttackData.m_hitSingleEffect, accd.GetTargets()[targetIndex]);
+            PlayHitSingleEffect(skillAttackData.m_hitSingleEffect, Skill.GetTargets()[targetIndex]);
 
             m_hitCounts++;
 
-            accd.GetTargets()[targetIndex].GetBattleData().Unit.aadd++;
-            NotifySkillHit(skillAttackData.m_hits[hitIndex].m_hitWeight, myself, accd.GetTargets()[targetIndex]);
+            Skill.GetTargets()[targetIndex].GetBattleData().Unit.aadd++;
+            NotifySkillHit(skillAttackData.m_hits[hitIndex].m_hitWeight, myself, Skill.GetTargets()[targetIndex]);
 
             // Only the hit on the last target adds to m_hitTimes. That way one hit entry counts
             // once, however many targets it strikes.
-            if (targetIndex == (accd.GetTargets().Length - 1))
+            if (targetIndex == (Skill.GetTargets().Length - 1))
             {
                 m_hitTimes += 1;
                 yield return null;
@@ -332,7 +332,7 @@ namespace BattleSkillAttack
 
         IEnumerator DelayAttack(x.Game.SkillPhaseData_Attack skillAttackData)
         {
-            var myself = accd.GetContext().Owner;
+            var myself = Skill.GetContext().Owner;
             var attackerAnimEffectLet = myself.GetAnimation();
             if (skillAttackData.m_isAnimAgain && skillAttackData.m_attackIntervalTime > 0.0f && skillAttackData.m_targetType != x.Game.AttackTargetType.All)
             {
@@ -349,7 +349,7 @@ namespace BattleSkillAttack
             CacheSpeeds();
             ApplySpeedScales();
 
-            var myself = accd.GetContext().Owner;
+            var myself = Skill.GetContext().Owner;
 
             var attackerAnimEffectLet = myself.GetAnimation();
             float attackIntervalTime = skillAttackData.m_attackIntervalTime;
@@ -364,10 +364,10 @@ namespace BattleSkillAttack
             attackerAnimEffectLet.PlaySkill(skillAttackData.m_skillAnimId, new App.Animation.ActorAnimator.SkillCallback(OnSkillAnimEnd));
 
             global::App.VectorTweening.EaseTween actorMove = null;
-            var actor = accd.GetContext().Owner;
+            var actor = Skill.GetContext().Owner;
             if (skillAttackData.m_animMoveToTarget)
             {
-                var target = accd.GetTargets()[0];
+                var target = Skill.GetTargets()[0];
                 Vector3 moveDir = target.GetPosition() - actor.GetPosition();
                 moveDir.Normalize();
                 
@@ -396,7 +396,7 @@ namespace BattleSkillAttack
                     {
                         if (attackIntervalTime > 0.0f)
                         {
-                            for (int j = 0; j < accd.GetTargets().Length; j++)
+                            for (int j = 0; j < Skill.GetTargets().Length; j++)
                             {
                                 if (IsInWindow(skillAttackData.m_hits[i].m_hitTime +
                                               attackIntervalTime * j))
@@ -417,16 +417,16 @@ namespace BattleSkillAttack
                         {
                             if (IsInWindow(skillAttackData.m_hits[i].m_hitTime))
                             {
-                                for (int j = 0; j < accd.GetTargets().Length; j++)
+                                for (int j = 0; j < Skill.GetTargets().Length; j++)
                                 {
                                     //effect
-                                    PlayHitSingleEffect(skillAttackData.m_hitSingleEffect, accd.GetTargets()[j]);
+                                    PlayHitSingleEffect(skillAttackData.m_hitSingleEffect, Skill.GetTargets()[j]);
                             
                                     m_hitCounts++;
 
-                                    accd.GetTargets()[j].GetBattleData().Unit.aadd++;
+                                    Skill.GetTargets()[j].GetBattleData().Unit.aadd++;
                                     NotifySkillHit(skillAttackData.m_hits[i].m_hitWeight, myself,
-                                        accd.GetTargets()[j]);
+                                        Skill.GetTargets()[j]);
                                 }
                                 m_hitTimes += 1;
                             }
@@ -437,11 +437,11 @@ namespace BattleSkillAttack
                         if (IsInWindow(skillAttackData.m_hits[i].m_hitTime))
                         {
                             //effect
-                            PlayHitSingleEffect(skillAttackData.m_hitSingleEffect, accd.GetTargets()[0]);
+                            PlayHitSingleEffect(skillAttackData.m_hitSingleEffect, Skill.GetTargets()[0]);
 
-                            accd.GetTargets()[0].GetBattleData().Unit.aadd++;
+                            Skill.GetTargets()[0].GetBattleData().Unit.aadd++;
                             NotifySkillHit(skillAttackData.m_hits[i].m_hitWeight, myself,
-                                accd.GetTargets()[0]);
+                                Skill.GetTargets()[0]);
                             if (i == (skillAttackData.m_hits.Length - 1))
                             {
                                 // The last melee hit on the first target starts the sputter timer.
@@ -472,13 +472,13 @@ namespace BattleSkillAttack
 
             // The battle speed is saved, set to 1.5 for the counterattacks, and restored after the
             // loop.
-            float timeCur = App.GameGlobals.abht().GetBattleManager().TimeMultiplier;
-            App.GameGlobals.abht().GetBattleManager().TimeMultiplier = 1.5f;
+            float timeCur = App.GameGlobals.GetInstance().GetBattleManager().TimeMultiplier;
+            App.GameGlobals.GetInstance().GetBattleManager().TimeMultiplier = 1.5f;
 
             Phases.Base.SkillPhaseBase skillEndRecover = null;
-            for (int i = 0; i < accd.GetTargets().Length; ++i)
+            for (int i = 0; i < Skill.GetTargets().Length; ++i)
             {
-                var target = accd.GetTargets()[i];
+                var target = Skill.GetTargets()[i];
                 // Only units flagged by aacl counterattack. Each one is marked with aacm before
                 // its skill starts, and that flag is sent as the reactor flag in later hit
                 // messages.
@@ -487,12 +487,12 @@ namespace BattleSkillAttack
                     continue;
                 }
                 var msgDamageSkillEnd = new Models.Base.RecordBase();
-                msgDamageSkillEnd.abee = target;
+                msgDamageSkillEnd.Actor = target;
                 App.Events.EventBus.Broadcast(Messages.MessageKeys.ActorReactor, msgDamageSkillEnd);
                 target.GetBattleData().Unit.aacm = true;
 
                 myself.GetBattleData().Unit.aacp = myself.GetBattleData().Unit.aaco;
-                skillEndRecover = target.StartSkill(target.GetBattleData().Unit.aacz, new Actor.ActorController[]{myself}, accd.GetState());
+                skillEndRecover = target.StartSkill(target.GetBattleData().Unit.SkillId, new Actor.ActorController[]{myself}, Skill.GetState());
 
                 var lineConnectAll = new App.Ui.Models.ModelViewData();
                 // The overlay model starts at scale zero and is placed 15 units up, on UI level
@@ -519,7 +519,7 @@ namespace BattleSkillAttack
                     flashJobData,
                     host,
                 });
-                var lineConnectAllCom = App.GameGlobals.abht().GetGuiManager().acvw(lineConnectAll, null, attackInstCom);
+                var lineConnectAllCom = App.GameGlobals.GetInstance().GetGuiManager().AddFloatingText(lineConnectAll, null, attackInstCom);
                 //包裹的时间
                 float wrapJobTime = 0.3f;
                 // The overlay is held for at least 0.3 s, then stays until the counter skill
@@ -536,9 +536,9 @@ namespace BattleSkillAttack
                         yield return null;
                     }
                 }
-                App.GameGlobals.abht().GetGuiManager().acvz(lineConnectAllCom);
+                App.GameGlobals.GetInstance().GetGuiManager().RemoveFloatingText(lineConnectAllCom);
             }
-            App.GameGlobals.abht().GetBattleManager().TimeMultiplier = timeCur;
+            App.GameGlobals.GetInstance().GetBattleManager().TimeMultiplier = timeCur;
         }
 
         public bool PlayHitAllEffect(x.Game.SkillHitAllEffect hitAllEffect)
@@ -548,20 +548,20 @@ namespace BattleSkillAttack
                 App.Effects.EffectSpawnInfo info = new App.Effects.EffectSpawnInfo();
                 if (acce.m_Attack.m_targetType == x.Game.AttackTargetType.All)
                 {
-                    info.parent = accd.GetSpawnTransform(hitAllEffect.m_effectData.m_effectSpawnPoint);
+                    info.parent = Skill.GetSpawnTransform(hitAllEffect.m_effectData.m_effectSpawnPoint);
                 }
                 info.followParent = hitAllEffect.m_effectData.m_bind;
                 info.lifetime = hitAllEffect.m_effectData.m_effectDuration;
                 info.aaur = hitAllEffect.m_effectData.m_localOffset;
-                info.aaus = hitAllEffect.m_effectData.m_worldOffset + CalcTargetCenter(acce.m_Attack, accd.GetTargets());
+                info.aaus = hitAllEffect.m_effectData.m_worldOffset + CalcTargetCenter(acce.m_Attack, Skill.GetTargets());
                 info.aaun = hitAllEffect.m_effectData.m_effectPrefab;
-                info.aaut = accd.GetTargets()[0].GetRotation();
+                info.aaut = Skill.GetTargets()[0].GetRotation();
                 info.layer = x.Game.Layers.BattleEffect;
                 // The visual is spawned only when xvs() is non-zero, but the sound plays either
                 // way.
                 if (global::Client.Platform.PlatformInfo.GetDeviceSpec() != 0)
                 {
-                    App.Effects.Handles.EffectHandle effect = App.GameGlobals.abht().GetEffectManager().aavb(info);
+                    App.Effects.Handles.EffectHandle effect = App.GameGlobals.GetInstance().GetEffectManager().SpawnEffect(info);
                     activeEffects.Add(effect);
                 }
                 if (hitAllEffect.m_effectData.m_sound != null)
@@ -573,7 +573,7 @@ namespace BattleSkillAttack
                     {
                         soundPos += info.parent.position;
                     }
-                    App.GameGlobals.abht().GetInteractionManager().PlayClipAt(hitAllEffect.m_effectData.m_sound, soundPos);
+                    App.GameGlobals.GetInstance().GetInteractionManager().PlayClipAt(hitAllEffect.m_effectData.m_sound, soundPos);
                 }
                 return true;
             }
@@ -582,7 +582,7 @@ namespace BattleSkillAttack
 
         public Vector3 CalcTargetCenter(x.Game.SkillPhaseData_Attack attackData, Actor.ActorController[] targets)
         {
-            Actor.ActorController caster = accd.GetContext().Owner;
+            Actor.ActorController caster = Skill.GetContext().Owner;
             Quaternion rotation;
             switch (attackData.m_targetType)
             {
@@ -592,8 +592,8 @@ namespace BattleSkillAttack
                     CastRequests.CastRequest casterRequest = caster.GetBattleData();
                     // For an all-target attack, the centre is the midpoint between cells L2 and
                     // M2R of the target's side.
-                    Vector3 leftPos = casterRequest.Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.aacb, x.Game.BattleField.Position.L2, out rotation);
-                    Vector3 rightPos = casterRequest.Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.aacb, x.Game.BattleField.Position.M2R, out rightRotation);
+                    Vector3 leftPos = casterRequest.Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L2, out rotation);
+                    Vector3 rightPos = casterRequest.Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.M2R, out rightRotation);
                     return (rightPos + leftPos) / 2f;
                 }
                 case x.Game.AttackTargetType.Column:
@@ -602,17 +602,17 @@ namespace BattleSkillAttack
                 {
                     // Row targets: an aacc of 3 or below maps to row L1, an aacc from 6 to 8 maps
                     // to row L3, and any other value uses the midpoint between L1 and L3.
-                    if ((int)targets[0].GetBattleData().Unit.aacc <= 3)
+                    if ((int)targets[0].GetBattleData().Unit.Position <= 3)
                     {
-                        return targets[0].GetBattleData().Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.aacb, x.Game.BattleField.Position.L1, out rotation);
+                        return targets[0].GetBattleData().Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L1, out rotation);
                     }
-                    if ((int)targets[0].GetBattleData().Unit.aacc >= 6 && (int)targets[0].GetBattleData().Unit.aacc <= 8)
+                    if ((int)targets[0].GetBattleData().Unit.Position >= 6 && (int)targets[0].GetBattleData().Unit.Position <= 8)
                     {
-                        return targets[0].GetBattleData().Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.aacb, x.Game.BattleField.Position.L3, out rotation);
+                        return targets[0].GetBattleData().Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L3, out rotation);
                     }
                     CastRequests.CastRequest targetRequest = targets[0].GetBattleData();
-                    Vector3 backPos = targetRequest.Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.aacb, x.Game.BattleField.Position.L3, out rotation);
-                    Vector3 frontPos = targetRequest.Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.aacb, x.Game.BattleField.Position.L1, out rotation);
+                    Vector3 backPos = targetRequest.Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L3, out rotation);
+                    Vector3 frontPos = targetRequest.Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L1, out rotation);
                     return (backPos + frontPos) / 2f;
                 }
                 case x.Game.AttackTargetType.Normal:
@@ -627,7 +627,7 @@ namespace BattleSkillAttack
             if (hitSingleEffect.m_effectData.m_effectPrefab != null)
             {
                 App.Effects.EffectSpawnInfo info = new App.Effects.EffectSpawnInfo();
-                info.parent = accd.ResolveEffectTransform(hitSingleEffect.m_effectData, target);
+                info.parent = Skill.ResolveEffectTransform(hitSingleEffect.m_effectData, target);
                 info.followParent = hitSingleEffect.m_effectData.m_bind;
                 info.lifetime = hitSingleEffect.m_effectData.m_effectDuration;
                 info.aaur = hitSingleEffect.m_effectData.m_localOffset;
@@ -637,12 +637,12 @@ namespace BattleSkillAttack
                 info.layer = x.Game.Layers.BattleEffect;
                 if (global::Client.Platform.PlatformInfo.GetDeviceSpec() != 0)
                 {
-                    App.Effects.Handles.EffectHandle effect = App.GameGlobals.abht().GetEffectManager().aavb(info);
+                    App.Effects.Handles.EffectHandle effect = App.GameGlobals.GetInstance().GetEffectManager().SpawnEffect(info);
                     activeEffects.Add(effect);
                 }
                 if (hitSingleEffect.m_effectData.m_sound != null)
                 {
-                    App.GameGlobals.abht().GetInteractionManager().PlayClipAt(hitSingleEffect.m_effectData.m_sound, target.GetPosition());
+                    App.GameGlobals.GetInstance().GetInteractionManager().PlayClipAt(hitSingleEffect.m_effectData.m_sound, target.GetPosition());
                 }
                 return true;
             }
@@ -661,7 +661,7 @@ namespace BattleSkillAttack
         {
             if (projInfo.m_effectPrefab != null)
             {
-                ProjectileHit projInst = CreateProj(projInfo, accd.GetTargets()[targetIndex]);
+                ProjectileHit projInst = CreateProj(projInfo, Skill.GetTargets()[targetIndex]);
                 m_projInstList.Add(projInst);
             }
             yield return null;
@@ -676,7 +676,7 @@ namespace BattleSkillAttack
                 {
                     if (attackIntervalTime > 0.0f)
                     {
-                        for (int j = 0; j < accd.GetTargets().Length; j++)
+                        for (int j = 0; j < Skill.GetTargets().Length; j++)
                         {
                             float time;
                             if (attackData.m_isAddProjTime)
@@ -706,9 +706,9 @@ namespace BattleSkillAttack
                         m_outEffectCounter++;
                         if (projInfo.m_effectPrefab != null)
                         {
-                            for (int j = 0; j < accd.GetTargets().Length; ++j)
+                            for (int j = 0; j < Skill.GetTargets().Length; ++j)
                             {
-                                ProjectileHit projInst = CreateProj(projInfo, accd.GetTargets()[j]);
+                                ProjectileHit projInst = CreateProj(projInfo, Skill.GetTargets()[j]);
                                 m_projInstList.Add(projInst);
                             }
                         }
@@ -718,12 +718,12 @@ namespace BattleSkillAttack
                 {
                     if (projInfo.m_effectPrefab != null)
                     {
-                        ProjectileHit projInst = CreateProj(projInfo, accd.GetTargets()[0]);
+                        ProjectileHit projInst = CreateProj(projInfo, Skill.GetTargets()[0]);
                         m_projInstList.Add(projInst);
                     }
                     // With more than one target, this projectile is counted at
                     // launch instead of at impact.
-                    if (accd.GetTargets().Length > 1)
+                    if (Skill.GetTargets().Length > 1)
                     {
                         m_hitTimes++;
                     }
@@ -743,7 +743,7 @@ namespace BattleSkillAttack
             {
                 if (attackIntervalTime > 0.0f)
                 {
-                    for (int j = 1; j < accd.GetTargets().Length; j++)
+                    for (int j = 1; j < Skill.GetTargets().Length; j++)
                     {
                         // The inclusive window lets a launch time that falls exactly on a frame
                         // edge still fire.
@@ -752,13 +752,13 @@ namespace BattleSkillAttack
                         {
                             if (projInfo.m_effectPrefab != null)
                             {
-                                var projInst2 = CreateSputterProj(projInfo, accd.GetTargets()[0],
-                                    accd.GetTargets()[j]);
+                                var projInst2 = CreateSputterProj(projInfo, Skill.GetTargets()[0],
+                                    Skill.GetTargets()[j]);
                                 m_sputterProjInstList.Add(projInst2);
                             }
                             else
                             {
-                                Logging.DebugLog.LogWarning("no effect prefab for sputtering: " + accd.GetSkillData());
+                                Logging.DebugLog.LogWarning("no effect prefab for sputtering: " + Skill.GetSkillData());
                             }
                         }
                     }
@@ -768,17 +768,17 @@ namespace BattleSkillAttack
                 {
                     if (IsInInclusiveWindow(projInfo.m_time + m_timerSputteringHit))
                     {
-                        for (int j = 1; j < accd.GetTargets().Length; j++)
+                        for (int j = 1; j < Skill.GetTargets().Length; j++)
                         {
                             if (projInfo.m_effectPrefab != null)
                             {
-                                var projInst = CreateSputterProj(projInfo, accd.GetTargets()[0],
-                                    accd.GetTargets()[j]);
+                                var projInst = CreateSputterProj(projInfo, Skill.GetTargets()[0],
+                                    Skill.GetTargets()[j]);
                                 m_sputterProjInstList.Add(projInst);
                             }
                             else
                             {
-                                Logging.DebugLog.LogWarning("no effect prefab for sputtering: " + accd.GetSkillData());
+                                Logging.DebugLog.LogWarning("no effect prefab for sputtering: " + Skill.GetSkillData());
                             }
                         }                         
                     }
@@ -787,7 +787,7 @@ namespace BattleSkillAttack
             }
             else
             {
-                for (int i = 0; i < accd.GetTargets().Length - 1; ++i)
+                for (int i = 0; i < Skill.GetTargets().Length - 1; ++i)
                 {
                     // Each chain hop i waits for the sputter delay and the attack interval once
                     // per hop, plus the full flight time of the hops before it. For example, with
@@ -800,13 +800,13 @@ namespace BattleSkillAttack
                     {
                         if (projInfo.m_effectPrefab != null)
                         {
-                            var projInst = CreateSputterProj(projInfo, accd.GetTargets()[i],
-                                accd.GetTargets()[i + 1]);
+                            var projInst = CreateSputterProj(projInfo, Skill.GetTargets()[i],
+                                Skill.GetTargets()[i + 1]);
                             m_sputterProjInstList.Add(projInst);
                         }
                         else
                         {
-                            Logging.DebugLog.LogWarning("no effect prefab for sputtering: " + accd.GetSkillData());
+                            Logging.DebugLog.LogWarning("no effect prefab for sputtering: " + Skill.GetSkillData());
                         }
                         m_isCheckSputterBehaviourEnd = false;
                     }
@@ -825,9 +825,9 @@ namespace BattleSkillAttack
             msgParam.skillId = m_hitTimes;
             msgParam.attacker = attacker;
             msgParam.target = target;
-            msgParam.phase = accd;
+            msgParam.phase = Skill;
             msgParam.isCritical = attacker.GetBattleData().Unit.aacm;
-            msgParam.userData = accd.GetState();
+            msgParam.userData = Skill.GetState();
             msgParam.delay = rate;
             msgParam.isLastHit = false;
             Logging.DebugLog.LogFormatted("Battle", "m_notifyHitCounts: {0}, m_allHitCounts: {1}, isReactor: {2}.",
@@ -849,7 +849,7 @@ namespace BattleSkillAttack
             ProjectileHit projInst = new ProjectileHit();
             projInst.projectileInfo = projInfo;
             projInst.target = nextTarget;
-            projInst.effectTarget = accd.ResolveSpawnTransform(projInfo.m_effectTargetPoint,
+            projInst.effectTarget = Skill.ResolveSpawnTransform(projInfo.m_effectTargetPoint,
                 projInfo.m_customEffectTargetPoint, nextTarget);
             projInst.progress = 0.0f;
             App.Effects.EffectSpawnInfo info = new App.Effects.EffectSpawnInfo();
@@ -862,7 +862,7 @@ namespace BattleSkillAttack
             Vector3 dir = projInst.effectTarget.position - info.parent.position;
             info.aaut = Quaternion.LookRotation(dir.normalized);
             info.layer = x.Game.Layers.BattleEffect;
-            projInst.effectInstance = App.GameGlobals.abht().GetEffectManager().aavb(info);
+            projInst.effectInstance = App.GameGlobals.GetInstance().GetEffectManager().SpawnEffect(info);
             activeEffects.Add(projInst.effectInstance);
             projInst.moveRoutine = UpdateProjEffectMove(projInst);
             return projInst;
@@ -873,11 +873,11 @@ namespace BattleSkillAttack
             ProjectileHit projInst = new ProjectileHit();
             projInst.projectileInfo = projInfo;
             projInst.target = projTarget;
-            projInst.effectTarget = accd.ResolveSpawnTransform(projInfo.m_effectTargetPoint,
+            projInst.effectTarget = Skill.ResolveSpawnTransform(projInfo.m_effectTargetPoint,
                 projInfo.m_customEffectTargetPoint, projTarget);
             projInst.progress = 0.0f;
 
-            Transform startTransform = accd.GetSpawnTransform(
+            Transform startTransform = Skill.GetSpawnTransform(
                 projInfo.m_effectSpawnPoint, projInfo.m_customEffectSpawnPoint);
 
             App.Effects.EffectSpawnInfo info = new App.Effects.EffectSpawnInfo();
@@ -890,7 +890,7 @@ namespace BattleSkillAttack
             Vector3 dir = projInst.effectTarget.position - info.parent.position;
             info.aaut = Quaternion.LookRotation(dir.normalized);
             info.layer = x.Game.Layers.BattleEffect;
-            projInst.effectInstance = App.GameGlobals.abht().GetEffectManager().aavb(info);
+            projInst.effectInstance = App.GameGlobals.GetInstance().GetEffectManager().SpawnEffect(info);
             activeEffects.Add(projInst.effectInstance);
 
             projInst.moveRoutine = UpdateProjEffectMove(projInst);

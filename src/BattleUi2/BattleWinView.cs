@@ -14,10 +14,10 @@ namespace BattleUi2
 		/// </summary>
 		public BattleWinView()
 		{
-			if (!App.GameGlobals.abht().GetGameFlow().acau())
+			if (!App.GameGlobals.GetInstance().GetGameFlow().IsInTutorialScene())
 			{
-				this.isFirstPassDungeon = App.GameGlobals.abht().Dungeon.IsStageComplete();
-				this.m_pos = App.GameGlobals.abht().Dungeon.DungeonInfo().Layers;
+				this.isFirstPassDungeon = App.GameGlobals.GetInstance().Dungeon.IsStageComplete();
+				this.m_pos = App.GameGlobals.GetInstance().Dungeon.DungeonInfo().Layers;
 			}
 		}
 
@@ -38,15 +38,15 @@ namespace BattleUi2
 			global::DungeonRewardPages.DungeonRewardPages.RewardItem cxr = btn.DataContext as global::DungeonRewardPages.DungeonRewardPages.RewardItem;
 			if (cxr.SourceItem != null)
 			{
-				Game.Items3.ItemRecord urv = App.GameGlobals.abht().GetDataManager().vjg().GetItem(cxr.SourceItem.itemId).Value;
+				Game.Items3.ItemRecord urv = App.GameGlobals.GetInstance().GetDataManager().Item().GetItem(cxr.SourceItem.itemId).Value;
 				string text = App.Text2.ColorPalette.GetLevelColor(urv.GetStat12()) + urv.name + "\n\n" + App.Text2.ColorPalette.DefaultColor + urv.des;
 				UnityEngine.Vector3 vector = Client.Utilities.GameHelpers.GetUiScaledPosition(btn.GameObject);
-				App.GameGlobals.abht().GetGuiManager().acve("StringTip", new App.Text.TextView(text), new UnityEngine.Vector3(vector.x + 35f, -vector.y + 35f, 0f));
+				App.GameGlobals.GetInstance().GetGuiManager().ShowTooltip("StringTip", new App.Text.TextView(text), new UnityEngine.Vector3(vector.x + 35f, -vector.y + 35f, 0f));
 			}
 			else if (!string.IsNullOrEmpty(cxr.Description))
 			{
 				UnityEngine.Vector3 vector2 = Client.Utilities.GameHelpers.GetUiScaledPosition(btn.GameObject);
-				App.GameGlobals.abht().GetGuiManager().acve("StringTip", new App.Text.TextView(cxr.Description), new UnityEngine.Vector3(vector2.x + 35f, -vector2.y + 35f, 0f));
+				App.GameGlobals.GetInstance().GetGuiManager().ShowTooltip("StringTip", new App.Text.TextView(cxr.Description), new UnityEngine.Vector3(vector2.x + 35f, -vector2.y + 35f, 0f));
 			}
 		}
 
@@ -56,7 +56,7 @@ namespace BattleUi2
 		/// </summary>
 		public void LeaveDungeon()
 		{
-			if (App.GameGlobals.abht().GetGameFlow().acau() || this.isFirstPassDungeon)
+			if (App.GameGlobals.GetInstance().GetGameFlow().IsInTutorialScene() || this.isFirstPassDungeon)
 			{
 				Game.Client.RequestSender.GetInstance().SendStateOnlyRequestD();
 				return;
@@ -66,17 +66,17 @@ namespace BattleUi2
 			switch (pos)
 			{
 			case 1:
-				jumpPage = App.GameGlobals.abht().GetDataManager().vjf().GetItem(App.GameGlobals.abht().GetGameFlow().acao()).Value.GetFlavorText();
+				jumpPage = App.GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(App.GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Value.GetFlavorText();
 				break;
 			case 2:
-				jumpPage = App.GameGlobals.abht().GetDataManager().vjf().GetItem(App.GameGlobals.abht().GetGameFlow().acao()).Value.GetExtraText();
+				jumpPage = App.GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(App.GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId()).Value.GetExtraText();
 				break;
 			// Any position other than 1 or 2 throws InvalidOperationException, so a caller must
 			// not reach here with an unset position.
 			default:
 				throw new InvalidOperationException();
 			}
-			App.GameGlobals.abht().Dungeon.StartSceneLoad(jumpPage);
+			App.GameGlobals.GetInstance().Dungeon.StartSceneLoad(jumpPage);
 		}
 	}
 }

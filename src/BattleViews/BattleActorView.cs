@@ -87,34 +87,34 @@ namespace BattleViews
 			evt.SubscribeDefault(Messages.MessageKeys.BattleDoPlayerTriggerSkill, new System.Action<ArmyEvents.ArmyEvent>(this.HandleTriggerSkill));
 			evt.SubscribeDefault(Messages.MessageKeys.BattleActorReplace, new System.Action<ArmyEvents.ArmyEvent>(this.HandleRefreshActor));
 			evt.SubscribeDefault(Messages.MessageKeys.WindowOpen, new System.Action<ArmyEvents.ArmyEvent>(this.HandleWindowOpen));
-			evt.SubscribeDefault(Messages.MessageKeys.abaa, new System.Action<ArmyEvents.ArmyEvent>(this.HandleWindowClose));
+			evt.SubscribeDefault(Messages.MessageKeys.WindowClose, new System.Action<ArmyEvents.ArmyEvent>(this.HandleWindowClose));
 			evt.SubscribeDefault(Messages.MessageKeys.BattlePreActorSkill, new System.Action<ArmyEvents.ArmyEvent>(this.HandleSelectEnemy));
-			evt.SubscribeDefault(Messages.MessageKeys.aaye, new System.Action<ArmyEvents.ArmyEvent>(this.HandleCancelEnemy));
+			evt.SubscribeDefault(Messages.MessageKeys.BattlePostActorSkill, new System.Action<ArmyEvents.ArmyEvent>(this.HandleCancelEnemy));
 			evt.SubscribeDefault(Messages.MessageKeys.ActorDamage, new System.Action<ArmyEvents.ArmyEvent>(this.HandleDie));
 			this.InitData();
-			base.geb(BattleActorView.HeadAtlasProperty, "Head80");
+			base.SetValue(BattleActorView.HeadAtlasProperty, "Head80");
 			// The health task runs with no end condition and is only stopped by Release.
-			this.m_updateHpProgressCoroutine = App.GameGlobals.abht().TaskManager.aclw(this.UpdateHpProgress(), 0u);
+			this.m_updateHpProgressCoroutine = App.GameGlobals.GetInstance().TaskManager.StartCoroutine(this.UpdateHpProgress(), 0u);
 			// The energy bar is animated only when the actor's skill id resolves to card data;
 			// otherwise it stays hidden.
 			if (this.HaveMagicData())
 			{
-				this.m_updateEpProgressCoroutine = App.GameGlobals.abht().TaskManager.aclw(this.UpdateEpProgress(), 0u);
+				this.m_updateEpProgressCoroutine = App.GameGlobals.GetInstance().TaskManager.StartCoroutine(this.UpdateEpProgress(), 0u);
 			}
 			else
 			{
-				base.geb(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
+				base.SetValue(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
 			}
 			// Shown index is one-based, so unitIndex 0 displays as 1.
-			base.geb(BattleActorView.ActorIndexProperty, string.Concat(App.Text2.ColorPalette.CyanColor, (unitIndex + 1)));
-			if (this.Actor.aade == Messages2.Actor2.Role.MONSTER)
+			base.SetValue(BattleActorView.ActorIndexProperty, string.Concat(App.Text2.ColorPalette.CyanColor, (unitIndex + 1)));
+			if (this.Actor.Role == Messages2.Actor2.Role.MONSTER)
 			{
-				base.geb(BattleActorView.NpcTextProperty, string.Concat(App.Text2.ColorPalette.GreenColor, "NPC"));
-				base.geb(BattleActorView.IsNpcProperty, App2.GuiCore.Visibility.Visible);
+				base.SetValue(BattleActorView.NpcTextProperty, string.Concat(App.Text2.ColorPalette.GreenColor, "NPC"));
+				base.SetValue(BattleActorView.IsNpcProperty, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				base.geb(BattleActorView.IsNpcProperty, App2.GuiCore.Visibility.Hidden);
+				base.SetValue(BattleActorView.IsNpcProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -123,11 +123,11 @@ namespace BattleViews
 		/// </summary>
 		private bool HaveMagicData()
 		{
-			if (this.Actor.aacy <= 0)
+			if (this.Actor.SpecialSkillId <= 0)
 			{
 				return false;
 			}
-			ItemWrappers.ItemRef<Game.Cards.CardData> item = App.GameGlobals.abht().GetDataManager().vja().GetItem(this.Actor.aacy);
+			ItemWrappers.ItemRef<Game.Cards.CardData> item = App.GameGlobals.GetInstance().GetDataManager().Skill().GetItem(this.Actor.SpecialSkillId);
 			if (item == null)
 			{
 				return false;
@@ -138,18 +138,18 @@ namespace BattleViews
 		private void HandleSelectEnemy(ArmyEvents.ArmyEvent a)
 		{
 			any.OwnerRecord record = a as any.OwnerRecord;
-			if (record.Owner.GetBattleData().zot == this.Actor)
+			if (record.Owner.GetBattleData().Unit == this.Actor)
 			{
-				base.geb(BattleActorView.ActionProperty, App2.GuiCore.Visibility.Visible);
+				base.SetValue(BattleActorView.ActionProperty, App2.GuiCore.Visibility.Visible);
 			}
 		}
 
 		private void HandleCancelEnemy(ArmyEvents.ArmyEvent a)
 		{
 			any.OwnerRecord record = a as any.OwnerRecord;
-			if (record.Owner.GetBattleData().zot == this.Actor)
+			if (record.Owner.GetBattleData().Unit == this.Actor)
 			{
-				base.geb(BattleActorView.ActionProperty, App2.GuiCore.Visibility.Hidden);
+				base.SetValue(BattleActorView.ActionProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -164,13 +164,13 @@ namespace BattleViews
 				return;
 			}
 			Models.Dun.DunRecord dwk = a as Models.Dun.DunRecord;
-			if (dwk.abee.GetBattleData().zot.aace <= 0 && dwk.abef.attacker != null && dwk.abef.attacker.GetBattleData().zot == this.Actor)
+			if (dwk.Actor.GetBattleData().Unit.Hp <= 0 && dwk.DamageEffect.attacker != null && dwk.DamageEffect.attacker.GetBattleData().Unit == this.Actor)
 			{
 				// A new popup starts only when none has run yet or the last one reports done, so
 				// two kills in quick succession do not start two popups.
 				if (this.m_runSkillCoroutine == null || (this.m_runSkillCoroutine != null && this.m_runSkillCoroutine.__n37f32c1df4678b7211424bea()))
 				{
-					this.m_runSkillCoroutine = App.GameGlobals.abht().TaskManager.aclw(this.HitActionTask(), 0u);
+					this.m_runSkillCoroutine = App.GameGlobals.GetInstance().TaskManager.StartCoroutine(this.HitActionTask(), 0u);
 				}
 			}
 		}
@@ -181,7 +181,7 @@ namespace BattleViews
 		/// </summary>
 		private System.Collections.IEnumerator HitActionTask()
 		{
-			BattleUi.BattleRoundPanel container = App.GameGlobals.abht().GetGuiManager().acvh<BattleUi.BattleRoundPanel>();
+			BattleUi.BattleRoundPanel container = App.GameGlobals.GetInstance().GetGuiManager().acvh<BattleUi.BattleRoundPanel>();
 			System.Collections.IEnumerable children = container.FindChildElementByType<App.Items2.ItemsControl>().GetChildren();
 			Widgets.GuiElement killDamageElement = null;
 			foreach (object obj in children)
@@ -197,10 +197,10 @@ namespace BattleViews
 			{
 				yield break;
 			}
-			this.geb(BattleActorView.DamageProperty, string.Concat(App.Text2.ColorPalette.CyanColor, "+300"));
+			this.SetValue(BattleActorView.DamageProperty, string.Concat(App.Text2.ColorPalette.CyanColor, "+300"));
 			GameObject killDamageObject = killDamageElement.FindChildElement("KillDamage").GameObject;
 			UnityEngine.Vector3 originalPosition = killDamageObject.transform.localPosition;
-			this.geb(BattleActorView.ShowKillDamageProperty, App2.GuiCore.Visibility.Visible);
+			this.SetValue(BattleActorView.ShowKillDamageProperty, App2.GuiCore.Visibility.Visible);
 			killDamageObject.transform.localPosition = new UnityEngine.Vector3(0f, -150f, originalPosition.z);
 			float remainingTime = 1f;
 			// Speed is distance over duration: 100 / 1 = 100 units per second.
@@ -213,7 +213,7 @@ namespace BattleViews
 				remainingTime -= Time.deltaTime;
 				yield return null;
 			}
-			this.geb(BattleActorView.ShowKillDamageProperty, App2.GuiCore.Visibility.Hidden);
+			this.SetValue(BattleActorView.ShowKillDamageProperty, App2.GuiCore.Visibility.Hidden);
 		}
 
 		/// <summary>
@@ -224,9 +224,9 @@ namespace BattleViews
 		{
 			if (this.m_updateEpProgressCoroutine != null)
 			{
-				App.GameGlobals.abht().TaskManager.aclx(this.m_updateEpProgressCoroutine, null);
+				App.GameGlobals.GetInstance().TaskManager.StopTask(this.m_updateEpProgressCoroutine, null);
 			}
-			App.GameGlobals.abht().TaskManager.aclx(this.m_updateHpProgressCoroutine, null);
+			App.GameGlobals.GetInstance().TaskManager.StopTask(this.m_updateHpProgressCoroutine, null);
 			if (this.m_skillStartEffect != null)
 			{
 				UnityEngine.Object.Destroy(this.m_skillStartEffect);
@@ -241,7 +241,7 @@ namespace BattleViews
 			}
 			if (this.m_runSkillCoroutine != null)
 			{
-				App.GameGlobals.abht().TaskManager.aclx(this.m_runSkillCoroutine, null);
+				App.GameGlobals.GetInstance().TaskManager.StopTask(this.m_runSkillCoroutine, null);
 			}
 		}
 
@@ -291,7 +291,7 @@ namespace BattleViews
 		{
 			Models.Award.AwardRecord dxp = a as Models.Award.AwardRecord;
 
-			if (dxp.Award.aacc != this.Actor.aacc)
+			if (dxp.Award.Position != this.Actor.Position)
 				return;
 
 			this.Actor = dxp.Award;
@@ -308,7 +308,7 @@ namespace BattleViews
 			{
 				UnityEngine.Object.Destroy(this.m_skillEffect);
 			}
-			base.geb(BattleActorView.HeadAtlasProperty, "Head80");
+			base.SetValue(BattleActorView.HeadAtlasProperty, "Head80");
 			// Re-runs the ready logic so health and energy display start again from the new
 			// actor's values.
 			this.HandleActorReady(null);
@@ -320,69 +320,69 @@ namespace BattleViews
 		/// </summary>
 		private void InitData()
 		{
-			if (!string.IsNullOrEmpty(this.Actor.aadi))
+			if (!string.IsNullOrEmpty(this.Actor.iconName))
 			{
-				base.geb(BattleActorView.IconProperty, this.Actor.aadi);
-				base.geb(BattleActorView.QualityProperty, 5);
+				base.SetValue(BattleActorView.IconProperty, this.Actor.iconName);
+				base.SetValue(BattleActorView.QualityProperty, 5);
 			}
 			else
 			{
-				ItemWrappers.ItemRef<Game.Weapons.WeaponData> item = App.GameGlobals.abht().GetDataManager().vjd().GetItem(this.Actor.aada);
+				ItemWrappers.ItemRef<Game.Weapons.WeaponData> item = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(this.Actor.aada);
 				if (item != null)
 				{
 					string icon = item.Value.icon;
-					base.geb(BattleActorView.IconProperty, Config.GameConstants2.ApplySex(icon, this.Actor.aabz));
-					base.geb(BattleActorView.QualityProperty, 5);
-					base.geb(BattleActorView.HaveStarIconProperty, App2.GuiCore.Visibility.Hidden);
+					base.SetValue(BattleActorView.IconProperty, Config.GameConstants2.ApplySex(icon, this.Actor.aabz));
+					base.SetValue(BattleActorView.QualityProperty, 5);
+					base.SetValue(BattleActorView.HaveStarIconProperty, App2.GuiCore.Visibility.Hidden);
 				}
-				else if (this.Actor.aade == Messages2.Actor2.Role.MONSTER)
+				else if (this.Actor.Role == Messages2.Actor2.Role.MONSTER)
 				{
-					base.geb(BattleActorView.HaveStarIconProperty, App2.GuiCore.Visibility.Hidden);
-					ItemWrappers.ItemRef<App.Characters3.Character> item2 = App.GameGlobals.abht().GetDataManager().viu().GetItem(this.Actor.aada);
+					base.SetValue(BattleActorView.HaveStarIconProperty, App2.GuiCore.Visibility.Hidden);
+					ItemWrappers.ItemRef<App.Characters3.Character> item2 = App.GameGlobals.GetInstance().GetDataManager().Monster().GetItem(this.Actor.aada);
 					if (item2 != null)
 					{
-						base.geb(BattleActorView.IconProperty, item2.Value.icon);
-						base.geb(BattleActorView.QualityProperty, 1);
+						base.SetValue(BattleActorView.IconProperty, item2.Value.icon);
+						base.SetValue(BattleActorView.QualityProperty, 1);
 					}
 				}
 				else
 				{
-					ItemWrappers.ItemRef<GameData.HeroData> item3 = App.GameGlobals.abht().GetDataManager().vjh().GetItem(this.Actor.aada);
+					ItemWrappers.ItemRef<GameData.HeroData> item3 = App.GameGlobals.GetInstance().GetDataManager().Partner().GetItem(this.Actor.aada);
 					if (item3 != null)
 					{
-						base.geb(BattleActorView.IconProperty, item3.Value.icon);
-						base.geb(BattleActorView.QualityProperty, item3.Value.GetWisdom());
+						base.SetValue(BattleActorView.IconProperty, item3.Value.icon);
+						base.SetValue(BattleActorView.QualityProperty, item3.Value.GetWisdom());
 						if (this.isPlayerControlled)
 						{
 							// Star rank is shown only for player-controlled heroes with a level
 							// above zero.
-							App.Player.Profile.PlayerProfile2 profile = App.GameGlobals.abht().GetLocalPlayerState().vzl[this.Actor.aada];
+							App.Player.Profile.PlayerProfile2 profile = App.GameGlobals.GetInstance().GetLocalPlayerState().Partners[this.Actor.aada];
 							if (profile.GetLevel() > 0)
 							{
-								base.geb(BattleActorView.StarIconProperty, Client.Utilities.GameHelpers.GetStarText(profile.GetLevel()));
-								base.geb(BattleActorView.HaveStarIconProperty, App2.GuiCore.Visibility.Visible);
+								base.SetValue(BattleActorView.StarIconProperty, Client.Utilities.GameHelpers.GetStarText(profile.GetLevel()));
+								base.SetValue(BattleActorView.HaveStarIconProperty, App2.GuiCore.Visibility.Visible);
 							}
 							else
 							{
-								base.geb(BattleActorView.HaveStarIconProperty, App2.GuiCore.Visibility.Hidden);
+								base.SetValue(BattleActorView.HaveStarIconProperty, App2.GuiCore.Visibility.Hidden);
 							}
 						}
 					}
 				}
 			}
-			ItemWrappers.ItemRef<Game.Cards.CardData> item4 = App.GameGlobals.abht().GetDataManager().vja().GetItem(this.Actor.aacy);
+			ItemWrappers.ItemRef<Game.Cards.CardData> item4 = App.GameGlobals.GetInstance().GetDataManager().Skill().GetItem(this.Actor.SpecialSkillId);
 			if (item4 != null)
 			{
-				base.geb(BattleActorView.SkillNameProperty, item4.Value.name);
-				base.geb(BattleActorView.RangeProperty, Client.Utilities.GameHelpers.GetSkillRangeText(item4.Value.GetSkillRange()));
-				base.geb(BattleActorView.HaveSkillProperty, App2.GuiCore.Visibility.Visible);
+				base.SetValue(BattleActorView.SkillNameProperty, item4.Value.name);
+				base.SetValue(BattleActorView.RangeProperty, Client.Utilities.GameHelpers.GetSkillRangeText(item4.Value.GetSkillRange()));
+				base.SetValue(BattleActorView.HaveSkillProperty, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
 				// With no skill data the skill name falls back to the localized text for that key
 				// and the skill row is hidden.
-				base.geb(BattleActorView.SkillNameProperty, App.GameGlobals.abht().GetCurrentUserData().vcj("zhandouui-wujineng"));
-				base.geb(BattleActorView.HaveSkillProperty, App2.GuiCore.Visibility.Hidden);
+				base.SetValue(BattleActorView.SkillNameProperty, App.GameGlobals.GetInstance().GetCurrentUserData().Localize("zhandouui-wujineng"));
+				base.SetValue(BattleActorView.HaveSkillProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -390,7 +390,7 @@ namespace BattleViews
 		{
 			// Skill effects only play for player-controlled, non-monster actors whose identifier
 			// matches the event's score.
-			if (this.Actor.aade == Messages2.Actor2.Role.MONSTER)
+			if (this.Actor.Role == Messages2.Actor2.Role.MONSTER)
 			{
 				return;
 			}
@@ -398,7 +398,7 @@ namespace BattleViews
 			{
 				return;
 			}
-			if (((a as Models.Score.ScoreRecord).Score) == (int)this.Actor.aacc)
+			if (((a as Models.Score.ScoreRecord).Score) == (int)this.Actor.Position)
 			{
 				if (this.m_skillHitEffect != null)
 				{
@@ -406,7 +406,7 @@ namespace BattleViews
 					this.m_skillHitEffect = null;
 				}
 
-				App.GameGlobals.abht().TaskManager.aclw(SkillEffectTask(), 0u);
+				App.GameGlobals.GetInstance().TaskManager.StartCoroutine(SkillEffectTask(), 0u);
 			}
 		}
 
@@ -415,7 +415,7 @@ namespace BattleViews
 		/// </summary>
 		private System.Collections.IEnumerator SkillEffectTask()
 		{
-			if (this.Actor.aade == Messages2.Actor2.Role.MONSTER)
+			if (this.Actor.Role == Messages2.Actor2.Role.MONSTER)
 			{
 				yield break;
 			}
@@ -443,18 +443,18 @@ namespace BattleViews
 			}
 			// Initial ratio uses current health over the maximum; both display values then start
 			// from the maximum.
-			float hpRatio = (float)this.Actor.aace / this.Actor.aacf;
-			this.geb(BattleActorView.HpProperty, hpRatio);
-			this.m_hpShowValue = this.Actor.aacf;
-			this.m_hpTargetValue = this.Actor.aacf;
+			float hpRatio = (float)this.Actor.Hp / this.Actor.MaxHp;
+			this.SetValue(BattleActorView.HpProperty, hpRatio);
+			this.m_hpShowValue = this.Actor.MaxHp;
+			this.m_hpTargetValue = this.Actor.MaxHp;
 			// Each frame moves the shown health by 3% of the maximum, so a full bar drains in
 			// about 34 frames; for a maximum of 1000 the step is 30.
-			float hpStep = this.Actor.aacf / 100f * 3f;
+			float hpStep = this.Actor.MaxHp / 100f * 3f;
 			while (true)
 			{
 				if (this.m_hpShowValue != this.m_hpTargetValue)
 				{
-					this.geb(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Visible);
+					this.SetValue(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Visible);
 					float value = this.m_hpShowValue;
 					if (this.m_hpShowValue > this.m_hpTargetValue)
 					{
@@ -472,17 +472,17 @@ namespace BattleViews
 					{
 						this.m_hpShowValue = 0;
 						this.m_hpTargetValue = 0;
-						this.geb(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Hidden);
+						this.SetValue(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Hidden);
 					}
 					else
 					{
-						hpRatio = (float)this.m_hpShowValue / this.Actor.aacf;
-						this.geb(BattleActorView.HpProperty, hpRatio);
+						hpRatio = (float)this.m_hpShowValue / this.Actor.MaxHp;
+						this.SetValue(BattleActorView.HpProperty, hpRatio);
 					}
 				}
 				else if (this.m_hpShowValue == this.m_hpTargetValue && this.m_hpTargetValue <= 0)
 				{
-					this.geb(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Hidden);
+					this.SetValue(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Hidden);
 				}
 				yield return null;
 			}
@@ -490,53 +490,53 @@ namespace BattleViews
 
 		private System.Collections.IEnumerator UpdateEpProgress()
 		{
-			this.m_skillShowValue = this.Actor.aacw;
-			float epRatio = (float)this.m_skillShowValue / this.Actor.aacx;
-			this.geb(BattleActorView.EpProperty, epRatio);
+			this.m_skillShowValue = this.Actor.Energy;
+			float epRatio = (float)this.m_skillShowValue / this.Actor.MaxEnergy;
+			this.SetValue(BattleActorView.EpProperty, epRatio);
 			// Step is 3% of maximum energy, with the hundredth truncated first and kept at least 1:
 			// a maximum of 250 gives 2 * 3 = 6 per frame.
-			float epStep = Mathf.Max(1, (int)(this.Actor.aacx / 100f)) * 3;
+			float epStep = Mathf.Max(1, (int)(this.Actor.MaxEnergy / 100f)) * 3;
 			// The loop ends once the round panel is gone, which ends the energy animation.
-			while (App.GameGlobals.abht().GetGuiManager().acvh<BattleUi.BattleRoundPanel>() != null)
+			while (App.GameGlobals.GetInstance().GetGuiManager().acvh<BattleUi.BattleRoundPanel>() != null)
 			{
 				if (this.isPlayerControlled)
 				{
 					this.UpdateSkillEvent();
 				}
-				if (this.Actor.aace <= 0)
+				if (this.Actor.Hp <= 0)
 				{
-					this.geb(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
+					this.SetValue(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
 				}
 				else
 				{
 					float value = this.m_skillShowValue;
-					this.geb(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Visible);
-					if (this.m_skillShowValue != this.Actor.aacw)
+					this.SetValue(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Visible);
+					if (this.m_skillShowValue != this.Actor.Energy)
 					{
-						if (this.m_skillShowValue > this.Actor.aacw)
+						if (this.m_skillShowValue > this.Actor.Energy)
 						{
 							value -= epStep;
-							this.m_skillShowValue = System.Math.Max(this.Actor.aacw, (int)value);
+							this.m_skillShowValue = System.Math.Max(this.Actor.Energy, (int)value);
 						}
 						else
 						{
 							value += epStep;
-							this.m_skillShowValue = System.Math.Min(this.Actor.aacw, (int)value);
+							this.m_skillShowValue = System.Math.Min(this.Actor.Energy, (int)value);
 						}
-						if (this.Actor.aacw <= 0 && this.m_skillShowValue <= 0)
+						if (this.Actor.Energy <= 0 && this.m_skillShowValue <= 0)
 						{
-							this.m_skillShowValue = this.Actor.aacw;
-							this.geb(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
+							this.m_skillShowValue = this.Actor.Energy;
+							this.SetValue(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
 						}
 						else
 						{
-							epRatio = (float)this.m_skillShowValue / this.Actor.aacx;
-							this.geb(BattleActorView.EpProperty, epRatio);
+							epRatio = (float)this.m_skillShowValue / this.Actor.MaxEnergy;
+							this.SetValue(BattleActorView.EpProperty, epRatio);
 						}
 					}
-					else if (this.Actor.aacw <= 0)
+					else if (this.Actor.Energy <= 0)
 					{
-						this.geb(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
+						this.SetValue(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
 					}
 				}
 				yield return null;
@@ -549,33 +549,33 @@ namespace BattleViews
 		/// </summary>
 		private void UpdateSkillEvent()
 		{
-			if (this.Actor.aade == Messages2.Actor2.Role.MONSTER)
+			if (this.Actor.Role == Messages2.Actor2.Role.MONSTER)
 			{
 				return;
 			}
-			if (this.Actor.aacw != this.Actor.aacx && this.m_skillStartEffect != null)
+			if (this.Actor.Energy != this.Actor.MaxEnergy && this.m_skillStartEffect != null)
 			{
 				UnityEngine.Object.Destroy(this.m_skillStartEffect);
 				this.m_skillStartEffect = null;
 			}
 			// m_oldSkillValue holds last frame's energy, so the ready effect and guide fire only
 			// on the frame energy first reaches full.
-			if (this.Actor.aace > 0 && this.Actor.aacw >= 0 && this.m_oldSkillValue < this.Actor.aacx)
+			if (this.Actor.Hp > 0 && this.Actor.Energy >= 0 && this.m_oldSkillValue < this.Actor.MaxEnergy)
 			{
-				if (this.Actor.aacw == this.Actor.aacx)
+				if (this.Actor.Energy == this.Actor.MaxEnergy)
 				{
 					if (this.m_skillStartEffect == null)
 					{
 						this.m_skillStartEffect = UiFactories.WidgetFactory.CreateEffect("Comm/Comm_Skill01", this.GetUnitElement(), new UnityEngine.Vector2(65f, 60f));
 					}
 					this.m_skillProgressType = SkillProgressType.Start;
-					ItemWrappers.ItemRef<Game.Weapons.WeaponData> item = App.GameGlobals.abht().GetDataManager().vjd().GetItem(this.Actor.aada);
+					ItemWrappers.ItemRef<Game.Weapons.WeaponData> item = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(this.Actor.aada);
 					if (this.m_battleType == x.Game.BattleType.Normal && item != null)
 					{
 						int num = 0;
 						// The guide arrow shows when the player-state value for 2009 is missing or
 						// zero, and only in normal battles for actors with weapon data.
-						bool flag = App.GameGlobals.abht().GetLocalPlayerState().wbr(2009, out num);
+						bool flag = App.GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(2009, out num);
 						if (!flag || (flag && num == 0))
 						{
 							this.m_playerEffect = this.PlayGuideAction();
@@ -588,7 +588,7 @@ namespace BattleViews
 				}
 			}
 
-			this.m_oldSkillValue = this.Actor.aacw;
+			this.m_oldSkillValue = this.Actor.Energy;
 		}
 
 		/// <summary>
@@ -597,7 +597,7 @@ namespace BattleViews
 		/// </summary>
 		private GameObject PlayGuideAction()
 		{
-			BattleUi.BattleRoundPanel panel = App.GameGlobals.abht().GetGuiManager().acvh<BattleUi.BattleRoundPanel>();
+			BattleUi.BattleRoundPanel panel = App.GameGlobals.GetInstance().GetGuiManager().acvh<BattleUi.BattleRoundPanel>();
 			if (panel == null)
 			{
 				return null;
@@ -612,7 +612,7 @@ namespace BattleViews
 					bsd2 = bsd3;
 				}
 			}
-			string text = App.GameGlobals.abht().GetCurrentUserData().vco("zhandouzhiyin-28", false);
+			string text = App.GameGlobals.GetInstance().GetCurrentUserData().Translate("zhandouzhiyin-28", false);
 			GameObject gameObject = UiFactories.WidgetFactory.CreateGuideArrow(App.Text2.ColorPalette.WhiteColor + text, 0, 0, false);
 			gameObject.transform.parent = bsd2.GameObject.transform;
 			gameObject.transform.localPosition = new UnityEngine.Vector3(0f, -75f, 0f);
@@ -626,23 +626,23 @@ namespace BattleViews
 
 		private void HandleActorReady(ArmyEvents.ArmyEvent a)
 		{
-			this.m_hpTargetValue = this.Actor.aacf;
+			this.m_hpTargetValue = this.Actor.MaxHp;
 			this.m_hpShowValue = this.m_hpTargetValue;
-			this.m_skillShowValue = this.Actor.aacw;
-			base.geb(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Visible);
-			base.geb(BattleActorView.HpProperty, 1f);
+			this.m_skillShowValue = this.Actor.Energy;
+			base.SetValue(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Visible);
+			base.SetValue(BattleActorView.HpProperty, 1f);
 			if (this.HaveMagicData())
 			{
 				// A new energy task is only started here when one already existed.
 				if (this.m_updateEpProgressCoroutine != null)
 				{
-					App.GameGlobals.abht().TaskManager.aclx(this.m_updateEpProgressCoroutine, null);
-					this.m_updateEpProgressCoroutine = App.GameGlobals.abht().TaskManager.aclw(this.UpdateEpProgress(), 0u);
+					App.GameGlobals.GetInstance().TaskManager.StopTask(this.m_updateEpProgressCoroutine, null);
+					this.m_updateEpProgressCoroutine = App.GameGlobals.GetInstance().TaskManager.StartCoroutine(this.UpdateEpProgress(), 0u);
 				}
 			}
 			else
 			{
-				base.geb(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
+				base.SetValue(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -650,15 +650,15 @@ namespace BattleViews
 		{
 			// At zero health the portrait switches to the gray atlas, quality drops to 1, and both
 			// bars and effects are hidden.
-			if (this.Actor.aace <= 0)
+			if (this.Actor.Hp <= 0)
 			{
-				base.geb(BattleActorView.HeadAtlasProperty, "Head80_Gray");
-				base.geb(BattleActorView.QualityProperty, 1);
+				base.SetValue(BattleActorView.HeadAtlasProperty, "Head80_Gray");
+				base.SetValue(BattleActorView.QualityProperty, 1);
 				this.SetEffectsActive(false);
-				base.geb(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Hidden);
-				base.geb(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
+				base.SetValue(BattleActorView.HaveHpProperty, App2.GuiCore.Visibility.Hidden);
+				base.SetValue(BattleActorView.HaveEpProperty, App2.GuiCore.Visibility.Hidden);
 			}
-			this.m_hpTargetValue = this.Actor.aace;
+			this.m_hpTargetValue = this.Actor.Hp;
 		}
 
 		/// <summary>
@@ -683,16 +683,16 @@ namespace BattleViews
 			{
 				return;
 			}
-			if (this.Actor.aade == Messages2.Actor2.Role.MONSTER)
+			if (this.Actor.Role == Messages2.Actor2.Role.MONSTER)
 			{
 				return;
 			}
-			if (this.Actor.aacw == this.Actor.aacx && this.Actor.aace > 0 && this.m_skillProgressType == SkillProgressType.Start)
+			if (this.Actor.Energy == this.Actor.MaxEnergy && this.Actor.Hp > 0 && this.m_skillProgressType == SkillProgressType.Start)
 			{
 				App.Events.EventBus.Broadcast(Messages.MessageKeys.BattlePlayerTriggerSkill, new Models.Pair.PairRecord
 				{
-					Second = this.Actor.aabx,
-					First = (int)this.Actor.aacc
+					Second = this.Actor.Id,
+					First = (int)this.Actor.Position
 				});
 				if (this.m_skillStartEffect != null)
 				{
@@ -716,7 +716,7 @@ namespace BattleViews
 		/// </summary>
 		private Widgets.GuiElement GetUnitElement()
 		{
-			Ui.BaseWindow bso = App.GameGlobals.abht().GetGuiManager().acvh<BattleUi.BattleRoundPanel>();
+			Ui.BaseWindow bso = App.GameGlobals.GetInstance().GetGuiManager().acvh<BattleUi.BattleRoundPanel>();
 			Widgets.GuiElement bsd = bso.FindChildElement("Skills");
 			System.Collections.IEnumerable children = (bsd as App.Items2.ItemsControl).GetChildren();
 			foreach (object obj in children)

@@ -29,39 +29,39 @@ namespace BodyItems
         {
             this.slotIndex = slot;
             this.roleId = role;
-            TalismanManager manager = GameGlobals.abht().GetLocalPlayerState().waa;
+            TalismanManager manager = GameGlobals.GetInstance().GetLocalPlayerState().Craft;
             // The unlock check uses the slot number starting at 1, which is also the key for the
             // level table below.
             if (manager.IsItemUnlocked(slot))
             {
-                this.geb(Lock, Visibility.Hidden);
+                this.SetValue(Lock, Visibility.Hidden);
                 if (record != null)
                 {
                     this.Item = record;
-                    this.geb(Icon, record.Config.icon);
-                    this.geb(Text, ColorPalette.GetLevelColor(record.Config.GetAttr1()) + record.Config.name);
-                    this.geb(Lv, this.Item.Slot);
+                    this.SetValue(Icon, record.Config.icon);
+                    this.SetValue(Text, ColorPalette.GetLevelColor(record.Config.GetAttr1()) + record.Config.name);
+                    this.SetValue(Lv, this.Item.Slot);
                     // Item is set only for a filled, unlocked slot, so on other slots it stays
                     // null.
                     ItemsControl.SetCanSelect(this, true);
                 }
                 else
                 {
-                    this.geb(Text, "");
-                    this.geb(Icon, "empty");
+                    this.SetValue(Text, "");
+                    this.SetValue(Icon, "empty");
                     // Lv is set to null on empty or locked slots, even though it is registered as
                     // an int property.
-                    this.geb(Lv, null);
+                    this.SetValue(Lv, null);
                     ItemsControl.SetCanSelect(this, false);
                 }
             }
             else
             {
-                this.geb(Lock, Visibility.Visible);
-                LevelInfo levelInfo = GameGlobals.abht().GetDataManager().vjr().GetItem(this.slotIndex).Value;
-                this.geb(Text, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("shenshou-jiesuo", new object[] { "lv", levelInfo.lv }));
-                this.geb(Icon, "empty");
-                this.geb(Lv, null);
+                this.SetValue(Lock, Visibility.Visible);
+                LevelInfo levelInfo = GameGlobals.GetInstance().GetDataManager().TalismanNumber().GetItem(this.slotIndex).Value;
+                this.SetValue(Text, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("shenshou-jiesuo", new object[] { "lv", levelInfo.lv }));
+                this.SetValue(Icon, "empty");
+                this.SetValue(Lv, null);
                 ItemsControl.SetCanSelect(this, false);
             }
         }

@@ -16,11 +16,6 @@ namespace Bootstrapper
             }
         }
 
-        public static void atbt()
-        {
-            EnsureInitialized();
-        }
-
         public static void Initialize()
         {
             EnsureInitialized();

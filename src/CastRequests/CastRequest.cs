@@ -16,9 +16,6 @@ namespace CastRequests
         public EffectHandle Caster;
         public bool IsReady;
         public Vector3 Position;
-
-        // Callers name Unit zot (its obfuscated name) and unitConfig as well.
-        public BattleUnitConfig zot { get { return Unit; } }
         public BattleUnitConfig unitConfig { get { return Unit; } }
     }
 }

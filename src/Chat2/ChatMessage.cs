@@ -33,12 +33,12 @@ public class ChatMessage : awr.MessageBase
 	
 	public ChatMessage() 
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 	}
 	
 	public ChatMessage(byte[] data) 
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		Deserialize(data);
 	}
 	

@@ -113,14 +113,14 @@ namespace Chat3
         {
             // Clicking your own name does nothing; the friends panel opens only when the friend
             // function check passes.
-            if (GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxl != ((lbl.DataContext as ChatEntry).TargetId))
+            if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level != ((lbl.DataContext as ChatEntry).TargetId))
             {
                 var context = lbl.DataContext as ChatEntry;
                 FriendsPanel.SelectedUid = context.TargetId;
                 //未开放好友
-                if (GameGlobals.abht().GetLocalPlayerState().wdk(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_FRIEND))
+                if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_FRIEND))
                 {
-                    GameGlobals.abht().GetGuiManager().acqt();
+                    GameGlobals.GetInstance().GetGuiManager().OpenSocialAndWhisper();
                 }
             }
         }
@@ -128,7 +128,7 @@ namespace Chat3
         void ClickChatMessage(HyperLinkLabel lbl)
         {
             var context = lbl.DataContext as ChatEntry;
-            GameGlobals.abht().GetUiManager().vok(@"ChatRoom:WatchEquip", 638);
+            GameGlobals.GetInstance().GetUiManager().vok(@"ChatRoom:WatchEquip", 638);
             context.RunAction();
         }
 
@@ -144,10 +144,10 @@ namespace Chat3
 
         void ClickDropDownList(StateButton btn)
         {
-            var m = GameGlobals.abht().GetCurrentUserData();
+            var m = GameGlobals.GetInstance().GetCurrentUserData();
             // The channel picker does nothing unless this check on the local player state passes,
             // the same check that sets HasArmy.
-            if (!GameGlobals.abht().GetLocalPlayerState().wah.hat())
+            if (!GameGlobals.GetInstance().GetLocalPlayerState().Energy.hat())
             {
                 return;
             }
@@ -167,7 +167,7 @@ namespace Chat3
                 sortList(ref dropDownList, m.Translate(@"shejiao-juntuan", false));
             }
 
-            mDropDownList = GameGlobals.abht().GetGuiManager().acsp(-425, -156, @"Common", @"zann", @"zann-click", dropDownList, true, () =>
+            mDropDownList = GameGlobals.GetInstance().GetGuiManager().OpenDropDownList(-425, -156, @"Common", @"zann", @"zann-click", dropDownList, true, () =>
                 {
                     // The chosen text decides the channel: the legion label gives 1, anything else
                     // gives world, 2.

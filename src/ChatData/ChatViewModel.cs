@@ -49,26 +49,26 @@ namespace ChatData
             mManager = new SubscriptionGroup();
             this.mBaseUI = mBaseUI;
             chatItems.CollectionChanged += OnChatItemsChanged;
-            var m = GameGlobals.abht().GetCurrentUserData();
+            var m = GameGlobals.GetInstance().GetCurrentUserData();
 
             // Order is used as an index: 0 legion, 1 world, 2 blank, 3 announcement. Chat types 2
             // to 5 map to index type minus 2.
             mBaseUI.dropDownOptions = new List<string> { m.Translate(@"shejiao-juntuan", false), m.Translate(@"shejiao-shijie", false), "", m.Localize(@"shejiao-gonggao") };
 
-            mManager.SubscribeDefault(MessageKeys.abak, new Action<ArmyEvent>(OnNewChatMessage));
-            geb(SelectedTextProperty, GameGlobals.abht().GetCurrentUserData().Translate(@"shejiao-shijie", false));
+            mManager.SubscribeDefault(MessageKeys.ChatNew, new Action<ArmyEvent>(OnNewChatMessage));
+            SetValue(SelectedTextProperty, GameGlobals.GetInstance().GetCurrentUserData().Translate(@"shejiao-shijie", false));
             // Starts on the All tab with sending set to the world channel.
             channelIndex = 2;
             type = ChatPanel.TabType.All;
             SelectTab(type);
-            geb(ChatItemsProperty, chatItems);
-            if (GameGlobals.abht().GetLocalPlayerState().wah.hat())
+            SetValue(ChatItemsProperty, chatItems);
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.hat())
             {
-                geb(HasArmyProperty, GuiCore.Visibility.Visible);
+                SetValue(HasArmyProperty, GuiCore.Visibility.Visible);
             }
             else
             {
-                geb(HasArmyProperty, GuiCore.Visibility.Hidden);
+                SetValue(HasArmyProperty, GuiCore.Visibility.Hidden);
             }
         }
 
@@ -100,7 +100,7 @@ namespace ChatData
 
         public void ClearMessage()
         {
-            geb(MessageProperty, "");
+            SetValue(MessageProperty, "");
         }
 
         //根据频道 订阅消息
@@ -109,7 +109,7 @@ namespace ChatData
             chatItems.Clear();
             ChatEntry item;
             string title;
-            foreach (ChatRecord socialData in GameGlobals.abht().SocialAndWhisper.ChatRecords)
+            foreach (ChatRecord socialData in GameGlobals.GetInstance().SocialAndWhisper.ChatRecords)
             {
                 // Type 1 is never shown. Other types match a tab when type minus 1 equals the
                 // TabType value, so 2 is legion and 3 is world.
@@ -122,7 +122,7 @@ namespace ChatData
                         {
                             title = ColorPalette.PurpleColor + socialData.Content;
                         }
-                        if (socialData.SenderId == GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxl)
+                        if (socialData.SenderId == GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
                         {
                             item = new ChatEntry(ColorPalette.YellowColor + socialData.SenderName, title, socialData.SenderId, socialData.Timestamp, true);
                             item.SetPlayerName(ColorPalette.CyanColor + socialData.SenderName + " : ");
@@ -137,12 +137,12 @@ namespace ChatData
                         if (socialData.MessageType == (int)App.Social.Friends.FriendManager.ChatType.Chat_System)
                         {
                             item.SetPlayerName("");
-                            item.SetChatType(ColorPalette.RedColor + "【" + GameGlobals.abht().GetCurrentUserData().Translate(@"xitong-1", false) + "】");
+                            item.SetChatType(ColorPalette.RedColor + "【" + GameGlobals.GetInstance().GetCurrentUserData().Translate(@"xitong-1", false) + "】");
                         }
                         else if (socialData.MessageType == (int)App.Social.Friends.FriendManager.ChatType.Chat_Announce)
                         {
                             item.SetPlayerName("");
-                            item.SetChatType(ColorPalette.YellowColor + "【" + GameGlobals.abht().GetCurrentUserData().Translate(@"shejiao-gonggao", false) + "】");
+                            item.SetChatType(ColorPalette.YellowColor + "【" + GameGlobals.GetInstance().GetCurrentUserData().Translate(@"shejiao-gonggao", false) + "】");
                         }
                         else
                         {
@@ -160,7 +160,7 @@ namespace ChatData
         /// </summary>
         public void OnNewChatMessage(ArmyEvent notification)
         {
-            mSync = GameGlobals.abht().SocialAndWhisper.ChatMessage;
+            mSync = GameGlobals.GetInstance().SocialAndWhisper.ChatMessage;
             if (mSync.GetCode() != (int)App.Social.Friends.FriendManager.ChatType.Chat_Private)
             {
                 if (type == ChatPanel.TabType.All || mSync.GetCode() - 1 == (int)type)
@@ -170,15 +170,15 @@ namespace ChatData
                     {
                         title = ColorPalette.PurpleColor + mSync.GetTitle();
                     }
-                    ChatEntry item = new ChatEntry(ColorPalette.YellowColor + mSync.Name, title, mSync.GetRank(), GameGlobals.abht().GetLocalLogic().abko(), true);
-                    if (mSync.GetRank() == GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxl)
+                    ChatEntry item = new ChatEntry(ColorPalette.YellowColor + mSync.Name, title, mSync.GetRank(), GameGlobals.GetInstance().GetLocalLogic().abko(), true);
+                    if (mSync.GetRank() == GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
                     {
-                        item = new ChatEntry(ColorPalette.YellowColor + mSync.Name, title, mSync.GetRank(), GameGlobals.abht().GetLocalLogic().abko(), true);
+                        item = new ChatEntry(ColorPalette.YellowColor + mSync.Name, title, mSync.GetRank(), GameGlobals.GetInstance().GetLocalLogic().abko(), true);
                         item.SetPlayerName(ColorPalette.CyanColor + mSync.Name + " : ");
                     }
                     else
                     {
-                        item = new ChatEntry(ColorPalette.GreenColor + mSync.Name, title, mSync.GetRank(), GameGlobals.abht().GetLocalLogic().abko(), true);
+                        item = new ChatEntry(ColorPalette.GreenColor + mSync.Name, title, mSync.GetRank(), GameGlobals.GetInstance().GetLocalLogic().abko(), true);
                         item.SetPlayerName(ColorPalette.PurpleColor + "[u]" + mSync.Name + "[/u]" + " : ");
                     }
                     // Type 4 gets no system label here, unlike in RebuildChatItems; it is labelled
@@ -186,7 +186,7 @@ namespace ChatData
                     if (mSync.GetCode() == (int)App.Social.Friends.FriendManager.ChatType.Chat_Announce)
                     {
                         item.SetPlayerName("");
-                        item.SetChatType(ColorPalette.YellowColor + "【" + GameGlobals.abht().GetCurrentUserData().Translate(@"shejiao-gonggao", false) + "】");
+                        item.SetChatType(ColorPalette.YellowColor + "【" + GameGlobals.GetInstance().GetCurrentUserData().Translate(@"shejiao-gonggao", false) + "】");
                     }
                     chatItems.Add(item);
                 }
@@ -196,7 +196,7 @@ namespace ChatData
         //conversation type
         public void SetSelectedText(string text)
         {
-            geb(SelectedTextProperty, ColorPalette.DefaultColor + text);
+            SetValue(SelectedTextProperty, ColorPalette.DefaultColor + text);
         }
 
         protected override void OnPropertyChanged(BindableProperty property, object oldValue, object newValue)

@@ -137,13 +137,13 @@ namespace Compound
         {
             //监听背包进行铭石合成
             subscriptions.SubscribeDefault(MessageKeys.ResourceChange, new Action<ArmyEvent>(_getDataOnce));
-            subscriptions.SubscribeDefault(MessageKeys.abab, new Action<ArmyEvent>(_netSyncDataMerge));
+            subscriptions.SubscribeDefault(MessageKeys.ErrorUpdate, new Action<ArmyEvent>(_netSyncDataMerge));
             // Runs before the choose-screen checks below, so a requested CurrentSlot still wins
             // over this reset.
             DefaultSlot = 0;
 
-            bagText = GameGlobals.abht().GetCurrentUserData().vcj("daoju-beibao");
-            mergeItems = GameGlobals.abht().GetLocalPlayerState().GetSortedItemsByType(new GameConstants2.ItemType[] { GameConstants2.ItemType.IT_Merge });
+            bagText = GameGlobals.GetInstance().GetCurrentUserData().Localize("daoju-beibao");
+            mergeItems = GameGlobals.GetInstance().GetLocalPlayerState().GetSortedItemsByType(new GameConstants2.ItemType[] { GameConstants2.ItemType.IT_Merge });
 
             // Coming back from the equipment choose screen restores its slot, holder and name
             // before the grid is rebuilt.
@@ -168,7 +168,7 @@ namespace Compound
         private void _getDataOnce(ArmyEvent eventObject)
         {
             mergeItems.Clear();
-            mergeItems = GameGlobals.abht().GetLocalPlayerState().GetSortedItemsByType(new GameConstants2.ItemType[] { GameConstants2.ItemType.IT_Merge });
+            mergeItems = GameGlobals.GetInstance().GetLocalPlayerState().GetSortedItemsByType(new GameConstants2.ItemType[] { GameConstants2.ItemType.IT_Merge });
 
             if (EquipmentChooseViewModel.BackCompoundRequested)
             {
@@ -189,7 +189,7 @@ namespace Compound
         private void ApplyRecordData()
         {
             CurrentSlot = EquipmentChooseViewModel.pendingCompoundIndex;
-            geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.Name);
+            SetValue(PlayerName, EquipmentChooseViewModel.selectedPlayerName.Name);
             pendingItem = EquipmentChooseViewModel._MyEquipment;
             ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.PlayerId;
         }
@@ -241,29 +241,29 @@ namespace Compound
 
                                 RoleIds = GetRoleIds();
 
-                                bagEquips = GameGlobals.abht().GetLocalPlayerState().GetEquipmentsById(SelfJob);
+                                bagEquips = GameGlobals.GetInstance().GetLocalPlayerState().GetEquipmentsById(SelfJob);
 
                                 BuildChooseEquipList();
 
-                                string firstName = (string)GameGlobals.abht().GetUiManager().vom("Compound:FirstPName");
+                                string firstName = (string)GameGlobals.GetInstance().GetUiManager().vom("Compound:FirstPName");
 
-                                geb(PlayerName, firstName);
+                                SetValue(PlayerName, firstName);
 
-                                string firstWin = (string)GameGlobals.abht().GetUiManager().vom("Compound:Choose");
+                                string firstWin = (string)GameGlobals.GetInstance().GetUiManager().vom("Compound:Choose");
 
                                 // A UI-manager value other than "Choose" means this screen was
                                 // opened fresh rather than returned to from the choose screen.
                                 if (firstWin != "Choose")
                                 {
-                                    firstWin = (string)GameGlobals.abht().GetUiManager().vom("Compound:FirstWin");
+                                    firstWin = (string)GameGlobals.GetInstance().GetUiManager().vom("Compound:FirstWin");
 
                                     if (firstWin == "ZhuangBei")
                                     {
                                         // On the first equipment-opened compound, the partner id
                                         // comes from the UI manager instead of searching holders.
-                                        if (IsFirstCompound && (string)GameGlobals.abht().GetUiManager().vom("Compound:DaKai") != "DaKai")
+                                        if (IsFirstCompound && (string)GameGlobals.GetInstance().GetUiManager().vom("Compound:DaKai") != "DaKai")
                                         {
-                                            int initInt = (int)GameGlobals.abht().GetUiManager().vom("Compound:PlaID");
+                                            int initInt = (int)GameGlobals.GetInstance().GetUiManager().vom("Compound:PlaID");
                                             ChosenPartnerId = initInt;
                                             IsFirstCompound = false;
                                         }
@@ -273,7 +273,7 @@ namespace Compound
                                             string UserDataName = "";
                                             GetChooseTarget(SelfJob, out Wear, out UserDataName);
                                             ChosenPartnerId = Wear;
-                                            geb(PlayerName, UserDataName);
+                                            SetValue(PlayerName, UserDataName);
                                         }
                                     }
                                     else if (firstWin == "BeiBao")
@@ -282,8 +282,8 @@ namespace Compound
                                         string UserDataName = "";
                                         GetChooseTarget(SelfJob, out Wear, out UserDataName);
                                         ChosenPartnerId = Wear;
-                                        geb(PlayerName, UserDataName);
-                                        GameGlobals.abht().GetUiManager().vok("Compound:FirstPName", UserDataName);
+                                        SetValue(PlayerName, UserDataName);
+                                        GameGlobals.GetInstance().GetUiManager().vok("Compound:FirstPName", UserDataName);
                                     }
                                 }
                                 else if (IsFirstRun)
@@ -292,14 +292,14 @@ namespace Compound
                                     // Compound:FirstPName so later runs reuse it.
                                     if (EquipmentChooseViewModel.IsBackToCompound)
                                     {
-                                        geb(PlayerName, EquipmentChooseViewModel.selectedPlayerName.Name);
-                                        GameGlobals.abht().GetUiManager().voo("Compound:FirstPName");
-                                        GameGlobals.abht().GetUiManager().vok("Compound:FirstPName", EquipmentChooseViewModel.selectedPlayerName.Name);
+                                        SetValue(PlayerName, EquipmentChooseViewModel.selectedPlayerName.Name);
+                                        GameGlobals.GetInstance().GetUiManager().voo("Compound:FirstPName");
+                                        GameGlobals.GetInstance().GetUiManager().vok("Compound:FirstPName", EquipmentChooseViewModel.selectedPlayerName.Name);
                                         ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.PlayerId;
                                     }
                                     else
                                     {
-                                        geb(PlayerName, GameGlobals.abht().GetUiManager().vom("Compound:FirstPName"));
+                                        SetValue(PlayerName, GameGlobals.GetInstance().GetUiManager().vom("Compound:FirstPName"));
                                     }
                                     IsFirstRun = false;
                                 }
@@ -309,7 +309,7 @@ namespace Compound
                                     string UserDataName = "";
                                     GetChooseTarget(SelfJob, out Wear, out UserDataName);
                                     ChosenPartnerId = Wear;
-                                    geb(PlayerName, UserDataName);
+                                    SetValue(PlayerName, UserDataName);
                                 }
 
                                 // Finds where the chosen holder's matching equipment sits; 0 means
@@ -350,7 +350,7 @@ namespace Compound
                             {
                                 ShowCompoundMaterialPanel();
 
-                                geb(PlayerName, ColorPalette.OrangeColor + bagText);
+                                SetValue(PlayerName, ColorPalette.OrangeColor + bagText);
                                 HaveCount = -1;
                             }
                         }
@@ -363,7 +363,7 @@ namespace Compound
                     }
                     // Runs even for non-equipment recipes, so the name and the recipe info always
                     // follow the selection.
-                    geb(KeyGoodsName, ColorPalette.OrangeColor + SelectedKeyGoods.Item.ItemData().name);
+                    SetValue(KeyGoodsName, ColorPalette.OrangeColor + SelectedKeyGoods.Item.ItemData().name);
                     CompoundMaterialMes(SelectedKeyGoods);
                 }
                 #endregion
@@ -389,13 +389,13 @@ namespace Compound
                         //区分装备与非装备铭石，隐藏
                         if (SelectedCompoundGoods.Item.ItemData().GetKind() == GameConstants2.ItemType.IT_Equipment)
                         {
-                            geb(ShowChooseEquipment, GuiCore.Visibility.Visible);
-                            geb(ShowCollect, GuiCore.Visibility.Hidden);
+                            SetValue(ShowChooseEquipment, GuiCore.Visibility.Visible);
+                            SetValue(ShowCollect, GuiCore.Visibility.Hidden);
                         }
                         else
                         {
-                            geb(ShowChooseEquipment, GuiCore.Visibility.Hidden);
-                            geb(ShowCollect, GuiCore.Visibility.Visible);
+                            SetValue(ShowChooseEquipment, GuiCore.Visibility.Hidden);
+                            SetValue(ShowCollect, GuiCore.Visibility.Visible);
                         }
 
                         ShCompoundLv(SelectedCompoundGoods);
@@ -427,11 +427,11 @@ namespace Compound
                     {
                         if (id == 0)    //玩家
                         {
-                            des = ColorPalette.PurpleColor + GameGlobals.GetMainPlayer().ztb().Name;
+                            des = ColorPalette.PurpleColor + GameGlobals.GetMainPlayer().GetActorInfo().Name;
                         }
                         else    //伙伴
                         {
-                            des = GameGlobals.abht().GetDataManager().vjh().GetItem(id).Value.name;
+                            des = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(id).Value.name;
                         }
                         return;
                     }
@@ -439,7 +439,7 @@ namespace Compound
                 else   //背包
                 {
                     id = RoleIds[i];
-                    des = GameGlobals.abht().GetDataManager().vje().vcj("daoju-beibao");
+                    des = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("daoju-beibao");
                 }
             }
         }
@@ -451,14 +451,14 @@ namespace Compound
         public List<ItemSlot2> CollectMaterials(ItemSlot2 keyItem)
         {
             List<ItemSlot2> result = new List<ItemSlot2>();
-            Dictionary<int, ItemSlot2> bag = GameGlobals.abht().GetLocalPlayerState().Bag;
+            Dictionary<int, ItemSlot2> bag = GameGlobals.GetInstance().GetLocalPlayerState().Bag;
             ItemRecord record = keyItem.itemRef.Value;
 
             int firstId = record.GetStat15();
             if (firstId != 0)
             {
                 ItemSlot2 first = null;
-                ItemRef<ItemRecord> firstRecord = GameGlobals.abht().GetDataManager().vjg().GetItem(firstId);
+                ItemRef<ItemRecord> firstRecord = GameGlobals.GetInstance().GetDataManager().Item().GetItem(firstId);
                 // Equipment is looked up by item id across bag slots to keep its slot; other
                 // materials are keyed by id in the bag.
                 if (firstRecord.Value.GetKind() == GameConstants2.ItemType.IT_Equipment)
@@ -512,7 +512,7 @@ namespace Compound
         private List<int> GetRoleIds()
         {
             List<int> ids = new List<int>();
-            List<App.Player.Profile.PlayerProfile2> partners = GameGlobals.abht().GetLocalPlayerState().wbs();
+            List<App.Player.Profile.PlayerProfile2> partners = GameGlobals.GetInstance().GetLocalPlayerState().GetWorkingPartners();
             ids.Add(0);
             for (int i = 0; i < partners.Count; i++)
             {
@@ -552,22 +552,22 @@ namespace Compound
                     }
                 }
             }
-            GameGlobals.abht().GetUiManager().vok("HeCheng:chooseEquip", ChooseEquipList);
+            GameGlobals.GetInstance().GetUiManager().vok("HeCheng:chooseEquip", ChooseEquipList);
         }
 
         //匹配的人物和装备类型
         private int FindEquipIndex(int pid, int Job)
         {
-            List<Loadout2> partners = GameGlobals.abht().GetLocalPlayerController().abmt.vyw;
-            DataTable<EquipmentTemplate> templates = GameGlobals.abht().GetDataManager().viq();
-            DataTable<ItemRecord> records = GameGlobals.abht().GetDataManager().vjg();
+            List<Loadout2> partners = GameGlobals.GetInstance().GetLocalPlayerController().abmt.RoleList;
+            DataTable<EquipmentTemplate> templates = GameGlobals.GetInstance().GetDataManager().Equip();
+            DataTable<ItemRecord> records = GameGlobals.GetInstance().GetDataManager().Item();
 
             int templateId = records.GetItem(Job).Value.GetStat13();
             int slotTemp = (int)templates.GetItem(templateId).Value.GetEquipSlot();
 
             if (pid == -1)  //背包
             {
-                foreach (KeyValuePair<int, ItemSlot2> pair in GameGlobals.abht().GetLocalPlayerState().Bag)
+                foreach (KeyValuePair<int, ItemSlot2> pair in GameGlobals.GetInstance().GetLocalPlayerState().Bag)
                 {
                     if (pair.Value.itemId == Job)
                     {
@@ -577,7 +577,7 @@ namespace Compound
             }
             else
             {
-                List<EquipSlot2> equipSlots = GameGlobals.abht().GetLocalPlayerController().abmt.vyt;
+                List<EquipSlot2> equipSlots = GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquipmentList;
 
                 Loadout2 partner = partners.Find(data => data.GetVersion() == pid);
                 if (partner != null)
@@ -615,11 +615,11 @@ namespace Compound
             // lights it.
             if (fillCount == materials.Count)
             {
-                geb(IsLightCompound, true);
+                SetValue(IsLightCompound, true);
             }
             else
             {
-                geb(IsLightCompound, false);
+                SetValue(IsLightCompound, false);
             }
         }
 
@@ -638,9 +638,9 @@ namespace Compound
                     materialSlots.Add(CompoundMaterialData);
                 }
             }
-            geb(CompoundGoods, materialSlots);
+            SetValue(CompoundGoods, materialSlots);
             // Assumes at least one material; an empty list throws here.
-            geb(SelectCompoundGoods, materialSlots[0]);
+            SetValue(SelectCompoundGoods, materialSlots[0]);
         }
 
         private void UpdateCompoundGoods()
@@ -670,9 +670,9 @@ namespace Compound
                 ItemsControl.SetCanSelect(CompoundData, false);
             }
 
-            geb(KeyGoods, keyGoodsSlots);
+            SetValue(KeyGoods, keyGoodsSlots);
             // cnt stays 0 when CurrentSlot matches no item, so the first key goods is selected.
-            geb(SelectKeyGoods, keyGoodsSlots[cnt]);
+            SetValue(SelectKeyGoods, keyGoodsSlots[cnt]);
 
             SelectedKeyGoods = keyGoodsSlots[cnt];
         }
@@ -710,26 +710,26 @@ namespace Compound
 
         private void ShCompoundLv(GoodsSlotModel ch)
         {
-            geb(ShowIcon, ch.Item.ItemData().icon);
-            geb(AfterComQuality, ch.Item.ItemData().GetStat12());
-            geb(ShowIconName, GameHelpers.GetItemDisplayName(ch.Item.ItemData().id));
-            geb(ShowIconDes, ColorPalette.DefaultColor + ch.Item.ItemData().des);
+            SetValue(ShowIcon, ch.Item.ItemData().icon);
+            SetValue(AfterComQuality, ch.Item.ItemData().GetStat12());
+            SetValue(ShowIconName, GameHelpers.GetItemDisplayName(ch.Item.ItemData().id));
+            SetValue(ShowIconDes, ColorPalette.DefaultColor + ch.Item.ItemData().des);
 
             if (SelectedCompoundGoods.Item.ItemData().GetKind() == GameConstants2.ItemType.IT_Equipment)
             {
-                geb(IsShow, GuiCore.Visibility.Visible);
+                SetValue(IsShow, GuiCore.Visibility.Visible);
 
-                DataTable<EquipmentTemplate> templates = GameGlobals.abht().GetDataManager().viq();
+                DataTable<EquipmentTemplate> templates = GameGlobals.GetInstance().GetDataManager().Equip();
                 ItemRef<EquipmentTemplate> baseEqiupTemplate = templates.GetItem(ch.Item.itemRef.Value.GetStat13());
-                string str_slot = GameGlobals.abht().GetHudManager().GetEquipSlotText((int)baseEqiupTemplate.Value.GetEquipSlot());
+                string str_slot = GameGlobals.GetInstance().GetHudManager().GetEquipSlotText((int)baseEqiupTemplate.Value.GetEquipSlot());
 
-                DataTable<App.Profiles.PlayerProfile2> jobs = GameGlobals.abht().GetDataManager().vji();
+                DataTable<App.Profiles.PlayerProfile2> jobs = GameGlobals.GetInstance().GetDataManager().Profession();
                 ItemRef<App.Profiles.PlayerProfile2> abc = jobs.GetItem(baseEqiupTemplate.Value.Job);
                 string str_job = null;
                 // Job 999 shows the "all jobs" text instead of a job title.
                 if (baseEqiupTemplate.Value.Job == 999)
                 {
-                    str_job = GameGlobals.abht().GetDataManager().vje().vco("zhuangbei-shihezhiyequanbu", false);
+                    str_job = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("zhuangbei-shihezhiyequanbu", false);
                 }
                 else
                 {
@@ -737,11 +737,11 @@ namespace Compound
                 }
                 string str_level = baseEqiupTemplate.Value.level.ToString();
 
-                string luo1 = GameGlobals.abht().GetCurrentUserData().vco("Level", false);
+                string luo1 = GameGlobals.GetInstance().GetCurrentUserData().Translate("Level", false);
 
                 if (!string.IsNullOrEmpty(str_job))
                 {
-                    str_job = GameGlobals.abht().GetCurrentUserData().vcn(false, "zhuangbei-shihezhiye", new object[]
+                    str_job = GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormatWith(false, "zhuangbei-shihezhiye", new object[]
 					{
 						"job",
 						str_job
@@ -750,19 +750,19 @@ namespace Compound
                 // The level text is formatted only when a job text exists.
                 if (!string.IsNullOrEmpty(str_job))
                 {
-                    str_level = GameGlobals.abht().GetCurrentUserData().vcn(false, "zhuangbei-xuyaodengji", new object[]
+                    str_level = GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormatWith(false, "zhuangbei-xuyaodengji", new object[]
 					{
 						"level",
 						str_level
 					}) + luo1;
                 }
 
-                geb(WeaponTypeCom, ColorPalette.OrangeColor + str_slot);
-                geb(RealJobCom, ColorPalette.OrangeColor + str_job);
-                geb(NeedLevelCom, ColorPalette.OrangeColor + str_level);
+                SetValue(WeaponTypeCom, ColorPalette.OrangeColor + str_slot);
+                SetValue(RealJobCom, ColorPalette.OrangeColor + str_job);
+                SetValue(NeedLevelCom, ColorPalette.OrangeColor + str_level);
                 return;
             }
-            geb(IsShow, GuiCore.Visibility.Hidden);
+            SetValue(IsShow, GuiCore.Visibility.Hidden);
         }
 
         //显示铭石合成方式
@@ -773,25 +773,25 @@ namespace Compound
             // Stat14 of 0 means no result item, so the result panel keeps its earlier values.
             if (comdata.Item.ItemData().GetStat14() != 0)
             {
-                geb(CompoundMaterial, baseEqiupTemplate.itemRef.Value.icon);
-                geb(CompoundQuality, comdata.Item.ItemData().GetStat12());
-                geb(CompoundName, GameHelpers.GetItemDisplayName(baseEqiupTemplate.itemRef.Value.id));
-                geb(CompoundMaterialDescribe, ColorPalette.DefaultColor + baseEqiupTemplate.itemRef.Value.des);
+                SetValue(CompoundMaterial, baseEqiupTemplate.itemRef.Value.icon);
+                SetValue(CompoundQuality, comdata.Item.ItemData().GetStat12());
+                SetValue(CompoundName, GameHelpers.GetItemDisplayName(baseEqiupTemplate.itemRef.Value.id));
+                SetValue(CompoundMaterialDescribe, ColorPalette.DefaultColor + baseEqiupTemplate.itemRef.Value.des);
 
                 if (baseEqiupTemplate.ItemData().GetKind() == GameConstants2.ItemType.IT_Equipment)  //装备类型铭石
                 {
-                    geb(IsShowExtraDes, GuiCore.Visibility.Visible);
+                    SetValue(IsShowExtraDes, GuiCore.Visibility.Visible);
 
-                    DataTable<EquipmentTemplate> templates = GameGlobals.abht().GetDataManager().viq();
-                    ItemRef<ItemRecord> etl = GameGlobals.abht().GetDataManager().vjg().GetItem(comdata.Item.ItemData().GetStat14());
+                    DataTable<EquipmentTemplate> templates = GameGlobals.GetInstance().GetDataManager().Equip();
+                    ItemRef<ItemRecord> etl = GameGlobals.GetInstance().GetDataManager().Item().GetItem(comdata.Item.ItemData().GetStat14());
                     ItemRef<EquipmentTemplate> bp = templates.GetItem(etl.Value.GetStat13());
-                    string str_slot = GameGlobals.abht().GetHudManager().GetEquipSlotText((int)bp.Value.GetEquipSlot());
-                    DataTable<App.Profiles.PlayerProfile2> jobs = GameGlobals.abht().GetDataManager().vji();
+                    string str_slot = GameGlobals.GetInstance().GetHudManager().GetEquipSlotText((int)bp.Value.GetEquipSlot());
+                    DataTable<App.Profiles.PlayerProfile2> jobs = GameGlobals.GetInstance().GetDataManager().Profession();
                     ItemRef<App.Profiles.PlayerProfile2> abc = jobs.GetItem(bp.Value.Job);
                     string str_job = null;
                     if (bp.Value.Job == 999)
                     {
-                        str_job = GameGlobals.abht().GetDataManager().vje().vco("zhuangbei-shihezhiyequanbu", false);
+                        str_job = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("zhuangbei-shihezhiyequanbu", false);
                     }
                     else
                     {
@@ -799,11 +799,11 @@ namespace Compound
                     }
                     string str_level = bp.Value.level.ToString();
 
-                    string s1 = GameGlobals.abht().GetCurrentUserData().vco("Level", false);
+                    string s1 = GameGlobals.GetInstance().GetCurrentUserData().Translate("Level", false);
 
                     if (!string.IsNullOrEmpty(str_job))
                     {
-                        str_job = GameGlobals.abht().GetCurrentUserData().vcn(false, "zhuangbei-shihezhiye", new object[]
+                        str_job = GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormatWith(false, "zhuangbei-shihezhiye", new object[]
 						{
 							"job",
 							str_job
@@ -811,19 +811,19 @@ namespace Compound
                     }
                     if (!string.IsNullOrEmpty(str_job))
                     {
-                        str_level = GameGlobals.abht().GetCurrentUserData().vcn(false, "zhuangbei-xuyaodengji", new object[]
+                        str_level = GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormatWith(false, "zhuangbei-xuyaodengji", new object[]
 						{
 							"level",
 							str_level
 						}) + s1;
                     }
 
-                    geb(WeaponType, ColorPalette.OrangeColor + str_slot);
-                    geb(RealJob, ColorPalette.OrangeColor + str_job);
-                    geb(NeedLevel, ColorPalette.OrangeColor + str_level);
+                    SetValue(WeaponType, ColorPalette.OrangeColor + str_slot);
+                    SetValue(RealJob, ColorPalette.OrangeColor + str_job);
+                    SetValue(NeedLevel, ColorPalette.OrangeColor + str_level);
                     return;
                 }
-                geb(IsShowExtraDes, GuiCore.Visibility.Hidden);
+                SetValue(IsShowExtraDes, GuiCore.Visibility.Hidden);
             }
         }
 
@@ -844,11 +844,11 @@ namespace Compound
             RangeRecord mess = eventObject as RangeRecord;
             // Reacts only to a record with abfg 0 and Max 24. It refreshes the merge list and
             // closes the window once nothing is left to craft.
-            if (mess.abfg == 0 && mess.Max == 24)
+            if (mess.Min == 0 && mess.Max == 24)
             {
-                GameGlobals.abht().GetGuiManager().acsz(PendingX, PendingY);
+                GameGlobals.GetInstance().GetGuiManager().OpenCompoundBox(PendingX, PendingY);
 
-                this.mergeItems = GameGlobals.abht().GetLocalPlayerState().GetSortedItemsByType(new GameConstants2.ItemType[]
+                this.mergeItems = GameGlobals.GetInstance().GetLocalPlayerState().GetSortedItemsByType(new GameConstants2.ItemType[]
                     {
                         GameConstants2.ItemType.IT_Merge
                     });

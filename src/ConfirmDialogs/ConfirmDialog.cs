@@ -64,7 +64,7 @@ namespace ConfirmDialogs
             this.thirdParty = new SubscriptionGroup();
             // On either event, an open listener window is released so the dialog does not stay
             // over a refreshed screen or a battle.
-            this.thirdParty.SubscribeDefault(MessageKeys.abbl, onReFreshMsBox);
+            this.thirdParty.SubscribeDefault(MessageKeys.ArmyBoxDestroy, onReFreshMsBox);
             this.thirdParty.SubscribeDefault(MessageKeys.BattleStart, onReFreshMsBox);
 
         }
@@ -96,7 +96,7 @@ namespace ConfirmDialogs
         /// </summary>
         public void ShowDialog(string Meg, MessageBox2.ButtonType tp, System.Action okAction, System.Action cancelAction, System.Action otherAction)
         {
-            TextLocalizer txt = GameGlobals.abht().GetCurrentUserData();
+            TextLocalizer txt = GameGlobals.GetInstance().GetCurrentUserData();
             String okBtnText = "";
             String cancelBtnText = "";
             if (tp == MessageBox2.ButtonType.TellNext)
@@ -121,26 +121,26 @@ namespace ConfirmDialogs
         {
             // 兑换窗口 可以无缝衔接掉到战斗界面  Open的时候值是false
             m_bHaveCost = false;
-            geb(TextProperty, Meg);
+            SetValue(TextProperty, Meg);
             // 可以用表去读这个取消和确定的字
-            geb(OkTextProperty, okText);
-            geb(CancelTextProperty, cancelText);
+            SetValue(OkTextProperty, okText);
+            SetValue(CancelTextProperty, cancelText);
 
             // The checkbox option row is hidden here; only the cost constructor shows it.
-            geb(HaveOptionProperty, App2.GuiCore.Visibility.Hidden);// 传进来没有这个选项了  
+            SetValue(HaveOptionProperty, App2.GuiCore.Visibility.Hidden);// 传进来没有这个选项了  
 
             // Only OKOnly shows the single-button row; every other type falls through to
             // OK+Cancel.
             if (tp == MessageBox2.ButtonType.OKOnly)
             {
-                geb(BtnOkProperty, App2.GuiCore.Visibility.Visible);
-                geb(BtnOkCancelProperty, App2.GuiCore.Visibility.Hidden);
+                SetValue(BtnOkProperty, App2.GuiCore.Visibility.Visible);
+                SetValue(BtnOkCancelProperty, App2.GuiCore.Visibility.Hidden);
 
             }
             else
             {
-                geb(BtnOkProperty, App2.GuiCore.Visibility.Hidden);
-                geb(BtnOkCancelProperty, App2.GuiCore.Visibility.Visible);
+                SetValue(BtnOkProperty, App2.GuiCore.Visibility.Hidden);
+                SetValue(BtnOkCancelProperty, App2.GuiCore.Visibility.Visible);
             }
 
 
@@ -161,20 +161,20 @@ namespace ConfirmDialogs
             m_bHaveCost = true;
             m_iCostId = id;
             m_iCostRmb = rmb;
-            TextLocalizer txt = GameGlobals.abht().GetCurrentUserData();
-            var propRmb = GameGlobals.abht().GetDataManager();
+            TextLocalizer txt = GameGlobals.GetInstance().GetCurrentUserData();
+            var propRmb = GameGlobals.GetInstance().GetDataManager();
             // The message text comes from the item's description key, and the "rmb" slot is filled
             // with the amount.
             string key = propRmb.vie().GetItem(id).urv.Description;
-            geb(TextProperty, txt.LocalizeFormat(key, new object[] { "rmb", rmb }));
+            SetValue(TextProperty, txt.LocalizeFormat(key, new object[] { "rmb", rmb }));
 
-            geb(OkTextProperty, txt.Translate("btn-queding", false));
-            geb(CancelTextProperty, txt.Translate("renwu-quxiao", false));
+            SetValue(OkTextProperty, txt.Translate("btn-queding", false));
+            SetValue(CancelTextProperty, txt.Translate("renwu-quxiao", false));
 
             // The option checkbox is shown and starts unchecked, so m_bType stays false unless the
             // user ticks it.
-            geb(HaveOptionProperty, App2.GuiCore.Visibility.Visible);
-            geb(CheckedProperty, false);
+            SetValue(HaveOptionProperty, App2.GuiCore.Visibility.Visible);
+            SetValue(CheckedProperty, false);
 
 
             // Only the confirm action is set; OnCancel and OnDismiss stay null for this dialog.
@@ -190,7 +190,7 @@ namespace ConfirmDialogs
             if (!m_bHaveCost) return;
             // Sends the cost id, the amount and the current checkbox state captured in
             // OnPropertyChanged.
-            GameGlobals.abht().GetLocalPlayerState().Social.prw(m_iCostId, m_iCostRmb, m_bType);
+            GameGlobals.GetInstance().GetLocalPlayerState().Social.prw(m_iCostId, m_iCostRmb, m_bType);
         }
 
         // 成员函数

@@ -41,7 +41,7 @@ namespace ConsumerTips
 					this.model.TipItems[i].IsOpenChecked = true;
 					// The second argument is true for closed and false for open, the reverse of
 					// IsOpenChecked.
-					GameGlobals.abht().GetLocalPlayerState().Social.prv(this.model.TipItems[i].ItemId, false);
+					GameGlobals.GetInstance().GetLocalPlayerState().Social.prv(this.model.TipItems[i].ItemId, false);
 					break;
 				}
 			}
@@ -56,7 +56,7 @@ namespace ConsumerTips
 				{
 					this.model.TipItems[i].IsCloseChecked = true;
 					this.model.TipItems[i].IsOpenChecked = false;
-					GameGlobals.abht().GetLocalPlayerState().Social.prv(this.model.TipItems[i].ItemId, true);
+					GameGlobals.GetInstance().GetLocalPlayerState().Social.prv(this.model.TipItems[i].ItemId, true);
 					break;
 				}
 			}
@@ -110,7 +110,7 @@ namespace ConsumerTips
 				this.openAllNext = true;
 			}
 			// Stores whether everything is now open, with the flag already flipped.
-			GameGlobals.abht().GetLocalPlayerState().Social.psa(!this.openAllNext);
+			GameGlobals.GetInstance().GetLocalPlayerState().Social.psa(!this.openAllNext);
 			// Unlike the per-item handlers, this path sets no per-item prv state; it only reloads
 			// the model.
 			this.model.ReloadTips();
@@ -123,7 +123,7 @@ namespace ConsumerTips
 		
 		public ConsumerTipsPanel()
 		{
-			this.localizer = GameGlobals.abht().GetDataManager().vje();
+			this.localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
 		}
 	}
 }

@@ -48,11 +48,11 @@ namespace Controls
 		{
 			get
 			{
-				return (string)gec ( SpriteNameProperty );
+				return (string)GetValue ( SpriteNameProperty );
 			}
 			set
 			{
-				geb ( SpriteNameProperty, value );
+				SetValue ( SpriteNameProperty, value );
 			}
 		}
 
@@ -60,14 +60,14 @@ namespace Controls
 		[global::System.Runtime.CompilerServices.SpecialName]
 		public global::Controls.FillProgressBar.Direction GetDirection ()
 		{
-			return (global::Controls.FillProgressBar.Direction)gec ( DirectionProperty );
+			return (global::Controls.FillProgressBar.Direction)GetValue ( DirectionProperty );
 		}
 
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		public void SetDirection ( global::Controls.FillProgressBar.Direction direction )
 		{
-			geb ( DirectionProperty, direction );
+			SetValue ( DirectionProperty, direction );
 		}
 
 
@@ -75,11 +75,11 @@ namespace Controls
 		{
 			get
 			{
-				return (float)gec ( AmountProperty );
+				return (float)GetValue ( AmountProperty );
 			}
 			set
 			{
-				geb ( AmountProperty, value );
+				SetValue ( AmountProperty, value );
 			}
 		}
 
@@ -88,11 +88,11 @@ namespace Controls
 		{
 			get
 			{
-				return (bool)gec ( InvertProperty );
+				return (bool)GetValue ( InvertProperty );
 			}
 			set
 			{
-				geb ( InvertProperty, value );
+				SetValue ( InvertProperty, value );
 			}
 		}
 
@@ -129,13 +129,13 @@ namespace Controls
 		public override global::aiu.LayoutSize MeasureOverride ( global::aiu.LayoutSize availableSize )
 		{
 			var size = new global::aiu.LayoutSize ( Width, Height );
-			if ( !geh ( global::Widgets.GuiElement.WidthProperty ) )
+			if ( !HasLocalValue ( global::Widgets.GuiElement.WidthProperty ) )
 			{
 				// This reads FillSprite without a null check, so measuring is only valid after the
 				// game objects have been generated.
 				size.Width = FillSprite.width;
 			}
-			if ( !geh ( global::Widgets.GuiElement.HeightProperty ) )
+			if ( !HasLocalValue ( global::Widgets.GuiElement.HeightProperty ) )
 			{
 				size.Height = FillSprite.height;
 			}

@@ -24,7 +24,7 @@ namespace Controls
 			// This assumes the button sits inside a BaseWindow; otherwise the window is null and
 			// GetType throws.
 			var window = FindAncestor<global::Ui.BaseWindow>();
-			global::App.GameGlobals.abht().GetGameSetup().OnWindowClosed ( window.GetType() );
+			global::App.GameGlobals.GetInstance().GetGameSetup().OnWindowClosed ( window.GetType() );
 		}
 
 

@@ -86,11 +86,11 @@ namespace Controls
 		{
 			add
 			{
-				gdw ( ClickEvent, value );
+				AddEventHandler ( ClickEvent, value );
 			}
 			remove
 			{
-				gdx ( ClickEvent, value );
+				RemoveEventHandler ( ClickEvent, value );
 			}
 		}
 
@@ -103,7 +103,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( NormalStateProperty, value );
+				SetValue ( NormalStateProperty, value );
 			}
 		}
 
@@ -116,7 +116,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( HoverStateProperty, value );
+				SetValue ( HoverStateProperty, value );
 			}
 		}
 
@@ -129,7 +129,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( PressedStateProperty, value );
+				SetValue ( PressedStateProperty, value );
 			}
 		}
 
@@ -142,7 +142,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( DisabledStateProperty, value );
+				SetValue ( DisabledStateProperty, value );
 			}
 		}
 
@@ -151,11 +151,11 @@ namespace Controls
 		{
 			get
 			{
-				return (string)gec ( NormalColorProperty );
+				return (string)GetValue ( NormalColorProperty );
 			}
 			set
 			{
-				geb ( NormalColorProperty, value );
+				SetValue ( NormalColorProperty, value );
 			}
 		}
 
@@ -168,7 +168,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( FontProperty, value );
+				SetValue ( FontProperty, value );
 			}
 		}
 
@@ -177,11 +177,11 @@ namespace Controls
 		{
 			get
 			{
-				return (string)gec ( TextProperty );
+				return (string)GetValue ( TextProperty );
 			}
 			set
 			{
-				geb ( TextProperty, value );
+				SetValue ( TextProperty, value );
 			}
 		}
 
@@ -194,7 +194,7 @@ namespace Controls
 			}
 			set
 			{
-				geb ( LineWidthProperty, value );
+				SetValue ( LineWidthProperty, value );
 			}
 		}
 
@@ -203,11 +203,11 @@ namespace Controls
 		{
 			get
 			{
-				return (string)gec ( ClickSoundProperty );
+				return (string)GetValue ( ClickSoundProperty );
 			}
 			set
 			{
-				geb ( ClickSoundProperty, value );
+				SetValue ( ClickSoundProperty, value );
 			}
 		}
 
@@ -216,11 +216,11 @@ namespace Controls
 		{
 			get
 			{
-				return (int)gec ( FontSizeProperty );
+				return (int)GetValue ( FontSizeProperty );
 			}
 			set
 			{
-				geb ( FontSizeProperty, value );
+				SetValue ( FontSizeProperty, value );
 			}
 		}
 
@@ -376,9 +376,9 @@ namespace Controls
 			
 			if ( !string.IsNullOrEmpty ( sound ) )
 			{
-				global::App.GameGlobals.abht().GetInteractionManager().PlaySoundEffect ( sound, global::App.GameGlobals.GetMainPlayer().GetPosition() );
+				global::App.GameGlobals.GetInstance().GetInteractionManager().PlaySoundEffect ( sound, global::App.GameGlobals.GetMainPlayer().GetPosition() );
 			}
-			gdy(ClickEvent, new object[]{this});
+			RaiseEvent(ClickEvent, new object[]{this});
 			
 			if ( !string.IsNullOrEmpty ( UILock ) )
 			{
@@ -394,7 +394,7 @@ namespace Controls
 
 		protected virtual void OnPressed ( bool isPressed )
 		{
-			gdy(PressedEvent, new object[]{this, isPressed});
+			RaiseEvent(PressedEvent, new object[]{this, isPressed});
 		}
 
 

@@ -64,7 +64,7 @@ namespace CustomControls
         protected virtual void OnDestroy()
         {
             // The DataContext is disposed only when this control has a value set for it.
-            if (geh(Widgets.GuiElement.DataContextProperty))
+            if (HasLocalValue(Widgets.GuiElement.DataContextProperty))
             {
                 var disposable = DataContext as IDisposable;
                 if (disposable != null)

@@ -38,7 +38,7 @@ namespace DailyLogin
 			{
 				return false;
 			}
-			ActivityData activity = App.GameGlobals.abht().GetDataManager().vlx().GetItem(200001).Value;
+			ActivityData activity = App.GameGlobals.GetInstance().GetDataManager().Operate().GetItem(200001).Value;
 			DateTime endTime = DateTime.ParseExact(activity.endtime.ToString(), "yyyyMMdd", null);
 			string des = activity.des;
 			// The required day count is the single digit three characters from the end of "des".
@@ -46,7 +46,7 @@ namespace DailyLogin
 			// be expressed.
 			int requiredDays = int.Parse(des.Substring(des.Length - 3, 1));
 			int streak = 0;
-			bool hasStreak = App.GameGlobals.abht().GetLocalPlayerState().wbr(2012, out streak);
+			bool hasStreak = App.GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(2012, out streak);
 			// True when the streak already meets the requirement, or when the date the streak
 			// could first meet it falls on or before the event end.
 			return (hasStreak && streak >= requiredDays && streak >= requiredDays) || this.GetNextClaimDate() <= endTime;
@@ -54,7 +54,7 @@ namespace DailyLogin
 
 		private bool IsActivityRunning()
 		{
-			ItemRef<ActivityData> item = App.GameGlobals.abht().GetDataManager().vlx().GetItem(200001);
+			ItemRef<ActivityData> item = App.GameGlobals.GetInstance().GetDataManager().Operate().GetItem(200001);
 			if (item == null)
 			{
 				return false;
@@ -73,20 +73,20 @@ namespace DailyLogin
 			{
 				return;
 			}
-			App.GameGlobals.abht().GetDataManager().vlx().GetItem(200001);
+			App.GameGlobals.GetInstance().GetDataManager().Operate().GetItem(200001);
 			DateTime now = Client.Utilities.GameHelpers.GetCurrentServerTime();
 			int lastLogin = 0;
 			// The login date is written in both branches, so each call moves the stored last login
 			// to today.
-			bool hasLogin = App.GameGlobals.abht().GetLocalPlayerState().wbr(2011, out lastLogin);
+			bool hasLogin = App.GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(2011, out lastLogin);
 			if (!hasLogin)
 			{
-				App.GameGlobals.abht().GetLocalPlayerState().wbq(2011, int.Parse(now.ToString("yyyyMMdd")), true);
-				App.GameGlobals.abht().GetLocalPlayerState().wbq(2012, 1, true);
+				App.GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(2011, int.Parse(now.ToString("yyyyMMdd")), true);
+				App.GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(2012, 1, true);
 			}
 			else
 			{
-				App.GameGlobals.abht().GetLocalPlayerState().wbq(2011, int.Parse(now.ToString("yyyyMMdd")), true);
+				App.GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(2011, int.Parse(now.ToString("yyyyMMdd")), true);
 				DateTime lastLoginDate = DateTime.ParseExact(lastLogin.ToString(), "yyyyMMdd", null);
 				TimeSpan timeSpan = now - lastLoginDate;
 				// Days truncates. Last login 20240314 parsed as midnight, with now at 20240315
@@ -95,12 +95,12 @@ namespace DailyLogin
 				if (timeSpan.Days == 1)
 				{
 					int streak = 0;
-					App.GameGlobals.abht().GetLocalPlayerState().wbr(2012, out streak);
-					App.GameGlobals.abht().GetLocalPlayerState().wbq(2012, ++streak, true);
+					App.GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(2012, out streak);
+					App.GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(2012, ++streak, true);
 				}
 				else if (timeSpan.Days > 1)
 				{
-					App.GameGlobals.abht().GetLocalPlayerState().wbq(2012, 1, true);
+					App.GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(2012, 1, true);
 				}
 			}
 		}
@@ -111,11 +111,11 @@ namespace DailyLogin
 		/// </summary>
 		public int GetRemainingDays()
 		{
-			ActivityData activity = App.GameGlobals.abht().GetDataManager().vlx().GetItem(200001).Value;
+			ActivityData activity = App.GameGlobals.GetInstance().GetDataManager().Operate().GetItem(200001).Value;
 			string des = activity.des;
 			int requiredDays = int.Parse(des.Substring(des.Length - 3, 1));
 			int lastLogin = 0;
-			bool hasLogin = App.GameGlobals.abht().GetLocalPlayerState().wbr(2011, out lastLogin);
+			bool hasLogin = App.GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(2011, out lastLogin);
 			int result;
 			if (!hasLogin)
 			{
@@ -124,7 +124,7 @@ namespace DailyLogin
 			else
 			{
 				int streak = 0;
-				App.GameGlobals.abht().GetLocalPlayerState().wbr(2012, out streak);
+				App.GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(2012, out streak);
 				result = Math.Min(streak, requiredDays);
 			}
 			return result;
@@ -137,17 +137,17 @@ namespace DailyLogin
 		/// </summary>
 		private DateTime GetNextClaimDate()
 		{
-			ActivityData activity = App.GameGlobals.abht().GetDataManager().vlx().GetItem(200001).Value;
+			ActivityData activity = App.GameGlobals.GetInstance().GetDataManager().Operate().GetItem(200001).Value;
 			string des = activity.des;
 			int requiredDays = int.Parse(des.Substring(des.Length - 3, 1));
 			int lastLogin = 0;
 			// If nothing is stored, today's server date is used as the last login.
-			if (!App.GameGlobals.abht().GetLocalPlayerState().wbr(2011, out lastLogin))
+			if (!App.GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(2011, out lastLogin))
 			{
 				lastLogin = int.Parse(Client.Utilities.GameHelpers.GetCurrentServerTime().ToString("yyyyMMdd"));
 			}
 			int streak = 0;
-			App.GameGlobals.abht().GetLocalPlayerState().wbr(2012, out streak);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(2012, out streak);
 			DateTime result;
 			if (streak >= requiredDays)
 			{
@@ -166,7 +166,7 @@ namespace DailyLogin
 		/// </summary>
 		public int GetNearestScheduledDay()
 		{
-			ActivityData activity = App.GameGlobals.abht().GetDataManager().vlx().GetItem(200001).Value;
+			ActivityData activity = App.GameGlobals.GetInstance().GetDataManager().Operate().GetItem(200001).Value;
 			string des = activity.des;
 			// Everything before the last four characters is a '$'-separated list of yyyyMMdd
 			// dates, such as "20240301$20240308".
@@ -176,7 +176,7 @@ namespace DailyLogin
 			});
 			int requiredDays = int.Parse(des.Substring(des.Length - 3, 1));
 			int lastLogin = 0;
-			bool hasLogin = App.GameGlobals.abht().GetLocalPlayerState().wbr(2011, out lastLogin);
+			bool hasLogin = App.GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(2011, out lastLogin);
 			int result;
 			if (!hasLogin)
 			{
@@ -185,7 +185,7 @@ namespace DailyLogin
 			else
 			{
 				int streak = 0;
-				App.GameGlobals.abht().GetLocalPlayerState().wbr(2012, out streak);
+				App.GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(2012, out streak);
 				DateTime time;
 				if (streak >= requiredDays)
 				{

@@ -525,11 +525,6 @@ namespace Dependency
 			}
 		}
 
-		public void geb (BindableProperty property, object value)
-		{
-			SetValue (property, value);
-		}
-
 		public void Set (BindableProperty property, object value)
 		{
 			SetValue (property, value);
@@ -600,19 +595,9 @@ namespace Dependency
 			return GetValueExpression (property);
 		}
 
-		public object gec (BindableProperty property)
-		{
-			return GetValue (property);
-		}
-
 		public object GetPropertyValue (BindableProperty property)
 		{
 			return GetValue (property);
-		}
-
-		public bool geh (BindableProperty property)
-		{
-			return HasLocalValue (property);
 		}
 
 		public bool IsValueSet (BindableProperty property)
@@ -635,29 +620,14 @@ namespace Dependency
 			return HasLocalValue (property);
 		}
 
-		public bool gei (BindableProperty property, Type attachType)
-		{
-			return HasAttachedValue (property, attachType);
-		}
-
 		public bool HasValueForType (BindableProperty property, Type attachType)
 		{
 			return HasAttachedValue (property, attachType);
 		}
 
-		public object gef (BindableProperty property, Type attachType)
-		{
-			return GetAttachedValue (property, attachType);
-		}
-
 		public object GetValueForType (BindableProperty property, Type attachType)
 		{
 			return GetAttachedValue (property, attachType);
-		}
-
-		protected object gdy (EventRegistration registration, params object[] args)
-		{
-			return RaiseEvent (registration, args);
 		}
 
 		public void SetEvent (EventRegistration registration, Delegate handler)
@@ -668,16 +638,6 @@ namespace Dependency
 		public void SetStringEvent (EventRegistration registration, string methodName)
 		{
 			AddNamedEventHandler (registration, methodName);
-		}
-
-		public void gdw (EventRegistration registration, Delegate handler)
-		{
-			AddEventHandler (registration, handler);
-		}
-
-		public void gdx (EventRegistration registration, Delegate handler)
-		{
-			RemoveEventHandler (registration, handler);
 		}
 
 		public void AddHandler (EventRegistration registration, Delegate handler)

@@ -51,33 +51,33 @@ namespace Docking
 		{
 			get
 			{
-				return (DockButtonsBar.BarOrientation)base.gec(DockButtonsBar.OrientationProperty);
+				return (DockButtonsBar.BarOrientation)base.GetValue(DockButtonsBar.OrientationProperty);
 			}
 			set
 			{
-				base.geb(DockButtonsBar.OrientationProperty, value);
+				base.SetValue(DockButtonsBar.OrientationProperty, value);
 			}
 		}
 		public GridCell DockPoint
 		{
 			get
 			{
-				return (GridCell)base.gec(DockButtonsBar.DockPointProperty);
+				return (GridCell)base.GetValue(DockButtonsBar.DockPointProperty);
 			}
 			set
 			{
-				base.geb(DockButtonsBar.DockPointProperty, value);
+				base.SetValue(DockButtonsBar.DockPointProperty, value);
 			}
 		}
 		public int MinDistance
 		{
 			get
 			{
-				return (int)base.gec(DockButtonsBar.MinDistanceProperty);
+				return (int)base.GetValue(DockButtonsBar.MinDistanceProperty);
 			}
 			set
 			{
-				base.geb(DockButtonsBar.MinDistanceProperty, value);
+				base.SetValue(DockButtonsBar.MinDistanceProperty, value);
 			}
 		}
 		public override IEnumerator DoGenerateGameObjects()
@@ -187,9 +187,9 @@ namespace Docking
 				// buttons at once.
 				if (this.m_AnimationTask != null && !this.m_AnimationTask.__n37f32c1df4678b7211424bea())
 				{
-					GameGlobals.abht().TaskManager.aclx(this.m_AnimationTask, null);
+					GameGlobals.GetInstance().TaskManager.StopTask(this.m_AnimationTask, null);
 				}
-				this.m_AnimationTask = GameGlobals.abht().TaskManager.aclw((!(bool)newvalue) ? this.DoCloseAnimation() : this.DoOpenAnimation(), 0u);
+				this.m_AnimationTask = GameGlobals.GetInstance().TaskManager.StartCoroutine((!(bool)newvalue) ? this.DoCloseAnimation() : this.DoOpenAnimation(), 0u);
 			}
 		}
 		/// <summary>
@@ -222,7 +222,7 @@ namespace Docking
 				for (int i = 0; i < this.buttons.Count; i++)
 				{
 					DockButton button = this.buttons[i];
-					Vector3 position = tweens[i].adck(elapsed);
+					Vector3 position = tweens[i].Evaluate(elapsed);
 					button.GameObject.transform.localPosition = position;
 					button.SetAttachedValue(DockButtonsBar.DockButtonPosProperty, typeof(DockButtonsBar), position);
 				}
@@ -295,7 +295,7 @@ namespace Docking
 				for (int i = 0; i < visibleButtons.Count; i++)
 				{
 					DockButton button = visibleButtons[i];
-					Vector3 position = tweens[i].adck(elapsed);
+					Vector3 position = tweens[i].Evaluate(elapsed);
 					button.GameObject.transform.localPosition = position;
 					button.SetAttachedValue(DockButtonsBar.DockButtonPosProperty, typeof(DockButtonsBar), position);
 				}

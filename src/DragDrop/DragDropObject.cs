@@ -54,35 +54,35 @@ namespace DragDrop
 		{
 			get
 			{
-				return (bool)base.gec(DragDropObject.DragContentProperty);
+				return (bool)base.GetValue(DragDropObject.DragContentProperty);
 			}
 		}
 		public string DragTarget
 		{
 			get
 			{
-				return (string)base.gec(DragDropObject.DragTargetProperty);
+				return (string)base.GetValue(DragDropObject.DragTargetProperty);
 			}
 		}
 		public bool AllowDrag
 		{
 			get
 			{
-				return (bool)base.gec(DragDropObject.AllowDragProperty);
+				return (bool)base.GetValue(DragDropObject.AllowDragProperty);
 			}
 		}
 		public bool AllowDrop
 		{
 			get
 			{
-				return (bool)base.gec(DragDropObject.AllowDropProperty);
+				return (bool)base.GetValue(DragDropObject.AllowDropProperty);
 			}
 		}
 		public DropValidator DropPreviewValidator
 		{
 			get
 			{
-				return (DropValidator)base.gec(DragDropObject.DropPreviewValidatorProperty);
+				return (DropValidator)base.GetValue(DragDropObject.DropPreviewValidatorProperty);
 			}
 		}
 		public override IEnumerator DoGenerateGameObjects()
@@ -170,7 +170,7 @@ namespace DragDrop
 				this.mDragTarget = gameObject;
 				this.mNewPosition = (this.mOldPosition = this.mDragTarget.transform.localPosition);
 				this.mOldParent = this.mDragTarget.transform.parent.gameObject;
-				WidgetFactory.AttachToParent(this.mDragTarget, GameGlobals.abht().GetGuiManager().DragPanel.gameObject);
+				WidgetFactory.AttachToParent(this.mDragTarget, GameGlobals.GetInstance().GetGuiManager().DragPanel.gameObject);
 			}
 			else
 			{
@@ -179,7 +179,7 @@ namespace DragDrop
 					UnityEngine.Object.Destroy(this.mDragTarget);
 				}
 				this.mDragTarget = (UnityEngine.Object.Instantiate(gameObject) as GameObject);
-				WidgetFactory.AttachToParent(this.mDragTarget, GameGlobals.abht().GetGuiManager().DragPanel.gameObject);
+				WidgetFactory.AttachToParent(this.mDragTarget, GameGlobals.GetInstance().GetGuiManager().DragPanel.gameObject);
 				this.mDragTarget.transform.position = gameObject.transform.position;
 				this.mDragTarget.transform.GetComponentsInChildren<UIWidget>();
 				BoxCollider[] componentsInChildren = this.mDragTarget.transform.GetComponentsInChildren<BoxCollider>();
@@ -212,8 +212,8 @@ namespace DragDrop
 			// the position argument is not used.
 			this.mNewPosition.x = UICamera.currentTouch.pos.x - Screen.width / 2;
 			this.mNewPosition.y = UICamera.currentTouch.pos.y - Screen.height / 2;
-			this.mNewPosition.x = this.mNewPosition.x * apj.GuiManager.acoc.x;
-			this.mNewPosition.y = this.mNewPosition.y * apj.GuiManager.acoc.y;
+			this.mNewPosition.x = this.mNewPosition.x * apj.GuiManager.UiScale.x;
+			this.mNewPosition.y = this.mNewPosition.y * apj.GuiManager.UiScale.y;
 			this.mDragTarget.transform.localPosition = this.mNewPosition;
 		}
 		private void HandleCancelDrag()
@@ -252,7 +252,7 @@ namespace DragDrop
 			}
 			getDragDropObject.GetDragDropObject().Drop();
 			// Drop event arguments are the source object followed by this target.
-			base.gdy(DragDropObject.DropEvent, new object[]
+			base.RaiseEvent(DragDropObject.DropEvent, new object[]
 			{
 				getDragDropObject.GetDragDropObject(),
 				this
@@ -276,7 +276,7 @@ namespace DragDrop
 			{
 				return;
 			}
-			base.gdy(DragDropObject.DropPreviewEvent, new object[]
+			base.RaiseEvent(DragDropObject.DropPreviewEvent, new object[]
 			{
 				source,
 				this,

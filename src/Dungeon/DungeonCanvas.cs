@@ -34,7 +34,7 @@ namespace Dungeon
 			base.ArrangeOverride(rect);
 			// The data context has to be a DungeonStagePanel; each arrange re-reads it and places
 			// the stages again.
-			this.m_StagePanel = (DungeonStagePanel)this.gec(GuiElement.DataContextProperty);
+			this.m_StagePanel = (DungeonStagePanel)this.GetValue(GuiElement.DataContextProperty);
 			this.PlaceStages();
 			List<ItemRef<SceneEntry>> needs = this.m_StagePanel.GetPageStages();
 			Transform transform = base.GameObject.transform.Find("StartArrow");
@@ -60,7 +60,7 @@ namespace Dungeon
 			for (int i = 0; i < stages.Count; i++)
 			{
 				ItemRef<SceneEntry> stage = stages[i];
-				int questId = (int)GameGlobals.abht().GetUiManager().vom("dungeon:questid");
+				int questId = (int)GameGlobals.GetInstance().GetUiManager().vom("dungeon:questid");
 				// Stage nodes are children named mode name plus a 1-based index; a missing node
 				// gives a null reference.
 				string nodeName = modeName + (i + 1);
@@ -68,7 +68,7 @@ namespace Dungeon
 				Vector3 position = this.GetStagePosition(stage.Value.x, stage.Value.y);
 				node.localPosition = position;
 				bool showArrow = false;
-				object value = GameGlobals.abht().GetUiManager().vom("dungeon:ShowArrow");
+				object value = GameGlobals.GetInstance().GetUiManager().vom("dungeon:ShowArrow");
 				if (value != null)
 				{
 					showArrow = (bool)value;
@@ -104,7 +104,7 @@ namespace Dungeon
 				// Bob baseline sits 30 units above the placed position.
 				this.m_MagicArrowPosY = position.y + 30f;
 				this.m_MagicArrow.depth = 450;
-				this.m_AnimationTask = GameGlobals.abht().TaskManager.aclw(this.AnimateQuestArrow(), 0u);
+				this.m_AnimationTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.AnimateQuestArrow(), 0u);
 			}
 		}
 		private IEnumerator AnimateQuestArrow()

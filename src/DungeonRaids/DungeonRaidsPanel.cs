@@ -54,7 +54,7 @@ namespace DungeonRaids
         }
         public void BugHp(global::Controls.StateButton btn)
         {
-            App.GameGlobals.abht().GetLocalPlayerState().BuyActivityTickets();
+            App.GameGlobals.GetInstance().GetLocalPlayerState().BuyActivityTickets();
         }
         /// <summary>
         /// Elite difficulty always sends a count of 1 with the last argument 1. Otherwise, a
@@ -66,7 +66,7 @@ namespace DungeonRaids
         {
             App.Localization.TextLocalizer localizer;
             int level, flag;
-            localizer = App.GameGlobals.abht().GetCurrentUserData();
+            localizer = App.GameGlobals.GetInstance().GetCurrentUserData();
             if (App.Dungeons.DungeonSweepViewModel.Difficulty == App.Dungeons.DungeonSweepViewModel.DungeonType.Elite)
             {
                 Game.Client.RequestSender.GetInstance().SendSceneListRequest(App.Dungeons.DungeonSweepViewModel.PendingIds, 1, viewModel.CheckedState, 1);
@@ -77,13 +77,13 @@ namespace DungeonRaids
             }
             else if (viewModel.RemainingCount < viewModel.CurrentPage)
             {
-                App.GameGlobals.abht().GetGuiManager().OpenMessageBoxWithButtons(localizer.Localize("fubensaodang-shunjiantanxianchognzhitishi1"), Game.MessageBox.MessageBox2.ButtonType.Central, localizer.Localize("fubensaodang-shunjiantanxianchognzhitishi3"), 
+                App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBoxWithButtons(localizer.Localize("fubensaodang-shunjiantanxianchognzhitishi1"), Game.MessageBox.MessageBox2.ButtonType.Central, localizer.Localize("fubensaodang-shunjiantanxianchognzhitishi3"), 
                     localizer.Localize("fubensaodang-shunjiantanxianchognzhitishi2"), delegate
                     {
                         Game.Client.RequestSender.GetInstance().SendSceneListRequest(App.Dungeons.DungeonSweepViewModel.PendingIds, viewModel.CurrentPage, viewModel.CheckedState, 0);
                     }, delegate
                     {
-                        App.GameGlobals.abht().GetGuiManager().OpenVipPay();
+                        App.GameGlobals.GetInstance().GetGuiManager().OpenVipPay();
                     }, null);
             }
             else
@@ -92,8 +92,8 @@ namespace DungeonRaids
             }
             // Runs in every branch, even while the dialog is still open: the buttons are disabled
             // whenever the VIP record flag equals 1, and enabled otherwise.
-            level = App.GameGlobals.abht().GetLocalPlayerState().vzy.Lv;
-            flag = App.GameGlobals.abht().GetDataManager().vkg().GetItem(level).Value.ajmy();
+            level = App.GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv;
+            flag = App.GameGlobals.GetInstance().GetDataManager().Vip().GetItem(level).Value.GetStat07();
             if (flag == 1)
             {
                 viewModel.SetButtonsEnabled(false);
@@ -132,11 +132,11 @@ namespace DungeonRaids
             {
                 time = (int)(viewModel.RemainingTime / 180f) * 3 + 3;
             }
-            App.GameGlobals.abht().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.prl, time, delegate
+            App.GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.prl, time, delegate
             {
                 // Buttons are disabled only when the RMB balance is strictly greater than the
                 // cost, but the skip request is sent either way.
-                if (App.GameGlobals.abht().GetLocalPlayerState().wbz(x.Game.WalletType.RMB) > time)
+                if (App.GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.RMB) > time)
                 {
                     viewModel.SetButtonsEnabled(false);
                 }

@@ -41,7 +41,7 @@ namespace DungeonRewardPages
 		{
 			rewards = new ObservableList<RewardItem>();
 			pages = new List<RewardPage>();
-			geb(TurnPagesSource, pages);
+			SetValue(TurnPagesSource, pages);
 			SetTitle();
 			SetConfirmText();
 			SetDescription(b);
@@ -61,7 +61,7 @@ namespace DungeonRewardPages
 					rewards.Add(c);
 				}
 			}
-			geb(Rewards, rewards);
+			SetValue(Rewards, rewards);
 		}
 
 
@@ -76,12 +76,12 @@ namespace DungeonRewardPages
 			{
 				if (wallet[i].GetMemberId() == 3)
 				{
-					RewardItem a0 = new RewardItem("ICON-zhuangbei-yuanbao", wallet[i].value, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("fuben-yuanbao", new object[] { "num", wallet[i].value }));
+					RewardItem a0 = new RewardItem("ICON-zhuangbei-yuanbao", wallet[i].value, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("fuben-yuanbao", new object[] { "num", wallet[i].value }));
 					items.Add(a0);
 				}
 				else if (wallet[i].GetMemberId() == 12)
 				{
-					RewardItem a1 = new RewardItem("ICON-zhuangbei-xinyangzhi", wallet[i].value, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("fuben-xinyangzhi", new object[] { "num", wallet[i].value }));
+					RewardItem a1 = new RewardItem("ICON-zhuangbei-xinyangzhi", wallet[i].value, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("fuben-xinyangzhi", new object[] { "num", wallet[i].value }));
 					items.Add(a1);
 				}
 			}
@@ -113,57 +113,57 @@ namespace DungeonRewardPages
 
 		private void SetTitle()
 		{
-			if (GameGlobals.abht().GetGameFlow().acau())
+			if (GameGlobals.GetInstance().GetGameFlow().IsInTutorialScene())
 			{
-				geb(Title, "shilianmengjing-wenzi");
+				SetValue(Title, "shilianmengjing-wenzi");
 			}
 			else
 			{
-				geb(Title, "tanxianwancheng-wenzi");
+				SetValue(Title, "tanxianwancheng-wenzi");
 			}
 		}
 
 		private void SetConfirmText()
 		{
-			TextLocalizer localizer = GameGlobals.abht().GetDataManager().vje();
-			if (GameGlobals.abht().GetGameFlow().acau() || GameGlobals.abht().Dungeon.IsStageComplete())
+			TextLocalizer localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
+			if (GameGlobals.GetInstance().GetGameFlow().IsInTutorialScene() || GameGlobals.GetInstance().Dungeon.IsStageComplete())
 			{
-				geb(QueDing, localizer.Translate("btn-queding", false));
+				SetValue(QueDing, localizer.Translate("btn-queding", false));
 			}
 			else
 			{
-				geb(QueDing, localizer.Translate("yingxiongfuben-jixutiaozhan", false));
+				SetValue(QueDing, localizer.Translate("yingxiongfuben-jixutiaozhan", false));
 			}
 		}
 
 		private void SetDescription(int a)
 		{
-			TextLocalizer d = GameGlobals.abht().GetDataManager().vje();
-			if (GameGlobals.abht().GetGameFlow().acau())
+			TextLocalizer d = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
+			if (GameGlobals.GetInstance().GetGameFlow().IsInTutorialScene())
 			{
 				// The shown level is one above the stored value at key 1001.
-				geb(Text, LocaleHelper.FormatPlaceholders(d.Localize("chengzhangboss-shengjishuoming"), new object[] { "Lv", (GameGlobals.abht().GetLocalPlayerState().ExtraCounters[1001] + 1).ToString() }));
+				SetValue(Text, LocaleHelper.FormatPlaceholders(d.Localize("chengzhangboss-shengjishuoming"), new object[] { "Lv", (GameGlobals.GetInstance().GetLocalPlayerState().ExtraCounters[1001] + 1).ToString() }));
 				return;
 			}
-			if (GameGlobals.abht().GetLocalPlayerState().Quests.pmo())
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Quests.IsHeroActor())
 			{
 				// The same percentage a appears twice, as completion in orange and as reward bonus
 				// in green.
 				string c = d.Localize("fuben-wanchengdu") + "：    " + ColorPalette.OrangeColor + a + "%    " + d.Localize("fuben-tongguanshouyi") + ColorPalette.GreenColor + "  +" + a + "%";
-				geb(Text, c);
+				SetValue(Text, c);
 				// The score line is only added when both the waf check and the Dungeon check pass;
 				// otherwise the single-line text set above stays.
-				if (GameGlobals.abht().Dungeon.IsStageComplete())
+				if (GameGlobals.GetInstance().Dungeon.IsStageComplete())
 				{
 					string txt = c;
-					c = txt + "\n" + d.Localize("fuben-pingfen") + GameGlobals.abht().GetLocalPlayerState().Quests.pnb();
-					geb(Text, c);
+					c = txt + "\n" + d.Localize("fuben-pingfen") + GameGlobals.GetInstance().GetLocalPlayerState().Quests.GetBestScore();
+					SetValue(Text, c);
 					return;
 				}
 			}
 			else
 			{
-				geb(Text, d.Localize("fuben-tianchongshuoming"));
+				SetValue(Text, d.Localize("fuben-tianchongshuoming"));
 			}
 		}
 
@@ -179,20 +179,20 @@ namespace DungeonRewardPages
 					var b = (newValue as RewardPage).PageNumber;
 					if (b == 1)
 					{
-						geb(ShowStartArrow, GuiCore.Visibility.Hidden);
+						SetValue(ShowStartArrow, GuiCore.Visibility.Hidden);
 					}
 					else
 					{
-						geb(ShowStartArrow, GuiCore.Visibility.Visible);
+						SetValue(ShowStartArrow, GuiCore.Visibility.Visible);
 					}
 					// With a single page both checks match, so both arrows are hidden.
 					if (b == pageCount)
 					{
-						geb(ShowEndArrow, GuiCore.Visibility.Hidden);
+						SetValue(ShowEndArrow, GuiCore.Visibility.Hidden);
 					}
 					else
 					{
-						geb(ShowEndArrow, GuiCore.Visibility.Visible);
+						SetValue(ShowEndArrow, GuiCore.Visibility.Visible);
 					}
 				}
 			}
@@ -235,7 +235,7 @@ namespace DungeonRewardPages
 			/// </summary>
 			public RewardItem(string a, int b, string c)
 			{
-				geb(BgName, "icon-beijing-click");
+				SetValue(BgName, "icon-beijing-click");
 				Description = c;
 				Setup("", b.ToString(), a, 1);
 			}
@@ -244,21 +244,21 @@ namespace DungeonRewardPages
 			{
 				SourceItem = a;
 				// Reads .Value on the lookup result, so an itemId with no record fails here.
-				ItemRecord b = GameGlobals.abht().GetDataManager().vjg().GetItem(a.itemId).Value;
+				ItemRecord b = GameGlobals.GetInstance().GetDataManager().Item().GetItem(a.itemId).Value;
 				Setup("", a.GetCount().ToString(), b.icon, b.GetStat12());
 			}
 
 			private void Setup(string a, string b, string c, int d)
 			{
-				geb(Text, a);
-				geb(Value, ColorPalette.GreenColor + b);
+				SetValue(Text, a);
+				SetValue(Value, ColorPalette.GreenColor + b);
 				// A null icon name is turned into "" so the bound Icon never becomes null.
 				if (string.IsNullOrEmpty(c))
 				{
 					c = "";
 				}
-				geb(Icon, c);
-				geb(Quality, d);
+				SetValue(Icon, c);
+				SetValue(Quality, d);
 			}
 
 			static RewardItem()
@@ -280,7 +280,7 @@ namespace DungeonRewardPages
 			public RewardPage(int a, ObservableList<RewardItem> items)
 			{
 				PageNumber = a;
-				geb(Items, items);
+				SetValue(Items, items);
 			}
 
 			static RewardPage()

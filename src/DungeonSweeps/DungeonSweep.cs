@@ -174,13 +174,6 @@ namespace DungeonSweeps
 			return end - now;
 		}
 
-		// GetRemainingBattles under the obfuscated name callers use (declaration order from hdy,
-		// SetDungeonList).
-		public int hee()
-		{
-			return GetRemainingBattles();
-		}
-
 		public int GetMaxSweeps()
 		{
 			return MaxSweeps;

@@ -33,7 +33,7 @@ namespace DungeonWindow
 		protected override void OnDestroy()
 		{
 			base.OnDestroy();
-			GameGlobals.abht().GetUiManager().voo("dungeon:questid");
+			GameGlobals.GetInstance().GetUiManager().voo("dungeon:questid");
 		}
 
 		/// <summary>
@@ -48,7 +48,7 @@ namespace DungeonWindow
 			state.Mode = panel.mode;
 			state.NormalPage = panel.normalPageNumber;
 			state.ElitePage = panel.elitePageNumber;
-			GameGlobals.abht().GetUiManager().vok("init:UIDungeon", state);
+			GameGlobals.GetInstance().GetUiManager().vok("init:UIDungeon", state);
 		}
 
 		public void EnterDungeon(StateButton btn)
@@ -62,14 +62,14 @@ namespace DungeonWindow
 			{
 				// A sweep is offered only when the fast-explore function is unlocked and the wdw
 				// check passes for this scene; otherwise the stage is entered directly.
-				if (GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_FASTEXPLORE) && GameGlobals.abht().GetLocalPlayerState().IsSceneUnlocked(sceneID))
+				if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_FASTEXPLORE) && GameGlobals.GetInstance().GetLocalPlayerState().IsSceneUnlocked(sceneID))
 				{
-					BaseWindow box = GameGlobals.abht().GetGuiManager()
+					BaseWindow box = GameGlobals.GetInstance().GetGuiManager()
 						.OpenMessageBoxWithButtons(
-							GameGlobals.abht().GetCurrentUserData().Localize("fubensaodang-saodangtishi"),
+							GameGlobals.GetInstance().GetCurrentUserData().Localize("fubensaodang-saodangtishi"),
 							MessageBox2.ButtonType.TwoChoices,
-							GameGlobals.abht().GetCurrentUserData().Localize("fubensaodang-busaodang"),
-							GameGlobals.abht().GetCurrentUserData().Localize("fubensaodang-saodanganniu"),
+							GameGlobals.GetInstance().GetCurrentUserData().Localize("fubensaodang-busaodang"),
+							GameGlobals.GetInstance().GetCurrentUserData().Localize("fubensaodang-saodanganniu"),
 							delegate
 							{
 								EnterScene(sceneID);
@@ -85,19 +85,19 @@ namespace DungeonWindow
 						);
 					(box as MessageBox2).ShowGuideIfNeeded();
 					int value;
-					bool found = GameGlobals.abht().GetLocalPlayerState().wbr(2010, out value);
+					bool found = GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(2010, out value);
 					// Key 2010 is written as 1 only when it is missing or different, so later
 					// calls don't send a repeat write.
 					if (!found || value != 1)
 					{
-						GameGlobals.abht().GetLocalPlayerState().wbq(2010, 1, true);
+						GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(2010, 1, true);
 					}
 					return;
 				}
 				EnterScene(sceneID);
 				return;
 			}
-			List<Pair2> records = GameGlobals.abht().GetLocalPlayerState().Achievements.anan();
+			List<Pair2> records = GameGlobals.GetInstance().GetLocalPlayerState().Achievements.GetSlots();
 			Pair2 record = records.Find(delegate(Pair2 en)
 			{
 				return en.First == sceneID;
@@ -119,21 +119,21 @@ namespace DungeonWindow
 				DungeonSweepViewModel.Difficulty = DungeonSweepViewModel.DungeonType.Normal;
 				DungeonSweepViewModel.DungeonId = sceneIDs[0];
 				DungeonSweepViewModel.PendingIds = sceneIDs;
-				GameGlobals.abht().GetGuiManager().OpenDungeonRaids();
+				GameGlobals.GetInstance().GetGuiManager().OpenDungeonRaids();
 				SaveWindowBackArgs();
 				return;
 			}
 			DungeonSweepViewModel.Difficulty = DungeonSweepViewModel.DungeonType.Elite;
 			DungeonSweepViewModel.PendingIds = sceneIDs;
-			int num = GameGlobals.abht().Dungeon.DungeonStats().Primary;
+			int num = GameGlobals.GetInstance().Dungeon.DungeonStats().Primary;
 			bool flag = false;
 			// Primary at 0 means no reference scene, so the sweep is refused with the locked message.
 			if (num != 0)
 			{
 				foreach (int id in sceneIDs)
 				{
-					SceneEntry scene = GameGlobals.abht().GetDataManager().vjf().GetItem(id).Value;
-					int limit = GameGlobals.abht().GetDataManager().vjf().GetItem(num).Value.GetCostAmount();
+					SceneEntry scene = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(id).Value;
+					int limit = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(num).Value.GetCostAmount();
 					// A sweep is allowed when at least one chosen scene costs no more than the
 					// reference scene.
 					if (scene.GetCostAmount() <= limit)
@@ -145,35 +145,35 @@ namespace DungeonWindow
 			}
 			if (flag)
 			{
-				GameGlobals.abht().GetGuiManager().OpenDungeonRaids();
+				GameGlobals.GetInstance().GetGuiManager().OpenDungeonRaids();
 				SaveWindowBackArgs();
 				return;
 			}
-			GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetCurrentUserData().Localize("fubensaodang-weijiesuo"), MessageBox2.ButtonType.OK, null, null, null);
+			GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetCurrentUserData().Localize("fubensaodang-weijiesuo"), MessageBox2.ButtonType.OK, null, null, null);
 		}
 
 		private void EnterScene(int a)
 		{
 			// Free bag space must be above 10; otherwise the bag prompt opens and the window
 			// closes.
-			if (GameGlobals.abht().GetLocalPlayerState().GetFreeBagSlots() > 10)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().GetFreeBagSlots() > 10)
 			{
 				GameConstants2.InstanceType instanceType = (DataContext as DungeonPanel).mode;
 				// Entry needs 5 stamina for normal stages and 10 for elite ones; when short, the
 				// wds call runs instead of the scene request.
 				int num = instanceType == GameConstants2.InstanceType.Normal ? 5 : 10;
-				if (num > GameGlobals.abht().GetLocalPlayerState().SyncVersion())
+				if (num > GameGlobals.GetInstance().GetLocalPlayerState().SyncVersion())
 				{
-					GameGlobals.abht().GetLocalPlayerState().BuyActivityTickets();
+					GameGlobals.GetInstance().GetLocalPlayerState().BuyActivityTickets();
 					return;
 				}
 				RequestSender.GetInstance().SendChangeScene(a);
 				Release();
 				return;
 			}
-			GameGlobals.abht().GetGuiManager().OpenMessageBoxWithButtons(GameGlobals.abht().GetCurrentUserData().Localize("fuben-baoguobuzu"), MessageBox2.ButtonType.TwoChoices, GameGlobals.abht().GetCurrentUserData().Translate("daoju-beibao", false), GameGlobals.abht().GetCurrentUserData().Translate("renwu-quxiao", false), delegate
+			GameGlobals.GetInstance().GetGuiManager().OpenMessageBoxWithButtons(GameGlobals.GetInstance().GetCurrentUserData().Localize("fuben-baoguobuzu"), MessageBox2.ButtonType.TwoChoices, GameGlobals.GetInstance().GetCurrentUserData().Translate("daoju-beibao", false), GameGlobals.GetInstance().GetCurrentUserData().Translate("renwu-quxiao", false), delegate
 			{
-				GameGlobals.abht().GetGuiManager().OpenBag();
+				GameGlobals.GetInstance().GetGuiManager().OpenBag();
 				SaveWindowBackArgs();
 			}, null, null);
 			Release();
@@ -192,9 +192,9 @@ namespace DungeonWindow
 				PendingAction();
 				PendingAction = null;
 			}
-			int num2 = GameGlobals.abht().GetGameFlow().acao();
+			int num2 = GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId();
 			GameConstants2.InstanceType mode = (DataContext as DungeonPanel).mode;
-			List<ItemRef<SceneEntry>> list = GameGlobals.abht().GetDataManager().vjf().uwx(num2, mode);
+			List<ItemRef<SceneEntry>> list = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetTownInstances(num2, mode);
 			List<ItemRef<SceneEntry>> list2 = new List<ItemRef<SceneEntry>>();
 			// Pages hold 5 scenes: page 2 covers list indices 5 to 9, with the end clamped to the
 			// list length.
@@ -213,15 +213,15 @@ namespace DungeonWindow
 		public override void OnDisplay()
 		{
 			base.OnDisplay();
-			int a = GameGlobals.abht().GetLocalPlayerController().pendingSceneId;
-			ItemRef<SceneEntry> quest = GameGlobals.abht().GetDataManager().vjf().GetItem(a);
+			int a = GameGlobals.GetInstance().GetLocalPlayerController().pendingSceneId;
+			ItemRef<SceneEntry> quest = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(a);
 			if (quest == null)
 			{
-				GameGlobals.abht().GetUiManager().vok("dungeon:questid", 0);
+				GameGlobals.GetInstance().GetUiManager().vok("dungeon:questid", 0);
 			}
 			else
 			{
-				GameGlobals.abht().GetUiManager().vok("dungeon:questid", GameGlobals.abht().Dungeon.FindNextStage(a).id);
+				GameGlobals.GetInstance().GetUiManager().vok("dungeon:questid", GameGlobals.GetInstance().Dungeon.FindNextStage(a).id);
 			}
 			DungeonPanel panel = DataContext as DungeonPanel;
 			panel.LoadDungeonState();
@@ -251,15 +251,15 @@ namespace DungeonWindow
 
 		public void BugHp(StateButton btn)
 		{
-			GameGlobals.abht().GetLocalPlayerState().BuyActivityTickets();
+			GameGlobals.GetInstance().GetLocalPlayerState().BuyActivityTickets();
 		}
 
 		public void ClickChongZhi(StateButton btn)
 		{
 			int page = (DataContext as DungeonPanel).eliteSuitIndex;
-			int num = GameGlobals.abht().GetLocalPlayerState().Achievements.anau();
+			int num = GameGlobals.GetInstance().GetLocalPlayerState().Achievements.GetChecksum();
 			int num2 = GameHelpers.GetClampedCost(num);
-			GameGlobals.abht().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.prk, num2, delegate
+			GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.prk, num2, delegate
 			{
 				RequestSender.GetInstance().SendIdRequestAD(page);
 			});
@@ -268,8 +268,8 @@ namespace DungeonWindow
 		public void ClickSaoDang(StateButton btn)
 		{
 			DungeonPanel panel = DataContext as DungeonPanel;
-			int num = GameGlobals.abht().GetGameFlow().acao();
-			List<ItemRef<SceneEntry>> list = GameGlobals.abht().GetDataManager().vjf().uwx(num, GameConstants2.InstanceType.Elite);
+			int num = GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId();
+			List<ItemRef<SceneEntry>> list = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetTownInstances(num, GameConstants2.InstanceType.Elite);
 			int page = panel.elitePageNumber;
 			List<int> sceneIDs = new List<int>();
 			// Page 3 scans indices 10 to 14 and collects only scenes that pass the wdw check; if
@@ -278,7 +278,7 @@ namespace DungeonWindow
 			int num2 = page * 5 - 1;
 			for (int i = first; i <= num2 && i < list.Count; i++)
 			{
-				if (GameGlobals.abht().GetLocalPlayerState().IsSceneUnlocked(list[i].ID))
+				if (GameGlobals.GetInstance().GetLocalPlayerState().IsSceneUnlocked(list[i].ID))
 				{
 					sceneIDs.Add(list[i].ID);
 				}

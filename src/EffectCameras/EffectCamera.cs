@@ -56,11 +56,6 @@ namespace EffectCameras {
             return m_currentTransition;
         }
 
-        // StartTransition under the names other files call it by.
-        public Effects.Transitions.MaskTransition abuu(aoi.MaskEffectData data, float currentTime) {
-            return StartTransition(data, currentTime);
-        }
-
         public Effects.Transitions.MaskTransition Play(aoi.MaskEffectData data, float currentTime) {
             return StartTransition(data, currentTime);
         }

@@ -39,23 +39,23 @@ public EnemySoulItem(PlayerStats _data)
 		if (_data != null) 
 		{
 		this.SoulId = _data.uid;
-		geb(Name,ColorPalette.PurpleColor + _data.name);
-		geb(Lv,"LV  " + _data.lv);
-		geb(Quality, GameGlobals.abht().GetLocalPlayerState().wam.GetSoulBadgeKey(_data.GetHealth()));
-        geb(Icon,GameConstants2.ApplySex(GameGlobals.abht().GetDataManager().vjd().GetItem(_data.GetExperience()).urv.icon, _data.GetGold()));
-		geb(FightingCapacity, GameGlobals.abht().GetCurrentUserData().vcj("fightingcapacity") + " : " + _data.GetMana());
-		geb(Identity, GameGlobals.abht().GetCurrentUserData().vcj("lianhun-shenfen") + " : " + GameGlobals.abht().GetLocalPlayerState().wam.GetFusionModeText(_data.GetStamina()));
+		SetValue(Name,ColorPalette.PurpleColor + _data.name);
+		SetValue(Lv,"LV  " + _data.lv);
+		SetValue(Quality, GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSoulBadgeKey(_data.GetHealth()));
+        SetValue(Icon,GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(_data.GetExperience()).urv.icon, _data.GetGold()));
+		SetValue(FightingCapacity, GameGlobals.GetInstance().GetCurrentUserData().Localize("fightingcapacity") + " : " + _data.GetMana());
+		SetValue(Identity, GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-shenfen") + " : " + GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetFusionModeText(_data.GetStamina()));
 		}
 		if (_data == null || _data.GetGold()==0) 
 			{
 			// Talk ids 1 and 2 select the enemy text set for the two genders.
 			TalkId = 1;
-			geb(GendarIcon,"xingbienan");
+			SetValue(GendarIcon,"xingbienan");
 			}
 		else
 			{
 			TalkId = 2;
-			geb(GendarIcon,"xingbienv");
+			SetValue(GendarIcon,"xingbienv");
 			}
 		// Random.Range(1,3) returns 1 or 2, so enemies speak on creation about half the time, more
 		// often than captured souls.
@@ -73,15 +73,15 @@ public EnemySoulItem(PlayerStats _data)
 	float time=5f;
 	int p = UnityEngine.Random.Range(1,5);
 	string ss="lianhun-qipaoshuohua-"+ll+"-"+p;
-	geb(TalkDes,GameGlobals.abht().GetCurrentUserData().vcj(ss));
-	GameGlobals.abht().TaskManager.aclw(RunTalk(time), 0u);
+	SetValue(TalkDes,GameGlobals.GetInstance().GetCurrentUserData().Localize(ss));
+	GameGlobals.GetInstance().TaskManager.StartCoroutine(RunTalk(time), 0u);
 	}
 	/// <summary>
 	/// Hides the bubble after about 5 seconds of frame time and clears the shared pending flag.
 	/// </summary>
 	IEnumerator RunTalk(float time)
 	{
-	geb(Talk,Visibility.Visible);
+	SetValue(Talk,Visibility.Visible);
 	while(time>0)
 		{
 		time -= Time.deltaTime;
@@ -89,7 +89,7 @@ public EnemySoulItem(PlayerStats _data)
 		}
 	if (time<=0) 
 		{
-		geb(Talk,Visibility.Hidden);
+		SetValue(Talk,Visibility.Hidden);
 		nu.ServantPanel.hasPendingAction=false;
 		}
 	yield return null;

@@ -40,25 +40,25 @@ namespace EquipTipModel
             attributes = new App.Collections.ObservableList<global::StatLabels.StatLabel>();
             owner = panel;
             // jnf and jng are read once here. All later lookups use these copies.
-            itemId = App.GameGlobals.abht().GetHudManager().itemId;
-			bag = App.GameGlobals.abht().GetHudManager().itemInfo;
-			geb(ArmorAttributes, attributes);
+            itemId = App.GameGlobals.GetInstance().GetHudManager().itemId;
+			bag = App.GameGlobals.GetInstance().GetHudManager().itemInfo;
+			SetValue(ArmorAttributes, attributes);
 			RefreshBaseInfo();
 			if (owner.EmptyButton != null )
 			{
 				// The value is cast to int only when it is present. A non-int value would make the
 				// cast throw.
-				if ( App.GameGlobals.abht().GetUiManager ().vom("ChatRoom:WatchEquip") != null )
+				if ( App.GameGlobals.GetInstance().GetUiManager ().vom("ChatRoom:WatchEquip") != null )
 				{
-					int temp = (int ) App.GameGlobals.abht().GetUiManager ().vom("ChatRoom:WatchEquip");
+					int temp = (int ) App.GameGlobals.GetInstance().GetUiManager ().vom("ChatRoom:WatchEquip");
 					owner.EmptyButton.Width = temp;
 					if ( temp == 638 )
 					{
-						geb ( IsChatRoomVisibility , App2.GuiCore .Visibility.Visible);
+						SetValue ( IsChatRoomVisibility , App2.GuiCore .Visibility.Visible);
 					}
 					else
 					{
-						geb ( IsChatRoomVisibility , App2.GuiCore .Visibility.Collapsed);
+						SetValue ( IsChatRoomVisibility , App2.GuiCore .Visibility.Collapsed);
 					}
 				}
 			}
@@ -70,32 +70,32 @@ namespace EquipTipModel
         public void RefreshBaseInfo ()
 			{
 			
-				int templateId =App.GameGlobals.abht().GetDataManager().vjg().GetItem(itemId).Value.GetStat13();
-				App.Equipment.Templates.EquipmentTemplate template=App.GameGlobals.abht().GetDataManager().viq().GetItem(templateId).Value;
-				 string weaponText = App.GameGlobals.abht().GetHudManager().GetWeaponText (template.GetWeaponType(), (int )template.GetEquipSlot());
-				geb ( CurIcon , App.GameGlobals.abht().GetDataManager().vjg().GetItem(itemId).Value.icon);//icon
+				int templateId =App.GameGlobals.GetInstance().GetDataManager().Item().GetItem(itemId).Value.GetStat13();
+				App.Equipment.Templates.EquipmentTemplate template=App.GameGlobals.GetInstance().GetDataManager().Equip().GetItem(templateId).Value;
+				 string weaponText = App.GameGlobals.GetInstance().GetHudManager().GetWeaponText (template.GetWeaponType(), (int )template.GetEquipSlot());
+				SetValue ( CurIcon , App.GameGlobals.GetInstance().GetDataManager().Item().GetItem(itemId).Value.icon);//icon
 				// An empty icon path is replaced by the string "null". In that case quality is not
 				// set and keeps its previous value, or 0.
-				if ( App.GameGlobals.abht().GetDataManager().vjg().GetItem(itemId).Value.icon =="")
+				if ( App.GameGlobals.GetInstance().GetDataManager().Item().GetItem(itemId).Value.icon =="")
 				{
-					geb ( CurIcon , "null");
+					SetValue ( CurIcon , "null");
 				} else
 				{
-					geb ( CurQuality , App.GameGlobals.abht().GetDataManager().vjg().GetItem(itemId).Value.GetStat12());//quality
+					SetValue ( CurQuality , App.GameGlobals.GetInstance().GetDataManager().Item().GetItem(itemId).Value.GetStat12());//quality
 				}
-				geb ( WeaponLimit , weaponText);
-				geb ( WeaponName , App.Text2.ColorPalette .GetLevelColor( App.GameGlobals.abht().GetDataManager().vjg().GetItem(itemId).Value.GetStat12()) + template.Name);
+				SetValue ( WeaponLimit , weaponText);
+				SetValue ( WeaponName , App.Text2.ColorPalette .GetLevelColor( App.GameGlobals.GetInstance().GetDataManager().Item().GetItem(itemId).Value.GetStat12()) + template.Name);
 				// A job of 999 means every job is allowed. It is shown with a fixed label instead
 				// of a job-table lookup.
 				if ( template.Job != 999 )
 				{
-					geb ( JobLimit , Localization.LocaleHelper.FormatPlaceholders( App.GameGlobals.abht().GetDataManager().vje().Localize("zhuangbei-shihezhiye"), 
-					new [] {"job" , App.GameGlobals.abht().GetDataManager().vji ().GetItem ( template.Job ).Value.ahzu ()} ) );
+					SetValue ( JobLimit , Localization.LocaleHelper.FormatPlaceholders( App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-shihezhiye"), 
+					new [] {"job" , App.GameGlobals.GetInstance().GetDataManager().Profession ().GetItem ( template.Job ).Value.ahzu ()} ) );
 				} else
 				{
-					geb ( JobLimit , Localization.LocaleHelper.FormatPlaceholders( App.GameGlobals.abht().GetDataManager().vje().Localize("zhuangbei-shihezhiye"), new [] {"job" , "全职业" } ) );
+					SetValue ( JobLimit , Localization.LocaleHelper.FormatPlaceholders( App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-shihezhiye"), new [] {"job" , "全职业" } ) );
 				}
-				geb ( LevelLimit , Localization.LocaleHelper.FormatPlaceholders( App.GameGlobals.abht().GetDataManager().vje().Localize("zhuangbei-xuyaodengji"), new [] {"level" , template.level .ToString ()} ) );
+				SetValue ( LevelLimit , Localization.LocaleHelper.FormatPlaceholders( App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-xuyaodengji"), new [] {"level" , template.level .ToString ()} ) );
 				RefreshAttributes ( template );
 				
 			}
@@ -111,60 +111,60 @@ namespace EquipTipModel
 				string  fumoTxt = "";
 				if ( bag != null )
 				{
-					Game.Items3.ItemRecord temp = App.GameGlobals.abht().GetDataManager().vjg().GetItem(bag.itemId).Value;
+					Game.Items3.ItemRecord temp = App.GameGlobals.GetInstance().GetDataManager().Item().GetItem(bag.itemId).Value;
 					string itemName = temp.name;
 					// The colour code key is "c" plus quality plus 1. For example, quality 2 gives
 					// "c3".
 					string itemQualityColor = App.Text2.ColorPalette.GetColorCode("c" + ( temp.GetStat12() +1 ));
 					fumoTxt = itemQualityColor + itemName;
 				}
-				global::StatLabels.StatLabel tempa = new global::StatLabels.StatLabel ( App.GameGlobals.abht().GetDataManager().vje().Localize("zhuangbei-jichushuxing") , "");
+				global::StatLabels.StatLabel tempa = new global::StatLabels.StatLabel ( App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-jichushuxing") , "");
 				
 						attributes.Add(tempa);
 						// Attribute slots set to EXTATTR_NONE are skipped, so they produce no
 						// empty lines.
 						if (template.GetAttr1Type() != GameDefinitions.GameConstants2.AttrType.EXTATTR_NONE)
 						{
-							tempa = new global::StatLabels.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize(template.GetAttr1Type().ToString()), template.attr1.ToString());
+							tempa = new global::StatLabels.StatLabel(App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize(template.GetAttr1Type().ToString()), template.attr1.ToString());
 							attributes.Add(tempa);
 						}
 						if (template.GetAttr2Type() != GameDefinitions.GameConstants2.AttrType.EXTATTR_NONE)
 						{
-							tempa = new global::StatLabels.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize(template.GetAttr2Type().ToString()), template.attr2.ToString());
+							tempa = new global::StatLabels.StatLabel(App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize(template.GetAttr2Type().ToString()), template.attr2.ToString());
 							attributes.Add(tempa);
 						}
 					if ( template.GetEquipSlot () == GameDefinitions.GameConstants2.EquipSlot.Weapon)
 					{
 
-						tempa = new global::StatLabels.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize("zhuangbei-wuqitexing"), "");
+						tempa = new global::StatLabels.StatLabel(App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-wuqitexing"), "");
 						attributes.Add(tempa);
 							// Attr3 is shown for weapons without checking for EXTATTR_NONE.
-							tempa = new global::StatLabels.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize(template.GetAttr3Type().ToString()), template.GetAttr3Value().ToString());
+							tempa = new global::StatLabels.StatLabel(App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize(template.GetAttr3Type().ToString()), template.GetAttr3Value().ToString());
 							attributes.Add(tempa);
 					}
 					if (bag!= null )
 					{
-						tempa = new global::StatLabels.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize("zhuangbei-fumoshuxing"), fumoTxt);
+						tempa = new global::StatLabels.StatLabel(App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-fumoshuxing"), fumoTxt);
 							attributes.Add(tempa);
 					foreach ( Game.Attributes2.StatAttribute attribute in bag.GetEntries() )
 					{
 						// The raw attribute type is cast to AttrType, and its enum name is used as
 						// the localization key.
 						string name = (( GameDefinitions.GameConstants2.AttrType )attribute.GetAttrType ()).ToString();
-						tempa = new global::StatLabels.StatLabel(App.GameGlobals.abht().GetDataManager().vje().Localize(name), attribute.value.ToString());
+						tempa = new global::StatLabels.StatLabel(App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize(name), attribute.value.ToString());
 						attributes.Add(tempa);
 					}
 					}
 				// The set header is always added, even when the item belongs to no set.
-				tempa = new global::StatLabels.StatLabel(App.GameGlobals.abht().GetCurrentUserData().Localize("zhuangbei-taozhuangshuxing"), "");
+				tempa = new global::StatLabels.StatLabel(App.GameGlobals.GetInstance().GetCurrentUserData().Localize("zhuangbei-taozhuangshuxing"), "");
 				attributes.Add(tempa);
 				{
-					System.Collections.Generic.List< ItemWrappers.ItemRef < App.Config.Units.UnitConfig > > suitEntries = App.GameGlobals.abht().GetDataManager().vin().uvj( template.GetStat1 ()  );
+					System.Collections.Generic.List< ItemWrappers.ItemRef < App.Config.Units.UnitConfig > > suitEntries = App.GameGlobals.GetInstance().GetDataManager().Suit().FindGroup( template.GetStat1 ()  );
 					foreach( ItemWrappers.ItemRef < App.Config.Units.UnitConfig >  suitEntry in suitEntries)
 					{
 						// One gray line per set entry, with the entry level filling "number".
-						string s1 = Localization.LocaleHelper.FormatPlaceholders( App.GameGlobals.abht().GetDataManager().vje().Translate("zhuangbei-taozhuangjianshu", false), new [] {"number" ,  suitEntry.Value.GetLevel().ToString() } );
-						tempa = new global::StatLabels.StatLabel(App.Text2.ColorPalette.GrayColor + s1, App.Text2.ColorPalette.GrayColor + App.GameGlobals.abht().GetHudManager().GetExtAttrText(suitEntry.Value));
+						string s1 = Localization.LocaleHelper.FormatPlaceholders( App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("zhuangbei-taozhuangjianshu", false), new [] {"number" ,  suitEntry.Value.GetLevel().ToString() } );
+						tempa = new global::StatLabels.StatLabel(App.Text2.ColorPalette.GrayColor + s1, App.Text2.ColorPalette.GrayColor + App.GameGlobals.GetInstance().GetHudManager().GetExtAttrText(suitEntry.Value));
 						attributes.Add(tempa);
 					}
 				}

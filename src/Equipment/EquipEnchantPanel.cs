@@ -332,8 +332,8 @@ namespace Equipment
 
         public Visibility CanPutOnEquip
         {
-            get { return (Visibility) gec(CanPutOnEquipDescriptor); }
-            set { geb(CanPutOnEquipDescriptor, value); }
+            get { return (Visibility) GetValue(CanPutOnEquipDescriptor); }
+            set { SetValue(CanPutOnEquipDescriptor, value); }
         }
 
         /// <summary>
@@ -347,7 +347,7 @@ namespace Equipment
 
             equipChangeSubscription = EventBus.Subscribe(MessageKeys.EquipChange);
             equipChangeSubscription.Handler = OnEquipChanged;
-            rangeSubscription = EventBus.Subscribe(MessageKeys.abab);
+            rangeSubscription = EventBus.Subscribe(MessageKeys.ErrorUpdate);
             rangeSubscription.Handler = OnRangeChanged;
             enchantChangeSubscription = EventBus.Subscribe("equip:enchantChange");
             enchantChangeSubscription.Handler = OnEnchantChanged;
@@ -356,19 +356,19 @@ namespace Equipment
 
             // The observable lists are bound once. Later refreshes clear and refill the same
             // instances, so the bindings stay valid.
-            geb(EnchantAttribute, enchantAttributeList);
-            geb(EnchantedAttribute, enchantedAttributeList);
-            geb(CharacterItems, characterList);
-            geb(ArmorAttribute, armorAttributeList);
-            geb(ArmorBagItems, ArmorBagList);
-            geb(EnchantBagItems, EnchantBagList);
+            SetValue(EnchantAttribute, enchantAttributeList);
+            SetValue(EnchantedAttribute, enchantedAttributeList);
+            SetValue(CharacterItems, characterList);
+            SetValue(ArmorAttribute, armorAttributeList);
+            SetValue(ArmorBagItems, ArmorBagList);
+            SetValue(EnchantBagItems, EnchantBagList);
 
             // A placeholder player entry is selected first so SelectCharacter and
             // SelectedCharacter are non-null. RefreshCharacterList then rebuilds the list and
             // rebinds the entry with the same id.
             TradeOffer playerOffer = new TradeOffer(0);
             CharacterViewModel player = new CharacterViewModel(playerOffer);
-            geb(SelectCharacter, player);
+            SetValue(SelectCharacter, player);
             characterList.Add(player);
             SelectedCharacter = player;
             RefreshCharacterList(true);
@@ -380,7 +380,7 @@ namespace Equipment
                 {
                     if (character.characterData.itemId == CharacterIdToSelect)
                     {
-                        geb(SelectCharacter, character);
+                        SetValue(SelectCharacter, character);
                         break;
                     }
                 }
@@ -391,15 +391,15 @@ namespace Equipment
             RefreshSlotItems();
             RefreshArmorBag();
 
-            if (GameGlobals.abht().GetLocalPlayerState().wdk(Defs.FunctionUnlockType.FUNCTION_ENCHANT))
-                geb(IsUnLockEnchant, Visibility.Visible);
+            if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(Defs.FunctionUnlockType.FUNCTION_ENCHANT))
+                SetValue(IsUnLockEnchant, Visibility.Visible);
             else
-                geb(IsUnLockEnchant, Visibility.Hidden);
+                SetValue(IsUnLockEnchant, Visibility.Hidden);
 
-            if (GameGlobals.abht().GetLocalPlayerState().wdk(Defs.FunctionUnlockType.FUNCTION_EQUIPENHANCE))
-                geb(IsUnLockEnhance, Visibility.Visible);
+            if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(Defs.FunctionUnlockType.FUNCTION_EQUIPENHANCE))
+                SetValue(IsUnLockEnhance, Visibility.Visible);
             else
-                geb(IsUnLockEnhance, Visibility.Hidden);
+                SetValue(IsUnLockEnhance, Visibility.Hidden);
 
             // The enhance tab is opened by the "armor" flag, and the flag is cleared so it applies
             // to one load only.
@@ -430,7 +430,7 @@ namespace Equipment
 
             // A bag index stored under "bagToArmor:wearEquip" preselects the bag item whose
             // selected level equals it. The value must be boxed as an int or the cast throws.
-            object wearEquip = GameGlobals.abht().GetUiManager().voo("bagToArmor:wearEquip");
+            object wearEquip = GameGlobals.GetInstance().GetUiManager().voo("bagToArmor:wearEquip");
             if (wearEquip != null)
             {
                 int wearEquipIndex = (int) wearEquip;
@@ -438,7 +438,7 @@ namespace Equipment
                 {
                     if (bagItem.GetSelectedLevel() == wearEquipIndex)
                     {
-                        geb(SelectBagArmor, bagItem);
+                        SetValue(SelectBagArmor, bagItem);
                         break;
                     }
                 }
@@ -451,7 +451,7 @@ namespace Equipment
         private bool IsSelectedEquipInLoadout()
         {
             bool isInLoadout = false;
-            foreach (LoadoutEntry entry in GameGlobals.abht().GetLocalPlayerState().vyw[0].GetEntries())
+            foreach (LoadoutEntry entry in GameGlobals.GetInstance().GetLocalPlayerState().RoleList[0].GetEntries())
             {
                 if (entry.equipIndex == panel.SelectedEquipIndex)
                 {
@@ -469,7 +469,7 @@ namespace Equipment
         /// </summary>
         public void BindSlotEffects()
         {
-            BaseWindow window = GameGlobals.abht().GetGuiManager().acsz(panel.SelectedItemId, panel.RequiredCount);
+            BaseWindow window = GameGlobals.GetInstance().GetGuiManager().OpenCompoundBox(panel.SelectedItemId, panel.RequiredCount);
             CompoundBoxWindow compoundBox = window as CompoundBoxWindow;
             if (compoundBox != null)
             {
@@ -584,7 +584,7 @@ namespace Equipment
             {
                 if (character.characterData.itemId == CharacterIdToFocus)
                 {
-                    geb(SelectCharacter, character);
+                    SetValue(SelectCharacter, character);
                     break;
                 }
             }
@@ -601,12 +601,12 @@ namespace Equipment
                 List<PlayerProfile2> primaryPartners = new List<PlayerProfile2>();
                 List<PlayerProfile2> secondaryPartners = new List<PlayerProfile2>();
                 List<PlayerProfile2> otherPartners = new List<PlayerProfile2>();
-                foreach (PlayerProfile2 profile in GameGlobals.abht().GetLocalPlayerState().wbs())
+                foreach (PlayerProfile2 profile in GameGlobals.GetInstance().GetLocalPlayerState().GetWorkingPartners())
                 {
                     // A fresh filter per profile binds the partner for the Find predicate.
                     CharacterFilter filter = new CharacterFilter();
                     filter.PartnerItem = profile;
-                    Vitals2 vitals = GameGlobals.abht().GetLocalPlayerState().vzp.Find(filter.MatchesPartner);
+                    Vitals2 vitals = GameGlobals.GetInstance().GetLocalPlayerState().Tasks.Find(filter.MatchesPartner);
                     if (vitals != null && vitals.GetStamina() == UnitDefs.qdr)
                     {
                         primaryPartners.Add(filter.PartnerItem);
@@ -652,16 +652,16 @@ namespace Equipment
 
             // If nothing is selected yet, the first entry (the player) is selected and the
             // compound markers are not refreshed on this call.
-            if (gec(SelectCharacter) == null)
+            if (GetValue(SelectCharacter) == null)
             {
-                geb(SelectCharacter, characterList[0]);
+                SetValue(SelectCharacter, characterList[0]);
                 return;
             }
 
             int compoundCount = 0;
             foreach (CharacterViewModel character in characterList)
             {
-                if (GameGlobals.abht().GetLocalPlayerState().IsWeaponUpgradeable(character.characterData.itemId))
+                if (GameGlobals.GetInstance().GetLocalPlayerState().IsWeaponUpgradeable(character.characterData.itemId))
                 {
                     character.SetCompoundIconVisibility(Visibility.Visible);
                     compoundCount++;
@@ -675,18 +675,18 @@ namespace Equipment
                 // instance with the same character id.
                 if (character.characterData.itemId == SelectedCharacter.characterData.itemId)
                 {
-                    geb(SelectCharacter, character);
+                    SetValue(SelectCharacter, character);
                 }
             }
 
             // The compound tip is shown if any character has something to compound.
             if (compoundCount != 0)
             {
-                geb(HasCompoundTip, Visibility.Visible);
+                SetValue(HasCompoundTip, Visibility.Visible);
                 return;
             }
 
-            geb(HasCompoundTip, Visibility.Hidden);
+            SetValue(HasCompoundTip, Visibility.Hidden);
         }
 
         public void CreateSlotEffect(int equipPos)
@@ -910,9 +910,9 @@ namespace Equipment
 
         private void RefreshCurrencies()
         {
-            geb(MoneyCurrency, GameGlobals.abht().GetLocalPlayerController().abmt.vyi[x.Game.WalletType.MONEY].ToString());
-            geb(RmbCurrency, GameGlobals.abht().GetLocalPlayerController().abmt.vyi[x.Game.WalletType.RMB].ToString());
-            geb(CrystalCurrency, GameGlobals.abht().GetLocalPlayerController().abmt.vyi[x.Game.WalletType.CRYSTAL].ToString());
+            SetValue(MoneyCurrency, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[x.Game.WalletType.MONEY].ToString());
+            SetValue(RmbCurrency, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[x.Game.WalletType.RMB].ToString());
+            SetValue(CrystalCurrency, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[x.Game.WalletType.CRYSTAL].ToString());
         }
 
         public void ToggleCanPutOnEquip()
@@ -943,28 +943,28 @@ namespace Equipment
                 InvalidBagItems.Clear();
                 for (int i = 0; i < ArmorBagList.Count; i++)
                 {
-                    ItemRef<ItemRecord> item = GameGlobals.abht().GetDataManager().vjg().GetItem(ArmorBagList[i].itemId);
+                    ItemRef<ItemRecord> item = GameGlobals.GetInstance().GetDataManager().Item().GetItem(ArmorBagList[i].itemId);
                     if (item == null)
                         continue;
 
-                    EquipmentTemplate template = GameGlobals.abht().GetDataManager().viq().GetItem(item.Value.GetStat13()).Value;
-                    int job = GameGlobals.GetMainPlayer().ztb().zxo;
+                    EquipmentTemplate template = GameGlobals.GetInstance().GetDataManager().Equip().GetItem(item.Value.GetStat13()).Value;
+                    int job = GameGlobals.GetMainPlayer().GetActorInfo().Attack;
                     int characterId = SelectedCharacter.characterData.itemId;
                     if (characterId != UnitDefs.MinRoleId)
                     {
-                        HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(characterId).Value;
-                        job = GameGlobals.abht().GetDataManager().vjh().GetItem(characterId).Value.GetCharm();
+                        HeroData hero = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(characterId).Value;
+                        job = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(characterId).Value.GetCharm();
                         // Weapons are also rejected when the hero's weapon type differs. The main
                         // role has no weapon type check.
                         if ((template.Job != 999 && job != template.Job) ||
                             (hero.GetWeaponType() != template.GetWeaponType() && template.GetEquipSlot() == Defs.EquipSlot.Weapon) ||
-                            template.level > GameGlobals.GetMainPlayer().ztb().zxp)
+                            template.level > GameGlobals.GetMainPlayer().GetActorInfo().Defence)
                         {
                             InvalidBagItems.Add(ArmorBagList[i]);
                         }
                     }
                     else if ((template.Job != 999 && job != template.Job) ||
-                             template.level > GameGlobals.GetMainPlayer().ztb().zxp)
+                             template.level > GameGlobals.GetMainPlayer().GetActorInfo().Defence)
                     {
                         InvalidBagItems.Add(ArmorBagList[i]);
                     }
@@ -992,8 +992,8 @@ namespace Equipment
         /// </summary>
         private int CompareBagItems(ArmorCraftViewModel x, ArmorCraftViewModel y)
         {
-            ItemRecord xItem = GameGlobals.abht().GetDataManager().vjg().GetItem(x.itemId).Value;
-            ItemRecord yItem = GameGlobals.abht().GetDataManager().vjg().GetItem(y.itemId).Value;
+            ItemRecord xItem = GameGlobals.GetInstance().GetDataManager().Item().GetItem(x.itemId).Value;
+            ItemRecord yItem = GameGlobals.GetInstance().GetDataManager().Item().GetItem(y.itemId).Value;
 
             if (xItem.lv > yItem.lv)
                 return -1;
@@ -1043,31 +1043,31 @@ namespace Equipment
         {
             if (PendingEquip != null)
             {
-                int equipId = GameGlobals.abht().GetDataManager().vjg().GetItem(PendingEquip.itemId).Value.GetStat13();
-                EquipmentTemplate template = GameGlobals.abht().GetDataManager().viq().GetItem(equipId).Value;
+                int equipId = GameGlobals.GetInstance().GetDataManager().Item().GetItem(PendingEquip.itemId).Value.GetStat13();
+                EquipmentTemplate template = GameGlobals.GetInstance().GetDataManager().Equip().GetItem(equipId).Value;
                 UpdateMainPlayerModel(equipId, template);
             }
             else
             {
-                var actors = GameGlobals.abht().GetActorManager();
+                var actors = GameGlobals.GetInstance().GetActorManager();
                 // Action mode 1 builds the prefab from the back equip (slot 3) and then applies
                 // the body material.
                 if (ActionMode == 1)
                 {
-                    GameGlobals.abht().GetLocalPlayerState().wcz(0, 1);
-                    EquipmentTemplate backEquip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 3);
-                    string prefabName = actors.absd(actors.MainPlayer.ztb().zxo, actors.MainPlayer.ztb().zxs,
+                    GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 1);
+                    EquipmentTemplate backEquip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 3);
+                    string prefabName = actors.BuildClientPlayerName(actors.MainPlayer.GetActorInfo().Attack, actors.MainPlayer.GetActorInfo().Gold,
                         backEquip == null ? -1 : backEquip.Id, 0);
                     actors.MainPlayer.ChangeModel(prefabName, ActorConfigInitInfo.CreateMainPlayer());
-                    string matPath = actors.BuildMonsterName(actors.MainPlayer.ztb().zxo, actors.MainPlayer.ztb().zxs, 1);
+                    string matPath = actors.BuildMonsterName(actors.MainPlayer.GetActorInfo().Attack, actors.MainPlayer.GetActorInfo().Gold, 1);
                     actors.MainPlayer.ChangeWeapon(matPath);
                     return;
                 }
 
                 // The default model passes -1 for the preview equip and the body equip id, or 0
                 // when no body is worn.
-                EquipmentTemplate bodyEquip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 1);
-                string defaultPrefabName = actors.absd(actors.MainPlayer.ztb().zxo, actors.MainPlayer.ztb().zxs,
+                EquipmentTemplate bodyEquip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 1);
+                string defaultPrefabName = actors.BuildClientPlayerName(actors.MainPlayer.GetActorInfo().Attack, actors.MainPlayer.GetActorInfo().Gold,
                     -1, bodyEquip == null ? 0 : bodyEquip.Id);
                 actors.MainPlayer.ChangeModel(defaultPrefabName, ActorConfigInitInfo.CreateMainPlayer());
             }
@@ -1078,32 +1078,32 @@ namespace Equipment
         /// </summary>
         private void UpdateMainPlayerModel(int equipId, EquipmentTemplate template)
         {
-            var actors = GameGlobals.abht().GetActorManager();
+            var actors = GameGlobals.GetInstance().GetActorManager();
             if (template.GetEquipSlot() == Defs.EquipSlot.Body)
             {
                 // A previewed body piece is combined with the worn body's id, and the worn body's
                 // sex-specific label is then applied as the material.
-                EquipmentTemplate bodyEquip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 1);
-                string prefabName = actors.absd(actors.MainPlayer.ztb().zxo, actors.MainPlayer.ztb().zxs,
+                EquipmentTemplate bodyEquip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 1);
+                string prefabName = actors.BuildClientPlayerName(actors.MainPlayer.GetActorInfo().Attack, actors.MainPlayer.GetActorInfo().Gold,
                     equipId, bodyEquip == null ? 0 : bodyEquip.Id);
                 actors.MainPlayer.ChangeModel(prefabName, ActorConfigInitInfo.CreateMainPlayer());
                 if (bodyEquip != null)
                 {
-                    actors.MainPlayer.ChangeWeapon(SexConfig.ApplySex(bodyEquip.GetLabel(), GameGlobals.GetMainPlayer().ztb().zxs));
+                    actors.MainPlayer.ChangeWeapon(SexConfig.ApplySex(bodyEquip.GetLabel(), GameGlobals.GetMainPlayer().GetActorInfo().Gold));
                 }
             }
             else if (template.GetEquipSlot() == Defs.EquipSlot.Weapon)
             {
                 // A weapon preview keeps the worn back and body pieces and applies the previewed
                 // template's label.
-                EquipmentTemplate bodyEquip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 1);
-                EquipmentTemplate backEquip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 3);
-                string prefabName = actors.absd(actors.MainPlayer.ztb().zxo, actors.MainPlayer.ztb().zxs,
+                EquipmentTemplate bodyEquip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 1);
+                EquipmentTemplate backEquip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 3);
+                string prefabName = actors.BuildClientPlayerName(actors.MainPlayer.GetActorInfo().Attack, actors.MainPlayer.GetActorInfo().Gold,
                     backEquip == null ? -1 : backEquip.Id, bodyEquip == null ? 0 : bodyEquip.Id);
                 actors.MainPlayer.ChangeModel(prefabName, ActorConfigInitInfo.CreateMainPlayer());
                 if (template != null)
                 {
-                    actors.MainPlayer.ChangeWeapon(SexConfig.ApplySex(template.GetLabel(), GameGlobals.GetMainPlayer().ztb().zxs));
+                    actors.MainPlayer.ChangeWeapon(SexConfig.ApplySex(template.GetLabel(), GameGlobals.GetMainPlayer().GetActorInfo().Gold));
                 }
             }
         }
@@ -1131,18 +1131,18 @@ namespace Equipment
         /// </summary>
         public void SetUpEquipVisibility(Visibility can)
         {
-            geb(MergeEquip, Visibility.Hidden);
-            geb(UpEquip, can);
-            geb(NoUpEquip, Visibility.Hidden);
+            SetValue(MergeEquip, Visibility.Hidden);
+            SetValue(UpEquip, can);
+            SetValue(NoUpEquip, Visibility.Hidden);
 
             if (can == Visibility.Hidden)
             {
                 SwitchBagTab(CurrentBagTab, false);
-                geb(DownEquip, Visibility.Visible);
+                SetValue(DownEquip, Visibility.Visible);
             }
             else
             {
-                geb(DownEquip, Visibility.Hidden);
+                SetValue(DownEquip, Visibility.Hidden);
             }
         }
 
@@ -1169,11 +1169,11 @@ namespace Equipment
         /// </summary>
         public void SwitchTab(ArmorCompoundPanel.TabType curTabType)
         {
-            geb(ArmorTab, Visibility.Hidden);
-            EnhanceTab enhanceTab = GameGlobals.abht().GetGuiManager().acvh<EnhanceTab>();
+            SetValue(ArmorTab, Visibility.Hidden);
+            EnhanceTab enhanceTab = GameGlobals.GetInstance().GetGuiManager().acvh<EnhanceTab>();
             if (enhanceTab != null)
                 enhanceTab.Release();
-            ArmorEnchantTab enchantTab = GameGlobals.abht().GetGuiManager().acvh<ArmorEnchantTab>();
+            ArmorEnchantTab enchantTab = GameGlobals.GetInstance().GetGuiManager().acvh<ArmorEnchantTab>();
             if (enchantTab != null)
                 enchantTab.Release();
 
@@ -1181,17 +1181,17 @@ namespace Equipment
             switch (curTabType)
             {
                 case ArmorCompoundPanel.TabType.ArmorTab:
-                    geb(ArmorTab, Visibility.Visible);
+                    SetValue(ArmorTab, Visibility.Visible);
                     RefreshArmorTab();
                     break;
                 case ArmorCompoundPanel.TabType.EnhanceArmorTab:
-                    ActivePanel = GameGlobals.abht().GetGuiManager().actk();
+                    ActivePanel = GameGlobals.GetInstance().GetGuiManager().OpenArmorEnhanceTab();
                     break;
                 case ArmorCompoundPanel.TabType.EnchantArmorTab:
-                    if (GameGlobals.abht().GetLocalPlayerState().vyw.Count > 0 &&
-                        GameGlobals.abht().GetLocalPlayerState().vyw[0].GetEntries().Count >= 0)
+                    if (GameGlobals.GetInstance().GetLocalPlayerState().RoleList.Count > 0 &&
+                        GameGlobals.GetInstance().GetLocalPlayerState().RoleList[0].GetEntries().Count >= 0)
                     {
-                        ActivePanel = GameGlobals.abht().GetGuiManager().actl();
+                        ActivePanel = GameGlobals.GetInstance().GetGuiManager().OpenArmorEnchantTab();
                     }
                     break;
             }
@@ -1206,7 +1206,7 @@ namespace Equipment
         {
             if (isNewSystem == false)
             {
-                foreach (ValueRange range in GameGlobals.abht().GetLocalPlayerState().EquipSlots)
+                foreach (ValueRange range in GameGlobals.GetInstance().GetLocalPlayerState().EquipSlots)
                 {
                     if (range.GetMin() == level)
                     {
@@ -1216,10 +1216,10 @@ namespace Equipment
             }
             else
             {
-                int unlockLevel = GameGlobals.abht().GetDataManager().vii().uvo((Defs.EquipSlot) level).Value.level;
+                int unlockLevel = GameGlobals.GetInstance().GetDataManager().EquipSlotEnhance().GetBySlot((Defs.EquipSlot) level).Value.level;
                 string levelText = unlockLevel.ToString();
                 return LocaleHelper.FormatPlaceholders(
-                    GameGlobals.abht().GetDataManager().vje().vcj("shenshou-jiesuo"),
+                    GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("shenshou-jiesuo"),
                     new string[] {"lv", levelText});
             }
 
@@ -1278,7 +1278,7 @@ namespace Equipment
             if (itemType == Defs.ItemType.IT_Equipment)
             {
                 bagItem.SetSelectedLevel(bagSlot.slot);
-                foreach (EquipSlot2 equipSlot in GameGlobals.abht().GetLocalPlayerState().EquipmentList)
+                foreach (EquipSlot2 equipSlot in GameGlobals.GetInstance().GetLocalPlayerState().EquipmentList)
                 {
                     if (equipSlot.equipIndex == bagItem.GetSelectedLevel())
                     {
@@ -1316,9 +1316,9 @@ namespace Equipment
 
             bagList.Clear();
             int itemCount = 0;
-            if (GameGlobals.abht().GetLocalPlayerState().vyk != null)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().BagItems != null)
             {
-                foreach (KeyValuePair<int, ItemSlot2> pair in GameGlobals.abht().GetLocalPlayerState().vyk)
+                foreach (KeyValuePair<int, ItemSlot2> pair in GameGlobals.GetInstance().GetLocalPlayerState().BagItems)
                 {
                     ItemSlot2 bagSlot = pair.Value;
                     // Only slots whose item kind matches the requested type are listed. Merge and
@@ -1333,19 +1333,19 @@ namespace Equipment
                     if (itemType == Defs.ItemType.IT_Equipment && CanPutOnEquip == Visibility.Visible)
                     {
                         isEquip = true;
-                        EquipmentTemplate template = GameGlobals.abht().GetDataManager().viq()
+                        EquipmentTemplate template = GameGlobals.GetInstance().GetDataManager().Equip()
                             .GetItem(bagSlot.itemRef.Value.GetStat13()).Value;
-                        int job = GameGlobals.GetMainPlayer().ztb().zxo;
+                        int job = GameGlobals.GetMainPlayer().GetActorInfo().Attack;
                         int characterId = SelectedCharacter.characterData.itemId;
                         // Partners take their job from hero data (GetCharm). The main role
                         // (MinRoleId) keeps the main player's job, zxo.
                         if (characterId != UnitDefs.MinRoleId)
                         {
-                            job = GameGlobals.abht().GetDataManager().vjh().GetItem(characterId).Value.GetCharm();
+                            job = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(characterId).Value.GetCharm();
                             // A template job of 999 matches any job. The level check always uses
                             // the main player's level (zxp), even for partners.
                             if ((template.Job == 999 || job == template.Job) &&
-                                GameGlobals.GetMainPlayer().ztb().zxp >= template.level)
+                                GameGlobals.GetMainPlayer().GetActorInfo().Defence >= template.level)
                             {
                                 ArmorCraftViewModel bagItem = CreateBagItem(bagSlot, itemType);
                                 bagList.Add(bagItem);
@@ -1354,7 +1354,7 @@ namespace Equipment
                         }
                         else if (template.Job == 999 || job == template.Job)
                         {
-                            if (GameGlobals.GetMainPlayer().ztb().zxp >= template.level)
+                            if (GameGlobals.GetMainPlayer().GetActorInfo().Defence >= template.level)
                             {
                                 ArmorCraftViewModel bagItem = CreateBagItem(bagSlot, itemType);
                                 bagItem.RefreshMergeState(false);
@@ -1380,13 +1380,13 @@ namespace Equipment
             {
                 if (itemType == Defs.ItemType.IT_Enchant)
                 {
-                    geb(HasNoEnchantItem, Visibility.Visible);
-                    geb(HasNoEnchant, Visibility.Hidden);
+                    SetValue(HasNoEnchantItem, Visibility.Visible);
+                    SetValue(HasNoEnchant, Visibility.Hidden);
                 }
                 else if (itemType == Defs.ItemType.IT_Equipment)
                 {
-                    geb(UpEquip, Visibility.Hidden);
-                    geb(NoUpEquip, Visibility.Visible);
+                    SetValue(UpEquip, Visibility.Hidden);
+                    SetValue(NoUpEquip, Visibility.Visible);
                 }
             }
 
@@ -1445,13 +1445,13 @@ namespace Equipment
                         // passed as bagList. Every call shown passes ArmorBagList, so the two are
                         // the same list.
                         ArmorCraftViewModel firstItem = ArmorBagList[0];
-                        geb(selectProperty, firstItem);
+                        SetValue(selectProperty, firstItem);
                         SelectedArmor = firstItem;
                         if (CurrentTab == ArmorCompoundPanel.TabType.EnchantArmorTab)
                         {
                             SelectedEnchantArmor = firstItem;
-                            geb(HasNoEnchantItem, Visibility.Hidden);
-                            geb(HasNoEnchant, Visibility.Visible);
+                            SetValue(HasNoEnchantItem, Visibility.Hidden);
+                            SetValue(HasNoEnchant, Visibility.Visible);
                         }
 
                         SelectedSlot = -1;
@@ -1463,12 +1463,12 @@ namespace Equipment
             // Selection then moves to the cell with the same selected level, if one is found.
             if (PreviousSelection != null)
             {
-                geb(selectProperty, ArmorBagList[0]);
+                SetValue(selectProperty, ArmorBagList[0]);
                 foreach (ArmorCraftViewModel bagItem in ArmorBagList)
                 {
                     if (bagItem.GetSelectedLevel() == PreviousSelection.GetSelectedLevel())
                     {
-                        geb(selectProperty, bagItem);
+                        SetValue(selectProperty, bagItem);
                         break;
                     }
                 }
@@ -1487,13 +1487,13 @@ namespace Equipment
             // instead of the details.
             if (SelectedArmor != null && SelectedArmor.itemId == -1)
             {
-                geb(HasArmor, Visibility.Hidden);
-                geb(HasNoArmor, Visibility.Visible);
+                SetValue(HasArmor, Visibility.Hidden);
+                SetValue(HasNoArmor, Visibility.Visible);
                 return;
             }
 
-            geb(HasArmor, Visibility.Visible);
-            geb(HasNoArmor, Visibility.Hidden);
+            SetValue(HasArmor, Visibility.Visible);
+            SetValue(HasNoArmor, Visibility.Hidden);
         }
 
         private void RefreshSlotItems()
@@ -1502,7 +1502,7 @@ namespace Equipment
             // dataIndex ends at the first loadout whose version matches the selected character's
             // id. If none matches, it equals the loadout count, and the guard below skips filling.
             int dataIndex = 0;
-            foreach (Loadout2 loadout in GameGlobals.abht().GetLocalPlayerState().vyw)
+            foreach (Loadout2 loadout in GameGlobals.GetInstance().GetLocalPlayerState().RoleList)
             {
                 if (loadout.GetVersion() == SelectedCharacter.characterData.itemId)
                     break;
@@ -1514,11 +1514,11 @@ namespace Equipment
             // below. entry.slot must lie in 1..9 or the array index throws.
             int[] isExitEquipPos = {1, 2, 3, 4, 5, 6, 7, 8, 9};
 
-            if (GameGlobals.abht().GetLocalPlayerState().vyw.Count > dataIndex)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().RoleList.Count > dataIndex)
             {
-                foreach (LoadoutEntry entry in GameGlobals.abht().GetLocalPlayerState().vyw[dataIndex].GetEntries())
+                foreach (LoadoutEntry entry in GameGlobals.GetInstance().GetLocalPlayerState().RoleList[dataIndex].GetEntries())
                 {
-                    foreach (EquipSlot2 equipSlot in GameGlobals.abht().GetLocalPlayerState().EquipmentList)
+                    foreach (EquipSlot2 equipSlot in GameGlobals.GetInstance().GetLocalPlayerState().EquipmentList)
                     {
                         // Loadout entries point at equipped items by equipIndex. Each matching
                         // equip slot yields a slot item whose requiredLevel is the loadout
@@ -1589,13 +1589,13 @@ namespace Equipment
             if (SelectedArmor.itemId == -1)
             {
                 SlotItems[0].SetChecked(Visibility.Hidden);
-                geb(HasArmor, Visibility.Hidden);
-                geb(HasNoArmor, Visibility.Visible);
+                SetValue(HasArmor, Visibility.Hidden);
+                SetValue(HasNoArmor, Visibility.Visible);
                 return;
             }
 
-            geb(HasArmor, Visibility.Visible);
-            geb(HasNoArmor, Visibility.Hidden);
+            SetValue(HasArmor, Visibility.Visible);
+            SetValue(HasNoArmor, Visibility.Hidden);
         }
 
         /// <summary>
@@ -1641,31 +1641,31 @@ namespace Equipment
                     switch (slotItem.requiredLevel)
                     {
                         case 1:
-                            geb(Armor1RadioBtn, slotItem);
+                            SetValue(Armor1RadioBtn, slotItem);
                             break;
                         case 2:
-                            geb(Armor2RadioBtn, slotItem);
+                            SetValue(Armor2RadioBtn, slotItem);
                             break;
                         case 3:
-                            geb(Armor3RadioBtn, slotItem);
+                            SetValue(Armor3RadioBtn, slotItem);
                             break;
                         case 4:
-                            geb(Armor4RadioBtn, slotItem);
+                            SetValue(Armor4RadioBtn, slotItem);
                             break;
                         case 5:
-                            geb(Armor5RadioBtn, slotItem);
+                            SetValue(Armor5RadioBtn, slotItem);
                             break;
                         case 6:
-                            geb(Armor6RadioBtn, slotItem);
+                            SetValue(Armor6RadioBtn, slotItem);
                             break;
                         case 7:
-                            geb(Armor7RadioBtn, slotItem);
+                            SetValue(Armor7RadioBtn, slotItem);
                             break;
                         case 8:
-                            geb(Armor8RadioBtn, slotItem);
+                            SetValue(Armor8RadioBtn, slotItem);
                             break;
                         case 9:
-                            geb(Armor9RadioBtn, slotItem);
+                            SetValue(Armor9RadioBtn, slotItem);
                             break;
                     }
                 }
@@ -1678,67 +1678,67 @@ namespace Equipment
         /// </summary>
         public void RefreshSelectedItemInfo()
         {
-            ItemRef<ItemRecord> item = GameGlobals.abht().GetDataManager().vjg().GetItem(SelectedArmor.itemId);
+            ItemRef<ItemRecord> item = GameGlobals.GetInstance().GetDataManager().Item().GetItem(SelectedArmor.itemId);
             if (item == null)
                 return;
 
-            geb(IsEquip, Visibility.Visible);
-            geb(IsMergeItem, Visibility.Collapsed);
+            SetValue(IsEquip, Visibility.Visible);
+            SetValue(IsMergeItem, Visibility.Collapsed);
             int templateId = item.Value.GetStat13();
-            ItemRef<EquipmentTemplate> template = GameGlobals.abht().GetDataManager().viq().GetItem(templateId);
+            ItemRef<EquipmentTemplate> template = GameGlobals.GetInstance().GetDataManager().Equip().GetItem(templateId);
             if (template != null)
             {
-                string weaponLimit = GameGlobals.abht().GetHudManager()
+                string weaponLimit = GameGlobals.GetInstance().GetHudManager()
                     .GetWeaponText(template.Value.GetWeaponType(), (int) template.Value.GetEquipSlot());
-                geb(CurIcon, GameGlobals.abht().GetDataManager().vjg().GetItem(SelectedArmor.itemId).Value.icon);
-                geb(HaveCurIcon, Visibility.Visible);
+                SetValue(CurIcon, GameGlobals.GetInstance().GetDataManager().Item().GetItem(SelectedArmor.itemId).Value.icon);
+                SetValue(HaveCurIcon, Visibility.Visible);
                 // An empty icon binds the text "null" and hides the icon. Otherwise the quality
                 // value drives the frame.
-                if (GameGlobals.abht().GetDataManager().vjg().GetItem(SelectedArmor.itemId).Value.icon == "")
+                if (GameGlobals.GetInstance().GetDataManager().Item().GetItem(SelectedArmor.itemId).Value.icon == "")
                 {
-                    geb(CurIcon, "null");
-                    geb(HaveCurIcon, Visibility.Hidden);
+                    SetValue(CurIcon, "null");
+                    SetValue(HaveCurIcon, Visibility.Hidden);
                 }
                 else
                 {
-                    geb(CurQuality, GameGlobals.abht().GetDataManager().vjg().GetItem(SelectedArmor.itemId).Value.GetStat12());
+                    SetValue(CurQuality, GameGlobals.GetInstance().GetDataManager().Item().GetItem(SelectedArmor.itemId).Value.GetStat12());
                 }
 
-                geb(WeaponLimit, weaponLimit);
-                geb(WeaponName,
-                    ColorPalette.GetLevelColor(GameGlobals.abht().GetDataManager().vjg().GetItem(SelectedArmor.itemId).Value.GetStat12()) +
+                SetValue(WeaponLimit, weaponLimit);
+                SetValue(WeaponName,
+                    ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(SelectedArmor.itemId).Value.GetStat12()) +
                     template.Value.Name);
 
                 // The job line is green when the wearer's job matches, red otherwise. Job 999 is
                 // shown green for every job.
                 if (template.Value.Job != 999)
                 {
-                    int job = GameGlobals.GetMainPlayer().ztb().zxo;
+                    int job = GameGlobals.GetMainPlayer().GetActorInfo().Attack;
                     int characterId = SelectedCharacter.characterData.itemId;
                     if (characterId != UnitDefs.MinRoleId)
                     {
-                        job = GameGlobals.abht().GetDataManager().vjh().GetItem(characterId).Value.GetCharm();
+                        job = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(characterId).Value.GetCharm();
                     }
 
                     string jobColor = template.Value.Job == job ? ColorPalette.GreenColor : ColorPalette.RedColor;
-                    geb(JobLimit, GameGlobals.abht().GetDataManager().vje().vcm("zhuangbei-shihezhiye",
+                    SetValue(JobLimit, GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("zhuangbei-shihezhiye",
                         new object[]
                         {
                             "job",
-                            jobColor + GameGlobals.abht().GetDataManager().vji().GetItem(template.Value.Job).Value.ahzu()
+                            jobColor + GameGlobals.GetInstance().GetDataManager().Profession().GetItem(template.Value.Job).Value.ahzu()
                         }));
                 }
                 else
                 {
-                    geb(JobLimit, GameGlobals.abht().GetDataManager().vje().vcm("zhuangbei-shihezhiye",
+                    SetValue(JobLimit, GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("zhuangbei-shihezhiye",
                         new object[] {"job", ColorPalette.GreenColor + "全职业"}));
                 }
 
                 // The level line compares the template level with the main player's level.
-                string levelColor = GameGlobals.GetMainPlayer().ztb().zxp >= template.Value.level
+                string levelColor = GameGlobals.GetMainPlayer().GetActorInfo().Defence >= template.Value.level
                     ? ColorPalette.GreenColor
                     : ColorPalette.RedColor;
-                geb(LevelLimit, GameGlobals.abht().GetDataManager().vje().vcm("zhuangbei-xuyaodengji",
+                SetValue(LevelLimit, GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("zhuangbei-xuyaodengji",
                     new object[] {"level", levelColor + template.Value.level.ToString()}));
 
                 if (CurrentTab == ArmorCompoundPanel.TabType.ArmorTab)
@@ -1751,15 +1751,15 @@ namespace Equipment
             // equip widgets set above.
             if (item.Value.GetStat14() != 0)
             {
-                geb(IsEquip, Visibility.Collapsed);
-                geb(IsMergeItem, Visibility.Visible);
-                geb(MergeEquip, Visibility.Visible);
-                geb(UpEquip, Visibility.Hidden);
-                geb(NoUpEquip, Visibility.Hidden);
-                geb(DownEquip, Visibility.Hidden);
-                geb(MergeCurIcon, item.Value.icon);
-                geb(MergeCurName, ColorPalette.GetLevelColor(item.Value.GetStat12()) + item.Value.name);
-                geb(MergeDes, item.Value.des);
+                SetValue(IsEquip, Visibility.Collapsed);
+                SetValue(IsMergeItem, Visibility.Visible);
+                SetValue(MergeEquip, Visibility.Visible);
+                SetValue(UpEquip, Visibility.Hidden);
+                SetValue(NoUpEquip, Visibility.Hidden);
+                SetValue(DownEquip, Visibility.Hidden);
+                SetValue(MergeCurIcon, item.Value.icon);
+                SetValue(MergeCurName, ColorPalette.GetLevelColor(item.Value.GetStat12()) + item.Value.name);
+                SetValue(MergeDes, item.Value.des);
             }
         }
 
@@ -1770,11 +1770,11 @@ namespace Equipment
         private void RefreshArmorAttributes(EquipmentTemplate template)
         {
             armorAttributeList.Clear();
-            int enchantItemId = GameGlobals.abht().GetLocalPlayerState().GetPartnerItemId(SelectedArmor.GetSelectedIndex());
+            int enchantItemId = GameGlobals.GetInstance().GetLocalPlayerState().GetPartnerItemId(SelectedArmor.GetSelectedIndex());
             string enchantName = "";
             if (enchantItemId != -1)
             {
-                ItemRecord enchantItem = GameGlobals.abht().GetDataManager().vjg().GetItem(enchantItemId).Value;
+                ItemRecord enchantItem = GameGlobals.GetInstance().GetDataManager().Item().GetItem(enchantItemId).Value;
                 string name = enchantItem.name;
                 // The enchant name's color code is "c" followed by quality + 1. For example,
                 // quality 2 gives "c3".
@@ -1782,65 +1782,65 @@ namespace Equipment
                 enchantName = color + name;
             }
 
-            StatLabel label = new StatLabel(GameGlobals.abht().GetDataManager().vje().vcj("zhuangbei-jichushuxing"), "");
+            StatLabel label = new StatLabel(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-jichushuxing"), "");
             armorAttributeList.Add(label);
 
             if (template.GetAttr1Type() != Defs.AttrType.EXTATTR_NONE)
             {
-                int enhanceLevel = GameGlobals.abht().GetLocalPlayerState().GetEquipSlotLevel((int) template.GetEquipSlot());
+                int enhanceLevel = GameGlobals.GetInstance().GetLocalPlayerState().GetEquipSlotLevel((int) template.GetEquipSlot());
                 string addAttr = "";
                 // The enhance bonus is the attribute times the level multiplier plus a flat value,
                 // truncated. For example, 100 × 0.15 + 3 gives " (+18)".
                 if (enhanceLevel > 0)
                 {
                     addAttr = ColorPalette.GreenColor + " (+" +
-                              (int) (template.attr1 * GameGlobals.abht().GetLocalPlayerState().GetItemPrimaryStat(enhanceLevel, (int) template.GetEquipSlot()) +
-                                     GameGlobals.abht().GetLocalPlayerState().GetItemSecondaryStat(enhanceLevel, (int) template.GetEquipSlot())) + ")";
+                              (int) (template.attr1 * GameGlobals.GetInstance().GetLocalPlayerState().GetItemPrimaryStat(enhanceLevel, (int) template.GetEquipSlot()) +
+                                     GameGlobals.GetInstance().GetLocalPlayerState().GetItemSecondaryStat(enhanceLevel, (int) template.GetEquipSlot())) + ")";
                 }
 
-                label = new StatLabel(GameGlobals.abht().GetDataManager().vje().vcj(template.GetAttr1Type().ToString()),
+                label = new StatLabel(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize(template.GetAttr1Type().ToString()),
                     template.attr1.ToString() + addAttr);
                 armorAttributeList.Add(label);
             }
 
             if (template.GetAttr2Type() != Defs.AttrType.EXTATTR_NONE)
             {
-                int enhanceLevel = GameGlobals.abht().GetLocalPlayerState().GetEquipSlotLevel((int) template.GetEquipSlot());
+                int enhanceLevel = GameGlobals.GetInstance().GetLocalPlayerState().GetEquipSlotLevel((int) template.GetEquipSlot());
                 string addAttr = "";
                 if (enhanceLevel > 0)
                 {
                     addAttr = ColorPalette.GreenColor + " (+" +
-                              (int) (template.attr2 * GameGlobals.abht().GetLocalPlayerState().GetItemPrimaryStat(enhanceLevel, (int) template.GetEquipSlot()) +
-                                     GameGlobals.abht().GetLocalPlayerState().GetItemSecondaryStat(enhanceLevel, (int) template.GetEquipSlot())) + ")";
+                              (int) (template.attr2 * GameGlobals.GetInstance().GetLocalPlayerState().GetItemPrimaryStat(enhanceLevel, (int) template.GetEquipSlot()) +
+                                     GameGlobals.GetInstance().GetLocalPlayerState().GetItemSecondaryStat(enhanceLevel, (int) template.GetEquipSlot())) + ")";
                 }
 
-                label = new StatLabel(GameGlobals.abht().GetDataManager().vje().vcj(template.GetAttr2Type().ToString()),
+                label = new StatLabel(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize(template.GetAttr2Type().ToString()),
                     template.attr2.ToString() + addAttr);
                 armorAttributeList.Add(label);
             }
 
             if (template.GetEquipSlot() == Defs.EquipSlot.Weapon)
             {
-                label = new StatLabel(GameGlobals.abht().GetDataManager().vje().vcj("zhuangbei-wuqitexing"), "");
+                label = new StatLabel(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-wuqitexing"), "");
                 armorAttributeList.Add(label);
-                label = new StatLabel(GameGlobals.abht().GetDataManager().vje().vcj(template.GetAttr3Type().ToString()),
+                label = new StatLabel(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize(template.GetAttr3Type().ToString()),
                     template.GetAttr3Value().ToString());
                 armorAttributeList.Add(label);
             }
 
             // Only the container whose slot count equals the selected index supplies enchant
             // attributes. The first match ends the search.
-            foreach (ItemContainer container in GameGlobals.abht().GetLocalPlayerState().EnchantList)
+            foreach (ItemContainer container in GameGlobals.GetInstance().GetLocalPlayerState().EnchantList)
             {
                 if (container.GetSlotCount() == SelectedArmor.GetSelectedIndex())
                 {
-                    label = new StatLabel(GameGlobals.abht().GetDataManager().vje().vcj("zhuangbei-fumoshuxing"), enchantName);
+                    label = new StatLabel(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-fumoshuxing"), enchantName);
                     armorAttributeList.Add(label);
 
                     foreach (StatAttribute attr in container.GetBag().GetEntries())
                     {
                         string nameType = ((Defs.AttrType) attr.GetAttrType()).ToString();
-                        label = new StatLabel(GameGlobals.abht().GetDataManager().vje().vcj(nameType), attr.value.ToString());
+                        label = new StatLabel(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize(nameType), attr.value.ToString());
                         armorAttributeList.Add(label);
                     }
 
@@ -1848,27 +1848,27 @@ namespace Equipment
                 }
             }
 
-            label = new StatLabel(GameGlobals.abht().GetCurrentUserData().vcj("zhuangbei-taozhuangshuxing"), "");
+            label = new StatLabel(GameGlobals.GetInstance().GetCurrentUserData().Localize("zhuangbei-taozhuangshuxing"), "");
             armorAttributeList.Add(label);
 
-            List<ItemRef<UnitConfig>> suits = GameGlobals.abht().GetDataManager().vin().uvj(template.GetStat1());
-            int wearCount = GameGlobals.abht().GetLocalPlayerState().CountAffinityEquipments(SelectedCharacter.characterData.itemId, template.GetStat1());
+            List<ItemRef<UnitConfig>> suits = GameGlobals.GetInstance().GetDataManager().Suit().FindGroup(template.GetStat1());
+            int wearCount = GameGlobals.GetInstance().GetLocalPlayerState().CountAffinityEquipments(SelectedCharacter.characterData.itemId, template.GetStat1());
             foreach (ItemRef<UnitConfig> suit in suits)
             {
                 string countText = LocaleHelper.FormatPlaceholders(
-                    GameGlobals.abht().GetDataManager().vje().vco("zhuangbei-taozhuangjianshu", false),
+                    GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("zhuangbei-taozhuangjianshu", false),
                     new string[] {"number", suit.Value.GetLevel().ToString()});
                 // A set tier is active once the wearer has at least that tier's piece count.
                 // Inactive tiers are greyed.
                 if (wearCount >= suit.Value.GetLevel())
                 {
                     label = new StatLabel(ColorPalette.DefaultColor + countText,
-                        ColorPalette.DefaultColor + GameGlobals.abht().GetHudManager().GetExtAttrText(suit.Value));
+                        ColorPalette.DefaultColor + GameGlobals.GetInstance().GetHudManager().GetExtAttrText(suit.Value));
                 }
                 else
                 {
                     label = new StatLabel(ColorPalette.GrayColor + countText,
-                        ColorPalette.GrayColor + GameGlobals.abht().GetHudManager().GetExtAttrText(suit.Value));
+                        ColorPalette.GrayColor + GameGlobals.GetInstance().GetHudManager().GetExtAttrText(suit.Value));
                 }
 
                 armorAttributeList.Add(label);
@@ -1881,44 +1881,44 @@ namespace Equipment
         /// </summary>
         private string GetSuitAttributeText(UnitConfig config)
         {
-            var texts = GameGlobals.abht().GetDataManager().vje();
+            var texts = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             string text = "";
-            if (config.GetPart4().adns() != 0f)
-                text = texts.vco("EXTATTR_STR", false) + config.GetPart4().adns();
-            else if (config.GetPart5().adns() != 0f)
-                text = texts.vco("EXTATTR_INT", false) + config.GetPart5().adns();
-            else if (config.GetPart6().adns() != 0f)
-                text = texts.vco("EXTATTR_DEX", false) + config.GetPart6().adns();
-            else if (config.GetPart7().adns() != 0f)
-                text = texts.vco("EXTATTR_CON", false) + config.GetPart7().adns();
-            else if (config.GetPart8().adns() != 0f)
-                text = texts.vco("EXTATTR_PATK", false) + config.GetPart8().adns();
-            else if (config.GetPart9().adns() != 0f)
-                text = texts.vco("EXTATTR_MATK", false) + config.GetPart9().adns();
-            else if (config.GetPart10().adns() != 0f)
-                text = texts.vco("EXTATTR_MDEF", false) + config.GetPart10().adns();
-            else if (config.GetPart11().adns() != 0f)
-                text = texts.vco("EXTATTR_HP", false) + config.GetPart11().adns();
-            else if (config.speed.adns() != 0f)
-                text = texts.vco("EXTATTR_SPEED", false) + config.speed.adns();
-            else if (config.GetPart13().adns() != 0f)
-                text = texts.vco("EXTATTR_TAO", false) + config.GetPart13().adns();
-            else if (config.GetPart14().adns() != 0f)
-                text = texts.vco("EXTATTR_PDEF_ANTI", false) + config.GetPart14().adns();
-            else if (config.GetPart15().adns() != 0f)
-                text = texts.vco("EXTATTR_MDEF_ANTI", false) + config.GetPart15().adns();
-            else if (config.GetPart16().adns() != 0f)
-                text = texts.vco("EXTATTR_PARP", false) + config.GetPart16().adns();
-            else if (config.GetPart17().adns() != 0f)
-                text = texts.vco("EXTATTR_CRIP", false) + config.GetPart17().adns();
-            else if (config.GetPart18().adns() != 0f)
-                text = texts.vco("EXTATTR_PENP", false) + config.GetPart18().adns();
-            else if (config.GetPart19().adns() != 0f)
-                text = texts.vco("EXTATTR_DODP", false) + config.GetPart19().adns();
-            else if (config.GetPart20().adns() != 0f)
-                text = texts.vco("EXTATTR_RESP", false) + config.GetPart20().adns();
-            else if (config.GetPart21().adns() != 0f)
-                text = texts.vco("EXTATTR_HITP", false) + config.GetPart21().adns();
+            if (config.GetPart4().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_STR", false) + config.GetPart4().DurationSeconds();
+            else if (config.GetPart5().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_INT", false) + config.GetPart5().DurationSeconds();
+            else if (config.GetPart6().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_DEX", false) + config.GetPart6().DurationSeconds();
+            else if (config.GetPart7().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_CON", false) + config.GetPart7().DurationSeconds();
+            else if (config.GetPart8().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_PATK", false) + config.GetPart8().DurationSeconds();
+            else if (config.GetPart9().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_MATK", false) + config.GetPart9().DurationSeconds();
+            else if (config.GetPart10().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_MDEF", false) + config.GetPart10().DurationSeconds();
+            else if (config.GetPart11().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_HP", false) + config.GetPart11().DurationSeconds();
+            else if (config.speed.DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_SPEED", false) + config.speed.DurationSeconds();
+            else if (config.GetPart13().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_TAO", false) + config.GetPart13().DurationSeconds();
+            else if (config.GetPart14().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_PDEF_ANTI", false) + config.GetPart14().DurationSeconds();
+            else if (config.GetPart15().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_MDEF_ANTI", false) + config.GetPart15().DurationSeconds();
+            else if (config.GetPart16().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_PARP", false) + config.GetPart16().DurationSeconds();
+            else if (config.GetPart17().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_CRIP", false) + config.GetPart17().DurationSeconds();
+            else if (config.GetPart18().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_PENP", false) + config.GetPart18().DurationSeconds();
+            else if (config.GetPart19().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_DODP", false) + config.GetPart19().DurationSeconds();
+            else if (config.GetPart20().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_RESP", false) + config.GetPart20().DurationSeconds();
+            else if (config.GetPart21().DurationSeconds() != 0f)
+                text = texts.Translate("EXTATTR_HITP", false) + config.GetPart21().DurationSeconds();
             return text;
         }
 
@@ -1935,8 +1935,8 @@ namespace Equipment
                     SelectedCharacter = newValue as CharacterViewModel;
                     // The stored first id is read, which removes it, and is then replaced with the
                     // newly selected character.
-                    GameGlobals.abht().GetUiManager().voo("Enchant:FirstID");
-                    GameGlobals.abht().GetUiManager().vok("Enchant:FirstID", SelectedCharacter.characterData.itemId);
+                    GameGlobals.GetInstance().GetUiManager().voo("Enchant:FirstID");
+                    GameGlobals.GetInstance().GetUiManager().vok("Enchant:FirstID", SelectedCharacter.characterData.itemId);
                     RefreshArmorTab();
                     RefreshBagItems();
                 }
@@ -1985,7 +1985,7 @@ namespace Equipment
             RangeRecord range = (object) evt as RangeRecord;
             // Only a range event with abfg 0 and Max 24 (matching the 24-cell bag) triggers a full
             // refresh and a list rebuild.
-            if (range.abfg == 0 && range.Max == 24)
+            if (range.Min == 0 && range.Max == 24)
             {
                 RefreshArmorTab();
                 BindSlotEffects();
@@ -1997,11 +1997,11 @@ namespace Equipment
         {
             // The model updates only when the selected equip has left the bag and is in the first
             // loadout.
-            if (!GameGlobals.abht().GetLocalPlayerState().vyk.ContainsKey(panel.SelectedEquipIndex) &&
+            if (!GameGlobals.GetInstance().GetLocalPlayerState().BagItems.ContainsKey(panel.SelectedEquipIndex) &&
                 IsSelectedEquipInLoadout())
             {
-                int equipId = GameGlobals.abht().GetDataManager().vjg().GetItem(panel.RequiredCount).Value.GetStat13();
-                EquipmentTemplate template = GameGlobals.abht().GetDataManager().viq().GetItem(equipId).Value;
+                int equipId = GameGlobals.GetInstance().GetDataManager().Item().GetItem(panel.RequiredCount).Value.GetStat13();
+                EquipmentTemplate template = GameGlobals.GetInstance().GetDataManager().Equip().GetItem(equipId).Value;
                 UpdateMainPlayerModel(equipId, template);
             }
         }
@@ -2013,9 +2013,9 @@ namespace Equipment
             // request.
             if (panel.HasInvalidCompound)
             {
-                RequestSender.GetInstance().SendQuadRequest(GameGlobals.abht().GetNetManager().wwi(),
+                RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(),
                     SelectedCharacter.characterData.itemId,
-                    GameGlobals.abht().GetLocalPlayerState().SelectedEquipment.equipIndex, 1);
+                    GameGlobals.GetInstance().GetLocalPlayerState().SelectedEquipment.equipIndex, 1);
                 panel.HasInvalidCompound = false;
             }
         }

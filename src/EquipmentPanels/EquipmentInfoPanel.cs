@@ -36,7 +36,7 @@ namespace EquipmentPanels
 			// reference here.
 			itemInfo = msg.itemData.GetItem();
 			itemId = msg.itemData.itemId;
-			GameGlobals.abht().GetGuiManager().actf();
+			GameGlobals.GetInstance().GetGuiManager().OpenEquipTip();
 		}
 		 
 		public  string GetWeaponText(WeaponType weaponType,int partsType)
@@ -44,25 +44,25 @@ namespace EquipmentPanels
 			switch(weaponType)
 			{
 			case WeaponType.Empty:
-                return GameGlobals.abht().GetDataManager().vje().vcj("huoban-wuqixianding1");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("huoban-wuqixianding1");
 				
 			case WeaponType.Gloves:
-                return GameGlobals.abht().GetDataManager().vje().vcj("huoban-wuqixianding2");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("huoban-wuqixianding2");
 				
 			case WeaponType.TwoHanded:
-                return GameGlobals.abht().GetDataManager().vje().vcj("huoban-wuqixianding3");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("huoban-wuqixianding3");
 				
 			case WeaponType.Wand:
-                return GameGlobals.abht().GetDataManager().vje().vcj("huoban-wuqixianding4");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("huoban-wuqixianding4");
 				
 			case WeaponType.Sword:
-                return GameGlobals.abht().GetDataManager().vje().vcj("huoban-wuqixianding5");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("huoban-wuqixianding5");
 				
 			case WeaponType.Gun:
-                return GameGlobals.abht().GetDataManager().vje().vcj("huoban-wuqixianding6");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("huoban-wuqixianding6");
 				
 			case WeaponType.DualWield:
-                return GameGlobals.abht().GetDataManager().vje().vcj("huoban-wuqixianding7");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("huoban-wuqixianding7");
 				
 			// For equipment, the text comes from the slot type instead of the weapon type.
 			case WeaponType.F: //装备 
@@ -79,28 +79,28 @@ namespace EquipmentPanels
 			{
 			// Slot codes map to their localized names; any unknown code gives an empty string.
 			case 2:
-                return GameGlobals.abht().GetDataManager().vje().vcj("zhuangbei-Head");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-Head");
 
 			case 3:
-                return GameGlobals.abht().GetDataManager().vje().vcj("zhuangbei-Body");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-Body");
 				
 			case 4:
-                return GameGlobals.abht().GetDataManager().vje().vcj("zhuangbei-Leg");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-Leg");
 				
 			case 5:
-                return GameGlobals.abht().GetDataManager().vje().vcj("zhuangbei-Shoe");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-Shoe");
 				
 			case 7:
-                return GameGlobals.abht().GetDataManager().vje().vcj("zhuangbei-Necklace");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-Necklace");
 
 			case 8:
-                return GameGlobals.abht().GetDataManager().vje().vcj("zhuangbei-Ear");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-Ear");
 				
 			case 6:
-                return GameGlobals.abht().GetDataManager().vje().vcj("zhuangbei-Ring");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-Ring");
 				
 			case 9:
-                return GameGlobals.abht().GetDataManager().vje().vcj("zhuangbei-Bracelet");
+                return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-Bracelet");
 				 
 			default: 
 				return "";
@@ -111,44 +111,44 @@ namespace EquipmentPanels
 		{ 
 			string str = "";
 			// Only the first nonzero attribute, in this order, is shown; the rest are skipped.
-			if(item.GetPart4().adns() != 0)
-                 str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_STR", false) + item.GetPart4().adns();
-			else if(item.GetPart5().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_INT", false) + item.GetPart5().adns();
-			else if(item.GetPart6().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_DEX", false) + item.GetPart6().adns();
-			else if(item.GetPart7().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_CON", false) + item.GetPart7().adns();
-			else if(item.GetPart8().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_PATK", false) + item.GetPart8().adns();
-			else if(item.GetPart9().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_MATK", false) + item.GetPart9().adns();
-			else if(item.GetPart10().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_MDEF", false) + item.GetPart10().adns();
-			else if(item.GetPart11().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_HP", false) + item.GetPart11().adns();
-			else if(item.speed.adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_SPEED", false) + item.speed.adns();
-			else if(item.GetPart13().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_TAO", false) + item.GetPart13().adns();
-			else if(item.GetPart6().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_DEX", false) + item.GetPart6().adns();
-			else if(item.GetPart14().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_PDEF_ANTI", false) + item.GetPart14().adns();
-			else if(item.GetPart15().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_MDEF_ANTI", false) + item.GetPart15().adns();
-			else if(item.GetPart16().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_PARP", false) + item.GetPart16().adns();
-			else if(item.GetPart17().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_CRIP", false) + item.GetPart17().adns();
-			else if(item.GetPart18().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_PENP", false) + item.GetPart18().adns();
-			else if(item.GetPart19().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_DODP", false) + item.GetPart19().adns();
-			else if(item.GetPart20().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_RESP", false) + item.GetPart20().adns();
-			else if(item.GetPart21().adns() != 0)
-                str = GameGlobals.abht().GetDataManager().vje().vco("EXTATTR_HITP", false) + item.GetPart21().adns();
+			if(item.GetPart4().DurationSeconds() != 0)
+                 str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_STR", false) + item.GetPart4().DurationSeconds();
+			else if(item.GetPart5().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_INT", false) + item.GetPart5().DurationSeconds();
+			else if(item.GetPart6().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_DEX", false) + item.GetPart6().DurationSeconds();
+			else if(item.GetPart7().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_CON", false) + item.GetPart7().DurationSeconds();
+			else if(item.GetPart8().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_PATK", false) + item.GetPart8().DurationSeconds();
+			else if(item.GetPart9().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_MATK", false) + item.GetPart9().DurationSeconds();
+			else if(item.GetPart10().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_MDEF", false) + item.GetPart10().DurationSeconds();
+			else if(item.GetPart11().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_HP", false) + item.GetPart11().DurationSeconds();
+			else if(item.speed.DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_SPEED", false) + item.speed.DurationSeconds();
+			else if(item.GetPart13().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_TAO", false) + item.GetPart13().DurationSeconds();
+			else if(item.GetPart6().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_DEX", false) + item.GetPart6().DurationSeconds();
+			else if(item.GetPart14().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_PDEF_ANTI", false) + item.GetPart14().DurationSeconds();
+			else if(item.GetPart15().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_MDEF_ANTI", false) + item.GetPart15().DurationSeconds();
+			else if(item.GetPart16().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_PARP", false) + item.GetPart16().DurationSeconds();
+			else if(item.GetPart17().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_CRIP", false) + item.GetPart17().DurationSeconds();
+			else if(item.GetPart18().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_PENP", false) + item.GetPart18().DurationSeconds();
+			else if(item.GetPart19().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_DODP", false) + item.GetPart19().DurationSeconds();
+			else if(item.GetPart20().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_RESP", false) + item.GetPart20().DurationSeconds();
+			else if(item.GetPart21().DurationSeconds() != 0)
+                str = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("EXTATTR_HITP", false) + item.GetPart21().DurationSeconds();
 
 			return str;
 		}

@@ -67,7 +67,7 @@ namespace FightTemple
             {
                 openType = type;
             }
-            BaseWindow ui = GameGlobals.abht().GetGuiManager().acvi(openType);
+            BaseWindow ui = GameGlobals.GetInstance().GetGuiManager().FindPopup(openType);
             if (ui != null)
             {
                 ui.Release();
@@ -76,21 +76,21 @@ namespace FightTemple
             //竞技场
             if (type == typeof(ArenaTab))
             {
-                GameGlobals.abht().GetGuiManager().acsj();
+                GameGlobals.GetInstance().GetGuiManager().OpenArena();
             }
             //排位赛
             if (type == typeof(HeroRankTab))
             {
-                GameGlobals.abht().GetGuiManager().acsk();
+                GameGlobals.GetInstance().GetGuiManager().OpenHeroRank();
             }
             //10进5
             if (type == typeof(TenCutPanel))
             {
-                GameGlobals.abht().GetGuiManager().acsl();
+                GameGlobals.GetInstance().GetGuiManager().OpenTabTenCut();
             }
             if (type == typeof(FightShopTab))
             {
-                GameGlobals.abht().GetGuiManager().acsm();
+                GameGlobals.GetInstance().GetGuiManager().OpenTabFightShop();
             }
         }
 
@@ -100,7 +100,7 @@ namespace FightTemple
         protected override void OnDestroy()
         {
             base.OnDestroy();
-            BaseWindow ui = GameGlobals.abht().GetGuiManager().acvi(openType);
+            BaseWindow ui = GameGlobals.GetInstance().GetGuiManager().FindPopup(openType);
             if (ui != null)
             {
                 ui.Release();

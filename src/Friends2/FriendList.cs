@@ -41,13 +41,13 @@ public class FriendList : awr.MessageBase
 	
 	public FriendList() 
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		_Friends = new List<App.Messages.Mail.MailMessage>();
 	}
 	
 	public FriendList(byte[] data) 
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		_Friends = new List<App.Messages.Mail.MailMessage>();
 		Deserialize(data);
 	}

@@ -24,11 +24,11 @@ namespace FunctionUnlock
 
             if (dataContext.FunctionId == 37)
             {
-                GameGlobals.abht().TaskManager.aclw(GameGlobals.abht().GetLocalPlayerController().CreateNpcInteractRoutine(4225), 0u);
+                GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateNpcInteractRoutine(4225), 0u);
             }
             else if (dataContext.FunctionId == 38)
             {
-                GameGlobals.abht().TaskManager.aclw(GameGlobals.abht().GetLocalPlayerController().CreateNpcInteractRoutine(4226), 0u);
+                GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateNpcInteractRoutine(4226), 0u);
             }
 
             Release();

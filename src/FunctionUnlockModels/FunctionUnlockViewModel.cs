@@ -26,11 +26,11 @@ namespace FunctionUnlockModels
         {
             get
             {
-                return (string)gec(FunctionDescribeProperty);
+                return (string)GetValue(FunctionDescribeProperty);
             }
             set
             {
-                geb(FunctionDescribeProperty, value);
+                SetValue(FunctionDescribeProperty, value);
             }
         }
 
@@ -38,11 +38,11 @@ namespace FunctionUnlockModels
         {
             get
             {
-                return (string)gec(ScreenshotNameProperty);
+                return (string)GetValue(ScreenshotNameProperty);
             }
             set
             {
-                geb(ScreenshotNameProperty, value);
+                SetValue(ScreenshotNameProperty, value);
             }
         }
 
@@ -52,10 +52,10 @@ namespace FunctionUnlockModels
         /// </summary>
         public void LoadFunction(int workType)
         {
-            ItemRef<FunctionUnlockInfo> table = GameGlobals.abht().GetDataManager().vjo().GetItem(workType);
+            ItemRef<FunctionUnlockInfo> table = GameGlobals.GetInstance().GetDataManager().FunctionUnlock().GetItem(workType);
 
-            geb(FunctionDescribeProperty, table.Value.des);
-            geb(ScreenshotNameProperty, table.Value.icon);
+            SetValue(FunctionDescribeProperty, table.Value.des);
+            SetValue(ScreenshotNameProperty, table.Value.icon);
             FunctionId = workType;
         }
 

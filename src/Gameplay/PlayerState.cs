@@ -56,12 +56,6 @@ public class PlayerState
 		public int SelectedCollectionId;
 		public List<App.Emotes.EmoteSlot> CollectionItems;
 
-		// Callers name the fields in declaration order wer, wes, wet: wes is the collection
-		// level, wer its experience.
-		public int wer { get { return CollectionSlots; } set { CollectionSlots = value; } }
-		public int wes { get { return SelectedCollectionId; } set { SelectedCollectionId = value; } }
-		public List<App.Emotes.EmoteSlot> wet { get { return CollectionItems; } }
-
 		public CollectionState()
 		{
 			CollectionItems = new List<App.Emotes.EmoteSlot>();
@@ -75,13 +69,6 @@ public class PlayerState
 		public int MountCount;
 		public int MountSlots;
 		public List<App.Mails.MailEntry> MountList;
-
-		// Callers name the fields in declaration order wen, weo, wep, weq: wen is the ridden
-		// mount id, weo the ride flags and wep 1 while a mount is ridden.
-		public int wen { get { return SelectedMountId; } set { SelectedMountId = value; } }
-		public int weo { get { return MountCount; } set { MountCount = value; } }
-		public int wep { get { return MountSlots; } set { MountSlots = value; } }
-		public List<App.Mails.MailEntry> weq { get { return MountList; } }
 
 		public MountState()
 		{
@@ -147,29 +134,6 @@ public class PlayerState
 	public ActivityRewards.ActivityReward2 Wishes;
 	public List<int> UnlockFlags;
 	public DailyLogin.DailyLoginGate Fortune;
-
-	// Callers name these members by their obfuscated names (the obfuscator named the
-	// members in declaration order: fields from vyi on, then methods from wbl on).
-
-	public ArmyManagement.ArmyManager wah { get { return Energy; } set { Energy = value; } }
-	public bool wdk(GameDefinitions.GameConstants2.FunctionUnlockType a) { return IsFunctionUnlocked(a); }
-	public Activity.Unlocks.ActivityManager waj { get { return Activities; } set { Activities = value; } }
-	public LevelSystem.LevelProgress2 vzy { get { return Progress; } set { Progress = value; } }
-	public SoulFusion.SoulFusionController wam { get { return Reservation; } set { Reservation = value; } }
-	public Talismans.TalismanManager waa { get { return Craft; } set { Craft = value; } }
-	public bool wbr(int a, out int b) { return TryGetCommValue(a, out b); }
-	public int wbz(WalletType a) { return GetWalletBalance(a); }
-	public EffectsUI.EffectController wap { get { return Campaign; } set { Campaign = value; } }
-	public void wbq(int a, int b, bool c = true) { SetCommValue(a, b, c); }
-	public Dictionary<int, ItemSlots.ItemSlot2> vyk { get { return BagItems; } set { BagItems = value; } }
-	public List<App.Player.Vitals.Vitals2> vzp { get { return Tasks; } set { Tasks = value; } }
-	public App.Equipment.Templates.EquipmentTemplate wcz(int a, int b) { return FindEquippedLevelData(a, b); }
-	public Dictionary<int, App.Player.Profile.PlayerProfile2> vzl { get { return Partners; } set { Partners = value; } }
-	public List<int> vyq { get { return PendingIds; } set { PendingIds = value; } }
-	public List<App.Player.Profile.PlayerProfile2> wbs() { return GetWorkingPartners(); }
-	public List<Game.Loadouts.Loadout2> vyw { get { return RoleList; } set { RoleList = value; } }
-	public string wdf(int a, int b) { return BuildItemDescription(a, b); }
-	public List<int> vyr { get { return QueuedIds; } set { QueuedIds = value; } }
 
 	public PlayerState()
 	{
@@ -447,7 +411,7 @@ public class PlayerState
 		// spent on Tower skills. Example: level 30, BaseLevel 2 and 3 spent levels gives 5 + 2 + 1
 		// − 3 = 5. Integer division drops halves, and levels under 20 push the first term
 		// negative.
-		return (App.GameGlobals.GetMainPlayer().GetStats().zxp - 20) / 2 + App.GameGlobals.GetInstance().GetLocalPlayerState().BaseLevel + 1 - i;
+		return (App.GameGlobals.GetMainPlayer().GetStats().Defence - 20) / 2 + App.GameGlobals.GetInstance().GetLocalPlayerState().BaseLevel + 1 - i;
 	}
 
 	public List<global::Rewards.RewardEntry> GetSkillSlotsOf(int a)
@@ -2500,27 +2464,8 @@ public class PlayerState
 	public LevelSystem.LevelProgress2 VIPInfo { get { return Progress; } }
 	public LevelSystem.LevelProgress2 VipInfo { get { return Progress; } }
 	public LevelSystem.LevelProgress2 Profile { get { return Progress; } }
-	public List<global::Rewards.RewardEntry> vyo { get { return EquippedSkills; } set { EquippedSkills = value; } }
-	public List<global::Rewards.RewardEntry> vyp { get { return ActiveSkillSlots; } set { ActiveSkillSlots = value; } }
-	public Dictionary<WalletType, int> vyi { get { return Wallets; } set { Wallets = value; } }
-	public List<App.Player.Position.Position3> vys { get { return RoleSkillBindings; } set { RoleSkillBindings = value; } }
-	public List<App.Equipment.Slots.EquipSlot2> vyt { get { return EquipmentList; } set { EquipmentList = value; } }
-	public List<App.Equipment.Slots.EquipSlot2> vyu { get { return EquipmentCache; } set { EquipmentCache = value; } }
-	public App.Equipment.Slots.EquipSlot2 vyv { get { return SelectedEquipment; } set { SelectedEquipment = value; } }
-	public int vzk { get { return LoadStage; } set { LoadStage = value; } }
-	public HeroDungeon.HeroDungeonModel waf { get { return Quests; } set { Quests = value; } }
 	public int war { get { return PlayRounds; } set { PlayRounds = value; } }
 	public TalismanData.TalismanPayload was { get { return Vip; } set { Vip = value; } }
-	public BattleSchedules.BattleTimeWindow wau { get { return Cards; } set { Cards = value; } }
-	public App.Items9.ItemFinder waz { get { return Invites; } set { Invites = value; } }
-	public Tutorial.Progress.ProgressCounter wba { get { return Signin; } set { Signin = value; } }
-	public Dictionary<string, string> wbd { get { return TextOverrides; } set { TextOverrides = value; } }
-	public ActivityRewards.ActivityReward2 wbi { get { return Wishes; } set { Wishes = value; } }
-	public int wbx() { return SyncVersion(); }
-	public int wdd(int a) { return GetBagCount(a); }
-	public bool wdl(int a) { return IsActivityAvailable(a); }
-	public void wds() { BuyActivityTickets(); }
-	public List<ItemSlots.ItemSlot2> wdt(GameDefinitions.GameConstants2.ItemType[] a) { return GetSortedItemsByType(a); }
 	// The partner warehouse's places: the RMB-extend value of type 4 (HandleRmbInfo) sets StaminaMax, which nothing else reads.
 	public int WarehouseCapacity { get { return StaminaMax; } }
 	// The activities' open state, read as status flags (Status.IsSet(id): activity id open now).

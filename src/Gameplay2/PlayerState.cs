@@ -340,13 +340,13 @@ namespace Gameplay2
 			keys = a;
 			cachedSize = 0; }
 		public PlayerState() {
-			Bootstrapper.Bootstrap3.atbt(); }
+			Bootstrapper.Bootstrap3.EnsureInitialized(); }
 		/// <summary>
 		/// Decodes the whole array into a fresh instance. Any field missing from the bytes keeps
 		/// its default value.
 		/// </summary>
 		public PlayerState(byte[] a) {
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			MergeFrom(a); }
 		/// <summary>
 		/// Returns the exact byte count that WriteTo produces. Each line here must mirror the

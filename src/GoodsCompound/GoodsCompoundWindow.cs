@@ -31,7 +31,7 @@ namespace GoodsCompound
 
         public GoodsCompoundWindow()
         {
-            m_pUITextTable = GameGlobals.abht().GetDataManager().vje();
+            m_pUITextTable = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             DataContext = new CompoundViewModel(this);
             m_WindowContext = DataContext as CompoundViewModel;
         }
@@ -50,18 +50,18 @@ namespace GoodsCompound
 
             EquipmentChooseViewModel.BackCompoundRequested = false;
             EquipmentChooseViewModel.CancelRequested = false;
-            string szTip = (string)GameGlobals.abht().GetUiManager().voo("Compound:FirstWin");
-            object PlaID = GameGlobals.abht().GetUiManager().voo("Compound:PlaID");
-            string FirstPName = (string)GameGlobals.abht().GetUiManager().voo("Compound:FirstPName");
-            string Choose = (string)GameGlobals.abht().GetUiManager().voo("Compound:Choose");
+            string szTip = (string)GameGlobals.GetInstance().GetUiManager().voo("Compound:FirstWin");
+            object PlaID = GameGlobals.GetInstance().GetUiManager().voo("Compound:PlaID");
+            string FirstPName = (string)GameGlobals.GetInstance().GetUiManager().voo("Compound:FirstPName");
+            string Choose = (string)GameGlobals.GetInstance().GetUiManager().voo("Compound:Choose");
             Release();
         }
 
         void BackBag(StateButton btn)
         {
-            string FirstPName = (string)GameGlobals.abht().GetUiManager().voo("Compound:FirstPName");
-            string Choose = (string)GameGlobals.abht().GetUiManager().voo("Compound:Choose");
-            string DaKai = (string)GameGlobals.abht().GetUiManager().voo("Compound:DaKai");
+            string FirstPName = (string)GameGlobals.GetInstance().GetUiManager().voo("Compound:FirstPName");
+            string Choose = (string)GameGlobals.GetInstance().GetUiManager().voo("Compound:Choose");
+            string DaKai = (string)GameGlobals.GetInstance().GetUiManager().voo("Compound:DaKai");
 
             Release();
         }
@@ -80,27 +80,27 @@ namespace GoodsCompound
             }
 
             CompoundViewModel viewModel = DataContext as CompoundViewModel;
-            DataTable<EquipmentTemplate> m_EquipCompoundInfo = GameGlobals.abht().GetDataManager().viq();
-            int m_QuipIndex = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.itemRef.Value.GetStat14()).Value.aggt();
+            DataTable<EquipmentTemplate> m_EquipCompoundInfo = GameGlobals.GetInstance().GetDataManager().Equip();
+            int m_QuipIndex = GameGlobals.GetInstance().GetDataManager().Item().GetItem(viewModel.SelectedKeyGoods.Item.itemRef.Value.GetStat14()).Value.GetStat13();
             ItemRef<EquipmentTemplate> tmp_ECO = m_EquipCompoundInfo.GetItem(m_QuipIndex);
-            if (tmp_ECO.Value.level <= GameGlobals.GetMainPlayer().ztb().zxp)
+            if (tmp_ECO.Value.level <= GameGlobals.GetMainPlayer().GetActorInfo().Defence)
             {
                 // PendingY and PendingX are filled from the urz item row after the request goes
                 // out. Both branches must keep that order and those values in step.
-                RequestSender.GetInstance().SendStatePairRequestF(viewModel.HaveCount, viewModel.SelectedKeyGoods.uaw.itemId);
-                viewModel.PendingY = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.itemId).Value.GetStat14();
-                viewModel.PendingX = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.itemId).Value.GetStat15();
+                RequestSender.GetInstance().SendStatePairRequestF(viewModel.HaveCount, viewModel.SelectedKeyGoods.Item.itemId);
+                viewModel.PendingY = GameGlobals.GetInstance().GetDataManager().Item().GetItem(viewModel.SelectedKeyGoods.Item.itemId).Value.GetStat14();
+                viewModel.PendingX = GameGlobals.GetInstance().GetDataManager().Item().GetItem(viewModel.SelectedKeyGoods.Item.itemId).Value.GetStat15();
                 return;
             }
 
-            GameGlobals.abht().GetGuiManager().OpenMessageBox(
+            GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(
                 m_pUITextTable.Localize("daoju-wufazhuangbei"),
                 MessageBox2.ButtonType.OKCancel,
                 () =>
                 {
-                    RequestSender.GetInstance().SendStatePairRequestF(viewModel.HaveCount, viewModel.SelectedKeyGoods.uaw.itemId);
-                    viewModel.PendingY = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.itemId).Value.GetStat14();
-                    viewModel.PendingX = GameGlobals.abht().GetDataManager().vjg().GetItem(viewModel.SelectedKeyGoods.uaw.itemId).Value.GetStat15();
+                    RequestSender.GetInstance().SendStatePairRequestF(viewModel.HaveCount, viewModel.SelectedKeyGoods.Item.itemId);
+                    viewModel.PendingY = GameGlobals.GetInstance().GetDataManager().Item().GetItem(viewModel.SelectedKeyGoods.Item.itemId).Value.GetStat14();
+                    viewModel.PendingX = GameGlobals.GetInstance().GetDataManager().Item().GetItem(viewModel.SelectedKeyGoods.Item.itemId).Value.GetStat15();
                 },
                 null,
                 null);
@@ -112,7 +112,7 @@ namespace GoodsCompound
         /// </summary>
         void CollectGoods(StateButton btn)
         {
-            if (null != GameGlobals.abht().GetUiManager().voo("Lesson:CollectGoods"))
+            if (null != GameGlobals.GetInstance().GetUiManager().voo("Lesson:CollectGoods"))
             {
                 if (null != CollectCallback)
                 {
@@ -120,7 +120,7 @@ namespace GoodsCompound
                     CollectCallback = null;
                 }
 
-                GameGlobals.abht().GetGuiManager().OpenMessageBox(
+                GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(
                     m_pUITextTable.Localize("xinshouzhiyin-hecheng7"),
                     MessageBox2.ButtonType.OK,
                     () => { },
@@ -128,41 +128,41 @@ namespace GoodsCompound
                     null);
                 return;
             }
-            TextLocalizer textLocalizer = GameGlobals.abht().GetDataManager().vje();
+            TextLocalizer textLocalizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             // type selects how the goods are obtained: 0 uses acqMethod directly, 1 travels there,
             // and 2 looks up a shop that sells them.
-            int acqMethod = m_WindowContext.SelectedCompoundGoods.uaw.ItemData().GetStat29();
-            if (m_WindowContext.SelectedCompoundGoods.uaw.ItemData().type == 0)
+            int acqMethod = m_WindowContext.SelectedCompoundGoods.Item.ItemData().GetStat29();
+            if (m_WindowContext.SelectedCompoundGoods.Item.ItemData().type == 0)
             {
-                GameGlobals.abht().GetLocalPlayerState().waj.fzo(acqMethod);
+                GameGlobals.GetInstance().GetLocalPlayerState().Activities.ExecuteActivity(acqMethod);
             }
 
             // Travel starts only when acqMethod differs from the value acao returns. The window is
             // released before the task is queued.
-            if (m_WindowContext.SelectedCompoundGoods.uaw.ItemData().type == 1 && acqMethod != GameGlobals.abht().GetGameFlow().acao())
+            if (m_WindowContext.SelectedCompoundGoods.Item.ItemData().type == 1 && acqMethod != GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId())
             {
                 Release();
-                GameGlobals.abht().TaskManager.aclw(GameGlobals.abht().GetLocalPlayerController().CreateEnterSceneRoutine(acqMethod, true), 0u);
+                GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateEnterSceneRoutine(acqMethod, true), 0u);
             }
 
-            if (m_WindowContext.SelectedCompoundGoods.uaw.ItemData().type == 2)
+            if (m_WindowContext.SelectedCompoundGoods.Item.ItemData().type == 2)
             {
                 // Shops whose opening task passes wgt come first. Only if none pass does the
                 // lookup fall back to the other shops, and then it just names the NPC in a message
                 // instead of travelling.
-                IDictionary<int, ArrayList> equipWindowShopInfo = GetWindowShopinfo(m_WindowContext.SelectedCompoundGoods.uaw.itemId, true);
+                IDictionary<int, ArrayList> equipWindowShopInfo = GetWindowShopinfo(m_WindowContext.SelectedCompoundGoods.Item.itemId, true);
                 GameConstants2.NPCFuncType equipShopType = GameConstants2.NPCFuncType.NPCFUNC_NONE;
-                int playerLv = GameGlobals.abht().GetGameFlow().GetRespawnSceneId();
+                int playerLv = GameGlobals.GetInstance().GetGameFlow().GetRespawnSceneId();
                 if (equipWindowShopInfo.Count == 0)
                 {
-                    IDictionary<int, ArrayList> equipWindowShopInfo1 = GetWindowShopinfo(m_WindowContext.SelectedCompoundGoods.uaw.itemId, false);
+                    IDictionary<int, ArrayList> equipWindowShopInfo1 = GetWindowShopinfo(m_WindowContext.SelectedCompoundGoods.Item.itemId, false);
                     if (equipWindowShopInfo1.Count != 0)
                     {
                         int normaleqindex = equipWindowShopInfo1.ContainsKey(playerLv) ? playerLv : GetequipWindowShop(equipWindowShopInfo1, playerLv);
                         equipShopType = GetequipShopType(normaleqindex, equipWindowShopInfo1);
-                        int npcid = GameGlobals.abht().GetDataManager().vih().uvy(normaleqindex, equipShopType);
-                        string npcname = GameGlobals.abht().GetDataManager().vih().GetItem(npcid).Value.Name;
-                        GameGlobals.abht().GetGuiManager().OpenMessageBox(
+                        int npcid = GameGlobals.GetInstance().GetDataManager().NpcTalk().FindNpcId(normaleqindex, equipShopType);
+                        string npcname = GameGlobals.GetInstance().GetDataManager().NpcTalk().GetItem(npcid).Value.Name;
+                        GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(
                             textLocalizer.LocalizeFormat("daoju-hechengxunlu", new object[] { "Name", npcname }),
                             MessageBox2.ButtonType.OK,
                             null,
@@ -189,14 +189,14 @@ namespace GoodsCompound
                         equipShopType = GetequipShopType(eqindex, equipWindowShopInfo);
                     }
 
-                    int normaleqnpc = GameGlobals.abht().GetDataManager().vih().uvy(eqindex, equipShopType);
+                    int normaleqnpc = GameGlobals.GetInstance().GetDataManager().NpcTalk().FindNpcId(eqindex, equipShopType);
 
                     // -1 means no NPC was found. In that case the window stays open and nothing
                     // happens.
                     if (normaleqnpc != -1)
                     {
                         Release();
-                        GameGlobals.abht().TaskManager.aclw(GameGlobals.abht().GetLocalPlayerController().CreateNpcInteractRoutine(normaleqnpc), 0u);
+                        GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetLocalPlayerController().CreateNpcInteractRoutine(normaleqnpc), 0u);
                     }
                 }
             }
@@ -258,7 +258,7 @@ namespace GoodsCompound
             {
                 for (int i = 0; i < list[_selectlv].Count; i++)
                 {
-                    ShopEntry tmp = GameGlobals.abht().GetDataManager().vhy().GetItem((int)list[_selectlv][i]).Value;
+                    ShopEntry tmp = GameGlobals.GetInstance().GetDataManager().Shop().GetItem((int)list[_selectlv][i]).Value;
                     if (tmp.GetShopType() == GameConstants2.ShopType.SHOP_EXCHANGE)
                     {
                         equipShopType = GameConstants2.NPCFuncType.NPCFUNC_EXCHANGE;
@@ -286,18 +286,18 @@ namespace GoodsCompound
         {
             SortedDictionary<int, ArrayList> equipWindowShopIndexInfo = new SortedDictionary<int, ArrayList>();
             SortedDictionary<int, ArrayList> equipWindowShopIndexInfoIsNot = new SortedDictionary<int, ArrayList>();
-            List<ItemRecord> allInfo = GameGlobals.abht().GetDataManager().vhz().uwr();
+            List<ItemRecord> allInfo = GameGlobals.GetInstance().GetDataManager().CommonShop().GetAllItems2();
             foreach (ItemRecord info in allInfo)
             {
-                ShopEntry shopInfo = GameGlobals.abht().GetDataManager().vhy().GetItem(info.GetValue1()).Value;
+                ShopEntry shopInfo = GameGlobals.GetInstance().GetDataManager().Shop().GetItem(info.GetValue1()).Value;
                 // The opening task is looked up for every row, even rows for other items, so each
                 // row's shop and task entries must exist.
-                int opentask = GameGlobals.abht().GetDataManager().vir().GetItem(shopInfo.GetFirstValue()).Value.GetTier();
+                int opentask = GameGlobals.GetInstance().GetDataManager().Town().GetItem(shopInfo.GetFirstValue()).Value.GetTier();
                 if (info.itemId == itemIndex)
                 {
                     if (shopInfo.GetShopType() == GameConstants2.ShopType.SHOP_EXCHANGE || shopInfo.GetShopType() == GameConstants2.ShopType.SHOP_NORMAL)
                     {
-                        if (GameGlobals.abht().Quest.IsQuestLocked(opentask) && (isCan) != false)
+                        if (GameGlobals.GetInstance().Quest.IsQuestLocked(opentask) && (isCan) != false)
                         {
                             if (equipWindowShopIndexInfo.ContainsKey(shopInfo.GetFirstValue()))
                             {
@@ -339,11 +339,11 @@ namespace GoodsCompound
         /// </summary>
         void ChooseEquipment(StateButton btn)
         {
-            GameGlobals.abht().GetUiManager().vok("HeCheng:playerNameIds", m_WindowContext.RoleIds);
+            GameGlobals.GetInstance().GetUiManager().vok("HeCheng:playerNameIds", m_WindowContext.RoleIds);
             EquipmentChooseViewModel.pendingCompoundIndex = (DataContext as CompoundViewModel).CurrentSlot;
-            GameGlobals.abht().GetUiManager().vok("Compound:Choose", "Choose");
+            GameGlobals.GetInstance().GetUiManager().vok("Compound:Choose", "Choose");
 
-            GameGlobals.abht().GetGuiManager().OpenEquipmentChoose();
+            GameGlobals.GetInstance().GetGuiManager().OpenEquipmentChoose();
             m_WindowContext.IsFirstRun = true;
             Release();
         }

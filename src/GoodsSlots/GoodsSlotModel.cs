@@ -21,8 +21,6 @@ namespace GoodsSlots
         public static BindableProperty Quality;
         public ItemSlot2 Item;  //铭石
         public int RequiredCount;
-        // Callers name Item uaw (its obfuscated name, by declaration order from uar).
-        public ItemSlot2 uaw { get { return Item; } }
         #endregion
 
         #region 构造函数
@@ -40,12 +38,12 @@ namespace GoodsSlots
 
             if (data != null)
             {
-                geb(HaveIcon, GuiCore.Visibility.Visible);
+                SetValue(HaveIcon, GuiCore.Visibility.Visible);
                 RefreshDisplay();
             }
             else
             {
-                geb(HaveIcon, GuiCore.Visibility.Hidden);
+                SetValue(HaveIcon, GuiCore.Visibility.Hidden);
             }
         }
 
@@ -55,9 +53,9 @@ namespace GoodsSlots
         /// </summary>
         public void RefreshDisplay()
         {
-            geb(IconName, Item.itemRef.Value.icon);
-            geb(Quality, Item.itemRef.Value.GetStat12());
-            geb(GoodsName, GameHelpers.GetItemDisplayName(Item.itemRef.Value.id));
+            SetValue(IconName, Item.itemRef.Value.icon);
+            SetValue(Quality, Item.itemRef.Value.GetStat12());
+            SetValue(GoodsName, GameHelpers.GetItemDisplayName(Item.itemRef.Value.id));
 
             string count = null;
             if (Item.count >= RequiredCount)
@@ -80,7 +78,7 @@ namespace GoodsSlots
 					this.RequiredCount
 				});
             }
-            geb(OwnTotalCount, count);
+            SetValue(OwnTotalCount, count);
         }
 
         static GoodsSlotModel()

@@ -15,7 +15,7 @@ namespace Grid
         {
             Row = row;
             Column = column;
-            Tile = GameGlobals.abht().GetDataManager().vjs().uww(Column, row);
+            Tile = GameGlobals.GetInstance().GetDataManager().Talent().FindItem(Column, row);
         }
     }
 }

@@ -83,7 +83,7 @@ namespace GrowingLines
 		/// </summary>
 		private void AttachEffect()
 		{
-			int position = GetEffectOffset(App.GameGlobals.abht().GetLocalPlayerState().waj.fzj[6001].Number);
+			int position = GetEffectOffset(App.GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities[6001].Number);
 			global::App.Paging.PageViewer c = FindChildElementByType<global::App.Paging.PageViewer>();
 			System.Collections.IEnumerable children = c.GetChildren();
 			GuiElement stackPanelSource = null;
@@ -107,7 +107,7 @@ namespace GrowingLines
 
 		private void UpdateEffectPosition()
 		{
-			int position = GetEffectOffset(App.GameGlobals.abht().GetLocalPlayerState().waj.fzj[6001].Number);
+			int position = GetEffectOffset(App.GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities[6001].Number);
 			Vector3 v = effectObject.transform.localPosition;
 			effectObject.transform.localPosition = new Vector3(position, v.y, v.z);
 		}
@@ -134,7 +134,7 @@ namespace GrowingLines
 		private bool ShouldShowEffect()
 		{
 			int iTollgate = 0;
-			global::System.Collections.Generic.Dictionary<int, ActivityRecord> tollgateData = App.GameGlobals.abht().GetLocalPlayerState().waj.fzj;
+			global::System.Collections.Generic.Dictionary<int, ActivityRecord> tollgateData = App.GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities;
 			if (!tollgateData.ContainsKey(6001))
 			{
 				return false;
@@ -148,8 +148,8 @@ namespace GrowingLines
 			}
 
 			int curerntPage = viewModel.CurrentPageNumber;
-			global::ItemWrappers.ItemRef<global::App.Achievements.Achievement> pSoulItem = App.GameGlobals.abht().GetDataManager().vjl().GetItem(iTollgate + 1);
-			if (totalPage == curerntPage && pSoulItem != null && pSoulItem.Value.GetConditionValue() <= App.GameGlobals.GetMainPlayer().ztb().zxp)
+			global::ItemWrappers.ItemRef<global::App.Achievements.Achievement> pSoulItem = App.GameGlobals.GetInstance().GetDataManager().GrowingLine().GetItem(iTollgate + 1);
+			if (totalPage == curerntPage && pSoulItem != null && pSoulItem.Value.GetConditionValue() <= App.GameGlobals.GetMainPlayer().GetActorInfo().Defence)
 			{
 				return true;
 			}
@@ -209,7 +209,7 @@ namespace GrowingLines
 			if (!string.IsNullOrEmpty(strDes))
 			{
 				Vector3 v = global::Client.Utilities.GameHelpers.GetUiScaledPosition(button.GameObject);
-				App.GameGlobals.abht().GetGuiManager().acve("StringTip", new global::App.Text.TextView(strDes), new Vector3(v.x + 60f, -v.y, v.z));
+				App.GameGlobals.GetInstance().GetGuiManager().ShowTooltip("StringTip", new global::App.Text.TextView(strDes), new Vector3(v.x + 60f, -v.y, v.z));
 			}
 		}
 

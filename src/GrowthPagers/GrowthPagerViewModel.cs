@@ -63,14 +63,14 @@ namespace GrowthPagers
 
 		public GrowthPage GetCurrentPage()
 		{
-			return (GrowthPage)gec(GrowthPagerViewModel.CurrentPage);
+			return (GrowthPage)GetValue(GrowthPagerViewModel.CurrentPage);
 		}
 
 		private void ShowReward()
 		{
-			global::System.Collections.Generic.Dictionary<int, global::Activity.Records.ActivityRecord> playerGlbHonorInfo = App.GameGlobals.abht().GetLocalPlayerState().waj.fzj;
+			global::System.Collections.Generic.Dictionary<int, global::Activity.Records.ActivityRecord> playerGlbHonorInfo = App.GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities;
 			int iTollgate = playerGlbHonorInfo[6001].Number;
-			global::Ui.BaseWindow winUI = App.GameGlobals.abht().GetGuiManager().acsy(global::Client.Utilities.GameHelpers.BuildGrowthTooltip(iTollgate));
+			global::Ui.BaseWindow winUI = App.GameGlobals.GetInstance().GetGuiManager().OpenRewardBox(global::Client.Utilities.GameHelpers.BuildGrowthTooltip(iTollgate));
 			global::RewardPopups.RewardBoxPanel temp = winUI as global::RewardPopups.RewardBoxPanel;
 			if (temp != null)
 			{
@@ -82,7 +82,7 @@ namespace GrowthPagers
 
 		private void OnRewardClosed()
 		{
-			global::System.Collections.Generic.Dictionary<int, global::Activity.Records.ActivityRecord> playerGlbHonorInfo = App.GameGlobals.abht().GetLocalPlayerState().waj.fzj;
+			global::System.Collections.Generic.Dictionary<int, global::Activity.Records.ActivityRecord> playerGlbHonorInfo = App.GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities;
 			int iTollgate = playerGlbHonorInfo[6001].Number;
 			// Finishing the tenth entry of a page moves progress onto a new page, so pages are
 			// rebuilt and the marker is reattached after the next layout.
@@ -110,7 +110,7 @@ namespace GrowthPagers
 					GrowthPage temp2 = value as GrowthPage;
 					int iCurIndex = temp2.PageNumber;
 					CurrentPageNumber = iCurIndex;
-					geb(GrowthPagerViewModel.Page, CurrentPageNumber - 1);
+					SetValue(GrowthPagerViewModel.Page, CurrentPageNumber - 1);
 
 					UpdateLevelText(iCurIndex);
 					foreach (global::TabIconViews.TabIconView temp3 in tabIcons)
@@ -130,7 +130,7 @@ namespace GrowthPagers
 		public void RebuildPages()
 		{
 			int iTotalPage = 1;
-			global::System.Collections.Generic.Dictionary<int, global::Activity.Records.ActivityRecord> playerGlbHonorInfo = App.GameGlobals.abht().GetLocalPlayerState().waj.fzj;
+			global::System.Collections.Generic.Dictionary<int, global::Activity.Records.ActivityRecord> playerGlbHonorInfo = App.GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities;
 			if (playerGlbHonorInfo.ContainsKey(6001))
 			{
 				int tollgate = playerGlbHonorInfo[6001].Number;
@@ -138,7 +138,7 @@ namespace GrowthPagers
 				// is dropped.
 				iTotalPage = tollgate / 10 + 1;
 				int nxSouleStoneID = (iTotalPage - 1) * 10 + 1;
-				global::ItemWrappers.ItemRef<global::App.Achievements.Achievement> nxSouleStoneData = App.GameGlobals.abht().GetDataManager().vjl().GetItem(nxSouleStoneID);
+				global::ItemWrappers.ItemRef<global::App.Achievements.Achievement> nxSouleStoneData = App.GameGlobals.GetInstance().GetDataManager().GrowingLine().GetItem(nxSouleStoneID);
 				if (null == nxSouleStoneData)
 				{
 					iTotalPage--;
@@ -162,20 +162,20 @@ namespace GrowthPagers
 				global::TabIconViews.TabIconView tabIcon = new global::TabIconViews.TabIconView(i);
 				this.tabIcons.Add(tabIcon);
 			}
-			geb(GrowthPagerViewModel.PageCount, iTotalPage);
-			geb(GrowthPagerViewModel.TurnPagesSource, this.pages);
+			SetValue(GrowthPagerViewModel.PageCount, iTotalPage);
+			SetValue(GrowthPagerViewModel.TurnPagesSource, this.pages);
 
 			if (null != pLastIndex)
 			{
-				geb(GrowthPagerViewModel.CurrentPage, pLastIndex);
+				SetValue(GrowthPagerViewModel.CurrentPage, pLastIndex);
 				CurrentPageNumber = iTotalPage;
 			}
 			if (CurrentPageNumber > 0)
 			{
 				// Page is set to 0 first so setting the real index always counts as a change, even
 				// when it is unchanged.
-				geb(GrowthPagerViewModel.Page, 0);
-				geb(GrowthPagerViewModel.Page, CurrentPageNumber - 1);
+				SetValue(GrowthPagerViewModel.Page, 0);
+				SetValue(GrowthPagerViewModel.Page, CurrentPageNumber - 1);
 			}
 		}
 
@@ -191,20 +191,20 @@ namespace GrowthPagers
 			int nxMaxSouleID = byIdx * 10;
 
 			// A last page that is not full ends its range at its last defined achievement.
-			while (nxMaxSouleID > nxMinSouleID && App.GameGlobals.abht().GetDataManager().vjl().GetItem(nxMaxSouleID) == null)
+			while (nxMaxSouleID > nxMinSouleID && App.GameGlobals.GetInstance().GetDataManager().GrowingLine().GetItem(nxMaxSouleID) == null)
 			{
 				nxMaxSouleID--;
 			}
-			if (App.GameGlobals.abht().GetDataManager().vjl().GetItem(nxMinSouleID) == null)
+			if (App.GameGlobals.GetInstance().GetDataManager().GrowingLine().GetItem(nxMinSouleID) == null)
 			{
 				return;
 			}
 
-			int eMinTollgate = App.GameGlobals.abht().GetDataManager().vjl().GetItem(nxMinSouleID).Value.GetConditionValue();
-			int eMaxTollgate = App.GameGlobals.abht().GetDataManager().vjl().GetItem(nxMaxSouleID).Value.GetConditionValue();
+			int eMinTollgate = App.GameGlobals.GetInstance().GetDataManager().GrowingLine().GetItem(nxMinSouleID).Value.GetConditionValue();
+			int eMaxTollgate = App.GameGlobals.GetInstance().GetDataManager().GrowingLine().GetItem(nxMaxSouleID).Value.GetConditionValue();
 			string strLv = global::App.Text2.ColorPalette.DefaultColor + eMinTollgate + " - " + eMaxTollgate;
-			strLv += App.GameGlobals.abht().GetCurrentUserData().vcj("Level");
-			geb(GrowthPagerViewModel.LvText, strLv);
+			strLv += App.GameGlobals.GetInstance().GetCurrentUserData().Localize("Level");
+			SetValue(GrowthPagerViewModel.LvText, strLv);
 		}
 
 		private void OnActivityInfo(global::ArmyEvents.ArmyEvent pActivityInfo)

@@ -20,11 +20,11 @@ namespace GrowthPages
 			this.PageNumber = byPage;
 			for (int i = (byPage - 1) * 10 + 1; i <= byPage * 10; i++)
 			{
-				global::ItemWrappers.ItemRef<global::App.Achievements.Achievement> pCurSouleData = App.GameGlobals.abht().GetDataManager().vjl().GetItem(i);
+				global::ItemWrappers.ItemRef<global::App.Achievements.Achievement> pCurSouleData = App.GameGlobals.GetInstance().GetDataManager().GrowingLine().GetItem(i);
 				ActivityUnlockView pItemSource = new ActivityUnlockView(pCurSouleData);
 				this.items.Add(pItemSource);
 			}
-			geb(GrowthPage.Items, this.items);
+			SetValue(GrowthPage.Items, this.items);
 		}
 	}
 }

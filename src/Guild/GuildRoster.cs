@@ -39,13 +39,13 @@ public class GuildRoster : awr.MessageBase
 	
 	public GuildRoster() 
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		_Members = new List<App.Messages.Ranking2.RankingMessage>();
 	}
 	
 	public GuildRoster(byte[] data) 
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		_Members = new List<App.Messages.Ranking2.RankingMessage>();
 		Deserialize(data);
 	}

@@ -27,27 +27,15 @@ namespace HeroDungeon
         public int BestScore;
         private CatalogBatch rankingSource;
 
-        // Methods below under the obfuscated names callers use (declaration order: pmo is
-        // IsHeroActor, pmp SetPartners, ..., pnb GetBestScore).
-        public bool pmo()
-        {
-            return IsHeroActor();
-        }
-
-        public int pnb()
-        {
-            return GetBestScore();
-        }
-
         public bool IsHeroActor()
         {
             // The hero dungeon itself counts without a scene lookup; other scenes count when their
             // instance type is Hero.
-            if (GameGlobals.abht().GetGameFlow().acao() == HeroDungeonPanel.HeroDungeonId)
+            if (GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId() == HeroDungeonPanel.HeroDungeonId)
             {
                 return true;
             }
-            ItemRef<SceneEntry> scene = GameGlobals.abht().GetDataManager().vjf().GetItem(GameGlobals.abht().GetGameFlow().acao());
+            ItemRef<SceneEntry> scene = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId());
             if (scene == null)
             {
                 return false;
@@ -83,7 +71,7 @@ namespace HeroDungeon
                 // support slot.
                 if (Entries[i].value == 1000)
                 {
-                    topPlayerIcon = Config.GameConstants2.ApplySex(GameGlobals.abht().GetDataManager().vjd().GetItem(Entries[i].GetTier()).Value.icon, Entries[i].GetGroup());
+                    topPlayerIcon = Config.GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(Entries[i].GetTier()).Value.icon, Entries[i].GetGroup());
                     topPlayerName = Entries[i].GetNickname();
                     topPlayerLevel = "Lv:" + Entries[i].lv.ToString();
                     topPlayerScore = Entries[i].score.ToString();
@@ -129,9 +117,9 @@ namespace HeroDungeon
         public List<string> GetRewardTexts()
         {
             List<string> texts = new List<string>();
-            ItemRef<GameData2.ItemRecord> reward = GameGlobals.abht().GetDataManager().vjx().GetItem(HeroDungeonPanel.HeroDungeonId);
-            LocalizedLookupTable items = GameGlobals.abht().GetDataManager().vjg();
-            TextLocalizer localizer = GameGlobals.abht().GetDataManager().vje();
+            ItemRef<GameData2.ItemRecord> reward = GameGlobals.GetInstance().GetDataManager().HeroInstance().GetItem(HeroDungeonPanel.HeroDungeonId);
+            LocalizedLookupTable items = GameGlobals.GetInstance().GetDataManager().Item();
+            TextLocalizer localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             string prefix = "\n\n" + localizer.Localize("yingxiongfuben-jianghuode") + "  ";
             // Each reward line pairs an item id with its count, e.g. the defense field names the
             // item and the speed field gives "x5".
@@ -148,7 +136,7 @@ namespace HeroDungeon
             {
                 if (partners[i].rank != 0)
                 {
-                    icons.Add(Config.GameConstants2.AddSixtySuffix(Config.GameConstants2.ApplySex(GameGlobals.abht().GetDataManager().vjd().GetItem(partners[i].GetTier()).Value.icon, partners[i].GetGroup())));
+                    icons.Add(Config.GameConstants2.AddSixtySuffix(Config.GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(partners[i].GetTier()).Value.icon, partners[i].GetGroup())));
                 }
             }
             // Empty places use the blank portrait icon so three icons are always returned.
@@ -193,7 +181,7 @@ namespace HeroDungeon
                 if (partners[i].value == 10000)
                 {
                     string score = partners[i].score == 0 ? "--" : partners[i].score.ToString();
-                    text = GameGlobals.abht().GetDataManager().vje().Localize("yingxiongfuben-zuijiajinri") + "\n" + score + "\n\n\n" + GameGlobals.abht().GetDataManager().vje().Localize("yingxiongfuben-youjiantishiwenzi");
+                    text = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("yingxiongfuben-zuijiajinri") + "\n" + score + "\n\n\n" + GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("yingxiongfuben-youjiantishiwenzi");
                 }
             }
             return text;
@@ -222,11 +210,11 @@ namespace HeroDungeon
                     // Rank 0 or below shows "--" for both rank and score.
                     if (Entries[i].rank > 0)
                     {
-                        text = GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mingci", new object[] { "count", Entries[i].rank }) + "     " + Entries[i].score;
+                        text = GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mingci", new object[] { "count", Entries[i].rank }) + "     " + Entries[i].score;
                     }
                     else
                     {
-                        text = GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mingci", new object[] { "count", "--" }) + "              --";
+                        text = GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mingci", new object[] { "count", "--" }) + "              --";
                     }
                 }
             }
@@ -245,7 +233,7 @@ namespace HeroDungeon
 
         public string GetEnergyUsageText()
         {
-            return GameGlobals.abht().GetDataManager().vje().Localize("fuben-huolixiaohao") + ":  " + GameGlobals.abht().GetDataManager().vjx().GetItem(HeroDungeonPanel.HeroDungeonId).Value.GetHp();
+            return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("fuben-huolixiaohao") + ":  " + GameGlobals.GetInstance().GetDataManager().HeroInstance().GetItem(HeroDungeonPanel.HeroDungeonId).Value.GetHp();
         }
 
         public string GetPowerText(int instanceId)

@@ -110,19 +110,19 @@ namespace HeroDungeons
             System.Action<ArmyEvents.ArmyEvent> heroEnterHandler = null;
             Game.Client.RequestSender.GetInstance().SendIdRequestI(HeroDungeonId);
             Game.Client.RequestSender.GetInstance().SendIdRequestAB(HeroDungeonId);
-            heroDungeonModel = App.GameGlobals.abht().GetLocalPlayerState().Quests;
+            heroDungeonModel = App.GameGlobals.GetInstance().GetLocalPlayerState().Quests;
             heroDungeonModel.RefreshSlots();
             LoadDungeonInfo();
             subscriptions = new App.Events.Groups.SubscriptionGroup();
             App.Events.Groups.SubscriptionGroup dataGroup = subscriptions;
-            string dataKey = Messages.MessageKeys.abaw;
+            string dataKey = Messages.MessageKeys.HeroDungeonInfo;
             if (dataHandler == null)
             {
                 dataHandler = new System.Action<ArmyEvents.ArmyEvent>(OnDungeonDataUpdated);
             }
             dataGroup.SubscribeDefault(dataKey, dataHandler);
             App.Events.Groups.SubscriptionGroup errorGroup = subscriptions;
-            string errorKey = Messages.MessageKeys.abab;
+            string errorKey = Messages.MessageKeys.ErrorUpdate;
             if (errorHandler == null)
             {
                 errorHandler = new System.Action<ArmyEvents.ArmyEvent>(OnErrorRange);
@@ -142,11 +142,11 @@ namespace HeroDungeons
                 heroEnterHandler = new System.Action<ArmyEvents.ArmyEvent>(OnHeroEnter);
             }
             heroEnterGroup.SubscribeDefault(heroEnterKey, heroEnterHandler);
-            subscriptions.SubscribeDefault(Messages.MessageKeys.abck, new System.Action<ArmyEvents.ArmyEvent>(OnArmyBattleMsg));
+            subscriptions.SubscribeDefault(Messages.MessageKeys.ArmyBattle_world, new System.Action<ArmyEvents.ArmyEvent>(OnArmyBattleMsg));
         }
         private void OnArmyBattleMsg(ArmyEvents.ArmyEvent evt)
         {
-            geb(ArmyBattleMsg, App.GameGlobals.abht().GetLocalPlayerState().Guild.GetRecordText(HeroDungeonId));
+            SetValue(ArmyBattleMsg, App.GameGlobals.GetInstance().GetLocalPlayerState().Guild.GetRecordText(HeroDungeonId));
         }
 
         /// <summary>
@@ -156,29 +156,29 @@ namespace HeroDungeons
         /// </summary>
         private void ShowVipLevelTip(int level)
         {
-            App.Localization.TextLocalizer localizer = App.GameGlobals.abht().GetCurrentUserData();
+            App.Localization.TextLocalizer localizer = App.GameGlobals.GetInstance().GetCurrentUserData();
 
             if (level < 3)
             {
-                App.GameGlobals.abht().GetGuiManager().OpenMessageBox(localizer.LocalizeFormat("vip-dengjibuzu", new object[] { "Num", 3 }), Game.MessageBox.MessageBox2.ButtonType.Cancel, delegate
+                App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(localizer.LocalizeFormat("vip-dengjibuzu", new object[] { "Num", 3 }), Game.MessageBox.MessageBox2.ButtonType.Cancel, delegate
                 {
                 }, null, null);
             }
             else if (level >= 3 && level < 6)
             {
-                App.GameGlobals.abht().GetGuiManager().OpenMessageBox(localizer.LocalizeFormat("vip-dengjibuzu", new object[] { "Num", 6 }), Game.MessageBox.MessageBox2.ButtonType.Cancel, delegate
+                App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(localizer.LocalizeFormat("vip-dengjibuzu", new object[] { "Num", 6 }), Game.MessageBox.MessageBox2.ButtonType.Cancel, delegate
                 {
                 }, null, null);
             }
             else if (level >= 6 && level < 10)
             {
-                App.GameGlobals.abht().GetGuiManager().OpenMessageBox(localizer.LocalizeFormat("vip-dengjibuzu", new object[] { "Num", 10 }), Game.MessageBox.MessageBox2.ButtonType.Cancel, delegate
+                App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(localizer.LocalizeFormat("vip-dengjibuzu", new object[] { "Num", 10 }), Game.MessageBox.MessageBox2.ButtonType.Cancel, delegate
                 {
                 }, null, null);
             }
             else
             {
-                App.GameGlobals.abht().GetGuiManager().OpenMessageBox(localizer.Localize("vip-dengjibuzu-yingxiong"), Game.MessageBox.MessageBox2.ButtonType.Cancel, delegate
+                App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(localizer.Localize("vip-dengjibuzu-yingxiong"), Game.MessageBox.MessageBox2.ButtonType.Cancel, delegate
                 {
                 }, null, null);
             }
@@ -191,11 +191,11 @@ namespace HeroDungeons
         {
             if (heroDungeonModel.GetPowerTotal(HeroDungeonId) > 0)
             {
-                geb(BtnTiaoZhan, App.GameGlobals.abht().GetDataManager().vje().Localize("yingxiongfuben-tiaozhananniu"));
+                SetValue(BtnTiaoZhan, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("yingxiongfuben-tiaozhananniu"));
             }
             else
             {
-                geb(BtnTiaoZhan, App.GameGlobals.abht().GetDataManager().vje().Localize("yingxiongfuben-zengjiacishu"));
+                SetValue(BtnTiaoZhan, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("yingxiongfuben-zengjiacishu"));
             }
         }
         public void Dispose()
@@ -209,9 +209,9 @@ namespace HeroDungeons
         /// </summary>
         private void OnVitChanged(ArmyEvents.ArmyEvent evt)
         {
-            float vit = App.GameGlobals.abht().GetLocalPlayerState().SyncVersion();
-            geb(Tili, vit / 120f);
-            geb(TextTiLi, (int)vit + "/" + 120);
+            float vit = App.GameGlobals.GetInstance().GetLocalPlayerState().SyncVersion();
+            SetValue(Tili, vit / 120f);
+            SetValue(TextTiLi, (int)vit + "/" + 120);
         }
         /// <summary>
         /// The six reward entries always come from the same fixed record fields, in this order, and
@@ -219,8 +219,8 @@ namespace HeroDungeons
         /// </summary>
         private void LoadDungeonInfo()
         {
-            ItemWrappers.ItemRef<GameData2.ItemRecord> dungeon = App.GameGlobals.abht().GetDataManager().vjx().GetItem(HeroDungeonId);
-            geb(DescribeText, dungeon.Value.des);
+            ItemWrappers.ItemRef<GameData2.ItemRecord> dungeon = App.GameGlobals.GetInstance().GetDataManager().HeroInstance().GetItem(HeroDungeonId);
+            SetValue(DescribeText, dungeon.Value.des);
             rewardItemList.Clear();
             rewardItemList.Add(new HeroDungeonPanel.RewardItem(dungeon.Value.GetFlavor(), dungeon.Value.icon1));
             rewardItemList.Add(new HeroDungeonPanel.RewardItem(dungeon.Value.GetSound(), dungeon.Value.GetSprite()));
@@ -228,27 +228,27 @@ namespace HeroDungeons
             rewardItemList.Add(new HeroDungeonPanel.RewardItem(dungeon.Value.GetRarity(), dungeon.Value.GetCategory()));
             rewardItemList.Add(new HeroDungeonPanel.RewardItem(dungeon.Value.GetTag(), dungeon.Value.GetColor()));
             rewardItemList.Add(new HeroDungeonPanel.RewardItem(dungeon.Value.GetScript(), dungeon.Value.GetNote()));
-            geb(RewardItems, rewardItemList);
-            ItemWrappers.ItemRef<App.Scenes.SceneEntry> scene = App.GameGlobals.abht().GetDataManager().vjf().GetItem(HeroDungeonId);
+            SetValue(RewardItems, rewardItemList);
+            ItemWrappers.ItemRef<App.Scenes.SceneEntry> scene = App.GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(HeroDungeonId);
             // Without a scene record the hero name keeps its previous value and is not cleared.
             if (scene != null)
             {
                 // The color prefix is concatenated ahead of the name, so HeroName holds colored
                 // markup rather than plain text.
-                geb(HeroName, App.Text2.ColorPalette.OrangeColor + scene.Value.name);
+                SetValue(HeroName, App.Text2.ColorPalette.OrangeColor + scene.Value.name);
             }
         }
         public void SetPanelVisibility(bool showToday)
         {
             if (showToday)
             {
-                geb(JinRi, App2.GuiCore.Visibility.Visible);
-                geb(YingXiong, App2.GuiCore.Visibility.Hidden);
+                SetValue(JinRi, App2.GuiCore.Visibility.Visible);
+                SetValue(YingXiong, App2.GuiCore.Visibility.Hidden);
             }
             else
             {
-                geb(JinRi, App2.GuiCore.Visibility.Hidden);
-                geb(YingXiong, App2.GuiCore.Visibility.Visible);
+                SetValue(JinRi, App2.GuiCore.Visibility.Hidden);
+                SetValue(YingXiong, App2.GuiCore.Visibility.Visible);
             }
         }
         /// <summary>
@@ -262,137 +262,137 @@ namespace HeroDungeons
             // whatever was drawn before.
             if (displayPartners[0] != null)
             {
-                geb(Text1, displayPartners[0].GetNickname() + rewardTexts[0]);
-                geb(Lv1, "Lv:" + displayPartners[0].lv);
-                geb(Time1, string.Concat(displayPartners[0].score));
+                SetValue(Text1, displayPartners[0].GetNickname() + rewardTexts[0]);
+                SetValue(Lv1, "Lv:" + displayPartners[0].lv);
+                SetValue(Time1, string.Concat(displayPartners[0].score));
             }
             else
             {
-                geb(Text1, rewardTexts[0]);
+                SetValue(Text1, rewardTexts[0]);
             }
             if (displayPartners[1] != null)
             {
-                geb(Text2, displayPartners[1].GetNickname() + rewardTexts[1]);
-                geb(Lv2, "Lv:" + displayPartners[1].lv);
-                geb(Time2, string.Concat(displayPartners[1].score));
+                SetValue(Text2, displayPartners[1].GetNickname() + rewardTexts[1]);
+                SetValue(Lv2, "Lv:" + displayPartners[1].lv);
+                SetValue(Time2, string.Concat(displayPartners[1].score));
             }
             else
             {
-                geb(Text2, rewardTexts[1]);
+                SetValue(Text2, rewardTexts[1]);
             }
             if (displayPartners[2] != null)
             {
-                geb(Text3, displayPartners[2].GetNickname() + rewardTexts[2]);
-                geb(Lv3, "Lv:" + displayPartners[2].lv);
-                geb(Time3, string.Concat(displayPartners[2].score));
+                SetValue(Text3, displayPartners[2].GetNickname() + rewardTexts[2]);
+                SetValue(Lv3, "Lv:" + displayPartners[2].lv);
+                SetValue(Time3, string.Concat(displayPartners[2].score));
             }
             else
             {
-                geb(Text3, rewardTexts[2]);
+                SetValue(Text3, rewardTexts[2]);
             }
-            geb(Icon1, heroDungeonModel.GetPartnerIcons()[0]);
-            geb(Icon2, heroDungeonModel.GetPartnerIcons()[1]);
-            geb(Icon3, heroDungeonModel.GetPartnerIcons()[2]);
+            SetValue(Icon1, heroDungeonModel.GetPartnerIcons()[0]);
+            SetValue(Icon2, heroDungeonModel.GetPartnerIcons()[1]);
+            SetValue(Icon3, heroDungeonModel.GetPartnerIcons()[2]);
             assistSlots = heroDungeonModel.GetAssistSlots();
             // Empty leaderboard slots show "--" in every field, including the localized rank, so
             // old entries do not linger.
             if (assistSlots[0] == null)
             {
-                geb(Hero1Rank, App.GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mingci", 
+                SetValue(Hero1Rank, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mingci", 
                     new object[] { "count", "--" }));
-                geb(Hero1Name, "--");
-                geb(Hero1Lv, "Lv: --");
-                geb(Hero1Score, "--");
+                SetValue(Hero1Name, "--");
+                SetValue(Hero1Lv, "Lv: --");
+                SetValue(Hero1Score, "--");
             }
             else
             {
-                geb(Hero1Rank, App.GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mingci", 
+                SetValue(Hero1Rank, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mingci", 
                     new object[] { "count", assistSlots[0].rank }));
-                geb(Hero1Name, assistSlots[0].GetNickname());
-                geb(Hero1Lv, "Lv: " + assistSlots[0].lv);
-                geb(Hero1Score, string.Concat(assistSlots[0].score));
+                SetValue(Hero1Name, assistSlots[0].GetNickname());
+                SetValue(Hero1Lv, "Lv: " + assistSlots[0].lv);
+                SetValue(Hero1Score, string.Concat(assistSlots[0].score));
             }
             if (assistSlots[1] == null)
             {
-                geb(Hero2Rank, App.GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mingci", 
+                SetValue(Hero2Rank, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mingci", 
                     new object[] { "count", "--" }));
-                geb(Hero2Name, "--");
-                geb(Hero2Lv, "Lv: --");
-                geb(Hero2Score, "--");
+                SetValue(Hero2Name, "--");
+                SetValue(Hero2Lv, "Lv: --");
+                SetValue(Hero2Score, "--");
             }
             else
             {
-                geb(Hero2Rank, App.GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mingci", 
+                SetValue(Hero2Rank, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mingci", 
                     new object[] { "count", assistSlots[1].rank }));
-                geb(Hero2Name, assistSlots[1].GetNickname());
-                geb(Hero2Lv, "Lv: " + assistSlots[1].lv);
-                geb(Hero2Score, string.Concat(assistSlots[1].score));
+                SetValue(Hero2Name, assistSlots[1].GetNickname());
+                SetValue(Hero2Lv, "Lv: " + assistSlots[1].lv);
+                SetValue(Hero2Score, string.Concat(assistSlots[1].score));
             }
             if (assistSlots[2] == null)
             {
-                geb(Hero3Rank, App.GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mingci", 
+                SetValue(Hero3Rank, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mingci", 
                     new object[] { "count", "--" }));
-                geb(Hero3Name, "--");
-                geb(Hero3Lv, "Lv: --");
-                geb(Hero3Score, "--");
+                SetValue(Hero3Name, "--");
+                SetValue(Hero3Lv, "Lv: --");
+                SetValue(Hero3Score, "--");
             }
             else
             {
-                geb(Hero3Rank, App.GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mingci", 
+                SetValue(Hero3Rank, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mingci", 
                     new object[] { "count", assistSlots[2].rank }));
-                geb(Hero3Name, assistSlots[2].GetNickname());
-                geb(Hero3Lv, "Lv: " + assistSlots[2].lv);
-                geb(Hero3Score, string.Concat(assistSlots[2].score));
+                SetValue(Hero3Name, assistSlots[2].GetNickname());
+                SetValue(Hero3Lv, "Lv: " + assistSlots[2].lv);
+                SetValue(Hero3Score, string.Concat(assistSlots[2].score));
             }
             supportSlots = heroDungeonModel.GetSupportSlots();
             if (supportSlots[0] == null)
             {
-                geb(Hero4Rank, App.GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mingci", 
+                SetValue(Hero4Rank, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mingci", 
                     new object[] { "count", "--" }));
-                geb(Hero4Name, "--");
-                geb(Hero4Lv, "Lv: --");
-                geb(Hero4Score, "--");
+                SetValue(Hero4Name, "--");
+                SetValue(Hero4Lv, "Lv: --");
+                SetValue(Hero4Score, "--");
             }
             else
             {
-                geb(Hero4Rank, App.GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mingci", 
+                SetValue(Hero4Rank, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mingci", 
                     new object[] { "count", supportSlots[0].rank }));
-                geb(Hero4Name, supportSlots[0].GetNickname());
-                geb(Hero4Lv, "Lv: " + supportSlots[0].lv);
-                geb(Hero4Score, string.Concat(supportSlots[0].score));
+                SetValue(Hero4Name, supportSlots[0].GetNickname());
+                SetValue(Hero4Lv, "Lv: " + supportSlots[0].lv);
+                SetValue(Hero4Score, string.Concat(supportSlots[0].score));
             }
             if (supportSlots[1] == null)
             {
-                geb(Hero5Rank, App.GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mingci", 
+                SetValue(Hero5Rank, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mingci", 
                     new object[] { "count", "--" }));
-                geb(Hero5Name, "--");
-                geb(Hero5Lv, "Lv: --");
-                geb(Hero5Score, "--");
+                SetValue(Hero5Name, "--");
+                SetValue(Hero5Lv, "Lv: --");
+                SetValue(Hero5Score, "--");
             }
             else
             {
-                geb(Hero5Rank, App.GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mingci", 
+                SetValue(Hero5Rank, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mingci", 
                     new object[] { "count", supportSlots[1].rank }));
-                geb(Hero5Name, supportSlots[1].GetNickname());
-                geb(Hero5Lv, "Lv: " + supportSlots[1].lv);
-                geb(Hero5Score, string.Concat(supportSlots[1].score));
+                SetValue(Hero5Name, supportSlots[1].GetNickname());
+                SetValue(Hero5Lv, "Lv: " + supportSlots[1].lv);
+                SetValue(Hero5Score, string.Concat(supportSlots[1].score));
             }
             if (supportSlots[2] == null)
             {
-                geb(Hero6Rank, App.GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mingci", 
+                SetValue(Hero6Rank, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mingci", 
                     new object[] { "count", "--" }));
-                geb(Hero6Name, "--");
-                geb(Hero6Lv, "Lv: --");
-                geb(Hero6Score, "--");
+                SetValue(Hero6Name, "--");
+                SetValue(Hero6Lv, "Lv: --");
+                SetValue(Hero6Score, "--");
                 // The early return only skips the filled-slot branch for the last slot; there is
                 // nothing after it.
                 return;
             }
-            geb(Hero6Rank, App.GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mingci", 
+            SetValue(Hero6Rank, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mingci", 
                 new object[] { "count", supportSlots[2].rank }));
-            geb(Hero6Name, supportSlots[2].GetNickname());
-            geb(Hero6Lv, "Lv: " + supportSlots[2].lv);
-            geb(Hero6Score, string.Concat(supportSlots[2].score));
+            SetValue(Hero6Name, supportSlots[2].GetNickname());
+            SetValue(Hero6Lv, "Lv: " + supportSlots[2].lv);
+            SetValue(Hero6Score, string.Concat(supportSlots[2].score));
         }
         /// <summary>
         /// Handles the data reply: the slots are refreshed before the partner and reward lists are
@@ -404,14 +404,14 @@ namespace HeroDungeons
             displayPartners = heroDungeonModel.GetDisplayPartners();
             rewardTexts = heroDungeonModel.GetRewardTexts();
             RefreshRankings();
-            geb(ChengJi, heroDungeonModel.GetBestScoreText());
-            geb(NameText, heroDungeonModel.GetTopPlayerName());
-            geb(LvText, heroDungeonModel.GetTopPlayerLevel());
-            geb(ScoreText, heroDungeonModel.GetTopPlayerScore());
-            geb(FirstHreoIcon, heroDungeonModel.GetTopPlayerIcon());
-            geb(SelfGrade, heroDungeonModel.GetRankText());
-            geb(HuoLi, heroDungeonModel.GetEnergyUsageText());
-            geb(TiaoZhanCiShu, App.GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mianfeitiaozhan", 
+            SetValue(ChengJi, heroDungeonModel.GetBestScoreText());
+            SetValue(NameText, heroDungeonModel.GetTopPlayerName());
+            SetValue(LvText, heroDungeonModel.GetTopPlayerLevel());
+            SetValue(ScoreText, heroDungeonModel.GetTopPlayerScore());
+            SetValue(FirstHreoIcon, heroDungeonModel.GetTopPlayerIcon());
+            SetValue(SelfGrade, heroDungeonModel.GetRankText());
+            SetValue(HuoLi, heroDungeonModel.GetEnergyUsageText());
+            SetValue(TiaoZhanCiShu, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mianfeitiaozhan", 
                 new object[] { "count", heroDungeonModel.GetPowerText(HeroDungeonId) }));
             RefreshChallengeButton();
         }
@@ -422,9 +422,9 @@ namespace HeroDungeons
         private void OnErrorRange(ArmyEvents.ArmyEvent evt)
         {
             Models.Range.RangeRecord range = evt as Models.Range.RangeRecord;
-            if (range != null && range.abfg == -2133 && range.Max == 63)
+            if (range != null && range.Min == -2133 && range.Max == 63)
             {
-                ShowVipLevelTip(App.GameGlobals.abht().GetLocalPlayerState().vzy.Lv);
+                ShowVipLevelTip(App.GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv);
             }
         }
         /// <summary>
@@ -432,7 +432,7 @@ namespace HeroDungeons
         /// </summary>
         private void OnHeroEnter(ArmyEvents.ArmyEvent evt)
         {
-            geb(TiaoZhanCiShu, App.GameGlobals.abht().GetDataManager().vje().LocalizeFormat("yingxiongfuben-mianfeitiaozhan", 
+            SetValue(TiaoZhanCiShu, App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("yingxiongfuben-mianfeitiaozhan", 
                 new object[] { "count", heroDungeonModel.GetPowerText(HeroDungeonId) }));
             RefreshChallengeButton();
         }
@@ -450,8 +450,8 @@ namespace HeroDungeons
             /// </summary>
             public RewardItem(string name, string icon)
             {
-                geb(ItemIcon, icon);
-                geb(ItemName, name);
+                SetValue(ItemIcon, icon);
+                SetValue(ItemName, name);
             }
         }
     }

@@ -60,12 +60,12 @@ namespace HeroRank
         {
             // Uses the video selected at that moment. The model sets SelectedVideo only when there
             // is at least one record.
-            GameGlobals.abht().GetLocalLogic().LoadPvpRecord(this.mModel.SelectedVideo.VideoId);
+            GameGlobals.GetInstance().GetLocalLogic().LoadPvpRecord(this.mModel.SelectedVideo.VideoId);
         }
 
         public HeroRankTab()
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
     }
 }
@@ -113,25 +113,25 @@ namespace HeroRankViews
         }
         public HeroRankViewModel()
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.pageViewItem = new ObservableList<TabIconView>();
             this.rankSource = new ObservableList<RankPage>();
             this.mVideoRecords = new ObservableList<VideoRecordItem>();
-            this.localizationService = GameGlobals.abht().GetDataManager().vje();
+            this.localizationService = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             // Each event reloads its own list. Dispose must unsubscribe both.
-            this.RankInfoHandler1 = EventBus.Subscribe(MessageKeys.abby);
+            this.RankInfoHandler1 = EventBus.Subscribe(MessageKeys.ArenaRankInfo);
             this.RankInfoHandler1.Handler = new Action<ArmyEvent>(this.OnRankInfoUpdate);
             this.VideoRankHandler = EventBus.Subscribe(MessageKeys.ArenaFirstBattleInfo);
             this.VideoRankHandler.Handler = new Action<ArmyEvent>(this.onVideoRankUpdata);
-            this.geb(HeroRankViewModel.TitleRank, ColorPalette.OrangeColor + this.localizationService.Translate("shijieBOSS-paiming", false));
-            this.geb(HeroRankViewModel.TitleName, ColorPalette.OrangeColor + this.localizationService.Translate("Login-mingcheng", false));
-            this.geb(HeroRankViewModel.TitleLv, ColorPalette.OrangeColor + this.localizationService.Translate("juntuan-dengji", false));
-            this.geb(HeroRankViewModel.TitleJob, ColorPalette.OrangeColor + this.localizationService.Translate("juntuan-zhiye", false));
-            this.geb(HeroRankViewModel.TitleCombat, ColorPalette.OrangeColor + this.localizationService.Translate("fightingcapacity", false));
-            this.geb(HeroRankViewModel.TitleArmy, ColorPalette.OrangeColor + this.localizationService.Translate("shejiao-juntuan", false));
+            this.SetValue(HeroRankViewModel.TitleRank, ColorPalette.OrangeColor + this.localizationService.Translate("shijieBOSS-paiming", false));
+            this.SetValue(HeroRankViewModel.TitleName, ColorPalette.OrangeColor + this.localizationService.Translate("Login-mingcheng", false));
+            this.SetValue(HeroRankViewModel.TitleLv, ColorPalette.OrangeColor + this.localizationService.Translate("juntuan-dengji", false));
+            this.SetValue(HeroRankViewModel.TitleJob, ColorPalette.OrangeColor + this.localizationService.Translate("juntuan-zhiye", false));
+            this.SetValue(HeroRankViewModel.TitleCombat, ColorPalette.OrangeColor + this.localizationService.Translate("fightingcapacity", false));
+            this.SetValue(HeroRankViewModel.TitleArmy, ColorPalette.OrangeColor + this.localizationService.Translate("shejiao-juntuan", false));
             // Shows the rank stored in the UI manager under "PvP:curRank" when the model is built.
             // It is not refreshed later.
-            this.geb(HeroRankViewModel.MyCurRank, this.localizationService.Localize("paihangbang-wodepaiming") + ColorPalette.GreenColor + GameGlobals.abht().GetUiManager().voo("PvP:curRank"));
+            this.SetValue(HeroRankViewModel.MyCurRank, this.localizationService.Localize("paihangbang-wodepaiming") + ColorPalette.GreenColor + GameGlobals.GetInstance().GetUiManager().voo("PvP:curRank"));
         }
 
         private void onVideoRankUpdata(ArmyEvent arg)
@@ -146,7 +146,7 @@ namespace HeroRankViews
         /// </summary>
         public void LoadVideoRecords()
         {
-            List<NoteRecord> records = GameGlobals.abht().GetLocalPlayerState().Debt.gaf;
+            List<NoteRecord> records = GameGlobals.GetInstance().GetLocalPlayerState().Debt.Events;
             this.mVideoRecords.Clear();
             // Walks from Count - 1 down to 0. A list of 3 gives items for indices 2, 1 and 0.
             for (int i = records.Count - 1; i >= 0; i--)
@@ -154,15 +154,15 @@ namespace HeroRankViews
                 VideoRecordItem item = new VideoRecordItem(records[i]);
                 this.mVideoRecords.Add(item);
             }
-            this.geb(HeroRankViewModel.VideoRecords, this.mVideoRecords);
+            this.SetValue(HeroRankViewModel.VideoRecords, this.mVideoRecords);
             if (this.mVideoRecords.Count != 0)
             {
                 this.SelectedVideo = this.mVideoRecords[0];
-                this.geb(HeroRankViewModel.SelectVideoRecord, this.SelectedVideo);
-                this.geb(HeroRankViewModel.IsLight, true);
+                this.SetValue(HeroRankViewModel.SelectVideoRecord, this.SelectedVideo);
+                this.SetValue(HeroRankViewModel.IsLight, true);
                 return;
             }
-            this.geb(HeroRankViewModel.IsLight, false);
+            this.SetValue(HeroRankViewModel.IsLight, false);
         }
 
         private void OnRankInfoUpdate(ArmyEvent arg)
@@ -175,7 +175,7 @@ namespace HeroRankViews
         /// </summary>
         public void LoadRankPages()
         {
-            this.rankInfo = GameGlobals.abht().GetLocalPlayerState().Debt.gae;
+            this.rankInfo = GameGlobals.GetInstance().GetLocalPlayerState().Debt.States;
             this.CreateReward();
         }
 
@@ -199,11 +199,11 @@ namespace HeroRankViews
                 TabIconView item2 = new TabIconView(i);
                 this.pageViewItem.Add(item2);
             }
-            this.geb(HeroRankViewModel.Pages1, num);
-            this.geb(HeroRankViewModel.TurnPagesSource, this.rankSource);
+            this.SetValue(HeroRankViewModel.Pages1, num);
+            this.SetValue(HeroRankViewModel.TurnPagesSource, this.rankSource);
             if (this.rankSource.Count > 0)
             {
-                this.geb(HeroRankViewModel.CurrentPage, this.rankSource[0]);
+                this.SetValue(HeroRankViewModel.CurrentPage, this.rankSource[0]);
             }
         }
 
@@ -220,7 +220,7 @@ namespace HeroRankViews
                 int num = page.PageNumber;
                 this.SelectedPageIndex = num;
                 // PageNumber starts at 1 but Page starts at 0, so page 3 sets Page to 2.
-                this.geb(HeroRankViewModel.Page, this.SelectedPageIndex - 1);
+                this.SetValue(HeroRankViewModel.Page, this.SelectedPageIndex - 1);
                 foreach (TabIconView current in this.pageViewItem)
                 {
                     current.UpdateIcon(num);
@@ -234,7 +234,7 @@ namespace HeroRankViews
                 {
                     this.SelectedVideo = record;
                     // Sets the same property again with the value it already has.
-                    this.geb(HeroRankViewModel.SelectVideoRecord, this.SelectedVideo);
+                    this.SetValue(HeroRankViewModel.SelectVideoRecord, this.SelectedVideo);
                 }
             }
         }
@@ -246,7 +246,7 @@ namespace HeroRankViews
         }
         static HeroRankViewModel()
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             HeroRankViewModel.TurnPagesSource = BindableProperty.Register("TurnPagesSource", typeof(ObservableList<RankPage>), typeof(HeroRankViewModel), new PropertyMetadata(null));
             HeroRankViewModel.CurrentPage = BindableProperty.Register("CurrentPage", typeof(object), typeof(HeroRankViewModel), new PropertyMetadata(null));
             HeroRankViewModel.Pages1 = BindableProperty.Register("Pages1", typeof(int), typeof(HeroRankViewModel), new PropertyMetadata(0));
@@ -279,7 +279,7 @@ namespace RankPages
         }
         public RankPage(int curPage, List<UnitRecord> rankInfo)
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.items = new ObservableList<HeroRankItem>();
             this.PageNumber = curPage;
             // Page n covers ranks (n-1)*8+1 to n*8, and the loop stops at the list end. For
@@ -294,11 +294,11 @@ namespace RankPages
                 HeroRankItem item = new HeroRankItem(rankInfo[i - 1]);
                 this.items.Add(item);
             }
-            this.geb(RankPage.Items, this.items);
+            this.SetValue(RankPage.Items, this.items);
         }
         static RankPage()
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             RankPage.Items = BindableProperty.Register("Items", typeof(ObservableList<HeroRankItem>), typeof(RankPage), new PropertyMetadata(null));
         }
     }
@@ -323,32 +323,32 @@ namespace RankItems
         }
         public HeroRankItem(UnitRecord rankInfo)
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.rankInfo = rankInfo;
             this.InitRankInformation();
         }
         private void InitRankInformation()
         {
-            ItemRef<PlayerProfile2> modelIDConfigInformationById = GameGlobals.abht().GetDataManager().vji().GetItem(this.rankInfo.GetStrength());
-            this.geb(HeroRankItem.HeroRank, ColorPalette.DefaultColor + this.rankInfo.rank);
+            ItemRef<PlayerProfile2> modelIDConfigInformationById = GameGlobals.GetInstance().GetDataManager().Profession().GetItem(this.rankInfo.GetStrength());
+            this.SetValue(HeroRankItem.HeroRank, ColorPalette.DefaultColor + this.rankInfo.rank);
             // The yellow name marks the main player, matched by name, and only when the rank is
             // 100 or lower. Everyone else uses the default color.
-            if (this.rankInfo.name == GameGlobals.GetMainPlayer().ztb().Name && this.rankInfo.rank <= 100)
+            if (this.rankInfo.name == GameGlobals.GetMainPlayer().GetActorInfo().Name && this.rankInfo.rank <= 100)
             {
-                this.geb(HeroRankItem.HeroName, ColorPalette.YellowColor + this.rankInfo.name);
+                this.SetValue(HeroRankItem.HeroName, ColorPalette.YellowColor + this.rankInfo.name);
             }
             else
             {
-                this.geb(HeroRankItem.HeroName, ColorPalette.DefaultColor + this.rankInfo.name);
+                this.SetValue(HeroRankItem.HeroName, ColorPalette.DefaultColor + this.rankInfo.name);
             }
-            this.geb(HeroRankItem.Lv, ColorPalette.DefaultColor + this.rankInfo.lv);
-            this.geb(HeroRankItem.Job, ColorPalette.DefaultColor + modelIDConfigInformationById.Value.Title);
-            this.geb(HeroRankItem.Combat, ColorPalette.DefaultColor + this.rankInfo.GetAgility());
-            this.geb(HeroRankItem.ArmyName, ColorPalette.DefaultColor + this.rankInfo.GetMotto());
+            this.SetValue(HeroRankItem.Lv, ColorPalette.DefaultColor + this.rankInfo.lv);
+            this.SetValue(HeroRankItem.Job, ColorPalette.DefaultColor + modelIDConfigInformationById.Value.Title);
+            this.SetValue(HeroRankItem.Combat, ColorPalette.DefaultColor + this.rankInfo.GetAgility());
+            this.SetValue(HeroRankItem.ArmyName, ColorPalette.DefaultColor + this.rankInfo.GetMotto());
         }
         static HeroRankItem()
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             HeroRankItem.HeroRank = BindableProperty.Register("HeroRank", typeof(string), typeof(HeroRankItem), new PropertyMetadata(null));
             HeroRankItem.HeroName = BindableProperty.Register("HeroName", typeof(string), typeof(HeroRankItem), new PropertyMetadata(null));
             HeroRankItem.Lv = BindableProperty.Register("Lv", typeof(string), typeof(HeroRankItem), new PropertyMetadata(null));
@@ -374,11 +374,11 @@ namespace VideoRecords
         }
         public VideoRecordItem(NoteRecord record)
         {
-            bme.Bootstrap3.atbt();
-            this.localizationService = GameGlobals.abht().GetDataManager().vje();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
+            this.localizationService = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             // GetTitle supplies the id that HeroRankTab passes to abky when a replay is watched.
             this.VideoId = record.GetTitle();
-            this.geb(VideoRecordItem.VideoTime, ColorPalette.GreenColor + GameHelpers.FormatTimestamp("yyyy-MM-dd HH:mm:ss", record.GetCategory()));
+            this.SetValue(VideoRecordItem.VideoTime, ColorPalette.GreenColor + GameHelpers.FormatTimestamp("yyyy-MM-dd HH:mm:ss", record.GetCategory()));
             string text = string.Concat(new string[]
             {
                 ColorPalette.DefaultColor,
@@ -388,12 +388,12 @@ namespace VideoRecords
                 " ",
                 this.localizationService.Localize("doushendian-paimingdiyi")
             });
-            this.geb(VideoRecordItem.VideoContent, text);
+            this.SetValue(VideoRecordItem.VideoContent, text);
         }
 
         static VideoRecordItem()
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             VideoRecordItem.VideoTime = BindableProperty.Register("VideoTime", typeof(string), typeof(VideoRecordItem), new PropertyMetadata(null));
             VideoRecordItem.VideoContent = BindableProperty.Register("VideoContent", typeof(string), typeof(VideoRecordItem), new PropertyMetadata(null));
         }
@@ -426,7 +426,7 @@ namespace VideoRecordSelectors
 
         public VideoRecordsTemplateSelector()
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
     }
 }
@@ -466,7 +466,7 @@ namespace ArenaBoxes
         }
         public ArenaBoxView()
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
     }
 }
@@ -493,28 +493,28 @@ namespace ArenaResults
 
         public ArenaResultViewModel()
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             // Exactly one of the win and fail parts is set Visible; a record replayed from TabArena
             // before any challenge finds no "PvP:IsWin" and shows the failure part.
-            if (true.Equals(GameGlobals.abht().GetUiManager().voo("PvP:IsWin")))
+            if (true.Equals(GameGlobals.GetInstance().GetUiManager().voo("PvP:IsWin")))
             {
-                this.geb(ArenaResultViewModel.ShowFail, App2.GuiCore.Visibility.Hidden);
-                this.geb(ArenaResultViewModel.ShowWin, App2.GuiCore.Visibility.Visible);
+                this.SetValue(ArenaResultViewModel.ShowFail, App2.GuiCore.Visibility.Hidden);
+                this.SetValue(ArenaResultViewModel.ShowWin, App2.GuiCore.Visibility.Visible);
             }
             else
             {
-                this.geb(ArenaResultViewModel.ShowFail, App2.GuiCore.Visibility.Visible);
-                this.geb(ArenaResultViewModel.ShowWin, App2.GuiCore.Visibility.Hidden);
+                this.SetValue(ArenaResultViewModel.ShowFail, App2.GuiCore.Visibility.Visible);
+                this.SetValue(ArenaResultViewModel.ShowWin, App2.GuiCore.Visibility.Hidden);
             }
-            this.geb(ArenaResultViewModel.CanGetTip, string.Concat(ColorPalette.OrangeColor,
-                GameGlobals.abht().GetDataManager().vje().Translate("doushendian-huodejiangli", false)));
-            this.geb(ArenaResultViewModel.BoxUpDown, ColorPalette.GreenColor + GameGlobals.abht().GetUiManager().voo("PvP:rankUpDown"));
-            this.geb(ArenaResultViewModel.CurReward1, ColorPalette.WhiteColor + GameGlobals.abht().GetUiManager().voo("PvP:rankReward1"));
-            this.geb(ArenaResultViewModel.CurReward2, ColorPalette.WhiteColor + GameGlobals.abht().GetUiManager().voo("PvP:rankReward2"));
+            this.SetValue(ArenaResultViewModel.CanGetTip, string.Concat(ColorPalette.OrangeColor,
+                GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("doushendian-huodejiangli", false)));
+            this.SetValue(ArenaResultViewModel.BoxUpDown, ColorPalette.GreenColor + GameGlobals.GetInstance().GetUiManager().voo("PvP:rankUpDown"));
+            this.SetValue(ArenaResultViewModel.CurReward1, ColorPalette.WhiteColor + GameGlobals.GetInstance().GetUiManager().voo("PvP:rankReward1"));
+            this.SetValue(ArenaResultViewModel.CurReward2, ColorPalette.WhiteColor + GameGlobals.GetInstance().GetUiManager().voo("PvP:rankReward2"));
         }
         static ArenaResultViewModel()
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             ArenaResultViewModel.BoxUpDown = BindableProperty.Register("BoxUpDown", typeof(string), typeof(ArenaResultViewModel), new PropertyMetadata(null));
             ArenaResultViewModel.CanGetTip = BindableProperty.Register("CanGetTip", typeof(string), typeof(ArenaResultViewModel), new PropertyMetadata(null));
             ArenaResultViewModel.CurReward1 = BindableProperty.Register("CurReward1", typeof(string), typeof(ArenaResultViewModel), new PropertyMetadata(null));

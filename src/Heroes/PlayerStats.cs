@@ -118,12 +118,12 @@ namespace Heroes
 
     public PlayerStats()
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
     }
 
     public PlayerStats(byte[] data)
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       MergeFrom(data);
     }
 

@@ -252,7 +252,7 @@ namespace InheritanceUi
             // starts from blank slots.
             ResetSide(true);
             ResetSide(false);
-            selectionEvents.SubscribeDefault(MessageKeys.abag, new Action<ArmyEvent>(OnSelectionChanged));
+            selectionEvents.SubscribeDefault(MessageKeys.CultureInfo, new Action<ArmyEvent>(OnSelectionChanged));
         }
 
         /// <summary>
@@ -264,9 +264,9 @@ namespace InheritanceUi
             items.Clear();
             var root = new PartnerItemViewModel(GameConstants.GameConstants2.MinRoleId, partnerEvents, catalog);
             items.Add(root);
-            foreach (var partners in GameGlobals.abht().GetLocalPlayerState().GetPartners())
+            foreach (var partners in GameGlobals.GetInstance().GetLocalPlayerState().GetPartners())
             {
-                GameGlobals.abht().GetDataManager().vjh().GetItem(partners.partnerId);
+                GameGlobals.GetInstance().GetDataManager().Partner().GetItem(partners.partnerId);
                 var partner = new PartnerItemViewModel(partners.partnerId, partnerEvents, catalog);
                 items.Add(partner);
             }
@@ -282,12 +282,12 @@ namespace InheritanceUi
             if (LeftItem != null)
             {
                 UpdateSide(LeftItem, true);
-                GameGlobals.abht().TaskManager.aclw(AnimateSide(LeftItem, true), 0u);
+                GameGlobals.GetInstance().TaskManager.StartCoroutine(AnimateSide(LeftItem, true), 0u);
             }
             if (RightItem != null)
             {
                 UpdateSide(RightItem, false);
-                GameGlobals.abht().TaskManager.aclw(
+                GameGlobals.GetInstance().TaskManager.StartCoroutine(
                     AnimateSide(RightItem, false),
                     0u
                 );
@@ -302,7 +302,7 @@ namespace InheritanceUi
         /// </summary>
         private IEnumerator AnimateSide(PartnerItemViewModel w, bool isLeft)
         {
-            var r = GameGlobals.abht().GetCurrentUserData();
+            var r = GameGlobals.GetInstance().GetCurrentUserData();
             var selfDatas = GetPartnerAttributes(w.PartnerId);
             if (selfDatas != null)
             {
@@ -334,11 +334,11 @@ namespace InheritanceUi
         /// </summary>
         private void ShowRollingAttributes(int[] itemData, bool isLeft, PartnerItemViewModel vd)
         {
-            var r = GameGlobals.abht().GetCurrentUserData();
+            var r = GameGlobals.GetInstance().GetCurrentUserData();
             var num = 0;
             var strDes = r.Localize("huobanshengxing14");
             var nameStr = "";
-            var ren_items = GameGlobals.abht().GetDataManager().vjh();
+            var ren_items = GameGlobals.GetInstance().GetDataManager().Partner();
             // The main player has no companion record, so it shows the localized text for that
             // case in place of a cost figure, and the player's own name in purple.
             if (vd.PartnerId != GameConstants.GameConstants2.MinRoleId)
@@ -384,7 +384,7 @@ namespace InheritanceUi
         private void ShowAttributes(int[] itemData, bool isLeft, PartnerItemViewModel vd)
         {
             var rrr = 0;
-            var r = GameGlobals.abht().GetCurrentUserData();
+            var r = GameGlobals.GetInstance().GetCurrentUserData();
 
             var nameStr = "";
             var strDes = r.Localize("huobanshengxing14") + ":";
@@ -423,8 +423,8 @@ namespace InheritanceUi
                 {
                     // Indexing the partner state throws if the id is not owned, so this is reached
                     // only for companions held by the local player.
-                    var rr = GameGlobals.abht().GetLocalPlayerState().vzl[vd.PartnerId];
-                    var ren_items = GameGlobals.abht().GetDataManager().vjh();
+                    var rr = GameGlobals.GetInstance().GetLocalPlayerState().Partners[vd.PartnerId];
+                    var ren_items = GameGlobals.GetInstance().GetDataManager().Partner();
 
                     rrr = CalcInheritCost(vd);
                     nameStr = ren_items.GetItem(vd.PartnerId).Value.name + "+" + rr.GetLevel();
@@ -517,7 +517,7 @@ namespace InheritanceUi
         /// </summary>
         public int CalcInheritCost(PartnerItemViewModel e)
         {
-            var rankData = GameGlobals.abht().GetLocalPlayerState().vzl[e.PartnerId];
+            var rankData = GameGlobals.GetInstance().GetLocalPlayerState().Partners[e.PartnerId];
             var expNum = 0;
             for (var i = rankData.GetLevel() - 1; i >= 0; i--)
             {
@@ -547,7 +547,7 @@ namespace InheritanceUi
         /// </summary>
         public int[] GetPartnerAttributes(int id)
         {
-            foreach (var i in GameGlobals.abht().GetLocalPlayerState().Shop.ItemList)
+            foreach (var i in GameGlobals.GetInstance().GetLocalPlayerState().Shop.ItemList)
             {
                 if (i.GetHealth() == id)
                 {
@@ -601,10 +601,10 @@ namespace InheritanceUi
         {
             if (LeftItem.PartnerId != GameConstants.GameConstants2.MinRoleId && RightItem.PartnerId != GameConstants.GameConstants2.MinRoleId)
             {
-                var ra = GameGlobals.abht().GetDataManager().vjh().GetItem(LeftItem.PartnerId);
-                var rb = GameGlobals.abht().GetDataManager().vjh().GetItem(RightItem.PartnerId);
-                var da = GameGlobals.abht().GetLocalPlayerState().vzl[LeftItem.PartnerId];
-                var db = GameGlobals.abht().GetLocalPlayerState().vzl[RightItem.PartnerId];
+                var ra = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(LeftItem.PartnerId);
+                var rb = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(RightItem.PartnerId);
+                var da = GameGlobals.GetInstance().GetLocalPlayerState().Partners[LeftItem.PartnerId];
+                var db = GameGlobals.GetInstance().GetLocalPlayerState().Partners[RightItem.PartnerId];
                 var starCountLeft = GameHelpers.GetMaxBreakthrough(ra.Value.GetWisdom());
                 var starCountRight = GameHelpers.GetMaxBreakthrough(rb.Value.GetWisdom());
                 int levelLeftSaveExp = 0;
@@ -651,7 +651,7 @@ namespace InheritanceUi
                 powerLevelRight =
                     saveExpPowerRight + db.exp;
 
-                List<RewardEntry> stepAll = GameGlobals.abht().GetLocalPlayerController().abmt.vyp;
+                List<RewardEntry> stepAll = GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots;
                 if (powerLevel >= powerLevelRight)
                 {
                     var allCounts = 0;
@@ -729,8 +729,8 @@ namespace InheritanceUi
         /// </summary>
         public int FindAffordableLevel(int exp, int id)
         {
-            var a = GameGlobals.abht().GetDataManager().vjh().GetItem(id);
-            var ra = GameGlobals.abht().GetLocalPlayerState().vzl[id];
+            var a = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(id);
+            var ra = GameGlobals.GetInstance().GetLocalPlayerState().Partners[id];
             var starCount = ra.GetLevel();
             while (exp < (long)this.SumExpBelow(starCount, id))
             {
@@ -759,7 +759,7 @@ namespace InheritanceUi
         /// </summary>
         public int GetExpMultiplier(int leveL, int id)
         {
-            var a = GameGlobals.abht().GetDataManager().vjh().GetItem(id);
+            var a = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(id);
             var b = a.Value.exp;
 
             var nums = 0;
@@ -800,9 +800,9 @@ namespace InheritanceUi
         {
             if (selectVd.PartnerId == GameConstants.GameConstants2.MinRoleId)
             {
-                var player = GameGlobals.abht().GetActorManager().MainPlayer;
-                var d = GameGlobals.abht().GetDataManager().vjd().GetItem(player.GetActorInfo().zxo);
-                var iconName = Config.GameConstants2.ApplySex(d.Value.icon, player.GetActorInfo().zxs);
+                var player = GameGlobals.GetInstance().GetActorManager().MainPlayer;
+                var d = GameGlobals.GetInstance().GetDataManager().Player().GetItem(player.GetActorInfo().Attack);
+                var iconName = Config.GameConstants2.ApplySex(d.Value.icon, player.GetActorInfo().Gold);
                 if (isLeft)
                 {
                     Set(LeftIcon, iconName);
@@ -816,8 +816,8 @@ namespace InheritanceUi
             }
             else
             {
-                var a = GameGlobals.abht().GetDataManager().vjh().GetItem(selectVd.PartnerId);
-                var ra = GameGlobals.abht().GetLocalPlayerState().vzl[selectVd.PartnerId];
+                var a = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(selectVd.PartnerId);
+                var ra = GameGlobals.GetInstance().GetLocalPlayerState().Partners[selectVd.PartnerId];
                 var starCount = ra.GetLevel();
                 if (isLeft)
                 {
@@ -870,7 +870,7 @@ namespace InheritanceUi
                 Set(NeedMoney, ":" + RequiredMoney);
                 // When the cost exceeds the RMB wallet balance, the confirm control is hidden but
                 // the cost stays visible.
-                if (RequiredMoney > GameGlobals.abht().GetLocalPlayerController().abmt.vyi[x.Game.WalletType.RMB])
+                if (RequiredMoney > GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[x.Game.WalletType.RMB])
                 {
                     SetInheritanceVisibility(App2.GuiCore.Visibility.Hidden);
                 }

@@ -21,12 +21,12 @@ public class ItemSlot2 : awr.MessageBase
 	
 	public ItemSlot2() 
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 	}
 	
 	public ItemSlot2(byte[] data) 
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		Deserialize(data);
 	}
 	

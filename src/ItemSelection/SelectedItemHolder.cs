@@ -18,11 +18,5 @@ namespace ItemSelection
 		{
 			return m_SelectedItem;
 		}
-
-		// GetSelectedItem under the obfuscated name callers use (jnb is SetSelectedItem).
-		public RoomListMessage jnc()
-		{
-			return GetSelectedItem();
-		}
 	}
 }

@@ -10,7 +10,7 @@ namespace Labels
 
         public PlainTextLabel(string text)
         {
-            geb(LabelTextProperty, text);
+            SetValue(LabelTextProperty, text);
         }
     }
 }

@@ -22,7 +22,6 @@ public void SetField3(int value){field3 = value; cachedSize = 0;}
 // In the army level table field 3 is the most members an army of this level holds; the army
 // views read it as GetMaxMember, and aech (its obfuscated getter).
 public int GetMaxMember(){return field3;}
-public int aech(){return field3;}
 public LevelRecord()
 {
     Bootstrap3.Initialize();

@@ -34,10 +34,10 @@ namespace LoginPlatformUI
         /// </summary>
         public LoginPlatformPage()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             // Fades the screen mask to transparent black over 0.1 seconds so the login page
             // becomes visible.
-            GameGlobals.abht().ScreenMask.abuu(new SceneMaskEffectDat_FadeToColor
+            GameGlobals.GetInstance().ScreenMask.StartTransition(new SceneMaskEffectDat_FadeToColor
             {
                 m_easingType = EasingType.Default,
                 m_useCurrentColor = true,
@@ -85,8 +85,8 @@ namespace LoginPlatformUI
             sdkRequest.AddScalar("platform", platform);
             // The chosen platform name, the button's name or "Auto", is passed to the platform
             // layer before waiting for its result.
-            GameGlobals.abht().GetPlatformManager().InvokeSdkBridge("SetPlatformType", sdkRequest);
-            this.loginTask = GameGlobals.abht().TaskManager.StartCoroutine(this.WaitForLogin(), 0u);
+            GameGlobals.GetInstance().GetPlatformManager().InvokeSdkBridge("SetPlatformType", sdkRequest);
+            this.loginTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.WaitForLogin(), 0u);
         }
 
         private System.Collections.IEnumerator WaitForLogin()
@@ -109,7 +109,7 @@ namespace LoginPlatformUI
 
             public ContractHandler()
             {
-                Bootstrapper.Bootstrap3.atbt();
+                Bootstrapper.Bootstrap3.EnsureInitialized();
             }
 
             public void OnContractClosed(ArmyEvent args)
@@ -148,7 +148,7 @@ namespace LoginPlatformUI
                             }
 
                             this.handler = new LoginPlatformPage.ContractHandler();
-                            GameGlobals.abht().GetGuiManager().ShowTinyLoading(0f, null);
+                            GameGlobals.GetInstance().GetGuiManager().ShowTinyLoading(0f, null);
                             this.savedFrameRate = Application.targetFrameRate;
                             // Frame rate is dropped to 5 while the agreement page is shown and
                             // restored from savedFrameRate afterwards.
@@ -156,7 +156,7 @@ namespace LoginPlatformUI
                             this.contractPath = System.IO.Path.Combine(Application.persistentDataPath, "contract.html");
                             System.IO.File.WriteAllText(this.contractPath,
                               Resources.Load<TextAsset>("tencent_contract").text);
-                            GameGlobals.abht().GetPlatformManager().ForwardStringToSdk("file://" + this.contractPath);
+                            GameGlobals.GetInstance().GetPlatformManager().ForwardStringToSdk("file://" + this.contractPath);
                             this.handler.sub = EventBus.Subscribe(MessageKeys.ContractAccept);
                             this.handler.sub.Handler = new System.Action<ArmyEvent>(this.handler.OnContractClosed);
                             break;
@@ -184,7 +184,7 @@ namespace LoginPlatformUI
                 // The flag is only saved after acceptance, so closing the app earlier shows the
                 // agreement again next time.
                 PlayerPrefs.SetInt("xml/contract", 1);
-                GameGlobals.abht().GetGuiManager().HideTinyLoading();
+                GameGlobals.GetInstance().GetGuiManager().HideTinyLoading();
                 this.owner.Login("Auto");
                 return false;
             }
@@ -220,7 +220,7 @@ namespace LoginPlatformUI
             [System.Diagnostics.DebuggerHidden]
             public ContractPrompt(int initialState)
             {
-                Bootstrapper.Bootstrap3.atbt();
+                Bootstrapper.Bootstrap3.EnsureInitialized();
                 this.state = initialState;
             }
         }
@@ -241,9 +241,9 @@ namespace LoginPlatformUI
                     case 0:
                         {
                             this.state = -1;
-                            GameGlobals.abht().GetGuiManager().ShowTinyLoading(null,
-                                GameGlobals.abht().GetDataManager().vje().Localize("ruowangluo-tishi1"));
-                            this.current = WaitFactory.CreateTaskWait(GameGlobals.abht().GetPlatformManager().StartLoginTask());
+                            GameGlobals.GetInstance().GetGuiManager().ShowTinyLoading(null,
+                                GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("ruowangluo-tishi1"));
+                            this.current = WaitFactory.CreateTaskWait(GameGlobals.GetInstance().GetPlatformManager().StartLoginTask());
                             this.state = 1;
                             return true;
                         }
@@ -253,7 +253,7 @@ namespace LoginPlatformUI
                             // A non-null result from xuv() counts as success: the page closes,
                             // waits one second, then opens the choose screen; otherwise loading is
                             // hidden and the user may try again.
-                            if (GameGlobals.abht().GetPlatformManager().Session != null)
+                            if (GameGlobals.GetInstance().GetPlatformManager().Session != null)
                             {
                                 this.owner.Release();
                                 this.current = WaitFactory.CreateTimeWait(1f);
@@ -266,7 +266,7 @@ namespace LoginPlatformUI
                     case 2:
                         {
                             this.state = -1;
-                            GameGlobals.abht().GetGuiManager().OpenChoose();
+                            GameGlobals.GetInstance().GetGuiManager().OpenChoose();
                             break;
                         }
                     default:
@@ -275,7 +275,7 @@ namespace LoginPlatformUI
                         }
                 }
 
-                GameGlobals.abht().GetGuiManager().HideTinyLoading();
+                GameGlobals.GetInstance().GetGuiManager().HideTinyLoading();
                 return false;
             }
 
@@ -310,7 +310,7 @@ namespace LoginPlatformUI
             [System.Diagnostics.DebuggerHidden]
             public NetworkRetry(int initialState)
             {
-                Bootstrapper.Bootstrap3.atbt();
+                Bootstrapper.Bootstrap3.EnsureInitialized();
                 this.state = initialState;
             }
         }

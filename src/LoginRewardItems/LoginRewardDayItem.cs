@@ -32,7 +32,7 @@ namespace LoginRewardItems
         /// </summary>
         public LoginRewardDayItem(CatalogEntry entry)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.rewardItem = entry;
             this.ItemTitle = this.rewardItem.GetDescription();
         }
@@ -49,25 +49,25 @@ namespace LoginRewardItems
             string nameText = null;
             if (claimed)
             {
-                this.geb(LoginRewardDayItem.ItemAtlasProperty, "Item_gray");
+                this.SetValue(LoginRewardDayItem.ItemAtlasProperty, "Item_gray");
                 dayText = ColorPalette.GrayColor + this.GetDayText();
                 nameText = ColorPalette.GrayColor + this.rewardItem.name;
-                this.geb(LoginRewardDayItem.YiLingQuVisibilityProperty, App2.GuiCore.Visibility.Visible);
+                this.SetValue(LoginRewardDayItem.YiLingQuVisibilityProperty, App2.GuiCore.Visibility.Visible);
             }
             else
             {
-                this.geb(LoginRewardDayItem.ItemAtlasProperty, "Item");
+                this.SetValue(LoginRewardDayItem.ItemAtlasProperty, "Item");
                 dayText = ColorPalette.YellowColor + this.GetDayText();
                 nameText = ColorPalette.WhiteColor + this.rewardItem.name;
-                this.geb(LoginRewardDayItem.YiLingQuVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+                this.SetValue(LoginRewardDayItem.YiLingQuVisibilityProperty, App2.GuiCore.Visibility.Hidden);
             }
 
             string countText = string.Empty;
             countText = this.GetCountText();
-            this.geb(LoginRewardDayItem.DayProperty, dayText);
-            this.geb(LoginRewardDayItem.IconProperty, this.rewardItem.icon);
-            this.geb(LoginRewardDayItem.CountProperty, countText);
-            this.geb(LoginRewardDayItem.NameProperty, nameText);
+            this.SetValue(LoginRewardDayItem.DayProperty, dayText);
+            this.SetValue(LoginRewardDayItem.IconProperty, this.rewardItem.icon);
+            this.SetValue(LoginRewardDayItem.CountProperty, countText);
+            this.SetValue(LoginRewardDayItem.NameProperty, nameText);
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace LoginRewardItems
         private string GetCountText()
         {
             int num = 0;
-            int rankType = GameGlobals.GetMainPlayer().ztb().zxo;
+            int rankType = GameGlobals.GetMainPlayer().GetActorInfo().Attack;
             int num2 = rankType;
             switch (num2)
             {
@@ -104,7 +104,7 @@ namespace LoginRewardItems
 
         public void SetCardBackground(string bgStr)
         {
-            this.geb(LoginRewardDayItem.BackgroundProperty, bgStr);
+            this.SetValue(LoginRewardDayItem.BackgroundProperty, bgStr);
         }
 
         /// <summary>
@@ -114,7 +114,7 @@ namespace LoginRewardItems
         private string GetDayText()
         {
             string str = null;
-            TextLocalizer texts = GameGlobals.abht().GetDataManager().vje();
+            TextLocalizer texts = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             switch (this.rewardItem.number)
             {
                 case 1:
@@ -156,7 +156,7 @@ namespace LoginRewardItems
 
         static LoginRewardDayItem() // 类构造器
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             ItemAtlasProperty = BindableProperty.Register("ItemAtlas", typeof(string), typeof(LoginRewardDayItem), new PropertyMetadata(null));
             DayProperty = BindableProperty.Register("LoginRewardDay", typeof(string), typeof(LoginRewardDayItem), new PropertyMetadata(null));
             NameProperty = BindableProperty.Register("LoginRewardName", typeof(string), typeof(LoginRewardDayItem), new PropertyMetadata(null));

@@ -39,8 +39,8 @@ namespace LoginRewardUI
         /// </summary>
         public LoginRewardPage()
         {
-            Bootstrapper.Bootstrap3.atbt();
-            this.localizer = GameGlobals.abht().GetDataManager().vje();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
+            this.localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             this.rewardObjects = new System.Collections.Generic.List<UnityEngine.GameObject>();
         }
         #endregion
@@ -62,7 +62,7 @@ namespace LoginRewardUI
             LoginRewardDayItem loginRewardItem = btn.DataContext as LoginRewardDayItem;
             message = loginRewardItem.ItemTitle;
             Vector3 vector = GameHelpers.GetUiScaledPosition(btn.GameObject);
-            GameGlobals.abht().GetGuiManager().ShowTooltip("StringTip", new TextView(message), new Vector3(
+            GameGlobals.GetInstance().GetGuiManager().ShowTooltip("StringTip", new TextView(message), new Vector3(
                 vector.x + btn.ActualWidth, -vector.y, vector.z));
         }
 
@@ -74,7 +74,7 @@ namespace LoginRewardUI
             int curDay;
             // Rewards are only claimed when the value from wdj() is at least the pending day
             // count; otherwise a message box offers to open the bag instead.
-            if (GameGlobals.abht().GetLocalPlayerState().GetFreeBagSlots() >= this.viewModel.pendingDays)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().GetFreeBagSlots() >= this.viewModel.pendingDays)
             {
                 this.rewardObjects.Clear();
                 for (curDay = 0; curDay < this.viewModel.pendingDays; curDay++)
@@ -86,15 +86,15 @@ namespace LoginRewardUI
 
                 // The fly routine is stored on the view model so its Dispose can stop it if the
                 // page closes before the tween starts.
-                this.viewModel.secondaryTask = GameGlobals.abht().TaskManager.StartCoroutine(this.FlyRewards(0), 0u);
+                this.viewModel.secondaryTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.FlyRewards(0), 0u);
                 RequestSender.GetInstance().SendPairRequestL(6014, -1);
             }
             else
             {
                 string message = this.localizer.Localize("denglujiangli-tishi");
-                GameGlobals.abht().GetGuiManager().OpenMessageBoxWithButtons(message, MessageBox2.ButtonType.Ok,
-                    GameGlobals.abht().GetCurrentUserData().Translate("daoju-beibao", false),
-                    GameGlobals.abht().GetCurrentUserData().Translate("renwu-quxiao", false), OnOpenBag, null, null);
+                GameGlobals.GetInstance().GetGuiManager().OpenMessageBoxWithButtons(message, MessageBox2.ButtonType.Ok,
+                    GameGlobals.GetInstance().GetCurrentUserData().Translate("daoju-beibao", false),
+                    GameGlobals.GetInstance().GetCurrentUserData().Translate("renwu-quxiao", false), OnOpenBag, null, null);
             }
         }
 
@@ -163,7 +163,7 @@ namespace LoginRewardUI
 
         private static void OnOpenBag()
         {
-            GameGlobals.abht().GetGuiManager().OpenBag();
+            GameGlobals.GetInstance().GetGuiManager().OpenBag();
         }
         #endregion
 
@@ -201,7 +201,7 @@ namespace LoginRewardUI
                     // first step.
                     if (this.seconds <= 0)
                     {
-                        BaseWindow all = GameGlobals.abht().GetGuiManager().GetPopup<MainUiPanel>();
+                        BaseWindow all = GameGlobals.GetInstance().GetGuiManager().GetPopup<MainUiPanel>();
                         GuiElement left = all.FindChildElement("LSDock");
                         Vector3 vector = GameHelpers.GetUiScaledPosition(left.GameObject);
                         // The dock position is scaled by 2.9 to turn it into the effects' local
@@ -263,7 +263,7 @@ namespace LoginRewardUI
             [System.Diagnostics.DebuggerHidden]
             public RewardFlyRoutine(int initialState)
             {
-                Bootstrapper.Bootstrap3.atbt();
+                Bootstrapper.Bootstrap3.EnsureInitialized();
                 this.state = initialState;
             }
         }

@@ -53,9 +53,9 @@ namespace LoginRewardViewModels
         /// </summary>
         public LoginRewardViewModel(LoginRewardPage ownerPage)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.dayItems = new ObservableList<LoginRewardDayItem>();
-            this.localizer = GameGlobals.abht().GetDataManager().vje();
+            this.localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             // The handler is skipped while needsRefresh is true, which RefreshDays sets, so only a
             // claim (which clears the flag) leads to a rebuild.
             this.activitySubscription = EventBus.Subscribe("activity:info");
@@ -67,15 +67,15 @@ namespace LoginRewardViewModels
                 }
             };
             // rewardEntries is ordered by day; index i is shown as day i + 1.
-            this.rewardEntries = GameGlobals.abht().GetDataManager().vlo().vbh();
-            this.geb(LoginRewardViewModel.GetExplainProperty, ColorPalette.YellowColor + this.localizer.Translate("denglujiangli-shuoming", false));
+            this.rewardEntries = GameGlobals.GetInstance().GetDataManager().SevenLoginReward().GetItems();
+            this.SetValue(LoginRewardViewModel.GetExplainProperty, ColorPalette.YellowColor + this.localizer.Translate("denglujiangli-shuoming", false));
             this.page = ownerPage;
             this.RefreshDays();
             // The first day is selected by default so CreateRewardEffect always finds a selected
             // day element.
             if (this.dayItems.Count != 0)
             {
-                this.geb(LoginRewardViewModel.SelectDayItemProperty, this.dayItems[0]);
+                this.SetValue(LoginRewardViewModel.SelectDayItemProperty, this.dayItems[0]);
             }
 
             this.lessonTask = TaskManager.Instance().StartCoroutine(this.CheckLessonMask(), 0u);
@@ -93,20 +93,20 @@ namespace LoginRewardViewModels
         {
             this.needsRefresh = true;
             this.dayItems.Clear();
-            this.claimedDays = GameGlobals.abht().GetLocalPlayerState().Signin.Number;
-            int number = GameGlobals.abht().GetLocalPlayerState().Signin.jkv();
+            this.claimedDays = GameGlobals.GetInstance().GetLocalPlayerState().Signin.Number;
+            int number = GameGlobals.GetInstance().GetLocalPlayerState().Signin.GetSourceValue();
             // pendingDays is the gap between the total from jkv() and the claimed count; zero or
             // less turns off the highlight and the claim effect.
             this.pendingDays = number - this.claimedDays;
             if (this.pendingDays <= 0)
             {
-                this.geb(LoginRewardViewModel.IsLightProperty, false);
+                this.SetValue(LoginRewardViewModel.IsLightProperty, false);
                 this.ShowGetEffect(false);
             }
             else
             {
                 this.ShowGetEffect(true);
-                this.geb(LoginRewardViewModel.IsLightProperty, true);
+                this.SetValue(LoginRewardViewModel.IsLightProperty, true);
             }
 
             // If the total exceeds the catalog size, the list is left empty and DayRewardsItems is
@@ -140,7 +140,7 @@ namespace LoginRewardViewModels
                     this.dayItems.Add(futureItem);
                 }
 
-                this.geb(LoginRewardViewModel.DayRewardsItemsProperty, this.dayItems);
+                this.SetValue(LoginRewardViewModel.DayRewardsItemsProperty, this.dayItems);
             }
 
             // Effects from a previous claim are destroyed here, but the list itself is not
@@ -171,7 +171,7 @@ namespace LoginRewardViewModels
 
         public LoginRewardDayItem GetSelectedDay()
         {
-            return (LoginRewardDayItem)this.gec(SelectDayItemProperty);
+            return (LoginRewardDayItem)this.GetValue(SelectDayItemProperty);
         }
 
         protected override void OnPropertyChanged(BindableProperty p, object oldValue, object newValue)
@@ -187,7 +187,7 @@ namespace LoginRewardViewModels
                         this.SelectedDayItem = selected;
                         // Writing the same value back should not trigger another change, which
                         // keeps this from recursing.
-                        this.geb(LoginRewardViewModel.SelectDayItemProperty, this.SelectedDayItem);
+                        this.SetValue(LoginRewardViewModel.SelectDayItemProperty, this.SelectedDayItem);
                     }
                 }
             }
@@ -202,19 +202,19 @@ namespace LoginRewardViewModels
             this.activitySubscription.Unsubscribe();
             if (this.lessonTask != null)
             {
-                GameGlobals.abht().TaskManager.StopTask(this.lessonTask, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(this.lessonTask, null);
             }
 
             if (this.secondaryTask != null)
             {
-                GameGlobals.abht().TaskManager.StopTask(this.secondaryTask, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(this.secondaryTask, null);
             }
         }
         #endregion
 
         static LoginRewardViewModel() // 类构造器
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             DayRewardsItemsProperty = BindableProperty.Register("DayRewardsItems", typeof(ObservableList<LoginRewardDayItem>),
                 typeof(LoginRewardViewModel), new PropertyMetadata(null));
             SelectDayItemProperty = BindableProperty.Register("SelectDayItem", typeof(object),
@@ -293,7 +293,7 @@ namespace LoginRewardViewModels
             [System.Diagnostics.DebuggerHidden]
             public LessonMaskCheck(int initialState)
             {
-                Bootstrapper.Bootstrap3.atbt();
+                Bootstrapper.Bootstrap3.EnsureInitialized();
                 this.state = initialState;
             }
         }

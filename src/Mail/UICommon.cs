@@ -49,18 +49,18 @@ namespace Mail
         /// </summary>
         public MailManager()
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             messageHandler = new SubscriptionGroup();
             this.mItems = new ObservableList<MailEntry>();
-            this.geb(MailManager.ItemsProp, this.mItems);
+            this.SetValue(MailManager.ItemsProp, this.mItems);
             // Reuses the dictionary that an earlier MailManager stored, so mails kept from before
             // are shown again. It is null only the first time, and the branch below then creates
             // and stores a new one.
-            this.mAlmMailList = GameGlobals.abht().GetUiManager().von<Dictionary<int, PropertiesRecord>>("player:mail_items");
+            this.mAlmMailList = GameGlobals.GetInstance().GetUiManager().von<Dictionary<int, PropertiesRecord>>("player:mail_items");
             if (this.mAlmMailList == null)
             {
                 this.mAlmMailList = new Dictionary<int, PropertiesRecord>();
-                GameGlobals.abht().GetUiManager().vok("player:mail_items", this.mAlmMailList);
+                GameGlobals.GetInstance().GetUiManager().vok("player:mail_items", this.mAlmMailList);
             }
             // Subscribes before the pending records are replayed below, so mails that arrive from
             // now on also reach onRecivedYouJian.
@@ -71,14 +71,14 @@ namespace Mail
             // Records that reached the player state before this object existed. Each is handled
             // like a live mail, and the list is then cleared so the same record is not replayed by
             // the next MailManager.
-            List<PropertiesRecord> pending = GameGlobals.abht().GetLocalPlayerState().PendingMessages;
+            List<PropertiesRecord> pending = GameGlobals.GetInstance().GetLocalPlayerState().PendingMessages;
             if (pending != null)
             {
                 foreach (PropertiesRecord record in pending)
                 {
                     onRecivedYouJian(record);
                 }
-                GameGlobals.abht().GetLocalPlayerState().PendingMessages.Clear();
+                GameGlobals.GetInstance().GetLocalPlayerState().PendingMessages.Clear();
             }
         }
         /// <summary>
@@ -95,14 +95,14 @@ namespace Mail
                 // Type 1 has a second gate besides its unlock check: it is skipped while zxp is
                 // below 11. For example, zxp 10 hides it and zxp 11 shows it. onRecivedYouJian
                 // applies the same rule.
-                if (pair.Key == 1 && GameGlobals.GetMainPlayer().ztb().zxp < 11)
+                if (pair.Key == 1 && GameGlobals.GetMainPlayer().GetActorInfo().Defence < 11)
                 {
                     continue;
                 }
                 // An entry is built for every record that passes both checks. Records that are
                 // skipped stay in the dictionary and are checked again the next time the list is
                 // built.
-                MailEntry mailItem = new MailEntry(this, pair.Value.abez, pair.Value.abfa, new Action<int>(deleteCallBack));
+                MailEntry mailItem = new MailEntry(this, pair.Value.Id, pair.Value.Properties, new Action<int>(deleteCallBack));
                 mailItem.UpdateVisibility();
                 this.mItems.Add(mailItem);
                 this.mEntries[pair.Key] = mailItem;
@@ -125,7 +125,7 @@ namespace Mail
         public void Dispose()
         {
             messageHandler.UnsubscribeAll();
-            this.geb(MailManager.ItemsProp, null);
+            this.SetValue(MailManager.ItemsProp, null);
         }
         /// <summary>
         /// 收到邮件消息
@@ -136,35 +136,35 @@ namespace Mail
             // The cast result is used without a null check, so the event must be a
             // PropertiesRecord.
             PropertiesRecord message = obj as PropertiesRecord;
-            if (!this.isShow(message.abez))
+            if (!this.isShow(message.Id))
             {
                 return;
             }
 
-            if (message.abez == 1 && GameGlobals.GetMainPlayer().ztb().zxp < 11)
+            if (message.Id == 1 && GameGlobals.GetMainPlayer().GetActorInfo().Defence < 11)
             {
                 return;
             }
 
             // 替换消息
-            if (this.mAlmMailList.ContainsKey(message.abez))
+            if (this.mAlmMailList.ContainsKey(message.Id))
             {
-                this.mAlmMailList[message.abez] = message;
+                this.mAlmMailList[message.Id] = message;
             }
             else
             {
-                this.mAlmMailList.Add(message.abez, message);
+                this.mAlmMailList.Add(message.Id, message);
             }
             MailEntry oldItem;
-            if (this.mEntries.TryGetValue(message.abez, out oldItem))
+            if (this.mEntries.TryGetValue(message.Id, out oldItem))
             {
                 this.mItems.Remove(oldItem);
             }
 
-			MailEntry mailItem = new MailEntry(this, message.abez, message.abfa, new Action<int>(this.deleteCallBack));
+			MailEntry mailItem = new MailEntry(this, message.Id, message.Properties, new Action<int>(this.deleteCallBack));
             mailItem.UpdateVisibility();
             this.mItems.Add(mailItem);
-            this.mEntries[message.abez] = mailItem;
+            this.mEntries[message.Id] = mailItem;
         }
 
 		/// <summary>
@@ -177,35 +177,35 @@ namespace Mail
 			switch (id)
 			{
 			case 1005:
-				return GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_CULTURE);
+				return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_CULTURE);
 			case 1:
-				return GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_PARTNER);
+				return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_PARTNER);
 			case 101:
-				return GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_SKILL);
+				return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_SKILL);
 			case 201:
-				return GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_ARMY);
+				return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_ARMY);
 			case 301:
-				return GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_ARMY);
+				return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_ARMY);
 			case 1001:
 			case 1002:
 			case 1003:
-				return GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_EQUIPENHANCE);
+				return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_EQUIPENHANCE);
 			case 1004:
-				return GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_ARENA);
+				return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_ARENA);
 			case 1006:
-				return GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_ANIMAL);
+				return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_ANIMAL);
 			case 1007:
-				return GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_TALENT);
+				return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_TALENT);
 			case 401:
-				return GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_ARMY);
+				return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_ARMY);
 			case 501:
-				return GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_ARENA);
+				return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_ARENA);
 			case 11:
-				return GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_REFINESOUL);
+				return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_REFINESOUL);
 			case 1008:
-				return GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_WORLDBOSS);
+				return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_WORLDBOSS);
 			case 601:
-				return GameGlobals.abht().GetLocalPlayerState().wdk(GameConstants2.FunctionUnlockType.FUNCTION_ARMY);
+				return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameConstants2.FunctionUnlockType.FUNCTION_ARMY);
 			}
 			return false;
 		}
@@ -224,7 +224,7 @@ namespace Mail
         /// </summary>
         static MailManager()
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             MailManager.ItemsProp = BindableProperty.Register("Items", typeof(System.Collections.IEnumerable), typeof(MailManager), new PropertyMetadata(null));
         }
     }
@@ -263,12 +263,12 @@ namespace MailEntries
         /// </summary>
         public MailEntry(MailManager source, int typeId, Dictionary<string, string> args, Action<int> deleteCallBack)
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.mDeleteCallBack = deleteCallBack;
             this.Source = source;
             this.mTypeID = typeId;
             this.mArgs = args;
-            this.geb(MailEntry.SpriteProp, this.GetIconName(typeId));
+            this.SetValue(MailEntry.SpriteProp, this.GetIconName(typeId));
         }
 
         /// <summary>
@@ -276,12 +276,12 @@ namespace MailEntries
         /// </summary>
         public void UpdateVisibility()
         {
-            if (GameGlobals.abht().GetGameFlow().acaq())
+            if (GameGlobals.GetInstance().GetGameFlow().IsDungeonScene())
             {
-                this.geb(MailEntry.InTownProp, App2.GuiCore.Visibility.Visible);
+                this.SetValue(MailEntry.InTownProp, App2.GuiCore.Visibility.Visible);
                 return;
             }
-            this.geb(MailEntry.InTownProp, App2.GuiCore.Visibility.Hidden);
+            this.SetValue(MailEntry.InTownProp, App2.GuiCore.Visibility.Hidden);
         }
 
         /// <summary>
@@ -335,7 +335,7 @@ namespace MailEntries
                 formatArgs[index++] = pair.Key;
                 formatArgs[index++] = pair.Value;
             }
-            string text = GameGlobals.abht().GetCurrentUserData().LocalizeFormat("youjianxiaoxi" + this.mTypeID.ToString(), formatArgs);
+            string text = GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("youjianxiaoxi" + this.mTypeID.ToString(), formatArgs);
             // Types with a target get OK/Cancel buttons that jump to that feature. Any other type
             // gets a Yes/No box whose Yes button only releases the entry.
             switch (mTypeID)
@@ -370,7 +370,7 @@ namespace MailEntries
                     this.ShowSimpleMessageBox(text, new Action(MailEntry.OnOpenPartnerRecruit));
                     break;
                 default:
-                    GameGlobals.abht().GetGuiManager().OpenMessageBox(text, MessageBox2.ButtonType.YesNo, new Action(this.DelayClear), null, null);
+                    GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(text, MessageBox2.ButtonType.YesNo, new Action(this.DelayClear), null, null);
                     break;
             }
             // This runs right after the box opens, not when it closes.
@@ -386,7 +386,7 @@ namespace MailEntries
             go.action = action;
             go.owner = this;
 
-            GameGlobals.abht().GetGuiManager().OpenMessageBoxWithButtons(context, MessageBox2.ButtonType.OKCancel, GameGlobals.abht().GetCurrentUserData().Translate("btn-qianwang", false), GameGlobals.abht().GetCurrentUserData().Translate("btn-guanbi", false), new Action(go.ReleaseAndRun), new Action(DelayClear), new Action(DelayClear));
+            GameGlobals.GetInstance().GetGuiManager().OpenMessageBoxWithButtons(context, MessageBox2.ButtonType.OKCancel, GameGlobals.GetInstance().GetCurrentUserData().Translate("btn-qianwang", false), GameGlobals.GetInstance().GetCurrentUserData().Translate("btn-guanbi", false), new Action(go.ReleaseAndRun), new Action(DelayClear), new Action(DelayClear));
         }
 
         /// <summary>
@@ -394,7 +394,7 @@ namespace MailEntries
         /// </summary>
         private static void OnOpenSkill()
         {
-            GameGlobals.abht().GetGuiManager().OpenSkill();
+            GameGlobals.GetInstance().GetGuiManager().OpenSkill();
         }
         /// <summary>
         /// 跳转到装备界面(附魔页)
@@ -403,56 +403,56 @@ namespace MailEntries
         {
             // The flag is set before OpenArmor so the panel can read it when it loads.
             EquipEnchantPanel.OpenArmorTabOnLoad = true;
-            GameGlobals.abht().GetGuiManager().OpenArmor();
+            GameGlobals.GetInstance().GetGuiManager().OpenArmor();
         }
         /// <summary>
         /// 跳转到装备界面
         /// </summary>
         private static void OnOpenArmor()
         {
-            GameGlobals.abht().GetGuiManager().OpenArmor();
+            GameGlobals.GetInstance().GetGuiManager().OpenArmor();
         }
         /// <summary>
         /// 跳转到角色界面
         /// </summary>
         private static void OnOpenPartnerTab()
         {
-            GameGlobals.abht().GetGuiManager().OpenPlayer(typeof(PartnerTab));
+            GameGlobals.GetInstance().GetGuiManager().OpenPlayer(typeof(PartnerTab));
         }
         /// <summary>
         /// 跳转到竞技界面
         /// </summary>
         private static void OnOpenArena()
         {
-            GameGlobals.abht().GetGuiManager().OpenFightTemple(typeof(ArenaTab));
+            GameGlobals.GetInstance().GetGuiManager().OpenFightTemple(typeof(ArenaTab));
         }
         /// <summary>
         /// 跳转到宠物界面
         /// </summary>
         private static void OnOpenAnimal()
         {
-            GameGlobals.abht().GetGuiManager().OpenAnimal();
+            GameGlobals.GetInstance().GetGuiManager().OpenAnimal();
         }
         /// <summary>
         /// 跳转到天赋界面
         /// </summary>
         private static void OnOpenTalent()
         {
-            GameGlobals.abht().GetGuiManager().OpenPlayer(typeof(TalentTabPage));
+            GameGlobals.GetInstance().GetGuiManager().OpenPlayer(typeof(TalentTabPage));
         }
         /// <summary>
         /// 跳转到炼魂界面
         /// </summary>
         private static void OnOpenSoul()
         {
-            GameGlobals.abht().GetGuiManager().OpenSoul();
+            GameGlobals.GetInstance().GetGuiManager().OpenSoul();
         }
         /// <summary>
         /// 跳转到伙伴招募界面
         /// </summary>
         private static void OnOpenPartnerRecruit()
         {
-            GameGlobals.abht().GetGuiManager().OpenPartnerRecruit();
+            GameGlobals.GetInstance().GetGuiManager().OpenPartnerRecruit();
         }
 
         private void DelayClear()
@@ -465,7 +465,7 @@ namespace MailEntries
         /// </summary>
         static MailEntry()
         {
-            bme.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             MailEntry.SpriteProp = BindableProperty.Register("Sprite", typeof(string), typeof(MailEntry), new PropertyMetadata("tongyong"));
             MailEntry.InTownProp = BindableProperty.Register("InTown", typeof(App2.GuiCore.Visibility), typeof(MailEntry), new PropertyMetadata(App2.GuiCore.Visibility.Visible));
         }
@@ -479,7 +479,7 @@ namespace MailEntries
             public Action action;
             public ActionCapture()
             {
-                bme.Bootstrap3.atbt();
+                Bootstrapper.Bootstrap3.EnsureInitialized();
             }
             public void ReleaseAndRun()
             {

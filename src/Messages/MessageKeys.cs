@@ -395,80 +395,13 @@ namespace Messages
         public static string TimeTriggerPassDay = "TimeTrigger:passday";
         //==================其他==================================
         public static string AutoBatttlePoint = "AutoBattlePoint";
-
-        //==================别名==================================
-        /// <summary>
-        /// Names some callers use for the keys above: each is the same key as its twin, so the
-        /// broadcasts and subscriptions under either name meet. Declared after the twins, whose
-        /// values they copy.
-        /// </summary>
-        public static string aaye = BattlePostActorSkill;
-        public static string aays = DungeonInstanceInfo;
-        public static string aaze = FindPath;
-        public static string abaa = WindowClose;
-        public static string abab = ErrorUpdate;
-        public static string abac = ImmortalInfo;
-        public static string abad = ChooseImmortalInfo;
-        public static string abae = ChooseImmortalChange;
-        public static string abaf = ImmortalChange;
-        public static string abag = CultureInfo;
-        public static string abah = GamList;
-        public static string abai = OfflineChatNew;
-        public static string abaj = ChatInfo;
-        public static string abak = ChatNew;
-        public static string abal = GamListChange;
-        public static string abam = RecommendFriend;
-        public static string aban = RefreshRecommendFriend;
-        public static string abao = HelperInfo;
-        public static string abar = ChatTipInfo;
-        public static string abas = AutoBattleInstanceInfo;
-        public static string abat = AutoBattleStartInfo;
-        public static string abau = AutoBattleCanelInfo;
-        public static string abaw = HeroDungeonInfo;
-        public static string abax = HeroInstanceRewardInfo;
-        public static string abay = ArmylistInfo;
-        public static string abaz = ArmybaseInfo;
-        public static string abba = ArmyapplicationplayerInfo;
-        public static string abbb = ArmyapplicationInfo;
-        public static string abbc = ArmymemberlistInfo;
-        public static string abbd = ArmyplayerInfo;
-        public static string abbe = ArmyDataupdataInfo;
-        public static string abbf = AemyTechInfo;
-        public static string abbl = ArmyBoxDestroy;
         public static string abbm = VIPPayInfo;
         public static string abbn = TopUpInfo;
-        public static string abbo = OtherAllFight;
-        public static string abbs = WorldBossPlayerInfo;
-        public static string abbt = WorlBossHpChange;
-        public static string abbu = WorldBossRankChange;
-        public static string abby = ArenaRankInfo;
-        public static string abcc = REFINE_SOUL_INFO;
-        public static string abcd = Servant_Info;
-        public static string abce = REFINE_SOUL_SHUFFLE_INFO;
-        public static string abch = MailReward_Info;
-        public static string abck = ArmyBattle_world;
-        public static string abcl = ArmyBattle_queue;
-        public static string abco = ArmyBaTTLE_Buff;
         // The army battle view model names three of these keys by what its handlers refresh:
         // the queue text, the occupant's earnings (stronghold list) and the bonus text (buffs).
         public static string ArmyBattleInterval = ArmyBattle_queue;
         public static string ArmyBattleState = ArmyBattle_world;
         public static string ArmyBattleUseCount = ArmyBaTTLE_Buff;
-        public static string abcr = AssistantCountChange;
-        public static string abct = MainLoadingEnd;
-        public static string abcu = CombatUpdate;
-        public static string abcy = BATTLE_RECORD;
-        public static string abda = GrowingBossInfo;
-        public static string abdd = AutoBatttlePoint;
-        public static string abde = RushInfo;
-        public static string abdg = RushRankInfo;
-        public static string abdi = RushRewardInfo;
-        public static string abdo = IslandPlayer;
-        public static string abds = IslandBuffChange;
-        public static string abdy = OperateClickInfo;
-        public static string abea = AchievementInfo;
-        public static string abeb = AchievementUpdata;
-        public static string abec = TimeTriggerPassDay;
 
         // Keys with no twin above; their values are chosen, distinct from every other key.
         public static string abbg = "armyreward:info";
@@ -481,53 +414,53 @@ namespace Messages
 
         // Readable names of the same events.
         // A refused request comes back as an error code with its request type (RangeRecord).
-        public static string ErrorCode = abab;
-        public static string ErrorCodeNotice = abab;
-        public static string BattleCheckError = abab;
-        public static string ShareRequest = abab;
-        public static string LoginOut = abab;
-        public static string CreateRoleFailed = abab;
-        public static string ArmyCreateFailed = abab;
-        public static string ArmyInfo = abay;
-        public static string ArmyInfoUpdated = abaz;
-        public static string ArmyMembersLoaded = abbc;
+        public static string ErrorCode = ErrorUpdate;
+        public static string ErrorCodeNotice = ErrorUpdate;
+        public static string BattleCheckError = ErrorUpdate;
+        public static string ShareRequest = ErrorUpdate;
+        public static string LoginOut = ErrorUpdate;
+        public static string CreateRoleFailed = ErrorUpdate;
+        public static string ArmyCreateFailed = ErrorUpdate;
+        public static string ArmyInfo = ArmylistInfo;
+        public static string ArmyInfoUpdated = ArmybaseInfo;
+        public static string ArmyMembersLoaded = ArmymemberlistInfo;
         public static string ArmyRewardLoaded = abbg;
-        public static string AssistantRefresh = abao;
+        public static string AssistantRefresh = HelperInfo;
         public static string AssistantChange = HelperChange;
         public static string AssistantStatusChanged = HelperChange;
-        public static string AssistantAllChange = abeb;
-        public static string RankingRefreshed = abeb;
+        public static string AssistantAllChange = AchievementUpdata;
+        public static string RankingRefreshed = AchievementUpdata;
         public static string AssistantCountChanged = AssistantCountChange;
         public static string AttributeUpdate = CultureInfo;
         public static string BuffChanged = DungeonAddBuff;
-        public static string BuyResult = abab;
+        public static string BuyResult = ErrorUpdate;
         public static string DailyReset = TimeTriggerPassDay;
-        public static string DungeonSweepRefresh = abas;
-        public static string DungeonSweepStarted = abat;
-        public static string DungeonSweepStopped = abau;
+        public static string DungeonSweepRefresh = AutoBattleInstanceInfo;
+        public static string DungeonSweepStarted = AutoBattleStartInfo;
+        public static string DungeonSweepStopped = AutoBattleCanelInfo;
         public static string DungeonSweepCountChanged = AutoBattleFinishInfo;
-        public static string FriendsRefresh = abal;
-        public static string RecommendRefresh = aban;
-        public static string WhisperReceived = abar;
+        public static string FriendsRefresh = GamListChange;
+        public static string RecommendRefresh = RefreshRecommendFriend;
+        public static string WhisperReceived = ChatTipInfo;
         // The arena panel reads the result of a PvP battle from the event that starts it.
         public static string GetPvpRewardEvent = abca;
-        public static string IslandBattleInfo = abdo;
-        public static string IslandInspire = abds;
+        public static string IslandBattleInfo = IslandPlayer;
+        public static string IslandInspire = IslandBuffChange;
         public static string IslandRewardInfo = abdr;
         public static string MainUiShown = MainLoadingEnd;
-        public static string PartnerInfo = abbo;
-        public static string RushPlayerLoaded = abde;
-        public static string RushRankLoaded = abdg;
-        public static string RushRewardLoaded = abdi;
-        public static string ScheduleUpdate = abch;
+        public static string PartnerInfo = OtherAllFight;
+        public static string RushPlayerLoaded = RushInfo;
+        public static string RushRankLoaded = RushRankInfo;
+        public static string RushRewardLoaded = RushRewardInfo;
+        public static string ScheduleUpdate = MailReward_Info;
         public static string VipExpChange = abbn;
         public static string VipLevelChange = abbm;
         public static string VipRechargeNotice = DepositPayOk;
         // S2C #27 (the player's fight: inspires, start, death) broadcasts abbs, #26 (the boss's HP) abbt, #29 (the
         // ranking) abbu; the damage the player deals shows in the ranking's own row.
-        public static string WorldBossDamage = abbu;
-        public static string WorldBossHpChanged = abbt;
-        public static string WorldBossInspireChanged = abbs;
-        public static string WorldBossRankChanged = abbu;
+        public static string WorldBossDamage = WorldBossRankChange;
+        public static string WorldBossHpChanged = WorlBossHpChange;
+        public static string WorldBossInspireChanged = WorldBossPlayerInfo;
+        public static string WorldBossRankChanged = WorldBossRankChange;
     }
 }

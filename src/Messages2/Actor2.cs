@@ -275,7 +275,7 @@ namespace Messages2
         /// </summary>
         public Actor2()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             __attack = 1;
             __defense = 1;
             __initiative = -1;
@@ -291,7 +291,7 @@ namespace Messages2
         /// </summary>
         public Actor2(byte[] data)
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             __attack = 1;
             __defense = 1;
             __initiative = -1;

@@ -114,8 +114,8 @@ namespace MountUi
 		    if (null != exp.SelectedSkill) RequestSender.GetInstance().SendStateIdRequestK((this.DataContext as MountViewModel).SelectedSkill.SourceSkill.EmoteId);
 		    else 
 		    {
-		        PlayerState user = GameGlobals.abht().GetLocalPlayerState();
-		        RequestSender.GetInstance().SendStateIdRequestK(user.Collection.wet[0].EmoteId);
+		        PlayerState user = GameGlobals.GetInstance().GetLocalPlayerState();
+		        RequestSender.GetInstance().SendStateIdRequestK(user.Collection.CollectionItems[0].EmoteId);
 		    }
 		    
 		    // Add Point is disabled right after sending, which stops repeat requests before the
@@ -127,11 +127,11 @@ namespace MountUi
 		{
 		    // The reset price is looked up by unlock stage + 1, capped at 12. For example, stage
 		    // 15 uses price row 12.
-		    int  lvel   = GameGlobals.abht().GetLocalPlayerState().UnlockStage + 1;
+		    int  lvel   = GameGlobals.GetInstance().GetLocalPlayerState().UnlockStage + 1;
 		    if(lvel>12) lvel= 12;
-			int cost = GameGlobals.abht().GetDataManager().vls().GetItem(lvel).Value.CashPrice; 
+			int cost = GameGlobals.GetInstance().GetDataManager().MountsReset().GetItem(lvel).Value.CashPrice; 
 			// The reset request is sent only from the dialog's confirm callback.
-			GameGlobals.abht().GetGuiManager().OpenRewardMessageOnce(ActivityConfig.prp, cost, () => 
+			GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(ActivityConfig.prp, cost, () => 
 			{
 			    RequestSender.GetInstance().SendNoArgRequest();
 			});
@@ -139,7 +139,7 @@ namespace MountUi
 		
 		private void ClickMount(StateButton btn)
 		{
-            PlayerState user = GameGlobals.abht().GetLocalPlayerState();
+            PlayerState user = GameGlobals.GetInstance().GetLocalPlayerState();
             if(null != this.PendingMountAction)
             {
                 this.PendingMountAction();
@@ -148,14 +148,14 @@ namespace MountUi
             // Pressing again on the mount currently ridden dismounts by sending ID 0. Any other
             // choice rides the last selected mount. The local flag is set before the server
             // replies.
-            if (MountViewModel.LastItemId == user.Mounts.wen && user.Mounts.wep == 1)
+            if (MountViewModel.LastItemId == user.Mounts.SelectedMountId && user.Mounts.MountSlots == 1)
             {
-                user.Mounts.wep = 0;
+                user.Mounts.MountSlots = 0;
                 RequestSender.GetInstance().SendStateIdRequestI(0);
             }
             else
             {
-                user.Mounts.wep = 1;
+                user.Mounts.MountSlots = 1;
                 RequestSender.GetInstance().SendStateIdRequestI(MountViewModel.LastItemId);
             }
 		}
@@ -171,11 +171,11 @@ namespace MountUi
 		    // The foster lock is cleared first, so an early return on the level cap leaves it
 		    // cleared.
 		    exp.SetFosterLock("");
-			PlayerState col_user = GameGlobals.abht().GetLocalPlayerState();
+			PlayerState col_user = GameGlobals.GetInstance().GetLocalPlayerState();
 			// Training stops when the mount level has reached the player's level.
-			if (col_user.Collection.wes >= GameGlobals.GetMainPlayer().ztb().zxp)
+			if (col_user.Collection.SelectedCollectionId >= GameGlobals.GetMainPlayer().GetActorInfo().Defence)
 			{
-				GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetCurrentUserData().Localize("zuoqi-leveltishi"), MessageBox2.ButtonType.OK, null, null,
+				GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetCurrentUserData().Localize("zuoqi-leveltishi"), MessageBox2.ButtonType.OK, null, null,
 					null);
 				return;
 			}
@@ -185,12 +185,12 @@ namespace MountUi
                 RequestSender.GetInstance().SendStateIdOptionalRequest((int)GroomType.Common, 0);
             }else if(exp.CurrentMode == 2)
             {
-                var sid  = col_user.Collection.wes;
-                ItemRef<LevelPriceRecord>  mcol= GameGlobals.abht().GetDataManager().vhp().GetItem(sid);
+                var sid  = col_user.Collection.SelectedCollectionId;
+                ItemRef<LevelPriceRecord>  mcol= GameGlobals.GetInstance().GetDataManager().Mounts().GetItem(sid);
                 if(null != mcol){
                     // In mode 2 the second argument is 0 when the player holds at least one item
                     // 140013, and 1 when they hold none.
-                    var cnt = GameGlobals.abht().GetLocalPlayerController().abmt.GetBagCount(140013);
+                    var cnt = GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetBagCount(140013);
                     if(cnt > 0)
                     {
                         exp.SetFosterLock("UIMounts_Foster"); 
@@ -203,10 +203,10 @@ namespace MountUi
                 }
             }else if(exp.CurrentMode == 3) //统一养成
             {
-                var sid  = col_user.Collection.wes;
-                ItemRef<LevelPriceRecord>  mcol= GameGlobals.abht().GetDataManager().vhp().GetItem(sid);
+                var sid  = col_user.Collection.SelectedCollectionId;
+                ItemRef<LevelPriceRecord>  mcol= GameGlobals.GetInstance().GetDataManager().Mounts().GetItem(sid);
                 if(null != mcol){
-                    var cnt = GameGlobals.abht().GetLocalPlayerController().abmt.GetBagCount(140013);
+                    var cnt = GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetBagCount(140013);
                     // In mode 3 both branches send the same request, so the 30-item count does not
                     // change what is sent.
                     if(cnt >= 30){
@@ -226,13 +226,13 @@ namespace MountUi
 		
 		private void ClickAll(StateButton btn)
 		{	 
-			PlayerState user = GameGlobals.abht().GetLocalPlayerState(); 
+			PlayerState user = GameGlobals.GetInstance().GetLocalPlayerState(); 
 		} 
         
         public void ShowLevelRequirement()
         {
-            TextLocalizer localizer = GameGlobals.abht().GetDataManager().vje();
-			GameGlobals.abht().GetGuiManager().OpenMessageBox(localizer.Localize("zuoqi-dengjishangxian"), MessageBox2.ButtonType.OK, null, null,
+            TextLocalizer localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
+			GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(localizer.Localize("zuoqi-dengjishangxian"), MessageBox2.ButtonType.OK, null, null,
 					null);
             return;
         } 

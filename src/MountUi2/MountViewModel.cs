@@ -234,7 +234,7 @@ namespace MountUi2
 				// 0.25. Index 0 leaves the scroll position untouched, so an empty list never
 				// reaches the division.
 				float position = (float)this.selectedIndex / this.items.Count;
-				this.geb(MountViewModel.Pos, position);
+				this.SetValue(MountViewModel.Pos, position);
 			}
 			this.UpdateCost();
 		}
@@ -246,33 +246,33 @@ namespace MountUi2
 			this.mountInfoSubscription.Handler = new Action<ArmyEvent>(this.OnMountInfoUpdated);
 			this.mountsSubscription = EventBus.Subscribe(MessageKeys.UpdateMounts);
 			this.mountsSubscription.Handler = new Action<ArmyEvent>(this.OnMountsRefreshed);
-			this.buttonsSubscription = EventBus.Subscribe(MessageKeys.abab);
+			this.buttonsSubscription = EventBus.Subscribe(MessageKeys.ErrorUpdate);
 			this.buttonsSubscription.Handler = new Action<ArmyEvent>(this.OnButtonsEnabled);
-			this.lastCollectionLevel = GameGlobals.abht().GetLocalPlayerState().Collection.wes;
+			this.lastCollectionLevel = GameGlobals.GetInstance().GetLocalPlayerState().Collection.SelectedCollectionId;
 			this.items = new ObservableList<CompoundItemModel>();
 			this.skillItems = new ObservableList<MountSkillModel>();
-			this.geb(MountViewModel.Items, this.items);
-			this.geb(MountViewModel.MountSkillItems, this.skillItems);
-			this.geb(MountViewModel.FantasticTabShow, Visibility.Hidden);
+			this.SetValue(MountViewModel.Items, this.items);
+			this.SetValue(MountViewModel.MountSkillItems, this.skillItems);
+			this.SetValue(MountViewModel.FantasticTabShow, Visibility.Hidden);
 			this.RefreshPages();
-			this.geb(MountViewModel.MountTabShow, Visibility.Visible);
+			this.SetValue(MountViewModel.MountTabShow, Visibility.Visible);
 			this.RefreshMountInfo();
 			this.RebuildSkillItems();
 			this.UpdateItemCounts();
-			this.UpdateLineChoice(GameGlobals.abht().GetLocalPlayerState().Mounts.wen);
+			this.UpdateLineChoice(GameGlobals.GetInstance().GetLocalPlayerState().Mounts.SelectedMountId);
 			this.SetStaticTexts();
 			// Assumes at least one skill slot exists. An empty collection list throws here before
 			// any selection is made.
-			this.geb(MountViewModel.SelectedSkillItem, this.skillItems[0]);
+			this.SetValue(MountViewModel.SelectedSkillItem, this.skillItems[0]);
 			// When flag 1 is set, the row whose MailId matches the current mount is selected. If
 			// several rows match, the last one wins.
-			if (GameGlobals.abht().GetLocalPlayerState().Mounts.wep == 1)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Mounts.MountSlots == 1)
 			{
 				for (int i = 0; i < this.items.Count; i++)
 				{
-					if (this.items[i].SourceItem.MailId == GameGlobals.abht().GetLocalPlayerState().Mounts.wen)
+					if (this.items[i].SourceItem.MailId == GameGlobals.GetInstance().GetLocalPlayerState().Mounts.SelectedMountId)
 					{
-						this.geb(MountViewModel.SelecteItem, this.items[i]);
+						this.SetValue(MountViewModel.SelecteItem, this.items[i]);
 						this.selectedIndex = i;
 					}
 				}
@@ -282,7 +282,7 @@ namespace MountUi2
 				// Otherwise the first row is selected, if the player owns any mounts.
 				if (this.items.Count > 0)
 				{
-					this.geb(MountViewModel.SelecteItem, this.items[0]);
+					this.SetValue(MountViewModel.SelecteItem, this.items[0]);
 				}
 			}
 			this.UpdatePointButtons();
@@ -292,25 +292,25 @@ namespace MountUi2
 			this.mountRender = (UnityEngine.Object.Instantiate(ResourceManager.GetInstance().abvr<MountRender>("Comm/MountView")) as MountRender);
 			// The model load is queued as a task, so the preview appears after the constructor
 			// returns.
-			this.ShowMountDetail(GameGlobals.abht().GetLocalPlayerState().Mounts.wen);
+			this.ShowMountDetail(GameGlobals.GetInstance().GetLocalPlayerState().Mounts.SelectedMountId);
 			this.SetChoiceMode(2);
 			this.UpdateBatchVisibility();
 		}
 
 		public void SetFosterLock(string text)
 		{
-			this.geb(MountViewModel.FosterLock, text);
+			this.SetValue(MountViewModel.FosterLock, text);
 		}
 
 		public void UpdateBatchVisibility()
 		{
-			if (GameGlobals.abht().GetLocalPlayerState().Progress.Lv >= 4)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv >= 4)
 			{
-				this.geb(MountViewModel.Batch, Visibility.Visible);
+				this.SetValue(MountViewModel.Batch, Visibility.Visible);
 			}
 			else
 			{
-				this.geb(MountViewModel.Batch, Visibility.Hidden);
+				this.SetValue(MountViewModel.Batch, Visibility.Hidden);
 			}
 		}
 
@@ -323,11 +323,11 @@ namespace MountUi2
 		{
 			if (enabled)
 			{
-				this.geb(MountViewModel.BtnEnabled, true);
+				this.SetValue(MountViewModel.BtnEnabled, true);
 			}
 			else
 			{
-				this.geb(MountViewModel.BtnEnabled, false);
+				this.SetValue(MountViewModel.BtnEnabled, false);
 			}
 		}
 
@@ -350,23 +350,23 @@ namespace MountUi2
 
 		private void UpdateUnlockAuto()
 		{
-			if (GameGlobals.abht().GetLocalPlayerState().Progress.IsFourthFlagSet())
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Progress.IsFourthFlagSet())
 			{
-				this.geb(MountViewModel.UnlockAuto, Visibility.Visible);
+				this.SetValue(MountViewModel.UnlockAuto, Visibility.Visible);
 			}
 			else
 			{
-				this.geb(MountViewModel.UnlockAuto, Visibility.Collapsed);
+				this.SetValue(MountViewModel.UnlockAuto, Visibility.Collapsed);
 			}
 		}
 
 		public void OnMountsRefreshed(ArmyEvent evt)
 		{
 			this.UpdatePointButtons();
-			this.UpdateLineChoice(GameGlobals.abht().GetLocalPlayerState().Mounts.wen);
+			this.UpdateLineChoice(GameGlobals.GetInstance().GetLocalPlayerState().Mounts.SelectedMountId);
 			if (this.CurrentTab == MountPanel.TabType.Mount)
 			{
-				this.ShowMountDetail(GameGlobals.abht().GetLocalPlayerState().Mounts.wen);
+				this.ShowMountDetail(GameGlobals.GetInstance().GetLocalPlayerState().Mounts.SelectedMountId);
 			}
 			this.RebuildMountItems();
 			this.UpdateCost();
@@ -379,92 +379,92 @@ namespace MountUi2
 		public void SetChoiceMode(int mode)
 		{
 			this.CurrentMode = mode;
-			ItemRef<LevelPriceRecord> priceRef = GameGlobals.abht().GetDataManager().vhp().GetItem(GameGlobals.abht().GetLocalPlayerController().abmt.Collection.wes);
+			ItemRef<LevelPriceRecord> priceRef = GameGlobals.GetInstance().GetDataManager().Mounts().GetItem(GameGlobals.GetInstance().GetLocalPlayerController().abmt.Collection.SelectedCollectionId);
 			if (mode == 1)
 			{
-				this.geb(MountViewModel.Yinbi, "yinbi");
-				this.geb(MountViewModel.Yuanbao, "null");
-				this.geb(MountViewModel.Jifengce, "null");
-				this.geb(MountViewModel.Num1, null);
-				this.geb(MountViewModel.Num2, null);
-				this.geb(MountViewModel.Choice1, "gouxuan");
-				this.geb(MountViewModel.Choice2, "box");
-				this.geb(MountViewModel.Choice4, "box");
+				this.SetValue(MountViewModel.Yinbi, "yinbi");
+				this.SetValue(MountViewModel.Yuanbao, "null");
+				this.SetValue(MountViewModel.Jifengce, "null");
+				this.SetValue(MountViewModel.Num1, null);
+				this.SetValue(MountViewModel.Num2, null);
+				this.SetValue(MountViewModel.Choice1, "gouxuan");
+				this.SetValue(MountViewModel.Choice2, "box");
+				this.SetValue(MountViewModel.Choice4, "box");
 			}
 			else if (mode == 2)
 			{
 				// Item 140013 is what the UI labels jifengce. A single unit covers one training,
 				// so only the count matters here.
-				if (GameGlobals.abht().GetLocalPlayerController().abmt.GetBagCount(140013) > 0)
+				if (GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetBagCount(140013) > 0)
 				{
-					this.geb(MountViewModel.Jifengce, "jifengce");
-					this.geb(MountViewModel.Num2, "1");
-					this.geb(MountViewModel.Yinbi, "null");
-					this.geb(MountViewModel.Yuanbao, "null");
-					this.geb(MountViewModel.Num, null);
-					this.geb(MountViewModel.Num1, null);
-					this.geb(MountViewModel.High1, 300);
-					this.geb(MountViewModel.High2, 304);
+					this.SetValue(MountViewModel.Jifengce, "jifengce");
+					this.SetValue(MountViewModel.Num2, "1");
+					this.SetValue(MountViewModel.Yinbi, "null");
+					this.SetValue(MountViewModel.Yuanbao, "null");
+					this.SetValue(MountViewModel.Num, null);
+					this.SetValue(MountViewModel.Num1, null);
+					this.SetValue(MountViewModel.High1, 300);
+					this.SetValue(MountViewModel.High2, 304);
 				}
 				else
 				{
-					this.geb(MountViewModel.Yuanbao, "yuanbao");
-					this.geb(MountViewModel.Num1, (priceRef != null) ? priceRef.Value.CashPrice.ToString() : null);
-					this.geb(MountViewModel.Yinbi, "null");
-					this.geb(MountViewModel.Jifengce, "null");
-					this.geb(MountViewModel.Num, null);
-					this.geb(MountViewModel.Num2, null);
-					this.geb(MountViewModel.High, 300);
+					this.SetValue(MountViewModel.Yuanbao, "yuanbao");
+					this.SetValue(MountViewModel.Num1, (priceRef != null) ? priceRef.Value.CashPrice.ToString() : null);
+					this.SetValue(MountViewModel.Yinbi, "null");
+					this.SetValue(MountViewModel.Jifengce, "null");
+					this.SetValue(MountViewModel.Num, null);
+					this.SetValue(MountViewModel.Num2, null);
+					this.SetValue(MountViewModel.High, 300);
 				}
-				this.geb(MountViewModel.Choice1, "box");
-				this.geb(MountViewModel.Choice2, "gouxuan");
-				this.geb(MountViewModel.Choice4, "box");
+				this.SetValue(MountViewModel.Choice1, "box");
+				this.SetValue(MountViewModel.Choice2, "gouxuan");
+				this.SetValue(MountViewModel.Choice4, "box");
 			}
 			else if (mode == 3)
 			{
-				int num2 = GameGlobals.abht().GetLocalPlayerController().abmt.GetBagCount(140013);
+				int num2 = GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetBagCount(140013);
 				// A partial stack: owned items are used first, and the missing ones are charged in
 				// premium currency. For example, with 12 owned and CashPrice 20, it shows 12 items
 				// plus 20 * 18 = 360.
 				if (num2 > 0 && num2 < 30)
 				{
-					this.geb(MountViewModel.Jifengce, "jifengce");
-					this.geb(MountViewModel.Num2, num2.ToString());
-					this.geb(MountViewModel.Yuanbao, "yuanbao");
-					this.geb(MountViewModel.Num1, (priceRef.Value.CashPrice * (30 - num2)).ToString());
-					this.geb(MountViewModel.Yinbi, "null");
-					this.geb(MountViewModel.Num, null);
+					this.SetValue(MountViewModel.Jifengce, "jifengce");
+					this.SetValue(MountViewModel.Num2, num2.ToString());
+					this.SetValue(MountViewModel.Yuanbao, "yuanbao");
+					this.SetValue(MountViewModel.Num1, (priceRef.Value.CashPrice * (30 - num2)).ToString());
+					this.SetValue(MountViewModel.Yinbi, "null");
+					this.SetValue(MountViewModel.Num, null);
 					// These height values only position the cost labels for the mixed layout. The
 					// pure-item and pure-currency branches use different values.
-					this.geb(MountViewModel.High, 290);
-					this.geb(MountViewModel.High1, 310);
-					this.geb(MountViewModel.High2, 314);
+					this.SetValue(MountViewModel.High, 290);
+					this.SetValue(MountViewModel.High1, 310);
+					this.SetValue(MountViewModel.High2, 314);
 				}
 				else if (num2 >= 30)
 				{
-					this.geb(MountViewModel.Jifengce, "jifengce");
-					this.geb(MountViewModel.Num2, "30");
-					this.geb(MountViewModel.Yinbi, "null");
-					this.geb(MountViewModel.Yuanbao, "null");
-					this.geb(MountViewModel.Num, null);
-					this.geb(MountViewModel.Num1, null);
-					this.geb(MountViewModel.High1, 300);
-					this.geb(MountViewModel.High2, 304);
+					this.SetValue(MountViewModel.Jifengce, "jifengce");
+					this.SetValue(MountViewModel.Num2, "30");
+					this.SetValue(MountViewModel.Yinbi, "null");
+					this.SetValue(MountViewModel.Yuanbao, "null");
+					this.SetValue(MountViewModel.Num, null);
+					this.SetValue(MountViewModel.Num1, null);
+					this.SetValue(MountViewModel.High1, 300);
+					this.SetValue(MountViewModel.High2, 304);
 				}
 				else
 				{
-					this.geb(MountViewModel.Yuanbao, "yuanbao");
+					this.SetValue(MountViewModel.Yuanbao, "yuanbao");
 					// With no items, the full batch costs CashPrice * 30 in premium currency.
-					this.geb(MountViewModel.Num1, (priceRef.Value.CashPrice * 30).ToString());
-					this.geb(MountViewModel.Yinbi, "null");
-					this.geb(MountViewModel.Jifengce, "null");
-					this.geb(MountViewModel.Num, null);
-					this.geb(MountViewModel.Num2, null);
-					this.geb(MountViewModel.High, 300);
+					this.SetValue(MountViewModel.Num1, (priceRef.Value.CashPrice * 30).ToString());
+					this.SetValue(MountViewModel.Yinbi, "null");
+					this.SetValue(MountViewModel.Jifengce, "null");
+					this.SetValue(MountViewModel.Num, null);
+					this.SetValue(MountViewModel.Num2, null);
+					this.SetValue(MountViewModel.High, 300);
 				}
-				this.geb(MountViewModel.Choice1, "box");
-				this.geb(MountViewModel.Choice2, "box");
-				this.geb(MountViewModel.Choice4, "gouxuan");
+				this.SetValue(MountViewModel.Choice1, "box");
+				this.SetValue(MountViewModel.Choice2, "box");
+				this.SetValue(MountViewModel.Choice4, "gouxuan");
 			}
 		}
 
@@ -476,13 +476,13 @@ namespace MountUi2
 		{
 			if (this.usedPoints == 0)
 			{
-				this.geb(MountViewModel.ClearPointBtnEnabled, false);
+				this.SetValue(MountViewModel.ClearPointBtnEnabled, false);
 			}
 			else
 			{
-				this.geb(MountViewModel.ClearPointBtnEnabled, true);
+				this.SetValue(MountViewModel.ClearPointBtnEnabled, true);
 			}
-			LevelEntry entry = GameGlobals.abht().GetDataManager().vlz().GetItem(GameGlobals.abht().GetLocalPlayerController().abmt.Collection.wes).Value;
+			LevelEntry entry = GameGlobals.GetInstance().GetDataManager().MountsSkillPoint().GetItem(GameGlobals.GetInstance().GetLocalPlayerController().abmt.Collection.SelectedCollectionId).Value;
 			// usedPoints must be rebuilt by RebuildSkillItems before this runs, or the remainder
 			// is stale.
 			if (entry.GetExperience() - this.usedPoints > 0)
@@ -499,11 +499,11 @@ namespace MountUi2
 		{
 			if (enabled)
 			{
-				this.geb(MountViewModel.AddPointBtnEnabled, true);
+				this.SetValue(MountViewModel.AddPointBtnEnabled, true);
 			}
 			else
 			{
-				this.geb(MountViewModel.AddPointBtnEnabled, false);
+				this.SetValue(MountViewModel.AddPointBtnEnabled, false);
 			}
 		}
 
@@ -513,34 +513,34 @@ namespace MountUi2
 		/// </summary>
 		public void OnMountInfoUpdated(ArmyEvent evt)
 		{
-			LevelEntry entry = GameGlobals.abht().GetDataManager().vlz().GetItem(GameGlobals.abht().GetLocalPlayerController().abmt.Collection.wes).Value;
+			LevelEntry entry = GameGlobals.GetInstance().GetDataManager().MountsSkillPoint().GetItem(GameGlobals.GetInstance().GetLocalPlayerController().abmt.Collection.SelectedCollectionId).Value;
 			// Remaining growth points, for example 15 granted minus 12 spent gives 3. At zero the
 			// counter is hidden and the value is drawn red.
 			int num = entry.GetExperience() - this.usedPoints;
 			string text = "";
 			if (num == 0)
 			{
-				this.geb(MountViewModel.ShowPoint, Visibility.Hidden);
+				this.SetValue(MountViewModel.ShowPoint, Visibility.Hidden);
 				text = ColorPalette.RedColor + num;
 			}
 			else
 			{
-				this.geb(MountViewModel.PointNum, num);
-				this.geb(MountViewModel.ShowPoint, Visibility.Visible);
+				this.SetValue(MountViewModel.PointNum, num);
+				this.SetValue(MountViewModel.ShowPoint, Visibility.Visible);
 				text = ColorPalette.GreenColor + num;
 			}
-			string text2 = ColorPalette.OrangeColor + GameGlobals.abht().GetDataManager().vje().Localize("zuoqi-chengzhangzhi");
+			string text2 = ColorPalette.OrangeColor + GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zuoqi-chengzhangzhi");
 			text2 += text;
-			this.geb(MountViewModel.CurGrowValue, text2);
+			this.SetValue(MountViewModel.CurGrowValue, text2);
 			// RefreshMountInfo runs before RebuildSkillItems, so the growth text above uses the
 			// previous usedPoints value.
 			this.RefreshMountInfo();
 			this.RebuildSkillItems();
 			this.UpdateItemCounts();
-			this.UpdateLineChoice(GameGlobals.abht().GetLocalPlayerState().Mounts.wen);
+			this.UpdateLineChoice(GameGlobals.GetInstance().GetLocalPlayerState().Mounts.SelectedMountId);
 			if (this.CurrentTab == MountPanel.TabType.Mount)
 			{
-				this.StartModelLoad(GameGlobals.abht().GetLocalPlayerState().Mounts.wen);
+				this.StartModelLoad(GameGlobals.GetInstance().GetLocalPlayerState().Mounts.SelectedMountId);
 			}
 			this.RebuildMountItems();
 			// Re-applies the current payment mode so cost labels reflect the new bag and wallet
@@ -555,7 +555,7 @@ namespace MountUi2
 			// covers a null entry.
 			if (this.skillItems[this.selectedSkillIndex] != null)
 			{
-				this.geb(MountViewModel.SelectedSkillItem, this.skillItems[this.selectedSkillIndex]);
+				this.SetValue(MountViewModel.SelectedSkillItem, this.skillItems[this.selectedSkillIndex]);
 			}
 		}
 
@@ -565,22 +565,22 @@ namespace MountUi2
 		/// </summary>
 		public void UpdateLineChoice(int mountId)
 		{
-			if (GameGlobals.abht().GetLocalPlayerState().Mounts.wen == mountId && GameGlobals.abht().GetLocalPlayerState().Mounts.wep == 1)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Mounts.SelectedMountId == mountId && GameGlobals.GetInstance().GetLocalPlayerState().Mounts.MountSlots == 1)
 			{
-				this.geb(MountViewModel.Choice3, "gouxuan");
+				this.SetValue(MountViewModel.Choice3, "gouxuan");
 			}
 			else
 			{
-				this.geb(MountViewModel.Choice3, "empty");
+				this.SetValue(MountViewModel.Choice3, "empty");
 			}
 		}
 
 		public void UpdateItemCounts()
 		{
-			int value = GameGlobals.abht().GetLocalPlayerController().abmt.GetBagCount(140013);
-			this.geb(MountViewModel.ItemCount, value.ToString());
-			this.geb(MountViewModel.RmbMoney, GameGlobals.abht().GetLocalPlayerController().abmt.Wallets[WalletType.RMB].ToString());
-			this.geb(MountViewModel.Money, GameGlobals.abht().GetLocalPlayerController().abmt.Wallets[WalletType.MONEY].ToString());
+			int value = GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetBagCount(140013);
+			this.SetValue(MountViewModel.ItemCount, value.ToString());
+			this.SetValue(MountViewModel.RmbMoney, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.RMB].ToString());
+			this.SetValue(MountViewModel.Money, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.MONEY].ToString());
 		}
 
 		public void SetTab(MountPanel.TabType tab)
@@ -590,19 +590,19 @@ namespace MountUi2
 			switch (tab)
 			{
 			case MountPanel.TabType.Mount:
-				this.geb(MountViewModel.MountTabShow, Visibility.Visible);
-				this.geb(MountViewModel.FantasticTabShow, Visibility.Hidden);
+				this.SetValue(MountViewModel.MountTabShow, Visibility.Visible);
+				this.SetValue(MountViewModel.FantasticTabShow, Visibility.Hidden);
 				value = 160;
 				this.RefreshMountInfo();
 				break;
 			case MountPanel.TabType.Fantastic:
-				this.geb(MountViewModel.FantasticTabShow, Visibility.Visible);
-				this.geb(MountViewModel.MountTabShow, Visibility.Hidden);
+				this.SetValue(MountViewModel.FantasticTabShow, Visibility.Visible);
+				this.SetValue(MountViewModel.MountTabShow, Visibility.Hidden);
 				value = 243;
 				this.RefreshPages();
 				break;
 			}
-			this.geb(MountViewModel.Line, value);
+			this.SetValue(MountViewModel.Line, value);
 		}
 
 		/// <summary>
@@ -611,14 +611,14 @@ namespace MountUi2
 		/// </summary>
 		public void RebuildSkillItems()
 		{
-			PlayerState state = GameGlobals.abht().GetLocalPlayerState();
+			PlayerState state = GameGlobals.GetInstance().GetLocalPlayerState();
 			this.skillItems.Clear();
 			this.usedPoints = 0;
-			for (int i = 0; i < state.Collection.wet.Count; i++)
+			for (int i = 0; i < state.Collection.CollectionItems.Count; i++)
 			{
 				if (i < 10)
 				{
-					EmoteSlot slot = state.Collection.wet[i];
+					EmoteSlot slot = state.Collection.CollectionItems[i];
 					// Negative use counts are not subtracted.
 					if (slot.UseCount > 0)
 					{
@@ -648,13 +648,13 @@ namespace MountUi2
 		public void StartModelLoad(int mountId)
 		{
 			int id = mountId;
-			ItemRef<UnitData> unitRef = GameGlobals.abht().GetDataManager().vhw().GetItem(id);
+			ItemRef<UnitData> unitRef = GameGlobals.GetInstance().GetDataManager().MountsShow().GetItem(id);
 			if (unitRef != null)
 			{
 				if (id != this.currentModelId)
 				{
 					string text = unitRef.Value.GetTitle();
-					GameGlobals.abht().TaskManager.aclw(this.LoadModel(text, id), 0u);
+					GameGlobals.GetInstance().TaskManager.StartCoroutine(this.LoadModel(text, id), 0u);
 					this.currentModelId = id;
 				}
 			}
@@ -666,20 +666,20 @@ namespace MountUi2
 		/// </summary>
 		public void ShowMountDetail(int mountId)
 		{
-			ItemRef<UnitData> unitRef = GameGlobals.abht().GetDataManager().vhw().GetItem(mountId);
+			ItemRef<UnitData> unitRef = GameGlobals.GetInstance().GetDataManager().MountsShow().GetItem(mountId);
 			if (unitRef != null)
 			{
 				string text = unitRef.Value.GetTitle();
-				GameGlobals.abht().TaskManager.aclw(this.LoadModel(text, mountId), 0u);
+				GameGlobals.GetInstance().TaskManager.StartCoroutine(this.LoadModel(text, mountId), 0u);
 				this.ShowUnitAttrs(unitRef.Value);
 			}
 			else
 			{
-				ItemRef<UnitData> unitRef2 = GameGlobals.abht().GetDataManager().vhw().GetItem(this.currentModelId);
+				ItemRef<UnitData> unitRef2 = GameGlobals.GetInstance().GetDataManager().MountsShow().GetItem(this.currentModelId);
 				if (unitRef2 != null)
 				{
 					string text2 = unitRef2.Value.GetTitle();
-					GameGlobals.abht().TaskManager.aclw(this.LoadModel(text2, mountId), 0u);
+					GameGlobals.GetInstance().TaskManager.StartCoroutine(this.LoadModel(text2, mountId), 0u);
 					this.ShowUnitAttrs(unitRef2.Value);
 				}
 			}
@@ -696,7 +696,7 @@ namespace MountUi2
 			}
 			// The current mount is shown with the player riding it, and the coroutine waits until
 			// both rider and vehicle objects exist. Other mounts are shown alone.
-			if (GameGlobals.abht().GetLocalPlayerState().Mounts.wen == mountId && GameGlobals.abht().GetLocalPlayerState().Mounts.wep == 1)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Mounts.SelectedMountId == mountId && GameGlobals.GetInstance().GetLocalPlayerState().Mounts.MountSlots == 1)
 			{
 				this.mountActor = PlayerManager.GetInstance().CreatePreviewNpc(-99999, GameGlobals.GetMainPlayer().GetActorName());
 				this.mountActor.Drive(modelName);
@@ -712,26 +712,26 @@ namespace MountUi2
 			// Turns the model to face sideways in the preview.
 			this.mountActor.SetRotation(Quaternion.Euler(0f, -90f, 0f));
 			this.mountRender.SetModel(this.mountActor.GetRootObject());
-			this.geb(MountViewModel.MountModel, this.mountActor.GetRootObject());
+			this.SetValue(MountViewModel.MountModel, this.mountActor.GetRootObject());
 			yield return null;
 		}
 
 		public void UpdateMountInfoText()
 		{
-			PlayerState state = GameGlobals.abht().GetLocalPlayerState();
+			PlayerState state = GameGlobals.GetInstance().GetLocalPlayerState();
 			string text = "";
-			int level = state.Collection.wes;
+			int level = state.Collection.SelectedCollectionId;
 			// A change in collection level since the last check plays the level-up effect once and
 			// records the new level.
 			if (level != this.lastCollectionLevel)
 			{
 				this.lastCollectionLevel = level;
-				GameGlobals.abht().TaskManager.aclw(this.PlayLevelUpEffect(), 0u);
+				GameGlobals.GetInstance().TaskManager.StartCoroutine(this.PlayLevelUpEffect(), 0u);
 			}
-			text += GameGlobals.abht().GetDataManager().vje().Localize("zuoqi-levelonlyhere");
+			text += GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zuoqi-levelonlyhere");
 			text += ":";
 			text = text + ColorPalette.GreenColor + level.ToString();
-			this.geb(MountViewModel.MountInfo, text);
+			this.SetValue(MountViewModel.MountInfo, text);
 		}
 
 		/// <summary>
@@ -740,7 +740,7 @@ namespace MountUi2
 		private IEnumerator PlayLevelUpEffect()
 		{
 			float remainingSeconds = 1f;
-			GameObject effectObject = WidgetFactory.CreateEffect("Comm/UI_LvUp_Shenshou", GameGlobals.abht().GetGuiManager().acvh<MountPanel>(), new Vector2(355f, 400f));
+			GameObject effectObject = WidgetFactory.CreateEffect("Comm/UI_LvUp_Shenshou", GameGlobals.GetInstance().GetGuiManager().acvh<MountPanel>(), new Vector2(355f, 400f));
 			while (remainingSeconds > 0f)
 			{
 				remainingSeconds -= Time.deltaTime;
@@ -778,7 +778,7 @@ namespace MountUi2
 			{
 				CompoundItemModel item = newValue as CompoundItemModel;
 				this.UpdateLineChoice(item.SourceItem.MailId);
-				MountViewModel.LastLevel = GameGlobals.abht().GetLocalPlayerState().Mounts.wen;
+				MountViewModel.LastLevel = GameGlobals.GetInstance().GetLocalPlayerState().Mounts.SelectedMountId;
 				MountViewModel.LastItemId = item.SourceItem.MailId;
 				this.StartModelLoad(item.SourceItem.MailId);
 				this.ShowUnlockInfo(item.SourceItem);
@@ -787,9 +787,9 @@ namespace MountUi2
 
 		private void ShowUnitAttrs(UnitData unit)
 		{
-			string text = GameGlobals.abht().GetCurrentUserData().Localize("zuoqi-sudu") + unit.speed + "\n" + GameGlobals.abht().GetCurrentUserData().Localize("zuoqi-gongjili") + unit.GetDefense() + "\n" + GameGlobals.abht().GetCurrentUserData().Localize("zuoqi-fangyuli") + unit.GetCritical() + "\n" + GameGlobals.abht().GetCurrentUserData().Localize("EFFECT_ENERGY_START") + unit.energy;
-			this.geb(MountViewModel.Attrs, text);
-			this.geb(MountViewModel.CombatText, GameGlobals.abht().GetCurrentUserData().Localize("zuoqi-zhandouli") + ": " + unit.GetDodge());
+			string text = GameGlobals.GetInstance().GetCurrentUserData().Localize("zuoqi-sudu") + unit.speed + "\n" + GameGlobals.GetInstance().GetCurrentUserData().Localize("zuoqi-gongjili") + unit.GetDefense() + "\n" + GameGlobals.GetInstance().GetCurrentUserData().Localize("zuoqi-fangyuli") + unit.GetCritical() + "\n" + GameGlobals.GetInstance().GetCurrentUserData().Localize("EFFECT_ENERGY_START") + unit.energy;
+			this.SetValue(MountViewModel.Attrs, text);
+			this.SetValue(MountViewModel.CombatText, GameGlobals.GetInstance().GetCurrentUserData().Localize("zuoqi-zhandouli") + ": " + unit.GetDodge());
 		}
 
 		/// <summary>
@@ -803,60 +803,60 @@ namespace MountUi2
 			this.ShowUnitAttrs(unit);
 			if (unit.GetHp() > 140000)
 			{
-				ItemRecord item = GameGlobals.abht().GetDataManager().vjg().GetItem(unit.GetHp()).Value;
-				int owned = GameGlobals.abht().GetLocalPlayerState().GetBagCount(item.id);
+				ItemRecord item = GameGlobals.GetInstance().GetDataManager().Item().GetItem(unit.GetHp()).Value;
+				int owned = GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(item.id);
 				int num = owned;
 				// When already unlocked, the progress bar is shown full.
 				if (entry.IsRead)
 				{
-					this.geb(MountViewModel.UnlockText, GameGlobals.abht().GetCurrentUserData().Localize("zuoqi-yijiesuo") + ": " + unit.Name);
+					this.SetValue(MountViewModel.UnlockText, GameGlobals.GetInstance().GetCurrentUserData().Localize("zuoqi-yijiesuo") + ": " + unit.Name);
 					num = item.GetStat5();
 				}
 				else
 				{
-					this.geb(MountViewModel.UnlockText, GameGlobals.abht().GetCurrentUserData().Localize("huobanzhaomu-jiesuotiaojian") + ": " + ColorPalette.RedColor + unit.GetDescription());
+					this.SetValue(MountViewModel.UnlockText, GameGlobals.GetInstance().GetCurrentUserData().Localize("huobanzhaomu-jiesuotiaojian") + ": " + ColorPalette.RedColor + unit.GetDescription());
 				}
-				this.geb(MountViewModel.LockText, GameGlobals.abht().GetCurrentUserData().Localize("zuoqi-jiesuotiaojianchoujiang") + num + "/" + item.GetStat5());
-				this.geb(MountViewModel.LockCur, (float)num);
-				this.geb(MountViewModel.LockMax, (float)item.GetStat5());
+				this.SetValue(MountViewModel.LockText, GameGlobals.GetInstance().GetCurrentUserData().Localize("zuoqi-jiesuotiaojianchoujiang") + num + "/" + item.GetStat5());
+				this.SetValue(MountViewModel.LockCur, (float)num);
+				this.SetValue(MountViewModel.LockMax, (float)item.GetStat5());
 			}
 			else if (unit.GetHp() == 1)
 			{
-				TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-				ItemRecord item2 = GameGlobals.abht().GetDataManager().vjg().GetItem(140139).Value;
-				int owned2 = GameGlobals.abht().GetLocalPlayerState().GetBagCount(item2.id);
-				if (GameGlobals.abht().GetLocalPlayerState().Wishes.jmv(unit.GetMaxHp(), unit.GetAttack()))
+				TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
+				ItemRecord item2 = GameGlobals.GetInstance().GetDataManager().Item().GetItem(140139).Value;
+				int owned2 = GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(item2.id);
+				if (GameGlobals.GetInstance().GetLocalPlayerState().Wishes.HasEnough(unit.GetMaxHp(), unit.GetAttack()))
 				{
-					this.geb(MountViewModel.UnlockText, GameGlobals.abht().GetCurrentUserData().Localize("zuoqi-yijiesuo") + ": " + unit.Name);
+					this.SetValue(MountViewModel.UnlockText, GameGlobals.GetInstance().GetCurrentUserData().Localize("zuoqi-yijiesuo") + ": " + unit.Name);
 					owned2 = item2.GetStat5();
 				}
 				else
 				{
-					int num2 = GameGlobals.abht().GetDataManager().vly().vbz(unit.GetMaxHp(), unit.GetAttack()).GetStars();
-					this.geb(MountViewModel.UnlockText, localizer.Localize("huobanzhaomu-jiesuotiaojian") + ": " + localizer.LocalizeFormat("lingshou-baihujieshuo", new object[]
+					int num2 = GameGlobals.GetInstance().GetDataManager().OperateReward().FindByIdAndNumber(unit.GetMaxHp(), unit.GetAttack()).GetStars();
+					this.SetValue(MountViewModel.UnlockText, localizer.Localize("huobanzhaomu-jiesuotiaojian") + ": " + localizer.LocalizeFormat("lingshou-baihujieshuo", new object[]
 					{
 						"num",
 						num2
 					}));
 				}
 				// This branch sets only the text; LockCur and LockMax keep their previous values.
-				this.geb(MountViewModel.LockText, localizer.Localize("zuoqi-jiesuotiaojianchoujiang") + owned2 + "/" + item2.GetStat5());
+				this.SetValue(MountViewModel.LockText, localizer.Localize("zuoqi-jiesuotiaojianchoujiang") + owned2 + "/" + item2.GetStat5());
 			}
 			else
 			{
-				int lv = GameGlobals.abht().GetLocalPlayerState().Collection.wes;
+				int lv = GameGlobals.GetInstance().GetLocalPlayerState().Collection.SelectedCollectionId;
 				if (entry.IsRead)
 				{
-					this.geb(MountViewModel.UnlockText, GameGlobals.abht().GetCurrentUserData().Localize("zuoqi-yijiesuo") + ": " + unit.Name);
+					this.SetValue(MountViewModel.UnlockText, GameGlobals.GetInstance().GetCurrentUserData().Localize("zuoqi-yijiesuo") + ": " + unit.Name);
 					lv = unit.Level;
 				}
 				else
 				{
-					this.geb(MountViewModel.UnlockText, GameGlobals.abht().GetCurrentUserData().Localize("huobanzhaomu-jiesuotiaojian") + ": " + ColorPalette.RedColor + unit.GetDescription());
+					this.SetValue(MountViewModel.UnlockText, GameGlobals.GetInstance().GetCurrentUserData().Localize("huobanzhaomu-jiesuotiaojian") + ": " + ColorPalette.RedColor + unit.GetDescription());
 				}
-				this.geb(MountViewModel.LockText, lv + "/" + unit.Level);
-				this.geb(MountViewModel.LockCur, (float)lv);
-				this.geb(MountViewModel.LockMax, (float)unit.Level);
+				this.SetValue(MountViewModel.LockText, lv + "/" + unit.Level);
+				this.SetValue(MountViewModel.LockCur, (float)lv);
+				this.SetValue(MountViewModel.LockMax, (float)unit.Level);
 			}
 		}
 
@@ -865,16 +865,16 @@ namespace MountUi2
 		/// </summary>
 		private void UpdateCost()
 		{
-			int level = GameGlobals.abht().GetLocalPlayerState().Collection.wes;
-			ItemRef<LevelPriceRecord> priceRef = GameGlobals.abht().GetDataManager().vhp().GetItem(level);
+			int level = GameGlobals.GetInstance().GetLocalPlayerState().Collection.SelectedCollectionId;
+			ItemRef<LevelPriceRecord> priceRef = GameGlobals.GetInstance().GetDataManager().Mounts().GetItem(level);
 			if (priceRef == null)
 			{
-				this.geb(MountViewModel.MaxLv, Visibility.Visible);
-				this.geb(MountViewModel.NotMaxLv, Visibility.Hidden);
+				this.SetValue(MountViewModel.MaxLv, Visibility.Visible);
+				this.SetValue(MountViewModel.NotMaxLv, Visibility.Hidden);
 			}
 			else
 			{
-				int num = GameGlobals.abht().GetLocalPlayerState().GetBagCount(140013);
+				int num = GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(140013);
 				if (num > 0)
 				{
 					// One item is worth 20 premium currency. For example, a price of 100 needs 100
@@ -882,54 +882,54 @@ namespace MountUi2
 					int num2 = priceRef.Value.CashPrice / 20;
 					if (num2 <= num)
 					{
-						this.geb(MountViewModel.HaveGfan, Visibility.Visible);
-						this.geb(MountViewModel.NeedGfan, num2.ToString());
-						this.geb(MountViewModel.HaveRmb, Visibility.Hidden);
-						this.geb(MountViewModel.HaveRmbAndGfan, Visibility.Hidden);
+						this.SetValue(MountViewModel.HaveGfan, Visibility.Visible);
+						this.SetValue(MountViewModel.NeedGfan, num2.ToString());
+						this.SetValue(MountViewModel.HaveRmb, Visibility.Hidden);
+						this.SetValue(MountViewModel.HaveRmbAndGfan, Visibility.Hidden);
 					}
 					else
 					{
-						this.geb(MountViewModel.HaveGfan, Visibility.Hidden);
-						this.geb(MountViewModel.HaveRmb, Visibility.Hidden);
-						this.geb(MountViewModel.NeedGfan, num.ToString());
+						this.SetValue(MountViewModel.HaveGfan, Visibility.Hidden);
+						this.SetValue(MountViewModel.HaveRmb, Visibility.Hidden);
+						this.SetValue(MountViewModel.NeedGfan, num.ToString());
 						// When items fall short, they are used up and the rest is charged in
 						// currency. For example, price 100 with 3 items gives 100 - 60 = 40.
-						this.geb(MountViewModel.NeedMoney, (priceRef.Value.CashPrice - num * 20).ToString());
-						this.geb(MountViewModel.HaveRmbAndGfan, Visibility.Visible);
+						this.SetValue(MountViewModel.NeedMoney, (priceRef.Value.CashPrice - num * 20).ToString());
+						this.SetValue(MountViewModel.HaveRmbAndGfan, Visibility.Visible);
 					}
 				}
 				else
 				{
-					this.geb(MountViewModel.HaveGfan, Visibility.Hidden);
-					this.geb(MountViewModel.HaveRmb, Visibility.Visible);
-					this.geb(MountViewModel.HaveRmbAndGfan, Visibility.Hidden);
-					this.geb(MountViewModel.NeedMoney, priceRef.Value.CashPrice.ToString());
+					this.SetValue(MountViewModel.HaveGfan, Visibility.Hidden);
+					this.SetValue(MountViewModel.HaveRmb, Visibility.Visible);
+					this.SetValue(MountViewModel.HaveRmbAndGfan, Visibility.Hidden);
+					this.SetValue(MountViewModel.NeedMoney, priceRef.Value.CashPrice.ToString());
 				}
 			}
 		}
 
 		public void BuildTurnPages()
 		{
-			PlayerState state = GameGlobals.abht().GetLocalPlayerState();
+			PlayerState state = GameGlobals.GetInstance().GetLocalPlayerState();
 			this.pageTabs.Clear();
 			List<CompoundSlotBinder> list = new List<CompoundSlotBinder>();
 			int num;
 			// Nine mounts per page, rounded up. For example, 10 mounts make 2 pages, and 0 mounts
 			// make 0 pages.
-			if (state.Mounts.weq.Count % 9 == 0)
+			if (state.Mounts.MountList.Count % 9 == 0)
 			{
-				num = state.Mounts.weq.Count / 9;
+				num = state.Mounts.MountList.Count / 9;
 			}
 			else
 			{
-				num = state.Mounts.weq.Count / 9 + 1;
+				num = state.Mounts.MountList.Count / 9 + 1;
 			}
 			CompoundSlotBinder selectedPage = null;
 			// This tests the static property descriptor, which is never null, so the current page
 			// is always cleared before rebuilding.
 			if (MountViewModel.CurrentPage != null)
 			{
-				this.geb(MountViewModel.CurrentPage, null);
+				this.SetValue(MountViewModel.CurrentPage, null);
 			}
 			for (int i = 0; i < num; i++)
 			{
@@ -950,21 +950,21 @@ namespace MountUi2
 					this.pageTabs.Add(value);
 				}
 			}
-			this.geb(MountViewModel.TurnPagesSource, list);
-			this.geb(MountViewModel.PageTab, this.pageTabs);
+			this.SetValue(MountViewModel.TurnPagesSource, list);
+			this.SetValue(MountViewModel.PageTab, this.pageTabs);
 			if (selectedPage != null)
 			{
-				this.geb(MountViewModel.CurrentPage, selectedPage);
+				this.SetValue(MountViewModel.CurrentPage, selectedPage);
 			}
 		}
 
 		public void RebuildMountItems()
 		{
-			PlayerState state = GameGlobals.abht().GetLocalPlayerState();
+			PlayerState state = GameGlobals.GetInstance().GetLocalPlayerState();
 			this.items.Clear();
-			for (int i = 0; i < state.Mounts.weq.Count; i++)
+			for (int i = 0; i < state.Mounts.MountList.Count; i++)
 			{
-				MailEntry entry = state.Mounts.weq[i];
+				MailEntry entry = state.Mounts.MountList[i];
 				CompoundItemModel value = new CompoundItemModel(entry);
 				this.items.Add(value);
 			}
@@ -974,7 +974,7 @@ namespace MountUi2
 			{
 				if (this.items[j].SourceItem.MailId == MountViewModel.LastItemId)
 				{
-					this.geb(MountViewModel.SelecteItem, this.items[j]);
+					this.SetValue(MountViewModel.SelecteItem, this.items[j]);
 				}
 			}
 		}
@@ -983,9 +983,9 @@ namespace MountUi2
 		{
 			// Stores the slot index so OnMountInfoUpdated can reselect the same skill after a
 			// refresh.
-			this.selectedSkillIndex = GameGlobals.abht().GetLocalPlayerController().abmt.IndexOfCollectionEntry(skill.SourceSkill.EmoteId);
-			this.geb(MountViewModel.CurSkillIcon, skill.SourceSkill.EmoteData.Value.Icon);
-			this.geb(MountViewModel.CurSkillDesc, ColorPalette.OrangeColor + skill.SourceSkill.EmoteData.Value.Description);
+			this.selectedSkillIndex = GameGlobals.GetInstance().GetLocalPlayerController().abmt.IndexOfCollectionEntry(skill.SourceSkill.EmoteId);
+			this.SetValue(MountViewModel.CurSkillIcon, skill.SourceSkill.EmoteData.Value.Icon);
+			this.SetValue(MountViewModel.CurSkillDesc, ColorPalette.OrangeColor + skill.SourceSkill.EmoteData.Value.Description);
 			int value = skill.SourceSkill.EmoteData.Value.value;
 			// The effect value is use count times the per-point value. For example, 3 points at 5
 			// each show 15.
@@ -994,52 +994,52 @@ namespace MountUi2
 				"num",
 				ColorPalette.GreenColor + skill.SourceSkill.UseCount * value + ColorPalette.WhiteColor
 			});
-			this.geb(MountViewModel.CurSkillEffect, text);
+			this.SetValue(MountViewModel.CurSkillEffect, text);
 			text = skill.SourceSkill.UseCount.ToString();
 			text += "/";
 			text += skill.SourceSkill.EmoteData.Value.Level.ToString();
-			this.geb(MountViewModel.CurSkillLevel, text);
-			string text2 = GameGlobals.abht().GetDataManager().vje().Localize("zuoqi-chengzhangzhi");
-			LevelEntry entry = GameGlobals.abht().GetDataManager().vlz().GetItem(GameGlobals.abht().GetLocalPlayerController().abmt.Collection.wes).Value;
+			this.SetValue(MountViewModel.CurSkillLevel, text);
+			string text2 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zuoqi-chengzhangzhi");
+			LevelEntry entry = GameGlobals.GetInstance().GetDataManager().MountsSkillPoint().GetItem(GameGlobals.GetInstance().GetLocalPlayerController().abmt.Collection.SelectedCollectionId).Value;
 			// This is the same remaining-points display as in OnMountInfoUpdated. Keep the two in
 			// sync.
 			int num = entry.GetExperience() - this.usedPoints;
 			string text3 = "";
 			if (num == 0)
 			{
-				this.geb(MountViewModel.ShowPoint, Visibility.Hidden);
+				this.SetValue(MountViewModel.ShowPoint, Visibility.Hidden);
 				text3 = ColorPalette.RedColor + num;
 			}
 			else
 			{
-				this.geb(MountViewModel.PointNum, num);
-				this.geb(MountViewModel.ShowPoint, Visibility.Visible);
+				this.SetValue(MountViewModel.PointNum, num);
+				this.SetValue(MountViewModel.ShowPoint, Visibility.Visible);
 				text3 = ColorPalette.GreenColor + num;
 			}
 			text2 += text3;
-			this.geb(MountViewModel.CurGrowValue, text2);
+			this.SetValue(MountViewModel.CurGrowValue, text2);
 			this.UpdatePointButtons();
-			string text4 = GameGlobals.abht().GetDataManager().vje().Localize("zuoqi-chengzhangshuoming");
-			this.geb(MountViewModel.CurGrowDesc, text4);
-			this.geb(MountViewModel.CurHaveIcon, Visibility.Visible);
+			string text4 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zuoqi-chengzhangshuoming");
+			this.SetValue(MountViewModel.CurGrowDesc, text4);
+			this.SetValue(MountViewModel.CurHaveIcon, Visibility.Visible);
 		}
 
 		public void SetStaticTexts()
 		{
-			string text = GameGlobals.abht().GetDataManager().vje().Localize("zuoqi-zuoqi");
-			this.geb(MountViewModel.MountText, text);
-			string text2 = GameGlobals.abht().GetDataManager().vje().Translate("zuoqi-shuxingjiacheng", false);
-			this.geb(MountViewModel.FantasticText, text2);
-			string text3 = GameGlobals.abht().GetDataManager().vje().Translate("zuoqi-jiadian", false);
-			this.geb(MountViewModel.AddPointText, text3);
-			string text4 = GameGlobals.abht().GetDataManager().vje().Localize("zuoqi-quantishuxing");
-			this.geb(MountViewModel.PropDesc, text4);
-			string text5 = GameGlobals.abht().GetDataManager().vje().Localize("zuoqi-ewaishuxing");
-			this.geb(MountViewModel.OtherPropDesc, text5);
-			string text6 = GameGlobals.abht().GetDataManager().vje().Localize("zuoqi-peiyangshuoming");
-			this.geb(MountViewModel.MountDesc, text6);
-			string text7 = GameGlobals.abht().GetDataManager().vje().Localize("zuoqi-qicheng") + ColorPalette.YellowColor + GameGlobals.abht().GetDataManager().vje().Translate("zuoqi-jiesuoguding", false);
-			this.geb(MountViewModel.MountBtn, text7);
+			string text = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zuoqi-zuoqi");
+			this.SetValue(MountViewModel.MountText, text);
+			string text2 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("zuoqi-shuxingjiacheng", false);
+			this.SetValue(MountViewModel.FantasticText, text2);
+			string text3 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("zuoqi-jiadian", false);
+			this.SetValue(MountViewModel.AddPointText, text3);
+			string text4 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zuoqi-quantishuxing");
+			this.SetValue(MountViewModel.PropDesc, text4);
+			string text5 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zuoqi-ewaishuxing");
+			this.SetValue(MountViewModel.OtherPropDesc, text5);
+			string text6 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zuoqi-peiyangshuoming");
+			this.SetValue(MountViewModel.MountDesc, text6);
+			string text7 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zuoqi-qicheng") + ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("zuoqi-jiesuoguding", false);
+			this.SetValue(MountViewModel.MountBtn, text7);
 		}
 	}
 }

@@ -29,14 +29,14 @@ namespace MyArmyMemberItems
         public MyArmyMemberItem(PlayerProfileData data)
         {
             this.member = data;
-            this.geb(MyArmyMemberItem.ItemArmyName, ColorPalette.DefaultColor + data.GetName());
-            this.geb(MyArmyMemberItem.ItemArmyLv, ColorPalette.DefaultColor + data.lv.ToString());
+            this.SetValue(MyArmyMemberItem.ItemArmyName, ColorPalette.DefaultColor + data.GetName());
+            this.SetValue(MyArmyMemberItem.ItemArmyLv, ColorPalette.DefaultColor + data.lv.ToString());
             // Built after the remap in RebuildMembers, so 500 shows as the title for 4 and 3 as a
             // plain member.
-            this.geb(MyArmyMemberItem.ItemPosition, MyArmyViewModel.GetPositionName(data.GetRank()));
-            this.geb(MyArmyMemberItem.ItemContribution, ColorPalette.YellowColor + data.GetCoins().ToString());
-            this.geb(MyArmyMemberItem.ItemRank, ColorPalette.DefaultColor + data.GetGuildId().ToString());
-            this.geb(MyArmyMemberItem.ItemData, ColorPalette.DefaultColor + data.GetGuildName());
+            this.SetValue(MyArmyMemberItem.ItemPosition, MyArmyViewModel.GetPositionName(data.GetRank()));
+            this.SetValue(MyArmyMemberItem.ItemContribution, ColorPalette.YellowColor + data.GetCoins().ToString());
+            this.SetValue(MyArmyMemberItem.ItemRank, ColorPalette.DefaultColor + data.GetGuildId().ToString());
+            this.SetValue(MyArmyMemberItem.ItemData, ColorPalette.DefaultColor + data.GetGuildName());
         }
 
         static MyArmyMemberItem()

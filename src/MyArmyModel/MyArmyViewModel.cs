@@ -60,12 +60,12 @@ namespace MyArmyModel
         {
             this.memberItems = new ObservableList<MyArmyMemberItem>();
             this.members = new List<PlayerProfileData>();
-            int armyId = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind();
-            this.geb(MyArmyViewModel.ArmyBaseDC, new ArmyInfo2(armyId, true));
+            int armyId = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetCapacityInfo().GetKind();
+            this.SetValue(MyArmyViewModel.ArmyBaseDC, new ArmyInfo2(armyId, true));
             RequestSender.GetInstance().SendArmyInfoRequest(armyId, App.Messages.ArmyInfo.ArmyInfo2.ArmyInfoType.ARMY_MEMBER, 1);
             this.subscriptions = new SubscriptionGroup();
             SubscriptionGroup obj = this.subscriptions;
-            string armyMemberInfoRes = MessageKeys.abbc;
+            string armyMemberInfoRes = MessageKeys.ArmymemberlistInfo;
             obj.SubscribeDefault(armyMemberInfoRes, new Action<ArmyEvent>(this.OnArmyMemberInfo));
         }
 
@@ -92,7 +92,7 @@ namespace MyArmyModel
                 }
                 this.memberItems.Add(new MyArmyMemberItem(this.members[i]));
             }
-            this.geb(MyArmyViewModel.ArmyItems, this.memberItems);
+            this.SetValue(MyArmyViewModel.ArmyItems, this.memberItems);
             // A previous selection is kept by uid; if that member is gone, nothing is selected
             // again.
             if(this.SelectedMember != null)
@@ -101,14 +101,14 @@ namespace MyArmyModel
                 {
                     if(this.SelectedMember.uid == this.memberItems[j].member.uid)
                     {
-                        this.geb(MyArmyViewModel.SelecteItem, this.memberItems[j]);
+                        this.SetValue(MyArmyViewModel.SelecteItem, this.memberItems[j]);
                     }
                 }
                 return;
             }
             // With no previous selection the first row is chosen, which throws on an empty member
             // list.
-            this.geb(MyArmyViewModel.SelecteItem, this.memberItems[0]);
+            this.SetValue(MyArmyViewModel.SelecteItem, this.memberItems[0]);
         }
 
         /// <summary>
@@ -188,17 +188,17 @@ namespace MyArmyModel
         {
             if(index == 1)
             {
-                return GameGlobals.abht().GetCurrentUserData().Localize("juntuan-tuanzhang");
+                return GameGlobals.GetInstance().GetCurrentUserData().Localize("juntuan-tuanzhang");
             }
             if(index == 2)
             {
-                return GameGlobals.abht().GetCurrentUserData().Localize("juntuan-futuanzhang");
+                return GameGlobals.GetInstance().GetCurrentUserData().Localize("juntuan-futuanzhang");
             }
             if(index == 5)
             {
-                return GameGlobals.abht().GetCurrentUserData().Localize("juntuan-chengyuan");
+                return GameGlobals.GetInstance().GetCurrentUserData().Localize("juntuan-chengyuan");
             }
-            return GameGlobals.abht().GetCurrentUserData().Localize("juntuan-rongyuzhanglao");
+            return GameGlobals.GetInstance().GetCurrentUserData().Localize("juntuan-rongyuzhanglao");
         }
 
         public void Dispose()
@@ -218,47 +218,47 @@ namespace MyArmyModel
                 if(item != null)
                 {
                     this.SelectedMember = item.member;
-                    this.geb(MyArmyViewModel.BtnEnabled1, true);
-                    this.geb(MyArmyViewModel.BtnEnabled, false);
+                    this.SetValue(MyArmyViewModel.BtnEnabled1, true);
+                    this.SetValue(MyArmyViewModel.BtnEnabled, false);
                     // Guild level; level 3 blocks the third button for plain members.
-                    int armyLv = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetLevel();
+                    int armyLv = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetCapacityInfo().GetLevel();
                     // Selecting yourself turns off the first, second and third buttons.
-                    if(this.SelectedMember.uid == GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxl)
+                    if(this.SelectedMember.uid == GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
                     {
-                        this.geb(MyArmyViewModel.BtnEnabled, false);
-                        this.geb(MyArmyViewModel.BtnEnabled1, false);
-                        this.geb(MyArmyViewModel.BtnEnabled3, false);
+                        this.SetValue(MyArmyViewModel.BtnEnabled, false);
+                        this.SetValue(MyArmyViewModel.BtnEnabled1, false);
+                        this.SetValue(MyArmyViewModel.BtnEnabled3, false);
                     }
-                    else if(GameGlobals.abht().GetLocalPlayerState().wah.IsRallyActive())
+                    else if(GameGlobals.GetInstance().GetLocalPlayerState().Energy.IsRallyActive())
                     {
-                        this.geb(MyArmyViewModel.BtnEnabled, true);
-                        this.geb(MyArmyViewModel.BtnEnabled3, true);
+                        this.SetValue(MyArmyViewModel.BtnEnabled, true);
+                        this.SetValue(MyArmyViewModel.BtnEnabled3, true);
                     }
                     else if(armyLv != 3 && this.SelectedMember.GetRank() == 5)
                     {
-                        this.geb(MyArmyViewModel.BtnEnabled3, true);
+                        this.SetValue(MyArmyViewModel.BtnEnabled3, true);
                     }
                     else
                     {
-                        this.geb(MyArmyViewModel.BtnEnabled3, false);
+                        this.SetValue(MyArmyViewModel.BtnEnabled3, false);
                     }
                     // For non-leaders the handover/impeach button is enabled only during a rally
                     // and for another member.
                     if(!this.isLeader)
                     {
-                        if(GameGlobals.abht().GetLocalPlayerState().wah.IsRallyActive() && this.SelectedMember.uid != GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxl)
+                        if(GameGlobals.GetInstance().GetLocalPlayerState().Energy.IsRallyActive() && this.SelectedMember.uid != GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
                         {
-                            this.geb(MyArmyViewModel.BtnEnabled2, true);
+                            this.SetValue(MyArmyViewModel.BtnEnabled2, true);
                             return;
                         }
-                        this.geb(MyArmyViewModel.BtnEnabled2, false);
+                        this.SetValue(MyArmyViewModel.BtnEnabled2, false);
                     }
                 }
                 else
                 {
-                    this.geb(MyArmyViewModel.BtnEnabled, false);
-                    this.geb(MyArmyViewModel.BtnEnabled1, false);
-                    this.geb(MyArmyViewModel.BtnEnabled3, false);
+                    this.SetValue(MyArmyViewModel.BtnEnabled, false);
+                    this.SetValue(MyArmyViewModel.BtnEnabled1, false);
+                    this.SetValue(MyArmyViewModel.BtnEnabled3, false);
                 }
             }
         }
@@ -266,21 +266,21 @@ namespace MyArmyModel
         private void OnArmyMemberInfo(ArmyEvent e)
         {
             // Replaces the member list with the latest from the march data.
-            this.members = GameGlobals.abht().GetLocalPlayerState().wah.GetMarch().alxr();
+            this.members = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetMarch().GetMembers();
             this.RebuildMembers();
             // A value of 1 marks the local player as leader and enables that button.
-            if(GameGlobals.abht().GetLocalPlayerState().wah.GetMarch().alxy() == 1)
+            if(GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetMarch().GetTertiary() == 1)
             {
                 this.isLeader = true;
-                this.geb(MyArmyViewModel.BtnEnabled2, true);
+                this.SetValue(MyArmyViewModel.BtnEnabled2, true);
             }
             // During a rally the button reads as handover, otherwise as impeach.
-            if(GameGlobals.abht().GetLocalPlayerState().wah.IsRallyActive())
+            if(GameGlobals.GetInstance().GetLocalPlayerState().Energy.IsRallyActive())
             {
-                this.geb(MyArmyViewModel.Change, GameGlobals.abht().GetCurrentUserData().Translate("juntuan-tuanzhangshanrang", false));
+                this.SetValue(MyArmyViewModel.Change, GameGlobals.GetInstance().GetCurrentUserData().Translate("juntuan-tuanzhangshanrang", false));
                 return;
             }
-            this.geb(MyArmyViewModel.Change, GameGlobals.abht().GetCurrentUserData().Translate("juntuan-tanhe", false));
+            this.SetValue(MyArmyViewModel.Change, GameGlobals.GetInstance().GetCurrentUserData().Translate("juntuan-tanhe", false));
         }
 
         static MyArmyViewModel()

@@ -33,7 +33,7 @@ namespace MyArmyView
         {
             MyArmyViewModel err = this.DataContext as MyArmyViewModel;
             FriendsPanel.SelectedUid = err.SelectedMember.uid;
-            GameGlobals.abht().GetGuiManager().OpenSocialAndWhisper();
+            GameGlobals.GetInstance().GetGuiManager().OpenSocialAndWhisper();
             this.Release();
             ArmyViewModel.PendingRoute = 2;
         }
@@ -59,7 +59,7 @@ namespace MyArmyView
             MyArmyViewModel data = this.DataContext as MyArmyViewModel;
             // The delegate reads SelectedMember when OK is pressed, so a selection changed while
             // the box is open is the one expelled.
-            GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetCurrentUserData().LocalizeFormat("juntuanganbutiren-1", new object[]
+            GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("juntuanganbutiren-1", new object[]
             {
                 "name",
                 data.SelectedMember.GetName()
@@ -78,7 +78,7 @@ namespace MyArmyView
             MyArmyViewModel data = this.DataContext as MyArmyViewModel;
             if(!data.isLeader)
             {
-                GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetCurrentUserData().Localize("juntuan-tuanzhangshanrangqueren"), MessageBox2.ButtonType.OK, delegate()
+                GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetCurrentUserData().Localize("juntuan-tuanzhangshanrangqueren"), MessageBox2.ButtonType.OK, delegate()
                 {
                     RequestSender.GetInstance().SendIdRequestO(data.SelectedMember.uid);
                 }, null, null);

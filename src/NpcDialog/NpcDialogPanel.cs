@@ -93,7 +93,7 @@ namespace NpcDialog
         public NpcDialogPanel()
         {
             talkItems = new ObservableList<QuestTalkItem>();
-            geb(TalkItemsProperty, talkItems);
+            SetValue(TalkItemsProperty, talkItems);
             // Runs once at construction, so the list reflects the NPC selected at the moment the
             // panel is created.
             RefreshTalkItems();
@@ -101,7 +101,7 @@ namespace NpcDialog
 
         public void SetEquipName1(string name)
         {
-            geb(EquipName1Property, name);
+            SetValue(EquipName1Property, name);
         }
 
         public int GetNpcTaskId()
@@ -111,7 +111,7 @@ namespace NpcDialog
 
         public QuestTalkItem GetCurTalkItem()
         {
-            return (QuestTalkItem)gec(CurTaskItemProperty);
+            return (QuestTalkItem)GetValue(CurTaskItemProperty);
         }
 
         /// <summary>
@@ -121,63 +121,63 @@ namespace NpcDialog
         public void RefreshTalkItems()
         {
             talkItems.Clear();
-            geb(ButtonVisibilityProperty, GuiCore.Visibility.Hidden);
-            var questData = App.GameGlobals.abht().Quest.QuestBook;
-            int npcFuncId = App.GameGlobals.abht().GetLocalPlayerController().pendingNpcId;
+            SetValue(ButtonVisibilityProperty, GuiCore.Visibility.Hidden);
+            var questData = App.GameGlobals.GetInstance().Quest.QuestBook;
+            int npcFuncId = App.GameGlobals.GetInstance().GetLocalPlayerController().pendingNpcId;
             // Stored before the zero check so GetNpcTaskId reports zero when no NPC is selected.
             npcTaskId = npcFuncId;
             if (npcFuncId == 0)
             {
                 return;
             }
-            var funcNpcC = App.GameGlobals.abht().GetDataManager().vih().GetItem(npcFuncId);
+            var funcNpcC = App.GameGlobals.GetInstance().GetDataManager().NpcTalk().GetItem(npcFuncId);
             if (funcNpcC == null)
             {
                 return;
             }
             DebugLog.LogInfo("npc func type: " + funcNpcC.Value.GetFunctionType());
-            var stringTable = App.GameGlobals.abht().GetDataManager().vje();
+            var stringTable = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             // The partner button appears only once the partner function is unlocked; a partner NPC
             // before that unlock shows no button.
-            if (funcNpcC.Value.GetFunctionType() == GameDefinitions.GameConstants2.NPCFuncType.NPCFUNC_PARTNER && App.GameGlobals.abht().GetLocalPlayerController().abmt.IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_PARTNER))
+            if (funcNpcC.Value.GetFunctionType() == GameDefinitions.GameConstants2.NPCFuncType.NPCFUNC_PARTNER && App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_PARTNER))
             {
-                geb(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
-                geb(ButtonTextProperty, stringTable.Translate("NPCFunction-huobanzhaomu", false));
+                SetValue(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(ButtonTextProperty, stringTable.Translate("NPCFunction-huobanzhaomu", false));
             }
             else if (funcNpcC.Value.GetFunctionType() == GameDefinitions.GameConstants2.NPCFuncType.NPCFUNC_ITEM)
             {
-                geb(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
-                geb(ButtonTextProperty, stringTable.Translate("shangren-1", false));
+                SetValue(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(ButtonTextProperty, stringTable.Translate("shangren-1", false));
             }
             else if (funcNpcC.Value.GetFunctionType() == GameDefinitions.GameConstants2.NPCFuncType.NPCFUNC_SECRET)
             {
-                geb(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
-                geb(ButtonTextProperty, stringTable.Translate("shangren-2", false));
+                SetValue(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(ButtonTextProperty, stringTable.Translate("shangren-2", false));
             }
             else if (funcNpcC.Value.GetFunctionType() == GameDefinitions.GameConstants2.NPCFuncType.NPCFUNC_EXCHANGE)
             {
-                geb(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
-                geb(ButtonTextProperty, stringTable.Translate("shangren-3", false));
+                SetValue(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(ButtonTextProperty, stringTable.Translate("shangren-3", false));
             }
             else if (funcNpcC.Value.GetFunctionType() == GameDefinitions.GameConstants2.NPCFuncType.NPCFUNC_LIMIT)
             {
-                geb(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
-                geb(ButtonTextProperty, stringTable.Translate("shangren-4", false));
+                SetValue(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(ButtonTextProperty, stringTable.Translate("shangren-4", false));
             }
             else if (funcNpcC.Value.GetFunctionType() == GameDefinitions.GameConstants2.NPCFuncType.NPCFUNC_EXCHANGE1)
             {
-                geb(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
-                geb(ButtonTextProperty, stringTable.Translate("huodong-shopexchange1", false));
+                SetValue(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(ButtonTextProperty, stringTable.Translate("huodong-shopexchange1", false));
             }
             else if (funcNpcC.Value.GetFunctionType() == GameDefinitions.GameConstants2.NPCFuncType.NPCFUNC_EXCHANGE2)
             {
-                geb(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
-                geb(ButtonTextProperty, stringTable.Translate("huodong-shopexchange2", false));
+                SetValue(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(ButtonTextProperty, stringTable.Translate("huodong-shopexchange2", false));
             }
             else if (funcNpcC.Value.GetFunctionType() == GameDefinitions.GameConstants2.NPCFuncType.NPCFUNC_EXCHANGE3)
             {
-                geb(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
-                geb(ButtonTextProperty, stringTable.Translate("huodong-shopexchange3", false));
+                SetValue(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
+                SetValue(ButtonTextProperty, stringTable.Translate("huodong-shopexchange3", false));
             }
             string content = funcNpcC.Value.GetQuest();
             // Assigned through the property so the player-name placeholder gets filled in.
@@ -185,13 +185,13 @@ namespace NpcDialog
             content = funcNpcC.Value.Name;
             NpcName = content;
             content = funcNpcC.Value.GetDialogue();
-            geb(NpcImageProperty, "NPCPic/" + content);
+            SetValue(NpcImageProperty, "NPCPic/" + content);
             // Sorted in place on the shared quest data, so the displayed order follows that
             // comparer and other readers of the list see the same order.
-            questData.Quests.Sort(App.GameGlobals.abht().Quest.CompareByState);
+            questData.Quests.Sort(App.GameGlobals.GetInstance().Quest.CompareByState);
             for (int i = 0; i < questData.Quests.Count; ++i)
             {
-                var questco = App.GameGlobals.abht().Quest.FindQuest(questData.Quests[i].QuestId);
+                var questco = App.GameGlobals.GetInstance().Quest.FindQuest(questData.Quests[i].QuestId);
                 // Only quests whose active target is this NPC are listed; quests with no entry are
                 // skipped.
                 if (questco != null && questco.ActiveTargetId() == npcFuncId)
@@ -221,39 +221,39 @@ namespace NpcDialog
         /// </summary>
         public void ShowItemDetail(int itemid, QuestTalkItem task)
         {
-            geb(IsClickedItemProperty, GuiCore.Visibility.Hidden);
-            geb(IsUnderQuestProperty, GuiCore.Visibility.Visible);
-            geb(CurTaskItemProperty, task);
-            var itemDataManager = App.GameGlobals.abht().GetDataManager().vjg();
+            SetValue(IsClickedItemProperty, GuiCore.Visibility.Hidden);
+            SetValue(IsUnderQuestProperty, GuiCore.Visibility.Visible);
+            SetValue(CurTaskItemProperty, task);
+            var itemDataManager = App.GameGlobals.GetInstance().GetDataManager().Item();
 
-            var equipCfg = App.GameGlobals.abht().GetDataManager().vil().GetItem(itemid);
-            geb(ValueYinbiProperty, ColorPalette.GreenColor + equipCfg.Value.GetThreshold());
-            geb(ValueQianliProperty, ColorPalette.GreenColor + equipCfg.Value.GetCooldown());
-            geb(ValueExpProperty, ColorPalette.GreenColor + equipCfg.Value.GetMultiplier());
-            geb(ValueJingshiProperty, ColorPalette.GreenColor + equipCfg.Value.GetPriority());
+            var equipCfg = App.GameGlobals.GetInstance().GetDataManager().Mission().GetItem(itemid);
+            SetValue(ValueYinbiProperty, ColorPalette.GreenColor + equipCfg.Value.GetThreshold());
+            SetValue(ValueQianliProperty, ColorPalette.GreenColor + equipCfg.Value.GetCooldown());
+            SetValue(ValueExpProperty, ColorPalette.GreenColor + equipCfg.Value.GetMultiplier());
+            SetValue(ValueJingshiProperty, ColorPalette.GreenColor + equipCfg.Value.GetPriority());
             // A zero id means no first reward item, and that row is collapsed.
             if (equipCfg.Value.GetTimeout() != 0)
             {
-                geb(IsHadEquip1Property, GuiCore.Visibility.Visible);
+                SetValue(IsHadEquip1Property, GuiCore.Visibility.Visible);
                 var item1Config = itemDataManager.GetItem(equipCfg.Value.GetTimeout());
                 // Formats as a level-coloured name, then "*" and the green amount, so an item
                 // named "Sword" with amount 3 reads "Sword*3" once the colour codes are drawn.
-                geb(EquipName1Property, ColorPalette.GetLevelColor(item1Config.Value.GetStat12()) + item1Config.Value.name + ColorPalette.DefaultColor + "*" + ColorPalette.GreenColor + equipCfg.Value.GetTier());
+                SetValue(EquipName1Property, ColorPalette.GetLevelColor(item1Config.Value.GetStat12()) + item1Config.Value.name + ColorPalette.DefaultColor + "*" + ColorPalette.GreenColor + equipCfg.Value.GetTier());
             }
             else
             {
-                geb(IsHadEquip1Property, GuiCore.Visibility.Collapsed);
+                SetValue(IsHadEquip1Property, GuiCore.Visibility.Collapsed);
             }
 
             // A zero second-reward id clears the EquipName2 text.
             if (equipCfg.Value.GetStock() != 0)
             {
                 var item2Config = itemDataManager.GetItem(equipCfg.Value.GetStock());
-                geb(EquipName2Property, ColorPalette.GetLevelColor(item2Config.Value.GetStat12()) + item2Config.Value.name + ColorPalette.DefaultColor + "*" + ColorPalette.GreenColor + equipCfg.Value.GetWeight());
+                SetValue(EquipName2Property, ColorPalette.GetLevelColor(item2Config.Value.GetStat12()) + item2Config.Value.name + ColorPalette.DefaultColor + "*" + ColorPalette.GreenColor + equipCfg.Value.GetWeight());
             }
             else
             {
-                geb(EquipName2Property, string.Empty);
+                SetValue(EquipName2Property, string.Empty);
             }
         }
 
@@ -381,7 +381,7 @@ namespace NpcDialog
                     }
                     
                     // The gui manager call runs before the finish request is sent.
-                    App.GameGlobals.abht().GetGuiManager().acwm("FinishQuest");
+                    App.GameGlobals.GetInstance().GetGuiManager().SaveAccountSetting("FinishQuest");
                     RequestSender.GetInstance().SendFinishQuest(dc.QuestId, dc.Config.Value.GetCost());
                 }
                 EventBus.BroadcastEmpty(MessageKeys.CloseNpcTalkWindow);
@@ -407,42 +407,42 @@ namespace NpcDialog
             }
             // Setting a different value first forces a change notification, so the view scrolls
             // back to the top even if it was already at zero.
-            geb(ScrollPosProperty, 0.1f);
-            geb(ScrollPosProperty, 0f);
+            SetValue(ScrollPosProperty, 0.1f);
+            SetValue(ScrollPosProperty, 0f);
         }
 
         public GuiCore.Visibility ButtonVisibility
         {
-            get { return (GuiCore.Visibility) gec(ButtonVisibilityProperty); }
-            set { geb(ButtonVisibilityProperty, value); }
+            get { return (GuiCore.Visibility) GetValue(ButtonVisibilityProperty); }
+            set { SetValue(ButtonVisibilityProperty, value); }
         }
 
         public string ButtonText
         {
-            get { return (string) gec(ButtonTextProperty); }
-            set { geb(ButtonTextProperty, value); }
+            get { return (string) GetValue(ButtonTextProperty); }
+            set { SetValue(ButtonTextProperty, value); }
         }
 
         public string NpcTalkContent
         {
-            get { return (string) gec(NpcTalkContentProperty); }
+            get { return (string) GetValue(NpcTalkContentProperty); }
             // Every assignment replaces "_PLAYERNAME" with the local player's name before storing
             // it.
-            set { geb(NpcTalkContentProperty, App.GameGlobals.abht().GetCurrentUserData().LocalizeFormatWith(false, value, "_PLAYERNAME", App.GameGlobals.GetMainPlayer().ztb().Name)); }
+            set { SetValue(NpcTalkContentProperty, App.GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormatWith(false, value, "_PLAYERNAME", App.GameGlobals.GetMainPlayer().GetActorInfo().Name)); }
         }
 
         public string NpcName
         {
-            get { return (string) gec(NpcNameProperty); }
+            get { return (string) GetValue(NpcNameProperty); }
             // The stored name always carries the default colour prefix, so the getter returns the
             // prefixed string.
-            set { geb(NpcNameProperty, ColorPalette.DefaultColor + value); }
+            set { SetValue(NpcNameProperty, ColorPalette.DefaultColor + value); }
         }
 
         public string NpcImage
         {
-            get { return (string) gec(NpcImageProperty); }
-            set { geb(NpcImageProperty, value); }
+            get { return (string) GetValue(NpcImageProperty); }
+            set { SetValue(NpcImageProperty, value); }
         }
     }
 }

@@ -21,12 +21,12 @@ namespace PageBackgroundModels
         /// </summary>
         public BackgroundViewModel()
         {
-            Bootstrapper.Bootstrap3.atbt();
-            int width = GuiManager.acob;
+            Bootstrapper.Bootstrap3.EnsureInitialized();
+            int width = GuiManager.UiWidth;
             // Background height follows a 16:9 ratio of the GUI width, so a width of 1280 gives
             // 720.
             int height = (int)((9 * width) / 16f);
-            this.geb(BgHeightProperty, height);
+            this.SetValue(BgHeightProperty, height);
         }
         #endregion
 
@@ -39,7 +39,7 @@ namespace PageBackgroundModels
 
         static BackgroundViewModel() // 类构造器
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             BgHeightProperty = BindableProperty.Register("BgHeight", typeof(int), typeof(BackgroundViewModel), new PropertyMetadata(1));
         }
     }

@@ -38,7 +38,7 @@ namespace PartnerGuide
         private IEnumerator GuideAutoTask()
         {
             this.SaveLessonStep(0);
-            List<PlayerProfile2> _team = GameGlobals.abht().GetLocalPlayerState().wbs();
+            List<PlayerProfile2> _team = GameGlobals.GetInstance().GetLocalPlayerState().GetWorkingPartners();
             // If the team already holds this partner the lesson is marked finished at once and the
             // NPC request is still sent.
             foreach (PlayerProfile2 role in _team)
@@ -55,7 +55,7 @@ namespace PartnerGuide
             // Polls once per frame until the main panel exists; this never times out.
             while (_autoQuest == null)
             {
-                _autoQuest = GameGlobals.abht().GetGuiManager().acvh<MainUiPanel>();
+                _autoQuest = GameGlobals.GetInstance().GetGuiManager().acvh<MainUiPanel>();
                 yield return null;
             }
             var quest = _autoQuest.FindChildElement("autoTask");
@@ -67,7 +67,7 @@ namespace PartnerGuide
                 yield break;
             }
             var questPos = GameHelpers.GetUiScaledPosition(quest.GameObject);
-            var questText = GameGlobals.abht().GetCurrentUserData().Translate("xinshouzhiyin-huobanstep8", false);
+            var questText = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-huobanstep8", false);
             var http1 = this.CreateDepthArrow(ColorPalette.WhiteColor + questText, (int)questPos.x + 20, (int)questPos.y - 80);
             var clickAutoPath = false;
             var handle = _autoQuest as MainUiPanel;
@@ -89,20 +89,20 @@ namespace PartnerGuide
             var ui = null as BaseWindow;
             while (ui == null)
             {
-                ui = GameGlobals.abht().GetGuiManager().acvh<NpcTalkPanel>();
+                ui = GameGlobals.GetInstance().GetGuiManager().acvh<NpcTalkPanel>();
                 yield return null;
             }
             var npcId = (ui.DataContext as NpcDialogPanel).GetNpcTaskId();
-            var npcTypeId = GameGlobals.abht().GetDataManager().vih().GetItem(npcId);
+            var npcTypeId = GameGlobals.GetInstance().GetDataManager().NpcTalk().GetItem(npcId);
             // Waits until the open NPC offers the partner function; the NPC is read again each frame.
             while (npcTypeId.Value.GetFunctionType() != GameConstants2.NPCFuncType.NPCFUNC_PARTNER)
             {
                 yield return null;
-                ui = GameGlobals.abht().GetGuiManager().acvh<NpcTalkPanel>();
+                ui = GameGlobals.GetInstance().GetGuiManager().acvh<NpcTalkPanel>();
                 if (ui != null)
                 {
                     npcId = (ui.DataContext as NpcDialogPanel).GetNpcTaskId();
-                    npcTypeId = GameGlobals.abht().GetDataManager().vih().GetItem(npcId);
+                    npcTypeId = GameGlobals.GetInstance().GetDataManager().NpcTalk().GetItem(npcId);
                 }
             }
             var npcContent = ui.FindChildElement("NPC_Content");
@@ -113,7 +113,7 @@ namespace PartnerGuide
                 yield break;
             }
             var npcPos = GameHelpers.GetUiScaledPosition(npcContent.GameObject);
-            var npcText = GameGlobals.abht().GetCurrentUserData().Translate("xinshouzhiyin-huobanstep1", false);
+            var npcText = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-huobanstep1", false);
             var npcTip = this.CreateTargetArrow(ColorPalette.WhiteColor + npcText, (int)npcPos.x + 10, (int)npcPos.y - 20 - 5);
             var open = false;
             var isClose = false;
@@ -130,7 +130,7 @@ namespace PartnerGuide
             // step without saving progress, so the step can run again.
             while (!open)
             {
-                if (GameGlobals.abht().GetGuiManager().acvh<NpcTalkPanel>() == null)
+                if (GameGlobals.GetInstance().GetGuiManager().acvh<NpcTalkPanel>() == null)
                 {
                     GameObject.Destroy(npcTip);
                     yield break;
@@ -147,7 +147,7 @@ namespace PartnerGuide
             // Polls once per frame until the window exists.
             while (npcRecruitUi == null)
             {
-                npcRecruitUi = GameGlobals.abht().GetGuiManager().acvh<PartnerRecruitWindow>();
+                npcRecruitUi = GameGlobals.GetInstance().GetGuiManager().acvh<PartnerRecruitWindow>();
                 if (npcRecruitUi != null)
                 {
                     // The full-screen guide with zero size stays up between steps and is removed
@@ -169,7 +169,7 @@ namespace PartnerGuide
             var npcRecruitUi = null as BaseWindow;
             while (npcRecruitUi == null)
             {
-                npcRecruitUi = GameGlobals.abht().GetGuiManager().acvh<PartnerRecruitWindow>();
+                npcRecruitUi = GameGlobals.GetInstance().GetGuiManager().acvh<PartnerRecruitWindow>();
                 yield return null;
             }
             var recruit = npcRecruitUi.FindChildElement("Recruit");
@@ -186,7 +186,7 @@ namespace PartnerGuide
             GameObject.Destroy(this.shieldObject);
             var aim = this.CreateGuide((int)recruitScreenPos.x, (int)recruitScreenPos.y, recruit.ActualWidth, recruit.ActualHeight);
 
-            var recruitText = GameGlobals.abht().GetCurrentUserData().Translate("xinshouzhiyin-huobanstep2", false);
+            var recruitText = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-huobanstep2", false);
             var http2 = this.CreateTargetArrow(ColorPalette.WhiteColor + recruitText, (int)recruitPos.x + 5 + 10, (int)recruitPos.y - 5 - 18);
             clickbtn = false;
             isStop = false;
@@ -200,7 +200,7 @@ namespace PartnerGuide
             // Ends either on the recruit callback or as soon as a confirmation box shows up.
             while (!clickbtn && Confirm_RecruitUi == null)
             {
-                Confirm_RecruitUi = GameGlobals.abht().GetGuiManager().acvh<MessageBox2>();
+                Confirm_RecruitUi = GameGlobals.GetInstance().GetGuiManager().acvh<MessageBox2>();
                 yield return null;
             }
             GameObject.Destroy(http2);
@@ -221,7 +221,7 @@ namespace PartnerGuide
             var shield = this.CreateGuide(0, 0, 0, 0);
             while (Confirm_RecruitUi == null)
             {
-                Confirm_RecruitUi = GameGlobals.abht().GetGuiManager().acvh<MessageBox2>();
+                Confirm_RecruitUi = GameGlobals.GetInstance().GetGuiManager().acvh<MessageBox2>();
                 yield return null;
             }
             var rightBtn = Confirm_RecruitUi.FindChildElement("RightBtn");
@@ -236,7 +236,7 @@ namespace PartnerGuide
             var rightBtnScreenPos = ToScreenPosition(rightBtnPos);
             GameObject.Destroy(shield);
             var aim1 = this.CreateGuide((int)rightBtnScreenPos.x, (int)rightBtnScreenPos.y, rightBtn.ActualWidth, rightBtn.ActualHeight);
-            var RecuritRightText = GameGlobals.abht().GetCurrentUserData().Translate("xinshouzhiyin-huobanstep2", false);
+            var RecuritRightText = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-huobanstep2", false);
             var http3 = this.CreateTargetArrow(ColorPalette.WhiteColor + RecuritRightText, (int)rightBtnPos.x + 15, (int)rightBtnPos.y-23);
             var clickQueDingbtn = false;
             var Confirm_RecruitUiHandle = Confirm_RecruitUi as MessageBox2;

@@ -40,13 +40,13 @@ public class PartyRoster : awr.MessageBase
 	
 	public PartyRoster() 
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		_Members = new List<App.Messages.Score3.ScoreMessage>();
 	}
 	
 	public PartyRoster(byte[] data) 
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		_Members = new List<App.Messages.Score3.ScoreMessage>();
 		Deserialize(data);
 	}

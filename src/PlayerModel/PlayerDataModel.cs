@@ -49,14 +49,8 @@ namespace PlayerModel
         // Set by the rush panel: true when the player closes it, false when Back reopens the
         // choice tab.
         public bool Closed;
-
-        // Fields above under the names other files call them by (the short names follow the
-        // declaration order).
-        public int lmk { get { return PlayerLevel; } set { PlayerLevel = value; } }
         public int CurrentStage { get { return PlayerGold; } set { PlayerGold = value; } }
         public int lmm { get { return PlayerGold; } set { PlayerGold = value; } }
-        public int lmr { get { return ClaimCount; } set { ClaimCount = value; } }
-        public List<Ranking3> lmw { get { return RankList; } }
 
         public PlayerDataModel()
             : base()

@@ -21,7 +21,7 @@ namespace PlayerNames
         /// </summary>
         public PlayerNameItem(string playerName, int lineId)
         {
-            geb(PlayerNameProperty, playerName);
+            SetValue(PlayerNameProperty, playerName);
             PlayerId = lineId;
             Name = playerName;
         }

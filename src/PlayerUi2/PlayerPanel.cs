@@ -48,7 +48,7 @@ namespace PlayerUi2
         {
             base.OnDestroy();
             // Releases the open tab window too, so it does not outlive this panel.
-            var instance = App.GameGlobals.abht().GetGuiManager().acvi(currentView);
+            var instance = App.GameGlobals.GetInstance().GetGuiManager().FindPopup(currentView);
             if (instance != null)
             {
                 instance.Release();
@@ -64,21 +64,21 @@ namespace PlayerUi2
         {
             // Opening a tab clears its "new" flag and refreshes markers before the switch. The unlock
             // types must match those checked in the view model.
-            App.GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_FORMATION_POSITION_1);
+            App.GameGlobals.GetInstance().GetLocalPlayerState().RemoveUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_FORMATION_POSITION_1);
             (DataContext as PlayerPanelViewModel).RefreshUnlockState();
             SwitchView(typeof(FormationPanel));
         }
 
         private void EnterTalent(RadioButton btn)
         {
-            App.GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALENT);
+            App.GameGlobals.GetInstance().GetLocalPlayerState().RemoveUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALENT);
             (DataContext as PlayerPanelViewModel).RefreshUnlockState();
             SwitchView(typeof(TalentTabPage));
         }
 
         private void EnterAddStar(RadioButton btn)
         {
-            App.GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_PETSTAR);
+            App.GameGlobals.GetInstance().GetLocalPlayerState().RemoveUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_PETSTAR);
             (DataContext as PlayerPanelViewModel).RefreshUnlockState();
             SwitchView(typeof(AddStarView));
         }
@@ -110,7 +110,7 @@ namespace PlayerUi2
                 currentView = view;
             }
 
-            var instance = App.GameGlobals.abht().GetGuiManager().acvi(currentView);
+            var instance = App.GameGlobals.GetInstance().GetGuiManager().FindPopup(currentView);
             if (instance != null)
             {
                 instance.Release();
@@ -120,7 +120,7 @@ namespace PlayerUi2
 
             if (view == typeof(PartnerTab))
             {
-                App.GameGlobals.abht().GetGuiManager().actg();
+                App.GameGlobals.GetInstance().GetGuiManager().OpenTabPlayer();
             }
             else if (view == typeof(FormationPanel))
             {
@@ -130,7 +130,7 @@ namespace PlayerUi2
                     OnFormationOpened();
                     OnFormationOpened = null;
                 }
-                App.GameGlobals.abht().GetGuiManager().acth();
+                App.GameGlobals.GetInstance().GetGuiManager().OpenTabFormation();
             }
             else if (view == typeof(TalentTabPage))
             {
@@ -139,7 +139,7 @@ namespace PlayerUi2
                     OnTalentOpened();
                     OnTalentOpened = null;
                 }
-                App.GameGlobals.abht().GetGuiManager().actj();
+                App.GameGlobals.GetInstance().GetGuiManager().OpenTabTalent();
             }
             else if (view == typeof(AddStarView))
             {
@@ -148,7 +148,7 @@ namespace PlayerUi2
                     OnAddStarOpened();
                     OnAddStarOpened = null;
                 }
-                App.GameGlobals.abht().GetGuiManager().acti();
+                App.GameGlobals.GetInstance().GetGuiManager().OpenTabAddStar();
             }
         }
     }

@@ -98,41 +98,41 @@ namespace PlayerUiData
         {
             foreach (var item in tasks)
             {
-                App.GameGlobals.abht().TaskManager.aclx(item, null);
+                App.GameGlobals.GetInstance().TaskManager.StopTask(item, null);
             }
             tasks.Clear();
-            if (App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALENT))
+            if (App.GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALENT))
             {
-                tasks.Add(App.GameGlobals.abht().TaskManager.aclw(showNew("NewTalent"), 0u));
-                geb(HaveNewTalentProperty, GuiCore.Visibility.Visible);
+                tasks.Add(App.GameGlobals.GetInstance().TaskManager.StartCoroutine(showNew("NewTalent"), 0u));
+                SetValue(HaveNewTalentProperty, GuiCore.Visibility.Visible);
             }
             else
             {
-                geb(HaveNewTalentProperty, GuiCore.Visibility.Hidden);
+                SetValue(HaveNewTalentProperty, GuiCore.Visibility.Hidden);
             }
-            if (App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_PETSTAR))
+            if (App.GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_PETSTAR))
             {
-                tasks.Add(App.GameGlobals.abht().TaskManager.aclw(showNew("NewStar"), 0u));
-                geb(HaveNewStarProperty, GuiCore.Visibility.Visible);
-            }
-            else
-            {
-                geb(HaveNewStarProperty, GuiCore.Visibility.Hidden);
-            }
-            if (App.GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_FORMATION_POSITION_1))
-            {
-                tasks.Add(App.GameGlobals.abht().TaskManager.aclw(showNew("NewFormation"), 0u));
-                geb(HaveNewFormationProperty, GuiCore.Visibility.Visible);
+                tasks.Add(App.GameGlobals.GetInstance().TaskManager.StartCoroutine(showNew("NewStar"), 0u));
+                SetValue(HaveNewStarProperty, GuiCore.Visibility.Visible);
             }
             else
             {
-                geb(HaveNewFormationProperty, GuiCore.Visibility.Hidden);
+                SetValue(HaveNewStarProperty, GuiCore.Visibility.Hidden);
+            }
+            if (App.GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_FORMATION_POSITION_1))
+            {
+                tasks.Add(App.GameGlobals.GetInstance().TaskManager.StartCoroutine(showNew("NewFormation"), 0u));
+                SetValue(HaveNewFormationProperty, GuiCore.Visibility.Visible);
+            }
+            else
+            {
+                SetValue(HaveNewFormationProperty, GuiCore.Visibility.Hidden);
             }
         }
 
         private void OnDataPartnerUpgrade(ArmyEvent v3_)
         {
-            var tm = App.GameGlobals.abht().GetLocalPlayerState();
+            var tm = App.GameGlobals.GetInstance().GetLocalPlayerState();
             // Before the talent function unlocks, the tip keeps its last value.
             if (tm.IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALENT))
             {
@@ -140,12 +140,12 @@ namespace PlayerUiData
                 // A count of zero or less hides the tip but leaves the old count text.
                 if (count > 0)
                 {
-                    geb(HasTalentTipProperty, GuiCore.Visibility.Visible);
-                    geb(TalentCountProperty, count.ToString());
+                    SetValue(HasTalentTipProperty, GuiCore.Visibility.Visible);
+                    SetValue(TalentCountProperty, count.ToString());
                 }
                 else
                 {
-                    geb(HasTalentTipProperty, GuiCore.Visibility.Hidden);
+                    SetValue(HasTalentTipProperty, GuiCore.Visibility.Hidden);
                 }
             }
         }
@@ -158,72 +158,72 @@ namespace PlayerUiData
         {
             if (view == typeof(PartnerTab))
             {
-                geb(CheckedPlayerProperty, true);
+                SetValue(CheckedPlayerProperty, true);
             }
             else
             {
-                geb(CheckedPlayerProperty, false);
+                SetValue(CheckedPlayerProperty, false);
             }
             if (view == typeof(FormationPanel))
             {
-                geb(CheckFormationProperty, true);
+                SetValue(CheckFormationProperty, true);
             }
             else
             {
-                geb(CheckFormationProperty, false);
+                SetValue(CheckFormationProperty, false);
             }
             if (view == typeof(TalentTabPage))
             {
-                geb(CheckTalentProperty, true);
+                SetValue(CheckTalentProperty, true);
             }
             else
             {
-                geb(CheckTalentProperty, false);
+                SetValue(CheckTalentProperty, false);
             }
             if (view == typeof(AddStarView))
             {
-                geb(CheckAddStarProperty, true);
+                SetValue(CheckAddStarProperty, true);
             }
             else
             {
-                geb(CheckAddStarProperty, false);
+                SetValue(CheckAddStarProperty, false);
             }
         }
 
         public void RefreshUnlockVisibility()
         {
-            var tm = App.GameGlobals.abht().GetLocalPlayerState();
+            var tm = App.GameGlobals.GetInstance().GetLocalPlayerState();
             if (tm.IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_FORMATION))
             {
-                geb(UnlockFormationProperty, GuiCore.Visibility.Visible);
+                SetValue(UnlockFormationProperty, GuiCore.Visibility.Visible);
             }
             else
             {
-                geb(UnlockFormationProperty, GuiCore.Visibility.Hidden);
+                SetValue(UnlockFormationProperty, GuiCore.Visibility.Hidden);
             }
             if (tm.IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALENT))
             {
-                geb(UnlockTalentProperty, GuiCore.Visibility.Visible);
+                SetValue(UnlockTalentProperty, GuiCore.Visibility.Visible);
             }
             else
             {
-                geb(UnlockTalentProperty, GuiCore.Visibility.Hidden);
+                SetValue(UnlockTalentProperty, GuiCore.Visibility.Hidden);
             }
             if (tm.IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_CULTURE))
             {
-                geb(UnlockFosterProperty, GuiCore.Visibility.Visible);
+                SetValue(UnlockFosterProperty, GuiCore.Visibility.Visible);
             }
             else
             {
-                geb(UnlockFosterProperty, GuiCore.Visibility.Hidden);
+                SetValue(UnlockFosterProperty, GuiCore.Visibility.Hidden);
             }
             if (tm.IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_PETSTAR))
             {
-                geb(UnlockPartStarProperty, GuiCore.Visibility.Visible);
+                SetValue(UnlockPartStarProperty, GuiCore.Visibility.Visible);
             }
             else
             {
-                geb(UnlockPartStarProperty, GuiCore.Visibility.Hidden);
+                SetValue(UnlockPartStarProperty, GuiCore.Visibility.Hidden);
             }
         }
 
@@ -233,7 +233,7 @@ namespace PlayerUiData
 
             foreach (var item in tasks)
             {
-                App.GameGlobals.abht().TaskManager.aclx(item, null);
+                App.GameGlobals.GetInstance().TaskManager.StopTask(item, null);
             }
         }
 

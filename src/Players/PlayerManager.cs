@@ -132,16 +132,6 @@ namespace Players
             return GetPlayerModelConfig();
         }
 
-        public ActorController abrv(int animatorControllerID)
-        {
-            return FindActor(animatorControllerID);
-        }
-
-        public string absd(int rareLV, int breakLV, int wingId, int rideId)
-        {
-            return BuildClientPlayerName(rareLV, breakLV, wingId, rideId);
-        }
-
         public void CreateMainPlayer(int animatorControllerID, string weaponModelResPath)
         {
             Debug.Log("create main player");

@@ -213,12 +213,12 @@ namespace Profiles
 
     public Layout2()
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
     }
 
     public Layout2(byte[] data)
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       MergeFrom(data);
     }
 

@@ -27,30 +27,30 @@ namespace PubModels
         /// </summary>
         public PubItemViewModel(SizeMessage foodOrderInfo)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             if (foodOrderInfo != null)
             {
-                ItemRef<CardInfo> foodInfo = GameGlobals.abht().GetDataManager().vlj().GetItem(foodOrderInfo.GetWidth());
+                ItemRef<CardInfo> foodInfo = GameGlobals.GetInstance().GetDataManager().Tavern().GetItem(foodOrderInfo.GetWidth());
                 string prefix = ColorPalette.GetLevelColor(foodInfo.Value.GetExtra2());
-                this.geb(PubItemViewModel.ItemIconProperty, foodInfo.Value.icon);
-                string str2 = GameGlobals.abht().GetCurrentUserData().Localize("exp");
-                this.geb(PubItemViewModel.TypeNameProperty, str2);
-                this.geb(PubItemViewModel.ItemNameProperty, prefix + foodInfo.Value.name);
-                int issueId = GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxp;
+                this.SetValue(PubItemViewModel.ItemIconProperty, foodInfo.Value.icon);
+                string str2 = GameGlobals.GetInstance().GetCurrentUserData().Localize("exp");
+                this.SetValue(PubItemViewModel.TypeNameProperty, str2);
+                this.SetValue(PubItemViewModel.ItemNameProperty, prefix + foodInfo.Value.name);
+                int issueId = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence;
                 // Shown experience is (zxp * 40 + 160) * base exp, so zxp 2 and base exp 10 give
                 // 2400.
                 string str3 = " : " + ColorPalette.CyanColor + ((((issueId * 40) + 160) * foodInfo.Value.exp));
-                this.geb(PubItemViewModel.ItemExpProperty, str3);
-                this.geb(PubItemViewModel.QualityProperty, foodInfo.Value.GetExtra2());
+                this.SetValue(PubItemViewModel.ItemExpProperty, str3);
+                this.SetValue(PubItemViewModel.QualityProperty, foodInfo.Value.GetExtra2());
                 this.itemId = foodOrderInfo.GetWidth();
                 // Height 1 marks an eaten order and shows the eaten marker.
                 if (foodOrderInfo.GetHeight() == 1)
                 {
-                    this.geb(PubItemViewModel.ItemEatenProperty, "yishou");
+                    this.SetValue(PubItemViewModel.ItemEatenProperty, "yishou");
                 }
                 else
                 {
-                    this.geb(PubItemViewModel.ItemEatenProperty, "null");
+                    this.SetValue(PubItemViewModel.ItemEatenProperty, "null");
                 }
             }
         }
@@ -58,7 +58,7 @@ namespace PubModels
 
         static PubItemViewModel() // 类构造器
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             ItemIconProperty = BindableProperty.Register("ItemIcon", typeof(string), typeof(PubItemViewModel),
                 new PropertyMetadata("null"));
             ItemNameProperty = BindableProperty.Register("ItemName", typeof(string), typeof(PubItemViewModel),

@@ -17,7 +17,7 @@ namespace PubTemplates
         /// </summary>
         public SelectedItemTemplateSelector()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         #endregion
 

@@ -28,7 +28,7 @@ namespace PubUI
         /// </summary>
         public PubPage()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.DataContext = new PubViewModel();
             this.viewModel = this.DataContext as PubViewModel;
         }
@@ -44,15 +44,15 @@ namespace PubUI
         {
             // The next order price uses the Extra count plus one, capped at the table size, so
             // with 5 entries and Extra 7 entry 5 is used.
-            int num = GameGlobals.abht().GetLocalPlayerState().Pets.jnc().Extra + 1;
-            if (num > GameGlobals.abht().GetDataManager().vlt().Count)
+            int num = GameGlobals.GetInstance().GetLocalPlayerState().Pets.GetSelectedItem().Extra + 1;
+            if (num > GameGlobals.GetInstance().GetDataManager().vlt().Count)
             {
-                num = GameGlobals.abht().GetDataManager().vlt().Count;
+                num = GameGlobals.GetInstance().GetDataManager().vlt().Count;
             }
 
             // The order request is sent only if the player confirms the reward message.
-            GameGlobals.abht().GetGuiManager().OpenRewardMessageOnce(ActivityConfig.pro,
-                GameGlobals.abht().GetDataManager().vlt().GetItem(num).Value.rmb, SendOrder);
+            GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(ActivityConfig.pro,
+                GameGlobals.GetInstance().GetDataManager().vlt().GetItem(num).Value.rmb, SendOrder);
         }
 
         /// <summary>

@@ -48,7 +48,7 @@ namespace PubViewModels
         /// </summary>
         public PubViewModel()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.pubItems = new ObservableList<PubItemViewModel>();
             // Requests pub data at once; the list is filled when the PubInfo reply event fires,
             // not here.
@@ -64,7 +64,7 @@ namespace PubViewModels
         #region 方法
         public void RefreshPubItems()
         {
-            this.roomInfo = GameGlobals.abht().GetLocalPlayerState().Pets.jnc();
+            this.roomInfo = GameGlobals.GetInstance().GetLocalPlayerState().Pets.GetSelectedItem();
             this.pubItems.Clear();
             int index = 0;
             while (index < this.roomInfo.Rooms.Count)
@@ -79,25 +79,25 @@ namespace PubViewModels
                 index++;
             }
 
-            this.geb(PubViewModel.PubItemsProperty, this.pubItems);
-            int lvl = GameGlobals.abht().GetLocalPlayerState().vzy.Lv;
-            this.maxTimes = GameGlobals.abht().GetDataManager().vkg().GetItem(lvl).Value.ajns();
-            this.geb(PubViewModel.TimesProperty, ColorPalette.YellowColor + this.roomInfo.Total + "/" + this.maxTimes);
+            this.SetValue(PubViewModel.PubItemsProperty, this.pubItems);
+            int lvl = GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv;
+            this.maxTimes = GameGlobals.GetInstance().GetDataManager().Vip().GetItem(lvl).Value.GetPubOrderLimit();
+            this.SetValue(PubViewModel.TimesProperty, ColorPalette.YellowColor + this.roomInfo.Total + "/" + this.maxTimes);
             this.UpdateTimeIcons();
             // Extra is clamped to the last index so the price lookup with Extra + 1 stays inside
             // the table; with 5 entries Extra is capped at 4 and entry 5 is shown.
-            int num3 = GameGlobals.abht().GetDataManager().vlt().Count - 1;
+            int num3 = GameGlobals.GetInstance().GetDataManager().vlt().Count - 1;
             if (this.roomInfo.Extra > num3)
             {
                 this.roomInfo.Extra = num3;
             }
 
-            this.geb(PubViewModel.RmbProperty, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("jiuguan-diancanfei", new object[] {
-                "Num", GameGlobals.abht().GetDataManager().vlt().GetItem(this.roomInfo.Extra + 1).Value.rmb }));
-            this.geb(PubViewModel.NowProperty, ColorPalette.GreenColor + GameGlobals.abht().GetCurrentUserData().LocalizeFormatWith(false, 
+            this.SetValue(PubViewModel.RmbProperty, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("jiuguan-diancanfei", new object[] {
+                "Num", GameGlobals.GetInstance().GetDataManager().vlt().GetItem(this.roomInfo.Extra + 1).Value.rmb }));
+            this.SetValue(PubViewModel.NowProperty, ColorPalette.GreenColor + GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormatWith(false, 
                 "jiuguan-dangqianshijian", new object[] { "Num", GameHelpers.FormatTimestamp("HH:mm",
-                GameGlobals.abht().GetLocalLogic().abko()) }));
-            this.geb(PubViewModel.RuleProperty, ColorPalette.YellowColor + GameGlobals.abht().GetCurrentUserData().Translate("jiuguan-guizeshuoming", false));
+                GameGlobals.GetInstance().GetLocalLogic().abko()) }));
+            this.SetValue(PubViewModel.RuleProperty, ColorPalette.YellowColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("jiuguan-guizeshuoming", false));
         }
 
         protected override void OnPropertyChanged(BindableProperty p, object oldValue, object newValue)
@@ -121,40 +121,40 @@ namespace PubViewModels
         /// </summary>
         public void UpdateTimeIcons()
         {
-            int shiJianTiShi = GameGlobals.abht().GetLocalLogic().RecordIndex;
-            this.geb(PubViewModel.MorningProperty, "shijiantishi");
-            this.geb(PubViewModel.NoonProperty, "shijiantishi");
-            this.geb(PubViewModel.NightProperty, "shijiantishi");
+            int shiJianTiShi = GameGlobals.GetInstance().GetLocalLogic().RecordIndex;
+            this.SetValue(PubViewModel.MorningProperty, "shijiantishi");
+            this.SetValue(PubViewModel.NoonProperty, "shijiantishi");
+            this.SetValue(PubViewModel.NightProperty, "shijiantishi");
             if (shiJianTiShi > 0x27)
             {
-                this.geb(PubViewModel.NightProperty, "shijiantishi_gray");
+                this.SetValue(PubViewModel.NightProperty, "shijiantishi_gray");
             }
 
             if (shiJianTiShi > 0x13)
             {
-                this.geb(PubViewModel.MorningProperty, "shijiantishi_gray");
+                this.SetValue(PubViewModel.MorningProperty, "shijiantishi_gray");
             }
 
             if (shiJianTiShi >= 0x19)
             {
-                this.geb(PubViewModel.NoonProperty, "shijiantishi_gray");
+                this.SetValue(PubViewModel.NoonProperty, "shijiantishi_gray");
             }
 
             // The morning highlight covers values 17 to 19, noon 23 to 24, and night 37 to 38;
             // past 19, 24 and 39 the icon is grayed.
             if ((shiJianTiShi >= 0x11) && (shiJianTiShi <= 0x13))
             {
-                this.geb(PubViewModel.MorningProperty, "shijiantishi_click");
+                this.SetValue(PubViewModel.MorningProperty, "shijiantishi_click");
             }
 
             if ((shiJianTiShi >= 0x17) && (shiJianTiShi < 0x19))
             {
-                this.geb(PubViewModel.NoonProperty, "shijiantishi_click");
+                this.SetValue(PubViewModel.NoonProperty, "shijiantishi_click");
             }
 
             if ((shiJianTiShi >= 0x25) && (shiJianTiShi < 0x27))
             {
-                this.geb(PubViewModel.NightProperty, "shijiantishi_click");
+                this.SetValue(PubViewModel.NightProperty, "shijiantishi_click");
             }
         }
         #endregion
@@ -171,7 +171,7 @@ namespace PubViewModels
 
         static PubViewModel() // 类构造器
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             PubItemsProperty = BindableProperty.Register("PubItems", typeof(ObservableList<PubItemViewModel>),
                 typeof(PubViewModel), new PropertyMetadata(null));
             SelectedItemProperty = BindableProperty.Register("SelecteItem", typeof(PubItemViewModel), typeof(PubViewModel),

@@ -58,10 +58,10 @@ namespace QuestDialog
             switch (sp)
             {
                 case SpecialFunc.BattleGuide1:
-                    TalkContent = App.GameGlobals.abht().GetCurrentUserData().Localize("zhandouzhiyin-23");
+                    TalkContent = App.GameGlobals.GetInstance().GetCurrentUserData().Localize("zhandouzhiyin-23");
                     break;
                 case SpecialFunc.BattleGuide2:
-                    TalkContent = App.GameGlobals.abht().GetCurrentUserData().Localize("zhandouzhiyin-24");
+                    TalkContent = App.GameGlobals.GetInstance().GetCurrentUserData().Localize("zhandouzhiyin-24");
                     break;
                 default:
                     throw new ArgumentOutOfRangeException("sp");
@@ -77,10 +77,10 @@ namespace QuestDialog
             switch (Special)
             {
                 case SpecialFunc.BattleGuide1:
-                    App.GameGlobals.abht().GetBattleManager().StartTutorialBattle();
+                    App.GameGlobals.GetInstance().GetBattleManager().StartTutorialBattle();
                     return true;
                 case SpecialFunc.BattleGuide2:
-                    App.GameGlobals.abht().GetBattleManager().StartBonusBattle();
+                    App.GameGlobals.GetInstance().GetBattleManager().StartBonusBattle();
                     return true;
             }
             return false;
@@ -101,7 +101,7 @@ namespace QuestDialog
             if (QuestData == null)
             {
                 UnityEngine.Debug.Log("m_data is null");
-                geb(TalkContentProperty, "");
+                SetValue(TalkContentProperty, "");
                 return;
             }
             StateImageVisibility = GuiCore.Visibility.Hidden;
@@ -114,7 +114,7 @@ namespace QuestDialog
                             StateImageVisibility = GuiCore.Visibility.Visible;
                             // Ids below this threshold get the yellow icon and the rest the blue
                             // one.
-                            if (QuestData.QuestId < App.GameGlobals.abht().Quest.wgj)
+                            if (QuestData.QuestId < App.GameGlobals.GetInstance().Quest.YellowQuestLimit)
                             {
                                 SetStateIcon("jiaoseduihua-huangsetanhao");
                             }
@@ -125,13 +125,13 @@ namespace QuestDialog
 
 
                             string needreq = " ";
-                            var parCTableMgr = App.GameGlobals.GetMainPlayer().ztb();
+                            var parCTableMgr = App.GameGlobals.GetMainPlayer().GetActorInfo();
                             // If the player's level is below the quest requirement, a red
                             // required-level note is appended to the title.
-                            if (parCTableMgr.zxp < QuestData.Config.Value.GetScore())
+                            if (parCTableMgr.Defence < QuestData.Config.Value.GetScore())
                             {
                                 string temp = ColorPalette.RedColor +
-                                              App.GameGlobals.abht().GetDataManager().vje().Translate("zhuangbei-xuyaodengji", false);
+                                              App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("zhuangbei-xuyaodengji", false);
                                 needreq += LocaleHelper.FormatPlaceholders(temp, "level", ColorPalette.RedColor + QuestData.Config.Value.GetScore());
                             }
 
@@ -146,13 +146,13 @@ namespace QuestDialog
                             }
                             else
                             {
-                                TalkContent = App.GameGlobals.abht().GetDataManager().vje().Translate("renwu-jiequ", false);
+                                TalkContent = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("renwu-jiequ", false);
                             }
                             break;
                         }
                     case 2:
                         {
-                            TalkContent = App.GameGlobals.abht().GetDataManager().vje().Translate("renwu-jiequ", false);
+                            TalkContent = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("renwu-jiequ", false);
                             break;
                         }
                 }
@@ -164,7 +164,7 @@ namespace QuestDialog
                     case 0:
                         {
                             StateImageVisibility = GuiCore.Visibility.Visible;
-                            if (QuestData.QuestId < App.GameGlobals.abht().Quest.wgj)
+                            if (QuestData.QuestId < App.GameGlobals.GetInstance().Quest.YellowQuestLimit)
                             {
                                 SetStateIcon("jiaoseduihua-huangsewenhao");
                             }
@@ -220,25 +220,25 @@ namespace QuestDialog
 
         public string TalkContent
         {
-            get { return (string) gec(TalkContentProperty); }
+            get { return (string) GetValue(TalkContentProperty); }
             // Every assignment gets the default colour prefix.
-            set { geb(TalkContentProperty, ColorPalette.DefaultColor + value); }
+            set { SetValue(TalkContentProperty, ColorPalette.DefaultColor + value); }
         }
 
         public GuiCore.Visibility StateImageVisibility
         {
-            get { return (GuiCore.Visibility) gec(StateImageVisibilityProperty); }
-            set { geb(StateImageVisibilityProperty, value); }
+            get { return (GuiCore.Visibility) GetValue(StateImageVisibilityProperty); }
+            set { SetValue(StateImageVisibilityProperty, value); }
         }
 
         public string GetStateIcon()
         {
-            return (string)gec(StateIconProperty);
+            return (string)GetValue(StateIconProperty);
         }
 
         public void SetStateIcon(string icon)
         {
-            geb(StateIconProperty, icon);
+            SetValue(StateIconProperty, icon);
         }
     }
 }

@@ -58,11 +58,11 @@ namespace QuestPanelData
 		{
 			get
 			{
-				return (string)gec(RmbMoneyProperty);
+				return (string)GetValue(RmbMoneyProperty);
 			}
 			set
 			{
-				geb(RmbMoneyProperty, value);
+				SetValue(RmbMoneyProperty, value);
 			}
 		}
 		
@@ -70,18 +70,18 @@ namespace QuestPanelData
 		{
 			get
 			{
-				return (string)gec(MoneyProperty);
+				return (string)GetValue(MoneyProperty);
 			}
 			set
 			{
-				geb(MoneyProperty, value);
+				SetValue(MoneyProperty, value);
 			}
 		}
 		
 		public QuestViewModel()
 		{
 			questItemList = new ObservableList<QuestTabItem>();
-			geb(QuestItems, questItemList);
+			SetValue(QuestItems, questItemList);
 			CurrentFilter = QuestPanel.QuestType.All;
 			// The quest list is rebuilt for the current tab whenever UpdateQuestList fires.
 			// Dispose must be called to unsubscribe, or a closed window keeps receiving these
@@ -91,17 +91,17 @@ namespace QuestPanelData
 			LoadTabTexts();
 			// The window opens on the under-way tab when wgu() is true and on the takeable tab
 			// otherwise; the two tab-click flags are set to match.
-			if (GameGlobals.abht().Quest.HasActionableQuest())
+			if (GameGlobals.GetInstance().Quest.HasActionableQuest())
 			{
-				geb(AcceptQuestTabClick, true);
-				geb(CanAcceptQuestTabClick, false);
+				SetValue(AcceptQuestTabClick, true);
+				SetValue(CanAcceptQuestTabClick, false);
 				CurrentTab = QuestPanel.TabType.AcceptQuest;
 				RefreshAcceptQuests();
 			}
 			else
 			{
-				geb(AcceptQuestTabClick, false);
-				geb(CanAcceptQuestTabClick, true);
+				SetValue(AcceptQuestTabClick, false);
+				SetValue(CanAcceptQuestTabClick, true);
 				CurrentTab = QuestPanel.TabType.CanAcceptQuest;
 				RefreshCanAcceptQuests();
 			}
@@ -132,12 +132,12 @@ namespace QuestPanelData
 			// Rebuilds the takeable tab. Wallet text is refreshed here as well, so the money shown
 			// stays current whenever the list changes.
 			questItemList.Clear();
-			RmbMoney = GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.RMB].ToString();
-			Money = GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.MONEY].ToString();
-			QuestBook questBook = GameGlobals.abht().Quest.QuestBook;
+			RmbMoney = GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.RMB].ToString();
+			Money = GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.MONEY].ToString();
+			QuestBook questBook = GameGlobals.GetInstance().Quest.QuestBook;
 			// Sorts the shared quest book in place, which also changes the order any other reader
 			// of it sees.
-			questBook.Quests.Sort(GameGlobals.abht().Quest.CompareByState);
+			questBook.Quests.Sort(GameGlobals.GetInstance().Quest.CompareByState);
 			int i = 0;
 			QuestEntry quest;
 			QuestTabItem item;
@@ -146,7 +146,7 @@ namespace QuestPanelData
 				quest = questBook.Quests[i];
 				// Quests up to one level above the player are still listed. For example, at zxp 10
 				// a quest scoring 11 is shown and one scoring 12 is not.
-				if (quest.Config.Value.GetScore() <= GameGlobals.GetMainPlayer().ztb().zxp + 1)
+				if (quest.Config.Value.GetScore() <= GameGlobals.GetMainPlayer().GetActorInfo().Defence + 1)
 				{
 					if (quest.State == QuestStateEnum.CAN_ACCEPT)
 					{
@@ -163,7 +163,7 @@ namespace QuestPanelData
 								// Category comes from the id alone: ids below wgj count as main,
 								// ids between wgj and wgl as other, and ids above wgl as separate.
 								// Ids exactly equal to wgj or wgl match no filter except All.
-								if (quest.QuestId < GameGlobals.abht().Quest.wgj)
+								if (quest.QuestId < GameGlobals.GetInstance().Quest.YellowQuestLimit)
 								{
 									item = new QuestTabItem(quest, QuestPanel.TabType.CanAcceptQuest);
 								}
@@ -171,7 +171,7 @@ namespace QuestPanelData
 							break;
 							case QuestPanel.QuestType.Other:
 							{
-								if (quest.QuestId > GameGlobals.abht().Quest.wgj && quest.QuestId < GameGlobals.abht().Quest.wgl)
+								if (quest.QuestId > GameGlobals.GetInstance().Quest.YellowQuestLimit && quest.QuestId < GameGlobals.GetInstance().Quest.CrayQuestLimit)
 								{
 									item = new QuestTabItem(quest, QuestPanel.TabType.CanAcceptQuest);
 								}
@@ -179,7 +179,7 @@ namespace QuestPanelData
 							break;
 							case QuestPanel.QuestType.Separate:
 							{
-								if (quest.QuestId > GameGlobals.abht().Quest.wgl)
+								if (quest.QuestId > GameGlobals.GetInstance().Quest.CrayQuestLimit)
 								{
 									item = new QuestTabItem(quest, QuestPanel.TabType.CanAcceptQuest);
 								}
@@ -196,22 +196,22 @@ namespace QuestPanelData
 			}
 			// The scroll position is set to 0.1 and then to 0, so the bound value really changes
 			// and the list is scrolled back to the top even when it was already at 0.
-			geb(ScrollPos, 0.1f);
-			geb(ScrollPos, 0f);
+			SetValue(ScrollPos, 0.1f);
+			SetValue(ScrollPos, 0f);
 			return;
 		}
 		
 		public void RefreshAcceptQuests()
 		{
 			questItemList.Clear();
-			RmbMoney = GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.RMB].ToString();
-			Money = GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.MONEY].ToString();
-			QuestBook questBook = GameGlobals.abht().Quest.QuestBook;
+			RmbMoney = GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.RMB].ToString();
+			Money = GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.MONEY].ToString();
+			QuestBook questBook = GameGlobals.GetInstance().Quest.QuestBook;
 			// Nothing is listed unless the current tab is the under-way tab, although the wallet
 			// text is still refreshed.
 			if (CurrentTab == QuestPanel.TabType.AcceptQuest)
 			{
-				questBook.Quests.Sort(GameGlobals.abht().Quest.CompareByState);
+				questBook.Quests.Sort(GameGlobals.GetInstance().Quest.CompareByState);
 				int i = 0;
 				QuestEntry quest;
 				QuestTabItem item;
@@ -231,18 +231,18 @@ namespace QuestPanelData
 								{
 									if (questType == QuestPanel.QuestType.Separate)
 									{
-										if (quest.QuestId > GameGlobals.abht().Quest.wgl)
+										if (quest.QuestId > GameGlobals.GetInstance().Quest.CrayQuestLimit)
 										{
 											item = new QuestTabItem(quest, QuestPanel.TabType.AcceptQuest);
 										}
 									}
 								}
-								else if (quest.QuestId > GameGlobals.abht().Quest.wgj && quest.QuestId < GameGlobals.abht().Quest.wgl)
+								else if (quest.QuestId > GameGlobals.GetInstance().Quest.YellowQuestLimit && quest.QuestId < GameGlobals.GetInstance().Quest.CrayQuestLimit)
 								{
 									item = new QuestTabItem(quest, QuestPanel.TabType.AcceptQuest);
 								}
 							}
-							else if (quest.QuestId < GameGlobals.abht().Quest.wgj)
+							else if (quest.QuestId < GameGlobals.GetInstance().Quest.YellowQuestLimit)
 							{
 								item = new QuestTabItem(quest, QuestPanel.TabType.AcceptQuest);
 							}
@@ -259,8 +259,8 @@ namespace QuestPanelData
 					i++;
 				}
 			}
-			geb(ScrollPos, 0.1f);
-			geb(ScrollPos, 0f);
+			SetValue(ScrollPos, 0.1f);
+			SetValue(ScrollPos, 0f);
 			return;
 		}
 		
@@ -298,18 +298,18 @@ namespace QuestPanelData
 		
 		private void LoadTabTexts()
 		{
-			string acceptText = GameGlobals.abht().GetDataManager().vje().Localize("renwu-yijie");
-			geb(AcceptText, acceptText);
-			string canAcceptText = GameGlobals.abht().GetDataManager().vje().Localize("renwu-kejie");
-			geb(CanAcceptText, canAcceptText);
-			string allText = GameGlobals.abht().GetDataManager().vje().Translate("renwu-quanbu", false);
-			geb(AllText, allText);
-			string mainText = GameGlobals.abht().GetDataManager().vje().Translate("renwu-zhuxian", false);
-			geb(MainText, mainText);
-			string otherText = GameGlobals.abht().GetDataManager().vje().Translate("renwu-zhixian", false);
-			geb(OtherText, otherText);
-			string sepText = GameGlobals.abht().GetDataManager().vje().Translate("renwu-teshu", false);
-			geb(SepText, sepText);
+			string acceptText = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("renwu-yijie");
+			SetValue(AcceptText, acceptText);
+			string canAcceptText = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("renwu-kejie");
+			SetValue(CanAcceptText, canAcceptText);
+			string allText = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("renwu-quanbu", false);
+			SetValue(AllText, allText);
+			string mainText = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("renwu-zhuxian", false);
+			SetValue(MainText, mainText);
+			string otherText = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("renwu-zhixian", false);
+			SetValue(OtherText, otherText);
+			string sepText = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("renwu-teshu", false);
+			SetValue(SepText, sepText);
 			return;
 		}
 		

@@ -57,7 +57,7 @@ namespace QuestPanels
 				selectedItem = btn.DataContext as QuestTabItem;
 				ActionMessage message = new ActionMessage();
 				message.Entry = selectedItem.quest;
-				EventBus.Broadcast(MessageKeys.aaze, message);
+				EventBus.Broadcast(MessageKeys.FindPath, message);
 				Release();
 			}
 			return;
@@ -79,7 +79,7 @@ namespace QuestPanels
 			{
 				ActionMessage message = new ActionMessage();
 				message.Entry = selectedItem.quest;
-				EventBus.Broadcast(MessageKeys.aaze, message);
+				EventBus.Broadcast(MessageKeys.FindPath, message);
 				Release();
 			}
 			return;

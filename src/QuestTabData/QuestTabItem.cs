@@ -68,11 +68,11 @@ namespace QuestTabData
 		{
 			get
 			{
-				return (string)gec(AcceptNameProperty);
+				return (string)GetValue(AcceptNameProperty);
 			}
 			set
 			{
-				geb(AcceptNameProperty, value);
+				SetValue(AcceptNameProperty, value);
 			}
 		}
 		
@@ -80,11 +80,11 @@ namespace QuestTabData
 		{
 			get
 			{
-				return (string)gec(AcceptNeedProperty);
+				return (string)GetValue(AcceptNeedProperty);
 			}
 			set
 			{
-				geb(AcceptNeedProperty, value);
+				SetValue(AcceptNeedProperty, value);
 			}
 		}
 		
@@ -92,11 +92,11 @@ namespace QuestTabData
 		{
 			get
 			{
-				return (string)gec(AcceptLvProperty);
+				return (string)GetValue(AcceptLvProperty);
 			}
 			set
 			{
-				geb(AcceptLvProperty, value);
+				SetValue(AcceptLvProperty, value);
 			}
 		}
 		
@@ -147,33 +147,33 @@ namespace QuestTabData
 		
 		private void InitButtons()
 		{
-			TextLocalizer localizer = GameGlobals.abht().GetDataManager().vje();
+			TextLocalizer localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
 			if (this.tabKind == QuestPanel.TabType.AcceptQuest)
 			{
-				geb(ShowBtn1, GuiCore.Visibility.Visible);
-				geb(Btn1Text, localizer.Translate("renwu-zhixing", false));
-				geb(Btn2Text, localizer.Translate("renwu-fanqi", false));
+				SetValue(ShowBtn1, GuiCore.Visibility.Visible);
+				SetValue(Btn1Text, localizer.Translate("renwu-zhixing", false));
+				SetValue(Btn2Text, localizer.Translate("renwu-fanqi", false));
 				// A quest that is ready to complete cannot be abandoned from its row.
 				if (this.quest.State == QuestStateEnum.CAN_COMPLETE)
 				{
-					geb(Btn2Enable, false);
+					SetValue(Btn2Enable, false);
 				}
 				else
 				{
-					geb(Btn2Enable, true);
+					SetValue(Btn2Enable, true);
 				}
 			}
 			else
 			{
-				geb(Btn2Enable, true);
-				geb(ShowBtn1, GuiCore.Visibility.Hidden);
-				geb(Btn2Text, localizer.Translate("renwu-jiequ", false));
+				SetValue(Btn2Enable, true);
+				SetValue(ShowBtn1, GuiCore.Visibility.Hidden);
+				SetValue(Btn2Text, localizer.Translate("renwu-jiequ", false));
 			}
 			// Main quests, ids below wgj, always have the second button disabled, on both tabs and
 			// whatever the earlier branch set.
-			if (this.quest.QuestId < GameGlobals.abht().Quest.wgj)
+			if (this.quest.QuestId < GameGlobals.GetInstance().Quest.YellowQuestLimit)
 			{
-				geb(Btn2Enable, false);
+				SetValue(Btn2Enable, false);
 			}
 		}
 		
@@ -195,7 +195,7 @@ namespace QuestTabData
 				{
 					str = "0/" + this.quest.Config.Value.GetDuration();
 				}
-				ItemRef<Character> item = GameGlobals.abht().GetDataManager().viu().GetItem(this.quest.Config.Value.GetBonus());
+				ItemRef<Character> item = GameGlobals.GetInstance().GetDataManager().Monster().GetItem(this.quest.Config.Value.GetBonus());
 				string text2 = ColorPalette.GetLevelColor(item.Value.GetRank()) + item.Value.GetTitle();
 				text = LocaleHelper.FormatPlaceholders(text, new object[]
 				{
@@ -208,7 +208,7 @@ namespace QuestTabData
 			else if (this.quest.Type == QuestType.SCENE)
 			{
 				text = this.quest.Config.Value.GetExtra();
-				string text2 = GameGlobals.abht().GetDataManager().vjf().GetItem(this.quest.Config.Value.sceneId).Value.name;
+				string text2 = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(this.quest.Config.Value.sceneId).Value.name;
 				text = LocaleHelper.FormatPlaceholders(text, new object[]
 				{
 					"name",
@@ -228,7 +228,7 @@ namespace QuestTabData
 				{
 					str = "0/" + this.quest.Config.Value.GetLimit();
 				}
-				string text2 = GameGlobals.abht().GetDataManager().vjg().GetItem(this.quest.Config.Value.GetDelay()).Value.name;
+				string text2 = GameGlobals.GetInstance().GetDataManager().Item().GetItem(this.quest.Config.Value.GetDelay()).Value.name;
 				text = LocaleHelper.FormatPlaceholders(text, new object[]
 				{
 					"count",
@@ -240,7 +240,7 @@ namespace QuestTabData
 			else if (this.quest.Type == QuestType.TALK)
 			{
 				text = this.quest.Config.Value.GetExtra();
-				string text2 = GameGlobals.abht().GetDataManager().vih().GetItem(this.quest.Config.Value.GetCost()).Value.Name;
+				string text2 = GameGlobals.GetInstance().GetDataManager().NpcTalk().GetItem(this.quest.Config.Value.GetCost()).Value.Name;
 				text = LocaleHelper.FormatPlaceholders(text, new object[]
 				{
 					"name",
@@ -249,14 +249,14 @@ namespace QuestTabData
 			}
 			this.AcceptName = this.quest.Config.Value.GetTitle();
 			this.AcceptName += this.GetQuestKindSuffix(this.quest.QuestId);
-			string text3 = GameGlobals.abht().GetDataManager().vje().Localize("renwu-xuqiu");
+			string text3 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("renwu-xuqiu");
 			text3 += "：";
 			this.AcceptNeed = text3;
 			this.AcceptNeed = this.AcceptNeed + ColorPalette.GreenColor + text;
 			string text4 = "";
 			// The level number is shown in green once the player's zxp reaches the quest score,
 			// and in red before that.
-			if (GameGlobals.GetMainPlayer().ztb().zxp >= this.quest.Config.Value.GetScore())
+			if (GameGlobals.GetMainPlayer().GetActorInfo().Defence >= this.quest.Config.Value.GetScore())
 			{
 				text4 += ColorPalette.GreenColor;
 			}
@@ -266,7 +266,7 @@ namespace QuestTabData
 			}
 			text3 = "";
 			string format = "";
-			format = ColorPalette.WhiteColor + GameGlobals.abht().GetDataManager().vje().Translate("zhuangbei-xuyaodengji", false);
+			format = ColorPalette.WhiteColor + GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("zhuangbei-xuyaodengji", false);
 			text3 = LocaleHelper.FormatPlaceholders(format, new string[]
 			{
 				"level",
@@ -283,44 +283,44 @@ namespace QuestTabData
 		/// </summary>
 		private void BuildRewardText()
 		{
-			TextLocalizer localizer = GameGlobals.abht().GetDataManager().vje();
-			base.geb(RewardText, localizer.Localize("renwu-jiangli") + " : ");
+			TextLocalizer localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
+			base.SetValue(RewardText, localizer.Localize("renwu-jiangli") + " : ");
 			MissionRecord record = this.quest.Config.Value;
 			int i = 0;
 			if (record.GetPriority() > 0)
 			{
-				base.geb(this.iconProperties[i], "jingshi");
-				base.geb(this.iconVisibilityProperties[i], GuiCore.Visibility.Visible);
-				base.geb(this.rewardProperties[i], localizer.Localize("stone") + "X" + record.GetPriority());
+				base.SetValue(this.iconProperties[i], "jingshi");
+				base.SetValue(this.iconVisibilityProperties[i], GuiCore.Visibility.Visible);
+				base.SetValue(this.rewardProperties[i], localizer.Localize("stone") + "X" + record.GetPriority());
 				i++;
 			}
 			if (record.GetCooldown() > 0)
 			{
-				base.geb(this.iconProperties[i], "qianneng");
-				base.geb(this.iconVisibilityProperties[i], GuiCore.Visibility.Visible);
-				base.geb(this.rewardProperties[i], localizer.Localize("potential") + "X" + record.GetCooldown());
+				base.SetValue(this.iconProperties[i], "qianneng");
+				base.SetValue(this.iconVisibilityProperties[i], GuiCore.Visibility.Visible);
+				base.SetValue(this.rewardProperties[i], localizer.Localize("potential") + "X" + record.GetCooldown());
 				i++;
 			}
 			if (record.GetThreshold() > 0)
 			{
-				base.geb(this.iconProperties[i], "yinbi");
-				base.geb(this.iconVisibilityProperties[i], GuiCore.Visibility.Visible);
-				base.geb(this.rewardProperties[i], localizer.Localize("money") + "X" + record.GetThreshold());
+				base.SetValue(this.iconProperties[i], "yinbi");
+				base.SetValue(this.iconVisibilityProperties[i], GuiCore.Visibility.Visible);
+				base.SetValue(this.rewardProperties[i], localizer.Localize("money") + "X" + record.GetThreshold());
 				i++;
 			}
 			if (record.GetMultiplier() > 0)
 			{
-				base.geb(this.iconProperties[i], "exp");
-				base.geb(this.iconVisibilityProperties[i], GuiCore.Visibility.Visible);
-				base.geb(this.rewardProperties[i], localizer.Localize("exp") + "X" + record.GetMultiplier());
+				base.SetValue(this.iconProperties[i], "exp");
+				base.SetValue(this.iconVisibilityProperties[i], GuiCore.Visibility.Visible);
+				base.SetValue(this.rewardProperties[i], localizer.Localize("exp") + "X" + record.GetMultiplier());
 				i++;
 			}
 			// Item rewards show as "name X count" with no icon. Their icon slot is hidden only
 			// while the slot index is below 4, since slots 5 and 6 have none.
 			if (record.GetTimeout() > 0)
 			{
-				string name = GameGlobals.abht().GetDataManager().vjg().GetItem(record.GetTimeout()).Value.name;
-				base.geb(this.rewardProperties[i], string.Concat(new object[]
+				string name = GameGlobals.GetInstance().GetDataManager().Item().GetItem(record.GetTimeout()).Value.name;
+				base.SetValue(this.rewardProperties[i], string.Concat(new object[]
 				{
 					name,
 					"X",
@@ -328,14 +328,14 @@ namespace QuestTabData
 				}));
 				if (i < 4)
 				{
-					base.geb(this.iconVisibilityProperties[i], GuiCore.Visibility.Hidden);
+					base.SetValue(this.iconVisibilityProperties[i], GuiCore.Visibility.Hidden);
 				}
 				i++;
 			}
 			if (record.GetStock() > 0)
 			{
-				string name = GameGlobals.abht().GetDataManager().vjg().GetItem(record.GetStock()).Value.name;
-				base.geb(this.rewardProperties[i], string.Concat(new object[]
+				string name = GameGlobals.GetInstance().GetDataManager().Item().GetItem(record.GetStock()).Value.name;
+				base.SetValue(this.rewardProperties[i], string.Concat(new object[]
 				{
 					name,
 					"X",
@@ -343,7 +343,7 @@ namespace QuestTabData
 				}));
 				if (i < 4)
 				{
-					base.geb(this.iconVisibilityProperties[i], GuiCore.Visibility.Hidden);
+					base.SetValue(this.iconVisibilityProperties[i], GuiCore.Visibility.Hidden);
 				}
 				i++;
 			}
@@ -351,7 +351,7 @@ namespace QuestTabData
 			// never shows a stale icon.
 			while (i < 4)
 			{
-				base.geb(this.iconVisibilityProperties[i], GuiCore.Visibility.Hidden);
+				base.SetValue(this.iconVisibilityProperties[i], GuiCore.Visibility.Hidden);
 				i++;
 			}
 		}
@@ -363,17 +363,17 @@ namespace QuestTabData
 		private string GetQuestKindSuffix(int questId)
 		{
 			string result;
-			if (questId < GameGlobals.abht().Quest.wgj)
+			if (questId < GameGlobals.GetInstance().Quest.YellowQuestLimit)
 			{
-				result = GameGlobals.abht().GetDataManager().vje().Localize("renwu-renwuzhuxian");
+				result = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("renwu-renwuzhuxian");
 			}
-			else if (questId > GameGlobals.abht().Quest.wgj && questId < GameGlobals.abht().Quest.wgl)
+			else if (questId > GameGlobals.GetInstance().Quest.YellowQuestLimit && questId < GameGlobals.GetInstance().Quest.CrayQuestLimit)
 			{
-				result = GameGlobals.abht().GetDataManager().vje().Localize("renwu-renwuzhixian");
+				result = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("renwu-renwuzhixian");
 			}
 			else
 			{
-				result = GameGlobals.abht().GetDataManager().vje().Localize("renwu-renwuteshu");
+				result = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("renwu-renwuteshu");
 			}
 			return result;
 		}

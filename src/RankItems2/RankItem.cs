@@ -42,35 +42,35 @@ namespace RankItems2
             {
                 this.PlayerName = entry.Port;
                 this.RecordUid = mail.Uid;
-                this.geb(ItemIcon, entry.Label);
+                this.SetValue(ItemIcon, entry.Label);
                 // The rank also feeds a separate rank decoration, while the next line shows it as
                 // plain digits.
-                this.geb(ItemRankdi, GameGlobals.abht().SocialAndWhisper.GetRankBadgePath(rank));
-                this.geb(ItemRankNum, rank.ToString());
-                this.geb(ItemName, "" + ColorPalette.DefaultColor + entry.Host);
-                this.geb(ItemLv, "" + ColorPalette.DefaultColor + "LV" + mail.Level);
+                this.SetValue(ItemRankdi, GameGlobals.GetInstance().SocialAndWhisper.GetRankBadgePath(rank));
+                this.SetValue(ItemRankNum, rank.ToString());
+                this.SetValue(ItemName, "" + ColorPalette.DefaultColor + entry.Host);
+                this.SetValue(ItemLv, "" + ColorPalette.DefaultColor + "LV" + mail.Level);
                 int senderId = mail.GetSenderId();
-                this.geb(ItemJob, "" + ColorPalette.DefaultColor + GameGlobals.abht().GetDataManager().vji().GetItem(senderId).Value.ahzu());
-                this.geb(ItemBattleNum, "" + ColorPalette.DefaultColor + mail.GetFlags());
+                this.SetValue(ItemJob, "" + ColorPalette.DefaultColor + GameGlobals.GetInstance().GetDataManager().Profession().GetItem(senderId).Value.ahzu());
+                this.SetValue(ItemBattleNum, "" + ColorPalette.DefaultColor + mail.GetFlags());
                 // The button is enabled only when mail.Time is zero; any other value disables it.
                 if (0 == mail.Time)
                 {
-                    this.geb(BtnEnabled, true);
+                    this.SetValue(BtnEnabled, true);
                 }
                 else
                 {
-                    this.geb(BtnEnabled, false);
+                    this.SetValue(BtnEnabled, false);
                 }
                 // The local player's own row hides the BSelf element and always disables the
                 // button, overriding the Time check above.
-                if (this.RecordUid == GameGlobals.GetMainPlayer().ztb().zxl)
+                if (this.RecordUid == GameGlobals.GetMainPlayer().GetActorInfo().Level)
                 {
-                    this.geb(BSelf, Visibility.Hidden);
-                    this.geb(BtnEnabled, false);
+                    this.SetValue(BSelf, Visibility.Hidden);
+                    this.SetValue(BtnEnabled, false);
                 }
                 else
                 {
-                    this.geb(BSelf, Visibility.Visible);
+                    this.SetValue(BSelf, Visibility.Visible);
                 }
             }
         }

@@ -150,12 +150,12 @@ namespace Ranking
 
     public RankEntry()
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
     }
 
     public RankEntry(byte[] data)
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       MergeFrom(data);
     }
 

@@ -14,7 +14,7 @@ namespace RankingEntries
         
         public RankingEntry(App.Rankings2.Ranking3 ranking)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             BindRank(ranking);
         }
         
@@ -28,8 +28,8 @@ namespace RankingEntries
             {
                 return;
             }
-            geb(RankNum, App.Text2.ColorPalette.DefaultColor + ranking.rank.ToString());
-            geb(RankName, App.Text2.ColorPalette.DefaultColor + ranking.name);
+            SetValue(RankNum, App.Text2.ColorPalette.DefaultColor + ranking.rank.ToString());
+            SetValue(RankName, App.Text2.ColorPalette.DefaultColor + ranking.name);
             // By default the stage shown is Kind() + 1 and the number is Flags(). For example,
             // Kind 3 with Flags 5 shows stage 4, number 5.
             int stage = ranking.Kind + 1;
@@ -40,37 +40,37 @@ namespace RankingEntries
             if (stageNum == 0)
             {
                 stage = ranking.Kind;
-                var profiles = App.GameGlobals.abht().GetDataManager().vhu().vad(stage);
+                var profiles = App.GameGlobals.GetInstance().GetDataManager().RushStage().GetByKey(stage);
                 stageNum = profiles.Count - 1;
             }
-            var stageInfo = App.GameGlobals.abht().GetDataManager().vht().vaa(stage);
+            var stageInfo = App.GameGlobals.GetInstance().GetDataManager().RushLayer().FindById(stage);
             // With no entry for the stage, the layer name keeps its previous value: empty by
             // default.
             if (stageInfo != null)
             {
-                geb(RankLayerName, App.Text2.ColorPalette.DefaultColor + stageInfo.name);
+                SetValue(RankLayerName, App.Text2.ColorPalette.DefaultColor + stageInfo.name);
             }
-            geb(RankStageNum, App.Text2.ColorPalette.DefaultColor + stageNum.ToString());
-            geb(RankTime, App.Text2.ColorPalette.DefaultColor + Client.Utilities.GameHelpers.FormatTimestamp("yyyy-MM-dd HH:mm:ss", ranking.time));
+            SetValue(RankStageNum, App.Text2.ColorPalette.DefaultColor + stageNum.ToString());
+            SetValue(RankTime, App.Text2.ColorPalette.DefaultColor + Client.Utilities.GameHelpers.FormatTimestamp("yyyy-MM-dd HH:mm:ss", ranking.time));
             // The own-row check comes last and rewrites every field already bound, with the yellow
             // prefix. Any new field has to be bound in both places or it keeps the default colour
             // on the player's row.
-            if (ranking.uid == App.GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxl)
+            if (ranking.uid == App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
             {
-                geb(RankNum, App.Text2.ColorPalette.YellowColor + ranking.rank.ToString());
-                geb(RankName, App.Text2.ColorPalette.YellowColor + ranking.name);
-                geb(RankStageNum, App.Text2.ColorPalette.YellowColor + stageNum.ToString());
-                geb(RankTime, App.Text2.ColorPalette.YellowColor + Client.Utilities.GameHelpers.FormatTimestamp("yyyy-MM-dd HH:mm:ss", ranking.time));
+                SetValue(RankNum, App.Text2.ColorPalette.YellowColor + ranking.rank.ToString());
+                SetValue(RankName, App.Text2.ColorPalette.YellowColor + ranking.name);
+                SetValue(RankStageNum, App.Text2.ColorPalette.YellowColor + stageNum.ToString());
+                SetValue(RankTime, App.Text2.ColorPalette.YellowColor + Client.Utilities.GameHelpers.FormatTimestamp("yyyy-MM-dd HH:mm:ss", ranking.time));
                 if (stageInfo != null)
                 {
-                    geb(RankLayerName, App.Text2.ColorPalette.YellowColor + stageInfo.name);
+                    SetValue(RankLayerName, App.Text2.ColorPalette.YellowColor + stageInfo.name);
                 }
             }
         }
         
         static RankingEntry()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             RankNum = App.Bindings2.BindableProperty.Register("RankNum", typeof(string), typeof(RankingEntries.RankingEntry), new global::App.Bindings.Sources.PropertyMetadata("", null));
             RankName = App.Bindings2.BindableProperty.Register("RankName", typeof(string), typeof(RankingEntries.RankingEntry), new global::App.Bindings.Sources.PropertyMetadata("", null));
             RankLayerName = App.Bindings2.BindableProperty.Register("RankLayerName", typeof(string), typeof(RankingEntries.RankingEntry), new global::App.Bindings.Sources.PropertyMetadata("", null));

@@ -18,7 +18,7 @@ namespace RankingPages
         /// </summary>
         public RankingPage(int pageIndex)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             rankingItems = new App.Collections.ObservableList<RankingEntries.RankingEntry>();
             rankingItems.Clear();
             PageIndex = pageIndex;
@@ -31,21 +31,21 @@ namespace RankingPages
             // ten rows. A page past the end gives an empty list.
             for (var i = PageSize * (PageIndex - 1); i < PageSize * PageIndex; i++)
             {
-                if (App.GameGlobals.abht().Rush.RankList.Count - 1 < i)
+                if (App.GameGlobals.GetInstance().Rush.RankList.Count - 1 < i)
                 {
                     break;
                 }
-                RankingEntries.RankingEntry entry = new RankingEntries.RankingEntry(App.GameGlobals.abht().Rush.RankList[i]);
+                RankingEntries.RankingEntry entry = new RankingEntries.RankingEntry(App.GameGlobals.GetInstance().Rush.RankList[i]);
                 rankingItems.Add(entry);
             }
             // The list is bound even when empty, so the view always gets a collection rather than
             // null.
-            geb(Items, rankingItems);
+            SetValue(Items, rankingItems);
         }
         
         static RankingPage()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             Items = App.Bindings2.BindableProperty.Register("Items", typeof(App.Collections.ObservableList<RankingEntries.RankingEntry>), typeof(RankingPages.RankingPage), new global::App.Bindings.Sources.PropertyMetadata(null));
         }
     }

@@ -81,24 +81,24 @@ namespace RefiningSoul
 			this.subscriptions = new SubscriptionGroup();
 			// Subscriptions live until Dispose, which must be called or the handlers keep this
 			// instance reachable.
-			this.subscriptions.SubscribeDefault(MessageKeys.abcc, new System.Action<ArmyEvent>(this.OnSoulsChanged));
+			this.subscriptions.SubscribeDefault(MessageKeys.REFINE_SOUL_INFO, new System.Action<ArmyEvent>(this.OnSoulsChanged));
 			this.subscriptions.SubscribeDefault("activity:info", new System.Action<ArmyEvent>(this.OnActivityInfo));
-			this.subscriptions.SubscribeDefault(MessageKeys.abce, new System.Action<ArmyEvent>(this.OnCardReceived));
+			this.subscriptions.SubscribeDefault(MessageKeys.REFINE_SOUL_SHUFFLE_INFO, new System.Action<ArmyEvent>(this.OnCardReceived));
 			this.subscriptions.SubscribeDefault(MessageKeys.RmbExtend, new System.Action<ArmyEvent>(this.OnSlotsExtended));
 			this.RefreshCounters();
 		}
 		
 		public void RefreshSouls()
 		{
-			PlayerState playerState = GameGlobals.abht().GetLocalPlayerState();
+			PlayerState playerState = GameGlobals.GetInstance().GetLocalPlayerState();
 			// ExtraSlots counts the extra open slots beyond the first one.
 			this.ExtraSlots = playerState.Reservation.GetSlotCount();
-			this.geb(RefiningSoulViewModel.FlipHint, ColorPalette.OrangeColor + GameGlobals.abht().GetCurrentUserData().Translate("lianhun-fanpaisuode", false));
-			this.geb(RefiningSoulViewModel.Number, playerState.Reservation.GetCountText());
+			this.SetValue(RefiningSoulViewModel.FlipHint, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-fanpaisuode", false));
+			this.SetValue(RefiningSoulViewModel.Number, playerState.Reservation.GetCountText());
 			this.RefreshOwnedList();
 			this.records = playerState.Reservation.GetSlotsById();
 			RefiningSoulViewModel.OwnedSoulCount = this.records.Count;
-			if (GameGlobals.abht().GetLocalPlayerState().Reservation.GetSlotStateCount() == -1)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSlotStateCount() == -1)
 			{
 				this.hasReservation = false;
 			}
@@ -124,7 +124,7 @@ namespace RefiningSoul
 				// level gates at 4 and 7.
 				this.soulItemList.Add(new SoulItemViewModel(null, i, 1));
 			}
-			this.geb(RefiningSoulViewModel.SoulItems, this.soulItemList);
+			this.SetValue(RefiningSoulViewModel.SoulItems, this.soulItemList);
 		}
 		
 		/// <summary>
@@ -132,7 +132,7 @@ namespace RefiningSoul
 		/// </summary>
 		public void RefreshOwnedList()
 		{
-			PlayerState playerState = GameGlobals.abht().GetLocalPlayerState();
+			PlayerState playerState = GameGlobals.GetInstance().GetLocalPlayerState();
 			this.ownedRewards.Clear();
 			for (int i = 0; i < playerState.Reservation.GetItems().Count; i++)
 			{
@@ -141,14 +141,14 @@ namespace RefiningSoul
 					this.ownedRewards.Add(playerState.Reservation.GetItems()[i]);
 				}
 			}
-			this.geb(RefiningSoulViewModel.OwnList, this.ownedRewards);
+			this.SetValue(RefiningSoulViewModel.OwnList, this.ownedRewards);
 		}
 		
 		public void RefreshCounters()
 		{
-			this.geb(RefiningSoulViewModel.LanHun, GameGlobals.abht().GetLocalPlayerState().Reservation.GetBlueSoulText());
-			this.geb(RefiningSoulViewModel.Number, GameGlobals.abht().GetLocalPlayerState().Reservation.GetCountText());
-			this.geb(RefiningSoulViewModel.MoneyType, GameGlobals.abht().GetLocalPlayerState().Reservation.GetItemNameText());
+			this.SetValue(RefiningSoulViewModel.LanHun, GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetBlueSoulText());
+			this.SetValue(RefiningSoulViewModel.Number, GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetCountText());
+			this.SetValue(RefiningSoulViewModel.MoneyType, GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetItemNameText());
 		}
 		
 		/// <summary>
@@ -163,10 +163,10 @@ namespace RefiningSoul
 				SoulItemViewModel item = newValue as SoulItemViewModel;
 				if (item != null && item.ItemKind == 1)
 				{
-					if (item.UnlockStage == 2 && GameGlobals.abht().GetLocalPlayerState().Progress.Lv < 4)
+					if (item.UnlockStage == 2 && GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv < 4)
 					{
-						GuiManager guiManager = GameGlobals.abht().GetGuiManager();
-						string message = GameGlobals.abht().GetCurrentUserData().LocalizeFormat("lianhun-VIPdengjibugou", new object[]
+						GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
+						string message = GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("lianhun-VIPdengjibugou", new object[]
 						{
 							"Num",
 							4
@@ -174,10 +174,10 @@ namespace RefiningSoul
 						guiManager.OpenMessageBox(message, MessageBox2.ButtonType.Ok, new System.Action(this.ResetSelectionForVip4), null, null);
 						return;
 					}
-					if (item.UnlockStage == 3 && GameGlobals.abht().GetLocalPlayerState().Progress.Lv < 7)
+					if (item.UnlockStage == 3 && GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv < 7)
 					{
-						GuiManager guiManager = GameGlobals.abht().GetGuiManager();
-						string message = GameGlobals.abht().GetCurrentUserData().LocalizeFormat("lianhun-VIPdengjibugou", new object[]
+						GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
+						string message = GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("lianhun-VIPdengjibugou", new object[]
 						{
 							"Num",
 							7
@@ -187,7 +187,7 @@ namespace RefiningSoul
 					}
 					// Set ahead of time; OnSlotsExtended reloads it from the state once the server
 					// answers.
-					this.ExtraSlots = GameGlobals.abht().GetLocalPlayerState().Reservation.GetSlotCount() + 1;
+					this.ExtraSlots = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSlotCount() + 1;
 					RequestSender.GetInstance().SendNoArgRequestS();
 				}
 			}
@@ -209,7 +209,7 @@ namespace RefiningSoul
 		public void ToggleDeal()
 		{
 			this.dealActive = !this.dealActive;
-			this.geb(RefiningSoulViewModel.DealInProgress, this.dealActive);
+			this.SetValue(RefiningSoulViewModel.DealInProgress, this.dealActive);
 		}
 		
 		private void OnSoulsChanged(ArmyEvent e)
@@ -227,14 +227,14 @@ namespace RefiningSoul
 		
 		private void OnCardReceived(ArmyEvent e)
 		{
-			RewardData reward = GameGlobals.abht().GetLocalPlayerState().Reservation.GetLastItem();
+			RewardData reward = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetLastItem();
 			if (reward != null)
 			{
 				// The incoming card is tied to the index from the last ClickCard; a card arriving
 				// with no click in between reuses the old index.
 				reward.lng = RefiningSoulTab2.SelectedCardIndex;
-				GameGlobals.abht().GetLocalPlayerState().Reservation.SetItem(reward.lng, reward);
-				this.geb(RefiningSoulViewModel.CardUpdated, reward);
+				GameGlobals.GetInstance().GetLocalPlayerState().Reservation.SetItem(reward.lng, reward);
+				this.SetValue(RefiningSoulViewModel.CardUpdated, reward);
 				this.RefreshCounters();
 			}
 			this.RefreshOwnedList();
@@ -242,7 +242,7 @@ namespace RefiningSoul
 		
 		private void OnSlotsExtended(ArmyEvent e)
 		{
-			this.ExtraSlots = GameGlobals.abht().GetLocalPlayerState().Reservation.GetSlotCount();
+			this.ExtraSlots = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSlotCount();
 			this.RefreshSouls();
 		}
 		
@@ -250,12 +250,12 @@ namespace RefiningSoul
 		{
 			// Falls back to the first slot. That is safe because RefreshSouls always builds at
 			// least 4 entries.
-			this.geb(RefiningSoulViewModel.SelectedSoulItem, this.soulItemList[0]);
+			this.SetValue(RefiningSoulViewModel.SelectedSoulItem, this.soulItemList[0]);
 		}
 		
 		private void ResetSelectionForVip7()
 		{
-			this.geb(RefiningSoulViewModel.SelectedSoulItem, this.soulItemList[0]);
+			this.SetValue(RefiningSoulViewModel.SelectedSoulItem, this.soulItemList[0]);
 		}
 	}
 }

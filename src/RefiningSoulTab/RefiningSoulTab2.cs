@@ -31,16 +31,16 @@ namespace RefiningSoulTab
 		public void Deal(StateButton btn)
 		{
 			// num is the number of the refine about to happen: the current count plus one.
-			int num = GameGlobals.abht().GetLocalPlayerState().Reservation.GetCurrentCount() + 1;
+			int num = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetCurrentCount() + 1;
 			// Fewer owned cards than 3 plus the extra entries means the player would lose draws,
 			// so the shortfall is shown and confirmed first.
-			if (this.viewModel.GetOwnedCount() < 3 + GameGlobals.abht().GetLocalPlayerState().Reservation.GetSlotState().Items.Count)
+			if (this.viewModel.GetOwnedCount() < 3 + GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSlotState().Items.Count)
 			{
-				GuiManager guiManager = GameGlobals.abht().GetGuiManager();
-				string message = GameGlobals.abht().GetCurrentUserData().LocalizeFormat("lianhun-xipaitishi", new object[]
+				GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
+				string message = GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("lianhun-xipaitishi", new object[]
 				{
 					"Num",
-					3 + GameGlobals.abht().GetLocalPlayerState().Reservation.GetSlotState().Items.Count - this.viewModel.GetOwnedCount()
+					3 + GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSlotState().Items.Count - this.viewModel.GetOwnedCount()
 				});
 				guiManager.OpenMessageBox(message, MessageBox2.ButtonType.OkCancel, () => this.TryRefine(num), null, null);
 			}
@@ -50,9 +50,9 @@ namespace RefiningSoulTab
 			}
 			// Runs right after the dialog opens, before the player answers, so it never waits for
 			// confirmation.
-			if (GameGlobals.abht().GetLocalPlayerState().Reservation.CanFuse())
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Reservation.CanFuse())
 			{
-				GameGlobals.abht().GetLocalPlayerState().Reservation.Reset();
+				GameGlobals.GetInstance().GetLocalPlayerState().Reservation.Reset();
 			}
 		}
 		
@@ -60,11 +60,11 @@ namespace RefiningSoulTab
 		{
 			// From the eleventh refine on, with the flag set, the cost for this refine number is
 			// shown before sending.
-			if (num > 10 && GameGlobals.abht().GetLocalPlayerState().Reservation.CanFuse())
+			if (num > 10 && GameGlobals.GetInstance().GetLocalPlayerState().Reservation.CanFuse())
 			{
-				GuiManager guiManager = GameGlobals.abht().GetGuiManager();
+				GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
 				int activityId = ActivityConfig.prg;
-				int cost = GameGlobals.abht().GetDataManager().vln().GetItem(num).urv.GetThreshold();
+				int cost = GameGlobals.GetInstance().GetDataManager().ShuffleCard().GetItem(num).urv.GetThreshold();
 				guiManager.OpenRewardMessageOnce(activityId, cost, new System.Action(RefiningSoulTab2.SendRefineRequest));
 			}
 			else

@@ -22,17 +22,17 @@ namespace RoleItems
             this.RoleId = roleId;
             if (roleId == -1)
             {
-                this.geb(Text, "");
+                this.SetValue(Text, "");
                 ItemsControl.SetCanSelect(this, false);
             }
             else if (roleId == GameConstants.GameConstants2.MinRoleId)
             {
-                this.geb(Text, ColorPalette.PurpleColor + GameGlobals.GetMainPlayer().ztb().Name);
+                this.SetValue(Text, ColorPalette.PurpleColor + GameGlobals.GetMainPlayer().GetActorInfo().Name);
             }
             else
             {
-                GameData.HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(roleId).Value;
-                this.geb(Text, ColorPalette.GetLevelColor(hero.GetWisdom()) + hero.name);
+                GameData.HeroData hero = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(roleId).Value;
+                this.SetValue(Text, ColorPalette.GetLevelColor(hero.GetWisdom()) + hero.name);
             }
         }
 

@@ -123,9 +123,9 @@ namespace RushActivity
 			this.panel = panel;
 			// The collections are bound once here and later cleared and refilled in place, so the
 			// view keeps the same list instances.
-			this.geb(StageNum1, this.stageNums);
-			this.geb(StageRewards, this.stageRewards);
-			this.geb(BuffItems, this.buffItems);
+			this.SetValue(StageNum1, this.stageNums);
+			this.SetValue(StageRewards, this.stageRewards);
+			this.SetValue(BuffItems, this.buffItems);
 			this.rushChangeSubscriptions.SubscribeDefault(MessageKeys.RushChange, new Action<ArmyEvent>(this.OnRushStateChanged));
 			this.rankUpdateSubscriptions.SubscribeDefault(MessageKeys.RushRankUpdate, new Action<ArmyEvent>(this.OnRankRefreshRequested));
 			this.rewardUpdateSubscriptions.SubscribeDefault(MessageKeys.RushRewardUpdate, new Action<ArmyEvent>(this.ShowRushRewardTip));
@@ -140,10 +140,10 @@ namespace RushActivity
 		/// </summary>
 		public void ShowRushRewardTip(ArmyEvent evt)
 		{
-			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
+			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
 			string message = localizer.Localize("doushendian-huodejiangli");
 			bool flag = false;
-			foreach (Tally2 tally in GameGlobals.abht().Rush.BonusList)
+			foreach (Tally2 tally in GameGlobals.GetInstance().Rush.BonusList)
 			{
 				if (tally.value != 0)
 				{
@@ -153,7 +153,7 @@ namespace RushActivity
 					// the text but still sets flag.
 					if (tally.GetIndex() >= 140000 && tally.GetIndex() <= 169999)
 					{
-						ItemRef<ItemRecord> item = GameGlobals.abht().GetDataManager().vjg().GetItem(tally.GetIndex());
+						ItemRef<ItemRecord> item = GameGlobals.GetInstance().GetDataManager().Item().GetItem(tally.GetIndex());
 						if (item != null)
 						{
 							message = string.Concat(new object[]
@@ -179,9 +179,9 @@ namespace RushActivity
 					}
 				}
 			}
-			if (GameGlobals.abht().Rush.EnergyLimit != 0)
+			if (GameGlobals.GetInstance().Rush.EnergyLimit != 0)
 			{
-				message = message + localizer.Localize("chuangguan-morenxianqi") + "x" + GameGlobals.abht().Rush.EnergyLimit + "，";
+				message = message + localizer.Localize("chuangguan-morenxianqi") + "x" + GameGlobals.GetInstance().Rush.EnergyLimit + "，";
 			}
 			// The trailing full-width comma is turned into a full-width full stop, so "A x2，B x1，"
 			// reads "A x2，B x1。".
@@ -193,7 +193,7 @@ namespace RushActivity
 			}
 			if (flag)
 			{
-				GameGlobals.abht().GetGuiManager().OpenMessageBox(message, MessageBox2.ButtonType.OK, delegate()
+				GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(message, MessageBox2.ButtonType.OK, delegate()
 				{
 				}, delegate()
 				{
@@ -212,28 +212,28 @@ namespace RushActivity
 		/// </summary>
 		public void OnRushStateChanged(ArmyEvent evt)
 		{
-			this.geb(RushEnergy, GameGlobals.abht().Rush.Energy.ToString());
+			this.SetValue(RushEnergy, GameGlobals.GetInstance().Rush.Energy.ToString());
 			if (this.CurrentTab == RushPanel.TabType.RushTab || this.CurrentTab == RushPanel.TabType.RushStageTab)
 			{
 				// lmv is a one-shot flag: Dispose sets it, and the first change seen afterwards
 				// clears it, selects the stage for lmm and rebuilds the floor pages.
-				if (GameGlobals.abht().Rush.IsReady)
+				if (GameGlobals.GetInstance().Rush.IsReady)
 				{
-					GameGlobals.abht().Rush.IsReady = false;
-					if (GameGlobals.abht().Rush.lmm != 0)
+					GameGlobals.GetInstance().Rush.IsReady = false;
+					if (GameGlobals.GetInstance().Rush.lmm != 0)
 					{
-						SkillInfo skill = GameGlobals.abht().GetDataManager().vht().vaa(GameGlobals.abht().Rush.PlayerGold);
+						SkillInfo skill = GameGlobals.GetInstance().GetDataManager().RushLayer().FindById(GameGlobals.GetInstance().Rush.PlayerGold);
 						if (skill != null)
 						{
 							this.SelectStage(skill.GetValue01() + ":" + skill.GetValue02());
 						}
 					}
-					GameGlobals.abht().Rush.IsReady = false;
+					GameGlobals.GetInstance().Rush.IsReady = false;
 					this.RefreshTurnPages();
 				}
 				// A nonzero lmm shows the stage tab unless lmr is -3, which falls back to the
 				// floor tab.
-				if (GameGlobals.abht().Rush.PlayerGold != 0 && GameGlobals.abht().Rush.ClaimCount != -3)
+				if (GameGlobals.GetInstance().Rush.PlayerGold != 0 && GameGlobals.GetInstance().Rush.ClaimCount != -3)
 				{
 					this.SwitchTab(RushPanel.TabType.RushStageTab);
 				}
@@ -250,31 +250,31 @@ namespace RushActivity
 		/// </summary>
 		public void RefreshStagePanel()
 		{
-			List<CombatStats> list = GameGlobals.abht().GetDataManager().vhv().vag(GameGlobals.abht().Rush.lmm, GameGlobals.abht().Rush.PlayerDiamond);
+			List<CombatStats> list = GameGlobals.GetInstance().GetDataManager().RushBattle().GetByKeyAndSubtype(GameGlobals.GetInstance().Rush.lmm, GameGlobals.GetInstance().Rush.PlayerDiamond);
 			// stageNums mixes StageNumViewModel headers with LabelViewModel drop rows;
 			// RushBattleTitleSelector picks the row template by that type.
 			this.stageNums.Clear();
-			this.geb(StageNum2Visibility, Visibility.Hidden);
-			this.geb(StageNum3Visibility, Visibility.Hidden);
+			this.SetValue(StageNum2Visibility, Visibility.Hidden);
+			this.SetValue(StageNum3Visibility, Visibility.Hidden);
 			for (int i = 0; i < list.Count; i++)
 			{
 				int stageNum = i + 1;
 				this.stageNums.Add(new StageNumViewModel(stageNum));
 				this.AddStageDrop(stageNum, list[i]);
 			}
-			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-			this.geb(LayerName, ColorPalette.OrangeColor + GameGlobals.abht().Rush.Title);
-			this.geb(StageName, ColorPalette.YellowColor + LocaleHelper.FormatPlaceholders(localizer.Translate("chuangguan-guanshu", false), new string[]
+			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
+			this.SetValue(LayerName, ColorPalette.OrangeColor + GameGlobals.GetInstance().Rush.Title);
+			this.SetValue(StageName, ColorPalette.YellowColor + LocaleHelper.FormatPlaceholders(localizer.Translate("chuangguan-guanshu", false), new string[]
 			{
 				"Num",
-				GameGlobals.abht().Rush.PlayerDiamond.ToString()
+				GameGlobals.GetInstance().Rush.PlayerDiamond.ToString()
 			}));
-			List<PlayerProfile2> list2 = GameGlobals.abht().GetDataManager().vhu().vad(GameGlobals.abht().Rush.PlayerGold);
+			List<PlayerProfile2> list2 = GameGlobals.GetInstance().GetDataManager().RushStage().GetByKey(GameGlobals.GetInstance().Rush.PlayerGold);
 			foreach (PlayerProfile2 profile in list2)
 			{
 				// If several profiles match stage lmn, each calls SetBuffItems, which clears
 				// first, so only the last match stays shown.
-				if (profile.GetValue02() == GameGlobals.abht().Rush.PlayerDiamond)
+				if (profile.GetValue02() == GameGlobals.GetInstance().Rush.PlayerDiamond)
 				{
 					List<int> list3 = new List<int>();
 					list3.Add(profile.GetValue05());
@@ -286,11 +286,11 @@ namespace RushActivity
 					this.SetBuffItems(list3);
 				}
 			}
-			this.geb(CurHp, (float)GameGlobals.abht().Rush.MaxEnergy);
+			this.SetValue(CurHp, (float)GameGlobals.GetInstance().Rush.MaxEnergy);
 			// Health is taken out of 10000. Any nonzero value under 1% shows as 1% so a barely
 			// alive player never reads 0%; lmp of 50 gives 0.5, shown "1%", and lmp of 2550 gives
 			// "25%".
-			float num = GameGlobals.abht().Rush.MaxEnergy / 10000f * 100f;
+			float num = GameGlobals.GetInstance().Rush.MaxEnergy / 10000f * 100f;
 			if (num > 0f && num < 1f)
 			{
 				num = 1f;
@@ -299,11 +299,11 @@ namespace RushActivity
 			{
 				num = 0f;
 			}
-			this.geb(HpPercent, (int)num + "%");
+			this.SetValue(HpPercent, (int)num + "%");
 			int maxFreeCount = 0;
 			// The free revive allowance is the number of badge records whose tier is 0; lmq counts
 			// revives already used.
-			GameGlobals.abht().GetDataManager().vhr().ForEachWhile(delegate(int id, ItemRef<BadgeInfo> itm)
+			GameGlobals.GetInstance().GetDataManager().RushCost().ForEachWhile(delegate(int id, ItemRef<BadgeInfo> itm)
 			{
 				if (itm.Value.GetTier() == 0)
 				{
@@ -311,31 +311,31 @@ namespace RushActivity
 				}
 				return true;
 			});
-			this.FreeReviveRemaining = maxFreeCount - GameGlobals.abht().Rush.PlayerVip;
+			this.FreeReviveRemaining = maxFreeCount - GameGlobals.GetInstance().Rush.PlayerVip;
 			if (this.FreeReviveRemaining > 0)
 			{
-				this.geb(FreeCount, localizer.Localize("chuangguan-mianfeichongsheng") + ":" + ColorPalette.GreenColor + this.FreeReviveRemaining);
+				this.SetValue(FreeCount, localizer.Localize("chuangguan-mianfeichongsheng") + ":" + ColorPalette.GreenColor + this.FreeReviveRemaining);
 			}
 			else
 			{
 				// Once free revives run out, the paid allowance comes from the record for the
 				// player's level minus lmq. Zero or fewer is shown in red, negative values
 				// included.
-				int num2 = GameGlobals.abht().GetDataManager().vkg().GetItem(GameGlobals.abht().GetLocalPlayerState().vzy.Lv).Value.ajmw() - GameGlobals.abht().Rush.PlayerVip;
+				int num2 = GameGlobals.GetInstance().GetDataManager().Vip().GetItem(GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv).Value.GetRushReviveLimit() - GameGlobals.GetInstance().Rush.PlayerVip;
 				string text = num2.ToString();
 				if (num2 <= 0)
 				{
 					text = ColorPalette.RedColor + text;
 				}
-				this.geb(FreeCount, localizer.Localize("chuangguan-yuanbaochongsheng") + ":" + text);
+				this.SetValue(FreeCount, localizer.Localize("chuangguan-yuanbaochongsheng") + ":" + text);
 			}
-			string text2 = ColorPalette.GreenColor + GameGlobals.abht().Rush.Rank.ToString();
+			string text2 = ColorPalette.GreenColor + GameGlobals.GetInstance().Rush.Rank.ToString();
 			// Rank 0 is shown as the not-ranked text instead of a number.
-			if (GameGlobals.abht().Rush.Rank == 0)
+			if (GameGlobals.GetInstance().Rush.Rank == 0)
 			{
 				text2 = localizer.Localize("paihangbang-weishangbang");
 			}
-			this.geb(MyRank, localizer.Localize("chuangguan-chuangguanpaiming") + ":" + text2);
+			this.SetValue(MyRank, localizer.Localize("chuangguan-chuangguanpaiming") + ":" + text2);
 			this.RefreshStageRewards();
 		}
 		
@@ -344,10 +344,10 @@ namespace RushActivity
 		/// </summary>
 		public void RefreshStageRewards()
 		{
-			int lmm = GameGlobals.abht().Rush.lmm;
-			int lmn = GameGlobals.abht().Rush.PlayerDiamond;
-			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-			List<PlayerProfile2> list = GameGlobals.abht().GetDataManager().vhu().vad(lmm);
+			int lmm = GameGlobals.GetInstance().Rush.lmm;
+			int lmn = GameGlobals.GetInstance().Rush.PlayerDiamond;
+			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
+			List<PlayerProfile2> list = GameGlobals.GetInstance().GetDataManager().RushStage().GetByKey(lmm);
 			this.stageRewards.Clear();
 			foreach (PlayerProfile2 profile in list)
 			{
@@ -385,12 +385,12 @@ namespace RushActivity
 					}
 					if (profile.GetValue03() != 0)
 					{
-						ItemRef<ItemRecord> item5 = GameGlobals.abht().GetDataManager().vjg().GetItem(profile.GetValue03());
+						ItemRef<ItemRecord> item5 = GameGlobals.GetInstance().GetDataManager().Item().GetItem(profile.GetValue03());
 						string text = ColorPalette.GetLevelColor(item5.Value.GetStat12()) + item5.Value.name;
 						int num = 0;
 						// When the player's level record returns 1 from ajny, the item count is
 						// raised by half, rounded up: 4 gives 6, 5 gives 8.
-						if (GameGlobals.abht().GetDataManager().vkg().GetItem(GameGlobals.abht().GetLocalPlayerState().vzy.Lv).Value.ajny() == 1)
+						if (GameGlobals.GetInstance().GetDataManager().Vip().GetItem(GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv).Value.GetStat20() == 1)
 						{
 							if (profile.GetValue04() % 2 == 0)
 							{
@@ -471,7 +471,7 @@ namespace RushActivity
 			// order may differ from slot order.
 			foreach (KeyValuePair<int, int> keyValuePair in dictionary)
 			{
-				ItemRef<Character> item = GameGlobals.abht().GetDataManager().viu().GetItem(keyValuePair.Key);
+				ItemRef<Character> item = GameGlobals.GetInstance().GetDataManager().Monster().GetItem(keyValuePair.Key);
 				LabelViewModel item2 = new LabelViewModel(string.Concat(new object[]
 				{
 					ColorPalette.GetLevelColor(item.Value.GetRank()),
@@ -502,17 +502,17 @@ namespace RushActivity
 			int layer = int.Parse(array[0]);
 			int num = int.Parse(array[1]);
 			this.SelectedStage = num;
-			List<SkillInfo> list = GameGlobals.abht().GetDataManager().vht().vab(layer);
-			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
+			List<SkillInfo> list = GameGlobals.GetInstance().GetDataManager().RushLayer().GetByGroup(layer);
+			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
 			foreach (SkillInfo skill in list)
 			{
 				if (skill.GetValue02() == num)
 				{
 					// If no skill record matches the stage, the labels keep their previous text;
 					// if several match, the last one wins.
-					GameGlobals.abht().Rush.Title = skill.name;
-					this.geb(StageCount, localizer.Localize("chuangguan-guanqiashuliang") + ":" + skill.GetValue05());
-					this.geb(MonsterLevel, string.Concat(new object[]
+					GameGlobals.GetInstance().Rush.Title = skill.name;
+					this.SetValue(StageCount, localizer.Localize("chuangguan-guanqiashuliang") + ":" + skill.GetValue05());
+					this.SetValue(MonsterLevel, string.Concat(new object[]
 					{
 						localizer.Localize("chuangguan-guaiwudengji"),
 						":",
@@ -520,19 +520,19 @@ namespace RushActivity
 						"~",
 						skill.GetValue07()
 					}));
-					ItemRef<ItemRecord> item = GameGlobals.abht().GetDataManager().vjg().GetItem(skill.id);
-					this.geb(LayerReward, localizer.Localize("chuangguan-guanqiajiangli") + ":" + ColorPalette.GetLevelColor(item.Value.GetStat12()) + item.Value.name);
+					ItemRef<ItemRecord> item = GameGlobals.GetInstance().GetDataManager().Item().GetItem(skill.id);
+					this.SetValue(LayerReward, localizer.Localize("chuangguan-guanqiajiangli") + ":" + ColorPalette.GetLevelColor(item.Value.GetStat12()) + item.Value.name);
 				}
 			}
 			// Skip count is the reached sub-stage minus 4, never below 1: for the next unreached
 			// stage it uses lml, for cleared ones the current page's recorded index. lml of 10
 			// gives 6, lml of 3 gives 1.
 			int num2 = 1;
-			if (num == GameGlobals.abht().Rush.PlayerLevel + 1)
+			if (num == GameGlobals.GetInstance().Rush.PlayerLevel + 1)
 			{
-				num2 = GameGlobals.abht().Rush.PlayerExp - 4;
+				num2 = GameGlobals.GetInstance().Rush.PlayerExp - 4;
 			}
-			else if (num < GameGlobals.abht().Rush.PlayerLevel + 1 && this.currentTurnPage != null && this.currentTurnPage.LayerIndexByStage.ContainsKey(num))
+			else if (num < GameGlobals.GetInstance().Rush.PlayerLevel + 1 && this.currentTurnPage != null && this.currentTurnPage.LayerIndexByStage.ContainsKey(num))
 			{
 				num2 = this.currentTurnPage.LayerIndexByStage[num] - 4;
 			}
@@ -540,7 +540,7 @@ namespace RushActivity
 			{
 				num2 = 1;
 			}
-			this.geb(SkipStage, LocaleHelper.FormatPlaceholders(localizer.Localize("chuangguan-tiaoguoxiaoguan"), new string[]
+			this.SetValue(SkipStage, LocaleHelper.FormatPlaceholders(localizer.Localize("chuangguan-tiaoguoxiaoguan"), new string[]
 			{
 				"Num",
 				ColorPalette.GreenColor + num2.ToString() + ColorPalette.DefaultColor
@@ -554,20 +554,20 @@ namespace RushActivity
 		public void SwitchTab(RushPanel.TabType tab)
 		{
 			this.CurrentTab = tab;
-			this.geb(RushStageVisibility, Visibility.Hidden);
-			this.geb(RushRankVisibility, Visibility.Hidden);
-			this.geb(RushLayerVisibility, Visibility.Hidden);
+			this.SetValue(RushStageVisibility, Visibility.Hidden);
+			this.SetValue(RushRankVisibility, Visibility.Hidden);
+			this.SetValue(RushLayerVisibility, Visibility.Hidden);
 			switch (this.CurrentTab)
 			{
 			case RushPanel.TabType.RushTab:
-				this.geb(Tip, Visibility.Visible);
-				this.geb(RushLayerVisibility, Visibility.Visible);
+				this.SetValue(Tip, Visibility.Visible);
+				this.SetValue(RushLayerVisibility, Visibility.Visible);
 				this.SelectStage(this.selectedLayerKey);
 				this.RefreshRushButtons();
 				break;
 			case RushPanel.TabType.RushStageTab:
-				this.geb(Tip, Visibility.Visible);
-				this.geb(RushStageVisibility, Visibility.Visible);
+				this.SetValue(Tip, Visibility.Visible);
+				this.SetValue(RushStageVisibility, Visibility.Visible);
 				this.RefreshStagePanel();
 				// ShowUsedBuffs must follow RefreshStagePanel, which rebuilds the buff items it
 				// marks.
@@ -575,8 +575,8 @@ namespace RushActivity
 				this.RefreshActionButton();
 				break;
 			case RushPanel.TabType.RushRankTab:
-				this.geb(Tip, Visibility.Hidden);
-				this.geb(RushRankVisibility, Visibility.Visible);
+				this.SetValue(Tip, Visibility.Hidden);
+				this.SetValue(RushRankVisibility, Visibility.Visible);
 				// The ranking is requested only once per controller; later visits show the pages
 				// already built.
 				if (!this.rankRequested)
@@ -595,42 +595,42 @@ namespace RushActivity
 		/// </summary>
 		private void RefreshRushButtons()
 		{
-			if (GameGlobals.abht().Rush.PlayerGold == this.SelectedStage && GameGlobals.abht().Rush.ClaimCount == -2)
+			if (GameGlobals.GetInstance().Rush.PlayerGold == this.SelectedStage && GameGlobals.GetInstance().Rush.ClaimCount == -2)
 			{
-				this.geb(CanRush, Visibility.Hidden);
-				this.geb(CannotGetReward, Visibility.Hidden);
-				this.geb(CanGetReward, Visibility.Visible);
-				this.geb(IsGetReward, Visibility.Hidden);
+				this.SetValue(CanRush, Visibility.Hidden);
+				this.SetValue(CannotGetReward, Visibility.Hidden);
+				this.SetValue(CanGetReward, Visibility.Visible);
+				this.SetValue(IsGetReward, Visibility.Hidden);
 				return;
 			}
-			if (GameGlobals.abht().Rush.PlayerGold == this.SelectedStage && GameGlobals.abht().Rush.ClaimCount == -3)
+			if (GameGlobals.GetInstance().Rush.PlayerGold == this.SelectedStage && GameGlobals.GetInstance().Rush.ClaimCount == -3)
 			{
-				this.geb(CanRush, Visibility.Hidden);
-				this.geb(CannotGetReward, Visibility.Hidden);
-				this.geb(CanGetReward, Visibility.Hidden);
-				this.geb(IsGetReward, Visibility.Visible);
+				this.SetValue(CanRush, Visibility.Hidden);
+				this.SetValue(CannotGetReward, Visibility.Hidden);
+				this.SetValue(CanGetReward, Visibility.Hidden);
+				this.SetValue(IsGetReward, Visibility.Visible);
 				return;
 			}
-			if (GameGlobals.abht().Rush.PlayerGold == 0)
+			if (GameGlobals.GetInstance().Rush.PlayerGold == 0)
 			{
-				if (this.SelectedStage > GameGlobals.abht().Rush.PlayerLevel + 1)
+				if (this.SelectedStage > GameGlobals.GetInstance().Rush.PlayerLevel + 1)
 				{
-					this.geb(CanRush, Visibility.Visible);
-					this.geb(CannotGetReward, Visibility.Hidden);
+					this.SetValue(CanRush, Visibility.Visible);
+					this.SetValue(CannotGetReward, Visibility.Hidden);
 				}
 				else
 				{
-					this.geb(CannotGetReward, Visibility.Visible);
-					this.geb(CanRush, Visibility.Hidden);
+					this.SetValue(CannotGetReward, Visibility.Visible);
+					this.SetValue(CanRush, Visibility.Hidden);
 				}
 			}
 			else
 			{
-				this.geb(CanRush, Visibility.Visible);
-				this.geb(CannotGetReward, Visibility.Hidden);
+				this.SetValue(CanRush, Visibility.Visible);
+				this.SetValue(CannotGetReward, Visibility.Hidden);
 			}
-			this.geb(CanGetReward, Visibility.Hidden);
-			this.geb(IsGetReward, Visibility.Hidden);
+			this.SetValue(CanGetReward, Visibility.Hidden);
+			this.SetValue(IsGetReward, Visibility.Hidden);
 		}
 		
 		/// <summary>
@@ -639,47 +639,47 @@ namespace RushActivity
 		/// </summary>
 		private void RefreshActionButton()
 		{
-			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-			if (GameGlobals.abht().Rush.ClaimCount == 0)
+			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
+			if (GameGlobals.GetInstance().Rush.ClaimCount == 0)
 			{
 				foreach (StageItemViewModel buffItem in this.buffItems)
 				{
 					buffItem.SetClickVisibility(Visibility.Visible);
 				}
-				if (GameGlobals.abht().Rush.CanClaim)
+				if (GameGlobals.GetInstance().Rush.CanClaim)
 				{
-					GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetCurrentUserData().Localize("chuangguan-siwanggaozhi"), MessageBox2.ButtonType.OK, delegate()
+					GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetCurrentUserData().Localize("chuangguan-siwanggaozhi"), MessageBox2.ButtonType.OK, delegate()
 					{
 					}, delegate()
 					{
 					}, null);
-					GameGlobals.abht().Rush.CanClaim = false;
+					GameGlobals.GetInstance().Rush.CanClaim = false;
 				}
-				this.geb(RushButtonText, localizer.Localize("chuangguan-lijichongsheng"));
+				this.SetValue(RushButtonText, localizer.Localize("chuangguan-lijichongsheng"));
 				this.CurrentButton = RushPanel.ButtonType.Revive;
 				return;
 			}
-			if (GameGlobals.abht().Rush.ClaimCount == -1)
+			if (GameGlobals.GetInstance().Rush.ClaimCount == -1)
 			{
 				foreach (StageItemViewModel buffItem2 in this.buffItems)
 				{
 					buffItem2.SetClickVisibility(Visibility.Visible);
 				}
-				this.geb(RushButtonText, localizer.Localize("xiaozhushou-lingqujiangli"));
+				this.SetValue(RushButtonText, localizer.Localize("xiaozhushou-lingqujiangli"));
 				this.CurrentButton = RushPanel.ButtonType.Reward;
 				return;
 			}
-			if (GameGlobals.abht().Rush.ClaimCount == -2)
+			if (GameGlobals.GetInstance().Rush.ClaimCount == -2)
 			{
 				foreach (StageItemViewModel buffItem3 in this.buffItems)
 				{
 					buffItem3.SetClickVisibility(Visibility.Visible);
 				}
-				this.geb(RushButtonText, localizer.Localize("daoju-fanhui"));
+				this.SetValue(RushButtonText, localizer.Localize("daoju-fanhui"));
 				this.CurrentButton = RushPanel.ButtonType.Back;
 				return;
 			}
-			this.geb(RushButtonText, localizer.Localize("yingxiongfuben-tiaozhananniu"));
+			this.SetValue(RushButtonText, localizer.Localize("yingxiongfuben-tiaozhananniu"));
 			this.CurrentButton = RushPanel.ButtonType.Rush;
 		}
 		
@@ -687,7 +687,7 @@ namespace RushActivity
 		{
 			foreach (StageItemViewModel buffItem in this.buffItems)
 			{
-				foreach (int num in GameGlobals.abht().Rush.UnlockedIds)
+				foreach (int num in GameGlobals.GetInstance().Rush.UnlockedIds)
 				{
 					// Buff ids 1 and 11 are never marked as used.
 					if (num == buffItem.StageId && num != 1 && num != 11)
@@ -707,7 +707,7 @@ namespace RushActivity
 			this.turnPages.Clear();
 			for (int i = 1; i <= this.maxLayer; i++)
 			{
-				if (GameGlobals.abht().GetDataManager().vht().vab(i) != null)
+				if (GameGlobals.GetInstance().GetDataManager().RushLayer().GetByGroup(i) != null)
 				{
 					WorldMapView item = new WorldMapView(i);
 					this.turnPages.Add(item);
@@ -715,10 +715,10 @@ namespace RushActivity
 			}
 			// Throws if no floor had a list, since the list is indexed without a count check.
 			page = this.turnPages[0];
-			this.geb(TurnPagesSource, this.turnPages);
+			this.SetValue(TurnPagesSource, this.turnPages);
 			if (page != null)
 			{
-				this.geb(CurrentPage, page);
+				this.SetValue(CurrentPage, page);
 			}
 		}
 		
@@ -729,13 +729,13 @@ namespace RushActivity
 		private void RefreshRankPages()
 		{
 			int num = 0;
-			if (GameGlobals.abht().Rush.RankList.Count % 10 != 0)
+			if (GameGlobals.GetInstance().Rush.RankList.Count % 10 != 0)
 			{
-				num = GameGlobals.abht().Rush.RankList.Count / 10 + 1;
+				num = GameGlobals.GetInstance().Rush.RankList.Count / 10 + 1;
 			}
 			else
 			{
-				num = GameGlobals.abht().Rush.RankList.Count / 10;
+				num = GameGlobals.GetInstance().Rush.RankList.Count / 10;
 			}
 			RankingPage rankPage = null;
 			this.rankPages.Clear();
@@ -745,13 +745,13 @@ namespace RushActivity
 				this.rankPages.Add(item);
 			}
 			rankPage = this.rankPages.Count > 0 ? this.rankPages[0] : null;
-			this.geb(Pages1, this.rankPages.Count);
-			this.geb(RankPagesSource, this.rankPages);
+			this.SetValue(Pages1, this.rankPages.Count);
+			this.SetValue(RankPagesSource, this.rankPages);
 			// After the ranking has been requested this never moves the current page, so the view
 			// keeps its place across refreshes.
 			if (rankPage != null && !this.rankRequested)
 			{
-				this.geb(CurrentRankPage, rankPage);
+				this.SetValue(CurrentRankPage, rankPage);
 			}
 		}
 		
@@ -763,7 +763,7 @@ namespace RushActivity
 				RankingPage rankPage = newValue as RankingPage;
 				int pageIndex = rankPage.PageIndex;
 				// Page is zero-based and PageIndex is one-based.
-				this.geb(Page, pageIndex - 1);
+				this.SetValue(Page, pageIndex - 1);
 			}
 			if (property == CurrentPage && newValue != null)
 			{
@@ -774,24 +774,24 @@ namespace RushActivity
 				// floor enables both.
 				if (mapId - 1 == 0)
 				{
-					this.geb(LeftNomalVisibility, Visibility.Hidden);
-					this.geb(LeftGrayVisibility, Visibility.Visible);
-					this.geb(RightNomalVisibility, Visibility.Visible);
-					this.geb(RightGrayVisibility, Visibility.Hidden);
+					this.SetValue(LeftNomalVisibility, Visibility.Hidden);
+					this.SetValue(LeftGrayVisibility, Visibility.Visible);
+					this.SetValue(RightNomalVisibility, Visibility.Visible);
+					this.SetValue(RightGrayVisibility, Visibility.Hidden);
 					return;
 				}
 				if (mapId == this.maxLayer)
 				{
-					this.geb(LeftNomalVisibility, Visibility.Visible);
-					this.geb(LeftGrayVisibility, Visibility.Hidden);
-					this.geb(RightNomalVisibility, Visibility.Hidden);
-					this.geb(RightGrayVisibility, Visibility.Visible);
+					this.SetValue(LeftNomalVisibility, Visibility.Visible);
+					this.SetValue(LeftGrayVisibility, Visibility.Hidden);
+					this.SetValue(RightNomalVisibility, Visibility.Hidden);
+					this.SetValue(RightGrayVisibility, Visibility.Visible);
 					return;
 				}
-				this.geb(LeftNomalVisibility, Visibility.Visible);
-				this.geb(LeftGrayVisibility, Visibility.Hidden);
-				this.geb(RightNomalVisibility, Visibility.Visible);
-				this.geb(RightGrayVisibility, Visibility.Hidden);
+				this.SetValue(LeftNomalVisibility, Visibility.Visible);
+				this.SetValue(LeftGrayVisibility, Visibility.Hidden);
+				this.SetValue(RightNomalVisibility, Visibility.Visible);
+				this.SetValue(RightGrayVisibility, Visibility.Hidden);
 			}
 		}
 		
@@ -801,7 +801,7 @@ namespace RushActivity
 		/// </summary>
 		public void Dispose()
 		{
-			GameGlobals.abht().Rush.IsReady = true;
+			GameGlobals.GetInstance().Rush.IsReady = true;
 			if (this.rushChangeSubscriptions != null)
 			{
 				this.rushChangeSubscriptions.UnsubscribeAll();

@@ -31,7 +31,7 @@ public class SceneBinding : awr.MessageBase
 	
 	public SceneBinding() 
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		// -1 marks "no scene id" for readers of the getter. The field itself is only written once
 		// set.
 		_SceneId = -1;
@@ -39,7 +39,7 @@ public class SceneBinding : awr.MessageBase
 	
 	public SceneBinding(byte[] data) 
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		_SceneId = -1;
 		Deserialize(data);
 	}

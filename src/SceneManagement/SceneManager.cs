@@ -264,26 +264,9 @@ namespace SceneManagement
 			return m_curSeamlessSpawner;
 		}
 
-		// Members above under the names other files call them by (the short names follow the
-		// declaration order).
-		public int acao()
-		{
-			return GetCurrentSceneId();
-		}
-
 		public int GetCurrentMapId()
 		{
 			return GetCurrentSceneId();
-		}
-
-		public bool acaq()
-		{
-			return IsDungeonScene();
-		}
-
-		public bool acau()
-		{
-			return IsInTutorialScene();
 		}
 
 		public Spawner GetSlotConfig()

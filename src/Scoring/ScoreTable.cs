@@ -161,14 +161,14 @@ namespace Scoring
 
     public ScoreTable()
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       primaryValues=new List<int>();
       secondaryValues=new List<int>();
     }
 
     public ScoreTable(byte[] data)
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       primaryValues=new List<int>();
       secondaryValues=new List<int>();
       MergeFrom(data);

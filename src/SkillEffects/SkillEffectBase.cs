@@ -43,13 +43,6 @@ namespace SkillEffects
 				return m_fCurEffectTime;
 			}
 		}
-		protected SkillPhaseBase accd
-		{
-			get
-			{
-				return m_skill;
-			}
-		}
 		protected SkillPhaseBase cr_commonData
 		{
 			get

@@ -195,7 +195,7 @@ namespace SkillPanel
 		{
 			skillPanel = panel;
 			RefreshWallet();
-			subscriptions.SubscribeDefault(MessageKeys.abab, OnSkillStateChanged);
+			subscriptions.SubscribeDefault(MessageKeys.ErrorUpdate, OnSkillStateChanged);
 			skillItemList.CollectionChanged += OnSkillItemsChanged;
 			skillChangeSubscription = EventBus.Subscribe("skill:change");
 			skillChangeSubscription.Handler = OnSkillChanged;
@@ -203,20 +203,20 @@ namespace SkillPanel
 			resourceSubscription.Handler = OnResourceChanged;
 			// skillGroupId starts as the main player's group; selecting a character later replaces
 			// it with that character's group.
-			skillGroupId = GameGlobals.abht().GetActorManager().MainPlayer.ztb()
-				.zxo;
+			skillGroupId = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
+				.Attack;
 			// The lists are bound before they are filled, so the view receives the later Add calls
 			// as collection changes.
-			geb(Items, characterList);
-			geb(SkillItems, skillItemList);
-			geb(SkillBookItems, skillBookList);
+			SetValue(Items, characterList);
+			SetValue(SkillItems, skillItemList);
+			SetValue(SkillBookItems, skillBookList);
 			RefreshCharacters();
 			RefreshSkillBooks();
 			InitTabNames();
 			// The preview value is read as "entry:skill", for example "12:3" gives PreviewEntryId
 			// 12 and PreviewSkillId 3. A value with no ':' makes array[1] throw, and a non-numeric
 			// part makes int.Parse throw.
-			object view = GameGlobals.abht().GetUiManager().voo("PvE:skillPreview");
+			object view = GameGlobals.GetInstance().GetUiManager().voo("PvE:skillPreview");
 			if (view != null)
 			{
 				string s = view as string;
@@ -232,7 +232,7 @@ namespace SkillPanel
 				{
 					if (item.characterData.itemId == PreviewSkillId)
 					{
-						geb(SelectCharacter, item);
+						SetValue(SelectCharacter, item);
 						break;
 					}
 				}
@@ -243,17 +243,17 @@ namespace SkillPanel
 				{
 					if (item2.skillData.dropId == PreviewEntryId)
 					{
-						geb(SelectSkill, item2);
+						SetValue(SelectSkill, item2);
 						break;
 					}
 				}
 			}
 			// With no tab request the Activity tab is marked as selected. The return skips the
 			// UnActivity branch below.
-			object obj = GameGlobals.abht().GetUiManager().voo("init:UISkill");
+			object obj = GameGlobals.GetInstance().GetUiManager().voo("init:UISkill");
 			if (obj == null)
 			{
-				geb(ActivityTab, true);
+				SetValue(ActivityTab, true);
 				return;
 			}
 			SkillTabModel tabModel = (SkillTabModel)obj;
@@ -263,10 +263,10 @@ namespace SkillPanel
 				// is selected before SwitchTab so that the skill list is built for that partner.
 				if (characterList.Count > 1)
 				{
-					geb(SelectCharacter, characterList[1]);
+					SetValue(SelectCharacter, characterList[1]);
 				}
 				SwitchTab(SkillPanel2.TabType.UnActivity);
-				geb(UnActivityTab, true);
+				SetValue(UnActivityTab, true);
 			}
 		}
 
@@ -289,19 +289,19 @@ namespace SkillPanel
 			{
 				skillPanel.UpgradeRequested = false;
 			}
-			if (record.abfg == 0 && record.Max == 25)
+			if (record.Min == 0 && record.Max == 25)
 			{
 				string name = SelectedSkill.skillData.rangedItemRef.Value.name;
 				int num = SelectedSkill.skillData.rangedItemRef.Value.GetDrain();
 				string txt = num.ToString();
-				string text = GameGlobals.abht().GetCurrentUserData().vcm("jinengjinjie-2", "name", name, "num", txt);
+				string text = GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("jinengjinjie-2", "name", name, "num", txt);
 				// The delegate is cached in a static field, so every message box shares one
 				// callback instance.
 				if (messageBoxCallback == null)
 				{
 					messageBoxCallback = OnMessageBoxClosed;
 				}
-				GameGlobals.abht().GetGuiManager().OpenMessageBox(text, MessageBox2.ButtonType.Yes, messageBoxCallback, null, null);
+				GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(text, MessageBox2.ButtonType.Yes, messageBoxCallback, null, null);
 			}
 		}
 
@@ -312,31 +312,31 @@ namespace SkillPanel
 		/// </summary>
 		public void RefreshOtherSkillView()
 		{
-			geb(OtherSkill, Visibility.Hidden);
-			geb(NormalSkill, Visibility.Visible);
+			SetValue(OtherSkill, Visibility.Hidden);
+			SetValue(NormalSkill, Visibility.Visible);
 			IsOtherSkillShown = true;
 			if (SelectedCharacter.characterData.itemId == 0)
 			{
-				int zxo = GameGlobals.abht().GetActorManager().MainPlayer.ztb()
-					.zxo;
-				ItemRef<WeaponData> item = GameGlobals.abht().GetDataManager().vjd()
+				int zxo = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
+					.Attack;
+				ItemRef<WeaponData> item = GameGlobals.GetInstance().GetDataManager().Player()
 					.GetItem(zxo);
 				if (item != null)
 				{
 					int num = item.Value.GetDamage();
 					int num2 = item.Value.GetRange();
-					geb(NormalSkill1, GameGlobals.abht().GetLocalPlayerState().wdf(num, 1));
-					geb(NormalSkill2, GameGlobals.abht().GetLocalPlayerState().wdf(num2, 1));
+					SetValue(NormalSkill1, GameGlobals.GetInstance().GetLocalPlayerState().BuildItemDescription(num, 1));
+					SetValue(NormalSkill2, GameGlobals.GetInstance().GetLocalPlayerState().BuildItemDescription(num2, 1));
 				}
 			}
 			else
 			{
-				ItemRef<HeroData> item2 = GameGlobals.abht().GetDataManager().vjh()
+				ItemRef<HeroData> item2 = GameGlobals.GetInstance().GetDataManager().Partner()
 					.GetItem(SelectedCharacter.characterData.itemId);
 				if (item2 != null)
 				{
-					geb(NormalSkill1, GameGlobals.abht().GetLocalPlayerState().wdf(item2.Value.GetTalent(), 1));
-					geb(NormalSkill2, "");
+					SetValue(NormalSkill1, GameGlobals.GetInstance().GetLocalPlayerState().BuildItemDescription(item2.Value.GetTalent(), 1));
+					SetValue(NormalSkill2, "");
 				}
 			}
 		}
@@ -363,12 +363,12 @@ namespace SkillPanel
 			if (activityTabMarker != null)
 			{
 				UnityEngine.Object.Destroy(activityTabMarker);
-				GameGlobals.abht().GetLocalPlayerState().vyq = new List<int>();
+				GameGlobals.GetInstance().GetLocalPlayerState().PendingIds = new List<int>();
 			}
 			if (unActivityTabMarker != null)
 			{
 				UnityEngine.Object.Destroy(unActivityTabMarker);
-				GameGlobals.abht().GetLocalPlayerState().vyr = new List<int>();
+				GameGlobals.GetInstance().GetLocalPlayerState().QueuedIds = new List<int>();
 			}
 		}
 
@@ -378,10 +378,10 @@ namespace SkillPanel
 		/// </summary>
 		private void RefreshWallet()
 		{
-			geb(Money, GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.MONEY].ToString());
-			geb(RMB, GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.RMB].ToString());
-			geb(PotentialMoney, GameGlobals.abht().GetLocalPlayerController().abmt.vyi[WalletType.POTENTIAL].ToString());
-			geb(AdvanceRune, GameGlobals.abht().GetLocalPlayerState().GetSpecialCurrencyAmount().ToString());
+			SetValue(Money, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.MONEY].ToString());
+			SetValue(RMB, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.RMB].ToString());
+			SetValue(PotentialMoney, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.POTENTIAL].ToString());
+			SetValue(AdvanceRune, GameGlobals.GetInstance().GetLocalPlayerState().GetSpecialCurrencyAmount().ToString());
 		}
 
 		/// <summary>
@@ -394,9 +394,9 @@ namespace SkillPanel
 			List<PlayerProfile2> list = new List<PlayerProfile2>();
 			List<PlayerProfile2> list2 = new List<PlayerProfile2>();
 			List<PlayerProfile2> list3 = new List<PlayerProfile2>();
-			foreach (PlayerProfile2 item in GameGlobals.abht().GetLocalPlayerState().wbs())
+			foreach (PlayerProfile2 item in GameGlobals.GetInstance().GetLocalPlayerState().GetWorkingPartners())
 			{
-				Vitals2 vitals = GameGlobals.abht().GetLocalPlayerState().vzp.Find((Vitals2 fm) => fm.GetHealth() == item.partnerId);
+				Vitals2 vitals = GameGlobals.GetInstance().GetLocalPlayerState().Tasks.Find((Vitals2 fm) => fm.GetHealth() == item.partnerId);
 				if (vitals != null && vitals.GetStamina() == GameConstants.GameConstants2.qdr)
 				{
 					list.Add(item);
@@ -441,16 +441,16 @@ namespace SkillPanel
 			foreach (CharacterViewModel item5 in characterList)
 			{
 				int num2 = 0;
-				if (GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings != null && GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings.Count > 0)
+				if (GameGlobals.GetInstance().GetLocalPlayerState().RoleSkillBindings != null && GameGlobals.GetInstance().GetLocalPlayerState().RoleSkillBindings.Count > 0)
 				{
-					foreach (Position3 item6 in GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings)
+					foreach (Position3 item6 in GameGlobals.GetInstance().GetLocalPlayerState().RoleSkillBindings)
 					{
 						if (item6.GetX() == item5.characterData.itemId)
 						{
 							item5.UpdateCharacterInfo(item5.characterData.itemId, item6.GetY());
 							break;
 						}
-						if (num2 == GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings.Count - 1)
+						if (num2 == GameGlobals.GetInstance().GetLocalPlayerState().RoleSkillBindings.Count - 1)
 						{
 							item5.UpdateCharacterInfo(item5.characterData.itemId, -1);
 						}
@@ -465,17 +465,17 @@ namespace SkillPanel
 			// On the first build the main player is selected and the Activity list is loaded here.
 			// Later builds keep the current selection by rebinding the new view model that has the
 			// same itemId.
-			if (gec(SelectCharacter) == null)
+			if (GetValue(SelectCharacter) == null)
 			{
-				geb(SelectCharacter, characterList[0]);
-				RefreshSkillList(GameGlobals.abht().GetLocalPlayerController().abmt.vyo, GameConstants.GameConstants2.qef, GameConstants.GameConstants2.qeg);
+				SetValue(SelectCharacter, characterList[0]);
+				RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquippedSkills, GameConstants.GameConstants2.qef, GameConstants.GameConstants2.qeg);
 				return;
 			}
 			foreach (CharacterViewModel item7 in characterList)
 			{
 				if (item7.characterData.itemId == SelectedCharacter.characterData.itemId)
 				{
-					geb(SelectCharacter, item7);
+					SetValue(SelectCharacter, item7);
 				}
 			}
 		}
@@ -488,7 +488,7 @@ namespace SkillPanel
 		private void RefreshSkillBooks()
 		{
 			skillBookList.Clear();
-			foreach (KeyValuePair<int, ItemSlot2> vyk in GameGlobals.abht().GetLocalPlayerState().vyk)
+			foreach (KeyValuePair<int, ItemSlot2> vyk in GameGlobals.GetInstance().GetLocalPlayerState().BagItems)
 			{
 				ItemSlot2 value = vyk.Value;
 				if (value.itemRef.Value.GetKind() == GameDefinitions.GameConstants2.ItemType.IT_SkillBook)
@@ -505,7 +505,7 @@ namespace SkillPanel
 			// Nothing is selected when no skill is selected yet.
 			if (skillBookList.Count > 0 && SelectedSkill != null && SelectedSkill.skillData.dropId == -1)
 			{
-				geb(SelectSkillBook, skillBookList[0]);
+				SetValue(SelectSkillBook, skillBookList[0]);
 			}
 			if (skillBookList.Count < 10)
 			{
@@ -542,7 +542,7 @@ namespace SkillPanel
 		/// </summary>
 		private void RefreshChosenSkills()
 		{
-			foreach (Position3 item in GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings)
+			foreach (Position3 item in GameGlobals.GetInstance().GetLocalPlayerState().RoleSkillBindings)
 			{
 				for (int i = 0; i < skillItemList.Count; i++)
 				{
@@ -550,8 +550,8 @@ namespace SkillPanel
 					{
 						continue;
 					}
-					if (skillItemList[i].skillData.dropId == item.GetY() && GameGlobals.abht().GetActorManager().MainPlayer.ztb()
-						.zxp >= skillItemList[i].skillData.lifetime)
+					if (skillItemList[i].skillData.dropId == item.GetY() && GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
+						.Defence >= skillItemList[i].skillData.lifetime)
 					{
 						skillItemList[i].skillData.isGuaranteed = true;
 						skillItemList[i].ShowChoosed();
@@ -583,7 +583,7 @@ namespace SkillPanel
 				// skill's dropId so the next loop does not add it a second time.
 				if (CurrentTab == SkillPanel2.TabType.Activity)
 				{
-					foreach (Position3 item in GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings)
+					foreach (Position3 item in GameGlobals.GetInstance().GetLocalPlayerState().RoleSkillBindings)
 					{
 						if (SelectedCharacter.characterData.itemId != item.GetX())
 						{
@@ -628,11 +628,11 @@ namespace SkillPanel
 			}
 			if (skillItemList.Count == 0)
 			{
-				geb(HaveBtn2, Visibility.Hidden);
-				geb(NotChoose, Visibility.Hidden);
+				SetValue(HaveBtn2, Visibility.Hidden);
+				SetValue(NotChoose, Visibility.Hidden);
 				if (CurrentTab == SkillPanel2.TabType.Activity)
 				{
-					geb(HaveNoSkill, Visibility.Visible);
+					SetValue(HaveNoSkill, Visibility.Visible);
 				}
 			}
 			// Characters with quantity 1 also list the group's skills that are not yet owned.
@@ -641,31 +641,31 @@ namespace SkillPanel
 			// from the table data.
 			if (SelectedCharacter.characterData.quantity == 1)
 			{
-				List<ItemRef<LevelRecord>> list = GameGlobals.abht().GetDataManager().vjc()
-					.uwf(skillGroupId);
+				List<ItemRef<LevelRecord>> list = GameGlobals.GetInstance().GetDataManager().SkillPlate()
+					.GetGroup(skillGroupId);
 				if (list != null && list.Count > 0)
 				{
 					foreach (ItemRef<LevelRecord> item5 in list)
 					{
-						if (!ContainsSkill(item5.Value.GetCap()) && (item5.Value.lv == -1 || item5.Value.lv > GameGlobals.abht().GetActorManager().MainPlayer.ztb()
-							.zxp) && item5.Value.GetCap() > minId && item5.Value.GetCap() < maxId)
+						if (!ContainsSkill(item5.Value.GetCap()) && (item5.Value.lv == -1 || item5.Value.lv > GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
+							.Defence) && item5.Value.GetCap() > minId && item5.Value.GetCap() < maxId)
 						{
 							RewardEntry item6 = new RewardEntry(item5.Value.GetCap(), -1, 1, 0);
 							item6.SetCooldown(0);
 							item6.SetLifetime(item5.Value.lv);
 							if (minId == GameConstants.GameConstants2.qef)
 							{
-								ItemRef<CardData> item7 = GameGlobals.abht().GetDataManager().vja()
+								ItemRef<CardData> item7 = GameGlobals.GetInstance().GetDataManager().Skill()
 									.GetItem(item5.Value.GetCap());
 								// The cost is the sum of the two table values, truncated to an
 								// int. For example, 12.7 + 3 gives 15.
-								item6.SetRollResult((int)(item7.Value.GetAttack().adns() * 1f + item7.Value.GetDefense().adns()));
+								item6.SetRollResult((int)(item7.Value.GetAttack().DurationSeconds() * 1f + item7.Value.GetDefense().DurationSeconds()));
 							}
 							else
 							{
-								ItemRef<UnitConfig> item8 = GameGlobals.abht().GetDataManager().vjb()
+								ItemRef<UnitConfig> item8 = GameGlobals.GetInstance().GetDataManager().PassiveSkill()
 									.GetItem(item5.Value.GetCap());
-								item6.SetRollResult((int)(item8.Value.GetDetailBlock1().adns() * 1f + item8.Value.GetDetailBlock2().adns()));
+								item6.SetRollResult((int)(item8.Value.GetDetailBlock1().DurationSeconds() * 1f + item8.Value.GetDetailBlock2().DurationSeconds()));
 							}
 							SkillItemViewModel item9 = new SkillItemViewModel(item6, CurrentTab);
 							item9.UpdateDescription();
@@ -676,12 +676,12 @@ namespace SkillPanel
 			}
 			else if (CurrentTab == SkillPanel2.TabType.UnActivity)
 			{
-				HeroData hero = GameGlobals.abht().GetDataManager().vjh()
+				HeroData hero = GameGlobals.GetInstance().GetDataManager().Partner()
 					.GetItem(SelectedCharacter.characterData.itemId).Value;
 				// A partner has (level + 3) passive slots, plus one more when wisdom is 5. For
 				// example, level 2 gives 5 slots, or 6 with wisdom 5. Owned skills fill the first
 				// slots, and the rest become empty learn slots.
-				int num2 = GameGlobals.abht().GetLocalPlayerState().vzl[SelectedCharacter.characterData.itemId].GetLevel() + 3;
+				int num2 = GameGlobals.GetInstance().GetLocalPlayerState().Partners[SelectedCharacter.characterData.itemId].GetLevel() + 3;
 				if (hero.GetWisdom() == 5)
 				{
 					num2++;
@@ -691,26 +691,26 @@ namespace SkillPanel
 					RewardEntry item10 = new RewardEntry(-1, -1, -1, 0);
 					item10.SetCooldown(SelectedCharacter.characterData.itemId);
 					SkillItemViewModel skillItem4 = new SkillItemViewModel(item10, CurrentTab);
-					skillItem4.SetLearnText(GameGlobals.abht().GetCurrentUserData().vcj("jineng-shuoming8"));
+					skillItem4.SetLearnText(GameGlobals.GetInstance().GetCurrentUserData().Localize("jineng-shuoming8"));
 					skillItemList.Add(skillItem4);
 				}
 			}
 			RefreshChosenSkills();
 			// The coroutine only waits until "skill:info" exists. The value is read right after it
 			// is started and may still be null, in which case index 0 is selected.
-			GameGlobals.abht().TaskManager.aclw(WaitForSkillInfo(), 0u);
-			object obj = GameGlobals.abht().GetUiManager().vom("skill:info");
+			GameGlobals.GetInstance().TaskManager.StartCoroutine(WaitForSkillInfo(), 0u);
+			object obj = GameGlobals.GetInstance().GetUiManager().vom("skill:info");
 			if (skillItemList != null && skillItemList.Count >= 1)
 			{
 				if (obj != null && (int)obj == 1 && IsInitialSelection && skillItemList.Count > 1)
 				{
 					SelectedSkill = skillItemList[1];
-					geb(SelectSkill, skillItemList[1]);
+					SetValue(SelectSkill, skillItemList[1]);
 				}
 				else
 				{
 					SelectedSkill = skillItemList[0];
-					geb(SelectSkill, skillItemList[0]);
+					SetValue(SelectSkill, skillItemList[0]);
 				}
 			}
 		}
@@ -724,7 +724,7 @@ namespace SkillPanel
 			object view;
 			while (true)
 			{
-				view = GameGlobals.abht().GetUiManager().vom("skill:info");
+				view = GameGlobals.GetInstance().GetUiManager().vom("skill:info");
 				if (view != null)
 				{
 					break;
@@ -754,23 +754,23 @@ namespace SkillPanel
 		{
 			if (current == target)
 			{
-				if (GameGlobals.abht().GetActorManager().MainPlayer.ztb()
-					.zxp < requiredLevel)
+				if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
+					.Defence < requiredLevel)
 				{
 					ItemsControl.SetCanSelect(item, false);
-					item.SetLearnText(LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetCurrentUserData().vcj("jineng-shuoming9"), "level", requiredLevel.ToString()));
+					item.SetLearnText(LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetCurrentUserData().Localize("jineng-shuoming9"), "level", requiredLevel.ToString()));
 				}
 				else
 				{
 					ItemsControl.SetCanSelect(item, true);
-					item.SetLearnText(GameGlobals.abht().GetCurrentUserData().vcj("jineng-shuoming8"));
+					item.SetLearnText(GameGlobals.GetInstance().GetCurrentUserData().Localize("jineng-shuoming8"));
 				}
 			}
 		}
 
 		public void SetSkillTabVisibility(Visibility visibility)
 		{
-			geb(PlayerOrPartner, visibility);
+			SetValue(PlayerOrPartner, visibility);
 		}
 
 		/// <summary>
@@ -786,7 +786,7 @@ namespace SkillPanel
 			string value5 = "";
 			string value6 = "";
 			IsAdvanceAvailable = false;
-			geb(DesVisibility, Visibility.Visible);
+			SetValue(DesVisibility, Visibility.Visible);
 			if (CurrentTab == SkillPanel2.TabType.UnActivity)
 			{
 				if (SelectedSkill.skillData.plainItemRef == null)
@@ -796,42 +796,42 @@ namespace SkillPanel
 				UnitConfig unit = SelectedSkill.skillData.plainItemRef.Value;
 				value6 = unit.icon;
 				value5 = unit.name;
-				value3 = GameGlobals.abht().GetDataManager().vje().vcj("jineng-shuoming3");
-				value2 = GameGlobals.abht().GetDataManager().vje().vcj("huoban-wuqixianding1");
+				value3 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-shuoming3");
+				value2 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("huoban-wuqixianding1");
 				value = "";
-				value4 = GameGlobals.abht().GetDataManager().vje().vcj("jineng-shuoming2");
+				value4 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-shuoming2");
 			}
 			else
 			{
 				CardData card = SelectedSkill.skillData.rangedItemRef.Value;
 				value6 = card.icon;
-				value = ColorPalette.RedColor + GameGlobals.abht().GetDataManager().vje().vco("jineng-weijinjie", false);
+				value = ColorPalette.RedColor + GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("jineng-weijinjie", false);
 				if (SelectedSkill.skillData.maxCount == 1)
 				{
-					value = ColorPalette.GreenColor + GameGlobals.abht().GetDataManager().vje().vco("jineng-yijinjie", false);
+					value = ColorPalette.GreenColor + GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("jineng-yijinjie", false);
 				}
-				value4 = LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetDataManager().vje().vcj("jineng-shuoming1"), "level", card.GetSpeed().ToString());
+				value4 = LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-shuoming1"), "level", card.GetSpeed().ToString());
 				// A speed or health of 999 in the card data means the skill cannot advance, so the
 				// advance line is cleared and the generic text is shown.
 				if (card.GetSpeed() == 999 || card.GetHealth() == 999)
 				{
 					value = "";
-					value4 = GameGlobals.abht().GetDataManager().vje().vcj("jineng-shuoming2");
+					value4 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-shuoming2");
 				}
 				// Advance is offered only when the skill has not advanced yet (maxCount 0) and its
 				// level has reached the card's speed value. For example, speed 10 and level 10
 				// gives Advance, while level 9 gives Upgrade.
 				if (SelectedSkill.skillData.maxCount == 0 && card.GetSpeed() <= SelectedSkill.skillData.minCount)
 				{
-					geb(UpgradeOrAdvanceSkill, GameGlobals.abht().GetDataManager().vje().vco("btn-jinjie", false));
+					SetValue(UpgradeOrAdvanceSkill, GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("btn-jinjie", false));
 					IsAdvanceAvailable = true;
 				}
 				else
 				{
-					geb(UpgradeOrAdvanceSkill, GameGlobals.abht().GetDataManager().vje().vco("btn-shengji", false));
+					SetValue(UpgradeOrAdvanceSkill, GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("btn-shengji", false));
 				}
 				value2 = GetWeaponLimitText(card.GetWeapon(), isTitle: true);
-				EquipmentTemplate equipment = GameGlobals.abht().GetLocalPlayerState().wcz(SelectedCharacter.characterData.itemId, 1);
+				EquipmentTemplate equipment = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(SelectedCharacter.characterData.itemId, 1);
 				// The weapon limit is shown in red when the skill needs a weapon type and slot 1
 				// of the character's equipment is empty or of a different type.
 				if (card.GetWeapon() != GameDefinitions.GameConstants2.WeaponType.Empty && (equipment == null || equipment.GetWeaponType() != card.GetWeapon()))
@@ -840,65 +840,65 @@ namespace SkillPanel
 				}
 				if (SelectedSkill.skillData.maxCount == 0)
 				{
-					value3 = LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetDataManager().vje().vcj("jineng-nengliangxiaohao"), "energy", card.energy.ToString());
+					value3 = LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-nengliangxiaohao"), "energy", card.energy.ToString());
 				}
 				else
 				{
-					value3 = LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetDataManager().vje().vcj("jineng-nengliangxiaohao"), "energy", card.GetDrain().ToString());
+					value3 = LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-nengliangxiaohao"), "energy", card.GetDrain().ToString());
 				}
 				value5 = card.name;
 			}
-			geb(SkillIcon, value6);
-			geb(SkillAdvance, value);
-			geb(CurSkillName, ColorPalette.OrangeColor + value5);
-			geb(CurSkillLevel, ColorPalette.OrangeColor + "LV" + SelectedSkill.skillData.minCount);
-			geb(SkillWeaponOnly, LocaleHelper.FormatPlaceholders(ColorPalette.OrangeColor + GameGlobals.abht().GetDataManager().vje().vco("huobanzhaomu-wuqixianding", false), "weapon", ColorPalette.DefaultColor + value2));
-			geb(SkillNeedEnergy, value3);
-			string value7 = GameGlobals.abht().GetDataManager().vje().vcj("jineng-lingwutiaojian") + LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetDataManager().vje().vcj("jineng-shuoming4"), "level", SelectedSkill.skillData.lifetime.ToString());
+			SetValue(SkillIcon, value6);
+			SetValue(SkillAdvance, value);
+			SetValue(CurSkillName, ColorPalette.OrangeColor + value5);
+			SetValue(CurSkillLevel, ColorPalette.OrangeColor + "LV" + SelectedSkill.skillData.minCount);
+			SetValue(SkillWeaponOnly, LocaleHelper.FormatPlaceholders(ColorPalette.OrangeColor + GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huobanzhaomu-wuqixianding", false), "weapon", ColorPalette.DefaultColor + value2));
+			SetValue(SkillNeedEnergy, value3);
+			string value7 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-lingwutiaojian") + LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-shuoming4"), "level", SelectedSkill.skillData.lifetime.ToString());
 			// The level check comes before the 9999 check. A skill with lifetime 9999 shows the
 			// "unreachable" text only while the player's level is below 9999.
-			if (GameGlobals.abht().GetActorManager().MainPlayer.ztb()
-				.zxp >= SelectedSkill.skillData.lifetime)
+			if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
+				.Defence >= SelectedSkill.skillData.lifetime)
 			{
-				value7 = GameGlobals.abht().GetDataManager().vje().vcj("jineng-shuoming6");
+				value7 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-shuoming6");
 			}
 			else if (SelectedSkill.skillData.lifetime == 9999)
 			{
-				value7 = GameGlobals.abht().GetDataManager().vje().vcj("jineng-shuoming5");
+				value7 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-shuoming5");
 			}
-			geb(SkillNeedLv, value7);
+			SetValue(SkillNeedLv, value7);
 			if (!IsAdvanceAvailable)
 			{
-				geb(Upgrade, Visibility.Visible);
-				geb(Advance, Visibility.Hidden);
-				geb(SkillNeedMat, LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetDataManager().vje().vcj("jineng-shengjixiaohao"), "xiaohao", SelectedSkill.skillData.rollResult.ToString()));
+				SetValue(Upgrade, Visibility.Visible);
+				SetValue(Advance, Visibility.Hidden);
+				SetValue(SkillNeedMat, LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-shengjixiaohao"), "xiaohao", SelectedSkill.skillData.rollResult.ToString()));
 			}
 			else
 			{
-				geb(Upgrade, Visibility.Hidden);
-				geb(Advance, Visibility.Visible);
-				geb(SkillNeedMat, LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetDataManager().vje().vcj("jineng-jinjiexiaohao"), "xiaohao", SelectedSkill.skillData.rangedItemRef.Value.GetHealth().ToString()));
+				SetValue(Upgrade, Visibility.Hidden);
+				SetValue(Advance, Visibility.Visible);
+				SetValue(SkillNeedMat, LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-jinjiexiaohao"), "xiaohao", SelectedSkill.skillData.rangedItemRef.Value.GetHealth().ToString()));
 			}
-			geb(SkillAdvanceNeed, value4);
+			SetValue(SkillAdvanceNeed, value4);
 			if (CurrentTab == SkillPanel2.TabType.Activity)
 			{
-				geb(SkillEffect, LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetDataManager().vje().vcj("jineng-shengjixiaoguo"), "xiaoguo", GameGlobals.abht().GetLocalPlayerState().wdf(SelectedSkill.skillData.dropId, SelectedSkill.skillData.minCount)));
+				SetValue(SkillEffect, LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-shengjixiaoguo"), "xiaoguo", GameGlobals.GetInstance().GetLocalPlayerState().BuildItemDescription(SelectedSkill.skillData.dropId, SelectedSkill.skillData.minCount)));
 			}
 			else
 			{
-				geb(SkillEffect, LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetDataManager().vje().vcj("jineng-shengjixiaoguo"), "xiaoguo", GameGlobals.abht().GetLocalPlayerState().BuildSkillDescription(SelectedSkill.skillData.dropId, SelectedSkill.skillData.minCount)));
+				SetValue(SkillEffect, LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-shengjixiaoguo"), "xiaoguo", GameGlobals.GetInstance().GetLocalPlayerState().BuildSkillDescription(SelectedSkill.skillData.dropId, SelectedSkill.skillData.minCount)));
 			}
 			if (CurrentTab == SkillPanel2.TabType.Activity)
 			{
 				if (SelectedSkill.skillData.isGuaranteed)
 				{
-					geb(bChoose, Visibility.Visible);
-					geb(NotChoose, Visibility.Hidden);
+					SetValue(bChoose, Visibility.Visible);
+					SetValue(NotChoose, Visibility.Hidden);
 				}
 				else
 				{
-					geb(NotChoose, Visibility.Visible);
-					geb(bChoose, Visibility.Hidden);
+					SetValue(NotChoose, Visibility.Visible);
+					SetValue(bChoose, Visibility.Hidden);
 				}
 			}
 		}
@@ -908,19 +908,19 @@ namespace SkillPanel
 			switch (weaponType)
 			{
 			case GameDefinitions.GameConstants2.WeaponType.Empty:
-				return GameGlobals.abht().GetDataManager().vje().vco("huoban-wuqixianding1", isTitle);
+				return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding1", isTitle);
 			case GameDefinitions.GameConstants2.WeaponType.Gloves:
-				return GameGlobals.abht().GetDataManager().vje().vco("huoban-wuqixianding2", isTitle);
+				return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding2", isTitle);
 			case GameDefinitions.GameConstants2.WeaponType.TwoHanded:
-				return GameGlobals.abht().GetDataManager().vje().vco("huoban-wuqixianding3", isTitle);
+				return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding3", isTitle);
 			case GameDefinitions.GameConstants2.WeaponType.Wand:
-				return GameGlobals.abht().GetDataManager().vje().vco("huoban-wuqixianding4", isTitle);
+				return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding4", isTitle);
 			case GameDefinitions.GameConstants2.WeaponType.Sword:
-				return GameGlobals.abht().GetDataManager().vje().vco("huoban-wuqixianding5", isTitle);
+				return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding5", isTitle);
 			case GameDefinitions.GameConstants2.WeaponType.Gun:
-				return GameGlobals.abht().GetDataManager().vje().vco("huoban-wuqixianding6", isTitle);
+				return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding6", isTitle);
 			case GameDefinitions.GameConstants2.WeaponType.DualWield:
-				return GameGlobals.abht().GetDataManager().vje().vco("huoban-wuqixianding7", isTitle);
+				return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding7", isTitle);
 			default:
 				return "";
 			}
@@ -940,12 +940,12 @@ namespace SkillPanel
 					SelectedCharacter = newValue as CharacterViewModel;
 					if (SelectedCharacter.characterData.itemId == 0)
 					{
-						skillGroupId = GameGlobals.abht().GetActorManager().MainPlayer.ztb()
-							.zxo;
+						skillGroupId = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
+							.Attack;
 					}
 					else
 					{
-						skillGroupId = GameGlobals.abht().GetDataManager().vjh()
+						skillGroupId = GameGlobals.GetInstance().GetDataManager().Partner()
 							.GetItem(SelectedCharacter.characterData.itemId).Value.GetCharm();
 					}
 					// The list is not rebuilt while an upgrade is pending. That keeps the
@@ -954,11 +954,11 @@ namespace SkillPanel
 					{
 						if (CurrentTab == SkillPanel2.TabType.Activity)
 						{
-							RefreshSkillList(GameGlobals.abht().GetLocalPlayerController().abmt.vyo, GameConstants.GameConstants2.qef, GameConstants.GameConstants2.qeg);
+							RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquippedSkills, GameConstants.GameConstants2.qef, GameConstants.GameConstants2.qeg);
 						}
 						else
 						{
-							RefreshSkillList(GameGlobals.abht().GetLocalPlayerController().abmt.vyp, GameConstants.GameConstants2.qed, GameConstants.GameConstants2.qee);
+							RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots, GameConstants.GameConstants2.qed, GameConstants.GameConstants2.qee);
 						}
 					}
 					if (SelectedCharacter.characterData.quantity == 1)
@@ -977,11 +977,11 @@ namespace SkillPanel
 					// Switching to any other character destroys them.
 					if (SelectedCharacter.characterData.itemId == GameConstants.GameConstants2.MinRoleId)
 					{
-						if (GameGlobals.abht().GetLocalPlayerState().vyq != null && GameGlobals.abht().GetLocalPlayerState().vyq.Count > 0)
+						if (GameGlobals.GetInstance().GetLocalPlayerState().PendingIds != null && GameGlobals.GetInstance().GetLocalPlayerState().PendingIds.Count > 0)
 						{
 							activityTabMarker = WidgetFactory.CreateEffect("Comm/Comm_Tabs01", skillPanel.ActivityTab, new Vector2(55f, 22f));
 						}
-						if (GameGlobals.abht().GetLocalPlayerState().vyr != null && GameGlobals.abht().GetLocalPlayerState().vyr.Count > 0)
+						if (GameGlobals.GetInstance().GetLocalPlayerState().QueuedIds != null && GameGlobals.GetInstance().GetLocalPlayerState().QueuedIds.Count > 0)
 						{
 							unActivityTabMarker = WidgetFactory.CreateEffect("Comm/Comm_Tabs01", skillPanel.UnActivityTab, new Vector2(55f, 22f));
 						}
@@ -1008,31 +1008,31 @@ namespace SkillPanel
 					// Selecting a skill removes its id from the "new" lists vyq and vyr, and a
 					// marker is destroyed once its list is empty. vyr is not checked for null
 					// here.
-					if (GameGlobals.abht().GetLocalPlayerState().vyq != null && SelectedCharacter.characterData.itemId == GameConstants.GameConstants2.MinRoleId)
+					if (GameGlobals.GetInstance().GetLocalPlayerState().PendingIds != null && SelectedCharacter.characterData.itemId == GameConstants.GameConstants2.MinRoleId)
 					{
-						for (int i = 0; i < GameGlobals.abht().GetLocalPlayerState().vyq.Count; i++)
+						for (int i = 0; i < GameGlobals.GetInstance().GetLocalPlayerState().PendingIds.Count; i++)
 						{
-							if (GameGlobals.abht().GetLocalPlayerState().vyq[i] == SelectedSkill.skillData.dropId)
+							if (GameGlobals.GetInstance().GetLocalPlayerState().PendingIds[i] == SelectedSkill.skillData.dropId)
 							{
-								GameGlobals.abht().GetLocalPlayerState().vyq.Remove(GameGlobals.abht().GetLocalPlayerState().vyq[i]);
+								GameGlobals.GetInstance().GetLocalPlayerState().PendingIds.Remove(GameGlobals.GetInstance().GetLocalPlayerState().PendingIds[i]);
 								SelectedSkill.UpdateIsNew();
 								break;
 							}
 						}
-						for (int i = 0; i < GameGlobals.abht().GetLocalPlayerState().vyr.Count; i++)
+						for (int i = 0; i < GameGlobals.GetInstance().GetLocalPlayerState().QueuedIds.Count; i++)
 						{
-							if (GameGlobals.abht().GetLocalPlayerState().vyr[i] == SelectedSkill.skillData.dropId)
+							if (GameGlobals.GetInstance().GetLocalPlayerState().QueuedIds[i] == SelectedSkill.skillData.dropId)
 							{
-								GameGlobals.abht().GetLocalPlayerState().vyr.Remove(GameGlobals.abht().GetLocalPlayerState().vyr[i]);
+								GameGlobals.GetInstance().GetLocalPlayerState().QueuedIds.Remove(GameGlobals.GetInstance().GetLocalPlayerState().QueuedIds[i]);
 								SelectedSkill.UpdateIsNew();
 								break;
 							}
 						}
-						if (activityTabMarker != null && GameGlobals.abht().GetLocalPlayerState().vyq.Count == 0)
+						if (activityTabMarker != null && GameGlobals.GetInstance().GetLocalPlayerState().PendingIds.Count == 0)
 						{
 							UnityEngine.Object.Destroy(activityTabMarker);
 						}
-						if (unActivityTabMarker != null && GameGlobals.abht().GetLocalPlayerState().vyr.Count == 0)
+						if (unActivityTabMarker != null && GameGlobals.GetInstance().GetLocalPlayerState().QueuedIds.Count == 0)
 						{
 							UnityEngine.Object.Destroy(unActivityTabMarker);
 						}
@@ -1045,72 +1045,72 @@ namespace SkillPanel
 						// RefreshSkillDetails is not called.
 						if (SelectedCharacter.characterData.quantity != 1 && SelectedSkill.skillData.dropId == -1)
 						{
-							geb(SkillShow, Visibility.Hidden);
-							geb(StudyShow, Visibility.Visible);
-							geb(SelectSkillBook, null);
+							SetValue(SkillShow, Visibility.Hidden);
+							SetValue(StudyShow, Visibility.Visible);
+							SetValue(SelectSkillBook, null);
 							if (skillBookList.Count > 0 && skillBookList[0] != null && skillBookList[0].skillData.dropId != -1)
 							{
-								geb(SelectSkillBook, skillBookList[0]);
+								SetValue(SelectSkillBook, skillBookList[0]);
 							}
 							else
 							{
 								ClearSkillDetails();
 							}
-							geb(PassiveSkillUpgrade, Visibility.Hidden);
-							geb(NoPassiveSkillUpgrade, Visibility.Hidden);
-							geb(PlayerSkillUpgrade, Visibility.Hidden);
-							geb(HaveBtn1, Visibility.Visible);
+							SetValue(PassiveSkillUpgrade, Visibility.Hidden);
+							SetValue(NoPassiveSkillUpgrade, Visibility.Hidden);
+							SetValue(PlayerSkillUpgrade, Visibility.Hidden);
+							SetValue(HaveBtn1, Visibility.Visible);
 							return;
 						}
-						geb(HaveBtn1, Visibility.Hidden);
-						if (GameGlobals.abht().GetActorManager().MainPlayer.ztb()
-							.zxp < SelectedSkill.skillData.lifetime)
+						SetValue(HaveBtn1, Visibility.Hidden);
+						if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
+							.Defence < SelectedSkill.skillData.lifetime)
 						{
-							geb(PassiveSkillUpgrade, Visibility.Hidden);
-							geb(NoPassiveSkillUpgrade, Visibility.Visible);
+							SetValue(PassiveSkillUpgrade, Visibility.Hidden);
+							SetValue(NoPassiveSkillUpgrade, Visibility.Visible);
 							// Owner 0 (GetCooldown) means a skill of the main player, so the
 							// player-upgrade buttons are used instead of the passive ones.
 							if (SelectedSkill.skillData.GetCooldown() == 0)
 							{
-								geb(NoPassiveSkillUpgrade, Visibility.Hidden);
-								geb(PlayerSkillUpgrade, Visibility.Hidden);
-								geb(NoPlayerSkillUpgrade, Visibility.Visible);
+								SetValue(NoPassiveSkillUpgrade, Visibility.Hidden);
+								SetValue(PlayerSkillUpgrade, Visibility.Hidden);
+								SetValue(NoPlayerSkillUpgrade, Visibility.Visible);
 							}
 							else
 							{
-								geb(NoPlayerSkillUpgrade, Visibility.Hidden);
+								SetValue(NoPlayerSkillUpgrade, Visibility.Hidden);
 							}
 						}
 						else
 						{
-							geb(PassiveSkillUpgrade, Visibility.Visible);
-							geb(NoPassiveSkillUpgrade, Visibility.Hidden);
+							SetValue(PassiveSkillUpgrade, Visibility.Visible);
+							SetValue(NoPassiveSkillUpgrade, Visibility.Hidden);
 							if (SelectedSkill.skillData.GetCooldown() == 0)
 							{
-								geb(PassiveSkillUpgrade, Visibility.Hidden);
-								geb(PlayerSkillUpgrade, Visibility.Visible);
-								geb(NoPlayerSkillUpgrade, Visibility.Hidden);
+								SetValue(PassiveSkillUpgrade, Visibility.Hidden);
+								SetValue(PlayerSkillUpgrade, Visibility.Visible);
+								SetValue(NoPlayerSkillUpgrade, Visibility.Hidden);
 							}
 							else
 							{
-								geb(NoPlayerSkillUpgrade, Visibility.Hidden);
-								geb(PlayerSkillUpgrade, Visibility.Hidden);
+								SetValue(NoPlayerSkillUpgrade, Visibility.Hidden);
+								SetValue(PlayerSkillUpgrade, Visibility.Hidden);
 							}
 						}
 					}
-					else if (SelectedCharacter.characterData.itemId == 0 && GameGlobals.abht().GetActorManager().MainPlayer.ztb()
-						.zxp < SelectedSkill.skillData.lifetime)
+					else if (SelectedCharacter.characterData.itemId == 0 && GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
+						.Defence < SelectedSkill.skillData.lifetime)
 					{
-						geb(HaveBtn2, Visibility.Hidden);
-						geb(HaveNoSkill, Visibility.Visible);
+						SetValue(HaveBtn2, Visibility.Hidden);
+						SetValue(HaveNoSkill, Visibility.Visible);
 					}
 					else
 					{
-						geb(HaveBtn2, Visibility.Visible);
-						geb(HaveNoSkill, Visibility.Hidden);
+						SetValue(HaveBtn2, Visibility.Visible);
+						SetValue(HaveNoSkill, Visibility.Hidden);
 					}
-					geb(SkillShow, Visibility.Visible);
-					geb(StudyShow, Visibility.Hidden);
+					SetValue(SkillShow, Visibility.Visible);
+					SetValue(StudyShow, Visibility.Hidden);
 					RefreshSkillDetails();
 				}
 			}
@@ -1127,18 +1127,18 @@ namespace SkillPanel
 
 		private void ClearSkillDetails()
 		{
-			geb(CurSkillName, "");
-			geb(CurSkillLevel, "");
-			geb(SkillEffect, "");
-			geb(DesVisibility, Visibility.Hidden);
+			SetValue(CurSkillName, "");
+			SetValue(CurSkillLevel, "");
+			SetValue(SkillEffect, "");
+			SetValue(DesVisibility, Visibility.Hidden);
 		}
 
 		private void InitTabNames()
 		{
-			string uAIText = GameGlobals.abht().GetDataManager().vje().vcj("tab-zhuangbei");
-			geb(Activity, uAIText);
-			string uAIText2 = GameGlobals.abht().GetDataManager().vje().vcj("tab-juanzhou");
-			geb(UnActivity, uAIText2);
+			string uAIText = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("tab-zhuangbei");
+			SetValue(Activity, uAIText);
+			string uAIText2 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("tab-juanzhou");
+			SetValue(UnActivity, uAIText2);
 		}
 
 		/// <summary>
@@ -1148,35 +1148,35 @@ namespace SkillPanel
 		public void SwitchTab(SkillPanel2.TabType tab)
 		{
 			CurrentTab = tab;
-			geb(OtherSkill, Visibility.Visible);
-			geb(NormalSkill, Visibility.Hidden);
+			SetValue(OtherSkill, Visibility.Visible);
+			SetValue(NormalSkill, Visibility.Hidden);
 			IsOtherSkillShown = false;
 			switch (tab)
 			{
 			case SkillPanel2.TabType.Activity:
 				UnityEngine.Object.Destroy(weaponUpEffect);
-				geb(ActivitySkill, Visibility.Visible);
-				geb(UnActivitySkill, Visibility.Hidden);
-				geb(PassiveSkillUpgrade, Visibility.Hidden);
-				geb(HaveBtn2, Visibility.Visible);
-				geb(NotChoose, Visibility.Visible);
-				geb(HaveNoSkill, Visibility.Hidden);
-				geb(bChoose, Visibility.Hidden);
-				geb(PlayerSkillUpgrade, Visibility.Hidden);
-				geb(NoPlayerSkillUpgrade, Visibility.Hidden);
-				geb(HaveBtn1, Visibility.Hidden);
-				RefreshSkillList(GameGlobals.abht().GetLocalPlayerController().abmt.vyo, GameConstants.GameConstants2.qef, GameConstants.GameConstants2.qeg);
+				SetValue(ActivitySkill, Visibility.Visible);
+				SetValue(UnActivitySkill, Visibility.Hidden);
+				SetValue(PassiveSkillUpgrade, Visibility.Hidden);
+				SetValue(HaveBtn2, Visibility.Visible);
+				SetValue(NotChoose, Visibility.Visible);
+				SetValue(HaveNoSkill, Visibility.Hidden);
+				SetValue(bChoose, Visibility.Hidden);
+				SetValue(PlayerSkillUpgrade, Visibility.Hidden);
+				SetValue(NoPlayerSkillUpgrade, Visibility.Hidden);
+				SetValue(HaveBtn1, Visibility.Hidden);
+				RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquippedSkills, GameConstants.GameConstants2.qef, GameConstants.GameConstants2.qeg);
 				break;
 			case SkillPanel2.TabType.UnActivity:
 				UnityEngine.Object.Destroy(skillUpEffect);
-				geb(ActivitySkill, Visibility.Hidden);
-				geb(UnActivitySkill, Visibility.Visible);
-				geb(PassiveSkillUpgrade, Visibility.Visible);
-				geb(HaveBtn2, Visibility.Hidden);
-				geb(NotChoose, Visibility.Hidden);
-				geb(HaveNoSkill, Visibility.Hidden);
-				geb(bChoose, Visibility.Hidden);
-				RefreshSkillList(GameGlobals.abht().GetLocalPlayerController().abmt.vyp, GameConstants.GameConstants2.qed, GameConstants.GameConstants2.qee);
+				SetValue(ActivitySkill, Visibility.Hidden);
+				SetValue(UnActivitySkill, Visibility.Visible);
+				SetValue(PassiveSkillUpgrade, Visibility.Visible);
+				SetValue(HaveBtn2, Visibility.Hidden);
+				SetValue(NotChoose, Visibility.Hidden);
+				SetValue(HaveNoSkill, Visibility.Hidden);
+				SetValue(bChoose, Visibility.Hidden);
+				RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots, GameConstants.GameConstants2.qed, GameConstants.GameConstants2.qee);
 				break;
 			}
 		}
@@ -1187,15 +1187,15 @@ namespace SkillPanel
 		/// </summary>
 		private void OnSkillChanged(ArmyEvent armyEvent)
 		{
-			GameGlobals.abht().TaskManager.aclw(WaitForSkillInfo(), 0u);
-			object obj = GameGlobals.abht().GetUiManager().vom("skill:info");
+			GameGlobals.GetInstance().TaskManager.StartCoroutine(WaitForSkillInfo(), 0u);
+			object obj = GameGlobals.GetInstance().GetUiManager().vom("skill:info");
 			if (obj != null && (int)obj == 1)
 			{
 				IsInitialSelection = false;
 			}
 			if (CurrentTab == SkillPanel2.TabType.Activity)
 			{
-				UpdateSelectedSkill(GameGlobals.abht().GetLocalPlayerController().abmt.vyo);
+				UpdateSelectedSkill(GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquippedSkills);
 				RefreshChosenSkills();
 				RefreshSkillDetails();
 				if (skillPanel.ChooseRequested)
@@ -1215,7 +1215,7 @@ namespace SkillPanel
 			else
 			{
 				RefreshSkillBooks();
-				UpdateSelectedSkill(GameGlobals.abht().GetLocalPlayerController().abmt.vyp);
+				UpdateSelectedSkill(GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots);
 				RefreshSkillDetails();
 				if (skillPanel.UpgradeRequested)
 				{
@@ -1226,7 +1226,7 @@ namespace SkillPanel
 				// that case.
 				if (skillPanel.StudyRequested)
 				{
-					RefreshSkillList(GameGlobals.abht().GetLocalPlayerController().abmt.vyp, GameConstants.GameConstants2.qed, GameConstants.GameConstants2.qee);
+					RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots, GameConstants.GameConstants2.qed, GameConstants.GameConstants2.qee);
 					skillPanel.StudyRequested = false;
 				}
 				UnityEngine.Object.Destroy(weaponUpEffect, 2f);

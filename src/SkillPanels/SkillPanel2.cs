@@ -87,8 +87,8 @@ namespace SkillPanels
 				this.PreviewCallback = null;
 			}
 			SkillPanelController controller = base.DataContext as SkillPanelController;
-			GameGlobals.abht().GetUiManager().vok("PvE:skillPreview", controller.SelectedSkill.tpp.dropId + ":" + controller.SelectedCharacter.characterData.itemId);
-			GameGlobals.abht().GetBattleManager().PreviewSkill(controller.SelectedSkill.tpp.dropId, controller.SelectedCharacter.characterData.itemId);
+			GameGlobals.GetInstance().GetUiManager().vok("PvE:skillPreview", controller.SelectedSkill.tpp.dropId + ":" + controller.SelectedCharacter.characterData.itemId);
+			GameGlobals.GetInstance().GetBattleManager().PreviewSkill(controller.SelectedSkill.tpp.dropId, controller.SelectedCharacter.characterData.itemId);
 			this.Release();
 		}
 		
@@ -134,40 +134,40 @@ namespace SkillPanels
 			SkillPanelController controller = base.DataContext as SkillPanelController;
 			if (!controller.IsAdvanceAvailable)
 			{
-				if (GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxp >= controller.SelectedSkill.tpp.lifetime)
+				if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence >= controller.SelectedSkill.tpp.lifetime)
 				{
 					// When usf is 1, the request carries 0 in place of usu().
 					if (controller.SelectedCharacter.characterData.quantity == 1)
 					{
-						RequestSender.GetInstance().SendTripleRequest32(GameGlobals.abht().GetNetManager().wwi(), 0, controller.SelectedSkill.tpp.dropId);
+						RequestSender.GetInstance().SendTripleRequest32(GameGlobals.GetInstance().GetNetManager().GetResultCode(), 0, controller.SelectedSkill.tpp.dropId);
 					}
 					else
 					{
-						RequestSender.GetInstance().SendTripleRequest32(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedSkill.tpp.GetCooldown(), controller.SelectedSkill.tpp.dropId);
+						RequestSender.GetInstance().SendTripleRequest32(GameGlobals.GetInstance().GetNetManager().GetResultCode(), controller.SelectedSkill.tpp.GetCooldown(), controller.SelectedSkill.tpp.dropId);
 					}
 				}
 			}
 			else
 			{
-				format = LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetCurrentUserData().Localize("jinengjinjie-1"), new string[]
+				format = LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetCurrentUserData().Localize("jinengjinjie-1"), new string[]
 				{
 					"name",
 					controller.SelectedSkill.tpp.rangedItemRef.Value.name
 				});
-				GameGlobals.abht().GetGuiManager().OpenMessageBox(format, MessageBox2.ButtonType.OKCancel, delegate
+				GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(format, MessageBox2.ButtonType.OKCancel, delegate
 				{
 					if (controller.SelectedCharacter.characterData.quantity == 1)
 					{
-						RequestSender.GetInstance().SendTripleRequest25(GameGlobals.abht().GetNetManager().wwi(), 0, controller.SelectedSkill.tpp.dropId);
+						RequestSender.GetInstance().SendTripleRequest25(GameGlobals.GetInstance().GetNetManager().GetResultCode(), 0, controller.SelectedSkill.tpp.dropId);
 						return;
 					}
-					RequestSender.GetInstance().SendTripleRequest25(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedSkill.tpp.GetCooldown(), controller.SelectedSkill.tpp.dropId);
+					RequestSender.GetInstance().SendTripleRequest25(GameGlobals.GetInstance().GetNetManager().GetResultCode(), controller.SelectedSkill.tpp.GetCooldown(), controller.SelectedSkill.tpp.dropId);
 				}, delegate
 				{
-					GameGlobals.abht().GetGuiManager().RemoveAccountSetting("UIAuto_Skill_Change");
+					GameGlobals.GetInstance().GetGuiManager().RemoveAccountSetting("UIAuto_Skill_Change");
 				}, delegate
 				{
-					GameGlobals.abht().GetGuiManager().RemoveAccountSetting("UIAuto_Skill_Change");
+					GameGlobals.GetInstance().GetGuiManager().RemoveAccountSetting("UIAuto_Skill_Change");
 				});
 				return;
 			}
@@ -182,15 +182,15 @@ namespace SkillPanels
 				this.ChooseCallback = null;
 			}
 			SkillPanelController controller = base.DataContext as SkillPanelController;
-			if (GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxp >= controller.SelectedSkill.tpp.lifetime)
+			if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence >= controller.SelectedSkill.tpp.lifetime)
 			{
 				if (controller.SelectedCharacter.characterData.quantity == 1)
 				{
-					RequestSender.GetInstance().SendTripleRequestB(GameGlobals.abht().GetNetManager().wwi(), 0, controller.SelectedSkill.tpp.dropId);
+					RequestSender.GetInstance().SendTripleRequestB(GameGlobals.GetInstance().GetNetManager().GetResultCode(), 0, controller.SelectedSkill.tpp.dropId);
 				}
 				else
 				{
-					RequestSender.GetInstance().SendTripleRequestB(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedSkill.tpp.GetCooldown(), controller.SelectedSkill.tpp.dropId);
+					RequestSender.GetInstance().SendTripleRequestB(GameGlobals.GetInstance().GetNetManager().GetResultCode(), controller.SelectedSkill.tpp.GetCooldown(), controller.SelectedSkill.tpp.dropId);
 				}
 			}
 		}
@@ -199,7 +199,7 @@ namespace SkillPanels
 		{
 			this.StudyRequested = true;
 			SkillPanelController controller = base.DataContext as SkillPanelController;
-			RequestSender.GetInstance().SendTripleRequestC(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedSkill.itemIndex, controller.SelectedCharacter.characterData.itemId);
+			RequestSender.GetInstance().SendTripleRequestC(GameGlobals.GetInstance().GetNetManager().GetResultCode(), controller.SelectedSkill.itemIndex, controller.SelectedCharacter.characterData.itemId);
 		}
 		
 		/// <summary>
@@ -213,15 +213,15 @@ namespace SkillPanels
 			string format = "";
 			if (controller.SelectedSkill.tpp.plainItemRef != null)
 			{
-				format = LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetCurrentUserData().Localize("jineng-yiwangtishi"), new string[]
+				format = LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetCurrentUserData().Localize("jineng-yiwangtishi"), new string[]
 				{
 					"skill",
 					controller.SelectedSkill.tpp.plainItemRef.Value.name
 				});
 			}
-			GameGlobals.abht().GetGuiManager().OpenMessageBox(format, MessageBox2.ButtonType.OKCancel, delegate
+			GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(format, MessageBox2.ButtonType.OKCancel, delegate
 			{
-				RequestSender.GetInstance().SendTripleRequestD(GameGlobals.abht().GetNetManager().wwi(), controller.SelectedCharacter.characterData.itemId, controller.SelectedSkill.tpp.dropId);
+				RequestSender.GetInstance().SendTripleRequestD(GameGlobals.GetInstance().GetNetManager().GetResultCode(), controller.SelectedCharacter.characterData.itemId, controller.SelectedSkill.tpp.dropId);
 			}, null, null);
 		}
 		

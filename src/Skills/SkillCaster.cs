@@ -64,7 +64,7 @@ namespace Skills
         {
             DebugLog.LogInfo("cast skill: " + skillId);
 
-			string skillIcon=GameGlobals.GetInstance().GetDataManager().vja().GetItem(skillId).Value.GetTitle();
+			string skillIcon=GameGlobals.GetInstance().GetDataManager().Skill().GetItem(skillId).Value.GetTitle();
             // The asset name is the card title passed through ApplySex with the actor's
             // pos; a missing asset returns null and logs, without adding a skill.
             SkillData data = ResourceManager.GetInstance().GetComponentFromAsset<SkillData>("SkillPrefabs/" + GameConstants2.ApplySex(skillIcon, controller.GetActorInfo().Sex));

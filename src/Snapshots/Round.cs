@@ -105,7 +105,7 @@ namespace Snapshots
         /// </summary>
         public Round()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             __sequence = (-1);
             __items = new List<Game.Entities.Entity>();
             __effects = new List<Protocol.Combat.AttackReport>();
@@ -118,7 +118,7 @@ namespace Snapshots
         /// </summary>
         public Round(byte[] __data)
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             __sequence = (-1);
             __items = new List<Game.Entities.Entity>();
             __effects = new List<Protocol.Combat.AttackReport>();

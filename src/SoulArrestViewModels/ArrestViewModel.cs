@@ -57,10 +57,10 @@ public class ArrestViewModel : ViewModelBase, IDisposable
 			this.subscription = new SubscriptionGroup();
 			// When the candidate data changes, both dictionaries are fetched again and the lists
 			// rebuilt. If this fires before a view is attached, tabEnslavedSoul is null.
-			this.subscription.SubscribeDefault(MessageKeys.abcc, delegate(ArmyEvent args)
+			this.subscription.SubscribeDefault(MessageKeys.REFINE_SOUL_INFO, delegate(ArmyEvent args)
 			{
-				this.ArrestCandidates = GameGlobals.abht().GetLocalPlayerState().wam.GetEntriesById();
-				this.EnemyCandidates = GameGlobals.abht().GetLocalPlayerState().wam.GetSecondaryEntriesById();
+				this.ArrestCandidates = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetEntriesById();
+				this.EnemyCandidates = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSecondaryEntriesById();
 				AttachView(tabEnslavedSoul);
 			});
 			// Every battle start causes the tab to close the soul page and wait for that battle's
@@ -70,8 +70,8 @@ public class ArrestViewModel : ViewModelBase, IDisposable
 				tabEnslavedSoul.SubscribeRefresh();
 			});
 
-			this.ArrestCandidates = GameGlobals.abht().GetLocalPlayerState().wam.GetEntriesById();
-			this.EnemyCandidates = GameGlobals.abht().GetLocalPlayerState().wam.GetSecondaryEntriesById();
+			this.ArrestCandidates = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetEntriesById();
+			this.EnemyCandidates = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSecondaryEntriesById();
 			UpdateHostVisibility();
 		}
 		/// <summary>
@@ -82,9 +82,9 @@ public class ArrestViewModel : ViewModelBase, IDisposable
 		public void AttachView(ArrestTab obj)
 		{
 			this.tabEnslavedSoul = obj;
-			geb(Laoyi, ColorPalette.OrangeColor + GameGlobals.abht().GetCurrentUserData().vco("lianhun-laoyiliebiao", false));
-			geb(Chouren, ColorPalette.OrangeColor + GameGlobals.abht().GetCurrentUserData().vco("lianhun-chourenliebiao", false));
-			geb(Guize, ColorPalette.OrangeColor + GameGlobals.abht().GetCurrentUserData().vco("lianhun-guize", false));
+			SetValue(Laoyi, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-laoyiliebiao", false));
+			SetValue(Chouren, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-chourenliebiao", false));
+			SetValue(Guize, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-guize", false));
 			this.ArrestItemsLIST.Clear();
 			this.EnemytemsLIST.Clear();
 			foreach (int key in this.ArrestCandidates.Keys)
@@ -93,12 +93,12 @@ public class ArrestViewModel : ViewModelBase, IDisposable
 			}
 			if (this.ArrestItemsLIST.Count <= 0)
 			{
-				geb(NoLaoyi, Visibility.Visible);
+				SetValue(NoLaoyi, Visibility.Visible);
 			}
 			else
 			{
-				geb(ArrestViewModel.ArrestItems, this.ArrestItemsLIST);
-				geb(NoLaoyi, Visibility.Hidden);
+				SetValue(ArrestViewModel.ArrestItems, this.ArrestItemsLIST);
+				SetValue(NoLaoyi, Visibility.Hidden);
 			}
 			foreach (int key in this.EnemyCandidates.Keys)
 			{
@@ -106,27 +106,27 @@ public class ArrestViewModel : ViewModelBase, IDisposable
 			}
 			if (this.EnemytemsLIST.Count <= 0)
 			{
-				geb(ArrestViewModel.NoChouren, Visibility.Visible);
+				SetValue(ArrestViewModel.NoChouren, Visibility.Visible);
 			}
 			else
 			{
-				geb(ArrestViewModel.EnemyItems, EnemytemsLIST);
-				geb(NoChouren, Visibility.Hidden);
+				SetValue(ArrestViewModel.EnemyItems, EnemytemsLIST);
+				SetValue(NoChouren, Visibility.Hidden);
 			}
 		}
 		public void UpdateHostVisibility()
 		{
 			// A value of -1 means there is no host, so the host panel is swapped for the no-host
 			// panel.
-			if (GameGlobals.abht().GetLocalPlayerState().wam.GetSlotStateCount() == -1)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSlotStateCount() == -1)
 			{
-				geb(ArrestViewModel.HaveHost, Visibility.Hidden);
-				geb(ArrestViewModel.NoHost, Visibility.Visible);
+				SetValue(ArrestViewModel.HaveHost, Visibility.Hidden);
+				SetValue(ArrestViewModel.NoHost, Visibility.Visible);
 			}
 			else
 			{
-				geb(ArrestViewModel.NoHost, Visibility.Hidden);
-				geb(ArrestViewModel.HaveHost, Visibility.Visible);
+				SetValue(ArrestViewModel.NoHost, Visibility.Hidden);
+				SetValue(ArrestViewModel.HaveHost, Visibility.Visible);
 			}
 		}
 
@@ -143,8 +143,8 @@ public class ArrestViewModel : ViewModelBase, IDisposable
 				if (item != null)
 				{
 					ArrestViewModel.SelectedItemId = item.SoulId;
-					geb(CheckLaoyi, true);
-					geb(SelectedEnemyItem, null);
+					SetValue(CheckLaoyi, true);
+					SetValue(SelectedEnemyItem, null);
 				}
 			}
 			if (prop == SelectedEnemyItem)
@@ -153,8 +153,8 @@ public class ArrestViewModel : ViewModelBase, IDisposable
 				if (item != null)
 				{
 					ArrestViewModel.SelectedItemId = item.SoulId;
-					geb(CheckLaoyi, true);
-					geb(SelectedItem, null);
+					SetValue(CheckLaoyi, true);
+					SetValue(SelectedItem, null);
 				}
 			}
 		}

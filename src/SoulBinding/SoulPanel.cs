@@ -44,15 +44,15 @@ public SoulPanel(PlayerRecord _data,bool flag)
 		{
 		// Elapsed seconds since the record's stored time; this seeds the cooling counter that
 		// runTime keeps advancing.
-		this.TimeXXX = GameGlobals.abht().GetLocalLogic().abko() - _data.GetAgility();
+		this.TimeXXX = GameGlobals.GetInstance().GetLocalLogic().abko() - _data.GetAgility();
       	// The timer task is started before any other property is bound, so the first Cooling text
       	// comes from this value.
-      	GameGlobals.abht().TaskManager.aclw(runTime(), 0u);
+      	GameGlobals.GetInstance().TaskManager.StartCoroutine(runTime(), 0u);
 		this.SoulUid = _data.uid;
-		geb(Quality,GameGlobals.abht().GetLocalPlayerState().wam.GetSoulBadgeKey(_data.GetStrength()));
-		geb(Icon,GameConstants2.ApplySex(GameGlobals.abht().GetDataManager().vjd().GetItem(_data.GetVitality()).urv.icon, _data.GetLuck()));
-		geb(Name,ColorPalette.PurpleColor + _data.name);
-		geb(Lv,"Lv:" + _data.lv);
+		SetValue(Quality,GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSoulBadgeKey(_data.GetStrength()));
+		SetValue(Icon,GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(_data.GetVitality()).urv.icon, _data.GetLuck()));
+		SetValue(Name,ColorPalette.PurpleColor + _data.name);
+		SetValue(Lv,"Lv:" + _data.lv);
 		// Yield is 3 per full 300 seconds, so 900 seconds gives 9; the cast drops any part of a
 		// block.
 		this.HunpoAmount=(int)(this.TimeXXX/300*3);
@@ -61,36 +61,36 @@ public SoulPanel(PlayerRecord _data,bool flag)
 			// and Hun at their defaults.
 			if (_data.GetStrength()==2) 
 			{
-			geb(Hunpo,GameGlobals.abht().GetCurrentUserData().vcj("lianhun-jinhun") + ": " + (int)(this.TimeXXX/300 * 1));
-			geb(Hun,"jinhun");
+			SetValue(Hunpo,GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-jinhun") + ": " + (int)(this.TimeXXX/300 * 1));
+			SetValue(Hun,"jinhun");
 			}
 			if (_data.GetStrength()==0) 
 			{
-			geb(Hunpo,GameGlobals.abht().GetCurrentUserData().vcj("lianhun-lanhun") + ": " + (int)(this.TimeXXX/300 * 5));
-			geb(Hun,"lanhun");
+			SetValue(Hunpo,GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-lanhun") + ": " + (int)(this.TimeXXX/300 * 5));
+			SetValue(Hun,"lanhun");
 			}
 			if (_data.GetStrength()==1) 
 			{
-			geb(Hunpo,GameGlobals.abht().GetCurrentUserData().vcj("lianhun-zihun") + ": " + (int)(this.TimeXXX/300 * 2));
-			geb(Hun,"zihun");
+			SetValue(Hunpo,GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-zihun") + ": " + (int)(this.TimeXXX/300 * 2));
+			SetValue(Hun,"zihun");
 			}
 		// Luck 0 selects one gender icon and every other value selects the other; the same value
 		// also chooses the icon variant above.
 		if (_data.GetLuck()==0) 
 			{
-			geb(GendarIcon,"xingbienan");
+			SetValue(GendarIcon,"xingbienan");
 			}
 		else
 			{
-			geb(GendarIcon,"xingbienv");
+			SetValue(GendarIcon,"xingbienv");
 			}
 		}else
 		{
-        geb(Icon,GameConstants2.ApplySex(GameGlobals.abht().GetDataManager().vjd().GetItem(_data.GetVitality()).urv.icon, _data.GetLuck()));
-		geb(Name,ColorPalette.PurpleColor + _data.name);
-		geb(Lv,"Lv:" + _data.lv);
-		geb(Cooling,GameGlobals.abht().GetCurrentUserData().vcj("fightingcapacity") + " : ");
-		geb(Hunpo,GameGlobals.abht().GetCurrentUserData().vcj("lianhun-shenfen") + " : " + GameGlobals.abht().GetCurrentUserData().vcj("lianhun-qizhu"));
+        SetValue(Icon,GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(_data.GetVitality()).urv.icon, _data.GetLuck()));
+		SetValue(Name,ColorPalette.PurpleColor + _data.name);
+		SetValue(Lv,"Lv:" + _data.lv);
+		SetValue(Cooling,GameGlobals.GetInstance().GetCurrentUserData().Localize("fightingcapacity") + " : ");
+		SetValue(Hunpo,GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-shenfen") + " : " + GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-qizhu"));
 		}
 		}
 	}
@@ -103,8 +103,8 @@ public SoulPanel(PlayerRecord _data,bool flag)
 	float time=5f;
 	int p = UnityEngine.Random.Range(1,5);
 	string ss="lianhun-qipaoshuohua-"+ll+"-"+p;
-	geb(TalkDes,GameGlobals.abht().GetCurrentUserData().vcj(ss));
-	GameGlobals.abht().TaskManager.aclw(RunTalk(time), 0u);
+	SetValue(TalkDes,GameGlobals.GetInstance().GetCurrentUserData().Localize(ss));
+	GameGlobals.GetInstance().TaskManager.StartCoroutine(RunTalk(time), 0u);
 	}
 	/// <summary>
 	/// Shows the bubble for about time seconds of frame time and then hides it. It also clears the
@@ -112,7 +112,7 @@ public SoulPanel(PlayerRecord _data,bool flag)
 	/// </summary>
 	IEnumerator RunTalk(float time)
 	{
-	geb(Talk,Visibility.Visible);
+	SetValue(Talk,Visibility.Visible);
 	while(time>0)
 		{
 		time -= Time.deltaTime;
@@ -120,7 +120,7 @@ public SoulPanel(PlayerRecord _data,bool flag)
 		}
 	if (time<=0) 
 		{
-		geb(Talk,Visibility.Hidden);
+		SetValue(Talk,Visibility.Hidden);
 		nu.ServantPanel.hasPendingAction=false;
 		}
 	yield return null;
@@ -133,7 +133,7 @@ public SoulPanel(PlayerRecord _data,bool flag)
 	{
 	while(TimeXXX<86400)
 		{
-		geb(Cooling,GameGlobals.abht().GetCurrentUserData().vcj("lianhun-laoyishijian") + " : " + GameHelpers.FormatClock((int)TimeXXX));
+		SetValue(Cooling,GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-laoyishijian") + " : " + GameHelpers.FormatClock((int)TimeXXX));
 		TimeXXX +=Time.deltaTime;
 		yield return null;
 		}

@@ -31,9 +31,9 @@ public class ArrestTab : BaseWindow
 		/// </summary>
 		public void ClickArrest(StateButton btn)
 		{
-			if (RefiningSoulViewModel.OwnedSoulCount >= GameGlobals.abht().GetLocalPlayerState().wam.GetSlotCount() + 1)
+			if (RefiningSoulViewModel.OwnedSoulCount >= GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSlotCount() + 1)
 			{
-				GameGlobals.abht().GetGuiManager().acss(GameGlobals.abht().GetDataManager().vjn().GetItem(-2032).urv.des, MessageBox2.ButtonType.OK, null, null, null);
+				GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetDataManager().FailTip().GetItem(-2032).urv.des, MessageBox2.ButtonType.OK, null, null, null);
 			}
 			else
 			{
@@ -54,13 +54,13 @@ public class ArrestTab : BaseWindow
 			subscription = EventBus.Subscribe(MessageKeys.BattleEnd);
 			subscription.Handler = delegate(ArmyEvent args)
 			{
-				GameGlobals.abht().GetGuiManager().actx();
+				GameGlobals.GetInstance().GetGuiManager().OpenSoul();
 				subscription.Unsubscribe();
 			};
 		}
 		private void RefreshReduceCooldown()
 		{
-			SoulPage soulHouseWindow = GameGlobals.abht().GetGuiManager().acvh<SoulPage>();
+			SoulPage soulHouseWindow = GameGlobals.GetInstance().GetGuiManager().acvh<SoulPage>();
 			if (soulHouseWindow != null)
 			{
 				soulHouseWindow.Release();

@@ -393,8 +393,8 @@ namespace SoulFusion
                     {
                         // The next attempt's price comes from the price table row CurrentCount +
                         // 1. For example, after 2 uses, row 3 is shown.
-                        CountText = GameGlobals.Instance().GetCurrentUserData().FormatString("lianhun-haikemianfeixipai", new object[] { "Count", ColorPalette.GreenColor + (LimitCount - CurrentCount) + ColorPalette.DefaultColor, "Num", GameGlobals.Instance().GetDataManager().vln().GetItem(CurrentCount + 1).Common.GetThreshold() });
-                        ItemNameText = GameHelpers.GetWalletIconKey((int)GameGlobals.Instance().GetDataManager().vln().GetItem(CurrentCount + 1).Common.GetConditionType());
+                        CountText = GameGlobals.Instance().GetCurrentUserData().FormatString("lianhun-haikemianfeixipai", new object[] { "Count", ColorPalette.GreenColor + (LimitCount - CurrentCount) + ColorPalette.DefaultColor, "Num", GameGlobals.Instance().GetDataManager().ShuffleCard().GetItem(CurrentCount + 1).Common.GetThreshold() });
+                        ItemNameText = GameHelpers.GetWalletIconKey((int)GameGlobals.Instance().GetDataManager().ShuffleCard().GetItem(CurrentCount + 1).Common.GetConditionType());
                     }
                     else
                     {

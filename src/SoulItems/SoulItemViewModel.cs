@@ -60,7 +60,7 @@ namespace SoulItems
 		{
 			while (this.elapsedTime < 86400f)
 			{
-				this.geb(SoulItemViewModel.Cooling, string.Concat(GameGlobals.abht().GetCurrentUserData().Localize("lianhun-laoyishijian"), " : ", GameHelpers.FormatClock((int)this.elapsedTime)));
+				this.SetValue(SoulItemViewModel.Cooling, string.Concat(GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-laoyishijian"), " : ", GameHelpers.FormatClock((int)this.elapsedTime)));
 				this.elapsedTime += Time.deltaTime;
 				yield return null;
 			}
@@ -71,29 +71,29 @@ namespace SoulItems
 		{
 			this.ItemKind = itemKind;
 			this.UnlockStage = unlockStage;
-			this.geb(SoulItemViewModel.Background, "huoban-cangku-ck");
+			this.SetValue(SoulItemViewModel.Background, "huoban-cangku-ck");
 			if (record != null)
 			{
 				// elapsedTime is the current time minus the start time kept in GetAgility().
-				this.elapsedTime = GameGlobals.abht().GetLocalLogic().abko() - record.GetAgility();
-				GameGlobals.abht().TaskManager.aclw(this.CoolingTimer(), 0u);
-				this.geb(SoulItemViewModel.Category, "Boss");
-				this.geb(SoulItemViewModel.Quality, GameGlobals.abht().GetLocalPlayerState().Reservation.GetSoulBadgeKey(record.GetStrength()));
-				this.geb(SoulItemViewModel.Icon, GameConstants2.ApplySex(GameGlobals.abht().GetDataManager().vjd().GetItem(record.GetVitality()).urv.icon, record.GetLuck()));
-				this.geb(SoulItemViewModel.ItemName, string.Concat(ColorPalette.YellowColor, record.name));
-				this.geb(SoulItemViewModel.Level, string.Concat(ColorPalette.DefaultColor, "LV  ", record.lv));
-				this.geb(SoulItemViewModel.ButtonHeight, 40);
+				this.elapsedTime = GameGlobals.GetInstance().GetLocalLogic().abko() - record.GetAgility();
+				GameGlobals.GetInstance().TaskManager.StartCoroutine(this.CoolingTimer(), 0u);
+				this.SetValue(SoulItemViewModel.Category, "Boss");
+				this.SetValue(SoulItemViewModel.Quality, GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSoulBadgeKey(record.GetStrength()));
+				this.SetValue(SoulItemViewModel.Icon, GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(record.GetVitality()).urv.icon, record.GetLuck()));
+				this.SetValue(SoulItemViewModel.ItemName, string.Concat(ColorPalette.YellowColor, record.name));
+				this.SetValue(SoulItemViewModel.Level, string.Concat(ColorPalette.DefaultColor, "LV  ", record.lv));
+				this.SetValue(SoulItemViewModel.ButtonHeight, 40);
 				// GetLuck() of 0 selects the male icon and talk group 13; any other value selects
 				// the female icon and group 14.
 				if (record.GetLuck() == 0)
 				{
 					this.talkGroup = 13;
-					this.geb(SoulItemViewModel.GenderIcon, "xingbienan");
+					this.SetValue(SoulItemViewModel.GenderIcon, "xingbienan");
 				}
 				else
 				{
 					this.talkGroup = 14;
-					this.geb(SoulItemViewModel.GenderIcon, "xingbienv");
+					this.SetValue(SoulItemViewModel.GenderIcon, "xingbienv");
 				}
 				// Range(1, 3) with an int upper bound excluded gives 1 or 2, so the bubble shows
 				// on about half the slots.
@@ -104,23 +104,23 @@ namespace SoulItems
 			}
 			else
 			{
-				this.geb(SoulItemViewModel.Level, GameGlobals.abht().GetCurrentUserData().Localize("lianhun-wupuren"));
-				this.geb(SoulItemViewModel.ButtonHeight, 30);
+				this.SetValue(SoulItemViewModel.Level, GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-wupuren"));
+				this.SetValue(SoulItemViewModel.ButtonHeight, 30);
 			}
 			// Locked slots overwrite the icon, label and background set above, so this block must
 			// stay after the record branch.
 			if (itemKind == 1)
 			{
-				this.geb(SoulItemViewModel.Category, "Soul");
-				this.geb(SoulItemViewModel.Icon, "lianhunsuo");
-				this.geb(SoulItemViewModel.Background, "huoban-cangku-ck");
-				this.geb(SoulItemViewModel.Level, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("lianhun-qinukaiqi", new object[]
+				this.SetValue(SoulItemViewModel.Category, "Soul");
+				this.SetValue(SoulItemViewModel.Icon, "lianhunsuo");
+				this.SetValue(SoulItemViewModel.Background, "huoban-cangku-ck");
+				this.SetValue(SoulItemViewModel.Level, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("lianhun-qinukaiqi", new object[]
 				{
 					"Num",
-					GameGlobals.abht().GetDataManager().vlq().GetItem(unlockStage).urv.Amount
+					GameGlobals.GetInstance().GetDataManager().ServantExtend().GetItem(unlockStage).urv.Amount
 				}));
-				this.geb(SoulItemViewModel.ButtonHeight, 30);
-				int lv = GameGlobals.abht().GetLocalPlayerState().Progress.Lv;
+				this.SetValue(SoulItemViewModel.ButtonHeight, 30);
+				int lv = GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv;
 				// Below level 4, stage 2 asks for 4 and stage 3 asks for 7. From level 4 to 6 only
 				// stage 3 stays locked, and from 7 up nothing is locked.
 				if (lv < 4)
@@ -129,8 +129,8 @@ namespace SoulItems
 					{
 						if (this.UnlockStage == 2)
 						{
-							this.geb(SoulItemViewModel.ButtonHeight, 40);
-							this.geb(SoulItemViewModel.Level, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("lianhun-VIPdengjibugou", new object[]
+							this.SetValue(SoulItemViewModel.ButtonHeight, 40);
+							this.SetValue(SoulItemViewModel.Level, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("lianhun-VIPdengjibugou", new object[]
 							{
 								"Num",
 								4
@@ -138,8 +138,8 @@ namespace SoulItems
 						}
 						else
 						{
-							this.geb(SoulItemViewModel.ButtonHeight, 40);
-							this.geb(SoulItemViewModel.Level, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("lianhun-VIPdengjibugou", new object[]
+							this.SetValue(SoulItemViewModel.ButtonHeight, 40);
+							this.SetValue(SoulItemViewModel.Level, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("lianhun-VIPdengjibugou", new object[]
 							{
 								"Num",
 								7
@@ -148,19 +148,19 @@ namespace SoulItems
 						// Disabling selection here only greys the row; OnPropertyChanged still
 						// checks the level itself when a locked slot gets selected.
 						ItemsControl.SetCanSelect(this, false);
-						this.geb(SoulItemViewModel.Background, "lianhun-huitailan");
+						this.SetValue(SoulItemViewModel.Background, "lianhun-huitailan");
 					}
 				}
 				else if (lv < 7 && this.UnlockStage == 3)
 				{
-					this.geb(SoulItemViewModel.ButtonHeight, 40);
-					this.geb(SoulItemViewModel.Level, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("lianhun-VIPdengjibugou", new object[]
+					this.SetValue(SoulItemViewModel.ButtonHeight, 40);
+					this.SetValue(SoulItemViewModel.Level, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("lianhun-VIPdengjibugou", new object[]
 					{
 						"Num",
 						7
 					}));
 					ItemsControl.SetCanSelect(this, false);
-					this.geb(SoulItemViewModel.Background, "lianhun-huitailan");
+					this.SetValue(SoulItemViewModel.Background, "lianhun-huitailan");
 				}
 			}
 		}
@@ -177,19 +177,19 @@ namespace SoulItems
 				"-",
 				line
 			});
-			this.geb(SoulItemViewModel.TalkText, GameGlobals.abht().GetCurrentUserData().Localize(key));
-			GameGlobals.abht().TaskManager.aclw(this.HideTalkAfter(delay), 0u);
+			this.SetValue(SoulItemViewModel.TalkText, GameGlobals.GetInstance().GetCurrentUserData().Localize(key));
+			GameGlobals.GetInstance().TaskManager.StartCoroutine(this.HideTalkAfter(delay), 0u);
 		}
 		
 		private IEnumerator HideTalkAfter(float time)
 		{
-			this.geb(SoulItemViewModel.TalkVisibility, GuiCore.Visibility.Visible);
+			this.SetValue(SoulItemViewModel.TalkVisibility, GuiCore.Visibility.Visible);
 			while (time > 0f)
 			{
 				time -= Time.deltaTime;
 				yield return null;
 			}
-			this.geb(SoulItemViewModel.TalkVisibility, GuiCore.Visibility.Hidden);
+			this.SetValue(SoulItemViewModel.TalkVisibility, GuiCore.Visibility.Hidden);
 			// Clears the shared ServantPanel flag when the bubble hides.
 			ServantPanel.hasPendingAction = false;
 			yield return null;

@@ -49,20 +49,20 @@ namespace SoulModels
 
         public void LoadSoulTexts()
         {
-            this.geb(Lianhun, ColorPalette.WhiteColor + GameGlobals.abht().GetCurrentUserData().Translate("lianhun-lianhun", false));
-            this.geb(Laoyi, ColorPalette.WhiteColor + GameGlobals.abht().GetCurrentUserData().Translate("lianhun-laoyi", false));
-            this.geb(Hudong, ColorPalette.WhiteColor + GameGlobals.abht().GetCurrentUserData().Translate("lianhun-hudong", false));
-            this.geb(ZhengjiuHaoyou, ColorPalette.WhiteColor + GameGlobals.abht().GetCurrentUserData().Translate("lianhun-zhengjiuhaoyou", false));
+            this.SetValue(Lianhun, ColorPalette.WhiteColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-lianhun", false));
+            this.SetValue(Laoyi, ColorPalette.WhiteColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-laoyi", false));
+            this.SetValue(Hudong, ColorPalette.WhiteColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-hudong", false));
+            this.SetValue(ZhengjiuHaoyou, ColorPalette.WhiteColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-zhengjiuhaoyou", false));
         }
 
         private void OnVitalityChanged(ArmyEvent e)
         {
-            float num = GameGlobals.abht().GetLocalPlayerState().SyncVersion();
+            float num = GameGlobals.GetInstance().GetLocalPlayerState().SyncVersion();
             // The gauge is scaled to a cap of 120. For example, 90 stamina gives a fill of 0.75
             // and the text "90/120". Stamina above 120 overfills the gauge.
-            this.geb(Curtili, num / 120f);
+            this.SetValue(Curtili, num / 120f);
             // Casting to int drops any fraction from the displayed number, so 89.6 is shown as 89.
-            this.geb(Tili, ((int)num) + "/" + 120);
+            this.SetValue(Tili, ((int)num) + "/" + 120);
         }
 
         public void Reserved()

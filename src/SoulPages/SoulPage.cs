@@ -27,7 +27,7 @@ namespace SoulPages
 
         public void BugHp(global::Controls.StateButton btn)
         {
-            GameGlobals.abht().GetLocalPlayerState().BuyActivityTickets();
+            GameGlobals.GetInstance().GetLocalPlayerState().BuyActivityTickets();
         }
 
         /// <summary>
@@ -98,19 +98,19 @@ namespace SoulPages
                 }
                 if (tabType == typeof(RefiningSoulTab.RefiningSoulTab2))
                 {
-                    this.currentTab = GameGlobals.abht().GetGuiManager().OpenRefiningSoul();
+                    this.currentTab = GameGlobals.GetInstance().GetGuiManager().OpenRefiningSoul();
                 }
                 if (tabType == typeof(SoulBindingUi.ArrestTab))
                 {
-                    this.currentTab = GameGlobals.abht().GetGuiManager().OpenEnslavedSoul();
+                    this.currentTab = GameGlobals.GetInstance().GetGuiManager().OpenEnslavedSoul();
                 }
                 if (tabType == typeof(nt.InteractionTab))
                 {
-                    this.currentTab = GameGlobals.abht().GetGuiManager().OpenInteractionSoul();
+                    this.currentTab = GameGlobals.GetInstance().GetGuiManager().OpenInteractionSoul();
                 }
                 if (tabType == typeof(SalvationSoulUi.TabSalvationSoul))
                 {
-                    this.currentTab = GameGlobals.abht().GetGuiManager().OpenSalvationSoul();
+                    this.currentTab = GameGlobals.GetInstance().GetGuiManager().OpenSalvationSoul();
                 }
             }
         }

@@ -12,8 +12,8 @@ namespace StatLabels
 		/// </summary>
 		public StatLabel(string sName, string sValue)
 		{
-			geb(LabelName, sName);
-			geb(LabelValue, sValue);
+			SetValue(LabelName, sName);
+			SetValue(LabelValue, sValue);
 		}
 	}
 }

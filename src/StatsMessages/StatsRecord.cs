@@ -26,10 +26,6 @@ public int GetField4(){return field4;}
 public void SetField4(int value){field4 = value; cachedSize = 0;}
 public int GetField5(){return field5;}
 public void SetField5(int value){field5 = value; cachedSize = 0;}
-// The army creation costs (money, then rmb) under the names ArmyCreateViewModel reads: getters
-// four names apart in declaration order, so columns 2 and 4 or 3 and 5; 2 and 4 are chosen.
-public int aebs(){return GetField2();}
-public int aebw(){return GetField4();}
 public StatsRecord()
 {
     Bootstrap3.Initialize();

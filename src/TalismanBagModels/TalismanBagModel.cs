@@ -111,8 +111,8 @@ namespace TalismanBagModels
         private ObservableList<IconLabel> BuildSplitList(int configId, int level)
         {
             ObservableList<IconLabel> labels = new ObservableList<IconLabel>();
-            TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-            ItemRef<ItemInfo> item = GameGlobals.abht().GetDataManager().vjp().GetItem(configId);
+            TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
+            ItemRef<ItemInfo> item = GameGlobals.GetInstance().GetDataManager().Talisman().GetItem(configId);
             if (item.Value.GetAttr8() > 0)
             {
                 int num = item.Value.GetAttr8();
@@ -143,7 +143,7 @@ namespace TalismanBagModels
             // Slot 0 is always the main player. It is followed by each partner and then padded
             // with unselectable -1 entries up to 9 in total.
             this.roleItems.Add(new RoleItem(GameConstants.GameConstants2.MinRoleId));
-            List<PlayerProfile2> list = GameGlobals.abht().GetLocalPlayerState().wbs();
+            List<PlayerProfile2> list = GameGlobals.GetInstance().GetLocalPlayerState().GetWorkingPartners();
             for (int i = 0; i < list.Count; i++)
             {
                 this.roleItems.Add(new RoleItem(list[i].partnerId));
@@ -152,8 +152,8 @@ namespace TalismanBagModels
             {
                 this.roleItems.Add(new RoleItem(-1));
             }
-            this.geb(Roles, this.roleItems);
-            this.geb(SelectedRole, this.roleItems[0]);
+            this.SetValue(Roles, this.roleItems);
+            this.SetValue(SelectedRole, this.roleItems[0]);
             // RefreshBag runs after SelectedRole is set, because the role change has already
             // rebuilt the equipped slots for role 0.
             this.RefreshBag();
@@ -187,7 +187,7 @@ namespace TalismanBagModels
         public void RefreshBag()
         {
             this.bagItems.Clear();
-            List<ItemRecord> list = GameGlobals.abht().GetLocalPlayerState().waa.GetPendingTalismans();
+            List<ItemRecord> list = GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetPendingTalismans();
             // The bag is always 32 cells. Cells past the number of pending talismans are empty and
             // cannot be selected.
             for (int i = 0; i < 32; i++)
@@ -201,19 +201,19 @@ namespace TalismanBagModels
                 this.bagItems.Add(item);
                 ItemsControl.SetCanSelect(item, false);
             }
-            this.geb(BagList, this.bagItems);
+            this.SetValue(BagList, this.bagItems);
             // Keeps the previous bag selection, limited to the last real item. A preferred index
             // of 0 falls through to the branch that selects the first cell.
             if ((this.ShowType == CurrShowType.Bag) && (this.PreferredBagIndex != 0))
             {
                 // If the bag is empty this gives -1, and the indexer below would throw.
                 this.PreferredBagIndex = Mathf.Min(this.PreferredBagIndex, list.Count - 1);
-                this.geb(SelectedBag, this.bagItems[this.PreferredBagIndex]);
+                this.SetValue(SelectedBag, this.bagItems[this.PreferredBagIndex]);
                 this.ShowType = CurrShowType.Bag;
             }
             else if ((this.ShowType == CurrShowType.Bag) && (list.Count > 0))
             {
-                this.geb(SelectedBag, this.bagItems[0]);
+                this.SetValue(SelectedBag, this.bagItems[0]);
             }
             // bagItems always ends up with 32 entries at this point, so this branch never runs.
             if (this.bagItems.Count == 0)
@@ -227,7 +227,7 @@ namespace TalismanBagModels
             ObservableList<BodyItem> bodyItems = new ObservableList<BodyItem>();
             // Equipped slots are numbered from 1 and padded up to 8, matching slot indexes that
             // BodyItem uses for its unlock checks.
-            List<ItemRecord> list = GameGlobals.abht().GetLocalPlayerState().waa.GetTalismansByGroup(this.SelectedRoleId);
+            List<ItemRecord> list = GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetTalismansByGroup(this.SelectedRoleId);
             int rank = -1;
             for (int i = 0; i < list.Count; i++)
             {
@@ -241,56 +241,56 @@ namespace TalismanBagModels
             {
                 bodyItems.Add(new BodyItem(null, j + 1, this.SelectedRoleId));
             }
-            this.geb(BodyList, bodyItems);
+            this.SetValue(BodyList, bodyItems);
             // The previous selection is restored only if the same talisman is still equipped on
             // this role.
             if (rank != -1)
             {
-                this.geb(SelectedBody, bodyItems[rank]);
+                this.SetValue(SelectedBody, bodyItems[rank]);
                 this.ShowType = CurrShowType.Body;
             }
         }
 
         public void RefreshItemDetails()
         {
-            this.geb(ShowMessage, Visibility.Visible);
+            this.SetValue(ShowMessage, Visibility.Visible);
             // An Attr12 of zero marks an item that cannot be upgraded. It shows only its level and
             // a fixed description.
             if (this.SelectedItem.Config.GetAttr12() == 0)
             {
-                this.geb(CannotUp, Visibility.Hidden);
-                this.geb(ExpDes, ColorPalette.GreenColor + "LV" + this.SelectedItem.Slot);
-                this.geb(AttrDes, GameGlobals.abht().GetCurrentUserData().Localize("fabao-jinghunshi"));
-                this.geb(MaxLv, "");
-                this.geb(NotMax, Visibility.Hidden);
+                this.SetValue(CannotUp, Visibility.Hidden);
+                this.SetValue(ExpDes, ColorPalette.GreenColor + "LV" + this.SelectedItem.Slot);
+                this.SetValue(AttrDes, GameGlobals.GetInstance().GetCurrentUserData().Localize("fabao-jinghunshi"));
+                this.SetValue(MaxLv, "");
+                this.SetValue(NotMax, Visibility.Hidden);
             }
             else if (this.SelectedItem.Config.GetAttr2() == this.SelectedItem.Slot)
             {
-                this.geb(CannotUp, Visibility.Visible);
-                this.geb(UpEnabled, false);
-                this.geb(ExpDes, "Lv: " + this.SelectedItem.Slot + GameGlobals.abht().GetCurrentUserData().Localize("fabao-yidashangxian"));
-                this.geb(AttrDes, GameGlobals.abht().GetLocalPlayerState().waa.BuildSkillText(this.SelectedItem.ConfigId, this.SelectedItem.Slot));
-                this.geb(MaxLv, "");
-                this.geb(NotMax, Visibility.Hidden);
+                this.SetValue(CannotUp, Visibility.Visible);
+                this.SetValue(UpEnabled, false);
+                this.SetValue(ExpDes, "Lv: " + this.SelectedItem.Slot + GameGlobals.GetInstance().GetCurrentUserData().Localize("fabao-yidashangxian"));
+                this.SetValue(AttrDes, GameGlobals.GetInstance().GetLocalPlayerState().Craft.BuildSkillText(this.SelectedItem.ConfigId, this.SelectedItem.Slot));
+                this.SetValue(MaxLv, "");
+                this.SetValue(NotMax, Visibility.Hidden);
             }
             else
             {
-                this.geb(CannotUp, Visibility.Visible);
-                this.geb(UpEnabled, true);
-                this.geb(ExpDes, GameGlobals.abht().GetLocalPlayerState().waa.BuildLevelUpText(this.SelectedItem.ConfigId, this.SelectedItem.Slot));
-                this.geb(AttrDes, GameGlobals.abht().GetLocalPlayerState().waa.BuildSkillText(this.SelectedItem.ConfigId, this.SelectedItem.Slot));
-                this.geb(MaxLv, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("fabao-shangxian", new object[] { "num", this.SelectedItem.Config.GetAttr2() }));
-                this.geb(NotMax, Visibility.Visible);
+                this.SetValue(CannotUp, Visibility.Visible);
+                this.SetValue(UpEnabled, true);
+                this.SetValue(ExpDes, GameGlobals.GetInstance().GetLocalPlayerState().Craft.BuildLevelUpText(this.SelectedItem.ConfigId, this.SelectedItem.Slot));
+                this.SetValue(AttrDes, GameGlobals.GetInstance().GetLocalPlayerState().Craft.BuildSkillText(this.SelectedItem.ConfigId, this.SelectedItem.Slot));
+                this.SetValue(MaxLv, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("fabao-shangxian", new object[] { "num", this.SelectedItem.Config.GetAttr2() }));
+                this.SetValue(NotMax, Visibility.Visible);
             }
-            this.geb(Icon, this.SelectedItem.Config.icon);
-            this.geb(SplitList, this.BuildSplitList(this.SelectedItem.ConfigId, this.SelectedItem.Slot));
-            this.geb(NameText, ColorPalette.GetLevelColor(this.SelectedItem.Config.GetAttr1()) + this.SelectedItem.Config.name);
+            this.SetValue(Icon, this.SelectedItem.Config.icon);
+            this.SetValue(SplitList, this.BuildSplitList(this.SelectedItem.ConfigId, this.SelectedItem.Slot));
+            this.SetValue(NameText, ColorPalette.GetLevelColor(this.SelectedItem.Config.GetAttr1()) + this.SelectedItem.Config.name);
             this.UpdateUpDownText();
         }
 
         public void HideMessage()
         {
-            this.geb(ShowMessage, Visibility.Hidden);
+            this.SetValue(ShowMessage, Visibility.Hidden);
         }
 
         private void OnTalismanInfo(ArmyEvent e)
@@ -299,7 +299,7 @@ namespace TalismanBagModels
             this.RefreshBag();
             // The selection is dropped when its talisman no longer exists, for example after it
             // has been broken down.
-            if ((this.SelectedItem != null) && (GameGlobals.abht().GetLocalPlayerState().waa.GetTalismanEntry(this.SelectedItem.Rank) == null))
+            if ((this.SelectedItem != null) && (GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetTalismanEntry(this.SelectedItem.Rank) == null))
             {
                 this.ShowType = CurrShowType.None;
             }
@@ -315,20 +315,20 @@ namespace TalismanBagModels
             // cached in SelectedItem. The check assumes SelectedItem is not null.
             if ((talisman != null) && (talisman.lv > this.SelectedItem.Slot))
             {
-                GameGlobals.abht().TaskManager.aclw(this.PlayPromoteEffect(), 0);
+                GameGlobals.GetInstance().TaskManager.StartCoroutine(this.PlayPromoteEffect(), 0);
             }
         }
 
         public void UpdateUpDownText()
         {
-            TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
+            TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
             if (this.ShowType == CurrShowType.Bag)
             {
-                this.geb(UpDownText, localizer.Translate("fabao-peidai", false));
+                this.SetValue(UpDownText, localizer.Translate("fabao-peidai", false));
             }
             else if (this.ShowType == CurrShowType.Body)
             {
-                this.geb(UpDownText, localizer.Translate("btn-xiexia", false));
+                this.SetValue(UpDownText, localizer.Translate("btn-xiexia", false));
             }
         }
 
@@ -336,7 +336,7 @@ namespace TalismanBagModels
         {
             if (this.ShowType == CurrShowType.None)
             {
-                this.geb(ShowMessage, Visibility.Hidden);
+                this.SetValue(ShowMessage, Visibility.Hidden);
             }
         }
 
@@ -352,7 +352,7 @@ namespace TalismanBagModels
                     this.RefreshBody();
                     // Changing hero clears the equipped selection, and clears the details panel if
                     // it was showing an equipped item.
-                    this.geb(SelectedBody, null);
+                    this.SetValue(SelectedBody, null);
                     if (this.ShowType == CurrShowType.Body)
                     {
                         this.ShowType = CurrShowType.None;
@@ -370,7 +370,7 @@ namespace TalismanBagModels
                     this.RefreshItemDetails();
                     // Choosing an equipped item clears the bag selection. That re-enters this
                     // handler with null, which makes no change.
-                    this.geb(SelectedBag, null);
+                    this.SetValue(SelectedBag, null);
                 }
             }
             else if (pro == SelectedBag)
@@ -392,13 +392,13 @@ namespace TalismanBagModels
                     if (this.SelectedItem == null)
                     {
                         this.HideMessage();
-                        this.geb(SelectedBag, null);
+                        this.SetValue(SelectedBag, null);
                     }
                     else
                     {
                         this.RefreshItemDetails();
                     }
-                    this.geb(SelectedBody, null);
+                    this.SetValue(SelectedBody, null);
                 }
             }
         }

@@ -30,7 +30,7 @@ namespace TalismanBagViews
             TalismanBagModel.CurrShowType showType = (this.DataContext as TalismanBagModel).ShowType;
             if (showType == TalismanBagModel.CurrShowType.Body)
             {
-                GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetDataManager().vjn().GetItem(-1888).Value.des, MessageBox2.ButtonType.OK, null, null, null);
+                GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetDataManager().FailTip().GetItem(-1888).Value.des, MessageBox2.ButtonType.OK, null, null, null);
             }
             else
             {
@@ -56,7 +56,7 @@ namespace TalismanBagViews
                         // down.
                         confirmCall = new Action(context.ConfirmSplit);
                     }
-                    GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetCurrentUserData().Localize("fabao-fenjiequeren"), MessageBox2.ButtonType.OK, confirmCall, null, null);
+                    GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetCurrentUserData().Localize("fabao-fenjiequeren"), MessageBox2.ButtonType.OK, confirmCall, null, null);
                 }
             }
         }

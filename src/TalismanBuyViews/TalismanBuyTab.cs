@@ -23,7 +23,7 @@ namespace TalismanBuyViews
         {
             Action call = null;
             TalismanPanel panel = this.DataContext as TalismanPanel;
-            TextLocalizer localizer = GameGlobals.abht().GetDataManager().vje();
+            TextLocalizer localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             // If Attr4, Attr5 and Attr6 are all zero or less, the click does nothing and no
             // confirmation is shown.
             if (((panel.SelectedEntry.GetAttr4() > 0) || (panel.SelectedEntry.GetAttr5() > 0)) || (panel.SelectedEntry.GetAttr6() > 0))
@@ -31,19 +31,19 @@ namespace TalismanBuyViews
                 // The three requirements are checked in order: maximum level against Attr4, used
                 // slots against Attr5, unlocked count against Attr6. The first one that fails
                 // shows the same preset message.
-                if (GameGlobals.abht().GetLocalPlayerState().waa.GetMaxLevel() < panel.SelectedEntry.GetAttr4())
+                if (GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetMaxLevel() < panel.SelectedEntry.GetAttr4())
                 {
-                    GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetDataManager().vjn().GetItem(-1889).Value.des, MessageBox2.ButtonType.OK, null, null, null);
+                    GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetDataManager().FailTip().GetItem(-1889).Value.des, MessageBox2.ButtonType.OK, null, null, null);
                     return;
                 }
-                if (GameGlobals.abht().GetLocalPlayerState().waa.GetUsedSlots() < panel.SelectedEntry.GetAttr5())
+                if (GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetUsedSlots() < panel.SelectedEntry.GetAttr5())
                 {
-                    GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetDataManager().vjn().GetItem(-1889).Value.des, MessageBox2.ButtonType.OK, null, null, null);
+                    GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetDataManager().FailTip().GetItem(-1889).Value.des, MessageBox2.ButtonType.OK, null, null, null);
                     return;
                 }
-                if (GameGlobals.abht().GetLocalPlayerState().waa.GetUnlockedCount() < panel.SelectedEntry.GetAttr6())
+                if (GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetUnlockedCount() < panel.SelectedEntry.GetAttr6())
                 {
-                    GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetDataManager().vjn().GetItem(-1889).Value.des, MessageBox2.ButtonType.OK, null, null, null);
+                    GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetDataManager().FailTip().GetItem(-1889).Value.des, MessageBox2.ButtonType.OK, null, null, null);
                 }
                 else
                 {
@@ -51,7 +51,7 @@ namespace TalismanBuyViews
                     {
                         call = new Action(this.ConfirmBuy);
                     }
-                    GameGlobals.abht().GetGuiManager().OpenMessageBox(localizer.Localize("fabao-duihuanqueren"), MessageBox2.ButtonType.OK, call, null, null);
+                    GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(localizer.Localize("fabao-duihuanqueren"), MessageBox2.ButtonType.OK, call, null, null);
                 }
             }
         }

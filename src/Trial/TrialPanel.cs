@@ -83,21 +83,21 @@ namespace Trial
 		public TrialPanel(TenCutPanels.TenCutPanel panel)
 		{
 			// Every list built later in this class takes its text from this localizer.
-			this.localizer = GameGlobals.abht().GetDataManager().vje();
+			this.localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
 			this.oppItems = new ObservableList<OpponentItem>();
 			this.recordItems = new ObservableList<RecordItem>();
 			this.opponents = new List<Character>();
 			this.oppInfoSubscription = EventBus.Subscribe(MessageKeys.TenCutOppInfo);
 			this.oppInfoSubscription.Handler = new Action<ArmyEvent>(this.OnOppInfo);
-			this.battleRecordSubscription = EventBus.Subscribe(MessageKeys.abcy);
+			this.battleRecordSubscription = EventBus.Subscribe(MessageKeys.BATTLE_RECORD);
 			// On a battle record event the choice is stored under "TenCut:battleRecord" and handed
 			// to local logic before the opened panel is refreshed. The cast yields null for a
 			// non-ChoiceRecord event, and record.Choice then throws.
 			this.battleRecordSubscription.Handler = delegate(ArmyEvent args)
 			{
 				ChoiceRecord record = (object)args as ChoiceRecord;
-				GameGlobals.abht().GetUiManager().vok("TenCut:battleRecord", record.Choice.GetLabels());
-				GameGlobals.abht().GetLocalLogic().StartTenCutBattle(record.Choice, record.IsActive);
+				GameGlobals.GetInstance().GetUiManager().vok("TenCut:battleRecord", record.Choice.GetLabels());
+				GameGlobals.GetInstance().GetLocalLogic().StartTenCutBattle(record.Choice, record.IsActive);
 				panel.RefreshOpenedPanel();
 			};
 			this.buffInfoSubscription = EventBus.Subscribe(MessageKeys.TenCutBuffInfo);
@@ -107,8 +107,8 @@ namespace Trial
 			this.recordInfoSubscription = EventBus.Subscribe(MessageKeys.TenCutRecordInfo);
 			this.recordInfoSubscription.Handler = new Action<ArmyEvent>(this.OnRecordInfo);
 			// The explanation and gain tip are set once here and never refreshed by any event.
-			this.geb(TrialPanel.ExplainText, this.localizer.Localize("shilianzhan-jiesuanshuoming"));
-			this.geb(TrialPanel.GainTip, ColorPalette.GreenColor + this.localizer.LocalizeFormatWith(false, "shilianzhan-zengyixiaoguo", new object[0]));
+			this.SetValue(TrialPanel.ExplainText, this.localizer.Localize("shilianzhan-jiesuanshuoming"));
+			this.SetValue(TrialPanel.GainTip, ColorPalette.GreenColor + this.localizer.LocalizeFormatWith(false, "shilianzhan-zengyixiaoguo", new object[0]));
 			// Opponents must be loaded before ShowBattleResult, which reads this.opponents.
 			this.RefreshOpponents();
 			this.RefreshBuffs();
@@ -116,7 +116,7 @@ namespace Trial
 			// The "TenCut:battleEnd" flag is checked for existence first, because the unboxing
 			// cast would throw on null. The flag is not cleared here, so every construction while
 			// it stays true shows the result box again.
-			if (GameGlobals.abht().GetUiManager().vom("TenCut:battleEnd") != null && (bool)GameGlobals.abht().GetUiManager().voo("TenCut:battleEnd"))
+			if (GameGlobals.GetInstance().GetUiManager().vom("TenCut:battleEnd") != null && (bool)GameGlobals.GetInstance().GetUiManager().voo("TenCut:battleEnd"))
 			{
 				this.ShowBattleResult();
 			}
@@ -133,7 +133,7 @@ namespace Trial
 			this.oppItems.Clear();
 			// This replaces the field with the player-state list itself; the Clear above empties
 			// the previous list object, which at that point may be that same shared list.
-			this.opponents = GameGlobals.abht().GetLocalPlayerState().Vip.ItemList;
+			this.opponents = GameGlobals.GetInstance().GetLocalPlayerState().Vip.ItemList;
 			for (int i = 0; i < this.opponents.Count / 2; i++)
 			{
 				OpponentItem item = new OpponentItem(this.opponents[i], false);
@@ -144,7 +144,7 @@ namespace Trial
 				OpponentItem item2 = new OpponentItem(this.opponents[j], false);
 				this.oppItems.Add(item2);
 			}
-			this.geb(TrialPanel.OppItems, this.oppItems);
+			this.SetValue(TrialPanel.OppItems, this.oppItems);
 		}
 		/// <summary>
 		/// Rebuilds the opponent list after a battle, greying defeated opponents, and shows a box
@@ -153,7 +153,7 @@ namespace Trial
 		/// </summary>
 		private void ShowBattleResult()
 		{
-			List<BattleReport> list = GameGlobals.abht().GetLocalPlayerState().Vip.DetailList;
+			List<BattleReport> list = GameGlobals.GetInstance().GetLocalPlayerState().Vip.DetailList;
 			int num = 0;
 			// With no reports nothing is changed and no box opens.
 			if (list.Count != 0)
@@ -241,7 +241,7 @@ namespace Trial
 					}
 					num = list.Count - 1;
 				}
-				this.geb(TrialPanel.OppItems, this.oppItems);
+				this.SetValue(TrialPanel.OppItems, this.oppItems);
 				// Zero wins use a separate message with no count.
 				string text = (num == 0) ? this.localizer.Localize("shilianzhan-0huoshengtankuang") : this.localizer.LocalizeFormat("shilianzhan-zhandouhoujiemian", new object[]
 				{
@@ -250,7 +250,7 @@ namespace Trial
 				});
 				// Closing the box with OK restores the all-undefeated ordering through
 				// ResetOpponents.
-				GameGlobals.abht().GetGuiManager().OpenMessageBox(text, Game.MessageBox.MessageBox2.ButtonType.OK, new Action(this.ResetOpponents), null, null);
+				GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(text, Game.MessageBox.MessageBox2.ButtonType.OK, new Action(this.ResetOpponents), null, null);
 			}
 		}
 		/// <summary>
@@ -260,7 +260,7 @@ namespace Trial
 		/// </summary>
 		private void RefreshBuffs()
 		{
-			List<int> list = GameGlobals.abht().GetLocalPlayerState().Vip.TalismanIds;
+			List<int> list = GameGlobals.GetInstance().GetLocalPlayerState().Vip.TalismanIds;
 			int num = 0;
 			foreach (int current in list)
 			{
@@ -272,75 +272,75 @@ namespace Trial
 			this.remainedBuffCount = num2;
 			if (num2 != 0)
 			{
-				this.geb(TrialPanel.RemaimedCount, ColorPalette.DefaultColor + this.localizer.LocalizeFormatWith(false, "shilianzhan-shengyucishu", new object[]
+				this.SetValue(TrialPanel.RemaimedCount, ColorPalette.DefaultColor + this.localizer.LocalizeFormatWith(false, "shilianzhan-shengyucishu", new object[]
 				{
 					"Count",
 					this.remainedBuffCount
 				}));
-				this.geb(TrialPanel.BuffIsUsed, true);
+				this.SetValue(TrialPanel.BuffIsUsed, true);
 				// The overlay (ShowMengCeng) is hidden while buffs remain and shown once all 3 are
 				// used.
-				this.geb(TrialPanel.ShowMengCeng, App2.GuiCore.Visibility.Hidden);
+				this.SetValue(TrialPanel.ShowMengCeng, App2.GuiCore.Visibility.Hidden);
 			}
 			else
 			{
-				this.geb(TrialPanel.RemaimedCount, ColorPalette.DefaultColor + this.localizer.LocalizeFormatWith(false, "shilianzhan-shengyucishu", new object[]
+				this.SetValue(TrialPanel.RemaimedCount, ColorPalette.DefaultColor + this.localizer.LocalizeFormatWith(false, "shilianzhan-shengyucishu", new object[]
 				{
 					"Count",
 					ColorPalette.RedColor + this.remainedBuffCount + ColorPalette.DefaultColor
 				}));
-				this.geb(TrialPanel.BuffIsUsed, false);
-				this.geb(TrialPanel.ShowMengCeng, App2.GuiCore.Visibility.Visible);
+				this.SetValue(TrialPanel.BuffIsUsed, false);
+				this.SetValue(TrialPanel.ShowMengCeng, App2.GuiCore.Visibility.Visible);
 			}
 			string text = null;
 			string text2 = null;
 			string text3 = null;
 			if (list[0] != 0)
 			{
-				PlayerState item = GameGlobals.abht().GetDataManager().viv().GetItem(20032).Value;
+				PlayerState item = GameGlobals.GetInstance().GetDataManager().Buff().GetItem(20032).Value;
 				// Gain percent is (t[0] + t[1]) * item value * count * 100, rounded by +0.5 and
 				// truncation. Example: (0.02 + 0.03) * 1 * 2 * 100 = 10, so "10%".
-				text = ColorPalette.GreenColor + this.localizer.Translate("shilianzhan-gongjitisheng", false) + (int)((GameConstants2.TuningTable22[0] * 1f + GameConstants2.TuningTable22[1]) * item.GetSpells().adns() * list[0] * 100f + 0.5) + "%";
-				this.geb(TrialPanel.ShowAttackQuan, App2.GuiCore.Visibility.Visible);
-				this.geb(TrialPanel.AttackCount, list[0]);
+				text = ColorPalette.GreenColor + this.localizer.Translate("shilianzhan-gongjitisheng", false) + (int)((GameConstants2.TuningTable22[0] * 1f + GameConstants2.TuningTable22[1]) * item.GetSpells().DurationSeconds() * list[0] * 100f + 0.5) + "%";
+				this.SetValue(TrialPanel.ShowAttackQuan, App2.GuiCore.Visibility.Visible);
+				this.SetValue(TrialPanel.AttackCount, list[0]);
 			}
 			else
 			{
-				PlayerState item2 = GameGlobals.abht().GetDataManager().viv().GetItem(20032).Value;
+				PlayerState item2 = GameGlobals.GetInstance().GetDataManager().Buff().GetItem(20032).Value;
 				// This matches the used branch except the icon is hidden and AttackCount is left
 				// unchanged. With count 0 the gain shows "0%".
-				text = ColorPalette.GreenColor + this.localizer.Translate("shilianzhan-gongjitisheng", false) + (int)((GameConstants2.TuningTable22[0] * 1f + GameConstants2.TuningTable22[1]) * item2.GetSpells().adns() * list[0] * 100f + 0.5) + "%";
-				this.geb(TrialPanel.ShowAttackQuan, App2.GuiCore.Visibility.Hidden);
+				text = ColorPalette.GreenColor + this.localizer.Translate("shilianzhan-gongjitisheng", false) + (int)((GameConstants2.TuningTable22[0] * 1f + GameConstants2.TuningTable22[1]) * item2.GetSpells().DurationSeconds() * list[0] * 100f + 0.5) + "%";
+				this.SetValue(TrialPanel.ShowAttackQuan, App2.GuiCore.Visibility.Hidden);
 			}
 			if (list[1] != 0)
 			{
-				PlayerState item3 = GameGlobals.abht().GetDataManager().viv().GetItem(20033).Value;
-				text2 = ColorPalette.GreenColor + this.localizer.Translate("shilianzhan-fangyutisheng", false) + (int)((GameConstants2.TuningTable24[0] * 1f + GameConstants2.TuningTable24[1]) * item3.GetDebuffs().adns() * list[1] * 100f + 0.5) + "%";
-				this.geb(TrialPanel.ShowDefenseQuan, App2.GuiCore.Visibility.Visible);
-				this.geb(TrialPanel.DefenseCount, list[1]);
+				PlayerState item3 = GameGlobals.GetInstance().GetDataManager().Buff().GetItem(20033).Value;
+				text2 = ColorPalette.GreenColor + this.localizer.Translate("shilianzhan-fangyutisheng", false) + (int)((GameConstants2.TuningTable24[0] * 1f + GameConstants2.TuningTable24[1]) * item3.GetDebuffs().DurationSeconds() * list[1] * 100f + 0.5) + "%";
+				this.SetValue(TrialPanel.ShowDefenseQuan, App2.GuiCore.Visibility.Visible);
+				this.SetValue(TrialPanel.DefenseCount, list[1]);
 			}
 			else
 			{
-				PlayerState item4 = GameGlobals.abht().GetDataManager().viv().GetItem(20033).Value;
-				text2 = ColorPalette.GreenColor + this.localizer.Translate("shilianzhan-fangyutisheng", false) + (int)((GameConstants2.TuningTable24[0] * 1f + GameConstants2.TuningTable24[1]) * item4.GetDebuffs().adns() * list[1] * 100f + 0.5) + "%";
-				this.geb(TrialPanel.ShowDefenseQuan, App2.GuiCore.Visibility.Hidden);
+				PlayerState item4 = GameGlobals.GetInstance().GetDataManager().Buff().GetItem(20033).Value;
+				text2 = ColorPalette.GreenColor + this.localizer.Translate("shilianzhan-fangyutisheng", false) + (int)((GameConstants2.TuningTable24[0] * 1f + GameConstants2.TuningTable24[1]) * item4.GetDebuffs().DurationSeconds() * list[1] * 100f + 0.5) + "%";
+				this.SetValue(TrialPanel.ShowDefenseQuan, App2.GuiCore.Visibility.Hidden);
 			}
 			if (list[2] != 0)
 			{
-				PlayerState item5 = GameGlobals.abht().GetDataManager().viv().GetItem(20034).Value;
-				text3 = ColorPalette.GreenColor + this.localizer.Translate("shilianzhan-shengmingtisheng", false) + (int)((GameConstants2.TuningTable02[0] * 1f + GameConstants2.TuningTable02[1]) * item5.GetTrades().adns() * list[2] * 100f + 0.5) + "%";
-				this.geb(TrialPanel.ShowLifeQuan, App2.GuiCore.Visibility.Visible);
-				this.geb(TrialPanel.LifeCount, list[2]);
+				PlayerState item5 = GameGlobals.GetInstance().GetDataManager().Buff().GetItem(20034).Value;
+				text3 = ColorPalette.GreenColor + this.localizer.Translate("shilianzhan-shengmingtisheng", false) + (int)((GameConstants2.TuningTable02[0] * 1f + GameConstants2.TuningTable02[1]) * item5.GetTrades().DurationSeconds() * list[2] * 100f + 0.5) + "%";
+				this.SetValue(TrialPanel.ShowLifeQuan, App2.GuiCore.Visibility.Visible);
+				this.SetValue(TrialPanel.LifeCount, list[2]);
 			}
 			else
 			{
-				PlayerState item6 = GameGlobals.abht().GetDataManager().viv().GetItem(20034).Value;
-				text3 = ColorPalette.GreenColor + this.localizer.Translate("shilianzhan-shengmingtisheng", false) + (int)((GameConstants2.TuningTable02[0] * 1f + GameConstants2.TuningTable02[1]) * item6.GetTrades().adns() * list[2] * 100f + 0.5) + "%";
-				this.geb(TrialPanel.ShowLifeQuan, App2.GuiCore.Visibility.Hidden);
+				PlayerState item6 = GameGlobals.GetInstance().GetDataManager().Buff().GetItem(20034).Value;
+				text3 = ColorPalette.GreenColor + this.localizer.Translate("shilianzhan-shengmingtisheng", false) + (int)((GameConstants2.TuningTable02[0] * 1f + GameConstants2.TuningTable02[1]) * item6.GetTrades().DurationSeconds() * list[2] * 100f + 0.5) + "%";
+				this.SetValue(TrialPanel.ShowLifeQuan, App2.GuiCore.Visibility.Hidden);
 			}
-			this.geb(TrialPanel.AttackGain, text);
-			this.geb(TrialPanel.DefenseGain, text2);
-			this.geb(TrialPanel.LifeGain, text3);
+			this.SetValue(TrialPanel.AttackGain, text);
+			this.SetValue(TrialPanel.DefenseGain, text2);
+			this.SetValue(TrialPanel.LifeGain, text3);
 		}
 		/// <summary>
 		/// Shows attempts left as fzx minus fzw for entry 6009. With no 6009 entry nothing is set,
@@ -348,25 +348,25 @@ namespace Trial
 		/// </summary>
 		private void RefreshChallengeCount()
 		{
-			if (GameGlobals.abht().GetLocalPlayerState().waj.fzj.ContainsKey(6009))
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities.ContainsKey(6009))
 			{
-				int num = GameGlobals.abht().GetLocalPlayerState().waj.fzj[6009].fzx - GameGlobals.abht().GetLocalPlayerState().waj.fzj[6009].fzw;
+				int num = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities[6009].Limit - GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities[6009].Number;
 				// Challenge and refresh are turned off only at exactly 0; a negative difference
 				// keeps them enabled.
 				if (num == 0)
 				{
-					this.geb(TrialPanel.IsChallengeEnable, false);
-					this.geb(TrialPanel.IsRefreshEnable, false);
-					this.geb(TrialPanel.CanChallengeNum, ColorPalette.YellowColor + this.localizer.LocalizeFormatWith(false, "shilianzhan-shengyutiaozhancishu", new object[]
+					this.SetValue(TrialPanel.IsChallengeEnable, false);
+					this.SetValue(TrialPanel.IsRefreshEnable, false);
+					this.SetValue(TrialPanel.CanChallengeNum, ColorPalette.YellowColor + this.localizer.LocalizeFormatWith(false, "shilianzhan-shengyutiaozhancishu", new object[]
 					{
 						"Count",
 						ColorPalette.RedColor + num + ColorPalette.YellowColor
 					}));
 					return;
 				}
-				this.geb(TrialPanel.IsChallengeEnable, true);
-				this.geb(TrialPanel.IsRefreshEnable, true);
-				this.geb(TrialPanel.CanChallengeNum, ColorPalette.YellowColor + this.localizer.LocalizeFormatWith(false, "shilianzhan-shengyutiaozhancishu", new object[]
+				this.SetValue(TrialPanel.IsChallengeEnable, true);
+				this.SetValue(TrialPanel.IsRefreshEnable, true);
+				this.SetValue(TrialPanel.CanChallengeNum, ColorPalette.YellowColor + this.localizer.LocalizeFormatWith(false, "shilianzhan-shengyutiaozhancishu", new object[]
 				{
 					"Count",
 					ColorPalette.GreenColor + num + ColorPalette.YellowColor
@@ -380,7 +380,7 @@ namespace Trial
 		private void RefreshRecords()
 		{
 			this.recordItems.Clear();
-			List<Category> list = GameGlobals.abht().GetLocalPlayerState().Vip.EntryList;
+			List<Category> list = GameGlobals.GetInstance().GetLocalPlayerState().Vip.EntryList;
 			if (list.Count != 0)
 			{
 				for (int i = list.Count - 1; i >= 0; i--)
@@ -388,27 +388,27 @@ namespace Trial
 					RecordItem item = new RecordItem(list[i]);
 					this.recordItems.Add(item);
 				}
-				this.geb(TrialPanel.RecordItems, this.recordItems);
+				this.SetValue(TrialPanel.RecordItems, this.recordItems);
 			}
-			int num = GameGlobals.abht().GetLocalPlayerState().Vip.Score;
+			int num = GameGlobals.GetInstance().GetLocalPlayerState().Vip.Score;
 			// A best result of 0 means no result today, so all reward widgets are hidden and no
 			// stage is looked up.
 			if (num == 0)
 			{
-				this.geb(TrialPanel.ShowGetRewardTip, App2.GuiCore.Visibility.Hidden);
-				this.geb(TrialPanel.ShowReward1, App2.GuiCore.Visibility.Hidden);
-				this.geb(TrialPanel.ShowReward2, App2.GuiCore.Visibility.Hidden);
-				this.geb(TrialPanel.ShowReward3, App2.GuiCore.Visibility.Hidden);
+				this.SetValue(TrialPanel.ShowGetRewardTip, App2.GuiCore.Visibility.Hidden);
+				this.SetValue(TrialPanel.ShowReward1, App2.GuiCore.Visibility.Hidden);
+				this.SetValue(TrialPanel.ShowReward2, App2.GuiCore.Visibility.Hidden);
+				this.SetValue(TrialPanel.ShowReward3, App2.GuiCore.Visibility.Hidden);
 				return;
 			}
-			this.geb(TrialPanel.ShowGetRewardTip, App2.GuiCore.Visibility.Visible);
-			this.geb(TrialPanel.TodayBestNum, this.localizer.LocalizeFormat("shilianzhan-jintianzuijiachengji", new object[]
+			this.SetValue(TrialPanel.ShowGetRewardTip, App2.GuiCore.Visibility.Visible);
+			this.SetValue(TrialPanel.TodayBestNum, this.localizer.LocalizeFormat("shilianzhan-jintianzuijiachengji", new object[]
 			{
 				"Count",
 				ColorPalette.GreenColor + num
 			}));
 			// The best result count is used directly as the stage key for the reward row.
-			ItemRef<StageInfo> item2 = GameGlobals.abht().GetDataManager().vla().GetItem(num);
+			ItemRef<StageInfo> item2 = GameGlobals.GetInstance().GetDataManager().TenEvenCutReward().GetItem(num);
 			this.ShowRewards(item2);
 		}
 		/// <summary>
@@ -420,31 +420,31 @@ namespace Trial
 			string reward = null;
 			if (item.Value.GetExtra1() != 0)
 			{
-				this.geb(TrialPanel.ShowReward1, App2.GuiCore.Visibility.Visible);
-				this.geb(TrialPanel.ShowReward2, App2.GuiCore.Visibility.Hidden);
-				this.geb(TrialPanel.ShowReward3, App2.GuiCore.Visibility.Hidden);
+				this.SetValue(TrialPanel.ShowReward1, App2.GuiCore.Visibility.Visible);
+				this.SetValue(TrialPanel.ShowReward2, App2.GuiCore.Visibility.Hidden);
+				this.SetValue(TrialPanel.ShowReward3, App2.GuiCore.Visibility.Hidden);
 				// The text reads as "<name>X<amount>".
 				reward = ColorPalette.DefaultColor + GameHelpers.GetRewardName(item.Value.GetExtra1()) + "X" + item.Value.GetExtra2();
-				this.geb(TrialPanel.Reward1, reward);
-				this.geb(TrialPanel.IconReward1, GameHelpers.GetWalletIconName(GameHelpers.ToWalletType(item.Value.GetExtra1())));
+				this.SetValue(TrialPanel.Reward1, reward);
+				this.SetValue(TrialPanel.IconReward1, GameHelpers.GetWalletIconName(GameHelpers.ToWalletType(item.Value.GetExtra1())));
 			}
 			if (item.Value.GetExtra3() != 0)
 			{
-				this.geb(TrialPanel.ShowReward2, App2.GuiCore.Visibility.Visible);
-				this.geb(TrialPanel.ShowReward3, App2.GuiCore.Visibility.Hidden);
+				this.SetValue(TrialPanel.ShowReward2, App2.GuiCore.Visibility.Visible);
+				this.SetValue(TrialPanel.ShowReward3, App2.GuiCore.Visibility.Hidden);
 				reward = ColorPalette.DefaultColor + GameHelpers.GetRewardName(item.Value.GetExtra3()) + "X" + item.Value.GetExtra4();
-				this.geb(TrialPanel.Reward2, reward);
-				this.geb(TrialPanel.IconReward2, GameHelpers.GetWalletIconName(GameHelpers.ToWalletType(item.Value.GetExtra3())));
+				this.SetValue(TrialPanel.Reward2, reward);
+				this.SetValue(TrialPanel.IconReward2, GameHelpers.GetWalletIconName(GameHelpers.ToWalletType(item.Value.GetExtra3())));
 			}
 			if (item.Value.GetExtra5() != 0)
 			{
-				this.geb(TrialPanel.ShowReward3, App2.GuiCore.Visibility.Visible);
+				this.SetValue(TrialPanel.ShowReward3, App2.GuiCore.Visibility.Visible);
 				// Slot 3 has no color prefix and no icon, unlike slots 1 and 2.
 				reward = GameHelpers.GetRewardName(item.Value.GetExtra5()) + "X" + item.Value.GetExtra6();
-				this.geb(TrialPanel.Reward3, reward);
+				this.SetValue(TrialPanel.Reward3, reward);
 			}
 			// RewardValue gets the last non-empty slot's text, or null if all three are zero.
-			this.geb(TrialPanel.RewardValue, reward);
+			this.SetValue(TrialPanel.RewardValue, reward);
 		}
 		public void Dispose()
 		{
@@ -502,7 +502,7 @@ namespace Trial
 				OpponentItem item2 = new OpponentItem(this.opponents[j], false);
 				this.oppItems.Add(item2);
 			}
-			this.geb(TrialPanel.OppItems, this.oppItems);
+			this.SetValue(TrialPanel.OppItems, this.oppItems);
 		}
 		static TrialPanel()
 		{

@@ -24,8 +24,8 @@ namespace TrialOpponents
 		private TextLocalizer localizer;
 		public OpponentItem(Character character, bool defeated)
 		{
-			this.weaponTable = GameGlobals.abht().GetDataManager().vjd();
-			this.localizer = GameGlobals.abht().GetDataManager().vje();
+			this.weaponTable = GameGlobals.GetInstance().GetDataManager().Player();
+			this.localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
 			// The head picture comes from the weapon table keyed by character.Health(), adjusted
 			// by ApplySex with character.Level().
 			string value = GameConstants2.ApplySex(this.weaponTable.GetItem(character.Health).Value.icon, character.Level);
@@ -46,7 +46,7 @@ namespace TrialOpponents
 				text = "Boss";
 				text2 = "shilianzhan-shoudai";
 				// Equal values count as green.
-				if (GameGlobals.abht().GetLocalPlayerState().PlayRounds < character.Experience)
+				if (GameGlobals.GetInstance().GetLocalPlayerState().PlayRounds < character.Experience)
 				{
 					text3 = ColorPalette.RedColor + character.Experience.ToString();
 				}
@@ -55,11 +55,11 @@ namespace TrialOpponents
 					text3 = ColorPalette.GreenColor + character.Experience.ToString();
 				}
 			}
-			this.geb(OpponentItem.HeadPictureAtlas, text);
-			this.geb(OpponentItem.HeadPictureName, value);
-			this.geb(OpponentItem.OppName, text4);
-			this.geb(OpponentItem.ShouDai, text2);
-			this.geb(OpponentItem.OppCombat, text3);
+			this.SetValue(OpponentItem.HeadPictureAtlas, text);
+			this.SetValue(OpponentItem.HeadPictureName, value);
+			this.SetValue(OpponentItem.OppName, text4);
+			this.SetValue(OpponentItem.ShouDai, text2);
+			this.SetValue(OpponentItem.OppCombat, text3);
 		}
 		static OpponentItem()
 		{

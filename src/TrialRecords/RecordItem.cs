@@ -24,13 +24,13 @@ namespace TrialRecords
 				GameHelpers.FormatTimestamp("yyyy-MM-dd HH:mm:ss", record.Category2),
 				"     ",
 				ColorPalette.RedColor,
-				GameGlobals.abht().GetDataManager().vje().LocalizeFormatWith(false, "shilianzhan-dachenglianzhan", new object[]
+				GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormatWith(false, "shilianzhan-dachenglianzhan", new object[]
 				{
 					"Count",
 					record.num
 				})
 			});
-			this.geb(RecordItem.RecordDes, value);
+			this.SetValue(RecordItem.RecordDes, value);
 		}
 		static RecordItem()
 		{

@@ -20,13 +20,13 @@ namespace UiText
         public TextLabel(string text)
         {
             // The value is pushed through the bindable property so the bound label updates.
-            geb(TextProperty, text);
+            SetValue(TextProperty, text);
         }
 
         public TextLabel(string text, object data)
         {
             extraData = data;
-            geb(TextProperty, text);
+            SetValue(TextProperty, text);
         }
     }
 }

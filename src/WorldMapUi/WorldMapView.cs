@@ -56,14 +56,14 @@ namespace WorldMapUi
         /// </summary>
         public WorldMapView(int mapId)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             LayerIndexByStage = new System.Collections.Generic.Dictionary<int, int>();
             MapId = mapId;
-            geb(WorldMap, "WorldMap" + MapId);
-            geb(WorldMapSprite, "shijeiditu" + MapId);
+            SetValue(WorldMap, "WorldMap" + MapId);
+            SetValue(WorldMapSprite, "shijeiditu" + MapId);
             // When the lookup returns null, no layer is shown and all five slots keep their Hidden
             // default.
-            System.Collections.Generic.List<App.Skills3.SkillInfo> stages = App.GameGlobals.abht().GetDataManager().vht().vab(MapId);
+            System.Collections.Generic.List<App.Skills3.SkillInfo> stages = App.GameGlobals.GetInstance().GetDataManager().RushLayer().GetByGroup(MapId);
             if (stages != null)
             {
                 for (int i = 0; i < stages.Count; i++)
@@ -97,21 +97,21 @@ namespace WorldMapUi
                     // only for the entry whose two values are both 1.
                     if (info.GetValue01() == 1 && info.GetValue02() == 1)
                     {
-                        geb(Check1, true);
+                        SetValue(Check1, true);
                     }
-                    geb(LayerName1, info.name);
+                    SetValue(LayerName1, info.name);
                     // Visibility is what reveals a slot. Slots never passed to ShowLayer stay at
                     // the Hidden default.
-                    geb(LayerVisbility1, App2.GuiCore.Visibility.Visible);
-                    geb(OffsetX1, info.GetValue03());
-                    geb(OffsetY1, info.GetValue04());
-                    geb(Context1, context);
+                    SetValue(LayerVisbility1, App2.GuiCore.Visibility.Visible);
+                    SetValue(OffsetX1, info.GetValue03());
+                    SetValue(OffsetY1, info.GetValue04());
+                    SetValue(Context1, context);
                     // Greys out the layer when its stage value exceeds Rush.lmk + 1. For example,
                     // with lmk 4, stage 5 keeps the normal atlas and stage 6 turns grey. Otherwise
                     // the "WorldMap" default stays.
-                    if (info.GetValue02() > App.GameGlobals.abht().Rush.PlayerLevel + 1)
+                    if (info.GetValue02() > App.GameGlobals.GetInstance().Rush.PlayerLevel + 1)
                     {
-                        geb(LayerAtlas1, "WorldMap_gray");
+                        SetValue(LayerAtlas1, "WorldMap_gray");
                     }
                     break;
                 }
@@ -122,16 +122,16 @@ namespace WorldMapUi
                 {
                     if (info.GetValue01() == 1 && info.GetValue02() == 1)
                     {
-                        geb(Check2, true);
+                        SetValue(Check2, true);
                     }
-                    geb(LayerName2, info.name);
-                    geb(LayerVisbility2, App2.GuiCore.Visibility.Visible);
-                    geb(OffsetX2, info.GetValue03());
-                    geb(OffsetY2, info.GetValue04());
-                    geb(Context2, context);
-                    if (info.GetValue02() > App.GameGlobals.abht().Rush.PlayerLevel + 1)
+                    SetValue(LayerName2, info.name);
+                    SetValue(LayerVisbility2, App2.GuiCore.Visibility.Visible);
+                    SetValue(OffsetX2, info.GetValue03());
+                    SetValue(OffsetY2, info.GetValue04());
+                    SetValue(Context2, context);
+                    if (info.GetValue02() > App.GameGlobals.GetInstance().Rush.PlayerLevel + 1)
                     {
-                        geb(LayerAtlas2, "WorldMap_gray");
+                        SetValue(LayerAtlas2, "WorldMap_gray");
                     }
                     break;
                 }
@@ -140,16 +140,16 @@ namespace WorldMapUi
                 {
                     if (info.GetValue01() == 1 && info.GetValue02() == 1)
                     {
-                        geb(Check3, true);
+                        SetValue(Check3, true);
                     }
-                    geb(LayerName3, info.name);
-                    geb(LayerVisbility3, App2.GuiCore.Visibility.Visible);
-                    geb(OffsetX3, info.GetValue03());
-                    geb(OffsetY3, info.GetValue04());
-                    geb(Context3, context);
-                    if (info.GetValue02() > App.GameGlobals.abht().Rush.PlayerLevel + 1)
+                    SetValue(LayerName3, info.name);
+                    SetValue(LayerVisbility3, App2.GuiCore.Visibility.Visible);
+                    SetValue(OffsetX3, info.GetValue03());
+                    SetValue(OffsetY3, info.GetValue04());
+                    SetValue(Context3, context);
+                    if (info.GetValue02() > App.GameGlobals.GetInstance().Rush.PlayerLevel + 1)
                     {
-                        geb(LayerAtlas3, "WorldMap_gray");
+                        SetValue(LayerAtlas3, "WorldMap_gray");
                     }
                     break;
                 }
@@ -158,16 +158,16 @@ namespace WorldMapUi
                 {
                     if (info.GetValue01() == 1 && info.GetValue02() == 1)
                     {
-                        geb(Check4, true);
+                        SetValue(Check4, true);
                     }
-                    geb(LayerName4, info.name);
-                    geb(LayerVisbility4, App2.GuiCore.Visibility.Visible);
-                    geb(OffsetX4, info.GetValue03());
-                    geb(OffsetY4, info.GetValue04());
-                    geb(Context4, context);
-                    if (info.GetValue02() > App.GameGlobals.abht().Rush.PlayerLevel + 1)
+                    SetValue(LayerName4, info.name);
+                    SetValue(LayerVisbility4, App2.GuiCore.Visibility.Visible);
+                    SetValue(OffsetX4, info.GetValue03());
+                    SetValue(OffsetY4, info.GetValue04());
+                    SetValue(Context4, context);
+                    if (info.GetValue02() > App.GameGlobals.GetInstance().Rush.PlayerLevel + 1)
                     {
-                        geb(LayerAtlas4, "WorldMap_gray");
+                        SetValue(LayerAtlas4, "WorldMap_gray");
                     }
                     break;
                 }
@@ -176,16 +176,16 @@ namespace WorldMapUi
                 {
                     if (info.GetValue01() == 1 && info.GetValue02() == 1)
                     {
-                        geb(Check5, true);
+                        SetValue(Check5, true);
                     }
-                    geb(LayerName5, info.name);
-                    geb(LayerVisbility5, App2.GuiCore.Visibility.Visible);
-                    geb(OffsetX5, info.GetValue03());
-                    geb(OffsetY5, info.GetValue04());
-                    geb(Context5, context);
-                    if (info.GetValue02() > App.GameGlobals.abht().Rush.PlayerLevel + 1)
+                    SetValue(LayerName5, info.name);
+                    SetValue(LayerVisbility5, App2.GuiCore.Visibility.Visible);
+                    SetValue(OffsetX5, info.GetValue03());
+                    SetValue(OffsetY5, info.GetValue04());
+                    SetValue(Context5, context);
+                    if (info.GetValue02() > App.GameGlobals.GetInstance().Rush.PlayerLevel + 1)
                     {
-                        geb(LayerAtlas5, "WorldMap_gray");
+                        SetValue(LayerAtlas5, "WorldMap_gray");
                     }
                     break;
                 }
@@ -193,7 +193,7 @@ namespace WorldMapUi
             }
             // Runs for every layer, even one with no slot. The stored value is the list count
             // minus one, so a list of 4 stores 3, and an empty list stores -1.
-            profiles = App.GameGlobals.abht().GetDataManager().vhu().vad(info.GetValue02());
+            profiles = App.GameGlobals.GetInstance().GetDataManager().RushStage().GetByKey(info.GetValue02());
             LayerIndexByStage.Add(info.GetValue02(), profiles.Count - 1);
         }
         
@@ -204,7 +204,7 @@ namespace WorldMapUi
         /// </summary>
         static WorldMapView()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             WorldMap = App.Bindings2.BindableProperty.Register("WorldMap", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("WorldMap1", null));
             WorldMapSprite = App.Bindings2.BindableProperty.Register("WorldMapSprite", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("shijeiditu1", null));
             LayerAtlas1 = App.Bindings2.BindableProperty.Register("LayerAtlas1", typeof(string), typeof(WorldMapUi.WorldMapView), new global::App.Bindings.Sources.PropertyMetadata("WorldMap", null));

@@ -17,12 +17,6 @@ namespace abs
             return GetLatestUnlocked();
         }
 
-        // This method under the short name its callers use.
-        public SceneInfo uxo()
-        {
-            return GetLatestUnlocked();
-        }
-
         private List<SceneInfo> stages;
 
         public override void OnInit(List<SceneInfo> items)
@@ -35,7 +29,7 @@ namespace abs
         protected override ItemRef<SceneInfo> CreateDataItem(SceneInfo refItem)
         {
             ItemRef<SceneInfo> dataItem = new ItemRef<SceneInfo>(refItem);
-            dataItem.Value.SceneName = GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.SceneName, false);
+            dataItem.Value.SceneName = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.SceneName, false);
             return dataItem;
         }
 
@@ -63,7 +57,7 @@ namespace abs
             List<int> list = new List<int>();
             foreach (SceneInfo current in this.stages)
             {
-                if (current.GetTier() == 0 || GameGlobals.abht().Quest.IsQuestLocked(current.GetTier()))
+                if (current.GetTier() == 0 || GameGlobals.GetInstance().Quest.IsQuestLocked(current.GetTier()))
                 {
                     list.Add(current.EntryId);
                 }

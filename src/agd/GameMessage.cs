@@ -502,7 +502,7 @@ namespace agd
 
         public GameMessage(int type, object body)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.xku = type;
             this.xkx = body;
         }

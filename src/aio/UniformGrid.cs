@@ -25,7 +25,7 @@ namespace aio
         /// <summary>
         /// Defaults to zero, so a row with no Height set takes up no space.
         /// </summary>
-        public int Height => (int)gec(GridRowDefinition.HeightProperty);
+        public int Height => (int)GetValue(GridRowDefinition.HeightProperty);
         public int RowTop;
 
         static GridRowDefinition()
@@ -48,7 +48,7 @@ namespace aip
         /// <summary>
         /// Defaults to zero, so a column with no Width set takes up no space.
         /// </summary>
-        public int Width => (int)gec(GridColumnDefinition.WidthProperty);
+        public int Width => (int)GetValue(GridColumnDefinition.WidthProperty);
         public int ColumnLeft;
         static GridColumnDefinition()
         {
@@ -311,8 +311,8 @@ namespace App.Layout.GridPanel
         {
             return element.HasAttachedValue(GridLayout.ColumnProperty, typeof(GridLayout)) ? (int)element.GetAttachedValue(GridLayout.ColumnProperty, typeof(GridLayout)) : 0;
         }
-        public aiq.GridRowDefinitionCollection RowDefines => (aiq.GridRowDefinitionCollection)gec(GridLayout.RowDefinesProperty);
+        public aiq.GridRowDefinitionCollection RowDefines => (aiq.GridRowDefinitionCollection)GetValue(GridLayout.RowDefinesProperty);
 
-        public air.GridColumnDefinitionCollection ColumnDefines => (air.GridColumnDefinitionCollection)gec(GridLayout.ColumnDefinesProperty);
+        public air.GridColumnDefinitionCollection ColumnDefines => (air.GridColumnDefinitionCollection)GetValue(GridLayout.ColumnDefinesProperty);
     }
 }

@@ -139,8 +139,6 @@ namespace api
             return runable;
         }
 
-        public TaskHandle aclw(System.Collections.IEnumerator task, uint flags = 0) { return StartCoroutine(task, flags); }
-
         public TaskHandle StartTask(System.Collections.IEnumerator task, uint flags = 0) { return StartCoroutine(task, flags); }
 
         /// <summary>
@@ -169,8 +167,6 @@ namespace api
                 }
             }
         }
-
-        public void aclx(TaskHandle task, object reason) { StopTask(task, reason); }
 
         //tri表示task running info
         private void RunTick(Passes type)

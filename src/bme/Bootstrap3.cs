@@ -5,9 +5,5 @@ namespace bme
     /// </summary>
     public static class Bootstrap3
     {
-        public static void atbt()
-        {
-            Bootstrapper.Bootstrap3.EnsureInitialized();
-        }
     }
 }

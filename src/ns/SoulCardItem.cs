@@ -17,37 +17,37 @@ namespace ns
 			if (item != null)
 			{
                 Uid = item.uid;
-                int time = GameGlobals.abht().GetLocalLogic().abko() - item.GetWisdom();
-				geb(Quality, GameGlobals.abht().GetLocalPlayerState().wam.GetSoulBadgeKey(item.GetAgility()));
-				geb(icon, Config.GameConstants2.ApplySex(GameGlobals.abht().GetDataManager().vjd().GetItem(item.GetVitality()).urv.icon, item.GetLuck()));
-				geb(name, ColorPalette.YellowColor + item.name);
-				geb(lv, "LV : " + item.lv);
-				geb(cooling, GameGlobals.abht().GetCurrentUserData().vcj("lianhun-laoyishijian") + " : " + GameHelpers.FormatClock(time));
-				geb(hostlv, (GameGlobals.abht().GetCurrentUserData().vcj("lianhun-zhurendengji") + " : ") + item.hostlv);
+                int time = GameGlobals.GetInstance().GetLocalLogic().abko() - item.GetWisdom();
+				SetValue(Quality, GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSoulBadgeKey(item.GetAgility()));
+				SetValue(icon, Config.GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(item.GetVitality()).urv.icon, item.GetLuck()));
+				SetValue(name, ColorPalette.YellowColor + item.name);
+				SetValue(lv, "LV : " + item.lv);
+				SetValue(cooling, GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-laoyishijian") + " : " + GameHelpers.FormatClock(time));
+				SetValue(hostlv, (GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-zhurendengji") + " : ") + item.hostlv);
 				if(item.GetAgility() == 2)
 				{
-					geb(hunpo, GameGlobals.abht().GetCurrentUserData().vcj("lianhun-jinhun") + ": " + (time/300));
-					geb(hun, "jinhun");
+					SetValue(hunpo, GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-jinhun") + ": " + (time/300));
+					SetValue(hun, "jinhun");
 				}
 				if(item.GetAgility() == 0)
 				{
-					geb(hunpo, GameGlobals.abht().GetCurrentUserData().vcj("lianhun-lanhun") + ": " + (time/300 * 5));
-					geb(hun, "lanhun");
+					SetValue(hunpo, GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-lanhun") + ": " + (time/300 * 5));
+					SetValue(hun, "lanhun");
 				}
                 if (item.GetAgility() == 1)
                 {
-					geb(hunpo, GameGlobals.abht().GetCurrentUserData().vcj("lianhun-zihun") + ": " + (time/300));
-					geb(hun, "zihun");
+					SetValue(hunpo, GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-zihun") + ": " + (time/300));
+					SetValue(hun, "zihun");
 				}
 			}
 			if(item.GetLuck() == 0)
 			{
 				beginType = 11;
-				geb(GendarIcon, "xingbienan");
+				SetValue(GendarIcon, "xingbienan");
 			}else
 			{
 				beginType = 12;
-				geb(GendarIcon, "xingbienv");
+				SetValue(GendarIcon, "xingbienv");
 			}
 			//是否触发对话
 			int rand = UnityEngine.Random.Range(1,3);
@@ -64,12 +64,12 @@ namespace ns
 			float time = 5.0f;
 			int index = UnityEngine.Random.Range(1,5);
 			string language = "lianhun-qipaoshuohua-" + type + "-" + index;
-			geb(TalkDes, GameGlobals.abht().GetCurrentUserData().vcj(language));
-			GameGlobals.abht().TaskManager.aclw(TalkTime(time), 0u);
+			SetValue(TalkDes, GameGlobals.GetInstance().GetCurrentUserData().Localize(language));
+			GameGlobals.GetInstance().TaskManager.StartCoroutine(TalkTime(time), 0u);
 		}
 		private IEnumerator TalkTime(float time)
 		{
-			geb(Talk, App2.GuiCore.Visibility.Visible);
+			SetValue(Talk, App2.GuiCore.Visibility.Visible);
 			while(time > 0)
 			{
 				time -= UnityEngine.Time.deltaTime;
@@ -77,7 +77,7 @@ namespace ns
 			}
             if (time <= 0)
             {
-                geb(Talk, App2.GuiCore.Visibility.Hidden);
+                SetValue(Talk, App2.GuiCore.Visibility.Hidden);
 				nu.ServantPanel.hasPendingAction = false;
             }
 			yield return null;

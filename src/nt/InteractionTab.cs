@@ -45,14 +45,14 @@ namespace nt
 		//点击临时逃跑
 		public void ClickEscape(StateButton btn)
 		{
-			GameGlobals.abht().GetDataManager().vje();
-			if(GameGlobals.abht().GetLocalPlayerState().wbz(x.Game.WalletType.RMB)>50)
+			GameGlobals.GetInstance().GetDataManager().MultiLanguage();
+			if(GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.RMB)>50)
 			{
-				GameGlobals.abht().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.prh, 50,()=>{
+				GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.prh, 50,()=>{
 					RequestSender.GetInstance().SendNoArgRequestO();
 				});
 			}else{
-				GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetDataManager().vjn().GetItem(-2048).urv.des, MessageBox2.ButtonType.OK, ()=>{
+				GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetDataManager().FailTip().GetItem(-2048).urv.des, MessageBox2.ButtonType.OK, ()=>{
 				}, null, null);
 			}
 		}
@@ -77,7 +77,7 @@ namespace nt
 			amf.EventSubscription sub = EventBus.Subscribe(Messages.MessageKeys.BattleEnd);
 			sub.Handler = (ArmyEvents.ArmyEvent args) => {
 				ServantPanel.hasPendingAction = true;
-				GameGlobals.abht().GetGuiManager().OpenSoul();
+				GameGlobals.GetInstance().GetGuiManager().OpenSoul();
 				//判断性别
 				if(xUIInventoryTabInteractionSoulDC.SelectedGender == 0)
 				{
@@ -98,7 +98,7 @@ namespace nt
         /// </summary>
         void CloseItempTips()
         {
-            SoulPages.SoulPage store = GameGlobals.abht().GetGuiManager().GetPopup<SoulPages.SoulPage>();
+            SoulPages.SoulPage store = GameGlobals.GetInstance().GetGuiManager().GetPopup<SoulPages.SoulPage>();
             if (store != null)
             {
 				store.Release();

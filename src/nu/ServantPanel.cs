@@ -151,34 +151,34 @@ namespace nu
             //获取物品数量变化事件
             this.subscriptions.SubscribeDefault(Messages.MessageKeys.RefineSoulRecordInfo, new Action<ArmyEvents.ArmyEvent>(OnRefineSoulRecordInfo));
             //获取物品数量变化事件
-            this.subscriptions.SubscribeDefault(Messages.MessageKeys.abcd, new Action<ArmyEvents.ArmyEvent>(OnSoulInfoChanged));
+            this.subscriptions.SubscribeDefault(Messages.MessageKeys.Servant_Info, new Action<ArmyEvents.ArmyEvent>(OnSoulInfoChanged));
 		}
 		public void RefreshServantList()
 		{
             if (bianchiActive == false)
             {
-				geb(bianchi, GameGlobals.abht().GetCurrentUserData().vco("lianhun-bianchi", false));
+				SetValue(bianchi, GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-bianchi", false));
             }
 			if(taoHaoActive == false)
 			{
-				geb(BtnEnabled1, true);
-				geb(Please, GameGlobals.abht().GetCurrentUserData().vco("lianhun-taohao",false));
+				SetValue(BtnEnabled1, true);
+				SetValue(Please, GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-taohao",false));
 			}
 			if(taoPaoActive == false)
 			{
-				geb(BtnEnabled3, true);
-				geb(Run, GameGlobals.abht().GetCurrentUserData().vco("lianhun-taopao",false));
+				SetValue(BtnEnabled3, true);
+				SetValue(Run, GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-taopao",false));
 			}
 			if(fanKangActive == false)
 			{
-				geb(BtnEnabled2, true);
-				geb(Resistance, GameGlobals.abht().GetCurrentUserData().vco("lianhun-fankang",false));
+				SetValue(BtnEnabled2, true);
+				SetValue(Resistance, GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-fankang",false));
 			}
 			//刷新包裹数据
-            souls = GameGlobals.abht().GetLocalPlayerState().wam.GetSlotsById();
+            souls = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSlotsById();
 			RefiningSoul.RefiningSoulViewModel.OwnedSoulCount = souls.Count;
 			//刷新当前灵魂相关属性
-			currentSoul = GameGlobals.abht().GetLocalPlayerState().wam.GetSlotState();
+			currentSoul = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSlotState();
             soulItems.Clear();
 			if(this.isMaster)
 			{
@@ -201,16 +201,16 @@ namespace nu
 			}
 			if(this.soulItems.Count<=0)
             {
-				geb(NoLaoyi,App2.GuiCore.Visibility.Visible);
+				SetValue(NoLaoyi,App2.GuiCore.Visibility.Visible);
 				ShowEmptyState();
             }
 			else
 			{
-				geb(NoLaoyi,App2.GuiCore.Visibility.Hidden);
-				geb(BtnEnabled, false);
+				SetValue(NoLaoyi,App2.GuiCore.Visibility.Hidden);
+				SetValue(BtnEnabled, false);
 			}
-            geb(ServantItems, this.soulItems);
-			geb(hudongjilu, ColorPalette.OrangeColor + GameGlobals.abht().GetCurrentUserData().vco("lianhun-hudongjilu", false));
+            SetValue(ServantItems, this.soulItems);
+			SetValue(hudongjilu, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-hudongjilu", false));
 			RefreshRefineList();
 			StartCountdowns();
 
@@ -226,7 +226,7 @@ namespace nu
 			}
             if (soulItems.Count > 0)
             {
-                geb(SelecteItem, this.soulItems[0]);
+                SetValue(SelecteItem, this.soulItems[0]);
             }
 		}
 		/// <summary>
@@ -234,13 +234,13 @@ namespace nu
 		/// </summary>
 		public void ShowEmptyState()
 		{
-			geb(bianchi, GameGlobals.abht().GetCurrentUserData().vco("lianhun-bianchi", false));
-			geb(BtnEnabled4, false);
-			geb(BtnEnabled, false);
+			SetValue(bianchi, GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-bianchi", false));
+			SetValue(BtnEnabled4, false);
+			SetValue(BtnEnabled, false);
 		}
 		public void RefreshRefineList()
 		{
-			records = GameGlobals.abht().GetLocalPlayerState().wam.GetRecentResults();
+			records = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetRecentResults();
 			InteractionLog = null;
 			for(int i =0;i<records.Count;i++)
 			{
@@ -249,7 +249,7 @@ namespace nu
 				int attrValue = records[i].GetRank();
 				attr = GameHelpers.FormatTimestamp("",attrValue);
 				string str1 = InteractionLog;
-				InteractionLog = str1 + ColorPalette.DefaultColor + attr + ":" + GameGlobals.abht().GetCurrentUserData().vcm(str, new object[]
+				InteractionLog = str1 + ColorPalette.DefaultColor + attr + ":" + GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat(str, new object[]
 				{
 						"attr1",ColorPalette.OrangeColor + records[i].attr1 + ColorPalette.DefaultColor,
 						"type",FormatSoulType(records[i].GetScore()) + " ",
@@ -260,46 +260,46 @@ namespace nu
 			}
 			if(records.Count<=0)
 			{
-				geb(NoHuDong,App2.GuiCore.Visibility.Visible);
+				SetValue(NoHuDong,App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				geb(NoHuDong,App2.GuiCore.Visibility.Hidden);
+				SetValue(NoHuDong,App2.GuiCore.Visibility.Hidden);
 			}
-			geb(Text, InteractionLog);
+			SetValue(Text, InteractionLog);
 		}
 		public void RefreshRoleState()
 		{
-            if (GameGlobals.abht().GetLocalPlayerState().wam.GetSlotStateCount() != -1)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSlotStateCount() != -1)
             {
 				isMaster = true;
-				geb(Servant, App2.GuiCore.Visibility.Hidden);
-				geb(Master, App2.GuiCore.Visibility.Visible);
-				geb(tile, ColorPalette.OrangeColor + GameGlobals.abht().GetCurrentUserData().vco("lianhun-wodeqizhu", false));
+				SetValue(Servant, App2.GuiCore.Visibility.Hidden);
+				SetValue(Master, App2.GuiCore.Visibility.Visible);
+				SetValue(tile, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-wodeqizhu", false));
             }
 			else
 			{
 				isMaster = false;
-				geb(Servant, App2.GuiCore.Visibility.Visible);
-				geb(Master, App2.GuiCore.Visibility.Hidden);
-				geb(tile, ColorPalette.OrangeColor + GameGlobals.abht().GetCurrentUserData().vco("lianhun-laoyiliebiao", false));
+				SetValue(Servant, App2.GuiCore.Visibility.Visible);
+				SetValue(Master, App2.GuiCore.Visibility.Hidden);
+				SetValue(tile, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-laoyiliebiao", false));
 			}
 		}
 		#region 按钮
 		private IEnumerator RunBianchiCountdown()
 		{
-			geb(BtnEnabled4,false);
+			SetValue(BtnEnabled4,false);
 			while(bianchiTime>0)
 			{
-				geb(bianchi, GameHelpers.FormatClock((int)bianchiTime));
+				SetValue(bianchi, GameHelpers.FormatClock((int)bianchiTime));
 				bianchiTime -= UnityEngine.Time.deltaTime;
 				yield return null;
 			}
 			if(bianchiTime <=0)
 			{
-				geb(bianchi,GameGlobals.abht().GetCurrentUserData().vco("lianhun-bianchi", false));
+				SetValue(bianchi,GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-bianchi", false));
 				bianchiActive = false;
-				geb(BtnEnabled4,true);
+				SetValue(BtnEnabled4,true);
 			}
 			yield return null;
 		}
@@ -308,31 +308,31 @@ namespace nu
 		{
 			while(taoPaoTime>0)
 			{
-				geb(BtnEnabled3,false);
-				geb(Run, GameHelpers.FormatClock((int)taoPaoTime));
+				SetValue(BtnEnabled3,false);
+				SetValue(Run, GameHelpers.FormatClock((int)taoPaoTime));
 				taoPaoTime -= UnityEngine.Time.deltaTime;
 				yield return null;
 			}
 			if(taoPaoTime <=0)
 			{
 				taoPaoActive = false;
-				geb(BtnEnabled3,true);
+				SetValue(BtnEnabled3,true);
 			}
 			yield return null;
 		}
 
 		private IEnumerator RunTaoHaoCountdown()
 		{
-			geb(BtnEnabled1,false);
+			SetValue(BtnEnabled1,false);
 			while(taoHaoTime>0)
 			{
-				geb(Please, GameHelpers.FormatClock((int)taoHaoTime));
+				SetValue(Please, GameHelpers.FormatClock((int)taoHaoTime));
 				taoHaoTime -= UnityEngine.Time.deltaTime;
 				yield return null;
 			}
 			if(taoHaoTime <=0)
 			{
-				geb(BtnEnabled1,true);
+				SetValue(BtnEnabled1,true);
 				taoHaoActive = false;
 			}
 			yield return null;
@@ -340,16 +340,16 @@ namespace nu
 
 		private IEnumerator RunFanKangCountdown()
 		{
-			geb(BtnEnabled2,false);
+			SetValue(BtnEnabled2,false);
 			while(fanKangTime>0)
 			{
-				geb(Resistance, GameHelpers.FormatClock((int)fanKangTime));
+				SetValue(Resistance, GameHelpers.FormatClock((int)fanKangTime));
 				fanKangTime -= UnityEngine.Time.deltaTime;
 				yield return null;
 			}
 			if(fanKangTime <=0)
 			{
-				geb(BtnEnabled2,true);
+				SetValue(BtnEnabled2,true);
 				fanKangActive = false;
 			}
 			yield return null;
@@ -359,15 +359,15 @@ namespace nu
 		{
 			if(type==8)
 			{
-				return ColorPalette.YellowColor + GameGlobals.abht().GetCurrentUserData().vco("lianhun-jinhun", false) + ": " + ColorPalette.DefaultColor;
+				return ColorPalette.YellowColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-jinhun", false) + ": " + ColorPalette.DefaultColor;
 			}
 			else if(type == 6)
 			{
-				return ColorPalette.CyanColor + GameGlobals.abht().GetCurrentUserData().vco("lianhun-lanhun", false) + ": " + ColorPalette.DefaultColor;
+				return ColorPalette.CyanColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-lanhun", false) + ": " + ColorPalette.DefaultColor;
 			}
 			else if(type == 7)
 			{
-				return ColorPalette.PurpleColor + GameGlobals.abht().GetCurrentUserData().vco("lianhun-zihun", false) + ": " + ColorPalette.DefaultColor;
+				return ColorPalette.PurpleColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("lianhun-zihun", false) + ": " + ColorPalette.DefaultColor;
 			}
 			return "";
 		}
@@ -383,32 +383,32 @@ namespace nu
 		{
 			if(currentSoul != null)
 			{
-				taoPaoTime = GameGlobals.abht().GetLocalPlayerState().wam.GetRemainingTimeB(currentSoul.Tax);
-				fanKangTime = GameGlobals.abht().GetLocalPlayerState().wam.GetRemainingTimeC(currentSoul.Discount);
-				taoHaoTime = GameGlobals.abht().GetLocalPlayerState().wam.GetRemainingTimeA(currentSoul.Quantity);
+				taoPaoTime = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetRemainingTimeB(currentSoul.Tax);
+				fanKangTime = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetRemainingTimeC(currentSoul.Discount);
+				taoHaoTime = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetRemainingTimeA(currentSoul.Quantity);
 			}
 			if(taoHaoActive == false)
 			{
 				this.taoHaoActive = true;
-				GameGlobals.abht().TaskManager.aclw(this.RunTaoHaoCountdown(), 0u);
+				GameGlobals.GetInstance().TaskManager.StartCoroutine(this.RunTaoHaoCountdown(), 0u);
 			}
 			if(taoPaoActive == false)
 			{
 				this.taoPaoActive = true;
-				GameGlobals.abht().TaskManager.aclw(this.RunTaoPaoCountdown(), 0u);
+				GameGlobals.GetInstance().TaskManager.StartCoroutine(this.RunTaoPaoCountdown(), 0u);
 			}
 			if(fanKangActive == false)
 			{
 				this.fanKangActive = true;
-				GameGlobals.abht().TaskManager.aclw(this.RunFanKangCountdown(), 0u);
+				GameGlobals.GetInstance().TaskManager.StartCoroutine(this.RunFanKangCountdown(), 0u);
 			}
 			if(souls.ContainsKey(SelectedServantId))
 			{
-				this.bianchiTime = GameGlobals.abht().GetLocalPlayerState().wam.GetRemainingTimeD(souls[SelectedServantId].GetWisdom());
+				this.bianchiTime = GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetRemainingTimeD(souls[SelectedServantId].GetWisdom());
 				if(bianchiActive == false)
 				{
 					this.bianchiActive = true;
-					bianchiTask = GameGlobals.abht().TaskManager.aclw(this.RunBianchiCountdown(), 0u);
+					bianchiTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.RunBianchiCountdown(), 0u);
 				}
 			}
 		}
@@ -424,7 +424,7 @@ namespace nu
 					this.SelectedServantId = clr.SoulUid;
 					this.SelectedGender = clr.Gender;
 					StartCountdowns();
-					geb(BtnEnabled, true);
+					SetValue(BtnEnabled, true);
 					actionPending = false;
 				}
 			}
@@ -446,7 +446,7 @@ namespace nu
 				ShowEmptyState();
 				if(bianchiTask!=null && !bianchiTask.__n37f32c1df4678b7211424bea() )
 				{
-					GameGlobals.abht().TaskManager.aclx(bianchiTask, null);
+					GameGlobals.GetInstance().TaskManager.StopTask(bianchiTask, null);
 					bianchiActive = false;
 				}
 				actionPending = false;

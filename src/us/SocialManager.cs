@@ -48,7 +48,7 @@ namespace us
         public void psa(bool open)
         {
             allOpen = open;
-            foreach (Game.Unlocks.FunctionUnlockData row in App.GameGlobals.abht().GetDataManager().GetUnlockTable().GetAll())
+            foreach (Game.Unlocks.FunctionUnlockData row in App.GameGlobals.GetInstance().GetDataManager().GetUnlockTable().GetAll())
             {
                 Store(row.id, !open);
             }

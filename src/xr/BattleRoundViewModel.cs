@@ -37,7 +37,7 @@ namespace xr
                     }
                 }
             }
-            geb(SkillsProperty, skills);
+            SetValue(SkillsProperty, skills);
         }
 
         public BattleController Context
@@ -76,7 +76,7 @@ namespace xr
         {
             subscriptions.SubscribeDefault(Messages.MessageKeys.BattleRoundChanged, evt =>
             {
-                geb(RoundProperty, ((RoundMessage)evt).round.ToString());
+                SetValue(RoundProperty, ((RoundMessage)evt).round.ToString());
                 BattleUi.BattleRoundPanel panel = GameGlobals.Instance().GetGuiManager().GetPopup<BattleUi.BattleRoundPanel>();
                 if (panel != null && panel.DataContext == this)
                 {

@@ -83,7 +83,7 @@ namespace Player
         /// <summary>The open windows (GuiManager's open popups) by their class.</summary>
         public static IEnumerable<Type> OpenWindows()
         {
-            App.GameGlobals globals = App.GameGlobals.abht();
+            App.GameGlobals globals = App.GameGlobals.GetInstance();
             if (globals == null || globals.GetGuiManager() == null) yield break;
             foreach (Type type in new List<Type>(globals.GetGuiManager().GetPopupsByType().Keys)) yield return type;
         }

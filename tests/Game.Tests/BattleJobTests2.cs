@@ -92,10 +92,10 @@ namespace Game.Tests
             boot.Login("hero");
             Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Loading.LoadingView") == null, 300), "the loading view stayed");
             PveJobTests.Tap("1", PveJobTests.WalkIntoTheEntrance());
-            Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().abrv(10100) != null
+            Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().FindActor(10100) != null
                 && GameBoot.Open("App.Loading.LoadingView") == null && GameBoot.Globals.GetLocalPlayerController().IsIdle(), 300), "the monsters were not placed");
             boot.ClearSent();
-            return GameBoot.Globals.GetActorManager().abrv(10100).GetPosition();
+            return GameBoot.Globals.GetActorManager().FindActor(10100).GetPosition();
         }
 
         // A tap on the scene where this point of the ground is seen.

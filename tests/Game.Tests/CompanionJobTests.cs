@@ -91,13 +91,13 @@ namespace Game.Tests
                 boot.Receive(86, "{level: 2, expiry: 5, values: [1, 0]}");
                 boot.Receive(86, "{level: 2, expiry: 6, values: [2, 1]}");
                 Gameplay.PlayerState state = GameBoot.Globals.GetLocalPlayerState();
-                Assert.Equal(2, state.Collection.wet.Count);
+                Assert.Equal(2, state.Collection.CollectionItems.Count);
                 Assert.Equal(2, state.FindCollectionEntry(1).UseCount);
 
                 boot.Receive(87, "{limit: 2, flags: 0}");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().MainPlayer.GetVehicleObject() != null, 30), "not mounted");
                 boot.Receive(87, "{limit: 0, flags: 0}");
-                Assert.Equal(0, state.Mounts.wep);
+                Assert.Equal(0, state.Mounts.MountSlots);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().MainPlayer.GetVehicleObject() == null, 30), "still mounted");
 
                 boot.Receive(86, "{level: 12, expiry: 0, values: [0, 0]}");

@@ -152,12 +152,12 @@ namespace Game.Tests
                 Slot(GameDefinitions.GameConstants2.EquipSlot.Weapon, 1, 300, -1),
                 Slot(GameDefinitions.GameConstants2.EquipSlot.Head, 15, 0, 70000)));
 
-            EquipmentData head = table.uvo(GameDefinitions.GameConstants2.EquipSlot.Head).Value;
+            EquipmentData head = table.GetBySlot(GameDefinitions.GameConstants2.EquipSlot.Head).Value;
             Assert.Equal(15, head.level);
             Assert.Equal(70000, head.GetSecondNode().GetDurationMs());
             Assert.Equal(-1, table.GetBySlot(GameDefinitions.GameConstants2.EquipSlot.Weapon).Value.GetSecondNode().GetDurationMs());
-            Assert.True(table.uvp(15));
-            Assert.False(table.uvp(2));
+            Assert.True(table.HasLevel(15));
+            Assert.False(table.HasLevel(2));
         }
 
         // Job "Online rewards, sign-in" (SignRewardPanel): the reward row for a signed-day count is the first threshold above it, rows in any order.
@@ -194,8 +194,8 @@ namespace Game.Tests
             var table = new SubtypeItemStore();
             table.LoadFromBytes(Table(Battle(1, 0, 10), Battle(1, 1, 11), Battle(2, 1, 21), Battle(1, 1, 12)));
 
-            Assert.Equal(new[] { 11, 12 }, table.vag(1, 1).ConvertAll(b => b.GetStat03()));
-            Assert.Empty(table.vag(3, 1));
+            Assert.Equal(new[] { 11, 12 }, table.GetByKeyAndSubtype(1, 1).ConvertAll(b => b.GetStat03()));
+            Assert.Empty(table.GetByKeyAndSubtype(3, 1));
             Assert.Null(table.GetByKey(3));
         }
 

@@ -50,7 +50,7 @@ namespace Game.Tests
             }
         }
 
-        public static App.GameGlobals Globals { get { return App.GameGlobals.abht(); } }
+        public static App.GameGlobals Globals { get { return App.GameGlobals.GetInstance(); } }
 
         /// <summary>
         /// Runs frames until the condition holds, or until both the frame budget and 20 s of wall time are spent

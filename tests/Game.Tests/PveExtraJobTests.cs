@@ -367,9 +367,9 @@ namespace Game.Tests
                 boot.ClearSent();
                 PveJobTests.Tap("TiaoZhan", GameBoot.Open("DungeonHeroes.DungeonHeroPanel"));
                 Assert.Equal(new[] { "ChangeScene stateId=0 sceneId=2261" }, boot.Sent());
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().abrv(10100) != null && GameBoot.Open("App.Loading.LoadingView") == null, 600), "the hero was not placed");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().FindActor(10100) != null && GameBoot.Open("App.Loading.LoadingView") == null, 600), "the hero was not placed");
                 Assert.Equal(2261, GameBoot.Globals.GetGameFlow().GetCurrentSceneId());
-                Assert.EndsWith("Sand Demon", GameBoot.Globals.GetActorManager().abrv(10100).GetActorInfo().Name);
+                Assert.EndsWith("Sand Demon", GameBoot.Globals.GetActorManager().FindActor(10100).GetActorInfo().Name);
                 Assert.Null(GameBoot.Open("DungeonHeroes.DungeonHeroPanel"));
             }
         }

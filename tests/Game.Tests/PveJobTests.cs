@@ -67,10 +67,10 @@ namespace Game.Tests
                 boot.ClearSent();
                 Tap("1", dungeon);
                 Assert.Equal("ChangeScene stateId=0 sceneId=2002", Assert.Single(boot.Sent()));
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().abrv(10100) != null, 120), "the monsters were not placed");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetActorManager().FindActor(10100) != null, 120), "the monsters were not placed");
                 Assert.Equal(2002, GameBoot.Globals.GetGameFlow().GetCurrentSceneId());
                 Assert.True(GameBoot.Globals.Dungeon.HasActiveBattles());
-                Assert.EndsWith("Sand Demon", GameBoot.Globals.GetActorManager().abrv(10200).GetActorInfo().Name);
+                Assert.EndsWith("Sand Demon", GameBoot.Globals.GetActorManager().FindActor(10200).GetActorInfo().Name);
             }
         }
 
@@ -85,7 +85,7 @@ namespace Game.Tests
                 boot.Receive(119, "{height: 1, items: [{id: 6011, number: 0, threshold: 5}]}");
                 boot.Receive(53, "{flags: 1000000, timestamp: 0}");
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalPlayerState().SyncVersion() == 0, 30), "the stamina stayed");
-                Ui.BaseWindow dungeon = GameBoot.Globals.GetGuiManager().acro();
+                Ui.BaseWindow dungeon = GameBoot.Globals.GetGuiManager().OpenDungeon();
                 boot.ClearSent();
                 Tap("1", dungeon);
                 BoxButton(0);

@@ -19,7 +19,7 @@ namespace Game.Tests
             {
                 boot.Login("hero");
                 boot.ClearSent();
-                Ui.BaseWindow rush = GameBoot.Globals.GetGuiManager().acug();
+                Ui.BaseWindow rush = GameBoot.Globals.GetGuiManager().OpenRush();
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("RushEnergy", rush).GetComponent<UILabel>()?.text == "50", 60), "the tower state was not shown");
                 Assert.Contains("PairRequestS first=1 second=-1", boot.Sent());
                 Assert.Equal(new[] { "青云峰", "紫霞洞" }, new[] { GameBoot.Text("LayerName1", rush), GameBoot.Text("LayerName2", rush) });
@@ -41,7 +41,7 @@ namespace Game.Tests
         {
             boot.Login(account);
             boot.ClearSent();
-            Ui.BaseWindow rush = GameBoot.Globals.GetGuiManager().acug();
+            Ui.BaseWindow rush = GameBoot.Globals.GetGuiManager().OpenRush();
             Assert.True(GameBoot.RunUntil(() => Labels(rush).Contains("50") && GameBoot.Find("Stage/StageRush/text", rush, false) != null, 60), "the stage was not shown");
             return rush;
         }

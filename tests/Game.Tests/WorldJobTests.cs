@@ -162,7 +162,7 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => Mails(hud).Length > before + 1, 60), "no entries on the bar");
                 Assert.Equal(before + 2, Mails(hud).Length);
                 Models.Properties.PropertiesRecord kept = GameBoot.Globals.GetLocalPlayerState().PendingMessages[1];
-                Assert.Equal(new object[] { 101, "1" }, new object[] { kept.abez, kept.abfa["Count"] });
+                Assert.Equal(new object[] { 101, "1" }, new object[] { kept.Id, kept.Properties["Count"] });
                 UICamera.Notify(Mails(hud)[before + 1].Find("Btn").gameObject, "OnClick", null);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
                 Assert.NotNull(box);

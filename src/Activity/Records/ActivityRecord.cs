@@ -21,10 +21,6 @@ namespace Activity.Records
 		public int MaxCount { get { return Limit; } }
 		// The sign-in panel names the limit Target.
 		public int Target { get { return Limit; } }
-		// Number and Limit under the obfuscated names callers use (declaration order: Id, Number,
-		// Limit); fzx - fzw is the tries left, as PlayerState reads Limit - Number for 6009.
-		public int fzw { get { return Number; } }
-		public int fzx { get { return Limit; } }
 
 		/// <summary>
 		/// Limit takes the requirement's threshold and Threshold takes its limit; code elsewhere

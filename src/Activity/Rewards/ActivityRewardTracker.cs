@@ -22,9 +22,6 @@ namespace Activity.Rewards
 		public List<BattleResultRecord> Items;
 		public List<UnitRecord> States;
 		public List<NoteRecord> Events;
-		// Callers name States gae and Events gaf (obfuscated names in declaration order).
-		public List<UnitRecord> gae { get { return States; } }
-		public List<NoteRecord> gaf { get { return Events; } }
 
 		/// <summary>
 		/// Sets the player-state flag only when GetRemaining is positive.
@@ -34,7 +31,7 @@ namespace Activity.Rewards
 			this.Rank = new dy.brs(ranking.rank, ranking.Points, ranking.Entries);
 			if (this.GetRemaining() > 0)
 			{
-				GameGlobals.abht().GetLocalPlayerState().PendingDebtNotice = true;
+				GameGlobals.GetInstance().GetLocalPlayerState().PendingDebtNotice = true;
 			}
 		}
 
@@ -44,9 +41,9 @@ namespace Activity.Rewards
 		/// </summary>
 		public int GetRemaining()
 		{
-			int number = GameGlobals.abht().GetLocalPlayerState().waj.Activities[6006].Number;
+			int number = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities[6006].Number;
 			int index;
-			if (number + 1 <= GameGlobals.abht().GetDataManager().vkp().uzt().Count)
+			if (number + 1 <= GameGlobals.GetInstance().GetDataManager().Arena().GetItems().Count)
 			{
 				index = number + 1;
 			}
@@ -55,7 +52,7 @@ namespace Activity.Rewards
 				index = number;
 			}
 			// Needs Rank to be set first, so call it only after ApplyRank.
-			return GameGlobals.abht().GetDataManager().vkp().GetItem(index).urv.advq() + this.Rank.gao - GameGlobals.abht().GetLocalLogic().abko();
+			return GameGlobals.GetInstance().GetDataManager().Arena().GetItem(index).urv.GetCooldown() + this.Rank.gao - GameGlobals.GetInstance().GetLocalLogic().abko();
 		}
 
 		/// <summary>

@@ -19,7 +19,6 @@ namespace Activity.Unlocks
 		public bool IsLocked;
 		// Callers name Activities ActivityMap and Records, and fzj (its obfuscated name).
 		public Dictionary<int, ActivityRecord> ActivityMap { get { return Activities; } }
-		public Dictionary<int, ActivityRecord> fzj { get { return Activities; } }
 		public Dictionary<int, ActivityRecord> Records { get { return Activities; } }
 		// The sign-in panel names the records Tasks, and the flag the activity info carries with them
 		// (level 1), which picks its online-reward table, IsQualifying.
@@ -79,7 +78,7 @@ namespace Activity.Unlocks
 			}
 			// The cast truncates toward zero; the multiplication is done in int before it becomes
 			// a float.
-			return (int)((baseValue * GameGlobals.GetMainPlayer().ztb().zxp + offset) * count * factor);
+			return (int)((baseValue * GameGlobals.GetMainPlayer().GetActorInfo().Defence + offset) * count * factor);
 		}
 
 		/// <summary>
@@ -100,37 +99,37 @@ namespace Activity.Unlocks
 					RequestSender.GetInstance().SendChangeScene(80003);
 					break;
 				case 1002:
-					GameGlobals.abht().GetGuiManager().acuk();
+					GameGlobals.GetInstance().GetGuiManager().OpenMisteriosoExplore();
 					break;
 				case 1001:
-					GameGlobals.abht().GetGuiManager().acun();
+					GameGlobals.GetInstance().GetGuiManager().OpenIsland();
 					break;
 				case 6006:
-					GameGlobals.abht().GetGuiManager().acsi(typeof(ArenaTab));
+					GameGlobals.GetInstance().GetGuiManager().OpenFightTemple(typeof(ArenaTab));
 					break;
 				case 6007:
-					GameGlobals.abht().GetGuiManager().acup();
+					GameGlobals.GetInstance().GetGuiManager().OpenWorshipGod();
 					break;
 				case 6004:
-					GameGlobals.abht().GetGuiManager().actx();
+					GameGlobals.GetInstance().GetGuiManager().OpenSoul();
 					break;
 				case 4001:
-					GameGlobals.abht().GetGuiManager().acud();
+					GameGlobals.GetInstance().GetGuiManager().OpenArmyBattleMap();
 					break;
 				case 6010:
 					RequestSender.GetInstance().SendChangeScene(3000);
 					break;
 				case 7006:
-					GameGlobals.abht().GetGuiManager().acuh();
+					GameGlobals.GetInstance().GetGuiManager().OpenAuction();
 					break;
 				case 7007:
-					GameGlobals.abht().GetGuiManager().acug();
+					GameGlobals.GetInstance().GetGuiManager().OpenRush();
 					break;
 				case 7008:
-					GameGlobals.abht().GetGuiManager().acrk();
+					GameGlobals.GetInstance().GetGuiManager().OpenPub();
 					break;
 				case 6018:
-					GameGlobals.abht().GetGuiManager().acrf();
+					GameGlobals.GetInstance().GetGuiManager().OpenTreasure();
 					break;
 				// These two ids send a request with the activity id and -1 instead of opening a
 				// screen.
@@ -139,7 +138,7 @@ namespace Activity.Unlocks
 					RequestSender.GetInstance().SendPairRequestL(activityId, -1);
 					break;
 				case 6022:
-					GameGlobals.abht().GetGuiManager().acta();
+					GameGlobals.GetInstance().GetGuiManager().OpenWorldMap();
 					break;
 				default:
 					DebugLog.LogError("activity id error : " + activityId);
@@ -154,7 +153,7 @@ namespace Activity.Unlocks
 		public bool CanEnter(int activityId, int day, int time)
 		{
 			// The return value of this lookup is discarded; IsOpenAt repeats it.
-			GameGlobals.abht().GetLocalPlayerState().Invites.hjn(activityId);
+			GameGlobals.GetInstance().GetLocalPlayerState().Invites.FindItem(activityId);
 			bool open = this.IsOpenAt(activityId, day, time);
 			if (!open)
 			{
@@ -162,7 +161,7 @@ namespace Activity.Unlocks
 			}
 			if (activityId == 6016 || activityId == 6017)
 			{
-				ActivityRecord record = GameGlobals.abht().GetLocalPlayerState().waj.GetActivity(activityId);
+				ActivityRecord record = GameGlobals.GetInstance().GetLocalPlayerState().Activities.GetActivity(activityId);
 				if (record != null && record.Limit - record.Number > 0)
 				{
 					return true;
@@ -177,7 +176,7 @@ namespace Activity.Unlocks
 		/// </summary>
 		public bool CanEnterToday(int activityId)
 		{
-			return this.CanEnter(activityId, GameGlobals.abht().GetLocalLogic().RecordLength, GameGlobals.abht().GetLocalLogic().abkr());
+			return this.CanEnter(activityId, GameGlobals.GetInstance().GetLocalLogic().RecordLength, GameGlobals.GetInstance().GetLocalLogic().abkr());
 		}
 
 		// Whether the activity is open at the current day and time.
@@ -192,24 +191,6 @@ namespace Activity.Unlocks
 			return this.CanEnter(activityId, day, time);
 		}
 
-		// Methods of this class under the obfuscated names callers use, which follow the
-		// declaration order from fzj (Activities): fzo ExecuteActivity, fzp CanEnter,
-		// fzq CanEnterToday.
-		public void fzo(int activityId)
-		{
-			this.ExecuteActivity(activityId);
-		}
-
-		public bool fzp(int activityId, int day, int time)
-		{
-			return this.CanEnter(activityId, day, time);
-		}
-
-		public bool fzq(int activityId)
-		{
-			return this.CanEnterToday(activityId);
-		}
-
 		// The name callers reading the activities as status flags use (PlayerState.Status): set while the activity is open.
 		public bool IsSet(int activityId)
 		{
@@ -218,8 +199,8 @@ namespace Activity.Unlocks
 
 		public bool IsAvailableToday(int activityId)
 		{
-			int nowDay = GameGlobals.abht().GetLocalLogic().RecordLength;
-			int nowTime = GameGlobals.abht().GetLocalLogic().abkr();
+			int nowDay = GameGlobals.GetInstance().GetLocalLogic().RecordLength;
+			int nowTime = GameGlobals.GetInstance().GetLocalLogic().abkr();
 			return this.IsOpenAt(activityId, nowDay, nowTime);
 		}
 
@@ -229,7 +210,7 @@ namespace Activity.Unlocks
 		/// </summary>
 		private bool IsOpenAt(int activityId, int day, int time)
 		{
-			EquipmentMessage config = GameGlobals.abht().GetLocalPlayerState().Invites.hjn(activityId);
+			EquipmentMessage config = GameGlobals.GetInstance().GetLocalPlayerState().Invites.FindItem(activityId);
 			List<int> days = GameHelpers.SplitDigits(config.GetBonus());
 			if (days.FindIndex((int value) => value == day) == -1)
 			{

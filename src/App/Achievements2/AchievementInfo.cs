@@ -69,11 +69,11 @@ namespace App.Achievements2 {
 		}
 
         public AchievementInfo() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public AchievementInfo(byte[] data) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             MergeFrom(data);
         }
 

@@ -59,13 +59,13 @@ namespace App.Activities2
 		{
 			// Level threshold for pack 6019; at or above it the count text switches to
 			// "baishen-cishu1", and that choice is reused for all three packs.
-			int num = GameGlobals.abht().GetLocalPlayerState().vzy.GetMaxThreshold(6019);
-			TextLocalizer localizer = GameGlobals.abht().GetDataManager().vje();
+			int num = GameGlobals.GetInstance().GetLocalPlayerState().Progress.GetMaxThreshold(6019);
+			TextLocalizer localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
 			string text = "baishen-cishu";
-			int baseValue = GameGlobals.GetMainPlayer().GetActorInfo().zxp;
+			int baseValue = GameGlobals.GetMainPlayer().GetActorInfo().Defence;
 			// Reads the record for the next purchase, not the current one; ResolveItemId caps it
 			// at the last configured item.
-			MetricsRecord record = GameGlobals.abht().GetDataManager().vhm().GetItem(this.ResolveItemId(this.Level1Index)).Value;
+			MetricsRecord record = GameGlobals.GetInstance().GetDataManager().Wheel().GetItem(this.ResolveItemId(this.Level1Index)).Value;
 			// Reward is a quadratic in baseValue, e.g. values 2, 3, 5 with baseValue 10 give 2*100
 			// + 3*10 + 5 = 235.
 			int num2 = record.GetValue3() * baseValue * baseValue + record.GetValue4() * baseValue + record.GetValue5();
@@ -74,14 +74,14 @@ namespace App.Activities2
 			string color = ColorPalette.GreenColor;
 			if (num3 == 0)
 			{
-				this.geb(ActivityInfoPanel.IsLight1, false);
+				this.SetValue(ActivityInfoPanel.IsLight1, false);
 				color = ColorPalette.RedColor;
 			}
 			else
 			{
-				this.geb(ActivityInfoPanel.IsLight1, true);
+				this.SetValue(ActivityInfoPanel.IsLight1, true);
 			}
-			if (GameGlobals.abht().GetLocalPlayerState().vzy.Lv >= num)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv >= num)
 			{
 				text = "baishen-cishu1";
 			}
@@ -94,34 +94,34 @@ namespace App.Activities2
 				"num2",
 				this.GetRemainingToNextTier(6019)
 			});
-			this.geb(ActivityInfoPanel.YinBiBuyCount, arg);
-			this.geb(ActivityInfoPanel.GetYinBi, localizer.LocalizeFormat("baishen-huoquyinbi", new object[]
+			this.SetValue(ActivityInfoPanel.YinBiBuyCount, arg);
+			this.SetValue(ActivityInfoPanel.GetYinBi, localizer.LocalizeFormat("baishen-huoquyinbi", new object[]
 			{
 				"num",
 				num2
 			}));
 			// Only the first pack can show the free label, when the player's state equals
 			// freeStateValue; the other two always show a price.
-			if (GameGlobals.abht().GetLocalPlayerState().Rating == this.freeStateValue)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Rating == this.freeStateValue)
 			{
-				this.geb(ActivityInfoPanel.YinBiCostRMB, localizer.Localize("longgongxunbao-22"));
+				this.SetValue(ActivityInfoPanel.YinBiCostRMB, localizer.Localize("longgongxunbao-22"));
 			}
 			else
 			{
-				this.geb(ActivityInfoPanel.YinBiCostRMB, localizer.Localize("haishen-huafei") + "：" + record.Price);
+				this.SetValue(ActivityInfoPanel.YinBiCostRMB, localizer.Localize("haishen-huafei") + "：" + record.Price);
 			}
-			MetricsRecord record2 = GameGlobals.abht().GetDataManager().vhm().GetItem(this.ResolveItemId(this.Level2Index)).Value;
+			MetricsRecord record2 = GameGlobals.GetInstance().GetDataManager().Wheel().GetItem(this.ResolveItemId(this.Level2Index)).Value;
 			int num4 = record2.GetValue6() * baseValue * baseValue + record2.GetValue7() * baseValue + record2.GetValue8();
 			int num5 = this.level2Limit - this.Level2Index;
 			string color2 = ColorPalette.GreenColor;
 			if (num5 == 0)
 			{
-				this.geb(ActivityInfoPanel.IsLight2, false);
+				this.SetValue(ActivityInfoPanel.IsLight2, false);
 				color2 = ColorPalette.RedColor;
 			}
 			else
 			{
-				this.geb(ActivityInfoPanel.IsLight2, true);
+				this.SetValue(ActivityInfoPanel.IsLight2, true);
 			}
 			string arg2 = localizer.LocalizeFormat(text, new object[]
 			{
@@ -132,25 +132,25 @@ namespace App.Activities2
 				"num2",
 				this.GetRemainingToNextTier(6020)
 			});
-			this.geb(ActivityInfoPanel.JingShiBuyCount, arg2);
-			this.geb(ActivityInfoPanel.GetJingShi, localizer.LocalizeFormat("baishen-huoqujingshi", new object[]
+			this.SetValue(ActivityInfoPanel.JingShiBuyCount, arg2);
+			this.SetValue(ActivityInfoPanel.GetJingShi, localizer.LocalizeFormat("baishen-huoqujingshi", new object[]
 			{
 				"num",
 				num4
 			}));
-			this.geb(ActivityInfoPanel.JingShiCostRMB, localizer.Localize("haishen-huafei") + "：" + record2.Price);
-			MetricsRecord record3 = GameGlobals.abht().GetDataManager().vhm().GetItem(this.ResolveItemId(this.Level3Index)).Value;
+			this.SetValue(ActivityInfoPanel.JingShiCostRMB, localizer.Localize("haishen-huafei") + "：" + record2.Price);
+			MetricsRecord record3 = GameGlobals.GetInstance().GetDataManager().Wheel().GetItem(this.ResolveItemId(this.Level3Index)).Value;
 			int num6 = record3.GetValue9() * baseValue * baseValue + record3.GetValue10() * baseValue + record3.GetValue11();
 			int num7 = this.level3Limit - this.Level3Index;
 			string color3 = ColorPalette.GreenColor;
 			if (num7 == 0)
 			{
-				this.geb(ActivityInfoPanel.IsLight3, false);
+				this.SetValue(ActivityInfoPanel.IsLight3, false);
 				color3 = ColorPalette.RedColor;
 			}
 			else
 			{
-				this.geb(ActivityInfoPanel.IsLight3, true);
+				this.SetValue(ActivityInfoPanel.IsLight3, true);
 			}
 			string arg3 = localizer.LocalizeFormat(text, new object[]
 			{
@@ -161,13 +161,13 @@ namespace App.Activities2
 				"num2",
 				this.GetRemainingToNextTier(6021)
 			});
-			this.geb(ActivityInfoPanel.QianNengBuyCount, arg3);
-			this.geb(ActivityInfoPanel.GetQianNeng, localizer.LocalizeFormat("baishen-huoquqianneng", new object[]
+			this.SetValue(ActivityInfoPanel.QianNengBuyCount, arg3);
+			this.SetValue(ActivityInfoPanel.GetQianNeng, localizer.LocalizeFormat("baishen-huoquqianneng", new object[]
 			{
 				"num",
 				num6
 			}));
-			this.geb(ActivityInfoPanel.QianNengCostRMB, localizer.Localize("haishen-huafei") + "：" + record3.Price);
+			this.SetValue(ActivityInfoPanel.QianNengCostRMB, localizer.Localize("haishen-huafei") + "：" + record3.Price);
 		}
 		/// <summary>
 		/// Maps a purchase index to the record id of the next purchase (a + 1), except when a
@@ -175,7 +175,7 @@ namespace App.Activities2
 		/// </summary>
 		public int ResolveItemId(int a)
 		{
-			int num = GameGlobals.abht().GetDataManager().vhm().vbm();
+			int num = GameGlobals.GetInstance().GetDataManager().Wheel().GetMaxNumber();
 			if (a == num)
 			{
 				return num;
@@ -189,11 +189,11 @@ namespace App.Activities2
 		/// </summary>
 		private int GetRemainingToNextTier(int a)
 		{
-			ItemGroupStore store = GameGlobals.abht().GetDataManager().vki();
-			int lv = GameGlobals.abht().GetLocalPlayerState().vzy.Lv;
+			ItemGroupStore store = GameGlobals.GetInstance().GetDataManager().ActivityVip();
+			int lv = GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv;
 			int result = 0;
 			List<ItemRef<RankedEntry>> list = store.GetItemsById(a);
-			int num = GameGlobals.abht().GetLocalPlayerState().vzy.GetValueForCurrentLevel(a);
+			int num = GameGlobals.GetInstance().GetLocalPlayerState().Progress.GetValueForCurrentLevel(a);
 			int i = 0;
 			while (i < list.Count)
 			{
@@ -212,11 +212,11 @@ namespace App.Activities2
 		/// </summary>
 		private string GetNextTierLevel(int a)
 		{
-			ItemGroupStore store = GameGlobals.abht().GetDataManager().vki();
-			int lv = GameGlobals.abht().GetLocalPlayerState().vzy.Lv;
+			ItemGroupStore store = GameGlobals.GetInstance().GetDataManager().ActivityVip();
+			int lv = GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv;
 			int level = lv;
 			List<ItemRef<RankedEntry>> list = store.GetItemsById(a);
-			int num = GameGlobals.abht().GetLocalPlayerState().vzy.GetValueForCurrentLevel(a);
+			int num = GameGlobals.GetInstance().GetLocalPlayerState().Progress.GetValueForCurrentLevel(a);
 			int i = 0;
 			while (i < list.Count)
 			{
@@ -235,7 +235,7 @@ namespace App.Activities2
 		/// </summary>
 		public void LoadProgress(ArmyEvent a)
 		{
-			Dictionary<int, ActivityRecord> records = GameGlobals.abht().GetLocalPlayerState().waj.fzj;
+			Dictionary<int, ActivityRecord> records = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities;
 			ActivityRecord record = null;
 			if (records.TryGetValue(6019, out record))
 			{

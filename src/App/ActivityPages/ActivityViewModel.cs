@@ -52,16 +52,16 @@ namespace App.ActivityPages
 		}
 		public void BuildActivityList()
 		{
-			List<FunctionInfo> list = GameGlobals.abht().GetDataManager().vkv().vaq();
+			List<FunctionInfo> list = GameGlobals.GetInstance().GetDataManager().TotalActivity().GetSecondaryItems();
 			foreach (FunctionInfo item in list)
 			{
-				if (GameGlobals.abht().GetLocalPlayerState().CanEnterActivity(item.FunctionId))
+				if (GameGlobals.GetInstance().GetLocalPlayerState().CanEnterActivity(item.FunctionId))
 				{
 					activityIds.Add(item.FunctionId);
 				}
 			}
 			// Adds EmptyId at most once, on the first counter whose second count is zero.
-			foreach (CounterValues counter in GameGlobals.abht().Assistant.Assistants)
+			foreach (CounterValues counter in GameGlobals.GetInstance().Assistant.Assistants)
 			{
 				if (counter.GetSecondCount() == 0)
 				{
@@ -69,16 +69,16 @@ namespace App.ActivityPages
 					break;
 				}
 			}
-			List<FunctionInfo> list2 = GameGlobals.abht().GetDataManager().vkv().vap();
+			List<FunctionInfo> list2 = GameGlobals.GetInstance().GetDataManager().TotalActivity().GetPrimaryItems();
 			foreach (FunctionInfo item2 in list2)
 			{
-				if (GameGlobals.abht().GetLocalPlayerState().GetActivityRemainingCount(item2.FunctionId) != 0)
+				if (GameGlobals.GetInstance().GetLocalPlayerState().GetActivityRemainingCount(item2.FunctionId) != 0)
 				{
 					activityIds.Add(item2.FunctionId);
 				}
 				// 6009 is added right after 6006 whenever its own state is nonzero, independent of
 				// 6006's.
-				if (item2.FunctionId == 6006 && GameGlobals.abht().GetLocalPlayerState().GetActivityRemainingCount(6009) != 0)
+				if (item2.FunctionId == 6006 && GameGlobals.GetInstance().GetLocalPlayerState().GetActivityRemainingCount(6009) != 0)
 				{
 					activityIds.Add(6009);
 				}
@@ -102,8 +102,8 @@ namespace App.ActivityPages
 			{
 				pages.Add(new PageItem(activityIds[i - 1], i));
 			}
-			geb(PageSourceProperty, pages);
-			geb(TotalPageProperty, pages.Count);
+			SetValue(PageSourceProperty, pages);
+			SetValue(TotalPageProperty, pages.Count);
 		}
 		protected override void OnPropertyChanged(BindableProperty property, object oldValue, object newValue)
 		{
@@ -114,7 +114,7 @@ namespace App.ActivityPages
 				if (current != null)
 				{
 					// PageNumber is 1-based, Page is 0-based: page 3 sets Page to 2.
-					geb(PageProperty, current.PageNumber - 1);
+					SetValue(PageProperty, current.PageNumber - 1);
 					SelectedActivity = current.ActivityId;
 				}
 			}

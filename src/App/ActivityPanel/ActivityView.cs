@@ -53,16 +53,16 @@ namespace App.ActivityPanel
 			switch (page)
 			{
 			case 1001:
-				GameGlobals.abht().GetGuiManager().acun();
+				GameGlobals.GetInstance().GetGuiManager().OpenIsland();
 				break;
 			case 1002:
-				GameGlobals.abht().GetGuiManager().acuk();
+				GameGlobals.GetInstance().GetGuiManager().OpenMisteriosoExplore();
 				break;
 			case 4001:
-				GameGlobals.abht().GetGuiManager().acud();
+				GameGlobals.GetInstance().GetGuiManager().OpenArmyBattleMap();
 				break;
 			case 6004:
-				GameGlobals.abht().GetGuiManager().actx();
+				GameGlobals.GetInstance().GetGuiManager().OpenSoul();
 				break;
 			case 6005:
 			// These ids only close the window without opening another screen.
@@ -74,39 +74,39 @@ namespace App.ActivityPanel
 			case 6015:
 				break;
 			case 6006:
-				GameGlobals.abht().GetGuiManager().acsi(typeof(ArenaTab));
+				GameGlobals.GetInstance().GetGuiManager().OpenFightTemple(typeof(ArenaTab));
 				break;
 			case 6007:
-				GameGlobals.abht().GetGuiManager().acup();
+				GameGlobals.GetInstance().GetGuiManager().OpenWorshipGod();
 				break;
 			case 6009:
-				GameGlobals.abht().GetGuiManager().acsi(typeof(TenCutPanel));
+				GameGlobals.GetInstance().GetGuiManager().OpenFightTemple(typeof(TenCutPanel));
 				break;
 			case 6010:
-				GameGlobals.abht().GetGuiManager().acuf();
+				GameGlobals.GetInstance().GetGuiManager().OpenEverydayActivity();
 				break;
 			case 6016:
 			case 6017:
 			case 80001:
 			case 80002:
 			case 80003:
-				GameGlobals.abht().GetGuiManager().acui();
+				GameGlobals.GetInstance().GetGuiManager().OpenLimitedTimeActivity();
 				break;
 			case 6018:
-				GameGlobals.abht().GetGuiManager().acrf();
+				GameGlobals.GetInstance().GetGuiManager().OpenTreasure();
 				break;
 			// -999 is EmptyId, the entry added when an assistant counter reports zero.
 			case -999:
-				GameGlobals.abht().GetGuiManager().acra();
+				GameGlobals.GetInstance().GetGuiManager().OpenAssistant();
 				break;
 			case 7006:
-				GameGlobals.abht().GetGuiManager().acuh();
+				GameGlobals.GetInstance().GetGuiManager().OpenAuction();
 				break;
 			case 7007:
-				GameGlobals.abht().GetGuiManager().acug();
+				GameGlobals.GetInstance().GetGuiManager().OpenRush();
 				break;
 			case 7008:
-				GameGlobals.abht().GetGuiManager().acrk();
+				GameGlobals.GetInstance().GetGuiManager().OpenPub();
 				break;
 			}
 			// Runs for every id, matched or not, so the window always closes.

@@ -36,7 +36,7 @@ namespace App.ActivityReward
 
         public ActivityConsumeItem(string activityname, string yinliang, string yuanbao, int consumyinliang, int consumyuanbao, int tsype)
         {
-            curLauguageMng = GameGlobals.abht().GetDataManager().vje();
+            curLauguageMng = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             this.Amount = tsype;
             this.YinLiangCost = consumyinliang;
             this.YuanBaoCost = consumyuanbao;

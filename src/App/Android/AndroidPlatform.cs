@@ -17,7 +17,7 @@ namespace App.Android
 
         public AndroidPlatform()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             gpuScales = new Dictionary<string, float>();
             gpuScales.Add("Mali-T628", 0.8f);

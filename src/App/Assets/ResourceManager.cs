@@ -158,12 +158,6 @@ namespace App.Assets
             return obj;
         }
 
-        // GetGuiTexture under the short name its callers use.
-        public UnityEngine.Texture abvl(string name, GameObject gameObject)
-        {
-            return GetGuiTexture(name, gameObject);
-        }
-
         // LoadObject and LoadObjectOut typed by T, under the names their callers use.
         public T LoadObject<T>(string name) where T : class
         {
@@ -415,9 +409,9 @@ namespace App.Assets
 
         public void ApplyPendingConfig()
         {
-            if (GameGlobals.abht().GetPlatformManager().IsSdkLoggedIn())
+            if (GameGlobals.GetInstance().GetPlatformManager().IsSdkLoggedIn())
             {
-                GameGlobals.abht().GetPlatformManager().RestartGame();
+                GameGlobals.GetInstance().GetPlatformManager().RestartGame();
             }
         }
 
@@ -487,7 +481,7 @@ namespace App.Assets
             DownloadFlag flag = new DownloadFlag();
             yield return false;
 
-            string versionUrl = GameGlobals.abht().GetPlatformManager().GetAppSetting("URL_version");
+            string versionUrl = GameGlobals.GetInstance().GetPlatformManager().GetAppSetting("URL_version");
             if (string.IsNullOrEmpty(versionUrl))
             {
                 versionUrl = "http://203.0.113.10/xm/version/";
@@ -497,7 +491,7 @@ namespace App.Assets
             {
                 versionUrl = File.ReadAllText(versionFilePath);
             }
-            string requestUrl = string.Format("{0}?version={1}&platform={2}", versionUrl, GameGlobals.abht().GetPlatformManager().xux("X_BUNDLE_VERSION"), GameGlobals.abht().GetPlatformManager().PlatformKind);
+            string requestUrl = string.Format("{0}?version={1}&platform={2}", versionUrl, GameGlobals.GetInstance().GetPlatformManager().GetAppSetting("X_BUNDLE_VERSION"), GameGlobals.GetInstance().GetPlatformManager().PlatformKind);
             WWW versionRequest = new WWW(requestUrl);
             Debug.Log("get version info from: " + requestUrl);
             while (!versionRequest.isDone)
@@ -514,7 +508,7 @@ namespace App.Assets
             YamlDocument versionArchive = YamlDocument.Parse(versionRequest.text);
             YamlMapping versionDocument = versionArchive.GetRoot() as YamlMapping;
             int remoteVersion = int.Parse(versionDocument["version"].ToString());
-            int localVersion = int.Parse(GameGlobals.abht().GetPlatformManager().GetAppSetting("X_BUNDLE_VERSION"));
+            int localVersion = int.Parse(GameGlobals.GetInstance().GetPlatformManager().GetAppSetting("X_BUNDLE_VERSION"));
             bool needExternal = PlayerPrefs.GetInt("xml/NeedDownloadExternalBundles", 0) != 0;
             bool upToDate = localVersion >= remoteVersion;
             string baseUrl = versionDocument.GetEntries()["baseUrl"].ToString();
@@ -604,7 +598,7 @@ namespace App.Assets
             maskEffect.m_easingType = EasingType.Default;
             maskEffect.m_useCurrentColor = true;
             maskEffect.m_targetColor = new Color(0f, 0f, 0f, 0f);
-            GameGlobals.abht().ScreenMask.abuu(maskEffect, 0.1f);
+            GameGlobals.GetInstance().ScreenMask.StartTransition(maskEffect, 0.1f);
 
             float size = 0;
             foreach (GameDataRecord file in downloadFiles)
@@ -626,15 +620,15 @@ namespace App.Assets
             }
 
             flag.ok = false;
-            GuiManager guiManager = GameGlobals.abht().GetGuiManager();
-            TextLocalizer localizer = GameGlobals.abht().GetDataManager().vje();
+            GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
+            TextLocalizer localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             guiManager.OpenMessageBox(localizer.LocalizeFormat("xiazaitishi1", new object[] { "number", content }), MessageBox2.ButtonType.OK, flag.SetOkOnConfirm, null, flag.SetOkOnCancel);
             while (!flag.ok)
             {
                 yield return null;
             }
 
-            BaseWindow loadingWindow = GameGlobals.abht().GetGuiManager().OpenLoading(false);
+            BaseWindow loadingWindow = GameGlobals.GetInstance().GetGuiManager().OpenLoading(false);
             LoadingViewModel progressData = loadingWindow.DataContext as LoadingViewModel;
             flag.buf = new byte[32768];
 
@@ -664,7 +658,7 @@ namespace App.Assets
                 }
 
                 Debug.Log(string.Format("download: {0}, targetPath: {1}", file.id, file.abuy));
-                progressData.ProWordS = GameGlobals.abht().GetDataManager().vje().LocalizeFormat("xiazaitishi3", new object[] { "down%", "0%", "down#", string.Format("{0}/{1}", curFileIndex, downloadFiles.Count) });
+                progressData.ProWordS = GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("xiazaitishi3", new object[] { "down%", "0%", "down#", string.Format("{0}/{1}", curFileIndex, downloadFiles.Count) });
 
                 HttpWebRequest req = null;
                 WebResponse rsp = null;
@@ -706,7 +700,7 @@ namespace App.Assets
                     }
 
                     progressData.AmountValue = (float)downloadState.downloadedSize / file.abuz;
-                    progressData.ProWordS = GameGlobals.abht().GetDataManager().vje().LocalizeFormat("xiazaitishi3", new object[] { "down%", string.Format("{0}%", (int)(progressData.AmountValue * 100)), "down#", string.Format("{0}/{1}", curFileIndex, downloadFiles.Count) });
+                    progressData.ProWordS = GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("xiazaitishi3", new object[] { "down%", string.Format("{0}%", (int)(progressData.AmountValue * 100)), "down#", string.Format("{0}/{1}", curFileIndex, downloadFiles.Count) });
                 }
 
                 downloadState.stream.Close();
@@ -755,7 +749,7 @@ namespace App.Assets
                 while (!NativeMethods.arc_isExtractDone(archive))
                 {
                     progressData.AmountValue = NativeMethods.arc_getTotalExtractPercent(archive);
-                    progressData.ProWordS = GameGlobals.abht().GetDataManager().vje().LocalizeFormat("xiazaitishi4", new object[] { "setup%", string.Format("{0}%", (int)(progressData.AmountValue * 100)), "setup#", string.Format("{0}/{1}", curFileIndex, downloadFiles.Count) });
+                    progressData.ProWordS = GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("xiazaitishi4", new object[] { "setup%", string.Format("{0}%", (int)(progressData.AmountValue * 100)), "setup#", string.Format("{0}/{1}", curFileIndex, downloadFiles.Count) });
                     yield return null;
                 }
                 NativeMethods.arc_close(archive);
@@ -771,7 +765,7 @@ namespace App.Assets
             if (IsDllPackagePresent())
             {
                 progressData.AmountValue = 0;
-                progressData.ProWordS = GameGlobals.abht().GetDataManager().vje().Localize("regengxin-heipingtishi");
+                progressData.ProWordS = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("regengxin-heipingtishi");
 
                 yield return WaitFactory.CreateTimeWait(0.5f);
                 yield return null;
@@ -999,9 +993,9 @@ namespace App.Assets
 
         public static ResourceManager GetInstance()
         {
-            if (GameGlobals.abht() != null)
+            if (GameGlobals.GetInstance() != null)
             {
-                return GameGlobals.abht().GetResourceManager();
+                return GameGlobals.GetInstance().GetResourceManager();
             }
             else
             {

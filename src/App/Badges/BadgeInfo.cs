@@ -45,12 +45,12 @@ namespace App.Badges
         /// </summary>
         public BadgeInfo()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public BadgeInfo(byte[] b)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             MergeFrom(b);
         }
 

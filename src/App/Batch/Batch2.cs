@@ -93,13 +93,13 @@ namespace App.Batch
 
     public Batch2()
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       this.items = new System.Collections.Generic.List<App.Equipment.Slots.EquipSlot2>();
     }
 
     public Batch2(byte[] data)
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       this.items = new System.Collections.Generic.List<App.Equipment.Slots.EquipSlot2>();
       this.MergeFrom(data);
     }

@@ -1979,12 +1979,6 @@ namespace App.Battle
             }
         }
 
-        // SetPaused under the name other files call it by.
-        public void vuv(bool paused)
-        {
-            SetPaused(paused);
-        }
-
         public static BattleManager Instance()
         {
             {

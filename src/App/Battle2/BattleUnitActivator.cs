@@ -17,22 +17,22 @@ namespace App.Battle2
 		{
 			base.OnLog(a);
 			Fighter b;
-			foreach(BattleUnitConfig c in battleInfo2.aadl)
+			foreach(BattleUnitConfig c in battleInfo2.Units)
 			{
-				b = battle2.FindActorByPositionAndType((int)c.aacb, (int)c.aacc, (int)c.aacd);
+				b = battle2.FindActorByPositionAndType((int)c.Side, (int)c.Position, (int)c.aacd);
 				if(b == null)
 				{
 					// A unit not found by position and type falls back by role: ANIMAL to the
 					// front actor of its side, IMMORTAL to its slot.
-					if(c.aade == Actor2.Role.ANIMAL)
+					if(c.Role == Actor2.Role.ANIMAL)
 					{
-						b = battle2.GetFrontActor((int)c.aacb);
+						b = battle2.GetFrontActor((int)c.Side);
 					}
 					else
 					{
-						if(c.aade == Actor2.Role.IMMORTAL)
+						if(c.Role == Actor2.Role.IMMORTAL)
 						{
-							b = battle2.GetActorAtSlot((int)c.aacb, c.indicate);
+							b = battle2.GetActorAtSlot((int)c.Side, c.indicate);
 						}
 					}
 				}

@@ -89,17 +89,17 @@ namespace App.Battle3
 		{
 			// Energy is capped at the value abko returns; for example, 12 pending with a cap of 10
 			// stores 10.
-			if (data.Pending < GameGlobals.abht().GetLocalLogic().abko()) {
+			if (data.Pending < GameGlobals.GetInstance().GetLocalLogic().abko()) {
 				Energy = data.Pending;
 			} else {
-				Energy = GameGlobals.abht().GetLocalLogic().abko();
+				Energy = GameGlobals.GetInstance().GetLocalLogic().abko();
 			}
 			__hp     = data.Processed;
 			__maxHp  = data.Total;
 			_inspire = data.Skipped;
 			// When vut is true the update stops after the stats, so skills, start time and score
 			// keep their earlier values.
-			if (GameGlobals.abht().GetBattleManager().IsBattleActive) {
+			if (GameGlobals.GetInstance().GetBattleManager().IsBattleActive) {
 				return;
 			}
 			skillIds = data.Codes;
@@ -109,7 +109,7 @@ namespace App.Battle3
 		
 		public bool IsTimedOut() {
 			// True once 180 or more units of the abko value have passed since the start time.
-			return GameGlobals.abht().GetLocalLogic().abko() - _startTime >= 180;
+			return GameGlobals.GetInstance().GetLocalLogic().abko() - _startTime >= 180;
 		}
 		public void HandleEvent(ArmyEvents.ArmyEvent msg)
         {

@@ -59,11 +59,11 @@ namespace App.Battles
 		}
 		public BattleRecord()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public BattleRecord(byte[] data)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			Deserialize(data);
 		}
 		/// <summary>

@@ -42,12 +42,12 @@ namespace App.Bindings3
 
 		public Binding()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public Binding(byte[] data)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.FromBytes(data);
 		}
 

@@ -8,11 +8,6 @@ namespace App.BuffTables
     /// </summary>
     public class BuffTable : App.DataTables.DataTable<App.Battles2.BattleSlot>
     {
-        // This method under the short name its callers use.
-        public List<App.Battles2.BattleSlot> uvu(int id, int kind, int battleId)
-        {
-            return GetByKindAndBattle(id, kind, battleId);
-        }
 
         private Dictionary<int, List<ItemWrappers.ItemRef<App.Battles2.BattleSlot>>> groupsById;
         /// <summary>
@@ -36,9 +31,9 @@ namespace App.BuffTables
         protected override ItemRef<App.Battles2.BattleSlot> CreateDataItem(App.Battles2.BattleSlot item)
         {
             ItemRef<App.Battles2.BattleSlot> dataItem = new ItemWrappers.ItemRef<App.Battles2.BattleSlot>(item);
-            dataItem.Value.SetCaption(App.GameGlobals.abht().GetDataManager().vje().vcj(dataItem.Value.GetCaption()));
-            dataItem.Value.SetSubtitle(App.GameGlobals.abht().GetDataManager().vje().vcj(dataItem.Value.GetSubtitle()));
-            dataItem.Value.SetFooter(App.GameGlobals.abht().GetDataManager().vje().vcj(dataItem.Value.GetFooter()));
+            dataItem.Value.SetCaption(App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize(dataItem.Value.GetCaption()));
+            dataItem.Value.SetSubtitle(App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize(dataItem.Value.GetSubtitle()));
+            dataItem.Value.SetFooter(App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize(dataItem.Value.GetFooter()));
             return dataItem;
         }
         /// <summary>
@@ -86,7 +81,7 @@ namespace App.BuffTables
         }
         public BuffTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             groupsById = new Dictionary<int, List<ItemRef<App.Battles2.BattleSlot>>>(global::App.Collections2.IntComparer.Default);
             return;

@@ -94,13 +94,13 @@ namespace App.Bundle
 
     public Bundle2()
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       this.items = new System.Collections.Generic.List<Game.Loadouts.Loadout2>();
     }
 
     public Bundle2(byte[] data)
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       this.items = new System.Collections.Generic.List<Game.Loadouts.Loadout2>();
       this.MergeFrom(data);
     }

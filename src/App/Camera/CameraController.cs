@@ -669,23 +669,6 @@ namespace App.Camera
             }
         }
 
-        // Members above under the names other files call them by (the short names follow the
-        // declaration order).
-        public float aatc()
-        {
-            return GetDistance();
-        }
-
-        public void aats(Transform tran)
-        {
-            SetFollowTarget(tran);
-        }
-
-        public Transform aaub()
-        {
-            return GetFollowTarget();
-        }
-
         #endregion
     }
 }

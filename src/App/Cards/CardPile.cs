@@ -63,11 +63,11 @@ namespace App.Cards
 		{
 			get
 			{
-				return (int)gec(SpaceXProperty);
+				return (int)GetValue(SpaceXProperty);
 			}
 			set
 			{
-				geb(SpaceXProperty, value);
+				SetValue(SpaceXProperty, value);
 			}
 		}
 		
@@ -75,11 +75,11 @@ namespace App.Cards
 		{
 			get
 			{
-				return (RewardData)gec(UpdateCardProperty);
+				return (RewardData)GetValue(UpdateCardProperty);
 			}
 			set
 			{
-				geb(UpdateCardProperty, value);
+				SetValue(UpdateCardProperty, value);
 			}
 		}
 		
@@ -87,11 +87,11 @@ namespace App.Cards
 		{
 			get
 			{
-				return (ObservableList<RewardData>)gec(OwnListProperty);
+				return (ObservableList<RewardData>)GetValue(OwnListProperty);
 			}
 			set
 			{
-				geb(OwnListProperty, value);
+				SetValue(OwnListProperty, value);
 			}
 		}
 		
@@ -121,11 +121,11 @@ namespace App.Cards
 		public override LayoutSize MeasureOverride(LayoutSize availableSize)
 		{
 			LayoutSize result = availableSize;
-			if (geh(GuiElement.WidthProperty))
+			if (HasLocalValue(GuiElement.WidthProperty))
 			{
 				result.Width = Width;
 			}
-			if (geh(GuiElement.HeightProperty))
+			if (HasLocalValue(GuiElement.HeightProperty))
 			{
 				result.Height = Height;
 			}
@@ -164,9 +164,9 @@ namespace App.Cards
 			{
 				if (dealTask != null && !dealTask.__n37f32c1df4678b7211424bea())
 				{
-					GameGlobals.abht().TaskManager.aclx(dealTask, null);
+					GameGlobals.GetInstance().TaskManager.StopTask(dealTask, null);
 				}
-				dealTask = GameGlobals.abht().TaskManager.aclw(DealAnimation(), 0u);
+				dealTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(DealAnimation(), 0u);
 			}
 			else if (p == OwnListProperty)
 			{
@@ -233,7 +233,7 @@ namespace App.Cards
 					}
 					for (int i = 0; i < cards.Count; i++)
 					{
-						cards[i].GameObject.transform.localPosition = fromPositions[i].adck(elapsed);
+						cards[i].GameObject.transform.localPosition = fromPositions[i].Evaluate(elapsed);
 					}
 					yield return null;
 				}
@@ -267,7 +267,7 @@ namespace App.Cards
 							moveElapsed = stackDuration;
 							moveFinished = true;
 						}
-						button.GameObject.transform.localPosition = moveTween.adck(moveElapsed);
+						button.GameObject.transform.localPosition = moveTween.Evaluate(moveElapsed);
 						yield return null;
 					}
 					button.IsReady = false;

@@ -90,13 +90,13 @@ namespace App.Catalog2
 
     public Catalog3()
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       this.entries = new System.Collections.Generic.List<App.Player.Profile.PlayerProfile2>();
     }
 
     public Catalog3(byte[] data)
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       this.entries = new System.Collections.Generic.List<App.Player.Profile.PlayerProfile2>();
       this.MergeFrom(data);
     }

@@ -70,13 +70,13 @@ namespace App.Catalogs
 
         public Catalog3()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.products = new List<Range2>();
         }
 
         public Catalog3(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.products = new List<Range2>();
             this.Deserialize(data);
         }

@@ -13,7 +13,7 @@ namespace App.Characters
 
             // Names are translated when the row is wrapped, without the default color prefix, so
             // the stored name is final display text.
-            dataItem.Value.name = App.GameGlobals.abht().GetCurrentUserData().Translate(item.name, false);
+            dataItem.Value.name = App.GameGlobals.GetInstance().GetCurrentUserData().Translate(item.name, false);
 
             return dataItem;
         }

@@ -40,7 +40,7 @@ namespace App.Characters2
             flashState = FlashState.None;
             // Index 0 is the fade mask and indices 1 and 2 are the masks for the two change
             // routines; this order must match the resource.
-            EngineObjectReference reference = GameGlobals.abht().GetResourceManager().GetComponentFromAsset<EngineObjectReference>("Comm/FadeTexture");
+            EngineObjectReference reference = GameGlobals.GetInstance().GetResourceManager().GetComponentFromAsset<EngineObjectReference>("Comm/FadeTexture");
             fadeMask = reference.m_object[0] as Texture2D;
             changeMaskA = reference.m_object[1] as Texture2D;
             changeMaskB = reference.m_object[2] as Texture2D;
@@ -94,36 +94,30 @@ namespace App.Characters2
             flashState = FlashState.Flash1;
         }
 
-        // Skill code starts a hit flash under zpo (StartFlash's obfuscated name).
-        public void zpo(Color targetColor, float duration)
-        {
-            StartFlash(targetColor, duration);
-        }
-
         public void StartFade(float duration, Color color)
         {
             if (changeTaskA != null && !changeTaskA.__n37f32c1df4678b7211424bea())
             {
-                GameGlobals.abht().TaskManager.StopTask(changeTaskA, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(changeTaskA, null);
             }
             if (changeTaskB != null && !changeTaskB.__n37f32c1df4678b7211424bea())
             {
-                GameGlobals.abht().TaskManager.StopTask(changeTaskB, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(changeTaskB, null);
             }
-            fadeTask = GameGlobals.abht().TaskManager.StartCoroutine(FadeRoutine(duration, color), 0u);
+            fadeTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(FadeRoutine(duration, color), 0u);
         }
         public void StartCharacter()
         {
             // No mask is passed, so the materials keep whatever mask they already had.
-            characterTask = GameGlobals.abht().TaskManager.StartCoroutine(CharacterChangeRoutine(new Color(255f, 255f, 255f, 0f), null, "Character1"), 0u);
+            characterTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(CharacterChangeRoutine(new Color(255f, 255f, 255f, 0f), null, "Character1"), 0u);
         }
         public void StartChangeA(float duration, Color color)
         {
-            changeTaskA = GameGlobals.abht().TaskManager.StartCoroutine(CharacterChangeRoutine(color, changeMaskA, "CharacterChange01"), 0u);
+            changeTaskA = GameGlobals.GetInstance().TaskManager.StartCoroutine(CharacterChangeRoutine(color, changeMaskA, "CharacterChange01"), 0u);
         }
         public void StartChangeB(float duration, Color color)
         {
-            changeTaskB = GameGlobals.abht().TaskManager.StartCoroutine(CharacterChangeRoutine(color, changeMaskB, "CharacterChange01"), 0u);
+            changeTaskB = GameGlobals.GetInstance().TaskManager.StartCoroutine(CharacterChangeRoutine(color, changeMaskB, "CharacterChange01"), 0u);
         }
         private IEnumerator CharacterChangeRoutine(Color color, Texture2D targetTex, string shader)
         {
@@ -160,7 +154,7 @@ namespace App.Characters2
             Color currentColor;
             while (elapsed < duration)
             {
-                currentColor = fadeTween.adcf(elapsed);
+                currentColor = fadeTween.Evaluate(elapsed);
                 foreach (Material item in materials)
                 {
                     item.SetColor("_Color", currentColor);
@@ -193,7 +187,7 @@ namespace App.Characters2
                 }
                 if (flashState == FlashState.Flash1 || flashState == FlashState.Flash2)
                 {
-                    Color currentFadeColor = flashTween.adcf(flashTimer);
+                    Color currentFadeColor = flashTween.Evaluate(flashTimer);
                     foreach (Material item in materials)
                     {
                         item.color = currentFadeColor;

@@ -451,7 +451,7 @@ public class Character : Runtime2.MessageBase {
     /// record is built or parsed.
     /// </summary>
     public Character() {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
     }
 
     /// <summary>
@@ -459,7 +459,7 @@ public class Character : Runtime2.MessageBase {
     /// their default values, which are 0, null, an empty DurationMessage or the default enum value.
     /// </summary>
     public Character(byte[] data) {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
         ParseBytes(data);
     }
 

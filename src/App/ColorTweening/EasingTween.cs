@@ -24,12 +24,6 @@ namespace App.ColorTweening
 			alphaTween = new App.Tweening.EaseTween(from.a, to.a, duration, easingType);
 		}
 
-		// Evaluate under the names callers use (adcf is its obfuscated name).
-		public Color adcf(float time)
-		{
-			return Evaluate(time);
-		}
-
 		public Color GetValue(float time)
 		{
 			return Evaluate(time);

@@ -65,12 +65,12 @@ namespace App.Colors
 
         public ColorRgba()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public ColorRgba(byte[] data)
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.ParseFrom(data);
         }
 

@@ -82,8 +82,8 @@ namespace App.Conditions
         /// <summary>
         /// Both constructors call this first, so the byte[] overload runs it before decoding.
         /// </summary>
-        public ConditionRecord() { Bootstrapper.Bootstrap3.atbt(); }
-        public ConditionRecord(byte[] data) { Bootstrapper.Bootstrap3.atbt(); MergeFrom(data); }
+        public ConditionRecord() { Bootstrapper.Bootstrap3.EnsureInitialized(); }
+        public ConditionRecord(byte[] data) { Bootstrapper.Bootstrap3.EnsureInitialized(); MergeFrom(data); }
 
         /// <summary>
         /// Sums the tag and value size of all seventeen fields, always including zero-valued ones,

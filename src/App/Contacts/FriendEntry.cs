@@ -28,13 +28,13 @@ namespace App.Contacts
         }
         public FriendEntry(global::Protocol.Profile.PlayerProfile2 profile)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             Uid = profile.uid;
             DisplayName = profile.name;
             CharacterId = profile.GetVipLevel();
             // A character id missing from the table makes GetItem return null and this line throw.
-            Icon = App.GameGlobals.abht().GetDataManager().vjd().GetItem(CharacterId).Value.icon;
+            Icon = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(CharacterId).Value.icon;
             Profession = profile.GetGold();
             ContactStatus = (Status)profile.GetGems();
             Level = profile.lv;
@@ -53,12 +53,12 @@ namespace App.Contacts
         /// </summary>
         public FriendEntry(App.Messages.Player.PlayerMessage message)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             Uid = message.Uid;
             DisplayName = message.Name;
             CharacterId = message.GetGold();
-            Icon = App.GameGlobals.abht().GetDataManager().vjd().GetItem(CharacterId).Value.icon;
+            Icon = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(CharacterId).Value.icon;
             Profession = message.GetRank();
             Level = message.Level;
             if (message.GetScore() == 0)

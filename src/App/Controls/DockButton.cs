@@ -110,11 +110,11 @@ namespace App.Controls
 		{
 			get
 			{
-				return (string)gec(SpriteProperty);
+				return (string)GetValue(SpriteProperty);
 			}
 			set
 			{
-				geb(SpriteProperty, value);
+				SetValue(SpriteProperty, value);
 			}
 		}
 		
@@ -122,11 +122,11 @@ namespace App.Controls
 		{
 			get
 			{
-				return (string)gec(PressedSpriteProperty);
+				return (string)GetValue(PressedSpriteProperty);
 			}
 			set
 			{
-				geb(PressedSpriteProperty, value);
+				SetValue(PressedSpriteProperty, value);
 			}
 		}
 		
@@ -134,11 +134,11 @@ namespace App.Controls
 		{
 			get
 			{
-				return (Visibility)gec(HaveTipProperty);
+				return (Visibility)GetValue(HaveTipProperty);
 			}
 			set
 			{
-				geb(HaveTipProperty, value);
+				SetValue(HaveTipProperty, value);
 			}
 		}
 		
@@ -146,11 +146,11 @@ namespace App.Controls
 		{
 			get
 			{
-				return (bool)gec(HaveEffectProperty);
+				return (bool)GetValue(HaveEffectProperty);
 			}
 			set
 			{
-				geb(HaveEffectProperty, value);
+				SetValue(HaveEffectProperty, value);
 			}
 		}
 		
@@ -158,7 +158,7 @@ namespace App.Controls
 		{
 			get
 			{
-				return (int)gec(ButtonWidthProperty);
+				return (int)GetValue(ButtonWidthProperty);
 			}
 		}
 		
@@ -166,7 +166,7 @@ namespace App.Controls
 		{
 			get
 			{
-				return (int)gec(ButtonHeightProperty);
+				return (int)GetValue(ButtonHeightProperty);
 			}
 		}
 		
@@ -174,11 +174,11 @@ namespace App.Controls
 		{
 			get
 			{
-				return (GameConstants2.FunctionUnlockType)gec(UnlockTypeProperty);
+				return (GameConstants2.FunctionUnlockType)GetValue(UnlockTypeProperty);
 			}
 			set
 			{
-				geb(UnlockTypeProperty, value);
+				SetValue(UnlockTypeProperty, value);
 			}
 		}
 		
@@ -190,8 +190,8 @@ namespace App.Controls
 		
 		private void OnClick(StateButton btn)
 		{
-			GameGlobals.abht().GetInteractionManager().PlaySoundEffect("button02", GameGlobals.GetMainPlayer().GetPosition());
-			gdy(ClickEvent, new object[] { this });
+			GameGlobals.GetInstance().GetInteractionManager().PlaySoundEffect("button02", GameGlobals.GetMainPlayer().GetPosition());
+			RaiseEvent(ClickEvent, new object[] { this });
 			// The first click after the effect appears removes the effect, hides the marker and
 			// stops the pulse.
 			if (effectObject != null)
@@ -203,14 +203,14 @@ namespace App.Controls
 				{
 					// pulseTask is not cleared here, and ShowEffect only starts a pulse while it
 					// is null, so a later effect shows the marker without bouncing.
-					GameGlobals.abht().TaskManager.aclx(pulseTask, null);
+					GameGlobals.GetInstance().TaskManager.StopTask(pulseTask, null);
 				}
 			}
 		}
 		
 		public bool IsFunctionUnlocked()
 		{
-			return GameGlobals.abht().GetLocalPlayerState().wdk(UnlockType);
+			return GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(UnlockType);
 		}
 		
 		protected override void OnPropertyChanged(BindableProperty p, object o, object n)
@@ -238,7 +238,7 @@ namespace App.Controls
 			base.OnDestroy();
 			if (pulseTask != null)
 			{
-				GameGlobals.abht().TaskManager.aclx(pulseTask, null);
+				GameGlobals.GetInstance().TaskManager.StopTask(pulseTask, null);
 			}
 		}
 		
@@ -251,7 +251,7 @@ namespace App.Controls
 				newSprite.Visibility = Visibility.Visible;
 				if (pulseTask == null)
 				{
-					pulseTask = GameGlobals.abht().TaskManager.aclw(PulseAnimation(newSprite.GameObject), 0u);
+					pulseTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(PulseAnimation(newSprite.GameObject), 0u);
 				}
 			}
 		}

@@ -29,7 +29,7 @@ namespace App.DataTables
         }
         public DataTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             dataById = new Hashtable();
             dataList = new List<T>();

@@ -30,12 +30,12 @@ namespace App.Descriptions
 
           public DescriptionData()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public DescriptionData(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize(data);
         }
 

@@ -65,12 +65,12 @@ namespace App.Dimensions
 
 		public Dimensions3()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public Dimensions3(byte[] data)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.FromBytes(data);
 		}
 

@@ -37,12 +37,12 @@ namespace App.Dimensions2
 
         public Size2()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public Size2(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.Deserialize(data);
         }
 

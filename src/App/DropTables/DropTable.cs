@@ -44,7 +44,7 @@ namespace App.DropTables
         }
         public DropTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             groupsById = new Dictionary<int, List<ItemRef<Game.Protocol.Items.UpgradeRecord>>>(global::App.Collections2.IntComparer.Default);
             return;

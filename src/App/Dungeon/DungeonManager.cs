@@ -89,7 +89,7 @@ namespace App.Dungeon
             this.questionSubscription.Handler = new System.Action<ArmyEvent>(this.OnDungeonQuestion);
             this.blackQuitSubscription = EventBus.Subscribe(MessageKeys.BattleBlackQuit);
             this.blackQuitSubscription.Handler = new System.Action<ArmyEvent>(this.OnBattleBlackQuit);
-            this.subscriptions.SubscribeDefault(MessageKeys.abct, new System.Action<ArmyEvent>(this.OnEnsureBattleInfo));
+            this.subscriptions.SubscribeDefault(MessageKeys.MainLoadingEnd, new System.Action<ArmyEvent>(this.OnEnsureBattleInfo));
             this.subscriptions.SubscribeDefault(MessageKeys.LoadingEndBlack, new System.Action<ArmyEvent>(this.OnLoadingEndBlack));
             this.Progress = new ResultSet2();
             this.questEvent = new QuestionEventData2();
@@ -112,7 +112,7 @@ namespace App.Dungeon
             {
                 foreach (BattleInfo current in this.instanceInfo.GetSteps())
                 {
-                    List<BattleRecord> list = GameGlobals.abht().GetDataManager().vjm().vaj(current.battleId);
+                    List<BattleRecord> list = GameGlobals.GetInstance().GetDataManager().GrowingBoss().GetByBattle(current.battleId);
                     using (List<BattleRecord>.Enumerator enumerator2 = list.GetEnumerator())
                     {
                         while (enumerator2.MoveNext())
@@ -132,7 +132,7 @@ namespace App.Dungeon
         }
         private void OnLoadingEndBlack(ArmyEvent evt)
         {
-            if (GameGlobals.abht().GetGameFlow().IsWorldScene())
+            if (GameGlobals.GetInstance().GetGameFlow().IsWorldScene())
             {
                 this.OnDungeonInstanceInfo();
             }
@@ -140,7 +140,7 @@ namespace App.Dungeon
         private void OnDungeonInstanceInfo()
         {
             UnityEngine.Debug.Log("OnDungeonInstanceInfo");
-            SceneManager sceneManager = GameGlobals.abht().GetGameFlow();
+            SceneManager sceneManager = GameGlobals.GetInstance().GetGameFlow();
             sceneManager.GetMainSpawner();
             this.currentBattleId = -1;
             List<int> list = new List<int>();
@@ -180,7 +180,7 @@ namespace App.Dungeon
                 // scene entry, so a scene with both texts ends at 3; IsStageComplete compares
                 // Layers against this.
                 this.battleInfo.Round = 1;
-                ItemRef<SceneEntry> item = GameGlobals.abht().GetDataManager().vjf().GetItem(GameGlobals.abht().GetGameFlow().GetCurrentSceneId());
+                ItemRef<SceneEntry> item = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId());
                 if (!string.IsNullOrEmpty(item.Value.GetFlavorText()))
                 {
                     this.battleInfo.Round++;
@@ -206,7 +206,7 @@ namespace App.Dungeon
                     {
                         foreach (ActorController current3 in this.monstersByBattle[current2.battleId])
                         {
-                            GameGlobals.abht().GetActorManager().DeleteActor(current3);
+                            GameGlobals.GetInstance().GetActorManager().DeleteActor(current3);
                         }
                         this.monstersByBattle.Remove(current2.battleId);
                     }
@@ -216,7 +216,7 @@ namespace App.Dungeon
             // steers the marker at a time.
             if (this.moveTask != null)
             {
-                GameGlobals.abht().TaskManager.aclx(this.moveTask, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(this.moveTask, null);
                 this.moveTask = null;
             }
             ActorController target;
@@ -226,7 +226,7 @@ namespace App.Dungeon
             if (this.HasActiveBattles())
             {
                 target = this.monstersByBattle[this.currentBattleId][0];
-                this.moveTask = GameGlobals.abht().TaskManager.aclw(this.MoveToMonsterRoutine(target), 2u);
+                this.moveTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.MoveToMonsterRoutine(target), 2u);
             }
             else
             {
@@ -235,7 +235,7 @@ namespace App.Dungeon
                 // once per run even if more updates arrive after all battles are cleared.
                 if (!this.chestOpened)
                 {
-                    this.chestTask = GameGlobals.abht().TaskManager.aclw(this.OpenTreasureChestRoutine(), 0u);
+                    this.chestTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.OpenTreasureChestRoutine(), 0u);
                     this.chestOpened = true;
                     this.DestroyTowardMarker();
                 }
@@ -282,17 +282,17 @@ namespace App.Dungeon
         private void OnBattleEnd(ArmyEvent evt)
         {
             TargetRecord enterDungeonResult = evt as TargetRecord;
-            ItemRef<SceneEntry> item = GameGlobals.abht().GetDataManager().vjf().GetItem(GameGlobals.abht().GetGameFlow().GetCurrentSceneId());
+            ItemRef<SceneEntry> item = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId());
             if (enterDungeonResult.Unit == null)
             {
-                if (enterDungeonResult.Animal.aaml().aady == BattleType.Normal && !enterDungeonResult.Animal.aaml().aaej)
+                if (enterDungeonResult.Animal.GetContext().BattleType == BattleType.Normal && !enterDungeonResult.Animal.GetContext().aaej)
                 {
-                    GameGlobals.abht().GetGuiManager().acuj();
+                    GameGlobals.GetInstance().GetGuiManager().OpenBattleFailure();
                     EventBus.BroadcastEmpty(MessageKeys.BattleFail);
                 }
                 else if (item != null && item.Value.GetInstanceType() == GameConstants2.InstanceType.Elite)
                 {
-                    GameGlobals.abht().GetGuiManager().acuj();
+                    GameGlobals.GetInstance().GetGuiManager().OpenBattleFailure();
                     EventBus.BroadcastEmpty(MessageKeys.BattleFail);
                 }
             }
@@ -309,11 +309,11 @@ namespace App.Dungeon
         private void OnBattleBlackQuit(ArmyEvent evt)
         {
             GroupRecord changeBattlePhaseResult = evt as GroupRecord;
-            if (changeBattlePhaseResult.abej.aaml().aady == BattleType.Normal)
+            if (changeBattlePhaseResult.Controller.GetContext().BattleType == BattleType.Normal)
             {
                 if (this.battleInfo != null)
                 {
-                    int? num = changeBattlePhaseResult.abej.aaml().aaee;
+                    int? num = changeBattlePhaseResult.Controller.GetContext().aaee;
                     // A nullable equals 1 only when it has a value, so null goes to the else
                     // branch.
                     if (num.GetValueOrDefault() == 1 & num != null)
@@ -336,7 +336,7 @@ namespace App.Dungeon
         {
             UnitRecord setSpawnFightInfo = new UnitRecord();
             setSpawnFightInfo.Party = party;
-            setSpawnFightInfo.abee = GameGlobals.abht().GetActorManager().MainPlayer;
+            setSpawnFightInfo.Actor = GameGlobals.GetInstance().GetActorManager().MainPlayer;
             EventBus.Broadcast(MessageKeys.DungeonBattleReward, setSpawnFightInfo);
         }
         public void AddEventScore(int score)
@@ -397,7 +397,7 @@ namespace App.Dungeon
         private void OnDungeonQuestion(ArmyEvent evt)
         {
             this.DungeonInfo().Pending++;
-            GameGlobals.abht().GetGuiManager().acpy();
+            GameGlobals.GetInstance().GetGuiManager().HideTinyLoading();
             PetRecord respDungeonQuestionEvent = evt as PetRecord;
             ShapeInfo shape = respDungeonQuestionEvent.Shape;
             DebugLog.LogInfo("question event: " + shape.GetStyle().GetEventType().ToString() + "  id: " + shape.GetStyle().GetEventId());
@@ -408,7 +408,7 @@ namespace App.Dungeon
                 IndexRecord indexRecord = new IndexRecord();
                 indexRecord.Index = shape.GetStyle().GetParam();
                 EventBus.Broadcast(MessageKeys.DungeonAddBuff, indexRecord);
-                GameGlobals.abht().GetActorManager().MainPlayer.AddBuff(shape.GetStyle().GetParam(), BuffType.Dungeon);
+                GameGlobals.GetInstance().GetActorManager().MainPlayer.AddBuff(shape.GetStyle().GetParam(), BuffType.Dungeon);
             }
             else if (shape.GetStyle().GetEventType() == GameEvent.EventType.ITEM)
             {
@@ -444,7 +444,7 @@ namespace App.Dungeon
             Score4 score = rewardResult.Equipment;
             this.Progress.Total = score.percent;
             this.RequestBattle(rewardResult.Equipment.GetSummary());
-            GameGlobals.abht().GetGuiManager().acqd(score.GetSummary(), score.percent);
+            GameGlobals.GetInstance().GetGuiManager().OpenBattleWin(score.GetSummary(), score.percent);
         }
         /// <summary>
         /// A delay of 1 replaces the stored info outright. Any other delay merges the fields into
@@ -452,7 +452,7 @@ namespace App.Dungeon
         /// </summary>
         public void UpdateInstanceInfo(Progress3 info)
         {
-            GameGlobals.abht().GetGameFlow().SetSceneStage(info.GetWindow());
+            GameGlobals.GetInstance().GetGameFlow().SetSceneStage(info.GetWindow());
             if (info.GetDelay() == 1)
             {
                 this.instanceInfo = info;
@@ -481,7 +481,7 @@ namespace App.Dungeon
             }
             // A fresh entry's info comes before the scene change (S2C #8, then #4): the dungeon's board is built at its
             // loading end (OnLoadingEndBlack), not against the scene being left.
-            if (GameGlobals.abht().GetGameFlow().IsWorldScene())
+            if (GameGlobals.GetInstance().GetGameFlow().IsWorldScene())
             {
                 this.OnDungeonInstanceInfo();
             }
@@ -511,10 +511,10 @@ namespace App.Dungeon
         {
             if (this.moveTask != null)
             {
-                GameGlobals.abht().TaskManager.aclx(this.moveTask, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(this.moveTask, null);
                 this.moveTask = null;
             }
-            this.moveTask = GameGlobals.abht().TaskManager.aclw(this.MoveToPositionRoutine(position), 2u);
+            this.moveTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.MoveToPositionRoutine(position), 2u);
         }
         /// <summary>
         /// The opening's guide: the toward marker is shown at the player and turned toward the
@@ -533,7 +533,7 @@ namespace App.Dungeon
         {
             if (this.moveTask != null)
             {
-                GameGlobals.abht().TaskManager.aclx(this.moveTask, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(this.moveTask, null);
                 this.moveTask = null;
             }
             this.DestroyTowardMarker();
@@ -542,22 +542,22 @@ namespace App.Dungeon
         // Puts the player back where the battle took it from.
         public void SetPlayerPosition(Vector3 position)
         {
-            GameGlobals.abht().GetActorManager().MainPlayer.SetPosition(position);
+            GameGlobals.GetInstance().GetActorManager().MainPlayer.SetPosition(position);
         }
 
         public void SetPlayerDirection(Quaternion rotation)
         {
-            GameGlobals.abht().GetActorManager().MainPlayer.SetRotation(rotation);
+            GameGlobals.GetInstance().GetActorManager().MainPlayer.SetRotation(rotation);
         }
 
         public void MoveToEntity(ActorController target)
         {
             if (this.moveTask != null)
             {
-                GameGlobals.abht().TaskManager.aclx(this.moveTask, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(this.moveTask, null);
                 this.moveTask = null;
             }
-            this.moveTask = GameGlobals.abht().TaskManager.aclw(this.MoveToMonsterRoutine(target), 2u);
+            this.moveTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.MoveToMonsterRoutine(target), 2u);
         }
         [SpecialName]
         public bool IsStageComplete()
@@ -576,9 +576,9 @@ namespace App.Dungeon
         }
         private IEnumerator LoadSceneRoutine(string strScene)
         {
-            SceneManager instanceController = GameGlobals.abht().GetGameFlow();
+            SceneManager instanceController = GameGlobals.GetInstance().GetGameFlow();
             instanceController.LoadScene(strScene);
-            while (GameGlobals.abht().GetGameFlow().acaa)
+            while (GameGlobals.GetInstance().GetGameFlow().acaa)
             {
                 yield return null;
             }
@@ -593,7 +593,7 @@ namespace App.Dungeon
             // spawner slot.
             for (int i = 0; i < this.instanceInfo.num; i++)
             {
-                GameGlobals.abht().TaskManager.aclw(this.SpawnChestRoutine(i), 0u);
+                GameGlobals.GetInstance().TaskManager.StartCoroutine(this.SpawnChestRoutine(i), 0u);
             }
         }
         /// <summary>
@@ -604,7 +604,7 @@ namespace App.Dungeon
         public List<int> CollectMonsterIds(int sceneId, List<BattleInfo> battleStatus)
         {
             List<int> list = new List<int>();
-            SceneEntry entry = GameGlobals.abht().GetDataManager().vjf().GetItem(sceneId).Value;
+            SceneEntry entry = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(sceneId).Value;
             if (entry.GetInstanceType() == GameConstants2.InstanceType.GrowingBoss)
             {
                 using (List<BattleInfo>.Enumerator enumerator = battleStatus.GetEnumerator())
@@ -614,7 +614,7 @@ namespace App.Dungeon
                         BattleInfo current = enumerator.Current;
                         if (current.GetExtra() != 1)
                         {
-                            List<BattleRecord> list2 = GameGlobals.abht().GetDataManager().vjm().vaj(current.battleId);
+                            List<BattleRecord> list2 = GameGlobals.GetInstance().GetDataManager().GrowingBoss().GetByBattle(current.battleId);
                             using (List<BattleRecord>.Enumerator enumerator2 = list2.GetEnumerator())
                             {
                                 while (enumerator2.MoveNext())
@@ -638,7 +638,7 @@ namespace App.Dungeon
                     BattleInfo current2 = enumerator3.Current;
                     if (current2.GetExtra() != 1)
                     {
-                        List<App.Battles.BattleRecord> list3 = GameGlobals.abht().GetDataManager().vio().uvh(sceneId, current2.battleId);
+                        List<App.Battles.BattleRecord> list3 = GameGlobals.GetInstance().GetDataManager().InstanceMonster().GetByBattle(sceneId, current2.battleId);
                         using (List<App.Battles.BattleRecord>.Enumerator enumerator4 = list3.GetEnumerator())
                         {
                             while (enumerator4.MoveNext())
@@ -671,11 +671,11 @@ namespace App.Dungeon
                     if (current.GetExtra() != 1)
                     {
                         List<ActorController> list = new List<ActorController>();
-                        List<BattleSlot> list2 = GameGlobals.abht().GetDataManager().vim().uvu(sceneId, stage, current.battleId);
+                        List<BattleSlot> list2 = GameGlobals.GetInstance().GetDataManager().MonsterAgent().GetByKindAndBattle(sceneId, stage, current.battleId);
                         int num = 0;
                         foreach (BattleSlot current2 in list2)
                         {
-                            Character item = GameGlobals.abht().GetDataManager().viu().GetItem(current2.GetCount()).Value;
+                            Character item = GameGlobals.GetInstance().GetDataManager().Monster().GetItem(current2.GetCount()).Value;
                             // The slot index restarts at 0 for each battle.
                             int num2 = 10000 + current.battleId * 100 + num;
                             num++;
@@ -692,7 +692,7 @@ namespace App.Dungeon
                             {
                                 list4.Add(current2.GetFooter());
                             }
-                            ActorController item2 = this.SpawnMonster(num2, current.battleId, current2.slot, ColorPalette.GetLevelColor(item.GetRank()) + item.GetTitle(), item.GetSummary(), current2.GetEndTime().adns(), current2.GetStartTime().adns(), current2.time.adns(), list4);
+                            ActorController item2 = this.SpawnMonster(num2, current.battleId, current2.slot, ColorPalette.GetLevelColor(item.GetRank()) + item.GetTitle(), item.GetSummary(), current2.GetEndTime().DurationSeconds(), current2.GetStartTime().DurationSeconds(), current2.time.DurationSeconds(), list4);
                             list.Add(item2);
                         }
                         dictionary.Add(current.battleId, list);
@@ -707,17 +707,17 @@ namespace App.Dungeon
         /// </summary>
         private ActorController SpawnMonster(int actorId, int battleId, int slot, string displayName, string model, float endTime, float startTime, float duration, List<string> talks)
         {
-            SceneManager sceneManager = GameGlobals.abht().GetGameFlow();
+            SceneManager sceneManager = GameGlobals.GetInstance().GetGameFlow();
             Spawner spawner = sceneManager.GetMainSpawner();
             Vector2 slotPosition = Vector2.zero;
             spawner.GetSlotTransform(slot, out slotPosition, out float angle);
-            ActorController actor = GameGlobals.abht().GetActorManager().CreateMonster(actorId, model);
+            ActorController actor = GameGlobals.GetInstance().GetActorManager().CreateMonster(actorId, model);
             actor.GetActorInfo().Name = displayName;
-            actor.GetActorInfo().zxm = battleId;
+            actor.GetActorInfo().MapId = battleId;
             Vector3 position = new Vector3(slotPosition.x, 0f, slotPosition.y);
             actor.SetPosition(position);
             actor.SetRotation(Quaternion.Euler(0f, angle, 0f));
-            ActorAiBehaviour actorAi = GameGlobals.abht().GetAiManager().Create<ActorAiBehaviour>(actor) as ActorAiBehaviour;
+            ActorAiBehaviour actorAi = GameGlobals.GetInstance().GetAiManager().Create<ActorAiBehaviour>(actor) as ActorAiBehaviour;
             if (actorAi != null)
             {
                 actorAi.Controller().arriveDistance = endTime; // the three settings the other spawners set, in their order
@@ -734,17 +734,17 @@ namespace App.Dungeon
         private Dictionary<int, List<ActorController>> SpawnMonsters()
         {
             Dictionary<int, List<ActorController>> result;
-            if (GameGlobals.abht().GetGameFlow().IsInTutorialScene())
+            if (GameGlobals.GetInstance().GetGameFlow().IsInTutorialScene())
             {
                 result = this.SpawnTutorialMonsters(this.instanceInfo.GetSteps());
             }
-            else if (GameGlobals.abht().GetGameFlow().IsSpecialScene())
+            else if (GameGlobals.GetInstance().GetGameFlow().IsSpecialScene())
             {
                 result = new Dictionary<int, List<ActorController>>();
             }
             else
             {
-                result = this.SpawnBossMonsters(GameGlobals.abht().GetGameFlow().GetCurrentSceneId(), this.instanceInfo.GetWindow(), this.instanceInfo.GetSteps());
+                result = this.SpawnBossMonsters(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId(), this.instanceInfo.GetWindow(), this.instanceInfo.GetSteps());
             }
             return result;
         }
@@ -775,8 +775,8 @@ namespace App.Dungeon
                     if (current.GetExtra() != 1)
                     {
                         List<ActorController> list3 = new List<ActorController>();
-                        BattleRecord battleRecord = GameGlobals.abht().GetDataManager().vjm().vai(current.battleId);
-                        Character item = GameGlobals.abht().GetDataManager().viu().GetItem(battleRecord.GetScore()).Value;
+                        BattleRecord battleRecord = GameGlobals.GetInstance().GetDataManager().GrowingBoss().FindActiveByBattle(current.battleId);
+                        Character item = GameGlobals.GetInstance().GetDataManager().Monster().GetItem(battleRecord.GetScore()).Value;
                         // This id uses a stride of 1000 per battle and a counter that runs across
                         // all battles, unlike the 100 stride in SpawnBossMonsters.
                         int num2 = 10000 + current.battleId * 1000 + i;
@@ -805,7 +805,7 @@ namespace App.Dungeon
                             num3 = list[index];
                             list.RemoveAt(index);
                         }
-                        ActorController item2 = this.SpawnMonster(num2, current.battleId, num3, ColorPalette.GetLevelColor(item.GetRank()) + item.GetTitle(), item.GetSummary(), battleRecord.GetRewardRepeat().adns(), battleRecord.GetRewardFirst().adns(), battleRecord.time.adns(), list4);
+                        ActorController item2 = this.SpawnMonster(num2, current.battleId, num3, ColorPalette.GetLevelColor(item.GetRank()) + item.GetTitle(), item.GetSummary(), battleRecord.GetRewardRepeat().DurationSeconds(), battleRecord.GetRewardFirst().DurationSeconds(), battleRecord.time.DurationSeconds(), list4);
                         list3.Add(item2);
                         dictionary.Add(current.battleId, list3);
                     }
@@ -850,7 +850,7 @@ namespace App.Dungeon
                 timer -= Time.deltaTime;
                 yield return null;
             }
-            while (GameGlobals.abht().GetBattleManager().CurrentBattle() != null || GameGlobals.abht().GetCutsceneManager().fsk() != null)
+            while (GameGlobals.GetInstance().GetBattleManager().CurrentBattle() != null || GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() != null)
             {
                 yield return null;
             }
@@ -872,16 +872,16 @@ namespace App.Dungeon
             {
                 yield return null;
             }
-            while (GameGlobals.abht().GetCutsceneManager().fsk() != null)
+            while (GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() != null)
             {
                 yield return null;
             }
             GameObject arrowModel = arrowPrefab.__n81952ffc9e83ffe5f6f8ac3e() as GameObject;
             GameObject arrowObject = UnityEngine.Object.Instantiate(arrowModel) as GameObject;
-            arrowObject.transform.position = GameGlobals.abht().GetActorManager().MainPlayer.GetTransform().position + new Vector3(-2f, 5f, 0f);
+            arrowObject.transform.position = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform().position + new Vector3(-2f, 5f, 0f);
             GameObject chestObject = UnityEngine.Object.Instantiate(chestModel) as GameObject;
             chestObject.layer = Layers.PointerTrigger;
-            chestObject.transform.position = GameGlobals.abht().GetActorManager().MainPlayer.GetTransform().position + new Vector3(-2f, 0f, 0f);
+            chestObject.transform.position = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform().position + new Vector3(-2f, 0f, 0f);
             EventBus.BroadcastEmpty(MessageKeys.HideButton);
             UnityEngine.Animation anim = chestObject.GetComponentInChildren<UnityEngine.Animation>();
             anim.Play("treasurechestdrop");
@@ -904,7 +904,7 @@ namespace App.Dungeon
                 timer -= Time.deltaTime;
                 yield return null;
             }
-            RequestSender.GetInstance().SendPairRequest(GameGlobals.abht().GetNetManager().wwi(), this.battleInfo.Layers);
+            RequestSender.GetInstance().SendPairRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), this.battleInfo.Layers);
         }
         public IEnumerator SpawnChestRoutine(int slot)
         {
@@ -912,12 +912,12 @@ namespace App.Dungeon
             UnityEngine.Animation anim = null;
             Chest chest = null;
             bool opened = false;
-            SceneManager instanceController = GameGlobals.abht().GetGameFlow();
+            SceneManager instanceController = GameGlobals.GetInstance().GetGameFlow();
             Spawner spawner = instanceController.GetBoxSpawner();
             // Tutorial chests send level 0; other chests send the Layers value captured before the
             // prefab loads.
             int dungeonLevel = 0;
-            if (!GameGlobals.abht().GetGameFlow().IsInTutorialScene())
+            if (!GameGlobals.GetInstance().GetGameFlow().IsInTutorialScene())
             {
                 dungeonLevel = this.battleInfo.Layers;
             }
@@ -941,7 +941,7 @@ namespace App.Dungeon
             opened = false;
             chest.m_onTouched = () =>
             {
-                Vector3 offset = GameGlobals.abht().GetActorManager().MainPlayer.GetTransform().position - pos;
+                Vector3 offset = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform().position - pos;
                 offset.y = 0f;
                 float distance = offset.magnitude;
                 // Within 3 units on the ground plane, the chest opens at once; farther away, the
@@ -954,7 +954,7 @@ namespace App.Dungeon
                     chest.m_onTouched = null;
                     return;
                 }
-                ActorController player = GameGlobals.abht().GetActorManager().MainPlayer;
+                ActorController player = GameGlobals.GetInstance().GetActorManager().MainPlayer;
                 player.MoveToGround(pos, (MoveResult result) =>
                 {
                     if (result == default(MoveResult))
@@ -969,8 +969,8 @@ namespace App.Dungeon
             {
                 yield return null;
             }
-            RequestSender.GetInstance().SendPairRequestB(GameGlobals.abht().GetNetManager().wwi(), dungeonLevel);
-            GameGlobals.abht().GetGuiManager().acpw(default(float?), GameGlobals.abht().GetDataManager().vje().vcj("ruowangluo-tishi1"));
+            RequestSender.GetInstance().SendPairRequestB(GameGlobals.GetInstance().GetNetManager().GetResultCode(), dungeonLevel);
+            GameGlobals.GetInstance().GetGuiManager().ShowTinyLoading(default(float?), GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("ruowangluo-tishi1"));
             Transform startEffectTransform = chestObject.transform.Find("StartEffect");
             if (startEffectTransform != null)
             {
@@ -981,7 +981,7 @@ namespace App.Dungeon
         {
             GameObject original = ResourceManager.GetInstance().abvr<GameObject>("Comm/Comm_Toward");
             this.TowardMarker = (UnityEngine.Object.Instantiate(original) as GameObject);
-            this.TowardMarker.transform.position = GameGlobals.abht().GetActorManager().MainPlayer.GetTransform().position;
+            this.TowardMarker.transform.position = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform().position;
         }
         private IEnumerator MoveToMonsterByIdRoutine(int monsterId)
         {
@@ -991,10 +991,10 @@ namespace App.Dungeon
                 timer -= Time.deltaTime;
                 yield return null;
             }
-            LocalPlayerController playerController = GameGlobals.abht().GetLocalPlayerController();
+            LocalPlayerController playerController = GameGlobals.GetInstance().GetLocalPlayerController();
             if (playerController.pendingClickId != 0)
             {
-                ActorController monster = GameGlobals.abht().GetActorManager().abrv(monsterId);
+                ActorController monster = GameGlobals.GetInstance().GetActorManager().FindActor(monsterId);
                 if (monster != null)
                 {
                     playerController.MoveTo(monster.GetTransform().position, null);
@@ -1003,7 +1003,7 @@ namespace App.Dungeon
         }
         private IEnumerator MoveToPositionRoutine(Vector3 pos)
         {
-            ActorController player = GameGlobals.abht().GetActorManager().MainPlayer;
+            ActorController player = GameGlobals.GetInstance().GetActorManager().MainPlayer;
             NavMeshPath navPath = new NavMeshPath();
             bool arrived = false;
             while (!arrived)
@@ -1045,7 +1045,7 @@ namespace App.Dungeon
         /// </summary>
         private IEnumerator MoveToMonsterRoutine(ActorController monster)
         {
-            ActorController player = GameGlobals.abht().GetActorManager().MainPlayer;
+            ActorController player = GameGlobals.GetInstance().GetActorManager().MainPlayer;
             NavMeshPath navPath = new NavMeshPath();
             bool arrived = false;
             while (!arrived)
@@ -1081,23 +1081,17 @@ namespace App.Dungeon
         {
             return this.autoMode;
         }
-
-        // GetAutoMode under the name other files call it by.
-        public bool rxg()
-        {
-            return GetAutoMode();
-        }
         [SpecialName]
         public void SetAutoMode(bool enabled)
         {
             this.autoMode = enabled;
             if (this.autoTask != null)
             {
-                GameGlobals.abht().TaskManager.aclx(this.autoTask, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(this.autoTask, null);
             }
             if (this.autoMode)
             {
-                this.autoTask = GameGlobals.abht().TaskManager.aclw(this.AutoModeRoutine(), 0u);
+                this.autoTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.AutoModeRoutine(), 0u);
             }
             else
             {
@@ -1118,7 +1112,7 @@ namespace App.Dungeon
                     yield break;
                 }
                 ActorController targetMonster = this.monstersByBattle[this.currentBattleId][0];
-                while (GameGlobals.abht().GetCutsceneManager().fsk() != null)
+                while (GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() != null)
                 {
                     yield return null;
                 }
@@ -1131,11 +1125,11 @@ namespace App.Dungeon
                 {
                     yield return null;
                 }
-                while (GameGlobals.abht().GetBattleManager().CurrentBattle() == null)
+                while (GameGlobals.GetInstance().GetBattleManager().CurrentBattle() == null)
                 {
                     yield return null;
                 }
-                TaskHandle waitTask = GameGlobals.abht().GetBattleManager().CurrentBattle();
+                TaskHandle waitTask = GameGlobals.GetInstance().GetBattleManager().CurrentBattle();
                 while (!waitTask.__n37f32c1df4678b7211424bea())
                 {
                     yield return null;
@@ -1153,7 +1147,7 @@ namespace App.Dungeon
         /// </summary>
         public string GetMonsterName(int monsterId)
         {
-            ItemRef<Character> item = GameGlobals.abht().GetDataManager().viu().GetItem(monsterId);
+            ItemRef<Character> item = GameGlobals.GetInstance().GetDataManager().Monster().GetItem(monsterId);
             string result;
             if (item != null)
             {
@@ -1170,7 +1164,7 @@ namespace App.Dungeon
         /// </summary>
         public int GetMonsterLevel(int monsterId)
         {
-            ItemRef<Character> item = GameGlobals.abht().GetDataManager().viu().GetItem(monsterId);
+            ItemRef<Character> item = GameGlobals.GetInstance().GetDataManager().Monster().GetItem(monsterId);
             int result;
             if (item != null)
             {
@@ -1184,7 +1178,7 @@ namespace App.Dungeon
         }
         public string GetMonsterFullName(int monsterId)
         {
-            ItemRef<Character> item = GameGlobals.abht().GetDataManager().viu().GetItem(monsterId);
+            ItemRef<Character> item = GameGlobals.GetInstance().GetDataManager().Monster().GetItem(monsterId);
             string result;
             if (item != null)
             {
@@ -1218,7 +1212,7 @@ namespace App.Dungeon
         {
             if (this.TowardMarker != null)
             {
-                this.TowardMarker.SetActive(GameGlobals.abht().GetCutsceneManager().fsk() == null);
+                this.TowardMarker.SetActive(GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() == null);
             }
             if (this.ActiveRoutine != null && !this.ActiveRoutine.MoveNext())
             {
@@ -1272,7 +1266,7 @@ namespace App.Dungeon
         /// </summary>
         public SceneEntry FindNextStage(int stageId)
         {
-            ItemRef<SceneEntry> item = GameGlobals.abht().GetDataManager().vjf().GetItem(stageId);
+            ItemRef<SceneEntry> item = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(stageId);
             SceneEntry result;
             if (this.CanEnterStage(stageId))
             {
@@ -1280,8 +1274,8 @@ namespace App.Dungeon
             }
             else
             {
-                int num = GameGlobals.abht().GetGameFlow().GetCurrentSceneId();
-                List<ItemRef<SceneEntry>> list = GameGlobals.abht().GetDataManager().vjf().uwx(num, item.Value.GetInstanceType());
+                int num = GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId();
+                List<ItemRef<SceneEntry>> list = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetTownInstances(num, item.Value.GetInstanceType());
                 for (int i = list.Count - 1; i >= 0; i--)
                 {
                     ItemRef<SceneEntry> entry = list[i];
@@ -1304,21 +1298,21 @@ namespace App.Dungeon
         /// </summary>
         public bool CanEnterStage(int stageId)
         {
-            ItemRef<SceneEntry> item = GameGlobals.abht().GetDataManager().vjf().GetItem(stageId);
+            ItemRef<SceneEntry> item = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(stageId);
             bool result;
-            if (GameGlobals.GetMainPlayer().GetActorInfo().zxp < item.Value.GetSortOrder())
+            if (GameGlobals.GetMainPlayer().GetActorInfo().Defence < item.Value.GetSortOrder())
             {
                 result = false;
             }
             else
             {
-                int num = GameGlobals.abht().GetGameFlow().GetCurrentSceneId();
-                List<ItemRef<SceneEntry>> list = GameGlobals.abht().GetDataManager().vjf().uwx(num, item.Value.GetInstanceType());
+                int num = GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId();
+                List<ItemRef<SceneEntry>> list = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetTownInstances(num, item.Value.GetInstanceType());
                 if (item.Value.GetInstanceType() == GameConstants2.InstanceType.Normal)
                 {
-                    int okId = GameGlobals.abht().Dungeon.DungeonStats().Tertiary;
+                    int okId = GameGlobals.GetInstance().Dungeon.DungeonStats().Tertiary;
                     int num2 = list.FindIndex((ItemRef<SceneEntry> data2) => data2.ID == okId);
-                    ItemRef<SceneEntry> item2 = GameGlobals.abht().GetDataManager().vjf().GetItem(okId);
+                    ItemRef<SceneEntry> item2 = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(okId);
                     if (okId == 0)
                     {
                         // This assumes the scene's list is non-empty.
@@ -1340,14 +1334,14 @@ namespace App.Dungeon
                 }
                 else
                 {
-                    int okId = GameGlobals.abht().Dungeon.DungeonStats().Primary;
+                    int okId = GameGlobals.GetInstance().Dungeon.DungeonStats().Primary;
                     if (okId == 0)
                     {
                         result = (item.Value.GetCostAmount() == 1);
                     }
                     else
                     {
-                        result = (item.Value.GetCostAmount() <= GameGlobals.abht().GetDataManager().vjf().GetItem(okId).Value.GetCostAmount() + 1);
+                        result = (item.Value.GetCostAmount() <= GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(okId).Value.GetCostAmount() + 1);
                     }
                 }
             }

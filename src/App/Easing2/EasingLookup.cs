@@ -650,11 +650,5 @@ namespace App.Easing2
 				return LinearEase;
 			}
 		}
-
-		// GetEasingFunction under its obfuscated name, which the tween effects use.
-		public static App.Easing.EasingFunction adbu(x.Game.EasingType type)
-		{
-			return GetEasingFunction(type);
-		}
 	}
 }

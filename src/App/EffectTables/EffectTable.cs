@@ -9,7 +9,7 @@ namespace App.EffectTables
     {
         public EffectTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             return;
         }

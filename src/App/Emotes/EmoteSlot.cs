@@ -12,10 +12,10 @@ namespace App.Emotes
         public int UseCount;
         public EmoteSlot(int emoteId)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             EmoteId = emoteId;
-            EmoteData = App.GameGlobals.abht().GetDataManager().via().GetItem(emoteId);
+            EmoteData = App.GameGlobals.GetInstance().GetDataManager().MountsSkill().GetItem(emoteId);
             UseCount = 0;
             return;
         }

@@ -79,13 +79,13 @@ namespace App.Entries
 
 		public EntryList2()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.entries = new List<Game.Items4.ItemStack>();
 		}
 
 		public EntryList2(byte[] data)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.entries = new List<Game.Items4.ItemStack>();
 			this.FromBytes(data);
 		}

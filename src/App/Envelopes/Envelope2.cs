@@ -50,12 +50,12 @@ namespace App.Envelopes
 			
 		    public Envelope2()
 			{
-				Bootstrapper.Bootstrap3.atbt();
+				Bootstrapper.Bootstrap3.EnsureInitialized();
 			}
 			
 			public Envelope2(byte[] data)
 			{
-				Bootstrapper.Bootstrap3.atbt();
+				Bootstrapper.Bootstrap3.EnsureInitialized();
 				MergeFrom(data);
 			}
 			

@@ -8,16 +8,6 @@ namespace App.EquipTables
     /// </summary>
     public class EquipTable : App.DataTables.DataTable<App.Equipment.EquipmentData>
     {
-        // These methods under the short names their callers use.
-        public ItemRef<App.Equipment.EquipmentData> uvo(GameDefinitions.GameConstants2.EquipSlot slot)
-        {
-            return GetBySlot(slot);
-        }
-
-        public bool uvp(int level)
-        {
-            return HasLevel(level);
-        }
 
         private Dictionary<GameDefinitions.GameConstants2.EquipSlot, List<ItemWrappers.ItemRef<App.Equipment.EquipmentData>>> itemsBySlot;
         private Dictionary<GameDefinitions.GameConstants2.EquipSlot, ItemWrappers.ItemRef<App.Equipment.EquipmentData>> itemBySlot;
@@ -66,7 +56,7 @@ namespace App.EquipTables
         }
         public EquipTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             itemsBySlot = new Dictionary<GameDefinitions.GameConstants2.EquipSlot, List<ItemRef<App.Equipment.EquipmentData>>>();
             itemBySlot = new Dictionary<GameDefinitions.GameConstants2.EquipSlot, ItemRef<App.Equipment.EquipmentData>>();

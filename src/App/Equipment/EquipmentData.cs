@@ -86,7 +86,7 @@ namespace App.Equipment
           /// </summary>
           public EquipmentData()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace App.Equipment
         /// </summary>
         public EquipmentData(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize(data);
         }
 

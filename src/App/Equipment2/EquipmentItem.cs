@@ -57,12 +57,12 @@ namespace App.Equipment2
 
         public EquipmentItem()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public EquipmentItem(byte[] data)
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.ParseFrom(data);
         }
 

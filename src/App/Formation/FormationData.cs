@@ -240,7 +240,7 @@ namespace App.Formation
           /// </summary>
           public FormationData()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         /// <summary>
@@ -248,7 +248,7 @@ namespace App.Formation
         /// </summary>
         public FormationData(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize(data);
         }
 

@@ -78,17 +78,17 @@ namespace App.Formation2 {
             // partners.
             App.Partners2.PartnerItemViewModel b = new App.Partners2.PartnerItemViewModel(GameConstants.GameConstants2.MinRoleId, this.subscriptions, this.catalog);
             this.partners.Add(b);
-            System.Collections.Generic.List<App.Player.Profile.PlayerProfile2> c = App.GameGlobals.abht().GetLocalPlayerState().wbs();
+            System.Collections.Generic.List<App.Player.Profile.PlayerProfile2> c = App.GameGlobals.GetInstance().GetLocalPlayerState().GetWorkingPartners();
             for (int d = 0; d < c.Count; d++) {
                 App.Player.Profile.PlayerProfile2 e = c[d];
                 // The result is discarded; PartnerItemViewModel looks the same hero up again.
-                App.GameGlobals.abht().GetDataManager().vjh().GetItem(e.partnerId);
+                App.GameGlobals.GetInstance().GetDataManager().Partner().GetItem(e.partnerId);
                 App.Partners2.PartnerItemViewModel f = new App.Partners2.PartnerItemViewModel(e.partnerId, this.subscriptions, this.catalog);
                 this.partners.Add(f);
             }
             // Items is bound after the list is filled; calling this again appends to the existing
             // list, so entries would repeat.
-            this.geb(FormationViewModel.Items, this.partners);
+            this.SetValue(FormationViewModel.Items, this.partners);
             // Slots are built after the partners so the summary and slots read the same placement
             // list.
             this.BuildSlots();
@@ -101,7 +101,7 @@ namespace App.Formation2 {
         /// </summary>
         private void UpdateSummaryText ()
         {
-            App.Localization.TextLocalizer a = App.GameGlobals.abht().GetCurrentUserData();
+            App.Localization.TextLocalizer a = App.GameGlobals.GetInstance().GetCurrentUserData();
             string b = "";
             string c = App.Text2.ColorPalette.DefaultColor;
             string d = App.Text2.ColorPalette.DefaultColor;
@@ -109,14 +109,14 @@ namespace App.Formation2 {
             int f = 0;
             // Extra-row capacity: one per level threshold reached, so 0 to 2.
             int g = 0;
-            int h = App.GameGlobals.GetMainPlayer().GetActorInfo().zxp;
+            int h = App.GameGlobals.GetMainPlayer().GetActorInfo().Defence;
             if (h >= GameConstants.GameConstants2.qea) {
                 g++;
             }
             if (h >= GameConstants.GameConstants2.qeb) {
                 g++;
             }
-            System.Collections.Generic.List<App.Player.Vitals.Vitals2> i = App.GameGlobals.abht().GetLocalPlayerState().vzp;
+            System.Collections.Generic.List<App.Player.Vitals.Vitals2> i = App.GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
             foreach (App.Player.Vitals.Vitals2 l in i) {
                 // Counts main-row entries, skipping the MinRoleId entry so the main player never
                 // uses a place in the count.
@@ -130,16 +130,16 @@ namespace App.Formation2 {
                 // Main-row capacity: one per level threshold reached, so 0 to 4. At a level
                 // passing only the first two thresholds the limit is 2.
                 int m = 0;
-                if (App.GameGlobals.GetMainPlayer().GetActorInfo().zxp >= GameConstants.GameConstants2.qdw) {
+                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdw) {
                     m++;
                 }
-                if (App.GameGlobals.GetMainPlayer().GetActorInfo().zxp >= GameConstants.GameConstants2.qdx) {
+                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdx) {
                     m++;
                 }
-                if (App.GameGlobals.GetMainPlayer().GetActorInfo().zxp >= GameConstants.GameConstants2.qdy) {
+                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdy) {
                     m++;
                 }
-                if (App.GameGlobals.GetMainPlayer().GetActorInfo().zxp >= GameConstants.GameConstants2.qdz) {
+                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdz) {
                     m++;
                 }
                 // Green means more partners can still be placed; at or over the limit the default
@@ -163,7 +163,7 @@ namespace App.Formation2 {
                                 "amount2",
                                 g
                             });
-                    this.geb (FormationViewModel.Text, b);
+                    this.SetValue (FormationViewModel.Text, b);
                 }
             }
         }
@@ -183,12 +183,12 @@ namespace App.Formation2 {
         /// </summary>
         public void UpdatePutDownVisibility ()
         {
-            System.Collections.Generic.List<App.Player.Vitals.Vitals2> a = App.GameGlobals.abht().GetLocalPlayerState().vzp;
+            System.Collections.Generic.List<App.Player.Vitals.Vitals2> a = App.GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
             if (a.Find (new System.Predicate<App.Player.Vitals.Vitals2>(this.IsSelectedPartnerPlaced)) != null && this.SelectedPartnerId != GameConstants.GameConstants2.MinRoleId) {
-                this.geb (FormationViewModel.PutDown, App2.GuiCore.Visibility.Visible);
+                this.SetValue (FormationViewModel.PutDown, App2.GuiCore.Visibility.Visible);
                 return;
             }
-            this.geb (FormationViewModel.PutDown, App2.GuiCore.Visibility.Hidden);
+            this.SetValue (FormationViewModel.PutDown, App2.GuiCore.Visibility.Hidden);
         }
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace App.Formation2 {
                             FormationViewModel.InFItem8,
                             FormationViewModel.InFItem9
                         };
-            System.Collections.Generic.List<App.Player.Vitals.Vitals2> a = App.GameGlobals.abht().GetLocalPlayerState().vzp;
+            System.Collections.Generic.List<App.Player.Vitals.Vitals2> a = App.GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
             int b;
             App.Player.Vitals.Vitals2 c;
             App.Slots.FormationSlotViewModel d;
@@ -231,7 +231,7 @@ namespace App.Formation2 {
                     // as empty.
                     d = new App.Slots.FormationSlotViewModel(-2, g.pos, g.positionType, this.subscriptions, this.GetRowLabel(b));
                 }
-                this.geb (this.slotProperties[b], d);
+                this.SetValue (this.slotProperties[b], d);
             }
         }
 
@@ -241,7 +241,7 @@ namespace App.Formation2 {
         /// </summary>
         private string GetRowLabel (int a)
         {
-            App.Localization.TextLocalizer b = App.GameGlobals.abht().GetCurrentUserData();
+            App.Localization.TextLocalizer b = App.GameGlobals.GetInstance().GetCurrentUserData();
             string[] c = new string[] {
                             b.Localize ("huoban-qian"),
                             b.Localize ("huoban-qian"),
@@ -276,7 +276,7 @@ namespace App.Formation2 {
                 this.SelectionState = GameConstants.GameConstants2.DefaultPosType;
                 // Clears every slot highlight so only the list selection stays marked.
                 App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.FormationClear);
-                this.geb (FormationViewModel.PutDown, App2.GuiCore.Visibility.Hidden);
+                this.SetValue (FormationViewModel.PutDown, App2.GuiCore.Visibility.Hidden);
             }
         }
 
@@ -295,7 +295,7 @@ namespace App.Formation2 {
 
         private void OnFormationClearList (ArmyEvents.ArmyEvent a)
         {
-            this.geb (FormationViewModel.SelectItem, null);
+            this.SetValue (FormationViewModel.SelectItem, null);
         }
 
         private bool IsSelectedPartnerPlaced (App.Player.Vitals.Vitals2 a)

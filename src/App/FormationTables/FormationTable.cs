@@ -38,7 +38,7 @@ namespace App.FormationTables
         }
         public FormationTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             groupsById = new Dictionary<int, List<ItemRef<App.Skills2.PassiveSkillData>>>(global::App.Collections2.IntComparer.Default);
             return;

@@ -54,7 +54,7 @@ namespace App.GodUi
                 VisitCompleted();
                 VisitCompleted = null;
             }
-            RequestSender.GetInstance().SendStateIdRequestB(model.CurrentCharacter.CharacterInfo.utp);
+            RequestSender.GetInstance().SendStateIdRequestB(model.CurrentCharacter.CharacterInfo.TeamId);
             Visited = true;
         }
 
@@ -79,31 +79,31 @@ namespace App.GodUi
         // 技能升级
         private void UpgradeSkill(StateButton btn)
         {
-            int lv = model.CurrentCharacter.CharacterInfo.uts;
+            int lv = model.CurrentCharacter.CharacterInfo.Position;
             if (lv == 0)
                 lv = 1;
-            var skillCosts = GameGlobals.abht().GetDataManager().vid().GetItem(lv);
-            int cost = (int)(skillCosts.Value.GetAmount() * model.CurrentCharacter.CharacterInfo.utm.GetEffect().adns());
-            int money = GameGlobals.abht().GetLocalPlayerState().wbz(WalletType.POTENTIAL);
-            string text = GameGlobals.abht().GetDataManager().vje().vcj("ziyuanbuzu-xingyundazhuanpan");
+            var skillCosts = GameGlobals.GetInstance().GetDataManager().vid().GetItem(lv);
+            int cost = (int)(skillCosts.Value.GetAmount() * model.CurrentCharacter.CharacterInfo.Formation.GetEffect().DurationSeconds());
+            int money = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(WalletType.POTENTIAL);
+            string text = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("ziyuanbuzu-xingyundazhuanpan");
 
             if (money < cost)
             {
-                GameGlobals.abht().GetGuiManager().OpenMessageBox(text,
+                GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(text,
                     MessageBox2.ButtonType.JumpAndCancel,
                     delegate
                     {
-                        GameGlobals.abht().GetGuiManager().OpenWorshipGod();
+                        GameGlobals.GetInstance().GetGuiManager().OpenWorshipGod();
                     },
                     delegate
                     {
-                        RequestSender.GetInstance().SendStateIdRequestD(model.CurrentCharacter.CharacterInfo.utp);
+                        RequestSender.GetInstance().SendStateIdRequestD(model.CurrentCharacter.CharacterInfo.TeamId);
                     },
                     null);
             }
             else
             {
-                RequestSender.GetInstance().SendStateIdRequestD(model.CurrentCharacter.CharacterInfo.utp);
+                RequestSender.GetInstance().SendStateIdRequestD(model.CurrentCharacter.CharacterInfo.TeamId);
             }
         }
 
@@ -115,7 +115,7 @@ namespace App.GodUi
                 InviteCompleted();
                 InviteCompleted = null;
             }
-            RequestSender.GetInstance().SendStateIdRequestA(model.CurrentCharacter.CharacterInfo.utp);
+            RequestSender.GetInstance().SendStateIdRequestA(model.CurrentCharacter.CharacterInfo.TeamId);
         }
 
         // 点击天神头像
@@ -123,7 +123,7 @@ namespace App.GodUi
         {
             CharacterCard clickModel = btn.DataContext as CharacterCard;
             model.SelectSkillCharacter(clickModel);
-            if (clickModel.CharacterInfo.utp != 0)
+            if (clickModel.CharacterInfo.TeamId != 0)
             {
                 model.RefreshSkillInfo(clickModel);
                 model.SelectedSkillCharacter = clickModel;
@@ -164,14 +164,14 @@ namespace App.GodUi
         private void OnDropEmpty(DragDropObject dragObj, DragDropObject dropTarget)
         {
             CharacterCard dm = dragObj.DataContext as CharacterCard;
-            if (dm.CharacterInfo.utp != 0)
+            if (dm.CharacterInfo.TeamId != 0)
             {
                 model.SelectedSkillCharacter = dragObj.DataContext as CharacterCard;
                 if (model.SelectedSkillCharacter != null)
                 {
-                    if (model.SelectedSkillCharacter.CharacterInfo.utx != 0)
+                    if (model.SelectedSkillCharacter.CharacterInfo.Tag != 0)
                     {
-                        RequestSender.GetInstance().SendStatePairRequestD(model.SelectedSkillCharacter.CharacterInfo.utp,
+                        RequestSender.GetInstance().SendStatePairRequestD(model.SelectedSkillCharacter.CharacterInfo.TeamId,
                         0);
                         DebugLog.LogError("");
                     }
@@ -183,16 +183,16 @@ namespace App.GodUi
         private void OnDrop(DragDropObject dragObj, DragDropObject dropTarget)
         {
             CharacterCard dm = dragObj.DataContext as CharacterCard;
-            if (dm.CharacterInfo.utp != 0)
+            if (dm.CharacterInfo.TeamId != 0)
             {
                 model.SelectedSkillCharacter = dragObj.DataContext as CharacterCard;
                 CharacterCard targetData = dropTarget.DataContext as CharacterCard;
                 if (model.SelectedSkillCharacter != null)
                 {
-                    if (model.SelectedSkillCharacter.CharacterInfo.utx != 0)
+                    if (model.SelectedSkillCharacter.CharacterInfo.Tag != 0)
                     {
                         RequestSender.GetInstance().SendStatePairRequestD(targetData.CharacterInfo.
-                        utp, model.SelectedSkillCharacter.CharacterInfo.utx);
+                        TeamId, model.SelectedSkillCharacter.CharacterInfo.Tag);
                         model.SelectSkillCharacter(targetData);
                         model.RefreshSkillInfo(targetData);
                     }
@@ -215,7 +215,7 @@ namespace App.GodUi
                 RoundsDropCompleted = null;
             }
             CharacterCard dragModel = dragObj.DataContext as CharacterCard;
-            if (dragModel.CharacterInfo.utx != 0 && dragModel.CharacterInfo.utp == 0)
+            if (dragModel.CharacterInfo.Tag != 0 && dragModel.CharacterInfo.TeamId == 0)
             {
                 return;
             }
@@ -229,20 +229,20 @@ namespace App.GodUi
 
             model.SelectSkillCharacter(targetData);
 
-            if (dragModel.CharacterInfo.utp != 0)
+            if (dragModel.CharacterInfo.TeamId != 0)
             {
                 model.RefreshSkillInfo(dragModel);
             }
 
             if (model.SelectedSkillCharacter != null)
             {
-                RequestSender.GetInstance().SendStatePairRequestD(model.SelectedSkillCharacter.CharacterInfo.utp,
-                    targetData.CharacterInfo.utx);
+                RequestSender.GetInstance().SendStatePairRequestD(model.SelectedSkillCharacter.CharacterInfo.TeamId,
+                    targetData.CharacterInfo.Tag);
                 model.SelectedSkillCharacter = null;
             }
             else
             {
-                if (targetData.CharacterInfo.utp != 0)
+                if (targetData.CharacterInfo.TeamId != 0)
                 {
                     model.SelectedSkillCharacter = targetData;
                 }

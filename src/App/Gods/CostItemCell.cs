@@ -63,7 +63,7 @@ namespace App.Gods
 
         public void LoadCostInfo()
         {
-            CostInfo = GameGlobals.abht().GetDataManager().vhz().uws(ItemId, Level);
+            CostInfo = GameGlobals.GetInstance().GetDataManager().CommonShop().FindItem(ItemId, Level);
             if (CostInfo != null)
             {
                 RefreshCost();
@@ -72,12 +72,12 @@ namespace App.Gods
 
         public void SetUnchecked()
         {
-            geb(Checked, false);
+            SetValue(Checked, false);
         }
 
         public void SetChecked()
         {
-            geb(Checked, true);
+            SetValue(Checked, true);
         }
 
         public CostItemCell(int id, int num, int tier)
@@ -90,17 +90,17 @@ namespace App.Gods
 
         public void RefreshFromItem()
         {
-            ItemRef<Game.Items3.ItemRecord> item = GameGlobals.abht().GetDataManager().vjg().GetItem(ItemId);
+            ItemRef<Game.Items3.ItemRecord> item = GameGlobals.GetInstance().GetDataManager().Item().GetItem(ItemId);
             if (item != null)
             {
                 DisplayName = ColorPalette.GetLevelColor(item.Value.GetStat12()) + item.Value.name + "x" + Quantity;
-                geb(ItemName, DisplayName);
-                geb(ItemIcon, item.Value.icon);
-                geb(Quality, item.Value.GetStat12());
+                SetValue(ItemName, DisplayName);
+                SetValue(ItemIcon, item.Value.icon);
+                SetValue(Quality, item.Value.GetStat12());
                 UnitCost = item.Value.GetStat8();
 
                 string color = "";
-                if (UnitCost * Quantity < GameGlobals.abht().GetLocalPlayerState().wbz(WalletType.MONEY))
+                if (UnitCost * Quantity < GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(WalletType.MONEY))
                 {
                     color += ColorPalette.GreenColor;
                 }
@@ -108,10 +108,10 @@ namespace App.Gods
                 {
                     color += ColorPalette.RedColor;
                 }
-                geb(MoneyCount1,
+                SetValue(MoneyCount1,
                     string.Format(GameHelpers.GetWalletText(WalletType.MONEY, true) + "x{0}",
                     color + (item.Value.GetStat8() * Quantity)));
-                geb(CostTypeIcon, GameHelpers.GetWalletIconName(WalletType.MONEY));
+                SetValue(CostTypeIcon, GameHelpers.GetWalletIconName(WalletType.MONEY));
             }
         }
 
@@ -123,26 +123,26 @@ namespace App.Gods
             {
                 color = ColorPalette.RedColor;
             }
-            geb(ItemCount, color + Quantity.ToString());
+            SetValue(ItemCount, color + Quantity.ToString());
         }
 
         public void RefreshCost()
         {
-            ItemRef<Game.Items3.ItemRecord> item = GameGlobals.abht().GetDataManager().vjg().GetItem(ItemId);
+            ItemRef<Game.Items3.ItemRecord> item = GameGlobals.GetInstance().GetDataManager().Item().GetItem(ItemId);
             if (item != null)
             {
                 // 物品ICON
                 DisplayName = ColorPalette.GetLevelColor(item.Value.GetStat12()) + item.Value.name;
-                geb(ItemName, DisplayName);
-                geb(ItemIcon, item.Value.icon);
-                geb(Quality, item.Value.GetStat12());
+                SetValue(ItemName, DisplayName);
+                SetValue(ItemIcon, item.Value.icon);
+                SetValue(Quality, item.Value.GetStat12());
             }
             
             if (CostInfo.GetValue4() != 0)
             {
-                geb(MoneyCount1, string.Format(GameHelpers.GetWalletText((WalletType)CostInfo.GetValue3(), true) + "x{0}",
+                SetValue(MoneyCount1, string.Format(GameHelpers.GetWalletText((WalletType)CostInfo.GetValue3(), true) + "x{0}",
                  BuildCostText() + CostInfo.GetValue4()));
-                geb(CostTypeIcon, GameHelpers.GetWalletIconName((WalletType)CostInfo.GetValue3()));
+                SetValue(CostTypeIcon, GameHelpers.GetWalletIconName((WalletType)CostInfo.GetValue3()));
             }
         }
 
@@ -157,7 +157,7 @@ namespace App.Gods
             walletType2 = GameHelpers.ToWalletType(CostInfo.GetValue5());
             if (CostInfo.GetValue5() == 0)
             {
-                itemCount1 = GameGlobals.abht().GetLocalPlayerState().wbz(walletType1);
+                itemCount1 = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(walletType1);
                 if (itemCount1 >= CostInfo.GetValue4())
                 {
                     color += ColorPalette.GreenColor;
@@ -169,8 +169,8 @@ namespace App.Gods
             }
             else
             {
-                itemCount1 = GameGlobals.abht().GetLocalPlayerState().wbz(walletType1);
-                itemCount2 = GameGlobals.abht().GetLocalPlayerState().wbz(walletType2);
+                itemCount1 = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(walletType1);
+                itemCount2 = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(walletType2);
                 if (itemCount2 >= CostInfo.GetValue6() && itemCount1 >= CostInfo.GetValue4())
                 {
                     color += ColorPalette.GreenColor;
@@ -185,38 +185,38 @@ namespace App.Gods
 
         public void RefreshMaterials()
         {
-            CostInfo = GameGlobals.abht().GetDataManager().vhz().uws(ItemId, Level);
-            ItemRef<Game.Items3.ItemRecord> item = GameGlobals.abht().GetDataManager().vjg().GetItem(ItemId);
+            CostInfo = GameGlobals.GetInstance().GetDataManager().CommonShop().FindItem(ItemId, Level);
+            ItemRef<Game.Items3.ItemRecord> item = GameGlobals.GetInstance().GetDataManager().Item().GetItem(ItemId);
             if (CostInfo != null)
             {
                 DisplayName = ColorPalette.GetLevelColor(item.Value.GetStat12()) + item.Value.name;
-                geb(ItemName, ColorPalette.GetLevelColor(item.Value.GetStat12()) + DisplayName);
-                geb(ItemIcon, item.Value.icon);
-                geb(Quality, item.Value.GetStat12());
+                SetValue(ItemName, ColorPalette.GetLevelColor(item.Value.GetStat12()) + DisplayName);
+                SetValue(ItemIcon, item.Value.icon);
+                SetValue(Quality, item.Value.GetStat12());
 
                 if (CostInfo.GetValue3() != 0)
                 {
-                    geb(IsSeeCostType1, GuiCore.Visibility.Visible);
+                    SetValue(IsSeeCostType1, GuiCore.Visibility.Visible);
                     GameHelpers.GetRewardName(ItemId);
-                    geb(MaterialType1, GameHelpers.GetRewardName(CostInfo.GetValue3()));
+                    SetValue(MaterialType1, GameHelpers.GetRewardName(CostInfo.GetValue3()));
 
                     string color = GetSelectElementColor(CostInfo.GetValue3());
-                    geb(MaterialCount1, color + CostInfo.GetValue4());
+                    SetValue(MaterialCount1, color + CostInfo.GetValue4());
                 }
                 else
                 {
-                    geb(IsSeeCostType1, GuiCore.Visibility.Hidden);
+                    SetValue(IsSeeCostType1, GuiCore.Visibility.Hidden);
                 }
 
                 if (CostInfo.GetValue5() != 0)
                 {
-                    geb(IsSeeCostType2, GuiCore.Visibility.Visible);
-                    geb(MaterialType2, GameHelpers.GetRewardName(CostInfo.GetValue5()));
-                    geb(MaterialCount2, CostInfo.GetValue6());
+                    SetValue(IsSeeCostType2, GuiCore.Visibility.Visible);
+                    SetValue(MaterialType2, GameHelpers.GetRewardName(CostInfo.GetValue5()));
+                    SetValue(MaterialCount2, CostInfo.GetValue6());
                 }
                 else
                 {
-                    geb(IsSeeCostType2, GuiCore.Visibility.Hidden);
+                    SetValue(IsSeeCostType2, GuiCore.Visibility.Hidden);
                 }
             }
         }
@@ -226,11 +226,11 @@ namespace App.Gods
             int itemCount1 = 0;
             if (GameHelpers.IsPartnerId(type))
             {
-                itemCount1 = GameGlobals.abht().GetLocalPlayerState().GetBagCount(type);
+                itemCount1 = GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(type);
             }
             else
             {
-                itemCount1 = GameGlobals.abht().GetLocalPlayerState().wbz(
+                itemCount1 = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(
                     (WalletType)type);
             }
             string color = "";

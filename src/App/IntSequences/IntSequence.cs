@@ -73,13 +73,13 @@ namespace App.IntSequences
 
         public IntSequence()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.values = new List<int>();
         }
 
         public IntSequence(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.values = new List<int>();
             this.Deserialize(data);
         }

@@ -96,13 +96,13 @@ namespace App.Inventory
 
     public Inventory3()
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       this.items = new System.Collections.Generic.List<App.Player.Skills.SkillList>();
     }
 
     public Inventory3(byte[] data)
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       this.items = new System.Collections.Generic.List<App.Player.Skills.SkillList>();
       this.MergeFrom(data);
     }

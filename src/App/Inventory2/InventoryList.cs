@@ -79,13 +79,13 @@ namespace App.Inventory2
 
         public InventoryList()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.records = new System.Collections.Generic.List<App.Rankings2.Ranking3>();
         }
 
         public InventoryList(byte[] data)
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.records = new System.Collections.Generic.List<App.Rankings2.Ranking3>();
             this.ParseFrom(data);
         }

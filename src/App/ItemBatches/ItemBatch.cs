@@ -79,13 +79,13 @@ namespace App.ItemBatches
 
         public ItemBatch()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.items = new List<Counter2>();
         }
 
         public ItemBatch(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.items = new List<Counter2>();
             this.Deserialize(data);
         }

@@ -73,13 +73,13 @@ namespace App.ItemCollections
 
         public ItemCollection()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.items = new List<Character>();
         }
 
         public ItemCollection(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.items = new List<Character>();
             this.Deserialize(data);
         }

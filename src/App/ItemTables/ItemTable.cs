@@ -6,11 +6,6 @@ namespace App.ItemTables
 {
     public class ItemTable : App.DataTables.DataTable<App.Config.Units.UnitConfig>
     {
-        // This method under the short name its callers use.
-        public List<ItemRef<App.Config.Units.UnitConfig>> uvj(int id)
-        {
-            return FindGroup(id);
-        }
 
         private Dictionary<int, List<ItemWrappers.ItemRef<App.Config.Units.UnitConfig>>> groupsById;
         public override void OnInit(List<App.Config.Units.UnitConfig> items)
@@ -31,7 +26,7 @@ namespace App.ItemTables
         protected override ItemRef<App.Config.Units.UnitConfig> CreateDataItem(App.Config.Units.UnitConfig item)
         {
             ItemWrappers.ItemRef<App.Config.Units.UnitConfig> dataItem = new ItemWrappers.ItemRef<App.Config.Units.UnitConfig>(item);
-            dataItem.Value.name = App.GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.name, false);
+            dataItem.Value.name = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.name, false);
             return dataItem;
         }
         public List<ItemRef<App.Config.Units.UnitConfig>> FindGroup(int id)
@@ -59,12 +54,12 @@ namespace App.ItemTables
         }
         public int GetPrice(int id)
         {
-            App.Equipment.Templates.EquipmentTemplate template = App.GameGlobals.abht().GetDataManager().viq().uxp(id)[0];
-            return App.GameGlobals.abht().GetDataManager().vjg().uxb(template.Id).aggr();
+            App.Equipment.Templates.EquipmentTemplate template = App.GameGlobals.GetInstance().GetDataManager().Equip().GetBodySuits(id)[0];
+            return App.GameGlobals.GetInstance().GetDataManager().Item().FindByKeyOne(template.Id).aggr();
         }
         public ItemTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             groupsById = new Dictionary<int, List<ItemRef<App.Config.Units.UnitConfig>>>(global::App.Collections2.IntComparer.Default);
             return;

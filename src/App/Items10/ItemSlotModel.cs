@@ -18,14 +18,14 @@ namespace App.Items10
         {
             if (item != null)
             {
-                this.geb(IconProperty, item.icon);
+                this.SetValue(IconProperty, item.icon);
                 // The name is prefixed with the colour for the value from GetAttr1.
-                this.geb(TextProperty, ColorPalette.GetLevelColor(item.GetAttr1()) + item.name);
+                this.SetValue(TextProperty, ColorPalette.GetLevelColor(item.GetAttr1()) + item.name);
             }
             else
             {
-                this.geb(IconProperty, "empty");
-                this.geb(TextProperty, "");
+                this.SetValue(IconProperty, "empty");
+                this.SetValue(TextProperty, "");
             }
         }
 

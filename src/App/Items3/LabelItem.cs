@@ -11,7 +11,7 @@ namespace App.Items3
 
         public LabelItem(string s)
         {
-            geb(SProperty, s);
+            SetValue(SProperty, s);
         }
     }
 }

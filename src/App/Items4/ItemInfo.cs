@@ -71,12 +71,12 @@ namespace App.Items4
 
           public ItemInfo()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public ItemInfo(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize(data);
         }
 

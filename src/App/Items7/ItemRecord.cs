@@ -75,8 +75,8 @@ namespace App.Items7
         /// Both constructors call this first, so the byte[] overload runs it before any field is
         /// decoded.
         /// </summary>
-        public ItemRecord() { Bootstrapper.Bootstrap3.atbt(); }
-        public ItemRecord(byte[] data) { Bootstrapper.Bootstrap3.atbt(); MergeFrom(data); }
+        public ItemRecord() { Bootstrapper.Bootstrap3.EnsureInitialized(); }
+        public ItemRecord(byte[] data) { Bootstrapper.Bootstrap3.EnsureInitialized(); MergeFrom(data); }
 
         /// <summary>
         /// Returns the encoded length in bytes. It matches WriteTo only while both emit the same

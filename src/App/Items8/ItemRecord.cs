@@ -42,12 +42,12 @@ namespace App.Items8
 
 		public ItemRecord()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public ItemRecord(byte[] data)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.FromBytes(data);
 		}
 

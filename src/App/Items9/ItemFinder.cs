@@ -18,12 +18,6 @@ namespace App.Items9
             itemSource = source;
         }
 
-        // FindItem under the obfuscated name callers use (hjm is SetItemSource).
-        public EquipmentMessage hjn(int id)
-        {
-            return FindItem(id);
-        }
-
         public EquipmentMessage FindItem(int id)
         {
             // Returns the first primary item whose kind equals id, or null. Throws if no source

@@ -19,8 +19,8 @@ namespace App.Labels2
         private string nameValue;
         public string name { get { return nameValue; } set { nameValue = value; cachedSize = 0; } }
 
-        public LabelRecord() { Bootstrapper.Bootstrap3.atbt(); }
-        public LabelRecord(byte[] data) { Bootstrapper.Bootstrap3.atbt(); MergeFrom(data); }
+        public LabelRecord() { Bootstrapper.Bootstrap3.EnsureInitialized(); }
+        public LabelRecord(byte[] data) { Bootstrapper.Bootstrap3.EnsureInitialized(); MergeFrom(data); }
 
         /// <summary>
         /// For example, id 5 and name "ab" give 1 + 1 + 1 + StringSize("ab"), where StringSize

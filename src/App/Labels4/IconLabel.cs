@@ -16,9 +16,9 @@ namespace App.Labels4
 
         public IconLabel(string icon, string text)
         {
-            this.geb(IconProperty, icon);
-            this.geb(TextProperty, text);
-            this.geb(IconVisibilityProperty, GuiCore.Visibility.Visible);
+            this.SetValue(IconProperty, icon);
+            this.SetValue(TextProperty, text);
+            this.SetValue(IconVisibilityProperty, GuiCore.Visibility.Visible);
         }
 
         /// <summary>
@@ -27,8 +27,8 @@ namespace App.Labels4
         /// </summary>
         public IconLabel(string text)
         {
-            this.geb(TextProperty, text);
-            this.geb(IconVisibilityProperty, GuiCore.Visibility.Hidden);
+            this.SetValue(TextProperty, text);
+            this.SetValue(IconVisibilityProperty, GuiCore.Visibility.Hidden);
         }
 
         static IconLabel()

@@ -86,13 +86,13 @@ namespace App.Layouts2
 
         public Layout2()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.segments = new List<Category>();
         }
 
         public Layout2(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.segments = new List<Category>();
             this.Deserialize(data);
         }

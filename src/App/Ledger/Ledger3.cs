@@ -94,13 +94,13 @@ namespace App.Ledger
 
     public Ledger3()
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       this.entries = new System.Collections.Generic.List<App.Player.Position.Position3>();
     }
 
     public Ledger3(byte[] data)
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       this.entries = new System.Collections.Generic.List<App.Player.Position.Position3>();
       this.MergeFrom(data);
     }

@@ -83,11 +83,11 @@ namespace App.Lessons {
 
         public LessonUnlock() {
             // Every constructor runs this bootstrap call before any field is touched.
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public LessonUnlock(byte[] data) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             // Fields not present in the data keep their default values.
             MergeFrom(data);
         }

@@ -123,7 +123,7 @@ namespace App.Lessons2
 		{
 			// Converts a centre-origin position with y up to screen coordinates with y down, e.g.
 			// width 800 and x 100 give 500.
-			return new Vector2((GuiManager.acob / 2) + a.x, (GuiManager.acoa / 2) - a.y);
+			return new Vector2((GuiManager.UiWidth / 2) + a.x, (GuiManager.UiHeight / 2) - a.y);
 		}
 		protected GameObject CreateGuideArrow(string a, int b, int c)
 		{

@@ -47,21 +47,21 @@ namespace App.Lessons4
             // Step 0 is saved before anything is shown, so quitting here restarts at the first
             // step.
             this.SaveLessonStep(0);
-            GameGlobals.abht().GetUiManager().vok("skill:info", 1);
+            GameGlobals.GetInstance().GetUiManager().vok("skill:info", 1);
             BaseWindow skillView = null;
             // Polls once per frame until the main panel popup exists.
             while (skillView == null)
             {
-                skillView = GameGlobals.abht().GetGuiManager().GetPopup<MainUiPanel>();
+                skillView = GameGlobals.GetInstance().GetGuiManager().GetPopup<MainUiPanel>();
                 yield return null;
             }
             GuiElement dockElement = skillView.FindChildElement("LSDock");
             Vector3 dockPosition = GameHelpers.GetUiScaledPosition(dockElement.GameObject);
-            string infoKey = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-dianjizhankai", false);
+            string infoKey = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-dianjizhankai", false);
             GameObject infoBubble = this.CreateDepthArrow(ColorPalette.WhiteColor + infoKey, (int)dockPosition.x, (int)dockPosition.y - 20 - 7);
             // The guide box sits 129 units in from the far edges of the values read from the GUI
             // manager and is 126 by 116.
-            GameObject infoMask = this.CreateGuide(apj.GuiManager.acob - 129, apj.GuiManager.acoa - 129, 126, 116);
+            GameObject infoMask = this.CreateGuide(apj.GuiManager.UiWidth - 129, apj.GuiManager.UiHeight - 129, 126, 116);
             open = false;
             sub = EventBus.Subscribe(MessageKeys.LessonDockOpen);
             // The handler unsubscribes itself, so only the first dock-open event counts.
@@ -94,12 +94,12 @@ namespace App.Lessons4
             }
             GuiElement skillElement = skillView.FindChildElement("Skill");
             Vector3 skillPosition = GameHelpers.GetUiScaledPosition(skillElement.GameObject);
-            string stepKey = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-jinengstep1", false);
+            string stepKey = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-jinengstep1", false);
             GameObject stepBubble = this.CreateDepthArrow(ColorPalette.WhiteColor + stepKey, (int)skillPosition.x + 23, (int)skillPosition.y - 70 - 2);
             BaseWindow upgradeView = null;
             while (upgradeView == null)
             {
-                upgradeView = GameGlobals.abht().GetGuiManager().GetPopup<SkillPanel2>();
+                upgradeView = GameGlobals.GetInstance().GetGuiManager().GetPopup<SkillPanel2>();
                 if (upgradeView != null)
                 {
                     // An empty guide is created and tracked in SpawnedObjects; the upgrade step
@@ -135,11 +135,11 @@ namespace App.Lessons4
         private IEnumerator ChooseStep()
         {
             bool click = false;
-            GameGlobals.abht().GetUiManager().vok("skill:info", 1);
+            GameGlobals.GetInstance().GetUiManager().vok("skill:info", 1);
             BaseWindow skillView = null;
             while (skillView == null)
             {
-                skillView = GameGlobals.abht().GetGuiManager().GetPopup<SkillPanel2>();
+                skillView = GameGlobals.GetInstance().GetGuiManager().GetPopup<SkillPanel2>();
                 yield return null;
             }
             GuiElement chooseElement = skillView.FindChildElement("BtnChoose");
@@ -161,7 +161,7 @@ namespace App.Lessons4
             {
                 click = true;
             };
-            string stepKey = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-jinengstep3", false);
+            string stepKey = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-jinengstep3", false);
             GameObject hintObject = this.CreateTargetArrow(ColorPalette.WhiteColor + stepKey, (int)choosePosition.x + 10, (int)choosePosition.y - 10 - 12);
             while (!click)
             {
@@ -180,11 +180,11 @@ namespace App.Lessons4
         private IEnumerator UpgradeStep()
         {
             bool clickUp = false;
-            GameGlobals.abht().GetUiManager().vok("skill:info", 1);
+            GameGlobals.GetInstance().GetUiManager().vok("skill:info", 1);
             BaseWindow skillView = null;
             while (skillView == null)
             {
-                skillView = GameGlobals.abht().GetGuiManager().GetPopup<SkillPanel2>();
+                skillView = GameGlobals.GetInstance().GetGuiManager().GetPopup<SkillPanel2>();
                 yield return null;
             }
             GuiElement upgradeElement = skillView.FindChildElement("BtnUpgrade");
@@ -204,7 +204,7 @@ namespace App.Lessons4
             {
                 clickUp = true;
             };
-            string stepKey = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-jinengstep2", false);
+            string stepKey = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-jinengstep2", false);
             GameObject hintObject = this.CreateTargetArrow(ColorPalette.WhiteColor + stepKey, (int)upgradePosition.x + 10, (int)upgradePosition.y - 10 - 12);
             while (!clickUp)
             {
@@ -218,7 +218,7 @@ namespace App.Lessons4
             }
             // -1 marks the lesson complete, and the skill info flag is reset to 0 afterwards.
             this.SaveLessonStep(-1);
-            GameGlobals.abht().GetUiManager().vok("skill:info", 0);
+            GameGlobals.GetInstance().GetUiManager().vok("skill:info", 0);
             this.SetCurrentStep(-1);
         }
 

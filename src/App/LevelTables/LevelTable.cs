@@ -8,11 +8,6 @@ namespace App.LevelTables
     /// </summary>
     public class LevelTable : App.DataTables.DataTable<RewardRecords.RewardRecord>
     {
-        // This method under the short name its callers use.
-        public int uwd()
-        {
-            return GetMaxLevel();
-        }
 
         /// <summary>
         /// Highest lv across all records; 0 when the table is empty.
@@ -32,7 +27,7 @@ namespace App.LevelTables
         }
         public LevelTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             return;
         }

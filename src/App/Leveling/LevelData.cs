@@ -43,21 +43,14 @@ namespace App.Leveling
             _hideId = value;__pbn__cachedSize = 0;
         }
 
-        // The exp a level needs, as the main HUD's exp bar reads it; the first value after the
-        // level is taken as that exp (nothing else in the code names the columns).
-        public int afdz()
-        {
-            return GetFirstValue();
-        }
-
           public LevelData()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public LevelData(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize(data);
         }
 

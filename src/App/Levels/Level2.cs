@@ -27,12 +27,12 @@ namespace App.Levels
 
 		public Level2()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public Level2(byte[] data)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.FromBytes(data);
 		}
 

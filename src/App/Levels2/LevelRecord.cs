@@ -32,12 +32,12 @@ namespace App.Levels2
 			
 		    public LevelRecord()
 			{
-				Bootstrapper.Bootstrap3.atbt();
+				Bootstrapper.Bootstrap3.EnsureInitialized();
 			}
 			
 			public LevelRecord(byte[] data)
 			{
-				Bootstrapper.Bootstrap3.atbt();
+				Bootstrapper.Bootstrap3.EnsureInitialized();
 				MergeFrom(data);
 			}
 			

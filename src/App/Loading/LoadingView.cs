@@ -78,7 +78,7 @@ namespace App.Loading
             // would fail here.
             bottomTransform.gameObject.AddComponent<LoadingGear>();
             // The animation task handle is kept so Dispose can stop it.
-            this.girlTaskHandle = GameGlobals.abht().TaskManager.aclw(this.AnimateGirlName(), 0u);
+            this.girlTaskHandle = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.AnimateGirlName(), 0u);
             this.SetValue(GirlWayProperty, 0f);
         }
 
@@ -147,7 +147,7 @@ namespace App.Loading
             // The handle is null when game objects were never generated.
             if (girlTaskHandle != null)
             {
-                GameGlobals.abht().TaskManager.aclx(girlTaskHandle, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(girlTaskHandle, null);
             }
         }
     }

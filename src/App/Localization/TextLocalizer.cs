@@ -49,7 +49,7 @@ namespace App.Localization
             // translated before one exists.
             if (str.Contains(text))
             {
-                str = str.Replace(text, App.GameGlobals.GetMainPlayer().ztb().Name);
+                str = str.Replace(text, App.GameGlobals.GetMainPlayer().GetActorInfo().Name);
             }
             return str;
         }
@@ -94,28 +94,6 @@ namespace App.Localization
             string text3 = ChangedText(entry.GetTextForLanguage(currentLanguage));
             text3 = PlayerNameReplace(text3);
             return text + text3;
-        }
-
-        // The methods above under the names their callers use (the short names follow the
-        // declaration order).
-        public string vcj(string ID)
-        {
-            return Localize(ID);
-        }
-
-        public string vcm(string ID, params object[] args)
-        {
-            return LocalizeFormat(ID, args);
-        }
-
-        public string vcn(bool bol, string ID, params object[] args)
-        {
-            return LocalizeFormatWith(bol, ID, args);
-        }
-
-        public string vco(string ID, bool bol)
-        {
-            return Translate(ID, bol);
         }
 
         public string GetText(string ID)

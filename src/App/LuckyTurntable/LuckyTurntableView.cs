@@ -55,11 +55,11 @@ namespace App.LuckyTurntable
 				this.Owner.Pointer = this.Owner.FindChildElement("Pointer").GameObject;
 				this.Owner.Speed0Button = (this.Owner.FindChildElement("Speed0") as RadioButton);
 				this.Owner.Speed3Button = (this.Owner.FindChildElement("Speed3") as RadioButton);
-				this.Owner.chiLun1Task = GameGlobals.abht().TaskManager.aclw(this.Owner.SpinChiLun(this.Owner.FindChildElement("ChiLun1").GameObject), 0u);
-				this.Owner.chiLun2Task = GameGlobals.abht().TaskManager.aclw(this.Owner.SpinChiLun(this.Owner.FindChildElement("ChiLun2").GameObject), 0u);
-				this.Owner.chiLun3Task = GameGlobals.abht().TaskManager.aclw(this.Owner.SpinChiLun(this.Owner.FindChildElement("ChiLun3").GameObject), 0u);
-				this.Owner.chiLun4Task = GameGlobals.abht().TaskManager.aclw(this.Owner.SpinChiLun(this.Owner.FindChildElement("ChiLun4").GameObject), 0u);
-				this.Owner.bigChiLunTask = GameGlobals.abht().TaskManager.aclw(this.Owner.SpinBigChiLun(this.Owner.FindChildElement("ChiLunBig").GameObject), 0u);
+				this.Owner.chiLun1Task = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.Owner.SpinChiLun(this.Owner.FindChildElement("ChiLun1").GameObject), 0u);
+				this.Owner.chiLun2Task = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.Owner.SpinChiLun(this.Owner.FindChildElement("ChiLun2").GameObject), 0u);
+				this.Owner.chiLun3Task = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.Owner.SpinChiLun(this.Owner.FindChildElement("ChiLun3").GameObject), 0u);
+				this.Owner.chiLun4Task = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.Owner.SpinChiLun(this.Owner.FindChildElement("ChiLun4").GameObject), 0u);
+				this.Owner.bigChiLunTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.Owner.SpinBigChiLun(this.Owner.FindChildElement("ChiLunBig").GameObject), 0u);
 				return false;
 			}
 			object IEnumerator<object>.Current
@@ -263,23 +263,23 @@ namespace App.LuckyTurntable
 			base.OnDestroy();
 			if (this.chiLun1Task != null)
 			{
-				GameGlobals.abht().TaskManager.aclx(this.chiLun1Task, null);
+				GameGlobals.GetInstance().TaskManager.StopTask(this.chiLun1Task, null);
 			}
 			if (this.chiLun2Task != null)
 			{
-				GameGlobals.abht().TaskManager.aclx(this.chiLun2Task, null);
+				GameGlobals.GetInstance().TaskManager.StopTask(this.chiLun2Task, null);
 			}
 			if (this.chiLun3Task != null)
 			{
-				GameGlobals.abht().TaskManager.aclx(this.chiLun3Task, null);
+				GameGlobals.GetInstance().TaskManager.StopTask(this.chiLun3Task, null);
 			}
 			if (this.chiLun4Task != null)
 			{
-				GameGlobals.abht().TaskManager.aclx(this.chiLun4Task, null);
+				GameGlobals.GetInstance().TaskManager.StopTask(this.chiLun4Task, null);
 			}
 			if (this.bigChiLunTask != null)
 			{
-				GameGlobals.abht().TaskManager.aclx(this.bigChiLunTask, null);
+				GameGlobals.GetInstance().TaskManager.StopTask(this.bigChiLunTask, null);
 			}
 		}
 		public void Close(StateButton btn)
@@ -298,7 +298,7 @@ namespace App.LuckyTurntable
 			}
 			// A spin is allowed by the tutorial flag, by a zero PendingCount, or by an RMB balance
 			// of at least PendingCount, checked in that order. Otherwise a message box is shown.
-			if (GameGlobals.abht().GetUiManager().voo("Lesson:wheel") != null)
+			if (GameGlobals.GetInstance().GetUiManager().voo("Lesson:wheel") != null)
 			{
 				this.viewModel.ApplyRewardVisibility(GuiCore.Visibility.Visible);
 				this.viewModel.StartSpin();
@@ -310,13 +310,13 @@ namespace App.LuckyTurntable
 				this.viewModel.StartSpin();
 				return;
 			}
-			if (GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.RMB) >= this.viewModel.PendingCount)
+			if (GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.RMB) >= this.viewModel.PendingCount)
 			{
 				this.viewModel.ApplyRewardVisibility(GuiCore.Visibility.Visible);
 				this.viewModel.StartSpin();
 				return;
 			}
-			ItemRef<DescriptionData> item = GameGlobals.abht().GetDataManager().vjn().GetItem(GameConstants2.qer);
+			ItemRef<DescriptionData> item = GameGlobals.GetInstance().GetDataManager().FailTip().GetItem(GameConstants2.qer);
 			string text = "";
 			if (item != null)
 			{
@@ -327,7 +327,7 @@ namespace App.LuckyTurntable
 			{
 				text = GameConstants2.qer.ToString();
 			}
-			GameGlobals.abht().GetGuiManager().acss(text, MessageBox2.ButtonType.OK, null, null, null);
+			GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(text, MessageBox2.ButtonType.OK, null, null, null);
 		}
 		public void ClickStopRotate(StateButton btn)
 		{
@@ -350,12 +350,12 @@ namespace App.LuckyTurntable
 				this.OnDoubleRewardOnce = null;
 			}
 			this.viewModel.SetDoubleReward(GuiCore.Visibility.Hidden);
-			GameGlobals.abht().GetUiManager().vok("LuckyTurnTable:IsDouble", GuiCore.Visibility.Hidden);
+			GameGlobals.GetInstance().GetUiManager().vok("LuckyTurnTable:IsDouble", GuiCore.Visibility.Hidden);
 		}
 		public void CancelDoubleReward(StateButton btn)
 		{
 			this.viewModel.SetDoubleReward(GuiCore.Visibility.Visible);
-			GameGlobals.abht().GetUiManager().vok("LuckyTurnTable:IsDouble", GuiCore.Visibility.Visible);
+			GameGlobals.GetInstance().GetUiManager().vok("LuckyTurnTable:IsDouble", GuiCore.Visibility.Visible);
 		}
 		public void ReduceSpeed0(RadioButton btn)
 		{
@@ -369,7 +369,7 @@ namespace App.LuckyTurntable
 			this.viewModel.StopIndex = 0;
 			this.viewModel.RefreshSpinState();
 			// The chosen speed is also stored under this UI manager key for other readers.
-			GameGlobals.abht().GetUiManager().vok("LuckyTurnTable:Speed", this.viewModel.Speed);
+			GameGlobals.GetInstance().GetUiManager().vok("LuckyTurnTable:Speed", this.viewModel.Speed);
 			this.viewModel.StopPendingTask();
 		}
 		public void ReduceSpeed3(RadioButton btn)
@@ -381,7 +381,7 @@ namespace App.LuckyTurntable
 			}
 			this.viewModel.Speed = 0.75f;
 			this.viewModel.RefreshSpinState();
-			GameGlobals.abht().GetUiManager().vok("LuckyTurnTable:Speed", this.viewModel.Speed);
+			GameGlobals.GetInstance().GetUiManager().vok("LuckyTurnTable:Speed", this.viewModel.Speed);
 			this.viewModel.StopPendingTask();
 		}
 	}

@@ -12,10 +12,10 @@ namespace App.Mails
         public bool IsRead;
         public MailEntry(int mailId)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             MailId = mailId;
-            MailData = App.GameGlobals.abht().GetDataManager().vhw().GetItem(mailId);
+            MailData = App.GameGlobals.GetInstance().GetDataManager().MountsShow().GetItem(mailId);
             IsRead = false;
             return;
         }

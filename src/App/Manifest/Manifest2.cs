@@ -73,13 +73,13 @@ namespace App.Manifest
 
     public Manifest2()
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       this.entries = new System.Collections.Generic.List<App.Player.Vitals.Vitals2>();
     }
 
     public Manifest2(byte[] data)
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       this.entries = new System.Collections.Generic.List<App.Player.Vitals.Vitals2>();
       this.MergeFrom(data);
     }

@@ -10,14 +10,14 @@ namespace App.MapTables
         protected override ItemRef<App.Net.Items.ItemInfo> CreateDataItem(App.Net.Items.ItemInfo item)
         {
             ItemRef<App.Net.Items.ItemInfo> dataItem = new ItemWrappers.ItemRef<App.Net.Items.ItemInfo>(item);
-            dataItem.Value.name = App.GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.name, false);
-            dataItem.Value.SetExtraText6(App.GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetExtraText6(), false));
-            dataItem.Value.SetExtraText7(App.GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetExtraText7(), false));
+            dataItem.Value.name = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.name, false);
+            dataItem.Value.SetExtraText6(App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetExtraText6(), false));
+            dataItem.Value.SetExtraText7(App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetExtraText7(), false));
             return dataItem;
         }
         public MapTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             return;
         }

@@ -10,11 +10,6 @@ namespace App.Maps
     /// </summary>
     public class MapTable : DataTable<ItemConfig>
     {
-        // This method under the short name its callers use.
-        public ItemConfig uww(int groupId, int id)
-        {
-            return FindItem(groupId, id);
-        }
 
         private Dictionary<int, List<ItemRef<ItemConfig>>> itemsByGroup;
 

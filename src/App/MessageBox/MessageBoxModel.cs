@@ -38,12 +38,12 @@ namespace App.MessageBox
 			onOk = okCallback;
 			onCancel = cancelCallback;
 			changeDescriptionByText = changeDescriptionByTextFunc;
-			geb(DesProperty, message);
-			geb(OkTextProperty, okText);
-			geb(CancelTextProperty, cancelText);
+			SetValue(DesProperty, message);
+			SetValue(OkTextProperty, okText);
+			SetValue(CancelTextProperty, cancelText);
 			if (type == MessageType.Number)
 			{
-				geb(MessageProperty, 1.ToString());
+				SetValue(MessageProperty, 1.ToString());
 			}
 		}
 		public MessageType Type
@@ -55,7 +55,7 @@ namespace App.MessageBox
 		}
 		public void SetMessage(string text)
 		{
-			geb(MessageProperty, text);
+			SetValue(MessageProperty, text);
 		}
 		public void InvokeOk()
 		{
@@ -81,7 +81,7 @@ namespace App.MessageBox
 			if (changeDescriptionByText != null)
 			{
 				string description = changeDescriptionByText.Invoke(str);
-				geb(DesProperty, description);
+				SetValue(DesProperty, description);
 			}
 		}
 		/// <summary>

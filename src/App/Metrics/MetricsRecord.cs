@@ -58,8 +58,8 @@ namespace App.Metrics
         /// <summary>
         /// Both constructors call this first, so the byte[] overload runs it before any decoding.
         /// </summary>
-        public MetricsRecord() { Bootstrapper.Bootstrap3.atbt(); }
-        public MetricsRecord(byte[] data) { Bootstrapper.Bootstrap3.atbt(); MergeFrom(data); }
+        public MetricsRecord() { Bootstrapper.Bootstrap3.EnsureInitialized(); }
+        public MetricsRecord(byte[] data) { Bootstrapper.Bootstrap3.EnsureInitialized(); MergeFrom(data); }
 
         /// <summary>
         /// All eleven fields are counted even when zero, matching WriteTo. Tags 8 to 88 are fields

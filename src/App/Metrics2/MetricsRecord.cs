@@ -49,12 +49,12 @@ namespace App.Metrics2
 			
 		    public MetricsRecord()
 			{
-				Bootstrapper.Bootstrap3.atbt();
+				Bootstrapper.Bootstrap3.EnsureInitialized();
 			}
 			
 			public MetricsRecord(byte[] data)
 			{
-				Bootstrapper.Bootstrap3.atbt();
+				Bootstrapper.Bootstrap3.EnsureInitialized();
 				MergeFrom(data);
 			}
 			

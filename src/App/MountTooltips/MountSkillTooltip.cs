@@ -11,7 +11,7 @@ namespace App.MountTooltips
         public int RiderLevel;
         public MountSkillTooltip(int riderLevel)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             RiderLevel = riderLevel;
             return;
@@ -19,23 +19,23 @@ namespace App.MountTooltips
         public string BuildSkillText(ItemRef<Game.Protocol.Items.UpgradeRecord> SkillData)
         {
             Game.Protocol.Items.UpgradeRecord record = SkillData.Value;
-            string header = App.GameGlobals.abht().GetDataManager().vje().vcj("zuoqi-level") + SkillData.Value.Level + "：";
+            string header = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zuoqi-level") + SkillData.Value.Level + "：";
             // Costs of 40000 or more are looked up as passive skill ids; lower costs are looked up
             // as card ids.
             if (record.GetCost() >= 40000)
             {
-                ItemRef<Game.Protocol.Skills.PassiveSkill> passive = App.GameGlobals.abht().GetDataManager().viy().GetItem(record.GetCost());
+                ItemRef<Game.Protocol.Skills.PassiveSkill> passive = App.GameGlobals.GetInstance().GetDataManager().AnimalPassiveSkill().GetItem(record.GetCost());
                 if (passive.Value.Level <= RiderLevel)
                 {
                     // The header is rebuilt with the passive's level, replacing the record's own
                     // level used above.
-                    header = App.GameGlobals.abht().GetDataManager().vje().vcj("zuoqi-level") + passive.Value.Level + "：" + App.Text2.ColorPalette.GreenColor;
+                    header = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zuoqi-level") + passive.Value.Level + "：" + App.Text2.ColorPalette.GreenColor;
                 }
                 else
                 {
-                    header = App.GameGlobals.abht().GetDataManager().vje().vcj("zuoqi-level") + passive.Value.Level + "：" + App.Text2.ColorPalette.RedColor;
+                    header = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zuoqi-level") + passive.Value.Level + "：" + App.Text2.ColorPalette.RedColor;
                 }
-                string attrName = App.GameGlobals.abht().GetDataManager().vje().vco(passive.Value.GetAttrKind().ToString(), false);
+                string attrName = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(passive.Value.GetAttrKind().ToString(), false);
                 int extraLevels = RiderLevel - passive.Value.Level;
                 // Below the required level no bonus levels apply, so the value falls back to the
                 // minimum.
@@ -60,9 +60,9 @@ namespace App.MountTooltips
                 }
                 // GetItem returns null for an unknown id, so a missing card throws on the next
                 // line.
-                ItemRef<Game.Cards.CardData> card = App.GameGlobals.abht().GetDataManager().vja().GetItem(record.GetCost());
+                ItemRef<Game.Cards.CardData> card = App.GameGlobals.GetInstance().GetDataManager().Skill().GetItem(record.GetCost());
                 string name = card.Value.name;
-                string template = App.GameGlobals.abht().GetDataManager().vje().vco("shenshou-jineng", false);
+                string template = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("shenshou-jineng", false);
                 string skillText = global::Localization.LocaleHelper.FormatPlaceholders(template, new string[]
                 {
                 "skill",

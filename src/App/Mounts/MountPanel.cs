@@ -17,11 +17,11 @@ namespace App.Mounts
         public int Slot;
         public MountPanel(int mountId, int stage, int tier, int slot)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             UniqueSkills = new List<ItemWrappers.ItemRef<Game.Protocol.Items.UpgradeRecord>>();
             this.MountId = mountId;
-            this.MountData = App.GameGlobals.abht().GetDataManager().viw().GetItem(mountId);
+            this.MountData = App.GameGlobals.GetInstance().GetDataManager().Animal().GetItem(mountId);
             this.Stage = stage;
             this.Tier = tier;
             this.Slot = slot;
@@ -33,7 +33,7 @@ namespace App.Mounts
             UniqueSkills.Clear();
             // GetGroup indexes its dictionary directly, so a mount id with no upgrade records
             // throws rather than returning empty.
-            List<ItemWrappers.ItemRef<Game.Protocol.Items.UpgradeRecord>> skills = App.GameGlobals.abht().GetDataManager().viz().GetGroup(this.MountId);
+            List<ItemWrappers.ItemRef<Game.Protocol.Items.UpgradeRecord>> skills = App.GameGlobals.GetInstance().GetDataManager().AnimalSkill().GetGroup(this.MountId);
             List<int> seenCosts = new List<int>();
             bool found = false;
             // Keeps only the first record for each cost value, in table order; records with costs

@@ -85,13 +85,13 @@ namespace App.NamedGroups
 
         public NamedGroup()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.labels = new List<BattleReport>();
         }
 
         public NamedGroup(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.labels = new List<BattleReport>();
             this.Deserialize(data);
         }

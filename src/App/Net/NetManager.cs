@@ -26,7 +26,7 @@ namespace App.Net
 
         private bool ShouldDelay(agd.GameMessage packet)
         {
-            return (App.GameGlobals.abht().GetGameFlow().acaa || App.GameGlobals.abht().GetBattleManager().IsBattleActive || App.GameGlobals.abht().GetCutsceneManager().fsk() != null)
+            return (App.GameGlobals.GetInstance().GetGameFlow().acaa || App.GameGlobals.GetInstance().GetBattleManager().IsBattleActive || App.GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() != null)
                 && packet.xku != (int)PacketT.WorldBossDamage;
         }
 
@@ -41,7 +41,7 @@ namespace App.Net
 
         private IEnumerator ReconnectLoop()
         {
-            if (!App.GameGlobals.abht().GetLocalPlayerState().AutoSyncEnabled)
+            if (!App.GameGlobals.GetInstance().GetLocalPlayerState().AutoSyncEnabled)
             {
                 App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetRealDisconnect);
                 yield break;
@@ -62,9 +62,9 @@ namespace App.Net
                 if (this.state == NetManager.ConnectionState.Reconnected)
                 {
                     NetManager.ReconnectCheck check = new NetManager.ReconnectCheck();
-                    string session = App.GameGlobals.abht().GetPlatformManager().Session.session;
+                    string session = App.GameGlobals.GetInstance().GetPlatformManager().Session.session;
                     string token = global::Client.Platform.PlatformInfo.CompressToBase64(session);
-                    agd.GameMessage reconnectPacket = agd.GameMessage.xmg(this.reconnectToken, token, App.GameGlobals.GetMainPlayer().ztb().zxl);
+                    agd.GameMessage reconnectPacket = agd.GameMessage.xmg(this.reconnectToken, token, App.GameGlobals.GetMainPlayer().GetActorInfo().Level);
                     this.socket.SendPacket(reconnectPacket);
                     check.reconnectOk = false;
                     check.wait = true;
@@ -583,7 +583,7 @@ namespace App.Net
                                 bku.DataMessage dataMessage = packet.xkx as bku.DataMessage;
                                 App.Yaml.Mappings.YamlMapping mapping = new App.Yaml.Mappings.YamlMapping();
                                 mapping.AddScalar("data", dataMessage.data);
-                                App.GameGlobals.abht().GetPlatformManager().InvokeSdkBridge("", mapping);
+                                App.GameGlobals.GetInstance().GetPlatformManager().InvokeSdkBridge("", mapping);
                                 break;
                             }
                         case (int)PacketT.Announce:
@@ -708,7 +708,7 @@ namespace App.Net
             if (this.state == NetManager.ConnectionState.NotConnect)
             {
                 this.state = NetManager.ConnectionState.Connecting;
-                App.GameGlobals.abht().TaskManager.aclw(this.ConnectSocket(this.host, this.port), 0u);
+                App.GameGlobals.GetInstance().TaskManager.StartCoroutine(this.ConnectSocket(this.host, this.port), 0u);
             }
         }
 
@@ -718,7 +718,7 @@ namespace App.Net
             if (this.state == NetManager.ConnectionState.NotConnect)
             {
                 this.state = NetManager.ConnectionState.Reconnecting;
-                App.GameGlobals.abht().TaskManager.aclw(this.ReconnectSocket(), 0u);
+                App.GameGlobals.GetInstance().TaskManager.StartCoroutine(this.ReconnectSocket(), 0u);
             }
         }
         // 获取主机
@@ -746,9 +746,6 @@ namespace App.Net
         {
             return this.resultCode;
         }
-
-        // The value the server last handed back (the state id the requests echo); callers name it four ways.
-        public int wwi() { return this.GetResultCode(); }
 
         public int GetConnectionId() { return this.GetResultCode(); }
 
@@ -819,7 +816,7 @@ namespace App.Net
 
         private void ProcessPendingPackets()
         {
-            if (App.GameGlobals.abht().GetGameFlow().acaa || App.GameGlobals.abht().GetBattleManager().IsBattleActive || App.GameGlobals.abht().GetCutsceneManager().fsk() != null)
+            if (App.GameGlobals.GetInstance().GetGameFlow().acaa || App.GameGlobals.GetInstance().GetBattleManager().IsBattleActive || App.GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() != null)
             {
                 return;
             }
@@ -932,7 +929,7 @@ namespace App.Net
                 {
                     this.reconnectOk = true;
                     this.checkOk = true;
-                    App.GameGlobals.abht().GetActorManager().ClearClientPlayers();
+                    App.GameGlobals.GetInstance().GetActorManager().ClearClientPlayers();
                 }
             }
         }

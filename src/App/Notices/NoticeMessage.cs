@@ -44,11 +44,11 @@ namespace App.Notices {
 		}
 
         public NoticeMessage() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public NoticeMessage(byte[] data) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             MergeFrom(data);
         }
 

@@ -15,24 +15,13 @@ namespace App.NpcTables
             return GetByTown(townId);
         }
 
-        // These methods under the short names their callers use.
-        public List<ItemRef<App.Data.Npc.NpcData>> uvx(int townId)
-        {
-            return GetByTown(townId);
-        }
-
-        public int uvy(int townId, GameDefinitions.GameConstants2.NPCFuncType funcType)
-        {
-            return FindNpcId(townId, funcType);
-        }
-
         private Dictionary<int, List<ItemWrappers.ItemRef<App.Data.Npc.NpcData>>> npcsByTown;
         private Dictionary<int, ItemWrappers.ItemRef<App.Data.Npc.NpcData>> npcById;
         protected override ItemRef<App.Data.Npc.NpcData> CreateDataItem(App.Data.Npc.NpcData item)
         {
             ItemRef<App.Data.Npc.NpcData> dataItem = new ItemWrappers.ItemRef<App.Data.Npc.NpcData>(item);
-            dataItem.Value.Name = App.GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.Name, false);
-            dataItem.Value.SetQuest(App.GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetQuest(), false));
+            dataItem.Value.Name = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.Name, false);
+            dataItem.Value.SetQuest(App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetQuest(), false));
             return dataItem;
         }
         public override void OnInit(List<App.Data.Npc.NpcData> items)
@@ -91,7 +80,7 @@ namespace App.NpcTables
         }
         public NpcTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             npcsByTown = new Dictionary<int, List<ItemRef<App.Data.Npc.NpcData>>>(global::App.Collections2.IntComparer.Default);
             npcById = new Dictionary<int, ItemRef<App.Data.Npc.NpcData>>(global::App.Collections2.IntComparer.Default);

@@ -15,17 +15,6 @@ namespace App.Numbering
             return GetItemsById(_id);
         }
 
-        // These methods under the short names their callers use.
-        public List<ItemData> vby(int _id)
-        {
-            return GetItemsById(_id);
-        }
-
-        public ItemData vbz(int _id, int _num)
-        {
-            return FindByIdAndNumber(_id, _num);
-        }
-
         private Dictionary<int, List<ItemData>> dic;
 
         // 绑定数据
@@ -35,7 +24,7 @@ namespace App.Numbering
 
             // Descriptions are translated once when the row is wrapped, without the default color
             // prefix.
-            dataItem.Value.des = App.GameGlobals.abht().GetCurrentUserData().Translate(item.des, false);
+            dataItem.Value.des = App.GameGlobals.GetInstance().GetCurrentUserData().Translate(item.des, false);
 
             return dataItem;
         }

@@ -75,13 +75,13 @@ namespace App.Numbers
         public NumberList ()
         {
             // Every constructor makes this call before any field is set up.
-            global::Bootstrapper.Bootstrap3.atbt ();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized ();
             stage_ = new System.Collections.Generic.List<int> ();
         }
 
         public NumberList (byte[] data)
         {
-            global::Bootstrapper.Bootstrap3.atbt ();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized ();
             stage_ = new System.Collections.Generic.List<int> ();
             // The list must exist before MergeFrom, because field 2 entries are appended to it.
             MergeFrom (data);
@@ -324,14 +324,14 @@ namespace App.Saves
         #region Constructors
         public SaveData ()
         {
-            global::Bootstrapper.Bootstrap3.atbt ();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized ();
             att_ = new System.Collections.Generic.List<int> ();
             ero_ = new System.Collections.Generic.List<global::Schedules.ScheduleList> ();
         }
 
         public SaveData (byte[] data)
         {
-            global::Bootstrapper.Bootstrap3.atbt ();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized ();
             att_ = new System.Collections.Generic.List<int> ();
             ero_ = new System.Collections.Generic.List<global::Schedules.ScheduleList> ();
             MergeFrom (data);
@@ -505,12 +505,12 @@ namespace App.Positions
         #region Constructors
         public Position3 ()
         {
-            global::Bootstrapper.Bootstrap3.atbt ();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized ();
         }
 
         public Position3 (byte[] data)
         {
-            global::Bootstrapper.Bootstrap3.atbt ();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized ();
             MergeFrom (data);
         }
         #endregion
@@ -652,13 +652,13 @@ namespace App.Layouts
         #region Constructors
         public Layout2 ()
         {
-            global::Bootstrapper.Bootstrap3.atbt ();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized ();
             ler_ = new System.Collections.Generic.List<global::BattleCounters.CounterValues> ();
         }
 
         public Layout2 (byte[] data)
         {
-            global::Bootstrapper.Bootstrap3.atbt ();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized ();
             ler_ = new System.Collections.Generic.List<global::BattleCounters.CounterValues> ();
             MergeFrom (data);
         }
@@ -804,13 +804,13 @@ namespace App.Groups
         #region Constructors
         public GroupList ()
         {
-            global::Bootstrapper.Bootstrap3.atbt ();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized ();
             log_ = new System.Collections.Generic.List<global::Protocol.Mail.MailMessage> ();
         }
 
         public GroupList (byte[] data)
         {
-            global::Bootstrapper.Bootstrap3.atbt ();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized ();
             log_ = new System.Collections.Generic.List<global::Protocol.Mail.MailMessage> ();
             MergeFrom (data);
         }
@@ -1034,12 +1034,12 @@ namespace App.Profiles2
         #region Constructors
         public PlayerProfile2 ()
         {
-            global::Bootstrapper.Bootstrap3.atbt ();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized ();
         }
 
         public PlayerProfile2 (byte[] data)
         {
-            global::Bootstrapper.Bootstrap3.atbt ();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized ();
             MergeFrom (data);
         }
         #endregion
@@ -1206,12 +1206,12 @@ namespace App.Timestamps
         #region Constructors
         public Timestamps2 ()
         {
-            global::Bootstrapper.Bootstrap3.atbt ();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized ();
         }
 
         public Timestamps2 (byte[] data)
         {
-            global::Bootstrapper.Bootstrap3.atbt ();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized ();
             MergeFrom (data);
         }
         #endregion

@@ -22,8 +22,8 @@ namespace App.PageItems
 			PageNumber = pageNo;
 			ObservableList<TextItem> iteration = new ObservableList<TextItem>();
 			// The tip key is the prefix plus an index; unlisted ids, including -1, use 19.
-			iteration.Add(new TextItem(GameGlobals.abht().GetCurrentUserData().vcj("wurenwutishi-" + GetTipIndex(actId))));
-			geb(ItemsProperty, iteration);
+			iteration.Add(new TextItem(GameGlobals.GetInstance().GetCurrentUserData().Localize("wurenwutishi-" + GetTipIndex(actId))));
+			SetValue(ItemsProperty, iteration);
 		}
 		private int GetTipIndex(int type)
 		{

@@ -30,12 +30,12 @@ namespace App.Pairs
 			
 		    public PairRecord()
 			{
-				Bootstrapper.Bootstrap3.atbt();
+				Bootstrapper.Bootstrap3.EnsureInitialized();
 			}
 			
 			public PairRecord(byte[] data)
 			{
-				Bootstrapper.Bootstrap3.atbt();
+				Bootstrapper.Bootstrap3.EnsureInitialized();
 				MergeFrom(data);
 			}
 			

@@ -44,12 +44,12 @@ namespace App.PartnerItems
 			
 		    public PartnerItemRecord()
 			{
-				Bootstrapper.Bootstrap3.atbt();
+				Bootstrapper.Bootstrap3.EnsureInitialized();
 			}
 			
 			public PartnerItemRecord(byte[] data)
 			{
-				Bootstrapper.Bootstrap3.atbt();
+				Bootstrapper.Bootstrap3.EnsureInitialized();
 				MergeFrom(data);
 			}
 			

@@ -62,33 +62,33 @@ namespace App.Partners2 {
 
         private void LoadData ()
         {
-            App.Localization.TextLocalizer a = App.GameGlobals.abht().GetCurrentUserData();
+            App.Localization.TextLocalizer a = App.GameGlobals.GetInstance().GetCurrentUserData();
             if (this.PartnerId == GameConstants.GameConstants2.MinRoleId) {
-                ItemWrappers.ItemRef<App.Profiles.PlayerProfile2> b = App.GameGlobals.abht().GetDataManager().vji().GetItem(App.GameGlobals.abht().GetActorManager().MainPlayer.GetActorInfo().zxo);
+                ItemWrappers.ItemRef<App.Profiles.PlayerProfile2> b = App.GameGlobals.GetInstance().GetDataManager().Profession().GetItem(App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Attack);
                 // The purple color code is prefixed to the main player's name only.
-                this.geb (PartnerItemViewModel.PartnerName, App.Text2.ColorPalette.PurpleColor + App.GameGlobals.GetMainPlayer().GetActorInfo().Name);
-                this.geb (PartnerItemViewModel.Race, a.Localize ("huoban-zhujue") + "   " + b.Value.Title);
+                this.SetValue (PartnerItemViewModel.PartnerName, App.Text2.ColorPalette.PurpleColor + App.GameGlobals.GetMainPlayer().GetActorInfo().Name);
+                this.SetValue (PartnerItemViewModel.Race, a.Localize ("huoban-zhujue") + "   " + b.Value.Title);
                 this.SetSkillText (PartnerItemViewModel.Skill, GameConstants.GameConstants2.MinRoleId);
-                this.geb (PartnerItemViewModel.Fight, a.Localize ("fightingcapacity") + " : " + this.GetFightValue (GameConstants.GameConstants2.MinRoleId));
-                Actor.ActorController c = App.GameGlobals.abht().GetActorManager().MainPlayer;
-                ItemWrappers.ItemRef<Game.Weapons.WeaponData> d = App.GameGlobals.abht().GetDataManager().vjd().GetItem(c.GetActorInfo().zxo);
-                string e = global::Config.GameConstants2.ApplySex(d.Value.icon, c.GetActorInfo().zxs);
-                this.geb (PartnerItemViewModel.Icon, e);
+                this.SetValue (PartnerItemViewModel.Fight, a.Localize ("fightingcapacity") + " : " + this.GetFightValue (GameConstants.GameConstants2.MinRoleId));
+                Actor.ActorController c = App.GameGlobals.GetInstance().GetActorManager().MainPlayer;
+                ItemWrappers.ItemRef<Game.Weapons.WeaponData> d = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(c.GetActorInfo().Attack);
+                string e = global::Config.GameConstants2.ApplySex(d.Value.icon, c.GetActorInfo().Gold);
+                this.SetValue (PartnerItemViewModel.Icon, e);
             } else {
-                ItemWrappers.ItemRef<GameData.HeroData> f = App.GameGlobals.abht().GetDataManager().vjh().GetItem(this.PartnerId);
-                ItemWrappers.ItemRef<App.Profiles.PlayerProfile2> g = App.GameGlobals.abht().GetDataManager().vji().GetItem(f.Value.GetCharm());
-                this.geb (PartnerItemViewModel.Icon, f.Value.icon);
-                this.geb (PartnerItemViewModel.PartnerName, f.Value.name);
-                this.geb (PartnerItemViewModel.Race, Client.Utilities.GameHelpers.GetEthnicityLabel(f.Value.GetEthnicityType()) + "   " + g.Value.Title);
+                ItemWrappers.ItemRef<GameData.HeroData> f = App.GameGlobals.GetInstance().GetDataManager().Partner().GetItem(this.PartnerId);
+                ItemWrappers.ItemRef<App.Profiles.PlayerProfile2> g = App.GameGlobals.GetInstance().GetDataManager().Profession().GetItem(f.Value.GetCharm());
+                this.SetValue (PartnerItemViewModel.Icon, f.Value.icon);
+                this.SetValue (PartnerItemViewModel.PartnerName, f.Value.name);
+                this.SetValue (PartnerItemViewModel.Race, Client.Utilities.GameHelpers.GetEthnicityLabel(f.Value.GetEthnicityType()) + "   " + g.Value.Title);
                 this.SetSkillText (PartnerItemViewModel.Skill, f.Value.id);
-                this.geb (PartnerItemViewModel.Fight, a.Localize ("fightingcapacity") + " : " + this.GetFightValue (this.PartnerId));
+                this.SetValue (PartnerItemViewModel.Fight, a.Localize ("fightingcapacity") + " : " + this.GetFightValue (this.PartnerId));
                 // Indexes the partner table directly, so an id missing from it throws.
-                App.Player.Profile.PlayerProfile2 h = App.GameGlobals.abht().GetLocalPlayerState().vzl[this.PartnerId];
+                App.Player.Profile.PlayerProfile2 h = App.GameGlobals.GetInstance().GetLocalPlayerState().Partners[this.PartnerId];
                 // Star widgets are set only for level above 0; otherwise HaveStarIcon keeps its
                 // Hidden default.
                 if (h.GetLevel() > 0) {
-                    this.geb (PartnerItemViewModel.StarIcon, Client.Utilities.GameHelpers.GetStarText(h.GetLevel()));
-                    this.geb (PartnerItemViewModel.HaveStarIcon, App2.GuiCore.Visibility.Visible);
+                    this.SetValue (PartnerItemViewModel.StarIcon, Client.Utilities.GameHelpers.GetStarText(h.GetLevel()));
+                    this.SetValue (PartnerItemViewModel.HaveStarIcon, App2.GuiCore.Visibility.Visible);
                 }
             }
             // Runs for both branches, so the main player also gets a status icon.
@@ -107,20 +107,20 @@ namespace App.Partners2 {
             ItemWrappers.ItemRef<Game.Cards.CardData> f;
             PartnerItemViewModel.PartnerIdFilter g = new PartnerItemViewModel.PartnerIdFilter();
             g.roldID = b;
-            c = App.GameGlobals.abht().GetCurrentUserData();
-            d = App.GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings;
+            c = App.GameGlobals.GetInstance().GetCurrentUserData();
+            d = App.GameGlobals.GetInstance().GetLocalPlayerState().RoleSkillBindings;
             e = d.Find (new System.Predicate<App.Player.Position.Position3>(g.MatchesRoleId));
             if (e != null) {
-                f = App.GameGlobals.abht().GetDataManager().vja().GetItem(e.GetY());
-                this.geb (a, c.Localize ("btn-jineng") + ":" + f.Value.name);
+                f = App.GameGlobals.GetInstance().GetDataManager().Skill().GetItem(e.GetY());
+                this.SetValue (a, c.Localize ("btn-jineng") + ":" + f.Value.name);
                 return;
             }
-            this.geb (a, c.Localize ("btn-jineng") + ":" + c.Localize ("jineng-none"));
+            this.SetValue (a, c.Localize ("btn-jineng") + ":" + c.Localize ("jineng-none"));
         }
 
         private void UpdateStateIcon ()
         {
-            this.geb (PartnerItemViewModel.StateIcon, Client.Utilities.GameHelpers.GetPartnerStatusText(this.PartnerId));
+            this.SetValue (PartnerItemViewModel.StateIcon, Client.Utilities.GameHelpers.GetPartnerStatusText(this.PartnerId));
         }
 
         private void OnFormationChanged (ArmyEvents.ArmyEvent a)
@@ -137,7 +137,7 @@ namespace App.Partners2 {
             App.Catalogs.Catalog3 b = ((object)a as global::Models.Task.TaskRecord).Catalog;
             App.Ranges2.Range2 c = b.GetProducts().Find (new System.Predicate<App.Ranges2.Range2>(this.IsOwnCombatRange));
             if (c != null) {
-                this.geb (PartnerItemViewModel.Fight, App.GameGlobals.abht().GetCurrentUserData().Localize ("fightingcapacity") + " : " + c.End);
+                this.SetValue (PartnerItemViewModel.Fight, App.GameGlobals.GetInstance().GetCurrentUserData().Localize ("fightingcapacity") + " : " + c.End);
             }
         }
 

@@ -139,7 +139,7 @@ namespace App.Partners3
 				if (current.GetCurrency() == GameConstants2.qec)
 				{
 					flag = true;
-					GameGlobals.abht().TaskManager.aclw(PromoteEffectRoutine(), 0u);
+					GameGlobals.GetInstance().TaskManager.StartCoroutine(PromoteEffectRoutine(), 0u);
 				}
 			}
 			if (flag)
@@ -185,16 +185,16 @@ namespace App.Partners3
 		{
 			partnerItems.Clear();
 			List<PlayerProfile2> val = new List<PlayerProfile2>();
-			List<PlayerProfile2> item = GameGlobals.abht().GetLocalPlayerState().GetIdlePartners();
+			List<PlayerProfile2> item = GameGlobals.GetInstance().GetLocalPlayerState().GetIdlePartners();
 			List<PlayerProfile2> item2 = new List<PlayerProfile2>();
 			List<PlayerProfile2> item3 = new List<PlayerProfile2>();
 			foreach (PlayerProfile2 i in item)
 			{
-				HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(i.partnerId)
+				HeroData hero = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(i.partnerId)
 					.Value;
 				// A partner is affordable only if prestige, money and blue soul all reach the
 				// hero's cost; one short wallet moves it to the second block.
-				if (GameGlobals.abht().GetLocalPlayerState().wbz(WalletType.PRESTIGE) >= hero.GetDef() && GameGlobals.abht().GetLocalPlayerState().wbz(WalletType.MONEY) >= hero.money && GameGlobals.abht().GetLocalPlayerState().wbz(WalletType.BLUE_SOUL) >= hero.GetMp())
+				if (GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(WalletType.PRESTIGE) >= hero.GetDef() && GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(WalletType.MONEY) >= hero.money && GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(WalletType.BLUE_SOUL) >= hero.GetMp())
 				{
 					item2.Add(i);
 				}
@@ -207,7 +207,7 @@ namespace App.Partners3
 			item3.Sort(ComparePartners);
 			val.AddRange(item2);
 			val.AddRange(item3);
-			List<PlayerProfile2> list = GameGlobals.abht().GetLocalPlayerState().wbs();
+			List<PlayerProfile2> list = GameGlobals.GetInstance().GetLocalPlayerState().GetWorkingPartners();
 			list.Sort(ComparePartners);
 			val.AddRange(list);
 			partnerProfiles = val;
@@ -222,10 +222,10 @@ namespace App.Partners3
 					num = j;
 				}
 			}
-			geb(Partners, partnerItems);
+			SetValue(Partners, partnerItems);
 			if (partnerItems.Count > 0)
 			{
-				geb(SelectedItem, partnerItems[num]);
+				SetValue(SelectedItem, partnerItems[num]);
 			}
 		}
 
@@ -235,8 +235,8 @@ namespace App.Partners3
 		/// </summary>
 		private int ComparePartners(PlayerProfile2 a, PlayerProfile2 b)
 		{
-			ItemRef<HeroData> item = GameGlobals.abht().GetDataManager().vjh().GetItem(a.partnerId);
-			ItemRef<HeroData> item2 = GameGlobals.abht().GetDataManager().vjh().GetItem(b.partnerId);
+			ItemRef<HeroData> item = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(a.partnerId);
+			ItemRef<HeroData> item2 = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(b.partnerId);
 			if (item.Value.lv == 0 && item2.Value.lv != 0)
 			{
 				return -1;
@@ -284,7 +284,7 @@ namespace App.Partners3
 				if (item != null)
 				{
 					SelectPartner(item.Partner.partnerId);
-					GameGlobals.abht().GetLocalPlayerState().RemoveActivePartner(item.Partner.partnerId);
+					GameGlobals.GetInstance().GetLocalPlayerState().RemoveActivePartner(item.Partner.partnerId);
 					item.HideNewBadge();
 				}
 			}
@@ -296,22 +296,22 @@ namespace App.Partners3
 		/// </summary>
 		private void UpdateUnlockInfo()
 		{
-			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-			HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(SelectedPartnerId)
+			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
+			HeroData hero = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(SelectedPartnerId)
 				.Value;
-			Dictionary<WalletType, int> wallets = GameGlobals.abht().GetLocalPlayerState().Wallets;
+			Dictionary<WalletType, int> wallets = GameGlobals.GetInstance().GetLocalPlayerState().Wallets;
 			string text = ColorPalette.RedColor;
 			if (wallets.ContainsKey(WalletType.PRESTIGE) && wallets[WalletType.PRESTIGE] >= hero.GetDef())
 			{
 				text = ColorPalette.GreenColor;
 			}
-			geb(UnlockValue, text + GameGlobals.abht().GetCurrentUserData().Translate("fame", false) + ": " + hero.GetDef());
+			SetValue(UnlockValue, text + GameGlobals.GetInstance().GetCurrentUserData().Translate("fame", false) + ": " + hero.GetDef());
 			string text2 = localizer.Localize("huobanzhaomu-shuoming1");
 			if (hero.rmb > 0)
 			{
 				text2 += localizer.LocalizeFormat("huobanzhaomu-shuoming2", new object[] { "rmb", hero.rmb });
 			}
-			geb(PayDes, text2);
+			SetValue(PayDes, text2);
 		}
 
 		/// <summary>
@@ -320,10 +320,10 @@ namespace App.Partners3
 		/// </summary>
 		private void UpdateNeedList()
 		{
-			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-			HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(SelectedPartnerId)
+			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
+			HeroData hero = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(SelectedPartnerId)
 				.Value;
-			Dictionary<WalletType, int> wallets = GameGlobals.abht().GetLocalPlayerState().Wallets;
+			Dictionary<WalletType, int> wallets = GameGlobals.GetInstance().GetLocalPlayerState().Wallets;
 			ObservableList<IconLabel> needList = new ObservableList<IconLabel>();
 			if (hero.money > 0)
 			{
@@ -351,28 +351,28 @@ namespace App.Partners3
 				}
 				needList.Add(new IconLabel("lanhun", arg2 + localizer.Translate("bluesoul", false) + " " + hero.GetMp()));
 			}
-			geb(NeedList, needList);
+			SetValue(NeedList, needList);
 		}
 
 		private void UpdateBasicInfo()
 		{
-			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-			HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(SelectedPartnerId)
+			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
+			HeroData hero = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(SelectedPartnerId)
 				.Value;
-			geb(Icon, hero.icon);
-			geb(PartnerName, hero.name);
-			geb(Race, GameHelpers.GetEthnicityLabel(hero.GetEthnicityType()));
-			geb(Type, ColorPalette.DefaultColor + hero.GetTitle());
-			geb(Weapon, localizer.LocalizeFormat("huobanzhaomu-wuqixianding", new object[] { "weapon", GameHelpers.GetWeaponLabel(hero.GetWeaponType(), true) }));
+			SetValue(Icon, hero.icon);
+			SetValue(PartnerName, hero.name);
+			SetValue(Race, GameHelpers.GetEthnicityLabel(hero.GetEthnicityType()));
+			SetValue(Type, ColorPalette.DefaultColor + hero.GetTitle());
+			SetValue(Weapon, localizer.LocalizeFormat("huobanzhaomu-wuqixianding", new object[] { "weapon", GameHelpers.GetWeaponLabel(hero.GetWeaponType(), true) }));
 		}
 
 		private void UpdateAttributes()
 		{
-			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-			HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(SelectedPartnerId)
+			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
+			HeroData hero = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(SelectedPartnerId)
 				.Value;
 			string text = localizer.Localize("EXTATTR_STR") + "  " + ColorPalette.GreenColor + hero.GetFocus() + "\n" + localizer.Localize("EXTATTR_INT") + "  " + ColorPalette.GreenColor + hero.GetResolve() + "\n" + localizer.Localize("EXTATTR_DEX") + "  " + ColorPalette.GreenColor + hero.GetCourage() + "\n" + localizer.Localize("EXTATTR_CON") + "  " + ColorPalette.GreenColor + hero.GetGrace() + "\n" + localizer.Localize("EXTATTR_SPEED") + "  " + ColorPalette.GreenColor + hero.GetStamina();
-			geb(Attrs, text);
+			SetValue(Attrs, text);
 		}
 
 		/// <summary>
@@ -380,10 +380,10 @@ namespace App.Partners3
 		/// </summary>
 		private void UpdateGrowths(PlayerProfile2 partner, string color)
 		{
-			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-			ItemRef<HeroData> item = GameGlobals.abht().GetDataManager().vjh().GetItem(partner.partnerId);
+			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
+			ItemRef<HeroData> item = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(partner.partnerId);
 			string text = localizer.Localize("EXTATTR_HP") + " " + color + item.Value.hpGrowth + "\n" + localizer.Localize("EXTATTR_MATK") + " " + color + item.Value.mAtkGrowth + "\n" + localizer.Localize("EXTATTR_MDEF") + " " + color + item.Value.mDefGrowth + "\n" + localizer.Localize("EXTATTR_PATK") + " " + color + item.Value.pAtkGrowth + "\n" + localizer.Localize("EXTATTR_PDEF") + " " + color + item.Value.pDefGrowth;
-			geb(Grows, text);
+			SetValue(Grows, text);
 		}
 
 		/// <summary>
@@ -393,39 +393,39 @@ namespace App.Partners3
 		/// </summary>
 		private void UpdateSkills()
 		{
-			HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(SelectedPartnerId)
+			HeroData hero = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(SelectedPartnerId)
 				.Value;
-			List<RewardEntry> list = GameGlobals.abht().GetLocalPlayerState().GetSkillSlotsOf(hero.id);
+			List<RewardEntry> list = GameGlobals.GetInstance().GetLocalPlayerState().GetSkillSlotsOf(hero.id);
 			if (list.Count > 0)
 			{
-				geb(ActiveIcon1, list[0].rangedItemRef.Value.icon);
-				geb(ActiveName1, list[0].rangedItemRef.Value.name);
+				SetValue(ActiveIcon1, list[0].rangedItemRef.Value.icon);
+				SetValue(ActiveName1, list[0].rangedItemRef.Value.name);
 			}
 			if (list.Count > 1)
 			{
-				geb(HaveActive2, Visibility.Visible);
-				geb(ActiveIcon2, list[1].rangedItemRef.Value.icon);
-				geb(ActiveName2, list[1].rangedItemRef.Value.name);
+				SetValue(HaveActive2, Visibility.Visible);
+				SetValue(ActiveIcon2, list[1].rangedItemRef.Value.icon);
+				SetValue(ActiveName2, list[1].rangedItemRef.Value.name);
 			}
 			else
 			{
-				geb(ActiveIcon2, "");
-				geb(ActiveName2, GameGlobals.abht().GetCurrentUserData().Localize("jineng-none"));
-				geb(HaveActive2, Visibility.Hidden);
+				SetValue(ActiveIcon2, "");
+				SetValue(ActiveName2, GameGlobals.GetInstance().GetCurrentUserData().Localize("jineng-none"));
+				SetValue(HaveActive2, Visibility.Hidden);
 			}
-			RewardEntry expertise = GameGlobals.abht().GetLocalPlayerState().FindActiveSkillSlot(hero.id);
+			RewardEntry expertise = GameGlobals.GetInstance().GetLocalPlayerState().FindActiveSkillSlot(hero.id);
 			if (expertise != null)
 			{
-				geb(HaveExpertise, Visibility.Visible);
-				geb(ExpertiseIcon, expertise.plainItemRef.Value.icon);
-				geb(ExpertiseName, expertise.plainItemRef.Value.name);
+				SetValue(HaveExpertise, Visibility.Visible);
+				SetValue(ExpertiseIcon, expertise.plainItemRef.Value.icon);
+				SetValue(ExpertiseName, expertise.plainItemRef.Value.name);
 			}
 			else
 			{
-				geb(HaveExpertise, Visibility.Hidden);
-				geb(ExpertiseName, GameGlobals.abht().GetCurrentUserData().Localize("jineng-none"));
+				SetValue(HaveExpertise, Visibility.Hidden);
+				SetValue(ExpertiseName, GameGlobals.GetInstance().GetCurrentUserData().Localize("jineng-none"));
 			}
-			List<RewardEntry> list2 = GameGlobals.abht().GetLocalPlayerState().GetReserveSkillSlots(hero.id);
+			List<RewardEntry> list2 = GameGlobals.GetInstance().GetLocalPlayerState().GetReserveSkillSlots(hero.id);
 			List<BindableProperty> list3 = new List<BindableProperty>
 			{
 				PassiveIcon1,
@@ -444,35 +444,35 @@ namespace App.Partners3
 			{
 				if (i == 0)
 				{
-					geb(HavePassive1, Visibility.Visible);
+					SetValue(HavePassive1, Visibility.Visible);
 				}
 				else if (i == 1)
 				{
-					geb(HavePassive2, Visibility.Visible);
+					SetValue(HavePassive2, Visibility.Visible);
 				}
 				else
 				{
-					geb(HavePassive3, Visibility.Visible);
+					SetValue(HavePassive3, Visibility.Visible);
 				}
-				geb(list3[i], list2[i].plainItemRef.Value.icon);
-				geb(list4[i], list2[i].plainItemRef.Value.name);
+				SetValue(list3[i], list2[i].plainItemRef.Value.icon);
+				SetValue(list4[i], list2[i].plainItemRef.Value.name);
 			}
 			for (int i = num; i < list3.Count; i++)
 			{
 				if (i == 0)
 				{
-					geb(HavePassive1, Visibility.Hidden);
-					geb(list4[i], GameGlobals.abht().GetCurrentUserData().Localize("jineng-none"));
+					SetValue(HavePassive1, Visibility.Hidden);
+					SetValue(list4[i], GameGlobals.GetInstance().GetCurrentUserData().Localize("jineng-none"));
 				}
 				else if (i == 1)
 				{
-					geb(HavePassive2, Visibility.Hidden);
-					geb(list4[i], GameGlobals.abht().GetCurrentUserData().Localize("jineng-none"));
+					SetValue(HavePassive2, Visibility.Hidden);
+					SetValue(list4[i], GameGlobals.GetInstance().GetCurrentUserData().Localize("jineng-none"));
 				}
 				else
 				{
-					geb(HavePassive3, Visibility.Hidden);
-					geb(list4[i], GameGlobals.abht().GetCurrentUserData().Localize("jineng-none"));
+					SetValue(HavePassive3, Visibility.Hidden);
+					SetValue(list4[i], GameGlobals.GetInstance().GetCurrentUserData().Localize("jineng-none"));
 				}
 			}
 		}
@@ -483,22 +483,22 @@ namespace App.Partners3
 		/// </summary>
 		private void UpdateRecruitState(PlayerProfile2 partner)
 		{
-			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
-			HeroData hero = GameGlobals.abht().GetDataManager().vjh().GetItem(SelectedPartnerId)
+			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
+			HeroData hero = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(SelectedPartnerId)
 				.Value;
 			if (partner.GetCurrency() == GameConstants2.qec)
 			{
-				geb(ShowRefresh, Visibility.Hidden);
-				geb(RecruitText, localizer.Translate("btn-yizhaomu", false));
-				geb(RecruitEnabled, false);
-				geb(Atlas, "Boss");
+				SetValue(ShowRefresh, Visibility.Hidden);
+				SetValue(RecruitText, localizer.Translate("btn-yizhaomu", false));
+				SetValue(RecruitEnabled, false);
+				SetValue(Atlas, "Boss");
 			}
 			else
 			{
-				geb(ShowRefresh, hero.GetAgility() == 1 ? Visibility.Visible : Visibility.Hidden);
-				geb(RecruitText, localizer.Translate("btn-zhaomu", false));
-				geb(RecruitEnabled, true);
-				geb(Atlas, "Boss_Gray");
+				SetValue(ShowRefresh, hero.GetAgility() == 1 ? Visibility.Visible : Visibility.Hidden);
+				SetValue(RecruitText, localizer.Translate("btn-zhaomu", false));
+				SetValue(RecruitEnabled, true);
+				SetValue(Atlas, "Boss_Gray");
 			}
 		}
 
@@ -514,7 +514,7 @@ namespace App.Partners3
 			partner = partnerProfiles.Find(new Predicate<PlayerProfile2>(matcher.MatchesId));
 			CanRecruit = true;
 			SelectedPartnerId = partner.partnerId;
-			GameGlobals.abht().TaskManager.aclw(LoadPreviewModel(), 0u);
+			GameGlobals.GetInstance().TaskManager.StartCoroutine(LoadPreviewModel(), 0u);
 			UpdateBasicInfo();
 			UpdateUnlockInfo();
 			UpdateNeedList();

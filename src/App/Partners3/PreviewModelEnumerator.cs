@@ -27,11 +27,11 @@ namespace App.Partners3
 					state = -1;
 					if (owner.previewActor == null)
 					{
-						owner.previewActor = PlayerManager.GetInstance().CreatePreviewNpc(-99999, GameGlobals.abht().GetDataManager().vjh().GetItem(owner.SelectedPartnerId).Value.GetDescription());
+						owner.previewActor = PlayerManager.GetInstance().CreatePreviewNpc(-99999, GameGlobals.GetInstance().GetDataManager().Partner().GetItem(owner.SelectedPartnerId).Value.GetDescription());
 					}
 					else
 					{
-						owner.previewActor.ChangeModel(GameGlobals.abht().GetDataManager().vjh().GetItem(owner.SelectedPartnerId).Value.GetDescription(), ActorConfigInitInfo.CreatePreviewActor());
+						owner.previewActor.ChangeModel(GameGlobals.GetInstance().GetDataManager().Partner().GetItem(owner.SelectedPartnerId).Value.GetDescription(), ActorConfigInitInfo.CreatePreviewActor());
 					}
 					owner.previewActor.ClearWeapons();
 					owner.previewActor.SetRotation(Quaternion.Euler(0f, 180f, 0f));
@@ -43,7 +43,7 @@ namespace App.Partners3
 					originalPosition = owner.previewActor.GetRootObject().transform.localPosition;
 					// Lowers the model by 3 units from its mount position to frame it in the view.
 					owner.previewActor.GetRootObject().transform.localPosition = new Vector3(originalPosition.x, originalPosition.y - 3f, originalPosition.z);
-					owner.geb(PartnerPanel.PlayerModel, owner.previewActor.GetRootObject());
+					owner.SetValue(PartnerPanel.PlayerModel, owner.previewActor.GetRootObject());
 					current = null;
 					state = 1;
 					return true;

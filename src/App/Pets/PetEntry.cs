@@ -13,10 +13,10 @@ namespace App.Pets
         public int Tag;
         public PetEntry(int petId)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             PetId = petId;
-            PetData = App.GameGlobals.abht().GetDataManager().vhs().GetItem(petId);
+            PetData = App.GameGlobals.GetInstance().GetDataManager().Helper().GetItem(petId);
             PetName = PetData.Value.name;
             return;
         }

@@ -39,22 +39,11 @@ namespace App.Players
         /// Stage id a bot is in; 0 when none is recorded.
         /// </summary>
         public int m_curPlayerStateId;
-
-        // The names below are the ones callers use; each reads the field that
-        // Game-Android.dll.cs HandlePlayerInfo stores that value in (job in Attack, lv in
-        // Defence, uid in Level, exp in Speed, sex in Gold).
-        public int zxp { get { return Defence; } set { Defence = value; } }
-        public int zxl { get { return Level; } set { Level = value; } }
         public int Uid { get { return Level; } set { Level = value; } }
         public int ActorId { get { return Level; } }
-        public int zxo { get { return Attack; } set { Attack = value; } }
         public int Job { get { return Attack; } set { Attack = value; } }
-        public int zxq { get { return Speed; } set { Speed = value; } }
         public int Exp { get { return Speed; } set { Speed = value; } }
-        public int zxs { get { return Gold; } set { Gold = value; } }
         public int Sex { get { return Gold; } set { Gold = value; } }
-        public string zxu { get { return Title; } set { Title = value; } }
-        public int zxm { get { return MapId; } set { MapId = value; } }
         public int TemplateId { get { return ConfigId; } }
 
         /// <summary>

@@ -19,8 +19,8 @@ namespace App.Prices
         private int priceValue;
         public int Price { get { return priceValue; } set { priceValue = value; cachedSize = 0; } }
 
-        public PriceRecord() { Bootstrapper.Bootstrap3.atbt(); }
-        public PriceRecord(byte[] data) { Bootstrapper.Bootstrap3.atbt(); MergeFrom(data); }
+        public PriceRecord() { Bootstrapper.Bootstrap3.EnsureInitialized(); }
+        public PriceRecord(byte[] data) { Bootstrapper.Bootstrap3.EnsureInitialized(); MergeFrom(data); }
 
         /// <summary>
         /// For example, id 1 and Price 100 give 1 + 1 + 1 + 1 = 4 bytes, since both values stay

@@ -341,7 +341,7 @@ namespace App.Profiles
         /// </summary>
         public PlayerProfile2()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         /// <summary>
@@ -350,7 +350,7 @@ namespace App.Profiles
         /// </summary>
         public PlayerProfile2(byte[] b)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             MergeFrom(b);
         }
 

@@ -185,14 +185,14 @@ namespace App.Progress {
 		}
 
         public ProgressRecord() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         /// <summary>
         /// Decodes data into a new record. Sub-messages missing from the data stay null.
         /// </summary>
         public ProgressRecord(byte[] data) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             MergeFrom(data);
         }
 

@@ -209,7 +209,7 @@ namespace App.Progress2
 
 		public Progress3()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			// Both lists start empty so that ReadFrom and the loops can append without null
 			// checks.
 			this.steps = new List<Game.Battle.BattleInfo>();
@@ -218,7 +218,7 @@ namespace App.Progress2
 
 		public Progress3(byte[] data)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.steps = new List<Game.Battle.BattleInfo>();
 			this.marks = new List<int>();
 			this.FromBytes(data);

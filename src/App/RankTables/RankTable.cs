@@ -41,7 +41,7 @@ namespace App.RankTables
         }
         public RankTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             groupsByLevel = new Dictionary<int, List<ItemRef<App.Formation.FormationData>>>(global::App.Collections2.IntComparer.Default);
             itemByLevel = new Dictionary<int, ItemRef<App.Formation.FormationData>>(global::App.Collections2.IntComparer.Default);

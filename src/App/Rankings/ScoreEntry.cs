@@ -131,11 +131,11 @@ namespace App.Rankings
 		}
 		public ScoreEntry()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public ScoreEntry(byte[] data)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			Deserialize(data);
 		}
 		/// <summary>

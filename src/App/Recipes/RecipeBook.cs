@@ -76,18 +76,6 @@ namespace App.Recipes
             this.__ProtoBuf_inbhash = 0;
         }
 
-        // GetSlots and GetChecksum under the obfuscated names callers use (declaration order:
-        // anal GetVersion, anam SetVersion, anan GetSlots, ..., anau GetChecksum).
-        public System.Collections.Generic.List<App.Pairs2.Pair2> anan()
-        {
-            return GetSlots();
-        }
-
-        public int anau()
-        {
-            return GetChecksum();
-        }
-
         public int GetChecksum()
         {
             return this.checksum;
@@ -101,13 +89,13 @@ namespace App.Recipes
 
         public RecipeBook()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.slots = new System.Collections.Generic.List<App.Pairs2.Pair2>();
         }
 
         public RecipeBook(byte[] data)
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.slots = new System.Collections.Generic.List<App.Pairs2.Pair2>();
             this.ParseFrom(data);
         }

@@ -9,11 +9,6 @@ namespace App.Records
     /// </summary>
     public class RecordIndex : App.DataTables.DataTable<StatRecord>
     {
-        // This method under the short name its callers use.
-        public StatRecord vce(int _id, int _num)
-        {
-            return FindRecord(_id, _num);
-        }
 
         private Dictionary<int, List<StatRecord>> dic;
 

@@ -84,11 +84,11 @@ namespace App.Resources
         {
             get
             {
-                return (ResourceTypeEnum)gec(ResourceTypeProperty);
+                return (ResourceTypeEnum)GetValue(ResourceTypeProperty);
             }
             set
             {
-                geb(ResourceTypeProperty, value);
+                SetValue(ResourceTypeProperty, value);
             }
         }
 
@@ -96,11 +96,11 @@ namespace App.Resources
         {
             get
             {
-                return (GuiCore.Visibility)gec(BgVisibilityProperty);
+                return (GuiCore.Visibility)GetValue(BgVisibilityProperty);
             }
             set
             {
-                geb(BgVisibilityProperty, value);
+                SetValue(BgVisibilityProperty, value);
             }
         }
 
@@ -158,61 +158,61 @@ namespace App.Resources
                 switch (mResourceType)
                 {
                     case ResourceTypeEnum.Money:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.MONEY));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.MONEY));
                         break;
                     case ResourceTypeEnum.YuanBao:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.RMB));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.RMB));
                         break;
                     case ResourceTypeEnum.JingShi:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.CRYSTAL));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.CRYSTAL));
                         break;
                     case ResourceTypeEnum.Vigor:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().SyncVersion());
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerState().SyncVersion());
                         break;
                     case ResourceTypeEnum.ShengWang:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.PRESTIGE));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.PRESTIGE));
                         break;
                     case ResourceTypeEnum.RongYu:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.HONOR));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.HONOR));
                         break;
                     case ResourceTypeEnum.QianNeng:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.POTENTIAL));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.POTENTIAL));
                         break;
                     case ResourceTypeEnum.BlueSoul:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.BLUE_SOUL));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.BLUE_SOUL));
                         break;
                     case ResourceTypeEnum.PurpleSoul:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.PURPLE_SOUL));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.PURPLE_SOUL));
                         break;
                     case ResourceTypeEnum.GoldenSoul:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.GOLDEN_SOUL));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.GOLDEN_SOUL));
                         break;
                     case ResourceTypeEnum.XianLi:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.IMMORTAL));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.IMMORTAL));
                         break;
                     case ResourceTypeEnum.XinYang:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.FAITH));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.FAITH));
                         break;
                     case ResourceTypeEnum.JingHun:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().waa.GetBonusCount());
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetBonusCount());
                         break;
                     case ResourceTypeEnum.ZiSeSuiPian:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().waa.GetMaxLevel());
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetMaxLevel());
                         break;
                     case ResourceTypeEnum.JinSeSuiPian:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().waa.GetUsedSlots());
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetUsedSlots());
                         break;
                     case ResourceTypeEnum.ChengSeSuiPian:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerState().waa.GetUnlockedCount());
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetUnlockedCount());
                         break;
                     case ResourceTypeEnum.JunLing:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.ORDER));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.ORDER));
                         break;
                     case ResourceTypeEnum.YinPiao:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.NOTE));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.NOTE));
                         break;
                     case ResourceTypeEnum.Courage:
-                        OnValueChange(GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.YONGQI));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.YONGQI));
                         break;
                 }
             }
@@ -227,16 +227,16 @@ namespace App.Resources
                 {
                     return;
                 }
-                this.geb(ValueProperty, GameHelpers.ToAbbreviatedNumber(value));
+                this.SetValue(ValueProperty, GameHelpers.ToAbbreviatedNumber(value));
                 mValue = value;
                 // A blink still running for an earlier change is cancelled so two coroutines never
                 // alternate the same text.
                 if (mUpdateTask != null)
                 {
-                    GameGlobals.abht().TaskManager.aclx(mUpdateTask, null);
+                    GameGlobals.GetInstance().TaskManager.StopTask(mUpdateTask, null);
                     mUpdateTask = null;
                 }
-                mUpdateTask = GameGlobals.abht().TaskManager.aclw(Ani(), 0u);
+                mUpdateTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(Ani(), 0u);
             }
 
             /// <summary>
@@ -246,7 +246,7 @@ namespace App.Resources
             {
                 // oldValue and newValue both hold the new abbreviated text; the "old" name refers
                 // to its uncoloured form.
-                string oldValue = (string)this.gec(ValueProperty);
+                string oldValue = (string)this.GetValue(ValueProperty);
                 string newValue = oldValue;
                 bool isGold = true;
 
@@ -269,11 +269,11 @@ namespace App.Resources
                     {
                         if (isGold)
                         {
-                            this.geb(ValueProperty, colorSymbol + newValue);
+                            this.SetValue(ValueProperty, colorSymbol + newValue);
                         }
                         else
                         {
-                            this.geb(ValueProperty, oldValue );
+                            this.SetValue(ValueProperty, oldValue );
                         }
                         isGold = !isGold;
                         nCount = 0;
@@ -284,11 +284,11 @@ namespace App.Resources
                 mSkipAni = false;
                 if (mResourceType == ResourceTypeEnum.YuanBao)
                 {
-                    this.geb(ValueProperty, ColorPalette.GreenColor + oldValue);
+                    this.SetValue(ValueProperty, ColorPalette.GreenColor + oldValue);
                 }
                 else
                 {
-                    this.geb(ValueProperty, oldValue);
+                    this.SetValue(ValueProperty, oldValue);
                 }
             }
 
@@ -302,16 +302,16 @@ namespace App.Resources
                 switch (resType)
                 {
                     case ResourceTypeEnum.Money:
-                        this.geb(IconNameProperty, "yinbi");
+                        this.SetValue(IconNameProperty, "yinbi");
                         break;
                     case ResourceTypeEnum.YuanBao:
-                        this.geb(IconNameProperty, "yuanbao");
+                        this.SetValue(IconNameProperty, "yuanbao");
                         break;
                     case ResourceTypeEnum.JingShi:
-                        this.geb(IconNameProperty, "jingshi");
+                        this.SetValue(IconNameProperty, "jingshi");
                         break;
                     case ResourceTypeEnum.Vigor:
-                        this.geb(IconNameProperty, "huoli");
+                        this.SetValue(IconNameProperty, "huoli");
                         // Only Vigor listens for vitality changes. Each call with Vigor releases
                         // the earlier subscription before subscribing again.
                         if (mHuoLiEvent != null)
@@ -322,49 +322,49 @@ namespace App.Resources
                         mHuoLiEvent.Handler = OnHuoLiChanged;
                         break;
                     case ResourceTypeEnum.RongYu:
-                        this.geb(IconNameProperty, "rongyu");
+                        this.SetValue(IconNameProperty, "rongyu");
                         break;
                     case ResourceTypeEnum.QianNeng:
-                        this.geb(IconNameProperty, "qianneng");
+                        this.SetValue(IconNameProperty, "qianneng");
                         break;
                     case ResourceTypeEnum.BlueSoul:
-                        this.geb(IconNameProperty, "lanhun");
+                        this.SetValue(IconNameProperty, "lanhun");
                         break;
                     case ResourceTypeEnum.PurpleSoul:
-                        this.geb(IconNameProperty, "zihun");
+                        this.SetValue(IconNameProperty, "zihun");
                         break;
                     case ResourceTypeEnum.GoldenSoul:
-                        this.geb(IconNameProperty, "jinhun");
+                        this.SetValue(IconNameProperty, "jinhun");
                         break;
                     case ResourceTypeEnum.XianLi:
-                        this.geb(IconNameProperty, "huoli");
+                        this.SetValue(IconNameProperty, "huoli");
                         break;
                     case ResourceTypeEnum.XinYang:
-                        this.geb(IconNameProperty, "xinyangzhi");
+                        this.SetValue(IconNameProperty, "xinyangzhi");
                         break;
                     case ResourceTypeEnum.ShengWang:
-                        this.geb(IconNameProperty, "shengwang");
+                        this.SetValue(IconNameProperty, "shengwang");
                         break;
                     case ResourceTypeEnum.JingHun:
-                        this.geb(IconNameProperty, "jinghun");
+                        this.SetValue(IconNameProperty, "jinghun");
                         break;
                     case ResourceTypeEnum.ZiSeSuiPian:
-                        this.geb(IconNameProperty, "zisesuipian");
+                        this.SetValue(IconNameProperty, "zisesuipian");
                         break;
                     case ResourceTypeEnum.JinSeSuiPian:
-                        this.geb(IconNameProperty, "jinsesuipian");
+                        this.SetValue(IconNameProperty, "jinsesuipian");
                         break;
                     case ResourceTypeEnum.ChengSeSuiPian:
-                        this.geb(IconNameProperty, "jinsesuipian");
+                        this.SetValue(IconNameProperty, "jinsesuipian");
                         break;
                     case ResourceTypeEnum.JunLing:
-                        this.geb(IconNameProperty, "jinsesuipian");
+                        this.SetValue(IconNameProperty, "jinsesuipian");
                         break;
                     case ResourceTypeEnum.YinPiao:
-                        this.geb(IconNameProperty, "yinpiao");
+                        this.SetValue(IconNameProperty, "yinpiao");
                         break;
                     case ResourceTypeEnum.Courage:
-                        this.geb(IconNameProperty, "yongqi");
+                        this.SetValue(IconNameProperty, "yongqi");
                         break;
                 }
                 Refresh();
@@ -372,7 +372,7 @@ namespace App.Resources
 
             public void SetBgVisibility(GuiCore.Visibility visibity)
             {
-                this.geb(BgVisibilityProperty, visibity);
+                this.SetValue(BgVisibilityProperty, visibity);
             }
 
             /// <summary>

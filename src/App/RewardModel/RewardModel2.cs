@@ -15,7 +15,7 @@ namespace App.RewardModel
 		/// </summary>
 		public RewardModel2()
 		{
-			geb(MessageProperty, "1");
+			SetValue(MessageProperty, "1");
 		}
 		protected override void OnPropertyChanged(BindableProperty property, object oldValue, object newValue)
 		{

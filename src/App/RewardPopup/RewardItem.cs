@@ -51,7 +51,7 @@ namespace App.RewardPopup
             // keeps whatever caption was set before.
             if (takeShow == GuiCore.Visibility.Visible)
             {
-                this.SetValue(TextButton, GameGlobals.abht().GetDataManager().vje().Translate("xiaozhushou-lingqujiangli", false));
+                this.SetValue(TextButton, GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("xiaozhushou-lingqujiangli", false));
             }
             this.SetValue(ShowReceived, recivedTake);
             this.SetValue(ShowButton, takeShow);

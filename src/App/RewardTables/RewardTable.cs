@@ -6,11 +6,6 @@ namespace App.RewardTables
 {
     public class RewardTable : App.DataTables.DataTable<Game.Progress.LevelRecord>
     {
-        // This method under the short name its callers use.
-        public List<ItemRef<Game.Progress.LevelRecord>> uwf(int experience)
-        {
-            return GetGroup(experience);
-        }
 
         private Dictionary<int, List<ItemWrappers.ItemRef<Game.Progress.LevelRecord>>> groupsByExperience;
         protected override ItemRef<Game.Progress.LevelRecord> CreateDataItem(Game.Progress.LevelRecord item)
@@ -38,7 +33,7 @@ namespace App.RewardTables
         }
         public RewardTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             groupsByExperience = new Dictionary<int, List<ItemRef<Game.Progress.LevelRecord>>>(global::App.Collections2.IntComparer.Default);
             return;

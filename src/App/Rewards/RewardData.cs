@@ -89,11 +89,11 @@ namespace App.Rewards
 		}
 		public RewardData()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public RewardData(byte[] data)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			Deserialize(data);
 		}
 		/// <summary>

@@ -75,13 +75,13 @@ namespace App.Roster
 
     public Roster3()
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       this.entries = new System.Collections.Generic.List<App.Player.Position.Position3>();
     }
 
     public Roster3(byte[] data)
     {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       this.entries = new System.Collections.Generic.List<App.Player.Position.Position3>();
       this.MergeFrom(data);
     }

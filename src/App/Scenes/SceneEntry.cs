@@ -248,11 +248,11 @@ namespace App.Scenes
 		}
 		public SceneEntry()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public SceneEntry(byte[] data)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			Deserialize(data);
 		}
 		/// <summary>

@@ -19,19 +19,13 @@ namespace App.Schedules
             return ParseDateTime(num1, num2);
         }
 
-        // This method under the short name its callers use.
-        public List<ActivityData> vbt()
-        {
-            return GetVisibleItems();
-        }
-
         // 绑定数据
         protected override ItemWrappers.ItemRef<ActivityData> CreateDataItem(ActivityData item)
         {
             ItemWrappers.ItemRef<ActivityData> dataItem = base.CreateDataItem(item);
 
-            dataItem.Value.des = App.GameGlobals.abht().GetCurrentUserData().Translate(item.des, false);
-            dataItem.Value.title = App.GameGlobals.abht().GetCurrentUserData().Translate(item.title, false);
+            dataItem.Value.des = App.GameGlobals.GetInstance().GetCurrentUserData().Translate(item.des, false);
+            dataItem.Value.title = App.GameGlobals.GetInstance().GetCurrentUserData().Translate(item.title, false);
 
             return dataItem;
         }
@@ -65,7 +59,7 @@ namespace App.Schedules
             // reports a count above zero for its id.
             if (_effect.GetFlags() != 0)
             {
-                int count = App.GameGlobals.abht().GetLocalPlayerState().Wishes.jmr(_effect.id);
+                int count = App.GameGlobals.GetInstance().GetLocalPlayerState().Wishes.GetDaysUntil(_effect.id);
                 if (count > 0)
                 {
                     return true;

@@ -110,13 +110,13 @@ namespace App.Scripts
 
         public ScriptBlock()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.actions = new System.Collections.Generic.List<App.Purchases.Purchase>();
         }
 
         public ScriptBlock(byte[] data)
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.actions = new System.Collections.Generic.List<App.Purchases.Purchase>();
             this.ParseFrom(data);
         }

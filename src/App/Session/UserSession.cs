@@ -28,12 +28,12 @@ namespace App.Session
 				// without "channel".
 				string registerChannel = "unknown";
 				string loginChannel = "unknown";
-				YamlMapping channelResult = App.GameGlobals.abht().GetPlatformManager().InvokeSdkBridge("GetRegisterChannel", null) as YamlMapping;
+				YamlMapping channelResult = App.GameGlobals.GetInstance().GetPlatformManager().InvokeSdkBridge("GetRegisterChannel", null) as YamlMapping;
 				if (channelResult != null && channelResult.GetEntries().ContainsKey("channel"))
 				{
 					registerChannel = channelResult["channel"].ToString();
 				}
-				channelResult = (App.GameGlobals.abht().GetPlatformManager().InvokeSdkBridge("GetChannelId", null) as YamlMapping);
+				channelResult = (App.GameGlobals.GetInstance().GetPlatformManager().InvokeSdkBridge("GetChannelId", null) as YamlMapping);
 				if (channelResult != null && channelResult.GetEntries().ContainsKey("channel"))
 				{
 					loginChannel = channelResult["channel"].ToString();
@@ -54,7 +54,7 @@ namespace App.Session
 				clientInfo.AddScalar("GLRender", SystemInfo.graphicsDeviceName);
 				clientInfo.AddScalar("GLVersion", SystemInfo.graphicsDeviceVersion);
 				clientInfo.AddScalar("DeviceId", SystemInfo.deviceUniqueIdentifier);
-				clientInfo.AddScalar("ClientVersion", App.GameGlobals.abht().GetPlatformManager().GameVersion);
+				clientInfo.AddScalar("ClientVersion", App.GameGlobals.GetInstance().GetPlatformManager().GameVersion);
 				// This overwrites any earlier clientInfo, so each read of this property rebuilds
 				// it and mutates Payload.
 				this.Payload["clientInfo"] = clientInfo;

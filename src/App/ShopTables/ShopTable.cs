@@ -50,7 +50,7 @@ namespace App.ShopTables
         }
         public ShopTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             groupsByValue = new Dictionary<int, List<ItemRef<global::Shops.ShopEntry>>>(global::App.Collections2.IntComparer.Default);
             return;

@@ -12,8 +12,8 @@ namespace App.SkillCatalog
         protected override ItemRef<Game.Cards.CardData> CreateDataItem(Game.Cards.CardData item)
         {
             ItemRef<Game.Cards.CardData> dataItem = new App.SkillPrefabs.SkillDataRecord(item);
-            dataItem.Value.name = App.GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.name, false);
-            dataItem.Value.des = App.GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.des, false);
+            dataItem.Value.name = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.name, false);
+            dataItem.Value.des = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.des, false);
             return dataItem;
         }
         public App.SkillPrefabs.SkillDataRecord GetSkill(int id)
@@ -23,7 +23,7 @@ namespace App.SkillCatalog
         }
         public SkillCatalog2()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             skillsById = new Dictionary<int, App.SkillPrefabs.SkillDataRecord>();
             return;

@@ -9,7 +9,7 @@ namespace App.SkillPrefabs
     {
         public SkillDataRecord(Game.Cards.CardData card) : base(card)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             return;
         }
@@ -18,7 +18,7 @@ namespace App.SkillPrefabs
         /// </summary>
         public x.Game.SkillData_Regular LoadPrefabFromContext(Actor.ActorController actor)
         {
-            int sex = actor.GetActorInfo().zxs;
+            int sex = actor.GetActorInfo().Gold;
             // Asset path is "SkillPrefabs/" plus the title adjusted for sex.
             string path = "SkillPrefabs/" + global::Config.GameConstants2.ApplySex(Value.GetTitle(), sex);
             return App.Assets.ResourceManager.GetInstance().GetComponentFromAsset<x.Game.SkillData_Regular>(path);

@@ -8,11 +8,6 @@ namespace App.SkillTables
     /// </summary>
     public class SkillTable : App.DataTables.DataTable<App.Battles.BattleRecord>
     {
-        // This method under the short name its callers use.
-        public List<App.Battles.BattleRecord> uvh(int id, int battleId)
-        {
-            return GetByBattle(id, battleId);
-        }
 
         private Dictionary<int, List<ItemWrappers.ItemRef<App.Battles.BattleRecord>>> battlesById;
         /// <summary>
@@ -64,7 +59,7 @@ namespace App.SkillTables
         }
         public SkillTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             battlesById = new Dictionary<int, List<ItemRef<App.Battles.BattleRecord>>>(global::App.Collections2.IntComparer.Default);
             return;

@@ -88,11 +88,11 @@ namespace App.Skills2
 		}
 		public PassiveSkillData()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public PassiveSkillData(byte[] data)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			Deserialize(data);
 		}
 		/// <summary>

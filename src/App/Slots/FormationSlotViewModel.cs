@@ -69,66 +69,66 @@ namespace App.Slots {
             string g;
             ItemWrappers.ItemRef<GameData.HeroData> h;
             if (a == GameConstants.GameConstants2.MinRoleId) {
-                e = App.GameGlobals.abht().GetDataManager().vjd().GetItem(App.GameGlobals.GetMainPlayer().GetActorInfo().zxo);
-                this.geb (FormationSlotViewModel.NoIcon, App2.GuiCore.Visibility.Visible);
-                this.geb (FormationSlotViewModel.Num, "");
-                f = App.GameGlobals.abht().GetActorManager().MainPlayer;
-                g = global::Config.GameConstants2.ApplySex(e.Value.icon, f.GetActorInfo().zxs);
-                this.geb (FormationSlotViewModel.Icon, g);
-                this.geb (FormationSlotViewModel.Description, this.GetPositionDescription());
-                this.geb (FormationSlotViewModel.ShowPosDes, App2.GuiCore.Visibility.Visible);
+                e = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(App.GameGlobals.GetMainPlayer().GetActorInfo().Attack);
+                this.SetValue (FormationSlotViewModel.NoIcon, App2.GuiCore.Visibility.Visible);
+                this.SetValue (FormationSlotViewModel.Num, "");
+                f = App.GameGlobals.GetInstance().GetActorManager().MainPlayer;
+                g = global::Config.GameConstants2.ApplySex(e.Value.icon, f.GetActorInfo().Gold);
+                this.SetValue (FormationSlotViewModel.Icon, g);
+                this.SetValue (FormationSlotViewModel.Description, this.GetPositionDescription());
+                this.SetValue (FormationSlotViewModel.ShowPosDes, App2.GuiCore.Visibility.Visible);
             } else if (a > GameConstants.GameConstants2.MinRoleId) {
-                h = App.GameGlobals.abht().GetDataManager().vjh().GetItem(this.PartnerId);
-                this.geb (FormationSlotViewModel.NoIcon, App2.GuiCore.Visibility.Visible);
-                this.geb (FormationSlotViewModel.Icon, h.Value.icon);
-                this.geb (FormationSlotViewModel.Num, "");
-                this.geb (FormationSlotViewModel.Description, this.GetPositionDescription());
-                this.geb (FormationSlotViewModel.ShowPosDes, App2.GuiCore.Visibility.Visible);
+                h = App.GameGlobals.GetInstance().GetDataManager().Partner().GetItem(this.PartnerId);
+                this.SetValue (FormationSlotViewModel.NoIcon, App2.GuiCore.Visibility.Visible);
+                this.SetValue (FormationSlotViewModel.Icon, h.Value.icon);
+                this.SetValue (FormationSlotViewModel.Num, "");
+                this.SetValue (FormationSlotViewModel.Description, this.GetPositionDescription());
+                this.SetValue (FormationSlotViewModel.ShowPosDes, App2.GuiCore.Visibility.Visible);
             } else {
-                this.geb (FormationSlotViewModel.NoIcon, App2.GuiCore.Visibility.Hidden);
+                this.SetValue (FormationSlotViewModel.NoIcon, App2.GuiCore.Visibility.Hidden);
                 // Empty slots show the row label as placeholder.
-                this.geb (FormationSlotViewModel.Num, App.Text2.ColorPalette.DefaultColor + d);
-                this.geb (FormationSlotViewModel.Description, "");
-                this.geb (FormationSlotViewModel.ShowPosDes, App2.GuiCore.Visibility.Hidden);
+                this.SetValue (FormationSlotViewModel.Num, App.Text2.ColorPalette.DefaultColor + d);
+                this.SetValue (FormationSlotViewModel.Description, "");
+                this.SetValue (FormationSlotViewModel.ShowPosDes, App2.GuiCore.Visibility.Hidden);
             }
-            int i = App.GameGlobals.abht().GetActorManager().MainPlayer.GetActorInfo().zxp;
+            int i = App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence;
             // Main-row slots never show an unlock text.
             if (c == GameConstants.GameConstants2.qdr) {
-                this.geb (FormationSlotViewModel.Text, "");
+                this.SetValue (FormationSlotViewModel.Text, "");
                 return;
             }
             if (c == GameConstants.GameConstants2.qds) {
-                this.geb (FormationSlotViewModel.ShowPosDes, App2.GuiCore.Visibility.Hidden);
+                this.SetValue (FormationSlotViewModel.ShowPosDes, App2.GuiCore.Visibility.Hidden);
                 // Extra-row slot 1 opens at the first level threshold and slot 2 at the second,
                 // the same thresholds UpdateSummaryText counts.
                 if (b == 1) {
                     if (i >= GameConstants.GameConstants2.qea) {
-                        this.geb (FormationSlotViewModel.Text, "");
+                        this.SetValue (FormationSlotViewModel.Text, "");
                         return;
                     }
-                    App.Localization.TextLocalizer l = App.GameGlobals.abht().GetCurrentUserData();
-                    this.geb (FormationSlotViewModel.Text, l.LocalizeFormat ("huoban-kaiqi", new object[] {
+                    App.Localization.TextLocalizer l = App.GameGlobals.GetInstance().GetCurrentUserData();
+                    this.SetValue (FormationSlotViewModel.Text, l.LocalizeFormat ("huoban-kaiqi", new object[] {
                                     "lv",
                                     GameConstants.GameConstants2.qea
                                 }));
-                    this.geb (FormationSlotViewModel.Num, "");
-                    this.geb (FormationSlotViewModel.Unlock, App2.GuiCore.Visibility.Hidden);
+                    this.SetValue (FormationSlotViewModel.Num, "");
+                    this.SetValue (FormationSlotViewModel.Unlock, App2.GuiCore.Visibility.Hidden);
                     // The description is filled even though ShowPosDes was hidden above.
-                    this.geb (FormationSlotViewModel.Description, this.GetPositionDescription());
+                    this.SetValue (FormationSlotViewModel.Description, this.GetPositionDescription());
                     return;
                 }
                 if (b == 2) {
                     if (i >= GameConstants.GameConstants2.qeb) {
-                        this.geb (FormationSlotViewModel.Text, "");
+                        this.SetValue (FormationSlotViewModel.Text, "");
                         return;
                     }
-                    App.Localization.TextLocalizer m = App.GameGlobals.abht().GetCurrentUserData();
-                    this.geb (FormationSlotViewModel.Text, m.LocalizeFormat ("huoban-kaiqi", new object[] {
+                    App.Localization.TextLocalizer m = App.GameGlobals.GetInstance().GetCurrentUserData();
+                    this.SetValue (FormationSlotViewModel.Text, m.LocalizeFormat ("huoban-kaiqi", new object[] {
                                     "lv",
                                     GameConstants.GameConstants2.qeb
                                 }));
-                    this.geb (FormationSlotViewModel.Num, "");
-                    this.geb (FormationSlotViewModel.Unlock, App2.GuiCore.Visibility.Hidden);
+                    this.SetValue (FormationSlotViewModel.Num, "");
+                    this.SetValue (FormationSlotViewModel.Unlock, App2.GuiCore.Visibility.Hidden);
                 }
             }
         }
@@ -139,7 +139,7 @@ namespace App.Slots {
         /// </summary>
         public string GetPositionDescription ()
         {
-            System.Collections.Generic.List<App.Player.Vitals.Vitals2> a = App.GameGlobals.abht().GetLocalPlayerState().vzp;
+            System.Collections.Generic.List<App.Player.Vitals.Vitals2> a = App.GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
             System.Collections.Generic.List<App.Player.Vitals.Vitals2> b = new System.Collections.Generic.List<App.Player.Vitals.Vitals2>();
             foreach (App.Player.Vitals.Vitals2 c in a) {
                 if (c.GetStamina () == GameConstants.GameConstants2.qdr) {
@@ -150,7 +150,7 @@ namespace App.Slots {
             {
                 int d = b.FindIndex(new System.Predicate<App.Player.Vitals.Vitals2>(this.IsThisPartner));
                 {
-                    App.Localization.TextLocalizer e = App.GameGlobals.abht().GetCurrentUserData();
+                    App.Localization.TextLocalizer e = App.GameGlobals.GetInstance().GetCurrentUserData();
                     return App.Text2.ColorPalette.DefaultColor + (d + 1) + e.Localize ("huoban-gong");
                 }
             }
@@ -176,12 +176,12 @@ namespace App.Slots {
             if (c < d) {
                 return 1;
             }
-            System.Collections.Generic.List<App.Player.Vitals.Vitals2> l = App.GameGlobals.abht().GetLocalPlayerState().vzp;
+            System.Collections.Generic.List<App.Player.Vitals.Vitals2> l = App.GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
             if ((object)g == null) {
                 g = new System.Predicate<App.Player.Vitals.Vitals2>(i.MatchesFirstPartner);
             }
             e = l.FindIndex(g);
-            System.Collections.Generic.List<App.Player.Vitals.Vitals2> m = App.GameGlobals.abht().GetLocalPlayerState().vzp;
+            System.Collections.Generic.List<App.Player.Vitals.Vitals2> m = App.GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
             if ((object)h == null) {
                 h = new System.Predicate<App.Player.Vitals.Vitals2>(i.MatchesSecondPartner);
             }
@@ -202,17 +202,17 @@ namespace App.Slots {
         {
             int b = 0;
             if (a.GetHealth () == GameConstants.GameConstants2.MinRoleId) {
-                b = App.GameGlobals.abht().GetDataManager().vjd().GetItem(App.GameGlobals.GetMainPlayer().GetActorInfo().zxo).Value.GetPrice() + (App.GameGlobals.GetMainPlayer().GetActorInfo().zxp - 1) * 10;
+                b = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(App.GameGlobals.GetMainPlayer().GetActorInfo().Attack).Value.GetPrice() + (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence - 1) * 10;
             } else {
-                b = App.GameGlobals.abht().GetDataManager().vjh().GetItem(a.GetHealth()).Value.GetStamina();
+                b = App.GameGlobals.GetInstance().GetDataManager().Partner().GetItem(a.GetHealth()).Value.GetStamina();
             }
             if (a.GetHealth () == GameConstants.GameConstants2.MinRoleId) {
-                b += (int) App.GameGlobals.abht().GetLocalPlayerState().Tower.GetSpeedBonus(GameDefinitions.GameConstants2.PassiveSkillRange.Player);
+                b += (int) App.GameGlobals.GetInstance().GetLocalPlayerState().Tower.GetSpeedBonus(GameDefinitions.GameConstants2.PassiveSkillRange.Player);
             } else {
-                b += (int) App.GameGlobals.abht().GetLocalPlayerState().Tower.GetSpeedBonus(GameDefinitions.GameConstants2.PassiveSkillRange.Partner);
+                b += (int) App.GameGlobals.GetInstance().GetLocalPlayerState().Tower.GetSpeedBonus(GameDefinitions.GameConstants2.PassiveSkillRange.Partner);
             }
-            b += App.GameGlobals.abht().GetLocalPlayerState().CalculateSkillSpeed(a.GetHealth());
-            b += App.GameGlobals.abht().GetLocalPlayerState().CalculateEquipAttribute(a.GetHealth());
+            b += App.GameGlobals.GetInstance().GetLocalPlayerState().CalculateSkillSpeed(a.GetHealth());
+            b += App.GameGlobals.GetInstance().GetLocalPlayerState().CalculateEquipAttribute(a.GetHealth());
             return b;
         }
 
@@ -221,15 +221,15 @@ namespace App.Slots {
             global::Models.Slot.SlotRecord b = (object)a as global::Models.Slot.SlotRecord;
             // Empty slots are never highlighted, even when the broadcast id is -2.
             if (this.PartnerId != -2 && b != null && b.Slot == this.PartnerId) {
-                this.geb (FormationSlotViewModel.HighLight, App2.GuiCore.Visibility.Visible);
+                this.SetValue (FormationSlotViewModel.HighLight, App2.GuiCore.Visibility.Visible);
                 return;
             }
-            this.geb (FormationSlotViewModel.HighLight, App2.GuiCore.Visibility.Hidden);
+            this.SetValue (FormationSlotViewModel.HighLight, App2.GuiCore.Visibility.Hidden);
         }
 
         private void OnFormationClear (ArmyEvents.ArmyEvent a)
         {
-            this.geb (FormationSlotViewModel.HighLight, App2.GuiCore.Visibility.Hidden);
+            this.SetValue (FormationSlotViewModel.HighLight, App2.GuiCore.Visibility.Hidden);
         }
 
         private bool IsThisPartner (App.Player.Vitals.Vitals2 a)
@@ -259,7 +259,7 @@ namespace App.Slots {
             /// </summary>
             public void OnPartnerChanged (ArmyEvents.ArmyEvent args)
             {
-                System.Collections.Generic.List<App.Player.Vitals.Vitals2> a = App.GameGlobals.abht().GetLocalPlayerState().vzp;
+                System.Collections.Generic.List<App.Player.Vitals.Vitals2> a = App.GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
                 App.Player.Vitals.Vitals2 b = a.Find(new System.Predicate<App.Player.Vitals.Vitals2>((App.Player.Vitals.Vitals2 data) => {
                             return data.GetMana () == this.Owner.SlotNumber && data.GetStamina () == this.posType;
                         }));

@@ -174,7 +174,7 @@ namespace App.Sound
 			while(bgmSource != null && elapsed <= duration)
 			{
 				elapsed += Time.deltaTime;
-				bgmSource.volume = tween.adca(elapsed);
+				bgmSource.volume = tween.Evaluate(elapsed);
 				yield return null;
 			}
 			// Destroys only the object that was fading, never a newer track started during the
@@ -228,7 +228,7 @@ namespace App.Sound
 			// can stop just short of the target.
 			while(elapsed < duration)
 			{
-				float volume = tween.adca(elapsed);
+				float volume = tween.Evaluate(elapsed);
 				if(src == null)
 				{
 					break;
@@ -241,7 +241,7 @@ namespace App.Sound
 			// so positional falloff never lowers the music.
 			while(src != null)
 			{
-				UnityEngine.Camera mainCamera = GameGlobals.abht().GetCameraController().MainCamera;
+				UnityEngine.Camera mainCamera = GameGlobals.GetInstance().GetCameraController().MainCamera;
 				if(mainCamera != null)
 				{
 					src.transform.position = mainCamera.transform.position + mainCamera.transform.forward * 5f;

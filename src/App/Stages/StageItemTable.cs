@@ -27,22 +27,6 @@ namespace App.Stages
             return FindItem(itemId, groupId);
         }
 
-        // These methods under the short names their callers use.
-        public List<ItemRef<ItemRecord>> uwq(int groupId)
-        {
-            return GetGroup(groupId);
-        }
-
-        public List<ItemRecord> uwr()
-        {
-            return GetAllItems2();
-        }
-
-        public ItemRecord uws(int itemId, int groupId)
-        {
-            return FindItem(itemId, groupId);
-        }
-
         private Dictionary<int, List<ItemRef<ItemRecord>>> itemsByGroup;
 
         private List<ItemRecord> allItems;

@@ -116,11 +116,11 @@ public class CharacterStats : Runtime2.MessageBase {
     /// the given buffer.
     /// </summary>
     public CharacterStats() {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
     }
 
     public CharacterStats(byte[] data) {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
         ParseBytes(data);
     }
 

@@ -167,12 +167,12 @@ namespace App.Stats3
         /// </summary>
         public PlayerStats()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public PlayerStats(byte[] b)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             MergeFrom(b);
         }
 

@@ -228,7 +228,7 @@ namespace App.Stats5
         /// </summary>
         public PlayerStats()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.values = new System.Collections.Generic.List<int>();
         }
 
@@ -238,7 +238,7 @@ namespace App.Stats5
         /// </summary>
         public PlayerStats(byte[] data)
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.values = new System.Collections.Generic.List<int>();
             this.ParseFrom(data);
         }

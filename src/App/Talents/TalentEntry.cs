@@ -19,14 +19,14 @@ namespace App.Talents
         public int TalentType;
         public TalentEntry(int talentId, int level, int points)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             Points = points;
             TalentId = talentId;
             // The requirement is for the next level, so a maxed talent may yield null and leave
             // both flags false.
-            Requirement = App.GameGlobals.abht().GetDataManager().vmb().vce(talentId, level + 1);
-            global::App.Net.Unlocks.FunctionUnlockInfo unlockInfo = App.GameGlobals.abht().GetDataManager().vma().GetItem(TalentId).Value;
+            Requirement = App.GameGlobals.GetInstance().GetDataManager().AchievementReward().FindRecord(talentId, level + 1);
+            global::App.Net.Unlocks.FunctionUnlockInfo unlockInfo = App.GameGlobals.GetInstance().GetDataManager().Achievement().GetItem(TalentId).Value;
             TalentType = unlockInfo.GetSortIndex();
             if (Requirement != null)
             {
@@ -80,9 +80,9 @@ namespace App.Talents
                 }
                 // CanLearn is only set when the unlock type is open and the player level meets the
                 // talent's level; otherwise it stays false.
-                if (App.GameGlobals.abht().GetLocalPlayerState().wdk(unlockInfo.GetUnlockType()) == true)
+                if (App.GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(unlockInfo.GetUnlockType()) == true)
                 {
-                    if (App.GameGlobals.GetMainPlayer().GetActorInfo().zxp >= unlockInfo.Lv)
+                    if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= unlockInfo.Lv)
                     {
                         if (TalentType == 202 || TalentType == 203 || TalentType == 212)
                         {
@@ -126,8 +126,8 @@ namespace App.Talents
                 }
             }
             // Description and icon are set even when no requirement was found.
-            Description = App.GameGlobals.abht().GetDataManager().vma().GetItem(talentId).Value.des;
-            Icon = App.GameGlobals.abht().GetDataManager().vma().GetItem(talentId).Value.icon;
+            Description = App.GameGlobals.GetInstance().GetDataManager().Achievement().GetItem(talentId).Value.des;
+            Icon = App.GameGlobals.GetInstance().GetDataManager().Achievement().GetItem(talentId).Value.icon;
             return;
         }
     }

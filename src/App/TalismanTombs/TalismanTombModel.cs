@@ -93,22 +93,22 @@ namespace App.TalismanTombs
 
         void UpdateTombInfo()
         {
-            TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
+            TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
             // The name and price arrays hold four entries, so more than four wallet kinds would
             // index past their end.
-            List<WalletInfo> kind = GameGlobals.abht().GetDataManager().vjq().uxt();
+            List<WalletInfo> kind = GameGlobals.GetInstance().GetDataManager().TalismanLocation().GetAllSorted();
             //更新挖宝图鉴显示
             for (int i = 0; i < kind.Count; i++)
             {
-                this.geb(mTombName[i], ColorPalette.GetLevelColor(kind[i].GetExtra1()) + kind[i].name);
+                this.SetValue(mTombName[i], ColorPalette.GetLevelColor(kind[i].GetExtra1()) + kind[i].name);
                 // Site 1 is shown as free when wpb returns -1.
-                if (i == 0 && GameGlobals.abht().GetLocalPlayerState().waa.GetCapacity() == -1)
+                if (i == 0 && GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetCapacity() == -1)
                 {
-                    this.geb(mTombPrice[i], localizer.Localize("money") + ": " + ColorPalette.GreenColor + 0);
+                    this.SetValue(mTombPrice[i], localizer.Localize("money") + ": " + ColorPalette.GreenColor + 0);
                 }
                 else
                 {
-                    this.geb(mTombPrice[i], localizer.Localize("money") + ": " + ColorPalette.GreenColor + kind[i].money);
+                    this.SetValue(mTombPrice[i], localizer.Localize("money") + ": " + ColorPalette.GreenColor + kind[i].money);
                 }
                 
             }
@@ -117,7 +117,7 @@ namespace App.TalismanTombs
 
         void UpdateTombType()
         {
-            int type = GameGlobals.abht().GetLocalPlayerState().waa.GetCapacity();
+            int type = GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetCapacity();
             // Converts the site value to a flag index: 2 maps to 0, 4 maps to 2. Values below 2 or
             // above 4 highlight nothing.
             int index = type-2;
@@ -125,11 +125,11 @@ namespace App.TalismanTombs
             {
                 if (i == index)
                 {
-                    this.geb(mTombTnable[i], true);
+                    this.SetValue(mTombTnable[i], true);
                 }
                 else
                 {
-                    this.geb(mTombTnable[i], false);
+                    this.SetValue(mTombTnable[i], false);
                 }
             }
 
@@ -137,7 +137,7 @@ namespace App.TalismanTombs
             // while the player stays on that site.
             if (index == 2)
             {
-                GameGlobals.abht().TaskManager.aclw(Ani(), 0u);
+                GameGlobals.GetInstance().TaskManager.StartCoroutine(Ani(), 0u);
             }
         }
 
@@ -146,7 +146,7 @@ namespace App.TalismanTombs
             float nMaxTime = 2.0f;
             // The effect is parented to TalismanPanel at position (480, 200) and destroyed when
             // the loop ends.
-            GameObject effect = WidgetFactory.CreateEffect("Comm/UI_Treasure01", GameGlobals.abht().GetGuiManager().acvh<TalismanPanel>(), new Vector2(480f, 200f));
+            GameObject effect = WidgetFactory.CreateEffect("Comm/UI_Treasure01", GameGlobals.GetInstance().GetGuiManager().acvh<TalismanPanel>(), new Vector2(480f, 200f));
             while (nMaxTime > 0)
             {
                 nMaxTime -= Time.deltaTime;
@@ -159,7 +159,7 @@ namespace App.TalismanTombs
         {
             // Finds beyond the first 20 are still all added, so the list can grow longer than the
             // grid.
-            List<ItemInfo> items = GameGlobals.abht().GetLocalPlayerState().waa.GetEquippedItems();
+            List<ItemInfo> items = GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetEquippedItems();
             ObservableList<ItemSlotModel> itemsList = new ObservableList<ItemSlotModel>();
             for (int i = 0; i < items.Count; i++)
             {
@@ -169,15 +169,15 @@ namespace App.TalismanTombs
             {
                 itemsList.Add(new ItemSlotModel(null));
             }
-            this.geb(ItemsProperty, itemsList);
+            this.SetValue(ItemsProperty, itemsList);
 
             if (items.Count >= LIMIT_COUNT)
             {
-                this.geb(TalismanTombModel.NotFullProperty, false);
+                this.SetValue(TalismanTombModel.NotFullProperty, false);
             }
             else
             {
-                this.geb(TalismanTombModel.NotFullProperty, true);
+                this.SetValue(TalismanTombModel.NotFullProperty, true);
             }
         }
 
@@ -188,40 +188,40 @@ namespace App.TalismanTombs
         public void UpdateChoices()
         {
             int choice = 0;
-            bool unlock = GameGlobals.abht().GetLocalPlayerState().wbr(2000, out choice);
+            bool unlock = GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(2000, out choice);
             this.SelectedTomb = choice;
             if (unlock && choice == 1)
             {
-                this.geb(Choice1Property, "gouxuan");
-                this.geb(Choice2Property, "empty");
+                this.SetValue(Choice1Property, "gouxuan");
+                this.SetValue(Choice2Property, "empty");
             }
             else if (unlock && choice == 2)
             {
-                this.geb(Choice1Property, "empty");
-                this.geb(Choice2Property, "gouxuan");
+                this.SetValue(Choice1Property, "empty");
+                this.SetValue(Choice2Property, "gouxuan");
             }
             else if (!unlock)
             {
-                GameGlobals.abht().GetLocalPlayerState().wbq(2000, 1, true);
-                this.geb(Choice1Property, "gouxuan");
-                this.geb(Choice2Property, "empty");
+                GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(2000, 1, true);
+                this.SetValue(Choice1Property, "gouxuan");
+                this.SetValue(Choice2Property, "empty");
             }
             else
             {
-                this.geb(Choice1Property, "empty");
-                this.geb(Choice2Property, "empty");
+                this.SetValue(Choice1Property, "empty");
+                this.SetValue(Choice2Property, "empty");
             }
         }
 
         void UpdateUnLockAuto()
         {
-            if (GameGlobals.abht().GetLocalPlayerState().vzy.IsFirstFlagSet())
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Progress.IsFirstFlagSet())
             {
-                this.geb(UnlockAutoProperty, GuiCore.Visibility.Visible);
+                this.SetValue(UnlockAutoProperty, GuiCore.Visibility.Visible);
             }
             else
             {
-                this.geb(UnlockAutoProperty, GuiCore.Visibility.Hidden);
+                this.SetValue(UnlockAutoProperty, GuiCore.Visibility.Hidden);
             }
         }
 

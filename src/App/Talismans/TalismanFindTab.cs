@@ -36,7 +36,7 @@ namespace App.Talismans
         void ClickTomb(StateButton btn)
         {
             int type = int.Parse(btn.Name);
-            int quality = GameGlobals.abht().GetLocalPlayerState().waa.GetCapacity();
+            int quality = GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetCapacity();
             if (type < quality)
             {
                 RequestSender.GetInstance().SendBoolChoiceRequest(false);
@@ -56,14 +56,14 @@ namespace App.Talismans
             dataViewModel.SelectedTomb = int.Parse(btn.Name);
 
             int type = 0;
-            bool unlock = GameGlobals.abht().GetLocalPlayerState().wbr(2000, out type);
+            bool unlock = GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(2000, out type);
             if (unlock && type == dataViewModel.SelectedTomb)
             {
                 dataViewModel.SelectedTomb = 0;
             }
 
             //记住些选择
-            GameGlobals.abht().GetLocalPlayerState().wbq(2000, dataViewModel.SelectedTomb, true);
+            GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(2000, dataViewModel.SelectedTomb, true);
 
             (this.DataContext as TalismanTombModel).UpdateChoices();
         }

@@ -57,7 +57,7 @@ namespace App.TaskReward
 
         public TaskItem(EventSchedule activityInfo, bool iscanGo)
         {
-            curLauguageMng = GameGlobals.abht().GetDataManager().vje();
+            curLauguageMng = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             this.Task = activityInfo;
             this.TaskIndex = activityInfo.index;
             this.Kind = activityInfo.GetPriority();
@@ -65,9 +65,9 @@ namespace App.TaskReward
             this.State = activityInfo.GetFlags();
             // The difference is used directly as seconds by the countdown, so endtime and abko
             // must share clock and unit.
-            this.RemainingSeconds = activityInfo.endtime - GameGlobals.abht().GetLocalLogic().abko();
+            this.RemainingSeconds = activityInfo.endtime - GameGlobals.GetInstance().GetLocalLogic().abko();
   
-            ItemRef<AchievementInfo> curLocItem = GameGlobals.abht().GetDataManager().vks().GetItem(activityInfo.GetPriority());
+            ItemRef<AchievementInfo> curLocItem = GameGlobals.GetInstance().GetDataManager().MailReward().GetItem(activityInfo.GetPriority());
             this.SetValue(TaskItem.Icon, curLocItem.Value.icon);
             this.SetValue(TaskItem.ActivityTaskName, ColorPalette.OrangeColor + curLocItem.Value.name);
 
@@ -87,7 +87,7 @@ namespace App.TaskReward
                     {
                         str[m] = activityInfo.GetValues()[i].GetKey();
                         int id = int.Parse(activityInfo.GetValues()[i].value);
-                        str[m + 1] = GameGlobals.abht().GetDataManager().vkn().GetItem(id).Value.name;
+                        str[m + 1] = GameGlobals.GetInstance().GetDataManager().Rank().GetItem(id).Value.name;
 
                     }
                     else if (activityInfo.GetValues()[i].GetKey() == "rank")
@@ -108,36 +108,36 @@ namespace App.TaskReward
             this.SetValue(TaskItem.RewardWay, ColorPalette.DefaultColor + curLauguageMng.LocalizeFormat(curLocItem.Value.Des, str));
             this.SetValue(TaskItem.RewardValue, SetReward());
             // 执行s秒倒计时
-            GameGlobals.abht().TaskManager.aclw(SetAbverTime(this.RemainingSeconds),0);
+            GameGlobals.GetInstance().TaskManager.StartCoroutine(SetAbverTime(this.RemainingSeconds),0);
         }
 
         public TaskItem(int activityConfig, bool iscano)
         {
-            curLauguageMng = GameGlobals.abht().GetDataManager().vje();
-            int lv = GameGlobals.abht().GetLocalPlayerState().vzy.Lv;
+            curLauguageMng = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
+            int lv = GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv;
             this.IsAvailable = iscano;
             this.State = 1;
             this.ConfigId = activityConfig;
             this.Kind = activityConfig;
-            ItemRef<AchievementInfo> curLocItem = GameGlobals.abht().GetDataManager().vks().GetItem(activityConfig);
+            ItemRef<AchievementInfo> curLocItem = GameGlobals.GetInstance().GetDataManager().MailReward().GetItem(activityConfig);
       
             this.SetValue(TaskItem.Icon, curLocItem.Value.icon);
             this.SetValue(TaskItem.ActivityTaskName, ColorPalette.OrangeColor + curLocItem.Value.name);
             // The format arguments are the "num" key followed by the player level.
-            this.SetValue(TaskItem.RewardWay, ColorPalette.DefaultColor + GameGlobals.abht().GetCurrentUserData().LocalizeFormat(curLocItem.Value.Des, new object[] { "num", lv }));
+            this.SetValue(TaskItem.RewardWay, ColorPalette.DefaultColor + GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat(curLocItem.Value.Des, new object[] { "num", lv }));
 
             // This gives the seconds until the next midnight of abku's time. For example, at
             // 22:30:00 it yields 5400.
-            DateTime nowTime = GameGlobals.abht().GetLocalLogic().StartDate;
+            DateTime nowTime = GameGlobals.GetInstance().GetLocalLogic().StartDate;
             DateTime nextDate = nowTime.AddDays(1);
             DateTime tomorrowTime = new DateTime(nextDate.Year, nextDate.Month, nextDate.Day, 0, 0, 0);
             TimeSpan t = tomorrowTime - nowTime;
             this.RemainingSeconds = (int)t.TotalSeconds;
-            GameGlobals.abht().TaskManager.aclw(SetAbverTime(this.RemainingSeconds),0);
+            GameGlobals.GetInstance().TaskManager.StartCoroutine(SetAbverTime(this.RemainingSeconds),0);
             
             // The reward line reads the record keyed by player level and shows two name/amount
             // pairs.
-            ItemRecord config = GameGlobals.abht().GetDataManager().vli().GetItem(lv).Value;
+            ItemRecord config = GameGlobals.GetInstance().GetDataManager().VipOnlineReward().GetItem(lv).Value;
             this.SetValue(TaskItem.RewardValue, ColorPalette.DefaultColor + GameHelpers.GetRewardName(config.GetValue6()) + "  " + config.GetValue7() + "  " + GameHelpers.GetRewardName(config.GetValue8()) + "  " +config.GetValue9());
 
         }

@@ -18,20 +18,14 @@ namespace App.Teams
         public int Power;
         public bool IsFromBattle;
         public int Tag;
-
-        // Callers name fields by their obfuscated names, given in declaration order from utm.
-        public UnitRecords.UnitRecord utm { get { return Formation; } }
-        public int utp { get { return TeamId; } }
-        public int uts { get { return Position; } }
-        public int utx { get { return Tag; } }
         public PartyRoster(int teamId, int memberId, int slotIndex, int position, int flags)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             TeamId = teamId;
             if (teamId != 0)
             {
-                Formation = App.GameGlobals.abht().GetDataManager().vif().GetItem(teamId).Value;
+                Formation = App.GameGlobals.GetInstance().GetDataManager().Immortal().GetItem(teamId).Value;
             }
             else
             {
@@ -39,10 +33,10 @@ namespace App.Teams
             }
             MemberId = memberId;
             Position = position;
-            TeamData = App.GameGlobals.abht().GetDataManager().vid().GetItem(memberId).Value;
+            TeamData = App.GameGlobals.GetInstance().GetDataManager().vid().GetItem(memberId).Value;
             if (teamId != 0)
             {
-                Members = App.GameGlobals.abht().GetDataManager().vip().GetGroup(teamId);
+                Members = App.GameGlobals.GetInstance().GetDataManager().vip().GetGroup(teamId);
             }
             if (Formation != null)
             {
@@ -53,14 +47,14 @@ namespace App.Teams
         }
         public PartyRoster(Game.Enhancements.Enhancement enhancement)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             TeamId = enhancement.GetStage();
-            Formation = App.GameGlobals.abht().GetDataManager().vif().GetItem(enhancement.GetStage()).Value;
+            Formation = App.GameGlobals.GetInstance().GetDataManager().Immortal().GetItem(enhancement.GetStage()).Value;
             MemberId = enhancement.lv;
             Position = enhancement.GetStar();
-            TeamData = App.GameGlobals.abht().GetDataManager().vid().GetItem(MemberId).Value;
-            Members = App.GameGlobals.abht().GetDataManager().vip().GetGroup(TeamId);
+            TeamData = App.GameGlobals.GetInstance().GetDataManager().vid().GetItem(MemberId).Value;
+            Members = App.GameGlobals.GetInstance().GetDataManager().vip().GetGroup(TeamId);
             Power = Formation.GetRange();
             IsFromBattle = true;
             return;

@@ -30,11 +30,11 @@ namespace App.Templates
 		{
 			get
 			{
-				return (SettingsNode)gec(TemplateProperty);
+				return (SettingsNode)GetValue(TemplateProperty);
 			}
 			set
 			{
-				geb(TemplateProperty, value);
+				SetValue(TemplateProperty, value);
 			}
 		}
 	}

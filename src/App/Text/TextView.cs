@@ -13,7 +13,7 @@ namespace App.Text
 
         public TextView(string text)
         {
-            this.geb(TextProperty, text);
+            this.SetValue(TextProperty, text);
         }
 
         static TextView()

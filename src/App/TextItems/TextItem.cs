@@ -17,7 +17,7 @@ namespace App.TextItems
 		/// </summary>
 		public TextItem(string name)
 		{
-			geb(TextProperty, name);
+			SetValue(TextProperty, name);
 		}
 		static TextItem()
 		{

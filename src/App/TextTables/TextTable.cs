@@ -10,7 +10,7 @@ namespace App.TextTables
         protected override ItemRef<App.Notices.NoticeMessage> CreateDataItem(App.Notices.NoticeMessage item)
         {
             ItemRef<App.Notices.NoticeMessage> dataItem = new ItemWrappers.ItemRef<App.Notices.NoticeMessage>(item);
-            dataItem.Value.content = App.GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.content, false);
+            dataItem.Value.content = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.content, false);
             return dataItem;
         }
         public App.Notices.NoticeMessage[] GetRows()
@@ -19,7 +19,7 @@ namespace App.TextTables
         }
         public TextTable()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             return;
         }

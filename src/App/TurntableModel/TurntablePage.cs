@@ -31,7 +31,7 @@ namespace App.TurntableModel
 		public TurntablePage(int group)
 		{
 			this.PageNumber = group;
-			List<ItemRef<SceneEntry>> list = GameGlobals.abht().GetDataManager().vjf().uwy(group, GameConstants2.InstanceType.Hero);
+			List<ItemRef<SceneEntry>> list = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetAllTownInstances(group, GameConstants2.InstanceType.Hero);
 			BindableProperty[] array = new BindableProperty[]
 			{
 				TurntablePage.Text1,
@@ -47,21 +47,21 @@ namespace App.TurntableModel
 				TurntablePage.Show4
 			};
 			// int.Parse throws if the entry is missing or not numeric.
-			int num = int.Parse(GameGlobals.abht().GetLocalPlayerState().TextOverrides["10001"]);
+			int num = int.Parse(GameGlobals.GetInstance().GetLocalPlayerState().TextOverrides["10001"]);
 			for (int i = 0; i < list.Count; i++)
 			{
-				this.geb(array[i], list[i].Value.name);
+				this.SetValue(array[i], list[i].Value.name);
 				if (list[i].Value.GetSortOrder() <= num)
 				{
 					if (i == 0)
 					{
 						this.IsAvailable = true;
 					}
-					this.geb(array2[i], App2.GuiCore.Visibility.Visible);
+					this.SetValue(array2[i], App2.GuiCore.Visibility.Visible);
 				}
 				else
 				{
-					this.geb(array2[i], App2.GuiCore.Visibility.Hidden);
+					this.SetValue(array2[i], App2.GuiCore.Visibility.Hidden);
 				}
 			}
 		}

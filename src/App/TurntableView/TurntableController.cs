@@ -39,7 +39,7 @@ namespace App.TurntableView
 		{
 			this.CurrentGroup = 1;
 			this.subscriptions = new SubscriptionGroup();
-			this.subscriptions.SubscribeDefault(MessageKeys.abck, new Action<ArmyEvent>(this.OnPageTextsChanged));
+			this.subscriptions.SubscribeDefault(MessageKeys.ArmyBattle_world, new Action<ArmyEvent>(this.OnPageTextsChanged));
 		}
 		public void LoadTurnPages()
 		{
@@ -48,7 +48,7 @@ namespace App.TurntableView
 			// need not run without gaps.
 			for (int i = 1; i < 5; i++)
 			{
-				if (GameGlobals.abht().GetDataManager().vjf().uwy(i, GameConstants2.InstanceType.Hero).Count > 0)
+				if (GameGlobals.GetInstance().GetDataManager().InstanceScene().GetAllTownInstances(i, GameConstants2.InstanceType.Hero).Count > 0)
 				{
 					list.Add(new TurntablePage(i));
 				}
@@ -56,17 +56,17 @@ namespace App.TurntableView
 			// NotEnd is hidden only on the page whose PageNumber equals this count. With groups 1,
 			// 2 and 3 present, page 3 is the last.
 			pageCount = list.Count;
-			this.geb(TurntableController.TurnPagesSource, list);
+			this.SetValue(TurntableController.TurnPagesSource, list);
 			// This needs at least one group with heroes. If the list is empty, indexing it throws.
 			// Setting CurrentPage runs OnPropertyChanged, which picks the first hero.
-			this.geb(TurntableController.CurrentPage, list[0]);
+			this.SetValue(TurntableController.CurrentPage, list[0]);
 		}
 		/// <summary>
 		/// index is 1-based: index 1 selects list[0] of the current group.
 		/// </summary>
 		public void SelectHero(int index)
 		{
-			List<ItemRef<SceneEntry>> list = GameGlobals.abht().GetDataManager().vjf().uwy(this.CurrentGroup, GameConstants2.InstanceType.Hero);
+			List<ItemRef<SceneEntry>> list = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetAllTownInstances(this.CurrentGroup, GameConstants2.InstanceType.Hero);
 			// The request is sent before SelectedHeroId changes, so if the send throws, the old id
 			// is kept.
 			RequestSender.GetInstance().SendIdRequestAB(list[index - 1].ID);
@@ -95,19 +95,19 @@ namespace App.TurntableView
 					// The back arrow is shown on every page except page 1.
 					if (page.PageNumber != 1)
 					{
-						this.geb(TurntableController.NotStart, App2.GuiCore.Visibility.Visible);
+						this.SetValue(TurntableController.NotStart, App2.GuiCore.Visibility.Visible);
 					}
 					else
 					{
-						this.geb(TurntableController.NotStart, App2.GuiCore.Visibility.Hidden);
+						this.SetValue(TurntableController.NotStart, App2.GuiCore.Visibility.Hidden);
 					}
 					if (page.PageNumber != this.pageCount)
 					{
-						this.geb(TurntableController.NotEnd, App2.GuiCore.Visibility.Visible);
+						this.SetValue(TurntableController.NotEnd, App2.GuiCore.Visibility.Visible);
 					}
 					else
 					{
-						this.geb(TurntableController.NotEnd, App2.GuiCore.Visibility.Hidden);
+						this.SetValue(TurntableController.NotEnd, App2.GuiCore.Visibility.Hidden);
 					}
 				}
 			}
@@ -120,15 +120,15 @@ namespace App.TurntableView
 		{
 			if (clear)
 			{
-				this.geb(TurntableController.Text1, "");
-				this.geb(TurntableController.Text2, "");
-				this.geb(TurntableController.Text3, "");
-				this.geb(TurntableController.Text4, "");
-				this.geb(TurntableController.ShowEnter, App2.GuiCore.Visibility.Hidden);
+				this.SetValue(TurntableController.Text1, "");
+				this.SetValue(TurntableController.Text2, "");
+				this.SetValue(TurntableController.Text3, "");
+				this.SetValue(TurntableController.Text4, "");
+				this.SetValue(TurntableController.ShowEnter, App2.GuiCore.Visibility.Hidden);
 			}
 			else
 			{
-				this.geb(TurntableController.ShowEnter, App2.GuiCore.Visibility.Visible);
+				this.SetValue(TurntableController.ShowEnter, App2.GuiCore.Visibility.Visible);
 			}
 		}
 		public void Dispose()
@@ -140,11 +140,11 @@ namespace App.TurntableView
 		/// </summary>
 		private void OnPageTextsChanged(ArmyEvent args)
 		{
-			string[] array = GameGlobals.abht().GetLocalPlayerState().Guild.GetRecordTexts();
-			this.geb(TurntableController.Text1, array[0]);
-			this.geb(TurntableController.Text2, array[1]);
-			this.geb(TurntableController.Text3, array[2]);
-			this.geb(TurntableController.Text4, array[3]);
+			string[] array = GameGlobals.GetInstance().GetLocalPlayerState().Guild.GetRecordTexts();
+			this.SetValue(TurntableController.Text1, array[0]);
+			this.SetValue(TurntableController.Text2, array[1]);
+			this.SetValue(TurntableController.Text3, array[2]);
+			this.SetValue(TurntableController.Text4, array[3]);
 		}
 		/// <summary>
 		/// Both arrows default to visible and the enter button to hidden until a page is chosen.

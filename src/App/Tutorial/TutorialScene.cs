@@ -22,7 +22,7 @@ namespace App.Tutorial
 		public override void OnBattleSetup(BattleContext a)
 		{
 			base.OnBattleSetup(a);
-			GameGlobals.abht().GetBattleManager().SetPaused(true);
+			GameGlobals.GetInstance().GetBattleManager().SetPaused(true);
 			api.TaskManager.Instance().StartCoroutine(this.RunTutorial(), 0u);
 		}
 		
@@ -39,11 +39,11 @@ namespace App.Tutorial
 		private IEnumerator RunTutorial()
 		{
 			bool next;
-			StoryTalkView dialogWindow = GameGlobals.abht().GetGuiManager().acqf(false) as StoryTalkView;
+			StoryTalkView dialogWindow = GameGlobals.GetInstance().GetGuiManager().OpenStoryTalk(false) as StoryTalkView;
 			StoryTalkViewModel dialogData = dialogWindow.DataContext as StoryTalkViewModel;
-			dialogData.PlayerName = this.FindUnitById(1001).aaca;
+			dialogData.PlayerName = this.FindUnitById(1001).Name;
 			dialogData.NpcImage = "NPCPic/taishanglaojun";
-			dialogData.Information = GameGlobals.abht().GetDataManager().vje().vcj("zhandouzhiyin-7");
+			dialogData.Information = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhandouzhiyin-7");
 			next = false;
 			// The callback sets next, which ends the wait loop below; returning true lets the
 			// dialog close.
@@ -59,7 +59,7 @@ namespace App.Tutorial
 
 			// Each step shows a guide arrow with red rings on the target cells for two seconds,
 			// then destroys all of them before the next step.
-			GameObject primaryEffect = this.CreateGuideArrowAtCell(GameGlobals.abht().GetDataManager().vje().vcj("zhandouzhiyin-8"), BattleField.Side.Defender, BattleField.Position.M1);
+			GameObject primaryEffect = this.CreateGuideArrowAtCell(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhandouzhiyin-8"), BattleField.Side.Defender, BattleField.Position.M1);
 			GameObject effectLeft = this.CreateRedLoopAtCell(BattleField.Side.Defender, BattleField.Position.L1);
 			GameObject effectMiddle = this.CreateRedLoopAtCell(BattleField.Side.Defender, BattleField.Position.M1);
 			GameObject effectRight = this.CreateRedLoopAtCell(BattleField.Side.Defender, BattleField.Position.R1);
@@ -69,7 +69,7 @@ namespace App.Tutorial
 			UnityEngine.Object.Destroy(effectLeft);
 			UnityEngine.Object.Destroy(effectMiddle);
 			UnityEngine.Object.Destroy(effectRight);
-			primaryEffect = this.CreateGuideArrowAtCell(GameGlobals.abht().GetDataManager().vje().vcj("zhandouzhiyin-9"), BattleField.Side.Defender, BattleField.Position.L2);
+			primaryEffect = this.CreateGuideArrowAtCell(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhandouzhiyin-9"), BattleField.Side.Defender, BattleField.Position.L2);
 			effectLeft = this.CreateRedLoopAtCell(BattleField.Side.Defender, BattleField.Position.L2);
 			effectMiddle = this.CreateRedLoopAtCell(BattleField.Side.Defender, BattleField.Position.M2R);
 			effectRight = this.CreateRedLoopAtCell(BattleField.Side.Defender, BattleField.Position.L3);
@@ -83,7 +83,7 @@ namespace App.Tutorial
 			UnityEngine.Object.Destroy(effectRight);
 			UnityEngine.Object.Destroy(effectMiddleBack);
 			UnityEngine.Object.Destroy(effectRightBack);
-			primaryEffect = this.CreateGuideArrowAtCell(GameGlobals.abht().GetDataManager().vje().vcj("zhandouzhiyin-10"), BattleField.Side.Defender, BattleField.Position.L1);
+			primaryEffect = this.CreateGuideArrowAtCell(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhandouzhiyin-10"), BattleField.Side.Defender, BattleField.Position.L1);
 			effectLeft = this.CreateRedLoopAtCell(BattleField.Side.Attacker, BattleField.Position.R1);
 			effectMiddle = this.CreateRedLoopAtCell(BattleField.Side.Defender, BattleField.Position.L1);
 			yield return WaitFactory.CreateTimeWait(2f);
@@ -93,12 +93,12 @@ namespace App.Tutorial
 			UnityEngine.Object.Destroy(effectMiddle);
 			// Battle resumes until the handler sees unit 1001 begin a turn; the handler pauses
 			// again and releases the wait.
-			GameGlobals.abht().GetBattleManager().SetPaused(false);
+			GameGlobals.GetInstance().GetBattleManager().SetPaused(false);
 			this.UnitTurnStarted = (BattleUnitConfig ai, int skillid) =>
 			{
-				if(ai.aabx == 1001)
+				if(ai.Id == 1001)
 				{
-					GameGlobals.abht().GetBattleManager().SetPaused(true);
+					GameGlobals.GetInstance().GetBattleManager().SetPaused(true);
 					next = true;
 				}
 			};
@@ -118,18 +118,18 @@ namespace App.Tutorial
 			// that waits for an energy change.
 			uiSlot.isFinished = true;
 			// Arrow sits 143 UI units below the skill icon; the last arrow uses 60.
-			primaryEffect = this.CreateGuideArrowAtPosition(GameGlobals.abht().GetDataManager().vje().vcj("zhandouzhiyin-11"), (int)iconPosition.x, (int)iconPosition.y - 143, 0);
+			primaryEffect = this.CreateGuideArrowAtPosition(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhandouzhiyin-11"), (int)iconPosition.x, (int)iconPosition.y - 143, 0);
 			yield return WaitFactory.CreateTimeWait(2f);
 
 			UnityEngine.Object.Destroy(refreshIcon);
 			UnityEngine.Object.Destroy(primaryEffect);
-			GameGlobals.abht().GetBattleManager().SetPaused(false);
+			GameGlobals.GetInstance().GetBattleManager().SetPaused(false);
 			// The steps wait in turn for units 1001, 1002 and 1001 to begin a turn.
 			this.UnitTurnStarted = (BattleUnitConfig ai, int skillid) =>
 			{
-				if(ai.aabx == 1002)
+				if(ai.Id == 1002)
 				{
-					GameGlobals.abht().GetBattleManager().SetPaused(true);
+					GameGlobals.GetInstance().GetBattleManager().SetPaused(true);
 					next = true;
 				}
 			};
@@ -140,17 +140,17 @@ namespace App.Tutorial
 			}
 			this.UnitTurnStarted = null;
 			refreshIcon = this.CreateRefreshEffect();
-			primaryEffect = this.CreateGuideArrowAtPosition(GameGlobals.abht().GetDataManager().vje().vcj("zhandouzhiyin-12"), (int)iconPosition.x, (int)iconPosition.y - 143, 0);
+			primaryEffect = this.CreateGuideArrowAtPosition(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhandouzhiyin-12"), (int)iconPosition.x, (int)iconPosition.y - 143, 0);
 			yield return WaitFactory.CreateTimeWait(2f);
 
 			UnityEngine.Object.Destroy(primaryEffect);
 			UnityEngine.Object.Destroy(refreshIcon);
-			GameGlobals.abht().GetBattleManager().SetPaused(false);
+			GameGlobals.GetInstance().GetBattleManager().SetPaused(false);
 			this.UnitTurnStarted = (BattleUnitConfig ai, int skillid) =>
 			{
-				if(ai.aabx == 1001)
+				if(ai.Id == 1001)
 				{
-					GameGlobals.abht().GetBattleManager().SetPaused(true);
+					GameGlobals.GetInstance().GetBattleManager().SetPaused(true);
 					next = true;
 				}
 			};
@@ -161,17 +161,17 @@ namespace App.Tutorial
 			}
 			this.UnitTurnStarted = null;
 			refreshIcon = this.CreateRefreshEffect();
-			primaryEffect = this.CreateGuideArrowAtPosition(GameGlobals.abht().GetDataManager().vje().vcj("zhandouzhiyin-13"), (int)iconPosition.x, (int)iconPosition.y - 143, 0);
+			primaryEffect = this.CreateGuideArrowAtPosition(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhandouzhiyin-13"), (int)iconPosition.x, (int)iconPosition.y - 143, 0);
 			yield return WaitFactory.CreateTimeWait(2f);
 
 			UnityEngine.Object.Destroy(primaryEffect);
 			UnityEngine.Object.Destroy(refreshIcon);
-			primaryEffect = this.CreateGuideArrowAtPosition(GameGlobals.abht().GetDataManager().vje().vcj("zhandouzhiyin-14"), (int)iconPosition.x, (int)iconPosition.y - 60, 0);
+			primaryEffect = this.CreateGuideArrowAtPosition(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhandouzhiyin-14"), (int)iconPosition.x, (int)iconPosition.y - 60, 0);
 			uiSlot.isFinished = false;
 			// Unpauses on the first energy change from any position, not only the pointed skill.
 			this.EnergyChanged = (int position) =>
 			{
-				GameGlobals.abht().GetBattleManager().SetPaused(false);
+				GameGlobals.GetInstance().GetBattleManager().SetPaused(false);
 				next = true;
 			};
 			next = false;
@@ -184,7 +184,7 @@ namespace App.Tutorial
 			// Pauses at the next round start so the closing dialog opens with the battle still.
 			this.RoundStarted = () =>
 			{
-				GameGlobals.abht().GetBattleManager().SetPaused(true);
+				GameGlobals.GetInstance().GetBattleManager().SetPaused(true);
 				next = true;
 			};
 			next = false;
@@ -194,11 +194,11 @@ namespace App.Tutorial
 			}
 			this.RoundStarted = null;
 
-			dialogWindow = GameGlobals.abht().GetGuiManager().acqf(false) as StoryTalkView;
+			dialogWindow = GameGlobals.GetInstance().GetGuiManager().OpenStoryTalk(false) as StoryTalkView;
 			dialogData = dialogWindow.DataContext as StoryTalkViewModel;
-			dialogData.PlayerName = this.FindUnitById(1001).aaca;
+			dialogData.PlayerName = this.FindUnitById(1001).Name;
 			dialogData.NpcImage = "NPCPic/taishanglaojun";
-			dialogData.Information = GameGlobals.abht().GetDataManager().vje().vcj("zhandouzhiyin-15");
+			dialogData.Information = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhandouzhiyin-15");
 			dialogWindow.talkCondition = new StoryTalkView.TalkCondition(self =>
 			{
 				next = true;
@@ -210,7 +210,7 @@ namespace App.Tutorial
 				yield return null;
 			}
 			// Final unpause: after the last dialog the battle runs with no further hooks.
-			GameGlobals.abht().GetBattleManager().SetPaused(false);
+			GameGlobals.GetInstance().GetBattleManager().SetPaused(false);
 		}
 
 		public TutorialScene()

@@ -28,12 +28,6 @@ namespace App.Tweening
 			change = to - start;
 		}
 
-		// Evaluate under its obfuscated name, which callers use.
-		public float adca(float time)
-		{
-			return Evaluate(time);
-		}
-
 		public float Evaluate(float time)
 		{
 			// A zero or negative duration yields the end value at once and never calls the easing

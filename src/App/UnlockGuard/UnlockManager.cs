@@ -30,7 +30,7 @@ namespace App.UnlockGuard
 			public void OnErrorCodeReceived(ArmyEvent args)
 			{
 				RangeRecord record = args as RangeRecord;
-				if (Enumerable.Contains<int>(this.Setting.AutoUnlockByErrors, record.abfg))
+				if (Enumerable.Contains<int>(this.Setting.AutoUnlockByErrors, record.Min))
 				{
 					this.Owner.EndLoading(this.Key);
 				}
@@ -91,11 +91,11 @@ namespace App.UnlockGuard
 				}
 				if (handler.Setting.AutoUnlockByErrors.Length > 0)
 				{
-					this.subscriptions.SubscribeDefault(MessageKeys.abab, new Action<ArmyEvent>(handler.OnErrorCodeReceived));
+					this.subscriptions.SubscribeDefault(MessageKeys.ErrorUpdate, new Action<ArmyEvent>(handler.OnErrorCodeReceived));
 				}
 				if (handler.Setting.AutoUnlockByPacketType.Length > 0)
 				{
-					this.subscriptions.SubscribeDefault(MessageKeys.abab, new Action<ArmyEvent>(handler.OnPacketTypeReceived));
+					this.subscriptions.SubscribeDefault(MessageKeys.ErrorUpdate, new Action<ArmyEvent>(handler.OnPacketTypeReceived));
 				}
 			}
 		}
@@ -136,12 +136,12 @@ namespace App.UnlockGuard
 				{
 					if (this.tinyLoading == null)
 					{
-						this.tinyLoading = GameGlobals.abht().GetGuiManager().acpw(null, GameGlobals.abht().GetDataManager().vje().vcj("ruowangluo-tishi1"));
+						this.tinyLoading = GameGlobals.GetInstance().GetGuiManager().ShowTinyLoading(null, GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("ruowangluo-tishi1"));
 					}
 					return;
 				}
 			}
-			GameGlobals.abht().GetGuiManager().acpy();
+			GameGlobals.GetInstance().GetGuiManager().HideTinyLoading();
 			this.tinyLoading = null;
 		}
 	}

@@ -27,12 +27,6 @@ namespace App.VectorTweening
 			ZTween.SetEndValue(target.z);
 		}
 
-		// Evaluate under the names callers use (adck is its obfuscated name).
-		public Vector3 adck(float time)
-		{
-			return Evaluate(time);
-		}
-
 		public Vector3 GetValue(float time)
 		{
 			return Evaluate(time);

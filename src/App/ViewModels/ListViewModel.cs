@@ -50,7 +50,7 @@ namespace App.ViewModels
             imageBrush.Sprite = "fasong";
             // Runs after the items are added, so the bound value starts out holding the eight
             // labels.
-            geb(MProperty, M);
+            SetValue(MProperty, M);
         }
 
         protected override void OnPropertyChanged(BindableProperty p, object oldValue, object newValue)

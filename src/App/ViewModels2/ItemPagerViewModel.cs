@@ -61,11 +61,11 @@ namespace App.ViewModels2
 			if(pages.Count <= 0)
 			{
 				pages.Add(new PageItemViewModel(items[12], 0));
-                geb(IsSkillProperty, App2.GuiCore.Visibility.Hidden);
-                geb(CloseXProperty, 150);
+                SetValue(IsSkillProperty, App2.GuiCore.Visibility.Hidden);
+                SetValue(CloseXProperty, 150);
 			}
-			geb(PageSourceProperty, pages);
-			geb(TotalPageProperty, pages.Count);
+			SetValue(PageSourceProperty, pages);
+			SetValue(TotalPageProperty, pages.Count);
 		}
 
         public void LoadItems()
@@ -75,9 +75,9 @@ namespace App.ViewModels2
 			for (int i = 1; i < 14; i++)
 			{
 				ItemInfo _data = new ItemInfo();
-				_data.description = GameGlobals.abht().GetDataManager().vlb().GetItem(i).urv.des;
+				_data.description = GameGlobals.GetInstance().GetDataManager().BattleFailure().GetItem(i).urv.des;
 				_data.slot = i;
-				_data.maxValue = GameGlobals.abht().GetDataManager().vlb().GetItem(i).urv.GetPriority();
+				_data.maxValue = GameGlobals.GetInstance().GetDataManager().BattleFailure().GetItem(i).urv.GetPriority();
 				items.Add(_data);
 			}
 			UpdateScores();
@@ -87,12 +87,12 @@ namespace App.ViewModels2
 		{
 			float count = 0;
 			int key = 0;
-			int isUserLevel4 = GameGlobals.GetMainPlayer().ztb().zxp;
+			int isUserLevel4 = GameGlobals.GetMainPlayer().GetActorInfo().Defence;
 			if(isUserLevel4 >= GameConstants.GameConstants2.qea)
 				key++;
 			if(isUserLevel4 >= GameConstants.GameConstants2.qeb)
 				key++;
-			List<Vitals2> list = GameGlobals.abht().GetLocalPlayerState().Tasks;
+			List<Vitals2> list = GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
 			foreach(Vitals2 partner in list)
 			{
 				if(partner.GetStamina() == GameConstants.GameConstants2.qdr || partner.GetStamina() == GameConstants.GameConstants2.qds)
@@ -101,13 +101,13 @@ namespace App.ViewModels2
 				}
 			}
 			int Lv = 0;
-			if(GameGlobals.GetMainPlayer().ztb().zxp >= GameConstants.GameConstants2.qdw)
+			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdw)
 				Lv ++;
-			if(GameGlobals.GetMainPlayer().ztb().zxp >= GameConstants.GameConstants2.qdx)
+			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdx)
 				Lv ++;
-			if(GameGlobals.GetMainPlayer().ztb().zxp >= GameConstants.GameConstants2.qdy)
+			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdy)
 				Lv ++;
-			if(GameGlobals.GetMainPlayer().ztb().zxp >= GameConstants.GameConstants2.qdz)
+			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdz)
 				Lv ++;
 			// The count is divided by the unlocked capacity, e.g. 3 matching partners with key 1
 			// and Lv 2 gives 3/4 of _max.
@@ -117,7 +117,7 @@ namespace App.ViewModels2
 		private float Calc2(int _max)
 		{
 			// Divides by the player value zxp; a zero there gives infinity.
-			return GameGlobals.abht().GetLocalPlayerState().Collection.wes * 2f / GameGlobals.GetMainPlayer().ztb().zxp * _max;
+			return GameGlobals.GetInstance().GetLocalPlayerState().Collection.SelectedCollectionId * 2f / GameGlobals.GetMainPlayer().GetActorInfo().Defence * _max;
 		}
 
 		/// <summary>
@@ -147,14 +147,14 @@ namespace App.ViewModels2
 		/// </summary>
 		public void UpdateScores()
 		{
-			PlayerState vLa = GameGlobals.abht().GetLocalPlayerState();
+			PlayerState vLa = GameGlobals.GetInstance().GetLocalPlayerState();
 			// Defaults of 1 keep the later divisions finite when partners are locked.
 			float count = 1;
 			float key = 1;
 			if(vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_PARTNER))
 			{
 				items[0].score = Calc1(items[0].maxValue);
-				count = GameGlobals.abht().GetLocalPlayerState().Tasks.Count;
+				count = GameGlobals.GetInstance().GetLocalPlayerState().Tasks.Count;
 				key = vLa.CountRoleEquipments(vLa.GetActiveTaskTargets());
 			}
 			else
@@ -166,7 +166,7 @@ namespace App.ViewModels2
 				// Nine equipment slots per partner are assumed; e.g. 18 items over 4 partners
 				// gives 18/36, half of the maximum.
 				items[1].score = (key / (count * 9)) * items[1].maxValue;
-				items[3].score = (vLa.GetTotalEquipLevel() / ((float)vLa.EquipSlots.Count * GameGlobals.GetMainPlayer().ztb().zxp)) * items[3].maxValue;
+				items[3].score = (vLa.GetTotalEquipLevel() / ((float)vLa.EquipSlots.Count * GameGlobals.GetMainPlayer().GetActorInfo().Defence)) * items[3].maxValue;
 			}
 			else
 			{
@@ -184,7 +184,7 @@ namespace App.ViewModels2
 			if(vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_SKILL) && vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_PARTNER))
 			{
 				items[2].score = (vLa.CountSkillUses(vLa.GetActiveTaskTargets()) / count) * items[2].maxValue;
-				items[4].score = (vLa.SumSkillPower(vLa.GetActiveTaskTargets()) / ((float)GameGlobals.abht().GetLocalPlayerState().Tasks.Count * GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxp)) * items[4].maxValue;
+				items[4].score = (vLa.SumSkillPower(vLa.GetActiveTaskTargets()) / ((float)GameGlobals.GetInstance().GetLocalPlayerState().Tasks.Count * GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence)) * items[4].maxValue;
 			}
 			else
 			{
@@ -193,7 +193,7 @@ namespace App.ViewModels2
 			}
 			if(vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_ANIMAL))
 			{
-				items[5].score = (float)((vLa.GetCurrentDailyValue() * 3.3) / GameGlobals.GetMainPlayer().ztb().zxp * items[5].maxValue);
+				items[5].score = (float)((vLa.GetCurrentDailyValue() * 3.3) / GameGlobals.GetMainPlayer().GetActorInfo().Defence * items[5].maxValue);
 			}
 			else
 			{
@@ -228,7 +228,7 @@ namespace App.ViewModels2
 			{
 				// If psp() and the product are both integers, the division truncates before it is
 				// scaled.
-				items[11].score = GameGlobals.abht().SearchGod.psp() / (GameGlobals.abht().SearchGod.psd.Count * GameGlobals.GetMainPlayer().ztb().zxp) * items[11].maxValue;
+				items[11].score = GameGlobals.GetInstance().SearchGod.psp() / (GameGlobals.GetInstance().SearchGod.psd.Count * GameGlobals.GetMainPlayer().GetActorInfo().Defence) * items[11].maxValue;
 			}
 			else
 			{
@@ -255,7 +255,7 @@ namespace App.ViewModels2
 				var ad = newValue as PageItemViewModel;
 				if(ad != null)
 				{
-                    geb(PageProperty, ad.PageNumber);
+                    SetValue(PageProperty, ad.PageNumber);
 					PageKind = ad.Kind;
 				}
 			}

@@ -37,47 +37,47 @@ namespace App.Views2
 			switch (data.PageKind)
 			{
 			case 1:
-				GameGlobals.abht().GetGuiManager().actd(typeof(FormationPanel));
+				GameGlobals.GetInstance().GetGuiManager().OpenPlayer(typeof(FormationPanel));
 				break;
 			// Kind 8 opens the panel call with no type.
 			case 8:
-				GameGlobals.abht().GetGuiManager().actd(null);
+				GameGlobals.GetInstance().GetGuiManager().OpenPlayer(null);
 				break;
 			case 9:
-				GameGlobals.abht().GetGuiManager().actd(typeof(TalentTabPage));
+				GameGlobals.GetInstance().GetGuiManager().OpenPlayer(typeof(TalentTabPage));
 				break;
 			case 2:
-				GameGlobals.abht().GetGuiManager().acte ();
+				GameGlobals.GetInstance().GetGuiManager().OpenArmor ();
 				break;
 			case 11:
 				// The static flag is set before opening the panel so it picks the tab when it
 				// loads.
 				EquipEnchantPanel.OpenEnchantTabOnLoad = true;
-				GameGlobals.abht().GetGuiManager().acte();
+				GameGlobals.GetInstance().GetGuiManager().OpenArmor();
 				break;
 			case 4:
 				EquipEnchantPanel.OpenArmorTabOnLoad = true;
-				GameGlobals.abht().GetGuiManager().acte();
+				GameGlobals.GetInstance().GetGuiManager().OpenArmor();
 				break;
 			// Kinds 3 and 5 share one destination, and any other value falls back to it.
 			case 3:
 			case 5:
-				GameGlobals.abht().GetGuiManager().acrp();
+				GameGlobals.GetInstance().GetGuiManager().OpenSkill();
 				break;
 			case 6:
-				GameGlobals.abht().GetGuiManager().acsb();
+				GameGlobals.GetInstance().GetGuiManager().OpenAnimal();
 				break;
 			case 7:
-				GameGlobals.abht().GetGuiManager().acsg();
+				GameGlobals.GetInstance().GetGuiManager().OpenMount();
 				break;
 			case 10:
-				GameGlobals.abht().GetGuiManager().acto();
+				GameGlobals.GetInstance().GetGuiManager().OpenTalisman();
 				break;
 			case 12:
-				GameGlobals.abht().GetGuiManager().acqs();
+				GameGlobals.GetInstance().GetGuiManager().OpenSearchGod();
 				break;
 			default:
-				GameGlobals.abht().GetGuiManager().acrp();
+				GameGlobals.GetInstance().GetGuiManager().OpenSkill();
 				break;
 			}
 		}

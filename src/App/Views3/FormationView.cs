@@ -13,10 +13,10 @@ namespace App.Views3 {
 
         public event vf.ctm ChoiceMade {
             add {
-                gdw(Choice, value);
+                AddEventHandler(Choice, value);
             }
             remove {
-                gdx(Choice, value);
+                RemoveEventHandler(Choice, value);
             }
         }
 
@@ -34,7 +34,7 @@ namespace App.Views3 {
 
         private void RaiseChoice (int a, int b, int c)
         {
-            this.gdy(FormationView.Choice, new object[] {
+            this.RaiseEvent(FormationView.Choice, new object[] {
                             a,
                             b,
                             c

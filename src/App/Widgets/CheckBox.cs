@@ -35,20 +35,20 @@ namespace App.Widgets
 
         public int ButtonWidth
         {
-            set => geb(CheckBox.ButtonWidthProperty, value);
+            set => SetValue(CheckBox.ButtonWidthProperty, value);
             get => (int)GetEffectiveValue(CheckBox.ButtonWidthProperty);
         }
 
         public int ButtonHeight
         {
-            set => geb(CheckBox.ButtonHeightProperty, value);
+            set => SetValue(CheckBox.ButtonHeightProperty, value);
             get => (int)GetEffectiveValue(CheckBox.ButtonHeightProperty);
         }
 
         public bool Checked
         {
-            set => geb(CheckBox.CheckedProperty, value);
-            get => (bool)gec(CheckBox.CheckedProperty);
+            set => SetValue(CheckBox.CheckedProperty, value);
+            get => (bool)GetValue(CheckBox.CheckedProperty);
         }
         /// <summary>
         /// Runs the base generation to its end, reporting one unit of loader work per step, and

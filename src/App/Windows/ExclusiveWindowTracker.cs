@@ -70,24 +70,24 @@ namespace App.Windows
 		private void ShowPrevUIWeek(Type type)
         {
 			if (type == typeof(ArmorCompound.ArmorCompoundPanel)) {
-				GameGlobals.abht ().GetGuiManager().acte ();
+				GameGlobals.GetInstance ().GetGuiManager().OpenArmor ();
 				return;
 			}
 			if (type == typeof(Assistant.UI.AssistantPanel)) {
-				GameGlobals.abht ().GetGuiManager().acra ();
+				GameGlobals.GetInstance ().GetGuiManager().OpenAssistant ();
 				return;
 			}
 			if (type == typeof(Activities3.ActivityPanel3)) {
 				// The stored activity type picks which activity window to reopen; any other value
 				// opens nothing but still returns.
-				object objelm = GameGlobals.abht ().GetUiManager().voo ("create:activitytype");
+				object objelm = GameGlobals.GetInstance ().GetUiManager().voo ("create:activitytype");
 				ActivityList.ActivityListModel.ActivityType acttype = (ActivityList.ActivityListModel.ActivityType)objelm;
 				switch (acttype) {
 				case ActivityList.ActivityListModel.ActivityType.Everyday:
-					GameGlobals.abht ().GetGuiManager().acuf ();
+					GameGlobals.GetInstance ().GetGuiManager().OpenEverydayActivity ();
 					break;
 				case ActivityList.ActivityListModel.ActivityType.LimitedTime:
-					GameGlobals.abht ().GetGuiManager().acui ();
+					GameGlobals.GetInstance ().GetGuiManager().OpenLimitedTimeActivity ();
 					break;
 				default:
 					break;
@@ -95,173 +95,173 @@ namespace App.Windows
 				return;
 			}
 			if (type == typeof(Animal.Dialog.AnimalDialog)) {
-				GameGlobals.abht().GetGuiManager().acsb();
+				GameGlobals.GetInstance().GetGuiManager().OpenAnimal();
 				return;
 			}
 			if (type == typeof(ArmyPanels.ArmyPage)) {
 				// The army page reopens only while this check holds; otherwise the type stays on
 				// the stack and nothing opens.
-				if (GameGlobals.abht().GetLocalPlayerState().wah.hat()) {
-					GameGlobals.abht().GetGuiManager().acre();
+				if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.hat()) {
+					GameGlobals.GetInstance().GetGuiManager().OpenArmy();
 				}
 				return;
 			}
 			if (type == typeof(ArmyBattleView.ArmyBattleView2)) {
-				GameGlobals.abht().GetGuiManager().acue();
+				GameGlobals.GetInstance().GetGuiManager().OpenArmyBattle();
 				return;
 			}
 			if (type == typeof(ArmyBattles.ArmyBattleMapView)) {
-				GameGlobals.abht().GetGuiManager().acud();
+				GameGlobals.GetInstance().GetGuiManager().OpenArmyBattleMap();
 				return;
 			}
 			if (type == typeof(AuctionView.AuctionView3)) {
-				GameGlobals.abht().GetGuiManager().acuh();
+				GameGlobals.GetInstance().GetGuiManager().OpenAuction();
 				return;
 			}
 			if (type == typeof(global::Bag.Views.BagWindow)) {
-				GameGlobals.abht().GetGuiManager().acrc();
+				GameGlobals.GetInstance().GetGuiManager().OpenBag();
 				return;
 			}
 			// During a battle the dungeon window is not reopened and falls through to the end,
 			// which drops it from the stack.
-			if (type == typeof(DungeonWindow.DungeonWindow) && !GameGlobals.abht().GetLocalPlayerState().Notices.IsBattle) {
-				GameGlobals.abht().GetGuiManager().acro();
+			if (type == typeof(DungeonWindow.DungeonWindow) && !GameGlobals.GetInstance().GetLocalPlayerState().Notices.IsBattle) {
+				GameGlobals.GetInstance().GetGuiManager().OpenDungeon();
 				return;
 			}
 			if (type == typeof(DungeonHeroes.DungeonHeroPanel)) {
-				GameGlobals.abht().GetGuiManager().acqo();
+				GameGlobals.GetInstance().GetGuiManager().OpenDungeonHero();
 				return;
 			}
 			if (type == typeof(DungeonRaids.DungeonRaidsPanel)) {
-				GameGlobals.abht().GetGuiManager().acrq();
+				GameGlobals.GetInstance().GetGuiManager().OpenDungeonRaids();
 				return;
 			}
 			if (type == typeof(global::GrowingLines.GrowingLineView)) {
-				GameGlobals.abht().GetGuiManager().actm();
+				GameGlobals.GetInstance().GetGuiManager().OpenGrowingLine();
 				return;
 			}
 			if (type == typeof(Inheritance.InheritancePanel)) {
-				GameGlobals.abht().GetGuiManager().acrm();
+				GameGlobals.GetInstance().GetGuiManager().OpenInheritance();
 				return;
 			}
 			if (type == typeof(IslandPages.IslandPage)) {
-				GameGlobals.abht().GetGuiManager().acun();
+				GameGlobals.GetInstance().GetGuiManager().OpenIsland();
 				return;
 			}
 			if (type == typeof(App.Shops.LimitShopView)) {
-				GameGlobals.abht().GetGuiManager().acqr();
+				GameGlobals.GetInstance().GetGuiManager().OpenLimitShop();
 				return;
 			}
 			if (type == typeof(LoginRewardUI.LoginRewardPage)) {
-				GameGlobals.abht().GetGuiManager().acuo();
+				GameGlobals.GetInstance().GetGuiManager().OpenLoginReward();
 				return;
 			}
 			if (type == typeof(LuckyPartnerUi.UILuckyPartner)) {
-				GameGlobals.abht().GetGuiManager().acqz();
+				GameGlobals.GetInstance().GetGuiManager().OpenLuckyPartner();
 				return;
 			}
 			if (type == typeof(App.LuckyTurntable.LuckyTurntableView)) {
-				GameGlobals.abht().GetGuiManager().acup();
+				GameGlobals.GetInstance().GetGuiManager().OpenWorshipGod();
 				return;
 			}
 			if (type == typeof(App.Explore.ExploreEntryView)) {
-				GameGlobals.abht().GetGuiManager().acuk();
+				GameGlobals.GetInstance().GetGuiManager().OpenMisteriosoExplore();
 				return;
 			}
 			if (type == typeof(MountUi.MountPanel)) {
-				GameGlobals.abht().GetGuiManager().acsg();
+				GameGlobals.GetInstance().GetGuiManager().OpenMount();
 				return;
 			}
 			if (type == typeof(ShopUI.NormalShopPanel)) {
-				GameGlobals.abht().GetGuiManager().acqp();
+				GameGlobals.GetInstance().GetGuiManager().OpenNormalShop();
 				return;
 			}
 			if (type == typeof(OnlineRewards.OnlineRewardSignPanel)) {
-				GameGlobals.abht().GetGuiManager().actu();
+				GameGlobals.GetInstance().GetGuiManager().OpenOnlineRewardSign();
 				return;
 			}
 			if (type == typeof(App.OtherPlayerView.OtherPlayerPage)) {
-				GameGlobals.abht().GetGuiManager().actv();
+				GameGlobals.GetInstance().GetGuiManager().OpenOtherPlayer();
 				return;
 			}
 			if (type == typeof(App.Partner.Recruit.PartnerRecruitWindow)) {
-				GameGlobals.abht().GetGuiManager().actb();
+				GameGlobals.GetInstance().GetGuiManager().OpenPartnerRecruit();
 				return;
 			}
 			if (type == typeof(App.Partner.Warehouse.PartnerWarehouseWindow)) {
-				GameGlobals.abht().GetGuiManager().actc();
+				GameGlobals.GetInstance().GetGuiManager().OpenPartnerWarehouse();
 				return;
 			}
 			if (type == typeof(PlayerUi2.PlayerPanel)) {
-				GameGlobals.abht().GetGuiManager().actd(null);
+				GameGlobals.GetInstance().GetGuiManager().OpenPlayer(null);
 				return;
 			}
 			if (type == typeof(PubUI.PubPage)) {
-				GameGlobals.abht().GetGuiManager().acrk();
+				GameGlobals.GetInstance().GetGuiManager().OpenPub();
 				return;
 			}
 			if (type == typeof(QuestPanels.QuestPanel)) {
-				GameGlobals.abht().GetGuiManager().acsd();
+				GameGlobals.GetInstance().GetGuiManager().OpenQuest();
 				return;
 			}
 			if (type == typeof(Rank.Panels.RankPanel)) {
-				GameGlobals.abht().GetGuiManager().acrj();
+				GameGlobals.GetInstance().GetGuiManager().OpenRank();
 				return;
 			}
 			if (type == typeof(App.GodUi.GodDetailWindow)) {
-				GameGlobals.abht().GetGuiManager().acqs();
+				GameGlobals.GetInstance().GetGuiManager().OpenSearchGod();
 				return;
 			}
 			if (type == typeof(SkillPanels.SkillPanel2)) {
-				GameGlobals.abht().GetGuiManager().acrp();
+				GameGlobals.GetInstance().GetGuiManager().OpenSkill();
 				return;
 			}
 			if (type == typeof(App.Social.SocialPanel)) {
-				GameGlobals.abht().GetGuiManager().acqt();
+				GameGlobals.GetInstance().GetGuiManager().OpenSocialAndWhisper();
 				return;
 			}
 			if (type == typeof(SoulPages.SoulPage)) {
-				GameGlobals.abht().GetGuiManager().actx();
+				GameGlobals.GetInstance().GetGuiManager().OpenSoul();
 				return;
 			}
 			if (type == typeof(App.Systems.SystemPanel)) {
-				GameGlobals.abht().GetGuiManager().acsf();
+				GameGlobals.GetInstance().GetGuiManager().OpenSystem();
 				return;
 			}
 			if (type == typeof(global::Ui.Talisman.TalismanPanel)) {
-				GameGlobals.abht().GetGuiManager().acto();
+				GameGlobals.GetInstance().GetGuiManager().OpenTalisman();
 				return;
 			}
 			if (type == typeof(global::Ui.VipPay.VipPayPanel)) {
-				GameGlobals.abht().GetGuiManager().actt();
+				GameGlobals.GetInstance().GetGuiManager().actt();
 				return;
 			}
 			if (type == typeof(App.WorldMap.Views.WorldMapWindow)) {
-				GameGlobals.abht().GetGuiManager().acta();
+				GameGlobals.GetInstance().GetGuiManager().OpenWorldMap();
 				return;
 			}
 			if (type == typeof(Chat3.ChatPanel)) {
-				GameGlobals.abht().GetGuiManager().acqw();
+				GameGlobals.GetInstance().GetGuiManager().OpenChatRoom();
 				return;
 			}
 			if (type == typeof(global::ConsumerTips.ConsumerTipsPanel)) {
-				GameGlobals.abht().GetGuiManager().actw();
+				GameGlobals.GetInstance().GetGuiManager().OpenConsumerTips();
 				return;
 			}
 			if (type == typeof(GoodsCompound.GoodsCompoundWindow)) {
-				GameGlobals.abht().GetGuiManager().acqh();
+				GameGlobals.GetInstance().GetGuiManager().OpenGoodsCompound();
 				return;
 			}
 			if (type == typeof(App.ShareShowOff.ShareShowOffPage)) {
-				GameGlobals.abht().GetGuiManager().acqt();
+				GameGlobals.GetInstance().GetGuiManager().OpenSocialAndWhisper();
 				return;
 			}
 			if (type == typeof(Game.RankUp.RankUpView)) {
-				GameGlobals.abht().GetGuiManager().acqt();
+				GameGlobals.GetInstance().GetGuiManager().OpenSocialAndWhisper();
 				return;
 			}
 			if (type == typeof(App.Activities.ActivityWindow)) {
-				GameGlobals.abht().GetGuiManager().acuv();
+				GameGlobals.GetInstance().GetGuiManager().OpenOperate();
 				return;
 			}
 			// A type with no reopen branch, or a dungeon window during battle, is dropped so it is

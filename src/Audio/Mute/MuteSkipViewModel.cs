@@ -24,12 +24,12 @@ namespace Audio.Mute
 
             _handlerManager.SubscribeDefault(MessageKeys.BattleStart, new System.Action<ArmyEvent>(delegate(ArmyEvent reason)
             {
-                geb(SkipBtnVisibility, GuiCore.Visibility.Hidden);
+                SetValue(SkipBtnVisibility, GuiCore.Visibility.Hidden);
             }));
 
             _handlerManager.SubscribeDefault(MessageKeys.BattleEnd, new System.Action<ArmyEvent>(delegate(ArmyEvent reason)
             {
-                geb(SkipBtnVisibility, GuiCore.Visibility.Visible);
+                SetValue(SkipBtnVisibility, GuiCore.Visibility.Visible);
             }));
         }
 
@@ -42,7 +42,7 @@ namespace Audio.Mute
             base.OnPropertyChanged(prop, oldValue, newValue);
             if (prop == Mute)
             {
-                GameGlobals.abht().GetInteractionManager().Mute = (bool)newValue;
+                GameGlobals.GetInstance().GetInteractionManager().Mute = (bool)newValue;
             }
         }
 

@@ -202,8 +202,6 @@ namespace Client.Platform {
         // the declaration order).
         public int xut() { return SdkVersion; }
 
-        public string xux(string name) { return GetAppSetting(name); }
-
         // Called by GameGlobals every frame; nothing here polls per frame (SDK messages come in
         // through HandleSdkMessage), so it does nothing.
         public void Tick() { }

@@ -80,7 +80,7 @@ namespace Client.Utilities
             // as a wallet id, and an unknown wallet id falls back to MONEY in ToWalletType.
             if (rewardId > 140000 && rewardId < 169999)
             {
-                ItemRecord equip = GameGlobals.abht().GetDataManager().vjg().GetItem(rewardId).Value;
+                ItemRecord equip = GameGlobals.GetInstance().GetDataManager().Item().GetItem(rewardId).Value;
                 return ColorPalette.GetLevelColor(equip.GetStat12()) + equip.name;
             }
             return GetWalletText(ToWalletType(rewardId), false);
@@ -93,7 +93,7 @@ namespace Client.Utilities
         /// </summary>
         public static string FormatLargeNumber(int num)
         {
-            TextLocalizer language = GameGlobals.abht().GetDataManager().vje();
+            TextLocalizer language = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             if (num < 1000000)
             {
                 return num.ToString();
@@ -121,17 +121,17 @@ namespace Client.Utilities
             switch (ethnicity)
             {
                 case EthnicityType.Animal:
-                    return GameGlobals.abht().GetDataManager().vje().Localize("huoban-dongwu");
+                    return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("huoban-dongwu");
                 case EthnicityType.Dragon:
-                    return GameGlobals.abht().GetDataManager().vje().Localize("huoban-longzu");
+                    return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("huoban-longzu");
                 case EthnicityType.Human:
-                    return GameGlobals.abht().GetDataManager().vje().Localize("huoban-renzu");
+                    return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("huoban-renzu");
                 case EthnicityType.Immortal:
-                    return GameGlobals.abht().GetDataManager().vje().Localize("huoban-xianzu");
+                    return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("huoban-xianzu");
                 case EthnicityType.Machine:
-                    return GameGlobals.abht().GetDataManager().vje().Localize("huoban-jixie");
+                    return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("huoban-jixie");
                 case EthnicityType.Monster:
-                    return GameGlobals.abht().GetDataManager().vje().Localize("huoban-yaozu");
+                    return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("huoban-yaozu");
             }
             return "";
         }
@@ -141,21 +141,21 @@ namespace Client.Utilities
             switch (weaponType)
             {
                 case WeaponType.DualWield:
-                    return GameGlobals.abht().GetDataManager().vje().Translate("huoban-wuqixianding7", highlight);
+                    return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding7", highlight);
                 case WeaponType.Empty:
-                    return GameGlobals.abht().GetDataManager().vje().Translate("huoban-wuqixianding1", highlight);
+                    return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding1", highlight);
                 case WeaponType.F:
-                    return GameGlobals.abht().GetDataManager().vje().Translate("huoban-wuqixianding4", highlight);
+                    return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding4", highlight);
                 case WeaponType.Gloves:
-                    return GameGlobals.abht().GetDataManager().vje().Translate("huoban-wuqixianding2", highlight);
+                    return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding2", highlight);
                 case WeaponType.Gun:
-                    return GameGlobals.abht().GetDataManager().vje().Translate("huoban-wuqixianding6", highlight);
+                    return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding6", highlight);
                 case WeaponType.Sword:
-                    return GameGlobals.abht().GetDataManager().vje().Translate("huoban-wuqixianding5", highlight);
+                    return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding5", highlight);
                 case WeaponType.TwoHanded:
-                    return GameGlobals.abht().GetDataManager().vje().Translate("huoban-wuqixianding3", highlight);
+                    return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding3", highlight);
                 case WeaponType.Wand:
-                    return GameGlobals.abht().GetDataManager().vje().Translate("huoban-wuqixianding4", highlight);
+                    return GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("huoban-wuqixianding4", highlight);
             }
             return "";
         }
@@ -167,7 +167,7 @@ namespace Client.Utilities
         {
             int needSlot = (int)equipSlot;
             bool result = false;
-            foreach (var item in GameGlobals.abht().GetLocalPlayerState().vyw[0].GetEntries())
+            foreach (var item in GameGlobals.GetInstance().GetLocalPlayerState().RoleList[0].GetEntries())
             {
                 if (needSlot == item.slot)
                 {
@@ -351,7 +351,7 @@ namespace Client.Utilities
         public static string GetWalletLabel(int walletId, bool highlight)
         {
             string result = "null";
-            TextLocalizer language = GameGlobals.abht().GetCurrentUserData();
+            TextLocalizer language = GameGlobals.GetInstance().GetCurrentUserData();
             switch (walletId)
             {
                 case 1:
@@ -412,7 +412,7 @@ namespace Client.Utilities
         public static string GetWalletText(WalletType walletType, bool highlight)
         {
             string result = "null";
-            TextLocalizer language = GameGlobals.abht().GetCurrentUserData();
+            TextLocalizer language = GameGlobals.GetInstance().GetCurrentUserData();
             switch (walletType)
             {
                 case WalletType.BLUE_SOUL:
@@ -475,7 +475,7 @@ namespace Client.Utilities
         {
             // Only the first goods entry whose shop type matches is returned. Returns null when
             // there is no list, the list is empty, or nothing matches.
-            List<ItemRef<ShopEntry>> goods = GameGlobals.abht().GetDataManager().vhy().uwl(id);
+            List<ItemRef<ShopEntry>> goods = GameGlobals.GetInstance().GetDataManager().Shop().uwl(id);
             if (goods != null && goods.Count > 0)
             {
                 foreach (ItemRef<ShopEntry> data in goods)
@@ -491,7 +491,7 @@ namespace Client.Utilities
 
         public static Vector3 GetUiScaledPosition(UnityEngine.GameObject target)
         {
-            UIRoot root = GameGlobals.abht().GetGuiManager().UiRoot;
+            UIRoot root = GameGlobals.GetInstance().GetGuiManager().UiRoot;
             Vector3 scale = root.transform.localScale;
             Vector3 pos = target.transform.position;
             // Divides the world position by the UI root scale on each axis, which gives the
@@ -504,7 +504,7 @@ namespace Client.Utilities
         /// </summary>
         public static string FormatDuration(int days)
         {
-            TextLocalizer language = GameGlobals.abht().GetCurrentUserData();
+            TextLocalizer language = GameGlobals.GetInstance().GetCurrentUserData();
 
             string timeStr = "";
             // Only values strictly above 365 switch to years, and they are truncated. 365 shows as
@@ -522,7 +522,7 @@ namespace Client.Utilities
 
         public static string GetItemDisplayName(int id)
         {
-            ItemRef<ItemRecord> data = GameGlobals.abht().GetDataManager().vjg().GetItem(id);
+            ItemRef<ItemRecord> data = GameGlobals.GetInstance().GetDataManager().Item().GetItem(id);
             if (data != null)
             {
                 return ColorPalette.GetLevelColor(data.Value.GetStat12()) + data.Value.name;
@@ -549,7 +549,7 @@ namespace Client.Utilities
         /// </summary>
         public static string GetPartnerStatusText(int roleId)
         {
-            List<Vitals2> bizAssistants = GameGlobals.abht().GetLocalPlayerState().vzp;
+            List<Vitals2> bizAssistants = GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
             Vitals2 bizAssistant = bizAssistants.Find(data => data.GetHealth() == roleId);
             if (bizAssistant != null)
             {
@@ -572,8 +572,8 @@ namespace Client.Utilities
         /// </summary>
         public static string BuildGrowthTooltip(int pixiuId)
         {
-            var lvAboutPixiuData = GameGlobals.abht().GetDataManager().vjl().GetItem(pixiuId);
-            var language = GameGlobals.abht().GetCurrentUserData();
+            var lvAboutPixiuData = GameGlobals.GetInstance().GetDataManager().GrowingLine().GetItem(pixiuId);
+            var language = GameGlobals.GetInstance().GetCurrentUserData();
             string str = ColorPalette.WhiteColor + lvAboutPixiuData.Value.GetConditionValue() + language.Translate("Level");
             if (!string.IsNullOrEmpty(lvAboutPixiuData.Value.GetExtraText1()) || !string.IsNullOrEmpty(lvAboutPixiuData.Value.GetExtraText4()) || !string.IsNullOrEmpty(lvAboutPixiuData.Value.GetExtraText7()))
             {
@@ -613,19 +613,19 @@ namespace Client.Utilities
         /// </summary>
         public static int[] CalculateGrowthBonus(int thisElementLv, int nextElementLv)
         {
-            var evo = GameGlobals.abht().GetDataManager();
-            var set = evo.vjd().GetItem(GameGlobals.GetMainPlayer().ztb().zxo).Value;
-            var combat = evo.vji().GetItem(GameGlobals.GetMainPlayer().ztb().zxo).Value;
-            var lv = evo.vjv();
+            var evo = GameGlobals.GetInstance().GetDataManager();
+            var set = evo.Player().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Attack).Value;
+            var combat = evo.Profession().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Attack).Value;
+            var lv = evo.Level();
             var next = lv.GetItem(nextElementLv).Value;
             var pre = lv.GetItem(thisElementLv).Value;
-            int hp = (int)(pow2(nextElementLv, next.GetStartTime(), set.GetRank(), combat.Section17.adns(), combat.Section18.adns()) - pow2(thisElementLv, pre.GetStartTime(), set.GetRank(), combat.Section17.adns(), combat.Section18.adns()));
+            int hp = (int)(pow2(nextElementLv, next.GetStartTime(), set.GetRank(), combat.Section17.DurationSeconds(), combat.Section18.DurationSeconds()) - pow2(thisElementLv, pre.GetStartTime(), set.GetRank(), combat.Section17.DurationSeconds(), combat.Section18.DurationSeconds()));
             int quick = 10;
-            int pow = (int)(pow2(nextElementLv, next.GetEndTime(), set.GetWeight(), combat.Section3.adns(), combat.Section4.adns()) - pow2(thisElementLv, pre.GetEndTime(), set.GetWeight(), combat.Section3.adns(), combat.Section4.adns())) +
-                      (int)(pow2(nextElementLv, 0, set.GetSlot(), combat.Section15.adns(), combat.Section16.adns()) - pow2(thisElementLv, 0, set.GetSlot(), combat.Section15.adns(), combat.Section16.adns()));
-            int patk = (int)(pow2(nextElementLv, next.GetScore(), set.GetRank(), combat.Section5.adns(), combat.Section6.adns()) - pow2(thisElementLv, pre.GetScore(), set.GetRank(), combat.Section5.adns(), combat.Section6.adns()));
-            int matk = (int)(pow2(nextElementLv, next.GetLevel(), set.GetTier(), combat.Section7.adns(), combat.Section8.adns()) - pow2(thisElementLv, pre.GetLevel(), set.GetTier(), combat.Section7.adns(), combat.Section8.adns()));
-            int matn = (int)(pow2(nextElementLv, next.GetLevel(), set.GetTier(), combat.Section9.adns(), combat.Section10.adns()) - pow2(thisElementLv, pre.GetLevel(), set.GetTier(), combat.Section9.adns(), combat.Section10.adns()));
+            int pow = (int)(pow2(nextElementLv, next.GetEndTime(), set.GetWeight(), combat.Section3.DurationSeconds(), combat.Section4.DurationSeconds()) - pow2(thisElementLv, pre.GetEndTime(), set.GetWeight(), combat.Section3.DurationSeconds(), combat.Section4.DurationSeconds())) +
+                      (int)(pow2(nextElementLv, 0, set.GetSlot(), combat.Section15.DurationSeconds(), combat.Section16.DurationSeconds()) - pow2(thisElementLv, 0, set.GetSlot(), combat.Section15.DurationSeconds(), combat.Section16.DurationSeconds()));
+            int patk = (int)(pow2(nextElementLv, next.GetScore(), set.GetRank(), combat.Section5.DurationSeconds(), combat.Section6.DurationSeconds()) - pow2(thisElementLv, pre.GetScore(), set.GetRank(), combat.Section5.DurationSeconds(), combat.Section6.DurationSeconds()));
+            int matk = (int)(pow2(nextElementLv, next.GetLevel(), set.GetTier(), combat.Section7.DurationSeconds(), combat.Section8.DurationSeconds()) - pow2(thisElementLv, pre.GetLevel(), set.GetTier(), combat.Section7.DurationSeconds(), combat.Section8.DurationSeconds()));
+            int matn = (int)(pow2(nextElementLv, next.GetLevel(), set.GetTier(), combat.Section9.DurationSeconds(), combat.Section10.DurationSeconds()) - pow2(thisElementLv, pre.GetLevel(), set.GetTier(), combat.Section9.DurationSeconds(), combat.Section10.DurationSeconds()));
             return new int[] { hp, quick, pow, patk, matk, matn };
         }
 
@@ -715,7 +715,7 @@ namespace Client.Utilities
 
         public static string GetAttributeLabel(AttrType attrType)
         {
-            TextLocalizer language = GameGlobals.abht().GetCurrentUserData();
+            TextLocalizer language = GameGlobals.GetInstance().GetCurrentUserData();
             switch (attrType)
             {
                 case AttrType.EXTATTR_NONE:
@@ -868,7 +868,7 @@ namespace Client.Utilities
 
         public static string GetElementName(int number)
         {
-            var language = GameGlobals.abht().GetCurrentUserData();
+            var language = GameGlobals.GetInstance().GetCurrentUserData();
             switch (number)
             {
                 case 1:
@@ -894,7 +894,7 @@ namespace Client.Utilities
         public static string FormatSeconds(int time)
         {
             string rewardTimeText = "";
-            TextLocalizer language = GameGlobals.abht().GetDataManager().vje();
+            TextLocalizer language = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
 
             if (time < 60)
             {
@@ -921,12 +921,12 @@ namespace Client.Utilities
         {
             // The tick value is treated as Unix seconds since 1970 UTC. ToLocalTime treats the
             // Unspecified kind of this DateTime as UTC and shifts it to the device time zone.
-            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.abht().GetLocalLogic().abko()).ToLocalTime();
+            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.GetInstance().GetLocalLogic().abko()).ToLocalTime();
         }
 
         public static string FormatServerTime(string format)
         {
-            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.abht().GetLocalLogic().abko()).ToLocalTime().ToString(format);
+            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.GetInstance().GetLocalLogic().abko()).ToLocalTime().ToString(format);
         }
 
         /// <summary>
@@ -940,7 +940,7 @@ namespace Client.Utilities
 
         public static System.DateTime GetServerDateTime(int time)
         {
-            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.abht().GetLocalLogic().abko()).ToLocalTime();
+            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.GetInstance().GetLocalLogic().abko()).ToLocalTime();
         }
 
         public static System.DateTime ConvertTimestamp(int time)
@@ -1013,7 +1013,7 @@ namespace Client.Utilities
         /// </summary>
         public static string GetTimeAgoText(int seconds)
         {
-            TextLocalizer language = GameGlobals.abht().GetCurrentUserData();
+            TextLocalizer language = GameGlobals.GetInstance().GetCurrentUserData();
 
             // Every threshold is strict. For example, exactly 300 seconds falls to "ganggang", and
             // exactly one day gives "bantianqian".
@@ -1096,13 +1096,13 @@ namespace Client.Utilities
         {
             // Falls back to a second table when the first has no entry. That lookup dereferences
             // its result without a null check.
-            ItemRef<FunctionInfo> detail = GameGlobals.abht().GetDataManager().vkv().GetItem(functionId);
+            ItemRef<FunctionInfo> detail = GameGlobals.GetInstance().GetDataManager().TotalActivity().GetItem(functionId);
             if (detail != null)
             {
                 return detail.Value.GetUnlockType();
             }
 
-            return GameGlobals.abht().GetDataManager().vko().GetItem(functionId).Value.GetUnlockType();
+            return GameGlobals.GetInstance().GetDataManager().Activity().GetItem(functionId).Value.GetUnlockType();
         }
 
         /// <summary>
@@ -1134,7 +1134,7 @@ namespace Client.Utilities
 
         public static string GetWeekdayName(int day)
         {
-            TextLocalizer language = GameGlobals.abht().GetCurrentUserData();
+            TextLocalizer language = GameGlobals.GetInstance().GetCurrentUserData();
 
             switch (day)
             {
@@ -1232,17 +1232,17 @@ namespace Client.Utilities
             // Compares the new values in info against the cached player state. This only gives the
             // gain while the cache still holds the old values, so it must run before the state is
             // updated.
-            int exp = GameGlobals.GetMainPlayer().ztb().zxq;
+            int exp = GameGlobals.GetMainPlayer().GetActorInfo().Speed;
 
-            int oldLv = GameGlobals.GetMainPlayer().ztb().zxp;
+            int oldLv = GameGlobals.GetMainPlayer().GetActorInfo().Defence;
             // The experience gain is announced only when the level did not change. After a
             // level-up, the raw difference would be meaningless.
             if (oldLv == info.Level && info.Experience > exp)
             {
-                GameGlobals.abht().GetGuiManager().SendChatMessage(GameGlobals.abht().GetCurrentUserData().LocalizeFormat("xitongtishi-huodejingyan", "num", info.Experience - exp));
+                GameGlobals.GetInstance().GetGuiManager().SendChatMessage(GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("xitongtishi-huodejingyan", "num", info.Experience - exp));
             }
 
-            var oldItemDatas = GameGlobals.abht().GetLocalPlayerState().vyk;
+            var oldItemDatas = GameGlobals.GetInstance().GetLocalPlayerState().BagItems;
             foreach (ItemStack reward in info.GetNodes())
             {
                 // Announces new items and items whose count went up. Items whose count went down
@@ -1255,7 +1255,7 @@ namespace Client.Utilities
                     // no match is found, the raw id is looked up as is.
                     if (reward.itemId >= GameConstants2.qep && reward.itemId < GameConstants2.qeq)
                     {
-                        List<EquipSlot2> equips = GameGlobals.abht().GetLocalPlayerState().EquipmentList;
+                        List<EquipSlot2> equips = GameGlobals.GetInstance().GetLocalPlayerState().EquipmentList;
                         var equip = equips.Find(data => data.equipIndex == reward.itemId);
                         if (equip != null)
                         {
@@ -1264,7 +1264,7 @@ namespace Client.Utilities
                     }
                     else if (reward.itemId >= GameConstants2.qeq)
                     {
-                        List<ItemContainer> immortals = GameGlobals.abht().GetLocalPlayerState().EnchantList;
+                        List<ItemContainer> immortals = GameGlobals.GetInstance().GetLocalPlayerState().EnchantList;
                         var immortal = immortals.Find(data => data.GetSlotCount() == reward.itemId);
                         if (immortal != null)
                         {
@@ -1274,22 +1274,22 @@ namespace Client.Utilities
                     // The difference is still keyed by the raw reward id, not by the resolved
                     // template id.
                     int stillback = oldItemDatas.ContainsKey(reward.itemId) ? oldItemDatas[reward.itemId].count : 0;
-                    ItemRecord equipInfo = GameGlobals.abht().GetDataManager().vjg().GetItem(itemId).Value;
-                    GameGlobals.abht().GetGuiManager().SendChatMessage(GameGlobals.abht().GetCurrentUserData().LocalizeFormat("xitongxiaoxi71", "RewardId", ColorPalette.GetLevelColor(equipInfo.GetStat12()) + equipInfo.name, "Num", reward.GetCount() - stillback));
+                    ItemRecord equipInfo = GameGlobals.GetInstance().GetDataManager().Item().GetItem(itemId).Value;
+                    GameGlobals.GetInstance().GetGuiManager().SendChatMessage(GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("xitongxiaoxi71", "RewardId", ColorPalette.GetLevelColor(equipInfo.GetStat12()) + equipInfo.name, "Num", reward.GetCount() - stillback));
                 }
             }
 
             foreach (var reward in info.GetFrames())
             {
                 var type = ToWalletType(reward.GetMemberId());
-                var playerDatas = GameGlobals.abht().GetLocalPlayerState().Wallets;
+                var playerDatas = GameGlobals.GetInstance().GetLocalPlayerState().Wallets;
                 // Wallet ids pass through ToWalletType first, so unknown ids are counted against
                 // MONEY.
                 if (!playerDatas.ContainsKey(type) ||
                     (playerDatas.ContainsKey(type) && reward.value > playerDatas[type]))
                 {
                     var stillback = playerDatas.ContainsKey(type) ? playerDatas[type] : 0;
-                    GameGlobals.abht().GetGuiManager().SendChatMessage(GameGlobals.abht().GetCurrentUserData().LocalizeFormat(
+                    GameGlobals.GetInstance().GetGuiManager().SendChatMessage(GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat(
                         "xitongxiaoxi71", "RewardId", GetWalletText(type, true), "Num", reward.value - stillback));
                 }
             }
@@ -1332,7 +1332,7 @@ namespace Client.Utilities
             var notHavePartnerList = new List<PlayerProfile2>();
             foreach (var data in list)
             {
-                List<Vitals2> vzps = GameGlobals.abht().GetLocalPlayerState().vzp;
+                List<Vitals2> vzps = GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
                 var partner = vzps.Find(vzp => vzp.GetHealth() == data.partnerId);
                 if (partner != null)
                 {
@@ -1367,8 +1367,8 @@ namespace Client.Utilities
 
         private static int ComparePartners(PlayerProfile2 dataA, PlayerProfile2 dataB)
         {
-            var a = GameGlobals.abht().GetDataManager().vjh().GetItem(dataA.partnerId).Value;
-            var b = GameGlobals.abht().GetDataManager().vjh().GetItem(dataB.partnerId).Value;
+            var a = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(dataA.partnerId).Value;
+            var b = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(dataB.partnerId).Value;
             if (a.GetWisdom() > b.GetWisdom())
             {
                 return -1;
@@ -1456,13 +1456,13 @@ namespace Client.Utilities
 
         public static void ShowLuckyWheel(string text)
         {
-            string title = GameGlobals.abht().GetDataManager().vje().Localize("ziyuanbuzu-xingyundazhuanpan");
-            GameGlobals.abht().GetGuiManager().OpenMessageBox(title, Game.MessageBox.MessageBox2.ButtonType.OK, OnLuckyWheelConfirm, null);
+            string title = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("ziyuanbuzu-xingyundazhuanpan");
+            GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(title, Game.MessageBox.MessageBox2.ButtonType.OK, OnLuckyWheelConfirm, null);
         }
 
         private static void OnLuckyWheelConfirm()
         {
-            GameGlobals.abht().GetGuiManager().OpenWorshipGod();
+            GameGlobals.GetInstance().GetGuiManager().OpenWorshipGod();
         }
 
         /// <summary>
@@ -1522,7 +1522,7 @@ namespace Client.Utilities
 
         public static string GetQualityText(int id)
         {
-            TextLocalizer language = GameGlobals.abht().GetDataManager().vje();
+            TextLocalizer language = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             switch (id)
             {
                 case 1:

@@ -33,7 +33,7 @@ namespace Cutscene.Skip
 
         private void Skip(StateButton btn)
         {
-            GameGlobals.abht().GetSingleMode().vph();
+            GameGlobals.GetInstance().GetSingleMode().SkipToFade();
         }
     }
 }

@@ -199,7 +199,7 @@ namespace Data.Activities
         }
         public	ActivityData() 
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         /// <summary>
@@ -208,7 +208,7 @@ namespace Data.Activities
         /// </summary>
         public	ActivityData(	byte[]	data	) 
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.Deserialize( data );
         
         }

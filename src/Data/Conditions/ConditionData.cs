@@ -111,7 +111,7 @@ namespace Data.Conditions
 
         public	ConditionData() 
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Data.Conditions
         /// </summary>
         public	ConditionData(	byte[]	data	) 
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.Deserialize( data );
         
         }

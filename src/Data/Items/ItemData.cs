@@ -162,7 +162,7 @@ namespace Data.Items
         }
         public	ItemData() 
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         /// <summary>
@@ -170,7 +170,7 @@ namespace Data.Items
         /// </summary>
         public	ItemData(	byte[]	data	) 
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.Deserialize( data );
         
         }

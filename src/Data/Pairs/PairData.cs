@@ -38,12 +38,12 @@ namespace Data.Pairs
         }
         public	PairData() 
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public	PairData(	byte[]	data	) 
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.Deserialize( data );
         
         }

@@ -48,12 +48,12 @@ namespace Data.Purchases
         }
         public	PurchaseData() 
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public	PurchaseData(	byte[]	data	) 
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.Deserialize( data );
         
         }

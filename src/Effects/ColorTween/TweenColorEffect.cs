@@ -33,7 +33,7 @@ namespace Effects.ColorTween
 			this.duration = t;
 			this.delay = delay;
 			this.elapsed = 0f;
-			this.easing = EasingLookup.adbu(easingtype);
+			this.easing = EasingLookup.GetEasingFunction(easingtype);
 		}
 
 		private void SetColor(EffectContext ctx, Color c)

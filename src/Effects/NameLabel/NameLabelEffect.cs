@@ -43,7 +43,7 @@ namespace Effects.NameLabel
 			}
 			// Actors other than the main player get their text set once; after settings.Label is
 			// filled it is never rewritten.
-			if (this.m_common.GetActorInfo().zxl != GameGlobals.GetMainPlayer().GetActorInfo().zxl)
+			if (this.m_common.GetActorInfo().Level != GameGlobals.GetMainPlayer().GetActorInfo().Level)
 			{
 				if (!string.IsNullOrEmpty(ctx.settings.Label))
 				{
@@ -56,14 +56,14 @@ namespace Effects.NameLabel
 				{
 					str = ColorPalette.OrangeColor;
 				}
-				else if (this.m_common.GetBattleData() != null && this.m_common.GetBattleData().zot.aade == 0 && this.m_common.GetBattleData().zot.aacb == BattleField.Side.Attacker)
+				else if (this.m_common.GetBattleData() != null && this.m_common.GetBattleData().Unit.Role == 0 && this.m_common.GetBattleData().Unit.Side == BattleField.Side.Attacker)
 				{
 					str = ColorPalette.PurpleColor;
 				}
 				string str2 = "";
-				if (!string.IsNullOrEmpty(this.m_common.GetActorInfo().zxu))
+				if (!string.IsNullOrEmpty(this.m_common.GetActorInfo().Title))
 				{
-					str2 = "\n" + ColorPalette.YellowColor + "<" + this.m_common.GetActorInfo().zxu + ">";
+					str2 = "\n" + ColorPalette.YellowColor + "<" + this.m_common.GetActorInfo().Title + ">";
 				}
 				ctx.label.text = str + this.m_common.GetActorInfo().Name + str2;
 				// settings.Label stores the text without the colour prefix, which the main player
@@ -76,14 +76,14 @@ namespace Effects.NameLabel
 			{
 				result = ColorPalette.OrangeColor;
 			}
-			else if (this.m_common.GetBattleData() != null && this.m_common.GetBattleData().zot.aade == 0 && this.m_common.GetBattleData().zot.aacb == BattleField.Side.Attacker)
+			else if (this.m_common.GetBattleData() != null && this.m_common.GetBattleData().Unit.Role == 0 && this.m_common.GetBattleData().Unit.Side == BattleField.Side.Attacker)
 			{
 				result = ColorPalette.PurpleColor;
 			}
 			string str3 = "";
 			// For the main player the title comes from the local profile and appears only when its
 			// level is above zero.
-			ProfileRecord profile = GameGlobals.abht().GetLocalPlayerState().wah.ham();
+			ProfileRecord profile = GameGlobals.GetInstance().GetLocalPlayerState().Energy.ham();
 			if (profile != null && profile.GetLevel() > 0)
 			{
 				str3 = "\n" + ColorPalette.YellowColor + "<" + profile.GetLabel() + ">";

@@ -30,7 +30,7 @@ namespace Effects.RotateTween
 			this.duration = t;
 			this.delay = delay;
 			this.elapsed = 0f;
-			this.easing = EasingLookup.adbu(easingtype);
+			this.easing = EasingLookup.GetEasingFunction(easingtype);
 		}
 
 		private void SetAngle(EffectContext ctx, float a)

@@ -28,7 +28,7 @@ namespace Effects.ScaleTween
 			this.duration = t;
 			this.delay = delay;
 			this.elapsed = 0f;
-			this.easing = EasingLookup.adbu(easingtype);
+			this.easing = EasingLookup.GetEasingFunction(easingtype);
 		}
 
 		private void SetScale(EffectContext ctx, float s)

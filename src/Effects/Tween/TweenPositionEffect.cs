@@ -32,7 +32,7 @@ namespace Effects.Tween
 			this.duration = t;
 			this.delay = delay;
 			this.elapsed = 0f;
-			this.easing = EasingLookup.adbu(easingtype);
+			this.easing = EasingLookup.GetEasingFunction(easingtype);
 		}
 
 		private void SetPosition(EffectContext ctx, Vector2 p)

@@ -45,7 +45,7 @@ namespace Exchange.PageItems
                 materialItemList[0].SetChecked();
                 FirstItem = materialItemList[0];
             }
-            geb(Items, materialItemList);
+            SetValue(Items, materialItemList);
         }
 
         public void RefreshItems()

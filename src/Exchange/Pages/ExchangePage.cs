@@ -73,14 +73,14 @@ namespace Exchange.Pages
             message = EventBus.Subscribe(MessageKeys.ResourceChange);
             message.Handler = OnMessage;
             //获取商店类型;
-            GameDefinitions.GameConstants2.ShopType _shopType = (GameDefinitions.GameConstants2.ShopType)GameGlobals.abht().GetUiManager().voo("Exchange:shopType");
+            GameDefinitions.GameConstants2.ShopType _shopType = (GameDefinitions.GameConstants2.ShopType)GameGlobals.GetInstance().GetUiManager().voo("Exchange:shopType");
 
             //读取物品;
             ShopEntry shop = GameHelpers.FindShopItem(_shopType, ShopId);
             // FindShopItem's result is used without a null check, so a shop type and ShopId pair
             // with no entry fails here.
             ShopItemId = shop.id;
-            items = GameGlobals.abht().GetDataManager().vhz().uwq(ShopItemId);
+            items = GameGlobals.GetInstance().GetDataManager().CommonShop().GetGroup(ShopItemId);
             if (items.Count > 0)
             {
                 // Gives SelectedItem a value even when the first page has no FirstItem; with an
@@ -106,8 +106,8 @@ namespace Exchange.Pages
 
         public void SetPanelVisibility(bool isLight, GuiCore.Visibility isSee)
         {
-            geb(IsLight, isLight);
-            geb(IsSee, isSee);
+            SetValue(IsLight, isLight);
+            SetValue(IsSee, isSee);
         }
 
         /// <summary>
@@ -135,12 +135,12 @@ namespace Exchange.Pages
                 turnPages.Add(mp);
             }
 
-            geb(Pages1, pages);
-            geb(TurnPagesSource, pageList);
+            SetValue(Pages1, pages);
+            SetValue(TurnPagesSource, pageList);
             // With no pages there is no current page to set.
             if (pageList.Count > 0)
             {
-                geb(CurrentPage, pageList[0]);
+                SetValue(CurrentPage, pageList[0]);
             }
         }
 
@@ -156,7 +156,7 @@ namespace Exchange.Pages
         {
             if (items.Count > 0)
             {
-                geb(ItemIndex, SelectedItem.ItemId);
+                SetValue(ItemIndex, SelectedItem.ItemId);
             }
         }
 
@@ -183,43 +183,43 @@ namespace Exchange.Pages
             int walletType = SelectedItem.CostInfo.GetValue3();
             if (walletType != 0)
             {
-                geb(IsSeeOwnCostType1, GuiCore.Visibility.Visible);
+                SetValue(IsSeeOwnCostType1, GuiCore.Visibility.Visible);
                 int ownMoney1 = 0;
                 // Partner ids and wallet types are kept apart, so a balance is read by partner id
                 // or by wallet type, never both.
                 if (GameHelpers.IsPartnerId(walletType))
                 {
-                    ownMoney1 = GameGlobals.abht().GetLocalPlayerState().GetBagCount(walletType);
+                    ownMoney1 = GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(walletType);
                 }
                 else
                 {
-                    ownMoney1 = GameGlobals.abht().GetLocalPlayerState().wbz((x.Game.WalletType)walletType);
+                    ownMoney1 = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance((x.Game.WalletType)walletType);
                 }
-                geb(OwnMaterialCount1, ownMoney1);
+                SetValue(OwnMaterialCount1, ownMoney1);
             }
             else
             {
-                geb(IsSeeOwnCostType1, GuiCore.Visibility.Hidden);
+                SetValue(IsSeeOwnCostType1, GuiCore.Visibility.Hidden);
             }
 
             int walletType2 = SelectedItem.CostInfo.GetValue5();
             if (walletType2 != 0)
             {
-                geb(IsSeeOwnCostType2, GuiCore.Visibility.Visible);
+                SetValue(IsSeeOwnCostType2, GuiCore.Visibility.Visible);
                 int ownMoney2 = 0;
                 if (GameHelpers.IsPartnerId(walletType2))
                 {
-                    ownMoney2 = GameGlobals.abht().GetLocalPlayerState().GetBagCount(walletType2);
+                    ownMoney2 = GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(walletType2);
                 }
                 else
                 {
-                    ownMoney2 = GameGlobals.abht().GetLocalPlayerState().wbz((x.Game.WalletType)walletType2);
+                    ownMoney2 = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance((x.Game.WalletType)walletType2);
                 }
-                geb(OwnMaterialCount2, ownMoney2);
+                SetValue(OwnMaterialCount2, ownMoney2);
             }
             else
             {
-                geb(IsSeeOwnCostType2, GuiCore.Visibility.Hidden);
+                SetValue(IsSeeOwnCostType2, GuiCore.Visibility.Hidden);
             }
         }
 
@@ -232,11 +232,11 @@ namespace Exchange.Pages
             }
             if (SelectedItem.CostInfo.GetValue3() != 0)
             {
-                geb(OwnMaterialType1, GameHelpers.GetRewardName(SelectedItem.CostInfo.GetValue3()));
+                SetValue(OwnMaterialType1, GameHelpers.GetRewardName(SelectedItem.CostInfo.GetValue3()));
             }
             if (SelectedItem.CostInfo.GetValue5() != 0)
             {
-                geb(OwnMaterialType2, GameHelpers.GetRewardName(SelectedItem.CostInfo.GetValue5()));
+                SetValue(OwnMaterialType2, GameHelpers.GetRewardName(SelectedItem.CostInfo.GetValue5()));
             }
         }
 
@@ -255,7 +255,7 @@ namespace Exchange.Pages
                     int page = tp.PageNumber;
                     SelectedPage = page;
                     // Page is zero-based, while PageNumber starts at 1.
-                    geb(Page, SelectedPage - 1);
+                    SetValue(Page, SelectedPage - 1);
 
                     foreach (TabIconView p in turnPages)
                     {

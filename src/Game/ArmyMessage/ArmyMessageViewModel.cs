@@ -29,11 +29,11 @@ namespace Game.ArmyMessage
         public ArmyMessageViewModel()
         {
             this.items = new ObservableList<ArmyMessageItem>();
-            this.geb(Events, this.items);
+            this.SetValue(Events, this.items);
             this.subscriptions = new SubscriptionGroup();
             this.subscriptions.SubscribeDefault(MessageKeys.ArmyEventsInfo, new Action<ArmyEvent>(this.OnEventsReceived));
             // The first page of events, as the applicant list asks for its first page.
-            RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind(), App.Messages.ArmyInfo.ArmyInfo2.ArmyInfoType.ARMY_EVENT, 1);
+            RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetCapacityInfo().GetKind(), App.Messages.ArmyInfo.ArmyInfo2.ArmyInfoType.ARMY_EVENT, 1);
         }
 
         private void OnEventsReceived(ArmyEvent e)
@@ -64,7 +64,7 @@ namespace Game.ArmyMessage
 
         public ArmyMessageItem(string text)
         {
-            this.geb(Text, text);
+            this.SetValue(Text, text);
         }
     }
 }

@@ -64,12 +64,12 @@ namespace Game.Attributes2
 
         public StatAttribute()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public StatAttribute(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.FromBytes(data);
         }
 

@@ -86,11 +86,11 @@ namespace Game.Battle2
         private string summary;
         public BattleResultRecord()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         public BattleResultRecord( byte[] data )
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize( data );
         }
         public int ComputeSize()

@@ -299,7 +299,7 @@ namespace Game.Cards
         }
         public CardData()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         /// <summary>
         /// Fills the fields from an encoded buffer. Fields absent from the buffer keep their
@@ -307,7 +307,7 @@ namespace Game.Cards
         /// </summary>
         public CardData(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             ReadFrom( data);
         }
         /// <summary>

@@ -1637,89 +1637,16 @@ namespace Game.Config
         /// </summary>
         public ConfigManager()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         // The accessors above under the short names their callers use, in declaration order
         // (FirstDeposit is vhj; one name between Town and Monster belongs to no accessor here).
         public MaxIdStore vhl() { return SecretShopRmb(); }
-        public MaxNumberStore vhm() { return Wheel(); }
-        public DataTable<LevelPriceRecord> vhp() { return Mounts(); }
-        public DataTable<BadgeInfo> vhr() { return RushCost(); }
-        public RecordListStore vhs() { return Helper(); }
-        public GroupedItemStore vht() { return RushLayer(); }
-        public KeyedItemStore vhu() { return RushStage(); }
-        public SubtypeItemStore vhv() { return RushBattle(); }
-        public NamedTable vhw() { return MountsShow(); }
-        public ShopTable vhy() { return Shop(); }
-        public StageItemTable vhz() { return CommonShop(); }
-        public DataTable<App.Data.Item.ItemData> via() { return MountsSkill(); }
-        public DataTable<Messages.Inventory.ItemData> vib() { return SecretShop(); }
         public App.LevelTables.LevelTable vid() { return ImmortalLv(); }
         public AvailableItemStore vie() { return PayRemind(); }
-        public DataTable<UnitRecords.UnitRecord> vif() { return Immortal(); }
-        public NpcTable vih() { return NpcTalk(); }
-        public EquipTable vii() { return EquipSlotEnhance(); }
-        public MultiFieldTable vil() { return Mission(); }
-        public BuffTable vim() { return MonsterAgent(); }
-        public ItemTable vin() { return Suit(); }
-        public SkillTable vio() { return InstanceMonster(); }
         public FormationTable vip() { return ImmortalProtect(); }
-        public SuitTable viq() { return Equip(); }
-        public abs.StageTable vir() { return Town(); }
-        public DataTable<Character> viu() { return Monster(); }
-        public LocalizedItemStore viv() { return Buff(); }
-        public DataTable<App.Net.Items.ItemInfo> viw() { return Animal(); }
-        public DataTable<Game.Protocol.Skills.PassiveSkill> viy() { return AnimalPassiveSkill(); }
-        public DropTable viz() { return AnimalSkill(); }
-        public SkillCatalog2 vja() { return Skill(); }
-        public DataTable<UnitConfig> vjb() { return PassiveSkill(); }
-        public RewardTable vjc() { return SkillPlate(); }
-        public DescriptionTable vjd() { return Player(); }
-        public TextLocalizer vje() { return MultiLanguage(); }
-        public TownInstanceTable vjf() { return InstanceScene(); }
-        public LocalizedLookupTable vjg() { return Item(); }
-        public PrefixedNameTable vjh() { return Partner(); }
-        public ValueTable vji() { return Profession(); }
-        public DataTable<LevelData> vjj() { return Exp(); }
-        public MultiTextTable vjl() { return GrowingLine(); }
-        public BattleStore vjm() { return GrowingBoss(); }
-        public LocalizedDescTable vjn() { return FailTip(); }
-        public DescriptionOnlyTable vjo() { return FunctionUnlock(); }
-        public FilteredTable vjp() { return Talisman(); }
-        public SortedTable vjq() { return TalismanLocation(); }
-        public DataTable<LevelInfo> vjr() { return TalismanNumber(); }
-        public MapTable vjs() { return Talent(); }
-        public DataTable<ProgressRecord> vjv() { return Level(); }
-        public FullTextTable vjx() { return HeroInstance(); }
-        public DataTable<StatsRecord> vjy() { return Army(); }
-        public ActivityStore vjz() { return ArmyActivity(); }
-        public DataTable<LevelRecord> vka() { return ArmyLv(); }
-        public EntryTypeStore vkc() { return ArmyShop(); }
-        public NamedItemStore vkd() { return ArmyTech(); }
-        public LevelRangeTable vkg() { return Vip(); }
-        public ItemGroupStore vki() { return ActivityVip(); }
-        public LocalizedInfoStore vkn() { return Rank(); }
-        public DataTable<TimedEvent> vko() { return Activity(); }
-        public StatSetStore vkp() { return Arena(); }
-        public DataTable<AchievementInfo> vks() { return MailReward(); }
-        public RankedItemStore vkv() { return TotalActivity(); }
-        public DataTable<StageInfo> vla() { return TenEvenCutReward(); }
-        public DataTable<ChapterNote> vlb() { return BattleFailure(); }
-        public DataTable<ItemRecord> vle() { return BuctionItem(); }
-        public LadderStore vli() { return VipOnlineReward(); }
-        public DataTable<CardInfo> vlj() { return Tavern(); }
-        public DataTable<ConditionEntry> vln() { return ShuffleCard(); }
-        public ExtendedItemStore vlo() { return SevenLoginReward(); }
-        public DataTable<IdAmountRecord> vlq() { return ServantExtend(); }
-        public ReplacementStore vlr() { return SensitiveWord(); }
-        public DataTable<App.Data.Price.PriceRecord> vls() { return MountsReset(); }
         public DataTable<RechargeInfo> vlt() { return TavernRmb(); }
-        public ScheduleList vlx() { return Operate(); }
-        public NumberedItemIndex vly() { return OperateReward(); }
-        public DataTable<LevelEntry> vlz() { return MountsSkillPoint(); }
-        public DataTable<global::App.Net.Unlocks.FunctionUnlockInfo> vma() { return Achievement(); }
-        public RecordIndex vmb() { return AchievementReward(); }
 
         // The accessors above under the readable names their callers use.
         public DataTable<AchievementInfo> GetAchievementTable() { return MailReward(); }

@@ -44,12 +44,12 @@ namespace Game.Enhancements
 
         public Enhancement()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public Enhancement(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.FromBytes(data);
         }
 

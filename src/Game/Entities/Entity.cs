@@ -175,14 +175,14 @@ namespace Game.Entities
 
 		public Entity()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			flags = new List<int>();
 			effects = new List<global::Protocol.Units.UnitState>();
 		}
 
 		public Entity(System.Byte[] bytes_)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			flags = new List<int>();
 			effects = new List<global::Protocol.Units.UnitState>();
 			Deserialize(bytes_);

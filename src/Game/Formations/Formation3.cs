@@ -130,13 +130,13 @@ namespace Game.Formations
 
 		public Formation3()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			effects = new List<global::Protocol.Units.UnitState>();
 		}
 
 		public Formation3(System.Byte[] bytes_)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			effects = new List<global::Protocol.Units.UnitState>();
 			Deserialize(bytes_);
 		}

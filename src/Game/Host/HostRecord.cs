@@ -98,11 +98,11 @@ namespace Game.Host
         private int charm;
         public HostRecord()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         public HostRecord( byte[] data )
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize( data );
         }
         public int ComputeSize()

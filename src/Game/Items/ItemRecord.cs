@@ -79,22 +79,6 @@ namespace Game.Items
             pbn__Size = 0;
         }
 
-        /// <summary>
-        /// 构造函数
-        /// </summary>
-        // The auction item getters under the obfuscated names callers use (getters and setters in
-        // declaration order after the fields: aekg GetValueTwo, the count; aekk GetValueFour, the
-        // honour).
-        public int aekg()
-        {
-            return GetValueTwo();
-        }
-
-        public int aekk()
-        {
-            return GetValueFour();
-        }
-
         public ItemRecord()
         {
         }

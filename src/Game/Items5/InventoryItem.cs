@@ -61,12 +61,12 @@ namespace Game.Items5
 
         public InventoryItem()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public InventoryItem(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             FromBytes(data);
         }
 

@@ -38,12 +38,12 @@ namespace Game.LoadoutEntries
 
         public LoadoutEntry()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public LoadoutEntry(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.FromBytes(data);
         }
 

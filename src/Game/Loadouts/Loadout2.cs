@@ -69,13 +69,13 @@ namespace Game.Loadouts
 
         public Loadout2()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.entries = new List<LoadoutEntries.LoadoutEntry>();
         }
 
         public Loadout2(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.entries = new List<LoadoutEntries.LoadoutEntry>();
             this.FromBytes(data);
         }

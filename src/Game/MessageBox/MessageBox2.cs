@@ -57,7 +57,7 @@ namespace Game.MessageBox
         public void ShowGuideIfNeeded()
         {
             int seen;
-            if (App.GameGlobals.abht().GetLocalPlayerState().TryGetCommValue(SweepGuideSeenKey, out seen) && seen == 1)
+            if (App.GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(SweepGuideSeenKey, out seen) && seen == 1)
             {
                 return;
             }

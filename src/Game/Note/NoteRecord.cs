@@ -58,11 +58,11 @@ namespace Game.Note
         private string author;
         public NoteRecord()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         public NoteRecord( byte[] data )
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize( data );
         }
         public int ComputeSize()

@@ -23,8 +23,8 @@ namespace Game.Opening2
 			base.OnBattleSetup(a);
 			WidgetFactory.LoadAtlas("Head80_Gray", null);
 			WidgetFactory.LoadAtlas("SkillIcon", null);
-			GameGlobals.abht().GetResourceManager().abvl("NPCPic/heshang", null);
-			GameGlobals.abht().GetResourceManager().abvl("NPCPic/sunwukong", null);
+			GameGlobals.GetInstance().GetResourceManager().GetGuiTexture("NPCPic/heshang", null);
+			GameGlobals.GetInstance().GetResourceManager().GetGuiTexture("NPCPic/sunwukong", null);
 			api.TaskManager.Instance().StartCoroutine(OpeningRoutine(), 0u);
 		}
 
@@ -62,11 +62,11 @@ namespace Game.Opening2
 			// The callback is cleared as soon as it has fired. If it stayed attached, later damage
 			// events would keep calling vuv(true) while the dialogues run.
 			this.UnitDamaged = null;
-			dialog = GameGlobals.abht().GetGuiManager().acqf(false) as StoryTalkView;
+			dialog = GameGlobals.GetInstance().GetGuiManager().OpenStoryTalk(false) as StoryTalkView;
 			dialogModel = dialog.DataContext as StoryTalkViewModel;
-			dialogModel.PlayerName = this.FindUnitById(1005).aaca;
+			dialogModel.PlayerName = this.FindUnitById(1005).Name;
 			dialogModel.NpcImage = "NPCPic/heshang";
-			dialogModel.Information = GameGlobals.abht().GetDataManager().vje().vcj("Opening-Conversation1");
+			dialogModel.Information = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("Opening-Conversation1");
 			dialog.talkCondition = new StoryTalkView.TalkCondition(handlers.OnFirstDialogClosed);
 			handlers.next = false;
 			while (!handlers.next)
@@ -86,7 +86,7 @@ namespace Game.Opening2
 			highlightObject = WidgetFactory.CreateLessonMask(highlightRect);
 			// The arrow is placed at half the element height below the widget's world y. For
 			// example, a y of 200 with a height of 80 gives 160.
-			guideObject = this.CreateGuideArrowAtPosition(GameGlobals.abht().GetDataManager().vje().vcj("Opening-Battleguide"), (int)targetWorldPosition.x, (int)targetWorldPosition.y - highlightRect.Height / 2, highlightRect.Width);
+			guideObject = this.CreateGuideArrowAtPosition(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("Opening-Battleguide"), (int)targetWorldPosition.x, (int)targetWorldPosition.y - highlightRect.Height / 2, highlightRect.Width);
 			// The energy callback ignores its argument, so any energy change counts as the player
 			// following the guide. It calls vuv(false), which undoes the vuv(true) made when the
 			// cast condition was met.
@@ -114,11 +114,11 @@ namespace Game.Opening2
 			yield return WaitFactory.CreateTimeWait(0.5f);
 
 			this.SkillViewModelsById[1003].IsLocked = true;
-			dialog = GameGlobals.abht().GetGuiManager().acqf(false) as StoryTalkView;
+			dialog = GameGlobals.GetInstance().GetGuiManager().OpenStoryTalk(false) as StoryTalkView;
 			dialogModel = dialog.DataContext as StoryTalkViewModel;
-			dialogModel.PlayerName = this.FindUnitById(1003).aaca;
+			dialogModel.PlayerName = this.FindUnitById(1003).Name;
 			dialogModel.NpcImage = "NPCPic/sunwukong";
-			dialogModel.Information = GameGlobals.abht().GetDataManager().vje().vcj("Opening-Conversation2");
+			dialogModel.Information = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("Opening-Conversation2");
 			dialog.talkCondition = new StoryTalkView.TalkCondition(handlers.OnSecondDialogClosed);
 			handlers.next = false;
 			while (!handlers.next)
@@ -136,11 +136,11 @@ namespace Game.Opening2
 			this.UnitDamaged = null;
 			yield return WaitFactory.CreateTimeWait(1f);
 
-			dialog = GameGlobals.abht().GetGuiManager().acqf(false) as StoryTalkView;
+			dialog = GameGlobals.GetInstance().GetGuiManager().OpenStoryTalk(false) as StoryTalkView;
 			dialogModel = dialog.DataContext as StoryTalkViewModel;
-			dialogModel.PlayerName = this.FindUnitById(1003).aaca;
+			dialogModel.PlayerName = this.FindUnitById(1003).Name;
 			dialogModel.NpcImage = "NPCPic/sunwukong";
-			dialogModel.Information = GameGlobals.abht().GetDataManager().vje().vcj("Opening-Conversation3");
+			dialogModel.Information = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("Opening-Conversation3");
 			dialog.talkCondition = new StoryTalkView.TalkCondition(handlers.OnThirdDialogClosed);
 			handlers.next = false;
 			while (!handlers.next)
@@ -159,7 +159,7 @@ namespace Game.Opening2
 			highlightRect.Width = targetElement.ActualWidth;
 			highlightRect.Height = targetElement.ActualHeight;
 			highlightObject = WidgetFactory.CreateLessonMask(highlightRect);
-			guideObject = this.CreateGuideArrowAtPosition(GameGlobals.abht().GetDataManager().vje().vcj("Opening-Battleguide"), (int)targetWorldPosition.x, (int)targetWorldPosition.y - highlightRect.Height / 2, highlightRect.Width);
+			guideObject = this.CreateGuideArrowAtPosition(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("Opening-Battleguide"), (int)targetWorldPosition.x, (int)targetWorldPosition.y - highlightRect.Height / 2, highlightRect.Width);
 			// In this second pass, IsLocked on 1003 stays set through the dialogue and the skill wait,
 			// and is cleared only once the mask is shown.
 			this.SkillViewModelsById[1003].IsLocked = false;
@@ -184,9 +184,9 @@ namespace Game.Opening2
 			
 			public void AwaitFirstSkillCast(BattleUnitConfig a, int delta, int energy)
 			{
-				if (a.aabx == 1005 && energy >= a.aacx)
+				if (a.Id == 1005 && energy >= a.MaxEnergy)
 				{
-					GameGlobals.abht().GetBattleManager().vuv(true);
+					GameGlobals.GetInstance().GetBattleManager().SetPaused(true);
 					next = true;
 				}
 			}
@@ -201,15 +201,15 @@ namespace Game.Opening2
 			
 			public void OnFirstGuideDismissed(int position)
 			{
-				GameGlobals.abht().GetBattleManager().vuv(false);
+				GameGlobals.GetInstance().GetBattleManager().SetPaused(false);
 				next = true;
 			}
 			
 			public void AwaitPartyDefeated(BattleUnitConfig a, int delta, int hp)
 			{
-				if (Owner.FindUnitById(1001).aace <= 0 && Owner.FindUnitById(1002).aace <= 0)
+				if (Owner.FindUnitById(1001).Hp <= 0 && Owner.FindUnitById(1002).Hp <= 0)
 				{
-					GameGlobals.abht().GetBattleManager().vuv(true);
+					GameGlobals.GetInstance().GetBattleManager().SetPaused(true);
 					next = true;
 				}
 			}
@@ -218,16 +218,16 @@ namespace Game.Opening2
 			{
 				// This vuv(false) pairs with the vuv(true) in AwaitPartyDefeated, so the battle
 				// resumes only after the second dialogue closes.
-				GameGlobals.abht().GetBattleManager().vuv(false);
+				GameGlobals.GetInstance().GetBattleManager().SetPaused(false);
 				next = true;
 				return true;
 			}
 			
 			public void AwaitSecondSkillCast(BattleUnitConfig a, int delta, int energy)
 			{
-				if (a.aabx == 1003 && energy >= a.aacx)
+				if (a.Id == 1003 && energy >= a.MaxEnergy)
 				{
-					GameGlobals.abht().GetBattleManager().vuv(true);
+					GameGlobals.GetInstance().GetBattleManager().SetPaused(true);
 					next = true;
 				}
 			}
@@ -240,7 +240,7 @@ namespace Game.Opening2
 			
 			public void OnSecondGuideDismissed(int position)
 			{
-				GameGlobals.abht().GetBattleManager().vuv(false);
+				GameGlobals.GetInstance().GetBattleManager().SetPaused(false);
 				next = true;
 			}
 			

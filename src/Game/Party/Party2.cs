@@ -115,14 +115,14 @@ namespace Game.Party
 
 		public Party2()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			members = new List<Game.Members.PartyMember>();
 			items = new List<Game.Items4.ItemStack>();
 		}
 
 		public Party2(byte[] data)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			members = new List<Game.Members.PartyMember>();
 			items = new List<Game.Items4.ItemStack>();
 			Deserialize(data);

@@ -73,7 +73,7 @@ namespace Game.Players2
         /// </summary>
         public PlayerRecord()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		/// <summary>
@@ -82,7 +82,7 @@ namespace Game.Players2
 		/// </summary>
 		public PlayerRecord(byte[] data)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.MergeFrom(data);
 		}
 
@@ -278,12 +278,12 @@ namespace Game.Scores
 
         public ScoreRecord()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public ScoreRecord(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.MergeFrom(data);
         }
 
@@ -481,8 +481,6 @@ namespace Game.Items3
         public int aggr() { return _stat12; }
         public int GetQuality() { return _stat12; }
         public int GetStackLimit() { return _stat5; }
-        // Stat13 is the equipment template id (callers name its getter aggt).
-        public int aggt() { return _stat13; }
         public void SetStat12(int value) { _stat12 = value; _serializedSize = 0; }
 
         private int _stat13;
@@ -596,12 +594,12 @@ namespace Game.Items3
 
         public ItemRecord()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public ItemRecord(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.MergeFrom(data);
         }
 

@@ -34,11 +34,11 @@ namespace Game.Position
         private int y;
         public PositionRecord()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         public PositionRecord( byte[] data )
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize( data );
         }
         public int ComputeSize()

@@ -37,12 +37,12 @@ namespace Game.Positions
 
 		public Position3()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public Position3(System.Byte[] bytes_)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			Deserialize(bytes_);
 		}
 

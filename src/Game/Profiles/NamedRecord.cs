@@ -24,11 +24,11 @@ namespace Game.Profiles
         }
         public NamedRecord()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         public NamedRecord(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             ReadFrom( data);
         }
         /// <summary>

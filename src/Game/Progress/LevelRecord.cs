@@ -40,11 +40,11 @@ namespace Game.Progress
         }
         public LevelRecord()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         public LevelRecord(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             ReadFrom( data);
         }
         /// <summary>

@@ -32,12 +32,12 @@ namespace Game.Ranges
 
         public ValueRange()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public ValueRange(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.FromBytes(data);
         }
 

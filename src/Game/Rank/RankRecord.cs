@@ -74,11 +74,11 @@ namespace Game.Rank
         private int wisdom;
         public RankRecord()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         public RankRecord( byte[] data )
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize( data );
         }
         public int ComputeSize()

@@ -74,13 +74,13 @@ namespace Game.Reports
 
 		public BattleReport()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			positions = new List<Game.Positions.Position3>();
 		}
 
 		public BattleReport(System.Byte[] bytes_)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			positions = new List<Game.Positions.Position3>();
 			Deserialize(bytes_);
 		}

@@ -95,7 +95,7 @@ namespace Game.Requirements
         /// </summary>
         public Requirement()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.typeValue = -1;
             this.numberValue = -1;
             this.limit = -1;
@@ -104,7 +104,7 @@ namespace Game.Requirements
 
         public Requirement(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             // The defaults are set before parsing so that fields missing from data keep -1 instead
             // of 0.
             this.typeValue = -1;

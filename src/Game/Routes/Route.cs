@@ -74,13 +74,13 @@ namespace Game.Routes
 
 		public Route()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			points = new List<int>();
 		}
 
 		public Route(System.Byte[] bytes_)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			points = new List<int>();
 			Deserialize(bytes_);
 		}

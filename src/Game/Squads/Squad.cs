@@ -198,7 +198,7 @@ namespace Game.Squads
 		/// </summary>
 		public Squad()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			unitIds = new List<int>();
 			orderIds = new List<int>();
 			routes = new List<Game.Routes.Route>();
@@ -206,7 +206,7 @@ namespace Game.Squads
 
 		public Squad(System.Byte[] bytes_)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			unitIds = new List<int>();
 			orderIds = new List<int>();
 			routes = new List<Game.Routes.Route>();

@@ -134,11 +134,11 @@ namespace Game.Stages
         }
         public StageData()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         public StageData(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             ReadFrom( data);
         }
         /// <summary>

@@ -65,7 +65,7 @@ namespace Game.Unlocks {
     }
 
     public FunctionUnlockData() {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
     }
 
     /// <summary>

@@ -307,7 +307,7 @@ namespace Game.Weapons {
     }
 
     public WeaponData() {
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       __attachment1 = new DurationMessage();
       __attachment2 = new DurationMessage();
       __attachment3 = new DurationMessage();

@@ -73,13 +73,13 @@ namespace Game.Zones
 
 		public Zone()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			positions = new List<Game.Grid.GridPosition>();
 		}
 
 		public Zone(byte[] data)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			positions = new List<Game.Grid.GridPosition>();
 			Deserialize(data);
 		}

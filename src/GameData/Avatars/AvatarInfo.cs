@@ -34,11 +34,11 @@ namespace GameData.Avatars {
         }
         
         public AvatarInfo() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         
         public AvatarInfo(byte[] data) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.MergeFrom(data);
         }
         

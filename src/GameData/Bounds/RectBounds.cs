@@ -42,7 +42,7 @@ namespace GameData.Bounds
 
         public RectBounds()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public RectBounds(byte[] a) : this()

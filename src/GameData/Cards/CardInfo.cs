@@ -119,11 +119,11 @@ namespace GameData.Cards {
         }
         
         public CardInfo() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         
         public CardInfo(byte[] data) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.MergeFrom(data);
         }
         

@@ -42,7 +42,7 @@ namespace GameData.Coordinates
 
         public Coordinates2()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public Coordinates2(byte[] a) : this()

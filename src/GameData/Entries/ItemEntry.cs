@@ -60,7 +60,7 @@ namespace GameData.Entries
 
         public ItemEntry()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public ItemEntry(byte[] a) : this()

@@ -58,7 +58,7 @@ namespace GameData.Equipment
 
         public EquipmentSlot()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public EquipmentSlot(byte[] a) : this()

@@ -58,7 +58,7 @@ namespace GameData.ItemStacks
 
         public ItemStack()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public ItemStack(byte[] a) : this()

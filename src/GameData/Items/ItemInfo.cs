@@ -232,7 +232,7 @@ namespace GameData.Items {
         /// Bootstrap3.atbt runs before any field is used, in both constructors.
         /// </summary>
         public ItemInfo() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         
         /// <summary>
@@ -240,7 +240,7 @@ namespace GameData.Items {
         /// their defaults.
         /// </summary>
         public ItemInfo(byte[] data) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.MergeFrom(data);
         }
         

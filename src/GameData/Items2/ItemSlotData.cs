@@ -45,7 +45,7 @@ namespace GameData.Items2
 
         public ItemSlotData()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public ItemSlotData(byte[] a) : this()

@@ -32,11 +32,11 @@ namespace GameData.Levels {
         }
         
         public LevelInfo() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         
         public LevelInfo(byte[] data) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.MergeFrom(data);
         }
         

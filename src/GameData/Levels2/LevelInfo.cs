@@ -42,7 +42,7 @@ namespace GameData.Levels2
 
         public LevelInfo()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public LevelInfo(byte[] a) : this()

@@ -43,7 +43,7 @@ namespace GameData.Mounts
 
         public MountInfo()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public MountInfo(byte[] a) : this()

@@ -42,7 +42,7 @@ namespace GameData.Positions
 
         public PositionPair()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public PositionPair(byte[] a) : this()

@@ -28,7 +28,7 @@ namespace GameData.Ranks
 
         public RankInfo()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public RankInfo(byte[] a) : this()

@@ -42,7 +42,7 @@ namespace GameData.Sizes
 
         public SizeInfo()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public SizeInfo(byte[] a) : this()

@@ -72,7 +72,7 @@ namespace GameData.Stats
 
         public EquipmentStats()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public EquipmentStats(byte[] a) : this()

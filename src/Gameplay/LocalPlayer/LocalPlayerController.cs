@@ -24,7 +24,7 @@ namespace Gameplay.LocalPlayer
             UnityEngine.Debug.Log("Init LocalPlayerController");
             subscriptions.SubscribeDefault(Messages.MessageKeys.InputClickScene, new System.Action<ArmyEvents.ArmyEvent>(OnPointerClick));
             subscriptions.SubscribeDefault(Messages.MessageKeys.SceneLoaded, new System.Action<ArmyEvents.ArmyEvent>(OnQuestAccepted));
-            subscriptions.SubscribeDefault(Messages.MessageKeys.aaze, new System.Action<ArmyEvents.ArmyEvent>(OnQuestAction));
+            subscriptions.SubscribeDefault(Messages.MessageKeys.FindPath, new System.Action<ArmyEvents.ArmyEvent>(OnQuestAction));
             subscriptions.SubscribeDefault(Messages.MessageKeys.BattleWaitBattle, new System.Action<ArmyEvents.ArmyEvent>(OnBattleWait));
             subscriptions.SubscribeDefault(Messages.MessageKeys.BattleStart, new System.Action<ArmyEvents.ArmyEvent>(OnBattleStart));
             moveSystem = new Gameplay.PlayerState();
@@ -63,12 +63,12 @@ namespace Gameplay.LocalPlayer
         {
             // The throttled position send happens only in dungeon or special scenes. A successful
             // move always reports the final position through the callback below, in any scene.
-            if (SceneManagement.SceneManager.GetInstance().IsDungeonScene() || App.GameGlobals.abht().GetGameFlow().IsSpecialScene())
+            if (SceneManagement.SceneManager.GetInstance().IsDungeonScene() || App.GameGlobals.GetInstance().GetGameFlow().IsSpecialScene())
             {
                 SendPosition(target);
             }
 
-            var player = App.GameGlobals.abht().GetActorManager().MainPlayer;
+            var player = App.GameGlobals.GetInstance().GetActorManager().MainPlayer;
             // The callback runs on every result. The position is reported only on success, but
             // moveCallback is always passed the result, so callers waiting on it are never left
             // hanging.
@@ -107,18 +107,18 @@ namespace Gameplay.LocalPlayer
             spawnInfo.followParent = true;
             spawnInfo.parent = App.GameGlobals.GetMainPlayer().FindSocket("FX_Top").transform;
             spawnInfo.lifetime = 0f;
-            fightingEffect = App.GameGlobals.abht().GetEffectManager().aavb(spawnInfo);
+            fightingEffect = App.GameGlobals.GetInstance().GetEffectManager().SpawnEffect(spawnInfo);
             // The player is stopped while waiting for battle. The fighting effect is attached to
             // the FX_Top socket with lifetime 0, and it stays until the battle starts.
-            App.GameGlobals.abht().GetActorManager().MainPlayer.StopMove();
+            App.GameGlobals.GetInstance().GetActorManager().MainPlayer.StopMove();
         }
 
         public void OnQuestAccepted(ArmyEvents.ArmyEvent evt)
         {
-            var player = App.GameGlobals.abht().GetActorManager().MainPlayer;
+            var player = App.GameGlobals.GetInstance().GetActorManager().MainPlayer;
             var root = player.GetRootObject().transform;
             var radius = player.GetModelConfig().m_radius;
-            foreach (var area in App.GameGlobals.abht().GetGameFlow().GetAllTriggerAreas())
+            foreach (var area in App.GameGlobals.GetInstance().GetGameFlow().GetAllTriggerAreas())
             {
                 area.RegisterArea(root, radius);
                 area.TrigerAreaEvent += OnTriggerArea;
@@ -126,13 +126,13 @@ namespace Gameplay.LocalPlayer
 
             // The mount intro is shown once. The first field is cleared, so a later scene load
             // does not show it again.
-            if (moveSystem.Mounts.weo != 0 && moveSystem.Mounts.wep != 0)
+            if (moveSystem.Mounts.MountCount != 0 && moveSystem.Mounts.MountSlots != 0)
             {
-                moveSystem.Mounts.weo = 0;
-                moveSystem.ShowMountIntro(moveSystem.Mounts.wep);
+                moveSystem.Mounts.MountCount = 0;
+                moveSystem.ShowMountIntro(moveSystem.Mounts.MountSlots);
             }
 
-            App.GameGlobals.abht().TaskManager.aclx(sceneTask, null);
+            App.GameGlobals.GetInstance().TaskManager.StopTask(sceneTask, null);
         }
 
         private void OnTriggerArea(x.Game.MonoBehavior.TriggerArea area, UnityEngine.Transform target, x.Game.MonoBehavior.TriggerArea.AreaState state)
@@ -145,24 +145,24 @@ namespace Gameplay.LocalPlayer
                     // during a battle or cutscene does nothing.
                     if (IsIdle())
                     {
-                        App.GameGlobals.abht().GetGuiManager().acro();
+                        App.GameGlobals.GetInstance().GetGuiManager().OpenDungeon();
                     }
                 }
                 else if (area.m_areaType == x.Game.MonoBehavior.AreaType.Opening)
                 {
-                    App.GameGlobals.abht().GetSingleMode().vpc();
+                    App.GameGlobals.GetInstance().GetSingleMode().BeginOpening();
                 }
                 else if (area.m_areaType == x.Game.MonoBehavior.AreaType.WorldBoss)
                 {
-                    if (!App.GameGlobals.abht().WorldBoss.GetIsDead())
+                    if (!App.GameGlobals.GetInstance().WorldBoss.GetIsDead())
                     {
                         Game.Client.RequestSender.GetInstance().SendNoArgRequestM();
                     }
                 }
                 else
                 {
-                    var sceneManager = App.GameGlobals.abht().GetGameFlow();
-                    App.GameGlobals.abht().GetCutsceneManager().PlayAreaCutscene(sceneManager.GetCurrentSceneId(), sceneManager.GetSceneStage(), area.name);
+                    var sceneManager = App.GameGlobals.GetInstance().GetGameFlow();
+                    App.GameGlobals.GetInstance().GetCutsceneManager().PlayAreaCutscene(sceneManager.GetCurrentSceneId(), sceneManager.GetSceneStage(), area.name);
                 }
             }
         }
@@ -175,7 +175,7 @@ namespace Gameplay.LocalPlayer
                 return;
             }
 
-            if (App.GameGlobals.abht().GetCameraController().MainCamera == null)
+            if (App.GameGlobals.GetInstance().GetCameraController().MainCamera == null)
             {
                 return;
             }
@@ -184,7 +184,7 @@ namespace Gameplay.LocalPlayer
             UnityEngine.Ray ray = UnityEngine.Camera.main.ScreenPointToRay(moveRecord.position);
             UnityEngine.RaycastHit hit;
             UnityEngine.Collider collider;
-            UnityEngine.Camera camera = App.GameGlobals.abht().GetCameraController().MainCamera;
+            UnityEngine.Camera camera = App.GameGlobals.GetInstance().GetCameraController().MainCamera;
             // Three raycasts run in priority order: pointer triggers first, then NPCs, then
             // walkable ground. A hit that reports itself visible in ViewRecord consumes the tap.
             if (UnityEngine.Physics.Raycast(camera.transform.position, ray.direction, out hit, float.PositiveInfinity, x.Game.Layers.PointerTriggerMask))
@@ -211,10 +211,10 @@ namespace Gameplay.LocalPlayer
             if (UnityEngine.Physics.Raycast(camera.transform.position, ray.direction, out hit, float.PositiveInfinity, x.Game.Layers.NPCMask))
             {
                 collider = hit.collider;
-                var npc = App.GameGlobals.abht().GetActorManager().GetActorByObject(collider.gameObject);
+                var npc = App.GameGlobals.GetInstance().GetActorManager().GetActorByObject(collider.gameObject);
                 if (npc != null && npc.IsVisible())
                 {
-                    App.GameGlobals.abht().GetLocalPlayerController().MoveToNpc(npc);
+                    App.GameGlobals.GetInstance().GetLocalPlayerController().MoveToNpc(npc);
                 }
 
                 return;
@@ -251,13 +251,13 @@ namespace Gameplay.LocalPlayer
                     clickLoop.m_timer = 1f;
                 }
 
-                if (App.GameGlobals.abht().GetSingleMode().vou != null)
+                if (App.GameGlobals.GetInstance().GetSingleMode().vou != null)
                 {
-                    UnityEngine.Object.Destroy(App.GameGlobals.abht().GetSingleMode().vou);
+                    UnityEngine.Object.Destroy(App.GameGlobals.GetInstance().GetSingleMode().vou);
                     UnityEngine.GameObject endPrefab = App.Assets.ResourceManager.GetInstance().abvr<UnityEngine.GameObject>("Comm/CommEffect/LocalGame_Click_End");
                     UnityEngine.Vector3 slotPosition;
                     UnityEngine.Quaternion slotRotation;
-                    App.GameGlobals.abht().GetGameFlow().GetMainSpawner().GetSlotTransform3D(18, out slotPosition, out slotRotation);
+                    App.GameGlobals.GetInstance().GetGameFlow().GetMainSpawner().GetSlotTransform3D(18, out slotPosition, out slotRotation);
                     UnityEngine.GameObject endEffect = UnityEngine.Object.Instantiate(endPrefab, slotPosition, slotRotation) as UnityEngine.GameObject;
                     UnityEngine.Object.Destroy(endEffect, 0.5f);
                 }
@@ -265,9 +265,9 @@ namespace Gameplay.LocalPlayer
                 // The clickLoopEnding flag stops a second teardown routine from being queued while
                 // one is counting down. It is set inside the routine and is never cleared in this
                 // class.
-                if (App.GameGlobals.abht().GetSingleMode().vov != null && !clickLoopEnding)
+                if (App.GameGlobals.GetInstance().GetSingleMode().vov != null && !clickLoopEnding)
                 {
-                    App.GameGlobals.abht().TaskManager.aclw(StopClickLoopEffect(), 0u);
+                    App.GameGlobals.GetInstance().TaskManager.StartCoroutine(StopClickLoopEffect(), 0u);
                 }
 
                 pendingSceneId = 0;
@@ -286,11 +286,11 @@ namespace Gameplay.LocalPlayer
                 yield return null;
             }
 
-            UnityEngine.Object.Destroy(App.GameGlobals.abht().GetSingleMode().vov);
+            UnityEngine.Object.Destroy(App.GameGlobals.GetInstance().GetSingleMode().vov);
             UnityEngine.GameObject prefab = App.Assets.ResourceManager.GetInstance().abvr<UnityEngine.GameObject>("Comm/CommEffect/LocalGame_ClickLoop_End");
             UnityEngine.Vector3 pos;
             UnityEngine.Quaternion rot;
-            App.GameGlobals.abht().GetGameFlow().GetMainSpawner().GetSlotTransform3D(x.Game.kAssistantSlotFunc.Opening_CutsceneClick, out pos, out rot);
+            App.GameGlobals.GetInstance().GetGameFlow().GetMainSpawner().GetSlotTransform3D(x.Game.kAssistantSlotFunc.Opening_CutsceneClick, out pos, out rot);
             UnityEngine.GameObject effect = UnityEngine.Object.Instantiate(prefab, pos, rot) as UnityEngine.GameObject;
             UnityEngine.Object.Destroy(effect, 0.3f);
             yield break;
@@ -302,7 +302,7 @@ namespace Gameplay.LocalPlayer
             // The player is idle only when input is ready, no battle or cutscene object is active,
             // the scene-change flag is off, no fighting effect is showing and the dungeon check
             // returns false.
-            return inputReady && App.GameGlobals.abht().GetBattleManager().CurrentBattle() == null && App.GameGlobals.abht().GetCutsceneManager().fsk() == null && App.GameGlobals.abht().GetGameFlow().acaa == false && fightingEffect == null && !App.GameGlobals.abht().Dungeon.rxg();
+            return inputReady && App.GameGlobals.GetInstance().GetBattleManager().CurrentBattle() == null && App.GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() == null && App.GameGlobals.GetInstance().GetGameFlow().acaa == false && fightingEffect == null && !App.GameGlobals.GetInstance().Dungeon.GetAutoMode();
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -320,7 +320,7 @@ namespace Gameplay.LocalPlayer
 
         public void ResumePendingNpcMove()
         {
-            SceneManagement.SceneManager sceneManager = App.GameGlobals.abht().GetGameFlow();
+            SceneManagement.SceneManager sceneManager = App.GameGlobals.GetInstance().GetGameFlow();
             // Nothing is resumed in the world scene or when no NPC is pending. A pending NPC that
             // is not spawned yet is skipped, not waited for.
             if (pendingNpcId == 0 || sceneManager.IsWorldScene())
@@ -328,7 +328,7 @@ namespace Gameplay.LocalPlayer
                 return;
             }
 
-            var npc = App.GameGlobals.abht().GetActorManager().abrv(pendingNpcId);
+            var npc = App.GameGlobals.GetInstance().GetActorManager().FindActor(pendingNpcId);
             if (npc == null)
             {
                 return;
@@ -344,9 +344,9 @@ namespace Gameplay.LocalPlayer
             UnityEngine.Vector3 position = npcTransform.position;
             // When the player is within 3 units of the NPC, the player stays in place. The move
             // still runs, so its callback still fires and the talk check still happens.
-            if ((position - App.GameGlobals.abht().GetActorManager().MainPlayer.GetTransform().position).magnitude < 3)
+            if ((position - App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform().position).magnitude < 3)
             {
-                return App.GameGlobals.abht().GetActorManager().MainPlayer.GetTransform().position;
+                return App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform().position;
             }
 
             // Otherwise the target is 1.5 to 3 units in front of the NPC, turned randomly by up to
@@ -383,13 +383,13 @@ namespace Gameplay.LocalPlayer
                 // lesson mask is showing, and the count check returns 0.
                 if (pendingNpcId != 0)
                 {
-                    if (App.GameGlobals.abht().GetGuiManager().acvh<NpcTalk.NpcTalkPanel>() == null)
+                    if (App.GameGlobals.GetInstance().GetGuiManager().acvh<NpcTalk.NpcTalkPanel>() == null)
                     {
                         if (UnityEngine.GameObject.Find("/UIRoot/LessonMask") == null)
                         {
-                            if (App.GameGlobals.abht().GetGuiManager().acvl() == 0)
+                            if (App.GameGlobals.GetInstance().GetGuiManager().CountExclusivePopups() == 0)
                             {
-                                App.GameGlobals.abht().GetGuiManager().acsc();
+                                App.GameGlobals.GetInstance().GetGuiManager().OpenNpcTalk();
                             }
                         }
                     }
@@ -401,8 +401,8 @@ namespace Gameplay.LocalPlayer
         {
             App.Events2.ActionMessage message = evt as App.Events2.ActionMessage;
             App.Quests.Entries.QuestEntry quest = message.Entry;
-            SceneManagement.SceneManager sceneManager = App.GameGlobals.abht().GetGameFlow();
-            App.GameGlobals.abht().GetDataManager().vje();
+            SceneManagement.SceneManager sceneManager = App.GameGlobals.GetInstance().GetGameFlow();
+            App.GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             int sceneId = 0;
             int targetId = 0;
             Actor.ActorController target = null;
@@ -411,7 +411,7 @@ namespace Gameplay.LocalPlayer
             if (quest.State == x.Game.QuestStateEnum.CAN_COMPLETE || quest.State == x.Game.QuestStateEnum.CAN_ACCEPT)
             {
                 targetId = quest.ActiveTargetId();
-                target = App.GameGlobals.abht().GetActorManager().abrv(targetId);
+                target = App.GameGlobals.GetInstance().GetActorManager().FindActor(targetId);
                 if (target != null)
                 {
                     MoveToNpc(target);
@@ -419,7 +419,7 @@ namespace Gameplay.LocalPlayer
                 }
                 else
                 {
-                    App.GameGlobals.abht().TaskManager.aclw(CreateNpcInteractRoutine(targetId), 0u);
+                    App.GameGlobals.GetInstance().TaskManager.StartCoroutine(CreateNpcInteractRoutine(targetId), 0u);
                     return;
                 }
             }
@@ -431,14 +431,14 @@ namespace Gameplay.LocalPlayer
                     // When the quest's scene is already current, nothing is done.
                     if (sceneId != sceneManager.GetCurrentSceneId())
                     {
-                        App.GameGlobals.abht().TaskManager.aclw(CreateEnterSceneRoutine(sceneId, true), 0u);
+                        App.GameGlobals.GetInstance().TaskManager.StartCoroutine(CreateEnterSceneRoutine(sceneId, true), 0u);
                         return;
                     }
                 }
                 else if (quest.Type == x.Game.QuestType.LESSON)
                 {
                     targetId = quest.CompleteTargetId;
-                    App.GameGlobals.abht().TaskManager.aclw(CreateNpcInteractRoutine(targetId), 0u);
+                    App.GameGlobals.GetInstance().TaskManager.StartCoroutine(CreateNpcInteractRoutine(targetId), 0u);
                 }
             }
         }
@@ -446,15 +446,15 @@ namespace Gameplay.LocalPlayer
         public System.Collections.IEnumerator CreateNpcInteractRoutine(int npcId)
         {
             Actor.ActorController npc = null;
-            SceneManagement.SceneManager sceneManager = App.GameGlobals.abht().GetGameFlow();
-            App.Localization.TextLocalizer localizer = App.GameGlobals.abht().GetDataManager().vje();
-            int targetSceneId = App.GameGlobals.abht().GetDataManager().vih().GetItem(npcId).Value.GetRank();
+            SceneManagement.SceneManager sceneManager = App.GameGlobals.GetInstance().GetGameFlow();
+            App.Localization.TextLocalizer localizer = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage();
+            int targetSceneId = App.GameGlobals.GetInstance().GetDataManager().NpcTalk().GetItem(npcId).Value.GetRank();
             // In the world scene the player must confirm leaving first. If the player cancels,
             // confirmed stays false and this routine waits forever.
             if (sceneManager.IsWorldScene())
             {
                 bool confirmed = false;
-                App.GameGlobals.abht().GetGuiManager().acss(localizer.Localize("renwu-tuichufuben"), Game.MessageBox.MessageBox2.ButtonType.OKCancel, () =>
+                App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(localizer.Localize("renwu-tuichufuben"), Game.MessageBox.MessageBox2.ButtonType.OKCancel, () =>
                 {
                     pendingNpcId = npcId;
                     confirmed = true;
@@ -485,26 +485,24 @@ namespace Gameplay.LocalPlayer
                 yield return null;
             }
 
-            npc = App.GameGlobals.abht().GetActorManager().abrv(npcId);
+            npc = App.GameGlobals.GetInstance().GetActorManager().FindActor(npcId);
             while (npc == null)
             {
                 yield return null;
-                npc = App.GameGlobals.abht().GetActorManager().abrv(npcId);
+                npc = App.GameGlobals.GetInstance().GetActorManager().FindActor(npcId);
             }
 
             UnityEngine.Vector3 position = GetApproachPosition(npc);
             pendingRoutine = CreateApproachRoutine(position, npc, "click");
         }
 
-        public System.Collections.IEnumerator abny(int npcId) { return CreateNpcInteractRoutine(npcId); }
-
         public System.Collections.IEnumerator CreateEnterSceneRoutine(int sceneId, bool showArrow = true)
         {
             bool leaveDungeon = false;
             Logging.DebugLog.LogInfo("findscene: " + sceneId);
-            App.GameGlobals.abht().GetUiManager().vok("dungeon:ShowArrow", showArrow);
-            SceneManagement.SceneManager sceneState = App.GameGlobals.abht().GetGameFlow();
-            App.Localization.TextLocalizer localizer = App.GameGlobals.abht().GetDataManager().vje();
+            App.GameGlobals.GetInstance().GetUiManager().vok("dungeon:ShowArrow", showArrow);
+            SceneManagement.SceneManager sceneState = App.GameGlobals.GetInstance().GetGameFlow();
+            App.Localization.TextLocalizer localizer = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             bool inWorldRange = false;
             if (SceneManagement.SceneManager.IsInWorldRange(sceneId))
             {
@@ -516,7 +514,7 @@ namespace Gameplay.LocalPlayer
             if (sceneState.IsWorldScene())
             {
                 bool confirmed = false;
-                App.GameGlobals.abht().GetGuiManager().acss(localizer.Localize("renwu-tuichufuben"), Game.MessageBox.MessageBox2.ButtonType.OKCancel, () =>
+                App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(localizer.Localize("renwu-tuichufuben"), Game.MessageBox.MessageBox2.ButtonType.OKCancel, () =>
                 {
                     pendingSceneId = sceneId;
                     leaveDungeon = true;
@@ -535,7 +533,7 @@ namespace Gameplay.LocalPlayer
                 if (inWorldRange)
                 {
                     pendingSceneId = sceneId;
-                    App.GameGlobals.abht().TaskManager.aclw(CreateMoveToDungeonRoutine(sceneId), 0u);
+                    App.GameGlobals.GetInstance().TaskManager.StartCoroutine(CreateMoveToDungeonRoutine(sceneId), 0u);
                 }
                 else
                 {
@@ -554,7 +552,7 @@ namespace Gameplay.LocalPlayer
 
                 if (inWorldRange)
                 {
-                    App.GameGlobals.abht().TaskManager.aclw(CreateMoveToDungeonRoutine(sceneId), 0u);
+                    App.GameGlobals.GetInstance().TaskManager.StartCoroutine(CreateMoveToDungeonRoutine(sceneId), 0u);
                 }
                 else
                 {
@@ -590,19 +588,19 @@ namespace Gameplay.LocalPlayer
         public System.Collections.IEnumerator CreateMoveToDungeonRoutine(int sceneId)
         {
             Logging.DebugLog.LogInfo("MoveToDungeon: " + sceneId);
-            SceneManagement.SceneManager sceneManager = App.GameGlobals.abht().GetGameFlow();
-            ItemWrappers.ItemRef<App.Scenes.SceneEntry> sceneInfo = App.GameGlobals.abht().GetDataManager().vjf().GetItem(sceneId);
+            SceneManagement.SceneManager sceneManager = App.GameGlobals.GetInstance().GetGameFlow();
+            ItemWrappers.ItemRef<App.Scenes.SceneEntry> sceneInfo = App.GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(sceneId);
             if (sceneInfo.Value.GetInstanceType() == GameDefinitions.GameConstants2.InstanceType.Hero)
             {
                 // A hero instance whose sort order is above the player's value is skipped.
                 // Otherwise its id is stored for the hero dungeon panel before the panel opens.
-                if (sceneInfo.Value.GetSortOrder() > App.GameGlobals.GetMainPlayer().GetActorInfo().zxp)
+                if (sceneInfo.Value.GetSortOrder() > App.GameGlobals.GetMainPlayer().GetActorInfo().Defence)
                 {
                     yield break;
                 }
 
                 HeroDungeons.HeroDungeonPanel.HeroDungeonId = sceneId;
-                App.GameGlobals.abht().GetGuiManager().acqo();
+                App.GameGlobals.GetInstance().GetGuiManager().OpenDungeonHero();
                 yield break;
             }
 
@@ -619,7 +617,7 @@ namespace Gameplay.LocalPlayer
             // the routine waits for the change to finish and then opens it.
             if (targetSceneId == sceneManager.GetCurrentSceneId())
             {
-                App.GameGlobals.abht().GetGuiManager().acro();
+                App.GameGlobals.GetInstance().GetGuiManager().OpenDungeon();
             }
             else
             {
@@ -634,7 +632,7 @@ namespace Gameplay.LocalPlayer
                     yield return null;
                 }
 
-                App.GameGlobals.abht().GetGuiManager().acro();
+                App.GameGlobals.GetInstance().GetGuiManager().OpenDungeon();
             }
         }
 
@@ -650,7 +648,7 @@ namespace Gameplay.LocalPlayer
             }
 
             inputReady = false;
-            return App.GameGlobals.abht().TaskManager.aclw(CreateSceneLoadRoutine(task), 0u);
+            return App.GameGlobals.GetInstance().TaskManager.StartCoroutine(CreateSceneLoadRoutine(task), 0u);
         }
 
         private System.Collections.IEnumerator CreateSceneLoadRoutine(alt.TaskHandle task)
@@ -659,11 +657,11 @@ namespace Gameplay.LocalPlayer
             fadeEffect.m_useCurrentColor = true;
             fadeEffect.m_targetColor = new UnityEngine.Color(0f, 0f, 0f, 1f);
             fadeEffect.m_easingType = x.Game.EasingType.CubicIn;
-            Effects.Transitions.MaskTransition fadeTween = App.GameGlobals.abht().ScreenMask.abuu(fadeEffect, 0.5f);
-            App.GameGlobals.abht().GetGuiManager().acpy();
+            Effects.Transitions.MaskTransition fadeTween = App.GameGlobals.GetInstance().ScreenMask.StartTransition(fadeEffect, 0.5f);
+            App.GameGlobals.GetInstance().GetGuiManager().HideTinyLoading();
             // The argument is true on every load except the first, since firstLoad starts true in
             // the constructor and is cleared on the next line.
-            App.Loading.LoadingView loadingView = App.GameGlobals.abht().GetGuiManager().acqg(!firstLoad) as App.Loading.LoadingView;
+            App.Loading.LoadingView loadingView = App.GameGlobals.GetInstance().GetGuiManager().OpenLoading(!firstLoad) as App.Loading.LoadingView;
             firstLoad = false;
             App.Loading.Models.LoadingViewModel loadingViewModel = loadingView.DataContext as App.Loading.Models.LoadingViewModel;
             System.Random random = new System.Random();
@@ -671,14 +669,14 @@ namespace Gameplay.LocalPlayer
             // key takes the form "loadingtips-1" up to "loadingtips-35".
             int tipIndex = random.Next(1, 36);
             string tipKey = "loadingtips-" + tipIndex;
-            string tipText = App.GameGlobals.abht().GetDataManager().vje().Localize(tipKey);
+            string tipText = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize(tipKey);
             loadingViewModel.BarTip = tipText;
             loadingViewModel.AmountValue = 0f;
             fadeEffect = new x.Game.SceneMaskEffectDat_FadeToColor();
             fadeEffect.m_useCurrentColor = true;
             fadeEffect.m_targetColor = new UnityEngine.Color(0f, 0f, 0f, 0f);
             fadeEffect.m_easingType = x.Game.EasingType.CubicIn;
-            App.GameGlobals.abht().ScreenMask.abuu(fadeEffect, 0.5f);
+            App.GameGlobals.GetInstance().ScreenMask.StartTransition(fadeEffect, 0.5f);
             // This polls every frame until the scene task reports done. Both the bar and the label
             // are refreshed from the same progress value.
             while (!task.__n37f32c1df4678b7211424bea())
@@ -700,7 +698,7 @@ namespace Gameplay.LocalPlayer
             fadeEffect.m_easingType = x.Game.EasingType.CubicIn;
             // The screen fades back to black before the loading view is released, so the view is
             // never taken down while the scene shows through.
-            fadeTween = App.GameGlobals.abht().ScreenMask.abuu(fadeEffect, 0.5f);
+            fadeTween = App.GameGlobals.GetInstance().ScreenMask.StartTransition(fadeEffect, 0.5f);
             while (!fadeTween.IsDone())
             {
                 yield return null;
@@ -718,16 +716,16 @@ namespace Gameplay.LocalPlayer
             // This waits one frame after the trigger areas are reset and the player is shown, and
             // only then checks the cutscene state for the fade-in decision.
             yield return null;
-            App.Cutscenes.Cutscene2 dungeonState = App.GameGlobals.abht().GetCutsceneManager().fsk();
+            App.Cutscenes.Cutscene2 dungeonState = App.GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene();
             // The screen stays black when the single-mode flag is set or when the current cutscene
             // has a battle trigger. Whatever runs next is left to reveal the scene.
-            if (!(App.GameGlobals.abht().GetSingleMode().vot || (dungeonState != null && dungeonState.HasBattleTrigger())))
+            if (!(App.GameGlobals.GetInstance().GetSingleMode().vot || (dungeonState != null && dungeonState.HasBattleTrigger())))
             {
                 fadeEffect = new x.Game.SceneMaskEffectDat_FadeToColor();
                 fadeEffect.m_useCurrentColor = true;
                 fadeEffect.m_targetColor = new UnityEngine.Color(0f, 0f, 0f, 0f);
                 fadeEffect.m_easingType = x.Game.EasingType.CubicIn;
-                fadeTween = App.GameGlobals.abht().ScreenMask.abuu(fadeEffect, 1f);
+                fadeTween = App.GameGlobals.GetInstance().ScreenMask.StartTransition(fadeEffect, 1f);
                 while (!fadeTween.IsDone())
                 {
                     yield return null;
@@ -744,10 +742,10 @@ namespace Gameplay.LocalPlayer
         {
             // Assets load one at a time: each character prefab, then its skill prefab when the
             // skill id is not 0. Each waits for its request to finish.
-            System.Collections.Generic.List<int> unitIds = App.GameGlobals.abht().Dungeon.CollectMonsterIds(sceneId, battleStatus);
+            System.Collections.Generic.List<int> unitIds = App.GameGlobals.GetInstance().Dungeon.CollectMonsterIds(sceneId, battleStatus);
             foreach (int unitId in unitIds)
             {
-                ItemWrappers.ItemRef<App.Characters3.Character> characterInfo = App.GameGlobals.abht().GetDataManager().viu().GetItem(unitId);
+                ItemWrappers.ItemRef<App.Characters3.Character> characterInfo = App.GameGlobals.GetInstance().GetDataManager().Monster().GetItem(unitId);
                 string characterPath = "CharacterPrefabs/" + characterInfo.Value.GetSummary();
                 alt.TaskHandle loadRequest = App.Assets.ResourceManager.GetInstance().LoadAssetAsync<UnityEngine.GameObject>(characterPath);
                 while (!loadRequest.__n37f32c1df4678b7211424bea())
@@ -757,7 +755,7 @@ namespace Gameplay.LocalPlayer
 
                 if (characterInfo.Value.GetAgility() != 0)
                 {
-                    ItemWrappers.ItemRef<Game.Cards.CardData> skillInfo = App.GameGlobals.abht().GetDataManager().vja().GetItem(characterInfo.Value.GetAgility());
+                    ItemWrappers.ItemRef<Game.Cards.CardData> skillInfo = App.GameGlobals.GetInstance().GetDataManager().Skill().GetItem(characterInfo.Value.GetAgility());
                     string skillPath = "SkillPrefabs/" + skillInfo.Value.GetTitle();
                     loadRequest = App.Assets.ResourceManager.GetInstance().LoadAssetAsync<UnityEngine.GameObject>(skillPath);
                     while (!loadRequest.__n37f32c1df4678b7211424bea())

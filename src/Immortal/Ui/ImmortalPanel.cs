@@ -209,18 +209,18 @@ namespace Immortal.Ui
 			this.inviteRequirements = new ObservableList<TextBinding>();
 			this.skillRounds = new List<CharacterCard>();
 			this.window = a;
-			this.godChangedSubscription = EventBus.Subscribe(MessageKeys.abaf);
+			this.godChangedSubscription = EventBus.Subscribe(MessageKeys.ImmortalChange);
 			this.godChangedSubscription.Handler = this.OnGodChanged;
-			this.godRefreshSubscription = EventBus.Subscribe(MessageKeys.abae);
+			this.godRefreshSubscription = EventBus.Subscribe(MessageKeys.ChooseImmortalChange);
 			this.godRefreshSubscription.Handler = this.OnGodRefreshed;
-			this.geb(ImmortalPanel.GodToken, GameGlobals.abht().GetLocalPlayerState().GetBagCount(140014).ToString());
-			this.geb(ImmortalPanel.CharacterItems, this.allCharacters);
-			this.geb(ImmortalPanel.CharacterSkillItems, this.pageCharacters);
-			this.geb(ImmortalPanel.ProAttribute, this.proAttributes);
-			this.geb(ImmortalPanel.ProNextAttribute, this.proNextAttributes);
-			this.geb(ImmortalPanel.InviteRequirementList, this.inviteRequirements);
-			this.geb(ImmortalPanel.SkillDesItems, this.skillDesItems);
-			this.gods = GameGlobals.abht().SearchGod.psd;
+			this.SetValue(ImmortalPanel.GodToken, GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(140014).ToString());
+			this.SetValue(ImmortalPanel.CharacterItems, this.allCharacters);
+			this.SetValue(ImmortalPanel.CharacterSkillItems, this.pageCharacters);
+			this.SetValue(ImmortalPanel.ProAttribute, this.proAttributes);
+			this.SetValue(ImmortalPanel.ProNextAttribute, this.proNextAttributes);
+			this.SetValue(ImmortalPanel.InviteRequirementList, this.inviteRequirements);
+			this.SetValue(ImmortalPanel.SkillDesItems, this.skillDesItems);
+			this.gods = GameGlobals.GetInstance().SearchGod.psd;
 			// The order of these three calls sets the list order. Unowned companions that meet
 			// their requirements come first, then owned ones, then unowned ones that do not. The
 			// gods list must be assigned before this, because AddUnownedCharacters skips every id
@@ -235,7 +235,7 @@ namespace Immortal.Ui
 			// selection first.
 			if (this.allCharacters.Count > 0)
 			{
-				this.geb(ImmortalPanel.SelectCharacter, this.allCharacters[0]);
+				this.SetValue(ImmortalPanel.SelectCharacter, this.allCharacters[0]);
 			}
 		}
 		/// <summary>
@@ -264,11 +264,11 @@ namespace Immortal.Ui
 		}
 		public void SetPrePageVisibility(GuiCore.Visibility a)
 		{
-			this.geb(ImmortalPanel.PrePage, a);
+			this.SetValue(ImmortalPanel.PrePage, a);
 		}
 		public void SetNextPageVisibility(GuiCore.Visibility a)
 		{
-			this.geb(ImmortalPanel.NextPage, a);
+			this.SetValue(ImmortalPanel.NextPage, a);
 		}
 		public void OnGodRefreshed(ArmyEvent a)
 		{
@@ -283,7 +283,7 @@ namespace Immortal.Ui
 		{
 			if (!a.IsUnlocked)
 			{
-				this.geb(ImmortalPanel.SelectCharacterSkill, null);
+				this.SetValue(ImmortalPanel.SelectCharacterSkill, null);
 				foreach (CharacterCard item in this.skillRounds)
 				{
 					item.SetSelectedVisibility(GuiCore.Visibility.Hidden);
@@ -333,9 +333,9 @@ namespace Immortal.Ui
 			}
 			// This needs at least one card on the current page. An empty page would make indexing
 			// element 0 fail.
-			this.geb(ImmortalPanel.SelectCharacterSkill, this.pageCharacters[0]);
+			this.SetValue(ImmortalPanel.SelectCharacterSkill, this.pageCharacters[0]);
 			this.SelectedSkillCharacter = this.pageCharacters[0];
-			this.geb(ImmortalPanel.CharacterSkillItems, this.pageCharacters);
+			this.SetValue(ImmortalPanel.CharacterSkillItems, this.pageCharacters);
 		}
 		/// <summary>
 		/// Reorders allCharacters so that owned cards come first and every other card follows. A
@@ -378,10 +378,10 @@ namespace Immortal.Ui
 		{
 			this.skillRounds.Clear();
 			int num = 0;
-			foreach (PartyRoster current in GameGlobals.abht().SearchGod.pse)
+			foreach (PartyRoster current in GameGlobals.GetInstance().SearchGod.pse)
 			{
 				CharacterCard card = new CharacterCard(current, true);
-				if (num > GameGlobals.abht().SearchGod.psd.Count - 1)
+				if (num > GameGlobals.GetInstance().SearchGod.psd.Count - 1)
 				{
 					card.ShowLocked();
 				}
@@ -389,11 +389,11 @@ namespace Immortal.Ui
 				num++;
 			}
 			// These five bindings index 0..4, so pse must yield at least five entries.
-			this.geb(ImmortalPanel.SkillRound1, this.skillRounds[0]);
-			this.geb(ImmortalPanel.SkillRound2, this.skillRounds[1]);
-			this.geb(ImmortalPanel.SkillRound3, this.skillRounds[2]);
-			this.geb(ImmortalPanel.SkillRound4, this.skillRounds[3]);
-			this.geb(ImmortalPanel.SkillRound5, this.skillRounds[4]);
+			this.SetValue(ImmortalPanel.SkillRound1, this.skillRounds[0]);
+			this.SetValue(ImmortalPanel.SkillRound2, this.skillRounds[1]);
+			this.SetValue(ImmortalPanel.SkillRound3, this.skillRounds[2]);
+			this.SetValue(ImmortalPanel.SkillRound4, this.skillRounds[3]);
+			this.SetValue(ImmortalPanel.SkillRound5, this.skillRounds[4]);
 		}
 		/// <summary>
 		/// Only values 1..4 have an effect. This method only turns icons visible and never hides
@@ -404,16 +404,16 @@ namespace Immortal.Ui
 			switch (a)
 			{
 			case 1:
-				this.geb(ImmortalPanel.Gain1Visble, GuiCore.Visibility.Visible);
+				this.SetValue(ImmortalPanel.Gain1Visble, GuiCore.Visibility.Visible);
 				break;
 			case 2:
-				this.geb(ImmortalPanel.Gain2Visble, GuiCore.Visibility.Visible);
+				this.SetValue(ImmortalPanel.Gain2Visble, GuiCore.Visibility.Visible);
 				break;
 			case 3:
-				this.geb(ImmortalPanel.Gain3Visble, GuiCore.Visibility.Visible);
+				this.SetValue(ImmortalPanel.Gain3Visble, GuiCore.Visibility.Visible);
 				break;
 			case 4:
-				this.geb(ImmortalPanel.Gain4Visble, GuiCore.Visibility.Visible);
+				this.SetValue(ImmortalPanel.Gain4Visble, GuiCore.Visibility.Visible);
 				break;
 			}
 		}
@@ -422,15 +422,15 @@ namespace Immortal.Ui
 			this.CurrentTab = a;
 			// Both panels are hidden first so that exactly one ends up visible. An unknown tab
 			// value leaves both hidden.
-			this.geb(ImmortalPanel.Base, GuiCore.Visibility.Hidden);
-			this.geb(ImmortalPanel.Skill, GuiCore.Visibility.Hidden);
+			this.SetValue(ImmortalPanel.Base, GuiCore.Visibility.Hidden);
+			this.SetValue(ImmortalPanel.Skill, GuiCore.Visibility.Hidden);
 			switch (a)
 			{
 			case GodDetailWindow.TabType.Base:
-				this.geb(ImmortalPanel.Base, GuiCore.Visibility.Visible);
+				this.SetValue(ImmortalPanel.Base, GuiCore.Visibility.Visible);
 				break;
 			case GodDetailWindow.TabType.Skill:
-				this.geb(ImmortalPanel.Skill, GuiCore.Visibility.Visible);
+				this.SetValue(ImmortalPanel.Skill, GuiCore.Visibility.Visible);
 				// The page must be built before the rounds, and both are rebuilt each time the
 				// skill tab opens.
 				this.RefreshPage();
@@ -440,7 +440,7 @@ namespace Immortal.Ui
 		}
 		private void LoadOwnedCharacters()
 		{
-			this.gods = GameGlobals.abht().SearchGod.psd;
+			this.gods = GameGlobals.GetInstance().SearchGod.psd;
 			foreach (Enhancement current in this.gods)
 			{
 				PartyRoster itm = new PartyRoster(current);
@@ -454,16 +454,16 @@ namespace Immortal.Ui
 		/// </summary>
 		private void OnGodChanged(ArmyEvent a)
 		{
-			this.gods = GameGlobals.abht().SearchGod.psd;
-			if (GameGlobals.abht().SearchGod.psj)
+			this.gods = GameGlobals.GetInstance().SearchGod.psd;
+			if (GameGlobals.GetInstance().SearchGod.psj)
 			{
 				GameObject gameObject = WidgetFactory.CreateEffect("Comm/UI_Ability01", this.window, new Vector2(480f, 100f));
 				Object.Destroy(gameObject, 2f);
-				GameGlobals.abht().SearchGod.psj = false;
+				GameGlobals.GetInstance().SearchGod.psj = false;
 			}
 			// With psg set, the whole list is rebuilt in constructor order. The selection is then
 			// restored by TeamId, because the old card objects are discarded.
-			if (GameGlobals.abht().SearchGod.psg)
+			if (GameGlobals.GetInstance().SearchGod.psg)
 			{
 				this.allCharacters.Clear();
 				this.AddUnownedCharacters(true);
@@ -473,10 +473,10 @@ namespace Immortal.Ui
 				{
 					if (current.CharacterInfo.TeamId == this.CurrentCharacter.CharacterInfo.TeamId)
 					{
-						this.geb(ImmortalPanel.SelectCharacter, current);
+						this.SetValue(ImmortalPanel.SelectCharacter, current);
 					}
 				}
-				GameGlobals.abht().TaskManager.aclw(this.PlayPromoteEffect(), 0u);
+				GameGlobals.GetInstance().TaskManager.StartCoroutine(this.PlayPromoteEffect(), 0u);
 			}
 			else
 			{
@@ -493,7 +493,7 @@ namespace Immortal.Ui
 							current2.ShowRecruited();
 							if (this.CurrentCharacter.CharacterInfo.TeamId == current2.CharacterInfo.TeamId)
 							{
-								if (GameGlobals.abht().SearchGod.psh || GameGlobals.abht().SearchGod.psi)
+								if (GameGlobals.GetInstance().SearchGod.psh || GameGlobals.GetInstance().SearchGod.psi)
 								{
 									GuiElement basicElement = null;
 									ItemsControl myItemsControl = this.window.FindChildElement("MyItemsControl") as ItemsControl;
@@ -513,8 +513,8 @@ namespace Immortal.Ui
 										GameObject gameObject2 = WidgetFactory.CreateEffect("Comm/UI_Immortal01", basicElement, new Vector2(45f, 45f));
 										Object.Destroy(gameObject2, 2f);
 									}
-									GameGlobals.abht().SearchGod.psh = false;
-									GameGlobals.abht().SearchGod.psi = false;
+									GameGlobals.GetInstance().SearchGod.psh = false;
+									GameGlobals.GetInstance().SearchGod.psi = false;
 								}
 							}
 						}
@@ -528,10 +528,10 @@ namespace Immortal.Ui
 				// drive the gain icons at once.
 				if (this.effectTask != null && !this.effectTask.__n37f32c1df4678b7211424bea())
 				{
-					GameGlobals.abht().TaskManager.aclx(this.effectTask, null);
+					GameGlobals.GetInstance().TaskManager.StopTask(this.effectTask, null);
 				}
 				this.effectPlaying = true;
-				this.effectTask = GameGlobals.abht().TaskManager.aclw(this.PlayGainRoll(), 0u);
+				this.effectTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.PlayGainRoll(), 0u);
 			}
 		}
 		/// <summary>
@@ -541,7 +541,7 @@ namespace Immortal.Ui
 		/// </summary>
 		private void AddUnownedCharacters(bool a)
 		{
-			GameGlobals.abht().GetDataManager().vif().ForEachWhile(delegate(int id, ItemRef<UnitRecords.UnitRecord> itm)
+			GameGlobals.GetInstance().GetDataManager().Immortal().ForEachWhile(delegate(int id, ItemRef<UnitRecords.UnitRecord> itm)
 			{
 				bool flag = false;
 				foreach (Enhancement goditem in this.gods)
@@ -623,7 +623,7 @@ namespace Immortal.Ui
 					timer -= Time.deltaTime;
 					yield return null;
 				}
-				foreach (int current in GameGlobals.abht().SearchGod.psf)
+				foreach (int current in GameGlobals.GetInstance().SearchGod.psf)
 				{
 					this.ShowGainIcon(current);
 				}
@@ -648,7 +648,7 @@ namespace Immortal.Ui
 		private string GetElementSuffix(int a)
 		{
 			string text = "";
-			TextLocalizer localizer = GameGlobals.abht().GetCurrentUserData();
+			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
 			switch (a)
 			{
 			case 1:
@@ -675,60 +675,60 @@ namespace Immortal.Ui
 		}
 		public void RefreshSkillDes()
 		{
-			this.geb(ImmortalPanel.SkillDes, GameGlobals.abht().GetLocalPlayerState().wdf(this.CurrentCharacter.CharacterInfo.Power, this.CurrentCharacter.CharacterInfo.Position));
+			this.SetValue(ImmortalPanel.SkillDes, GameGlobals.GetInstance().GetLocalPlayerState().BuildItemDescription(this.CurrentCharacter.CharacterInfo.Power, this.CurrentCharacter.CharacterInfo.Position));
 		}
 		public void RefreshCharacterDetails()
 		{
-			TextLocalizer local = GameGlobals.abht().GetDataManager().vje();
+			TextLocalizer local = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
 			string text = "";
 			if (this.CurrentCharacter.CharacterInfo.IsFromBattle)
 			{
-				this.geb(ImmortalPanel.NotHaveGod, GuiCore.Visibility.Hidden);
-				this.geb(ImmortalPanel.Yaoqing, GuiCore.Visibility.Visible);
-				this.geb(ImmortalPanel.HaveGod, GuiCore.Visibility.Visible);
+				this.SetValue(ImmortalPanel.NotHaveGod, GuiCore.Visibility.Hidden);
+				this.SetValue(ImmortalPanel.Yaoqing, GuiCore.Visibility.Visible);
+				this.SetValue(ImmortalPanel.HaveGod, GuiCore.Visibility.Visible);
 				text = local.Translate("btn-tishengdengji", false);
-				this.geb(ImmortalPanel.BtnText, ColorPalette.WhiteColor + text);
-				this.geb(ImmortalPanel.IsLightLimit, true);
+				this.SetValue(ImmortalPanel.BtnText, ColorPalette.WhiteColor + text);
+				this.SetValue(ImmortalPanel.IsLightLimit, true);
 			}
 			else
 			{
-				this.geb(ImmortalPanel.NotHaveGod, GuiCore.Visibility.Visible);
-				this.geb(ImmortalPanel.Yaoqing, GuiCore.Visibility.Hidden);
-				this.geb(ImmortalPanel.HaveGod, GuiCore.Visibility.Hidden);
+				this.SetValue(ImmortalPanel.NotHaveGod, GuiCore.Visibility.Visible);
+				this.SetValue(ImmortalPanel.Yaoqing, GuiCore.Visibility.Hidden);
+				this.SetValue(ImmortalPanel.HaveGod, GuiCore.Visibility.Hidden);
 				text = local.Translate("xunxian-weijiesuo", false);
-				this.geb(ImmortalPanel.BtnText, ColorPalette.WhiteColor + text);
-				this.geb(ImmortalPanel.IsLightLimit, false);
+				this.SetValue(ImmortalPanel.BtnText, ColorPalette.WhiteColor + text);
+				this.SetValue(ImmortalPanel.IsLightLimit, false);
 			}
-			this.geb(ImmortalPanel.Icon, this.CurrentCharacter.CharacterInfo.Formation.icon);
-			this.geb(ImmortalPanel.CharacterName, ColorPalette.GreenColor + this.CurrentCharacter.CharacterInfo.Formation.name);
-			this.geb(ImmortalPanel.CharacterDes, ColorPalette.DefaultColor + this.CurrentCharacter.CharacterInfo.Formation.GetTitle());
-			this.geb(ImmortalPanel.CharacterLv, string.Concat(new object[]
+			this.SetValue(ImmortalPanel.Icon, this.CurrentCharacter.CharacterInfo.Formation.icon);
+			this.SetValue(ImmortalPanel.CharacterName, ColorPalette.GreenColor + this.CurrentCharacter.CharacterInfo.Formation.name);
+			this.SetValue(ImmortalPanel.CharacterDes, ColorPalette.DefaultColor + this.CurrentCharacter.CharacterInfo.Formation.GetTitle());
+			this.SetValue(ImmortalPanel.CharacterLv, string.Concat(new object[]
 			{
 				ColorPalette.GreenColor,
-				GameGlobals.abht().GetCurrentUserData().Translate("zuoqi-level", false),
+				GameGlobals.GetInstance().GetCurrentUserData().Translate("zuoqi-level", false),
 				this.CurrentCharacter.CharacterInfo.MemberId
 			}));
-			this.geb(ImmortalPanel.AtkAttrType, ColorPalette.OrangeColor + GameGlobals.abht().GetCurrentUserData().Translate("EXTATTR_ATK", false));
-			this.geb(ImmortalPanel.HitpAttrType, ColorPalette.OrangeColor + GameGlobals.abht().GetCurrentUserData().Translate("EXTATTR_HITP", false));
-			this.geb(ImmortalPanel.CripAttrType, ColorPalette.OrangeColor + GameGlobals.abht().GetCurrentUserData().Translate("EXTATTR_CRIP", false));
-			this.geb(ImmortalPanel.EleAttrType, ColorPalette.OrangeColor + GameGlobals.abht().GetCurrentUserData().Translate("huoban-wuxinggongji", false));
+			this.SetValue(ImmortalPanel.AtkAttrType, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("EXTATTR_ATK", false));
+			this.SetValue(ImmortalPanel.HitpAttrType, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("EXTATTR_HITP", false));
+			this.SetValue(ImmortalPanel.CripAttrType, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("EXTATTR_CRIP", false));
+			this.SetValue(ImmortalPanel.EleAttrType, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("huoban-wuxinggongji", false));
 			// Each stat is base + (level - 1) * growth. For example, base 10, growth 3 and level 5
 			// give 10 + 4*3 = 22. Level 1 shows the base alone.
-			this.geb(ImmortalPanel.EleAttrValue, ColorPalette.OrangeColor + (this.CurrentCharacter.CharacterInfo.Formation.GetBonus() + (this.CurrentCharacter.CharacterInfo.MemberId - 1) * this.CurrentCharacter.CharacterInfo.Formation.GetPenalty()) + this.GetElementSuffix(this.CurrentCharacter.CharacterInfo.Formation.GetCap()));
-			this.geb(ImmortalPanel.AttakValue, ColorPalette.OrangeColor + (this.CurrentCharacter.CharacterInfo.Formation.GetDuration() + (this.CurrentCharacter.CharacterInfo.MemberId - 1) * this.CurrentCharacter.CharacterInfo.Formation.GetSlot()));
-			this.geb(ImmortalPanel.HitValue, ColorPalette.OrangeColor + (this.CurrentCharacter.CharacterInfo.Formation.GetTier() + (this.CurrentCharacter.CharacterInfo.MemberId - 1) * this.CurrentCharacter.CharacterInfo.Formation.GetStamina()));
-			this.geb(ImmortalPanel.CripValue, ColorPalette.OrangeColor + (this.CurrentCharacter.CharacterInfo.Formation.GetChance() + (this.CurrentCharacter.CharacterInfo.MemberId - 1) * this.CurrentCharacter.CharacterInfo.Formation.GetInterval()));
+			this.SetValue(ImmortalPanel.EleAttrValue, ColorPalette.OrangeColor + (this.CurrentCharacter.CharacterInfo.Formation.GetBonus() + (this.CurrentCharacter.CharacterInfo.MemberId - 1) * this.CurrentCharacter.CharacterInfo.Formation.GetPenalty()) + this.GetElementSuffix(this.CurrentCharacter.CharacterInfo.Formation.GetCap()));
+			this.SetValue(ImmortalPanel.AttakValue, ColorPalette.OrangeColor + (this.CurrentCharacter.CharacterInfo.Formation.GetDuration() + (this.CurrentCharacter.CharacterInfo.MemberId - 1) * this.CurrentCharacter.CharacterInfo.Formation.GetSlot()));
+			this.SetValue(ImmortalPanel.HitValue, ColorPalette.OrangeColor + (this.CurrentCharacter.CharacterInfo.Formation.GetTier() + (this.CurrentCharacter.CharacterInfo.MemberId - 1) * this.CurrentCharacter.CharacterInfo.Formation.GetStamina()));
+			this.SetValue(ImmortalPanel.CripValue, ColorPalette.OrangeColor + (this.CurrentCharacter.CharacterInfo.Formation.GetChance() + (this.CurrentCharacter.CharacterInfo.MemberId - 1) * this.CurrentCharacter.CharacterInfo.Formation.GetInterval()));
 			this.FillProAttributes(this.CurrentCharacter.CharacterInfo.MemberId, ref this.proAttributes);
-			this.geb(ImmortalPanel.SkillName, ColorPalette.OrangeColor + GameGlobals.abht().GetDataManager().vja().GetItem(this.CurrentCharacter.CharacterInfo.Power).Value.name);
-			this.geb(ImmortalPanel.SkillLv, string.Concat(new object[]
+			this.SetValue(ImmortalPanel.SkillName, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetDataManager().Skill().GetItem(this.CurrentCharacter.CharacterInfo.Power).Value.name);
+			this.SetValue(ImmortalPanel.SkillLv, string.Concat(new object[]
 			{
 				ColorPalette.GreenColor,
-				GameGlobals.abht().GetCurrentUserData().Translate("zuoqi-level", false),
+				GameGlobals.GetInstance().GetCurrentUserData().Translate("zuoqi-level", false),
 				this.CurrentCharacter.CharacterInfo.Position
 			}));
-			this.geb(ImmortalPanel.SkillDes, GameGlobals.abht().GetLocalPlayerState().wdf(this.CurrentCharacter.CharacterInfo.Power, this.CurrentCharacter.CharacterInfo.Position));
+			this.SetValue(ImmortalPanel.SkillDes, GameGlobals.GetInstance().GetLocalPlayerState().BuildItemDescription(this.CurrentCharacter.CharacterInfo.Power, this.CurrentCharacter.CharacterInfo.Position));
 			this.skillDesItems.Clear();
-			SkillDescription item = new SkillDescription(GameGlobals.abht().GetLocalPlayerState().wdf(this.CurrentCharacter.CharacterInfo.Power, this.CurrentCharacter.CharacterInfo.Position));
+			SkillDescription item = new SkillDescription(GameGlobals.GetInstance().GetLocalPlayerState().BuildItemDescription(this.CurrentCharacter.CharacterInfo.Power, this.CurrentCharacter.CharacterInfo.Position));
 			this.skillDesItems.Add(item);
 		}
 		/// <summary>
@@ -745,7 +745,7 @@ namespace Immortal.Ui
 				if (a >= current.Value.lv)
 				{
 					StatLabel item = new StatLabel(
-						GameGlobals.abht().GetCurrentUserData().Localize(current.Value.type.ToString()), 
+						GameGlobals.GetInstance().GetCurrentUserData().Localize(current.Value.type.ToString()), 
 						ColorPalette.DefaultColor + (current.Value.GetMinValue() + (a - current.Value.lv) * current.Value.GetMaxValue()));
 					b.Add(item);
 					num++;
@@ -753,8 +753,8 @@ namespace Immortal.Ui
 				else
 				{
 					StatLabel item2 = new StatLabel(
-						GameGlobals.abht().GetCurrentUserData().Localize(current.Value.type.ToString()), 
-						ColorPalette.RedColor + LocaleHelper.FormatPlaceholders(GameGlobals.abht().GetCurrentUserData().Translate("shenshou-jiesuo", false), new string[]
+						GameGlobals.GetInstance().GetCurrentUserData().Localize(current.Value.type.ToString()), 
+						ColorPalette.RedColor + LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetCurrentUserData().Translate("shenshou-jiesuo", false), new string[]
 					{
 						"lv",
 						current.Value.lv.ToString()
@@ -764,27 +764,27 @@ namespace Immortal.Ui
 			}
 			// Stores the count of active passives on SearchGod, writing only when the count
 			// differs.
-			if (num != GameGlobals.abht().SearchGod.psk)
+			if (num != GameGlobals.GetInstance().SearchGod.psk)
 			{
-				GameGlobals.abht().SearchGod.psk = num;
+				GameGlobals.GetInstance().SearchGod.psk = num;
 			}
 		}
 		public void RefreshSkillInfo(CharacterCard a)
 		{
-			this.geb(ImmortalPanel.SkillName, ColorPalette.OrangeColor + GameGlobals.abht().GetDataManager().vja().GetItem(a.CharacterInfo.Power).Value.name);
-			this.geb(ImmortalPanel.SkillLv, string.Concat(new object[]
+			this.SetValue(ImmortalPanel.SkillName, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetDataManager().Skill().GetItem(a.CharacterInfo.Power).Value.name);
+			this.SetValue(ImmortalPanel.SkillLv, string.Concat(new object[]
 			{
 				ColorPalette.GreenColor,
-				GameGlobals.abht().GetCurrentUserData().Translate("zuoqi-level", false),
+				GameGlobals.GetInstance().GetCurrentUserData().Translate("zuoqi-level", false),
 				a.CharacterInfo.Position
 			}));
-			this.geb(ImmortalPanel.SkillDes, GameGlobals.abht().GetLocalPlayerState().wdf(a.CharacterInfo.Power, a.CharacterInfo.Position));
+			this.SetValue(ImmortalPanel.SkillDes, GameGlobals.GetInstance().GetLocalPlayerState().BuildItemDescription(a.CharacterInfo.Power, a.CharacterInfo.Position));
 		}
 		public void ClearSkillInfo()
 		{
-			this.geb(ImmortalPanel.SkillName, "");
-			this.geb(ImmortalPanel.SkillLv, "");
-			this.geb(ImmortalPanel.SkillDes, "");
+			this.SetValue(ImmortalPanel.SkillName, "");
+			this.SetValue(ImmortalPanel.SkillLv, "");
+			this.SetValue(ImmortalPanel.SkillDes, "");
 		}
 		/// <summary>
 		/// The base handler runs first so the bound value is stored before the refresh reads it.
@@ -798,7 +798,7 @@ namespace Immortal.Ui
 			{
 				if (c != null)
 				{
-					GameGlobals.abht().GetDataManager().vje();
+					GameGlobals.GetInstance().GetDataManager().MultiLanguage();
 					this.CurrentCharacter = (c as CharacterCard);
 					if (this.CurrentCharacter.CharacterInfo.IsFromBattle)
 					{
@@ -827,29 +827,29 @@ namespace Immortal.Ui
 		/// </summary>
 		public void RefreshInviteCost()
 		{
-			TextLocalizer local = GameGlobals.abht().GetDataManager().vje();
+			TextLocalizer local = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
 			int num = this.CurrentCharacter.CharacterInfo.MemberId;
 			if (num == 0)
 			{
 				num = 1;
 			}
 			int num2 = this.CurrentCharacter.CharacterInfo.Formation.GetPower();
-			int num3 = GameGlobals.abht().GetLocalPlayerState().wbz(x.Game.WalletType.PRESTIGE);
+			int num3 = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.PRESTIGE);
 			// A prestige cost of 0 collapses the prestige row entirely.
 			if (num2 == 0)
 			{
-				this.geb(ImmortalPanel.IsNeedShengWang, GuiCore.Visibility.Collapsed);
+				this.SetValue(ImmortalPanel.IsNeedShengWang, GuiCore.Visibility.Collapsed);
 			}
 			else
 			{
-				this.geb(ImmortalPanel.IsNeedShengWang, GuiCore.Visibility.Visible);
+				this.SetValue(ImmortalPanel.IsNeedShengWang, GuiCore.Visibility.Visible);
 			}
 			string text = ColorPalette.GreenColor;
 			if (num3 < num2)
 			{
 				text = ColorPalette.RedColor;
 			}
-			this.geb(ImmortalPanel.NeedShengWang, string.Concat(new object[]
+			this.SetValue(ImmortalPanel.NeedShengWang, string.Concat(new object[]
 			{
 				local.Localize("fame"),
 				text,
@@ -859,25 +859,25 @@ namespace Immortal.Ui
 				num2
 			}));
 			int num4 = this.CurrentCharacter.CharacterInfo.Formation.GetCost();
-			ItemRecord item = GameGlobals.abht().GetDataManager().vjg().GetItem(num4).Value;
-			this.geb(ImmortalPanel.NeedName, ColorPalette.GetLevelColor(item.GetStat12()) + item.name);
+			ItemRecord item = GameGlobals.GetInstance().GetDataManager().Item().GetItem(num4).Value;
+			this.SetValue(ImmortalPanel.NeedName, ColorPalette.GetLevelColor(item.GetStat12()) + item.name);
 			int num5 = this.CurrentCharacter.CharacterInfo.Formation.GetCooldown();
-			int num6 = GameGlobals.abht().GetLocalPlayerState().CountBagItemsOfType(this.CurrentCharacter.CharacterInfo.Formation.GetCost());
+			int num6 = GameGlobals.GetInstance().GetLocalPlayerState().CountBagItemsOfType(this.CurrentCharacter.CharacterInfo.Formation.GetCost());
 			text = ColorPalette.GreenColor;
 			if (num6 < num5)
 			{
 				text = ColorPalette.RedColor;
 			}
-			this.geb(ImmortalPanel.NeedPen, string.Concat(new object[]
+			this.SetValue(ImmortalPanel.NeedPen, string.Concat(new object[]
 			{
 				text,
 				num6,
 				"/",
 				num5
 			}));
-			ItemRef<RewardRecords.RewardRecord> item2 = GameGlobals.abht().GetDataManager().vid().GetItem(this.CurrentCharacter.CharacterInfo.Position);
-			this.geb(ImmortalPanel.ProLvUpNeedMoney, (item2.Value.GetAmount() * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().adns()).ToString());
-			this.geb(ImmortalPanel.IsLightLimit, false);
+			ItemRef<RewardRecords.RewardRecord> item2 = GameGlobals.GetInstance().GetDataManager().vid().GetItem(this.CurrentCharacter.CharacterInfo.Position);
+			this.SetValue(ImmortalPanel.ProLvUpNeedMoney, (item2.Value.GetAmount() * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().DurationSeconds()).ToString());
+			this.SetValue(ImmortalPanel.IsLightLimit, false);
 			this.RefreshCharacterDetails();
 		}
 		public void Dispose()
@@ -889,7 +889,7 @@ namespace Immortal.Ui
 			this.godChangedSubscription.Unsubscribe();
 			if (this.effectTask != null && !this.effectTask.__n37f32c1df4678b7211424bea())
 			{
-				GameGlobals.abht().TaskManager.aclx(this.effectTask, null);
+				GameGlobals.GetInstance().TaskManager.StopTask(this.effectTask, null);
 			}
 		}
 		public void OnShown()
@@ -902,30 +902,30 @@ namespace Immortal.Ui
 		/// </summary>
 		public void RefreshSkillUpgrade()
 		{
-			TextLocalizer local = GameGlobals.abht().GetDataManager().vje();
+			TextLocalizer local = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
 			string text = ColorPalette.GreenColor;
 			int num = this.CurrentCharacter.CharacterInfo.Position;
 			if (num == 0)
 			{
 				num = 1;
 			}
-			ItemRef<RewardRecords.RewardRecord> item = GameGlobals.abht().GetDataManager().vid().GetItem(num);
-			int num2 = (int)(item.Value.GetAmount() * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().adns());
-			if (GameGlobals.abht().GetLocalPlayerState().wbz(x.Game.WalletType.POTENTIAL) < num2)
+			ItemRef<RewardRecords.RewardRecord> item = GameGlobals.GetInstance().GetDataManager().vid().GetItem(num);
+			int num2 = (int)(item.Value.GetAmount() * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().DurationSeconds());
+			if (GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.POTENTIAL) < num2)
 			{
 				text = ColorPalette.RedColor;
 			}
-			this.geb(ImmortalPanel.ProLvUpNeedMoney, string.Concat(text, num2));
-			ItemRef<RewardRecords.RewardRecord> item2 = GameGlobals.abht().GetDataManager().vid().GetItem(this.CurrentCharacter.CharacterInfo.MemberId);
-			int num4 = (int)(item2.Value.rmb * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().adns());
-			int num5 = GameGlobals.abht().GetLocalPlayerState().wbz(x.Game.WalletType.RMB);
+			this.SetValue(ImmortalPanel.ProLvUpNeedMoney, string.Concat(text, num2));
+			ItemRef<RewardRecords.RewardRecord> item2 = GameGlobals.GetInstance().GetDataManager().vid().GetItem(this.CurrentCharacter.CharacterInfo.MemberId);
+			int num4 = (int)(item2.Value.rmb * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().DurationSeconds());
+			int num5 = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.RMB);
 			// This is the same item id shown in GodToken. Each token held takes 2 off the currency
 			// cost, and at most half the cost is offered for token substitution. For example, with
 			// a cost of 100 and 20 tokens: the cap is 50, the currency cost becomes 100 - 40 = 60,
 			// and 20 tokens are shown.
 			int num6 = 140014;
 			int num7 = num4 / 2;
-			int num8 = GameGlobals.abht().GetLocalPlayerState().CountBagItemsOfType(num6);
+			int num8 = GameGlobals.GetInstance().GetLocalPlayerState().CountBagItemsOfType(num6);
 			num4 -= num8 * 2;
 			text = ColorPalette.GreenColor;
 			if (num8 > 0)
@@ -935,30 +935,30 @@ namespace Immortal.Ui
 				if (num8 >= num7)
 				{
 					num8 = num7;
-					this.geb(ImmortalPanel.Enough1, GuiCore.Visibility.Visible);
-					this.geb(ImmortalPanel.Enough2, GuiCore.Visibility.Hidden);
-					this.geb(ImmortalPanel.Enough3, GuiCore.Visibility.Hidden);
+					this.SetValue(ImmortalPanel.Enough1, GuiCore.Visibility.Visible);
+					this.SetValue(ImmortalPanel.Enough2, GuiCore.Visibility.Hidden);
+					this.SetValue(ImmortalPanel.Enough3, GuiCore.Visibility.Hidden);
 				}
 				else
 				{
-					this.geb(ImmortalPanel.Enough3, GuiCore.Visibility.Visible);
-					this.geb(ImmortalPanel.Enough2, GuiCore.Visibility.Hidden);
-					this.geb(ImmortalPanel.Enough1, GuiCore.Visibility.Hidden);
+					this.SetValue(ImmortalPanel.Enough3, GuiCore.Visibility.Visible);
+					this.SetValue(ImmortalPanel.Enough2, GuiCore.Visibility.Hidden);
+					this.SetValue(ImmortalPanel.Enough1, GuiCore.Visibility.Hidden);
 				}
 			}
 			else
 			{
-				this.geb(ImmortalPanel.Enough2, GuiCore.Visibility.Visible);
-				this.geb(ImmortalPanel.Enough3, GuiCore.Visibility.Hidden);
-				this.geb(ImmortalPanel.Enough1, GuiCore.Visibility.Hidden);
+				this.SetValue(ImmortalPanel.Enough2, GuiCore.Visibility.Visible);
+				this.SetValue(ImmortalPanel.Enough3, GuiCore.Visibility.Hidden);
+				this.SetValue(ImmortalPanel.Enough1, GuiCore.Visibility.Hidden);
 			}
 			if (num5 < num4)
 			{
 				text = ColorPalette.RedColor;
 			}
-			this.geb(ImmortalPanel.Yuanbao, string.Concat(text, num4));
+			this.SetValue(ImmortalPanel.Yuanbao, string.Concat(text, num4));
 			text = ColorPalette.GreenColor;
-			this.geb(ImmortalPanel.Xianyuan, string.Concat(text, num8));
+			this.SetValue(ImmortalPanel.Xianyuan, string.Concat(text, num8));
 			int num9 = this.CurrentCharacter.CharacterInfo.MemberId;
 			if (num9 == 0)
 			{
@@ -966,21 +966,21 @@ namespace Immortal.Ui
 			}
 			// At or above the table's top level, the hint switches to the level-cap text and all
 			// three markers are hidden.
-			if (num9 < GameGlobals.abht().GetDataManager().vid().uwd())
+			if (num9 < GameGlobals.GetInstance().GetDataManager().vid().GetMaxLevel())
 			{
-				this.geb(ImmortalPanel.TiShiBiaoTi, local.Localize("xunxian-lvuprequire"));
+				this.SetValue(ImmortalPanel.TiShiBiaoTi, local.Localize("xunxian-lvuprequire"));
 			}
 			else
 			{
-				this.geb(ImmortalPanel.TiShiBiaoTi, local.Localize("xunxian-dengjishangxian"));
-				this.geb(ImmortalPanel.Enough1, GuiCore.Visibility.Hidden);
-				this.geb(ImmortalPanel.Enough2, GuiCore.Visibility.Hidden);
-				this.geb(ImmortalPanel.Enough3, GuiCore.Visibility.Hidden);
+				this.SetValue(ImmortalPanel.TiShiBiaoTi, local.Localize("xunxian-dengjishangxian"));
+				this.SetValue(ImmortalPanel.Enough1, GuiCore.Visibility.Hidden);
+				this.SetValue(ImmortalPanel.Enough2, GuiCore.Visibility.Hidden);
+				this.SetValue(ImmortalPanel.Enough3, GuiCore.Visibility.Hidden);
 			}
-			this.geb(ImmortalPanel.CharacterLv, string.Concat(new object[]
+			this.SetValue(ImmortalPanel.CharacterLv, string.Concat(new object[]
 			{
 				ColorPalette.GreenColor,
-				GameGlobals.abht().GetCurrentUserData().Translate("zuoqi-level", false),
+				GameGlobals.GetInstance().GetCurrentUserData().Translate("zuoqi-level", false),
 				num9
 			}));
 			this.CurrentCharacter.ShowRecruited();
@@ -992,7 +992,7 @@ namespace Immortal.Ui
 		/// </summary>
 		private void OnResourceChanged(ArmyEvent a)
 		{
-			this.geb(ImmortalPanel.GodToken, GameGlobals.abht().GetLocalPlayerState().GetBagCount(140014).ToString());
+			this.SetValue(ImmortalPanel.GodToken, GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(140014).ToString());
 			this.RefreshSkillUpgrade();
 		}
 	}

@@ -22,7 +22,7 @@ namespace Login.Common
         {
             // Stores the label text through the bindable Text property so bound views are
             // notified, rather than keeping a plain field.
-            geb(Text, p1);
+            SetValue(Text, p1);
         }
 
         // Static Constructor

@@ -26,7 +26,7 @@ namespace Login.PageItems
             // holds fewer servers.
             this.pageIndex = i;
             // Content root construction
-            geb(ItemPage, (i * 8 + 1) + " - " + (i * 8 + 8) + App.GameGlobals.abht().GetCurrentUserData().vco("denglu-xiaoqu", false));
+            SetValue(ItemPage, (i * 8 + 1) + " - " + (i * 8 + 8) + App.GameGlobals.GetInstance().GetCurrentUserData().Translate("denglu-xiaoqu", false));
         }
 
         // Static Constructor

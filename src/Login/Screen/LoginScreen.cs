@@ -32,9 +32,9 @@ namespace Login.Screen
         {
             // Login only asks the GUI manager to act; the outcome comes back as a NetLoginReturn
             // event. The typed account name is the session's uid (the server list and the login carry it).
-            GameGlobals.abht().GetPlatformManager().Session.Payload = new App.Yaml.Mappings.YamlMapping();
-            GameGlobals.abht().GetPlatformManager().Session.Payload.AddScalar("uid", session.Username);
-            GameGlobals.abht().GetGuiManager().acrd();
+            GameGlobals.GetInstance().GetPlatformManager().Session.Payload = new App.Yaml.Mappings.YamlMapping();
+            GameGlobals.GetInstance().GetPlatformManager().Session.Payload.AddScalar("uid", session.Username);
+            GameGlobals.GetInstance().GetGuiManager().OpenChoose();
         }
 
         void SaveUserName()

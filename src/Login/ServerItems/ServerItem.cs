@@ -48,22 +48,22 @@ namespace Login.ServerItems
             if (PlayerNum == -1)
             {
                 statusPrefix = App.Text2.ColorPalette.GrayColor;
-                statusText = statusPrefix + App.GameGlobals.abht().GetCurrentUserData().vcj("denglu-weihu");
+                statusText = statusPrefix + App.GameGlobals.GetInstance().GetCurrentUserData().Localize("denglu-weihu");
             }
             else if (PlayerNum == 4)
             {
                 statusPrefix = App.Text2.ColorPalette.RedColor;
-                statusText = statusPrefix + App.GameGlobals.abht().GetCurrentUserData().vcj("denglu-baoman");
+                statusText = statusPrefix + App.GameGlobals.GetInstance().GetCurrentUserData().Localize("denglu-baoman");
             }
             else
             {
                 statusPrefix = App.Text2.ColorPalette.GreenColor;
-                statusText = statusPrefix + App.GameGlobals.abht().GetCurrentUserData().vcj("denglu-liuchang");
+                statusText = statusPrefix + App.GameGlobals.GetInstance().GetCurrentUserData().Localize("denglu-liuchang");
             }
 
             // Content root construction
-            geb(ItemType, statusText);
-            geb(ItemName, statusPrefix + ServerName);
+            SetValue(ItemType, statusText);
+            SetValue(ItemName, statusPrefix + ServerName);
         }
 
         // Static Constructor

@@ -151,7 +151,7 @@ namespace Login.ServerList
             // a single piece and indexing the missing value throws.
             string recentlyLogin = PlayerPrefs.GetString("xml/RecentlyLogin", "null");
 
-            PlatformType = App.GameGlobals.abht().GetPlatformManager().SdkVersion;
+            PlatformType = App.GameGlobals.GetInstance().GetPlatformManager().SdkVersion;
 
             // A malformed saved string is skipped entirely, and entries added before the failure
             // are kept.
@@ -172,12 +172,12 @@ namespace Login.ServerList
             }
             
             // Server address discovery starts as soon as the view model exists.
-            App.GameGlobals.abht().TaskManager.aclw(GetServerUrls(), 0);
+            App.GameGlobals.GetInstance().TaskManager.StartCoroutine(GetServerUrls(), 0);
         }
 
         public void SetJoinEnabled(bool canJoin)
         {
-            geb(EnableJoinGame, canJoin);
+            SetValue(EnableJoinGame, canJoin);
         }
 
 
@@ -193,13 +193,13 @@ namespace Login.ServerList
             arg.m_targetColor = new Color(0, 0, 0, 0);
             arg.m_easingType = x.Game.EasingType.Default;
             // Fades the screen mask to transparent over half a second as the login screen appears.
-            App.GameGlobals.abht().ScreenMask.abuu(arg, 0.5f);
+            App.GameGlobals.GetInstance().ScreenMask.StartTransition(arg, 0.5f);
 
 
 
             bool needDownloadUpdate = false;
-            string url = App.GameGlobals.abht().GetPlatformManager().GetAppSetting("URL_urls");
-            alt.TaskHandle taskCheckUrls = App.GameGlobals.abht().TaskManager.aclw(RequestServerUrls(url), 0);
+            string url = App.GameGlobals.GetInstance().GetPlatformManager().GetAppSetting("URL_urls");
+            alt.TaskHandle taskCheckUrls = App.GameGlobals.GetInstance().TaskManager.StartCoroutine(RequestServerUrls(url), 0);
             while (!taskCheckUrls.__n37f32c1df4678b7211424bea())
                 yield return null;
 
@@ -212,7 +212,7 @@ namespace Login.ServerList
                 // Fallback address, tried only when the platform-configured address did not yield
                 // true.
                 url = "http://203.0.113.10/xm/urls";
-                taskCheckUrls = App.GameGlobals.abht().TaskManager.aclw(RequestServerUrls(url), 0);
+                taskCheckUrls = App.GameGlobals.GetInstance().TaskManager.StartCoroutine(RequestServerUrls(url), 0);
                 while (!taskCheckUrls.__n37f32c1df4678b7211424bea())
                     yield return null;
 
@@ -220,8 +220,8 @@ namespace Login.ServerList
                 if (!needDownloadUpdate)
                 {
                     bool closed = false;
-                    App.GameGlobals.abht().GetGuiManager().acss(
-                      App.GameGlobals.abht().GetCurrentUserData().vcj("duanxianchuli-chongshi"),
+                    App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(
+                      App.GameGlobals.GetInstance().GetCurrentUserData().Localize("duanxianchuli-chongshi"),
                       Game.MessageBox.MessageBox2.ButtonType.OK,
                       () =>
                       {
@@ -238,7 +238,7 @@ namespace Login.ServerList
                     }
                     // After the retry prompt is dismissed the whole discovery runs again, starting
                     // with the platform address.
-                    App.GameGlobals.abht().TaskManager.aclw(GetServerUrls(), 0);
+                    App.GameGlobals.GetInstance().TaskManager.StartCoroutine(GetServerUrls(), 0);
                 }
             }
         }
@@ -252,7 +252,7 @@ namespace Login.ServerList
         {
             bool needDownloadUpdate = false;
             string defaultUrls = url;
-            PlatformId = App.GameGlobals.abht().GetPlatformManager().Session.Uid;
+            PlatformId = App.GameGlobals.GetInstance().GetPlatformManager().Session.Uid;
             string filePath = System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "urls.txt");
 
             //check cache
@@ -270,29 +270,29 @@ namespace Login.ServerList
             // lastServer.
             if (RecentLogins.TryGetValue(PlatformType.ToString(), out severId))
             {
-                requestUrl = string.Format("{0}?platform={1}&version={2}&serverid={3}", defaultUrls, App.GameGlobals.abht().GetPlatformManager().xut(), App.GameGlobals.abht().GetPlatformManager().GameVersion, severId);
+                requestUrl = string.Format("{0}?platform={1}&version={2}&serverid={3}", defaultUrls, App.GameGlobals.GetInstance().GetPlatformManager().xut(), App.GameGlobals.GetInstance().GetPlatformManager().GameVersion, severId);
             }
             else
             {
-                requestUrl = string.Format("{0}?platform={1}&version={2}", defaultUrls, App.GameGlobals.abht().GetPlatformManager().xut(), App.GameGlobals.abht().GetPlatformManager().GameVersion);
+                requestUrl = string.Format("{0}?platform={1}&version={2}", defaultUrls, App.GameGlobals.GetInstance().GetPlatformManager().xut(), App.GameGlobals.GetInstance().GetPlatformManager().GameVersion);
             }
 
             Debug.Log("request: " + requestUrl);
 
             // The waiting indicator is shown for the whole request and hidden again at 452 in
             // every outcome.
-            App.GameGlobals.abht().GetGuiManager().acpw(new float?(), App.GameGlobals.abht().GetDataManager().vje().vcj("ruowangluo-tishi1"));
+            App.GameGlobals.GetInstance().GetGuiManager().ShowTinyLoading(new float?(), App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("ruowangluo-tishi1"));
             UnityEngine.WWW userResponse = new UnityEngine.WWW(requestUrl);
             
             while (!userResponse.isDone)
                 yield return null;
 
-            App.GameGlobals.abht().GetGuiManager().acpy();
+            App.GameGlobals.GetInstance().GetGuiManager().HideTinyLoading();
 
             if (!string.IsNullOrEmpty(userResponse.error))
             {
                 var closed = false;
-                App.GameGlobals.abht().GetGuiManager().acss(App.GameGlobals.abht().GetCurrentUserData().vcj("duanxianchuli-chongshi"), Game.MessageBox.MessageBox2.ButtonType.OK, () =>
+                App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(App.GameGlobals.GetInstance().GetCurrentUserData().Localize("duanxianchuli-chongshi"), Game.MessageBox.MessageBox2.ButtonType.OK, () =>
                 {
                     closed = true;
                 }, null,() =>
@@ -305,7 +305,7 @@ namespace Login.ServerList
                 }
                 // On a network error a fresh GetServerUrls run is started; this request itself
                 // finishes without yielding true.
-                App.GameGlobals.abht().TaskManager.aclw(GetServerUrls(), 0);
+                App.GameGlobals.GetInstance().TaskManager.StartCoroutine(GetServerUrls(), 0);
             }
             else
             {
@@ -319,7 +319,7 @@ namespace Login.ServerList
                 if (jsonObj["state"].ToString() == "4")
                 {
                     var closed = false;
-                    App.GameGlobals.abht().GetGuiManager().acss(App.GameGlobals.abht().GetCurrentUserData().vcj("gengxintixing-qiangzhi"), Game.MessageBox.MessageBox2.ButtonType.OK, () =>
+                    App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(App.GameGlobals.GetInstance().GetCurrentUserData().Localize("gengxintixing-qiangzhi"), Game.MessageBox.MessageBox2.ButtonType.OK, () =>
                     {
                         closed = true;
                     }, null,() =>
@@ -335,7 +335,7 @@ namespace Login.ServerList
                 else if (jsonObj["state"].ToString() == "3")
                 {
                     var closed = false;
-                    App.GameGlobals.abht().GetGuiManager().acss(App.GameGlobals.abht().GetCurrentUserData().vcj("gengxintixing-feiqiangzhi"), 
+                    App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(App.GameGlobals.GetInstance().GetCurrentUserData().Localize("gengxintixing-feiqiangzhi"), 
                         Game.MessageBox.MessageBox2.ButtonType.OKCancel, () =>
                         {
                             needDownloadUpdate = true;
@@ -375,8 +375,8 @@ namespace Login.ServerList
                 {
                     // Once the update starts, the indicator stays up and the coroutine never ends,
                     // so login cannot continue.
-                    App.GameGlobals.abht().GetPlatformManager().ReleaseSdkResources();
-                    App.GameGlobals.abht().GetGuiManager().acpw(new float?(), null);
+                    App.GameGlobals.GetInstance().GetPlatformManager().ReleaseSdkResources();
+                    App.GameGlobals.GetInstance().GetGuiManager().ShowTinyLoading(new float?(), null);
                     while (true)
                         yield return null;
                 }
@@ -398,23 +398,23 @@ namespace Login.ServerList
         {
             UnityEngine.WWWForm form = new UnityEngine.WWWForm();
             // The platform type is read again so the request always carries the current value.
-            PlatformType = App.GameGlobals.abht().GetPlatformManager().SdkVersion;
+            PlatformType = App.GameGlobals.GetInstance().GetPlatformManager().SdkVersion;
             form.AddField("platformID", PlatformId);
             form.AddField("platformType", PlatformType.ToString());
 
             Debug.Log(string.Format("request: {0}, platformID={1}, platformType={2}", entryUrl, PlatformId, PlatformType));
 
-            App.GameGlobals.abht().GetGuiManager().acpw(new float?(), App.GameGlobals.abht().GetDataManager().vje().vcj("ruowangluo-tishi1"));
+            App.GameGlobals.GetInstance().GetGuiManager().ShowTinyLoading(new float?(), App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("ruowangluo-tishi1"));
             UnityEngine.WWW userResponse = new UnityEngine.WWW(entryUrl, form);
             while (!userResponse.isDone)
                 yield return null;
 
-            App.GameGlobals.abht().GetGuiManager().acpy();
+            App.GameGlobals.GetInstance().GetGuiManager().HideTinyLoading();
             if (!string.IsNullOrEmpty(userResponse.error))
             {
                 var closed = false;
                 Logging.DebugLog.LogError(userResponse.error);
-                App.GameGlobals.abht().GetGuiManager().acss(App.GameGlobals.abht().GetCurrentUserData().vcj("duanxianchuli-chongshi"), Game.MessageBox.MessageBox2.ButtonType.OK, () =>
+                App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(App.GameGlobals.GetInstance().GetCurrentUserData().Localize("duanxianchuli-chongshi"), Game.MessageBox.MessageBox2.ButtonType.OK, () =>
                 {
                     closed = true;
                 }, null,() =>
@@ -427,7 +427,7 @@ namespace Login.ServerList
                 }
                 // After an error the list request is retried once the prompt closes, with no limit
                 // on how many times.
-                App.GameGlobals.abht().TaskManager.aclw(GetServerList(), 0);
+                App.GameGlobals.GetInstance().TaskManager.StartCoroutine(GetServerList(), 0);
             }
             else
             {
@@ -461,38 +461,38 @@ namespace Login.ServerList
                 {
                     // Selecting the first page goes through OnPropertyChanged and fills
                     // serverItems via SetServerPage.
-                    geb(PageSelectedItem, pageItems[0]);
+                    SetValue(PageSelectedItem, pageItems[0]);
                 }
 
                 if (HasLastServer)
                 {
-                    geb(ShowRecentlyLogin, App2.GuiCore.Visibility.Visible);
+                    SetValue(ShowRecentlyLogin, App2.GuiCore.Visibility.Visible);
                     // The taller layout makes room for the recent-login row; the sizes are paired
                     // with the flag below.
-                    geb(ScrollY, 200);
-                    geb(PageHeight, 420);
-                    geb(PageY, 80);
+                    SetValue(ScrollY, 200);
+                    SetValue(PageHeight, 420);
+                    SetValue(PageY, 80);
                 }
                 else
                 {
-                    geb(ShowRecentlyLogin, App2.GuiCore.Visibility.Hidden);
-                    geb(ScrollY, 94);
-                    geb(PageHeight, 300);
-                    geb(PageY, 94);
+                    SetValue(ShowRecentlyLogin, App2.GuiCore.Visibility.Hidden);
+                    SetValue(ScrollY, 94);
+                    SetValue(PageHeight, 300);
+                    SetValue(PageY, 94);
                 }
 
 
                 if (LastServerId != null)
                 {
-                    geb(LastLoginOneNum, App.Text2.ColorPalette.CyanColor + LastServerId);
-                    geb(LastLoginOneName, App.Text2.ColorPalette.CyanColor + LastServerName);
+                    SetValue(LastLoginOneNum, App.Text2.ColorPalette.CyanColor + LastServerId);
+                    SetValue(LastLoginOneName, App.Text2.ColorPalette.CyanColor + LastServerName);
                     // LastPlayerNum is a string from the response and must parse as an int here.
-                    geb(LastLoginOneType, GetPlayerStatusText(int.Parse(LastPlayerNum)));
+                    SetValue(LastLoginOneType, GetPlayerStatusText(int.Parse(LastPlayerNum)));
                 }
 
                 SetServerSelection(ServerName, PlayerNum);
 
-                geb(ServerItems, serverItems);
+                SetValue(ServerItems, serverItems);
             }
         }
 
@@ -518,7 +518,7 @@ namespace Login.ServerList
             {
                 pageItems.Add(new Login.PageItems.PageItem(i));
             }
-            geb(PageItems, pageItems);
+            SetValue(PageItems, pageItems);
         }
 
         /// <summary>
@@ -557,7 +557,7 @@ namespace Login.ServerList
             // Status -1 marks the server as under maintenance, so Join is disabled.
             if (int.Parse(serverListObj["serverPlayerNum"].ToString()) == -1)
             {
-                geb(EnableJoinGame, false);
+                SetValue(EnableJoinGame, false);
             }
         }
 
@@ -568,13 +568,13 @@ namespace Login.ServerList
         {
             if (status == -1)
             {
-                return App.Text2.ColorPalette.GrayColor + App.GameGlobals.abht().GetCurrentUserData().vcj("denglu-weihu");
+                return App.Text2.ColorPalette.GrayColor + App.GameGlobals.GetInstance().GetCurrentUserData().Localize("denglu-weihu");
             }
             else if (status == 4)
             {
-                return App.Text2.ColorPalette.RedColor + App.GameGlobals.abht().GetCurrentUserData().vcj("denglu-baoman");
+                return App.Text2.ColorPalette.RedColor + App.GameGlobals.GetInstance().GetCurrentUserData().Localize("denglu-baoman");
             }
-            return App.Text2.ColorPalette.GreenColor + App.GameGlobals.abht().GetCurrentUserData().vcj("denglu-liuchang");
+            return App.Text2.ColorPalette.GreenColor + App.GameGlobals.GetInstance().GetCurrentUserData().Localize("denglu-liuchang");
         }
 
         public void SetChooseServerVisible(bool chooseServer) // OnChooseServer
@@ -582,16 +582,16 @@ namespace Login.ServerList
             if (chooseServer)
             {
                 // Clearing the selection makes reselecting the same server raise a change again.
-                geb(SelectedItem, null);
-                geb(ShowJoinGame, App2.GuiCore.Visibility.Hidden);
-                geb(ShowChooseServer, App2.GuiCore.Visibility.Visible);
+                SetValue(SelectedItem, null);
+                SetValue(ShowJoinGame, App2.GuiCore.Visibility.Hidden);
+                SetValue(ShowChooseServer, App2.GuiCore.Visibility.Visible);
                 // Opening the chooser refetches the server list every time.
-                App.GameGlobals.abht().TaskManager.aclw(GetServerList(), 0);
+                App.GameGlobals.GetInstance().TaskManager.StartCoroutine(GetServerList(), 0);
             }
             else
             {
-                geb(ShowJoinGame, App2.GuiCore.Visibility.Visible);
-                geb(ShowChooseServer, App2.GuiCore.Visibility.Hidden);
+                SetValue(ShowJoinGame, App2.GuiCore.Visibility.Visible);
+                SetValue(ShowChooseServer, App2.GuiCore.Visibility.Hidden);
             }
         }
 
@@ -604,15 +604,15 @@ namespace Login.ServerList
             if (state == -1)
             {
                 flag = App.Text2.ColorPalette.GrayColor;
-                geb(EnableJoinGame, false);
+                SetValue(EnableJoinGame, false);
             }
             else
             {
                 flag = App.Text2.ColorPalette.CyanColor;
-                geb(EnableJoinGame, true);
+                SetValue(EnableJoinGame, true);
             }
 
-            geb(NewServerName, flag + value);
+            SetValue(NewServerName, flag + value);
         }
 
         #region IDisposable Members

@@ -48,7 +48,7 @@ namespace Login.UI
         {
             // Logout tears down the platform session first, then releases this window and resets
             // global systems.
-            App.GameGlobals.abht().GetPlatformManager().ShowSdkToolbar();
+            App.GameGlobals.GetInstance().GetPlatformManager().ShowSdkToolbar();
             Release();
             App.GameGlobals.ResetSystem();
         }
@@ -59,8 +59,8 @@ namespace Login.UI
             // until a server has been chosen.
             if (!string.Equals(viewModel.SelectedServerId, "null"))
             {
-                App.GameGlobals.abht().GetGuiManager().acpw(new float?(0f), App.GameGlobals.abht().GetDataManager().vje().vcj("ruowangluo-tishi1"));
-                App.Net.NetManager netMgr = App.GameGlobals.abht().GetNetManager();
+                App.GameGlobals.GetInstance().GetGuiManager().ShowTinyLoading(new float?(0f), App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("ruowangluo-tishi1"));
+                App.Net.NetManager netMgr = App.GameGlobals.GetInstance().GetNetManager();
                 string serHost = viewModel.Host;
                 int serPort = viewModel.Port;
 
@@ -84,7 +84,7 @@ namespace Login.UI
                 netMgr.Connect(serHost, serPort);           
 
                 string deviceUniqueIdentifier = SystemInfo.deviceUniqueIdentifier;
-                string session = App.GameGlobals.abht().GetPlatformManager().Session.session;
+                string session = App.GameGlobals.GetInstance().GetPlatformManager().Session.session;
                 Logging.DebugLog.LogInfo("session: " + (string.IsNullOrEmpty(session) ? "empty" : "set"));
                 // The session is passed through the platform processing step before it goes into
                 // the login request.
@@ -169,15 +169,15 @@ namespace Login.UI
                     // Ban length in whole seconds, e.g. a start of 1000 and an end of 4600 give
                     // 3600.
                     totalSeconds = (Int32)timeSpan.TotalSeconds;
-                    content = App.GameGlobals.abht().GetCurrentUserData().vcm("idipwarning-fenghao", new object[] {
+                    content = App.GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("idipwarning-fenghao", new object[] {
                     "reason", objLock.GetItems()[2].ToString(), "starttime", startTime.ToString("MM/dd HH:mm"), "endtime", endTime.ToString("MM/dd HH:mm"), "time", Client.Utilities.GameHelpers.FormatSeconds(totalSeconds) });
                 }
-                App.GameGlobals.abht().GetGuiManager().acss(content, Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
+                App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(content, Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
             }
 
             // Always hides the waiting indicator shown by JoinClick, whatever the login result
             // was.
-            App.GameGlobals.abht().GetGuiManager().acpy();
+            App.GameGlobals.GetInstance().GetGuiManager().HideTinyLoading();
 
             return;
 			

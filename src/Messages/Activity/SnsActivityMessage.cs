@@ -81,7 +81,7 @@ namespace Messages.Activity
 
         public SnsActivityMessage()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             // The default amount is 1, but it is not sent until hasAmount is set, so the receiver
             // relies on its own default.
             this.amount = 1;
@@ -89,7 +89,7 @@ namespace Messages.Activity
 
         public SnsActivityMessage(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.amount = 1;
             this.Deserialize(data);
         }

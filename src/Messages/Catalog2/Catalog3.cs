@@ -155,13 +155,13 @@ namespace Messages.Catalog2
         }
         public Catalog3()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             entries = new List<Game.Talismans.Talisman2>();
             codes = new List<int>();
         }
         public Catalog3(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             entries = new List<Game.Talismans.Talisman2>();
             codes = new List<int>();
             MergeFrom(data);

@@ -59,12 +59,12 @@ namespace Messages.Counters2
         }
         public Counters3()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             values = new List<int>();
         }
         public Counters3(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             values = new List<int>();
             MergeFrom(data);
         }

@@ -35,12 +35,12 @@ namespace Messages.Dimensions
 
         public DimensionsMessage()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public DimensionsMessage(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.Deserialize(data);
         }
 

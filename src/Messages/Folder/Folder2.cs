@@ -69,12 +69,12 @@ namespace Messages.Folder
         }
         public Folder2()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             children = new List<Game.Enhancements.Enhancement>();
         }
         public Folder2(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             children = new List<Game.Enhancements.Enhancement>();
             MergeFrom(data);
         }

@@ -60,12 +60,12 @@ namespace Messages.Gallery
         }
         public Gallery2()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             images = new List<Game.Modifiers.Modifier>();
         }
         public Gallery2(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             images = new List<Game.Modifiers.Modifier>();
             MergeFrom(data);
         }

@@ -58,11 +58,11 @@ namespace Messages.Header
         public RecordHeader()
         {
             // Runs before any field is touched, in both constructors.
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         public RecordHeader(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             // Reads the buffer as a message of data.Length bytes, so the array must hold this
             // message and nothing after it.
             MergeFrom(data);

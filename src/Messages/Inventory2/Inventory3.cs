@@ -134,13 +134,13 @@ namespace Messages.Inventory2
         }
         public Inventory3()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             items = new List<Game.Items4.ItemStack>();
             slots = new List<Game.Items5.InventoryItem>();
         }
         public Inventory3(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             items = new List<Game.Items4.ItemStack>();
             slots = new List<Game.Items5.InventoryItem>();
             MergeFrom(data);

@@ -70,14 +70,14 @@ namespace Messages.Items
 
         public StringListMessage()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             // Starts empty so that Add and Count work before any items are set.
             this.items = new List<System.String>();
         }
 
         public StringListMessage(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             this.items = new List<System.String>();
             this.Deserialize(data);
         }

@@ -9,8 +9,5 @@ namespace Models.Base
     public class RecordBase : ArmyEvent
     {
         public ActorController Actor;
-
-        // Callers name Actor abee as well (its obfuscated name).
-        public ActorController abee { get { return Actor; } set { Actor = value; } }
     }
 }

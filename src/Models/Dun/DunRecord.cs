@@ -12,6 +12,5 @@ namespace Models.Dun
 
         // Callers name DamageEffect Damage as well, and abef (its obfuscated name).
         public DamageEffect Damage { get { return DamageEffect; } set { DamageEffect = value; } }
-        public DamageEffect abef { get { return DamageEffect; } set { DamageEffect = value; } }
     }
 }

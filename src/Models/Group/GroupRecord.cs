@@ -12,11 +12,6 @@ namespace Models.Group
     {
         public BattleController Controller;
         public List<TaskHandle> Tasks = new List<TaskHandle>();
-
-        // Callers name the fields by their obfuscated names (abej, abek, in declaration order)
-        // and Controller Battle as well.
-        public BattleController abej { get { return Controller; } set { Controller = value; } }
-        public List<TaskHandle> abek { get { return Tasks; } }
         public BattleController Battle { get { return Controller; } set { Controller = value; } }
     }
 }

@@ -10,11 +10,6 @@ namespace Models.Properties
         /// Starts empty, not null, so handlers can read it at once.
         /// </summary>
         public Dictionary<string, string> Properties = new Dictionary<string, string>();
-
-        // Callers name the fields abez and abfa (their obfuscated names, in declaration order),
-        // and, for system notices, Id NoticeType and Properties Params.
-        public int abez { get { return Id; } set { Id = value; } }
-        public Dictionary<string, string> abfa { get { return Properties; } set { Properties = value; } }
         public int NoticeType { get { return Id; } set { Id = value; } }
         public Dictionary<string, string> Params { get { return Properties; } set { Properties = value; } }
     }

@@ -13,6 +13,5 @@ namespace Models.Range
         // Error notices carry the error code in Min (set as abfg, read as Code or abfg) and the
         // request type in Max.
         public int Code { get { return Min; } set { Min = value; } }
-        public int abfg { get { return Min; } set { Min = value; } }
     }
 }

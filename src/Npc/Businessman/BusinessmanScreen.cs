@@ -39,7 +39,7 @@ namespace Npc.Businessman
             BuyResultMessage result = msg as BuyResultMessage;
             viewModel.ApplyShopState(result);
             viewModel.LoadShopItems(result.Data);
-            EventBus.BroadcastEmpty(MessageKeys.abbl);
+            EventBus.BroadcastEmpty(MessageKeys.ArmyBoxDestroy);
         }
 
         private void Close(StateButton btn)
@@ -53,8 +53,8 @@ namespace Npc.Businessman
         /// </summary>
         private void Purchase(StateButton btn)
         {
-            TextLocalizer localizer = GameGlobals.abht().GetDataManager().vje();
-            LocalizedLookupTable itemTable = GameGlobals.abht().GetDataManager().vjg();
+            TextLocalizer localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
+            LocalizedLookupTable itemTable = GameGlobals.GetInstance().GetDataManager().Item();
             string message = null;
             string walletText = null;
             if (viewModel.SelectedMaterial.PrimaryWallet != 0 && viewModel.SelectedMaterial.SecondaryWallet != 0)
@@ -76,7 +76,7 @@ namespace Npc.Businessman
                 string itemText = ColorPalette.GetLevelColor(itemTable.GetItem(viewModel.SelectedMaterial.ItemId).Value.GetStat12()) + viewModel.SelectedMaterial.ItemName + "x" + viewModel.SelectedMaterial.OwnedCount;
                 message = LocaleHelper.FormatPlaceholders(localizer.Localize("goumai-querengoumai"), new string[] { "huobi", walletText + "x" + viewModel.SelectedMaterial.Price, "Name x count", itemText });
             }
-            GameGlobals.abht().GetGuiManager().acss(message, MessageBox2.ButtonType.OKCancel, new Action(OnPurchaseConfirmed), null, null);
+            GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(message, MessageBox2.ButtonType.OKCancel, new Action(OnPurchaseConfirmed), null, null);
         }
 
         private void Refresh(StateButton btn)
@@ -84,7 +84,7 @@ namespace Npc.Businessman
             GameHelpers.FindShopItem(GameDefinitions.GameConstants2.ShopType.SHOP_SECRET, BusinessmanViewModel.ShopIdValue);
             // Only RefreshCost is shown in this confirmation dialog; the result of FindShopItem is
             // not used here.
-            GameGlobals.abht().GetGuiManager().acsx(ur.ActivityConfig.prb, (DataContext as BusinessmanViewModel).RefreshCost, new Action(OnRefreshConfirmed));
+            GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.prb, (DataContext as BusinessmanViewModel).RefreshCost, new Action(OnRefreshConfirmed));
         }
 
         private void OnPurchaseConfirmed()
@@ -92,12 +92,12 @@ namespace Npc.Businessman
             int itemId = viewModel.SelectedMaterial.ItemId;
             // Sends one purchase of the selected item for this shop; the shop is updated when the
             // reply arrives.
-            RequestSender.GetInstance().SendQuadOptionalRequest(GameGlobals.abht().GetNetManager().wwi(), itemId, viewModel.ShopItemId, 1);
+            RequestSender.GetInstance().SendQuadOptionalRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), itemId, viewModel.ShopItemId, 1);
         }
 
         private void OnRefreshConfirmed()
         {
-            RequestSender.GetInstance().SendPairRequestI(GameGlobals.abht().GetNetManager().wwi(), viewModel.ShopItemId);
+            RequestSender.GetInstance().SendPairRequestI(GameGlobals.GetInstance().GetNetManager().GetResultCode(), viewModel.ShopItemId);
         }
     }
 }

@@ -72,21 +72,21 @@ namespace Npc.Shop
             refreshSubscription.Handler = OnShopInfo;
             // Refresh controls are shown only when the player's state allows them, and they stay
             // lit only while the refreshes used are below the limit.
-            if (GameGlobals.abht().GetLocalPlayerState().vzy.HasPositiveCount())
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Progress.HasPositiveCount())
             {
-                int limit = GameGlobals.abht().GetLocalPlayerState().vzy.GetCountValue();
-                geb(ShowRefresh, GuiCore.Visibility.Visible);
-                geb(ShowCount, GuiCore.Visibility.Visible);
-                if (GameGlobals.abht().GetLocalPlayerState().LoadStage < limit)
+                int limit = GameGlobals.GetInstance().GetLocalPlayerState().Progress.GetCountValue();
+                SetValue(ShowRefresh, GuiCore.Visibility.Visible);
+                SetValue(ShowCount, GuiCore.Visibility.Visible);
+                if (GameGlobals.GetInstance().GetLocalPlayerState().LoadStage < limit)
                 {
-                    geb(IsLightLimit, true);
+                    SetValue(IsLightLimit, true);
                     return;
                 }
-                geb(IsLightLimit, false);
+                SetValue(IsLightLimit, false);
                 return;
             }
-            geb(ShowRefresh, GuiCore.Visibility.Hidden);
-            geb(ShowCount, GuiCore.Visibility.Hidden);
+            SetValue(ShowRefresh, GuiCore.Visibility.Hidden);
+            SetValue(ShowCount, GuiCore.Visibility.Hidden);
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace Npc.Shop
         {
             int lastCode = msg.Data.GetLastCode();
             int code;
-            int maxCode = GameGlobals.abht().GetDataManager().vhl().vbl();
+            int maxCode = GameGlobals.GetInstance().GetDataManager().vhl().GetMaxId();
             if (lastCode >= maxCode)
             {
                 code = maxCode;
@@ -107,7 +107,7 @@ namespace Npc.Shop
             {
                 code = lastCode + 1;
             }
-            ItemRef<IdAmountData> cost = GameGlobals.abht().GetDataManager().vhl().GetItem(code);
+            ItemRef<IdAmountData> cost = GameGlobals.GetInstance().GetDataManager().vhl().GetItem(code);
             RefreshCost = cost.Value.Amount;
         }
 
@@ -120,21 +120,21 @@ namespace Npc.Shop
             materials.Clear();
             records.Clear();
             materialBuffer.Clear();
-            TextLocalizer localizer = GameGlobals.abht().GetDataManager().vje();
+            TextLocalizer localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             ShopEntry shop = GameHelpers.FindShopItem(GameDefinitions.GameConstants2.ShopType.SHOP_SECRET, ShopIdValue);
             ShopItemId = shop.id;
             List<ItemStack> stacks = data.Items;
             List<InventoryItem> slots = data.GetSlots();
             // Seconds left until the shop refresh time given by the server, measured against local
             // logic time.
-            int seconds = data.GetFlags() - GameGlobals.abht().GetLocalLogic().abko();
+            int seconds = data.GetFlags() - GameGlobals.GetInstance().GetLocalLogic().abko();
             // Any running countdown is stopped first so that two countdowns never run or send a
             // refresh request at the same time.
             if (countdownTask != null)
             {
-                GameGlobals.abht().TaskManager.aclx(countdownTask, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(countdownTask, null);
             }
-            countdownTask = GameGlobals.abht().TaskManager.aclw(RefreshCountdown(seconds), 0u);
+            countdownTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(RefreshCountdown(seconds), 0u);
 
             foreach (ItemStack stack in stacks)
             {
@@ -147,11 +147,11 @@ namespace Npc.Shop
             }
             foreach (InventoryItem slot in slots)
             {
-                DataTable<ItemRecord> itemTable = GameGlobals.abht().GetDataManager().vjg();
+                DataTable<ItemRecord> itemTable = GameGlobals.GetInstance().GetDataManager().Item();
                 ItemRef<ItemRecord> item = itemTable.GetItem(slot.itemId);
                 // The "time ago" value is current time minus the time stored in the slot's
                 // quantity.
-                string playerText = ColorPalette.PurpleColor + slot.name + ColorPalette.DefaultColor + GameHelpers.GetTimeAgoText(GameGlobals.abht().GetLocalLogic().abko() - slot.GetQuantity());
+                string playerText = ColorPalette.PurpleColor + slot.name + ColorPalette.DefaultColor + GameHelpers.GetTimeAgoText(GameGlobals.GetInstance().GetLocalLogic().abko() - slot.GetQuantity());
                 string text = localizer.LocalizeFormat("shangdian-goumaijilu", new object[] { "PlayerName", playerText, "ItemName", ColorPalette.GetLevelColor(item.Value.GetStat12()) + item.Value.name });
                 records.Add(new PurchaseRecord(text));
             }
@@ -160,8 +160,8 @@ namespace Npc.Shop
             if (materials.Count > 0)
             {
                 string consume = localizer.LocalizeFormat("shangdian-lijishuaxin", new object[] { "Num", ColorPalette.GreenColor + RefreshCost + ColorPalette.DefaultColor });
-                int limit = GameGlobals.abht().GetLocalPlayerState().vzy.GetCountValue();
-                int remaining = limit - GameGlobals.abht().GetLocalPlayerState().LoadStage;
+                int limit = GameGlobals.GetInstance().GetLocalPlayerState().Progress.GetCountValue();
+                int remaining = limit - GameGlobals.GetInstance().GetLocalPlayerState().LoadStage;
                 string color = ColorPalette.GreenColor;
                 // The count turns red only at exactly zero refreshes left.
                 if (remaining == 0)
@@ -169,30 +169,30 @@ namespace Npc.Shop
                     color = ColorPalette.RedColor;
                 }
                 string countText = localizer.LocalizeFormat("shangdian-shuaxincishu", new object[] { "num", color + remaining });
-                if (GameGlobals.abht().GetLocalPlayerState().LoadStage < limit)
+                if (GameGlobals.GetInstance().GetLocalPlayerState().LoadStage < limit)
                 {
-                    geb(IsLightLimit, true);
+                    SetValue(IsLightLimit, true);
                 }
                 else
                 {
-                    geb(IsLightLimit, false);
+                    SetValue(IsLightLimit, false);
                 }
-                geb(RefreshMaterials, materials);
-                geb(SelectRefreshMaterials, SelectedMaterial);
-                geb(PurchaseRecords, records);
+                SetValue(RefreshMaterials, materials);
+                SetValue(SelectRefreshMaterials, SelectedMaterial);
+                SetValue(PurchaseRecords, records);
                 if (SelectedMaterial != null)
                 {
                     if (SelectedMaterial.OwnedCount > 0)
                     {
-                        geb(IsLight, true);
+                        SetValue(IsLight, true);
                     }
                     else
                     {
-                        geb(IsLight, false);
+                        SetValue(IsLight, false);
                     }
                 }
-                geb(Count, countText);
-                geb(Consume, consume);
+                SetValue(Count, countText);
+                SetValue(Consume, consume);
             }
         }
 
@@ -206,7 +206,7 @@ namespace Npc.Shop
             {
                 seconds--;
                 clockText = ColorPalette.GreenColor + GameHelpers.FormatClock(seconds);
-                geb(Clock, clockText);
+                SetValue(Clock, clockText);
                 float frameTimer = 1f;
                 while (frameTimer > 0f)
                 {
@@ -214,7 +214,7 @@ namespace Npc.Shop
                     yield return null;
                 }
             }
-            RequestSender.GetInstance().SendPairRequestH(GameGlobals.abht().GetNetManager().wwi(), ShopItemId);
+            RequestSender.GetInstance().SendPairRequestH(GameGlobals.GetInstance().GetNetManager().GetResultCode(), ShopItemId);
         }
 
         protected override void OnPropertyChanged(BindableProperty prop, object oldValue, object newValue)
@@ -228,10 +228,10 @@ namespace Npc.Shop
                 if (material != null)
                 {
                     SelectedMaterial = material;
-                    geb(SelectRefreshMaterials, material);
+                    SetValue(SelectRefreshMaterials, material);
                 }
                 // If the new value is not a ShopMaterial, material is null and this line throws.
-                geb(IsLight, material.CanBuy);
+                SetValue(IsLight, material.CanBuy);
             }
         }
 
@@ -244,7 +244,7 @@ namespace Npc.Shop
             refreshSubscription.Unsubscribe();
             if (countdownTask != null)
             {
-                GameGlobals.abht().TaskManager.aclx(countdownTask, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(countdownTask, null);
             }
         }
 
@@ -253,7 +253,7 @@ namespace Npc.Shop
             BuyResultMessage result = msg as BuyResultMessage;
             ApplyShopState(result);
             LoadShopItems(result.Data);
-            EventBus.BroadcastEmpty(MessageKeys.abbl);
+            EventBus.BroadcastEmpty(MessageKeys.ArmyBoxDestroy);
         }
 
         static BusinessmanViewModel()

@@ -41,7 +41,7 @@ namespace Phases.Cure {
 
         IEnumerator Attack() {
             SkillPhaseData_Cure pdata = acce.m_Cure;
-            ActorController attackerActor = accd.GetContext ().Owner;
+            ActorController attackerActor = Skill.GetContext ().Owner;
 
             var actorAnimController = attackerActor.GetAnimation ();
             // Waits for any previous animation to return to idle before starting the skill
@@ -88,14 +88,14 @@ namespace Phases.Cure {
                         // m_curHit counts hits across all targets; once it reaches targets times
                         // hits, e.g. 2 targets times 3 hits gives 6, the full hit count is added
                         // to m_totalHit.
-                        if (m_curHit == accd.GetTargets ().Length*numHits) {
+                        if (m_curHit == Skill.GetTargets ().Length*numHits) {
                             m_totalHit += numHits;
                         }
                         alp.HitEventArgs arg = new alp.HitEventArgs ();
                         arg.skillId = numHitsDo;
                         arg.attacker = attackerActor;
-                        arg.targets = accd.GetTargets ();
-                        arg.phase = accd;
+                        arg.targets = Skill.GetTargets ();
+                        arg.phase = Skill;
                         EventBus.Broadcast (MessageKeys.BattleBuff, arg);
                     }
                 }

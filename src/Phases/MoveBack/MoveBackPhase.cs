@@ -30,21 +30,21 @@ namespace Phases.MoveBack {
         }
 
         System.Collections.IEnumerator Execute() {
-            ActorController source = accd.GetContext ().Owner;
+            ActorController source = Skill.GetContext ().Owner;
             // A dead caster ends the phase at once without moving.
             if (!source.IsAlive ()) {
                 yield break;
             }
             CastRequest request = source.GetBattleData ();
             Quaternion targetRot;
-            Vector3 targetPos = request.Battle.aadk.GetCellPosition (request.Unit.aacb, request.Unit.aacc, out targetRot);
+            Vector3 targetPos = request.Battle.aadk.GetCellPosition (request.Unit.Side, request.Unit.Position, out targetRot);
             bool moveOk = false;
             SkillPhaseData_MoveBack_Run pdata = acce.m_MoveBack_Run;
-            accd.GetContext ().Owner.SetSpeedScale (pdata.m_speedScale);
-            accd.GetContext ().Owner.SetAnimationRate (pdata.m_speedScale);
+            Skill.GetContext ().Owner.SetSpeedScale (pdata.m_speedScale);
+            Skill.GetContext ().Owner.SetAnimationRate (pdata.m_speedScale);
             // The move is skipped when the first target shares the caster's aacb value; only the
             // first target is compared.
-            if (accd.GetTargets ()[0].GetBattleData ().Unit.aacb != source.GetBattleData ().Unit.aacb) {
+            if (Skill.GetTargets ()[0].GetBattleData ().Unit.Side != source.GetBattleData ().Unit.Side) {
                 source.MoveToGround (targetPos, delegate(MoveResult r) {
                     moveOk = true;
                 });
@@ -58,8 +58,8 @@ namespace Phases.MoveBack {
             while (!moveOk) {
                 yield return null;
             }
-            accd.GetContext ().Owner.SetSpeedScale (1);
-            accd.GetContext ().Owner.SetAnimationRate (1);
+            Skill.GetContext ().Owner.SetSpeedScale (1);
+            Skill.GetContext ().Owner.SetAnimationRate (1);
 
             // Rotation is applied after the move so the move cannot overwrite the cell rotation.
             source.SetRotation (targetRot);

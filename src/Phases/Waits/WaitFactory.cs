@@ -49,7 +49,7 @@ namespace Phases.Waits {
             /// handle.
             /// </summary>
             public TaskWait(IEnumerator task) {
-                m_supended = App.GameGlobals.abht ().TaskManager.aclw (task, 0u);
+                m_supended = App.GameGlobals.GetInstance ().TaskManager.StartCoroutine (task, 0u);
             }
 
             public override void Refresh() {

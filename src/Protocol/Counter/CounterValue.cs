@@ -38,12 +38,12 @@ namespace Protocol.Counter
 		}
 		public CounterValue()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public CounterValue(byte[] buffer)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.MergeFrom(buffer);
 		}
 		/// <summary>

@@ -54,12 +54,12 @@ namespace Protocol.Equipment
 		}
 		public EquipSlot2()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public EquipSlot2(byte[] buffer)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.MergeFrom(buffer);
 		}
 		/// <summary>

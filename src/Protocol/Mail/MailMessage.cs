@@ -64,12 +64,12 @@ namespace Protocol.Mail
 		}
 		public MailMessage()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public MailMessage(byte[] buffer)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.MergeFrom(buffer);
 		}
 		/// <summary>

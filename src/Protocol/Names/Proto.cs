@@ -34,12 +34,12 @@ namespace Protocol.Names
 
 		public NameRecord()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public NameRecord(byte[] data) 
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			Deserialize(data);
 		}
 
@@ -219,12 +219,12 @@ namespace Protocol.Stats
 
 		public StatBlock2()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public StatBlock2(byte[] data) 
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			Deserialize(data);
 		}
 
@@ -341,12 +341,12 @@ namespace Protocol.Ranges
 
 		public IntPair2()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public IntPair2(byte[] data) 
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			Deserialize(data);
 		}
 
@@ -516,14 +516,14 @@ namespace Protocol.StatLists
 
 		public StatList()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			// The list is created before Deserialize runs, because case 5 appends to it.
 			numbers = new System.Collections.Generic.List<int>();
 		}
 
 		public StatList(byte[] data) 
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			numbers = new System.Collections.Generic.List<int>();
 			Deserialize(data);
 		}
@@ -685,14 +685,14 @@ namespace Protocol.Rankings
 
 		public RankList2()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			// The list must exist before Deserialize, because field 2 appends to it.
 			entries = new System.Collections.Generic.List<Ranking.RankEntry>();
 		}
 
 		public RankList2(byte[] data) 
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			entries = new System.Collections.Generic.List<Ranking.RankEntry>();
 			Deserialize(data);
 		}
@@ -847,13 +847,13 @@ namespace Protocol.Items
 
 		public ItemList2()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			entries = new System.Collections.Generic.List<global::Profiles.Layout2>();
 		}
 
 		public ItemList2(byte[] data) 
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			entries = new System.Collections.Generic.List<global::Profiles.Layout2>();
 			Deserialize(data);
 		}
@@ -1087,7 +1087,7 @@ namespace Protocol.Inventories
 
 		public Inventory3()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			// All three lists are created before Deserialize, because fields 3, 4 and 5 append to
 			// them.
 			firstSlots = new System.Collections.Generic.List<Heroes.PlayerStats>();
@@ -1097,7 +1097,7 @@ namespace Protocol.Inventories
 
 		public Inventory3(byte[] data) 
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			firstSlots = new System.Collections.Generic.List<Heroes.PlayerStats>();
 			secondSlots = new System.Collections.Generic.List<Heroes.PlayerStats>();
 			numbers = new System.Collections.Generic.List<int>();

@@ -97,12 +97,12 @@ namespace Protocol.Profile
 		}
 		public PlayerProfile2()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public PlayerProfile2(byte[] buffer)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.MergeFrom(buffer);
 		}
 		public  int GetSerializedSize()

@@ -126,12 +126,12 @@ namespace Protocol.Ranking
 		}
 		public RankEntry()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public RankEntry(byte[] buffer)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.MergeFrom(buffer);
 		}
 		public  int GetSerializedSize()

@@ -104,14 +104,14 @@ namespace Sales.Customers {
         }
         
         public CustomerConfigMessage() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             // Tags must start as an empty list, because CalculateSize, WriteTo and MergeFrom use
             // it without a null check.
             this.tags = new System.Collections.Generic.List<int>();
         }
         
         public CustomerConfigMessage(byte[] data) {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.tags = new System.Collections.Generic.List<int>();
             this.MergeFrom(data);
         }

@@ -87,14 +87,14 @@ namespace Sales.Invoices {
         }
         
         public SampleMessage() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             // Values must start as an empty list, because encoding and merging iterate or append
             // without a null check.
             this.values = new System.Collections.Generic.List<int>();
         }
         
         public SampleMessage(byte[] data) {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.values = new System.Collections.Generic.List<int>();
             this.MergeFrom(data);
         }

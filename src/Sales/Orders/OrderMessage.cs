@@ -134,14 +134,14 @@ namespace Sales.Orders {
         }
         
         public OrderMessage() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             // Lines must start as an empty list, because CalculateSize, WriteTo and MergeFrom
             // iterate or append without a null check.
             this.lines = new System.Collections.Generic.List<global::Game.Ranges.ValueRange>();
         }
         
         public OrderMessage(byte[] data) {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.lines = new System.Collections.Generic.List<global::Game.Ranges.ValueRange>();
             // The list is created first so that MergeFrom can append the decoded lines to it.
             this.MergeFrom(data);

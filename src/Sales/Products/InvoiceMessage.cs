@@ -76,14 +76,14 @@ namespace Sales.Products {
         }
         
         public InvoiceMessage() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             // Charges must start as an empty list, because size, write and merge iterate or append
             // without a null check.
             this.charges = new System.Collections.Generic.List<global::Game.Ranks.Rank2>();
         }
         
         public InvoiceMessage(byte[] data) {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.charges = new System.Collections.Generic.List<global::Game.Ranks.Rank2>();
             this.MergeFrom(data);
         }

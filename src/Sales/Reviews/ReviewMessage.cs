@@ -76,14 +76,14 @@ namespace Sales.Reviews {
         }
         
         public ReviewMessage() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             // Comments must start as an empty list, because encoding and merging use it without a
             // null check.
             this.comments = new System.Collections.Generic.List<global::Game.Items4.ItemStack>();
         }
         
         public ReviewMessage(byte[] data) {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.comments = new System.Collections.Generic.List<global::Game.Items4.ItemStack>();
             this.MergeFrom(data);
         }

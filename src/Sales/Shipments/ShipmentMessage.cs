@@ -81,14 +81,14 @@ namespace Sales.Shipments {
         }
         
         public ShipmentMessage() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             // Parcels must start as an empty list, because size, write and merge all iterate or
             // append without a null check.
             this.parcels = new System.Collections.Generic.List<global::App.Inventory.Containers.ItemContainer>();
         }
         
         public ShipmentMessage(byte[] data) {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.parcels = new System.Collections.Generic.List<global::App.Inventory.Containers.ItemContainer>();
             this.MergeFrom(data);
         }

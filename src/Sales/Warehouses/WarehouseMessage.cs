@@ -76,14 +76,14 @@ namespace Sales.Warehouses {
         }
         
         public WarehouseMessage() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             // Bins must start as an empty list, because size, write and merge iterate or append
             // without a null check.
             this.bins = new System.Collections.Generic.List<global::Game.Modifiers.Modifier>();
         }
         
         public WarehouseMessage(byte[] data) {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.bins = new System.Collections.Generic.List<global::Game.Modifiers.Modifier>();
             this.MergeFrom(data);
         }

@@ -17,14 +17,14 @@ namespace Session.Account
         public AccountSession()
         {
             string username = PlayerPrefs.GetString("xml/username", "");
-            geb(SavedUsername, username);
+            SetValue(SavedUsername, username);
         }
 
         public string Username
         {
             get
             {
-                return (string)gec(SavedUsername);
+                return (string)GetValue(SavedUsername);
             }
         }
 

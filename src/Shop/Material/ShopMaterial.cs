@@ -47,9 +47,9 @@ namespace Shop.Material
 
         private void Load(int itemId)
         {
-            DataTable<ItemRecord> itemTable = GameGlobals.abht().GetDataManager().vjg();
+            DataTable<ItemRecord> itemTable = GameGlobals.GetInstance().GetDataManager().Item();
             ItemRef<ItemRecord> item = itemTable.GetItem(itemId);
-            DataTable<ItemData> costTable = GameGlobals.abht().GetDataManager().vib();
+            DataTable<ItemData> costTable = GameGlobals.GetInstance().GetDataManager().SecretShop();
             ItemRef<ItemData> cost = costTable.GetItem(itemId);
             ItemName = item.Value.name;
             IconPath = item.Value.icon;
@@ -72,38 +72,38 @@ namespace Shop.Material
                 SecondaryWallet = cost.Value.GetSeventhValue();
                 Price = cost.Value.GetEighthValue();
             }
-            geb(Quality, item.Value.GetStat12());
-            geb(Icon, IconPath);
-            geb(MaterialName, ColorPalette.GetLevelColor(item.Value.GetStat12()) + ItemName);
-            geb(TotalCount, OwnedCount);
+            SetValue(Quality, item.Value.GetStat12());
+            SetValue(Icon, IconPath);
+            SetValue(MaterialName, ColorPalette.GetLevelColor(item.Value.GetStat12()) + ItemName);
+            SetValue(TotalCount, OwnedCount);
             // Affordability is checked against one currency only, the first when it is set, even
             // when Price includes the second.
             x.Game.WalletType walletType = GameHelpers.ToWalletType(cost.Value.GetFifthValue() != 0 ? cost.Value.GetFifthValue() : cost.Value.GetSeventhValue());
-            int ownedMoney = GameGlobals.abht().GetLocalPlayerController().abmt.wbz(walletType);
+            int ownedMoney = GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(walletType);
             string moneyIcon = GameHelpers.GetWalletIconName(walletType);
             if (ownedMoney < Price)
             {
-                geb(TotalPrice, ColorPalette.RedColor + Price);
+                SetValue(TotalPrice, ColorPalette.RedColor + Price);
             }
             else
             {
-                geb(TotalPrice, ColorPalette.GreenColor + Price);
+                SetValue(TotalPrice, ColorPalette.GreenColor + Price);
             }
-            geb(MoneyIcon, moneyIcon);
+            SetValue(MoneyIcon, moneyIcon);
             // A count of zero marks the item as already bought: the buy button is hidden, the
             // bought label is shown, and CanBuy is false.
             if (OwnedCount == 0)
             {
-                geb(IsBuy, GuiCore.Visibility.Hidden);
-                geb(IsBuyed, GuiCore.Visibility.Visible);
-                TextLocalizer localizer = GameGlobals.abht().GetDataManager().vje();
+                SetValue(IsBuy, GuiCore.Visibility.Hidden);
+                SetValue(IsBuyed, GuiCore.Visibility.Visible);
+                TextLocalizer localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
                 string word = ColorPalette.RedColor + localizer.Translate("shangdian-yigoumai", false);
                 CanBuy = false;
-                geb(BuyedWord, word);
+                SetValue(BuyedWord, word);
                 return;
             }
-            geb(IsBuy, GuiCore.Visibility.Visible);
-            geb(IsBuyed, GuiCore.Visibility.Hidden);
+            SetValue(IsBuy, GuiCore.Visibility.Visible);
+            SetValue(IsBuyed, GuiCore.Visibility.Hidden);
             CanBuy = true;
         }
 

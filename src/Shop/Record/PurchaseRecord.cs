@@ -13,7 +13,7 @@ namespace Shop.Record
 
         public PurchaseRecord(string text)
         {
-            geb(PurchaseRecordsItem, text);
+            SetValue(PurchaseRecordsItem, text);
         }
 
         static PurchaseRecord()

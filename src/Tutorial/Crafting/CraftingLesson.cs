@@ -33,12 +33,12 @@ namespace Tutorial.Crafting
             Ui.BaseWindow elem = null;
             while (elem == null)
             {
-                elem = GameGlobals.abht().GetGuiManager().GetPopup<MainUi.MainUiPanel>();
+                elem = GameGlobals.GetInstance().GetGuiManager().GetPopup<MainUi.MainUiPanel>();
                 yield return null;
             }
             var dock = elem.FindChildElement("LSDock");
             var pos = GameHelpers.GetUiScaledPosition(dock.GameObject);
-            var paoPao = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-dianjizhankai", false);
+            var paoPao = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-dianjizhankai", false);
             var dianjizhankai = CreateDepthArrow(ColorPalette.WhiteColor + paoPao, (int)pos.x, (int)pos.y - 20 - 7);
             open = false;
             sub = EventBus.Subscribe(Messages.MessageKeys.LessonDockOpen);
@@ -71,12 +71,12 @@ namespace Tutorial.Crafting
 
             var armorBtn = elem.FindChildElement("Armor");
             var pos1 = GameHelpers.GetUiScaledPosition(armorBtn.GameObject);
-            var paoPao1 = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-zhuangbeistep1", false);
+            var paoPao1 = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-zhuangbeistep1", false);
             var zhuangbeistep1 = CreateDepthArrow(ColorPalette.WhiteColor + paoPao1, (int)pos1.x + 23, (int)pos1.y - 70 - 2);
             Ui.BaseWindow elem1 = null;
             while (true)
             {
-                elem1 = GameGlobals.abht().GetGuiManager().GetPopup<ArmorCompoundPanel>();
+                elem1 = GameGlobals.GetInstance().GetGuiManager().GetPopup<ArmorCompoundPanel>();
                 if (elem1 != null)
                 {
                     hd = CreateGuide(0, 0, 0, 0);
@@ -105,7 +105,7 @@ namespace Tutorial.Crafting
             // head slot; otherwise the lesson is marked finished.
             if(GameHelpers.IsSlotEquipped(GameDefinitions.GameConstants2.EquipSlot.Head))
             {
-                if (GameGlobals.abht().GetLocalPlayerState().HasMergeableEquipment(GameDefinitions.GameConstants2.EquipSlot.Head))
+                if (GameGlobals.GetInstance().GetLocalPlayerState().HasMergeableEquipment(GameDefinitions.GameConstants2.EquipSlot.Head))
                 {
                     SaveLessonStep(1);
                     SetCurrentStep(GetCurrentStep() + 1);
@@ -129,7 +129,7 @@ namespace Tutorial.Crafting
 
             while (elem == null)
             {
-                elem = GameGlobals.abht().GetGuiManager().GetPopup<ArmorCompoundPanel>();
+                elem = GameGlobals.GetInstance().GetGuiManager().GetPopup<ArmorCompoundPanel>();
                 yield return null;
             }
             // Both conditions are rechecked because step 1 can be resumed from saved progress
@@ -140,7 +140,7 @@ namespace Tutorial.Crafting
                 SetCurrentStep(-1);
                 yield break;
             }
-            if(!GameGlobals.abht().GetLocalPlayerState().HasMergeableEquipment(GameDefinitions.GameConstants2.EquipSlot.Head))
+            if(!GameGlobals.GetInstance().GetLocalPlayerState().HasMergeableEquipment(GameDefinitions.GameConstants2.EquipSlot.Head))
             {
                 SaveLessonStep(-1);
                 SetCurrentStep(-1);
@@ -165,7 +165,7 @@ namespace Tutorial.Crafting
             {
                 clickUpgrade = true;
             };
-            var paoPao2 = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-hecheng3", false);
+            var paoPao2 = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-hecheng3", false);
             var hecheng3 = CreateImageTargetArrow(ColorPalette.WhiteColor + paoPao2, (int)pos.x, (int)pos.y - 10 - 5,touKui.ActualWidth);
 
             // Does not exit if the panel closes; only the upgrade callback ends this wait.

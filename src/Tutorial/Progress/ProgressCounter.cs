@@ -20,20 +20,13 @@ namespace Tutorial.Progress
         {
             return value;
         }
-		
-		
-        // GetSourceValue under the obfuscated name callers use (jku is ReadValue).
-        public int jkv()
-        {
-            return GetSourceValue();
-        }
 
         public void RefreshCount()
         {
             // If key 6014 is absent, count keeps its last value, which starts at 0.
-            if (App.GameGlobals.abht().GetLocalPlayerState().waj.fzj.ContainsKey(6014))
+            if (App.GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities.ContainsKey(6014))
             {
-                count = App.GameGlobals.abht().GetLocalPlayerState().waj.fzj[6014].fzw;
+                count = App.GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities[6014].Number;
             }
         }
 

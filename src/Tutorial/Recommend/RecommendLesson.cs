@@ -36,12 +36,12 @@ namespace Tutorial.Recommend
             // does.
             while (elem == null)
             {
-                elem = GameGlobals.abht().GetGuiManager().GetPopup<MainUi.MainUiPanel>();
+                elem = GameGlobals.GetInstance().GetGuiManager().GetPopup<MainUi.MainUiPanel>();
                 yield return null;
             }
             var dock = elem.FindChildElement("LSDock");
             var pos = GameHelpers.GetUiScaledPosition(dock.GameObject);
-            var paoPao = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-dianjizhankai", false);
+            var paoPao = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-dianjizhankai", false);
             // The bubble text is the white color prefix plus the localized hint; the arrow sits 27
             // units below the dock's scaled position.
             var dianjizhankai = CreateDepthArrow(ColorPalette.WhiteColor + paoPao, (int)pos.x, (int)pos.y - 20 - 7);
@@ -79,14 +79,14 @@ namespace Tutorial.Recommend
             }
             var sheJiao = elem.FindChildElement("SheJiao");
             var pos1 = GameHelpers.GetUiScaledPosition(sheJiao.GameObject);
-            var paoPao1 = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-tuijianhaoyou1", false);
+            var paoPao1 = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-tuijianhaoyou1", false);
             // Offset of +23 and -72 places the arrow relative to the social button's scaled
             // position.
             var tuijianhaoyou1 = CreateDepthArrow(ColorPalette.WhiteColor + paoPao1, (int)pos1.x + 23, (int)pos1.y - 70 - 2);
             Ui.BaseWindow elem1 = null;
             while (true)
             {
-                elem1 = GameGlobals.abht().GetGuiManager().GetPopup<SocialPanel>();
+                elem1 = GameGlobals.GetInstance().GetGuiManager().GetPopup<SocialPanel>();
                 if (elem1 != null)
                 {
                     // A full-screen guide with zero rect is kept until the next step; adding it to
@@ -121,7 +121,7 @@ namespace Tutorial.Recommend
 
             // With no entries in this list there is nothing to guide, so the lesson is marked
             // finished (-1) instead of moving to step 1.
-            if (GameGlobals.abht().SocialAndWhisper.RecommendList.Count <= 0)
+            if (GameGlobals.GetInstance().SocialAndWhisper.RecommendList.Count <= 0)
             {
                 SaveLessonStep(-1);
                 SetCurrentStep(-1);
@@ -150,7 +150,7 @@ namespace Tutorial.Recommend
 
             while (elem == null)
             {
-                elem = GameGlobals.abht().GetGuiManager().GetPopup<SocialPanel>();
+                elem = GameGlobals.GetInstance().GetGuiManager().GetPopup<SocialPanel>();
                 yield return null;
             }
 
@@ -170,7 +170,7 @@ namespace Tutorial.Recommend
             // around the tab.
             Object.Destroy(hd);
             var tabRecommend1 = CreateGuide((int)p.x, (int)p.y, tabRecommend.ActualWidth, tabRecommend.ActualHeight);
-            var paoPao1 = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-tuijianhaoyou2", false);
+            var paoPao1 = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-tuijianhaoyou2", false);
             var tuijianhaoyou2 = CreateTargetArrow(ColorPalette.WhiteColor + paoPao1, (int)pos.x + 10, (int)pos.y - 10 - 15);
 
             clicktabRecommend = false;
@@ -182,14 +182,14 @@ namespace Tutorial.Recommend
 
             // The loop also exits when the panel closes, so the check below separates a click from
             // a close.
-            while (!clicktabRecommend&& GameGlobals.abht().GetGuiManager().GetPopup<SocialPanel>() != null)
+            while (!clicktabRecommend&& GameGlobals.GetInstance().GetGuiManager().GetPopup<SocialPanel>() != null)
             {
                 yield return null;
             }
             Object.Destroy(tuijianhaoyou2);
             Object.Destroy(tabRecommend1);
 
-            if (GameGlobals.abht().GetGuiManager().GetPopup<SocialPanel>() == null)
+            if (GameGlobals.GetInstance().GetGuiManager().GetPopup<SocialPanel>() == null)
             {
                 yield break;
             }
@@ -208,7 +208,7 @@ namespace Tutorial.Recommend
             var p1 = LessonBase.ToScreenPosition(pos1);
             Object.Destroy(mask);
             var huanyipi1 = CreateGuide((int)p1.x, (int)p1.y, huanyipi.ActualWidth, huanyipi.ActualHeight);
-            var paoPao2 = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-tuijianhaoyou3", false);
+            var paoPao2 = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-tuijianhaoyou3", false);
             var tuijianhaoyou3 = CreateTargetArrow(ColorPalette.WhiteColor + paoPao2, (int)pos1.x + 10, (int)pos1.y - 10 - 15);
 
             clickHuanYiPiBtn = false;
@@ -216,14 +216,14 @@ namespace Tutorial.Recommend
             {
                 clickHuanYiPiBtn = true;
             };
-            while (!clickHuanYiPiBtn&& GameGlobals.abht().GetGuiManager().GetPopup<SocialPanel>() != null)
+            while (!clickHuanYiPiBtn&& GameGlobals.GetInstance().GetGuiManager().GetPopup<SocialPanel>() != null)
             {
                 yield return null;
             }
             Object.Destroy(tuijianhaoyou3);
             Object.Destroy(huanyipi1);
 
-            if (GameGlobals.abht().GetGuiManager().GetPopup<SocialPanel>() == null)
+            if (GameGlobals.GetInstance().GetGuiManager().GetPopup<SocialPanel>() == null)
             {
                 yield break;
             }
@@ -235,11 +235,11 @@ namespace Tutorial.Recommend
             mask = CreateGuide(0, 0, 0, 0);
             var pos2 = GameHelpers.GetUiScaledPosition(elem.GameObject);
 
-            var paoPao4 = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-tuijianhaoyou4", false);
+            var paoPao4 = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-tuijianhaoyou4", false);
             Object.Destroy(mask);
             // The friend item has no named control, so its 237x95 rect is computed from the panel
             // position and half the screen size; these offsets depend on the panel layout.
-            var nullClickRect = CreateGuide(apj.GuiManager.acob/2 + (int)pos2.x +113 + 250, apj.GuiManager.acoa/2-(int)pos2.y + 247, 237, 95);
+            var nullClickRect = CreateGuide(apj.GuiManager.UiWidth/2 + (int)pos2.x +113 + 250, apj.GuiManager.UiHeight/2-(int)pos2.y + 247, 237, 95);
             var tuijianhaoyou4 = CreateImageTargetArrow(ColorPalette.WhiteColor + paoPao4, (int)pos2.x+ 165-46 + 250, (int)pos2.y - 277 - 25,237);
 
             // PendingAction is replaced here, so whatever was assigned before is lost while the
@@ -250,14 +250,14 @@ namespace Tutorial.Recommend
                 clickFriendItem = true;
             };
             // Like the other waits, this one also ends when the panel closes.
-            while (!clickFriendItem && GameGlobals.abht().GetGuiManager().GetPopup<SocialPanel>() != null)
+            while (!clickFriendItem && GameGlobals.GetInstance().GetGuiManager().GetPopup<SocialPanel>() != null)
             {
                 yield return null;
             }
             Object.Destroy(tuijianhaoyou4);
             Object.Destroy(nullClickRect);
 
-            if (GameGlobals.abht().GetGuiManager().GetPopup<SocialPanel>() == null)
+            if (GameGlobals.GetInstance().GetGuiManager().GetPopup<SocialPanel>() == null)
             {
                 yield break;
             }
@@ -280,21 +280,21 @@ namespace Tutorial.Recommend
             var p2 = LessonBase.ToScreenPosition(pos3);
             Object.Destroy(mask);
             var tianjia1 = CreateGuide((int)p2.x, (int)p2.y, tianjia.ActualWidth, tianjia.ActualHeight);
-            var paoPao3 = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-tuijianhaoyou5", false);
+            var paoPao3 = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-tuijianhaoyou5", false);
             var tuijianhaoyou5 = CreateTargetArrow(ColorPalette.WhiteColor + paoPao3, (int)pos3.x + 10, (int)pos3.y - 10 - 15);
             clickTianJiaBtn = false;
             elem1.addRecommendCallback = () =>
             {
                 clickTianJiaBtn = true;
             };
-            while (!clickTianJiaBtn && GameGlobals.abht().GetGuiManager().GetPopup<SocialPanel>() != null)
+            while (!clickTianJiaBtn && GameGlobals.GetInstance().GetGuiManager().GetPopup<SocialPanel>() != null)
             {
                 yield return null;
             }
             Object.Destroy(tuijianhaoyou5);
             Object.Destroy(tianjia1);
 
-            if (GameGlobals.abht().GetGuiManager().GetPopup<SocialPanel>() == null)
+            if (GameGlobals.GetInstance().GetGuiManager().GetPopup<SocialPanel>() == null)
             {
                 yield break;
             }
@@ -308,7 +308,7 @@ namespace Tutorial.Recommend
             // Waits for the confirmation box that adding a friend opens.
             while (addFriend == null)
             {
-                addFriend = GameGlobals.abht().GetGuiManager().GetPopup<Game.MessageBox.MessageBox2>();
+                addFriend = GameGlobals.GetInstance().GetGuiManager().GetPopup<Game.MessageBox.MessageBox2>();
                 yield return null;
             }
 
@@ -324,7 +324,7 @@ namespace Tutorial.Recommend
             var p3 = LessonBase.ToScreenPosition(pos4);
             Object.Destroy(mask);
             var queding1 = CreateGuide((int)p3.x, (int)p3.y, queding.ActualWidth, queding.ActualHeight);
-            var paoPao5 = GameGlobals.abht().GetCurrentUserData().vco("xinshouzhiyin-tuijianhaoyou6", false);
+            var paoPao5 = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-tuijianhaoyou6", false);
             var tuijianhaoyou6 = CreateTargetArrow(ColorPalette.WhiteColor + paoPao5, (int)pos4.x + 15, (int)pos4.y - 23);
             clickQueDingbtn = false;
             var addfriend = addFriend;
@@ -332,7 +332,7 @@ namespace Tutorial.Recommend
             {
                 clickQueDingbtn = true;
             };
-            while (!clickQueDingbtn && GameGlobals.abht().GetGuiManager().GetPopup<Game.MessageBox.MessageBox2>() != null)
+            while (!clickQueDingbtn && GameGlobals.GetInstance().GetGuiManager().GetPopup<Game.MessageBox.MessageBox2>() != null)
             {
                 yield return null;
             }

@@ -52,7 +52,7 @@ namespace Ui.CharacterCards
 
 		static CharacterCard()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			CharacterCard.IconProperty = BindableProperty.Register("Icon", typeof(string), typeof(CharacterCard), new PropertyMetadata(null));
 			CharacterCard.HaveIconProperty = BindableProperty.Register("HaveIcon", typeof(Visibility), typeof(CharacterCard), new PropertyMetadata(Visibility.Visible, null));
 			CharacterCard.CharacterNameProperty = BindableProperty.Register("CharacterName", typeof(string), typeof(CharacterCard), new PropertyMetadata(" ", null));
@@ -73,7 +73,7 @@ namespace Ui.CharacterCards
 
 		public CharacterCard(PartyRoster info, bool ifHaveOrNot)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.CharacterInfo = info;
 			// A TeamId of zero has no formation icon; the string "null" is bound instead.
 			if (info.TeamId != 0)
@@ -88,15 +88,15 @@ namespace Ui.CharacterCards
 			// or not-recruited display is chosen from IsFromBattle.
 			if (ifHaveOrNot)
 			{
-				GameGlobals.abht().GetCurrentUserData();
+				GameGlobals.GetInstance().GetCurrentUserData();
 				if (this.CharacterInfo.IsFromBattle)
 				{
-					this.SetValue(CharacterCard.CharacterSkillLvProperty, GameGlobals.abht().GetCurrentUserData().Localize("zuoqi-level") + this.CharacterInfo.Position);
+					this.SetValue(CharacterCard.CharacterSkillLvProperty, GameGlobals.GetInstance().GetCurrentUserData().Localize("zuoqi-level") + this.CharacterInfo.Position);
 				}
 				else
 				{
 					// Cards not from battle show level 1.
-					this.SetValue(CharacterCard.CharacterSkillLvProperty, GameGlobals.abht().GetCurrentUserData().Localize("zuoqi-level") + 1);
+					this.SetValue(CharacterCard.CharacterSkillLvProperty, GameGlobals.GetInstance().GetCurrentUserData().Localize("zuoqi-level") + 1);
 				}
 			}
 			else
@@ -121,20 +121,20 @@ namespace Ui.CharacterCards
 			bool flag = true;
 			bool flag2 = true;
 			bool flag3 = true;
-			if (this.CharacterInfo.Formation.lv != 0 && GameGlobals.abht().GetActorManager().MainPlayer.ztb().zxp < this.CharacterInfo.Formation.lv)
+			if (this.CharacterInfo.Formation.lv != 0 && GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence < this.CharacterInfo.Formation.lv)
 			{
 				flag = false;
 			}
 			// Prestige needed is the product of two formation values, for example 5 times 20 gives
 			// 100.
-			if (this.CharacterInfo.Formation.GetPower() != 0 && GameGlobals.abht().GetLocalPlayerController().abmt.wbz(WalletType.PRESTIGE) < this.CharacterInfo.Formation.GetPower() * this.CharacterInfo.Formation.GetSubEffect().adns())
+			if (this.CharacterInfo.Formation.GetPower() != 0 && GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.PRESTIGE) < this.CharacterInfo.Formation.GetPower() * this.CharacterInfo.Formation.GetSubEffect().DurationSeconds())
 			{
 				flag2 = false;
 			}
 			if (this.CharacterInfo.Formation.GetCooldown() != 0)
 			{
 				// The count is looked up by one formation value and compared with another.
-				int value = GameGlobals.abht().GetLocalPlayerState().GetBagCount(this.CharacterInfo.Formation.GetCost());
+				int value = GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(this.CharacterInfo.Formation.GetCost());
 				if (value < this.CharacterInfo.Formation.GetCooldown())
 				{
 					flag3 = false;
@@ -150,7 +150,7 @@ namespace Ui.CharacterCards
 			this.IsUnlocked = true;
 			base.SetValue(CharacterCard.LockProperty, Visibility.Visible);
 			base.SetValue(CharacterCard.UnLockProperty, Visibility.Hidden);
-			this.SetValue(CharacterCard.CharacterSkillLvProperty, GameGlobals.abht().GetCurrentUserData().Localize("xunxian-weijiesuo"));
+			this.SetValue(CharacterCard.CharacterSkillLvProperty, GameGlobals.GetInstance().GetCurrentUserData().Localize("xunxian-weijiesuo"));
 		}
 
 		public void UpdateImmortalState()
@@ -181,7 +181,7 @@ namespace Ui.CharacterCards
 			this.SetValue(CharacterCard.HaveGodProperty, Visibility.Visible);
 			// Collapsed here, but ShowNotRecruited uses Hidden for the other flag of the pair.
 			this.SetValue(CharacterCard.NotHaveGodProperty, Visibility.Collapsed);
-			TextLocalizer userInfo = GameGlobals.abht().GetCurrentUserData();
+			TextLocalizer userInfo = GameGlobals.GetInstance().GetCurrentUserData();
 			this.SetValue(CharacterCard.CharacterNameProperty, ColorPalette.GreenColor + this.CharacterInfo.Formation.name);
 			// The level text shows MemberId.
 			this.SetValue(CharacterCard.CharacterLvProperty, this.CharacterInfo.MemberId.ToString());
@@ -196,10 +196,10 @@ namespace Ui.CharacterCards
 			// Also updates MeetsRequirements as a side effect.
 			if (!this.CheckRequirements())
 			{
-				this.SetValue(CharacterCard.CharacterProLvProperty, GameGlobals.abht().GetCurrentUserData().Localize("xunxian-haiweiyaoqing"));
+				this.SetValue(CharacterCard.CharacterProLvProperty, GameGlobals.GetInstance().GetCurrentUserData().Localize("xunxian-haiweiyaoqing"));
 				return;
 			}
-			this.SetValue(CharacterCard.CharacterProLvProperty, GameGlobals.abht().GetCurrentUserData().Localize("xunxian-keyiyaoqing"));
+			this.SetValue(CharacterCard.CharacterProLvProperty, GameGlobals.GetInstance().GetCurrentUserData().Localize("xunxian-keyiyaoqing"));
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace Ui.Counter
 
 		static CounterViewModel()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			CounterViewModel.CountProperty = BindableProperty.Register("Count", typeof(string), typeof(CounterViewModel), new PropertyMetadata(""));
 			CounterViewModel.Count2Property = BindableProperty.Register("Count2", typeof(string), typeof(CounterViewModel), new PropertyMetadata(""));
 			// The button flag defaults to true; both counts default to empty.
@@ -26,7 +26,7 @@ namespace Ui.Counter
 
 		public CounterViewModel()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public void SetButton1Value(bool value)

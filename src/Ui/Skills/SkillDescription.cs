@@ -13,13 +13,13 @@ namespace Ui.Skills
 
 		static SkillDescription()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			SkillDescription.SkillDesProperty = BindableProperty.Register("SkillDes", typeof(string), typeof(SkillDescription), new PropertyMetadata("", null));
 		}
 
 		public SkillDescription(string text)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			// The description is set once at construction; there is no setter afterward.
 			this.SetValue(SkillDescription.SkillDesProperty, text);
 		}

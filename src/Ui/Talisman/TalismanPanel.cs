@@ -21,7 +21,7 @@ namespace Ui.Talisman
 
 		public TalismanPanel()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		protected override void OnDestroy()
@@ -41,7 +41,7 @@ namespace Ui.Talisman
 		private void ClickFind(RadioButton btn)
 		{
 			this.CloseSubPanel();
-			this.subPanel = GameGlobals.abht().GetGuiManager().actp();
+			this.subPanel = GameGlobals.GetInstance().GetGuiManager().OpenTabFindTalisman();
 		}
 
 		private void ClickBag(RadioButton btn)
@@ -56,22 +56,22 @@ namespace Ui.Talisman
 
 			this.CloseSubPanel();
 			// Opening the bag removes the talisman effect that OnDisplay shows.
-			GameGlobals.abht().GetLocalPlayerState().wap.DestroyEffect(EffectController.EffectType.Talisman);
-			this.subPanel = GameGlobals.abht().GetGuiManager().actq();
+			GameGlobals.GetInstance().GetLocalPlayerState().Campaign.DestroyEffect(EffectController.EffectType.Talisman);
+			this.subPanel = GameGlobals.GetInstance().GetGuiManager().OpenTabTalismanBag();
 		}
 
 		private void ClickBuy(RadioButton btn)
 		{
 			this.CloseSubPanel();
-			this.subPanel = GameGlobals.abht().GetGuiManager().actr();
+			this.subPanel = GameGlobals.GetInstance().GetGuiManager().OpenTabTalismanBuy();
 		}
 
 		public override void OnDisplay()
 		{
 			base.OnDisplay();
-			GameGlobals.abht().GetLocalPlayerState().wap.ShowTalismanEffect(EffectController.EffectType.Talisman);
+			GameGlobals.GetInstance().GetLocalPlayerState().Campaign.ShowTalismanEffect(EffectController.EffectType.Talisman);
 			// Shows the find tab first, matching ClickFind.
-			this.subPanel = GameGlobals.abht().GetGuiManager().actp();
+			this.subPanel = GameGlobals.GetInstance().GetGuiManager().OpenTabFindTalisman();
 		}
 
 		private void CloseSubPanel()

@@ -23,7 +23,7 @@ namespace Ui.Test
 
 		public TestPanel()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.isActive = true;
 			this.viewModel = new CounterViewModel();
 			this.DataContext = this.viewModel;

@@ -13,13 +13,13 @@ namespace Ui.Text
 
 		static TextBinding()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			TextProperty = BindableProperty.Register("MyText", typeof(string), typeof(TextBinding), new PropertyMetadata("", null));
 		}
 
 		public TextBinding(string msg)
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			// The message is set once at construction.
 			this.SetValue(TextBinding.TextProperty, msg);
 		}

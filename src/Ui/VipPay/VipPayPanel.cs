@@ -19,7 +19,7 @@ namespace Ui.VipPay
 
 		public VipPayPanel()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 
 		public override void OnDisplay()
@@ -85,7 +85,7 @@ namespace Ui.VipPay
 			// Assumes the button's context is a RechargeItem; any other context gives null here
 			// and fails on the next line.
 			RechargeItem rechargeItem = btn.DataContext as RechargeItem;
-			GameGlobals.abht().GetPlatformManager().StartPayTask(rechargeItem.GetRecord().GetWidth().ToString());
+			GameGlobals.GetInstance().GetPlatformManager().StartPayTask(rechargeItem.GetRecord().GetWidth().ToString());
 		}
 
 		private void Close(StateButton btn)

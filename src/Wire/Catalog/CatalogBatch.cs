@@ -82,13 +82,13 @@ namespace Wire.Catalog
 
 		public CatalogBatch()
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.items = new System.Collections.Generic.List<App.Messages.Stats.StatsMessage>();
 		}
 
 		public CatalogBatch(byte[] data)
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.items = new System.Collections.Generic.List<App.Messages.Stats.StatsMessage>();
 			this.MergeFrom(data);
 		}

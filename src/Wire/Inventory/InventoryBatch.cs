@@ -96,13 +96,13 @@ namespace Wire.Inventory
 
 		public InventoryBatch()
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.items = new System.Collections.Generic.List<Protocol.Text.NamedText>();
 		}
 
 		public InventoryBatch(byte[] data)
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.items = new System.Collections.Generic.List<Protocol.Text.NamedText>();
 			this.MergeFrom(data);
 		}

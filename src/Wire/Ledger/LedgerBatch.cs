@@ -98,13 +98,13 @@ namespace Wire.Ledger
 
 		public LedgerBatch()
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.items = new System.Collections.Generic.List<Protocol.Stats3.StatBlock2>();
 		}
 
 		public LedgerBatch(byte[] data)
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.items = new System.Collections.Generic.List<Protocol.Stats3.StatBlock2>();
 			this.MergeFrom(data);
 		}

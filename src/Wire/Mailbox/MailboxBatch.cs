@@ -103,7 +103,7 @@ namespace Wire.Mailbox
 
 		public MailboxBatch()
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.items = new System.Collections.Generic.List<Protocol.Ranking.RankEntry>();
 			// An empty default keeps GetLabel non-null before any label is set or read.
 			this.label = "";
@@ -111,7 +111,7 @@ namespace Wire.Mailbox
 
 		public MailboxBatch(byte[] data)
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.items = new System.Collections.Generic.List<Protocol.Ranking.RankEntry>();
 			this.label = "";
 			this.MergeFrom(data);

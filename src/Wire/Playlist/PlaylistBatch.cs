@@ -80,13 +80,13 @@ namespace Wire.Playlist
 
 		public PlaylistBatch()
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.items = new System.Collections.Generic.List<Protocol.Equipment.EquipSlot2>();
 		}
 
 		public PlaylistBatch(byte[] data)
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.items = new System.Collections.Generic.List<Protocol.Equipment.EquipSlot2>();
 			this.MergeFrom(data);
 		}

@@ -79,12 +79,12 @@ namespace Wire.Profile
 
 		public ProfileRecord()
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 		}
 
 		public ProfileRecord(byte[] data)
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.MergeFrom(data);
 		}
 

@@ -158,13 +158,6 @@ namespace Wire.Profile2
             return GetBonus();
         }
 
-        // GetBonus under the obfuscated name callers use (getters and setters in declaration
-        // order: alyr GetKind, alys SetKind, alyt GetLevel, ..., alyz GetBonus).
-        public Int32 alyz()
-        {
-            return GetBonus();
-        }
-
         // The time at which the army exit cooldown ends (the army view counts down to it; 0 is no
         // cooldown): the tier field, the one int field no other reader names; the choice is ours.
         public Int32 GetExitClearTime()

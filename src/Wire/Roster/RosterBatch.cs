@@ -97,13 +97,13 @@ namespace Wire.Roster
 
 		public RosterBatch()
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.items = new System.Collections.Generic.List<Protocol.Profile.PlayerProfile2>();
 		}
 
 		public RosterBatch(byte[] data)
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.items = new System.Collections.Generic.List<Protocol.Profile.PlayerProfile2>();
 			this.MergeFrom(data);
 		}

@@ -93,18 +93,6 @@ namespace Wire.Roster2
             cachedSize = 0;
         }
 
-        // Getters under the obfuscated names callers use (getters and setters in declaration
-        // order: alxp GetPrimary, alxq SetPrimary, alxr GetMembers, ..., alxy GetTertiary).
-        public System.Collections.Generic.List<PlayerProfile.PlayerProfileData> alxr()
-        {
-            return GetMembers();
-        }
-
-        public Int32 alxy()
-        {
-            return GetTertiary();
-        }
-
         public RosterSheet()
         {
             Bootstrapper.Bootstrap3.Import();

@@ -80,13 +80,13 @@ namespace Wire.Schedule
 
 		public ScheduleBatch()
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.items = new System.Collections.Generic.List<Protocol.Roster.RosterSlot>();
 		}
 
 		public ScheduleBatch(byte[] data)
 		{
-			Bootstrap3.atbt();
+			Bootstrap3.EnsureInitialized();
 			this.items = new System.Collections.Generic.List<Protocol.Roster.RosterSlot>();
 			this.MergeFrom(data);
 		}

@@ -29,7 +29,7 @@ namespace x.Game
 
         private void Awake()
         {
-            Framework.atbp();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             TextLocalizer.currentLanguage = PlatformInfo.ResolveLanguage();
 
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
@@ -94,7 +94,7 @@ namespace x.Game
             }
             // Runs on every destroy, including the reset path, so the globals are disposed before
             // the fresh bootstrap builds new ones.
-            GameGlobals.abht().Dispose();
+            GameGlobals.GetInstance().Dispose();
         }
 
         bool CheckBuiltinRes()
@@ -150,7 +150,7 @@ namespace x.Game
 
             new GameGlobals();
 
-            GameGlobals.abht().Init();
+            GameGlobals.GetInstance().Init();
 
             // Subscribed after Init so a reset request can only arrive once the globals exist.
             m_subSystemReset = EventBus.Subscribe(MessageKeys.SystemReset);
@@ -164,16 +164,16 @@ namespace x.Game
             
             ResourceManager.GetInstance().ApplyPendingConfig();
 
-            if(GameGlobals.abht().GetLocalLogic().OpeningViewed < 2)
-                GameGlobals.abht().GetSingleMode().vow();
+            if(GameGlobals.GetInstance().GetLocalLogic().OpeningViewed < 2)
+                GameGlobals.GetInstance().GetSingleMode().StartOpening();
 
             // Waits while the single-mode step still reports it is busy.
-            while (GameGlobals.abht().GetSingleMode().vot)
+            while (GameGlobals.GetInstance().GetSingleMode().vot)
             {
                 yield return null;
             }
 
-            GameGlobals.abht().GetLocalLogic().OpeningViewed = 2;
+            GameGlobals.GetInstance().GetLocalLogic().OpeningViewed = 2;
 
             var screenMaskData = new SceneMaskEffectDat_FadeToColor();
             screenMaskData.m_easingType = EasingType.Default;
@@ -181,9 +181,9 @@ namespace x.Game
             screenMaskData.m_targetColor = new Color(0f, 0f, 0f, 0f);
             // Fades the mask to transparent black, revealing the screen while the notice request
             // runs.
-            var task = GameGlobals.abht().ScreenMask.abuu(screenMaskData, 0.5f);
+            var task = GameGlobals.GetInstance().ScreenMask.StartTransition(screenMaskData, 0.5f);
 
-            var urls = GameGlobals.abht().GetPlatformManager().GetAppSetting("URL_urls");
+            var urls = GameGlobals.GetInstance().GetPlatformManager().GetAppSetting("URL_urls");
             var pUrls = Path.Combine(Application.persistentDataPath, "urls");
             // A "urls" file in the persistent folder replaces the configured notice address.
             if (File.Exists(pUrls))
@@ -191,14 +191,14 @@ namespace x.Game
                 urls = File.ReadAllText(pUrls);
             }
 
-            var uri = string.Format("{0}?platform={1}&version={2}", urls, GameGlobals.abht().GetPlatformManager().xut(), GameGlobals.abht().GetPlatformManager().GameVersion);
+            var uri = string.Format("{0}?platform={1}&version={2}", urls, GameGlobals.GetInstance().GetPlatformManager().xut(), GameGlobals.GetInstance().GetPlatformManager().GameVersion);
             Debug.Log("request: " + uri);
-            GameGlobals.abht().GetGuiManager().acpw(null, GameGlobals.abht().GetDataManager().vje().Localize("ruowangluo-tishi1"));
+            GameGlobals.GetInstance().GetGuiManager().ShowTinyLoading(null, GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("ruowangluo-tishi1"));
             WWW w = new WWW(uri);
 
             while (!w.isDone)
                 yield return null;
-            GameGlobals.abht().GetGuiManager().acpy();
+            GameGlobals.GetInstance().GetGuiManager().HideTinyLoading();
 
             // A failed request is only logged; the boot still fades out and continues to the
             // version check.
@@ -208,7 +208,7 @@ namespace x.Game
                 var json = YamlDocument.Parse(w.text);
                 var dic = json.GetRoot() as YamlMapping;
                 // Platform 3 never shows the notice, and an empty notice is skipped.
-                if (GameGlobals.abht().GetPlatformManager().SdkVersion != 3 && !string.IsNullOrEmpty(dic["notice"].ToString()))
+                if (GameGlobals.GetInstance().GetPlatformManager().SdkVersion != 3 && !string.IsNullOrEmpty(dic["notice"].ToString()))
                 {
                     System.Action adjust = null;
                     TestingViewModel.TestDescriptionText = dic["notice"].ToString();
@@ -217,7 +217,7 @@ namespace x.Game
                     // straight on.
                     if (PlayerPrefs.GetInt("xml/testing") != 1)
                     {
-                        var msgBox = GameGlobals.abht().GetGuiManager().acqv() as TestingWindow;
+                        var msgBox = GameGlobals.GetInstance().GetGuiManager().OpenTestingActivity() as TestingWindow;
                         if (adjust == null)
                         {
                             adjust = () => { destroyTesting = true; };
@@ -241,25 +241,25 @@ namespace x.Game
             }
             // Fades back to opaque black and waits for it before handing over.
             screenMaskData.m_targetColor = new Color(0f, 0f, 0f, 1f);
-            task = GameGlobals.abht().ScreenMask.abuu(screenMaskData, 0.5f);
+            task = GameGlobals.GetInstance().ScreenMask.StartTransition(screenMaskData, 0.5f);
             while (!task.IsDone())
             {
                 yield return null;
             }
-            GameGlobals.abht().GetPlatformManager().StartSceneLoad();
+            GameGlobals.GetInstance().GetPlatformManager().StartSceneLoad();
         }
 
         void OnPlatformMessage(string msg)
         {
             DebugLog.LogInfo("onPlatformMessage: " + msg);
-            GameGlobals.abht().GetPlatformManager().HandleSdkMessage(msg);
+            GameGlobals.GetInstance().GetPlatformManager().HandleSdkMessage(msg);
         }
 
         private void Update()
         {
-            if (GameGlobals.abht() != null)
+            if (GameGlobals.GetInstance() != null)
             {
-                GameGlobals.abht().Tick();
+                GameGlobals.GetInstance().Tick();
             }
         }
 
@@ -268,9 +268,9 @@ namespace x.Game
         /// </summary>
         private void LateUpdate()
         {
-            if (GameGlobals.abht() != null)
+            if (GameGlobals.GetInstance() != null)
             {
-                GameGlobals.abht().FixedTick();
+                GameGlobals.GetInstance().FixedTick();
             }
         }
 

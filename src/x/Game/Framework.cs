@@ -6,9 +6,5 @@ namespace x.Game
     /// </summary>
     static class Framework
     {
-        public static void atbp()
-        {
-            Bootstrapper.Bootstrap3.EnsureInitialized();
-        }
     }
 }

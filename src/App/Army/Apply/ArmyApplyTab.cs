@@ -39,7 +39,7 @@ namespace App.Army.Apply
             {
                 cachedIgnoreAll = new Action(IgnoreAll);
             }
-            GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetCurrentUserData().Localize("juntuan-huluesuoyoutishi"), MessageBox2.ButtonType.OKCancel, cachedIgnoreAll, null, null);
+            GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetCurrentUserData().Localize("juntuan-huluesuoyoutishi"), MessageBox2.ButtonType.OKCancel, cachedIgnoreAll, null, null);
         }
 
         private void ClickIgnore(StateButton btn)
@@ -53,7 +53,7 @@ namespace App.Army.Apply
             ArmyApplyViewModel model = DataContext as ArmyApplyViewModel;
             // Sets the uid before opening the social window so it can find the selected player.
             FriendsPanel.SelectedUid = model.selectedArmyId;
-            GameGlobals.abht().GetGuiManager().OpenSocialAndWhisper();
+            GameGlobals.GetInstance().GetGuiManager().OpenSocialAndWhisper();
             this.Release();
             // The route is set after Release.
             ArmyViewModel.PendingRoute = 3;

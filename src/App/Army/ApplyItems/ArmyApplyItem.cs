@@ -37,17 +37,17 @@ namespace App.Army.ApplyItems
             if (b)
             {
                 // The leading spaces push the hint toward the middle of the row.
-                this.geb(ItemJob, "                              " + ColorPalette.YellowColor + GameGlobals.abht().GetCurrentUserData().Translate("juntuan-dianjixianshixiayiye", false));
+                this.SetValue(ItemJob, "                              " + ColorPalette.YellowColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("juntuan-dianjixianshixiayiye", false));
             }
             else
             {
                 this.armyId = a.uid;
                 this.color = ColorPalette.DefaultColor;
-                this.geb(ItemArmyName, this.color + a.GetName());
-                this.geb(ItemArmyLv, this.color + a.lv.ToString());
-                this.geb(ItemJob, this.color + GameGlobals.abht().GetDataManager().vji().GetItem(a.GetRank()).urv.ahzu());
-                this.geb(ItemRank, this.color + a.GetScore());
-                this.geb(ItemData, this.color + a.GetGuildName());
+                this.SetValue(ItemArmyName, this.color + a.GetName());
+                this.SetValue(ItemArmyLv, this.color + a.lv.ToString());
+                this.SetValue(ItemJob, this.color + GameGlobals.GetInstance().GetDataManager().Profession().GetItem(a.GetRank()).urv.ahzu());
+                this.SetValue(ItemRank, this.color + a.GetScore());
+                this.SetValue(ItemData, this.color + a.GetGuildName());
             }
         }
     }

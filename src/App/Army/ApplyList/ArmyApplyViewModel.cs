@@ -52,12 +52,12 @@ namespace App.Army.ApplyList
             // Pages start at 1; each selection of the placeholder raises this by one and requests
             // that page.
             this.applyCount = 1;
-            int alyr = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind();
-            this.geb(ArmyBaseDC, new ArmyInfo2(alyr, true));
+            int alyr = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetCapacityInfo().GetKind();
+            this.SetValue(ArmyBaseDC, new ArmyInfo2(alyr, true));
             RequestSender.GetInstance().SendArmyInfoRequest(alyr, App.Messages.ArmyInfo.ArmyInfo2.ArmyInfoType.ARMY_APPLICATION, this.applyCount);
             this.subscriptions = new SubscriptionGroup();
-            this.subscriptions.SubscribeDefault(MessageKeys.abbb, new Action<ArmyEvent>(this.OnApplicationsReceived));
-            this.subscriptions.SubscribeDefault(MessageKeys.abbe, new Action<ArmyEvent>(this.OnApplicationRemoved));
+            this.subscriptions.SubscribeDefault(MessageKeys.ArmyapplicationInfo, new Action<ArmyEvent>(this.OnApplicationsReceived));
+            this.subscriptions.SubscribeDefault(MessageKeys.ArmyDataupdataInfo, new Action<ArmyEvent>(this.OnApplicationRemoved));
             this.UpdateButtons();
         }
 
@@ -68,7 +68,7 @@ namespace App.Army.ApplyList
             {
                 // Only the last entry becomes the placeholder, and only while the formation is not
                 // full. That entry's player data is not shown.
-                if (!GameGlobals.abht().GetLocalPlayerState().wah.IsFormationFull() && (i == (this.applicants.Count - 1)))
+                if (!GameGlobals.GetInstance().GetLocalPlayerState().Energy.IsFormationFull() && (i == (this.applicants.Count - 1)))
                 {
                     this.items.Add(new ArmyApplyItem(this.applicants[i], true));
                 }
@@ -77,12 +77,12 @@ namespace App.Army.ApplyList
                     this.items.Add(new ArmyApplyItem(this.applicants[i], false));
                 }
             }
-            this.geb(ArmyItems, this.items);
+            this.SetValue(ArmyItems, this.items);
             // Selecting the first row here also runs OnPropertyChanged, which enables the buttons,
             // and requests the next page if that row is the placeholder.
             if (this.items.Count > 0)
             {
-                this.geb(SelecteItem, this.items[0]);
+                this.SetValue(SelecteItem, this.items[0]);
             }
         }
 
@@ -97,19 +97,19 @@ namespace App.Army.ApplyList
         public void UpdateButtons()
         {
             // BtnEnabled3 is set only here; selection changes touch the other three.
-            if (GameGlobals.abht().GetLocalPlayerState().wah.IsRallyStarted())
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.IsRallyStarted())
             {
-                this.geb(BtnEnabled, true);
-                this.geb(BtnEnabled1, true);
-                this.geb(BtnEnabled2, true);
-                this.geb(BtnEnabled3, true);
+                this.SetValue(BtnEnabled, true);
+                this.SetValue(BtnEnabled1, true);
+                this.SetValue(BtnEnabled2, true);
+                this.SetValue(BtnEnabled3, true);
             }
             else
             {
-                this.geb(BtnEnabled, false);
-                this.geb(BtnEnabled1, false);
-                this.geb(BtnEnabled2, false);
-                this.geb(BtnEnabled3, false);
+                this.SetValue(BtnEnabled, false);
+                this.SetValue(BtnEnabled1, false);
+                this.SetValue(BtnEnabled2, false);
+                this.SetValue(BtnEnabled3, false);
             }
         }
 
@@ -126,17 +126,17 @@ namespace App.Army.ApplyList
                     if (item.isPlaceholder)
                     {
                         this.applyCount++;
-                        RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind(), App.Messages.ArmyInfo.ArmyInfo2.ArmyInfoType.ARMY_APPLICATION, this.applyCount);
+                        RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetCapacityInfo().GetKind(), App.Messages.ArmyInfo.ArmyInfo2.ArmyInfoType.ARMY_APPLICATION, this.applyCount);
                     }
-                    this.geb(BtnEnabled, true);
-                    this.geb(BtnEnabled1, true);
-                    this.geb(BtnEnabled2, true);
+                    this.SetValue(BtnEnabled, true);
+                    this.SetValue(BtnEnabled1, true);
+                    this.SetValue(BtnEnabled2, true);
                 }
                 else
                 {
-                    this.geb(BtnEnabled, false);
-                    this.geb(BtnEnabled1, false);
-                    this.geb(BtnEnabled2, false);
+                    this.SetValue(BtnEnabled, false);
+                    this.SetValue(BtnEnabled1, false);
+                    this.SetValue(BtnEnabled2, false);
                 }
             }
         }
@@ -147,7 +147,7 @@ namespace App.Army.ApplyList
         private void OnApplicationsReceived(ArmyEvent event_type)
         {
             this.applicants.Clear();
-            List<PlayerInfoData> slots = GameGlobals.abht().GetLocalPlayerState().wah.GetFormationSlots();
+            List<PlayerInfoData> slots = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetFormationSlots();
             for (int i = 0; i < slots.Count; i++)
             {
                 this.applicants.Add(slots[i]);
@@ -161,7 +161,7 @@ namespace App.Army.ApplyList
             // moves to index i and is skipped.
             for (int i = 0; i < this.applicants.Count; i++)
             {
-                if (GameGlobals.abht().GetLocalPlayerState().wah.GetOwner().uid == this.applicants[i].uid)
+                if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetOwner().uid == this.applicants[i].uid)
                 {
                     this.applicants.Remove(this.applicants[i]);
                 }

@@ -29,13 +29,13 @@ namespace App.Army.Create
             ArmyCreateViewModel model = DataContext as ArmyCreateViewModel;
             // The request is sent only if both checks pass; otherwise a naming prompt is shown and
             // nothing is sent.
-            if (GameHelpers.IsValidName(model.armyName) && GameGlobals.abht().GetDataManager().vlr().vbk(model.armyName))
+            if (GameHelpers.IsValidName(model.armyName) && GameGlobals.GetInstance().GetDataManager().SensitiveWord().HasNoReplacementKeys(model.armyName))
             {
                 RequestSender.GetInstance().SendStringRequestC(model.armyName);
             }
             else
             {
-                GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetCurrentUserData().Localize("xitongtishi-qiming"), MessageBox2.ButtonType.OK, null, null, null);
+                GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetCurrentUserData().Localize("xitongtishi-qiming"), MessageBox2.ButtonType.OK, null, null, null);
             }
         }
 

@@ -32,10 +32,10 @@ namespace App.Army.CreateForm
         {
             this.owner = a;
             this.subscriptions = new SubscriptionGroup();
-            this.subscriptions.SubscribeDefault(MessageKeys.abbd, new Action<ArmyEvent>(this.OnArmyCreated));
+            this.subscriptions.SubscribeDefault(MessageKeys.ArmyplayerInfo, new Action<ArmyEvent>(this.OnArmyCreated));
             // Both costs come from data row 0xf: the money amount, then the rmb amount.
-            string str = GameGlobals.abht().GetCurrentUserData().Localize("money") + "x" + GameGlobals.abht().GetDataManager().vjy().GetItem(0xf).urv.aebs() + "\n\n" + GameGlobals.abht().GetCurrentUserData().Localize("rmb") + "x" + GameGlobals.abht().GetDataManager().vjy().GetItem(0xf).urv.aebw();
-            this.geb(xiaohao, str);
+            string str = GameGlobals.GetInstance().GetCurrentUserData().Localize("money") + "x" + GameGlobals.GetInstance().GetDataManager().Army().GetItem(0xf).urv.GetField2() + "\n\n" + GameGlobals.GetInstance().GetCurrentUserData().Localize("rmb") + "x" + GameGlobals.GetInstance().GetDataManager().Army().GetItem(0xf).urv.GetField4();
+            this.SetValue(xiaohao, str);
         }
 
         public void Dispose()
@@ -60,7 +60,7 @@ namespace App.Army.CreateForm
         private void OnArmyCreated(ArmyEvent event_type)
         {
             // Closes only when the state shows capacity in use; otherwise the form stays open.
-            if (GameGlobals.abht().GetLocalPlayerState().wah.HasCapacityUsed())
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.HasCapacityUsed())
             {
                 this.owner.Release();
             }

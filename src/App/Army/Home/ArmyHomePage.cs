@@ -52,16 +52,16 @@ namespace App.Army.Home
         public ArmyHomePage(BaseWindow a)
         {
             this.items = new ObservableList<ArmyItemModel>();
-            int d = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind();
-            this.geb(ArmyBaseDC, new ArmyInfo2(d, true));
+            int d = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetCapacityInfo().GetKind();
+            this.SetValue(ArmyBaseDC, new ArmyInfo2(d, true));
             // Subscriptions are made after the request is sent, so a reply handled before line 56
             // would not reach this page.
             RequestSender.GetInstance().SendNoArgRequestG();
             this.techPanel = a as ArmyTechPanel;
             this.subscriptions = new SubscriptionGroup();
-            this.subscriptions.SubscribeDefault(MessageKeys.abbf, new Action<ArmyEvent>(this.OnInfoChanged));
-            this.subscriptions.SubscribeDefault(MessageKeys.abaz, new Action<ArmyEvent>(this.OnUnitsChanged));
-            this.subscriptions.SubscribeDefault(MessageKeys.abab, new Action<ArmyEvent>(this.OnRangeEvent));
+            this.subscriptions.SubscribeDefault(MessageKeys.AemyTechInfo, new Action<ArmyEvent>(this.OnInfoChanged));
+            this.subscriptions.SubscribeDefault(MessageKeys.ArmybaseInfo, new Action<ArmyEvent>(this.OnUnitsChanged));
+            this.subscriptions.SubscribeDefault(MessageKeys.ErrorUpdate, new Action<ArmyEvent>(this.OnRangeEvent));
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace App.Army.Home
 
         public void UpdateText()
         {
-            this.geb(text, this.BuildInfoText());
+            this.SetValue(text, this.BuildInfoText());
         }
 
         /// <summary>
@@ -87,11 +87,11 @@ namespace App.Army.Home
         public void Refresh()
         {
             this.items.Clear();
-            this.units = GameGlobals.abht().GetLocalPlayerState().wah.GetUnits();
+            this.units = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetUnits();
             // The list returned by GetUnits is sorted in place, so its order also changes for any
             // other holder of that same list.
             this.units.Sort((a, b) => this.CompareUnits(a, b));
-            this.profile = GameGlobals.abht().GetLocalPlayerState().wah.GetTarget();
+            this.profile = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetTarget();
             int index = 0;
             while (index < this.units.Count)
             {
@@ -101,13 +101,13 @@ namespace App.Army.Home
                 if (this.units[index].Kind == 1)
                 {
                     this.units[index].Level = this.profile.Exp;
-                    this.units[index].Power = GameGlobals.abht().GetDataManager().vka().GetItem(this.profile.Level).urv.exp;
+                    this.units[index].Power = GameGlobals.GetInstance().GetDataManager().ArmyLv().GetItem(this.profile.Level).urv.exp;
                     this.units[index].TechLevel = this.profile.Level;
                 }
                 this.items.Add(new ArmyItemModel(this.units[index]));
                 index++;
             }
-            this.geb(Items, this.items);
+            this.SetValue(Items, this.items);
             // Re-enables both buttons of the selected tech item after every rebuild.
             if (this.techPanel.SelectedTech != null)
             {
@@ -123,8 +123,8 @@ namespace App.Army.Home
         /// </summary>
         private int CompareUnits(ArmyManager.ArmyUnit a, ArmyManager.ArmyUnit b)
         {
-            int valueToParse = GameGlobals.abht().GetDataManager().vkd().GetItem(a.Kind).urv.GetAttribute5();
-            int num2 = GameGlobals.abht().GetDataManager().vkd().GetItem(b.Kind).urv.GetAttribute5();
+            int valueToParse = GameGlobals.GetInstance().GetDataManager().ArmyTech().GetItem(a.Kind).urv.GetAttribute5();
+            int num2 = GameGlobals.GetInstance().GetDataManager().ArmyTech().GetItem(b.Kind).urv.GetAttribute5();
             // Example: values 3 and 5 give -1, 5 and 3 give 1; equal values compare hash codes, so
             // the order of ties is not fixed. A hash difference can overflow int and flip its
             // sign.
@@ -137,8 +137,8 @@ namespace App.Army.Home
         /// </summary>
         public string BuildInfoText()
         {
-            int num = GameGlobals.abht().GetLocalPlayerState().wah.GetLeaderAttack();
-            return ($"{GameGlobals.abht().GetCurrentUserData().Localize("juntuan-yinliangjuanxian")}:50000         ({GameGlobals.abht().GetCurrentUserData().Localize("juntuan-yinliangjuanxiancishu-1")}{num}/10{ColorPalette.DefaultColor})    {GameGlobals.abht().GetCurrentUserData().Localize("juntuan-yuanbaojuanxian")}:100");
+            int num = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetLeaderAttack();
+            return ($"{GameGlobals.GetInstance().GetCurrentUserData().Localize("juntuan-yinliangjuanxian")}:50000         ({GameGlobals.GetInstance().GetCurrentUserData().Localize("juntuan-yinliangjuanxiancishu-1")}{num}/10{ColorPalette.DefaultColor})    {GameGlobals.GetInstance().GetCurrentUserData().Localize("juntuan-yuanbaojuanxian")}:100");
         }
 
         private void OnInfoChanged(ArmyEvent event_type)
@@ -159,9 +159,9 @@ namespace App.Army.Home
         private void OnRangeEvent(ArmyEvent event_type)
         {
             RangeRecord record = event_type as RangeRecord;
-            if (record.abfg == -1448 || record.abfg == -1447 || record.abfg == -1446)
+            if (record.Min == -1448 || record.Min == -1447 || record.Min == -1446)
             {
-                GameGlobals.abht().TaskManager.aclw(this.WaitForPopup(), 0);
+                GameGlobals.GetInstance().TaskManager.StartCoroutine(this.WaitForPopup(), 0);
             }
         }
 
@@ -174,7 +174,7 @@ namespace App.Army.Home
             BaseWindow armyBase = null;
             while (armyBase == null)
             {
-                armyBase = GameGlobals.abht().GetGuiManager().GetPopup<MessageBox2>();
+                armyBase = GameGlobals.GetInstance().GetGuiManager().GetPopup<MessageBox2>();
                 if (armyBase != null)
                 {
                     yield return null;

@@ -38,8 +38,8 @@ namespace App.Army.Info
         {
             this.items = new ObservableList<ArmyUnlockItem>();
             this.records = new List<ProfileRecord>();
-            int alyr = GameGlobals.abht().GetLocalPlayerState().wah.GetCapacityInfo().GetKind();
-            this.geb(ArmyBaseDC, new ArmyInfo2(alyr, true));
+            int alyr = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetCapacityInfo().GetKind();
+            this.SetValue(ArmyBaseDC, new ArmyInfo2(alyr, true));
             // The request is sent before subscribing, and Refresh runs straight away on local data
             // without waiting for the reply.
             RequestSender.GetInstance().SendArmyInfoRequest(alyr, App.Messages.ArmyInfo.ArmyInfo2.ArmyInfoType.ARMY_BASE, 1);
@@ -50,7 +50,7 @@ namespace App.Army.Info
             {
                 cachedHandler = new Action<ArmyEvent>(ArmyInfoPanel.OnArmyBaseChanged);
             }
-            this.subscriptions.SubscribeDefault(MessageKeys.abaz, cachedHandler);
+            this.subscriptions.SubscribeDefault(MessageKeys.ArmybaseInfo, cachedHandler);
             this.Refresh();
         }
 
@@ -66,7 +66,7 @@ namespace App.Army.Info
         {
             // Replaces the record list with the data manager's list, which SortArmyList then
             // reorders in place.
-            this.records = GameGlobals.abht().GetDataManager().vjz().uzj();
+            this.records = GameGlobals.GetInstance().GetDataManager().ArmyActivity().GetItems();
             this.SortArmyList();
             this.items.Clear();
             for (int i = 0; i < this.records.Count; i++)
@@ -77,7 +77,7 @@ namespace App.Army.Info
                     this.items.Add(new ArmyUnlockItem(this.records[i], this.records[i].GetField8()));
                 }
             }
-            this.geb(Items, this.items);
+            this.SetValue(Items, this.items);
         }
 
         /// <summary>

@@ -55,16 +55,16 @@ namespace App.Army.Items
             // kind hides the button and collapses the unlock marker.
             if (a.Kind == 1)
             {
-                this.geb(ItemIcon, a.Template.icon);
-                this.geb(ItemName, ColorPalette.OrangeColor + a.Template.name);
-                this.geb(ItemLv, a.Tooltip);
-                this.geb(Activity, ColorPalette.DefaultColor + a.Subtitle);
-                this.geb(Btn, Visibility.Visible);
-                this.geb(unlock, Visibility.Visible);
+                this.SetValue(ItemIcon, a.Template.icon);
+                this.SetValue(ItemName, ColorPalette.OrangeColor + a.Template.name);
+                this.SetValue(ItemLv, a.Tooltip);
+                this.SetValue(Activity, ColorPalette.DefaultColor + a.Subtitle);
+                this.SetValue(Btn, Visibility.Visible);
+                this.SetValue(unlock, Visibility.Visible);
                 // At tech level 10 or more the bar is not set and the label reads MAX.
                 if (a.TechLevel >= 10)
                 {
-                    this.geb(ItemExp, "MAX");
+                    this.SetValue(ItemExp, "MAX");
                 }
                 else
                 {
@@ -74,26 +74,26 @@ namespace App.Army.Items
                     // empty.
                     if ((a.Level > 0) && (a.Power > 0))
                     {
-                        this.geb(jinyan, Visibility.Visible);
-                        this.geb(CurExp, (float) a.Level);
-                        this.geb(MaxExp, (float) a.Power);
-                        this.geb(ItemExp, a.Level + "/" + a.Power);
+                        this.SetValue(jinyan, Visibility.Visible);
+                        this.SetValue(CurExp, (float) a.Level);
+                        this.SetValue(MaxExp, (float) a.Power);
+                        this.SetValue(ItemExp, a.Level + "/" + a.Power);
                     }
                     else if (a.Level == 0)
                     {
-                        this.geb(ItemExp, a.Level + "/" + a.Power);
-                        this.geb(jinyan, Visibility.Hidden);
+                        this.SetValue(ItemExp, a.Level + "/" + a.Power);
+                        this.SetValue(jinyan, Visibility.Hidden);
                     }
                 }
             }
             else
             {
-                this.geb(ItemIcon, a.Template.icon);
-                this.geb(ItemName, ColorPalette.OrangeColor + a.Template.name);
-                this.geb(ItemLv, a.Tooltip);
-                this.geb(Activity, ColorPalette.DefaultColor + a.Subtitle);
-                this.geb(Btn, Visibility.Hidden);
-                this.geb(unlock, Visibility.Collapsed);
+                this.SetValue(ItemIcon, a.Template.icon);
+                this.SetValue(ItemName, ColorPalette.OrangeColor + a.Template.name);
+                this.SetValue(ItemLv, a.Tooltip);
+                this.SetValue(Activity, ColorPalette.DefaultColor + a.Subtitle);
+                this.SetValue(Btn, Visibility.Hidden);
+                this.SetValue(unlock, Visibility.Collapsed);
             }
         }
 
@@ -103,12 +103,12 @@ namespace App.Army.Items
         /// </summary>
         public void SetBtnEnabled(bool a)
         {
-            this.geb(BtnEnabled, a);
+            this.SetValue(BtnEnabled, a);
         }
 
         public void SetBtnEnabledAlt(bool a)
         {
-            this.geb(BtnEnabled1, a);
+            this.SetValue(BtnEnabled1, a);
         }
     }
 }

@@ -26,8 +26,8 @@ namespace App.Army.List
         {
             // The id is stored under "ArmyId:info" before the window opens, so the window can read
             // it.
-            GameGlobals.abht().GetUiManager().vok("ArmyId:info", (DataContext as ArmyListViewModel).GetSelectedId());
-            GameGlobals.abht().GetGuiManager().OpenTabOtherArmy();
+            GameGlobals.GetInstance().GetUiManager().vok("ArmyId:info", (DataContext as ArmyListViewModel).GetSelectedId());
+            GameGlobals.GetInstance().GetGuiManager().OpenTabOtherArmy();
         }
 
         public override void OnDisplay()

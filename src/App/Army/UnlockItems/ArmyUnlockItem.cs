@@ -48,9 +48,9 @@ namespace App.Army.UnlockItems
         public ArmyUnlockItem(ProfileRecord a, int b)
         {
             this.armyId = b;
-            this.geb(ItemIcon, GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.Icon);
-            this.geb(ItemName, ColorPalette.OrangeColor + GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.FunctionName);
-            EquipmentMessage exn = GameGlobals.abht().GetLocalPlayerState().Invites.hjn(b);
+            this.SetValue(ItemIcon, GameGlobals.GetInstance().GetDataManager().TotalActivity().GetItem(b).urv.Icon);
+            this.SetValue(ItemName, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetDataManager().TotalActivity().GetItem(b).urv.FunctionName);
+            EquipmentMessage exn = GameGlobals.GetInstance().GetLocalPlayerState().Invites.FindItem(b);
             if (exn != null)
             {
                 string str;
@@ -78,43 +78,43 @@ namespace App.Army.UnlockItems
                 int num3 = exn.GetSlot() * 1800;
                 int num4 = exn.GetGrade() * 1800;
                 str = string.Concat(text1, GameHelpers.FormatMinuteClock(num3), "-", GameHelpers.FormatMinuteClock(num4));
-                this.geb(time, GameGlobals.abht().GetCurrentUserData().Localize("juntuan-kaifangshijian") + "\n" + str);
+                this.SetValue(time, GameGlobals.GetInstance().GetCurrentUserData().Localize("juntuan-kaifangshijian") + "\n" + str);
             }
             else
             {
-                this.geb(time, "");
+                this.SetValue(time, "");
             }
             // Unlocked once the profile level reaches GetField3; below it, a "Lv" label with the
             // required level replaces the button.
-            if (GameGlobals.abht().GetLocalPlayerState().wah.GetTarget().Level >= a.GetField3())
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetTarget().Level >= a.GetField3())
             {
                 // Activity 0xfa1 always gets an enabled button and never shows the open marker.
                 if (b == 0xfa1)
                 {
-                    this.geb(BtnEnabled, true);
-                    this.geb(kaifang, Visibility.Hidden);
+                    this.SetValue(BtnEnabled, true);
+                    this.SetValue(kaifang, Visibility.Hidden);
                 }
-                else if (((b != 0xfa1) && (exn == null)) || GameGlobals.abht().GetLocalPlayerState().waj.fzq(b))
+                else if (((b != 0xfa1) && (exn == null)) || GameGlobals.GetInstance().GetLocalPlayerState().Activities.CanEnterToday(b))
                 {
-                    this.geb(BtnEnabled, true);
-                    this.geb(btn, Visibility.Visible);
-                    this.geb(kaifang, Visibility.Hidden);
+                    this.SetValue(BtnEnabled, true);
+                    this.SetValue(btn, Visibility.Visible);
+                    this.SetValue(kaifang, Visibility.Hidden);
                 }
                 else
                 {
-                    this.geb(btn, Visibility.Hidden);
-                    this.geb(kaifang, Visibility.Visible);
+                    this.SetValue(btn, Visibility.Hidden);
+                    this.SetValue(kaifang, Visibility.Visible);
                 }
-                this.geb(lab, Visibility.Hidden);
-                this.geb(Activity, ColorPalette.DefaultColor + GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.Description);
+                this.SetValue(lab, Visibility.Hidden);
+                this.SetValue(Activity, ColorPalette.DefaultColor + GameGlobals.GetInstance().GetDataManager().TotalActivity().GetItem(b).urv.Description);
             }
             else
             {
-                this.geb(kaifang, Visibility.Hidden);
-                this.geb(btn, Visibility.Hidden);
-                this.geb(lab, Visibility.Visible);
-                this.geb(text, GameGlobals.abht().GetCurrentUserData().LocalizeFormat("juntuan-jiesuodengji", new object[] { "Lv", a.GetField3() }));
-                this.geb(Activity, ColorPalette.DefaultColor + GameGlobals.abht().GetDataManager().vkv().GetItem(b).urv.Description);
+                this.SetValue(kaifang, Visibility.Hidden);
+                this.SetValue(btn, Visibility.Hidden);
+                this.SetValue(lab, Visibility.Visible);
+                this.SetValue(text, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("juntuan-jiesuodengji", new object[] { "Lv", a.GetField3() }));
+                this.SetValue(Activity, ColorPalette.DefaultColor + GameGlobals.GetInstance().GetDataManager().TotalActivity().GetItem(b).urv.Description);
             }
         }
     }

@@ -23,7 +23,7 @@ namespace App.Army.Views
         private void ClickJoin(StateButton btn)
         {
             ArmyUnlockItem item = btn.DataContext as ArmyUnlockItem;
-            GameGlobals.abht().GetLocalPlayerState().waj.fzo(item.armyId);
+            GameGlobals.GetInstance().GetLocalPlayerState().Activities.ExecuteActivity(item.armyId);
             this.Release();
         }
 

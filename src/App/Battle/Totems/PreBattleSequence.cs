@@ -103,26 +103,26 @@ namespace App.Battle.Totems {
         }
 
         private void CreateTotems() {
-            foreach (BattleUnitConfig skillAction in this.controller.BattleContext.aadl) {
-                if (skillAction.aade == Actor2.Role.ANIMAL) {
+            foreach (BattleUnitConfig skillAction in this.controller.BattleContext.Units) {
+                if (skillAction.Role == Actor2.Role.ANIMAL) {
                     GameObject totemPrefab = ResourceManager.GetInstance().abvr<GameObject>("Battle/MythicalCreatures/Totem_" + skillAction.aada);
                     GameObject clone = (GameObject)UnityEngine.Object.Instantiate(totemPrefab, this.controller.BattleContext.aadk.transform.position, this.controller.BattleContext.aadk.transform.rotation);
                     TotemData tmpTotem = clone.GetComponent<TotemData>();
                     Quaternion rotation;
                     // The totem's clone is created at the battle field's own transform. The cell
                     // position and rotation returned here are handed only to CreateTotem.
-                    Vector3 position = this.controller.BattleContext.aadk.GetCellPosition(skillAction.aacb, BattleField.Position.T1, out rotation);
-                    tmpTotem.m_maxEnergy = skillAction.aacx;
-                    DebugLog.LogFormatted("Battle", "create totem[{0}], init energy: {1}", skillAction.aacb, skillAction.aacw);
-                    tmpTotem.SetTotemEnergy(skillAction.aacw);
+                    Vector3 position = this.controller.BattleContext.aadk.GetCellPosition(skillAction.Side, BattleField.Position.T1, out rotation);
+                    tmpTotem.m_maxEnergy = skillAction.MaxEnergy;
+                    DebugLog.LogFormatted("Battle", "create totem[{0}], init energy: {1}", skillAction.Side, skillAction.Energy);
+                    tmpTotem.SetTotemEnergy(skillAction.Energy);
                     // The cell position is 1-based and the totem arrays are 0-based, so position 1
                     // goes to slot 0. A position of 0 would give an index of -1.
-                    int index = (int)skillAction.aacb - 1;
+                    int index = (int)skillAction.Side - 1;
                     this.controller.BattleContext.aadk.m_totemBasics[index] = tmpTotem.CreateTotem(position, rotation);
                     this.controller.BattleContext.aadk.m_demoTotems[index] = clone;
                     this.controller.BattleContext.aadk.m_totemDatas[index] = tmpTotem;
                     // The beast's energy window follows its totem (UIAnimalBattle).
-                    GameGlobals.abht().GetGuiManager().OpenAnimalBattle(this.controller.BattleContext.aadk.m_totemBasics[index], skillAction);
+                    GameGlobals.GetInstance().GetGuiManager().OpenAnimalBattle(this.controller.BattleContext.aadk.m_totemBasics[index], skillAction);
                 }
             }
         }
@@ -140,14 +140,14 @@ namespace App.Battle.Totems {
 
         public void RestoreBattleCamera() {
             if (this.cameraIntroTask != null) {
-                GameGlobals.abht().TaskManager.StopTask(this.cameraIntroTask, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(this.cameraIntroTask, null);
             }
             // The intro coroutine may still be moving the camera, so it is stopped before the
             // rotation saved in SetupScene is written back.
-            GameGlobals.abht().GetCameraController().SetDistance(0f);
-            GameGlobals.abht().GetCameraController().MainCamera.transform.rotation = this.savedCameraRotation;
-            GameGlobals.abht().GetCameraController().SetIdleTarget(GameGlobals.abht().GetActorManager().MainPlayer.GetTransform());
-            GameGlobals.abht().GetCameraController().SetCullingEnabled(true);
+            GameGlobals.GetInstance().GetCameraController().SetDistance(0f);
+            GameGlobals.GetInstance().GetCameraController().MainCamera.transform.rotation = this.savedCameraRotation;
+            GameGlobals.GetInstance().GetCameraController().SetIdleTarget(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform());
+            GameGlobals.GetInstance().GetCameraController().SetCullingEnabled(true);
         }
 
         public bool IsFinished {
@@ -194,7 +194,7 @@ namespace App.Battle.Totems {
                 return;
             }
             this.finishing = true;
-            GameGlobals.abht().TaskManager.StartCoroutine(this.FadeOut(), 0u);
+            GameGlobals.GetInstance().TaskManager.StartCoroutine(this.FadeOut(), 0u);
         }
 
         void IPausable.Pause() {
@@ -213,7 +213,7 @@ namespace App.Battle.Totems {
             // FinishBattle(false) starts at once and runs alongside this routine. Its own fades
             // start while the controller is still running, and SkipToEnd is called 0.5 seconds
             // later.
-            TaskHandle fadeTask = GameGlobals.abht().TaskManager.StartCoroutine(this.FinishBattle(false), 0u);
+            TaskHandle fadeTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.FinishBattle(false), 0u);
             float delay = 0.5f;
             while (delay > 0f) {
                 yield return null;
@@ -223,7 +223,7 @@ namespace App.Battle.Totems {
             SceneMaskEffectDat_FadeToColor fadeEffect = new SceneMaskEffectDat_FadeToColor {
                 m_useCurrentColor = true, m_targetColor = new Color(0f, 0f, 0f, 0f), m_easingType = EasingType.Default
             };
-            MaskTransition fadeHandle = GameGlobals.abht().SceneMask.abuu(fadeEffect, 0.5f);
+            MaskTransition fadeHandle = GameGlobals.GetInstance().SceneMask.StartTransition(fadeEffect, 0.5f);
             while (!fadeHandle.IsDone()) {
                 yield return null;
             }
@@ -247,7 +247,7 @@ namespace App.Battle.Totems {
         /// </summary>
         private BattleController CreateController(int offset) {
             BattleContext skillHandlerEntranceData = BattleManager.FromBattleRecord(this.config.aagk[this.stepIndex]);
-            skillHandlerEntranceData.aady = this.config.aagl;
+            skillHandlerEntranceData.BattleType = this.config.aagl;
             skillHandlerEntranceData.aadk = this.battleField;
             skillHandlerEntranceData.aadz = this.config.aagm;
             // aaek is copied only for ArmyPVP battles. Other battle types keep whatever value
@@ -274,7 +274,7 @@ namespace App.Battle.Totems {
 
         private IEnumerator SetupScene() {
             SceneMaskEffectData_BattleFadeOut fadeOutEffect = new SceneMaskEffectData_BattleFadeOut();
-            MaskTransition maskHandle = GameGlobals.abht().ScreenMask.abuu(fadeOutEffect, 0.8f);
+            MaskTransition maskHandle = GameGlobals.GetInstance().ScreenMask.StartTransition(fadeOutEffect, 0.8f);
             while (!maskHandle.IsDone()) {
                 yield return null;
             }
@@ -301,22 +301,22 @@ namespace App.Battle.Totems {
                 Controller = this.controller
             };
             EventBus.Broadcast(MessageKeys.BattleBlackInit, startMessage);
-            GameGlobals.abht().GetCameraController().SetCullingEnabled(false);
+            GameGlobals.GetInstance().GetCameraController().SetCullingEnabled(false);
             // The rotation is saved before the camera intro starts, so RestoreBattleCamera can put
             // the pre-battle rotation back.
-            this.savedCameraRotation = GameGlobals.abht().GetCameraController().MainCamera.transform.rotation;
+            this.savedCameraRotation = GameGlobals.GetInstance().GetCameraController().MainCamera.transform.rotation;
             this.CreateTotems();
-            GameGlobals.abht().GetAiManager().ResetAll();
+            GameGlobals.GetInstance().GetAiManager().ResetAll();
             // The controller is started while stopped, so it gets ready behind the fade. It is
             // released only after the fade-in has finished.
             this.controller.isStopRequested = true;
-            GameGlobals.abht().TaskManager.StartTask(this.controller, 0u);
+            GameGlobals.GetInstance().TaskManager.StartTask(this.controller, 0u);
             while (!this.controller.IsReady) {
                 yield return null;
             }
-            this.cameraIntroTask = GameGlobals.abht().TaskManager.StartCoroutine(BattleController.RunCameraIntro(this.controller.BattleContext.aadk), 0u);
+            this.cameraIntroTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(BattleController.RunCameraIntro(this.controller.BattleContext.aadk), 0u);
             SceneMaskEffectData_BattleFadeIn fadeInEffect = new SceneMaskEffectData_BattleFadeIn();
-            maskHandle = GameGlobals.abht().ScreenMask.abuu(fadeInEffect, 0.5f);
+            maskHandle = GameGlobals.GetInstance().ScreenMask.StartTransition(fadeInEffect, 0.5f);
             while (!maskHandle.IsDone()) {
                 yield return null;
             }
@@ -328,26 +328,26 @@ namespace App.Battle.Totems {
             // through OnEvent goes straight to the fades.
             if (doPreBlackQuit) {
                 GroupRecord preQuitMessage = new GroupRecord {
-                    abej = this.controller
+                    Controller = this.controller
                 };
                 EventBus.Broadcast(MessageKeys.BattlePreBlackQuit, preQuitMessage);
                 // Listeners add their tasks to abek while handling the broadcast. Every one of
                 // them must finish before the screen starts fading.
-                foreach (TaskHandle task in preQuitMessage.abek) {
+                foreach (TaskHandle task in preQuitMessage.Tasks) {
                     while (!task.IsFinished) {
                         yield return null;
                     }
                 }
             }
             SceneMaskEffectData_BattleFinishFadeIn fadeInEffect = new SceneMaskEffectData_BattleFinishFadeIn();
-            MaskTransition fadeInHandle = GameGlobals.abht().ScreenMask.abuu(fadeInEffect, 0.3f);
+            MaskTransition fadeInHandle = GameGlobals.GetInstance().ScreenMask.StartTransition(fadeInEffect, 0.3f);
             while (!fadeInHandle.IsDone()) {
                 yield return null;
             }
             SceneMaskEffectDat_FadeToColor fadeToBlackEffect = new SceneMaskEffectDat_FadeToColor {
                 m_initColor = new Color(0f, 0f, 0f, 0f), m_targetColor = new Color(0f, 0f, 0f, 1f), m_easingType = EasingType.Default
             };
-            MaskTransition fadeToBlackHandle = GameGlobals.abht().ScreenMask.abuu(fadeToBlackEffect, 0.5f);
+            MaskTransition fadeToBlackHandle = GameGlobals.GetInstance().ScreenMask.StartTransition(fadeToBlackEffect, 0.5f);
             while (!fadeToBlackHandle.IsDone()) {
                 yield return null;
             }
@@ -356,13 +356,13 @@ namespace App.Battle.Totems {
             GameObject previews = GameObject.Find("/SkillPreviews");
             if (previews != null) {
                 UnityEngine.Object.Destroy(previews);
-                GameGlobals.abht().GetResourceManager().UnloadSkillPreviews();
+                GameGlobals.GetInstance().GetResourceManager().UnloadSkillPreviews();
             }
             GroupRecord finishMessage = new GroupRecord {
-                abej = this.controller
+                Controller = this.controller
             };
             EventBus.Broadcast(MessageKeys.BattleBlackQuit, finishMessage);
-            foreach (TaskHandle task in finishMessage.abek) {
+            foreach (TaskHandle task in finishMessage.Tasks) {
                 while (!task.IsFinished) {
                     yield return null;
                 }
@@ -384,16 +384,16 @@ namespace App.Battle.Totems {
             // transparent.
             fadeToBlackEffect.m_initColor = new Color(0f, 0f, 0f, 1f);
             fadeToBlackEffect.m_targetColor = new Color(0f, 0f, 0f, 0f);
-            fadeToBlackHandle = GameGlobals.abht().ScreenMask.abuu(fadeToBlackEffect, 0.5f);
+            fadeToBlackHandle = GameGlobals.GetInstance().ScreenMask.StartTransition(fadeToBlackEffect, 0.5f);
             while (!fadeToBlackHandle.IsDone()) {
                 yield return null;
             }
             SceneMaskEffectData_BattleFinishFadeOut fadeOutEffect = new SceneMaskEffectData_BattleFinishFadeOut();
-            MaskTransition fadeOutHandle = GameGlobals.abht().ScreenMask.abuu(fadeOutEffect, 0.3f);
+            MaskTransition fadeOutHandle = GameGlobals.GetInstance().ScreenMask.StartTransition(fadeOutEffect, 0.3f);
             while (!fadeOutHandle.IsDone()) {
                 yield return null;
             }
-            GameGlobals.abht().GetBattleManager().StageId = 0;
+            GameGlobals.GetInstance().GetBattleManager().StageId = 0;
             // finished is set only after every fade is done. IsFinished and the event guard depend
             // on this order.
             this.finished = true;

@@ -60,8 +60,8 @@ namespace App.Camera.States
             base.Enter();
             if (null != targetTransform)
             {
-                GameGlobals.abht().GetCameraController().aats(targetTransform);
-                GameGlobals.abht().GetCameraController().MainCamera.transform.localRotation = GameGlobals.abht().GetCameraController().GetInitialRotation();
+                GameGlobals.GetInstance().GetCameraController().SetFollowTarget(targetTransform);
+                GameGlobals.GetInstance().GetCameraController().MainCamera.transform.localRotation = GameGlobals.GetInstance().GetCameraController().GetInitialRotation();
             }
         }
 
@@ -72,25 +72,25 @@ namespace App.Camera.States
         public override void Update()
         {
             base.Update();
-            if (null == GameGlobals.abht().GetCameraController().MainCamera)
+            if (null == GameGlobals.GetInstance().GetCameraController().MainCamera)
             {
                 return;
             }
-            if (null == GameGlobals.abht().GetCameraController().aaub())
+            if (null == GameGlobals.GetInstance().GetCameraController().GetFollowTarget())
             {
                 return;
             }
-            Vector3 forward = GameGlobals.abht().GetCameraController().MainCamera.transform.forward;
+            Vector3 forward = GameGlobals.GetInstance().GetCameraController().MainCamera.transform.forward;
             // Flattening forward keeps the offset horizontal so a pitched camera does not drift up
             // or down.
             Vector3 flatForward = forward;
             flatForward.y = 0.0f;
-            Vector3 cameraPos = GameGlobals.abht().GetCameraController().aaub().transform.position;
+            Vector3 cameraPos = GameGlobals.GetInstance().GetCameraController().GetFollowTarget().transform.position;
             // Pushes the anchor along the flat view direction by the controller's offset, then
             // backs the camera away along the true forward by the distance value.
-            cameraPos = cameraPos + (flatForward * (GameGlobals.abht().GetCameraController().GetCameraConfig().m_offset));
-            cameraPos = cameraPos - (forward * GameGlobals.abht().GetCameraController().aatc());
-            GameGlobals.abht().GetCameraController().MainCamera.transform.position = cameraPos;
+            cameraPos = cameraPos + (flatForward * (GameGlobals.GetInstance().GetCameraController().GetCameraConfig().m_offset));
+            cameraPos = cameraPos - (forward * GameGlobals.GetInstance().GetCameraController().GetDistance());
+            GameGlobals.GetInstance().GetCameraController().MainCamera.transform.position = cameraPos;
         }
 
         public override void Exit()
@@ -125,33 +125,33 @@ namespace App.Camera.States
             {
                 // Keeps the camera's pitch and roll and takes only the target's yaw plus
                 // yawOffset, e.g. target yaw 90 with yawOffset 30 faces the camera to 120.
-                Quaternion cam_rot = GameGlobals.abht().GetCameraController().GetInitialRotation();
+                Quaternion cam_rot = GameGlobals.GetInstance().GetCameraController().GetInitialRotation();
                 Quaternion target_rot = targetTransform.rotation;
                 Vector3 target_euler = target_rot.eulerAngles;
                 target_euler.x = cam_rot.eulerAngles.x;
                 target_euler.y += yawOffset;
                 target_euler.z = cam_rot.eulerAngles.z;
                 cam_rot.eulerAngles = target_euler;
-                GameGlobals.abht().GetCameraController().MainCamera.transform.localRotation = cam_rot;
-                GameGlobals.abht().GetCameraController().aats(targetTransform);	//设置看向目标，避免其他情况导致相机朝向改变
+                GameGlobals.GetInstance().GetCameraController().MainCamera.transform.localRotation = cam_rot;
+                GameGlobals.GetInstance().GetCameraController().SetFollowTarget(targetTransform);	//设置看向目标，避免其他情况导致相机朝向改变
             }
         }
 
         public override void Update()
         {
             base.Update();
-            if (null == GameGlobals.abht().GetCameraController().MainCamera)
+            if (null == GameGlobals.GetInstance().GetCameraController().MainCamera)
             {
                 return;
             }
-            if (null == GameGlobals.abht().GetCameraController().aaub())
+            if (null == GameGlobals.GetInstance().GetCameraController().GetFollowTarget())
             {
                 return;
             }
-            Vector3 forward = GameGlobals.abht().GetCameraController().MainCamera.transform.forward;
-            Vector3 cameraPos = GameGlobals.abht().GetCameraController().aaub().transform.position;
-            cameraPos = cameraPos - (forward * GameGlobals.abht().GetCameraController().aatc());
-            GameGlobals.abht().GetCameraController().MainCamera.transform.position = cameraPos;
+            Vector3 forward = GameGlobals.GetInstance().GetCameraController().MainCamera.transform.forward;
+            Vector3 cameraPos = GameGlobals.GetInstance().GetCameraController().GetFollowTarget().transform.position;
+            cameraPos = cameraPos - (forward * GameGlobals.GetInstance().GetCameraController().GetDistance());
+            GameGlobals.GetInstance().GetCameraController().MainCamera.transform.position = cameraPos;
         }
 
         public override void Exit()
@@ -235,20 +235,20 @@ namespace App.Camera.States
         public override void Update()
         {
             base.Update();
-            if (null == GameGlobals.abht().GetCameraController().MainCamera)
+            if (null == GameGlobals.GetInstance().GetCameraController().MainCamera)
             {
                 return;
             }
 
-            if (null == GameGlobals.abht().GetCameraController().aaub())
+            if (null == GameGlobals.GetInstance().GetCameraController().GetFollowTarget())
             {
                 return;
             }
 
-            Vector3 forward = GameGlobals.abht().GetCameraController().MainCamera.transform.forward;
-            Vector3 cameraPos = GameGlobals.abht().GetCameraController().aaub().transform.position;
-            cameraPos = cameraPos - (forward * GameGlobals.abht().GetCameraController().aatc());
-            GameGlobals.abht().GetCameraController().MainCamera.transform.position = cameraPos;
+            Vector3 forward = GameGlobals.GetInstance().GetCameraController().MainCamera.transform.forward;
+            Vector3 cameraPos = GameGlobals.GetInstance().GetCameraController().GetFollowTarget().transform.position;
+            cameraPos = cameraPos - (forward * GameGlobals.GetInstance().GetCameraController().GetDistance());
+            GameGlobals.GetInstance().GetCameraController().MainCamera.transform.position = cameraPos;
 
             // The follow position is reset every frame and the jitter is added afterwards, so the
             // shake never accumulates; once the time runs out the camera simply follows.
@@ -256,7 +256,7 @@ namespace App.Camera.States
             {
                 remainingTime -= Time.deltaTime;
 
-                GameGlobals.abht().GetCameraController().MainCamera.transform.position += UnityEngine.Random.insideUnitSphere * shakeAmount;
+                GameGlobals.GetInstance().GetCameraController().MainCamera.transform.position += UnityEngine.Random.insideUnitSphere * shakeAmount;
             }
         }
 
@@ -303,7 +303,7 @@ namespace App.Camera.States
 
             if (currentTarget)
             {
-                GameGlobals.abht().GetCameraController().aats(currentTarget);
+                GameGlobals.GetInstance().GetCameraController().SetFollowTarget(currentTarget);
             }
 
             // With zero duration the first step runs at once, so the camera jumps on entry instead
@@ -317,12 +317,12 @@ namespace App.Camera.States
         //获取插值信息
         public global::App.VectorTweening.EaseTween CreatePositionEasing(Vector3 targetPos) 
         {
-            return new global::App.VectorTweening.EaseTween(GameGlobals.abht().GetCameraController().MainCamera.transform.position, targetPos, duration, EasingType.Linear);
+            return new global::App.VectorTweening.EaseTween(GameGlobals.GetInstance().GetCameraController().MainCamera.transform.position, targetPos, duration, EasingType.Linear);
         }
 
         public apq.ece CreateRotationEasing(Quaternion targetRot)
         {
-            return new apq.ece(GameGlobals.abht().GetCameraController().MainCamera.transform.localRotation, targetRot, duration, EasingType.Linear);
+            return new apq.ece(GameGlobals.GetInstance().GetCameraController().MainCamera.transform.localRotation, targetRot, duration, EasingType.Linear);
         }
 
         /// <summary>
@@ -333,20 +333,20 @@ namespace App.Camera.States
             base.Update();
             if (currentTarget)
             {
-                if (null == GameGlobals.abht().GetCameraController().MainCamera)
+                if (null == GameGlobals.GetInstance().GetCameraController().MainCamera)
                 {
                     return;
                 }
 
-                if (null == GameGlobals.abht().GetCameraController().aaub())
+                if (null == GameGlobals.GetInstance().GetCameraController().GetFollowTarget())
                 {
                     return;
                 }
 
-                Vector3 forward = GameGlobals.abht().GetCameraController().MainCamera.transform.forward;
-                Vector3 cameraPos = GameGlobals.abht().GetCameraController().aaub().transform.position;
-                cameraPos = cameraPos - (forward * GameGlobals.abht().GetCameraController().aatc());
-                GameGlobals.abht().GetCameraController().MainCamera.transform.position = cameraPos;
+                Vector3 forward = GameGlobals.GetInstance().GetCameraController().MainCamera.transform.forward;
+                Vector3 cameraPos = GameGlobals.GetInstance().GetCameraController().GetFollowTarget().transform.position;
+                cameraPos = cameraPos - (forward * GameGlobals.GetInstance().GetCameraController().GetDistance());
+                GameGlobals.GetInstance().GetCameraController().MainCamera.transform.position = cameraPos;
             }
 
             // Advances by the fixed timestep, not deltaTime, so pacing depends on how often this
@@ -364,15 +364,15 @@ namespace App.Camera.States
 
                 if (positionEasing != null)
                 {
-                    GameGlobals.abht().GetCameraController().MainCamera.transform.position = positionEasing.Evaluate(elapsed);
+                    GameGlobals.GetInstance().GetCameraController().MainCamera.transform.position = positionEasing.Evaluate(elapsed);
 
-                    Vector3 camera_forwards = GameGlobals.abht().GetCameraController().MainCamera.transform.forward;
+                    Vector3 camera_forwards = GameGlobals.GetInstance().GetCameraController().MainCamera.transform.forward;
                     Vector3 targetPos = Vector3.zero;
 
                     if (currentTarget != null)
                     {
                         targetPos = currentTarget.position;
-                        targetPos = targetPos - (camera_forwards * GameGlobals.abht().GetCameraController().aatc());
+                        targetPos = targetPos - (camera_forwards * GameGlobals.GetInstance().GetCameraController().GetDistance());
                         // The easing's end point is retargeted every step, so a moving target is
                         // tracked while the move is still running.
                         positionEasing.SetTarget(targetPos);
@@ -388,7 +388,7 @@ namespace App.Camera.States
                         else
                         {
                             targetPos = this.fixedPosition;
-                            targetPos = targetPos - (camera_forwards * GameGlobals.abht().GetCameraController().aatc());
+                            targetPos = targetPos - (camera_forwards * GameGlobals.GetInstance().GetCameraController().GetDistance());
                         }
 
                         positionEasing.SetTarget(targetPos);
@@ -397,12 +397,12 @@ namespace App.Camera.States
 
                 if (rotationEasing != null)
                 {
-                    GameGlobals.abht().GetCameraController().MainCamera.transform.localRotation = rotationEasing.adcp(elapsed);
+                    GameGlobals.GetInstance().GetCameraController().MainCamera.transform.localRotation = rotationEasing.adcp(elapsed);
                 }
 
                 if (currentTarget != null)
                 {
-                    GameGlobals.abht().GetCameraController().aats(currentTarget);	//设置看向目标，避免其他情况导致相机朝向改变
+                    GameGlobals.GetInstance().GetCameraController().SetFollowTarget(currentTarget);	//设置看向目标，避免其他情况导致相机朝向改变
                 }
             }
             else            //超时重置
@@ -463,7 +463,7 @@ namespace App.Camera.States
 
         public apq.ece CreateRotationEasing(Quaternion targetRot)
         {
-            return new apq.ece(GameGlobals.abht().GetCameraController().MainCamera.transform.localRotation, targetRot, duration, EasingType.Linear);
+            return new apq.ece(GameGlobals.GetInstance().GetCameraController().MainCamera.transform.localRotation, targetRot, duration, EasingType.Linear);
         }
 
         public override void Update()
@@ -474,14 +474,14 @@ namespace App.Camera.States
             if (interpType == InterpType.I_PosOffset)
             {
                 Vector3 deltaTrans = Vector3.zero;
-                Vector3 currVec = GameGlobals.abht().GetCameraController().MainCamera.transform.position;
+                Vector3 currVec = GameGlobals.GetInstance().GetCameraController().MainCamera.transform.position;
 
                 Vector3 targetVec = Vector3.zero;
-                Vector3 forward = GameGlobals.abht().GetCameraController().MainCamera.transform.forward;
+                Vector3 forward = GameGlobals.GetInstance().GetCameraController().MainCamera.transform.forward;
                 if (target != null)
                 {
                     targetVec = target.position;
-                    targetVec = targetVec - (forward * GameGlobals.abht().GetCameraController().aatc());
+                    targetVec = targetVec - (forward * GameGlobals.GetInstance().GetCameraController().GetDistance());
                 }
                 else
                 {
@@ -500,32 +500,32 @@ namespace App.Camera.States
 
                     currVec = currVec + deltaTrans;
 
-                    GameGlobals.abht().GetCameraController().MainCamera.transform.position = currVec;	//相机插值到目标偏移位置
+                    GameGlobals.GetInstance().GetCameraController().MainCamera.transform.position = currVec;	//相机插值到目标偏移位置
                 }
                 else
                 {
                     if (target != null)
                     {
-                        GameGlobals.abht().GetCameraController().aats(target);	//设置看向目标，避免其他情况导致相机朝向改变
+                        GameGlobals.GetInstance().GetCameraController().SetFollowTarget(target);	//设置看向目标，避免其他情况导致相机朝向改变
                     }
                 }
             }
             else if (interpType == InterpType.I_PosRotOffset)
             {
                 Vector3 foV = Vector3.zero;
-                Vector3 cameraPos = GameGlobals.abht().GetCameraController().MainCamera.transform.position;
-                Vector3 forward = GameGlobals.abht().GetCameraController().MainCamera.transform.forward;
+                Vector3 cameraPos = GameGlobals.GetInstance().GetCameraController().MainCamera.transform.position;
+                Vector3 forward = GameGlobals.GetInstance().GetCameraController().MainCamera.transform.forward;
 
                 Vector3 target_pos = Vector3.zero;
                 if (target != null)
                 {
                     target_pos = target.position;
-                    target_pos = target_pos - (forward * GameGlobals.abht().GetCameraController().aatc());
+                    target_pos = target_pos - (forward * GameGlobals.GetInstance().GetCameraController().GetDistance());
                 }
                 else
                 {
                     target_pos = this.fixedPosition;
-                    target_pos = target_pos - (forward * GameGlobals.abht().GetCameraController().aatc());
+                    target_pos = target_pos - (forward * GameGlobals.GetInstance().GetCameraController().GetDistance());
                 }
 
                 foV = target_pos - cameraPos;
@@ -535,7 +535,7 @@ namespace App.Camera.States
                     Vector3 deltaTrans = Vector3.zero;
                     deltaTrans = foV.normalized * Time.deltaTime * this.positionSpeed;
                     cameraPos = cameraPos + deltaTrans;
-                    GameGlobals.abht().GetCameraController().MainCamera.transform.position = cameraPos;
+                    GameGlobals.GetInstance().GetCameraController().MainCamera.transform.position = cameraPos;
 
                     // Rotation eases only while the position is still moving, so arriving early
                     // freezes the rotation partway through.
@@ -549,14 +549,14 @@ namespace App.Camera.States
                             elapsed = duration;
                         }
 
-                        GameGlobals.abht().GetCameraController().MainCamera.transform.localRotation = rotationEasing.adcp(elapsed);
+                        GameGlobals.GetInstance().GetCameraController().MainCamera.transform.localRotation = rotationEasing.adcp(elapsed);
                     }
                 }
                 else
                 {
                     if (target != null)
                     {
-                        GameGlobals.abht().GetCameraController().aats(target);	//设置看向目标，避免其他情况导致相机朝向改变
+                        GameGlobals.GetInstance().GetCameraController().SetFollowTarget(target);	//设置看向目标，避免其他情况导致相机朝向改变
                     }
                 }
             }

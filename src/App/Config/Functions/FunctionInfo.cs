@@ -114,12 +114,12 @@ public class FunctionInfo : Runtime2.MessageBase
 
 	public FunctionInfo()
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 	}
 
 	public FunctionInfo(byte[] data)
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		Deserialize(data);
 	}
 

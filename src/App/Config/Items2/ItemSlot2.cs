@@ -96,12 +96,12 @@ public class ItemSlot2 : Runtime2.MessageBase
 
 	public ItemSlot2()
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 	}
 
 	public ItemSlot2(byte[] data)
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		Deserialize(data);
 	}
 

@@ -58,12 +58,12 @@ public class Milestone : Runtime2.MessageBase
 
 	public Milestone()
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 	}
 
 	public Milestone(byte[] data)
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		Deserialize(data);
 	}
 

@@ -315,25 +315,19 @@ public class ProfileStats : Runtime2.MessageBase
 	{
 		return stat17;
 	}
-
-	// The names the rush page, the pub and the dungeon raids read these columns by.
-	public int ajmw() { return GetRushReviveLimit(); }
-	public int ajmy() { return GetStat07(); }
-	public int ajns() { return GetPubOrderLimit(); }
-	public int ajny() { return GetStat20(); }
 	// The dungeon sweep reads the same lock flag as the raids (ajmy) under a readable name; its
 	// instant-sweep count column nothing in the code names, so a column no other reader uses is chosen.
-	public int GetQuickSweepFlag() { return ajmy(); }
+	public int GetQuickSweepFlag() { return GetStat07(); }
 	public int GetQuickSweepCount() { return GetStat10(); }
 
 	public ProfileStats()
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 	}
 
 	public ProfileStats(byte[] data)
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		Deserialize(data);
 	}
 

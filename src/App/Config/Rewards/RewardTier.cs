@@ -55,12 +55,12 @@ public class RewardTier : Runtime2.MessageBase
 
 	public RewardTier()
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 	}
 
 	public RewardTier(byte[] data)
 	{
-		Bootstrapper.Bootstrap3.atbt();
+		Bootstrapper.Bootstrap3.EnsureInitialized();
 		Deserialize(data);
 	}
 

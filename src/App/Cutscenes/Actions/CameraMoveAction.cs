@@ -13,7 +13,7 @@ namespace App.Cutscenes.Actions {
             CameraShakeActionData moveData = this.actionData as CameraShakeActionData;
             // Starts the shake, then waits its duration here so the next step waits for the shake
             // to end; a zero or negative duration ends at once.
-            GameGlobals.abht().GetCameraController().StartShake(moveData.Duration, moveData.Amplitude);
+            GameGlobals.GetInstance().GetCameraController().StartShake(moveData.Duration, moveData.Amplitude);
             float remainingTime = moveData.Duration;
             while (remainingTime > 0f) {
                 remainingTime -= UnityEngine.Time.deltaTime;

@@ -11,7 +11,7 @@ namespace App.Cutscenes.Actions {
 
         public override IEnumerator Run() {
             // Finishes in the same frame it starts.
-            GameGlobals.abht().GetActorManager().SetMonstersActive(true);
+            GameGlobals.GetInstance().GetActorManager().SetMonstersActive(true);
             yield break;
         }
     }

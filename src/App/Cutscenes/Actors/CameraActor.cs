@@ -11,7 +11,7 @@ namespace App.Cutscenes.Actors {
         }
 
         public override UnityEngine.Camera ActiveCamera() {
-            return GameGlobals.abht().GetCameraController().MainCamera;
+            return GameGlobals.GetInstance().GetCameraController().MainCamera;
         }
     }
 }

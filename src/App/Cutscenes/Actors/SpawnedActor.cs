@@ -28,16 +28,16 @@ namespace App.Cutscenes.Actors {
 
         public override void OnEnter(CutsceneRunner runner) {
             base.OnEnter(runner);
-            ItemRef<NpcData> item = GameGlobals.abht().GetDataManager().vih().GetItem(this.npcData.NpcId);
+            ItemRef<NpcData> item = GameGlobals.GetInstance().GetDataManager().NpcTalk().GetItem(this.npcData.NpcId);
             // The name shown is copied from the NPC data after the actor is created.
-            this.spawned = GameGlobals.abht().GetActorManager().CreateCutsceneNpc(this.npcData.NpcId, item.Value.GetTitle());
+            this.spawned = GameGlobals.GetInstance().GetActorManager().CreateCutsceneNpc(this.npcData.NpcId, item.Value.GetTitle());
             this.spawned.GetActorInfo().Name = item.Value.Name;
             this.spawned.GetAnimation().SetBattleMode(true);
         }
 
         public override void OnExit() {
             base.OnExit();
-            GameGlobals.abht().GetActorManager().DeleteActor(this.spawned);
+            GameGlobals.GetInstance().GetActorManager().DeleteActor(this.spawned);
         }
     }
 }

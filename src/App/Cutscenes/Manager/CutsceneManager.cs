@@ -58,7 +58,7 @@ namespace App.Cutscenes.Manager {
             if (initialized) {
                 return;
             }
-            UnityEngine.TextAsset asset = GameGlobals.abht().GetResourceManager()
+            UnityEngine.TextAsset asset = GameGlobals.GetInstance().GetResourceManager()
                .abvr<UnityEngine.TextAsset>("Cutscene/config");
             YamlDocument document = YamlDocument.Parse(asset.text);
             foreach (KeyValuePair<string, YamlNode> pair in (document.GetRoot()
@@ -162,13 +162,13 @@ namespace App.Cutscenes.Manager {
             int id = 0;
             bool alreadyPlayed = false;
             if (int.TryParse(name, out id)) {
-                if (id <= GameGlobals.abht().GetLocalPlayerState().ReserveA) {
+                if (id <= GameGlobals.GetInstance().GetLocalPlayerState().ReserveA) {
                     alreadyPlayed = true;
                 }
                 else {
                     // The new highest id is stored locally and sent before the cutscene starts, so
                     // it counts as seen even if StartCutscene then returns null.
-                    GameGlobals.abht().GetLocalPlayerState().ReserveA = id;
+                    GameGlobals.GetInstance().GetLocalPlayerState().ReserveA = id;
                     RequestSender.GetInstance().SendIdRequestB(id);
                 }
             }
@@ -236,7 +236,7 @@ namespace App.Cutscenes.Manager {
                 return null;
             }
             DebugLog.LogInfo("run cutscene: " + name);
-            UnityEngine.TextAsset textAsset = GameGlobals.abht().GetResourceManager()
+            UnityEngine.TextAsset textAsset = GameGlobals.GetInstance().GetResourceManager()
                .abvr<UnityEngine.TextAsset>(string.Format("Cutscene/{0}.yaml", name));
             // The asset is parsed before it is destroyed, so only the deserialized data outlives
             // this call.
@@ -260,12 +260,6 @@ namespace App.Cutscenes.Manager {
 
         public Cutscene2 CurrentCutscene() {
             return this.currentCutscene;
-        }
-
-        // CurrentCutscene under the name other files call it by (the short names follow the
-        // declaration order).
-        public Cutscene2 fsk() {
-            return CurrentCutscene();
         }
 
         public CutsceneManager() {

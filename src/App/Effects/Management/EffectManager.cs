@@ -153,13 +153,6 @@ namespace App.Effects.Management
             return attachEffectContext;
         }
 
-        // SpawnEffect under the names other files call it by (the short names follow the
-        // declaration order).
-        public EffectHandle aavb(EffectSpawnInfo param)
-        {
-            return SpawnEffect(param);
-        }
-
         public EffectHandle CreateEffect(EffectSpawnInfo param)
         {
             return SpawnEffect(param);

@@ -364,7 +364,7 @@ namespace App.Equipment.Items
     public EquipmentItem()
     {
       
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
     }
     
     /// <summary>
@@ -374,7 +374,7 @@ namespace App.Equipment.Items
     public EquipmentItem(byte[] data)
     {
       
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       MergeFrom(data);
     }
     

@@ -50,11 +50,11 @@ namespace App.Equipment.Slots {
         }
 
         public EquipSlot2() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public EquipSlot2(byte[] a) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             this.Deserialize(a);
         }

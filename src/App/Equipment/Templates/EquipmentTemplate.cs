@@ -192,13 +192,13 @@ namespace App.Equipment.Templates
     public EquipmentTemplate()
     {
       
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
     }
     
     public EquipmentTemplate(byte[] data)
     {
       
-      Bootstrapper.Bootstrap3.atbt();
+      Bootstrapper.Bootstrap3.EnsureInitialized();
       MergeFrom(data);
     }
     

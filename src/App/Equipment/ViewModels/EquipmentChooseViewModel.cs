@@ -143,17 +143,17 @@ namespace App.Equipment.ViewModels
             // Both lists are cast from values stored in the UI manager under these keys, and must
             // have been stored as List<int> and List<EquipChoice> before this window opens.
             _NameIds =
-                (List<int>)GameGlobals.abht().GetUiManager().voo("HeCheng:playerNameIds");
-            _ChooseEquipment = (List<EquipChoice>)GameGlobals.abht().GetUiManager().voo("HeCheng:chooseEquip");
+                (List<int>)GameGlobals.GetInstance().GetUiManager().voo("HeCheng:playerNameIds");
+            _ChooseEquipment = (List<EquipChoice>)GameGlobals.GetInstance().GetUiManager().voo("HeCheng:chooseEquip");
             GetOwner();
-            geb(PlayerNames, _PlayerNamesList);
+            SetValue(PlayerNames, _PlayerNamesList);
             for (int i = 0; i < _PlayerNamesList.Count; i++)
             {
                 if (_IconName ==_PlayerNamesList[i].PlayerId)
                 {
                     // Setting SelectPlayerName raises OnPropertyChanged, which fills the item list
                     // for that owner.
-                    geb(SelectPlayerName, _PlayerNamesList[i]);
+                    SetValue(SelectPlayerName, _PlayerNamesList[i]);
                     selectedPlayerName = _PlayerNamesList[i];
                     break;
                 }
@@ -183,12 +183,12 @@ namespace App.Equipment.ViewModels
                         }
 
                     }
-                    geb(Equipments, _EquipmentsList);
+                    SetValue(Equipments, _EquipmentsList);
                     if (_EquipmentsList.Count != 0)
                     {
-                        geb(IsShow, Visibility.Visible);
-                        geb(IsLightCompound, true);
-                        geb(SelectEquipments, _EquipmentsList[0]);
+                        SetValue(IsShow, Visibility.Visible);
+                        SetValue(IsLightCompound, true);
+                        SetValue(SelectEquipments, _EquipmentsList[0]);
                         _SelectEquipments = _EquipmentsList[0];
                         _MyEquipment = _SelectEquipments.EquipmentData;
                     }
@@ -196,8 +196,8 @@ namespace App.Equipment.ViewModels
                     {
                         // With no usable items the detail pane is hidden, combining is turned
                         // off, and no item is held as selected.
-                        geb(IsShow, Visibility.Hidden);
-                        geb(IsLightCompound, false);
+                        SetValue(IsShow, Visibility.Hidden);
+                        SetValue(IsLightCompound, false);
                         _SelectEquipments = null;
                         _MyEquipment = null;
                     }
@@ -232,11 +232,11 @@ namespace App.Equipment.ViewModels
                 {
                     if (i == 0)
                     {
-                        _PlayerNamesList.Add(new PlayerNameItem(ColorPalette.OrangeColor + GameGlobals.GetMainPlayer().ztb().Name, _NameIds[i]));
+                        _PlayerNamesList.Add(new PlayerNameItem(ColorPalette.OrangeColor + GameGlobals.GetMainPlayer().GetActorInfo().Name, _NameIds[i]));
                     }
                     else
                     {
-                        PrefixedNameTable activeService = GameGlobals.abht().GetDataManager().vjh();
+                        PrefixedNameTable activeService = GameGlobals.GetInstance().GetDataManager().Partner();
                         ItemRef<HeroData> oneFellow = activeService.GetItem(_NameIds[i]);
                         string name = oneFellow.Value.name;
                         _PlayerNamesList.Add(new PlayerNameItem(name, _NameIds[i]));
@@ -245,7 +245,7 @@ namespace App.Equipment.ViewModels
                 }
                 else
                 {
-                    string otherplayers = GameGlobals.abht().GetCurrentUserData().vcj("daoju-beibao");
+                    string otherplayers = GameGlobals.GetInstance().GetCurrentUserData().Localize("daoju-beibao");
                     _PlayerNamesList.Add(new PlayerNameItem(otherplayers, _NameIds[i]));
                 }
             }
@@ -253,32 +253,32 @@ namespace App.Equipment.ViewModels
 
         public void ShowEquipmentDetails(EquipmentItemViewModel a)
         {
-            geb(ShowIcon, a.EquipmentData.ItemData().icon);
-            geb(ShowIconQuality, a.EquipmentData.ItemData().aggr());
-            geb(ShowIconName, GameHelpers.GetItemDisplayName(a.EquipmentData.ItemData().id));
-            geb(ShowIconDes, ColorPalette.DefaultColor + a.EquipmentData.ItemData().des);
-            geb(IsShow, Visibility.Visible);
-            DataTable<EquipmentTemplate> t = GameGlobals.abht().GetDataManager().viq();
-            ItemRef<EquipmentTemplate> mUpgradeEquipment = t.GetItem(a.EquipmentData.itemRef.Value.aggt());
-            string weaponName = GameGlobals.abht().GetHudManager().GetEquipSlotText((int)mUpgradeEquipment.Value.GetEquipSlot());
-            DataTable<PlayerProfile2> job = GameGlobals.abht().GetDataManager().vji();
+            SetValue(ShowIcon, a.EquipmentData.ItemData().icon);
+            SetValue(ShowIconQuality, a.EquipmentData.ItemData().aggr());
+            SetValue(ShowIconName, GameHelpers.GetItemDisplayName(a.EquipmentData.ItemData().id));
+            SetValue(ShowIconDes, ColorPalette.DefaultColor + a.EquipmentData.ItemData().des);
+            SetValue(IsShow, Visibility.Visible);
+            DataTable<EquipmentTemplate> t = GameGlobals.GetInstance().GetDataManager().Equip();
+            ItemRef<EquipmentTemplate> mUpgradeEquipment = t.GetItem(a.EquipmentData.itemRef.Value.GetStat13());
+            string weaponName = GameGlobals.GetInstance().GetHudManager().GetEquipSlotText((int)mUpgradeEquipment.Value.GetEquipSlot());
+            DataTable<PlayerProfile2> job = GameGlobals.GetInstance().GetDataManager().Profession();
             ItemRef<PlayerProfile2> jobProfile = job.GetItem(mUpgradeEquipment.Value.Job);
             string realJobName = null;
             // Job 999 means any job, so a generic text is shown instead of a profile lookup; other
             // job ids must exist in the profile table.
             if (mUpgradeEquipment.Value.Job == 999)
             {
-                realJobName = GameGlobals.abht().GetDataManager().vje().vco("zhuangbei-shihezhiyequanbu", false);
+                realJobName = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("zhuangbei-shihezhiyequanbu", false);
             }
             else
             {
                 realJobName = jobProfile.Value.Title;
             }
             string needLevel = (mUpgradeEquipment.Value.level).ToString();
-            string leveltext = GameGlobals.abht().GetCurrentUserData().vco("Level", false);
+            string leveltext = GameGlobals.GetInstance().GetCurrentUserData().Translate("Level", false);
             if (!string.IsNullOrEmpty(realJobName))
             {
-                realJobName = GameGlobals.abht().GetCurrentUserData().vcn(false, "zhuangbei-shihezhiye", new object[]
+                realJobName = GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormatWith(false, "zhuangbei-shihezhiye", new object[]
                 {
                     "job",
                     realJobName
@@ -289,15 +289,15 @@ namespace App.Equipment.ViewModels
             // stay in step; otherwise the raw level number is shown.
             if (!string.IsNullOrEmpty(realJobName))
             {
-                needLevel = GameGlobals.abht().GetCurrentUserData().vcn(false, "zhuangbei-xuyaodengji", new object[]
+                needLevel = GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormatWith(false, "zhuangbei-xuyaodengji", new object[]
                 {
                     "level",
                     needLevel
                 }) + leveltext;
             }
-            geb(WeaponTypeCom, ColorPalette.OrangeColor + weaponName);
-            geb(RealJobCom, ColorPalette.OrangeColor + realJobName);
-            geb(NeedLevelCom, ColorPalette.OrangeColor + needLevel);
+            SetValue(WeaponTypeCom, ColorPalette.OrangeColor + weaponName);
+            SetValue(RealJobCom, ColorPalette.OrangeColor + realJobName);
+            SetValue(NeedLevelCom, ColorPalette.OrangeColor + needLevel);
         }
 
         static EquipmentChooseViewModel()
@@ -346,8 +346,8 @@ namespace App.Equipment.Items2
         public EquipmentItemViewModel(ItemSlot2 ItemId)
         {
             EquipmentData = ItemId;
-            geb(EquipIconName, ItemId.ItemData().icon);
-            geb(Quality, ItemId.ItemData().aggr());
+            SetValue(EquipIconName, ItemId.ItemData().icon);
+            SetValue(Quality, ItemId.ItemData().aggr());
         }
 
         static EquipmentItemViewModel()

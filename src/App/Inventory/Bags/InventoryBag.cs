@@ -55,13 +55,13 @@ namespace App.Inventory.Bags {
         }
 
         public InventoryBag() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             this.entries = new List<Game.Attributes2.StatAttribute>();
         }
 
         public InventoryBag(byte[] a) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             this.entries = new List<Game.Attributes2.StatAttribute>();
             this.Deserialize(a);

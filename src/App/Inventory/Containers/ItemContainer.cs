@@ -36,11 +36,11 @@ namespace App.Inventory.Containers {
         }
 
         public ItemContainer() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public ItemContainer(byte[] a) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             this.Deserialize(a);
         }

@@ -46,13 +46,13 @@ namespace App.Inventory.Lists {
         }
 
         public ItemList2() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             this.items = new List<Game.Party.Party2>();
         }
 
         public ItemList2(byte[] a) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             this.items = new List<Game.Party.Party2>();
             this.Deserialize(a);

@@ -39,8 +39,8 @@ namespace App.Layout.Panels
 
         public PanelOrientation Orientation
         {
-            set => this.geb(StackPanel.OrientationProperty, value);
-            get => (PanelOrientation)this.gec(StackPanel.OrientationProperty);
+            set => this.SetValue(StackPanel.OrientationProperty, value);
+            get => (PanelOrientation)this.GetValue(StackPanel.OrientationProperty);
         }
 
         public override IEnumerator DoGenerateGameObjects()

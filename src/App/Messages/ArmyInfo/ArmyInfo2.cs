@@ -67,7 +67,7 @@ namespace App.Messages.ArmyInfo
     }
 
     public ArmyInfo2() {
-      global::Bootstrapper.Bootstrap3.atbt();
+      global::Bootstrapper.Bootstrap3.EnsureInitialized();
       // total_ starts at 1, but hasTotal stays false, so this default is only returned by GetTotal
       // and is never written.
       total_ = 1;
@@ -75,7 +75,7 @@ namespace App.Messages.ArmyInfo
 
     public ArmyInfo2(byte[] data)
     {
-      global::Bootstrapper.Bootstrap3.atbt();
+      global::Bootstrapper.Bootstrap3.EnsureInitialized();
       total_ = 1;
       MergeFrom(data);
     }

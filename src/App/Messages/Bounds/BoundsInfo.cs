@@ -39,11 +39,11 @@ namespace App.Messages.Bounds
         }
         public BoundsInfo() : base()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         public BoundsInfo(byte[] data) : base()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize(data);
         }
 

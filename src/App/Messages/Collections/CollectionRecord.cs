@@ -82,7 +82,7 @@ namespace App.Messages.Collections {
 			this.cachedSize = 0;
 		}
 		public CollectionRecord() {
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			numbers = new List<int>();
 			texts = new List<string>();
 		}

@@ -70,13 +70,13 @@ namespace App.Messages.Containers
 
         public Container()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             options = new List<App.Messages.Event.EventMessage>();
         }
 
         public Container(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             options = new List<App.Messages.Event.EventMessage>();
             MergeFrom(data);
         }

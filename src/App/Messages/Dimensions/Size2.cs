@@ -36,12 +36,12 @@ namespace App.Messages.Dimensions
 
         public Size2()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public Size2(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             MergeFrom(data);
         }
 

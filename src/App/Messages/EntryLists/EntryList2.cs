@@ -57,13 +57,13 @@ namespace App.Messages.EntryLists
 
         public EntryList2()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             items = new List<App.Wire.Label.Label2>();
         }
 
         public EntryList2(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             items = new List<App.Wire.Label.Label2>();
             MergeFrom(data);
         }

@@ -73,11 +73,11 @@ namespace App.Messages.Equipment
 		}
 		public EquipmentMessage()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public EquipmentMessage( byte[] data )
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.Decode( data );
 		}
 		[System.Runtime.CompilerServices.SpecialName]

@@ -78,11 +78,11 @@ namespace App.Messages.Event
 		}
 		public EventMessage()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public EventMessage( byte[] data )
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.Decode( data );
 		}
 		[System.Runtime.CompilerServices.SpecialName]

@@ -45,12 +45,12 @@ namespace App.Messages.Frames
         /// </summary>
         public FrameInfo() : base()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             _level = 1;
         }
         public FrameInfo(byte[] data) : base()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             _level = 1;
             Deserialize(data);
         }

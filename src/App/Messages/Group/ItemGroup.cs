@@ -43,7 +43,7 @@ namespace App.Messages.Group {
 			this.cachedSize = 0;
 		}
 		public ItemGroup() {
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			items = new List<App.Wire.Envelope.Envelope2>();
 		}
 		public ItemGroup(byte[] data): this() {

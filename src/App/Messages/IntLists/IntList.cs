@@ -67,13 +67,13 @@ namespace App.Messages.IntLists
 
         public IntList()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             values = new List<int>();
         }
 
         public IntList(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             values = new List<int>();
             MergeFrom(data);
         }

@@ -65,7 +65,7 @@ namespace App.Messages.Item
         /// <summary>构造函数</summary>
         public ItemEntry()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             // Re-assigns the default of 1 before any merge, so a buffer without field 3 leaves
             // count at 1.
             countValue = __default_countValue;
@@ -75,7 +75,7 @@ namespace App.Messages.Item
         /// <param name="__buffer__">需要解包的字节数组</param>
         public ItemEntry(byte[] __buffer__)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             countValue = __default_countValue;
             // Merging after the default lets a field 3 in the buffer override the 1.
             MergeFrom(__buffer__);

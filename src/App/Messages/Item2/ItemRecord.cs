@@ -37,12 +37,12 @@ namespace App.Messages.Item2
     }
 
     public ItemRecord() {
-      global::Bootstrapper.Bootstrap3.atbt();
+      global::Bootstrapper.Bootstrap3.EnsureInitialized();
     }
 
     public ItemRecord(byte[] data)
     {
-      global::Bootstrapper.Bootstrap3.atbt();
+      global::Bootstrapper.Bootstrap3.EnsureInitialized();
       MergeFrom(data);
     }
 

@@ -33,7 +33,7 @@ namespace App.Messages.Label {
 			this.cachedSize = 0;
 		}
 		public IndexedLabel() {
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public IndexedLabel(byte[] data): this() {
 			Deserialize(data);

@@ -35,12 +35,12 @@ namespace App.Messages.Labels
 
         public Label2()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public Label2(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             MergeFrom(data);
         }
 

@@ -105,11 +105,11 @@ namespace App.Messages.Layers2
         }
         public LayerList() : base()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         public LayerList(byte[] data) : base()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize(data);
         }
 

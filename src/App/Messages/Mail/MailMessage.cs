@@ -94,11 +94,11 @@ namespace App.Messages.Mail
 		}
 		public MailMessage()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public MailMessage( byte[] data )
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.Decode( data );
 		}
 		[System.Runtime.CompilerServices.SpecialName]

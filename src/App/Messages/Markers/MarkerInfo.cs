@@ -29,11 +29,11 @@ namespace App.Messages.Markers
         }
         public MarkerInfo() : base()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         public MarkerInfo(byte[] data) : base()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize(data);
         }
 

@@ -30,12 +30,12 @@ namespace App.Messages.NamedValue
     }
 
     public NamedValue3() {
-      global::Bootstrapper.Bootstrap3.atbt();
+      global::Bootstrapper.Bootstrap3.EnsureInitialized();
     }
 
     public NamedValue3(byte[] data)
     {
-      global::Bootstrapper.Bootstrap3.atbt();
+      global::Bootstrapper.Bootstrap3.EnsureInitialized();
       MergeFrom(data);
     }
 

@@ -25,7 +25,7 @@ namespace App.Messages.NamedValue2 {
 			}
 		}
 		public NamedValue3() {
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public NamedValue3(byte[] data): this() {
 			Deserialize(data);

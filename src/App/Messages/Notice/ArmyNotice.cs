@@ -48,7 +48,7 @@ namespace App.Messages.Notice
     }
 
     public ArmyNotice() {
-      global::Bootstrapper.Bootstrap3.atbt();
+      global::Bootstrapper.Bootstrap3.EnsureInitialized();
       // The strings start as "", so a getter never returns null for a field that was never set or
       // read.
       title_ = "";
@@ -58,7 +58,7 @@ namespace App.Messages.Notice
 
     public ArmyNotice(byte[] data)
     {
-      global::Bootstrapper.Bootstrap3.atbt();
+      global::Bootstrapper.Bootstrap3.EnsureInitialized();
       title_ = "";
       description_ = "";
       notice_ = "";

@@ -38,11 +38,11 @@ namespace App.Messages.Notice2
 		}
 		public NoticeMessage()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public NoticeMessage( byte[] data )
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.Decode( data );
 		}
 		[System.Runtime.CompilerServices.SpecialName]

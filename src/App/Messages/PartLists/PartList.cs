@@ -57,13 +57,13 @@ namespace App.Messages.PartLists
 
         public PartList()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             parts = new List<App.Messages.Notice2.NoticeMessage>();
         }
 
         public PartList(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             parts = new List<App.Messages.Notice2.NoticeMessage>();
             MergeFrom(data);
         }

@@ -94,11 +94,11 @@ namespace App.Messages.Player
 		}
 		public PlayerMessage()
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public PlayerMessage( byte[] data )
 		{
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			this.Decode( data );
 		}
 		[System.Runtime.CompilerServices.SpecialName]

@@ -40,14 +40,14 @@ namespace App.Messages.Position
         /// <summary>构造函数</summary>
         public Position3()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         /// <summary>构造函数</summary>
         /// <param name="__buffer__">需要解包的字节数组</param>
         public Position3(byte[] __buffer__)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             MergeFrom(__buffer__);
         }
 

@@ -37,12 +37,12 @@ namespace App.Messages.Position2
     }
 
     public PositionRecord() {
-      global::Bootstrapper.Bootstrap3.atbt();
+      global::Bootstrapper.Bootstrap3.EnsureInitialized();
     }
 
     public PositionRecord(byte[] data)
     {
-      global::Bootstrapper.Bootstrap3.atbt();
+      global::Bootstrapper.Bootstrap3.EnsureInitialized();
       MergeFrom(data);
     }
 

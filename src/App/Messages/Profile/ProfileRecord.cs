@@ -43,7 +43,7 @@ namespace App.Messages.Profile {
 			this.cachedSize = 0;
 		}
 		public ProfileRecord() {
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public ProfileRecord(byte[] data): this() {
 			Deserialize(data);

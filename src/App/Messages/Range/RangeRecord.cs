@@ -34,12 +34,12 @@ namespace App.Messages.Range
     }
 
     public RangeRecord() {
-      global::Bootstrapper.Bootstrap3.atbt();
+      global::Bootstrapper.Bootstrap3.EnsureInitialized();
     }
 
     public RangeRecord(byte[] data)
     {
-      global::Bootstrapper.Bootstrap3.atbt();
+      global::Bootstrapper.Bootstrap3.EnsureInitialized();
       MergeFrom(data);
     }
 

@@ -50,7 +50,7 @@ namespace App.Messages.Ranking {
 			this.cachedSize = 0;
 		}
 		public RankedEntry() {
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public RankedEntry(byte[] data): this() {
 			Deserialize(data);

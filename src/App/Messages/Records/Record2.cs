@@ -128,14 +128,14 @@ namespace App.Messages.Records
 
         public Record2()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             chunks = new List<App.Messages.Status.StatusMessage>();
             attributes = new List<App.Protocol.Inventory2.ItemQuota>();
         }
 
         public Record2(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             chunks = new List<App.Messages.Status.StatusMessage>();
             attributes = new List<App.Protocol.Inventory2.ItemQuota>();
             MergeFrom(data);

@@ -70,14 +70,14 @@ namespace App.Messages.Scene
         /// <summary>构造函数</summary>
         public SceneRecord()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         /// <summary>构造函数</summary>
         /// <param name="__buffer__">需要解包的字节数组</param>
         public SceneRecord(byte[] __buffer__)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             MergeFrom(__buffer__);
         }
 

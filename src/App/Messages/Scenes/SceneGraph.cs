@@ -134,11 +134,11 @@ namespace App.Messages.Scenes
         }
         public SceneGraph() : base()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         public SceneGraph(byte[] data) : base()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize(data);
         }
 

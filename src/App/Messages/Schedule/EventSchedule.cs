@@ -106,7 +106,7 @@ namespace App.Messages.Schedule {
 			this.cachedSize = 0;
 		}
 		public EventSchedule() {
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 			slots = new List<Game.Members.PartyMember>();
 			values = new List<App.Messages.NamedValue2.NamedValue3>();
 		}

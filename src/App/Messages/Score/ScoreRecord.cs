@@ -50,12 +50,12 @@ namespace App.Messages.Score
     }
 
     public ScoreRecord() {
-      global::Bootstrapper.Bootstrap3.atbt();
+      global::Bootstrapper.Bootstrap3.EnsureInitialized();
     }
 
     public ScoreRecord(byte[] data)
     {
-      global::Bootstrapper.Bootstrap3.atbt();
+      global::Bootstrapper.Bootstrap3.EnsureInitialized();
       MergeFrom(data);
     }
 

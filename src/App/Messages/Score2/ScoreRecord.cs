@@ -22,7 +22,7 @@ namespace App.Messages.Score2 {
 			this.cachedSize = 0;
 		}
 		public ScoreRecord() {
-			Bootstrapper.Bootstrap3.atbt();
+			Bootstrapper.Bootstrap3.EnsureInitialized();
 		}
 		public ScoreRecord(byte[] data): this() {
 			Deserialize(data);

@@ -42,11 +42,11 @@ namespace App.Messages.Shapes
         }
         public ShapeInfo() : base()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
         }
         public ShapeInfo(byte[] data) : base()
         {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize(data);
         }
 

@@ -66,13 +66,13 @@ namespace App.Messages.StringLists
 
         public StringList()
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             names = new List<string>();
         }
 
         public StringList(byte[] data)
         {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
             names = new List<string>();
             MergeFrom(data);
         }

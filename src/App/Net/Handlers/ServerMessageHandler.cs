@@ -29,7 +29,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetLoginReturn, new Jobs.PrimaryTask { PrimaryExecutor = version });
 		}
 		public void HandleUnlockedIds(App.Messages.IntLists.IntList message) {
-			App.GameGlobals.abht().GetLocalPlayerState().NewItemIds = message.GetValues();
+			App.GameGlobals.GetInstance().GetLocalPlayerState().NewItemIds = message.GetValues();
 			System.Collections.Generic.IEnumerator<int> ids = message.GetValues().GetEnumerator();
 			try {
 				while (ids.MoveNext()) {
@@ -48,7 +48,7 @@ namespace App.Net.Handlers {
 		/// id.
 		/// </summary>
 		public void HandlePlayerInfo(App.Items8.ItemRecord message) {
-			App.Players.ActorInfo info = App.GameGlobals.abht().GetActorManager().MainPlayer.GetActorInfo();
+			App.Players.ActorInfo info = App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo();
 			info.Name = message.GetDetail().name;
 			info.Attack = message.GetDetail().job;
 			// The talent group of the foster view's passive skills is the job's (TalentPanel reads its talents by job).
@@ -57,8 +57,8 @@ namespace App.Net.Handlers {
 			info.Level = message.GetDetail().uid;
 			info.Speed = message.GetDetail().exp;
 			info.Gold = message.GetDetail().GetScore();
-			App.GameGlobals.abht().GetLocalPlayerState().ReserveA = message.GetDetail().GetRank();
-			App.GameGlobals.abht().GetPlatformManager().SetSdkIntValue(message.GetDetail().uid);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().ReserveA = message.GetDetail().GetRank();
+			App.GameGlobals.GetInstance().GetPlatformManager().SetSdkIntValue(message.GetDetail().uid);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.LoginCharInfo);
 		}
 		/// <summary>
@@ -68,11 +68,11 @@ namespace App.Net.Handlers {
 		public void HandleLoadComplete(App.Tallies.Tally2 message) {
 			RefreshMainPlayerModel();
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.NetLoginEnd);
-			App.GameGlobals.abht().GetPlatformManager().ClearSdkCache();
-			App.GameGlobals.abht().GetLocalPlayerState().AutoSyncEnabled = true;
-			App.GameGlobals.abht().GetLocalPlayerState().Fortune.RecordDailyLogin();
-			if (App.GameGlobals.abht().GetLocalPlayerState().Fortune.IsRewardAvailable()) {
-				App.GameGlobals.abht().GetGuiManager().OpenLotteryActivity();
+			App.GameGlobals.GetInstance().GetPlatformManager().ClearSdkCache();
+			App.GameGlobals.GetInstance().GetLocalPlayerState().AutoSyncEnabled = true;
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Fortune.RecordDailyLogin();
+			if (App.GameGlobals.GetInstance().GetLocalPlayerState().Fortune.IsRewardAvailable()) {
+				App.GameGlobals.GetInstance().GetGuiManager().OpenLotteryActivity();
 			}
 		}
 		/// <summary>
@@ -80,15 +80,15 @@ namespace App.Net.Handlers {
 		/// 0. With no body item the body stat is 0, and with no weapon the weapon type is Empty.
 		/// </summary>
 		private void RefreshMainPlayerModel() {
-			App.Equipment.Templates.EquipmentTemplate bodyEquip = App.GameGlobals.abht().GetLocalPlayerState().FindEquippedLevelData(0, 3);
-			App.Equipment.Templates.EquipmentTemplate weaponEquip = App.GameGlobals.abht().GetLocalPlayerState().FindEquippedLevelData(0, 1);
+			App.Equipment.Templates.EquipmentTemplate bodyEquip = App.GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 3);
+			App.Equipment.Templates.EquipmentTemplate weaponEquip = App.GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 1);
 			int bodyStat = 0;
 			if (bodyEquip != null) {
 				bodyStat = bodyEquip.GetStat1();
 			}
-			Actor.ActorController player = App.GameGlobals.abht().GetActorManager().MainPlayer;
+			Actor.ActorController player = App.GameGlobals.GetInstance().GetActorManager().MainPlayer;
 			string name = global::Players.PlayerManager.GetInstance().BuildWeaponName(player.GetActorInfo().Attack, player.GetActorInfo().Gold, bodyStat, (weaponEquip == null ? GameDefinitions.GameConstants2.WeaponType.Empty : weaponEquip.GetWeaponType()));
-			App.GameGlobals.abht().GetActorManager().MainPlayer.ChangeModel(name, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
+			App.GameGlobals.GetInstance().GetActorManager().MainPlayer.ChangeModel(name, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
 			// The name is reused for the weapon. It is the weapon label adjusted by Gold, or, with
 			// no weapon equipped, the BuildMonsterName result with a last argument of 0.
 			name = "";
@@ -108,18 +108,18 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleDungeonInfo(App.Progress2.Progress3 message) {
-			App.GameGlobals.abht().Dungeon.UpdateInstanceInfo(message);
+			App.GameGlobals.GetInstance().Dungeon.UpdateInstanceInfo(message);
 			global::Models.Formation.FormationRecord record = new global::Models.Formation.FormationRecord();
 			record.Progress = message;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.aays, record);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.DungeonInstanceInfo, record);
 		}
 		public void HandleSlotUpdate(global::Messages.Gallery.Gallery2 message) {
-			App.GameGlobals.abht().GetLocalPlayerController().abmt.ApplyCommValues(message.GetImages());
+			App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.ApplyCommValues(message.GetImages());
 		}
 		public void HandleSceneChange(global::Protocol.Terrain.TerrainInfo message) {
 			UnityEngine.Debug.Log("change scene: " + message.GetMapCell().sceneId);
-			if (App.GameGlobals.abht().GetGameFlow().IsSpecialSceneId(message.GetMapCell().sceneId)) {
-				App.GameGlobals.abht().WorldBoss.Avatar = message.GetMapCell().GetPosition();
+			if (App.GameGlobals.GetInstance().GetGameFlow().IsSpecialSceneId(message.GetMapCell().sceneId)) {
+				App.GameGlobals.GetInstance().WorldBoss.Avatar = message.GetMapCell().GetPosition();
 			}
 			SceneEvents.SceneEventArgs args = new SceneEvents.SceneEventArgs();
 			args.SceneInstance = message;
@@ -146,10 +146,10 @@ namespace App.Net.Handlers {
 			try {
 				while (indices.MoveNext()) {
 					int index = indices.Current;
-					ItemWrappers.ItemRef<App.Missions.MissionRecord> mission = App.GameGlobals.abht().GetDataManager().vil().GetItem(index);
+					ItemWrappers.ItemRef<App.Missions.MissionRecord> mission = App.GameGlobals.GetInstance().GetDataManager().Mission().GetItem(index);
 					if (mission.Value.GetReward() == 1) {
 						global::Models.Properties.PropertiesRecord notice = new global::Models.Properties.PropertiesRecord();
-						notice.abez = 1003;
+						notice.Id = 1003;
 						App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
 					}
 				}
@@ -164,7 +164,7 @@ namespace App.Net.Handlers {
 			if (message.result == 1 || message.result == 0) {
 				return;
 			}
-			ItemWrappers.ItemRef<App.Descriptions.DescriptionData> description = App.GameGlobals.abht().GetDataManager().vjn().GetItem(message.result);
+			ItemWrappers.ItemRef<App.Descriptions.DescriptionData> description = App.GameGlobals.GetInstance().GetDataManager().FailTip().GetItem(message.result);
 			string text = "";
 			if (description != null) {
 				text = description.Value.des;
@@ -172,12 +172,12 @@ namespace App.Net.Handlers {
 			if (string.IsNullOrEmpty(text)) {
 				text = message.result.ToString();
 			}
-			App.GameGlobals.abht().GetGuiManager().OpenMessageBox(text, Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
+			App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(text, Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
 		}
 		public void HandleExpInfo(global::Messages.Inventory2.Inventory3 message) {
 			ShopMessages2.BuyResultMessage result = new ShopMessages2.BuyResultMessage();
 			result.Data = message;
-			App.GameGlobals.abht().GetLocalPlayerState().LoadStage = message.GetLastCode();
+			App.GameGlobals.GetInstance().GetLocalPlayerState().LoadStage = message.GetLastCode();
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ShopInfo, result);
 		}
 		/// <summary>
@@ -186,9 +186,9 @@ namespace App.Net.Handlers {
 		/// unlock chat notices.
 		/// </summary>
 		public void HandlePartnerList(App.Messages.Tracks.TrackList message) {
-			App.Localization.TextLocalizer localizer = App.GameGlobals.abht().GetCurrentUserData();
+			App.Localization.TextLocalizer localizer = App.GameGlobals.GetInstance().GetCurrentUserData();
 			if (message.GetEnd() == 1) {
-				App.GameGlobals.abht().GetLocalPlayerController().abmt.DailyRecords.Clear();
+				App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.DailyRecords.Clear();
 				int index = 0;
 				System.Collections.Generic.IEnumerator<App.Player.Stats.HeroStats> heroes = message.GetTracks().GetEnumerator();
 				try {
@@ -197,7 +197,7 @@ namespace App.Net.Handlers {
 						// The index is the hero's position in this message, not in the stored
 						// list.
 						App.Mounts.MountPanel panel = new App.Mounts.MountPanel(hero.GetHeroId(), index, hero.Level, hero.faith);
-						App.GameGlobals.abht().GetLocalPlayerController().abmt.DailyRecords.Add(panel);
+						App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.DailyRecords.Add(panel);
 						index++;
 					}
 				} finally {
@@ -209,38 +209,38 @@ namespace App.Net.Handlers {
 				try {
 					while (updates.MoveNext()) {
 						App.Player.Stats.HeroStats hero = updates.Current;
-						if (App.GameGlobals.abht().GetLocalPlayerController().abmt.DailyRecords != null && App.GameGlobals.abht().GetLocalPlayerController().abmt.DailyRecords.Count > 0) {
+						if (App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.DailyRecords != null && App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.DailyRecords.Count > 0) {
 							// The loop re-reads Count each pass. When an entry is appended at the
 							// last index, the next pass reaches that new entry, its id matches,
 							// and the loop breaks without a level-up notice because the tiers are
 							// equal.
-							for (int j = 0; j < App.GameGlobals.abht().GetLocalPlayerState().DailyRecords.Count; j++) {
-								if (hero.GetHeroId() == App.GameGlobals.abht().GetLocalPlayerState().DailyRecords[j].MountId) {
+							for (int j = 0; j < App.GameGlobals.GetInstance().GetLocalPlayerState().DailyRecords.Count; j++) {
+								if (hero.GetHeroId() == App.GameGlobals.GetInstance().GetLocalPlayerState().DailyRecords[j].MountId) {
 									// A notice is posted only when the stored tier differs. Tier
 									// and slot are overwritten either way.
-									if (App.GameGlobals.abht().GetLocalPlayerState().DailyRecords[j].Tier != hero.Level) {
-										App.GameGlobals.abht().GetGuiManager().SendChatMessage(global::Localization.LocaleHelper.FormatPlaceholders(localizer.Localize("xitongxiaoxi-shenshoushengji"), new string[] { "name", App.GameGlobals.abht().GetDataManager().viw().GetItem(hero.GetHeroId()).Value.name, "lv", hero.Level.ToString() }), "");
+									if (App.GameGlobals.GetInstance().GetLocalPlayerState().DailyRecords[j].Tier != hero.Level) {
+										App.GameGlobals.GetInstance().GetGuiManager().SendChatMessage(global::Localization.LocaleHelper.FormatPlaceholders(localizer.Localize("xitongxiaoxi-shenshoushengji"), new string[] { "name", App.GameGlobals.GetInstance().GetDataManager().Animal().GetItem(hero.GetHeroId()).Value.name, "lv", hero.Level.ToString() }), "");
 										App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.AnimalLvup);
 									}
-									App.GameGlobals.abht().GetLocalPlayerState().DailyRecords[j].Tier = hero.Level;
-									App.GameGlobals.abht().GetLocalPlayerState().DailyRecords[j].Slot = hero.faith;
+									App.GameGlobals.GetInstance().GetLocalPlayerState().DailyRecords[j].Tier = hero.Level;
+									App.GameGlobals.GetInstance().GetLocalPlayerState().DailyRecords[j].Slot = hero.faith;
 									break;
 								}
-								if (j == App.GameGlobals.abht().GetLocalPlayerState().DailyRecords.Count - 1) {
+								if (j == App.GameGlobals.GetInstance().GetLocalPlayerState().DailyRecords.Count - 1) {
 									App.Mounts.MountPanel added = new App.Mounts.MountPanel(hero.GetHeroId(), index, hero.Level, hero.faith);
-									App.GameGlobals.abht().GetLocalPlayerState().DailyRecords.Add(added);
-									App.GameGlobals.abht().GetGuiManager().SendChatMessage(global::Localization.LocaleHelper.FormatPlaceholders(localizer.Localize("xitongxiaoxi-shenshoujiesuo"), new string[] { "name", added.MountData.Value.name }), "");
+									App.GameGlobals.GetInstance().GetLocalPlayerState().DailyRecords.Add(added);
+									App.GameGlobals.GetInstance().GetGuiManager().SendChatMessage(global::Localization.LocaleHelper.FormatPlaceholders(localizer.Localize("xitongxiaoxi-shenshoujiesuo"), new string[] { "name", added.MountData.Value.name }), "");
 									global::Models.Properties.PropertiesRecord notice = new global::Models.Properties.PropertiesRecord();
-									notice.abez = 1006;
+									notice.Id = 1006;
 									App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
 								}
 							}
 						} else {
 							App.Mounts.MountPanel added = new App.Mounts.MountPanel(hero.GetHeroId(), index, hero.Level, hero.faith);
-							App.GameGlobals.abht().GetLocalPlayerState().DailyRecords.Add(added);
-							App.GameGlobals.abht().GetGuiManager().SendChatMessage(global::Localization.LocaleHelper.FormatPlaceholders(localizer.Localize("xitongxiaoxi-shenshoujiesuo"), new string[] { "name", added.MountData.Value.name }), "");
+							App.GameGlobals.GetInstance().GetLocalPlayerState().DailyRecords.Add(added);
+							App.GameGlobals.GetInstance().GetGuiManager().SendChatMessage(global::Localization.LocaleHelper.FormatPlaceholders(localizer.Localize("xitongxiaoxi-shenshoujiesuo"), new string[] { "name", added.MountData.Value.name }), "");
 							global::Models.Properties.PropertiesRecord notice = new global::Models.Properties.PropertiesRecord();
-							notice.abez = 1006;
+							notice.Id = 1006;
 							App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
 						}
 						index++;
@@ -251,7 +251,7 @@ namespace App.Net.Handlers {
 			}
 			// The current id and the change broadcast are applied for every message, including an
 			// empty one.
-			App.GameGlobals.abht().GetLocalPlayerController().abmt.CurrentDailyId = message.GetStart();
+			App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.CurrentDailyId = message.GetStart();
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.AnimalChange);
 		}
 		/// <summary>
@@ -259,10 +259,10 @@ namespace App.Net.Handlers {
 		/// entry by its (kind, group skill id) key through MergeSkill.
 		/// </summary>
 		public void HandleSkillList(App.Inventory.Inventory3 message, int requestType) {
-			int job = App.GameGlobals.abht().GetActorManager().MainPlayer.GetActorInfo().Attack;
-			System.Collections.Generic.List<ItemWrappers.ItemRef<Game.Progress.LevelRecord>> levels = App.GameGlobals.abht().GetDataManager().vjc().uwf(job);
+			int job = App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Attack;
+			System.Collections.Generic.List<ItemWrappers.ItemRef<Game.Progress.LevelRecord>> levels = App.GameGlobals.GetInstance().GetDataManager().SkillPlate().GetGroup(job);
 			if (message.GetRevision() == 1) {
-				App.GameGlobals.abht().GetLocalPlayerController().abmt.EquippedSkills.Clear();
+				App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquippedSkills.Clear();
 				int index = 0;
 				System.Collections.Generic.IEnumerator<App.Player.Skills.SkillList> groups = message.GetItems().GetEnumerator();
 				try {
@@ -278,18 +278,18 @@ namespace App.Net.Handlers {
 								// EquippedSkills. Every other id is looked up as a unit and goes
 								// to ActiveSkillSlots.
 								if (skill.dropId >= 10000 && skill.dropId <= 20000) {
-									Game.Cards.CardData card = App.GameGlobals.abht().GetDataManager().vja().GetItem(skill.dropId).Value;
+									Game.Cards.CardData card = App.GameGlobals.GetInstance().GetDataManager().Skill().GetItem(skill.dropId).Value;
 									// Roll result is (a * n + d) * n, truncated to int, where n is
 									// minCount. For example a = 2, d = 3, n = 4 gives (8 + 3) * 4
 									// = 44.
-									skill.SetRollResult((int)((card.GetAttack().adns() * skill.minCount + card.GetDefense().adns()) * skill.minCount));
+									skill.SetRollResult((int)((card.GetAttack().DurationSeconds() * skill.minCount + card.GetDefense().DurationSeconds()) * skill.minCount));
 									skill.SetLifetime(skill.minCount);
-									App.GameGlobals.abht().GetLocalPlayerController().abmt.EquippedSkills.Add(skill);
+									App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquippedSkills.Add(skill);
 								} else {
-									Game.Units.UnitConfig unit = App.GameGlobals.abht().GetDataManager().vjb().GetItem(skill.dropId).Value;
-									skill.SetRollResult((int)((unit.GetDetailBlock1().adns() * skill.minCount + unit.GetDetailBlock2().adns()) * skill.minCount));
+									Game.Units.UnitConfig unit = App.GameGlobals.GetInstance().GetDataManager().PassiveSkill().GetItem(skill.dropId).Value;
+									skill.SetRollResult((int)((unit.GetDetailBlock1().DurationSeconds() * skill.minCount + unit.GetDetailBlock2().DurationSeconds()) * skill.minCount));
 									skill.SetLifetime(skill.minCount);
-									App.GameGlobals.abht().GetLocalPlayerController().abmt.ActiveSkillSlots.Add(skill);
+									App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots.Add(skill);
 								}
 							}
 						} finally {
@@ -309,11 +309,11 @@ namespace App.Net.Handlers {
 							while (entries.MoveNext()) {
 								App.Skills.Entries.SkillEntry entry = entries.Current;
 								if (entry.GetKind() >= 10000 && entry.GetKind() <= 20000) {
-									Game.Cards.CardData card = App.GameGlobals.abht().GetDataManager().vja().GetItem(entry.GetKind()).Value;
-									MergeSkill(ref App.GameGlobals.abht().GetLocalPlayerController().abmt.EquippedSkills, entry, levels, group.GetSkillId(), card.GetAttack().adns(), card.GetDefense().adns());
+									Game.Cards.CardData card = App.GameGlobals.GetInstance().GetDataManager().Skill().GetItem(entry.GetKind()).Value;
+									MergeSkill(ref App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquippedSkills, entry, levels, group.GetSkillId(), card.GetAttack().DurationSeconds(), card.GetDefense().DurationSeconds());
 								} else {
-									Game.Units.UnitConfig unit = App.GameGlobals.abht().GetDataManager().vjb().GetItem(entry.GetKind()).Value;
-									MergeSkill(ref App.GameGlobals.abht().GetLocalPlayerController().abmt.ActiveSkillSlots, entry, levels, group.GetSkillId(), unit.GetDetailBlock1().adns(), unit.GetDetailBlock2().adns());
+									Game.Units.UnitConfig unit = App.GameGlobals.GetInstance().GetDataManager().PassiveSkill().GetItem(entry.GetKind()).Value;
+									MergeSkill(ref App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots, entry, levels, group.GetSkillId(), unit.GetDetailBlock1().DurationSeconds(), unit.GetDetailBlock2().DurationSeconds());
 								}
 							}
 						} finally {
@@ -325,7 +325,7 @@ namespace App.Net.Handlers {
 				}
 			}
 			// Only ActiveSkillSlots is re-sorted after each update.
-			App.GameGlobals.abht().GetLocalPlayerController().abmt.ActiveSkillSlots.Sort(CompareSkills);
+			App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots.Sort(CompareSkills);
 			App.Events.EventBus.BroadcastEmpty("skill:change");
 		}
 		/// <summary>
@@ -350,15 +350,15 @@ namespace App.Net.Handlers {
 			try {
 				while (entries.MoveNext()) {
 					App.Player.Position.Position3 entry = entries.Current;
-					for (int i = 0; i < App.GameGlobals.abht().GetLocalPlayerState().ActiveSkillSlots.Count; i++) {
-						if (entry.GetX() == App.GameGlobals.abht().GetLocalPlayerState().ActiveSkillSlots[i].GetCooldown() && entry.GetY() == App.GameGlobals.abht().GetLocalPlayerState().ActiveSkillSlots[i].dropId) {
-							App.GameGlobals.abht().GetLocalPlayerState().ActiveSkillSlots.Remove(App.GameGlobals.abht().GetLocalPlayerState().ActiveSkillSlots[i]);
+					for (int i = 0; i < App.GameGlobals.GetInstance().GetLocalPlayerState().ActiveSkillSlots.Count; i++) {
+						if (entry.GetX() == App.GameGlobals.GetInstance().GetLocalPlayerState().ActiveSkillSlots[i].GetCooldown() && entry.GetY() == App.GameGlobals.GetInstance().GetLocalPlayerState().ActiveSkillSlots[i].dropId) {
+							App.GameGlobals.GetInstance().GetLocalPlayerState().ActiveSkillSlots.Remove(App.GameGlobals.GetInstance().GetLocalPlayerState().ActiveSkillSlots[i]);
 							break;
 						}
 					}
-					for (int j = 0; j < App.GameGlobals.abht().GetLocalPlayerState().EquippedSkills.Count; j++) {
-						if (entry.GetX() == App.GameGlobals.abht().GetLocalPlayerState().EquippedSkills[j].GetCooldown() && entry.GetY() == App.GameGlobals.abht().GetLocalPlayerState().EquippedSkills[j].dropId) {
-							App.GameGlobals.abht().GetLocalPlayerState().EquippedSkills.Remove(App.GameGlobals.abht().GetLocalPlayerState().EquippedSkills[j]);
+					for (int j = 0; j < App.GameGlobals.GetInstance().GetLocalPlayerState().EquippedSkills.Count; j++) {
+						if (entry.GetX() == App.GameGlobals.GetInstance().GetLocalPlayerState().EquippedSkills[j].GetCooldown() && entry.GetY() == App.GameGlobals.GetInstance().GetLocalPlayerState().EquippedSkills[j].dropId) {
+							App.GameGlobals.GetInstance().GetLocalPlayerState().EquippedSkills.Remove(App.GameGlobals.GetInstance().GetLocalPlayerState().EquippedSkills[j]);
 							break;
 						}
 					}
@@ -374,19 +374,19 @@ namespace App.Net.Handlers {
 		/// </summary>
 		public void HandleSkillSlots(App.Ledger.Ledger3 message) {
 			if (message.GetRevision() == 1) {
-				App.GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings.Clear();
-				App.GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings = message.GetEntries();
+				App.GameGlobals.GetInstance().GetLocalPlayerState().RoleSkillBindings.Clear();
+				App.GameGlobals.GetInstance().GetLocalPlayerState().RoleSkillBindings = message.GetEntries();
 			} else {
 				for (int i = 0; i < message.GetEntries().Count; i++) {
 					bool found = false;
-					for (int j = 0; j < App.GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings.Count; j++) {
-						if (message.GetEntries()[i].GetX() == App.GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings[j].GetX()) {
-							App.GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings[j].SetY(message.GetEntries()[i].GetY());
+					for (int j = 0; j < App.GameGlobals.GetInstance().GetLocalPlayerState().RoleSkillBindings.Count; j++) {
+						if (message.GetEntries()[i].GetX() == App.GameGlobals.GetInstance().GetLocalPlayerState().RoleSkillBindings[j].GetX()) {
+							App.GameGlobals.GetInstance().GetLocalPlayerState().RoleSkillBindings[j].SetY(message.GetEntries()[i].GetY());
 							found = true;
 						}
 					}
 					if (!found) {
-						App.GameGlobals.abht().GetLocalPlayerState().RoleSkillBindings.Add(message.GetEntries()[i]);
+						App.GameGlobals.GetInstance().GetLocalPlayerState().RoleSkillBindings.Add(message.GetEntries()[i]);
 					}
 				}
 			}
@@ -424,9 +424,9 @@ namespace App.Net.Handlers {
 				// to QueuedIds.
 				if (roleId == GameConstants.GameConstants2.MinRoleId) {
 					if (entry.GetKind() >= 10000 && entry.GetKind() <= 20000) {
-						App.GameGlobals.abht().GetLocalPlayerState().PendingIds.Add(entry.GetKind());
+						App.GameGlobals.GetInstance().GetLocalPlayerState().PendingIds.Add(entry.GetKind());
 					} else {
-						App.GameGlobals.abht().GetLocalPlayerState().QueuedIds.Add(entry.GetKind());
+						App.GameGlobals.GetInstance().GetLocalPlayerState().QueuedIds.Add(entry.GetKind());
 					}
 				}
 			}
@@ -437,24 +437,24 @@ namespace App.Net.Handlers {
 		/// </summary>
 		public void HandleEquipList(App.Batch.Batch2 message) {
 			if (message.GetRevision() == 1) {
-				App.GameGlobals.abht().GetLocalPlayerState().EquipmentList.Clear();
-				App.GameGlobals.abht().GetLocalPlayerState().EquipmentList = message.GetItems();
+				App.GameGlobals.GetInstance().GetLocalPlayerState().EquipmentList.Clear();
+				App.GameGlobals.GetInstance().GetLocalPlayerState().EquipmentList = message.GetItems();
 			} else {
 				System.Collections.Generic.IEnumerator<App.Equipment.Slots.EquipSlot2> slots = message.GetItems().GetEnumerator();
 				try {
 					while (slots.MoveNext()) {
 						App.Equipment.Slots.EquipSlot2 slot = slots.Current;
 						bool found = false;
-						for (int i = 0; i < App.GameGlobals.abht().GetLocalPlayerState().EquipmentList.Count; i++) {
-							if (App.GameGlobals.abht().GetLocalPlayerState().EquipmentList[i].equipIndex == slot.equipIndex) {
+						for (int i = 0; i < App.GameGlobals.GetInstance().GetLocalPlayerState().EquipmentList.Count; i++) {
+							if (App.GameGlobals.GetInstance().GetLocalPlayerState().EquipmentList[i].equipIndex == slot.equipIndex) {
 								found = true;
-								App.GameGlobals.abht().GetLocalPlayerState().EquipmentList[i] = slot;
+								App.GameGlobals.GetInstance().GetLocalPlayerState().EquipmentList[i] = slot;
 							}
 						}
 						if (!found) {
-							App.GameGlobals.abht().GetLocalPlayerState().EquipmentList.Add(slot);
-							App.GameGlobals.abht().GetLocalPlayerState().SelectedEquipment = slot;
-							App.GameGlobals.abht().GetLocalPlayerState().EquipmentCache.Add(slot);
+							App.GameGlobals.GetInstance().GetLocalPlayerState().EquipmentList.Add(slot);
+							App.GameGlobals.GetInstance().GetLocalPlayerState().SelectedEquipment = slot;
+							App.GameGlobals.GetInstance().GetLocalPlayerState().EquipmentCache.Add(slot);
 						}
 					}
 				} finally {
@@ -463,7 +463,7 @@ namespace App.Net.Handlers {
 			}
 			// Bag links are re-synced after both kinds of update, so bag views follow the new
 			// list.
-			App.GameGlobals.abht().GetLocalPlayerState().SyncBagEquipmentLinks();
+			App.GameGlobals.GetInstance().GetLocalPlayerState().SyncBagEquipmentLinks();
 			App.Events.EventBus.BroadcastEmpty("equip:enchantChange");
 		}
 		/// <summary>
@@ -473,10 +473,10 @@ namespace App.Net.Handlers {
 		/// </summary>
 		public void HandleEquipmentUpdate(App.Bundle.Bundle2 message) {
 			if (message.GetRevision() == 1) {
-				App.GameGlobals.abht().GetLocalPlayerState().RoleList.Clear();
-				App.GameGlobals.abht().GetLocalPlayerState().RoleList = message.GetItems();
+				App.GameGlobals.GetInstance().GetLocalPlayerState().RoleList.Clear();
+				App.GameGlobals.GetInstance().GetLocalPlayerState().RoleList = message.GetItems();
 			} else {
-				System.Collections.Generic.List<Game.Loadouts.Loadout2> roles = App.GameGlobals.abht().GetLocalPlayerState().RoleList;
+				System.Collections.Generic.List<Game.Loadouts.Loadout2> roles = App.GameGlobals.GetInstance().GetLocalPlayerState().RoleList;
 				System.Collections.Generic.IEnumerator<Game.Loadouts.Loadout2> loadouts = message.GetItems().GetEnumerator();
 				try {
 					while (loadouts.MoveNext()) {
@@ -517,16 +517,16 @@ namespace App.Net.Handlers {
 			// Region 1 replaces the slot list. Otherwise each line replaces stored slots with the
 			// same Min. A line with no match is not added.
 			if (message.GetRegion() == 1) {
-				App.GameGlobals.abht().GetLocalPlayerState().EquipSlots.Clear();
-				App.GameGlobals.abht().GetLocalPlayerState().EquipSlots = message.GetLines();
+				App.GameGlobals.GetInstance().GetLocalPlayerState().EquipSlots.Clear();
+				App.GameGlobals.GetInstance().GetLocalPlayerState().EquipSlots = message.GetLines();
 			} else {
 				System.Collections.Generic.IEnumerator<Game.Ranges.ValueRange> lines = message.GetLines().GetEnumerator();
 				try {
 					while (lines.MoveNext()) {
 						Game.Ranges.ValueRange line = lines.Current;
-						for (int i = 0; i < App.GameGlobals.abht().GetLocalPlayerState().EquipSlots.Count; i++) {
-							if (line.GetMin() == App.GameGlobals.abht().GetLocalPlayerState().EquipSlots[i].GetMin()) {
-								App.GameGlobals.abht().GetLocalPlayerState().EquipSlots[i] = line;
+						for (int i = 0; i < App.GameGlobals.GetInstance().GetLocalPlayerState().EquipSlots.Count; i++) {
+							if (line.GetMin() == App.GameGlobals.GetInstance().GetLocalPlayerState().EquipSlots[i].GetMin()) {
+								App.GameGlobals.GetInstance().GetLocalPlayerState().EquipSlots[i] = line;
 							}
 						}
 					}
@@ -534,15 +534,15 @@ namespace App.Net.Handlers {
 					lines.Dispose();
 				}
 			}
-			App.GameGlobals.abht().GetLocalPlayerState().RefreshTick = message.GetPriority();
-			App.GameGlobals.abht().GetLocalPlayerState().ChapterId = message.GetStatus();
-			App.GameGlobals.abht().GetLocalPlayerState().LastSyncTick = message.GetCode();
+			App.GameGlobals.GetInstance().GetLocalPlayerState().RefreshTick = message.GetPriority();
+			App.GameGlobals.GetInstance().GetLocalPlayerState().ChapterId = message.GetStatus();
+			App.GameGlobals.GetInstance().GetLocalPlayerState().LastSyncTick = message.GetCode();
 			// This reads the ChapterId set just above, so it must stay after that assignment.
-			App.GameGlobals.abht().GetLocalPlayerState().StatusValueB = App.GameGlobals.abht().GetLocalLogic().GetRelativeTime(App.GameGlobals.abht().GetLocalPlayerState().ChapterId);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().StatusValueB = App.GameGlobals.GetInstance().GetLocalLogic().GetRelativeTime(App.GameGlobals.GetInstance().GetLocalPlayerState().ChapterId);
 			if (message.GetStatus() > 0) {
-				App.GameGlobals.abht().GetLocalPlayerState().PendingPeakNotice = true;
+				App.GameGlobals.GetInstance().GetLocalPlayerState().PendingPeakNotice = true;
 			} else {
-				App.GameGlobals.abht().GetLocalPlayerState().PendingPeakNotice = false;
+				App.GameGlobals.GetInstance().GetLocalPlayerState().PendingPeakNotice = false;
 			}
 			App.Events.EventBus.BroadcastEmpty("equip:enhanceChange");
 		}
@@ -550,32 +550,32 @@ namespace App.Net.Handlers {
 			// Weight 1 replaces the list. Otherwise parcels are matched on slot count, and an
 			// empty list simply takes the parcel.
 			if (message.GetWeight() == 1) {
-				App.GameGlobals.abht().GetLocalPlayerState().EnchantList.Clear();
-				App.GameGlobals.abht().GetLocalPlayerState().EnchantList = message.GetParcels();
+				App.GameGlobals.GetInstance().GetLocalPlayerState().EnchantList.Clear();
+				App.GameGlobals.GetInstance().GetLocalPlayerState().EnchantList = message.GetParcels();
 			} else {
 				System.Collections.Generic.IEnumerator<App.Inventory.Containers.ItemContainer> parcels = message.GetParcels().GetEnumerator();
 				try {
 					while (parcels.MoveNext()) {
 						App.Inventory.Containers.ItemContainer parcel = parcels.Current;
-						if (App.GameGlobals.abht().GetLocalPlayerState().EnchantList.Count > 0) {
-							for (int i = 0; i < App.GameGlobals.abht().GetLocalPlayerState().EnchantList.Count; i++) {
-								if (parcel.GetSlotCount() == App.GameGlobals.abht().GetLocalPlayerState().EnchantList[i].GetSlotCount()) {
-									App.GameGlobals.abht().GetLocalPlayerState().EnchantList[i] = parcel;
+						if (App.GameGlobals.GetInstance().GetLocalPlayerState().EnchantList.Count > 0) {
+							for (int i = 0; i < App.GameGlobals.GetInstance().GetLocalPlayerState().EnchantList.Count; i++) {
+								if (parcel.GetSlotCount() == App.GameGlobals.GetInstance().GetLocalPlayerState().EnchantList[i].GetSlotCount()) {
+									App.GameGlobals.GetInstance().GetLocalPlayerState().EnchantList[i] = parcel;
 									continue;
 								}
-								if (i == App.GameGlobals.abht().GetLocalPlayerState().EnchantList.Count - 1) {
-									App.GameGlobals.abht().GetLocalPlayerState().EnchantList.Add(parcel);
+								if (i == App.GameGlobals.GetInstance().GetLocalPlayerState().EnchantList.Count - 1) {
+									App.GameGlobals.GetInstance().GetLocalPlayerState().EnchantList.Add(parcel);
 								}
 							}
 							continue;
 						}
-						App.GameGlobals.abht().GetLocalPlayerState().EnchantList.Add(parcel);
+						App.GameGlobals.GetInstance().GetLocalPlayerState().EnchantList.Add(parcel);
 					}
 				} finally {
 					parcels.Dispose();
 				}
 			}
-			App.GameGlobals.abht().GetLocalPlayerState().SyncBagEquipmentLinks();
+			App.GameGlobals.GetInstance().GetLocalPlayerState().SyncBagEquipmentLinks();
 		}
 		/// <summary>
 		/// Flags 1 is a full snapshot: bag and wallets are cleared before the updates are applied,
@@ -583,7 +583,7 @@ namespace App.Net.Handlers {
 		/// </summary>
 		public void HandleResourceInfo(App.Messages.Scenes.SceneGraph message, int requestType) {
 			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("OnResourceInfo: ").Append(((agd.GameMessage.PacketTypeC2S) requestType)).ToString());
-			Gameplay.PlayerState state = App.GameGlobals.abht().GetLocalPlayerState();
+			Gameplay.PlayerState state = App.GameGlobals.GetInstance().GetLocalPlayerState();
 			// Defence holds the level (see HandlePlayerInfo). It is captured before being
 			// overwritten so a level change can be detected.
 			int oldLevel = App.GameGlobals.GetMainPlayer().GetActorInfo().Defence;
@@ -599,36 +599,36 @@ namespace App.Net.Handlers {
 			App.GameGlobals.GetMainPlayer().GetActorInfo().Defence = message.Level;
 			App.GameGlobals.GetMainPlayer().GetActorInfo().Speed = message.Experience;
 			if (oldLevel != message.Level) {
-				App.GameGlobals.abht().Quest.Refresh();
+				App.GameGlobals.GetInstance().Quest.Refresh();
 				// The level-up effect is skipped when the new level is 1.
 				if (message.Level > 1) {
 					PlayLevelUpEffect();
 				}
-				App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abda);
+				App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.GrowingBossInfo);
 				// The talisman effect is only checked for incremental updates, and only when more
 				// talismans are available at the new level than at the old one.
-				if (message.GetFlags() != 1 && App.GameGlobals.abht().GetLocalPlayerState().IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALISMAN)) {
-					int oldCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.FindItemIdByLevel(oldLevel);
-					int newCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.FindItemIdByLevel(message.Level);
+				if (message.GetFlags() != 1 && App.GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALISMAN)) {
+					int oldCount = App.GameGlobals.GetInstance().GetLocalPlayerState().Craft.FindItemIdByLevel(oldLevel);
+					int newCount = App.GameGlobals.GetInstance().GetLocalPlayerState().Craft.FindItemIdByLevel(message.Level);
 					if (oldCount < newCount) {
-						App.GameGlobals.abht().GetLocalPlayerState().Campaign.AddEffect(EffectsUI.EffectController.EffectType.Talisman);
+						App.GameGlobals.GetInstance().GetLocalPlayerState().Campaign.AddEffect(EffectsUI.EffectController.EffectType.Talisman);
 					}
 				}
-				if (App.GameGlobals.abht().GetDataManager().vii().uvp(message.Level)) {
+				if (App.GameGlobals.GetInstance().GetDataManager().EquipSlotEnhance().HasLevel(message.Level)) {
 					global::Models.Properties.PropertiesRecord notice = new global::Models.Properties.PropertiesRecord();
-					notice.abez = 1002;
+					notice.Id = 1002;
 					App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
 				}
 				// Notice 1005 is sent for levels 11 to 20 inclusive.
 				if (message.Level <= 20 && message.Level >= 11) {
 					global::Models.Properties.PropertiesRecord notice = new global::Models.Properties.PropertiesRecord();
-					notice.abez = 1005;
+					notice.Id = 1005;
 					App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
 				}
 				// Notice 1007 is sent for even levels from 22 upward, such as 22, 24 and 26.
 				if (message.Level >= 22 && message.Level % 2 == 0) {
 					global::Models.Properties.PropertiesRecord notice = new global::Models.Properties.PropertiesRecord();
-					notice.abez = 1007;
+					notice.Id = 1007;
 					App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, notice);
 				}
 			}
@@ -640,23 +640,23 @@ namespace App.Net.Handlers {
 		/// dimension, with the second value lowered by 100.
 		/// </summary>
 		private void PlayLevelUpEffect() {
-			UnityEngine.GameObject prefab = App.GameGlobals.abht().GetResourceManager().abvr<UnityEngine.GameObject>("Comm/Levelup");
+			UnityEngine.GameObject prefab = App.GameGlobals.GetInstance().GetResourceManager().abvr<UnityEngine.GameObject>("Comm/Levelup");
 			App.Effects.EffectSpawnInfo effect = new App.Effects.EffectSpawnInfo();
 			effect.aaun = prefab;
 			effect.followParent = true;
 			effect.parent = App.GameGlobals.GetMainPlayer().GetTransform();
 			effect.lifetime = 2f;
 			effect.layer = x.Game.Layers.Effect;
-			App.GameGlobals.abht().GetEffectManager().aavb(effect);
-			App.GameGlobals.abht().GetInteractionManager().PlaySoundEffect("levelup", App.GameGlobals.GetMainPlayer().GetPosition());
-			MainUi.MainUiPanel panel = App.GameGlobals.abht().GetGuiManager().GetPopup<MainUi.MainUiPanel>();
+			App.GameGlobals.GetInstance().GetEffectManager().SpawnEffect(effect);
+			App.GameGlobals.GetInstance().GetInteractionManager().PlaySoundEffect("levelup", App.GameGlobals.GetMainPlayer().GetPosition());
+			MainUi.MainUiPanel panel = App.GameGlobals.GetInstance().GetGuiManager().GetPopup<MainUi.MainUiPanel>();
 			if (panel != null) {
-				UiFactories.WidgetFactory.CreateEffect("Comm/UI_Levelup01", panel, new UnityEngine.Vector2(apj.GuiManager.acob / 2, (apj.GuiManager.acoa / 2 - 100)));
+				UiFactories.WidgetFactory.CreateEffect("Comm/UI_Levelup01", panel, new UnityEngine.Vector2(apj.GuiManager.UiWidth / 2, (apj.GuiManager.UiHeight / 2 - 100)));
 			}
 		}
 		public void HandlePartnerInfo(App.Catalog2.Catalog3 message) {
 			Logging.DebugLog.LogInfo("NetReceiver PartnerInfo");
-			System.Collections.Generic.Dictionary<int, App.Player.Profile.PlayerProfile2> partners = App.GameGlobals.abht().GetLocalPlayerState().Partners;
+			System.Collections.Generic.Dictionary<int, App.Player.Profile.PlayerProfile2> partners = App.GameGlobals.GetInstance().GetLocalPlayerState().Partners;
 			// Channel qem is a full list: the dictionary is rebuilt. A partner id that repeats
 			// within the message makes Dictionary.Add throw.
 			if (message.GetChannel() == GameConstants.GameConstants2.qem) {
@@ -679,22 +679,22 @@ namespace App.Net.Handlers {
 						partners[partner.partnerId] = partner;
 					} else {
 						partners.Add(partner.partnerId, partner);
-						App.GameGlobals.abht().GetLocalPlayerState().AddActivePartner(partner);
+						App.GameGlobals.GetInstance().GetLocalPlayerState().AddActivePartner(partner);
 						if (partner.GetCurrency() == 1) {
 							isNew = true;
 						}
 					}
 					if (isNew) {
-						App.GameGlobals.abht().GetUiManager().vok("partner:new", partner.partnerId);
+						App.GameGlobals.GetInstance().GetUiManager().vok("partner:new", partner.partnerId);
 						// When a partner is new, any open recruit window is released. The
 						// get-partners view opens only if the treasure page is not showing.
-						global::Ui.BaseWindow recruitWindow = App.GameGlobals.abht().GetGuiManager().FindPopup(typeof (App.Partner.Recruit.PartnerRecruitWindow));
+						global::Ui.BaseWindow recruitWindow = App.GameGlobals.GetInstance().GetGuiManager().FindPopup(typeof (App.Partner.Recruit.PartnerRecruitWindow));
 						if (recruitWindow != null) {
 							recruitWindow.Release();
 						}
-						global::Ui.BaseWindow treasurePage = App.GameGlobals.abht().GetGuiManager().FindPopup(typeof (App.Treasure.TreasurePage));
+						global::Ui.BaseWindow treasurePage = App.GameGlobals.GetInstance().GetGuiManager().FindPopup(typeof (App.Treasure.TreasurePage));
 						if (treasurePage == null) {
-							App.GameGlobals.abht().GetGuiManager().OpenGetPartners();
+							App.GameGlobals.GetInstance().GetGuiManager().OpenGetPartners();
 						}
 					}
 				}
@@ -705,23 +705,23 @@ namespace App.Net.Handlers {
 		}
 		public void HandleFormationInfo(App.Manifest.Manifest2 message) {
 			Logging.DebugLog.LogInfo("NetReceiver FormationInfo");
-			App.GameGlobals.abht().GetLocalPlayerState().Tasks = message.GetEntries();
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Tasks = message.GetEntries();
 			App.Events.EventBus.BroadcastEmpty("partner:formation");
 		}
 		public void HandleRmbInfo(Sales.Warehouses.WarehouseMessage message) {
 			Logging.DebugLog.LogInfo("NetReceiver RmbInfo ");
-			Gameplay.PlayerState state = App.GameGlobals.abht().GetLocalPlayerState();
+			Gameplay.PlayerState state = App.GameGlobals.GetInstance().GetLocalPlayerState();
 			System.Collections.Generic.List<Game.Modifiers.Modifier> modifiers = message.GetBins();
 			if (baseLevelMatch == null) baseLevelMatch = new System.Predicate<Game.Modifiers.Modifier>(IsBaseLevelModifier);
 			// A modifier of type 6 carries BaseLevel.
 			Game.Modifiers.Modifier baseLevel = modifiers.Find(baseLevelMatch);
 			if (baseLevel != null) {
-				App.GameGlobals.abht().GetLocalPlayerState().BaseLevel = baseLevel.value;
+				App.GameGlobals.GetInstance().GetLocalPlayerState().BaseLevel = baseLevel.value;
 			}
 			// Capacity 1 resets bag capacity and current stamina to their base values before the
 			// per-type loop below adds offsets on top.
 			if (message.GetCapacity() == 1) {
-				state.BagCapacity = App.GameGlobals.abht().GetLocalPlayerState().Progress.GetTotalValue();
+				state.BagCapacity = App.GameGlobals.GetInstance().GetLocalPlayerState().Progress.GetTotalValue();
 				state.StaminaCurrent = GameConstants.GameConstants2.qdp;
 				for (int i = 0; i < message.GetBins().Count; i++) {
 					if (message.GetBins()[i].type == 3) {
@@ -734,7 +734,7 @@ namespace App.Net.Handlers {
 				switch (modifier.type) {
 				// Types 1 and 2 are offsets added to the base values, not absolute values.
 				case 1:
-					state.BagCapacity = modifier.value + App.GameGlobals.abht().GetLocalPlayerState().Progress.GetTotalValue();
+					state.BagCapacity = modifier.value + App.GameGlobals.GetInstance().GetLocalPlayerState().Progress.GetTotalValue();
 					break;
 				case 2:
 					state.StaminaCurrent = modifier.value + GameConstants.GameConstants2.qdp;
@@ -753,29 +753,29 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.RmbExtend);
 		}
 		public void HandleStatusType(App.Messages.Tickets.Ticket message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Revision = message.type;
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Revision = message.type;
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.FirstRecharge);
 		}
 		public void HandleMountInfo(Sales.Invoices.SampleMessage message) {
-			Gameplay.PlayerState state = App.GameGlobals.abht().GetLocalPlayerState();
+			Gameplay.PlayerState state = App.GameGlobals.GetInstance().GetLocalPlayerState();
 			// The chat notice is shown only after login has finished, and only when the level
 			// rises above both the stored level and 1.
-			if (App.GameGlobals.abht().GetLocalPlayerState().AutoSyncEnabled && message.Level > state.Collection.wes && message.Level > 1) {
-				App.GameGlobals.abht().GetGuiManager().SendChatMessage(App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("xitongxiaoxi-zuoqishengji", new object[] { "lv", message.Level}), "");
+			if (App.GameGlobals.GetInstance().GetLocalPlayerState().AutoSyncEnabled && message.Level > state.Collection.SelectedCollectionId && message.Level > 1) {
+				App.GameGlobals.GetInstance().GetGuiManager().SendChatMessage(App.GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("xitongxiaoxi-zuoqishengji", new object[] { "lv", message.Level}), "");
 			}
 			bool expChanged = false;
-			if (state.Collection.wer != message.Expiry) {
+			if (state.Collection.CollectionSlots != message.Expiry) {
 				expChanged = true;
 			}
-			state.Collection.wes = message.Level;
-			state.Collection.wer = message.Expiry;
+			state.Collection.SelectedCollectionId = message.Level;
+			state.Collection.CollectionSlots = message.Expiry;
 			for (int i = 0; i < message.GetValues().Count; i++) {
 				// Collection entries are numbered from 1, so value i belongs to entry i + 1.
 				App.Emotes.EmoteSlot slot = state.FindCollectionEntry(i + 1);
 				if (slot == null) {
 					slot = new App.Emotes.EmoteSlot(i + 1);
 					slot.UseCount = message.GetValues()[i];
-					state.Collection.wet.Add(slot);
+					state.Collection.CollectionItems.Add(slot);
 				} else {
 					slot.UseCount = message.GetValues()[i];
 				}
@@ -786,23 +786,23 @@ namespace App.Net.Handlers {
 			}
 		}
 		public void HandleRideInfo(Sales.Customers.CustomerConfigMessage message) {
-			Gameplay.PlayerState state = App.GameGlobals.abht().GetLocalPlayerState();
+			Gameplay.PlayerState state = App.GameGlobals.GetInstance().GetLocalPlayerState();
 			bool changed = false;
-			if (state.Mounts.wen != message.GetLimit()) {
+			if (state.Mounts.SelectedMountId != message.GetLimit()) {
 				changed = true;
 			}
-			state.Mounts.wen = message.GetLimit();
-			state.Mounts.weo = message.GetFlags();
+			state.Mounts.SelectedMountId = message.GetLimit();
+			state.Mounts.MountCount = message.GetFlags();
 			// wep is 1 when the limit is non-zero and 0 otherwise.
 			if (message.GetLimit() != 0) {
-				state.Mounts.wep = 1;
+				state.Mounts.MountSlots = 1;
 			} else {
-				state.Mounts.wep = 0;
+				state.Mounts.MountSlots = 0;
 			}
 			// The intro is shown only when flags are 0 and the limit actually changed.
-			if (state.Mounts.weo == 0) {
+			if (state.Mounts.MountCount == 0) {
 				if (changed) {
-					state.ShowMountIntro(state.Mounts.wep);
+					state.ShowMountIntro(state.Mounts.MountSlots);
 				}
 			}
 			for (int i = 0; i < message.GetTags().Count; i++) {
@@ -816,7 +816,7 @@ namespace App.Net.Handlers {
 			}
 		}
 		public void HandleUnlockList(App.Paging2.PageRange message) {
-			System.Collections.Generic.List<int> unlocked = App.GameGlobals.abht().GetLocalPlayerState().UnlockedFunctionIds;
+			System.Collections.Generic.List<int> unlocked = App.GameGlobals.GetInstance().GetLocalPlayerState().UnlockedFunctionIds;
 			// End qem is the full list: it replaces the stored ids silently. Any other value
 			// appends ids and starts one unlock coroutine for each of them.
 			if (message.GetEnd() == GameConstants.GameConstants2.qem) {
@@ -840,7 +840,7 @@ namespace App.Net.Handlers {
 		/// then checks again.
 		/// </summary>
 		private System.Collections.IEnumerator UnlockFunction(int unlock) {
-			while (!App.GameGlobals.abht().GetGameFlow().IsDungeonScene()) {
+			while (!App.GameGlobals.GetInstance().GetGameFlow().IsDungeonScene()) {
 				ServerMessageHandler.SceneLoadWaiter sceneWaiter = new ServerMessageHandler.SceneLoadWaiter();
 				sceneWaiter.sceneLoaded = false;
 				sceneWaiter.sub = App.Events.EventBus.Subscribe(global::Messages.MessageKeys.SceneLoaded);
@@ -849,15 +849,15 @@ namespace App.Net.Handlers {
 					yield return null;
 				}
 			}
-			ItemWrappers.ItemRef<GameData.FunctionUnlock.FunctionUnlockInfo> unlockInfo = App.GameGlobals.abht().GetDataManager().vjo().GetItem(unlock);
+			ItemWrappers.ItemRef<GameData.FunctionUnlock.FunctionUnlockInfo> unlockInfo = App.GameGlobals.GetInstance().GetDataManager().FunctionUnlock().GetItem(unlock);
 			global::Models.Cost.CostRecord unlockEvent = new global::Models.Cost.CostRecord();
 			unlockEvent.Cost = unlock;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.UnlockAllUpdate, unlockEvent);
 			// The unlock flag is set after the all-update broadcast. Order 1 opens the unlock
 			// popup; anything else only broadcasts UnlockUpdate.
-			App.GameGlobals.abht().GetLocalPlayerState().AddUnlockFlag(unlock);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().AddUnlockFlag(unlock);
 			if (unlockInfo != null && unlockInfo.Value.GetOrder() == 1) {
-				App.GameGlobals.abht().GetGuiManager().OpenFunctionToUnlock(unlock);
+				App.GameGlobals.GetInstance().GetGuiManager().OpenFunctionToUnlock(unlock);
 			} else {
 				global::Models.Cost.CostRecord update = new global::Models.Cost.CostRecord();
 				update.Cost = unlock;
@@ -877,14 +877,14 @@ namespace App.Net.Handlers {
 			}
 		}
 		private void CreatePlayer(Game.Session.Snapshot snapshot) {
-			App.GameGlobals.abht().GetActorManager().CreateClientPlayer(snapshot);
+			App.GameGlobals.GetInstance().GetActorManager().CreateClientPlayer(snapshot);
 		}
 		public void HandlePlayerMove(global::Protocol.Movement.MoveCommand message) {
 			// Level holds the main player's uid, so the player's own moves are ignored.
 			if (message.uid == App.GameGlobals.GetMainPlayer().GetActorInfo().Level) {
 				return;
 			}
-			Actor.ActorController player = App.GameGlobals.abht().GetActorManager().FindClientPlayer(message.uid);
+			Actor.ActorController player = App.GameGlobals.GetInstance().GetActorManager().FindClientPlayer(message.uid);
 			if (player != null) {
 				// A teleport places the player instantly. Any other move type walks the player to
 				// the ground point.
@@ -901,24 +901,24 @@ namespace App.Net.Handlers {
 		}
 		public void HandlePlayerExit(global::Protocol.Players.PlayerInfo2 message) {
 			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("player exit: ").Append(message.uid).ToString());
-			App.GameGlobals.abht().GetActorManager().RemoveClientPlayer(message.uid);
+			App.GameGlobals.GetInstance().GetActorManager().RemoveClientPlayer(message.uid);
 		}
 		public void HandleActivityInfo(App.Canvas.Layout2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Activities.IsLocked = message.GetLevel() == 1;
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Activities.IsLocked = message.GetLevel() == 1;
 			System.Collections.Generic.List<Game.Requirements.Requirement> requirements = message.GetItems();
 			// Requirement 6019 carries the rating.
 			if (ratingMatch == null) ratingMatch = new System.Predicate<Game.Requirements.Requirement>(IsRatingRequirement);
 			Game.Requirements.Requirement rating = requirements.Find(ratingMatch);
 			if (rating != null) {
-				App.GameGlobals.abht().GetLocalPlayerState().Rating = rating.GetLimit();
+				App.GameGlobals.GetInstance().GetLocalPlayerState().Rating = rating.GetLimit();
 			}
-			System.Collections.Generic.Dictionary<int, Activity.Records.ActivityRecord> activities = App.GameGlobals.abht().GetLocalPlayerState().Activities.Activities;
+			System.Collections.Generic.Dictionary<int, Activity.Records.ActivityRecord> activities = App.GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities;
 			// Height qem is a full list, so stored activities are dropped first.
 			if (message.GetHeight() == GameConstants.GameConstants2.qem) {
 				activities.Clear();
 			}
 			System.Collections.Generic.List<int> ids = new System.Collections.Generic.List<int>();
-			int openDays = App.GameGlobals.abht().GetLocalLogic().RecordIndex;
+			int openDays = App.GameGlobals.GetInstance().GetLocalLogic().RecordIndex;
 			for (int i = 0; i < message.GetItems().Count; i++) {
 				Game.Requirements.Requirement requirement = message.GetItems()[i];
 				// 6017 is kept only from open day 28 onward, and 6016 only before that. For
@@ -949,15 +949,15 @@ namespace App.Net.Handlers {
 			}
 			global::Models.Ids.IdsRecord record = new global::Models.Ids.IdsRecord();
 			record.Ids = ids;
-			App.GameGlobals.abht().GetLocalPlayerState().Reservation.RefreshCounts(record);
-			App.GameGlobals.abht().GetLocalPlayerState().Signin.RefreshCount();
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Reservation.RefreshCounts(record);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Signin.RefreshCount();
 			App.Events.EventBus.Broadcast("activity:info", record);
 			App.Events.EventBus.BroadcastEmpty("getReward:btnLock");
 		}
 		public void HandleDungeonSettings(global::Messages.Header.RecordHeader message) {
-			App.GameGlobals.abht().Dungeon.DungeonStats().Tertiary = message.normal;
-			App.GameGlobals.abht().Dungeon.DungeonStats().Secondary = message.GetBuild();
-			App.GameGlobals.abht().Dungeon.DungeonStats().Primary = message.GetPatch();
+			App.GameGlobals.GetInstance().Dungeon.DungeonStats().Tertiary = message.normal;
+			App.GameGlobals.GetInstance().Dungeon.DungeonStats().Secondary = message.GetBuild();
+			App.GameGlobals.GetInstance().Dungeon.DungeonStats().Primary = message.GetPatch();
 		}
 		public void HandleErrorInfo(App.Dimensions.Dimensions3 error, int requestType) {
 			// Request type 241 is a deposit: code 0 broadcasts payment success.
@@ -973,7 +973,7 @@ namespace App.Net.Handlers {
 			if (error.GetHeight() == 0 && requestType == 0) {
 				return;
 			}
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abab, new global::Models.Range.RangeRecord { abfg = error.GetHeight(), Max = requestType });
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ErrorUpdate, new global::Models.Range.RangeRecord { Min = error.GetHeight(), Max = requestType });
 		}
 		public void HandleRewardInfo(App.Queries.Query message) {
 			global::Models.Reward.RewardRecord record = new global::Models.Reward.RewardRecord();
@@ -985,7 +985,7 @@ namespace App.Net.Handlers {
 		}
 		public void HandleVitalityClock(App.Headers.Header2 message) {
 			Logging.DebugLog.LogInfo(string.Format("vitality clock: {0}, extra: {1}", message.GetFlags(), message.GetTimestamp()));
-			App.GameGlobals.abht().GetLocalPlayerState().SubmitSyncPacket(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().SubmitSyncPacket(message);
 		}
 		public void HandleTimeIndex(App.Segments.Segment message) {
 			Logging.DebugLog.LogInfo(string.Format("time index: {0} starttime: {1} week: {2}", message.index, message.starttime, message.GetId()));
@@ -998,19 +998,19 @@ namespace App.Net.Handlers {
 				changed.Talismans = message.GetEntries();
 				App.Events.EventBus.Broadcast("talisman:change", changed);
 			}
-			System.Collections.Generic.List<App.ItemRecords.ItemRecord> previous = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans();
+			System.Collections.Generic.List<App.ItemRecords.ItemRecord> previous = App.GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetPendingTalismans();
 			int previousCount = 0;
 			if (message.GetSequence() != GameConstants.GameConstants2.qem) {
-				previousCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans().Count;
+				previousCount = App.GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetPendingTalismans().Count;
 			}
-			App.GameGlobals.abht().GetLocalPlayerState().Craft.UpdateTalismans(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Craft.UpdateTalismans(message);
 			App.Events.EventBus.BroadcastEmpty("talisman:info");
 			if (message.GetSequence() != GameConstants.GameConstants2.qem) {
-				int currentCount = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans().Count;
+				int currentCount = App.GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetPendingTalismans().Count;
 				if (currentCount > previousCount) {
 					App.Events.EventBus.BroadcastEmpty("talisman:get");
 				}
-				System.Collections.Generic.List<App.ItemRecords.ItemRecord> current = App.GameGlobals.abht().GetLocalPlayerState().Craft.GetPendingTalismans();
+				System.Collections.Generic.List<App.ItemRecords.ItemRecord> current = App.GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetPendingTalismans();
 				System.Collections.Generic.IEnumerator<App.ItemRecords.ItemRecord> talismans = current.GetEnumerator();
 				try {
 					while (talismans.MoveNext()) {
@@ -1020,8 +1020,8 @@ namespace App.Net.Handlers {
 						// gets a chat notice.
 						App.ItemRecords.ItemRecord existing = previous.Find(new System.Predicate<App.ItemRecords.ItemRecord>(matcher.MatchesTalisman));
 						if (existing == null) {
-							GameData.Items.ItemInfo item = App.GameGlobals.abht().GetDataManager().vjp().GetItem(matcher.Talisman.ConfigId).Value;
-							App.GameGlobals.abht().GetGuiManager().SendChatMessage(App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("xitongxiaoxi71", new object[] { "RewardId", App.Text2.ColorPalette.GetLevelColor(item.GetAttr1()) + item.name, "Num", 1}), "");
+							GameData.Items.ItemInfo item = App.GameGlobals.GetInstance().GetDataManager().Talisman().GetItem(matcher.Talisman.ConfigId).Value;
+							App.GameGlobals.GetInstance().GetGuiManager().SendChatMessage(App.GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("xitongxiaoxi71", new object[] { "RewardId", App.Text2.ColorPalette.GetLevelColor(item.GetAttr1()) + item.name, "Num", 1}), "");
 						}
 					}
 				} finally {
@@ -1032,94 +1032,94 @@ namespace App.Net.Handlers {
 		public void HandleChargeInfo(global::Messages.Counters2.Counters3 message) {
 			uu.csu args = new uu.csu();
 			args.psc = message;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abad, args);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ChooseImmortalInfo, args);
 		}
 		public void HandleTaskInfo(global::Messages.Folder.Folder2 message) {
 			ut.cst args = new ut.cst();
 			args.psb = message;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abac, args);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ImmortalInfo, args);
 		}
 		public void HandleBoxInfo(global::Wire.Roster.RosterBatch message) {
 			App.Social.Contacts.FriendListMessage args = new App.Social.Contacts.FriendListMessage();
 			args.ListData = message;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abah, args);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.GamList, args);
 		}
 		public void HandleBoxReward(global::Wire.Profile.ProfileRecord message) {
 			App.Social.Chat.ChatMessageEvent args = new App.Social.Chat.ChatMessageEvent();
 			args.ChatData = message;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abaj, args);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ChatInfo, args);
 		}
 		public void HandleFriendInfo(App.Layouts.Layout2 message) {
 			ArmyRefreshEvents.ArmyRefreshEvent args = new ArmyRefreshEvents.ArmyRefreshEvent();
 			args.AssistantResponse = message;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abao, args);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.HelperInfo, args);
 		}
 		public void HandleMessageInfo(App.Groups.GroupList message) {
 			App.Social.Recommend.RecommendListMessage args = new App.Social.Recommend.RecommendListMessage();
 			args.RecommendData = message;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abai, args);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.OfflineChatNew, args);
 		}
 		public void HandleArenaInfo(App.Numbers.NumberList message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Notices.SetDungeonList(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abas);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Notices.SetDungeonList(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.AutoBattleInstanceInfo);
 		}
 		public void HandleBattleEnter(App.Saves.SaveData message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Notices.IsBattle = true;
-			App.GameGlobals.abht().GetLocalPlayerState().Notices.SetSweepInfo(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abat);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Notices.IsBattle = true;
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Notices.SetSweepInfo(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.AutoBattleStartInfo);
 		}
 		public void HandleBattleExit() {
-			App.GameGlobals.abht().GetLocalPlayerState().Notices.IsBattle = false;
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abau);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Notices.IsBattle = false;
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.AutoBattleCanelInfo);
 		}
 		public void HandleBagInfo(global::Wire.Mailbox.MailboxBatch message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Quests.SetPartners(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abaw);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Quests.SetPartners(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.HeroDungeonInfo);
 		}
 		public void HandleBagItemUpdate(global::Wire.Mailbox.MailboxBatch message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Quests.SetEntries(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abaw);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Quests.SetEntries(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.HeroDungeonInfo);
 		}
 		public void HandleNoopAckOne(global::Wire.Schedule.ScheduleBatch message) {
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abax);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.HeroInstanceRewardInfo);
 		}
 		public void HandleNoopAckTwo(global::Wire.Schedule.ScheduleBatch message) {
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abax);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.HeroInstanceRewardInfo);
 		}
 		public void HandleHeroUpdate(global::Wire.Ledger2.LedgerBook message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Energy.SetGroup(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abay);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Energy.SetGroup(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmylistInfo);
 		}
 		public void HandleHeroRemove(App.Profiles2.PlayerProfile2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Energy.SetTarget(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abaz);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Energy.SetTarget(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmybaseInfo);
 		}
 		public void HandleHeroAck(App.Timestamps.Timestamps2 message) {
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abba);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyapplicationplayerInfo);
 		}
 		public void HandleHeroStatus(global::Wire.Catalog2.CatalogIndex message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Energy.SetFormation(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbb);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Energy.SetFormation(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyapplicationInfo);
 		}
 		public void HandleHeroLevel(global::Wire.Roster2.RosterSheet message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Energy.SetMarch(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbc);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Energy.SetMarch(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmymemberlistInfo);
 		}
 		public void HandleHeroSkin(global::Wire.Profile2.ProfileRecord message) {
 			App.GameGlobals.GetMainPlayer().GetActorInfo().Title = message.GetLabel();
-			App.GameGlobals.abht().GetLocalPlayerState().Energy.SetCapacity(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbd);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Energy.SetCapacity(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyplayerInfo);
 		}
 		public void HandleFunctionAck() {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyCreate);
 		}
 		public void HandleHeroTrain(global::Wire.Stamp.StampRecord message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Energy.SetOwner(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbe);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Energy.SetOwner(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyDataupdataInfo);
 		}
 		public void HandleHeroEquip(global::Wire.Cart.CartState message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Energy.SetLeaderAndRefresh(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbf);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Energy.SetLeaderAndRefresh(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.AemyTechInfo);
 		}
 		public void HandleGiftInfo(global::Wire.Tally.TallyList message) {
 			global::Models.Gem.GemRecord record = new global::Models.Gem.GemRecord();
@@ -1127,38 +1127,38 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abbg, record);
 		}
 		public void HandleTalentInfo(Sales.Products.InvoiceMessage message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Tower.UpdateSkills(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Tower.UpdateSkills(message);
 			// Field 1 is the resets paid so far: the talent panel reprices a reset on this event.
-			App.GameGlobals.abht().GetLocalPlayerState().WashCount = message.GetInvoiceId();
+			App.GameGlobals.GetInstance().GetLocalPlayerState().WashCount = message.GetInvoiceId();
 			App.Events.EventBus.BroadcastEmpty("talent:info");
 		}
 		public void HandleTalentLevel(global::Wire.Ledger.LedgerBatch message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Shop.ApplyUpdate(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abag);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Shop.ApplyUpdate(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.CultureInfo);
 		}
 		public void HandleCurrencyInfo(global::Protocol.Stats.StatBlock2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Progress.LoadProgress(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Progress.LoadProgress(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbm);
 		}
 		public void HandleCurrencyUpdate(global::Protocol.Items.ItemList2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Progress.ApplyRewards(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Progress.ApplyRewards(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbn);
 		}
 		public void HandleRankInfo(App.Manifests.Manifest2 message) {
 			global::Models.Quest.QuestRecord record = new global::Models.Quest.QuestRecord();
 			record.Manifest = message;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abbo, record);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.OtherAllFight, record);
 		}
 		public void HandleQuestUpdate(global::Protocol.StatLists.StatList message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Timers.pqj(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Timers.pqj(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.RegistInfo);
 		}
 		public void HandleQuestProgress(global::Protocol.Ranges.IntPair2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Timers.pqi(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Timers.pqi(message);
 		}
 		public void HandleQuestReward(bar.ItemGroup message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Timers.pqk(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abch);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Timers.pqk(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.MailReward_Info);
 			App.Events.EventBus.BroadcastEmpty("getReward:btnLock");
 		}
 		public void HandleAchievementInfo(global::Protocol.Rankings.RankList2 message) {
@@ -1172,40 +1172,40 @@ namespace App.Net.Handlers {
 			battle.battleType = x.Game.BattleType.WorldBoss;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 			if (message.SceneData.GetSettings() != null && message.SceneData.GetSettings().item != null && message.SceneData.GetSettings().item.Count > 0) {
-				App.GameGlobals.abht().WorldBoss.SetCards(message.SceneData.GetSettings().item);
+				App.GameGlobals.GetInstance().WorldBoss.SetCards(message.SceneData.GetSettings().item);
 			}
 		}
 		public void HandleWorldBossDamage(ProgressProto.ProgressReport message) {
-			App.GameGlobals.abht().WorldBoss.LoadFrom(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbs);
+			App.GameGlobals.GetInstance().WorldBoss.LoadFrom(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.WorldBossPlayerInfo);
 		}
 		public void HandleWorldBossRank(IdOnlyProto.SingleValue message) {
-			App.GameGlobals.abht().WorldBoss.ApplyHp(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbt);
+			App.GameGlobals.GetInstance().WorldBoss.ApplyHp(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.WorlBossHpChange);
 		}
 		public void HandleWorldBossTime(ListedItemProto.ItemList2 message) {
-			App.GameGlobals.abht().WorldBoss.Effects = message.Items;
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abbu);
+			App.GameGlobals.GetInstance().WorldBoss.Effects = message.Items;
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.WorldBossRankChange);
 		}
 		public void HandleSealInfo(Leaderboards.Ranking3 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Debt.ApplyRank(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Debt.ApplyRank(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArenaInfo);
 		}
 		public void HandleSealUpdate(TaggedItemProto.TaggedItemBatch message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Debt.UpdateItems(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Debt.UpdateItems(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArenaRecordInfo);
 		}
 		public void HandleSealLevel(ItemBatchProto.ItemBatch message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Debt.UpdateStates(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abby);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Debt.UpdateStates(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArenaRankInfo);
 		}
 		public void HandleSealSkill(Playlists.Playlist2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Debt.UpdateEvents(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Debt.UpdateEvents(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArenaFirstBattleInfo);
 		}
 		public void HandlePvpBattle(App.RankedBindings.RankedBinding message) {
 			aln.duk battle = new aln.duk();
-			battle.aafm = message.GetTarget();
+			battle.Report = message.GetTarget();
 			battle.aafp = message.rank;
 			battle.aafn = x.Game.BattleType.PVP;
 			battle.autoStart = false;
@@ -1213,19 +1213,19 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleSealReward(ItemSetProto.ItemSet message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Debt.UpdateRewards(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Debt.UpdateRewards(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ActivityCoolInfo);
 		}
 		public void HandleCardInfo(Orders.Order message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Reservation.RebuildItems(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abce);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Reservation.RebuildItems(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.REFINE_SOUL_SHUFFLE_INFO);
 		}
 		public void HandleCardUpdate(global::Protocol.Inventories.Inventory3 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Reservation.UpdateEntries(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcc);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Reservation.UpdateEntries(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.REFINE_SOUL_INFO);
 		}
 		public void HandleCardLevel(global::Protocol.Events.EventLog message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Reservation.TrimResults(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Reservation.TrimResults(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.RefineSoulRecordInfo);
 		}
 		public void HandleSoulBattle(App.Bindings3.Binding message) {
@@ -1235,28 +1235,28 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleCardStar(global::Catalog.Product message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Reservation.UpdateSlots(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcd);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Reservation.UpdateSlots(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.Servant_Info);
 		}
 		public void HandleCardSkill(global::Social.Profile3 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Reservation.SetConfig(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Reservation.SetConfig(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.FriendServantInfo);
 		}
 		public void HandleMailInfo(global::Wire.Inventory.InventoryBatch message) {
 			global::Models.Properties.PropertiesRecord mail = new global::Models.Properties.PropertiesRecord();
-			mail.abez = message.Id;
-			Logging.DebugLog.LogError(new System.Text.StringBuilder().Append("mailInfo  id: ").Append(mail.abez).Append("  lv:").Append(App.GameGlobals.GetMainPlayer().GetActorInfo().Defence).ToString());
+			mail.Id = message.Id;
+			Logging.DebugLog.LogError(new System.Text.StringBuilder().Append("mailInfo  id: ").Append(mail.Id).Append("  lv:").Append(App.GameGlobals.GetMainPlayer().GetActorInfo().Defence).ToString());
 			System.Collections.Generic.IEnumerator<global::Protocol.Text.NamedText> items = message.GetItems().GetEnumerator();
 			try {
 				while (items.MoveNext()) {
 					global::Protocol.Text.NamedText item = items.Current;
-					mail.abfa[item.GetTitle()] = item.value;
+					mail.Properties[item.GetTitle()] = item.value;
 				}
 			} finally {
 				items.Dispose();
 			}
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetMailInfo, mail);
-			App.GameGlobals.abht().GetLocalPlayerState().PendingMessages.Add(mail);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().PendingMessages.Add(mail);
 		}
 		public void HandleNoticeInfo(global::Protocol.Trades.TradeOffer message) {
 			EquipmentMessages.EquipmentMessage args = new EquipmentMessages.EquipmentMessage();
@@ -1265,12 +1265,12 @@ namespace App.Net.Handlers {
 		}
 		public void HandleMailUpdate(global::Wire.Inventory.InventoryBatch message) {
 			global::Models.Properties.PropertiesRecord mail = new global::Models.Properties.PropertiesRecord();
-			mail.abez = message.Id;
+			mail.Id = message.Id;
 			System.Collections.Generic.IEnumerator<global::Protocol.Text.NamedText> items = message.GetItems().GetEnumerator();
 			try {
 				while (items.MoveNext()) {
 					global::Protocol.Text.NamedText item = items.Current;
-					mail.abfa[item.GetTitle()] = item.value;
+					mail.Properties[item.GetTitle()] = item.value;
 				}
 			} finally {
 				items.Dispose();
@@ -1278,27 +1278,27 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetSystemMessage, mail);
 		}
 		public void HandleShopInfo(global::Protocol.Records.RecordBatch message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Guild.SetStrongholdList(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abck);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Guild.SetStrongholdList(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyBattle_world);
 		}
 		public void HandleShopBuy(global::Protocol.Stats2.StatsReport message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Guild.SetArmyQueue(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcl);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Guild.SetArmyQueue(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyBattle_queue);
 		}
 		public void HandleShopRefresh(global::Protocol.Profiles.ProfileUpdate message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Guild.SetGarrison(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Guild.SetGarrison(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyBattleRealtime);
 		}
 		public void HandleShopLimit(global::Protocol.Lists.ResultPage message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Guild.SetBattleBuffs(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abco);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Guild.SetBattleBuffs(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyBaTTLE_Buff);
 		}
 		public void HandleShopPrice(global::Protocol.Rewards.RewardBundle message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Guild.SetAllies(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Guild.SetAllies(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArmyBattleTeamData);
 		}
 		public void HandleGuildStatus(App.Dimensions2.Size2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().EventId = message.GetHeight();
+			App.GameGlobals.GetInstance().GetLocalPlayerState().EventId = message.GetHeight();
 		}
 		/// <summary>
 		/// Skipped when the last refresh was under 300 seconds ago and endpoint data is already
@@ -1306,21 +1306,21 @@ namespace App.Net.Handlers {
 		/// </summary>
 		private System.Collections.IEnumerator RefreshFriends() {
 			ServerMessageHandler.FriendsRequest friendsRequest = new ServerMessageHandler.FriendsRequest();
-			if ((UnityEngine.Time.realtimeSinceStartup - this.lastFriendsRefreshTime) < 300f && App.GameGlobals.abht().SocialAndWhisper.PlayerData != null) {
+			if ((UnityEngine.Time.realtimeSinceStartup - this.lastFriendsRefreshTime) < 300f && App.GameGlobals.GetInstance().SocialAndWhisper.PlayerData != null) {
 				this.friendsTask = null;
 				yield break;
 			}
 			friendsRequest.wait = true;
 			friendsRequest.requestFriends = false;
-			App.GameGlobals.abht().SocialAndWhisper.SortedFriends.Clear();
-			App.GameGlobals.abht().GetPlatformManager().RegisterSocialCallback(new System.Action<App.Endpoints.EndpointSet>(friendsRequest.OnFriendsInfo));
+			App.GameGlobals.GetInstance().SocialAndWhisper.SortedFriends.Clear();
+			App.GameGlobals.GetInstance().GetPlatformManager().RegisterSocialCallback(new System.Action<App.Endpoints.EndpointSet>(friendsRequest.OnFriendsInfo));
 			// Waits for the endpoint callback. If a request was sent, it then waits until the
 			// friends list is not empty.
 			while (friendsRequest.wait) {
 				yield return null;
 			}
 			if (friendsRequest.requestFriends) {
-				System.Collections.Generic.List<App.Messages.Mail.MailMessage> friendsList = App.GameGlobals.abht().SocialAndWhisper.SortedFriends;
+				System.Collections.Generic.List<App.Messages.Mail.MailMessage> friendsList = App.GameGlobals.GetInstance().SocialAndWhisper.SortedFriends;
 				while (friendsList.Count <= 0) {
 					yield return null;
 				}
@@ -1331,40 +1331,40 @@ namespace App.Net.Handlers {
 		public void HandleBattlePowerInfo(App.Intervals.Interval message) {
 			// Changes are shown only after login has finished and once a previous value exists.
 			// For example, 1200 to 1350 shows "+150", and a drop shows the amount in red.
-			if (App.GameGlobals.abht().GetLocalPlayerState().AutoSyncEnabled && App.GameGlobals.abht().GetLocalPlayerState().PlayRounds != 0) {
-				if (message.GetEnd() > App.GameGlobals.abht().GetLocalPlayerState().PlayRounds) {
+			if (App.GameGlobals.GetInstance().GetLocalPlayerState().AutoSyncEnabled && App.GameGlobals.GetInstance().GetLocalPlayerState().PlayRounds != 0) {
+				if (message.GetEnd() > App.GameGlobals.GetInstance().GetLocalPlayerState().PlayRounds) {
 					// Only an increase starts a friends refresh, and at most one refresh runs at a
 					// time.
 					if (this.friendsTask == null) {
-						this.friendsTask = App.GameGlobals.abht().TaskManager.StartCoroutine(this.RefreshFriends(), 0);
+						this.friendsTask = App.GameGlobals.GetInstance().TaskManager.StartCoroutine(this.RefreshFriends(), 0);
 					}
-					App.GameGlobals.abht().GetGuiManager().SendChatMessage(new System.Text.StringBuilder().Append(App.Text2.ColorPalette.WhiteColor).Append("+").Append(App.Text2.ColorPalette.GreenColor).Append((message.GetEnd() - App.GameGlobals.abht().GetLocalPlayerState().PlayRounds)).ToString(), "zhandouli");
-				} else if (message.GetEnd() < App.GameGlobals.abht().GetLocalPlayerState().PlayRounds) {
-					App.GameGlobals.abht().GetGuiManager().SendChatMessage(new System.Text.StringBuilder().Append(App.Text2.ColorPalette.WhiteColor).Append("-").Append(App.Text2.ColorPalette.RedColor).Append((App.GameGlobals.abht().GetLocalPlayerState().PlayRounds - message.GetEnd())).ToString(), "zhandouli");
+					App.GameGlobals.GetInstance().GetGuiManager().SendChatMessage(new System.Text.StringBuilder().Append(App.Text2.ColorPalette.WhiteColor).Append("+").Append(App.Text2.ColorPalette.GreenColor).Append((message.GetEnd() - App.GameGlobals.GetInstance().GetLocalPlayerState().PlayRounds)).ToString(), "zhandouli");
+				} else if (message.GetEnd() < App.GameGlobals.GetInstance().GetLocalPlayerState().PlayRounds) {
+					App.GameGlobals.GetInstance().GetGuiManager().SendChatMessage(new System.Text.StringBuilder().Append(App.Text2.ColorPalette.WhiteColor).Append("-").Append(App.Text2.ColorPalette.RedColor).Append((App.GameGlobals.GetInstance().GetLocalPlayerState().PlayRounds - message.GetEnd())).ToString(), "zhandouli");
 				}
 			}
 			// The new value is always stored, so the next message is compared against it.
-			App.GameGlobals.abht().GetLocalPlayerState().PlayRounds = message.GetEnd();
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abcu);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().PlayRounds = message.GetEnd();
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.CombatUpdate);
 		}
 		public void HandleDungeonBoss(App.IntSequences.IntSequence message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyTalismanIds(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Vip.ApplyTalismanIds(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutBuffInfo);
 		}
 		public void HandleDungeonBossUpdate(App.Layouts2.Layout2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyEntries(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Vip.ApplyEntries(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutRecordInfo);
 		}
 		public void HandleDungeonBossReward(App.ItemCollections.ItemCollection message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyItems(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Vip.ApplyItems(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.TenCutOppInfo);
 		}
 		public void HandleDungeonClear(App.NamedGroups.NamedGroup message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Vip.ApplyDetails(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Vip.ApplyDetails(message);
 			global::Models.Choice.ChoiceRecord record = new global::Models.Choice.ChoiceRecord();
 			record.Choice = message;
 			record.IsActive = false;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abcy, record);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BATTLE_RECORD, record);
 		}
 		public void HandleDungeonRank(App.Catalogs.Catalog3 message) {
 			global::Models.Task.TaskRecord record = new global::Models.Task.TaskRecord();
@@ -1372,37 +1372,37 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.CombatInfo, record);
 		}
 		public void HandleActivityStatus(App.Recipes.RecipeBook message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Achievements = message;
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Achievements = message;
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.InstanceEnterNum);
 		}
 		public void HandleArenaRank(App.Stats5.PlayerStats message) {
 			PlayerEvents.PlayerDataArgs args = new PlayerEvents.PlayerDataArgs();
 			args.PlayerData = message;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abde, args);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.RushInfo, args);
 		}
 		public void HandleRushBattle(App.Equipment2.EquipmentItem message) {
 			alm.BattleStartEvent battle = new alm.BattleStartEvent();
 			battle.battleType = x.Game.BattleType.Rush;
 			battle.Report = message.GetPayload();
-			App.GameGlobals.abht().GetUiManager().vok("RushBattleType", battle.battleType);
+			App.GameGlobals.GetInstance().GetUiManager().vok("RushBattleType", battle.battleType);
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleRushInfo(App.Inventory2.InventoryList message) {
 			RankEvents.RankDataArgs args = new RankEvents.RankDataArgs();
 			args.RankData = message;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abdg, args);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.RushRankInfo, args);
 		}
 		public void HandleRushReward(Energy.EnergyBundle message) {
 			EnergyEvents.EnergyDataArgs args = new EnergyEvents.EnergyDataArgs();
 			args.EnergyData = message;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abdi, args);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.RushRewardInfo, args);
 		}
 		public void HandleTowerInfo(App.Scripts.ScriptBlock message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Cards.SetSchedule(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Cards.SetSchedule(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.AuctionInfo);
 		}
 		public void HandleTowerUpdate(App.Protocol.Room.RoomListMessage message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Pets.SetSelectedItem(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Pets.SetSelectedItem(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.PubInfo);
 		}
 		public void HandlePveStart(global::Progress.IndexedPayload message) {
@@ -1413,7 +1413,7 @@ namespace App.Net.Handlers {
 			// Amount 6 marks a rush battle. Any other amount is a normal battle.
 			if (message.GetAmount() == 6) {
 				entry.BattleType = x.Game.BattleType.Rush;
-				App.GameGlobals.abht().GetUiManager().vok("RushBattleType", entry.BattleType);
+				App.GameGlobals.GetInstance().GetUiManager().vok("RushBattleType", entry.BattleType);
 			}
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattlePveStart, entry);
 		}
@@ -1424,17 +1424,17 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleReward, new global::Models.Countdown.CountdownRecord { MaxHp = message.battleId, Turn = message.battleId, Hp = message.sceneId, Unit = message.Info });
 		}
 		public void HandleExploreInfo(App.Colors.ColorRgba message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Rewards.RecordAnswer(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Rewards.RecordAnswer(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.MisteriosoExploreInfo);
 		}
 		public void HandleExploreUpdate(App.Transforms.Transform3D message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Rewards.RecordExploreResult(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Rewards.RecordExploreResult(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.MisteriosoExploreIdInfo);
 		}
 		public void HandleGuildInfo(global::Inventory.ItemSet message) {
 			App.Social.Blacklist.BlacklistMessage args = new App.Social.Blacklist.BlacklistMessage();
 			args.BlacklistData = message;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abam, args);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.RecommendFriend, args);
 		}
 		public void HandleGuildMember(App.Protocol.Group.GroupMessage message) {
 			global::Models.Mark.MarkRecord record = new global::Models.Mark.MarkRecord();
@@ -1442,22 +1442,22 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.IslandIslandInfo, record);
 		}
 		public void HandleTeamInfo(App.Protocol.Stats.StatsMessage message) {
-			App.Protocol.Stats.StatsMessage previous = App.GameGlobals.abht().GetLocalPlayerState().Skins;
+			App.Protocol.Stats.StatsMessage previous = App.GameGlobals.GetInstance().GetLocalPlayerState().Skins;
 			int oldStat4 = 0;
 			int oldStat5 = 0;
 			if (previous != null) {
 				oldStat4 = previous.Stat4;
 				oldStat5 = previous.Stat5;
 			}
-			App.GameGlobals.abht().GetLocalPlayerState().Skins = message;
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abdo);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Skins = message;
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.IslandPlayer);
 			// The change event carries the old Stat4 and Stat5 values, which are 0 when there was
 			// no previous message.
 			if (oldStat4 != message.Stat4 || oldStat5 != message.Stat5) {
 				global::Models.Position.PositionRecord change = new global::Models.Position.PositionRecord();
 				change.X = oldStat4;
 				change.Y = oldStat5;
-				App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abds, change);
+				App.Events.EventBus.Broadcast(global::Messages.MessageKeys.IslandBuffChange, change);
 			}
 		}
 		public void HandleIslandBattle(App.Protocol.Profile.PlayerMessage message) {
@@ -1470,9 +1470,9 @@ namespace App.Net.Handlers {
 		public void HandleIslandInfo(App.Protocol.Inventory.ItemListMessage message) {
 			// Value2 qem replaces the stored messages. Otherwise the items are appended.
 			if (message.Value2 == GameConstants.GameConstants2.qem) {
-				App.GameGlobals.abht().GetLocalPlayerState().Messages.Clear();
+				App.GameGlobals.GetInstance().GetLocalPlayerState().Messages.Clear();
 			}
-			App.GameGlobals.abht().GetLocalPlayerState().Messages.AddRange(message.Items);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Messages.AddRange(message.Items);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.IslandRecord);
 		}
 		public void HandleIslandReward(global::Text.TextCollection message) {
@@ -1486,10 +1486,10 @@ namespace App.Net.Handlers {
 				while (records.MoveNext()) {
 					App.Wire.Tally.Tally2 record = records.Current;
 					// Upsert: a new index is added and an existing one is overwritten.
-					if (!App.GameGlobals.abht().GetLocalPlayerState().ExtraCounters.ContainsKey(record.GetIndex())) {
-						App.GameGlobals.abht().GetLocalPlayerState().ExtraCounters.Add(record.GetIndex(), record.value);
+					if (!App.GameGlobals.GetInstance().GetLocalPlayerState().ExtraCounters.ContainsKey(record.GetIndex())) {
+						App.GameGlobals.GetInstance().GetLocalPlayerState().ExtraCounters.Add(record.GetIndex(), record.value);
 					} else {
-						App.GameGlobals.abht().GetLocalPlayerState().ExtraCounters[record.GetIndex()] = record.value;
+						App.GameGlobals.GetInstance().GetLocalPlayerState().ExtraCounters[record.GetIndex()] = record.value;
 					}
 				}
 			} finally {
@@ -1506,19 +1506,19 @@ namespace App.Net.Handlers {
 			} finally {
 				items.Dispose();
 			}
-			App.GameGlobals.abht().GetLocalPlayerState().Invites.SetItemSource(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Invites.SetItemSource(message);
 		}
 		public void HandleActivityReward(App.Messages.Dimensions.Size2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Signin.ReadValue(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Signin.ReadValue(message);
 		}
 		public void HandleWorldBossOpen(Scene.SceneRecord message) {
-			App.GameGlobals.abht().WorldBoss.SetIsDead(true);
+			App.GameGlobals.GetInstance().WorldBoss.SetIsDead(true);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.WorldBossEnd);
 		}
 		public void HandleSettingInfo(App.Messages.EntryLists.EntryList2 message) {
 			// All labels are upserted first. The second pass then feeds keys 10101 and 10102 to
 			// the dungeon state.
-			System.Collections.Generic.Dictionary<string, string> overrides = App.GameGlobals.abht().GetLocalPlayerState().TextOverrides;
+			System.Collections.Generic.Dictionary<string, string> overrides = App.GameGlobals.GetInstance().GetLocalPlayerState().TextOverrides;
 			System.Collections.Generic.IEnumerator<App.Wire.Label.Label2> labels = message.GetItems().GetEnumerator();
 			try {
 				while (labels.MoveNext()) {
@@ -1539,10 +1539,10 @@ namespace App.Net.Handlers {
 					// Every key must parse as an integer, or int.Parse throws partway through the
 					// loop.
 					if (int.Parse(setting.GetText()) == 10101) {
-						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.ParseValueTwo(setting.value);
+						App.GameGlobals.GetInstance().GetLocalPlayerState().Dungeon.ParseValueTwo(setting.value);
 					}
 					if (int.Parse(setting.GetText()) == 10102) {
-						App.GameGlobals.abht().GetLocalPlayerState().Dungeon.ParseValueOne(setting.value);
+						App.GameGlobals.GetInstance().GetLocalPlayerState().Dungeon.ParseValueOne(setting.value);
 					}
 				}
 			} finally {
@@ -1550,11 +1550,11 @@ namespace App.Net.Handlers {
 			}
 		}
 		public void HandleBagUpdateExtra(global::Wire.Catalog.CatalogBatch message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Quests.SetRankingSource(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Quests.SetRankingSource(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.HeroEnter);
 		}
 		public void HandlePayInfo(App.Messages.Records.Record2 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Dungeon.Bind(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Dungeon.Bind(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.DrawInfo);
 		}
 		public void HandleOrderInfo(App.Messages.PartLists.PartList message) {
@@ -1566,11 +1566,11 @@ namespace App.Net.Handlers {
 			if (message.GetNames().Count != 0) {
 				// Only the last string is shown.
 				string text = message.GetNames()[message.GetNames().Count - 1];
-				App.GameGlobals.abht().GetGuiManager().OpenMessageBox(text, Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
+				App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(text, Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
 			}
 		}
 		public void HandleAccountWarning(App.Messages.Containers.Container message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Events = message.GetOptions();
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Events = message.GetOptions();
 			if (warningMatch == null) warningMatch = new System.Predicate<App.Messages.Event.EventMessage>(IsWarningEvent);
 			// Event type 3 is the account warning. The remaining time is truncated to whole
 			// seconds.
@@ -1579,7 +1579,7 @@ namespace App.Net.Handlers {
 				System.DateTime endTime = Client.Utilities.GameHelpers.ConvertTimestamp(warning.endtime);
 				System.TimeSpan remaining = endTime - Client.Utilities.GameHelpers.GetCurrentServerTime();
 				int seconds = (int) remaining.TotalSeconds;
-				string text = App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("idipwarning-lingshouyi", new object[] {
+				string text = App.GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("idipwarning-lingshouyi", new object[] {
 							"reason",
 							warning.GetText(),
 							"endtime",
@@ -1587,7 +1587,7 @@ namespace App.Net.Handlers {
 							"time",
 							Client.Utilities.GameHelpers.FormatSeconds(seconds)
 						});
-				App.GameGlobals.abht().GetGuiManager().OpenMessageBox(text, Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
+				App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(text, Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
 			}
 		}
 		public void HandleChatInfo(Friends2.FriendList message) {
@@ -1596,38 +1596,38 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.FriendInfo, args);
 		}
 		public void HandleStorageInfo(PartyRosters.PartyRoster message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Wishes.MergeItems(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Wishes.MergeItems(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.OperateInfo);
 		}
 		public void HandleStorageUpdate(Chat2.ChatMessage message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Wishes.SetRecord(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Wishes.SetRecord(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.OperateMonthInfo);
 		}
 		public void HandleBattleSkillInfo(App.Positions.Position3 message) {
-			App.GameGlobals.abht().GetLocalPlayerState().Notices.SetSelectedIndex(message.GetPosY());
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Notices.SetSelectedIndex(message.GetPosY());
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abed);
 		}
 		public void HandleAssistantInfo(Guild.GuildRoster message) {
-			App.GameGlobals.abht().Assistant.ApplyUpdate(message);
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abea);
+			App.GameGlobals.GetInstance().Assistant.ApplyUpdate(message);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.AchievementInfo);
 		}
 		public void HandleRmbRefund(App.Messages.Sizes.SizeInfo message) {
 			Logging.DebugLog.LogWarning(message.Minor);
 			// The dialog is shown only for a positive amount. Confirming sends the refund request.
 			if (message.Minor > 0) {
-				apj.GuiManager gui = App.GameGlobals.abht().GetGuiManager();
-				string text = App.GameGlobals.abht().GetCurrentUserData().LocalizeFormat("yuanbaofanhuan-1", new object[] {
+				apj.GuiManager gui = App.GameGlobals.GetInstance().GetGuiManager();
+				string text = App.GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("yuanbaofanhuan-1", new object[] {
 							"rmb",
 							message.Minor
 						});
-				string confirmText = App.GameGlobals.abht().GetCurrentUserData().Translate("btn-shiyong", false);
-				string cancelText = App.GameGlobals.abht().GetCurrentUserData().Translate("renwu-quxiao", false);
+				string confirmText = App.GameGlobals.GetInstance().GetCurrentUserData().Translate("btn-shiyong", false);
+				string cancelText = App.GameGlobals.GetInstance().GetCurrentUserData().Translate("renwu-quxiao", false);
 				if (refundConfirmHandler == null) refundConfirmHandler = new System.Action(OnRefundConfirmed);
 				gui.OpenMessageBoxWithButtons(text, Game.MessageBox.MessageBox2.ButtonType.OKCancel, confirmText, cancelText, refundConfirmHandler, null, null);
 			}
 		}
 		public void HandleStaticInfo(App.Protocol.Profiles.ServerProfile message) {
-			App.GameGlobals.abht().GetPlatformManager().ReportSdkTag(message.GetLabel());
+			App.GameGlobals.GetInstance().GetPlatformManager().ReportSdkTag(message.GetLabel());
 		}
 		private static bool IsBaseLevelModifier(Game.Modifiers.Modifier modifier) {
 			return modifier.type == 6;
@@ -1694,8 +1694,8 @@ namespace App.Net.Handlers {
 					Game.Client.RequestSender.GetInstance().SendFriendsRequest(hosts);
 					this.requestFriends = true;
 				}
-				App.GameGlobals.abht().SocialAndWhisper.PlayerData = data;
-				App.GameGlobals.abht().GetUiManager().vok("friends:info", data);
+				App.GameGlobals.GetInstance().SocialAndWhisper.PlayerData = data;
+				App.GameGlobals.GetInstance().GetUiManager().vok("friends:info", data);
 			}
 		}
 	}

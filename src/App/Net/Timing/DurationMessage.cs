@@ -39,11 +39,6 @@ namespace App.Net.Timing
             return DurationSeconds();
         }
         
-        public float adns()
-        {
-            return DurationSeconds();
-        }
-        
         public float GetFloatValue()
         {
             return DurationSeconds();

@@ -39,7 +39,7 @@ namespace App.Panels.Pager
             Kind = titleRet.slot;
             var items = new ObservableList<TextLabel>();
             items.Add(new TextLabel(ColorPalette.DefaultColor + titleRet.description));
-            geb(ItemsProperty, items);
+            SetValue(ItemsProperty, items);
         }
     }
 }

@@ -30,23 +30,23 @@ namespace App.Partners.Items
 		public PartnerItem(PlayerProfile2 partner)
 		{
 			Partner = partner;
-			ItemRef<HeroData> item = GameGlobals.abht().GetDataManager().vjh().GetItem(Partner.partnerId);
-			geb(PartnerItem.Icon, item.Value.icon);
-			geb(PartnerItem.PartnerName, item.Value.name);
-			geb(PartnerItem.Type, ColorPalette.DefaultColor + item.Value.GetTitle());
-			geb(PartnerItem.Fame, GameGlobals.abht().GetCurrentUserData().Localize("fame") + ": " + item.Value.GetDef());
+			ItemRef<HeroData> item = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(Partner.partnerId);
+			SetValue(PartnerItem.Icon, item.Value.icon);
+			SetValue(PartnerItem.PartnerName, item.Value.name);
+			SetValue(PartnerItem.Type, ColorPalette.DefaultColor + item.Value.GetTitle());
+			SetValue(PartnerItem.Fame, GameGlobals.GetInstance().GetCurrentUserData().Localize("fame") + ": " + item.Value.GetDef());
 			if (partner.GetCurrency() == GameConstants2.qec)
 			{
-				geb(PartnerItem.Have, Visibility.Visible);
+				SetValue(PartnerItem.Have, Visibility.Visible);
 			}
 			else
 			{
-				geb(PartnerItem.Have, Visibility.Hidden);
-				geb(PartnerItem.Atlas, "Boss_Gray");
+				SetValue(PartnerItem.Have, Visibility.Hidden);
+				SetValue(PartnerItem.Atlas, "Boss_Gray");
 			}
-			if (GameGlobals.abht().GetLocalPlayerState().IsPartnerActive(partner.partnerId))
+			if (GameGlobals.GetInstance().GetLocalPlayerState().IsPartnerActive(partner.partnerId))
 			{
-				geb(PartnerItem.New, Visibility.Visible);
+				SetValue(PartnerItem.New, Visibility.Visible);
 			}
 		}
 
@@ -56,7 +56,7 @@ namespace App.Partners.Items
 		/// </summary>
 		public void HideNewBadge()
 		{
-			geb(PartnerItem.New, Visibility.Hidden);
+			SetValue(PartnerItem.New, Visibility.Hidden);
 		}
 
 		static PartnerItem()

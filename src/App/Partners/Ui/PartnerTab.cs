@@ -45,7 +45,7 @@ namespace App.Partners.Ui
 
         private void HidePlayerTab()
         {
-            var tab = GameGlobals.abht().GetGuiManager().GetPopup<PlayerPanel>();
+            var tab = GameGlobals.GetInstance().GetGuiManager().GetPopup<PlayerPanel>();
             // Both windows are released only when the player panel popup is open; otherwise this
             // tab stays open.
             if (tab != null)
@@ -58,21 +58,21 @@ namespace App.Partners.Ui
         void EnterEquip(StateButton btn)
         {
             EquipEnchantPanel.CharacterIdToSelect = (DataContext as PartnerFosterView).SelectedId;
-            GameGlobals.abht().GetGuiManager().OpenArmor();
+            GameGlobals.GetInstance().GetGuiManager().OpenArmor();
             HidePlayerTab();
         }
 
         void EnterSkill(StateButton btn)
         {
             SkillPanelController.PreviewSkillId = (DataContext as PartnerFosterView).SelectedId;
-            GameGlobals.abht().GetGuiManager().OpenSkill();
+            GameGlobals.GetInstance().GetGuiManager().OpenSkill();
             HidePlayerTab();
         }
 
         void EnterPartnerWarehouse(StateButton btn)
         {
             HidePlayerTab();
-            GameGlobals.abht().GetGuiManager().OpenPartnerWarehouse();
+            GameGlobals.GetInstance().GetGuiManager().OpenPartnerWarehouse();
         }
 
         void NormalFoster(StateButton btn)
@@ -84,9 +84,9 @@ namespace App.Partners.Ui
         {
             // Premium training needs enough VIP level; without it only a message box is shown and
             // no request is sent.
-            if (GameGlobals.abht().GetLocalPlayerState().vzy.IsSecondFlagSet() == false)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Progress.IsSecondFlagSet() == false)
             {
-                GameGlobals.abht().GetGuiManager().OpenMessageBox(GameGlobals.abht().GetCurrentUserData().Localize("vip-dengjibuzu-peiyang"), MessageBox2.ButtonType.OK, null, null, null);
+                GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetCurrentUserData().Localize("vip-dengjibuzu-peiyang"), MessageBox2.ButtonType.OK, null, null, null);
             }
             else
             {
@@ -141,12 +141,12 @@ namespace App.Partners.Ui
 
         void DissolvePartner(StateButton btn)
         {
-            var dataProxy = GameGlobals.abht().GetCurrentUserData();
+            var dataProxy = GameGlobals.GetInstance().GetCurrentUserData();
             var _context = (PartnerFosterView)DataContext;
-            var currentPartner = GameGlobals.abht().GetDataManager().vjh().GetItem(_context.SelectedId);
+            var currentPartner = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(_context.SelectedId);
 
             // Release happens only after OK in the confirmation; Cancel sends nothing.
-            GameGlobals.abht().GetGuiManager().OpenMessageBox(dataProxy.LocalizeFormat("confirm-discardpartner", new object[] { "petname", currentPartner.Value.name }), MessageBox2.ButtonType.OKCancel, () =>
+            GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(dataProxy.LocalizeFormat("confirm-discardpartner", new object[] { "petname", currentPartner.Value.name }), MessageBox2.ButtonType.OKCancel, () =>
             {
                 RequestSender.GetInstance().SendPartnerDisband(_context.SelectedId);
             }, null, null);
@@ -166,20 +166,20 @@ namespace App.Partners.Ui
         /// </summary>
         void OpenAttr(StateButton btn)
         {
-            GameGlobals.abht().TaskManager.aclw(ShowPlayerHorizontalTab(), 0);
+            GameGlobals.GetInstance().TaskManager.StartCoroutine(ShowPlayerHorizontalTab(), 0);
         }
 
         void CloseAttr(StateButton btn)
         {
-            GameGlobals.abht().TaskManager.aclw(HidePlayerHorizontalTab(), 0);
+            GameGlobals.GetInstance().TaskManager.StartCoroutine(HidePlayerHorizontalTab(), 0);
         }
 
         void OpenInherit(StateButton btn)
         {
-            GameGlobals.abht().GetGuiManager().OpenInheritance();
+            GameGlobals.GetInstance().GetGuiManager().OpenInheritance();
             // Unlike HidePlayerTab, this does not check for null, so the player panel popup must
             // be open here.
-            GameGlobals.abht().GetGuiManager().GetPopup<PlayerPanel>().Release();
+            GameGlobals.GetInstance().GetGuiManager().GetPopup<PlayerPanel>().Release();
             this.Release();
         }
 

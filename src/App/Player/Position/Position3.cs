@@ -33,11 +33,11 @@ namespace App.Player.Position {
         }
 
         public Position3() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public Position3(byte[] a) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             this.Deserialize(a);
         }

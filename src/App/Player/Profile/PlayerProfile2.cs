@@ -104,13 +104,13 @@ namespace App.Player.Profile {
         }
 
         public PlayerProfile2() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             this.skills = new List<App.Skills.Entries.SkillEntry>();
         }
 
         public PlayerProfile2(byte[] a) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             this.skills = new List<App.Skills.Entries.SkillEntry>();
             this.Deserialize(a);

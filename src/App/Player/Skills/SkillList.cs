@@ -64,13 +64,13 @@ namespace App.Player.Skills {
         }
 
         public SkillList() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             this.skills = new List<App.Skills.Entries.SkillEntry>();
         }
 
         public SkillList(byte[] a) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             this.skills = new List<App.Skills.Entries.SkillEntry>();
             this.Deserialize(a);

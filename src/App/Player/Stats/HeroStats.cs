@@ -42,11 +42,11 @@ namespace App.Player.Stats {
         }
 
         public HeroStats() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public HeroStats(byte[] a) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             this.Deserialize(a);
         }

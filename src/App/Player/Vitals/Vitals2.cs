@@ -43,11 +43,11 @@ namespace App.Player.Vitals {
         }
 
         public Vitals2() {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public Vitals2(byte[] a) {
-            Bootstrapper.Bootstrap3.atbt();
+            Bootstrapper.Bootstrap3.EnsureInitialized();
 
             this.Deserialize(a);
         }

@@ -70,12 +70,12 @@ namespace App.Protocol.Group
 
         /*初始化空白类型*/
         public GroupMessage() : base() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             members= new List<Profile3>();
         }
 
         public GroupMessage(byte[] data) : base() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.members = new List<Profile3>();
             Deserialize(data);
         }

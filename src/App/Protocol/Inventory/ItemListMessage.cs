@@ -64,12 +64,12 @@ namespace App.Protocol.Inventory
 
         /*初始化空白类型*/
         public ItemListMessage() : base() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             items= new List<ScoreEntry>();
         }
 
         public ItemListMessage(byte[] data) : base() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.items = new List<ScoreEntry>();
             Deserialize(data);
         }

@@ -35,11 +35,11 @@ namespace App.Protocol.Profile
 
         /*初始化空白类型*/
         public PlayerMessage() : base() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public PlayerMessage(byte[] data) : base() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize(data);
         }
 

@@ -79,12 +79,12 @@ namespace App.Protocol.Room
 
         /*初始化空白类型*/
         public RoomListMessage() : base() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             rooms= new List<SizeMessage>();
         }
 
         public RoomListMessage(byte[] data) : base() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             this.rooms = new List<SizeMessage>();
             Deserialize(data);
         }

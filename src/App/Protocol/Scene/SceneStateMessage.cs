@@ -59,11 +59,11 @@ namespace App.Protocol.Scene
 
         /*初始化空白类型*/
         public SceneStateMessage() : base() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
         }
 
         public SceneStateMessage(byte[] data) : base() {
-            global::Bootstrapper.Bootstrap3.atbt();
+            global::Bootstrapper.Bootstrap3.EnsureInitialized();
             Deserialize(data);
         }
 

@@ -97,7 +97,7 @@ namespace App.Quests.Manager
                         // itself counts as high level.
                         oneChatrQuestData.IsHighLevel = oneChatrQuestData.QuestId >= YellowQuestLimit;
                         oneChatrQuestData.State = ToQuestState(responseData.GetItems()[i].state);                        //任务显示状态
-                        oneChatrQuestData.Config = GameGlobals.abht().GetDataManager().vil().GetItem(responseData.GetItems()[i].GetId());                          //任务道具相关
+                        oneChatrQuestData.Config = GameGlobals.GetInstance().GetDataManager().Mission().GetItem(responseData.GetItems()[i].GetId());                          //任务道具相关
                         oneChatrQuestData.AcceptTargetId = oneChatrQuestData.Config.Value.GetPower();
                         oneChatrQuestData.CompleteTargetId = oneChatrQuestData.Config.Value.GetCost();
                         oneChatrQuestData.Type = this.ToQuestType(oneChatrQuestData.Config.Value.GetKind());
@@ -134,7 +134,7 @@ namespace App.Quests.Manager
 
                     if (oneChatrQuestData.State == QuestStateEnum.CAN_COMPLETE)
                     {
-                        GameGlobals.abht().GetCutsceneManager().PlayQuestCutscene(oneChatrQuestData.QuestId);
+                        GameGlobals.GetInstance().GetCutsceneManager().PlayQuestCutscene(oneChatrQuestData.QuestId);
                     }
 
                 }
@@ -249,7 +249,7 @@ namespace App.Quests.Manager
         public bool IsCurrentQuestReady()
         {
             QuestEntry tempInfo = GetCurrentQuest();
-            if (tempInfo == null || GameGlobals.abht().GetDataManager().vil().GetItem(tempInfo.QuestId).Value.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().zxp)
+            if (tempInfo == null || GameGlobals.GetInstance().GetDataManager().Mission().GetItem(tempInfo.QuestId).Value.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Defence)
             {
                 for (int i = 0; i < QuestBook.Quests.Count; i++)
                 {
@@ -276,8 +276,8 @@ namespace App.Quests.Manager
                 }
             }
 
-            MissionRecord tempQuestTable = GameGlobals.abht().GetDataManager().vil().GetItem(tempInfo.QuestId).Value;
-            if (tempQuestTable.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().zxp)
+            MissionRecord tempQuestTable = GameGlobals.GetInstance().GetDataManager().Mission().GetItem(tempInfo.QuestId).Value;
+            if (tempQuestTable.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Defence)
             {
                 return false;
             }
@@ -305,8 +305,8 @@ namespace App.Quests.Manager
                 QuestEntry oneQuest = QuestBook.Quests[i];
                 if (!displayQuestDic.ContainsKey(oneQuest.ActiveTargetId()))
                 {
-                    ActorController acceptNpc = GameGlobals.abht().GetActorManager().abrv(oneQuest.AcceptTargetId);
-                    ActorController deliverNpc = GameGlobals.abht().GetActorManager().abrv(oneQuest.CompleteTargetId);
+                    ActorController acceptNpc = GameGlobals.GetInstance().GetActorManager().FindActor(oneQuest.AcceptTargetId);
+                    ActorController deliverNpc = GameGlobals.GetInstance().GetActorManager().FindActor(oneQuest.CompleteTargetId);
 
                     switch (oneQuest.State)
                     {
@@ -346,7 +346,7 @@ namespace App.Quests.Manager
                                     {
                                         // A yellow quest the player is not yet levelled for shows
                                         // the grey offer icon instead of the yellow one.
-                                        if (oneQuest.Config.Value.GetScore() <= GameGlobals.GetMainPlayer().GetActorInfo().zxp)
+                                        if (oneQuest.Config.Value.GetScore() <= GameGlobals.GetMainPlayer().GetActorInfo().Defence)
                                         {
                                             acceptNpc.SetEffect("Comm_YellowTask");
                                         }
@@ -406,7 +406,7 @@ namespace App.Quests.Manager
             }
 
             QuestEntry tempQuest = GetCurrentQuest();
-            if (tempQuest == null || GameGlobals.abht().GetDataManager().vil().GetItem(tempQuest.QuestId).Value.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().zxp)
+            if (tempQuest == null || GameGlobals.GetInstance().GetDataManager().Mission().GetItem(tempQuest.QuestId).Value.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Defence)
             {
                 if (PinnedQuest != null)
                 {
@@ -416,7 +416,7 @@ namespace App.Quests.Manager
 
             ActionMessage tempData = new ActionMessage();
             tempData.Entry = tempQuest;
-            EventBus.Broadcast(MessageKeys.aaze, tempData);
+            EventBus.Broadcast(MessageKeys.FindPath, tempData);
         }
 
         /// <summary>
@@ -432,18 +432,6 @@ namespace App.Quests.Manager
 
             this.QuestBook.Quests.Sort(this.CompareByPriority);
             return QuestBook.Quests[0];
-        }
-
-        // Members of this class under the names other files call them by (the short names follow
-        // the declaration order).
-        public int wgj
-        {
-            get { return YellowQuestLimit; }
-        }
-
-        public int wgl
-        {
-            get { return CrayQuestLimit; }
         }
 
         public QuestEntry GetCurrentStartQuestNode()
@@ -462,7 +450,7 @@ namespace App.Quests.Manager
             int npcId = 0;
             bool isDistanceAccept = true;
 
-            if (tQuestState == null || GameGlobals.abht().GetDataManager().vil().GetItem(tQuestState.QuestId).Value.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().zxp)
+            if (tQuestState == null || GameGlobals.GetInstance().GetDataManager().Mission().GetItem(tQuestState.QuestId).Value.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Defence)
             {
                 for (int i = 0; i < QuestBook.Quests.Count; i++)
                 {
@@ -501,19 +489,19 @@ namespace App.Quests.Manager
 
             if (isDistanceAccept)
             {
-                MissionRecord tempQuestTable = GameGlobals.abht().GetDataManager().vil().GetItem(tQuestState.QuestId).Value;
-                if (tempQuestTable.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().zxp)
+                MissionRecord tempQuestTable = GameGlobals.GetInstance().GetDataManager().Mission().GetItem(tQuestState.QuestId).Value;
+                if (tempQuestTable.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Defence)
                 {
                     // Returned when the player is below the quest's required score.
                     return "heibaitouxiang";
                 }
 
-                ItemRef<NpcData> tNpcInfo = GameGlobals.abht().GetDataManager().vih().GetItem(npcId);
+                ItemRef<NpcData> tNpcInfo = GameGlobals.GetInstance().GetDataManager().NpcTalk().GetItem(npcId);
                 bubbleRes = tNpcInfo.Value.GetDialogue();
             }
             else
             {
-                ItemRef<SceneEntry> extNpcInfo = GameGlobals.abht().GetDataManager().vjf().GetItem(npcId);
+                ItemRef<SceneEntry> extNpcInfo = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(npcId);
                 bubbleRes = extNpcInfo.Value.GetHintText();
             }
 
@@ -533,10 +521,10 @@ namespace App.Quests.Manager
                 yield return null;
             }
 
-            LocalPlayerController showDialog = GameGlobals.abht().GetLocalPlayerController();
+            LocalPlayerController showDialog = GameGlobals.GetInstance().GetLocalPlayerController();
             if (showDialog.pendingNpcId != 0)
             {
-                ActorController npcCell = GameGlobals.abht().GetActorManager().abrv(showDialog.pendingNpcId);
+                ActorController npcCell = GameGlobals.GetInstance().GetActorManager().FindActor(showDialog.pendingNpcId);
                 if (npcCell != null)
                 {
                     showDialog.MoveTo(npcCell.GetTransform().transform.position, null);
@@ -588,7 +576,7 @@ namespace App.Quests.Manager
             {
                 if (QuestBook.Quests[i].QuestId == questId)
                 {
-                    oldPanelNpcInfo = GameGlobals.abht().GetActorManager().abrv(QuestBook.Quests[i].ActiveTargetId());
+                    oldPanelNpcInfo = GameGlobals.GetInstance().GetActorManager().FindActor(QuestBook.Quests[i].ActiveTargetId());
                     if (oldPanelNpcInfo != null)
                     {
                         oldPanelNpcInfo.SetEffect("");
@@ -712,11 +700,11 @@ namespace App.Quests.Manager
                 return;
             }
 
-            var tIntro = GameGlobals.abht().GetGameFlow();
+            var tIntro = GameGlobals.GetInstance().GetGameFlow();
             x.Game.Spawner tSpawner = tIntro.GetMainSpawner();
 
             int curSceneId = tIntro.GetCurrentSceneId();
-            var map = GameGlobals.abht().GetDataManager().vih().uvx(curSceneId);
+            var map = GameGlobals.GetInstance().GetDataManager().NpcTalk().GetByTown(curSceneId);
             ActorController tempNpcCell;
             // Slot positions are 2D. The y component becomes world z at height 0.
             Vector2 tmpPos = Vector2.zero; //新加Npc节点的位置
@@ -730,7 +718,7 @@ namespace App.Quests.Manager
                     tSpawner.GetSlotTransform(clientNpcInfo.Value.Slot, out tmpPos, out tmpYaw);
                     Quaternion tmpRotation = Quaternion.Euler(0, tmpYaw, 0);
 
-                    tempNpcCell = GameGlobals.abht().GetActorManager().CreateIdleNpc(clientNpcInfo.ID, clientNpcInfo.Value.GetTitle());
+                    tempNpcCell = GameGlobals.GetInstance().GetActorManager().CreateIdleNpc(clientNpcInfo.ID, clientNpcInfo.Value.GetTitle());
                     tempNpcCell.GetActorInfo().Name = clientNpcInfo.Value.Name;
                     Vector3 tmpPosition = new Vector3(tmpPos.x, 0, tmpPos.y);
                     tempNpcCell.SetPosition(tmpPosition);
@@ -767,7 +755,7 @@ namespace App.Quests.Manager
                                 {
                                     if (taskInfo.QuestId < YellowQuestLimit)
                                     {
-                                        if (taskInfo.Config.Value.GetScore() <= GameGlobals.GetMainPlayer().GetActorInfo().zxp)
+                                        if (taskInfo.Config.Value.GetScore() <= GameGlobals.GetMainPlayer().GetActorInfo().Defence)
                                         {
                                             tempNpcCell.SetEffect("Comm_YellowTask");
                                         }

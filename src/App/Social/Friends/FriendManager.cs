@@ -24,10 +24,10 @@ namespace App.Social.Friends
         /// </summary>
         public void RegisterListeners()
         {
-            this.chatNode.SubscribeDefault(MessageKeys.abah, this.OnFriendList);
-            this.chatPoolNode.SubscribeDefault(MessageKeys.abai, this.OnRecommendList);
-            this.greetWorldChatRespond.SubscribeDefault(MessageKeys.abaj, this.OnChatSend);
-            this.pushWorldChatRespond.SubscribeDefault(MessageKeys.abam, this.OnBlacklist);
+            this.chatNode.SubscribeDefault(MessageKeys.GamList, this.OnFriendList);
+            this.chatPoolNode.SubscribeDefault(MessageKeys.OfflineChatNew, this.OnRecommendList);
+            this.greetWorldChatRespond.SubscribeDefault(MessageKeys.ChatInfo, this.OnChatSend);
+            this.pushWorldChatRespond.SubscribeDefault(MessageKeys.RecommendFriend, this.OnBlacklist);
             this.hornChatRespond.SubscribeDefault(MessageKeys.FriendInfo, this.OnFriendsSync);
         }
 
@@ -70,20 +70,20 @@ namespace App.Social.Friends
                     // A place that is a larger number than the stored one is saved. A smaller
                     // number leaves the stored value as it is and only calls the GUI manager.
                     int ranking = -1;
-                    bool ret = GameGlobals.abht().GetLocalPlayerState().wbr(11111, out ranking);
+                    bool ret = GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(11111, out ranking);
                     if (!ret)
                     {
-                        GameGlobals.abht().GetLocalPlayerState().wbq(11111, (i+1), true);
+                        GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(11111, (i+1), true);
                     }
                     else
                     {
                         if ((i+1) > ranking)
                         {
-                            GameGlobals.abht().GetLocalPlayerState().wbq(11111, (i + 1), true);
+                            GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(11111, (i + 1), true);
                         }
                         else if ((i + 1) < ranking)
                         {
-                            GameGlobals.abht().GetGuiManager().acuu();
+                            GameGlobals.GetInstance().GetGuiManager().OpenRankUp();
                         }
                     }
                   
@@ -119,7 +119,7 @@ namespace App.Social.Friends
         {
             BlacklistMessage requestNode = a as BlacklistMessage;
             BlackList2 = requestNode.BlacklistData.GetItems();
-            EventBus.BroadcastEmpty(MessageKeys.aban);
+            EventBus.BroadcastEmpty(MessageKeys.RefreshRecommendFriend);
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace App.Social.Friends
             if (ChatMessage.GetCode() == (int)ChatType.Chat_Private)
             {
                 FriendsPanel.SelectedUid = ChatMessage.GetRank();
-                ChatRecord info = new ChatRecord(ChatMessage.GetCode(),ChatMessage.GetRank(), GameGlobals.abht().GetActorManager().MainPlayer.GetActorInfo().zxl, ChatMessage.Name, ChatMessage.GetTitle(),GameGlobals.abht().GetLocalLogic().abko());
+                ChatRecord info = new ChatRecord(ChatMessage.GetCode(),ChatMessage.GetRank(), GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level, ChatMessage.Name, ChatMessage.GetTitle(),GameGlobals.GetInstance().GetLocalLogic().abko());
                 if (this.UnreadCounts.ContainsKey(ChatMessage.GetRank()))
                 {
                     this.UnreadCounts[ChatMessage.GetRank()] += 1;
@@ -150,7 +150,7 @@ namespace App.Social.Friends
             }
             else
             {
-                 ChatRecord info = new ChatRecord(ChatMessage.GetCode(), ChatMessage.GetRank(), -1, ChatMessage.Name, ChatMessage.GetTitle(),GameGlobals.abht().GetLocalLogic().abko());
+                 ChatRecord info = new ChatRecord(ChatMessage.GetCode(), ChatMessage.GetRank(), -1, ChatMessage.Name, ChatMessage.GetTitle(),GameGlobals.GetInstance().GetLocalLogic().abko());
                 ChatRecords.Add(info);
             }
             
@@ -160,12 +160,12 @@ namespace App.Social.Friends
                 ChatRecords.RemoveRange(0, ChatRecords.Count - 100);
             }
 
-            EventBus.BroadcastEmpty(MessageKeys.abak);
-            EventBus.BroadcastEmpty(MessageKeys.abar);
+            EventBus.BroadcastEmpty(MessageKeys.ChatNew);
+            EventBus.BroadcastEmpty(MessageKeys.ChatTipInfo);
 
             if (ChatMessage.GetCode() == (int)ChatType.Chat_Announce)
             {
-                GameGlobals.abht().GetGuiManager().acvu(this.ChatMessage.GetTitle());
+                GameGlobals.GetInstance().GetGuiManager().ShowMailNotice(this.ChatMessage.GetTitle());
             }
         }
 
@@ -219,7 +219,7 @@ namespace App.Social.Friends
             }
 
             //发个消息给界面，让界面知道....
-            EventBus.BroadcastEmpty(MessageKeys.abal);
+            EventBus.BroadcastEmpty(MessageKeys.GamListChange);
         }
 
         /// <summary>
@@ -264,7 +264,7 @@ namespace App.Social.Friends
                             if (string.Equals(PlayerData.Primary.Port, SortedFriends[j].GetTitle()))
                             {
                                 int ranking = -1;
-                                bool ret = GameGlobals.abht().GetLocalPlayerState().wbr(11111, out ranking);
+                                bool ret = GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(11111, out ranking);
                                 if (ret)
                                 {
                                     break;

@@ -35,15 +35,15 @@ namespace App.Sound.Models
         public SoundSettingsViewModel()
         {
             // 设置音乐
-            this.bgmValue = GameGlobals.abht().GetInteractionManager().GetBgmVolume();
-            this.voiceValue = GameGlobals.abht().GetInteractionManager().GetSeVolume();
+            this.bgmValue = GameGlobals.GetInstance().GetInteractionManager().GetBgmVolume();
+            this.voiceValue = GameGlobals.GetInstance().GetInteractionManager().GetSeVolume();
             DebugLog.LogInfo("bgm: " + this.bgmValue + "  se: " + this.voiceValue);
             this.SetValue(SoundValueProperty, this.bgmValue);
             this.SetValue(SoundEffectValueProperty, this.voiceValue);
             this.RefreshSoundNames();
             // Option 2005 is read into value; a non-zero value shows as checked, and zero shows as
             // unchecked.
-            bool flag = GameGlobals.abht().GetLocalPlayerState().wbr(2005, out this.value);
+            bool flag = GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(2005, out this.value);
             Debug.LogError("DCbo=" + flag);
             Debug.LogError("DCvalue=" + this.value);
             if (this.value != 0)
@@ -61,7 +61,7 @@ namespace App.Sound.Models
         /// </summary>
         public void Dispose()
         {
-            GameGlobals.abht().GetInteractionManager().SaveVolumes();
+            GameGlobals.GetInstance().GetInteractionManager().SaveVolumes();
         }
 
 
@@ -70,9 +70,9 @@ namespace App.Sound.Models
         /// </summary>
         public void LoadSoundNames()
         {
-            string Music = GameGlobals.abht().GetDataManager().vje().vcj("xitongshezhi-yinyue");
+            string Music = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("xitongshezhi-yinyue");
             this.SetValue(SoundTextProperty, Music);
-            string Sound = GameGlobals.abht().GetDataManager().vje().vcj("xitongshezhi-yinxiao");
+            string Sound = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("xitongshezhi-yinxiao");
             this.SetValue(SoundEffectTextProperty, Sound);
         }
 
@@ -90,7 +90,7 @@ namespace App.Sound.Models
                 if (newValue != null)
                 {
                     float num = (float)newValue;
-                    GameGlobals.abht().GetInteractionManager().SetBgmVolume(num);
+                    GameGlobals.GetInstance().GetInteractionManager().SetBgmVolume(num);
                 }
             }
             else
@@ -100,7 +100,7 @@ namespace App.Sound.Models
                     if (newValue != null)
                     {
                         float num2 = (float)newValue;
-                        GameGlobals.abht().GetInteractionManager().SetSeVolume(num2);
+                        GameGlobals.GetInstance().GetInteractionManager().SetSeVolume(num2);
                     }
                 }
                 else if (property == IsCheckProperty)
@@ -111,11 +111,11 @@ namespace App.Sound.Models
                         {
                             // The option is stored as 1 or 0 under key 2005, matching how the
                             // constructor reads it back.
-                            GameGlobals.abht().GetLocalPlayerState().wbq(2005, 1, true);
+                            GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(2005, 1, true);
                         }
                         else
                         {
-                            GameGlobals.abht().GetLocalPlayerState().wbq(2005, 0, true);
+                            GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(2005, 0, true);
                         }
                     }
                 }

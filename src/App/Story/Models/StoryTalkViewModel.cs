@@ -19,7 +19,7 @@ namespace App.Story.Models
         public StoryTalkViewModel()
         {
             // The continue label gets the yellow colour prefix before the localized text.
-            this.SetValue(ContinueLableProperty, ColorPalette.YellowColor + GameGlobals.abht().GetDataManager().vje().vco("juqing-duihuajixu", false));
+            this.SetValue(ContinueLableProperty, ColorPalette.YellowColor + GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("juqing-duihuajixu", false));
         }
 
         public string PlayerName

@@ -12,7 +12,7 @@ namespace App.Tables.Descriptions
         protected override ItemRef<FunctionUnlockInfo> CreateDataItem(FunctionUnlockInfo refItem)
         {
             ItemRef<FunctionUnlockInfo> dataItem = new ItemRef<FunctionUnlockInfo>(refItem);
-            dataItem.Value.des = GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.des, false);
+            dataItem.Value.des = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.des, false);
             return dataItem;
         }
     }

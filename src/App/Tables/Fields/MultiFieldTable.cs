@@ -12,14 +12,14 @@ namespace App.Tables.Fields
         protected override ItemRef<MissionRecord> CreateDataItem(MissionRecord refItem)
         {
             ItemRef<MissionRecord> dataItem = new ItemRef<MissionRecord>(refItem);
-            dataItem.Value.SetTitle(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetTitle(), false));
-            dataItem.Value.SetSubtitle(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetSubtitle(), false));
-            dataItem.Value.SetGoal(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetGoal(), false));
-            dataItem.Value.SetHint(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetHint(), false));
-            dataItem.Value.SetNotes(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetNotes(), false));
-            dataItem.Value.SetTag(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetTag(), false));
-            dataItem.Value.SetPath(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetPath(), false));
-            dataItem.Value.SetUrl(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetUrl(), false));
+            dataItem.Value.SetTitle(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetTitle(), false));
+            dataItem.Value.SetSubtitle(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetSubtitle(), false));
+            dataItem.Value.SetGoal(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetGoal(), false));
+            dataItem.Value.SetHint(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetHint(), false));
+            dataItem.Value.SetNotes(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetNotes(), false));
+            dataItem.Value.SetTag(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetTag(), false));
+            dataItem.Value.SetPath(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetPath(), false));
+            dataItem.Value.SetUrl(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetUrl(), false));
             return dataItem;
         }
     }

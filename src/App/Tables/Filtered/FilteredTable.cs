@@ -21,7 +21,7 @@ namespace App.Tables.Filtered
         protected override ItemRef<ItemInfo> CreateDataItem(ItemInfo refItem)
         {
             ItemRef<ItemInfo> dataItem = new ItemRef<ItemInfo>(refItem);
-            dataItem.Value.name = GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.name, false);
+            dataItem.Value.name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.name, false);
             return dataItem;
         }
 

@@ -12,13 +12,13 @@ namespace App.Tables.FullText
         protected override ItemRef<ItemRecord> CreateDataItem(ItemRecord refItem)
         {
             ItemRef<ItemRecord> dataItem = new ItemRef<ItemRecord>(refItem);
-            dataItem.Value.des = GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.des, false);
-            dataItem.Value.SetFlavor(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetFlavor(), false));
-            dataItem.Value.SetSound(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetSound(), false));
-            dataItem.Value.SetTooltip(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetTooltip(), false));
-            dataItem.Value.SetRarity(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetRarity(), false));
-            dataItem.Value.SetTag(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetTag(), false));
-            dataItem.Value.SetScript(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetScript(), false));
+            dataItem.Value.des = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.des, false);
+            dataItem.Value.SetFlavor(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetFlavor(), false));
+            dataItem.Value.SetSound(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetSound(), false));
+            dataItem.Value.SetTooltip(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetTooltip(), false));
+            dataItem.Value.SetRarity(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetRarity(), false));
+            dataItem.Value.SetTag(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetTag(), false));
+            dataItem.Value.SetScript(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetScript(), false));
             return dataItem;
         }
     }

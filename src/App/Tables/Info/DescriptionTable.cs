@@ -12,7 +12,7 @@ namespace App.Tables.Info
         protected override ItemRef<WeaponData> CreateDataItem(WeaponData refItem)
         {
             ItemRef<WeaponData> dataItem = new ItemRef<WeaponData>(refItem);
-            dataItem.Value.description = GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.description, false);
+            dataItem.Value.description = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.description, false);
             return dataItem;
         }
     }

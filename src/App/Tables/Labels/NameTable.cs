@@ -12,7 +12,7 @@ namespace App.Tables.Labels
         protected override ItemRef<EquipmentItem> CreateDataItem(EquipmentItem refItem)
         {
             ItemRef<EquipmentItem> dataItem = new ItemRef<EquipmentItem>(refItem);
-            dataItem.Value.Name = GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.Name.ToString(), false);
+            dataItem.Value.Name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.Name.ToString(), false);
             return dataItem;
         }
     }

@@ -62,7 +62,7 @@ namespace App.Tables.LevelGroups
             {
                 Value =
                 {
-                    Description = GameGlobals.abht().GetCurrentUserData().vco(refItem.Description, true)
+                    Description = GameGlobals.GetInstance().GetCurrentUserData().Translate(refItem.Description, true)
                 }
             };
         }

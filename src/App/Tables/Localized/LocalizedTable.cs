@@ -13,7 +13,7 @@ namespace App.Tables.Localized
         {
             ItemRef<Character> dataItem = new ItemRef<Character>(refItem);
             // The title is overwritten in place on the row object.
-            dataItem.Value.SetTitle(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetTitle(), false));
+            dataItem.Value.SetTitle(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetTitle(), false));
             return dataItem;
         }
     }

@@ -9,17 +9,12 @@ namespace App.Tables.Lookup
     /// </summary>
     public class LocalizedLookupTable : DataTable<ItemRecord>
     {
-        // This method under the short name its callers use.
-        public ItemRecord uxb(int key)
-        {
-            return FindByKeyOne(key);
-        }
 
         protected override ItemRef<ItemRecord> CreateDataItem(ItemRecord refItem)
         {
             ItemRef<ItemRecord> dataItem = new ItemRef<ItemRecord>(refItem);
-            dataItem.Value.name = GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.name, false);
-            dataItem.Value.des = GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.des, true);
+            dataItem.Value.name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.name, false);
+            dataItem.Value.des = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.des, true);
             return dataItem;
         }
 

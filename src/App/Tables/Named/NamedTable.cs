@@ -12,7 +12,7 @@ namespace App.Tables.Named
         protected override ItemRef<UnitData> CreateDataItem(UnitData refItem)
         {
             ItemRef<UnitData> dataItem = new ItemRef<UnitData>(refItem);
-            dataItem.Value.Name = GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.Name, false);
+            dataItem.Value.Name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.Name, false);
             return dataItem;
         }
     }

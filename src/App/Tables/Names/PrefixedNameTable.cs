@@ -15,8 +15,8 @@ namespace App.Tables.Names
             ItemRef<HeroData> dataItem = new ItemRef<HeroData>(refItem);
             // The colour string comes before the translated name, so the stored name is no longer
             // the plain text.
-            dataItem.Value.name = ColorPalette.GetLevelColor(dataItem.Value.GetWisdom()) + GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.name, false);
-            dataItem.Value.SetTitle(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetTitle(), false));
+            dataItem.Value.name = ColorPalette.GetLevelColor(dataItem.Value.GetWisdom()) + GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.name, false);
+            dataItem.Value.SetTitle(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetTitle(), false));
             return dataItem;
         }
     }

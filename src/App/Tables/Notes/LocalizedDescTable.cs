@@ -12,7 +12,7 @@ namespace App.Tables.Notes
         protected override ItemRef<DescriptionData> CreateDataItem(DescriptionData refItem)
         {
             ItemRef<DescriptionData> dataItem = new ItemRef<DescriptionData>(refItem);
-            dataItem.Value.des = GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.des, false);
+            dataItem.Value.des = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.des, false);
             return dataItem;
         }
     }

@@ -11,16 +11,11 @@ namespace App.Tables.Sorted
     /// </summary>
     public class SortedTable : DataTable<WalletInfo>
     {
-        // This method under the short name its callers use.
-        public List<WalletInfo> uxt()
-        {
-            return GetAllSorted();
-        }
 
         protected override ItemRef<WalletInfo> CreateDataItem(WalletInfo refItem)
         {
             ItemRef<WalletInfo> dataItem = new ItemRef<WalletInfo>(refItem);
-            dataItem.Value.name = GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.name, false);
+            dataItem.Value.name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.name, false);
             return dataItem;
         }
 

@@ -12,16 +12,11 @@ namespace App.Tables.Suits
     /// </summary>
     public class SuitTable : DataTable<EquipmentTemplate>
     {
-        // This method under the short name its callers use.
-        public List<EquipmentTemplate> uxp(int suitId)
-        {
-            return GetBodySuits(suitId);
-        }
 
         protected override ItemRef<EquipmentTemplate> CreateDataItem(EquipmentTemplate refItem)
         {
             ItemRef<EquipmentTemplate> dataItem = new ItemRef<EquipmentTemplate>(refItem);
-            dataItem.Value.Name = GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.Name, false);
+            dataItem.Value.Name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.Name, false);
             return dataItem;
         }
 

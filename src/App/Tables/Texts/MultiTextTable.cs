@@ -12,12 +12,12 @@ namespace App.Tables.Texts
         protected override ItemRef<Achievement> CreateDataItem(Achievement refItem)
         {
             ItemRef<Achievement> dataItem = new ItemRef<Achievement>(refItem);
-            dataItem.Value.SetTitle(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetTitle(), false));
-            dataItem.Value.SetExtraText1(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetExtraText1(), false));
-            dataItem.Value.SetExtraText2(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetExtraText2(), false));
-            dataItem.Value.SetExtraText4(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetExtraText4(), false));
-            dataItem.Value.SetExtraText5(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetExtraText5(), false));
-            dataItem.Value.SetExtraText7(GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.GetExtraText7(), false));
+            dataItem.Value.SetTitle(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetTitle(), false));
+            dataItem.Value.SetExtraText1(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetExtraText1(), false));
+            dataItem.Value.SetExtraText2(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetExtraText2(), false));
+            dataItem.Value.SetExtraText4(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetExtraText4(), false));
+            dataItem.Value.SetExtraText5(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetExtraText5(), false));
+            dataItem.Value.SetExtraText7(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.GetExtraText7(), false));
             return dataItem;
         }
     }

@@ -25,22 +25,11 @@ namespace App.Tables.Towns
             return GetTownInstances(townId, instanceType);
         }
 
-        // These methods under the short names their callers use.
-        public List<ItemRef<SceneEntry>> uwx(int townId, GameConstants2.InstanceType instanceType)
-        {
-            return GetTownInstances(townId, instanceType);
-        }
-
-        public List<ItemRef<SceneEntry>> uwy(int groupId, GameConstants2.InstanceType instanceType)
-        {
-            return GetAllTownInstances(groupId, instanceType);
-        }
-
         protected override ItemRef<SceneEntry> CreateDataItem(SceneEntry refItem)
         {
             ItemRef<SceneEntry> dataItem = new ItemRef<SceneEntry>(refItem);
             // The name is replaced in place, so this must run only once per row.
-            dataItem.Value.name = GameGlobals.abht().GetDataManager().vje().vco(dataItem.Value.name, false);
+            dataItem.Value.name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.name, false);
             return dataItem;
         }
 
@@ -65,7 +54,7 @@ namespace App.Tables.Towns
         public List<ItemRef<SceneEntry>> GetAllTownInstances(int groupId, GameConstants2.InstanceType instanceType)
         {
             List<ItemRef<SceneEntry>> list = new List<ItemRef<SceneEntry>>();
-            List<SceneInfo> list2 = GameGlobals.abht().GetDataManager().vir().GetStagesForGroup(groupId);
+            List<SceneInfo> list2 = GameGlobals.GetInstance().GetDataManager().Town().GetStagesForGroup(groupId);
             foreach (SceneInfo current in list2)
             {
                 // Each stage's EntryId is used as the town id for the filter.

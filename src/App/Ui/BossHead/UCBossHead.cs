@@ -18,11 +18,11 @@ namespace App.Ui.BossHead
 		{
 			get
 			{
-				return (string)gec(UCBossHead.SpriteNameKey);
+				return (string)GetValue(UCBossHead.SpriteNameKey);
 			}
 			set
 			{
-				geb(UCBossHead.SpriteNameKey, value);
+				SetValue(UCBossHead.SpriteNameKey, value);
 			}
 		}
 

@@ -91,14 +91,14 @@ namespace App.Widgets.Radio
 
         public string GroupName
         {
-            set => geb(GroupNameProperty, value);
-            get => (string)gec(GroupNameProperty);
+            set => SetValue(GroupNameProperty, value);
+            get => (string)GetValue(GroupNameProperty);
         }
 
         public bool Checked
         {
-            set => geb(CheckedProperty, value);
-            get => (bool)gec(CheckedProperty);
+            set => SetValue(CheckedProperty, value);
+            get => (bool)GetValue(CheckedProperty);
         }
         private eo.IElementCollection _group;
 
@@ -106,12 +106,12 @@ namespace App.Widgets.Radio
         {
             add
             {
-                this.gdw(RadioButton.ClickEvent, value);
+                this.AddEventHandler(RadioButton.ClickEvent, value);
                 return;
             }
             remove
             {
-                this.gdx(RadioButton.ClickEvent, value);
+                this.RemoveEventHandler(RadioButton.ClickEvent, value);
                 return;
             }
         }
@@ -121,7 +121,7 @@ namespace App.Widgets.Radio
             // Throws if no RadioButtonGroup ancestor exists, because _findParent then returns
             // null.
             _findParent().Check(this);
-            gdy(RadioButton.ClickEvent, new object[]
+            RaiseEvent(RadioButton.ClickEvent, new object[]
             {
                 this
             });

@@ -36,12 +36,12 @@ namespace App.Wire.Batch
   	public void AddItem(App.Wire.Tally.Tally2 value) { _Items.Add(value); _save_flag = 0; }
   	public Batch2()
   	{
-  		Bootstrapper.Bootstrap3.atbt();
+  		Bootstrapper.Bootstrap3.EnsureInitialized();
   			_Items = new List<App.Wire.Tally.Tally2>();
   	}
   	public Batch2(byte[] data)
   	{
-  		Bootstrapper.Bootstrap3.atbt();
+  		Bootstrapper.Bootstrap3.EnsureInitialized();
   			_Items = new List<App.Wire.Tally.Tally2>();
   		MergeFrom(data);
   	}

@@ -39,11 +39,11 @@ namespace App.Wire.Contact
   	}
   	public Contact2()
   	{
-  		Bootstrapper.Bootstrap3.atbt();
+  		Bootstrapper.Bootstrap3.EnsureInitialized();
   	}
   	public Contact2(byte[] data)
   	{
-  		Bootstrapper.Bootstrap3.atbt();
+  		Bootstrapper.Bootstrap3.EnsureInitialized();
   		MergeFrom(data);
   	}
   	public int ComputeSize()

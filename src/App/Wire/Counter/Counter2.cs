@@ -20,11 +20,11 @@ namespace App.Wire.Counter
   	public int value { get {return _value; } set { _value = value; _save_flag = 0; } }
   	public Counter2()
   	{
-  		Bootstrapper.Bootstrap3.atbt();
+  		Bootstrapper.Bootstrap3.EnsureInitialized();
   	}
   	public Counter2(byte[] data)
   	{
-  		Bootstrapper.Bootstrap3.atbt();
+  		Bootstrapper.Bootstrap3.EnsureInitialized();
   		MergeFrom(data);
   	}
   	public int ComputeSize()

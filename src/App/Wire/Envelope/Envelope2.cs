@@ -49,11 +49,11 @@ namespace App.Wire.Envelope
   	}
   	public Envelope2()
   	{
-  		Bootstrapper.Bootstrap3.atbt();
+  		Bootstrapper.Bootstrap3.EnsureInitialized();
   	}
   	public Envelope2(byte[] data)
   	{
-  		Bootstrapper.Bootstrap3.atbt();
+  		Bootstrapper.Bootstrap3.EnsureInitialized();
   		MergeFrom(data);
   	}
   	public int ComputeSize()

@@ -71,11 +71,11 @@ namespace App.Wire.Header
   	}
   	public Header2()
   	{
-  		Bootstrapper.Bootstrap3.atbt();
+  		Bootstrapper.Bootstrap3.EnsureInitialized();
   	}
   	public Header2(byte[] data)
   	{
-  		Bootstrapper.Bootstrap3.atbt();
+  		Bootstrapper.Bootstrap3.EnsureInitialized();
   		MergeFrom(data);
   	}
   	public int ComputeSize()

@@ -21,11 +21,11 @@ namespace App.Wire.Label
   	public string value { get {return _value; } set { _value = value; _save_flag = 0; } }
   	public Label2()
   	{
-  		Bootstrapper.Bootstrap3.atbt();
+  		Bootstrapper.Bootstrap3.EnsureInitialized();
   	}
   	public Label2(byte[] data)
   	{
-  		Bootstrapper.Bootstrap3.atbt();
+  		Bootstrapper.Bootstrap3.EnsureInitialized();
   		MergeFrom(data);
   	}
   	public int ComputeSize()

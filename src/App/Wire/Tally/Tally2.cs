@@ -21,11 +21,11 @@ namespace App.Wire.Tally
   	public int value { get {return _value; } set { _value = value; _save_flag = 0; } }
   	public Tally2()
   	{
-  		Bootstrapper.Bootstrap3.atbt();
+  		Bootstrapper.Bootstrap3.EnsureInitialized();
   	}
   	public Tally2(byte[] data)
   	{
-  		Bootstrapper.Bootstrap3.atbt();
+  		Bootstrapper.Bootstrap3.EnsureInitialized();
   		MergeFrom(data);
   	}
   	public int ComputeSize()

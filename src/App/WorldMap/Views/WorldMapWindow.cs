@@ -63,7 +63,7 @@ namespace App.WorldMap.Views
         {
             // Any open WorldBossPanel is closed before leaving, but only when the game flow's
             // acav() check holds.
-            if (GameGlobals.abht().GetGameFlow().IsSpecialScene())
+            if (GameGlobals.GetInstance().GetGameFlow().IsSpecialScene())
             {
                 CloseSpeech();
             }
@@ -80,7 +80,7 @@ namespace App.WorldMap.Views
         // 进入精英副本
         private void EnterElite(StateButton btn)
         {
-            if (GameGlobals.abht().GetGameFlow().IsSpecialScene())
+            if (GameGlobals.GetInstance().GetGameFlow().IsSpecialScene())
             {
                 CloseSpeech();
             }
@@ -88,17 +88,17 @@ namespace App.WorldMap.Views
             // The dungeon id goes into a static on HeroDungeonPanel, so it must be set before the
             // GUI manager opens anything that reads it.
             HeroDungeonPanel.HeroDungeonId = int.Parse(btn.Name);
-            GameGlobals.abht().GetGuiManager().acqo();
+            GameGlobals.GetInstance().GetGuiManager().OpenDungeonHero();
             // Sets local player state 15, the same flag StartBounceIfNew and the HaveNew mark
             // read, so the "new" bounce and mark are driven by it.
-            GameGlobals.abht().GetLocalPlayerState().RemoveUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_HEROINSTANCE);
+            GameGlobals.GetInstance().GetLocalPlayerState().RemoveUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_HEROINSTANCE);
             Release();
         }
 
         private void CloseSpeech()
         {
             // A null result means no WorldBossPanel is open, and nothing is released.
-            BaseWindow speech = GameGlobals.abht().GetGuiManager().acvh<WorldBossPanel>();
+            BaseWindow speech = GameGlobals.GetInstance().GetGuiManager().acvh<WorldBossPanel>();
             if (speech != null)
             {
                 speech.Release();
@@ -332,30 +332,30 @@ namespace App.WorldMap.ViewModels
         {
             // The player's current scene must exist in the scene table, because .Value is read
             // with no null check.
-            int playerMapId = GameGlobals.abht().GetGameFlow().GetRespawnSceneId();
-            SceneInfo playerScene = GameGlobals.abht().GetDataManager().vir().GetItem(playerMapId).Value;
+            int playerMapId = GameGlobals.GetInstance().GetGameFlow().GetRespawnSceneId();
+            SceneInfo playerScene = GameGlobals.GetInstance().GetDataManager().Town().GetItem(playerMapId).Value;
 
             // The "you are here" mark shows only when the player's scene belongs to the chapter
             // being viewed, where GetPriority() gives that scene's chapter.
             if (playerScene.GetPriority() == townId)
             {
-                geb(InThere, Visibility.Visible);
+                SetValue(InThere, Visibility.Visible);
                 return;
             }
-            geb(InThere, Visibility.Hidden);
+            SetValue(InThere, Visibility.Hidden);
         }
 
         public void RefreshAll()
         {
             // The chapter of the uxo() scene sets how far maps are unlocked; UpdateMapEnabled must
             // run after this assignment.
-            currentTownId = GameGlobals.abht().GetDataManager().vir().uxo().GetPriority();
+            currentTownId = GameGlobals.GetInstance().GetDataManager().Town().GetLatestUnlocked().GetPriority();
             UpdateSlotLabels();
             UpdateMapEnabled();
 
-            int playerMapId = GameGlobals.abht().GetGameFlow().GetRespawnSceneId();
+            int playerMapId = GameGlobals.GetInstance().GetGameFlow().GetRespawnSceneId();
             // The map opens on the player's own chapter, not on the last chapter clicked.
-            ApplyTownSelection(GameGlobals.abht().GetDataManager().vir().GetItem(playerMapId).Value.GetPriority());
+            ApplyTownSelection(GameGlobals.GetInstance().GetDataManager().Town().GetItem(playerMapId).Value.GetPriority());
             StartBounceIfNew();
         }
 
@@ -363,10 +363,10 @@ namespace App.WorldMap.ViewModels
         {
             // The bounce starts only once; runningCoroutine is never cleared, so after one start
             // later calls do nothing even when the flag is clear.
-            bool hasNew = GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_HEROINSTANCE);
+            bool hasNew = GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_HEROINSTANCE);
             if (hasNew && runningCoroutine == null)
             {
-                runningCoroutine = GameGlobals.abht().TaskManager.aclw(ActorShake(), 0u);
+                runningCoroutine = GameGlobals.GetInstance().TaskManager.StartCoroutine(ActorShake(), 0u);
             }
         }
 
@@ -376,13 +376,13 @@ namespace App.WorldMap.ViewModels
             {
                 // Chapter maps up to and including currentTownId are enabled. For example,
                 // currentTownId 3 enables maps 1, 2 and 3 and disables 4 and 5.
-                geb(kvp.Value, kvp.Key <= currentTownId);
+                SetValue(kvp.Value, kvp.Key <= currentTownId);
             }
         }
 
         public void UpdateSlotLabels()
         {
-            DataTable<SceneInfo> sceneTable = GameGlobals.abht().GetDataManager().vir();
+            DataTable<SceneInfo> sceneTable = GameGlobals.GetInstance().GetDataManager().Town();
             int playerLevel;
 
             foreach (KeyValuePair<int, BindableProperty> kvp in TextMains)
@@ -395,17 +395,17 @@ namespace App.WorldMap.ViewModels
                 // A level below the minimum shows red; at or above it shows green. The maximum
                 // level plays no part in the colour.
                 string color = ColorPalette.GreenColor;
-                playerLevel = GameGlobals.GetMainPlayer().ztb().zxp;
+                playerLevel = GameGlobals.GetMainPlayer().GetActorInfo().Defence;
                 if (playerLevel < minLevel)
                 {
                     color = ColorPalette.RedColor;
                 }
                 // Example label: "SceneName\n<green>Lv 5-12". A scene with no Normal instances
                 // shows "Lv 999--1".
-                geb(kvp.Value, string.Format("{0}\n{1}Lv {2}-{3}", scene.Value.SceneName, color, minLevel, maxLevel));
+                SetValue(kvp.Value, string.Format("{0}\n{1}Lv {2}-{3}", scene.Value.SceneName, color, minLevel, maxLevel));
             }
 
-            TownInstanceTable townTable = GameGlobals.abht().GetDataManager().vjf();
+            TownInstanceTable townTable = GameGlobals.GetInstance().GetDataManager().InstanceScene();
             foreach (KeyValuePair<int, BindableProperty> kvp in Text)
             {
                 ItemRef<SceneEntry> entry = townTable.GetItem(kvp.Key);
@@ -417,12 +417,12 @@ namespace App.WorldMap.ViewModels
                 }
 
                 string color = ColorPalette.GreenColor;
-                playerLevel = GameGlobals.GetMainPlayer().ztb().zxp;
+                playerLevel = GameGlobals.GetMainPlayer().GetActorInfo().Defence;
                 if (playerLevel < entry.Value.GetSortOrder())
                 {
                     color = ColorPalette.RedColor;
                 }
-                geb(kvp.Value, string.Format("{0}\n{1}Lv {2}", entry.Value.name, color, entry.Value.GetSortOrder()));
+                SetValue(kvp.Value, string.Format("{0}\n{1}Lv {2}", entry.Value.name, color, entry.Value.GetSortOrder()));
             }
         }
 
@@ -432,7 +432,7 @@ namespace App.WorldMap.ViewModels
         /// </summary>
         private void GetLevelRange(int sceneId, out int minLevel, out int maxLevel)
         {
-            List<ItemRef<SceneEntry>> instances = GameGlobals.abht().GetDataManager().vjf().GetTownInstances(sceneId, GameConstants2.InstanceType.Normal);
+            List<ItemRef<SceneEntry>> instances = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetTownInstances(sceneId, GameConstants2.InstanceType.Normal);
             minLevel = 999;
             maxLevel = -1;
             foreach (ItemRef<SceneEntry> instance in instances)
@@ -454,7 +454,7 @@ namespace App.WorldMap.ViewModels
             if (runningCoroutine != null)
             {
                 // Stops the bounce coroutine; nothing else is released here.
-                GameGlobals.abht().TaskManager.aclx(runningCoroutine, null);
+                GameGlobals.GetInstance().TaskManager.StopTask(runningCoroutine, null);
             }
         }
 
@@ -466,13 +466,13 @@ namespace App.WorldMap.ViewModels
         /// </summary>
         public void ApplyTownSelection(int chapterID)
         {
-            int playerMapId = GameGlobals.abht().GetGameFlow().GetRespawnSceneId();
+            int playerMapId = GameGlobals.GetInstance().GetGameFlow().GetRespawnSceneId();
 
             #region 是否显示在这里
             SetInThere(chapterID);
             #endregion
 
-            DataTable<SceneInfo> sceneTable = GameGlobals.abht().GetDataManager().vir();
+            DataTable<SceneInfo> sceneTable = GameGlobals.GetInstance().GetDataManager().Town();
 
             foreach (KeyValuePair<int, BindableProperty> kvp in Mains)
             {
@@ -481,15 +481,15 @@ namespace App.WorldMap.ViewModels
                 if (tempMainQuest.GetPriority() == chapterID)
                 {
                     // 任务为空或者已交任务
-                    if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.IsQuestLocked(tempMainQuest.GetTier()))
+                    if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.GetInstance().Quest.IsQuestLocked(tempMainQuest.GetTier()))
                     {
-                        geb(kvp.Value, Visibility.Visible);
-                        geb(IsMains[kvp.Key], Visibility.Hidden);
+                        SetValue(kvp.Value, Visibility.Visible);
+                        SetValue(IsMains[kvp.Key], Visibility.Hidden);
                         continue;
                     }
                 }
-                geb(kvp.Value, Visibility.Hidden);
-                geb(IsMains[kvp.Key], Visibility.Visible);
+                SetValue(kvp.Value, Visibility.Hidden);
+                SetValue(IsMains[kvp.Key], Visibility.Visible);
             }
 
             // 城市任务地图
@@ -497,11 +497,11 @@ namespace App.WorldMap.ViewModels
             {
                 if (val.Key == chapterID)
                 {
-                    geb(val.Value, Visibility.Visible);
+                    SetValue(val.Value, Visibility.Visible);
                 }
                 else
                 {
-                    geb(val.Value, Visibility.Hidden);
+                    SetValue(val.Value, Visibility.Hidden);
                 }
             }
 
@@ -511,7 +511,7 @@ namespace App.WorldMap.ViewModels
                 // the current town cannot be chosen.
                 if (kvp.Key == playerMapId)
                 {
-                    geb(kvp.Value, false);
+                    SetValue(kvp.Value, false);
                 }
                 else
                 {
@@ -519,18 +519,18 @@ namespace App.WorldMap.ViewModels
                     if (tempMainQuest.GetPriority() == chapterID)
                     {
                         // 任务为空或者已交任务
-                        if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.abht().Quest.IsQuestLocked(tempMainQuest.GetTier()))
+                        if (string.IsNullOrEmpty(tempMainQuest.GetTier().ToString()) || GameGlobals.GetInstance().Quest.IsQuestLocked(tempMainQuest.GetTier()))
                         {
-                            geb(kvp.Value, true);
+                            SetValue(kvp.Value, true);
                             continue;
                         }
                     }
-                    geb(kvp.Value, false);
+                    SetValue(kvp.Value, false);
                 }
             }
 
             #region Map mark
-            TownInstanceTable townTable = GameGlobals.abht().GetDataManager().vjf();
+            TownInstanceTable townTable = GameGlobals.GetInstance().GetDataManager().InstanceScene();
 
             foreach (KeyValuePair<int, BindableProperty> kvp in IsMapID)
             {
@@ -541,13 +541,13 @@ namespace App.WorldMap.ViewModels
 
                 // A branch marker shows only if its parent scene is in the viewed chapter and the
                 // player's level is at least the instance level.
-                if (cityMap.GetPriority() == chapterID && allMap.GetSortOrder() <= GameGlobals.GetMainPlayer().ztb().zxp)
+                if (cityMap.GetPriority() == chapterID && allMap.GetSortOrder() <= GameGlobals.GetMainPlayer().GetActorInfo().Defence)
                 {
-                    geb(kvp.Value, Visibility.Visible);
+                    SetValue(kvp.Value, Visibility.Visible);
                 }
                 else
                 {
-                    geb(kvp.Value, Visibility.Hidden);
+                    SetValue(kvp.Value, Visibility.Hidden);
                 }
             }
             #endregion
@@ -556,18 +556,18 @@ namespace App.WorldMap.ViewModels
             // chapter.
             if (chapterID == 1)
             {
-                if (GameGlobals.abht().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_HEROINSTANCE))
+                if (GameGlobals.GetInstance().GetLocalPlayerState().HasUnlockFlag((int)GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_HEROINSTANCE))
                 {
-                    geb(HaveNew, Visibility.Visible);
+                    SetValue(HaveNew, Visibility.Visible);
                 }
                 else
                 {
-                    geb(HaveNew, Visibility.Hidden);
+                    SetValue(HaveNew, Visibility.Hidden);
                 }
             }
             else
             {
-                geb(HaveNew, Visibility.Hidden);
+                SetValue(HaveNew, Visibility.Hidden);
             }
         }
 

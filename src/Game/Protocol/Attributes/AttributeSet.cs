@@ -101,10 +101,10 @@ public class AttributeSet : Runtime2.MessageBase{
     /// Runs the bootstrap hook before use, matching the byte-array constructor.
     /// </summary>
     public AttributeSet() {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
     }
     public AttributeSet(byte[] data) {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
         Deserialize(data);
     }
     /// <summary>

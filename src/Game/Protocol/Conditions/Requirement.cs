@@ -55,17 +55,14 @@ public class Requirement : Runtime2.MessageBase{
     public int GetCooldown() {
         return GetParamA();
     }
-    public int advq() {
-        return GetCooldown();
-    }
     /// <summary>
     /// The bootstrap hook runs before the fields are touched, in both constructors.
     /// </summary>
     public Requirement() {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
     }
     public Requirement(byte[] data) {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
         Deserialize(data);
     }
     /// <summary>

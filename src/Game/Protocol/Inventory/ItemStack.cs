@@ -61,10 +61,10 @@ public class ItemStack : Runtime2.MessageBase{
     /// The bootstrap hook runs before the item fields are used.
     /// </summary>
     public ItemStack() {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
     }
     public ItemStack(byte[] data) {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
         Deserialize(data);
     }
     /// <summary>

@@ -47,10 +47,10 @@ public class UpgradeRecord : Runtime2.MessageBase{
     /// The bootstrap hook runs first in both constructors.
     /// </summary>
     public UpgradeRecord() {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
     }
     public UpgradeRecord(byte[] data) {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
         Deserialize(data);
     }
     /// <summary>

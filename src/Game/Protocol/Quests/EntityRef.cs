@@ -21,10 +21,10 @@ public class EntityRef : Runtime2.MessageBase{
     /// Runs the bootstrap hook before the object is used.
     /// </summary>
     public EntityRef() {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
     }
     public EntityRef(byte[] data) {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
         Deserialize(data);
     }
     /// <summary>

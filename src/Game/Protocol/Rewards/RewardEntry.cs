@@ -37,10 +37,10 @@ public class RewardEntry : Runtime2.MessageBase{
     /// Both constructors run the bootstrap hook first.
     /// </summary>
     public RewardEntry() {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
     }
     public RewardEntry(byte[] data) {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
         Deserialize(data);
     }
     /// <summary>

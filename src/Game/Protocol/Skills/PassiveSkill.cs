@@ -64,10 +64,10 @@ public class PassiveSkill : Runtime2.MessageBase{
     /// constructor.
     /// </summary>
     public PassiveSkill() {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
     }
     public PassiveSkill(byte[] data) {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
         Deserialize(data);
     }
     /// <summary>

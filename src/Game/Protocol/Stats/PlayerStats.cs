@@ -33,10 +33,10 @@ public class PlayerStats : Runtime2.MessageBase{
     /// empty and one built from bytes start from the same state.
     /// </summary>
     public PlayerStats() {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
     }
     public PlayerStats(byte[] data) {
-        Bootstrapper.Bootstrap3.atbt();
+        Bootstrapper.Bootstrap3.EnsureInitialized();
         // Fields missing from the data keep their default of zero.
         Deserialize(data);
     }

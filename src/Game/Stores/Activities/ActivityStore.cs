@@ -7,11 +7,6 @@ namespace Game.Stores.Activities
 {
     public class ActivityStore : DataTable<ProfileRecord>
     {
-        // This method under the short name its callers use.
-        public List<ProfileRecord> uzj()
-        {
-            return GetItems();
-        }
 
         private List<ProfileRecord> item;
         public override void OnInit(List<ProfileRecord> items)

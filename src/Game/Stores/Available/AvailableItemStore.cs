@@ -39,8 +39,8 @@ namespace Game.Stores.Available
         protected override ItemRef<FunctionUnlockData> CreateDataItem(FunctionUnlockData data)
         {
             ItemRef<FunctionUnlockData> datacontainer = new ItemRef<FunctionUnlockData>(data);
-            datacontainer.Value.Description = GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.Description, false);
-            datacontainer.Value.SetIcon(GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.GetIcon(), false));
+            datacontainer.Value.Description = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.Description, false);
+            datacontainer.Value.SetIcon(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.GetIcon(), false));
             return datacontainer;
         }
 
@@ -53,8 +53,8 @@ namespace Game.Stores.Available
             List<FunctionUnlockData> allUnlock = new List<FunctionUnlockData>();
             for (int i = 0; i < item.Count; i++)
             {
-                if (GameGlobals.abht().GetLocalPlayerState().wdk(item[i].GetUnlockType())
-                    && GameGlobals.abht().GetLocalPlayerState().vzy.Lv >= item[i].GetUnlockLevel())
+                if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(item[i].GetUnlockType())
+                    && GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv >= item[i].GetUnlockLevel())
                 {
                     allUnlock.Add(item[i]);
                 }

@@ -11,16 +11,6 @@ namespace Game.Stores.Battles
     /// </summary>
     public class BattleStore : DataTable<BattleRecord>
     {
-        // These methods under the short names their callers use.
-        public BattleRecord vai(int battleId)
-        {
-            return FindActiveByBattle(battleId);
-        }
-
-        public List<BattleRecord> vaj(int battleId)
-        {
-            return GetByBattle(battleId);
-        }
 
         private Dictionary<int, List<BattleRecord>> m_battleDict;
         public override void OnInit(List<BattleRecord> items)

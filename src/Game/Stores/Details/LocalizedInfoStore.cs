@@ -31,15 +31,15 @@ namespace Game.Stores.Details
         protected override ItemRef<Mission> CreateDataItem(Mission data)
         {
             ItemRef<Mission> datacontainer = new ItemRef<Mission>(data);
-            datacontainer.Value.name = GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.name, false);
-            datacontainer.Value.SetDescription(GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.GetDescription(), false));
-            datacontainer.Value.SetLocation(GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.GetLocation(), false));
-            datacontainer.Value.SetAuthor(GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.GetAuthor(), false));
-            datacontainer.Value.SetCategory(GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.GetCategory(), false));
-            datacontainer.Value.SetObjective(GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.GetObjective(), false));
-            datacontainer.Value.SetHint(GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.GetHint(), false));
-            datacontainer.Value.SetRewardText(GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.GetRewardText(), false));
-            datacontainer.Value.SetTag(GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.GetTag(), false));
+            datacontainer.Value.name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.name, false);
+            datacontainer.Value.SetDescription(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.GetDescription(), false));
+            datacontainer.Value.SetLocation(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.GetLocation(), false));
+            datacontainer.Value.SetAuthor(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.GetAuthor(), false));
+            datacontainer.Value.SetCategory(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.GetCategory(), false));
+            datacontainer.Value.SetObjective(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.GetObjective(), false));
+            datacontainer.Value.SetHint(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.GetHint(), false));
+            datacontainer.Value.SetRewardText(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.GetRewardText(), false));
+            datacontainer.Value.SetTag(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.GetTag(), false));
             return datacontainer;
         }
 

@@ -10,16 +10,6 @@ namespace Game.Stores.EntryTypes
     /// </summary>
     public class EntryTypeStore : DataTable<ItemRecord>
     {
-        // These methods under the short names their callers use.
-        public List<ItemRecord> uyr(int lv)
-        {
-            return GetEntries(lv);
-        }
-
-        public int uys()
-        {
-            return GetTypeCount();
-        }
 
         private Dictionary<int, List<ItemRecord>> m_dict;
 

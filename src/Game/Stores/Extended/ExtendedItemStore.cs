@@ -13,11 +13,6 @@ namespace Game.Stores.Extended
     /// </summary>
     public class ExtendedItemStore : DataTable<CatalogEntry>
     {
-        // This method under the short name its callers use.
-        public List<CatalogEntry> vbh()
-        {
-            return GetItems();
-        }
 
         private List<CatalogEntry> m_item;
         public override void OnInit(List<CatalogEntry> items)
@@ -30,8 +25,8 @@ namespace Game.Stores.Extended
         protected override ItemRef<CatalogEntry> CreateDataItem(CatalogEntry data)
         {
             ItemRef<CatalogEntry> datacontainer = new ItemRef<CatalogEntry>(data);
-            datacontainer.Value.SetDescription(GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.GetDescription(), false));
-            datacontainer.Value.name = GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.name, false);
+            datacontainer.Value.SetDescription(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.GetDescription(), false));
+            datacontainer.Value.name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.name, false);
             return datacontainer;
         }
 

@@ -10,16 +10,6 @@ namespace Game.Stores.Groups
     /// </summary>
     public class GroupedItemStore : DataTable<SkillInfo>
     {
-        // These methods under the short names their callers use.
-        public SkillInfo vaa(int wlId)
-        {
-            return FindById(wlId);
-        }
-
-        public List<SkillInfo> vab(int levelId)
-        {
-            return GetByGroup(levelId);
-        }
 
         private Dictionary<int, List<SkillInfo>> idDict;
         private Dictionary<int, SkillInfo> wlidDict;

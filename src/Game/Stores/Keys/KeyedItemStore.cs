@@ -10,11 +10,6 @@ namespace Game.Stores.Keys
     /// </summary>
     public class KeyedItemStore : DataTable<PlayerProfile2>
     {
-        // This method under the short name its callers use.
-        public List<PlayerProfile2> vad(int areaId)
-        {
-            return GetByKey(areaId);
-        }
 
         private Dictionary<int, List<PlayerProfile2>> IdDict;
         public override void OnInit(List<PlayerProfile2> items)

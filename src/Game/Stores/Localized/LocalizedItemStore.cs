@@ -15,7 +15,7 @@ namespace Game.Stores.Localized
         protected override ItemRef<PlayerState> CreateDataItem(PlayerState data)
         {
             ItemRef<PlayerState> datacontainer = new ItemRef<PlayerState>(data);
-            datacontainer.Value.Name = GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.Name, false);
+            datacontainer.Value.Name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.Name, false);
             return datacontainer;
         }
 

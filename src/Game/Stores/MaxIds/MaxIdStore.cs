@@ -6,11 +6,6 @@ namespace Game.Stores.MaxIds
 {
     public class MaxIdStore : DataTable<IdAmountData>
     {
-        // This method under the short name its callers use.
-        public int vbl()
-        {
-            return GetMaxId();
-        }
 
         /// <summary>
         /// Returns -1 for an empty table; otherwise the largest id in the table.

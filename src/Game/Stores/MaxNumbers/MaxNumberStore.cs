@@ -12,12 +12,6 @@ namespace Game.Stores.MaxNumbers
             return GetMaxNumber();
         }
 
-        // This method under the short name its callers use.
-        public int vbm()
-        {
-            return GetMaxNumber();
-        }
-
 
         /// <summary>
         /// Returns -1 for an empty table; otherwise the largest number in the table.

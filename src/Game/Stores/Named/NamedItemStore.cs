@@ -32,7 +32,7 @@ namespace Game.Stores.Named
         protected override ItemRef<ItemInfo> CreateDataItem(ItemInfo data)
         {
             ItemRef<ItemInfo> datacontainer = new ItemRef<ItemInfo>(data);
-            datacontainer.Value.name = GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.name, false);
+            datacontainer.Value.name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.name, false);
             return datacontainer;
         }
 

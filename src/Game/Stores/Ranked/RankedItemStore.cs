@@ -15,16 +15,6 @@ namespace Game.Stores.Ranked
     /// </summary>
     public class RankedItemStore : DataTable<FunctionInfo>
     {
-        // These methods under the short names their callers use.
-        public List<FunctionInfo> vap()
-        {
-            return GetPrimaryItems();
-        }
-
-        public List<FunctionInfo> vaq()
-        {
-            return GetSecondaryItems();
-        }
 
         private List<FunctionInfo> m_mainDataLst;
         private List<FunctionInfo> m_branchDataLst;
@@ -74,8 +64,8 @@ namespace Game.Stores.Ranked
         
         private FunctionInfo dRunNameLanReplace(FunctionInfo data)
         {
-            data.FunctionName = GameGlobals.abht().GetDataManager().vje().vco(data.FunctionName, false);
-            data.Description = GameGlobals.abht().GetDataManager().vje().vco(data.Description, false);
+            data.FunctionName = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(data.FunctionName, false);
+            data.Description = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(data.Description, false);
             return data;
         }
         

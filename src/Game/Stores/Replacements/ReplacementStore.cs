@@ -19,12 +19,6 @@ namespace Game.Stores.Replacements
             return HasNoReplacementKeys(inputStr);
         }
 
-        // This method under the short name its callers use.
-        public bool vbk(string inputStr)
-        {
-            return HasNoReplacementKeys(inputStr);
-        }
-
         private Dictionary<string, string> m_dataReplase;
         public override void OnInit(List<TextPairData> items)
         {
@@ -42,7 +36,7 @@ namespace Game.Stores.Replacements
         {
             ItemRef<TextPairData> datacontainer = new ItemRef<TextPairData>(data);
             // The text is translated before OnInit reads it, so the keys are translated strings.
-            datacontainer.Value.SetText(GameGlobals.abht().GetDataManager().vje().vco(data.GetText(), false));
+            datacontainer.Value.SetText(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(data.GetText(), false));
             return datacontainer;
         }
         /// <summary>

@@ -28,7 +28,7 @@ namespace Game.Stores.Scored
         {
             foreach (ScoreRecord item in items)
             {
-                item.name = GameGlobals.abht().GetDataManager().vje().vco(item.name, false);
+                item.name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(item.name, false);
             }
             m_itm = items;
         }
@@ -67,7 +67,7 @@ namespace Game.Stores.Scored
         protected override ItemRef<ScoreRecord> CreateDataItem(ScoreRecord data)
         {
             ItemRef<ScoreRecord> datacontainer = new ItemRef<ScoreRecord>(data);
-            datacontainer.Value.name = GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.name, false);
+            datacontainer.Value.name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.name, false);
             return datacontainer;
         }
 

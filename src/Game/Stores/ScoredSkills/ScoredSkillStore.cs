@@ -27,7 +27,7 @@ namespace Game.Stores.ScoredSkills
         {
             foreach (ScoreEntry item in items)
             {
-                item.name = GameGlobals.abht().GetDataManager().vje().vco(item.name, false);
+                item.name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(item.name, false);
             }
             m_item = items;
         }
@@ -67,7 +67,7 @@ namespace Game.Stores.ScoredSkills
         protected override ItemRef<ScoreEntry> CreateDataItem(ScoreEntry data)
         {
             ItemRef<ScoreEntry> datacontainer = new ItemRef<ScoreEntry>(data);
-            datacontainer.Value.name = GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.name, false);
+            datacontainer.Value.name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.name, false);
             return datacontainer;
         }
 

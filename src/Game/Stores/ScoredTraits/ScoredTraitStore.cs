@@ -27,7 +27,7 @@ namespace Game.Stores.ScoredTraits
         {
             foreach (PlayerRecord item in items)
             {
-                item.name = GameGlobals.abht().GetDataManager().vje().vco(item.name, false);
+                item.name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(item.name, false);
             }
             m_item = items;
         }
@@ -67,7 +67,7 @@ namespace Game.Stores.ScoredTraits
         protected override ItemRef<PlayerRecord> CreateDataItem(PlayerRecord data)
         {
             ItemRef<PlayerRecord> datacontainer = new ItemRef<PlayerRecord>(data);
-            datacontainer.Value.name = GameGlobals.abht().GetDataManager().vje().vco(datacontainer.Value.name, false);
+            datacontainer.Value.name = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(datacontainer.Value.name, false);
             return datacontainer;
         }
 

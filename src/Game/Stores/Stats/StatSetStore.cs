@@ -15,12 +15,6 @@ namespace Game.Stores.Stats
             return GetItems();
         }
 
-        // This method under the short name its callers use.
-        public List<Requirement> uzt()
-        {
-            return GetItems();
-        }
-
         private List<Requirement> item;
         public override void OnInit(List<Requirement> items)
         {

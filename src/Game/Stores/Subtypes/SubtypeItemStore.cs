@@ -10,11 +10,6 @@ namespace Game.Stores.Subtypes
     /// </summary>
     public class SubtypeItemStore : DataTable<CombatStats>
     {
-        // This method under the short name its callers use.
-        public List<CombatStats> vag(int areaId,int type)
-        {
-            return GetByKeyAndSubtype(areaId, type);
-        }
 
         private Dictionary<int, List<CombatStats>> AreaIdDict;
         public override void OnInit(List<CombatStats> items)

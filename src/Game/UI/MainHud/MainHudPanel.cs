@@ -226,8 +226,8 @@ namespace Game.UI.MainHud
 
 		public bool IsOpen
 		{
-			get { return (bool)gec(IsOpenProperty); }
-			set { geb(IsOpenProperty, value); }
+			get { return (bool)GetValue(IsOpenProperty); }
+			set { SetValue(IsOpenProperty, value); }
 		}
 
 		/// <summary>
@@ -236,17 +236,17 @@ namespace Game.UI.MainHud
 		/// </summary>
 		public bool AutoBattle
 		{
-			get { return (bool)gec(AutoBattleProperty); }
+			get { return (bool)GetValue(AutoBattleProperty); }
 			set
 			{
-				geb(AutoBattleProperty, value);
+				SetValue(AutoBattleProperty, value);
 
 				if (value == true)
 				{
 					UnityEngine.Object.Destroy(QuestArrowSprite);
 				}
 
-				GameGlobals.abht().Dungeon.SetAutoMode(value);
+				GameGlobals.GetInstance().Dungeon.SetAutoMode(value);
 			}
 		}
 
@@ -259,24 +259,24 @@ namespace Game.UI.MainHud
 			this.mainUi = mainUi;
 			// Hooked before the chat list is filled, so the first rebuild already marks ChatDirty.
 			chatItems.CollectionChanged += OnChatChanged;
-			chatSubscriptions.SubscribeDefault(MessageKeys.abak, OnChatItemsChanged);
-			geb(ChatItemsProperty, this.chatItems);
+			chatSubscriptions.SubscribeDefault(MessageKeys.ChatNew, OnChatItemsChanged);
+			SetValue(ChatItemsProperty, this.chatItems);
 
-			geb(SelectedTextProperty, GameGlobals.abht().GetCurrentUserData().vcj("shejiao-shijie")); // 世界.
+			SetValue(SelectedTextProperty, GameGlobals.GetInstance().GetCurrentUserData().Localize("shejiao-shijie")); // 世界.
 
 			InitialTabIndex = 2;
 
-			ActorInfo player = GameGlobals.abht().GetActorManager().MainPlayer.ztb();
+			ActorInfo player = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo();
 
-			geb(PlayerNameProperty, ColorPalette.DefaultColor + player.Name); // 玩家名字.
-			geb(LevelProperty, ColorPalette.YellowColor + GameGlobals.abht().GetActorManager().MainPlayer.ztb().Defence); // Lv.
+			SetValue(PlayerNameProperty, ColorPalette.DefaultColor + player.Name); // 玩家名字.
+			SetValue(LevelProperty, ColorPalette.YellowColor + GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence); // Lv.
 
-			ItemRef<WeaponData> weapon = GameGlobals.abht().GetDataManager().vjd().GetItem(player.Attack);
+			ItemRef<WeaponData> weapon = GameGlobals.GetInstance().GetDataManager().Player().GetItem(player.Attack);
 			string 头像 = global::Config.GameConstants2.ApplySex(weapon.Value.icon, player.Gold);
-			geb(HeadIconProperty, 头像); // 头像.
+			SetValue(HeadIconProperty, 头像); // 头像.
 
-			geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Visible); // 场景.
-			geb(DungeonVisibilityProperty, App2.GuiCore.Visibility.Hidden); // 副本.
+			SetValue(SceneVisibilityProperty, App2.GuiCore.Visibility.Visible); // 场景.
+			SetValue(DungeonVisibilityProperty, App2.GuiCore.Visibility.Hidden); // 副本.
 
 			// Called by hand with null before subscribing, so the first values do not wait for an
 			// event. Handlers used this way must accept a null argument.
@@ -290,48 +290,48 @@ namespace Game.UI.MainHud
 			subscriptions.SubscribeDefault(MessageKeys.NetTimeIndex, UpdateTili);
 			subscriptions.SubscribeDefault(MessageKeys.MainPlayerVitChanged, UpdateTili);
 			subscriptions.SubscribeDefault("activity:info", OnActivityInfo);
-			subscriptions.SubscribeDefault(MessageKeys.abaa, RefreshOnWindowChange);
+			subscriptions.SubscribeDefault(MessageKeys.WindowClose, RefreshOnWindowChange);
 			subscriptions.SubscribeDefault(MessageKeys.LoadingEnd, OnLoadingEnd);
 			subscriptions.SubscribeDefault(MessageKeys.HideButton, OnHideButton);
 			subscriptions.SubscribeDefault(MessageKeys.RewardCountChangeUpdate, OnRewardCountChanged);
-			subscriptions.SubscribeDefault(MessageKeys.abcr, OnAssistantChanged);
-			subscriptions.SubscribeDefault(MessageKeys.abeb, OnAssistantChanged);
-			subscriptions.SubscribeDefault(MessageKeys.abcu, UpdateCombat);
+			subscriptions.SubscribeDefault(MessageKeys.AssistantCountChange, OnAssistantChanged);
+			subscriptions.SubscribeDefault(MessageKeys.AchievementUpdata, OnAssistantChanged);
+			subscriptions.SubscribeDefault(MessageKeys.CombatUpdate, UpdateCombat);
 			subscriptions.SubscribeDefault(MessageKeys.abbm, UpdateVip);
 			subscriptions.SubscribeDefault(MessageKeys.UnlockUpdate, OnUnlockUpdate);
 			subscriptions.SubscribeDefault(MessageKeys.UnlockAllUpdate, OnUnlockAllUpdate);
-			subscriptions.SubscribeDefault(MessageKeys.abda, OnGrowingLineChanged);
-			subscriptions.SubscribeDefault(MessageKeys.abbd, OnActivityChanged);
+			subscriptions.SubscribeDefault(MessageKeys.GrowingBossInfo, OnGrowingLineChanged);
+			subscriptions.SubscribeDefault(MessageKeys.ArmyplayerInfo, OnActivityChanged);
 			// aays and EquipChange each have two handlers. They run in subscription order:
 			// UpdateDungeonMessage before UpdateSceneState, and the reminder clear before
 			// OnEquipChanged.
-			subscriptions.SubscribeDefault(MessageKeys.aays, UpdateDungeonMessage);
-			subscriptions.SubscribeDefault(MessageKeys.abct, UpdateDungeonMessage);
-			subscriptions.SubscribeDefault(MessageKeys.abar, OnChatTipChanged);
+			subscriptions.SubscribeDefault(MessageKeys.DungeonInstanceInfo, UpdateDungeonMessage);
+			subscriptions.SubscribeDefault(MessageKeys.MainLoadingEnd, UpdateDungeonMessage);
+			subscriptions.SubscribeDefault(MessageKeys.ChatTipInfo, OnChatTipChanged);
 			subscriptions.SubscribeDefault(MessageKeys.FirstRecharge, UpdateFirstCharge);
 			subscriptions.SubscribeDefault(MessageKeys.BattleFail, OnBattleFail);
-			subscriptions.SubscribeDefault(MessageKeys.abdd, OnAutoBattleSync);
-			subscriptions.SubscribeDefault(MessageKeys.aays, UpdateSceneState);
+			subscriptions.SubscribeDefault(MessageKeys.AutoBatttlePoint, OnAutoBattleSync);
+			subscriptions.SubscribeDefault(MessageKeys.DungeonInstanceInfo, UpdateSceneState);
 			subscriptions.SubscribeDefault(MessageKeys.OperateInfo, UpdateOperateNum);
 			subscriptions.SubscribeDefault(MessageKeys.OperateMonthInfo, UpdateOperateNum);
 			subscriptions.SubscribeDefault(MessageKeys.EquipChange, OnEquipChangeClearReminder);
 			subscriptions.SubscribeDefault(MessageKeys.WelcomeInfo, OnWelcomeInfo);
 			subscriptions.SubscribeDefault(MessageKeys.DrawInfo, OnDrawInfo);
 			subscriptions.SubscribeDefault(MessageKeys.OperateInfo, UpdateOperateTip);
-			subscriptions.SubscribeDefault(MessageKeys.abdy, UpdateOperateTip);
+			subscriptions.SubscribeDefault(MessageKeys.OperateClickInfo, UpdateOperateTip);
 			subscriptions.SubscribeDefault(MessageKeys.UpdateMounts, UpdateMountTip);
 			subscriptions.SubscribeDefault(MessageKeys.RmbExtend, UpdatePlayerTip);
 			subscriptions.SubscribeDefault("talent:info", UpdatePlayerTip);
 			subscriptions.SubscribeDefault(MessageKeys.EquipChange, OnEquipChanged);
-			subscriptions.SubscribeDefault(MessageKeys.abec, UpdateOperateTip);
+			subscriptions.SubscribeDefault(MessageKeys.TimeTriggerPassDay, UpdateOperateTip);
 
 			// 默认情况下根据服务器的情况打开自动战斗.
 			UpdateTili(null);
 			// Only turns auto battle on to match the server. It never forces it off here, so the
 			// default false stays.
-			if (GameGlobals.abht().Dungeon.rxg())
+			if (GameGlobals.GetInstance().Dungeon.GetAutoMode())
 			{
-				AutoBattle = GameGlobals.abht().Dungeon.rxg();
+				AutoBattle = GameGlobals.GetInstance().Dungeon.GetAutoMode();
 			}
 
 			UpdateRewardNum();
@@ -347,16 +347,16 @@ namespace Game.UI.MainHud
 			// In the acau() state or the pmo() dungeon, both auto battle buttons stay hidden.
 			// Otherwise, a locked auto fight shows only the lock. When it is unlocked, the
 			// registered defaults apply.
-			if (GameGlobals.abht().GetGameFlow().acau() ||
-				GameGlobals.abht().GetLocalPlayerState().Quests.pmo()) // 特殊副本依然隐藏.
+			if (GameGlobals.GetInstance().GetGameFlow().IsInTutorialScene() ||
+				GameGlobals.GetInstance().GetLocalPlayerState().Quests.IsHeroActor()) // 特殊副本依然隐藏.
 			{
-				geb(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
-				geb(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 			}
-			else if (!GameGlobals.abht().GetLocalPlayerState().wdk(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_AUTOFIGHT))
+			else if (!GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_AUTOFIGHT))
 			{
-				geb(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
-				geb(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Visible);
 			}
 
 			UpdateTreasureCount();
@@ -374,17 +374,17 @@ namespace Game.UI.MainHud
 
 			// Starts the per-frame cooldown poll only when vzy.wsg() is false. UpdateVip stops it
 			// once that becomes true.
-			if (!GameGlobals.abht().GetLocalPlayerState().vzy.IsFlagSeven())
+			if (!GameGlobals.GetInstance().GetLocalPlayerState().Progress.IsFlagSeven())
 			{
-				this.dungeonCooldownTask = GameGlobals.abht().TaskManager.aclw(this.UpdateDungeonCooldown(), 0u);
+				this.dungeonCooldownTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.UpdateDungeonCooldown(), 0u);
 			}
 			else
 			{
-				geb(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Hidden);
 			}
 
 			// Players with a Defence value below 10 get the welcome prompt at once.
-			if (GameGlobals.GetMainPlayer().ztb().Defence < 10)
+			if (GameGlobals.GetMainPlayer().GetActorInfo().Defence < 10)
 			{
 				EventBus.BroadcastEmpty(MessageKeys.WelcomeInfo);
 			}
@@ -397,38 +397,38 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void OnEquipChanged(ArmyEvent notify)
         {
-			LocalizedLookupTable items = GameGlobals.abht().GetDataManager().vjg();
-			SuitTable equipments = GameGlobals.abht().GetDataManager().viq();
+			LocalizedLookupTable items = GameGlobals.GetInstance().GetDataManager().Item();
+			SuitTable equipments = GameGlobals.GetInstance().GetDataManager().Equip();
 
-			var 自动穿装List = GameGlobals.abht().GetLocalPlayerState().vyk;
+			var 自动穿装List = GameGlobals.GetInstance().GetLocalPlayerState().BagItems;
 			for (var i = 0; i < EquippedItems.Count; i++)
             {
 				EquipmentTemplate 装备 = equipments.GetItem(items.GetItem(EquippedItems[i].itemId).Value.GetStat13()).Value;
-				if (装备.Job == GameGlobals.GetMainPlayer().ztb().Attack || 装备.Job == anyJobId)
+				if (装备.Job == GameGlobals.GetMainPlayer().GetActorInfo().Attack || 装备.Job == anyJobId)
                 {
 					if (!自动穿装List.ContainsKey(EquippedItems[i].equipIndex))
                     {
-						int 装类型 = GameGlobals.abht().GetDataManager().vjg().GetItem(EquippedItems[i].itemId).Value.GetStat13();
-                        EquipmentTemplate equip = GameGlobals.abht().GetDataManager().viq().GetItem(装类型).Value;
+						int 装类型 = GameGlobals.GetInstance().GetDataManager().Item().GetItem(EquippedItems[i].itemId).Value.GetStat13();
+                        EquipmentTemplate equip = GameGlobals.GetInstance().GetDataManager().Equip().GetItem(装类型).Value;
 						if (equip.GetEquipSlot() == GameDefinitions.GameConstants2.EquipSlot.Body)
                         {
-							EquipmentTemplate slot1Equip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 1);
-							string path = GameGlobals.abht().GetActorManager().absd(GameGlobals.abht().GetActorManager().MainPlayer.ztb().Attack, GameGlobals.abht().GetActorManager().MainPlayer.ztb().Gold, 装类型, slot1Equip == null ? 0 : slot1Equip.Id);
-                            GameGlobals.abht().GetActorManager().MainPlayer.ChangeModel(path, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
+							EquipmentTemplate slot1Equip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 1);
+							string path = GameGlobals.GetInstance().GetActorManager().BuildClientPlayerName(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Attack, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Gold, 装类型, slot1Equip == null ? 0 : slot1Equip.Id);
+                            GameGlobals.GetInstance().GetActorManager().MainPlayer.ChangeModel(path, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
 							if (slot1Equip != null)
 							{
-								GameGlobals.abht().GetActorManager().MainPlayer.ChangeWeapon(global::Config.GameConstants2.ApplySex(slot1Equip.GetLabel(), GameGlobals.GetMainPlayer().ztb().Gold));
+								GameGlobals.GetInstance().GetActorManager().MainPlayer.ChangeWeapon(global::Config.GameConstants2.ApplySex(slot1Equip.GetLabel(), GameGlobals.GetMainPlayer().GetActorInfo().Gold));
 							}
                         }
 						else if (equip.GetEquipSlot() == GameDefinitions.GameConstants2.EquipSlot.Weapon)
                         {
-							EquipmentTemplate slot1Equip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 1);
-							EquipmentTemplate slot3Equip = GameGlobals.abht().GetLocalPlayerState().wcz(0, 3);
-							string ModleKey = GameGlobals.abht().GetActorManager().absd(GameGlobals.abht().GetActorManager().MainPlayer.ztb().Attack, GameGlobals.abht().GetActorManager().MainPlayer.ztb().Gold, slot3Equip == null ? -1 : slot3Equip.Id, slot1Equip == null ? 0 : slot1Equip.Id);
-                            GameGlobals.abht().GetActorManager().MainPlayer.ChangeModel(ModleKey, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
+							EquipmentTemplate slot1Equip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 1);
+							EquipmentTemplate slot3Equip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 3);
+							string ModleKey = GameGlobals.GetInstance().GetActorManager().BuildClientPlayerName(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Attack, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Gold, slot3Equip == null ? -1 : slot3Equip.Id, slot1Equip == null ? 0 : slot1Equip.Id);
+                            GameGlobals.GetInstance().GetActorManager().MainPlayer.ChangeModel(ModleKey, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
 							if (equip != null)
 							{
-								GameGlobals.abht().GetActorManager().MainPlayer.ChangeWeapon(global::Config.GameConstants2.ApplySex(equip.GetLabel(), GameGlobals.GetMainPlayer().ztb().Gold));
+								GameGlobals.GetInstance().GetActorManager().MainPlayer.ChangeWeapon(global::Config.GameConstants2.ApplySex(equip.GetLabel(), GameGlobals.GetMainPlayer().GetActorInfo().Gold));
 							}
                         }
                     }
@@ -437,40 +437,40 @@ namespace Game.UI.MainHud
 		}
 		private void UpdateMountTip(ArmyEvent notify)
         {
-			int 宝物 = GameGlobals.abht().GetLocalPlayerState().GetRemainingMountCapacity();
+			int 宝物 = GameGlobals.GetInstance().GetLocalPlayerState().GetRemainingMountCapacity();
 
 			if (宝物 > 0)
             {
-				geb(MountHaveTipProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(MountHaveTipProperty, App2.GuiCore.Visibility.Visible);
             }
             else
             {
-				geb(MountHaveTipProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(MountHaveTipProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 		private void UpdatePlayerTip(ArmyEvent notify)
 		{
-			int 天赋 = GameGlobals.abht().GetLocalPlayerState().GetAvailableFormationSlots();
+			int 天赋 = GameGlobals.GetInstance().GetLocalPlayerState().GetAvailableFormationSlots();
 
-			if (GameGlobals.abht().GetLocalPlayerState().wdk(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALENT))
+			if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_TALENT))
 			{
 				if (天赋 > 0)
 				{
-					geb(PlayerHaveTipProperty, App2.GuiCore.Visibility.Visible);
+					SetValue(PlayerHaveTipProperty, App2.GuiCore.Visibility.Visible);
 				}
 				else
 				{
-					geb(PlayerHaveTipProperty, App2.GuiCore.Visibility.Hidden);
+					SetValue(PlayerHaveTipProperty, App2.GuiCore.Visibility.Hidden);
 				}
 			}
 			else
 			{
-				geb(PlayerHaveTipProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(PlayerHaveTipProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 		public void HideRankEffect()
         {
-			geb(HaveRankEffectProperty, App2.GuiCore.Visibility.Hidden);
+			SetValue(HaveRankEffectProperty, App2.GuiCore.Visibility.Hidden);
 		}
 		/// <summary>
 		/// The effect on the limited-time button exists while jmp() is false, and is created only
@@ -479,7 +479,7 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateOperateTip(ArmyEvent notify)
         {
-            if (GameGlobals.abht().GetLocalPlayerState().Wishes.jmp() == false)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Wishes.jmp() == false)
             {
                 if (limitedActivityEffect == null)
                 {
@@ -494,20 +494,20 @@ namespace Game.UI.MainHud
                     UnityEngine.Object.Destroy(limitedActivityEffect);
                 }
             }
-			var 开放或者结束 = GameGlobals.abht().GetLocalPlayerState().Wishes.jmu();
+			var 开放或者结束 = GameGlobals.GetInstance().GetLocalPlayerState().Wishes.HasAnyAvailable();
 			if (开放或者结束 == true)
 			{
-				geb(HaveOperateTipProperty, App2.GuiCore.Visibility.Visible);
-				geb(OperateTipProperty, "new");
+				SetValue(HaveOperateTipProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(OperateTipProperty, "new");
 			}
-			else if (GameGlobals.abht().GetLocalPlayerState().Wishes.jmp() == false)
+			else if (GameGlobals.GetInstance().GetLocalPlayerState().Wishes.jmp() == false)
 			{
-				geb(HaveOperateTipProperty, App2.GuiCore.Visibility.Visible);
-				geb(OperateTipProperty, "hot");
+				SetValue(HaveOperateTipProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(OperateTipProperty, "hot");
 			}
 			else
             {
-				geb(HaveOperateTipProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(HaveOperateTipProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 		private void ShowQuestArrow(Transform parent)
@@ -534,7 +534,7 @@ namespace Game.UI.MainHud
 				QuestArrowSprite.depth = 450;
 				// The bob loop ends by itself once QuestArrowSprite is destroyed, because a
 				// destroyed Unity object compares equal to null.
-				this.questArrowTask = GameGlobals.abht().TaskManager.aclw(this.BobQuestArrow(), 0u);
+				this.questArrowTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(this.BobQuestArrow(), 0u);
 			}
 		}
 		/// <summary>
@@ -587,7 +587,7 @@ namespace Game.UI.MainHud
 		}
 		private void UpdateOperateNum(ArmyEvent notify)
 		{
-			geb(OperateNumProperty, GameGlobals.abht().GetLocalPlayerState().Wishes.jmm());
+			SetValue(OperateNumProperty, GameGlobals.GetInstance().GetLocalPlayerState().Wishes.GetTotalPending());
 		}
 
 		/// <summary>
@@ -630,18 +630,18 @@ namespace Game.UI.MainHud
 		{
 			while (true)
 			{
-				int 冷却时间秒 = GameGlobals.abht().GetLocalPlayerState().Notices.hee();
+				int 冷却时间秒 = GameGlobals.GetInstance().GetLocalPlayerState().Notices.GetRemainingBattles();
 				// Zero or less clears the text and hides the cooldown, so a negative value also
 				// counts as "no cooldown".
 				if (冷却时间秒 > 0)
 				{
-					geb(DungeonCoolTimeProperty, GameHelpers.FormatSeconds(冷却时间秒));
-					geb(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Visible);
+					SetValue(DungeonCoolTimeProperty, GameHelpers.FormatSeconds(冷却时间秒));
+					SetValue(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Visible);
 				}
 				else
 				{
-					geb(DungeonCoolTimeProperty, "");
-					geb(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Hidden);
+					SetValue(DungeonCoolTimeProperty, "");
+					SetValue(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Hidden);
 				}
 
 				yield return null;
@@ -653,9 +653,9 @@ namespace Game.UI.MainHud
 		}
 		private void OnAutoBattleSync(ArmyEvent notify)
 		{
-			if (GameGlobals.abht().Dungeon.rxg())
+			if (GameGlobals.GetInstance().Dungeon.GetAutoMode())
 			{
-				AutoBattle = GameGlobals.abht().Dungeon.rxg();
+				AutoBattle = GameGlobals.GetInstance().Dungeon.GetAutoMode();
 			}
 		}
 		/// <summary>
@@ -680,55 +680,55 @@ namespace Game.UI.MainHud
 		/// </summary>
 		public void UpdateFirstCharge(ArmyEvent notify)
         {
-			int times = GameGlobals.abht().GetLocalPlayerState().Revision;
+			int times = GameGlobals.GetInstance().GetLocalPlayerState().Revision;
 			if (times == -1 || times == 0) // 操作返回错误或者没有充值过.
 			{
-				if (GameGlobals.abht().GetGameFlow().acaq())
+				if (GameGlobals.GetInstance().GetGameFlow().IsDungeonScene())
                 {
 					if (times == 0)
                     {
-						GameGlobals.abht().GetLocalPlayerState().wap.AddEffect(EffectController.EffectType.FirstCharge);
+						GameGlobals.GetInstance().GetLocalPlayerState().Campaign.AddEffect(EffectController.EffectType.FirstCharge);
 					}
-					geb(IsFirstRechargedProperty, App2.GuiCore.Visibility.Visible);
+					SetValue(IsFirstRechargedProperty, App2.GuiCore.Visibility.Visible);
 					return;
 				}
 			}
-			GameGlobals.abht().GetLocalPlayerState().wap.DestroyEffect(EffectController.EffectType.FirstCharge);
-			geb(IsFirstRechargedProperty, App2.GuiCore.Visibility.Collapsed);
+			GameGlobals.GetInstance().GetLocalPlayerState().Campaign.DestroyEffect(EffectController.EffectType.FirstCharge);
+			SetValue(IsFirstRechargedProperty, App2.GuiCore.Visibility.Collapsed);
         }
 
 		public void SetChatWindowMode(int h, bool isSmall)
 		{
-			geb(ChatSpriteHeightProperty, h);
-			geb(ChatScrollHeightProperty, h);
+			SetValue(ChatSpriteHeightProperty, h);
+			SetValue(ChatScrollHeightProperty, h);
 			// isSmall = true switches to the big window layout, and false switches back to the
 			// small one. Both heights get the same value h.
 			if (isSmall)
 			{
-				geb(IsSmallChatWinProperty, App2.GuiCore.Visibility.Hidden);
-				geb(IsBigChatWinProperty, App2.GuiCore.Visibility.Visible);
-				geb(BigChatSceneProperty, App2.GuiCore.Visibility.Visible);
-				geb(SmallChatSceneProperty, App2.GuiCore.Visibility.Collapsed);
+				SetValue(IsSmallChatWinProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(IsBigChatWinProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(BigChatSceneProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(SmallChatSceneProperty, App2.GuiCore.Visibility.Collapsed);
 				// Setting 0.99 before 1.0 makes the final 1.0 a real change even when the value
 				// was already 1.0, so the bound scroll view jumps to the newest line again. This
 				// only applies when there are more rows than the window shows: over 15 for the big
 				// window, over 2 for the small one.
 				if (chatItems.Count > 15)
 				{
-					geb(ChatBigScrollPosProperty, 0.99f);
-					geb(ChatBigScrollPosProperty, 1.0f);
+					SetValue(ChatBigScrollPosProperty, 0.99f);
+					SetValue(ChatBigScrollPosProperty, 1.0f);
 				}
 			}
 			else
 			{
-				geb(IsSmallChatWinProperty, App2.GuiCore.Visibility.Visible);
-				geb(IsBigChatWinProperty, App2.GuiCore.Visibility.Hidden);
-				geb(BigChatSceneProperty, App2.GuiCore.Visibility.Collapsed);
-				geb(SmallChatSceneProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(IsSmallChatWinProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(IsBigChatWinProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(BigChatSceneProperty, App2.GuiCore.Visibility.Collapsed);
+				SetValue(SmallChatSceneProperty, App2.GuiCore.Visibility.Visible);
 				if (chatItems.Count > 2)
 				{
-					geb(ChatScrollPosProperty, 0.99f);
-					geb(ChatScrollPosProperty, 1.0f);
+					SetValue(ChatScrollPosProperty, 0.99f);
+					SetValue(ChatScrollPosProperty, 1.0f);
 				}
 			}
 		}
@@ -752,20 +752,20 @@ namespace Game.UI.MainHud
 		private void UpdateActivityButtons()
 		{
 			var activityVisible = App2.GuiCore.Visibility.Hidden;
-			List<FunctionInfo> everyDayAcitivty = GameGlobals.abht().GetDataManager().vkv().vap();
+			List<FunctionInfo> everyDayAcitivty = GameGlobals.GetInstance().GetDataManager().TotalActivity().GetPrimaryItems();
 			if (HasOpenFunction(everyDayAcitivty))
 			{
 				activityVisible = App2.GuiCore.Visibility.Visible;
 			}
-			geb(ShowEverydayActivityProperty, activityVisible);
+			SetValue(ShowEverydayActivityProperty, activityVisible);
 
 			var limitedAcitivtyVisible = App2.GuiCore.Visibility.Hidden;
-			List<FunctionInfo> limitedAcitivty = GameGlobals.abht().GetDataManager().vkv().vaq();
+			List<FunctionInfo> limitedAcitivty = GameGlobals.GetInstance().GetDataManager().TotalActivity().GetSecondaryItems();
 			if (HasOpenFunction(limitedAcitivty))
 			{
 				limitedAcitivtyVisible = App2.GuiCore.Visibility.Visible;
 			}
-			geb(ShowLimitTimeActivityProperty, limitedAcitivtyVisible);
+			SetValue(ShowLimitTimeActivityProperty, limitedAcitivtyVisible);
 		}
 
         /// <summary>
@@ -775,21 +775,21 @@ namespace Game.UI.MainHud
         /// </summary>
         private void UpdateLimitedTimeNum(ArmyEvent notify)
         {
-			List<FunctionInfo> limitedAcitivty = GameGlobals.abht().GetDataManager().vkv().vaq();
+			List<FunctionInfo> limitedAcitivty = GameGlobals.GetInstance().GetDataManager().TotalActivity().GetSecondaryItems();
 			int num = 0;
 			for (int i = 0; i < limitedAcitivty.Count; i++)
             {
-                if (GameGlobals.abht().GetLocalPlayerState().IsActivityAvailable(limitedAcitivty[i].FunctionId))
+                if (GameGlobals.GetInstance().GetLocalPlayerState().IsActivityAvailable(limitedAcitivty[i].FunctionId))
                 {
 					bool flag = false;
 					SecondaryTask noti = (object)notify as SecondaryTask;
                     if (noti != null)
                     {
-						flag = GameGlobals.abht().GetLocalPlayerState().waj.fzp(limitedAcitivty[i].FunctionId, noti.SecondaryExecutor.starttime, noti.SecondaryExecutor.index);
+						flag = GameGlobals.GetInstance().GetLocalPlayerState().Activities.CanEnter(limitedAcitivty[i].FunctionId, noti.SecondaryExecutor.starttime, noti.SecondaryExecutor.index);
 					}
 					else
                     {
-						flag = GameGlobals.abht().GetLocalPlayerState().waj.fzq(limitedAcitivty[i].FunctionId);
+						flag = GameGlobals.GetInstance().GetLocalPlayerState().Activities.CanEnterToday(limitedAcitivty[i].FunctionId);
                     }
 					if (flag)
                     {
@@ -798,14 +798,14 @@ namespace Game.UI.MainHud
                 }
             }
 
-			geb(LimitedTimeNumProperty, num);
+			SetValue(LimitedTimeNumProperty, num);
         }
 
         private bool HasOpenFunction(List<FunctionInfo> list)
         {
 			foreach (var item in list)
 			{
-				if (GameGlobals.abht().GetLocalPlayerState().IsActivityAvailable(item.FunctionId))
+				if (GameGlobals.GetInstance().GetLocalPlayerState().IsActivityAvailable(item.FunctionId))
 				{
 					return true;
 				}
@@ -822,29 +822,29 @@ namespace Game.UI.MainHud
 		{
 			if (displayedCombat == -1)
 			{
-				geb(CombatProperty, GameGlobals.abht().GetCurrentUserData().vco("fightingcapacity", false) + ": " + GameGlobals.abht().GetLocalPlayerState().PlayRounds);
-				displayedCombat = GameGlobals.abht().GetLocalPlayerState().PlayRounds;
+				SetValue(CombatProperty, GameGlobals.GetInstance().GetCurrentUserData().Translate("fightingcapacity", false) + ": " + GameGlobals.GetInstance().GetLocalPlayerState().PlayRounds);
+				displayedCombat = GameGlobals.GetInstance().GetLocalPlayerState().PlayRounds;
 				return;
 			}
 
-			var 玩家战力 = GameGlobals.abht().GetLocalPlayerState().PlayRounds;
+			var 玩家战力 = GameGlobals.GetInstance().GetLocalPlayerState().PlayRounds;
 			if (玩家战力 != displayedCombat)
 			{
-				var sceneType = GameGlobals.abht().GetGuiManager().acvk();
-                MainUiPanel 界面 = GameGlobals.abht().GetGuiManager().acvh<MainUiPanel>();
+				var sceneType = GameGlobals.GetInstance().GetGuiManager().GetPopupCount();
+                MainUiPanel 界面 = GameGlobals.GetInstance().GetGuiManager().acvh<MainUiPanel>();
                 if (sceneType == 1 && 界面 != null)
 				{
 					// Stops any running count animation before starting a new one, so two tasks
 					// never write the label at once.
 					if (combatTask != null)
 					{
-						GameGlobals.abht().TaskManager.aclx(combatTask, null);
+						GameGlobals.GetInstance().TaskManager.StopTask(combatTask, null);
 					}
-					combatTask = GameGlobals.abht().TaskManager.aclw(AnimateCombat(玩家战力), 0u);
+					combatTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(AnimateCombat(玩家战力), 0u);
 					return;
 				}
-				geb(CombatProperty, GameGlobals.abht().GetCurrentUserData().vco("fightingcapacity", false) + ": " + GameGlobals.abht().GetLocalPlayerState().PlayRounds);
-				displayedCombat = GameGlobals.abht().GetLocalPlayerState().PlayRounds;
+				SetValue(CombatProperty, GameGlobals.GetInstance().GetCurrentUserData().Translate("fightingcapacity", false) + ": " + GameGlobals.GetInstance().GetLocalPlayerState().PlayRounds);
+				displayedCombat = GameGlobals.GetInstance().GetLocalPlayerState().PlayRounds;
 			}
 		}
 		/// <summary>
@@ -874,7 +874,7 @@ namespace Game.UI.MainHud
 				{
 					val = Mathf.Max(newCombat, val);
 				}
-				geb(CombatProperty, GameGlobals.abht().GetCurrentUserData().vco("fightingcapacity", false) + ": " + val);
+				SetValue(CombatProperty, GameGlobals.GetInstance().GetCurrentUserData().Translate("fightingcapacity", false) + ": " + val);
 				t -= Time.deltaTime;
 				yield return null;
 			}
@@ -882,7 +882,7 @@ namespace Game.UI.MainHud
 			// short.
 			if (val != newCombat)
 			{
-				geb(CombatProperty, GameGlobals.abht().GetCurrentUserData().vco("fightingcapacity", false) + ": " + newCombat);
+				SetValue(CombatProperty, GameGlobals.GetInstance().GetCurrentUserData().Translate("fightingcapacity", false) + ": " + newCombat);
 			}
 			// displayedCombat is updated only when the animation finishes. A new change that
 			// arrives before then starts from the old value.
@@ -894,19 +894,19 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateVip(ArmyEvent notify)
 		{
-			geb(VipLevelProperty, ColorPalette.YellowColor + "V" + GameGlobals.abht().GetLocalPlayerState().vzy.Lv.ToString()); // VIP.
-			if (GameGlobals.abht().GetLocalPlayerState().vzy.IsFlagSeven())
+			SetValue(VipLevelProperty, ColorPalette.YellowColor + "V" + GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv.ToString()); // VIP.
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Progress.IsFlagSeven())
 			{
-				geb(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Hidden);
 				if (dungeonCooldownTask != null)
 				{
-					GameGlobals.abht().TaskManager.aclx(dungeonCooldownTask, null);
+					GameGlobals.GetInstance().TaskManager.StopTask(dungeonCooldownTask, null);
 				}
 			}
 		}
 		public void ClearMessage()
 		{
-			geb(MessageProperty, "");
+			SetValue(MessageProperty, "");
 		}
 		private void OnAssistantChanged(ArmyEvent notify)
 		{
@@ -914,8 +914,8 @@ namespace Game.UI.MainHud
 		}
 		private void UpdateAssistantNum()
 		{
-			var num = GameGlobals.abht().Assistant.ActiveCount + GameGlobals.abht().Assistant.CountReady();
-			geb(AssistantNumProperty, num);
+			var num = GameGlobals.GetInstance().Assistant.ActiveCount + GameGlobals.GetInstance().Assistant.CountReady();
+			SetValue(AssistantNumProperty, num);
 		}
 		private void OnRewardCountChanged(ArmyEvent notify)
 		{
@@ -924,8 +924,8 @@ namespace Game.UI.MainHud
 
 		private void UpdateRewardNum()
 		{
-			var 倍数 = GameGlobals.abht().GetLocalPlayerState().Timers.pqe();
-			geb(JiangLiNumProperty, 倍数);
+			var 倍数 = GameGlobals.GetInstance().GetLocalPlayerState().Timers.pqe();
+			SetValue(JiangLiNumProperty, 倍数);
 		}
 		/// <summary>
 		/// Adds the player's own message locally with type 4 and caps the shared list at the 100
@@ -933,14 +933,14 @@ namespace Game.UI.MainHud
 		/// </summary>
 		public void SendChatMessage(string chatWord)
         {
-			var talk = new ChatRecord(4, GameGlobals.abht().GetActorManager().MainPlayer.ztb().Level, GameGlobals.abht().GetActorManager().MainPlayer.ztb().Level, "", chatWord, GameGlobals.abht().GetLocalLogic().abko());
-			GameGlobals.abht().SocialAndWhisper.ChatRecords.Add(talk);
-            if (GameGlobals.abht().SocialAndWhisper.ChatRecords.Count > 100)
+			var talk = new ChatRecord(4, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level, "", chatWord, GameGlobals.GetInstance().GetLocalLogic().abko());
+			GameGlobals.GetInstance().SocialAndWhisper.ChatRecords.Add(talk);
+            if (GameGlobals.GetInstance().SocialAndWhisper.ChatRecords.Count > 100)
             {
 				// Drops the oldest records first. Example: 103 records remove indices 0 to 2.
-				GameGlobals.abht().SocialAndWhisper.ChatRecords.RemoveRange(0, GameGlobals.abht().SocialAndWhisper.ChatRecords.Count - 100);
+				GameGlobals.GetInstance().SocialAndWhisper.ChatRecords.RemoveRange(0, GameGlobals.GetInstance().SocialAndWhisper.ChatRecords.Count - 100);
 			}
-            EventBus.BroadcastEmpty(MessageKeys.abak);
+            EventBus.BroadcastEmpty(MessageKeys.ChatNew);
 		}
 		/// <summary>
 		/// Rebuilds the whole feed from the shared list rather than appending. Each change raises
@@ -949,7 +949,7 @@ namespace Game.UI.MainHud
 		public void RebuildChatItems()
         {
 			chatItems.Clear();
-			foreach (ChatRecord item in GameGlobals.abht().SocialAndWhisper.ChatRecords)
+			foreach (ChatRecord item in GameGlobals.GetInstance().SocialAndWhisper.ChatRecords)
 			{
 				AddChatItem(item);
 			}
@@ -965,12 +965,12 @@ namespace Game.UI.MainHud
 				if (chatInfo.MessageType == 5) // 公告信息.
 				{
 					value = new ChatEntry("", content, chatInfo.SenderId, chatInfo.Timestamp, true);
-					value.SetChatType(ColorPalette.YellowColor + "【" + GameGlobals.abht().GetCurrentUserData().vco("shejiao-gonggao", false) + ColorPalette.YellowColor + "】");
+					value.SetChatType(ColorPalette.YellowColor + "【" + GameGlobals.GetInstance().GetCurrentUserData().Translate("shejiao-gonggao", false) + ColorPalette.YellowColor + "】");
 				}
 				else if (chatInfo.MessageType == 4) // 系统信息.
 				{
 					value = new ChatEntry("", content, chatInfo.SenderId, chatInfo.Timestamp, true);
-					value.SetChatType(ColorPalette.RedColor + "【" + GameGlobals.abht().GetCurrentUserData().vco("xitong-1", false) + "】");
+					value.SetChatType(ColorPalette.RedColor + "【" + GameGlobals.GetInstance().GetCurrentUserData().Translate("xitong-1", false) + "】");
 				}
 				else
 				{
@@ -985,7 +985,7 @@ namespace Game.UI.MainHud
 					}
 					// The comparison uses the Level field of the player info as the player's id,
 					// matching how SendChatMessage fills the sender.
-					if (chatInfo.SenderId == GameGlobals.abht().GetActorManager().MainPlayer.ztb().Level)
+					if (chatInfo.SenderId == GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
 					{
 						value = new ChatEntry(ColorPalette.CyanColor + chatInfo.SenderName + " : " + scName, content, chatInfo.SenderId, chatInfo.Timestamp, false);
 					}
@@ -1010,15 +1010,15 @@ namespace Game.UI.MainHud
             {
 				if (mainUi.chatRoomOpen == false)
 				{
-					geb(ChatScrollPosProperty, 0.99f);
-					geb(ChatScrollPosProperty, 1.0f);
+					SetValue(ChatScrollPosProperty, 0.99f);
+					SetValue(ChatScrollPosProperty, 1.0f);
 				}
                 else
                 {
 					if (chatItems.Count > 15)
 					{
-						geb(ChatBigScrollPosProperty, 0.99f);
-						geb(ChatBigScrollPosProperty, 1.0f);
+						SetValue(ChatBigScrollPosProperty, 0.99f);
+						SetValue(ChatBigScrollPosProperty, 1.0f);
 					}
 				}
 			}
@@ -1030,12 +1030,12 @@ namespace Game.UI.MainHud
 
 		public void SetSelectedText(string text)
         {
-			geb(SelectedTextProperty, ColorPalette.DefaultColor + text);
+			SetValue(SelectedTextProperty, ColorPalette.DefaultColor + text);
 		}
 
 		private void OnHideButton(ArmyEvent notify)
 		{
-			geb(DungeonVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+			SetValue(DungeonVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 			if (QuestArrowSprite != null)
 			{
 				UnityEngine.Object.Destroy(QuestArrowSprite);
@@ -1049,17 +1049,17 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void OnLoadingEnd(ArmyEvent notify)
 		{
-			Dictionary<int, ActivityRecord> task = GameGlobals.abht().GetLocalPlayerState().waj.fzj;
+			Dictionary<int, ActivityRecord> task = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities;
 			if (task.ContainsKey(6001))
 			{
 				int lv = task[6001].Number;
-				if (lv + 10 < GameGlobals.GetMainPlayer().ztb().Defence)
+				if (lv + 10 < GameGlobals.GetMainPlayer().GetActorInfo().Defence)
 				{
-					GameGlobals.abht().GetLocalPlayerState().wap.AddEffect(EffectController.EffectType.GrowingLine);
+					GameGlobals.GetInstance().GetLocalPlayerState().Campaign.AddEffect(EffectController.EffectType.GrowingLine);
 				}
 				else
 				{
-					GameGlobals.abht().GetLocalPlayerState().wap.DestroyEffect(EffectController.EffectType.GrowingLine);
+					GameGlobals.GetInstance().GetLocalPlayerState().Campaign.DestroyEffect(EffectController.EffectType.GrowingLine);
 				}
 			}
 		}
@@ -1072,14 +1072,14 @@ namespace Game.UI.MainHud
 		{
 			if (IsOpen == true)
 			{
-				if (GameGlobals.abht().GetGuiManager().acvk() <= 1)
+				if (GameGlobals.GetInstance().GetGuiManager().GetPopupCount() <= 1)
                 {
-					GameGlobals.abht().GetLocalPlayerState().wap.HideMainDock();
-					GameGlobals.abht().GetLocalPlayerState().wap.CreateTalismanObjects();
+					GameGlobals.GetInstance().GetLocalPlayerState().Campaign.HideMainDock();
+					GameGlobals.GetInstance().GetLocalPlayerState().Campaign.CreateTalismanObjects();
 				}
 			}
 
-			GameGlobals.abht().GetGuiManager().acpf();
+			GameGlobals.GetInstance().GetGuiManager().CloseNpcTalkIfPending();
 
 			UpdateCombat(null);
 		}
@@ -1100,39 +1100,39 @@ namespace Game.UI.MainHud
 				EventBus.Broadcast(MessageKeys.LessonDockOpen, ev);
 				if (ev.Flag)
 				{
-					geb(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
-					geb(ChatBoxVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+					SetValue(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+					SetValue(ChatBoxVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 
-					GameGlobals.abht().GetLocalPlayerState().wap.HideMainDock();
-					GameGlobals.abht().GetLocalPlayerState().wap.CreateTalismanObjects();
+					GameGlobals.GetInstance().GetLocalPlayerState().Campaign.HideMainDock();
+					GameGlobals.GetInstance().GetLocalPlayerState().Campaign.CreateTalismanObjects();
 				}
 				else
 				{
 					// On close, the buttons are restored with the same rules as the constructor,
 					// but here an unlocked auto fight also shows its button explicitly.
-					if (GameGlobals.abht().GetGameFlow().acau() ||
-					GameGlobals.abht().GetLocalPlayerState().Quests.pmo()) // 特殊副本依然隐藏.
+					if (GameGlobals.GetInstance().GetGameFlow().IsInTutorialScene() ||
+					GameGlobals.GetInstance().GetLocalPlayerState().Quests.IsHeroActor()) // 特殊副本依然隐藏.
 					{
-						geb(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
-						geb(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+						SetValue(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+						SetValue(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 					}
-					else if (GameGlobals.abht().GetLocalPlayerState().wdk(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_AUTOFIGHT))
+					else if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_AUTOFIGHT))
 					{
-						geb(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Visible);
-						geb(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+						SetValue(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Visible);
+						SetValue(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 					}
 					else
 					{
-						geb(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
-						geb(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Visible);
+						SetValue(AutoBattleVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+						SetValue(LockAutoBattleVisibilityProperty, App2.GuiCore.Visibility.Visible);
 					}
 
-					geb(ChatBoxVisibilityProperty, App2.GuiCore.Visibility.Visible);
+					SetValue(ChatBoxVisibilityProperty, App2.GuiCore.Visibility.Visible);
 
-					GameGlobals.abht().GetLocalPlayerState().wap.ClearTalismanObjects();
-					if (GameGlobals.abht().GetGuiManager().acvk() <= 1)
+					GameGlobals.GetInstance().GetLocalPlayerState().Campaign.ClearTalismanObjects();
+					if (GameGlobals.GetInstance().GetGuiManager().GetPopupCount() <= 1)
                     {
-						GameGlobals.abht().GetLocalPlayerState().wap.EnsureMainDock();
+						GameGlobals.GetInstance().GetLocalPlayerState().Campaign.EnsureMainDock();
 					}
 				}
 			}
@@ -1155,16 +1155,16 @@ namespace Game.UI.MainHud
 					// A result of -1 from MapLegacyId skips the cost check. Otherwise, a failed
 					// wbr check calls wbq with 1 and true for that id, and the auto battle effect
 					// object is removed.
-					var a = GameHelpers.MapLegacyId(GameGlobals.abht().GetGameFlow().acao());
+					var a = GameHelpers.MapLegacyId(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId());
 
 					if (a != -1)
 					{
 						int expend;
-						var ok = GameGlobals.abht().GetLocalPlayerState().wbr(a, out expend);
+						var ok = GameGlobals.GetInstance().GetLocalPlayerState().TryGetCommValue(a, out expend);
 
 						if (!ok)
 						{
-							GameGlobals.abht().GetLocalPlayerState().wbq(a, 1, true);
+							GameGlobals.GetInstance().GetLocalPlayerState().SetCommValue(a, 1, true);
 						}
 
 						if (AutoBattleEffect != null)
@@ -1208,24 +1208,24 @@ namespace Game.UI.MainHud
 			subscriptions.UnsubscribeAll();
 			if (dungeonCooldownTask != null)
 			{
-				GameGlobals.abht().TaskManager.aclx(dungeonCooldownTask, null);
+				GameGlobals.GetInstance().TaskManager.StopTask(dungeonCooldownTask, null);
 			}
 			if (equipArrowTask != null)
             {
-				GameGlobals.abht().TaskManager.aclx(equipArrowTask, null);
+				GameGlobals.GetInstance().TaskManager.StopTask(equipArrowTask, null);
 			}
 		}
 
 		public void UpdateHeadButtonVisibility()
         {
-			Dictionary<int, ActivityRecord> task = GameGlobals.abht().GetLocalPlayerState().waj.fzj;
+			Dictionary<int, ActivityRecord> task = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities;
 			if (task.ContainsKey(6001))
             {
-				geb(ShowHeadBtnProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(ShowHeadBtnProperty, App2.GuiCore.Visibility.Visible);
             }
             else
             {
-				geb(ShowHeadBtnProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(ShowHeadBtnProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -1235,23 +1235,23 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateGrowingLine()
 		{
-			Dictionary<int, ActivityRecord> task = GameGlobals.abht().GetLocalPlayerState().waj.fzj;
+			Dictionary<int, ActivityRecord> task = GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities;
 			if (task.ContainsKey(6001))
 			{
 				int lv = task[6001].Number;
-				if (lv + 10 < GameGlobals.GetMainPlayer().ztb().Defence)
+				if (lv + 10 < GameGlobals.GetMainPlayer().GetActorInfo().Defence)
 				{ 
-					GameGlobals.abht().GetLocalPlayerState().wap.AddEffect(EffectController.EffectType.GrowingLine);
+					GameGlobals.GetInstance().GetLocalPlayerState().Campaign.AddEffect(EffectController.EffectType.GrowingLine);
 				}
 				else
 				{
-					GameGlobals.abht().GetLocalPlayerState().wap.DestroyEffect(EffectController.EffectType.GrowingLine);
+					GameGlobals.GetInstance().GetLocalPlayerState().Campaign.DestroyEffect(EffectController.EffectType.GrowingLine);
 				}
-				geb(ShowHeadBtnProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(ShowHeadBtnProperty, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				geb(ShowHeadBtnProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(ShowHeadBtnProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -1265,13 +1265,13 @@ namespace Game.UI.MainHud
 
         private void UpdateTreasureButton()
         {
-			if (GameGlobals.abht().GetGameFlow().acaq())
+			if (GameGlobals.GetInstance().GetGameFlow().IsDungeonScene())
             {
-				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(ShowTreasureProperty, App2.GuiCore.Visibility.Visible);
             }
             else
             {
-				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
 			}
         }
 
@@ -1281,8 +1281,8 @@ namespace Game.UI.MainHud
         /// </summary>
         private void UpdateLoginReward()
 		{
-			int 可签到天数 = GameGlobals.abht().GetLocalPlayerState().Signin.jkv();
-			int 已签到天数 = GameGlobals.abht().GetLocalPlayerState().Signin.Number;
+			int 可签到天数 = GameGlobals.GetInstance().GetLocalPlayerState().Signin.GetSourceValue();
+			int 已签到天数 = GameGlobals.GetInstance().GetLocalPlayerState().Signin.Number;
 
 			int 还可以签到多少 = 可签到天数 - 已签到天数;
 
@@ -1295,30 +1295,30 @@ namespace Game.UI.MainHud
 					// effect.
 					if (可签到天数 == 7)
 					{
-						geb(ShowLoginRewardProperty, App2.GuiCore.Visibility.Collapsed);
+						SetValue(ShowLoginRewardProperty, App2.GuiCore.Visibility.Collapsed);
 					}
 					else
 					{
-						if (GameGlobals.abht().GetGameFlow().acaq())
+						if (GameGlobals.GetInstance().GetGameFlow().IsDungeonScene())
 						{
-							geb(ShowLoginRewardProperty, App2.GuiCore.Visibility.Visible);
+							SetValue(ShowLoginRewardProperty, App2.GuiCore.Visibility.Visible);
 						}
 					}
-					geb(ShowLoginRewardQuanProperty, App2.GuiCore.Visibility.Hidden);
+					SetValue(ShowLoginRewardQuanProperty, App2.GuiCore.Visibility.Hidden);
 
-					GameGlobals.abht().GetLocalPlayerState().wap.DestroyEffect(EffectController.EffectType.LoginReward);
+					GameGlobals.GetInstance().GetLocalPlayerState().Campaign.DestroyEffect(EffectController.EffectType.LoginReward);
 				}
 				else
 				{
-					if (GameGlobals.abht().GetGameFlow().acaq())
+					if (GameGlobals.GetInstance().GetGameFlow().IsDungeonScene())
 					{
-						geb(ShowLoginRewardProperty, App2.GuiCore.Visibility.Visible);
-						geb(ShowLoginRewardQuanProperty, App2.GuiCore.Visibility.Visible);
-						GameGlobals.abht().GetLocalPlayerState().wap.AddEffect(EffectController.EffectType.LoginReward);
+						SetValue(ShowLoginRewardProperty, App2.GuiCore.Visibility.Visible);
+						SetValue(ShowLoginRewardQuanProperty, App2.GuiCore.Visibility.Visible);
+						GameGlobals.GetInstance().GetLocalPlayerState().Campaign.AddEffect(EffectController.EffectType.LoginReward);
 					}
 				}
 
-				geb(LoginRewardQuanLabelProperty, 还可以签到多少.ToString());
+				SetValue(LoginRewardQuanLabelProperty, 还可以签到多少.ToString());
 			}
 		}
 
@@ -1340,14 +1340,14 @@ namespace Game.UI.MainHud
 
 		private void UpdateBagTip()
 		{
-			int count = GameGlobals.abht().GetLocalPlayerState().CountClaimableItems();
+			int count = GameGlobals.GetInstance().GetLocalPlayerState().CountClaimableItems();
             if (count > 0)
             {
-				geb(BagHaveTipProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(BagHaveTipProperty, App2.GuiCore.Visibility.Visible);
             }
             else
             {
-				geb(BagHaveTipProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(BagHaveTipProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -1359,18 +1359,18 @@ namespace Game.UI.MainHud
 		{
 			if (FriendsPanel.HasUnreadPlayers)
 			{
-				foreach (ChatRecord chatInfo in GameGlobals.abht().SocialAndWhisper.ChatRecords)
+				foreach (ChatRecord chatInfo in GameGlobals.GetInstance().SocialAndWhisper.ChatRecords)
 				{
 					if (chatInfo.MessageType == 1)
 					{
-						geb(ChatHaveTipProperty, App2.GuiCore.Visibility.Visible);
+						SetValue(ChatHaveTipProperty, App2.GuiCore.Visibility.Visible);
 						break;
 					}
 				}
 			}
 			else
 			{
-				geb(ChatHaveTipProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(ChatHaveTipProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -1381,13 +1381,13 @@ namespace Game.UI.MainHud
 
 		private void UpdateArmyTip()
 		{
-			if (GameGlobals.abht().GetLocalPlayerState().wah.ham().alyz() == 1)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.ham().GetBonus() == 1)
 			{
-				geb(ArmyHaveTipProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(ArmyHaveTipProperty, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				geb(ArmyHaveTipProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(ArmyHaveTipProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 		/// <summary>
@@ -1396,16 +1396,16 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void OnResourceChanged(ArmyEvent notify)
         {
-			geb(LevelProperty, ColorPalette.YellowColor + GameGlobals.abht().GetActorManager().MainPlayer.ztb().Defence); // Lv.
+			SetValue(LevelProperty, ColorPalette.YellowColor + GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence); // Lv.
 
-			int 当前经验 = GameGlobals.GetMainPlayer().ztb().Speed;
-			int 经验 = GameGlobals.abht().GetDataManager().vjj().GetItem(GameGlobals.GetMainPlayer().ztb().Defence).Value.afdz();
+			int 当前经验 = GameGlobals.GetMainPlayer().GetActorInfo().Speed;
+			int 经验 = GameGlobals.GetInstance().GetDataManager().Exp().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Defence).Value.GetFirstValue();
 
-			geb(PlayerHpProperty, (float)当前经验 / 经验);
+			SetValue(PlayerHpProperty, (float)当前经验 / 经验);
 
 			this.UpdateBagTip();
 
-			if (GameGlobals.GetMainPlayer().ztb().Defence < 20)
+			if (GameGlobals.GetMainPlayer().GetActorInfo().Defence < 20)
 			{
 				this.UpdateNewEquipReminder();
 			}
@@ -1425,14 +1425,14 @@ namespace Game.UI.MainHud
 			var num = 0;
 			var ids = new ArrayList();
 			ids.Add(0);
-			foreach (PlayerProfile2 info in GameGlobals.abht().GetLocalPlayerState().wbs())
+			foreach (PlayerProfile2 info in GameGlobals.GetInstance().GetLocalPlayerState().GetWorkingPartners())
 			{
 				ids.Add(info.partnerId);
 			}
 
 			foreach (int id in ids)
 			{
-				bool 是否有 = GameGlobals.abht().GetLocalPlayerState().IsWeaponUpgradeable(id);
+				bool 是否有 = GameGlobals.GetInstance().GetLocalPlayerState().IsWeaponUpgradeable(id);
 				if (是否有 == true)
 				{
 					num++;
@@ -1441,11 +1441,11 @@ namespace Game.UI.MainHud
 
 			if (num != 0)
 			{
-				geb(ArmorHaveTipProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(ArmorHaveTipProperty, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				geb(ArmorHaveTipProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(ArmorHaveTipProperty, App2.GuiCore.Visibility.Hidden);
 			}
 		}
 
@@ -1461,20 +1461,20 @@ namespace Game.UI.MainHud
             // matching equipped piece was found.
             var id = 0;
 			var rankCount = 0;
-			LocalizedLookupTable equipNewInstance = GameGlobals.abht().GetDataManager().vjg();
-			SuitTable equipNewDataSource = GameGlobals.abht().GetDataManager().viq();
+			LocalizedLookupTable equipNewInstance = GameGlobals.GetInstance().GetDataManager().Item();
+			SuitTable equipNewDataSource = GameGlobals.GetInstance().GetDataManager().Equip();
 
 			int oldQuality = 0;
-			if (GameGlobals.abht().GetLocalPlayerState().SelectedEquipment != null)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().SelectedEquipment != null)
 			{
-				int itemId = GameGlobals.abht().GetLocalPlayerState().SelectedEquipment.itemId;
+				int itemId = GameGlobals.GetInstance().GetLocalPlayerState().SelectedEquipment.itemId;
                 ItemRef<ItemRecord> itemData = equipNewInstance.GetItem(itemId);
                 EquipmentTemplate equipObj = equipNewDataSource.GetItem(itemData.Value.GetStat13()).Value;
                 var equipType = (int)equipObj.GetEquipSlot();
                 var qualityLevel = equipObj.GetStat2();
                 var placeType = (int)equipObj.GetWeaponType();
-                Dictionary<int, ItemSlot2> newEquipmentModifiedEquipment = GameGlobals.abht().GetLocalPlayerState().vyk;
-                var equipIndex = GameGlobals.abht().GetLocalPlayerState().SelectedEquipment.equipIndex;
+                Dictionary<int, ItemSlot2> newEquipmentModifiedEquipment = GameGlobals.GetInstance().GetLocalPlayerState().BagItems;
+                var equipIndex = GameGlobals.GetInstance().GetLocalPlayerState().SelectedEquipment.equipIndex;
                 var isModified = newEquipmentModifiedEquipment.ContainsKey(equipIndex);
 
 				int oldPlaceType = 0;
@@ -1482,11 +1482,11 @@ namespace Game.UI.MainHud
 				// when any pending item in vyu is. Otherwise only the shown icon is refreshed.
 				if (isModified || HasModifiedEquip())
 				{
-                    foreach (LoadoutEntry equip in GameGlobals.abht().GetLocalPlayerState().vyw[id].GetEntries())
+                    foreach (LoadoutEntry equip in GameGlobals.GetInstance().GetLocalPlayerState().RoleList[id].GetEntries())
                     {
                         if (equipType == equip.slot)
                         {
-                            foreach (EquipSlot2 newEquip in GameGlobals.abht().GetLocalPlayerState().EquipmentList)
+                            foreach (EquipSlot2 newEquip in GameGlobals.GetInstance().GetLocalPlayerState().EquipmentList)
                             {
                                 if (equip.equipIndex == newEquip.equipIndex)
                                 {
@@ -1508,29 +1508,29 @@ namespace Game.UI.MainHud
                     // drop.
                     if (placeType != oldPlaceType && oldPlaceType != 0)
                     {
-                        GameGlobals.abht().GetLocalPlayerState().EquipmentCache.Remove(GameGlobals.abht().GetLocalPlayerState().SelectedEquipment);
+                        GameGlobals.GetInstance().GetLocalPlayerState().EquipmentCache.Remove(GameGlobals.GetInstance().GetLocalPlayerState().SelectedEquipment);
                     }
 
                     // Not an upgrade, so it is dropped from the pending list. Equal quality also
                     // counts as no upgrade.
                     if (qualityLevel <= oldQuality)
                     {
-                        GameGlobals.abht().GetLocalPlayerState().EquipmentCache.Remove(GameGlobals.abht().GetLocalPlayerState().SelectedEquipment);
+                        GameGlobals.GetInstance().GetLocalPlayerState().EquipmentCache.Remove(GameGlobals.GetInstance().GetLocalPlayerState().SelectedEquipment);
                     }
 
                     // Shows the reminder only when all of these hold: higher quality than the
                     // equipped piece, a job of the player or anyJobId, the same weapon type or
                     // nothing equipped, and the acaq() game-flow state.
                     if (qualityLevel > oldQuality
-						&& (equipObj.Job == GameGlobals.GetMainPlayer().ztb().Attack || equipObj.Job == anyJobId)
+						&& (equipObj.Job == GameGlobals.GetMainPlayer().GetActorInfo().Attack || equipObj.Job == anyJobId)
                         && (placeType == oldPlaceType || oldPlaceType == rankCount)
-						&& GameGlobals.abht().GetGameFlow().acaq())
+						&& GameGlobals.GetInstance().GetGameFlow().IsDungeonScene())
                     {
-						geb(NewEquipReminderProperty, App2.GuiCore.Visibility.Visible);
+						SetValue(NewEquipReminderProperty, App2.GuiCore.Visibility.Visible);
 						// The icon and EquipItemId come from GetBestNewEquipItemId, not from vyv.
 						// The reminder can therefore show a different pending item than the one
 						// that triggered it.
-						geb(EquipIconProperty, equipNewInstance.GetItem(this.GetBestNewEquipItemId()).Value.icon);
+						SetValue(EquipIconProperty, equipNewInstance.GetItem(this.GetBestNewEquipItemId()).Value.icon);
 						EquipItemId = this.GetBestNewEquipItemId();
 
 						equipArrowTarget = mainUi.FindChildElement("EquipNameCanvas").GameObject.transform;
@@ -1538,7 +1538,7 @@ namespace Game.UI.MainHud
 						// equipArrowTarget, and the running loop picks up the new transform.
 						if (equipArrowTask == null)
 						{
-							equipArrowTask = GameGlobals.abht().TaskManager.aclw(BobEquipArrow(), 0u);
+							equipArrowTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(BobEquipArrow(), 0u);
 						}
                     }
                 }
@@ -1550,11 +1550,11 @@ namespace Game.UI.MainHud
 					{
 						if (GetBestNewEquipItemId() == 0)
 						{
-							geb(NewEquipReminderProperty, App2.GuiCore.Visibility.Hidden);
+							SetValue(NewEquipReminderProperty, App2.GuiCore.Visibility.Hidden);
 						}
 						else
 						{
-							geb(EquipIconProperty, equipNewInstance.GetItem(GetBestNewEquipItemId()).Value.icon);
+							SetValue(EquipIconProperty, equipNewInstance.GetItem(GetBestNewEquipItemId()).Value.icon);
 						}
 					}
 				}
@@ -1567,8 +1567,8 @@ namespace Game.UI.MainHud
 		private bool HasModifiedEquip()
         {
             bool flag = false;
-			Dictionary<int, ItemSlot2> dictionary = GameGlobals.abht().GetLocalPlayerState().vyk;
-			foreach (EquipSlot2 eqcInfo in GameGlobals.abht().GetLocalPlayerState().EquipmentCache)
+			Dictionary<int, ItemSlot2> dictionary = GameGlobals.GetInstance().GetLocalPlayerState().BagItems;
+			foreach (EquipSlot2 eqcInfo in GameGlobals.GetInstance().GetLocalPlayerState().EquipmentCache)
 			{
 				if (dictionary.ContainsKey(eqcInfo.equipIndex))
 				{
@@ -1585,23 +1585,23 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private int GetBestNewEquipItemId()
         {
-			LocalizedLookupTable equipNewInstance = GameGlobals.abht().GetDataManager().vjg();
-			SuitTable equipNewDataSource = GameGlobals.abht().GetDataManager().viq();
+			LocalizedLookupTable equipNewInstance = GameGlobals.GetInstance().GetDataManager().Item();
+			SuitTable equipNewDataSource = GameGlobals.GetInstance().GetDataManager().Equip();
 			var num = 0;
 			var id = 0;
-			Dictionary<int, ItemSlot2> dictionary = GameGlobals.abht().GetLocalPlayerState().vyk;
-            for (int i = 0; i < GameGlobals.abht().GetLocalPlayerState().EquipmentCache.Count; i++)
+			Dictionary<int, ItemSlot2> dictionary = GameGlobals.GetInstance().GetLocalPlayerState().BagItems;
+            for (int i = 0; i < GameGlobals.GetInstance().GetLocalPlayerState().EquipmentCache.Count; i++)
             {
-				var a = GameGlobals.abht().GetLocalPlayerState().EquipmentCache[i].itemId;
+				var a = GameGlobals.GetInstance().GetLocalPlayerState().EquipmentCache[i].itemId;
 				var job = equipNewDataSource.GetItem(equipNewInstance.GetItem(a).Value.GetStat13()).Value.Job;
 				var equipLevel = equipNewDataSource.GetItem(equipNewInstance.GetItem(a).Value.GetStat13()).Value.GetStat2();
                 // The >= lets a later item of equal quality replace an earlier one. Example:
                 // qualities 3, 5, 5 pick the third item.
                 if (equipLevel >= num)
                 {
-                    if (job == GameGlobals.GetMainPlayer().ztb().Attack || job == anyJobId)
+                    if (job == GameGlobals.GetMainPlayer().GetActorInfo().Attack || job == anyJobId)
                     {
-						if (dictionary.ContainsKey(GameGlobals.abht().GetLocalPlayerState().EquipmentCache[i].equipIndex))
+						if (dictionary.ContainsKey(GameGlobals.GetInstance().GetLocalPlayerState().EquipmentCache[i].equipIndex))
 						{
 							num = equipLevel;
 							id = a;
@@ -1621,8 +1621,8 @@ namespace Game.UI.MainHud
 		{
 			if (NeedClearEquipReminder)
 			{
-				GameGlobals.abht().GetLocalPlayerState().EquipmentCache.Clear();
-				geb(NewEquipReminderProperty, App2.GuiCore.Visibility.Hidden);
+				GameGlobals.GetInstance().GetLocalPlayerState().EquipmentCache.Clear();
+				SetValue(NewEquipReminderProperty, App2.GuiCore.Visibility.Hidden);
 				NeedClearEquipReminder = false;
 			}
 
@@ -1637,57 +1637,57 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateDungeonMessage(ArmyEvent notify)
         {
-			if (GameGlobals.abht().GetGameFlow().acaq() || GameGlobals.abht().GetGameFlow().IsSpecialScene())
+			if (GameGlobals.GetInstance().GetGameFlow().IsDungeonScene() || GameGlobals.GetInstance().GetGameFlow().IsSpecialScene())
             {
-				geb(ShowDungeonMessageProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(ShowDungeonMessageProperty, App2.GuiCore.Visibility.Hidden);
 			}
 			else
             {
-				geb(ShowDungeonMessageProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(ShowDungeonMessageProperty, App2.GuiCore.Visibility.Visible);
 			}
 
-			if (GameGlobals.abht().GetGameFlow().acau()) // 梦境.
+			if (GameGlobals.GetInstance().GetGameFlow().IsInTutorialScene()) // 梦境.
 			{
-				int lv = GameGlobals.abht().GetLocalPlayerState().ExtraCounters[1001];
-				var str = string.Format("{2}{0}    LV:{1}", GameGlobals.abht().GetCurrentUserData().vcj("shilianmengjing-shilianmengjing"),
+				int lv = GameGlobals.GetInstance().GetLocalPlayerState().ExtraCounters[1001];
+				var str = string.Format("{2}{0}    LV:{1}", GameGlobals.GetInstance().GetCurrentUserData().Localize("shilianmengjing-shilianmengjing"),
 					lv, ColorPalette.YellowColor);
-				geb(DungeonMessageProperty, str);
+				SetValue(DungeonMessageProperty, str);
 			}
-			else if (GameGlobals.abht().GetLocalPlayerState().Quests.pmo())
+			else if (GameGlobals.GetInstance().GetLocalPlayerState().Quests.IsHeroActor())
 			{
 				ItemRef<SceneEntry> map = null;
 				if (notify == null)
 				{
-					map = GameGlobals.abht().GetDataManager().vjf().GetItem(GameGlobals.abht().GetGameFlow().acao());
-					if (map != null && GameGlobals.abht().Dungeon.DungeonInfo() != null)
+					map = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId());
+					if (map != null && GameGlobals.GetInstance().Dungeon.DungeonInfo() != null)
 					{
 						// Example output: yellow name, "LV:" and sort order, then green label and
 						// "45%".
 						var str = string.Format("{4}{0}    LV:{1}      {5}{2}: {3}%", map.Value.name, map.Value.GetSortOrder(),
-							GameGlobals.abht().GetCurrentUserData().vco("fuben-wanchengdu", false), GameGlobals.abht().Dungeon.Percent(), ColorPalette.YellowColor, ColorPalette.GreenColor);
-						geb(DungeonMessageProperty, str);
+							GameGlobals.GetInstance().GetCurrentUserData().Translate("fuben-wanchengdu", false), GameGlobals.GetInstance().Dungeon.Percent(), ColorPalette.YellowColor, ColorPalette.GreenColor);
+						SetValue(DungeonMessageProperty, str);
 					}
 				}
 				else
 				{
 					Progress3 data = ((object)notify as FormationRecord).Progress;
-					map = GameGlobals.abht().GetDataManager().vjf().GetItem(GameGlobals.abht().GetGameFlow().acao());
+					map = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId());
 					if (map != null)
 					{
 						var str = string.Format("{4}{0}    LV:{1}      {5}{2}: {3}%", map.Value.name, map.Value.GetSortOrder(),
-							GameGlobals.abht().GetCurrentUserData().vco("fuben-wanchengdu", false), data.percent, ColorPalette.YellowColor, ColorPalette.GreenColor);
-						geb(DungeonMessageProperty, str);
+							GameGlobals.GetInstance().GetCurrentUserData().Translate("fuben-wanchengdu", false), data.percent, ColorPalette.YellowColor, ColorPalette.GreenColor);
+						SetValue(DungeonMessageProperty, str);
 					}
 				}
 			}
 			else
 			{
 				ItemRef<SceneEntry> map = null;
-				map = GameGlobals.abht().GetDataManager().vjf().GetItem(GameGlobals.abht().GetGameFlow().acao());
+				map = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId());
 				if (map != null)
 				{
 					var str = string.Format("{0}    LV:{1}", ColorPalette.YellowColor + map.Value.name, map.Value.GetSortOrder());
-					geb(DungeonMessageProperty, str);
+					SetValue(DungeonMessageProperty, str);
 				}
 			}
 		}
@@ -1699,56 +1699,56 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateSceneState(ArmyEvent notify)
         {
-			GameGlobals.abht().GetUiManager().voo("dungeon:leaving");
-			if (GameGlobals.abht().GetGameFlow().IsSpecialScene()) // 离开副本.
+			GameGlobals.GetInstance().GetUiManager().voo("dungeon:leaving");
+			if (GameGlobals.GetInstance().GetGameFlow().IsSpecialScene()) // 离开副本.
 			{
-				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
-				geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Hidden);
-				geb(DungeonVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(SceneVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(DungeonVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 
-				GameGlobals.abht().GetGuiManager().acqy();
+				GameGlobals.GetInstance().GetGuiManager().OpenWorldBoss();
 			}
-			else if (GameGlobals.abht().GetGameFlow().IsWorldScene())
+			else if (GameGlobals.GetInstance().GetGameFlow().IsWorldScene())
 			{
-				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
-				geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Hidden);
-				if (GameGlobals.abht().Dungeon.HasActiveBattles())
+				SetValue(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(SceneVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+				if (GameGlobals.GetInstance().Dungeon.HasActiveBattles())
 				{
-					geb(DungeonVisibilityProperty, App2.GuiCore.Visibility.Visible);
+					SetValue(DungeonVisibilityProperty, App2.GuiCore.Visibility.Visible);
 				}
 			}
 			else
 			{
-				geb(ShowTreasureProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(ShowTreasureProperty, App2.GuiCore.Visibility.Visible);
 				// 打开任务的时候开启路线提示.
-				geb(ShowPathFindingHighlightProperty, true);
+				SetValue(ShowPathFindingHighlightProperty, true);
 
-				geb(SceneVisibilityProperty, App2.GuiCore.Visibility.Visible);
-				geb(DungeonVisibilityProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(SceneVisibilityProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(DungeonVisibilityProperty, App2.GuiCore.Visibility.Hidden);
 
 				// A stored welcome value makes OnWelcomeInfo set the boss icon. Without it, the
 				// quest text is written here.
-				object noti = GameGlobals.abht().GetUiManager().vom("welcom:info");
+				object noti = GameGlobals.GetInstance().GetUiManager().vom("welcom:info");
 				if (noti != null)
 				{
 					EventBus.BroadcastEmpty(MessageKeys.WelcomeInfo);
 				}
 				else
 				{
-					var str = GameGlobals.abht().Quest.GetCurrentQuestIconName();
-					geb(BossIconProperty, str);
+					var str = GameGlobals.GetInstance().Quest.GetCurrentQuestIconName();
+					SetValue(BossIconProperty, str);
 				}
 			}
 
 			// Only players with a Defence value below 10 get the quest arrow, and only in a
 			// dungeon where rvz() is true or in the acaq() state.
-			if (GameGlobals.GetMainPlayer().ztb().Defence < 10)
+			if (GameGlobals.GetMainPlayer().GetActorInfo().Defence < 10)
 			{
-				if (GameGlobals.abht().GetGameFlow().IsWorldScene() && GameGlobals.abht().Dungeon.HasActiveBattles())
+				if (GameGlobals.GetInstance().GetGameFlow().IsWorldScene() && GameGlobals.GetInstance().Dungeon.HasActiveBattles())
 				{
 					ShowQuestArrow(mainUi.GameObject.transform);
 				}
-				else if (GameGlobals.abht().GetGameFlow().acaq())
+				else if (GameGlobals.GetInstance().GetGameFlow().IsDungeonScene())
 				{
 					ShowQuestArrow(mainUi.GameObject.transform);
 				}
@@ -1763,25 +1763,25 @@ namespace Game.UI.MainHud
 		private void OnWelcomeInfo(ArmyEvent notify)
 		{
 			string str = "";
-			object data = GameGlobals.abht().GetUiManager().vom("welcom:info");
+			object data = GameGlobals.GetInstance().GetUiManager().vom("welcom:info");
 			if (data != null)
 			{
 				if ((int)data == 1)
 				{
-					str = GameGlobals.abht().GetDataManager().vjf().GetItem(2101).Value.GetHintText();
+					str = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(2101).Value.GetHintText();
 				}
 				else
 				{
-					str = GameGlobals.abht().Quest.GetCurrentQuestIconName();
+					str = GameGlobals.GetInstance().Quest.GetCurrentQuestIconName();
 				}
 				UnityEngine.Object.Destroy(QuestArrowSprite);
 			}
 			else
 			{
-				str = GameGlobals.abht().Quest.GetCurrentQuestIconName();
+				str = GameGlobals.GetInstance().Quest.GetCurrentQuestIconName();
 			}
 
-			geb(BossIconProperty, str);
+			SetValue(BossIconProperty, str);
 		}
 
 		private void OnDrawInfo(ArmyEvent notify)
@@ -1791,17 +1791,17 @@ namespace Game.UI.MainHud
 
 		private void UpdateTreasureCount()
         {
-			int num = GameGlobals.abht().GetLocalPlayerState().Dungeon.CountExpired();
+			int num = GameGlobals.GetInstance().GetLocalPlayerState().Dungeon.CountExpired();
 			if (num > 0)
 			{
-				geb(ShowTreasureQuanProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(ShowTreasureQuanProperty, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				geb(ShowTreasureQuanProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(ShowTreasureQuanProperty, App2.GuiCore.Visibility.Hidden);
 			}
 
-			geb(TreasureCountProperty, num);
+			SetValue(TreasureCountProperty, num);
 		}
 
 		/// <summary>
@@ -1810,9 +1810,9 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateTili(ArmyEvent notify)
 		{
-			float energy = GameGlobals.abht().GetLocalPlayerState().SyncVersion();
-			geb(TiliProperty, energy / 120f);
-			geb(TiliTextProperty, ColorPalette.DefaultColor + string.Format("{0}/{1}", (int)energy, 120));
+			float energy = GameGlobals.GetInstance().GetLocalPlayerState().SyncVersion();
+			SetValue(TiliProperty, energy / 120f);
+			SetValue(TiliTextProperty, ColorPalette.DefaultColor + string.Format("{0}/{1}", (int)energy, 120));
 			this.UpdateLimitedTimeNum(notify);
 
 			// Only a LevelChangedMessage carries old and new values. A gain posts a notice with
@@ -1822,7 +1822,7 @@ namespace Game.UI.MainHud
 				LevelChangedMessage 体力变化 = (object)notify as LevelChangedMessage;
 				if (体力变化.NewLevel > 体力变化.OldLevel)
                 {
-					GameGlobals.abht().GetGuiManager().acvt(GameGlobals.abht().GetCurrentUserData().vcm("xitongxiaoxi71", new object[]
+					GameGlobals.GetInstance().GetGuiManager().SendChatMessage(GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("xitongxiaoxi71", new object[]
 					{
 						"RewardId", GameHelpers.GetWalletText(x.Game.WalletType.STAMINA, true),
 						"Num", 体力变化.NewLevel - 体力变化.OldLevel
@@ -1832,22 +1832,22 @@ namespace Game.UI.MainHud
 		}
 		private void OnUnlockUpdate(ArmyEvent notify)
         {
-			if (GameGlobals.abht().GetLocalPlayerState().wdk(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_RANKING))
+			if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_RANKING))
             {
-				geb(ShowRankProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(ShowRankProperty, App2.GuiCore.Visibility.Visible);
 			}
             else
             {
-				geb(ShowRankProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(ShowRankProperty, App2.GuiCore.Visibility.Hidden);
 			}
 
-			if (GameGlobals.abht().GetLocalPlayerState().wdk(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_HELPER))
+			if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_HELPER))
 			{
-				geb(ShowHelperProperty, App2.GuiCore.Visibility.Visible);
+				SetValue(ShowHelperProperty, App2.GuiCore.Visibility.Visible);
 			}
 			else
 			{
-				geb(ShowHelperProperty, App2.GuiCore.Visibility.Hidden);
+				SetValue(ShowHelperProperty, App2.GuiCore.Visibility.Hidden);
 			}
 
 			UpdateActivityButtons(); // 每日活动和限时活动功能.
@@ -1877,19 +1877,19 @@ namespace Game.UI.MainHud
 			switch (functionId)
 			{
 				case 5:
-					geb(HaveAnimalEffectProperty, true);
+					SetValue(HaveAnimalEffectProperty, true);
 					break;
 				case 4:
-					geb(HaveMountsEffectProperty, true);
+					SetValue(HaveMountsEffectProperty, true);
 					break;
 				case 7:
-					geb(HaveEquipEffectProperty, true);
+					SetValue(HaveEquipEffectProperty, true);
 					break;
 				case 13:
 				case 16:
 				case 31:
 				case 34:
-					geb(HavePlayerEffectProperty, true);
+					SetValue(HavePlayerEffectProperty, true);
 					break;
 				case 15:
 				case 19:
@@ -1898,25 +1898,25 @@ namespace Game.UI.MainHud
 				case 23:
 				case 28:
 				case 29:
-					geb(HaveNormalActivityEffectProperty, true);
+					SetValue(HaveNormalActivityEffectProperty, true);
 					break;
 				case 12:
-					geb(HaveSocialEffectProperty, true);
+					SetValue(HaveSocialEffectProperty, true);
 					break;
 				case 11:
-					geb(HaveArmyEffectProperty, true);
+					SetValue(HaveArmyEffectProperty, true);
 					break;
 				case 8:
-					geb(HaveTalismanEffectProperty, true);
+					SetValue(HaveTalismanEffectProperty, true);
 					break;
 				case 9:
-					geb(HaveGodEffectProperty, true);
+					SetValue(HaveGodEffectProperty, true);
 					break;
 				case 27:
-					geb(HaveAssistantEffectProperty, true);
+					SetValue(HaveAssistantEffectProperty, true);
 					break;
 				case 25:
-					geb(HaveRankEffectProperty, App2.GuiCore.Visibility.Visible);
+					SetValue(HaveRankEffectProperty, App2.GuiCore.Visibility.Visible);
 					break;
 				default:
 					break;

@@ -19,7 +19,7 @@ namespace x.Game.MonoBehavior
 
         private void Update()
         {
-            var display = GameGlobals.abht().GetCutsceneManager().fsk() == null;
+            var display = GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() == null;
 
             foreach (var renderer in m_renderers)
             {

@@ -15,7 +15,7 @@ namespace x.Game.MonoBehavior
 
         public void Recycle()
         {
-            GameGlobals.abht().GetConfigManager().ReturnToPool(m_key, gameObject);
+            GameGlobals.GetInstance().GetConfigManager().ReturnToPool(m_key, gameObject);
         }
 
     }

@@ -94,10 +94,10 @@ namespace x.Game.MonoBehavior
         {
             m_casters.Clear();
 
-            var camera = GameGlobals.abht().GetCameraController().MainCamera;
-            var camFocus = camera.transform.position + camera.transform.forward * GameGlobals.abht().GetCameraController().aatc();
+            var camera = GameGlobals.GetInstance().GetCameraController().MainCamera;
+            var camFocus = camera.transform.position + camera.transform.forward * GameGlobals.GetInstance().GetCameraController().GetDistance();
 
-            GameGlobals.abht().GetActorManager().ForEachActor(delegate(ActorController caster)
+            GameGlobals.GetInstance().GetActorManager().ForEachActor(delegate(ActorController caster)
             {
                 if (!caster.IsVisible())
                 {
