@@ -27,27 +27,27 @@ public class BattleConfig
         get { return reports; }
         set { reports = value; }
     }
-    public List<BattleReport> aagk
+    public List<BattleReport> Reports
     {
         get { return reports; }
         set { reports = value; }
     }
-    public BattleType aagl
+    public BattleType BattleType
     {
         get { return battleType; }
         set { battleType = value; }
     }
-    public bool aagm
+    public bool AutoStart
     {
         get { return autoStart; }
         set { autoStart = value; }
     }
-    public object aagn
+    public object UserData
     {
         get { return userData; }
         set { userData = value; }
     }
-    public int aago
+    public int StageId
     {
         get { return stageId; }
         set { stageId = value; }

@@ -245,27 +245,27 @@ public class BattleContext
         get { return isWin; }
         set { isWin = value; }
     }
-    public int? aaee
+    public int? SelectedTarget
     {
         get { return selectedTarget; }
         set { selectedTarget = value; }
     }
-    public bool aadz
+    public bool CanSkip
     {
         get { return canSkip; }
         set { canSkip = value; }
     }
-    public bool aaej
+    public bool IsOver
     {
         get { return isOver; }
         set { isOver = value; }
     }
-    public object aaek
+    public object UserData
     {
         get { return userData; }
         set { userData = value; }
     }
-    public int aael
+    public int Stage
     {
         get { return stage; }
         set { stage = value; }

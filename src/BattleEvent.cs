@@ -11,7 +11,7 @@ public class BattleEvent
     // keep the screen black after the exit.
     public bool GiveUp { get { return isStarted; } set { isStarted = value; } }
     public bool IsExit { get { return isStarted; } set { isStarted = value; } }
-    public bool aabt { get { return isStarted; } set { isStarted = value; } }
+    public bool IsStarted { get { return isStarted; } set { isStarted = value; } }
     public bool KeepBlack { get { return isFinished; } set { isFinished = value; } }
     public bool IsManual { get { return isFinished; } set { isFinished = value; } }
 

@@ -21,7 +21,7 @@ public class BattleStartEvent : ArmyEvent
         get { return report; }
         set { report = value; }
     }
-    public BattleType aafn
+    public BattleType BattleType
     {
         get { return battleType; }
         set { battleType = value; }

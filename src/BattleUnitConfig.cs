@@ -187,17 +187,17 @@ public class BattleUnitConfig
         get { return isPlayer; }
         set { isPlayer = value; }
     }
-    public PositionType aacd
+    public PositionType PositionType
     {
         get { return positionType; }
         set { positionType = value; }
     }
-    public List<int> aacs
+    public List<int> BuffIds
     {
         get { return buffIds; }
         set { buffIds = value; }
     }
-    public int aada
+    public int TemplateId
     {
         get { return templateId; }
         set { templateId = value; }
@@ -235,7 +235,7 @@ public class BattleUnitConfig
     /// planned hit count.
     /// </summary>
     public int hitCount;
-    public int aadd
+    public int HitCount
     {
         get { return hitCount; }
         set { hitCount = value; }
@@ -252,7 +252,7 @@ public class BattleUnitConfig
     // Obfuscated names of the members above, in declaration order: the sex a player unit's
     // icon is built with, the special skill the view shows (its card), the skill the unit
     // counterattacks with, and the icon key.
-    public int aabz
+    public int GenderId
     {
         get { return genderId; }
         set { genderId = value; }
@@ -266,22 +266,22 @@ public class BattleUnitConfig
     public bool isReacting;
     public int reactValue;
     public int savedReactValue;
-    public bool aacl
+    public bool CanReact
     {
         get { return canReact; }
         set { canReact = value; }
     }
-    public bool aacm
+    public bool IsReacting
     {
         get { return isReacting; }
         set { isReacting = value; }
     }
-    public int aaco
+    public int ReactValue
     {
         get { return reactValue; }
         set { reactValue = value; }
     }
-    public int aacp
+    public int SavedReactValue
     {
         get { return savedReactValue; }
         set { savedReactValue = value; }

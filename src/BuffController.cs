@@ -171,10 +171,10 @@ class BuffController : ModelBase
             // One-shot effects end after the configured duration; the persistent variant sets no
             // lifetime.
             effData.lifetime = data.data.m_effectDuration;
-            effData.aaur = data.data.m_localOffset;
-            effData.aaus = data.data.m_worldOffset;
-            effData.aaun = data.data.m_effectPrefab;
-            effData.aaut = Quaternion.identity;
+            effData.LocalOffset = data.data.m_localOffset;
+            effData.WorldOffset = data.data.m_worldOffset;
+            effData.Prefab = data.data.m_effectPrefab;
+            effData.Rotation = Quaternion.identity;
             if (type == BuffType.BUFF)
                 effData.layer = Layers.BattleEffect;
             else
@@ -190,10 +190,10 @@ class BuffController : ModelBase
             var effData = new EffectSpawnInfo();
             effData.parent = ResolveSpawnPoint(data.data.m_effectSpawnPoint, data.data.m_customSpawnPoint);
             effData.followParent = data.data.m_bind;
-            effData.aaur = data.data.m_localOffset;
-            effData.aaus = data.data.m_worldOffset;
-            effData.aaun = data.data.m_effectPrefab;
-            effData.aaut = Quaternion.identity;
+            effData.LocalOffset = data.data.m_localOffset;
+            effData.WorldOffset = data.data.m_worldOffset;
+            effData.Prefab = data.data.m_effectPrefab;
+            effData.Rotation = Quaternion.identity;
             if (type == BuffType.BUFF)
                 effData.layer = Layers.BattleEffect;
             else

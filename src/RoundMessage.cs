@@ -8,7 +8,7 @@ public class RoundMessage : ArmyEvent
     public int round;
     
     // round under the short name its sender uses.
-    public int aabv { get { return round; } set { round = value; } }
+    public int Round { get { return round; } set { round = value; } }
 
     public RoundMessage() { }
 }

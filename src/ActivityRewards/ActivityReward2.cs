@@ -48,7 +48,7 @@ namespace ActivityRewards
 		{
             // A roster whose capacity matches this constant replaces the whole list; any other
             // roster is merged into it by category.
-            if (instance.GetCapacity() == GameConstants.GameConstants2.qem)
+            if (instance.GetCapacity() == GameConstants.GameConstants2.FullList)
             {
                 // 自己的数据
                 m_SelfAttendanceData = instance.Members();

@@ -14,28 +14,28 @@ namespace App
     public class SearchGod
     {
         /// <summary>The owned gods: stage is the god's id, then its level and star.</summary>
-        public List<Enhancement> psd = new List<Enhancement>();
+        public List<Enhancement> OwnedGods = new List<Enhancement>();
         /// <summary>The skill rounds in order, one god each.</summary>
-        public List<PartyRoster> pse = new List<PartyRoster>();
+        public List<PartyRoster> SkillRounds = new List<PartyRoster>();
         /// <summary>Ids of the gods that joined with the last list.</summary>
-        public List<int> psf = new List<int>();
+        public List<int> JoinedGodIds = new List<int>();
         /// <summary>A god joined: the panel rebuilds its list.</summary>
-        public bool psg;
+        public bool GodJoined;
         /// <summary>An owned god's star rose.</summary>
-        public bool psh;
+        public bool StarRose;
         /// <summary>An owned god's level rose.</summary>
-        public bool psi;
+        public bool LevelRose;
         /// <summary>A god joined, so another skill round opened.</summary>
-        public bool psj;
+        public bool RoundOpened;
         /// <summary>The number of active passive skills, as the god panel last counted it.</summary>
-        public int psk;
+        public int ActivePassiveCount;
 
         private amf.EventSubscription listSubscription;
         private amf.EventSubscription roundSubscription;
 
         public List<Enhancement> Enhancements
         {
-            get { return psd; }
+            get { return OwnedGods; }
         }
 
         public void Init()
@@ -52,10 +52,10 @@ namespace App
         }
 
         /// <summary>The sum of the gods' levels.</summary>
-        public int psp()
+        public int GetTotalGodLevel()
         {
             int total = 0;
-            foreach (Enhancement god in psd)
+            foreach (Enhancement god in OwnedGods)
             {
                 total += god.lv;
             }
@@ -73,7 +73,7 @@ namespace App
             List<int> joined = new List<int>();
             foreach (Enhancement god in gods)
             {
-                Enhancement before = psd.Find(delegate(Enhancement old) { return old.GetStage() == god.GetStage(); });
+                Enhancement before = OwnedGods.Find(delegate(Enhancement old) { return old.GetStage() == god.GetStage(); });
                 if (before == null)
                 {
                     joined.Add(god.GetStage());
@@ -81,21 +81,21 @@ namespace App
                 }
                 if (god.GetStar() > before.GetStar())
                 {
-                    psh = true;
+                    StarRose = true;
                 }
                 if (god.lv > before.lv)
                 {
-                    psi = true;
+                    LevelRose = true;
                 }
             }
             // The first list after login only fills the model; it plays no effect.
-            if (psd.Count > 0 && joined.Count > 0)
+            if (OwnedGods.Count > 0 && joined.Count > 0)
             {
-                psg = true;
-                psj = true;
+                GodJoined = true;
+                RoundOpened = true;
             }
-            psf = joined;
-            psd = new List<Enhancement>(gods);
+            JoinedGodIds = joined;
+            OwnedGods = new List<Enhancement>(gods);
             EventBus.BroadcastEmpty(global::Messages.MessageKeys.ImmortalChange);
         }
 
@@ -110,12 +110,12 @@ namespace App
             List<int> ids = order.psc.GetValues() ?? new List<int>();
             for (int i = 0; i < ids.Count; i++)
             {
-                Enhancement god = psd.Find(delegate(Enhancement owned) { return owned.GetStage() == ids[i]; });
+                Enhancement god = OwnedGods.Find(delegate(Enhancement owned) { return owned.GetStage() == ids[i]; });
                 rounds.Add(god != null ? new PartyRoster(god) : new PartyRoster(ids[i], 0, i, i, 0));
                 // The turn (1..5), which the god panel sends when a god is dropped on it (utx; 0: no turn).
                 rounds[i].Tag = i + 1;
             }
-            pse = rounds;
+            SkillRounds = rounds;
             EventBus.BroadcastEmpty(global::Messages.MessageKeys.ChooseImmortalChange);
         }
     }

@@ -10,19 +10,19 @@ namespace App
     public class SingleMode : Game.Opening.DoingOpeningManager
     {
         /// <summary>True while the opening runs.</summary>
-        public bool vot
+        public bool IsOpening
         {
             get { return isOpening; }
         }
 
         /// <summary>The effect marking where the player was sent; removed when the player arrives.</summary>
-        public GameObject vou
+        public GameObject PendingEffect
         {
             get { return pendingEffect; }
         }
 
         /// <summary>The looping click effect placed by the spawn routine.</summary>
-        public GameObject vov
+        public GameObject ClickEffect
         {
             get { return clickEffect; }
         }

@@ -31,7 +31,7 @@ namespace App
         }
 
         /// <summary>Reads the value under key and removes it; null when there is none.</summary>
-        public object voo(string key)
+        public object Take(string key)
         {
             object value = Read(key);
             values.Remove(key);

@@ -12,7 +12,7 @@ namespace ArmorBagSelectors
 		/// Returns the "selected" template only for the exact object held as the owner's
 		/// SelectedItem, compared by reference, so an equal but distinct item still gets "normal".
 		/// </summary>
-		public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object pValue, ViewModelBase pOwner)
+		public override DataTemplate SelectTemplate(object pValue, ViewModelBase pOwner)
 		{
 			ItemsControl cMultiSelector = pOwner as ItemsControl;
 			object selected = cMultiSelector.SelectedItem;

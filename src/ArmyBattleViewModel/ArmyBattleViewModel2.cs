@@ -69,12 +69,12 @@ namespace ArmyBattleViewModel
 		/// <summary>
 		/// Tab check flags in order, index i matching tab i+1.
 		/// </summary>
-		private System.Collections.Generic.List<BindableProperty> cjuys;
+		private System.Collections.Generic.List<BindableProperty> tabCheckedProperties;
 		public ArmyBattleViewModel2()
 		{
 			realTimes = new ObservableList<BattleRecordItemModel>();
 			teamDatas = new ObservableList<TeamBattleItemModel>();
-			cjuys = new System.Collections.Generic.List<BindableProperty>()
+			tabCheckedProperties = new System.Collections.Generic.List<BindableProperty>()
 			{
 				Checked1Property,
 				Checked2Property,
@@ -265,15 +265,15 @@ namespace ArmyBattleViewModel
 			}
 			RequestSender.GetInstance().SendIdRequestX(SelectedArmyId);
 			previousArmyId = SelectedArmyId;
-			for (int i = 0; i < cjuys.Count; i++)
+			for (int i = 0; i < tabCheckedProperties.Count; i++)
 			{
 				if (i == SelectedIndex - 1)
 				{
-					SetValue(cjuys[i], true);
+					SetValue(tabCheckedProperties[i], true);
 				}
 				else
 				{
-					SetValue(cjuys[i], false);
+					SetValue(tabCheckedProperties[i], false);
 				}
 			}
 			OnStateChanged(null);

@@ -11,7 +11,7 @@ namespace ArmyListStyles
     [RegisteredName("TabArmyListTS")]
     internal class ArmyListStyleSelector:TemplateSelectorBase
     {
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object dd, ViewModelBase ob)
+        public override DataTemplate SelectTemplate(object dd, ViewModelBase ob)
         {
             ItemsControl item = ob as ItemsControl;
             object selectedItem = item.SelectedItem;

@@ -7,7 +7,7 @@ namespace AuctionStyle
 	[Annotations.RegisteredName("UIAuctionTS")]
 	internal class AuctionStyleSelector : Login.Templates.TemplateSelectorBase
 	{
-		public override App.Templates.DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, global::Dependency.ViewModelBase container)
+		public override App.Templates.DataTemplate SelectTemplate(object item, global::Dependency.ViewModelBase container)
 		{
 			// The container must be an ItemsControl. Otherwise itemsControl is null and reading
 			// SelectedItem throws.

@@ -168,7 +168,7 @@ namespace AuctionView2
 					// The list is set after it has been filled in either branch, so bound views
 					// see the final contents.
 					SetValue (AuctionItems,auctionItems);
-					SetValue ( NoteText, Client.Utilities.GameHelpers.ToAbbreviatedNumber ( App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(x.Game.WalletType.NOTE) ));
+					SetValue ( NoteText, Client.Utilities.GameHelpers.ToAbbreviatedNumber ( App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(x.Game.WalletType.NOTE) ));
 			
 				}
 		

@@ -619,7 +619,7 @@ namespace BattleFlow
             return CurrentResult;
         }
 
-        float TaskHandle.__nbb88d4b141933c896edcaca5()
+        float TaskHandle.GetProgress()
         {
             return Progress;
         }

@@ -7,7 +7,7 @@ namespace BattleSelectors
 		/// The item equal by reference to the control's current selection gets the "selected"
 		/// template; everything else gets "normal".
 		/// </summary>
-		public override App.Templates.DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, global::Dependency.ViewModelBase e)
+		public override App.Templates.DataTemplate SelectTemplate(object item, global::Dependency.ViewModelBase e)
 		{
 			App.Items2.ItemsControl dow = e as App.Items2.ItemsControl;
 			object selectedItem = dow.SelectedItem;

@@ -169,7 +169,7 @@ namespace BattleSkillAttack
                     one.MoveNext();
                 }
             }
-            var data = acce.m_Attack;
+            var data = CurPhase.m_Attack;
             for (int i = 0; i < data.m_targetFlash.Length; ++i)
             {
                 var oneFlash = data.m_targetFlash[i];
@@ -243,10 +243,10 @@ namespace BattleSkillAttack
                             // Stamps the impact time so the sputter projectiles can be scheduled
                             // relative to it. The stamp is only taken while the sputter behaviour
                             // has not yet started.
-                            m_timerSputteringHit = accc;
+                            m_timerSputteringHit = CurEffectTime;
                         }
                     }
-                    proj.target.GetBattleData().Unit.aadd++;
+                    proj.target.GetBattleData().Unit.HitCount++;
                     NotifySkillHit(proj.projectileInfo.m_hitWeight, Skill.GetContext().Owner, proj.target);
                     //effect
                     if (proj.target != null)
@@ -275,8 +275,8 @@ namespace BattleSkillAttack
                 {
                     if (obj.moveRoutine == null)
                     {
-                        var skillData = acce.m_Attack;
-                        var coroutine = DealTargetFlash(skillData, obj, accc, false);
+                        var skillData = CurPhase.m_Attack;
+                        var coroutine = DealTargetFlash(skillData, obj, CurEffectTime, false);
                         m_targetFlashCoroutines.Add(coroutine);
                         App.GameGlobals.GetInstance().GetEffectManager().Deactivate(obj.effectInstance);
                         return true;
@@ -298,8 +298,8 @@ namespace BattleSkillAttack
                 {
                     if (obj.moveRoutine == null)
                     {
-                        var skillData = acce.m_Attack;
-                        var coroutine = DealTargetFlash(skillData, obj, accc, true);
+                        var skillData = CurPhase.m_Attack;
+                        var coroutine = DealTargetFlash(skillData, obj, CurEffectTime, true);
                         m_sputterFlashCoroutines.Add(coroutine);
                         App.GameGlobals.GetInstance().GetEffectManager().Deactivate(obj.effectInstance);
                         return true;
@@ -318,7 +318,7 @@ namespace BattleSkillAttack
 
             m_hitCounts++;
 
-            Skill.GetTargets()[targetIndex].GetBattleData().Unit.aadd++;
+            Skill.GetTargets()[targetIndex].GetBattleData().Unit.HitCount++;
             NotifySkillHit(skillAttackData.m_hits[hitIndex].m_hitWeight, myself, Skill.GetTargets()[targetIndex]);
 
             // Only the hit on the last target adds to m_hitTimes. That way one hit entry counts
@@ -344,7 +344,7 @@ namespace BattleSkillAttack
 
         IEnumerator DealAttack()
         {
-            x.Game.SkillPhaseData_Attack skillAttackData = acce.m_Attack;
+            x.Game.SkillPhaseData_Attack skillAttackData = CurPhase.m_Attack;
             var selfAllAffect = skillAttackData.m_hitAllEffect;
             CacheSpeeds();
             ApplySpeedScales();
@@ -424,7 +424,7 @@ namespace BattleSkillAttack
                             
                                     m_hitCounts++;
 
-                                    Skill.GetTargets()[j].GetBattleData().Unit.aadd++;
+                                    Skill.GetTargets()[j].GetBattleData().Unit.HitCount++;
                                     NotifySkillHit(skillAttackData.m_hits[i].m_hitWeight, myself,
                                         Skill.GetTargets()[j]);
                                 }
@@ -439,14 +439,14 @@ namespace BattleSkillAttack
                             //effect
                             PlayHitSingleEffect(skillAttackData.m_hitSingleEffect, Skill.GetTargets()[0]);
 
-                            Skill.GetTargets()[0].GetBattleData().Unit.aadd++;
+                            Skill.GetTargets()[0].GetBattleData().Unit.HitCount++;
                             NotifySkillHit(skillAttackData.m_hits[i].m_hitWeight, myself,
                                 Skill.GetTargets()[0]);
                             if (i == (skillAttackData.m_hits.Length - 1))
                             {
                                 // The last melee hit on the first target starts the sputter timer.
                                 // CreateSputterProj measures its launch times from this moment.
-                                m_timerSputteringHit = accc;
+                                m_timerSputteringHit = CurEffectTime;
                             }
                             m_hitTimes += 1;
                         }
@@ -482,16 +482,16 @@ namespace BattleSkillAttack
                 // Only units flagged by aacl counterattack. Each one is marked with aacm before
                 // its skill starts, and that flag is sent as the reactor flag in later hit
                 // messages.
-                if (!target.GetBattleData().Unit.aacl)
+                if (!target.GetBattleData().Unit.CanReact)
                 {
                     continue;
                 }
                 var msgDamageSkillEnd = new Models.Base.RecordBase();
                 msgDamageSkillEnd.Actor = target;
                 App.Events.EventBus.Broadcast(Messages.MessageKeys.ActorReactor, msgDamageSkillEnd);
-                target.GetBattleData().Unit.aacm = true;
+                target.GetBattleData().Unit.IsReacting = true;
 
-                myself.GetBattleData().Unit.aacp = myself.GetBattleData().Unit.aaco;
+                myself.GetBattleData().Unit.SavedReactValue = myself.GetBattleData().Unit.ReactValue;
                 skillEndRecover = target.StartSkill(target.GetBattleData().Unit.SkillId, new Actor.ActorController[]{myself}, Skill.GetState());
 
                 var lineConnectAll = new App.Ui.Models.ModelViewData();
@@ -546,16 +546,16 @@ namespace BattleSkillAttack
             if (hitAllEffect.m_effectData.m_effectPrefab != null)
             {
                 App.Effects.EffectSpawnInfo info = new App.Effects.EffectSpawnInfo();
-                if (acce.m_Attack.m_targetType == x.Game.AttackTargetType.All)
+                if (CurPhase.m_Attack.m_targetType == x.Game.AttackTargetType.All)
                 {
                     info.parent = Skill.GetSpawnTransform(hitAllEffect.m_effectData.m_effectSpawnPoint);
                 }
                 info.followParent = hitAllEffect.m_effectData.m_bind;
                 info.lifetime = hitAllEffect.m_effectData.m_effectDuration;
-                info.aaur = hitAllEffect.m_effectData.m_localOffset;
-                info.aaus = hitAllEffect.m_effectData.m_worldOffset + CalcTargetCenter(acce.m_Attack, Skill.GetTargets());
-                info.aaun = hitAllEffect.m_effectData.m_effectPrefab;
-                info.aaut = Skill.GetTargets()[0].GetRotation();
+                info.LocalOffset = hitAllEffect.m_effectData.m_localOffset;
+                info.WorldOffset = hitAllEffect.m_effectData.m_worldOffset + CalcTargetCenter(CurPhase.m_Attack, Skill.GetTargets());
+                info.Prefab = hitAllEffect.m_effectData.m_effectPrefab;
+                info.Rotation = Skill.GetTargets()[0].GetRotation();
                 info.layer = x.Game.Layers.BattleEffect;
                 // The visual is spawned only when xvs() is non-zero, but the sound plays either
                 // way.
@@ -566,7 +566,7 @@ namespace BattleSkillAttack
                 }
                 if (hitAllEffect.m_effectData.m_sound != null)
                 {
-                    Vector3 soundPos = info.aaus;
+                    Vector3 soundPos = info.WorldOffset;
                     // When the effect has a parent, the world offset is relative to it, so the
                     // parent position is added to get the sound position.
                     if (info.parent != null)
@@ -630,10 +630,10 @@ namespace BattleSkillAttack
                 info.parent = Skill.ResolveEffectTransform(hitSingleEffect.m_effectData, target);
                 info.followParent = hitSingleEffect.m_effectData.m_bind;
                 info.lifetime = hitSingleEffect.m_effectData.m_effectDuration;
-                info.aaur = hitSingleEffect.m_effectData.m_localOffset;
-                info.aaus = hitSingleEffect.m_effectData.m_worldOffset;
-                info.aaun = hitSingleEffect.m_effectData.m_effectPrefab;
-                info.aaut = Quaternion.identity;
+                info.LocalOffset = hitSingleEffect.m_effectData.m_localOffset;
+                info.WorldOffset = hitSingleEffect.m_effectData.m_worldOffset;
+                info.Prefab = hitSingleEffect.m_effectData.m_effectPrefab;
+                info.Rotation = Quaternion.identity;
                 info.layer = x.Game.Layers.BattleEffect;
                 if (global::Client.Platform.PlatformInfo.GetDeviceSpec() != 0)
                 {
@@ -826,7 +826,7 @@ namespace BattleSkillAttack
             msgParam.attacker = attacker;
             msgParam.target = target;
             msgParam.phase = Skill;
-            msgParam.isCritical = attacker.GetBattleData().Unit.aacm;
+            msgParam.isCritical = attacker.GetBattleData().Unit.IsReacting;
             msgParam.userData = Skill.GetState();
             msgParam.delay = rate;
             msgParam.isLastHit = false;
@@ -836,10 +836,10 @@ namespace BattleSkillAttack
             // m_caculateHitCounts, the message is flagged as that target's last hit and the count
             // resets to 0. A target that takes more or fewer hits than m_caculateHitCounts never
             // gets the flag.
-            if(target.GetBattleData().Unit.aadd == m_caculateHitCounts)
+            if(target.GetBattleData().Unit.HitCount == m_caculateHitCounts)
             {
                 msgParam.isLastHit = true;
-                target.GetBattleData().Unit.aadd = 0;
+                target.GetBattleData().Unit.HitCount = 0;
             }
             App.Events.EventBus.Broadcast(Messages.MessageKeys.BattleHit, msgParam);
         }
@@ -856,11 +856,11 @@ namespace BattleSkillAttack
             info.parent = startTarget.GetTransform();
             info.followParent = false;
             info.lifetime = 0.0f;
-            info.aaur = projInfo.m_spawnLocalOffset;
-            info.aaus = projInfo.m_spawnWorldOffset;
-            info.aaun = projInfo.m_effectPrefab;
+            info.LocalOffset = projInfo.m_spawnLocalOffset;
+            info.WorldOffset = projInfo.m_spawnWorldOffset;
+            info.Prefab = projInfo.m_effectPrefab;
             Vector3 dir = projInst.effectTarget.position - info.parent.position;
-            info.aaut = Quaternion.LookRotation(dir.normalized);
+            info.Rotation = Quaternion.LookRotation(dir.normalized);
             info.layer = x.Game.Layers.BattleEffect;
             projInst.effectInstance = App.GameGlobals.GetInstance().GetEffectManager().SpawnEffect(info);
             activeEffects.Add(projInst.effectInstance);
@@ -884,11 +884,11 @@ namespace BattleSkillAttack
             info.parent = startTransform;
             info.followParent = false;
             info.lifetime = 0.0f;
-            info.aaur = projInfo.m_spawnLocalOffset;
-            info.aaus = projInfo.m_spawnWorldOffset;
-            info.aaun = projInfo.m_effectPrefab;
+            info.LocalOffset = projInfo.m_spawnLocalOffset;
+            info.WorldOffset = projInfo.m_spawnWorldOffset;
+            info.Prefab = projInfo.m_effectPrefab;
             Vector3 dir = projInst.effectTarget.position - info.parent.position;
-            info.aaut = Quaternion.LookRotation(dir.normalized);
+            info.Rotation = Quaternion.LookRotation(dir.normalized);
             info.layer = x.Game.Layers.BattleEffect;
             projInst.effectInstance = App.GameGlobals.GetInstance().GetEffectManager().SpawnEffect(info);
             activeEffects.Add(projInst.effectInstance);

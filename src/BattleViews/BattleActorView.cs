@@ -327,18 +327,18 @@ namespace BattleViews
 			}
 			else
 			{
-				ItemWrappers.ItemRef<Game.Weapons.WeaponData> item = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(this.Actor.aada);
+				ItemWrappers.ItemRef<Game.Weapons.WeaponData> item = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(this.Actor.TemplateId);
 				if (item != null)
 				{
 					string icon = item.Value.icon;
-					base.SetValue(BattleActorView.IconProperty, Config.GameConstants2.ApplySex(icon, this.Actor.aabz));
+					base.SetValue(BattleActorView.IconProperty, Config.GameConstants2.ApplySex(icon, this.Actor.GenderId));
 					base.SetValue(BattleActorView.QualityProperty, 5);
 					base.SetValue(BattleActorView.HaveStarIconProperty, App2.GuiCore.Visibility.Hidden);
 				}
 				else if (this.Actor.Role == Messages2.Actor2.Role.MONSTER)
 				{
 					base.SetValue(BattleActorView.HaveStarIconProperty, App2.GuiCore.Visibility.Hidden);
-					ItemWrappers.ItemRef<App.Characters3.Character> item2 = App.GameGlobals.GetInstance().GetDataManager().Monster().GetItem(this.Actor.aada);
+					ItemWrappers.ItemRef<App.Characters3.Character> item2 = App.GameGlobals.GetInstance().GetDataManager().Monster().GetItem(this.Actor.TemplateId);
 					if (item2 != null)
 					{
 						base.SetValue(BattleActorView.IconProperty, item2.Value.icon);
@@ -347,7 +347,7 @@ namespace BattleViews
 				}
 				else
 				{
-					ItemWrappers.ItemRef<GameData.HeroData> item3 = App.GameGlobals.GetInstance().GetDataManager().Partner().GetItem(this.Actor.aada);
+					ItemWrappers.ItemRef<GameData.HeroData> item3 = App.GameGlobals.GetInstance().GetDataManager().Partner().GetItem(this.Actor.TemplateId);
 					if (item3 != null)
 					{
 						base.SetValue(BattleActorView.IconProperty, item3.Value.icon);
@@ -356,7 +356,7 @@ namespace BattleViews
 						{
 							// Star rank is shown only for player-controlled heroes with a level
 							// above zero.
-							App.Player.Profile.PlayerProfile2 profile = App.GameGlobals.GetInstance().GetLocalPlayerState().Partners[this.Actor.aada];
+							App.Player.Profile.PlayerProfile2 profile = App.GameGlobals.GetInstance().GetLocalPlayerState().Partners[this.Actor.TemplateId];
 							if (profile.GetLevel() > 0)
 							{
 								base.SetValue(BattleActorView.StarIconProperty, Client.Utilities.GameHelpers.GetStarText(profile.GetLevel()));
@@ -569,7 +569,7 @@ namespace BattleViews
 						this.m_skillStartEffect = UiFactories.WidgetFactory.CreateEffect("Comm/Comm_Skill01", this.GetUnitElement(), new UnityEngine.Vector2(65f, 60f));
 					}
 					this.m_skillProgressType = SkillProgressType.Start;
-					ItemWrappers.ItemRef<Game.Weapons.WeaponData> item = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(this.Actor.aada);
+					ItemWrappers.ItemRef<Game.Weapons.WeaponData> item = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(this.Actor.TemplateId);
 					if (this.m_battleType == x.Game.BattleType.Normal && item != null)
 					{
 						int num = 0;

@@ -24,7 +24,7 @@ namespace Cards
         /// <summary>
         /// Sprite names for the card back and card front.
         /// </summary>
-        private const string bei = "lianhunpaibei";
+        private const string CardBackSprite = "lianhunpaibei";
         private const string zheng = "lianhunpaizheng";
         private const int MAX = 2;
 
@@ -128,7 +128,7 @@ namespace Cards
             uiLabel.Text = "";
             countSprite.SpriteName = "empty";
             iconSprite.SpriteName = "empty";
-            cardSprite.SpriteName = bei;
+            cardSprite.SpriteName = CardBackSprite;
             // Only cards that are not ready flip, so a reset makes StartReveal do nothing until
             // IsReady is cleared elsewhere.
             IsReady = true;

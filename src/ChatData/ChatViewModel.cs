@@ -170,15 +170,15 @@ namespace ChatData
                     {
                         title = ColorPalette.PurpleColor + mSync.GetTitle();
                     }
-                    ChatEntry item = new ChatEntry(ColorPalette.YellowColor + mSync.Name, title, mSync.GetRank(), GameGlobals.GetInstance().GetLocalLogic().abko(), true);
+                    ChatEntry item = new ChatEntry(ColorPalette.YellowColor + mSync.Name, title, mSync.GetRank(), GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds(), true);
                     if (mSync.GetRank() == GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
                     {
-                        item = new ChatEntry(ColorPalette.YellowColor + mSync.Name, title, mSync.GetRank(), GameGlobals.GetInstance().GetLocalLogic().abko(), true);
+                        item = new ChatEntry(ColorPalette.YellowColor + mSync.Name, title, mSync.GetRank(), GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds(), true);
                         item.SetPlayerName(ColorPalette.CyanColor + mSync.Name + " : ");
                     }
                     else
                     {
-                        item = new ChatEntry(ColorPalette.GreenColor + mSync.Name, title, mSync.GetRank(), GameGlobals.GetInstance().GetLocalLogic().abko(), true);
+                        item = new ChatEntry(ColorPalette.GreenColor + mSync.Name, title, mSync.GetRank(), GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds(), true);
                         item.SetPlayerName(ColorPalette.PurpleColor + "[u]" + mSync.Name + "[/u]" + " : ");
                     }
                     // Type 4 gets no system label here, unlike in RebuildChatItems; it is labelled

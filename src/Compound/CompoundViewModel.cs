@@ -293,7 +293,7 @@ namespace Compound
                                     if (EquipmentChooseViewModel.IsBackToCompound)
                                     {
                                         SetValue(PlayerName, EquipmentChooseViewModel.selectedPlayerName.Name);
-                                        GameGlobals.GetInstance().GetUiManager().voo("Compound:FirstPName");
+                                        GameGlobals.GetInstance().GetUiManager().Take("Compound:FirstPName");
                                         GameGlobals.GetInstance().GetUiManager().vok("Compound:FirstPName", EquipmentChooseViewModel.selectedPlayerName.Name);
                                         ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.PlayerId;
                                     }
@@ -558,7 +558,7 @@ namespace Compound
         //匹配的人物和装备类型
         private int FindEquipIndex(int pid, int Job)
         {
-            List<Loadout2> partners = GameGlobals.GetInstance().GetLocalPlayerController().abmt.RoleList;
+            List<Loadout2> partners = GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.RoleList;
             DataTable<EquipmentTemplate> templates = GameGlobals.GetInstance().GetDataManager().Equip();
             DataTable<ItemRecord> records = GameGlobals.GetInstance().GetDataManager().Item();
 
@@ -577,7 +577,7 @@ namespace Compound
             }
             else
             {
-                List<EquipSlot2> equipSlots = GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquipmentList;
+                List<EquipSlot2> equipSlots = GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.EquipmentList;
 
                 Loadout2 partner = partners.Find(data => data.GetVersion() == pid);
                 if (partner != null)

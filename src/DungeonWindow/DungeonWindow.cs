@@ -33,7 +33,7 @@ namespace DungeonWindow
 		protected override void OnDestroy()
 		{
 			base.OnDestroy();
-			GameGlobals.GetInstance().GetUiManager().voo("dungeon:questid");
+			GameGlobals.GetInstance().GetUiManager().Take("dungeon:questid");
 		}
 
 		/// <summary>

@@ -90,7 +90,7 @@ namespace EquipTipModel
 				if ( template.Job != 999 )
 				{
 					SetValue ( JobLimit , Localization.LocaleHelper.FormatPlaceholders( App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-shihezhiye"), 
-					new [] {"job" , App.GameGlobals.GetInstance().GetDataManager().Profession ().GetItem ( template.Job ).Value.ahzu ()} ) );
+					new [] {"job" , App.GameGlobals.GetInstance().GetDataManager().Profession ().GetItem ( template.Job ).Value.GetTitle ()} ) );
 				} else
 				{
 					SetValue ( JobLimit , Localization.LocaleHelper.FormatPlaceholders( App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zhuangbei-shihezhiye"), new [] {"job" , "全职业" } ) );

@@ -430,7 +430,7 @@ namespace Equipment
 
             // A bag index stored under "bagToArmor:wearEquip" preselects the bag item whose
             // selected level equals it. The value must be boxed as an int or the cast throws.
-            object wearEquip = GameGlobals.GetInstance().GetUiManager().voo("bagToArmor:wearEquip");
+            object wearEquip = GameGlobals.GetInstance().GetUiManager().Take("bagToArmor:wearEquip");
             if (wearEquip != null)
             {
                 int wearEquipIndex = (int) wearEquip;
@@ -910,9 +910,9 @@ namespace Equipment
 
         private void RefreshCurrencies()
         {
-            SetValue(MoneyCurrency, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[x.Game.WalletType.MONEY].ToString());
-            SetValue(RmbCurrency, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[x.Game.WalletType.RMB].ToString());
-            SetValue(CrystalCurrency, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[x.Game.WalletType.CRYSTAL].ToString());
+            SetValue(MoneyCurrency, GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Wallets[x.Game.WalletType.MONEY].ToString());
+            SetValue(RmbCurrency, GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Wallets[x.Game.WalletType.RMB].ToString());
+            SetValue(CrystalCurrency, GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Wallets[x.Game.WalletType.CRYSTAL].ToString());
         }
 
         public void ToggleCanPutOnEquip()
@@ -1725,7 +1725,7 @@ namespace Equipment
                         new object[]
                         {
                             "job",
-                            jobColor + GameGlobals.GetInstance().GetDataManager().Profession().GetItem(template.Value.Job).Value.ahzu()
+                            jobColor + GameGlobals.GetInstance().GetDataManager().Profession().GetItem(template.Value.Job).Value.GetTitle()
                         }));
                 }
                 else
@@ -1935,7 +1935,7 @@ namespace Equipment
                     SelectedCharacter = newValue as CharacterViewModel;
                     // The stored first id is read, which removes it, and is then replaced with the
                     // newly selected character.
-                    GameGlobals.GetInstance().GetUiManager().voo("Enchant:FirstID");
+                    GameGlobals.GetInstance().GetUiManager().Take("Enchant:FirstID");
                     GameGlobals.GetInstance().GetUiManager().vok("Enchant:FirstID", SelectedCharacter.characterData.itemId);
                     RefreshArmorTab();
                     RefreshBagItems();

@@ -2714,16 +2714,16 @@ namespace GameConstants
         /// <summary>
         /// Player levels that open the four battle-row places and the two assist places.
         /// </summary>
-        public const int qdw = 1;
-        public const int qdx = 10;
-        public const int qdy = 20;
-        public const int qdz = 30;
-        public const int TaskUnlockLevel1 = qdw;
-        public const int TaskUnlockLevel2 = qdx;
-        public const int TaskUnlockLevel3 = qdy;
-        public const int TaskUnlockLevel4 = qdz;
-        public const int qea = 15;
-        public const int qeb = 25;
+        public const int BattleRowLevel1 = 1;
+        public const int BattleRowLevel2 = 10;
+        public const int BattleRowLevel3 = 20;
+        public const int BattleRowLevel4 = 30;
+        public const int TaskUnlockLevel1 = BattleRowLevel1;
+        public const int TaskUnlockLevel2 = BattleRowLevel2;
+        public const int TaskUnlockLevel3 = BattleRowLevel3;
+        public const int TaskUnlockLevel4 = BattleRowLevel4;
+        public const int AssistPlaceLevel1 = 15;
+        public const int AssistPlaceLevel2 = 25;
 
         /// <summary>
         /// Results of a login: success, failure, a banned account (with its ban times), no role
@@ -2731,7 +2731,7 @@ namespace GameConstants
         /// </summary>
         public const int qdj = 0;
         public const int qdl = 1;
-        public const int qdm = 2;
+        public const int LoginBanned = 2;
         public const int CreatePlayerTask = 3;
         public const int IpLimit = 4;
         public const int LoginSuccess = qdj;
@@ -2742,36 +2742,36 @@ namespace GameConstants
         /// A list message that carries the whole list rather than changes (the network handlers
         /// write the same test as "capacity 1").
         /// </summary>
-        public const int qem = 1;
+        public const int FullList = 1;
 
         /// <summary>
         /// Half the width of the level range shown beside a recommended partner.
         /// </summary>
-        public const int qdo = 5;
+        public const int RecommendLevelHalfRange = 5;
 
         /// <summary>
         /// Base value of the player's stamina limit, before the server's offsets.
         /// </summary>
-        public const int qdp = 100;
+        public const int BaseStaminaLimit = 100;
 
         /// <summary>
         /// A partner the player owns (its currency field).
         /// </summary>
-        public const int qec = 1;
+        public const int PartnerOwned = 1;
 
         /// <summary>
         /// Skill ids (exclusive bounds) of the two skill lists of the skill panel.
         /// </summary>
-        public const int qef = 1000;
-        public const int qeg = 2000;
-        public const int qed = 2000;
-        public const int qee = 3000;
+        public const int FirstSkillListMin = 1000;
+        public const int FirstSkillListMax = 2000;
+        public const int SecondSkillListMin = 2000;
+        public const int SecondSkillListMax = 3000;
 
         /// <summary>
         /// The NPCs that get a battle-guide entry after their quests.
         /// </summary>
-        public const int qeh = 101;
-        public const int qei = 102;
+        public const int BattleGuideNpc1 = 101;
+        public const int BattleGuideNpc2 = 102;
 
         /// <summary>
         /// Bag ids: from qep equipment indices, from qeq container (enchantment) slots; below
@@ -2785,7 +2785,7 @@ namespace GameConstants
         /// <summary>
         /// The description entry the lucky turntable shows.
         /// </summary>
-        public const int qer = 1;
+        public const int LuckyTurntableDescriptionId = 1;
 
         /// <summary>
         /// Slot ids of the equipped active skills; other slots are reserve skills.

@@ -15,12 +15,12 @@ namespace GameDataRecords {
         // ResourceManager uses this record for a file to download (id: url, baseCost: crc,
         // upgradeCost: unpacked crc, iconPath: kind) and names the other fields as below.
         /// <summary>Local path the download is written to (name).</summary>
-        public string abuy { get { return name; } set { name = value; } }
+        public string Name { get { return name; } set { name = value; } }
         /// <summary>Path the archive is unpacked to (description).</summary>
-        public string abux { get { return description; } set { description = value; } }
+        public string Description { get { return description; } set { description = value; } }
         /// <summary>Download size in bytes (level).</summary>
-        public int abuz { get { return level; } set { level = value; } }
+        public int Level { get { return level; } set { level = value; } }
         /// <summary>Unpacked size in bytes (maxLevel).</summary>
-        public int abva { get { return maxLevel; } set { maxLevel = value; } }
+        public int MaxLevel { get { return maxLevel; } set { maxLevel = value; } }
     }
 }

@@ -50,18 +50,18 @@ namespace GoodsCompound
 
             EquipmentChooseViewModel.BackCompoundRequested = false;
             EquipmentChooseViewModel.CancelRequested = false;
-            string szTip = (string)GameGlobals.GetInstance().GetUiManager().voo("Compound:FirstWin");
-            object PlaID = GameGlobals.GetInstance().GetUiManager().voo("Compound:PlaID");
-            string FirstPName = (string)GameGlobals.GetInstance().GetUiManager().voo("Compound:FirstPName");
-            string Choose = (string)GameGlobals.GetInstance().GetUiManager().voo("Compound:Choose");
+            string szTip = (string)GameGlobals.GetInstance().GetUiManager().Take("Compound:FirstWin");
+            object PlaID = GameGlobals.GetInstance().GetUiManager().Take("Compound:PlaID");
+            string FirstPName = (string)GameGlobals.GetInstance().GetUiManager().Take("Compound:FirstPName");
+            string Choose = (string)GameGlobals.GetInstance().GetUiManager().Take("Compound:Choose");
             Release();
         }
 
         void BackBag(StateButton btn)
         {
-            string FirstPName = (string)GameGlobals.GetInstance().GetUiManager().voo("Compound:FirstPName");
-            string Choose = (string)GameGlobals.GetInstance().GetUiManager().voo("Compound:Choose");
-            string DaKai = (string)GameGlobals.GetInstance().GetUiManager().voo("Compound:DaKai");
+            string FirstPName = (string)GameGlobals.GetInstance().GetUiManager().Take("Compound:FirstPName");
+            string Choose = (string)GameGlobals.GetInstance().GetUiManager().Take("Compound:Choose");
+            string DaKai = (string)GameGlobals.GetInstance().GetUiManager().Take("Compound:DaKai");
 
             Release();
         }
@@ -112,7 +112,7 @@ namespace GoodsCompound
         /// </summary>
         void CollectGoods(StateButton btn)
         {
-            if (null != GameGlobals.GetInstance().GetUiManager().voo("Lesson:CollectGoods"))
+            if (null != GameGlobals.GetInstance().GetUiManager().Take("Lesson:CollectGoods"))
             {
                 if (null != CollectCallback)
                 {

@@ -131,7 +131,7 @@ namespace HeroRankViews
             this.SetValue(HeroRankViewModel.TitleArmy, ColorPalette.OrangeColor + this.localizationService.Translate("shejiao-juntuan", false));
             // Shows the rank stored in the UI manager under "PvP:curRank" when the model is built.
             // It is not refreshed later.
-            this.SetValue(HeroRankViewModel.MyCurRank, this.localizationService.Localize("paihangbang-wodepaiming") + ColorPalette.GreenColor + GameGlobals.GetInstance().GetUiManager().voo("PvP:curRank"));
+            this.SetValue(HeroRankViewModel.MyCurRank, this.localizationService.Localize("paihangbang-wodepaiming") + ColorPalette.GreenColor + GameGlobals.GetInstance().GetUiManager().Take("PvP:curRank"));
         }
 
         private void onVideoRankUpdata(ArmyEvent arg)
@@ -409,7 +409,7 @@ namespace VideoRecordSelectors
         /// Picks the "selected" template only for the item that is the same object as the control's
         /// SelectedItem. Every other item gets "normal".
         /// </summary>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object it, global::Dependency.ViewModelBase dc)
+        public override DataTemplate SelectTemplate(object it, global::Dependency.ViewModelBase dc)
         {
             // dc is cast to ItemsControl without a null check.
             ItemsControl itemsControl = dc as ItemsControl;
@@ -496,7 +496,7 @@ namespace ArenaResults
             Bootstrapper.Bootstrap3.EnsureInitialized();
             // Exactly one of the win and fail parts is set Visible; a record replayed from TabArena
             // before any challenge finds no "PvP:IsWin" and shows the failure part.
-            if (true.Equals(GameGlobals.GetInstance().GetUiManager().voo("PvP:IsWin")))
+            if (true.Equals(GameGlobals.GetInstance().GetUiManager().Take("PvP:IsWin")))
             {
                 this.SetValue(ArenaResultViewModel.ShowFail, App2.GuiCore.Visibility.Hidden);
                 this.SetValue(ArenaResultViewModel.ShowWin, App2.GuiCore.Visibility.Visible);
@@ -508,9 +508,9 @@ namespace ArenaResults
             }
             this.SetValue(ArenaResultViewModel.CanGetTip, string.Concat(ColorPalette.OrangeColor,
                 GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("doushendian-huodejiangli", false)));
-            this.SetValue(ArenaResultViewModel.BoxUpDown, ColorPalette.GreenColor + GameGlobals.GetInstance().GetUiManager().voo("PvP:rankUpDown"));
-            this.SetValue(ArenaResultViewModel.CurReward1, ColorPalette.WhiteColor + GameGlobals.GetInstance().GetUiManager().voo("PvP:rankReward1"));
-            this.SetValue(ArenaResultViewModel.CurReward2, ColorPalette.WhiteColor + GameGlobals.GetInstance().GetUiManager().voo("PvP:rankReward2"));
+            this.SetValue(ArenaResultViewModel.BoxUpDown, ColorPalette.GreenColor + GameGlobals.GetInstance().GetUiManager().Take("PvP:rankUpDown"));
+            this.SetValue(ArenaResultViewModel.CurReward1, ColorPalette.WhiteColor + GameGlobals.GetInstance().GetUiManager().Take("PvP:rankReward1"));
+            this.SetValue(ArenaResultViewModel.CurReward2, ColorPalette.WhiteColor + GameGlobals.GetInstance().GetUiManager().Take("PvP:rankReward2"));
         }
         static ArenaResultViewModel()
         {

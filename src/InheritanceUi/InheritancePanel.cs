@@ -651,7 +651,7 @@ namespace InheritanceUi
                 powerLevelRight =
                     saveExpPowerRight + db.exp;
 
-                List<RewardEntry> stepAll = GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots;
+                List<RewardEntry> stepAll = GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.ActiveSkillSlots;
                 if (powerLevel >= powerLevelRight)
                 {
                     var allCounts = 0;
@@ -870,7 +870,7 @@ namespace InheritanceUi
                 Set(NeedMoney, ":" + RequiredMoney);
                 // When the cost exceeds the RMB wallet balance, the confirm control is hidden but
                 // the cost stays visible.
-                if (RequiredMoney > GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[x.Game.WalletType.RMB])
+                if (RequiredMoney > GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Wallets[x.Game.WalletType.RMB])
                 {
                     SetInheritanceVisibility(App2.GuiCore.Visibility.Hidden);
                 }

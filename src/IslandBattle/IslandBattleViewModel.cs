@@ -59,7 +59,7 @@ namespace IslandBattle {
             subscriptions.SubscribeDefault(MessageKeys.IslandBattleInfo, new Action<ArmyEvent>(OnBattleState));
             subscriptions.SubscribeDefault(MessageKeys.IslandIslandInfo, new Action<ArmyEvent>(OnIslandInfo));
             subscriptions.SubscribeDefault(MessageKeys.IslandInspire, new Action<ArmyEvent>(OnInspire));
-            subscriptions.SubscribeDefault(MessageKeys.abca, new Action<ArmyEvent>(OnBattleStart));
+            subscriptions.SubscribeDefault(MessageKeys.PvpBattleStart, new Action<ArmyEvent>(OnBattleStart));
             subscriptions.SubscribeDefault(MessageKeys.ErrorCode, new Action<ArmyEvent>(OnErrorCode));
         }
 

@@ -14,7 +14,7 @@ namespace IslandSelector {
         public IslandSelectorStyle() {
         }
 
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase host) {
+        public override DataTemplate SelectTemplate(object item, ViewModelBase host) {
             ItemsControl control = host as ItemsControl;
             object selected = control.SelectedItem;
             // Matches by reference, so only the very object held as the selection gets the

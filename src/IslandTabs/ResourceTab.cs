@@ -67,7 +67,7 @@ namespace IslandTabs
         {
             // The displayed cost grows by 10 per prior reset: a count of 0 gives 10 and a count of
             // 2 gives 30. The request is sent only after OK is pressed.
-            var cdTime = (GameGlobals.GetInstance().GetLocalPlayerState().Skins.anfj() + 1) * 10;
+            var cdTime = (GameGlobals.GetInstance().GetLocalPlayerState().Skins.GetStat11() + 1) * 10;
             GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(
                 GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat(
                     "xiaofeitishi-jinyindaoCD",

@@ -14,7 +14,7 @@ namespace KeyTemplate
         /// Same rule as the material selector: a reference match gives "selected", anything else
         /// "normal".
         /// </summary>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object
+        public override DataTemplate SelectTemplate(object
            item, ViewModelBase container)
         {
             ItemsControl tmpList = container as ItemsControl;

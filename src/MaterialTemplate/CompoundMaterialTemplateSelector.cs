@@ -14,7 +14,7 @@ namespace MaterialTemplate
         /// Picks the "selected" template only for the list's current selection, by reference; a
         /// container that isn't an ItemsControl throws.
         /// </summary>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object
+        public override DataTemplate SelectTemplate(object
             item, ViewModelBase container)
         {
             ItemsControl tmpList = container as ItemsControl;

@@ -404,10 +404,10 @@ namespace Messages
         public static string ArmyBattleUseCount = ArmyBaTTLE_Buff;
 
         // Keys with no twin above; their values are chosen, distinct from every other key.
-        public static string abbg = "armyreward:info";
-        public static string abca = "battle:pvp_start";
-        public static string abdr = "island:reward";
-        public static string abed = "battle:skill_info";
+        public static string ArmyRewardInfo = "armyreward:info";
+        public static string PvpBattleStart = "battle:pvp_start";
+        public static string IslandReward = "island:reward";
+        public static string BattleSkillInfo = "battle:skill_info";
         public static string ArmyQuit = "army:quit";
         public static string ClearTime = "friend:clear_time";
         public static string TimePractiseChange = "equip:time_practise";
@@ -424,7 +424,7 @@ namespace Messages
         public static string ArmyInfo = ArmylistInfo;
         public static string ArmyInfoUpdated = ArmybaseInfo;
         public static string ArmyMembersLoaded = ArmymemberlistInfo;
-        public static string ArmyRewardLoaded = abbg;
+        public static string ArmyRewardLoaded = ArmyRewardInfo;
         public static string AssistantRefresh = HelperInfo;
         public static string AssistantChange = HelperChange;
         public static string AssistantStatusChanged = HelperChange;
@@ -443,10 +443,10 @@ namespace Messages
         public static string RecommendRefresh = RefreshRecommendFriend;
         public static string WhisperReceived = ChatTipInfo;
         // The arena panel reads the result of a PvP battle from the event that starts it.
-        public static string GetPvpRewardEvent = abca;
+        public static string GetPvpRewardEvent = PvpBattleStart;
         public static string IslandBattleInfo = IslandPlayer;
         public static string IslandInspire = IslandBuffChange;
-        public static string IslandRewardInfo = abdr;
+        public static string IslandRewardInfo = IslandReward;
         public static string MainUiShown = MainLoadingEnd;
         public static string PartnerInfo = OtherAllFight;
         public static string RushPlayerLoaded = RushInfo;

@@ -190,7 +190,7 @@ namespace MountUi
                 if(null != mcol){
                     // In mode 2 the second argument is 0 when the player holds at least one item
                     // 140013, and 1 when they hold none.
-                    var cnt = GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetBagCount(140013);
+                    var cnt = GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetBagCount(140013);
                     if(cnt > 0)
                     {
                         exp.SetFosterLock("UIMounts_Foster"); 
@@ -206,7 +206,7 @@ namespace MountUi
                 var sid  = col_user.Collection.SelectedCollectionId;
                 ItemRef<LevelPriceRecord>  mcol= GameGlobals.GetInstance().GetDataManager().Mounts().GetItem(sid);
                 if(null != mcol){
-                    var cnt = GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetBagCount(140013);
+                    var cnt = GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetBagCount(140013);
                     // In mode 3 both branches send the same request, so the 30-item count does not
                     // change what is sent.
                     if(cnt >= 30){

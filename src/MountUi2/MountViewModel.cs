@@ -379,7 +379,7 @@ namespace MountUi2
 		public void SetChoiceMode(int mode)
 		{
 			this.CurrentMode = mode;
-			ItemRef<LevelPriceRecord> priceRef = GameGlobals.GetInstance().GetDataManager().Mounts().GetItem(GameGlobals.GetInstance().GetLocalPlayerController().abmt.Collection.SelectedCollectionId);
+			ItemRef<LevelPriceRecord> priceRef = GameGlobals.GetInstance().GetDataManager().Mounts().GetItem(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Collection.SelectedCollectionId);
 			if (mode == 1)
 			{
 				this.SetValue(MountViewModel.Yinbi, "yinbi");
@@ -395,7 +395,7 @@ namespace MountUi2
 			{
 				// Item 140013 is what the UI labels jifengce. A single unit covers one training,
 				// so only the count matters here.
-				if (GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetBagCount(140013) > 0)
+				if (GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetBagCount(140013) > 0)
 				{
 					this.SetValue(MountViewModel.Jifengce, "jifengce");
 					this.SetValue(MountViewModel.Num2, "1");
@@ -422,7 +422,7 @@ namespace MountUi2
 			}
 			else if (mode == 3)
 			{
-				int num2 = GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetBagCount(140013);
+				int num2 = GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetBagCount(140013);
 				// A partial stack: owned items are used first, and the missing ones are charged in
 				// premium currency. For example, with 12 owned and CashPrice 20, it shows 12 items
 				// plus 20 * 18 = 360.
@@ -482,7 +482,7 @@ namespace MountUi2
 			{
 				this.SetValue(MountViewModel.ClearPointBtnEnabled, true);
 			}
-			LevelEntry entry = GameGlobals.GetInstance().GetDataManager().MountsSkillPoint().GetItem(GameGlobals.GetInstance().GetLocalPlayerController().abmt.Collection.SelectedCollectionId).Value;
+			LevelEntry entry = GameGlobals.GetInstance().GetDataManager().MountsSkillPoint().GetItem(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Collection.SelectedCollectionId).Value;
 			// usedPoints must be rebuilt by RebuildSkillItems before this runs, or the remainder
 			// is stale.
 			if (entry.GetExperience() - this.usedPoints > 0)
@@ -513,7 +513,7 @@ namespace MountUi2
 		/// </summary>
 		public void OnMountInfoUpdated(ArmyEvent evt)
 		{
-			LevelEntry entry = GameGlobals.GetInstance().GetDataManager().MountsSkillPoint().GetItem(GameGlobals.GetInstance().GetLocalPlayerController().abmt.Collection.SelectedCollectionId).Value;
+			LevelEntry entry = GameGlobals.GetInstance().GetDataManager().MountsSkillPoint().GetItem(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Collection.SelectedCollectionId).Value;
 			// Remaining growth points, for example 15 granted minus 12 spent gives 3. At zero the
 			// counter is hidden and the value is drawn red.
 			int num = entry.GetExperience() - this.usedPoints;
@@ -577,10 +577,10 @@ namespace MountUi2
 
 		public void UpdateItemCounts()
 		{
-			int value = GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetBagCount(140013);
+			int value = GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetBagCount(140013);
 			this.SetValue(MountViewModel.ItemCount, value.ToString());
-			this.SetValue(MountViewModel.RmbMoney, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.RMB].ToString());
-			this.SetValue(MountViewModel.Money, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.MONEY].ToString());
+			this.SetValue(MountViewModel.RmbMoney, GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Wallets[WalletType.RMB].ToString());
+			this.SetValue(MountViewModel.Money, GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Wallets[WalletType.MONEY].ToString());
 		}
 
 		public void SetTab(MountPanel.TabType tab)
@@ -983,7 +983,7 @@ namespace MountUi2
 		{
 			// Stores the slot index so OnMountInfoUpdated can reselect the same skill after a
 			// refresh.
-			this.selectedSkillIndex = GameGlobals.GetInstance().GetLocalPlayerController().abmt.IndexOfCollectionEntry(skill.SourceSkill.EmoteId);
+			this.selectedSkillIndex = GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.IndexOfCollectionEntry(skill.SourceSkill.EmoteId);
 			this.SetValue(MountViewModel.CurSkillIcon, skill.SourceSkill.EmoteData.Value.Icon);
 			this.SetValue(MountViewModel.CurSkillDesc, ColorPalette.OrangeColor + skill.SourceSkill.EmoteData.Value.Description);
 			int value = skill.SourceSkill.EmoteData.Value.value;
@@ -1000,7 +1000,7 @@ namespace MountUi2
 			text += skill.SourceSkill.EmoteData.Value.Level.ToString();
 			this.SetValue(MountViewModel.CurSkillLevel, text);
 			string text2 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("zuoqi-chengzhangzhi");
-			LevelEntry entry = GameGlobals.GetInstance().GetDataManager().MountsSkillPoint().GetItem(GameGlobals.GetInstance().GetLocalPlayerController().abmt.Collection.SelectedCollectionId).Value;
+			LevelEntry entry = GameGlobals.GetInstance().GetDataManager().MountsSkillPoint().GetItem(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Collection.SelectedCollectionId).Value;
 			// This is the same remaining-points display as in OnMountInfoUpdated. Keep the two in
 			// sync.
 			int num = entry.GetExperience() - this.usedPoints;

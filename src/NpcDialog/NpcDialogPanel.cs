@@ -139,7 +139,7 @@ namespace NpcDialog
             var stringTable = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             // The partner button appears only once the partner function is unlocked; a partner NPC
             // before that unlock shows no button.
-            if (funcNpcC.Value.GetFunctionType() == GameDefinitions.GameConstants2.NPCFuncType.NPCFUNC_PARTNER && App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_PARTNER))
+            if (funcNpcC.Value.GetFunctionType() == GameDefinitions.GameConstants2.NPCFuncType.NPCFUNC_PARTNER && App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.IsFunctionUnlocked(GameDefinitions.GameConstants2.FunctionUnlockType.FUNCTION_PARTNER))
             {
                 SetValue(ButtonVisibilityProperty, GuiCore.Visibility.Visible);
                 SetValue(ButtonTextProperty, stringTable.Translate("NPCFunction-huobanzhaomu", false));
@@ -203,12 +203,12 @@ namespace NpcDialog
 
             // These two NPC ids get an extra battle-guide entry after their quests; at most one is
             // added.
-            if (npcFuncId == GameConstants.GameConstants2.qeh)
+            if (npcFuncId == GameConstants.GameConstants2.BattleGuideNpc1)
             {
                 var item = new QuestTalkItem(QuestTalkItem.SpecialFunc.BattleGuide1);
                 talkItems.Add(item);
             }
-            else if (npcFuncId == GameConstants.GameConstants2.qei)
+            else if (npcFuncId == GameConstants.GameConstants2.BattleGuideNpc2)
             {
                 QuestTalkItem item2 = new QuestTalkItem(QuestTalkItem.SpecialFunc.BattleGuide2);
                 talkItems.Add(item2);

@@ -12,7 +12,7 @@ namespace OppsRecordsTemplates
 	[RegisteredName("OppsRecordsTemplateSelector")]
 	internal class OppsRecordsTemplateSelector : TemplateSelectorBase
 	{
-		public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase container)
+		public override DataTemplate SelectTemplate(object item, ViewModelBase container)
 		{
 			// The container must be an ItemsControl; otherwise SelectedItem throws on null.
 			ItemsControl itemsControl = (object)container as ItemsControl;

@@ -13,7 +13,7 @@ namespace OppsTemplates
 	[RegisteredName("OppsTemplateSelector")]
 	internal class OppsTemplateSelector : TemplateSelectorBase
 	{
-		public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase container)
+		public override DataTemplate SelectTemplate(object item, ViewModelBase container)
 		{
 			// The container must be an ItemsControl; any other type makes the cast null and the
 			// next line throws.

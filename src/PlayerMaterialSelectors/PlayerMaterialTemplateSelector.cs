@@ -13,7 +13,7 @@ namespace PlayerMaterialSelectors
         /// Picks "selected" only when item is the very same instance the owning list holds as
         /// SelectedItem; an equal but separate object still gets "normal".
         /// </summary>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase element)
+        public override DataTemplate SelectTemplate(object item, ViewModelBase element)
         {
             ItemsControl itemsControl = (object)element as ItemsControl;
             object selectedItem = itemsControl.SelectedItem;

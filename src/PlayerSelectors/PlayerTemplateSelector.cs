@@ -13,7 +13,7 @@ namespace PlayerSelectors
         /// Picks "selected" only for the exact instance that is the list's SelectedItem, because
         /// this is a reference comparison; every other entry gets "normal".
         /// </summary>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase element)
+        public override DataTemplate SelectTemplate(object item, ViewModelBase element)
         {
             ItemsControl itemsControl = (object)element as ItemsControl;
             object selectedItem = itemsControl.SelectedItem;

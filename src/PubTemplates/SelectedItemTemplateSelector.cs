@@ -26,7 +26,7 @@ namespace PubTemplates
         /// Chooses the selected template only for the exact object the list holds as selected, by
         /// reference, and normal otherwise.
         /// </summary>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(
+        public override DataTemplate SelectTemplate(
             object item, ViewModelBase container)
         {
             // container is expected to be an ItemsControl; anything else leaves this null and the

@@ -96,7 +96,7 @@ namespace PubViewModels
                 "Num", GameGlobals.GetInstance().GetDataManager().vlt().GetItem(this.roomInfo.Extra + 1).Value.rmb }));
             this.SetValue(PubViewModel.NowProperty, ColorPalette.GreenColor + GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormatWith(false, 
                 "jiuguan-dangqianshijian", new object[] { "Num", GameHelpers.FormatTimestamp("HH:mm",
-                GameGlobals.GetInstance().GetLocalLogic().abko()) }));
+                GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds()) }));
             this.SetValue(PubViewModel.RuleProperty, ColorPalette.YellowColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("jiuguan-guizeshuoming", false));
         }
 

@@ -132,8 +132,8 @@ namespace QuestPanelData
 			// Rebuilds the takeable tab. Wallet text is refreshed here as well, so the money shown
 			// stays current whenever the list changes.
 			questItemList.Clear();
-			RmbMoney = GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.RMB].ToString();
-			Money = GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.MONEY].ToString();
+			RmbMoney = GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Wallets[WalletType.RMB].ToString();
+			Money = GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Wallets[WalletType.MONEY].ToString();
 			QuestBook questBook = GameGlobals.GetInstance().Quest.QuestBook;
 			// Sorts the shared quest book in place, which also changes the order any other reader
 			// of it sees.
@@ -204,8 +204,8 @@ namespace QuestPanelData
 		public void RefreshAcceptQuests()
 		{
 			questItemList.Clear();
-			RmbMoney = GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.RMB].ToString();
-			Money = GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.MONEY].ToString();
+			RmbMoney = GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Wallets[WalletType.RMB].ToString();
+			Money = GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Wallets[WalletType.MONEY].ToString();
 			QuestBook questBook = GameGlobals.GetInstance().Quest.QuestBook;
 			// Nothing is listed unless the current tab is the under-way tab, although the wallet
 			// text is still refreshed.

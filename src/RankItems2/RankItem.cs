@@ -50,7 +50,7 @@ namespace RankItems2
                 this.SetValue(ItemName, "" + ColorPalette.DefaultColor + entry.Host);
                 this.SetValue(ItemLv, "" + ColorPalette.DefaultColor + "LV" + mail.Level);
                 int senderId = mail.GetSenderId();
-                this.SetValue(ItemJob, "" + ColorPalette.DefaultColor + GameGlobals.GetInstance().GetDataManager().Profession().GetItem(senderId).Value.ahzu());
+                this.SetValue(ItemJob, "" + ColorPalette.DefaultColor + GameGlobals.GetInstance().GetDataManager().Profession().GetItem(senderId).Value.GetTitle());
                 this.SetValue(ItemBattleNum, "" + ColorPalette.DefaultColor + mail.GetFlags());
                 // The button is enabled only when mail.Time is zero; any other value disables it.
                 if (0 == mail.Time)

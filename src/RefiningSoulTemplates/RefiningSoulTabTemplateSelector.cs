@@ -9,7 +9,7 @@ namespace RefiningSoulTemplates
 	[RegisteredName("TabRefiningSoulTS")]
 	internal class RefiningSoulTabTemplateSelector : TemplateSelectorBase
 	{
-		public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase container)
+		public override DataTemplate SelectTemplate(object item, ViewModelBase container)
 		{
 			ItemsControl itemsControl = (object)container as ItemsControl;
 			object selectedItem = itemsControl.SelectedItem;

@@ -15,7 +15,7 @@ namespace RushBattleUi
 		/// StageNumViewModel items are stage headers and use the title template; all other items
 		/// use the normal row template.
 		/// </summary>
-		public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase owner)
+		public override DataTemplate SelectTemplate(object item, ViewModelBase owner)
 		{
 			if (item.GetType() == typeof(StageNumViewModel))
 			{

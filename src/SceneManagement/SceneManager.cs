@@ -54,7 +54,7 @@ namespace SceneManagement
 		public Vector3? PendingSpawnPosition;
 		public bool m_isSceneLoading;
 		// Callers name m_isSceneLoading acaa (its obfuscated name).
-		public bool acaa { get { return m_isSceneLoading; } }
+		public bool IsSceneLoading { get { return m_isSceneLoading; } }
 		private Spawner m_curSceneSpawner;
 		private Spawner m_curSeamlessSpawner;
 		private Dictionary<string, TriggerArea> m_areaComDic;
@@ -370,13 +370,13 @@ namespace SceneManagement
 				this.sceneId = sceneId;
 			}
 
-			public void __nceadf0fb36b1038d9f53138f()
+			public void ResetProgress()
 			{
 				m_fProgress = 0;
 			}
 
 
-			public void __n3d58f071e4e71428382a6e9b()
+			public void StepLoad()
 			{
 				// The coroutine is stepped once per call, and cleared when it ends, which is what
 				// marks completion.
@@ -386,7 +386,7 @@ namespace SceneManagement
 				}
 			}
 
-			public void __n7d16d7445de8e830c669fd98()
+			public void FinishLoad()
 			{
 
 			}
@@ -397,7 +397,7 @@ namespace SceneManagement
 				return m_coroutine == null;
 			}
 
-			public void __n248715e4ce50365bb1937b6f(object value)
+			public void StopLoad(object value)
 			{
 			}
 
@@ -409,17 +409,17 @@ namespace SceneManagement
 			// The task interfaces' names for the members above.
 			public void OnStart()
 			{
-				__nceadf0fb36b1038d9f53138f();
+				ResetProgress();
 			}
 
 			public void Tick()
 			{
-				__n3d58f071e4e71428382a6e9b();
+				StepLoad();
 			}
 
 			public void Finish()
 			{
-				__n7d16d7445de8e830c669fd98();
+				FinishLoad();
 			}
 
 			public bool IsFinished
@@ -429,7 +429,7 @@ namespace SceneManagement
 
 			public void Stop(object reason)
 			{
-				__n248715e4ce50365bb1937b6f(reason);
+				StopLoad(reason);
 			}
 
 			public object GetResult()
@@ -591,7 +591,7 @@ namespace SceneManagement
 				tSceneMgr.m_isSceneLoading = false;
 			}
 
-			public float __nbb88d4b141933c896edcaca5()
+			public float GetProgress()
 			{
 				return m_fProgress;
 			}

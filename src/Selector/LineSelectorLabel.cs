@@ -14,7 +14,7 @@ namespace Selector
 	    /// Picks the layout "temp0" to "temp3" from the tile's unlock count. The data context must
 	    /// be an ActivityUnlockView.
 	    /// </summary>
-	    public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object dc, ViewModelBase dh)
+	    public override DataTemplate SelectTemplate(object dc, ViewModelBase dh)
 		{
 
 			ActivityUnlockView temp = dc as ActivityUnlockView;

@@ -19,7 +19,7 @@ namespace ShopTemplates
         /// <param name="item"></param>
         /// <param name="container"></param>
         /// <returns></returns>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase container)
+        public override DataTemplate SelectTemplate(object item, ViewModelBase container)
         {
             var panel = container as ItemsControl;
             if (ReferenceEquals(item, panel.SelectedItem))

@@ -36,7 +36,7 @@ namespace SkillEffects
 		}
 		// The effect time, the skill and the current phase under the names the effects use (in
 		// the order they are declared above).
-		protected float accc
+		protected float CurEffectTime
 		{
 			get
 			{
@@ -50,7 +50,7 @@ namespace SkillEffects
 				return m_skill;
 			}
 		}
-		protected SkillPhaseData acce
+		protected SkillPhaseData CurPhase
 		{
 			get
 			{

@@ -216,7 +216,7 @@ namespace SkillPanel
 			// The preview value is read as "entry:skill", for example "12:3" gives PreviewEntryId
 			// 12 and PreviewSkillId 3. A value with no ':' makes array[1] throw, and a non-numeric
 			// part makes int.Parse throw.
-			object view = GameGlobals.GetInstance().GetUiManager().voo("PvE:skillPreview");
+			object view = GameGlobals.GetInstance().GetUiManager().Take("PvE:skillPreview");
 			if (view != null)
 			{
 				string s = view as string;
@@ -250,7 +250,7 @@ namespace SkillPanel
 			}
 			// With no tab request the Activity tab is marked as selected. The return skips the
 			// UnActivity branch below.
-			object obj = GameGlobals.GetInstance().GetUiManager().voo("init:UISkill");
+			object obj = GameGlobals.GetInstance().GetUiManager().Take("init:UISkill");
 			if (obj == null)
 			{
 				SetValue(ActivityTab, true);
@@ -378,9 +378,9 @@ namespace SkillPanel
 		/// </summary>
 		private void RefreshWallet()
 		{
-			SetValue(Money, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.MONEY].ToString());
-			SetValue(RMB, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.RMB].ToString());
-			SetValue(PotentialMoney, GameGlobals.GetInstance().GetLocalPlayerController().abmt.Wallets[WalletType.POTENTIAL].ToString());
+			SetValue(Money, GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Wallets[WalletType.MONEY].ToString());
+			SetValue(RMB, GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Wallets[WalletType.RMB].ToString());
+			SetValue(PotentialMoney, GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.Wallets[WalletType.POTENTIAL].ToString());
 			SetValue(AdvanceRune, GameGlobals.GetInstance().GetLocalPlayerState().GetSpecialCurrencyAmount().ToString());
 		}
 
@@ -468,7 +468,7 @@ namespace SkillPanel
 			if (GetValue(SelectCharacter) == null)
 			{
 				SetValue(SelectCharacter, characterList[0]);
-				RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquippedSkills, GameConstants.GameConstants2.qef, GameConstants.GameConstants2.qeg);
+				RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.EquippedSkills, GameConstants.GameConstants2.FirstSkillListMin, GameConstants.GameConstants2.FirstSkillListMax);
 				return;
 			}
 			foreach (CharacterViewModel item7 in characterList)
@@ -653,7 +653,7 @@ namespace SkillPanel
 							RewardEntry item6 = new RewardEntry(item5.Value.GetCap(), -1, 1, 0);
 							item6.SetCooldown(0);
 							item6.SetLifetime(item5.Value.lv);
-							if (minId == GameConstants.GameConstants2.qef)
+							if (minId == GameConstants.GameConstants2.FirstSkillListMin)
 							{
 								ItemRef<CardData> item7 = GameGlobals.GetInstance().GetDataManager().Skill()
 									.GetItem(item5.Value.GetCap());
@@ -954,11 +954,11 @@ namespace SkillPanel
 					{
 						if (CurrentTab == SkillPanel2.TabType.Activity)
 						{
-							RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquippedSkills, GameConstants.GameConstants2.qef, GameConstants.GameConstants2.qeg);
+							RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.EquippedSkills, GameConstants.GameConstants2.FirstSkillListMin, GameConstants.GameConstants2.FirstSkillListMax);
 						}
 						else
 						{
-							RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots, GameConstants.GameConstants2.qed, GameConstants.GameConstants2.qee);
+							RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.ActiveSkillSlots, GameConstants.GameConstants2.SecondSkillListMin, GameConstants.GameConstants2.SecondSkillListMax);
 						}
 					}
 					if (SelectedCharacter.characterData.quantity == 1)
@@ -1165,7 +1165,7 @@ namespace SkillPanel
 				SetValue(PlayerSkillUpgrade, Visibility.Hidden);
 				SetValue(NoPlayerSkillUpgrade, Visibility.Hidden);
 				SetValue(HaveBtn1, Visibility.Hidden);
-				RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquippedSkills, GameConstants.GameConstants2.qef, GameConstants.GameConstants2.qeg);
+				RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.EquippedSkills, GameConstants.GameConstants2.FirstSkillListMin, GameConstants.GameConstants2.FirstSkillListMax);
 				break;
 			case SkillPanel2.TabType.UnActivity:
 				UnityEngine.Object.Destroy(skillUpEffect);
@@ -1176,7 +1176,7 @@ namespace SkillPanel
 				SetValue(NotChoose, Visibility.Hidden);
 				SetValue(HaveNoSkill, Visibility.Hidden);
 				SetValue(bChoose, Visibility.Hidden);
-				RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots, GameConstants.GameConstants2.qed, GameConstants.GameConstants2.qee);
+				RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.ActiveSkillSlots, GameConstants.GameConstants2.SecondSkillListMin, GameConstants.GameConstants2.SecondSkillListMax);
 				break;
 			}
 		}
@@ -1195,7 +1195,7 @@ namespace SkillPanel
 			}
 			if (CurrentTab == SkillPanel2.TabType.Activity)
 			{
-				UpdateSelectedSkill(GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquippedSkills);
+				UpdateSelectedSkill(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.EquippedSkills);
 				RefreshChosenSkills();
 				RefreshSkillDetails();
 				if (skillPanel.ChooseRequested)
@@ -1215,7 +1215,7 @@ namespace SkillPanel
 			else
 			{
 				RefreshSkillBooks();
-				UpdateSelectedSkill(GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots);
+				UpdateSelectedSkill(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.ActiveSkillSlots);
 				RefreshSkillDetails();
 				if (skillPanel.UpgradeRequested)
 				{
@@ -1226,7 +1226,7 @@ namespace SkillPanel
 				// that case.
 				if (skillPanel.StudyRequested)
 				{
-					RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots, GameConstants.GameConstants2.qed, GameConstants.GameConstants2.qee);
+					RefreshSkillList(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.ActiveSkillSlots, GameConstants.GameConstants2.SecondSkillListMin, GameConstants.GameConstants2.SecondSkillListMax);
 					skillPanel.StudyRequested = false;
 				}
 				UnityEngine.Object.Destroy(weaponUpEffect, 2f);

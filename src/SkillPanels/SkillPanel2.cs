@@ -87,8 +87,8 @@ namespace SkillPanels
 				this.PreviewCallback = null;
 			}
 			SkillPanelController controller = base.DataContext as SkillPanelController;
-			GameGlobals.GetInstance().GetUiManager().vok("PvE:skillPreview", controller.SelectedSkill.tpp.dropId + ":" + controller.SelectedCharacter.characterData.itemId);
-			GameGlobals.GetInstance().GetBattleManager().PreviewSkill(controller.SelectedSkill.tpp.dropId, controller.SelectedCharacter.characterData.itemId);
+			GameGlobals.GetInstance().GetUiManager().vok("PvE:skillPreview", controller.SelectedSkill.SkillData.dropId + ":" + controller.SelectedCharacter.characterData.itemId);
+			GameGlobals.GetInstance().GetBattleManager().PreviewSkill(controller.SelectedSkill.SkillData.dropId, controller.SelectedCharacter.characterData.itemId);
 			this.Release();
 		}
 		
@@ -134,16 +134,16 @@ namespace SkillPanels
 			SkillPanelController controller = base.DataContext as SkillPanelController;
 			if (!controller.IsAdvanceAvailable)
 			{
-				if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence >= controller.SelectedSkill.tpp.lifetime)
+				if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence >= controller.SelectedSkill.SkillData.lifetime)
 				{
 					// When usf is 1, the request carries 0 in place of usu().
 					if (controller.SelectedCharacter.characterData.quantity == 1)
 					{
-						RequestSender.GetInstance().SendTripleRequest32(GameGlobals.GetInstance().GetNetManager().GetResultCode(), 0, controller.SelectedSkill.tpp.dropId);
+						RequestSender.GetInstance().SendTripleRequest32(GameGlobals.GetInstance().GetNetManager().GetResultCode(), 0, controller.SelectedSkill.SkillData.dropId);
 					}
 					else
 					{
-						RequestSender.GetInstance().SendTripleRequest32(GameGlobals.GetInstance().GetNetManager().GetResultCode(), controller.SelectedSkill.tpp.GetCooldown(), controller.SelectedSkill.tpp.dropId);
+						RequestSender.GetInstance().SendTripleRequest32(GameGlobals.GetInstance().GetNetManager().GetResultCode(), controller.SelectedSkill.SkillData.GetCooldown(), controller.SelectedSkill.SkillData.dropId);
 					}
 				}
 			}
@@ -152,16 +152,16 @@ namespace SkillPanels
 				format = LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetCurrentUserData().Localize("jinengjinjie-1"), new string[]
 				{
 					"name",
-					controller.SelectedSkill.tpp.rangedItemRef.Value.name
+					controller.SelectedSkill.SkillData.rangedItemRef.Value.name
 				});
 				GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(format, MessageBox2.ButtonType.OKCancel, delegate
 				{
 					if (controller.SelectedCharacter.characterData.quantity == 1)
 					{
-						RequestSender.GetInstance().SendTripleRequest25(GameGlobals.GetInstance().GetNetManager().GetResultCode(), 0, controller.SelectedSkill.tpp.dropId);
+						RequestSender.GetInstance().SendTripleRequest25(GameGlobals.GetInstance().GetNetManager().GetResultCode(), 0, controller.SelectedSkill.SkillData.dropId);
 						return;
 					}
-					RequestSender.GetInstance().SendTripleRequest25(GameGlobals.GetInstance().GetNetManager().GetResultCode(), controller.SelectedSkill.tpp.GetCooldown(), controller.SelectedSkill.tpp.dropId);
+					RequestSender.GetInstance().SendTripleRequest25(GameGlobals.GetInstance().GetNetManager().GetResultCode(), controller.SelectedSkill.SkillData.GetCooldown(), controller.SelectedSkill.SkillData.dropId);
 				}, delegate
 				{
 					GameGlobals.GetInstance().GetGuiManager().RemoveAccountSetting("UIAuto_Skill_Change");
@@ -182,15 +182,15 @@ namespace SkillPanels
 				this.ChooseCallback = null;
 			}
 			SkillPanelController controller = base.DataContext as SkillPanelController;
-			if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence >= controller.SelectedSkill.tpp.lifetime)
+			if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence >= controller.SelectedSkill.SkillData.lifetime)
 			{
 				if (controller.SelectedCharacter.characterData.quantity == 1)
 				{
-					RequestSender.GetInstance().SendTripleRequestB(GameGlobals.GetInstance().GetNetManager().GetResultCode(), 0, controller.SelectedSkill.tpp.dropId);
+					RequestSender.GetInstance().SendTripleRequestB(GameGlobals.GetInstance().GetNetManager().GetResultCode(), 0, controller.SelectedSkill.SkillData.dropId);
 				}
 				else
 				{
-					RequestSender.GetInstance().SendTripleRequestB(GameGlobals.GetInstance().GetNetManager().GetResultCode(), controller.SelectedSkill.tpp.GetCooldown(), controller.SelectedSkill.tpp.dropId);
+					RequestSender.GetInstance().SendTripleRequestB(GameGlobals.GetInstance().GetNetManager().GetResultCode(), controller.SelectedSkill.SkillData.GetCooldown(), controller.SelectedSkill.SkillData.dropId);
 				}
 			}
 		}
@@ -211,17 +211,17 @@ namespace SkillPanels
 			this.StudyRequested = true;
 			SkillPanelController controller = base.DataContext as SkillPanelController;
 			string format = "";
-			if (controller.SelectedSkill.tpp.plainItemRef != null)
+			if (controller.SelectedSkill.SkillData.plainItemRef != null)
 			{
 				format = LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetCurrentUserData().Localize("jineng-yiwangtishi"), new string[]
 				{
 					"skill",
-					controller.SelectedSkill.tpp.plainItemRef.Value.name
+					controller.SelectedSkill.SkillData.plainItemRef.Value.name
 				});
 			}
 			GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(format, MessageBox2.ButtonType.OKCancel, delegate
 			{
-				RequestSender.GetInstance().SendTripleRequestD(GameGlobals.GetInstance().GetNetManager().GetResultCode(), controller.SelectedCharacter.characterData.itemId, controller.SelectedSkill.tpp.dropId);
+				RequestSender.GetInstance().SendTripleRequestD(GameGlobals.GetInstance().GetNetManager().GetResultCode(), controller.SelectedCharacter.characterData.itemId, controller.SelectedSkill.SkillData.dropId);
 			}, null, null);
 		}
 		

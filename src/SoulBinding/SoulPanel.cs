@@ -44,7 +44,7 @@ public SoulPanel(PlayerRecord _data,bool flag)
 		{
 		// Elapsed seconds since the record's stored time; this seeds the cooling counter that
 		// runTime keeps advancing.
-		this.TimeXXX = GameGlobals.GetInstance().GetLocalLogic().abko() - _data.GetAgility();
+		this.TimeXXX = GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds() - _data.GetAgility();
       	// The timer task is started before any other property is bound, so the first Cooling text
       	// comes from this value.
       	GameGlobals.GetInstance().TaskManager.StartCoroutine(runTime(), 0u);

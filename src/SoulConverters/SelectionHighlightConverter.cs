@@ -14,7 +14,7 @@ namespace SoulConverters
 internal class SelectionHighlightConverter : TemplateSelectorBase
 {
 
-	public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object dataObject, ViewModelBase container)
+	public override DataTemplate SelectTemplate(object dataObject, ViewModelBase container)
 	{
 		// This expects the container to be an ItemsControl; any other container gives null, and
 		// reading SelectedItem then throws.

@@ -75,7 +75,7 @@ namespace SoulItems
 			if (record != null)
 			{
 				// elapsedTime is the current time minus the start time kept in GetAgility().
-				this.elapsedTime = GameGlobals.GetInstance().GetLocalLogic().abko() - record.GetAgility();
+				this.elapsedTime = GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds() - record.GetAgility();
 				GameGlobals.GetInstance().TaskManager.StartCoroutine(this.CoolingTimer(), 0u);
 				this.SetValue(SoulItemViewModel.Category, "Boss");
 				this.SetValue(SoulItemViewModel.Quality, GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSoulBadgeKey(record.GetStrength()));

@@ -16,7 +16,7 @@ namespace TalismanStyles
         /// Uses the "selected" template only when the item is the control's current selection,
         /// compared by reference; every other item gets "normal".
         /// </summary>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase component)
+        public override DataTemplate SelectTemplate(object item, ViewModelBase component)
         {
             ItemsControl control = (object)component as ItemsControl;
             if (ReferenceEquals(item, control.SelectedItem))

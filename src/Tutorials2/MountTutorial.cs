@@ -113,7 +113,7 @@ namespace Tutorials2
 			while (obj2 != null)
 				yield return null;
 			
-			int maxLuckyValue = GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetBagCount(140013);
+			int maxLuckyValue = GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetBagCount(140013);
 			// When the lucky maximum is not positive there is nothing to upgrade, so the lesson is
 			// saved as ended (-1) rather than moving on.
 			if(maxLuckyValue > 0){

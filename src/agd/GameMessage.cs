@@ -347,11 +347,11 @@ namespace agd
         }
 
         /// <summary>The packet type (a PacketTypeS2C or PacketTypeC2S value).</summary>
-        public int xku;
+        public int PacketType;
         /// <summary>The user data byte of the frame.</summary>
-        public int xkv;
+        public int UserData;
         /// <summary>The sequence number of a packet from the server.</summary>
-        public int xkw;
+        public int Sequence;
         /// <summary>The body: the decoded message of a server packet, or the request of a client packet.</summary>
         public object xkx;
 
@@ -503,7 +503,7 @@ namespace agd
         public GameMessage(int type, object body)
         {
             Bootstrapper.Bootstrap3.EnsureInitialized();
-            this.xku = type;
+            this.PacketType = type;
             this.xkx = body;
         }
 
@@ -530,13 +530,13 @@ namespace agd
                 return null;
             }
             GameMessage packet = new GameMessage(code, body);
-            packet.xkv = userdata;
-            packet.xkw = sequence;
+            packet.UserData = userdata;
+            packet.Sequence = sequence;
             return packet;
         }
 
         /// <summary>The encoded body of a packet to the server.</summary>
-        public byte[] xlc()
+        public byte[] EncodeBody()
         {
             MemoryStream stream = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(stream);

@@ -230,7 +230,7 @@ namespace age
                 {
                     continue;
                 }
-                if (packet.xku == (int)GameMessage.PacketTypeS2C.LoginReturn)
+                if (packet.PacketType == (int)GameMessage.PacketTypeS2C.LoginReturn)
                 {
                     ClientVersion versionInfo = packet.xkx as ClientVersion;
                     this.serverMinorVersion = versionInfo.GetVersionMajor() == 1 ? versionInfo.GetVersionMinor() : -1;
@@ -254,7 +254,7 @@ namespace age
                     continue;
                 }
                 GameMessage pak = this.outgoingPackets.Peek();
-                byte[] contentBytes = pak.xlc();
+                byte[] contentBytes = pak.EncodeBody();
                 bool isCompress = false;
                 if (contentBytes.Length > 20) // min compress size = 20
                 {
@@ -271,20 +271,20 @@ namespace age
                 byte[] writeBytes = new byte[length + 2];
                 writeBytes[0] = (byte)(length & 0x00ff); // length
                 writeBytes[1] = (byte) (length>>8);
-                writeBytes[2] = (byte) pak.xku;  // type
+                writeBytes[2] = (byte) pak.PacketType;  // type
                 writeBytes[3] = (byte)userdata; // userdata
                 writeBytes[4] = (byte)(isCompress ? 1 : 0); // isCompress
 
                 // encrypt
-                if (pak.xku != (int)GameMessage.PacketTypeC2S.Login && pak.xku != (int)GameMessage.PacketTypeC2S.Reconnect)
+                if (pak.PacketType != (int)GameMessage.PacketTypeC2S.Login && pak.PacketType != (int)GameMessage.PacketTypeC2S.Reconnect)
                 {
                     contentBytes = PayloadCipher(contentBytes);
                 }
 
                 Array.Copy(contentBytes, 0, writeBytes, 5, contentBytes.Length);
-                if (pak.xku != (int)GameMessage.PacketTypeC2S.Ack)
+                if (pak.PacketType != (int)GameMessage.PacketTypeC2S.Ack)
                 {
-                    DebugLog.LogInfo("send: " + ((GameMessage.PacketTypeC2S)pak.xku) + "  length: " + writeBytes.Length + ", type: " + pak.xkx);
+                    DebugLog.LogInfo("send: " + ((GameMessage.PacketTypeC2S)pak.PacketType) + "  length: " + writeBytes.Length + ", type: " + pak.xkx);
                 }
                 this.socket.Send(writeBytes);
                 TotalSendBytes += writeBytes.Length;

@@ -32,7 +32,7 @@ namespace agf
         public abstract void UpdateApp();
 
         /// <summary>The version name of the application.</summary>
-        public abstract string __neff80d97102a9769c48b550e();
+        public abstract string GetVersionName();
 
         public abstract string GetMetadata(string key);
 
@@ -47,7 +47,7 @@ namespace agf
         public abstract void OnGameLoginOk();
 
         /// <summary>Asks the agent for the player's social info; it answers with a "social_info" message.</summary>
-        public abstract void __n4ebad8ae7480888d75a4c92d();
+        public abstract void SendSocialInfoRequest();
 
         public abstract float GetLoginWaitTime();
 
@@ -72,7 +72,7 @@ namespace agf
 
         public string GetVersion()
         {
-            return __neff80d97102a9769c48b550e();
+            return GetVersionName();
         }
 
         public string GetAppSetting(string name)
@@ -100,7 +100,7 @@ namespace agf
 
         public void RequestSocialInfo()
         {
-            __n4ebad8ae7480888d75a4c92d();
+            SendSocialInfoRequest();
         }
 
         /// <summary>Hands the agent a purchase string to consume.</summary>

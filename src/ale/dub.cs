@@ -5,6 +5,6 @@ namespace ale
     /// </summary>
     public class dub : ArmyEvents.ArmyEvent
     {
-        public int aabw;
+        public int index;
     }
 }

@@ -7,7 +7,7 @@ namespace aln
     /// </summary>
     public class duk : alm.BattleStartEvent
     {
-        public int aafp;
+        public int rankAfterBattle;
 
         public global::Protocol.Battle.BattleReport battleRecord
         {
@@ -16,7 +16,7 @@ namespace aln
 
         public int toRank
         {
-            get { return aafp; }
+            get { return rankAfterBattle; }
         }
     }
 }

@@ -42,7 +42,7 @@ namespace alt
         }
 
         /// <summary>Progress from 0 to 1; a task that measures none is 0 until it has finished.</summary>
-        float __nbb88d4b141933c896edcaca5()
+        float GetProgress()
         {
             return IsFinished ? 1f : 0f;
         }

@@ -20,7 +20,7 @@ namespace apq
         }
 
         /// <summary>The rotation at time; past the duration it stays at the target.</summary>
-        public Quaternion adcp(float time)
+        public Quaternion Evaluate(float time)
         {
             float t = Mathf.Clamp01(fraction.Evaluate(time));
             return Quaternion.Slerp(from, to, t);

@@ -9,19 +9,19 @@ namespace dy
     {
         private int rank;
         /// <summary>The time of the last challenge (the message's points field).</summary>
-        public int gao;
+        public int lastChallengeTime;
         private System.Collections.Generic.List<Game.Rank.RankRecord> entries;
 
         public brs(int rank, int points, System.Collections.Generic.List<Game.Rank.RankRecord> entries)
         {
             this.rank = rank;
-            this.gao = points;
+            this.lastChallengeTime = points;
             this.entries = entries;
         }
 
         // The same values under the names the arena view model uses.
         public int CurrentRank { get { return rank; } }
-        public int LastChallengeTime { get { return gao; } }
+        public int LastChallengeTime { get { return lastChallengeTime; } }
         public System.Collections.Generic.List<Game.Rank.RankRecord> Opponents { get { return entries; } }
     }
 }

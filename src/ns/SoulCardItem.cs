@@ -17,7 +17,7 @@ namespace ns
 			if (item != null)
 			{
                 Uid = item.uid;
-                int time = GameGlobals.GetInstance().GetLocalLogic().abko() - item.GetWisdom();
+                int time = GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds() - item.GetWisdom();
 				SetValue(Quality, GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSoulBadgeKey(item.GetAgility()));
 				SetValue(icon, Config.GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(item.GetVitality()).urv.icon, item.GetLuck()));
 				SetValue(name, ColorPalette.YellowColor + item.name);

@@ -11,7 +11,7 @@ namespace nv
     [RegisteredName("TabInteractionSoulDCTS")]
     class ServantStyleSelector : TemplateSelectorBase
     {
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase parent)
+        public override DataTemplate SelectTemplate(object item, ViewModelBase parent)
         {
             ItemsControl lash = (object)parent as ItemsControl;
             object SelectedItem = lash.SelectedItem;

@@ -10,23 +10,23 @@ namespace uq
         private global::Protocol.Ranges.IntPair2 progress;
         private bar.ItemGroup reward;
 
-        public void pqj(global::Protocol.StatLists.StatList message)
+        public void SetCalendar(global::Protocol.StatLists.StatList message)
         {
             calendar = message;
         }
 
-        public void pqi(global::Protocol.Ranges.IntPair2 message)
+        public void SetProgress(global::Protocol.Ranges.IntPair2 message)
         {
             progress = message;
         }
 
-        public void pqk(bar.ItemGroup message)
+        public void SetReward(bar.ItemGroup message)
         {
             reward = message;
         }
 
         /// <summary>The number of rewards the last reward message lists (0 before one arrives).</summary>
-        public int pqe()
+        public int CountRewards()
         {
             return reward == null ? 0 : reward.GetItemCount();
         }
@@ -43,7 +43,7 @@ namespace uq
 
         public int GetRewardCount()
         {
-            return pqe();
+            return CountRewards();
         }
 
         public int GetSignCount()

@@ -340,7 +340,7 @@ namespace Game.Tests
                 boot.Click("InviteGod/Btn", god);
                 Assert.Equal("StateIdRequestA stateId=0 id=1", Assert.Single(boot.Sent()));
                 Assert.True(GameBoot.RunUntil(() => Texts("CharacterProLv", god)[0] == "[e6c792]xunxian-xianjidengji1", 10), "not owned: " + Texts("CharacterProLv", god)[0]);
-                Assert.Equal(1, GameBoot.Globals.SearchGod.pse[0].TeamId);
+                Assert.Equal(1, GameBoot.Globals.SearchGod.SkillRounds[0].TeamId);
             }
         }
 
@@ -376,7 +376,7 @@ namespace Game.Tests
                 UICamera.Notify(turn1, "OnDrop", moon);
                 UICamera.Notify(moon, "OnDragEnd", null);
                 Assert.Equal("StatePairRequestD stateId=0 first=2 second=1", Assert.Single(boot.Sent()));
-                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.SearchGod.pse[0].TeamId == 2, 10), "the turns stayed");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.SearchGod.SkillRounds[0].TeamId == 2, 10), "the turns stayed");
                 Assert.Equal("god_2", GameBoot.Find("Round1/StackPanel/Icon", god).GetComponent<UISprite>().spriteName);
             }
         }
@@ -399,7 +399,7 @@ namespace Game.Tests
                 Ui.BaseWindow god = GameBoot.Open("App.GodUi.GodDetailWindow");
                 boot.Click("SkillTab/ToggleBtn", god);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Round1", god, false) != null, 10), "the Skill tab did not show");
-                Assert.Equal(1, GameBoot.Globals.SearchGod.pse[0].TeamId);
+                Assert.Equal(1, GameBoot.Globals.SearchGod.SkillRounds[0].TeamId);
                 Assert.Equal("god_1", GameBoot.Find("Round1/StackPanel/Icon", god).GetComponent<UISprite>().spriteName);
             }
         }

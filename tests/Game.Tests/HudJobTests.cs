@@ -15,7 +15,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 GameBoot.Globals.GetLocalPlayerState().UnlockedFunctionIds.Add(999);
-                boot.Receive(102, "{end: " + GameConstants.GameConstants2.qem + ", pages: [1001, 1002]}");
+                boot.Receive(102, "{end: " + GameConstants.GameConstants2.FullList + ", pages: [1001, 1002]}");
                 Assert.Equal(new List<int> { 1001, 1002 }, GameBoot.Globals.GetLocalPlayerState().UnlockedFunctionIds);
             }
         }

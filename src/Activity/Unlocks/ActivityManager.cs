@@ -176,7 +176,7 @@ namespace Activity.Unlocks
 		/// </summary>
 		public bool CanEnterToday(int activityId)
 		{
-			return this.CanEnter(activityId, GameGlobals.GetInstance().GetLocalLogic().RecordLength, GameGlobals.GetInstance().GetLocalLogic().abkr());
+			return this.CanEnter(activityId, GameGlobals.GetInstance().GetLocalLogic().RecordLength, GameGlobals.GetInstance().GetLocalLogic().GetRecordIndex());
 		}
 
 		// Whether the activity is open at the current day and time.
@@ -200,7 +200,7 @@ namespace Activity.Unlocks
 		public bool IsAvailableToday(int activityId)
 		{
 			int nowDay = GameGlobals.GetInstance().GetLocalLogic().RecordLength;
-			int nowTime = GameGlobals.GetInstance().GetLocalLogic().abkr();
+			int nowTime = GameGlobals.GetInstance().GetLocalLogic().GetRecordIndex();
 			return this.IsOpenAt(activityId, nowDay, nowTime);
 		}
 

@@ -18,7 +18,7 @@ namespace Animal.Templates
         /// Returns the "selected" template when item is the same object as the list's SelectedItem,
         /// and "normal" otherwise. buttonList is expected to be an ItemsControl.
         /// </summary>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase buttonList)
+        public override DataTemplate SelectTemplate(object item, ViewModelBase buttonList)
         {
             var currentItem = (buttonList as ItemsControl).SelectedItem;
             if (ReferenceEquals(item, currentItem))

@@ -139,7 +139,7 @@ namespace App.Android
                 platformAgent.Call("updateApp");
         }
 
-        public override string __neff80d97102a9769c48b550e()
+        public override string GetVersionName()
         {
             // These are static Java calls on the class, so they do not use the instance from
             // getInstance.
@@ -176,7 +176,7 @@ namespace App.Android
             platformAgent.Call("onGameLoginOk");
         }
 
-        public override void __n4ebad8ae7480888d75a4c92d()
+        public override void SendSocialInfoRequest()
         {
             platformAgent.Call("querySocialInfo");
         }

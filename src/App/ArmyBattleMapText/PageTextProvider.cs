@@ -11,7 +11,7 @@ namespace App.ArmyBattleMapText
 		/// <summary>
 		/// item must be a TurntablePage. Any other item leaves the cast null and the call throws.
 		/// </summary>
-		public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase parentItem)
+		public override DataTemplate SelectTemplate(object item, ViewModelBase parentItem)
 		{
 			string pageName = (item as TurntablePage).BuildPageName();
 			return this.FindTemplate(pageName);

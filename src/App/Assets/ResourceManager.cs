@@ -230,7 +230,7 @@ namespace App.Assets
                 this.assetType = type;
             }
 
-            public void __nceadf0fb36b1038d9f53138f()
+            public void LogLoadStart()
             {
                 DebugLog.LogInfo("start AsyncLoad:" + this.assetName);
             }
@@ -260,7 +260,7 @@ namespace App.Assets
             // The task interfaces' names for the members above.
             public void OnStart()
             {
-                __nceadf0fb36b1038d9f53138f();
+                LogLoadStart();
             }
 
             public void Tick()
@@ -316,7 +316,7 @@ namespace App.Assets
                 yield break;				
 			}
 			
-            public float __nbb88d4b141933c896edcaca5()
+            public float GetProgress()
 			{
                 return 0f;
 			}
@@ -522,12 +522,12 @@ namespace App.Assets
             {
                 YamlMapping external = versionDocument.GetEntries()["externalBundle"] as YamlMapping;
                 GameDataRecord record = new GameDataRecord();
-                record.abuy = Path.Combine(Application.persistentDataPath, "externalBundle");
-                record.abux = GetBundlePath("");
+                record.Name = Path.Combine(Application.persistentDataPath, "externalBundle");
+                record.Description = GetBundlePath("");
                 record.id = baseUrl + external["filename"].ToString();
                 record.baseCost = uint.Parse(external["crc"].ToString());
-                record.abuz = int.Parse(external["size"].ToString());
-                record.abva = 0;
+                record.Level = int.Parse(external["size"].ToString());
+                record.MaxLevel = 0;
                 record.upgradeCost = 0;
                 record.iconPath = "external";
                 downloadFiles.Add(record);
@@ -555,12 +555,12 @@ namespace App.Assets
                     if (needDownload)
                     {
                         GameDataRecord record = new GameDataRecord();
-                        record.abuy = localFile.FullName + ".downloaded";
-                        record.abux = localFile.FullName;
+                        record.Name = localFile.FullName + ".downloaded";
+                        record.Description = localFile.FullName;
                         record.id = baseUrl + bundleName + ".rar";
                         record.baseCost = uint.Parse(bundle["crc"].ToString());
-                        record.abuz = int.Parse(bundle["size"].ToString());
-                        record.abva = uncompSize;
+                        record.Level = int.Parse(bundle["size"].ToString());
+                        record.MaxLevel = uncompSize;
                         record.upgradeCost = uncompCrc;
                         record.iconPath = "bundle";
                         downloadFiles.Add(record);
@@ -576,12 +576,12 @@ namespace App.Assets
             if (targetVersion > currentVersion)
             {
                 GameDataRecord record = new GameDataRecord();
-                record.abuy = Path.Combine(Application.persistentDataPath, "gamedll.zip");
-                record.abux = "";
+                record.Name = Path.Combine(Application.persistentDataPath, "gamedll.zip");
+                record.Description = "";
                 record.id = baseUrl + gameDll["filename"].ToString();
                 record.baseCost = uint.Parse(gameDll["crc"].ToString());
-                record.abuz = int.Parse(gameDll["size"].ToString());
-                record.abva = 0;
+                record.Level = int.Parse(gameDll["size"].ToString());
+                record.MaxLevel = 0;
                 record.upgradeCost = 0;
                 record.iconPath = "gamedll";
                 downloadFiles.Add(record);
@@ -603,7 +603,7 @@ namespace App.Assets
             float size = 0;
             foreach (GameDataRecord file in downloadFiles)
             {
-                size += file.abuz;
+                size += file.Level;
                 Debug.Log("Need download: " + file.id);
             }
 
@@ -638,15 +638,15 @@ namespace App.Assets
                 DownloadState downloadState = new DownloadState();
                 curFileIndex++;
                 int startPos = 0;
-                if (File.Exists(file.abuy))
+                if (File.Exists(file.Name))
                 {
-                    FileInfo partFile = new FileInfo(file.abuy);
-                    if (partFile.Length == file.abuz && ComputeFileCrc(partFile.FullName) == file.baseCost)
+                    FileInfo partFile = new FileInfo(file.Name);
+                    if (partFile.Length == file.Level && ComputeFileCrc(partFile.FullName) == file.baseCost)
                     {
                         continue;
                     }
 
-                    if (partFile.Length > file.abuz)
+                    if (partFile.Length > file.Level)
                     {
                         startPos = 0;
                         partFile.Delete();
@@ -657,7 +657,7 @@ namespace App.Assets
                     }
                 }
 
-                Debug.Log(string.Format("download: {0}, targetPath: {1}", file.id, file.abuy));
+                Debug.Log(string.Format("download: {0}, targetPath: {1}", file.id, file.Name));
                 progressData.ProWordS = GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("xiazaitishi3", new object[] { "down%", "0%", "down#", string.Format("{0}/{1}", curFileIndex, downloadFiles.Count) });
 
                 HttpWebRequest req = null;
@@ -683,11 +683,11 @@ namespace App.Assets
                 Debug.Log("Response length: " + rsp.ContentLength);
 
                 downloadState.stream = rsp.GetResponseStream();
-                Directory.CreateDirectory(Path.GetDirectoryName(file.abuy));
-                downloadState.fileStream = new FileStream(file.abuy, FileMode.Append);
+                Directory.CreateDirectory(Path.GetDirectoryName(file.Name));
+                downloadState.fileStream = new FileStream(file.Name, FileMode.Append);
                 downloadState.downloadedSize = startPos;
 
-                while (downloadState.downloadedSize < file.abuz)
+                while (downloadState.downloadedSize < file.Level)
                 {
                     ChunkReader reader = new ChunkReader();
                     reader.downloadState = downloadState;
@@ -699,7 +699,7 @@ namespace App.Assets
                         yield return null;
                     }
 
-                    progressData.AmountValue = (float)downloadState.downloadedSize / file.abuz;
+                    progressData.AmountValue = (float)downloadState.downloadedSize / file.Level;
                     progressData.ProWordS = GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("xiazaitishi3", new object[] { "down%", string.Format("{0}%", (int)(progressData.AmountValue * 100)), "down#", string.Format("{0}/{1}", curFileIndex, downloadFiles.Count) });
                 }
 
@@ -707,18 +707,18 @@ namespace App.Assets
                 downloadState.fileStream.Close();
                 rsp.Close();
 
-                uint crc32 = ComputeFileCrc(file.abuy);
+                uint crc32 = ComputeFileCrc(file.Name);
                 if (crc32 != file.baseCost)
                 {
-                    Debug.LogError("crc not match: " + file.abuy);
-                    new FileInfo(file.abuy).Delete();
+                    Debug.LogError("crc not match: " + file.Name);
+                    new FileInfo(file.Name).Delete();
                     loadingWindow.Release();
                     yield return false;
                     yield break;
                 }
 
-                Debug.Log("crc check ok: " + file.abuy);
-                Debug.Log("download ok: " + file.abuy);
+                Debug.Log("crc check ok: " + file.Name);
+                Debug.Log("download ok: " + file.Name);
                 yield return null;
             }
 
@@ -737,8 +737,8 @@ namespace App.Assets
                     continue;
                 }
 
-                string srcArchivePath = file.abuy;
-                string extractTarget = file.abux;
+                string srcArchivePath = file.Name;
+                string extractTarget = file.Description;
                 if (File.Exists(extractTarget))
                 {
                     File.Delete(extractTarget);

@@ -19,7 +19,7 @@ namespace App.Battle2
 			Fighter b;
 			foreach(BattleUnitConfig c in battleInfo2.Units)
 			{
-				b = battle2.FindActorByPositionAndType((int)c.Side, (int)c.Position, (int)c.aacd);
+				b = battle2.FindActorByPositionAndType((int)c.Side, (int)c.Position, (int)c.PositionType);
 				if(b == null)
 				{
 					// A unit not found by position and type falls back by role: ANIMAL to the

@@ -89,10 +89,10 @@ namespace App.Battle3
 		{
 			// Energy is capped at the value abko returns; for example, 12 pending with a cap of 10
 			// stores 10.
-			if (data.Pending < GameGlobals.GetInstance().GetLocalLogic().abko()) {
+			if (data.Pending < GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds()) {
 				Energy = data.Pending;
 			} else {
-				Energy = GameGlobals.GetInstance().GetLocalLogic().abko();
+				Energy = GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds();
 			}
 			__hp     = data.Processed;
 			__maxHp  = data.Total;
@@ -109,7 +109,7 @@ namespace App.Battle3
 		
 		public bool IsTimedOut() {
 			// True once 180 or more units of the abko value have passed since the start time.
-			return GameGlobals.GetInstance().GetLocalLogic().abko() - _startTime >= 180;
+			return GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds() - _startTime >= 180;
 		}
 		public void HandleEvent(ArmyEvents.ArmyEvent msg)
         {

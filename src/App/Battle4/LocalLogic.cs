@@ -110,11 +110,11 @@ namespace App.Battle4
         }
 
         // ElapsedSeconds, RecordIndex and GetRelativeTime under the names other files call them by.
-        public int abko() { return ElapsedSeconds; }
+        public int GetElapsedSeconds() { return ElapsedSeconds; }
 
         public int GetServerTime() { return ElapsedSeconds; }
 
-        public int abkr() { return RecordIndex; }
+        public int GetRecordIndex() { return RecordIndex; }
 
         public int GetRemainingSeconds(int endTime) { return GetRelativeTime(endTime); }
 

@@ -17,7 +17,7 @@ namespace App.CalendarTemplates
     class CalendarTemplateSelector : TemplateSelectorBase
 	{
 
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(System.Object item, ViewModelBase container)
+        public override DataTemplate SelectTemplate(System.Object item, ViewModelBase container)
         {
             SignItem calenderItem = item as SignItem;
 

@@ -285,7 +285,7 @@ namespace App.Dungeon
             ItemRef<SceneEntry> item = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId());
             if (enterDungeonResult.Unit == null)
             {
-                if (enterDungeonResult.Animal.GetContext().BattleType == BattleType.Normal && !enterDungeonResult.Animal.GetContext().aaej)
+                if (enterDungeonResult.Animal.GetContext().BattleType == BattleType.Normal && !enterDungeonResult.Animal.GetContext().IsOver)
                 {
                     GameGlobals.GetInstance().GetGuiManager().OpenBattleFailure();
                     EventBus.BroadcastEmpty(MessageKeys.BattleFail);
@@ -313,7 +313,7 @@ namespace App.Dungeon
             {
                 if (this.battleInfo != null)
                 {
-                    int? num = changeBattlePhaseResult.Controller.GetContext().aaee;
+                    int? num = changeBattlePhaseResult.Controller.GetContext().SelectedTarget;
                     // A nullable equals 1 only when it has a value, so null goes to the else
                     // branch.
                     if (num.GetValueOrDefault() == 1 & num != null)
@@ -578,7 +578,7 @@ namespace App.Dungeon
         {
             SceneManager instanceController = GameGlobals.GetInstance().GetGameFlow();
             instanceController.LoadScene(strScene);
-            while (GameGlobals.GetInstance().GetGameFlow().acaa)
+            while (GameGlobals.GetInstance().GetGameFlow().IsSceneLoading)
             {
                 yield return null;
             }

@@ -32,9 +32,9 @@ namespace App.Effects
         public System.Object context;             ///< 特效上下文，用于对本特效节点发送消息
 
         // Callers name some fields by their obfuscated names (declaration order from aaun).
-        public GameObject aaun { get { return prefab; } set { prefab = value; } }
-        public Vector3 aaur { get { return localOffset; } set { localOffset = value; } }
-        public Vector3 aaus { get { return worldOffset; } set { worldOffset = value; } }
-        public Quaternion aaut { get { return rotation; } set { rotation = value; } }
+        public GameObject Prefab { get { return prefab; } set { prefab = value; } }
+        public Vector3 LocalOffset { get { return localOffset; } set { localOffset = value; } }
+        public Vector3 WorldOffset { get { return worldOffset; } set { worldOffset = value; } }
+        public Quaternion Rotation { get { return rotation; } set { rotation = value; } }
     }
 }

@@ -110,10 +110,10 @@ namespace App.Formation2 {
             // Extra-row capacity: one per level threshold reached, so 0 to 2.
             int g = 0;
             int h = App.GameGlobals.GetMainPlayer().GetActorInfo().Defence;
-            if (h >= GameConstants.GameConstants2.qea) {
+            if (h >= GameConstants.GameConstants2.AssistPlaceLevel1) {
                 g++;
             }
-            if (h >= GameConstants.GameConstants2.qeb) {
+            if (h >= GameConstants.GameConstants2.AssistPlaceLevel2) {
                 g++;
             }
             System.Collections.Generic.List<App.Player.Vitals.Vitals2> i = App.GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
@@ -130,16 +130,16 @@ namespace App.Formation2 {
                 // Main-row capacity: one per level threshold reached, so 0 to 4. At a level
                 // passing only the first two thresholds the limit is 2.
                 int m = 0;
-                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdw) {
+                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel1) {
                     m++;
                 }
-                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdx) {
+                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel2) {
                     m++;
                 }
-                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdy) {
+                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel3) {
                     m++;
                 }
-                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdz) {
+                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel4) {
                     m++;
                 }
                 // Green means more partners can still be placed; at or over the limit the default

@@ -200,7 +200,7 @@ namespace App.Items2
         {
             if (HasValue(ItemTemplateSelectorProperty))
             {
-                return ItemTemplateSelector.__n13df556c0fa7b2cd7adc1b81(obj, this);
+                return ItemTemplateSelector.SelectTemplate(obj, this);
             }
             else
             {

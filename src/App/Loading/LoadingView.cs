@@ -20,7 +20,7 @@ namespace App.Loading
         private GuiElement girlBorderImage;
         private Transform bottomTransform;
         private TaskHandle girlTaskHandle;
-        private LoadingViewModel ld;
+        private LoadingViewModel viewModel;
 
         public static readonly BindableProperty IsShortProperty = BindableProperty.Register("IsShort", typeof(bool), typeof(LoadingView), new PropertyMetadata(false));
 
@@ -45,8 +45,8 @@ namespace App.Loading
 
         public LoadingView()
         {
-            ld = new LoadingViewModel();
-            DataContext = ld;
+            viewModel = new LoadingViewModel();
+            DataContext = viewModel;
         }
 
         public override IEnumerator DoGenerateGameObjects()

@@ -298,7 +298,7 @@ namespace App.LuckyTurntable
 			}
 			// A spin is allowed by the tutorial flag, by a zero PendingCount, or by an RMB balance
 			// of at least PendingCount, checked in that order. Otherwise a message box is shown.
-			if (GameGlobals.GetInstance().GetUiManager().voo("Lesson:wheel") != null)
+			if (GameGlobals.GetInstance().GetUiManager().Take("Lesson:wheel") != null)
 			{
 				this.viewModel.ApplyRewardVisibility(GuiCore.Visibility.Visible);
 				this.viewModel.StartSpin();
@@ -310,13 +310,13 @@ namespace App.LuckyTurntable
 				this.viewModel.StartSpin();
 				return;
 			}
-			if (GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.RMB) >= this.viewModel.PendingCount)
+			if (GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.RMB) >= this.viewModel.PendingCount)
 			{
 				this.viewModel.ApplyRewardVisibility(GuiCore.Visibility.Visible);
 				this.viewModel.StartSpin();
 				return;
 			}
-			ItemRef<DescriptionData> item = GameGlobals.GetInstance().GetDataManager().FailTip().GetItem(GameConstants2.qer);
+			ItemRef<DescriptionData> item = GameGlobals.GetInstance().GetDataManager().FailTip().GetItem(GameConstants2.LuckyTurntableDescriptionId);
 			string text = "";
 			if (item != null)
 			{
@@ -325,7 +325,7 @@ namespace App.LuckyTurntable
 			// With no description text, the id itself is shown.
 			if (string.IsNullOrEmpty(text))
 			{
-				text = GameConstants2.qer.ToString();
+				text = GameConstants2.LuckyTurntableDescriptionId.ToString();
 			}
 			GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(text, MessageBox2.ButtonType.OK, null, null, null);
 		}

@@ -26,8 +26,8 @@ namespace App.Net
 
         private bool ShouldDelay(agd.GameMessage packet)
         {
-            return (App.GameGlobals.GetInstance().GetGameFlow().acaa || App.GameGlobals.GetInstance().GetBattleManager().IsBattleActive || App.GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() != null)
-                && packet.xku != (int)PacketT.WorldBossDamage;
+            return (App.GameGlobals.GetInstance().GetGameFlow().IsSceneLoading || App.GameGlobals.GetInstance().GetBattleManager().IsBattleActive || App.GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() != null)
+                && packet.PacketType != (int)PacketT.WorldBossDamage;
         }
 
         private void OnDisconnect()
@@ -138,9 +138,9 @@ namespace App.Net
                     return;
                 }
 
-                using (Scopes.ScopeGuard scope = new Scopes.ScopeGuard(((PacketT)packet.xku).ToString()))
+                using (Scopes.ScopeGuard scope = new Scopes.ScopeGuard(((PacketT)packet.PacketType).ToString()))
                 {
-                    switch (packet.xku)
+                    switch (packet.PacketType)
                     {
                         case (int)PacketT.UnlockedIds:
                             {
@@ -210,13 +210,13 @@ namespace App.Net
                                 break;
                             }
                         case (int)PacketT.ResourceInfo:
-                            Handlers.ServerMessageHandler.Instance.HandleResourceInfo(packet.xkx as App.Messages.Scenes.SceneGraph, packet.xkv);
+                            Handlers.ServerMessageHandler.Instance.HandleResourceInfo(packet.xkx as App.Messages.Scenes.SceneGraph, packet.UserData);
                             break;
                         case (int)PacketT.PartnerList:
                             Handlers.ServerMessageHandler.Instance.HandlePartnerList(packet.xkx as App.Messages.Tracks.TrackList);
                             break;
                         case (int)PacketT.SkillList:
-                            Handlers.ServerMessageHandler.Instance.HandleSkillList(packet.xkx as App.Inventory.Inventory3, packet.xku);
+                            Handlers.ServerMessageHandler.Instance.HandleSkillList(packet.xkx as App.Inventory.Inventory3, packet.PacketType);
                             break;
                         case (int)PacketT.SkillSlots:
                             Handlers.ServerMessageHandler.Instance.HandleSkillSlots(packet.xkx as App.Ledger.Ledger3);
@@ -264,7 +264,7 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandleUnlockList(packet.xkx as App.Paging2.PageRange);
                             break;
                         case (int)PacketT.ErrorInfo:
-                            Handlers.ServerMessageHandler.Instance.HandleErrorInfo(packet.xkx as App.Dimensions.Dimensions3, packet.xkv);
+                            Handlers.ServerMessageHandler.Instance.HandleErrorInfo(packet.xkx as App.Dimensions.Dimensions3, packet.UserData);
                             break;
                         case (int)PacketT.SceneInfo:
                             Handlers.ServerMessageHandler.Instance.HandleSceneInfo(packet.xkx as global::Protocol.Squads.SquadList);
@@ -616,7 +616,7 @@ namespace App.Net
                     }
                 }
 
-                var dec = agd.GameMessage.xle(packet.xkw);
+                var dec = agd.GameMessage.xle(packet.Sequence);
                 SendPacket(dec);
             }
             catch (System.Exception ex)
@@ -763,10 +763,10 @@ namespace App.Net
                 return;
             }
             this.socket.SendPacket(packet);
-            if (this.lastSendTime == null && packet.xku != (int)agd.GameMessage.PacketTypeC2S.Ack && packet.xku != 241 && packet.xku != 242)
+            if (this.lastSendTime == null && packet.PacketType != (int)agd.GameMessage.PacketTypeC2S.Ack && packet.PacketType != 241 && packet.PacketType != 242)
             {
                 this.lastSendTime = new float?(Time.realtimeSinceStartup);
-                Logging.DebugLog.LogInfo("lastSendTime " + this.lastSendTime.Value + " type: " + (agd.GameMessage.PacketTypeC2S)packet.xku);
+                Logging.DebugLog.LogInfo("lastSendTime " + this.lastSendTime.Value + " type: " + (agd.GameMessage.PacketTypeC2S)packet.PacketType);
             }
         }
         // 关闭连接
@@ -816,7 +816,7 @@ namespace App.Net
 
         private void ProcessPendingPackets()
         {
-            if (App.GameGlobals.GetInstance().GetGameFlow().acaa || App.GameGlobals.GetInstance().GetBattleManager().IsBattleActive || App.GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() != null)
+            if (App.GameGlobals.GetInstance().GetGameFlow().IsSceneLoading || App.GameGlobals.GetInstance().GetBattleManager().IsBattleActive || App.GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() != null)
             {
                 return;
             }
@@ -824,7 +824,7 @@ namespace App.Net
             while (this.pendingPackets.Count > 0)
             {
                 agd.GameMessage packet = this.pendingPackets.Dequeue();
-                Logging.DebugLog.LogInfo("delay: " + (PacketT)packet.xku);
+                Logging.DebugLog.LogInfo("delay: " + (PacketT)packet.PacketType);
                 this.OnReceive(packet);
                 remaining--;
                 if (remaining <= 0)
@@ -918,14 +918,14 @@ namespace App.Net
                 if (result == null)
                 {
                     this.checkOk = false;
-                    Logging.DebugLog.LogInfo("invalid err pak: " + (PacketT)pak.xku);
+                    Logging.DebugLog.LogInfo("invalid err pak: " + (PacketT)pak.PacketType);
                 }
                 else
                 {
                     this.checkOk = (result.GetHeight() == 0);
                     Logging.DebugLog.LogInfo("reconnect check: " + result.GetHeight());
                 }
-                if (result != null && result.GetHeight() == 0 && pak.xkv == 237)
+                if (result != null && result.GetHeight() == 0 && pak.UserData == 237)
                 {
                     this.reconnectOk = true;
                     this.checkOk = true;

@@ -99,7 +99,7 @@ namespace App.Paging
         {
             if (HasValue(PageTemplateSelectorProperty))
             {
-                return PageTemplateSelector.__n13df556c0fa7b2cd7adc1b81(container, this);
+                return PageTemplateSelector.SelectTemplate(container, this);
             }
             else
             {

@@ -136,7 +136,7 @@ namespace App.Partners3
 			bool flag = false;
 			foreach (PlayerProfile2 current in val)
 			{
-				if (current.GetCurrency() == GameConstants2.qec)
+				if (current.GetCurrency() == GameConstants2.PartnerOwned)
 				{
 					flag = true;
 					GameGlobals.GetInstance().TaskManager.StartCoroutine(PromoteEffectRoutine(), 0u);
@@ -486,7 +486,7 @@ namespace App.Partners3
 			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
 			HeroData hero = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(SelectedPartnerId)
 				.Value;
-			if (partner.GetCurrency() == GameConstants2.qec)
+			if (partner.GetCurrency() == GameConstants2.PartnerOwned)
 			{
 				SetValue(ShowRefresh, Visibility.Hidden);
 				SetValue(RecruitText, localizer.Translate("btn-yizhaomu", false));
@@ -540,7 +540,7 @@ namespace App.Partners3
 		/// </summary>
 		private string FormatLevelRange(int level)
 		{
-			return string.Format(" ({0}-{1})", Math.Max(0, level - GameConstants2.qdo), level + GameConstants2.qdo);
+			return string.Format(" ({0}-{1})", Math.Max(0, level - GameConstants2.RecommendLevelHalfRange), level + GameConstants2.RecommendLevelHalfRange);
 		}
 
 		/// <summary>

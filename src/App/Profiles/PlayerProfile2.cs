@@ -314,12 +314,12 @@ namespace App.Profiles
         // The accessors of Title under their obfuscated names (id's are ahzs/ahzt): ValueTable
         // stores the translated title back through ahzv when the row is loaded, and callers read
         // it as the job's name.
-        public string ahzu()
+        public string GetTitle()
         {
             return Title;
         }
 
-        public void ahzv(string value)
+        public void SetTitle(string value)
         {
             Title = value;
         }

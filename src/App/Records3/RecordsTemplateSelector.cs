@@ -17,7 +17,7 @@ namespace App.Records3
         /// Returns the "selected" template for the item that is the control's current selection and
         /// the "normal" template for every other item.
         /// </summary>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase container)
+        public override DataTemplate SelectTemplate(object item, ViewModelBase container)
         {
             ItemsControl itemsControl = (object)container as ItemsControl;
             object selectedItem = itemsControl.SelectedItem;

@@ -158,40 +158,40 @@ namespace App.Resources
                 switch (mResourceType)
                 {
                     case ResourceTypeEnum.Money:
-                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.MONEY));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.MONEY));
                         break;
                     case ResourceTypeEnum.YuanBao:
-                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.RMB));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.RMB));
                         break;
                     case ResourceTypeEnum.JingShi:
-                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.CRYSTAL));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.CRYSTAL));
                         break;
                     case ResourceTypeEnum.Vigor:
                         OnValueChange(GameGlobals.GetInstance().GetLocalPlayerState().SyncVersion());
                         break;
                     case ResourceTypeEnum.ShengWang:
-                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.PRESTIGE));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.PRESTIGE));
                         break;
                     case ResourceTypeEnum.RongYu:
-                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.HONOR));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.HONOR));
                         break;
                     case ResourceTypeEnum.QianNeng:
-                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.POTENTIAL));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.POTENTIAL));
                         break;
                     case ResourceTypeEnum.BlueSoul:
-                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.BLUE_SOUL));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.BLUE_SOUL));
                         break;
                     case ResourceTypeEnum.PurpleSoul:
-                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.PURPLE_SOUL));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.PURPLE_SOUL));
                         break;
                     case ResourceTypeEnum.GoldenSoul:
-                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.GOLDEN_SOUL));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.GOLDEN_SOUL));
                         break;
                     case ResourceTypeEnum.XianLi:
-                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.IMMORTAL));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.IMMORTAL));
                         break;
                     case ResourceTypeEnum.XinYang:
-                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.FAITH));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.FAITH));
                         break;
                     case ResourceTypeEnum.JingHun:
                         OnValueChange(GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetBonusCount());
@@ -206,13 +206,13 @@ namespace App.Resources
                         OnValueChange(GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetUnlockedCount());
                         break;
                     case ResourceTypeEnum.JunLing:
-                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.ORDER));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.ORDER));
                         break;
                     case ResourceTypeEnum.YinPiao:
-                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.NOTE));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.NOTE));
                         break;
                     case ResourceTypeEnum.Courage:
-                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.YONGQI));
+                        OnValueChange(GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.YONGQI));
                         break;
                 }
             }

@@ -34,7 +34,7 @@ namespace App.Skills4
 		public int itemIndex;
 		public int stackCount;
 		// Callers name skillData tpp as well.
-		public RewardEntry tpp { get { return skillData; } }
+		public RewardEntry SkillData { get { return skillData; } }
 
 		/// <summary>
 		/// Throws when no skill is bound, because skillData is then null.

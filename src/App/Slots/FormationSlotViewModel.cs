@@ -102,14 +102,14 @@ namespace App.Slots {
                 // Extra-row slot 1 opens at the first level threshold and slot 2 at the second,
                 // the same thresholds UpdateSummaryText counts.
                 if (b == 1) {
-                    if (i >= GameConstants.GameConstants2.qea) {
+                    if (i >= GameConstants.GameConstants2.AssistPlaceLevel1) {
                         this.SetValue (FormationSlotViewModel.Text, "");
                         return;
                     }
                     App.Localization.TextLocalizer l = App.GameGlobals.GetInstance().GetCurrentUserData();
                     this.SetValue (FormationSlotViewModel.Text, l.LocalizeFormat ("huoban-kaiqi", new object[] {
                                     "lv",
-                                    GameConstants.GameConstants2.qea
+                                    GameConstants.GameConstants2.AssistPlaceLevel1
                                 }));
                     this.SetValue (FormationSlotViewModel.Num, "");
                     this.SetValue (FormationSlotViewModel.Unlock, App2.GuiCore.Visibility.Hidden);
@@ -118,14 +118,14 @@ namespace App.Slots {
                     return;
                 }
                 if (b == 2) {
-                    if (i >= GameConstants.GameConstants2.qeb) {
+                    if (i >= GameConstants.GameConstants2.AssistPlaceLevel2) {
                         this.SetValue (FormationSlotViewModel.Text, "");
                         return;
                     }
                     App.Localization.TextLocalizer m = App.GameGlobals.GetInstance().GetCurrentUserData();
                     this.SetValue (FormationSlotViewModel.Text, m.LocalizeFormat ("huoban-kaiqi", new object[] {
                                     "lv",
-                                    GameConstants.GameConstants2.qeb
+                                    GameConstants.GameConstants2.AssistPlaceLevel2
                                 }));
                     this.SetValue (FormationSlotViewModel.Num, "");
                     this.SetValue (FormationSlotViewModel.Unlock, App2.GuiCore.Visibility.Hidden);

@@ -765,7 +765,7 @@ namespace App.TestingTemplates
 		{
 		}
 
-		public override DataTemplate __n13df556c0fa7b2cd7adc1b81 (object a, ViewModelBase b)
+		public override DataTemplate SelectTemplate (object a, ViewModelBase b)
 		{
 			ItemsControl itemsControl = (object)b as ItemsControl;
 			object selectedItem = itemsControl.SelectedItem;

@@ -14,7 +14,7 @@ namespace App.StudySkillSelector
 		/// item, compared by reference. A container that is not an ItemsControl makes the cast
 		/// yield null and throws.
 		/// </summary>
-		public override DataTemplate __n13df556c0fa7b2cd7adc1b81( object item, ViewModelBase container )
+		public override DataTemplate SelectTemplate( object item, ViewModelBase container )
 		{
 			ItemsControl itemsControl = ( object )container as ItemsControl;
 			object selected = itemsControl.SelectedItem;

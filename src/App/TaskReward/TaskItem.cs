@@ -65,7 +65,7 @@ namespace App.TaskReward
             this.State = activityInfo.GetFlags();
             // The difference is used directly as seconds by the countdown, so endtime and abko
             // must share clock and unit.
-            this.RemainingSeconds = activityInfo.endtime - GameGlobals.GetInstance().GetLocalLogic().abko();
+            this.RemainingSeconds = activityInfo.endtime - GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds();
   
             ItemRef<AchievementInfo> curLocItem = GameGlobals.GetInstance().GetDataManager().MailReward().GetItem(activityInfo.GetPriority());
             this.SetValue(TaskItem.Icon, curLocItem.Value.icon);

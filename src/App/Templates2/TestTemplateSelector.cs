@@ -15,7 +15,7 @@ namespace App.Templates2
         /// Returns the "selected" template only for the item that is the same instance as
         /// SelectedItem. Equal values that are separate instances get "normal".
         /// </summary>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase parentView)
+        public override DataTemplate SelectTemplate(object item, ViewModelBase parentView)
         {
             // Throws if parentView is not an ItemsControl.
             ItemsControl view = parentView as ItemsControl;

@@ -88,9 +88,9 @@ namespace App.ViewModels2
 			float count = 0;
 			int key = 0;
 			int isUserLevel4 = GameGlobals.GetMainPlayer().GetActorInfo().Defence;
-			if(isUserLevel4 >= GameConstants.GameConstants2.qea)
+			if(isUserLevel4 >= GameConstants.GameConstants2.AssistPlaceLevel1)
 				key++;
-			if(isUserLevel4 >= GameConstants.GameConstants2.qeb)
+			if(isUserLevel4 >= GameConstants.GameConstants2.AssistPlaceLevel2)
 				key++;
 			List<Vitals2> list = GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
 			foreach(Vitals2 partner in list)
@@ -101,13 +101,13 @@ namespace App.ViewModels2
 				}
 			}
 			int Lv = 0;
-			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdw)
+			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel1)
 				Lv ++;
-			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdx)
+			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel2)
 				Lv ++;
-			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdy)
+			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel3)
 				Lv ++;
-			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.qdz)
+			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel4)
 				Lv ++;
 			// The count is divided by the unlocked capacity, e.g. 3 matching partners with key 1
 			// and Lv 2 gives 3/4 of _max.
@@ -228,7 +228,7 @@ namespace App.ViewModels2
 			{
 				// If psp() and the product are both integers, the division truncates before it is
 				// scaled.
-				items[11].score = GameGlobals.GetInstance().SearchGod.psp() / (GameGlobals.GetInstance().SearchGod.psd.Count * GameGlobals.GetMainPlayer().GetActorInfo().Defence) * items[11].maxValue;
+				items[11].score = GameGlobals.GetInstance().SearchGod.GetTotalGodLevel() / (GameGlobals.GetInstance().SearchGod.OwnedGods.Count * GameGlobals.GetMainPlayer().GetActorInfo().Defence) * items[11].maxValue;
 			}
 			else
 			{

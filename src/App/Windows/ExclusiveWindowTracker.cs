@@ -80,7 +80,7 @@ namespace App.Windows
 			if (type == typeof(Activities3.ActivityPanel3)) {
 				// The stored activity type picks which activity window to reopen; any other value
 				// opens nothing but still returns.
-				object objelm = GameGlobals.GetInstance ().GetUiManager().voo ("create:activitytype");
+				object objelm = GameGlobals.GetInstance ().GetUiManager().Take ("create:activitytype");
 				ActivityList.ActivityListModel.ActivityType acttype = (ActivityList.ActivityListModel.ActivityType)objelm;
 				switch (acttype) {
 				case ActivityList.ActivityListModel.ActivityType.Everyday:

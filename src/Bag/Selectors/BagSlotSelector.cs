@@ -10,7 +10,7 @@ namespace Bag.Selectors
         /// Picks a cell template: "selected" when the item is the control's current selection, then
         /// "empty" for placeholders, otherwise "normal".
         /// </summary>
-        public override global::App.Templates.DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, global::Dependency.ViewModelBase dataContext)
+        public override global::App.Templates.DataTemplate SelectTemplate(object item, global::Dependency.ViewModelBase dataContext)
         {
             // The dataContext is taken to be the ItemsControl that owns the cells; if it is not
             // one, list is null and no item counts as selected.

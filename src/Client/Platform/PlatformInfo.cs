@@ -200,7 +200,7 @@ namespace Client.Platform {
 
         // Members of this class under the names other files call them by (the short names follow
         // the declaration order).
-        public int xut() { return SdkVersion; }
+        public int GetSdkVersion() { return SdkVersion; }
 
         // Called by GameGlobals every frame; nothing here polls per frame (SDK messages come in
         // through HandleSdkMessage), so it does nothing.

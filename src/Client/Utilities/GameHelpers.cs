@@ -921,12 +921,12 @@ namespace Client.Utilities
         {
             // The tick value is treated as Unix seconds since 1970 UTC. ToLocalTime treats the
             // Unspecified kind of this DateTime as UTC and shifts it to the device time zone.
-            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.GetInstance().GetLocalLogic().abko()).ToLocalTime();
+            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds()).ToLocalTime();
         }
 
         public static string FormatServerTime(string format)
         {
-            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.GetInstance().GetLocalLogic().abko()).ToLocalTime().ToString(format);
+            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds()).ToLocalTime().ToString(format);
         }
 
         /// <summary>
@@ -940,7 +940,7 @@ namespace Client.Utilities
 
         public static System.DateTime GetServerDateTime(int time)
         {
-            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.GetInstance().GetLocalLogic().abko()).ToLocalTime();
+            return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds()).ToLocalTime();
         }
 
         public static System.DateTime ConvertTimestamp(int time)

@@ -73,7 +73,7 @@ namespace Exchange.Pages
             message = EventBus.Subscribe(MessageKeys.ResourceChange);
             message.Handler = OnMessage;
             //获取商店类型;
-            GameDefinitions.GameConstants2.ShopType _shopType = (GameDefinitions.GameConstants2.ShopType)GameGlobals.GetInstance().GetUiManager().voo("Exchange:shopType");
+            GameDefinitions.GameConstants2.ShopType _shopType = (GameDefinitions.GameConstants2.ShopType)GameGlobals.GetInstance().GetUiManager().Take("Exchange:shopType");
 
             //读取物品;
             ShopEntry shop = GameHelpers.FindShopItem(_shopType, ShopId);

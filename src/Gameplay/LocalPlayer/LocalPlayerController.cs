@@ -4,7 +4,7 @@ namespace Gameplay.LocalPlayer
     {
         public Gameplay.PlayerState moveSystem;
         // The name other files call moveSystem by.
-        public Gameplay.PlayerState abmt { get { return moveSystem; } }
+        public Gameplay.PlayerState MoveSystem { get { return moveSystem; } }
         public System.Collections.IEnumerator pendingRoutine;
         public int pendingNpcId;
         public int pendingClickId;
@@ -103,7 +103,7 @@ namespace Gameplay.LocalPlayer
         private void OnBattleWait(ArmyEvents.ArmyEvent evt)
         {
             App.Effects.EffectSpawnInfo spawnInfo = new App.Effects.EffectSpawnInfo();
-            spawnInfo.aaun = App.Assets.ResourceManager.GetInstance().abvr<UnityEngine.GameObject>("Comm/Fighting");
+            spawnInfo.Prefab = App.Assets.ResourceManager.GetInstance().abvr<UnityEngine.GameObject>("Comm/Fighting");
             spawnInfo.followParent = true;
             spawnInfo.parent = App.GameGlobals.GetMainPlayer().FindSocket("FX_Top").transform;
             spawnInfo.lifetime = 0f;
@@ -251,9 +251,9 @@ namespace Gameplay.LocalPlayer
                     clickLoop.m_timer = 1f;
                 }
 
-                if (App.GameGlobals.GetInstance().GetSingleMode().vou != null)
+                if (App.GameGlobals.GetInstance().GetSingleMode().PendingEffect != null)
                 {
-                    UnityEngine.Object.Destroy(App.GameGlobals.GetInstance().GetSingleMode().vou);
+                    UnityEngine.Object.Destroy(App.GameGlobals.GetInstance().GetSingleMode().PendingEffect);
                     UnityEngine.GameObject endPrefab = App.Assets.ResourceManager.GetInstance().abvr<UnityEngine.GameObject>("Comm/CommEffect/LocalGame_Click_End");
                     UnityEngine.Vector3 slotPosition;
                     UnityEngine.Quaternion slotRotation;
@@ -265,7 +265,7 @@ namespace Gameplay.LocalPlayer
                 // The clickLoopEnding flag stops a second teardown routine from being queued while
                 // one is counting down. It is set inside the routine and is never cleared in this
                 // class.
-                if (App.GameGlobals.GetInstance().GetSingleMode().vov != null && !clickLoopEnding)
+                if (App.GameGlobals.GetInstance().GetSingleMode().ClickEffect != null && !clickLoopEnding)
                 {
                     App.GameGlobals.GetInstance().TaskManager.StartCoroutine(StopClickLoopEffect(), 0u);
                 }
@@ -286,7 +286,7 @@ namespace Gameplay.LocalPlayer
                 yield return null;
             }
 
-            UnityEngine.Object.Destroy(App.GameGlobals.GetInstance().GetSingleMode().vov);
+            UnityEngine.Object.Destroy(App.GameGlobals.GetInstance().GetSingleMode().ClickEffect);
             UnityEngine.GameObject prefab = App.Assets.ResourceManager.GetInstance().abvr<UnityEngine.GameObject>("Comm/CommEffect/LocalGame_ClickLoop_End");
             UnityEngine.Vector3 pos;
             UnityEngine.Quaternion rot;
@@ -302,7 +302,7 @@ namespace Gameplay.LocalPlayer
             // The player is idle only when input is ready, no battle or cutscene object is active,
             // the scene-change flag is off, no fighting effect is showing and the dungeon check
             // returns false.
-            return inputReady && App.GameGlobals.GetInstance().GetBattleManager().CurrentBattle() == null && App.GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() == null && App.GameGlobals.GetInstance().GetGameFlow().acaa == false && fightingEffect == null && !App.GameGlobals.GetInstance().Dungeon.GetAutoMode();
+            return inputReady && App.GameGlobals.GetInstance().GetBattleManager().CurrentBattle() == null && App.GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() == null && App.GameGlobals.GetInstance().GetGameFlow().IsSceneLoading == false && fightingEffect == null && !App.GameGlobals.GetInstance().Dungeon.GetAutoMode();
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -480,7 +480,7 @@ namespace Gameplay.LocalPlayer
 
             // The routine waits until the target scene is current and the scene-change flag is
             // off, then polls every frame until the NPC has spawned.
-            while (targetSceneId != sceneManager.GetCurrentSceneId() || sceneManager.acaa)
+            while (targetSceneId != sceneManager.GetCurrentSceneId() || sceneManager.IsSceneLoading)
             {
                 yield return null;
             }
@@ -545,7 +545,7 @@ namespace Gameplay.LocalPlayer
 
             if (leaveDungeon)
             {
-                while (sceneState.IsWorldScene() || sceneState.acaa)
+                while (sceneState.IsWorldScene() || sceneState.IsSceneLoading)
                 {
                     yield return null;
                 }
@@ -627,7 +627,7 @@ namespace Gameplay.LocalPlayer
 
             if (waitingForScene)
             {
-                while (targetSceneId != sceneManager.GetCurrentSceneId() || sceneManager.acaa)
+                while (targetSceneId != sceneManager.GetCurrentSceneId() || sceneManager.IsSceneLoading)
                 {
                     yield return null;
                 }
@@ -681,10 +681,10 @@ namespace Gameplay.LocalPlayer
             // are refreshed from the same progress value.
             while (!task.__n37f32c1df4678b7211424bea())
             {
-                loadingViewModel.AmountValue = task.__nbb88d4b141933c896edcaca5();
+                loadingViewModel.AmountValue = task.GetProgress();
                 // The progress value is treated as a 0 to 1 fraction, so 0.4567 is shown as
                 // "45.67%".
-                loadingViewModel.ProWordS = string.Format("{0:F2}%", task.__nbb88d4b141933c896edcaca5() * 100f);
+                loadingViewModel.ProWordS = string.Format("{0:F2}%", task.GetProgress() * 100f);
                 yield return null;
             }
 
@@ -719,7 +719,7 @@ namespace Gameplay.LocalPlayer
             App.Cutscenes.Cutscene2 dungeonState = App.GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene();
             // The screen stays black when the single-mode flag is set or when the current cutscene
             // has a battle trigger. Whatever runs next is left to reveal the scene.
-            if (!(App.GameGlobals.GetInstance().GetSingleMode().vot || (dungeonState != null && dungeonState.HasBattleTrigger())))
+            if (!(App.GameGlobals.GetInstance().GetSingleMode().IsOpening || (dungeonState != null && dungeonState.HasBattleTrigger())))
             {
                 fadeEffect = new x.Game.SceneMaskEffectDat_FadeToColor();
                 fadeEffect.m_useCurrentColor = true;

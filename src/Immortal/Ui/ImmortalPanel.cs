@@ -220,7 +220,7 @@ namespace Immortal.Ui
 			this.SetValue(ImmortalPanel.ProNextAttribute, this.proNextAttributes);
 			this.SetValue(ImmortalPanel.InviteRequirementList, this.inviteRequirements);
 			this.SetValue(ImmortalPanel.SkillDesItems, this.skillDesItems);
-			this.gods = GameGlobals.GetInstance().SearchGod.psd;
+			this.gods = GameGlobals.GetInstance().SearchGod.OwnedGods;
 			// The order of these three calls sets the list order. Unowned companions that meet
 			// their requirements come first, then owned ones, then unowned ones that do not. The
 			// gods list must be assigned before this, because AddUnownedCharacters skips every id
@@ -378,10 +378,10 @@ namespace Immortal.Ui
 		{
 			this.skillRounds.Clear();
 			int num = 0;
-			foreach (PartyRoster current in GameGlobals.GetInstance().SearchGod.pse)
+			foreach (PartyRoster current in GameGlobals.GetInstance().SearchGod.SkillRounds)
 			{
 				CharacterCard card = new CharacterCard(current, true);
-				if (num > GameGlobals.GetInstance().SearchGod.psd.Count - 1)
+				if (num > GameGlobals.GetInstance().SearchGod.OwnedGods.Count - 1)
 				{
 					card.ShowLocked();
 				}
@@ -440,7 +440,7 @@ namespace Immortal.Ui
 		}
 		private void LoadOwnedCharacters()
 		{
-			this.gods = GameGlobals.GetInstance().SearchGod.psd;
+			this.gods = GameGlobals.GetInstance().SearchGod.OwnedGods;
 			foreach (Enhancement current in this.gods)
 			{
 				PartyRoster itm = new PartyRoster(current);
@@ -454,16 +454,16 @@ namespace Immortal.Ui
 		/// </summary>
 		private void OnGodChanged(ArmyEvent a)
 		{
-			this.gods = GameGlobals.GetInstance().SearchGod.psd;
-			if (GameGlobals.GetInstance().SearchGod.psj)
+			this.gods = GameGlobals.GetInstance().SearchGod.OwnedGods;
+			if (GameGlobals.GetInstance().SearchGod.RoundOpened)
 			{
 				GameObject gameObject = WidgetFactory.CreateEffect("Comm/UI_Ability01", this.window, new Vector2(480f, 100f));
 				Object.Destroy(gameObject, 2f);
-				GameGlobals.GetInstance().SearchGod.psj = false;
+				GameGlobals.GetInstance().SearchGod.RoundOpened = false;
 			}
 			// With psg set, the whole list is rebuilt in constructor order. The selection is then
 			// restored by TeamId, because the old card objects are discarded.
-			if (GameGlobals.GetInstance().SearchGod.psg)
+			if (GameGlobals.GetInstance().SearchGod.GodJoined)
 			{
 				this.allCharacters.Clear();
 				this.AddUnownedCharacters(true);
@@ -493,7 +493,7 @@ namespace Immortal.Ui
 							current2.ShowRecruited();
 							if (this.CurrentCharacter.CharacterInfo.TeamId == current2.CharacterInfo.TeamId)
 							{
-								if (GameGlobals.GetInstance().SearchGod.psh || GameGlobals.GetInstance().SearchGod.psi)
+								if (GameGlobals.GetInstance().SearchGod.StarRose || GameGlobals.GetInstance().SearchGod.LevelRose)
 								{
 									GuiElement basicElement = null;
 									ItemsControl myItemsControl = this.window.FindChildElement("MyItemsControl") as ItemsControl;
@@ -513,8 +513,8 @@ namespace Immortal.Ui
 										GameObject gameObject2 = WidgetFactory.CreateEffect("Comm/UI_Immortal01", basicElement, new Vector2(45f, 45f));
 										Object.Destroy(gameObject2, 2f);
 									}
-									GameGlobals.GetInstance().SearchGod.psh = false;
-									GameGlobals.GetInstance().SearchGod.psi = false;
+									GameGlobals.GetInstance().SearchGod.StarRose = false;
+									GameGlobals.GetInstance().SearchGod.LevelRose = false;
 								}
 							}
 						}
@@ -623,7 +623,7 @@ namespace Immortal.Ui
 					timer -= Time.deltaTime;
 					yield return null;
 				}
-				foreach (int current in GameGlobals.GetInstance().SearchGod.psf)
+				foreach (int current in GameGlobals.GetInstance().SearchGod.JoinedGodIds)
 				{
 					this.ShowGainIcon(current);
 				}
@@ -764,9 +764,9 @@ namespace Immortal.Ui
 			}
 			// Stores the count of active passives on SearchGod, writing only when the count
 			// differs.
-			if (num != GameGlobals.GetInstance().SearchGod.psk)
+			if (num != GameGlobals.GetInstance().SearchGod.ActivePassiveCount)
 			{
-				GameGlobals.GetInstance().SearchGod.psk = num;
+				GameGlobals.GetInstance().SearchGod.ActivePassiveCount = num;
 			}
 		}
 		public void RefreshSkillInfo(CharacterCard a)

@@ -13,7 +13,7 @@ namespace Login.Selectors
         {
         }
 
-        public override App.Templates.DataTemplate __n13df556c0fa7b2cd7adc1b81(object _item, global::Dependency.ViewModelBase sender)//	选择具体的Template
+        public override App.Templates.DataTemplate SelectTemplate(object _item, global::Dependency.ViewModelBase sender)//	选择具体的Template
         {
             // sender must be an ItemsControl, otherwise list is null and reading SelectedItem
             // throws.

@@ -270,11 +270,11 @@ namespace Login.ServerList
             // lastServer.
             if (RecentLogins.TryGetValue(PlatformType.ToString(), out severId))
             {
-                requestUrl = string.Format("{0}?platform={1}&version={2}&serverid={3}", defaultUrls, App.GameGlobals.GetInstance().GetPlatformManager().xut(), App.GameGlobals.GetInstance().GetPlatformManager().GameVersion, severId);
+                requestUrl = string.Format("{0}?platform={1}&version={2}&serverid={3}", defaultUrls, App.GameGlobals.GetInstance().GetPlatformManager().GetSdkVersion(), App.GameGlobals.GetInstance().GetPlatformManager().GameVersion, severId);
             }
             else
             {
-                requestUrl = string.Format("{0}?platform={1}&version={2}", defaultUrls, App.GameGlobals.GetInstance().GetPlatformManager().xut(), App.GameGlobals.GetInstance().GetPlatformManager().GameVersion);
+                requestUrl = string.Format("{0}?platform={1}&version={2}", defaultUrls, App.GameGlobals.GetInstance().GetPlatformManager().GetSdkVersion(), App.GameGlobals.GetInstance().GetPlatformManager().GameVersion);
             }
 
             Debug.Log("request: " + requestUrl);

@@ -41,7 +41,7 @@ namespace Login.Templates
         /// <summary>
         /// The base selector chooses no template; derived selectors override this.
         /// </summary>
-        public virtual App.Templates.DataTemplate __n13df556c0fa7b2cd7adc1b81(object _item, global::Dependency.ViewModelBase sender)//	选择具体的Template
+        public virtual App.Templates.DataTemplate SelectTemplate(object _item, global::Dependency.ViewModelBase sender)//	选择具体的Template
 		{
 			return null;
         }

@@ -150,7 +150,7 @@ namespace Login.UI
             {
                 Release();
             }
-            else if (arg.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.qdm)
+            else if (arg.PrimaryExecutor.GetVersionMajor() == GameConstants.GameConstants2.LoginBanned)
             {
                 string message = arg.PrimaryExecutor.GetExtra();
                 // The result of trimming the first and last characters is not used, because Parse

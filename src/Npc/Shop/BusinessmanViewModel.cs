@@ -127,7 +127,7 @@ namespace Npc.Shop
             List<InventoryItem> slots = data.GetSlots();
             // Seconds left until the shop refresh time given by the server, measured against local
             // logic time.
-            int seconds = data.GetFlags() - GameGlobals.GetInstance().GetLocalLogic().abko();
+            int seconds = data.GetFlags() - GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds();
             // Any running countdown is stopped first so that two countdowns never run or send a
             // refresh request at the same time.
             if (countdownTask != null)
@@ -151,7 +151,7 @@ namespace Npc.Shop
                 ItemRef<ItemRecord> item = itemTable.GetItem(slot.itemId);
                 // The "time ago" value is current time minus the time stored in the slot's
                 // quantity.
-                string playerText = ColorPalette.PurpleColor + slot.name + ColorPalette.DefaultColor + GameHelpers.GetTimeAgoText(GameGlobals.GetInstance().GetLocalLogic().abko() - slot.GetQuantity());
+                string playerText = ColorPalette.PurpleColor + slot.name + ColorPalette.DefaultColor + GameHelpers.GetTimeAgoText(GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds() - slot.GetQuantity());
                 string text = localizer.LocalizeFormat("shangdian-goumaijilu", new object[] { "PlayerName", playerText, "ItemName", ColorPalette.GetLevelColor(item.Value.GetStat12()) + item.Value.name });
                 records.Add(new PurchaseRecord(text));
             }

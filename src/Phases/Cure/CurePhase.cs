@@ -40,7 +40,7 @@ namespace Phases.Cure {
         }
 
         IEnumerator Attack() {
-            SkillPhaseData_Cure pdata = acce.m_Cure;
+            SkillPhaseData_Cure pdata = CurPhase.m_Cure;
             ActorController attackerActor = Skill.GetContext ().Owner;
 
             var actorAnimController = attackerActor.GetAnimation ();

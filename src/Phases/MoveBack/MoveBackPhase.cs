@@ -39,7 +39,7 @@ namespace Phases.MoveBack {
             Quaternion targetRot;
             Vector3 targetPos = request.Battle.aadk.GetCellPosition (request.Unit.Side, request.Unit.Position, out targetRot);
             bool moveOk = false;
-            SkillPhaseData_MoveBack_Run pdata = acce.m_MoveBack_Run;
+            SkillPhaseData_MoveBack_Run pdata = CurPhase.m_MoveBack_Run;
             Skill.GetContext ().Owner.SetSpeedScale (pdata.m_speedScale);
             Skill.GetContext ().Owner.SetAnimationRate (pdata.m_speedScale);
             // The move is skipped when the first target shares the caster's aacb value; only the

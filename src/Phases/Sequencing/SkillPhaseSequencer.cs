@@ -34,8 +34,8 @@ namespace Phases.Sequencing {
             }
             // Resets aadd and clears aacs on every target when the skill starts.
             foreach (var unit in source) {
-                unit.GetBattleData ().Unit.aadd = 0;
-                unit.GetBattleData ().Unit.aacs.Clear ();
+                unit.GetBattleData ().Unit.HitCount = 0;
+                unit.GetBattleData ().Unit.BuffIds.Clear ();
             }
         }
 

@@ -79,7 +79,7 @@ namespace Shop.Material
             // Affordability is checked against one currency only, the first when it is set, even
             // when Price includes the second.
             x.Game.WalletType walletType = GameHelpers.ToWalletType(cost.Value.GetFifthValue() != 0 ? cost.Value.GetFifthValue() : cost.Value.GetSeventhValue());
-            int ownedMoney = GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(walletType);
+            int ownedMoney = GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(walletType);
             string moneyIcon = GameHelpers.GetWalletIconName(walletType);
             if (ownedMoney < Price)
             {

@@ -15,7 +15,7 @@ namespace Talisman.Buy
         /// Selects the "selected" template only for the item that is the container's current
         /// selection, compared by reference; the container must be an ItemsControl.
         /// </summary>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase container)
+        public override DataTemplate SelectTemplate(object item, ViewModelBase container)
         {
             var control = (object)container as ItemsControl;
             var selected = control.SelectedItem;

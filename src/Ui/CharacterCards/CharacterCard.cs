@@ -127,7 +127,7 @@ namespace Ui.CharacterCards
 			}
 			// Prestige needed is the product of two formation values, for example 5 times 20 gives
 			// 100.
-			if (this.CharacterInfo.Formation.GetPower() != 0 && GameGlobals.GetInstance().GetLocalPlayerController().abmt.GetWalletBalance(WalletType.PRESTIGE) < this.CharacterInfo.Formation.GetPower() * this.CharacterInfo.Formation.GetSubEffect().DurationSeconds())
+			if (this.CharacterInfo.Formation.GetPower() != 0 && GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.GetWalletBalance(WalletType.PRESTIGE) < this.CharacterInfo.Formation.GetPower() * this.CharacterInfo.Formation.GetSubEffect().DurationSeconds())
 			{
 				flag2 = false;
 			}

@@ -13,7 +13,7 @@ namespace Ui.Templates
     [RegisteredName("MaterialTemplateSelector")]
     internal class MaterialStyleSelector : TemplateSelectorBase
     {
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase container)
+        public override DataTemplate SelectTemplate(object item, ViewModelBase container)
         {
             ItemsControl list = container as ItemsControl;
             object selected = list.SelectedItem;

@@ -168,7 +168,7 @@ namespace x.Game
                 GameGlobals.GetInstance().GetSingleMode().StartOpening();
 
             // Waits while the single-mode step still reports it is busy.
-            while (GameGlobals.GetInstance().GetSingleMode().vot)
+            while (GameGlobals.GetInstance().GetSingleMode().IsOpening)
             {
                 yield return null;
             }
@@ -191,7 +191,7 @@ namespace x.Game
                 urls = File.ReadAllText(pUrls);
             }
 
-            var uri = string.Format("{0}?platform={1}&version={2}", urls, GameGlobals.GetInstance().GetPlatformManager().xut(), GameGlobals.GetInstance().GetPlatformManager().GameVersion);
+            var uri = string.Format("{0}?platform={1}&version={2}", urls, GameGlobals.GetInstance().GetPlatformManager().GetSdkVersion(), GameGlobals.GetInstance().GetPlatformManager().GameVersion);
             Debug.Log("request: " + uri);
             GameGlobals.GetInstance().GetGuiManager().ShowTinyLoading(null, GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("ruowangluo-tishi1"));
             WWW w = new WWW(uri);

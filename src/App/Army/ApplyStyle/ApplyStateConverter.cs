@@ -13,7 +13,7 @@ namespace App.Army.ApplyStyle
     [RegisteredName("TabArmyApplyTS")]
     internal class ApplyStateConverter : TemplateSelectorBase
     {
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object a, ViewModelBase b)
+        public override DataTemplate SelectTemplate(object a, ViewModelBase b)
         {
             // b must be an ItemsControl; any other view model gives a null control and an
             // exception.

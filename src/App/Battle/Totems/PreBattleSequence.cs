@@ -78,7 +78,7 @@ namespace App.Battle.Totems {
             while (!this.controller.IsRoutineFinished) {
                 yield return null;
             }
-            for (int index = 1; index < this.config.aagk.Count; index++) {
+            for (int index = 1; index < this.config.Reports.Count; index++) {
                 float delay = 1f;
                 while (delay > 0f) {
                     yield return null;
@@ -105,7 +105,7 @@ namespace App.Battle.Totems {
         private void CreateTotems() {
             foreach (BattleUnitConfig skillAction in this.controller.BattleContext.Units) {
                 if (skillAction.Role == Actor2.Role.ANIMAL) {
-                    GameObject totemPrefab = ResourceManager.GetInstance().abvr<GameObject>("Battle/MythicalCreatures/Totem_" + skillAction.aada);
+                    GameObject totemPrefab = ResourceManager.GetInstance().abvr<GameObject>("Battle/MythicalCreatures/Totem_" + skillAction.TemplateId);
                     GameObject clone = (GameObject)UnityEngine.Object.Instantiate(totemPrefab, this.controller.BattleContext.aadk.transform.position, this.controller.BattleContext.aadk.transform.rotation);
                     TotemData tmpTotem = clone.GetComponent<TotemData>();
                     Quaternion rotation;
@@ -182,7 +182,7 @@ namespace App.Battle.Totems {
 
         void IEventListener.OnEvent(BattleEvent a) {
             // Events whose aabt flag is set are not handled by this listener and throw.
-            if (a.aabt) {
+            if (a.IsStarted) {
                 throw new NotSupportedException();
             }
             if (this.controller == null) {
@@ -237,7 +237,7 @@ namespace App.Battle.Totems {
         private bool IsLastStep {
             get {
                 // With an empty step list this compares against -1 and is never true.
-                return this.stepIndex == this.config.aagk.Count - 1;
+                return this.stepIndex == this.config.Reports.Count - 1;
             }
         }
 
@@ -246,28 +246,28 @@ namespace App.Battle.Totems {
         /// index when the config's aago is -1.
         /// </summary>
         private BattleController CreateController(int offset) {
-            BattleContext skillHandlerEntranceData = BattleManager.FromBattleRecord(this.config.aagk[this.stepIndex]);
-            skillHandlerEntranceData.BattleType = this.config.aagl;
+            BattleContext skillHandlerEntranceData = BattleManager.FromBattleRecord(this.config.Reports[this.stepIndex]);
+            skillHandlerEntranceData.BattleType = this.config.BattleType;
             skillHandlerEntranceData.aadk = this.battleField;
-            skillHandlerEntranceData.aadz = this.config.aagm;
+            skillHandlerEntranceData.CanSkip = this.config.AutoStart;
             // aaek is copied only for ArmyPVP battles. Other battle types keep whatever value
             // FromBattleRecord produced.
-            if (this.config.aagl == BattleType.ArmyPVP) {
-                skillHandlerEntranceData.aaek = this.config.aagn;
+            if (this.config.BattleType == BattleType.ArmyPVP) {
+                skillHandlerEntranceData.UserData = this.config.UserData;
             }
-            if (this.config.aago != -1) {
-                skillHandlerEntranceData.aael = this.config.aago;
+            if (this.config.StageId != -1) {
+                skillHandlerEntranceData.Stage = this.config.StageId;
             }
             else {
-                skillHandlerEntranceData.aael = offset;
+                skillHandlerEntranceData.Stage = offset;
             }
             BattleController aoe = new BattleController(skillHandlerEntranceData);
             aoe.BattleEnded += this.OnBattleEnded;
             EventBus.Broadcast(MessageKeys.BattleRoundChanged, new RoundMessage {
-                aabv = 1
+                Round = 1
             });
             EventBus.Broadcast(MessageKeys.BattleCurrentIndexChanged, new ale.dub {
-                aabw = skillHandlerEntranceData.aael
+                index = skillHandlerEntranceData.Stage
             });
             return aoe;
         }

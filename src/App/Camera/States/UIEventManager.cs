@@ -397,7 +397,7 @@ namespace App.Camera.States
 
                 if (rotationEasing != null)
                 {
-                    GameGlobals.GetInstance().GetCameraController().MainCamera.transform.localRotation = rotationEasing.adcp(elapsed);
+                    GameGlobals.GetInstance().GetCameraController().MainCamera.transform.localRotation = rotationEasing.Evaluate(elapsed);
                 }
 
                 if (currentTarget != null)
@@ -549,7 +549,7 @@ namespace App.Camera.States
                             elapsed = duration;
                         }
 
-                        GameGlobals.GetInstance().GetCameraController().MainCamera.transform.localRotation = rotationEasing.adcp(elapsed);
+                        GameGlobals.GetInstance().GetCameraController().MainCamera.transform.localRotation = rotationEasing.Evaluate(elapsed);
                     }
                 }
                 else

@@ -10,7 +10,7 @@ namespace App.Dungeons.Styles
 		/// Returns the "selected" template only for the item that is the same reference as the
 		/// container's SelectedItem. All other items get "normal".
 		/// </summary>
-		public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, global::Dependency.ViewModelBase container)
+		public override DataTemplate SelectTemplate(object item, global::Dependency.ViewModelBase container)
 		{
 			// The container is assumed to be an ItemsControl. Any other type leaves control null
 			// and the next line throws.

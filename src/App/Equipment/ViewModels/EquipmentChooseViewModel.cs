@@ -143,8 +143,8 @@ namespace App.Equipment.ViewModels
             // Both lists are cast from values stored in the UI manager under these keys, and must
             // have been stored as List<int> and List<EquipChoice> before this window opens.
             _NameIds =
-                (List<int>)GameGlobals.GetInstance().GetUiManager().voo("HeCheng:playerNameIds");
-            _ChooseEquipment = (List<EquipChoice>)GameGlobals.GetInstance().GetUiManager().voo("HeCheng:chooseEquip");
+                (List<int>)GameGlobals.GetInstance().GetUiManager().Take("HeCheng:playerNameIds");
+            _ChooseEquipment = (List<EquipChoice>)GameGlobals.GetInstance().GetUiManager().Take("HeCheng:chooseEquip");
             GetOwner();
             SetValue(PlayerNames, _PlayerNamesList);
             for (int i = 0; i < _PlayerNamesList.Count; i++)

@@ -114,7 +114,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.DungeonInstanceInfo, record);
 		}
 		public void HandleSlotUpdate(global::Messages.Gallery.Gallery2 message) {
-			App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.ApplyCommValues(message.GetImages());
+			App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.ApplyCommValues(message.GetImages());
 		}
 		public void HandleSceneChange(global::Protocol.Terrain.TerrainInfo message) {
 			UnityEngine.Debug.Log("change scene: " + message.GetMapCell().sceneId);
@@ -188,7 +188,7 @@ namespace App.Net.Handlers {
 		public void HandlePartnerList(App.Messages.Tracks.TrackList message) {
 			App.Localization.TextLocalizer localizer = App.GameGlobals.GetInstance().GetCurrentUserData();
 			if (message.GetEnd() == 1) {
-				App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.DailyRecords.Clear();
+				App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.DailyRecords.Clear();
 				int index = 0;
 				System.Collections.Generic.IEnumerator<App.Player.Stats.HeroStats> heroes = message.GetTracks().GetEnumerator();
 				try {
@@ -197,7 +197,7 @@ namespace App.Net.Handlers {
 						// The index is the hero's position in this message, not in the stored
 						// list.
 						App.Mounts.MountPanel panel = new App.Mounts.MountPanel(hero.GetHeroId(), index, hero.Level, hero.faith);
-						App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.DailyRecords.Add(panel);
+						App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.DailyRecords.Add(panel);
 						index++;
 					}
 				} finally {
@@ -209,7 +209,7 @@ namespace App.Net.Handlers {
 				try {
 					while (updates.MoveNext()) {
 						App.Player.Stats.HeroStats hero = updates.Current;
-						if (App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.DailyRecords != null && App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.DailyRecords.Count > 0) {
+						if (App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.DailyRecords != null && App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.DailyRecords.Count > 0) {
 							// The loop re-reads Count each pass. When an entry is appended at the
 							// last index, the next pass reaches that new entry, its id matches,
 							// and the loop breaks without a level-up notice because the tiers are
@@ -251,7 +251,7 @@ namespace App.Net.Handlers {
 			}
 			// The current id and the change broadcast are applied for every message, including an
 			// empty one.
-			App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.CurrentDailyId = message.GetStart();
+			App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.CurrentDailyId = message.GetStart();
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.AnimalChange);
 		}
 		/// <summary>
@@ -262,7 +262,7 @@ namespace App.Net.Handlers {
 			int job = App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Attack;
 			System.Collections.Generic.List<ItemWrappers.ItemRef<Game.Progress.LevelRecord>> levels = App.GameGlobals.GetInstance().GetDataManager().SkillPlate().GetGroup(job);
 			if (message.GetRevision() == 1) {
-				App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquippedSkills.Clear();
+				App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.EquippedSkills.Clear();
 				int index = 0;
 				System.Collections.Generic.IEnumerator<App.Player.Skills.SkillList> groups = message.GetItems().GetEnumerator();
 				try {
@@ -284,12 +284,12 @@ namespace App.Net.Handlers {
 									// = 44.
 									skill.SetRollResult((int)((card.GetAttack().DurationSeconds() * skill.minCount + card.GetDefense().DurationSeconds()) * skill.minCount));
 									skill.SetLifetime(skill.minCount);
-									App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquippedSkills.Add(skill);
+									App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.EquippedSkills.Add(skill);
 								} else {
 									Game.Units.UnitConfig unit = App.GameGlobals.GetInstance().GetDataManager().PassiveSkill().GetItem(skill.dropId).Value;
 									skill.SetRollResult((int)((unit.GetDetailBlock1().DurationSeconds() * skill.minCount + unit.GetDetailBlock2().DurationSeconds()) * skill.minCount));
 									skill.SetLifetime(skill.minCount);
-									App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots.Add(skill);
+									App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.ActiveSkillSlots.Add(skill);
 								}
 							}
 						} finally {
@@ -310,10 +310,10 @@ namespace App.Net.Handlers {
 								App.Skills.Entries.SkillEntry entry = entries.Current;
 								if (entry.GetKind() >= 10000 && entry.GetKind() <= 20000) {
 									Game.Cards.CardData card = App.GameGlobals.GetInstance().GetDataManager().Skill().GetItem(entry.GetKind()).Value;
-									MergeSkill(ref App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.EquippedSkills, entry, levels, group.GetSkillId(), card.GetAttack().DurationSeconds(), card.GetDefense().DurationSeconds());
+									MergeSkill(ref App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.EquippedSkills, entry, levels, group.GetSkillId(), card.GetAttack().DurationSeconds(), card.GetDefense().DurationSeconds());
 								} else {
 									Game.Units.UnitConfig unit = App.GameGlobals.GetInstance().GetDataManager().PassiveSkill().GetItem(entry.GetKind()).Value;
-									MergeSkill(ref App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots, entry, levels, group.GetSkillId(), unit.GetDetailBlock1().DurationSeconds(), unit.GetDetailBlock2().DurationSeconds());
+									MergeSkill(ref App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.ActiveSkillSlots, entry, levels, group.GetSkillId(), unit.GetDetailBlock1().DurationSeconds(), unit.GetDetailBlock2().DurationSeconds());
 								}
 							}
 						} finally {
@@ -325,7 +325,7 @@ namespace App.Net.Handlers {
 				}
 			}
 			// Only ActiveSkillSlots is re-sorted after each update.
-			App.GameGlobals.GetInstance().GetLocalPlayerController().abmt.ActiveSkillSlots.Sort(CompareSkills);
+			App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.ActiveSkillSlots.Sort(CompareSkills);
 			App.Events.EventBus.BroadcastEmpty("skill:change");
 		}
 		/// <summary>
@@ -591,7 +591,7 @@ namespace App.Net.Handlers {
 				state.BagItems.Clear();
 				state.Wallets.Clear();
 			} else
-			if (message.GetMode() == GameConstants.GameConstants2.qem) {
+			if (message.GetMode() == GameConstants.GameConstants2.FullList) {
 				Client.Utilities.GameHelpers.NotifyRewards(message);
 			}
 			state.ApplyWalletUpdates(message.GetFrames());
@@ -642,7 +642,7 @@ namespace App.Net.Handlers {
 		private void PlayLevelUpEffect() {
 			UnityEngine.GameObject prefab = App.GameGlobals.GetInstance().GetResourceManager().abvr<UnityEngine.GameObject>("Comm/Levelup");
 			App.Effects.EffectSpawnInfo effect = new App.Effects.EffectSpawnInfo();
-			effect.aaun = prefab;
+			effect.Prefab = prefab;
 			effect.followParent = true;
 			effect.parent = App.GameGlobals.GetMainPlayer().GetTransform();
 			effect.lifetime = 2f;
@@ -659,7 +659,7 @@ namespace App.Net.Handlers {
 			System.Collections.Generic.Dictionary<int, App.Player.Profile.PlayerProfile2> partners = App.GameGlobals.GetInstance().GetLocalPlayerState().Partners;
 			// Channel qem is a full list: the dictionary is rebuilt. A partner id that repeats
 			// within the message makes Dictionary.Add throw.
-			if (message.GetChannel() == GameConstants.GameConstants2.qem) {
+			if (message.GetChannel() == GameConstants.GameConstants2.FullList) {
 				partners.Clear();
 				for (int i = 0; i < message.GetEntries().Count; i++) {
 					App.Player.Profile.PlayerProfile2 partner = message.GetEntries()[i];
@@ -722,7 +722,7 @@ namespace App.Net.Handlers {
 			// per-type loop below adds offsets on top.
 			if (message.GetCapacity() == 1) {
 				state.BagCapacity = App.GameGlobals.GetInstance().GetLocalPlayerState().Progress.GetTotalValue();
-				state.StaminaCurrent = GameConstants.GameConstants2.qdp;
+				state.StaminaCurrent = GameConstants.GameConstants2.BaseStaminaLimit;
 				for (int i = 0; i < message.GetBins().Count; i++) {
 					if (message.GetBins()[i].type == 3) {
 						state.Reservation.SetSlotCount(message.GetBins()[i].value);
@@ -737,7 +737,7 @@ namespace App.Net.Handlers {
 					state.BagCapacity = modifier.value + App.GameGlobals.GetInstance().GetLocalPlayerState().Progress.GetTotalValue();
 					break;
 				case 2:
-					state.StaminaCurrent = modifier.value + GameConstants.GameConstants2.qdp;
+					state.StaminaCurrent = modifier.value + GameConstants.GameConstants2.BaseStaminaLimit;
 					break;
 				case 3:
 					state.Reservation.SetSlotCount(modifier.value);
@@ -819,11 +819,11 @@ namespace App.Net.Handlers {
 			System.Collections.Generic.List<int> unlocked = App.GameGlobals.GetInstance().GetLocalPlayerState().UnlockedFunctionIds;
 			// End qem is the full list: it replaces the stored ids silently. Any other value
 			// appends ids and starts one unlock coroutine for each of them.
-			if (message.GetEnd() == GameConstants.GameConstants2.qem) {
+			if (message.GetEnd() == GameConstants.GameConstants2.FullList) {
 				unlocked.Clear();
 			}
 			unlocked.AddRange(message.GetPages());
-			if (message.GetEnd() != GameConstants.GameConstants2.qem) {
+			if (message.GetEnd() != GameConstants.GameConstants2.FullList) {
 				System.Collections.Generic.IEnumerator<int> pages = message.GetPages().GetEnumerator();
 				try {
 					while (pages.MoveNext()) {
@@ -914,7 +914,7 @@ namespace App.Net.Handlers {
 			}
 			System.Collections.Generic.Dictionary<int, Activity.Records.ActivityRecord> activities = App.GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities;
 			// Height qem is a full list, so stored activities are dropped first.
-			if (message.GetHeight() == GameConstants.GameConstants2.qem) {
+			if (message.GetHeight() == GameConstants.GameConstants2.FullList) {
 				activities.Clear();
 			}
 			System.Collections.Generic.List<int> ids = new System.Collections.Generic.List<int>();
@@ -993,19 +993,19 @@ namespace App.Net.Handlers {
 		}
 		public void HandleTalismanInfo(global::Messages.Catalog2.Catalog3 message) {
 			// Sequence qem is a full snapshot: no change, get or chat events are raised for it.
-			if (message.GetSequence() != GameConstants.GameConstants2.qem && message.GetEntries().Count > 0) {
+			if (message.GetSequence() != GameConstants.GameConstants2.FullList && message.GetEntries().Count > 0) {
 				global::Models.Units.UnitsRecord changed = new global::Models.Units.UnitsRecord();
 				changed.Talismans = message.GetEntries();
 				App.Events.EventBus.Broadcast("talisman:change", changed);
 			}
 			System.Collections.Generic.List<App.ItemRecords.ItemRecord> previous = App.GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetPendingTalismans();
 			int previousCount = 0;
-			if (message.GetSequence() != GameConstants.GameConstants2.qem) {
+			if (message.GetSequence() != GameConstants.GameConstants2.FullList) {
 				previousCount = App.GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetPendingTalismans().Count;
 			}
 			App.GameGlobals.GetInstance().GetLocalPlayerState().Craft.UpdateTalismans(message);
 			App.Events.EventBus.BroadcastEmpty("talisman:info");
-			if (message.GetSequence() != GameConstants.GameConstants2.qem) {
+			if (message.GetSequence() != GameConstants.GameConstants2.FullList) {
 				int currentCount = App.GameGlobals.GetInstance().GetLocalPlayerState().Craft.GetPendingTalismans().Count;
 				if (currentCount > previousCount) {
 					App.Events.EventBus.BroadcastEmpty("talisman:get");
@@ -1124,7 +1124,7 @@ namespace App.Net.Handlers {
 		public void HandleGiftInfo(global::Wire.Tally.TallyList message) {
 			global::Models.Gem.GemRecord record = new global::Models.Gem.GemRecord();
 			record.Tally = message;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abbg, record);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ArmyRewardInfo, record);
 		}
 		public void HandleTalentInfo(Sales.Products.InvoiceMessage message) {
 			App.GameGlobals.GetInstance().GetLocalPlayerState().Tower.UpdateSkills(message);
@@ -1150,14 +1150,14 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.OtherAllFight, record);
 		}
 		public void HandleQuestUpdate(global::Protocol.StatLists.StatList message) {
-			App.GameGlobals.GetInstance().GetLocalPlayerState().Timers.pqj(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Timers.SetCalendar(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.RegistInfo);
 		}
 		public void HandleQuestProgress(global::Protocol.Ranges.IntPair2 message) {
-			App.GameGlobals.GetInstance().GetLocalPlayerState().Timers.pqi(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Timers.SetProgress(message);
 		}
 		public void HandleQuestReward(bar.ItemGroup message) {
-			App.GameGlobals.GetInstance().GetLocalPlayerState().Timers.pqk(message);
+			App.GameGlobals.GetInstance().GetLocalPlayerState().Timers.SetReward(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.MailReward_Info);
 			App.Events.EventBus.BroadcastEmpty("getReward:btnLock");
 		}
@@ -1206,10 +1206,10 @@ namespace App.Net.Handlers {
 		public void HandlePvpBattle(App.RankedBindings.RankedBinding message) {
 			aln.duk battle = new aln.duk();
 			battle.Report = message.GetTarget();
-			battle.aafp = message.rank;
-			battle.aafn = x.Game.BattleType.PVP;
+			battle.rankAfterBattle = message.rank;
+			battle.BattleType = x.Game.BattleType.PVP;
 			battle.autoStart = false;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abca, battle);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.PvpBattleStart, battle);
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleSealReward(ItemSetProto.ItemSet message) {
@@ -1464,12 +1464,12 @@ namespace App.Net.Handlers {
 			alm.BattleStartEvent battle = new alm.BattleStartEvent();
 			battle.Report = message.Profile;
 			battle.battleType = x.Game.BattleType.Island;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abca, battle);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.PvpBattleStart, battle);
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleIslandInfo(App.Protocol.Inventory.ItemListMessage message) {
 			// Value2 qem replaces the stored messages. Otherwise the items are appended.
-			if (message.Value2 == GameConstants.GameConstants2.qem) {
+			if (message.Value2 == GameConstants.GameConstants2.FullList) {
 				App.GameGlobals.GetInstance().GetLocalPlayerState().Messages.Clear();
 			}
 			App.GameGlobals.GetInstance().GetLocalPlayerState().Messages.AddRange(message.Items);
@@ -1478,7 +1478,7 @@ namespace App.Net.Handlers {
 		public void HandleIslandReward(global::Text.TextCollection message) {
 			global::Models.Badge.BadgeRecord record = new global::Models.Badge.BadgeRecord();
 			record.Texts = message;
-			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.abdr, record);
+			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.IslandReward, record);
 		}
 		public void HandleConfigInfo(global::Records.RecordGroup message) {
 			System.Collections.Generic.IEnumerator<App.Wire.Tally.Tally2> records = message.GetRecords().GetEnumerator();
@@ -1605,7 +1605,7 @@ namespace App.Net.Handlers {
 		}
 		public void HandleBattleSkillInfo(App.Positions.Position3 message) {
 			App.GameGlobals.GetInstance().GetLocalPlayerState().Notices.SetSelectedIndex(message.GetPosY());
-			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.abed);
+			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.BattleSkillInfo);
 		}
 		public void HandleAssistantInfo(Guild.GuildRoster message) {
 			App.GameGlobals.GetInstance().Assistant.ApplyUpdate(message);

@@ -13,7 +13,7 @@ namespace App.OtherArmy.Styles
         /// Chooses "selected" only for the item reference-equal to the control's selected item; an
         /// equal-valued copy gets "normal".
         /// </summary>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase selfCB)
+        public override DataTemplate SelectTemplate(object item, ViewModelBase selfCB)
         {
             ItemsControl sender = (object)selfCB as ItemsControl;
             object selectedItem = sender.SelectedItem;

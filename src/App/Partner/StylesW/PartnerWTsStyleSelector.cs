@@ -7,7 +7,7 @@ namespace App.Partner.StylesW
 	[global::Annotations.RegisteredName("PartnerWTS")]
 	internal class PartnerWTsStyleSelector : global::Login.Templates.TemplateSelectorBase
 	{
-		public override global::App.Templates.DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, global::Dependency.ViewModelBase container)
+		public override global::App.Templates.DataTemplate SelectTemplate(object item, global::Dependency.ViewModelBase container)
 		{
 			 global::App.Items2.ItemsControl itemsControl = ((global::App.Items2.ItemsControl)container);
             object selected = itemsControl.SelectedItem;

@@ -35,7 +35,7 @@ namespace App.Partners.Items
 			SetValue(PartnerItem.PartnerName, item.Value.name);
 			SetValue(PartnerItem.Type, ColorPalette.DefaultColor + item.Value.GetTitle());
 			SetValue(PartnerItem.Fame, GameGlobals.GetInstance().GetCurrentUserData().Localize("fame") + ": " + item.Value.GetDef());
-			if (partner.GetCurrency() == GameConstants2.qec)
+			if (partner.GetCurrency() == GameConstants2.PartnerOwned)
 			{
 				SetValue(PartnerItem.Have, Visibility.Visible);
 			}

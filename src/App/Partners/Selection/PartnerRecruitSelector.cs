@@ -9,7 +9,7 @@ namespace App.Partners.Selection
 	[RegisteredName("PartnerRecruitSelector")]
 	internal class PartnerRecruitSelector : TemplateSelectorBase
 	{
-		public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase container)
+		public override DataTemplate SelectTemplate(object item, ViewModelBase container)
 		{
 			// Uses reference equality, so only the exact selected instance gets the "selected"
 			// template, not an equal copy.

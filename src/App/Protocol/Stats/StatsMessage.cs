@@ -174,7 +174,7 @@ namespace App.Protocol.Stats
         // How many times the island cooldown was already cleared, which the resource tab prices
         // the next clear by. The island views read every other stat but Stat1 for another role,
         // so Stat11 is taken as this count.
-        public int anfj() {
+        public int GetStat11() {
           return Stat11;
         }
 

@@ -42,7 +42,7 @@ namespace App.Tables.Filtered
 
             public void Collect(int id, ItemRef<ItemInfo> itm)
             {
-                if (itm.Value.GetAttr3() == GameConstants2.qem)
+                if (itm.Value.GetAttr3() == GameConstants2.FullList)
                 {
                     list.Add(itm.Value);
                 }

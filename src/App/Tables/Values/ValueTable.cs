@@ -12,7 +12,7 @@ namespace App.Tables.Values
         protected override ItemRef<PlayerProfile2> CreateDataItem(PlayerProfile2 refItem)
         {
             ItemRef<PlayerProfile2> dataItem = new ItemRef<PlayerProfile2>(refItem);
-            dataItem.Value.ahzv(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.Title, false));
+            dataItem.Value.SetTitle(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate(dataItem.Value.Title, false));
             return dataItem;
         }
     }

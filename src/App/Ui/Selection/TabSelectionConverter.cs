@@ -9,7 +9,7 @@ namespace App.Ui.Selection
     {
         public static void Dummy() { }
         
-        public override App.Templates.DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, global::Dependency.ViewModelBase container)
+        public override App.Templates.DataTemplate SelectTemplate(object item, global::Dependency.ViewModelBase container)
         {
             App.Items2.ItemsControl list = (object)container as App.Items2.ItemsControl;
             

@@ -14,7 +14,7 @@ namespace App.Ui.Selectors
         /// equal but distinct objects get "normal". container must be an ItemsControl, otherwise
         /// panel is null and the SelectedItem access throws.
         /// </summary>
-        public override DataTemplate __n13df556c0fa7b2cd7adc1b81(object item, ViewModelBase container)
+        public override DataTemplate SelectTemplate(object item, ViewModelBase container)
         {
             ItemsControl panel = container as ItemsControl;
             object selectItem = panel.SelectedItem;

@@ -924,7 +924,7 @@ namespace Game.UI.MainHud
 
 		private void UpdateRewardNum()
 		{
-			var 倍数 = GameGlobals.GetInstance().GetLocalPlayerState().Timers.pqe();
+			var 倍数 = GameGlobals.GetInstance().GetLocalPlayerState().Timers.CountRewards();
 			SetValue(JiangLiNumProperty, 倍数);
 		}
 		/// <summary>
@@ -933,7 +933,7 @@ namespace Game.UI.MainHud
 		/// </summary>
 		public void SendChatMessage(string chatWord)
         {
-			var talk = new ChatRecord(4, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level, "", chatWord, GameGlobals.GetInstance().GetLocalLogic().abko());
+			var talk = new ChatRecord(4, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level, "", chatWord, GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds());
 			GameGlobals.GetInstance().SocialAndWhisper.ChatRecords.Add(talk);
             if (GameGlobals.GetInstance().SocialAndWhisper.ChatRecords.Count > 100)
             {
@@ -1699,7 +1699,7 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateSceneState(ArmyEvent notify)
         {
-			GameGlobals.GetInstance().GetUiManager().voo("dungeon:leaving");
+			GameGlobals.GetInstance().GetUiManager().Take("dungeon:leaving");
 			if (GameGlobals.GetInstance().GetGameFlow().IsSpecialScene()) // 离开副本.
 			{
 				SetValue(ShowTreasureProperty, App2.GuiCore.Visibility.Hidden);
