@@ -64,7 +64,7 @@ namespace App
 
         private void OnGodList(ArmyEvent e)
         {
-            ut.cst list = e as ut.cst;
+            ut.GodListMessage list = e as ut.GodListMessage;
             if (list == null || list.psb == null)
             {
                 return;
@@ -101,7 +101,7 @@ namespace App
 
         private void OnRoundOrder(ArmyEvent e)
         {
-            uu.csu order = e as uu.csu;
+            uu.RoundOrderMessage order = e as uu.RoundOrderMessage;
             if (order == null || order.psc == null)
             {
                 return;

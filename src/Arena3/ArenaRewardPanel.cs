@@ -60,7 +60,7 @@ namespace Arena3
 			this.subscription = EventBus.Subscribe(MessageKeys.GetPvpRewardEvent);
 			this.subscription.Handler = delegate(ArmyEvent args)
 			{
-				aln.duk resultEvent = args as aln.duk;
+				aln.RankedBattleStartEvent resultEvent = args as aln.RankedBattleStartEvent;
 				// This handler casts without a check, so any event on this key that is not an
 				// ArenaResultEvent throws on this line.
 				GameGlobals.GetInstance().GetUiManager().SetValue("pvP:battleRecord", resultEvent.battleRecord);

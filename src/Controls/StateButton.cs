@@ -76,13 +76,13 @@ namespace Controls
 			LineWidthProperty = global::App.Bindings2.BindableProperty.Register ( "LineWidth", typeof ( int ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( 0, null ) );
 			ClickSoundProperty = global::App.Bindings2.BindableProperty.Register ( "ClickSound", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "button01", null ) );
 			FontSizeProperty = global::App.Bindings2.BindableProperty.Register ( "FontSize", typeof ( int ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( 16, null ) );
-			ClickEvent = global::App.Eventing.EventRegistration.RegisterEvent ( "Click", typeof ( global::aij.dpu ), typeof ( global::Controls.StateButton ) );
-			PressedEvent = global::App.Eventing.EventRegistration.RegisterEvent ( "Pressed", typeof ( global::ail.dpw ), typeof ( global::Controls.StateButton ) );
+			ClickEvent = global::App.Eventing.EventRegistration.RegisterEvent ( "Click", typeof ( global::aij.StateButtonClickHandler ), typeof ( global::Controls.StateButton ) );
+			PressedEvent = global::App.Eventing.EventRegistration.RegisterEvent ( "Pressed", typeof ( global::ail.StateButtonPressedHandler ), typeof ( global::Controls.StateButton ) );
 			global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata ( typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "Button", null ) );
 		}
 
 
-		public event global::aij.dpu Clicked
+		public event global::aij.StateButtonClickHandler Clicked
 		{
 			add
 			{

@@ -26,8 +26,8 @@ namespace DragDrop
 		public static readonly BindableProperty AllowDragProperty = BindableProperty.Register("AllowDrag", typeof(bool), typeof(DragDropObject), new PropertyMetadata(false));
 		public static readonly BindableProperty AllowDropProperty = BindableProperty.Register("AllowDrop", typeof(bool), typeof(DragDropObject), new PropertyMetadata(false));
 		public static readonly BindableProperty DropPreviewValidatorProperty = BindableProperty.Register("DropPreviewValidator", typeof(DropValidator), typeof(DragDropObject), new PropertyMetadata(null));
-		public static readonly EventRegistration DropPreviewEvent = EventRegistration.RegisterEvent("DropPreview", typeof(ahg.dof), typeof(DragDropObject));
-		public static readonly EventRegistration DropEvent = EventRegistration.RegisterEvent("Drop", typeof(ahh.dog), typeof(DragDropObject));
+		public static readonly EventRegistration DropPreviewEvent = EventRegistration.RegisterEvent("DropPreview", typeof(ahg.DropPreviewHandler), typeof(DragDropObject));
+		public static readonly EventRegistration DropEvent = EventRegistration.RegisterEvent("Drop", typeof(ahh.DropHandler), typeof(DragDropObject));
 		/// <summary>
 		/// Component that reports pointer drag and drop to the handlers set up in
 		/// DoGenerateGameObjects.

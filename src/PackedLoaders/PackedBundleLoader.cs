@@ -45,7 +45,7 @@ namespace PackedLoaders
 			{
 				this.stream = new FileStream(this.filePath, FileMode.Open, FileAccess.Read);
 				// The reader type ech is used both for the index and for the node data.
-				BinaryReader binaryReader = new ech(this.stream);
+				BinaryReader binaryReader = new PackedDataReader(this.stream);
 				int count = binaryReader.ReadInt32();
 				for (int i = 0; i < count; i++)
 				{
@@ -83,7 +83,7 @@ namespace PackedLoaders
 				this.stream = new FileStream(this.filePath, FileMode.Open, FileAccess.Read);
 				// Offsets are absolute from the start of the file.
 				this.stream.Seek(entry.offset, SeekOrigin.Begin);
-				BinaryReader binaryReader = new ech(this.stream);
+				BinaryReader binaryReader = new PackedDataReader(this.stream);
 				entry.data = new SettingsNode(null);
 				entry.data.Load(binaryReader);
 				this.stream.Close();

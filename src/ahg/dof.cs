@@ -4,5 +4,5 @@ namespace ahg
     /// A handler of DragDropObject's DropPreview event: the dragged object, the target under it,
     /// and whether the target would take the drop.
     /// </summary>
-    public delegate void dof(DragDrop.DragDropObject dragObj, DragDrop.DragDropObject dropTarget, bool allowed);
+    public delegate void DropPreviewHandler(DragDrop.DragDropObject dragObj, DragDrop.DragDropObject dropTarget, bool allowed);
 }

@@ -3,5 +3,5 @@ namespace ahh
     /// <summary>
     /// A handler of DragDropObject's Drop event: the dragged object and the target it was dropped on.
     /// </summary>
-    public delegate void dog(DragDrop.DragDropObject dragObj, DragDrop.DragDropObject dropTarget);
+    public delegate void DropHandler(DragDrop.DragDropObject dragObj, DragDrop.DragDropObject dropTarget);
 }

@@ -3,5 +3,5 @@ namespace ail
     /// <summary>
     /// A handler of StateButton's Pressed event: the button, and whether it went down or up.
     /// </summary>
-    public delegate void dpw(global::Controls.StateButton button, bool pressed);
+    public delegate void StateButtonPressedHandler(global::Controls.StateButton button, bool pressed);
 }

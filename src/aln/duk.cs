@@ -5,7 +5,7 @@ namespace aln
     /// rank after the battle (-1 when it did not move). The arena reward panel reads it as the
     /// battle's result.
     /// </summary>
-    public class duk : alm.BattleStartEvent
+    public class RankedBattleStartEvent : alm.BattleStartEvent
     {
         public int rankAfterBattle;
 

@@ -6,13 +6,13 @@ namespace apq
     /// An eased turn from one rotation to another over a duration (the camera states' rotation
     /// easing): adcp gives the rotation at a time since the start.
     /// </summary>
-    public class ece
+    public class RotationEasing
     {
         private Quaternion from;
         private Quaternion to;
         private App.Tweening.EaseTween fraction;
 
-        public ece(Quaternion from, Quaternion to, float duration, x.Game.EasingType easingType)
+        public RotationEasing(Quaternion from, Quaternion to, float duration, x.Game.EasingType easingType)
         {
             this.from = from;
             this.to = to;

@@ -6,9 +6,9 @@ namespace apt
     /// The reader the data tables and the packed GUIXml bundle are read with: a BinaryReader whose
     /// Int32 is read least significant byte first, as App.IO.ByteReader does.
     /// </summary>
-    internal class ech : App.IO.ByteReader
+    internal class PackedDataReader : App.IO.ByteReader
     {
-        public ech(Stream input)
+        public PackedDataReader(Stream input)
             : base(input)
         {
         }

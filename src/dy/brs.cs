@@ -5,14 +5,14 @@ namespace dy
     /// time of the last challenge (from which the challenge cool-down runs) and the opponents
     /// offered.
     /// </summary>
-    public class brs
+    public class ArenaStanding
     {
         private int rank;
         /// <summary>The time of the last challenge (the message's points field).</summary>
         public int lastChallengeTime;
         private System.Collections.Generic.List<Game.Rank.RankRecord> entries;
 
-        public brs(int rank, int points, System.Collections.Generic.List<Game.Rank.RankRecord> entries)
+        public ArenaStanding(int rank, int points, System.Collections.Generic.List<Game.Rank.RankRecord> entries)
         {
             this.rank = rank;
             this.lastChallengeTime = points;

@@ -151,7 +151,7 @@ namespace od
         public ObservableList<ArenaOpponentViewModel> Opponents;
         ObservableList<BattleRecordViewModel> records;
         public BattleRecordViewModel SelectedRecord;
-        public dy.brs CurrentArena;
+        public dy.ArenaStanding CurrentArena;
         public int FreeCount;
         public int MaxCount;
         public int UsedCount;

@@ -3,7 +3,7 @@ namespace ut
     /// <summary>
     /// Event carrying the player's god list as the server sent it (packet type 131).
     /// </summary>
-    public class cst : ArmyEvents.ArmyEvent
+    public class GodListMessage : ArmyEvents.ArmyEvent
     {
         public global::Messages.Folder.Folder2 psb;
     }

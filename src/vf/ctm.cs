@@ -4,5 +4,5 @@ namespace vf
     /// A handler of FormationView's Choice event: the partner in the clicked slot, the slot
     /// number and its position type.
     /// </summary>
-    public delegate void ctm(int roleId, int pos, int posType);
+    public delegate void FormationChoiceHandler(int roleId, int pos, int posType);
 }

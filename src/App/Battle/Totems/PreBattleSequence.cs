@@ -266,7 +266,7 @@ namespace App.Battle.Totems {
             EventBus.Broadcast(MessageKeys.BattleRoundChanged, new RoundMessage {
                 Round = 1
             });
-            EventBus.Broadcast(MessageKeys.BattleCurrentIndexChanged, new ale.dub {
+            EventBus.Broadcast(MessageKeys.BattleCurrentIndexChanged, new ale.StageIndexMessage {
                 index = skillHandlerEntranceData.Stage
             });
             return aoe;

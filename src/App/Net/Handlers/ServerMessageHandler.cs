@@ -1030,12 +1030,12 @@ namespace App.Net.Handlers {
 			}
 		}
 		public void HandleChargeInfo(global::Messages.Counters2.Counters3 message) {
-			uu.csu args = new uu.csu();
+			uu.RoundOrderMessage args = new uu.RoundOrderMessage();
 			args.psc = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ChooseImmortalInfo, args);
 		}
 		public void HandleTaskInfo(global::Messages.Folder.Folder2 message) {
-			ut.cst args = new ut.cst();
+			ut.GodListMessage args = new ut.GodListMessage();
 			args.psb = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ImmortalInfo, args);
 		}
@@ -1204,7 +1204,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArenaFirstBattleInfo);
 		}
 		public void HandlePvpBattle(App.RankedBindings.RankedBinding message) {
-			aln.duk battle = new aln.duk();
+			aln.RankedBattleStartEvent battle = new aln.RankedBattleStartEvent();
 			battle.Report = message.GetTarget();
 			battle.rankAfterBattle = message.rank;
 			battle.BattleType = x.Game.BattleType.PVP;

@@ -85,7 +85,7 @@ namespace App.Widgets.Radio
             GroupNameProperty = BindableProperty.Register(nameof(GroupName), typeof(string), typeof(RadioButton), new global::App.Bindings.Sources.PropertyMetadata("", null));
             // Shares CheckBox's Checked property, so both types bind the same property.
             CheckedProperty = CheckBox.CheckedProperty.AddOwner(typeof(RadioButton));
-            ClickEvent = App.Eventing.EventRegistration.RegisterEvent(nameof(Click), typeof(aiz.dqp), typeof(RadioButton));
+            ClickEvent = App.Eventing.EventRegistration.RegisterEvent(nameof(Click), typeof(aiz.RadioButtonClickHandler), typeof(RadioButton));
             global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(RadioButton), new global::App.Bindings.Sources.PropertyMetadata("RadioButton", null));
         }
 
@@ -102,7 +102,7 @@ namespace App.Widgets.Radio
         }
         private eo.IElementCollection _group;
 
-        public event aiz.dqp Click
+        public event aiz.RadioButtonClickHandler Click
         {
             add
             {
