@@ -1,4 +1,4 @@
-using ali;
+using Game.Battle.Buffs;
 using BattleActions;
 
 /// <summary>
@@ -23,11 +23,11 @@ public class BattleActorData : BattleAction
     public int casterEnergy;
     public int[] rages;
     public int casterHp;
-    public alh.ActionResult[] results;
+    public BattleCore.ActionResult[] results;
     
     // The fields above under the names their callers use.
     // The results of the skill use (callers fill it from the action's result list).
-    public alh.ActionResult[] skillUsed
+    public BattleCore.ActionResult[] skillUsed
     {
         get { return results; }
         set { results = value; }
@@ -94,7 +94,7 @@ public class BattleActorData : BattleAction
     {
         addedBuffs = new BuffEffect[0][];
         removedBuffs = new BuffEffect[0][];
-        results = new alh.ActionResult[0];
+        results = new BattleCore.ActionResult[0];
         actionType = x.Game.BattleActionType.Skill;
     }
 }

@@ -1,4 +1,4 @@
-using bc;
+using AbstractModels;
 /// <summary>
 /// Base type shared by buff state entries.
 /// </summary>

@@ -1,4 +1,4 @@
-using bc;
+using AbstractModels;
 /// <summary>
 /// Stores the buff's table id for the active-buff list.
 /// </summary>

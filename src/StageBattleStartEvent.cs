@@ -1,4 +1,4 @@
-using alm;
+using BattleCore;
 
 /// <summary>
 /// Battle start that also carries the stage id.

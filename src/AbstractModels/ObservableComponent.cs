@@ -6,7 +6,7 @@ namespace AbstractModels
     /// Base for components that can be asked to refresh themselves and report whether they are
     /// active.
     /// </summary>
-    public abstract class ObservableComponent : bc.ModelBase
+    public abstract class ObservableComponent : AbstractModels.ModelBase
     {
         public abstract void Refresh();
 

@@ -5,7 +5,6 @@ using App.Achievements;
 using App.Bindings2;
 using App.Events;
 using App.Text2;
-using amf;
 using global::App.Bindings.Sources;
 using ArmyEvents;
 using global::Dependency;

@@ -1,4 +1,4 @@
-using alt;
+using TaskRuntime;
 using System.Collections;
 using System.Collections.Generic;
 using Activity.Records;

@@ -15,7 +15,7 @@ namespace ActivityRewards
 	/// <summary>
 	/// 活动奖励
 	/// </summary>
-	public class ActivityReward2 : bc.ModelBase
+	public class ActivityReward2 : AbstractModels.ModelBase
 	{
 		/// <summary>
 		/// Days before the end date that count as ending soon.

@@ -4,7 +4,7 @@ using App;
 using App.Bindings2;
 using App.Eventing;
 using App.Ui.Labels;
-using alt;
+using TaskRuntime;
 using global::App.Bindings.Sources;
 using Controls;
 using CustomControls;

@@ -62,20 +62,20 @@ namespace Actor
         private Skills.SkillCaster skillCaster;
         private CastRequests.CastRequest battleData;
         private System.Action<MoveResult> currentMoveCallback;
-        private ama.BuffController buffController;
+        private Game.Battle.Buffs.BuffController buffController;
         private App.SpecialStates.SpecialStateManager specialStateManager;
         private App.Characters2.CharacterFlash characterFlash;
         private List<GameObject> weapons;
         private WeaponConfig currentWeaponConfig;
         private GameObject effect;
         private GameObject secondaryEffect;
-        private List<akr.ModelChangedHandler> modelChangedHandlers;
-        private List<aks.ActorDestroyedHandler> destroyedHandlers;
+        private List<Actor.ModelChangedHandler> modelChangedHandlers;
+        private List<Actor.ActorDestroyedHandler> destroyedHandlers;
         private bool useNavMesh;
         private bool moveWithController;
         private int attackMode;
 
-        public event akr.ModelChangedHandler ModelChanged
+        public event Actor.ModelChangedHandler ModelChanged
         {
             add { modelChangedHandlers.Add(value); }
             remove { modelChangedHandlers.Remove(value); }
@@ -85,14 +85,14 @@ namespace Actor
         {
             // Handlers are called from a copy, so a handler may unsubscribe itself or others while
             // the event is being raised.
-            foreach (akr.ModelChangedHandler i in modelChangedHandlers.ToArray())
+            foreach (Actor.ModelChangedHandler i in modelChangedHandlers.ToArray())
             {
                 i(modelType);
             }
         }
 
 
-        public event aks.ActorDestroyedHandler Destroyed
+        public event Actor.ActorDestroyedHandler Destroyed
         {
             add { destroyedHandlers.Add(value); }
             remove { destroyedHandlers.Remove(value); }
@@ -101,7 +101,7 @@ namespace Actor
         private void RaiseDestroyed(ActorController actor)
         {
             // Same copy rule as ModelChanged, so handlers may remove themselves during Dispose.
-            foreach (aks.ActorDestroyedHandler i in destroyedHandlers.ToArray())
+            foreach (Actor.ActorDestroyedHandler i in destroyedHandlers.ToArray())
             {
                 i(actor);
             }
@@ -126,9 +126,9 @@ namespace Actor
             }
         }
 
-        private alt.TaskHandle changeModelTask;
-        private alt.TaskHandle weaponLoadTask;
-        private alt.TaskHandle driveTask;
+        private TaskRuntime.TaskHandle changeModelTask;
+        private TaskRuntime.TaskHandle weaponLoadTask;
+        private TaskRuntime.TaskHandle driveTask;
 
         private string modelName;
         private string vehicleName;
@@ -143,8 +143,8 @@ namespace Actor
         public ActorController(string name, ActorType type)
         {
             weapons = new List<GameObject>();
-            modelChangedHandlers = new List<akr.ModelChangedHandler>();
-            destroyedHandlers = new List<aks.ActorDestroyedHandler>();
+            modelChangedHandlers = new List<Actor.ModelChangedHandler>();
+            destroyedHandlers = new List<Actor.ActorDestroyedHandler>();
             useNavMesh = true;
             moveWithController = true;
 
@@ -184,7 +184,7 @@ namespace Actor
 
             actorInfo = new App.Players.ActorInfo(this);
 
-            buffController = new ama.BuffController(this);
+            buffController = new Game.Battle.Buffs.BuffController(this);
             specialStateManager = new App.SpecialStates.SpecialStateManager(this);
 
             // All three rates start at 1, which leaves movement, animation and turning unscaled.
@@ -241,10 +241,10 @@ namespace Actor
             // stopped before a new one starts.
             if (changeModelTask != null && !changeModelTask.IsDone())
             {
-                api.TaskManager.Instance().StopTask(changeModelTask, null);
+                TaskRuntime.TaskManager.Instance().StopTask(changeModelTask, null);
             }
 
-            changeModelTask = api.TaskManager.Instance().StartCoroutine(ChangeModelRoutine(name, initInfo), 0u);
+            changeModelTask = TaskRuntime.TaskManager.Instance().StartCoroutine(ChangeModelRoutine(name, initInfo), 0u);
         }
 
         public void Drive(string name)
@@ -254,10 +254,10 @@ namespace Actor
             // a new one starts.
             if (driveTask != null)
             {
-                api.TaskManager.Instance().StopTask(driveTask, null);
+                TaskRuntime.TaskManager.Instance().StopTask(driveTask, null);
             }
 
-            driveTask = api.TaskManager.Instance().StartCoroutine(DriveRoutine(name), 0u);
+            driveTask = TaskRuntime.TaskManager.Instance().StartCoroutine(DriveRoutine(name), 0u);
         }
 
         private void OnModelChanged(ModelType modelType)
@@ -375,7 +375,7 @@ namespace Actor
                 yield break;
             }
 
-            alt.TaskHandle modelTask = App.Assets.ResourceManager.GetInstance().LoadAssetAsync<GameObject>("CharacterPrefabs/" + name);
+            TaskRuntime.TaskHandle modelTask = App.Assets.ResourceManager.GetInstance().LoadAssetAsync<GameObject>("CharacterPrefabs/" + name);
             if (modelTask == null)
             {
                 Debug.LogError("ITask is null");
@@ -468,7 +468,7 @@ namespace Actor
                 UnityEngine.Object.Destroy(loadedModel);
             }
 
-            alt.TaskHandle modelTask = App.Assets.ResourceManager.GetInstance().LoadAssetAsync<GameObject>("CharacterPrefabs/" + name);
+            TaskRuntime.TaskHandle modelTask = App.Assets.ResourceManager.GetInstance().LoadAssetAsync<GameObject>("CharacterPrefabs/" + name);
             if (modelTask == null)
             {
                 Debug.LogError("ITask is null");
@@ -1065,17 +1065,17 @@ namespace Actor
         {
             if (changeModelTask != null)
             {
-                api.TaskManager.Instance().StopTask(changeModelTask, "destroy");
+                TaskRuntime.TaskManager.Instance().StopTask(changeModelTask, "destroy");
             }
 
             if (weaponLoadTask != null)
             {
-                api.TaskManager.Instance().StopTask(weaponLoadTask, "destroy");
+                TaskRuntime.TaskManager.Instance().StopTask(weaponLoadTask, "destroy");
             }
 
             if (driveTask != null)
             {
-                api.TaskManager.Instance().StopTask(driveTask, "destroy");
+                TaskRuntime.TaskManager.Instance().StopTask(driveTask, "destroy");
             }
 
             ClearBuffs();
@@ -1195,7 +1195,7 @@ namespace Actor
             Debug.Log("Weapon model: " + name);
             // The handle is not saved here, so overlapping weapon loads all complete and the last
             // one to finish wins.
-            api.TaskManager.Instance().StartCoroutine(WeaponRoutine(name), 0u);
+            TaskRuntime.TaskManager.Instance().StartCoroutine(WeaponRoutine(name), 0u);
         }
 
         /// <summary>
@@ -1203,7 +1203,7 @@ namespace Actor
         /// </summary>
         private IEnumerator WeaponRoutine(String name)
         {
-            alt.TaskHandle weaponTask = App.Assets.ResourceManager.GetInstance().LoadAssetAsync<GameObject>("WeaponPrefab/" + name);
+            TaskRuntime.TaskHandle weaponTask = App.Assets.ResourceManager.GetInstance().LoadAssetAsync<GameObject>("WeaponPrefab/" + name);
             if (weaponTask == null)
             {
                 Debug.LogError("ITask is null");
@@ -1363,7 +1363,7 @@ namespace Actor
         /// 处理伤害消息
         /// </summary>
         /// <param name="damage">伤害信息</param>
-        public void OnDamage(alq.DamageEffect damage)
+        public void OnDamage(BattleCore.DamageEffect damage)
         {
             // OnDamage needs battle data. It is dereferenced here without a null check.
             if (App.GameGlobals.Instance().GetGameFlow().IsSpecialScene() && GetBattleData().Unit.templateId == App.GameGlobals.Instance().WorldBoss.BossId)
@@ -1423,7 +1423,7 @@ namespace Actor
                 damage.controller.SetUnitValue(damage.attacker.GetBattleData().Unit.Id, damage.targetId.Value);
             }
 
-            foreach (ali.BuffEffect i in damage.buffs)
+            foreach (Game.Battle.Buffs.BuffEffect i in damage.buffs)
             {
                 damage.controller.SetUnitValue(i.UnitId, i.Value);
             }
@@ -1528,7 +1528,7 @@ namespace Actor
 
             if (GetBattleData() != null)
             {
-                alg.BattleContext battle = GetBattleData().Battle;
+                BattleCore.BattleContext battle = GetBattleData().Battle;
                 if (battle.DropCells != null && battle.DropCells.Count > 0)
                 {
                     foreach (int i in battle.DropCells)

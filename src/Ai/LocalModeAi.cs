@@ -4,8 +4,7 @@ using App;
 using App.Battle;
 using global::x.Game;
 using Actor;
-using alf;
-using alg;
+using BattleCore;
 using BattleActions;
 using Messages2;
 

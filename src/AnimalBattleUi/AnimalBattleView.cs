@@ -40,7 +40,7 @@ namespace AnimalBattleUi
 			return coroutine;
 		}
 
-		private alt.TaskHandle taskHandle = null;
+		private TaskRuntime.TaskHandle taskHandle = null;
 
 		private AnimalEpBar epBar = null;
 
@@ -68,7 +68,7 @@ namespace AnimalBattleUi
 				this.target = this.owner.epBar.GetView();
 				if (this.target != null)
 				{
-					Vector3 vector = apj.GuiManager.WorldToUi(this.target.transform.position);
+					Vector3 vector = Gui.GuiManager.WorldToUi(this.target.transform.position);
 					// Fixed UI-space offset from the pet's projected position, e.g. a pet at (100,
 					// 50) puts the window at (17, 278).
 					this.owner.GameObject.transform.localPosition = new Vector3(vector.x - 83f, vector.y + 228f, 0f);

@@ -24,7 +24,7 @@ namespace AnimalEp
 			ShowEpProperty = BindableProperty.Register("ShowEp", typeof(App2.GuiCore.Visibility), typeof(AnimalEpBar), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Visible));
 		}
 
-		public AnimalEpBar(alf.BattleUnitConfig unit, GameObject view, BaseWindow window)
+		public AnimalEpBar(BattleCore.BattleUnitConfig unit, GameObject view, BaseWindow window)
 		{
 			this.window = window;
 			this.unit = unit;
@@ -36,14 +36,14 @@ namespace AnimalEp
 			this.subscriptions.SubscribeDefault("animal:epchange", new Action<ArmyEvent>(this.OnEpChanged));
 		}
 
-		private List<alf.BattleUnitConfig> GetAnimals(BattleController controller)
+		private List<BattleCore.BattleUnitConfig> GetAnimals(BattleController controller)
 		{
-			List<alf.BattleUnitConfig> list = new List<alf.BattleUnitConfig>();
-			using (List<alf.BattleUnitConfig>.Enumerator enumerator = controller.BattleContext.Units.GetEnumerator())
+			List<BattleCore.BattleUnitConfig> list = new List<BattleCore.BattleUnitConfig>();
+			using (List<BattleCore.BattleUnitConfig>.Enumerator enumerator = controller.BattleContext.Units.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					alf.BattleUnitConfig candidate = enumerator.Current;
+					BattleCore.BattleUnitConfig candidate = enumerator.Current;
 					if (candidate.Role == Actor2.Role.ANIMAL)
 					{
 						list.Add(candidate);
@@ -87,7 +87,7 @@ namespace AnimalEp
 
 		private void OnEpChanged(ArmyEvent a)
 		{
-			alf.BattleUnitConfig bonus = (a as BonusRecord).Bonus;
+			BattleCore.BattleUnitConfig bonus = (a as BonusRecord).Bonus;
 			// Reference comparison: events for other units are ignored.
 			if (this.unit == bonus)
 			{
@@ -95,7 +95,7 @@ namespace AnimalEp
 			}
 		}
 
-		private alf.BattleUnitConfig unit = null;
+		private BattleCore.BattleUnitConfig unit = null;
 
 		private GameObject view = null;
 

@@ -1,6 +1,6 @@
 using global::Client.Platform;
-using api;
-using apj;
+using TaskRuntime;
+using Gui;
 using Actor;
 using App.AiManagement;
 using App.Assets;

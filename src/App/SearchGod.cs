@@ -30,8 +30,8 @@ namespace App
         /// <summary>The number of active passive skills, as the god panel last counted it.</summary>
         public int ActivePassiveCount;
 
-        private amf.EventSubscription listSubscription;
-        private amf.EventSubscription roundSubscription;
+        private App.Events.EventSubscription listSubscription;
+        private App.Events.EventSubscription roundSubscription;
 
         public List<Enhancement> Enhancements
         {
@@ -64,7 +64,7 @@ namespace App
 
         private void OnGodList(ArmyEvent e)
         {
-            ut.GodListMessage list = e as ut.GodListMessage;
+            App.GodListMessage list = e as App.GodListMessage;
             if (list == null || list.psb == null)
             {
                 return;
@@ -101,7 +101,7 @@ namespace App
 
         private void OnRoundOrder(ArmyEvent e)
         {
-            uu.RoundOrderMessage order = e as uu.RoundOrderMessage;
+            App.RoundOrderMessage order = e as App.RoundOrderMessage;
             if (order == null || order.psc == null)
             {
                 return;

@@ -8,7 +8,7 @@ namespace Arena
 	{
 		static Action clearCoolingAction;
 		public Action PendingCallback;
-		od.BattleViewModel viewModel; 
+		Arena.BattleViewModel viewModel; 
 		public static void Dummy()
 		{
 		}
@@ -20,8 +20,8 @@ namespace Arena
 		public override void OnInit(ArmyEvents.ArmyEvent a)
 		{
 			base.OnInit(a);
-			DataContext = new od.BattleViewModel();
-			viewModel = DataContext as od.BattleViewModel;
+			DataContext = new Arena.BattleViewModel();
+			viewModel = DataContext as Arena.BattleViewModel;
 			viewModel.RefreshArenaInfo();
 			viewModel.LoadOpponents();
 			viewModel.RefreshRecords();
@@ -85,7 +85,7 @@ namespace Arena
 					Game.Client.RequestSender.GetInstance().SendTripleStateRequest(6006, (int)d.viewModel.OpponentRanks[a],
 						-1);
 				};
-				App.GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.BuyChallengeMessageId,
+				App.GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(SpendingTips.ActivityConfig.BuyChallengeMessageId,
 					App.GameGlobals.GetInstance().GetDataManager().GetArenaChallengeTable()
 					.GetItem(b).Value.GetParamB(), c);
 			}
@@ -107,7 +107,7 @@ namespace Arena
 			if(a != 0)
 			{
 				// The static delegate is created on first use and then reused on later calls.
-				App.GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.ClearCoolingMessageId, a, clearCoolingAction ?? 
+				App.GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(SpendingTips.ActivityConfig.ClearCoolingMessageId, a, clearCoolingAction ?? 
 					(clearCoolingAction = SendClearCooling));
 			}
 			else
@@ -123,7 +123,7 @@ namespace Arena
 			App.GameGlobals.GetInstance().TaskManager.StartTask(WaitAndOpenFightTemple(a), 0);
 			CloseFightTempleView();
 		}
-		IEnumerator WaitAndOpenFightTemple(alt.TaskHandle task)
+		IEnumerator WaitAndOpenFightTemple(TaskRuntime.TaskHandle task)
 		{
 			while(!task.IsDone())
 			{

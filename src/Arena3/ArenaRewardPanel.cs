@@ -1,10 +1,9 @@
 namespace Arena3
 {
-	using aln;
-	using amf;
+	using BattleCore;
+	using App.Events;
 	using App;
 	using App.Bindings2;
-	using App.Events;
 	using App.Localization;
 	using global::App.Bindings.Sources;
 	using ArmyEvents;
@@ -60,7 +59,7 @@ namespace Arena3
 			this.subscription = EventBus.Subscribe(MessageKeys.GetPvpRewardEvent);
 			this.subscription.Handler = delegate(ArmyEvent args)
 			{
-				aln.RankedBattleStartEvent resultEvent = args as aln.RankedBattleStartEvent;
+				BattleCore.RankedBattleStartEvent resultEvent = args as BattleCore.RankedBattleStartEvent;
 				// This handler casts without a check, so any event on this key that is not an
 				// ArenaResultEvent throws on this line.
 				GameGlobals.GetInstance().GetUiManager().SetValue("pvP:battleRecord", resultEvent.battleRecord);

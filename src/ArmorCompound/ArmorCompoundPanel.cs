@@ -5,7 +5,7 @@ namespace ArmorCompound
     using System.Collections.Generic;
     using x;
     using global::Controls;
-    using api;
+    using TaskRuntime;
     using global::ArmorCraft;
     using App;
     using App.Attributes;

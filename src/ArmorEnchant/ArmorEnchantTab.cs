@@ -85,7 +85,7 @@ namespace ArmorEnchant
 					"itemname",
 					ColorPalette.GetLevelColor(quality) + table.GetItem(context.enchant.itemId).urv.name + ColorPalette.DefaultColor
 				});
-				apj.GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
+				Gui.GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
 				guiManager.OpenMessageBox(message, MessageBox2.ButtonType.OkCancel, new Action(context.ApplyEnchant), null, null);
 				// Returning here keeps the request from being sent twice, once now and once on
 				// confirmation.
@@ -112,7 +112,7 @@ namespace ArmorEnchant
 					"itemname",
 					ColorPalette.GetLevelColor(quality) + table.GetItem(context.enchant.itemId).urv.name + ColorPalette.DefaultColor
 				});
-				apj.GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
+				Gui.GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
 				guiManager.OpenMessageBox(message, MessageBox2.ButtonType.OkCancel, new Action(context.ApplySplit), null, null);
 				return;
 			}

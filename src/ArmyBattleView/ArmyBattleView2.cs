@@ -1,4 +1,4 @@
-using alt;
+using TaskRuntime;
 using App;
 using App.Attributes;
 using Client.Utilities;

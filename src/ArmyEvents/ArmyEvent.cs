@@ -1,4 +1,4 @@
-using bc;
+using AbstractModels;
 
 namespace ArmyEvents
 {

@@ -39,7 +39,7 @@ namespace AuctionView2
         private int remainingSeconds;
         private int listHeight;
         private float countdown;
-        private alt.TaskHandle countdownTask;
+        private TaskRuntime.TaskHandle countdownTask;
         private bool countdownRunning;
         private System.Collections.Generic.List<App.Purchases.Purchase> purchases;
 

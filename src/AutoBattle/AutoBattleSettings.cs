@@ -8,7 +8,7 @@ namespace AutoBattle
     /// members and a repeated list of item stacks. Each value is written as a varint tag, (field
     /// number &lt;&lt; 3) | wire type, followed by its payload.
     /// </summary>
-    public class AutoBattleSettings : awr.MessageBase 
+    public class AutoBattleSettings : App.Protocol.MessageBase 
     {
         public enum AutoBattleType
         {

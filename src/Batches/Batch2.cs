@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using awr;
+using App.Protocol;
 using Encoding;
 
 namespace Batches

@@ -2,10 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using alf;
-using alg;
-using alt;
-using alu;
+using BattleCore;
+using TaskRuntime;
 using App;
 using BattleActions;
 using CustomBattleActions;
@@ -32,7 +30,7 @@ namespace Battle
         private bool skipRequested;
         private bool routineFinished;
         private Action battleEnded;
-        private amf.EventSubscription hitSubscription;
+        private App.Events.EventSubscription hitSubscription;
 
         public BattleController(BattleContext context)
         {
@@ -56,7 +54,7 @@ namespace Battle
         }
 
         /// <summary>
-        /// Sets a unit's energy to the value an action reports for it (ali.BuffEffect) and tells
+        /// Sets a unit's energy to the value an action reports for it (Game.Battle.Buffs.BuffEffect) and tells
         /// the battle's listener; an id no unit has changes nothing but is still reported.
         /// </summary>
         public void SetUnitValue(int unitId, int energy)
@@ -322,14 +320,14 @@ namespace Battle
         /// </summary>
         private void OnHit(ArmyEvents.ArmyEvent e)
         {
-            alo.HitMessage hit = (alo.HitMessage)e;
+            BattleCore.HitMessage hit = (BattleCore.HitMessage)e;
             BattleActorData skill = hit.userData as BattleActorData;
             int i = skill == null || skill.damages == null ? -1 : Array.IndexOf(skill.targetIds, hit.target.GetBattleData().Unit.Id);
             if (i < 0)
             {
                 return;
             }
-            alq.DamageEffect damage = new alq.DamageEffect(this);
+            BattleCore.DamageEffect damage = new BattleCore.DamageEffect(this);
             damage.attacker = hit.attacker;
             damage.skillId = skill.skillId;
             damage.phase = hit.phase;

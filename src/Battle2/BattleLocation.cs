@@ -6,7 +6,7 @@ namespace Battle2
     /// <summary>
     /// Three required varints: kind, then sceneId, then battleId, with tags 8, 16 and 24.
     /// </summary>
-    public class BattleLocation : awr.MessageBase
+    public class BattleLocation : App.Protocol.MessageBase
     {
         private int cachedSize; // cached byte size
  

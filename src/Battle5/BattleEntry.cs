@@ -6,7 +6,7 @@ namespace Battle5
 /// <summary>
 /// Battle entry made of a player id, a battle id and an optional scene id.
 /// </summary>
-public class BattleEntry : awr.MessageBase
+public class BattleEntry : App.Protocol.MessageBase
 {
 	private int __cachedSize;
 	

@@ -5,7 +5,7 @@ namespace BattleCounters
     /// <summary>
     /// Three varint counters in fields 1 to 3. All three are always written, zero included.
     /// </summary>
-    public class CounterValues : awr.MessageBase 
+    public class CounterValues : App.Protocol.MessageBase 
     {
         /// <summary>
         /// A computed size is never below 6, so zero is free to mean stale.

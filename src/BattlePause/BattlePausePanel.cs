@@ -1,6 +1,6 @@
 using System.Collections;
 using global::Controls;
-using api;
+using TaskRuntime;
 using App;
 using App.Attributes;
 using App.Battle;

@@ -821,7 +821,7 @@ namespace BattleSkillAttack
             {
                 rate = 1.0f / m_caculateHitCounts;
             }
-            alo.HitMessage msgParam = new alo.HitMessage();
+            BattleCore.HitMessage msgParam = new BattleCore.HitMessage();
             msgParam.skillId = m_hitTimes;
             msgParam.attacker = attacker;
             msgParam.target = target;

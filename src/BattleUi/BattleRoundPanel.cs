@@ -1,5 +1,5 @@
 using global::Controls;
-using aiv;
+using App.Layout;
 using App;
 using App.Attributes;
 using App.Battle;
@@ -18,7 +18,7 @@ using Ui;
 using UiMarkup;
 using UnityEngine;
 using x.Game;
-using xr;
+using BattleUi;
 
 namespace BattleUi
 {

@@ -46,7 +46,7 @@ namespace BattleViews
 
 		public static App.Bindings2.BindableProperty HaveStarIconProperty = App.Bindings2.BindableProperty.Register("HaveStarIcon", typeof(App2.GuiCore.Visibility), typeof(BattleActorView), new global::App.Bindings.Sources.PropertyMetadata(App2.GuiCore.Visibility.Hidden));
 
-		public alf.BattleUnitConfig Actor;
+		public BattleCore.BattleUnitConfig Actor;
 		private GameObject m_playerEffect;
 		private GameObject m_skillStartEffect;
 		private GameObject m_skillHitEffect;
@@ -62,17 +62,17 @@ namespace BattleViews
 
 		private SkillProgressType m_skillProgressType;
 
-		private alt.TaskHandle m_updateEpProgressCoroutine;
-		private alt.TaskHandle m_updateHpProgressCoroutine;
+		private TaskRuntime.TaskHandle m_updateEpProgressCoroutine;
+		private TaskRuntime.TaskHandle m_updateHpProgressCoroutine;
 
 		private int m_hpChangeCount;
 		private int m_hpTargetValue;
 		private int m_hpShowValue;
 		private int m_skillShowValue;
-		private alt.TaskHandle m_runSkillCoroutine;
+		private TaskRuntime.TaskHandle m_runSkillCoroutine;
 		private x.Game.BattleType m_battleType;
 
-		public BattleActorView(alf.BattleUnitConfig role, App.Events.Groups.SubscriptionGroup evt, bool isShowStar, int unitIndex, x.Game.BattleType battleType)
+		public BattleActorView(BattleCore.BattleUnitConfig role, App.Events.Groups.SubscriptionGroup evt, bool isShowStar, int unitIndex, x.Game.BattleType battleType)
 		{
 			// The first three frames of UpdateHpProgress are skipped before the bar reads the
 			// actor's values, so the first ratio comes from the values held at that point.
@@ -137,7 +137,7 @@ namespace BattleViews
 
 		private void HandleSelectEnemy(ArmyEvents.ArmyEvent a)
 		{
-			any.OwnerRecord record = a as any.OwnerRecord;
+			BattleViews.OwnerRecord record = a as BattleViews.OwnerRecord;
 			if (record.Owner.GetBattleData().Unit == this.Actor)
 			{
 				base.SetValue(BattleActorView.ActionProperty, App2.GuiCore.Visibility.Visible);
@@ -146,7 +146,7 @@ namespace BattleViews
 
 		private void HandleCancelEnemy(ArmyEvents.ArmyEvent a)
 		{
-			any.OwnerRecord record = a as any.OwnerRecord;
+			BattleViews.OwnerRecord record = a as BattleViews.OwnerRecord;
 			if (record.Owner.GetBattleData().Unit == this.Actor)
 			{
 				base.SetValue(BattleActorView.ActionProperty, App2.GuiCore.Visibility.Hidden);

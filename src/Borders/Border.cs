@@ -1,6 +1,5 @@
 using global::App.Bindings.Sources;
-using aiu;
-using aiv;
+using App.Layout;
 using global::Dependency;
 using App.Bindings2;
 using Containers;

@@ -14,7 +14,7 @@ namespace Bots
     {
         private BotControl.BotController controller;
         private Func<IEnumerator>[] behaviours;
-        private alt.TaskHandle task;
+        private TaskRuntime.TaskHandle task;
 
         public RoamingBot(BotControl.BotController controller)
         {
@@ -28,14 +28,14 @@ namespace Bots
         {
             // The handle is kept so Exit can stop this loop; entering twice without an exit would
             // leave the first loop running.
-            this.task = api.TaskManager.Instance().StartCoroutine(this.WanderLoop(), 0u);
+            this.task = TaskRuntime.TaskManager.Instance().StartCoroutine(this.WanderLoop(), 0u);
         }
 
         public void Exit(x.Game.BotStateType state)
         {
             if (this.task != null)
             {
-                api.TaskManager.Instance().StopTask(this.task, null);
+                TaskRuntime.TaskManager.Instance().StopTask(this.task, null);
             }
         }
 

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using apj;
+using Gui;
 using App;
 using App.Text2;
-using bc;
+using AbstractModels;
 using UiFactories;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
-using aiu;
-using aiv;
+using App.Layout;
 using Annotations;
 using global::App.Bindings.Sources;
 using BuffBarData;

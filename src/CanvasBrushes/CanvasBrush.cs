@@ -1,4 +1,4 @@
-using ek;
+using MarkupContainers;
 using global::App.Bindings.Sources;
 using App.Bindings2;
 using App.Brushes;

@@ -89,7 +89,7 @@ public CapturedSoulItem(PlayerStats _data)
 	if (time<=0) 
 		{
 		SetValue(Talk,Visibility.Hidden);
-		nu.ServantPanel.hasPendingAction=false;
+		SoulBinding.ServantPanel.hasPendingAction=false;
 		}
 	yield return null;
 	}

@@ -1,6 +1,6 @@
 using System;using System.Collections;using UnityEngine;
-using aiv;
-using alt;
+using App.Layout;
+using TaskRuntime;
 using global::App.Bindings.Sources;
 using global::Dependency;
 using Annotations;

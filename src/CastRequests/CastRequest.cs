@@ -1,8 +1,7 @@
 using UnityEngine;
-using alf;
-using alg;
+using BattleCore;
 using App.Effects.Handles;
-using bc;
+using AbstractModels;
 
 namespace CastRequests
 {

@@ -5,7 +5,7 @@
 using scg = global::System.Collections.Generic;
 using sio = global::System.IO;
 using wf = global::Encoding.WireFormat;
-using bit;
+using App.Protocol;
 namespace Catalog {
   /// <summary>
   /// Record with three always-written ints, optional fields tracked by has-flags, and two repeated

@@ -8,7 +8,7 @@ namespace Catalog2
     /// Two repeated message lists with no scalar fields. An empty instance therefore encodes to
     /// zero bytes.
     /// </summary>
-    public class BundleSet : awr.MessageBase
+    public class BundleSet : App.Protocol.MessageBase
     {
         private int cachedSize; // cached byte size
  

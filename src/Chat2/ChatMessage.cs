@@ -7,7 +7,7 @@ namespace Chat2
 /// Chat line made of a sender, a channel, a timestamp, text and flags. All five fields are always
 /// written.
 /// </summary>
-public class ChatMessage : awr.MessageBase
+public class ChatMessage : App.Protocol.MessageBase
 {
 	private int __cachedSize;
 	

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using global::Controls;
-using aiv;
+using App.Layout;
 using global::App.Widgets.Radio;
 using App;
 using App.Attributes;

@@ -1,7 +1,6 @@
 namespace Containers
 {
-    using aiu;
-    using aiv;
+    using App.Layout;
     using Annotations;
     using App.Bindings2;
     using global::App.Bindings.Sources;
@@ -18,7 +17,7 @@ namespace Containers
     /// Container with at most one child stored in Content; a null Content means no child.
     /// </summary>
     [RegisteredName("ContentControl")]
-    public class ContentControl : ControlElement, ek.IChildContainer, el.IChildContainer
+    public class ContentControl : ControlElement, MarkupContainers.IChildContainer, ElementTree.IChildContainer
     {
         public static readonly BindableProperty ContentProperty;
 

@@ -1,4 +1,4 @@
-using bc;
+using AbstractModels;
 using App.Bindings2;
 using App.BindingCore;
 using Dependency;

@@ -1,7 +1,6 @@
 namespace Controls
 {
-    using aiu;
-    using aiv;
+    using App.Layout;
     using Annotations;
     using App;
     using App.Bindings2;

@@ -126,9 +126,9 @@ namespace Controls
 		/// used. Either is then clamped to the available space, so a 200 wide sprite in 150 of
 		/// space measures 150.
 		/// </summary>
-		public override global::aiu.LayoutSize MeasureOverride ( global::aiu.LayoutSize availableSize )
+		public override global::App.Layout.LayoutSize MeasureOverride ( global::App.Layout.LayoutSize availableSize )
 		{
-			var size = new global::aiu.LayoutSize ( Width, Height );
+			var size = new global::App.Layout.LayoutSize ( Width, Height );
 			if ( !HasLocalValue ( global::Widgets.GuiElement.WidthProperty ) )
 			{
 				// This reads FillSprite without a null check, so measuring is only valid after the
@@ -151,7 +151,7 @@ namespace Controls
 		}
 
 
-		public override void ArrangeOverride ( global::aiv.ArrangeRect finalRect )
+		public override void ArrangeOverride ( global::App.Layout.ArrangeRect finalRect )
 		{
 			base.ArrangeOverride ( finalRect );
 			if ( FillSprite != null )

@@ -49,9 +49,9 @@ namespace Controls
 		
 		private global::UILabel label;
 		
-		private global::aiu.LayoutSize naturalSize;
+		private global::App.Layout.LayoutSize naturalSize;
 		
-		private global::aiv.ArrangeRect arrangedRect;
+		private global::App.Layout.ArrangeRect arrangedRect;
 		
 		public static void Dummy ()
 		{
@@ -76,13 +76,13 @@ namespace Controls
 			LineWidthProperty = global::App.Bindings2.BindableProperty.Register ( "LineWidth", typeof ( int ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( 0, null ) );
 			ClickSoundProperty = global::App.Bindings2.BindableProperty.Register ( "ClickSound", typeof ( string ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "button01", null ) );
 			FontSizeProperty = global::App.Bindings2.BindableProperty.Register ( "FontSize", typeof ( int ), typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( 16, null ) );
-			ClickEvent = global::App.Eventing.EventRegistration.RegisterEvent ( "Click", typeof ( global::aij.StateButtonClickHandler ), typeof ( global::Controls.StateButton ) );
-			PressedEvent = global::App.Eventing.EventRegistration.RegisterEvent ( "Pressed", typeof ( global::ail.StateButtonPressedHandler ), typeof ( global::Controls.StateButton ) );
+			ClickEvent = global::App.Eventing.EventRegistration.RegisterEvent ( "Click", typeof ( global::Controls.StateButtonClickHandler ), typeof ( global::Controls.StateButton ) );
+			PressedEvent = global::App.Eventing.EventRegistration.RegisterEvent ( "Pressed", typeof ( global::Controls.StateButtonPressedHandler ), typeof ( global::Controls.StateButton ) );
 			global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata ( typeof ( global::Controls.StateButton ), new global::App.Bindings.Sources.PropertyMetadata ( "Button", null ) );
 		}
 
 
-		public event global::aij.StateButtonClickHandler Clicked
+		public event global::Controls.StateButtonClickHandler Clicked
 		{
 			add
 			{
@@ -398,9 +398,9 @@ namespace Controls
 		}
 
 
-		public override global::aiu.LayoutSize MeasureOverride ( global::aiu.LayoutSize availableSize )
+		public override global::App.Layout.LayoutSize MeasureOverride ( global::App.Layout.LayoutSize availableSize )
 		{
-			var size = new global::aiu.LayoutSize ( Width, Height );
+			var size = new global::App.Layout.LayoutSize ( Width, Height );
 			// A width or height of 0 counts as unset and falls back to the natural sprite size.
 			// The result is then clamped to the available space.
 			if ( size.Width == 0 )
@@ -423,7 +423,7 @@ namespace Controls
 		}
 
 
-		public override void ArrangeOverride ( global::aiv.ArrangeRect finalRect )
+		public override void ArrangeOverride ( global::App.Layout.ArrangeRect finalRect )
 		{
 			base.ArrangeOverride ( finalRect );
 			arrangedRect = finalRect;
@@ -510,7 +510,7 @@ namespace Controls
 					// the layout parent to re-arrange, because the measured size may have changed.
 					backgroundSprite.atlas = global::UiFactories.WidgetFactory.LoadAtlas ( newValue.ToString(), button.gameObject );
 					backgroundSprite.MakePixelPerfect();
-					naturalSize = new global::aiu.LayoutSize ( backgroundSprite.width, backgroundSprite.height );
+					naturalSize = new global::App.Layout.LayoutSize ( backgroundSprite.width, backgroundSprite.height );
 					GetRearrangeParent().InvalidateArrange();
 					return;
 				}
@@ -518,7 +518,7 @@ namespace Controls
 				{
 					button.normalSprite = newValue.ToString();
 					backgroundSprite.MakePixelPerfect();
-					naturalSize = new global::aiu.LayoutSize ( backgroundSprite.width, backgroundSprite.height );
+					naturalSize = new global::App.Layout.LayoutSize ( backgroundSprite.width, backgroundSprite.height );
 					GetRearrangeParent().InvalidateArrange();
 					return;
 				}
@@ -526,7 +526,7 @@ namespace Controls
 				{
 					button.hoverSprite = newValue.ToString();
 					backgroundSprite.MakePixelPerfect();
-					naturalSize = new global::aiu.LayoutSize ( backgroundSprite.width, backgroundSprite.height );
+					naturalSize = new global::App.Layout.LayoutSize ( backgroundSprite.width, backgroundSprite.height );
 					GetRearrangeParent().InvalidateArrange();
 					return;
 				}
@@ -534,7 +534,7 @@ namespace Controls
 				{
 					button.pressedSprite = newValue.ToString();
 					backgroundSprite.MakePixelPerfect();
-					naturalSize = new global::aiu.LayoutSize ( backgroundSprite.width, backgroundSprite.height );
+					naturalSize = new global::App.Layout.LayoutSize ( backgroundSprite.width, backgroundSprite.height );
 					GetRearrangeParent().InvalidateArrange();
 					return;
 				}
@@ -542,7 +542,7 @@ namespace Controls
 				{
 					button.disabledSprite = newValue.ToString();
 					backgroundSprite.MakePixelPerfect();
-					naturalSize = new global::aiu.LayoutSize ( backgroundSprite.width, backgroundSprite.height );
+					naturalSize = new global::App.Layout.LayoutSize ( backgroundSprite.width, backgroundSprite.height );
 					GetRearrangeParent().InvalidateArrange();
 				}
 			}

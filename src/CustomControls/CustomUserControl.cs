@@ -8,7 +8,7 @@ namespace CustomControls
     /// measure, arrange, display, search and depth calls.
     /// </summary>
     [Annotations.RegisteredName("UserControl")] 
-    public class CustomUserControl : Controls.ControlElement, ep.IWindowTarget, el.IChildContainer
+    public class CustomUserControl : Controls.ControlElement, UiMarkup.IWindowTarget, ElementTree.IChildContainer
     {
         private Widgets.GuiElement content = null; 
 
@@ -83,7 +83,7 @@ namespace CustomControls
         /// <summary>
         /// Measures the override.
         /// </summary>
-        public override aiu.LayoutSize MeasureOverride(aiu.LayoutSize size)
+        public override App.Layout.LayoutSize MeasureOverride(App.Layout.LayoutSize size)
 		{
 			if (content != null)
 			{
@@ -99,12 +99,12 @@ namespace CustomControls
 		/// <summary>
 		/// Arranges the override.
 		/// </summary>
-		public override void ArrangeOverride(aiv.ArrangeRect rect)
+		public override void ArrangeOverride(App.Layout.ArrangeRect rect)
 		{
 			base.ArrangeOverride(rect);
 			if (content != null)
 			{
-				aiv.ArrangeRect arg = rect;
+				App.Layout.ArrangeRect arg = rect;
 				// Content is placed at the control's own origin, so its offset is relative to this
 				// control.
 				arg.X = 0;

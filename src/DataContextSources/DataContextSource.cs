@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace DataContextSources
 {
-    internal abstract class DataContextSource : bc.ModelBase
+    internal abstract class DataContextSource : AbstractModels.ModelBase
     {
         /// <summary>
         /// Returns the object that bound elements use as their data context.

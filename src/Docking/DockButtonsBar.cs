@@ -11,10 +11,9 @@ using UiFactories;
 using UiMarkup;
 using Widgets;
 using global::App.Bindings.Sources;
-using ait;
-using aiu;
-using aiv;
-using alt;
+using App.Layout.GridPanel;
+using App.Layout;
+using TaskRuntime;
 using global::App.VectorTweening;
 
 namespace Docking

@@ -14,7 +14,7 @@ using UiFactories;
 using UiMarkup;
 using Widgets;
 using global::App.Bindings.Sources;
-using aiv;
+using App.Layout;
 
 namespace DragDrop
 {
@@ -26,8 +26,8 @@ namespace DragDrop
 		public static readonly BindableProperty AllowDragProperty = BindableProperty.Register("AllowDrag", typeof(bool), typeof(DragDropObject), new PropertyMetadata(false));
 		public static readonly BindableProperty AllowDropProperty = BindableProperty.Register("AllowDrop", typeof(bool), typeof(DragDropObject), new PropertyMetadata(false));
 		public static readonly BindableProperty DropPreviewValidatorProperty = BindableProperty.Register("DropPreviewValidator", typeof(DropValidator), typeof(DragDropObject), new PropertyMetadata(null));
-		public static readonly EventRegistration DropPreviewEvent = EventRegistration.RegisterEvent("DropPreview", typeof(ahg.DropPreviewHandler), typeof(DragDropObject));
-		public static readonly EventRegistration DropEvent = EventRegistration.RegisterEvent("Drop", typeof(ahh.DropHandler), typeof(DragDropObject));
+		public static readonly EventRegistration DropPreviewEvent = EventRegistration.RegisterEvent("DropPreview", typeof(DragDrop.DropPreviewHandler), typeof(DragDropObject));
+		public static readonly EventRegistration DropEvent = EventRegistration.RegisterEvent("Drop", typeof(DragDrop.DropHandler), typeof(DragDropObject));
 		/// <summary>
 		/// Component that reports pointer drag and drop to the handlers set up in
 		/// DoGenerateGameObjects.
@@ -212,8 +212,8 @@ namespace DragDrop
 			// the position argument is not used.
 			this.mNewPosition.x = UICamera.currentTouch.pos.x - Screen.width / 2;
 			this.mNewPosition.y = UICamera.currentTouch.pos.y - Screen.height / 2;
-			this.mNewPosition.x = this.mNewPosition.x * apj.GuiManager.UiScale.x;
-			this.mNewPosition.y = this.mNewPosition.y * apj.GuiManager.UiScale.y;
+			this.mNewPosition.x = this.mNewPosition.x * Gui.GuiManager.UiScale.x;
+			this.mNewPosition.y = this.mNewPosition.y * Gui.GuiManager.UiScale.y;
 			this.mDragTarget.transform.localPosition = this.mNewPosition;
 		}
 		private void HandleCancelDrag()

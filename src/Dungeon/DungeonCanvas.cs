@@ -9,8 +9,8 @@ using Canvases;
 using ItemWrappers;
 using UiFactories;
 using Widgets;
-using aiv;
-using alt;
+using App.Layout;
+using TaskRuntime;
 
 namespace Dungeon
 {

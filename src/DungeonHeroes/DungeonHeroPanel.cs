@@ -6,7 +6,7 @@ using Game.Client;
 using HeroDungeons;
 using Ui;
 using global::Controls;
-using ur;
+using SpendingTips;
 
 namespace DungeonHeroes
 {

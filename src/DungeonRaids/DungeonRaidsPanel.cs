@@ -33,7 +33,7 @@ namespace DungeonRaids
         /// The position is set to 0.1 first so the following set to 1 is a real change even when it
         /// was already 1.
         /// </summary>
-        public override void ArrangeOverride(aiv.ArrangeRect rect)
+        public override void ArrangeOverride(App.Layout.ArrangeRect rect)
         {
             base.ArrangeOverride(rect);
             if (viewModel != null && viewModel.ItemsChanged)
@@ -132,7 +132,7 @@ namespace DungeonRaids
             {
                 time = (int)(viewModel.RemainingTime / 180f) * 3 + 3;
             }
-            App.GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.prl, time, delegate
+            App.GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(SpendingTips.ActivityConfig.prl, time, delegate
             {
                 // Buttons are disabled only when the RMB balance is strictly greater than the
                 // cost, but the skip request is sent either way.

@@ -1,8 +1,6 @@
-using amf;
-using alt;
-using alu;
-using App;
 using App.Events;
+using TaskRuntime;
+using App;
 using ArmyEvents;
 using Logging;
 using Scopes;

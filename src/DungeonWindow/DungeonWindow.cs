@@ -259,7 +259,7 @@ namespace DungeonWindow
 			int page = (DataContext as DungeonPanel).eliteSuitIndex;
 			int num = GameGlobals.GetInstance().GetLocalPlayerState().Achievements.GetChecksum();
 			int num2 = GameHelpers.GetClampedCost(num);
-			GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.prk, num2, delegate
+			GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(SpendingTips.ActivityConfig.prk, num2, delegate
 			{
 				RequestSender.GetInstance().SendIdRequestAD(page);
 			});

@@ -46,7 +46,7 @@ namespace EffectCameras {
         /// A running transition is stopped with its successor passed in before the successor is
         /// initialised on the same camera.
         /// </summary>
-        public Effects.Transitions.MaskTransition StartTransition(aoi.MaskEffectData data, float currentTime) {
+        public Effects.Transitions.MaskTransition StartTransition(Effects.Transitions.MaskEffectData data, float currentTime) {
             Effects.Transitions.MaskTransition nextTransition = data.CreateTransition();
             if (m_currentTransition != null) {
                 m_currentTransition.Stop(nextTransition);
@@ -56,11 +56,11 @@ namespace EffectCameras {
             return m_currentTransition;
         }
 
-        public Effects.Transitions.MaskTransition Play(aoi.MaskEffectData data, float currentTime) {
+        public Effects.Transitions.MaskTransition Play(Effects.Transitions.MaskEffectData data, float currentTime) {
             return StartTransition(data, currentTime);
         }
 
-        public Effects.Transitions.MaskTransition PlayEffect(aoi.MaskEffectData data, float currentTime) {
+        public Effects.Transitions.MaskTransition PlayEffect(Effects.Transitions.MaskEffectData data, float currentTime) {
             return StartTransition(data, currentTime);
         }
 

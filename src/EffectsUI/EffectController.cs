@@ -6,7 +6,7 @@ namespace EffectsUI{
 /// Tracks requested highlight types and the GameObjects shown for them on main-screen buttons and
 /// panels.
 /// </summary>
-public class EffectController : bc.ModelBase {
+public class EffectController : AbstractModels.ModelBase {
 	public enum EffectType {
 		Null = 0,
 		Talisman,

@@ -30,7 +30,6 @@ using Messages;
 using Trades;
 using UiFactories;
 using Widgets;
-using amf;
 using global::App.Bindings.Sources;
 using global::StatLabels;
 using global::ArmorCraft;

@@ -90,7 +90,7 @@ public EnemySoulItem(PlayerStats _data)
 	if (time<=0) 
 		{
 		SetValue(Talk,Visibility.Hidden);
-		nu.ServantPanel.hasPendingAction=false;
+		SoulBinding.ServantPanel.hasPendingAction=false;
 		}
 	yield return null;
 	}

@@ -7,7 +7,7 @@ namespace Energy
     /// <summary>
     /// Level and energy are always sent. Rewards follow as repeated field 3.
     /// </summary>
-    public class EnergyBundle : awr.MessageBase
+    public class EnergyBundle : App.Protocol.MessageBase
     {
         private int cachedSize; // cached byte size
  

@@ -1,9 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using alt;
+using TaskRuntime;
 using global::App.Events.Groups;
-using api;
+using TaskRuntime;
 using App;
 using App.Bindings2;
 using App.Config.Profiles;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using alt;
-using amf;
+using TaskRuntime;
+using App.Events;
 using App;
 using App.Bindings2;
 using App.Characters5;
@@ -9,7 +9,6 @@ using App.Collections;
 using App.Config.Units;
 using App.Equipment.Slots;
 using App.Equipment.Templates;
-using App.Events;
 using App.Inventory.Containers;
 using App.Items2;
 using App.Player.Profile;

@@ -10,9 +10,9 @@ namespace FadeTextMasks
     class FadeTextTransition : Effects.Transitions.MaskTransition
     {
         UILabel label;
-        alt.TaskHandle fightScroll;
+        TaskRuntime.TaskHandle fightScroll;
 
-        public override void Initialize(UnityEngine.GameObject rootObject, float duration, aoi.MaskEffectData data)
+        public override void Initialize(UnityEngine.GameObject rootObject, float duration, Effects.Transitions.MaskEffectData data)
         {
             base.Initialize(rootObject, duration, data);
             MaskEffectData_FadeText fadeTextData = data as MaskEffectData_FadeText;
@@ -22,7 +22,7 @@ namespace FadeTextMasks
             label.color = new Color(1, 1, 1, 0);
             // The fade runs as a task-manager coroutine, so Update has nothing to do and IsDone
             // asks the task.
-            fightScroll = api.TaskManager.Instance().StartCoroutine(FadingFrameIter(), 0u);
+            fightScroll = TaskRuntime.TaskManager.Instance().StartCoroutine(FadingFrameIter(), 0u);
         }
 
         public override void Update()

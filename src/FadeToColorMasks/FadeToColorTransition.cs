@@ -15,7 +15,7 @@ namespace FadeToColorMasks
         SceneMaskEffectDat_FadeToColor fadeToColorData = null;
         IEnumerator m_fadingFrameIter = null;
         
-        public override void Initialize(UnityEngine.GameObject rootObject, float duration, aoi.MaskEffectData data)
+        public override void Initialize(UnityEngine.GameObject rootObject, float duration, Effects.Transitions.MaskEffectData data)
         {
             base.Initialize(rootObject, duration, data);
             fadeToColorData = data as SceneMaskEffectDat_FadeToColor;

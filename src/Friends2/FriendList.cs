@@ -8,7 +8,7 @@ namespace Friends2
 /// Message holding a result code, a repeated list of friend entries and an optional rank. Setters
 /// clear the cached size so that ComputeSize recomputes it.
 /// </summary>
-public class FriendList : awr.MessageBase
+public class FriendList : App.Protocol.MessageBase
 {
 	private int __cachedSize;
 	

@@ -2,7 +2,7 @@ namespace GameDataRecords {
     /// <summary>
     /// Plain data record with a level, costs and an icon path.
     /// </summary>
-    public class GameDataRecord : bc.ModelBase {
+    public class GameDataRecord : AbstractModels.ModelBase {
         public string id;
         public string name;
         public string description;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using bc;
+using AbstractModels;
 using x.Game;
 
 namespace Gameplay {
@@ -81,11 +81,11 @@ public class PlayerState
 	public int ReserveA;
 	public int BaseLevel;
 	public LevelSystem.LevelProgress2 Progress;
-	public us.SocialManager Social;
+	public SpendingTips.SocialManager Social;
 	public Talismans.TalismanManager Craft;
 	public App.PassiveSkills.PassiveSkillCalculator Tower;
 	public Progression.ItemBag Shop;
-	public uq.TimerSystem Timers;
+	public Gameplay.TimerSystem Timers;
 	public DungeonSweeps.DungeonSweep Notices;
 	public HeroDungeon.HeroDungeonModel Quests;
 	public App.TimedBuffs.TimedBuffTracker Dungeon;
@@ -182,7 +182,7 @@ public class PlayerState
 		Shop = new Progression.ItemBag();
 		Quests = new HeroDungeon.HeroDungeonModel();
 		Energy = new ArmyManagement.ArmyManager();
-		Timers = new uq.TimerSystem();
+		Timers = new Gameplay.TimerSystem();
 		Activities = new Activity.Unlocks.ActivityManager();
 		Debt = new Activity.Rewards.ActivityRewardTracker();
 		Reservation = new SoulFusion.SoulFusionController();
@@ -218,7 +218,7 @@ public class PlayerState
 			return left.GetHashCode() - right.GetHashCode();
 		});
 		Progress = new LevelSystem.LevelProgress2();
-		Social = new us.SocialManager();
+		Social = new SpendingTips.SocialManager();
 		OnceMessages = new PlayerState.OnceMessageState(Social);
 		Craft = new Talismans.TalismanManager();
 	}
@@ -1695,10 +1695,10 @@ public class PlayerState
 	public PlayerState.OnceMessageState OnceMessages;
 	public class OnceMessageState
 	{
-		private readonly us.SocialManager tips;
+		private readonly SpendingTips.SocialManager tips;
 		private readonly List<int> shown = new List<int>();
 
-		public OnceMessageState(us.SocialManager tips)
+		public OnceMessageState(SpendingTips.SocialManager tips)
 		{
 			this.tips = tips;
 		}
@@ -1742,8 +1742,8 @@ public class PlayerState
 						App.GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(App.GameGlobals.GetInstance().GetCurrentUserData().FormatText("goumaitili-yuanbaobuzu", new object[] { "rmb", cost }), Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);
 						return;
 					}
-					apj.GuiManager guiManager = App.GameGlobals.GetInstance().GetGuiManager();
-					int confirmType = ur.ActivityConfig.ConfirmType;
+					Gui.GuiManager guiManager = App.GameGlobals.GetInstance().GetGuiManager();
+					int confirmType = SpendingTips.ActivityConfig.ConfirmType;
 					// The lambda captures record, so the purchase index is read when the confirm
 					// button is pressed, not when the dialog opens.
 					Action onSureCb = () => {
@@ -2456,7 +2456,7 @@ public class PlayerState
 	// The names other files call these members by (declaration order, or a readable name); each forwards to the member it names.
 	public ArmyManagement.ArmyManager Army { get { return Energy; } }
 	public StrongholdBattles.StrongholdBattle LegionBattle { get { return Guild; } }
-	public uq.TimerSystem SignData { get { return Timers; } }
+	public Gameplay.TimerSystem SignData { get { return Timers; } }
 	public Activity.Unlocks.ActivityManager TaskData { get { return Activities; } }
 	public bool HasCompleted(int questId) { return App.GameGlobals.GetInstance().Quest.IsCompleted(questId); }
 	public LevelSystem.LevelProgress2 Limits { get { return Progress; } }

@@ -24,7 +24,7 @@ namespace Gif
 
 		public GifDecoder (byte[] data)
 		{
-			frames = new List<ef.FrameDescriptor> ();
+			frames = new List<Gif.FrameDescriptor> ();
 			
 			if (data [0] != 71 || data [1] != 73 || data [2] != 70)
 			{
@@ -36,13 +36,13 @@ namespace Gif
 			BinaryReader reader = new global::App.IO.ByteReader (stream);
 			stream.Position = 6;
 			ReadScreenDescriptor (reader);
-			extensions = new List<ed.GifExtension> ();
+			extensions = new List<Gif.GifExtension> ();
 			ReadRecords (reader);
 		}
 
 		public byte[] GetFramePixels (int index)
 		{
-			ef.FrameDescriptor frame = frames [index];
+			Gif.FrameDescriptor frame = frames [index];
 			int pixelCount = frame.Width * frame.Height;
 			int byteCount = pixelCount * 4;
 			byte[] pixels = new byte[byteCount];
@@ -55,7 +55,7 @@ namespace Gif
 			
 			for (int i = 0; i < pixelCount; ++i)
 			{
-				eb.PaletteColor color = colorTable.Colors [frame.Pixels [i]];
+				Palette.PaletteColor color = colorTable.Colors [frame.Pixels [i]];
 				int offset = i * 4;
 				pixels [offset] = color.Red;
 				pixels [offset + 1] = color.Green;
@@ -86,7 +86,7 @@ namespace Gif
 				for (int i = 0; i < globalColorTable.Size; ++i)
 				{
 					reader.Read (buffer, 0, 3);
-					globalColorTable.Colors [i] = new eb.PaletteColor {
+					globalColorTable.Colors [i] = new Palette.PaletteColor {
 						Red = buffer [0],
 						Green = buffer [1],
 						Blue = buffer [2]};
@@ -98,7 +98,7 @@ namespace Gif
 			globalColorTable = null;
 		}
 
-		private void BeginImage (BinaryReader reader, ef.FrameDescriptor frame)
+		private void BeginImage (BinaryReader reader, Gif.FrameDescriptor frame)
 		{
 			currentFrame = frame;
 			int minCodeSize = reader.ReadByte ();
@@ -134,7 +134,7 @@ namespace Gif
 				{
 					case x.Game.Gif.RecordType.IMAGE_DESC_RECORD_TYPE:
 						
-						ef.FrameDescriptor frame = ReadFrameDescriptor (reader);
+						Gif.FrameDescriptor frame = ReadFrameDescriptor (reader);
 						BeginImage (reader, frame);
 						int pixelCount = frame.Width * frame.Height;
 						
@@ -161,7 +161,7 @@ namespace Gif
 						
 						if (block != null)
 						{
-							extensions.Add (new ed.GifExtension {
+							extensions.Add (new Gif.GifExtension {
 								Code = code,
 								Data = block});
 							
@@ -171,7 +171,7 @@ namespace Gif
 								
 								if (block != null)
 								{
-									extensions.Add (new ed.GifExtension {
+									extensions.Add (new Gif.GifExtension {
 										Code = 0,
 										Data = block});
 								}
@@ -208,9 +208,9 @@ namespace Gif
 			}
 		}
 
-		private ef.FrameDescriptor ReadFrameDescriptor (BinaryReader reader)
+		private Gif.FrameDescriptor ReadFrameDescriptor (BinaryReader reader)
 		{
-			ef.FrameDescriptor result = default(ef.FrameDescriptor);
+			Gif.FrameDescriptor result = default(Gif.FrameDescriptor);
 			result.Left = reader.ReadUInt16 ();
 			result.Top = reader.ReadUInt16 ();
 			result.Width = reader.ReadUInt16 ();
@@ -227,7 +227,7 @@ namespace Gif
 				for (int i = 0; i < result.LocalColorTable.Size; ++i)
 				{
 					reader.Read (buffer, 0, 3);
-					result.LocalColorTable.Colors [i] = new eb.PaletteColor {
+					result.LocalColorTable.Colors [i] = new Palette.PaletteColor {
 						Red = buffer [0],
 						Green = buffer [1],
 						Blue = buffer [2]};
@@ -532,11 +532,11 @@ namespace Gif
 
 		private bool isGif89a;
 
-		private List<ed.GifExtension> extensions;
+		private List<Gif.GifExtension> extensions;
 
-		private List<ef.FrameDescriptor> frames;
+		private List<Gif.FrameDescriptor> frames;
 
-		private ef.FrameDescriptor currentFrame;
+		private Gif.FrameDescriptor currentFrame;
 
 		private Lzw.LzwState lzw;
 	}

@@ -47,7 +47,7 @@ namespace GrowingLines
 		/// A page rebuild after a claim is finished here, after layout, because the effect needs
 		/// the new page element to exist; the flag stays set until the effect can be shown.
 		/// </summary>
-		public override void ArrangeOverride(aiv.ArrangeRect rect)
+		public override void ArrangeOverride(App.Layout.ArrangeRect rect)
 		{
 			base.ArrangeOverride(rect);
 			if (!this.pendingRefresh)

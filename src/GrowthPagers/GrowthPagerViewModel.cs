@@ -20,13 +20,13 @@ namespace GrowthPagers
 		/// </summary>
 		public static global::App.Bindings2.BindableProperty PageCount = global::App.Bindings2.BindableProperty.Register("Pages1", typeof(int), typeof(GrowthPagerViewModel), new global::App.Bindings.Sources.PropertyMetadata(0));
 		public static global::App.Bindings2.BindableProperty Page = global::App.Bindings2.BindableProperty.Register("Page", typeof(int), typeof(GrowthPagerViewModel), new global::App.Bindings.Sources.PropertyMetadata(0));
-		public static global::System.Collections.Generic.List<global::amf.EventSubscription> activitySubscriptions = new global::System.Collections.Generic.List<global::amf.EventSubscription>();
+		public static global::System.Collections.Generic.List<global::App.Events.EventSubscription> activitySubscriptions = new global::System.Collections.Generic.List<global::App.Events.EventSubscription>();
 		private global::App.Collections.ObservableList<global::TabIconViews.TabIconView> tabIcons;
 		private global::System.Collections.Generic.List<GrowthPage> pages;
 		public int CurrentPageNumber;
 		private bool isInitializing;
 		private global::GrowingLines.GrowingLineView owner;
-		private global::amf.EventSubscription activitySubscription;
+		private global::App.Events.EventSubscription activitySubscription;
 
 		public GrowthPagerViewModel(global::GrowingLines.GrowingLineView pOwner)
 		{
@@ -38,7 +38,7 @@ namespace GrowthPagers
 			global::System.Action<global::ArmyEvents.ArmyEvent> cOnActivity = null;
 			this.owner = pOwner;
 			this.activitySubscription = global::App.Events.EventBus.Subscribe("activity:info");
-			global::amf.EventSubscription subscription = this.activitySubscription;
+			global::App.Events.EventSubscription subscription = this.activitySubscription;
 			if (cOnActivity == null)
 			{
 				cOnActivity = new global::System.Action<global::ArmyEvents.ArmyEvent>(this.OnActivityInfo);
@@ -52,7 +52,7 @@ namespace GrowthPagers
 			{
 				this.activitySubscription.Unsubscribe();
 			}
-			foreach (global::amf.EventSubscription subscription in GrowthPagerViewModel.activitySubscriptions)
+			foreach (global::App.Events.EventSubscription subscription in GrowthPagerViewModel.activitySubscriptions)
 			{
 				if (subscription != null)
 				{

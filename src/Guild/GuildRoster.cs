@@ -8,7 +8,7 @@ namespace Guild
 /// Message holding a guild id, a capacity and a repeated list of member entries. Its layout matches
 /// PartyRoster, but the member type differs.
 /// </summary>
-public class GuildRoster : awr.MessageBase
+public class GuildRoster : App.Protocol.MessageBase
 {
 	private int __cachedSize;
 	

@@ -1,4 +1,4 @@
-using bc;
+using AbstractModels;
 using System;
 using System.Collections.Generic;
 using PendingStates;

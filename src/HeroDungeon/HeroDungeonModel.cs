@@ -13,7 +13,7 @@ using Wire.Mailbox;
 
 namespace HeroDungeon
 {
-    public class HeroDungeonModel : bc.ModelBase
+    public class HeroDungeonModel : AbstractModels.ModelBase
     {
         private List<RankEntry> partners = new List<RankEntry>();
         public List<RankEntry> Entries = new List<RankEntry>();

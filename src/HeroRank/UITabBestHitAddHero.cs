@@ -106,8 +106,8 @@ namespace HeroRankViews
         public int SelectedPageIndex;
 
         private List<UnitRecord> rankInfo;
-        private amf.EventSubscription RankInfoHandler1;
-        private amf.EventSubscription VideoRankHandler;
+        private App.Events.EventSubscription RankInfoHandler1;
+        private App.Events.EventSubscription VideoRankHandler;
         public static void Dummy()
         {
         }

@@ -6,7 +6,7 @@ namespace Heroes
   /// <summary>
   /// Player stats: uid, name, level and five int counters as fields 1 to 8. All are always written.
   /// </summary>
-  public class PlayerStats:awr.MessageBase
+  public class PlayerStats:App.Protocol.MessageBase
   {
 
     private int cachedSize;

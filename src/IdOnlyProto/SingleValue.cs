@@ -3,7 +3,7 @@ namespace IdOnlyProto
     /// <summary>
     /// Message with a single integer Value, stored under field 2; field 1 is never written.
     /// </summary>
-    public class SingleValue : awr.MessageBase
+    public class SingleValue : App.Protocol.MessageBase
     {
         private int _cachedSize = 0;
         private int _value = 0;

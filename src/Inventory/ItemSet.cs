@@ -4,7 +4,7 @@ using System.Linq;
  
 namespace Inventory
 {
-    public class ItemSet : awr.MessageBase
+    public class ItemSet : App.Protocol.MessageBase
     {
         private int cachedSize; // cached byte size
  

@@ -7,7 +7,7 @@ namespace InventorySlots
 /// Inventory slot holding an index and one nested item, which is written length-delimited as field
 /// 2.
 /// </summary>
-public class ItemSlot2 : awr.MessageBase
+public class ItemSlot2 : App.Protocol.MessageBase
 {
 	private int __cachedSize;
 	

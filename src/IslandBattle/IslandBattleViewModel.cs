@@ -1,9 +1,9 @@
 namespace IslandBattle {
     using System;
     using System.Collections;
-    using alm;
-    using alt;
-    using apj;
+    using BattleCore;
+    using TaskRuntime;
+    using Gui;
     using App;
     using App.Bindings2;
     using App.Collections;

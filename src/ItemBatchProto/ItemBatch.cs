@@ -6,7 +6,7 @@ namespace ItemBatchProto
     /// Message with an integer Id (field 1) and a repeated list of UnitRecord entries (field 2),
     /// each written as a length-prefixed nested record.
     /// </summary>
-    public class ItemBatch : awr.MessageBase
+    public class ItemBatch : App.Protocol.MessageBase
     {
         private int _cachedSize = 0;
         private int _id = 0;

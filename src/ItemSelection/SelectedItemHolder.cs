@@ -5,7 +5,7 @@ namespace ItemSelection
 	/// <summary>
 	/// 当前选中的数据
 	/// </summary>
-	public class SelectedItemHolder : bc.ModelBase
+	public class SelectedItemHolder : AbstractModels.ModelBase
 	{
 		private RoomListMessage m_SelectedItem;
 

@@ -6,7 +6,7 @@ namespace ItemSetProto
     /// Message with Id (field 1), Count (field 2) and a repeated list of ScoreRecord entries (field
     /// 3), each length-prefixed.
     /// </summary>
-    public class ItemSet : awr.MessageBase
+    public class ItemSet : App.Protocol.MessageBase
     {
         private int _cachedSize = 0;
         private int _id = 0;

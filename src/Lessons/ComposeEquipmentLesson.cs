@@ -1,11 +1,10 @@
-using amf;
+using App.Events;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using App;
 using App.Attributes;
-using App.Events;
 using App.Lessons2;
 using App.Text2;
 using ArmyEvents;

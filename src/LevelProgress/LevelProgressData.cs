@@ -5,7 +5,7 @@ namespace LevelProgress
     /// <summary>
     /// Level progress: server id, lv and exp as varint fields 1 to 3, always all written.
     /// </summary>
-    public class LevelProgressData : awr.MessageBase 
+    public class LevelProgressData : App.Protocol.MessageBase 
     {
         /// <summary>
         /// Zero means recompute. Three tags alone make the real size at least 6.

@@ -6,7 +6,7 @@ namespace LevelSystem {
 /// <summary>
 /// Login-tier data; most accessors read the profile row for the current level.
 /// </summary>
-public class LevelProgress2: bc.ModelBase {
+public class LevelProgress2: AbstractModels.ModelBase {
 	private const int MIN_LOGIN_STRIP_LV = 1;
 
 	private int _Lv;

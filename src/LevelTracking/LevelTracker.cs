@@ -4,7 +4,7 @@ namespace LevelTracking {
 /// <summary>
 /// A value that grows 5 per 30 minutes since a start time, capped at 120 above a stored base.
 /// </summary>
-internal class LevelTracker : bc.ModelBase {
+internal class LevelTracker : AbstractModels.ModelBase {
 	private int Hunshi_Startime;
 	private int oldVenus;
 	private int mVenusPoint;

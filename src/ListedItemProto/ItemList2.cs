@@ -6,7 +6,7 @@ namespace ListedItemProto
     /// Message carrying only a repeated list of ProfileRecord entries, stored under field 2; field
     /// 1 is never written.
     /// </summary>
-    public class ItemList2 : awr.MessageBase
+    public class ItemList2 : App.Protocol.MessageBase
     {
         private int _cachedSize = 0;
         private System.Collections.Generic.List<App.Messages.Profile.ProfileRecord> _items = new System.Collections.Generic.List<App.Messages.Profile.ProfileRecord>();

@@ -1,7 +1,6 @@
 using System;
-using amf;
-using App;
 using App.Events;
+using App;
 using App.Net;
 using ArmyEvents;
 using Game.Client;

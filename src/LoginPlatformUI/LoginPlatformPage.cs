@@ -1,12 +1,10 @@
 namespace LoginPlatformUI
 {
     using global::Controls;
-    using alt;
-    using amf;
-    using api;
+    using TaskRuntime;
+    using App.Events;
     using App;
     using App.Attributes;
-    using App.Events;
     using App.Yaml.Mappings;
     using ArmyEvents;
     using Messages;

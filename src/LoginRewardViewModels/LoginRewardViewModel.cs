@@ -1,12 +1,10 @@
 namespace LoginRewardViewModels
 {
-    using alt;
-    using amf;
-    using api;
+    using TaskRuntime;
+    using App.Events;
     using App;
     using App.Bindings2;
     using App.Collections;
-    using App.Events;
     using App.Localization;
     using App.Text2;
     using global::App.Bindings.Sources;

@@ -123,8 +123,8 @@ namespace LuckyActivity
         /// Both subscriptions are created in the constructor and released in Dispose; without
         /// Dispose their handlers keep calling RefreshCards on this instance.
         /// </summary>
-        private amf.EventSubscription exploreIdSubscription;
-        private amf.EventSubscription exploreInfoSubscription;
+        private App.Events.EventSubscription exploreIdSubscription;
+        private App.Events.EventSubscription exploreInfoSubscription;
 
         /// <summary>
         /// Subscriptions are wired before the first RefreshCards, so an update arriving after

@@ -29,7 +29,7 @@ namespace MailBarView
         /// <summary>
         /// Arranges the override.
         /// </summary>
-        public override void ArrangeOverride(aiv.ArrangeRect  rect)
+        public override void ArrangeOverride(App.Layout.ArrangeRect  rect)
         {
             base.ArrangeOverride(rect);
         }
@@ -37,7 +37,7 @@ namespace MailBarView
         /// <summary>
         /// Measures the override.
         /// </summary>
-        public override aiu.LayoutSize MeasureOverride(aiu.LayoutSize size)
+        public override App.Layout.LayoutSize MeasureOverride(App.Layout.LayoutSize size)
         {
             return base.MeasureOverride(size);
         }

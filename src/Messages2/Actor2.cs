@@ -1,5 +1,5 @@
 using System.IO;
-using awr;
+using App.Protocol;
 using Encoding;
 
 namespace Messages2

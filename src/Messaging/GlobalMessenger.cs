@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using apj;
+using Gui;
 using App;
-using bc;
+using AbstractModels;
 using UiFactories;
 using UnityEngine;
 

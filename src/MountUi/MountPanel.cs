@@ -1,10 +1,9 @@
 using System;
 using global::Controls;
-using amf;
+using App.Events;
 using App;
 using App.Attributes;
 using App.Data.Level;
-using App.Events;
 using App.Localization;
 using App.Widgets.Radio;
 using ArmyEvents;
@@ -15,7 +14,7 @@ using ItemWrappers;
 using Messages;
 using MountUi2;
 using Ui;
-using ur;
+using SpendingTips;
 
 namespace MountUi
 {

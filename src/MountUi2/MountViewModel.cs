@@ -19,7 +19,6 @@ using App.Assets;
 using Players;
 using App.Bindings2;
 using UnityEngine;
-using amf;
 using App.Events;
 using Messages;
 using TabIconViews;

@@ -1,9 +1,8 @@
 using System;
 using global::Controls;
-using amf;
+using App.Events;
 using App;
 using App.Attributes;
-using App.Events;
 using App.Widgets.Radio;
 using ArmyEvents;
 using Client.Utilities;

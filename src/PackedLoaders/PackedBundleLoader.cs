@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using App.Settings;
-using apt;
+using App.IO;
 using Logging;
 using Loaders;
 

@@ -1,6 +1,6 @@
 namespace PageBackgroundModels
 {
-    using apj;
+    using Gui;
     using App.Bindings2;
     using global::App.Bindings.Sources;
     using global::Dependency;

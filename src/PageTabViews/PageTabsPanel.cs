@@ -1,7 +1,6 @@
 namespace PageTabViews
 {
-	using aiu;
-	using aiv;
+	using App.Layout;
 	using Annotations;
 	using App.Bindings2;
 	using global::App.Bindings.Sources;

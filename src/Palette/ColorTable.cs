@@ -1,4 +1,4 @@
-using eb;
+using Palette;
 
 namespace Palette
 {

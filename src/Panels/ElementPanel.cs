@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using global::Dependency;
 using global::App.Bindings.Sources;
-using aiv;
+using App.Layout;
 using App.Bindings2;
 using App.Brushes;
 using ImageBrushes;
@@ -20,7 +20,7 @@ namespace Panels
     /// A container that owns an ordered child list and an optional background widget; children are
     /// kept in the list even before any game object exists and are attached once generation runs.
     /// </summary>
-    public class ElementPanel : GuiElement, ek.IChildContainer, el.IChildContainer, agr.IChildContainer
+    public class ElementPanel : GuiElement, MarkupContainers.IChildContainer, ElementTree.IChildContainer, ElementPanels.IChildContainer
     {
         public static readonly BindableProperty BackgroundProperty;
 

@@ -714,7 +714,7 @@ namespace PartnerFoster {
       this.previewActor.SetRotation(UnityEngine.Quaternion.Euler(0f, 180f, 0f));
       // The handler is hooked before models change, so every later ChangeModel call rescales the
       // preview.
-      this.previewActor.ModelChanged += new akr.ModelChangedHandler(this.OnModelChanged);
+      this.previewActor.ModelChanged += new Actor.ModelChangedHandler(this.OnModelChanged);
       this.mountRender.SetModel(this.previewActor.GetRootObject());
       var position = this.previewActor.GetRootObject().transform.localPosition;
       // Lowers the model by 3 units so it sits correctly inside the mount render frame.

@@ -1,8 +1,8 @@
 using System;
 using System.Collections;
 using global::Controls;
-using aiv;
-using alt;
+using App.Layout;
+using TaskRuntime;
 using App;
 using App.Attributes;
 using Game.PartnerMount;

@@ -8,7 +8,7 @@ namespace PartyRosters
 /// Message holding a party id, a capacity and a repeated list of member entries. Setters clear the
 /// cached size.
 /// </summary>
-public class PartyRoster : awr.MessageBase
+public class PartyRoster : App.Protocol.MessageBase
 {
 	private int __cachedSize;
 	

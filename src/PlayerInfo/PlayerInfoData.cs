@@ -5,7 +5,7 @@ namespace PlayerInfo
     /// <summary>
     /// Player info: uid, name, lv, rank, score, guild name. Only fields 2 and 6 are strings.
     /// </summary>
-    public class PlayerInfoData : awr.MessageBase 
+    public class PlayerInfoData : App.Protocol.MessageBase 
     {
         /// <summary>
         /// Reset by every setter and property setter. Zero never occurs as a real size.

@@ -4,7 +4,7 @@ using App.Events.Groups;
 using App.Rankings2;
 using App.Wire.Tally;
 using ArmyEvents;
-using bc;
+using AbstractModels;
 using EnergyEvents;
 using Messages;
 using PlayerEvents;

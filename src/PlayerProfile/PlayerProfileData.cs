@@ -6,7 +6,7 @@ namespace PlayerProfile
     /// Player profile: uid, name, lv, rank, coins, guild id and guild name in fields 1 to 7. Only
     /// fields 2 and 7 are strings.
     /// </summary>
-    public class PlayerProfileData : awr.MessageBase 
+    public class PlayerProfileData : App.Protocol.MessageBase 
     {
         /// <summary>
         /// Stale marker. Any setter resets it, including the uid and lv properties.

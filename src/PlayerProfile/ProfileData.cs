@@ -7,7 +7,7 @@ namespace PlayerProfile
 /// Player profile made of a level, a job, a nickname and a title id. All four fields are always
 /// written.
 /// </summary>
-public class ProfileData : awr.MessageBase
+public class ProfileData : App.Protocol.MessageBase
 {
 	private int __cachedSize;
 	

@@ -6,7 +6,7 @@ namespace PlayerStatus
     /// Player status: varints for id, level, power, gold and gems, and length-delimited strings for
     /// name (field 2) and title (field 4).
     /// </summary>
-    public class PlayerStatusData : awr.MessageBase 
+    public class PlayerStatusData : App.Protocol.MessageBase 
     {
         private int _cachedSize = 0;
         private int _playerId = default(int);

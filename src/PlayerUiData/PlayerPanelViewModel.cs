@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using global::App.Bindings.Sources;
-using alt;
+using TaskRuntime;
 using App.AddStarTab;
 using App.Bindings2;
 using App.Events.Groups;

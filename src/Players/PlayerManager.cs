@@ -758,11 +758,11 @@ namespace Players
         /// Three defender units at L1, M1 and R1 with lua ids 1 to 3, all sharing one partner index
         /// and model name.
         /// </summary>
-        public List<alf.BattleUnitConfig> CreateDefaultBattleUnits()
+        public List<BattleCore.BattleUnitConfig> CreateDefaultBattleUnits()
         {
-            List<alf.BattleUnitConfig> playerList = new List<alf.BattleUnitConfig>();
+            List<BattleCore.BattleUnitConfig> playerList = new List<BattleCore.BattleUnitConfig>();
 
-            alf.BattleUnitConfig _clientInfo = new alf.BattleUnitConfig();
+            BattleCore.BattleUnitConfig _clientInfo = new BattleCore.BattleUnitConfig();
             _clientInfo.templateId = 1000;
             _clientInfo.id = 1;
             _clientInfo.modelName = "lym_sc_lingyu10";
@@ -771,7 +771,7 @@ namespace Players
 
             playerList.Add(_clientInfo);
 
-            _clientInfo = new alf.BattleUnitConfig();
+            _clientInfo = new BattleCore.BattleUnitConfig();
             _clientInfo.templateId = 1000;
             _clientInfo.id = 2;
             _clientInfo.modelName = "lym_sc_lingyu10";
@@ -780,7 +780,7 @@ namespace Players
 
             playerList.Add(_clientInfo);
 
-            _clientInfo = new alf.BattleUnitConfig();
+            _clientInfo = new BattleCore.BattleUnitConfig();
             _clientInfo.templateId = 1000;
             _clientInfo.id = 3;
             _clientInfo.modelName = "lym_sc_lingyu10";

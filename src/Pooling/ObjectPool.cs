@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using bc;
+using AbstractModels;
 using PoolKeys;
 using x.Game.MonoBehavior;
 

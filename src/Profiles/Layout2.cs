@@ -7,7 +7,7 @@ namespace Profiles
   /// Layout message with fourteen fields, all written on every call with no presence flags: six
   /// ints, four strings, then four more ints, as fields 1 to 14 in order.
   /// </summary>
-  public class Layout2:awr.MessageBase
+  public class Layout2:App.Protocol.MessageBase
   {
 
     private int cachedSize;

@@ -7,7 +7,7 @@ namespace Progress
     /// <summary>
     /// An index, a payload that is always present, and an optional amount.
     /// </summary>
-    public class IndexedPayload : awr.MessageBase
+    public class IndexedPayload : App.Protocol.MessageBase
     {
         private int cachedSize; // cached byte size
  

@@ -6,7 +6,7 @@ namespace ProgressProto
     /// Progress message with six scalar counters (fields 1 to 6), a repeated list of integer codes
     /// (field 7) and a start time (field 8), all varint-encoded.
     /// </summary>
-    public class ProgressReport : awr.MessageBase
+    public class ProgressReport : App.Protocol.MessageBase
     {
         private int _cachedSize = 0;
         private int _id = 0;

@@ -6,7 +6,7 @@ namespace PubUI
     using Game.Client;
     using PubViewModels;
     using Ui;
-    using ur;
+    using SpendingTips;
     using System;
     using UnityEngine;
 

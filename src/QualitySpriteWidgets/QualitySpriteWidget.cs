@@ -5,8 +5,7 @@ using Canvases;
 using UiFactories;
 using UiMarkup;
 using Widgets;
-using aiu;
-using aiv;
+using App.Layout;
 using App.Bindings.Sources;
 using Dependency;
 

@@ -1,5 +1,5 @@
 using System;
-using amf;
+using App.Events;
 using global::App.Bindings.Sources;
 using App;
 using App.Bindings2;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using App.Colors;
 using App.Transforms;
-using bc;
+using AbstractModels;
 using Logging;
 using QuizModel;
 

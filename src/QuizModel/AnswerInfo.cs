@@ -1,5 +1,5 @@
 using UnityEngine;
-using bc;
+using AbstractModels;
 
 namespace QuizModel
 {

@@ -7,7 +7,7 @@ namespace Ranking
   /// Ranking entry: rank, name and points are always written. The six string fields are written
   /// only once their setter or a merge has marked them present.
   /// </summary>
-  public class RankEntry:awr.MessageBase
+  public class RankEntry:App.Protocol.MessageBase
   {
 
     private int cachedSize;

@@ -8,7 +8,7 @@ namespace Records
     /// A count field alongside a list of Tally2 records. The count is stored as sent and is not
     /// checked against the list's length.
     /// </summary>
-    public class RecordGroup : awr.MessageBase
+    public class RecordGroup : App.Protocol.MessageBase
     {
         private int cachedSize; // cached byte size
  

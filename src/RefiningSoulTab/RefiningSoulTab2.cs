@@ -1,13 +1,13 @@
 using App;
 using App.Attributes;
 using global::Controls;
-using apj;
+using Gui;
 using Cards;
 using Game.Client;
 using Game.MessageBox;
 using RefiningSoul;
 using Ui;
-using ur;
+using SpendingTips;
 
 namespace RefiningSoulTab
 {

@@ -1,5 +1,5 @@
 using System;
-using bc;
+using AbstractModels;
 using GameDefinitions;
 
 namespace Rewards2 {

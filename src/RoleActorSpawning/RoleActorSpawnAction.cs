@@ -1,6 +1,5 @@
 using System;
-using alf;
-using alg;
+using BattleCore;
 using App.Battle;
 using Battle3;
 using Game.Battle.Fighters;

@@ -9,7 +9,7 @@ using ArmyEvents;
 using global::Dependency;
 using Game.Client;
 using Messages;
-using ns;
+using SoulBinding;
 using Social;
 
 namespace SalvationSoulData

@@ -1,12 +1,11 @@
 using global::Controls;
-using amf;
+using App.Events;
 using App;
 using App.Attributes;
-using App.Events;
 using ArmyEvents;
 using Game.Client;
 using Messages;
-using ns;
+using SoulBinding;
 using SalvationSoulData;
 using SoulPages;
 using Ui;

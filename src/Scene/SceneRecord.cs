@@ -6,7 +6,7 @@ namespace Scene
     /// <summary>
     /// The scene id and zone are always sent. Extra is optional and tracked by hasExtra.
     /// </summary>
-    public class SceneRecord : awr.MessageBase
+    public class SceneRecord : App.Protocol.MessageBase
     {
         private int cachedSize; // cached byte size
  

@@ -6,7 +6,7 @@ namespace Scene2
 /// <summary>
 /// Scene entry made of a kind and an id, both encoded as varints. Both fields are always written.
 /// </summary>
-public class SceneInfo : awr.MessageBase
+public class SceneInfo : App.Protocol.MessageBase
 {
 	private int __cachedSize;
 	

@@ -6,7 +6,7 @@ namespace SceneBinding
 /// <summary>
 /// Binding made of a character id, a slot and an optional scene id.
 /// </summary>
-public class SceneBinding : awr.MessageBase
+public class SceneBinding : App.Protocol.MessageBase
 {
 	private int __cachedSize;
 	

@@ -17,9 +17,7 @@ using Actor;
 using Game.Geometry;
 using Logging;
 using Players;
-using alt;
-using alu;
-using api;
+using TaskRuntime;
 
 namespace SceneManagement
 {
@@ -27,7 +25,7 @@ namespace SceneManagement
 	/// Tracks the current scene id, the last dungeon-range id, and the spawners, trigger areas and
 	/// battle fields found in the loaded scene.
 	/// </summary>
-	public class SceneManager : bc.ModelBase
+	public class SceneManager : AbstractModels.ModelBase
 	{
 		public void Initialize()
 		{
@@ -62,7 +60,7 @@ namespace SceneManagement
 		private int m_nextSceneId;
 		private int m_toolLevel;
 		private int m_latestTownSceneId;
-		private amf.EventSubscription m_sceneLoadFinishLoadSceneHandler;
+		private App.Events.EventSubscription m_sceneLoadFinishLoadSceneHandler;
 
 		public void OnSceneEvent(ArmyEvent busevent)
 		{

@@ -3,7 +3,7 @@ namespace SceneProto
     /// <summary>
     /// Message with Id (field 1), sceneId (field 2) and a single nested BattleReport under field 3.
     /// </summary>
-    public class SceneEntry : awr.MessageBase
+    public class SceneEntry : App.Protocol.MessageBase
     {
         private int _cachedSize = 0;
         private int _id = 0;

@@ -7,7 +7,7 @@ namespace Schedules
     /// A session id, a repeated list of AutoBattleSettings messages, and a flags varint. The flags
     /// field is written after the list.
     /// </summary>
-    public class ScheduleList : awr.MessageBase 
+    public class ScheduleList : App.Protocol.MessageBase 
     {
         /// <summary>
         /// Zero marks the size as stale. The field 1 and field 3 tags always make the real size at

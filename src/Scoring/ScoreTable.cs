@@ -10,7 +10,7 @@ namespace Scoring
   /// optional extra. Each field is written as a varint tag (field number shifted left 3, wire type
   /// 0) followed by a varint value.
   /// </summary>
-  public class ScoreTable:awr.MessageBase
+  public class ScoreTable:App.Protocol.MessageBase
   {
 
     /// <summary>

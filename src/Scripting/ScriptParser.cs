@@ -7,7 +7,7 @@ using App.Titles;
 using App.Reflection;
 using App.Bindings.Paths;
 using App.Binding2;
-using agz;
+using App.Converters;
 using global::Dependency;
 using Widgets;
 using DataContextBinding;

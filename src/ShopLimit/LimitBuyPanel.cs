@@ -1,5 +1,5 @@
-using alt;
-using amf;
+using TaskRuntime;
+using App.Events;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,7 +7,6 @@ using UnityEngine;
 using App;
 using App.Bindings2;
 using App.Collections;
-using App.Events;
 using App.Gods;
 using App.Items11;
 using App.Shops;

@@ -1,4 +1,4 @@
-using amf;
+using App.Events;
 using System;
 using System.Collections.Generic;
 using App;
@@ -7,7 +7,6 @@ using App.Collections;
 using App.Config.Units;
 using App.Equipment.Slots;
 using App.Equipment.Templates;
-using App.Events;
 using App.Gods;
 using App.Text2;
 using ArmyEvents;

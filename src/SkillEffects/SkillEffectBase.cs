@@ -16,7 +16,7 @@ namespace SkillEffects
     /// Base for timed skill-phase effects; it keeps a time window and fires decorations whose time
     /// falls inside it.
     /// </summary>
-    public abstract class SkillEffectBase : bc.ModelBase
+    public abstract class SkillEffectBase : AbstractModels.ModelBase
     {
         protected SkillEffectBase()
         {

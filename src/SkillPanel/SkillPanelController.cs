@@ -1,10 +1,9 @@
-using amf;
+using App.Events;
 using App;
 using App.Bindings2;
 using App.Characters5;
 using App.Collections;
 using App.Equipment.Templates;
-using App.Events;
 using App.Events.Groups;
 using App.Events3;
 using App.Items2;

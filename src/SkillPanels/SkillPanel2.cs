@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using global::Controls;
-using aiv;
+using App.Layout;
 using App;
 using App.Attributes;
 using App.Widgets.Radio;

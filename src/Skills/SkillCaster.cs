@@ -4,7 +4,7 @@ using App;
 using App.Assets;
 using global::x.Game;
 using Actor;
-using bc;
+using AbstractModels;
 using Config;
 using Logging;
 using Phases.Base;

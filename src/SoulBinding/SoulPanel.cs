@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using global::Dependency;
 using global::App.Bindings.Sources;
-using bit;
+using App.Protocol;
 using App;
 using App.Bindings2;
 using App.Text2;
@@ -121,7 +121,7 @@ public SoulPanel(PlayerRecord _data,bool flag)
 	if (time<=0) 
 		{
 		SetValue(Talk,Visibility.Hidden);
-		nu.ServantPanel.hasPendingAction=false;
+		SoulBinding.ServantPanel.hasPendingAction=false;
 		}
 	yield return null;
 	}

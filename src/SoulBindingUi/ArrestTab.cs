@@ -4,7 +4,6 @@ using global::Controls;
 using App;
 using App.Attributes;
 using App.Events;
-using amf;
 using Messages;
 using ArmyEvents;
 using Ui;

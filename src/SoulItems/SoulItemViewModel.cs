@@ -4,11 +4,11 @@ using App.Bindings2;
 using App.Items2;
 using App.Text2;
 using global::App.Bindings.Sources;
-using bit;
+using App.Protocol;
 using Client.Utilities;
 using Config;
 using global::Dependency;
-using nu;
+using SoulBinding;
 using UnityEngine;
 using x;
 

@@ -46,7 +46,7 @@ namespace SoulPages
 
         public void Interaction(App.Widgets.Radio.RadioButton btn)
         {
-            this.ShowTab(typeof(nt.InteractionTab));
+            this.ShowTab(typeof(SoulBinding.InteractionTab));
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace SoulPages
                 {
                     this.currentTab = GameGlobals.GetInstance().GetGuiManager().OpenEnslavedSoul();
                 }
-                if (tabType == typeof(nt.InteractionTab))
+                if (tabType == typeof(SoulBinding.InteractionTab))
                 {
                     this.currentTab = GameGlobals.GetInstance().GetGuiManager().OpenInteractionSoul();
                 }

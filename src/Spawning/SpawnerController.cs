@@ -1,6 +1,5 @@
 namespace Spawning
 {
-    using amf;
     using App.Events;
     using SceneManagement;
     using App;

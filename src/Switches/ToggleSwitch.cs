@@ -12,8 +12,7 @@ using Logging;
 using global::App.Bindings.Sources;
 using global::Dependency;
 using global::Controls;
-using aiu;
-using aiv;
+using App.Layout;
 
 namespace Switches
 {

@@ -5,8 +5,7 @@ using Widgets;
 using App.Bindings2;
 using global::App.Bindings.Sources;
 using global::Dependency;
-using aiu;
-using aiv;
+using App.Layout;
 
 namespace TabItems
 {

@@ -11,8 +11,7 @@ using Logging;
 using TabItems;
 using global::App.Bindings.Sources;
 using global::Dependency;
-using aiu;
-using aiv;
+using App.Layout;
 using System.Collections.Generic;
 
 namespace Tabs
@@ -21,7 +20,7 @@ namespace Tabs
     /// Tabbed panel: one header label and one toggle button per TabItem, followed by the pages.
     /// </summary>
     [RegisteredName("TabControl")]
-    class TabPanel : ControlElement, ek.IChildContainer, el.IChildContainer
+    class TabPanel : ControlElement, MarkupContainers.IChildContainer, ElementTree.IChildContainer
     {
         List<UIToggleButton> m_btn;
         List<UILabel> m_header;

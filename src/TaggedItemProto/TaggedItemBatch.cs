@@ -6,7 +6,7 @@ namespace TaggedItemProto
     /// Message with Id (field 1), Total (field 2) and a repeated list of BattleResultRecord entries
     /// (field 3), each length-prefixed.
     /// </summary>
-    public class TaggedItemBatch : awr.MessageBase
+    public class TaggedItemBatch : App.Protocol.MessageBase
     {
         private int _cachedSize = 0;
         private int _id = 0;

@@ -6,7 +6,7 @@ namespace TalismanData {
 /// Holds the latest payload lists; each Apply replaces the list reference with the message's own
 /// list.
 /// </summary>
-public class TalismanPayload: bc.ModelBase {
+public class TalismanPayload: AbstractModels.ModelBase {
 	public List<int> TalismanIds;
 	public List<Protocol.Battle.BattleReport> DetailList;
 	public string Label;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Game.Talismans;
 
 namespace Talismans{
-public class TalismanManager:bc.ModelBase {
+public class TalismanManager:AbstractModels.ModelBase {
 	private Messages.Catalog2.Catalog3 _TalismanDetailResponse;
 	private Dictionary<int,Talisman2> _TalismanInfo;
 	

@@ -2,9 +2,7 @@ namespace TaskRuntime
 {
     using AbstractModels;
     using Logging;
-    using api;
-    using alt;
-    using alu;
+    using TaskRuntime;
     using System.Collections;
 
     /// <summary>

@@ -1,4 +1,4 @@
-using alt;
+using TaskRuntime;
 using System.Collections.Generic;
 using App;
 using App.Localization;
@@ -9,9 +9,9 @@ using Gameplay2;
 using Trial;
 using TrialRecords;
 using Ui;
-using apj;
+using Gui;
 using Controls;
-using ur;
+using SpendingTips;
 
 namespace TenCutPanels
 {

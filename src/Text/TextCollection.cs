@@ -8,7 +8,7 @@ namespace Text
     /// A kind value plus three repeated lists: names on field 2, codes on field 3 and labels on
     /// field 4.
     /// </summary>
-    public class TextCollection : awr.MessageBase
+    public class TextCollection : App.Protocol.MessageBase
     {
         private int cachedSize; // cached byte size
  

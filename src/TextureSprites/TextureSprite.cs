@@ -9,10 +9,8 @@ using UiFactories;
 using UiMarkup;
 using global::App.Bindings.Sources;
 using global::Dependency;
-using alt;
-using api;
-using aiu;
-using aiv;
+using TaskRuntime;
+using App.Layout;
 
 namespace TextureSprites
 {	

@@ -1,9 +1,8 @@
 using UnityEngine;
 using global::Dependency;
 using global::App.Bindings.Sources;
-using ait;
-using aiu;
-using aiv;
+using App.Layout.GridPanel;
+using App.Layout;
 using App.Bindings2;
 using App.Ui.Labels;
 using App.Converters.Enum;

@@ -3,7 +3,7 @@ using Annotations;
 using Ui;
 using global::App.Bindings.Sources;
 using global::Dependency;
-using aiv;
+using App.Layout;
 
 namespace Tooltips
 {	

@@ -75,11 +75,11 @@ namespace Trial
 		private ObservableList<RecordItem> recordItems;
 		private List<Character> opponents;
 		private int remainedBuffCount;
-		private amf.EventSubscription oppInfoSubscription;
-		private amf.EventSubscription battleRecordSubscription;
-		private amf.EventSubscription buffInfoSubscription;
-		private amf.EventSubscription activityInfoSubscription;
-		private amf.EventSubscription recordInfoSubscription;
+		private App.Events.EventSubscription oppInfoSubscription;
+		private App.Events.EventSubscription battleRecordSubscription;
+		private App.Events.EventSubscription buffInfoSubscription;
+		private App.Events.EventSubscription activityInfoSubscription;
+		private App.Events.EventSubscription recordInfoSubscription;
 		public TrialPanel(TenCutPanels.TenCutPanel panel)
 		{
 			// Every list built later in this class takes its text from this localizer.

@@ -358,7 +358,7 @@ namespace Tutorial
             // The guide appears to take a centre-origin point here. Half the screen size is added
             // to x and subtracted from y, with the y axis flipped. For example, on a 1280x720
             // screen with targetPoint (0, 0), the guide sits at (745, 595).
-            GameObject guideBtnObject = CreateGuide(apj.GuiManager.ScreenWidth / 2 + ((int)targetPoint.x) + 105, apj.GuiManager.ScreenHeight / 2 - ((int)targetPoint.y) + 235, 104, 106);
+            GameObject guideBtnObject = CreateGuide(Gui.GuiManager.ScreenWidth / 2 + ((int)targetPoint.x) + 105, Gui.GuiManager.ScreenHeight / 2 - ((int)targetPoint.y) + 235, 104, 106);
             GameObject effectObj = CreateImageTargetArrow(ColorPalette.WhiteColor + text, ((int)targetPoint.x) + 165 - 46, ((int)targetPoint.y) - 277 - 25, 104);
             bool clickDungeon = false;
             DungeonWindow.DungeonWindow dungeonWindow = dungeonWnd as DungeonWindow.DungeonWindow;

@@ -1,4 +1,4 @@
-using amf;
+using App.Events;
 namespace Tutorials
 {
     using System;

@@ -291,7 +291,7 @@ namespace UiFactories
         /// The mask is parented to the UI camera in its own panel at depth 200, so it draws above
         /// panels of lower depth.
         /// </summary>
-        public static UnityEngine.GameObject CreateLessonMask(aiv.ArrangeRect rect)
+        public static UnityEngine.GameObject CreateLessonMask(App.Layout.ArrangeRect rect)
         {
             UnityEngine.GameObject maskRoot = new UnityEngine.GameObject("LessonMask");
             maskRoot.layer = x.Game.Layers.GUI;

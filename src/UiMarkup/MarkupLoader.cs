@@ -28,15 +28,15 @@ using App.Yaml.Sequences;
 using Conditionals;
 using ConstantRefs;
 using Containers;
-using ajn;
+using App.Converters;
 using App.Binding2;
 using Logging;
 using MarkerAttributes;
 using Scripting;
 using Dependency;
 using Widgets;
-using ep;
-using ek;
+using UiMarkup;
+using MarkupContainers;
 
 namespace UiMarkup
 {

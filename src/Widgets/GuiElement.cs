@@ -1,7 +1,6 @@
 namespace Widgets
 {
-    using aiu;
-    using aiv;
+    using App.Layout;
     using global::App.BindingCore;
     using App.Bindings2;
     using App.Binding2;
@@ -11,15 +10,14 @@ namespace Widgets
     using global::App.Bindings.Sources;
     using global::App.Bindings.Computed;
     using global::Dependency;
-    using el;
-    using ep;
+    using ElementTree;
+    using UiMarkup;
     using GuiCore;
     using Panels;
     using System;
     using System.Collections;
     using System.Collections.Generic;
     using UiFactories;
-    using UiMarkup;
     using UnityEngine;
 
     /// <summary>

@@ -47,13 +47,13 @@ namespace WorldBoss {
 		private WorldBossPanel panel;
 		private SubscriptionGroup subscriptions;
 		private int reviveSeconds;
-		private alt.TaskHandle reviveTask;
-		private alt.TaskHandle slideTask;
+		private TaskRuntime.TaskHandle reviveTask;
+		private TaskRuntime.TaskHandle slideTask;
 		private ActorController bossActor;
 		private float rankCanvasX;
 		private bool isInitializing;
-		private alt.TaskHandle startWaitTask;
-		private alt.TaskHandle autoBattleTask;
+		private TaskRuntime.TaskHandle startWaitTask;
+		private TaskRuntime.TaskHandle autoBattleTask;
 		/// <summary>
 		/// Each handler subscribed here is removed only by Dispose, so every panel that is created
 		/// must be disposed.

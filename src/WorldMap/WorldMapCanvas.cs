@@ -1,5 +1,5 @@
 using UnityEngine;
-using aiv;
+using App.Layout;
 using Annotations;
 using App;
 using Canvases;

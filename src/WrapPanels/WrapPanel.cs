@@ -27,9 +27,9 @@ namespace WrapPanels
         /// A zero Width or Height means the size is unset, so the available size is used; the
         /// result is then clamped to the available size.
         /// </summary>
-        public override aiu.LayoutSize MeasureOverride(aiu.LayoutSize availableSize)
+        public override App.Layout.LayoutSize MeasureOverride(App.Layout.LayoutSize availableSize)
         {
-            aiu.LayoutSize result = new aiu.LayoutSize(Width, Height);
+            App.Layout.LayoutSize result = new App.Layout.LayoutSize(Width, Height);
             if (result.Width == 0)
             {
                 result.Width = availableSize.Width;
@@ -54,9 +54,9 @@ namespace WrapPanels
             return result;
         }
 
-        public override void ArrangeOverride(aiv.ArrangeRect finalSize)
+        public override void ArrangeOverride(App.Layout.ArrangeRect finalSize)
         {
-            aiv.ArrangeRect rect = finalSize;
+            App.Layout.ArrangeRect rect = finalSize;
             rect.X = 0;
             rect.Y = 0;
             // Limits the wrap width to the smaller of the offered width and the actual width.

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers, its protocol side: reads the frames that age.SocketClient sends into the
+// Stand-in for the game's servers, its protocol side: reads the frames that App.Net.SocketClient sends into the
 // request's C2S name and fields, and builds the server's packets with the Game assembly's own message classes.
 using System;
 using System.Collections;
@@ -9,12 +9,12 @@ using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using agd;
+using App.Net;
 
 namespace StubServer
 {
     /// <summary>
-    /// One request from the client. Its fields are named after the parameters of the agd.GameMessage builder that
+    /// One request from the client. Its fields are named after the parameters of the App.Net.GameMessage builder that
     /// made it (Create&lt;Name&gt;, xle for the ack, xmg for the reconnect): the body holds them as fields 1, 2, 3...
     /// </summary>
     internal sealed class Request
@@ -55,7 +55,7 @@ namespace StubServer
             byte[] content = new byte[frame.Length - 3];
             Array.Copy(frame, 3, content, 0, content.Length);
             if (type != (int)GameMessage.PacketTypeC2S.Login && type != (int)GameMessage.PacketTypeC2S.Reconnect)
-                content = age.SocketClient.PayloadCipher(content);
+                content = App.Net.SocketClient.PayloadCipher(content);
             if ((frame[2] & 1) != 0)
             {
                 using (ZLibStream inflate = new ZLibStream(new MemoryStream(content), CompressionMode.Decompress))

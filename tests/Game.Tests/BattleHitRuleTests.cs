@@ -1,5 +1,4 @@
-using alf;
-using alg;
+using BattleCore;
 using Xunit;
 
 namespace Game.Tests
@@ -48,14 +47,14 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => caster.IsModelReady() && target.IsModelReady() && other.IsModelReady(), 120), "the models did not load");
                 var action = new BattleActorData { targets = new[] { 502 }, damage = new[] { -300 }, state = new int[1],
                     statesHasDamage = new x.Game.BattleActorState[1], energy = 250, skillId = 15001 };
-                App.Events.EventBus.Broadcast(Messages.MessageKeys.BattleHit, new alo.HitMessage { attacker = caster, target = target, userData = action, delay = 0.5f });
+                App.Events.EventBus.Broadcast(Messages.MessageKeys.BattleHit, new BattleCore.HitMessage { attacker = caster, target = target, userData = action, delay = 0.5f });
                 Assert.Equal(850, target.GetBattleData().Unit.Hp);
                 Assert.Equal("damaged 502 -150;", heard.Log);
-                App.Events.EventBus.Broadcast(Messages.MessageKeys.BattleHit, new alo.HitMessage { attacker = caster, target = target, userData = action, delay = 0.5f, isLastHit = true });
+                App.Events.EventBus.Broadcast(Messages.MessageKeys.BattleHit, new BattleCore.HitMessage { attacker = caster, target = target, userData = action, delay = 0.5f, isLastHit = true });
                 Assert.Equal(700, target.GetBattleData().Unit.Hp);
                 Assert.Equal(250, caster.GetBattleData().Unit.Energy);
                 Assert.Equal("damaged 502 -150;energy 501;damaged 502 -150;", heard.Log);
-                App.Events.EventBus.Broadcast(Messages.MessageKeys.BattleHit, new alo.HitMessage { attacker = caster, target = other, userData = action, delay = 1f, isLastHit = true });
+                App.Events.EventBus.Broadcast(Messages.MessageKeys.BattleHit, new BattleCore.HitMessage { attacker = caster, target = other, userData = action, delay = 1f, isLastHit = true });
                 Assert.Equal(1000, other.GetBattleData().Unit.Hp);
                 controller.Stop(null);
             }

@@ -58,7 +58,7 @@ namespace Game.Tests
                     Fighter(3, 2, 3, 110001, 800, 2, 100, 15191)));
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open(Round) != null, 300), "the battle window did not open");
                 Ui.BaseWindow window = GameBoot.Open(Round);
-                Assert.Single((System.Collections.IEnumerable)((xr.BattleRoundViewModel)window.DataContext).GetValue(xr.BattleRoundViewModel.SkillsProperty));
+                Assert.Single((System.Collections.IEnumerable)((BattleUi.BattleRoundViewModel)window.DataContext).GetValue(BattleUi.BattleRoundViewModel.SkillsProperty));
                 string shown = null;
                 Vector3 popped = Vector3.one;
                 Assert.True(GameBoot.RunUntil(() =>

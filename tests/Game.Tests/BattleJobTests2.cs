@@ -79,7 +79,7 @@ namespace Game.Tests
                 GameBoot.Frames(20);
                 Assert.EndsWith("Sweep", GameBoot.Text("Skills/Items/StackPanel/Button/text", window));
                 boot.Click("Skills/Items/StackPanel/Button/Btn", window);
-                System.Collections.Generic.List<Game.Positions.Position3> casts = ((xr.BattleRoundViewModel)window.DataContext).Context.GetContext().Events;
+                System.Collections.Generic.List<Game.Positions.Position3> casts = ((BattleUi.BattleRoundViewModel)window.DataContext).Context.GetContext().Events;
                 Assert.True(GameBoot.RunUntil(() => boot.Sent().Any(s => s.StartsWith("EventsRequest first=1 ")), 900), "no result was sent");
                 Assert.Equal(2, Assert.Single(casts).GetYCoord());
             }

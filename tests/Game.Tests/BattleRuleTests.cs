@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using alf;
-using alg;
+using BattleCore;
 using App.Battle;
 using Game.Squads;
 using Messages2;

@@ -241,7 +241,7 @@ namespace Game.Tests
                     Assert.False(File.Exists(Path.Combine(persistent, "bundles", "Comm", "CreatePlayer", "ming.txt.downloaded")));
                     Assert.Equal("星,辰,川,岳,松,竹", App.Assets.ResourceManager.GetInstance().LoadObject("Comm/CreatePlayer/ming", typeof(TextAsset)) is TextAsset names ? names.text : null);
 
-                    alt.TaskHandle again = App.Assets.ResourceManager.GetInstance().CheckForUpdates();
+                    TaskRuntime.TaskHandle again = App.Assets.ResourceManager.GetInstance().CheckForUpdates();
                     Assert.True(GameBoot.RunUntil(() => again.IsComplete(), 300));
                     Assert.Equal(true, again.Target());
                     Assert.Contains("all bundles ok, do not need download!", log.Text);
@@ -328,7 +328,7 @@ namespace Game.Tests
                 Assert.Equal(1f, last);
                 Assert.Equal(content, File.ReadAllBytes(Path.Combine(dir, "steps")));
 
-                Assert.Throws<ArgumentException>(() => new ah.LzmaDecoder().SetDecoderProperties(new byte[] { 225, 0, 0, 1, 0 }));
+                Assert.Throws<ArgumentException>(() => new Compression.LzmaDecoder().SetDecoderProperties(new byte[] { 225, 0, 0, 1, 0 }));
             }
             finally
             {

@@ -550,7 +550,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 OpenSoul(boot, "{height: 1, depth: -1, items: [{uid: 30001, name: Ling, lv: 10, strength: 0, agility: 0, wisdom: 0, vitality: 1, luck: 1}]}");
-                Ui.BaseWindow interaction = SoulTab(boot, "Interaction", "nt.InteractionTab");
+                Ui.BaseWindow interaction = SoulTab(boot, "Interaction", "SoulBinding.InteractionTab");
                 Assert.EndsWith("Ling", Text("Servants/Items/StackPanel/SoulName", interaction));
                 boot.ClearSent();
                 boot.Click("Lash/Btn", interaction);

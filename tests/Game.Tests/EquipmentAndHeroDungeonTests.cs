@@ -13,7 +13,7 @@ namespace Game.Tests
             using (GameBoot boot = new GameBoot())
             {
                 int changes = 0;
-                amf.EventSubscription subscription = App.Events.EventBus.Subscribe(Messages.MessageKeys.EquipChange);
+                App.Events.EventSubscription subscription = App.Events.EventBus.Subscribe(Messages.MessageKeys.EquipChange);
                 subscription.Handler = e => changes++;
                 try
                 {

@@ -183,7 +183,7 @@ namespace Game.Tests
         /// <summary>
         /// A server packet: the server stand-in builds the message class of the type from the fields (a YAML mapping, as in
         /// its scripts), writes it with the class's own writer, frames it and sends it on the program's socket, whose
-        /// receive loop decodes it (agd.GameMessage.xlb) and NetManager dispatches it; returns a few frames after the
+        /// receive loop decodes it (App.Net.GameMessage.xlb) and NetManager dispatches it; returns a few frames after the
         /// program read it.
         /// </summary>
         public void Receive(int type, string yamlFields = null)
@@ -227,11 +227,11 @@ namespace Game.Tests
                 Frames(1);
                 System.Threading.Thread.Sleep(5);
                 int now = Server.Log.Count;
-                bool read = Server.BytesRead - serverReadMark >= age.SocketClient.TotalSendBytes - clientSentMark || clock.Elapsed.TotalSeconds > 10;
+                bool read = Server.BytesRead - serverReadMark >= App.Net.SocketClient.TotalSendBytes - clientSentMark || clock.Elapsed.TotalSeconds > 10;
                 quiet = now == count && read ? quiet + 1 : 0;
                 count = now;
             }
-            clientSentMark = age.SocketClient.TotalSendBytes;
+            clientSentMark = App.Net.SocketClient.TotalSendBytes;
             serverReadMark = Server.BytesRead;
             List<string> sent = new List<string>();
             IReadOnlyList<string> log = Server.Log;

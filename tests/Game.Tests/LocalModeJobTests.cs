@@ -42,7 +42,7 @@ namespace Game.Tests
                 boot.ClearSent();
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") != null, 600), "UIBattleRound did not open");
                 Ui.BaseWindow round = GameBoot.Open("BattleUi.BattleRoundPanel");
-                global::Battle.BattleController battle = ((xr.BattleRoundViewModel)round.DataContext).Context;
+                global::Battle.BattleController battle = ((BattleUi.BattleRoundViewModel)round.DataContext).Context;
                 Assert.Equal(x.Game.BattleType.LocalMode, battle.BattleContext.Type);
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("BattleUi.BattleRoundPanel") == null, 900), "the battle did not end");
                 Assert.True(battle.IsRoutineFinished);

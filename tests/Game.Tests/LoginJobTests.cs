@@ -252,7 +252,7 @@ namespace Game.Tests
                         PlayerLoop.RunFrame(1f / 30f);
                     }
                     finally { AppDomain.CurrentDomain.FirstChanceException -= seen; }
-                    Assert.True(PlayerInput.IsOpen(button[2]) || stacks.ToString().Contains("apj.GuiManager." + button[1] + "("), button[0] + " did not reach " + button[1]);
+                    Assert.True(PlayerInput.IsOpen(button[2]) || stacks.ToString().Contains("Gui.GuiManager." + button[1] + "("), button[0] + " did not reach " + button[1]);
                 }
             }
         }

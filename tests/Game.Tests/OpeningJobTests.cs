@@ -108,12 +108,12 @@ namespace Game.Tests
             Assert.True(GameBoot.RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(x.NGUI.MonoBehavior.GuideArrow)).Length > 0, 120), "no arrow");
             // Paused: no skill hits while the arrow waits; the tap lets them come again.
             int hits = 0;
-            amf.EventSubscription subscription = App.Events.EventBus.Subscribe(Messages.MessageKeys.BattleHit);
+            App.Events.EventSubscription subscription = App.Events.EventBus.Subscribe(Messages.MessageKeys.BattleHit);
             subscription.Handler = e => hits++;
             GameBoot.Frames(150);
             Assert.Equal(0, hits);
             Ui.BaseWindow battle = GameBoot.Open("BattleUi.BattleRoundPanel");
-            int row = ((System.Collections.IEnumerable)((xr.BattleRoundViewModel)battle.DataContext).GetValue(xr.BattleRoundViewModel.SkillsProperty))
+            int row = ((System.Collections.IEnumerable)((BattleUi.BattleRoundViewModel)battle.DataContext).GetValue(BattleUi.BattleRoundViewModel.SkillsProperty))
                 .Cast<BattleViews.BattleActorView>().ToList().FindIndex(v => v.Actor.Id == fighter);
             GameObject button = GameBoot.Find("Skills", battle).GetComponentsInChildren<Transform>().Where(t => t.name == "Button").ElementAt(row).gameObject;
             UICamera.Notify(button.transform.Find("Btn").gameObject, "OnClick", null);

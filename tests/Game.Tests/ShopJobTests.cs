@@ -377,7 +377,7 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => boot.Sent().Count > 0, 60), "the second purchase was not sent");
                 Assert.Equal(new[] { "PairRequestL stateId=0 first=6011 second=2" }, boot.Sent());
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("YuanBao", hud).GetComponentInChildren<UILabel>().text.EndsWith("60"), 60), "the HUD's RMB did not change");
-                Assert.True(GameBoot.Globals.GetLocalPlayerState().Social.IsPending(ur.ActivityConfig.ConfirmType, 0), "the reminder was switched off");
+                Assert.True(GameBoot.Globals.GetLocalPlayerState().Social.IsPending(SpendingTips.ActivityConfig.ConfirmType, 0), "the reminder was switched off");
             }
         }
     

@@ -17,7 +17,7 @@ namespace Activity.Rewards
 	/// </summary>
 	public class ActivityRewardTracker
 	{
-		public dy.ArenaStanding Rank;
+		public Arena.ArenaStanding Rank;
 		public List<ScoreRecord> Rewards;
 		public List<BattleResultRecord> Items;
 		public List<UnitRecord> States;
@@ -28,7 +28,7 @@ namespace Activity.Rewards
 		/// </summary>
 		public void ApplyRank(Ranking3 ranking)
 		{
-			this.Rank = new dy.ArenaStanding(ranking.rank, ranking.Points, ranking.Entries);
+			this.Rank = new Arena.ArenaStanding(ranking.rank, ranking.Points, ranking.Entries);
 			if (this.GetRemaining() > 0)
 			{
 				GameGlobals.GetInstance().GetLocalPlayerState().PendingDebtNotice = true;

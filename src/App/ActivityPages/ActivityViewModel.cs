@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using amf;
+using App.Events;
 using App.ActivityPanel;
 using App.Bindings2;
 using App.Config.Functions;
-using App.Events;
 using App.PageItems;
 using global::App.Bindings.Sources;
 using ArmyEvents;

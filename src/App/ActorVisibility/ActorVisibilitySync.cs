@@ -12,7 +12,7 @@ namespace App.ActorVisibility
     /// </summary>
     class ActorVisibilitySync : BattleManager.BattleHandler
     {
-        public ActorVisibilitySync(alg.BattleContext context): base(context)
+        public ActorVisibilitySync(BattleCore.BattleContext context): base(context)
         {
 
         }

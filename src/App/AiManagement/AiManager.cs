@@ -8,7 +8,6 @@ using Actor;
 using App.ActorAi;
 using ArmyEvents;
 using Models.Stage;
-using amf;
 
 namespace App.AiManagement
 {

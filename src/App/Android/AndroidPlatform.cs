@@ -4,7 +4,7 @@ using System;
 //android平台入口
 namespace App.Android
 {
-    class AndroidPlatform : agf.PlatformBase
+    class AndroidPlatform : Client.Platform.PlatformBase
     {
         private AndroidJavaObject platformAgent = null;
 
@@ -42,8 +42,8 @@ namespace App.Android
 
                     // GuiManager gets the reduced size directly so GUI layout matches the new
                     // resolution.
-                    apj.GuiManager.ScreenWidth = w;
-                    apj.GuiManager.ScreenHeight = h;
+                    Gui.GuiManager.ScreenWidth = w;
+                    Gui.GuiManager.ScreenHeight = h;
                     Debug.Log("~~~~~~~~~~screen scale: " + scale);
                 }
             }

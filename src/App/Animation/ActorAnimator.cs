@@ -9,7 +9,7 @@ namespace App.Animation
     /// <summary>
     /// 动作数据
     /// </summary>
-    public class ActorAnimator : bc.ModelBase
+    public class ActorAnimator : AbstractModels.ModelBase
     {
         /// <summary>
         /// Picks which clip lists replace the default idle and move clips.

@@ -10,12 +10,10 @@ using UnityEngine;
 using ICSharpCode.SharpZipLib.Zip;
 
 using ICSharpCode.SharpZipLib.Checksum;
-using ah;
-using alt;
-using alu;
-using api;
-using apj;
-using bc;
+using Compression;
+using TaskRuntime;
+using Gui;
+using AbstractModels;
 using global::Gif;
 using Logging;
 using Handles;

@@ -6,7 +6,7 @@ namespace App.Bag
 	/// Message holding a title and a repeated list of Label2 items, written as field 1 (string) and
 	/// field 2 (length-prefixed nested messages).
 	/// </summary>
-	public class Inventory3 : awr.MessageBase
+	public class Inventory3 : App.Protocol.MessageBase
 	{
 		private int __cachedSize = 0;
 		private string title_ = default(string);

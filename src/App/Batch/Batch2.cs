@@ -4,7 +4,7 @@ namespace App.Batch
   /// Message with a varint number (field 1), length-prefixed EquipSlot2 items (field 2) and an
   /// optional varint revision (field 3).
   /// </summary>
-  public class Batch2 : awr.MessageBase
+  public class Batch2 : App.Protocol.MessageBase
   {
     /// <summary>
     /// Zero means recompute. Every mutator here resets it, but edits inside an EquipSlot2 do not.

@@ -2,16 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using alf;
-using alg;
-using ali;
-using alm;
-using alr;
-using alt;
-using amf;
-using alb;
-using alc;
-using api;
+using BattleCore;
+using Game.Battle.Buffs;
+using TaskRuntime;
+using App.Events;
+using BattleFlow;
 using global::App.Utilities;
 using App.ActorVisibility;
 using App.Battle.Listeners;
@@ -1765,12 +1760,12 @@ namespace App.Battle
             return a;
         }
 
-        private static alh.ActionResult[] BmGetSkillUsed(Round a)
+        private static BattleCore.ActionResult[] BmGetSkillUsed(Round a)
         {
-            var list = new List<alh.ActionResult>();
+            var list = new List<BattleCore.ActionResult>();
             foreach (Formation3 i in a.GetModifiers())
             {
-                var item = new alh.ActionResult()
+                var item = new BattleCore.ActionResult()
                 {
                     skillId = i.GetDepth(),
                     skillUseType = i.GetOffset(),
@@ -2152,10 +2147,10 @@ namespace App.Battle
                         skill.processParamBuffs[i] = EffectsToValues(group.Ends);
                     }
                 }
-                skill.skillUsed = new alh.ActionResult[battleAction.Results.Count];
+                skill.skillUsed = new BattleCore.ActionResult[battleAction.Results.Count];
                 for (int h = 0; h < battleAction.Results.Count; h++)
                 {
-                    skill.skillUsed[h] = new alh.ActionResult();
+                    skill.skillUsed[h] = new BattleCore.ActionResult();
                     skill.skillUsed[h].skillId = battleAction.Results[h].ActorId;
                     skill.skillUsed[h].skillUseType = battleAction.Results[h].TargetId;
                     skill.skillUsed[h].skillUsed = battleAction.Results[h].Amount;

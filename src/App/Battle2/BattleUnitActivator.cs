@@ -1,5 +1,4 @@
-using alf;
-using alg;
+using BattleCore;
 using App.Battle;
 using Battle3;
 using Game.Battle.Fighters;

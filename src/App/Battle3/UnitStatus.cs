@@ -7,7 +7,7 @@ namespace App.Battle3
 	/// Battle unit state filled from server reports; hit points, max hit points and inspire are
 	/// read through getters only.
 	/// </summary>
-	public class UnitStatus:bc.ModelBase
+	public class UnitStatus:AbstractModels.ModelBase
 	{
 		public Game.Geometry.Point2D          Avatar;
 		private int    __hp;

@@ -156,32 +156,32 @@ namespace App.Battle4
             set { PlayerPrefs.SetInt("xml/opening_viewed", value); }
         }
 
-        public alt.TaskHandle LoadPveRecord(string battlename)
+        public TaskRuntime.TaskHandle LoadPveRecord(string battlename)
         {
-            return api.TaskManager.Instance().StartCoroutine(_downloadPveRecord(battlename), 0u);
+            return TaskRuntime.TaskManager.Instance().StartCoroutine(_downloadPveRecord(battlename), 0u);
         }
 
-        public alt.TaskHandle LoadPvpRecord(string battlename)
+        public TaskRuntime.TaskHandle LoadPvpRecord(string battlename)
         {
-            return api.TaskManager.Instance().StartCoroutine(_downloadPvPRecord(battlename), 0u);
+            return TaskRuntime.TaskManager.Instance().StartCoroutine(_downloadPvPRecord(battlename), 0u);
         }
 
-        public alt.TaskHandle LoadBattleRecord(string battlename)
+        public TaskRuntime.TaskHandle LoadBattleRecord(string battlename)
         {
-            return api.TaskManager.Instance().StartCoroutine(_downloadBattleRecord(battlename), 0u);
+            return TaskRuntime.TaskManager.Instance().StartCoroutine(_downloadBattleRecord(battlename), 0u);
         }
 
-        public alt.TaskHandle LoadArmyRecord(string battlename, App.Wire.Header.Header2 armyData, int round = -1)
+        public TaskRuntime.TaskHandle LoadArmyRecord(string battlename, App.Wire.Header.Header2 armyData, int round = -1)
         {
 
             // A single record goes through the list path so that one and many records share the
             // same download code.
-            return api.TaskManager.Instance().StartCoroutine(_downloadArmyPvPRecord(new List<string>() { battlename } , armyData, round), 0u);
+            return TaskRuntime.TaskManager.Instance().StartCoroutine(_downloadArmyPvPRecord(new List<string>() { battlename } , armyData, round), 0u);
         }
 
-        public alt.TaskHandle LoadArmyRecords(List<string> battlenames, App.Wire.Header.Header2 armyData)
+        public TaskRuntime.TaskHandle LoadArmyRecords(List<string> battlenames, App.Wire.Header.Header2 armyData)
         {
-            return api.TaskManager.Instance().StartCoroutine(_downloadArmyPvPRecord(battlenames, armyData, -1), 0u);
+            return TaskRuntime.TaskManager.Instance().StartCoroutine(_downloadArmyPvPRecord(battlenames, armyData, -1), 0u);
         }
 
 
@@ -231,7 +231,7 @@ namespace App.Battle4
             var record = new global::Protocol.Battle.BattleReport();
             record.Deserialize(www.bytes);
 
-            alg.BattleContext info = App.Battle.BattleManager.FromBattleRecord(record);
+            BattleCore.BattleContext info = App.Battle.BattleManager.FromBattleRecord(record);
 
             info.BattleType = x.Game.BattleType.PveRecord;
 
@@ -239,7 +239,7 @@ namespace App.Battle4
             // carry into it.
             App.GameGlobals.Instance().GetActorManager().MainPlayer.ResetState();
 
-            alt.TaskHandle request = App.GameGlobals.Instance().GetBattleManager().RunBattle(info);
+            TaskRuntime.TaskHandle request = App.GameGlobals.Instance().GetBattleManager().RunBattle(info);
 
             while (!request.IsDone())
                 yield return null;
@@ -247,9 +247,9 @@ namespace App.Battle4
             yield break;
         }
 
-        public alt.TaskHandle StartTenCutBattle(App.NamedGroups.NamedGroup group, bool call = true)
+        public TaskRuntime.TaskHandle StartTenCutBattle(App.NamedGroups.NamedGroup group, bool call = true)
         {
-            alr.BattleConfig request = new alr.BattleConfig();
+            BattleCore.BattleConfig request = new BattleCore.BattleConfig();
             request.battleType = BattleType.TenCut;
 
             request.reports.AddRange(group.GetLabels());
@@ -291,13 +291,13 @@ namespace App.Battle4
                 index++; 
             }
 
-            alr.BattleConfig request = new alr.BattleConfig();
+            BattleCore.BattleConfig request = new BattleCore.BattleConfig();
             request.reports.AddRange(infos);
             request.battleType = BattleType.ArmyPVP;
             request.userData = armyData;
             // -1 is the default when no round is chosen.
             request.stageId = round;
-            alt.TaskHandle view = App.GameGlobals.Instance().GetBattleManager().StartBattleTask(request);
+            TaskRuntime.TaskHandle view = App.GameGlobals.Instance().GetBattleManager().StartBattleTask(request);
 
             while (!view.IsDone())
                 yield return null;
@@ -331,13 +331,13 @@ namespace App.Battle4
                 App.GameGlobals.Instance().GetUiManager().SetData("pvP:battleRecord", record.GetTarget());
             }
 
-            alg.BattleContext info = App.Battle.BattleManager.FromBattleRecord(record.GetTarget());
+            BattleCore.BattleContext info = App.Battle.BattleManager.FromBattleRecord(record.GetTarget());
 
             info.BattleType = x.Game.BattleType.PVP;
 
             App.GameGlobals.Instance().GetActorManager().MainPlayer.ResetState();
 
-            alt.TaskHandle request = App.GameGlobals.Instance().GetBattleManager().RunBattle(info);
+            TaskRuntime.TaskHandle request = App.GameGlobals.Instance().GetBattleManager().RunBattle(info);
 
             while (!request.IsDone())
                 yield return null;
@@ -365,7 +365,7 @@ namespace App.Battle4
             var record = new App.NamedGroups.NamedGroup();
             record.Deserialize(www.bytes);
 
-            alt.TaskHandle request = StartTenCutBattle(record, true);
+            TaskRuntime.TaskHandle request = StartTenCutBattle(record, true);
 
             while (!request.IsDone())
                 yield return null;

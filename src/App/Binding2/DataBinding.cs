@@ -11,7 +11,7 @@ namespace App.Binding2
 
 		private App.Bindings.Paths.BindingPath path;
 
-		private agz.ValueConverter converter;
+		private App.Converters.ValueConverter converter;
 
 		private object sourceValue;
 
@@ -39,7 +39,7 @@ namespace App.Binding2
 			}
 		}
 
-		public agz.ValueConverter Converter
+		public App.Converters.ValueConverter Converter
 		{
 			get
 			{

@@ -2,11 +2,11 @@ using System;
 
 namespace App.BindingCore
 {
-	public abstract class BindingEntry : bc.ModelBase
+	public abstract class BindingEntry : AbstractModels.ModelBase
 	{
 		public abstract object GetValue();
 
-		public abstract agz.ValueConverter GetConverter();
+		public abstract App.Converters.ValueConverter GetConverter();
 
 		public abstract object GetConverterParameter();
 

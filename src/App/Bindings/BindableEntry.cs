@@ -1,5 +1,5 @@
 using App.Bindings2;
-using bc;
+using AbstractModels;
 
 namespace App.Bindings
 {

@@ -6,7 +6,7 @@ namespace App.Bindings3
 	 /// <summary>
 	 /// Message with a slot and a length-prefixed battle report as field 2.
 	 /// </summary>
-	 public class Binding:awr.MessageBase
+	 public class Binding:App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

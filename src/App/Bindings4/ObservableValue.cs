@@ -1,4 +1,4 @@
-using agz;
+using App.Converters;
 using App.Binding2;
 using App.BindingCore;
 using App.Bindings.Paths;

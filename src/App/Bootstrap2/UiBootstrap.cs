@@ -1,7 +1,7 @@
 using TemplateRegistries;
 using App.Events;
-using api;
-using apj;
+using TaskRuntime;
+using Gui;
 using App.Assets;
 using UnityEngine;
 using x.Game;

@@ -5,7 +5,7 @@ namespace App.Bundle
   /// optional varint revision (field 3). Items use ByteSize, WriteTo and MergeFrom rather than
   /// CalculateSize, Serialize and Deserialize.
   /// </summary>
-  public class Bundle2 : awr.MessageBase
+  public class Bundle2 : App.Protocol.MessageBase
   {
     /// <summary>
     /// Zero means recompute. Mutators reset it, but changes inside a held Loadout2 do not.

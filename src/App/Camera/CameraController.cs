@@ -20,7 +20,7 @@ namespace App.Camera
         /// Unsubscribe from its finalizer, so a dropped reference would eventually remove the
         /// scene-loaded handler.
         /// </summary>
-        private amf.EventSubscription m_SceneLoadedSubscriber;
+        private App.Events.EventSubscription m_SceneLoadedSubscriber;
         private UnityEngine.Camera m_MainCamera;
         private CameraConfig m_CamConfig;
         private Transform m_SafeCameraTransform;
@@ -509,7 +509,7 @@ namespace App.Camera
         /// Goes through the global camera controller rather than this instance, so the clip is
         /// applied to whichever controller GameGlobals holds.
         /// </summary>
-        public alt.TaskHandle LoadTask(string res)
+        public TaskRuntime.TaskHandle LoadTask(string res)
         {
             return GameGlobals.GetInstance().TaskManager.StartCoroutine(GameGlobals.GetInstance().GetCameraController().LoadAnimationRoutine(res), TaskStageType.TST_LOAD_ANIMATION);
         }
@@ -602,7 +602,7 @@ namespace App.Camera
         {
             // Clips are loaded from the Comm/CameraAnimation/ folder by name. The routine polls
             // each frame until the load finishes.
-            alt.TaskHandle task = GameGlobals.GetInstance().GetResourceManager().LoadAssetAsync<AnimationClip>("Comm/CameraAnimation/" + name);
+            TaskRuntime.TaskHandle task = GameGlobals.GetInstance().GetResourceManager().LoadAssetAsync<AnimationClip>("Comm/CameraAnimation/" + name);
             if (task == null)
             {
                 Debug.LogError("ITask is null");

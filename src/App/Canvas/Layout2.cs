@@ -7,7 +7,7 @@ namespace App.Canvas
 	/// Message with width and height always written, a repeated list of length-prefixed Requirement
 	/// entries, and an optional level that is only written once it has been set or read.
 	/// </summary>
-	public class Layout2 : awr.MessageBase
+	public class Layout2 : App.Protocol.MessageBase
 	{
 		private int cachedSize = 0;
 		private int width = 0;

@@ -1,9 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
-using aiu;
-using ait;
-using aiv;
-using alt;
+using App.Layout;
+using App.Layout.GridPanel;
+using TaskRuntime;
 using Annotations;
 using global::App.VectorTweening;
 using App.Bindings2;

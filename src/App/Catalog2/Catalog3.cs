@@ -4,7 +4,7 @@ namespace App.Catalog2
   /// Message with varint version (field 1), varint channel (field 2) and length-prefixed
   /// PlayerProfile2 entries (field 3). Both scalars are always written.
   /// </summary>
-  public class Catalog3 : awr.MessageBase
+  public class Catalog3 : App.Protocol.MessageBase
   {
     /// <summary>
     /// Zero means stale. Setters and list mutators reset it, but edits inside a held profile do

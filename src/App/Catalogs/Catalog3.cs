@@ -1,6 +1,6 @@
 namespace App.Catalogs
 {
-    using awr;
+    using App.Protocol;
     using App.Ranges2;
     using Encoding;
     using System.Collections.Generic;

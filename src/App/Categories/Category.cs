@@ -5,7 +5,7 @@ namespace App.Categories
 	/// Message with two varint fields, Category2 (field 1) and num (field 2), then a Description
 	/// string (field 3).
 	/// </summary>
-	public class Category : awr.MessageBase
+	public class Category : App.Protocol.MessageBase
 	{
 		private int __cachedSize = 0;
 		private int category2_ = default(int);

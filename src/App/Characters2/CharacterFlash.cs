@@ -1,8 +1,7 @@
 using App;
 using global::App.ColorTweening;
 using UnityEngine;
-using api;
-using alt;
+using TaskRuntime;
 using global::x.Game;
 using global::x.Game.MonoBehavior;
 using System.Collections;
@@ -10,7 +9,7 @@ using System.Collections.Generic;
 
 namespace App.Characters2
 {
-    public class CharacterFlash : bc.ModelBase
+    public class CharacterFlash : AbstractModels.ModelBase
     {
         enum FlashState
         {
@@ -36,7 +35,7 @@ namespace App.Characters2
         public CharacterFlash(Actor.ActorController owner)
         {
             actor = owner;
-            owner.ModelChanged += new akr.ModelChangedHandler(OnModelChanged);
+            owner.ModelChanged += new Actor.ModelChangedHandler(OnModelChanged);
             flashState = FlashState.None;
             // Index 0 is the fade mask and indices 1 and 2 are the masks for the two change
             // routines; this order must match the resource.
@@ -44,7 +43,7 @@ namespace App.Characters2
             fadeMask = reference.m_object[0] as Texture2D;
             changeMaskA = reference.m_object[1] as Texture2D;
             changeMaskB = reference.m_object[2] as Texture2D;
-            actor.Destroyed += new aks.ActorDestroyedHandler(OnDestroyed);
+            actor.Destroyed += new Actor.ActorDestroyedHandler(OnDestroyed);
         }
         /// <summary>
         /// Every started routine is stopped on destruction so that none of them keeps writing to

@@ -5,7 +5,7 @@ namespace App.Characters4
 	/// Message with a name string (field 1) and three varint fields: level, health and experience
 	/// (fields 2 to 4).
 	/// </summary>
-	public class Character : awr.MessageBase
+	public class Character : App.Protocol.MessageBase
 	{
 		private int __cachedSize = 0;
 		private string name_ = default(string);

@@ -1,6 +1,5 @@
 using App.Events3;
-using aqo;
-using aqp;
+using App.Collections;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -6,7 +6,7 @@ namespace App.ColorTweening
 	/// Four channel tweens sharing one curve and duration. Back, Elastic and Spring curves can push
 	/// channels outside 0..1.
 	/// </summary>
-	public class EasingTween : bc.ModelBase
+	public class EasingTween : AbstractModels.ModelBase
 	{
 		private App.Tweening.EaseTween redTween;
 

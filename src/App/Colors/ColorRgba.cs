@@ -7,7 +7,7 @@ namespace App.Colors
     /// Four colour channels as fields 1 to 4, always written. Each is a full int, and no range is
     /// enforced here.
     /// </summary>
-    public class ColorRgba : awr.MessageBase
+    public class ColorRgba : App.Protocol.MessageBase
     {
         /// <summary>
         /// Cached encoded size. Zero means recompute. Each setter sets it back to zero.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
-using aiv;
-using alt;
+using App.Layout;
+using TaskRuntime;
 using Annotations;
 using App.Bindings2;
 using App.Converters.Enum;

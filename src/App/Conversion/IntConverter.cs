@@ -2,7 +2,7 @@ using System;
 
 namespace App.Conversion
 {
-	public class IntConverter : agz.ValueConverter
+	public class IntConverter : App.Converters.ValueConverter
 	{
 		/// <summary>
 		/// Handles an int target only. An int is passed through, a string is parsed, and unparsable

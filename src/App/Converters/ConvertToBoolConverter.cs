@@ -1,5 +1,5 @@
 using System;
-using agz;
+using App.Converters;
 using App.Attributes;
 using Visibility = App2.GuiCore.Visibility;
 

@@ -10,7 +10,7 @@ namespace App.DailyReset
     /// <summary>
     /// Days roll over at 02:00 server time rather than at midnight.
     /// </summary>
-    public class DailyResetChecker : bc.ModelBase
+    public class DailyResetChecker : AbstractModels.ModelBase
     {
 
         private const int ResetHourOffset = -2;

@@ -13,7 +13,7 @@ namespace App.DataTables
         public void LoadFromBytes(byte[] bytes)
         {
             MemoryStream stream = new MemoryStream(bytes);
-            BinaryReader binaryReader = new apt.PackedDataReader(stream);
+            BinaryReader binaryReader = new App.IO.PackedDataReader(stream);
             string header = binaryReader.ReadString();
             int count = binaryReader.ReadInt32();
             List<T> items = new List<T>();

@@ -7,7 +7,7 @@ namespace App.Dimensions
 	 /// Message with two required ints and an optional depth. The byte written before each value is
 	 /// a tag: field number shifted left three bits, low bits holding the wire type.
 	 /// </summary>
-	 public class Dimensions3:awr.MessageBase
+	 public class Dimensions3:App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

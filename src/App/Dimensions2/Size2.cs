@@ -1,6 +1,6 @@
 namespace App.Dimensions2
 {
-    using awr;
+    using App.Protocol;
     using Encoding;
     using System.IO;
 

@@ -91,7 +91,7 @@ namespace App.Dungeons
 
 		private DungeonRaidsPanel panel;
 
-		private alt.TaskHandle countdownTask;
+		private TaskRuntime.TaskHandle countdownTask;
 
 		public int PageSize;
 
@@ -383,7 +383,7 @@ namespace App.Dungeons
 				if (quickSweepFlag == 1)
 				{
 					this.SetButtonsEnabled(false);
-					apj.GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
+					Gui.GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
 					string msg = GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("kuaisutanxian-viptishi", new object[]
 					{
 						"num",
@@ -428,7 +428,7 @@ namespace App.Dungeons
 			this.SetValue(DungeonSweepViewModel.TimeTextProperty, GameGlobals.GetInstance().GetCurrentUserData().Localize("fubensaodang-tanxianzhong"));
 			// This handler is added on every open and never removed, so reopening adds it once
 			// more. Repeated calls have no further effect because they only set a flag.
-			this.sweepRecords.CollectionChanged += new aqp.CollectionChangedHandler(this.OnItemsChanged);
+			this.sweepRecords.CollectionChanged += new App.Collections.CollectionChangedHandler(this.OnItemsChanged);
 			this.CurrentPage = 1;
 			this.SetValue(DungeonSweepViewModel.ConsumeTextProperty, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("fubensaodang-xiaohaohuoli", new object[]
 			{

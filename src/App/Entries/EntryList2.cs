@@ -8,7 +8,7 @@ namespace App.Entries
 	 /// Message with an identifier and a repeated list of nested entries, one field-2 record for
 	 /// each entry.
 	 /// </summary>
-	 public class EntryList2:awr.MessageBase
+	 public class EntryList2:App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

@@ -7,7 +7,7 @@ namespace App.Equipment2
     /// One equipment entry: index (field 1), flags (field 2) and a nested BattleReport (field 3),
     /// which is written as length-delimited bytes.
     /// </summary>
-    public class EquipmentItem : awr.MessageBase
+    public class EquipmentItem : App.Protocol.MessageBase
     {
         /// <summary>
         /// Cached encoded size. Zero means recompute. Every setter sets it back to zero.

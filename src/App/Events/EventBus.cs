@@ -22,7 +22,7 @@ namespace App.Events
 
         Dictionary<string, List<Subscription>> m_InternalSubscribers = new Dictionary<string, List<Subscription>>();
 
-        class Subscription : bc.ModelBase, amf.EventSubscription, IComparable<Subscription>
+        class Subscription : AbstractModels.ModelBase, App.Events.EventSubscription, IComparable<Subscription>
         {
             EventBus m_Owner;
             string m_GameEventName;
@@ -98,17 +98,17 @@ namespace App.Events
             return count;
         }
 
-        public static amf.EventSubscription Subscribe(string gameEventName)
+        public static App.Events.EventSubscription Subscribe(string gameEventName)
         {
             return SubscribeWithPriority(gameEventName, 0);
         }
 
-        public static amf.EventSubscription SubscribeWithPriority(string methodName, int priority)
+        public static App.Events.EventSubscription SubscribeWithPriority(string methodName, int priority)
         {
             return GetInstance().AddSubscription(methodName, priority);
         }
 
-        public amf.EventSubscription AddSubscription(string methodName, int priority)
+        public App.Events.EventSubscription AddSubscription(string methodName, int priority)
         {
             List<Subscription> subscribers = null;
             if (!m_InternalSubscribers.TryGetValue(methodName, out subscribers))

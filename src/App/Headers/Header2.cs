@@ -6,7 +6,7 @@ namespace App.Headers
 	/// Message with version and flags always written and an optional timestamp, present only after
 	/// SetTimestamp or after reading field 3.
 	/// </summary>
-	public class Header2 : awr.MessageBase
+	public class Header2 : App.Protocol.MessageBase
 	{
 		private int cachedSize = 0;
 		private int version = 0;

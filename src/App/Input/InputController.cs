@@ -7,7 +7,7 @@ namespace App.Input
     /// Turns NGUI fall-through presses into scene click events, and repeats the click while the
     /// press is held.
     /// </summary>
-    public class InputController : bc.ModelBase
+    public class InputController : AbstractModels.ModelBase
     {
         bool m_isPressed;
         float m_pressedTime;

@@ -1,6 +1,6 @@
 namespace App.IntSequences
 {
-    using awr;
+    using App.Protocol;
     using Encoding;
     using System.Collections.Generic;
     using System.IO;

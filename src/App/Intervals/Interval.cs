@@ -1,6 +1,6 @@
 namespace App.Intervals
 {
-    using awr;
+    using App.Protocol;
     using Encoding;
     using System.IO;
 

@@ -4,7 +4,7 @@ namespace App.Inventory
   /// Message with a varint number (field 1), length-prefixed SkillList records (field 2) and an
   /// optional varint revision (field 3), written in protobuf wire format.
   /// </summary>
-  public class Inventory3 : awr.MessageBase
+  public class Inventory3 : App.Protocol.MessageBase
   {
     /// <summary>
     /// Zero means the size must be recomputed, so every setter and list mutator resets it. Changes

@@ -8,7 +8,7 @@ namespace App.Inventory2
     /// A revision number (field 2) followed by any number of nested Ranking3 records (field 3).
     /// There is no field 1.
     /// </summary>
-    public class InventoryList : awr.MessageBase
+    public class InventoryList : App.Protocol.MessageBase
     {
         /// <summary>
         /// Cached encoded size. Zero means recompute. Setters and the list mutators set it back to

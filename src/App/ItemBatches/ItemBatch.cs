@@ -1,6 +1,6 @@
 namespace App.ItemBatches
 {
-    using awr;
+    using App.Protocol;
     using App.Wire.Counter;
     using Encoding;
     using System.Collections.Generic;

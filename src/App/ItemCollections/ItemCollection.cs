@@ -1,6 +1,6 @@
 namespace App.ItemCollections
 {
-    using awr;
+    using App.Protocol;
     using App.Characters4;
     using Encoding;
     using System.Collections.Generic;

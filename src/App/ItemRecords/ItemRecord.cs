@@ -6,7 +6,7 @@ namespace App.ItemRecords
     /// <summary>
     /// Item entry whose config comes from the item info table by id.
     /// </summary>
-    public class ItemRecord : bc.ModelBase
+    public class ItemRecord : AbstractModels.ModelBase
     {
         public int Rank;         //消耗类型
         public int Slot;         //消耗数量

@@ -20,7 +20,7 @@ namespace App.Items2
     using UnityEngine;
 
     [global::Annotations.RegisteredName("ItemsControl")]
-    class ItemsControl : ControlElement, el.IChildContainer
+    class ItemsControl : ControlElement, ElementTree.IChildContainer
     {
         public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Register(
             "ItemTemplate", typeof(DataTemplate), typeof(ItemsControl), new global::App.Bindings.Sources.PropertyMetadata(null));
@@ -137,10 +137,10 @@ namespace App.Items2
             {
                 // The old source is unsubscribed before anything else, so a replaced collection
                 // stops driving this control.
-                var changeNotifier = oldValue as aqo.IChangeNotifier;
+                var changeNotifier = oldValue as App.Collections.IChangeNotifier;
                 if (changeNotifier != null)
                 {
-                    changeNotifier.CollectionChanged -= new aqp.CollectionChangedHandler(ItemsSource_CollectionChanged);
+                    changeNotifier.CollectionChanged -= new App.Collections.CollectionChangedHandler(ItemsSource_CollectionChanged);
                 }
 
                 // Before objects are generated there is nothing to rebuild; OnDisplay will call
@@ -371,14 +371,14 @@ namespace App.Items2
                 AddItem(itemTemplate.Template.GetChildren()[0], container);
             }
 
-            var changeNotifier = sourceCollection as aqo.IChangeNotifier;
+            var changeNotifier = sourceCollection as App.Collections.IChangeNotifier;
             if (changeNotifier != null)
             {
                 // The subscription is added only after the entries are built, so changes made
                 // during the build do not arrive as events; a rebuild (display, then a new source)
                 // drops the earlier one first, so each change arrives once.
-                changeNotifier.CollectionChanged -= new aqp.CollectionChangedHandler(ItemsSource_CollectionChanged);
-                changeNotifier.CollectionChanged += new aqp.CollectionChangedHandler(ItemsSource_CollectionChanged);
+                changeNotifier.CollectionChanged -= new App.Collections.CollectionChangedHandler(ItemsSource_CollectionChanged);
+                changeNotifier.CollectionChanged += new App.Collections.CollectionChangedHandler(ItemsSource_CollectionChanged);
             }
         }
 
@@ -427,14 +427,14 @@ namespace App.Items2
             GetRearrangeParent().InvalidateArrange();
         }
 
-        public override aiu.LayoutSize MeasureOverride(aiu.LayoutSize availableSize)
+        public override App.Layout.LayoutSize MeasureOverride(App.Layout.LayoutSize availableSize)
         {
             // The control measures to the size of its items panel.
             m_itemsPanel.ApplyMeasure(availableSize);
             return m_itemsPanel.GetMeasuredSize();
         }
 
-        public override void ArrangeOverride(aiv.ArrangeRect rect)
+        public override void ArrangeOverride(App.Layout.ArrangeRect rect)
         {
             base.ArrangeOverride(rect);
 

@@ -6,7 +6,7 @@ namespace App.Items8
 	 /// <summary>
 	 /// Message with a quantity and a nested detail record sent length-prefixed.
 	 /// </summary>
-	 public class ItemRecord:awr.MessageBase
+	 public class ItemRecord:App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

@@ -1,6 +1,6 @@
 namespace App.Layouts2
 {
-    using awr;
+    using App.Protocol;
     using App.Categories;
     using Encoding;
     using System.Collections.Generic;

@@ -4,7 +4,7 @@ namespace App.Ledger
   /// Message with a varint number (field 1), length-prefixed Position3 entries (field 2) and an
   /// optional varint revision (field 3), in protobuf wire format.
   /// </summary>
-  public class Ledger3 : awr.MessageBase
+  public class Ledger3 : App.Protocol.MessageBase
   {
     /// <summary>
     /// Zero means the size must be recomputed. Setters and list mutators reset it, but edits inside

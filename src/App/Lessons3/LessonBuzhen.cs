@@ -1,10 +1,9 @@
 namespace App.Lessons3
 {
-    using amf;
-    using apj;
+    using App.Events;
+    using Gui;
     using App;
     using App.Attributes;
-    using App.Events;
     using App.Formation2;
     using App.Lessons2;
     using App.Text2;

@@ -3,9 +3,8 @@ namespace App.Lessons4
     using System;
     using System.Collections;
     using UnityEngine;
-    using amf;
-    using App.Attributes;
     using App.Events;
+    using App.Attributes;
     using App.Lessons2;
     using App.Text2;
     using ArmyEvents;
@@ -61,7 +60,7 @@ namespace App.Lessons4
             GameObject infoBubble = this.CreateDepthArrow(ColorPalette.WhiteColor + infoKey, (int)dockPosition.x, (int)dockPosition.y - 20 - 7);
             // The guide box sits 129 units in from the far edges of the values read from the GUI
             // manager and is 126 by 116.
-            GameObject infoMask = this.CreateGuide(apj.GuiManager.UiWidth - 129, apj.GuiManager.UiHeight - 129, 126, 116);
+            GameObject infoMask = this.CreateGuide(Gui.GuiManager.UiWidth - 129, Gui.GuiManager.UiHeight - 129, 126, 116);
             open = false;
             sub = EventBus.Subscribe(MessageKeys.LessonDockOpen);
             // The handler unsubscribes itself, so only the first dock-open event counts.

@@ -6,7 +6,7 @@ namespace App.Levels
 	 /// <summary>
 	 /// Single-field message holding one level value as field 1.
 	 /// </summary>
-	 public class Level2:awr.MessageBase
+	 public class Level2:App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

@@ -6,7 +6,7 @@ namespace App.Links
 	 /// <summary>
 	 /// Message whose only content is a battle report as field 1.
 	 /// </summary>
-	 public class Link:awr.MessageBase
+	 public class Link:App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

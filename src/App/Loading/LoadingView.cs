@@ -2,7 +2,7 @@ namespace App.Loading
 {
     using System;
     using System.Collections;
-    using alt;
+    using TaskRuntime;
     using global::App.Bindings.Sources;
     using App.Attributes;
     using App.Bindings2;
@@ -111,7 +111,7 @@ namespace App.Loading
             }
         }
 
-        public override void ArrangeOverride(aiv.ArrangeRect availableSize)
+        public override void ArrangeOverride(App.Layout.ArrangeRect availableSize)
         {
             base.ArrangeOverride(availableSize);
             // ArrangeOverride can run before the element lookup, so the width update waits until

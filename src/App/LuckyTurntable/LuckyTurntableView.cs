@@ -1,5 +1,5 @@
 using global::Controls;
-using alt;
+using TaskRuntime;
 using App.Attributes;
 using App.Descriptions;
 using App.LuckyTurntable2;

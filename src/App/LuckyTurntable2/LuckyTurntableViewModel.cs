@@ -58,9 +58,9 @@ namespace App.LuckyTurntable2
         private bool isDouble;
         private int lastRowId;
         private LuckyTurntableView view;
-        private alt.TaskHandle spinTask;
-        private alt.TaskHandle stopTask;
-        public alt.TaskHandle PendingTask;
+        private TaskRuntime.TaskHandle spinTask;
+        private TaskRuntime.TaskHandle stopTask;
+        public TaskRuntime.TaskHandle PendingTask;
         private SubscriptionGroup subscriptions;
 
         public LuckyTurntableViewModel(LuckyTurntableView view)

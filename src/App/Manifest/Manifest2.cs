@@ -3,7 +3,7 @@ namespace App.Manifest
   /// <summary>
   /// Message with a varint number (field 1) and length-prefixed Vitals2 entries (field 2).
   /// </summary>
-  public class Manifest2 : awr.MessageBase
+  public class Manifest2 : App.Protocol.MessageBase
   {
     /// <summary>
     /// Zero triggers recomputation. Mutators of this message reset it, but nested edits do not.

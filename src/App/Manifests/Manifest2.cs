@@ -8,7 +8,7 @@ namespace App.Manifests
 	/// ScoreTable parts and a repeated list of int codes; all scalars and the name are always
 	/// written.
 	/// </summary>
-	public class Manifest2 : awr.MessageBase
+	public class Manifest2 : App.Protocol.MessageBase
 	{
 		private int cachedSize = 0;
 		private int version = 0;

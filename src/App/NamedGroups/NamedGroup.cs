@@ -1,6 +1,6 @@
 namespace App.NamedGroups
 {
-    using awr;
+    using App.Protocol;
     using global::Protocol.Battle;
     using Encoding;
     using System.Collections.Generic;

@@ -4,27 +4,27 @@ using UnityEngine;
 
 namespace App.Net
 {
-    using PacketT = agd.GameMessage.PacketTypeS2C;
+    using PacketT = App.Net.GameMessage.PacketTypeS2C;
 
     public class NetManager
     {
-        private age.SocketClient socket;
+        private App.Net.SocketClient socket;
         private IEnumerator sendRoutine;
         private IEnumerator recvRoutine;
         private IEnumerator reconnectRoutine;
         private int resultCode;
-        private Queue<agd.GameMessage> pendingPackets;
-        private Queue<agd.GameMessage> reconnectSendQueue;
+        private Queue<App.Net.GameMessage> pendingPackets;
+        private Queue<App.Net.GameMessage> reconnectSendQueue;
         private string host;
         private int port;
         private string reconnectToken;
         private float lastRecvTime;
         private float? lastSendTime;
-        private amf.EventSubscription resetSubscription;
+        private App.Events.EventSubscription resetSubscription;
         private NetManager.ConnectionState state;
         private static System.Action<string> logCallback;
 
-        private bool ShouldDelay(agd.GameMessage packet)
+        private bool ShouldDelay(App.Net.GameMessage packet)
         {
             return (App.GameGlobals.GetInstance().GetGameFlow().IsSceneLoading || App.GameGlobals.GetInstance().GetBattleManager().IsBattleActive || App.GameGlobals.GetInstance().GetCutsceneManager().CurrentCutscene() != null)
                 && packet.PacketType != (int)PacketT.WorldBossDamage;
@@ -47,7 +47,7 @@ namespace App.Net
                 yield break;
             }
             this.reconnectSendQueue = this.socket.OutgoingPackets;
-            this.socket.OutgoingPackets = new Queue<agd.GameMessage>();
+            this.socket.OutgoingPackets = new Queue<App.Net.GameMessage>();
             int attempt = 0;
             GameObject loading = new GameObject();
             loading.AddComponent<global::x.Game.MonoBehavior.ReconnectLoading>();
@@ -64,7 +64,7 @@ namespace App.Net
                     NetManager.ReconnectCheck check = new NetManager.ReconnectCheck();
                     string session = App.GameGlobals.GetInstance().GetPlatformManager().Session.session;
                     string token = global::Client.Platform.PlatformInfo.CompressToBase64(session);
-                    agd.GameMessage reconnectPacket = agd.GameMessage.xmg(this.reconnectToken, token, App.GameGlobals.GetMainPlayer().GetActorInfo().Level);
+                    App.Net.GameMessage reconnectPacket = App.Net.GameMessage.xmg(this.reconnectToken, token, App.GameGlobals.GetMainPlayer().GetActorInfo().Level);
                     this.socket.SendPacket(reconnectPacket);
                     check.reconnectOk = false;
                     check.wait = true;
@@ -126,7 +126,7 @@ namespace App.Net
             yield break;
 
         }
-        private void OnReceive(agd.GameMessage packet)
+        private void OnReceive(App.Net.GameMessage packet)
         {
             this.lastRecvTime = Time.realtimeSinceStartup;
             this.lastSendTime = null;
@@ -441,7 +441,7 @@ namespace App.Net
                             Handlers.ServerMessageHandler.GetInstance().HandleCardSkill(packet.xkx as global::Social.Profile3);
                             break;
                         case (int)PacketT.QuestReward:
-                            Handlers.ServerMessageHandler.GetInstance().HandleQuestReward(packet.xkx as bar.ItemGroup);
+                            Handlers.ServerMessageHandler.GetInstance().HandleQuestReward(packet.xkx as App.Protocol.ItemGroup);
                             break;
                         case (int)PacketT.CardLevel:
                             Handlers.ServerMessageHandler.GetInstance().HandleCardLevel(packet.xkx as global::Protocol.Events.EventLog);
@@ -580,7 +580,7 @@ namespace App.Net
                             }
                         case (int)PacketT.PlatformData:
                             {
-                                bku.DataMessage dataMessage = packet.xkx as bku.DataMessage;
+                                App.Protocol.DataMessage dataMessage = packet.xkx as App.Protocol.DataMessage;
                                 App.Yaml.Mappings.YamlMapping mapping = new App.Yaml.Mappings.YamlMapping();
                                 mapping.AddScalar("data", dataMessage.data);
                                 App.GameGlobals.GetInstance().GetPlatformManager().InvokeSdkBridge("", mapping);
@@ -616,7 +616,7 @@ namespace App.Net
                     }
                 }
 
-                var dec = agd.GameMessage.xle(packet.Sequence);
+                var dec = App.Net.GameMessage.xle(packet.Sequence);
                 SendPacket(dec);
             }
             catch (System.Exception ex)
@@ -753,9 +753,9 @@ namespace App.Net
 
         public int GetSessionId() { return this.GetResultCode(); }
 
-        public void Send(agd.GameMessage packet) { this.SendPacket(packet); }
+        public void Send(App.Net.GameMessage packet) { this.SendPacket(packet); }
         // 向远程发送数据包
-        public void SendPacket(agd.GameMessage packet)
+        public void SendPacket(App.Net.GameMessage packet)
         {
             if (this.state != NetManager.ConnectionState.Connected && this.reconnectSendQueue != null)
             {
@@ -763,17 +763,17 @@ namespace App.Net
                 return;
             }
             this.socket.SendPacket(packet);
-            if (this.lastSendTime == null && packet.PacketType != (int)agd.GameMessage.PacketTypeC2S.Ack && packet.PacketType != 241 && packet.PacketType != 242)
+            if (this.lastSendTime == null && packet.PacketType != (int)App.Net.GameMessage.PacketTypeC2S.Ack && packet.PacketType != 241 && packet.PacketType != 242)
             {
                 this.lastSendTime = new float?(Time.realtimeSinceStartup);
-                Logging.DebugLog.LogInfo("lastSendTime " + this.lastSendTime.Value + " type: " + (agd.GameMessage.PacketTypeC2S)packet.PacketType);
+                Logging.DebugLog.LogInfo("lastSendTime " + this.lastSendTime.Value + " type: " + (App.Net.GameMessage.PacketTypeC2S)packet.PacketType);
             }
         }
         // 关闭连接
         public void Reset()
         {
             this.socket.Disconnect();
-            this.socket = new age.SocketClient();
+            this.socket = new App.Net.SocketClient();
             this.state = NetManager.ConnectionState.NotConnect;
             this.sendRoutine = null;
             this.recvRoutine = null;
@@ -781,7 +781,7 @@ namespace App.Net
         // 构造函数
         public NetManager()
         {
-            this.pendingPackets = new Queue<agd.GameMessage>();
+            this.pendingPackets = new Queue<App.Net.GameMessage>();
         }
 
         public void Init()
@@ -793,9 +793,9 @@ namespace App.Net
             {
                 NetManager.logCallback = new System.Action<string>(LogSocketMessage);
             }
-            age.SocketClient.OnLog = NetManager.logCallback;
+            App.Net.SocketClient.OnLog = NetManager.logCallback;
             this.resultCode = 0;
-            this.socket = new age.SocketClient();
+            this.socket = new App.Net.SocketClient();
             this.state = NetManager.ConnectionState.NotConnect;
             this.lastRecvTime = Time.realtimeSinceStartup;
         }
@@ -823,7 +823,7 @@ namespace App.Net
             int remaining = 1;
             while (this.pendingPackets.Count > 0)
             {
-                agd.GameMessage packet = this.pendingPackets.Dequeue();
+                App.Net.GameMessage packet = this.pendingPackets.Dequeue();
                 Logging.DebugLog.LogInfo("delay: " + (PacketT)packet.PacketType);
                 this.OnReceive(packet);
                 remaining--;
@@ -911,7 +911,7 @@ namespace App.Net
             public bool wait;
             public bool checkOk;
 
-            public void HandleReconnectPacket(agd.GameMessage pak)
+            public void HandleReconnectPacket(App.Net.GameMessage pak)
             {
                 this.wait = false;
                 App.Dimensions.Dimensions3 result = pak.xkx as App.Dimensions.Dimensions3;

@@ -7,7 +7,7 @@ namespace App.Numbers
     /// Message holding a version number (field 1) and a repeated list of integers (field 2), each
     /// written as a protobuf-style varint after its own tag.
     /// </summary>
-    public class NumberList : global::awr.MessageBase
+    public class NumberList : global::App.Protocol.MessageBase
     {
         /// <summary>
         /// Zero means "not yet computed": every setter resets it so the next ComputeSize call
@@ -183,7 +183,7 @@ namespace App.Saves
     /// Saved progress: level (1), repeated scores (2), repeated nested ScheduleList messages (3),
     /// bonus (4), rating (5) and an optional extra value (6).
     /// </summary>
-    public class SaveData : global::awr.MessageBase
+    public class SaveData : global::App.Protocol.MessageBase
     {
         private int cachedSize;
         private int eff_;
@@ -472,7 +472,7 @@ namespace App.Positions
     /// <summary>
     /// Two varint coordinates: field 1 (tag 8) and field 2 (tag 16). Both are always written.
     /// </summary>
-    public class Position3 : global::awr.MessageBase
+    public class Position3 : global::App.Protocol.MessageBase
     {
         private int cachedSize;
         private int tts_;
@@ -580,7 +580,7 @@ namespace App.Layouts
     /// Column and row counts (fields 1 and 2) followed by repeated nested CounterValues messages
     /// (field 3, tag 26).
     /// </summary>
-    public class Layout2 : global::awr.MessageBase
+    public class Layout2 : global::App.Protocol.MessageBase
     {
         private int cachedSize;
         private int result_;
@@ -748,7 +748,7 @@ namespace App.Groups
     /// A group id (field 1) and repeated nested MailMessage entries (field 2, tag 18 = 2 &lt;&lt; 3
     /// | 2).
     /// </summary>
-    public class GroupList : global::awr.MessageBase
+    public class GroupList : global::App.Protocol.MessageBase
     {
         private int cachedSize;
         private int type_;
@@ -896,7 +896,7 @@ namespace App.Profiles2
     /// Profile with eleven fields: varints for 1, 3 to 7 and 11, and length-delimited strings for
     /// 2, 8, 9 and 10.
     /// </summary>
-    public class PlayerProfile2 : global::awr.MessageBase
+    public class PlayerProfile2 : global::App.Protocol.MessageBase
     {
         private int cachedSize;
         private int stage_;
@@ -1161,7 +1161,7 @@ namespace App.Timestamps
     /// <summary>
     /// Three varint fields: created (1, tag 8), updated (2, tag 16) and deleted (3, tag 24).
     /// </summary>
-    public class Timestamps2 : global::awr.MessageBase
+    public class Timestamps2 : global::App.Protocol.MessageBase
     {
         private int cachedSize;
         private int sub_;

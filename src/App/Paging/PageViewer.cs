@@ -15,7 +15,7 @@ namespace App.Paging
     using UnityEngine;
 
     [global::Annotations.RegisteredName("PageViewer")]
-    class PageViewer : ControlElement, el.IChildContainer
+    class PageViewer : ControlElement, ElementTree.IChildContainer
     {
         public static readonly BindableProperty PagesSourceProperty = BindableProperty.Register(
             "PagesSource", typeof(IEnumerable), typeof(PageViewer), new global::App.Bindings.Sources.PropertyMetadata(null));
@@ -136,12 +136,12 @@ namespace App.Paging
             }
         }
 
-        public override aiu.LayoutSize MeasureOverride(aiu.LayoutSize availableSize)
+        public override App.Layout.LayoutSize MeasureOverride(App.Layout.LayoutSize availableSize)
         {
             return base.MeasureOverride(availableSize);
         }
 
-        public override void ArrangeOverride(aiv.ArrangeRect finalSize)
+        public override void ArrangeOverride(App.Layout.ArrangeRect finalSize)
         {
         	base.ArrangeOverride(finalSize);
         	
@@ -156,7 +156,7 @@ namespace App.Paging
                 // the drag code.
                 if (item != null && CurrentPage == item.DataContext)
                 {
-                    item.ApplyMeasure(new aiu.LayoutSize(int.MaxValue, int.MaxValue));
+                    item.ApplyMeasure(new App.Layout.LayoutSize(int.MaxValue, int.MaxValue));
                     item.ArrangeOverride(finalSize);
                 } 
             }
@@ -193,7 +193,7 @@ namespace App.Paging
                             if (m_viewItems[i] == null)
                             {
                                 m_viewItems[i] = CreateViewItem(newValue);
-                                var arrange = new aiv.ArrangeRect(0, 0, Width, Height);
+                                var arrange = new App.Layout.ArrangeRect(0, 0, Width, Height);
                                 m_viewItems[i].Arrange(arrange);
                                 RecordRestoreClipRegion(m_viewItems[i]);
                             }
@@ -232,7 +232,7 @@ namespace App.Paging
             {
                 var current = m_viewItems[m_pageIndex];
                 GuiElement next;
-                aiv.ArrangeRect arrange;
+                App.Layout.ArrangeRect arrange;
                 int indexDest;
                 var newDelta = m_dragDelta + dragDelta;
                 // The direction comes from the sum of drag deltas truncated to int, so motion
@@ -255,7 +255,7 @@ namespace App.Paging
                     {
                         next.GameObject.SetActive(true);
                     }
-                    arrange = new aiv.ArrangeRect(-Width, 0, Width, Height);
+                    arrange = new App.Layout.ArrangeRect(-Width, 0, Width, Height);
                     next.ApplyArrange(arrange, true);
                     RecordRestoreClipRegion(next);
                 }
@@ -274,7 +274,7 @@ namespace App.Paging
                     {
                         next.GameObject.SetActive(true);
                     }
-                    arrange = new aiv.ArrangeRect(Width, 0, Width, Height);
+                    arrange = new App.Layout.ArrangeRect(Width, 0, Width, Height);
                     next.ApplyArrange(arrange, true);
                     RecordRestoreClipRegion(next);
                 }
@@ -474,7 +474,7 @@ namespace App.Paging
                                             
                     item = CreateViewItem(container);
                     
-                    var arrange = new aiv.ArrangeRect(0, 0, Width, Height);
+                    var arrange = new App.Layout.ArrangeRect(0, 0, Width, Height);
                     item.ApplyArrange(arrange, true);
                     RecordRestoreClipRegion(item);
                     m_viewItems.Add(item);

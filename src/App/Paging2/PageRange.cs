@@ -7,7 +7,7 @@ namespace App.Paging2
 	/// Message with a start and an end, each always written, and a repeated page list; every
 	/// mutator clears cachedSize so the next CalculateSize recomputes.
 	/// </summary>
-	public class PageRange : awr.MessageBase
+	public class PageRange : App.Protocol.MessageBase
 	{
 		private int cachedSize = 0;
 		private int start = 0;

@@ -4,7 +4,7 @@ namespace App.Pairs2
 	/// <summary>
 	/// Message of two varint integers, First (field 1) and Second (field 2), always both written.
 	/// </summary>
-	public class Pair2 : awr.MessageBase
+	public class Pair2 : App.Protocol.MessageBase
 	{
 		private int __cachedSize = 0;
 		private int first_ = default(int);

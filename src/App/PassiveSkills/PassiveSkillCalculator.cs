@@ -14,7 +14,7 @@ namespace App.PassiveSkills
     /// <summary>
     /// Tracks the player's passive ranks and how many level points are still free.
     /// </summary>
-    public class PassiveSkillCalculator : bc.ModelBase
+    public class PassiveSkillCalculator : AbstractModels.ModelBase
     {
 		public List<Rank2> Skills;        //玩家有经验的经脉
 		public int TotalSlots;                  //玩家经脉上限

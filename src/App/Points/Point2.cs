@@ -5,7 +5,7 @@ namespace App.Points
 	/// <summary>
 	/// Two-field message of x and y, both always written as varints with tags 8 and 16.
 	/// </summary>
-	public class Point2 : awr.MessageBase
+	public class Point2 : App.Protocol.MessageBase
 	{
 		private int cachedSize = 0;
 		private int x = 0;

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
-using aiu;
-using aiv;
+using App.Layout;
 using Annotations;
 using global::App.Bindings.Sources;
 using global::Dependency;

@@ -5,7 +5,7 @@ namespace App.Profiles3
 	/// Player profile with an always-sent uid and six optional fields, name through score, each
 	/// tracked by its own presence flag.
 	/// </summary>
-	public class Profile3 : awr.MessageBase
+	public class Profile3 : App.Protocol.MessageBase
 	{
 		private int __cachedSize = 0;
 		private int uid_ = default(int);

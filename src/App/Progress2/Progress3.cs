@@ -8,7 +8,7 @@ namespace App.Progress2
 	 /// Message with required ints, nested steps, three optional ints each tracked by a flag, and a
 	 /// repeated int list of marks.
 	 /// </summary>
-	 public class Progress3:awr.MessageBase
+	 public class Progress3:App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

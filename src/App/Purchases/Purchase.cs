@@ -5,7 +5,7 @@ namespace App.Purchases
 	/// Purchase message with an always-sent itemId and optional price, uid and name, each sent only
 	/// once its setter or the reader has set it.
 	/// </summary>
-	public class Purchase : awr.MessageBase
+	public class Purchase : App.Protocol.MessageBase
 	{
 		private int __cachedSize = 0;
 		private int itemId_ = default(int);

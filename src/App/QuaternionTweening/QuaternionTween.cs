@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace App.QuaternionTweening
 {
-	public class QuaternionTween : bc.ModelBase
+	public class QuaternionTween : AbstractModels.ModelBase
 	{
 		private Quaternion fromRotation;
 

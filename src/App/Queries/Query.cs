@@ -7,7 +7,7 @@ namespace App.Queries
 	/// Message with a kind, two repeated int lists (ids, tags) and a mode; kind and mode are always
 	/// written, the lists only as many times as they have elements.
 	/// </summary>
-	public class Query : awr.MessageBase
+	public class Query : App.Protocol.MessageBase
 	{
 		private int cachedSize = 0;
 		private int kind = 0;

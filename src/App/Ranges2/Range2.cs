@@ -5,7 +5,7 @@ namespace App.Ranges2
 	/// Message with two varint fields, Start (field 1) and End (field 2), both always written; no
 	/// ordering between them is enforced.
 	/// </summary>
-	public class Range2 : awr.MessageBase
+	public class Range2 : App.Protocol.MessageBase
 	{
 		private int __cachedSize = 0;
 		private int start_ = default(int);

@@ -6,7 +6,7 @@ namespace App.RankedBindings
 	 /// <summary>
 	 /// Like the unranked binding, plus a rank in field 3 that is always written.
 	 /// </summary>
-	 public class RankedBinding:awr.MessageBase
+	 public class RankedBinding:App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

@@ -5,7 +5,7 @@ namespace App.Rankings2
 	/// Ranking row with five varint fields (rank, Kind, Flags, time, uid, fields 1 to 5) followed
 	/// by a name string (field 6).
 	/// </summary>
-	public class Ranking3 : awr.MessageBase
+	public class Ranking3 : App.Protocol.MessageBase
 	{
 		private int __cachedSize = 0;
 		private int rank_ = default(int);

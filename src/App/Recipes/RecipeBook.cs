@@ -8,7 +8,7 @@ namespace App.Recipes
     /// A version (field 1), repeated Pair2 slots (field 2, length-delimited), and a checksum (field
     /// 3). All three are written on every encode.
     /// </summary>
-    public class RecipeBook : awr.MessageBase
+    public class RecipeBook : App.Protocol.MessageBase
     {
         /// <summary>
         /// Cached encoded size. Zero means recompute. Each setter and slot mutator sets it back to

@@ -1,11 +1,10 @@
 using System;
 using System.Collections;
-using alt;
-using amf;
+using TaskRuntime;
+using App.Events;
 using Annotations;
 using App.Bindings2;
 using App.Converters.Enum;
-using App.Events;
 using App.Text2;
 using global::App.Bindings.Sources;
 using ArmyEvents;

@@ -4,7 +4,7 @@ namespace App.Roster
   /// Message with a varint number (field 1) and length-prefixed Position3 entries (field 2). It has
   /// no revision field.
   /// </summary>
-  public class Roster3 : awr.MessageBase
+  public class Roster3 : App.Protocol.MessageBase
   {
     /// <summary>
     /// Zero forces recomputation. Setters and list mutators reset it, but changes inside an entry

@@ -6,7 +6,7 @@ namespace App.Scores
 	 /// <summary>
 	 /// Message with an identifier, a percent and a nested party summary as field 3.
 	 /// </summary>
-	 public class Score4:awr.MessageBase
+	 public class Score4:App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

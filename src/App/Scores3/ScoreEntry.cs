@@ -5,7 +5,7 @@ namespace App.Scores3
 	/// Score entry with an always-sent Code (field 1) and optional Text, Mode, score and time
 	/// (fields 2 to 5).
 	/// </summary>
-	public class ScoreEntry : awr.MessageBase
+	public class ScoreEntry : App.Protocol.MessageBase
 	{
 		private int __cachedSize = 0;
 		private int code_ = default(int);

@@ -8,7 +8,7 @@ namespace App.Scripts
     /// A stamp (field 1), repeated Purchase actions (field 2), a priority (field 3), and an
     /// optional timeout (field 4) that is present only after SetTimeout or after reading field 4.
     /// </summary>
-    public class ScriptBlock : awr.MessageBase
+    public class ScriptBlock : App.Protocol.MessageBase
     {
         /// <summary>
         /// Cached encoded size. Zero means recompute. Every setter and action mutator sets it back

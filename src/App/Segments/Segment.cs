@@ -6,7 +6,7 @@ namespace App.Segments
 	/// Message with an id, an index and a start time, written in field order 1, 2, 3 with tags 8,
 	/// 16 and 24, all always present.
 	/// </summary>
-	public class Segment : awr.MessageBase
+	public class Segment : App.Protocol.MessageBase
 	{
 		private int cachedSize = 0;
 		private int id = 0;

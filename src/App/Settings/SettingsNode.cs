@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
-using bc;
+using AbstractModels;
 
 namespace App.Settings
 {

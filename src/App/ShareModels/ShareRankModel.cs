@@ -135,7 +135,7 @@ namespace App.ShareModels
                 SetValue(QQShare, App2.GuiCore.Visibility.Hidden);
                 SetValue(WeiXinShare, App2.GuiCore.Visibility.Visible);
             }
-            int bagWidth = apj.GuiManager.ScreenWidth;
+            int bagWidth = Gui.GuiManager.ScreenWidth;
             // Height is for a 16:9 crop of the screen width; for example, a width of 1280 gives
             // 720, and the int cast truncates.
             int height = (int)(9.0f * bagWidth / 16);//裁剪截屏

@@ -55,7 +55,7 @@ namespace App.Shops
 					"Name x count",
 					text3
 				});
-				apj.GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
+				Gui.GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
 				string msg = text4;
 				guiManager.OpenMessageBox(msg, MessageBox2.ButtonType.ConfirmCancel, new Action(this.ConfirmBuy), null, null);
 			}

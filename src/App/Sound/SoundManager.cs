@@ -1,6 +1,6 @@
 using global::App.Tweening;
 using App.Assets;
-using bc;
+using AbstractModels;
 using Handles;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,7 +21,7 @@ namespace App.Sound
 		private float bgmVolume;
 		private float seVolume;
 		private int maxSeCount;
-		private alt.TaskHandle bgmTask;
+		private TaskRuntime.TaskHandle bgmTask;
 		private List<AudioSource> seSources;
 		private List<CacheHandle> seResources;
 		
@@ -157,7 +157,7 @@ namespace App.Sound
 		
 		public  void FadeOutBgm(float a)
 		{
-			api.TaskManager.Instance().StartCoroutine(FadeOutBgmRoutine(a), 0u);
+			TaskRuntime.TaskManager.Instance().StartCoroutine(FadeOutBgmRoutine(a), 0u);
 		}
 
 		IEnumerator FadeOutBgmRoutine(float duration)
@@ -188,7 +188,7 @@ namespace App.Sound
 			if(this.bgmTask != null)
 			{
 				// Stops the tracked task before the old object is replaced.
-				api.TaskManager.Instance().StopTask(this.bgmTask, null);
+				TaskRuntime.TaskManager.Instance().StopTask(this.bgmTask, null);
 				this.bgmTask = null;
 			}
 			if(this.bgmObject != null)
@@ -208,7 +208,7 @@ namespace App.Sound
 			AudioClip f = ResourceManager.GetInstance().abvr<AudioClip>("BGM/" + a);
 			e.clip = f;
 			e.loop = true;
-			api.TaskManager.Instance().StartCoroutine(this.FadeInBgmRoutine(e, b), 0u);
+			TaskRuntime.TaskManager.Instance().StartCoroutine(this.FadeInBgmRoutine(e, b), 0u);
 			// Replaying the same track must not unload the clip just assigned; c is null when no
 			// track was playing.
 			if(c != f)

@@ -16,7 +16,7 @@ namespace App.SpecialStates
     /// Per-actor special states (petrify, freeze, stun and others): keeps one entry per state id
     /// and at most one looping effect in ActiveEffect.
     /// </summary>
-    class SpecialStateManager : bc.ModelBase
+    class SpecialStateManager : AbstractModels.ModelBase
     {
         public class StateEffectEntry : StateEffectBase
         {

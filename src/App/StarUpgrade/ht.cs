@@ -23,7 +23,7 @@ namespace App.StarUpgrade
 	using x.Game;
 	using global::Messages;
 	using App.Player.Profile;
-	using apj;
+	using Gui;
 	using Game.MessageBox;
 	using App.StarSlots;
 	using UnityEngine;

@@ -8,7 +8,7 @@ namespace App.StateEffectBases
     /// <summary>
     /// Shared base type for state effect entries.
     /// </summary>
-    public class StateEffectBase : bc.ModelBase
+    public class StateEffectBase : AbstractModels.ModelBase
     {
     }
 }

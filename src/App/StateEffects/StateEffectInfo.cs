@@ -7,7 +7,7 @@ namespace App.StateEffects
     /// <summary>
     /// Holds the state id of an applied special state.
     /// </summary>
-    public class StateEffectInfo : bc.ModelBase
+    public class StateEffectInfo : AbstractModels.ModelBase
     {
 		public int StateId;
     }

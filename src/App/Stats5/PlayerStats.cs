@@ -10,7 +10,7 @@ namespace App.Stats5
     /// written. Tier (field 12) and rank (field 10) are written only once they have been set.
     /// Values (field 11) are written as one entry per element.
     /// </summary>
-    public class PlayerStats : awr.MessageBase
+    public class PlayerStats : App.Protocol.MessageBase
     {
         /// <summary>
         /// Cached encoded size, filled by CalculateSize. Zero means "not computed yet". Every

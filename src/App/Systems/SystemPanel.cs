@@ -1,10 +1,9 @@
 namespace App.Systems
 {
     using global::Controls;
-    using amf;
+    using App.Events;
     using App;
     using App.Attributes;
-    using App.Events;
     using ArmyEvents;
     using global::Game.Client;
     using global::Messages;

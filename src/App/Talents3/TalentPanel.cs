@@ -1,12 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using amf;
+using App.Events;
 using App;
 using App.Bindings2;
 using App.Config.Items;
 using App.Config.Recharge;
-using App.Events;
 using App.Localization;
 using App.Talents2;
 using App.Text2;

@@ -6,7 +6,7 @@ namespace App.Tallies
 	 /// <summary>
 	 /// Single-field message holding one amount as field 1.
 	 /// </summary>
-	 public class Tally2:awr.MessageBase
+	 public class Tally2:App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

@@ -10,7 +10,7 @@ namespace App.TimedBuffs
     /// <summary>
     /// Pulls the speed booster, speed charm and stored items out of an inventory record.
     /// </summary>
-    public class TimedBuffTracker : bc.ModelBase
+    public class TimedBuffTracker : AbstractModels.ModelBase
     {
         public Record2 Source;    //背包上次更新数据
         public List<ItemQuota> Items;

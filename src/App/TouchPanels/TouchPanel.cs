@@ -2,7 +2,7 @@ using System.Collections;
 using Annotations;
 using App.Bindings2;
 using global::App.Bindings.Sources;
-using aiv;
+using App.Layout;
 using Controls;
 using global::Dependency;
 using UiMarkup;

@@ -7,7 +7,7 @@ namespace App.Transforms
     /// Position (x, y, z) and two angles (pitch, roll) as int fields 1 to 5, all written on every
     /// encode.
     /// </summary>
-    public class Transform3D : awr.MessageBase
+    public class Transform3D : App.Protocol.MessageBase
     {
         /// <summary>
         /// Cached encoded size. Zero means recompute. Each setter sets it back to zero.

@@ -209,7 +209,7 @@ namespace App.Treasure
 
         #region arrange
 
-        public override void ArrangeOverride(aiv.ArrangeRect a)
+        public override void ArrangeOverride(App.Layout.ArrangeRect a)
         {
             base.ArrangeOverride(a);
         }

@@ -1,5 +1,4 @@
-using alf;
-using alg;
+using BattleCore;
 using App.Assets;
 using App.Battle.Guide;
 using App.Story;
@@ -23,7 +22,7 @@ namespace App.Tutorial
 		{
 			base.OnBattleSetup(a);
 			GameGlobals.GetInstance().GetBattleManager().SetPaused(true);
-			api.TaskManager.Instance().StartCoroutine(this.RunTutorial(), 0u);
+			TaskRuntime.TaskManager.Instance().StartCoroutine(this.RunTutorial(), 0u);
 		}
 		
 		private GameObject CreateRefreshEffect()

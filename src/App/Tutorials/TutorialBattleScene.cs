@@ -18,7 +18,7 @@ namespace App.Tutorials
     /// </summary>
     class TutorialBattleScene : BattleGuideBase
     {
-        public override void OnBattleSetup(alg.BattleContext context)
+        public override void OnBattleSetup(BattleCore.BattleContext context)
         {
             base.OnBattleSetup(context);
             // The battle starts paused so the opening dialog is read before any unit acts; the
@@ -27,7 +27,7 @@ namespace App.Tutorials
 
             // Runs as a coroutine so each step can wait across frames on a flag set by battle
             // callbacks.
-            api.TaskManager.Instance().StartCoroutine(RunTutorial(), 0);
+            TaskRuntime.TaskManager.Instance().StartCoroutine(RunTutorial(), 0);
         }
         IEnumerator RunTutorial()
         {

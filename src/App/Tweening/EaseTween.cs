@@ -3,7 +3,7 @@ namespace App.Tweening
 	/// <summary>
 	/// One eased float. time is absolute and in the same units as duration.
 	/// </summary>
-	public class EaseTween : bc.ModelBase
+	public class EaseTween : AbstractModels.ModelBase
 	{
 		private float start;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace App.VectorTweening
 {
-	public class EaseTween : bc.ModelBase
+	public class EaseTween : AbstractModels.ModelBase
 	{
 		public App.Tweening.EaseTween XTween;
 

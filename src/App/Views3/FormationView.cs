@@ -11,7 +11,7 @@ namespace App.Views3 {
     internal class FormationView : CustomControls.CustomUserControl {
         public static readonly App.Eventing.EventRegistration Choice;
 
-        public event vf.FormationChoiceHandler ChoiceMade {
+        public event App.Views3.FormationChoiceHandler ChoiceMade {
             add {
                 AddEventHandler(Choice, value);
             }
@@ -82,7 +82,7 @@ namespace App.Views3 {
 
         static FormationView()
         {
-            FormationView.Choice = App.Eventing.EventRegistration.RegisterEvent("Choice", typeof(vf.FormationChoiceHandler), typeof(FormationView));
+            FormationView.Choice = App.Eventing.EventRegistration.RegisterEvent("Choice", typeof(App.Views3.FormationChoiceHandler), typeof(FormationView));
             global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(FormationView), new global::App.Bindings.Sources.PropertyMetadata("UCFormation", null));
         }
     }

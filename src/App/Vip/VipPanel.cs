@@ -1,10 +1,9 @@
-using amf;
+using App.Events;
 using App;
 using App.Bindings2;
 using App.Collections;
 using App.Conditions;
 using App.Config.Profiles;
-using App.Events;
 using App.Items7;
 using App.Localization;
 using App.Text2;

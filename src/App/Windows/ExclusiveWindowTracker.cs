@@ -7,7 +7,7 @@ namespace App.Windows
 	/// Keeps a stack of exclusive window types in the order they were first opened, and reopens the
 	/// newest remaining one when another closes.
 	/// </summary>
-	public class ExclusiveWindowTracker:bc.ModelBase
+	public class ExclusiveWindowTracker:AbstractModels.ModelBase
 	{
 		/// <summary>
 		/// Holds each exclusive window type at most once; the last entry is the one reopened after

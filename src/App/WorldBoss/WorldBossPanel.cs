@@ -24,7 +24,7 @@ namespace App.WorldBoss
         {
             // bossPanel is only assigned in OnDisplay, so this click handler depends on the window
             // having been displayed first.
-            App.GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.ReviveId, this.bossPanel.CurrentBoss.GetReviveCost(), new System.Action(OnReviveConfirmed));
+            App.GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(SpendingTips.ActivityConfig.ReviveId, this.bossPanel.CurrentBoss.GetReviveCost(), new System.Action(OnReviveConfirmed));
         }
         private static void OnReviveConfirmed()
         {

@@ -83,9 +83,9 @@ namespace Bag.ViewModels
 
 		public BagWindow.TabType CurrentTab;
 
-		private global::amf.EventSubscription resourceWatcher;
+		private global::App.Events.EventSubscription resourceWatcher;
 
-		private global::amf.EventSubscription extraWatcher;
+		private global::App.Events.EventSubscription extraWatcher;
 
 		/// <summary>
 		/// Init runs before the watcher is made, so the first fill is not repeated by an event

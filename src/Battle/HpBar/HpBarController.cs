@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using alt;
+using TaskRuntime;
 using App;
 using App.Bindings2;
 using App.Events.Groups;

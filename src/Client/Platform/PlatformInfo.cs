@@ -1,5 +1,5 @@
-using alt;
-using amf;
+using TaskRuntime;
+using App.Events;
 using x.Platform;
 using UnityEngine;
 using System;
@@ -9,16 +9,13 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 
-using agf;
-using agg;
-using age;
-using api;
-using apj;
+using Client.Platform;
+using App.Net;
+using Gui;
 
 using App;
 using App.Assets;
 using App.Endpoints;
-using App.Events;
 using App.Native;
 using App.Notices;
 using App.Session;
@@ -50,7 +47,7 @@ namespace Client.Platform {
     {
         private const int SdkStateInitOk = 3;
 
-        agf.PlatformBase mPlatform;
+        Client.Platform.PlatformBase mPlatform;
         static DeviceSpec mDeviceSpec;
         UserSession mLoginData;
         List<System.Action<EndpointSet>> socialInfoCallbacks = new List<System.Action<EndpointSet>>();

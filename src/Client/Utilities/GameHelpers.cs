@@ -14,7 +14,7 @@ using App.Progress;
 using Game.Weapons;
 using GameData;
 using GameConstants;
-using apj;
+using Gui;
 using App;
 using App.Config.Functions;
 using App.Localization;

@@ -2,7 +2,7 @@ using App.Cutscenes;
 using App.Cutscenes.Runtime;
 using App.Yaml.Mappings;
 using App.Yaml.Sequences;
-using bc;
+using AbstractModels;
 using Cutscene.Action.Base;
 using Cutscene.Object.Base;
 using System.Collections.Generic;

@@ -16,7 +16,7 @@ namespace Effects.BattleFadeOut
         /// <paramref name="transitionObject" />是一个transition对象，
         /// 用于存储一些与表现相关的运行时数据（如在Unity项目中创建的对象）
         /// </summary>
-        public override void Initialize(UnityEngine.GameObject transitionObject, float time, aoi.MaskEffectData data)
+        public override void Initialize(UnityEngine.GameObject transitionObject, float time, Effects.Transitions.MaskEffectData data)
         {
             base.Initialize(transitionObject, time, data);
             m_effect = transitionObject.GetComponent<BattleTransEffect>();

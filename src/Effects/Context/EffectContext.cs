@@ -1,4 +1,4 @@
-using bc;
+using AbstractModels;
 using App.Ui.Base;
 using App.Ui.Models;
 using UnityEngine;

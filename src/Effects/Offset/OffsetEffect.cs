@@ -2,7 +2,7 @@ using App.Ui.Base;
 using Effects.Context;
 using UnityEngine;
 using x.Game;
-using apj;
+using Gui;
 
 namespace Effects.Offset
 {

@@ -6,7 +6,7 @@ namespace Effects.Transitions
     /// <summary>
     /// 用于描述某种SceneMaskTransition的状态
     /// </summary>
-    public abstract class MaskTransition : bc.ModelBase
+    public abstract class MaskTransition : AbstractModels.ModelBase
     {
         public enum Type
         {
@@ -14,7 +14,7 @@ namespace Effects.Transitions
         }
 
         protected GameObject m_transitionObject;
-        protected aoi.MaskEffectData m_data;
+        protected Effects.Transitions.MaskEffectData m_data;
         protected float m_time;
         // The transition object and the duration under the names the transitions use.
         protected GameObject m_root
@@ -31,7 +31,7 @@ namespace Effects.Transitions
         /// <paramref name="transitionObject" />是一个transition对象，
         /// 用于存储一些与表现相关的运行时数据（如在Unity项目中创建的对象）
         /// </summary>
-        public virtual void Initialize(GameObject transitionObject, float time, aoi.MaskEffectData data)
+        public virtual void Initialize(GameObject transitionObject, float time, Effects.Transitions.MaskEffectData data)
         {
             // Fields are set here so subclass routines created after base.Initialize see the
             // duration and data.

@@ -4,7 +4,7 @@ using App.Ui.Base;
 using Effects.Context;
 using UnityEngine;
 using x.Game.MonoBehavior;
-using apj;
+using Gui;
 
 namespace Effects.Visibility
 {

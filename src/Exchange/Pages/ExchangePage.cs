@@ -14,7 +14,7 @@ using Messages;
 using Shops;
 using TabIconViews;
 using global::App.Bindings.Sources;
-using amf;
+using App.Events;
 using global::Dependency;
 
 namespace Exchange.Pages

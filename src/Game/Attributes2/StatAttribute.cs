@@ -6,7 +6,7 @@ namespace Game.Attributes2
     /// An attribute kind as field 1 and its amount as field 2. The kind goes on the wire as its
     /// numeric enum value.
     /// </summary>
-    public class StatAttribute : awr.MessageBase
+    public class StatAttribute : App.Protocol.MessageBase
     {
         private int cachedSize;
         /// <summary>

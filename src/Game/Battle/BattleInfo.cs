@@ -8,7 +8,7 @@ namespace Game.Battle
 	/// Battle info. battleId is always written. extra and value are written only after their
 	/// setters or the reader mark them present.
 	/// </summary>
-	public class BattleInfo : awr.MessageBase
+	public class BattleInfo : App.Protocol.MessageBase
 	{
 		private int size;
 		//battleId

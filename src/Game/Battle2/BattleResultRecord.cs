@@ -6,7 +6,7 @@ namespace Game.Battle2
     /// Battle result with eight fields. Field 1 is turn, field 4 is the name string, and field 8 is
     /// the summary string.
     /// </summary>
-    public class BattleResultRecord : awr.MessageBase
+    public class BattleResultRecord : App.Protocol.MessageBase
     {
         public int GetTurn()
         {

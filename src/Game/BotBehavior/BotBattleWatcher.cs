@@ -1,7 +1,6 @@
 namespace Game.BotBehavior
 {
     using x.Game;
-    using aks;
     using Actor;
     using App;
     using App.Battle;

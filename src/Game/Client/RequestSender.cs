@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using agd;
+using App.Net;
 using App;
 using App.Messages.ArmyInfo;
 using App.Player.Vitals;

@@ -141,7 +141,7 @@ namespace Game.Config
         /// The type is qualified through the "abs" alias and is not one of the imported table
         /// namespaces.
         /// </summary>
-        private abs.StageTable townTable;
+        private Game.Config.StageTable townTable;
         private DataTable<PlayerStats> questionTable;
         private MultiFieldTable missionTable;
         private NpcTable npcTalkTable;
@@ -640,11 +640,11 @@ namespace Game.Config
         }
 
         //本地策划表 - 仙界场景表
-        public abs.StageTable Town()
+        public Game.Config.StageTable Town()
         {
             if (townTable != null) return townTable;
             UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/TownConfig.protodata");
-            townTable = new abs.StageTable();
+            townTable = new Game.Config.StageTable();
             townTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
             return townTable;
@@ -1657,7 +1657,7 @@ namespace Game.Config
         public DataTable<AvatarInfo> GetChargeItemTable() { return TopUp(); }
         public DataTable<CurrencyLevel> GetCurrencyLevelTable() { return Culture(); }
         public LocalizedDescTable GetDescriptionTable() { return FailTip(); }
-        public abs.StageTable GetDungeonTable() { return Town(); }
+        public Game.Config.StageTable GetDungeonTable() { return Town(); }
         public ExperienceTable GetEffectTable() { return EffectTalent(); }
         public RankTable GetEnhanceTable() { return EquipSlotLv(); }
         public NameTable GetEquipItemTable() { return Enchant(); }
@@ -1684,7 +1684,7 @@ namespace Game.Config
         public LevelRangeTable GetProfileTable() { return Vip(); }
         public LocalizedInfoStore GetRankTable() { return Rank(); }
         public TownInstanceTable GetSceneEntryTable() { return InstanceScene(); }
-        public abs.StageTable GetSceneInfoTable() { return Town(); }
+        public Game.Config.StageTable GetSceneInfoTable() { return Town(); }
         public TownInstanceTable GetSceneTable() { return InstanceScene(); }
         public ShopTable GetShopTable() { return Shop(); }
         public SkillCatalog2 GetSkillTable() { return Skill(); }

@@ -5,7 +5,7 @@ namespace Game.Enhancements
     /// <summary>
     /// stage, lv and star as fields 1 to 3, all varints and always written.
     /// </summary>
-    public class Enhancement : awr.MessageBase
+    public class Enhancement : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int stage;

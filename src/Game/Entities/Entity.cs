@@ -10,7 +10,7 @@ namespace Game.Entities
 	/// Entity message. The id is always written. Hit type, state, priority and lifetime are written
 	/// only once set, which the has-flags track. Flags and effects are repeated.
 	/// </summary>
-	public class Entity : awr.MessageBase
+	public class Entity : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 		private int idValue;

@@ -8,7 +8,7 @@ namespace Game.Events
 	/// Event message. The id, param and party are optional and tracked by flags. The type is always
 	/// written, defaulting to ITEM (0).
 	/// </summary>
-	public class GameEvent : awr.MessageBase
+	public class GameEvent : App.Protocol.MessageBase
 	{
 		private int size;
 		//hasId

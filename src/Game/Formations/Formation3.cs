@@ -10,7 +10,7 @@ namespace Game.Formations
 	/// Formation message: six always-written varints (width, depth, spacing, energy, angle, offset
 	/// as fields 1 to 6) plus repeated length-prefixed UnitState effects as field 7.
 	/// </summary>
-	public class Formation3 : awr.MessageBase
+	public class Formation3 : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 		private int width;

@@ -6,7 +6,7 @@ namespace Game.Geometry
 	/// <summary>
 	/// Message for a 2D point with integer coordinates. Both coordinates are always encoded.
 	/// </summary>
-	public class Point2D : awr.MessageBase
+	public class Point2D : App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// A value of 0 means "size not computed". Setting X or Y resets it.

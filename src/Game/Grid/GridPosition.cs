@@ -7,7 +7,7 @@ namespace Game.Grid
 	/// <summary>
 	/// Grid cell with x and y, both always written as varints.
 	/// </summary>
-	public class GridPosition : awr.MessageBase
+	public class GridPosition : App.Protocol.MessageBase
 	{
 		private int size;
 		private int x;

@@ -6,7 +6,7 @@ namespace Game.Host
     /// Host entry with nine fields. Field 4 is hostlv, and the attribute fields follow as numbers 5
     /// to 9.
     /// </summary>
-    public class HostRecord : awr.MessageBase
+    public class HostRecord : App.Protocol.MessageBase
     {
         public int uid
         {

@@ -7,7 +7,7 @@ namespace Game.Items4
 	/// <summary>
 	/// Item stack: item id and count, both always written.
 	/// </summary>
-	public class ItemStack : awr.MessageBase
+	public class ItemStack : App.Protocol.MessageBase
 	{
 		private int size;
 		//itemId

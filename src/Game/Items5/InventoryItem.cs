@@ -5,7 +5,7 @@ namespace Game.Items5
     /// <summary>
     /// uid, name, itemId and quantity as fields 1 to 4. All four are always written.
     /// </summary>
-    public class InventoryItem : awr.MessageBase
+    public class InventoryItem : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int uidValue;

@@ -6,7 +6,7 @@ namespace Game.LoadoutEntries
     /// Two varint fields, slot as field 1 and equipIndex as field 2. Both are always written, even
     /// when they are 0.
     /// </summary>
-    public class LoadoutEntry : awr.MessageBase
+    public class LoadoutEntry : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int slotValue;

@@ -9,7 +9,7 @@ namespace Game.Loadouts
     /// LoadoutEntry per element. cachedSize of 0 means the size is stale and must be recomputed.
     /// Every setter and list mutator below resets it to 0.
     /// </summary>
-    public class Loadout2 : awr.MessageBase
+    public class Loadout2 : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int version;

@@ -7,7 +7,7 @@ namespace Game.Members
 	/// <summary>
 	/// Party member: memberId and value, both always written as varints.
 	/// </summary>
-	public class PartyMember : awr.MessageBase
+	public class PartyMember : App.Protocol.MessageBase
 	{
 		private int size;
 		private int memberId;

@@ -61,7 +61,7 @@ namespace Game.MessageBox
             {
                 return;
             }
-            aiv.ArrangeRect bounds = GetArrangedBounds();
+            App.Layout.ArrangeRect bounds = GetArrangedBounds();
             UnityEngine.GameObject arrow = UiFactories.WidgetFactory.CreateGuideArrow("", 0, 0, false);
             UiFactories.WidgetFactory.AttachToParent(arrow, GameObject);
             // The box's origin is its top-left corner with y down; the button row is taken to be

@@ -6,7 +6,7 @@ namespace Game.Modifiers
     /// A generic type/value pair. The type is a plain int here, not an enum, so any number passes
     /// through unchanged.
     /// </summary>
-    public class Modifier : awr.MessageBase
+    public class Modifier : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int typeValue;

@@ -6,7 +6,7 @@ namespace Game.Mounts
 	/// <summary>
 	/// Message for a mount: a name, plus an optional id, count and power.
 	/// </summary>
-	public class MountInfo : awr.MessageBase
+	public class MountInfo : App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// A value of 0 means "size not computed". Setters reset it.

@@ -6,7 +6,7 @@ namespace Game.Note
     /// Note record with one varint field and three strings. Title, body and author are fields 2, 3
     /// and 4, all with wire type 2.
     /// </summary>
-    public class NoteRecord : awr.MessageBase
+    public class NoteRecord : App.Protocol.MessageBase
     {
         public int GetCategory()
         {

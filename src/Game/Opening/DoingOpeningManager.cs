@@ -6,9 +6,8 @@ namespace Game.Opening
     using x.Game;
     using x.Game.MonoBehavior;
     using Actor;
-    using alt;
-    using api;
-    using bc;
+    using TaskRuntime;
+    using AbstractModels;
     using App;
     using App.Assets;
     using App.Battle.OpeningScene;

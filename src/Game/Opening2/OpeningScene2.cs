@@ -2,9 +2,8 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Widgets;
-using alf;
-using alg;
-using aiv;
+using BattleCore;
+using App.Layout;
 using App;
 using App.Battle.Guide;
 using App.Lessons2;
@@ -25,7 +24,7 @@ namespace Game.Opening2
 			WidgetFactory.LoadAtlas("SkillIcon", null);
 			GameGlobals.GetInstance().GetResourceManager().GetGuiTexture("NPCPic/heshang", null);
 			GameGlobals.GetInstance().GetResourceManager().GetGuiTexture("NPCPic/sunwukong", null);
-			api.TaskManager.Instance().StartCoroutine(OpeningRoutine(), 0u);
+			TaskRuntime.TaskManager.Instance().StartCoroutine(OpeningRoutine(), 0u);
 		}
 
 		private IEnumerator OpeningRoutine()

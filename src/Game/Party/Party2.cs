@@ -10,7 +10,7 @@ namespace Game.Party
 	/// Party message: repeated members and item stacks, a required lv and an optional exp that is
 	/// written only once it has been set.
 	/// </summary>
-	public class Party2 : awr.MessageBase
+	public class Party2 : App.Protocol.MessageBase
 	{
 		private int size;
 		//entrys

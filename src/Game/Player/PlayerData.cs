@@ -9,7 +9,7 @@ namespace Game.Player
 	/// with the wire type: 0 for varints, 2 for length-prefixed strings and nested messages. For
 	/// example, 8 is (1&lt;&lt;3)|0 and 74 is (9&lt;&lt;3)|2.
 	/// </summary>
-	public class PlayerData : awr.MessageBase
+	public class PlayerData : App.Protocol.MessageBase
 	{
 		// 序列化_fields_开始
 		private int cachedSize;

@@ -8,7 +8,7 @@ namespace Game.Player2
 	/// Player message with seven fields, every one written on each serialize. Setters clear the
 	/// cached size so ComputeSize recomputes it.
 	/// </summary>
-	public class Player3 : awr.MessageBase
+	public class Player3 : App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Cached encoded length. Zero means it has not been computed yet, so every setter resets

@@ -6,7 +6,7 @@ namespace Game.Position
     /// Two-field record for a coordinate pair. Both fields use the varint wire type, with tags 8
     /// and 16 for fields 1 and 2.
     /// </summary>
-    public class PositionRecord : awr.MessageBase
+    public class PositionRecord : App.Protocol.MessageBase
     {
         public int GetX()
         {

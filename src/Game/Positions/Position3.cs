@@ -8,7 +8,7 @@ namespace Game.Positions
 	/// <summary>
 	/// Position message: x and y as varint fields 1 and 2, both always written.
 	/// </summary>
-	public class Position3 : awr.MessageBase
+	public class Position3 : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 		private int xCoord;

@@ -6,7 +6,7 @@ namespace Game.Ranges
     /// A pair of varints, min as field 1 and max as field 2. Nothing here checks that min is less
     /// than or equal to max.
     /// </summary>
-    public class ValueRange : awr.MessageBase
+    public class ValueRange : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int min;

@@ -6,7 +6,7 @@ namespace Game.Rank
     /// Rank entry with seven fields. Field 4 is rank, and strength, agility and wisdom follow as
     /// fields 5 to 7.
     /// </summary>
-    public class RankRecord : awr.MessageBase
+    public class RankRecord : App.Protocol.MessageBase
     {
         public int uid
         {

@@ -5,7 +5,7 @@ namespace Game.Ranks
     /// <summary>
     /// Rank as field 1 and lv as field 2. Both are always written.
     /// </summary>
-    public class Rank2 : awr.MessageBase
+    public class Rank2 : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int rank;

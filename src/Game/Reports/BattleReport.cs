@@ -10,7 +10,7 @@ namespace Game.Reports
 	/// Battle report: repeated nested positions (field 1) followed by an always-present result
 	/// varint (field 2).
 	/// </summary>
-	public class BattleReport : awr.MessageBase
+	public class BattleReport : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 		private List<Game.Positions.Position3> positions;

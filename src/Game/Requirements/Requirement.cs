@@ -6,7 +6,7 @@ namespace Game.Requirements
     /// Field 1, id, is always written. Fields 2 to 6 are written only when their has-flag is set. A
     /// setter or a parsed field sets the flag, and nothing clears it.
     /// </summary>
-    public class Requirement : awr.MessageBase
+    public class Requirement : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int id;

@@ -6,12 +6,11 @@ namespace Game.Rewards2
     using UnityEngine;
     using global::Dependency;
     using global::App.Bindings.Sources;
-    using amf;
-    using alt;
+    using App.Events;
+    using TaskRuntime;
     using App;
     using App.Bindings2;
     using App.Collections;
-    using App.Events;
     using App.Localization;
     using App.Messages.Schedule;
     using App.Text2;

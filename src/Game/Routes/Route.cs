@@ -10,7 +10,7 @@ namespace Game.Routes
 	/// Route message: an index (field 1) followed by repeated point values (field 2). Both are
 	/// plain varints.
 	/// </summary>
-	public class Route : awr.MessageBase
+	public class Route : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 		private int index;

@@ -6,7 +6,7 @@ namespace Game.Scene
 	/// <summary>
 	/// Message for a scene: an id, a nested position and an optional kind.
 	/// </summary>
-	public class SceneInfo : awr.MessageBase
+	public class SceneInfo : App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// A value of 0 means "size not computed". Setters reset it.

@@ -7,7 +7,7 @@ namespace Game.Session
 	/// Message combining a scene, a mount, a user id, a level, a version, and an optional mount id
 	/// and note.
 	/// </summary>
-	public class Snapshot : awr.MessageBase
+	public class Snapshot : App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// A value of 0 means "size not computed". Setters reset it. Changes made inside the scene

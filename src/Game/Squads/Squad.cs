@@ -11,7 +11,7 @@ namespace Game.Squads
 	/// type, followed by the value. Length-delimited fields use wire type 2 and nested messages are
 	/// length-prefixed. A cached size of zero means "recompute on the next ComputeSize".
 	/// </summary>
-	public class Squad : awr.MessageBase
+	public class Squad : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 		private Messages2.Actor2 header;

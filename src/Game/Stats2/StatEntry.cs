@@ -7,7 +7,7 @@ namespace Game.Stats2
 	/// <summary>
 	/// Stat entry: a key and a num, both always written as varints.
 	/// </summary>
-	public class StatEntry : awr.MessageBase
+	public class StatEntry : App.Protocol.MessageBase
 	{
 		private int size;
 		private int key;

@@ -6,7 +6,7 @@ namespace Game.Talismans
     /// Five varint fields: index, talismanId, lv, exp and power, numbered 1 to 5. All are written
     /// every time, including zeros.
     /// </summary>
-    public class Talisman2 : awr.MessageBase
+    public class Talisman2 : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int indexValue;

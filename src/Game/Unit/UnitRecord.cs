@@ -6,7 +6,7 @@ namespace Game.Unit
     /// Unit entry. Unlike the other records, rank is field 2 and lv is field 3, so names alone do
     /// not line up across records.
     /// </summary>
-    public class UnitRecord : awr.MessageBase
+    public class UnitRecord : App.Protocol.MessageBase
     {
         public int uid
         {

@@ -9,7 +9,7 @@ namespace Game.Zones
 	/// <summary>
 	/// Zone: id and state are always written, followed by a repeated list of grid positions.
 	/// </summary>
-	public class Zone : awr.MessageBase
+	public class Zone : App.Protocol.MessageBase
 	{
 		private int size;
 		//id

@@ -1,6 +1,6 @@
 namespace Gameplay.LocalPlayer
 {
-    public class LocalPlayerController : bc.ModelBase
+    public class LocalPlayerController : AbstractModels.ModelBase
     {
         public Gameplay.PlayerState moveSystem;
         // The name other files call moveSystem by.
@@ -13,7 +13,7 @@ namespace Gameplay.LocalPlayer
         private float positionSendTimer;
         private bool inputReady;
         private float moveElapsed;
-        private alt.TaskHandle sceneTask;
+        private TaskRuntime.TaskHandle sceneTask;
         private App.Effects.Handles.EffectHandle fightingEffect;
         private x.Game.MonoBehavior.ClickLoopController clickLoop;
         private App.Events.Groups.SubscriptionGroup subscriptions;
@@ -640,7 +640,7 @@ namespace Gameplay.LocalPlayer
         /// If the task has already finished, nothing is started and null is returned, and input
         /// stays enabled. Otherwise input is blocked until the load routine completes.
         /// </summary>
-        public alt.TaskHandle StartTask(alt.TaskHandle task)
+        public TaskRuntime.TaskHandle StartTask(TaskRuntime.TaskHandle task)
         {
             if (task.__n37f32c1df4678b7211424bea())
             {
@@ -651,7 +651,7 @@ namespace Gameplay.LocalPlayer
             return App.GameGlobals.GetInstance().TaskManager.StartCoroutine(CreateSceneLoadRoutine(task), 0u);
         }
 
-        private System.Collections.IEnumerator CreateSceneLoadRoutine(alt.TaskHandle task)
+        private System.Collections.IEnumerator CreateSceneLoadRoutine(TaskRuntime.TaskHandle task)
         {
             x.Game.SceneMaskEffectDat_FadeToColor fadeEffect = new x.Game.SceneMaskEffectDat_FadeToColor();
             fadeEffect.m_useCurrentColor = true;
@@ -747,7 +747,7 @@ namespace Gameplay.LocalPlayer
             {
                 ItemWrappers.ItemRef<App.Characters3.Character> characterInfo = App.GameGlobals.GetInstance().GetDataManager().Monster().GetItem(unitId);
                 string characterPath = "CharacterPrefabs/" + characterInfo.Value.GetSummary();
-                alt.TaskHandle loadRequest = App.Assets.ResourceManager.GetInstance().LoadAssetAsync<UnityEngine.GameObject>(characterPath);
+                TaskRuntime.TaskHandle loadRequest = App.Assets.ResourceManager.GetInstance().LoadAssetAsync<UnityEngine.GameObject>(characterPath);
                 while (!loadRequest.__n37f32c1df4678b7211424bea())
                 {
                     yield return null;

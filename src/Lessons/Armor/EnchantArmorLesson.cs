@@ -137,7 +137,7 @@ namespace Lessons.Armor
 		private sealed class ArmorCloseWatcher
 		{
 			public bool open = false;
-			public amf.EventSubscription sub;
+			public App.Events.EventSubscription sub;
 			public void OnArmorDockClosed(ArmyEvent args)
 			{
 				open = true;

@@ -128,7 +128,7 @@ namespace Lessons.Partner
 		private sealed class PartnerCloseWatcher
 		{
 			public bool open = false;
-			public amf.EventSubscription sub;
+			public App.Events.EventSubscription sub;
 			public void OnPartnerDockClosed(ArmyEvent args)
 			{
 				this.open = true;

@@ -9,7 +9,7 @@ using Messages;
 using Session.Account;
 using Ui;
 using global::Controls;
-using amf;
+using App.Events;
 
 namespace Login.Screen
 {

@@ -199,7 +199,7 @@ namespace Login.ServerList
 
             bool needDownloadUpdate = false;
             string url = App.GameGlobals.GetInstance().GetPlatformManager().GetAppSetting("URL_urls");
-            alt.TaskHandle taskCheckUrls = App.GameGlobals.GetInstance().TaskManager.StartCoroutine(RequestServerUrls(url), 0);
+            TaskRuntime.TaskHandle taskCheckUrls = App.GameGlobals.GetInstance().TaskManager.StartCoroutine(RequestServerUrls(url), 0);
             while (!taskCheckUrls.__n37f32c1df4678b7211424bea())
                 yield return null;
 

@@ -7,7 +7,7 @@ namespace Login.Templates
 {
     // DataTemplateSelector
     [Annotations.RegisteredName("DataTemplateSelector")]
-    internal class TemplateSelectorBase : global::Dependency.ViewModelBase, ek.IChildContainer
+    internal class TemplateSelectorBase : global::Dependency.ViewModelBase, MarkupContainers.IChildContainer
 	{
         /// <summary>
         /// Keyed by template name; a later child with the same name replaces the earlier one.

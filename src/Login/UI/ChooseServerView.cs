@@ -17,7 +17,7 @@ namespace Login.UI
 		/// Held so OnDestroy can unsubscribe; without that, a destroyed window would still receive
 		/// login replies.
 		/// </summary>
-		private amf.EventSubscription loginSubscription;
+		private App.Events.EventSubscription loginSubscription;
 
 		// Dummy方法
 		public static new void Dummy()

@@ -1,4 +1,4 @@
-using alf;
+using BattleCore;
 using ArmyEvents;
 
 namespace Models.Bonus

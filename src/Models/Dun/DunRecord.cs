@@ -1,4 +1,4 @@
-using alq;
+using BattleCore;
 using Models.Base;
 
 namespace Models.Dun

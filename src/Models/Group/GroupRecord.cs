@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using alt;
+using TaskRuntime;
 using ArmyEvents;
 using Battle;
 

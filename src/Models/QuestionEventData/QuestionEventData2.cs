@@ -1,4 +1,4 @@
-using bc;
+using AbstractModels;
 using x.Game;
 
 namespace Models.QuestionEventData

@@ -1,4 +1,4 @@
-using bc;
+using AbstractModels;
 using System.Collections.Generic;
 using Models.RewardCounts;
 using Models.WalletSummary;

@@ -1,4 +1,4 @@
-using bc;
+using AbstractModels;
 using Models.ResultBundle;
 
 namespace Models.ResultSet

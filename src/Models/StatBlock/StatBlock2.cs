@@ -1,4 +1,4 @@
-using bc;
+using AbstractModels;
 namespace Models.StatBlock
 {
 	public class StatBlock2 : ModelBase

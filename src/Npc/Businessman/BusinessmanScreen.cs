@@ -84,7 +84,7 @@ namespace Npc.Businessman
             GameHelpers.FindShopItem(GameDefinitions.GameConstants2.ShopType.SHOP_SECRET, BusinessmanViewModel.ShopIdValue);
             // Only RefreshCost is shown in this confirmation dialog; the result of FindShopItem is
             // not used here.
-            GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(ur.ActivityConfig.prb, (DataContext as BusinessmanViewModel).RefreshCost, new Action(OnRefreshConfirmed));
+            GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(SpendingTips.ActivityConfig.prb, (DataContext as BusinessmanViewModel).RefreshCost, new Action(OnRefreshConfirmed));
         }
 
         private void OnPurchaseConfirmed()

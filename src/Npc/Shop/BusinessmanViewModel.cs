@@ -23,8 +23,7 @@ using Shop.Material;
 using Shop.Record;
 using ShopMessages2;
 using Shops;
-using alt;
-using amf;
+using TaskRuntime;
 using global::App.Bindings.Sources;
 using global::Dependency;
 

@@ -37,12 +37,12 @@ namespace Partner.Preview
         /////////////////////////////////////////////////////////////////////////////////////
         private App.Collections.ObservableList<Partner.Entries.PartnerListEntry> partnerEntries;
         private x.Game.MonoBehavior.MountRender mountRender; //模型显示
-        private alt.TaskHandle loadTask; //加载真实模型loading tag
+        private TaskRuntime.TaskHandle loadTask; //加载真实模型loading tag
         private App.Manifests.Manifest2 manifest; //数据
         public static int DefaultIndex = 0; //类型
         Actor.ActorController actor;
         public int SelectedId = 0;
-        amf.EventSubscription subscription;
+        App.Events.EventSubscription subscription;
 
         public static void Dummy()
         {

@@ -8,7 +8,7 @@ namespace Phases.Base {
     /// Base for skill playback: holds the skill data, caster context, target array and an untyped
     /// state object set by Setup.
     /// </summary>
-    public abstract class SkillPhaseBase : bc.ModelBase {
+    public abstract class SkillPhaseBase : AbstractModels.ModelBase {
         protected SkillCaster m_skillPlayer;
         protected ActorController[] m_source;
         protected SkillData m_skillData;

@@ -91,7 +91,7 @@ namespace Phases.Cure {
                         if (m_curHit == Skill.GetTargets ().Length*numHits) {
                             m_totalHit += numHits;
                         }
-                        alp.HitEventArgs arg = new alp.HitEventArgs ();
+                        BattleCore.HitEventArgs arg = new BattleCore.HitEventArgs ();
                         arg.skillId = numHitsDo;
                         arg.attacker = attackerActor;
                         arg.targets = Skill.GetTargets ();

@@ -6,12 +6,12 @@ namespace Phases.Waits {
     /// Factory for wait conditions that report active once a time has passed or a task reports
     /// done.
     /// </summary>
-    class WaitFactory : bc.ModelBase {
+    class WaitFactory : AbstractModels.ModelBase {
         public static ObservableComponent CreateTimeWait(float second) {
             return new TimeWait(second);
         }
 
-        public static ObservableComponent CreateTaskWait(alt.TaskHandle task) {
+        public static ObservableComponent CreateTaskWait(TaskRuntime.TaskHandle task) {
             return new TaskWait(task);
         }
 
@@ -38,9 +38,9 @@ namespace Phases.Waits {
         }
 
         public class TaskWait : ObservableComponent {
-            alt.TaskHandle m_supended;
+            TaskRuntime.TaskHandle m_supended;
 
-            public TaskWait(alt.TaskHandle task) {
+            public TaskWait(TaskRuntime.TaskHandle task) {
                 m_supended = task;
             }
 

@@ -7,7 +7,7 @@ namespace Protocol.Battle
 	/// written), optional settings (5) and optional label (6). The two lists are encoded as
 	/// length-delimited submessages.
 	/// </summary>
-	public class BattleReport : awr.MessageBase
+	public class BattleReport : App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// The result is cast to int on the wire, so reordering these members changes what old data

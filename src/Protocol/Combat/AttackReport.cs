@@ -7,7 +7,7 @@ namespace Protocol.Combat
 	/// and repeated unit states (field 4, length-delimited). Each tag is (field &lt;&lt; 3) | wire
 	/// type, so 8, 16 and 24 are varint fields 1 to 3 and 34 is field 4 as wire type 2.
 	/// </summary>
-	public class AttackReport : awr.MessageBase
+	public class AttackReport : App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero means "not computed". Every setter resets it, so a size read after a change is

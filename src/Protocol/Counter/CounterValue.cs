@@ -4,7 +4,7 @@ namespace Protocol.Counter
 	/// Key and value pair as fields 1 and 2, both varints and always written. With small values the
 	/// message is 4 bytes.
 	/// </summary>
-	public class CounterValue : awr.MessageBase
+	public class CounterValue : App.Protocol.MessageBase
 	{
 		#region member fields
 

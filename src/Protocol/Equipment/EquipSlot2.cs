@@ -4,7 +4,7 @@ namespace Protocol.Equipment
 	/// Equipment record with three varint fields, tags 8, 16 and 24. All are always written, so the
 	/// smallest message is 6 bytes.
 	/// </summary>
-	public class EquipSlot2 : awr.MessageBase
+	public class EquipSlot2 : App.Protocol.MessageBase
 	{
 		#region member fields
 

@@ -6,7 +6,7 @@ namespace Protocol.Events {
   /// Message with sequence (field 1) and timestamp (field 2), always written, plus repeated
   /// Contact2 entries (field 3, tag 26).
   /// </summary>
-  public class EventLog : awr.MessageBase {
+  public class EventLog : App.Protocol.MessageBase {
     /// <summary>
     /// Zero means not cached. Setters reset it, but editing an element returned by GetEntryAt does
     /// not.

@@ -3,7 +3,7 @@ namespace Protocol.Leaders
 	/// <summary>
 	/// Single required leader snapshot, field 1, length-delimited (tag 10 = (1 &lt;&lt; 3) | 2).
 	/// </summary>
-	public class LeaderSlot : awr.MessageBase
+	public class LeaderSlot : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

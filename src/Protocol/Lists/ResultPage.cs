@@ -7,7 +7,7 @@ namespace Protocol.Lists {
   /// Message with page number (field 1) and page size (field 2), always written, plus repeated
   /// Range2 items (field 3, tag 26).
   /// </summary>
-  public class ResultPage : awr.MessageBase {
+  public class ResultPage : App.Protocol.MessageBase {
     /// <summary>
     /// Zero means not cached. It is never a real size, because both leading fields are always
     /// emitted.

@@ -4,7 +4,7 @@ namespace Protocol.Mail
 	/// Mail record: uid (field 1, varint), name (field 2, string), body (field 3, string) and time
 	/// (field 4, varint). All are always written.
 	/// </summary>
-	public class MailMessage : awr.MessageBase
+	public class MailMessage : App.Protocol.MessageBase
 	{
 		#region member fields
 

@@ -3,7 +3,7 @@ namespace Protocol.Movement
 	/// <summary>
 	/// Move request: uid (1), required path point (2, length-delimited) and optional move type (3).
 	/// </summary>
-	public class MoveCommand : awr.MessageBase
+	public class MoveCommand : App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// WALK starts at 1, so a zero on the wire casts to an unnamed value. TELEPORT is 2.

@@ -4,7 +4,7 @@ namespace Protocol.Names
 	/// A message with an id in field 1 and a name in field 2. It keeps its encoded size cached
 	/// until a setter changes a field.
 	/// </summary>
-	public class NameRecord : awr.MessageBase
+	public class NameRecord : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 		private int id;
@@ -153,7 +153,7 @@ namespace Protocol.Stats
 	/// <summary>
 	/// A message with five varint integers in fields 1 to 5.
 	/// </summary>
-	public class StatBlock2 : awr.MessageBase
+	public class StatBlock2 : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 		private int value1;
@@ -311,7 +311,7 @@ namespace Protocol.Ranges
 	/// <summary>
 	/// A message with two varint integers, held in fields 1 and 3.
 	/// </summary>
-	public class IntPair2 : awr.MessageBase
+	public class IntPair2 : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 		private int first;
@@ -414,7 +414,7 @@ namespace Protocol.StatLists
 	/// A message with four varint integers in fields 1 to 4, plus a repeated list of integers in
 	/// field 5.
 	/// </summary>
-	public class StatList : awr.MessageBase
+	public class StatList : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 		private int value1;
@@ -623,7 +623,7 @@ namespace Protocol.Rankings
 	/// A message with a rank type in field 1 and repeated RankEntry messages, each length-prefixed,
 	/// in field 2.
 	/// </summary>
-	public class RankList2 : awr.MessageBase
+	public class RankList2 : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 		private xNetwork.RankListType rankType;
@@ -789,7 +789,7 @@ namespace Protocol.Items
 	/// A message with a code in field 1 and repeated Layout2 messages, each length-prefixed, in
 	/// field 2.
 	/// </summary>
-	public class ItemList2 : awr.MessageBase
+	public class ItemList2 : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 		private int code;
@@ -937,7 +937,7 @@ namespace Protocol.Inventories
 	/// A message with a code and flags, two lists of PlayerStats in fields 3 and 4, and repeated
 	/// integers in field 5.
 	/// </summary>
-	public class Inventory3 : awr.MessageBase
+	public class Inventory3 : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 		private int code;

@@ -3,7 +3,7 @@ namespace Protocol.Players
 	/// <summary>
 	/// Player entry with owner id (field 1) and uid (field 2), both always written as varints.
 	/// </summary>
-	public class PlayerInfo2 : awr.MessageBase
+	public class PlayerInfo2 : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

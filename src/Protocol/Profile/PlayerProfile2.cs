@@ -4,7 +4,7 @@ namespace Protocol.Profile
 	/// Player profile with fields 1 to 7. Field 2 (name) is the only string, with tag 18 (2
 	/// &lt;&lt; 3 | 2). All fields are always written.
 	/// </summary>
-	public class PlayerProfile2 : awr.MessageBase
+	public class PlayerProfile2 : App.Protocol.MessageBase
 	{
 		#region member fields
 

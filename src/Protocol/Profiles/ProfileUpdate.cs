@@ -5,7 +5,7 @@ namespace Protocol.Profiles {
   /// Message with id (field 1) and rank (field 2), always written, plus two optional nested
   /// messages: info (field 3, tag 26) and stats (field 4, tag 34).
   /// </summary>
-  public class ProfileUpdate : awr.MessageBase {
+  public class ProfileUpdate : App.Protocol.MessageBase {
     /// <summary>
     /// Zero means the size must be recomputed. Setters reset it, but changing info or stats in
     /// place does not.

@@ -4,7 +4,7 @@ namespace Protocol.Ranking
 	/// Ranking row. Fields 1 to 8 are always written. Field 9 (value) goes on the wire only once it
 	/// has been set or read.
 	/// </summary>
-	public class RankEntry : awr.MessageBase
+	public class RankEntry : App.Protocol.MessageBase
 	{
 		#region member fields
 

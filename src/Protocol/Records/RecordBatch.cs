@@ -7,7 +7,7 @@ namespace Protocol.Records {
   /// to 7). Each tag is the field number shifted left by three, with the low bits marking the kind.
   /// For example, 8 &gt;&gt; 3 is 1 and 18 &gt;&gt; 3 is 2, which is how MergeFrom dispatches them.
   /// </summary>
-  public class RecordBatch : awr.MessageBase {
+  public class RecordBatch : App.Protocol.MessageBase {
     /// <summary>
     /// Zero means the size is not cached yet. Every setter resets it so the next GetSerializedSize
     /// recomputes. A real size is never zero, because field 1 is always written.

@@ -6,7 +6,7 @@ namespace Protocol.Rewards {
   /// Message with bundle id (field 1) and grant time (field 2), always written, plus repeated
   /// Record2 rewards (field 3, tag 26).
   /// </summary>
-  public class RewardBundle : awr.MessageBase {
+  public class RewardBundle : App.Protocol.MessageBase {
     /// <summary>
     /// Zero marks the size stale. It can't be a real size, since fields 1 and 2 always take at
     /// least 4 bytes.

@@ -3,7 +3,7 @@ namespace Protocol.Roster
 	/// <summary>
 	/// Roster slot with fields 1 to 4, all always written. Field 3 (label) is a string with tag 26.
 	/// </summary>
-	public class RosterSlot : awr.MessageBase
+	public class RosterSlot : App.Protocol.MessageBase
 	{
 		#region member fields
 

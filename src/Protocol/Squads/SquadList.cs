@@ -7,7 +7,7 @@ namespace Protocol.Squads
 	/// length-delimited) and an optional id (field 3). Tag 18 = (2 &lt;&lt; 3) | 2 and tag 24 = (3
 	/// &lt;&lt; 3) | 0.
 	/// </summary>
-	public class SquadList : awr.MessageBase
+	public class SquadList : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

@@ -6,7 +6,7 @@ namespace Protocol.Stats2 {
   /// Message with kind (field 1) and version (field 2), both always written, plus repeated entries
   /// (field 3, tag 26) and an optional level (field 4, tag 32).
   /// </summary>
-  public class StatsReport : awr.MessageBase {
+  public class StatsReport : App.Protocol.MessageBase {
     /// <summary>
     /// Zero marks the cached size as stale. It can't collide with a real size, because fields 1 and
     /// 2 are always emitted, which is at least 4 bytes.

@@ -4,7 +4,7 @@ namespace Protocol.Stats3
 	/// Stat record with nine int fields, numbered 1 to 9 on the wire. Every field is always
 	/// written, so a zero stat still costs a tag byte and a value byte.
 	/// </summary>
-	public class StatBlock2 : awr.MessageBase
+	public class StatBlock2 : App.Protocol.MessageBase
 	{
 		#region member fields
 

@@ -4,7 +4,7 @@ namespace Protocol.Terrain
 	/// Terrain entry with kind (field 1) and a required map cell (field 2, length-delimited) that
 	/// is always written.
 	/// </summary>
-	public class TerrainInfo : awr.MessageBase
+	public class TerrainInfo : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

@@ -4,7 +4,7 @@ namespace Protocol.Text
 	/// Pair of strings: title is field 1 (tag 10 = 1 &lt;&lt; 3 | 2) and value is field 2 (tag 18).
 	/// Both use length-delimited wire type 2.
 	/// </summary>
-	public class NamedText : awr.MessageBase
+	public class NamedText : App.Protocol.MessageBase
 	{
 		#region member fields
 

@@ -5,7 +5,7 @@ namespace Protocol.Trades {
   /// Message with offer id (field 1) and item id (field 2), always written, plus an optional
   /// InventoryBag item (field 3, tag 26).
   /// </summary>
-  public class TradeOffer : awr.MessageBase {
+  public class TradeOffer : App.Protocol.MessageBase {
     /// <summary>
     /// Zero marks the cached size as stale. A real size is at least 4 bytes, since fields 1 and 2
     /// are always written.

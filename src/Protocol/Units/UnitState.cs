@@ -3,7 +3,7 @@ namespace Protocol.Units
 	/// <summary>
 	/// Unit entry with unit id (field 1) and energy (field 2), both always written as varints.
 	/// </summary>
-	public class UnitState : awr.MessageBase
+	public class UnitState : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

@@ -2,7 +2,7 @@ namespace Records.Equips {
     /// <summary>
     /// Holds a record id, an equip index and a uid as field tags 1, 2 and 3.
     /// </summary>
-    public class EquipRecord : awr.MessageBase {
+    public class EquipRecord : App.Protocol.MessageBase {
         #region Fields
 
         /// <summary>

@@ -2,7 +2,7 @@ namespace Records.Flags {
     /// <summary>
     /// Holds a single integer flag as field tag 1.
     /// </summary>
-    public class FlagRecord : awr.MessageBase {
+    public class FlagRecord : App.Protocol.MessageBase {
         #region Fields
 
         /// <summary>

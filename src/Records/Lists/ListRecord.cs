@@ -5,7 +5,7 @@ namespace Records.Lists {
     /// Holds a record id, a repeated list of values, two flags and an optional third value as field
     /// tags 1 to 5.
     /// </summary>
-    public class ListRecord : awr.MessageBase {
+    public class ListRecord : App.Protocol.MessageBase {
         #region Fields
 
         /// <summary>

@@ -3,7 +3,7 @@ namespace Records.NamedItems {
     /// Holds a record id, a uid and a name as field tags 1, 2 and 3; the name is a length-delimited
     /// string.
     /// </summary>
-    public class NamedItem : awr.MessageBase {
+    public class NamedItem : App.Protocol.MessageBase {
         #region Fields
 
         /// <summary>

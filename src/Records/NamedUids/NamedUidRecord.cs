@@ -3,7 +3,7 @@ namespace Records.NamedUids {
     /// Holds a record id, a group id, a name and a uid as field tags 1 to 4; the name is
     /// length-delimited.
     /// </summary>
-    public class NamedUidRecord : awr.MessageBase {
+    public class NamedUidRecord : App.Protocol.MessageBase {
         #region Fields
 
         /// <summary>

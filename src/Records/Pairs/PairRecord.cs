@@ -2,7 +2,7 @@ namespace Records.Pairs {
     /// <summary>
     /// Holds a record id, a type and a value as field tags 1, 2 and 3, each written as a varint.
     /// </summary>
-    public class PairRecord : awr.MessageBase {
+    public class PairRecord : App.Protocol.MessageBase {
         #region Fields
 
         /// <summary>

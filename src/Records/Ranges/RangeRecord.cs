@@ -2,7 +2,7 @@ namespace Records.Ranges {
     /// <summary>
     /// Holds a start value, an end value and a type as field tags 1, 2 and 3.
     /// </summary>
-    public class RangeRecord : awr.MessageBase {
+    public class RangeRecord : App.Protocol.MessageBase {
         #region Fields
 
         /// <summary>

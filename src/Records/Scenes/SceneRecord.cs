@@ -2,7 +2,7 @@ namespace Records.Scenes {
     /// <summary>
     /// Holds a record id and a scene id as field tags 1 and 2.
     /// </summary>
-    public class SceneRecord : awr.MessageBase {
+    public class SceneRecord : App.Protocol.MessageBase {
         #region Fields
 
         /// <summary>

@@ -2,7 +2,7 @@ namespace Records.TwoValues {
     /// <summary>
     /// Holds two integer values under field tags 1 and 2.
     /// </summary>
-    public class TwoValueRecord : awr.MessageBase {
+    public class TwoValueRecord : App.Protocol.MessageBase {
         #region Fields
 
         /// <summary>

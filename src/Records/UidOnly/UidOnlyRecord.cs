@@ -2,7 +2,7 @@ namespace Records.UidOnly {
     /// <summary>
     /// Holds a record id and a uid as field tags 1 and 2, in the same layout as UidRecord.
     /// </summary>
-    public class UidOnlyRecord : awr.MessageBase {
+    public class UidOnlyRecord : App.Protocol.MessageBase {
         #region Fields
 
         /// <summary>

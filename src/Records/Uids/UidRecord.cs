@@ -2,7 +2,7 @@ namespace Records.Uids {
     /// <summary>
     /// Holds a record id and a uid as field tags 1 and 2.
     /// </summary>
-    public class UidRecord : awr.MessageBase {
+    public class UidRecord : App.Protocol.MessageBase {
         #region Fields
 
         /// <summary>

@@ -3,7 +3,7 @@ namespace Sales.Customers {
     /// Message with four always-written ints (fields 1 to 4) and repeated int tags (field 5), each
     /// tag value written with its own key.
     /// </summary>
-    public class CustomerConfigMessage : global::awr.MessageBase {
+    public class CustomerConfigMessage : global::App.Protocol.MessageBase {
         
         /// <summary>
         /// Zero means "not yet computed". Fields 1 to 4 always add at least eight bytes, so a real

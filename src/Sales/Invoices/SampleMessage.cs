@@ -3,7 +3,7 @@ namespace Sales.Invoices {
     /// Message with three always-written ints (fields 1 to 3) and repeated int values (field 4),
     /// each value sent as its own tag and varint rather than as a packed block.
     /// </summary>
-    public class SampleMessage : global::awr.MessageBase {
+    public class SampleMessage : global::App.Protocol.MessageBase {
         
         /// <summary>
         /// Zero means "not yet computed". Fields 1 to 3 always add at least six bytes, so a real

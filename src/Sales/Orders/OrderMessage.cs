@@ -3,7 +3,7 @@ namespace Sales.Orders {
     /// Message with a required order id (field 1), repeated ValueRange lines (field 2), and four
     /// optional ints (fields 3 to 6) that are written only when their has-flag is set.
     /// </summary>
-    public class OrderMessage : global::awr.MessageBase {
+    public class OrderMessage : global::App.Protocol.MessageBase {
         
         /// <summary>
         /// Zero means "not yet computed". A computed size is never zero, because field 1 always

@@ -3,7 +3,7 @@ namespace Sales.Products {
     /// Message with two always-written ints (fields 1 and 2) and repeated Rank2 charges (field 3),
     /// each sent as a length-prefixed nested message.
     /// </summary>
-    public class InvoiceMessage : global::awr.MessageBase {
+    public class InvoiceMessage : global::App.Protocol.MessageBase {
         
         /// <summary>
         /// Zero means "not yet computed". Fields 1 and 2 always add at least four bytes, so a real

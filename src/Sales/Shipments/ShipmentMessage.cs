@@ -3,7 +3,7 @@ namespace Sales.Shipments {
     /// Message with a shipment id (field 1), repeated ItemContainer parcels (field 2), and an
     /// optional weight (field 3) written only when its has-flag is set.
     /// </summary>
-    public class ShipmentMessage : global::awr.MessageBase {
+    public class ShipmentMessage : global::App.Protocol.MessageBase {
         
         /// <summary>
         /// Zero means "not yet computed". Field 1 always contributes at least two bytes, so a real

@@ -3,7 +3,7 @@ namespace Sales.Warehouses {
     /// Message with two always-written ints (fields 1 and 2) and repeated Modifier bins (field 3),
     /// each sent as a length-prefixed nested message.
     /// </summary>
-    public class WarehouseMessage : global::awr.MessageBase {
+    public class WarehouseMessage : global::App.Protocol.MessageBase {
         
         /// <summary>
         /// Zero means "not yet computed". Fields 1 and 2 always add at least four bytes, so a real

@@ -61,7 +61,7 @@ namespace Shop.Exchange {
 			// Items of type inputItemType (1) ask for a quantity through an input box. Every other
 			// type confirms a single unit.
 			if (itemTable.GetItem(this.page.SelectedItem.CostInfo.itemId).Record.GetStat7() == this.inputItemType) {
-				apj.GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
+				Gui.GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
 				string message = localizer.LocalizeFormat("shangdian-xiaohao", new object[] {"Name", costText, "ItemName", this.page.SelectedItem.DisplayName});
 				string okText = ColorPalette.WhiteColor + localizer.Translate("btn-queding", false);
 				string cancelText = ColorPalette.WhiteColor + localizer.Translate("renwu-quxiao", false);
@@ -69,7 +69,7 @@ namespace Shop.Exchange {
 				// entered amount.
 				guiManager.OpenInputBox(MessageBoxModel.MessageType.Number, message, okText, cancelText, new Action<string>(this.OnConfirmAmount), null, new Func<string, string>(this.BuildCostText));
 			} else {
-				apj.GuiManager guiManager2 = GameGlobals.GetInstance().GetGuiManager();
+				Gui.GuiManager guiManager2 = GameGlobals.GetInstance().GetGuiManager();
 				string message = localizer.LocalizeFormat("shangdian-xiaohao", new object[] {"Name", costText, "ItemName", this.page.SelectedItem.DisplayName});
 				guiManager2.OpenMessageBox(message, MessageBox2.ButtonType.OKCancel, new Action(this.OnConfirmSingle), null, null);
 			}

@@ -13,7 +13,7 @@ using Talisman.CreatePlayerModels;
 using Ui;
 using UiMarkup;
 using global::Controls;
-using amf;
+using App.Events;
 
 namespace Talisman.CreatePlayer
 {

@@ -11,7 +11,7 @@ using SceneManagement;
 using Talisman.CreatePlayer;
 using UiFactories;
 using global::App.Bindings.Sources;
-using amf;
+using App.Events;
 using global::Dependency;
 using xNetwork;
 

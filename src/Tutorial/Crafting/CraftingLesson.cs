@@ -26,7 +26,7 @@ namespace Tutorial.Crafting
 
         System.Collections.IEnumerator RunOpenStep()
         {
-            amf.EventSubscription sub = null;
+            App.Events.EventSubscription sub = null;
             var open = false;
             // Saved as step 0 first so an interrupted lesson starts again from opening the dock.
             SaveLessonStep(0);

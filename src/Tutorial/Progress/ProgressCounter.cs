@@ -5,7 +5,7 @@ namespace Tutorial.Progress
     /// <summary>
     /// Model holding a value read from a message and a count taken from the local player state.
     /// </summary>
-    public class ProgressCounter : bc.ModelBase
+    public class ProgressCounter : AbstractModels.ModelBase
     {
         int value = 0;
 		int count=0;

@@ -26,7 +26,7 @@ namespace Tutorial.Recommend
 
         System.Collections.IEnumerator RunOpenStep()
         {
-            amf.EventSubscription sub = null;
+            App.Events.EventSubscription sub = null;
             var open = false;
             // Progress is saved as step 0 before anything is shown, so the lesson resumes here if
             // interrupted.
@@ -239,7 +239,7 @@ namespace Tutorial.Recommend
             Object.Destroy(mask);
             // The friend item has no named control, so its 237x95 rect is computed from the panel
             // position and half the screen size; these offsets depend on the panel layout.
-            var nullClickRect = CreateGuide(apj.GuiManager.UiWidth/2 + (int)pos2.x +113 + 250, apj.GuiManager.UiHeight/2-(int)pos2.y + 247, 237, 95);
+            var nullClickRect = CreateGuide(Gui.GuiManager.UiWidth/2 + (int)pos2.x +113 + 250, Gui.GuiManager.UiHeight/2-(int)pos2.y + 247, 237, 95);
             var tuijianhaoyou4 = CreateImageTargetArrow(ColorPalette.WhiteColor + paoPao4, (int)pos2.x+ 165-46 + 250, (int)pos2.y - 277 - 25,237);
 
             // PendingAction is replaced here, so whatever was assigned before is lost while the

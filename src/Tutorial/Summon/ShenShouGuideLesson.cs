@@ -7,7 +7,6 @@ using App.Lessons2;
 using App.Text2;
 using Ui;
 using Widgets;
-using amf;
 using UnityEngine;
 using x.Game;
 using Game.UI.MainHud;

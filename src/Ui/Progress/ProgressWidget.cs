@@ -4,8 +4,7 @@ using System.Collections;
 
 namespace Ui.Progress
 {
-    using aiu;
-    using aiv;
+    using App.Layout;
     using Annotations;
     using App.Bindings2;
     using global::App.Bindings.Sources;

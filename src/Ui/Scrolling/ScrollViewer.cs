@@ -4,8 +4,7 @@ using System.Collections;
 
 namespace Ui.Scrolling
 {
-    using aiu;
-    using aiv;
+    using App.Layout;
     using Annotations;
     using App.Bindings2;
     using App.Converters.Enum;

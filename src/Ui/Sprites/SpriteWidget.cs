@@ -5,8 +5,7 @@ using System.Collections;
 
 namespace Ui.Sprites
 {
-    using aiu;
-    using aiv;
+    using App.Layout;
     using Annotations;
     using App.Bindings2;
     using App.Converters.Enum;

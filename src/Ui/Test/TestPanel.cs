@@ -3,7 +3,7 @@ using App.Ui.Inputs;
 using Ui;
 using Ui.Counter;
 using global::Controls;
-using alt;
+using TaskRuntime;
 
 namespace Ui.Test
 {

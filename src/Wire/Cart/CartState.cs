@@ -10,7 +10,7 @@ namespace Wire.Cart
     /// Field 1 is always written, field 2 is a repeated nested record, and fields 3 and 4 are
     /// written only when their has-flag is set.
     /// </summary>
-    public class CartState : awr.MessageBase
+    public class CartState : App.Protocol.MessageBase
     {
         
         /// <summary>

@@ -11,7 +11,7 @@ namespace Wire.Catalog
 	/// StatsMessage. Items use ComputeSize, Encode and Decode instead of the GetSerializedSize,
 	/// Serialize and MergeFrom names.
 	/// </summary>
-	public class CatalogBatch : awr.MessageBase
+	public class CatalogBatch : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

@@ -10,7 +10,7 @@ namespace Wire.Catalog2
     /// Same layout as the other three-int messages: varint fields 1 to 3 always written, then
     /// repeated nested field 4 (tag 34). Size and Serialize must stay in step.
     /// </summary>
-    public class CatalogIndex : awr.MessageBase
+    public class CatalogIndex : App.Protocol.MessageBase
     {
         
         /// <summary>

@@ -10,7 +10,7 @@ namespace Wire.Inventory
 	/// Batch of named texts. Wire fields: 1 kind, 2 id (both varints), 3 repeated length-prefixed
 	/// NamedText.
 	/// </summary>
-	public class InventoryBatch : awr.MessageBase
+	public class InventoryBatch : App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero marks the size as stale. Kind and id are always written, so a computed size is at

@@ -10,7 +10,7 @@ namespace Wire.Ledger
 	/// Batch of nested stat blocks. Wire fields: 1 revision, 2 flags (both varints), 3 repeated
 	/// length-prefixed StatBlock2.
 	/// </summary>
-	public class LedgerBatch : awr.MessageBase
+	public class LedgerBatch : App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero means "not computed yet". Every setter resets it to zero. A computed size is never

@@ -11,7 +11,7 @@ namespace Wire.Ledger2
     /// 4). GetSerializedSize must count exactly the bytes Serialize writes, because a parent uses
     /// it as this record's length prefix.
     /// </summary>
-    public class LedgerBook : awr.MessageBase
+    public class LedgerBook : App.Protocol.MessageBase
     {
         
         /// <summary>

@@ -10,7 +10,7 @@ namespace Wire.Mailbox
 	/// Batch of rank entries with an optional label. Wire fields: 1 revision, 2 repeated
 	/// length-prefixed RankEntry, 5 label string.
 	/// </summary>
-	public class MailboxBatch : awr.MessageBase
+	public class MailboxBatch : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

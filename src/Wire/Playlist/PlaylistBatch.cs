@@ -9,7 +9,7 @@ namespace Wire.Playlist
 	/// <summary>
 	/// Batch of equip slots. Wire fields: 1 revision, 2 repeated length-prefixed EquipSlot2.
 	/// </summary>
-	public class PlaylistBatch : awr.MessageBase
+	public class PlaylistBatch : App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero means "not computed". The revision tag and value make a real size at least 2, so

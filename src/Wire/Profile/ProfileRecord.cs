@@ -9,7 +9,7 @@ namespace Wire.Profile
 	/// Flat record with no nested messages. Wire fields: 2 code, 3 title, 4 rank, 5 name. Field 1
 	/// is never written or read.
 	/// </summary>
-	public class ProfileRecord : awr.MessageBase
+	public class ProfileRecord : App.Protocol.MessageBase
 	{
 		private int cachedSize;
 

@@ -9,7 +9,7 @@ namespace Wire.Profile2
     /// Kind (field 1) is always written. Fields 2 to 7 are written only when their has-flag is set,
     /// so an unset field is absent rather than zero.
     /// </summary>
-    public class ProfileRecord : awr.MessageBase
+    public class ProfileRecord : App.Protocol.MessageBase
     {
         
         /// <summary>

@@ -10,7 +10,7 @@ namespace Wire.Roster
 	/// Batch of player profiles. Wire fields: 1 revision, 2 flags (both varints), 3 repeated
 	/// length-prefixed PlayerProfile2.
 	/// </summary>
-	public class RosterBatch : awr.MessageBase
+	public class RosterBatch : App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero marks the size as stale. Every setter here resets it. A valid size is never zero,

@@ -10,7 +10,7 @@ namespace Wire.Roster2
     /// Field order on the wire is 1 (varint), then repeated 2 (nested), then 3 (varint).
     /// GetSerializedSize follows the same order and contents as Serialize.
     /// </summary>
-    public class RosterSheet : awr.MessageBase
+    public class RosterSheet : App.Protocol.MessageBase
     {
         
         /// <summary>

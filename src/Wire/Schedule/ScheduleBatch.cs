@@ -9,7 +9,7 @@ namespace Wire.Schedule
 	/// <summary>
 	/// Batch of roster slots. Wire fields: 1 revision, 2 repeated length-prefixed RosterSlot.
 	/// </summary>
-	public class ScheduleBatch : awr.MessageBase
+	public class ScheduleBatch : App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero means "not computed". The revision field alone makes a real size at least 2, so

@@ -8,7 +8,7 @@ namespace Wire.Stamp
     /// <summary>
     /// Three always-written varint fields: 1 horizontal, 2 vertical, 3 user id.
     /// </summary>
-    public class StampRecord : awr.MessageBase
+    public class StampRecord : App.Protocol.MessageBase
     {
         
         /// <summary>

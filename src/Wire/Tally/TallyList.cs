@@ -10,7 +10,7 @@ namespace Wire.Tally
     /// Field 1 is an always-written varint. Field 2 is a repeated nested ItemStack, whose size
     /// comes from ComputeSize rather than GetSerializedSize.
     /// </summary>
-    public class TallyList : awr.MessageBase
+    public class TallyList : App.Protocol.MessageBase
     {
         
         /// <summary>

@@ -1,4 +1,4 @@
-using amf;
+using App.Events;
 using System;
 using System.Collections;
 using System.IO;
@@ -6,7 +6,6 @@ using UnityEngine;
 using x.Game.MonoBehavior;
 using App;
 using App.Assets;
-using App.Events;
 using App.Localization;
 using App.TestingData;
 using App.TestingUi;

@@ -7,7 +7,7 @@ namespace x.Game
     /// Fade from m_initColor to m_targetColor; by default clear black to opaque black.
     /// </summary>
     [Serializable]
-    public class SceneMaskEffectDat_FadeToColor : aoi.MaskEffectData
+    public class SceneMaskEffectDat_FadeToColor : Effects.Transitions.MaskEffectData
     {
         public Color m_initColor;
         public Color m_targetColor;
@@ -45,7 +45,7 @@ namespace x.Game
     /// 描述某个SceneMask Effect
     /// </summary>
     [Serializable]
-    public class SceneMaskEffectData_BattleFadeOut : aoi.MaskEffectData
+    public class SceneMaskEffectData_BattleFadeOut : Effects.Transitions.MaskEffectData
     {
         public override Effects.Transitions.MaskTransition CreateTransition()
         {
@@ -57,7 +57,7 @@ namespace x.Game
     /// 描述某个SceneMask Effect
     /// </summary>
     [Serializable]
-    public class SceneMaskEffectData_BattleFadeIn : aoi.MaskEffectData
+    public class SceneMaskEffectData_BattleFadeIn : Effects.Transitions.MaskEffectData
     {
         public override Effects.Transitions.MaskTransition CreateTransition()
         {
@@ -69,7 +69,7 @@ namespace x.Game
     /// 描述某个SceneMask Effect
     /// </summary>
     [Serializable]
-    public class SceneMaskEffectData_BattleFinishFadeOut : aoi.MaskEffectData
+    public class SceneMaskEffectData_BattleFinishFadeOut : Effects.Transitions.MaskEffectData
     {
         public override Effects.Transitions.MaskTransition CreateTransition()
         {
@@ -81,7 +81,7 @@ namespace x.Game
     /// 描述某个SceneMask Effect
     /// </summary>
     [Serializable]
-    public class SceneMaskEffectData_BattleFinishFadeIn : aoi.MaskEffectData
+    public class SceneMaskEffectData_BattleFinishFadeIn : Effects.Transitions.MaskEffectData
     {
         public override Effects.Transitions.MaskTransition CreateTransition()
         {
@@ -93,7 +93,7 @@ namespace x.Game
     /// 描述某个SceneMask Effect
     /// </summary>
     [Serializable]
-    public class MaskEffectData_FadeText : aoi.MaskEffectData
+    public class MaskEffectData_FadeText : Effects.Transitions.MaskEffectData
     {
         public string m_text;
 

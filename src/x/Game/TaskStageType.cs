@@ -6,6 +6,6 @@ namespace x.Game
     /// </summary>
     public static class TaskStageType
     {
-        public const uint TST_LOAD_ANIMATION = (uint)api.TaskManager.Flags.RunInTick;
+        public const uint TST_LOAD_ANIMATION = (uint)TaskRuntime.TaskManager.Flags.RunInTick;
     }
 }

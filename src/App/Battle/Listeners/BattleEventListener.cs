@@ -1,5 +1,4 @@
-using alf;
-using alg;
+using BattleCore;
 namespace App.Battle.Listeners
 {
 	/// <summary>

@@ -2,14 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using alb;
-using alc;
-using alf;
-using alg;
-using alr;
-using alt;
-using alu;
-using api;
+using BattleFlow;
+using BattleCore;
+using TaskRuntime;
 using App;
 using App.Assets;
 using App.Battle;
@@ -266,7 +261,7 @@ namespace App.Battle.Totems {
             EventBus.Broadcast(MessageKeys.BattleRoundChanged, new RoundMessage {
                 Round = 1
             });
-            EventBus.Broadcast(MessageKeys.BattleCurrentIndexChanged, new ale.StageIndexMessage {
+            EventBus.Broadcast(MessageKeys.BattleCurrentIndexChanged, new BattleFlow.StageIndexMessage {
                 index = skillHandlerEntranceData.Stage
             });
             return aoe;

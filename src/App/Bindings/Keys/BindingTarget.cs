@@ -1,6 +1,6 @@
 using App.BindingCore;
 using App.Bindings2;
-using bc;
+using AbstractModels;
 using Dependency;
 
 namespace App.Bindings.Keys

@@ -1,5 +1,5 @@
 using App.Bindings2;
-using bc;
+using AbstractModels;
 using DataContextSources;
 using Dependency;
 using Logging;

@@ -280,7 +280,7 @@ namespace App.Camera.States
         public Transform lookTarget;
         public Transform currentTarget;
         public global::App.VectorTweening.EaseTween positionEasing;
-        public apq.RotationEasing rotationEasing;
+        public App.Tweening.RotationEasing rotationEasing;
         public UnityEngine.Vector3 fixedPosition;
         public bool useFixedPosition;
 
@@ -320,9 +320,9 @@ namespace App.Camera.States
             return new global::App.VectorTweening.EaseTween(GameGlobals.GetInstance().GetCameraController().MainCamera.transform.position, targetPos, duration, EasingType.Linear);
         }
 
-        public apq.RotationEasing CreateRotationEasing(Quaternion targetRot)
+        public App.Tweening.RotationEasing CreateRotationEasing(Quaternion targetRot)
         {
-            return new apq.RotationEasing(GameGlobals.GetInstance().GetCameraController().MainCamera.transform.localRotation, targetRot, duration, EasingType.Linear);
+            return new App.Tweening.RotationEasing(GameGlobals.GetInstance().GetCameraController().MainCamera.transform.localRotation, targetRot, duration, EasingType.Linear);
         }
 
         /// <summary>
@@ -430,7 +430,7 @@ namespace App.Camera.States
         public UnityEngine.Vector3 anchorPosition;
         public UnityEngine.Vector3 fixedPosition;
         public UnityEngine.Quaternion anchorRotation;
-        public apq.RotationEasing rotationEasing;          //插值信息
+        public App.Tweening.RotationEasing rotationEasing;          //插值信息
 
         public float speed;   //差值速度
         public float duration;   //插值时间设置值
@@ -461,9 +461,9 @@ namespace App.Camera.States
             target = pendingTarget;
         }
 
-        public apq.RotationEasing CreateRotationEasing(Quaternion targetRot)
+        public App.Tweening.RotationEasing CreateRotationEasing(Quaternion targetRot)
         {
-            return new apq.RotationEasing(GameGlobals.GetInstance().GetCameraController().MainCamera.transform.localRotation, targetRot, duration, EasingType.Linear);
+            return new App.Tweening.RotationEasing(GameGlobals.GetInstance().GetCameraController().MainCamera.transform.localRotation, targetRot, duration, EasingType.Linear);
         }
 
         public override void Update()

@@ -1,6 +1,6 @@
 using System;
 using System.Reflection;
-using ajn;
+using App.Converters;
 
 namespace App.Converters.AssemblyType
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ajn;
+using App.Converters;
 
 namespace App.Converters.Color
 {

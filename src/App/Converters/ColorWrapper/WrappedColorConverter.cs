@@ -1,6 +1,6 @@
 using App.Brushes;
 using SolidBrushes;
-using ajn;
+using App.Converters;
 using App.Converters.Color;
 using System;
 

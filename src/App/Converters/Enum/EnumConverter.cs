@@ -1,4 +1,4 @@
-using ajn;
+using App.Converters;
 using System;
 
 namespace App.Converters.Enum

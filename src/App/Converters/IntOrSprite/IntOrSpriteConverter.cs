@@ -1,8 +1,8 @@
 using App.Ui.Layout;
 using DeviceSizes;
-using ajn;
+using App.Converters;
 using UiFactories;
-using apj;
+using Gui;
 using Scripting;
 using System;
 

@@ -1,5 +1,5 @@
-using ait;
-using ajn;
+using App.Layout.GridPanel;
+using App.Converters;
 using System;
 
 namespace App.Converters.IntPair

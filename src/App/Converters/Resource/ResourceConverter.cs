@@ -1,6 +1,6 @@
 using App.Templates;
 using TemplateRegistries;
-using ajn;
+using App.Converters;
 using System;
 
 namespace App.Converters.Resource

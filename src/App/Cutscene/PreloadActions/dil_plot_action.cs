@@ -17,7 +17,7 @@ namespace App.Cutscene.PreloadActions
                 global::Cutscene.Action.ChangeScene.ChangeSceneActionData data = this.actionData as global::Cutscene.Action.ChangeScene.ChangeSceneActionData;
 
                 // The cutscene resumes only after the scene load task reports that it is done.
-                alt.TaskHandle flowChartRunner = App.GameGlobals.GetInstance().GetGameFlow().LoadScene(data.SceneName);
+                TaskRuntime.TaskHandle flowChartRunner = App.GameGlobals.GetInstance().GetGameFlow().LoadScene(data.SceneName);
                 
                 while( !flowChartRunner.IsDone())
                 {
@@ -316,7 +316,7 @@ namespace App.Cutscene.MusicWaitActions
                 global::Cutscene.Action.CameraAnimation.CameraAnimationActionData data = this.actionData as global::Cutscene.Action.CameraAnimation.CameraAnimationActionData;
                 
                 // The step ends when the camera animation task reports completion.
-                alt.TaskHandle flowChartRunner = App.GameGlobals.GetInstance().GetCameraController().LoadTask(data.AnimationName);
+                TaskRuntime.TaskHandle flowChartRunner = App.GameGlobals.GetInstance().GetCameraController().LoadTask(data.AnimationName);
                 
                 while( !flowChartRunner.IsDone())
                 {

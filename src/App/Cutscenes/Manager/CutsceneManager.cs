@@ -1,8 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using alt;
-using api;
+using TaskRuntime;
 using global::App.Collections2;
 using App.Cutscenes.Notices;
 using App.Cutscenes.Options;

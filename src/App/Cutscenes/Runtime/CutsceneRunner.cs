@@ -1,7 +1,7 @@
 using System.Collections;
 using App.Cutscenes.Actions;
 using App.Cutscenes.Actors;
-using bc;
+using AbstractModels;
 using Cutscene.Action.Base;
 using Cutscene.Entries;
 using Logging;

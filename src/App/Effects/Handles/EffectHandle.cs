@@ -6,7 +6,7 @@ namespace App.Effects.Handles
     /// Handles are returned by the effect manager; Stop only flags the effect, and the manager
     /// destroys it on its next update.
     /// </summary>
-    public abstract class EffectHandle : bc.ModelBase
+    public abstract class EffectHandle : AbstractModels.ModelBase
     {
         /* attached effect GetPosition and SetPosition */
         public abstract Vector3 GetPosition();

@@ -7,7 +7,7 @@ namespace App.Equipment.Slots {
     /// Equipment slot: equipIndex (1) and itemId (2) are always written, while flag (3) is written
     /// only when marked present.
     /// </summary>
-    public class EquipSlot2 : awr.MessageBase {
+    public class EquipSlot2 : App.Protocol.MessageBase {
         private int cachedSize;
 
         private int slotIndex;

@@ -7,11 +7,11 @@ namespace App.Events.Groups
     /// <summary>
     /// 此类非线程安全，设计的目的主要在于统一订阅管理
     /// </summary>
-    public class SubscriptionGroup : bc.ModelBase
+    public class SubscriptionGroup : AbstractModels.ModelBase
     {
-        List<amf.EventSubscription> m_Subscribers = new List<amf.EventSubscription>();
+        List<App.Events.EventSubscription> m_Subscribers = new List<App.Events.EventSubscription>();
 
-        static readonly List<amf.EventSubscription> s_PendingRelease = new List<amf.EventSubscription>();
+        static readonly List<App.Events.EventSubscription> s_PendingRelease = new List<App.Events.EventSubscription>();
 
         /// <summary>
         /// Subscriptions are queued in the finalizer when the group itself is collected, and released on the next Subscribe call.
@@ -20,7 +20,7 @@ namespace App.Events.Groups
         {
             lock (s_PendingRelease)
             {
-                foreach (amf.EventSubscription sub in m_Subscribers)
+                foreach (App.Events.EventSubscription sub in m_Subscribers)
                 {
                     if (sub != null)
                     {
@@ -32,7 +32,7 @@ namespace App.Events.Groups
 
         private static void ReleasePending()
         {
-            amf.EventSubscription[] pending;
+            App.Events.EventSubscription[] pending;
             lock (s_PendingRelease)
             {
                 if (s_PendingRelease.Count == 0)
@@ -42,7 +42,7 @@ namespace App.Events.Groups
                 pending = s_PendingRelease.ToArray();
                 s_PendingRelease.Clear();
             }
-            foreach (amf.EventSubscription sub in pending)
+            foreach (App.Events.EventSubscription sub in pending)
             {
                 sub.Unsubscribe();
             }
@@ -51,7 +51,7 @@ namespace App.Events.Groups
         public int Subscribe(string gameEventname, int priority, Action<ArmyEvent> action)
         {
             ReleasePending();
-            amf.EventSubscription sub = EventBus.SubscribeWithPriority(gameEventname, priority);
+            App.Events.EventSubscription sub = EventBus.SubscribeWithPriority(gameEventname, priority);
             sub.Handler = action;
             // The returned index is the only way to remove that subscription later; it stays valid
             // because removal sets the slot to null.
@@ -67,7 +67,7 @@ namespace App.Events.Groups
 
         public void UnsubscribeAll()
         {
-            foreach (amf.EventSubscription sub in m_Subscribers)
+            foreach (App.Events.EventSubscription sub in m_Subscribers)
             {
                 if (sub != null)
                 {

@@ -7,7 +7,7 @@ namespace App.Inventory.Bags {
     /// <summary>
     /// Bag: itemId in field 1, and repeated StatAttribute messages in field 2 (tag 18).
     /// </summary>
-    public class InventoryBag : awr.MessageBase {
+    public class InventoryBag : App.Protocol.MessageBase {
         private int cachedSize;
 
         private int itemIdValue;

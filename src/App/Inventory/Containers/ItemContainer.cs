@@ -6,7 +6,7 @@ namespace App.Inventory.Containers {
     /// <summary>
     /// Container: slotCount in field 1 and one nested InventoryBag in field 2.
     /// </summary>
-    public class ItemContainer : awr.MessageBase {
+    public class ItemContainer : App.Protocol.MessageBase {
         private int cachedSize;
 
         private int slotCount;

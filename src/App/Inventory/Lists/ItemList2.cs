@@ -8,7 +8,7 @@ namespace App.Inventory.Lists {
     /// List of Party2 messages, each written as field 1 with a length prefix; the list has no other
     /// fields.
     /// </summary>
-    public class ItemList2 : awr.MessageBase {
+    public class ItemList2 : App.Protocol.MessageBase {
         private int cachedSize;
 
         private List<Game.Party.Party2> items;

@@ -52,11 +52,11 @@ namespace App.Layout.Panels
             }
         }
 
-        public override aiu.LayoutSize MeasureOverride(aiu.LayoutSize availableSize)
+        public override App.Layout.LayoutSize MeasureOverride(App.Layout.LayoutSize availableSize)
         {
             // The desired cross-axis size starts from the panel's own Width or Height and only
             // grows to fit the widest or tallest child.
-            aiu.LayoutSize desired = new aiu.LayoutSize(0,0);
+            App.Layout.LayoutSize desired = new App.Layout.LayoutSize(0,0);
             PanelOrientation orient = Orientation;
             if (orient == PanelOrientation.Vertical)
             {
@@ -65,7 +65,7 @@ namespace App.Layout.Panels
                 {
                     if (child.Visibility == Visibility.Collapsed)
                     {
-                        child.ApplyMeasure(new aiu.LayoutSize(0, 0));
+                        child.ApplyMeasure(new App.Layout.LayoutSize(0, 0));
                     }
                     else
                     {
@@ -90,7 +90,7 @@ namespace App.Layout.Panels
                 {
                     if (child.Visibility == Visibility.Collapsed)
                     {
-                        child.ApplyMeasure(new aiu.LayoutSize(0, 0));
+                        child.ApplyMeasure(new App.Layout.LayoutSize(0, 0));
                     }
                     else
                     {
@@ -106,13 +106,13 @@ namespace App.Layout.Panels
             }
             return desired;
         }
-        public override void ArrangeOverride(aiv.ArrangeRect finalRect)
+        public override void ArrangeOverride(App.Layout.ArrangeRect finalRect)
         {
             base.ArrangeOverride(finalRect);
             if(Orientation == PanelOrientation.Vertical)
             {
                 // Children are placed from the panel's own origin, not from finalRect's position.
-                aiv.ArrangeRect bound = finalRect;
+                App.Layout.ArrangeRect bound = finalRect;
                 bound.X = 0; bound.Y = 0;
                 foreach (GuiElement child in this.EnumerateChildren())
                 {
@@ -166,7 +166,7 @@ namespace App.Layout.Panels
             }
             else
             {
-                aiv.ArrangeRect bound = finalRect;
+                App.Layout.ArrangeRect bound = finalRect;
                 bound.X = 0; bound.Y = 0;
                 foreach (GuiElement child in this.EnumerateChildren())
                 {

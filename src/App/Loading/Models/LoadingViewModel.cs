@@ -28,7 +28,7 @@ namespace App.Loading.Models
 
         public LoadingViewModel()
         {
-            int screenHeight = apj.GuiManager.UiWidth;
+            int screenHeight = Gui.GuiManager.UiWidth;
             // Background height is nine sixteenths of the value read from the GUI manager,
             // truncated toward zero; for 1280 that gives 720.
             int bgHeight = (int)(9f / 16 * screenHeight);

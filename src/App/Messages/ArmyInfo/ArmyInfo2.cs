@@ -6,7 +6,7 @@ namespace App.Messages.ArmyInfo
   /// Army record. armyId and infoType are always written. count and total are written only once
   /// they have been set or read.
   /// </summary>
-  public class ArmyInfo2 : awr.MessageBase {
+  public class ArmyInfo2 : App.Protocol.MessageBase {
     private int cachedSize;
 
     private int armyId_;

@@ -4,7 +4,7 @@ namespace App.Messages.Bounds
     /// <summary>
     /// A message with three plain integer fields, 1 to 3, that are always written.
     /// </summary>
-    public class BoundsInfo : global::awr.MessageBase
+    public class BoundsInfo : global::App.Protocol.MessageBase
     {
         private int _left = default(int);
         private int _top = default(int);

@@ -5,7 +5,7 @@ namespace App.Messages.Bounds2
     /// Message holding a min (field 1) and a max (field 2), both always written; no ordering
     /// between them is enforced.
     /// </summary>
-    public class Bounds3 : awr.MessageBase
+    public class Bounds3 : App.Protocol.MessageBase
     {
         private int serializedSize = 0;
 

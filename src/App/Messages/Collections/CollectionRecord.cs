@@ -7,7 +7,7 @@ namespace App.Messages.Collections {
 	/// varint. Texts use field 4 with tag 34, length-delimited. Each repeated element gets its own
 	/// tag, so the values are not packed.
 	/// </summary>
-	public class CollectionRecord: awr.MessageBase {
+	public class CollectionRecord: App.Protocol.MessageBase {
 		private int cachedSize;
 		private int code;
 		private int total;

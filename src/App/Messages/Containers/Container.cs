@@ -6,7 +6,7 @@ namespace App.Messages.Containers
     /// <summary>
     /// Field 1 is version, a varint. Field 2 is repeated nested event messages.
     /// </summary>
-    public class Container : awr.MessageBase
+    public class Container : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int version;

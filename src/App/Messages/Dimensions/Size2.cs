@@ -6,7 +6,7 @@ namespace App.Messages.Dimensions
     /// Two-field message: width as field 1 and height as field 2, both varints, and both always
     /// written even when zero.
     /// </summary>
-    public class Size2 : awr.MessageBase
+    public class Size2 : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int width;

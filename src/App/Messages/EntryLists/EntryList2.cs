@@ -6,7 +6,7 @@ namespace App.Messages.EntryLists
     /// <summary>
     /// Repeated field 1, where each element is a length-prefixed nested message.
     /// </summary>
-    public class EntryList2 : awr.MessageBase
+    public class EntryList2 : App.Protocol.MessageBase
     {
         private int cachedSize;
         private List<App.Wire.Label.Label2> items;

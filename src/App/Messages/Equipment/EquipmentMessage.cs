@@ -5,7 +5,7 @@ namespace App.Messages.Equipment
 	/// Equipment entry. Kind, slot and grade are always written. Bonus (field 4) is written only
 	/// once it has been set or decoded.
 	/// </summary>
-	public class EquipmentMessage: awr.MessageBase
+	public class EquipmentMessage: App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero means the size is stale. Setters reset it.

@@ -5,7 +5,7 @@ namespace App.Messages.Event
 	/// Event with type and endtime always written. Starttime (field 2) and text (field 4) are
 	/// written only once they have been set or decoded.
 	/// </summary>
-	public class EventMessage: awr.MessageBase
+	public class EventMessage: App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero means stale. Every setter resets it.

@@ -5,7 +5,7 @@ namespace App.Messages.Frames
     /// A message made of an index, a party member that is always written, and a level that is
     /// written only once SetLevel has run or field 3 has been read.
     /// </summary>
-    public class FrameInfo : global::awr.MessageBase
+    public class FrameInfo : global::App.Protocol.MessageBase
     {
         private int _index = default(int);
         private int _cachedSize = 0;

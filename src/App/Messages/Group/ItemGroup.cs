@@ -6,7 +6,7 @@ namespace App.Messages.Group {
 	/// Group with one header (field 1, tag 10) and repeated items (field 2, tag 18). Both are
 	/// nested messages, each written as a length followed by its bytes.
 	/// </summary>
-	public class ItemGroup: awr.MessageBase {
+	public class ItemGroup: App.Protocol.MessageBase {
 		private int cachedSize;
 		private App.Wire.Header.Header2 header;
 		private List<App.Wire.Envelope.Envelope2> items;

@@ -4,7 +4,7 @@ namespace App.Messages.Heartbeat
     /// <summary>
     /// Single-field message: one varint under tag 1, always written.
     /// </summary>
-    public class Heartbeat2 : awr.MessageBase
+    public class Heartbeat2 : App.Protocol.MessageBase
     {
         private int serializedSize = 0;
 

@@ -6,7 +6,7 @@ namespace App.Messages.IntLists
     /// <summary>
     /// Field 1 is version. Field 2 is repeated ints, written unpacked with one tag per value.
     /// </summary>
-    public class IntList : awr.MessageBase
+    public class IntList : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int version;

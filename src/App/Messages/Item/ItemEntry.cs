@@ -5,7 +5,7 @@ namespace App.Messages.Item
     /// Message with always-written fields 1 and 2 and an optional count (field 3) that defaults to
     /// 1.
     /// </summary>
-    public class ItemEntry : awr.MessageBase
+    public class ItemEntry : App.Protocol.MessageBase
     {
         private int serializedSize = 0;
 

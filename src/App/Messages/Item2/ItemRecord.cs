@@ -6,7 +6,7 @@ namespace App.Messages.Item2
   /// Record of itemType, uid and quantity, which are fields 1 to 3. All three are always written as
   /// varints.
   /// </summary>
-  public class ItemRecord : awr.MessageBase {
+  public class ItemRecord : App.Protocol.MessageBase {
     /// <summary>
     /// Zero means not computed. Each setter, including the uid property, resets it.
     /// </summary>

@@ -5,7 +5,7 @@ namespace App.Messages.ItemSlot
     /// Message with three always-written varint fields; note itemId is field 2 and the secondary
     /// value is field 3.
     /// </summary>
-    public class ItemSlot2 : awr.MessageBase
+    public class ItemSlot2 : App.Protocol.MessageBase
     {
         private int serializedSize = 0;
 

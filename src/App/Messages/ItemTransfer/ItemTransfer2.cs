@@ -4,7 +4,7 @@ namespace App.Messages.ItemTransfer
     /// <summary>
     /// Message with three always-written fields (1 to 3) and an optional quantity as field 4.
     /// </summary>
-    public class ItemTransfer2 : awr.MessageBase
+    public class ItemTransfer2 : App.Protocol.MessageBase
     {
         private int serializedSize = 0;
 

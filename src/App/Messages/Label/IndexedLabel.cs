@@ -4,7 +4,7 @@ namespace App.Messages.Label {
 	/// Label with an index, a weight and a text, as fields 1 to 3. Tag 26 marks the text as
 	/// length-delimited. Any setter clears the cached size.
 	/// </summary>
-	public class IndexedLabel: awr.MessageBase {
+	public class IndexedLabel: App.Protocol.MessageBase {
 		private int cachedSize;
 		private int indexValue;
 		private int weight;

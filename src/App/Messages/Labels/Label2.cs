@@ -5,7 +5,7 @@ namespace App.Messages.Labels
     /// <summary>
     /// Field 1 is code, a varint. Field 2 is text, a length-delimited string.
     /// </summary>
-    public class Label2 : awr.MessageBase
+    public class Label2 : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int code;

@@ -7,7 +7,7 @@ namespace App.Messages.Layers2
     /// A message made of two integers, a repeated list of zone records, and a repeated list of
     /// integers that are written one tag each, not packed.
     /// </summary>
-    public class LayerList : global::awr.MessageBase
+    public class LayerList : global::App.Protocol.MessageBase
     {
         private int _kind = default(int);
         private int _depth = default(int);

@@ -4,7 +4,7 @@ namespace App.Messages.Loadout
     /// <summary>
     /// Message with three always-written varint fields, tags 1 to 3.
     /// </summary>
-    public class Loadout2 : awr.MessageBase
+    public class Loadout2 : App.Protocol.MessageBase
     {
         private int serializedSize = 0;
 

@@ -5,7 +5,7 @@ namespace App.Messages.Mail
 	/// Mail header. Field 1 is the title string, and fields 2 to 6 (sender, level, flags, uid and
 	/// time) are varints.
 	/// </summary>
-	public class MailMessage: awr.MessageBase
+	public class MailMessage: App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero means not computed. Every setter resets it.

@@ -4,7 +4,7 @@ namespace App.Messages.Marker
     /// <summary>
     /// Single-field message: one varint under tag 1, always written.
     /// </summary>
-    public class Marker2 : awr.MessageBase
+    public class Marker2 : App.Protocol.MessageBase
     {
         private int serializedSize = 0;
 

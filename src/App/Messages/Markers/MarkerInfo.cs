@@ -4,7 +4,7 @@ namespace App.Messages.Markers
     /// <summary>
     /// A message made of an id and one nested party record, and both are always written.
     /// </summary>
-    public class MarkerInfo : global::awr.MessageBase
+    public class MarkerInfo : global::App.Protocol.MessageBase
     {
         private int _id = default(int);
         private global::Game.Party.Party2 _marker = null;

@@ -5,7 +5,7 @@ namespace App.Messages.NamedValue
   /// <summary>
   /// Record of a varint count (field 1) and a string label (field 2).
   /// </summary>
-  public class NamedValue3 : awr.MessageBase {
+  public class NamedValue3 : App.Protocol.MessageBase {
     private int cachedSize;
 
     private int count_;

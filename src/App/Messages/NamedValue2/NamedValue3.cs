@@ -4,7 +4,7 @@ namespace App.Messages.NamedValue2 {
 	/// Key and value string pair. Tag 10 is field 1 and tag 18 is field 2, both length-delimited.
 	/// Either setter clears the cached size.
 	/// </summary>
-	public class NamedValue3: awr.MessageBase {
+	public class NamedValue3: App.Protocol.MessageBase {
 		private int cachedSize;
 		private string key;
 		private string valueText;

@@ -6,7 +6,7 @@ namespace App.Messages.Notice
   /// Notice record. kind is always written, while title, description and notice are written only
   /// after they have been set or read.
   /// </summary>
-  public class ArmyNotice : awr.MessageBase {
+  public class ArmyNotice : App.Protocol.MessageBase {
     private int cachedSize;
 
     private int kind_;

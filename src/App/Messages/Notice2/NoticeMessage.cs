@@ -4,7 +4,7 @@ namespace App.Messages.Notice2
 	/// <summary>
 	/// Notice with a varint priority (field 1) and a string text (field 2).
 	/// </summary>
-	public class NoticeMessage: awr.MessageBase
+	public class NoticeMessage: App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero means not computed. The setters reset it.

@@ -4,7 +4,7 @@ namespace App.Messages.Pair
     /// <summary>
     /// Message with two always-written varint fields, tags 1 and 2.
     /// </summary>
-    public class Pair2 : awr.MessageBase
+    public class Pair2 : App.Protocol.MessageBase
     {
         private int serializedSize = 0;
 

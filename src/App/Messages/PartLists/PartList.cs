@@ -6,7 +6,7 @@ namespace App.Messages.PartLists
     /// <summary>
     /// Repeated field 1 holding nested notice messages, each prefixed with its byte length.
     /// </summary>
-    public class PartList : awr.MessageBase
+    public class PartList : App.Protocol.MessageBase
     {
         private int cachedSize;
         private List<App.Messages.Notice2.NoticeMessage> parts;

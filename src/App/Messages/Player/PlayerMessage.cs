@@ -5,7 +5,7 @@ namespace App.Messages.Player
 	/// Player record with six fields. Field 2 (Name) is a length-delimited string, and all other
 	/// fields are varints.
 	/// </summary>
-	public class PlayerMessage: awr.MessageBase
+	public class PlayerMessage: App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero means not computed. Every setter clears it.

@@ -4,7 +4,7 @@ namespace App.Messages.Position
     /// <summary>
     /// Message with two always-written varint fields, tags 1 and 2.
     /// </summary>
-    public class Position3 : awr.MessageBase
+    public class Position3 : App.Protocol.MessageBase
     {
         private int serializedSize = 0;
 

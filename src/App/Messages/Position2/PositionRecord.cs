@@ -6,7 +6,7 @@ namespace App.Messages.Position2
   /// Record of slot, uid and index, which are fields 1 to 3. All three are always written as
   /// varints.
   /// </summary>
-  public class PositionRecord : awr.MessageBase {
+  public class PositionRecord : App.Protocol.MessageBase {
     /// <summary>
     /// Zero means not computed. It is reset by every setter and by the uid property setter.
     /// </summary>

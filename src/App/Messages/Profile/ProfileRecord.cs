@@ -4,7 +4,7 @@ namespace App.Messages.Profile {
 	/// Player profile message. The wire fields are numbered 2 to 5; there is no field 1. Any setter
 	/// resets cachedSize to 0 so the next GetSerializedSize recomputes it.
 	/// </summary>
-	public class ProfileRecord: awr.MessageBase {
+	public class ProfileRecord: App.Protocol.MessageBase {
 		private int cachedSize;
 		private int uidValue;
 		private string nameValue;

@@ -9,7 +9,7 @@ namespace App.Messages.Range
   /// Record of minimum (field 1) and maximum (field 2). Both are always written. The two values are
   /// not checked against each other.
   /// </summary>
-  public class RangeRecord : awr.MessageBase {
+  public class RangeRecord : App.Protocol.MessageBase {
     /// <summary>
     /// Zero means not computed. Each setter clears it.
     /// </summary>

@@ -5,7 +5,7 @@ namespace App.Messages.Ranking {
 	/// others are varints, with tags 8, 24, 32 and 40. Both the rank property and the setter
 	/// methods clear the cached size.
 	/// </summary>
-	public class RankedEntry: awr.MessageBase {
+	public class RankedEntry: App.Protocol.MessageBase {
 		private int cachedSize;
 		private int id;
 		private string title;

@@ -4,7 +4,7 @@ namespace App.Messages.Ranking2
 	/// <summary>
 	/// Ranking entry with three varint fields: position (1), num (2) and total (3).
 	/// </summary>
-	public class RankingMessage: awr.MessageBase
+	public class RankingMessage: App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero means not computed. Every setter resets it.

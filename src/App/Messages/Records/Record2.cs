@@ -7,7 +7,7 @@ namespace App.Messages.Records
     /// Field 1 is id, fields 2 and 3 are repeated nested messages, and field 4 is an optional type
     /// written only once it has been set.
     /// </summary>
-    public class Record2 : awr.MessageBase
+    public class Record2 : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int id;

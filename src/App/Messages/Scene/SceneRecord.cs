@@ -5,7 +5,7 @@ namespace App.Messages.Scene
     /// Message with two always-written fields (tags 1 and 2) and an optional field 3 that is
     /// written only after sceneId has been assigned or read.
     /// </summary>
-    public class SceneRecord : awr.MessageBase
+    public class SceneRecord : App.Protocol.MessageBase
     {
         /// <summary>
         /// Cached encoded length; 0 means not yet computed, so every setter resets it to force a

@@ -7,7 +7,7 @@ namespace App.Messages.Scenes
     /// A message made of three integers, two repeated record lists, and then two more integers.
     /// Fields 1 to 3, 6 and 7 are always written.
     /// </summary>
-    public class SceneGraph : global::awr.MessageBase
+    public class SceneGraph : global::App.Protocol.MessageBase
     {
         private int _revision = default(int);
         private int _mode = default(int);

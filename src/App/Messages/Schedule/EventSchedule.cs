@@ -7,7 +7,7 @@ namespace App.Messages.Schedule {
 	/// length, then its bytes. Replacing or changing the list clears the cached size. A change made
 	/// inside an element does not clear it.
 	/// </summary>
-	public class EventSchedule: awr.MessageBase {
+	public class EventSchedule: App.Protocol.MessageBase {
 		private int cachedSize;
 		private int indexValue;
 		private int priority;

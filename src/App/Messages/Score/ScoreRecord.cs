@@ -6,7 +6,7 @@ namespace App.Messages.Score
   /// Record of round, bonus, multiplier and value, which are fields 1 to 4. All four are always
   /// written as varints.
   /// </summary>
-  public class ScoreRecord : awr.MessageBase {
+  public class ScoreRecord : App.Protocol.MessageBase {
     /// <summary>
     /// Zero means not computed. All four setters clear it.
     /// </summary>

@@ -3,7 +3,7 @@ namespace App.Messages.Score2 {
 	/// <summary>
 	/// Pair of varint fields, numbered 1 and 2. Every setter clears the cached size.
 	/// </summary>
-	public class ScoreRecord: awr.MessageBase {
+	public class ScoreRecord: App.Protocol.MessageBase {
 		private int cachedSize;
 		private int firstValue;
 		private int secondValue;

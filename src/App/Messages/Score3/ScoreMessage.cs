@@ -4,7 +4,7 @@ namespace App.Messages.Score3
 	/// <summary>
 	/// Score entry with three varint fields: category (1), num (2) and points (3).
 	/// </summary>
-	public class ScoreMessage: awr.MessageBase
+	public class ScoreMessage: App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero means the size is stale. The setters clear it.

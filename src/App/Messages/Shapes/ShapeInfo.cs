@@ -5,7 +5,7 @@ namespace App.Messages.Shapes
     /// A message made of an integer code, a nested style record that is always written, and a
     /// texture record that is written only once it has been set.
     /// </summary>
-    public class ShapeInfo : global::awr.MessageBase
+    public class ShapeInfo : global::App.Protocol.MessageBase
     {
         private int _code = default(int);
         private int _cachedSize = 0;

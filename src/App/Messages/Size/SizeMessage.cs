@@ -5,7 +5,7 @@ namespace App.Messages.Size
 	/// Message with two varint fields, width (field 1) and height (field 2), in a protobuf-style
 	/// tagged layout where each tag is (field &lt;&lt; 3) | wireType.
 	/// </summary>
-	public class SizeMessage: awr.MessageBase
+	public class SizeMessage: App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero means the size has not been computed yet. Every setter resets it so that the next

@@ -5,7 +5,7 @@ namespace App.Messages.Sizes
     /// A message with two plain integer fields, 1 and 2, each written as a tag varint followed by a
     /// value varint.
     /// </summary>
-    public class SizeInfo : global::awr.MessageBase
+    public class SizeInfo : global::App.Protocol.MessageBase
     {
         private int _major = default(int);
         private int _cachedSize = 0;

@@ -4,7 +4,7 @@ namespace App.Messages.Stats
 	/// <summary>
 	/// Four varint stat fields: attack, defense, speed and luck, in fields 1 to 4.
 	/// </summary>
-	public class StatsMessage: awr.MessageBase
+	public class StatsMessage: App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero means not computed. Every setter resets it.

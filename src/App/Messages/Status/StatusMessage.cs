@@ -4,7 +4,7 @@ namespace App.Messages.Status
 	/// <summary>
 	/// Status message with three varint fields: state (1), flags (2) and type (3).
 	/// </summary>
-	public class StatusMessage: awr.MessageBase
+	public class StatusMessage: App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Zero marks a stale size. Each setter clears it.

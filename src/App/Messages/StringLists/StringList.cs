@@ -6,7 +6,7 @@ namespace App.Messages.StringLists
     /// <summary>
     /// Field 1 is revision. Field 2 is repeated strings, each written as its own tag and string.
     /// </summary>
-    public class StringList : awr.MessageBase
+    public class StringList : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int revision;

@@ -5,7 +5,7 @@ namespace App.Messages.Summary
   /// <summary>
   /// Record of two varint fields, score (field 1) and bonus (field 2). Both are always written.
   /// </summary>
-  public class ScoreSummary : awr.MessageBase {
+  public class ScoreSummary : App.Protocol.MessageBase {
     /// <summary>
     /// Zero means not yet computed, and every setter resets it. The size is never zero in practice,
     /// because the two tag bytes are always counted.

@@ -6,7 +6,7 @@ namespace App.Messages.Tickets
     /// Field 1 is id and field 2 is type, both varints and always written, unlike the optional type
     /// in Record2.
     /// </summary>
-    public class Ticket : awr.MessageBase
+    public class Ticket : App.Protocol.MessageBase
     {
         private int cachedSize;
         private int id;

@@ -4,7 +4,7 @@ namespace App.Messages.Token
     /// <summary>
     /// Single-field message: one varint under tag 1, always written.
     /// </summary>
-    public class Token2 : awr.MessageBase
+    public class Token2 : App.Protocol.MessageBase
     {
         private int serializedSize = 0;
 

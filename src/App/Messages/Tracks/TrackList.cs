@@ -6,7 +6,7 @@ namespace App.Messages.Tracks
     /// <summary>
     /// A message made of three integers and a repeated list of stats records under field 4.
     /// </summary>
-    public class TrackList : global::awr.MessageBase
+    public class TrackList : global::App.Protocol.MessageBase
     {
         private int _kind = default(int);
         private int _start = default(int);

@@ -7,7 +7,7 @@ namespace App.Messages.UserLevel
   /// always written, even when it is zero, so the encoded form has a fixed field set and only its
   /// byte length varies.
   /// </summary>
-  public class UserLevelInfo : awr.MessageBase {
+  public class UserLevelInfo : App.Protocol.MessageBase {
     /// <summary>
     /// Zero means the size is not yet known. Every setter clears it so that the next ComputeSize
     /// call recomputes the size.

@@ -5,7 +5,7 @@ namespace App.Messages.UserRef
   /// <summary>
   /// Record of group (field 1) and uid (field 2). Both are always written as varints.
   /// </summary>
-  public class UserReference : awr.MessageBase {
+  public class UserReference : App.Protocol.MessageBase {
     /// <summary>
     /// Zero means not computed. Both setters clear it.
     /// </summary>

@@ -10,7 +10,7 @@ namespace App.Net.Handlers {
 		private static System.Predicate<App.Messages.Event.EventMessage> warningMatch;
 		private static System.Action refundConfirmHandler;
 		public static readonly ServerMessageHandler Instance;
-		private alt.TaskHandle friendsTask;
+		private TaskRuntime.TaskHandle friendsTask;
 		private float lastFriendsRefreshTime;
 		/// <summary>
 		/// The single instance is built once, when the type is first touched, and the private
@@ -101,7 +101,7 @@ namespace App.Net.Handlers {
 			player.ChangeWeapon(name);
 		}
 		public void HandleBattleResult(App.Bindings3.Binding message) {
-			alm.BattleStartEvent battle = new alm.BattleStartEvent();
+			BattleCore.BattleStartEvent battle = new BattleCore.BattleStartEvent();
 			battle.Report = message.GetTarget();
 			battle.battleType = x.Game.BattleType.Normal;
 			UnityEngine.Debug.LogError(message.GetTarget().result);
@@ -582,7 +582,7 @@ namespace App.Net.Handlers {
 		/// and no reward notice is shown. Other messages in mode qem show a reward notice.
 		/// </summary>
 		public void HandleResourceInfo(App.Messages.Scenes.SceneGraph message, int requestType) {
-			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("OnResourceInfo: ").Append(((agd.GameMessage.PacketTypeC2S) requestType)).ToString());
+			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("OnResourceInfo: ").Append(((App.Net.GameMessage.PacketTypeC2S) requestType)).ToString());
 			Gameplay.PlayerState state = App.GameGlobals.GetInstance().GetLocalPlayerState();
 			// Defence holds the level (see HandlePlayerInfo). It is captured before being
 			// overwritten so a level change can be detected.
@@ -651,7 +651,7 @@ namespace App.Net.Handlers {
 			App.GameGlobals.GetInstance().GetInteractionManager().PlaySoundEffect("levelup", App.GameGlobals.GetMainPlayer().GetPosition());
 			MainUi.MainUiPanel panel = App.GameGlobals.GetInstance().GetGuiManager().GetPopup<MainUi.MainUiPanel>();
 			if (panel != null) {
-				UiFactories.WidgetFactory.CreateEffect("Comm/UI_Levelup01", panel, new UnityEngine.Vector2(apj.GuiManager.UiWidth / 2, (apj.GuiManager.UiHeight / 2 - 100)));
+				UiFactories.WidgetFactory.CreateEffect("Comm/UI_Levelup01", panel, new UnityEngine.Vector2(Gui.GuiManager.UiWidth / 2, (Gui.GuiManager.UiHeight / 2 - 100)));
 			}
 		}
 		public void HandlePartnerInfo(App.Catalog2.Catalog3 message) {
@@ -828,7 +828,7 @@ namespace App.Net.Handlers {
 				try {
 					while (pages.MoveNext()) {
 						int id = pages.Current;
-						api.TaskManager.Instance().StartCoroutine(this.UnlockFunction(id), 0u);
+						TaskRuntime.TaskManager.Instance().StartCoroutine(this.UnlockFunction(id), 0u);
 					}
 				} finally {
 					pages.Dispose();
@@ -968,7 +968,7 @@ namespace App.Net.Handlers {
 					UnityEngine.Debug.LogError("Deposit error: " + error.GetHeight());
 				}
 			}
-			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("server ErrorInfo, ErrorCode : ").Append(error.GetHeight()).Append(", requestType: ").Append(((agd.GameMessage.PacketTypeC2S) requestType)).ToString());
+			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("server ErrorInfo, ErrorCode : ").Append(error.GetHeight()).Append(", requestType: ").Append(((App.Net.GameMessage.PacketTypeC2S) requestType)).ToString());
 			// Code 0 for request type 0 is not broadcast.
 			if (error.GetHeight() == 0 && requestType == 0) {
 				return;
@@ -1030,12 +1030,12 @@ namespace App.Net.Handlers {
 			}
 		}
 		public void HandleChargeInfo(global::Messages.Counters2.Counters3 message) {
-			uu.RoundOrderMessage args = new uu.RoundOrderMessage();
+			App.RoundOrderMessage args = new App.RoundOrderMessage();
 			args.psc = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ChooseImmortalInfo, args);
 		}
 		public void HandleTaskInfo(global::Messages.Folder.Folder2 message) {
-			ut.GodListMessage args = new ut.GodListMessage();
+			App.GodListMessage args = new App.GodListMessage();
 			args.psb = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ImmortalInfo, args);
 		}
@@ -1156,7 +1156,7 @@ namespace App.Net.Handlers {
 		public void HandleQuestProgress(global::Protocol.Ranges.IntPair2 message) {
 			App.GameGlobals.GetInstance().GetLocalPlayerState().Timers.SetProgress(message);
 		}
-		public void HandleQuestReward(bar.ItemGroup message) {
+		public void HandleQuestReward(App.Protocol.ItemGroup message) {
 			App.GameGlobals.GetInstance().GetLocalPlayerState().Timers.SetReward(message);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.MailReward_Info);
 			App.Events.EventBus.BroadcastEmpty("getReward:btnLock");
@@ -1167,7 +1167,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.RankInfo, record);
 		}
 		public void HandleWorldBossBattle(SceneProto.SceneEntry message) {
-			alm.BattleStartEvent battle = new alm.BattleStartEvent();
+			BattleCore.BattleStartEvent battle = new BattleCore.BattleStartEvent();
 			battle.Report = message.SceneData;
 			battle.battleType = x.Game.BattleType.WorldBoss;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
@@ -1204,7 +1204,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.ArenaFirstBattleInfo);
 		}
 		public void HandlePvpBattle(App.RankedBindings.RankedBinding message) {
-			aln.RankedBattleStartEvent battle = new aln.RankedBattleStartEvent();
+			BattleCore.RankedBattleStartEvent battle = new BattleCore.RankedBattleStartEvent();
 			battle.Report = message.GetTarget();
 			battle.rankAfterBattle = message.rank;
 			battle.BattleType = x.Game.BattleType.PVP;
@@ -1229,7 +1229,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.RefineSoulRecordInfo);
 		}
 		public void HandleSoulBattle(App.Bindings3.Binding message) {
-			alm.BattleStartEvent battle = new alm.BattleStartEvent();
+			BattleCore.BattleStartEvent battle = new BattleCore.BattleStartEvent();
 			battle.Report = message.GetTarget();
 			battle.battleType = x.Game.BattleType.Soul;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
@@ -1381,7 +1381,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.RushInfo, args);
 		}
 		public void HandleRushBattle(App.Equipment2.EquipmentItem message) {
-			alm.BattleStartEvent battle = new alm.BattleStartEvent();
+			BattleCore.BattleStartEvent battle = new BattleCore.BattleStartEvent();
 			battle.battleType = x.Game.BattleType.Rush;
 			battle.Report = message.GetPayload();
 			App.GameGlobals.GetInstance().GetUiManager().vok("RushBattleType", battle.battleType);
@@ -1461,7 +1461,7 @@ namespace App.Net.Handlers {
 			}
 		}
 		public void HandleIslandBattle(App.Protocol.Profile.PlayerMessage message) {
-			alm.BattleStartEvent battle = new alm.BattleStartEvent();
+			BattleCore.BattleStartEvent battle = new BattleCore.BattleStartEvent();
 			battle.Report = message.Profile;
 			battle.battleType = x.Game.BattleType.Island;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.PvpBattleStart, battle);
@@ -1615,7 +1615,7 @@ namespace App.Net.Handlers {
 			Logging.DebugLog.LogWarning(message.Minor);
 			// The dialog is shown only for a positive amount. Confirming sends the refund request.
 			if (message.Minor > 0) {
-				apj.GuiManager gui = App.GameGlobals.GetInstance().GetGuiManager();
+				Gui.GuiManager gui = App.GameGlobals.GetInstance().GetGuiManager();
 				string text = App.GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("yuanbaofanhuan-1", new object[] {
 							"rmb",
 							message.Minor
@@ -1659,7 +1659,7 @@ namespace App.Net.Handlers {
 		/// </summary>
 		private sealed class SceneLoadWaiter {
 			public bool sceneLoaded;
-			public amf.EventSubscription sub;
+			public App.Events.EventSubscription sub;
 			public void OnSceneLoaded(ArmyEvents.ArmyEvent args) {
 				this.sub.Unsubscribe();
 				this.sceneLoaded = true;

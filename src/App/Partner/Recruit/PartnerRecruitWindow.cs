@@ -43,8 +43,8 @@ namespace App.Partner.Recruit
             {
                 if (callbackInvoked)
                 {
-                    global::ItemWrappers.ItemRef<global::Game.Unlocks.FunctionUnlockData> unlock = global::App.GameGlobals.GetInstance().GetDataManager().GetFunctionUnlocks().GetItem(global::ur.ActivityConfig.PartnerRefreshFunctionId);
-                    global::apj.GuiManager gui = global::App.GameGlobals.GetInstance().GetGuiManager();
+                    global::ItemWrappers.ItemRef<global::Game.Unlocks.FunctionUnlockData> unlock = global::App.GameGlobals.GetInstance().GetDataManager().GetFunctionUnlocks().GetItem(global::SpendingTips.ActivityConfig.PartnerRefreshFunctionId);
+                    global::Gui.GuiManager gui = global::App.GameGlobals.GetInstance().GetGuiManager();
                     string message = global::App.GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat(unlock.Value.Description, new object[]
 					{
 						"rmb",
@@ -58,7 +58,7 @@ namespace App.Partner.Recruit
             // callback sends the request directly.
             if (hero.Value.rmb != 0)
             {
-                global::App.GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(global::ur.ActivityConfig.PartnerRefreshFunctionId, hero.Value.rmb, () => { global::Game.Client.RequestSender.GetInstance().SendStateIdRequestN(id); });
+                global::App.GameGlobals.GetInstance().GetGuiManager().OpenRewardMessageOnce(global::SpendingTips.ActivityConfig.PartnerRefreshFunctionId, hero.Value.rmb, () => { global::Game.Client.RequestSender.GetInstance().SendStateIdRequestN(id); });
             }
             else
             {

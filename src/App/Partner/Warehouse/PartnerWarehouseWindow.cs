@@ -31,7 +31,7 @@ namespace App.Partner.Warehouse
             // nothing.
             if (purchase != null)
             {
-                global::apj.GuiManager gui = global::App.GameGlobals.GetInstance().GetGuiManager();
+                global::Gui.GuiManager gui = global::App.GameGlobals.GetInstance().GetGuiManager();
                 string message = global::App.GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("xiaofeitishi-huobancangku", new object[] { "rmb", purchase.Value.rmb });
                 // The confirm delegate is created once and cached in a static field, so every
                 // prompt reuses the same delegate instance.

@@ -30,9 +30,9 @@ namespace App.Partner.WarehouseViewModels
 
 		public global::App.Player.Profile.PlayerProfile2 SelectedPartner;
 
-		private global::amf.EventSubscription partnerUpdateSubscription;
+		private global::App.Events.EventSubscription partnerUpdateSubscription;
 
-		private global::amf.EventSubscription rmbExtendSubscription;
+		private global::App.Events.EventSubscription rmbExtendSubscription;
 
 		public PartnerWarehouseViewModel()
 		{

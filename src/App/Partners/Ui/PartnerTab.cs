@@ -13,7 +13,7 @@ using Equipment;
 using PlayerUi2;
 using SkillPanel;
 using global::Controls;
-using aiv;
+using App.Layout;
 
 namespace App.Partners.Ui
 {

@@ -7,7 +7,7 @@ namespace App.Player.Position {
     /// Two-coordinate position: x is field 1 and y is field 2, both varints that are always
     /// written.
     /// </summary>
-    public class Position3 : awr.MessageBase {
+    public class Position3 : App.Protocol.MessageBase {
         private int cachedSize;
 
         private int x;

@@ -8,7 +8,7 @@ namespace App.Player.Profile {
     /// Player profile: five scalar varints (fields 1 to 5) followed by repeated SkillEntry messages
     /// in field 6.
     /// </summary>
-    public class PlayerProfile2 : awr.MessageBase {
+    public class PlayerProfile2 : App.Protocol.MessageBase {
         private int cachedSize;
 
         private int partner;

@@ -8,7 +8,7 @@ namespace App.Player.Skills {
     /// Optional skillId (field 1) followed by repeated SkillEntry messages (field 2, tag 18 = 2
     /// &lt;&lt; 3 | 2).
     /// </summary>
-    public class SkillList : awr.MessageBase {
+    public class SkillList : App.Protocol.MessageBase {
         private int cachedSize;
         /// <summary>
         /// Shows whether skillId was set or read; only then is field 1 written, so an unset id is

@@ -6,7 +6,7 @@ namespace App.Player.Stats {
     /// <summary>
     /// Hero record with three varint fields, always written: heroId (1), level (2), faith (3).
     /// </summary>
-    public class HeroStats : awr.MessageBase {
+    public class HeroStats : App.Protocol.MessageBase {
         private int cachedSize;
         private int heroId;
 

@@ -6,7 +6,7 @@ namespace App.Player.Vitals {
     /// <summary>
     /// Vitals with three varint fields that are always written: health (1), mana (2), stamina (3).
     /// </summary>
-    public class Vitals2 : awr.MessageBase {
+    public class Vitals2 : App.Protocol.MessageBase {
         private int cachedSize;
 
         private int health;

@@ -5,7 +5,7 @@ namespace App.Protocol.Accounts
     /// Only the name (field 1) is always written. Fields 2 to 6 are written only after their setter
     /// is called or they are decoded.
     /// </summary>
-    public class AccountDetails : awr.MessageBase
+    public class AccountDetails : App.Protocol.MessageBase
     {
         public enum ClientType
         {

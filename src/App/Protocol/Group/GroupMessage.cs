@@ -1,5 +1,5 @@
 using System.IO;
-using awr;
+using App.Protocol;
 using System.Collections.Generic;
 using System.Linq;
 using App.Profiles3;

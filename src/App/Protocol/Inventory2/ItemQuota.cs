@@ -5,7 +5,7 @@ namespace App.Protocol.Inventory2
     /// A message with two always-written varint fields (1 and 2) and one optional varint field (3),
     /// which goes on the wire only once it has been set.
     /// </summary>
-    public class ItemQuota : awr.MessageBase
+    public class ItemQuota : App.Protocol.MessageBase
     {
         /// <summary>
         /// Zero means "not yet computed". Every setter resets it to zero, so the next ComputeSize

@@ -5,7 +5,7 @@ namespace App.Protocol.Levels
     /// Category (1) and level (3) are always written. The uid (2) goes on the wire only once set,
     /// and is placed between them.
     /// </summary>
-    public class UserLevel2 : awr.MessageBase
+    public class UserLevel2 : App.Protocol.MessageBase
     {
         private int __pb__cachedSize = 0;
         private int category;

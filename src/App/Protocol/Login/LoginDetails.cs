@@ -5,7 +5,7 @@ namespace App.Protocol.Login
     /// Same layout as AccountDetails, but without version (4) or region (6). Field numbers 1, 2, 3
     /// and 5 keep their values, so field 4 is simply absent.
     /// </summary>
-    public class LoginDetails : awr.MessageBase
+    public class LoginDetails : App.Protocol.MessageBase
     {
         public enum ClientType
         {

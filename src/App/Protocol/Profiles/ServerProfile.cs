@@ -5,7 +5,7 @@ namespace App.Protocol.Profiles
     /// All four fields are always written. No presence flags exist, so unset values are sent as
     /// their defaults: 0 for the ints, and the never-assigned label string.
     /// </summary>
-    public class ServerProfile : awr.MessageBase
+    public class ServerProfile : App.Protocol.MessageBase
     {
         private int __pb__cachedSize = 0;
         private int cUid;

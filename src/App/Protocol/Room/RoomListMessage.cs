@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using awr;
+using App.Protocol;
 using System.Collections.Generic;
 using System.Linq;
 using App.Messages.Size;

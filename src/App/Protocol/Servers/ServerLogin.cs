@@ -5,7 +5,7 @@ namespace App.Protocol.Servers
     /// Fields 1, 2, 4 and 6 (account, platformID, platform, serverID) are always written. Fields 3,
     /// 5 and 7 are written only once set.
     /// </summary>
-    public class ServerLogin : awr.MessageBase
+    public class ServerLogin : App.Protocol.MessageBase
     {
         /// <summary>
         /// Numbering skips 16. Any integer can still be stored in the platform field, since that

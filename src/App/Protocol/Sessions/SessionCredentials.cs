@@ -5,7 +5,7 @@ namespace App.Protocol.Sessions
     /// The name is always written. Session (2) and uid (3) are written only after being set or
     /// decoded.
     /// </summary>
-    public class SessionCredentials : awr.MessageBase
+    public class SessionCredentials : App.Protocol.MessageBase
     {
         private int __pb__cachedSize = 0;
         private string cName;

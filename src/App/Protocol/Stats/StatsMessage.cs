@@ -1,5 +1,5 @@
 using System.IO;
-using awr;
+using App.Protocol;
 using System.Linq;
 
 namespace App.Protocol.Stats

@@ -5,7 +5,7 @@ namespace App.Protocol.Versions
     /// The three version numbers are always written. platformID (4) and extra (5) are written only
     /// after being set, and both start as null.
     /// </summary>
-    public class ClientVersion : awr.MessageBase
+    public class ClientVersion : App.Protocol.MessageBase
     {
         private int __pb__cachedSize = 0;
         private int versionMajor;

@@ -7,7 +7,7 @@ namespace App.Quests.Book
     /// All quests the client knows about, with the depth value of the last applied update in
     /// Version.
     /// </summary>
-    public class QuestBook : bc.ModelBase     
+    public class QuestBook : AbstractModels.ModelBase     
     {
         public System.Int32 Version;
         ///<summary>

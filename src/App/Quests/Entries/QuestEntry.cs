@@ -7,7 +7,7 @@ namespace App.Quests.Entries
     /// Client-side state of one quest, built from a server quest update plus its mission config
     /// row.
     /// </summary>
-    public class QuestEntry : bc.ModelBase     
+    public class QuestEntry : AbstractModels.ModelBase     
     {
         ///<summary>
         ///任务id

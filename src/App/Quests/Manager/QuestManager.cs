@@ -29,7 +29,7 @@ namespace App.Quests.Manager
     /// Holds the quest book, ranks quests, picks the current quest and sets quest icons on scene
     /// characters.
     /// </summary>
-    public class QuestManager : bc.ModelBase 
+    public class QuestManager : AbstractModels.ModelBase 
     {
         /// <summary>
         /// 黄色任务临界Id（低于这个Id时显示黄色）
@@ -45,8 +45,8 @@ namespace App.Quests.Manager
         /// 任务优先级分段临界Id
         /// </summary>
         public int CrayQuestLimit = 350000;
-        private amf.EventSubscription buyWorldQuestProto;
-        private amf.EventSubscription questResponseNode;
+        private App.Events.EventSubscription buyWorldQuestProto;
+        private App.Events.EventSubscription questResponseNode;
         public QuestBook QuestBook;
         private Dictionary<int, QuestEntry> displayQuestDic;
         public List<QuestEntry> PendingQuests;

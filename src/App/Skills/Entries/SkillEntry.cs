@@ -7,7 +7,7 @@ namespace App.Skills.Entries {
     /// kind (1) and value (2) are always written; extra (3) only after SetExtra has been called or
     /// the field has been read.
     /// </summary>
-    public class SkillEntry : awr.MessageBase {
+    public class SkillEntry : App.Protocol.MessageBase {
         private int cachedSize;
 
         private int kind;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace App.Social.Friends
 {
-    public partial class FriendManager : bc.ModelBase     
+    public partial class FriendManager : AbstractModels.ModelBase     
     {
         /// <summary>
         /// Blacklist. Replaced whole on each blacklist message.

@@ -1,6 +1,6 @@
 namespace App.Social.Friends
 {
-    public partial class FriendManager : bc.ModelBase     
+    public partial class FriendManager : AbstractModels.ModelBase     
     {
         /// <summary>
         /// The most recent incoming chat message.

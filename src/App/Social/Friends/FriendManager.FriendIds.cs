@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace App.Social.Friends
 {
-    public partial class FriendManager : bc.ModelBase     
+    public partial class FriendManager : AbstractModels.ModelBase     
     {
         /// <summary>
         /// Friend ids. Created empty in the constructor.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace App.Social.Friends
 {
-    public partial class FriendManager : bc.ModelBase     
+    public partial class FriendManager : AbstractModels.ModelBase     
     {
         /// <summary>
         /// Friend profiles. Replaced or merged by uid in OnFriendList.

@@ -2,7 +2,7 @@ using System;
 
 namespace App.Social.Friends
 {
-    public partial class FriendManager : bc.ModelBase     
+    public partial class FriendManager : AbstractModels.ModelBase     
     {
         /// <summary>
         /// Player score taken from the last friend sync.

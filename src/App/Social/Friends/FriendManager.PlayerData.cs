@@ -1,6 +1,6 @@
 namespace App.Social.Friends
 {
-    public partial class FriendManager : bc.ModelBase     
+    public partial class FriendManager : AbstractModels.ModelBase     
     {
         /// <summary>
         /// Holds the player data used to find the player's own row by name.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace App.Social.Friends
 {
-    public partial class FriendManager : bc.ModelBase     
+    public partial class FriendManager : AbstractModels.ModelBase     
     {
         /// <summary>
         /// One subscription group per message key registered in RegisterListeners.

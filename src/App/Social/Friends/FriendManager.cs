@@ -16,7 +16,7 @@ using Client.Utilities;
 
 namespace App.Social.Friends
 {
-    public partial class FriendManager : bc.ModelBase 
+    public partial class FriendManager : AbstractModels.ModelBase 
     {       
         /// <summary>
         /// Binds each friend or chat message key to its handler. It must run once before those

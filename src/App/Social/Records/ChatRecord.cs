@@ -5,7 +5,7 @@ namespace App.Social.Records
     /// <summary>
     /// One stored chat line. Level is -1 for every type except private messages.
     /// </summary>
-    public class ChatRecord : bc.ModelBase 
+    public class ChatRecord : AbstractModels.ModelBase 
     {
         public int MessageType;
         public int SenderId;

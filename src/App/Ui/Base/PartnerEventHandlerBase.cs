@@ -1,4 +1,4 @@
-using bc;
+using AbstractModels;
 using Effects.Context;
 
 namespace App.Ui.Base

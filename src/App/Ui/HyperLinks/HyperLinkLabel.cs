@@ -35,7 +35,7 @@ namespace App.Ui.HyperLinks
             boxCollider.isTrigger = true;
         }
 
-        public override void ArrangeOverride(aiv.ArrangeRect arrangeRect)
+        public override void ArrangeOverride(App.Layout.ArrangeRect arrangeRect)
         {
             base.ArrangeOverride(arrangeRect);
             // The collider is centred at half the width and minus half the height, matching a

@@ -206,9 +206,9 @@ namespace App.Ui.Inputs
         /// <summary>
         /// Unlike Label2, there is no natural size: a Width or Height of 0 measures as 0.
         /// </summary>
-        public override aiu.LayoutSize MeasureOverride(aiu.LayoutSize constraint)
+        public override App.Layout.LayoutSize MeasureOverride(App.Layout.LayoutSize constraint)
         {
-            var desiredSize = new aiu.LayoutSize(Width, Height);
+            var desiredSize = new App.Layout.LayoutSize(Width, Height);
             if (desiredSize.Width > constraint.Width)
                 desiredSize.Width = constraint.Width;
             if (desiredSize.Height > constraint.Height)
@@ -216,7 +216,7 @@ namespace App.Ui.Inputs
             return desiredSize;
         }
 
-        public override void ArrangeOverride(aiv.ArrangeRect arrangeRect)
+        public override void ArrangeOverride(App.Layout.ArrangeRect arrangeRect)
         {
             base.ArrangeOverride(arrangeRect);
             // Anchors the label to the full arranged rect of the input, from the bottom-left at

@@ -221,14 +221,14 @@ namespace App.Ui.Labels
         /// Measuring builds the label if needed and applies the line width first, so localSize
         /// reflects the current text. A label with no widget measures 0 by 0.
         /// </summary>
-        public override aiu.LayoutSize MeasureOverride(aiu.LayoutSize constraint)
+        public override App.Layout.LayoutSize MeasureOverride(App.Layout.LayoutSize constraint)
         {
             UpdateText(Text);
             ApplyLineWidth(LineWidth);
             if (uiLabel == null)
-                return new aiu.LayoutSize(0, 0);
+                return new App.Layout.LayoutSize(0, 0);
             var size = uiLabel.localSize;
-            var desiredSize = new aiu.LayoutSize(Width, Height);
+            var desiredSize = new App.Layout.LayoutSize(Width, Height);
             // A Width or Height of 0 means "use the text's natural size", for example 0 by 40 over
             // text measuring 120 by 18 gives 120 by 40, which is then clamped to the constraint.
             if (desiredSize.Width == 0) desiredSize.Width = (int)size.x;
@@ -240,7 +240,7 @@ namespace App.Ui.Labels
             return desiredSize;
         }
 
-        public override void ArrangeOverride(aiv.ArrangeRect arrangeRect)
+        public override void ArrangeOverride(App.Layout.ArrangeRect arrangeRect)
         {
             base.ArrangeOverride(arrangeRect);
             // Line width is reapplied on arrange only when it was set explicitly, so the default

@@ -1,5 +1,5 @@
 using UnityEngine;
-using bc;
+using AbstractModels;
 using Widgets;
 
 namespace App.Ui.Models

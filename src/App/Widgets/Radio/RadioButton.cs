@@ -23,7 +23,7 @@ namespace App.Widgets.Radio
         /// Keeps buttons in lists by group name. A button belongs to at most one collection at a
         /// time.
         /// </summary>
-        public class RadioButtonGroup : eo.IElementCollection
+        public class RadioButtonGroup : App.Widgets.Radio.IElementCollection
         {
             Dictionary<string, List<RadioButton>> buttonsByGroup;
             public RadioButtonGroup()
@@ -85,7 +85,7 @@ namespace App.Widgets.Radio
             GroupNameProperty = BindableProperty.Register(nameof(GroupName), typeof(string), typeof(RadioButton), new global::App.Bindings.Sources.PropertyMetadata("", null));
             // Shares CheckBox's Checked property, so both types bind the same property.
             CheckedProperty = CheckBox.CheckedProperty.AddOwner(typeof(RadioButton));
-            ClickEvent = App.Eventing.EventRegistration.RegisterEvent(nameof(Click), typeof(aiz.RadioButtonClickHandler), typeof(RadioButton));
+            ClickEvent = App.Eventing.EventRegistration.RegisterEvent(nameof(Click), typeof(App.Widgets.Radio.RadioButtonClickHandler), typeof(RadioButton));
             global::Dependency.ViewModelBase.ClassRegistry.SetTypeMetadata(typeof(RadioButton), new global::App.Bindings.Sources.PropertyMetadata("RadioButton", null));
         }
 
@@ -100,9 +100,9 @@ namespace App.Widgets.Radio
             set => SetValue(CheckedProperty, value);
             get => (bool)GetValue(CheckedProperty);
         }
-        private eo.IElementCollection _group;
+        private App.Widgets.Radio.IElementCollection _group;
 
-        public event aiz.RadioButtonClickHandler Click
+        public event App.Widgets.Radio.RadioButtonClickHandler Click
         {
             add
             {
@@ -135,12 +135,12 @@ namespace App.Widgets.Radio
             _findParent().Add(this);
         }
 
-        public override aiu.LayoutSize MeasureOverride(aiu.LayoutSize availableSize)
+        public override App.Layout.LayoutSize MeasureOverride(App.Layout.LayoutSize availableSize)
         {
             return base.MeasureOverride(availableSize);
         }
 
-        public override void ArrangeOverride(aiv.ArrangeRect finalRect)
+        public override void ArrangeOverride(App.Layout.ArrangeRect finalRect)
         {
             base.ArrangeOverride(finalRect);
         }
@@ -149,12 +149,12 @@ namespace App.Widgets.Radio
         /// Walks up the parents and returns the first one that is a RadioButtonGroup collection, or
         /// null.
         /// </summary>
-        private eo.IElementCollection _findParent()
+        private App.Widgets.Radio.IElementCollection _findParent()
         {
             var valentine = GetParent();
             while(valentine != null)
             {
-                var mama = valentine as eo.IElementCollection;
+                var mama = valentine as App.Widgets.Radio.IElementCollection;
                 if(mama != null)
                 {
                     return mama;

@@ -8,7 +8,7 @@ namespace App.Wire.Batch
 	/// Batch2 is a Version varint followed by zero or more Tally2 entries. Each entry is written as
 	/// its own length-prefixed field 2.
 	/// </summary>
-	public class Batch2 : global::awr.MessageBase
+	public class Batch2 : global::App.Protocol.MessageBase
 	{
 		private int _save_flag;
 		private int _Version;

@@ -7,7 +7,7 @@ namespace App.Wire.Contact
 	/// Contact2 is six always-written fields: varints Group and Rank, strings attr1 to attr3, and
 	/// varint Score.
 	/// </summary>
-	public class Contact2 : global::awr.MessageBase
+	public class Contact2 : global::App.Protocol.MessageBase
 	{
 		private int _save_flag;
 		private int _Group;

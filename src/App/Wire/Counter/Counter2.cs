@@ -6,7 +6,7 @@ namespace App.Wire.Counter
 	/// <summary>
 	/// Counter2 pairs Index (field 1) with value (field 2), both varints and always written.
 	/// </summary>
-	public class Counter2 : global::awr.MessageBase
+	public class Counter2 : global::App.Protocol.MessageBase
 	{
 		private int _save_flag;
 		private int _Index;

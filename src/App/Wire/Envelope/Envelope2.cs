@@ -7,7 +7,7 @@ namespace App.Wire.Envelope
 	/// Envelope2 writes a length-prefixed Header2, then Sequence and Retries, then Checksum only
 	/// when it was set or read.
 	/// </summary>
-	public class Envelope2 : global::awr.MessageBase
+	public class Envelope2 : global::App.Protocol.MessageBase
 	{
 		/// <summary>
 		/// Caches the encoded size. Zero means stale, so every setter resets it. An encoding that

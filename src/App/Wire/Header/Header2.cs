@@ -7,7 +7,7 @@ namespace App.Wire.Header
 	/// Header2 always writes Version, Flags, Sender and Recipient. Priority, Ttl and Hops are
 	/// written only when set or read.
 	/// </summary>
-	public class Header2 : global::awr.MessageBase
+	public class Header2 : global::App.Protocol.MessageBase
 	{
 		private int _save_flag;
 		private int _Version;

@@ -7,7 +7,7 @@ namespace App.Wire.Label
 	/// Label2 is two always-written strings, Text in field 1 (tag 10) and value in field 2 (tag
 	/// 18).
 	/// </summary>
-	public class Label2 : global::awr.MessageBase
+	public class Label2 : global::App.Protocol.MessageBase
 	{
 		private int _save_flag;
 		private string _Text;

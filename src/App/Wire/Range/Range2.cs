@@ -7,7 +7,7 @@ namespace App.Wire.Range
 	/// <summary>
 	/// Range2 is two varints, Start with tag 8 and End with tag 16. Both are always written.
 	/// </summary>
-	public class Range2 : global::awr.MessageBase
+	public class Range2 : global::App.Protocol.MessageBase
 	{
 		private int _save_flag;
 		private int _Start;

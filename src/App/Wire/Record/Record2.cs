@@ -7,7 +7,7 @@ namespace App.Wire.Record
 	/// Record2 holds a length-prefixed Header2, a string payload, Kind and Rank. All four are
 	/// always written.
 	/// </summary>
-	public class Record2 : global::awr.MessageBase
+	public class Record2 : global::App.Protocol.MessageBase
 	{
 		private int _save_flag;
 		private App.Wire.Header.Header2 _Header;

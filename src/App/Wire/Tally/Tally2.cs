@@ -7,7 +7,7 @@ namespace App.Wire.Tally
 	/// Tally2 has the same layout as Counter2: Index in field 1 and value in field 2, both varints.
 	/// It is the element type of Batch2.
 	/// </summary>
-	public class Tally2 : global::awr.MessageBase
+	public class Tally2 : global::App.Protocol.MessageBase
 	{
 		private int _save_flag;
 		private int _Index;

@@ -1,4 +1,4 @@
-using alt;
+using TaskRuntime;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -116,7 +116,7 @@ namespace App.WorldMap.Views
             (DataContext as WorldMapViewModel).RefreshAll();
         }
 
-        public override void ArrangeOverride(aiv.ArrangeRect rect)
+        public override void ArrangeOverride(App.Layout.ArrangeRect rect)
         {
             base.ArrangeOverride(rect);
         }

@@ -12,7 +12,7 @@ namespace App.Yaml.Documents
 	/// <summary>
 	/// Wraps a single root node and converts between YAML text and the node tree.
 	/// </summary>
-	public class YamlDocument:bc.ModelBase
+	public class YamlDocument:AbstractModels.ModelBase
 	{
 		private App.Yaml.YamlNode dr;
 		public YamlDocument(App.Yaml.YamlNode dr) 

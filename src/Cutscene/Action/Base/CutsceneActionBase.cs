@@ -1,7 +1,7 @@
 using App.Cutscenes.Actions;
 using App.Cutscenes.Runtime;
 using App.Yaml.Mappings;
-using bc;
+using AbstractModels;
 
 namespace Cutscene.Action.Base
 {

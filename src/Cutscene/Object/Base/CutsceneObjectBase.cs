@@ -1,6 +1,6 @@
 using App.Cutscenes.Actors;
 using App.Yaml.Mappings;
-using bc;
+using AbstractModels;
 
 namespace Cutscene.Object.Base
 {

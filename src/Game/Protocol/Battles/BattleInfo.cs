@@ -6,7 +6,7 @@ namespace Game.Protocol.Battles {
 	/// Wire message with varint fields 1, 3, 4 and 6, and an embedded BattleReport as field 2,
 	/// which is length-delimited. Field number 5 is not used.
 	/// </summary>
-	public class BattleInfo:awr.MessageBase {
+	public class BattleInfo:App.Protocol.MessageBase {
 		private int cachedSize = 0;
 		private int sceneKind;
 		/// <summary>

@@ -6,7 +6,7 @@ namespace Game.Protocol.Bounds {
 	/// Wire message holding leftNumber as field 1 and rightNumber as field 2, both varints. Setters
 	/// clear the cached size.
 	/// </summary>
-	public class BoundsPair:awr.MessageBase {
+	public class BoundsPair:App.Protocol.MessageBase {
 		private int cachedSize = 0;
 		private int leftNumber;
 		private int rightNumber;

@@ -6,7 +6,7 @@ namespace Game.Protocol.Colors {
 	/// Wire message with three varint values as fields 1, 2 and 3. Setters invalidate the cached
 	/// size.
 	/// </summary>
-	public class ColorTriple:awr.MessageBase {
+	public class ColorTriple:App.Protocol.MessageBase {
 		private int cachedSize = 0;
 		private int firstValue;
 		private int secondValue;

@@ -7,7 +7,7 @@ namespace Game.Protocol.Core {
 	/// Wire message with three varint fields: kind as field 1, Type as field 2 and value as field
 	/// 3. Every setter clears cachedSize so the next CalculateSize recomputes it.
 	/// </summary>
-	public class ValueEntry:awr.MessageBase {
+	public class ValueEntry:App.Protocol.MessageBase {
 		/// <summary>
 		/// Zero means the size has not been computed yet, because an encoded message is never
 		/// empty.

@@ -6,7 +6,7 @@ namespace Game.Protocol.Items2 {
 	/// Wire message with four varint fields: owner (1), itemId (2), count (3) and slot (4). Each
 	/// setter resets cachedSize so a later size query is recomputed.
 	/// </summary>
-	public class ItemStack:awr.MessageBase {
+	public class ItemStack:App.Protocol.MessageBase {
 		private int cachedSize = 0;
 		private int ownerId;
 		private int item;

@@ -7,7 +7,7 @@ namespace Game.Protocol.Optionals {
 	/// Wire message whose fields 1 and 2 are always written. Field 3 is written only once hasValue
 	/// is set, by the value setter or by reading field 3.
 	/// </summary>
-	public class OptionalValue:awr.MessageBase {
+	public class OptionalValue:App.Protocol.MessageBase {
 		private int cachedSize = 0;
 		private int key;
 		private int type;

@@ -6,7 +6,7 @@ namespace Game.Protocol.Ranges {
 	/// Wire message with low as field 1 and high as field 2, both varints. The code does not check
 	/// that low is at most high.
 	/// </summary>
-	public class LowHighRange:awr.MessageBase {
+	public class LowHighRange:App.Protocol.MessageBase {
 		private int cachedSize = 0;
 		private int low;
 		private int high;

@@ -6,7 +6,7 @@ namespace Game.Protocol.Scenes {
 	/// Wire message for mode (field 1), sceneId (field 2) and level (field 3), all varints. Any
 	/// setter clears the cached size.
 	/// </summary>
-	public class SceneStatus:awr.MessageBase {
+	public class SceneStatus:App.Protocol.MessageBase {
 		private int cachedSize = 0;
 		private int mode;
 		private int scene;

@@ -6,7 +6,7 @@ namespace Game.Protocol.Sizes {
 	/// Wire message with width as field 1 and height as field 2, both varints. Setters reset the
 	/// cached size.
 	/// </summary>
-	public class SizePair:awr.MessageBase {
+	public class SizePair:App.Protocol.MessageBase {
 		private int cachedSize = 0;
 		private int width;
 		private int height;

@@ -6,7 +6,7 @@ namespace Game.Protocol.Stats2 {
 	/// Wire message with two varint fields, numbered 1 and 2. Every setter clears cachedSize so the
 	/// size is recomputed.
 	/// </summary>
-	public class RangePair:awr.MessageBase {
+	public class RangePair:App.Protocol.MessageBase {
 		private int cachedSize = 0;
 		private int firstNumber;
 		private int secondNumber;

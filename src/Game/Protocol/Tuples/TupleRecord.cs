@@ -6,7 +6,7 @@ namespace Game.Protocol.Tuples {
 	/// Wire message with primary, secondary and tertiary as varint fields 1, 2 and 3. Setters clear
 	/// the cached size.
 	/// </summary>
-	public class TupleRecord:awr.MessageBase {
+	public class TupleRecord:App.Protocol.MessageBase {
 		private int cachedSize = 0;
 		private int primary;
 		private int secondary;

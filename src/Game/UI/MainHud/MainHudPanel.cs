@@ -196,7 +196,7 @@ namespace Game.UI.MainHud
 			BindableProperty.Register("OperateTip", typeof(string), typeof(MainHudPanel), new PropertyMetadata(""));
 
 		private int anyJobId = 999;
-		private alt.TaskHandle equipArrowTask;
+		private TaskRuntime.TaskHandle equipArrowTask;
 		private Transform equipArrowTarget;
 		private float equipArrowPhase;
 		private float equipArrowBaseY = -450f;
@@ -218,10 +218,10 @@ namespace Game.UI.MainHud
 		public UISprite QuestArrowSprite;
 		private float questArrowPhase;
 		private float questArrowBaseY;
-		private alt.TaskHandle questArrowTask;
+		private TaskRuntime.TaskHandle questArrowTask;
 		private int displayedCombat = -1;
-		private alt.TaskHandle combatTask;
-		private alt.TaskHandle dungeonCooldownTask;
+		private TaskRuntime.TaskHandle combatTask;
+		private TaskRuntime.TaskHandle dungeonCooldownTask;
 		private GameObject limitedActivityEffect;
 
 		public bool IsOpen

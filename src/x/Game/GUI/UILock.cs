@@ -33,7 +33,7 @@ namespace x.Game.GUI
 		public const string UITreasure = "UITreasure";
 		// The hand-in (NpcDialogPanel, before FinishQuest): ended by the server's quest list update (MessageKeys.QuestList)
 		// or by an error answering the request; the wait indicator is chosen, as other waits on the server show it.
-		[UILockSetting(AutoUnlockEvent = "quest:list", AutoUnlockByPacketType = new int[] { (int)agd.GameMessage.PacketTypeC2S.FinishQuest }, ShowTinyLoading = true)]
+		[UILockSetting(AutoUnlockEvent = "quest:list", AutoUnlockByPacketType = new int[] { (int)App.Net.GameMessage.PacketTypeC2S.FinishQuest }, ShowTinyLoading = true)]
 		public const string FinishQuest = "FinishQuest";
 	}
 }

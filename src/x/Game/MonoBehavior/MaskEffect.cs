@@ -15,7 +15,7 @@ namespace x.Game.MonoBehavior
         /// </summary>
         void Awake()
         {
-            aoi.MaskEffectData data = null;
+            Effects.Transitions.MaskEffectData data = null;
             switch (m_type)
             {
                 case Effects.Transitions.MaskTransition.Type.FadeToColor:

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Actor;
-using alq;
+using BattleCore;
 using App;
 using App.Effects;
 using Battle;

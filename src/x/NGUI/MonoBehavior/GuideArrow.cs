@@ -119,7 +119,7 @@ namespace x.NGUI.MonoBehavior
                 return;
             }
             Vector3 top = m_targetActor.FindSocket("FX_Top").transform.position;
-            Vector3 position = apj.GuiManager.WorldToUi(top);
+            Vector3 position = Gui.GuiManager.WorldToUi(top);
             position.z = 0f;
             transform.localPosition = position;
             m_targetPos = position;

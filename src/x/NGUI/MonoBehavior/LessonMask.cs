@@ -12,10 +12,10 @@ namespace x.NGUI.MonoBehavior
         // The shade is chosen: black at half opacity.
         private static readonly Color Shade = new Color(0f, 0f, 0f, 0.5f);
 
-        public void SetRect(aiv.ArrangeRect rect)
+        public void SetRect(App.Layout.ArrangeRect rect)
         {
-            int screenWidth = apj.GuiManager.UiWidth;
-            int screenHeight = apj.GuiManager.UiHeight;
+            int screenWidth = Gui.GuiManager.UiWidth;
+            int screenHeight = Gui.GuiManager.UiHeight;
             int right = rect.X + rect.Width;
             int bottom = rect.Y + rect.Height;
             // Above, below, left of and right of the rectangle.
@@ -36,7 +36,7 @@ namespace x.NGUI.MonoBehavior
             block.width = width;
             block.height = height;
             // The texture's pivot is its top-left corner; the parent's origin is the screen centre with y up.
-            block.transform.localPosition = new Vector3(x - apj.GuiManager.UiWidth / 2f, apj.GuiManager.UiHeight / 2f - y, 0f);
+            block.transform.localPosition = new Vector3(x - Gui.GuiManager.UiWidth / 2f, Gui.GuiManager.UiHeight / 2f - y, 0f);
             BoxCollider blocker = block.gameObject.AddComponent<BoxCollider>();
             blocker.isTrigger = true;
             blocker.center = new Vector3(width / 2f, -height / 2f, 0f);

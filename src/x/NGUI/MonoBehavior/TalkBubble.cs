@@ -55,7 +55,7 @@ namespace x.NGUI.MonoBehavior
             {
                 return;
             }
-            Vector3 position = apj.GuiManager.WorldToUi(m_targetActor.FindSocket("FX_Top").transform.position);
+            Vector3 position = Gui.GuiManager.WorldToUi(m_targetActor.FindSocket("FX_Top").transform.position);
             position.z = 0f;
             transform.localPosition = position;
         }

@@ -14,7 +14,7 @@ namespace x.xGUI.MonoBehavior
         /// Messages reach the callback only when the lock id matches the given control's UILock.
         /// </summary>
         Action<bool> m_onLockChanged;
-        amf.EventSubscription m_sub;
+        App.Events.EventSubscription m_sub;
 
         /// <summary>
         /// Each call replaces the callback and opens a new subscription; only the last subscription

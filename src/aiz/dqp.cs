@@ -1,5 +1,0 @@
-namespace aiz
-{
-    /// <summary>Handler of a radio button's Click event: the button clicked.</summary>
-    public delegate void RadioButtonClickHandler(App.Widgets.Radio.RadioButton sender);
-}

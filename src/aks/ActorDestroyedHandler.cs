@@ -1,5 +1,0 @@
-namespace aks
-{
-    /// <summary>Told when an actor is destroyed, with the actor.</summary>
-    public delegate void ActorDestroyedHandler(Actor.ActorController actor);
-}

@@ -1,8 +1,0 @@
-namespace aqo
-{
-    /// <summary>A collection that tells its listeners when its items change.</summary>
-    public interface IChangeNotifier
-    {
-        event aqp.CollectionChangedHandler CollectionChanged;
-    }
-}
