@@ -66,7 +66,7 @@ namespace Activities
         {
             activityInfo = activity;
 
-            SetValue(ActivityIconProperty, activityInfo.PetData.urv.icon);
+            SetValue(ActivityIconProperty, activityInfo.PetData.Value.icon);
             SetValue(ActivityNameProperty, ColorPalette.YellowColor + activityInfo.PetName);
             UpdateActivityView();
         }
@@ -118,7 +118,7 @@ namespace Activities
             {
                 // Types 203 and 202 look attr2 up as an id in two different data tables, and only
                 // the conAttr2 placeholder is filled with the resulting name.
-                string targetName = GameGlobals.GetInstance().GetDataManager().Mission().GetItem(requirement.attr2).urv.GetTitle();
+                string targetName = GameGlobals.GetInstance().GetDataManager().Mission().GetItem(requirement.attr2).Value.GetTitle();
                 SetValue(DesProperty, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, achievementInfo.Description, new object[]
                 {
                     "conAttr2", ColorPalette.GreenColor + targetName + ColorPalette.YellowColor
@@ -126,7 +126,7 @@ namespace Activities
             }
             else if (achievementInfo.TalentType == 202)
             {
-                string targetName = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(requirement.attr2).urv.name;
+                string targetName = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(requirement.attr2).Value.name;
                 SetValue(DesProperty, ColorPalette.YellowColor + localizer.LocalizeFormatWith(false, achievementInfo.Description, new object[]
                 {
                     "conAttr2", ColorPalette.GreenColor + targetName + ColorPalette.YellowColor
@@ -159,7 +159,7 @@ namespace Activities
             if (requirement.GetExtraInt6() > 99)
             {
                 SetValue(CostTypeIcon1VisibilityProperty, GuiCore.Visibility.Collapsed);
-                mainReward = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt6()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt6()).urv.name;
+                mainReward = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt6()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt6()).Value.name;
             }
             else
             {
@@ -185,7 +185,7 @@ namespace Activities
             if (requirement.GetExtraInt8() > 99)
             {
                 SetValue(CostTypeIcon2VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward1 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt8()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt8()).urv.name;
+                addReward1 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt8()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt8()).Value.name;
             }
             else
             {
@@ -210,7 +210,7 @@ namespace Activities
             if (requirement.GetExtraInt10() > 99)
             {
                 SetValue(CostTypeIcon3VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward2 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt10()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt10()).urv.name;
+                addReward2 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt10()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt10()).Value.name;
             }
             else
             {
@@ -233,7 +233,7 @@ namespace Activities
             if (requirement.GetExtraInt12() > 99)
             {
                 SetValue(CostTypeIcon4VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward3 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt12()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt12()).urv.name;
+                addReward3 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt12()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt12()).Value.name;
             }
             else
             {
@@ -277,7 +277,7 @@ namespace Activities
             SetValue(CostTypeIcon3Property, "null");
             SetValue(CostTypeIcon4Property, "null");
 
-            GameFunction function = activityInfo.PetData.urv;
+            GameFunction function = activityInfo.PetData.Value;
             // The player value scales every reward amount below, so the shown rewards change when
             // that value changes.
             int playerValue = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence;
@@ -287,7 +287,7 @@ namespace Activities
             if (function.GetAttr3() > 99)
             {
                 SetValue(CostTypeIcon1VisibilityProperty, GuiCore.Visibility.Collapsed);
-                mainReward = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr3()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr3()).urv.name;
+                mainReward = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr3()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr3()).Value.name;
             }
             else
             {
@@ -312,7 +312,7 @@ namespace Activities
             if (function.GetAttr6() > 99)
             {
                 SetValue(CostTypeIcon2VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward1 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr6()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr6()).urv.name;
+                addReward1 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr6()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr6()).Value.name;
             }
             else
             {
@@ -335,7 +335,7 @@ namespace Activities
             if (function.GetAttr9() > 99)
             {
                 SetValue(CostTypeIcon3VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward2 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr9()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr9()).urv.name;
+                addReward2 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr9()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr9()).Value.name;
             }
             else
             {
@@ -358,7 +358,7 @@ namespace Activities
             if (function.GetAttr12() > 99)
             {
                 SetValue(CostTypeIcon4VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward3 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr12()).urv.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr12()).urv.name;
+                addReward3 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr12()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr12()).Value.name;
             }
             else
             {
@@ -390,7 +390,7 @@ namespace Activities
 
         public string BuildDescription()
         {
-            GameFunction function = activityInfo.PetData.urv;
+            GameFunction function = activityInfo.PetData.Value;
             // Replaces the backquoted placeholders in the configured text; conAttr2 becomes
             // "done/target" in green, with yellow restored after.
             string tmpDes = function.des.Replace("`conAttr1`", function.conAttr1.ToString());

@@ -131,7 +131,7 @@ namespace ActivityRewards
 		/// </summary>
 		public int GetPendingCount(int id)
 		{
-			ActivityData activity = GameGlobals.GetInstance().GetDataManager().Operate().GetItem(id).urv;
+			ActivityData activity = GameGlobals.GetInstance().GetDataManager().Operate().GetItem(id).Value;
 			// Group 1 activities have one single claim, which is pending only while IsClaimable
 			// holds.
 			if (activity.GetGroupId() == 1)
@@ -258,7 +258,7 @@ namespace ActivityRewards
 		/// </summary>
 		public int GetDaysUntil(int id)
 		{
-			ActivityData activity = GameGlobals.GetInstance().GetDataManager().Operate().GetItem(id).urv;
+			ActivityData activity = GameGlobals.GetInstance().GetDataManager().Operate().GetItem(id).Value;
 			// Sign-in date comes from player state key 10201 in yyyy-MM-dd form; the activity's
 			// flags give the day offset from it.
 			DateTime signIn = DateTime.ParseExact(GameGlobals.GetInstance().GetLocalPlayerState().TextOverrides["10201"], "yyyy-MM-dd", null);
@@ -278,7 +278,7 @@ namespace ActivityRewards
 			if (index != -1)
 				return false;
 
-			ActivityData activity = GameGlobals.GetInstance().GetDataManager().Operate().GetItem(id).urv;
+			ActivityData activity = GameGlobals.GetInstance().GetDataManager().Operate().GetItem(id).Value;
 			DateTime signIn = DateTime.ParseExact(GameGlobals.GetInstance().GetLocalPlayerState().TextOverrides["10201"], "yyyy-MM-dd", null);
 			DateTime now = GameHelpers.GetCurrentServerTime();
 			DateTime today = new DateTime(now.Year, now.Month, now.Day);

@@ -57,7 +57,7 @@ namespace Arena2
 			// The portrait comes from the weapon table keyed by GetAgility(), is varied by
 			// GetWisdom() through ApplySex, then gets the sixty suffix; an id missing from the
 			// table fails here.
-			SetValue(ArenaOpponentViewModel.HeadPicture, GameConstants2.AddSixtySuffix(GameConstants2.ApplySex(weaponTable.GetItem(opponent.GetAgility()).urv.icon, opponent.GetWisdom())));
+			SetValue(ArenaOpponentViewModel.HeadPicture, GameConstants2.AddSixtySuffix(GameConstants2.ApplySex(weaponTable.GetItem(opponent.GetAgility()).Value.icon, opponent.GetWisdom())));
 		}
 	}
 }

@@ -75,7 +75,7 @@ namespace ArmorEnchant
 			LocalizedLookupTable table = GameGlobals.GetInstance().GetDataManager().Item();
 			context.armor = (this.DataContext as EnchantPanel).selectedArmor;
 			context.enchant = (this.DataContext as EnchantPanel).hoveredItem;
-			int quality = table.GetItem(context.enchant.itemId).urv.aggr();
+			int quality = table.GetItem(context.enchant.itemId).Value.aggr();
 			// Quality at or above the threshold, 4 by default, asks for confirmation first; the
 			// request is then sent only from the OK callback.
 			if (quality >= this.confirmQualityThreshold)
@@ -83,7 +83,7 @@ namespace ArmorEnchant
 				string message = LocaleHelper.FormatPlaceholders(localizer.Localize("zhuangbei-fumoqueren"), new string[]
 				{
 					"itemname",
-					ColorPalette.GetLevelColor(quality) + table.GetItem(context.enchant.itemId).urv.name + ColorPalette.DefaultColor
+					ColorPalette.GetLevelColor(quality) + table.GetItem(context.enchant.itemId).Value.name + ColorPalette.DefaultColor
 				});
 				Gui.GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
 				guiManager.OpenMessageBox(message, MessageBox2.ButtonType.OkCancel, new Action(context.ApplyEnchant), null, null);
@@ -103,14 +103,14 @@ namespace ArmorEnchant
 			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
 			LocalizedLookupTable table = GameGlobals.GetInstance().GetDataManager().Item();
 			context.enchant = (this.DataContext as EnchantPanel).hoveredItem;
-			int quality = table.GetItem(context.enchant.itemId).urv.aggr();
+			int quality = table.GetItem(context.enchant.itemId).Value.aggr();
 			// The same quality threshold gates the confirmation for splitting an enchantment.
 			if (quality >= this.confirmQualityThreshold)
 			{
 				string message = LocaleHelper.FormatPlaceholders(localizer.Localize("zhuangbei-fumofenjiequeren"), new string[]
 				{
 					"itemname",
-					ColorPalette.GetLevelColor(quality) + table.GetItem(context.enchant.itemId).urv.name + ColorPalette.DefaultColor
+					ColorPalette.GetLevelColor(quality) + table.GetItem(context.enchant.itemId).Value.name + ColorPalette.DefaultColor
 				});
 				Gui.GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
 				guiManager.OpenMessageBox(message, MessageBox2.ButtonType.OkCancel, new Action(context.ApplySplit), null, null);

@@ -46,7 +46,7 @@ namespace ArmyListItems
                 this.SetValue(ArmyListItem.ItemArmyRank, ColorPalette.DefaultColor + index);
                 // The count is drawn red when it equals the limit from the level table, otherwise
                 // green.
-                if(GameGlobals.GetInstance().GetDataManager().ArmyLv().GetItem(data.GetLevel()).urv.GetField3() == data.GetGold())
+                if(GameGlobals.GetInstance().GetDataManager().ArmyLv().GetItem(data.GetLevel()).Value.GetField3() == data.GetGold())
                 {
                     this.numberColor = ColorPalette.RedColor;
                 }
@@ -56,7 +56,7 @@ namespace ArmyListItems
                 }
                 // Shows "count/limit", for example 30/30 in red when full or 12/30 in green when
                 // not.
-                this.SetValue(ArmyListItem.ItemArmyNum, this.numberColor + data.GetGold() + ColorPalette.DefaultColor + "/" + GameGlobals.GetInstance().GetDataManager().ArmyLv().GetItem(data.GetLevel()).urv.GetField3());
+                this.SetValue(ArmyListItem.ItemArmyNum, this.numberColor + data.GetGold() + ColorPalette.DefaultColor + "/" + GameGlobals.GetInstance().GetDataManager().ArmyLv().GetItem(data.GetLevel()).Value.GetField3());
                 return;
             }
             this.SetValue(ArmyListItem.ItemArmyLv, ColorPalette.YellowColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("juntuan-dianjixianshixiayiye", false));

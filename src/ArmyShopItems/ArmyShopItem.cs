@@ -32,9 +32,9 @@ namespace ArmyShopItems
             {
                 this.item = data;
                 // Quality sets both the name color and the Quality property.
-                int quality = GameGlobals.GetInstance().GetDataManager().Item().GetItem(data.itemId).urv.aggr();
-                this.SetValue(ArmyShopItem.ItemIcon, GameGlobals.GetInstance().GetDataManager().Item().GetItem(data.itemId).urv.icon);
-                this.SetValue(ArmyShopItem.ItemName, ColorPalette.GetLevelColor(quality) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(data.itemId).urv.name);
+                int quality = GameGlobals.GetInstance().GetDataManager().Item().GetItem(data.itemId).Value.aggr();
+                this.SetValue(ArmyShopItem.ItemIcon, GameGlobals.GetInstance().GetDataManager().Item().GetItem(data.itemId).Value.icon);
+                this.SetValue(ArmyShopItem.ItemName, ColorPalette.GetLevelColor(quality) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(data.itemId).Value.name);
                 this.SetValue(ArmyShopItem.MoneyCount1, GameGlobals.GetInstance().GetCurrentUserData().Localize("shangdian-shoujia") + "  " + data.honor);
                 this.SetValue(ArmyShopItem.ItemNum, data.GetField3().ToString());
                 this.SetValue(ArmyShopItem.rongyu, "rongyu");

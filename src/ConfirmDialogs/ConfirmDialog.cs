@@ -165,7 +165,7 @@ namespace ConfirmDialogs
             var propRmb = GameGlobals.GetInstance().GetDataManager();
             // The message text comes from the item's description key, and the "rmb" slot is filled
             // with the amount.
-            string key = propRmb.vie().GetItem(id).urv.Description;
+            string key = propRmb.vie().GetItem(id).Value.Description;
             SetValue(TextProperty, txt.LocalizeFormat(key, new object[] { "rmb", rmb }));
 
             SetValue(OkTextProperty, txt.Translate("btn-queding", false));

@@ -42,7 +42,7 @@ public EnemySoulItem(PlayerStats _data)
 		SetValue(Name,ColorPalette.PurpleColor + _data.name);
 		SetValue(Lv,"LV  " + _data.lv);
 		SetValue(Quality, GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSoulBadgeKey(_data.GetHealth()));
-        SetValue(Icon,GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(_data.GetExperience()).urv.icon, _data.GetGold()));
+        SetValue(Icon,GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(_data.GetExperience()).Value.icon, _data.GetGold()));
 		SetValue(FightingCapacity, GameGlobals.GetInstance().GetCurrentUserData().Localize("fightingcapacity") + " : " + _data.GetMana());
 		SetValue(Identity, GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-shenfen") + " : " + GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetFusionModeText(_data.GetStamina()));
 		}

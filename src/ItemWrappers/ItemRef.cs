@@ -13,9 +13,6 @@ namespace ItemWrappers
         {
             this.Value = data;
         }
-
-        // Callers name the wrapped record by these names as well.
-        public T urv { get { return Value; } }
         public T Data { get { return Value; } }
         public T data { get { return Value; } }
         public T Row { get { return Value; } }

@@ -64,7 +64,7 @@ namespace RefiningSoulTab
 			{
 				GuiManager guiManager = GameGlobals.GetInstance().GetGuiManager();
 				int activityId = ActivityConfig.prg;
-				int cost = GameGlobals.GetInstance().GetDataManager().ShuffleCard().GetItem(num).urv.GetThreshold();
+				int cost = GameGlobals.GetInstance().GetDataManager().ShuffleCard().GetItem(num).Value.GetThreshold();
 				guiManager.OpenRewardMessageOnce(activityId, cost, new System.Action(RefiningSoulTab2.SendRefineRequest));
 			}
 			else

@@ -52,7 +52,7 @@ namespace SoulBinding
 					RequestSender.GetInstance().SendNoArgRequestO();
 				});
 			}else{
-				GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetDataManager().FailTip().GetItem(-2048).urv.des, MessageBox2.ButtonType.OK, ()=>{
+				GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetDataManager().FailTip().GetItem(-2048).Value.des, MessageBox2.ButtonType.OK, ()=>{
 				}, null, null);
 			}
 		}

@@ -19,7 +19,7 @@ namespace SoulBinding
                 Uid = item.uid;
                 int time = GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds() - item.GetWisdom();
 				SetValue(Quality, GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSoulBadgeKey(item.GetAgility()));
-				SetValue(icon, Config.GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(item.GetVitality()).urv.icon, item.GetLuck()));
+				SetValue(icon, Config.GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(item.GetVitality()).Value.icon, item.GetLuck()));
 				SetValue(name, ColorPalette.YellowColor + item.name);
 				SetValue(lv, "LV : " + item.lv);
 				SetValue(cooling, GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-laoyishijian") + " : " + GameHelpers.FormatClock(time));

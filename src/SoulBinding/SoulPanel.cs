@@ -50,7 +50,7 @@ public SoulPanel(PlayerRecord _data,bool flag)
       	GameGlobals.GetInstance().TaskManager.StartCoroutine(runTime(), 0u);
 		this.SoulUid = _data.uid;
 		SetValue(Quality,GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSoulBadgeKey(_data.GetStrength()));
-		SetValue(Icon,GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(_data.GetVitality()).urv.icon, _data.GetLuck()));
+		SetValue(Icon,GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(_data.GetVitality()).Value.icon, _data.GetLuck()));
 		SetValue(Name,ColorPalette.PurpleColor + _data.name);
 		SetValue(Lv,"Lv:" + _data.lv);
 		// Yield is 3 per full 300 seconds, so 900 seconds gives 9; the cast drops any part of a
@@ -86,7 +86,7 @@ public SoulPanel(PlayerRecord _data,bool flag)
 			}
 		}else
 		{
-        SetValue(Icon,GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(_data.GetVitality()).urv.icon, _data.GetLuck()));
+        SetValue(Icon,GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(_data.GetVitality()).Value.icon, _data.GetLuck()));
 		SetValue(Name,ColorPalette.PurpleColor + _data.name);
 		SetValue(Lv,"Lv:" + _data.lv);
 		SetValue(Cooling,GameGlobals.GetInstance().GetCurrentUserData().Localize("fightingcapacity") + " : ");

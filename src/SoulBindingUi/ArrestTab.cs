@@ -32,7 +32,7 @@ public class ArrestTab : BaseWindow
 		{
 			if (RefiningSoulViewModel.OwnedSoulCount >= GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSlotCount() + 1)
 			{
-				GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetDataManager().FailTip().GetItem(-2032).urv.des, MessageBox2.ButtonType.OK, null, null, null);
+				GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetDataManager().FailTip().GetItem(-2032).Value.des, MessageBox2.ButtonType.OK, null, null, null);
 			}
 			else
 			{

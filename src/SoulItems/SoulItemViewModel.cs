@@ -79,7 +79,7 @@ namespace SoulItems
 				GameGlobals.GetInstance().TaskManager.StartCoroutine(this.CoolingTimer(), 0u);
 				this.SetValue(SoulItemViewModel.Category, "Boss");
 				this.SetValue(SoulItemViewModel.Quality, GameGlobals.GetInstance().GetLocalPlayerState().Reservation.GetSoulBadgeKey(record.GetStrength()));
-				this.SetValue(SoulItemViewModel.Icon, GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(record.GetVitality()).urv.icon, record.GetLuck()));
+				this.SetValue(SoulItemViewModel.Icon, GameConstants2.ApplySex(GameGlobals.GetInstance().GetDataManager().Player().GetItem(record.GetVitality()).Value.icon, record.GetLuck()));
 				this.SetValue(SoulItemViewModel.ItemName, string.Concat(ColorPalette.YellowColor, record.name));
 				this.SetValue(SoulItemViewModel.Level, string.Concat(ColorPalette.DefaultColor, "LV  ", record.lv));
 				this.SetValue(SoulItemViewModel.ButtonHeight, 40);
@@ -117,7 +117,7 @@ namespace SoulItems
 				this.SetValue(SoulItemViewModel.Level, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("lianhun-qinukaiqi", new object[]
 				{
 					"Num",
-					GameGlobals.GetInstance().GetDataManager().ServantExtend().GetItem(unlockStage).urv.Amount
+					GameGlobals.GetInstance().GetDataManager().ServantExtend().GetItem(unlockStage).Value.Amount
 				}));
 				this.SetValue(SoulItemViewModel.ButtonHeight, 30);
 				int lv = GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv;

@@ -52,7 +52,7 @@ namespace Activity.Rewards
 				index = number;
 			}
 			// Needs Rank to be set first, so call it only after ApplyRank.
-			return GameGlobals.GetInstance().GetDataManager().Arena().GetItem(index).urv.GetCooldown() + this.Rank.lastChallengeTime - GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds();
+			return GameGlobals.GetInstance().GetDataManager().Arena().GetItem(index).Value.GetCooldown() + this.Rank.lastChallengeTime - GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds();
 		}
 
 		/// <summary>

@@ -75,9 +75,9 @@ namespace App.ViewModels2
 			for (int i = 1; i < 14; i++)
 			{
 				ItemInfo _data = new ItemInfo();
-				_data.description = GameGlobals.GetInstance().GetDataManager().BattleFailure().GetItem(i).urv.des;
+				_data.description = GameGlobals.GetInstance().GetDataManager().BattleFailure().GetItem(i).Value.des;
 				_data.slot = i;
-				_data.maxValue = GameGlobals.GetInstance().GetDataManager().BattleFailure().GetItem(i).urv.GetPriority();
+				_data.maxValue = GameGlobals.GetInstance().GetDataManager().BattleFailure().GetItem(i).Value.GetPriority();
 				items.Add(_data);
 			}
 			UpdateScores();

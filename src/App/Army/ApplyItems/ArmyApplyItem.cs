@@ -45,7 +45,7 @@ namespace App.Army.ApplyItems
                 this.color = ColorPalette.DefaultColor;
                 this.SetValue(ItemArmyName, this.color + a.GetName());
                 this.SetValue(ItemArmyLv, this.color + a.lv.ToString());
-                this.SetValue(ItemJob, this.color + GameGlobals.GetInstance().GetDataManager().Profession().GetItem(a.GetRank()).urv.GetTitle());
+                this.SetValue(ItemJob, this.color + GameGlobals.GetInstance().GetDataManager().Profession().GetItem(a.GetRank()).Value.GetTitle());
                 this.SetValue(ItemRank, this.color + a.GetScore());
                 this.SetValue(ItemData, this.color + a.GetGuildName());
             }

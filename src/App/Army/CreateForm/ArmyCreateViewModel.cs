@@ -34,7 +34,7 @@ namespace App.Army.CreateForm
             this.subscriptions = new SubscriptionGroup();
             this.subscriptions.SubscribeDefault(MessageKeys.ArmyplayerInfo, new Action<ArmyEvent>(this.OnArmyCreated));
             // Both costs come from data row 0xf: the money amount, then the rmb amount.
-            string str = GameGlobals.GetInstance().GetCurrentUserData().Localize("money") + "x" + GameGlobals.GetInstance().GetDataManager().Army().GetItem(0xf).urv.GetField2() + "\n\n" + GameGlobals.GetInstance().GetCurrentUserData().Localize("rmb") + "x" + GameGlobals.GetInstance().GetDataManager().Army().GetItem(0xf).urv.GetField4();
+            string str = GameGlobals.GetInstance().GetCurrentUserData().Localize("money") + "x" + GameGlobals.GetInstance().GetDataManager().Army().GetItem(0xf).Value.GetField2() + "\n\n" + GameGlobals.GetInstance().GetCurrentUserData().Localize("rmb") + "x" + GameGlobals.GetInstance().GetDataManager().Army().GetItem(0xf).Value.GetField4();
             this.SetValue(xiaohao, str);
         }
 

@@ -101,7 +101,7 @@ namespace App.Army.Home
                 if (this.units[index].Kind == 1)
                 {
                     this.units[index].Level = this.profile.Exp;
-                    this.units[index].Power = GameGlobals.GetInstance().GetDataManager().ArmyLv().GetItem(this.profile.Level).urv.exp;
+                    this.units[index].Power = GameGlobals.GetInstance().GetDataManager().ArmyLv().GetItem(this.profile.Level).Value.exp;
                     this.units[index].TechLevel = this.profile.Level;
                 }
                 this.items.Add(new ArmyItemModel(this.units[index]));
@@ -123,8 +123,8 @@ namespace App.Army.Home
         /// </summary>
         private int CompareUnits(ArmyManager.ArmyUnit a, ArmyManager.ArmyUnit b)
         {
-            int valueToParse = GameGlobals.GetInstance().GetDataManager().ArmyTech().GetItem(a.Kind).urv.GetAttribute5();
-            int num2 = GameGlobals.GetInstance().GetDataManager().ArmyTech().GetItem(b.Kind).urv.GetAttribute5();
+            int valueToParse = GameGlobals.GetInstance().GetDataManager().ArmyTech().GetItem(a.Kind).Value.GetAttribute5();
+            int num2 = GameGlobals.GetInstance().GetDataManager().ArmyTech().GetItem(b.Kind).Value.GetAttribute5();
             // Example: values 3 and 5 give -1, 5 and 3 give 1; equal values compare hash codes, so
             // the order of ties is not fixed. A hash difference can overflow int and flip its
             // sign.

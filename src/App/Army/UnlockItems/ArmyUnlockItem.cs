@@ -48,8 +48,8 @@ namespace App.Army.UnlockItems
         public ArmyUnlockItem(ProfileRecord a, int b)
         {
             this.armyId = b;
-            this.SetValue(ItemIcon, GameGlobals.GetInstance().GetDataManager().TotalActivity().GetItem(b).urv.Icon);
-            this.SetValue(ItemName, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetDataManager().TotalActivity().GetItem(b).urv.FunctionName);
+            this.SetValue(ItemIcon, GameGlobals.GetInstance().GetDataManager().TotalActivity().GetItem(b).Value.Icon);
+            this.SetValue(ItemName, ColorPalette.OrangeColor + GameGlobals.GetInstance().GetDataManager().TotalActivity().GetItem(b).Value.FunctionName);
             EquipmentMessage exn = GameGlobals.GetInstance().GetLocalPlayerState().Invites.FindItem(b);
             if (exn != null)
             {
@@ -106,7 +106,7 @@ namespace App.Army.UnlockItems
                     this.SetValue(kaifang, Visibility.Visible);
                 }
                 this.SetValue(lab, Visibility.Hidden);
-                this.SetValue(Activity, ColorPalette.DefaultColor + GameGlobals.GetInstance().GetDataManager().TotalActivity().GetItem(b).urv.Description);
+                this.SetValue(Activity, ColorPalette.DefaultColor + GameGlobals.GetInstance().GetDataManager().TotalActivity().GetItem(b).Value.Description);
             }
             else
             {
@@ -114,7 +114,7 @@ namespace App.Army.UnlockItems
                 this.SetValue(btn, Visibility.Hidden);
                 this.SetValue(lab, Visibility.Visible);
                 this.SetValue(text, GameGlobals.GetInstance().GetCurrentUserData().LocalizeFormat("juntuan-jiesuodengji", new object[] { "Lv", a.GetField3() }));
-                this.SetValue(Activity, ColorPalette.DefaultColor + GameGlobals.GetInstance().GetDataManager().TotalActivity().GetItem(b).urv.Description);
+                this.SetValue(Activity, ColorPalette.DefaultColor + GameGlobals.GetInstance().GetDataManager().TotalActivity().GetItem(b).Value.Description);
             }
         }
     }

@@ -52,7 +52,7 @@ class BuffController : ModelBase
     public void ApplyBuff(int tableID, BuffType type)
     {
         BuffState data = new BuffState();
-        string prefabName = GameGlobals.GetInstance().GetDataManager().Buff().GetItem(tableID).urv.GetLabel();
+        string prefabName = GameGlobals.GetInstance().GetDataManager().Buff().GetItem(tableID).Value.GetLabel();
         BuffData buffdata = ResourceManager.GetInstance().GetComponentFromAsset<BuffData>("BuffPrefabs/" + prefabName);
         data.record.buffId = tableID;
         data.prefab = buffdata;
@@ -97,7 +97,7 @@ class BuffController : ModelBase
 
 
         // spawn general BuffStart 
-        if (GameGlobals.GetInstance().GetDataManager().Buff().GetItem(tableID).urv.GetRank() != 0)
+        if (GameGlobals.GetInstance().GetDataManager().Buff().GetItem(tableID).Value.GetRank() != 0)
         {
             // Uses data.buffType, so the generic start effect expects the state stored just above
             // for this id.
