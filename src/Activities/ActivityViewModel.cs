@@ -280,7 +280,7 @@ namespace Activities
             GameFunction function = activityInfo.PetData.Value;
             // The player value scales every reward amount below, so the shown rewards change when
             // that value changes.
-            int playerValue = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence;
+            int playerValue = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level;
             SetValue(DesProperty, ColorPalette.YellowColor + BuildDescription());
 
             string mainReward = GameHelpers.GetWalletText((x.Game.WalletType)function.GetAttr3(), true);

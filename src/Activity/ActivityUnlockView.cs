@@ -192,7 +192,7 @@ namespace Activity
         private bool IsConditionMet(int ReqHonorID)
         {
             ItemRef<Achievement> temp = GameGlobals.GetInstance().GetDataManager().GrowingLine().GetItem(ReqHonorID);
-            if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= temp.Value.GetConditionValue())
+            if(GameGlobals.GetMainPlayer().GetActorInfo().Level >= temp.Value.GetConditionValue())
             {
                 return true;
             }

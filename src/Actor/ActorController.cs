@@ -137,7 +137,7 @@ namespace Actor
         {
             // Reads Level through ActorInfo, so a call before actorInfo is assigned in the
             // constructor would throw.
-            return string.Format("{0}[{1}]", actorType, GetActorInfo().Level);
+            return string.Format("{0}[{1}]", actorType, GetActorInfo().Uid);
         }
 
         public ActorController(string name, ActorType type)

@@ -72,7 +72,7 @@ namespace ArmorCraft
 			SetValue(ArmorCraftViewModel.CanCreate, GuiCore.Visibility.Hidden);
 			// GetNextArmorLevel also sets mergeTargetId as a side effect, so this check must run
 			// before anything reads that field.
-			if ((this.itemId >= 144258 && this.itemId <= 144284) && App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= this.GetNextArmorLevel())
+			if ((this.itemId >= 144258 && this.itemId <= 144284) && App.GameGlobals.GetMainPlayer().GetActorInfo().Level >= this.GetNextArmorLevel())
 			{
 				SetValue(ArmorCraftViewModel.CanCreate, GuiCore.Visibility.Visible);
 				SetValue(ArmorCraftViewModel.EnoughMaterial, GuiCore.Visibility.Hidden);
@@ -165,7 +165,7 @@ namespace ArmorCraft
 			SetValue(ArmorCraftViewModel.CanUpgrade, GuiCore.Visibility.Hidden);
 			global::App.Tables.Lookup.LocalizedLookupTable config = App.GameGlobals.GetInstance().GetDataManager().Item();
 			global::App.Tables.Suits.SuitTable equipConfig = App.GameGlobals.GetInstance().GetDataManager().Equip();
-			if ((this.itemId >= 144258 && this.itemId <= 144284) && App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= this.GetNextArmorLevel())
+			if ((this.itemId >= 144258 && this.itemId <= 144284) && App.GameGlobals.GetMainPlayer().GetActorInfo().Level >= this.GetNextArmorLevel())
 			{
 				SetValue(ArmorCraftViewModel.CanCreate, GuiCore.Visibility.Visible);
 				SetValue(ArmorCraftViewModel.EnoughMaterial, GuiCore.Visibility.Hidden);
@@ -201,7 +201,7 @@ namespace ArmorCraft
 						{
 							global::App.Equipment.Templates.EquipmentTemplate playerEquipItem = equipConfig.GetItem(config.GetItem(playerItem.GetStat14()).Value.GetStat13()).Value;
 							if (playerEquipItem.GetEquipSlot() == global::GameDefinitions.GameConstants2.EquipSlot.Weapon && playerEquipItem.level > config.GetItem(this.itemId).Value.lv 
-								&& playerEquipItem.level <= App.GameGlobals.GetMainPlayer().GetActorInfo().Defence
+								&& playerEquipItem.level <= App.GameGlobals.GetMainPlayer().GetActorInfo().Level
 								&& playerEquipItem.GetWeaponType() == equipConfig.GetItem(config.GetItem(this.itemId).Value.GetStat13()).Value.GetWeaponType())
 							{
 								this.mergeTargetId = playerItemData.ItemData().id;
@@ -215,7 +215,7 @@ namespace ArmorCraft
 				// the first level of the next suit tier.
 				if (!isCanNotComp && equipConfig.GetItem(config.GetItem(this.itemId).Value.GetStat13()) != null)
 				{
-					if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= this.GetNextSuitLevel())
+					if (App.GameGlobals.GetMainPlayer().GetActorInfo().Level >= this.GetNextSuitLevel())
 					{
 						SetValue(ArmorCraftViewModel.CanCollectMerge, GuiCore.Visibility.Visible);
 						SetValue(ArmorCraftViewModel.CanCreate, GuiCore.Visibility.Hidden);
@@ -356,7 +356,7 @@ namespace ArmorCraft
 			{
 				iCount++;
 			}
-			if (mergeItem.Value.lv <= App.GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+			if (mergeItem.Value.lv <= App.GameGlobals.GetMainPlayer().GetActorInfo().Level)
 			{
 				if (iCount >= eCount)
 				{

@@ -155,7 +155,7 @@ namespace AuctionView2
 							// Buttons are disabled, and the "max" marker shown, for the lot whose
 							// Entry.uid matches the main player's ztb().zxl. Every other lot is
 							// enabled.
-							if ( auctionItems[i].Entry.uid==App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
+							if ( auctionItems[i].Entry.uid==App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Uid)
 							{
 								auctionItems[i].SetButtonsEnabled (false) ;
 							}

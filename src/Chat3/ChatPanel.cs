@@ -113,7 +113,7 @@ namespace Chat3
         {
             // Clicking your own name does nothing; the friends panel opens only when the friend
             // function check passes.
-            if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level != ((lbl.DataContext as ChatEntry).TargetId))
+            if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Uid != ((lbl.DataContext as ChatEntry).TargetId))
             {
                 var context = lbl.DataContext as ChatEntry;
                 FriendsPanel.SelectedUid = context.TargetId;

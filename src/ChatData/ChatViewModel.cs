@@ -122,7 +122,7 @@ namespace ChatData
                         {
                             title = ColorPalette.PurpleColor + socialData.Content;
                         }
-                        if (socialData.SenderId == GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
+                        if (socialData.SenderId == GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Uid)
                         {
                             item = new ChatEntry(ColorPalette.YellowColor + socialData.SenderName, title, socialData.SenderId, socialData.Timestamp, true);
                             item.SetPlayerName(ColorPalette.CyanColor + socialData.SenderName + " : ");
@@ -171,7 +171,7 @@ namespace ChatData
                         title = ColorPalette.PurpleColor + mSync.GetTitle();
                     }
                     ChatEntry item = new ChatEntry(ColorPalette.YellowColor + mSync.Name, title, mSync.GetRank(), GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds(), true);
-                    if (mSync.GetRank() == GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
+                    if (mSync.GetRank() == GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Uid)
                     {
                         item = new ChatEntry(ColorPalette.YellowColor + mSync.Name, title, mSync.GetRank(), GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds(), true);
                         item.SetPlayerName(ColorPalette.CyanColor + mSync.Name + " : ");

@@ -947,7 +947,7 @@ namespace Equipment
                         continue;
 
                     EquipmentTemplate template = GameGlobals.GetInstance().GetDataManager().Equip().GetItem(item.Value.GetStat13()).Value;
-                    int job = GameGlobals.GetMainPlayer().GetActorInfo().Attack;
+                    int job = GameGlobals.GetMainPlayer().GetActorInfo().Job;
                     int characterId = SelectedCharacter.characterData.itemId;
                     if (characterId != UnitDefs.MinRoleId)
                     {
@@ -957,13 +957,13 @@ namespace Equipment
                         // role has no weapon type check.
                         if ((template.Job != 999 && job != template.Job) ||
                             (hero.GetWeaponType() != template.GetWeaponType() && template.GetEquipSlot() == Defs.EquipSlot.Weapon) ||
-                            template.level > GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+                            template.level > GameGlobals.GetMainPlayer().GetActorInfo().Level)
                         {
                             InvalidBagItems.Add(ArmorBagList[i]);
                         }
                     }
                     else if ((template.Job != 999 && job != template.Job) ||
-                             template.level > GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+                             template.level > GameGlobals.GetMainPlayer().GetActorInfo().Level)
                     {
                         InvalidBagItems.Add(ArmorBagList[i]);
                     }
@@ -1055,10 +1055,10 @@ namespace Equipment
                 {
                     GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 1);
                     EquipmentTemplate backEquip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 3);
-                    string prefabName = actors.BuildClientPlayerName(actors.MainPlayer.GetActorInfo().Attack, actors.MainPlayer.GetActorInfo().Gold,
+                    string prefabName = actors.BuildClientPlayerName(actors.MainPlayer.GetActorInfo().Job, actors.MainPlayer.GetActorInfo().Sex,
                         backEquip == null ? -1 : backEquip.Id, 0);
                     actors.MainPlayer.ChangeModel(prefabName, ActorConfigInitInfo.CreateMainPlayer());
-                    string matPath = actors.BuildMonsterName(actors.MainPlayer.GetActorInfo().Attack, actors.MainPlayer.GetActorInfo().Gold, 1);
+                    string matPath = actors.BuildMonsterName(actors.MainPlayer.GetActorInfo().Job, actors.MainPlayer.GetActorInfo().Sex, 1);
                     actors.MainPlayer.ChangeWeapon(matPath);
                     return;
                 }
@@ -1066,7 +1066,7 @@ namespace Equipment
                 // The default model passes -1 for the preview equip and the body equip id, or 0
                 // when no body is worn.
                 EquipmentTemplate bodyEquip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 1);
-                string defaultPrefabName = actors.BuildClientPlayerName(actors.MainPlayer.GetActorInfo().Attack, actors.MainPlayer.GetActorInfo().Gold,
+                string defaultPrefabName = actors.BuildClientPlayerName(actors.MainPlayer.GetActorInfo().Job, actors.MainPlayer.GetActorInfo().Sex,
                     -1, bodyEquip == null ? 0 : bodyEquip.Id);
                 actors.MainPlayer.ChangeModel(defaultPrefabName, ActorConfigInitInfo.CreateMainPlayer());
             }
@@ -1083,12 +1083,12 @@ namespace Equipment
                 // A previewed body piece is combined with the worn body's id, and the worn body's
                 // sex-specific label is then applied as the material.
                 EquipmentTemplate bodyEquip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 1);
-                string prefabName = actors.BuildClientPlayerName(actors.MainPlayer.GetActorInfo().Attack, actors.MainPlayer.GetActorInfo().Gold,
+                string prefabName = actors.BuildClientPlayerName(actors.MainPlayer.GetActorInfo().Job, actors.MainPlayer.GetActorInfo().Sex,
                     equipId, bodyEquip == null ? 0 : bodyEquip.Id);
                 actors.MainPlayer.ChangeModel(prefabName, ActorConfigInitInfo.CreateMainPlayer());
                 if (bodyEquip != null)
                 {
-                    actors.MainPlayer.ChangeWeapon(SexConfig.ApplySex(bodyEquip.GetLabel(), GameGlobals.GetMainPlayer().GetActorInfo().Gold));
+                    actors.MainPlayer.ChangeWeapon(SexConfig.ApplySex(bodyEquip.GetLabel(), GameGlobals.GetMainPlayer().GetActorInfo().Sex));
                 }
             }
             else if (template.GetEquipSlot() == Defs.EquipSlot.Weapon)
@@ -1097,12 +1097,12 @@ namespace Equipment
                 // template's label.
                 EquipmentTemplate bodyEquip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 1);
                 EquipmentTemplate backEquip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 3);
-                string prefabName = actors.BuildClientPlayerName(actors.MainPlayer.GetActorInfo().Attack, actors.MainPlayer.GetActorInfo().Gold,
+                string prefabName = actors.BuildClientPlayerName(actors.MainPlayer.GetActorInfo().Job, actors.MainPlayer.GetActorInfo().Sex,
                     backEquip == null ? -1 : backEquip.Id, bodyEquip == null ? 0 : bodyEquip.Id);
                 actors.MainPlayer.ChangeModel(prefabName, ActorConfigInitInfo.CreateMainPlayer());
                 if (template != null)
                 {
-                    actors.MainPlayer.ChangeWeapon(SexConfig.ApplySex(template.GetLabel(), GameGlobals.GetMainPlayer().GetActorInfo().Gold));
+                    actors.MainPlayer.ChangeWeapon(SexConfig.ApplySex(template.GetLabel(), GameGlobals.GetMainPlayer().GetActorInfo().Sex));
                 }
             }
         }
@@ -1334,7 +1334,7 @@ namespace Equipment
                         isEquip = true;
                         EquipmentTemplate template = GameGlobals.GetInstance().GetDataManager().Equip()
                             .GetItem(bagSlot.itemRef.Value.GetStat13()).Value;
-                        int job = GameGlobals.GetMainPlayer().GetActorInfo().Attack;
+                        int job = GameGlobals.GetMainPlayer().GetActorInfo().Job;
                         int characterId = SelectedCharacter.characterData.itemId;
                         // Partners take their job from hero data (GetCharm). The main role
                         // (MinRoleId) keeps the main player's job, zxo.
@@ -1344,7 +1344,7 @@ namespace Equipment
                             // A template job of 999 matches any job. The level check always uses
                             // the main player's level (zxp), even for partners.
                             if ((template.Job == 999 || job == template.Job) &&
-                                GameGlobals.GetMainPlayer().GetActorInfo().Defence >= template.level)
+                                GameGlobals.GetMainPlayer().GetActorInfo().Level >= template.level)
                             {
                                 ArmorCraftViewModel bagItem = CreateBagItem(bagSlot, itemType);
                                 bagList.Add(bagItem);
@@ -1353,7 +1353,7 @@ namespace Equipment
                         }
                         else if (template.Job == 999 || job == template.Job)
                         {
-                            if (GameGlobals.GetMainPlayer().GetActorInfo().Defence >= template.level)
+                            if (GameGlobals.GetMainPlayer().GetActorInfo().Level >= template.level)
                             {
                                 ArmorCraftViewModel bagItem = CreateBagItem(bagSlot, itemType);
                                 bagItem.RefreshMergeState(false);
@@ -1712,7 +1712,7 @@ namespace Equipment
                 // shown green for every job.
                 if (template.Value.Job != 999)
                 {
-                    int job = GameGlobals.GetMainPlayer().GetActorInfo().Attack;
+                    int job = GameGlobals.GetMainPlayer().GetActorInfo().Job;
                     int characterId = SelectedCharacter.characterData.itemId;
                     if (characterId != UnitDefs.MinRoleId)
                     {
@@ -1734,7 +1734,7 @@ namespace Equipment
                 }
 
                 // The level line compares the template level with the main player's level.
-                string levelColor = GameGlobals.GetMainPlayer().GetActorInfo().Defence >= template.Value.level
+                string levelColor = GameGlobals.GetMainPlayer().GetActorInfo().Level >= template.Value.level
                     ? ColorPalette.GreenColor
                     : ColorPalette.RedColor;
                 SetValue(LevelLimit, GameGlobals.GetInstance().GetDataManager().MultiLanguage().LocalizeFormat("zhuangbei-xuyaodengji",

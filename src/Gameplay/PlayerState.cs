@@ -411,7 +411,7 @@ public class PlayerState
 		// spent on Tower skills. Example: level 30, BaseLevel 2 and 3 spent levels gives 5 + 2 + 1
 		// − 3 = 5. Integer division drops halves, and levels under 20 push the first term
 		// negative.
-		return (App.GameGlobals.GetMainPlayer().GetStats().Defence - 20) / 2 + App.GameGlobals.GetInstance().GetLocalPlayerState().BaseLevel + 1 - i;
+		return (App.GameGlobals.GetMainPlayer().GetStats().Level - 20) / 2 + App.GameGlobals.GetInstance().GetLocalPlayerState().BaseLevel + 1 - i;
 	}
 
 	public List<global::Rewards.RewardEntry> GetSkillSlotsOf(int a)
@@ -2038,7 +2038,7 @@ public class PlayerState
 			{
 				return IsSceneUnlocked(a);
 			}
-			if (item.Value.GetSortOrder() > App.GameGlobals.GetMainPlayer().GetStats().Level)
+			if (item.Value.GetSortOrder() > App.GameGlobals.GetMainPlayer().GetStats().Uid)
 			{
 				return false;
 			}
@@ -2063,7 +2063,7 @@ public class PlayerState
 			{
 				return IsSceneUnlocked(a);
 			}
-			if (item.Value.GetSortOrder() > App.GameGlobals.GetMainPlayer().GetStats().Level)
+			if (item.Value.GetSortOrder() > App.GameGlobals.GetMainPlayer().GetStats().Uid)
 			{
 				return false;
 			}
@@ -2175,7 +2175,7 @@ public class PlayerState
 					}
 				}
 			}
-			else if (value.v.ItemData().Level <= App.GameGlobals.GetMainPlayer().GetStats().Level)
+			else if (value.v.ItemData().Level <= App.GameGlobals.GetMainPlayer().GetStats().Uid)
 			{
 				num += value.v.count;
 			}
@@ -2282,7 +2282,7 @@ public class PlayerState
 								// A cross-recipe upgrade needs the source and result templates to
 								// share a weapon type, the player to meet the next suit level, and
 								// enough merge source items in the bag.
-								if (weaponType == weaponType2 && App.GameGlobals.GetMainPlayer().GetStats().Level >= GetNextSuitLevel(num2))
+								if (weaponType == weaponType2 && App.GameGlobals.GetMainPlayer().GetStats().Uid >= GetNextSuitLevel(num2))
 								{
 									int num8 = value.ItemData().GetMergeSourceId();
 									int num9 = value.ItemData().GetMergeSourceCount();
@@ -2354,13 +2354,13 @@ public class PlayerState
 			}
 			num3++;
 		}
-		return App.GameGlobals.GetMainPlayer().GetStats().Level >= num2;
+		return App.GameGlobals.GetMainPlayer().GetStats().Uid >= num2;
 	}
 
 	public bool IsTaskCountReached()
 	{
 		int num = 0;
-		int level = App.GameGlobals.GetMainPlayer().GetStats().Level;
+		int level = App.GameGlobals.GetMainPlayer().GetStats().Uid;
 		List<App.Player.Vitals.Vitals2> list = App.GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
 		foreach (App.Player.Vitals.Vitals2 task in list)
 		{

@@ -83,7 +83,7 @@ namespace GoodsCompound
             DataTable<EquipmentTemplate> m_EquipCompoundInfo = GameGlobals.GetInstance().GetDataManager().Equip();
             int m_QuipIndex = GameGlobals.GetInstance().GetDataManager().Item().GetItem(viewModel.SelectedKeyGoods.Item.itemRef.Value.GetStat14()).Value.GetStat13();
             ItemRef<EquipmentTemplate> tmp_ECO = m_EquipCompoundInfo.GetItem(m_QuipIndex);
-            if (tmp_ECO.Value.level <= GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+            if (tmp_ECO.Value.level <= GameGlobals.GetMainPlayer().GetActorInfo().Level)
             {
                 // PendingY and PendingX are filled from the urz item row after the request goes
                 // out. Both branches must keep that order and those values in step.

@@ -149,7 +149,7 @@ namespace GrowingLines
 
 			int curerntPage = viewModel.CurrentPageNumber;
 			global::ItemWrappers.ItemRef<global::App.Achievements.Achievement> pSoulItem = App.GameGlobals.GetInstance().GetDataManager().GrowingLine().GetItem(iTollgate + 1);
-			if (totalPage == curerntPage && pSoulItem != null && pSoulItem.Value.GetConditionValue() <= App.GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+			if (totalPage == curerntPage && pSoulItem != null && pSoulItem.Value.GetConditionValue() <= App.GameGlobals.GetMainPlayer().GetActorInfo().Level)
 			{
 				return true;
 			}

@@ -801,8 +801,8 @@ namespace InheritanceUi
             if (selectVd.PartnerId == GameConstants.GameConstants2.MinRoleId)
             {
                 var player = GameGlobals.GetInstance().GetActorManager().MainPlayer;
-                var d = GameGlobals.GetInstance().GetDataManager().Player().GetItem(player.GetActorInfo().Attack);
-                var iconName = Config.GameConstants2.ApplySex(d.Value.icon, player.GetActorInfo().Gold);
+                var d = GameGlobals.GetInstance().GetDataManager().Player().GetItem(player.GetActorInfo().Job);
+                var iconName = Config.GameConstants2.ApplySex(d.Value.icon, player.GetActorInfo().Sex);
                 if (isLeft)
                 {
                     Set(LeftIcon, iconName);

@@ -77,7 +77,7 @@ namespace LoginRewardItems
         private string GetCountText()
         {
             int num = 0;
-            int rankType = GameGlobals.GetMainPlayer().GetActorInfo().Attack;
+            int rankType = GameGlobals.GetMainPlayer().GetActorInfo().Job;
             int num2 = rankType;
             switch (num2)
             {

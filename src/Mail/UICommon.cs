@@ -95,7 +95,7 @@ namespace Mail
                 // Type 1 has a second gate besides its unlock check: it is skipped while zxp is
                 // below 11. For example, zxp 10 hides it and zxp 11 shows it. onRecivedYouJian
                 // applies the same rule.
-                if (pair.Key == 1 && GameGlobals.GetMainPlayer().GetActorInfo().Defence < 11)
+                if (pair.Key == 1 && GameGlobals.GetMainPlayer().GetActorInfo().Level < 11)
                 {
                     continue;
                 }
@@ -141,7 +141,7 @@ namespace Mail
                 return;
             }
 
-            if (message.Id == 1 && GameGlobals.GetMainPlayer().GetActorInfo().Defence < 11)
+            if (message.Id == 1 && GameGlobals.GetMainPlayer().GetActorInfo().Level < 11)
             {
                 return;
             }

@@ -172,7 +172,7 @@ namespace MountUi
 		    exp.SetFosterLock("");
 			PlayerState col_user = GameGlobals.GetInstance().GetLocalPlayerState();
 			// Training stops when the mount level has reached the player's level.
-			if (col_user.Collection.SelectedCollectionId >= GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+			if (col_user.Collection.SelectedCollectionId >= GameGlobals.GetMainPlayer().GetActorInfo().Level)
 			{
 				GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetCurrentUserData().Localize("zuoqi-leveltishi"), MessageBox2.ButtonType.OK, null, null,
 					null);

@@ -223,7 +223,7 @@ namespace MyArmyModel
                     // Guild level; level 3 blocks the third button for plain members.
                     int armyLv = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetCapacityInfo().GetLevel();
                     // Selecting yourself turns off the first, second and third buttons.
-                    if(this.SelectedMember.uid == GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
+                    if(this.SelectedMember.uid == GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Uid)
                     {
                         this.SetValue(MyArmyViewModel.BtnEnabled, false);
                         this.SetValue(MyArmyViewModel.BtnEnabled1, false);
@@ -246,7 +246,7 @@ namespace MyArmyModel
                     // and for another member.
                     if(!this.isLeader)
                     {
-                        if(GameGlobals.GetInstance().GetLocalPlayerState().Energy.IsRallyActive() && this.SelectedMember.uid != GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
+                        if(GameGlobals.GetInstance().GetLocalPlayerState().Energy.IsRallyActive() && this.SelectedMember.uid != GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Uid)
                         {
                             this.SetValue(MyArmyViewModel.BtnEnabled2, true);
                             return;

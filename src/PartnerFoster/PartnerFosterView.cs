@@ -266,7 +266,7 @@ namespace PartnerFoster {
     /// </summary>
     private void RefreshCurrency() {
       // The player's level is ActorInfo.zxp: HandlePlayerInfo keeps the uid in Level.
-      var a = GameGlobals.GetInstance().GetDataManager().GetCurrencyLevelTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Defence);
+      var a = GameGlobals.GetInstance().GetDataManager().GetCurrencyLevelTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Level);
       this.SetValue(MoneyProperty, "" + ColorPalette.DefaultColor + a.Value.money); //金币
       var b = GameGlobals.GetInstance().GetDataManager().GetChargeTable().FindByChargeType(global::GameDefinitions.GameConstants2.ChargeType.CULTURE_COST);
       this.SetValue(RmbProperty, "" + ColorPalette.DefaultColor + b.rmb); //钻石
@@ -303,7 +303,7 @@ namespace PartnerFoster {
       var secondAttrValues = attrQuery.GetIds();
 
       attrQuery.GetTags();
-      var data = GameGlobals.GetInstance().GetDataManager().GetCurrencyLevelTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Defence);
+      var data = GameGlobals.GetInstance().GetDataManager().GetCurrencyLevelTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Level);
       var stats = GameGlobals.GetInstance().GetLocalPlayerState().Shop.ItemList;
       // A null result means no training entry exists for this id. All four values then show as 0
       // against the cap, and the base is the full query value.
@@ -473,8 +473,8 @@ namespace PartnerFoster {
       this.SetValue(IconProperty, global::Config.GameConstants2.ApplySex(wData.Value.icon, GameGlobals.GetMainPlayer().GetActorInfo().Sex));
 
       int curExp = GameGlobals.GetMainPlayer().GetActorInfo().Exp;
-      int Exp = GameGlobals.GetInstance().GetDataManager().Exp().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Defence).Value.GetFirstValue();
-      this.SetValue(LvProperty, "" + ColorPalette.GreenColor + "LV" + GameGlobals.GetMainPlayer().GetActorInfo().Defence);
+      int Exp = GameGlobals.GetInstance().GetDataManager().Exp().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Level).Value.GetFirstValue();
+      this.SetValue(LvProperty, "" + ColorPalette.GreenColor + "LV" + GameGlobals.GetMainPlayer().GetActorInfo().Level);
       //经验百分比
       if(curExp <= 0) {
         this.SetValue(ExpProperty, 0);
@@ -648,8 +648,8 @@ namespace PartnerFoster {
       this.SetValue(WeaponProperty, loadLan.LocalizeFormat("huobanzhaomu-wuqixianding", new object[] { "weapon", GameHelpers.GetWeaponLabel(dataSet.Value.GetWeaponType(), true) })); //伙伴武器
       // Level and experience are taken from the main player here, not from the companion.
       var curExp = GameGlobals.GetMainPlayer().GetActorInfo().Exp;
-      var playerExp = GameGlobals.GetInstance().GetDataManager().Exp().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Defence).Value.GetFirstValue();
-      this.SetValue(LvProperty, "" + ColorPalette.GreenColor + "LV" + GameGlobals.GetMainPlayer().GetActorInfo().Defence);
+      var playerExp = GameGlobals.GetInstance().GetDataManager().Exp().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Level).Value.GetFirstValue();
+      this.SetValue(LvProperty, "" + ColorPalette.GreenColor + "LV" + GameGlobals.GetMainPlayer().GetActorInfo().Level);
       //经验百分比
       if(curExp <= 0) {
         this.SetValue(ExpProperty, 0);

@@ -71,7 +71,7 @@ namespace Progression
 
         void resetAttribute()
         {
-            MaxCapacity = GameGlobals.Instance().GetDataManager().GetCurrencyLevelTable().GetItem(GameGlobals.GetMainPlayer().GetInfo().Defence).Common.GetValue1();
+            MaxCapacity = GameGlobals.Instance().GetDataManager().GetCurrencyLevelTable().GetItem(GameGlobals.GetMainPlayer().GetInfo().Level).Common.GetValue1();
 
             foreach (var _item in ItemList)
             {

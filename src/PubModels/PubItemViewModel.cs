@@ -36,7 +36,7 @@ namespace PubModels
                 string str2 = GameGlobals.GetInstance().GetCurrentUserData().Localize("exp");
                 this.SetValue(PubItemViewModel.TypeNameProperty, str2);
                 this.SetValue(PubItemViewModel.ItemNameProperty, prefix + foodInfo.Value.name);
-                int issueId = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence;
+                int issueId = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level;
                 // Shown experience is (zxp * 40 + 160) * base exp, so zxp 2 and base exp 10 give
                 // 2400.
                 string str3 = " : " + ColorPalette.CyanColor + ((((issueId * 40) + 160) * foodInfo.Value.exp));

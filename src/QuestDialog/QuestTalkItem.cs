@@ -128,7 +128,7 @@ namespace QuestDialog
                             var parCTableMgr = App.GameGlobals.GetMainPlayer().GetActorInfo();
                             // If the player's level is below the quest requirement, a red
                             // required-level note is appended to the title.
-                            if (parCTableMgr.Defence < QuestData.Config.Value.GetScore())
+                            if (parCTableMgr.Level < QuestData.Config.Value.GetScore())
                             {
                                 string temp = ColorPalette.RedColor +
                                               App.GameGlobals.GetInstance().GetDataManager().MultiLanguage().Translate("zhuangbei-xuyaodengji", false);

@@ -146,7 +146,7 @@ namespace QuestPanelData
 				quest = questBook.Quests[i];
 				// Quests up to one level above the player are still listed. For example, at zxp 10
 				// a quest scoring 11 is shown and one scoring 12 is not.
-				if (quest.Config.Value.GetScore() <= GameGlobals.GetMainPlayer().GetActorInfo().Defence + 1)
+				if (quest.Config.Value.GetScore() <= GameGlobals.GetMainPlayer().GetActorInfo().Level + 1)
 				{
 					if (quest.State == QuestStateEnum.CAN_ACCEPT)
 					{

@@ -256,7 +256,7 @@ namespace QuestTabData
 			string text4 = "";
 			// The level number is shown in green once the player's zxp reaches the quest score,
 			// and in red before that.
-			if (GameGlobals.GetMainPlayer().GetActorInfo().Defence >= this.quest.Config.Value.GetScore())
+			if (GameGlobals.GetMainPlayer().GetActorInfo().Level >= this.quest.Config.Value.GetScore())
 			{
 				text4 += ColorPalette.GreenColor;
 			}

@@ -63,7 +63,7 @@ namespace RankItems2
                 }
                 // The local player's own row hides the BSelf element and always disables the
                 // button, overriding the Time check above.
-                if (this.RecordUid == GameGlobals.GetMainPlayer().GetActorInfo().Level)
+                if (this.RecordUid == GameGlobals.GetMainPlayer().GetActorInfo().Uid)
                 {
                     this.SetValue(BSelf, Visibility.Hidden);
                     this.SetValue(BtnEnabled, false);

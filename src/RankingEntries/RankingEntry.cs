@@ -55,7 +55,7 @@ namespace RankingEntries
             // The own-row check comes last and rewrites every field already bound, with the yellow
             // prefix. Any new field has to be bound in both places or it keeps the default colour
             // on the player's row.
-            if (ranking.uid == App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
+            if (ranking.uid == App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Uid)
             {
                 SetValue(RankNum, App.Text2.ColorPalette.YellowColor + ranking.rank.ToString());
                 SetValue(RankName, App.Text2.ColorPalette.YellowColor + ranking.name);

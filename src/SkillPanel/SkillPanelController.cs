@@ -203,7 +203,7 @@ namespace SkillPanel
 			// skillGroupId starts as the main player's group; selecting a character later replaces
 			// it with that character's group.
 			skillGroupId = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
-				.Attack;
+				.Job;
 			// The lists are bound before they are filled, so the view receives the later Add calls
 			// as collection changes.
 			SetValue(Items, characterList);
@@ -317,7 +317,7 @@ namespace SkillPanel
 			if (SelectedCharacter.characterData.itemId == 0)
 			{
 				int zxo = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
-					.Attack;
+					.Job;
 				ItemRef<WeaponData> item = GameGlobals.GetInstance().GetDataManager().Player()
 					.GetItem(zxo);
 				if (item != null)
@@ -550,7 +550,7 @@ namespace SkillPanel
 						continue;
 					}
 					if (skillItemList[i].skillData.dropId == item.GetY() && GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
-						.Defence >= skillItemList[i].skillData.lifetime)
+						.Level >= skillItemList[i].skillData.lifetime)
 					{
 						skillItemList[i].skillData.isGuaranteed = true;
 						skillItemList[i].ShowChoosed();
@@ -647,7 +647,7 @@ namespace SkillPanel
 					foreach (ItemRef<LevelRecord> item5 in list)
 					{
 						if (!ContainsSkill(item5.Value.GetCap()) && (item5.Value.lv == -1 || item5.Value.lv > GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
-							.Defence) && item5.Value.GetCap() > minId && item5.Value.GetCap() < maxId)
+							.Level) && item5.Value.GetCap() > minId && item5.Value.GetCap() < maxId)
 						{
 							RewardEntry item6 = new RewardEntry(item5.Value.GetCap(), -1, 1, 0);
 							item6.SetCooldown(0);
@@ -754,7 +754,7 @@ namespace SkillPanel
 			if (current == target)
 			{
 				if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
-					.Defence < requiredLevel)
+					.Level < requiredLevel)
 				{
 					ItemsControl.SetCanSelect(item, false);
 					item.SetLearnText(LocaleHelper.FormatPlaceholders(GameGlobals.GetInstance().GetCurrentUserData().Localize("jineng-shuoming9"), "level", requiredLevel.ToString()));
@@ -857,7 +857,7 @@ namespace SkillPanel
 			// The level check comes before the 9999 check. A skill with lifetime 9999 shows the
 			// "unreachable" text only while the player's level is below 9999.
 			if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
-				.Defence >= SelectedSkill.skillData.lifetime)
+				.Level >= SelectedSkill.skillData.lifetime)
 			{
 				value7 = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("jineng-shuoming6");
 			}
@@ -940,7 +940,7 @@ namespace SkillPanel
 					if (SelectedCharacter.characterData.itemId == 0)
 					{
 						skillGroupId = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
-							.Attack;
+							.Job;
 					}
 					else
 					{
@@ -1063,7 +1063,7 @@ namespace SkillPanel
 						}
 						SetValue(HaveBtn1, Visibility.Hidden);
 						if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
-							.Defence < SelectedSkill.skillData.lifetime)
+							.Level < SelectedSkill.skillData.lifetime)
 						{
 							SetValue(PassiveSkillUpgrade, Visibility.Hidden);
 							SetValue(NoPassiveSkillUpgrade, Visibility.Visible);
@@ -1098,7 +1098,7 @@ namespace SkillPanel
 						}
 					}
 					else if (SelectedCharacter.characterData.itemId == 0 && GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo()
-						.Defence < SelectedSkill.skillData.lifetime)
+						.Level < SelectedSkill.skillData.lifetime)
 					{
 						SetValue(HaveBtn2, Visibility.Hidden);
 						SetValue(HaveNoSkill, Visibility.Visible);

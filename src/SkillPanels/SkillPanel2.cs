@@ -134,7 +134,7 @@ namespace SkillPanels
 			SkillPanelController controller = base.DataContext as SkillPanelController;
 			if (!controller.IsAdvanceAvailable)
 			{
-				if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence >= controller.SelectedSkill.SkillData.lifetime)
+				if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level >= controller.SelectedSkill.SkillData.lifetime)
 				{
 					// When usf is 1, the request carries 0 in place of usu().
 					if (controller.SelectedCharacter.characterData.quantity == 1)
@@ -182,7 +182,7 @@ namespace SkillPanels
 				this.ChooseCallback = null;
 			}
 			SkillPanelController controller = base.DataContext as SkillPanelController;
-			if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence >= controller.SelectedSkill.SkillData.lifetime)
+			if (GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level >= controller.SelectedSkill.SkillData.lifetime)
 			{
 				if (controller.SelectedCharacter.characterData.quantity == 1)
 				{

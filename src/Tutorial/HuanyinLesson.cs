@@ -163,7 +163,7 @@ namespace Tutorial
             GuiElement childElement = null;
             // The highlighted control depends on player level. Below level 10 it is Check2; at
             // level 10 or above it is Check1.
-            if (GameGlobals.GetMainPlayer().GetActorInfo().Defence < 10)
+            if (GameGlobals.GetMainPlayer().GetActorInfo().Level < 10)
             {
                 while (childElement == null)
                 {
@@ -198,7 +198,7 @@ namespace Tutorial
             GameObject effectObj = null;
             // At level 10 or above the arrow shifts 25 units right to match the other control.
             // Both branches lower it by 20.
-            if (GameGlobals.GetMainPlayer().GetActorInfo().Defence >= 10)
+            if (GameGlobals.GetMainPlayer().GetActorInfo().Level >= 10)
             {
                 effectObj = CreateTargetArrow(ColorPalette.WhiteColor + text, ((int)targetPoint.x) + 25, ((int)targetPoint.y) - 10 - 10);
             }

@@ -184,7 +184,7 @@ namespace TutorialLessons
 			else if(_take_gift.ContainsKey(dakailipinId))
 			{
 				var xinli = GameGlobals.GetInstance().GetDataManager().GetItemTable().GetItem(dakailipinId);
-				var level = GameGlobals.GetMainPlayer().GetActorInfo().Defence;
+				var level = GameGlobals.GetMainPlayer().GetActorInfo().Level;
 				var canlingqu = xinli.Value.lv;
 				if(canlingqu <= level)
 					flag = true;

@@ -80,7 +80,7 @@ namespace Game.Tests
                 Assert.Equal(new[] { "SevenFieldRequest first=1", "SevenFieldRequest first=2" },
                     boot.Sent().Where(l => l.StartsWith("SevenFieldRequest")).Select(l => l.Substring(0, l.IndexOf(" second"))).ToArray());
                 Assert.Contains(boot.Server.Log, l => l.StartsWith("send #229"));
-                Assert.True(GameBoot.RunUntil(() => App.GameGlobals.GetMainPlayer().GetActorInfo().Defence == 15, 60));
+                Assert.True(GameBoot.RunUntil(() => App.GameGlobals.GetMainPlayer().GetActorInfo().Level == 15, 60));
                 boot.ClearSent();
                 sender.ExecuteCommand("fly 3");
                 sender.ExecuteCommand("lvupx");

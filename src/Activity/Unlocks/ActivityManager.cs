@@ -78,7 +78,7 @@ namespace Activity.Unlocks
 			}
 			// The cast truncates toward zero; the multiplication is done in int before it becomes
 			// a float.
-			return (int)((baseValue * GameGlobals.GetMainPlayer().GetActorInfo().Defence + offset) * count * factor);
+			return (int)((baseValue * GameGlobals.GetMainPlayer().GetActorInfo().Level + offset) * count * factor);
 		}
 
 		/// <summary>

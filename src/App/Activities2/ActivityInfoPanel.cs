@@ -62,7 +62,7 @@ namespace App.Activities2
 			int num = GameGlobals.GetInstance().GetLocalPlayerState().Progress.GetMaxThreshold(6019);
 			TextLocalizer localizer = GameGlobals.GetInstance().GetDataManager().MultiLanguage();
 			string text = "baishen-cishu";
-			int baseValue = GameGlobals.GetMainPlayer().GetActorInfo().Defence;
+			int baseValue = GameGlobals.GetMainPlayer().GetActorInfo().Level;
 			// Reads the record for the next purchase, not the current one; ResolveItemId caps it
 			// at the last configured item.
 			MetricsRecord record = GameGlobals.GetInstance().GetDataManager().Wheel().GetItem(this.ResolveItemId(this.Level1Index)).Value;

@@ -1299,7 +1299,7 @@ namespace App.Dungeon
         {
             ItemRef<SceneEntry> item = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(stageId);
             bool result;
-            if (GameGlobals.GetMainPlayer().GetActorInfo().Defence < item.Value.GetSortOrder())
+            if (GameGlobals.GetMainPlayer().GetActorInfo().Level < item.Value.GetSortOrder())
             {
                 result = false;
             }

@@ -109,7 +109,7 @@ namespace App.Formation2 {
             int f = 0;
             // Extra-row capacity: one per level threshold reached, so 0 to 2.
             int g = 0;
-            int h = App.GameGlobals.GetMainPlayer().GetActorInfo().Defence;
+            int h = App.GameGlobals.GetMainPlayer().GetActorInfo().Level;
             if (h >= GameConstants.GameConstants2.AssistPlaceLevel1) {
                 g++;
             }
@@ -130,16 +130,16 @@ namespace App.Formation2 {
                 // Main-row capacity: one per level threshold reached, so 0 to 4. At a level
                 // passing only the first two thresholds the limit is 2.
                 int m = 0;
-                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel1) {
+                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Level >= GameConstants.GameConstants2.BattleRowLevel1) {
                     m++;
                 }
-                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel2) {
+                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Level >= GameConstants.GameConstants2.BattleRowLevel2) {
                     m++;
                 }
-                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel3) {
+                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Level >= GameConstants.GameConstants2.BattleRowLevel3) {
                     m++;
                 }
-                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel4) {
+                if (App.GameGlobals.GetMainPlayer().GetActorInfo().Level >= GameConstants.GameConstants2.BattleRowLevel4) {
                     m++;
                 }
                 // Green means more partners can still be placed; at or over the limit the default

@@ -64,7 +64,7 @@ namespace App.Net
                     NetManager.ReconnectCheck check = new NetManager.ReconnectCheck();
                     string session = App.GameGlobals.GetInstance().GetPlatformManager().Session.session;
                     string token = global::Client.Platform.PlatformInfo.CompressToBase64(session);
-                    App.Net.GameMessage reconnectPacket = App.Net.GameMessage.xmg(this.reconnectToken, token, App.GameGlobals.GetMainPlayer().GetActorInfo().Level);
+                    App.Net.GameMessage reconnectPacket = App.Net.GameMessage.xmg(this.reconnectToken, token, App.GameGlobals.GetMainPlayer().GetActorInfo().Uid);
                     this.socket.SendPacket(reconnectPacket);
                     check.reconnectOk = false;
                     check.wait = true;

@@ -64,15 +64,15 @@ namespace App.Partners2 {
         {
             App.Localization.TextLocalizer a = App.GameGlobals.GetInstance().GetCurrentUserData();
             if (this.PartnerId == GameConstants.GameConstants2.MinRoleId) {
-                ItemWrappers.ItemRef<App.Profiles.PlayerProfile2> b = App.GameGlobals.GetInstance().GetDataManager().Profession().GetItem(App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Attack);
+                ItemWrappers.ItemRef<App.Profiles.PlayerProfile2> b = App.GameGlobals.GetInstance().GetDataManager().Profession().GetItem(App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Job);
                 // The purple color code is prefixed to the main player's name only.
                 this.SetValue (PartnerItemViewModel.PartnerName, App.Text2.ColorPalette.PurpleColor + App.GameGlobals.GetMainPlayer().GetActorInfo().Name);
                 this.SetValue (PartnerItemViewModel.Race, a.Localize ("huoban-zhujue") + "   " + b.Value.Title);
                 this.SetSkillText (PartnerItemViewModel.Skill, GameConstants.GameConstants2.MinRoleId);
                 this.SetValue (PartnerItemViewModel.Fight, a.Localize ("fightingcapacity") + " : " + this.GetFightValue (GameConstants.GameConstants2.MinRoleId));
                 Actor.ActorController c = App.GameGlobals.GetInstance().GetActorManager().MainPlayer;
-                ItemWrappers.ItemRef<Game.Weapons.WeaponData> d = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(c.GetActorInfo().Attack);
-                string e = global::Config.GameConstants2.ApplySex(d.Value.icon, c.GetActorInfo().Gold);
+                ItemWrappers.ItemRef<Game.Weapons.WeaponData> d = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(c.GetActorInfo().Job);
+                string e = global::Config.GameConstants2.ApplySex(d.Value.icon, c.GetActorInfo().Sex);
                 this.SetValue (PartnerItemViewModel.Icon, e);
             } else {
                 ItemWrappers.ItemRef<GameData.HeroData> f = App.GameGlobals.GetInstance().GetDataManager().Partner().GetItem(this.PartnerId);

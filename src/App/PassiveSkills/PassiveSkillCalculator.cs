@@ -73,9 +73,9 @@ namespace App.PassiveSkills
 			}
 			// Slots grow by one every two levels above 20: level 30 gives (30-20)/2+1 = 6;
 			// spending 4 levels leaves 2 free.
-			TotalSlots = (GameGlobals.GetMainPlayer().GetActorInfo().Defence - BaseLevel) / 2 + 1;
+			TotalSlots = (GameGlobals.GetMainPlayer().GetActorInfo().Level - BaseLevel) / 2 + 1;
 			// Integer division truncates toward zero, so levels 19 to 21 all give 1 slot.
-			FreeSlots = (GameGlobals.GetMainPlayer().GetActorInfo().Defence - BaseLevel) / 2 + 1 - sum;
+			FreeSlots = (GameGlobals.GetMainPlayer().GetActorInfo().Level - BaseLevel) / 2 + 1 - sum;
 		}
 
 		public float GetSpeedBonus(GameConstants2.PassiveSkillRange range)

@@ -12,14 +12,14 @@ namespace App.Players
         /// 角色
         /// </summary>
         private ActorController m_actor;
-        public int Level;
+        public int Uid;
         public int MapId;
         private string m_name;
-        public int Attack;
-        public int Defence;
-        public int Speed;
+        public int Job;
+        public int Level;
+        public int Exp;
         public float Scale;
-        public int Gold;
+        public int Sex;
         public Messages2.Actor2.Role Role;
         public string Title;
 
@@ -39,11 +39,7 @@ namespace App.Players
         /// Stage id a bot is in; 0 when none is recorded.
         /// </summary>
         public int m_curPlayerStateId;
-        public int Uid { get { return Level; } set { Level = value; } }
-        public int ActorId { get { return Level; } }
-        public int Job { get { return Attack; } set { Attack = value; } }
-        public int Exp { get { return Speed; } set { Speed = value; } }
-        public int Sex { get { return Gold; } set { Gold = value; } }
+        public int ActorId { get { return Uid; } }
         public int TemplateId { get { return ConfigId; } }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace App.SkillPrefabs
         /// </summary>
         public x.Game.SkillData_Regular LoadPrefabFromContext(Actor.ActorController actor)
         {
-            int sex = actor.GetActorInfo().Gold;
+            int sex = actor.GetActorInfo().Sex;
             // Asset path is "SkillPrefabs/" plus the title adjusted for sex.
             string path = "SkillPrefabs/" + global::Config.GameConstants2.ApplySex(Value.GetTitle(), sex);
             return App.Assets.ResourceManager.GetInstance().GetComponentFromAsset<x.Game.SkillData_Regular>(path);

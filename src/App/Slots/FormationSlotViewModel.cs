@@ -69,11 +69,11 @@ namespace App.Slots {
             string g;
             ItemWrappers.ItemRef<GameData.HeroData> h;
             if (a == GameConstants.GameConstants2.MinRoleId) {
-                e = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(App.GameGlobals.GetMainPlayer().GetActorInfo().Attack);
+                e = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(App.GameGlobals.GetMainPlayer().GetActorInfo().Job);
                 this.SetValue (FormationSlotViewModel.NoIcon, App2.GuiCore.Visibility.Visible);
                 this.SetValue (FormationSlotViewModel.Num, "");
                 f = App.GameGlobals.GetInstance().GetActorManager().MainPlayer;
-                g = global::Config.GameConstants2.ApplySex(e.Value.icon, f.GetActorInfo().Gold);
+                g = global::Config.GameConstants2.ApplySex(e.Value.icon, f.GetActorInfo().Sex);
                 this.SetValue (FormationSlotViewModel.Icon, g);
                 this.SetValue (FormationSlotViewModel.Description, this.GetPositionDescription());
                 this.SetValue (FormationSlotViewModel.ShowPosDes, App2.GuiCore.Visibility.Visible);
@@ -91,7 +91,7 @@ namespace App.Slots {
                 this.SetValue (FormationSlotViewModel.Description, "");
                 this.SetValue (FormationSlotViewModel.ShowPosDes, App2.GuiCore.Visibility.Hidden);
             }
-            int i = App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence;
+            int i = App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level;
             // Main-row slots never show an unlock text.
             if (c == GameConstants.GameConstants2.qdr) {
                 this.SetValue (FormationSlotViewModel.Text, "");
@@ -202,7 +202,7 @@ namespace App.Slots {
         {
             int b = 0;
             if (a.GetHealth () == GameConstants.GameConstants2.MinRoleId) {
-                b = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(App.GameGlobals.GetMainPlayer().GetActorInfo().Attack).Value.GetPrice() + (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence - 1) * 10;
+                b = App.GameGlobals.GetInstance().GetDataManager().Player().GetItem(App.GameGlobals.GetMainPlayer().GetActorInfo().Job).Value.GetPrice() + (App.GameGlobals.GetMainPlayer().GetActorInfo().Level - 1) * 10;
             } else {
                 b = App.GameGlobals.GetInstance().GetDataManager().Partner().GetItem(a.GetHealth()).Value.GetStamina();
             }

@@ -82,7 +82,7 @@ namespace App.Talents
                 // talent's level; otherwise it stays false.
                 if (App.GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(unlockInfo.GetUnlockType()) == true)
                 {
-                    if (App.GameGlobals.GetMainPlayer().GetActorInfo().Defence >= unlockInfo.Lv)
+                    if (App.GameGlobals.GetMainPlayer().GetActorInfo().Level >= unlockInfo.Lv)
                     {
                         if (TalentType == 202 || TalentType == 203 || TalentType == 212)
                         {

@@ -438,7 +438,7 @@ namespace App.Talents3
 			}
 			// The integer division truncates toward zero. Levels 19, 20 and 21 all grant 1 point,
 			// while level 17 gives -3/2 = -1 and so grants 0.
-			return (GameGlobals.GetMainPlayer().GetInfo().Defence - 20) / 2 + GameGlobals.GetInstance().GetLocalPlayerState().PurchasedPoints + 1 - num;
+			return (GameGlobals.GetMainPlayer().GetInfo().Level - 20) / 2 + GameGlobals.GetInstance().GetLocalPlayerState().PurchasedPoints + 1 - num;
 		}
 
 		/// <summary>
@@ -447,7 +447,7 @@ namespace App.Talents3
 		/// </summary>
 		private int GetAvailablePoint()
 		{
-			return (GameGlobals.GetMainPlayer().GetInfo().Defence - 20) / 2 + 1;
+			return (GameGlobals.GetMainPlayer().GetInfo().Level - 20) / 2 + 1;
 		}
 
 		//检查当前天赋是否学满

@@ -87,7 +87,7 @@ namespace App.ViewModels2
 		{
 			float count = 0;
 			int key = 0;
-			int isUserLevel4 = GameGlobals.GetMainPlayer().GetActorInfo().Defence;
+			int isUserLevel4 = GameGlobals.GetMainPlayer().GetActorInfo().Level;
 			if(isUserLevel4 >= GameConstants.GameConstants2.AssistPlaceLevel1)
 				key++;
 			if(isUserLevel4 >= GameConstants.GameConstants2.AssistPlaceLevel2)
@@ -101,13 +101,13 @@ namespace App.ViewModels2
 				}
 			}
 			int Lv = 0;
-			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel1)
+			if(GameGlobals.GetMainPlayer().GetActorInfo().Level >= GameConstants.GameConstants2.BattleRowLevel1)
 				Lv ++;
-			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel2)
+			if(GameGlobals.GetMainPlayer().GetActorInfo().Level >= GameConstants.GameConstants2.BattleRowLevel2)
 				Lv ++;
-			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel3)
+			if(GameGlobals.GetMainPlayer().GetActorInfo().Level >= GameConstants.GameConstants2.BattleRowLevel3)
 				Lv ++;
-			if(GameGlobals.GetMainPlayer().GetActorInfo().Defence >= GameConstants.GameConstants2.BattleRowLevel4)
+			if(GameGlobals.GetMainPlayer().GetActorInfo().Level >= GameConstants.GameConstants2.BattleRowLevel4)
 				Lv ++;
 			// The count is divided by the unlocked capacity, e.g. 3 matching partners with key 1
 			// and Lv 2 gives 3/4 of _max.
@@ -117,7 +117,7 @@ namespace App.ViewModels2
 		private float Calc2(int _max)
 		{
 			// Divides by the player value zxp; a zero there gives infinity.
-			return GameGlobals.GetInstance().GetLocalPlayerState().Collection.SelectedCollectionId * 2f / GameGlobals.GetMainPlayer().GetActorInfo().Defence * _max;
+			return GameGlobals.GetInstance().GetLocalPlayerState().Collection.SelectedCollectionId * 2f / GameGlobals.GetMainPlayer().GetActorInfo().Level * _max;
 		}
 
 		/// <summary>
@@ -166,7 +166,7 @@ namespace App.ViewModels2
 				// Nine equipment slots per partner are assumed; e.g. 18 items over 4 partners
 				// gives 18/36, half of the maximum.
 				items[1].score = (key / (count * 9)) * items[1].maxValue;
-				items[3].score = (vLa.GetTotalEquipLevel() / ((float)vLa.EquipSlots.Count * GameGlobals.GetMainPlayer().GetActorInfo().Defence)) * items[3].maxValue;
+				items[3].score = (vLa.GetTotalEquipLevel() / ((float)vLa.EquipSlots.Count * GameGlobals.GetMainPlayer().GetActorInfo().Level)) * items[3].maxValue;
 			}
 			else
 			{
@@ -184,7 +184,7 @@ namespace App.ViewModels2
 			if(vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_SKILL) && vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_PARTNER))
 			{
 				items[2].score = (vLa.CountSkillUses(vLa.GetActiveTaskTargets()) / count) * items[2].maxValue;
-				items[4].score = (vLa.SumSkillPower(vLa.GetActiveTaskTargets()) / ((float)GameGlobals.GetInstance().GetLocalPlayerState().Tasks.Count * GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence)) * items[4].maxValue;
+				items[4].score = (vLa.SumSkillPower(vLa.GetActiveTaskTargets()) / ((float)GameGlobals.GetInstance().GetLocalPlayerState().Tasks.Count * GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)) * items[4].maxValue;
 			}
 			else
 			{
@@ -193,7 +193,7 @@ namespace App.ViewModels2
 			}
 			if(vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_ANIMAL))
 			{
-				items[5].score = (float)((vLa.GetCurrentDailyValue() * 3.3) / GameGlobals.GetMainPlayer().GetActorInfo().Defence * items[5].maxValue);
+				items[5].score = (float)((vLa.GetCurrentDailyValue() * 3.3) / GameGlobals.GetMainPlayer().GetActorInfo().Level * items[5].maxValue);
 			}
 			else
 			{
@@ -228,7 +228,7 @@ namespace App.ViewModels2
 			{
 				// If psp() and the product are both integers, the division truncates before it is
 				// scaled.
-				items[11].score = GameGlobals.GetInstance().SearchGod.GetTotalGodLevel() / (GameGlobals.GetInstance().SearchGod.OwnedGods.Count * GameGlobals.GetMainPlayer().GetActorInfo().Defence) * items[11].maxValue;
+				items[11].score = GameGlobals.GetInstance().SearchGod.GetTotalGodLevel() / (GameGlobals.GetInstance().SearchGod.OwnedGods.Count * GameGlobals.GetMainPlayer().GetActorInfo().Level) * items[11].maxValue;
 			}
 			else
 			{

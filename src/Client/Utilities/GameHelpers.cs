@@ -614,8 +614,8 @@ namespace Client.Utilities
         public static int[] CalculateGrowthBonus(int thisElementLv, int nextElementLv)
         {
             var evo = GameGlobals.GetInstance().GetDataManager();
-            var set = evo.Player().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Attack).Value;
-            var combat = evo.Profession().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Attack).Value;
+            var set = evo.Player().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Job).Value;
+            var combat = evo.Profession().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Job).Value;
             var lv = evo.Level();
             var next = lv.GetItem(nextElementLv).Value;
             var pre = lv.GetItem(thisElementLv).Value;
@@ -1232,9 +1232,9 @@ namespace Client.Utilities
             // Compares the new values in info against the cached player state. This only gives the
             // gain while the cache still holds the old values, so it must run before the state is
             // updated.
-            int exp = GameGlobals.GetMainPlayer().GetActorInfo().Speed;
+            int exp = GameGlobals.GetMainPlayer().GetActorInfo().Exp;
 
-            int oldLv = GameGlobals.GetMainPlayer().GetActorInfo().Defence;
+            int oldLv = GameGlobals.GetMainPlayer().GetActorInfo().Level;
             // The experience gain is announced only when the level did not change. After a
             // level-up, the raw difference would be meaningless.
             if (oldLv == info.Level && info.Experience > exp)

@@ -43,7 +43,7 @@ namespace Effects.NameLabel
 			}
 			// Actors other than the main player get their text set once; after settings.Label is
 			// filled it is never rewritten.
-			if (this.m_common.GetActorInfo().Level != GameGlobals.GetMainPlayer().GetActorInfo().Level)
+			if (this.m_common.GetActorInfo().Uid != GameGlobals.GetMainPlayer().GetActorInfo().Uid)
 			{
 				if (!string.IsNullOrEmpty(ctx.settings.Label))
 				{

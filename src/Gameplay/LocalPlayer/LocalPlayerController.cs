@@ -594,7 +594,7 @@ namespace Gameplay.LocalPlayer
             {
                 // A hero instance whose sort order is above the player's value is skipped.
                 // Otherwise its id is stored for the hero dungeon panel before the panel opens.
-                if (sceneInfo.Value.GetSortOrder() > App.GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+                if (sceneInfo.Value.GetSortOrder() > App.GameGlobals.GetMainPlayer().GetActorInfo().Level)
                 {
                     yield break;
                 }

@@ -121,7 +121,7 @@ namespace Ui.CharacterCards
 			bool flag = true;
 			bool flag2 = true;
 			bool flag3 = true;
-			if (this.CharacterInfo.Formation.lv != 0 && GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence < this.CharacterInfo.Formation.lv)
+			if (this.CharacterInfo.Formation.lv != 0 && GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level < this.CharacterInfo.Formation.lv)
 			{
 				flag = false;
 			}

@@ -42,21 +42,18 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.VipFirstCharge);
 		}
 		/// <summary>
-		/// The detail fields are stored crosswise: job goes into Attack, lv into Defence, uid into
-		/// Level and exp into Speed. The rest of this class depends on that layout. It reads
-		/// Defence as the player level, compares Level against move uids and uses Attack as the job
-		/// id.
+		/// Stores the detail fields (job, lv, uid, exp) in the main player's ActorInfo.
 		/// </summary>
 		public void HandlePlayerInfo(App.Items8.ItemRecord message) {
 			App.Players.ActorInfo info = App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo();
 			info.Name = message.GetDetail().name;
-			info.Attack = message.GetDetail().job;
+			info.Job = message.GetDetail().job;
 			// The talent group of the foster view's passive skills is the job's (TalentPanel reads its talents by job).
 			info.ClassId = message.GetDetail().job;
-			info.Defence = message.GetDetail().lv;
-			info.Level = message.GetDetail().uid;
-			info.Speed = message.GetDetail().exp;
-			info.Gold = message.GetDetail().GetScore();
+			info.Level = message.GetDetail().lv;
+			info.Uid = message.GetDetail().uid;
+			info.Exp = message.GetDetail().exp;
+			info.Sex = message.GetDetail().GetScore();
 			App.GameGlobals.GetInstance().GetLocalPlayerState().ReserveA = message.GetDetail().GetRank();
 			App.GameGlobals.GetInstance().GetPlatformManager().SetSdkIntValue(message.GetDetail().uid);
 			App.Events.EventBus.BroadcastEmpty(global::Messages.MessageKeys.LoginCharInfo);
@@ -87,16 +84,16 @@ namespace App.Net.Handlers {
 				bodyStat = bodyEquip.GetStat1();
 			}
 			Actor.ActorController player = App.GameGlobals.GetInstance().GetActorManager().MainPlayer;
-			string name = global::Players.PlayerManager.GetInstance().BuildWeaponName(player.GetActorInfo().Attack, player.GetActorInfo().Gold, bodyStat, (weaponEquip == null ? GameDefinitions.GameConstants2.WeaponType.Empty : weaponEquip.GetWeaponType()));
+			string name = global::Players.PlayerManager.GetInstance().BuildWeaponName(player.GetActorInfo().Job, player.GetActorInfo().Sex, bodyStat, (weaponEquip == null ? GameDefinitions.GameConstants2.WeaponType.Empty : weaponEquip.GetWeaponType()));
 			App.GameGlobals.GetInstance().GetActorManager().MainPlayer.ChangeModel(name, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
 			// The name is reused for the weapon. It is the weapon label adjusted by Gold, or, with
 			// no weapon equipped, the BuildMonsterName result with a last argument of 0.
 			name = "";
 			if (weaponEquip != null) {
 				name = weaponEquip.GetLabel();
-				name = global::Config.GameConstants2.ApplySex(name, player.GetActorInfo().Gold);
+				name = global::Config.GameConstants2.ApplySex(name, player.GetActorInfo().Sex);
 			} else {
-				name = global::Players.PlayerManager.GetInstance().BuildMonsterName(player.GetActorInfo().Attack, player.GetActorInfo().Gold, 0);
+				name = global::Players.PlayerManager.GetInstance().BuildMonsterName(player.GetActorInfo().Job, player.GetActorInfo().Sex, 0);
 			}
 			player.ChangeWeapon(name);
 		}
@@ -259,7 +256,7 @@ namespace App.Net.Handlers {
 		/// entry by its (kind, group skill id) key through MergeSkill.
 		/// </summary>
 		public void HandleSkillList(App.Inventory.Inventory3 message, int requestType) {
-			int job = App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Attack;
+			int job = App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Job;
 			System.Collections.Generic.List<ItemWrappers.ItemRef<Game.Progress.LevelRecord>> levels = App.GameGlobals.GetInstance().GetDataManager().SkillPlate().GetGroup(job);
 			if (message.GetRevision() == 1) {
 				App.GameGlobals.GetInstance().GetLocalPlayerController().MoveSystem.EquippedSkills.Clear();
@@ -584,9 +581,8 @@ namespace App.Net.Handlers {
 		public void HandleResourceInfo(App.Messages.Scenes.SceneGraph message, int requestType) {
 			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("OnResourceInfo: ").Append(((App.Net.GameMessage.PacketTypeC2S) requestType)).ToString());
 			Gameplay.PlayerState state = App.GameGlobals.GetInstance().GetLocalPlayerState();
-			// Defence holds the level (see HandlePlayerInfo). It is captured before being
-			// overwritten so a level change can be detected.
-			int oldLevel = App.GameGlobals.GetMainPlayer().GetActorInfo().Defence;
+			// The level is captured before being overwritten so a level change can be detected.
+			int oldLevel = App.GameGlobals.GetMainPlayer().GetActorInfo().Level;
 			if (message.GetFlags() == 1) {
 				state.BagItems.Clear();
 				state.Wallets.Clear();
@@ -596,8 +592,8 @@ namespace App.Net.Handlers {
 			}
 			state.ApplyWalletUpdates(message.GetFrames());
 			state.ApplyBagChanges(message.GetNodes());
-			App.GameGlobals.GetMainPlayer().GetActorInfo().Defence = message.Level;
-			App.GameGlobals.GetMainPlayer().GetActorInfo().Speed = message.Experience;
+			App.GameGlobals.GetMainPlayer().GetActorInfo().Level = message.Level;
+			App.GameGlobals.GetMainPlayer().GetActorInfo().Exp = message.Experience;
 			if (oldLevel != message.Level) {
 				App.GameGlobals.GetInstance().Quest.Refresh();
 				// The level-up effect is skipped when the new level is 1.
@@ -881,7 +877,7 @@ namespace App.Net.Handlers {
 		}
 		public void HandlePlayerMove(global::Protocol.Movement.MoveCommand message) {
 			// Level holds the main player's uid, so the player's own moves are ignored.
-			if (message.uid == App.GameGlobals.GetMainPlayer().GetActorInfo().Level) {
+			if (message.uid == App.GameGlobals.GetMainPlayer().GetActorInfo().Uid) {
 				return;
 			}
 			Actor.ActorController player = App.GameGlobals.GetInstance().GetActorManager().FindClientPlayer(message.uid);
@@ -1245,7 +1241,7 @@ namespace App.Net.Handlers {
 		public void HandleMailInfo(global::Wire.Inventory.InventoryBatch message) {
 			global::Models.Properties.PropertiesRecord mail = new global::Models.Properties.PropertiesRecord();
 			mail.Id = message.Id;
-			Logging.DebugLog.LogError(new System.Text.StringBuilder().Append("mailInfo  id: ").Append(mail.Id).Append("  lv:").Append(App.GameGlobals.GetMainPlayer().GetActorInfo().Defence).ToString());
+			Logging.DebugLog.LogError(new System.Text.StringBuilder().Append("mailInfo  id: ").Append(mail.Id).Append("  lv:").Append(App.GameGlobals.GetMainPlayer().GetActorInfo().Level).ToString());
 			System.Collections.Generic.IEnumerator<global::Protocol.Text.NamedText> items = message.GetItems().GetEnumerator();
 			try {
 				while (items.MoveNext()) {

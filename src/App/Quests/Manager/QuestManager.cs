@@ -249,7 +249,7 @@ namespace App.Quests.Manager
         public bool IsCurrentQuestReady()
         {
             QuestEntry tempInfo = GetCurrentQuest();
-            if (tempInfo == null || GameGlobals.GetInstance().GetDataManager().Mission().GetItem(tempInfo.QuestId).Value.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+            if (tempInfo == null || GameGlobals.GetInstance().GetDataManager().Mission().GetItem(tempInfo.QuestId).Value.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Level)
             {
                 for (int i = 0; i < QuestBook.Quests.Count; i++)
                 {
@@ -277,7 +277,7 @@ namespace App.Quests.Manager
             }
 
             MissionRecord tempQuestTable = GameGlobals.GetInstance().GetDataManager().Mission().GetItem(tempInfo.QuestId).Value;
-            if (tempQuestTable.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+            if (tempQuestTable.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Level)
             {
                 return false;
             }
@@ -346,7 +346,7 @@ namespace App.Quests.Manager
                                     {
                                         // A yellow quest the player is not yet levelled for shows
                                         // the grey offer icon instead of the yellow one.
-                                        if (oneQuest.Config.Value.GetScore() <= GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+                                        if (oneQuest.Config.Value.GetScore() <= GameGlobals.GetMainPlayer().GetActorInfo().Level)
                                         {
                                             acceptNpc.SetEffect("Comm_YellowTask");
                                         }
@@ -406,7 +406,7 @@ namespace App.Quests.Manager
             }
 
             QuestEntry tempQuest = GetCurrentQuest();
-            if (tempQuest == null || GameGlobals.GetInstance().GetDataManager().Mission().GetItem(tempQuest.QuestId).Value.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+            if (tempQuest == null || GameGlobals.GetInstance().GetDataManager().Mission().GetItem(tempQuest.QuestId).Value.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Level)
             {
                 if (PinnedQuest != null)
                 {
@@ -450,7 +450,7 @@ namespace App.Quests.Manager
             int npcId = 0;
             bool isDistanceAccept = true;
 
-            if (tQuestState == null || GameGlobals.GetInstance().GetDataManager().Mission().GetItem(tQuestState.QuestId).Value.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+            if (tQuestState == null || GameGlobals.GetInstance().GetDataManager().Mission().GetItem(tQuestState.QuestId).Value.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Level)
             {
                 for (int i = 0; i < QuestBook.Quests.Count; i++)
                 {
@@ -490,7 +490,7 @@ namespace App.Quests.Manager
             if (isDistanceAccept)
             {
                 MissionRecord tempQuestTable = GameGlobals.GetInstance().GetDataManager().Mission().GetItem(tQuestState.QuestId).Value;
-                if (tempQuestTable.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+                if (tempQuestTable.GetScore() > GameGlobals.GetMainPlayer().GetActorInfo().Level)
                 {
                     // Returned when the player is below the quest's required score.
                     return "heibaitouxiang";
@@ -755,7 +755,7 @@ namespace App.Quests.Manager
                                 {
                                     if (taskInfo.QuestId < YellowQuestLimit)
                                     {
-                                        if (taskInfo.Config.Value.GetScore() <= GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+                                        if (taskInfo.Config.Value.GetScore() <= GameGlobals.GetMainPlayer().GetActorInfo().Level)
                                         {
                                             tempNpcCell.SetEffect("Comm_YellowTask");
                                         }

@@ -136,7 +136,7 @@ namespace App.Social.Friends
             if (ChatMessage.GetCode() == (int)ChatType.Chat_Private)
             {
                 FriendsPanel.SelectedUid = ChatMessage.GetRank();
-                ChatRecord info = new ChatRecord(ChatMessage.GetCode(),ChatMessage.GetRank(), GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level, ChatMessage.Name, ChatMessage.GetTitle(),GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds());
+                ChatRecord info = new ChatRecord(ChatMessage.GetCode(),ChatMessage.GetRank(), GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Uid, ChatMessage.Name, ChatMessage.GetTitle(),GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds());
                 if (this.UnreadCounts.ContainsKey(ChatMessage.GetRank()))
                 {
                     this.UnreadCounts[ChatMessage.GetRank()] += 1;

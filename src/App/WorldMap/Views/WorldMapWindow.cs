@@ -395,7 +395,7 @@ namespace App.WorldMap.ViewModels
                 // A level below the minimum shows red; at or above it shows green. The maximum
                 // level plays no part in the colour.
                 string color = ColorPalette.GreenColor;
-                playerLevel = GameGlobals.GetMainPlayer().GetActorInfo().Defence;
+                playerLevel = GameGlobals.GetMainPlayer().GetActorInfo().Level;
                 if (playerLevel < minLevel)
                 {
                     color = ColorPalette.RedColor;
@@ -417,7 +417,7 @@ namespace App.WorldMap.ViewModels
                 }
 
                 string color = ColorPalette.GreenColor;
-                playerLevel = GameGlobals.GetMainPlayer().GetActorInfo().Defence;
+                playerLevel = GameGlobals.GetMainPlayer().GetActorInfo().Level;
                 if (playerLevel < entry.Value.GetSortOrder())
                 {
                     color = ColorPalette.RedColor;
@@ -541,7 +541,7 @@ namespace App.WorldMap.ViewModels
 
                 // A branch marker shows only if its parent scene is in the viewed chapter and the
                 // player's level is at least the instance level.
-                if (cityMap.GetPriority() == chapterID && allMap.GetSortOrder() <= GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+                if (cityMap.GetPriority() == chapterID && allMap.GetSortOrder() <= GameGlobals.GetMainPlayer().GetActorInfo().Level)
                 {
                     SetValue(kvp.Value, Visibility.Visible);
                 }

@@ -269,10 +269,10 @@ namespace Game.UI.MainHud
 			ActorInfo player = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo();
 
 			SetValue(PlayerNameProperty, ColorPalette.DefaultColor + player.Name); // 玩家名字.
-			SetValue(LevelProperty, ColorPalette.YellowColor + GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence); // Lv.
+			SetValue(LevelProperty, ColorPalette.YellowColor + GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level); // Lv.
 
-			ItemRef<WeaponData> weapon = GameGlobals.GetInstance().GetDataManager().Player().GetItem(player.Attack);
-			string 头像 = global::Config.GameConstants2.ApplySex(weapon.Value.icon, player.Gold);
+			ItemRef<WeaponData> weapon = GameGlobals.GetInstance().GetDataManager().Player().GetItem(player.Job);
+			string 头像 = global::Config.GameConstants2.ApplySex(weapon.Value.icon, player.Sex);
 			SetValue(HeadIconProperty, 头像); // 头像.
 
 			SetValue(SceneVisibilityProperty, App2.GuiCore.Visibility.Visible); // 场景.
@@ -384,7 +384,7 @@ namespace Game.UI.MainHud
 			}
 
 			// Players with a Defence value below 10 get the welcome prompt at once.
-			if (GameGlobals.GetMainPlayer().GetActorInfo().Defence < 10)
+			if (GameGlobals.GetMainPlayer().GetActorInfo().Level < 10)
 			{
 				EventBus.BroadcastEmpty(MessageKeys.WelcomeInfo);
 			}
@@ -404,7 +404,7 @@ namespace Game.UI.MainHud
 			for (var i = 0; i < EquippedItems.Count; i++)
             {
 				EquipmentTemplate 装备 = equipments.GetItem(items.GetItem(EquippedItems[i].itemId).Value.GetStat13()).Value;
-				if (装备.Job == GameGlobals.GetMainPlayer().GetActorInfo().Attack || 装备.Job == anyJobId)
+				if (装备.Job == GameGlobals.GetMainPlayer().GetActorInfo().Job || 装备.Job == anyJobId)
                 {
 					if (!自动穿装List.ContainsKey(EquippedItems[i].equipIndex))
                     {
@@ -413,22 +413,22 @@ namespace Game.UI.MainHud
 						if (equip.GetEquipSlot() == GameDefinitions.GameConstants2.EquipSlot.Body)
                         {
 							EquipmentTemplate slot1Equip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 1);
-							string path = GameGlobals.GetInstance().GetActorManager().BuildClientPlayerName(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Attack, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Gold, 装类型, slot1Equip == null ? 0 : slot1Equip.Id);
+							string path = GameGlobals.GetInstance().GetActorManager().BuildClientPlayerName(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Job, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Sex, 装类型, slot1Equip == null ? 0 : slot1Equip.Id);
                             GameGlobals.GetInstance().GetActorManager().MainPlayer.ChangeModel(path, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
 							if (slot1Equip != null)
 							{
-								GameGlobals.GetInstance().GetActorManager().MainPlayer.ChangeWeapon(global::Config.GameConstants2.ApplySex(slot1Equip.GetLabel(), GameGlobals.GetMainPlayer().GetActorInfo().Gold));
+								GameGlobals.GetInstance().GetActorManager().MainPlayer.ChangeWeapon(global::Config.GameConstants2.ApplySex(slot1Equip.GetLabel(), GameGlobals.GetMainPlayer().GetActorInfo().Sex));
 							}
                         }
 						else if (equip.GetEquipSlot() == GameDefinitions.GameConstants2.EquipSlot.Weapon)
                         {
 							EquipmentTemplate slot1Equip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 1);
 							EquipmentTemplate slot3Equip = GameGlobals.GetInstance().GetLocalPlayerState().FindEquippedLevelData(0, 3);
-							string ModleKey = GameGlobals.GetInstance().GetActorManager().BuildClientPlayerName(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Attack, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Gold, slot3Equip == null ? -1 : slot3Equip.Id, slot1Equip == null ? 0 : slot1Equip.Id);
+							string ModleKey = GameGlobals.GetInstance().GetActorManager().BuildClientPlayerName(GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Job, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Sex, slot3Equip == null ? -1 : slot3Equip.Id, slot1Equip == null ? 0 : slot1Equip.Id);
                             GameGlobals.GetInstance().GetActorManager().MainPlayer.ChangeModel(ModleKey, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
 							if (equip != null)
 							{
-								GameGlobals.GetInstance().GetActorManager().MainPlayer.ChangeWeapon(global::Config.GameConstants2.ApplySex(equip.GetLabel(), GameGlobals.GetMainPlayer().GetActorInfo().Gold));
+								GameGlobals.GetInstance().GetActorManager().MainPlayer.ChangeWeapon(global::Config.GameConstants2.ApplySex(equip.GetLabel(), GameGlobals.GetMainPlayer().GetActorInfo().Sex));
 							}
                         }
                     }
@@ -933,7 +933,7 @@ namespace Game.UI.MainHud
 		/// </summary>
 		public void SendChatMessage(string chatWord)
         {
-			var talk = new ChatRecord(4, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level, "", chatWord, GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds());
+			var talk = new ChatRecord(4, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Uid, GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Uid, "", chatWord, GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds());
 			GameGlobals.GetInstance().SocialAndWhisper.ChatRecords.Add(talk);
             if (GameGlobals.GetInstance().SocialAndWhisper.ChatRecords.Count > 100)
             {
@@ -985,7 +985,7 @@ namespace Game.UI.MainHud
 					}
 					// The comparison uses the Level field of the player info as the player's id,
 					// matching how SendChatMessage fills the sender.
-					if (chatInfo.SenderId == GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
+					if (chatInfo.SenderId == GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Uid)
 					{
 						value = new ChatEntry(ColorPalette.CyanColor + chatInfo.SenderName + " : " + scName, content, chatInfo.SenderId, chatInfo.Timestamp, false);
 					}
@@ -1053,7 +1053,7 @@ namespace Game.UI.MainHud
 			if (task.ContainsKey(6001))
 			{
 				int lv = task[6001].Number;
-				if (lv + 10 < GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+				if (lv + 10 < GameGlobals.GetMainPlayer().GetActorInfo().Level)
 				{
 					GameGlobals.GetInstance().GetLocalPlayerState().Campaign.AddEffect(EffectController.EffectType.GrowingLine);
 				}
@@ -1239,7 +1239,7 @@ namespace Game.UI.MainHud
 			if (task.ContainsKey(6001))
 			{
 				int lv = task[6001].Number;
-				if (lv + 10 < GameGlobals.GetMainPlayer().GetActorInfo().Defence)
+				if (lv + 10 < GameGlobals.GetMainPlayer().GetActorInfo().Level)
 				{ 
 					GameGlobals.GetInstance().GetLocalPlayerState().Campaign.AddEffect(EffectController.EffectType.GrowingLine);
 				}
@@ -1396,16 +1396,16 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void OnResourceChanged(ArmyEvent notify)
         {
-			SetValue(LevelProperty, ColorPalette.YellowColor + GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Defence); // Lv.
+			SetValue(LevelProperty, ColorPalette.YellowColor + GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level); // Lv.
 
-			int 当前经验 = GameGlobals.GetMainPlayer().GetActorInfo().Speed;
-			int 经验 = GameGlobals.GetInstance().GetDataManager().Exp().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Defence).Value.GetFirstValue();
+			int 当前经验 = GameGlobals.GetMainPlayer().GetActorInfo().Exp;
+			int 经验 = GameGlobals.GetInstance().GetDataManager().Exp().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Level).Value.GetFirstValue();
 
 			SetValue(PlayerHpProperty, (float)当前经验 / 经验);
 
 			this.UpdateBagTip();
 
-			if (GameGlobals.GetMainPlayer().GetActorInfo().Defence < 20)
+			if (GameGlobals.GetMainPlayer().GetActorInfo().Level < 20)
 			{
 				this.UpdateNewEquipReminder();
 			}
@@ -1522,7 +1522,7 @@ namespace Game.UI.MainHud
                     // equipped piece, a job of the player or anyJobId, the same weapon type or
                     // nothing equipped, and the acaq() game-flow state.
                     if (qualityLevel > oldQuality
-						&& (equipObj.Job == GameGlobals.GetMainPlayer().GetActorInfo().Attack || equipObj.Job == anyJobId)
+						&& (equipObj.Job == GameGlobals.GetMainPlayer().GetActorInfo().Job || equipObj.Job == anyJobId)
                         && (placeType == oldPlaceType || oldPlaceType == rankCount)
 						&& GameGlobals.GetInstance().GetGameFlow().IsDungeonScene())
                     {
@@ -1599,7 +1599,7 @@ namespace Game.UI.MainHud
                 // qualities 3, 5, 5 pick the third item.
                 if (equipLevel >= num)
                 {
-                    if (job == GameGlobals.GetMainPlayer().GetActorInfo().Attack || job == anyJobId)
+                    if (job == GameGlobals.GetMainPlayer().GetActorInfo().Job || job == anyJobId)
                     {
 						if (dictionary.ContainsKey(GameGlobals.GetInstance().GetLocalPlayerState().EquipmentCache[i].equipIndex))
 						{
@@ -1742,7 +1742,7 @@ namespace Game.UI.MainHud
 
 			// Only players with a Defence value below 10 get the quest arrow, and only in a
 			// dungeon where rvz() is true or in the acaq() state.
-			if (GameGlobals.GetMainPlayer().GetActorInfo().Defence < 10)
+			if (GameGlobals.GetMainPlayer().GetActorInfo().Level < 10)
 			{
 				if (GameGlobals.GetInstance().GetGameFlow().IsWorldScene() && GameGlobals.GetInstance().Dungeon.HasActiveBattles())
 				{
