@@ -18,7 +18,6 @@ using Game.Protocol.Rewards;
 using Game.Battle2;
 using global::App.Bindings.Sources;
 using global::Game.Protocol.Attributes;
-using App.Events;
 using TaskRuntime;
 using global::Dependency;
 using Arena;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using TaskRuntime;
 using global::App.Events.Groups;
-using TaskRuntime;
 using App;
 using App.Bindings2;
 using App.Config.Profiles;

@@ -4,7 +4,6 @@ using global::App.Bindings.Sources;
 using App;
 using App.Bindings2;
 using App.Collections;
-using App.Events;
 using App.Quests.Book;
 using App.Quests.Entries;
 using ArmyEvents;

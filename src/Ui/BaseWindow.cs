@@ -12,7 +12,6 @@ using global::App.Bindings.Sources;
 using ArmyEvents;
 using Containers;
 using global::Dependency;
-using App.Widgets.Radio;
 using UiMarkup;
 using Logging;
 using Messages;

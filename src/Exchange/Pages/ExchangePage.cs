@@ -14,7 +14,6 @@ using Messages;
 using Shops;
 using TabIconViews;
 using global::App.Bindings.Sources;
-using App.Events;
 using global::Dependency;
 
 namespace Exchange.Pages

@@ -11,7 +11,6 @@ using x;
 using App;
 using App.Bindings2;
 using App.Collections;
-using App.Events;
 using App.GodUi;
 using App.Items2;
 using App.Skills2;

@@ -9,7 +9,6 @@ using Messages;
 using Session.Account;
 using Ui;
 using global::Controls;
-using App.Events;
 
 namespace Login.Screen
 {

@@ -13,7 +13,6 @@ using Talisman.CreatePlayerModels;
 using Ui;
 using UiMarkup;
 using global::Controls;
-using App.Events;
 
 namespace Talisman.CreatePlayer
 {

@@ -11,7 +11,6 @@ using SceneManagement;
 using Talisman.CreatePlayer;
 using UiFactories;
 using global::App.Bindings.Sources;
-using App.Events;
 using global::Dependency;
 using xNetwork;
 
