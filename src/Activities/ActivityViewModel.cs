@@ -159,7 +159,7 @@ namespace Activities
             if (requirement.GetExtraInt6() > 99)
             {
                 SetValue(CostTypeIcon1VisibilityProperty, GuiCore.Visibility.Collapsed);
-                mainReward = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt6()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt6()).Value.name;
+                mainReward = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt6()).Value.GetQuality()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt6()).Value.name;
             }
             else
             {
@@ -185,7 +185,7 @@ namespace Activities
             if (requirement.GetExtraInt8() > 99)
             {
                 SetValue(CostTypeIcon2VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward1 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt8()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt8()).Value.name;
+                addReward1 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt8()).Value.GetQuality()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt8()).Value.name;
             }
             else
             {
@@ -210,7 +210,7 @@ namespace Activities
             if (requirement.GetExtraInt10() > 99)
             {
                 SetValue(CostTypeIcon3VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward2 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt10()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt10()).Value.name;
+                addReward2 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt10()).Value.GetQuality()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt10()).Value.name;
             }
             else
             {
@@ -233,7 +233,7 @@ namespace Activities
             if (requirement.GetExtraInt12() > 99)
             {
                 SetValue(CostTypeIcon4VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward3 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt12()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt12()).Value.name;
+                addReward3 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt12()).Value.GetQuality()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(requirement.GetExtraInt12()).Value.name;
             }
             else
             {
@@ -287,7 +287,7 @@ namespace Activities
             if (function.GetAttr3() > 99)
             {
                 SetValue(CostTypeIcon1VisibilityProperty, GuiCore.Visibility.Collapsed);
-                mainReward = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr3()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr3()).Value.name;
+                mainReward = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr3()).Value.GetQuality()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr3()).Value.name;
             }
             else
             {
@@ -312,7 +312,7 @@ namespace Activities
             if (function.GetAttr6() > 99)
             {
                 SetValue(CostTypeIcon2VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward1 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr6()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr6()).Value.name;
+                addReward1 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr6()).Value.GetQuality()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr6()).Value.name;
             }
             else
             {
@@ -335,7 +335,7 @@ namespace Activities
             if (function.GetAttr9() > 99)
             {
                 SetValue(CostTypeIcon3VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward2 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr9()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr9()).Value.name;
+                addReward2 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr9()).Value.GetQuality()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr9()).Value.name;
             }
             else
             {
@@ -358,7 +358,7 @@ namespace Activities
             if (function.GetAttr12() > 99)
             {
                 SetValue(CostTypeIcon4VisibilityProperty, GuiCore.Visibility.Collapsed);
-                addReward3 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr12()).Value.aggr()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr12()).Value.name;
+                addReward3 = ColorPalette.GetLevelColor(GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr12()).Value.GetQuality()) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(function.GetAttr12()).Value.name;
             }
             else
             {

@@ -318,11 +318,6 @@ namespace ActivityRewards
 			return false;
 		}
 
-		public bool jmp()
-		{
-			return IsOpen();
-		}
-
 		/// <summary>
 		/// 次数是否足够
 		/// </summary>

@@ -5,6 +5,6 @@ namespace App
     /// </summary>
     public class GodListMessage : ArmyEvents.ArmyEvent
     {
-        public global::Messages.Folder.Folder2 psb;
+        public global::Messages.Folder.Folder2 GodList;
     }
 }

@@ -5,6 +5,6 @@ namespace App
     /// </summary>
     public class RoundOrderMessage : ArmyEvents.ArmyEvent
     {
-        public global::Messages.Counters2.Counters3 psc;
+        public global::Messages.Counters2.Counters3 RoundOrder;
     }
 }

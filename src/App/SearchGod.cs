@@ -65,11 +65,11 @@ namespace App
         private void OnGodList(ArmyEvent e)
         {
             App.GodListMessage list = e as App.GodListMessage;
-            if (list == null || list.psb == null)
+            if (list == null || list.GodList == null)
             {
                 return;
             }
-            List<Enhancement> gods = list.psb.GetChildren() ?? new List<Enhancement>();
+            List<Enhancement> gods = list.GodList.GetChildren() ?? new List<Enhancement>();
             List<int> joined = new List<int>();
             foreach (Enhancement god in gods)
             {
@@ -102,12 +102,12 @@ namespace App
         private void OnRoundOrder(ArmyEvent e)
         {
             App.RoundOrderMessage order = e as App.RoundOrderMessage;
-            if (order == null || order.psc == null)
+            if (order == null || order.RoundOrder == null)
             {
                 return;
             }
             List<PartyRoster> rounds = new List<PartyRoster>();
-            List<int> ids = order.psc.GetValues() ?? new List<int>();
+            List<int> ids = order.RoundOrder.GetValues() ?? new List<int>();
             for (int i = 0; i < ids.Count; i++)
             {
                 Enhancement god = OwnedGods.Find(delegate(Enhancement owned) { return owned.GetStage() == ids[i]; });

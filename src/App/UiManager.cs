@@ -44,14 +44,9 @@ namespace App
         }
 
         /// <summary>The value under key as a T; null when there is none or it is not a T.</summary>
-        public T von<T>(string key) where T : class
+        public T GetValue<T>(string key) where T : class
         {
             return Read(key) as T;
-        }
-
-        public void vok(string key, object value)
-        {
-            Store(key, value);
         }
 
         public void Put(string key, object value)
@@ -122,11 +117,6 @@ namespace App
         public void ActivateSubWindow(string key, object value)
         {
             Store(key, value);
-        }
-
-        public object vom(string key)
-        {
-            return Read(key);
         }
 
         public object Find(string key)

@@ -75,7 +75,7 @@ namespace ArmorEnchant
 			LocalizedLookupTable table = GameGlobals.GetInstance().GetDataManager().Item();
 			context.armor = (this.DataContext as EnchantPanel).selectedArmor;
 			context.enchant = (this.DataContext as EnchantPanel).hoveredItem;
-			int quality = table.GetItem(context.enchant.itemId).Value.aggr();
+			int quality = table.GetItem(context.enchant.itemId).Value.GetQuality();
 			// Quality at or above the threshold, 4 by default, asks for confirmation first; the
 			// request is then sent only from the OK callback.
 			if (quality >= this.confirmQualityThreshold)
@@ -103,7 +103,7 @@ namespace ArmorEnchant
 			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
 			LocalizedLookupTable table = GameGlobals.GetInstance().GetDataManager().Item();
 			context.enchant = (this.DataContext as EnchantPanel).hoveredItem;
-			int quality = table.GetItem(context.enchant.itemId).Value.aggr();
+			int quality = table.GetItem(context.enchant.itemId).Value.GetQuality();
 			// The same quality threshold gates the confirmation for splitting an enchantment.
 			if (quality >= this.confirmQualityThreshold)
 			{

@@ -201,19 +201,6 @@ namespace ArmyManagement
 			return _capacity != null && _capacity.GetLevel() != 0;
 		}
 
-		// GetCapacityInfo and HasCapacityUsed under the obfuscated names callers use (declaration
-		// order: gzz SetGroup, ..., haf SetOwner, hag GetLeaderAttack, ..., ham GetCapacityInfo,
-		// ..., hat HasCapacityUsed).
-		public ProfileRecord ham()
-		{
-			return GetCapacityInfo();
-		}
-
-		public bool hat()
-		{
-			return HasCapacityUsed();
-		}
-
 		// The player's own army under the names the army views use: the capacity record is the
 		// army's info (its kind is the army id, a non-zero level means the player is in an army,
 		// rank 1 is the leader's title), the march roster lists the members and the target is

@@ -110,7 +110,7 @@ namespace ArmyPanel
                 if(item != null)
                 {
                     this.selectedId = item.Id;
-                    GameGlobals.GetInstance().GetUiManager().vok("ArmyApply:info", item.Rank);
+                    GameGlobals.GetInstance().GetUiManager().SetValue("ArmyApply:info", item.Rank);
                     this.SetValue(ArmyListViewModel.BtnEnabled, true);
                     this.SetValue(ArmyListViewModel.BtnEnabled1, true);
                     // The second button stays disabled for the rank-1 guild and once capacity has

@@ -32,7 +32,7 @@ namespace ArmyShopItems
             {
                 this.item = data;
                 // Quality sets both the name color and the Quality property.
-                int quality = GameGlobals.GetInstance().GetDataManager().Item().GetItem(data.itemId).Value.aggr();
+                int quality = GameGlobals.GetInstance().GetDataManager().Item().GetItem(data.itemId).Value.GetQuality();
                 this.SetValue(ArmyShopItem.ItemIcon, GameGlobals.GetInstance().GetDataManager().Item().GetItem(data.itemId).Value.icon);
                 this.SetValue(ArmyShopItem.ItemName, ColorPalette.GetLevelColor(quality) + GameGlobals.GetInstance().GetDataManager().Item().GetItem(data.itemId).Value.name);
                 this.SetValue(ArmyShopItem.MoneyCount1, GameGlobals.GetInstance().GetCurrentUserData().Localize("shangdian-shoujia") + "  " + data.honor);

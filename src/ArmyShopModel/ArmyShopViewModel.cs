@@ -146,10 +146,10 @@ namespace ArmyShopModel
                     LocalizedLookupTable itemTable = GameGlobals.GetInstance().GetDataManager().Item();
                     this.SetValue(ArmyShopViewModel.Goods, itemTable.GetItem(this.SelectedItemId).Value.des);
                     this.SetValue(ArmyShopViewModel.GoodsIcon, itemTable.GetItem(this.SelectedItemId).Value.icon);
-                    this.SetValue(ArmyShopViewModel.GoodsName, ColorPalette.GetLevelColor(itemTable.GetItem(this.SelectedItemId).Value.aggr()) + itemTable.GetItem(this.SelectedItemId).Value.name);
+                    this.SetValue(ArmyShopViewModel.GoodsName, ColorPalette.GetLevelColor(itemTable.GetItem(this.SelectedItemId).Value.GetQuality()) + itemTable.GetItem(this.SelectedItemId).Value.name);
                     this.SetValue(ArmyShopViewModel.GoodsNum, GameGlobals.GetInstance().GetCurrentUserData().Translate("beibao-duidieshuliang", false) + "  " + itemTable.GetItem(this.SelectedItemId).Value.GetStat5());
                     this.SetValue(ArmyShopViewModel.GoodsMoney, GameGlobals.GetInstance().GetCurrentUserData().Translate("beibao-chushoujiage", false) + "  " + item.item.honor);
-                    this.SetValue(ArmyShopViewModel.Quality, itemTable.GetItem(this.SelectedItemId).Value.aggr());
+                    this.SetValue(ArmyShopViewModel.Quality, itemTable.GetItem(this.SelectedItemId).Value.GetQuality());
                     this.SetValue(ArmyShopViewModel.Goodsrongyu, "rongyu");
                     this.SetValue(ArmyShopViewModel.di, "icon-di");
                     string text;

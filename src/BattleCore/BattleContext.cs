@@ -110,12 +110,6 @@ public class BattleContext
         get { return actions; }
         set { actions = value; }
     }
-    
-    public BattleField aadk
-    {
-        get { return battleField; }
-        set { battleField = value; }
-    }
     public BattleField Scene
     {
         get { return battleField; }
@@ -240,7 +234,7 @@ public class BattleContext
         get { return positions; }
     }
     
-    public bool aadx
+    public bool IsWin
     {
         get { return isWin; }
         set { isWin = value; }

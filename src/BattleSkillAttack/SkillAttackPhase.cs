@@ -592,8 +592,8 @@ namespace BattleSkillAttack
                     CastRequests.CastRequest casterRequest = caster.GetBattleData();
                     // For an all-target attack, the centre is the midpoint between cells L2 and
                     // M2R of the target's side.
-                    Vector3 leftPos = casterRequest.Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L2, out rotation);
-                    Vector3 rightPos = casterRequest.Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.M2R, out rightRotation);
+                    Vector3 leftPos = casterRequest.Battle.BattleField.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L2, out rotation);
+                    Vector3 rightPos = casterRequest.Battle.BattleField.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.M2R, out rightRotation);
                     return (rightPos + leftPos) / 2f;
                 }
                 case x.Game.AttackTargetType.Column:
@@ -604,15 +604,15 @@ namespace BattleSkillAttack
                     // to row L3, and any other value uses the midpoint between L1 and L3.
                     if ((int)targets[0].GetBattleData().Unit.Position <= 3)
                     {
-                        return targets[0].GetBattleData().Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L1, out rotation);
+                        return targets[0].GetBattleData().Battle.BattleField.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L1, out rotation);
                     }
                     if ((int)targets[0].GetBattleData().Unit.Position >= 6 && (int)targets[0].GetBattleData().Unit.Position <= 8)
                     {
-                        return targets[0].GetBattleData().Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L3, out rotation);
+                        return targets[0].GetBattleData().Battle.BattleField.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L3, out rotation);
                     }
                     CastRequests.CastRequest targetRequest = targets[0].GetBattleData();
-                    Vector3 backPos = targetRequest.Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L3, out rotation);
-                    Vector3 frontPos = targetRequest.Battle.aadk.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L1, out rotation);
+                    Vector3 backPos = targetRequest.Battle.BattleField.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L3, out rotation);
+                    Vector3 frontPos = targetRequest.Battle.BattleField.GetCellPosition(targets[0].GetBattleData().Unit.Side, x.Game.BattleField.Position.L1, out rotation);
                     return (backPos + frontPos) / 2f;
                 }
                 case x.Game.AttackTargetType.Normal:

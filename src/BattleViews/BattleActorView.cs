@@ -181,7 +181,7 @@ namespace BattleViews
 		/// </summary>
 		private System.Collections.IEnumerator HitActionTask()
 		{
-			BattleUi.BattleRoundPanel container = App.GameGlobals.GetInstance().GetGuiManager().acvh<BattleUi.BattleRoundPanel>();
+			BattleUi.BattleRoundPanel container = App.GameGlobals.GetInstance().GetGuiManager().GetPopup<BattleUi.BattleRoundPanel>();
 			System.Collections.IEnumerable children = container.FindChildElementByType<App.Items2.ItemsControl>().GetChildren();
 			Widgets.GuiElement killDamageElement = null;
 			foreach (object obj in children)
@@ -497,7 +497,7 @@ namespace BattleViews
 			// a maximum of 250 gives 2 * 3 = 6 per frame.
 			float epStep = Mathf.Max(1, (int)(this.Actor.MaxEnergy / 100f)) * 3;
 			// The loop ends once the round panel is gone, which ends the energy animation.
-			while (App.GameGlobals.GetInstance().GetGuiManager().acvh<BattleUi.BattleRoundPanel>() != null)
+			while (App.GameGlobals.GetInstance().GetGuiManager().GetPopup<BattleUi.BattleRoundPanel>() != null)
 			{
 				if (this.isPlayerControlled)
 				{
@@ -597,7 +597,7 @@ namespace BattleViews
 		/// </summary>
 		private GameObject PlayGuideAction()
 		{
-			BattleUi.BattleRoundPanel panel = App.GameGlobals.GetInstance().GetGuiManager().acvh<BattleUi.BattleRoundPanel>();
+			BattleUi.BattleRoundPanel panel = App.GameGlobals.GetInstance().GetGuiManager().GetPopup<BattleUi.BattleRoundPanel>();
 			if (panel == null)
 			{
 				return null;
@@ -716,7 +716,7 @@ namespace BattleViews
 		/// </summary>
 		private Widgets.GuiElement GetUnitElement()
 		{
-			Ui.BaseWindow bso = App.GameGlobals.GetInstance().GetGuiManager().acvh<BattleUi.BattleRoundPanel>();
+			Ui.BaseWindow bso = App.GameGlobals.GetInstance().GetGuiManager().GetPopup<BattleUi.BattleRoundPanel>();
 			Widgets.GuiElement bsd = bso.FindChildElement("Skills");
 			System.Collections.IEnumerable children = (bsd as App.Items2.ItemsControl).GetChildren();
 			foreach (object obj in children)

@@ -128,7 +128,7 @@ namespace Chat3
         void ClickChatMessage(HyperLinkLabel lbl)
         {
             var context = lbl.DataContext as ChatEntry;
-            GameGlobals.GetInstance().GetUiManager().vok(@"ChatRoom:WatchEquip", 638);
+            GameGlobals.GetInstance().GetUiManager().SetValue(@"ChatRoom:WatchEquip", 638);
             context.RunAction();
         }
 
@@ -147,7 +147,7 @@ namespace Chat3
             var m = GameGlobals.GetInstance().GetCurrentUserData();
             // The channel picker does nothing unless this check on the local player state passes,
             // the same check that sets HasArmy.
-            if (!GameGlobals.GetInstance().GetLocalPlayerState().Energy.hat())
+            if (!GameGlobals.GetInstance().GetLocalPlayerState().Energy.HasArmy())
             {
                 return;
             }

@@ -62,7 +62,7 @@ namespace ChatData
             type = ChatPanel.TabType.All;
             SelectTab(type);
             SetValue(ChatItemsProperty, chatItems);
-            if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.hat())
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.HasArmy())
             {
                 SetValue(HasArmyProperty, GuiCore.Visibility.Visible);
             }

@@ -245,25 +245,25 @@ namespace Compound
 
                                 BuildChooseEquipList();
 
-                                string firstName = (string)GameGlobals.GetInstance().GetUiManager().vom("Compound:FirstPName");
+                                string firstName = (string)GameGlobals.GetInstance().GetUiManager().GetValue("Compound:FirstPName");
 
                                 SetValue(PlayerName, firstName);
 
-                                string firstWin = (string)GameGlobals.GetInstance().GetUiManager().vom("Compound:Choose");
+                                string firstWin = (string)GameGlobals.GetInstance().GetUiManager().GetValue("Compound:Choose");
 
                                 // A UI-manager value other than "Choose" means this screen was
                                 // opened fresh rather than returned to from the choose screen.
                                 if (firstWin != "Choose")
                                 {
-                                    firstWin = (string)GameGlobals.GetInstance().GetUiManager().vom("Compound:FirstWin");
+                                    firstWin = (string)GameGlobals.GetInstance().GetUiManager().GetValue("Compound:FirstWin");
 
                                     if (firstWin == "ZhuangBei")
                                     {
                                         // On the first equipment-opened compound, the partner id
                                         // comes from the UI manager instead of searching holders.
-                                        if (IsFirstCompound && (string)GameGlobals.GetInstance().GetUiManager().vom("Compound:DaKai") != "DaKai")
+                                        if (IsFirstCompound && (string)GameGlobals.GetInstance().GetUiManager().GetValue("Compound:DaKai") != "DaKai")
                                         {
-                                            int initInt = (int)GameGlobals.GetInstance().GetUiManager().vom("Compound:PlaID");
+                                            int initInt = (int)GameGlobals.GetInstance().GetUiManager().GetValue("Compound:PlaID");
                                             ChosenPartnerId = initInt;
                                             IsFirstCompound = false;
                                         }
@@ -283,7 +283,7 @@ namespace Compound
                                         GetChooseTarget(SelfJob, out Wear, out UserDataName);
                                         ChosenPartnerId = Wear;
                                         SetValue(PlayerName, UserDataName);
-                                        GameGlobals.GetInstance().GetUiManager().vok("Compound:FirstPName", UserDataName);
+                                        GameGlobals.GetInstance().GetUiManager().SetValue("Compound:FirstPName", UserDataName);
                                     }
                                 }
                                 else if (IsFirstRun)
@@ -294,12 +294,12 @@ namespace Compound
                                     {
                                         SetValue(PlayerName, EquipmentChooseViewModel.selectedPlayerName.Name);
                                         GameGlobals.GetInstance().GetUiManager().Take("Compound:FirstPName");
-                                        GameGlobals.GetInstance().GetUiManager().vok("Compound:FirstPName", EquipmentChooseViewModel.selectedPlayerName.Name);
+                                        GameGlobals.GetInstance().GetUiManager().SetValue("Compound:FirstPName", EquipmentChooseViewModel.selectedPlayerName.Name);
                                         ChosenPartnerId = EquipmentChooseViewModel.selectedPlayerName.PlayerId;
                                     }
                                     else
                                     {
-                                        SetValue(PlayerName, GameGlobals.GetInstance().GetUiManager().vom("Compound:FirstPName"));
+                                        SetValue(PlayerName, GameGlobals.GetInstance().GetUiManager().GetValue("Compound:FirstPName"));
                                     }
                                     IsFirstRun = false;
                                 }
@@ -552,7 +552,7 @@ namespace Compound
                     }
                 }
             }
-            GameGlobals.GetInstance().GetUiManager().vok("HeCheng:chooseEquip", ChooseEquipList);
+            GameGlobals.GetInstance().GetUiManager().SetValue("HeCheng:chooseEquip", ChooseEquipList);
         }
 
         //匹配的人物和装备类型

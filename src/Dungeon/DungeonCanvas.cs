@@ -60,7 +60,7 @@ namespace Dungeon
 			for (int i = 0; i < stages.Count; i++)
 			{
 				ItemRef<SceneEntry> stage = stages[i];
-				int questId = (int)GameGlobals.GetInstance().GetUiManager().vom("dungeon:questid");
+				int questId = (int)GameGlobals.GetInstance().GetUiManager().GetValue("dungeon:questid");
 				// Stage nodes are children named mode name plus a 1-based index; a missing node
 				// gives a null reference.
 				string nodeName = modeName + (i + 1);
@@ -68,7 +68,7 @@ namespace Dungeon
 				Vector3 position = this.GetStagePosition(stage.Value.x, stage.Value.y);
 				node.localPosition = position;
 				bool showArrow = false;
-				object value = GameGlobals.GetInstance().GetUiManager().vom("dungeon:ShowArrow");
+				object value = GameGlobals.GetInstance().GetUiManager().GetValue("dungeon:ShowArrow");
 				if (value != null)
 				{
 					showArrow = (bool)value;

@@ -48,7 +48,7 @@ namespace DungeonWindow
 			state.Mode = panel.mode;
 			state.NormalPage = panel.normalPageNumber;
 			state.ElitePage = panel.elitePageNumber;
-			GameGlobals.GetInstance().GetUiManager().vok("init:UIDungeon", state);
+			GameGlobals.GetInstance().GetUiManager().SetValue("init:UIDungeon", state);
 		}
 
 		public void EnterDungeon(StateButton btn)
@@ -217,11 +217,11 @@ namespace DungeonWindow
 			ItemRef<SceneEntry> quest = GameGlobals.GetInstance().GetDataManager().InstanceScene().GetItem(a);
 			if (quest == null)
 			{
-				GameGlobals.GetInstance().GetUiManager().vok("dungeon:questid", 0);
+				GameGlobals.GetInstance().GetUiManager().SetValue("dungeon:questid", 0);
 			}
 			else
 			{
-				GameGlobals.GetInstance().GetUiManager().vok("dungeon:questid", GameGlobals.GetInstance().Dungeon.FindNextStage(a).id);
+				GameGlobals.GetInstance().GetUiManager().SetValue("dungeon:questid", GameGlobals.GetInstance().Dungeon.FindNextStage(a).id);
 			}
 			DungeonPanel panel = DataContext as DungeonPanel;
 			panel.LoadDungeonState();

@@ -48,9 +48,9 @@ namespace EquipTipModel
 			{
 				// The value is cast to int only when it is present. A non-int value would make the
 				// cast throw.
-				if ( App.GameGlobals.GetInstance().GetUiManager ().vom("ChatRoom:WatchEquip") != null )
+				if ( App.GameGlobals.GetInstance().GetUiManager ().GetValue("ChatRoom:WatchEquip") != null )
 				{
-					int temp = (int ) App.GameGlobals.GetInstance().GetUiManager ().vom("ChatRoom:WatchEquip");
+					int temp = (int ) App.GameGlobals.GetInstance().GetUiManager ().GetValue("ChatRoom:WatchEquip");
 					owner.EmptyButton.Width = temp;
 					if ( temp == 638 )
 					{

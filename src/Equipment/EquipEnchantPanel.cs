@@ -1169,10 +1169,10 @@ namespace Equipment
         public void SwitchTab(ArmorCompoundPanel.TabType curTabType)
         {
             SetValue(ArmorTab, Visibility.Hidden);
-            EnhanceTab enhanceTab = GameGlobals.GetInstance().GetGuiManager().acvh<EnhanceTab>();
+            EnhanceTab enhanceTab = GameGlobals.GetInstance().GetGuiManager().GetPopup<EnhanceTab>();
             if (enhanceTab != null)
                 enhanceTab.Release();
-            ArmorEnchantTab enchantTab = GameGlobals.GetInstance().GetGuiManager().acvh<ArmorEnchantTab>();
+            ArmorEnchantTab enchantTab = GameGlobals.GetInstance().GetGuiManager().GetPopup<ArmorEnchantTab>();
             if (enchantTab != null)
                 enchantTab.Release();
 
@@ -1935,7 +1935,7 @@ namespace Equipment
                     // The stored first id is read, which removes it, and is then replaced with the
                     // newly selected character.
                     GameGlobals.GetInstance().GetUiManager().Take("Enchant:FirstID");
-                    GameGlobals.GetInstance().GetUiManager().vok("Enchant:FirstID", SelectedCharacter.characterData.itemId);
+                    GameGlobals.GetInstance().GetUiManager().SetValue("Enchant:FirstID", SelectedCharacter.characterData.itemId);
                     RefreshArmorTab();
                     RefreshBagItems();
                 }

@@ -2464,8 +2464,6 @@ public class PlayerState
 	public LevelSystem.LevelProgress2 VIPInfo { get { return Progress; } }
 	public LevelSystem.LevelProgress2 VipInfo { get { return Progress; } }
 	public LevelSystem.LevelProgress2 Profile { get { return Progress; } }
-	public int war { get { return PlayRounds; } set { PlayRounds = value; } }
-	public TalismanData.TalismanPayload was { get { return Vip; } set { Vip = value; } }
 	// The partner warehouse's places: the RMB-extend value of type 4 (HandleRmbInfo) sets StaminaMax, which nothing else reads.
 	public int WarehouseCapacity { get { return StaminaMax; } }
 	// The activities' open state, read as status flags (Status.IsSet(id): activity id open now).

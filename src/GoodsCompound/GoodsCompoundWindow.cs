@@ -339,9 +339,9 @@ namespace GoodsCompound
         /// </summary>
         void ChooseEquipment(StateButton btn)
         {
-            GameGlobals.GetInstance().GetUiManager().vok("HeCheng:playerNameIds", m_WindowContext.RoleIds);
+            GameGlobals.GetInstance().GetUiManager().SetValue("HeCheng:playerNameIds", m_WindowContext.RoleIds);
             EquipmentChooseViewModel.pendingCompoundIndex = (DataContext as CompoundViewModel).CurrentSlot;
-            GameGlobals.GetInstance().GetUiManager().vok("Compound:Choose", "Choose");
+            GameGlobals.GetInstance().GetUiManager().SetValue("Compound:Choose", "Choose");
 
             GameGlobals.GetInstance().GetGuiManager().OpenEquipmentChoose();
             m_WindowContext.IsFirstRun = true;

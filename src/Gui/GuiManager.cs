@@ -3444,11 +3444,6 @@ namespace Gui
             return OpenVipPay();
         }
 
-        public T acvh<T>() where T : Ui.BaseWindow
-        {
-            return GetPopup<T>();
-        }
-
         // The screens an activity's "go" button leads to (ActivityWindow), each joined to the
         // window of the same role: sign-in to the online-reward sign window, payment to first
         // recharge, the dungeon map to the world map, soldier subduing to the enslaved-soul

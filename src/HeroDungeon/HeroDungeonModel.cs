@@ -123,9 +123,9 @@ namespace HeroDungeon
             string prefix = "\n\n" + localizer.Localize("yingxiongfuben-jianghuode") + "  ";
             // Each reward line pairs an item id with its count, e.g. the defense field names the
             // item and the speed field gives "x5".
-            texts.Add(prefix + ColorPalette.GetLevelColor(items.GetItem(reward.Value.GetDefense()).Value.aggr()) + items.GetItem(reward.Value.GetDefense()).Value.name + ColorPalette.GreenColor + " x" + reward.Value.GetSpeed());
-            texts.Add(prefix + ColorPalette.GetLevelColor(items.GetItem(reward.Value.GetCrit()).Value.aggr()) + items.GetItem(reward.Value.GetCrit()).Value.name + ColorPalette.GreenColor + " x" + reward.Value.GetDodge());
-            texts.Add(prefix + ColorPalette.GetLevelColor(items.GetItem(reward.Value.GetHit()).Value.aggr()) + items.GetItem(reward.Value.GetHit()).Value.name + ColorPalette.GreenColor + " x" + reward.Value.GetResist());
+            texts.Add(prefix + ColorPalette.GetLevelColor(items.GetItem(reward.Value.GetDefense()).Value.GetQuality()) + items.GetItem(reward.Value.GetDefense()).Value.name + ColorPalette.GreenColor + " x" + reward.Value.GetSpeed());
+            texts.Add(prefix + ColorPalette.GetLevelColor(items.GetItem(reward.Value.GetCrit()).Value.GetQuality()) + items.GetItem(reward.Value.GetCrit()).Value.name + ColorPalette.GreenColor + " x" + reward.Value.GetDodge());
+            texts.Add(prefix + ColorPalette.GetLevelColor(items.GetItem(reward.Value.GetHit()).Value.GetQuality()) + items.GetItem(reward.Value.GetHit()).Value.name + ColorPalette.GreenColor + " x" + reward.Value.GetResist());
             return texts;
         }
 

@@ -56,11 +56,11 @@ namespace Mail
             // Reuses the dictionary that an earlier MailManager stored, so mails kept from before
             // are shown again. It is null only the first time, and the branch below then creates
             // and stores a new one.
-            this.mAlmMailList = GameGlobals.GetInstance().GetUiManager().von<Dictionary<int, PropertiesRecord>>("player:mail_items");
+            this.mAlmMailList = GameGlobals.GetInstance().GetUiManager().GetValue<Dictionary<int, PropertiesRecord>>("player:mail_items");
             if (this.mAlmMailList == null)
             {
                 this.mAlmMailList = new Dictionary<int, PropertiesRecord>();
-                GameGlobals.GetInstance().GetUiManager().vok("player:mail_items", this.mAlmMailList);
+                GameGlobals.GetInstance().GetUiManager().SetValue("player:mail_items", this.mAlmMailList);
             }
             // Subscribes before the pending records are replayed below, so mails that arrive from
             // now on also reach onRecivedYouJian.

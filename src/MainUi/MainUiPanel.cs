@@ -59,7 +59,7 @@ namespace MainUi
         public bool chatRoomOpen;
         public List<string> chatChannelNames;
         private BaseWindow chatChannelList;
-        private MainHudPanel dc;
+        private MainHudPanel mainHud;
         public int chatOpenOffset;
         public int chatClosedOffset;
         private SubscriptionGroup subscriptions;
@@ -115,12 +115,12 @@ namespace MainUi
         {
             if (!chatRoomOpen)
             {
-                dc.SetChatWindowMode(chatOpenOffset, true);
+                mainHud.SetChatWindowMode(chatOpenOffset, true);
                 chatRoomOpen = true;
             }
             else
             {
-                dc.SetChatWindowMode(chatClosedOffset, false);
+                mainHud.SetChatWindowMode(chatClosedOffset, false);
                 chatRoomOpen = false;
             }
         }
@@ -165,8 +165,8 @@ namespace MainUi
         {
             // Trailing newlines are removed first, so a message of only newlines counts as empty
             // and goes to the clear branch below.
-            dc.MessageText = dc.TrimTrailingNewlines(dc.MessageText);
-            if (!string.IsNullOrEmpty(dc.MessageText))
+            mainHud.MessageText = mainHud.TrimTrailingNewlines(mainHud.MessageText);
+            if (!string.IsNullOrEmpty(mainHud.MessageText))
             {
                 DateTime send = GameHelpers.GetCurrentServerTime();
                 // Time since the flood lock was last set. While the lock is off this value is not
@@ -189,10 +189,10 @@ namespace MainUi
                         messageSendTime = send;
                         // Tab index 0 never sends, but still counts toward the limit. The channel
                         // sent is tab index + 1, so tab 1 goes as 2.
-                        if (dc.InitialTabIndex != 0 && dc.MessageText != "")
+                        if (mainHud.InitialTabIndex != 0 && mainHud.MessageText != "")
                         {
-                            RequestSender.GetInstance().SendStateIdNameRequest(-1, dc.MessageText, dc.InitialTabIndex + 1);
-                            dc.ClearMessage();
+                            RequestSender.GetInstance().SendStateIdNameRequest(-1, mainHud.MessageText, mainHud.InitialTabIndex + 1);
+                            mainHud.ClearMessage();
                         }
                         ++messageShowNum;
                         messageSendFirstTime = false;
@@ -200,17 +200,17 @@ namespace MainUi
                     else if ((send - messageSendTime).TotalSeconds < messageLimitSeconds && messageShowNum < maxMessageTime)
                     {
                         ++messageShowNum;
-                        if (dc.InitialTabIndex != 0 && dc.MessageText != "")
+                        if (mainHud.InitialTabIndex != 0 && mainHud.MessageText != "")
                         {
-                            RequestSender.GetInstance().SendStateIdNameRequest(-1, dc.MessageText, dc.InitialTabIndex + 1);
-                            dc.ClearMessage();
+                            RequestSender.GetInstance().SendStateIdNameRequest(-1, mainHud.MessageText, mainHud.InitialTabIndex + 1);
+                            mainHud.ClearMessage();
                         }
                     }
                     //发言积累三次
                     else if ((send - messageSendTime).TotalSeconds < messageLimitSeconds && messageShowNum >= maxMessageTime)
                     {
                         messageShowNum = 0;
-                        dc.SendChatMessage(ColorPalette.RedColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("liaotianjiange", false));
+                        mainHud.SendChatMessage(ColorPalette.RedColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("liaotianjiange", false));
                         messageSend = false;
                         messageSendFirstTime1 = send;
                         messageSendFirstTime = true;
@@ -220,23 +220,23 @@ namespace MainUi
                     {
                         messageShowNum = 1;
                         messageSendTime = send;
-                        if (dc.InitialTabIndex != 0 && dc.MessageText != "")
+                        if (mainHud.InitialTabIndex != 0 && mainHud.MessageText != "")
                         {
-                            RequestSender.GetInstance().SendStateIdNameRequest(-1, dc.MessageText, dc.InitialTabIndex + 1);
-                            dc.ClearMessage();
+                            RequestSender.GetInstance().SendStateIdNameRequest(-1, mainHud.MessageText, mainHud.InitialTabIndex + 1);
+                            mainHud.ClearMessage();
                         }
                     }
                 }
                 else //间隔时间
                 {
                     //限制时间内 不允许发言
-                    dc.SendChatMessage(ColorPalette.RedColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("liaotianjiange", false));
+                    mainHud.SendChatMessage(ColorPalette.RedColor + GameGlobals.GetInstance().GetCurrentUserData().Translate("liaotianjiange", false));
                     return;
                 }
             }
             else
             {
-                dc.ClearMessage();
+                mainHud.ClearMessage();
             }
         }
 
@@ -247,14 +247,14 @@ namespace MainUi
         {
             // Equip-all button: collect bag items whose slot index is already worn, sort them,
             // then request a swap for each one that fits the player's job.
-            dc.NeedClearEquipReminder = true;
-            dc.EquippedItems.Clear();
+            mainHud.NeedClearEquipReminder = true;
+            mainHud.EquippedItems.Clear();
             var playerState = GameGlobals.GetInstance().GetLocalPlayerState();
             for (int i = 0; i < playerState.EquipmentList.Count; i++)
             {
                 if (playerState.BagItems.ContainsKey(playerState.EquipmentList[i].equipIndex))
                 {
-                    dc.EquippedItems.Add(playerState.EquipmentList[i]);
+                    mainHud.EquippedItems.Add(playerState.EquipmentList[i]);
                 }
             }
             var itemMgr = GameGlobals.GetInstance().GetDataManager().GetItemTable();
@@ -265,31 +265,31 @@ namespace MainUi
             int bagIndex = 0;
             // Selection sort by ascending GetStat2, so lower values are requested first and higher
             // ones later. Any table lookup that returns no value here throws.
-            for (int h = 0; h < dc.EquippedItems.Count - 1; h++)
+            for (int h = 0; h < mainHud.EquippedItems.Count - 1; h++)
             {
-                for (int i = h + 1; i < dc.EquippedItems.Count; i++)
+                for (int i = h + 1; i < mainHud.EquippedItems.Count; i++)
                 {
-                    int statLater = itemTypeMgr.GetItem(itemMgr.GetItem(dc.EquippedItems[i].itemId).Value.GetStat13()).Value.GetStat2();
-                    int statEarlier = itemTypeMgr.GetItem(itemMgr.GetItem(dc.EquippedItems[h].itemId).Value.GetStat13()).Value.GetStat2();
+                    int statLater = itemTypeMgr.GetItem(itemMgr.GetItem(mainHud.EquippedItems[i].itemId).Value.GetStat13()).Value.GetStat2();
+                    int statEarlier = itemTypeMgr.GetItem(itemMgr.GetItem(mainHud.EquippedItems[h].itemId).Value.GetStat13()).Value.GetStat2();
                     if (statEarlier > statLater)
                     {
-                        EquipSlot2 temp = dc.EquippedItems[h];
-                        dc.EquippedItems[h] = dc.EquippedItems[i];
-                        dc.EquippedItems[i] = temp;
+                        EquipSlot2 temp = mainHud.EquippedItems[h];
+                        mainHud.EquippedItems[h] = mainHud.EquippedItems[i];
+                        mainHud.EquippedItems[i] = temp;
                     }
                 }
             }
-            for (int i = 0; i < dc.EquippedItems.Count; i++)
+            for (int i = 0; i < mainHud.EquippedItems.Count; i++)
             {
-                var tmpEquipInfo = itemTypeMgr.GetItem(itemMgr.GetItem(dc.EquippedItems[i].itemId).Value.GetStat13()).Value;
+                var tmpEquipInfo = itemTypeMgr.GetItem(itemMgr.GetItem(mainHud.EquippedItems[i].itemId).Value.GetStat13()).Value;
                 if (tmpEquipInfo.Job == GameGlobals.GetMainPlayer().GetActorInfo().Job || tmpEquipInfo.Job == anyJob)
                 {
                     //装备此位置有装备
-                    if (tempPlayerEquipDict.ContainsKey(dc.EquippedItems[i].equipIndex))
+                    if (tempPlayerEquipDict.ContainsKey(mainHud.EquippedItems[i].equipIndex))
                     {
                         // The bag index is always sent as 0. The final 1 is passed unchanged on
                         // every request.
-                        RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), bagIndex, dc.EquippedItems[i].equipIndex, 1);
+                        RequestSender.GetInstance().SendQuadRequest(GameGlobals.GetInstance().GetNetManager().GetResultCode(), bagIndex, mainHud.EquippedItems[i].equipIndex, 1);
                     }
                 }
             }
@@ -333,7 +333,7 @@ namespace MainUi
                 }
             }
             // When the army tab is current, the army channel is moved to the end of the list.
-            if (dc.InitialTabIndex == 1)
+            if (mainHud.InitialTabIndex == 1)
             {
                 SwapToEnd(ref dropDownList, localizer.Translate("shejiao-juntuan", false));
             }
@@ -342,14 +342,14 @@ namespace MainUi
             {
                 // The selection maps to tab 1 for the army channel and tab 2 for anything else,
                 // which feeds the channel number in ClickSendChat.
-                dc.SetSelectedText(dropDownList[(chatChannelList as DropDownListPanel).SelectedOptionIndex]);
+                mainHud.SetSelectedText(dropDownList[(chatChannelList as DropDownListPanel).SelectedOptionIndex]);
                 if (dropDownList[(chatChannelList as DropDownListPanel).SelectedOptionIndex] == localizer.Translate("shejiao-juntuan", false))
                 {
-                    dc.InitialTabIndex = 1;
+                    mainHud.InitialTabIndex = 1;
                 }
                 else
                 {
-                    dc.InitialTabIndex = 2;
+                    mainHud.InitialTabIndex = 2;
                 }
             });
             // Parenting the dropdown to this window moves it with the HUD, including its
@@ -457,7 +457,7 @@ namespace MainUi
         public void Rank(StateButton btn)
         {
             GameGlobals.GetInstance().GetGuiManager().OpenRank();
-            dc.HideRankEffect();
+            mainHud.HideRankEffect();
         }
 
         public void RefreshLayout()
@@ -551,13 +551,13 @@ namespace MainUi
         {
             // One-shot tutorial callback: it runs once and is then cleared, so later clicks skip
             // it. The treasure, head, quest-day and partner callbacks follow the same rule.
-            dc.IsOpen = false;
+            mainHud.IsOpen = false;
             if (onFindPathClosed != null)
             {
                 onFindPathClosed();
                 onFindPathClosed = null;
             }
-            UnityEngine.Object.Destroy(dc.QuestArrowSprite);
+            UnityEngine.Object.Destroy(mainHud.QuestArrowSprite);
             SetValue(ShowPathFindingHighlightProperty, false);
 
             var welcom = GameGlobals.GetInstance().GetUiManager().GetSessionValue("welcom:info");
@@ -738,8 +738,8 @@ namespace MainUi
             // dc must exist before any click handler runs, because every chat and equip handler
             // reads it.
             DataContext = new MainHudPanel(this);
-            dc = DataContext as MainHudPanel;
-            dc.UpdateHeadButtonVisibility();
+            mainHud = DataContext as MainHudPanel;
+            mainHud.UpdateHeadButtonVisibility();
             EventBus.BroadcastEmpty(MessageKeys.MainUiShown);
             // The task handle is kept so OnDestroy can stop the loop, which never ends by itself.
             tipBounceTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(BounceTip(tipElement.GameObject), 0u);

@@ -288,7 +288,7 @@ namespace MountUi2
 			this.UpdateUnlockAuto();
 			// The render object is created here and destroyed only in Dispose, so every instance
 			// of this view model must be disposed.
-			this.mountRender = (UnityEngine.Object.Instantiate(ResourceManager.GetInstance().abvr<MountRender>("Comm/MountView")) as MountRender);
+			this.mountRender = (UnityEngine.Object.Instantiate(ResourceManager.GetInstance().LoadObject<MountRender>("Comm/MountView")) as MountRender);
 			// The model load is queued as a task, so the preview appears after the constructor
 			// returns.
 			this.ShowMountDetail(GameGlobals.GetInstance().GetLocalPlayerState().Mounts.SelectedMountId);
@@ -739,7 +739,7 @@ namespace MountUi2
 		private IEnumerator PlayLevelUpEffect()
 		{
 			float remainingSeconds = 1f;
-			GameObject effectObject = WidgetFactory.CreateEffect("Comm/UI_LvUp_Shenshou", GameGlobals.GetInstance().GetGuiManager().acvh<MountPanel>(), new Vector2(355f, 400f));
+			GameObject effectObject = WidgetFactory.CreateEffect("Comm/UI_LvUp_Shenshou", GameGlobals.GetInstance().GetGuiManager().GetPopup<MountPanel>(), new Vector2(355f, 400f));
 			while (remainingSeconds > 0f)
 			{
 				remainingSeconds -= Time.deltaTime;

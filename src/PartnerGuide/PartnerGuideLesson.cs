@@ -55,7 +55,7 @@ namespace PartnerGuide
             // Polls once per frame until the main panel exists; this never times out.
             while (_autoQuest == null)
             {
-                _autoQuest = GameGlobals.GetInstance().GetGuiManager().acvh<MainUiPanel>();
+                _autoQuest = GameGlobals.GetInstance().GetGuiManager().GetPopup<MainUiPanel>();
                 yield return null;
             }
             var quest = _autoQuest.FindChildElement("autoTask");
@@ -89,7 +89,7 @@ namespace PartnerGuide
             var ui = null as BaseWindow;
             while (ui == null)
             {
-                ui = GameGlobals.GetInstance().GetGuiManager().acvh<NpcTalkPanel>();
+                ui = GameGlobals.GetInstance().GetGuiManager().GetPopup<NpcTalkPanel>();
                 yield return null;
             }
             var npcId = (ui.DataContext as NpcDialogPanel).GetNpcTaskId();
@@ -98,7 +98,7 @@ namespace PartnerGuide
             while (npcTypeId.Value.GetFunctionType() != GameConstants2.NPCFuncType.NPCFUNC_PARTNER)
             {
                 yield return null;
-                ui = GameGlobals.GetInstance().GetGuiManager().acvh<NpcTalkPanel>();
+                ui = GameGlobals.GetInstance().GetGuiManager().GetPopup<NpcTalkPanel>();
                 if (ui != null)
                 {
                     npcId = (ui.DataContext as NpcDialogPanel).GetNpcTaskId();
@@ -130,7 +130,7 @@ namespace PartnerGuide
             // step without saving progress, so the step can run again.
             while (!open)
             {
-                if (GameGlobals.GetInstance().GetGuiManager().acvh<NpcTalkPanel>() == null)
+                if (GameGlobals.GetInstance().GetGuiManager().GetPopup<NpcTalkPanel>() == null)
                 {
                     GameObject.Destroy(npcTip);
                     yield break;
@@ -147,7 +147,7 @@ namespace PartnerGuide
             // Polls once per frame until the window exists.
             while (npcRecruitUi == null)
             {
-                npcRecruitUi = GameGlobals.GetInstance().GetGuiManager().acvh<PartnerRecruitWindow>();
+                npcRecruitUi = GameGlobals.GetInstance().GetGuiManager().GetPopup<PartnerRecruitWindow>();
                 if (npcRecruitUi != null)
                 {
                     // The full-screen guide with zero size stays up between steps and is removed
@@ -169,7 +169,7 @@ namespace PartnerGuide
             var npcRecruitUi = null as BaseWindow;
             while (npcRecruitUi == null)
             {
-                npcRecruitUi = GameGlobals.GetInstance().GetGuiManager().acvh<PartnerRecruitWindow>();
+                npcRecruitUi = GameGlobals.GetInstance().GetGuiManager().GetPopup<PartnerRecruitWindow>();
                 yield return null;
             }
             var recruit = npcRecruitUi.FindChildElement("Recruit");
@@ -200,7 +200,7 @@ namespace PartnerGuide
             // Ends either on the recruit callback or as soon as a confirmation box shows up.
             while (!clickbtn && Confirm_RecruitUi == null)
             {
-                Confirm_RecruitUi = GameGlobals.GetInstance().GetGuiManager().acvh<MessageBox2>();
+                Confirm_RecruitUi = GameGlobals.GetInstance().GetGuiManager().GetPopup<MessageBox2>();
                 yield return null;
             }
             GameObject.Destroy(http2);
@@ -221,7 +221,7 @@ namespace PartnerGuide
             var shield = this.CreateGuide(0, 0, 0, 0);
             while (Confirm_RecruitUi == null)
             {
-                Confirm_RecruitUi = GameGlobals.GetInstance().GetGuiManager().acvh<MessageBox2>();
+                Confirm_RecruitUi = GameGlobals.GetInstance().GetGuiManager().GetPopup<MessageBox2>();
                 yield return null;
             }
             var rightBtn = Confirm_RecruitUi.FindChildElement("RightBtn");

@@ -50,7 +50,6 @@ namespace PlayerModel
         // choice tab.
         public bool Closed;
         public int CurrentStage { get { return PlayerGold; } set { PlayerGold = value; } }
-        public int lmm { get { return PlayerGold; } set { PlayerGold = value; } }
 
         public PlayerDataModel()
             : base()

@@ -232,8 +232,8 @@ namespace RefiningSoul
 			{
 				// The incoming card is tied to the index from the last ClickCard; a card arriving
 				// with no click in between reuses the old index.
-				reward.lng = RefiningSoulTab2.SelectedCardIndex;
-				GameGlobals.GetInstance().GetLocalPlayerState().Reservation.SetItem(reward.lng, reward);
+				reward.Index = RefiningSoulTab2.SelectedCardIndex;
+				GameGlobals.GetInstance().GetLocalPlayerState().Reservation.SetItem(reward.Index, reward);
 				this.SetValue(RefiningSoulViewModel.CardUpdated, reward);
 				this.RefreshCounters();
 			}

@@ -21,10 +21,8 @@ namespace Rewards2 {
         public int Weight;
 
         // The reward's place in its owner's item list, which is also the card it is dealt to;
-        // callers name it Index, and lng (its obfuscated name).
+        // callers name it Index.
         public int Index;
-
-        public int lng { get { return Index; } set { Index = value; } }
 
         /// <summary>
         /// This constructor ignores its argument: every field keeps its default value.

@@ -220,7 +220,7 @@ namespace RushActivity
 				if (GameGlobals.GetInstance().Rush.IsReady)
 				{
 					GameGlobals.GetInstance().Rush.IsReady = false;
-					if (GameGlobals.GetInstance().Rush.lmm != 0)
+					if (GameGlobals.GetInstance().Rush.CurrentStage != 0)
 					{
 						SkillInfo skill = GameGlobals.GetInstance().GetDataManager().RushLayer().FindById(GameGlobals.GetInstance().Rush.PlayerGold);
 						if (skill != null)
@@ -250,7 +250,7 @@ namespace RushActivity
 		/// </summary>
 		public void RefreshStagePanel()
 		{
-			List<CombatStats> list = GameGlobals.GetInstance().GetDataManager().RushBattle().GetByKeyAndSubtype(GameGlobals.GetInstance().Rush.lmm, GameGlobals.GetInstance().Rush.PlayerDiamond);
+			List<CombatStats> list = GameGlobals.GetInstance().GetDataManager().RushBattle().GetByKeyAndSubtype(GameGlobals.GetInstance().Rush.CurrentStage, GameGlobals.GetInstance().Rush.PlayerDiamond);
 			// stageNums mixes StageNumViewModel headers with LabelViewModel drop rows;
 			// RushBattleTitleSelector picks the row template by that type.
 			this.stageNums.Clear();
@@ -344,7 +344,7 @@ namespace RushActivity
 		/// </summary>
 		public void RefreshStageRewards()
 		{
-			int lmm = GameGlobals.GetInstance().Rush.lmm;
+			int lmm = GameGlobals.GetInstance().Rush.CurrentStage;
 			int lmn = GameGlobals.GetInstance().Rush.PlayerDiamond;
 			TextLocalizer localizer = GameGlobals.GetInstance().GetCurrentUserData();
 			List<PlayerProfile2> list = GameGlobals.GetInstance().GetDataManager().RushStage().GetByKey(lmm);

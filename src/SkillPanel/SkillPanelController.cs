@@ -698,7 +698,7 @@ namespace SkillPanel
 			// The coroutine only waits until "skill:info" exists. The value is read right after it
 			// is started and may still be null, in which case index 0 is selected.
 			GameGlobals.GetInstance().TaskManager.StartCoroutine(WaitForSkillInfo(), 0u);
-			object obj = GameGlobals.GetInstance().GetUiManager().vom("skill:info");
+			object obj = GameGlobals.GetInstance().GetUiManager().GetValue("skill:info");
 			if (skillItemList != null && skillItemList.Count >= 1)
 			{
 				if (obj != null && (int)obj == 1 && IsInitialSelection && skillItemList.Count > 1)
@@ -723,7 +723,7 @@ namespace SkillPanel
 			object view;
 			while (true)
 			{
-				view = GameGlobals.GetInstance().GetUiManager().vom("skill:info");
+				view = GameGlobals.GetInstance().GetUiManager().GetValue("skill:info");
 				if (view != null)
 				{
 					break;
@@ -1187,7 +1187,7 @@ namespace SkillPanel
 		private void OnSkillChanged(ArmyEvent armyEvent)
 		{
 			GameGlobals.GetInstance().TaskManager.StartCoroutine(WaitForSkillInfo(), 0u);
-			object obj = GameGlobals.GetInstance().GetUiManager().vom("skill:info");
+			object obj = GameGlobals.GetInstance().GetUiManager().GetValue("skill:info");
 			if (obj != null && (int)obj == 1)
 			{
 				IsInitialSelection = false;

@@ -87,7 +87,7 @@ namespace SkillPanels
 				this.PreviewCallback = null;
 			}
 			SkillPanelController controller = base.DataContext as SkillPanelController;
-			GameGlobals.GetInstance().GetUiManager().vok("PvE:skillPreview", controller.SelectedSkill.SkillData.dropId + ":" + controller.SelectedCharacter.characterData.itemId);
+			GameGlobals.GetInstance().GetUiManager().SetValue("PvE:skillPreview", controller.SelectedSkill.SkillData.dropId + ":" + controller.SelectedCharacter.characterData.itemId);
 			GameGlobals.GetInstance().GetBattleManager().PreviewSkill(controller.SelectedSkill.SkillData.dropId, controller.SelectedCharacter.characterData.itemId);
 			this.Release();
 		}

@@ -59,7 +59,7 @@ public class ArrestTab : BaseWindow
 		}
 		private void RefreshReduceCooldown()
 		{
-			SoulPage soulHouseWindow = GameGlobals.GetInstance().GetGuiManager().acvh<SoulPage>();
+			SoulPage soulHouseWindow = GameGlobals.GetInstance().GetGuiManager().GetPopup<SoulPage>();
 			if (soulHouseWindow != null)
 			{
 				soulHouseWindow.Release();

@@ -96,7 +96,7 @@ namespace Trial
 			this.battleRecordSubscription.Handler = delegate(ArmyEvent args)
 			{
 				ChoiceRecord record = (object)args as ChoiceRecord;
-				GameGlobals.GetInstance().GetUiManager().vok("TenCut:battleRecord", record.Choice.GetLabels());
+				GameGlobals.GetInstance().GetUiManager().SetValue("TenCut:battleRecord", record.Choice.GetLabels());
 				GameGlobals.GetInstance().GetLocalLogic().StartTenCutBattle(record.Choice, record.IsActive);
 				panel.RefreshOpenedPanel();
 			};
@@ -116,7 +116,7 @@ namespace Trial
 			// The "TenCut:battleEnd" flag is checked for existence first, because the unboxing
 			// cast would throw on null. The flag is not cleared here, so every construction while
 			// it stays true shows the result box again.
-			if (GameGlobals.GetInstance().GetUiManager().vom("TenCut:battleEnd") != null && (bool)GameGlobals.GetInstance().GetUiManager().Take("TenCut:battleEnd"))
+			if (GameGlobals.GetInstance().GetUiManager().GetValue("TenCut:battleEnd") != null && (bool)GameGlobals.GetInstance().GetUiManager().Take("TenCut:battleEnd"))
 			{
 				this.ShowBattleResult();
 			}

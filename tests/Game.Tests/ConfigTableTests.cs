@@ -105,8 +105,8 @@ namespace Game.Tests
             var table = new ShopTable();
             table.LoadFromBytes(Table(Goods(1, 500), Goods(2, 600), Goods(3, 500)));
 
-            Assert.Equal(new[] { 1, 3 }, table.uwl(500).ConvertAll(g => g.Value.id));
-            Assert.Null(table.uwl(700));
+            Assert.Equal(new[] { 1, 3 }, table.TryGetGroup(500).ConvertAll(g => g.Value.id));
+            Assert.Null(table.TryGetGroup(700));
             Assert.Equal(600, table.GetItem(2).Value.GetFirstValue());
         }
 

@@ -47,9 +47,9 @@ namespace App.ActivityPanel2
         {
             // Both subscriptions are held in one group. Every RewardItemViewModel built later adds
             // its handlers to this same group, so Dispose removes them all together.
-            mev = new SubscriptionGroup();
-            mev.SubscribeDefault(MessageKeys.OperateInfo, new Action<ArmyEvent>(OnRefresh));
-            mev.SubscribeDefault(MessageKeys.OperateMonthInfo, new Action<ArmyEvent>(OnRefresh));
+            subscriptions = new SubscriptionGroup();
+            subscriptions.SubscribeDefault(MessageKeys.OperateInfo, new Action<ArmyEvent>(OnRefresh));
+            subscriptions.SubscribeDefault(MessageKeys.OperateMonthInfo, new Action<ArmyEvent>(OnRefresh));
             RefreshList();
         }
 
@@ -126,10 +126,10 @@ namespace App.ActivityPanel2
 
         public void Dispose()
         {
-            mev.UnsubscribeAll();
+            subscriptions.UnsubscribeAll();
         }
 
-        SubscriptionGroup mev;
+        SubscriptionGroup subscriptions;
 
         //切换部分；
         protected override void OnPropertyChanged(BindableProperty e, object sender, object val)
@@ -192,7 +192,7 @@ namespace App.ActivityPanel2
                 {
                     // Each tier adds its handlers to the shared subscription group, so handlers
                     // build up with each reselect or refresh until Dispose.
-                    items.Add(new RewardItemViewModel(info, list[i], mev));
+                    items.Add(new RewardItemViewModel(info, list[i], subscriptions));
 
                     int ynum = 0;
                     ScoreMessage k = GameGlobals.GetInstance().GetLocalPlayerState().ActivityState.GetExchangeNumInfo(info.id);
@@ -228,7 +228,7 @@ namespace App.ActivityPanel2
                 this.SetProperty(IsListType, Visibility.Hidden);
                 this.SetProperty(IsNormalType, Visibility.Visible);
                 // Throws if the activity has no exchange entries.
-                RewardItemViewModel newnormalItem = new RewardItemViewModel(info, list[0], mev);
+                RewardItemViewModel newnormalItem = new RewardItemViewModel(info, list[0], subscriptions);
                 this.SetProperty(NormalItem, newnormalItem);
             }
         }

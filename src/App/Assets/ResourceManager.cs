@@ -80,7 +80,7 @@ namespace App.Assets
             CacheHandle gdRef = null;
             Texture texture = null;
 
-            texture = ResourceManager.GetInstance().abvs<Texture>(name, out gdRef);
+            texture = ResourceManager.GetInstance().LoadObjectOut<Texture>(name, out gdRef);
             if (gameObject != null)
             {
                 x.Game.MonoBehavior.ResourceDependency res = gameObject.GetComponent<x.Game.MonoBehavior.ResourceDependency>();
@@ -162,11 +162,6 @@ namespace App.Assets
             return LoadObject(name, typeof(T)) as T;
         }
 
-        public T abvr<T>(string name) where T : class
-        {
-            return LoadObject<T>(name);
-        }
-
         public T Load<T>(string name) where T : class
         {
             return LoadObject<T>(name);
@@ -187,19 +182,19 @@ namespace App.Assets
             return LoadObject<T>(name);
         }
 
-        public T abvs<T>(string name, out CacheHandle handle) where T : class
+        public T LoadObjectOut<T>(string name, out CacheHandle handle) where T : class
         {
             return LoadObjectOut(name, typeof(T), out handle) as T;
         }
 
         public T LoadAsset<T>(string name, out CacheHandle handle) where T : class
         {
-            return abvs<T>(name, out handle);
+            return LoadObjectOut<T>(name, out handle);
         }
 
         public T LoadWithHandle<T>(string name, out CacheHandle handle) where T : class
         {
-            return abvs<T>(name, out handle);
+            return LoadObjectOut<T>(name, out handle);
         }
 
         public T GetComponentFromAsset<T>(string name) where T : Component

@@ -177,7 +177,7 @@ namespace App.Cards
 				if (reward != null)
 				{
 					// reward.lng must be a valid index into cards, or the indexer throws.
-					cards[reward.lng].StartReveal(reward);
+					cards[reward.Index].StartReveal(reward);
 				}
 			}
 		}
@@ -193,7 +193,7 @@ namespace App.Cards
 				for (int i = 0; i < OwnList.Count; i++)
 				{
 					RewardData reward = OwnList[i];
-					CardElement card = cards[reward.lng];
+					CardElement card = cards[reward.Index];
 					card.ShowCard(reward);
 				}
 			}

@@ -978,7 +978,7 @@ namespace App.Dungeon
         }
         public void ShowTowardMarker()
         {
-            GameObject original = ResourceManager.GetInstance().abvr<GameObject>("Comm/Comm_Toward");
+            GameObject original = ResourceManager.GetInstance().LoadObject<GameObject>("Comm/Comm_Toward");
             this.TowardMarker = (UnityEngine.Object.Instantiate(original) as GameObject);
             this.TowardMarker.transform.position = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetTransform().position;
         }

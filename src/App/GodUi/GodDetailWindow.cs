@@ -82,7 +82,7 @@ namespace App.GodUi
             int lv = model.CurrentCharacter.CharacterInfo.Position;
             if (lv == 0)
                 lv = 1;
-            var skillCosts = GameGlobals.GetInstance().GetDataManager().vid().GetItem(lv);
+            var skillCosts = GameGlobals.GetInstance().GetDataManager().ImmortalLv().GetItem(lv);
             int cost = (int)(skillCosts.Value.GetAmount() * model.CurrentCharacter.CharacterInfo.Formation.GetEffect().DurationSeconds());
             int money = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(WalletType.POTENTIAL);
             string text = GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("ziyuanbuzu-xingyundazhuanpan");

@@ -55,7 +55,7 @@ namespace App.ItemTables
         public int GetPrice(int id)
         {
             App.Equipment.Templates.EquipmentTemplate template = App.GameGlobals.GetInstance().GetDataManager().Equip().GetBodySuits(id)[0];
-            return App.GameGlobals.GetInstance().GetDataManager().Item().FindByKeyOne(template.Id).aggr();
+            return App.GameGlobals.GetInstance().GetDataManager().Item().FindByKeyOne(template.Id).GetQuality();
         }
         public ItemTable()
         {

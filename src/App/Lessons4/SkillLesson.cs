@@ -46,7 +46,7 @@ namespace App.Lessons4
             // Step 0 is saved before anything is shown, so quitting here restarts at the first
             // step.
             this.SaveLessonStep(0);
-            GameGlobals.GetInstance().GetUiManager().vok("skill:info", 1);
+            GameGlobals.GetInstance().GetUiManager().SetValue("skill:info", 1);
             BaseWindow skillView = null;
             // Polls once per frame until the main panel popup exists.
             while (skillView == null)
@@ -134,7 +134,7 @@ namespace App.Lessons4
         private IEnumerator ChooseStep()
         {
             bool click = false;
-            GameGlobals.GetInstance().GetUiManager().vok("skill:info", 1);
+            GameGlobals.GetInstance().GetUiManager().SetValue("skill:info", 1);
             BaseWindow skillView = null;
             while (skillView == null)
             {
@@ -179,7 +179,7 @@ namespace App.Lessons4
         private IEnumerator UpgradeStep()
         {
             bool clickUp = false;
-            GameGlobals.GetInstance().GetUiManager().vok("skill:info", 1);
+            GameGlobals.GetInstance().GetUiManager().SetValue("skill:info", 1);
             BaseWindow skillView = null;
             while (skillView == null)
             {
@@ -217,7 +217,7 @@ namespace App.Lessons4
             }
             // -1 marks the lesson complete, and the skill info flag is reset to 0 afterwards.
             this.SaveLessonStep(-1);
-            GameGlobals.GetInstance().GetUiManager().vok("skill:info", 0);
+            GameGlobals.GetInstance().GetUiManager().SetValue("skill:info", 0);
             this.SetCurrentStep(-1);
         }
 

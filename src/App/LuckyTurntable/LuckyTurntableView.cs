@@ -350,12 +350,12 @@ namespace App.LuckyTurntable
 				this.OnDoubleRewardOnce = null;
 			}
 			this.viewModel.SetDoubleReward(GuiCore.Visibility.Hidden);
-			GameGlobals.GetInstance().GetUiManager().vok("LuckyTurnTable:IsDouble", GuiCore.Visibility.Hidden);
+			GameGlobals.GetInstance().GetUiManager().SetValue("LuckyTurnTable:IsDouble", GuiCore.Visibility.Hidden);
 		}
 		public void CancelDoubleReward(StateButton btn)
 		{
 			this.viewModel.SetDoubleReward(GuiCore.Visibility.Visible);
-			GameGlobals.GetInstance().GetUiManager().vok("LuckyTurnTable:IsDouble", GuiCore.Visibility.Visible);
+			GameGlobals.GetInstance().GetUiManager().SetValue("LuckyTurnTable:IsDouble", GuiCore.Visibility.Visible);
 		}
 		public void ReduceSpeed0(RadioButton btn)
 		{
@@ -369,7 +369,7 @@ namespace App.LuckyTurntable
 			this.viewModel.StopIndex = 0;
 			this.viewModel.RefreshSpinState();
 			// The chosen speed is also stored under this UI manager key for other readers.
-			GameGlobals.GetInstance().GetUiManager().vok("LuckyTurnTable:Speed", this.viewModel.Speed);
+			GameGlobals.GetInstance().GetUiManager().SetValue("LuckyTurnTable:Speed", this.viewModel.Speed);
 			this.viewModel.StopPendingTask();
 		}
 		public void ReduceSpeed3(RadioButton btn)
@@ -381,7 +381,7 @@ namespace App.LuckyTurntable
 			}
 			this.viewModel.Speed = 0.75f;
 			this.viewModel.RefreshSpinState();
-			GameGlobals.GetInstance().GetUiManager().vok("LuckyTurnTable:Speed", this.viewModel.Speed);
+			GameGlobals.GetInstance().GetUiManager().SetValue("LuckyTurnTable:Speed", this.viewModel.Speed);
 			this.viewModel.StopPendingTask();
 		}
 	}

@@ -86,7 +86,7 @@ namespace App.Partners3
 		{
 			this.partnerItems = new ObservableList<PartnerItem>();
 			this.subscriptions = new SubscriptionGroup();
-			this.mountRender = Object.Instantiate(ResourceManager.GetInstance().abvr<MountRender>("Comm/MountView")) as MountRender;
+			this.mountRender = Object.Instantiate(ResourceManager.GetInstance().LoadObject<MountRender>("Comm/MountView")) as MountRender;
 			this.Host = host;
 			this.RefreshPartners();
 			this.subscriptions.SubscribeDefault(MessageKeys.PartnerUpdate, new Action<ArmyEvent>(this.OnPartnerUpdate));

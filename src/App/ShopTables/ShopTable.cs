@@ -8,11 +8,6 @@ namespace App.ShopTables
     /// </summary>
     public class ShopTable : App.DataTables.DataTable<global::Shops.ShopEntry>
     {
-        // This method under the short name its callers use.
-        public List<ItemRef<global::Shops.ShopEntry>> uwl(int value)
-        {
-            return TryGetGroup(value);
-        }
 
         private Dictionary<int, List<ItemWrappers.ItemRef<global::Shops.ShopEntry>>> groupsByValue;
         protected override ItemRef<global::Shops.ShopEntry> CreateDataItem(global::Shops.ShopEntry item)

@@ -59,7 +59,7 @@ namespace App.Sound
 			{
 				return;
 			}
-			c = ResourceManager.GetInstance().abvs<AudioClip>(string.Concat("SoundEffect/", a), out d);
+			c = ResourceManager.GetInstance().LoadObjectOut<AudioClip>(string.Concat("SoundEffect/", a), out d);
 			if(c == null)
 			{
 				return;
@@ -205,7 +205,7 @@ namespace App.Sound
 			e.loop = true;
 			e.dopplerLevel = 0;
 			this.bgmObject = d;
-			AudioClip f = ResourceManager.GetInstance().abvr<AudioClip>("BGM/" + a);
+			AudioClip f = ResourceManager.GetInstance().LoadObject<AudioClip>("BGM/" + a);
 			e.clip = f;
 			e.loop = true;
 			TaskRuntime.TaskManager.Instance().StartCoroutine(this.FadeInBgmRoutine(e, b), 0u);

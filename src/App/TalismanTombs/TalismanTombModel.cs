@@ -146,7 +146,7 @@ namespace App.TalismanTombs
             float nMaxTime = 2.0f;
             // The effect is parented to TalismanPanel at position (480, 200) and destroyed when
             // the loop ends.
-            GameObject effect = WidgetFactory.CreateEffect("Comm/UI_Treasure01", GameGlobals.GetInstance().GetGuiManager().acvh<TalismanPanel>(), new Vector2(480f, 200f));
+            GameObject effect = WidgetFactory.CreateEffect("Comm/UI_Treasure01", GameGlobals.GetInstance().GetGuiManager().GetPopup<TalismanPanel>(), new Vector2(480f, 200f));
             while (nMaxTime > 0)
             {
                 nMaxTime -= Time.deltaTime;

@@ -33,10 +33,10 @@ namespace App.Teams
             }
             MemberId = memberId;
             Position = position;
-            TeamData = App.GameGlobals.GetInstance().GetDataManager().vid().GetItem(memberId).Value;
+            TeamData = App.GameGlobals.GetInstance().GetDataManager().ImmortalLv().GetItem(memberId).Value;
             if (teamId != 0)
             {
-                Members = App.GameGlobals.GetInstance().GetDataManager().vip().GetGroup(teamId);
+                Members = App.GameGlobals.GetInstance().GetDataManager().ImmortalProtect().GetGroup(teamId);
             }
             if (Formation != null)
             {
@@ -53,8 +53,8 @@ namespace App.Teams
             Formation = App.GameGlobals.GetInstance().GetDataManager().Immortal().GetItem(enhancement.GetStage()).Value;
             MemberId = enhancement.lv;
             Position = enhancement.GetStar();
-            TeamData = App.GameGlobals.GetInstance().GetDataManager().vid().GetItem(MemberId).Value;
-            Members = App.GameGlobals.GetInstance().GetDataManager().vip().GetGroup(TeamId);
+            TeamData = App.GameGlobals.GetInstance().GetDataManager().ImmortalLv().GetItem(MemberId).Value;
+            Members = App.GameGlobals.GetInstance().GetDataManager().ImmortalProtect().GetGroup(TeamId);
             Power = Formation.GetRange();
             IsFromBattle = true;
             return;

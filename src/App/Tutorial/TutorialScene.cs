@@ -27,7 +27,7 @@ namespace App.Tutorial
 		
 		private GameObject CreateRefreshEffect()
 		{
-			GameObject a = ResourceManager.GetInstance().abvr<GameObject>("Comm/UI_MPrefresh01");
+			GameObject a = ResourceManager.GetInstance().LoadObject<GameObject>("Comm/UI_MPrefresh01");
 			GameObject b = UnityEngine.Object.Instantiate(a) as GameObject;
 			// Assumes a skill item with id 1001 exists; the indexer throws otherwise.
 			b.transform.parent = base.SkillItemsById[1001].GameObject.transform;

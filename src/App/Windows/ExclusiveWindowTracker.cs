@@ -101,7 +101,7 @@ namespace App.Windows
 			if (type == typeof(ArmyPanels.ArmyPage)) {
 				// The army page reopens only while this check holds; otherwise the type stays on
 				// the stack and nothing opens.
-				if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.hat()) {
+				if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.HasArmy()) {
 					GameGlobals.GetInstance().GetGuiManager().OpenArmy();
 				}
 				return;

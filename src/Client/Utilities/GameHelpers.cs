@@ -475,7 +475,7 @@ namespace Client.Utilities
         {
             // Only the first goods entry whose shop type matches is returned. Returns null when
             // there is no list, the list is empty, or nothing matches.
-            List<ItemRef<ShopEntry>> goods = GameGlobals.GetInstance().GetDataManager().Shop().uwl(id);
+            List<ItemRef<ShopEntry>> goods = GameGlobals.GetInstance().GetDataManager().Shop().TryGetGroup(id);
             if (goods != null && goods.Count > 0)
             {
                 foreach (ItemRef<ShopEntry> data in goods)

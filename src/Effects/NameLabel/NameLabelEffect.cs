@@ -83,7 +83,7 @@ namespace Effects.NameLabel
 			string str3 = "";
 			// For the main player the title comes from the local profile and appears only when its
 			// level is above zero.
-			ProfileRecord profile = GameGlobals.GetInstance().GetLocalPlayerState().Energy.ham();
+			ProfileRecord profile = GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetArmyInfo();
 			if (profile != null && profile.GetLevel() > 0)
 			{
 				str3 = "\n" + ColorPalette.YellowColor + "<" + profile.GetLabel() + ">";

@@ -271,7 +271,7 @@ namespace Game.Config
             // The path is relative to the resource root and must match the bundled file name
             // exactly, including the ".protodata" suffix. If nothing is found and the call returns
             // null, reading asset.bytes throws a NullReferenceException and nothing is cached.
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/FirstDepositeRewardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/FirstDepositeRewardConfig.protodata");
             // The field is assigned before LoadFromBytes runs. If parsing throws, the field is
             // already non-null, so later calls return this same instance without trying to load
             // again.
@@ -286,7 +286,7 @@ namespace Game.Config
         public TextTable LocalPush()
         {
             if (localPushTable != null) return localPushTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/LocalPushConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/LocalPushConfig.protodata");
             localPushTable = new TextTable();
             localPushTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -297,7 +297,7 @@ namespace Game.Config
         {
             // Same lazy-load pattern as the other accessors.
             if (secretShopRmbTable != null) return secretShopRmbTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/SecretShopRmbConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/SecretShopRmbConfig.protodata");
             secretShopRmbTable = new MaxIdStore();
             // The loaded asset is not passed to DestroyAsset here. It stays as loaded after the
             // table is built.
@@ -309,7 +309,7 @@ namespace Game.Config
         {
             // Same lazy-load pattern as the other accessors.
             if (wheelTable != null) return wheelTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/WheelConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/WheelConfig.protodata");
             wheelTable = new MaxNumberStore();
             // As in SecretShopRmb, the asset is not passed to DestroyAsset after parsing.
             wheelTable.LoadFromBytes(asset.bytes);
@@ -320,7 +320,7 @@ namespace Game.Config
         public DataTable<AvatarInfo> TopUp()
         {
             if (topUpTable != null) return topUpTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/TopUpConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/TopUpConfig.protodata");
             topUpTable = new DataTable<AvatarInfo>();
             topUpTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -330,7 +330,7 @@ namespace Game.Config
         public DataTable<SceneData> Boss()
         {
             if (bossTable != null) return bossTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/BossConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/BossConfig.protodata");
             bossTable = new DataTable<SceneData>();
             bossTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -341,7 +341,7 @@ namespace Game.Config
         public DataTable<LevelPriceRecord> Mounts()
         {
             if (mountsTable != null) return mountsTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/MountsConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/MountsConfig.protodata");
             mountsTable = new DataTable<LevelPriceRecord>();
             mountsTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -352,7 +352,7 @@ namespace Game.Config
         public DataTable<App.Items6.ItemInfo> RushBuff()
         {
             if (rushBuffTable != null) return rushBuffTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/RushBuffConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/RushBuffConfig.protodata");
             rushBuffTable = new DataTable<App.Items6.ItemInfo>();
             rushBuffTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -362,7 +362,7 @@ namespace Game.Config
         public DataTable<BadgeInfo> RushCost()
         {
             if (rushCostTable != null) return rushCostTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/RushCostConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/RushCostConfig.protodata");
             rushCostTable = new DataTable<BadgeInfo>();
             rushCostTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -372,7 +372,7 @@ namespace Game.Config
         public RecordListStore Helper()
         {
             if (helperTable != null) return helperTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/HelperConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/HelperConfig.protodata");
             helperTable = new RecordListStore();
             helperTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -382,7 +382,7 @@ namespace Game.Config
         public GroupedItemStore RushLayer()
         {
             if (rushLayerTable != null) return rushLayerTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/RushLayerConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/RushLayerConfig.protodata");
             rushLayerTable = new GroupedItemStore();
             rushLayerTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -392,7 +392,7 @@ namespace Game.Config
         public KeyedItemStore RushStage()
         {
             if (rushStageTable != null) return rushStageTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/RushStageConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/RushStageConfig.protodata");
             rushStageTable = new KeyedItemStore();
             rushStageTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -402,7 +402,7 @@ namespace Game.Config
         public SubtypeItemStore RushBattle()
         {
             if (rushBattleTable != null) return rushBattleTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/RushBattleConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/RushBattleConfig.protodata");
             rushBattleTable = new SubtypeItemStore();
             rushBattleTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -412,7 +412,7 @@ namespace Game.Config
         public NamedTable MountsShow()
         {
             if (mountsShowTable != null) return mountsShowTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/MountsShowConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/MountsShowConfig.protodata");
             mountsShowTable = new NamedTable();
             mountsShowTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -422,7 +422,7 @@ namespace Game.Config
         public NameTable Enchant()
         {
             if (enchantTable != null) return enchantTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/EnchantConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/EnchantConfig.protodata");
             enchantTable = new NameTable();
             enchantTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -432,7 +432,7 @@ namespace Game.Config
         public ShopTable Shop()
         {
             if (shopTable != null) return shopTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ShopConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ShopConfig.protodata");
             shopTable = new ShopTable();
             shopTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -442,7 +442,7 @@ namespace Game.Config
         public StageItemTable CommonShop()
         {
             if (commonShopTable != null) return commonShopTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/CommonShopConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/CommonShopConfig.protodata");
             commonShopTable = new StageItemTable();
             commonShopTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -452,7 +452,7 @@ namespace Game.Config
         public DataTable<App.Data.Item.ItemData> MountsSkill()
         {
             if (mountsSkillTable != null) return mountsSkillTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/MountsSkillConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/MountsSkillConfig.protodata");
             mountsSkillTable = new DataTable<App.Data.Item.ItemData>();
             mountsSkillTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -462,7 +462,7 @@ namespace Game.Config
         public DataTable<Messages.Inventory.ItemData> SecretShop()
         {
             if (secretShopTable != null) return secretShopTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/SecretShopConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/SecretShopConfig.protodata");
             secretShopTable = new DataTable<Messages.Inventory.ItemData>();
             secretShopTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -473,7 +473,7 @@ namespace Game.Config
         public ItemDatabase OtherPair()
         {
             if (otherPairTable != null) return otherPairTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/OtherPairConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/OtherPairConfig.protodata");
             otherPairTable = new ItemDatabase();
             otherPairTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -484,7 +484,7 @@ namespace Game.Config
         public App.LevelTables.LevelTable ImmortalLv()
         {
             if (immortalLvTable != null) return immortalLvTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ImmortalLvConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ImmortalLvConfig.protodata");
             immortalLvTable = new App.LevelTables.LevelTable();
             immortalLvTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -495,7 +495,7 @@ namespace Game.Config
         public AvailableItemStore PayRemind()
         {
             if (payRemindTable != null) return payRemindTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/PayRemindConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/PayRemindConfig.protodata");
             payRemindTable = new AvailableItemStore();
             payRemindTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -506,7 +506,7 @@ namespace Game.Config
         public DataTable<UnitRecords.UnitRecord> Immortal()
         {
             if (immortalTable != null) return immortalTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ImmortalConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ImmortalConfig.protodata");
             immortalTable = new DataTable<UnitRecords.UnitRecord>();
             immortalTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -518,7 +518,7 @@ namespace Game.Config
         public DataTable<PlayerStats> Question()
         {
             if (questionTable != null) return questionTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/QuestionConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/QuestionConfig.protodata");
             questionTable = new DataTable<PlayerStats>();
             questionTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -531,7 +531,7 @@ namespace Game.Config
             if (npcTalkTable != null) return npcTalkTable;
             // The file name uses upper-case "NPC" while the method is NpcTalk. Resource lookup
             // goes by this exact string.
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/NPCTalkConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/NPCTalkConfig.protodata");
             npcTalkTable = new NpcTable();
             npcTalkTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -541,7 +541,7 @@ namespace Game.Config
         public EquipTable EquipSlotEnhance()
         {
             if (equipSlotEnhanceTable != null) return equipSlotEnhanceTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/EquipSlotEnhanceConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/EquipSlotEnhanceConfig.protodata");
             equipSlotEnhanceTable = new EquipTable();
             equipSlotEnhanceTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -554,7 +554,7 @@ namespace Game.Config
             if (talentBuyInfoTable != null) return talentBuyInfoTable;
             // This resource name has no "Config" part, unlike most others. The path must match the
             // bundled file as spelled.
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/TalentBuyInfo.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/TalentBuyInfo.protodata");
             talentBuyInfoTable = new EffectTable();
             talentBuyInfoTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -565,7 +565,7 @@ namespace Game.Config
         public RankTable EquipSlotLv()
         {
             if (equipSlotLvTable != null) return equipSlotLvTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/EquipSlotLvConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/EquipSlotLvConfig.protodata");
             equipSlotLvTable = new RankTable();
             equipSlotLvTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -576,7 +576,7 @@ namespace Game.Config
         public MultiFieldTable Mission()
         {
             if (missionTable != null) return missionTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/MissionConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/MissionConfig.protodata");
             missionTable = new MultiFieldTable();
             missionTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -587,7 +587,7 @@ namespace Game.Config
         public BuffTable MonsterAgent()
         {
             if (monsterAgentTable != null) return monsterAgentTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/MonsterAgentConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/MonsterAgentConfig.protodata");
             monsterAgentTable = new BuffTable();
             monsterAgentTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -598,7 +598,7 @@ namespace Game.Config
         public ItemTable Suit()
         {
             if (suitTable != null) return suitTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/SuitConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/SuitConfig.protodata");
             suitTable = new ItemTable();
             suitTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -609,7 +609,7 @@ namespace Game.Config
         public SkillTable InstanceMonster()
         {
             if (instanceMonsterTable != null) return instanceMonsterTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/InstanceMonsterConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/InstanceMonsterConfig.protodata");
             instanceMonsterTable = new SkillTable();
             instanceMonsterTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -621,7 +621,7 @@ namespace Game.Config
         public FormationTable ImmortalProtect()
         {
             if (immortalProtectTable != null) return immortalProtectTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ImmortalProtectConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ImmortalProtectConfig.protodata");
             immortalProtectTable = new FormationTable();
             immortalProtectTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -632,7 +632,7 @@ namespace Game.Config
         public SuitTable Equip()
         {
             if (equipTable != null) return equipTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/EquipConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/EquipConfig.protodata");
             equipTable = new SuitTable();
             equipTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -643,7 +643,7 @@ namespace Game.Config
         public Game.Config.StageTable Town()
         {
             if (townTable != null) return townTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/TownConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/TownConfig.protodata");
             townTable = new Game.Config.StageTable();
             townTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -654,7 +654,7 @@ namespace Game.Config
         public DataTable<RewardData> InstanceReward()
         {
             if (instanceRewardTable != null) return instanceRewardTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/InstanceRewardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/InstanceRewardConfig.protodata");
             instanceRewardTable = new DataTable<RewardData>();
             instanceRewardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -665,7 +665,7 @@ namespace Game.Config
         public DataTable<Character> Monster()
         {
             if (monsterTable != null) return monsterTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/MonsterConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/MonsterConfig.protodata");
             monsterTable = new DataTable<Character>();
             monsterTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -676,7 +676,7 @@ namespace Game.Config
         public LocalizedItemStore Buff()
         {
             if (buffTable != null) return buffTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/BuffConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/BuffConfig.protodata");
             buffTable = new LocalizedItemStore();
             buffTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -687,7 +687,7 @@ namespace Game.Config
         public DataTable<App.Net.Items.ItemInfo> Animal()
         {
             if (animalTable != null) return animalTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/AnimalConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/AnimalConfig.protodata");
             animalTable = new DataTable<App.Net.Items.ItemInfo>();
             animalTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -698,7 +698,7 @@ namespace Game.Config
         public SimpleDataTable AnimalLv()
         {
             if (animalLvTable != null) return animalLvTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/AnimalLvConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/AnimalLvConfig.protodata");
             animalLvTable = new SimpleDataTable();
             animalLvTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -709,7 +709,7 @@ namespace Game.Config
         public DataTable<Game.Protocol.Skills.PassiveSkill> AnimalPassiveSkill()
         {
             if (animalPassiveSkillTable != null) return animalPassiveSkillTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/AnimalPassiveSkillConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/AnimalPassiveSkillConfig.protodata");
             animalPassiveSkillTable = new DataTable<Game.Protocol.Skills.PassiveSkill>();
             animalPassiveSkillTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -720,7 +720,7 @@ namespace Game.Config
         public DropTable AnimalSkill()
         {
             if (animalSkillTable != null) return animalSkillTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/AnimalSkillConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/AnimalSkillConfig.protodata");
             animalSkillTable = new DropTable();
             animalSkillTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -731,7 +731,7 @@ namespace Game.Config
         public SkillCatalog2 Skill()
         {
             if (skillTable != null) return skillTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/SkillConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/SkillConfig.protodata");
             skillTable = new SkillCatalog2();
             skillTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -742,7 +742,7 @@ namespace Game.Config
         public DataTable<UnitConfig> PassiveSkill()
         {
             if (passiveSkillTable != null) return passiveSkillTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/PassiveSkillConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/PassiveSkillConfig.protodata");
             passiveSkillTable = new DataTable<UnitConfig>();
             passiveSkillTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -753,7 +753,7 @@ namespace Game.Config
         public RewardTable SkillPlate()
         {
             if (skillPlateTable != null) return skillPlateTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/SkillPlateConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/SkillPlateConfig.protodata");
             skillPlateTable = new RewardTable();
             skillPlateTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -764,7 +764,7 @@ namespace Game.Config
         public DescriptionTable Player()
         {
             if (playerTable != null) return playerTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/PlayerConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/PlayerConfig.protodata");
             playerTable = new DescriptionTable();
             playerTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -775,7 +775,7 @@ namespace Game.Config
         public TextLocalizer MultiLanguage()
         {
             if (multiLanguageTable != null) return multiLanguageTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/MultiLanguageConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/MultiLanguageConfig.protodata");
             multiLanguageTable = new TextLocalizer();
             multiLanguageTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -786,7 +786,7 @@ namespace Game.Config
         public TownInstanceTable InstanceScene()
         {
             if (instanceSceneTable != null) return instanceSceneTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/InstanceSceneConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/InstanceSceneConfig.protodata");
             instanceSceneTable = new TownInstanceTable();
             instanceSceneTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -797,7 +797,7 @@ namespace Game.Config
         public LocalizedLookupTable Item()
         {
             if (itemTable != null) return itemTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ItemConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ItemConfig.protodata");
             itemTable = new LocalizedLookupTable();
             itemTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -808,7 +808,7 @@ namespace Game.Config
         public PrefixedNameTable Partner()
         {
             if (partnerTable != null) return partnerTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/PartnerConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/PartnerConfig.protodata");
             partnerTable = new PrefixedNameTable();
             partnerTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -819,7 +819,7 @@ namespace Game.Config
         public ValueTable Profession()
         {
             if (professionTable != null) return professionTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ProfessionConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ProfessionConfig.protodata");
             professionTable = new ValueTable();
             professionTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -830,7 +830,7 @@ namespace Game.Config
         public DataTable<LevelData> Exp()
         {
             if (expTable != null) return expTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ExpConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ExpConfig.protodata");
             expTable = new DataTable<LevelData>();
             expTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -841,7 +841,7 @@ namespace Game.Config
         public QuestTable Lesson()
         {
             if (lessonTable != null) return lessonTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/LessonConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/LessonConfig.protodata");
             lessonTable = new QuestTable();
             lessonTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -852,7 +852,7 @@ namespace Game.Config
         public MultiTextTable GrowingLine()
         {
             if (growingLineTable != null) return growingLineTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/GrowingLineConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/GrowingLineConfig.protodata");
             growingLineTable = new MultiTextTable();
             growingLineTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -863,7 +863,7 @@ namespace Game.Config
         public BattleStore GrowingBoss()
         {
             if (growingBossTable != null) return growingBossTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/GrowingBossConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/GrowingBossConfig.protodata");
             growingBossTable = new BattleStore();
             growingBossTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -874,7 +874,7 @@ namespace Game.Config
         public LocalizedDescTable FailTip()
         {
             if (failTipTable != null) return failTipTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/FailTipConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/FailTipConfig.protodata");
             failTipTable = new LocalizedDescTable();
             failTipTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -885,7 +885,7 @@ namespace Game.Config
         public DescriptionOnlyTable FunctionUnlock()
         {
             if (functionUnlockTable != null) return functionUnlockTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/FunctionUnlockConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/FunctionUnlockConfig.protodata");
             functionUnlockTable = new DescriptionOnlyTable();
             functionUnlockTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -896,7 +896,7 @@ namespace Game.Config
         public FilteredTable Talisman()
         {
             if (talismanTable != null) return talismanTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/TalismanConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/TalismanConfig.protodata");
             talismanTable = new FilteredTable();
             talismanTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -907,7 +907,7 @@ namespace Game.Config
         public SortedTable TalismanLocation()
         {
             if (talismanLocationTable != null) return talismanLocationTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/TalismanLocationConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/TalismanLocationConfig.protodata");
             talismanLocationTable = new SortedTable();
             talismanLocationTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -918,7 +918,7 @@ namespace Game.Config
         public DataTable<LevelInfo> TalismanNumber()
         {
             if (talismanNumberTable != null) return talismanNumberTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/TalismanNumberConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/TalismanNumberConfig.protodata");
             talismanNumberTable = new DataTable<LevelInfo>();
             talismanNumberTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -929,7 +929,7 @@ namespace Game.Config
         public MapTable Talent()
         {
             if (talentTable != null) return talentTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/TalentConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/TalentConfig.protodata");
             talentTable = new MapTable();
             talentTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -940,7 +940,7 @@ namespace Game.Config
         public ExperienceTable EffectTalent()
         {
             if (effectTalentTable != null) return effectTalentTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/EffectTalentConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/EffectTalentConfig.protodata");
             effectTalentTable = new ExperienceTable();
             effectTalentTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -951,7 +951,7 @@ namespace Game.Config
         public App.Tables.Levels.LevelTable PassiveTalent()
         {
             if (passiveTalentTable != null) return passiveTalentTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/PassiveTalentConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/PassiveTalentConfig.protodata");
             passiveTalentTable = new App.Tables.Levels.LevelTable();
             passiveTalentTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -962,7 +962,7 @@ namespace Game.Config
         public DataTable<ProgressRecord> Level()
         {
             if (levelTable != null) return levelTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/LevelConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/LevelConfig.protodata");
             levelTable = new DataTable<ProgressRecord>();
             levelTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -975,7 +975,7 @@ namespace Game.Config
         public DataTable<CurrencyLevel> Culture()
         {
             if (cultureTable != null) return cultureTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/CultureConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/CultureConfig.protodata");
             cultureTable = new DataTable<CurrencyLevel>();
             cultureTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -986,7 +986,7 @@ namespace Game.Config
         public FullTextTable HeroInstance()
         {
             if (heroInstanceTable != null) return heroInstanceTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/HeroInstanceConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/HeroInstanceConfig.protodata");
             heroInstanceTable = new FullTextTable();
             heroInstanceTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -998,7 +998,7 @@ namespace Game.Config
         public DataTable<StatsRecord> Army()
         {
             if (armyTable != null) return armyTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ArmyConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ArmyConfig.protodata");
             armyTable = new DataTable<StatsRecord>();
             armyTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1009,7 +1009,7 @@ namespace Game.Config
         public ActivityStore ArmyActivity()
         {
             if (armyActivityTable != null) return armyActivityTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ArmyActivityConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ArmyActivityConfig.protodata");
             armyActivityTable = new ActivityStore();
             armyActivityTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1020,7 +1020,7 @@ namespace Game.Config
         public DataTable<LevelRecord> ArmyLv()
         {
             if (armyLvTable != null) return armyLvTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ArmyLvConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ArmyLvConfig.protodata");
             armyLvTable = new DataTable<LevelRecord>();
             armyLvTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1031,7 +1031,7 @@ namespace Game.Config
         public DataTable<ShopRecord> ArmyMoney()
         {
             if (armyMoneyTable != null) return armyMoneyTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ArmyMoneyConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ArmyMoneyConfig.protodata");
             armyMoneyTable = new DataTable<ShopRecord>();
             armyMoneyTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1042,7 +1042,7 @@ namespace Game.Config
         public EntryTypeStore ArmyShop()
         {
             if (armyShopTable != null) return armyShopTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ArmyShopConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ArmyShopConfig.protodata");
             armyShopTable = new EntryTypeStore();
             armyShopTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1053,7 +1053,7 @@ namespace Game.Config
         public NamedItemStore ArmyTech()
         {
             if (armyTechTable != null) return armyTechTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ArmyTechConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ArmyTechConfig.protodata");
             armyTechTable = new NamedItemStore();
             armyTechTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1064,7 +1064,7 @@ namespace Game.Config
         public DataTable<ItemSlot2> ArmyTechWeal()
         {
             if (armyTechWealTable != null) return armyTechWealTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ArmyTechWealConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ArmyTechWealConfig.protodata");
             armyTechWealTable = new DataTable<ItemSlot2>();
             armyTechWealTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1075,7 +1075,7 @@ namespace Game.Config
         public ChargeTable Charge()
         {
             if (chargeTable != null) return chargeTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ChargeConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ChargeConfig.protodata");
             chargeTable = new ChargeTable();
             chargeTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1088,7 +1088,7 @@ namespace Game.Config
             if (vipTable != null) return vipTable;
             // This path uses upper-case "VIP" while the method and field use "Vip". Resource
             // lookup goes by the exact string, so keep the spelling of the file.
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/VIPConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/VIPConfig.protodata");
             vipTable = new LevelRangeTable();
             vipTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1101,7 +1101,7 @@ namespace Game.Config
             if (vipInfoTable != null) return vipInfoTable;
             // Here "Info" follows "Config" in the file name, unlike the usual "<Name>Config"
             // order. The string must match the bundled file.
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/VIPConfigInfo.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/VIPConfigInfo.protodata");
             vipInfoTable = new LevelGroupTable();
             vipInfoTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1114,7 +1114,7 @@ namespace Game.Config
             if (activityVipTable != null) return activityVipTable;
             // The file name uses upper-case "VIP" while the method is named ActivityVip. Keep the
             // string as the bundled file is named.
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ActivityVIPConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ActivityVIPConfig.protodata");
             activityVipTable = new ItemGroupStore();
             activityVipTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1125,7 +1125,7 @@ namespace Game.Config
         public ItemListStore OnlineReward()
         {
             if (onlineRewardTable != null) return onlineRewardTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/OnlineRewardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/OnlineRewardConfig.protodata");
             onlineRewardTable = new ItemListStore();
             onlineRewardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1136,7 +1136,7 @@ namespace Game.Config
         public EntryListStore FirstOnlineReward()
         {
             if (firstOnlineRewardTable != null) return firstOnlineRewardTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/FirstOnlineRewardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/FirstOnlineRewardConfig.protodata");
             firstOnlineRewardTable = new EntryListStore();
             firstOnlineRewardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1147,7 +1147,7 @@ namespace Game.Config
         public LevelSelector Regist()
         {
             if (registTable != null) return registTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/RegistConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/RegistConfig.protodata");
             registTable = new LevelSelector();
             registTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1172,7 +1172,7 @@ namespace Game.Config
         public LocalizedInfoStore Rank()
         {
             if (rankTable != null) return rankTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/RankConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/RankConfig.protodata");
             rankTable = new LocalizedInfoStore();
             rankTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1183,7 +1183,7 @@ namespace Game.Config
         public DataTable<TimedEvent> Activity()
         {
             if (activityTable != null) return activityTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ActivityConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ActivityConfig.protodata");
             activityTable = new DataTable<TimedEvent>();
             activityTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1194,7 +1194,7 @@ namespace Game.Config
         public StatSetStore Arena()
         {
             if (arenaTable != null) return arenaTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ArenaConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ArenaConfig.protodata");
             arenaTable = new StatSetStore();
             arenaTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1208,7 +1208,7 @@ namespace Game.Config
             // The resource is spelled "ArenaJionReward" while the method and field say "Join".
             // Lookup uses this exact string, so renaming it alone would stop the table from
             // loading.
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ArenaJionRewardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ArenaJionRewardConfig.protodata");
             arenaJoinRewardTable = new RecordSetStore();
             arenaJoinRewardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1219,7 +1219,7 @@ namespace Game.Config
         public ItemSetStore ArenaRankReward()
         {
             if (arenaRankRewardTable != null) return arenaRankRewardTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ArenaRankRewardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ArenaRankRewardConfig.protodata");
             arenaRankRewardTable = new ItemSetStore();
             arenaRankRewardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1230,7 +1230,7 @@ namespace Game.Config
         public DataTable<AchievementInfo> MailReward()
         {
             if (mailRewardTable != null) return mailRewardTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/MailRewardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/MailRewardConfig.protodata");
             mailRewardTable = new DataTable<AchievementInfo>();
             mailRewardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1241,7 +1241,7 @@ namespace Game.Config
         public InstanceStore ArmyBattle()
         {
             if (armyBattleTable != null) return armyBattleTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ArmyBattleConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ArmyBattleConfig.protodata");
             armyBattleTable = new InstanceStore();
             armyBattleTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1252,7 +1252,7 @@ namespace Game.Config
         public DataTable<PriceTier> BagExtend()
         {
             if (bagExtendTable != null) return bagExtendTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/BagExtendConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/BagExtendConfig.protodata");
             bagExtendTable = new DataTable<PriceTier>();
             bagExtendTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1263,7 +1263,7 @@ namespace Game.Config
         public RankedItemStore TotalActivity()
         {
             if (totalActivityTable != null) return totalActivityTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/TotalActivityConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/TotalActivityConfig.protodata");
             totalActivityTable = new RankedItemStore();
             totalActivityTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1273,7 +1273,7 @@ namespace Game.Config
         public NumberedItemStore TalentReset()
         {
             if (talentResetTable != null) return talentResetTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/TalentResetConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/TalentResetConfig.protodata");
             talentResetTable = new NumberedItemStore();
             talentResetTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1284,7 +1284,7 @@ namespace Game.Config
         public DataTable<Reward2> RefineSoulCard()
         {
             if (refineSoulCardTable != null) return refineSoulCardTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/RefineSoulCardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/RefineSoulCardConfig.protodata");
             refineSoulCardTable = new DataTable<Reward2>();
             refineSoulCardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1295,7 +1295,7 @@ namespace Game.Config
         public DataTable<ScoreEntry> RegistEveryDay()
         {
             if (registEveryDayTable != null) return registEveryDayTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/RegistEveryDayConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/RegistEveryDayConfig.protodata");
             registEveryDayTable = new DataTable<ScoreEntry>();
             registEveryDayTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1305,7 +1305,7 @@ namespace Game.Config
         public DataTable<App.Prices.PriceRecord> Vitality()
         {
             if (vitalityTable != null) return vitalityTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/VitalityConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/VitalityConfig.protodata");
             vitalityTable = new DataTable<App.Prices.PriceRecord>();
             vitalityTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1315,7 +1315,7 @@ namespace Game.Config
         public DataTable<StageInfo> TenEvenCutReward()
         {
             if (tenEvenCutRewardTable != null) return tenEvenCutRewardTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/TenEvenCutRewardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/TenEvenCutRewardConfig.protodata");
             tenEvenCutRewardTable = new DataTable<StageInfo>();
             tenEvenCutRewardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1325,7 +1325,7 @@ namespace Game.Config
         public DataTable<ChapterNote> BattleFailure()
         {
             if (battleFailureTable != null) return battleFailureTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/BattleFailureConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/BattleFailureConfig.protodata");
             battleFailureTable = new DataTable<ChapterNote>();
             battleFailureTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1335,7 +1335,7 @@ namespace Game.Config
         public DataTable<ConditionalReward> BuyVitality()
         {
             if (buyVitalityTable != null) return buyVitalityTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/BuyVitalityConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/BuyVitalityConfig.protodata");
             buyVitalityTable = new DataTable<ConditionalReward>();
             buyVitalityTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1346,7 +1346,7 @@ namespace Game.Config
         public DataTable<PlayerRecord> Buction()
         {
             if (buctionTable != null) return buctionTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/BuctionConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/BuctionConfig.protodata");
             buctionTable = new DataTable<PlayerRecord>();
             buctionTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1356,7 +1356,7 @@ namespace Game.Config
         public DataTable<ItemRecord> BuctionItem()
         {
             if (buctionItemTable != null) return buctionItemTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/BuctionItemConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/BuctionItemConfig.protodata");
             buctionItemTable = new DataTable<ItemRecord>();
             buctionItemTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1368,7 +1368,7 @@ namespace Game.Config
         public DataTable<App.Items4.ItemInfo> Explore()
         {
             if (exploreTable != null) return exploreTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ExploreConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ExploreConfig.protodata");
             exploreTable = new DataTable<App.Items4.ItemInfo>();
             exploreTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1378,7 +1378,7 @@ namespace Game.Config
         public DataTable<App.Items5.ItemInfo> MisteriosoExploreQuestion()
         {
             if (misteriosoExploreQuestionTable != null) return misteriosoExploreQuestionTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/MisteriosoExploreQuestionConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/MisteriosoExploreQuestionConfig.protodata");
             misteriosoExploreQuestionTable = new DataTable<App.Items5.ItemInfo>();
             misteriosoExploreQuestionTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1391,7 +1391,7 @@ namespace Game.Config
             if (vipRewardTable != null) return vipRewardTable;
             // The path uses "VIP" while the method uses "Vip". The string must match the bundled
             // file.
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/VIPRewardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/VIPRewardConfig.protodata");
             vipRewardTable = new SlotStore();
             vipRewardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1403,7 +1403,7 @@ namespace Game.Config
             if (vipOnlineRewardTable != null) return vipOnlineRewardTable;
             // The path uses "VIP" while the method uses "Vip". The string must match the bundled
             // file.
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/VIPOnlineRewardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/VIPOnlineRewardConfig.protodata");
             vipOnlineRewardTable = new LadderStore();
             vipOnlineRewardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1414,7 +1414,7 @@ namespace Game.Config
         public DataTable<CardInfo> Tavern()
         {
             if (tavernTable != null) return tavernTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/TavernConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/TavernConfig.protodata");
             tavernTable = new DataTable<CardInfo>();
             tavernTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1424,7 +1424,7 @@ namespace Game.Config
         public ScoredItemStore IslandReward()
         {
             if (islandRewardTable != null) return islandRewardTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/IslandRewardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/IslandRewardConfig.protodata");
             islandRewardTable = new ScoredItemStore();
             islandRewardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1434,7 +1434,7 @@ namespace Game.Config
         public ScoredSkillStore IslandReward2()
         {
             if (islandReward2Table != null) return islandReward2Table;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/IslandReward2Config.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/IslandReward2Config.protodata");
             islandReward2Table = new ScoredSkillStore();
             islandReward2Table.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1444,7 +1444,7 @@ namespace Game.Config
         public ScoredTraitStore IslandReward3()
         {
             if (islandReward3Table != null) return islandReward3Table;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/IslandReward3Config.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/IslandReward3Config.protodata");
             islandReward3Table = new ScoredTraitStore();
             islandReward3Table.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1455,7 +1455,7 @@ namespace Game.Config
         public DataTable<ConditionEntry> ShuffleCard()
         {
             if (shuffleCardTable != null) return shuffleCardTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ShuffleCardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ShuffleCardConfig.protodata");
             shuffleCardTable = new DataTable<ConditionEntry>();
             shuffleCardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1466,7 +1466,7 @@ namespace Game.Config
         public ExtendedItemStore SevenLoginReward()
         {
             if (sevenLoginRewardTable != null) return sevenLoginRewardTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/SevenLoginRewardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/SevenLoginRewardConfig.protodata");
             sevenLoginRewardTable = new ExtendedItemStore();
             sevenLoginRewardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1476,7 +1476,7 @@ namespace Game.Config
         public DataTable<PurchaseData> PartnerBagExtend()
         {
             if (partnerBagExtendTable != null) return partnerBagExtendTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/PartnerBagExtendConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/PartnerBagExtendConfig.protodata");
             partnerBagExtendTable = new DataTable<PurchaseData>();
             partnerBagExtendTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1486,7 +1486,7 @@ namespace Game.Config
         public DataTable<IdAmountRecord> ServantExtend()
         {
             if (servantExtendTable != null) return servantExtendTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ServantExtendConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ServantExtendConfig.protodata");
             servantExtendTable = new DataTable<IdAmountRecord>();
             servantExtendTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1499,7 +1499,7 @@ namespace Game.Config
         public ReplacementStore SensitiveWord()
         {
             if (sensitiveWordTable != null) return sensitiveWordTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/SensitiveWordConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/SensitiveWordConfig.protodata");
             sensitiveWordTable = new ReplacementStore();
             sensitiveWordTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1509,7 +1509,7 @@ namespace Game.Config
         public DataTable<App.Data.Price.PriceRecord> MountsReset()
         {
             if (mountsResetTable != null) return mountsResetTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/MountsResetConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/MountsResetConfig.protodata");
             mountsResetTable = new DataTable<App.Data.Price.PriceRecord>();
             mountsResetTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1519,7 +1519,7 @@ namespace Game.Config
         public DataTable<RechargeInfo> TavernRmb()
         {
             if (tavernRmbTable != null) return tavernRmbTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/TavernRmbConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/TavernRmbConfig.protodata");
             tavernRmbTable = new DataTable<RechargeInfo>();
             tavernRmbTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1532,7 +1532,7 @@ namespace Game.Config
         public ItemIndex SpecDraw()
         {
             if (specDrawTable != null) return specDrawTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/SpecDrawConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/SpecDrawConfig.protodata");
             specDrawTable = new ItemIndex();
             specDrawTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1542,7 +1542,7 @@ namespace Game.Config
         public ItemIdStore ArenaShop()
         {
             if (arenaShopTable != null) return arenaShopTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/ArenaShopConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/ArenaShopConfig.protodata");
             arenaShopTable = new ItemIdStore();
             arenaShopTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1552,7 +1552,7 @@ namespace Game.Config
         public DataTable<PaymentRecord> DrawRmb()
         {
             if (drawRmbTable != null) return drawRmbTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/DrawRmbConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/DrawRmbConfig.protodata");
             drawRmbTable = new DataTable<PaymentRecord>();
             drawRmbTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1565,7 +1565,7 @@ namespace Game.Config
         public ScheduleList Operate()
         {
             if (operateTable != null) return operateTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/OperateConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/OperateConfig.protodata");
             operateTable = new ScheduleList();
             operateTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1575,7 +1575,7 @@ namespace Game.Config
         public NumberedItemIndex OperateReward()
         {
             if (operateRewardTable != null) return operateRewardTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/OperateRewardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/OperateRewardConfig.protodata");
             operateRewardTable = new NumberedItemIndex();
             operateRewardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1585,7 +1585,7 @@ namespace Game.Config
         public DataTable<LevelEntry> MountsSkillPoint()
         {
             if (mountsSkillPointTable != null) return mountsSkillPointTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/MountsSkillPointConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/MountsSkillPointConfig.protodata");
             mountsSkillPointTable = new DataTable<LevelEntry>();
             mountsSkillPointTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1597,7 +1597,7 @@ namespace Game.Config
         {
             // Same lazy-load pattern; the result is cached for the life of this manager.
             if (achievementTable != null) return achievementTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/AchievementConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/AchievementConfig.protodata");
             achievementTable = new DataTable<global::App.Net.Unlocks.FunctionUnlockInfo>();
             achievementTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1610,7 +1610,7 @@ namespace Game.Config
         public RecordIndex AchievementReward()
         {
             if (achievementRewardTable != null) return achievementRewardTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/AchievementRewardConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/AchievementRewardConfig.protodata");
             achievementRewardTable = new RecordIndex();
             achievementRewardTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1624,7 +1624,7 @@ namespace Game.Config
         public CharacterCatalog StartPlayer()
         {
             if (startPlayerTable != null) return startPlayerTable;
-            UnityEngine.TextAsset asset = ResourceManager.GetInstance().abvr<UnityEngine.TextAsset>("ClientProto/StartPlayerConfig.protodata");
+            UnityEngine.TextAsset asset = ResourceManager.GetInstance().LoadObject<UnityEngine.TextAsset>("ClientProto/StartPlayerConfig.protodata");
             startPlayerTable = new CharacterCatalog();
             startPlayerTable.LoadFromBytes(asset.bytes);
             DestroyAsset(asset);
@@ -1643,9 +1643,7 @@ namespace Game.Config
         // The accessors above under the short names their callers use, in declaration order
         // (FirstDeposit is vhj; one name between Town and Monster belongs to no accessor here).
         public MaxIdStore vhl() { return SecretShopRmb(); }
-        public App.LevelTables.LevelTable vid() { return ImmortalLv(); }
         public AvailableItemStore vie() { return PayRemind(); }
-        public FormationTable vip() { return ImmortalProtect(); }
         public DataTable<RechargeInfo> vlt() { return TavernRmb(); }
 
         // The accessors above under the readable names their callers use.

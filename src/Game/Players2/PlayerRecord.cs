@@ -476,9 +476,6 @@ namespace Game.Items3
 
         private int _stat12;
         public int GetStat12() { return _stat12; }
-        // Stat12 is the quality (callers name its getter aggr, its obfuscated name, or
-        // GetQuality); Stat5 is the stack limit (GetStackLimit).
-        public int aggr() { return _stat12; }
         public int GetQuality() { return _stat12; }
         public int GetStackLimit() { return _stat5; }
         public void SetStat12(int value) { _stat12 = value; _serializedSize = 0; }

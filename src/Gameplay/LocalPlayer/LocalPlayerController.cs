@@ -103,7 +103,7 @@ namespace Gameplay.LocalPlayer
         private void OnBattleWait(ArmyEvents.ArmyEvent evt)
         {
             App.Effects.EffectSpawnInfo spawnInfo = new App.Effects.EffectSpawnInfo();
-            spawnInfo.Prefab = App.Assets.ResourceManager.GetInstance().abvr<UnityEngine.GameObject>("Comm/Fighting");
+            spawnInfo.Prefab = App.Assets.ResourceManager.GetInstance().LoadObject<UnityEngine.GameObject>("Comm/Fighting");
             spawnInfo.followParent = true;
             spawnInfo.parent = App.GameGlobals.GetMainPlayer().FindSocket("FX_Top").transform;
             spawnInfo.lifetime = 0f;
@@ -232,7 +232,7 @@ namespace Gameplay.LocalPlayer
                 // marker is reused and moved, and its timer is reset to 1 each time.
                 if (!moveRecord.forceQuit)
                 {
-                    UnityEngine.GameObject clickPrefab = App.Assets.ResourceManager.GetInstance().abvr<UnityEngine.GameObject>("Comm/CommEffect/Comm_Click");
+                    UnityEngine.GameObject clickPrefab = App.Assets.ResourceManager.GetInstance().LoadObject<UnityEngine.GameObject>("Comm/CommEffect/Comm_Click");
                     // The effect is raised 0.6 units above the hit point so that it is not buried
                     // in the ground.
                     UnityEngine.GameObject clickEffect = UnityEngine.Object.Instantiate(clickPrefab, hit.point + (UnityEngine.Vector3.up * 0.6f), clickPrefab.transform.rotation) as UnityEngine.GameObject;
@@ -242,7 +242,7 @@ namespace Gameplay.LocalPlayer
                 {
                     if (clickLoop == null)
                     {
-                        UnityEngine.GameObject loopObject = App.Assets.ResourceManager.GetInstance().abvr<UnityEngine.GameObject>("Comm/CommEffect/Comm_ClickLoop");
+                        UnityEngine.GameObject loopObject = App.Assets.ResourceManager.GetInstance().LoadObject<UnityEngine.GameObject>("Comm/CommEffect/Comm_ClickLoop");
                         loopObject = UnityEngine.Object.Instantiate(loopObject) as UnityEngine.GameObject;
                         clickLoop = loopObject.AddComponent<x.Game.MonoBehavior.ClickLoopController>();
                     }
@@ -254,7 +254,7 @@ namespace Gameplay.LocalPlayer
                 if (App.GameGlobals.GetInstance().GetSingleMode().PendingEffect != null)
                 {
                     UnityEngine.Object.Destroy(App.GameGlobals.GetInstance().GetSingleMode().PendingEffect);
-                    UnityEngine.GameObject endPrefab = App.Assets.ResourceManager.GetInstance().abvr<UnityEngine.GameObject>("Comm/CommEffect/LocalGame_Click_End");
+                    UnityEngine.GameObject endPrefab = App.Assets.ResourceManager.GetInstance().LoadObject<UnityEngine.GameObject>("Comm/CommEffect/LocalGame_Click_End");
                     UnityEngine.Vector3 slotPosition;
                     UnityEngine.Quaternion slotRotation;
                     App.GameGlobals.GetInstance().GetGameFlow().GetMainSpawner().GetSlotTransform3D(18, out slotPosition, out slotRotation);
@@ -287,7 +287,7 @@ namespace Gameplay.LocalPlayer
             }
 
             UnityEngine.Object.Destroy(App.GameGlobals.GetInstance().GetSingleMode().ClickEffect);
-            UnityEngine.GameObject prefab = App.Assets.ResourceManager.GetInstance().abvr<UnityEngine.GameObject>("Comm/CommEffect/LocalGame_ClickLoop_End");
+            UnityEngine.GameObject prefab = App.Assets.ResourceManager.GetInstance().LoadObject<UnityEngine.GameObject>("Comm/CommEffect/LocalGame_ClickLoop_End");
             UnityEngine.Vector3 pos;
             UnityEngine.Quaternion rot;
             App.GameGlobals.GetInstance().GetGameFlow().GetMainSpawner().GetSlotTransform3D(x.Game.kAssistantSlotFunc.Opening_CutsceneClick, out pos, out rot);
@@ -383,7 +383,7 @@ namespace Gameplay.LocalPlayer
                 // lesson mask is showing, and the count check returns 0.
                 if (pendingNpcId != 0)
                 {
-                    if (App.GameGlobals.GetInstance().GetGuiManager().acvh<NpcTalk.NpcTalkPanel>() == null)
+                    if (App.GameGlobals.GetInstance().GetGuiManager().GetPopup<NpcTalk.NpcTalkPanel>() == null)
                     {
                         if (UnityEngine.GameObject.Find("/UIRoot/LessonMask") == null)
                         {
@@ -500,7 +500,7 @@ namespace Gameplay.LocalPlayer
         {
             bool leaveDungeon = false;
             Logging.DebugLog.LogInfo("findscene: " + sceneId);
-            App.GameGlobals.GetInstance().GetUiManager().vok("dungeon:ShowArrow", showArrow);
+            App.GameGlobals.GetInstance().GetUiManager().SetValue("dungeon:ShowArrow", showArrow);
             SceneManagement.SceneManager sceneState = App.GameGlobals.GetInstance().GetGameFlow();
             App.Localization.TextLocalizer localizer = App.GameGlobals.GetInstance().GetDataManager().MultiLanguage();
             bool inWorldRange = false;

@@ -874,7 +874,7 @@ namespace Immortal.Ui
 				"/",
 				num5
 			}));
-			ItemRef<RewardRecords.RewardRecord> item2 = GameGlobals.GetInstance().GetDataManager().vid().GetItem(this.CurrentCharacter.CharacterInfo.Position);
+			ItemRef<RewardRecords.RewardRecord> item2 = GameGlobals.GetInstance().GetDataManager().ImmortalLv().GetItem(this.CurrentCharacter.CharacterInfo.Position);
 			this.SetValue(ImmortalPanel.ProLvUpNeedMoney, (item2.Value.GetAmount() * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().DurationSeconds()).ToString());
 			this.SetValue(ImmortalPanel.IsLightLimit, false);
 			this.RefreshCharacterDetails();
@@ -908,14 +908,14 @@ namespace Immortal.Ui
 			{
 				num = 1;
 			}
-			ItemRef<RewardRecords.RewardRecord> item = GameGlobals.GetInstance().GetDataManager().vid().GetItem(num);
+			ItemRef<RewardRecords.RewardRecord> item = GameGlobals.GetInstance().GetDataManager().ImmortalLv().GetItem(num);
 			int num2 = (int)(item.Value.GetAmount() * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().DurationSeconds());
 			if (GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.POTENTIAL) < num2)
 			{
 				text = ColorPalette.RedColor;
 			}
 			this.SetValue(ImmortalPanel.ProLvUpNeedMoney, string.Concat(text, num2));
-			ItemRef<RewardRecords.RewardRecord> item2 = GameGlobals.GetInstance().GetDataManager().vid().GetItem(this.CurrentCharacter.CharacterInfo.MemberId);
+			ItemRef<RewardRecords.RewardRecord> item2 = GameGlobals.GetInstance().GetDataManager().ImmortalLv().GetItem(this.CurrentCharacter.CharacterInfo.MemberId);
 			int num4 = (int)(item2.Value.rmb * this.CurrentCharacter.CharacterInfo.Formation.GetSubEffect().DurationSeconds());
 			int num5 = GameGlobals.GetInstance().GetLocalPlayerState().GetWalletBalance(x.Game.WalletType.RMB);
 			// This is the same item id shown in GodToken. Each token held takes 2 off the currency
@@ -965,7 +965,7 @@ namespace Immortal.Ui
 			}
 			// At or above the table's top level, the hint switches to the level-cap text and all
 			// three markers are hidden.
-			if (num9 < GameGlobals.GetInstance().GetDataManager().vid().GetMaxLevel())
+			if (num9 < GameGlobals.GetInstance().GetDataManager().ImmortalLv().GetMaxLevel())
 			{
 				this.SetValue(ImmortalPanel.TiShiBiaoTi, local.Localize("xunxian-lvuprequire"));
 			}

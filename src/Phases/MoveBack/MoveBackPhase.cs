@@ -37,7 +37,7 @@ namespace Phases.MoveBack {
             }
             CastRequest request = source.GetBattleData ();
             Quaternion targetRot;
-            Vector3 targetPos = request.Battle.aadk.GetCellPosition (request.Unit.Side, request.Unit.Position, out targetRot);
+            Vector3 targetPos = request.Battle.BattleField.GetCellPosition (request.Unit.Side, request.Unit.Position, out targetRot);
             bool moveOk = false;
             SkillPhaseData_MoveBack_Run pdata = CurPhase.m_MoveBack_Run;
             Skill.GetContext ().Owner.SetSpeedScale (pdata.m_speedScale);

@@ -12,7 +12,7 @@ namespace Tutorial.Crafting
     [Name("Lesson_HECHENG")]
     class CraftingLesson : LessonBase
     {
-        GameObject hd;
+        GameObject guide;
 
         public override GameDefinitions.GameConstants2.LessonType GetLessonType()
         {
@@ -79,8 +79,8 @@ namespace Tutorial.Crafting
                 elem1 = GameGlobals.GetInstance().GetGuiManager().GetPopup<ArmorCompoundPanel>();
                 if (elem1 != null)
                 {
-                    hd = CreateGuide(0, 0, 0, 0);
-                    SpawnedObjects.Add(hd);
+                    guide = CreateGuide(0, 0, 0, 0);
+                    SpawnedObjects.Add(guide);
                     break;
                 }
                 // Closing the HUD dock abandons the step without saving, so it is shown again
@@ -157,7 +157,7 @@ namespace Tutorial.Crafting
             var pos = GameHelpers.GetUiScaledPosition(touKui.GameObject);
             var p = LessonBase.ToScreenPosition(pos);
             // Removes the full-screen blocker spawned in step 0 before highlighting the helmet.
-            Object.Destroy(hd);
+            Object.Destroy(guide);
             var touKui1 = CreateGuide((int)p.x, (int)p.y, touKui.ActualWidth, touKui.ActualHeight);
             var elem1 = elem as ArmorCompoundPanel;
             var clickUpgrade = false;

@@ -12,7 +12,7 @@ namespace Tutorial.Recommend
     [Name("Lesson_TUIJIANHAOYOU")]
     class RecommendLesson : LessonBase
     {
-        GameObject hd;
+        GameObject guide;
 
         public override GameDefinitions.GameConstants2.LessonType GetLessonType()
         {
@@ -91,8 +91,8 @@ namespace Tutorial.Recommend
                 {
                     // A full-screen guide with zero rect is kept until the next step; adding it to
                     // SpawnedObjects lets the base class clean it up if the lesson ends early.
-                    hd = CreateGuide(0, 0, 0, 0);
-                    SpawnedObjects.Add(hd);
+                    guide = CreateGuide(0, 0, 0, 0);
+                    SpawnedObjects.Add(guide);
                     break;
                 }
                 // If the player closes the HUD dock instead of opening the social panel, drop the
@@ -168,7 +168,7 @@ namespace Tutorial.Recommend
             var p = LessonBase.ToScreenPosition(pos);
             // Replaces the blocking full-screen guide from the previous step with one cut out
             // around the tab.
-            Object.Destroy(hd);
+            Object.Destroy(guide);
             var tabRecommend1 = CreateGuide((int)p.x, (int)p.y, tabRecommend.ActualWidth, tabRecommend.ActualHeight);
             var paoPao1 = GameGlobals.GetInstance().GetCurrentUserData().Translate("xinshouzhiyin-tuijianhaoyou2", false);
             var tuijianhaoyou2 = CreateTargetArrow(ColorPalette.WhiteColor + paoPao1, (int)pos.x + 10, (int)pos.y - 10 - 15);

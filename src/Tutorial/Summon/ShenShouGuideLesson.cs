@@ -29,7 +29,7 @@ namespace Tutorial.Summon
         /// Full-screen mask created when the animal dialog opens, kept until step two highlights
         /// BtnFaithUp.
         /// </summary>
-        private GameObject sp;
+        private GameObject guide;
 
         public override GameConstants2.LessonType GetLessonType()
         {
@@ -121,8 +121,8 @@ namespace Tutorial.Summon
 
                 if (null != DocMobDetial)
                 {
-                    sp = CreateGuide(0, 0, 0, 0);
-                    SpawnedObjects.Add(sp);
+                    guide = CreateGuide(0, 0, 0, 0);
+                    SpawnedObjects.Add(guide);
                     break;
                 }
 
@@ -181,7 +181,7 @@ namespace Tutorial.Summon
 
             // Takes down the step-one mask only after the button position has been read, so input
             // stays blocked until the highlight is shown.
-            Destroy(sp);
+            Destroy(guide);
             GameObject nullpan = CreateGuide((int)buttonscreenpos.x, (int)buttonscreenpos.y, lsbutton.ActualWidth, lsbutton.ActualHeight);
 
             bool clickFaithUp = false;

@@ -26,7 +26,7 @@ namespace App.Army.List
         {
             // The id is stored under "ArmyId:info" before the window opens, so the window can read
             // it.
-            GameGlobals.GetInstance().GetUiManager().vok("ArmyId:info", (DataContext as ArmyListViewModel).GetSelectedId());
+            GameGlobals.GetInstance().GetUiManager().SetValue("ArmyId:info", (DataContext as ArmyListViewModel).GetSelectedId());
             GameGlobals.GetInstance().GetGuiManager().OpenTabOtherArmy();
         }
 

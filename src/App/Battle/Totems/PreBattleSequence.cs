@@ -89,7 +89,7 @@ namespace App.Battle.Totems {
                 }
                 this.CreateTotems();
                 // Set before StartTask so the flag is in place when the controller's task begins.
-                this.controller.BattleContext.aadx = true;
+                this.controller.BattleContext.IsWin = true;
                 TaskManager.Instance().StartTask(this.controller, 0u);
                 while (!this.controller.IsRoutineFinished) {
                     yield return null;
@@ -100,24 +100,24 @@ namespace App.Battle.Totems {
         private void CreateTotems() {
             foreach (BattleUnitConfig skillAction in this.controller.BattleContext.Units) {
                 if (skillAction.Role == Actor2.Role.ANIMAL) {
-                    GameObject totemPrefab = ResourceManager.GetInstance().abvr<GameObject>("Battle/MythicalCreatures/Totem_" + skillAction.TemplateId);
-                    GameObject clone = (GameObject)UnityEngine.Object.Instantiate(totemPrefab, this.controller.BattleContext.aadk.transform.position, this.controller.BattleContext.aadk.transform.rotation);
+                    GameObject totemPrefab = ResourceManager.GetInstance().LoadObject<GameObject>("Battle/MythicalCreatures/Totem_" + skillAction.TemplateId);
+                    GameObject clone = (GameObject)UnityEngine.Object.Instantiate(totemPrefab, this.controller.BattleContext.BattleField.transform.position, this.controller.BattleContext.BattleField.transform.rotation);
                     TotemData tmpTotem = clone.GetComponent<TotemData>();
                     Quaternion rotation;
                     // The totem's clone is created at the battle field's own transform. The cell
                     // position and rotation returned here are handed only to CreateTotem.
-                    Vector3 position = this.controller.BattleContext.aadk.GetCellPosition(skillAction.Side, BattleField.Position.T1, out rotation);
+                    Vector3 position = this.controller.BattleContext.BattleField.GetCellPosition(skillAction.Side, BattleField.Position.T1, out rotation);
                     tmpTotem.m_maxEnergy = skillAction.MaxEnergy;
                     DebugLog.LogFormatted("Battle", "create totem[{0}], init energy: {1}", skillAction.Side, skillAction.Energy);
                     tmpTotem.SetTotemEnergy(skillAction.Energy);
                     // The cell position is 1-based and the totem arrays are 0-based, so position 1
                     // goes to slot 0. A position of 0 would give an index of -1.
                     int index = (int)skillAction.Side - 1;
-                    this.controller.BattleContext.aadk.m_totemBasics[index] = tmpTotem.CreateTotem(position, rotation);
-                    this.controller.BattleContext.aadk.m_demoTotems[index] = clone;
-                    this.controller.BattleContext.aadk.m_totemDatas[index] = tmpTotem;
+                    this.controller.BattleContext.BattleField.m_totemBasics[index] = tmpTotem.CreateTotem(position, rotation);
+                    this.controller.BattleContext.BattleField.m_demoTotems[index] = clone;
+                    this.controller.BattleContext.BattleField.m_totemDatas[index] = tmpTotem;
                     // The beast's energy window follows its totem (UIAnimalBattle).
-                    GameGlobals.GetInstance().GetGuiManager().OpenAnimalBattle(this.controller.BattleContext.aadk.m_totemBasics[index], skillAction);
+                    GameGlobals.GetInstance().GetGuiManager().OpenAnimalBattle(this.controller.BattleContext.BattleField.m_totemBasics[index], skillAction);
                 }
             }
         }
@@ -243,7 +243,7 @@ namespace App.Battle.Totems {
         private BattleController CreateController(int offset) {
             BattleContext skillHandlerEntranceData = BattleManager.FromBattleRecord(this.config.Reports[this.stepIndex]);
             skillHandlerEntranceData.BattleType = this.config.BattleType;
-            skillHandlerEntranceData.aadk = this.battleField;
+            skillHandlerEntranceData.BattleField = this.battleField;
             skillHandlerEntranceData.CanSkip = this.config.AutoStart;
             // aaek is copied only for ArmyPVP battles. Other battle types keep whatever value
             // FromBattleRecord produced.
@@ -290,7 +290,7 @@ namespace App.Battle.Totems {
                 }
                 GameObject previewObject = GameObject.Find("/SkillPreviews/BattleField");
                 this.battleField = previewObject.GetComponent<BattleField>();
-                this.controller.BattleContext.aadk = this.battleField;
+                this.controller.BattleContext.BattleField = this.battleField;
             }
             AnimalRecord startMessage = new AnimalRecord {
                 Controller = this.controller
@@ -309,7 +309,7 @@ namespace App.Battle.Totems {
             while (!this.controller.IsReady) {
                 yield return null;
             }
-            this.cameraIntroTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(BattleController.RunCameraIntro(this.controller.BattleContext.aadk), 0u);
+            this.cameraIntroTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(BattleController.RunCameraIntro(this.controller.BattleContext.BattleField), 0u);
             SceneMaskEffectData_BattleFadeIn fadeInEffect = new SceneMaskEffectData_BattleFadeIn();
             maskHandle = GameGlobals.GetInstance().ScreenMask.StartTransition(fadeInEffect, 0.5f);
             while (!maskHandle.IsDone()) {

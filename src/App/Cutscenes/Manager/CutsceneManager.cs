@@ -58,7 +58,7 @@ namespace App.Cutscenes.Manager {
                 return;
             }
             UnityEngine.TextAsset asset = GameGlobals.GetInstance().GetResourceManager()
-               .abvr<UnityEngine.TextAsset>("Cutscene/config");
+               .LoadObject<UnityEngine.TextAsset>("Cutscene/config");
             YamlDocument document = YamlDocument.Parse(asset.text);
             foreach (KeyValuePair<string, YamlNode> pair in (document.GetRoot()
                as YamlMapping).GetEntries()) {
@@ -236,7 +236,7 @@ namespace App.Cutscenes.Manager {
             }
             DebugLog.LogInfo("run cutscene: " + name);
             UnityEngine.TextAsset textAsset = GameGlobals.GetInstance().GetResourceManager()
-               .abvr<UnityEngine.TextAsset>(string.Format("Cutscene/{0}.yaml", name));
+               .LoadObject<UnityEngine.TextAsset>(string.Format("Cutscene/{0}.yaml", name));
             // The asset is parsed before it is destroyed, so only the deserialized data outlives
             // this call.
             CutsceneData cutscene = CutsceneData.Deserialize(textAsset.text);

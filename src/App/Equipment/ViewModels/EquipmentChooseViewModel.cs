@@ -254,7 +254,7 @@ namespace App.Equipment.ViewModels
         public void ShowEquipmentDetails(EquipmentItemViewModel a)
         {
             SetValue(ShowIcon, a.EquipmentData.ItemData().icon);
-            SetValue(ShowIconQuality, a.EquipmentData.ItemData().aggr());
+            SetValue(ShowIconQuality, a.EquipmentData.ItemData().GetQuality());
             SetValue(ShowIconName, GameHelpers.GetItemDisplayName(a.EquipmentData.ItemData().id));
             SetValue(ShowIconDes, ColorPalette.DefaultColor + a.EquipmentData.ItemData().des);
             SetValue(IsShow, Visibility.Visible);
@@ -347,7 +347,7 @@ namespace App.Equipment.Items2
         {
             EquipmentData = ItemId;
             SetValue(EquipIconName, ItemId.ItemData().icon);
-            SetValue(Quality, ItemId.ItemData().aggr());
+            SetValue(Quality, ItemId.ItemData().GetQuality());
         }
 
         static EquipmentItemViewModel()

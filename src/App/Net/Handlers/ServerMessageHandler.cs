@@ -636,7 +636,7 @@ namespace App.Net.Handlers {
 		/// dimension, with the second value lowered by 100.
 		/// </summary>
 		private void PlayLevelUpEffect() {
-			UnityEngine.GameObject prefab = App.GameGlobals.GetInstance().GetResourceManager().abvr<UnityEngine.GameObject>("Comm/Levelup");
+			UnityEngine.GameObject prefab = App.GameGlobals.GetInstance().GetResourceManager().LoadObject<UnityEngine.GameObject>("Comm/Levelup");
 			App.Effects.EffectSpawnInfo effect = new App.Effects.EffectSpawnInfo();
 			effect.Prefab = prefab;
 			effect.followParent = true;
@@ -681,7 +681,7 @@ namespace App.Net.Handlers {
 						}
 					}
 					if (isNew) {
-						App.GameGlobals.GetInstance().GetUiManager().vok("partner:new", partner.partnerId);
+						App.GameGlobals.GetInstance().GetUiManager().SetValue("partner:new", partner.partnerId);
 						// When a partner is new, any open recruit window is released. The
 						// get-partners view opens only if the treasure page is not showing.
 						global::Ui.BaseWindow recruitWindow = App.GameGlobals.GetInstance().GetGuiManager().FindPopup(typeof (App.Partner.Recruit.PartnerRecruitWindow));
@@ -1027,12 +1027,12 @@ namespace App.Net.Handlers {
 		}
 		public void HandleChargeInfo(global::Messages.Counters2.Counters3 message) {
 			App.RoundOrderMessage args = new App.RoundOrderMessage();
-			args.psc = message;
+			args.RoundOrder = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ChooseImmortalInfo, args);
 		}
 		public void HandleTaskInfo(global::Messages.Folder.Folder2 message) {
 			App.GodListMessage args = new App.GodListMessage();
-			args.psb = message;
+			args.GodList = message;
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.ImmortalInfo, args);
 		}
 		public void HandleBoxInfo(global::Wire.Roster.RosterBatch message) {
@@ -1380,7 +1380,7 @@ namespace App.Net.Handlers {
 			BattleCore.BattleStartEvent battle = new BattleCore.BattleStartEvent();
 			battle.battleType = x.Game.BattleType.Rush;
 			battle.Report = message.GetPayload();
-			App.GameGlobals.GetInstance().GetUiManager().vok("RushBattleType", battle.battleType);
+			App.GameGlobals.GetInstance().GetUiManager().SetValue("RushBattleType", battle.battleType);
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleRushInfo(App.Inventory2.InventoryList message) {
@@ -1409,7 +1409,7 @@ namespace App.Net.Handlers {
 			// Amount 6 marks a rush battle. Any other amount is a normal battle.
 			if (message.GetAmount() == 6) {
 				entry.BattleType = x.Game.BattleType.Rush;
-				App.GameGlobals.GetInstance().GetUiManager().vok("RushBattleType", entry.BattleType);
+				App.GameGlobals.GetInstance().GetUiManager().SetValue("RushBattleType", entry.BattleType);
 			}
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattlePveStart, entry);
 		}
@@ -1691,7 +1691,7 @@ namespace App.Net.Handlers {
 					this.requestFriends = true;
 				}
 				App.GameGlobals.GetInstance().SocialAndWhisper.PlayerData = data;
-				App.GameGlobals.GetInstance().GetUiManager().vok("friends:info", data);
+				App.GameGlobals.GetInstance().GetUiManager().SetValue("friends:info", data);
 			}
 		}
 	}

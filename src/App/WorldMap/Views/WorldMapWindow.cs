@@ -98,7 +98,7 @@ namespace App.WorldMap.Views
         private void CloseSpeech()
         {
             // A null result means no WorldBossPanel is open, and nothing is released.
-            BaseWindow speech = GameGlobals.GetInstance().GetGuiManager().acvh<WorldBossPanel>();
+            BaseWindow speech = GameGlobals.GetInstance().GetGuiManager().GetPopup<WorldBossPanel>();
             if (speech != null)
             {
                 speech.Release();

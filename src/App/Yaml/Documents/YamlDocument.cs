@@ -14,14 +14,14 @@ namespace App.Yaml.Documents
 	/// </summary>
 	public class YamlDocument:AbstractModels.ModelBase
 	{
-		private App.Yaml.YamlNode dr;
+		private App.Yaml.YamlNode root;
 		public YamlDocument(App.Yaml.YamlNode dr) 
 		{
-			this.dr = dr;
+			this.root = dr;
 		}
 		
 		public App.Yaml.YamlNode GetRoot () {
-			return dr;
+			return root;
 		}
 		public static YamlDocument Parse(String str)
 		{

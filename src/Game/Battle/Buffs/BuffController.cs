@@ -244,6 +244,6 @@ class BuffController : ModelBase
     /// <summary>
     /// Loaded when the controller is created; shared start effects for buffs and debuffs.
     /// </summary>
-    private BuffData m_buffData = ResourceManager.GetInstance().abvr<BuffData>("Comm/CommEffect/Buff_General");
-    private BuffData m_debuffData = ResourceManager.GetInstance().abvr<BuffData>("Comm/CommEffect/Debuff_General");
+    private BuffData m_buffData = ResourceManager.GetInstance().LoadObject<BuffData>("Comm/CommEffect/Buff_General");
+    private BuffData m_debuffData = ResourceManager.GetInstance().LoadObject<BuffData>("Comm/CommEffect/Debuff_General");
 }

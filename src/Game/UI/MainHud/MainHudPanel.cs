@@ -479,7 +479,7 @@ namespace Game.UI.MainHud
 		/// </summary>
 		private void UpdateOperateTip(ArmyEvent notify)
         {
-            if (GameGlobals.GetInstance().GetLocalPlayerState().Wishes.jmp() == false)
+            if (GameGlobals.GetInstance().GetLocalPlayerState().Wishes.IsOpen() == false)
             {
                 if (limitedActivityEffect == null)
                 {
@@ -500,7 +500,7 @@ namespace Game.UI.MainHud
 				SetValue(HaveOperateTipProperty, App2.GuiCore.Visibility.Visible);
 				SetValue(OperateTipProperty, "new");
 			}
-			else if (GameGlobals.GetInstance().GetLocalPlayerState().Wishes.jmp() == false)
+			else if (GameGlobals.GetInstance().GetLocalPlayerState().Wishes.IsOpen() == false)
 			{
 				SetValue(HaveOperateTipProperty, App2.GuiCore.Visibility.Visible);
 				SetValue(OperateTipProperty, "hot");
@@ -831,7 +831,7 @@ namespace Game.UI.MainHud
 			if (玩家战力 != displayedCombat)
 			{
 				var sceneType = GameGlobals.GetInstance().GetGuiManager().GetPopupCount();
-                MainUiPanel 界面 = GameGlobals.GetInstance().GetGuiManager().acvh<MainUiPanel>();
+                MainUiPanel 界面 = GameGlobals.GetInstance().GetGuiManager().GetPopup<MainUiPanel>();
                 if (sceneType == 1 && 界面 != null)
 				{
 					// Stops any running count animation before starting a new one, so two tasks
@@ -1381,7 +1381,7 @@ namespace Game.UI.MainHud
 
 		private void UpdateArmyTip()
 		{
-			if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.ham().GetBonus() == 1)
+			if (GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetArmyInfo().GetBonus() == 1)
 			{
 				SetValue(ArmyHaveTipProperty, App2.GuiCore.Visibility.Visible);
 			}
@@ -1728,7 +1728,7 @@ namespace Game.UI.MainHud
 
 				// A stored welcome value makes OnWelcomeInfo set the boss icon. Without it, the
 				// quest text is written here.
-				object noti = GameGlobals.GetInstance().GetUiManager().vom("welcom:info");
+				object noti = GameGlobals.GetInstance().GetUiManager().GetValue("welcom:info");
 				if (noti != null)
 				{
 					EventBus.BroadcastEmpty(MessageKeys.WelcomeInfo);
@@ -1763,7 +1763,7 @@ namespace Game.UI.MainHud
 		private void OnWelcomeInfo(ArmyEvent notify)
 		{
 			string str = "";
-			object data = GameGlobals.GetInstance().GetUiManager().vom("welcom:info");
+			object data = GameGlobals.GetInstance().GetUiManager().GetValue("welcom:info");
 			if (data != null)
 			{
 				if ((int)data == 1)

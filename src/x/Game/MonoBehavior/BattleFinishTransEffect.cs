@@ -13,7 +13,7 @@ namespace x.Game.MonoBehavior
 
 		private void Awake()
 		{
-			this.m_battleTrans = ResourceManager.GetInstance().abvr<GameObject>("Comm/FinishBattleEffect");
+			this.m_battleTrans = ResourceManager.GetInstance().LoadObject<GameObject>("Comm/FinishBattleEffect");
 			this.m_battleTrans = (UnityEngine.Object.Instantiate(this.m_battleTrans) as GameObject);
 			this.m_battleTrans.transform.parent = base.transform;
 			this.m_battleTrans.transform.localPosition = Vector3.zero;

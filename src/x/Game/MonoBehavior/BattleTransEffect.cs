@@ -21,7 +21,7 @@ namespace x.Game.MonoBehavior
         private void Awake()
         {
             // battle trans
-            m_battleTrans = ResourceManager.GetInstance().abvr<GameObject>("Comm/CutScene01");
+            m_battleTrans = ResourceManager.GetInstance().LoadObject<GameObject>("Comm/CutScene01");
             // The loaded prefab is only a template; the instance is what gets parented and
             // animated.
             m_battleTrans = Instantiate(m_battleTrans) as GameObject;
@@ -37,7 +37,7 @@ namespace x.Game.MonoBehavior
             m_battleTrans.SetActive(false);
 
             // vs trans
-            m_vsObj = ResourceManager.GetInstance().abvr<GameObject>("Comm/CutBattle01");
+            m_vsObj = ResourceManager.GetInstance().LoadObject<GameObject>("Comm/CutBattle01");
             m_vsObj = Instantiate(m_vsObj) as GameObject;
 
             m_vsObj.transform.parent = transform;

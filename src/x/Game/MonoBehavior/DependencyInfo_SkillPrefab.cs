@@ -19,7 +19,7 @@ namespace x.Game.MonoBehavior
 		private GameObject LoadEffect(string name)
 		{
 			CacheHandle item;
-			GameObject result = ResourceManager.GetInstance().abvs<GameObject>("deps_effect/" + name, out item);
+			GameObject result = ResourceManager.GetInstance().LoadObjectOut<GameObject>("deps_effect/" + name, out item);
 			this.m_depends.Add(item);
 			return result;
 		}
@@ -27,7 +27,7 @@ namespace x.Game.MonoBehavior
 		private AudioClip LoadSe(string name)
 		{
 			CacheHandle item;
-			AudioClip result = ResourceManager.GetInstance().abvs<AudioClip>("SoundEffect/" + Path.GetFileNameWithoutExtension(name), out item);
+			AudioClip result = ResourceManager.GetInstance().LoadObjectOut<AudioClip>("SoundEffect/" + Path.GetFileNameWithoutExtension(name), out item);
 			this.m_depends.Add(item);
 			return result;
 		}

@@ -44,7 +44,7 @@ namespace x.Game.MonoBehavior
 						// "GUIAtlas/ui_main".
 						string name = Path.GetFileNameWithoutExtension(value);
 						CacheHandle item;
-						texture = ResourceManager.GetInstance().abvs<Texture>("GUIAtlas/" + name, out item);
+						texture = ResourceManager.GetInstance().LoadObjectOut<Texture>("GUIAtlas/" + name, out item);
 						this.m_depends.Add(item);
 					}
 				}
