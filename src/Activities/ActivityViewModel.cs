@@ -59,7 +59,7 @@ namespace Activities
         public TalentEntry achievementInfo;
 
         /// <summary>
-        /// Requires activity.PetData.urv to be non-null, since the icon, description and rewards
+        /// Requires activity.PetData.Value to be non-null, since the icon, description and rewards
         /// are all read from it.
         /// </summary>
         public ActivityViewModel(PetEntry activity)

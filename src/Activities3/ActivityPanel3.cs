@@ -38,7 +38,7 @@ namespace Activities3
 			case 2002:
 			case 3001:
 				// For 2001, 2002 and 3001 entry is blocked while the world boss check is true; it
-				// returns early, so fzo is not called and the window stays open.
+				// returns early, so ExecuteActivity is not called and the window stays open.
 				if (GameGlobals.GetInstance().WorldBoss.GetIsDead())
 				{
 					GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(GameGlobals.GetInstance().GetCurrentUserData().Localize("BOSS-siwang"), Game.MessageBox.MessageBox2.ButtonType.OK, null, null, null);

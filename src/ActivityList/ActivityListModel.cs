@@ -106,7 +106,7 @@ namespace ActivityList
 			{
 				if (GameGlobals.GetInstance().GetLocalPlayerState().IsActivityAvailable(list[i].FunctionId) && list[i].GetUnlockType() != ActivityListModel.UnlockType)
 				{
-					// Function 4001 is always listed as active once unlocked, skipping the fzq
+					// Function 4001 is always listed as active once unlocked, skipping the CanEnterToday
 					// check.
 					if (list[i].FunctionId == 4001)
 					{

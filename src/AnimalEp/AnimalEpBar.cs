@@ -74,14 +74,14 @@ namespace AnimalEp
 			else
 			{
 				this.SetValue(AnimalEpBar.ShowEpProperty, App2.GuiCore.Visibility.Visible);
-				// Width scales energy to the 93-unit bar width, e.g. 30 of 60 gives 46. aacx is
+				// Width scales energy to the 93-unit bar width, e.g. 30 of 60 gives 46. MaxEnergy is
 				// the divisor, so zero gives an infinite or undefined float before the cast.
 				int num = (int)((float)this.unit.Energy / this.unit.MaxEnergy * 93f);
 				// A bar with any energy is never drawn narrower than 18, so small amounts stay
 				// visible.
 				this.SetValue(AnimalEpBar.EpProperty, Math.Max(18, num));
 			}
-			// Num is the remaining room, aacx minus aacw, and is set in both branches.
+			// Num is the remaining room, MaxEnergy minus Energy, and is set in both branches.
 			this.SetValue(AnimalEpBar.NumProperty, this.unit.MaxEnergy - this.unit.Energy);
 		}
 

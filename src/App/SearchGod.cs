@@ -112,7 +112,7 @@ namespace App
             {
                 Enhancement god = OwnedGods.Find(delegate(Enhancement owned) { return owned.GetStage() == ids[i]; });
                 rounds.Add(god != null ? new PartyRoster(god) : new PartyRoster(ids[i], 0, i, i, 0));
-                // The turn (1..5), which the god panel sends when a god is dropped on it (utx; 0: no turn).
+                // The turn (1..5), which the god panel sends when a god is dropped on it (Tag; 0: no turn).
                 rounds[i].Tag = i + 1;
             }
             SkillRounds = rounds;

@@ -53,9 +53,9 @@ namespace AuctionModel
             
             	SetValue ( MoneyText , App.GameGlobals.GetInstance().GetCurrentUserData().Localize("jingbao-dangqianjiage") + ":" );
             		SetValue ( QualityValue , table.GetItem(itemId).Value.GetStat12());
-            		// ItemNum comes from the vle() table's aekg(), not from the purchase.
+            		// ItemNum comes from the BuctionItem() table's GetValueTwo(), not from the purchase.
             		SetValue ( ItemCountText , App.GameGlobals.GetInstance().GetDataManager().BuctionItem().GetItem ( itemId ).Value.GetValueTwo ( ).ToString ());
-      // The initial button state follows hdo(). Refresh may override BuyEnabled afterwards through
+      // The initial button state follows IsInWindow(). Refresh may override BuyEnabled afterwards through
       // SetButtonsEnabled.
       if ( App.GameGlobals.GetInstance().GetLocalPlayerState().Cards.IsInWindow()==true)
       {

@@ -87,13 +87,13 @@ namespace AuctionView2
 		
 		
 		/// <summary>
-		/// Rebuilds the whole list from the local player state. The result depends on wau.hdo(),
+		/// Rebuilds the whole list from the local player state. The result depends on Cards.IsInWindow(),
 		/// and each branch sets its own visibilities and time texts.
 		/// </summary>
 		public void Refresh ()
 			{
 				purchases.Clear() ;
-				// Replaces the list reference with the one from hdk(). The Clear on the previous
+				// Replaces the list reference with the one from GetScheduleItems(). The Clear on the previous
 				// line acts on the old list, not the new one.
 				purchases=App.GameGlobals.GetInstance().GetLocalPlayerState().Cards.GetScheduleItems();
 				auctionItems.Clear() ;
@@ -101,7 +101,7 @@ namespace AuctionView2
 				{
 					auctionItems .Add ( new AuctionModel.AuctionItemModel ( purchases[i] ) ) ;
 				}
-				// When hdo() is false, the first lot is auto-selected if there is one. With an
+				// When IsInWindow() is false, the first lot is auto-selected if there is one. With an
 				// empty list, no selection is made and the item detail fields keep their previous
 				// values.
 				if ( App.GameGlobals.GetInstance().GetLocalPlayerState().Cards.IsInWindow() == false)
@@ -153,7 +153,7 @@ namespace AuctionView2
 						for ( int i=0 ; i< auctionItems.Count ;i++)
 						{
 							// Buttons are disabled, and the "max" marker shown, for the lot whose
-							// Entry.uid matches the main player's ztb().zxl. Every other lot is
+							// Entry.uid matches the main player's GetActorInfo().Uid. Every other lot is
 							// enabled.
 							if ( auctionItems[i].Entry.uid==App.GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Uid)
 							{
@@ -190,7 +190,7 @@ namespace AuctionView2
 			}
 		}
 		/// <summary>
-		/// Maps hdl() to a list height in steps of 56: 0→224, 1→280, 2→336. A value of -1 hides the
+		/// Maps GetScheduleCount() to a list height in steps of 56: 0→224, 1→280, 2→336. A value of -1 hides the
 		/// "double" element and keeps the previous height. Any other value changes nothing.
 		/// </summary>
 		public void UpdateListHeight ()
@@ -234,8 +234,8 @@ namespace AuctionView2
 				UpdateItemDisplay (item);
 		}
 		/// <summary>
-		/// Fills the detail panel from the item table for item.itemId. Honour comes from the vle()
-		/// table's fourth value (its getter follows the count's, aekg, by four names), and quality comes
+		/// Fills the detail panel from the item table for item.itemId. Honour comes from the BuctionItem()
+		/// table's fourth value (GetValueFour), and quality comes
 		/// from the same stat used for the name colour.
 		/// </summary>
 		public void  UpdateItemDisplay ( AuctionModel.AuctionItemModel item)

@@ -260,7 +260,7 @@ public class BattleUnitConfig
     /// <summary>
     /// Counterattack state (SkillAttackPhase): whether this unit strikes back when hit, whether
     /// it is striking back now (sent as the reactor flag of its hits), and a value the attacker
-    /// saves (aacp) from its current one (aaco) before a counterattack starts.
+    /// saves (SavedReactValue) from its current one (ReactValue) before a counterattack starts.
     /// </summary>
     public bool canReact;
     public bool isReacting;

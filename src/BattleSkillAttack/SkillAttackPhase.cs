@@ -56,7 +56,7 @@ namespace BattleSkillAttack
 
             var casterCell2 = battleSkill.GetContext().Owner.GetBattleData().Unit;
             var targetCell2 = Skill.GetTargets()[0].GetBattleData().Unit;
-            // The caster turns to face the first target only when aacb differs between the two
+            // The caster turns to face the first target only when Side differs between the two
             // units.
             if (casterCell2.Side != targetCell2.Side)
             {
@@ -479,7 +479,7 @@ namespace BattleSkillAttack
             for (int i = 0; i < Skill.GetTargets().Length; ++i)
             {
                 var target = Skill.GetTargets()[i];
-                // Only units flagged by aacl counterattack. Each one is marked with aacm before
+                // Only units flagged by CanReact counterattack. Each one is marked with IsReacting before
                 // its skill starts, and that flag is sent as the reactor flag in later hit
                 // messages.
                 if (!target.GetBattleData().Unit.CanReact)
@@ -600,7 +600,7 @@ namespace BattleSkillAttack
                     return targets[0].GetTransform().localPosition;
                 case x.Game.AttackTargetType.Row:
                 {
-                    // Row targets: an aacc of 3 or below maps to row L1, an aacc from 6 to 8 maps
+                    // Row targets: a Position of 3 or below maps to row L1, a Position from 6 to 8 maps
                     // to row L3, and any other value uses the midpoint between L1 and L3.
                     if ((int)targets[0].GetBattleData().Unit.Position <= 3)
                     {
@@ -832,7 +832,7 @@ namespace BattleSkillAttack
             msgParam.isLastHit = false;
             Logging.DebugLog.LogFormatted("Battle", "m_notifyHitCounts: {0}, m_allHitCounts: {1}, isReactor: {2}.",
                 new object[] { m_notifyHitCounts, m_caculateHitCounts, msgParam.isCritical });
-            // aadd counts the hits one target has taken during this phase. When it reaches
+            // HitCount counts the hits one target has taken during this phase. When it reaches
             // m_caculateHitCounts, the message is flagged as that target's last hit and the count
             // resets to 0. A target that takes more or fewer hits than m_caculateHitCounts never
             // gets the flag.

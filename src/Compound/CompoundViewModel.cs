@@ -842,7 +842,7 @@ namespace Compound
         private void _netSyncDataMerge(ArmyEvent eventObject)
         {
             RangeRecord mess = eventObject as RangeRecord;
-            // Reacts only to a record with abfg 0 and Max 24. It refreshes the merge list and
+            // Reacts only to a record with Min 0 and Max 24. It refreshes the merge list and
             // closes the window once nothing is left to craft.
             if (mess.Min == 0 && mess.Max == 24)
             {

@@ -151,7 +151,7 @@ namespace DungeonRewardPages
 				// in green.
 				string c = d.Localize("fuben-wanchengdu") + "：    " + ColorPalette.OrangeColor + a + "%    " + d.Localize("fuben-tongguanshouyi") + ColorPalette.GreenColor + "  +" + a + "%";
 				SetValue(Text, c);
-				// The score line is only added when both the waf check and the Dungeon check pass;
+				// The score line is only added when both the Quests check and the Dungeon check pass;
 				// otherwise the single-line text set above stays.
 				if (GameGlobals.GetInstance().Dungeon.IsStageComplete())
 				{

@@ -160,7 +160,7 @@ namespace DungeonWindow
 			{
 				GameConstants2.InstanceType instanceType = (DataContext as DungeonPanel).mode;
 				// Entry needs 5 stamina for normal stages and 10 for elite ones; when short, the
-				// wds call runs instead of the scene request.
+				// BuyActivityTickets call runs instead of the scene request.
 				int num = instanceType == GameConstants2.InstanceType.Normal ? 5 : 10;
 				if (num > GameGlobals.GetInstance().GetLocalPlayerState().SyncVersion())
 				{

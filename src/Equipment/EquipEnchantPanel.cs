@@ -445,7 +445,7 @@ namespace Equipment
         }
 
         /// <summary>
-        /// This checks only the first loadout, vyw[0], for the panel's selected equip index.
+        /// This checks only the first loadout, RoleList[0], for the panel's selected equip index.
         /// </summary>
         private bool IsSelectedEquipInLoadout()
         {
@@ -1337,12 +1337,12 @@ namespace Equipment
                         int job = GameGlobals.GetMainPlayer().GetActorInfo().Job;
                         int characterId = SelectedCharacter.characterData.itemId;
                         // Partners take their job from hero data (GetCharm). The main role
-                        // (MinRoleId) keeps the main player's job, zxo.
+                        // (MinRoleId) keeps the main player's Job.
                         if (characterId != UnitDefs.MinRoleId)
                         {
                             job = GameGlobals.GetInstance().GetDataManager().Partner().GetItem(characterId).Value.GetCharm();
                             // A template job of 999 matches any job. The level check always uses
-                            // the main player's level (zxp), even for partners.
+                            // the main player's Level, even for partners.
                             if ((template.Job == 999 || job == template.Job) &&
                                 GameGlobals.GetMainPlayer().GetActorInfo().Level >= template.level)
                             {
@@ -1982,7 +1982,7 @@ namespace Equipment
         private void OnRangeChanged(ArmyEvent evt)
         {
             RangeRecord range = (object) evt as RangeRecord;
-            // Only a range event with abfg 0 and Max 24 (matching the 24-cell bag) triggers a full
+            // Only a range event with Min 0 and Max 24 (matching the 24-cell bag) triggers a full
             // refresh and a list rebuild.
             if (range.Min == 0 && range.Max == 24)
             {

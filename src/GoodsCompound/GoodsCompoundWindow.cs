@@ -68,7 +68,7 @@ namespace GoodsCompound
 
         /// <summary>
         /// The callback fires at most once. The template level is compared with the main player's
-        /// zxp value. At or below it, the request is sent at once. Above it, an OK/Cancel box asks
+        /// Level. At or below it, the request is sent at once. Above it, an OK/Cancel box asks
         /// first and only OK sends the same request.
         /// </summary>
         void Compound(StateButton btn)
@@ -137,7 +137,7 @@ namespace GoodsCompound
                 GameGlobals.GetInstance().GetLocalPlayerState().Activities.ExecuteActivity(acqMethod);
             }
 
-            // Travel starts only when acqMethod differs from the value acao returns. The window is
+            // Travel starts only when acqMethod differs from the value GetCurrentSceneId returns. The window is
             // released before the task is queued.
             if (m_WindowContext.SelectedCompoundGoods.Item.ItemData().type == 1 && acqMethod != GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId())
             {

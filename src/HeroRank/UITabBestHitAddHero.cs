@@ -171,7 +171,7 @@ namespace HeroRankViews
         }
 
         /// <summary>
-        /// Reads gae again on every call, so a rank update replaces every page.
+        /// Reads States again on every call, so a rank update replaces every page.
         /// </summary>
         public void LoadRankPages()
         {

@@ -20,7 +20,7 @@ public int exp{get{return expValue;} set{expValue = value; cachedSize = 0;}}
 public int GetField3(){return field3;}
 public void SetField3(int value){field3 = value; cachedSize = 0;}
 // In the army level table field 3 is the most members an army of this level holds; the army
-// views read it as GetMaxMember, and aech (its obfuscated getter).
+// views read it as GetMaxMember and GetField3.
 public int GetMaxMember(){return field3;}
 public LevelRecord()
 {

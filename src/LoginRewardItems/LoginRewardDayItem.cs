@@ -71,7 +71,7 @@ namespace LoginRewardItems
         }
 
         /// <summary>
-        /// Which catalog number is shown depends on the player's zxo value (1 rank, 2 limit, 3
+        /// Which catalog number is shown depends on the player's Job (1 rank, 2 limit, 3
         /// tier); any other value or a zero result shows no count.
         /// </summary>
         private string GetCountText()

@@ -93,7 +93,7 @@ namespace LoginRewardViewModels
             this.dayItems.Clear();
             this.claimedDays = GameGlobals.GetInstance().GetLocalPlayerState().Signin.Number;
             int number = GameGlobals.GetInstance().GetLocalPlayerState().Signin.GetSourceValue();
-            // pendingDays is the gap between the total from jkv() and the claimed count; zero or
+            // pendingDays is the gap between the total from GetSourceValue() and the claimed count; zero or
             // less turns off the highlight and the claim effect.
             this.pendingDays = number - this.claimedDays;
             if (this.pendingDays <= 0)

@@ -92,8 +92,8 @@ namespace Mail
                 {
                     continue;
                 }
-                // Type 1 has a second gate besides its unlock check: it is skipped while zxp is
-                // below 11. For example, zxp 10 hides it and zxp 11 shows it. onRecivedYouJian
+                // Type 1 has a second gate besides its unlock check: it is skipped while Level is
+                // below 11. For example, Level 10 hides it and Level 11 shows it. onRecivedYouJian
                 // applies the same rule.
                 if (pair.Key == 1 && GameGlobals.GetMainPlayer().GetActorInfo().Level < 11)
                 {
@@ -220,7 +220,7 @@ namespace Mail
         }
 
         /// <summary>
-        /// Registers ItemsProp once per type, before any instance calls geb with it.
+        /// Registers ItemsProp once per type, before any instance calls SetValue with it.
         /// </summary>
         static MailManager()
         {

@@ -456,8 +456,8 @@ namespace Messages
         public static string VipExpChange = abbn;
         public static string VipLevelChange = abbm;
         public static string VipRechargeNotice = DepositPayOk;
-        // S2C #27 (the player's fight: inspires, start, death) broadcasts abbs, #26 (the boss's HP) abbt, #29 (the
-        // ranking) abbu; the damage the player deals shows in the ranking's own row.
+        // S2C #27 (the player's fight: inspires, start, death) broadcasts WorldBossPlayerInfo, #26 (the boss's HP)
+        // WorlBossHpChange, #29 (the ranking) WorldBossRankChange; the damage the player deals shows in the ranking's own row.
         public static string WorldBossDamage = WorldBossRankChange;
         public static string WorldBossHpChanged = WorlBossHpChange;
         public static string WorldBossInspireChanged = WorldBossPlayerInfo;

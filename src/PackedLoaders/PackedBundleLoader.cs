@@ -44,7 +44,7 @@ namespace PackedLoaders
 			try
 			{
 				this.stream = new FileStream(this.filePath, FileMode.Open, FileAccess.Read);
-				// The reader type ech is used both for the index and for the node data.
+				// The reader type PackedDataReader is used both for the index and for the node data.
 				BinaryReader binaryReader = new PackedDataReader(this.stream);
 				int count = binaryReader.ReadInt32();
 				for (int i = 0; i < count; i++)

@@ -265,7 +265,7 @@ namespace PartnerFoster {
     /// as the hero levels. The gem cost is the single charge entry for training.
     /// </summary>
     private void RefreshCurrency() {
-      // The player's level is ActorInfo.zxp: HandlePlayerInfo keeps the uid in Level.
+      // The player's level is ActorInfo.Level: HandlePlayerInfo keeps the uid in Uid.
       var a = GameGlobals.GetInstance().GetDataManager().GetCurrencyLevelTable().GetItem(GameGlobals.GetMainPlayer().GetActorInfo().Level);
       this.SetValue(MoneyProperty, "" + ColorPalette.DefaultColor + a.Value.money); //金币
       var b = GameGlobals.GetInstance().GetDataManager().GetChargeTable().FindByChargeType(global::GameDefinitions.GameConstants2.ChargeType.CULTURE_COST);

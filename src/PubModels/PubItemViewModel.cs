@@ -37,7 +37,7 @@ namespace PubModels
                 this.SetValue(PubItemViewModel.TypeNameProperty, str2);
                 this.SetValue(PubItemViewModel.ItemNameProperty, prefix + foodInfo.Value.name);
                 int issueId = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level;
-                // Shown experience is (zxp * 40 + 160) * base exp, so zxp 2 and base exp 10 give
+                // Shown experience is (Level * 40 + 160) * base exp, so Level 2 and base exp 10 give
                 // 2400.
                 string str3 = " : " + ColorPalette.CyanColor + ((((issueId * 40) + 160) * foodInfo.Value.exp));
                 this.SetValue(PubItemViewModel.ItemExpProperty, str3);

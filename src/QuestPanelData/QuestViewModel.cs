@@ -143,7 +143,7 @@ namespace QuestPanelData
 			while (i < questBook.Quests.Count)
 			{
 				quest = questBook.Quests[i];
-				// Quests up to one level above the player are still listed. For example, at zxp 10
+				// Quests up to one level above the player are still listed. For example, at Level 10
 				// a quest scoring 11 is shown and one scoring 12 is not.
 				if (quest.Config.Value.GetScore() <= GameGlobals.GetMainPlayer().GetActorInfo().Level + 1)
 				{
@@ -159,9 +159,9 @@ namespace QuestPanelData
 							break;
 							case QuestPanel.QuestType.Main:
 							{
-								// Category comes from the id alone: ids below wgj count as main,
-								// ids between wgj and wgl as other, and ids above wgl as separate.
-								// Ids exactly equal to wgj or wgl match no filter except All.
+								// Category comes from the id alone: ids below YellowQuestLimit count as main,
+								// ids between YellowQuestLimit and CrayQuestLimit as other, and ids above CrayQuestLimit as separate.
+								// Ids exactly equal to YellowQuestLimit or CrayQuestLimit match no filter except All.
 								if (quest.QuestId < GameGlobals.GetInstance().Quest.YellowQuestLimit)
 								{
 									item = new QuestTabItem(quest, QuestPanel.TabType.CanAcceptQuest);

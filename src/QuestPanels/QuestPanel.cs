@@ -48,7 +48,7 @@ namespace QuestPanels
 		
 		/// <summary>
 		/// The first button acts only on the under-way tab, where it is shown; it broadcasts the
-		/// selected quest on aaze and then closes the window.
+		/// selected quest on FindPath and then closes the window.
 		/// </summary>
 		private void ClickBtn1(StateButton btn)
 		{
@@ -65,7 +65,7 @@ namespace QuestPanels
 		
 		/// <summary>
 		/// On the under-way tab the second button sends a state request for the quest id; on the
-		/// takeable tab it broadcasts the quest on aaze and closes the window, like the first
+		/// takeable tab it broadcasts the quest on FindPath and closes the window, like the first
 		/// button.
 		/// </summary>
 		private void ClickBtn2(StateButton btn)

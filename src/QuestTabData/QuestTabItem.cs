@@ -169,7 +169,7 @@ namespace QuestTabData
 				SetValue(ShowBtn1, GuiCore.Visibility.Hidden);
 				SetValue(Btn2Text, localizer.Translate("renwu-jiequ", false));
 			}
-			// Main quests, ids below wgj, always have the second button disabled, on both tabs and
+			// Main quests, ids below YellowQuestLimit, always have the second button disabled, on both tabs and
 			// whatever the earlier branch set.
 			if (this.quest.QuestId < GameGlobals.GetInstance().Quest.YellowQuestLimit)
 			{
@@ -254,7 +254,7 @@ namespace QuestTabData
 			this.AcceptNeed = text3;
 			this.AcceptNeed = this.AcceptNeed + ColorPalette.GreenColor + text;
 			string text4 = "";
-			// The level number is shown in green once the player's zxp reaches the quest score,
+			// The level number is shown in green once the player's Level reaches the quest score,
 			// and in red before that.
 			if (GameGlobals.GetMainPlayer().GetActorInfo().Level >= this.quest.Config.Value.GetScore())
 			{
@@ -357,8 +357,8 @@ namespace QuestTabData
 		}
 		
 		/// <summary>
-		/// The suffix uses the same id ranges as the filters. Ids exactly equal to wgj or wgl, like
-		/// ids above wgl, get the separate suffix here.
+		/// The suffix uses the same id ranges as the filters. Ids exactly equal to YellowQuestLimit or CrayQuestLimit, like
+		/// ids above CrayQuestLimit, get the separate suffix here.
 		/// </summary>
 		private string GetQuestKindSuffix(int questId)
 		{

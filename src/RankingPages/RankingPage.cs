@@ -1,7 +1,7 @@
 namespace RankingPages
 {
     /// <summary>
-    /// One page of the leaderboard, built from the list Rush.lmw.
+    /// One page of the leaderboard, built from the list Rush.RankList.
     /// </summary>
     public class RankingPage:global::Dependency.ViewModelBase
     {

@@ -231,7 +231,7 @@ namespace RushActivity
 					GameGlobals.GetInstance().Rush.IsReady = false;
 					this.RefreshTurnPages();
 				}
-				// A nonzero lmm shows the stage tab unless lmr is -3, which falls back to the
+				// A nonzero lmm shows the stage tab unless ClaimCount is -3, which falls back to the
 				// floor tab.
 				if (GameGlobals.GetInstance().Rush.PlayerGold != 0 && GameGlobals.GetInstance().Rush.ClaimCount != -3)
 				{
@@ -388,7 +388,7 @@ namespace RushActivity
 						ItemRef<ItemRecord> item5 = GameGlobals.GetInstance().GetDataManager().Item().GetItem(profile.GetValue03());
 						string text = ColorPalette.GetLevelColor(item5.Value.GetStat12()) + item5.Value.name;
 						int num = 0;
-						// When the player's level record returns 1 from ajny, the item count is
+						// When the player's level record returns 1 from GetStat20, the item count is
 						// raised by half, rounded up: 4 gives 6, 5 gives 8.
 						if (GameGlobals.GetInstance().GetDataManager().Vip().GetItem(GameGlobals.GetInstance().GetLocalPlayerState().Progress.Lv).Value.GetStat20() == 1)
 						{
@@ -589,9 +589,9 @@ namespace RushActivity
 		}
 		
 		/// <summary>
-		/// lmr -2 on the active stage shows the claim button and -3 shows claimed; both return
+		/// ClaimCount -2 on the active stage shows the claim button and -3 shows claimed; both return
 		/// early. Otherwise the challenge button shows unless nothing is active and the selected
-		/// stage is at or below lmk+1.
+		/// stage is at or below PlayerLevel+1.
 		/// </summary>
 		private void RefreshRushButtons()
 		{
@@ -634,7 +634,7 @@ namespace RushActivity
 		}
 		
 		/// <summary>
-		/// The button follows lmr: 0 means dead (revive), -1 claim reward, -2 go back, anything
+		/// The button follows ClaimCount: 0 means dead (revive), -1 claim reward, -2 go back, anything
 		/// else challenge. The death notice shows once, then lnb is cleared.
 		/// </summary>
 		private void RefreshActionButton()

@@ -51,7 +51,7 @@ namespace SceneManagement
 		public static readonly int LastSceneIdBase = 3999;
 		public Vector3? PendingSpawnPosition;
 		public bool m_isSceneLoading;
-		// Callers name m_isSceneLoading acaa (its obfuscated name).
+		// Callers name m_isSceneLoading IsSceneLoading.
 		public bool IsSceneLoading { get { return m_isSceneLoading; } }
 		private Spawner m_curSceneSpawner;
 		private Spawner m_curSeamlessSpawner;

@@ -276,7 +276,7 @@ namespace SkillPanel
 
 		/// <summary>
 		/// Handles the skill state message. Max values 32 and 25 clear a pending upgrade request. A
-		/// zero abfg together with Max 25 opens a message box showing the selected skill's name and
+		/// zero Min together with Max 25 opens a message box showing the selected skill's name and
 		/// drain.
 		/// </summary>
 		public void OnSkillStateChanged(ArmyEvent armyEvent)
@@ -434,7 +434,7 @@ namespace SkillPanel
 				character.UpdateStateIcon(GameConstants.GameConstants2.DefaultPosType);
 				characterList.Add(character);
 			}
-			// Records the chosen skill of each character from vys. When no entry matches the
+			// Records the chosen skill of each character from RoleSkillBindings. When no entry matches the
 			// character's id, -1 is recorded. The check against Count - 1 marks the last entry,
 			// which is reached only when nothing matched earlier.
 			foreach (CharacterViewModel item5 in characterList)
@@ -535,7 +535,7 @@ namespace SkillPanel
 		}
 
 		/// <summary>
-		/// Marks the chosen skills. A skill is shown as chosen only when it is in vys for its owner
+		/// Marks the chosen skills. A skill is shown as chosen only when it is in RoleSkillBindings for its owner
 		/// and the main player's level is at least the skill's lifetime, which serves as the
 		/// required level. SelectedSkillItem ends up holding the last match.
 		/// </summary>
@@ -577,7 +577,7 @@ namespace SkillPanel
 			if (skillItemInfo != null && skillItemInfo.Count > 0)
 			{
 				int num = 0;
-				// On the Activity tab the skill chosen in vys goes first. On the other tab the
+				// On the Activity tab the skill chosen in RoleSkillBindings goes first. On the other tab the
 				// skill linked to the partner's item (GetPotential) goes first. num holds that
 				// skill's dropId so the next loop does not add it a second time.
 				if (CurrentTab == SkillPanel2.TabType.Activity)
@@ -1004,8 +1004,8 @@ namespace SkillPanel
 				{
 					SkillItemViewModel skillItem = newValue as SkillItemViewModel;
 					SelectedSkill = skillItem;
-					// Selecting a skill removes its id from the "new" lists vyq and vyr, and a
-					// marker is destroyed once its list is empty. vyr is not checked for null
+					// Selecting a skill removes its id from the "new" lists PendingIds and QueuedIds, and a
+					// marker is destroyed once its list is empty. QueuedIds is not checked for null
 					// here.
 					if (GameGlobals.GetInstance().GetLocalPlayerState().PendingIds != null && SelectedCharacter.characterData.itemId == GameConstants.GameConstants2.MinRoleId)
 					{
@@ -1199,7 +1199,7 @@ namespace SkillPanel
 				RefreshSkillDetails();
 				if (skillPanel.ChooseRequested)
 				{
-					// Choosing a skill changes the chosen skill ids in vys, so the characters are
+					// Choosing a skill changes the chosen skill ids in RoleSkillBindings, so the characters are
 					// rebuilt to update their chosen skill.
 					RefreshCharacters();
 					skillPanel.ChooseRequested = false;

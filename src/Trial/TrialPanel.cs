@@ -343,7 +343,7 @@ namespace Trial
 			this.SetValue(TrialPanel.LifeGain, text3);
 		}
 		/// <summary>
-		/// Shows attempts left as fzx minus fzw for entry 6009. With no 6009 entry nothing is set,
+		/// Shows attempts left as Limit minus Number for entry 6009. With no 6009 entry nothing is set,
 		/// and the enable flags keep their false default.
 		/// </summary>
 		private void RefreshChallengeCount()

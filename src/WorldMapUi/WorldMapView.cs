@@ -106,8 +106,8 @@ namespace WorldMapUi
                     SetValue(OffsetX1, info.GetValue03());
                     SetValue(OffsetY1, info.GetValue04());
                     SetValue(Context1, context);
-                    // Greys out the layer when its stage value exceeds Rush.lmk + 1. For example,
-                    // with lmk 4, stage 5 keeps the normal atlas and stage 6 turns grey. Otherwise
+                    // Greys out the layer when its stage value exceeds Rush.PlayerLevel + 1. For example,
+                    // with PlayerLevel 4, stage 5 keeps the normal atlas and stage 6 turns grey. Otherwise
                     // the "WorldMap" default stays.
                     if (info.GetValue02() > App.GameGlobals.GetInstance().Rush.PlayerLevel + 1)
                     {

@@ -228,7 +228,7 @@ namespace StubServer
             return frame;
         }
 
-        // The message's own writer: its public void (BinaryWriter) method, as GameMessage.xlc finds it.
+        // The message's own writer: its public void (BinaryWriter) method, as GameMessage.EncodeBody finds it.
         static MethodInfo Writer(Type type)
         {
             foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public))

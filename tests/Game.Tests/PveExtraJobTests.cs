@@ -25,7 +25,7 @@ namespace Game.Tests
             return GameBoot.Open(window);
         }
 
-        // Job "Mysterious exploration": the exciting list's page of activity 1002 (GoTo: acuk) asks for the exploration (NoArgRequestX); its reply
+        // Job "Mysterious exploration": the exciting list's page of activity 1002 (GoTo: OpenMisteriosoExplore) asks for the exploration (NoArgRequestX); its reply
         // (S2C #63 the activity's hours, #183 the round's scenes, #184 the choice so far) opens UIMisteriosoExplore with the
         // three scenes (ExploreConfig) and their rewards; the second scene's button, none chosen yet, sends it free
         // (IdRequestAE), and the reply (#184) marks it chosen and greys the others.
@@ -96,7 +96,7 @@ namespace Game.Tests
             }
         }
 
-        // Job "Gold island": the exciting list's page of activity 1001 (GoTo: acun; islander's login tells the island state,
+        // Job "Gold island": the exciting list's page of activity 1001 (GoTo: OpenIsland; islander's login tells the island state,
         // S2C #187: no boost yet, bonus multiplier 1, scores 120 and 35) opens UIIsland on its islands tab, which asks for the copper
         // island's mines (OptionalPairRequest 2 2); the reply (S2C #186) lists the ten mines, two held. A paid boost
         // (damage for money: OptionalPairRequest 4 0) is answered by #187, which the boosts line shows, and the boosts left

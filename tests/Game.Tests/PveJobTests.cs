@@ -52,7 +52,7 @@ namespace Game.Tests
             return GameBoot.Open("DungeonWindow.DungeonWindow");
         }
 
-        // Job "Story dungeon": the walk into the dungeon entrance opens UIDungeon (GuiManager.acro) with the town's normal stages;
+        // Job "Story dungeon": the walk into the dungeon entrance opens UIDungeon (GuiManager.OpenDungeon) with the town's normal stages;
         // a stage not cleared yet (2002) sends ChangeScene; the server's #8 (the instance: two battles to fight) and #4 enter the dungeon,
         // whose loading end places the battles' monsters.
         [Fact]

@@ -9,7 +9,7 @@ namespace Game.Tests
     public class TowerJobTests
     {
 
-        // Job "Tower challenge": exciting activity 7007 opens UIRush (acug), which asks for the tower (PairRequestS 1); the
+        // Job "Tower challenge": exciting activity 7007 opens UIRush (OpenRush), which asks for the tower (PairRequestS 1); the
         // reply (S2C #177) builds the floor pages from RushLayerConfig and shows stage 1:1; StartRush sends the stage plus
         // 100 (skip checked), and the reply (S2C #178) starts the rush battle.
         [Fact]

@@ -17,7 +17,7 @@ namespace Activity.Unlocks
 	{
 		public Dictionary<int, ActivityRecord> Activities;
 		public bool IsLocked;
-		// Callers name Activities ActivityMap and Records, and fzj (its obfuscated name).
+		// Callers name Activities ActivityMap and Records as well.
 		public Dictionary<int, ActivityRecord> ActivityMap { get { return Activities; } }
 		public Dictionary<int, ActivityRecord> Records { get { return Activities; } }
 		// The sign-in panel names the records Tasks, and the flag the activity info carries with them

@@ -10,7 +10,7 @@ namespace App.Battle2
 	internal class BattleUnitActivator:BattleManager.BattleHandler
 	{
 		/// <summary>
-		/// Marks every unit listed in aadl as summoned on its fighter in battle2.
+		/// Marks every unit listed in Units as summoned on its fighter in battle2.
 		/// </summary>
 		public override void OnLog(BattleSimulator a)
 		{

@@ -87,7 +87,7 @@ namespace App.Battle3
 
 		public void LoadFrom(ProgressProto.ProgressReport data)
 		{
-			// Energy is capped at the value abko returns; for example, 12 pending with a cap of 10
+			// Energy is capped at the value GetElapsedSeconds returns; for example, 12 pending with a cap of 10
 			// stores 10.
 			if (data.Pending < GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds()) {
 				Energy = data.Pending;
@@ -108,7 +108,7 @@ namespace App.Battle3
 		}
 		
 		public bool IsTimedOut() {
-			// True once 180 or more units of the abko value have passed since the start time.
+			// True once 180 or more units of the GetElapsedSeconds value have passed since the start time.
 			return GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds() - _startTime >= 180;
 		}
 		public void HandleEvent(ArmyEvents.ArmyEvent msg)

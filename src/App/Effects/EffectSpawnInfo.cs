@@ -31,7 +31,7 @@ namespace App.Effects
         public int layer = Layers.Effect;                   ///< 特效节点控制的渲染层
         public System.Object context;             ///< 特效上下文，用于对本特效节点发送消息
 
-        // Callers name some fields by their obfuscated names (declaration order from aaun).
+        // Callers reach some fields through these properties.
         public GameObject Prefab { get { return prefab; } set { prefab = value; } }
         public Vector3 LocalOffset { get { return localOffset; } set { localOffset = value; } }
         public Vector3 WorldOffset { get { return worldOffset; } set { worldOffset = value; } }

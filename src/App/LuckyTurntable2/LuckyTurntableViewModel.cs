@@ -289,7 +289,7 @@ namespace App.LuckyTurntable2
             }));
             // The row's three rewards are each a*lv*lv + b*lv + c of the character's level (as the
             // worship window reads the same table): silver (value 3..5), essence stones (6..8),
-            // potential (9..11); the level is the one the HUD shows (zxp, as the worship window reads it).
+            // potential (9..11); the level is the one the HUD shows (Level, as the worship window reads it).
             int level = GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level;
             MetricsRecord row = GameGlobals.GetInstance().GetDataManager().GetTurntableTable().GetItem(this.GetRowId(this.SpinsUsed)).Value;
             this.AreaPool.Clear();

@@ -11,7 +11,7 @@ namespace App.Net
     /// One packet of the game protocol. A packet from the server carries its type, the user data
     /// byte, the sequence number and the body decoded into the message class that
     /// App.Net.NetManager expects for that type. A packet to the server carries its type and a
-    /// protobuf-style body (Encoding.WireFormat) that xlc() encodes; SocketClient adds the frame.
+    /// protobuf-style body (Encoding.WireFormat) that EncodeBody() encodes; SocketClient adds the frame.
     /// </summary>
     public class GameMessage
     {

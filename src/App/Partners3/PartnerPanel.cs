@@ -126,7 +126,7 @@ namespace App.Partners3
 		}
 
 		/// <summary>
-		/// If any updated profile now matches qec, the effect plays once per such profile and the
+		/// If any updated profile now matches PartnerOwned, the effect plays once per such profile and the
 		/// whole list is rebuilt and re-sorted. Otherwise matching profiles are replaced in place
 		/// without reordering.
 		/// </summary>
@@ -178,7 +178,7 @@ namespace App.Partners3
 
 		/// <summary>
 		/// Builds the list in three blocks: affordable partners, then unaffordable ones, then the
-		/// wbs() list. Each block is sorted by ComparePartners on its own, so the blocks never
+		/// GetWorkingPartners() list. Each block is sorted by ComparePartners on its own, so the blocks never
 		/// interleave.
 		/// </summary>
 		private void RefreshPartners()
@@ -478,7 +478,7 @@ namespace App.Partners3
 		}
 
 		/// <summary>
-		/// An owned partner (qec) disables the button and uses the coloured atlas. Otherwise the
+		/// An owned partner (PartnerOwned) disables the button and uses the coloured atlas. Otherwise the
 		/// button is enabled, and refresh is shown only when GetAgility() is 1.
 		/// </summary>
 		private void UpdateRecruitState(PlayerProfile2 partner)
@@ -535,7 +535,7 @@ namespace App.Partners3
 		}
 
 		/// <summary>
-		/// Lower bound is clamped at zero; for example, with qdo 5 and level 3 the result is "
+		/// Lower bound is clamped at zero; for example, with RecommendLevelHalfRange 5 and level 3 the result is "
 		/// (0-8)".
 		/// </summary>
 		private string FormatLevelRange(int level)

@@ -312,7 +312,7 @@ namespace App.Profiles
         private App.Net.Timing.DurationMessage section20;
 
         // The accessors of Title under their obfuscated names (id's are ahzs/ahzt): ValueTable
-        // stores the translated title back through ahzv when the row is loaded, and callers read
+        // stores the translated title back through SetTitle when the row is loaded, and callers read
         // it as the job's name.
         public string GetTitle()
         {

@@ -397,7 +397,7 @@ namespace App.Resources
             }
 
             /// <summary>
-            /// Talisman-info updates can change the values read from waa, such as JingHun and the
+            /// Talisman-info updates can change the values read from Craft, such as JingHun and the
             /// fragments, so the total is refreshed for every type.
             /// </summary>
             void OnTalismanInfoChange(ArmyEvent ievent)

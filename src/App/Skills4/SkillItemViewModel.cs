@@ -33,7 +33,7 @@ namespace App.Skills4
 		public TabType tabType;
 		public int itemIndex;
 		public int stackCount;
-		// Callers name skillData tpp as well.
+		// Callers name skillData SkillData as well.
 		public RewardEntry SkillData { get { return skillData; } }
 
 		/// <summary>

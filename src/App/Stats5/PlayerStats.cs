@@ -224,7 +224,7 @@ namespace App.Stats5
         }
 
         /// <summary>
-        /// Bootstrap3.atbt runs first in every constructor, before any field is touched.
+        /// Bootstrap3.EnsureInitialized runs first in every constructor, before any field is touched.
         /// </summary>
         public PlayerStats()
         {

@@ -63,7 +63,7 @@ namespace App.TaskReward
             this.Kind = activityInfo.GetPriority();
             this.IsAvailable = iscanGo;
             this.State = activityInfo.GetFlags();
-            // The difference is used directly as seconds by the countdown, so endtime and abko
+            // The difference is used directly as seconds by the countdown, so endtime and GetElapsedSeconds
             // must share clock and unit.
             this.RemainingSeconds = activityInfo.endtime - GameGlobals.GetInstance().GetLocalLogic().GetElapsedSeconds();
   

@@ -4,7 +4,7 @@ namespace App.Tweening
 {
     /// <summary>
     /// An eased turn from one rotation to another over a duration (the camera states' rotation
-    /// easing): adcp gives the rotation at a time since the start.
+    /// easing): Evaluate gives the rotation at a time since the start.
     /// </summary>
     public class RotationEasing
     {

@@ -116,7 +116,7 @@ namespace App.ViewModels2
 
 		private float Calc2(int _max)
 		{
-			// Divides by the player value zxp; a zero there gives infinity.
+			// Divides by the player value Level; a zero there gives infinity.
 			return GameGlobals.GetInstance().GetLocalPlayerState().Collection.SelectedCollectionId * 2f / GameGlobals.GetMainPlayer().GetActorInfo().Level * _max;
 		}
 
@@ -226,7 +226,7 @@ namespace App.ViewModels2
 			}
 			if(vLa.IsFunctionUnlocked(FunctionUnlockType.FUNCTION_IMMORTAL))
 			{
-				// If psp() and the product are both integers, the division truncates before it is
+				// If GetTotalGodLevel() and the product are both integers, the division truncates before it is
 				// scaled.
 				items[11].score = GameGlobals.GetInstance().SearchGod.GetTotalGodLevel() / (GameGlobals.GetInstance().SearchGod.OwnedGods.Count * GameGlobals.GetMainPlayer().GetActorInfo().Level) * items[11].maxValue;
 			}

@@ -50,7 +50,7 @@ namespace Effects.NameLabel
 					return;
 				}
 				string str = "";
-				// NPCs show orange; attackers with a zero aade value show purple; others get no
+				// NPCs show orange; attackers with a zero Role value show purple; others get no
 				// colour prefix.
 				if (this.m_common.GetActorType() == ActorType.NPC)
 				{

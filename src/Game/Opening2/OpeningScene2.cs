@@ -42,7 +42,7 @@ namespace Game.Opening2
 			handlers.Owner = this;
 			handlers.next = false;
 			// The handler assumes the third event argument is the unit's energy. It advances only
-			// when unit 1005 reaches the threshold in aacx, so damage events from other units keep
+			// when unit 1005 reaches the threshold in MaxEnergy, so damage events from other units keep
 			// the routine waiting.
 			this.UnitDamaged = new System.Action<BattleUnitConfig, int, int>(handlers.AwaitFirstSkillCast);
 			// Each wait is a poll of the shared flag once per frame. Resetting next to false
@@ -59,7 +59,7 @@ namespace Game.Opening2
 
 			this.SkillViewModelsById[1005].IsLocked = false;
 			// The callback is cleared as soon as it has fired. If it stayed attached, later damage
-			// events would keep calling vuv(true) while the dialogues run.
+			// events would keep calling SetPaused(true) while the dialogues run.
 			this.UnitDamaged = null;
 			dialog = GameGlobals.GetInstance().GetGuiManager().OpenStoryTalk(false) as StoryTalkView;
 			dialogModel = dialog.DataContext as StoryTalkViewModel;
@@ -87,7 +87,7 @@ namespace Game.Opening2
 			// example, a y of 200 with a height of 80 gives 160.
 			guideObject = this.CreateGuideArrowAtPosition(GameGlobals.GetInstance().GetDataManager().MultiLanguage().Localize("Opening-Battleguide"), (int)targetWorldPosition.x, (int)targetWorldPosition.y - highlightRect.Height / 2, highlightRect.Width);
 			// The energy callback ignores its argument, so any energy change counts as the player
-			// following the guide. It calls vuv(false), which undoes the vuv(true) made when the
+			// following the guide. It calls SetPaused(false), which undoes the SetPaused(true) made when the
 			// cast condition was met.
 			this.EnergyChanged = new System.Action<int>(handlers.OnFirstGuideDismissed);
 			handlers.next = false;
@@ -101,7 +101,7 @@ namespace Game.Opening2
 			// player with no highlight.
 			UnityEngine.Object.Destroy(highlightObject);
 			UnityEngine.Object.Destroy(guideObject);
-			// The routine continues only when both units 1001 and 1002 have aace of 0 or below. An
+			// The routine continues only when both units 1001 and 1002 have Hp of 0 or below. An
 			// hp change on any unit re-checks both units.
 			this.UnitHpChanged = new System.Action<BattleUnitConfig, int, int>(handlers.AwaitPartyDefeated);
 			handlers.next = false;
@@ -215,7 +215,7 @@ namespace Game.Opening2
 			
 			public bool OnSecondDialogClosed(StoryTalkView self)
 			{
-				// This vuv(false) pairs with the vuv(true) in AwaitPartyDefeated, so the battle
+				// This SetPaused(false) pairs with the SetPaused(true) in AwaitPartyDefeated, so the battle
 				// resumes only after the second dialogue closes.
 				GameGlobals.GetInstance().GetBattleManager().SetPaused(false);
 				next = true;

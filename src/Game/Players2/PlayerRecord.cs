@@ -69,7 +69,7 @@ namespace Game.Players2
 		public void SetStat10(int value) { _stat10 = value; _serializedSize = 0; }
 
         /// <summary>
-        /// Bootstrap3.atbt runs before any field is touched, in both constructors.
+        /// Bootstrap3.EnsureInitialized runs before any field is touched, in both constructors.
         /// </summary>
         public PlayerRecord()
 		{

@@ -229,7 +229,7 @@ namespace GameData.Items {
         }
         
         /// <summary>
-        /// Bootstrap3.atbt runs before any field is used, in both constructors.
+        /// Bootstrap3.EnsureInitialized runs before any field is used, in both constructors.
         /// </summary>
         public ItemInfo() {
             Bootstrapper.Bootstrap3.EnsureInitialized();

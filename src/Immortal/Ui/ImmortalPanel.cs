@@ -370,7 +370,7 @@ namespace Immortal.Ui
 			return list;
 		}
 		/// <summary>
-		/// Rebuilds the skill-round cards from pse. Entries at positions beyond the owned-god count
+		/// Rebuilds the skill-round cards from SkillRounds. Entries at positions beyond the owned-god count
 		/// are shown locked. For example, with 3 gods and 5 rounds, rounds 4 and 5 are locked.
 		/// </summary>
 		public void RefreshSkillRounds()
@@ -387,7 +387,7 @@ namespace Immortal.Ui
 				this.skillRounds.Add(card);
 				num++;
 			}
-			// These five bindings index 0..4, so pse must yield at least five entries.
+			// These five bindings index 0..4, so SkillRounds must yield at least five entries.
 			this.SetValue(ImmortalPanel.SkillRound1, this.skillRounds[0]);
 			this.SetValue(ImmortalPanel.SkillRound2, this.skillRounds[1]);
 			this.SetValue(ImmortalPanel.SkillRound3, this.skillRounds[2]);
@@ -460,7 +460,7 @@ namespace Immortal.Ui
 				Object.Destroy(gameObject, 2f);
 				GameGlobals.GetInstance().SearchGod.RoundOpened = false;
 			}
-			// With psg set, the whole list is rebuilt in constructor order. The selection is then
+			// With GodJoined set, the whole list is rebuilt in constructor order. The selection is then
 			// restored by TeamId, because the old card objects are discarded.
 			if (GameGlobals.GetInstance().SearchGod.GodJoined)
 			{
@@ -608,7 +608,7 @@ namespace Immortal.Ui
 			yield break;
 		}
 		/// <summary>
-		/// Runs three rounds of about 0.2 seconds each, showing the icons listed in psf. It then
+		/// Runs three rounds of about 0.2 seconds each, showing the icons listed in JoinedGodIds. It then
 		/// plays the immortal effect on the base icon for 2 seconds.
 		/// </summary>
 		private IEnumerator PlayImmortalEffect()

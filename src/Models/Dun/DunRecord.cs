@@ -10,7 +10,7 @@ namespace Models.Dun
     {
         public DamageEffect DamageEffect;
 
-        // Callers name DamageEffect Damage as well, and abef (its obfuscated name).
+        // Callers name DamageEffect Damage as well.
         public DamageEffect Damage { get { return DamageEffect; } set { DamageEffect = value; } }
     }
 }

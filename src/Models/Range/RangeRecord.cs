@@ -10,7 +10,7 @@ namespace Models.Range
         public int Min;
         public int Max;
 
-        // Error notices carry the error code in Min (set as abfg, read as Code or abfg) and the
+        // Error notices carry the error code in Min (read as Code as well) and the
         // request type in Max.
         public int Code { get { return Min; } set { Min = value; } }
     }

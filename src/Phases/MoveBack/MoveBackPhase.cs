@@ -42,7 +42,7 @@ namespace Phases.MoveBack {
             SkillPhaseData_MoveBack_Run pdata = CurPhase.m_MoveBack_Run;
             Skill.GetContext ().Owner.SetSpeedScale (pdata.m_speedScale);
             Skill.GetContext ().Owner.SetAnimationRate (pdata.m_speedScale);
-            // The move is skipped when the first target shares the caster's aacb value; only the
+            // The move is skipped when the first target shares the caster's Side value; only the
             // first target is compared.
             if (Skill.GetTargets ()[0].GetBattleData ().Unit.Side != source.GetBattleData ().Unit.Side) {
                 source.MoveToGround (targetPos, delegate(MoveResult r) {

@@ -32,7 +32,7 @@ namespace Phases.Sequencing {
                 m_curSp = GetPhase (ss.m_phases [0]);
                 m_curSp.Initialize (this, ss.m_phases [0]);
             }
-            // Resets aadd and clears aacs on every target when the skill starts.
+            // Resets HitCount and clears BuffIds on every target when the skill starts.
             foreach (var unit in source) {
                 unit.GetBattleData ().Unit.HitCount = 0;
                 unit.GetBattleData ().Unit.BuffIds.Clear ();

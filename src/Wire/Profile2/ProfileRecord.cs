@@ -152,7 +152,7 @@ namespace Wire.Profile2
         }
 
         // The army view's cost tip shows when this is 1, as the main HUD's army tip does for the
-        // bonus (alyz).
+        // bonus (GetBonus).
         public Int32 GetCostState()
         {
             return GetBonus();

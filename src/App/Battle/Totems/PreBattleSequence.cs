@@ -176,7 +176,7 @@ namespace App.Battle.Totems {
         }
 
         void IEventListener.OnEvent(BattleEvent a) {
-            // Events whose aabt flag is set are not handled by this listener and throw.
+            // Events whose IsStarted flag is set are not handled by this listener and throw.
             if (a.IsStarted) {
                 throw new NotSupportedException();
             }
@@ -238,14 +238,14 @@ namespace App.Battle.Totems {
 
         /// <summary>
         /// The step is read from stepIndex, not from offset. offset is used only as the current
-        /// index when the config's aago is -1.
+        /// index when the config's StageId is -1.
         /// </summary>
         private BattleController CreateController(int offset) {
             BattleContext skillHandlerEntranceData = BattleManager.FromBattleRecord(this.config.Reports[this.stepIndex]);
             skillHandlerEntranceData.BattleType = this.config.BattleType;
             skillHandlerEntranceData.BattleField = this.battleField;
             skillHandlerEntranceData.CanSkip = this.config.AutoStart;
-            // aaek is copied only for ArmyPVP battles. Other battle types keep whatever value
+            // UserData is copied only for ArmyPVP battles. Other battle types keep whatever value
             // FromBattleRecord produced.
             if (this.config.BattleType == BattleType.ArmyPVP) {
                 skillHandlerEntranceData.UserData = this.config.UserData;
@@ -326,7 +326,7 @@ namespace App.Battle.Totems {
                     Controller = this.controller
                 };
                 EventBus.Broadcast(MessageKeys.BattlePreBlackQuit, preQuitMessage);
-                // Listeners add their tasks to abek while handling the broadcast. Every one of
+                // Listeners add their tasks to Tasks while handling the broadcast. Every one of
                 // them must finish before the screen starts fading.
                 foreach (TaskHandle task in preQuitMessage.Tasks) {
                     while (!task.IsFinished) {

@@ -326,7 +326,7 @@ namespace App.Camera.States
         }
 
         /// <summary>
-        /// The follow block skips the frame when aaub() is absent, as the other states do.
+        /// The follow block skips the frame when GetFollowTarget() is absent, as the other states do.
         /// </summary>
         public override void Update()
         {

@@ -302,10 +302,10 @@ public class ProfileStats : Runtime2.MessageBase
 	}
 
 	// Two allowances of a VIP level that PlayerState's activity counts read: the paid revives of
-	// the rush (RushPageController reads the same as ajmw) and the pub orders (PubViewModel reads
-	// them as ajns). The obfuscated names follow declaration order (each column a getter and a
-	// setter): ajmw, ajmy, ajns and ajny are the getters of columns k, k+1, k+11 and k+14, and
-	// k = 6 is the one start that meets no column another reader names.
+	// the rush (RushPageController reads it too) and the pub orders (PubViewModel reads
+	// it too). The getters in use follow declaration order (each column a getter and a
+	// setter): GetRushReviveLimit, GetStat07, GetPubOrderLimit and GetStat20 are the getters of
+	// columns k, k+1, k+11 and k+14, and k = 6 is the one start that meets no column another reader names.
 	public int GetRushReviveLimit()
 	{
 		return stat06;
@@ -315,7 +315,7 @@ public class ProfileStats : Runtime2.MessageBase
 	{
 		return stat17;
 	}
-	// The dungeon sweep reads the same lock flag as the raids (ajmy) under a readable name; its
+	// The dungeon sweep reads the same lock flag as the raids (GetStat07) under a readable name; its
 	// instant-sweep count column nothing in the code names, so a column no other reader uses is chosen.
 	public int GetQuickSweepFlag() { return GetStat07(); }
 	public int GetQuickSweepCount() { return GetStat10(); }

@@ -358,7 +358,7 @@ namespace App.Equipment.Items
     }
     
     /// <summary>
-    /// Bootstrap3.atbt runs before any field work, in both constructors, so keep it first if more
+    /// Bootstrap3.EnsureInitialized runs before any field work, in both constructors, so keep it first if more
     /// constructors are added.
     /// </summary>
     public EquipmentItem()

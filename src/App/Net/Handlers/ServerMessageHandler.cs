@@ -2,7 +2,7 @@ namespace App.Net.Handlers {
 	/// <summary>
 	/// Singleton that turns each decoded server message into local player state changes and event
 	/// bus broadcasts. Every Handle method handles one message kind; the shared state is reached
-	/// through App.GameGlobals.abht().
+	/// through App.GameGlobals.GetInstance().
 	/// </summary>
 	internal class ServerMessageHandler {
 		private static System.Predicate<Game.Modifiers.Modifier> baseLevelMatch;
@@ -86,7 +86,7 @@ namespace App.Net.Handlers {
 			Actor.ActorController player = App.GameGlobals.GetInstance().GetActorManager().MainPlayer;
 			string name = global::Players.PlayerManager.GetInstance().BuildWeaponName(player.GetActorInfo().Job, player.GetActorInfo().Sex, bodyStat, (weaponEquip == null ? GameDefinitions.GameConstants2.WeaponType.Empty : weaponEquip.GetWeaponType()));
 			App.GameGlobals.GetInstance().GetActorManager().MainPlayer.ChangeModel(name, x.Game.MonoBehavior.ActorConfigInitInfo.CreateMainPlayer());
-			// The name is reused for the weapon. It is the weapon label adjusted by Gold, or, with
+			// The name is reused for the weapon. It is the weapon label adjusted by Sex, or, with
 			// no weapon equipped, the BuildMonsterName result with a last argument of 0.
 			name = "";
 			if (weaponEquip != null) {
@@ -576,7 +576,7 @@ namespace App.Net.Handlers {
 		}
 		/// <summary>
 		/// Flags 1 is a full snapshot: bag and wallets are cleared before the updates are applied,
-		/// and no reward notice is shown. Other messages in mode qem show a reward notice.
+		/// and no reward notice is shown. Other messages in mode FullList show a reward notice.
 		/// </summary>
 		public void HandleResourceInfo(App.Messages.Scenes.SceneGraph message, int requestType) {
 			Logging.DebugLog.LogInfo(new System.Text.StringBuilder().Append("OnResourceInfo: ").Append(((App.Net.GameMessage.PacketTypeC2S) requestType)).ToString());
@@ -653,7 +653,7 @@ namespace App.Net.Handlers {
 		public void HandlePartnerInfo(App.Catalog2.Catalog3 message) {
 			Logging.DebugLog.LogInfo("NetReceiver PartnerInfo");
 			System.Collections.Generic.Dictionary<int, App.Player.Profile.PlayerProfile2> partners = App.GameGlobals.GetInstance().GetLocalPlayerState().Partners;
-			// Channel qem is a full list: the dictionary is rebuilt. A partner id that repeats
+			// Channel FullList is a full list: the dictionary is rebuilt. A partner id that repeats
 			// within the message makes Dictionary.Add throw.
 			if (message.GetChannel() == GameConstants.GameConstants2.FullList) {
 				partners.Clear();
@@ -789,7 +789,7 @@ namespace App.Net.Handlers {
 			}
 			state.Mounts.SelectedMountId = message.GetLimit();
 			state.Mounts.MountCount = message.GetFlags();
-			// wep is 1 when the limit is non-zero and 0 otherwise.
+			// MountSlots is 1 when the limit is non-zero and 0 otherwise.
 			if (message.GetLimit() != 0) {
 				state.Mounts.MountSlots = 1;
 			} else {
@@ -813,7 +813,7 @@ namespace App.Net.Handlers {
 		}
 		public void HandleUnlockList(App.Paging2.PageRange message) {
 			System.Collections.Generic.List<int> unlocked = App.GameGlobals.GetInstance().GetLocalPlayerState().UnlockedFunctionIds;
-			// End qem is the full list: it replaces the stored ids silently. Any other value
+			// End FullList is the full list: it replaces the stored ids silently. Any other value
 			// appends ids and starts one unlock coroutine for each of them.
 			if (message.GetEnd() == GameConstants.GameConstants2.FullList) {
 				unlocked.Clear();
@@ -876,7 +876,7 @@ namespace App.Net.Handlers {
 			App.GameGlobals.GetInstance().GetActorManager().CreateClientPlayer(snapshot);
 		}
 		public void HandlePlayerMove(global::Protocol.Movement.MoveCommand message) {
-			// Level holds the main player's uid, so the player's own moves are ignored.
+			// Uid holds the main player's uid, so the player's own moves are ignored.
 			if (message.uid == App.GameGlobals.GetMainPlayer().GetActorInfo().Uid) {
 				return;
 			}
@@ -909,7 +909,7 @@ namespace App.Net.Handlers {
 				App.GameGlobals.GetInstance().GetLocalPlayerState().Rating = rating.GetLimit();
 			}
 			System.Collections.Generic.Dictionary<int, Activity.Records.ActivityRecord> activities = App.GameGlobals.GetInstance().GetLocalPlayerState().Activities.Activities;
-			// Height qem is a full list, so stored activities are dropped first.
+			// Height FullList is a full list, so stored activities are dropped first.
 			if (message.GetHeight() == GameConstants.GameConstants2.FullList) {
 				activities.Clear();
 			}
@@ -988,7 +988,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.NetTimeIndex, new Tasks.SecondaryTask { SecondaryExecutor = message });
 		}
 		public void HandleTalismanInfo(global::Messages.Catalog2.Catalog3 message) {
-			// Sequence qem is a full snapshot: no change, get or chat events are raised for it.
+			// Sequence FullList is a full snapshot: no change, get or chat events are raised for it.
 			if (message.GetSequence() != GameConstants.GameConstants2.FullList && message.GetEntries().Count > 0) {
 				global::Models.Units.UnitsRecord changed = new global::Models.Units.UnitsRecord();
 				changed.Talismans = message.GetEntries();
@@ -1464,7 +1464,7 @@ namespace App.Net.Handlers {
 			App.Events.EventBus.Broadcast(global::Messages.MessageKeys.BattleInit, battle);
 		}
 		public void HandleIslandInfo(App.Protocol.Inventory.ItemListMessage message) {
-			// Value2 qem replaces the stored messages. Otherwise the items are appended.
+			// Value2 FullList replaces the stored messages. Otherwise the items are appended.
 			if (message.Value2 == GameConstants.GameConstants2.FullList) {
 				App.GameGlobals.GetInstance().GetLocalPlayerState().Messages.Clear();
 			}

@@ -24,7 +24,7 @@ namespace App.Partners.Items
 		public PlayerProfile2 Partner;
 
 		/// <summary>
-		/// Items not owned (not qec) use the gray atlas; owned ones keep the default "Boss". The
+		/// Items not owned (not PartnerOwned) use the gray atlas; owned ones keep the default "Boss". The
 		/// new badge is only ever set visible here and is left at its default otherwise.
 		/// </summary>
 		public PartnerItem(PlayerProfile2 partner)

@@ -26,7 +26,7 @@ namespace App.Tables.Filtered
         }
 
         /// <summary>
-        /// Returns the items whose GetAttr3 equals GameConstants2.qem.
+        /// Returns the items whose GetAttr3 equals GameConstants2.FullList.
         /// </summary>
         public List<ItemInfo> GetQualityItems()
         {

@@ -57,7 +57,7 @@ namespace App.Tables.LevelGroups
 
         protected override ItemRef<Milestone> CreateDataItem(Milestone refItem)
         {
-            // Translation goes through GetCurrentUserData here instead of GetDataManager().vje().
+            // Translation goes through GetCurrentUserData here instead of GetDataManager().MultiLanguage().
             return new ItemRef<Milestone>(refItem)
             {
                 Value =

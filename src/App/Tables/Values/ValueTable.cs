@@ -5,7 +5,7 @@ using ItemWrappers;
 namespace App.Tables.Values
 {
     /// <summary>
-    /// The translated Title is passed to ahzv.
+    /// The translated Title is passed to SetTitle.
     /// </summary>
     public class ValueTable : DataTable<PlayerProfile2>
     {

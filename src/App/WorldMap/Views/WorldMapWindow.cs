@@ -347,7 +347,7 @@ namespace App.WorldMap.ViewModels
 
         public void RefreshAll()
         {
-            // The chapter of the uxo() scene sets how far maps are unlocked; UpdateMapEnabled must
+            // The chapter of the GetLatestUnlocked() scene sets how far maps are unlocked; UpdateMapEnabled must
             // run after this assignment.
             currentTownId = GameGlobals.GetInstance().GetDataManager().Town().GetLatestUnlocked().GetPriority();
             UpdateSlotLabels();

@@ -50,7 +50,7 @@ public class Requirement : Runtime2.MessageBase{
         cachedSize = 0;
     }
     // The arena challenge row's cooldown in seconds after the last challenge, which the arena view
-    // and the activity reward tracker (as advq) add to the last challenge time. Nothing names the
+    // and the activity reward tracker add to the last challenge time. Nothing names the
     // column; the first parameter is taken as the cooldown.
     public int GetCooldown() {
         return GetParamA();

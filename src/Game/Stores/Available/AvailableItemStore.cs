@@ -45,7 +45,7 @@ namespace Game.Stores.Available
         }
 
         /// <summary>
-        /// A row is included only when the player passes wdk for its unlock type and their Lv is at
+        /// A row is included only when the player passes IsFunctionUnlocked for its unlock type and their Lv is at
         /// least its unlock level; e.g. Lv 10 includes levels up to 10.
         /// </summary>
         public List<FunctionUnlockData> GetAvailableItems()

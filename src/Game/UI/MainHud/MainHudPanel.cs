@@ -302,7 +302,7 @@ namespace Game.UI.MainHud
 			subscriptions.SubscribeDefault(MessageKeys.UnlockAllUpdate, OnUnlockAllUpdate);
 			subscriptions.SubscribeDefault(MessageKeys.GrowingBossInfo, OnGrowingLineChanged);
 			subscriptions.SubscribeDefault(MessageKeys.ArmyplayerInfo, OnActivityChanged);
-			// aays and EquipChange each have two handlers. They run in subscription order:
+			// DungeonInstanceInfo and EquipChange each have two handlers. They run in subscription order:
 			// UpdateDungeonMessage before UpdateSceneState, and the reminder clear before
 			// OnEquipChanged.
 			subscriptions.SubscribeDefault(MessageKeys.DungeonInstanceInfo, UpdateDungeonMessage);
@@ -344,7 +344,7 @@ namespace Game.UI.MainHud
 			RebuildChatItems();
 			OnEquipChangeClearReminder(null);
 
-			// In the acau() state or the pmo() dungeon, both auto battle buttons stay hidden.
+			// In the IsInTutorialScene() state or the IsHeroActor() dungeon, both auto battle buttons stay hidden.
 			// Otherwise, a locked auto fight shows only the lock. When it is unlocked, the
 			// registered defaults apply.
 			if (GameGlobals.GetInstance().GetGameFlow().IsInTutorialScene() ||
@@ -372,7 +372,7 @@ namespace Game.UI.MainHud
 			UpdateMountTip(null);
 			UpdatePlayerTip(null);
 
-			// Starts the per-frame cooldown poll only when vzy.wsg() is false. UpdateVip stops it
+			// Starts the per-frame cooldown poll only when Progress.wsg() is false. UpdateVip stops it
 			// once that becomes true.
 			if (!GameGlobals.GetInstance().GetLocalPlayerState().Progress.IsFlagSeven())
 			{
@@ -383,7 +383,7 @@ namespace Game.UI.MainHud
 				SetValue(DungeonNeedCoolDownProperty, App2.GuiCore.Visibility.Hidden);
 			}
 
-			// Players with a Defence value below 10 get the welcome prompt at once.
+			// Players with a Level below 10 get the welcome prompt at once.
 			if (GameGlobals.GetMainPlayer().GetActorInfo().Level < 10)
 			{
 				EventBus.BroadcastEmpty(MessageKeys.WelcomeInfo);
@@ -391,7 +391,7 @@ namespace Game.UI.MainHud
         }
 		/// <summary>
 		/// Reloads the player model for equipped items that fit the job (or anyJobId) and whose
-		/// equipIndex is not already in vyk. Body pieces use their own type for the model key.
+		/// equipIndex is not already in BagItems. Body pieces use their own type for the model key.
 		/// Weapons use the piece in slot 3, or -1 when that slot is empty. Slot 1's piece, or 0, is
 		/// passed in both cases.
 		/// </summary>
@@ -474,7 +474,7 @@ namespace Game.UI.MainHud
 		}
 		/// <summary>
 		/// The effect on the limited-time button exists while jmp() is false, and is created only
-		/// once. The label "new" (jmu()) takes precedence over "hot" (jmp() false). Otherwise the
+		/// once. The label "new" (HasAnyAvailable()) takes precedence over "hot" (jmp() false). Otherwise the
 		/// tip is hidden.
 		/// </summary>
 		private void UpdateOperateTip(ArmyEvent notify)
@@ -674,7 +674,7 @@ namespace Game.UI.MainHud
 			return content;
 		}
 		/// <summary>
-		/// wbe of -1 or 0 keeps the first-recharge button visible, but only in the acaq() state.
+		/// wbe of -1 or 0 keeps the first-recharge button visible, but only in the IsDungeonScene() state.
 		/// Only 0 also adds the highlight effect. Any other value, or another state, removes the
 		/// effect and collapses the button.
 		/// </summary>
@@ -746,7 +746,7 @@ namespace Game.UI.MainHud
         }
 
 		/// <summary>
-		/// An activity button is shown when at least one function in its list is unlocked (wdl).
+		/// An activity button is shown when at least one function in its list is unlocked (IsActivityAvailable).
 		/// Both buttons are recomputed together.
 		/// </summary>
 		private void UpdateActivityButtons()
@@ -815,7 +815,7 @@ namespace Game.UI.MainHud
 
 		/// <summary>
 		/// The first call (displayedCombat == -1) writes the value directly and records it. Later
-		/// changes animate only when acvk() returns 1 and a MainUiPanel instance exists. Otherwise
+		/// changes animate only when GetPopupCount() returns 1 and a MainUiPanel instance exists. Otherwise
 		/// they are also written directly.
 		/// </summary>
 		private void UpdateCombat(ArmyEvent notify)
@@ -890,7 +890,7 @@ namespace Game.UI.MainHud
 		}
 
 		/// <summary>
-		/// Once vzy.wsg() is true, the dungeon cooldown is hidden and its poll is stopped.
+		/// Once Progress.wsg() is true, the dungeon cooldown is hidden and its poll is stopped.
 		/// </summary>
 		private void UpdateVip(ArmyEvent notify)
 		{
@@ -1044,7 +1044,7 @@ namespace Game.UI.MainHud
 
 		/// <summary>
 		/// Adds the growing-line effect when the record stored under 6001 is more than 10 below the
-		/// player's Defence value, and removes it otherwise. Example: 15 + 10 &lt; 26 adds it.
+		/// player's Level, and removes it otherwise. Example: 15 + 10 &lt; 26 adds it.
 		/// Nothing changes when there is no 6001 record.
 		/// </summary>
 		private void OnLoadingEnd(ArmyEvent notify)
@@ -1065,7 +1065,7 @@ namespace Game.UI.MainHud
 		}
 
 		/// <summary>
-		/// While the panel is open and acvk() is 1 or less, the main dock is hidden again and the
+		/// While the panel is open and GetPopupCount() is 1 or less, the main dock is hidden again and the
 		/// talisman objects are recreated.
 		/// </summary>
 		private void RefreshOnWindowChange(ArmyEvent notify)
@@ -1153,7 +1153,7 @@ namespace Game.UI.MainHud
 				if (AutoBattle == true)
                 {
 					// A result of -1 from MapLegacyId skips the cost check. Otherwise, a failed
-					// wbr check calls wbq with 1 and true for that id, and the auto battle effect
+					// TryGetCommValue check calls SetCommValue with 1 and true for that id, and the auto battle effect
 					// object is removed.
 					var a = GameHelpers.MapLegacyId(GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId());
 
@@ -1291,7 +1291,7 @@ namespace Game.UI.MainHud
 				if (还可以签到多少 == 0)
 				{
 					// When everything has been signed, the button collapses only on day 7. On
-					// earlier days it stays visible in the acaq() state, without the badge and
+					// earlier days it stays visible in the IsDungeonScene() state, without the badge and
 					// effect.
 					if (可签到天数 == 7)
 					{
@@ -1417,7 +1417,7 @@ namespace Game.UI.MainHud
 
 		/// <summary>
 		/// Sets the red dot on the armour button when at least one checked id reports true. Id 0 is
-		/// checked first, then the partnerId of each entry from wbs(). The count is only compared
+		/// checked first, then the partnerId of each entry from GetWorkingPartners(). The count is only compared
 		/// with zero, so one hit is enough.
 		/// </summary>
 		private void UpdateArmorTip()
@@ -1451,12 +1451,12 @@ namespace Game.UI.MainHud
 
 		/// <summary>
 		/// Decides whether to show the new-equipment reminder and which item icon it shows. It is
-		/// only called from OnResourceChanged while the player's Defence value is below 20. It does
-		/// nothing when vyv is null.
+		/// only called from OnResourceChanged while the player's Level is below 20. It does
+		/// nothing when SelectedEquipment is null.
 		/// </summary>
 		private void UpdateNewEquipReminder()
         {
-            // Both stay 0. id picks the vyw entry that is scanned, and rankCount is what
+            // Both stay 0. id picks the RoleList entry that is scanned, and rankCount is what
             // oldPlaceType is compared with, so "oldPlaceType == rankCount" is true only when no
             // matching equipped piece was found.
             var id = 0;
@@ -1478,8 +1478,8 @@ namespace Game.UI.MainHud
                 var isModified = newEquipmentModifiedEquipment.ContainsKey(equipIndex);
 
 				int oldPlaceType = 0;
-				// The comparison with the equipped piece only runs when vyv's index is in vyk, or
-				// when any pending item in vyu is. Otherwise only the shown icon is refreshed.
+				// The comparison with the equipped piece only runs when SelectedEquipment's index is in BagItems, or
+				// when any pending item in EquipmentCache is. Otherwise only the shown icon is refreshed.
 				if (isModified || HasModifiedEquip())
 				{
                     foreach (LoadoutEntry equip in GameGlobals.GetInstance().GetLocalPlayerState().RoleList[id].GetEntries())
@@ -1497,14 +1497,14 @@ namespace Game.UI.MainHud
                                 }
                             }
                             // Stops after the first loadout entry whose slot matches, whether or
-                            // not a vyt item with the same equipIndex was found. If none was
+                            // not an EquipmentList item with the same equipIndex was found. If none was
                             // found, oldQuality and oldPlaceType stay 0.
                             break;
                         }
                     }
 
                     // A pending item of a different weapon type than the equipped one is dropped
-                    // from vyu. A type of 0 counts as "nothing equipped", so it never causes a
+                    // from EquipmentCache. A type of 0 counts as "nothing equipped", so it never causes a
                     // drop.
                     if (placeType != oldPlaceType && oldPlaceType != 0)
                     {
@@ -1520,14 +1520,14 @@ namespace Game.UI.MainHud
 
                     // Shows the reminder only when all of these hold: higher quality than the
                     // equipped piece, a job of the player or anyJobId, the same weapon type or
-                    // nothing equipped, and the acaq() game-flow state.
+                    // nothing equipped, and the IsDungeonScene() game-flow state.
                     if (qualityLevel > oldQuality
 						&& (equipObj.Job == GameGlobals.GetMainPlayer().GetActorInfo().Job || equipObj.Job == anyJobId)
                         && (placeType == oldPlaceType || oldPlaceType == rankCount)
 						&& GameGlobals.GetInstance().GetGameFlow().IsDungeonScene())
                     {
 						SetValue(NewEquipReminderProperty, App2.GuiCore.Visibility.Visible);
-						// The icon and EquipItemId come from GetBestNewEquipItemId, not from vyv.
+						// The icon and EquipItemId come from GetBestNewEquipItemId, not from SelectedEquipment.
 						// The reminder can therefore show a different pending item than the one
 						// that triggered it.
 						SetValue(EquipIconProperty, equipNewInstance.GetItem(this.GetBestNewEquipItemId()).Value.icon);
@@ -1562,7 +1562,7 @@ namespace Game.UI.MainHud
 		}
 
 		/// <summary>
-		/// True if any pending item in vyu has its equipIndex in vyk.
+		/// True if any pending item in EquipmentCache has its equipIndex in BagItems.
 		/// </summary>
 		private bool HasModifiedEquip()
         {
@@ -1581,7 +1581,7 @@ namespace Game.UI.MainHud
 
 		/// <summary>
 		/// Returns the itemId of the highest-quality pending item that fits the player's job (or
-		/// anyJobId) and whose equipIndex is in vyk. It returns 0 when none qualifies.
+		/// anyJobId) and whose equipIndex is in BagItems. It returns 0 when none qualifies.
 		/// </summary>
 		private int GetBestNewEquipItemId()
         {
@@ -1631,7 +1631,7 @@ namespace Game.UI.MainHud
 		}
 
 		/// <summary>
-		/// The dungeon line is hidden in the acaq() and acav() states but its text is still
+		/// The dungeon line is hidden in the IsDungeonScene() and acav() states but its text is still
 		/// refreshed. With a null argument the percent comes from the dungeon, and only while rxr()
 		/// is not null. Otherwise it comes from the FormationRecord the event carries.
 		/// </summary>
@@ -1693,7 +1693,7 @@ namespace Game.UI.MainHud
 		}
 
 		/// <summary>
-		/// The voo call runs before every branch. The acav() state hides both the scene and dungeon
+		/// The Take call runs before every branch. The acav() state hides both the scene and dungeon
 		/// parts. The acat() state shows the dungeon part only when rvz() is true. Any other state
 		/// shows the scene part and path highlight.
 		/// </summary>
@@ -1740,8 +1740,8 @@ namespace Game.UI.MainHud
 				}
 			}
 
-			// Only players with a Defence value below 10 get the quest arrow, and only in a
-			// dungeon where rvz() is true or in the acaq() state.
+			// Only players with a Level below 10 get the quest arrow, and only in a
+			// dungeon where rvz() is true or in the IsDungeonScene() state.
 			if (GameGlobals.GetMainPlayer().GetActorInfo().Level < 10)
 			{
 				if (GameGlobals.GetInstance().GetGameFlow().IsWorldScene() && GameGlobals.GetInstance().Dungeon.HasActiveBattles())
