@@ -735,7 +735,7 @@ namespace MainUi
                 "",
                 localizer.Localize("shejiao-gonggao")
             };
-            // dc must exist before any click handler runs, because every chat and equip handler
+            // mainHud must exist before any click handler runs, because every chat and equip handler
             // reads it.
             DataContext = new MainHudPanel(this);
             mainHud = DataContext as MainHudPanel;

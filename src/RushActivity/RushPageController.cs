@@ -216,7 +216,7 @@ namespace RushActivity
 			if (this.CurrentTab == RushPanel.TabType.RushTab || this.CurrentTab == RushPanel.TabType.RushStageTab)
 			{
 				// lmv is a one-shot flag: Dispose sets it, and the first change seen afterwards
-				// clears it, selects the stage for lmm and rebuilds the floor pages.
+				// clears it, selects the stage for CurrentStage and rebuilds the floor pages.
 				if (GameGlobals.GetInstance().Rush.IsReady)
 				{
 					GameGlobals.GetInstance().Rush.IsReady = false;
@@ -231,7 +231,7 @@ namespace RushActivity
 					GameGlobals.GetInstance().Rush.IsReady = false;
 					this.RefreshTurnPages();
 				}
-				// A nonzero lmm shows the stage tab unless ClaimCount is -3, which falls back to the
+				// A nonzero CurrentStage shows the stage tab unless ClaimCount is -3, which falls back to the
 				// floor tab.
 				if (GameGlobals.GetInstance().Rush.PlayerGold != 0 && GameGlobals.GetInstance().Rush.ClaimCount != -3)
 				{

@@ -110,7 +110,7 @@ namespace App.Cards
 				if (child is CardElement)
 				{
 					// Card order here is child order, and that order is both the grid slot and the
-					// index that RewardData.lng selects.
+					// index that RewardData.Index selects.
 					cards.Add(child as CardElement);
 					WidgetFactory.SetActiveInverse(child.GameObject, true);
 				}
@@ -176,14 +176,14 @@ namespace App.Cards
 				RewardData reward = n as RewardData;
 				if (reward != null)
 				{
-					// reward.lng must be a valid index into cards, or the indexer throws.
+					// reward.Index must be a valid index into cards, or the indexer throws.
 					cards[reward.Index].StartReveal(reward);
 				}
 			}
 		}
 		
 		/// <summary>
-		/// Shows every owned reward on the card at its lng index; a null or empty list leaves the
+		/// Shows every owned reward on the card at its Index; a null or empty list leaves the
 		/// cards as they are.
 		/// </summary>
 		private void RefreshOwnedCards()

@@ -473,8 +473,8 @@ namespace Game.UI.MainHud
 			SetValue(HaveRankEffectProperty, App2.GuiCore.Visibility.Hidden);
 		}
 		/// <summary>
-		/// The effect on the limited-time button exists while jmp() is false, and is created only
-		/// once. The label "new" (HasAnyAvailable()) takes precedence over "hot" (jmp() false). Otherwise the
+		/// The effect on the limited-time button exists while IsOpen() is false, and is created only
+		/// once. The label "new" (HasAnyAvailable()) takes precedence over "hot" (IsOpen() false). Otherwise the
 		/// tip is hidden.
 		/// </summary>
 		private void UpdateOperateTip(ArmyEvent notify)
