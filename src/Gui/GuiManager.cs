@@ -295,7 +295,7 @@ namespace Gui
         {
             if (this.closeNpcTalkPending)
             {
-                this.OpenNpcTalk();
+                App.Events.EventBus.BroadcastEmpty(Messages.MessageKeys.CloseNpcTalkWindow);
             }
 
             this.SetCloseNpcTalkPending(false);
