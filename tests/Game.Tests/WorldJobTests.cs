@@ -67,6 +67,22 @@ namespace Game.Tests
             }
         }
 
+        // Job "Quests" (path-finding): a quest the server marks done (status 2) while it is still listed ranks last, so
+        // the HUD's path-finding button walks to the next quest's NPC (the Elder's offer), not to the done one's.
+        [Fact]
+        public void PathFindingButtonPassesOverAQuestMarkedDone()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(32, QuestList);
+                boot.Receive(32, "{depth: 2, items: [{id: 350101, state: 2}]}");
+                boot.Click("StackPanel/StackPanel/ClickFindPath/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("NpcTalk.NpcTalkPanel") != null, 300), "the talk window did not open");
+                Assert.EndsWith("Elder", Text("StackPanel/NpcName", GameBoot.Open("NpcTalk.NpcTalkPanel")));
+            }
+        }
+
         // Jobs "Travel with the world map" and "see other players": the dock's WorldMap button opens UIWorldMap on the player's
         // chapter; choosing the other town sends ChangeScene, and the server's S2C #4 loads that town, where another player
         // (#5) shows as a client player at its position; the chat lines "come" and "bye" bring his walk (#9, thousandths of a

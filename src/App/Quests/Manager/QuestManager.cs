@@ -193,6 +193,9 @@ namespace App.Quests.Manager
                 a.Priority = 7;
                 return;
             }
+
+            // A done quest (or any other) ranks last, so no earlier priority stays with it.
+            a.Priority = 8;
         }
 
         /// <summary>
