@@ -232,6 +232,27 @@ namespace Game.Tests
             }
         }
 
+        // Job "Assistant": a task that a lesson preselects (AssistantViewModel.pendingActivityId, as PeiyangLesson and
+        // HuanyinLesson set it before they point at XiaoZhuShou) heads the daily tab once, even when the server lists it
+        // done (S2C #149: task 2, state 1); the badge counts it once.
+        [Fact]
+        public void AssistantListsAPreselectedDoneTaskOnce()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("eventgoer");
+                GameBoot.Game.GetType("Assistant.ViewModel.AssistantViewModel", true).GetField("pendingActivityId").SetValue(null, 2);
+                boot.Click("Side/XiaoZhuShou/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow assistant = GameBoot.Open("Assistant.UI.AssistantPanel");
+                GameBoot.Frames(2);
+                Transform cards = GameBoot.Find("Cards/Items", assistant).transform;
+                Assert.Equal(2, cards.childCount);
+                Assert.Equal("[ffd801]xiaozhushou-meiri", cards.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
+                Assert.Equal("[ffd801]xiaozhushou-zhuanpan", cards.GetChild(1).Find("ActivityName").GetComponent<UILabel>().text);
+                Assert.Equal(2, GameBoot.Globals.Assistant.UnlockedCount);
+            }
+        }
+
         static int[] AreaNumbers(Ui.BaseWindow wheel)
         {
             int[] numbers = new int[4];

@@ -200,7 +200,7 @@ namespace Assistant.ViewModel
             {
                 // This pass adds functions with status 1 and records functions with status 1 or 2
                 // in evHaveID, so the next pass leaves the status 2 functions out of the list.
-                if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(function.unlock) && function.id != pendingActivityId && GameGlobals.GetMainPlayer().GetActorInfo().Uid >= function.lv)
+                if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(function.unlock) && !evHaveID.Contains(function.id) && GameGlobals.GetMainPlayer().GetActorInfo().Uid >= function.lv)
                 {
                     foreach (CounterValues info in GameGlobals.GetInstance().Assistant.Assistants)
                     {
