@@ -108,7 +108,8 @@ namespace BattleCounters
             while (__readCount > 0) 
             {
                 __readCount -= Encoding.WireFormat.ReadVarint32(__reader, out __tag);
-                // The field number is the tag shifted right by three; the wire type is dropped.
+                // The field number is the tag shifted right by three; the wire type in the low three bits
+                // only tells how an unknown field's value is skipped.
                 var __value = (byte)(__tag >> 3);
                 switch (__value) 
                 {
@@ -123,6 +124,28 @@ namespace BattleCounters
                     case 3:
                     {
                         __readCount -= Encoding.WireFormat.ReadVarint32(__reader, out this._thirdCount);
+                    }break;
+                    default:
+                    {
+                        int __wire = __tag & 7;
+                        if (__wire == 0) {
+                            byte __b;
+                            do {
+                                __b = __reader.ReadByte();
+                                __readCount -= 1;
+                            } while ((__b & 0x80) != 0);
+                        } else if (__wire == 1) {
+                            __reader.ReadBytes(8);
+                            __readCount -= 8;
+                        } else if (__wire == 2) {
+                            int __len;
+                            __readCount -= Encoding.WireFormat.ReadVarint32(__reader, out __len);
+                            __reader.ReadBytes(__len);
+                            __readCount -= __len;
+                        } else if (__wire == 5) {
+                            __reader.ReadBytes(4);
+                            __readCount -= 4;
+                        }
                     }break;
                 }
             }

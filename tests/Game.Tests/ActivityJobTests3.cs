@@ -253,6 +253,30 @@ namespace Game.Tests
             }
         }
 
+        // The claim's answer from a newer server (S2C #149: the task's state 2 with a field 4, a varint 8, after its
+        // three) is read as before: the field is skipped, and the claimed task's card goes.
+        [Fact]
+        public void AssistantReadsATaskStateWithAFieldItDoesNotKnow()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("eventgoer");
+                boot.Click("Side/XiaoZhuShou/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow assistant = GameBoot.Open("Assistant.UI.AssistantPanel");
+                GameBoot.Frames(2);
+                Assert.Equal(2, GameBoot.Find("Cards/Items", assistant).transform.childCount);
+                global::BattleCounters.CounterValues task = new global::BattleCounters.CounterValues();
+                task.SetFirstCount(2);
+                task.SetSecondCount(2);
+                task.SetThirdCount(1);
+                byte[] cell = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(task.Serialize(), new byte[] { 4 << 3, 8 }));
+                byte[] states = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(new byte[] { 3 << 3 | 2, (byte)cell.Length }, cell));
+                boot.Receive(149, new ShopJobTests.NewerMessage(new global::App.Layouts.Layout2().Serialize(), states));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Cards/Items", assistant).transform.childCount == 1, 60), "the claimed task stayed");
+                Assert.Equal("[ffd801]xiaozhushou-zhuanpan", GameBoot.Find("Cards/Items", assistant).transform.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
+            }
+        }
+
         static int[] AreaNumbers(Ui.BaseWindow wheel)
         {
             int[] numbers = new int[4];
