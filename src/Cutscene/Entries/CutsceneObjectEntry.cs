@@ -1,3 +1,4 @@
+using App.Attributes;
 using App.Cutscenes;
 using App.Cutscenes.Runtime;
 using App.Yaml.Mappings;
@@ -25,18 +26,16 @@ namespace Cutscene.Entries
 		{
 			YamlMapping data = new YamlMapping();
 			YamlMapping objectData = Object.SaveData();
-			// Strips the prefix from the CLR class name, not from the Name attribute. That
-			// round-trips only while the class name equals the attribute name, e.g. MoveActionData
-			// saves as "MoveActionData".
-			objectData.AddScalar("type", Object.GetType().Name.Replace("CutsceneObjectData_", ""));
+			// Strips the prefix from the class's Name attribute, the name CutsceneData looks the
+			// type up by, e.g. CameraObjectData saves as "Camera".
+			objectData.AddScalar("type", ((NameAttribute)System.Attribute.GetCustomAttribute(Object.GetType(), typeof(NameAttribute))).Name.Replace("CutsceneObjectData_", ""));
 			data.Add("object", objectData);
 			YamlSequence actions = new YamlSequence();
 			foreach (CutsceneActionBase action in Actions)
 			{
 				YamlMapping actionData = action.SaveData();
-				// Same rule as for the object type: the class name must carry the Name attribute's
-				// prefix and stem.
-				actionData.AddScalar("type", action.GetType().Name.Replace("CutsceneActionData_", ""));
+				// Same rule as for the object type, e.g. MoveActionData saves as "Move".
+				actionData.AddScalar("type", ((NameAttribute)System.Attribute.GetCustomAttribute(action.GetType(), typeof(NameAttribute))).Name.Replace("CutsceneActionData_", ""));
 				actions.AddItem(actionData);
 			}
 			data.Add("actions", actions);
