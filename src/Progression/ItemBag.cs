@@ -75,9 +75,9 @@ namespace Progression
 
             foreach (var _item in ItemList)
             {
-                // A match needs the key to equal both the player id and 0, so TotalValue is set
-                // only when the player id is 0. Otherwise it keeps its previous value.
-                if (_item.GetHealth() == GameGlobals.GetMainPlayer().GetInfo().Uid && _item.GetHealth() == 0)
+                // The main player's own entry is keyed by the player id or by 0 (MinRoleId, the own
+                // row in the partner lists).
+                if (_item.GetHealth() == GameGlobals.GetMainPlayer().GetInfo().Uid || _item.GetHealth() == 0)
                 {
                     TotalValue = _item.GetStamina() + _item.GetEvasion() + _item.GetLuck() + _item.GetCritical();
                     break;
