@@ -21,8 +21,7 @@ namespace App.Inventory.Containers {
         }
 
         /// <summary>
-        /// Stays null until SetBag is called or field 2 is read; CalculateSize and Serialize call
-        /// into it directly, so it must be set first.
+        /// Starts as an empty bag, so a container without field 2 is still sized and written.
         /// </summary>
         private App.Inventory.Bags.InventoryBag bag;
 
@@ -37,11 +36,14 @@ namespace App.Inventory.Containers {
 
         public ItemContainer() {
             Bootstrapper.Bootstrap3.EnsureInitialized();
+
+            this.bag = new App.Inventory.Bags.InventoryBag();
         }
 
         public ItemContainer(byte[] a) {
             Bootstrapper.Bootstrap3.EnsureInitialized();
 
+            this.bag = new App.Inventory.Bags.InventoryBag();
             this.Deserialize(a);
         }
 
