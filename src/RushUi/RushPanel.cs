@@ -139,7 +139,7 @@ namespace RushUi
 									int needCost = itemCost.Value.GetTier();
 									string str = GameGlobals.GetInstance().GetCurrentUserData().Localize("xiaofeitishi-chuangguanfuhuo");
 									string str1 = LocaleHelper.FormatPlaceholders(str, new string[] { "rmb", needCost.ToString() });
-									GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(str1, MessageBox2.ButtonType.OK,
+									GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(str1, MessageBox2.ButtonType.OKCancel,
 										new Action(() =>
 										{
 											//确定

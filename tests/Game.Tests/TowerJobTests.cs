@@ -142,5 +142,23 @@ namespace Game.Tests
                 Assert.Empty(boot.Sent());
             }
         }
+
+        // The price box of a paid revive can be declined: its Cancel closes it and sends nothing.
+        [Fact]
+        public void PaidReviveCanBeDeclined()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow rush = OpenTower(boot, "climber");
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                boot.Receive(177, "{top: 0, right: 10, bottom: 1, stride: 2, energy: 50, health: 0, armor: 1, level: 0, rank: 3, values: [2]}");
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                boot.ClearSent();
+                boot.Click("Stage/StageRush/Btn", rush);
+                boot.Click("StackPanel/StackPanel/Cancel/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") == null, 10), "the price box stayed");
+                Assert.Empty(boot.Sent());
+            }
+        }
     }
 }
