@@ -203,10 +203,9 @@ namespace TalismanBagModels
             }
             this.SetValue(BagList, this.bagItems);
             // Keeps the previous bag selection, limited to the last real item. A preferred index
-            // of 0 falls through to the branch that selects the first cell.
-            if ((this.ShowType == CurrShowType.Bag) && (this.PreferredBagIndex != 0))
+            // of 0 falls through to the branch that selects the first cell; an empty bag selects none.
+            if ((this.ShowType == CurrShowType.Bag) && (this.PreferredBagIndex != 0) && (list.Count > 0))
             {
-                // If the bag is empty this gives -1, and the indexer below would throw.
                 this.PreferredBagIndex = Mathf.Min(this.PreferredBagIndex, list.Count - 1);
                 this.SetValue(SelectedBag, this.bagItems[this.PreferredBagIndex]);
                 this.ShowType = CurrShowType.Bag;

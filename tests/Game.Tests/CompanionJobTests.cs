@@ -268,6 +268,25 @@ namespace Game.Tests
             }
         }
 
+        // The bag's second talisman chosen, an S2C #128 that takes both out of the bag leaves it empty: the details close.
+        [Fact]
+        public void TalismanBagEmptiedWithTheSecondChosenClosesTheDetails()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(128, "{sequence: 1, priority: 1, weight: 8, threshold: 5, entries: [{index: 20, talismanId: 3, lv: 2, exp: -1, power: 2}, {index: 30, talismanId: 2, lv: 1, exp: -1, power: 2}]}");
+                GameBoot.OpenDock();
+                boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                boot.Click("Bag/ToggleBtn", GameBoot.Open("Ui.Talisman.TalismanPanel"));
+                Ui.BaseWindow bag = GameBoot.Open("TalismanBagViews.TalismanBagTab");
+                UICamera.Notify(bag.GameObject.GetComponentsInChildren<UILabel>().First(l => l.name == "Lv" && l.text == "1").transform.parent.gameObject, "OnClick", null);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("NameText", bag, false) != null, 5), "no details shown");
+                boot.Receive(128, "{sequence: 0, priority: 2, weight: 10, codes: [20, 30]}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("NameText", bag, false) == null, 10), "the details stayed");
+            }
+        }
+
         // Job "Talismans: buy": UITalisman's Buy tab lists the talismans sold for shards; buying the chosen one asks, and OK
         // sends C2S IdRequestF; S2C #128 puts the bought one in the bag, which the Bag tab then lists.
         [Fact]
