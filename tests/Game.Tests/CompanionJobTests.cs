@@ -400,6 +400,24 @@ namespace Game.Tests
             }
         }
 
+        // An owned god's level price (ImmortalLvConfig rmb 20 at level 1) takes 2 off per god token (item 140014) up to half
+        // the price in tokens: 15 held, 10 are used and the RMB price is 0.
+        [Fact]
+        public void SearchGodPriceUsesTheGodTokensUpToTheirCap()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("devotee");
+                boot.Receive(25, "{level: 30, nodes: [{itemId: 140014, count: 15}]}");
+                GameBoot.OpenDock();
+                boot.Click("Dock/SearchGod/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow god = GameBoot.Open("App.GodUi.GodDetailWindow");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("Owned/Yuanbao", god, false) != null, 10), "no price shown");
+                Assert.Equal("[28d800]10", Text("Owned/Xianyuan", god));
+                Assert.Equal("[28d800]0", Text("Owned/Yuanbao", god));
+            }
+        }
+
         // The turns (S2C #132) from a newer server, with a field 3 (a varint, 20) after its own two, are read as before:
         // the field is skipped and the Skill tab shows the one god owned on the first turn.
         [Fact]

@@ -925,7 +925,7 @@ namespace Immortal.Ui
 			int num6 = 140014;
 			int num7 = num4 / 2;
 			int num8 = GameGlobals.GetInstance().GetLocalPlayerState().CountBagItemsOfType(num6);
-			num4 -= num8 * 2;
+			num4 -= Math.Min(num8, num7) * 2;
 			text = ColorPalette.GreenColor;
 			if (num8 > 0)
 			{
