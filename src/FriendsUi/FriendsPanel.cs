@@ -409,6 +409,7 @@ namespace FriendsUi
                     break;
                 case FriendManager.FriendType.BlackList:
                     selectedPlayer = null;
+                    LoadPlayerList(2);
 
                     if (selectedPlayer != null)
                     {
@@ -419,7 +420,6 @@ namespace FriendsUi
                         }
                     }
 
-                    LoadPlayerList(2);
                     break;
                 case FriendManager.FriendType.CloseFriends:
                     ShowCloseFriendTab();

@@ -213,6 +213,26 @@ namespace Game.Tests
             }
         }
 
+        // The blacklist tab, its blacklisted player selected, offers no Forbidden (blacklisting it again); the friends tab does.
+        [Fact]
+        public void TheBlacklistTabHidesForbidden()
+        {
+            PlatformAgent.Uid = "hero";
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(137, "{revision: 0, flags: 1, items: [{uid: 20021, name: Lin, vipLevel: 1, lv: 18, gold: 1, gems: 1, honor: 1}, {uid: 20014, name: 阿豹, vipLevel: 1, lv: 20, gold: 1, gems: 2, honor: 0}]}");
+                Ui.BaseWindow social = OpenSocial();
+                boot.Click("FriendTab/ToggleBtn", social);
+                GameBoot.Frames(2);
+                Assert.NotNull(GameBoot.Find("Forbidden/Btn", social, false));
+                boot.Click("BlackListTab/ToggleBtn", social);
+                GameBoot.Frames(2);
+                Assert.EndsWith("阿豹", Assert.Single(Names(social)));
+                Assert.Null(GameBoot.Find("Forbidden/Btn", social, false));
+            }
+        }
+
         // Job "Friends": the recommend tab asks for recommendations (NoArgRequestY) and lists #145's players; AddRecommend
         // adds the selected one (StateIdStringRequest uid, name), #137 makes it a friend, and a refresh lists it no more.
         [Fact]
