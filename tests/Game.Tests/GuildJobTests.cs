@@ -259,6 +259,30 @@ namespace Game.Tests
             }
         }
 
+        // A page that is not the last (#213 secondary 1 of tertiary 2) ends with the placeholder row; tapped, it asks for the
+        // next page (id 2), and Ignore sends nothing: not the uid 0 of ignore-all (PairRequestQ 0 0).
+        [Fact]
+        public void ThePlaceholderRowIsNoApplicant()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow army = OpenArmy(boot);
+                Create(boot, army);
+                Tap(army, "ArmyApply");
+                Ui.BaseWindow apply = Opened("App.Army.Apply.ArmyApplyTab");
+                Assert.True(GameBoot.RunUntil(() => Rows(apply, "Applicants").Length == 8, 120));
+                boot.Receive(213, "{primary: 0, secondary: 1, tertiary: 2, items: [{uid: 30001, name: 阿风, lv: 15, rank: 1, score: 3000, guildName: \"\"},"
+                    + " {uid: 30002, name: 小雨, lv: 11, rank: 2, score: 1800, guildName: \"\"}, {uid: 0, name: \"\", lv: 0, rank: 1, score: 0, guildName: \"\"}]}");
+                boot.ClearSent();
+                TapRow(apply, "Applicants", "juntuan-dianjixianshixiayiye");
+                Assert.Equal(new[] { "ArmyInfoRequest questTag=9 type=ARMY_APPLICATION id=2" }, boot.Sent());
+                boot.ClearSent();
+                Tap(apply, "Ignore");
+                Assert.Empty(boot.Sent());
+            }
+        }
+
         // The leader may not leave while others remain (a notice, nothing sent); alone, he leaves after a confirm, and the
         // dock's "Army" then opens the army list.
         [Fact]

@@ -78,8 +78,8 @@ namespace App.Army.ApplyList
                 }
             }
             this.SetValue(ArmyItems, this.items);
-            // Selecting the first row here also runs OnPropertyChanged, which enables the buttons,
-            // and requests the next page if that row is the placeholder.
+            // Selecting the first row here also runs OnPropertyChanged, which enables the buttons
+            // for an applicant, and requests the next page if that row is the placeholder.
             if (this.items.Count > 0)
             {
                 this.SetValue(SelecteItem, this.items[0]);
@@ -128,9 +128,11 @@ namespace App.Army.ApplyList
                         this.applyCount++;
                         RequestSender.GetInstance().SendArmyInfoRequest(GameGlobals.GetInstance().GetLocalPlayerState().Energy.GetCapacityInfo().GetKind(), App.Messages.ArmyInfo.ArmyInfo2.ArmyInfoType.ARMY_APPLICATION, this.applyCount);
                     }
-                    this.SetValue(BtnEnabled, true);
-                    this.SetValue(BtnEnabled1, true);
-                    this.SetValue(BtnEnabled2, true);
+                    // The placeholder is no applicant: its id 0 would make Ignore the ignore-all
+                    // request, so the answer buttons stay off on it.
+                    this.SetValue(BtnEnabled, !item.isPlaceholder);
+                    this.SetValue(BtnEnabled1, !item.isPlaceholder);
+                    this.SetValue(BtnEnabled2, !item.isPlaceholder);
                 }
                 else
                 {
