@@ -65,8 +65,8 @@ namespace Arena
 			{
 				b = 0;
 				// Picks the config row that prices the next paid challenge. It is clamped to the
-				// last row once the count reaches the table size. With 5 rows and 5 used, row 5 is
-				// used and not row 6. A challenge row holds the cooldown, the buy cost and the clear cost
+				// last row once the count reaches the table size. With 5 rows and 5 or more used, row
+				// 5 is used and not row 6. A challenge row holds the cooldown, the buy cost and the clear cost
 				// in its params A, B and C (that order is chosen: nothing else tells it).
 				if(viewModel.UsedCount + 1 <= App.GameGlobals.GetInstance().GetDataManager().GetArenaChallengeTable()
 					.GetChallenges().Count)
@@ -75,7 +75,7 @@ namespace Arena
 				}
 				else
 				{
-					b = viewModel.UsedCount;
+					b = App.GameGlobals.GetInstance().GetDataManager().GetArenaChallengeTable().GetChallenges().Count;
 				}
 				var d = this;
 				// Captures a, so confirming the purchase sends the request for the opponent the

@@ -148,6 +148,26 @@ namespace Game.Tests
                 Assert.EndsWith(" itemId=3", share);
             }
         }
+        // Challenges past the free ones are bought: with 6 used, more than ArenaConfig's 5 rows, Challenge0 asks the price of
+        // the last row (30) and OK sends the challenge.
+        [Fact]
+        public void AChallengePastTheTablesRowsIsPricedByItsLastRow()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                GameBoot.Globals.GetGuiManager().OpenFightTemple(GameBoot.Game.GetType("Arena.ArenaTab", true));
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Arena.ArenaTab") != null, 120), "TabArena did not open");
+                Ui.BaseWindow arena = GameBoot.Open("Arena.ArenaTab");
+                GameBoot.Frames(2);
+                boot.Receive(119, "{height: 0, items: [{id: 6006, number: 0, threshold: 5, cap: 6}]}");
+                boot.ClearSent();
+                boot.Click("Challenge0/Btn", arena);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Game.MessageBox.MessageBox2") != null, 30), "no price box");
+                boot.Click("StackPanel/StackPanel/OK/Btn", GameBoot.Open("Game.MessageBox.MessageBox2"));
+                Assert.Equal(new[] { "BoolFlagRequest id=8 value=30 flag=0", "TripleStateRequest stateId=0 first=6006 second=49 third=-1" }, boot.Sent());
+            }
+        }
         // Job "Hero rank": UIFightTemple's HeroRank tab asks for the first battle info (IdRequestR 1); on the server's #170
         // (rows) and #171 (videos) TabHeroRank lists the rows with their job and the videos, the newest first.
         [Fact]
