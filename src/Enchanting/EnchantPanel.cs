@@ -560,8 +560,9 @@ namespace Enchanting
 				else
 				{
 					// Keeps the selection on the same slot and equip index; Find returns null if
-					// that pair is gone, and the itemId check below then dereferences it.
-					this.selectedArmor = this.sortedItems.Find((ArmorCraftViewModel candidate) => candidate.requiredLevel == this.selectedArmor.requiredLevel && candidate.GetSelectedLevel() == this.selectedArmor.GetSelectedLevel());
+					// that pair is gone (the piece taken off, or one put on an empty slot), and the
+					// first slot is selected then, as on a forced refresh.
+					this.selectedArmor = this.sortedItems.Find((ArmorCraftViewModel candidate) => candidate.requiredLevel == this.selectedArmor.requiredLevel && candidate.GetSelectedLevel() == this.selectedArmor.GetSelectedLevel()) ?? this.sortedItems[index];
 				}
 				this.selectedSlotIndex = this.selectedArmor.requiredLevel;
 				this.UpdateSelection();

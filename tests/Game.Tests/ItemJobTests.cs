@@ -314,6 +314,25 @@ namespace Game.Tests
             }
         }
 
+        // The Enchant tab on the worn bronze sword (slot 1); the server takes it off (#40: slot 1 empty) and gives it back to the
+        // bag (#25): the tab's refresh selects the first slot, now empty, and shows no piece.
+        [Fact]
+        public void TheEnchantTabShowsNoPieceOnceTheSelectedOneIsTakenOff()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                Ui.BaseWindow armor = Dock(boot, "Armor", "ArmorCompound.ArmorCompoundPanel");
+                boot.Click("ArmorPanel/StackPanel/TabEnchant/ToggleBtn", armor);
+                GameBoot.Frames(2);
+                Ui.BaseWindow tab = GameBoot.Open("ArmorEnchant.ArmorEnchantTab");
+                Assert.NotNull(GameBoot.Find("WeaponName", tab, false));
+                boot.Receive(40, "{revision: 0, items: [{version: 0, entries: [{slot: 1, equipIndex: 0}]}]}");
+                boot.Receive(25, "{level: 12, nodes: [{itemId: 1000001, count: 1}]}");
+                Assert.Null(GameBoot.Find("WeaponName", tab, false));
+            }
+        }
+
         // Take off: the worn slot is selected when the window opens; TakeOff sends QuadRequest with 0, the server's #25/#40
         // put the bronze sword back in the bag and empty slot 1 (the window selects a bag piece: PutOn). An empty cell of the bag grid is not selectable: a click
         // on it leaves TakeOff (not PutOn) shown.
