@@ -552,13 +552,13 @@ namespace EquipEnhance
             // for level 0.
             if (curLevel != 0)
             {
-                // Both values are read with getEnhanceBaseValue, so the two attribute lines always
-                // show the same percent; a base of 0.035 shows as 4%.
+                // The first attribute shows the base value, the second the scale value, as
+                // percents; a base of 0.035 shows as 4%.
                 val1 = Mathf.RoundToInt(getEnhanceBaseValue(curLevel, curSlot) * 100f);
-                val2 = Mathf.RoundToInt(getEnhanceBaseValue(curLevel, curSlot) * 100f);
+                val2 = Mathf.RoundToInt(getEnhanceScale(curLevel, curSlot) * 100f);
             }
             float nextVal1 = Mathf.RoundToInt(getEnhanceBaseValue(curLevel + 1, curSlot) * 100f);
-            float nextVal2 = Mathf.RoundToInt(getEnhanceBaseValue(curLevel + 1, curSlot) * 100f);
+            float nextVal2 = Mathf.RoundToInt(getEnhanceScale(curLevel + 1, curSlot) * 100f);
             // The -1 test only catches a missing row at level 0 or 1; for other levels an unknown
             // type gives -100 after scaling.
             if (val1 != -1f && curEquip.GetFirstAttr() != GameConstants2.AttrType.EXTATTR_NONE)

@@ -147,6 +147,27 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Find("EnhancePanel/StackPanel/Enhance/Btn", tab, false) != null, 60));
             }
         }
+
+        // Slot 1 enhanced to +2 (#41): the tab shows its first attribute with the level's base value (EquipSlotLvConfig child1:
+        // 4%) and its second with the scale value (child2: 1%).
+        [Fact]
+        public void TheEnhanceTabShowsTheSecondAttributeWithTheScaleValue()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                boot.Receive(41, "{region: 0, lines: [{min: 1, max: 2}], status: 0, priority: 0, code: 1}");
+                Ui.BaseWindow armor = Dock(boot, "Armor", "ArmorCompound.ArmorCompoundPanel");
+                boot.Click("ArmorPanel/StackPanel/TabEnhance/ToggleBtn", armor);
+                GameBoot.Frames(2);
+                Ui.BaseWindow tab = GameBoot.Open("Enchanting.Ui.EnhanceTab");
+                Assert.EndsWith("+2", GameBoot.Text("EnhanceText", tab));
+                List<string> now = new List<string>();
+                foreach (Transform label in GameBoot.Find("EnhanceText", tab).transform.parent)
+                    if (label.name == "Label" && now.Count < 2) now.Add(label.GetComponent<UILabel>().text);
+                Assert.Equal(new[] { "[e6c792]EXTATTR_STR+4%", "[e6c792]EXTATTR_CON+1%" }, now);
+            }
+        }
     
 
         // Job "Skills": UISkill (the HUD's dock "Skill") selects the player's first skill; Upgrade sends TripleRequest32 (logged TypedTripleRequest32) and the
