@@ -288,7 +288,8 @@ namespace ArmorCompound
                 GameConstants2.NPCFuncType nPCFuncType = GameConstants2.NPCFuncType.NPCFUNC_NONE;
                 int shopLevel = GameGlobals.GetInstance().GetGameFlow().GetCurrentSceneId();
                 // No unlocked shop: only the name of the NPC at the nearest locked level is shown,
-                // and the window stays open. If no shop sells the item at all, nothing happens.
+                // and the window stays open. If no shop sells the item at all, or no NPC there has
+                // the shop's function, nothing happens.
                 if (list.Count == 0)
                 {
                     IDictionary<int, ArrayList> list2 = this.CollectExchangeShops(armor.mergeTargetId, false);
@@ -297,6 +298,11 @@ namespace ArmorCompound
                         int num = this.FindNearestShopLevel(list2, shopLevel);
                         nPCFuncType = this.GetNpcFuncType(num, list2);
                         int instanceId = GameGlobals.GetInstance().GetDataManager().GetNpcTable().FindNpcId(num, nPCFuncType);
+                        // As below, FindNpcId's -1 (no NPC with that function there) shows nothing.
+                        if (instanceId == -1)
+                        {
+                            return;
+                        }
                         string name = GameGlobals.GetInstance().GetDataManager().GetNpcTable().GetItem(instanceId).Value.Name;
                         GameGlobals.GetInstance().GetGuiManager().OpenMessageBox(localizer.LocalizeFormat("daoju-hechengxunlu", new object[]
                         {
