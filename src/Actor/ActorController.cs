@@ -135,7 +135,7 @@ namespace Actor
 
         public override string ToString()
         {
-            // Reads Level through ActorInfo, so a call before actorInfo is assigned in the
+            // Reads Uid through ActorInfo, so a call before actorInfo is assigned in the
             // constructor would throw.
             return string.Format("{0}[{1}]", actorType, GetActorInfo().Uid);
         }

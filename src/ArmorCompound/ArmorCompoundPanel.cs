@@ -91,7 +91,7 @@ namespace ArmorCompound
             // instances are gated by whether they have been opened.
             if (scene.GetInstanceType() == GameConstants2.InstanceType.Hero)
             {
-                if (GameGlobals.GetMainPlayer().GetActorInfo().Uid >= scene.GetSortOrder())
+                if (GameGlobals.GetMainPlayer().GetActorInfo().Level >= scene.GetSortOrder())
                 {
                     flag = true;
                 }
@@ -227,7 +227,7 @@ namespace ArmorCompound
             SceneEntry scene = townTable.GetItem(instanceId).Value;
             if (scene.GetInstanceType() == GameConstants2.InstanceType.Hero)
             {
-                if (GameGlobals.GetMainPlayer().GetActorInfo().Uid >= scene.GetSortOrder())
+                if (GameGlobals.GetMainPlayer().GetActorInfo().Level >= scene.GetSortOrder())
                 {
                     flag = true;
                 }

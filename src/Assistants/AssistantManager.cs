@@ -138,12 +138,12 @@ namespace Assistants
 			List<int> counted = new List<int>();
 			List<GameFunction> functions = GameGlobals.GetInstance().GetDataManager().GetFunctionTable().GetAllFunctions();
 			ItemRef<GameFunction> pending = GameGlobals.GetInstance().GetDataManager().GetFunctionTable().GetItem(AssistantViewModel.pendingActivityId);
-			if (pending != null && AssistantViewModel.pendingActivityId != 0 && GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(pending.Value.unlock) && GameGlobals.GetMainPlayer().GetProfile().Uid >= pending.Value.lv) {
+			if (pending != null && AssistantViewModel.pendingActivityId != 0 && GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(pending.Value.unlock) && GameGlobals.GetMainPlayer().GetProfile().Level >= pending.Value.lv) {
 				UnlockedCount++;
 				counted.Add(AssistantViewModel.pendingActivityId);
 			}
 			foreach (GameFunction function in functions) {
-				if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(function.unlock) && function.id != AssistantViewModel.pendingActivityId && GameGlobals.GetMainPlayer().GetProfile().Uid >= function.lv) {
+				if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(function.unlock) && function.id != AssistantViewModel.pendingActivityId && GameGlobals.GetMainPlayer().GetProfile().Level >= function.lv) {
 					foreach (CounterValues assistant in GameGlobals.GetInstance().Assistant.Assistants) {
 						if (assistant.GetFirstCount() == function.id) {
 							DebugLog.LogInfo((ActivityViewModel.ActivityFinishStatus)assistant.GetSecondCount());
@@ -162,7 +162,7 @@ namespace Assistants
 			// Unlocked functions with no assistant record at all are counted here as well.
 			foreach (GameFunction function in functions) {
 				bool found = counted.FindIndex(id => id == function.id) != -1;
-				if (!found && GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(function.unlock) && function.id != AssistantViewModel.pendingActivityId && GameGlobals.GetMainPlayer().GetProfile().Uid >= function.lv) {
+				if (!found && GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(function.unlock) && function.id != AssistantViewModel.pendingActivityId && GameGlobals.GetMainPlayer().GetProfile().Level >= function.lv) {
 					UnlockedCount++;
 				}
 			}

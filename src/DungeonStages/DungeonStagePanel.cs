@@ -369,7 +369,7 @@ namespace DungeonStages
 			if (num3 < list.Count - 1)
 			{
 				StageRef item = list[num3 + 1];
-				if (item.Value.GetSortOrder() <= GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Uid)
+				if (item.Value.GetSortOrder() <= GameGlobals.GetInstance().GetActorManager().MainPlayer.GetActorInfo().Level)
 				{
 					num2 = list[num3 + 1].ID;
 				}
@@ -439,7 +439,7 @@ namespace DungeonStages
 		/// </summary>
 		private bool IsStageUnlocked(StageRef data, bool a)
 		{
-			if (GameGlobals.GetMainPlayer().GetActorInfo().Uid < data.Value.GetSortOrder())
+			if (GameGlobals.GetMainPlayer().GetActorInfo().Level < data.Value.GetSortOrder())
 			{
 				return false;
 			}

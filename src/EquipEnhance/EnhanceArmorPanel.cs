@@ -140,7 +140,7 @@ namespace EquipEnhance
             RefreshCooldown();
             // addValue is compared with the player's level, so a slot already enhanced to that
             // level shows the max-level state and not the next step.
-            if (SelectedOption.addValue == GameGlobals.GetMainPlayer().GetStats().Uid)
+            if (SelectedOption.addValue == GameGlobals.GetMainPlayer().GetStats().Level)
             {
                 SetMaxLvVisibility(App2.GuiCore.Visibility.Collapsed, App2.GuiCore.Visibility.Visible);
                 return;
@@ -238,7 +238,7 @@ namespace EquipEnhance
             UnityEngine.Object.Destroy(enhanceEffect, 2f);
             UnityEngine.Object.Destroy(enhancedEffect, 2f);
             GameGlobals.Instance().GetInteractionManager().PlaySoundEffect("equip", GameGlobals.GetMainPlayer().GetPosition());
-            if (SelectedOption.addValue == GameGlobals.GetMainPlayer().GetStats().Uid)
+            if (SelectedOption.addValue == GameGlobals.GetMainPlayer().GetStats().Level)
             {
                 SetMaxLvVisibility(App2.GuiCore.Visibility.Collapsed, App2.GuiCore.Visibility.Visible);
                 return;
@@ -341,7 +341,7 @@ namespace EquipEnhance
             ArmorOptions.Clear();
             for (int i = 1; i < 10; i++)
             {
-                if (GameGlobals.Instance().GetDataManager().EquipSlotEnhance().GetBySlot((GameConstants2.EquipSlot)i).Value.level > GameGlobals.Instance().GetActorManager().MainPlayer.GetStats().Uid)
+                if (GameGlobals.Instance().GetDataManager().EquipSlotEnhance().GetBySlot((GameConstants2.EquipSlot)i).Value.level > GameGlobals.Instance().GetActorManager().MainPlayer.GetStats().Level)
                 {
                     ArmorCraftViewModel lockedOption = new ArmorCraftViewModel(0, i);
                     // The unlock level passed is the slot index i, not the level read from the

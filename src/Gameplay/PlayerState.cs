@@ -2038,7 +2038,7 @@ public class PlayerState
 			{
 				return IsSceneUnlocked(a);
 			}
-			if (item.Value.GetSortOrder() > App.GameGlobals.GetMainPlayer().GetStats().Uid)
+			if (item.Value.GetSortOrder() > App.GameGlobals.GetMainPlayer().GetStats().Level)
 			{
 				return false;
 			}
@@ -2063,7 +2063,7 @@ public class PlayerState
 			{
 				return IsSceneUnlocked(a);
 			}
-			if (item.Value.GetSortOrder() > App.GameGlobals.GetMainPlayer().GetStats().Uid)
+			if (item.Value.GetSortOrder() > App.GameGlobals.GetMainPlayer().GetStats().Level)
 			{
 				return false;
 			}
@@ -2175,7 +2175,7 @@ public class PlayerState
 					}
 				}
 			}
-			else if (value.v.ItemData().Level <= App.GameGlobals.GetMainPlayer().GetStats().Uid)
+			else if (value.v.ItemData().Level <= App.GameGlobals.GetMainPlayer().GetStats().Level)
 			{
 				num += value.v.count;
 			}
@@ -2282,7 +2282,7 @@ public class PlayerState
 								// A cross-recipe upgrade needs the source and result templates to
 								// share a weapon type, the player to meet the next suit level, and
 								// enough merge source items in the bag.
-								if (weaponType == weaponType2 && App.GameGlobals.GetMainPlayer().GetStats().Uid >= GetNextSuitLevel(num2))
+								if (weaponType == weaponType2 && App.GameGlobals.GetMainPlayer().GetStats().Level >= GetNextSuitLevel(num2))
 								{
 									int num8 = value.ItemData().GetMergeSourceId();
 									int num9 = value.ItemData().GetMergeSourceCount();
@@ -2354,13 +2354,13 @@ public class PlayerState
 			}
 			num3++;
 		}
-		return App.GameGlobals.GetMainPlayer().GetStats().Uid >= num2;
+		return App.GameGlobals.GetMainPlayer().GetStats().Level >= num2;
 	}
 
 	public bool IsTaskCountReached()
 	{
 		int num = 0;
-		int level = App.GameGlobals.GetMainPlayer().GetStats().Uid;
+		int level = App.GameGlobals.GetMainPlayer().GetStats().Level;
 		List<App.Player.Vitals.Vitals2> list = App.GameGlobals.GetInstance().GetLocalPlayerState().Tasks;
 		foreach (App.Player.Vitals.Vitals2 task in list)
 		{

@@ -214,7 +214,7 @@ public class TalismanManager:AbstractModels.ModelBase {
 		
 		// Integer division inside: at level 25, (25-10)/10 is 1 and 25/2-9 is 3, so one member
 		// gives 1*4*sqrt(3) ≈ 6.93. Below level 20 the factor is 0, making the divisor 0.
-		float up = (float)(totalFaBaoCount * ((App.GameGlobals.GetMainPlayer().GetActorInfo().Uid - 10) / 10) * 4 * System.Math.Pow((float)((App.GameGlobals.GetMainPlayer().GetActorInfo().Uid / 2) - 9), 0.5));
+		float up = (float)(totalFaBaoCount * ((App.GameGlobals.GetMainPlayer().GetActorInfo().Level - 10) / 10) * 4 * System.Math.Pow((float)((App.GameGlobals.GetMainPlayer().GetActorInfo().Level / 2) - 9), 0.5));
 		// A divisor that is zero or NaN yields no power.
 		if (!(up > 0)) return 0;
 		return (int)(totalCount / up * lv);
@@ -259,7 +259,7 @@ public class TalismanManager:AbstractModels.ModelBase {
 		ItemWrappers.ItemRef<GameData.Levels.LevelInfo> row = App.GameGlobals.Instance().GetDataManager().GetLevelTable().GetItem(id);
 		if(row != null)
 		{
-			int intimacy = App.GameGlobals.GetMainPlayer().GetActorInfo().Uid;
+			int intimacy = App.GameGlobals.GetMainPlayer().GetActorInfo().Level;
 			if(intimacy >= row.Value.lv) return true;
 		}
 		return false;

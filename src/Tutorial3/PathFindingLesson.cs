@@ -42,7 +42,7 @@ namespace Tutorial3
             int num = runningQuests.FindIndex(a => (a.Config.ID == 100001) && (a.State != x.Game.QuestStateEnum.CAN_ACCEPT));
             // Players above level 1, or who have already taken that quest, skip the whole lesson.
             // Step -1 ends it without saving progress.
-            if ((GameGlobals.GetMainPlayer().GetActorInfo().Uid > 1) || (num != -1))
+            if ((GameGlobals.GetMainPlayer().GetActorInfo().Level > 1) || (num != -1))
             {
                 this.SetCurrentStep(-1);
                 yield break;

@@ -194,9 +194,9 @@ namespace Game.Tests
         }
 
         // Job "Assistant": the HUD's XiaoZhuShou opens UIAssistant on its daily tab (a task is waiting) with the tasks of
-        // HelperConfig in the states the server sent (S2C #149): the daily list's task done (1/1) with its claim button
-        // first, the wheel task going (1/3) with its go button; the claim (StateIdRequestG) is answered with its state
-        // claimed (S2C #149) and the card goes. On the achievement tab the achievements (S2C #175) of AchievementConfig:
+        // HelperConfig up to the character's level (the third, at level 20, stays out) in the states the server sent
+        // (S2C #149): the daily list's task done (1/1) with its claim button first, the wheel task going (1/3) with its go
+        // button; the claim (StateIdRequestG) is answered with its state claimed (S2C #149) and the card goes. On the achievement tab the achievements (S2C #175) of AchievementConfig:
         // 501 reached (5 of 5) is claimed (IdRequestAG), and the answer (S2C #175, level 1) shows its next level, 5/20.
         [Fact]
         public void AssistantTaskAndAchievementAreClaimed()

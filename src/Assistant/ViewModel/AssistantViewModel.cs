@@ -128,7 +128,7 @@ namespace Assistant.ViewModel
                 ItemRef<FunctionUnlockInfo> unlockInfo = GameGlobals.GetInstance().GetDataManager().GetFunctionUnlockTable().GetItem(infos[i].TalentId);
                 // Two passes order the list: unlocked entries come first, then locked ones, and
                 // both passes apply the same function unlock, level and requirement filter.
-                if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(unlockInfo.Value.GetUnlockType()) && GameGlobals.GetMainPlayer().GetActorInfo().Uid >= unlockInfo.Value.Lv && infos[i].Requirement != null && infos[i].IsUnlocked)
+                if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(unlockInfo.Value.GetUnlockType()) && GameGlobals.GetMainPlayer().GetActorInfo().Level >= unlockInfo.Value.Lv && infos[i].Requirement != null && infos[i].IsUnlocked)
                 {
                     newDatas.Add(new ActivityViewModel(infos[i]));
                 }
@@ -136,7 +136,7 @@ namespace Assistant.ViewModel
 
             for(int i = 0 ;i < infos.Count ;i++){
                 ItemRef<FunctionUnlockInfo> unlockInfo = GameGlobals.GetInstance().GetDataManager().GetFunctionUnlockTable().GetItem(infos[i].TalentId);
-                if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(unlockInfo.Value.GetUnlockType()) && GameGlobals.GetMainPlayer().GetActorInfo().Uid >= unlockInfo.Value.Lv && infos[i].Requirement != null && !infos[i].IsUnlocked)
+                if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(unlockInfo.Value.GetUnlockType()) && GameGlobals.GetMainPlayer().GetActorInfo().Level >= unlockInfo.Value.Lv && infos[i].Requirement != null && !infos[i].IsUnlocked)
                 {
                     newDatas.Add(new ActivityViewModel(infos[i]));
                 }
@@ -188,7 +188,7 @@ namespace Assistant.ViewModel
             {
                 // The pending entry is only shown and cleared when it passes the unlock and level
                 // check; otherwise it stays set and is tried again on the next refresh.
-                if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(itemFirstEvery.Value.unlock) && GameGlobals.GetMainPlayer().GetActorInfo().Uid >= itemFirstEvery.Value.lv)
+                if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(itemFirstEvery.Value.unlock) && GameGlobals.GetMainPlayer().GetActorInfo().Level >= itemFirstEvery.Value.lv)
                 {
                     datas.Add(new ActivityViewModel(new PetEntry(pendingActivityId)));
                     evHaveID.Add(pendingActivityId);
@@ -200,7 +200,7 @@ namespace Assistant.ViewModel
             {
                 // This pass adds functions with status 1 and records functions with status 1 or 2
                 // in evHaveID, so the next pass leaves the status 2 functions out of the list.
-                if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(function.unlock) && !evHaveID.Contains(function.id) && GameGlobals.GetMainPlayer().GetActorInfo().Uid >= function.lv)
+                if (GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(function.unlock) && !evHaveID.Contains(function.id) && GameGlobals.GetMainPlayer().GetActorInfo().Level >= function.lv)
                 {
                     foreach (CounterValues info in GameGlobals.GetInstance().Assistant.Assistants)
                     {
@@ -230,7 +230,7 @@ namespace Assistant.ViewModel
             {
                 int isEq = evHaveID.FindIndex(id => id == function.id);
                 bool isShow = (isEq != -1);
-                if (!isShow && GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(function.unlock) && function.id != pendingActivityId && GameGlobals.GetMainPlayer().GetActorInfo().Uid >= function.lv)
+                if (!isShow && GameGlobals.GetInstance().GetLocalPlayerState().IsFunctionUnlocked(function.unlock) && function.id != pendingActivityId && GameGlobals.GetMainPlayer().GetActorInfo().Level >= function.lv)
                 {
                     //unfinished
                     datas.Add(new ActivityViewModel(new PetEntry(function.id)));

@@ -234,7 +234,7 @@ namespace Bag.ViewModels
 			levelColor = global::App.Text2.ColorPalette.GreenColor;
 			// The required level is shown in red when it is above the player's level, and in green
 			// otherwise.
-			if (itemData.Item.ItemData().lv > global::App.GameGlobals.GetMainPlayer().GetInfo().Uid)
+			if (itemData.Item.ItemData().lv > global::App.GameGlobals.GetMainPlayer().GetInfo().Level)
 			{
 				levelColor = global::App.Text2.ColorPalette.RedColor;
 			}

@@ -70,7 +70,7 @@ namespace Enchanting.Ui
 			this.selectedArmor = (btn.DataContext as ArmorCraftViewModel);
 			// Reaching the player's maximum enhance level swaps the two visibility states so the
 			// max-level view is shown.
-			if (this.selectedArmor.addValue == GameGlobals.GetMainPlayer().GetStats().Uid)
+			if (this.selectedArmor.addValue == GameGlobals.GetMainPlayer().GetStats().Level)
 			{
 				(this.DataContext as EnhanceArmorPanel).SetMaxLvVisibility(App2.GuiCore.Visibility.Collapsed, App2.GuiCore.Visibility.Visible);
 			}
