@@ -591,7 +591,7 @@ namespace RushActivity
 		/// <summary>
 		/// ClaimCount -2 on the active stage shows the claim button and -3 shows claimed; both return
 		/// early. Otherwise the challenge button shows unless nothing is active and the selected
-		/// stage is at or below PlayerLevel+1.
+		/// stage is above PlayerLevel+1.
 		/// </summary>
 		private void RefreshRushButtons()
 		{
@@ -613,7 +613,7 @@ namespace RushActivity
 			}
 			if (GameGlobals.GetInstance().Rush.PlayerGold == 0)
 			{
-				if (this.SelectedStage > GameGlobals.GetInstance().Rush.PlayerLevel + 1)
+				if (this.SelectedStage <= GameGlobals.GetInstance().Rush.PlayerLevel + 1)
 				{
 					this.SetValue(CanRush, Visibility.Visible);
 					this.SetValue(CannotGetReward, Visibility.Hidden);

@@ -160,5 +160,21 @@ namespace Game.Tests
                 Assert.Empty(boot.Sent());
             }
         }
+
+        // With no stage active (S2C #177 bottom 0) and nothing cleared, the first floor's stage 1:1 is the next one to
+        // reach: its challenge shows (CanRush), not the locked floor's mark (CannotGetReward).
+        [Fact]
+        public void NextFloorWithNoActiveStageShowsTheChallenge()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                Ui.BaseWindow rush = GameBoot.Globals.GetGuiManager().OpenRush();
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Find("RushEnergy", rush).GetComponent<UILabel>()?.text == "50", 60), "the tower state was not shown");
+                Dependency.ViewModelBase tower = (Dependency.ViewModelBase)rush.DataContext;
+                Assert.Equal(App2.GuiCore.Visibility.Visible, tower.GetValue(RushActivity.RushPageController.CanRush));
+                Assert.Equal(App2.GuiCore.Visibility.Hidden, tower.GetValue(RushActivity.RushPageController.CannotGetReward));
+            }
+        }
     }
 }
