@@ -67,8 +67,7 @@ namespace PageTabViews
 			}else if(prop == Pages)
 			{
 				pages = (int)currValue;
-				// Rebuilding resets the current page to 0, so if Pages changes after CurrPage, the
-				// earlier CurrPage value is lost.
+				// Rebuilding keeps the current page at the bound CurrPage value.
 				CreateAndPositionTabs();
 			}
 		}
@@ -116,7 +115,7 @@ namespace PageTabViews
 				sprite.depth = Depth;
 				mPages.Add(sprite);
 			}
-			currpage = 0;
+			currpage = (int)GetValue(CurrPage);
 			UpdateSprite();
 			
 			GetRearrangeParent().InvalidateArrange();
