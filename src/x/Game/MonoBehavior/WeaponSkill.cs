@@ -224,21 +224,21 @@ namespace x.Game.MonoBehavior
                 spawnInfo.rotation = Quaternion.identity;
                 spawnInfo.layer = Layers.BattleEffect;
                 GameGlobals.GetInstance().GetEffectManager().CreateEffect(spawnInfo);
-                if (m_isSingleHit)
-                {
-                    DamageEffect damage = new DamageEffect(m_battle);
-                    damage.IgnoreArmor = Targets[m_singleIndex].GetBattleData().Unit.IgnoreArmor;
-                    Queue<int> queue;
-                    if (m_damageDic.TryGetValue(Targets[m_singleIndex].GetBattleData().Unit.Id, out queue) && queue != null && queue.Count > 0)
-                    {
-                        // If nothing is queued, DamageValue keeps the default set by DamageEffect.
-                        damage.DamageValue = queue.Dequeue();
-                    }
-                    Targets[m_singleIndex].OnDamage(damage);
-                }
-                m_singleIndex++;
-                m_hitSingleFinish = true;
             }
+            if (m_isSingleHit)
+            {
+                DamageEffect damage = new DamageEffect(m_battle);
+                damage.IgnoreArmor = Targets[m_singleIndex].GetBattleData().Unit.IgnoreArmor;
+                Queue<int> queue;
+                if (m_damageDic.TryGetValue(Targets[m_singleIndex].GetBattleData().Unit.Id, out queue) && queue != null && queue.Count > 0)
+                {
+                    // If nothing is queued, DamageValue keeps the default set by DamageEffect.
+                    damage.DamageValue = queue.Dequeue();
+                }
+                Targets[m_singleIndex].OnDamage(damage);
+            }
+            m_singleIndex++;
+            m_hitSingleFinish = true;
         }
 
         public Transform GetEffectSpawnPoint(ActorController target, EffectSpawnPoint sp, string custom)
