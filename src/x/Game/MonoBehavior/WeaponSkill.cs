@@ -171,27 +171,27 @@ namespace x.Game.MonoBehavior
                 spawnInfo.rotation = Quaternion.identity;
                 spawnInfo.layer = Layers.BattleEffect;
                 GameGlobals.GetInstance().GetEffectManager().CreateEffect(spawnInfo);
-                if (m_isAllHit)
-                {
-                    DamageEffect damage;
-                    foreach (ActorController actor in Targets)
-                    {
-                        damage = new DamageEffect(m_battle);
-                        damage.IgnoreArmor = actor.GetBattleData().Unit.IgnoreArmor;
-                        Queue<int> queue;
-                        int num = 0;
-                        // Whichever hit runs first takes the first queued part. If the queue is
-                        // missing or empty, the damage is 0.
-                        if (m_damageDic.TryGetValue(actor.GetBattleData().Unit.Id, out queue) && queue != null && queue.Count > 0)
-                        {
-                            num = queue.Dequeue();
-                        }
-                        damage.DamageValue = num;
-                        actor.OnDamage(damage);
-                    }
-                }
-                m_hitAllFinish = true;
             }
+            if (m_isAllHit)
+            {
+                DamageEffect damage;
+                foreach (ActorController actor in Targets)
+                {
+                    damage = new DamageEffect(m_battle);
+                    damage.IgnoreArmor = actor.GetBattleData().Unit.IgnoreArmor;
+                    Queue<int> queue;
+                    int num = 0;
+                    // Whichever hit runs first takes the first queued part. If the queue is
+                    // missing or empty, the damage is 0.
+                    if (m_damageDic.TryGetValue(actor.GetBattleData().Unit.Id, out queue) && queue != null && queue.Count > 0)
+                    {
+                        num = queue.Dequeue();
+                    }
+                    damage.DamageValue = num;
+                    actor.OnDamage(damage);
+                }
+            }
+            m_hitAllFinish = true;
         }
 
         private Vector3 GetHitAllEffectPoint(ActorController target)
