@@ -216,7 +216,7 @@ namespace App.Net
                             Handlers.ServerMessageHandler.Instance.HandlePartnerList(packet.xkx as App.Messages.Tracks.TrackList);
                             break;
                         case (int)PacketT.SkillList:
-                            Handlers.ServerMessageHandler.Instance.HandleSkillList(packet.xkx as App.Inventory.Inventory3, packet.PacketType);
+                            Handlers.ServerMessageHandler.Instance.HandleSkillList(packet.xkx as App.Inventory.Inventory3, packet.UserData);
                             break;
                         case (int)PacketT.SkillSlots:
                             Handlers.ServerMessageHandler.Instance.HandleSkillSlots(packet.xkx as App.Ledger.Ledger3);
