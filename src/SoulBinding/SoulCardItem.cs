@@ -39,15 +39,15 @@ namespace SoulBinding
 					SetValue(hunpo, GameGlobals.GetInstance().GetCurrentUserData().Localize("lianhun-zihun") + ": " + (time/300));
 					SetValue(hun, "zihun");
 				}
-			}
-			if(item.GetLuck() == 0)
-			{
-				beginType = 11;
-				SetValue(GendarIcon, "xingbienan");
-			}else
-			{
-				beginType = 12;
-				SetValue(GendarIcon, "xingbienv");
+				if(item.GetLuck() == 0)
+				{
+					beginType = 11;
+					SetValue(GendarIcon, "xingbienan");
+				}else
+				{
+					beginType = 12;
+					SetValue(GendarIcon, "xingbienv");
+				}
 			}
 			//是否触发对话
 			int rand = UnityEngine.Random.Range(1,3);
