@@ -644,5 +644,20 @@ namespace Game.Tests
                     Assert.Contains(gain, reward);
             }
         }
+
+        // A resource change (S2C #25: 3 iron ore left) while the unowned Thunder God is selected refreshes its invite
+        // cost (NeedPen "3/5") and leaves its card to invite, not shown as owned.
+        [Fact]
+        public void SearchGodResourceChangeKeepsTheUnownedGodsInviteCost()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Ui.BaseWindow god = OpenFromDock(boot, "SearchGod", "App.GodUi.GodDetailWindow");
+                boot.Receive(25, "{level: 12, nodes: [{itemId: 10001, count: 3}]}");
+                GameBoot.Frames(5);
+                Assert.Equal("[e6c792]xunxian-keyiyaoqing", Texts("CharacterProLv", god)[0]);
+                Assert.EndsWith("3/5", Text("NeedPen", god));
+            }
+        }
     }
 }

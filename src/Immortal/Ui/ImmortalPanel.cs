@@ -986,13 +986,21 @@ namespace Immortal.Ui
 			this.RefreshCharacterDetails();
 		}
 		/// <summary>
-		/// Resource changes refresh the token count and the upgrade costs. This relies on
-		/// CurrentCharacter already being set.
+		/// Resource changes refresh the token count and the selected companion's costs: upgrade
+		/// costs for an owned one, invite costs otherwise. This relies on CurrentCharacter already
+		/// being set.
 		/// </summary>
 		private void OnResourceChanged(ArmyEvent a)
 		{
 			this.SetValue(ImmortalPanel.GodToken, GameGlobals.GetInstance().GetLocalPlayerState().GetBagCount(140014).ToString());
-			this.RefreshSkillUpgrade();
+			if (this.CurrentCharacter.CharacterInfo.IsFromBattle)
+			{
+				this.RefreshSkillUpgrade();
+			}
+			else
+			{
+				this.RefreshInviteCost();
+			}
 		}
 	}
 }
