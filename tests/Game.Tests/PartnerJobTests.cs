@@ -385,5 +385,26 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => Text(tab, "PartnerValue").Contains(" +10"), 60), Text(tab, "PartnerValue"));
             }
         }
+
+        // The common school's card talents (1008 teaches the card 15011, 1009 the card 15012; both cards are in the hero's
+        // skill list, S2C #35): 1008 learned (S2C #96) shows Learned, and 1009, not learned, selected after it hides it.
+        [Fact]
+        public void TalentCardNotLearnedHidesTheLearnedMarkOfTheOneBefore()
+        {
+            using (GameBoot boot = LoggedIn())
+            {
+                boot.Receive(96, "{invoiceId: 0, customerId: 1, charges: [{rank: 1008, lv: 1}]}");
+                OpenPartnerTab(boot);
+                Tap(GameBoot.Open("PlayerUi2.PlayerPanel"), "Talent");
+                Ui.BaseWindow tab = Opened("App.Talents2.TalentTabPage");
+                Tap(tab, "Common");
+                Tap(tab, "CommonRadioButton40");
+                Assert.Equal("[ff8400]重斩", Text(tab, "ShowTalentName"));
+                Assert.NotNull(GameBoot.Find("Learned", tab, false));
+                Tap(tab, "CommonRadioButton41");
+                Assert.Equal("[ff8400]旋风斩", Text(tab, "ShowTalentName"));
+                Assert.Null(GameBoot.Find("Learned", tab, false));
+            }
+        }
     }
 }

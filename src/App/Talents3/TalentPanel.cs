@@ -919,7 +919,8 @@ namespace App.Talents3
 					}
 				}
 				// "Learned" appears only when the skill book holds the card and the talent has a
-				// rank entry. Otherwise the label keeps whatever state it had before.
+				// rank entry. Otherwise the label is hidden.
+				this.SetData(IsShowLearned, Visibility.Hidden);
 				if (GameGlobals.GetInstance().GetLocalPlayerController().moveSystem.HasSkillSlot(0, this.SelectedTalent.Tile.GetStat8()))
 				{
 					if (flag)
