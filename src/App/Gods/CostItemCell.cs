@@ -49,7 +49,7 @@ namespace App.Gods
             MaterialType1 = BindableProperty.Register("MaterialType1", typeof(string), typeof(CostItemCell), new PropertyMetadata("", null));
             MaterialCount1 = BindableProperty.Register("MaterialCount1", typeof(string), typeof(CostItemCell), new PropertyMetadata("", null));
             MaterialType2 = BindableProperty.Register("MaterialType2", typeof(string), typeof(CostItemCell), new PropertyMetadata("", null));
-            MaterialCount2 = BindableProperty.Register("MaterialCount2", typeof(int), typeof(CostItemCell), new PropertyMetadata("", null));
+            MaterialCount2 = BindableProperty.Register("MaterialCount2", typeof(int), typeof(CostItemCell), new PropertyMetadata(0, null));
             IsSeeCostType1 = BindableProperty.Register("IsSeeCostType1", typeof(GuiCore.Visibility), typeof(CostItemCell), new PropertyMetadata(GuiCore.Visibility.Visible, null));
             IsSeeCostType2 = BindableProperty.Register("IsSeeCostType2", typeof(GuiCore.Visibility), typeof(CostItemCell), new PropertyMetadata(GuiCore.Visibility.Visible, null));
             Checked = BindableProperty.Register("Checked", typeof(bool), typeof(CostItemCell), new PropertyMetadata(false, null));
