@@ -176,5 +176,33 @@ namespace Game.Tests
                 try { Directory.Delete(persistent, true); } catch (IOException) { }
             }
         }
+
+        // Two quests ready in one update (#32): the Elder's (1001) plays cutscene 1, and the letter's (200101, cutscene 2)
+        // comes while cutscene 1 is held, so it neither starts nor is sent as seen (IdRequestB); listed ready again after
+        // cutscene 1 ended, it plays and is sent then.
+        [Fact]
+        public void ACutsceneAskedForWhileAnotherIsHeldPlaysLater()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.ClearSent();
+                boot.Receive(32, "{depth: 5, items: [{id: 1001, state: 1}, {id: 200101, state: 1}]}");
+                Assert.Equal(new[] { "IdRequestB id=1" }, boot.Sent().FindAll(line => line.StartsWith("IdRequestB")));
+                App.Cutscenes.Cutscene2 first = GameBoot.Globals.GetCutsceneManager().CurrentCutscene();
+                Ui.BaseWindow talk = null;
+                for (int line = 0; line < 2; line++)
+                {
+                    Ui.BaseWindow shown = talk;
+                    Assert.True(GameBoot.RunUntil(() => (talk = GameBoot.Open("App.Story.StoryTalkView")) != null && talk != shown, 60), "no story talk");
+                    boot.Click("Next/Btn", talk);
+                }
+                Assert.True(GameBoot.RunUntil(() => first.IsFinished, 120), "cutscene 1 did not end");
+                boot.ClearSent();
+                boot.Receive(32, "{depth: 6, items: [{id: 200101, state: 1}]}");
+                Assert.Contains("IdRequestB id=2", boot.Sent());
+                Assert.NotSame(first, GameBoot.Globals.GetCutsceneManager().CurrentCutscene());
+            }
+        }
     }
 }

@@ -164,9 +164,9 @@ namespace App.Cutscenes.Manager {
                 if (id <= GameGlobals.GetInstance().GetLocalPlayerState().ReserveA) {
                     alreadyPlayed = true;
                 }
-                else {
-                    // The new highest id is stored locally and sent before the cutscene starts, so
-                    // it counts as seen even if StartCutscene then returns null.
+                else if (this.currentCutscene == null) {
+                    // The new highest id is stored locally and sent before the cutscene starts,
+                    // only while no other cutscene is held, so one that cannot start yet is not seen.
                     GameGlobals.GetInstance().GetLocalPlayerState().ReserveA = id;
                     RequestSender.GetInstance().SendIdRequestB(id);
                 }
