@@ -524,5 +524,22 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Text("SkillPanel/Details/Label", skill).EndsWith("jineng-yijinjie"), 60));
             }
         }
+
+        // An enchant update (#48, weight 0, not the full list) for the first of two enchants replaces it in place and adds
+        // nothing, so the list keeps one entry for each bag place.
+        [Fact]
+        public void AnEnchantUpdateReplacesAnEarlierEntryOnly()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(48, "{weight: 1, parcels: [{slotCount: 2000001, bag: {itemId: 149001, entries: [{attrType: 0, value: 12}]}},"
+                    + " {slotCount: 2000002, bag: {itemId: 149001, entries: [{attrType: 0, value: 12}]}}]}");
+                boot.Receive(48, "{weight: 0, parcels: [{slotCount: 2000001, bag: {itemId: 149001, entries: [{attrType: 0, value: 15}]}}]}");
+                List<App.Inventory.Containers.ItemContainer> enchants = GameBoot.Globals.GetLocalPlayerState().EnchantList;
+                Assert.Equal(new[] { 2000001, 2000002 }, enchants.ConvertAll(enchant => enchant.GetSlotCount()));
+                Assert.Equal(15, enchants[0].GetBag().GetEntries()[0].value);
+            }
+        }
     }
 }

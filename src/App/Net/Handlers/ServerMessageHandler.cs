@@ -558,7 +558,7 @@ namespace App.Net.Handlers {
 							for (int i = 0; i < App.GameGlobals.GetInstance().GetLocalPlayerState().EnchantList.Count; i++) {
 								if (parcel.GetSlotCount() == App.GameGlobals.GetInstance().GetLocalPlayerState().EnchantList[i].GetSlotCount()) {
 									App.GameGlobals.GetInstance().GetLocalPlayerState().EnchantList[i] = parcel;
-									continue;
+									break;
 								}
 								if (i == App.GameGlobals.GetInstance().GetLocalPlayerState().EnchantList.Count - 1) {
 									App.GameGlobals.GetInstance().GetLocalPlayerState().EnchantList.Add(parcel);
