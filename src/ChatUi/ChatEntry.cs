@@ -36,35 +36,43 @@ namespace ChatUi
             {
                 string yamlText = Text.Substring("\r".Length);
 
-                var document = YamlDocument.Parse(yamlText);
-                var mapping = (document.GetRoot() as YamlMapping);
-
-                string type = mapping.GetEntries()["type"].ToString();
-                switch (type)
+                try
                 {
-                    case "battle":
-                        Text = "[u]" + mapping.GetEntries()["text"].ToString() + "[/u]";
-                        string battleName = mapping.GetEntries()["name"].ToString();
-                        // A battle link names an arena record (TabArena's Display), which LoadPvpRecord decodes.
-                        OnClick = (()=>
-                        {
-                            GameGlobals.GetInstance().GetLocalLogic().LoadPvpRecord(battleName);
-                        });
-                        break;
-                    case "equip":
-                        int equipId = int.Parse( mapping.GetEntries()["itemId"].ToString())  ;
-                        ItemRef<ItemRecord> equipItem = GameGlobals.GetInstance().GetDataManager().GetEquipTable().GetItem(equipId);
-                        Text = "[u]" + mapping.GetEntries ()["text"].ToString() + "[/u]";
+                    var document = YamlDocument.Parse(yamlText);
+                    var mapping = (document.GetRoot() as YamlMapping);
+
+                    string type = mapping.GetEntries()["type"].ToString();
+                    switch (type)
+                    {
+                        case "battle":
+                            Text = "[u]" + mapping.GetEntries()["text"].ToString() + "[/u]";
+                            string battleName = mapping.GetEntries()["name"].ToString();
+                            // A battle link names an arena record (TabArena's Display), which LoadPvpRecord decodes.
+                            OnClick = (()=>
+                            {
+                                GameGlobals.GetInstance().GetLocalLogic().LoadPvpRecord(battleName);
+                            });
+                            break;
+                        case "equip":
+                            int equipId = int.Parse( mapping.GetEntries()["itemId"].ToString())  ;
+                            ItemRef<ItemRecord> equipItem = GameGlobals.GetInstance().GetDataManager().GetEquipTable().GetItem(equipId);
+                            Text = "[u]" + mapping.GetEntries ()["text"].ToString() + "[/u]";
                         
-                        if (equipItem != null)
-                        {
-                            Text = "[u]" + ColorPalette.GetLevelColor(equipItem.Value.GetStat12()) + Text + "[/u]";
-                        }
-                        int equipIndex = int.Parse( mapping.GetEntries()["equipIndex"].ToString());
-                        OnClick =  () =>{
-						   RequestSender.GetInstance().SendStatePairRequestC(equipIndex, TargetId);
-					};
-                        break;
+                            if (equipItem != null)
+                            {
+                                Text = "[u]" + ColorPalette.GetLevelColor(equipItem.Value.GetStat12()) + Text + "[/u]";
+                            }
+                            int equipIndex = int.Parse( mapping.GetEntries()["equipIndex"].ToString());
+                            OnClick =  () =>{
+							   RequestSender.GetInstance().SendStatePairRequestC(equipIndex, TargetId);
+						};
+                            break;
+                    }
+                }
+                catch (Exception)
+                {
+                    // A line that starts with the marker but is no well-formed link shows as it came, with no click.
+                    Text = text;
                 }
             }
 

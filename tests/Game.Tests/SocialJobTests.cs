@@ -188,5 +188,22 @@ namespace Game.Tests
                 Assert.Equal(2, Texts(GameBoot.Find("VideoRecords", tab), "VideoContent").Count);
             }
         }
+        // Another player's line that starts with the link marker ("\r") but lacks the link's fields (an equipment link
+        // without its bag place or item) shows as it came, and the next line still shows in the HUD and in UIChatRoom.
+        [Fact]
+        public void ALinkWithoutItsFieldsStopsNoChatList()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(146, "{code: 3, title: \"\\r{type: equip, text: Iron}\", rank: 10002, name: Lin}");
+                boot.Receive(146, "{code: 3, title: hello, rank: 10002, name: Lin}");
+                Assert.True(GameBoot.RunUntil(() => Texts(GameBoot.Find("Chat/ChatItems", Hud), "Message").Exists(t => t.EndsWith("hello")), 60), "not in the HUD");
+                boot.Click("Chat/OpenChatRoom/Btn", Hud);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("Chat3.ChatPanel") != null, 30));
+                GameBoot.Frames(2);
+                Assert.Contains(Texts(GameBoot.Find("ChatItemsControl", GameBoot.Open("Chat3.ChatPanel")), "Message"), t => t.EndsWith("hello"));
+            }
+        }
     }
 }
