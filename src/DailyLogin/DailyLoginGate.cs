@@ -62,9 +62,9 @@ namespace DailyLogin
 			// Uses server time so that the device clock does not move the event window.
 			DateTime now = Client.Utilities.GameHelpers.GetCurrentServerTime();
 			DateTime endTime = DateTime.ParseExact(item.Value.endtime.ToString(), "yyyyMMdd", null);
-			// TimeSpan.Days truncates toward zero. With 23 hours left this is 0, so the event
-			// counts as over on its last partial day.
-			return (endTime - now).Days >= 1;
+			// The event runs until the end date's midnight, end exclusive, as ScheduleList reads
+			// the same table; its last partial day still counts.
+			return now < endTime;
 		}
 
 		public void RecordDailyLogin()
