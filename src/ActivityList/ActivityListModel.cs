@@ -167,10 +167,15 @@ namespace ActivityList
 			this.SetValue(ActivityListModel.Title, "xianshihuodong-wenzi");
 		}
 		/// <summary>
-		/// Every activity info event reloads the limited-time list, even on the daily model.
+		/// Every activity info event reloads the list of the model's type.
 		/// </summary>
 		private void OnActivityInfo(ArmyEvent args)
 		{
+			if (this.activityType == ActivityListModel.ActivityType.Everyday)
+			{
+				this.LoadEveryday();
+				return;
+			}
 			this.LoadLimitedTime();
 		}
 		static ActivityListModel()

@@ -325,5 +325,23 @@ namespace Game.Tests
                 Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.ActivityPanel.ActivityView") == null, 60), "the window stayed");
             }
         }
+
+        // The daily list keeps its entries when the activity counts come (S2C #119, as after the world boss): the list
+        // reloads its own kind, not the limited-time functions.
+        [Fact]
+        public void DailyListStaysDailyAfterTheActivityCounts()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("patron");
+                boot.Click("Side/QuestDay/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow list = GameBoot.Open("Activities3.ActivityPanel3");
+                boot.Receive(119, "{height: 0, items: [{id: 6008, limit: 2}]}");
+                Transform entries = GameBoot.Find("Entries/Items", list).transform;
+                Assert.Equal(2, entries.childCount);
+                Assert.Equal("[ff8400]huodong-2001", entries.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
+                Assert.Equal("[ff8400]huodong-2002", entries.GetChild(1).Find("ActivityName").GetComponent<UILabel>().text);
+            }
+        }
     }
 }
