@@ -85,6 +85,13 @@ namespace ActivityList
 					list2.Add(new ActivityEntry(list[i], true));
 				}
 			}
+			if (this.entries != null)
+			{
+				foreach (ActivityEntry current in this.entries)
+				{
+					current.CancelTask();
+				}
+			}
 			this.SetValue(ActivityListModel.Items, list2);
 			this.entries = list2;
 		}
@@ -147,6 +154,13 @@ namespace ActivityList
 					{
 						list3.Add(new ActivityEntry(list2[j], false));
 					}
+				}
+			}
+			if (this.entries != null)
+			{
+				foreach (ActivityEntry current in this.entries)
+				{
+					current.CancelTask();
 				}
 			}
 			this.SetValue(ActivityListModel.Items, list3);

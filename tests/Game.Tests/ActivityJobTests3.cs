@@ -418,5 +418,30 @@ namespace Game.Tests
                 Assert.Empty(boot.Sent());
             }
         }
+
+        // A reload of the limited-time list (the activity counts, S2C #119) while its draw shows the "new" mark (its
+        // function just unlocked, S2C #102) stops the replaced entry's bouncing mark: once the list is closed, none runs.
+        [Fact]
+        public void LimitedListReloadLeavesNoNewMarkBouncing()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("eventgoer");
+                boot.Receive(102, "{end: 0, pages: [35]}");
+                boot.Click("Side/LimitedTimeActivity/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow list = GameBoot.Open("Activities3.ActivityPanel3");
+                GameBoot.Frames(2);
+                Assert.True(GameBoot.Find("Entries/Items", list).transform.GetChild(0).Find("New").gameObject.activeInHierarchy);
+                boot.Receive(119, "{height: 0, items: [{id: 6007, threshold: 3, number: 0}]}");
+                boot.Click("Close/Btn", list);
+                GameBoot.Frames(2);
+                Assert.Null(GameBoot.Open("Activities3.ActivityPanel3"));
+                System.Reflection.FieldInfo running = typeof(TaskRuntime.TaskManager).GetField("runningTasks", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                int bouncing = 0;
+                foreach (object task in (System.Collections.IEnumerable)running.GetValue(GameBoot.Globals.TaskManager))
+                    if (task.ToString().Contains("AnimateNewMarker")) bouncing++;
+                Assert.Equal(0, bouncing);
+            }
+        }
 }
 }
