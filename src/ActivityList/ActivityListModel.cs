@@ -49,8 +49,10 @@ namespace ActivityList
 		public void Refresh()
 		{
 			this.UpdateTitle();
-			// This replaces the group without unsubscribing the old one, so repeated Refresh calls
-			// leave earlier "activity:info" handlers attached.
+			if (this.subscriptions != null)
+			{
+				this.subscriptions.UnsubscribeAll();
+			}
 			this.subscriptions = new SubscriptionGroup();
 			this.subscriptions.SubscribeDefault("activity:info", new Action<ArmyEvent>(this.OnActivityInfo));
 			GameGlobals.GetInstance().GetCurrentUserData();
