@@ -741,8 +741,12 @@ namespace MainUi
             mainHud = DataContext as MainHudPanel;
             mainHud.UpdateHeadButtonVisibility();
             EventBus.BroadcastEmpty(MessageKeys.MainUiShown);
-            // The task handle is kept so OnDestroy can stop the loop, which never ends by itself.
-            tipBounceTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(BounceTip(tipElement.GameObject), 0u);
+            // The task handle is kept so OnDestroy can stop the loop, which never ends by itself; a
+            // later display keeps the loop already running.
+            if (tipBounceTask == null)
+            {
+                tipBounceTask = GameGlobals.GetInstance().TaskManager.StartCoroutine(BounceTip(tipElement.GameObject), 0u);
+            }
         }
 
         private IEnumerator BounceTip(GameObject go)
