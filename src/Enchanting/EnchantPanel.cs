@@ -702,8 +702,8 @@ namespace Enchanting
 						template.Value.level.ToString()
 					}));
 				}
-				// MergeEquip is only ever set visible here, never back to hidden within this
-				// class.
+				// MergeEquip is hidden first and shown again only for a merge piece.
+				base.SetValue(EnchantPanel.MergeEquip, App2.GuiCore.Visibility.Hidden);
 				if (item.Value.GetStat14() != 0)
 				{
 					base.SetValue(EnchantPanel.MergeEquip, App2.GuiCore.Visibility.Visible);
