@@ -190,20 +190,20 @@ namespace EquipCompare
         }
 
         /// <summary>
-        /// Same test and formula as FormatAttr1Bonus: it checks the first attribute type and scales
-        /// attr1, so the text for both attributes is the same.
+        /// Same test and formula as FormatAttr1Bonus, for the second attribute: it checks the
+        /// second attribute type and scales attr2.
         /// </summary>
         public string FormatAttr2Bonus(EquipmentTemplate data)
         {
             string attr = "";
-            if (data.GetAttr1Type() != GameConstants2.AttrType.EXTATTR_NONE)
+            if (data.GetAttr2Type() != GameConstants2.AttrType.EXTATTR_NONE)
             {
                 int quality =
                     GameGlobals.Instance().GetLocalPlayerState().GetEquipSlotLevel((int) data.GetEquipSlot());
                 if (quality > 0)
                 {
                     attr = ColorPalette.GreenColor + " (+" +
-                           (int) (data.attr1*
+                           (int) (data.attr2*
                                   GameGlobals.Instance().GetLocalPlayerState().GetItemPrimaryStat(quality,
                                       (int) data.GetEquipSlot()) +
                                   GameGlobals.Instance().GetLocalPlayerState().GetItemSecondaryStat(quality,

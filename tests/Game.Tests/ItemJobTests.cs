@@ -541,5 +541,23 @@ namespace Game.Tests
                 Assert.Equal(15, enchants[0].GetBag().GetEntries()[0].value);
             }
         }
+
+        // The compound's result box with the weapon slot enhanced to +2 (#41; EquipSlotLvConfig: rate 4%, flat 1%): the iron
+        // sword's second attribute (dexterity 60) shows its own bonus, (int)(60 × 0.04 + 0.01) = 2, not the first's (35: 1).
+        [Fact]
+        public void TheCompoundBoxShowsTheSecondAttributesOwnBonus()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                boot.Receive(41, "{region: 0, lines: [{min: 1, max: 2}], status: 0, priority: 0, code: 1}");
+                Ui.BaseWindow compound = OpenRecipe(boot);
+                boot.Click("CompoundPanel/StackPanel/Compound/Btn", compound);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("CompoundBoxes.CompoundBoxWindow") != null, 60));
+                Transform right = GameBoot.Find("RightName", GameBoot.Open("CompoundBoxes.CompoundBoxWindow")).transform.parent;
+                Assert.EndsWith("EXTATTR_STR:[28d800]35[28d800] (+1)", right.GetChild(2).GetComponent<UILabel>().text);
+                Assert.EndsWith("EXTATTR_DEX:[28d800]60[28d800] (+2)", right.GetChild(3).GetComponent<UILabel>().text);
+            }
+        }
     }
 }
