@@ -433,7 +433,7 @@ namespace FriendsUi
             rankItems.Clear();
             List<App.Messages.Mail.MailMessage> sorted = GameGlobals.GetInstance().SocialAndWhisper.SortedFriends;
 
-            for (int i = 0; i < sorted.Count; i++)
+            for (int i = 0; friendsData.Fallbacks != null && i < sorted.Count; i++)
             {
                 for (int j = 0; j < friendsData.Fallbacks.Count; j++)
                 {

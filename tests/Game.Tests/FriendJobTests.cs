@@ -345,5 +345,30 @@ namespace Game.Tests
                 Assert.Empty(Take(boot));
             }
         }
+
+        // The platform friends gone from the SDK's social info (no "friends": no fallback list) after a ranking was listed:
+        // the window opens again, its ranking empty, and its friends tab lists the server's friends.
+        [Fact]
+        public void TheWindowOpensWithNoPlatformFriendsAfterARanking()
+        {
+            PlatformAgent.Uid = "hero";
+            PlatformAgent.Friends.AddRange(new[] { "lin", "mo" });
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(137, Friends);
+                Ui.BaseWindow social = OpenSocial();
+                Assert.True(GameBoot.RunUntil(() => Labels(social, "RankItems", "ItemName").Count == 3, 60), "the ranking is not listed");
+                boot.Click("Close/Btn", social);
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Open("App.Social.SocialPanel") == null, 30), "the window stayed");
+                PlatformAgent.Friends.Clear();
+                social = OpenSocial();
+                GameBoot.Frames(5);
+                Assert.Empty(Labels(social, "RankItems", "ItemName"));
+                boot.Click("FriendTab/ToggleBtn", social);
+                GameBoot.Frames(2);
+                Assert.Equal(2, Names(social).Count);
+            }
+        }
     }
 }
