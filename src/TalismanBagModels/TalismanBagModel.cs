@@ -98,11 +98,11 @@ namespace TalismanBagModels
         }
 
         /// <summary>
-        /// Requires SelectedItem to be set; a null selection throws here.
+        /// With no SelectedItem no talisman matches.
         /// </summary>
         private bool IsSelectedTalisman(Talisman2 talisman)
         {
-            return (talisman.index == this.SelectedItem.Rank);
+            return (this.SelectedItem != null) && (talisman.index == this.SelectedItem.Rank);
         }
 
         /// <summary>
@@ -311,7 +311,7 @@ namespace TalismanBagModels
             List<Talisman2> talismans = record.Talismans;
             Talisman2 talisman = talismans.Find(new Predicate<Talisman2>(this.IsSelectedTalisman));
             // The promote effect plays only when the server reports a higher level than the one
-            // cached in SelectedItem. The check assumes SelectedItem is not null.
+            // cached in SelectedItem; with no selection no talisman is found.
             if ((talisman != null) && (talisman.lv > this.SelectedItem.Slot))
             {
                 GameGlobals.GetInstance().TaskManager.StartCoroutine(this.PlayPromoteEffect(), 0);

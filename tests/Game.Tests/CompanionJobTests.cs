@@ -659,5 +659,29 @@ namespace Game.Tests
                 Assert.EndsWith("3/5", Text("NeedPen", god));
             }
         }
+
+        // A dig, then the Bag tab at once: the dig's answer (S2C #128, a change) comes with the bag open and nothing chosen
+        // in it; the find is kept, and the Find tab shows it.
+        [Fact]
+        public void TalismanDugWhileTheBagOpensWithNothingChosenIsShown()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                ReceiveTalismans(boot);
+                GameBoot.OpenDock();
+                boot.Click("Dock/Talisman/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Ui.BaseWindow talisman = GameBoot.Open("Ui.Talisman.TalismanPanel");
+                boot.ClearSent();
+                boot.Click("Find/Btn", GameBoot.Open("App.Talismans.TalismanFindTab"));
+                boot.Click("Bag/ToggleBtn", talisman);
+                Assert.NotNull(GameBoot.Open("TalismanBagViews.TalismanBagTab"));
+                Assert.Equal("BoolChoiceAccept", Assert.Single(boot.Sent()));
+                GameBoot.Frames(10);
+                boot.Click("Find/ToggleBtn", talisman);
+                Ui.BaseWindow find = GameBoot.Open("App.Talismans.TalismanFindTab");
+                Assert.True(GameBoot.RunUntil(() => find.GameObject.GetComponentsInChildren<UILabel>().Any(l => l.text.EndsWith("Bronze Mirror")), 10), "the find is not shown");
+            }
+        }
     }
 }
