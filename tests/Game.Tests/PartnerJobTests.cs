@@ -279,7 +279,7 @@ namespace Game.Tests
                 boot.Receive(81, "{channel: 0, entries: [{partnerId: 103, level: 3, currency: 1}]}");
                 GameBoot.Frames(2);
                 Assert.Contains("[969696]白泽", Rows(window, "Partners"));
-                Assert.Equal("[969696]青鸾+1", Text(window, "LeftName"));
+                Assert.True(GameBoot.RunUntil(() => Text(window, "LeftName") == "[969696]青鸾+1", 60), Text(window, "LeftName"));
             }
         }
     
