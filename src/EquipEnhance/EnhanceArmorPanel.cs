@@ -172,19 +172,18 @@ namespace EquipEnhance
                     {
                         string enhanceCdText = GameGlobals.Instance().GetDataManager().GetLocalizer().Localize("zhuangbei-lengque");
                         int addEnhanceNeedDiamanetLeftTime = GameGlobals.Instance().GetLocalLogic().GetRelativeTime(GameGlobals.Instance().GetLocalPlayerState().ChapterId);
-                        // A negative remainder means the cooldown is over, so the method returns
-                        // before the rebuild, effect and notify steps below.
+                        // A negative remainder means the cooldown is over: the no-cooldown view,
+                        // then the rebuild, effect and notify steps below.
                         if (addEnhanceNeedDiamanetLeftTime < 0)
                         {
                             SetValue(HasEnhanceCD, App2.GuiCore.Visibility.Hidden);
                             SetValue(NotHasEnhanceCD, App2.GuiCore.Visibility.Visible);
                             SetValue(HasAddEnhanceCD, App2.GuiCore.Visibility.Hidden);
-                            return;
                         }
                         else
                         {
-                            // The second test can never pass here because values below zero
-                            // returned above; the left test alone picks the short-cooldown path.
+                            // Values below zero took the branch above, so the second test passes
+                            // only at zero.
                             if ((addEnhanceNeedDiamanetLeftTime <= 1800 && GameGlobals.Instance().GetLocalPlayerState().EnhanceSpeedUpFlag == 0) || (addEnhanceNeedDiamanetLeftTime <= 0))
                             {
                                 SetValue(CurCoolDown, (float)addEnhanceNeedDiamanetLeftTime);

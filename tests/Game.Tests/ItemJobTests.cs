@@ -168,6 +168,24 @@ namespace Game.Tests
                 Assert.Equal(new[] { "[e6c792]EXTATTR_STR+4%", "[e6c792]EXTATTR_CON+1%" }, now);
             }
         }
+
+        // An enhance whose #41 gives a cooldown end already passed (status 0, a second after the login's clock) redraws the
+        // open tab: slot 1 shows +1.
+        [Fact]
+        public void AnEnhanceWithItsCooldownOverRedrawsTheTab()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                Ui.BaseWindow armor = Dock(boot, "Armor", "ArmorCompound.ArmorCompoundPanel");
+                boot.Click("ArmorPanel/StackPanel/TabEnhance/ToggleBtn", armor);
+                GameBoot.Frames(2);
+                Ui.BaseWindow tab = GameBoot.Open("Enchanting.Ui.EnhanceTab");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Globals.GetLocalLogic().ElapsedSeconds > 0, 60));
+                boot.Receive(41, "{region: 0, lines: [{min: 1, max: 1}], status: 0, priority: 0, code: 1}");
+                Assert.True(GameBoot.RunUntil(() => GameBoot.Text("EnhanceText", tab).EndsWith("+1"), 60));
+            }
+        }
     
 
         // Job "Skills": UISkill (the HUD's dock "Skill") selects the player's first skill; Upgrade sends TripleRequest32 (logged TypedTripleRequest32) and the
