@@ -83,6 +83,21 @@ namespace Game.Tests
             }
         }
 
+        // Job "Quests": an update of a known quest with more steps than it held takes them all, and the update's next quest
+        // is still applied.
+        [Fact]
+        public void QuestUpdateWithMoreStepsAddsThemAndAppliesTheNextQuest()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Receive(32, QuestList);
+                boot.Receive(32, "{depth: 2, items: [{id: 200101, state: 0, positions: [{x: 10001, y: 3}]}, {id: 350101, state: 2}]}");
+                Assert.Equal(3, GameBoot.Globals.Quest.FindQuest(200101).Steps.Single().RequiredItemCount);
+                Assert.Equal(x.Game.QuestStateEnum.DONE, GameBoot.Globals.Quest.FindQuest(350101).State);
+            }
+        }
+
         // Jobs "Travel with the world map" and "see other players": the dock's WorldMap button opens UIWorldMap on the player's
         // chapter; choosing the other town sends ChangeScene, and the server's S2C #4 loads that town, where another player
         // (#5) shows as a client player at its position; the chat lines "come" and "bye" bring his walk (#9, thousandths of a

@@ -116,12 +116,15 @@ namespace App.Quests.Manager
                     else
                     {
                         oneChatrQuestData.State = ToQuestState(responseData.GetItems()[i].state);
-                        // Existing steps are overwritten by index, so this update assumes the
-                        // server never sends more steps than the entry already holds.
+                        // Existing steps are overwritten by index; a step beyond them is added.
                         if (responseData.GetItems()[i].GetPositions() != null)
                         {
                             for (int j = 0; j < responseData.GetItems()[i].GetPositions().Count; j++)
                             {
+                                if (j == oneChatrQuestData.Steps.Count)
+                                {
+                                    oneChatrQuestData.Steps.Add(new QuestRequirement());
+                                }
                                 oneChatrQuestData.Steps[j].RequiredItemId = responseData.GetItems()[i].GetPositions()[j].GetX();
                                 oneChatrQuestData.Steps[j].RequiredItemCount = responseData.GetItems()[i].GetPositions()[j].GetY();
                             }
