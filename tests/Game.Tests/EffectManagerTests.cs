@@ -61,5 +61,33 @@ namespace Game.Tests
             PlayerLoop.RunFrame(0.1f);
             Assert.True(instance == null);
         }
+
+        // Job "Fight a turn-based battle" (state effects on actors): a frozen actor dazed and then no longer dazed keeps its
+        // freeze's looping effect.
+        [Fact]
+        public void TakingOffAStateLeavesTheOtherStatesLoop()
+        {
+            using (new GameBoot())
+            {
+                global::Actor.ActorController actor = global::Players.PlayerManager.GetInstance().CreateBattleActor(601, "blank_model");
+                Assert.True(GameBoot.RunUntil(() => actor.IsModelReady(), 120), "the model did not load");
+                actor.GetModelConfig().m_freezeEffect = State(new GameObject("FreezeLoop"));
+                actor.GetModelConfig().m_stunEffect = State(null);
+                actor.PlayStateEffect((int)x.Game.BattleActorState.FROZEN);
+                actor.PlayStateEffect((int)x.Game.BattleActorState.DAZE);
+                actor.StopStateEffect((int)x.Game.BattleActorState.DAZE);
+                GameBoot.Frames(3);
+                Assert.NotNull(GameObject.Find("FreezeLoop(Clone)"));
+            }
+        }
+
+        static x.Game.MonoBehavior.SpecialStateData State(GameObject loop)
+        {
+            var state = new GameObject("State").AddComponent<x.Game.MonoBehavior.SpecialStateData>();
+            state.m_stateStartEffect = new x.Game.MonoBehavior.SpecialStateEffectData { data = new x.Game.SkillEffectData() };
+            state.m_stateEffect = new x.Game.MonoBehavior.SpecialStateEffectData { data = new x.Game.SkillEffectData { m_effectPrefab = loop } };
+            state.m_stateEndEffect = new x.Game.MonoBehavior.SpecialStateEffectData { data = new x.Game.SkillEffectData() };
+            return state;
+        }
     }
 }

@@ -134,11 +134,10 @@ namespace App.SpecialStates
 			entries.TryGetValue(stateId, out dat);
 			if (dat != null)
 			{
-				// Removing any known state stops the active loop, but the end effect plays only
-				// for the current state.
-				StopActiveEffect();
+				// Only removing the current state stops the active loop and plays its end effect.
 				if (stateId == currentStateId)
 				{
+					StopActiveEffect();
 					PlayEffect(dat.StateData.m_stateEndEffect);
 				}
 			}
