@@ -13,6 +13,7 @@ public class HitEventArgs : ArmyEvent
     public ActorController attacker;
     public SkillPhaseBase phase;
     public ActorController[] targets;
+    public float damageScale;
     
     public HitEventArgs() { }
 }

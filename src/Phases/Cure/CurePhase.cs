@@ -96,6 +96,7 @@ namespace Phases.Cure {
                         arg.attacker = attackerActor;
                         arg.targets = Skill.GetTargets ();
                         arg.phase = Skill;
+                        arg.damageScale = damageScale;
                         EventBus.Broadcast (MessageKeys.BattleBuff, arg);
                     }
                 }
