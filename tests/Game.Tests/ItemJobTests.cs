@@ -111,6 +111,23 @@ namespace Game.Tests
                 Assert.Empty(Sprites(GameBoot.Find("BagPanel/Grid/Items", bag)));
             }
         }
+
+        // The closed bag's grid leaves its list: the list refilled after the close (its tab chosen again) reaches no
+        // destroyed entry or pool.
+        [Fact]
+        public void ClosedBagGridLeavesItsList()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                Hero(boot);
+                Ui.BaseWindow bag = Dock(boot, "Bag", "Bag.Views.BagWindow");
+                Bag.ViewModels.BagViewModel model = (Bag.ViewModels.BagViewModel)bag.DataContext;
+                boot.Click("Close/Btn", bag);
+                GameBoot.Frames(2);
+                Assert.Null(GameBoot.Open("Bag.Views.BagWindow"));
+                Assert.Null(Record.Exception(() => model.SelectTab(Bag.Views.BagWindow.TabType.All)));
+            }
+        }
     
 
 

@@ -104,7 +104,7 @@ namespace App.Items2
         {
             var container = base.CreateContainerGameObject();
             // The container carries a back reference for the NGUI items behaviour and a destroy
-            // callback that disposes the item pools.
+            // callback that leaves the items source and disposes the item pools.
             var viewer = container.AddComponent<x.NGUI.MonoBehavior.UIItemsControl>();
             viewer.m_itemsControl = this;
             var destroyRevealer = container.AddComponent<x.Game.MonoBehavior.DestroyNotifier>();
@@ -469,6 +469,11 @@ namespace App.Items2
 
         void OnDestroyed()
         {
+            var changeNotifier = ItemsSource as App.Collections.IChangeNotifier;
+            if (changeNotifier != null)
+            {
+                changeNotifier.CollectionChanged -= new App.Collections.CollectionChangedHandler(ItemsSource_CollectionChanged);
+            }
             ClearItemsCache();
         }
     }
