@@ -73,16 +73,14 @@ namespace ActivityList
 			GameGlobals.GetInstance().GetCurrentUserData();
 			ObservableList<ActivityEntry> list2 = new ObservableList<ActivityEntry>();
 			List<FunctionInfo> list = GameGlobals.GetInstance().GetDataManager().TotalActivity().GetPrimaryItems();
-			// In the daily list the UnlockType entry is searched even when UnlockType is
-			// FUNCTION_NONE, unlike in LoadLimitedTime.
-			FunctionInfo info = list.Find((FunctionInfo f) => f.GetUnlockType() == ActivityListModel.UnlockType);
+			FunctionInfo info = ActivityListModel.UnlockType == GameConstants2.FunctionUnlockType.FUNCTION_NONE ? null : list.Find((FunctionInfo f) => f.GetUnlockType() == ActivityListModel.UnlockType);
 			if (info != null)
 			{
 				list2.Add(new ActivityEntry(info, true));
 			}
 			for (int i = 0; i < list.Count; i++)
 			{
-				if (GameGlobals.GetInstance().GetLocalPlayerState().IsActivityAvailable(list[i].FunctionId) && list[i].GetUnlockType() != ActivityListModel.UnlockType)
+				if (GameGlobals.GetInstance().GetLocalPlayerState().IsActivityAvailable(list[i].FunctionId) && (ActivityListModel.UnlockType == GameConstants2.FunctionUnlockType.FUNCTION_NONE || list[i].GetUnlockType() != ActivityListModel.UnlockType))
 				{
 					list2.Add(new ActivityEntry(list[i], true));
 				}
@@ -113,7 +111,7 @@ namespace ActivityList
 			List<FunctionInfo> list2 = new List<FunctionInfo>();
 			for (int i = 0; i < list.Count; i++)
 			{
-				if (GameGlobals.GetInstance().GetLocalPlayerState().IsActivityAvailable(list[i].FunctionId) && list[i].GetUnlockType() != ActivityListModel.UnlockType)
+				if (GameGlobals.GetInstance().GetLocalPlayerState().IsActivityAvailable(list[i].FunctionId) && (ActivityListModel.UnlockType == GameConstants2.FunctionUnlockType.FUNCTION_NONE || list[i].GetUnlockType() != ActivityListModel.UnlockType))
 				{
 					// Function 4001 is always listed as active once unlocked, skipping the CanEnterToday
 					// check.

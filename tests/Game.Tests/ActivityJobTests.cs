@@ -255,7 +255,7 @@ namespace Game.Tests
             }
         }
 
-        // Job "Activity lists": the HUD's QuestDay opens UIActivity on the daily list: the function open to all and the
+        // Job "Activity lists": the HUD's QuestDay opens UIActivity on the daily list: the functions open to all and the
         // world boss unlocked at the login (S2C #102); an entry's button goes to its function, here the world boss's scene
         // (ChangeScene 80001), and the list closes.
         [Fact]
@@ -268,7 +268,7 @@ namespace Game.Tests
                 Ui.BaseWindow list = GameBoot.Open("Activities3.ActivityPanel3");
                 Assert.Equal("meirirenwu-wenzi", GameBoot.Text("Title", list));
                 Transform entries = GameBoot.Find("Entries/Items", list).transform;
-                Assert.Equal(2, entries.childCount);
+                Assert.Equal(3, entries.childCount);
                 Assert.Equal("[ff8400]huodong-2001", entries.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
                 Assert.Equal("[ff8400]huodong-2002", entries.GetChild(1).Find("ActivityName").GetComponent<UILabel>().text);
                 Assert.Equal("xiaozhushou-canyu", GameBoot.Text("Entries/Items/StackPanel/BtnText", list));
@@ -292,7 +292,7 @@ namespace Game.Tests
                 boot.Receive(31, "{}");
                 GameBoot.Globals.GetGuiManager().OpenEverydayActivity();
                 Ui.BaseWindow list = GameBoot.Open("Activities3.ActivityPanel3");
-                Assert.Equal(1, GameBoot.Find("Entries/Items", list).transform.childCount);
+                Assert.Equal(2, GameBoot.Find("Entries/Items", list).transform.childCount);
                 boot.ClearSent();
                 boot.Click("Entries/Items/StackPanel/Enter/Btn", list);
                 Ui.BaseWindow box = GameBoot.Open("Game.MessageBox.MessageBox2");
@@ -301,6 +301,20 @@ namespace Game.Tests
                 GameBoot.Frames(5);
                 Assert.Empty(boot.Sent());
                 Assert.NotNull(GameBoot.Open("Activities3.ActivityPanel3"));
+            }
+        }
+
+        // Every function open to all (unlock type 0) is listed, not the first alone: hero's daily list has 2001 and 2003.
+        [Fact]
+        public void DailyListListsEveryFunctionOpenToAll()
+        {
+            using (GameBoot boot = new GameBoot())
+            {
+                boot.Login("hero");
+                boot.Click("Side/QuestDay/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
+                Transform entries = GameBoot.Find("Entries/Items", GameBoot.Open("Activities3.ActivityPanel3")).transform;
+                Assert.Equal(2, entries.childCount);
+                Assert.Equal("[ff8400]huodong-2003", entries.GetChild(1).Find("ActivityName").GetComponent<UILabel>().text);
             }
         }
 
@@ -338,7 +352,7 @@ namespace Game.Tests
                 Ui.BaseWindow list = GameBoot.Open("Activities3.ActivityPanel3");
                 boot.Receive(119, "{height: 0, items: [{id: 6008, limit: 2}]}");
                 Transform entries = GameBoot.Find("Entries/Items", list).transform;
-                Assert.Equal(2, entries.childCount);
+                Assert.Equal(3, entries.childCount);
                 Assert.Equal("[ff8400]huodong-2001", entries.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
                 Assert.Equal("[ff8400]huodong-2002", entries.GetChild(1).Find("ActivityName").GetComponent<UILabel>().text);
             }
