@@ -169,6 +169,25 @@ namespace Game.Tests
             }
         }
 
+        // A network error on the urls request (the address answers 404) asks to retry; OK goes on to the fallback address
+        // (urls.txt again) alone, one more request, not a second discovery beside it.
+        [Fact]
+        public void AFailedUrlsRequestGoesOnToTheFallbackAlone()
+        {
+            using (ServerHost server = new ServerHost(ServerFolder()))
+            using (new GameBoot())
+            {
+                File.WriteAllText(Path.Combine(Application.persistentDataPath, "urls.txt"), "http://127.0.0.1:" + server.WebPort + "/gone");
+                PlayerInput.Type("Account", "hero");
+                PlayerInput.Click(Window + "Login/Btn");
+                Assert.True(PlayerInput.Wait("MessageBox", 300), "no retry box");
+                PlayerInput.Click("OK/Btn");
+                Assert.True(GameBoot.RunUntil(() => server.Log.Count(line => line.StartsWith("web GET /gone")) >= 2, 300), "no fallback request");
+                Until(server, "web GET /gone");
+                Assert.Equal(2, server.Log.Count(line => line.StartsWith("web GET /gone")));
+            }
+        }
+
         // Job "Create a character": the account without one gets result 3, UICreatePlayer opens; Random fills the name,
         // Create sends JobTypeRequest with it, and the server's LoginCharInfo (#16 with that name) leads to the main HUD,
         // whose dock has no Mount.

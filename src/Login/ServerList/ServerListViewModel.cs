@@ -303,9 +303,8 @@ namespace Login.ServerList
                 {
                     yield return null;
                 }
-                // On a network error a fresh GetServerUrls run is started; this request itself
-                // finishes without yielding true.
-                App.GameGlobals.GetInstance().TaskManager.StartCoroutine(GetServerUrls(), 0);
+                // On a network error this request finishes without yielding true: the caller goes
+                // on to the fallback address and, past it, to its own retry.
             }
             else
             {
