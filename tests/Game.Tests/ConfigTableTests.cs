@@ -199,6 +199,20 @@ namespace Game.Tests
             Assert.Null(table.GetByKey(3));
         }
 
+        // Job "Souls" (ConfigManager.ServantExtend: a locked soul slot's price by its unlock stage): a row from a newer table,
+        // with a field 3 (a varint 10) between id and amount, is read as before, the field skipped.
+        [Fact]
+        public void ServantExtendRowSkipsAFieldItDoesNotKnow()
+        {
+            var table = new DataTable<Messages.Counters.IdAmountRecord>();
+            table.LoadFromBytes(Table(
+                new Messages.Counters.IdAmountRecord { id = 1, Amount = 50 }.WriteFields,
+                w => w.Write(new byte[] { 1 << 3, 2, 3 << 3, 10, 2 << 3, 100 })));
+
+            Assert.Equal(50, table.GetItem(1).Value.Amount);
+            Assert.Equal(100, table.GetItem(2).Value.Amount);
+        }
+
         internal static string FindRepoRoot()
         {
             string dir = AppContext.BaseDirectory;

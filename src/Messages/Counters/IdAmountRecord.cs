@@ -79,7 +79,8 @@ namespace Messages.Counters {
     }
 
     /// <summary>
-    /// Fields are chosen by tag &gt;&gt; 3 only. A later duplicate overwrites the earlier value.
+    /// Fields are chosen by tag &gt;&gt; 3; the wire type (tag &amp; 7) only tells how another field's value
+    /// is skipped. A later duplicate overwrites the earlier value.
     /// The loop ends once the byte budget reaches zero or below.
     /// </summary>
     public void ReadFields(BinaryReader reader, int remaining) {
@@ -94,6 +95,22 @@ namespace Messages.Counters {
             break;
           case 2:
             remaining -= VarintCodec.ReadVarint32(reader, out amountValue);
+            break;
+          default:
+            int wireType = tag & 7, length;
+            if (wireType == 0) {
+              remaining -= VarintCodec.ReadVarint32(reader, out length);
+            } else if (wireType == 1) {
+              reader.ReadBytes(8);
+              remaining -= 8;
+            } else if (wireType == 2) {
+              remaining -= VarintCodec.ReadVarint32(reader, out length);
+              reader.ReadBytes(length);
+              remaining -= length;
+            } else if (wireType == 5) {
+              reader.ReadBytes(4);
+              remaining -= 4;
+            }
             break;
         }
       }
