@@ -179,8 +179,11 @@ namespace FriendsUi
                 RequestSender.GetInstance().SendFriendsRequest(friendIds);
                 List<App.Messages.Mail.MailMessage> sortedFriends = GameGlobals.GetInstance().SocialAndWhisper.SortedFriends;
 
-                while (sortedFriends.Count <= 0)
+                // At most 30 s (chosen, as ServerMessageHandler.RefreshFriends waits): a reply with no entries, or none, ends it too.
+                float waitTime = 30f;
+                while (sortedFriends.Count <= 0 && waitTime > 0)
                 {
+                    waitTime -= UnityEngine.Time.deltaTime;
                     yield return null;
                 }
             }

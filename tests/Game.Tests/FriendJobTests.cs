@@ -346,6 +346,25 @@ namespace Game.Tests
             }
         }
 
+        // A rise of combat power (S2C #155 above the last value) refreshes the platform friends' ranking (FriendsRequest);
+        // one never answered (the account recluse) stops waiting, so after a new login a rise asks again.
+        [Fact]
+        public void AnUnansweredRankingStopsNoLaterRefresh()
+        {
+            PlatformAgent.Uid = "hero";
+            PlatformAgent.Friends.AddRange(new[] { "lin", "mo" });
+            foreach (string account in new[] { "recluse", "hero" })
+                using (GameBoot boot = new GameBoot())
+                {
+                    boot.Login(account);
+                    boot.Receive(155, "{start: 0, end: 3200}");
+                    boot.ClearSent();
+                    boot.Receive(155, "{start: 0, end: 3300}");
+                    Assert.True(Take(boot).Exists(s => s.StartsWith("FriendsRequest ")), account);
+                    GameBoot.Frames(1000);
+                }
+        }
+
         // The platform friends gone from the SDK's social info (no "friends": no fallback list) after a ranking was listed:
         // the window opens again, its ranking empty, and its friends tab lists the server's friends.
         [Fact]

@@ -1311,13 +1311,15 @@ namespace App.Net.Handlers {
 			App.GameGlobals.GetInstance().SocialAndWhisper.SortedFriends.Clear();
 			App.GameGlobals.GetInstance().GetPlatformManager().RegisterSocialCallback(new System.Action<App.Endpoints.EndpointSet>(friendsRequest.OnFriendsInfo));
 			// Waits for the endpoint callback. If a request was sent, it then waits until the
-			// friends list is not empty.
+			// friends list is not empty, at most 30 s (chosen): a reply with no entries, or none, ends it too.
 			while (friendsRequest.wait) {
 				yield return null;
 			}
 			if (friendsRequest.requestFriends) {
 				System.Collections.Generic.List<App.Messages.Mail.MailMessage> friendsList = App.GameGlobals.GetInstance().SocialAndWhisper.SortedFriends;
-				while (friendsList.Count <= 0) {
+				float waitTime = 30f;
+				while (friendsList.Count <= 0 && waitTime > 0) {
+					waitTime -= UnityEngine.Time.deltaTime;
 					yield return null;
 				}
 			}
