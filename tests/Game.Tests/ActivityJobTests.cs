@@ -271,6 +271,7 @@ namespace Game.Tests
                 Assert.Equal(3, entries.childCount);
                 Assert.Equal("[ff8400]huodong-2001", entries.GetChild(0).Find("ActivityName").GetComponent<UILabel>().text);
                 Assert.Equal("[ff8400]huodong-2002", entries.GetChild(1).Find("ActivityName").GetComponent<UILabel>().text);
+                Assert.Equal("[ff8400]huodong-2003", entries.GetChild(2).Find("ActivityName").GetComponent<UILabel>().text);
                 Assert.Equal("xiaozhushou-canyu", GameBoot.Text("Entries/Items/StackPanel/BtnText", list));
                 boot.ClearSent();
                 boot.Click("Entries/Items/StackPanel/Enter/Btn", list);
@@ -301,20 +302,6 @@ namespace Game.Tests
                 GameBoot.Frames(5);
                 Assert.Empty(boot.Sent());
                 Assert.NotNull(GameBoot.Open("Activities3.ActivityPanel3"));
-            }
-        }
-
-        // Every function open to all (unlock type 0) is listed, not the first alone: hero's daily list has 2001 and 2003.
-        [Fact]
-        public void DailyListListsEveryFunctionOpenToAll()
-        {
-            using (GameBoot boot = new GameBoot())
-            {
-                boot.Login("hero");
-                boot.Click("Side/QuestDay/StackPanel/Button/Btn", GameBoot.Open("MainUi.MainUiPanel"));
-                Transform entries = GameBoot.Find("Entries/Items", GameBoot.Open("Activities3.ActivityPanel3")).transform;
-                Assert.Equal(2, entries.childCount);
-                Assert.Equal("[ff8400]huodong-2003", entries.GetChild(1).Find("ActivityName").GetComponent<UILabel>().text);
             }
         }
 
